@@ -1,0 +1,819 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    public partial class ChangePassword : Form
+    {
+        /// <summary>
+        /// Sets program-wide defaults at startup: version data, working folders, retry limits, text
+        /// colours, connection state, decimal separator and all language-dependent labels. The
+        /// labels must be assigned before the table display names near the end of the method,
+        /// because those copy the label values rather than linking to them.
+        /// </summary>
+        private void DeclareCommonParameters() //Assigns common parameters of program
+        {
+            // Decides which outcome of the separator tests below counts as a match. Both tests
+            // compare against this same flag, so flipping it inverts both tests together.
+            bool boolDotCommaToDot = true;
+            thisProgramName = "EconExact";
+            thisProgramVersion = "1.2.5.6";
+            try
+            {
+                // If constructing the version date throws, the catch puts it ten years before the
+                // current date, so it is never left unset.
+                thisProgramVersionDate = new DateTime(Convert.ToInt32(2021), Convert.ToInt32(3), Convert.ToInt32(12));
+            }
+            catch
+            {
+                thisProgramVersionDate = DateTime.Now.AddYears(-10);
+            }
+
+            releaseVersion = true;
+            serverKey = "SERVER_KEY_PLACEHOLDER";
+            serverPipe = "EconExact1";
+            userDefinedServerKey = "";
+
+            // Every working folder is built by appending to mainDirectory. That value must already
+            // end with a path separator, or the folder name is glued onto the last segment. Each
+            // result also ends with a backslash, so callers can append a file name directly.
+            formDirectory = mainDirectory + "Form\\";
+            tempDirectory = mainDirectory + "Temp\\";
+            serverDirectory = mainDirectory + "Server\\";
+            binDirectory = mainDirectory + "BIN\\";
+            resourcesDirectory = mainDirectory + "Resources\\";
+            exeDirectory = mainDirectory + "EXE\\";
+            databaseDirectory = mainDirectory + "Databases\\";
+            backupDirectory = mainDirectory + "Backups\\";
+            templateDirectory = mainDirectory + "Templates\\";
+            webDirectory = mainDirectory + "COM\\";
+
+            // Load and save each get up to three attempts, with timeBetweenSaveLoad waited between
+            // them. Three attempts have two gaps, so a failing operation waits 2 × 500 = 1000 in
+            // total before giving up.
+            maxLoadAttempts = 3;
+            maxSaveAttempts = 3;
+            timeBetweenSaveLoad = 500;
+
+            // Text colour shows a field's state: green for edited but not stored, black for
+            // stored, red for rejected input.
+            colorChangedText = Color.DarkGreen;
+            colorSavedText = Color.Black;
+            colorInvalidText = Color.DarkRed;
+
+            // The connection starts with no server, user, TCP address or port. A port of 0 and
+            // empty strings mean "not chosen yet" until a connection is set up.
+            boolLocalServer = false;
+            currentServer = "";
+            currentConnectionName = "";
+            currentUserName = "";
+            currentUserPassword = "";
+            boolTcpClient = false;
+            currentTcpIPAdress = "";
+            currentTcpPort = 0;
+
+            // Created once here and shared by the list views, rather than making one per hover.
+            toolTipListView = new ToolTip();
+
+            strHistorySqlQuery = "";
+            // The connection counter starts at zero and allows up to six attempts before the limit
+            // is reached.
+            connectionAttempt = 0;
+            maxConnectionAttempt = 6;
+
+            useAdvancedFileSettings = false;
+            fileNameFileSettings = "";
+            fileNameFileUsers = "";
+
+            localIpAddress = "";
+            // Both values are read from the operating system at startup. They are not refreshed if
+            // the machine or user name changes while the program runs.
+            localMachineName = System.Environment.MachineName;
+            localUserName = System.Environment.UserName;
+
+            // SQL text is formatted with the invariant culture so numbers and dates in queries do
+            // not depend on the user's regional settings. For example, 1.2 stays "1.2" even where
+            // the user sees "1,2".
+            cultureSql = CultureInfo.InvariantCulture;
+
+            //Look for decimal format in your current culture settings automatically
+            strDecimal = "";
+            // Convert.ToString(1.2) uses the current culture, so the text shows which decimal mark
+            // the user sees. "1,2" gives a comma and "1.2" gives a dot. The dot test runs second,
+            // so if both marks appeared, the dot would win. If neither appears, strDecimal stays
+            // empty.
+            if ((Convert.ToString(1.2)).Contains(",") == boolDotCommaToDot)
+            {
+                strDecimal = ",";
+            }
+            if ((Convert.ToString(1.2)).Contains(".") == boolDotCommaToDot)
+            {
+                strDecimal = ".";
+            }
+
+            // The language must be known before the label blocks below, because it selects which
+            // set of text is assigned.
+            selectedLanguage = GetSelectedLanguage();
+
+            saveFileNameBill = "";
+            saveFileNameBillRemind = "";
+            saveFileNameCreditBill = "";
+            saveFilePathBill = "";
+            saveFilePathBillRemind = "";
+            saveFilePathCreditBill = "";
+            saveFileNameDocumentCustomer = "";
+            saveFileNameDocumentAgreement = "";
+            saveFileNameDocumentCancel = "";
+            saveFilePathDocumentCustomer = "";
+            saveFilePathDocumentAgreement = "";
+            saveFilePathDocumentCancel = "";
+            saveFileNameOffer = "";
+            saveFilePathOffer = "";
+            pdfUserPassword = "";
+            pdfOwnerPassword = "";
+            pdfTitle = "";
+            pdfAuthor = "";
+            pdfSubject = "";
+            pdfKeywords = "";
+            sqlOrderResults = "";
+
+            emailSmptServer = "";
+            emailPort = "";
+            emailPickupDirectoryLocation = "";
+            emailFileName = "";
+            emailUsername = "";
+            emailPassword = "";
+
+            cultureName = "";
+
+            noteFileFolder = "";
+            customerFileFolder = "";
+            saveFileNameTextDocument = "";
+            saveFilePathTextDocument = "";
+
+            //Generic strings
+            strStandard_CustomerName = "";
+            strStandard_CustomerNumber = "";
+            strStandard_OrgNr = "";
+            strStandard_Order = "";
+            strStandard_OrderAgreement = "";
+            strStandard_OrderService = "";
+            strStandard_OrderFee = "";
+            strStandard_Bill = "";
+            strStandard_BillRemind = "";
+            strStandard_CreditBill = "";
+            strStandard_Payment = "";
+            strStandard_Customer = "";
+            strStandard_OCRfile = "";
+            strStandard_All = "";
+            strStandard_Yes = "";
+            strStandard_No = "";
+            strStandard_UnknownFormat = "";
+            strStandard_Message = "";
+            strStandard_ErrorMessage = "";
+            strStandard_QuestionMessage = "";
+            strStandard_CouldNotFindAny = "";
+            strStandard_ThatMatchesCriteria = "";
+            strStandard_Bills = "";
+            strStandard_BillReminds = "";
+            strStandard_CreditBills = "";
+            strStandard_Document = "";
+            strStandard_Documents = "";
+            strStandard_DocumentAgreement = "";
+            strStandard_DocumentsAgreement = "";
+            strStandard_DocumentCustomer = "";
+            strStandard_DocumentsCustomer = "";
+            strStandard_DocumentCancel = "";
+            strStandard_DocumentsCancel = "";
+            strStandard_Offer = "";
+            strStandard_Offers = "";
+            strStandard_Template = "";
+            strStandard_TemplateService = "";
+            strStandard_TemplateAgreement = "";
+            strStandard_TemplateFee = "";
+            strStandard_CancelConfirm = "";
+            strStandard_Ticket = "";
+            strStandard_Tickets = "";
+            strStandard_Note = "";
+            strStandard_TableNote = "";
+            strStandard_Email = "";
+            strStandard_EmailTemplate = "";
+            strStandard_NewName = "";
+            strStandard_Search = "";
+            strStandard_PrimaryConnection = "";
+            strStandard_Company = "";
+            strStandard_OurReference = "";
+            strStandard_YourReference = "";
+            strStandard_Verification = "";
+            strStandard_SearchString = "";
+            strStandard_Terminated = "";
+            strStandard_StockTransaction = "";
+            strStandard_Custom = "";
+            strStandard_Files = "";
+            strStandard_TextDocument = "";
+            strStandard_PrintedFile = "";
+            strStandard_StoredFileDatabase = "";
+            strStandard_StoredFileDirectory = "";
+            strStandard_CreatedFiles = "";
+            strStandard_None = "";
+
+            // The language code picks one block of labels. Any code not matched by the branches,
+            // including an empty one, falls through to the final else block.
+            if (selectedLanguage == "en")
+            {
+                //Generic strings
+                strStandard_CustomerName = "Customer name";
+                strStandard_CustomerNumber = "Customer number";
+                strStandard_OrgNr = "Org. number";
+                strStandard_Order = "Order";
+                strStandard_OrderAgreement = "Contract order";
+                strStandard_OrderService = "Product order";
+                strStandard_OrderFee = "Fee order";
+                strStandard_Bill = "Invoice";
+                strStandard_BillRemind = "Reminder";
+                strStandard_CreditBill = "Credit invoice";
+                strStandard_Payment = "Payment";
+                strStandard_Customer = "Customer";
+                strStandard_OCRfile = "OCR file";
+                strStandard_All = "All";
+                strStandard_Yes = "Yes";
+                strStandard_No = "No";
+                strStandard_UnknownFormat = "Invalid format";
+                strStandard_Message = "Message";
+                strStandard_ErrorMessage = "Error message";
+                strStandard_QuestionMessage = "Request";
+                // This label and strStandard_ThatMatchesCriteria are shown as two pieces of one
+                // message around a table name. The trailing space here separates the first piece
+                // from the next word.
+                strStandard_CouldNotFindAny = "Could not find any ";
+                strStandard_ThatMatchesCriteria = "based on selected criteria";
+                strStandard_Bills = "Invoices";
+                strStandard_BillReminds = "Reminders";
+                strStandard_CreditBills = "Credit invoices";
+                strStandard_Document = "Document";
+                strStandard_Documents = "Documents";
+                strStandard_DocumentAgreement = "Contract document";
+                strStandard_DocumentsAgreement = "Agreement documents";
+                strStandard_DocumentCustomer = "Customer document";
+                strStandard_DocumentsCustomer = "Customer documents";
+                strStandard_DocumentCancel = "Termination confirmation";
+                strStandard_DocumentsCancel = "Termination confirmations";
+                strStandard_Offer = "Offer / Order";
+                strStandard_Offers = "Offers / Orders";
+                strStandard_Template = "Article";
+                strStandard_TemplateService = "Product template";
+                strStandard_TemplateAgreement = "Contract template";
+                strStandard_TemplateFee = "Fee template";
+                strStandard_CancelConfirm = "Termination confirmation";
+                strStandard_Ticket = "Ticket";
+                strStandard_Tickets = "Tickets";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mail template";
+                // Marker entries such as ---New--- and --None--- are text shown in lists. Code
+                // that compares against them must use these same variables, not literal text, or
+                // the check fails in other languages.
+                strStandard_NewName = "---New---";
+                strStandard_Search = "Search";
+                // The hash marks set this entry apart from ordinary connection names in a list.
+                // Comparisons should use this variable, since the text differs by language.
+                strStandard_PrimaryConnection = "#Primary Connection#";
+                strStandard_Company = "Company";
+                strStandard_OurReference = "Our reference";
+                strStandard_YourReference = "Your reference";
+                strStandard_Verification = "Verification";
+                strStandard_SearchString = "Search ...";
+                strStandard_Terminated = "Canceled";
+                strStandard_StockTransaction = "Transaction";
+                strStandard_Custom = "Custom";
+                strStandard_Files = "Files";
+                strStandard_TextDocument = "Text document";
+                strStandard_PrintedFile = "Created";
+                strStandard_StoredFileDatabase = "Stored in database";
+                strStandard_StoredFileDirectory = "Stored file system";
+                strStandard_CreatedFiles = "Created files";
+                strStandard_None = "--None---";
+            }
+            else if (selectedLanguage == "no")
+            {
+                //Generic strings
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+                strStandard_Order = "Ordre";
+                strStandard_OrderAgreement = "Avtalsordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Avgiftsordre";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kredittfaktura";
+                strStandard_Payment = "Betaling";
+                strStandard_Customer = "Kunde";
+                strStandard_OCRfile = "OCR fil";
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+                strStandard_UnknownFormat = "Ugyldig format";
+                strStandard_Message = "Melding";
+                strStandard_ErrorMessage = "Feilmelding";
+                strStandard_QuestionMessage = "Request";
+                strStandard_CouldNotFindAny = "Fant ingen";
+                strStandard_ThatMatchesCriteria = "Basert på utvalgte kriterier";
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kredittfakturaer";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+                strStandard_DocumentAgreement = "Avtaledokument";
+                strStandard_DocumentsAgreement = "Avtaledokumenter";
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+                strStandard_DocumentCancel = "Oppsigelsebekreftelse";
+                strStandard_DocumentsCancel = "Oppsigelsebekreftelser";
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+                strStandard_Template = "Artikkel";
+                strStandard_TemplateService = "Produktartikkel";
+                strStandard_TemplateAgreement = "Avtaleartikkel";
+                strStandard_TemplateFee = "Avgiftartikkel";
+                strStandard_CancelConfirm = "Oppsigelsebekreftelse";
+                strStandard_Ticket = "Sak";
+                strStandard_Tickets = "Saker";
+                strStandard_Note = "Notat";
+                strStandard_TableNote = "Notat";
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmal";
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Søk";
+                strStandard_PrimaryConnection = "#Primær tilkobling#";
+                strStandard_Company = "Bedrift";
+                strStandard_OurReference = "Vår referanse";
+                strStandard_YourReference = "Deres referanse";
+                strStandard_Verification = "Verifikasjon";
+                strStandard_SearchString = "Søk ...";
+                strStandard_Terminated = "Avlyst";
+                strStandard_StockTransaction = "Transaksjon";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Opprettet";
+                strStandard_StoredFileDatabase = "Lagret i database";
+                strStandard_StoredFileDirectory = "Lagret i filsystem";
+                strStandard_CreatedFiles = "Opprettede filer";
+                strStandard_None = "---Ingen---";
+            }
+            else if (selectedLanguage == "de")
+            {
+                //Generic strings
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+                strStandard_Order = "Ordre";
+                strStandard_OrderAgreement = "Aftaleordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Gebyrordre";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påmindelse";
+                strStandard_CreditBill = "Kreditfaktura";
+                strStandard_Payment = "Betaling";
+                strStandard_Customer = "Kunde";
+                strStandard_OCRfile = "OCR fil";
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+                strStandard_UnknownFormat = "Ugyldigt format";
+                strStandard_Message = "Meddelelse";
+                strStandard_ErrorMessage = "Fejlmeddelelse";
+                strStandard_QuestionMessage = "Anmodning";
+                strStandard_CouldNotFindAny = "Kunne ikke finde";
+                strStandard_ThatMatchesCriteria = "baseret på udvalgte kriterier";
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påmindelser";
+                strStandard_CreditBills = "Kreditfakturaer";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+                strStandard_DocumentAgreement = "Aftaledokument";
+                strStandard_DocumentsAgreement = "Aftaledokumenter";
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+                strStandard_DocumentCancel = "Opsigelsesbekræftelse";
+                strStandard_DocumentsCancel = "Opsigelsesbekræftelser";
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Aftaleartikel";
+                strStandard_TemplateFee = "Gebyrartikel";
+                strStandard_CancelConfirm = "Opsigelsesbekræftelse";
+                strStandard_Ticket = "Sag";
+                strStandard_Tickets = "Sager";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mailskabelon";
+                strStandard_NewName = "---Ny---";
+                strStandard_Search = "Søg";
+                strStandard_PrimaryConnection = "#Primær forbindelse#";
+                strStandard_Company = "Selskab";
+                strStandard_OurReference = "Vores reference";
+                strStandard_YourReference = "Deres reference";
+                strStandard_Verification = "Verifikation";
+                strStandard_SearchString = "Søg ...";
+                strStandard_Terminated = "Annuleret";
+                strStandard_StockTransaction = "Transaktion";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Oprettet";
+                strStandard_StoredFileDatabase = "Gemt i database";
+                strStandard_StoredFileDirectory = "Gemt i filsystem";
+                strStandard_CreatedFiles = "Oprettede filer";
+                strStandard_None = "---Ingen---";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                //Generic strings
+                strStandard_CustomerName = "Asiakkaan nimi";
+                strStandard_CustomerNumber = "Asiakasnumero";
+                strStandard_OrgNr = "Org. numero";
+                strStandard_Order = "Tilaus";
+                strStandard_OrderAgreement = "Sopimusjärjestys";
+                strStandard_OrderService = "Tuotteen tilaus";
+                strStandard_OrderFee = "Maksutilaus";
+                strStandard_Bill = "Lasku";
+                strStandard_BillRemind = "Muistutus";
+                strStandard_CreditBill = "Luottolaskutus";
+                strStandard_Payment = "Maksu";
+                strStandard_Customer = "Asiakas";
+                strStandard_OCRfile = "OCR-tiedosto";
+                strStandard_All = "Kaikki";
+                strStandard_Yes = "Kyllä";
+                strStandard_No = "Ei";
+                strStandard_UnknownFormat = "Virheellinen muoto";
+                strStandard_Message = "Viesti";
+                strStandard_ErrorMessage = "Virheilmoitus";
+                strStandard_QuestionMessage = "Request";
+                strStandard_CouldNotFindAny = "Ei löydy mitään";
+                strStandard_ThatMatchesCriteria = "valittujen kriteerien perusteella";
+                strStandard_Bills = "Laskut";
+                strStandard_BillReminds = "Muistutukset";
+                strStandard_CreditBills = "Luottolaskut";
+                strStandard_Document = "Asiakirja";
+                strStandard_Documents = "Dokumentit";
+                strStandard_DocumentAgreement = "Sopimusasiakirja";
+                strStandard_DocumentsAgreement = "Sopimusasiakirjat";
+                strStandard_DocumentCustomer = "Asiakastieto";
+                strStandard_DocumentsCustomer = "Asiakastiedostot";
+                strStandard_DocumentCancel = "Lopetuksen vahvistus";
+                strStandard_DocumentsCancel = "Lopetuksen vahvistaminen";
+                strStandard_Offer = "Tarjous / tilaus";
+                strStandard_Offers = "Tarjoukset / tilaukset";
+                strStandard_Template = "Artikkeli";
+                strStandard_TemplateService = "Tuotemalli";
+                strStandard_TemplateAgreement = "Sopimusmalli";
+                strStandard_TemplateFee = "Maksumallit";
+                strStandard_CancelConfirm = "Lopetuksen vahvistus";
+                strStandard_Ticket = "Lippu";
+                strStandard_Tickets = "Liput";
+                strStandard_Note = "Huomaa";
+                strStandard_TableNote = "Huomaa";
+                strStandard_Email = "Sähköposti";
+                strStandard_EmailTemplate = "Sähköpostimalli";
+                strStandard_NewName = "---Uusi---";
+                strStandard_Search = "Haku";
+                strStandard_PrimaryConnection = "#Primäärinen yhteys#";
+                strStandard_Company = "Yritys";
+                strStandard_OurReference = "Referenssimme";
+                strStandard_YourReference = "Viitisi";
+                strStandard_Verification = "Vahvistus";
+                strStandard_SearchString = "Etsi ...";
+                strStandard_Terminated = "Peruutettu";
+                strStandard_StockTransaction = "Tapahtuma";
+                strStandard_Custom = "Mukautettu";
+                strStandard_Files = "Tiedostot";
+                strStandard_TextDocument = "Tekstitiedosto";
+                strStandard_PrintedFile = "Luotu";
+                strStandard_StoredFileDatabase = "Tallennettu tietokantaan";
+                strStandard_StoredFileDirectory = "Tallennettu tiedostojärjestelmä";
+                strStandard_CreatedFiles = "Luotu tiedosto";
+                strStandard_None = "---Ei mitään---";
+            }
+            else
+            {
+                //Generic strings
+                strStandard_CustomerName = "Kundnamn";
+                strStandard_CustomerNumber = "Kundnummer";
+                strStandard_OrgNr = "Organisationsnummer";
+                strStandard_Order = "Order";
+                strStandard_OrderAgreement = "Avtalsorder";
+                strStandard_OrderService = "Produktorder";
+                strStandard_OrderFee = "Avgift";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kreditfaktura";
+                strStandard_Payment = "Inbetalning";
+                strStandard_Customer = "Kund";
+                strStandard_OCRfile = "OCR-fil";
+                strStandard_All = "Alla";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nej";
+                strStandard_UnknownFormat = "Ogiltigt format";
+                strStandard_Message = "Meddelande";
+                strStandard_ErrorMessage = "Felmeddelande";
+                strStandard_QuestionMessage = "Förfrågan";
+                strStandard_CouldNotFindAny = "Fann inga";
+                strStandard_ThatMatchesCriteria = "utifrån valda kriteria";
+                strStandard_Bills = "Fakturor";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kreditfakturor";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokument";
+                strStandard_DocumentAgreement = "Avtalsdokument";
+                strStandard_DocumentsAgreement = "Avtalsdokument";
+                strStandard_DocumentCustomer = "Kunddokument";
+                strStandard_DocumentsCustomer = "Kunddokument";
+                strStandard_DocumentCancel = "Uppsägningsbekräftelse";
+                strStandard_DocumentsCancel = "Uppsägningsbekräftelser";
+                strStandard_Offer = "Offert / Order";
+                strStandard_Offers = "Offerter / Order";
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Avtalsartikel";
+                strStandard_TemplateFee = "Avgiftsartikel";
+                strStandard_CancelConfirm = "Uppsägningsbekräftelse";
+                strStandard_Ticket = "Ärende";
+                strStandard_Tickets = "Ärenden";
+                strStandard_Note = "Ärendenotering";
+                strStandard_TableNote = "Notering";
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmall";
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Sök";
+                strStandard_PrimaryConnection = "#Primär anslutning#";
+                strStandard_Company = "Företag";
+                strStandard_OurReference = "Vår referens";
+                strStandard_YourReference = "Er referens";
+                strStandard_Verification = "Verifikation";
+                strStandard_SearchString = "Sök...";
+                strStandard_Terminated = "Makulerad";
+                strStandard_StockTransaction = "Manuell";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Textdokument";
+                strStandard_PrintedFile = "Skapad";
+                strStandard_StoredFileDatabase = "Lagrad i databas";
+                strStandard_StoredFileDirectory = "Lagrad på filsystem";
+                strStandard_CreatedFiles = "Skapade filer";
+                strStandard_None = "--Ingen--";
+            }
+
+            //Database
+            mainDatabaseTable = new MainDatabaseTables[49];
+            int intCounter = 0;
+            // Every slot is filled with a new object before any Name or ShowName is set. Without
+            // this, the assignments below would hit null entries.
+            for (intCounter = 0; intCounter < mainDatabaseTable.Length; intCounter++)
+            {
+                mainDatabaseTable[intCounter] = new MainDatabaseTables();
+            }
+            // Name holds the table name as stored in the database, identical in every language.
+            // Only ShowName is translated.
+            mainDatabaseTable[00].Name = "AgreementPost";
+            mainDatabaseTable[01].Name = "Bill";
+            mainDatabaseTable[02].Name = "BillRemind";
+            mainDatabaseTable[03].Name = "Campaign";
+            mainDatabaseTable[04].Name = "Company";
+            mainDatabaseTable[05].Name = "CreditAgreementPost";
+            mainDatabaseTable[06].Name = "CreditBill";
+            mainDatabaseTable[07].Name = "CreditFeePost";
+            mainDatabaseTable[08].Name = "CreditServicePost";
+            mainDatabaseTable[09].Name = "Customer";
+            mainDatabaseTable[10].Name = "CustomerGroup";
+            mainDatabaseTable[11].Name = "CustomerGroupPost";
+            mainDatabaseTable[12].Name = "CustomerTransaction";
+            mainDatabaseTable[13].Name = "DocumentAgreement";
+            mainDatabaseTable[14].Name = "DocumentAgreementPost";
+            mainDatabaseTable[15].Name = "DocumentCancel";
+            mainDatabaseTable[16].Name = "DocumentCancelPost";
+            mainDatabaseTable[17].Name = "DocumentCustomer";
+            mainDatabaseTable[18].Name = "FeePost";
+            mainDatabaseTable[19].Name = "FileLink";
+            mainDatabaseTable[20].Name = "Log";
+            mainDatabaseTable[21].Name = "Note";
+            mainDatabaseTable[22].Name = "OCRfile";
+            mainDatabaseTable[23].Name = "OCRProfile";
+            mainDatabaseTable[24].Name = "OCRProfileCompany";
+            mainDatabaseTable[25].Name = "OCRProfileCurrency";
+            mainDatabaseTable[26].Name = "OrderAgreement";
+            mainDatabaseTable[27].Name = "OrderFee";
+            mainDatabaseTable[28].Name = "OrderService";
+            mainDatabaseTable[29].Name = "OurReference";
+            mainDatabaseTable[30].Name = "Payment";
+            mainDatabaseTable[31].Name = "SearchOrderAgreement";
+            mainDatabaseTable[32].Name = "SearchOrderAgreementResult";
+            mainDatabaseTable[33].Name = "ServicePost";
+            mainDatabaseTable[34].Name = "SqlTransactionLog";
+            mainDatabaseTable[35].Name = "Supplier";
+            mainDatabaseTable[36].Name = "TableNote";
+            mainDatabaseTable[37].Name = "TemplateAgreement";
+            mainDatabaseTable[38].Name = "TemplateFee";
+            mainDatabaseTable[39].Name = "TemplateService";
+            mainDatabaseTable[40].Name = "Ticket";
+            mainDatabaseTable[41].Name = "Vat";
+            mainDatabaseTable[42].Name = "Verification";
+            mainDatabaseTable[43].Name = "VerificationAccount";
+            mainDatabaseTable[44].Name = "VerificationPost";
+            mainDatabaseTable[45].Name = "VerificationTemplate";
+            mainDatabaseTable[46].Name = "VerificationTemplatePost";
+            mainDatabaseTable[47].Name = "YourReference";
+            mainDatabaseTable[48].Name = "Offer";
+            // Tables that have a matching generic label reuse it, so a table shows the same word
+            // as the rest of the interface. These copy the string values at this moment, which is
+            // why the labels must be filled in first. Changing a label later does not update these
+            // names.
+            mainDatabaseTable[01].ShowName = strStandard_Bill;
+            mainDatabaseTable[02].ShowName = strStandard_BillRemind;
+            mainDatabaseTable[04].ShowName = strStandard_Company;
+            mainDatabaseTable[06].ShowName = strStandard_CreditBill;
+            mainDatabaseTable[09].ShowName = strStandard_Customer;
+            mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+            mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+            mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+            mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+            mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+            mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+            mainDatabaseTable[28].ShowName = strStandard_OrderService;
+            mainDatabaseTable[29].ShowName = strStandard_OurReference;
+            mainDatabaseTable[30].ShowName = strStandard_Payment;
+            mainDatabaseTable[36].ShowName = strStandard_TableNote;
+            mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+            mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+            mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+            mainDatabaseTable[40].ShowName = strStandard_Ticket;
+            mainDatabaseTable[42].ShowName = strStandard_Verification;
+            mainDatabaseTable[47].ShowName = strStandard_YourReference;
+            mainDatabaseTable[48].ShowName = strStandard_Offer;
+
+            // The remaining tables get display names that exist only here. Each branch must cover
+            // the same indices, 0, 3, 5, 7, 8, 10 to 12, 14, 16, 18 to 21, 23 to 25, 31 to 35, 41
+            // and 43 to 46, or those tables keep no display name in that language.
+            if (selectedLanguage == "en")
+            {
+                mainDatabaseTable[00].ShowName = "Contract item";
+                mainDatabaseTable[03].ShowName = "Campaign";
+                // The credit tables at indices 5, 7 and 8 share one display name, so users cannot
+                // tell them apart by display name alone. Code must tell them apart by Name.
+                mainDatabaseTable[05].ShowName = "Credit invoice item";
+                mainDatabaseTable[07].ShowName = "Credit invoice item";
+                mainDatabaseTable[08].ShowName = "Credit invoice item";
+                mainDatabaseTable[10].ShowName = "Customer group";
+                mainDatabaseTable[11].ShowName = "Customer group item";
+                mainDatabaseTable[12].ShowName = "Customer transaction";
+                mainDatabaseTable[14].ShowName = "Contract document item";
+                mainDatabaseTable[16].ShowName = "Termination document item";
+                // Indices 18 and 33 also share one display name. The same holds for 24 and 25 in
+                // most languages.
+                mainDatabaseTable[18].ShowName = "Invoice item";
+                mainDatabaseTable[19].ShowName = "File path";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Ticket note";
+                mainDatabaseTable[23].ShowName = "OCR profile";
+                mainDatabaseTable[24].ShowName = "OCR profile item";
+                mainDatabaseTable[25].ShowName = "OCR Profile item";
+                mainDatabaseTable[31].ShowName = "Search profile";
+                mainDatabaseTable[32].ShowName = "Search results";
+                mainDatabaseTable[33].ShowName = "Invoice item";
+                mainDatabaseTable[34].ShowName = "Database log";
+                mainDatabaseTable[35].ShowName = "Supplier";
+                mainDatabaseTable[41].ShowName = "VAT";
+                mainDatabaseTable[43].ShowName = "Account";
+                mainDatabaseTable[44].ShowName = "Verification item";
+                mainDatabaseTable[45].ShowName = "Verification template";
+                mainDatabaseTable[46].ShowName = "Verification template item";
+            }
+            else if (selectedLanguage == "no")
+            {
+                mainDatabaseTable[00].ShowName = "Avtaleoppføring";
+                mainDatabaseTable[03].ShowName = "Kampanje";
+                mainDatabaseTable[05].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[07].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[08].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[10].ShowName = "Klientgruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferanse";
+                mainDatabaseTable[12].ShowName = "Kundetransaksjon";
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreferanse";
+                mainDatabaseTable[16].ShowName = "Oppsigelsebekreftelsereferanse";
+                mainDatabaseTable[18].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[19].ShowName = "Filbane";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Saksnotat";
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[25].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[31].ShowName = "Søkprofil";
+                mainDatabaseTable[32].ShowName = "Søkeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[34].ShowName = "Databaselogg";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[41].ShowName = "MVA";
+                mainDatabaseTable[43].ShowName = "Bokføringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikasjonsreferanse";
+                mainDatabaseTable[45].ShowName = "Verifikasjonsmal";
+                mainDatabaseTable[46].ShowName = "Verifikasjonsmalreferanse";
+            }
+            else if (selectedLanguage == "de")
+            {
+                mainDatabaseTable[00].ShowName = "Kontraktselement";
+                mainDatabaseTable[03].ShowName = "Kampagne";
+                mainDatabaseTable[05].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[07].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[08].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[10].ShowName = "Kundegruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferance";
+                mainDatabaseTable[12].ShowName = "Kundetransaktion";
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreference";
+                mainDatabaseTable[16].ShowName = "Opsigelsebekræftelsereference";
+                mainDatabaseTable[18].ShowName = "Fakturaelement";
+                mainDatabaseTable[19].ShowName = "Filsti";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Sag note";
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreference";
+                mainDatabaseTable[25].ShowName = "OCR-profilreference";
+                mainDatabaseTable[31].ShowName = "Søgeprofil";
+                mainDatabaseTable[32].ShowName = "Søgeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaelement";
+                mainDatabaseTable[34].ShowName = "Databaselog";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[43].ShowName = "Konto";
+                mainDatabaseTable[44].ShowName = "Verifikationsreference";
+                mainDatabaseTable[45].ShowName = "Verifikationsskabelon";
+                mainDatabaseTable[46].ShowName = "Verifikationsskabelonreference";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                mainDatabaseTable[00].ShowName = "Sopimusosa";
+                mainDatabaseTable[03].ShowName = "Kampanja";
+                mainDatabaseTable[05].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[07].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[08].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[10].ShowName = "Asiakasryhmä";
+                mainDatabaseTable[11].ShowName = "Asiakasryhmän kohde";
+                mainDatabaseTable[12].ShowName = "Asiakkaan tapahtuma";
+                mainDatabaseTable[14].ShowName = "Sopimusasiakirjan kohde";
+                mainDatabaseTable[16].ShowName = "Lopetusasiakirjan kohde";
+                mainDatabaseTable[18].ShowName = "Laskuosa";
+                mainDatabaseTable[19].ShowName = "Tiedostopolku";
+                mainDatabaseTable[20].ShowName = "Kirjaudu";
+                mainDatabaseTable[21].ShowName = "Lipputiedot";
+                mainDatabaseTable[23].ShowName = "OCR-profiili";
+                mainDatabaseTable[24].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[25].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[31].ShowName = "Etsi profiili";
+                mainDatabaseTable[32].ShowName = "Hakutulokset";
+                mainDatabaseTable[33].ShowName = "Laskun kohde";
+                mainDatabaseTable[34].ShowName = "Tietokantalogi";
+                mainDatabaseTable[35].ShowName = "Toimittaja";
+                mainDatabaseTable[41].ShowName = "ALV";
+                mainDatabaseTable[43].ShowName = "Tili";
+                mainDatabaseTable[44].ShowName = "Vahvistuskoodi";
+                mainDatabaseTable[45].ShowName = "Vertailumalli";
+                mainDatabaseTable[46].ShowName = "Vertailumallin kohde";
+            }
+            else
+            {
+                mainDatabaseTable[00].ShowName = "Avtalspost";
+                mainDatabaseTable[03].ShowName = "Kampanj";
+                mainDatabaseTable[05].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[07].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[08].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[10].ShowName = "Kundgrupp";
+                mainDatabaseTable[11].ShowName = "Kundgruppspost";
+                mainDatabaseTable[12].ShowName = "Kundtransaktion";
+                mainDatabaseTable[14].ShowName = "Avtalsdokumentspost";
+                mainDatabaseTable[16].ShowName = "Uppsägningsbekräftelsespost";
+                mainDatabaseTable[18].ShowName = "Fakturapost";
+                mainDatabaseTable[19].ShowName = "Fillänk";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Ärendenotering";
+                mainDatabaseTable[23].ShowName = "OCR Profil";
+                mainDatabaseTable[24].ShowName = "OCR Profilspost";
+                mainDatabaseTable[25].ShowName = "OCR Profilspost";
+                mainDatabaseTable[31].ShowName = "Sökprofil";
+                mainDatabaseTable[32].ShowName = "Sökresultat";
+                mainDatabaseTable[33].ShowName = "Fakturapost";
+                mainDatabaseTable[34].ShowName = "Databaslogg";
+                mainDatabaseTable[35].ShowName = "Leverantör";
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[43].ShowName = "Bokföringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikationspost";
+                mainDatabaseTable[45].ShowName = "Verifikationsmall";
+                mainDatabaseTable[46].ShowName = "Verifikationsmallspost";
+            }
+        }
+    }
+}

@@ -1,0 +1,1008 @@
+using System;
+using System.Globalization;
+using System.Drawing;
+using BarcodeLib;
+using System.IO;
+using System.Net.Mail;
+using System.Net.NetworkInformation;
+using System.Windows.Forms.DataVisualization.Charting;
+
+using System.Collections.Concurrent;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.Linq;
+using System.Management;
+using System.Security.Cryptography.X509Certificates;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+
+using System.Security.Authentication;
+
+namespace Ekonomi
+{
+	public partial class CustomerGroupAdvanced : Form
+	{ 
+		#region DeclareCommonParameters
+
+		/// <summary>
+		/// Fills every form-wide default in one pass: the program identity, folder paths,
+		/// connection limits, empty file and mail settings, the interface texts for the selected
+		/// language, and the table list with display names. The directory lines add fixed subfolder
+		/// names to mainDirectory, so mainDirectory must already be set before this runs, or every
+		/// path starts from whatever value it holds at that time. The interface texts are set
+		/// before the table display names because many ShowName values are copied from those texts.
+		/// </summary>
+		private void DeclareCommonParameters()
+		{
+			// The version date is built inside a try block. If building it throws, the catch
+			// stores the current date minus ten years instead. This means thisProgramVersionDate
+			// is always set to some date, and code that reads it never sees the default DateTime.
+			try
+			{
+				thisProgramName = "EconExact";
+				thisProgramVersion = "1.2.5.6";
+				// The year, month and day arguments are passed through Convert.ToInt32. Any new
+				// value must still form a valid calendar date, or the fallback in the catch block
+				// is used instead.
+				DateTime programVersionDate = new DateTime(Convert.ToInt32(2021), Convert.ToInt32(3), Convert.ToInt32(12));
+                thisProgramVersionDate = programVersionDate;
+			} catch(Exception) { DateTime dtTmp = DateTime.Now; dtTmp = dtTmp.AddYears(-10); thisProgramVersionDate = dtTmp; }
+
+			// Release or Debug
+			releaseVersion = true;
+
+			// Register
+			serverKey = "SERVER_KEY_PLACEHOLDER";
+			// The pipe name is a fixed literal that is the same on every machine. Any process that
+			// connects to this pipe must use exactly the same string.
+			serverPipe = "EconExact1";
+			userDefinedServerKey = "";
+
+			// Declare Common Directories
+			formDirectory = mainDirectory + "Form\\";
+			// Each path ends in a backslash, so callers can append a file name directly. For
+			// example, mainDirectory + "Temp\\" + "a.pdf" gives the Temp folder plus the file
+			// name. Keep the trailing backslash on any new path.
+			tempDirectory = mainDirectory + "Temp\\";
+			serverDirectory = mainDirectory + "Server\\";
+			binDirectory = mainDirectory + "BIN\\";
+			resourcesDirectory = mainDirectory + "Resources\\";
+			exeDirectory = mainDirectory + "EXE\\";
+			databaseDirectory = mainDirectory + "Databases\\";
+			backupDirectory = mainDirectory + "Backups\\";
+			templateDirectory = mainDirectory + "Templates\\";
+			webDirectory = mainDirectory + "COM\\";
+
+			// Connection settings
+			maxLoadAttempts = 3;
+			// The load and save attempt limits are kept separate from maxConnectionAttempt below,
+			// so changing one limit does not affect the others.
+			maxSaveAttempts = 3;
+			timeBetweenSaveLoad = 500;
+			// These three colours mark the state of an edited text field: changed, saved, or
+			// invalid.
+			colorChangedText = Color.DarkGreen;
+			colorSavedText = Color.Black;
+			colorInvalidText = Color.DarkRed;
+
+			// Server Sql Log-in Informations;
+			boolLocalServer = false;
+			// All login and server values start empty or false here. Real values must be set
+			// later, before any connection is attempted.
+			currentServer = "";
+			currentConnectionName = "";
+			currentUserName = "";
+			currentUserPassword = "";
+			boolTcpClient = false;
+			currentTcpIPAdress = "";
+			// Port 0 marks that no TCP port has been chosen yet, to match boolTcpClient being
+			// false.
+			currentTcpPort = 0;
+
+			//Other Parameters	
+			toolTipListView = new ToolTip();
+			// The history query string starts empty, so the first history read has no previous
+			// query to reuse.
+			strHistorySqlQuery = "";
+
+			// The attempt counter starts at zero. It is compared against maxConnectionAttempt,
+			// which allows up to six tries.
+			connectionAttempt = 0;
+			maxConnectionAttempt = 6;
+			useAdvancedFileSettings = false;
+			fileNameFileSettings = "";
+			fileNameFileUsers = "";
+			localIpAddress = "";
+			// The machine name and user name are read once, at start-up. A change made later in
+			// the session is not picked up until the form initialises again.
+			localMachineName = Environment.MachineName;
+			localUserName = Environment.UserName;
+
+			// SQL text uses the invariant culture, so numbers sent to the database are formatted
+			// the same way whatever culture the user runs under. For example, 1.2 is always
+			// written with a dot.
+			cultureSql = CultureInfo.InvariantCulture;
+			strDecimal = "";
+			// This finds the decimal separator of the current culture by formatting a known value.
+			// Convert.ToString(1.2) gives "1,2" under a comma culture and "1.2" under a dot
+			// culture.
+			double doubleTest = 1.2;
+			string strDoubleTest = Convert.ToString(doubleTest);
+			// If the formatted text contains neither a comma nor a dot, strDecimal stays an empty
+			// string. Code that uses strDecimal has to allow for that empty value.
+			if (strDoubleTest.Contains(",") == true)
+			{
+				strDecimal = ",";
+			}
+			// The dot is checked after the comma, so the dot wins if both characters were ever
+			// present in the text.
+			if (strDoubleTest.Contains(".") == true)
+			{
+				strDecimal = ".";
+			}
+
+			// The language code chosen here selects every text branch below. Only "en", "no", "de"
+			// and "fi" are matched explicitly. Any other value, including an empty one, falls
+			// through to the Swedish texts in the final else branch.
+			selectedLanguage = GetSelectedLanguage();
+
+			// Special
+			saveFileNameBill = "";
+			saveFileNameBillRemind = "";
+			saveFileNameCreditBill = "";
+			saveFilePathBill = "";
+			saveFilePathBillRemind = "";
+			saveFilePathCreditBill = "";
+			saveFileNameDocumentCustomer = "";
+			saveFileNameDocumentAgreement = "";
+			saveFileNameDocumentCancel = "";
+			saveFilePathDocumentCustomer = "";
+			saveFilePathDocumentAgreement = "";
+			saveFilePathDocumentCancel = "";
+			saveFileNameOffer = "";
+			saveFilePathOffer = "";
+
+			// The PDF passwords and metadata start empty. Whatever code later writes the PDF reads
+			// these values from here.
+			pdfUserPassword = "";
+			pdfOwnerPassword = "";
+			pdfTitle = "";
+			pdfAuthor = "";
+			pdfSubject = "";
+			pdfKeywords = "";
+
+			sqlOrderResults = "";
+			// The mail settings start empty. emailPort is stored as a string, so it has to be
+			// converted to a number before it is used as a port.
+			emailSmptServer = "";
+			emailPort = "";
+			emailPickupDirectoryLocation = "";
+			emailFileName = "";
+			emailUsername = "";
+			emailPassword = "";
+			cultureName = "";
+			noteFileFolder = "";
+			customerFileFolder = "";
+
+			// Text Document
+			saveFileNameTextDocument = "";
+			saveFilePathTextDocument = "";
+
+			// Tableview Strings
+			strStandard_CustomerName = "";
+			strStandard_CustomerNumber = "";
+			strStandard_OrgNr = "";
+
+			strStandard_Order = "";
+			strStandard_OrderAgreement = "";
+			strStandard_OrderService = "";
+			strStandard_OrderFee = "";
+
+			strStandard_Bill = "";
+			strStandard_BillRemind = "";
+			strStandard_CreditBill = "";
+			strStandard_Payment = "";
+			strStandard_Customer = "";
+			strStandard_OCRfile = "";
+
+			strStandard_All = "";
+			strStandard_Yes = "";
+			strStandard_No = "";
+			strStandard_UnknownFormat = "";
+			strStandard_Message = "";
+			strStandard_ErrorMessage = "";
+			strStandard_QuestionMessage = "";
+			strStandard_CouldNotFindAny = "";
+			strStandard_ThatMatchesCriteria = "";
+
+			strStandard_Bills = "";
+			strStandard_BillReminds = "";
+			strStandard_CreditBills = "";
+			strStandard_Document = "";
+			strStandard_Documents = "";
+			strStandard_DocumentAgreement = "";
+			strStandard_DocumentsAgreement = "";
+			strStandard_DocumentCustomer = "";
+			strStandard_DocumentsCustomer = "";
+			strStandard_DocumentCancel = "";
+			strStandard_DocumentsCancel = "";
+			strStandard_Offer = "";
+			strStandard_Offers = "";
+			strStandard_Template = "";
+			strStandard_TemplateService = "";
+			strStandard_TemplateAgreement = "";
+			strStandard_TemplateFee = "";
+			strStandard_CancelConfirm = "";
+			strStandard_Ticket = "";
+			strStandard_Tickets = "";
+			strStandard_Note = "";
+			strStandard_TableNote = "";
+			strStandard_Email = "";
+			strStandard_EmailTemplate = "";
+
+			strStandard_NewName = "";
+			strStandard_Search = "";
+			strStandard_PrimaryConnection = "";
+			strStandard_Company = "";
+			strStandard_OurReference = "";
+			strStandard_YourReference = "";
+			strStandard_Verification = "";
+			strStandard_SearchString = "";
+            strStandard_Terminated = "";
+			strStandard_StockTransaction = "";
+			strStandard_Custom = "";
+			strStandard_Files = "";
+			strStandard_TextDocument = "";
+			strStandard_PrintedFile = "";
+			strStandard_StoredFileDatabase = "";
+			strStandard_StoredFileDirectory = "";
+			strStandard_CreatedFiles = "";
+			strStandard_None = "";
+
+			// En
+			if (selectedLanguage == "en")
+			{
+				// The English branch. Keep the set of assigned fields the same as in the other
+				// four branches.
+				strStandard_CustomerName = "Customer name";
+				strStandard_CustomerNumber = "Customer number";
+				strStandard_OrgNr = "Org. number";
+
+				strStandard_Order = "Order";
+				strStandard_OrderAgreement = "Contract order";
+				strStandard_OrderService = "Product order";
+				strStandard_OrderFee = "Fee order";
+
+				strStandard_Bill = "Invoice";
+				strStandard_BillRemind = "Reminder";
+				strStandard_CreditBill = "Credit invoice";
+				strStandard_Payment = "Payment";
+				strStandard_Customer = "Customer";
+				strStandard_OCRfile = "OCR file";
+
+				strStandard_All = "All";
+				strStandard_Yes = "Yes";
+				strStandard_No = "No";
+				strStandard_UnknownFormat = "Invalid format";
+				strStandard_Message = "Message";
+				strStandard_ErrorMessage = "Error message";
+				strStandard_QuestionMessage = "Request";
+				// The English text ends with a space, while the other languages' versions of this
+				// text do not. Any code that joins this text with strStandard_ThatMatchesCriteria
+				// gets different spacing depending on the language.
+				strStandard_CouldNotFindAny = "Could not find any ";
+				strStandard_ThatMatchesCriteria = "based on selected criteria";
+
+				strStandard_Bills = "Invoices";
+				strStandard_BillReminds = "Reminders";
+				strStandard_CreditBills = "Credit invoices";
+				strStandard_Document = "Document";
+				strStandard_Documents = "Documents";
+				strStandard_DocumentAgreement = "Contract document";
+				strStandard_DocumentsAgreement = "Agreement documents";
+				strStandard_DocumentCustomer = "Customer document";
+				strStandard_DocumentsCustomer = "Customer documents";
+				strStandard_DocumentCancel = "Termination confirmation";
+				strStandard_DocumentsCancel = "Termination confirmations";
+				strStandard_Offer = "Offer / Order";
+				strStandard_Offers = "Offers / Orders";
+				strStandard_Template = "Article";
+				strStandard_TemplateService = "Product template";
+				strStandard_TemplateAgreement = "Contract template";
+				strStandard_TemplateFee = "Fee template";
+				strStandard_CancelConfirm = "Termination confirmation";
+				strStandard_Ticket = "Ticket";
+				strStandard_Tickets = "Tickets";
+				strStandard_Note = "Note";
+				strStandard_TableNote = "Note";
+				strStandard_Email = "E-mail";
+				strStandard_EmailTemplate = "E-mail template";
+
+				// The "new" and "none" marker texts differ from language to language, and even in
+				// how many dashes they use. Any comparison against them must use these fields,
+				// never a fixed literal.
+				strStandard_NewName = "---New---";
+				strStandard_Search = "Search";
+				// The primary connection label is wrapped in # characters in every language, which
+				// keeps it visually apart from ordinary connection names.
+				strStandard_PrimaryConnection = "#Primary Connection#";
+				strStandard_Company = "Company";
+				strStandard_OurReference = "Our reference";
+				strStandard_YourReference = "Your reference";
+				strStandard_Verification = "Verification";
+				strStandard_SearchString = "Search ...";
+                strStandard_Terminated = "Canceled";
+				strStandard_StockTransaction = "Transaction";
+				strStandard_Custom = "Custom";
+				strStandard_Files = "Files";
+				strStandard_TextDocument = "Text document";
+				strStandard_PrintedFile = "Created";
+				strStandard_StoredFileDatabase = "Stored in database";
+				strStandard_StoredFileDirectory = "Stored file system";
+				strStandard_CreatedFiles = "Created files";
+				strStandard_None = "--None---";
+			}
+			// No
+			else if(selectedLanguage == "no")
+			{
+				// The "no" branch. It assigns the same fields as the English branch.
+				strStandard_CustomerName = "Kundenavn";
+				strStandard_CustomerNumber = "Kundenummer";
+				strStandard_OrgNr = "Org. nummer";
+
+				strStandard_Order = "Ordre";
+				strStandard_OrderAgreement = "Avtalsordre";
+				strStandard_OrderService = "Produktordre";
+				strStandard_OrderFee = "Avgiftsordre";
+
+				strStandard_Bill = "Faktura";
+				strStandard_BillRemind = "Påminnelse";
+				strStandard_CreditBill = "Kredittfaktura";
+				strStandard_Payment = "Betaling";
+				strStandard_Customer = "Kunde";
+				strStandard_OCRfile = "OCR fil";
+
+				strStandard_All = "Alle";
+				strStandard_Yes = "Ja";
+				strStandard_No = "Nei";
+				strStandard_UnknownFormat = "Ugyldig format";
+				strStandard_Message = "Melding";
+				strStandard_ErrorMessage = "Feilmelding";
+				// In this branch the question text is left as the English word "Request".
+				strStandard_QuestionMessage = "Request";
+				strStandard_CouldNotFindAny = "Fant ingen";
+				strStandard_ThatMatchesCriteria = "Basert på utvalgte kriterier";
+
+				strStandard_Bills = "Fakturaer";
+				strStandard_BillReminds = "Påminnelser";
+				strStandard_CreditBills = "Kredittfakturaer";
+				strStandard_Document = "Dokument";
+				strStandard_Documents = "Dokumenter";
+				strStandard_DocumentAgreement = "Avtaledokument";
+				strStandard_DocumentsAgreement = "Avtaledokumenter";
+
+				strStandard_DocumentCustomer = "Kundedokument";
+				strStandard_DocumentsCustomer = "Kundedokumenter";
+				strStandard_DocumentCancel = "Oppsigelsebekreftelse";
+				strStandard_DocumentsCancel = "Oppsigelsebekreftelser";
+				strStandard_Offer = "Ordre / Tilbud";
+				strStandard_Offers = "Ordrer / Tilbud";
+				strStandard_Template = "Artikkel";
+				strStandard_TemplateService = "Produktartikkel";
+				strStandard_TemplateAgreement = "Avtaleartikkel";
+				strStandard_TemplateFee = "Avgiftartikkel";
+				strStandard_CancelConfirm = "Oppsigelsebekreftelse";
+				strStandard_Ticket = "Sak";
+				strStandard_Tickets = "Saker";
+				strStandard_Note = "Notat";
+				strStandard_TableNote = "Notat";
+				strStandard_Email = "E-post";
+				strStandard_EmailTemplate = "E-postmal";
+
+				strStandard_NewName = "--Ny--";
+				strStandard_Search = "Søk";
+				strStandard_PrimaryConnection = "#Primær tilkobling#";
+				strStandard_Company = "Bedrift";
+				strStandard_OurReference = "Vår referanse";
+				strStandard_YourReference = "Deres referanse";
+				strStandard_Verification = "Verifikasjon";
+				strStandard_SearchString = "Søk ...";
+                strStandard_Terminated = "Avlyst";
+				strStandard_StockTransaction = "Transaksjon";
+				strStandard_Custom = "Egen";
+				strStandard_Files = "Filer";
+				strStandard_TextDocument = "Tekstdokument";
+				strStandard_PrintedFile = "Opprettet";
+				strStandard_StoredFileDatabase = "Lagret i database";
+				strStandard_StoredFileDirectory = "Lagret i filsystem";
+				strStandard_CreatedFiles = "Opprettede filer";
+				strStandard_None = "---Ingen---";
+			}
+			// Dk
+			else if (selectedLanguage == "de")
+			{
+				// The branch for the language code "de". It assigns the same fields as the other
+				// branches, with its own texts.
+				strStandard_CustomerName = "Kundenavn";
+				strStandard_CustomerNumber = "Kundenummer";
+				strStandard_OrgNr = "Org. nummer";
+
+				strStandard_Order = "Ordre";
+				strStandard_OrderAgreement = "Aftaleordre";
+				strStandard_OrderService = "Produktordre";
+				strStandard_OrderFee = "Gebyrordre";
+
+				strStandard_Bill = "Faktura";
+				strStandard_BillRemind = "Påmindelse";
+				strStandard_CreditBill = "Kreditfaktura";
+				strStandard_Payment = "Betaling";
+				strStandard_Customer = "Kunde";
+				strStandard_OCRfile = "OCR fil";
+
+				strStandard_All = "Alle";
+				strStandard_Yes = "Ja";
+				strStandard_No = "Nei";
+				strStandard_UnknownFormat = "Ugyldigt format";
+				strStandard_Message = "Meddelelse";
+				strStandard_ErrorMessage = "Fejlmeddelelse";
+				strStandard_QuestionMessage = "Anmodning";
+				strStandard_CouldNotFindAny = "Kunne ikke finde";
+				strStandard_ThatMatchesCriteria = "baseret på udvalgte kriterier";
+
+				strStandard_Bills = "Fakturaer";
+				strStandard_BillReminds = "Påmindelser";
+				strStandard_CreditBills = "Kreditfakturaer";
+				strStandard_Document = "Dokument";
+				strStandard_Documents = "Dokumenter";
+				strStandard_DocumentAgreement = "Aftaledokument";
+				strStandard_DocumentsAgreement = "Aftaledokumenter";
+				strStandard_DocumentCustomer = "Kundedokument";
+				strStandard_DocumentsCustomer = "Kundedokumenter";
+				strStandard_DocumentCancel = "Opsigelsesbekræftelse";
+				strStandard_DocumentsCancel = "Opsigelsesbekræftelser";
+				strStandard_Offer = "Ordre / Tilbud";
+				strStandard_Offers = "Ordrer / Tilbud";
+				strStandard_Template = "Artikel";
+				strStandard_TemplateService = "Produktartikel";
+				strStandard_TemplateAgreement = "Aftaleartikel";
+				strStandard_TemplateFee = "Gebyrartikel";
+				strStandard_CancelConfirm = "Opsigelsesbekræftelse";
+				strStandard_Ticket = "Sag";
+				strStandard_Tickets = "Sager";
+				strStandard_Note = "Note";
+				strStandard_TableNote = "Note";
+				strStandard_Email = "E-mail";
+				strStandard_EmailTemplate = "E-mailskabelon";
+
+				strStandard_NewName = "---Ny---";
+				strStandard_Search = "Søg";
+				strStandard_PrimaryConnection = "#Primær forbindelse#";
+				strStandard_Company = "Selskab";
+				strStandard_OurReference = "Vores reference";
+				strStandard_YourReference = "Deres reference";
+				strStandard_Verification = "Verifikation";
+				strStandard_SearchString = "Søg ...";
+                strStandard_Terminated = "Annuleret";
+				strStandard_StockTransaction = "Transaktion";
+				strStandard_Custom = "Egen";
+				strStandard_Files = "Filer";
+				strStandard_TextDocument = "Tekstdokument";
+				strStandard_PrintedFile = "Oprettet";
+				strStandard_StoredFileDatabase = "Gemt i database";
+				strStandard_StoredFileDirectory = "Gemt i filsystem";
+				strStandard_CreatedFiles = "Oprettede filer";
+				strStandard_None = "---Ingen---";
+			}
+			// Fi
+			else if (selectedLanguage == "fi")
+			{
+				// The "fi" branch. It assigns the same fields as the other branches.
+				strStandard_CustomerName = "Asiakkaan nimi";
+				strStandard_CustomerNumber = "Asiakasnumero";
+				strStandard_OrgNr = "Org. numero";
+
+				strStandard_Order = "Tilaus";
+				strStandard_OrderAgreement = "Sopimusjärjestys";
+				strStandard_OrderService = "Tuotteen tilaus";
+				strStandard_OrderFee = "Maksutilaus";
+
+				strStandard_Bill = "Lasku";
+				strStandard_BillRemind = "Muistutus";
+				strStandard_CreditBill = "Luottolaskutus";
+				strStandard_Payment = "Maksu";
+				strStandard_Customer = "Asiakas";
+				strStandard_OCRfile = "OCR-tiedosto";
+
+				strStandard_All = "Kaikki";
+				strStandard_Yes = "Kyllä";
+				strStandard_No = "Ei";
+				strStandard_UnknownFormat = "Virheellinen muoto";
+				strStandard_Message = "Viesti";
+				strStandard_ErrorMessage = "Virheilmoitus";
+				strStandard_QuestionMessage = "Request";
+				strStandard_CouldNotFindAny = "Ei löydy mitään";
+				strStandard_ThatMatchesCriteria = "valittujen kriteerien perusteella";
+
+				strStandard_Bills = "Laskut";
+				strStandard_BillReminds = "Muistutukset";
+				strStandard_CreditBills = "Luottolaskut";
+				strStandard_Document = "Asiakirja";
+				strStandard_Documents = "Dokumentit";
+				strStandard_DocumentAgreement = "Sopimusasiakirja";
+				strStandard_DocumentsAgreement = "Sopimusasiakirjat";
+				strStandard_DocumentCustomer = "Asiakastieto";
+				strStandard_DocumentsCustomer = "Asiakastiedostot";
+				strStandard_DocumentCancel = "Lopetuksen vahvistus";
+				strStandard_DocumentsCancel = "Lopetuksen vahvistaminen";
+				strStandard_Offer = "Tarjous / tilaus";
+				strStandard_Offers = "Tarjoukset / tilaukset";
+				strStandard_Template = "Artikkeli";
+				strStandard_TemplateService = "Tuotemalli";
+				strStandard_TemplateAgreement = "Sopimusmalli";
+				strStandard_TemplateFee = "Maksumallit";
+				strStandard_CancelConfirm = "Lopetuksen vahvistus";
+				strStandard_Ticket = "Lippu";
+				strStandard_Tickets = "Liput";
+				strStandard_Note = "Huomaa";
+				strStandard_TableNote = "Huomaa";
+				strStandard_Email = "Sähköposti";
+				strStandard_EmailTemplate = "Sähköpostimalli";
+
+				strStandard_NewName = "---Uusi---";
+				strStandard_Search = "Haku";
+				strStandard_PrimaryConnection = "#Primäärinen yhteys#";
+				strStandard_Company = "Yritys";
+				strStandard_OurReference = "Referenssimme";
+				strStandard_YourReference = "Viitisi";
+				strStandard_Verification = "Vahvistus";
+				strStandard_SearchString = "Etsi ...";
+                strStandard_Terminated = "Peruutettu";
+				strStandard_StockTransaction = "Tapahtuma";
+				strStandard_Custom = "Mukautettu";
+				strStandard_Files = "Tiedostot";
+				strStandard_TextDocument = "Tekstitiedosto";
+				strStandard_PrintedFile = "Luotu";
+				strStandard_StoredFileDatabase = "Tallennettu tietokantaan";
+				strStandard_StoredFileDirectory = "Tallennettu tiedostojärjestelmä";
+				strStandard_CreatedFiles = "Luotu tiedosto";
+				strStandard_None = "---Ei mitään---";
+			}
+			// Sv
+			else
+			{
+				// This is the fallback branch for every language code not matched above, so these
+				// texts are what users see whenever the code is unknown.
+				strStandard_CustomerName = "Kundnamn";
+				strStandard_CustomerNumber = "Kundnummer";
+				strStandard_OrgNr = "Organisationsnummer";
+
+				strStandard_Order = "Order";
+				strStandard_OrderAgreement = "Avtalsorder";
+				strStandard_OrderService = "Produktorder";
+				strStandard_OrderFee = "Avgift";
+
+				strStandard_Bill = "Faktura";
+				strStandard_BillRemind = "Påminnelse";
+				strStandard_CreditBill = "Kreditfaktura";
+				strStandard_Payment = "Inbetalning";
+				strStandard_Customer = "Kund";
+				strStandard_OCRfile = "OCR-fil";
+
+				strStandard_All = "Alla";
+				strStandard_Yes = "Ja";
+				strStandard_No = "Nej";
+				strStandard_UnknownFormat = "Ogiltigt format";
+				strStandard_Message = "Meddelande";
+				strStandard_ErrorMessage = "Felmeddelande";
+				strStandard_QuestionMessage = "Förfrågan";
+				strStandard_CouldNotFindAny = "Fann inga";
+				strStandard_ThatMatchesCriteria = "utifrån valda kriteria";
+
+				strStandard_Bills = "Fakturor";
+				strStandard_BillReminds = "Påminnelser";
+				strStandard_CreditBills = "Kreditfakturor";
+				strStandard_Document = "Dokument";
+				// Here the singular and plural forms of several document texts are the same word.
+				// Code must not tell singular from plural by comparing the displayed text.
+				strStandard_Documents = "Dokument";
+				strStandard_DocumentAgreement = "Avtalsdokument";
+				strStandard_DocumentsAgreement = "Avtalsdokument";
+				strStandard_DocumentCustomer = "Kunddokument";
+				strStandard_DocumentsCustomer = "Kunddokument";
+				strStandard_DocumentCancel = "Uppsägningsbekräftelse";
+				strStandard_DocumentsCancel = "Uppsägningsbekräftelser";
+				strStandard_Offer = "Offert / Order";
+				strStandard_Offers = "Offerter / Order";
+				strStandard_Template = "Artikel";
+				strStandard_TemplateService = "Produktartikel";
+				strStandard_TemplateAgreement = "Avtalsartikel";
+				strStandard_TemplateFee = "Avgiftsartikel";
+				strStandard_CancelConfirm = "Uppsägningsbekräftelse";
+				strStandard_Ticket = "Ärende";
+				strStandard_Tickets = "Ärenden";
+				strStandard_Note = "Ärendenotering";
+				strStandard_TableNote = "Notering";
+				strStandard_Email = "E-post";
+				strStandard_EmailTemplate = "E-postmall";
+
+				strStandard_NewName = "--Ny--";
+				strStandard_Search = "Sök";
+				strStandard_PrimaryConnection = "#Primär anslutning#";
+				strStandard_Company = "Företag";
+				strStandard_OurReference = "Vår referens";
+				strStandard_YourReference = "Er referens";
+				strStandard_Verification = "Verifikation";
+				strStandard_SearchString = "Sök...";
+                strStandard_Terminated = "Makulerad";
+				strStandard_StockTransaction = "Manuell";
+				strStandard_Custom = "Egen";
+				strStandard_Files = "Filer";
+				strStandard_TextDocument = "Textdokument";
+				strStandard_PrintedFile = "Skapad";
+				strStandard_StoredFileDatabase = "Lagrad i databas";
+				strStandard_StoredFileDirectory = "Lagrad på filsystem";
+				strStandard_CreatedFiles = "Skapade filer";
+				strStandard_None = "--Ingen--";
+			}
+
+			// The array holds exactly 49 tables, at indices 0 to 48. The fixed indices below, and
+			// every ShowName branch, depend on this size. Adding a table means raising the size,
+			// giving the new entry a Name, and giving it a ShowName in all five language branches.
+			mainDatabaseTable = new MainDatabaseTables[49];
+			// Every slot is filled with a new object before any Name is set. Without this loop,
+			// the first Name assignment would throw a NullReferenceException on an empty array
+			// element.
+			for(int i = 0; i < mainDatabaseTable.Length; i++)
+			{
+				mainDatabaseTable[i] = new MainDatabaseTables();
+			}
+
+			// Name holds the table name used to identify each table, and it never changes with the
+			// language. The array positions are fixed, so anything that refers to a table by index
+			// depends on this order. For example, index 48 is "Offer" and comes after
+			// "YourReference", even though the rest of the list is alphabetical.
+			mainDatabaseTable[0].Name = "AgreementPost";
+			mainDatabaseTable[1].Name = "Bill";
+			mainDatabaseTable[2].Name = "BillRemind";
+			mainDatabaseTable[3].Name = "Campaign";
+			mainDatabaseTable[4].Name = "Company";
+			mainDatabaseTable[5].Name = "CreditAgreementPost";
+			mainDatabaseTable[6].Name = "CreditBill";
+			mainDatabaseTable[7].Name = "CreditFeePost";
+			mainDatabaseTable[8].Name = "CreditServicePost";
+			mainDatabaseTable[9].Name = "Customer";
+			mainDatabaseTable[10].Name = "CustomerGroup";
+			mainDatabaseTable[11].Name = "CustomerGroupPost";
+			mainDatabaseTable[12].Name = "CustomerTransaction";
+			mainDatabaseTable[13].Name = "DocumentAgreement";
+			mainDatabaseTable[14].Name = "DocumentAgreementPost";
+			mainDatabaseTable[15].Name = "DocumentCancel";
+			mainDatabaseTable[16].Name = "DocumentCancelPost";
+			mainDatabaseTable[17].Name = "DocumentCustomer";
+			mainDatabaseTable[18].Name = "FeePost";
+			mainDatabaseTable[19].Name = "FileLink";
+			mainDatabaseTable[20].Name = "Log";
+			mainDatabaseTable[21].Name = "Note";
+			mainDatabaseTable[22].Name = "OCRfile";
+			mainDatabaseTable[23].Name = "OCRProfile";
+			mainDatabaseTable[24].Name = "OCRProfileCompany";
+			mainDatabaseTable[25].Name = "OCRProfileCurrency";
+			mainDatabaseTable[26].Name = "OrderAgreement";
+			mainDatabaseTable[27].Name = "OrderFee";
+			mainDatabaseTable[28].Name = "OrderService";
+			mainDatabaseTable[29].Name = "OurReference";
+			mainDatabaseTable[30].Name = "Payment";
+			mainDatabaseTable[31].Name = "SearchOrderAgreement";
+			mainDatabaseTable[32].Name = "SearchOrderAgreementResult";
+			mainDatabaseTable[33].Name = "ServicePost";
+			mainDatabaseTable[34].Name = "SqlTransactionLog";
+			mainDatabaseTable[35].Name = "Supplier";
+			mainDatabaseTable[36].Name = "TableNote";
+			mainDatabaseTable[37].Name = "TemplateAgreement";
+			mainDatabaseTable[38].Name = "TemplateFee";
+			mainDatabaseTable[39].Name = "TemplateService";
+			mainDatabaseTable[40].Name = "Ticket";
+			mainDatabaseTable[41].Name = "Vat";
+			mainDatabaseTable[42].Name = "Verification";
+			mainDatabaseTable[43].Name = "VerificationAccount";
+			mainDatabaseTable[44].Name = "VerificationPost";
+			mainDatabaseTable[45].Name = "VerificationTemplate";
+			mainDatabaseTable[46].Name = "VerificationTemplatePost";
+			mainDatabaseTable[47].Name = "YourReference";
+			mainDatabaseTable[48].Name = "Offer";
+
+			#region En
+			// Display names follow the same language choice as the interface texts. Many entries
+			// copy a strStandard text, so they only hold the right text because the text branches
+			// above have already run.
+			if(selectedLanguage == "en")
+			{
+				mainDatabaseTable[0].ShowName = "Contract item";
+				mainDatabaseTable[1].ShowName = strStandard_Bill;
+				mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+				mainDatabaseTable[3].ShowName = "Campaign";
+				mainDatabaseTable[4].ShowName = strStandard_Company;
+				// Several tables share one display name. For example, indices 5, 7 and 8 all show
+				// the same credit invoice item text, and indices 18 and 33 share an invoice item
+				// text. ShowName is therefore not unique; look a table up by Name instead.
+				mainDatabaseTable[5].ShowName = "Credit invoice item";
+				mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+				mainDatabaseTable[7].ShowName = "Credit invoice item";
+				mainDatabaseTable[8].ShowName = "Credit invoice item";
+				mainDatabaseTable[9].ShowName = strStandard_Customer;
+				mainDatabaseTable[10].ShowName = "Customer group";
+				mainDatabaseTable[11].ShowName = "Customer group item";
+				mainDatabaseTable[12].ShowName = "Customer transaction";
+				mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+				mainDatabaseTable[14].ShowName = "Contract document item";
+				mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+				mainDatabaseTable[16].ShowName = "Termination document item";
+				mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+				mainDatabaseTable[18].ShowName = "Invoice item";
+				mainDatabaseTable[19].ShowName = "File path";
+				mainDatabaseTable[20].ShowName = "Log";
+				// Index 21 is the table named "Note". Its display name comes from its own literal,
+				// not from strStandard_Note, so changing strStandard_Note does not change how this
+				// table is shown.
+				mainDatabaseTable[21].ShowName = "Ticket note";
+				mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+				mainDatabaseTable[23].ShowName = "OCR profile";
+				mainDatabaseTable[24].ShowName = "OCR profile item";
+				mainDatabaseTable[25].ShowName = "OCR Profile item";
+                mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+                mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+                mainDatabaseTable[28].ShowName = strStandard_OrderService;
+				mainDatabaseTable[29].ShowName = strStandard_OurReference;
+				mainDatabaseTable[30].ShowName = strStandard_Payment;
+				mainDatabaseTable[31].ShowName = "Search profile";
+				mainDatabaseTable[32].ShowName = "Search results";
+				mainDatabaseTable[33].ShowName = "Invoice item";
+				// Index 20 ("Log") and index 34 ("SqlTransactionLog") get different display names,
+				// so users can tell the two log tables apart.
+				mainDatabaseTable[34].ShowName = "Database log";
+				mainDatabaseTable[35].ShowName = "Supplier";
+				mainDatabaseTable[36].ShowName = strStandard_TableNote;
+				mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+				mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+				mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+				mainDatabaseTable[40].ShowName = strStandard_Ticket;
+				mainDatabaseTable[41].ShowName = "VAT";
+				mainDatabaseTable[42].ShowName = strStandard_Verification;
+				mainDatabaseTable[43].ShowName = "Account";
+				mainDatabaseTable[44].ShowName = "Verification item";
+				mainDatabaseTable[45].ShowName = "Verification template";
+				mainDatabaseTable[46].ShowName = "Verification template item";
+				mainDatabaseTable[47].ShowName = strStandard_YourReference;
+				mainDatabaseTable[48].ShowName = strStandard_Offer;
+			}
+			#endregion En
+
+			#region No
+			else if(selectedLanguage == "no")
+			{
+				// The "no" display names. Every index from 0 to 48 must be assigned here as well.
+				mainDatabaseTable[0].ShowName = "Avtaleoppføring";
+				mainDatabaseTable[1].ShowName = strStandard_Bill;
+				mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+				mainDatabaseTable[3].ShowName = "Kampanje";
+				mainDatabaseTable[4].ShowName = strStandard_Company;
+				mainDatabaseTable[5].ShowName = "Kredittfakturaoppføring";
+				mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+				mainDatabaseTable[7].ShowName = "Kredittfakturaoppføring";
+				mainDatabaseTable[8].ShowName = "Kredittfakturaoppføring";
+				mainDatabaseTable[9].ShowName = strStandard_Customer;
+				mainDatabaseTable[10].ShowName = "Klientgruppe";
+				mainDatabaseTable[11].ShowName = "Kundegruppereferanse";
+				mainDatabaseTable[12].ShowName = "Kundetransaksjon";
+				mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+				mainDatabaseTable[14].ShowName = "Avtaledokumentreferanse";
+				mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+				mainDatabaseTable[16].ShowName = "Oppsigelsebekreftelsereferanse";
+				mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+				mainDatabaseTable[18].ShowName = "Fakturaoppføring";
+				mainDatabaseTable[19].ShowName = "Filbane";
+				mainDatabaseTable[20].ShowName = "Logg";
+				mainDatabaseTable[21].ShowName = "Saksnotat";
+				mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+				mainDatabaseTable[23].ShowName = "OCR-profil";
+				mainDatabaseTable[24].ShowName = "OCR-profilreferanse";
+				mainDatabaseTable[25].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+                mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+                mainDatabaseTable[28].ShowName = strStandard_OrderService;
+				mainDatabaseTable[29].ShowName = strStandard_OurReference;
+				mainDatabaseTable[30].ShowName = strStandard_Payment;
+				mainDatabaseTable[31].ShowName = "Søkprofil";
+				mainDatabaseTable[32].ShowName = "Søkeresultater";
+				mainDatabaseTable[33].ShowName = "Fakturaoppføring";
+				mainDatabaseTable[34].ShowName = "Databaselogg";
+				mainDatabaseTable[35].ShowName = "Leverandør";
+				mainDatabaseTable[36].ShowName = strStandard_TableNote;
+				mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+				mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+				mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+				mainDatabaseTable[40].ShowName = strStandard_Ticket;
+				mainDatabaseTable[41].ShowName = "MVA";
+				mainDatabaseTable[42].ShowName = strStandard_Verification;
+				mainDatabaseTable[43].ShowName = "Bokføringskonto";
+				mainDatabaseTable[44].ShowName = "Verifikasjonsreferanse";
+				mainDatabaseTable[45].ShowName = "Verifikasjonsmal";
+				mainDatabaseTable[46].ShowName = "Verifikasjonsmalreferanse";
+				mainDatabaseTable[47].ShowName = strStandard_YourReference;
+				mainDatabaseTable[48].ShowName = strStandard_Offer;
+			}
+			#endregion No
+
+			#region De
+			else if (selectedLanguage == "de")
+			{
+                // The display names for the language code "de". They cover the same 49 indices.
+                mainDatabaseTable[0].ShowName = "Kontraktselement";
+                mainDatabaseTable[1].ShowName = strStandard_Bill;
+                mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+                mainDatabaseTable[3].ShowName = "Kampagne";
+                mainDatabaseTable[4].ShowName = strStandard_Company;
+                mainDatabaseTable[5].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+                mainDatabaseTable[7].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[8].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[9].ShowName = strStandard_Customer;
+                mainDatabaseTable[10].ShowName = "Kundegruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferance";
+                mainDatabaseTable[12].ShowName = "Kundetransaktion";
+                mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreference";
+                mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+                mainDatabaseTable[16].ShowName = "Opsigelsebekræftelsereference";
+                mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+                mainDatabaseTable[18].ShowName = "Fakturaelement";
+                mainDatabaseTable[19].ShowName = "Filsti";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Sag note";
+                mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreference";
+                mainDatabaseTable[25].ShowName = "OCR-profilreference";
+                mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+                mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+                mainDatabaseTable[28].ShowName = strStandard_OrderService;
+                mainDatabaseTable[29].ShowName = strStandard_OurReference;
+                mainDatabaseTable[30].ShowName = strStandard_Payment;
+                mainDatabaseTable[31].ShowName = "Søgeprofil";
+                mainDatabaseTable[32].ShowName = "Søgeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaelement";
+                mainDatabaseTable[34].ShowName = "Databaselog";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[36].ShowName = strStandard_TableNote;
+                mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+                mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+                mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+                mainDatabaseTable[40].ShowName = strStandard_Ticket;
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[42].ShowName = strStandard_Verification;
+                mainDatabaseTable[43].ShowName = "Konto";
+                mainDatabaseTable[44].ShowName = "Verifikationsreference";
+                mainDatabaseTable[45].ShowName = "Verifikationsskabelon";
+                mainDatabaseTable[46].ShowName = "Verifikationsskabelonreference";
+                mainDatabaseTable[47].ShowName = strStandard_YourReference;
+                mainDatabaseTable[48].ShowName = strStandard_Offer;
+
+            }
+			#endregion De
+
+			#region Fi
+			else if(selectedLanguage == "fi")
+			{
+                // The "fi" display names. They cover the same 49 indices.
+                mainDatabaseTable[0].ShowName = "Sopimusosa";
+                mainDatabaseTable[1].ShowName = strStandard_Bill;
+                mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+                mainDatabaseTable[3].ShowName = "Kampanja";
+                mainDatabaseTable[4].ShowName = strStandard_Company;
+                mainDatabaseTable[5].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+                mainDatabaseTable[7].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[8].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[9].ShowName = strStandard_Customer;
+                mainDatabaseTable[10].ShowName = "Asiakasryhmä";
+                mainDatabaseTable[11].ShowName = "Asiakasryhmän kohde";
+                mainDatabaseTable[12].ShowName = "Asiakkaan tapahtuma";
+                mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+                mainDatabaseTable[14].ShowName = "Sopimusasiakirjan kohde";
+                mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+                mainDatabaseTable[16].ShowName = "Lopetusasiakirjan kohde";
+                mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+                mainDatabaseTable[18].ShowName = "Laskuosa";
+                mainDatabaseTable[19].ShowName = "Tiedostopolku";
+                mainDatabaseTable[20].ShowName = "Kirjaudu";
+                mainDatabaseTable[21].ShowName = "Lipputiedot";
+                mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+                mainDatabaseTable[23].ShowName = "OCR-profiili";
+                mainDatabaseTable[24].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[25].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+                mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+                mainDatabaseTable[28].ShowName = strStandard_OrderService;
+                mainDatabaseTable[29].ShowName = strStandard_OurReference;
+                mainDatabaseTable[30].ShowName = strStandard_Payment;
+                mainDatabaseTable[31].ShowName = "Etsi profiili";
+                mainDatabaseTable[32].ShowName = "Hakutulokset";
+                mainDatabaseTable[33].ShowName = "Laskun kohde";
+                mainDatabaseTable[34].ShowName = "Tietokantalogi";
+                mainDatabaseTable[35].ShowName = "Toimittaja";
+                mainDatabaseTable[36].ShowName = strStandard_TableNote;
+                mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+                mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+                mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+                mainDatabaseTable[40].ShowName = strStandard_Ticket;
+                mainDatabaseTable[41].ShowName = "ALV";
+                mainDatabaseTable[42].ShowName = strStandard_Verification;
+                mainDatabaseTable[43].ShowName = "Tili";
+                mainDatabaseTable[44].ShowName = "Vahvistuskoodi";
+                mainDatabaseTable[45].ShowName = "Vertailumalli";
+                mainDatabaseTable[46].ShowName = "Vertailumallin kohde";
+                mainDatabaseTable[47].ShowName = strStandard_YourReference;
+                mainDatabaseTable[48].ShowName = strStandard_Offer;
+            }
+			#endregion Fi
+
+			#region Sv
+			else
+			{
+				// The fallback display names. They apply to every language code not matched above,
+				// just like the fallback interface texts, and they cover the same 49 indices.
+				mainDatabaseTable[0].ShowName = "Avtalspost";
+				mainDatabaseTable[1].ShowName = strStandard_Bill;
+				mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+				mainDatabaseTable[3].ShowName = "Kampanj";
+				mainDatabaseTable[4].ShowName = strStandard_Company;
+				mainDatabaseTable[5].ShowName = "Kreditfakturapost";
+				mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+				mainDatabaseTable[7].ShowName = "Kreditfakturapost";
+				mainDatabaseTable[8].ShowName = "Kreditfakturapost";
+				mainDatabaseTable[9].ShowName = strStandard_Customer;
+				mainDatabaseTable[10].ShowName = "Kundgrupp";
+				mainDatabaseTable[11].ShowName = "Kundgruppspost";
+				mainDatabaseTable[12].ShowName = "Kundtransaktion";
+				mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+				mainDatabaseTable[14].ShowName = "Avtalsdokumentspost";
+				mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+				mainDatabaseTable[16].ShowName = "Uppsägningsbekräftelsespost";
+				mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+				mainDatabaseTable[18].ShowName = "Fakturapost";
+				mainDatabaseTable[19].ShowName = "Fillänk";
+				mainDatabaseTable[20].ShowName = "Logg";
+				mainDatabaseTable[21].ShowName = "Ärendenotering";
+				mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+				mainDatabaseTable[23].ShowName = "OCR Profil";
+				mainDatabaseTable[24].ShowName = "OCR Profilspost";
+				mainDatabaseTable[25].ShowName = "OCR Profilspost";
+				mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+				mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+				mainDatabaseTable[28].ShowName = strStandard_OrderService;
+				mainDatabaseTable[29].ShowName = strStandard_OurReference;
+				mainDatabaseTable[30].ShowName = strStandard_Payment;
+				mainDatabaseTable[31].ShowName = "Sökprofil";
+				mainDatabaseTable[32].ShowName = "Sökresultat";
+				mainDatabaseTable[33].ShowName = "Fakturapost";
+				mainDatabaseTable[34].ShowName = "Databaslogg";
+				mainDatabaseTable[35].ShowName = "Leverantör";
+				mainDatabaseTable[36].ShowName = strStandard_TableNote;
+				mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+				mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+				mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+				mainDatabaseTable[40].ShowName = strStandard_Ticket;
+				mainDatabaseTable[41].ShowName = "Moms";
+				mainDatabaseTable[42].ShowName = strStandard_Verification;
+				mainDatabaseTable[43].ShowName = "Bokföringskonto";
+				mainDatabaseTable[44].ShowName = "Verifikationspost";
+				mainDatabaseTable[45].ShowName = "Verifikationsmall";
+				mainDatabaseTable[46].ShowName = "Verifikationsmallspost";
+				mainDatabaseTable[47].ShowName = strStandard_YourReference;
+				mainDatabaseTable[48].ShowName = strStandard_Offer;
+			}
+			#endregion Sv
+		}
+		#endregion DeclareCommonParameters
+	}
+}

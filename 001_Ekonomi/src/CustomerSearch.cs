@@ -1,0 +1,826 @@
+using System;
+using System.Linq;
+using EEm;
+using EEp;
+using Ekonomi;
+using System.IO;
+using System.DirectoryServices.ActiveDirectory;
+using BarcodeLib;
+using System.Net.NetworkInformation;
+using System.Windows.Forms;
+using System.Data.SqlTypes;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Globalization;
+using System.Security.Principal;
+using System.Net.Mail;
+using System.Security.Cryptography;
+using System.Timers;
+namespace Ekonomi
+{
+  public partial class CustomerSearch : System.Windows.Forms.Form
+  {
+    private void DeclareCommonParameters()
+    {
+      // The program name and version are fixed here; together with the version date, they identify
+      // the build at start-up.
+      thisProgramName = "EconExact";
+      thisProgramVersion = "1.2.5.6";
+      // Set program update
+      try
+      {
+        // A constant, valid date does not throw, so the fallback below only applies if this line
+        // is changed to something that can fail.
+        thisProgramVersionDate = new DateTime(2021, 3, 12);
+      }
+      catch
+      {
+        // The fallback puts the version date ten years before the current clock time.
+        thisProgramVersionDate = DateTime.Now.AddYears(-10);
+      }
+      //
+      releaseVersion = true;
+      serverKey = "SERVER_KEY_PLACEHOLDER";
+      serverPipe = "EconExact1";
+      userDefinedServerKey = "";
+      // Every folder is built from mainDirectory, which must already be set and end with a
+      // backslash. Each folder also ends with a backslash, so file names can be appended directly.
+      formDirectory = mainDirectory + "Form\\";
+      tempDirectory = mainDirectory + "Temp\\";
+      serverDirectory = mainDirectory + "Server\\";
+      binDirectory = mainDirectory + "BIN\\";
+      resourcesDirectory = mainDirectory + "Resources\\";
+      exeDirectory = mainDirectory + "EXE\\";
+      databaseDirectory = mainDirectory + "Databases\\";
+      backupDirectory = mainDirectory + @"Backups\";
+      templateDirectory = mainDirectory + @"Templates\";
+      webDirectory = mainDirectory + "COM\\";
+      // EFORMATION
+      maxLoadAttempts = 3;
+      maxSaveAttempts = 3;
+      timeBetweenSaveLoad = 500;
+      // TEXT COLORS
+      colorChangedText = Color.DarkGreen;
+      colorSavedText = Color.Black;
+      colorInvalidText = Color.DarkRed;
+      // SERVER CONNECTION
+      boolLocalServer = false;
+      currentServer = "";
+      currentConnectionName = "";
+      currentUserName = "";
+      currentUserPassword = "";
+      boolTcpClient = false;
+      currentTcpIPAdress = "";
+      currentTcpPort = 0;
+      // TOOLTIP
+      toolTipListView = new ToolTip();
+      // SQL
+      strHistorySqlQuery = "";
+      // LOGIN AND CONNECT
+      connectionAttempt = 0;
+      // The connection attempt counter starts at zero and is capped at six.
+      maxConnectionAttempt = 6;
+      // FILE SETTINGS
+      useAdvancedFileSettings = false;
+      fileNameFileSettings = "";
+      fileNameFileUsers = "";
+      // NETWORK AND LOGIN INFORMATION
+      {
+        localIpAddress = "";
+        // The machine and user names are read from the environment once at start-up. They are not
+        // refreshed if the session changes later.
+        localMachineName = Environment.MachineName;
+        localUserName = Environment.UserName;
+      }
+      // REGION GLOBALIZATION
+      cultureSql = CultureInfo.InvariantCulture;
+      strDecimal = "";
+      {
+        // Convert.ToString formats with the current culture, so this detects the user's decimal
+        // separator. For example, 1.2 renders as "1,2" under a Swedish culture (giving ",") and as
+        // "1.2" under an English one (giving "."). If neither character appears, strDecimal stays
+        // empty.
+        var withBlock = System.Convert.ToString(1.2);
+        if (withBlock.Contains(","))
+          strDecimal = ",";
+        if (withBlock.Contains("."))
+          strDecimal = ".";
+      }
+      //
+      // SYSTEM LANGUAGE
+      selectedLanguage = GetSelectedLanguage();
+      //
+      // SAVE FILE
+      saveFileNameBill = "";
+      saveFileNameBillRemind = "";
+      saveFileNameCreditBill = "";
+      saveFilePathBill = "";
+      saveFilePathBillRemind = "";
+      saveFilePathCreditBill = "";
+      saveFileNameDocumentCustomer = "";
+      saveFileNameDocumentAgreement = "";
+      saveFileNameDocumentCancel = "";
+      saveFilePathDocumentCustomer = "";
+      saveFilePathDocumentAgreement = "";
+      saveFilePathDocumentCancel = "";
+      //
+      saveFileNameOffer = "";
+      saveFilePathOffer = "";
+      //
+      pdfUserPassword = "";
+      pdfOwnerPassword = "";
+      pdfTitle = "";
+      pdfAuthor = "";
+      pdfSubject = "";
+      pdfKeywords = "";
+      //
+      sqlOrderResults = "";
+      //
+      emailSmptServer = "";
+      emailPort = "";
+      emailPickupDirectoryLocation = "";
+      emailFileName = "";
+      emailUsername = "";
+      emailPassword = "";
+      //
+      cultureName = "";
+      //
+      noteFileFolder = "";
+      //
+      customerFileFolder = "";
+      //
+      saveFileNameTextDocument = "";
+      saveFilePathTextDocument = "";
+      // STANDARD TEXTS
+      {
+        // Every field is cleared before the language branches run. Each branch below should assign
+        // the same set of fields, so that no label depends on which language ran earlier.
+        strStandard_CustomerName = "";
+        strStandard_CustomerNumber = "";
+        strStandard_OrgNr = "";
+        strStandard_Order = "";
+        strStandard_OrderAgreement = "";
+        strStandard_OrderService = "";
+        strStandard_OrderFee = "";
+        strStandard_Bill = "";
+        strStandard_BillRemind = "";
+        strStandard_CreditBill = "";
+        strStandard_Payment = "";
+        strStandard_Customer = "";
+        strStandard_OCRfile = "";
+        strStandard_All = "";
+        strStandard_Yes = "";
+        strStandard_No = "";
+        //
+        strStandard_UnknownFormat = "";
+        strStandard_Message = "";
+        strStandard_ErrorMessage = "";
+        strStandard_QuestionMessage = "";
+        strStandard_CouldNotFindAny = "";
+        strStandard_ThatMatchesCriteria = "";
+        //
+        strStandard_Bills = "";
+        strStandard_BillReminds = "";
+        strStandard_CreditBills = "";
+        strStandard_Document = "";
+        strStandard_Documents = "";
+        strStandard_DocumentAgreement = "";
+        strStandard_DocumentsAgreement = "";
+        strStandard_DocumentCustomer = "";
+        strStandard_DocumentsCustomer = "";
+        strStandard_DocumentCancel = "";
+        strStandard_DocumentsCancel = "";
+        strStandard_Offer = "";
+        strStandard_Offers = "";
+        strStandard_Template = "";
+        strStandard_TemplateService = "";
+        strStandard_TemplateAgreement = "";
+        strStandard_TemplateFee = "";
+        strStandard_CancelConfirm = "";
+        strStandard_Ticket = "";
+        strStandard_Tickets = "";
+        strStandard_Note = "";
+        strStandard_TableNote = "";
+        strStandard_Email = "";
+        strStandard_EmailTemplate = "";
+        strStandard_NewName = "";
+        strStandard_Search = "";
+        //
+        strStandard_PrimaryConnection = "";
+        strStandard_Company = "";
+        strStandard_OurReference = "";
+        strStandard_YourReference = "";
+        strStandard_Verification = "";
+        //
+        strStandard_SearchString = "";
+        strStandard_Terminated = "";
+        strStandard_StockTransaction = "";
+        strStandard_Custom = "";
+        strStandard_Files = "";
+        strStandard_TextDocument = "";
+        strStandard_PrintedFile = "";
+        strStandard_StoredFileDatabase = "";
+        strStandard_StoredFileDirectory = "";
+        strStandard_CreatedFiles = "";
+        strStandard_None = "";
+      }
+      //
+      if (selectedLanguage == "en")
+      {
+        strStandard_CustomerName = "Customer name";
+        strStandard_CustomerNumber = "Customer number";
+        strStandard_OrgNr = "Org. number";
+        strStandard_Order = "Order";
+        strStandard_OrderAgreement = "Contract order";
+        strStandard_OrderService = "Product order";
+        strStandard_OrderFee = "Fee order";
+        strStandard_Bill = "Invoice";
+        strStandard_BillRemind = "Reminder";
+        strStandard_CreditBill = "Credit invoice";
+        strStandard_Payment = "Payment";
+        strStandard_Customer = "Customer";
+        strStandard_OCRfile = "OCR file";
+        strStandard_All = "All";
+        strStandard_Yes = "Yes";
+        strStandard_No = "No";
+        //
+        strStandard_UnknownFormat = "Invalid format";
+        strStandard_Message = "Message";
+        strStandard_ErrorMessage = "Error message";
+        strStandard_QuestionMessage = "Request";
+        strStandard_CouldNotFindAny = "Could not find any ";
+        strStandard_ThatMatchesCriteria = "based on selected criteria";
+        //
+        strStandard_Bills = "Invoices";
+        strStandard_BillReminds = "Reminders";
+        strStandard_CreditBills = "Credit invoices";
+        strStandard_Document = "Document";
+        strStandard_Documents = "Documents";
+        strStandard_DocumentAgreement = "Contract document";
+        strStandard_DocumentsAgreement = "Agreement documents";
+        strStandard_DocumentCustomer = "Customer document";
+        strStandard_DocumentsCustomer = "Customer documents";
+        strStandard_DocumentCancel = "Termination confirmation";
+        strStandard_DocumentsCancel = "Termination confirmations";
+        strStandard_Offer = "Offer / Order";
+        strStandard_Offers = "Offers / Orders";
+        strStandard_Template = "Article";
+        strStandard_TemplateService = "Product template";
+        strStandard_TemplateAgreement = "Contract template";
+        strStandard_TemplateFee = "Fee template";
+        strStandard_CancelConfirm = "Termination confirmation";
+        strStandard_Ticket = "Ticket";
+        strStandard_Tickets = "Tickets";
+        strStandard_Note = "Note";
+        strStandard_TableNote = "Note";
+        strStandard_Email = "E-mail";
+        strStandard_EmailTemplate = "E-mail template";
+        strStandard_NewName = "---New---";
+        strStandard_Search = "Search";
+        //
+        strStandard_PrimaryConnection = "#Primary Connection#";
+        strStandard_Company = "Company";
+        strStandard_OurReference = "Our reference";
+        strStandard_YourReference = "Your reference";
+        strStandard_Verification = "Verification";
+        //
+        strStandard_SearchString = "Search ...";
+        strStandard_Terminated = "Canceled";
+        strStandard_StockTransaction = "Transaction";
+        strStandard_Custom = "Custom";
+        strStandard_Files = "Files";
+        strStandard_TextDocument = "Text document";
+        strStandard_PrintedFile = "Created";
+        strStandard_StoredFileDatabase = "Stored in database";
+        strStandard_StoredFileDirectory = "Stored file system";
+        strStandard_CreatedFiles = "Created files";
+        strStandard_None = "--None---";
+      }
+      // NORSK TEXT
+      else if (selectedLanguage == "no")
+      {
+        strStandard_CustomerName = "Kundenavn";
+        strStandard_CustomerNumber = "Kundenummer";
+        strStandard_OrgNr = "Org. nummer";
+        strStandard_Order = "Ordre";
+        strStandard_OrderAgreement = "Avtalsordre";
+        strStandard_OrderService = "Produktordre";
+        strStandard_OrderFee = "Avgiftsordre";
+        strStandard_Bill = "Faktura";
+        strStandard_BillRemind = "Påminnelse";
+        strStandard_CreditBill = "Kredittfaktura";
+        strStandard_Payment = "Betaling";
+        strStandard_Customer = "Kunde";
+        strStandard_OCRfile = "OCR fil";
+        strStandard_All = "Alle";
+        strStandard_Yes = "Ja";
+        strStandard_No = "Nei";
+        //
+        strStandard_UnknownFormat = "Ugyldig format";
+        strStandard_Message = "Melding";
+        strStandard_ErrorMessage = "Feilmelding";
+        strStandard_QuestionMessage = "Request";
+        strStandard_CouldNotFindAny = "Fant ingen";
+        strStandard_ThatMatchesCriteria = "Basert på utvalgte kriterier";
+        //
+        strStandard_Bills = "Fakturaer";
+        strStandard_BillReminds = "Påminnelser";
+        strStandard_CreditBills = "Kredittfakturaer";
+        strStandard_Document = "Dokument";
+        strStandard_Documents = "Dokumenter";
+        strStandard_DocumentAgreement = "Avtaledokument";
+        strStandard_DocumentsAgreement = "Avtaledokumenter";
+        strStandard_DocumentCustomer = "Kundedokument";
+        strStandard_DocumentsCustomer = "Kundedokumenter";
+        strStandard_DocumentCancel = "Oppsigelsebekreftelse";
+        strStandard_DocumentsCancel = "Oppsigelsebekreftelser";
+        strStandard_Offer = "Ordre / Tilbud";
+        strStandard_Offers = "Ordrer / Tilbud";
+        strStandard_Template = "Artikkel";
+        strStandard_TemplateService = "Produktartikkel";
+        strStandard_TemplateAgreement = "Avtaleartikkel";
+        strStandard_TemplateFee = "Avgiftartikkel";
+        strStandard_CancelConfirm = "Oppsigelsebekreftelse";
+        strStandard_Ticket = "Sak";
+        strStandard_Tickets = "Saker";
+        strStandard_Note = "Notat";
+        strStandard_TableNote = "Notat";
+        strStandard_Email = "E-post";
+        strStandard_EmailTemplate = "E-postmal";
+        strStandard_NewName = "--Ny--";
+        strStandard_Search = "Søk";
+        //
+        strStandard_PrimaryConnection = "#Primær tilkobling#";
+        strStandard_Company = "Bedrift";
+        strStandard_OurReference = "Vår referanse";
+        strStandard_YourReference = "Deres referanse";
+        strStandard_Verification = "Verifikasjon";
+        //
+        strStandard_SearchString = "Søk ...";
+        strStandard_Terminated = "Avlyst";
+        strStandard_StockTransaction = "Transaksjon";
+        strStandard_Custom = "Egen";
+        strStandard_Files = "Filer";
+        strStandard_TextDocument = "Tekstdokument";
+        strStandard_PrintedFile = "Opprettet";
+        strStandard_StoredFileDatabase = "Lagret i database";
+        strStandard_StoredFileDirectory = "Lagret i filsystem";
+        strStandard_CreatedFiles = "Opprettede filer";
+        strStandard_None = "---Ingen---";
+      }
+      // DANSK TEKST
+      else if (selectedLanguage == "de")
+      {
+        strStandard_CustomerName = "Kundenavn";
+        strStandard_CustomerNumber = "Kundenummer";
+        strStandard_OrgNr = "Org. nummer";
+        strStandard_Order = "Ordre";
+        strStandard_OrderAgreement = "Aftaleordre";
+        strStandard_OrderService = "Produktordre";
+        strStandard_OrderFee = "Gebyrordre";
+        strStandard_Bill = "Faktura";
+        strStandard_BillRemind = "Påmindelse";
+        strStandard_CreditBill = "Kreditfaktura";
+        strStandard_Payment = "Betaling";
+        strStandard_Customer = "Kunde";
+        strStandard_OCRfile = "OCR fil";
+        strStandard_All = "Alle";
+        strStandard_Yes = "Ja";
+        strStandard_No = "Nei";
+        //
+        strStandard_UnknownFormat = "Ugyldigt format";
+        strStandard_Message = "Meddelelse";
+        strStandard_ErrorMessage = "Fejlmeddelelse";
+        strStandard_QuestionMessage = "Anmodning";
+        strStandard_CouldNotFindAny = "Kunne ikke finde";
+        strStandard_ThatMatchesCriteria = "baseret på udvalgte kriterier";
+        //
+        strStandard_Bills = "Fakturaer";
+        strStandard_BillReminds = "Påmindelser";
+        strStandard_CreditBills = "Kreditfakturaer";
+        strStandard_Document = "Dokument";
+        strStandard_Documents = "Dokumenter";
+        strStandard_DocumentAgreement = "Aftaledokument";
+        strStandard_DocumentsAgreement = "Aftaledokumenter";
+        strStandard_DocumentCustomer = "Kundedokument";
+        strStandard_DocumentsCustomer = "Kundedokumenter";
+        strStandard_DocumentCancel = "Opsigelsesbekræftelse";
+        strStandard_DocumentsCancel = "Opsigelsesbekræftelser";
+        strStandard_Offer = "Ordre / Tilbud";
+        strStandard_Offers = "Ordrer / Tilbud";
+        strStandard_Template = "Artikel";
+        strStandard_TemplateService = "Produktartikel";
+        strStandard_TemplateAgreement = "Aftaleartikel";
+        strStandard_TemplateFee = "Gebyrartikel";
+        strStandard_CancelConfirm = "Opsigelsesbekræftelse";
+        strStandard_Ticket = "Sag";
+        strStandard_Tickets = "Sager";
+        strStandard_Note = "Note";
+        strStandard_TableNote = "Note";
+        strStandard_Email = "E-mail";
+        strStandard_EmailTemplate = "E-mailskabelon";
+        strStandard_NewName = "---Ny---";
+        strStandard_Search = "Søg";
+        //
+        strStandard_PrimaryConnection = "#Primær forbindelse#";
+        strStandard_Company = "Selskab";
+        strStandard_OurReference = "Vores reference";
+        strStandard_YourReference = "Deres reference";
+        strStandard_Verification = "Verifikation";
+        //
+        strStandard_SearchString = "Søg ...";
+        strStandard_Terminated = "Annuleret";
+        strStandard_StockTransaction = "Transaktion";
+        strStandard_Custom = "Egen";
+        strStandard_Files = "Filer";
+        strStandard_TextDocument = "Tekstdokument";
+        strStandard_PrintedFile = "Oprettet";
+        strStandard_StoredFileDatabase = "Gemt i database";
+        strStandard_StoredFileDirectory = "Gemt i filsystem";
+        strStandard_CreatedFiles = "Oprettede filer";
+        strStandard_None = "---Ingen---";
+      }
+      // SUOMALAINEN TEKSTI
+      else if (selectedLanguage == "fi")
+      {
+        strStandard_CustomerName = "Asiakkaan nimi";
+        strStandard_CustomerNumber = "Asiakasnumero";
+        strStandard_OrgNr = "Org. numero";
+        strStandard_Order = "Tilaus";
+        strStandard_OrderAgreement = "Sopimusjärjestys";
+        strStandard_OrderService = "Tuotteen tilaus";
+        strStandard_OrderFee = "Maksutilaus";
+        strStandard_Bill = "Lasku";
+        strStandard_BillRemind = "Muistutus";
+        strStandard_CreditBill = "Luottolaskutus";
+        strStandard_Payment = "Maksu";
+        strStandard_Customer = "Asiakas";
+        strStandard_OCRfile = "OCR-tiedosto";
+        strStandard_All = "Kaikki";
+        strStandard_Yes = "Kyllä";
+        strStandard_No = "Ei";
+        //
+        strStandard_UnknownFormat = "Virheellinen muoto";
+        strStandard_Message = "Viesti";
+        strStandard_ErrorMessage = "Virheilmoitus";
+        strStandard_QuestionMessage = "Request";
+        strStandard_CouldNotFindAny = "Ei löydy mitään";
+        strStandard_ThatMatchesCriteria = "valittujen kriteerien perusteella";
+        //
+        strStandard_Bills = "Laskut";
+        strStandard_BillReminds = "Muistutukset";
+        strStandard_CreditBills = "Luottolaskut";
+        strStandard_Document = "Asiakirja";
+        strStandard_Documents = "Dokumentit";
+        strStandard_DocumentAgreement = "Sopimusasiakirja";
+        strStandard_DocumentsAgreement = "Sopimusasiakirjat";
+        strStandard_DocumentCustomer = "Asiakastieto";
+        strStandard_DocumentsCustomer = "Asiakastiedostot";
+        strStandard_DocumentCancel = "Lopetuksen vahvistus";
+        strStandard_DocumentsCancel = "Lopetuksen vahvistaminen";
+        strStandard_Offer = "Tarjous / tilaus";
+        strStandard_Offers = "Tarjoukset / tilaukset";
+        strStandard_Template = "Artikkeli";
+        strStandard_TemplateService = "Tuotemalli";
+        strStandard_TemplateAgreement = "Sopimusmalli";
+        strStandard_TemplateFee = "Maksumallit";
+        strStandard_CancelConfirm = "Lopetuksen vahvistus";
+        strStandard_Ticket = "Lippu";
+        strStandard_Tickets = "Liput";
+        strStandard_Note = "Huomaa";
+        strStandard_TableNote = "Huomaa";
+        strStandard_Email = "Sähköposti";
+        strStandard_EmailTemplate = "Sähköpostimalli";
+        strStandard_NewName = "---Uusi---";
+        strStandard_Search = "Haku";
+        //
+        strStandard_PrimaryConnection = "#Primäärinen yhteys#";
+        strStandard_Company = "Yritys";
+        strStandard_OurReference = "Referenssimme";
+        strStandard_YourReference = "Viitisi";
+        strStandard_Verification = "Vahvistus";
+        //
+        strStandard_SearchString = "Etsi ...";
+        strStandard_Terminated = "Peruutettu";
+        strStandard_StockTransaction = "Tapahtuma";
+        strStandard_Custom = "Mukautettu";
+        strStandard_Files = "Tiedostot";
+        strStandard_TextDocument = "Tekstitiedosto";
+        strStandard_PrintedFile = "Luotu";
+        strStandard_StoredFileDatabase = "Tallennettu tietokantaan";
+        strStandard_StoredFileDirectory = "Tallennettu tiedostojärjestelmä";
+        strStandard_CreatedFiles = "Luotu tiedosto";
+        strStandard_None = "---Ei mitään---";
+      }
+      // RUOTLILAISTA TEKSTI VINDOWSIA VARTEN
+      else
+      {
+        strStandard_CustomerName = "Kundnamn";
+        strStandard_CustomerNumber = "Kundnummer";
+        strStandard_OrgNr = "Organisationsnummer";
+        strStandard_Order = "Order";
+        strStandard_OrderAgreement = "Avtalsorder";
+        strStandard_OrderService = "Produktorder";
+        strStandard_OrderFee = "Avgift";
+        strStandard_Bill = "Faktura";
+        strStandard_BillRemind = "Påminnelse";
+        strStandard_CreditBill = "Kreditfaktura";
+        strStandard_Payment = "Inbetalning";
+        strStandard_Customer = "Kund";
+        strStandard_OCRfile = "OCR-fil";
+        strStandard_All = "Alla";
+        strStandard_Yes = "Ja";
+        strStandard_No = "Nej";
+        //
+        strStandard_UnknownFormat = "Ogiltigt format";
+        strStandard_Message = "Meddelande";
+        strStandard_ErrorMessage = "Felmeddelande";
+        strStandard_QuestionMessage = "Förfrågan";
+        strStandard_CouldNotFindAny = "Fann inga";
+        strStandard_ThatMatchesCriteria = "utifrån valda kriteria";
+        //
+        strStandard_Bills = "Fakturor";
+        strStandard_BillReminds = "Påminnelser";
+        strStandard_CreditBills = "Kreditfakturor";
+        strStandard_Document = "Dokument";
+        strStandard_Documents = "Dokument";
+        strStandard_DocumentAgreement = "Avtalsdokument";
+        strStandard_DocumentsAgreement = "Avtalsdokument";
+        strStandard_DocumentCustomer = "Kunddokument";
+        strStandard_DocumentsCustomer = "Kunddokument";
+        strStandard_DocumentCancel = "Uppsägningsbekräftelse";
+        strStandard_DocumentsCancel = "Uppsägningsbekräftelser";
+        strStandard_Offer = "Offert / Order";
+        strStandard_Offers = "Offerter / Order";
+        strStandard_Template = "Artikel";
+        strStandard_TemplateService = "Produktartikel";
+        strStandard_TemplateAgreement = "Avtalsartikel";
+        strStandard_TemplateFee = "Avgiftsartikel";
+        strStandard_CancelConfirm = "Uppsägningsbekräftelse";
+        strStandard_Ticket = "Ärende";
+        strStandard_Tickets = "Ärenden";
+        strStandard_Note = "Ärendenotering";
+        strStandard_TableNote = "Notering";
+        strStandard_Email = "E-post";
+        strStandard_EmailTemplate = "E-postmall";
+        strStandard_NewName = "--Ny--";
+        strStandard_Search = "Sök";
+        //
+        strStandard_PrimaryConnection = "#Primär anslutning#";
+        strStandard_Company = "Företag";
+        strStandard_OurReference = "Vår referens";
+        strStandard_YourReference = "Er referens";
+        strStandard_Verification = "Verifikation";
+        //
+        strStandard_SearchString = "Sök...";
+        strStandard_Terminated = "Makulerad";
+        strStandard_StockTransaction = "Manuell";
+        strStandard_Custom = "Egen";
+        strStandard_Files = "Filer";
+        strStandard_TextDocument = "Textdokument";
+        strStandard_PrintedFile = "Skapad";
+        strStandard_StoredFileDatabase = "Lagrad i databas";
+        strStandard_StoredFileDirectory = "Lagrad på filsystem";
+        strStandard_CreatedFiles = "Skapade filer";
+        strStandard_None = "--Ingen--";
+      }
+      // MAIN DATABASE TABLES
+      mainDatabaseTable = new MainDatabaseTables[49];
+      //
+      var withBlock1 = mainDatabaseTable;
+      int i;
+      // Every slot gets its own new instance before Name and ShowName are set below.
+      for (i = 0; i < withBlock1.Length; i++)
+        mainDatabaseTable[i] = new MainDatabaseTables();
+      //
+      withBlock1[0].Name = "AgreementPost";
+      withBlock1[1].Name = "Bill";
+      withBlock1[2].Name = "BillRemind";
+      withBlock1[3].Name = "Campaign";
+      withBlock1[4].Name = "Company";
+      withBlock1[5].Name = "CreditAgreementPost";
+      withBlock1[6].Name = "CreditBill";
+      withBlock1[7].Name = "CreditFeePost";
+      withBlock1[8].Name = "CreditServicePost";
+      withBlock1[9].Name = "Customer";
+      withBlock1[10].Name = "CustomerGroup";
+      withBlock1[11].Name = "CustomerGroupPost";
+      withBlock1[12].Name = "CustomerTransaction";
+      withBlock1[13].Name = "DocumentAgreement";
+      withBlock1[14].Name = "DocumentAgreementPost";
+      withBlock1[15].Name = "DocumentCancel";
+      withBlock1[16].Name = "DocumentCancelPost";
+      withBlock1[17].Name = "DocumentCustomer";
+      withBlock1[18].Name = "FeePost";
+      withBlock1[19].Name = "FileLink";
+      withBlock1[20].Name = "Log";
+      withBlock1[21].Name = "Note";
+      withBlock1[22].Name = "OCRfile";
+      withBlock1[23].Name = "OCRProfile";
+      withBlock1[24].Name = "OCRProfileCompany";
+      withBlock1[25].Name = "OCRProfileCurrency";
+      withBlock1[26].Name = "OrderAgreement";
+      withBlock1[27].Name = "OrderFee";
+      withBlock1[28].Name = "OrderService";
+      withBlock1[29].Name = "OurReference";
+      withBlock1[30].Name = "Payment";
+      withBlock1[31].Name = "SearchOrderAgreement";
+      withBlock1[32].Name = "SearchOrderAgreementResult";
+      withBlock1[33].Name = "ServicePost";
+      withBlock1[34].Name = "SqlTransactionLog";
+      withBlock1[35].Name = "Supplier";
+      withBlock1[36].Name = "TableNote";
+      withBlock1[37].Name = "TemplateAgreement";
+      withBlock1[38].Name = "TemplateFee";
+      withBlock1[39].Name = "TemplateService";
+      withBlock1[40].Name = "Ticket";
+      withBlock1[41].Name = "Vat";
+      withBlock1[42].Name = "Verification";
+      withBlock1[43].Name = "VerificationAccount";
+      withBlock1[44].Name = "VerificationPost";
+      withBlock1[45].Name = "VerificationTemplate";
+      withBlock1[46].Name = "VerificationTemplatePost";
+      withBlock1[47].Name = "YourReference";
+      withBlock1[48].Name = "Offer";
+      //
+      withBlock1[1].ShowName = strStandard_Bill;
+      withBlock1[2].ShowName = strStandard_BillRemind;
+      withBlock1[4].ShowName = strStandard_Company;
+      withBlock1[6].ShowName = strStandard_CreditBill;
+      withBlock1[9].ShowName = strStandard_Customer;
+      withBlock1[13].ShowName = strStandard_DocumentAgreement;
+      withBlock1[15].ShowName = strStandard_DocumentCancel;
+      withBlock1[17].ShowName = strStandard_DocumentCustomer;
+      withBlock1[22].ShowName = strStandard_OCRfile;
+      withBlock1[26].ShowName = strStandard_OrderAgreement;
+      withBlock1[27].ShowName = strStandard_OrderFee;
+      withBlock1[28].ShowName = strStandard_OrderService;
+      withBlock1[29].ShowName = strStandard_OurReference;
+      withBlock1[30].ShowName = strStandard_Payment;
+      withBlock1[36].ShowName = strStandard_TableNote;
+      withBlock1[37].ShowName = strStandard_TemplateAgreement;
+      withBlock1[38].ShowName = strStandard_TemplateFee;
+      withBlock1[39].ShowName = strStandard_TemplateService;
+      withBlock1[40].ShowName = strStandard_Ticket;
+      withBlock1[42].ShowName = strStandard_Verification;
+      withBlock1[47].ShowName = strStandard_YourReference;
+      withBlock1[48].ShowName = strStandard_Offer;
+      //
+      if (selectedLanguage == "en")
+      {
+        mainDatabaseTable[0].ShowName = "Contract item";
+        mainDatabaseTable[3].ShowName = "Campaign";
+        // Indexes 5, 7 and 8 share one display name in every language.
+        mainDatabaseTable[5].ShowName = "Credit invoice item";
+        mainDatabaseTable[7].ShowName = "Credit invoice item";
+        mainDatabaseTable[8].ShowName = "Credit invoice item";
+        mainDatabaseTable[10].ShowName = "Customer group";
+        mainDatabaseTable[11].ShowName = "Customer group item";
+        mainDatabaseTable[12].ShowName = "Customer transaction";
+        mainDatabaseTable[14].ShowName = "Contract document item";
+        mainDatabaseTable[16].ShowName = "Termination document item";
+        mainDatabaseTable[18].ShowName = "Invoice item";
+        mainDatabaseTable[19].ShowName = "File path";
+        mainDatabaseTable[20].ShowName = "Log";
+        mainDatabaseTable[21].ShowName = "Ticket note";
+        mainDatabaseTable[23].ShowName = "OCR profile";
+        mainDatabaseTable[24].ShowName = "OCR profile item";
+        mainDatabaseTable[25].ShowName = "OCR Profile item";
+        mainDatabaseTable[31].ShowName = "Search profile";
+        mainDatabaseTable[32].ShowName = "Search results";
+        mainDatabaseTable[33].ShowName = "Invoice item";
+        mainDatabaseTable[34].ShowName = "Database log";
+        mainDatabaseTable[35].ShowName = "Supplier";
+        mainDatabaseTable[41].ShowName = "VAT";
+        mainDatabaseTable[43].ShowName = "Account";
+        mainDatabaseTable[44].ShowName = "Verification item";
+        mainDatabaseTable[45].ShowName = "Verification template";
+        mainDatabaseTable[46].ShowName = "Verification template item";
+      }
+      // NORSK TEKST
+      else if (selectedLanguage == "no")
+      {
+        mainDatabaseTable[0].ShowName = "Avtaleoppføring";
+        mainDatabaseTable[3].ShowName = "Kampanje";
+        mainDatabaseTable[5].ShowName = "Kredittfakturaoppføring";
+        mainDatabaseTable[7].ShowName = "Kredittfakturaoppføring";
+        mainDatabaseTable[8].ShowName = "Kredittfakturaoppføring";
+        mainDatabaseTable[10].ShowName = "Klientgruppe";
+        mainDatabaseTable[11].ShowName = "Kundegruppereferanse";
+        mainDatabaseTable[12].ShowName = "Kundetransaksjon";
+        mainDatabaseTable[14].ShowName = "Avtaledokumentreferanse";
+        mainDatabaseTable[16].ShowName = "Oppsigelsebekreftelsereferanse";
+        mainDatabaseTable[18].ShowName = "Fakturaoppføring";
+        mainDatabaseTable[19].ShowName = "Filbane";
+        mainDatabaseTable[20].ShowName = "Logg";
+        mainDatabaseTable[21].ShowName = "Saksnotat";
+        mainDatabaseTable[23].ShowName = "OCR-profil";
+        mainDatabaseTable[24].ShowName = "OCR-profilreferanse";
+        mainDatabaseTable[25].ShowName = "OCR-profilreferanse";
+        mainDatabaseTable[31].ShowName = "Søkprofil";
+        mainDatabaseTable[32].ShowName = "Søkeresultater";
+        mainDatabaseTable[33].ShowName = "Fakturaoppføring";
+        mainDatabaseTable[34].ShowName = "Databaselogg";
+        mainDatabaseTable[35].ShowName = "Leverandør";
+        mainDatabaseTable[41].ShowName = "MVA";
+        mainDatabaseTable[43].ShowName = "Bokføringskonto";
+        mainDatabaseTable[44].ShowName = "Verifikasjonsreferanse";
+        mainDatabaseTable[45].ShowName = "Verifikasjonsmal";
+        mainDatabaseTable[46].ShowName = "Verifikasjonsmalreferanse";
+      }
+      // DANSK TEKST
+      else if (selectedLanguage == "de")
+      {
+        mainDatabaseTable[0].ShowName = "Kontraktselement";
+        mainDatabaseTable[3].ShowName = "Kampagne";
+        mainDatabaseTable[5].ShowName = "Kreditfakturaelement";
+        mainDatabaseTable[7].ShowName = "Kreditfakturaelement";
+        mainDatabaseTable[8].ShowName = "Kreditfakturaelement";
+        mainDatabaseTable[10].ShowName = "Kundegruppe";
+        mainDatabaseTable[11].ShowName = "Kundegruppereferance";
+        mainDatabaseTable[12].ShowName = "Kundetransaktion";
+        mainDatabaseTable[14].ShowName = "Avtaledokumentreference";
+        mainDatabaseTable[16].ShowName = "Opsigelsebekræftelsereference";
+        mainDatabaseTable[18].ShowName = "Fakturaelement";
+        mainDatabaseTable[19].ShowName = "Filsti";
+        mainDatabaseTable[20].ShowName = "Log";
+        mainDatabaseTable[21].ShowName = "Sag note";
+        mainDatabaseTable[23].ShowName = "OCR-profil";
+        mainDatabaseTable[24].ShowName = "OCR-profilreference";
+        mainDatabaseTable[25].ShowName = "OCR-profilreference";
+        mainDatabaseTable[31].ShowName = "Søgeprofil";
+        mainDatabaseTable[32].ShowName = "Søgeresultater";
+        mainDatabaseTable[33].ShowName = "Fakturaelement";
+        mainDatabaseTable[34].ShowName = "Databaselog";
+        mainDatabaseTable[35].ShowName = "Leverandør";
+        mainDatabaseTable[41].ShowName = "Moms";
+        mainDatabaseTable[43].ShowName = "Konto";
+        mainDatabaseTable[44].ShowName = "Verifikationsreference";
+        mainDatabaseTable[45].ShowName = "Verifikationsskabelon";
+        mainDatabaseTable[46].ShowName = "Verifikationsskabelonreference";
+      }
+      // SUOMALAINEN TEKSTI
+      else if (selectedLanguage == "fi")
+      {
+        mainDatabaseTable[0].ShowName = "Sopimusosa";
+        mainDatabaseTable[3].ShowName = "Kampanja";
+        mainDatabaseTable[5].ShowName = "Luotto laskuerä";
+        mainDatabaseTable[7].ShowName = "Luotto laskuerä";
+        mainDatabaseTable[8].ShowName = "Luotto laskuerä";
+        mainDatabaseTable[10].ShowName = "Asiakasryhmä";
+        mainDatabaseTable[11].ShowName = "Asiakasryhmän kohde";
+        mainDatabaseTable[12].ShowName = "Asiakkaan tapahtuma";
+        mainDatabaseTable[14].ShowName = "Sopimusasiakirjan kohde";
+        mainDatabaseTable[16].ShowName = "Lopetusasiakirjan kohde";
+        mainDatabaseTable[18].ShowName = "Laskuosa";
+        mainDatabaseTable[19].ShowName = "Tiedostopolku";
+        mainDatabaseTable[20].ShowName = "Kirjaudu";
+        mainDatabaseTable[21].ShowName = "Lipputiedot";
+        mainDatabaseTable[23].ShowName = "OCR-profiili";
+        mainDatabaseTable[24].ShowName = "OCR-profiilin kohde";
+        mainDatabaseTable[25].ShowName = "OCR-profiilin kohde";
+        mainDatabaseTable[31].ShowName = "Etsi profiili";
+        mainDatabaseTable[32].ShowName = "Hakutulokset";
+        mainDatabaseTable[33].ShowName = "Laskun kohde";
+        mainDatabaseTable[34].ShowName = "Tietokantalogi";
+        mainDatabaseTable[35].ShowName = "Toimittaja";
+        mainDatabaseTable[41].ShowName = "ALV";
+        mainDatabaseTable[43].ShowName = "Tili";
+        mainDatabaseTable[44].ShowName = "Vahvistuskoodi";
+        mainDatabaseTable[45].ShowName = "Vertailumalli";
+        mainDatabaseTable[46].ShowName = "Vertailumallin kohde";
+      }
+      // RUOTLILAISTA TEKSTI VINDOWSIA VARTEN
+      else
+      {
+        mainDatabaseTable[0].ShowName = "Avtalspost";
+        mainDatabaseTable[3].ShowName = "Kampanj";
+        mainDatabaseTable[5].ShowName = "Kreditfakturapost";
+        mainDatabaseTable[7].ShowName = "Kreditfakturapost";
+        mainDatabaseTable[8].ShowName = "Kreditfakturapost";
+        mainDatabaseTable[10].ShowName = "Kundgrupp";
+        mainDatabaseTable[11].ShowName = "Kundgruppspost";
+        mainDatabaseTable[12].ShowName = "Kundtransaktion";
+        mainDatabaseTable[14].ShowName = "Avtalsdokumentspost";
+        mainDatabaseTable[16].ShowName = "Uppsägningsbekräftelsespost";
+        mainDatabaseTable[18].ShowName = "Fakturapost";
+        mainDatabaseTable[19].ShowName = "Fillänk";
+        mainDatabaseTable[20].ShowName = "Logg";
+        mainDatabaseTable[21].ShowName = "Ärendenotering";
+        mainDatabaseTable[23].ShowName = "OCR Profil";
+        mainDatabaseTable[24].ShowName = "OCR Profilspost";
+        mainDatabaseTable[25].ShowName = "OCR Profilspost";
+        mainDatabaseTable[31].ShowName = "Sökprofil";
+        mainDatabaseTable[32].ShowName = "Sökresultat";
+        mainDatabaseTable[33].ShowName = "Fakturapost";
+        mainDatabaseTable[34].ShowName = "Databaslogg";
+        mainDatabaseTable[35].ShowName = "Leverantör";
+        mainDatabaseTable[41].ShowName = "Moms";
+        mainDatabaseTable[43].ShowName = "Bokföringskonto";
+        mainDatabaseTable[44].ShowName = "Verifikationspost";
+        mainDatabaseTable[45].ShowName = "Verifikationsmall";
+        mainDatabaseTable[46].ShowName = "Verifikationsmallspost";
+      }
+    }
+  }
+}

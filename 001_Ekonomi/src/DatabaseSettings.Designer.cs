@@ -1,0 +1,17 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    public partial class DatabaseSettings
+    {
+        private void fx() {
+            System.ComponentModel.Container components = this.components;
+
+            if (components != null)
+            {
+                components.Dispose();
+            }
+        }
+    }
+}

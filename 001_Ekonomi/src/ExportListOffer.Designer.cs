@@ -1,0 +1,561 @@
+namespace Ekonomi {
+    public partial class ExportListOffer : System.Windows.Forms.Form {
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        public void InitializeComponent() {
+            this.checkBoxOrganisationNumber = new System.Windows.Forms.CheckBox();
+            this.comboBoxOrganisationNumber = new System.Windows.Forms.ComboBox();
+            this.checkBoxFinalised = new System.Windows.Forms.CheckBox();
+            this.comboBoxFinalised = new System.Windows.Forms.ComboBox();
+            this.checkBoxCurrency = new System.Windows.Forms.CheckBox();
+            this.comboBoxCurrency = new System.Windows.Forms.ComboBox();
+            this.checkBoxDueDate = new System.Windows.Forms.CheckBox();
+            this.comboBoxDueDate = new System.Windows.Forms.ComboBox();
+            this.checkBoxDate = new System.Windows.Forms.CheckBox();
+            this.comboBoxDate = new System.Windows.Forms.ComboBox();
+            this.checkBoxNumber = new System.Windows.Forms.CheckBox();
+            this.comboBoxNumber = new System.Windows.Forms.ComboBox();
+            this.checkBoxTerminated = new System.Windows.Forms.CheckBox();
+            this.comboBoxTerminated = new System.Windows.Forms.ComboBox();
+            this.checkBoxPriceIncl = new System.Windows.Forms.CheckBox();
+            this.comboBoxPriceIncl = new System.Windows.Forms.ComboBox();
+            this.checkBoxPriceExcl = new System.Windows.Forms.CheckBox();
+            this.comboBoxPriceExcl = new System.Windows.Forms.ComboBox();
+            this.comboBoxCountry = new System.Windows.Forms.ComboBox();
+            this.comboBoxCity = new System.Windows.Forms.ComboBox();
+            this.comboBoxZipCode = new System.Windows.Forms.ComboBox();
+            this.comboBoxAddress2 = new System.Windows.Forms.ComboBox();
+            this.comboBoxAddress1 = new System.Windows.Forms.ComboBox();
+            this.comboBoxName = new System.Windows.Forms.ComboBox();
+            this.comboBoxCustomerNumber = new System.Windows.Forms.ComboBox();
+            this.checkBoxCountry = new System.Windows.Forms.CheckBox();
+            this.checkBoxCity = new System.Windows.Forms.CheckBox();
+            this.checkBoxZipCode = new System.Windows.Forms.CheckBox();
+            this.checkBoxAddress2 = new System.Windows.Forms.CheckBox();
+            this.checkBoxAddress1 = new System.Windows.Forms.CheckBox();
+            this.checkBoxName = new System.Windows.Forms.CheckBox();
+            this.checkBoxCustomerNumber = new System.Windows.Forms.CheckBox();
+            this.groupBoxFile = new System.Windows.Forms.GroupBox();
+            this.comboBoxTextType = new System.Windows.Forms.ComboBox();
+            this.labelTextType = new System.Windows.Forms.Label();
+            this.labelFileType = new System.Windows.Forms.Label();
+            this.comboBoxFileType = new System.Windows.Forms.ComboBox();
+            this.labelDataType = new System.Windows.Forms.Label();
+            this.comboBoxDataType = new System.Windows.Forms.ComboBox();
+            this.buttonCancel = new System.Windows.Forms.Button();
+            this.buttonOK = new System.Windows.Forms.Button();
+            this.checkBoxAccepted = new System.Windows.Forms.CheckBox();
+            this.comboBoxAccepted = new System.Windows.Forms.ComboBox();
+            this.groupBoxFile.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // checkBoxOrganisationNumber
+            // 
+            this.checkBoxOrganisationNumber.AutoSize = true;
+            this.checkBoxOrganisationNumber.Location = new System.Drawing.Point(62, 175);
+            this.checkBoxOrganisationNumber.Name = "checkBoxOrganisationNumber";
+            this.checkBoxOrganisationNumber.Size = new System.Drawing.Size(127, 17);
+            this.checkBoxOrganisationNumber.TabIndex = 7;
+            this.checkBoxOrganisationNumber.Text = "Organisationsnummer";
+            this.checkBoxOrganisationNumber.UseVisualStyleBackColor = true;
+            this.checkBoxOrganisationNumber.CheckedChanged += new System.EventHandler(this.checkBoxOrganisationNumber_CheckedChanged);
+            // 
+            // comboBoxOrganisationNumber
+            // 
+            this.comboBoxOrganisationNumber.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxOrganisationNumber.FormattingEnabled = true;
+            this.comboBoxOrganisationNumber.Location = new System.Drawing.Point(12, 173);
+            this.comboBoxOrganisationNumber.Name = "comboBoxOrganisationNumber";
+            this.comboBoxOrganisationNumber.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxOrganisationNumber.TabIndex = 6;
+            this.comboBoxOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrganisationNumber_SelectionChangeCommitted);
+            // 
+            // checkBoxFinalised
+            // 
+            this.checkBoxFinalised.AutoSize = true;
+            this.checkBoxFinalised.Location = new System.Drawing.Point(299, 231);
+            this.checkBoxFinalised.Name = "checkBoxFinalised";
+            this.checkBoxFinalised.Size = new System.Drawing.Size(62, 17);
+            this.checkBoxFinalised.TabIndex = 29;
+            this.checkBoxFinalised.Text = "Slutförd";
+            this.checkBoxFinalised.UseVisualStyleBackColor = true;
+            this.checkBoxFinalised.CheckedChanged += new System.EventHandler(this.checkBoxFinalised_CheckedChanged);
+            // 
+            // comboBoxFinalised
+            // 
+            this.comboBoxFinalised.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxFinalised.FormattingEnabled = true;
+            this.comboBoxFinalised.Location = new System.Drawing.Point(249, 229);
+            this.comboBoxFinalised.Name = "comboBoxFinalised";
+            this.comboBoxFinalised.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxFinalised.TabIndex = 28;
+            this.comboBoxFinalised.SelectionChangeCommitted += new System.EventHandler(this.comboBoxFinalised_SelectionChangeCommitted);
+            // 
+            // checkBoxCurrency
+            // 
+            this.checkBoxCurrency.AutoSize = true;
+            this.checkBoxCurrency.Location = new System.Drawing.Point(299, 148);
+            this.checkBoxCurrency.Name = "checkBoxCurrency";
+            this.checkBoxCurrency.Size = new System.Drawing.Size(56, 17);
+            this.checkBoxCurrency.TabIndex = 23;
+            this.checkBoxCurrency.Text = "Valuta";
+            this.checkBoxCurrency.UseVisualStyleBackColor = true;
+            this.checkBoxCurrency.CheckedChanged += new System.EventHandler(this.checkBoxCurrency_CheckedChanged);
+            // 
+            // comboBoxCurrency
+            // 
+            this.comboBoxCurrency.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxCurrency.FormattingEnabled = true;
+            this.comboBoxCurrency.Location = new System.Drawing.Point(249, 146);
+            this.comboBoxCurrency.Name = "comboBoxCurrency";
+            this.comboBoxCurrency.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxCurrency.TabIndex = 22;
+            this.comboBoxCurrency.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCurrency_SelectionChangeCommitted);
+            // 
+            // checkBoxDueDate
+            // 
+            this.checkBoxDueDate.AutoSize = true;
+            this.checkBoxDueDate.Location = new System.Drawing.Point(299, 121);
+            this.checkBoxDueDate.Name = "checkBoxDueDate";
+            this.checkBoxDueDate.Size = new System.Drawing.Size(89, 17);
+            this.checkBoxDueDate.TabIndex = 21;
+            this.checkBoxDueDate.Text = "Förfallodatum";
+            this.checkBoxDueDate.UseVisualStyleBackColor = true;
+            this.checkBoxDueDate.CheckedChanged += new System.EventHandler(this.checkBoxDueDate_CheckedChanged);
+            // 
+            // comboBoxDueDate
+            // 
+            this.comboBoxDueDate.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxDueDate.FormattingEnabled = true;
+            this.comboBoxDueDate.Location = new System.Drawing.Point(249, 119);
+            this.comboBoxDueDate.Name = "comboBoxDueDate";
+            this.comboBoxDueDate.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxDueDate.TabIndex = 20;
+            this.comboBoxDueDate.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDueDate_SelectionChangeCommitted);
+            // 
+            // checkBoxDate
+            // 
+            this.checkBoxDate.AutoSize = true;
+            this.checkBoxDate.Location = new System.Drawing.Point(299, 94);
+            this.checkBoxDate.Name = "checkBoxDate";
+            this.checkBoxDate.Size = new System.Drawing.Size(57, 17);
+            this.checkBoxDate.TabIndex = 19;
+            this.checkBoxDate.Text = "Datum";
+            this.checkBoxDate.UseVisualStyleBackColor = true;
+            this.checkBoxDate.CheckedChanged += new System.EventHandler(this.checkBoxDate_CheckedChanged);
+            // 
+            // comboBoxDate
+            // 
+            this.comboBoxDate.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxDate.FormattingEnabled = true;
+            this.comboBoxDate.Location = new System.Drawing.Point(249, 92);
+            this.comboBoxDate.Name = "comboBoxDate";
+            this.comboBoxDate.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxDate.TabIndex = 18;
+            this.comboBoxDate.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDate_SelectionChangeCommitted);
+            // 
+            // checkBoxNumber
+            // 
+            this.checkBoxNumber.AutoSize = true;
+            this.checkBoxNumber.Location = new System.Drawing.Point(62, 94);
+            this.checkBoxNumber.Name = "checkBoxNumber";
+            this.checkBoxNumber.Size = new System.Drawing.Size(65, 17);
+            this.checkBoxNumber.TabIndex = 1;
+            this.checkBoxNumber.Text = "Nummer";
+            this.checkBoxNumber.UseVisualStyleBackColor = true;
+            this.checkBoxNumber.CheckedChanged += new System.EventHandler(this.checkBoxNumber_CheckedChanged);
+            // 
+            // comboBoxNumber
+            // 
+            this.comboBoxNumber.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxNumber.FormattingEnabled = true;
+            this.comboBoxNumber.Location = new System.Drawing.Point(12, 92);
+            this.comboBoxNumber.Name = "comboBoxNumber";
+            this.comboBoxNumber.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxNumber.TabIndex = 0;
+            this.comboBoxNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxNumber_SelectionChangeCommitted);
+            // 
+            // checkBoxTerminated
+            // 
+            this.checkBoxTerminated.AutoSize = true;
+            this.checkBoxTerminated.Location = new System.Drawing.Point(299, 285);
+            this.checkBoxTerminated.Name = "checkBoxTerminated";
+            this.checkBoxTerminated.Size = new System.Drawing.Size(76, 17);
+            this.checkBoxTerminated.TabIndex = 33;
+            this.checkBoxTerminated.Text = "Makulerad";
+            this.checkBoxTerminated.UseVisualStyleBackColor = true;
+            this.checkBoxTerminated.CheckedChanged += new System.EventHandler(this.checkBoxTerminated_CheckedChanged);
+            // 
+            // comboBoxTerminated
+            // 
+            this.comboBoxTerminated.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxTerminated.FormattingEnabled = true;
+            this.comboBoxTerminated.Location = new System.Drawing.Point(249, 283);
+            this.comboBoxTerminated.Name = "comboBoxTerminated";
+            this.comboBoxTerminated.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxTerminated.TabIndex = 32;
+            this.comboBoxTerminated.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTerminated_SelectionChangeCommitted);
+            // 
+            // checkBoxPriceIncl
+            // 
+            this.checkBoxPriceIncl.AutoSize = true;
+            this.checkBoxPriceIncl.Location = new System.Drawing.Point(299, 202);
+            this.checkBoxPriceIncl.Name = "checkBoxPriceIncl";
+            this.checkBoxPriceIncl.Size = new System.Drawing.Size(114, 17);
+            this.checkBoxPriceIncl.TabIndex = 27;
+            this.checkBoxPriceIncl.Text = "Belopp (inkl moms)";
+            this.checkBoxPriceIncl.UseVisualStyleBackColor = true;
+            this.checkBoxPriceIncl.CheckedChanged += new System.EventHandler(this.checkBoxPriceIncl_CheckedChanged);
+            // 
+            // comboBoxPriceIncl
+            // 
+            this.comboBoxPriceIncl.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxPriceIncl.FormattingEnabled = true;
+            this.comboBoxPriceIncl.Location = new System.Drawing.Point(249, 200);
+            this.comboBoxPriceIncl.Name = "comboBoxPriceIncl";
+            this.comboBoxPriceIncl.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxPriceIncl.TabIndex = 26;
+            this.comboBoxPriceIncl.SelectionChangeCommitted += new System.EventHandler(this.comboBoxPriceIncl_SelectionChangeCommitted);
+            // 
+            // checkBoxPriceExcl
+            // 
+            this.checkBoxPriceExcl.AutoSize = true;
+            this.checkBoxPriceExcl.Location = new System.Drawing.Point(299, 175);
+            this.checkBoxPriceExcl.Name = "checkBoxPriceExcl";
+            this.checkBoxPriceExcl.Size = new System.Drawing.Size(117, 17);
+            this.checkBoxPriceExcl.TabIndex = 25;
+            this.checkBoxPriceExcl.Text = "Belopp (exkl moms)";
+            this.checkBoxPriceExcl.UseVisualStyleBackColor = true;
+            this.checkBoxPriceExcl.CheckedChanged += new System.EventHandler(this.checkBoxPriceExcl_CheckedChanged);
+            // 
+            // comboBoxPriceExcl
+            // 
+            this.comboBoxPriceExcl.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxPriceExcl.FormattingEnabled = true;
+            this.comboBoxPriceExcl.Location = new System.Drawing.Point(249, 173);
+            this.comboBoxPriceExcl.Name = "comboBoxPriceExcl";
+            this.comboBoxPriceExcl.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxPriceExcl.TabIndex = 24;
+            this.comboBoxPriceExcl.SelectionChangeCommitted += new System.EventHandler(this.comboBoxPriceExcl_SelectionChangeCommitted);
+            // 
+            // comboBoxCountry
+            // 
+            this.comboBoxCountry.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxCountry.FormattingEnabled = true;
+            this.comboBoxCountry.Location = new System.Drawing.Point(12, 308);
+            this.comboBoxCountry.Name = "comboBoxCountry";
+            this.comboBoxCountry.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxCountry.TabIndex = 16;
+            this.comboBoxCountry.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCountry_SelectionChangeCommitted);
+            // 
+            // comboBoxCity
+            // 
+            this.comboBoxCity.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxCity.FormattingEnabled = true;
+            this.comboBoxCity.Location = new System.Drawing.Point(12, 281);
+            this.comboBoxCity.Name = "comboBoxCity";
+            this.comboBoxCity.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxCity.TabIndex = 14;
+            this.comboBoxCity.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCity_SelectionChangeCommitted);
+            // 
+            // comboBoxZipCode
+            // 
+            this.comboBoxZipCode.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxZipCode.FormattingEnabled = true;
+            this.comboBoxZipCode.Location = new System.Drawing.Point(12, 254);
+            this.comboBoxZipCode.Name = "comboBoxZipCode";
+            this.comboBoxZipCode.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxZipCode.TabIndex = 12;
+            this.comboBoxZipCode.SelectionChangeCommitted += new System.EventHandler(this.comboBoxZipCode_SelectionChangeCommitted);
+            // 
+            // comboBoxAddress2
+            // 
+            this.comboBoxAddress2.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxAddress2.FormattingEnabled = true;
+            this.comboBoxAddress2.Location = new System.Drawing.Point(12, 227);
+            this.comboBoxAddress2.Name = "comboBoxAddress2";
+            this.comboBoxAddress2.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxAddress2.TabIndex = 10;
+            this.comboBoxAddress2.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAddress2_SelectionChangeCommitted);
+            // 
+            // comboBoxAddress1
+            // 
+            this.comboBoxAddress1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxAddress1.FormattingEnabled = true;
+            this.comboBoxAddress1.Location = new System.Drawing.Point(12, 200);
+            this.comboBoxAddress1.Name = "comboBoxAddress1";
+            this.comboBoxAddress1.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxAddress1.TabIndex = 8;
+            this.comboBoxAddress1.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAddress1_SelectionChangeCommitted);
+            // 
+            // comboBoxName
+            // 
+            this.comboBoxName.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxName.FormattingEnabled = true;
+            this.comboBoxName.Location = new System.Drawing.Point(12, 146);
+            this.comboBoxName.Name = "comboBoxName";
+            this.comboBoxName.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxName.TabIndex = 4;
+            this.comboBoxName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxName_SelectionChangeCommitted);
+            // 
+            // comboBoxCustomerNumber
+            // 
+            this.comboBoxCustomerNumber.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxCustomerNumber.FormattingEnabled = true;
+            this.comboBoxCustomerNumber.Location = new System.Drawing.Point(12, 119);
+            this.comboBoxCustomerNumber.Name = "comboBoxCustomerNumber";
+            this.comboBoxCustomerNumber.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxCustomerNumber.TabIndex = 2;
+            this.comboBoxCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCustomerNumber_SelectionChangeCommitted);
+            // 
+            // checkBoxCountry
+            // 
+            this.checkBoxCountry.AutoSize = true;
+            this.checkBoxCountry.Location = new System.Drawing.Point(62, 310);
+            this.checkBoxCountry.Name = "checkBoxCountry";
+            this.checkBoxCountry.Size = new System.Drawing.Size(50, 17);
+            this.checkBoxCountry.TabIndex = 17;
+            this.checkBoxCountry.Text = "Land";
+            this.checkBoxCountry.UseVisualStyleBackColor = true;
+            this.checkBoxCountry.CheckedChanged += new System.EventHandler(this.checkBoxCountry_CheckedChanged);
+            // 
+            // checkBoxCity
+            // 
+            this.checkBoxCity.AutoSize = true;
+            this.checkBoxCity.Location = new System.Drawing.Point(62, 283);
+            this.checkBoxCity.Name = "checkBoxCity";
+            this.checkBoxCity.Size = new System.Drawing.Size(40, 17);
+            this.checkBoxCity.TabIndex = 15;
+            this.checkBoxCity.Text = "Ort";
+            this.checkBoxCity.UseVisualStyleBackColor = true;
+            this.checkBoxCity.CheckedChanged += new System.EventHandler(this.checkBoxCity_CheckedChanged);
+            // 
+            // checkBoxZipCode
+            // 
+            this.checkBoxZipCode.AutoSize = true;
+            this.checkBoxZipCode.Location = new System.Drawing.Point(62, 256);
+            this.checkBoxZipCode.Name = "checkBoxZipCode";
+            this.checkBoxZipCode.Size = new System.Drawing.Size(84, 17);
+            this.checkBoxZipCode.TabIndex = 13;
+            this.checkBoxZipCode.Text = "Postnummer";
+            this.checkBoxZipCode.UseVisualStyleBackColor = true;
+            this.checkBoxZipCode.CheckedChanged += new System.EventHandler(this.checkBoxZipCode_CheckedChanged);
+            // 
+            // checkBoxAddress2
+            // 
+            this.checkBoxAddress2.AutoSize = true;
+            this.checkBoxAddress2.Location = new System.Drawing.Point(62, 229);
+            this.checkBoxAddress2.Name = "checkBoxAddress2";
+            this.checkBoxAddress2.Size = new System.Drawing.Size(67, 17);
+            this.checkBoxAddress2.TabIndex = 11;
+            this.checkBoxAddress2.Text = "Adress 2";
+            this.checkBoxAddress2.UseVisualStyleBackColor = true;
+            this.checkBoxAddress2.CheckedChanged += new System.EventHandler(this.checkBoxAddress2_CheckedChanged);
+            // 
+            // checkBoxAddress1
+            // 
+            this.checkBoxAddress1.AutoSize = true;
+            this.checkBoxAddress1.Location = new System.Drawing.Point(62, 202);
+            this.checkBoxAddress1.Name = "checkBoxAddress1";
+            this.checkBoxAddress1.Size = new System.Drawing.Size(67, 17);
+            this.checkBoxAddress1.TabIndex = 9;
+            this.checkBoxAddress1.Text = "Adress 1";
+            this.checkBoxAddress1.UseVisualStyleBackColor = true;
+            this.checkBoxAddress1.CheckedChanged += new System.EventHandler(this.checkBoxAddress1_CheckedChanged);
+            // 
+            // checkBoxName
+            // 
+            this.checkBoxName.AutoSize = true;
+            this.checkBoxName.Location = new System.Drawing.Point(62, 148);
+            this.checkBoxName.Name = "checkBoxName";
+            this.checkBoxName.Size = new System.Drawing.Size(77, 17);
+            this.checkBoxName.TabIndex = 5;
+            this.checkBoxName.Text = "Kundnamn";
+            this.checkBoxName.UseVisualStyleBackColor = true;
+            this.checkBoxName.CheckedChanged += new System.EventHandler(this.checkBoxName_CheckedChanged);
+            // 
+            // checkBoxCustomerNumber
+            // 
+            this.checkBoxCustomerNumber.AutoSize = true;
+            this.checkBoxCustomerNumber.Location = new System.Drawing.Point(62, 121);
+            this.checkBoxCustomerNumber.Name = "checkBoxCustomerNumber";
+            this.checkBoxCustomerNumber.Size = new System.Drawing.Size(88, 17);
+            this.checkBoxCustomerNumber.TabIndex = 3;
+            this.checkBoxCustomerNumber.Text = "Kundnummer";
+            this.checkBoxCustomerNumber.UseVisualStyleBackColor = true;
+            this.checkBoxCustomerNumber.CheckedChanged += new System.EventHandler(this.checkBoxCustomerNumber_CheckedChanged);
+            // 
+            // groupBoxFile
+            // 
+            this.groupBoxFile.Controls.Add(this.comboBoxTextType);
+            this.groupBoxFile.Controls.Add(this.labelTextType);
+            this.groupBoxFile.Controls.Add(this.labelFileType);
+            this.groupBoxFile.Controls.Add(this.comboBoxFileType);
+            this.groupBoxFile.Controls.Add(this.labelDataType);
+            this.groupBoxFile.Controls.Add(this.comboBoxDataType);
+            this.groupBoxFile.Location = new System.Drawing.Point(12, 12);
+            this.groupBoxFile.Name = "groupBoxFile";
+            this.groupBoxFile.Size = new System.Drawing.Size(474, 74);
+            this.groupBoxFile.TabIndex = 36;
+            this.groupBoxFile.TabStop = false;
+            this.groupBoxFile.Text = "Filformat";
+            // 
+            // comboBoxTextType
+            // 
+            this.comboBoxTextType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxTextType.FormattingEnabled = true;
+            this.comboBoxTextType.Location = new System.Drawing.Point(67, 46);
+            this.comboBoxTextType.Name = "comboBoxTextType";
+            this.comboBoxTextType.Size = new System.Drawing.Size(164, 21);
+            this.comboBoxTextType.TabIndex = 2;
+            this.comboBoxTextType.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTextType_SelectionChangeCommitted);
+            // 
+            // labelTextType
+            // 
+            this.labelTextType.AutoSize = true;
+            this.labelTextType.Location = new System.Drawing.Point(9, 49);
+            this.labelTextType.Name = "labelTextType";
+            this.labelTextType.Size = new System.Drawing.Size(52, 13);
+            this.labelTextType.TabIndex = 4;
+            this.labelTextType.Text = "Avgränsa";
+            // 
+            // labelFileType
+            // 
+            this.labelFileType.AutoSize = true;
+            this.labelFileType.Location = new System.Drawing.Point(242, 22);
+            this.labelFileType.Name = "labelFileType";
+            this.labelFileType.Size = new System.Drawing.Size(31, 13);
+            this.labelFileType.TabIndex = 3;
+            this.labelFileType.Text = "Filtyp";
+            // 
+            // comboBoxFileType
+            // 
+            this.comboBoxFileType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxFileType.FormattingEnabled = true;
+            this.comboBoxFileType.Location = new System.Drawing.Point(279, 19);
+            this.comboBoxFileType.Name = "comboBoxFileType";
+            this.comboBoxFileType.Size = new System.Drawing.Size(58, 21);
+            this.comboBoxFileType.TabIndex = 1;
+            this.comboBoxFileType.SelectionChangeCommitted += new System.EventHandler(this.comboBoxFileType_SelectionChangeCommitted);
+            // 
+            // labelDataType
+            // 
+            this.labelDataType.AutoSize = true;
+            this.labelDataType.Location = new System.Drawing.Point(9, 22);
+            this.labelDataType.Name = "labelDataType";
+            this.labelDataType.Size = new System.Drawing.Size(25, 13);
+            this.labelDataType.TabIndex = 1;
+            this.labelDataType.Text = "Typ";
+            // 
+            // comboBoxDataType
+            // 
+            this.comboBoxDataType.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxDataType.FormattingEnabled = true;
+            this.comboBoxDataType.Location = new System.Drawing.Point(67, 19);
+            this.comboBoxDataType.Name = "comboBoxDataType";
+            this.comboBoxDataType.Size = new System.Drawing.Size(164, 21);
+            this.comboBoxDataType.TabIndex = 0;
+            this.comboBoxDataType.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDataType_SelectionChangeCommitted);
+            // 
+            // buttonCancel
+            // 
+            this.buttonCancel.Location = new System.Drawing.Point(411, 338);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancel.TabIndex = 35;
+            this.buttonCancel.Text = "Avbryt";
+            this.buttonCancel.UseVisualStyleBackColor = true;
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+            // 
+            // buttonOK
+            // 
+            this.buttonOK.Location = new System.Drawing.Point(330, 338);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Size = new System.Drawing.Size(75, 23);
+            this.buttonOK.TabIndex = 34;
+            this.buttonOK.Text = "OK";
+            this.buttonOK.UseVisualStyleBackColor = true;
+            this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
+            // 
+            // checkBoxAccepted
+            // 
+            this.checkBoxAccepted.AutoSize = true;
+            this.checkBoxAccepted.Location = new System.Drawing.Point(299, 258);
+            this.checkBoxAccepted.Name = "checkBoxAccepted";
+            this.checkBoxAccepted.Size = new System.Drawing.Size(81, 17);
+            this.checkBoxAccepted.TabIndex = 31;
+            this.checkBoxAccepted.Text = "Accepterad";
+            this.checkBoxAccepted.UseVisualStyleBackColor = true;
+            this.checkBoxAccepted.CheckedChanged += new System.EventHandler(this.checkBoxAccepted_CheckedChanged);
+            // 
+            // comboBoxAccepted
+            // 
+            this.comboBoxAccepted.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxAccepted.FormattingEnabled = true;
+            this.comboBoxAccepted.Location = new System.Drawing.Point(249, 256);
+            this.comboBoxAccepted.Name = "comboBoxAccepted";
+            this.comboBoxAccepted.Size = new System.Drawing.Size(44, 21);
+            this.comboBoxAccepted.TabIndex = 30;
+            this.comboBoxAccepted.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAccepted_SelectionChangeCommitted);
+            // 
+            // ExportListOffer
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.ClientSize = new System.Drawing.Size(498, 373);
+            this.Controls.Add(this.checkBoxAccepted);
+            this.Controls.Add(this.comboBoxAccepted);
+            this.Controls.Add(this.buttonCancel);
+            this.Controls.Add(this.buttonOK);
+            this.Controls.Add(this.checkBoxOrganisationNumber);
+            this.Controls.Add(this.comboBoxOrganisationNumber);
+            this.Controls.Add(this.checkBoxFinalised);
+            this.Controls.Add(this.comboBoxFinalised);
+            this.Controls.Add(this.checkBoxCurrency);
+            this.Controls.Add(this.comboBoxCurrency);
+            this.Controls.Add(this.checkBoxDueDate);
+            this.Controls.Add(this.comboBoxDueDate);
+            this.Controls.Add(this.checkBoxDate);
+            this.Controls.Add(this.comboBoxDate);
+            this.Controls.Add(this.checkBoxNumber);
+            this.Controls.Add(this.comboBoxNumber);
+            this.Controls.Add(this.checkBoxTerminated);
+            this.Controls.Add(this.comboBoxTerminated);
+            this.Controls.Add(this.checkBoxPriceIncl);
+            this.Controls.Add(this.comboBoxPriceIncl);
+            this.Controls.Add(this.checkBoxPriceExcl);
+            this.Controls.Add(this.comboBoxPriceExcl);
+            this.Controls.Add(this.comboBoxCountry);
+            this.Controls.Add(this.comboBoxCity);
+            this.Controls.Add(this.comboBoxZipCode);
+            this.Controls.Add(this.comboBoxAddress2);
+            this.Controls.Add(this.comboBoxAddress1);
+            this.Controls.Add(this.comboBoxName);
+            this.Controls.Add(this.comboBoxCustomerNumber);
+            this.Controls.Add(this.checkBoxCountry);
+            this.Controls.Add(this.checkBoxCity);
+            this.Controls.Add(this.checkBoxZipCode);
+            this.Controls.Add(this.checkBoxAddress2);
+            this.Controls.Add(this.checkBoxAddress1);
+            this.Controls.Add(this.checkBoxName);
+            this.Controls.Add(this.checkBoxCustomerNumber);
+            this.Controls.Add(this.groupBoxFile);
+            this.MaximizeBox = false;
+            this.MaximumSize = new System.Drawing.Size(514, 411);
+            this.MinimizeBox = false;
+            this.MinimumSize = new System.Drawing.Size(514, 411);
+            this.Name = "ExportListOffer";
+            this.ShowIcon = false;
+            this.Text = "Exportera lista";
+            this.Activated += new System.EventHandler(this.ExportListOffer_Activated);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ExportListOffer_FormClosing);
+            this.Load += new System.EventHandler(this.ExportListBill_Load);
+            this.groupBoxFile.ResumeLayout(false);
+            this.groupBoxFile.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}

@@ -1,0 +1,1046 @@
+using System;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Windows.Forms;
+
+using System.IO;
+
+using System.Net.Sockets;
+
+using System.Globalization;
+using System.Net.Mail;
+
+using System.Security.Cryptography;
+
+using System.Data.SqlClient;
+using System.Security.Cryptography.X509Certificates;
+
+using System.Net.Security;
+
+namespace Ekonomi
+{
+    public partial class ExportListOrderService : Form
+    {
+        //DeclareCommonParameters
+        private void DeclareCommonParameters()
+        {
+            //Programinformation
+            bool boolTest = true;
+            // The program name is set first because serverPipe below is built from it; changing
+            // the name also changes the pipe name, which becomes "EconExact1".
+            thisProgramName = "EconExact";
+            thisProgramVersion = "1.2.5.6";
+            // The fixed literal date cannot throw, but the try/catch keeps the field assigned if
+            // the parts are ever made computed. On failure the date falls back to ten years before
+            // now, so it still holds a valid DateTime.
+            try { thisProgramVersionDate = new DateTime(Convert.ToInt32(2021), Convert.ToInt32(3), Convert.ToInt32(12)); }
+            catch (Exception error) { DateTime Now = DateTime.Now; thisProgramVersionDate = Now.AddYears(-10); }
+            releaseVersion = true;
+            serverKey = "SERVER_KEY_PLACEHOLDER";
+            // The pipe name is derived, not stored: thisProgramName plus "1". Any process that has
+            // to reach this pipe must use the same derivation.
+            serverPipe = thisProgramName + "1";
+            // It starts empty, so a key can only be user-defined once it is set later in the run.
+            userDefinedServerKey = "";
+
+            //Directory settings
+            formDirectory = mainDirectory + "Form\\";
+            // All working folders are plain concatenations onto mainDirectory. mainDirectory must
+            // therefore be assigned before this method runs and must end with a backslash. With a
+            // main folder of "C:\App\", the result here is "C:\App\Temp\".
+            tempDirectory = mainDirectory + "Temp\\";
+            serverDirectory = mainDirectory + "Server\\";
+            binDirectory = mainDirectory + "BIN\\";
+            resourcesDirectory = mainDirectory + "Resources\\";
+            exeDirectory = mainDirectory + "EXE\\";
+            databaseDirectory = mainDirectory + "Databases\\";
+            backupDirectory = mainDirectory + "Backups\\";
+            templateDirectory = mainDirectory + "Templates\\";
+            webDirectory = mainDirectory + "COM\\";
+
+            //Load/save settings
+            maxLoadAttempts = 3;
+            maxSaveAttempts = 3;
+            // This is the pause between attempts in milliseconds when the value is given to a
+            // sleep or timer. Three attempts 500 apart add up to at most about one second of
+            // waiting.
+            timeBetweenSaveLoad = 500;
+            // The text colours mark field state: green for changed but unsaved, black for saved,
+            // red for input that failed validation.
+            colorChangedText = Color.DarkGreen;
+            colorSavedText = Color.Black;
+            colorInvalidText = Color.DarkRed;
+
+            //Sql Server log on settings
+            boolLocalServer = false;
+            currentServer = "";
+            currentConnectionName = "";
+            currentUserName = "";
+            currentUserPassword = "";
+            boolTcpClient = false;
+            currentTcpIPAdress = "";
+            // A port of zero means no TCP port has been chosen yet; it is not a usable endpoint.
+            currentTcpPort = 0;
+            // A new ToolTip is created on every call, so calling this method again replaces the
+            // previous tooltip object.
+            toolTipListView = new ToolTip();
+
+            //Other variables
+            strHistorySqlQuery = "";
+            // connectionAttempt counts up towards maxConnectionAttempt, which is six, and starts
+            // at zero on each initialisation.
+            connectionAttempt = 0;
+            maxConnectionAttempt = 6;
+            useAdvancedFileSettings = false;
+
+            fileNameFileSettings = "";
+            fileNameFileUsers = "";
+
+            // The IP address is left empty here. Only the machine and user names come straight
+            // from the environment at start-up.
+            localIpAddress = "";
+            localMachineName = Environment.MachineName;
+            localUserName = Environment.UserName;
+
+            //SQL variables
+            cultureSql = CultureInfo.InvariantCulture;
+            strDecimal = "";
+            // Convert.ToString(1.2) formats with the current culture. Under a comma culture such
+            // as sv-SE it gives "1,2", so strDecimal becomes ","; under en-US it gives "1.2", so
+            // strDecimal becomes ".".
+            string strTest = Convert.ToString(1.2);
+            // The result is compared with boolTest, which is true, so each line is a plain
+            // Contains check. If the separator is neither a comma nor a dot, strDecimal stays
+            // empty.
+            if (strTest.Contains(",") == boolTest) strDecimal = ",";
+            // This check runs after the comma check, so if both characters were ever present the
+            // dot would win.
+            if (strTest.Contains(".") == boolTest) strDecimal = ".";
+
+	        //Language
+            selectedLanguage = GetSelectedLanguage();
+
+	        //File handling
+	        saveFileNameBill = "";
+	        // All file names and paths start empty. Each one is filled when the matching document
+	        // type is first saved or loaded.
+	        saveFileNameBillRemind = "";
+	        saveFileNameCreditBill = "";
+
+	        saveFilePathBill = "";
+	        saveFilePathBillRemind = "";
+	        saveFilePathCreditBill = "";
+
+	        saveFileNameDocumentCustomer = "";
+	        saveFileNameDocumentAgreement = "";
+	        saveFileNameDocumentCancel = "";
+	      
+	        saveFilePathDocumentCustomer = "";
+	        saveFilePathDocumentAgreement = "";
+	        saveFilePathDocumentCancel = "";
+
+	        saveFileNameOffer = "";
+	        saveFilePathOffer = "";
+	        
+	        saveFileNameTextDocument = "";
+	        saveFilePathTextDocument = "";
+
+	        //PDF password
+	        pdfUserPassword = "";
+	        pdfOwnerPassword = "";
+	        pdfTitle = "";
+	        pdfAuthor = "";
+	        pdfSubject = "";
+	        pdfKeywords = "";
+
+	        //SQL sorting
+	        sqlOrderResults = "";
+
+	        //Email
+	        emailSmptServer = "";
+	        emailPort = "";
+            emailPickupDirectoryLocation = "";
+            emailFileName = "";
+	        emailUsername = "";
+	        emailPassword = "";
+
+	        //CurrentCulture
+	        cultureName = "";
+
+	        //standard settings
+	        noteFileFolder = "";
+	        customerFileFolder = "";
+
+	        //Standard words
+	        strStandard_CustomerName = "";
+	        strStandard_CustomerNumber = "";
+	        strStandard_OrgNr = "";
+	        strStandard_Order = "";
+	        strStandard_OrderAgreement = "";
+	        strStandard_OrderService = "";
+	        strStandard_OrderFee = "";
+	        strStandard_Bill = "";
+	        strStandard_BillRemind = "";
+	        strStandard_CreditBill = "";
+	        strStandard_Payment = "";
+	        strStandard_Customer = "";
+	        strStandard_OCRfile = "";
+	        strStandard_All = "";
+	        strStandard_Yes = "";
+	        strStandard_No = "";
+
+            // strStandard_UnknownFormat is the label used when input has an invalid format.
+            strStandard_UnknownFormat = "";
+
+	        strStandard_Message = "";
+	        strStandard_ErrorMessage = "";
+	        strStandard_QuestionMessage = "";
+            // These two pieces are joined with a table or item name in between. In English the
+            // first one ends in a space so the name can follow it directly.
+            strStandard_CouldNotFindAny = "";
+            strStandard_ThatMatchesCriteria = "";
+
+	        strStandard_Bills = "";
+	        strStandard_BillReminds = "";
+	        strStandard_CreditBills = "";
+
+	        strStandard_Document = "";
+	        strStandard_Documents = "";
+
+	        strStandard_DocumentAgreement = "";
+	        strStandard_DocumentsAgreement = "";
+
+	        strStandard_DocumentCustomer = "";
+	        strStandard_DocumentsCustomer = "";
+
+	        strStandard_DocumentCancel = "";
+	        strStandard_DocumentsCancel = "";
+
+	        strStandard_Offer = "";
+	        strStandard_Offers = "";
+	    
+	        strStandard_Template = "";
+	        strStandard_TemplateService = "";
+	        strStandard_TemplateAgreement = "";
+	        strStandard_TemplateFee = "";
+	        strStandard_CancelConfirm = "";
+
+	        strStandard_Ticket = "";
+	        strStandard_Tickets = "";
+	        strStandard_Note = "";
+	        strStandard_TableNote = "";
+
+	        strStandard_Email = "";
+	        strStandard_EmailTemplate = "";
+
+            strStandard_NewName = "";
+            strStandard_Search = "";
+
+	        strStandard_PrimaryConnection = "";
+
+	        strStandard_Company = "";
+	        strStandard_OurReference = "";
+	        strStandard_YourReference = "";
+	        strStandard_Verification = "";
+
+	        strStandard_SearchString = "";
+	        strStandard_Terminated = "";
+	        strStandard_StockTransaction = "";
+	        strStandard_Custom = "";
+        
+	        strStandard_Files = "";
+	        strStandard_TextDocument = "";
+	        strStandard_PrintedFile = "";
+	        strStandard_StoredFileDatabase = "";
+            strStandard_StoredFileDirectory = "";
+            strStandard_CreatedFiles = "";
+
+            strStandard_None = "";
+
+            // Only "en", "no", "de" and "fi" are matched explicitly. Any other value, including an
+            // empty or unknown code, falls through to the final branch.
+            if (selectedLanguage == "en")
+            {
+                strStandard_CustomerName = "Customer name";
+                strStandard_CustomerNumber = "Customer number";
+                strStandard_OrgNr = "Org. number";
+                strStandard_Order = "Order";
+                strStandard_OrderAgreement = "Contract order";
+                strStandard_OrderService = "Product order";
+                strStandard_OrderFee = "Fee order";
+                strStandard_Bill = "Invoice";
+                strStandard_BillRemind = "Reminder";
+                strStandard_CreditBill = "Credit invoice";
+                strStandard_Payment = "Payment";
+                strStandard_Customer = "Customer";
+                strStandard_OCRfile = "OCR file";
+                strStandard_All = "All";
+                strStandard_Yes = "Yes";
+                strStandard_No = "No";
+
+                strStandard_UnknownFormat = "Invalid format";
+
+                strStandard_Message = "Message";
+                strStandard_ErrorMessage = "Error message";
+                strStandard_QuestionMessage = "Request";
+
+                // The trailing space is part of the text and is kept so the next word does not run
+                // into it.
+                strStandard_CouldNotFindAny = "Could not find any ";
+                strStandard_ThatMatchesCriteria = "based on selected criteria";
+
+                strStandard_Bills = "Invoices";
+                strStandard_BillReminds = "Reminders";
+                strStandard_CreditBills = "Credit invoices";
+
+                strStandard_Document = "Document";
+                strStandard_Documents = "Documents";
+
+                strStandard_DocumentAgreement = "Contract document";
+                strStandard_DocumentsAgreement = "Agreement documents";
+
+                strStandard_DocumentCustomer = "Customer document";
+                strStandard_DocumentsCustomer = "Customer documents";
+
+                strStandard_DocumentCancel = "Termination confirmation";
+                strStandard_DocumentsCancel = "Termination confirmations";
+
+                strStandard_Offer = "Offer / Order";
+                strStandard_Offers = "Offers / Orders";
+
+                strStandard_Template = "Article";
+                strStandard_TemplateService = "Product template";
+                strStandard_TemplateAgreement = "Contract template";
+                strStandard_TemplateFee = "Fee template";
+                strStandard_CancelConfirm = "Termination confirmation";
+                
+                strStandard_Ticket = "Ticket";
+                strStandard_Tickets = "Tickets";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mail template";
+
+                // The dashes set this entry apart from real names in a list, so it cannot be
+                // mistaken for an existing record name.
+                strStandard_NewName = "---New---";
+                strStandard_Search = "Search";
+
+                // The hash marks set this name apart from ordinary connection names in lists.
+                strStandard_PrimaryConnection = "#Primary Connection#";
+                
+                strStandard_Company = "Company";
+                strStandard_OurReference = "Our reference";
+                strStandard_YourReference = "Your reference";
+                strStandard_Verification = "Verification";
+                
+                strStandard_SearchString = "Search ...";
+                
+                strStandard_Terminated = "Canceled";
+                strStandard_StockTransaction = "Transaction";
+                strStandard_Custom = "Custom";
+
+                strStandard_Files = "Files";
+                strStandard_TextDocument = "Text document";
+                strStandard_PrintedFile = "Created";
+                strStandard_StoredFileDatabase = "Stored in database";
+                strStandard_StoredFileDirectory = "Stored file system";
+                strStandard_CreatedFiles = "Created files";
+
+                // The dashes set this "none" choice apart from real entries in a list.
+                strStandard_None = "--None---";
+            }
+            else if (selectedLanguage == "no")
+            {
+                // The Norwegian words. Every key set in the English branch is also set here, so no
+                // label is left empty.
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+                strStandard_Order = "Ordre";
+                strStandard_OrderAgreement = "Avtalsordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Avgiftsordre";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kredittfaktura";
+                strStandard_Payment = "Betaling";
+                strStandard_Customer = "Kunde";
+                strStandard_OCRfile = "OCR fil";
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+
+                strStandard_UnknownFormat = "Ugyldig format";
+
+                strStandard_Message = "Melding";
+                strStandard_ErrorMessage = "Feilmelding";
+                strStandard_QuestionMessage = "Request";
+
+                // Unlike the English text, this one has no trailing space, so any caller that adds
+                // a name must supply the separator itself.
+                strStandard_CouldNotFindAny = "Fant ingen";
+                strStandard_ThatMatchesCriteria = "Basert på utvalgte kriterier";
+
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kredittfakturaer";
+
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+
+                strStandard_DocumentAgreement = "Avtaledokument";
+                strStandard_DocumentsAgreement = "Avtaledokumenter";
+
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+
+                strStandard_DocumentCancel = "Oppsigelsebekreftelse";
+                strStandard_DocumentsCancel = "Oppsigelsebekreftelser";
+
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+
+                strStandard_Template = "Artikkel";
+                strStandard_TemplateService = "Produktartikkel";
+                strStandard_TemplateAgreement = "Avtaleartikkel";
+                strStandard_TemplateFee = "Avgiftartikkel";
+                strStandard_CancelConfirm = "Oppsigelsebekreftelse";
+
+                strStandard_Ticket = "Sak";
+                strStandard_Tickets = "Saker";
+                strStandard_Note = "Notat";
+                strStandard_TableNote = "Notat";
+
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmal";
+
+                // The dashes set this entry apart from real record names.
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Søk";
+
+                strStandard_PrimaryConnection = "#Primær tilkobling#";
+                strStandard_Company = "Bedrift";
+                strStandard_OurReference = "Vår referanse";
+                strStandard_YourReference = "Deres referanse";
+                strStandard_Verification = "Verifikasjon";
+
+                strStandard_SearchString = "Søk ...";
+
+                strStandard_Terminated = "Avlyst";
+                strStandard_StockTransaction = "Transaksjon";
+                strStandard_Custom = "Egen";
+
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Opprettet";
+                strStandard_StoredFileDatabase = "Lagret i database";
+                strStandard_StoredFileDirectory = "Lagret i filsystem";
+                strStandard_CreatedFiles = "Opprettede filer";
+
+                strStandard_None = "---Ingen---";
+            }
+            else if (selectedLanguage == "de")
+            {
+                // The branch for the "de" code. Each key the English branch sets is set here too,
+                // so no label is left empty.
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+                strStandard_Order = "Ordre";
+                strStandard_OrderAgreement = "Aftaleordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Gebyrordre";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påmindelse";
+                strStandard_CreditBill = "Kreditfaktura";
+                strStandard_Payment = "Betaling";
+                strStandard_Customer = "Kunde";
+                strStandard_OCRfile = "OCR fil";
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+
+                strStandard_UnknownFormat = "Ugyldigt format";
+
+                strStandard_Message = "Meddelelse";
+                strStandard_ErrorMessage = "Fejlmeddelelse";
+                strStandard_QuestionMessage = "Anmodning";
+
+                strStandard_CouldNotFindAny = "Kunne ikke finde";
+                strStandard_ThatMatchesCriteria = "baseret på udvalgte kriterier";
+
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påmindelser";
+                strStandard_CreditBills = "Kreditfakturaer";
+
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+
+                strStandard_DocumentAgreement = "Aftaledokument";
+                strStandard_DocumentsAgreement = "Aftaledokumenter";
+
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+
+                strStandard_DocumentCancel = "Opsigelsesbekræftelse";
+                strStandard_DocumentsCancel = "Opsigelsesbekræftelser";
+
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Aftaleartikel";
+                strStandard_TemplateFee = "Gebyrartikel";
+                strStandard_CancelConfirm = "Opsigelsesbekræftelse";
+                
+                strStandard_Ticket = "Sag";
+                strStandard_Tickets = "Sager";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mailskabelon";
+
+                strStandard_NewName = "---Ny---";
+                strStandard_Search = "Søg";
+
+                strStandard_PrimaryConnection = "#Primær forbindelse#";
+                strStandard_Company = "Selskab";
+                strStandard_OurReference = "Vores reference";
+                strStandard_YourReference = "Deres reference";
+                strStandard_Verification = "Verifikation";
+
+                strStandard_SearchString = "Søg ...";
+
+                strStandard_Terminated = "Annuleret";
+                strStandard_StockTransaction = "Transaktion";
+                strStandard_Custom = "Egen";
+
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Oprettet";
+                strStandard_StoredFileDatabase = "Gemt i database";
+                strStandard_StoredFileDirectory = "Gemt i filsystem";
+                strStandard_CreatedFiles = "Oprettede filer";
+
+                strStandard_None = "---Ingen---";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                // The Finnish words, covering the same keys as the other branches.
+                strStandard_CustomerName = "Asiakkaan nimi";
+                strStandard_CustomerNumber = "Asiakasnumero";
+                strStandard_OrgNr = "Org. numero";
+                strStandard_Order = "Tilaus";
+                strStandard_OrderAgreement = "Sopimusjärjestys";
+                strStandard_OrderService = "Tuotteen tilaus";
+                strStandard_OrderFee = "Maksutilaus";
+                strStandard_Bill = "Lasku";
+                strStandard_BillRemind = "Muistutus";
+                strStandard_CreditBill = "Luottolaskutus";
+                strStandard_Payment = "Maksu";
+                strStandard_Customer = "Asiakas";
+                strStandard_OCRfile = "OCR-tiedosto";
+                strStandard_All = "Kaikki";
+                strStandard_Yes = "Kyllä";
+                strStandard_No = "Ei";
+
+                strStandard_UnknownFormat = "Virheellinen muoto";
+
+                strStandard_Message = "Viesti";
+                strStandard_ErrorMessage = "Virheilmoitus";
+                strStandard_QuestionMessage = "Request";
+
+                strStandard_CouldNotFindAny = "Ei löydy mitään";
+                strStandard_ThatMatchesCriteria = "valittujen kriteerien perusteella";
+
+                strStandard_Bills = "Laskut";
+                strStandard_BillReminds = "Muistutukset";
+                strStandard_CreditBills = "Luottolaskut";
+
+                strStandard_Document = "Asiakirja";
+                strStandard_Documents = "Dokumentit";
+
+                strStandard_DocumentAgreement = "Sopimusasiakirja";
+                strStandard_DocumentsAgreement = "Sopimusasiakirjat";
+
+                strStandard_DocumentCustomer = "Asiakastieto";
+                strStandard_DocumentsCustomer = "Asiakastiedostot";
+
+                strStandard_DocumentCancel = "Lopetuksen vahvistus";
+                strStandard_DocumentsCancel = "Lopetuksen vahvistaminen";
+
+                strStandard_Offer = "Tarjous / tilaus";
+                strStandard_Offers = "Tarjoukset / tilaukset";
+
+                strStandard_Template = "Artikkeli";
+                strStandard_TemplateService = "Tuotemalli";
+                strStandard_TemplateAgreement = "Sopimusmalli";
+                strStandard_TemplateFee = "Maksumallit";
+                strStandard_CancelConfirm = "Lopetuksen vahvistus";
+                
+                strStandard_Ticket = "Lippu";
+                strStandard_Tickets = "Liput";
+                strStandard_Note = "Huomaa";
+                strStandard_TableNote = "Huomaa";
+
+                strStandard_Email = "Sähköposti";
+                strStandard_EmailTemplate = "Sähköpostimalli";
+
+                strStandard_NewName = "---Uusi---";
+                strStandard_Search = "Haku";
+
+                strStandard_PrimaryConnection = "#Primäärinen yhteys#";
+                strStandard_Company = "Yritys";
+                strStandard_OurReference = "Referenssimme";
+                strStandard_YourReference = "Viitisi";
+                strStandard_Verification = "Vahvistus";
+
+                strStandard_SearchString = "Etsi ...";
+
+                strStandard_Terminated = "Peruutettu";
+                strStandard_StockTransaction = "Tapahtuma";
+                strStandard_Custom = "Mukautettu";
+
+                strStandard_Files = "Tiedostot";
+                strStandard_TextDocument = "Tekstitiedosto";
+                strStandard_PrintedFile = "Luotu";
+                strStandard_StoredFileDatabase = "Tallennettu tietokantaan";
+                strStandard_StoredFileDirectory = "Tallennettu tiedostojärjestelmä";
+                strStandard_CreatedFiles = "Luotu tiedosto";
+
+                strStandard_None = "---Ei mitään---";
+            }
+            else
+            {
+                // The default branch, used for every code not matched above, so this is the
+                // Swedish fallback for any unknown language.
+                strStandard_CustomerName = "Kundnamn";
+                strStandard_CustomerNumber = "Kundnummer";
+                strStandard_OrgNr = "Organisationsnummer";
+                strStandard_Order = "Order";
+                strStandard_OrderAgreement = "Avtalsorder";
+                strStandard_OrderService = "Produktorder";
+                strStandard_OrderFee = "Avgift";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kreditfaktura";
+                strStandard_Payment = "Inbetalning";
+                strStandard_Customer = "Kund";
+                strStandard_OCRfile = "OCR-fil";
+                strStandard_All = "Alla";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nej";
+
+                strStandard_UnknownFormat = "Ogiltigt format";
+
+                strStandard_Message = "Meddelande";
+                strStandard_ErrorMessage = "Felmeddelande";
+                strStandard_QuestionMessage = "Förfrågan";
+
+                strStandard_CouldNotFindAny = "Fann inga";
+                strStandard_ThatMatchesCriteria = "utifrån valda kriteria";
+
+                strStandard_Bills = "Fakturor";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kreditfakturor";
+
+                strStandard_Document = "Dokument";
+                // In this language the singular and plural forms are the same word for several
+                // document types.
+                strStandard_Documents = "Dokument";
+
+                strStandard_DocumentAgreement = "Avtalsdokument";
+                strStandard_DocumentsAgreement = "Avtalsdokument";
+
+                strStandard_DocumentCustomer = "Kunddokument";
+                strStandard_DocumentsCustomer = "Kunddokument";
+
+                strStandard_DocumentCancel = "Uppsägningsbekräftelse";
+                strStandard_DocumentsCancel = "Uppsägningsbekräftelser";
+
+                strStandard_Offer = "Offert / Order";
+                strStandard_Offers = "Offerter / Order";
+
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Avtalsartikel";
+                strStandard_TemplateFee = "Avgiftsartikel";
+                strStandard_CancelConfirm = "Uppsägningsbekräftelse";
+
+                strStandard_Ticket = "Ärende";
+                strStandard_Tickets = "Ärenden";
+                strStandard_Note = "Ärendenotering";
+                strStandard_TableNote = "Notering";
+
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmall";
+
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Sök";
+
+                strStandard_PrimaryConnection = "#Primär anslutning#";
+                strStandard_Company = "Företag";
+                strStandard_OurReference = "Vår referens";
+                strStandard_YourReference = "Er referens";
+                strStandard_Verification = "Verifikation";
+
+                strStandard_SearchString = "Sök...";
+
+                strStandard_Terminated = "Makulerad";
+                strStandard_StockTransaction = "Manuell";
+                strStandard_Custom = "Egen";
+
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Textdokument";
+                strStandard_PrintedFile = "Skapad";
+                strStandard_StoredFileDatabase = "Lagrad i databas";
+                strStandard_StoredFileDirectory = "Lagrad på filsystem";
+                strStandard_CreatedFiles = "Skapade filer";
+
+                strStandard_None = "--Ingen--";
+            }
+
+            //Set main database table
+            mainDatabaseTable = new MainDatabaseTables[49];
+
+            //Create all instances
+            for (int i = 0; i < mainDatabaseTable.Length; i++) mainDatabaseTable[i] = new MainDatabaseTables();
+
+            //Assign database names to tables
+            mainDatabaseTable[0].Name = "AgreementPost";
+            mainDatabaseTable[1].Name = "Bill";
+            mainDatabaseTable[2].Name = "BillRemind";
+            mainDatabaseTable[3].Name = "Campaign";
+            mainDatabaseTable[4].Name = "Company";
+            mainDatabaseTable[5].Name = "CreditAgreementPost";
+            mainDatabaseTable[6].Name = "CreditBill";
+            mainDatabaseTable[7].Name = "CreditFeePost";
+            mainDatabaseTable[8].Name = "CreditServicePost";
+            mainDatabaseTable[9].Name = "Customer";
+            mainDatabaseTable[10].Name = "CustomerGroup";
+            mainDatabaseTable[11].Name = "CustomerGroupPost";
+            mainDatabaseTable[12].Name = "CustomerTransaction";
+            mainDatabaseTable[13].Name = "DocumentAgreement";
+            mainDatabaseTable[14].Name = "DocumentAgreementPost";
+            mainDatabaseTable[15].Name = "DocumentCancel";
+            mainDatabaseTable[16].Name = "DocumentCancelPost";
+            mainDatabaseTable[17].Name = "DocumentCustomer";
+            mainDatabaseTable[18].Name = "FeePost";
+            mainDatabaseTable[19].Name = "FileLink";
+            mainDatabaseTable[20].Name = "Log";
+            mainDatabaseTable[21].Name = "Note";
+            mainDatabaseTable[22].Name = "OCRfile";
+            mainDatabaseTable[23].Name = "OCRProfile";
+            mainDatabaseTable[24].Name = "OCRProfileCompany";
+            mainDatabaseTable[25].Name = "OCRProfileCurrency";
+            mainDatabaseTable[26].Name = "OrderAgreement";
+            mainDatabaseTable[27].Name = "OrderFee";
+            mainDatabaseTable[28].Name = "OrderService";            
+            mainDatabaseTable[29].Name = "OurReference";
+            mainDatabaseTable[30].Name = "Payment";
+            mainDatabaseTable[31].Name = "SearchOrderAgreement";
+            mainDatabaseTable[32].Name = "SearchOrderAgreementResult";
+            mainDatabaseTable[33].Name = "ServicePost";
+            mainDatabaseTable[34].Name = "SqlTransactionLog";
+            mainDatabaseTable[35].Name = "Supplier";
+            mainDatabaseTable[36].Name = "TableNote";
+            mainDatabaseTable[37].Name = "TemplateAgreement";
+            mainDatabaseTable[38].Name = "TemplateFee";
+            mainDatabaseTable[39].Name = "TemplateService";
+            mainDatabaseTable[40].Name = "Ticket";
+            mainDatabaseTable[41].Name = "Vat";
+            mainDatabaseTable[42].Name = "Verification";
+            mainDatabaseTable[43].Name = "VerificationAccount";
+            mainDatabaseTable[44].Name = "VerificationPost";
+            mainDatabaseTable[45].Name = "VerificationTemplate";
+            mainDatabaseTable[46].Name = "VerificationTemplatePost";
+            mainDatabaseTable[47].Name = "YourReference";
+            // Offer was placed at the end instead of in alphabetical order, so its index is 48.
+            // Moving it would shift every index that other code uses.
+            mainDatabaseTable[48].Name = "Offer";
+
+
+            //Show name in English
+            if (selectedLanguage == "en")
+            {
+                // The display names come after the word tables on purpose. Several entries copy a
+                // strStandard_ value, and these would be empty if this block ran before the
+                // language words were set.
+                mainDatabaseTable[0].ShowName = "Contract item";
+                // Tables that already have a standard word reuse it, so the table name and the
+                // on-screen label always match.
+                mainDatabaseTable[1].ShowName = strStandard_Bill;
+                mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+                mainDatabaseTable[3].ShowName = "Campaign";
+                mainDatabaseTable[4].ShowName = strStandard_Company;
+                mainDatabaseTable[5].ShowName = "Credit invoice item";
+                mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+                // The three credit item tables, 5, 7 and 8, share one display name, so a user
+                // cannot tell them apart by label alone.
+                mainDatabaseTable[7].ShowName = "Credit invoice item";
+                mainDatabaseTable[8].ShowName = "Credit invoice item";
+                mainDatabaseTable[9].ShowName = strStandard_Customer;
+                mainDatabaseTable[10].ShowName = "Customer group";
+                mainDatabaseTable[11].ShowName = "Customer group item";
+                mainDatabaseTable[12].ShowName = "Customer transaction";
+                mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+                mainDatabaseTable[14].ShowName = "Contract document item";
+                mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+                mainDatabaseTable[16].ShowName = "Termination document item";
+                mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+                // Fee items, 18, and service items, 33, both show as invoice items.
+                mainDatabaseTable[18].ShowName = "Invoice item";
+                mainDatabaseTable[19].ShowName = "File path";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Ticket note";
+                mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+                mainDatabaseTable[23].ShowName = "OCR profile";
+                mainDatabaseTable[24].ShowName = "OCR profile item";
+                mainDatabaseTable[25].ShowName = "OCR Profile item";
+                mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+                mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+                mainDatabaseTable[28].ShowName = strStandard_OrderService;                
+                mainDatabaseTable[29].ShowName = "Our reference";
+                mainDatabaseTable[30].ShowName = strStandard_Payment;
+                mainDatabaseTable[31].ShowName = "Search profile";
+                mainDatabaseTable[32].ShowName = "Search results";
+                mainDatabaseTable[33].ShowName = "Invoice item";
+                mainDatabaseTable[34].ShowName = "Database log";
+                mainDatabaseTable[35].ShowName = "Supplier";
+                mainDatabaseTable[36].ShowName = "Note";
+                mainDatabaseTable[37].ShowName = "Contract template";
+                mainDatabaseTable[38].ShowName = "Fee template";
+                mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+                mainDatabaseTable[40].ShowName = "Ticket";
+                mainDatabaseTable[41].ShowName = "VAT";
+                mainDatabaseTable[42].ShowName = "Verification";
+                mainDatabaseTable[43].ShowName = "Account";
+                mainDatabaseTable[44].ShowName = "Verification item";
+                mainDatabaseTable[45].ShowName = "Verification template";
+                mainDatabaseTable[46].ShowName = "Verification template item";
+                mainDatabaseTable[47].ShowName = "Your reference";
+                mainDatabaseTable[48].ShowName = strStandard_Offer;
+            }
+            else if (selectedLanguage == "no")
+            {
+                // The Norwegian display names follow the same index order as Name, using the
+                // shared words where one exists.
+                mainDatabaseTable[0].ShowName = "Avtaleoppføring";
+                mainDatabaseTable[1].ShowName = strStandard_Bill;
+                mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+                mainDatabaseTable[3].ShowName = "Kampanje";
+                mainDatabaseTable[4].ShowName = strStandard_Company;
+                mainDatabaseTable[5].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+                mainDatabaseTable[7].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[8].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[9].ShowName = strStandard_Customer;
+                mainDatabaseTable[10].ShowName = "Klientgruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferanse";
+                mainDatabaseTable[12].ShowName = "Kundetransaksjon";
+                mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreferanse";
+                mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+                mainDatabaseTable[16].ShowName = "Oppsigelsebekreftelsereferanse";
+                mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+                mainDatabaseTable[18].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[19].ShowName = "Filbane";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Saksnotat";
+                mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[25].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+                mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+                mainDatabaseTable[28].ShowName = strStandard_OrderService;                
+                mainDatabaseTable[29].ShowName = strStandard_OurReference;
+                mainDatabaseTable[30].ShowName = strStandard_Payment;
+                mainDatabaseTable[31].ShowName = "Søkprofil";
+                mainDatabaseTable[32].ShowName = "Søkeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[34].ShowName = "Databaselogg";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[36].ShowName = strStandard_TableNote;
+                mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+                mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+                mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+                mainDatabaseTable[40].ShowName = strStandard_Ticket;
+                mainDatabaseTable[41].ShowName = "MVA";
+                mainDatabaseTable[42].ShowName = strStandard_Verification;
+                mainDatabaseTable[43].ShowName = "Bokføringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikasjonsreferanse";
+                mainDatabaseTable[45].ShowName = "Verifikasjonsmal";
+                mainDatabaseTable[46].ShowName = "Verifikasjonsmalreferanse";
+                mainDatabaseTable[47].ShowName = strStandard_YourReference;
+                mainDatabaseTable[48].ShowName = strStandard_Offer;
+            }
+            else if (selectedLanguage == "de")
+            {
+                // The display names for the "de" code, in the same index order as Name.
+                mainDatabaseTable[0].ShowName = "Kontraktselement";
+                mainDatabaseTable[1].ShowName = strStandard_Bill;
+                mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+                mainDatabaseTable[3].ShowName = "Kampagne";
+                mainDatabaseTable[4].ShowName = strStandard_Company;
+                mainDatabaseTable[5].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+                mainDatabaseTable[7].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[8].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[9].ShowName = strStandard_Customer;
+                mainDatabaseTable[10].ShowName = "Kundegruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferance";
+                mainDatabaseTable[12].ShowName = "Kundetransaktion";
+                mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreference";
+                mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+                mainDatabaseTable[16].ShowName = "Opsigelsebekræftelsereference";
+                mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+                mainDatabaseTable[18].ShowName = "Fakturaelement";
+                mainDatabaseTable[19].ShowName = "Filsti";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Sag note";
+                mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreference";
+                mainDatabaseTable[25].ShowName = "OCR-profilreference";
+                mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+                mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+                mainDatabaseTable[28].ShowName = strStandard_OrderService;                
+                mainDatabaseTable[29].ShowName = strStandard_OurReference;
+                mainDatabaseTable[30].ShowName = strStandard_Payment;
+                mainDatabaseTable[31].ShowName = "Søgeprofil";
+                mainDatabaseTable[32].ShowName = "Søgeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaelement";
+                mainDatabaseTable[34].ShowName = "Databaselog";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[36].ShowName = strStandard_TableNote;
+                mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+                mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+                mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+                mainDatabaseTable[40].ShowName = strStandard_Ticket;
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[42].ShowName = strStandard_Verification;
+                mainDatabaseTable[43].ShowName = "Konto";
+                mainDatabaseTable[44].ShowName = "Verifikationsreference";
+                mainDatabaseTable[45].ShowName = "Verifikationsskabelon";
+                mainDatabaseTable[46].ShowName = "Verifikationsskabelonreference";
+                mainDatabaseTable[47].ShowName = strStandard_YourReference;
+                mainDatabaseTable[48].ShowName = strStandard_Offer;
+            
+            }
+            else if (selectedLanguage == "fi")  
+            {
+                // The Finnish display names, in the same index order as Name.
+                mainDatabaseTable[0].ShowName = "Sopimusosa";
+                mainDatabaseTable[1].ShowName = strStandard_Bill;
+                mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+                mainDatabaseTable[3].ShowName = "Kampanja";
+                mainDatabaseTable[4].ShowName = strStandard_Company;
+                mainDatabaseTable[5].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+                mainDatabaseTable[7].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[8].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[9].ShowName = strStandard_Customer;
+                mainDatabaseTable[10].ShowName = "Asiakasryhmä";
+                mainDatabaseTable[11].ShowName = "Asiakasryhmän kohde";
+                mainDatabaseTable[12].ShowName = "Asiakkaan tapahtuma";
+                mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+                mainDatabaseTable[14].ShowName = "Sopimusasiakirjan kohde";
+                mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+                mainDatabaseTable[16].ShowName = "Lopetusasiakirjan kohde";
+                mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+                mainDatabaseTable[18].ShowName = "Laskuosa";
+                mainDatabaseTable[19].ShowName = "Tiedostopolku";
+                mainDatabaseTable[20].ShowName = "Kirjaudu";
+                mainDatabaseTable[21].ShowName = "Lipputiedot";
+                mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+                mainDatabaseTable[23].ShowName = "OCR-profiili";
+                mainDatabaseTable[24].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[25].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+                mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+                mainDatabaseTable[28].ShowName = strStandard_OrderService;                
+                mainDatabaseTable[29].ShowName = strStandard_OurReference;
+                mainDatabaseTable[30].ShowName = strStandard_Payment;
+                mainDatabaseTable[31].ShowName = "Etsi profiili";
+                mainDatabaseTable[32].ShowName = "Hakutulokset";
+                mainDatabaseTable[33].ShowName = "Laskun kohde";
+                mainDatabaseTable[34].ShowName = "Tietokantalogi";
+                mainDatabaseTable[35].ShowName = "Toimittaja";
+                mainDatabaseTable[36].ShowName = strStandard_TableNote;
+                mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+                mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+                mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+                mainDatabaseTable[40].ShowName = strStandard_Ticket;
+                mainDatabaseTable[41].ShowName = "ALV";
+                mainDatabaseTable[42].ShowName = strStandard_Verification;
+                mainDatabaseTable[43].ShowName = "Tili";
+                mainDatabaseTable[44].ShowName = "Vahvistuskoodi";
+                mainDatabaseTable[45].ShowName = "Vertailumalli";
+                mainDatabaseTable[46].ShowName = "Vertailumallin kohde";
+                mainDatabaseTable[47].ShowName = strStandard_YourReference;
+                mainDatabaseTable[48].ShowName = strStandard_Offer;
+            }
+            else  
+            {
+                //sv language
+                mainDatabaseTable[0].ShowName = "Avtalspost";
+                mainDatabaseTable[1].ShowName = strStandard_Bill;
+                mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+                mainDatabaseTable[3].ShowName = "Kampanj";
+                mainDatabaseTable[4].ShowName = strStandard_Company;
+                mainDatabaseTable[5].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+                mainDatabaseTable[7].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[8].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[9].ShowName = strStandard_Customer;
+                mainDatabaseTable[10].ShowName = "Kundgrupp";
+                mainDatabaseTable[11].ShowName = "Kundgruppspost";
+                mainDatabaseTable[12].ShowName = "Kundtransaktion";
+                mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+                mainDatabaseTable[14].ShowName = "Avtalsdokumentspost";
+                mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+                mainDatabaseTable[16].ShowName = "Uppsägningsbekräftelsespost";
+                mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+                mainDatabaseTable[18].ShowName = "Fakturapost";
+                mainDatabaseTable[19].ShowName = "Fillänk";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Ärendenotering";
+                mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+                mainDatabaseTable[23].ShowName = "OCR Profil";
+                mainDatabaseTable[24].ShowName = "OCR Profilspost";
+                mainDatabaseTable[25].ShowName = "OCR Profilspost";
+                mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+                mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+                mainDatabaseTable[28].ShowName = strStandard_OrderService;                
+                mainDatabaseTable[29].ShowName = strStandard_OurReference;
+                mainDatabaseTable[30].ShowName = strStandard_Payment;
+                mainDatabaseTable[31].ShowName = "Sökprofil";
+                mainDatabaseTable[32].ShowName = "Sökresultat";
+                mainDatabaseTable[33].ShowName = "Fakturapost";
+                mainDatabaseTable[34].ShowName = "Databaslogg";
+                mainDatabaseTable[35].ShowName = "Leverantör";
+                mainDatabaseTable[36].ShowName = strStandard_TableNote;
+                mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+                mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+                mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+                mainDatabaseTable[40].ShowName = strStandard_Ticket;
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[42].ShowName = strStandard_Verification;
+                mainDatabaseTable[43].ShowName = "Bokföringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikationspost";
+                mainDatabaseTable[45].ShowName = "Verifikationsmall";
+                mainDatabaseTable[46].ShowName = "Verifikationsmallspost";
+                mainDatabaseTable[47].ShowName = strStandard_YourReference;
+                mainDatabaseTable[48].ShowName = strStandard_Offer;
+            }
+
+        }
+
+    }
+}

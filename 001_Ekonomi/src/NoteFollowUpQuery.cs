@@ -1,0 +1,930 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    public partial class NoteFollowUpQuery : Form
+    {
+        /// <summary>
+        /// Fills every shared setting of the form from fixed defaults, then picks the interface
+        /// texts and table display names for the language that GetSelectedLanguage returns. The
+        /// folder paths are built from mainDirectory, so mainDirectory must already be set when
+        /// this runs. The table display names copy the standard texts, so the steps must keep this
+        /// order: language first, then standard texts, then the table array.
+        /// </summary>
+        private void DeclareCommonParameters()
+        {
+            // The program name and version are plain constants. Nothing here reads them from the
+            // assembly, so a new release has to change them by hand.
+            thisProgramName = "EconExact";
+
+            thisProgramVersion = "1.2.5.6";
+
+            try
+            {
+                // Every argument is a constant, so this builds the 12th of March 2021 and the
+                // catch does not run with these values. If the arguments are changed to parsed or
+                // computed values, an invalid day or month throws ArgumentOutOfRangeException and
+                // the catch takes over.
+                thisProgramVersionDate = new DateTime(Convert.ToInt32(2021), Convert.ToInt32(3), Convert.ToInt32(12));
+            }
+            catch (Exception)
+            {
+                // The fallback is worked out from the clock at the moment of the call. It is ten
+                // years before the current local time, so it changes from run to run.
+                thisProgramVersionDate = DateTime.Now.AddYears(-10); //Default in this case
+            }
+
+            // Release version
+            releaseVersion = true;
+
+            //Default key used to protect server
+            serverKey = "<SERVER_KEY>";
+
+            // Named pipe
+            serverPipe = "EconExact1";
+
+            // User defined server key
+            userDefinedServerKey = "";
+
+            //In form folder
+            formDirectory = mainDirectory + @"Form\";
+
+            // Temp folder
+            tempDirectory = mainDirectory + @"Temp\";
+
+            // Each folder is mainDirectory with the subfolder name and a trailing backslash added
+            // straight onto the end. No separator is inserted, so mainDirectory must end with a
+            // backslash. For example, "C:\App\" gives "C:\App\Server\", but "C:\App" would give
+            // "C:\AppServer\".
+            serverDirectory = mainDirectory + @"Server\";
+            // Like every folder here, this path is only a string. Nothing in this method creates
+            // the folder or checks that it exists.
+            binDirectory = mainDirectory + @"BIN\";
+            resourcesDirectory = mainDirectory + @"Resources\";
+            exeDirectory = mainDirectory + @"EXE\";
+
+            // Master file directory
+            databaseDirectory = mainDirectory + @"Databases\";
+
+            // Database backup folder
+            backupDirectory = mainDirectory + @"Backups\";
+
+            // Template directory
+            templateDirectory = mainDirectory + @"Templates\";
+
+            // COM directory
+            webDirectory = mainDirectory + @"COM\";
+
+            //Database load attempts
+            maxLoadAttempts = 3;
+
+            //Database save attempts
+            maxSaveAttempts = 3;
+
+            //Time between attempts
+            timeBetweenSaveLoad = 500;
+
+            // Color of text that has been updated
+            colorChangedText = Color.DarkGreen;
+
+            // Color of text that has not been updated
+            colorSavedText = Color.Black;
+
+            // Color of invalid text
+            colorInvalidText = Color.DarkRed;
+
+            // Check bool
+            boolLocalServer = false;
+
+            //Current server
+            currentServer = "";
+
+            // Current default SQL connectionstring
+            currentConnectionName = "";
+
+            // Current default SQL username
+            currentUserName = "";
+
+            // Current default SQL user password
+            currentUserPassword = "";
+
+            // Check bool
+            boolTcpClient = false;
+
+            //Current IP address
+            currentTcpIPAdress = "";
+
+            //Current port number
+            currentTcpPort = 0;
+
+            // Tool tip
+            toolTipListView = new ToolTip();
+
+            // Temp sql query history
+            strHistorySqlQuery = "";
+
+            // Connect to server
+            connectionAttempt = 0;
+
+            // Max number of attempts to establish connection to server
+            maxConnectionAttempt = 6;
+
+            // Use advanced file settings
+            useAdvancedFileSettings = false;
+
+            // File name                
+            fileNameFileSettings = "";
+
+            // File user name
+            fileNameFileUsers = "";
+
+            // Local IP address
+            localIpAddress = "";
+
+            // Local machine name
+            localMachineName = Environment.MachineName;
+
+            // Local Windows user name
+            localUserName = Environment.UserName;
+
+            // SQL language format
+            cultureSql = System.Globalization.CultureInfo.InvariantCulture;
+
+            // SQL decimal separator
+            strDecimal = "";
+
+            // This finds the decimal separator of the current thread culture. Convert.ToString
+            // formats 1.2 with that culture, giving "1,2" under a comma culture and "1.2" under a
+            // dot culture. The value is a fixed literal with no thousands part, so only the
+            // decimal separator can appear in the text.
+            double doubleShit = Convert.ToDouble(1.2);
+            string strShit = Convert.ToString(doubleShit);
+            // If the culture uses neither a comma nor a dot, strDecimal stays empty, because it
+            // was reset to "" just above.
+            if (strShit.Contains(",") == true)
+            {
+                strDecimal = ",";
+            }
+
+            // This check runs after the comma check, so a dot wins if both are ever present. For
+            // 1.2 at most one of them can appear.
+            if (strShit.Contains(".") == true)
+            {
+                strDecimal = ".";
+            }
+
+            // The language code must be read before the standard texts and table names below.
+            // Every branch compares with an exact, case-sensitive string match, so a code such as
+            // "EN" or "en-GB" matches none of them and falls through to the last else.
+            selectedLanguage = GetSelectedLanguage();
+
+            //Print stuff
+            saveFileNameBill = "";
+            // The file names and paths for invoices, reminders and credit invoices start out empty
+            // on every call. Any value a user chose earlier is lost if this method runs again.
+            saveFileNameBillRemind = "";
+            saveFileNameCreditBill = "";
+            saveFilePathBill = "";
+            saveFilePathBillRemind = "";
+            saveFilePathCreditBill = "";
+
+            // The customer, agreement and cancel document files follow the same rule: they start
+            // empty on every call.
+            saveFileNameDocumentCustomer = "";
+            saveFileNameDocumentAgreement = "";
+            saveFileNameDocumentCancel = "";
+            saveFilePathDocumentCustomer = "";
+            saveFilePathDocumentAgreement = "";
+            saveFilePathDocumentCancel = "";
+
+            // The offer file name and path also start empty here.
+            saveFileNameOffer = "";
+            saveFilePathOffer = "";
+
+            //PDF properties
+            pdfUserPassword = "";
+            // The PDF passwords and metadata all start empty. The code that writes the PDFs is not
+            // in this method.
+            pdfOwnerPassword = "";
+            pdfTitle = "";
+            pdfAuthor = "";
+            pdfSubject = "";
+            pdfKeywords = "";
+
+            //Needed for display of search
+            sqlOrderResults = "";
+
+            //Sending an e-mail                
+            // Send by Port
+            emailSmptServer = "";
+            // The e-mail port is kept as a string, not a number. Any code that sends mail must
+            // convert it, and an empty value is the default.
+            emailPort = "";
+
+            // Local pickup folder
+            emailPickupDirectoryLocation = "";
+            // The pickup folder and file name start empty, just like the port and server settings.
+            emailFileName = "";
+
+            // Logon
+            emailUsername = "";
+            // The e-mail logon name and password are both empty after this call.
+            emailPassword = "";
+
+            // Culture name
+            cultureName = "";
+
+            //New note
+            noteFileFolder = "";
+
+            //Customer file folder
+            customerFileFolder = "";
+
+            //Text document file
+            saveFileNameTextDocument = "";
+            // The text document file name and path also start empty.
+            saveFilePathTextDocument = "";
+
+            // Standard texts
+            strStandard_CustomerName = "";
+            strStandard_CustomerNumber = "";
+            strStandard_OrgNr = "";
+            strStandard_Order = "";
+            strStandard_OrderAgreement = "";
+            strStandard_OrderService = "";
+            strStandard_OrderFee = "";
+            strStandard_Bill = "";
+            strStandard_BillRemind = "";
+            strStandard_CreditBill = "";
+            strStandard_Payment = "";
+            strStandard_Customer = "";
+            strStandard_OCRfile = "";
+            strStandard_All = "";
+            strStandard_Yes = "";
+            strStandard_No = "";
+            strStandard_UnknownFormat = "";
+            strStandard_Message = "";
+            strStandard_ErrorMessage = "";
+            strStandard_QuestionMessage = "";
+            strStandard_CouldNotFindAny = "";
+            strStandard_ThatMatchesCriteria = "";
+            strStandard_Bills = "";
+            strStandard_BillReminds = "";
+            strStandard_CreditBills = "";
+            strStandard_Document = "";
+            strStandard_Documents = "";
+            strStandard_DocumentAgreement = "";
+            strStandard_DocumentsAgreement = "";
+            strStandard_DocumentCustomer = "";
+            strStandard_DocumentsCustomer = "";
+            strStandard_DocumentCancel = "";
+            strStandard_DocumentsCancel = "";
+            strStandard_Offer = "";
+            strStandard_Offers = "";
+            strStandard_Template = "";
+            strStandard_TemplateService = "";
+            strStandard_TemplateAgreement = "";
+            strStandard_TemplateFee = "";
+            strStandard_CancelConfirm = "";
+            strStandard_Ticket = "";
+            strStandard_Tickets = "";
+            strStandard_Note = "";
+            strStandard_TableNote = "";
+            strStandard_Email = "";
+            strStandard_EmailTemplate = "";
+            strStandard_NewName = "";
+            strStandard_Search = "";
+            strStandard_PrimaryConnection = "";
+            strStandard_Company = "";
+            strStandard_OurReference = "";
+            strStandard_YourReference = "";
+            strStandard_Verification = "";
+            strStandard_SearchString = "";
+            strStandard_Terminated = "";
+            strStandard_StockTransaction = "";
+            strStandard_Custom = "";
+            strStandard_Files = "";
+            strStandard_TextDocument = "";
+            strStandard_PrintedFile = "";
+            strStandard_StoredFileDatabase = "";
+            strStandard_StoredFileDirectory = "";
+            strStandard_CreatedFiles = "";
+            strStandard_None = "";
+
+            // The branches check "en", "no", "de" and "fi" in that order. Anything else, including
+            // an empty code, gets the texts in the last else. Each branch must set the same
+            // fields, because a field a branch skipped would stay "".
+            if (selectedLanguage == "en")
+            {
+                strStandard_CustomerName = "Customer name";
+                strStandard_CustomerNumber = "Customer number";
+                strStandard_OrgNr = "Org. number";
+                strStandard_Order = "Order";
+                strStandard_OrderAgreement = "Contract order";
+                strStandard_OrderService = "Product order";
+                strStandard_OrderFee = "Fee order";
+                strStandard_Bill = "Invoice";
+                strStandard_BillRemind = "Reminder";
+                strStandard_CreditBill = "Credit invoice";
+                strStandard_Payment = "Payment";
+                strStandard_Customer = "Customer";
+                strStandard_OCRfile = "OCR file";
+                strStandard_All = "All";
+                strStandard_Yes = "Yes";
+                strStandard_No = "No";
+                strStandard_UnknownFormat = "Invalid format";
+                strStandard_Message = "Message";
+                strStandard_ErrorMessage = "Error message";
+                strStandard_QuestionMessage = "Request";
+                // This is the start of a message, and the criteria text comes after it. Here the
+                // value ends in a space. In the other languages it does not, so the way the two
+                // parts are joined changes with the language.
+                strStandard_CouldNotFindAny = "Could not find any ";
+                strStandard_ThatMatchesCriteria = "based on selected criteria";
+                strStandard_Bills = "Invoices";
+                strStandard_BillReminds = "Reminders";
+                strStandard_CreditBills = "Credit invoices";
+                strStandard_Document = "Document";
+                strStandard_Documents = "Documents";
+                strStandard_DocumentAgreement = "Contract document";
+                strStandard_DocumentsAgreement = "Agreement documents";
+                strStandard_DocumentCustomer = "Customer document";
+                strStandard_DocumentsCustomer = "Customer documents";
+                strStandard_DocumentCancel = "Termination confirmation";
+                strStandard_DocumentsCancel = "Termination confirmations";
+                strStandard_Offer = "Offer / Order";
+                strStandard_Offers = "Offers / Orders";
+                strStandard_Template = "Article";
+                strStandard_TemplateService = "Product template";
+                strStandard_TemplateAgreement = "Contract template";
+                strStandard_TemplateFee = "Fee template";
+                strStandard_CancelConfirm = "Termination confirmation";
+                strStandard_Ticket = "Ticket";
+                strStandard_Tickets = "Tickets";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mail template";
+                // The new-entry and none markers are set off by dashes, so they can sit in a list
+                // next to real names. Code that compares list entries with these markers must use
+                // these same fields, because the text changes with the language.
+                strStandard_NewName = "---New---";
+                strStandard_Search = "Search";
+                // The hash marks set the primary connection entry apart from named connections.
+                // Like the other markers, it is compared as language-dependent text.
+                strStandard_PrimaryConnection = "#Primary Connection#";
+                strStandard_Company = "Company";
+                strStandard_OurReference = "Our reference";
+                strStandard_YourReference = "Your reference";
+                strStandard_Verification = "Verification";
+                strStandard_SearchString = "Search ...";
+                strStandard_Terminated = "Canceled";
+                strStandard_StockTransaction = "Transaction";
+                strStandard_Custom = "Custom";
+                strStandard_Files = "Files";
+                strStandard_TextDocument = "Text document";
+                strStandard_PrintedFile = "Created";
+                strStandard_StoredFileDatabase = "Stored in database";
+                strStandard_StoredFileDirectory = "Stored file system";
+                strStandard_CreatedFiles = "Created files";
+                // The number of dashes differs between the languages. Compare with this field, not
+                // with a fixed string.
+                strStandard_None = "--None---";
+            }
+            else if (selectedLanguage == "no")
+            {
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+                strStandard_Order = "Ordre";
+                strStandard_OrderAgreement = "Avtalsordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Avgiftsordre";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kredittfaktura";
+                strStandard_Payment = "Betaling";
+                strStandard_Customer = "Kunde";
+                strStandard_OCRfile = "OCR fil";
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+                strStandard_UnknownFormat = "Ugyldig format";
+                strStandard_Message = "Melding";
+                strStandard_ErrorMessage = "Feilmelding";
+                strStandard_QuestionMessage = "Request";
+                strStandard_CouldNotFindAny = "Fant ingen";
+                strStandard_ThatMatchesCriteria = "Basert på utvalgte kriterier";
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kredittfakturaer";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+                strStandard_DocumentAgreement = "Avtaledokument";
+                strStandard_DocumentsAgreement = "Avtaledokumenter";
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+                strStandard_DocumentCancel = "Oppsigelsebekreftelse";
+                strStandard_DocumentsCancel = "Oppsigelsebekreftelser";
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+                strStandard_Template = "Artikkel";
+                strStandard_TemplateService = "Produktartikkel";
+                strStandard_TemplateAgreement = "Avtaleartikkel";
+                strStandard_TemplateFee = "Avgiftartikkel";
+                strStandard_CancelConfirm = "Oppsigelsebekreftelse";
+                strStandard_Ticket = "Sak";
+                strStandard_Tickets = "Saker";
+                strStandard_Note = "Notat";
+                strStandard_TableNote = "Notat";
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmal";
+                // In this language the new marker has two dashes, while the none marker has three.
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Søk";
+                strStandard_PrimaryConnection = "#Primær tilkobling#";
+                strStandard_Company = "Bedrift";
+                strStandard_OurReference = "Vår referanse";
+                strStandard_YourReference = "Deres referanse";
+                strStandard_Verification = "Verifikasjon";
+                strStandard_SearchString = "Søk ...";
+                strStandard_Terminated = "Avlyst";
+                strStandard_StockTransaction = "Transaksjon";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Opprettet";
+                strStandard_StoredFileDatabase = "Lagret i database";
+                strStandard_StoredFileDirectory = "Lagret i filsystem";
+                strStandard_CreatedFiles = "Opprettede filer";
+                strStandard_None = "---Ingen---";
+            }
+            else if (selectedLanguage == "de")
+            {
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+                strStandard_Order = "Ordre";
+                strStandard_OrderAgreement = "Aftaleordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Gebyrordre";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påmindelse";
+                strStandard_CreditBill = "Kreditfaktura";
+                strStandard_Payment = "Betaling";
+                strStandard_Customer = "Kunde";
+                strStandard_OCRfile = "OCR fil";
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+                strStandard_UnknownFormat = "Ugyldigt format";
+                strStandard_Message = "Meddelelse";
+                strStandard_ErrorMessage = "Fejlmeddelelse";
+                strStandard_QuestionMessage = "Anmodning";
+                strStandard_CouldNotFindAny = "Kunne ikke finde";
+                strStandard_ThatMatchesCriteria = "baseret på udvalgte kriterier";
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påmindelser";
+                strStandard_CreditBills = "Kreditfakturaer";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+                strStandard_DocumentAgreement = "Aftaledokument";
+                strStandard_DocumentsAgreement = "Aftaledokumenter";
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+                strStandard_DocumentCancel = "Opsigelsesbekræftelse";
+                strStandard_DocumentsCancel = "Opsigelsesbekræftelser";
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Aftaleartikel";
+                strStandard_TemplateFee = "Gebyrartikel";
+                strStandard_CancelConfirm = "Opsigelsesbekræftelse";
+                strStandard_Ticket = "Sag";
+                strStandard_Tickets = "Sager";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mailskabelon";
+                strStandard_NewName = "---Ny---";
+                strStandard_Search = "Søg";
+                strStandard_PrimaryConnection = "#Primær forbindelse#";
+                strStandard_Company = "Selskab";
+                strStandard_OurReference = "Vores reference";
+                strStandard_YourReference = "Deres reference";
+                strStandard_Verification = "Verifikation";
+                strStandard_SearchString = "Søg ...";
+                strStandard_Terminated = "Annuleret";
+                strStandard_StockTransaction = "Transaktion";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Oprettet";
+                strStandard_StoredFileDatabase = "Gemt i database";
+                strStandard_StoredFileDirectory = "Gemt i filsystem";
+                strStandard_CreatedFiles = "Oprettede filer";
+                strStandard_None = "---Ingen---";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                strStandard_CustomerName = "Asiakkaan nimi";
+                strStandard_CustomerNumber = "Asiakasnumero";
+                strStandard_OrgNr = "Org. numero";
+                strStandard_Order = "Tilaus";
+                strStandard_OrderAgreement = "Sopimusjärjestys";
+                strStandard_OrderService = "Tuotteen tilaus";
+                strStandard_OrderFee = "Maksutilaus";
+                strStandard_Bill = "Lasku";
+                strStandard_BillRemind = "Muistutus";
+                strStandard_CreditBill = "Luottolaskutus";
+                strStandard_Payment = "Maksu";
+                strStandard_Customer = "Asiakas";
+                strStandard_OCRfile = "OCR-tiedosto";
+                strStandard_All = "Kaikki";
+                strStandard_Yes = "Kyllä";
+                strStandard_No = "Ei";
+                strStandard_UnknownFormat = "Virheellinen muoto";
+                strStandard_Message = "Viesti";
+                strStandard_ErrorMessage = "Virheilmoitus";
+                strStandard_QuestionMessage = "Request";
+                strStandard_CouldNotFindAny = "Ei löydy mitään";
+                strStandard_ThatMatchesCriteria = "valittujen kriteerien perusteella";
+                strStandard_Bills = "Laskut";
+                strStandard_BillReminds = "Muistutukset";
+                strStandard_CreditBills = "Luottolaskut";
+                strStandard_Document = "Asiakirja";
+                strStandard_Documents = "Dokumentit";
+                strStandard_DocumentAgreement = "Sopimusasiakirja";
+                strStandard_DocumentsAgreement = "Sopimusasiakirjat";
+                strStandard_DocumentCustomer = "Asiakastieto";
+                strStandard_DocumentsCustomer = "Asiakastiedostot";
+                strStandard_DocumentCancel = "Lopetuksen vahvistus";
+                strStandard_DocumentsCancel = "Lopetuksen vahvistaminen";
+                strStandard_Offer = "Tarjous / tilaus";
+                strStandard_Offers = "Tarjoukset / tilaukset";
+                strStandard_Template = "Artikkeli";
+                strStandard_TemplateService = "Tuotemalli";
+                strStandard_TemplateAgreement = "Sopimusmalli";
+                strStandard_TemplateFee = "Maksumallit";
+                strStandard_CancelConfirm = "Lopetuksen vahvistus";
+                strStandard_Ticket = "Lippu";
+                strStandard_Tickets = "Liput";
+                strStandard_Note = "Huomaa";
+                strStandard_TableNote = "Huomaa";
+                strStandard_Email = "Sähköposti";
+                strStandard_EmailTemplate = "Sähköpostimalli";
+                strStandard_NewName = "---Uusi---";
+                strStandard_Search = "Haku";
+                strStandard_PrimaryConnection = "#Primäärinen yhteys#";
+                strStandard_Company = "Yritys";
+                strStandard_OurReference = "Referenssimme";
+                strStandard_YourReference = "Viitisi";
+                strStandard_Verification = "Vahvistus";
+                strStandard_SearchString = "Etsi ...";
+                strStandard_Terminated = "Peruutettu";
+                strStandard_StockTransaction = "Tapahtuma";
+                strStandard_Custom = "Mukautettu";
+                strStandard_Files = "Tiedostot";
+                strStandard_TextDocument = "Tekstitiedosto";
+                strStandard_PrintedFile = "Luotu";
+                strStandard_StoredFileDatabase = "Tallennettu tietokantaan";
+                strStandard_StoredFileDirectory = "Tallennettu tiedostojärjestelmä";
+                strStandard_CreatedFiles = "Luotu tiedosto";
+                strStandard_None = "---Ei mitään---";
+            }
+            else //Svenska
+            {
+                strStandard_CustomerName = "Kundnamn";
+                strStandard_CustomerNumber = "Kundnummer";
+                strStandard_OrgNr = "Organisationsnummer";
+                strStandard_Order = "Order";
+                strStandard_OrderAgreement = "Avtalsorder";
+                strStandard_OrderService = "Produktorder";
+                strStandard_OrderFee = "Avgift";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kreditfaktura";
+                strStandard_Payment = "Inbetalning";
+                strStandard_Customer = "Kund";
+                strStandard_OCRfile = "OCR-fil";
+                strStandard_All = "Alla";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nej";
+                strStandard_UnknownFormat = "Ogiltigt format";
+                strStandard_Message = "Meddelande";
+                strStandard_ErrorMessage = "Felmeddelande";
+                strStandard_QuestionMessage = "Förfrågan";
+                strStandard_CouldNotFindAny = "Fann inga";
+                strStandard_ThatMatchesCriteria = "utifrån valda kriteria";
+                strStandard_Bills = "Fakturor";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kreditfakturor";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokument";
+                strStandard_DocumentAgreement = "Avtalsdokument";
+                strStandard_DocumentsAgreement = "Avtalsdokument";
+                strStandard_DocumentCustomer = "Kunddokument";
+                strStandard_DocumentsCustomer = "Kunddokument";
+                strStandard_DocumentCancel = "Uppsägningsbekräftelse";
+                strStandard_DocumentsCancel = "Uppsägningsbekräftelser";
+                strStandard_Offer = "Offert / Order";
+                strStandard_Offers = "Offerter / Order";
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Avtalsartikel";
+                strStandard_TemplateFee = "Avgiftsartikel";
+                strStandard_CancelConfirm = "Uppsägningsbekräftelse";
+                strStandard_Ticket = "Ärende";
+                strStandard_Tickets = "Ärenden";
+                strStandard_Note = "Ärendenotering";
+                strStandard_TableNote = "Notering";
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmall";
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Sök";
+                strStandard_PrimaryConnection = "#Primär anslutning#";
+                strStandard_Company = "Företag";
+                strStandard_OurReference = "Vår referens";
+                strStandard_YourReference = "Er referens";
+                strStandard_Verification = "Verifikation";
+                strStandard_SearchString = "Sök...";
+                strStandard_Terminated = "Makulerad";
+                strStandard_StockTransaction = "Manuell";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Textdokument";
+                strStandard_PrintedFile = "Skapad";
+                strStandard_StoredFileDatabase = "Lagrad i databas";
+                strStandard_StoredFileDirectory = "Lagrad på filsystem";
+                strStandard_CreatedFiles = "Skapade filer";
+                strStandard_None = "--Ingen--";
+            }
+
+
+
+            //Databasetables
+            mainDatabaseTable = new MainDatabaseTables[49];
+            // An array created with new starts with default slots. Each slot gets its own instance
+            // here before Name and ShowName are set.
+            for (int i = 0; i < mainDatabaseTable.Length; ++i)
+            {
+                // A new object is made for each of the 49 slots, so no two indices share an
+                // instance.
+                mainDatabaseTable[i] = new MainDatabaseTables();
+            }
+
+            // Name is the table name and is the same in every language. The index of each table is
+            // fixed, and both ShowName blocks below use these index numbers. Moving a table to a
+            // different index means changing every assignment that names that index.
+            mainDatabaseTable[0].Name = "AgreementPost";
+            mainDatabaseTable[1].Name = "Bill";
+            mainDatabaseTable[2].Name = "BillRemind";
+            mainDatabaseTable[3].Name = "Campaign";
+            mainDatabaseTable[4].Name = "Company";
+            mainDatabaseTable[5].Name = "CreditAgreementPost";
+            mainDatabaseTable[6].Name = "CreditBill";
+            mainDatabaseTable[7].Name = "CreditFeePost";
+            mainDatabaseTable[8].Name = "CreditServicePost";
+            mainDatabaseTable[9].Name = "Customer";
+            mainDatabaseTable[10].Name = "CustomerGroup";
+            mainDatabaseTable[11].Name = "CustomerGroupPost";
+            mainDatabaseTable[12].Name = "CustomerTransaction";
+            mainDatabaseTable[13].Name = "DocumentAgreement";
+            mainDatabaseTable[14].Name = "DocumentAgreementPost";
+            mainDatabaseTable[15].Name = "DocumentCancel";
+            mainDatabaseTable[16].Name = "DocumentCancelPost";
+            mainDatabaseTable[17].Name = "DocumentCustomer";
+            mainDatabaseTable[18].Name = "FeePost";
+            mainDatabaseTable[19].Name = "FileLink";
+            mainDatabaseTable[20].Name = "Log";
+            mainDatabaseTable[21].Name = "Note";
+            mainDatabaseTable[22].Name = "OCRfile";
+            mainDatabaseTable[23].Name = "OCRProfile";
+            mainDatabaseTable[24].Name = "OCRProfileCompany";
+            mainDatabaseTable[25].Name = "OCRProfileCurrency";
+            mainDatabaseTable[26].Name = "OrderAgreement";
+            mainDatabaseTable[27].Name = "OrderFee";
+            mainDatabaseTable[28].Name = "OrderService";
+            mainDatabaseTable[29].Name = "OurReference";
+            mainDatabaseTable[30].Name = "Payment";
+            mainDatabaseTable[31].Name = "SearchOrderAgreement";
+            mainDatabaseTable[32].Name = "SearchOrderAgreementResult";
+            mainDatabaseTable[33].Name = "ServicePost";
+            mainDatabaseTable[34].Name = "SqlTransactionLog";
+            mainDatabaseTable[35].Name = "Supplier";
+            mainDatabaseTable[36].Name = "TableNote";
+            mainDatabaseTable[37].Name = "TemplateAgreement";
+            mainDatabaseTable[38].Name = "TemplateFee";
+            mainDatabaseTable[39].Name = "TemplateService";
+            mainDatabaseTable[40].Name = "Ticket";
+            mainDatabaseTable[41].Name = "Vat";
+            mainDatabaseTable[42].Name = "Verification";
+            mainDatabaseTable[43].Name = "VerificationAccount";
+            mainDatabaseTable[44].Name = "VerificationPost";
+            mainDatabaseTable[45].Name = "VerificationTemplate";
+            mainDatabaseTable[46].Name = "VerificationTemplatePost";
+            mainDatabaseTable[47].Name = "YourReference";
+            // Offer sits at the end, after the alphabetical run. Adding a table means making the
+            // array larger and adding a ShowName for the new index.
+            mainDatabaseTable[48].Name = "Offer";
+
+            // These 22 indices get their ShowName from the standard texts chosen above, so this
+            // block must run after the language branch. Strings are immutable, so if a standard
+            // text is reassigned later, the table name here does not change with it.
+            mainDatabaseTable[1].ShowName = strStandard_Bill;
+            mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+            mainDatabaseTable[4].ShowName = strStandard_Company;
+            mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+            mainDatabaseTable[9].ShowName = strStandard_Customer;
+            mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+            mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+            mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+            mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+            mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+            mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+            mainDatabaseTable[28].ShowName = strStandard_OrderService;
+            mainDatabaseTable[29].ShowName = strStandard_OurReference;
+            mainDatabaseTable[30].ShowName = strStandard_Payment;
+            // The TableNote table shows the TableNote text, not the Note text. In Swedish these
+            // two differ.
+            mainDatabaseTable[36].ShowName = strStandard_TableNote;
+            mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+            mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+            mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+            mainDatabaseTable[40].ShowName = strStandard_Ticket;
+            mainDatabaseTable[42].ShowName = strStandard_Verification;
+            mainDatabaseTable[47].ShowName = strStandard_YourReference;
+            // Together with each language branch below, which covers the other 27 indices, every
+            // one of the 49 tables gets a ShowName. A language branch that skips an index leaves
+            // that table with no display name.
+            mainDatabaseTable[48].ShowName = strStandard_Offer;
+
+            // The ShowName is displayed in comboboxes etc.
+            if (selectedLanguage == "en")
+            {
+                // Indices 5, 7 and 8 show the same text, and so do 18 and 33, and 24 and 25.
+                // ShowName is therefore not unique. Code that turns a displayed name back into a
+                // table must look it up by Name or by index.
+                mainDatabaseTable[0].ShowName = "Contract item";
+                mainDatabaseTable[3].ShowName = "Campaign";
+                mainDatabaseTable[5].ShowName = "Credit invoice item";
+                mainDatabaseTable[7].ShowName = "Credit invoice item";
+                mainDatabaseTable[8].ShowName = "Credit invoice item";
+                mainDatabaseTable[10].ShowName = "Customer group";
+                mainDatabaseTable[11].ShowName = "Customer group item";
+                mainDatabaseTable[12].ShowName = "Customer transaction";
+                mainDatabaseTable[14].ShowName = "Contract document item";
+                mainDatabaseTable[16].ShowName = "Termination document item";
+                mainDatabaseTable[18].ShowName = "Invoice item";
+                mainDatabaseTable[19].ShowName = "File path";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Ticket note";
+                mainDatabaseTable[23].ShowName = "OCR profile";
+                mainDatabaseTable[24].ShowName = "OCR profile item";
+                mainDatabaseTable[25].ShowName = "OCR Profile item";
+                mainDatabaseTable[31].ShowName = "Search profile";
+                mainDatabaseTable[32].ShowName = "Search results";
+                mainDatabaseTable[33].ShowName = "Invoice item";
+                mainDatabaseTable[34].ShowName = "Database log";
+                mainDatabaseTable[35].ShowName = "Supplier";
+                mainDatabaseTable[41].ShowName = "VAT";
+                mainDatabaseTable[43].ShowName = "Account";
+                mainDatabaseTable[44].ShowName = "Verification item";
+                mainDatabaseTable[45].ShowName = "Verification template";
+                mainDatabaseTable[46].ShowName = "Verification template item";
+            }
+            else if (selectedLanguage == "no")
+            {
+                // This branch must assign the same 27 indices as the English branch.
+                mainDatabaseTable[0].ShowName = "Avtaleoppføring";
+                mainDatabaseTable[3].ShowName = "Kampanje";
+                mainDatabaseTable[5].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[7].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[8].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[10].ShowName = "Klientgruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferanse";
+                mainDatabaseTable[12].ShowName = "Kundetransaksjon";
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreferanse";
+                mainDatabaseTable[16].ShowName = "Oppsigelsebekreftelsereferanse";
+                mainDatabaseTable[18].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[19].ShowName = "Filbane";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Saksnotat";
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[25].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[31].ShowName = "Søkprofil";
+                mainDatabaseTable[32].ShowName = "Søkeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[34].ShowName = "Databaselogg";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[41].ShowName = "MVA";
+                mainDatabaseTable[43].ShowName = "Bokføringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikasjonsreferanse";
+                mainDatabaseTable[45].ShowName = "Verifikasjonsmal";
+                mainDatabaseTable[46].ShowName = "Verifikasjonsmalreferanse";
+            }
+            else if (selectedLanguage == "de")
+            {
+                // This branch takes the same "de" code as the standard texts above, and it also
+                // assigns the same 27 indices.
+                mainDatabaseTable[0].ShowName = "Kontraktselement";
+                mainDatabaseTable[3].ShowName = "Kampagne";
+                mainDatabaseTable[5].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[7].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[8].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[10].ShowName = "Kundegruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferance";
+                mainDatabaseTable[12].ShowName = "Kundetransaktion";
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreference";
+                mainDatabaseTable[16].ShowName = "Opsigelsebekræftelsereference";
+                mainDatabaseTable[18].ShowName = "Fakturaelement";
+                mainDatabaseTable[19].ShowName = "Filsti";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Sag note";
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreference";
+                mainDatabaseTable[25].ShowName = "OCR-profilreference";
+                mainDatabaseTable[31].ShowName = "Søgeprofil";
+                mainDatabaseTable[32].ShowName = "Søgeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaelement";
+                mainDatabaseTable[34].ShowName = "Databaselog";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[43].ShowName = "Konto";
+                mainDatabaseTable[44].ShowName = "Verifikationsreference";
+                mainDatabaseTable[45].ShowName = "Verifikationsskabelon";
+                mainDatabaseTable[46].ShowName = "Verifikationsskabelonreference";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                // This branch covers the same 27 indices as the others.
+                mainDatabaseTable[0].ShowName = "Sopimusosa";
+                mainDatabaseTable[3].ShowName = "Kampanja";
+                mainDatabaseTable[5].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[7].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[8].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[10].ShowName = "Asiakasryhmä";
+                mainDatabaseTable[11].ShowName = "Asiakasryhmän kohde";
+                mainDatabaseTable[12].ShowName = "Asiakkaan tapahtuma";
+                mainDatabaseTable[14].ShowName = "Sopimusasiakirjan kohde";
+                mainDatabaseTable[16].ShowName = "Lopetusasiakirjan kohde";
+                mainDatabaseTable[18].ShowName = "Laskuosa";
+                mainDatabaseTable[19].ShowName = "Tiedostopolku";
+                mainDatabaseTable[20].ShowName = "Kirjaudu";
+                mainDatabaseTable[21].ShowName = "Lipputiedot";
+                mainDatabaseTable[23].ShowName = "OCR-profiili";
+                mainDatabaseTable[24].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[25].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[31].ShowName = "Etsi profiili";
+                mainDatabaseTable[32].ShowName = "Hakutulokset";
+                mainDatabaseTable[33].ShowName = "Laskun kohde";
+                mainDatabaseTable[34].ShowName = "Tietokantalogi";
+                mainDatabaseTable[35].ShowName = "Toimittaja";
+                mainDatabaseTable[41].ShowName = "ALV";
+                mainDatabaseTable[43].ShowName = "Tili";
+                mainDatabaseTable[44].ShowName = "Vahvistuskoodi";
+                mainDatabaseTable[45].ShowName = "Vertailumalli";
+                mainDatabaseTable[46].ShowName = "Vertailumallin kohde";
+            }
+            else //Svenska
+            {
+                // This is the catch-all branch, like the standard texts. Any language code not
+                // matched above gets these names, so this branch must stay complete.
+                mainDatabaseTable[0].ShowName = "Avtalspost";
+                mainDatabaseTable[3].ShowName = "Kampanj";
+                mainDatabaseTable[5].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[7].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[8].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[10].ShowName = "Kundgrupp";
+                mainDatabaseTable[11].ShowName = "Kundgruppspost";
+                mainDatabaseTable[12].ShowName = "Kundtransaktion";
+                mainDatabaseTable[14].ShowName = "Avtalsdokumentspost";
+                mainDatabaseTable[16].ShowName = "Uppsägningsbekräftelsespost";
+                mainDatabaseTable[18].ShowName = "Fakturapost";
+                mainDatabaseTable[19].ShowName = "Fillänk";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Ärendenotering";
+                mainDatabaseTable[23].ShowName = "OCR Profil";
+                mainDatabaseTable[24].ShowName = "OCR Profilspost";
+                mainDatabaseTable[25].ShowName = "OCR Profilspost";
+                mainDatabaseTable[31].ShowName = "Sökprofil";
+                mainDatabaseTable[32].ShowName = "Sökresultat";
+                mainDatabaseTable[33].ShowName = "Fakturapost";
+                mainDatabaseTable[34].ShowName = "Databaslogg";
+                mainDatabaseTable[35].ShowName = "Leverantör";
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[43].ShowName = "Bokföringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikationspost";
+                mainDatabaseTable[45].ShowName = "Verifikationsmall";
+                mainDatabaseTable[46].ShowName = "Verifikationsmallspost";
+            }
+        }
+
+    }
+}

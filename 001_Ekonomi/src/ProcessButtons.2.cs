@@ -1,0 +1,828 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Data.SqlClient;
+using System.Data.OleDb;
+using System.Web;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Xml.Serialization;
+using System.Windows.Forms.DataVisualization.Charting;
+using System.Management;
+using System.DirectoryServices;
+using System.Web.UI.DataVisualization.Charting;
+using System.Net.Mail;
+using System.Globalization;
+using System.Net.NetworkInformation;
+using System.Security.Permissions;
+using System.IO.Compression;
+using xZXing = global::ZXing;
+using BarcodeLib;
+using Microsoft.Win32;
+using EE;
+using EEm;
+using EEp;
+
+namespace Ekonomi
+{
+    public partial class ProcessButtons : Form
+    {
+        /// <summary>
+        /// Sets every shared field of the form to a known starting value, then fills interface
+        /// words and table display names for the selected language. mainDirectory must already be
+        /// set, and GetSelectedLanguage must work at this point, because both are read here.
+        /// </summary>
+        private void DeclareCommonParameters()
+        {
+            #region Define common parameters
+            //Version
+            thisProgramName = "EconExact";
+            thisProgramVersion = "1.2.5.6";
+            try
+            {
+                // If building the date throws, the catch sets it to ten years before the current
+                // time instead. Code comparing against it then always gets a past date.
+                thisProgramVersionDate = new DateTime(Convert.ToInt32(2021), Convert.ToInt32(3), Convert.ToInt32(12));  //åååå, mm, dd
+            }
+            catch
+            {
+                thisProgramVersionDate = DateTime.Now.AddYears(-10);
+            }
+            releaseVersion = true;
+            // This value is compared against, so any change to it must keep the format described
+            // here.
+            serverKey = "YOUR_SERVER_KEY%N";          //What the server key must be to perform activity on main data   //Ends with "%N"
+            serverPipe = "EconExact1";
+            userDefinedServerKey = "";
+            //Directories (folders)
+            formDirectory = mainDirectory + @"Form\";
+            tempDirectory = mainDirectory + @"Temp\";
+            serverDirectory = mainDirectory + @"Server\";
+            binDirectory = mainDirectory + @"BIN\";
+            resourcesDirectory = mainDirectory + @"Resources\";
+            exeDirectory = mainDirectory + @"EXE\";
+            databaseDirectory = mainDirectory + @"Databases\";
+            backupDirectory = mainDirectory + @"Backups\";
+            templateDirectory = mainDirectory + @"Templates\";
+            webDirectory = mainDirectory + @"COM\";
+            // With 3 attempts each, a load or save is tried at most three times, waiting
+            // timeBetweenSaveLoad between tries, before the error message is shown.
+            maxLoadAttempts = 3;        //Number of attempts for loading or saving SQL database
+            maxSaveAttempts = 3;        //.... before generates error message that giving up
+            timeBetweenSaveLoad = 500;
+            // Text colour marks the state of a value: changed, saved, or invalid. Code that checks
+            // text colour to find unsaved edits relies on these three staying different.
+            colorChangedText = Color.DarkGreen;      //Color (of text/numbers) when it's status changed
+            colorSavedText = Color.Black;            //... at startup
+            colorInvalidText = Color.DarkRed;       //... when it's invaild
+            //Server parameters
+            boolLocalServer = false;
+            // Empty strings mean no server, connection or user has been chosen yet. Later code
+            // that builds connections must check for "" before using them.
+            currentServer = "";
+            currentConnectionName = "";
+            currentUserName = "";
+            currentUserPassword = "";
+            // A port of 0 together with an empty address means no TCP client settings have been
+            // given.
+            boolTcpClient = false;
+            currentTcpIPAdress = "";
+            currentTcpPort = 0;
+            // A new ToolTip is created on every call. If this runs more than once, the old one
+            // stays attached to any controls it was already set on.
+            toolTipListView = new ToolTip();
+            strHistorySqlQuery = "";
+            // The counter starts at 0 and is checked against maxConnectionAttempt, so connecting
+            // is tried up to 6 times.
+            connectionAttempt = 0;
+            maxConnectionAttempt = 6;
+            //File settings file
+            useAdvancedFileSettings = false;
+            fileNameFileSettings = "";
+            fileNameFileUsers = "";
+            //Machine details
+            localIpAddress = "";
+            // Machine and user names are read from the running process's environment each time
+            // this method runs, not stored anywhere.
+            localMachineName = System.Environment.MachineName;
+            localUserName = System.Environment.UserName;
+            //Various
+            cultureSql = System.Globalization.CultureInfo.InvariantCulture;
+            //Determine what type of decimal separator to use.
+            strDecimal = "";
+            // The decimal separator is found by formatting a known number with the current
+            // culture, not by reading culture settings directly. Under a culture that writes 1.2
+            // as "1,2" the result is ","; under one that writes "1.2" it is ".".
+            double numTest = Convert.ToDouble(1.2);
+            string strTest = Convert.ToString(numTest);
+            // If the formatted text has neither character, strDecimal stays "". Any code that
+            // splits or builds numbers with it must allow for that.
+            if (strTest.Contains(",") == true)
+            {
+                strDecimal = ",";
+            }
+            // This check comes second, so "." wins if both characters ever appear. With the single
+            // value 1.2 only one of them can appear.
+            if (strTest.Contains(".") == true)
+            {
+                strDecimal = ".";
+            }
+            // This must run before both language blocks below. They compare its value exactly and
+            // case-sensitively. Any value other than "en", "no", "de" or "fi", including "" or
+            // null, falls through to the Swedish branches.
+            selectedLanguage = GetSelectedLanguage();
+            // All file names and paths start empty, meaning nothing has been chosen yet. Save code
+            // must treat "" as not set.
+            saveFileNameBill = "";
+            saveFileNameBillRemind = "";
+            saveFileNameCreditBill = "";
+            saveFilePathBill = "";
+            saveFilePathBillRemind = "";
+            saveFilePathCreditBill = "";
+            saveFileNameDocumentCustomer = "";
+            saveFileNameDocumentAgreement = "";
+            saveFileNameDocumentCancel = "";
+            saveFilePathDocumentCustomer = "";
+            saveFilePathDocumentAgreement = "";
+            saveFilePathDocumentCancel = "";
+            saveFileNameOffer = "";
+            saveFilePathOffer = "";
+            // An empty PDF password here means no password has been set yet.
+            pdfUserPassword = "";
+            pdfOwnerPassword = "";
+            pdfTitle = "";
+            pdfAuthor = "";
+            pdfSubject = "";
+            pdfKeywords = "";
+            sqlOrderResults = "";
+            // The email port is kept as text. It has to be parsed to a number before it is handed
+            // to SmtpClient.
+            emailSmptServer = "";
+            emailPort = "";
+            emailPickupDirectoryLocation = "";
+            emailFileName = "";
+            emailUsername = "";
+            emailPassword = "";
+            cultureName = "";
+            noteFileFolder = "";
+            customerFileFolder = "";
+            saveFileNameTextDocument = "";
+            saveFilePathTextDocument = "";
+            //Define standard strings.
+            strStandard_CustomerName = "";
+            strStandard_CustomerNumber = "";
+            strStandard_OrgNr = "";
+            strStandard_Order = "";
+            strStandard_OrderAgreement = "";
+            strStandard_OrderService = "";
+            strStandard_OrderFee = "";
+            strStandard_Bill = "";
+            strStandard_BillRemind = "";
+            strStandard_CreditBill = "";
+            strStandard_Payment = "";
+            strStandard_Customer = "";
+            strStandard_OCRfile = "";
+            strStandard_All = "";
+            strStandard_Yes = "";
+            strStandard_No = "";
+            strStandard_UnknownFormat = "";
+            strStandard_Message = "";
+            strStandard_ErrorMessage = "";
+            strStandard_QuestionMessage = "";
+            strStandard_CouldNotFindAny = "";
+            strStandard_ThatMatchesCriteria = "";
+            strStandard_Bills = "";
+            strStandard_BillReminds = "";
+            strStandard_CreditBills = "";
+            strStandard_Document = "";
+            strStandard_Documents = "";
+            strStandard_DocumentAgreement = "";
+            strStandard_DocumentsAgreement = "";
+            strStandard_DocumentCustomer = "";
+            strStandard_DocumentsCustomer = "";
+            strStandard_DocumentCancel = "";
+            strStandard_DocumentsCancel = "";
+            strStandard_Offer = "";
+            strStandard_Offers = "";
+            strStandard_Template = "";
+            strStandard_TemplateService = "";
+            strStandard_TemplateAgreement = "";
+            strStandard_TemplateFee = "";
+            strStandard_CancelConfirm = "";
+            strStandard_Ticket = "";
+            strStandard_Tickets = "";
+            strStandard_Note = "";
+            strStandard_TableNote = "";
+            strStandard_Email = "";
+            strStandard_EmailTemplate = "";
+            strStandard_NewName = "";
+            strStandard_Search = "";
+            strStandard_PrimaryConnection = "";
+            strStandard_Company = "";
+            strStandard_OurReference = "";
+            strStandard_YourReference = "";
+            strStandard_Verification = "";
+            strStandard_SearchString = "";
+            strStandard_Terminated = "";
+            strStandard_StockTransaction = "";
+            strStandard_Custom = "";
+            strStandard_Files = "";
+            strStandard_TextDocument = "";
+            strStandard_PrintedFile = "";
+            strStandard_StoredFileDatabase = "";
+            strStandard_StoredFileDirectory = "";
+            strStandard_CreatedFiles = "";
+            strStandard_None = "";
+
+
+            // Each branch sets every strStandard_ field. A new word needs a line in all five
+            // branches and in the blanking list above, or one language shows it empty.
+            if (selectedLanguage == "en")   //English
+            {
+                strStandard_CustomerName = "Customer name";
+                strStandard_CustomerNumber = "Customer number";
+                strStandard_OrgNr = "Org. number";
+                strStandard_Order = "Order";
+                strStandard_OrderAgreement = "Contract order";
+                strStandard_OrderService = "Product order";
+                strStandard_OrderFee = "Fee order";
+                strStandard_Bill = "Invoice";
+                strStandard_BillRemind = "Reminder";
+                strStandard_CreditBill = "Credit invoice";
+                strStandard_Payment = "Payment";
+                strStandard_Customer = "Customer";
+                strStandard_OCRfile = "OCR file";
+                strStandard_All = "All";
+                strStandard_Yes = "Yes";
+                strStandard_No = "No";
+                strStandard_UnknownFormat = "Invalid format";
+                strStandard_Message = "Message";
+                strStandard_ErrorMessage = "Error message";
+                strStandard_QuestionMessage = "Request";
+                // The English value ends with a space and the other languages do not. It is
+                // followed by another word when a message is built, so the spacing differs per
+                // language.
+                strStandard_CouldNotFindAny = "Could not find any ";
+                strStandard_ThatMatchesCriteria = "based on selected criteria";
+                strStandard_Bills = "Invoices";
+                strStandard_BillReminds = "Reminders";
+                strStandard_CreditBills = "Credit invoices";
+                strStandard_Document = "Document";
+                strStandard_Documents = "Documents";
+                strStandard_DocumentAgreement = "Contract document";
+                strStandard_DocumentsAgreement = "Agreement documents";
+                strStandard_DocumentCustomer = "Customer document";
+                strStandard_DocumentsCustomer = "Customer documents";
+                strStandard_DocumentCancel = "Termination confirmation";
+                strStandard_DocumentsCancel = "Termination confirmations";
+                strStandard_Offer = "Offer / Order";
+                strStandard_Offers = "Offers / Orders";
+                strStandard_Template = "Article";
+                strStandard_TemplateService = "Product template";
+                strStandard_TemplateAgreement = "Contract template";
+                strStandard_TemplateFee = "Fee template";
+                strStandard_CancelConfirm = "Termination confirmation";
+                strStandard_Ticket = "Ticket";
+                strStandard_Tickets = "Tickets";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mail template";
+                // The dashes set this entry apart from real names in the same list. A real item
+                // with this exact text would be taken for it.
+                strStandard_NewName = "---New---";
+                strStandard_Search = "Search";
+                // The # marks set this entry apart from real connection names in the same list. A
+                // saved connection with this exact name would be taken for it.
+                strStandard_PrimaryConnection = "#Primary Connection#";
+                strStandard_Company = "Company";
+                strStandard_OurReference = "Our reference";
+                strStandard_YourReference = "Your reference";
+                strStandard_Verification = "Verification";
+                strStandard_SearchString = "Search ...";
+                strStandard_Terminated = "Canceled";
+                strStandard_StockTransaction = "Transaction";
+                strStandard_Custom = "Custom";
+                strStandard_Files = "Files";
+                strStandard_TextDocument = "Text document";
+                strStandard_PrintedFile = "Created";
+                strStandard_StoredFileDatabase = "Stored in database";
+                strStandard_StoredFileDirectory = "Stored file system";
+                strStandard_CreatedFiles = "Created files";
+                strStandard_None = "--None---";
+            }
+            else if (selectedLanguage == "no")   //Norwegian
+            {
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+                strStandard_Order = "Ordre";
+                strStandard_OrderAgreement = "Avtalsordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Avgiftsordre";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kredittfaktura";
+                strStandard_Payment = "Betaling";
+                strStandard_Customer = "Kunde";
+                strStandard_OCRfile = "OCR fil";
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+                strStandard_UnknownFormat = "Ugyldig format";
+                strStandard_Message = "Melding";
+                strStandard_ErrorMessage = "Feilmelding";
+                strStandard_QuestionMessage = "Request";
+                strStandard_CouldNotFindAny = "Fant ingen";
+                strStandard_ThatMatchesCriteria = "Basert på utvalgte kriterier";
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kredittfakturaer";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+                strStandard_DocumentAgreement = "Avtaledokument";
+                strStandard_DocumentsAgreement = "Avtaledokumenter";
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+                strStandard_DocumentCancel = "Oppsigelsebekreftelse";
+                strStandard_DocumentsCancel = "Oppsigelsebekreftelser";
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+                strStandard_Template = "Artikkel";
+                strStandard_TemplateService = "Produktartikkel";
+                strStandard_TemplateAgreement = "Avtaleartikkel";
+                strStandard_TemplateFee = "Avgiftartikkel";
+                strStandard_CancelConfirm = "Oppsigelsebekreftelse";
+                strStandard_Ticket = "Sak";
+                strStandard_Tickets = "Saker";
+                strStandard_Note = "Notat";
+                strStandard_TableNote = "Notat";
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmal";
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Søk";
+                strStandard_PrimaryConnection = "#Primær tilkobling#";
+                strStandard_Company = "Bedrift";
+                strStandard_OurReference = "Vår referanse";
+                strStandard_YourReference = "Deres referanse";
+                strStandard_Verification = "Verifikasjon";
+                strStandard_SearchString = "Søk ...";
+                strStandard_Terminated = "Avlyst";
+                strStandard_StockTransaction = "Transaksjon";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Opprettet";
+                strStandard_StoredFileDatabase = "Lagret i database";
+                strStandard_StoredFileDirectory = "Lagret i filsystem";
+                strStandard_CreatedFiles = "Opprettede filer";
+                strStandard_None = "---Ingen---";
+            }
+            else if (selectedLanguage == "de")   //Danish
+            {
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+                strStandard_Order = "Ordre";
+                strStandard_OrderAgreement = "Aftaleordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Gebyrordre";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påmindelse";
+                strStandard_CreditBill = "Kreditfaktura";
+                strStandard_Payment = "Betaling";
+                strStandard_Customer = "Kunde";
+                strStandard_OCRfile = "OCR fil";
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+                strStandard_UnknownFormat = "Ugyldigt format";
+                strStandard_Message = "Meddelelse";
+                strStandard_ErrorMessage = "Fejlmeddelelse";
+                strStandard_QuestionMessage = "Anmodning";
+                strStandard_CouldNotFindAny = "Kunne ikke finde";
+                strStandard_ThatMatchesCriteria = "baseret på udvalgte kriterier";
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påmindelser";
+                strStandard_CreditBills = "Kreditfakturaer";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+                strStandard_DocumentAgreement = "Aftaledokument";
+                strStandard_DocumentsAgreement = "Aftaledokumenter";
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+                strStandard_DocumentCancel = "Opsigelsesbekræftelse";
+                strStandard_DocumentsCancel = "Opsigelsesbekræftelser";
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Aftaleartikel";
+                strStandard_TemplateFee = "Gebyrartikel";
+                strStandard_CancelConfirm = "Opsigelsesbekræftelse";
+                strStandard_Ticket = "Sag";
+                strStandard_Tickets = "Sager";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mailskabelon";
+                strStandard_NewName = "---Ny---";
+                strStandard_Search = "Søg";
+                strStandard_PrimaryConnection = "#Primær forbindelse#";
+                strStandard_Company = "Selskab";
+                strStandard_OurReference = "Vores reference";
+                strStandard_YourReference = "Deres reference";
+                strStandard_Verification = "Verifikation";
+                strStandard_SearchString = "Søg ...";
+                strStandard_Terminated = "Annuleret";
+                strStandard_StockTransaction = "Transaktion";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Oprettet";
+                strStandard_StoredFileDatabase = "Gemt i database";
+                strStandard_StoredFileDirectory = "Gemt i filsystem";
+                strStandard_CreatedFiles = "Oprettede filer";
+                strStandard_None = "---Ingen---";
+            }
+            else if (selectedLanguage == "fi")   //Finnish
+            {
+                strStandard_CustomerName = "Asiakkaan nimi";
+                strStandard_CustomerNumber = "Asiakasnumero";
+                strStandard_OrgNr = "Org. numero";
+                strStandard_Order = "Tilaus";
+                strStandard_OrderAgreement = "Sopimusjärjestys";
+                strStandard_OrderService = "Tuotteen tilaus";
+                strStandard_OrderFee = "Maksutilaus";
+                strStandard_Bill = "Lasku";
+                strStandard_BillRemind = "Muistutus";
+                strStandard_CreditBill = "Luottolaskutus";
+                strStandard_Payment = "Maksu";
+                strStandard_Customer = "Asiakas";
+                strStandard_OCRfile = "OCR-tiedosto";
+                strStandard_All = "Kaikki";
+                strStandard_Yes = "Kyllä";
+                strStandard_No = "Ei";
+                strStandard_UnknownFormat = "Virheellinen muoto";
+                strStandard_Message = "Viesti";
+                strStandard_ErrorMessage = "Virheilmoitus";
+                strStandard_QuestionMessage = "Request";
+                strStandard_CouldNotFindAny = "Ei löydy mitään";
+                strStandard_ThatMatchesCriteria = "valittujen kriteerien perusteella";
+                strStandard_Bills = "Laskut";
+                strStandard_BillReminds = "Muistutukset";
+                strStandard_CreditBills = "Luottolaskut";
+                strStandard_Document = "Asiakirja";
+                strStandard_Documents = "Dokumentit";
+                strStandard_DocumentAgreement = "Sopimusasiakirja";
+                strStandard_DocumentsAgreement = "Sopimusasiakirjat";
+                strStandard_DocumentCustomer = "Asiakastieto";
+                strStandard_DocumentsCustomer = "Asiakastiedostot";
+                strStandard_DocumentCancel = "Lopetuksen vahvistus";
+                strStandard_DocumentsCancel = "Lopetuksen vahvistaminen";
+                strStandard_Offer = "Tarjous / tilaus";
+                strStandard_Offers = "Tarjoukset / tilaukset";
+                strStandard_Template = "Artikkeli";
+                strStandard_TemplateService = "Tuotemalli";
+                strStandard_TemplateAgreement = "Sopimusmalli";
+                strStandard_TemplateFee = "Maksumallit";
+                strStandard_CancelConfirm = "Lopetuksen vahvistus";
+                strStandard_Ticket = "Lippu";
+                strStandard_Tickets = "Liput";
+                strStandard_Note = "Huomaa";
+                strStandard_TableNote = "Huomaa";
+                strStandard_Email = "Sähköposti";
+                strStandard_EmailTemplate = "Sähköpostimalli";
+                strStandard_NewName = "---Uusi---";
+                strStandard_Search = "Haku";
+                strStandard_PrimaryConnection = "#Primäärinen yhteys#";
+                strStandard_Company = "Yritys";
+                strStandard_OurReference = "Referenssimme";
+                strStandard_YourReference = "Viitisi";
+                strStandard_Verification = "Vahvistus";
+                strStandard_SearchString = "Etsi ...";
+                strStandard_Terminated = "Peruutettu";
+                strStandard_StockTransaction = "Tapahtuma";
+                strStandard_Custom = "Mukautettu";
+                strStandard_Files = "Tiedostot";
+                strStandard_TextDocument = "Tekstitiedosto";
+                strStandard_PrintedFile = "Luotu";
+                strStandard_StoredFileDatabase = "Tallennettu tietokantaan";
+                strStandard_StoredFileDirectory = "Tallennettu tiedostojärjestelmä";
+                strStandard_CreatedFiles = "Luotu tiedosto";
+                strStandard_None = "---Ei mitään---";
+            }
+            else   //Swedish
+            {
+                strStandard_CustomerName = "Kundnamn";
+                strStandard_CustomerNumber = "Kundnummer";
+                strStandard_OrgNr = "Organisationsnummer";
+                strStandard_Order = "Order";
+                strStandard_OrderAgreement = "Avtalsorder";
+                strStandard_OrderService = "Produktorder";
+                strStandard_OrderFee = "Avgift";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kreditfaktura";
+                strStandard_Payment = "Inbetalning";
+                strStandard_Customer = "Kund";
+                strStandard_OCRfile = "OCR-fil";
+                strStandard_All = "Alla";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nej";
+                strStandard_UnknownFormat = "Ogiltigt format";
+                strStandard_Message = "Meddelande";
+                strStandard_ErrorMessage = "Felmeddelande";
+                strStandard_QuestionMessage = "Förfrågan";
+                strStandard_CouldNotFindAny = "Fann inga";
+                strStandard_ThatMatchesCriteria = "utifrån valda kriteria";
+                strStandard_Bills = "Fakturor";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kreditfakturor";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokument";
+                strStandard_DocumentAgreement = "Avtalsdokument";
+                strStandard_DocumentsAgreement = "Avtalsdokument";
+                strStandard_DocumentCustomer = "Kunddokument";
+                strStandard_DocumentsCustomer = "Kunddokument";
+                strStandard_DocumentCancel = "Uppsägningsbekräftelse";
+                strStandard_DocumentsCancel = "Uppsägningsbekräftelser";
+                strStandard_Offer = "Offert / Order";
+                strStandard_Offers = "Offerter / Order";
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Avtalsartikel";
+                strStandard_TemplateFee = "Avgiftsartikel";
+                strStandard_CancelConfirm = "Uppsägningsbekräftelse";
+                strStandard_Ticket = "Ärende";
+                strStandard_Tickets = "Ärenden";
+                strStandard_Note = "Ärendenotering";
+                strStandard_TableNote = "Notering";
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmall";
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Sök";
+                strStandard_PrimaryConnection = "#Primär anslutning#";
+                strStandard_Company = "Företag";
+                strStandard_OurReference = "Vår referens";
+                strStandard_YourReference = "Er referens";
+                strStandard_Verification = "Verifikation";
+                strStandard_SearchString = "Sök...";
+                strStandard_Terminated = "Makulerad";
+                strStandard_StockTransaction = "Manuell";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Textdokument";
+                strStandard_PrintedFile = "Skapad";
+                strStandard_StoredFileDatabase = "Lagrad i databas";
+                strStandard_StoredFileDirectory = "Lagrad på filsystem";
+                strStandard_CreatedFiles = "Skapade filer";
+                strStandard_None = "--Ingen--";
+            }
+
+            //Array of values to table name
+            mainDatabaseTable = new MainDatabaseTables[49];
+            // Array elements start as null. Each one is created here, so the Name and ShowName
+            // assignments below do not throw NullReferenceException.
+            for (int f = 0; f < mainDatabaseTable.Length; f++)
+            {
+                mainDatabaseTable[f] = new MainDatabaseTables();
+            }
+
+            // Each position is fixed to one table name, and the ShowName lines below refer to the
+            // same positions by number. Reordering or inserting a name shifts which display name
+            // it gets unless every index below changes too.
+            mainDatabaseTable[0].Name = "AgreementPost";
+            mainDatabaseTable[1].Name = "Bill";
+            mainDatabaseTable[2].Name = "BillRemind";
+            mainDatabaseTable[3].Name = "Campaign";
+            mainDatabaseTable[4].Name = "Company";
+            mainDatabaseTable[5].Name = "CreditAgreementPost";
+            mainDatabaseTable[6].Name = "CreditBill";
+            mainDatabaseTable[7].Name = "CreditFeePost";
+            mainDatabaseTable[8].Name = "CreditServicePost";
+            mainDatabaseTable[9].Name = "Customer";
+            mainDatabaseTable[10].Name = "CustomerGroup";
+            mainDatabaseTable[11].Name = "CustomerGroupPost";
+            mainDatabaseTable[12].Name = "CustomerTransaction";
+            mainDatabaseTable[13].Name = "DocumentAgreement";
+            mainDatabaseTable[14].Name = "DocumentAgreementPost";
+            mainDatabaseTable[15].Name = "DocumentCancel";
+            mainDatabaseTable[16].Name = "DocumentCancelPost";
+            mainDatabaseTable[17].Name = "DocumentCustomer";
+            mainDatabaseTable[18].Name = "FeePost";
+            mainDatabaseTable[19].Name = "FileLink";
+            mainDatabaseTable[20].Name = "Log";
+            mainDatabaseTable[21].Name = "Note";
+            mainDatabaseTable[22].Name = "OCRfile";
+            mainDatabaseTable[23].Name = "OCRProfile";
+            mainDatabaseTable[24].Name = "OCRProfileCompany";
+            mainDatabaseTable[25].Name = "OCRProfileCurrency";
+            mainDatabaseTable[26].Name = "OrderAgreement";
+            mainDatabaseTable[27].Name = "OrderFee";
+            mainDatabaseTable[28].Name = "OrderService";
+            mainDatabaseTable[29].Name = "OurReference";
+            mainDatabaseTable[30].Name = "Payment";
+            mainDatabaseTable[31].Name = "SearchOrderAgreement";
+            mainDatabaseTable[32].Name = "SearchOrderAgreementResult";
+            mainDatabaseTable[33].Name = "ServicePost";
+            mainDatabaseTable[34].Name = "SqlTransactionLog";
+            mainDatabaseTable[35].Name = "Supplier";
+            mainDatabaseTable[36].Name = "TableNote";
+            mainDatabaseTable[37].Name = "TemplateAgreement";
+            mainDatabaseTable[38].Name = "TemplateFee";
+            mainDatabaseTable[39].Name = "TemplateService";
+            mainDatabaseTable[40].Name = "Ticket";
+            mainDatabaseTable[41].Name = "Vat";
+            mainDatabaseTable[42].Name = "Verification";
+            mainDatabaseTable[43].Name = "VerificationAccount";
+            mainDatabaseTable[44].Name = "VerificationPost";
+            mainDatabaseTable[45].Name = "VerificationTemplate";
+            mainDatabaseTable[46].Name = "VerificationTemplatePost";
+            mainDatabaseTable[47].Name = "YourReference";
+            mainDatabaseTable[48].Name = "Offer";
+
+            //Show names for the main databases tables
+            //Show names that are equal on all languages
+            mainDatabaseTable[1].ShowName = strStandard_Bill;
+            mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+            mainDatabaseTable[4].ShowName = strStandard_Company;
+            mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+            mainDatabaseTable[9].ShowName = strStandard_Customer;
+            mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+            mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+            mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+            mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+            mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+            mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+            mainDatabaseTable[28].ShowName = strStandard_OrderService;
+            mainDatabaseTable[29].ShowName = strStandard_OurReference;
+            mainDatabaseTable[30].ShowName = strStandard_Payment;
+            mainDatabaseTable[36].ShowName = strStandard_TableNote;
+            mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+            mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+            mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+            mainDatabaseTable[40].ShowName = strStandard_Ticket;
+            mainDatabaseTable[42].ShowName = strStandard_Verification;
+            mainDatabaseTable[47].ShowName = strStandard_YourReference;
+            mainDatabaseTable[48].ShowName = strStandard_Offer;
+            //Then show names not equal
+            if (selectedLanguage == "en")
+            {
+                mainDatabaseTable[0].ShowName = "Contract item";
+                mainDatabaseTable[3].ShowName = "Campaign";
+                mainDatabaseTable[5].ShowName = "Credit invoice item";
+                // Tables 5, 7 and 8 get the same display name, and so do 18 and 33, and 24 and 25.
+                // ShowName is therefore not unique, and a table cannot be found from it alone.
+                mainDatabaseTable[7].ShowName = "Credit invoice item";
+                mainDatabaseTable[8].ShowName = "Credit invoice item";
+                mainDatabaseTable[10].ShowName = "Customer group";
+                mainDatabaseTable[11].ShowName = "Customer group item";
+                mainDatabaseTable[12].ShowName = "Customer transaction";
+                mainDatabaseTable[14].ShowName = "Contract document item";
+                mainDatabaseTable[16].ShowName = "Termination document item";
+                mainDatabaseTable[18].ShowName = "Invoice item";
+                mainDatabaseTable[19].ShowName = "File path";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Ticket note";
+                mainDatabaseTable[23].ShowName = "OCR profile";
+                mainDatabaseTable[24].ShowName = "OCR profile item";
+                mainDatabaseTable[25].ShowName = "OCR Profile item";
+                mainDatabaseTable[31].ShowName = "Search profile";
+                mainDatabaseTable[32].ShowName = "Search results";
+                mainDatabaseTable[33].ShowName = "Invoice item";
+                mainDatabaseTable[34].ShowName = "Database log";
+                mainDatabaseTable[35].ShowName = "Supplier";
+                mainDatabaseTable[41].ShowName = "VAT";
+                mainDatabaseTable[43].ShowName = "Account";
+                mainDatabaseTable[44].ShowName = "Verification item";
+                mainDatabaseTable[45].ShowName = "Verification template";
+                mainDatabaseTable[46].ShowName = "Verification template item";
+            }
+            else if (selectedLanguage == "no")
+            {
+                mainDatabaseTable[0].ShowName = "Avtaleoppføring";
+                mainDatabaseTable[3].ShowName = "Kampanje";
+                mainDatabaseTable[5].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[7].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[8].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[10].ShowName = "Klientgruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferanse";
+                mainDatabaseTable[12].ShowName = "Kundetransaksjon";
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreferanse";
+                mainDatabaseTable[16].ShowName = "Oppsigelsebekreftelsereferanse";
+                mainDatabaseTable[18].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[19].ShowName = "Filbane";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Saksnotat";
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[25].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[31].ShowName = "Søkprofil";
+                mainDatabaseTable[32].ShowName = "Søkeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[34].ShowName = "Databaselogg";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[41].ShowName = "MVA";
+                mainDatabaseTable[43].ShowName = "Bokføringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikasjonsreferanse";
+                mainDatabaseTable[45].ShowName = "Verifikasjonsmal";
+                mainDatabaseTable[46].ShowName = "Verifikasjonsmalreferanse";
+            }
+            else if (selectedLanguage == "de")
+            {
+                mainDatabaseTable[0].ShowName = "Kontraktselement";
+                mainDatabaseTable[3].ShowName = "Kampagne";
+                mainDatabaseTable[5].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[7].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[8].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[10].ShowName = "Kundegruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferance";
+                mainDatabaseTable[12].ShowName = "Kundetransaktion";
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreference";
+                mainDatabaseTable[16].ShowName = "Opsigelsebekræftelsereference";
+                mainDatabaseTable[18].ShowName = "Fakturaelement";
+                mainDatabaseTable[19].ShowName = "Filsti";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Sag note";
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreference";
+                mainDatabaseTable[25].ShowName = "OCR-profilreference";
+                mainDatabaseTable[31].ShowName = "Søgeprofil";
+                mainDatabaseTable[32].ShowName = "Søgeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaelement";
+                mainDatabaseTable[34].ShowName = "Databaselog";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[43].ShowName = "Konto";
+                mainDatabaseTable[44].ShowName = "Verifikationsreference";
+                mainDatabaseTable[45].ShowName = "Verifikationsskabelon";
+                mainDatabaseTable[46].ShowName = "Verifikationsskabelonreference";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                mainDatabaseTable[0].ShowName = "Sopimusosa";
+                mainDatabaseTable[3].ShowName = "Kampanja";
+                mainDatabaseTable[5].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[7].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[8].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[10].ShowName = "Asiakasryhmä";
+                mainDatabaseTable[11].ShowName = "Asiakasryhmän kohde";
+                mainDatabaseTable[12].ShowName = "Asiakkaan tapahtuma";
+                mainDatabaseTable[14].ShowName = "Sopimusasiakirjan kohde";
+                mainDatabaseTable[16].ShowName = "Lopetusasiakirjan kohde";
+                mainDatabaseTable[18].ShowName = "Laskuosa";
+                mainDatabaseTable[19].ShowName = "Tiedostopolku";
+                mainDatabaseTable[20].ShowName = "Kirjaudu";
+                mainDatabaseTable[21].ShowName = "Lipputiedot";
+                mainDatabaseTable[23].ShowName = "OCR-profiili";
+                mainDatabaseTable[24].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[25].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[31].ShowName = "Etsi profiili";
+                mainDatabaseTable[32].ShowName = "Hakutulokset";
+                mainDatabaseTable[33].ShowName = "Laskun kohde";
+                mainDatabaseTable[34].ShowName = "Tietokantalogi";
+                mainDatabaseTable[35].ShowName = "Toimittaja";
+                mainDatabaseTable[41].ShowName = "ALV";
+                mainDatabaseTable[43].ShowName = "Tili";
+                mainDatabaseTable[44].ShowName = "Vahvistuskoodi";
+                mainDatabaseTable[45].ShowName = "Vertailumalli";
+                mainDatabaseTable[46].ShowName = "Vertailumallin kohde";
+            }
+            else //Swedish
+            {
+                mainDatabaseTable[0].ShowName = "Avtalspost";
+                mainDatabaseTable[3].ShowName = "Kampanj";
+                mainDatabaseTable[5].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[7].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[8].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[10].ShowName = "Kundgrupp";
+                mainDatabaseTable[11].ShowName = "Kundgruppspost";
+                mainDatabaseTable[12].ShowName = "Kundtransaktion";
+                mainDatabaseTable[14].ShowName = "Avtalsdokumentspost";
+                mainDatabaseTable[16].ShowName = "Uppsägningsbekräftelsespost";
+                mainDatabaseTable[18].ShowName = "Fakturapost";
+                mainDatabaseTable[19].ShowName = "Fillänk";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Ärendenotering";
+                mainDatabaseTable[23].ShowName = "OCR Profil";
+                mainDatabaseTable[24].ShowName = "OCR Profilspost";
+                mainDatabaseTable[25].ShowName = "OCR Profilspost";
+                mainDatabaseTable[31].ShowName = "Sökprofil";
+                mainDatabaseTable[32].ShowName = "Sökresultat";
+                mainDatabaseTable[33].ShowName = "Fakturapost";
+                mainDatabaseTable[34].ShowName = "Databaslogg";
+                mainDatabaseTable[35].ShowName = "Leverantör";
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[43].ShowName = "Bokföringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikationspost";
+                mainDatabaseTable[45].ShowName = "Verifikationsmall";
+                mainDatabaseTable[46].ShowName = "Verifikationsmallspost";
+            }
+
+
+            #endregion(Define common parameters)
+        }
+    }
+}

@@ -1,0 +1,1085 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using System.Data.SqlClient;
+using System.IO;
+using System.Web;
+using Microsoft.Win32;
+using System.Management;
+using System.Drawing;
+
+using System.Security.Cryptography;
+using System.Globalization;
+using EE;
+
+
+using EK;
+using System.IO.Compression;
+using System.Windows.Forms.DataVisualization.Charting;
+
+
+namespace Ekonomi
+{
+    public partial class SalesTools : Form
+    {
+        /// <summary>
+        /// Runs once at startup to set every shared default before any form or connection uses it.
+        /// The label section must run before the table section, because table display names copy
+        /// the label values.
+        /// </summary>
+        private void DeclareCommonParameters()
+        {
+            // Program name and version are fixed strings here, not read from the assembly, so a
+            // new build needs both changed by hand.
+            thisProgramName = "EconExact";
+
+            thisProgramVersion = "1.2.5.6";
+
+            // The try/catch means an invalid year, month or day cannot stop startup. The version
+            // date then falls back to ten years before the current date.
+            try
+            {
+                // Year, month and day are plain integer constants. Only the three numbers need
+                // changing for a new release.
+                thisProgramVersionDate = new DateTime(Convert.ToInt32(2021), Convert.ToInt32(3), Convert.ToInt32(12));
+            }
+            catch
+            {
+                // The fallback is relative to the clock, so it gives a different date on each run.
+                thisProgramVersionDate = DateTime.Now.AddYears(-10);
+            }
+
+
+            //Anger om programmet befinner sig i releasefas.
+            //Ändra denna om du kompilerar exe-filerna, vilka sedan ska läggs till i exe-katalogen.
+            releaseVersion = true;
+
+            // Default server key and pipe name. The user defined key starts empty so the default
+            // applies until one is supplied.
+            serverKey = "SERVER_KEY_PLACEHOLDER";
+            serverPipe = "EconExact1";
+            userDefinedServerKey = "";
+
+
+            // mainDirectory must already be set and end with a backslash. Each folder is joined by
+            // plain concatenation, so "C:\\App\\" gives "C:\\App\\Form\\", while "C:\\App" would
+            // give "C:\\AppForm\\".
+            formDirectory = mainDirectory + "Form\\";
+            tempDirectory = mainDirectory + "Temp\\";
+            serverDirectory = mainDirectory + "Server\\";
+            binDirectory = mainDirectory + "BIN\\";
+            resourcesDirectory = mainDirectory + "Resources\\";
+            exeDirectory = mainDirectory + "EXE\\";
+            databaseDirectory = mainDirectory + "Databases\\";
+            backupDirectory = mainDirectory + "Backups\\";
+            templateDirectory = mainDirectory + "Templates\\";
+            // The web folder lives under "COM", not a folder named after its field.
+            webDirectory = mainDirectory + "COM\\";
+
+
+            //Anger antal gånger programmet ska försöka att laddas om efter
+            //databasfel, innan programmet avslutas.
+            maxLoadAttempts = 3;
+
+
+            //Anger antal gånger programmet ska försöka att spara,
+            //innan programmet avslutas.
+            maxSaveAttempts = 3;
+
+
+            //Anger i millisekunder tiden mellan sparningar och laddningar efter senaste
+            //databasfelet.
+            //Metoden MsWait används med denna inparameter.
+            timeBetweenSaveLoad = 500;
+
+
+            //Definerar programmets standardfärger för textrutor av typ EK.TextBox,
+            //i klassen DeclareColorTheme.
+            colorChangedText = Color.DarkGreen;
+            // Colour for text that matches the saved value, as opposed to the changed and invalid
+            // colours around it.
+            colorSavedText = Color.Black;
+            colorInvalidText = Color.DarkRed;
+
+
+            // Connection state starts empty and not local, so nothing from an earlier session
+            // carries into the first connection attempt.
+            boolLocalServer = false;
+            currentServer = "";
+            currentConnectionName = "";
+            currentUserName = "";
+            currentUserPassword = "";
+
+
+            //Definerar ToolTip, som visas i listvyn för olika val.
+            toolTipListView = new ToolTip();
+
+
+            // The history query starts empty until a search builds one.
+            strHistorySqlQuery = "";
+
+
+            // The counter starts at zero and is compared against a limit of 6 connection attempts.
+            // This limit is separate from the load and save limits of 3 above.
+            connectionAttempt = 0;
+            maxConnectionAttempt = 6;
+
+            // TCP client mode is off by default.
+            boolTcpClient = false;
+
+
+
+
+            //Declare if advanced coding standard for files will be used.
+            useAdvancedFileSettings = false;
+            // With advanced file settings off, both file names stay empty.
+            fileNameFileSettings = "";
+            fileNameFileUsers = "";
+
+
+            // The IP address starts empty and is filled later. Machine and user name come from the
+            // Windows session, so they differ per workstation and per logged-in user.
+            localIpAddress = "";
+            localMachineName = Environment.MachineName;
+            localUserName = Environment.UserName;
+
+
+            
+            // Address and port start empty and 0 until a TCP connection is configured.
+            currentTcpIPAdress = "";
+            currentTcpPort = 0;
+
+
+            // SQL text uses the invariant culture, so numbers written into queries always use "."
+            // whatever the Windows regional setting is.
+            cultureSql = CultureInfo.InvariantCulture;
+            // The UI decimal separator is found by formatting 1.2 with the current culture.
+            // Swedish, Norwegian, Danish and Finnish settings give "1,2", so the separator is ",".
+            // English settings give "1.2", so it is ".". If the culture uses neither character,
+            // strDecimal stays empty.
+            strDecimal = "";
+            string strDecimalValue = Convert.ToString(1.2);
+
+            if (strDecimalValue.Contains(",") == true)
+            {
+                strDecimal = ",";
+            }
+
+            // This check runs second, so "." would win if a culture's text held both characters.
+            // For 1.2 only one of them appears.
+            if (strDecimalValue.Contains(".") == true)
+            {
+                strDecimal = ".";
+            }
+
+
+            // The language must be read before the label branches below. Any value other than
+            // "en", "no", "de" or "fi", including an empty one, falls through to the Swedish
+            // labels.
+            selectedLanguage = GetSelectedLanguage();
+
+
+            // Print file names and paths start empty, so saving asks for or builds a location on
+            // first use.
+            saveFileNameBill = "";
+            saveFileNameBillRemind = "";
+            saveFileNameCreditBill = "";
+            saveFilePathBill = "";
+            saveFilePathBillRemind = "";
+            saveFilePathCreditBill = "";
+
+            saveFileNameDocumentCustomer = "";
+            saveFileNameDocumentAgreement = "";
+            saveFileNameDocumentCancel = "";
+            saveFilePathDocumentCustomer = "";
+            saveFilePathDocumentAgreement = "";
+            saveFilePathDocumentCancel = "";
+
+
+            saveFileNameOffer = "";
+
+            saveFilePathOffer = "";  //Används endast om valet för sparning av utskrifter på samma katalog ska användas.
+
+            // PDF passwords and metadata start empty.
+            pdfUserPassword = "";
+            pdfOwnerPassword = "";
+            pdfTitle = "";
+            pdfAuthor = "";
+            pdfSubject = "";
+            pdfKeywords = "";
+
+
+            // The order clause for results starts empty.
+            sqlOrderResults = "";
+
+            // E-mail settings start empty until they are configured. The port is held as a string.
+            emailSmptServer = "";
+            emailPort = "";
+            emailPickupDirectoryLocation = "";
+            emailFileName = "";
+            emailUsername = "";
+            emailPassword = "";
+
+            // The culture name starts empty. It is separate from the culture used for the decimal
+            // check above.
+            cultureName = "";
+
+
+            // Note and customer file folders start empty.
+            noteFileFolder = "";
+            customerFileFolder = "";
+
+            saveFileNameTextDocument = "";
+            saveFilePathTextDocument = "";
+
+            #region Standard Variables for Select Language
+
+            // Every label is first reset to empty so that none is null. Each language branch below
+            // then overwrites the same set. A new label must be added here and in all five
+            // branches, or it stays empty in the languages that miss it.
+            strStandard_CustomerName = "";
+            strStandard_CustomerNumber = "";
+            strStandard_OrgNr = "";
+
+            strStandard_Order = "";
+
+            strStandard_OrderAgreement = "";
+            strStandard_OrderService = "";
+            strStandard_OrderFee = "";
+
+            strStandard_Bill = "";
+            strStandard_BillRemind = "";
+            strStandard_CreditBill = "";
+
+            strStandard_Payment = "";
+
+            strStandard_Customer = "";
+
+            strStandard_OCRfile = "";
+
+            strStandard_All = "";
+            strStandard_Yes = "";
+            strStandard_No = "";
+            strStandard_UnknownFormat = "";
+
+            strStandard_Message = "";
+            strStandard_ErrorMessage = "";
+            strStandard_QuestionMessage = "";
+            strStandard_CouldNotFindAny = "";
+            strStandard_ThatMatchesCriteria = "";
+
+            strStandard_Bills = "";
+            strStandard_BillReminds = "";
+            strStandard_CreditBills = "";
+
+            strStandard_Document = "";
+            strStandard_Documents = "";
+            strStandard_DocumentAgreement = "";
+            strStandard_DocumentsAgreement = "";
+            strStandard_DocumentCustomer = "";
+            strStandard_DocumentsCustomer = "";
+            strStandard_DocumentCancel = "";
+            strStandard_DocumentsCancel = "";
+
+            strStandard_Offer = "";
+            strStandard_Offers = "";
+
+            strStandard_Template = "";
+            strStandard_TemplateService = "";
+            strStandard_TemplateAgreement = "";
+            strStandard_TemplateFee = "";
+
+            strStandard_CancelConfirm = "";
+
+            strStandard_Ticket = "";
+            strStandard_Tickets = "";
+            strStandard_Note = "";
+            strStandard_TableNote = "";
+
+            strStandard_Email = "";
+            strStandard_EmailTemplate = "";
+
+            strStandard_NewName = "";
+            strStandard_Search = "";
+            strStandard_PrimaryConnection = "";
+
+            strStandard_Company = "";
+
+            strStandard_OurReference = "";
+            strStandard_YourReference = "";
+
+            strStandard_Verification = "";
+
+            strStandard_SearchString = "";
+
+            strStandard_Terminated = "";
+
+            strStandard_StockTransaction = "";
+
+            strStandard_Custom = "";
+
+            strStandard_Files = "";
+            strStandard_TextDocument = "";
+            strStandard_PrintedFile = "";
+            strStandard_StoredFileDatabase = "";
+            strStandard_StoredFileDirectory = "";
+            strStandard_CreatedFiles = "";
+
+            strStandard_None = "";
+            #endregion
+
+
+            #region Select Language
+            // English labels. Each branch assigns the same fields, in the same order as the reset
+            // block above.
+            if (selectedLanguage == "en") //Kundeavtalssystem
+            {
+                #region Standard Variables for English Language
+
+
+                strStandard_CustomerName = "Customer name";
+                strStandard_CustomerNumber = "Customer number";
+                strStandard_OrgNr = "Org. number";
+
+                strStandard_Order = "Order";
+
+                strStandard_OrderAgreement = "Contract order";
+                strStandard_OrderService = "Product order";
+                strStandard_OrderFee = "Fee order";
+
+
+                strStandard_Bill = "Invoice";
+                strStandard_BillRemind = "Reminder";
+                strStandard_CreditBill = "Credit invoice";
+
+                strStandard_Payment = "Payment";
+
+                strStandard_Customer = "Customer";
+
+                strStandard_OCRfile = "OCR file";
+
+                strStandard_All = "All";
+                strStandard_Yes = "Yes";
+                strStandard_No = "No";
+                strStandard_UnknownFormat = "Invalid format";
+
+                strStandard_Message = "Message";
+                strStandard_ErrorMessage = "Error message";
+                strStandard_QuestionMessage = "Request";
+                // The English text ends with a space so a following word joins without an extra
+                // separator.
+                strStandard_CouldNotFindAny = "Could not find any ";
+                strStandard_ThatMatchesCriteria = "based on selected criteria";
+
+                strStandard_Bills = "Invoices";
+                strStandard_BillReminds = "Reminders";
+                strStandard_CreditBills = "Credit invoices";
+
+                strStandard_Document = "Document";
+                strStandard_Documents = "Documents";
+                strStandard_DocumentAgreement = "Contract document";
+                strStandard_DocumentsAgreement = "Agreement documents";
+                strStandard_DocumentCustomer = "Customer document";
+                strStandard_DocumentsCustomer = "Customer documents";
+                strStandard_DocumentCancel = "Termination confirmation";
+                strStandard_DocumentsCancel = "Termination confirmations";
+
+                strStandard_Offer = "Offer / Order";
+                strStandard_Offers = "Offers / Orders";
+
+                strStandard_Template = "Article";
+                strStandard_TemplateService = "Product template";
+                strStandard_TemplateAgreement = "Contract template";
+                strStandard_TemplateFee = "Fee template";
+
+
+                strStandard_CancelConfirm = "Termination confirmation";
+
+                strStandard_Ticket = "Ticket";
+                strStandard_Tickets = "Tickets";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mail template";
+
+                // Placeholder entries for a new item and for no selection use dashes, so they
+                // stand apart from real names in lists.
+                strStandard_NewName = "---New---";
+                strStandard_Search = "Search";
+                // Text wrapped in "#" marks the primary connection entry, so it does not read like
+                // a user-given name.
+                strStandard_PrimaryConnection = "#Primary Connection#";
+
+                strStandard_Company = "Company";
+
+                strStandard_OurReference = "Our reference";
+                strStandard_YourReference = "Your reference";
+
+                strStandard_Verification = "Verification";
+
+                strStandard_SearchString = "Search ...";
+
+                strStandard_Terminated = "Canceled";
+
+                strStandard_StockTransaction = "Transaction";
+
+                strStandard_Custom = "Custom";
+
+                strStandard_Files = "Files";
+                strStandard_TextDocument = "Text document";
+                strStandard_PrintedFile = "Created";
+                strStandard_StoredFileDatabase = "Stored in database";
+                strStandard_StoredFileDirectory = "Stored file system";
+                strStandard_CreatedFiles = "Created files";
+
+                strStandard_None = "--None---";
+                #endregion
+            }
+            else if (selectedLanguage == "no") //Kundeavtalssystem
+            {
+                #region Standard Variables for Norwegian Language
+
+
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+
+                strStandard_Order = "Ordre";
+
+                strStandard_OrderAgreement = "Avtalsordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Avgiftsordre";
+
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kredittfaktura";
+
+                strStandard_Payment = "Betaling";
+
+                strStandard_Customer = "Kunde";
+
+                strStandard_OCRfile = "OCR fil";
+
+
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+                strStandard_UnknownFormat = "Ugyldig format";
+
+                strStandard_Message = "Melding";
+                strStandard_ErrorMessage = "Feilmelding";
+                strStandard_QuestionMessage = "Request";
+                strStandard_CouldNotFindAny = "Fant ingen";
+                strStandard_ThatMatchesCriteria = "Basert på utvalgte kriterier";
+
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kredittfakturaer";
+
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+                strStandard_DocumentAgreement = "Avtaledokument";
+                strStandard_DocumentsAgreement = "Avtaledokumenter";
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+                strStandard_DocumentCancel = "Oppsigelsebekreftelse";
+                strStandard_DocumentsCancel = "Oppsigelsebekreftelser";
+
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+
+                strStandard_Template = "Artikkel";
+                strStandard_TemplateService = "Produktartikkel";
+                strStandard_TemplateAgreement = "Avtaleartikkel";
+                strStandard_TemplateFee = "Avgiftartikkel";
+
+                strStandard_CancelConfirm = "Oppsigelsebekreftelse";
+
+                strStandard_Ticket = "Sak";
+                strStandard_Tickets = "Saker";
+                strStandard_Note = "Notat";
+                strStandard_TableNote = "Notat";
+
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmal";
+
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Søk";
+                strStandard_PrimaryConnection = "#Primær tilkobling#";
+
+                strStandard_Company = "Bedrift";
+
+                strStandard_OurReference = "Vår referanse";
+                strStandard_YourReference = "Deres referanse";
+
+                strStandard_Verification = "Verifikasjon";
+
+                strStandard_SearchString = "Søk ...";
+
+                strStandard_Terminated = "Avlyst";
+
+                strStandard_StockTransaction = "Transaksjon";
+
+                strStandard_Custom = "Egen";
+
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Opprettet";
+                strStandard_StoredFileDatabase = "Lagret i database";
+                strStandard_StoredFileDirectory = "Lagret i filsystem";
+                strStandard_CreatedFiles = "Opprettede filer";
+
+                strStandard_None = "---Ingen---";
+                #endregion
+            }
+            else if (selectedLanguage == "de") //Kundeavtalssystem
+            {
+                #region Standard Variables for Danish Language
+
+
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+
+                strStandard_Order = "Ordre";
+
+                strStandard_OrderAgreement = "Aftaleordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Gebyrordre";
+
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påmindelse";
+                strStandard_CreditBill = "Kreditfaktura";
+
+                strStandard_Payment = "Betaling";
+
+                strStandard_Customer = "Kunde";
+
+                strStandard_OCRfile = "OCR fil";
+
+
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+                strStandard_UnknownFormat = "Ugyldigt format";
+
+                strStandard_Message = "Meddelelse";
+                strStandard_ErrorMessage = "Fejlmeddelelse";
+                strStandard_QuestionMessage = "Anmodning";
+                strStandard_CouldNotFindAny = "Kunne ikke finde";
+                strStandard_ThatMatchesCriteria = "baseret på udvalgte kriterier";
+
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påmindelser";
+                strStandard_CreditBills = "Kreditfakturaer";
+
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+                strStandard_DocumentAgreement = "Aftaledokument";
+                strStandard_DocumentsAgreement = "Aftaledokumenter";
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+                strStandard_DocumentCancel = "Opsigelsesbekræftelse";
+                strStandard_DocumentsCancel = "Opsigelsesbekræftelser";
+
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Aftaleartikel";
+                strStandard_TemplateFee = "Gebyrartikel";
+
+                strStandard_CancelConfirm = "Opsigelsesbekræftelse";
+
+                strStandard_Ticket = "Sag";
+                strStandard_Tickets = "Sager";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mailskabelon";
+
+                strStandard_NewName = "---Ny---";
+                strStandard_Search = "Søg";
+                strStandard_PrimaryConnection = "#Primær forbindelse#";
+
+                strStandard_Company = "Selskab";
+
+                strStandard_OurReference = "Vores reference";
+                strStandard_YourReference = "Deres reference";
+
+                strStandard_Verification = "Verifikation";
+
+                strStandard_SearchString = "Søg ...";
+
+                strStandard_Terminated = "Annuleret";
+
+                strStandard_StockTransaction = "Transaktion";
+
+                strStandard_Custom = "Egen";
+
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Oprettet";
+                strStandard_StoredFileDatabase = "Gemt i database";
+                strStandard_StoredFileDirectory = "Gemt i filsystem";
+                strStandard_CreatedFiles = "Oprettede filer";
+
+                strStandard_None = "---Ingen---";
+                #endregion
+            }
+            else if (selectedLanguage == "fi") //Kundeavtalssystem
+            {
+                #region Standard Variables for Finnish Language
+
+
+                strStandard_CustomerName = "Asiakkaan nimi";
+                strStandard_CustomerNumber = "Asiakasnumero";
+                strStandard_OrgNr = "Org. numero";
+
+                strStandard_Order = "Tilaus";
+
+                strStandard_OrderAgreement = "Sopimusjärjestys";
+                strStandard_OrderService = "Tuotteen tilaus";
+                strStandard_OrderFee = "Maksutilaus";
+
+                strStandard_Bill = "Lasku";
+                strStandard_BillRemind = "Muistutus";
+                strStandard_CreditBill = "Luottolaskutus";
+
+                strStandard_Payment = "Maksu";
+
+                strStandard_Customer = "Asiakas";
+
+                strStandard_OCRfile = "OCR-tiedosto";
+
+
+                strStandard_All = "Kaikki";
+                strStandard_Yes = "Kyllä";
+                strStandard_No = "Ei";
+                strStandard_UnknownFormat = "Virheellinen muoto";
+
+                strStandard_Message = "Viesti";
+                strStandard_ErrorMessage = "Virheilmoitus";
+                strStandard_QuestionMessage = "Request";
+                strStandard_CouldNotFindAny = "Ei löydy mitään";
+                strStandard_ThatMatchesCriteria = "valittujen kriteerien perusteella";
+
+                strStandard_Bills = "Laskut";
+                strStandard_BillReminds = "Muistutukset";
+                strStandard_CreditBills = "Luottolaskut";
+
+                strStandard_Document = "Asiakirja";
+                strStandard_Documents = "Dokumentit";
+                strStandard_DocumentAgreement = "Sopimusasiakirja";
+                strStandard_DocumentsAgreement = "Sopimusasiakirjat";
+                strStandard_DocumentCustomer = "Asiakastieto";
+                strStandard_DocumentsCustomer = "Asiakastiedostot";
+                strStandard_DocumentCancel = "Lopetuksen vahvistus";
+                strStandard_DocumentsCancel = "Lopetuksen vahvistaminen";
+
+                strStandard_Offer = "Tarjous / tilaus";
+                strStandard_Offers = "Tarjoukset / tilaukset";
+
+                strStandard_Template = "Artikkeli";
+                strStandard_TemplateService = "Tuotemalli";
+                strStandard_TemplateAgreement = "Sopimusmalli";
+                strStandard_TemplateFee = "Maksumallit";
+
+                strStandard_CancelConfirm = "Lopetuksen vahvistus";
+
+                strStandard_Ticket = "Lippu";
+                strStandard_Tickets = "Liput";
+                strStandard_Note = "Huomaa";
+                strStandard_TableNote = "Huomaa";
+
+                strStandard_Email = "Sähköposti";
+                strStandard_EmailTemplate = "Sähköpostimalli";
+
+                strStandard_NewName = "---Uusi---";
+                strStandard_Search = "Haku";
+                strStandard_PrimaryConnection = "#Primäärinen yhteys#";
+
+                strStandard_Company = "Yritys";
+
+                strStandard_OurReference = "Referenssimme";
+                strStandard_YourReference = "Viitisi";
+
+                strStandard_Verification = "Vahvistus";
+
+                strStandard_SearchString = "Etsi ...";
+
+                strStandard_Terminated = "Peruutettu";
+
+                strStandard_StockTransaction = "Tapahtuma";
+
+                strStandard_Custom = "Mukautettu";
+
+                strStandard_Files = "Tiedostot";
+                strStandard_TextDocument = "Tekstitiedosto";
+                strStandard_PrintedFile = "Luotu";
+                strStandard_StoredFileDatabase = "Tallennettu tietokantaan";
+                strStandard_StoredFileDirectory = "Tallennettu tiedostojärjestelmä";
+                strStandard_CreatedFiles = "Luotu tiedosto";
+
+                strStandard_None = "---Ei mitään---";
+                #endregion
+            }
+            else
+            {
+                //Svensk standard
+                #region Standard Variables for Swedish Language
+
+
+                strStandard_CustomerName = "Kundnamn";
+                strStandard_CustomerNumber = "Kundnummer";
+                strStandard_OrgNr = "Organisationsnummer";
+
+                strStandard_Order = "Order";
+
+                strStandard_OrderAgreement = "Avtalsorder";
+                strStandard_OrderService = "Produktorder";
+                strStandard_OrderFee = "Avgift";
+
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kreditfaktura";
+
+                strStandard_Payment = "Inbetalning";
+
+                strStandard_Customer = "Kund";
+
+                strStandard_OCRfile = "OCR-fil";
+
+
+                strStandard_All = "Alla";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nej";
+                strStandard_UnknownFormat = "Ogiltigt format";
+
+                strStandard_Message = "Meddelande";
+                strStandard_ErrorMessage = "Felmeddelande";
+                strStandard_QuestionMessage = "Förfrågan";
+                strStandard_CouldNotFindAny = "Fann inga";
+                strStandard_ThatMatchesCriteria = "utifrån valda kriteria";
+
+                strStandard_Bills = "Fakturor";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kreditfakturor";
+
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokument";
+                strStandard_DocumentAgreement = "Avtalsdokument";
+                strStandard_DocumentsAgreement = "Avtalsdokument";
+                strStandard_DocumentCustomer = "Kunddokument";
+                strStandard_DocumentsCustomer = "Kunddokument";
+                strStandard_DocumentCancel = "Uppsägningsbekräftelse";
+                strStandard_DocumentsCancel = "Uppsägningsbekräftelser";
+
+                strStandard_Offer = "Offert / Order";
+                strStandard_Offers = "Offerter / Order";
+
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Avtalsartikel";
+                strStandard_TemplateFee = "Avgiftsartikel";
+
+                strStandard_CancelConfirm = "Uppsägningsbekräftelse";
+
+                strStandard_Ticket = "Ärende";
+                strStandard_Tickets = "Ärenden";
+                strStandard_Note = "Ärendenotering";
+                strStandard_TableNote = "Notering";
+
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmall";
+
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Sök";
+                strStandard_PrimaryConnection = "#Primär anslutning#";
+
+                strStandard_Company = "Företag";
+
+                strStandard_OurReference = "Vår referens";
+                strStandard_YourReference = "Er referens";
+
+                strStandard_Verification = "Verifikation";
+
+                strStandard_SearchString = "Sök...";
+
+                strStandard_Terminated = "Makulerad";
+
+                strStandard_StockTransaction = "Manuell";
+
+                strStandard_Custom = "Egen";
+
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Textdokument";
+                strStandard_PrintedFile = "Skapad";
+                strStandard_StoredFileDatabase = "Lagrad i databas";
+                strStandard_StoredFileDirectory = "Lagrad på filsystem";
+                strStandard_CreatedFiles = "Skapade filer";
+
+                strStandard_None = "--Ingen--";
+                #endregion
+            }
+            #endregion
+
+
+
+            #region Main Database Tables
+
+            // 49 slots, one per table. The index of each table is fixed by the assignments below,
+            // so the size must grow when a table is added.
+            mainDatabaseTable = new MainDatabaseTables[49];
+
+            // Each slot gets its own instance before any Name or ShowName is set on it.
+            for (int i = 0; i < mainDatabaseTable.Length; i++)
+            {
+                mainDatabaseTable[i] = new MainDatabaseTables();
+            }
+
+            // Names run alphabetically from 0 to 47, with Offer appended at 48. Adding a new table
+            // at the end keeps every existing index unchanged.
+            mainDatabaseTable[0].Name = "AgreementPost";
+            mainDatabaseTable[1].Name = "Bill";
+            mainDatabaseTable[2].Name = "BillRemind";
+            mainDatabaseTable[3].Name = "Campaign";
+            mainDatabaseTable[4].Name = "Company";
+            mainDatabaseTable[5].Name = "CreditAgreementPost";
+            mainDatabaseTable[6].Name = "CreditBill";
+            mainDatabaseTable[7].Name = "CreditFeePost";
+            mainDatabaseTable[8].Name = "CreditServicePost";
+            mainDatabaseTable[9].Name = "Customer";
+            mainDatabaseTable[10].Name = "CustomerGroup";
+            mainDatabaseTable[11].Name = "CustomerGroupPost";
+            mainDatabaseTable[12].Name = "CustomerTransaction";
+            mainDatabaseTable[13].Name = "DocumentAgreement";
+            mainDatabaseTable[14].Name = "DocumentAgreementPost";
+            mainDatabaseTable[15].Name = "DocumentCancel";
+            mainDatabaseTable[16].Name = "DocumentCancelPost";
+            mainDatabaseTable[17].Name = "DocumentCustomer";
+            mainDatabaseTable[18].Name = "FeePost";
+            mainDatabaseTable[19].Name = "FileLink";
+            mainDatabaseTable[20].Name = "Log";
+            mainDatabaseTable[21].Name = "Note";
+            mainDatabaseTable[22].Name = "OCRfile";
+            mainDatabaseTable[23].Name = "OCRProfile";
+            mainDatabaseTable[24].Name = "OCRProfileCompany";
+            mainDatabaseTable[25].Name = "OCRProfileCurrency";
+            mainDatabaseTable[26].Name = "OrderAgreement";
+            mainDatabaseTable[27].Name = "OrderFee";
+            mainDatabaseTable[28].Name = "OrderService";
+            mainDatabaseTable[29].Name = "OurReference";
+            mainDatabaseTable[30].Name = "Payment";
+            mainDatabaseTable[31].Name = "SearchOrderAgreement";
+            mainDatabaseTable[32].Name = "SearchOrderAgreementResult";
+            mainDatabaseTable[33].Name = "ServicePost";
+            mainDatabaseTable[34].Name = "SqlTransactionLog";
+            mainDatabaseTable[35].Name = "Supplier";
+            mainDatabaseTable[36].Name = "TableNote";
+            mainDatabaseTable[37].Name = "TemplateAgreement";
+            mainDatabaseTable[38].Name = "TemplateFee";
+            mainDatabaseTable[39].Name = "TemplateService";
+            mainDatabaseTable[40].Name = "Ticket";
+            mainDatabaseTable[41].Name = "Vat";
+            mainDatabaseTable[42].Name = "Verification";
+            mainDatabaseTable[43].Name = "VerificationAccount";
+            mainDatabaseTable[44].Name = "VerificationPost";
+            mainDatabaseTable[45].Name = "VerificationTemplate";
+            mainDatabaseTable[46].Name = "VerificationTemplatePost";
+            mainDatabaseTable[47].Name = "YourReference";
+            mainDatabaseTable[48].Name = "Offer";
+
+
+            // These 22 tables reuse a label chosen above, so this block must run after the
+            // language branches. The string is copied at this point, so changing a label later
+            // does not change ShowName.
+            mainDatabaseTable[1].ShowName = strStandard_Bill;
+            mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+            mainDatabaseTable[4].ShowName = strStandard_Company;
+            mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+            mainDatabaseTable[9].ShowName = strStandard_Customer;
+            mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+            mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+            mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+            mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+            mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+            mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+            mainDatabaseTable[28].ShowName = strStandard_OrderService;
+            mainDatabaseTable[29].ShowName = strStandard_OurReference;
+            mainDatabaseTable[30].ShowName = strStandard_Payment;
+            mainDatabaseTable[36].ShowName = strStandard_TableNote;
+            mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+            mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+            mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+            mainDatabaseTable[40].ShowName = strStandard_Ticket;
+            mainDatabaseTable[42].ShowName = strStandard_Verification;
+            mainDatabaseTable[47].ShowName = strStandard_YourReference;
+            mainDatabaseTable[48].ShowName = strStandard_Offer;
+
+
+            // The other 27 indexes get per-language names here. Together with the block above, all
+            // 49 tables get a display name. A new table index needs an entry in each of the five
+            // branches, or in the shared block.
+            if (selectedLanguage == "en") //Kundeavtalssystem
+            {
+                mainDatabaseTable[0].ShowName = "Contract item";
+                mainDatabaseTable[3].ShowName = "Campaign";
+                mainDatabaseTable[5].ShowName = "Credit invoice item";
+                // Credit items for contracts, fees and products (5, 7, 8) share one display name,
+                // so they look the same in lists.
+                mainDatabaseTable[7].ShowName = "Credit invoice item";
+                mainDatabaseTable[8].ShowName = "Credit invoice item";
+                mainDatabaseTable[10].ShowName = "Customer group";
+                mainDatabaseTable[11].ShowName = "Customer group item";
+                mainDatabaseTable[12].ShowName = "Customer transaction";
+                mainDatabaseTable[14].ShowName = "Contract document item";
+                mainDatabaseTable[16].ShowName = "Termination document item";
+                mainDatabaseTable[18].ShowName = "Invoice item";
+                mainDatabaseTable[19].ShowName = "File path";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Ticket note";
+                mainDatabaseTable[23].ShowName = "OCR profile";
+                mainDatabaseTable[24].ShowName = "OCR profile item";
+                mainDatabaseTable[25].ShowName = "OCR Profile item";
+                mainDatabaseTable[31].ShowName = "Search profile";
+                mainDatabaseTable[32].ShowName = "Search results";
+                // Fee items (18) and product items (33) both show as invoice items.
+                mainDatabaseTable[33].ShowName = "Invoice item";
+                mainDatabaseTable[34].ShowName = "Database log";
+                mainDatabaseTable[35].ShowName = "Supplier";
+                mainDatabaseTable[41].ShowName = "VAT";
+                mainDatabaseTable[43].ShowName = "Account";
+                mainDatabaseTable[44].ShowName = "Verification item";
+                mainDatabaseTable[45].ShowName = "Verification template";
+                mainDatabaseTable[46].ShowName = "Verification template item";
+            }
+            else if (selectedLanguage == "no") //Kundeavtalssystem
+            {
+                mainDatabaseTable[0].ShowName = "Avtaleoppføring";
+                mainDatabaseTable[3].ShowName = "Kampanje";
+                mainDatabaseTable[5].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[7].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[8].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[10].ShowName = "Klientgruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferanse";
+                mainDatabaseTable[12].ShowName = "Kundetransaksjon";
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreferanse";
+                mainDatabaseTable[16].ShowName = "Oppsigelsebekreftelsereferanse";
+                mainDatabaseTable[18].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[19].ShowName = "Filbane";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Saksnotat";
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[25].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[31].ShowName = "Søkprofil";
+                mainDatabaseTable[32].ShowName = "Søkeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[34].ShowName = "Databaselogg";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[41].ShowName = "MVA";
+                mainDatabaseTable[43].ShowName = "Bokføringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikasjonsreferanse";
+                mainDatabaseTable[45].ShowName = "Verifikasjonsmal";
+                mainDatabaseTable[46].ShowName = "Verifikasjonsmalreferanse";
+            }
+            else if (selectedLanguage == "de") //Kundeavtalssystem
+            {
+                mainDatabaseTable[0].ShowName = "Kontraktselement";
+                mainDatabaseTable[3].ShowName = "Kampagne";
+                mainDatabaseTable[5].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[7].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[8].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[10].ShowName = "Kundegruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferance";
+                mainDatabaseTable[12].ShowName = "Kundetransaktion";
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreference";
+                mainDatabaseTable[16].ShowName = "Opsigelsebekræftelsereference";
+                mainDatabaseTable[18].ShowName = "Fakturaelement";
+                mainDatabaseTable[19].ShowName = "Filsti";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Sag note";
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreference";
+                mainDatabaseTable[25].ShowName = "OCR-profilreference";
+                mainDatabaseTable[31].ShowName = "Søgeprofil";
+                mainDatabaseTable[32].ShowName = "Søgeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaelement";
+                mainDatabaseTable[34].ShowName = "Databaselog";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[43].ShowName = "Konto";
+                mainDatabaseTable[44].ShowName = "Verifikationsreference";
+                mainDatabaseTable[45].ShowName = "Verifikationsskabelon";
+                mainDatabaseTable[46].ShowName = "Verifikationsskabelonreference";
+            }
+            else if (selectedLanguage == "fi") //Kundeavtalssystem
+            {
+                mainDatabaseTable[0].ShowName = "Sopimusosa";
+                mainDatabaseTable[3].ShowName = "Kampanja";
+                mainDatabaseTable[5].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[7].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[8].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[10].ShowName = "Asiakasryhmä";
+                mainDatabaseTable[11].ShowName = "Asiakasryhmän kohde";
+                mainDatabaseTable[12].ShowName = "Asiakkaan tapahtuma";
+                mainDatabaseTable[14].ShowName = "Sopimusasiakirjan kohde";
+                mainDatabaseTable[16].ShowName = "Lopetusasiakirjan kohde";
+                mainDatabaseTable[18].ShowName = "Laskuosa";
+                mainDatabaseTable[19].ShowName = "Tiedostopolku";
+                mainDatabaseTable[20].ShowName = "Kirjaudu";
+                mainDatabaseTable[21].ShowName = "Lipputiedot";
+                mainDatabaseTable[23].ShowName = "OCR-profiili";
+                mainDatabaseTable[24].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[25].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[31].ShowName = "Etsi profiili";
+                mainDatabaseTable[32].ShowName = "Hakutulokset";
+                mainDatabaseTable[33].ShowName = "Laskun kohde";
+                mainDatabaseTable[34].ShowName = "Tietokantalogi";
+                mainDatabaseTable[35].ShowName = "Toimittaja";
+                mainDatabaseTable[41].ShowName = "ALV";
+                mainDatabaseTable[43].ShowName = "Tili";
+                mainDatabaseTable[44].ShowName = "Vahvistuskoodi";
+                mainDatabaseTable[45].ShowName = "Vertailumalli";
+                mainDatabaseTable[46].ShowName = "Vertailumallin kohde";
+            }
+            else
+            {
+                //Svensk standard
+                mainDatabaseTable[0].ShowName = "Avtalspost";
+                mainDatabaseTable[3].ShowName = "Kampanj";
+                mainDatabaseTable[5].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[7].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[8].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[10].ShowName = "Kundgrupp";
+                mainDatabaseTable[11].ShowName = "Kundgruppspost";
+                mainDatabaseTable[12].ShowName = "Kundtransaktion";
+                mainDatabaseTable[14].ShowName = "Avtalsdokumentspost";
+                mainDatabaseTable[16].ShowName = "Uppsägningsbekräftelsespost";
+                mainDatabaseTable[18].ShowName = "Fakturapost";
+                mainDatabaseTable[19].ShowName = "Fillänk";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Ärendenotering";
+                mainDatabaseTable[23].ShowName = "OCR Profil";
+                mainDatabaseTable[24].ShowName = "OCR Profilspost";
+                mainDatabaseTable[25].ShowName = "OCR Profilspost";
+                mainDatabaseTable[31].ShowName = "Sökprofil";
+                mainDatabaseTable[32].ShowName = "Sökresultat";
+                mainDatabaseTable[33].ShowName = "Fakturapost";
+                mainDatabaseTable[34].ShowName = "Databaslogg";
+                mainDatabaseTable[35].ShowName = "Leverantör";
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[43].ShowName = "Bokföringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikationspost";
+                mainDatabaseTable[45].ShowName = "Verifikationsmall";
+                mainDatabaseTable[46].ShowName = "Verifikationsmallspost";
+            }
+
+            #endregion
+        }
+    }
+}

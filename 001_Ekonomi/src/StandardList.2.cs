@@ -1,0 +1,869 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Management;
+using System.Net.NetworkInformation;
+using System.IO;
+using System.Data.OleDb;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.Windows.Forms.DataVisualization.Charting;
+using System.Net.Mail;
+using System.IO.Compression;
+using ZXing;
+using ZXing.QrCode;
+using ZXing.QrCode.Internal;
+using ZXing.Common;
+using System.Security.Cryptography;
+using System.Management.Instrumentation;
+using System.Diagnostics.Eventing.Reader;
+using System.Web.UI.DataVisualization.Charting;
+using BarcodeLib;
+
+namespace Ekonomi
+{
+    public partial class StandardList : Form
+    {
+        private void DeclareCommonParameters()
+        {
+            // This flag is only used to compare the Contains results below. It is never changed,
+            // so those tests always check for a true result.
+            bool hasDecimal = true;
+
+            // The name and version set here are plain constants used to identify this build.
+            thisProgramName = "EconExact";
+            thisProgramVersion = "1.2.5.6";
+            // The DateTime constructor throws ArgumentOutOfRangeException only for a day, month or
+            // year outside the valid range. The catch keeps startup going with a fallback date
+            // instead of stopping.
+            try
+            {
+                thisProgramVersionDate = new DateTime(Convert.ToInt32(2021), Convert.ToInt32(3), Convert.ToInt32(12));
+            }
+            catch (Exception)
+            {
+                // The fallback is ten years before the current clock time. Anything that compares
+                // against this date will then treat the program as old rather than failing.
+                thisProgramVersionDate = DateTime.Now.AddYears(-10);
+            }
+            // This flag is fixed to true in this method.
+            releaseVersion = true;
+
+            serverKey = "<SERVER_KEY>";
+            serverPipe = "EconExact1";
+            // This starts empty, and any server key the user supplies is stored here alongside the
+            // built-in serverKey.
+            userDefinedServerKey = "";
+
+            // These folder paths are built by plain string joining, so mainDirectory must already
+            // be set when this runs and must end with a backslash. For example, "C:\App\" gives
+            // "C:\App\Form\", but "C:\App" would give "C:\AppForm\". Each result also ends in a
+            // backslash, so file names can be added directly.
+            formDirectory = mainDirectory + @"Form\";
+            tempDirectory = mainDirectory + @"Temp\";
+            serverDirectory = mainDirectory + @"Server\";
+            binDirectory = mainDirectory + @"BIN\";
+            resourcesDirectory = mainDirectory + @"Resources\";
+            exeDirectory = mainDirectory + @"EXE\";
+            databaseDirectory = mainDirectory + @"Databases\";
+            backupDirectory = mainDirectory + @"Backups\";
+            templateDirectory = mainDirectory + @"Templates\";
+            webDirectory = mainDirectory + @"COM\";
+
+            // Load and save each get up to 3 tries with a pause of timeBetweenSaveLoad between
+            // them. With 3 tries, at most two pauses happen before the last try.
+            maxLoadAttempts = 3;
+            maxSaveAttempts = 3;
+            timeBetweenSaveLoad = 500;
+
+            colorChangedText = Color.DarkGreen;
+            colorSavedText = Color.Black;
+            colorInvalidText = Color.DarkRed;
+
+            // The connection starts neither local nor over TCP, with empty server, user and
+            // address values and port 0. A real connection can only be made after these are filled
+            // in from settings.
+            boolLocalServer = false;
+            currentServer = "";
+            currentConnectionName = "";
+            currentUserName = "";
+            currentUserPassword = "";
+            // Port 0 together with the false flag marks the TCP client as not set up.
+            boolTcpClient = false;
+            currentTcpIPAdress = "";
+            currentTcpPort = 0;
+
+            // A new ToolTip is created each time this method runs. Calling the method again
+            // replaces the earlier instance in this field.
+            toolTipListView = new ToolTip();
+
+            strHistorySqlQuery = "";
+
+            // The counter starts at zero here. Running this method again therefore resets any
+            // attempts already counted toward the limit of 6.
+            connectionAttempt = 0;    // Number of attempts in contacting database
+            maxConnectionAttempt = 6; // MAximum number of tries
+
+            // The false setting selects the basic layout of settings.xml and users.xml. The two
+            // file names below start empty until that choice is made.
+            useAdvancedFileSettings = false; // Indicate which layout of settings.xml and users.xml shall be used
+            fileNameFileSettings = "";
+            fileNameFileUsers = "";
+
+            // The local IP address starts empty here and is not filled in by this method.
+            localIpAddress = "";
+            // The machine and user names come from the process environment once, at startup. A
+            // later change of Windows user is not reflected in these fields.
+            localMachineName = System.Environment.MachineName;
+            localUserName = System.Environment.UserName;
+
+            // SQL text uses the invariant culture, which always formats 1.2 as "1.2". Only
+            // strDecimal follows the user's locale, so the two can differ on a machine set to use
+            // a comma.
+            cultureSql = CultureInfo.InvariantCulture;
+            strDecimal = "";
+            // Convert.ToString without a format provider uses the current thread culture. A
+            // culture with a comma separator gives "1,2" and one with a point gives "1.2". The
+            // separator is read from that formatted text rather than set by hand, so it follows
+            // the machine's regional settings.
+            string strDecimalNumber = Convert.ToString(1.2);
+            // hasDecimal is always true, so this test is the same as a plain Contains. If the
+            // formatted number holds neither character, strDecimal stays empty. If it held both,
+            // the point test below runs last and wins.
+            if (strDecimalNumber.Contains(",") == hasDecimal)
+            {
+                strDecimal = ",";
+            }
+            if (strDecimalNumber.Contains(".") == hasDecimal)
+            {
+                strDecimal = ".";
+            }
+
+            // The language must be known before the label branches below, which all depend on it.
+            // This call is the only place in this method where the value is set.
+            selectedLanguage = GetSelectedLanguage();
+
+            // Bill, reminder and credit bill save names and paths all start empty. Code that
+            // builds output file names has to handle the empty case until the user or settings
+            // fill them in.
+            saveFileNameBill = "";
+            saveFileNameBillRemind = "";
+            saveFileNameCreditBill = "";
+            saveFilePathBill = "";
+            saveFilePathBillRemind = "";
+            saveFilePathCreditBill = "";
+
+            saveFileNameDocumentCustomer = "";
+            saveFileNameDocumentAgreement = "";
+            saveFileNameDocumentCancel = "";
+            saveFilePathDocumentCustomer = "";
+            saveFilePathDocumentAgreement = "";
+            saveFilePathDocumentCancel = "";
+
+            saveFileNameOffer = "";
+            saveFilePathOffer = "";
+
+            // Empty PDF passwords and metadata are the starting values. Whatever uses them sees
+            // empty strings here, not null.
+            pdfUserPassword = "";
+            pdfOwnerPassword = "";
+            pdfTitle = "";
+            pdfAuthor = "";
+            pdfSubject = "";
+            pdfKeywords = "";
+
+            sqlOrderResults = "";
+
+            // Mail server, port and account fields start empty, and the port is kept as text
+            // rather than a number.
+            emailSmptServer = "";
+            emailPort = "";
+            emailPickupDirectoryLocation = "";
+
+            emailFileName = "";
+            emailUsername = "";
+            emailPassword = "";
+
+            // The culture name starts empty and is not derived from the current culture in this
+            // method.
+            cultureName = "";
+
+            noteFileFolder = "";
+            customerFileFolder = "";
+            
+            saveFileNameTextDocument = "";
+            saveFilePathTextDocument = "";
+            
+
+            // Every label is reset to an empty string before a branch runs. A label that a branch
+            // forgets to assign then shows as empty instead of keeping a value from an earlier
+            // call to this method.
+            strStandard_CustomerName = "";
+            strStandard_CustomerNumber = "";
+            strStandard_OrgNr = "";
+            strStandard_Order = "";
+            strStandard_OrderAgreement = "";
+            strStandard_OrderService = "";
+            strStandard_OrderFee = "";
+            strStandard_Bill = "";
+            strStandard_BillRemind = "";
+            strStandard_CreditBill = "";
+            strStandard_Payment = "";
+            strStandard_Customer = "";
+            strStandard_OCRfile = "";
+            strStandard_All = "";
+            strStandard_Yes = "";
+            strStandard_No = "";
+            strStandard_UnknownFormat = "";
+            strStandard_Message = "";
+            strStandard_ErrorMessage = "";
+            strStandard_QuestionMessage = "";
+            strStandard_CouldNotFindAny = "";
+            strStandard_ThatMatchesCriteria = "";
+            strStandard_Bills = "";
+            strStandard_BillReminds = "";
+            strStandard_CreditBills = "";
+            strStandard_Document = "";
+            strStandard_Documents = "";
+            strStandard_DocumentAgreement = "";
+            strStandard_DocumentsAgreement = "";
+            strStandard_DocumentCustomer = "";
+            strStandard_DocumentsCustomer = "";
+            strStandard_DocumentCancel = "";
+            strStandard_DocumentsCancel = "";
+            strStandard_Offer = "";
+            strStandard_Offers = "";
+            strStandard_Template = "";
+            strStandard_TemplateService = "";
+            strStandard_TemplateAgreement = "";
+            strStandard_TemplateFee = "";
+            strStandard_CancelConfirm = "";
+            strStandard_Ticket = "";
+            strStandard_Tickets = "";
+            strStandard_Note = "";
+            strStandard_TableNote = "";
+            strStandard_Email = "";
+            strStandard_EmailTemplate = "";
+            strStandard_NewName = "";
+            strStandard_Search = "";
+            strStandard_PrimaryConnection = "";
+            strStandard_Company = "";
+            strStandard_OurReference = "";
+            strStandard_YourReference = "";
+            strStandard_Verification = "";
+            strStandard_SearchString = "";
+            strStandard_Terminated = "";
+            strStandard_StockTransaction = "";
+            strStandard_Custom = "";
+            strStandard_Files = "";
+            strStandard_TextDocument = "";
+            strStandard_PrintedFile = "";
+            strStandard_StoredFileDatabase = "";
+            strStandard_StoredFileDirectory = "";
+            strStandard_CreatedFiles = "";
+            strStandard_None = "";
+            // The language code is compared with ordinal, case-sensitive string equality. "EN" or
+            // "en-US" does not match and falls through to the final else branch. The same happens
+            // for an empty or null code, since == on strings never throws on null.
+            if (selectedLanguage == "en")
+            {
+                strStandard_CustomerName = "Customer name";
+                strStandard_CustomerNumber = "Customer number";
+                strStandard_OrgNr = "Org. number";
+                strStandard_Order = "Order";
+                strStandard_OrderAgreement = "Contract order";
+                strStandard_OrderService = "Product order";
+                strStandard_OrderFee = "Fee order";                
+                strStandard_Bill = "Invoice";
+                strStandard_BillRemind = "Reminder";
+                strStandard_CreditBill = "Credit invoice";
+                strStandard_Payment = "Payment";
+                strStandard_Customer = "Customer";
+                strStandard_OCRfile = "OCR file";
+                strStandard_All = "All";
+                strStandard_Yes = "Yes";
+                strStandard_No = "No";
+                strStandard_UnknownFormat = "Invalid format";
+                strStandard_Message = "Message";
+                strStandard_ErrorMessage = "Error message";
+                strStandard_QuestionMessage = "Request";
+                // In this branch the text ends with a space, so it can be joined straight to a
+                // record type name and then to strStandard_ThatMatchesCriteria.
+                strStandard_CouldNotFindAny = "Could not find any ";
+                strStandard_ThatMatchesCriteria = "based on selected criteria";
+                strStandard_Bills = "Invoices";
+                strStandard_BillReminds = "Reminders";
+                strStandard_CreditBills = "Credit invoices";
+                strStandard_Document = "Document";
+                strStandard_Documents = "Documents";
+                strStandard_DocumentAgreement = "Contract document";
+                strStandard_DocumentsAgreement = "Agreement documents";
+                strStandard_DocumentCustomer = "Customer document";
+                strStandard_DocumentsCustomer = "Customer documents";
+                strStandard_DocumentCancel = "Termination confirmation";
+                strStandard_DocumentsCancel = "Termination confirmations";
+                strStandard_Offer = "Offer / Order";
+                strStandard_Offers = "Offers / Orders";
+                strStandard_Template = "Article";
+                strStandard_TemplateService = "Product template";
+                strStandard_TemplateAgreement = "Contract template";
+                strStandard_TemplateFee = "Fee template";
+                strStandard_CancelConfirm = "Termination confirmation";
+                strStandard_Ticket = "Ticket";
+                strStandard_Tickets = "Tickets";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mail template";
+                // Placeholder texts such as this and strStandard_None are wrapped in dashes, which
+                // sets them apart from real names in lists. Each branch uses its own dash count,
+                // so code that compares list entries should compare against these fields rather
+                // than literal text.
+                strStandard_NewName = "---New---";
+                strStandard_Search = "Search";
+                // The hash marks set the primary connection entry apart from connection names the
+                // user enters. Each language has its own text, so lookups should compare against
+                // this field rather than a fixed string.
+                strStandard_PrimaryConnection = "#Primary Connection#";
+                strStandard_Company = "Company";
+                strStandard_OurReference = "Our reference";
+                strStandard_YourReference = "Your reference";
+                strStandard_Verification = "Verification";
+                strStandard_SearchString = "Search ...";
+                strStandard_Terminated = "Canceled";
+                strStandard_StockTransaction = "Transaction";
+                strStandard_Custom = "Custom";
+                strStandard_Files = "Files";
+                strStandard_TextDocument = "Text document";
+                strStandard_PrintedFile = "Created";
+                strStandard_StoredFileDatabase = "Stored in database";
+                strStandard_StoredFileDirectory = "Stored file system";
+                strStandard_CreatedFiles = "Created files";
+                strStandard_None = "--None---";
+            }
+            else if (selectedLanguage == "no")
+            {
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+                strStandard_Order = "Ordre";
+                strStandard_OrderAgreement = "Avtalsordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Avgiftsordre";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kredittfaktura";
+                strStandard_Payment = "Betaling";
+                strStandard_Customer = "Kunde";
+                strStandard_OCRfile = "OCR fil";
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+                strStandard_UnknownFormat = "Ugyldig format";
+                strStandard_Message = "Melding";
+                strStandard_ErrorMessage = "Feilmelding";
+                strStandard_QuestionMessage = "Request";
+                strStandard_CouldNotFindAny = "Fant ingen";
+                strStandard_ThatMatchesCriteria = "Basert på utvalgte kriterier";
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kredittfakturaer";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+                strStandard_DocumentAgreement = "Avtaledokument";
+                strStandard_DocumentsAgreement = "Avtaledokumenter";
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+                strStandard_DocumentCancel = "Oppsigelsebekreftelse";
+                strStandard_DocumentsCancel = "Oppsigelsebekreftelser";
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+                strStandard_Template = "Artikkel";
+                strStandard_TemplateService = "Produktartikkel";
+                strStandard_TemplateAgreement = "Avtaleartikkel";
+                strStandard_TemplateFee = "Avgiftartikkel";
+                strStandard_CancelConfirm = "Oppsigelsebekreftelse";
+                strStandard_Ticket = "Sak";
+                strStandard_Tickets = "Saker";
+                strStandard_Note = "Notat";
+                strStandard_TableNote = "Notat";
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmal";
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Søk";
+                strStandard_PrimaryConnection = "#Primær tilkobling#";
+                strStandard_Company = "Bedrift";
+                strStandard_OurReference = "Vår referanse";
+                strStandard_YourReference = "Deres referanse";
+                strStandard_Verification = "Verifikasjon";
+                strStandard_SearchString = "Søk ...";
+                strStandard_Terminated = "Avlyst";
+                strStandard_StockTransaction = "Transaksjon";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Opprettet";
+                strStandard_StoredFileDatabase = "Lagret i database";
+                strStandard_StoredFileDirectory = "Lagret i filsystem";
+                strStandard_CreatedFiles = "Opprettede filer";
+                strStandard_None = "---Ingen---";
+            }
+            else if (selectedLanguage == "de")
+            {
+                strStandard_CustomerName = "Kundenavn";
+                strStandard_CustomerNumber = "Kundenummer";
+                strStandard_OrgNr = "Org. nummer";
+                strStandard_Order = "Ordre";
+                strStandard_OrderAgreement = "Aftaleordre";
+                strStandard_OrderService = "Produktordre";
+                strStandard_OrderFee = "Gebyrordre";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påmindelse";
+                strStandard_CreditBill = "Kreditfaktura";
+                strStandard_Payment = "Betaling";
+                strStandard_Customer = "Kunde";
+                strStandard_OCRfile = "OCR fil";
+                strStandard_All = "Alle";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nei";
+                strStandard_UnknownFormat = "Ugyldigt format";
+                strStandard_Message = "Meddelelse";
+                strStandard_ErrorMessage = "Fejlmeddelelse";
+                strStandard_QuestionMessage = "Anmodning";
+                strStandard_CouldNotFindAny = "Kunne ikke finde";
+                strStandard_ThatMatchesCriteria = "baseret på udvalgte kriterier";
+                strStandard_Bills = "Fakturaer";
+                strStandard_BillReminds = "Påmindelser";
+                strStandard_CreditBills = "Kreditfakturaer";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokumenter";
+                strStandard_DocumentAgreement = "Aftaledokument";
+                strStandard_DocumentsAgreement = "Aftaledokumenter";
+                strStandard_DocumentCustomer = "Kundedokument";
+                strStandard_DocumentsCustomer = "Kundedokumenter";
+                strStandard_DocumentCancel = "Opsigelsesbekræftelse";
+                strStandard_DocumentsCancel = "Opsigelsesbekræftelser";
+                strStandard_Offer = "Ordre / Tilbud";
+                strStandard_Offers = "Ordrer / Tilbud";
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Aftaleartikel";
+                strStandard_TemplateFee = "Gebyrartikel";
+                strStandard_CancelConfirm = "Opsigelsesbekræftelse";
+                strStandard_Ticket = "Sag";
+                strStandard_Tickets = "Sager";
+                strStandard_Note = "Note";
+                strStandard_TableNote = "Note";
+                strStandard_Email = "E-mail";
+                strStandard_EmailTemplate = "E-mailskabelon";
+                strStandard_NewName = "---Ny---";
+                strStandard_Search = "Søg";
+                strStandard_PrimaryConnection = "#Primær forbindelse#";
+                strStandard_Company = "Selskab";
+                strStandard_OurReference = "Vores reference";
+                strStandard_YourReference = "Deres reference";
+                strStandard_Verification = "Verifikation";
+                strStandard_SearchString = "Søg ...";
+                strStandard_Terminated = "Annuleret";
+                strStandard_StockTransaction = "Transaktion";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Tekstdokument";
+                strStandard_PrintedFile = "Oprettet";
+                strStandard_StoredFileDatabase = "Gemt i database";
+                strStandard_StoredFileDirectory = "Gemt i filsystem";
+                strStandard_CreatedFiles = "Oprettede filer";
+                strStandard_None = "---Ingen---";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                strStandard_CustomerName = "Asiakkaan nimi";
+                strStandard_CustomerNumber = "Asiakasnumero";
+                strStandard_OrgNr = "Org. numero";
+                strStandard_Order = "Tilaus";
+                strStandard_OrderAgreement = "Sopimusjärjestys";
+                strStandard_OrderService = "Tuotteen tilaus";
+                strStandard_OrderFee = "Maksutilaus";
+                strStandard_Bill = "Lasku";
+                strStandard_BillRemind = "Muistutus";
+                strStandard_CreditBill = "Luottolaskutus";
+                strStandard_Payment = "Maksu";
+                strStandard_Customer = "Asiakas";
+                strStandard_OCRfile = "OCR-tiedosto";
+                strStandard_All = "Kaikki";
+                strStandard_Yes = "Kyllä";
+                strStandard_No = "Ei";
+                strStandard_UnknownFormat = "Virheellinen muoto";
+                strStandard_Message = "Viesti";
+                strStandard_ErrorMessage = "Virheilmoitus";
+                strStandard_QuestionMessage = "Request";
+                strStandard_CouldNotFindAny = "Ei löydy mitään";
+                strStandard_ThatMatchesCriteria = "valittujen kriteerien perusteella";
+                strStandard_Bills = "Laskut";
+                strStandard_BillReminds = "Muistutukset";
+                strStandard_CreditBills = "Luottolaskut";
+                strStandard_Document = "Asiakirja";
+                strStandard_Documents = "Dokumentit";
+                strStandard_DocumentAgreement = "Sopimusasiakirja";
+                strStandard_DocumentsAgreement = "Sopimusasiakirjat";
+                strStandard_DocumentCustomer = "Asiakastieto";
+                strStandard_DocumentsCustomer = "Asiakastiedostot";
+                strStandard_DocumentCancel = "Lopetuksen vahvistus";
+                strStandard_DocumentsCancel = "Lopetuksen vahvistaminen";
+                strStandard_Offer = "Tarjous / tilaus";
+                strStandard_Offers = "Tarjoukset / tilaukset";
+                strStandard_Template = "Artikkeli";
+                strStandard_TemplateService = "Tuotemalli";
+                strStandard_TemplateAgreement = "Sopimusmalli";
+                strStandard_TemplateFee = "Maksumallit";
+                strStandard_CancelConfirm = "Lopetuksen vahvistus";
+                strStandard_Ticket = "Lippu";
+                strStandard_Tickets = "Liput";
+                strStandard_Note = "Huomaa";
+                strStandard_TableNote = "Huomaa";
+                strStandard_Email = "Sähköposti";
+                strStandard_EmailTemplate = "Sähköpostimalli";
+                strStandard_NewName = "---Uusi---";
+                strStandard_Search = "Haku";
+                strStandard_PrimaryConnection = "#Primäärinen yhteys#";
+                strStandard_Company = "Yritys";
+                strStandard_OurReference = "Referenssimme";
+                strStandard_YourReference = "Viitisi";
+                strStandard_Verification = "Vahvistus";
+                strStandard_SearchString = "Etsi ...";
+                strStandard_Terminated = "Peruutettu";
+                strStandard_StockTransaction = "Tapahtuma";
+                strStandard_Custom = "Mukautettu";
+                strStandard_Files = "Tiedostot";
+                strStandard_TextDocument = "Tekstitiedosto";
+                strStandard_PrintedFile = "Luotu";
+                strStandard_StoredFileDatabase = "Tallennettu tietokantaan";
+                strStandard_StoredFileDirectory = "Tallennettu tiedostojärjestelmä";
+                strStandard_CreatedFiles = "Luotu tiedosto";
+                strStandard_None = "---Ei mitään---";
+            }
+            else
+            {
+                strStandard_CustomerName = "Kundnamn";
+                strStandard_CustomerNumber = "Kundnummer";
+                strStandard_OrgNr = "Organisationsnummer";
+                strStandard_Order = "Order";
+                strStandard_OrderAgreement = "Avtalsorder";
+                strStandard_OrderService = "Produktorder";
+                strStandard_OrderFee = "Avgift";
+                strStandard_Bill = "Faktura";
+                strStandard_BillRemind = "Påminnelse";
+                strStandard_CreditBill = "Kreditfaktura";
+                strStandard_Payment = "Inbetalning";
+                strStandard_Customer = "Kund";
+                strStandard_OCRfile = "OCR-fil";
+                strStandard_All = "Alla";
+                strStandard_Yes = "Ja";
+                strStandard_No = "Nej";
+                strStandard_UnknownFormat = "Ogiltigt format";
+                strStandard_Message = "Meddelande";
+                strStandard_ErrorMessage = "Felmeddelande";
+                strStandard_QuestionMessage = "Förfrågan";
+                strStandard_CouldNotFindAny = "Fann inga";
+                strStandard_ThatMatchesCriteria = "utifrån valda kriteria";
+                strStandard_Bills = "Fakturor";
+                strStandard_BillReminds = "Påminnelser";
+                strStandard_CreditBills = "Kreditfakturor";
+                strStandard_Document = "Dokument";
+                strStandard_Documents = "Dokument";
+                strStandard_DocumentAgreement = "Avtalsdokument";
+                strStandard_DocumentsAgreement = "Avtalsdokument";
+                strStandard_DocumentCustomer = "Kunddokument";
+                strStandard_DocumentsCustomer = "Kunddokument";
+                strStandard_DocumentCancel = "Uppsägningsbekräftelse";
+                strStandard_DocumentsCancel = "Uppsägningsbekräftelser";
+                strStandard_Offer = "Offert / Order";
+                strStandard_Offers = "Offerter / Order";
+                strStandard_Template = "Artikel";
+                strStandard_TemplateService = "Produktartikel";
+                strStandard_TemplateAgreement = "Avtalsartikel";
+                strStandard_TemplateFee = "Avgiftsartikel";
+                strStandard_CancelConfirm = "Uppsägningsbekräftelse";
+                strStandard_Ticket = "Ärende";
+                strStandard_Tickets = "Ärenden";
+                strStandard_Note = "Ärendenotering";
+                strStandard_TableNote = "Notering";
+                strStandard_Email = "E-post";
+                strStandard_EmailTemplate = "E-postmall";
+                strStandard_NewName = "--Ny--";
+                strStandard_Search = "Sök";
+                strStandard_PrimaryConnection = "#Primär anslutning#";
+                strStandard_Company = "Företag";
+                strStandard_OurReference = "Vår referens";
+                strStandard_YourReference = "Er referens";
+                strStandard_Verification = "Verifikation";
+                strStandard_SearchString = "Sök...";
+                strStandard_Terminated = "Makulerad";
+                strStandard_StockTransaction = "Manuell";
+                strStandard_Custom = "Egen";
+                strStandard_Files = "Filer";
+                strStandard_TextDocument = "Textdokument";
+                strStandard_PrintedFile = "Skapad";
+                strStandard_StoredFileDatabase = "Lagrad i databas";
+                strStandard_StoredFileDirectory = "Lagrad på filsystem";
+                strStandard_CreatedFiles = "Skapade filer";
+                strStandard_None = "--Ingen--";
+            }
+
+
+            // The table list holds exactly 49 entries, indexes 0 to 48, and every later assignment
+            // in this method addresses an entry by fixed index. Adding a table means growing this
+            // size and appending a new index; inserting in the middle would shift every index
+            // below it.
+            mainDatabaseTable = new MainDatabaseTables[49];
+            // Every slot gets an object before any Name or ShowName is written. Otherwise the
+            // indexed assignments that follow would hit null entries and throw.
+            for (int i = 0; i < mainDatabaseTable.Length; i++)
+            {
+                mainDatabaseTable[i] = new MainDatabaseTables();
+            }
+            // The Name values are the stored table names and do not depend on the language.
+            // ShowName is the only part that changes with the user's language.
+            mainDatabaseTable[0].Name = "AgreementPost";
+            mainDatabaseTable[1].Name = "Bill";
+            mainDatabaseTable[2].Name = "BillRemind";
+            mainDatabaseTable[3].Name = "Campaign";
+            mainDatabaseTable[4].Name = "Company";
+            // Several tables share one display name. CreditAgreementPost, CreditFeePost and
+            // CreditServicePost all show as a credit invoice item, and FeePost and ServicePost
+            // both show as an invoice item, so the display name alone cannot identify a table.
+            mainDatabaseTable[5].Name = "CreditAgreementPost";
+            mainDatabaseTable[6].Name = "CreditBill";
+            mainDatabaseTable[7].Name = "CreditFeePost";
+            mainDatabaseTable[8].Name = "CreditServicePost";
+            mainDatabaseTable[9].Name = "Customer";
+            mainDatabaseTable[10].Name = "CustomerGroup";
+            mainDatabaseTable[11].Name = "CustomerGroupPost";
+            mainDatabaseTable[12].Name = "CustomerTransaction";
+            mainDatabaseTable[13].Name = "DocumentAgreement";
+            mainDatabaseTable[14].Name = "DocumentAgreementPost";
+            mainDatabaseTable[15].Name = "DocumentCancel";
+            mainDatabaseTable[16].Name = "DocumentCancelPost";
+            mainDatabaseTable[17].Name = "DocumentCustomer";
+            mainDatabaseTable[18].Name = "FeePost";
+            mainDatabaseTable[19].Name = "FileLink";
+            mainDatabaseTable[20].Name = "Log";
+            mainDatabaseTable[21].Name = "Note";
+            mainDatabaseTable[22].Name = "OCRfile";
+            mainDatabaseTable[23].Name = "OCRProfile";
+            mainDatabaseTable[24].Name = "OCRProfileCompany";
+            mainDatabaseTable[25].Name = "OCRProfileCurrency";
+            mainDatabaseTable[26].Name = "OrderAgreement";
+            mainDatabaseTable[27].Name = "OrderFee";
+            mainDatabaseTable[28].Name = "OrderService";
+            mainDatabaseTable[29].Name = "OurReference";
+            mainDatabaseTable[30].Name = "Payment";
+            mainDatabaseTable[31].Name = "SearchOrderAgreement";
+            mainDatabaseTable[32].Name = "SearchOrderAgreementResult";
+            mainDatabaseTable[33].Name = "ServicePost";
+            mainDatabaseTable[34].Name = "SqlTransactionLog";
+            mainDatabaseTable[35].Name = "Supplier";
+            mainDatabaseTable[36].Name = "TableNote";
+            mainDatabaseTable[37].Name = "TemplateAgreement";
+            mainDatabaseTable[38].Name = "TemplateFee";
+            mainDatabaseTable[39].Name = "TemplateService";
+            mainDatabaseTable[40].Name = "Ticket";
+            mainDatabaseTable[41].Name = "Vat";
+            mainDatabaseTable[42].Name = "Verification";
+            mainDatabaseTable[43].Name = "VerificationAccount";
+            mainDatabaseTable[44].Name = "VerificationPost";
+            mainDatabaseTable[45].Name = "VerificationTemplate";
+            mainDatabaseTable[46].Name = "VerificationTemplatePost";
+            mainDatabaseTable[47].Name = "YourReference";
+            // Offer sits at the last index rather than in alphabetical order with the other names,
+            // so the list should not be assumed to be sorted.
+            mainDatabaseTable[48].Name = "Offer";
+
+            // These display names reuse the labels chosen above, so this block must run after the
+            // language branches. Moved earlier, it would copy the empty strings set at the start.
+            // Strings are copied by reference to an immutable value, so changing a strStandard_
+            // label later does not update ShowName.
+            mainDatabaseTable[1].ShowName = strStandard_Bill;
+            mainDatabaseTable[2].ShowName = strStandard_BillRemind;
+            mainDatabaseTable[4].ShowName = strStandard_Company;
+            mainDatabaseTable[6].ShowName = strStandard_CreditBill;
+            mainDatabaseTable[9].ShowName = strStandard_Customer;
+            mainDatabaseTable[13].ShowName = strStandard_DocumentAgreement;
+            mainDatabaseTable[15].ShowName = strStandard_DocumentCancel;
+            mainDatabaseTable[17].ShowName = strStandard_DocumentCustomer;
+            mainDatabaseTable[22].ShowName = strStandard_OCRfile;
+            mainDatabaseTable[26].ShowName = strStandard_OrderAgreement;
+            mainDatabaseTable[27].ShowName = strStandard_OrderFee;
+            mainDatabaseTable[28].ShowName = strStandard_OrderService;
+            mainDatabaseTable[29].ShowName = strStandard_OurReference;
+            mainDatabaseTable[30].ShowName = strStandard_Payment;
+            // TableNote takes strStandard_TableNote, while Note at index 21 gets its own text in
+            // each branch. The two tables therefore can show different names even though in some
+            // languages the label texts are the same.
+            mainDatabaseTable[36].ShowName = strStandard_TableNote;
+            mainDatabaseTable[37].ShowName = strStandard_TemplateAgreement;
+            mainDatabaseTable[38].ShowName = strStandard_TemplateFee;
+            mainDatabaseTable[39].ShowName = strStandard_TemplateService;
+            mainDatabaseTable[40].ShowName = strStandard_Ticket;
+            mainDatabaseTable[42].ShowName = strStandard_Verification;
+            mainDatabaseTable[47].ShowName = strStandard_YourReference;
+            mainDatabaseTable[48].ShowName = strStandard_Offer;
+
+            // Between them, the shared block above and each branch here give a ShowName to all 49
+            // indexes, with none left out and none set twice. A new table needs its ShowName in
+            // the shared block or in all five branches, or it stays unset.
+            if (selectedLanguage == "en")
+            {
+                mainDatabaseTable[0].ShowName = "Contract item";
+                mainDatabaseTable[3].ShowName = "Campaign";
+                mainDatabaseTable[5].ShowName = "Credit invoice item";
+                mainDatabaseTable[7].ShowName = "Credit invoice item";
+                mainDatabaseTable[8].ShowName = "Credit invoice item";
+                mainDatabaseTable[10].ShowName = "Customer group";
+                mainDatabaseTable[11].ShowName = "Customer group item";
+                mainDatabaseTable[12].ShowName = "Customer transaction";
+                mainDatabaseTable[14].ShowName = "Contract document item";
+                mainDatabaseTable[16].ShowName = "Termination document item";
+                mainDatabaseTable[18].ShowName = "Invoice item";
+                mainDatabaseTable[19].ShowName = "File path";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Ticket note";
+                mainDatabaseTable[23].ShowName = "OCR profile";
+                mainDatabaseTable[24].ShowName = "OCR profile item";
+                mainDatabaseTable[25].ShowName = "OCR Profile item";
+                mainDatabaseTable[31].ShowName = "Search profile";
+                mainDatabaseTable[32].ShowName = "Search results";
+                mainDatabaseTable[33].ShowName = "Invoice item";
+                mainDatabaseTable[34].ShowName = "Database log";
+                mainDatabaseTable[35].ShowName = "Supplier";
+                mainDatabaseTable[41].ShowName = "VAT";
+                mainDatabaseTable[43].ShowName = "Account";
+                mainDatabaseTable[44].ShowName = "Verification item";
+                mainDatabaseTable[45].ShowName = "Verification template";
+                mainDatabaseTable[46].ShowName = "Verification template item";
+            }
+            else if (selectedLanguage == "no")
+            {
+                mainDatabaseTable[0].ShowName = "Avtaleoppføring";
+                mainDatabaseTable[3].ShowName = "Kampanje";
+                mainDatabaseTable[5].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[7].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[8].ShowName = "Kredittfakturaoppføring";
+                mainDatabaseTable[10].ShowName = "Klientgruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferanse";
+                mainDatabaseTable[12].ShowName = "Kundetransaksjon";
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreferanse";
+                mainDatabaseTable[16].ShowName = "Oppsigelsebekreftelsereferanse";
+                mainDatabaseTable[18].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[19].ShowName = "Filbane";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Saksnotat";
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[25].ShowName = "OCR-profilreferanse";
+                mainDatabaseTable[31].ShowName = "Søkprofil";
+                mainDatabaseTable[32].ShowName = "Søkeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaoppføring";
+                mainDatabaseTable[34].ShowName = "Databaselogg";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[41].ShowName = "MVA";
+                mainDatabaseTable[43].ShowName = "Bokføringskonto";
+                mainDatabaseTable[44].ShowName = "Verifikasjonsreferanse";
+                mainDatabaseTable[45].ShowName = "Verifikasjonsmal";
+                mainDatabaseTable[46].ShowName = "Verifikasjonsmalreferanse";
+            }
+            else if (selectedLanguage == "de")
+            {
+                mainDatabaseTable[0].ShowName = "Kontraktselement";
+                mainDatabaseTable[3].ShowName = "Kampagne";
+                mainDatabaseTable[5].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[7].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[8].ShowName = "Kreditfakturaelement";
+                mainDatabaseTable[10].ShowName = "Kundegruppe";
+                mainDatabaseTable[11].ShowName = "Kundegruppereferance";
+                mainDatabaseTable[12].ShowName = "Kundetransaktion";
+                mainDatabaseTable[14].ShowName = "Avtaledokumentreference";
+                mainDatabaseTable[16].ShowName = "Opsigelsebekræftelsereference";
+                mainDatabaseTable[18].ShowName = "Fakturaelement";
+                mainDatabaseTable[19].ShowName = "Filsti";
+                mainDatabaseTable[20].ShowName = "Log";
+                mainDatabaseTable[21].ShowName = "Sag note";
+                mainDatabaseTable[23].ShowName = "OCR-profil";
+                mainDatabaseTable[24].ShowName = "OCR-profilreference";
+                mainDatabaseTable[25].ShowName = "OCR-profilreference";
+                mainDatabaseTable[31].ShowName = "Søgeprofil";
+                mainDatabaseTable[32].ShowName = "Søgeresultater";
+                mainDatabaseTable[33].ShowName = "Fakturaelement";
+                mainDatabaseTable[34].ShowName = "Databaselog";
+                mainDatabaseTable[35].ShowName = "Leverandør";
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[43].ShowName = "Konto";
+                mainDatabaseTable[44].ShowName = "Verifikationsreference";
+                mainDatabaseTable[45].ShowName = "Verifikationsskabelon";
+                mainDatabaseTable[46].ShowName = "Verifikationsskabelonreference";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                mainDatabaseTable[0].ShowName = "Sopimusosa";
+                mainDatabaseTable[3].ShowName = "Kampanja";
+                mainDatabaseTable[5].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[7].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[8].ShowName = "Luotto laskuerä";
+                mainDatabaseTable[10].ShowName = "Asiakasryhmä";
+                mainDatabaseTable[11].ShowName = "Asiakasryhmän kohde";
+                mainDatabaseTable[12].ShowName = "Asiakkaan tapahtuma";
+                mainDatabaseTable[14].ShowName = "Sopimusasiakirjan kohde";
+                mainDatabaseTable[16].ShowName = "Lopetusasiakirjan kohde";
+                mainDatabaseTable[18].ShowName = "Laskuosa";
+                mainDatabaseTable[19].ShowName = "Tiedostopolku";
+                mainDatabaseTable[20].ShowName = "Kirjaudu";
+                mainDatabaseTable[21].ShowName = "Lipputiedot";
+                mainDatabaseTable[23].ShowName = "OCR-profiili";
+                mainDatabaseTable[24].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[25].ShowName = "OCR-profiilin kohde";
+                mainDatabaseTable[31].ShowName = "Etsi profiili";
+                mainDatabaseTable[32].ShowName = "Hakutulokset";
+                mainDatabaseTable[33].ShowName = "Laskun kohde";
+                mainDatabaseTable[34].ShowName = "Tietokantalogi";
+                mainDatabaseTable[35].ShowName = "Toimittaja";
+                mainDatabaseTable[41].ShowName = "ALV";
+                mainDatabaseTable[43].ShowName = "Tili";
+                mainDatabaseTable[44].ShowName = "Vahvistuskoodi";
+                mainDatabaseTable[45].ShowName = "Vertailumalli";
+                mainDatabaseTable[46].ShowName = "Vertailumallin kohde";
+            }
+            else
+            {
+                mainDatabaseTable[0].ShowName = "Avtalspost";
+                mainDatabaseTable[3].ShowName = "Kampanj";
+                mainDatabaseTable[5].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[7].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[8].ShowName = "Kreditfakturapost";
+                mainDatabaseTable[10].ShowName = "Kundgrupp";
+                
+                mainDatabaseTable[11].ShowName = "Kundgruppspost";
+                mainDatabaseTable[12].ShowName = "Kundtransaktion";
+                mainDatabaseTable[14].ShowName = "Avtalsdokumentspost";
+                mainDatabaseTable[16].ShowName = "Uppsägningsbekräftelsespost";
+                mainDatabaseTable[18].ShowName = "Fakturapost";
+                mainDatabaseTable[19].ShowName = "Fillänk";
+                mainDatabaseTable[20].ShowName = "Logg";
+                mainDatabaseTable[21].ShowName = "Ärendenotering";
+                mainDatabaseTable[23].ShowName = "OCR Profil";
+                mainDatabaseTable[24].ShowName = "OCR Profilspost";
+                mainDatabaseTable[25].ShowName = "OCR Profilspost";
+                mainDatabaseTable[31].ShowName = "Sökprofil";
+                mainDatabaseTable[32].ShowName = "Sökresultat";
+                mainDatabaseTable[33].ShowName = "Fakturapost";
+                mainDatabaseTable[34].ShowName = "Databaslogg";
+                mainDatabaseTable[35].ShowName = "Leverantör";
+                mainDatabaseTable[41].ShowName = "Moms";
+                mainDatabaseTable[43].ShowName = "Bokföringskonto";                
+                mainDatabaseTable[44].ShowName = "Verifikationspost";             
+                mainDatabaseTable[45].ShowName = "Verifikationsmall";
+                mainDatabaseTable[46].ShowName = "Verifikationsmallspost";                
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Ekonomi {
+	public partial class VerificationExport {
+		/// <summary>
+		/// Reads the field once into a local, so the null check and the Dispose call act on the
+		/// same container.
+		/// </summary>
+		private void DisposeComponents() {
+            System.ComponentModel.IContainer container = components;
+            if (container != null) {
+                container.Dispose();
+            }
+        }
+	}
+}
