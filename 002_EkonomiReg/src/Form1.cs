@@ -1364,6 +1364,10 @@ namespace EkonomiReg {
             }
         }
 
+        private string ConvertToInvariantCultureDateTime(DateTime dateTime) {
+            return dateTime.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         private void RegisterValues() {
             FileStream fileStream = null;
             BinaryWriter binaryWriter = null;

@@ -1,0 +1,16 @@
+#!/usr/bin/env bash
+# Builds both programs and the tests, then runs every test under Mono in an Xvfb display.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+dotnet build tests/Tests.csproj -nologo -v q -clp:ErrorsOnly
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+export MONO_IOMAP=all
+status=0
+xvfb-run -a -s "-screen 0 1280x1024x24" mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+  tests/bin/Debug/net48/Tests.dll -parallel none -noshadow -xml tests/bin/results.xml || status=$?
+python3 - <<'PY'
+import xml.etree.ElementTree as ET
+a = ET.parse('tests/bin/results.xml').getroot().find('assembly')
+print(f"{a.get('passed')} passed, {int(a.get('failed')) + int(a.get('errors', 0))} failed, {a.get('skipped')} skipped")
+PY
+exit $status
