@@ -6,7 +6,7 @@ dotnet build tests/Tests.csproj -nologo -v q -clp:ErrorsOnly
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 export MONO_IOMAP=all
 status=0
-xvfb-run -a -s "-screen 0 1280x1024x24" mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+timeout 3000 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
   tests/bin/Debug/net48/Tests.dll -parallel none -noshadow -xml tests/bin/results.xml || status=$?
 python3 - <<'PY'
 import xml.etree.ElementTree as ET

@@ -1,20 +1,177 @@
+using System;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
 namespace Tests.EkonomiReg
 {
-    public class WizardTests
+    /// <summary>The registration wizard, page by page, through the real Form1 as the user drives it.</summary>
+    public class WizardTests : IDisposable
     {
-        [Fact]
-        public void FormOpensOnAgreementPage()
+        private readonly global::EkonomiReg.Form1 form = new global::EkonomiReg.Form1();
+
+        public WizardTests()
         {
-            using (var form = new global::EkonomiReg.Form1())
+            form.Show();
+            form.Activate();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            form.Dispose();
+        }
+
+        private T Get<T>(string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        private bool Showing(string groupBox)
+        {
+            return Get<GroupBox>(groupBox).Visible;
+        }
+
+        private void Click(string button)
+        {
+            Get<Button>(button).PerformClick();
+            Application.DoEvents();
+        }
+
+        private void Type(string textBox, string text)
+        {
+            TextBox box = Get<TextBox>(textBox);
+            box.Focus();
+            box.Text = text;
+            Application.DoEvents();
+        }
+
+        private void Choose(string radioButton)
+        {
+            RadioButton radio = Get<RadioButton>(radioButton);
+            radio.Focus();
+            radio.Checked = true;
+            Application.DoEvents();
+        }
+
+        private void ToChoicePage()
+        {
+            Get<CheckBox>("checkBoxAccept").Checked = true;
+            Click("buttonOK");
+        }
+
+        [Fact]
+        public void AgreementMustBeAcceptedBeforeNext()
+        {
+            Assert.True(Showing("groupBoxAgreement"));
+            Assert.False(Get<Button>("buttonOK").Enabled);
+            Get<CheckBox>("checkBoxAccept").Checked = true;
+            Assert.True(Get<Button>("buttonOK").Enabled);
+            Click("buttonOK");
+            Assert.True(Showing("groupBoxChoice"));
+            Assert.True(Get<Button>("buttonBack").Visible);
+            Click("buttonBack");
+            Assert.True(Showing("groupBoxAgreement"));
+        }
+
+        [Fact]
+        public void CustomerNameNeedsMoreThanThreeCharacters()
+        {
+            ToChoicePage();
+            Choose("radioButtonLicense");
+            Type("textBoxCustomerName", "Abc");
+            Assert.False(Get<Button>("buttonOK").Enabled);
+            Type("textBoxCustomerName", "Abcd AB");
+            Assert.True(Get<Button>("buttonOK").Enabled);
+        }
+
+        [Fact]
+        public void FreeChoiceGoesToFinishAndBackReturnsToChoice()
+        {
+            ToChoicePage();
+            Choose("radioButtonFree");
+            Type("textBoxCustomerName", "Testbolaget AB");
+            Click("buttonOK");
+            Assert.True(Showing("groupBoxFinish"));
+            Assert.Equal("Slutför", Get<Button>("buttonOK").Text);
+            Click("buttonBack");
+            Assert.True(Showing("groupBoxChoice"));
+        }
+
+        [Fact]
+        public void ManualRegistrationRefusesAnInvalidSerial()
+        {
+            ToChoicePage();
+            Choose("radioButtonLicense");
+            Type("textBoxCustomerName", "Testbolaget AB");
+            Click("buttonOK");
+            Assert.True(Showing("groupBoxRegister"));
+            Choose("radioButtonManual");
+            Click("buttonOK");
+            Assert.True(Showing("groupBoxRegisterManual"));
+            Assert.Matches("^[0-9]{5}(-[0-9]+)+$", Get<TextBox>("textBoxKey").Text);
+            Type("textBoxSerial", "12345-67890-12345-67890-12345-6789");
+            Assert.False(Get<Button>("buttonOK").Enabled);
+            Click("buttonBack");
+            Assert.True(Showing("groupBoxRegister"));
+        }
+
+        [Fact]
+        public void AutomaticRegistrationWithoutServerFileEndsInTheProgramsError()
+        {
+            ToChoicePage();
+            Choose("radioButtonLicense");
+            Type("textBoxCustomerName", "Testbolaget AB");
+            Click("buttonOK");
+            Choose("radioButtonAuto");
+            Click("buttonOK");
+            Assert.True(Showing("groupBoxRegisterAuto"));
+            Type("textBoxCustomerID", "kund@example");
+            Type("textBoxPassword", "hemligt");
+            Assert.False(Get<Button>("buttonOK").Enabled);
+            Type("textBoxCustomerID", "kund@example.com");
+            Assert.True(Get<Button>("buttonOK").Enabled);
+
+            string caption = null;
+            Timer closer = new Timer { Interval = 100 };
+            closer.Tick += (sender, e) =>
             {
-                form.Show();
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Namespace != "EkonomiReg");
+                if (box != null)
+                {
+                    caption = box.Text;
+                    box.Close();
+                }
+            };
+            closer.Start();
+            Click("buttonOK");
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (caption == null && DateTime.Now < end)
+            {
                 Application.DoEvents();
-                Assert.True(form.Controls.Find("groupBoxAgreement", true)[0].Visible);
-                form.Hide();
             }
+            closer.Stop();
+            Assert.Equal("Felmeddelande", caption);
+            Assert.True(Showing("groupBoxRegisterAuto"));
+            Assert.False(Showing("groupBoxRegisterConnect"));
+        }
+
+        [Fact]
+        public void OpenAgreementShowsItInItsOwnWindow()
+        {
+            Click("buttonOpenAgreement");
+            Form shown = Application.OpenForms.Cast<Form>().Single(f => f is global::EkonomiReg.ShowAgreement);
+            Assert.Equal("Licensavtal", shown.Text);
+            Assert.True(shown.Visible);
+            Assert.StartsWith("Could not load the license agreement.", ((global::EkonomiReg.ShowAgreement)shown).richTextBoxAgreement.Text);
+            shown.Dispose();
+        }
+
+        [Fact]
+        public void CancelClosesTheWizard()
+        {
+            Click("buttonCancel");
+            Assert.True(form.IsDisposed || !form.Visible);
         }
     }
 }
