@@ -1,0 +1,366 @@
+// Stand-in for SQL Server: runs T-SQL on a SQLite file through Microsoft.Data.Sqlite, rewriting
+// the T-SQL forms that SQLite reads otherwise, and answers with SQL Server's types and error numbers.
+using System.Globalization;
+using System.Text;
+using System.Text.RegularExpressions;
+using Microsoft.Data.Sqlite;
+
+namespace SqlServerStandIn;
+
+/// <summary>One session's database: the SQLite file behind AttachDbFilename.</summary>
+partial class Engine : IDisposable
+{
+    const byte SelectCmd = 0xC1, InsertCmd = 0xC3, DeleteCmd = 0xC4, UpdateCmd = 0xC5;
+    static readonly object createLock = new object();
+    static long nextTransaction;
+    readonly SqliteConnection conn;
+    readonly string login, file;
+    SqliteTransaction tx;
+    long transactionId;
+    bool fmtOnly, browse, noCount;
+    Dictionary<string, Param> parameters = new Dictionary<string, Param>(StringComparer.OrdinalIgnoreCase);
+
+    public string DatabaseName => file;
+
+    public Engine(string path, string login, string schemaFile)
+    {
+        this.login = login;
+        file = Path.GetFullPath(LocalPath(path));
+        lock (createLock)
+        {
+            bool create = !File.Exists(file);
+            conn = Open(file);
+            if (create) CreateFromSchema(schemaFile);
+        }
+    }
+
+    static SqliteConnection Open(string path)
+    {
+        var c = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = path, Pooling = false, DefaultTimeout = 30 }.ToString());
+        c.Open();
+        c.CreateFunction("readfile", (string p) => File.ReadAllBytes(LocalPath(p)));
+        c.CreateFunction("tsql_nbin", (object v) => v == null ? null : v as byte[] ?? Encoding.Unicode.GetBytes(Convert.ToString(v, CultureInfo.InvariantCulture)));
+        using (var cmd = c.CreateCommand())
+        {
+            cmd.CommandText = "PRAGMA journal_mode = WAL; PRAGMA busy_timeout = 30000;";
+            cmd.ExecuteNonQuery();
+        }
+        return c;
+    }
+
+    /// <summary>Paths given in the program's Windows form name the same files here.</summary>
+    static string LocalPath(string p) => Path.DirectorySeparatorChar == '/' ? p.Replace('\\', '/') : p;
+
+    void CreateFromSchema(string schemaFile)
+    {
+        if (schemaFile == null || !File.Exists(schemaFile))
+        {
+            Console.Error.WriteLine("no schema file: " + file + " starts empty");
+            return;
+        }
+        string script = File.ReadAllText(schemaFile);
+        foreach (string batch in Regex.Split(script, @"^\s*GO\s*;?\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+            foreach (var statement in Split(Lex(batch)))
+            {
+                try { Execute(statement, new TdsWriter(), TdsWriter.DONE); }
+                catch (Exception e) { Console.Error.WriteLine("schema: " + e.Message + " in: " + string.Join(" ", statement.Select(x => x.Text))); }
+            }
+    }
+
+    public void Dispose()
+    {
+        tx?.Rollback();
+        conn.Dispose();
+    }
+
+    public void ResetConnection()
+    {
+        if (tx != null) { tx.Rollback(); tx = null; }
+        fmtOnly = browse = noCount = false;
+    }
+
+    // ---- requests ----
+
+    /// <summary>Runs a batch (or sp_executesql's statement) and writes its results.</summary>
+    public void RunBatch(string text, List<Param> prms, TdsWriter w, bool rpc)
+    {
+        parameters = new Dictionary<string, Param>(StringComparer.OrdinalIgnoreCase);
+        foreach (var p in prms ?? new List<Param>()) parameters[p.Name] = p;
+        byte token = rpc ? TdsWriter.DONEINPROC : TdsWriter.DONE;
+        int before = w.Length;
+        bool failed = false;
+        try
+        {
+            foreach (var statement in Split(Lex(text))) Execute(statement, w, token);
+        }
+        catch (Exception e)
+        {
+            WriteError(e, w, text);
+            w.Done(token, 0x03, 0, 0);
+            failed = true;
+        }
+        if (rpc)
+        {
+            w.Byte(0x79); w.Int(failed ? -6 : 0);
+            w.Done(TdsWriter.DONEPROC, (ushort)(failed ? 0x02 : 0), 0, 0);
+        }
+        else if (w.Length == before) w.Done(TdsWriter.DONE, 0, 0, 0);
+        else w.MarkMore(false);
+    }
+
+    /// <summary>Transaction manager requests of SqlTransaction: begin, commit, rollback, save.</summary>
+    public void TransactionRequest(byte[] p, int pos, TdsWriter w)
+    {
+        var r = new TdsReader(p, pos);
+        ushort request = r.UShort();
+        try
+        {
+            switch (request)
+            {
+                case 5: Begin(w); break;
+                case 7: case 8:
+                {
+                    string name = r.Chars(r.Byte());
+                    bool beginAgain = !r.End && (r.Byte() & 1) != 0;
+                    if (request == 8 && name != "" && tx != null) { tx.Rollback(name); break; }
+                    End(request == 7, w);
+                    if (beginAgain) Begin(w);
+                    break;
+                }
+                case 9: tx?.Save(r.Chars(r.Byte())); break;
+                default: throw new TsqlException(628, 16, "The transaction request " + request + " is not supported.");
+            }
+        }
+        catch (Exception e) { WriteError(e, w, "transaction request " + request); w.Done(TdsWriter.DONE, 0x02, 0, 0); return; }
+        w.Done(TdsWriter.DONE, 0, 0, 0);
+    }
+
+    void Begin(TdsWriter w)
+    {
+        if (tx != null) throw new TsqlException(3902, 16, "A transaction is already open on this connection.");
+        tx = conn.BeginTransaction(deferred: false);
+        transactionId = Interlocked.Increment(ref nextTransaction);
+        w.EnvChangeBytes(8, BitConverter.GetBytes(transactionId), Array.Empty<byte>());
+    }
+
+    void End(bool commit, TdsWriter w)
+    {
+        if (tx == null) throw new TsqlException(3902, 16, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
+        if (commit) tx.Commit(); else tx.Rollback();
+        tx.Dispose();
+        tx = null;
+        w.EnvChangeBytes((byte)(commit ? 9 : 10), Array.Empty<byte>(), BitConverter.GetBytes(transactionId));
+    }
+
+    // ---- statements ----
+
+    void Execute(List<Tok> t, TdsWriter w, byte token)
+    {
+        string kw = t[0].Upper, second = t.Count > 1 ? t[1].Upper : "";
+        void Done() => w.Done(token, 0x01, 0, 0);
+        switch (kw)
+        {
+            case "USE":
+                if (t.Count > 2) Execute(t.GetRange(2, t.Count - 2), w, token); else Done();
+                return;
+            case "SET":
+            {
+                bool on = t[t.Count - 1].Upper == "ON";
+                if (second == "FMTONLY") fmtOnly = on;
+                else if (second == "NO_BROWSETABLE") browse = on;
+                else if (second == "NOCOUNT") noCount = on;
+                Done();
+                return;
+            }
+            case "BEGIN" when second.StartsWith("TRAN"): Begin(w); Done(); return;
+            case "COMMIT": End(true, w); Done(); return;
+            case "ROLLBACK": End(false, w); Done(); return;
+            case "BACKUP": case "RESTORE": BackupOrRestore(t, w, token); return;
+            case "EXEC": case "EXECUTE": Procedure(t, w, token); return;
+            case "TRUNCATE": t = Lex("DELETE FROM " + t[2].Text); break;
+            case "CREATE" when second == "DATABASE":
+            case "ALTER" when second == "DATABASE":
+            case "DBCC": case "GRANT": case "DENY": case "PRINT":
+                Done();
+                return;
+            case "CREATE" when second == "TABLE": t = CreateTable(t); break;
+            case "CREATE": t = CreateIndex(t); break;
+            case "ALTER" when second == "TABLE":
+            {
+                // Added columns are added; constraints and changed column types are not kept by SQLite.
+                int add = t.FindIndex(x => x.Upper == "ADD");
+                if (add < 0 || t.Any(x => x.Upper is "CONSTRAINT" or "CHECK" or "NOCHECK")) { Done(); return; }
+                foreach (var (from, to) in Items(t, add + 1, t.Count))
+                {
+                    var def = ColumnDefinition(t.GetRange(from, to - from), out _);
+                    Run(Lex("ALTER TABLE " + t[2].Text + " ADD COLUMN " + Emit(def, 0, def.Count)), kw, w, token);
+                }
+                return;
+            }
+            case "UPDATE": t = FixUpdate(t); break;
+        }
+        Run(t, kw, w, token);
+    }
+
+    void Run(List<Tok> t, string kw, TdsWriter w, byte token)
+    {
+        string sql = Emit(t, 0, t.Count);
+        if (fmtOnly && kw != "SELECT") { w.Done(token, 0x01, 0, 0); return; }
+        using var cmd = conn.CreateCommand();
+        cmd.CommandText = sql;
+        cmd.Transaction = tx;
+        foreach (Match m in Regex.Matches(sql, @"@\w+"))
+            if (parameters.TryGetValue(m.Value, out var p) && !cmd.Parameters.Contains(p.Name))
+                cmd.Parameters.AddWithValue(p.Name, Bind(p.Value));
+        try
+        {
+            using var reader = cmd.ExecuteReader();
+            if (reader.FieldCount == 0)
+            {
+                ushort command = kw switch { "INSERT" => InsertCmd, "UPDATE" => UpdateCmd, "DELETE" => DeleteCmd, _ => (ushort)0 };
+                bool count = command != 0 && !noCount;
+                w.Done(token, (ushort)(count ? 0x11 : 0x01), command, count ? reader.RecordsAffected : 0);
+            }
+            else
+            {
+                var rows = new List<object[]>();
+                while (!fmtOnly && reader.Read())
+                {
+                    var values = new object[reader.FieldCount];
+                    reader.GetValues(values);
+                    rows.Add(values);
+                }
+                var columns = Describe(reader, t, rows);
+                w.ColMetadata(columns);
+                if (browse) w.BrowseInfo(columns);
+                foreach (var row in rows) w.Row(columns, row);
+                w.Done(token, (ushort)(noCount ? 0x01 : 0x11), SelectCmd, rows.Count);
+            }
+        }
+        catch (SqliteException e) { throw Translate(e); }
+        if (kw is "CREATE" or "ALTER" or "DROP") schema = null;
+    }
+
+    static object Bind(object v) => v switch
+    {
+        null => DBNull.Value,
+        bool b => b ? 1L : 0L,
+        string s when s.Equals("True", StringComparison.OrdinalIgnoreCase) => 1L,
+        string s when s.Equals("False", StringComparison.OrdinalIgnoreCase) => 0L,
+        DateTime d => d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture),
+        decimal d => (double)d,
+        _ => v,
+    };
+
+    // ---- BACKUP DATABASE ... TO DISK, RESTORE DATABASE ... FROM DISK: copies of the database file ----
+
+    void BackupOrRestore(List<Tok> t, TdsWriter w, byte token)
+    {
+        int disk = t.FindIndex(x => x.Upper == "DISK");
+        if (t[1].Upper != "DATABASE" || disk < 0 || disk + 2 >= t.Count)
+            throw new TsqlException(3013, 16, t[0].Upper + " " + t[1].Upper + " is not supported here: only DATABASE to or from DISK.");
+        string target = LocalPath(Value(t[disk + 2]));
+        if (t[0].Upper == "BACKUP")
+        {
+            using var destination = new SqliteConnection("Data Source=" + target + ";Pooling=False");
+            conn.BackupDatabase(destination);
+        }
+        else
+        {
+            if (!File.Exists(target))
+                throw new TsqlException(3201, 16, "Cannot open backup device '" + target + "'. Operating system error 2(The system cannot find the file specified.).");
+            using var source = new SqliteConnection("Data Source=" + target + ";Mode=ReadOnly;Pooling=False");
+            source.Open();
+            source.BackupDatabase(conn);
+            schema = null;
+        }
+        long pages = Scalar("PRAGMA page_count") is long n ? n : 0;
+        w.Error(t[0].Upper == "BACKUP" ? 4035 : 4037, 1, 0, "Processed " + pages + " pages for database '" + file + "', file '" + target + "'.", 1, info: true);
+        w.Done(token, 0x01, 0, 0);
+    }
+
+    string Value(Tok k) => k.Kind == TokKind.String ? k.Text.Substring(1, k.Text.Length - 2).Replace("''", "'")
+        : parameters.TryGetValue(k.Text, out var p) ? Convert.ToString(p.Value) : k.Text;
+
+    object Scalar(string sql, params (string, object)[] args)
+    {
+        using var cmd = conn.CreateCommand();
+        cmd.CommandText = sql;
+        cmd.Transaction = tx;
+        foreach (var (n, v) in args) cmd.Parameters.AddWithValue(n, v);
+        return cmd.ExecuteScalar();
+    }
+
+    // ---- stored procedures: sp_spaceused, sp_addrolemember ----
+
+    void Procedure(List<Tok> t, TdsWriter w, byte token)
+    {
+        string name = t.Count > 1 ? t[1].Name.ToLowerInvariant() : "";
+        if (name == "sp_addrolemember") { w.Done(token, 0x01, 0, 0); return; }
+        if (name != "sp_spaceused")
+            throw new TsqlException(2812, 16, "Could not find stored procedure '" + name + "'.");
+        string table = Value(t[2]).Trim('[', ']');
+        if (Scalar("SELECT count(*) FROM sqlite_master WHERE type = 'table' AND name = @t COLLATE NOCASE", ("@t", table)) is 0L)
+            throw new TsqlException(15009, 16, "The object '" + table + "' does not exist in database '" + file + "' or is invalid for this operation.");
+        long rows = (long)Scalar("SELECT count(*) FROM [" + table.Replace("]", "]]") + "]");
+        long data = 0, index = 0;
+        try
+        {
+            data = Convert.ToInt64(Scalar("SELECT ifnull(sum(pgsize), 0) FROM dbstat WHERE name = @t COLLATE NOCASE", ("@t", table)));
+            index = Convert.ToInt64(Scalar("SELECT ifnull(sum(pgsize), 0) FROM dbstat WHERE name IN (SELECT name FROM sqlite_master WHERE type = 'index' AND tbl_name = @t COLLATE NOCASE)", ("@t", table)));
+        }
+        catch (SqliteException) { }
+        string Kb(long bytes) => (bytes / 1024) + " KB";
+        var columns = new[] { "name", "rows", "reserved", "data", "index_size", "unused" }
+            .Select(n => new Column { Name = n, Kind = Kind.NVarChar, Length = 128 }).ToList();
+        w.ColMetadata(columns);
+        w.Row(columns, new object[] { table, rows.ToString(), Kb(data + index), Kb(data), Kb(index), "0 KB" });
+        w.Done(TdsWriter.DONEINPROC, 0x11, SelectCmd, 1);
+    }
+
+    // ---- errors ----
+
+    class TsqlException : Exception
+    {
+        public readonly int Number;
+        public readonly byte Severity;
+        public TsqlException(int number, byte severity, string message) : base(message) { Number = number; Severity = severity; }
+    }
+
+    Exception Translate(SqliteException e)
+    {
+        string m = e.Message;
+        Match x;
+        if ((x = Regex.Match(m, @"UNIQUE constraint failed: (\w+)\.(\w+)")).Success)
+        {
+            string table = x.Groups[1].Value;
+            var failed = Regex.Matches(m, @"\w+\.(\w+)").Select(g => g.Groups[1].Value).ToList();
+            var keys = Tables().TryGetValue(table, out var cols) ? cols.Values.Where(c => c.Key).Select(c => c.Name).ToList() : new List<string>();
+            if (failed.Count == keys.Count && failed.All(f => keys.Contains(f, StringComparer.OrdinalIgnoreCase)))
+                return new TsqlException(2627, 14, "Violation of PRIMARY KEY constraint 'PK_" + table + "'. Cannot insert duplicate key in object 'dbo." + table + "'.");
+            return new TsqlException(2601, 14, "Cannot insert duplicate key row in object 'dbo." + table + "' with unique index on (" + string.Join(", ", failed) + ").");
+        }
+        if ((x = Regex.Match(m, @"NOT NULL constraint failed: (\w+)\.(\w+)")).Success)
+            return new TsqlException(515, 16, "Cannot insert the value NULL into column '" + x.Groups[2].Value + "', table '" + x.Groups[1].Value + "'; column does not allow nulls.");
+        if ((x = Regex.Match(m, @"no such table: ([\w\.]+)")).Success)
+            return new TsqlException(208, 16, "Invalid object name '" + x.Groups[1].Value + "'.");
+        if ((x = Regex.Match(m, @"(?:no such column|has no column named): ([\w\.]+)")).Success)
+            return new TsqlException(207, 16, "Invalid column name '" + x.Groups[1].Value + "'.");
+        if ((x = Regex.Match(m, @"Must add values for the following parameters: (@\w+)")).Success)
+            return new TsqlException(137, 15, "Must declare the scalar variable \"" + x.Groups[1].Value + "\".");
+        if (m.Contains("FOREIGN KEY constraint failed") || m.Contains("CHECK constraint failed"))
+            return new TsqlException(547, 16, "The statement conflicted with a constraint: " + m);
+        if ((x = Regex.Match(m, "near \"([^\"]*)\": syntax error")).Success)
+            return new TsqlException(102, 15, "Incorrect syntax near '" + x.Groups[1].Value + "'.");
+        if (e.SqliteErrorCode is 5 or 6)
+            return new TsqlException(1222, 16, "Lock request time out period exceeded.");
+        return new TsqlException(50000, 16, m);
+    }
+
+    static void WriteError(Exception e, TdsWriter w, string sql)
+    {
+        var t = e as TsqlException ?? new TsqlException(50000, 16, e.Message);
+        Console.Error.WriteLine("error " + t.Number + ": " + t.Message + "\n  in: " + sql);
+        w.Error(t.Number, 1, t.Severity, t.Message, 1);
+    }
+}
