@@ -39,6 +39,8 @@ partial class Engine : IDisposable
         var c = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = path, Pooling = false, DefaultTimeout = 30 }.ToString());
         c.Open();
         c.CreateFunction("readfile", (string p) => File.ReadAllBytes(LocalPath(p)));
+        c.CreateFunction("tsql_bit", (object v) => v is string s && (s.Equals("True", StringComparison.OrdinalIgnoreCase) || s.Equals("False", StringComparison.OrdinalIgnoreCase)) ? (s.Length == 4 ? 1L : 0L) : v);
+        c.CreateFunction("tsql_dt", (object v) => v is string s && TdsWriter.TryDate(s, out var d) ? d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture) : v);
         c.CreateFunction("tsql_nbin", (object v) => v == null ? null : v as byte[] ?? Encoding.Unicode.GetBytes(Convert.ToString(v, CultureInfo.InvariantCulture)));
         using (var cmd = c.CreateCommand())
         {
@@ -198,6 +200,7 @@ partial class Engine : IDisposable
                 return;
             }
             case "UPDATE": t = FixUpdate(t); break;
+            case "INSERT": t = FixInsert(t); break;
         }
         Run(t, kw, w, token);
     }
@@ -245,8 +248,6 @@ partial class Engine : IDisposable
     {
         null => DBNull.Value,
         bool b => b ? 1L : 0L,
-        string s when s.Equals("True", StringComparison.OrdinalIgnoreCase) => 1L,
-        string s when s.Equals("False", StringComparison.OrdinalIgnoreCase) => 0L,
         DateTime d => d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture),
         decimal d => (double)d,
         _ => v,
@@ -348,6 +349,8 @@ partial class Engine : IDisposable
             return new TsqlException(207, 16, "Invalid column name '" + x.Groups[1].Value + "'.");
         if ((x = Regex.Match(m, @"Must add values for the following parameters: (@\w+)")).Success)
             return new TsqlException(137, 15, "Must declare the scalar variable \"" + x.Groups[1].Value + "\".");
+        if (m.Contains("CHECK constraint failed: len_"))
+            return new TsqlException(8152, 16, "String or binary data would be truncated.");
         if (m.Contains("FOREIGN KEY constraint failed") || m.Contains("CHECK constraint failed"))
             return new TsqlException(547, 16, "The statement conflicted with a constraint: " + m);
         if ((x = Regex.Match(m, "near \"([^\"]*)\": syntax error")).Success)

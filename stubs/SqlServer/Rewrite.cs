@@ -175,11 +175,10 @@ partial class Engine
             else if (k.Upper is "@@IDENTITY") sb.Add("last_insert_rowid()");
             else if (k.Upper is "CURRENT_TIMESTAMP") sb.Add(Now);
             else if (k.Upper is "@@VERSION") sb.Add("'Microsoft SQL Server stand-in on SQLite " + SqliteVersion + "'");
+            else if ((k.Kind == TokKind.String || k.Text.StartsWith("@")) && TypedValue(k, ComparedTo(t, from, i)) is string typed) sb.Add(typed);
             else if (k.Kind == TokKind.Word && k.Text.StartsWith("@") && parameters.TryGetValue(k.Text, out var p)) sb.Add(p.Name);
             else if (k.IsName && i + 2 < to && t[i + 1].Is(".") && View(k.Name, t[i + 2].Name) is string view) { sb.Add(view); i += 2; }
             else if (k.Upper == "WITH" && call && t[i + 2].Upper is "NOLOCK" or "ROWLOCK" or "UPDLOCK" or "READPAST") i = Close(t, i + 1);
-            else if (k.Kind == TokKind.String && k.Text.Equals("'True'", StringComparison.OrdinalIgnoreCase)) sb.Add("1");
-            else if (k.Kind == TokKind.String && k.Text.Equals("'False'", StringComparison.OrdinalIgnoreCase)) sb.Add("0");
             else if (k.Is("+") && (i > from && t[i - 1].Kind == TokKind.String || i + 1 < to && t[i + 1].Kind == TokKind.String)) sb.Add("||");
             else sb.Add(k.Text);
         }
@@ -188,6 +187,56 @@ partial class Engine
     }
 
     string SqliteVersion => conn.ServerVersion;
+
+    // ---- values given to bit and datetime columns ----
+
+    /// <summary>The declared type of the column in "[table.]column op value" when i is at the value.</summary>
+    string ComparedTo(List<Tok> t, int from, int i)
+    {
+        if (i - 2 < from || t[i - 1].Kind != TokKind.Punct || !(t[i - 1].Text is "=" or "<>" or "!=" or "<" or ">" or "<=" or ">=") || !t[i - 2].IsName) return null;
+        string table = i - 4 >= from && t[i - 3].Is(".") ? t[i - 4].Name : null;
+        string type = DeclaredType(table, t[i - 2].Name);
+        return type == "bit" && !(t[i - 1].Text is "=" or "<>" or "!=") ? null : type;
+    }
+
+    string DeclaredType(string table, string column)
+    {
+        var tables = Tables();
+        string Type(Dictionary<string, ColumnInfo> cols) => cols.TryGetValue(column, out var c) ? c.Declared.ToLowerInvariant().Split('(')[0].Trim() : null;
+        if (table != null && tables.TryGetValue(table, out var own)) return Type(own);
+        var types = tables.Values.Select(Type).Where(x => x != null).Distinct().ToList();
+        return types.Count == 1 ? types[0] : types.Contains("bit") ? "bit" : null;
+    }
+
+    /// <summary>SQL Server reads 'True'/'False' given to a bit column as 1/0 (here literally, or
+    /// through tsql_bit for a parameter), and text given to a datetime column as a date (tsql_dt
+    /// writes it in the one form that compares right).</summary>
+    string TypedValue(Tok k, string type)
+    {
+        string value = k.Kind == TokKind.Word && parameters.TryGetValue(k.Text, out var p) ? p.Name : k.Text;
+        if (type == "bit")
+            return k.Kind == TokKind.Word ? "tsql_bit(" + value + ")"
+                : value.Equals("'True'", StringComparison.OrdinalIgnoreCase) ? "1" : value.Equals("'False'", StringComparison.OrdinalIgnoreCase) ? "0" : value;
+        return type is "datetime" or "smalldatetime" or "datetime2" or "date" ? "tsql_dt(" + value + ")" : null;
+    }
+
+    /// <summary>INSERT INTO T (a, b) VALUES (x, y): values given to T's bit and datetime columns.</summary>
+    List<Tok> FixInsert(List<Tok> t)
+    {
+        int into = t.FindIndex(x => x.Upper == "INTO"), open = t.FindIndex(x => x.Is("("));
+        int values = IndexAtDepth0(t, 0, t.Count, "VALUES");
+        if (into < 0 || open != into + 2 || values < 0 || values + 1 >= t.Count || !t[values + 1].Is("(")) return t;
+        t = new List<Tok>(t);
+        var names = Items(t, open + 1, Close(t, open));
+        var given = Items(t, values + 2, Close(t, values + 1));
+        for (int n = Math.Min(names.Count, given.Count) - 1; n >= 0; n--)
+        {
+            var (a, b) = given[n];
+            if (b - a == 1 && (t[a].Kind == TokKind.String || t[a].Text.StartsWith("@")) && TypedValue(t[a], DeclaredType(t[into + 1].Name, t[names[n].Item1].Name)) is string typed)
+                t[a] = new Tok(TokKind.Number, typed);
+        }
+        return t;
+    }
 
     /// <summary>T-SQL functions that SQLite names or computes otherwise; null keeps the call as it is.</summary>
     string Function(string name, List<Tok> t, int from, int to)
@@ -322,7 +371,7 @@ partial class Engine
 
     /// <summary>A column definition in SQLite's form: bare type name, (max) as (-1), IDENTITY as an
     /// autoincrementing integer key, case-insensitive text.</summary>
-    static List<Tok> ColumnDefinition(List<Tok> def, out bool identity)
+    List<Tok> ColumnDefinition(List<Tok> def, out bool identity)
     {
         var result = new List<Tok> { def[0] };
         identity = false;
@@ -361,12 +410,18 @@ partial class Engine
                 if (rest[k].Upper == "PRIMARY" && rest[k + 1].Upper == "KEY") { rest.RemoveRange(k, 2); break; }
         }
         else result.AddRange(typeTokens);
+        // SQL Server refuses text longer than the column: error 8152.
+        int length = typeTokens.Count == 4 && int.TryParse(typeTokens[2].Text, out int n) ? n : 0;
+        if (length > 0 && (TextTypes.Contains(type) || type is "varbinary" or "binary"))
+            rest.AddRange(Lex("CONSTRAINT [len_" + def[0].Name + "] CHECK (length(" + def[0].Text + ") <= " + length + ")"));
+        if (type.Equals("bit", StringComparison.OrdinalIgnoreCase))
+            rest = rest.Select(x => x.Kind == TokKind.String ? new Tok(TokKind.Number, TypedValue(x, "bit")) : x).ToList();
         result.AddRange(rest);
         if (!collate && !identity && TextTypes.Contains(type)) result.AddRange(Lex("COLLATE NOCASE"));
         return result;
     }
 
-    static List<Tok> CreateTable(List<Tok> t)
+    List<Tok> CreateTable(List<Tok> t)
     {
         int open = t.FindIndex(x => x.Is("("));
         if (open < 0) return t;

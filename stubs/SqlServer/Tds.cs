@@ -379,7 +379,7 @@ class TdsWriter
 
     static readonly string[] DateFormats = { "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-dd'T'HH:mm:ss.FFFFFFF", "yyyy-MM-dd", "yyyyMMdd", "yyyyMMdd HH:mm:ss.FFF", "yyyy-MM-dd HH:mm" };
     public static bool TryDate(string s, out DateTime t) =>
-        DateTime.TryParseExact(s.Trim(), DateFormats, Inv, DateTimeStyles.None, out t);
+        DateTime.TryParseExact(s.Trim(), DateFormats, Inv, DateTimeStyles.None, out t) || DateTime.TryParse(s, Inv, DateTimeStyles.None, out t);
     static DateTime ToDateTime(object v)
     {
         if (v is string s) return TryDate(s, out var t) ? t : DateTime.Parse(s, Inv);
