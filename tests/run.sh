@@ -2,6 +2,7 @@
 # Builds both programs and the tests, then runs every test under Mono in an Xvfb display.
 set -euo pipefail
 cd "$(dirname "$0")/.."
+dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -clp:ErrorsOnly
 dotnet build tests/Tests.csproj -nologo -v q -clp:ErrorsOnly
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 export MONO_IOMAP=all
