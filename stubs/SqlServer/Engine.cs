@@ -39,8 +39,13 @@ partial class Engine : IDisposable
         var c = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = path, Pooling = false, DefaultTimeout = 30 }.ToString());
         c.Open();
         c.CreateFunction("readfile", (string p) => File.ReadAllBytes(LocalPath(p)));
-        c.CreateFunction("tsql_bit", (object v) => v is string s && (s.Equals("True", StringComparison.OrdinalIgnoreCase) || s.Equals("False", StringComparison.OrdinalIgnoreCase)) ? (s.Length == 4 ? 1L : 0L) : v);
-        c.CreateFunction("tsql_dt", (object v) => v is string s && TdsWriter.TryDate(s, out var d) ? d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture) : v);
+        // Text given to bit, datetime and number columns, read as SQL Server reads it.
+        c.CreateFunction("tsql_bit", (object v) => v is string s ? (object)(s.Trim() is "" or "0" || s.Trim().Equals("False", StringComparison.OrdinalIgnoreCase) ? 0L : 1L) : v);
+        c.CreateFunction("tsql_dt", (object v) => v is string s ? (s.Trim() == "" ? "1900-01-01 00:00:00.000" : TdsWriter.TryDate(s, out var d) ? d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture)
+            : throw new InvalidOperationException("Conversion failed when converting date and/or time from character string.")) : v);
+        c.CreateFunction("tsql_num", (object v) => v is string s ? (s.Trim() == "" ? 0L : long.TryParse(s.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out long l) ? l
+            : double.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double x) ? (object)x
+            : throw new InvalidOperationException("Conversion failed when converting the nvarchar value '" + s + "' to a number.")) : v);
         c.CreateFunction("tsql_nbin", (object v) => v == null ? null : v as byte[] ?? Encoding.Unicode.GetBytes(Convert.ToString(v, CultureInfo.InvariantCulture)));
         using (var cmd = c.CreateCommand())
         {
@@ -349,6 +354,10 @@ partial class Engine : IDisposable
             return new TsqlException(207, 16, "Invalid column name '" + x.Groups[1].Value + "'.");
         if ((x = Regex.Match(m, @"Must add values for the following parameters: (@\w+)")).Success)
             return new TsqlException(137, 15, "Must declare the scalar variable \"" + x.Groups[1].Value + "\".");
+        if (m.Contains("Conversion failed when converting date"))
+            return new TsqlException(241, 16, "Conversion failed when converting date and/or time from character string.");
+        if ((x = Regex.Match(m, @"Conversion failed when converting the nvarchar value '.*' to a number\.")).Success)
+            return new TsqlException(245, 16, x.Value);
         if (m.Contains("CHECK constraint failed: len_"))
             return new TsqlException(8152, 16, "String or binary data would be truncated.");
         if (m.Contains("FOREIGN KEY constraint failed") || m.Contains("CHECK constraint failed"))

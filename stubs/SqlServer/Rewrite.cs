@@ -209,15 +209,18 @@ partial class Engine
     }
 
     /// <summary>SQL Server reads 'True'/'False' given to a bit column as 1/0 (here literally, or
-    /// through tsql_bit for a parameter), and text given to a datetime column as a date (tsql_dt
-    /// writes it in the one form that compares right).</summary>
+    /// through tsql_bit for a parameter), text given to a datetime column as a date (tsql_dt
+    /// writes it in the one form that compares right), and text given to a number column as a
+    /// number, '' as 0 (tsql_num).</summary>
     string TypedValue(Tok k, string type)
     {
         string value = k.Kind == TokKind.Word && parameters.TryGetValue(k.Text, out var p) ? p.Name : k.Text;
         if (type == "bit")
             return k.Kind == TokKind.Word ? "tsql_bit(" + value + ")"
                 : value.Equals("'True'", StringComparison.OrdinalIgnoreCase) ? "1" : value.Equals("'False'", StringComparison.OrdinalIgnoreCase) ? "0" : value;
-        return type is "datetime" or "smalldatetime" or "datetime2" or "date" ? "tsql_dt(" + value + ")" : null;
+        if (type is "datetime" or "smalldatetime" or "datetime2" or "date") return "tsql_dt(" + value + ")";
+        return type is "int" or "integer" or "bigint" or "smallint" or "tinyint" or "decimal" or "numeric" or "money" or "smallmoney" or "float" or "real"
+            ? "tsql_num(" + value + ")" : null;
     }
 
     /// <summary>INSERT INTO T (a, b) VALUES (x, y): values given to T's bit and datetime columns.</summary>
@@ -250,6 +253,22 @@ partial class Engine
             case "GETDATE": case "SYSDATETIME": return Now;
             case "SCOPE_IDENTITY": return "last_insert_rowid()";
             case "DB_NAME": return "'" + file.Replace("'", "''") + "'";
+            case "SERVERPROPERTY":
+                return Arg(0).ToLowerInvariant() switch { "'productversion'" => "'13.0.5000.0'", "'edition'" => "'Express Edition (64-bit)'", _ => "NULL" };
+            case "COL_LENGTH":
+            {
+                // Bytes that the column holds at most: -1 for (max), NULL for no such column.
+                ColumnInfo info = null;
+                if (Tables().TryGetValue(Arg(0).Trim('\'', '[', ']'), out var cols)) cols.TryGetValue(Arg(1).Trim('\'', '[', ']'), out info);
+                var c = Column.FromDeclared(info?.Declared);
+                if (c == null) return "NULL";
+                bool unicode = info.Declared.StartsWith("n", StringComparison.OrdinalIgnoreCase);
+                return (c.Kind switch
+                {
+                    Kind.NVarChar or Kind.VarBinary => c.Length < 0 ? -1 : unicode ? c.Length * 2 : c.Length,
+                    Kind.Bit or Kind.TinyInt => 1, Kind.SmallInt => 2, Kind.Int or Kind.Real => 4, Kind.Decimal => 9, _ => 8,
+                }).ToString();
+            }
             case "YEAR": return "CAST(strftime('%Y', " + Arg(0) + ") AS INTEGER)";
             case "MONTH": return "CAST(strftime('%m', " + Arg(0) + ") AS INTEGER)";
             case "DAY": return "CAST(strftime('%d', " + Arg(0) + ") AS INTEGER)";
@@ -338,6 +357,7 @@ partial class Engine
     /// <summary>UPDATE T SET T.a = x FROM T, U WHERE ...: SQLite names the target once and sets bare columns.</summary>
     static List<Tok> FixUpdate(List<Tok> t)
     {
+        if (t.Count < 2) return t;
         t = new List<Tok>(t);
         string target = t[1].Name;
         int set = IndexAtDepth0(t, 2, t.Count, "SET");
