@@ -206,6 +206,7 @@ partial class Engine : IDisposable
             }
             case "UPDATE": t = FixUpdate(t); break;
             case "INSERT": t = FixInsert(t); break;
+            case "DELETE": t = FixTop(t); break;
         }
         Run(t, kw, w, token);
     }

@@ -2,7 +2,9 @@
 // that the program sends (TOP, GETDATE, ISNULL, SCOPE_IDENTITY/@@IDENTITY, IDENTITY(1,1), CAST,
 // CONVERT, DATEADD, YEAR/MONTH/DAY, 'True'/'False' for bit, + on strings, UPDATE ... FROM,
 // OPENROWSET(BULK), INFORMATION_SCHEMA and sys. views), and the SQL types of result columns.
+using System.Globalization;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
 namespace SqlServerStandIn;
@@ -354,9 +356,28 @@ partial class Engine
         return null;
     }
 
+    /// <summary>UPDATE TOP (n) T SET ... WHERE w, DELETE TOP (n) FROM T WHERE w: the first n rows that w finds.</summary>
+    static List<Tok> FixTop(List<Tok> t)
+    {
+        if (t.Count < 4 || t[1].Upper != "TOP" || !t[2].Is("(")) return t;
+        int close = Close(t, 2);
+        var limit = t.GetRange(3, close - 3);
+        t = t.Take(1).Concat(t.Skip(close + 1)).ToList();
+        int tableAt = t[1].Upper == "FROM" ? 2 : 1, where = IndexAtDepth0(t, 0, t.Count, "WHERE");
+        var condition = where < 0 ? new List<Tok>() : t.GetRange(where, t.Count - where);
+        if (where >= 0) t.RemoveRange(where, t.Count - where);
+        t.AddRange(Lex("WHERE rowid IN (SELECT rowid FROM " + t[tableAt].Text));
+        t.AddRange(condition);
+        t.Add(new Tok(TokKind.Word, "LIMIT"));
+        t.AddRange(limit);
+        t.Add(new Tok(TokKind.Punct, ")"));
+        return t;
+    }
+
     /// <summary>UPDATE T SET T.a = x FROM T, U WHERE ...: SQLite names the target once and sets bare columns.</summary>
     static List<Tok> FixUpdate(List<Tok> t)
     {
+        t = FixTop(t);
         if (t.Count < 2) return t;
         t = new List<Tok>(t);
         string target = t[1].Name;
@@ -420,12 +441,15 @@ partial class Engine
                 if (i + 1 < def.Count && def[i + 1].Is("(")) i = Close(def, i + 1);
             }
             else if (def[i].Upper is "CLUSTERED" or "NONCLUSTERED" or "ROWGUIDCOL" or "SPARSE") { }
+            else if (def[i].Is("-") && i > 0 && def[i - 1].Upper == "DEFAULT" && i + 1 < def.Count && def[i + 1].Kind == TokKind.Number) rest.Add(new Tok(TokKind.Number, "-" + def[++i].Text));
             else if (def[i].Upper == "COLLATE") { collate = true; rest.Add(def[i]); rest.Add(new Tok(TokKind.Word, "NOCASE")); i++; }
             else rest.Add(def[i]);
         }
         if (identity)
         {
-            result.AddRange(Lex("integer PRIMARY KEY AUTOINCREMENT"));
+            // SQLite's autoincrementing key is "integer"; the comment keeps the declared type in sqlite_master.
+            result.Add(new Tok(TokKind.Word, "integer /*" + (type == "" ? "int" : type) + "*/"));
+            result.AddRange(Lex("PRIMARY KEY AUTOINCREMENT"));
             for (int k = 0; k + 1 < rest.Count; k++)
                 if (rest[k].Upper == "PRIMARY" && rest[k + 1].Upper == "KEY") { rest.RemoveRange(k, 2); break; }
         }
@@ -434,8 +458,11 @@ partial class Engine
         int length = typeTokens.Count == 4 && int.TryParse(typeTokens[2].Text, out int n) ? n : 0;
         if (length > 0 && (TextTypes.Contains(type) || type is "varbinary" or "binary"))
             rest.AddRange(Lex("CONSTRAINT [len_" + def[0].Name + "] CHECK (length(" + def[0].Text + ") <= " + length + ")"));
-        if (type.Equals("bit", StringComparison.OrdinalIgnoreCase))
-            rest = rest.Select(x => x.Kind == TokKind.String ? new Tok(TokKind.Number, TypedValue(x, "bit")) : x).ToList();
+        // Defaults in the form that the column's values take.
+        string kind = type.ToLowerInvariant();
+        if (kind == "bit" || kind.Contains("date"))
+            rest = rest.Select(x => x.Kind != TokKind.String ? x : kind == "bit" ? new Tok(TokKind.Number, TypedValue(x, "bit"))
+                : TdsWriter.TryDate(x.Text.Trim('\''), out var d) ? new Tok(TokKind.String, "'" + d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'") : x).ToList();
         result.AddRange(rest);
         if (!collate && !identity && TextTypes.Contains(type)) result.AddRange(Lex("COLLATE NOCASE"));
         return result;
@@ -503,13 +530,15 @@ partial class Engine
         var tables = new Dictionary<string, Dictionary<string, ColumnInfo>>(StringComparer.OrdinalIgnoreCase);
         using var cmd = conn.CreateCommand();
         cmd.Transaction = tx;
-        cmd.CommandText = "SELECT m.name, p.name, p.type, p.pk, m.sql LIKE '%AUTOINCREMENT%' FROM sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type = 'table'";
+        cmd.CommandText = "SELECT m.name, p.name, p.type, p.pk, m.sql FROM sqlite_master m JOIN pragma_table_info(m.name) p WHERE m.type = 'table'";
         using (var r = cmd.ExecuteReader())
             while (r.Read())
             {
                 if (!tables.TryGetValue(r.GetString(0), out var columns))
                     tables[r.GetString(0)] = columns = new Dictionary<string, ColumnInfo>(StringComparer.OrdinalIgnoreCase);
-                columns[r.GetString(1)] = new ColumnInfo { Name = r.GetString(1), Declared = r.GetString(2), Key = r.GetInt64(3) > 0, Identity = r.GetInt64(3) > 0 && r.GetBoolean(4) && r.GetString(2).Equals("integer", StringComparison.OrdinalIgnoreCase) };
+                var c = columns[r.GetString(1)] = new ColumnInfo { Name = r.GetString(1), Declared = r.GetString(2), Key = r.GetInt64(3) > 0 };
+                var identity = Regex.Match(r.GetString(4), @"\b" + Regex.Escape(c.Name) + @"\]?\s+integer\s+/\*(\w+)\*/\s+PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
+                if (identity.Success) { c.Identity = true; c.Declared = identity.Groups[1].Value; }
             }
         schemaVersion = version;
         return schema = tables;
