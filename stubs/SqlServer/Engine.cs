@@ -20,7 +20,8 @@ partial class Engine : IDisposable
     bool fmtOnly, browse, noCount;
     Dictionary<string, Param> parameters = new Dictionary<string, Param>(StringComparer.OrdinalIgnoreCase);
 
-    public string DatabaseName => file;
+    /// <summary>SQL Server names an attached database by its file's path.</summary>
+    public string DatabaseName => file.Length <= 128 ? file : Path.GetFileName(file);
 
     public Engine(string path, string login, string schemaFile)
     {
@@ -29,6 +30,7 @@ partial class Engine : IDisposable
         lock (createLock)
         {
             bool create = !File.Exists(file);
+            if (create) Directory.CreateDirectory(Path.GetDirectoryName(file));
             conn = Open(file);
             if (create) CreateFromSchema(schemaFile);
         }
@@ -89,7 +91,7 @@ partial class Engine : IDisposable
     // ---- requests ----
 
     /// <summary>Runs a batch (or sp_executesql's statement) and writes its results.</summary>
-    public void RunBatch(string text, List<Param> prms, TdsWriter w, bool rpc)
+    public void RunBatch(string text, List<Param> prms, TdsWriter w, bool rpc, Action outputs = null)
     {
         parameters = new Dictionary<string, Param>(StringComparer.OrdinalIgnoreCase);
         foreach (var p in prms ?? new List<Param>()) parameters[p.Name] = p;
@@ -109,6 +111,7 @@ partial class Engine : IDisposable
         if (rpc)
         {
             w.Byte(0x79); w.Int(failed ? -6 : 0);
+            outputs?.Invoke();
             w.Done(TdsWriter.DONEPROC, (ushort)(failed ? 0x02 : 0), 0, 0);
         }
         else if (w.Length == before) w.Done(TdsWriter.DONE, 0, 0, 0);

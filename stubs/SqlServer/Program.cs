@@ -56,6 +56,7 @@ class Session
     int packetSize = 4096;
     Engine engine;
     string login = "";
+    readonly Dictionary<int, string> prepared = new Dictionary<int, string>();
 
     public Session(TcpClient client, int spid)
     {
@@ -227,6 +228,17 @@ class Session
                 string text = Convert.ToString(parameters[0].Value);
                 engine.RunBatch(text, parameters.Skip(2).ToList(), w, true);
             }
+            else if (name == "#13" && parameters.Count >= 3)
+            {
+                // sp_prepexec (SqlCommand.Prepare): the statement gets a handle, returned as an output value.
+                int handle = prepared.Count + 1;
+                prepared[handle] = Convert.ToString(parameters[2].Value);
+                engine.RunBatch(prepared[handle], parameters.Skip(3).ToList(), w, true, () => w.ReturnValue(parameters[0].Name, handle));
+            }
+            else if (name == "#12" && parameters.Count >= 1 && prepared.TryGetValue(Convert.ToInt32(parameters[0].Value), out string statement))
+                engine.RunBatch(statement, parameters.Skip(1).ToList(), w, true); // sp_execute
+            else if (name == "#15")
+                engine.RunBatch("", null, w, true); // sp_unprepare
             else if (name.StartsWith("#"))
             {
                 w.Error(2812, 62, 16, "Could not find stored procedure with id " + name.Substring(1) + ".", 1);

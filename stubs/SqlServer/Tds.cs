@@ -222,6 +222,13 @@ class TdsWriter
         Bytes(t.ToArray());
     }
 
+    /// <summary>RETURNVALUE of an int output parameter.</summary>
+    public void ReturnValue(string name, int value)
+    {
+        Byte(0xAC); UShort(0); BVarChar(name); Byte(0x01); Int(0); UShort(0x09);
+        Byte(0x26); Byte(4); Byte(4); Int(value);
+    }
+
     public void EnvChange(byte type, string newValue, string oldValue)
     {
         var t = new TdsWriter();
