@@ -51,7 +51,7 @@ partial class Engine : IDisposable
         c.CreateFunction("tsql_nbin", (object v) => v == null ? null : v as byte[] ?? Encoding.Unicode.GetBytes(Convert.ToString(v, CultureInfo.InvariantCulture)));
         using (var cmd = c.CreateCommand())
         {
-            cmd.CommandText = "PRAGMA journal_mode = WAL; PRAGMA busy_timeout = 30000;";
+            cmd.CommandText = "PRAGMA busy_timeout = 30000;";
             cmd.ExecuteNonQuery();
         }
         return c;
@@ -199,7 +199,7 @@ partial class Engine : IDisposable
             {
                 // Added columns are added; constraints and changed column types are not kept by SQLite.
                 int add = t.FindIndex(x => x.Upper == "ADD");
-                if (add < 0 || t.Any(x => x.Upper is "CONSTRAINT" or "CHECK" or "NOCHECK")) { Done(); return; }
+                if (add < 0 || t[add + 1].Upper is "CONSTRAINT" or "PRIMARY" or "FOREIGN" or "UNIQUE" or "CHECK" || t[add - 1].Upper is "CHECK" or "NOCHECK") { Done(); return; }
                 foreach (var (from, to) in Items(t, add + 1, t.Count))
                 {
                     var def = ColumnDefinition(t.GetRange(from, to - from), out _);
@@ -242,10 +242,13 @@ partial class Engine : IDisposable
                     reader.GetValues(values);
                     rows.Add(values);
                 }
+                // Written whole or not at all, so that a value that can't be sent leaves no half result.
                 var columns = Describe(reader, t, rows);
-                w.ColMetadata(columns);
-                if (browse) w.BrowseInfo(columns);
-                foreach (var row in rows) w.Row(columns, row);
+                var result = new TdsWriter();
+                result.ColMetadata(columns);
+                if (browse) result.BrowseInfo(columns);
+                foreach (var row in rows) result.Row(columns, row);
+                w.Bytes(result.ToArray());
                 w.Done(token, (ushort)(noCount ? 0x01 : 0x11), SelectCmd, rows.Count);
             }
         }
@@ -270,20 +273,16 @@ partial class Engine : IDisposable
         if (t[1].Upper != "DATABASE" || disk < 0 || disk + 2 >= t.Count)
             throw new TsqlException(3013, 16, t[0].Upper + " " + t[1].Upper + " is not supported here: only DATABASE to or from DISK.");
         string target = LocalPath(Value(t[disk + 2]));
-        if (t[0].Upper == "BACKUP")
+        bool backup = t[0].Upper == "BACKUP";
+        if (backup ? !Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(target))) : !File.Exists(target))
+            throw new TsqlException(3201, 16, "Cannot open backup device '" + target + "'. Operating system error " + (backup ? "3(The system cannot find the path specified.)." : "2(The system cannot find the file specified.)."));
+        var other = new SqliteConnectionStringBuilder { DataSource = target, Pooling = false, Mode = backup ? SqliteOpenMode.ReadWriteCreate : SqliteOpenMode.ReadOnly }.ToString();
+        using (var copy = new SqliteConnection(other))
         {
-            using var destination = new SqliteConnection("Data Source=" + target + ";Pooling=False");
-            conn.BackupDatabase(destination);
+            copy.Open();
+            if (backup) conn.BackupDatabase(copy); else copy.BackupDatabase(conn);
         }
-        else
-        {
-            if (!File.Exists(target))
-                throw new TsqlException(3201, 16, "Cannot open backup device '" + target + "'. Operating system error 2(The system cannot find the file specified.).");
-            using var source = new SqliteConnection("Data Source=" + target + ";Mode=ReadOnly;Pooling=False");
-            source.Open();
-            source.BackupDatabase(conn);
-            schema = null;
-        }
+        schema = null;
         long pages = Scalar("PRAGMA page_count") is long n ? n : 0;
         w.Error(t[0].Upper == "BACKUP" ? 4035 : 4037, 1, 0, "Processed " + pages + " pages for database '" + file + "', file '" + target + "'.", 1, info: true);
         w.Done(token, 0x01, 0, 0);
