@@ -197,17 +197,20 @@ partial class Engine
     {
         if (i - 2 < from || t[i - 1].Kind != TokKind.Punct || !(t[i - 1].Text is "=" or "<>" or "!=" or "<" or ">" or "<=" or ">=") || !t[i - 2].IsName) return null;
         string table = i - 4 >= from && t[i - 3].Is(".") ? t[i - 4].Name : null;
-        string type = DeclaredType(table, t[i - 2].Name);
+        string type = DeclaredType(table, t[i - 2].Name, t);
         return type == "bit" && !(t[i - 1].Text is "=" or "<>" or "!=") ? null : type;
     }
 
-    string DeclaredType(string table, string column)
+    /// <summary>A column's declared type name: in the table named, else in the tables that the
+    /// statement names (or any table) when they agree on it.</summary>
+    string DeclaredType(string table, string column, List<Tok> statement = null)
     {
         var tables = Tables();
         string Type(Dictionary<string, ColumnInfo> cols) => cols.TryGetValue(column, out var c) ? c.Declared.ToLowerInvariant().Split('(')[0].Trim() : null;
         if (table != null && tables.TryGetValue(table, out var own)) return Type(own);
-        var types = tables.Values.Select(Type).Where(x => x != null).Distinct().ToList();
-        return types.Count == 1 ? types[0] : types.Contains("bit") ? "bit" : null;
+        var named = statement?.Where(x => x.IsName && tables.ContainsKey(x.Name)).Select(x => tables[x.Name]).Distinct().ToList();
+        var types = (named?.Count > 0 ? named : tables.Values.ToList()).Select(Type).Where(x => x != null).Distinct().ToList();
+        return types.Count == 1 ? types[0] : null;
     }
 
     /// <summary>SQL Server reads 'True'/'False' given to a bit column as 1/0 (here literally, or
