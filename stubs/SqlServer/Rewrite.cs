@@ -25,6 +25,7 @@ partial class Engine
     class ColumnInfo { public string Name, Declared; public bool Key, Identity; }
 
     Dictionary<string, Dictionary<string, ColumnInfo>> schema;
+    readonly Dictionary<string, (string, string)[]> origins = new Dictionary<string, (string, string)[]>();
     long schemaVersion = -1;
 
     // ---- tokens ----
@@ -559,13 +560,22 @@ partial class Engine
     /// else the type that the select list's expression has in SQL Server, else one fitting its values.</summary>
     List<Column> Describe(SqliteDataReader reader, List<Tok> t, List<object[]> rows)
     {
-        System.Data.DataTable info = null;
-        try { info = reader.GetSchemaTable(); } catch (Exception) { }
+        // The table column behind each result column, asked of SQLite once per statement text and schema.
+        Tables();
+        string key = schemaVersion + ":" + reader.FieldCount + ":" + string.Join(" ", t.Select(x => x.Text));
+        if (!origins.TryGetValue(key, out var origin))
+        {
+            System.Data.DataTable info = null;
+            try { info = reader.GetSchemaTable(); } catch (Exception) { }
+            origin = Enumerable.Range(0, reader.FieldCount).Select(i => (info?.Rows[i]["BaseTableName"] as string, info?.Rows[i]["BaseColumnName"] as string)).ToArray();
+            if (origins.Count > 2000) origins.Clear();
+            origins[key] = origin;
+        }
         var items = SelectList(t, reader.FieldCount);
         var columns = new List<Column>();
         for (int i = 0; i < reader.FieldCount; i++)
         {
-            string baseTable = info?.Rows[i]["BaseTableName"] as string, baseColumn = info?.Rows[i]["BaseColumnName"] as string;
+            var (baseTable, baseColumn) = origin[i];
             var source = string.IsNullOrEmpty(baseTable) || string.IsNullOrEmpty(baseColumn) ? null : Lookup(baseTable, baseColumn);
             var c = Column.FromDeclared(source?.Declared) ?? (items != null ? Expression(t, items[i]) : null) ?? Infer(rows, i);
             c.Name = reader.GetName(i);
