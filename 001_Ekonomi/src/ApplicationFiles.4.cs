@@ -3,9 +3,7 @@ using System.Data.SqlClient;
 using System.Net.Mail;
 using System.Management;
 using System.Text.RegularExpressions;
-using EEm;
 using Ekonomi;
-using EE;
 using System.Management.Instrumentation;
 
 namespace Ekonomi
