@@ -10,8 +10,6 @@ using System.Drawing.Printing;
 using System.Management;
 using System.Net;
 using System.Text;
-using EEcf;
-using EEp;
 using ZXing;
 using ZXing.Common;
 using ZXing.QrCode;

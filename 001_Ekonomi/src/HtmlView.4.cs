@@ -1,12 +1,7 @@
 using System;
 using System.Web;
 using System.Windows.Forms;
-using EeMasterDocumentLevel;
-using EeTools;
-using EeConstants;
-using EeDatabaseAccessLayer;
 using System.Data.SqlClient;
-using EeDatabaseLayer;
 using BarcodeLib;
 using System.Security.Cryptography;
 using System.Security.Policy;

@@ -20,9 +20,6 @@ using System.IO.Compression;
 using xZXing = global::ZXing;
 using BarcodeLib;
 using Microsoft.Win32;
-using EE;
-using EEm;
-using EEp;
 
 namespace Ekonomi
 {
