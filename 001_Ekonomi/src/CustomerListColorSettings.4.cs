@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using Ekonomi.Properties;
 using System.Web;
 
 namespace Ekonomi
