@@ -22,7 +22,6 @@ using System.Security.Principal;
 using System.DirectoryServices;
 using System.DirectoryServices.ActiveDirectory;
 // For create/read/write easy text files
-using WindowsApplication1;
 // For XML
 using System.Xml.XPath;
 // For looking up current IP addresses
@@ -32,13 +31,11 @@ using System.Net.Sockets;
 using System.Net.Mail; // To send e-mail message / files
 using System.Web.UI;
 using System.Web.Mail;
-using System.Windows.Automation; // To send Automation message..
 // for Animation
 using System.Drawing.Imaging;
 
 // BarcodeLib
 using BarcodeLib;
-using BarcodeLib.Symbology;
 
 // ZXing
 using ZXing;
@@ -47,7 +44,6 @@ using ZXing.QrCode;
 using ZXing.Datamatrix;
 using ZXing.Datamatrix.Encoder;
 using ZXing.Common;
-using ZXing.Windows.Compatibility;
 using ZXing.PDF417;
 
 // For opening files with associated program
