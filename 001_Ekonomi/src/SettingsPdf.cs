@@ -1,7 +1,6 @@
 // coding: utf-8
 
 namespace Ekonomi {
-    using EE;
     using System;
     using System.Data.SqlClient;
     using System.Drawing;
@@ -24,9 +23,6 @@ namespace Ekonomi {
     using System.ComponentModel;
     using System.Security.Principal;
     using System.Security.AccessControl;
-    using eekm = EE.KeyManagerTable;
-    using eefl = EE.FunctionLibrary;
-    using ees = EE.Settings;
 
     public partial class SettingsPdf : Form {
         /// <summary>
@@ -711,7 +707,6 @@ namespace Ekonomi {
             this.Text = "Pdf inställningar";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SettingsPdf_FormClosing);
             this.Load += new System.EventHandler(this.SettingsPdf_Load);
-            this.VisibleChanged += new System.EventHandler(this.SettingsPdf_VisibleChanged);
             this.ResumeLayout(false);
             this.PerformLayout();
 
