@@ -9,7 +9,6 @@ using System.Net.Mail;
 using System.Net.Sockets;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
-using EEpdf;
 using System.IO.Compression;
 using ZXing.Common;
 

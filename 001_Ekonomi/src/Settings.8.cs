@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Drawing.Printing;
 using Microsoft.Win32;
-using EE;
 
 namespace Ekonomi
 {
