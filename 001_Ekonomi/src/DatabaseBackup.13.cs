@@ -13,7 +13,6 @@ using System.Management;
 using System.Security; 
 using System.Security.Cryptography; 
 using System.Security.Cryptography.X509Certificates; 
-using EE;
 
 namespace Ekonomi
 {

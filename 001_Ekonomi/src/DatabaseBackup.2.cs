@@ -12,7 +12,6 @@ using System.Security.Cryptography.X509Certificates;
 
 using System.Web;
 using System.Net.Mail;
-using EE;
 using System.Security.Principal;
 
 namespace Ekonomi

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Data;
 using System.Data.SqlClient;
-using EEcf;
 
 namespace Ekonomi
 {

@@ -1,4 +1,3 @@
-using Ekonomi.Keys;
 
 namespace Ekonomi
 {

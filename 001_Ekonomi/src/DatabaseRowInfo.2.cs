@@ -14,9 +14,6 @@ using System.Management.Instrumentation;
 using System.Net.Mail;
 
 
-using EEp.DevicesType;
-using EEp.EEsqlCommands;
-using EEm.EEr;
 using BarcodeLib;
 using ZXing;
 

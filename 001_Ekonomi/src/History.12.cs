@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
-using EE.Properties;
-using EE_BL;
 using Microsoft.Win32;
 
 namespace Ekonomi

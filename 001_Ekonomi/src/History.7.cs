@@ -17,7 +17,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml.Schema;
 using System.Xml.Xsl;
 using Microsoft.Win32;
-using System.Web.DataVisualization.Charting;
 
 namespace Ekonomi {
    public partial class History : Form {

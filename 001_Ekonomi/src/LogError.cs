@@ -1,4 +1,3 @@
-using EEm;
 
 namespace Ekonomi
 {

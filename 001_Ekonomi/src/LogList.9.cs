@@ -11,12 +11,8 @@ namespace Ekonomi
 	using System.IO;
 	using System.Security.Cryptography;
 	using System.Globalization;
-	using zxing;
-	using zxing.common;
-	using zxing.qrcode;
 	using System.Security.Principal;
 	using System.Web;
-	using zxing.datamatrix;
 	using System.Linq;
 
 

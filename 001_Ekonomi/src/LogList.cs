@@ -1,4 +1,3 @@
-using Ekonomi.Datasource.Document;
 using System;
 using System.Data.SqlClient;
 using System.Drawing;

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.IO;
 using BarcodeLib;
-using EEp;
 namespace Ekonomi
 {
     public partial class LogTransaction : Form

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Management;
 using System.Management.Instrumentation;
 using System.Windows.Forms;
-using Ekonomi.Properties;
 using BarcodeLib;
 using System.Windows.Forms.DataVisualization;
 using System.Windows.Forms.DataVisualization.Charting;

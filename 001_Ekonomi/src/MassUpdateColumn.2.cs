@@ -1,8 +1,5 @@
 namespace Ekonomi
 {
-    using EEcf;
-    using EEm;
-    using EEp;
     using System;
     using System.IO;
     using System.Runtime.InteropServices;

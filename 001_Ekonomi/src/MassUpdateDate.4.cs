@@ -1,4 +1,3 @@
-using EE;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Windows.Forms;

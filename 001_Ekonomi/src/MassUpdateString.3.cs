@@ -1,4 +1,3 @@
-using EEp;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

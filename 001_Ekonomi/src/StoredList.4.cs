@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using EE;
 using System.Windows;
 using System.Drawing.Printing;
 using System.Drawing.Drawing2D;
