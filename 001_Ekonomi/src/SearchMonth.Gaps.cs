@@ -18,6 +18,8 @@ namespace Ekonomi
         public SearchMonth()
         {
             InitializeComponent();
+            // Dispose disposes timerWait, which no piece creates.
+            timerWait = new System.Windows.Forms.Timer();
         }
 
         /// <summary>
