@@ -1,0 +1,413 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    /// <summary>
+    /// The designer, fields and helpers that the other pieces of MassUpdateString use and that stand in no
+    /// piece of the first commit; the fields have the type and start value they have in the
+    /// other forms.
+    /// </summary>
+    public partial class MassUpdateString : Form
+    {
+        public MassUpdateString()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.label = new System.Windows.Forms.Label();
+            this.checkBoxAdd = new System.Windows.Forms.CheckBox();
+            this.checkBoxAddition = new System.Windows.Forms.CheckBox();
+            this.checkBoxMultiply = new System.Windows.Forms.CheckBox();
+            this.checkBoxDivide = new System.Windows.Forms.CheckBox();
+            this.checkBoxReplace = new System.Windows.Forms.CheckBox();
+            this.timerWait = new System.Windows.Forms.Timer();
+            this.toolTipListView = new System.Windows.Forms.ToolTip();
+            this.textBox = new System.Windows.Forms.TextBox();
+            this.textBoxReplace = new System.Windows.Forms.TextBox();
+            this.buttonCancel = new System.Windows.Forms.Button();
+            this.buttonOK = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // label
+            this.label.Location = new System.Drawing.Point(12, 12);
+            this.label.Size = new System.Drawing.Size(300, 23);
+            this.label.Name = "label";
+            // checkBoxAdd
+            this.checkBoxAdd.Location = new System.Drawing.Point(12, 41);
+            this.checkBoxAdd.Size = new System.Drawing.Size(300, 23);
+            this.checkBoxAdd.Name = "checkBoxAdd";
+            // checkBoxAddition
+            this.checkBoxAddition.Location = new System.Drawing.Point(12, 70);
+            this.checkBoxAddition.Size = new System.Drawing.Size(300, 23);
+            this.checkBoxAddition.Name = "checkBoxAddition";
+            // checkBoxMultiply
+            this.checkBoxMultiply.Location = new System.Drawing.Point(12, 99);
+            this.checkBoxMultiply.Size = new System.Drawing.Size(300, 23);
+            this.checkBoxMultiply.Name = "checkBoxMultiply";
+            // checkBoxDivide
+            this.checkBoxDivide.Location = new System.Drawing.Point(12, 128);
+            this.checkBoxDivide.Size = new System.Drawing.Size(300, 23);
+            this.checkBoxDivide.Name = "checkBoxDivide";
+            // checkBoxReplace
+            this.checkBoxReplace.Location = new System.Drawing.Point(12, 157);
+            this.checkBoxReplace.Size = new System.Drawing.Size(300, 23);
+            this.checkBoxReplace.Name = "checkBoxReplace";
+            // timerWait
+            // toolTipListView
+            // textBox
+            this.textBox.Location = new System.Drawing.Point(12, 186);
+            this.textBox.Size = new System.Drawing.Size(300, 23);
+            this.textBox.Name = "textBox";
+            // textBoxReplace
+            this.textBoxReplace.Location = new System.Drawing.Point(12, 215);
+            this.textBoxReplace.Size = new System.Drawing.Size(300, 23);
+            this.textBoxReplace.Name = "textBoxReplace";
+            // buttonCancel
+            this.buttonCancel.Location = new System.Drawing.Point(12, 244);
+            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Click += this.buttonCancel_Click;
+            // buttonOK
+            this.buttonOK.Location = new System.Drawing.Point(93, 244);
+            this.buttonOK.Size = new System.Drawing.Size(75, 23);
+            this.buttonOK.Name = "buttonOK";
+            // MassUpdateString
+            this.ClientSize = new System.Drawing.Size(324, 279);
+            this.Controls.Add(this.label);
+            this.Controls.Add(this.checkBoxAdd);
+            this.Controls.Add(this.checkBoxAddition);
+            this.Controls.Add(this.checkBoxMultiply);
+            this.Controls.Add(this.checkBoxDivide);
+            this.Controls.Add(this.checkBoxReplace);
+            this.Controls.Add(this.textBox);
+            this.Controls.Add(this.textBoxReplace);
+            this.Controls.Add(this.buttonCancel);
+            this.Controls.Add(this.buttonOK);
+            this.Name = "MassUpdateString";
+            this.Load += this.MassUpdateString_Load;
+            this.FormClosing += this.MassUpdateString_FormClosing;
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        /// <summary>
+        /// Hides the form, so that its owner can show the same instance again.
+        /// </summary>
+        public void CloseForm()
+        {
+            formOpen = false;
+            this.Visible = false;
+        }
+
+        /// <summary>
+        /// Formats a price as the named currency of the settings shows it: with its number of
+        /// decimals and, when round is true, rounded to its Round step (up or down where RoundUp or
+        /// RoundDown is set); showCurrency adds its abbreviation before or after (Suffix). An
+        /// unknown currency formats with two decimals.
+        /// </summary>
+        private string ConvertToPrice(string currencyName, string price, bool round, bool showCurrency)
+        {
+            double value;
+            if (!double.TryParse((price ?? "").Replace(",", ".").Replace(" ", ""), NumberStyles.Any, CultureInfo.InvariantCulture, out value))
+            {
+                value = 0;
+            }
+            Currencies found = null;
+            if (currency != null)
+            {
+                foreach (Currencies c in currency)
+                {
+                    if (c != null && (c.Name == currencyName || c.Abbreviation == currencyName || c.International == currencyName))
+                    {
+                        found = c;
+                        break;
+                    }
+                }
+            }
+            int decimals = found == null ? 2 : Math.Max((int)found.Decimals, 0);
+            if (round && found != null && found.Round > 0)
+            {
+                double steps = value / found.Round;
+                steps = found.RoundUp ? Math.Ceiling(steps) : found.RoundDown ? Math.Floor(steps) : Math.Round(steps, MidpointRounding.AwayFromZero);
+                value = steps * found.Round;
+            }
+            string text = Math.Round(value, decimals, MidpointRounding.AwayFromZero).ToString("F" + decimals);
+            if (showCurrency && found != null)
+            {
+                text = found.Suffix ? text + " " + found.Abbreviation : found.Abbreviation + " " + text;
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// Disposes the designer's component container, when there is one.
+        /// </summary>
+        private void DisposeComponents()
+        {
+            if (components != null)
+                components.Dispose();
+        }
+
+        /// <summary>
+        /// The caption of a message box, picked from its text: a question (ending in "?") gets
+        /// strStandard_QuestionMessage, any other text strStandard_Message.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+
+        /// <summary>
+        /// The language code the wording branches test ("en", "no", "de", "fi"; any other gives
+        /// Swedish), taken from the user's UI culture; Norwegian Bokmål and Nynorsk count as "no".
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            string language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            return language == "nb" || language == "nn" ? "no" : language;
+        }
+
+        /// <summary>
+        /// Returns the digits of the text in their order; every other character is dropped.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            string numbers = "";
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    numbers += c;
+                }
+            }
+            return numbers;
+        }
+
+        /// <summary>
+        /// The common parameters are declared once, on the first load.
+        /// </summary>
+        private void MassUpdateString_Load(object sender, EventArgs e)
+        {
+            if (!this.boolLoadFinished)
+            {
+                boolLoadFinished = true;
+                DeclareCommonParameters();
+            }
+        }
+
+        /// <summary>
+        /// The form is only hidden, so that its owner can show the same instance again.
+        /// </summary>
+        private void MassUpdateString_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            CloseForm();
+        }
+
+        private void buttonCancel_Click(object sender, EventArgs e)
+        {
+            CloseForm();
+        }
+
+        public System.Windows.Forms.Label label;
+        public System.Windows.Forms.CheckBox checkBoxAdd;
+        public System.Windows.Forms.CheckBox checkBoxAddition;
+        public System.Windows.Forms.CheckBox checkBoxMultiply;
+        public System.Windows.Forms.CheckBox checkBoxDivide;
+        public System.Windows.Forms.CheckBox checkBoxReplace;
+        private System.Windows.Forms.Timer timerWait;
+        private System.Windows.Forms.ToolTip toolTipListView;
+        public System.Windows.Forms.TextBox textBox;
+        public System.Windows.Forms.TextBox textBoxReplace;
+        private System.Windows.Forms.Button buttonCancel;
+        public System.Windows.Forms.Button buttonOK;
+        public string strDecimal;
+        private bool ocrUse;
+        private short ocrCustomerNumberOrder;
+        private short ocrBillNumberOrder;
+        private short ocrOrganisationNumberOrder;
+        private short minimumOcrNumber;
+        private string fillOcrNumber;
+        private short maximumOcrNumber;
+        public string selectedLanguage;
+        public string mainDirectory;
+        private bool useAdvancedFileSettings;
+        private string fileNameFileSettings;
+        private short maxSaveAttempts;
+        private string binDirectory;
+        private short timeBetweenSaveLoad;
+        public Color colorChangedText;
+        public double autoScaleRatioX;
+        public double autoScaleRatioY;
+        private string strStandard_Message;
+        private string thisProgramName;
+        private string saveFileNameBill;
+        private string saveFileNameBillRemind;
+        private string saveFileNameCreditBill;
+        private string saveFilePathBill;
+        private string saveFilePathBillRemind;
+        private string saveFilePathCreditBill;
+        private string saveFileNameDocumentCustomer;
+        private string saveFileNameDocumentAgreement;
+        private string saveFileNameDocumentCancel;
+        private string thisProgramVersion;
+        private string saveFilePathDocumentCustomer;
+        private string saveFilePathDocumentAgreement;
+        private string saveFilePathDocumentCancel;
+        private string saveFileNameOffer;
+        private string saveFilePathOffer;
+        private string pdfUserPassword;
+        private string pdfOwnerPassword;
+        private string pdfTitle;
+        private string pdfAuthor;
+        private string pdfSubject;
+        private string pdfKeywords;
+        private string sqlOrderResults;
+        private string emailSmptServer;
+        private string emailPort;
+        private string emailPickupDirectoryLocation;
+        private string emailFileName;
+        private string emailUsername;
+        private string emailPassword;
+        private string cultureName;
+        public string noteFileFolder;
+        public string customerFileFolder;
+        public string saveFileNameTextDocument;
+        public string saveFilePathTextDocument;
+        private string strStandard_CustomerName;
+        private string strStandard_CustomerNumber;
+        private string strStandard_OrgNr;
+        private string strStandard_Order;
+        private string strStandard_OrderAgreement;
+        private string strStandard_OrderService;
+        private string strStandard_OrderFee;
+        private string strStandard_Bill;
+        private string strStandard_BillRemind;
+        private string strStandard_CreditBill;
+        private string strStandard_Payment;
+        private string strStandard_Customer;
+        private string strStandard_OCRfile;
+        private string strStandard_All;
+        private string strStandard_Yes;
+        private string strStandard_No;
+        private string strStandard_UnknownFormat;
+        private string strStandard_ErrorMessage;
+        private string strStandard_QuestionMessage;
+        private string strStandard_CouldNotFindAny;
+        private string strStandard_ThatMatchesCriteria;
+        private string strStandard_Bills;
+        private string strStandard_BillReminds;
+        private string strStandard_CreditBills;
+        private string strStandard_Document;
+        private string strStandard_Documents;
+        private string strStandard_DocumentAgreement;
+        private string strStandard_DocumentsAgreement;
+        private string strStandard_DocumentCustomer;
+        private string strStandard_DocumentsCustomer;
+        private string strStandard_DocumentCancel;
+        private DateTime thisProgramVersionDate;
+        private string strStandard_DocumentsCancel;
+        private string strStandard_Offer;
+        private string strStandard_Offers;
+        private string strStandard_Template;
+        private string strStandard_TemplateService;
+        private string strStandard_TemplateAgreement;
+        private string strStandard_TemplateFee;
+        private string strStandard_CancelConfirm;
+        private string strStandard_Ticket;
+        private string strStandard_Tickets;
+        private string strStandard_Note;
+        private string strStandard_TableNote;
+        private string strStandard_Email;
+        private string strStandard_EmailTemplate;
+        private string strStandard_NewName;
+        private string strStandard_Search;
+        private string strStandard_PrimaryConnection;
+        private string strStandard_Company;
+        private string strStandard_OurReference;
+        private string strStandard_YourReference;
+        private string strStandard_Verification;
+        private string strStandard_SearchString;
+        private string strStandard_Terminated;
+        private string strStandard_StockTransaction;
+        private string strStandard_Custom;
+        private string strStandard_Files;
+        private string strStandard_TextDocument;
+        private string strStandard_PrintedFile;
+        private string strStandard_StoredFileDatabase;
+        private string strStandard_StoredFileDirectory;
+        private string strStandard_CreatedFiles;
+        private string strStandard_None;
+        private bool releaseVersion;
+        private string serverKey;
+        private string serverPipe;
+        private string userDefinedServerKey;
+        private string formDirectory;
+        private string tempDirectory;
+        private string serverDirectory;
+        private string resourcesDirectory;
+        private string exeDirectory;
+        private string databaseDirectory;
+        private string backupDirectory;
+        private string templateDirectory;
+        private string webDirectory;
+        private short maxLoadAttempts;
+        private MainDatabaseTables[] mainDatabaseTable;
+        public Color colorSavedText;
+        public Color colorInvalidText;
+        private bool boolLocalServer;
+        private string currentServer;
+        private string currentConnectionName;
+        private string currentUserName;
+        private string currentUserPassword;
+        private bool boolTcpClient;
+        private string currentTcpIPAdress;
+        private int currentTcpPort;
+        private string strHistorySqlQuery;
+        public short connectionAttempt;
+        public short maxConnectionAttempt;
+        private string fileNameFileUsers;
+        private string localIpAddress;
+        private string localMachineName;
+        private string localUserName;
+        private CultureInfo cultureSql;
+        public double MaxValue;
+        public double MinValue;
+        public double autoScaleExtraX;
+        public double autoScaleExtraY;
+        public bool boolLoadFinished;
+        public short licenseType;
+        public short showToolTipListView;
+        private bool formOpen;
+        public Currencies[] currency;
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Empties the value and the replacement text and clears the choices, before Form1 shows
+        /// the form for another column.
+        /// </summary>
+        public void ResetValues()
+        {
+            textBox.Text = "";
+            textBoxReplace.Text = "";
+            checkBoxAdd.Checked = false;
+            checkBoxAddition.Checked = false;
+            checkBoxMultiply.Checked = false;
+            checkBoxDivide.Checked = false;
+            checkBoxReplace.Checked = false;
+        }
+
+        public DataTypes currentDataType;
+    }
+}
