@@ -179,6 +179,84 @@ namespace Ekonomi
             CloseForm();
         }
 
+        /// <summary>
+        /// The fields of Users2 that its constructor and Copy set; they stand as in the other forms.
+        /// </summary>
+        private partial class Users2
+        {
+            public string UserName;
+            public string FullName;
+            public string Password;
+            public bool Admin;
+            public short PasswordCriteria;
+            public UserAccess CustomerRead;
+            public UserAccess CustomerSaveNew;
+            public UserAccess CustomerSaveChanges;
+            public UserAccess CustomerDelete;
+            public int CustomerMaxSearchResults;
+            public UserAccess TemplateRead;
+            public UserAccess TemplateSaveNew;
+            public UserAccess TemplateSaveChanges;
+            public UserAccess TemplateDelete;
+            public UserAccess OrderRead;
+            public UserAccess OrderSaveNew;
+            public UserAccess OrderSaveChanges;
+            public UserAccess OrderDelete;
+            public int OrderMaxSearchResults;
+            public UserAccess BillRead;
+            public UserAccess BillSaveNew;
+            public UserAccess BillSaveChanges;
+            public UserAccess BillDelete;
+            public int BillMaxSearchResults;
+            public UserAccess PaymentRead;
+            public UserAccess PaymentSaveNew;
+            public UserAccess PaymentSaveChanges;
+            public UserAccess PaymentDelete;
+            public int PaymentMaxSearchResults;
+            public UserAccess VerificationRead;
+            public UserAccess VerificationSaveNew;
+            public UserAccess VerificationSaveChanges;
+            public UserAccess VerificationDelete;
+            public UserAccess CompanyRead;
+            public UserAccess CompanySaveNew;
+            public UserAccess CompanySaveChanges;
+            public UserAccess CompanyDelete;
+            public UserAccess TicketRead;
+            public UserAccess TicketSaveNew;
+            public UserAccess TicketSaveChanges;
+            public UserAccess TicketDelete;
+            public UserAccess DocumentRead;
+            public UserAccess DocumentSaveNew;
+            public UserAccess DocumentSaveChanges;
+            public UserAccess DocumentDelete;
+            public int DocumentMaxSearchResults;
+            public UserAccess OfferRead;
+            public UserAccess OfferSaveNew;
+            public UserAccess OfferSaveChanges;
+            public UserAccess OfferDelete;
+            public int OfferMaxSearchResults;
+            public bool Print;
+            public bool Settings;
+            public bool Backup;
+            public bool BackupRemote;
+            public bool PrintTemplate;
+            public bool MassUpdate;
+            public bool Export;
+            public bool Email;
+            public bool ChangePassword;
+            public bool LogSelect;
+            public bool LogMultiSelect;
+            public bool LogUpdate;
+            public bool LogMultiUpdate;
+            public bool LogInsert;
+            public bool LogMultiInsert;
+            public bool LogDelete;
+            public bool LogMultiDelete;
+            public bool LogExport;
+            public bool LogPrint;
+            public bool LogEmail;
+        }
+
         private class MainDatabaseTables
         {
             public string Name;
@@ -401,84 +479,5 @@ namespace Ekonomi
 
         public string strDays;
         private string strMonths;
-
-        /// <summary>
-        /// The fields of a user's rights that the constructor and Copy in MassUpdateDate.4.cs
-        /// set; they stand as in the other forms' Users2.
-        /// </summary>
-        private partial class Users2
-        {
-            public string UserName;
-            public string FullName;
-            public string Password;
-            public bool Admin;
-            public short PasswordCriteria;
-            public UserAccess CustomerRead;
-            public UserAccess CustomerSaveNew;
-            public UserAccess CustomerSaveChanges;
-            public UserAccess CustomerDelete;
-            public int CustomerMaxSearchResults;
-            public UserAccess TemplateRead;
-            public UserAccess TemplateSaveNew;
-            public UserAccess TemplateSaveChanges;
-            public UserAccess TemplateDelete;
-            public UserAccess OrderRead;
-            public UserAccess OrderSaveNew;
-            public UserAccess OrderSaveChanges;
-            public UserAccess OrderDelete;
-            public int OrderMaxSearchResults;
-            public UserAccess BillRead;
-            public UserAccess BillSaveNew;
-            public UserAccess BillSaveChanges;
-            public UserAccess BillDelete;
-            public int BillMaxSearchResults;
-            public UserAccess PaymentRead;
-            public UserAccess PaymentSaveNew;
-            public UserAccess PaymentSaveChanges;
-            public UserAccess PaymentDelete;
-            public int PaymentMaxSearchResults;
-            public UserAccess VerificationRead;
-            public UserAccess VerificationSaveNew;
-            public UserAccess VerificationSaveChanges;
-            public UserAccess VerificationDelete;
-            public UserAccess CompanyRead;
-            public UserAccess CompanySaveNew;
-            public UserAccess CompanySaveChanges;
-            public UserAccess CompanyDelete;
-            public UserAccess TicketRead;
-            public UserAccess TicketSaveNew;
-            public UserAccess TicketSaveChanges;
-            public UserAccess TicketDelete;
-            public UserAccess DocumentRead;
-            public UserAccess DocumentSaveNew;
-            public UserAccess DocumentSaveChanges;
-            public UserAccess DocumentDelete;
-            public int DocumentMaxSearchResults;
-            public UserAccess OfferRead;
-            public UserAccess OfferSaveNew;
-            public UserAccess OfferSaveChanges;
-            public UserAccess OfferDelete;
-            public int OfferMaxSearchResults;
-            public bool Print;
-            public bool Settings;
-            public bool Backup;
-            public bool BackupRemote;
-            public bool PrintTemplate;
-            public bool MassUpdate;
-            public bool Export;
-            public bool Email;
-            public bool ChangePassword;
-            public bool LogSelect;
-            public bool LogMultiSelect;
-            public bool LogUpdate;
-            public bool LogMultiUpdate;
-            public bool LogInsert;
-            public bool LogMultiInsert;
-            public bool LogDelete;
-            public bool LogMultiDelete;
-            public bool LogExport;
-            public bool LogPrint;
-            public bool LogEmail;
-        }
     }
 }
