@@ -18,11 +18,11 @@ namespace Ekonomi
         [return: MarshalAs(UnmanagedType.U1)]
         private bool  LoadSettings()
         {
-            this.localIpAddress = Months.GetInformationIpAddress();
+            this.localIpAddress = this.GetInformationIpAddress();
             // The title is restored on both the success path and the give-up path, so other code
             // that changes it during loading does not leave it changed.
             string currentText = this.Text;
-            Months.ProcessStart();
+            this.ProcessStart();
             FileStream fileStream = (FileStream) null;
             int index1 = 0;
             // Each pass opens the file again from the start. A failed pass may already have
@@ -520,7 +520,7 @@ namespace Ekonomi
                 {
                     // ProcessStop runs once per pass, including the return paths, while
                     // ProcessStart ran only once before the loop.
-                    Months.ProcessStop();
+                    this.ProcessStop();
                 }
                 ++index1;
             }

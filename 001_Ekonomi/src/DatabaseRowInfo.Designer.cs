@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    /// <summary>
+    /// The designer, fields and helpers that the other pieces of DatabaseRowInfo use and that stand in no
+    /// piece of the first commit; the fields have the type and start value they have in the
+    /// other forms.
+    /// </summary>
+    public partial class DatabaseRowInfo : Form
+    {
+        public DatabaseRowInfo()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.toolTipListView = new System.Windows.Forms.ToolTip();
+            this.SuspendLayout();
+            // toolTipListView
+            // DatabaseRowInfo
+            this.ClientSize = new System.Drawing.Size(300, 18);
+            this.Name = "DatabaseRowInfo";
+            this.Load += this.DatabaseRowInfo_Load;
+            this.FormClosing += this.DatabaseRowInfo_FormClosing;
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        /// <summary>
+        /// Hides the form, so that its owner can show the same instance again.
+        /// </summary>
+        public void CloseForm()
+        {
+            formOpen = false;
+            this.Visible = false;
+        }
+
+        /// <summary>
+        /// Returns a new, unopened connection for the given settings, built as DatabaseEdit's
+        /// PopulateData builds it; SQL authentication adds the user and password.
+        /// </summary>
+        private SqlConnection ConnectToDatabase(DatabaseConnections databaseConnection)
+        {
+            string connectionString = "Data Source=" + databaseConnection.DataSource + ";AttachDbFilename=" + databaseConnection.FileName + ";Integrated Security=" + databaseConnection.IntegratedSecurity +
+                ";Connect Timeout=" + databaseConnection.ConnectTimeOut + ";User Instance=" + databaseConnection.UserInstance + "";
+            if (databaseConnection.WindowsAuthentication == false)
+            {
+                connectionString += ";User ID=" + databaseConnection.Username + ";Password=" + databaseConnection.Password;
+            }
+            return new SqlConnection(connectionString);
+        }
+
+        /// <summary>
+        /// The language code the wording branches test ("en", "no", "de", "fi"; any other gives
+        /// Swedish), taken from the user's UI culture; Norwegian Bokmål and Nynorsk count as "no".
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            string language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            return language == "nb" || language == "nn" ? "no" : language;
+        }
+
+        /// <summary>
+        /// The common parameters are declared once, on the first load.
+        /// </summary>
+        private void DatabaseRowInfo_Load(object sender, EventArgs e)
+        {
+            if (!this.boolLoadFinished)
+            {
+                boolLoadFinished = true;
+                DeclareCommonParameters();
+            }
+        }
+
+        /// <summary>
+        /// The form is only hidden, so that its owner can show the same instance again.
+        /// </summary>
+        private void DatabaseRowInfo_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            CloseForm();
+        }
+
+        private class MainDatabaseTables
+        {
+            public string Name;
+            public string ShowName;
+            public MainDatabaseTables()
+            {
+                // Both fields start out as the same empty string instance. Strings are immutable,
+                // so assigning one later does not affect the other.
+                string defaultValue = "";
+                this.Name = defaultValue;
+                this.ShowName = defaultValue;
+            }
+        }
+
+        private System.Windows.Forms.ToolTip toolTipListView;
+        private DatabaseConnections databaseConnection2;
+        private Users2 loggedInUser;
+        private bool boolUnmarkNewAuto;
+        private bool boolUnmarkNewDays;
+        private short intUnmarkNewDays;
+        public readonly Random randNum;
+        public string selectedLanguage;
+        public double autoScaleRatioX;
+        public double autoScaleRatioY;
+        public double autoScaleExtraX;
+        public double autoScaleExtraY;
+        private string strHistorySqlQuery;
+        private MainDatabaseTables[] mainDatabaseTable;
+        public Currencies[] currency;
+        private long minimumCustomerNumber;
+        private int increamentCustomerNumber;
+        private bool generateCustomerNumber;
+        private long minimumTicketNumber;
+        private int increamentTicketNumber;
+        private PriceGroup[] priceGroup;
+        private long minimumOrderNumber;
+        private int increamentOrderNumber;
+        private bool separateOrderNumber;
+        private long minimumAgreementNumber;
+        private int increamentAgreementNumber;
+        private long minimumFeeNumber;
+        private int increamentFeeNumber;
+        private long minimumBillNumber;
+        private int increamentBillNumber;
+        private long minimumCreditBillNumber;
+        private int increamentCreditBillNumber;
+        private short maxBillRemind;
+        private short feeBillRemind;
+        private bool maxOneBillRemind;
+        private bool boolRebillRees;
+        private bool boolUpdateFeeDescription;
+        private string strUpdateFeeDescription;
+        public int noteFileOption;
+        public string noteFileFolder;
+        public int customerFileOption;
+        public string customerFileFolder;
+        public string strDecimal;
+        private string saveFileNameBill;
+        private string saveFileNameBillRemind;
+        private string saveFileNameCreditBill;
+        private string saveFilePathBill;
+        private string saveFilePathBillRemind;
+        private string saveFilePathCreditBill;
+        private string saveFileNameDocumentCustomer;
+        private string saveFileNameDocumentAgreement;
+        private string saveFileNameDocumentCancel;
+        private string saveFilePathDocumentCustomer;
+        private string saveFilePathDocumentAgreement;
+        private string saveFilePathDocumentCancel;
+        private string saveFileNameOffer;
+        private string saveFilePathOffer;
+        private string pdfUserPassword;
+        private string pdfOwnerPassword;
+        private string pdfTitle;
+        private string pdfAuthor;
+        private string pdfSubject;
+        private string pdfKeywords;
+        private string sqlOrderResults;
+        private string emailSmptServer;
+        private string emailPort;
+        private string emailPickupDirectoryLocation;
+        private string emailFileName;
+        private string emailUsername;
+        private string emailPassword;
+        private string cultureName;
+        public string saveFileNameTextDocument;
+        public string saveFilePathTextDocument;
+        private string strStandard_CustomerName;
+        private string strStandard_CustomerNumber;
+        private string strStandard_OrgNr;
+        private string strStandard_Order;
+        private string strStandard_OrderAgreement;
+        private string strStandard_OrderService;
+        private string strStandard_OrderFee;
+        private string strStandard_Bill;
+        private string strStandard_BillRemind;
+        private string strStandard_CreditBill;
+        private string strStandard_Payment;
+        private string strStandard_Customer;
+        private string strStandard_OCRfile;
+        private string strStandard_All;
+        private string strStandard_Yes;
+        private string strStandard_No;
+        private string strStandard_UnknownFormat;
+        private string strStandard_Message;
+        private string strStandard_ErrorMessage;
+        private string strStandard_QuestionMessage;
+        private string strStandard_CouldNotFindAny;
+        private string strStandard_ThatMatchesCriteria;
+        private string strStandard_Bills;
+        private string strStandard_BillReminds;
+        private string strStandard_CreditBills;
+        private string strStandard_Document;
+        private string strStandard_Documents;
+        private string strStandard_DocumentAgreement;
+        private string strStandard_DocumentsAgreement;
+        private string strStandard_DocumentCustomer;
+        private string strStandard_DocumentsCustomer;
+        private string strStandard_DocumentCancel;
+        private string strStandard_DocumentsCancel;
+        private string strStandard_Offer;
+        private string strStandard_Offers;
+        private string strStandard_Template;
+        private string strStandard_TemplateService;
+        private string strStandard_TemplateAgreement;
+        private string strStandard_TemplateFee;
+        private string strStandard_CancelConfirm;
+        private string strStandard_Ticket;
+        private string strStandard_Tickets;
+        private string strStandard_Note;
+        private string strStandard_TableNote;
+        private string strStandard_Email;
+        private string strStandard_EmailTemplate;
+        private string strStandard_NewName;
+        private string strStandard_Search;
+        private string strStandard_PrimaryConnection;
+        private string strStandard_Company;
+        private string strStandard_OurReference;
+        private string strStandard_YourReference;
+        private string strStandard_Verification;
+        private string strStandard_SearchString;
+        private string strStandard_Terminated;
+        private string strStandard_StockTransaction;
+        private string strStandard_Custom;
+        private string strStandard_Files;
+        private string strStandard_TextDocument;
+        private string strStandard_PrintedFile;
+        private string strStandard_StoredFileDatabase;
+        private string strStandard_StoredFileDirectory;
+        private string strStandard_CreatedFiles;
+        private string strStandard_None;
+        private string thisProgramName;
+        private string thisProgramVersion;
+        private DateTime thisProgramVersionDate;
+        private bool releaseVersion;
+        private string serverKey;
+        private string serverPipe;
+        private string userDefinedServerKey;
+        private string formDirectory;
+        public string mainDirectory;
+        private string tempDirectory;
+        private string serverDirectory;
+        private string binDirectory;
+        private string resourcesDirectory;
+        private string exeDirectory;
+        private string databaseDirectory;
+        private string backupDirectory;
+        private string templateDirectory;
+        private string webDirectory;
+        private short maxLoadAttempts;
+        private short maxSaveAttempts;
+        private short timeBetweenSaveLoad;
+        public Color colorChangedText;
+        public Color colorSavedText;
+        public Color colorInvalidText;
+        private bool boolLocalServer;
+        private string currentServer;
+        private string currentConnectionName;
+        private string currentUserName;
+        private string currentUserPassword;
+        private bool boolTcpClient;
+        private string currentTcpIPAdress;
+        private int currentTcpPort;
+        public short connectionAttempt;
+        public short maxConnectionAttempt;
+        private bool useAdvancedFileSettings;
+        private string fileNameFileSettings;
+        private string fileNameFileUsers;
+        private string localIpAddress;
+        private string localMachineName;
+        private string localUserName;
+        private CultureInfo cultureSql;
+        public bool boolLoadFinished;
+        public short licenseType;
+        public short showToolTipListView;
+        private bool formOpen;
+    }
+}
