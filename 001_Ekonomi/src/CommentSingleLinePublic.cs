@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text;
 using System.IO;
-using EEcf;
 
 namespace Ekonomi {
 	public partial class CommentSingleLine : Form {

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Data.OleDb;
-using EEm;
 
 namespace Ekonomi
 {

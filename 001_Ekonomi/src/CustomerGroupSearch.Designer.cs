@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
-using EEm;
-using EEp;
 
 namespace Ekonomi
 {

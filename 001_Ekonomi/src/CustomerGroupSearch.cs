@@ -2,9 +2,6 @@ using System;
 using System.IO;
 using System.Data.OleDb;
 using System.Windows.Forms;
-using EEm;
-using EEp;
-using EEcf;
 
 namespace Ekonomi
 {

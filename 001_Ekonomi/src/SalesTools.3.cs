@@ -10,12 +10,6 @@ using System.Runtime.CompilerServices;
 using System.DirectoryServices;
 using System.Security.Cryptography;
 
-using AP.Functions;
-using AP.FormFunc;
-using AP.DateFunc;
-using AP.MathFunc;
-using AP.PrinterFunc;
-using AP;
 
 namespace Ekonomi
 {

@@ -10,10 +10,8 @@ using System.Drawing;
 
 using System.Security.Cryptography;
 using System.Globalization;
-using EE;
 
 
-using EK;
 using System.IO.Compression;
 using System.Windows.Forms.DataVisualization.Charting;
 
