@@ -20,9 +20,6 @@ namespace Ekonomi
     using System.Data.Common;
     using System.Web.UI.DataVisualization.Charting;
     using System.IO;
-    using EE;
-    using EEm;
-    using EEp;
     using System.Text;
 
     public partial class Comments : System.Windows.Forms.Form

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 
-using EE;
 
 ///
 /// Filen innehåller metoder för Företag.

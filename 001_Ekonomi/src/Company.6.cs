@@ -12,7 +12,6 @@ using System.Security.Principal;
 using System.Security.Cryptography;
 using System.Data.SqlTypes;
 using System.Management;
-using CustomControls;
 
 using System.Web.UI.DataVisualization.Charting;
 
@@ -22,9 +21,7 @@ using ZXing;
 using ZXing.Common;
 using ZXing.Aztec;
 
-using EEm;
 
-using EEp;
 
 
 

@@ -1,5 +1,4 @@
 using BarcodeLib;
-using EE_Office_contract;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -15,8 +14,6 @@ using System.Security.Principal;
 using System.Web.UI.DataVisualization.Charting;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using EE;
-using EE_Office.General;
 using ZXing;
 using Font = System.Drawing.Font;
 

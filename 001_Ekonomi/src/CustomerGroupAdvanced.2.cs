@@ -10,30 +10,6 @@ namespace Ekonomi
 {
     public partial class CustomerGroupAdvanced : Form
     {
-
-        public string selectedLanguage;
-
-        public string strDecimal;
-
-        public string mainDirectory;
-
-        private bool useAdvancedFileSettings;
-
-        private string fileNameFileSettings;
-
-        private bool ocrUse;
-
-        private Int16 ocrCustomerNumberOrder;
-
-        private Int16 ocrBillNumberOrder;
-
-        private Int16 ocrOrganisationNumberOrder;
-
-        private Int16 maximumOcrNumber;
-
-        private Int16 minimumOcrNumber;
-
-        private string fillOcrNumber;
         /// <summary>
         /// Returns true only when the file opens and its first length-prefixed string is exactly
         /// "Users". A missing, locked or too-short file gives false rather than an exception.

@@ -12,9 +12,6 @@ using System.Globalization;
 using System.Drawing.Drawing2D;
 using BarcodeLib;
 using System.Windows.Forms.DataVisualization.Charting;
-using EEcf;
-using EEp;
-using EEm;
 
 namespace Ekonomi
 {

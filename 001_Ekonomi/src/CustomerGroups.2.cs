@@ -21,9 +21,6 @@ using System.Reflection.Emit;
 using System.Xml.Serialization;
 using System.IO.Compression;
 
-using EEm;
-using EEcf;
-using EEp;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 using System.Security.Cryptography.X509Certificates;
@@ -35,7 +32,6 @@ using System.Media;
 
 using System.Security.Authentication;
 
-using EE.Dashboard;
 using ZXing;
 
 /// <summary>

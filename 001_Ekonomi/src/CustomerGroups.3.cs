@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Data.OleDb;
-using LibraryEE;
-using LibraryMath;
-using LibraryProxy;
 using System.Linq;
 
 namespace Ekonomi

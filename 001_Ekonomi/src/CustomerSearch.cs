@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using EEm;
-using EEp;
 using Ekonomi;
 using System.IO;
 using System.DirectoryServices.ActiveDirectory;

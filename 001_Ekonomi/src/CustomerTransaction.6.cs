@@ -3,9 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using EEm;
-using EEp;
-using EEcf;
 
 
 namespace Ekonomi

@@ -1,4 +1,3 @@
-using DataGridViewAutoFilter;
 using System;
 using System.Data;
 using System.Data.SqlClient;

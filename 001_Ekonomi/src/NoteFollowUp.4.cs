@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Data.SqlClient;
 using System.IO.Compression;
-using EEcf;
-using EEp;
-using EEm;
 
 namespace Ekonomi
 {

@@ -5,9 +5,6 @@ using System.Web;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using EEp;
-using EEm;
-using EEcf;
 using BarcodeLib;
 using System.Net.Mail;
 
