@@ -243,6 +243,15 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// A date and time as SQL Server reads it inside quotes, whatever the culture:
+        /// yyyy-MM-dd HH:mm:ss.
+        /// </summary>
+        private string ConvertToSqlDateTime(DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// The title of a message box for the given text: a question (text ending in '?') gets the
         /// request title, any other text the message title.
         /// </summary>
@@ -295,6 +304,14 @@ namespace Ekonomi
                 result += " " + currency;
             }
             return result;
+        }
+
+        /// <summary>
+        /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
+        /// </summary>
+        private string ConvertToSqlDate(DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

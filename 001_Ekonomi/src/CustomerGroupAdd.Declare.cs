@@ -38,6 +38,10 @@ namespace Ekonomi
         public short licenseType;
         public short showToolTipListView;
         private DatabaseConnections databaseConnection2;
+        private short currentColumnAll;
+        private bool currentSortAscendingAll;
+        private short currentColumnAdded;
+        private bool currentSortAscendingAdded;
         private bool useAdvancedFileSettings;
         private string fileNameFileSettings;
         private string strDecimal;
@@ -246,6 +250,23 @@ namespace Ekonomi
                 return strStandard_QuestionMessage;
             }
             return strStandard_Message;
+        }
+
+        /// <summary>
+        /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
+        /// </summary>
+        private string ConvertToSqlDate(DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// A date and time as SQL Server reads it inside quotes, whatever the culture:
+        /// yyyy-MM-dd HH:mm:ss.
+        /// </summary>
+        private string ConvertToSqlDateTime(DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -253,6 +253,15 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// A date and time as SQL Server reads it inside quotes, whatever the culture:
+        /// yyyy-MM-dd HH:mm:ss.
+        /// </summary>
+        private string ConvertToSqlDateTime(DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// The title of a message box for the given text: a question (text ending in '?') gets the
         /// request title, any other text the message title.
         /// </summary>
@@ -324,6 +333,39 @@ namespace Ekonomi
                 result += " " + currency;
             }
             return result;
+        }
+
+        /// <summary>
+        /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
+        /// </summary>
+        private string ConvertToSqlDate(DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Writes a setting (an e-mail user or password) for the settings file in a form that is
+        /// not plain text: the UTF-8 bytes in Base64. DeCryptString reverses it.
+        /// </summary>
+        private string EnCryptString(string text)
+        {
+            return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text ?? ""));
+        }
+
+        /// <summary>
+        /// Reads back a setting that EnCryptString wrote; text that is no Base64 comes back as it
+        /// is.
+        /// </summary>
+        private string DeCryptString(string text)
+        {
+            try
+            {
+                return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text ?? ""));
+            }
+            catch (FormatException)
+            {
+                return text;
+            }
         }
 
         /// <summary>

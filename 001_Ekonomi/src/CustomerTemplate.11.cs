@@ -8,27 +8,6 @@ namespace Ekonomi
 {
     public partial class CustomerTemplate : System.Windows.Forms.Form
 	{
-		#region fields
-
-		System.Windows.Forms.ListView listView;
-		bool    formOpen;
-		short   currentColumn;
-		bool    currentSortAscending;
-		string  currentCustomerTemplate;
-		System.Windows.Forms.TextBox textBoxName;
-		public bool	    boolChangeText;
-		public bool		boolLoadFinished;
-		public string   selectedLanguage;
-		string currentConnectionName, currentUserName, currentUserPassword;
-		MainDatabaseTables[] mainDatabaseTable;
-		Users2 loggedInUser				= new Users2();
-		DatabaseConnections databaseConnection2;
-		string strStandard_Message;
-		string strStandard_ErrorMessage;
-		string strStandard_TextDocument;
-
-        #endregion
-
         private void CopyFeePostToBill(string searchString, string newBillID)
         {
             // First

@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using DataTable = System.Data.DataTable;
 using Font = System.Drawing.Font;
 using Rectangle = System.Drawing.Rectangle;
-using static EE.General;
 using static System.Int32;
 using ComboBox = System.Windows.Forms.ComboBox;
 using ListView = System.Windows.Forms.ListView;

@@ -17,7 +17,6 @@ using System.Management;
 using ZXing;
 using BarcodeLib;
 
-using Ekonomi.Properties;
 
 namespace Ekonomi
 {

@@ -9,10 +9,8 @@ namespace Ekonomi
     public partial class CustomerTransaction : Form
     {
 
-        Users2 loggedInUser;
         #region Database Connection Strings
 
-        DatabaseConnections databaseConnection2;
         #endregion
 
         /// <summary>

@@ -1,0 +1,238 @@
+using System;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    public partial class CustomerTransaction
+    {
+
+        /// <summary>
+        /// Creates the form and its controls.
+        /// </summary>
+        public CustomerTransaction()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Creates the controls that the form's code and the main window use, one under the other,
+        /// and joins each to the handlers the form holds for it.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.groupBoxCustomer = new System.Windows.Forms.GroupBox();
+            this.labelCustomerName = new System.Windows.Forms.Label();
+            this.labelCustomerOrganisationNumber = new System.Windows.Forms.Label();
+            this.labelCustomerNumber = new System.Windows.Forms.Label();
+            this.textBoxName = new System.Windows.Forms.TextBox();
+            this.textBoxOrganisationNumber = new System.Windows.Forms.TextBox();
+            this.textBoxCustomerNumber = new System.Windows.Forms.TextBox();
+            this.groupBoxTransaction = new System.Windows.Forms.GroupBox();
+            this.comboBoxCurrency = new System.Windows.Forms.ComboBox();
+            this.textBoxBalance = new System.Windows.Forms.TextBox();
+            this.labelBalance = new System.Windows.Forms.Label();
+            this.buttonClear = new System.Windows.Forms.Button();
+            this.buttonDelete = new System.Windows.Forms.Button();
+            this.buttonSaveChanges = new System.Windows.Forms.Button();
+            this.buttonSaveNew = new System.Windows.Forms.Button();
+            this.labelText = new System.Windows.Forms.Label();
+            this.textBoxText = new System.Windows.Forms.TextBox();
+            this.labelAmount = new System.Windows.Forms.Label();
+            this.textBoxAmount = new System.Windows.Forms.TextBox();
+            this.labelDate = new System.Windows.Forms.Label();
+            this.dateTimePickerDate = new System.Windows.Forms.DateTimePicker();
+            this.labelCurrency = new System.Windows.Forms.Label();
+            this.listViewTransaction = new System.Windows.Forms.ListView();
+            this.groupBoxSearch = new System.Windows.Forms.GroupBox();
+            this.buttonSearch = new System.Windows.Forms.Button();
+            this.dateTimePickerSearchTo = new System.Windows.Forms.DateTimePicker();
+            this.labelSearchDate = new System.Windows.Forms.Label();
+            this.dateTimePickerSearchFrom = new System.Windows.Forms.DateTimePicker();
+            this.checkBoxSearchDate = new System.Windows.Forms.CheckBox();
+            this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader3 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader4 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader5 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader6 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader7 = new System.Windows.Forms.ColumnHeader();
+            this.textBoxNumber = new System.Windows.Forms.TextBox();
+            this.labelNumber = new System.Windows.Forms.Label();
+            this.buttonCustomer = new System.Windows.Forms.Button();
+            this.buttonClose = new System.Windows.Forms.Button();
+            this.labelBalanceCurrency = new System.Windows.Forms.Label();
+            this.buttonSearchCustomer = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            this.groupBoxCustomer.Name = "groupBoxCustomer";
+            this.groupBoxCustomer.Location = new System.Drawing.Point(12, 12);
+            this.groupBoxCustomer.Size = new System.Drawing.Size(400, 100);
+            this.Controls.Add(this.groupBoxCustomer);
+            this.labelCustomerName.Name = "labelCustomerName";
+            this.labelCustomerName.Location = new System.Drawing.Point(12, 118);
+            this.labelCustomerName.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelCustomerName);
+            this.labelCustomerOrganisationNumber.Name = "labelCustomerOrganisationNumber";
+            this.labelCustomerOrganisationNumber.Location = new System.Drawing.Point(12, 147);
+            this.labelCustomerOrganisationNumber.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelCustomerOrganisationNumber);
+            this.labelCustomerNumber.Name = "labelCustomerNumber";
+            this.labelCustomerNumber.Location = new System.Drawing.Point(12, 176);
+            this.labelCustomerNumber.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelCustomerNumber);
+            this.textBoxName.Name = "textBoxName";
+            this.textBoxName.Location = new System.Drawing.Point(12, 205);
+            this.textBoxName.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxName);
+            this.textBoxOrganisationNumber.Name = "textBoxOrganisationNumber";
+            this.textBoxOrganisationNumber.Location = new System.Drawing.Point(12, 234);
+            this.textBoxOrganisationNumber.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxOrganisationNumber);
+            this.textBoxCustomerNumber.Name = "textBoxCustomerNumber";
+            this.textBoxCustomerNumber.Location = new System.Drawing.Point(12, 263);
+            this.textBoxCustomerNumber.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxCustomerNumber);
+            this.groupBoxTransaction.Name = "groupBoxTransaction";
+            this.groupBoxTransaction.Location = new System.Drawing.Point(12, 292);
+            this.groupBoxTransaction.Size = new System.Drawing.Size(400, 100);
+            this.Controls.Add(this.groupBoxTransaction);
+            this.comboBoxCurrency.Name = "comboBoxCurrency";
+            this.comboBoxCurrency.Location = new System.Drawing.Point(12, 398);
+            this.comboBoxCurrency.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.comboBoxCurrency);
+            this.textBoxBalance.Name = "textBoxBalance";
+            this.textBoxBalance.Location = new System.Drawing.Point(12, 427);
+            this.textBoxBalance.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxBalance);
+            this.labelBalance.Name = "labelBalance";
+            this.labelBalance.Location = new System.Drawing.Point(12, 456);
+            this.labelBalance.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelBalance);
+            this.buttonClear.Name = "buttonClear";
+            this.buttonClear.Location = new System.Drawing.Point(12, 485);
+            this.buttonClear.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonClear);
+            this.buttonDelete.Name = "buttonDelete";
+            this.buttonDelete.Location = new System.Drawing.Point(12, 514);
+            this.buttonDelete.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonDelete);
+            this.buttonSaveChanges.Name = "buttonSaveChanges";
+            this.buttonSaveChanges.Location = new System.Drawing.Point(12, 543);
+            this.buttonSaveChanges.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonSaveChanges);
+            this.buttonSaveNew.Name = "buttonSaveNew";
+            this.buttonSaveNew.Location = new System.Drawing.Point(12, 572);
+            this.buttonSaveNew.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonSaveNew);
+            this.labelText.Name = "labelText";
+            this.labelText.Location = new System.Drawing.Point(12, 601);
+            this.labelText.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelText);
+            this.textBoxText.Name = "textBoxText";
+            this.textBoxText.Location = new System.Drawing.Point(12, 630);
+            this.textBoxText.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxText);
+            this.labelAmount.Name = "labelAmount";
+            this.labelAmount.Location = new System.Drawing.Point(12, 659);
+            this.labelAmount.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelAmount);
+            this.textBoxAmount.Name = "textBoxAmount";
+            this.textBoxAmount.Location = new System.Drawing.Point(12, 688);
+            this.textBoxAmount.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxAmount);
+            this.labelDate.Name = "labelDate";
+            this.labelDate.Location = new System.Drawing.Point(12, 717);
+            this.labelDate.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelDate);
+            this.dateTimePickerDate.Name = "dateTimePickerDate";
+            this.dateTimePickerDate.Location = new System.Drawing.Point(12, 746);
+            this.dateTimePickerDate.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.dateTimePickerDate);
+            this.labelCurrency.Name = "labelCurrency";
+            this.labelCurrency.Location = new System.Drawing.Point(12, 775);
+            this.labelCurrency.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelCurrency);
+            this.listViewTransaction.Name = "listViewTransaction";
+            this.listViewTransaction.Location = new System.Drawing.Point(12, 804);
+            this.listViewTransaction.Size = new System.Drawing.Size(400, 150);
+            this.listViewTransaction.View = View.Details;
+            this.Controls.Add(this.listViewTransaction);
+            this.groupBoxSearch.Name = "groupBoxSearch";
+            this.groupBoxSearch.Location = new System.Drawing.Point(12, 960);
+            this.groupBoxSearch.Size = new System.Drawing.Size(400, 100);
+            this.Controls.Add(this.groupBoxSearch);
+            this.buttonSearch.Name = "buttonSearch";
+            this.buttonSearch.Location = new System.Drawing.Point(12, 1066);
+            this.buttonSearch.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonSearch);
+            this.dateTimePickerSearchTo.Name = "dateTimePickerSearchTo";
+            this.dateTimePickerSearchTo.Location = new System.Drawing.Point(12, 1095);
+            this.dateTimePickerSearchTo.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.dateTimePickerSearchTo);
+            this.labelSearchDate.Name = "labelSearchDate";
+            this.labelSearchDate.Location = new System.Drawing.Point(12, 1124);
+            this.labelSearchDate.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelSearchDate);
+            this.dateTimePickerSearchFrom.Name = "dateTimePickerSearchFrom";
+            this.dateTimePickerSearchFrom.Location = new System.Drawing.Point(12, 1153);
+            this.dateTimePickerSearchFrom.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.dateTimePickerSearchFrom);
+            this.checkBoxSearchDate.Name = "checkBoxSearchDate";
+            this.checkBoxSearchDate.Location = new System.Drawing.Point(12, 1182);
+            this.checkBoxSearchDate.Size = new System.Drawing.Size(200, 23);
+            this.Controls.Add(this.checkBoxSearchDate);
+            this.columnHeader1.Text = "";
+            this.listViewTransaction.Columns.Add(this.columnHeader1);
+            this.columnHeader2.Text = "";
+            this.listViewTransaction.Columns.Add(this.columnHeader2);
+            this.columnHeader3.Text = "";
+            this.listViewTransaction.Columns.Add(this.columnHeader3);
+            this.columnHeader4.Text = "";
+            this.listViewTransaction.Columns.Add(this.columnHeader4);
+            this.columnHeader5.Text = "";
+            this.listViewTransaction.Columns.Add(this.columnHeader5);
+            this.columnHeader6.Text = "";
+            this.listViewTransaction.Columns.Add(this.columnHeader6);
+            this.columnHeader7.Text = "";
+            this.listViewTransaction.Columns.Add(this.columnHeader7);
+            this.textBoxNumber.Name = "textBoxNumber";
+            this.textBoxNumber.Location = new System.Drawing.Point(12, 1211);
+            this.textBoxNumber.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxNumber);
+            this.labelNumber.Name = "labelNumber";
+            this.labelNumber.Location = new System.Drawing.Point(12, 1240);
+            this.labelNumber.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelNumber);
+            this.buttonCustomer.Name = "buttonCustomer";
+            this.buttonCustomer.Location = new System.Drawing.Point(12, 1269);
+            this.buttonCustomer.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonCustomer);
+            this.buttonClose.Name = "buttonClose";
+            this.buttonClose.Location = new System.Drawing.Point(12, 1298);
+            this.buttonClose.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonClose);
+            this.labelBalanceCurrency.Name = "labelBalanceCurrency";
+            this.labelBalanceCurrency.Location = new System.Drawing.Point(12, 1327);
+            this.labelBalanceCurrency.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelBalanceCurrency);
+            this.buttonSearchCustomer.Name = "buttonSearchCustomer";
+            this.buttonSearchCustomer.Location = new System.Drawing.Point(12, 1356);
+            this.buttonSearchCustomer.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonSearchCustomer);
+            this.FormClosing += this.CustomerTransaction_FormClosing;
+            this.Activated += this.CustomerTransaction_Activated;
+            this.buttonCustomer.Click += this.buttonCustomer_Click;
+            this.buttonClose.Click += this.buttonClose_Click;
+            this.SizeChanged += this.CustomerTransaction_SizeChanged;
+            this.listViewTransaction.ColumnClick += this.listViewTransaction_ColumnClick;
+            this.buttonSearchCustomer.Click += this.buttonSearchCustomer_Click;
+            this.ClientSize = new System.Drawing.Size(424, 1397);
+            this.Name = "CustomerTransaction";
+            this.Text = "CustomerTransaction";
+            this.ResumeLayout(false);
+        }
+    }
+}

@@ -1,0 +1,406 @@
+using System;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    public partial class Supplier
+    {
+        #region Controls
+
+        // Controls that the form's pieces and Form1 use and that no piece declared.
+        public ToolTip toolTipListView;
+        public TextBox textBoxName;
+        public ListView listViewSupplier;
+        public Button buttonSaveChanges;
+        public Button buttonSaveNew;
+        public ComboBox comboBoxCompany;
+        public TextBox textBoxOther;
+        public Button buttonDelete;
+        public ColumnHeader columnHeaderName;
+        public Button buttonClear;
+        public Button buttonClose;
+        public Label labelName;
+        public Label labelOther;
+        public Label labelCompany;
+        public ToolTip toolTip;
+        public Timer timerWait;
+
+        #endregion
+
+        #region Declare common parameters
+
+        // Fields that the form's pieces use and that no piece declared; types and initial values as
+        // the other forms declare them.
+        public string mainDirectory;
+        public bool boolLoadFinished;
+        public double autoScaleRatioX;
+        public double autoScaleRatioY;
+        public double autoScaleExtraX;
+        public double autoScaleExtraY;
+        public short licenseType;
+        public short showToolTipListView;
+        private string thisProgramName;
+        private string thisProgramVersion;
+        private DateTime thisProgramVersionDate;
+        private bool releaseVersion;
+        private string serverKey;
+        private string serverPipe;
+        private string userDefinedServerKey;
+        private string formDirectory;
+        private string tempDirectory;
+        private string serverDirectory;
+        private string binDirectory;
+        private string resourcesDirectory;
+        private string exeDirectory;
+        private string databaseDirectory;
+        private string backupDirectory;
+        private string templateDirectory;
+        private string webDirectory;
+        private short maxLoadAttempts;
+        private short maxSaveAttempts;
+        private short timeBetweenSaveLoad;
+        private Color colorChangedText;
+        private Color colorSavedText;
+        private Color colorInvalidText;
+        private bool boolLocalServer;
+        private string currentServer;
+        private string currentConnectionName;
+        private string currentUserName;
+        private string currentUserPassword;
+        private bool boolTcpClient;
+        private string currentTcpIPAdress;
+        private int currentTcpPort;
+        private string strHistorySqlQuery;
+        private short connectionAttempt;
+        private short maxConnectionAttempt;
+        private bool useAdvancedFileSettings;
+        private string fileNameFileSettings;
+        private string fileNameFileUsers;
+        private string localIpAddress;
+        private string localMachineName;
+        private string localUserName;
+        private CultureInfo cultureSql;
+        private string strDecimal;
+        private string selectedLanguage;
+        private string saveFileNameBill;
+        private string saveFileNameBillRemind;
+        private string saveFileNameCreditBill;
+        private string saveFilePathBill;
+        private string saveFilePathBillRemind;
+        private string saveFilePathCreditBill;
+        private string saveFileNameDocumentCustomer;
+        private string saveFileNameDocumentAgreement;
+        private string saveFileNameDocumentCancel;
+        private string saveFilePathDocumentCustomer;
+        private string saveFilePathDocumentAgreement;
+        private string saveFilePathDocumentCancel;
+        private string saveFileNameOffer;
+        private string saveFilePathOffer;
+        private string pdfUserPassword;
+        private string pdfOwnerPassword;
+        private string pdfTitle;
+        private string pdfAuthor;
+        private string pdfSubject;
+        private string pdfKeywords;
+        private string sqlOrderResults;
+        private string emailSmptServer;
+        private string emailPort;
+        private string emailPickupDirectoryLocation;
+        private string emailFileName;
+        private string emailUsername;
+        private string emailPassword;
+        private string cultureName;
+        private string saveFileNameTextDocument;
+        private string saveFilePathTextDocument;
+        private string strStandard_CustomerName;
+        private string strStandard_CustomerNumber;
+        private string strStandard_OrgNr;
+        private string strStandard_Order;
+        private string strStandard_OrderAgreement;
+        private string strStandard_OrderService;
+        private string strStandard_OrderFee;
+        private string strStandard_Bill;
+        private string strStandard_BillRemind;
+        private string strStandard_CreditBill;
+        private string strStandard_Payment;
+        private string strStandard_Customer;
+        private string strStandard_OCRfile;
+        private string strStandard_All;
+        private string strStandard_Yes;
+        private string strStandard_No;
+        private string strStandard_UnknownFormat;
+        private string strStandard_Message;
+        private string strStandard_ErrorMessage;
+        private string strStandard_QuestionMessage;
+        private string strStandard_CouldNotFindAny;
+        private string strStandard_ThatMatchesCriteria;
+        private string strStandard_Bills;
+        private string strStandard_BillReminds;
+        private string strStandard_CreditBills;
+        private string strStandard_Document;
+        private string strStandard_Documents;
+        private string strStandard_DocumentAgreement;
+        private string strStandard_DocumentsAgreement;
+        private string strStandard_DocumentCustomer;
+        private string strStandard_DocumentsCustomer;
+        private string strStandard_DocumentCancel;
+        private string strStandard_DocumentsCancel;
+        private string strStandard_Offer;
+        private string strStandard_Offers;
+        private string strStandard_Template;
+        private string strStandard_TemplateService;
+        private string strStandard_TemplateAgreement;
+        private string strStandard_TemplateFee;
+        private string strStandard_CancelConfirm;
+        private string strStandard_Ticket;
+        private string strStandard_Tickets;
+        private string strStandard_Note;
+        private string strStandard_TableNote;
+        private string strStandard_Email;
+        private string strStandard_EmailTemplate;
+        private string strStandard_NewName;
+        private string strStandard_Search;
+        private string strStandard_PrimaryConnection;
+        private string strStandard_Company;
+        private string strStandard_OurReference;
+        private string strStandard_YourReference;
+        private string strStandard_Verification;
+        private string strStandard_SearchString;
+        private string strStandard_Terminated;
+        private string strStandard_StockTransaction;
+        private string strStandard_Custom;
+        private string strStandard_Files;
+        private string strStandard_TextDocument;
+        private string strStandard_PrintedFile;
+        private string strStandard_StoredFileDatabase;
+        private string strStandard_StoredFileDirectory;
+        private string strStandard_CreatedFiles;
+        private string strStandard_None;
+        private MainDatabaseTables[] mainDatabaseTable;
+        private bool boolUnmarkNewAuto;
+        private bool boolUnmarkNewDays;
+        private short intUnmarkNewDays;
+        private Random randNum;
+        private bool formOpen;
+        private short currentColumnSupplier;
+        private bool currentSortAscendingSupplier;
+        private bool boolChangeText;
+        private string strAll;
+        private bool boolMessageDelete;
+        private bool ocrUse;
+        private short ocrCustomerNumberOrder;
+        private short ocrBillNumberOrder;
+        private short ocrOrganisationNumberOrder;
+        private short minimumOcrNumber;
+        private string fillOcrNumber;
+        private short maximumOcrNumber;
+
+        #endregion
+
+        /// <summary>
+        /// The code of the interface language, taken from the user's UI culture: "en", "no"
+        /// (Norwegian Bokmål and Nynorsk too), "de" or "fi"; any other culture gives "sw", which
+        /// the text branches show as Swedish.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            string language = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            if (language == "nb" || language == "nn")
+            {
+                return "no";
+            }
+            if (language == "en" || language == "no" || language == "de" || language == "fi")
+            {
+                return language;
+            }
+            return "sw";
+        }
+
+        /// <summary>
+        /// Returns a new, unopened connection for the given settings, built as DatabaseEdit's
+        /// PopulateData builds it; SQL authentication adds the user and password.
+        /// </summary>
+        private SqlConnection ConnectToDatabase(DatabaseConnections databaseConnection)
+        {
+            string connectionString = "Data Source=" + databaseConnection.DataSource + ";AttachDbFilename=" + databaseConnection.FileName + ";Integrated Security=" + databaseConnection.IntegratedSecurity +
+                ";Connect Timeout=" + databaseConnection.ConnectTimeOut + ";User Instance=" + databaseConnection.UserInstance + "";
+            if (databaseConnection.WindowsAuthentication == false)
+            {
+                connectionString += ";User ID=" + databaseConnection.Username + ";Password=" + databaseConnection.Password;
+            }
+            return new SqlConnection(connectionString);
+        }
+
+        /// <summary>
+        /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
+        /// </summary>
+        private string ConvertToSqlDate(DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// A date and time as SQL Server reads it inside quotes, whatever the culture:
+        /// yyyy-MM-dd HH:mm:ss.
+        /// </summary>
+        private string ConvertToSqlDateTime(DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The title of a message box for the given text: a question (text ending in '?') gets the
+        /// request title, any other text the message title.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+
+        /// <summary>
+        /// Returns the digits of the text, in order, with every other character left out.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            string numbers = "";
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    numbers += c;
+                }
+            }
+            return numbers;
+        }
+
+        /// <summary>
+        /// Writes an amount as text with two decimals and the current culture's decimal sign, so
+        /// that it parses back. roundTotal rounds a price including VAT to whole units of the
+        /// currency; codes starting with '#' (#Q quantities, #INTEREST, #VER) are no currency and
+        /// keep two decimals. showCurrency adds the currency code after the number. Text that is
+        /// no number comes back as it is.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundTotal, bool showCurrency)
+        {
+            double value;
+            string text = (price ?? "").Trim().Replace(" ", "").Replace(",", ".");
+            if (!double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+            {
+                return price;
+            }
+            bool isCurrency = !(currency ?? "").StartsWith("#");
+            bool wholeUnits = roundTotal && isCurrency;
+            value = Math.Round(value, wholeUnits ? 0 : 2, MidpointRounding.AwayFromZero);
+            string result = value.ToString(wholeUnits ? "0" : "0.00");
+            if (showCurrency && isCurrency && !String.IsNullOrEmpty(currency))
+            {
+                result += " " + currency;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Creates the form and its controls.
+        /// </summary>
+        public Supplier()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Creates the controls that the form's code and the main window use, one under the other,
+        /// and joins each to the handlers the form holds for it.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.toolTipListView = new ToolTip();
+            this.textBoxName = new TextBox();
+            this.listViewSupplier = new ListView();
+            this.buttonSaveChanges = new Button();
+            this.buttonSaveNew = new Button();
+            this.comboBoxCompany = new ComboBox();
+            this.textBoxOther = new TextBox();
+            this.buttonDelete = new Button();
+            this.columnHeaderName = new ColumnHeader();
+            this.buttonClear = new Button();
+            this.buttonClose = new Button();
+            this.labelName = new Label();
+            this.labelOther = new Label();
+            this.labelCompany = new Label();
+            this.toolTip = new ToolTip();
+            this.timerWait = new Timer();
+            this.SuspendLayout();
+            this.textBoxName.Name = "textBoxName";
+            this.textBoxName.Location = new System.Drawing.Point(12, 12);
+            this.textBoxName.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxName);
+            this.listViewSupplier.Name = "listViewSupplier";
+            this.listViewSupplier.Location = new System.Drawing.Point(12, 41);
+            this.listViewSupplier.Size = new System.Drawing.Size(400, 150);
+            this.listViewSupplier.View = View.Details;
+            this.Controls.Add(this.listViewSupplier);
+            this.buttonSaveChanges.Name = "buttonSaveChanges";
+            this.buttonSaveChanges.Location = new System.Drawing.Point(12, 197);
+            this.buttonSaveChanges.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonSaveChanges);
+            this.buttonSaveNew.Name = "buttonSaveNew";
+            this.buttonSaveNew.Location = new System.Drawing.Point(12, 226);
+            this.buttonSaveNew.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonSaveNew);
+            this.comboBoxCompany.Name = "comboBoxCompany";
+            this.comboBoxCompany.Location = new System.Drawing.Point(12, 255);
+            this.comboBoxCompany.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.comboBoxCompany);
+            this.textBoxOther.Name = "textBoxOther";
+            this.textBoxOther.Location = new System.Drawing.Point(12, 284);
+            this.textBoxOther.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxOther);
+            this.buttonDelete.Name = "buttonDelete";
+            this.buttonDelete.Location = new System.Drawing.Point(12, 313);
+            this.buttonDelete.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonDelete);
+            this.columnHeaderName.Text = "";
+            this.listViewSupplier.Columns.Add(this.columnHeaderName);
+            this.buttonClear.Name = "buttonClear";
+            this.buttonClear.Location = new System.Drawing.Point(12, 342);
+            this.buttonClear.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonClear);
+            this.buttonClose.Name = "buttonClose";
+            this.buttonClose.Location = new System.Drawing.Point(12, 371);
+            this.buttonClose.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonClose);
+            this.labelName.Name = "labelName";
+            this.labelName.Location = new System.Drawing.Point(12, 400);
+            this.labelName.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelName);
+            this.labelOther.Name = "labelOther";
+            this.labelOther.Location = new System.Drawing.Point(12, 429);
+            this.labelOther.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelOther);
+            this.labelCompany.Name = "labelCompany";
+            this.labelCompany.Location = new System.Drawing.Point(12, 458);
+            this.labelCompany.Size = new System.Drawing.Size(150, 23);
+            this.Controls.Add(this.labelCompany);
+            this.textBoxName.TextChanged += this.textBoxName_TextChanged;
+            this.textBoxOther.TextChanged += this.textBoxOther_TextChanged;
+            this.comboBoxCompany.SelectionChangeCommitted += this.comboBoxCompany_SelectionChangeCommitted;
+            this.listViewSupplier.ItemActivate += this.listViewSupplier_ItemActivate;
+            this.listViewSupplier.ColumnClick += this.listViewSupplier_ColumnClick;
+            this.SizeChanged += this.Supplier_SizeChanged;
+            this.buttonSaveNew.EnabledChanged += this.buttonSaveNew_EnabledChanged;
+            this.buttonSaveChanges.EnabledChanged += this.buttonSaveChanges_EnabledChanged;
+            this.buttonDelete.EnabledChanged += this.buttonDelete_EnabledChanged;
+            this.ClientSize = new System.Drawing.Size(424, 499);
+            this.Name = "Supplier";
+            this.Text = "Supplier";
+            this.ResumeLayout(false);
+        }
+    }
+}
