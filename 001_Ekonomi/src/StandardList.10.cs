@@ -5,8 +5,6 @@ using System.Management.Instrumentation;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using DORTANEX;
-using EEm;
 
 namespace Ekonomi
 {

@@ -10,67 +10,20 @@ namespace Ekonomi
     public partial class StandardList : Form
     {
         //#################################################### Objects ####################################################
-        private Button buttonClose;
-        private TextBox textBoxColumn1;
-        private Label labelColumn1;
-        private Button buttonClear;
-        private Button buttonDelete;
-        private Button buttonSaveChanges;
-        private Button buttonSaveNew;
 
-        private ListView listView;
-        private ColumnHeader columnHeaderName;
 
-        private String currentID;                                   // ID of selected column (primary key)
 
-        private String tableName;
-        private String tableNameID;
-        private String tableText;
-        private String columnName1;
-        private String columnName2;
-        private String columnName3;
-        private DataType columnType1;
-        private DataType columnType2;
-        private DataType columnType3;
-        private Int64 columnMaxValue1;
-        private Int64 columnMaxValue2;
-        private Int64 columnMaxValue3;
-        private Int16 columnMaxWidth1;
-        private Int16 columnMaxWidth2;
-        private Int16 columnMaxWidth3;
 
         #region Disable components
-        private TextBox textBoxColumn2;
-        private Label labelColumn2;
-        private TextBox textBoxColumn3;
-        private Label labelColumn3;
-        private CheckBox checkBoxColumn2;
-        private CheckBox checkBoxColumn3;
         #endregion
 
-        private String[] referenceTable;
         
         //########################################### Multiple usage components ############################################
-        public String selectedLanguage;
 
-        public double autoScaleRatioX;                              // Auto scale value for X-axis
-        public double autoScaleRatioY;                              // Auto scale value for Y-axis
-        public double autoScaleExtraX;                              // Auto scale value for extra component on the X-axis
-        public double autoScaleExtraY;                              // Auto scale value for extra component on the Y-axis
 
-        public Color colorSavedText;                                // Color for saved texts
-        public Color colorChangedText;                              // Color for changed texts
 
-        private String formDirectory;                               // The directory for all settings from this form
-        private Int16 maxLoadAttempts;                              // Max attempts to load form settings
-        private Int16 maxSaveAttempts;                              // Max attempts to save form settings
-        private Int16 timeBetweenSaveLoad;                          // The time between settings attempts to load or save
-        private readonly Timer timerWait;
         
-        private Users2 loggedInUser;
-        private DatabaseConnections databaseConnection2;            // The database connection to use
 
-        private bool boolMessageDelete;                             // If you want a message to ask if you really wants to delete the selected column
 
         //################################################## StandardList ##################################################
         //********************************************** StandardListDelete() ***********************************************
@@ -339,11 +292,11 @@ namespace Ekonomi
             String columnNameString2 = "";
             String columnNameString3 = "";
 
-            // Only columns whose type is not Disable are added to the SELECT list, so a disabled
+            // Only columns whose type is not None are added to the SELECT list, so a disabled
             // column may be missing from the table altogether.
-            if (columnType1 != DataType.Disable) { columnNameString1 = ", " + columnName1; }
-            if (columnType2 != DataType.Disable) { columnNameString2 = ", " + columnName2; }
-            if (columnType3 != DataType.Disable) { columnNameString3 = ", " + columnName3; }
+            if (columnType1 != DataType.None) { columnNameString1 = ", " + columnName1; }
+            if (columnType2 != DataType.None) { columnNameString2 = ", " + columnName2; }
+            if (columnType3 != DataType.None) { columnNameString3 = ", " + columnName3; }
 
             try
             {
@@ -368,12 +321,12 @@ namespace Ekonomi
 
                     currentID = sqlDataReader1[tableNameID].ToString();
 
-                    if (columnType1 != DataType.Disable)
+                    if (columnType1 != DataType.None)
                     {
                         textBoxColumn1.Text = sqlDataReader1[columnName1].ToString();
                     }
 
-                    if (columnType2 != DataType.Disable)
+                    if (columnType2 != DataType.None)
                     {
                         // Boolean columns are shown in the checkbox, all others in the text box;
                         // Convert.ToBoolean accepts only "True" or "False" text and throws a
@@ -388,7 +341,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if (columnType3 != DataType.Disable)
+                    if (columnType3 != DataType.None)
                     {
                         if (columnType3 != DataType.Boolean)
                         {

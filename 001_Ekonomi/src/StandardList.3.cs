@@ -7,22 +7,9 @@ namespace Ekonomi
 {
     public partial class StandardList : System.Windows.Forms.Form
     {
-        private System.Windows.Forms.ListView listView;
 
-        public string selectedLanguage;
-        public string strDecimal;
-        public string mainDirectory;
 
-        private bool useAdvancedFileSettings;
-        private string fileNameFileSettings;
 
-        private bool ocrUse;
-        private short ocrCustomerNumberOrder;
-        private short ocrBillNumberOrder;
-        private short ocrOrganisationNumberOrder;
-        private short maximumOcrNumber;
-        private short minimumOcrNumber;
-        private string fillOcrNumber;
 
         /// <summary>
         /// Returns true only when the first stored string of the file is exactly "Users". A missing

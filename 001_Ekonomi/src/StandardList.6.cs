@@ -8,11 +8,8 @@ using System.IO.Compression;
 using System.Net.Mail;
 using System.Security.Cryptography;
 using System.Threading;
-using EEm;
-using EEcf;
 using BarcodeLib;
 using System.Management;
-using EEp;
 
 namespace Ekonomi
 {

@@ -1,14 +1,10 @@
 using System;
 using BarcodeLib;
 using System.Windows.Forms;
-using EE;
 using System.Data.SqlClient;
 using System.Data.Common;
 using System.Data;
 using System.Management;
-using zxing.oned;
-using zxing;
-using zxing.qrcode;
 
 namespace Ekonomi
 {

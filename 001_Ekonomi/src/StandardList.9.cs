@@ -780,16 +780,16 @@ namespace Ekonomi
             string[] strArray;
 
             short transactionType = Convert.ToInt16(sqlTransactionType);
-            if (((transactionType == ((short)SqlTransactionType.SelectSingle)) && !this.loggedInUser.LogSelect) || 
-                ((transactionType == ((short)SqlTransactionType.SelectMulti)) && !this.loggedInUser.LogMultiSelect) || 
+            if (((transactionType == ((short)SqlTransactionType.Select)) && !this.loggedInUser.LogSelect) || 
+                ((transactionType == ((short)SqlTransactionType.MultiSelect)) && !this.loggedInUser.LogMultiSelect) || 
                 ((transactionType == ((short)SqlTransactionType.Update)) && !this.loggedInUser.LogUpdate) || 
-                ((transactionType == ((short)SqlTransactionType.UpdateMulti)) && !this.loggedInUser.LogMultiUpdate) || 
+                ((transactionType == ((short)SqlTransactionType.MultiUpdate)) && !this.loggedInUser.LogMultiUpdate) || 
                 ((transactionType == ((short)SqlTransactionType.Insert)) && !this.loggedInUser.LogInsert) || 
-                ((transactionType == ((short)SqlTransactionType.InsertMulti)) && !this.loggedInUser.LogMultiInsert) || 
+                ((transactionType == ((short)SqlTransactionType.MultiInsert)) && !this.loggedInUser.LogMultiInsert) || 
                 ((transactionType == ((short)SqlTransactionType.Delete)) && !this.loggedInUser.LogDelete) || 
-                ((transactionType == ((short)SqlTransactionType.DeleteMulti)) && !this.loggedInUser.LogMultiDelete) || 
-                ((transactionType == ((short)SqlTransactionType.Export)) && !this.loggedInUser.LogExport) || 
-                ((transactionType == ((short)SqlTransactionType.Print)) && !this.loggedInUser.LogPrint))
+                ((transactionType == ((short)SqlTransactionType.MultiDelete)) && !this.loggedInUser.LogMultiDelete) || 
+                ((transactionType == ((short)SqlTransactionType.SelectAndExport)) && !this.loggedInUser.LogExport) || 
+                ((transactionType == ((short)SqlTransactionType.SelectAndPrint)) && !this.loggedInUser.LogPrint))
             {
                 return "";
             }
