@@ -1,8 +1,5 @@
 using System;
 using BarcodeLib;
-using Eekon;
-using EekonM;
-using EekonP;
 using System.IO;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,7 +1,4 @@
 using BarcodeLib;
-using EEcf;
-using EEm;
-using EEp;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -109,11 +109,6 @@ namespace Ekonomi {
     readonly private System.Windows.Forms.Timer timerWait;
 
     //Main database tables
-    struct MainDatabaseTables {
-      public short mainDatabaseTableID;
-      public string mainDatabaseTableName;
-      public bool mainDatabaseTableActive;
-    }
     /// <summary>
     /// Arrays in this class start as null until they are filled, so code must check for null, not
     /// only for zero length, before reading them.
@@ -121,12 +116,6 @@ namespace Ekonomi {
     private MainDatabaseTables[] mainDatabaseTable;
 
     //Document size
-    struct DocumentSize {
-      public short documentSizeID;
-      public string documentSizeName;
-      public float documentSizeWidth;
-      public float documentSizeHeight;
-    }
     /// <summary>
     /// Sizes of paper formats. Width and height are floats so that fractional measures hold without
     /// rounding.
@@ -139,65 +128,9 @@ namespace Ekonomi {
     private float floatPixelPerCm;
 
     //Users
-    struct Users {
-      public short userID;
-      public string userName;
-      public string userUsername;
-      public string userPassword;
-      public short userRemind;
-      public short userStatusOrder;
-      public short userStatusOrderAgreement;
-      public short userStatusBilling;
-      public short userStatusCustomer;
-      public short userStatusPricelist;
-      public short userStatusReports;
-      public short userStatusSetting;
-      public string userPhone;
-      public string userMobile;
-      public string userFax;
-      public string userEmail;
-      public short userLocation;
-      public int userHistoryOrder;
-      public int userHistoryOrderAgreement;
-      public int userHistoryOrderFee;
-      public int userHistoryBill;
-      public int userHistoryBillRemind;
-      public int userHistoryCreditBill;
-      public int userHistoryCustomer;
-      public int userHistoryTicket;
-      public int userRights;
-    }
     private Users[] user;
 
     //Users2
-    struct Users2 {
-      public short userID;
-      public string userName;
-      public string userUsername;
-      public string userPassword;
-      public short userRemind;
-      public short userStatusOrder;
-      public short userStatusOrderAgreement;
-      public short userStatusBilling;
-      public short userStatusCustomer;
-      public short userStatusPricelist;
-      public short userStatusReports;
-      public short userStatusSetting;
-      public string userPhone;
-      public string userMobile;
-      public string userFax;
-      public string userEmail;
-      public short userLocation;
-      public int userHistoryOrder;
-      public int userHistoryOrderAgreement;
-      public int userHistoryOrderFee;
-      public int userHistoryBill;
-      public int userHistoryBillRemind;
-      public int userHistoryCreditBill;
-      public int userHistoryCustomer;
-      public int userHistoryTicket;
-      public int userRights;
-    }
     private Users2[] user2;
     /// <summary>
     /// A struct, so it is a copy: changes made to an element of user2 after it was assigned do not
@@ -206,85 +139,21 @@ namespace Ekonomi {
     private Users2 loggedInUser;
 
     //Terms
-    struct Terms {
-      public short termID;
-      public string termName;
-      /// <summary>
-      /// Number of days the payment term allows, for example 30 for a net-30 term.
-      /// </summary>
-      public short termDays;
-    }
     private Terms[] term;
 
     //Units
-    struct Units {
-      public short unitID;
-      public string unitName;
-    }
     private Units[] unit;
 
     //Currency
-    public struct Currencies {
-      public short currencyID;
-      public string currencyCode;
-      public string currencyName;
-      /// <summary>
-      /// Decimal, not Double, so converting between currencies does not pick up binary rounding
-      /// errors.
-      /// </summary>
-      public Decimal currencyExchangeRate;
-    }
     public Currencies[] currency;
 
     //Vat
-    struct Vats {
-      public int vatID;
-      /// <summary>
-      /// Double, unlike currencyExchangeRate, so amounts worked out from it can pick up binary
-      /// rounding error.
-      /// </summary>
-      public Double vatValue;
-    }
     private Vats[] vat;
 
     //Price Group
-    struct PriceGroup {
-      public int priceGroupID;
-      public string priceGroupName;
-      /// <summary>
-      /// Double like vatValue, so the same binary rounding applies to prices worked out from it.
-      /// </summary>
-      public double priceGroupMarkUp;
-    }
     private PriceGroup[] priceGroup;
 
     //EE EEDatabaseConnections
-    struct DatabaseConnections {
-      public short connectionID;
-      public string connectionName;
-      public bool connectionActive;
-      /// <summary>
-      /// Picks the connection path: true connects to connectionServer directly; false goes through
-      /// TCP at connectionTcpIPAdress and connectionTcpPort.
-      /// </summary>
-      public bool connectionLocalServer; //If false, tcp client is used
-      public string   connectionServer;
-      public string   connectionDatabase;
-      public string   connectionUsername;
-      public string   connectionPassword;
-      public string   connectionDatabaseLocal;
-      public string   connectionDatabaseBackup;
-      public string   connectionTcpIPAdress;
-      public int connectionTcpPort;
-      /// <summary>
-      /// Added to the TCP timeout on each new attempt; see serverTimeOutTcpIncrement.
-      /// </summary>
-      public int      connectionTcpIncrement;
-      public bool connectionShowToUsers;
-      public bool connectionAdministrative;
-      public string   connectionComment;
-      public string   cultureName;
-    }
     private DatabaseConnections[] databaseConnection;
     /// <summary>
     /// A single struct copy, apart from the databaseConnection array, so changing it does not
@@ -293,53 +162,15 @@ namespace Ekonomi {
     private DatabaseConnections databaseConnection2;
 
     //Country
-    struct Countries {
-      public short countryID;
-      public string countryCode;
-      public string countryName;
-    }
     private Countries[] country;
 
     //EE Backups
-    struct Backups {
-      /// <summary>
-      /// A short, so it stays within -32768 to 32767.
-      /// </summary>
-      public short backupSortKey;
-      public int backupID;
-      public DateTime backupTime;
-      public string backupType;
-      public int backupLogID;
-      public string backupPath;
-      public string backupComment;
-      public bool backupCompleted;
-    }
     private Backups[] backup;
 
     //Title
-    struct Titles {
-      public short titleID;
-      public string titleName;
-    }
     private Titles[] title;
 
     //Standard discounts
-    struct StandardDiscounts {
-      public short standardDiscountID;
-      public string standardDiscountCode;
-      public string standardDiscountDescription;
-      /// <summary>
-      /// Sets the meaning of standardDiscountValue: true means a percentage of the price, false a
-      /// fixed amount.
-      /// </summary>
-      public bool standardDiscountPercent;
-      public Decimal standardDiscountValue;
-      public bool standardDiscountSubstractUnitPrice;
-      /// <summary>
-      /// When false, this discount must not bring an amount down to zero.
-      /// </summary>
-      public bool standardDiscountCanBeZero;
-    }
     private StandardDiscounts[] standardDiscount;
    
     //Buttons in text boxes
@@ -721,12 +552,6 @@ namespace Ekonomi {
     /// <summary>
     /// Clean up any resources being used.
     /// </summary>
-    protected override void Dispose(bool disposing) {
-      if (disposing) {
-        DisposeComponents();
-      }
-      base.Dispose(disposing);
-    }
 
     private void DisposeComponents() {
       // components can still be null if no designer component was ever added, so it is checked
