@@ -582,5 +582,182 @@ namespace Ekonomi
             }
         }
         #endregion
+
+        #region OcrSettings
+        private bool ocrUse=false;//Should we use OCR on bill?
+        private short ocrCustomerNumberOrder=1;//What order should we print field
+        private short ocrBillNumberOrder=2;//What order should we print field
+        private short ocrOrganisationNumberOrder=2;//What order should we print field
+        private short maximumOcrNumber=11;
+        private short minimumOcrNumber=11;
+        private string fillOcrNumber="Left";
+        #endregion
+
+        public double autoScaleRatioX=0;
+        public double autoScaleRatioY=0;
+        public double autoScaleExtraX=0;
+        public double autoScaleExtraY=0;
+
+        /// <summary>
+        /// The title of a message box for the given text: a question (text ending in '?') gets the
+        /// request title, any other text the message title.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+
+        /// <summary>
+        /// A price as text with two decimals in the current culture, read with either ',' or '.'
+        /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
+        /// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
+        {
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            double value;
+            if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
+            {
+                value = 0;
+            }
+            value = System.Math.Round(value, roundOff ? 0 : 2, System.MidpointRounding.AwayFromZero);
+            string text = value.ToString("0.00");
+            if (showCurrency)
+            {
+                text += " " + currency;
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// The digits of the text, in order; every other character is dropped.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    digits.Append(c);
+                }
+            }
+            return digits.ToString();
+        }
+
+        /// <summary>
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
+        }
+
+        // The stock values of the template service that the main window shows and saves: it
+        // fills, reads and watches these boxes itself (Form1's TemplateService jobs).
+        public System.Windows.Forms.TextBox textBoxTemplateServiceValue;
+        public System.Windows.Forms.TextBox textBoxTemplateServiceOrderPoint;
+        public System.Windows.Forms.TextBox textBoxWarehouse;
+        public System.Windows.Forms.TextBox textBoxStockLocation;
+        public System.Windows.Forms.Button buttonClose;
+        private System.Windows.Forms.Label labelTemplateServiceValue;
+        private System.Windows.Forms.Label labelTemplateServiceOrderPoint;
+        private System.Windows.Forms.Label labelWarehouse;
+        private System.Windows.Forms.Label labelStockLocation;
+        public bool boolLoadFinished = false;
+        public short licenseType;
+
+        /// <summary>
+        /// Creates the form's controls; the main window sets the rest before it shows the form.
+        /// </summary>
+        public StockInfo()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.labelTemplateServiceValue = new System.Windows.Forms.Label();
+            this.textBoxTemplateServiceValue = new System.Windows.Forms.TextBox();
+            this.labelTemplateServiceOrderPoint = new System.Windows.Forms.Label();
+            this.textBoxTemplateServiceOrderPoint = new System.Windows.Forms.TextBox();
+            this.labelWarehouse = new System.Windows.Forms.Label();
+            this.textBoxWarehouse = new System.Windows.Forms.TextBox();
+            this.labelStockLocation = new System.Windows.Forms.Label();
+            this.textBoxStockLocation = new System.Windows.Forms.TextBox();
+            this.buttonClose = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            System.Windows.Forms.Label[] labels = { labelTemplateServiceValue, labelTemplateServiceOrderPoint, labelWarehouse, labelStockLocation };
+            System.Windows.Forms.TextBox[] textBoxes = { textBoxTemplateServiceValue, textBoxTemplateServiceOrderPoint, textBoxWarehouse, textBoxStockLocation };
+            string[] names = { "TemplateServiceValue", "TemplateServiceOrderPoint", "Warehouse", "StockLocation" };
+            for (int i = 0; i < labels.Length; i++)
+            {
+                labels[i].Name = "label" + names[i];
+                labels[i].Location = new System.Drawing.Point(12, 15 + i * 28);
+                labels[i].Size = new System.Drawing.Size(110, 20);
+                textBoxes[i].Name = "textBox" + names[i];
+                textBoxes[i].Location = new System.Drawing.Point(128, 12 + i * 28);
+                textBoxes[i].Size = new System.Drawing.Size(160, 20);
+                this.Controls.Add(labels[i]);
+                this.Controls.Add(textBoxes[i]);
+            }
+            this.buttonClose.Name = "buttonClose";
+            this.buttonClose.Location = new System.Drawing.Point(213, 126);
+            this.buttonClose.Size = new System.Drawing.Size(75, 23);
+            this.buttonClose.Click += new System.EventHandler(this.buttonClose_Click);
+            this.Controls.Add(this.buttonClose);
+            this.ClientSize = new System.Drawing.Size(300, 161);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
+            this.Name = "StockInfo";
+            this.ShowInTaskbar = false;
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.StockInfo_FormClosing);
+            this.SetSelectedLanguage("");
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        /// <summary>
+        /// The texts in the given language ("en"; any other gives the Swedish texts).
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+            bool en = selectedLanguage == "en";
+            this.Text = en ? "Stock" : "Lager";
+            this.labelTemplateServiceValue.Text = en ? "Value" : "Värde";
+            this.labelTemplateServiceOrderPoint.Text = en ? "Order point" : "Beställningspunkt";
+            this.labelWarehouse.Text = en ? "Warehouse" : "Lager";
+            this.labelStockLocation.Text = en ? "Stock location" : "Lagerplats";
+            this.buttonClose.Text = en ? "Close" : "Stäng";
+        }
+
+        private void buttonClose_Click(object sender, System.EventArgs e)
+        {
+            this.Hide();
+        }
+
+        /// <summary>
+        /// Closing only hides the form: the main window keeps it and shows it again.
+        /// </summary>
+        private void StockInfo_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+        {
+            if (e.CloseReason == System.Windows.Forms.CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                this.Hide();
+            }
+        }
     }
 }

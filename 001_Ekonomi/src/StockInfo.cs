@@ -4,15 +4,11 @@ using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using System.Management;
-using EE;
 using System.Security.Cryptography;
 using System.Net.Sockets;
 using System.Linq;
 using System.Web.UI.DataVisualization.Charting;
 using System.Windows.Forms.DataVisualization.Charting;
-using EEm;
-using EEcf;
-using EEp;
 
 namespace Ekonomi
 {
