@@ -793,14 +793,14 @@ namespace Ekonomi
                     return "";
                 }
             }
-            else if (tempShort == (short)SqlTransactionType.Export)
+            else if (tempShort == (short)SqlTransactionType.SelectAndExport)
             {
                 if (loggedInUser.LogExport == false)
                 {
                     return "";
                 }
             }
-            else if (tempShort == (short)SqlTransactionType.Print)
+            else if (tempShort == (short)SqlTransactionType.SelectAndPrint)
             {
                 if (loggedInUser.LogPrint == false)
                 {

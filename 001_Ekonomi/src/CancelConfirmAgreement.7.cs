@@ -11,17 +11,11 @@ namespace Ekonomi
 {
     public partial class CancelConfirmAgreement : Form
     {
-        public string selectedLanguage;
-        public double autoScaleRatioX;
-        public double autoScaleRatioY;
-        public double autoScaleExtraX;                                         // Extra scaling är ett provisoriskt sätt lösning för att automatisk skalning inte har stöd för höjd &  bredd på de forms som ritas efter skalningen är gjort.
-        public double autoScaleExtraY;
 
         string strHistorySqlQuery;
         MainDatabaseTables[] mainDatabaseTable;
         Users[] user;
         Users2 loggedInUser;
-        DatabaseConnections databaseConnection2;
 
         bool SqlExceptionError(SqlException e, bool showMessage)
         {

@@ -708,7 +708,7 @@ namespace Ekonomi
                     }
                     else
                     {
-                        if (loggedInUser.DocumentSaveChanges == Input.No)
+                        if (loggedInUser.DocumentSaveChanges == UserAccess.None)
                         {
                             NoUserAccessMessage();
                             CloseForm();

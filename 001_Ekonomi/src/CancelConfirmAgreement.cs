@@ -1,5 +1,3 @@
-using EEcf;
-using EEp;
 using System;
 using System.Windows.Forms;
 
