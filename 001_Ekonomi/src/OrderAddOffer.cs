@@ -14,10 +14,6 @@ using System.Security.Principal;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Xml.XPath;
-using EE;
-using EEcf;
-using EEm;
-using EEp.Properties;
 using ZXing;
 
 #endregion
