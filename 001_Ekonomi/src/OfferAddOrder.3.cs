@@ -1,4 +1,3 @@
-using EEcf;
 using System;
 using System.Data;
 using System.Drawing;
@@ -19,8 +18,6 @@ using System.Security.Principal;
 using ZXing.QrCode;
 using Microsoft.Win32;
 using System.Security.Permissions;
-using EEm;
-using EEp;
 using System.Net.Mail;
 using System.Web;
 using System.Media;

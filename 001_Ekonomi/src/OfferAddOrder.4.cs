@@ -1,5 +1,10 @@
 using System.Windows.Forms;
 using System.Data.SqlClient;
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Threading;
 
 namespace Ekonomi
 {
@@ -619,6 +624,345 @@ namespace Ekonomi
             MultiDelete = 8,
             SelectAndExport = 9,
             SelectAndPrint = 10
+        }
+
+        /// <summary>
+        /// The title of a message box for the given text: a question (text ending in '?') gets the
+        /// request title, any other text the message title.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+
+        /// <summary>
+        /// A price as text with two decimals in the current culture, read with either ',' or '.'
+        /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
+        /// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
+        {
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            double value;
+            if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
+            {
+                value = 0;
+            }
+            value = System.Math.Round(value, roundOff ? 0 : 2, System.MidpointRounding.AwayFromZero);
+            string text = value.ToString("0.00");
+            if (showCurrency)
+            {
+                text += " " + currency;
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// The digits of the text, in order; every other character is dropped.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    digits.Append(c);
+                }
+            }
+            return digits.ToString();
+        }
+
+        /// <summary>
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
+        }
+
+        public MainDatabaseTables[] mainDatabaseTable;
+        public string selectedLanguage;
+        public string mainDirectory = @"C:\Stockinfo\EconExact\";
+        public string strStandard_Message;
+        public string strStandard_YourReference;
+        public string strStandard_Verification;
+        public string strStandard_Ticket;
+        public string strStandard_TemplateService;
+        public string strStandard_TemplateFee;
+        public string strStandard_TemplateAgreement;
+        public string strStandard_TableNote;
+        public string strStandard_QuestionMessage;
+        public string strStandard_Payment;
+        public string strStandard_OurReference;
+        public string strStandard_OrderService;
+        public string strStandard_OrderFee;
+        public string strStandard_OrderAgreement;
+        public string strStandard_Offer;
+        public string strStandard_OCRfile;
+        public string strStandard_DocumentCustomer;
+        public string strStandard_DocumentCancel;
+        public string strStandard_DocumentAgreement;
+        public string strStandard_Customer;
+        public string strStandard_CreditBill;
+        public string strStandard_Company;
+        public string strStandard_BillRemind;
+        public string strStandard_Bill;
+        public string strDecimal;
+        public string strStandard_Yes;
+        public string strStandard_UnknownFormat;
+        public string strStandard_Tickets;
+        public string strStandard_ThatMatchesCriteria;
+        public string strStandard_TextDocument;
+        public string strStandard_Terminated;
+        public string strStandard_Template;
+        public string strStandard_StoredFileDirectory;
+        public string strStandard_StoredFileDatabase;
+        public string strStandard_StockTransaction;
+        public string strStandard_SearchString;
+        public string strStandard_Search;
+        public string strStandard_PrintedFile;
+        public string strStandard_PrimaryConnection;
+        public string strStandard_OrgNr;
+        public string strStandard_Order;
+        public string strStandard_Offers;
+        public string strStandard_Note;
+        public string strStandard_None;
+        public string strStandard_No;
+        public string strStandard_NewName;
+        public string strStandard_Files;
+        public string strStandard_ErrorMessage;
+        public string strStandard_EmailTemplate;
+        public string strStandard_Email;
+        public string strStandard_DocumentsCustomer;
+        public string strStandard_DocumentsCancel;
+        public string strStandard_DocumentsAgreement;
+        public string strStandard_Documents;
+        public string strStandard_Document;
+        public string strStandard_CustomerNumber;
+        public string strStandard_CustomerName;
+        public string strStandard_Custom;
+        public string strStandard_CreditBills;
+        public string strStandard_CreatedFiles;
+        public string strStandard_CouldNotFindAny;
+        public string strStandard_CancelConfirm;
+        public string strStandard_Bills;
+        public string strStandard_BillReminds;
+        public string strStandard_All;
+        private short minimumOcrNumber = 11;
+        public Color colorChangedText;
+        private short ocrOrganisationNumberOrder = 2;
+        private short ocrCustomerNumberOrder = 1;
+        private short ocrBillNumberOrder = 2;
+        private string fillOcrNumber = "Left";
+        public bool useAdvancedFileSettings;
+        public int timeBetweenSaveLoad;
+        private DateTime thisProgramVersionDate;
+        public int maxSaveAttempts;
+        public string fileNameFileSettings;
+        public string binDirectory;
+        public double autoScaleRatioY = 0;
+        public double autoScaleRatioX = 0;
+        /// <summary>
+        /// One entry per database table: Name is the table name used in code, and ShowName is the
+        /// label shown to the user in the selected language.
+        /// </summary>
+        public class MainDatabaseTables
+        {
+            public string Name;
+            public string ShowName;
+        }
+        public string webDirectory;
+        public string userDefinedServerKey;
+        public System.Windows.Forms.ToolTip toolTipListView;
+        private string thisProgramVersion;
+        public string thisProgramName;
+        public string templateDirectory;
+        public string tempDirectory;
+        public string strHistorySqlQuery;
+        public string sqlOrderResults;
+        public string serverPipe;
+        public string serverKey;
+        public string serverDirectory;
+        public string saveFilePathTextDocument;
+        public string saveFilePathOffer;
+        public string saveFilePathDocumentCustomer;
+        public string saveFilePathDocumentCancel;
+        public string saveFilePathDocumentAgreement;
+        public string saveFilePathCreditBill;
+        public string saveFilePathBillRemind;
+        public string saveFilePathBill;
+        public string saveFileNameTextDocument;
+        public string saveFileNameOffer;
+        public string saveFileNameDocumentCustomer;
+        public string saveFileNameDocumentCancel;
+        public string saveFileNameDocumentAgreement;
+        public string saveFileNameCreditBill;
+        public string saveFileNameBillRemind;
+        public string saveFileNameBill;
+        public string resourcesDirectory;
+        private bool releaseVersion;
+        public string pdfUserPassword;
+        public string pdfTitle;
+        public string pdfSubject;
+        public string pdfOwnerPassword;
+        public string pdfKeywords;
+        public string pdfAuthor;
+        private bool ocrUse = false;
+        public string noteFileFolder;
+        private short maximumOcrNumber = 11;
+        public int maxLoadAttempts;
+        public int maxConnectionAttempt;
+        public string localUserName;
+        public string localMachineName;
+        public string localIpAddress;
+        public string formDirectory;
+        public string fileNameFileUsers;
+        public string exeDirectory;
+        public string emailUsername;
+        public string emailSmptServer;
+        public string emailPort;
+        public string emailPickupDirectoryLocation;
+        public string emailPassword;
+        public string emailFileName;
+        public string databaseDirectory;
+        public string customerFileFolder;
+        public string currentUserPassword;
+        public string currentUserName;
+        public int currentTcpPort;
+        public string currentTcpIPAdress;
+        public string currentServer;
+        public string currentConnectionName;
+        public CultureInfo cultureSql;
+        public string cultureName;
+        public int connectionAttempt;
+        public Color colorSavedText;
+        public Color colorInvalidText;
+        public bool boolTcpClient;
+        public bool boolLocalServer;
+        public string backupDirectory;
+
+        // The order posts that the main window lists (Form1's OfferPostAddItem) for the offer's
+        // customer; the ones selected when OK is clicked are added to the offer.
+        public System.Windows.Forms.ListView listView;
+        private System.Windows.Forms.ColumnHeader columnHeaderOrderNumber;
+        private System.Windows.Forms.ColumnHeader columnHeaderDate;
+        private System.Windows.Forms.ColumnHeader columnHeaderNumber;
+        private System.Windows.Forms.ColumnHeader columnHeaderName;
+        private System.Windows.Forms.ColumnHeader columnHeaderPeriod;
+        private System.Windows.Forms.ColumnHeader columnHeaderDescription;
+        public System.Windows.Forms.Button buttonOK;
+        private System.Windows.Forms.Button buttonCancel;
+        public string customerID = "";
+        public double autoScaleExtraX;
+        public double autoScaleExtraY;
+        public bool boolLoadFinished = false;
+        public short licenseType;
+
+        /// <summary>
+        /// Creates the form's controls; the main window sets the rest before it shows the form.
+        /// </summary>
+        public OfferAddOrder()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.listView = new System.Windows.Forms.ListView();
+            this.columnHeaderOrderNumber = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderDate = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderNumber = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderName = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderPeriod = new System.Windows.Forms.ColumnHeader();
+            this.columnHeaderDescription = new System.Windows.Forms.ColumnHeader();
+            this.buttonOK = new System.Windows.Forms.Button();
+            this.buttonCancel = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            this.listView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.columnHeaderOrderNumber, this.columnHeaderDate, this.columnHeaderNumber, this.columnHeaderName, this.columnHeaderPeriod, this.columnHeaderDescription });
+            this.listView.FullRowSelect = true;
+            this.listView.HideSelection = false;
+            this.listView.MultiSelect = true;
+            this.listView.View = System.Windows.Forms.View.Details;
+            this.listView.Location = new System.Drawing.Point(12, 12);
+            this.listView.Name = "listView";
+            this.listView.Size = new System.Drawing.Size(560, 200);
+            this.buttonOK.Location = new System.Drawing.Point(416, 222);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancel.Location = new System.Drawing.Point(497, 222);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+            this.ClientSize = new System.Drawing.Size(584, 257);
+            this.Controls.Add(this.listView);
+            this.Controls.Add(this.buttonOK);
+            this.Controls.Add(this.buttonCancel);
+            this.Name = "OfferAddOrder";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OfferAddOrder_FormClosing);
+            this.SetSelectedLanguage("");
+            this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// The texts in the given language ("en"; any other gives the Swedish texts).
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+            bool en = selectedLanguage == "en";
+            this.Text = en ? "Add orders to offer" : "Lägg till order i offert";
+            this.columnHeaderOrderNumber.Text = en ? "Order number" : "Ordernummer";
+            this.columnHeaderDate.Text = en ? "Date" : "Datum";
+            this.columnHeaderNumber.Text = en ? "Number" : "Nummer";
+            this.columnHeaderName.Text = en ? "Name" : "Namn";
+            this.columnHeaderPeriod.Text = en ? "Period" : "Period";
+            this.columnHeaderDescription.Text = en ? "Description" : "Beskrivning";
+            this.buttonOK.Text = "OK";
+            this.buttonCancel.Text = en ? "Cancel" : "Avbryt";
+        }
+
+        /// <summary>
+        /// Empties the list before the main window fills it for another offer.
+        /// </summary>
+        public void ResetValues()
+        {
+            listView.Items.Clear();
+        }
+
+        private void buttonCancel_Click(object sender, System.EventArgs e)
+        {
+            CloseForm();
+        }
+
+        /// <summary>
+        /// Closing only hides the form: the main window keeps it and shows it again.
+        /// </summary>
+        private void OfferAddOrder_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+        {
+            if (e.CloseReason == System.Windows.Forms.CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                CloseForm();
+            }
+        }
+
+        public void CloseForm()
+        {
+            this.Visible = false;
         }
     }
 }
