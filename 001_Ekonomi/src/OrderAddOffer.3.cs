@@ -751,7 +751,7 @@ namespace Ekonomi
         public string webDirectory;
         public string userDefinedServerKey;
         public System.Windows.Forms.ToolTip toolTipListView;
-        private readonly System.Windows.Forms.Timer timerWait;
+        private readonly System.Windows.Forms.Timer timerWait = new System.Windows.Forms.Timer();
         private string thisProgramVersion;
         public string thisProgramName;
         public string templateDirectory;

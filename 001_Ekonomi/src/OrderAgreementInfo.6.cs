@@ -759,14 +759,14 @@ namespace Ekonomi
 					return "";
 				}
 			}
-			else if (sqlType == (short)SqlTransactionType.Export)
+			else if (sqlType == (short)SqlTransactionType.SelectAndExport)
 			{
 				if (loggedInUser.LogExport == false)
 				{
 					return "";
 				}
 			}
-			else if (sqlType == (short)SqlTransactionType.Print)
+			else if (sqlType == (short)SqlTransactionType.SelectAndPrint)
 			{
 				if (loggedInUser.LogPrint == false)
 				{

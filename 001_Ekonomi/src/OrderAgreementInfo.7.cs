@@ -9,7 +9,6 @@ using System.Net.Sockets;
 
 
 using BarcodeLib;
-using BarcodeLib.Barcode;
 using Microsoft.Win32;
 
 namespace Ekonomi
