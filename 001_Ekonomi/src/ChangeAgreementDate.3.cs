@@ -8,6 +8,7 @@ using System.Text;
 using System.Threading;
 using BarcodeLib;
 using static System.DateTime;
+using System.Globalization;
 //  ReSharper disable RedundantAssignment LocalizableElement ExceptionNotDocumented UnusedVariable AssignNullToNotNullAttribute RedundantBoolCompare EmptyGeneralCatchClause ExceptionNotDocumentedOptional ImplicitlyCapturedClosure CoVariantArrayConversion ArgumentsStyleNamedExpression UnusedMethodReturnValue.Local
 // ReSharper disable UnusedParameter.Local IdentifierTypo SpecifyACultureInStringConversionExplicitly LoopCanBeConvertedToQuery RedundantIfElseBlock JoinDeclarationAndInitializer PotentiallyConfusingSymbol
 
@@ -1116,6 +1117,510 @@ namespace Ekonomi
                 // timerWait are not touched.
                 base.Dispose(false);
             }
+        }
+
+        /// <summary>
+        /// Returns a new, unopened connection for the given settings, built as DatabaseEdit's
+        /// PopulateData builds it; SQL authentication adds the user and password.
+        /// </summary>
+        private SqlConnection ConnectToDatabase(DatabaseConnections databaseConnection)
+        {
+            string connectionString = "Data Source=" + databaseConnection.DataSource + ";AttachDbFilename=" + databaseConnection.FileName + ";Integrated Security=" + databaseConnection.IntegratedSecurity +
+                ";Connect Timeout=" + databaseConnection.ConnectTimeOut + ";User Instance=" + databaseConnection.UserInstance + "";
+            if (databaseConnection.WindowsAuthentication == false)
+            {
+                connectionString += ";User ID=" + databaseConnection.Username + ";Password=" + databaseConnection.Password;
+            }
+            return new SqlConnection(connectionString);
+        }
+
+        /// <summary>
+        /// A date and time as the SQL text and parameters of this form give it: yyyy-MM-dd HH:mm:ss.
+        /// Callers hand it a DateTime, boxed or not.
+        /// </summary>
+        private string ConvertToSqlDateTime(ValueType dateTime)
+        {
+            return ((DateTime)dateTime).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// A date as the SQL text of this form gives it: yyyy-MM-dd.
+        /// </summary>
+        private string ConvertToSqlDate(DateTime date)
+        {
+            return date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The title of a message box for the given text: a question (text ending in '?') gets the
+        /// request title, any other text the message title.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+
+        /// <summary>
+        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
+        /// the text itself. DeCryptString reverses it.
+        /// </summary>
+        private string EnCryptString(string word)
+        {
+            return word;
+        }
+
+        /// <summary>
+        /// Reverses EnCryptString.
+        /// </summary>
+        private string DeCryptString(string word)
+        {
+            return word;
+        }
+
+        /// <summary>
+        /// A boolean in the stored form of EnCryptString ("True" or "False").
+        /// </summary>
+        private string EnCryptBool(bool value)
+        {
+            return EnCryptString(value.ToString());
+        }
+
+        /// <summary>
+        /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
+        /// </summary>
+        private bool DeCryptBool(string word)
+        {
+            return string.Equals(DeCryptString(word), "True", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// A price as text with two decimals in the current culture, read with either ',' or '.'
+        /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
+        /// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
+        {
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            double value;
+            if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
+            {
+                value = 0;
+            }
+            value = System.Math.Round(value, roundOff ? 0 : 2, System.MidpointRounding.AwayFromZero);
+            string text = value.ToString("0.00");
+            if (showCurrency)
+            {
+                text += " " + currency;
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// The digits of the text, in order; every other character is dropped.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    digits.Append(c);
+                }
+            }
+            return digits.ToString();
+        }
+
+        /// <summary>
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
+        }
+
+        /// <summary>
+        /// Spreads the TCP time-out over the attempts: each new attempt waits this much longer.
+        /// </summary>
+        private void CalculateServerTimeOutTcpIncrement()
+        {
+            serverTimeOutTcpIncrement = serverAttemptsTcp > 0 ? serverTimeOutTcp / serverAttemptsTcp : serverTimeOutTcp;
+        }
+
+        /// <summary>
+        /// The server program is started with its "hide" argument and keeps no window of its own
+        /// here, so there is nothing more to hide.
+        /// </summary>
+        private void HideServer()
+        {
+        }
+
+        /// <summary>
+        /// The server's users file: fileNameFileUsers with advanced file settings, otherwise
+        /// Users.bin in the server directory.
+        /// </summary>
+        private string GetUsersFileName()
+        {
+            return useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
+        }
+
+        /// <summary>
+        /// Makes the connection of that name in the server's users file this form's
+        /// databaseConnection2; false when the file holds no such connection.
+        /// </summary>
+        private bool GetDatabaseFromServer(string connectionName)
+        {
+            string[] values = UsersFile.FindConnection(GetUsersFileName(), EnCryptString(connectionName));
+            if (values == null)
+            {
+                return false;
+            }
+            databaseConnection2 = new DatabaseConnections();
+            databaseConnection2.Name = DeCryptString(values[0]);
+            databaseConnection2.FileName = DeCryptString(values[1]);
+            databaseConnection2.DataSource = DeCryptString(values[2]);
+            databaseConnection2.IntegratedSecurity = DeCryptBool(values[3]);
+            databaseConnection2.UserInstance = DeCryptBool(values[4]);
+            databaseConnection2.ConnectTimeOut = Convert.ToInt16(DeCryptString(values[5]));
+            return true;
+        }
+
+        /// <summary>
+        /// Logs the user in: loggedInUser gets the rights stored for that name and password in the
+        /// server's users file (in the order UserSettings writes them), and an administrator gets
+        /// full rights. False when no user has that name and password.
+        /// </summary>
+        private bool LoadUserSettings(string userName, string password)
+        {
+            string[] values = UsersFile.FindUser(GetUsersFileName(), EnCryptString(userName), EnCryptString(password));
+            if (values == null)
+            {
+                return false;
+            }
+            int i = 0;
+            Func<string> next = () => DeCryptString(values[i++]);
+            Func<UserAccess> access = () => ConvertToUserAccess(Convert.ToInt16(next()));
+            Users2 user = new Users2();
+            user.UserName = next(); user.FullName = next(); user.Password = next();
+            user.PasswordCriteria = Convert.ToInt16(next()); user.Admin = DeCryptBool(values[i++]);
+            user.CustomerRead = access(); user.CustomerSaveNew = access(); user.CustomerSaveChanges = access(); user.CustomerDelete = access();
+            user.CustomerMaxSearchResults = Convert.ToInt32(next());
+            user.TemplateRead = access(); user.TemplateSaveNew = access(); user.TemplateSaveChanges = access(); user.TemplateDelete = access();
+            user.OrderRead = access(); user.OrderSaveNew = access(); user.OrderSaveChanges = access(); user.OrderDelete = access();
+            user.OrderMaxSearchResults = Convert.ToInt32(next());
+            user.BillRead = access(); user.BillSaveNew = access(); user.BillSaveChanges = access(); user.BillDelete = access();
+            user.BillMaxSearchResults = Convert.ToInt32(next());
+            user.PaymentRead = access(); user.PaymentSaveNew = access(); user.PaymentSaveChanges = access(); user.PaymentDelete = access();
+            user.PaymentMaxSearchResults = Convert.ToInt32(next());
+            user.VerificationRead = access(); user.VerificationSaveNew = access(); user.VerificationSaveChanges = access(); user.VerificationDelete = access();
+            user.CompanyRead = access(); user.CompanySaveNew = access(); user.CompanySaveChanges = access(); user.CompanyDelete = access();
+            user.TicketRead = access(); user.TicketSaveNew = access(); user.TicketSaveChanges = access(); user.TicketDelete = access();
+            user.Print = DeCryptBool(values[i++]); user.Settings = DeCryptBool(values[i++]); user.Backup = DeCryptBool(values[i++]);
+            loggedInUser = user;
+            EnsureFullRightsForAdmin();
+            return true;
+        }
+
+        private MainDatabaseTables[] mainDatabaseTable;
+        private Users2 loggedInUser;
+        public string selectedLanguage;
+        public string mainDirectory = @"C:\Stockinfo\EconExact\";
+        public string strStandard_Message;
+        public string strStandard_YourReference;
+        public string strStandard_Verification;
+        public string strStandard_Ticket;
+        public string strStandard_TemplateService;
+        public string strStandard_TemplateFee;
+        public string strStandard_TemplateAgreement;
+        public string strStandard_TableNote;
+        public string strStandard_QuestionMessage;
+        public string strStandard_Payment;
+        public string strStandard_OurReference;
+        public string strStandard_OrderService;
+        public string strStandard_OrderFee;
+        public string strStandard_OrderAgreement;
+        public string strStandard_Offer;
+        public string strStandard_OCRfile;
+        public string strStandard_DocumentCustomer;
+        public string strStandard_DocumentCancel;
+        public string strStandard_DocumentAgreement;
+        public string strStandard_Customer;
+        public string strStandard_CreditBill;
+        public string strStandard_Company;
+        public string strStandard_BillRemind;
+        public string strStandard_Bill;
+        public string strDecimal;
+        private DatabaseConnections databaseConnection2;
+        public string strStandard_Yes;
+        public string strStandard_UnknownFormat;
+        public string strStandard_Tickets;
+        public string strStandard_ThatMatchesCriteria;
+        public string strStandard_TextDocument;
+        public string strStandard_Terminated;
+        public string strStandard_Template;
+        public string strStandard_StoredFileDirectory;
+        public string strStandard_StoredFileDatabase;
+        public string strStandard_StockTransaction;
+        public string strStandard_SearchString;
+        public string strStandard_Search;
+        public string strStandard_PrintedFile;
+        public string strStandard_PrimaryConnection;
+        public string strStandard_OrgNr;
+        public string strStandard_Order;
+        public string strStandard_Offers;
+        public string strStandard_Note;
+        public string strStandard_None;
+        public string strStandard_No;
+        public string strStandard_NewName;
+        public string strStandard_Files;
+        public string strStandard_ErrorMessage;
+        public string strStandard_EmailTemplate;
+        public string strStandard_Email;
+        public string strStandard_DocumentsCustomer;
+        public string strStandard_DocumentsCancel;
+        public string strStandard_DocumentsAgreement;
+        public string strStandard_Documents;
+        public string strStandard_Document;
+        public string strStandard_CustomerNumber;
+        public string strStandard_CustomerName;
+        public string strStandard_Custom;
+        public string strStandard_CreditBills;
+        public string strStandard_CreatedFiles;
+        public string strStandard_CouldNotFindAny;
+        public string strStandard_CancelConfirm;
+        public string strStandard_Bills;
+        public string strStandard_BillReminds;
+        public string strStandard_All;
+        public int timeBetweenSaveLoad;
+        private short minimumOcrNumber = 11;
+        private System.Windows.Forms.Label labelOrderAgreementPeriodEnd;
+        private bool formOpen;
+        public Color colorChangedText;
+        public bool useAdvancedFileSettings;
+        private System.Windows.Forms.TextBox textBoxOrderAgreementStart;
+        private short ocrOrganisationNumberOrder = 2;
+        private short ocrCustomerNumberOrder = 1;
+        private short ocrBillNumberOrder = 2;
+        public int maxSaveAttempts;
+        public string formDirectory;
+        private string fillOcrNumber = "Left";
+        public string fileNameFileUsers;
+        private DateTime thisProgramVersionDate;
+        private short serverTimeOutTcp;
+        public string serverDirectory;
+        private short serverAttemptsTcp;
+        public int maxLoadAttempts;
+        public string fileNameFileSettings;
+        public bool boolLoadFinished = false;
+        public string binDirectory;
+        public double autoScaleRatioY = 0;
+        public double autoScaleRatioX = 0;
+        public string webDirectory;
+        public string userDefinedServerKey;
+        public System.Windows.Forms.ToolTip toolTipListView;
+        private readonly System.Windows.Forms.Timer timerWait = new System.Windows.Forms.Timer();
+        private string thisProgramVersion;
+        public string thisProgramName;
+        private System.Windows.Forms.TextBox textBoxOrderAgreementEnd;
+        public string templateDirectory;
+        public string tempDirectory;
+        public string strHistorySqlQuery;
+        public string sqlOrderResults;
+        private int serverTimeOutTcpIncrement;
+        public string serverPipe;
+        public string serverKey;
+        public string saveFilePathTextDocument;
+        public string saveFilePathOffer;
+        public string saveFilePathDocumentCustomer;
+        public string saveFilePathDocumentCancel;
+        public string saveFilePathDocumentAgreement;
+        public string saveFilePathCreditBill;
+        public string saveFilePathBillRemind;
+        public string saveFilePathBill;
+        public string saveFileNameTextDocument;
+        public string saveFileNameOffer;
+        public string saveFileNameDocumentCustomer;
+        public string saveFileNameDocumentCancel;
+        public string saveFileNameDocumentAgreement;
+        public string saveFileNameCreditBill;
+        public string saveFileNameBillRemind;
+        public string saveFileNameBill;
+        public string resourcesDirectory;
+        private bool releaseVersion;
+        public string pdfUserPassword;
+        public string pdfTitle;
+        public string pdfSubject;
+        public string pdfOwnerPassword;
+        public string pdfKeywords;
+        public string pdfAuthor;
+        private bool ocrUse = false;
+        public string noteFileFolder;
+        private short maximumOcrNumber = 11;
+        public int maxConnectionAttempt;
+        public string localUserName;
+        public string localMachineName;
+        public string localIpAddress;
+        public string exeDirectory;
+        public string emailUsername;
+        public string emailSmptServer;
+        public string emailPort;
+        public string emailPickupDirectoryLocation;
+        public string emailPassword;
+        public string emailFileName;
+        public string databaseDirectory;
+        public string customerFileFolder;
+        public string currentUserPassword;
+        public string currentUserName;
+        public int currentTcpPort;
+        public string currentTcpIPAdress;
+        public string currentServer;
+        public string currentConnectionName;
+        public CultureInfo cultureSql;
+        public string cultureName;
+        public int connectionAttempt;
+        public Color colorSavedText;
+        public Color colorInvalidText;
+        public bool boolTcpClient;
+        public bool boolLocalServer;
+        public string backupDirectory;
+    /// <summary>
+    /// Pins the form at its current size plus the extra scaling margins, so the user can no longer
+    /// resize it. The order matters: WinForms clamps Size to MinimumSize and MaximumSize, so
+    /// MaximumSize is raised first to let the form grow, Size is set next, and MinimumSize is set
+    /// last to lock it. With MinimumSize set first, a smaller target would be held back by the old
+    /// minimum. Each step has its own try block, so a failure in one step does not stop the others.
+    /// A failed step can leave the form resizable or at its old size.
+    /// </summary>
+    private void ResizeFormOnce(System.Windows.Forms.Form form) {
+      System.Drawing.Size tempSize=form.Size;
+      // Convert.ToInt32 rounds halves to the nearest even number, so an extra of 2.5 adds 2 and
+      // 3.5 adds 4. For example, a 440x309 form with extras 10.6 and 4.4 becomes 451x313. With
+      // both extras at their default of 0, the form is locked at its present size.
+      System.Drawing.Size rightSize=new System.Drawing.Size(tempSize.Width+System.Convert.ToInt32(autoScaleExtraX), tempSize.Height+System.Convert.ToInt32(autoScaleExtraY));
+      try {
+        form.MaximumSize=rightSize;
+      } catch (System.Exception) {}
+      try {
+        form.Size=rightSize;
+      } catch (System.Exception) {}
+      try {
+        form.MinimumSize=rightSize;
+      } catch (System.Exception) {}
+    }
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		private void DisposeComponents()
+		{
+			// The null check is needed because InitializeComponent never creates components, so
+			// without it this call would throw.
+			if (components != null) {
+				components.Dispose();
+			}
+		}
+
+        private System.ComponentModel.Container components;
+        public double autoScaleExtraY = 0;
+        public double autoScaleExtraX = 0;
+
+        private System.Windows.Forms.Label labelDate;
+        private System.Windows.Forms.DateTimePicker dateTimePickerDate;
+        private System.Windows.Forms.Label labelPeriod;
+        private System.Windows.Forms.Button buttonOK;
+        private System.Windows.Forms.Button buttonCancel;
+        /// <summary>
+        /// Set by the main window before it shows the form: the agreement's start date and its
+        /// length in months.
+        /// </summary>
+        public DateTime dateAgreementStart = DateTime.Now;
+        public int intLength;
+        /// <summary>
+        /// Read by the main window after the form closes: whether OK was clicked, and the new
+        /// start date.
+        /// </summary>
+        public bool valueChanged;
+        public DateTime newAgreementStartDate;
+        public bool showToolTipListView;
+        public short licenseType;
+
+        /// <summary>
+        /// Creates the form's controls; everything else waits for the first Load.
+        /// </summary>
+        public ChangeAgreementDate()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The new start date, the agreement period it gives, and OK and Cancel.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.labelDate = new System.Windows.Forms.Label();
+            this.dateTimePickerDate = new System.Windows.Forms.DateTimePicker();
+            this.labelPeriod = new System.Windows.Forms.Label();
+            this.textBoxOrderAgreementStart = new System.Windows.Forms.TextBox();
+            this.labelOrderAgreementPeriodEnd = new System.Windows.Forms.Label();
+            this.textBoxOrderAgreementEnd = new System.Windows.Forms.TextBox();
+            this.buttonOK = new System.Windows.Forms.Button();
+            this.buttonCancel = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            this.labelDate.Location = new System.Drawing.Point(12, 15);
+            this.labelDate.Name = "labelDate";
+            this.labelDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerDate.Location = new System.Drawing.Point(118, 12);
+            this.dateTimePickerDate.Name = "dateTimePickerDate";
+            this.dateTimePickerDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerDate.ValueChanged += new System.EventHandler(this.dateTimePickerDate_ValueChanged);
+            this.labelPeriod.Location = new System.Drawing.Point(12, 43);
+            this.labelPeriod.Name = "labelPeriod";
+            this.labelPeriod.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementStart.Location = new System.Drawing.Point(118, 40);
+            this.textBoxOrderAgreementStart.Name = "textBoxOrderAgreementStart";
+            this.textBoxOrderAgreementStart.ReadOnly = true;
+            this.textBoxOrderAgreementStart.Size = new System.Drawing.Size(80, 20);
+            this.labelOrderAgreementPeriodEnd.Location = new System.Drawing.Point(202, 43);
+            this.labelOrderAgreementPeriodEnd.Name = "labelOrderAgreementPeriodEnd";
+            this.labelOrderAgreementPeriodEnd.Size = new System.Drawing.Size(12, 20);
+            this.textBoxOrderAgreementEnd.Location = new System.Drawing.Point(218, 40);
+            this.textBoxOrderAgreementEnd.Name = "textBoxOrderAgreementEnd";
+            this.textBoxOrderAgreementEnd.ReadOnly = true;
+            this.textBoxOrderAgreementEnd.Size = new System.Drawing.Size(80, 20);
+            this.buttonOK.Location = new System.Drawing.Point(142, 72);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Size = new System.Drawing.Size(75, 23);
+            this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
+            this.buttonCancel.Location = new System.Drawing.Point(223, 72);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+            this.ClientSize = new System.Drawing.Size(310, 107);
+            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.labelDate, this.dateTimePickerDate, this.labelPeriod, this.textBoxOrderAgreementStart, this.labelOrderAgreementPeriodEnd, this.textBoxOrderAgreementEnd, this.buttonOK, this.buttonCancel });
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "ChangeAgreementDate";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Load += new System.EventHandler(this.ChangeAgreementDate_Load);
+            this.Activated += new System.EventHandler(this.ChangeAgreementDate_Activated);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ChangeAgreementDate_FormClosing);
+            this.SetSelectedLanguage("");
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
     }
 }
