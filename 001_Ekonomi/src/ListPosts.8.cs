@@ -1013,7 +1013,7 @@ namespace Ekonomi
         private string HistoryAdd(DateTime dateTime, string tableName, string tableID)
         {
             SqlConnection databaseConnection = new SqlConnection();
-            SqlConnection connectionDb = ConnectToDatabase(databaseConnection);
+            SqlConnection connectionDb = ConnectToDatabase(databaseConnection2);
             SqlCommand commandDb;
 
             SqlDataReader readerReadRecords;
@@ -1066,7 +1066,7 @@ namespace Ekonomi
         bool HistoryAddFloat(string historyID, DateTime dateTime, String tableName, String tableID, String columnName, string compareValue)
         {
             SqlConnection databaseConnection = new SqlConnection();
-            SqlConnection connectionDb = ConnectToDatabase(databaseConnection);
+            SqlConnection connectionDb = ConnectToDatabase(databaseConnection2);
             SqlCommand commandDb;
             String sql, sqlExpression, logString;
             SqlDataReader readerReadRecords;
@@ -1134,7 +1134,7 @@ namespace Ekonomi
         bool HistoryAddInt(string historyID, DateTime dateTime, String tableName, String tableID, String columnName, string compareValue)
         {
             SqlConnection databaseConnection = new SqlConnection();
-            SqlConnection connectionDb = ConnectToDatabase(databaseConnection);
+            SqlConnection connectionDb = ConnectToDatabase(databaseConnection2);
             SqlCommand commandDb;
             String sql;
             SqlDataReader readerReadRecords;
@@ -1198,7 +1198,7 @@ namespace Ekonomi
         bool HistoryAddDate(string historyID, DateTime dateTime, String tableName, String tableID, String columnName, DateTime compareValue)
         {
             SqlConnection databaseConnection = new SqlConnection();
-            SqlConnection connectionDb = ConnectToDatabase(databaseConnection);
+            SqlConnection connectionDb = ConnectToDatabase(databaseConnection2);
             SqlCommand commandDb;
             String sql;
             DateTime dateTime2;
@@ -1268,7 +1268,7 @@ namespace Ekonomi
         bool HistoryAddNvarchar(string historyID, DateTime dateTime, String tableName, String tableID, String columnName, string compareValue)
         {
             SqlConnection databaseConnection = new SqlConnection();
-            SqlConnection connectionDb = ConnectToDatabase(databaseConnection);
+            SqlConnection connectionDb = ConnectToDatabase(databaseConnection2);
             SqlCommand commandDb;
             String sql;
             string value, historyNvarchar;
@@ -1374,7 +1374,7 @@ namespace Ekonomi
         bool HistoryAddBoolean(string historyID, DateTime dateTime, String tableName, String tableID, String columnName, bool compareValue)
         {
             SqlConnection databaseConnection = new SqlConnection();
-            SqlConnection connectionDb = ConnectToDatabase(databaseConnection);
+            SqlConnection connectionDb = ConnectToDatabase(databaseConnection2);
             SqlCommand commandDb;
             String sql;
             SqlDataReader readerReadRecords;
@@ -1447,7 +1447,7 @@ namespace Ekonomi
             }
 
             SqlConnection databaseConnection = new SqlConnection();
-            SqlConnection connectionDb = ConnectToDatabase(databaseConnection);
+            SqlConnection connectionDb = ConnectToDatabase(databaseConnection2);
             SqlCommand commandDb;
             try
             {
