@@ -411,7 +411,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// The nested finally blocks ensure base.Dispose(true) runs even if DisposeManagedResources
+		/// The nested finally blocks ensure base.Dispose(true) runs even if DisposeComponents
 		/// throws, and that timerWait is disposed even if base.Dispose throws. The finalizer path
 		/// (disposing false) only calls the base class.
 		/// </summary>
@@ -422,7 +422,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					DisposeManagedResources();
+					DisposeComponents();
 				}
 				finally
 				{
@@ -941,6 +941,113 @@ namespace Ekonomi
 				ConnectTimeOut = 30;
 				UseUserForSQLAuth = true;
 			}
+		}
+		/// <summary>
+		/// Empties the dialog before Form1 fills it with the posts of the next bill.
+		/// </summary>
+		public void ClearForm()
+		{
+			listViewNotCredited.Items.Clear();
+			listViewCredited.Items.Clear();
+			radioButtonSelected.Checked = true;
+			checkBoxCreditBillFinalise.Checked = false;
+			checkBoxBillNote.Checked = false;
+			checkBoxCreditBillNote.Checked = false;
+			textBoxNote.Text = "";
+			textBoxDescription.Text = "";
+			dateTimePickerNote.Value = DateTime.Now;
+			dateTimePickerCreditBill.Value = DateTime.Now;
+		}
+
+		public void CloseForm()
+		{
+			formOpen = false;
+			Visible = false;
+		}
+
+		public void ValidateForm()
+		{
+			ValidateForm(true);
+		}
+
+		/// <summary>
+		/// Credit is possible when a post is to be credited, or the remaining amount. With
+		/// updateChoice, a move that leaves no post uncredited sets the choice to all posts.
+		/// </summary>
+		public void ValidateForm(bool updateChoice)
+		{
+			if (updateChoice && !radioButtonAmount.Checked && listViewNotCredited.Items.Count == 0 && listViewCredited.Items.Count > 0)
+			{
+				radioButtonAll.Checked = true;
+			}
+			buttonOK.Enabled = listViewCredited.Items.Count > 0 || radioButtonAmount.Checked;
+		}
+
+		/// <summary>
+		/// The language code the texts are chosen by, from the user interface culture: "en",
+		/// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
+		/// </summary>
+		private string GetSelectedLanguage()
+		{
+			switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+			{
+				case "en": return "en";
+				case "nb": case "nn": case "no": return "no";
+				case "da": return "de";
+				case "fi": return "fi";
+				default: return "";
+			}
+		}
+
+		/// <summary>
+		/// The title of a message box for the given text: a question gets the question title,
+		/// anything else the message title, in the selected language.
+		/// </summary>
+		private string GetMessageTitle(string message)
+		{
+			if (message != null && message.TrimEnd().EndsWith("?"))
+			{
+				return strStandard_QuestionMessage;
+			}
+			return strStandard_Message;
+		}
+
+		/// <summary>
+		/// The digits of the text, in order; every other character is dropped.
+		/// </summary>
+		private string OnlyKeepNumbersInString(string text)
+		{
+			System.Text.StringBuilder digits = new System.Text.StringBuilder();
+			foreach (char c in text ?? "")
+			{
+				if (c >= '0' && c <= '9')
+				{
+					digits.Append(c);
+				}
+			}
+			return digits.ToString();
+		}
+
+		/// <summary>
+		/// A price as text with two decimals in the current culture, read with either ',' or '.'
+		/// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
+		/// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
+		/// </summary>
+		private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
+		{
+			string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+			double value;
+			if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
+			{
+				value = 0;
+			}
+			value = Math.Round(value, roundOff ? 0 : 2, MidpointRounding.AwayFromZero);
+			string text = value.ToString("0.00");
+			if (showCurrency)
+			{
+				text += " " + currency;
+			}
+			return text;
 		}
 	}
 }

@@ -1,4 +1,3 @@
-using EE;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Data.SqlClient;
@@ -12,7 +11,6 @@ using System.Web.UI.DataVisualization.Charting;
 using System.Windows.Forms.DataVisualization.Charting;
 using ZXing;
 using System.IO.Compression;
-using EE.Properties;
 
 namespace Ekonomi
 {

@@ -11,9 +11,6 @@ using System.Net.Mail;
 // PDF
 using System.Drawing.Printing;
 using System.Drawing.Text;
-using EEcf;
-using EEm;
-using EEp;
 namespace Ekonomi
 {
     public partial class BillCredit : System.Windows.Forms.Form

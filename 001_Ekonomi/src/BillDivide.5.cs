@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
-using EELib.Properties;
-using EELib;
 
 
 namespace Ekonomi

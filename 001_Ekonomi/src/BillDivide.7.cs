@@ -7,7 +7,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Net.Mail;
 using System.Web.UI.DataVisualization.Charting;
-using EE;
 
 namespace Ekonomi
 {

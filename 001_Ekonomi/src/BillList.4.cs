@@ -1,7 +1,6 @@
 namespace Ekonomi
 {
     using BarcodeLib;
-    using EEm;
     using Microsoft.Win32;
     using System;
     using System.Data.SqlClient;

@@ -11,9 +11,6 @@ using Microsoft.Win32;
 using ZXing;
 using BarcodeLib;
 
-using EEm;
-using EEp;
-using EEcf;
 
 namespace Ekonomi
 {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Management;
 using System.Net.NetworkInformation;
 using System.Drawing.Drawing2D;
-using EEcf;
 using System.Net.Sockets;
 using System.Threading;
 using System.Data.SqlClient;

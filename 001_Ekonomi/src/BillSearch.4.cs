@@ -4,7 +4,6 @@ using System.Net.Mail;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 
-using EE;
 using BarcodeLib;
 using System.IO.Compression;
 

@@ -9,8 +9,6 @@ using System.Net.Mail;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using BarcodeLib;
-using EEcf;
-using EEp;
 using ZXing;
 
 namespace Ekonomi

@@ -1,7 +1,4 @@
 using BarcodeLib;
-using EE.cf;
-using EE.m;
-using EE.p;
 using System;
 using System.ComponentModel;
 using System.Diagnostics.Eventing.Reader;
@@ -10,7 +7,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Windows.Forms;
-using EE.Properties;
 
 #nullable disable
 namespace Ekonomi

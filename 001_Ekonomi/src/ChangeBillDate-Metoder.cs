@@ -1143,13 +1143,5 @@ namespace Ekonomi
 
         #endregion
 
-        #region Enums
-        public enum UserAccess
-        {
-            None,
-            Limited,
-            Full
-        }
-        #endregion
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using EE.Properties;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -12,8 +11,6 @@ using System.Timers;
 using System.Globalization;
 using System.ComponentModel;
 using System.Net.Mail;
-using EEm;
-using EEp;
 using BarcodeLib;
 using ZXing;
 using System.Windows.Forms.VisualStyles;
