@@ -880,13 +880,13 @@ namespace Ekonomi
             // to the base class.
             if (disposing)
             {
-                // The nested try/finally blocks fix the order: ip first, then the base form, then
+                // The nested try/finally blocks fix the order: DisposeComponents first, then the base form, then
                 // timerWait. Each later step runs even if an earlier one throws. If more than one
                 // step throws, the caller sees only the last exception, because an exception
                 // thrown in a finally block replaces the one in flight.
                 try
                 {
-                    ip();
+                    DisposeComponents();
                 }
                 finally
                 {
@@ -905,6 +905,346 @@ namespace Ekonomi
             }
             else
                 base.Dispose(false);
+        }
+        public PaymentSearch()
+        {
+            randNum = new Random();
+            timerWait = new System.Windows.Forms.Timer();
+            InitializeComponent();
+        }
+
+        private void PaymentSearch_Load(object sender, System.EventArgs e)
+        {
+            // Activated runs before Load, so the first-run work is done once, here.
+            if (boolLoadFinished != true)
+            {
+                boolLoadFinished = true;
+                DeclareCommonParameters();
+                CheckFormValues(this);
+                formOpen = false;
+            }
+        }
+
+        private void PaymentSearch_Activated(object sender, System.EventArgs e)
+        {
+            if (formOpen != true)
+            {
+                formOpen = true;
+                LoadFileSettings();
+                // The form is cleared the first time it is shown only, so a search can be refined.
+                if (firstLoad != true)
+                {
+                    ClearForm();
+                    firstLoad = true;
+                }
+            }
+        }
+
+        private void PaymentSearch_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
+        {
+            // Closing only hides the window, so Form1 can show it again.
+            e.Cancel = true;
+            CloseForm();
+        }
+
+        public void CloseForm()
+        {
+            formOpen = false;
+            this.Visible = false;
+        }
+
+        private void buttonCancel_Click(object sender, System.EventArgs e)
+        {
+            CloseForm();
+        }
+
+        private void buttonClear_Click(object sender, System.EventArgs e)
+        {
+            ClearForm();
+        }
+
+        private void ClearForm()
+        {
+            checkBoxAccountedYes.Checked = false;
+            checkBoxAccountedNo.Checked = false;
+            checkBoxVerifiedYes.Checked = false;
+            checkBoxVerifiedNo.Checked = false;
+            checkBoxTerminatedYes.Checked = false;
+            checkBoxTerminatedNo.Checked = false;
+            checkBoxBillReferenceYes.Checked = false;
+            checkBoxBillReferenceNo.Checked = false;
+            checkBoxImportedYes.Checked = false;
+            checkBoxImportedNo.Checked = false;
+            checkBoxDoNotAccountYes.Checked = false;
+            checkBoxDoNotAccountNo.Checked = false;
+
+            checkBoxDate.Checked = false;
+            checkBoxCreated.Checked = false;
+            checkBoxModified.Checked = false;
+            dateTimePickerDateFrom.Value = DateTime.Now;
+            dateTimePickerDateTo.Value = DateTime.Now;
+            dateTimePickerCreatedFrom.Value = DateTime.Now;
+            dateTimePickerCreatedTo.Value = DateTime.Now;
+            dateTimePickerModifiedFrom.Value = DateTime.Now;
+            dateTimePickerModifiedTo.Value = DateTime.Now;
+            dateTimePickerDateTo.MinDate = dateTimePickerDateFrom.Value;
+            dateTimePickerCreatedTo.MinDate = dateTimePickerCreatedFrom.Value;
+            dateTimePickerModifiedTo.MinDate = dateTimePickerModifiedFrom.Value;
+            dateTimePickerDateFrom.Enabled = false;
+            dateTimePickerDateTo.Enabled = false;
+            dateTimePickerCreatedFrom.Enabled = false;
+            dateTimePickerCreatedTo.Enabled = false;
+            dateTimePickerModifiedFrom.Enabled = false;
+            dateTimePickerModifiedTo.Enabled = false;
+
+            checkBoxCurrency.Checked = false;
+            comboBoxCurrency.Enabled = false;
+
+            textBoxAmountFrom.Text = "";
+            textBoxAmountTo.Text = "";
+            textBoxBill.Text = "";
+            textBoxReference.Text = "";
+            textBoxInfo.Text = "";
+            textBoxComment.Text = "";
+        }
+
+        private void controlBox_Leave(object sender, System.EventArgs e)
+        {
+            Control box = (Control)sender;
+            box.Text = ProperSqlString(box.Text);
+        }
+
+        private void textBoxAmountFrom_Leave(object sender, System.EventArgs e)
+        {
+            // An empty amount means no limit and stays empty.
+            if (textBoxAmountFrom.Text.Trim() != "")
+            {
+                textBoxAmountFrom.Text = ConvertToPrice(comboBoxCurrency.Text, textBoxAmountFrom.Text, false, false);
+            }
+        }
+
+        private void textBoxAmountTo_Leave(object sender, System.EventArgs e)
+        {
+            if (textBoxAmountTo.Text.Trim() != "")
+            {
+                textBoxAmountTo.Text = ConvertToPrice(comboBoxCurrency.Text, textBoxAmountTo.Text, false, false);
+            }
+        }
+
+        private void checkBoxCurrency_CheckedChanged(object sender, System.EventArgs e)
+        {
+            comboBoxCurrency.Enabled = checkBoxCurrency.Checked;
+        }
+
+        private void checkBoxDate_CheckedChanged(object sender, System.EventArgs e)
+        {
+            dateTimePickerDateFrom.Enabled = checkBoxDate.Checked;
+            dateTimePickerDateTo.Enabled = checkBoxDate.Checked;
+        }
+
+        private void dateTimePickerDateFrom_ValueChanged(object sender, System.EventArgs e)
+        {
+            // The To date can't fall before the From date.
+            dateTimePickerDateTo.MinDate = dateTimePickerDateFrom.Value;
+        }
+
+        private void checkBoxCreated_CheckedChanged(object sender, System.EventArgs e)
+        {
+            dateTimePickerCreatedFrom.Enabled = checkBoxCreated.Checked;
+            dateTimePickerCreatedTo.Enabled = checkBoxCreated.Checked;
+        }
+
+        private void dateTimePickerCreatedFrom_ValueChanged(object sender, System.EventArgs e)
+        {
+            // The To date can't fall before the From date.
+            dateTimePickerCreatedTo.MinDate = dateTimePickerCreatedFrom.Value;
+        }
+
+        private void checkBoxModified_CheckedChanged(object sender, System.EventArgs e)
+        {
+            dateTimePickerModifiedFrom.Enabled = checkBoxModified.Checked;
+            dateTimePickerModifiedTo.Enabled = checkBoxModified.Checked;
+        }
+
+        private void dateTimePickerModifiedFrom_ValueChanged(object sender, System.EventArgs e)
+        {
+            // The To date can't fall before the From date.
+            dateTimePickerModifiedTo.MinDate = dateTimePickerModifiedFrom.Value;
+        }
+
+        private void checkBoxAccountedYes_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxAccountedYes.Focused == true && checkBoxAccountedYes.Checked == true)
+            {
+                checkBoxAccountedNo.Checked = false;
+            }
+        }
+
+        private void checkBoxAccountedNo_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxAccountedNo.Focused == true && checkBoxAccountedNo.Checked == true)
+            {
+                checkBoxAccountedYes.Checked = false;
+            }
+        }
+
+        private void checkBoxVerifiedYes_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxVerifiedYes.Focused == true && checkBoxVerifiedYes.Checked == true)
+            {
+                checkBoxVerifiedNo.Checked = false;
+            }
+        }
+
+        private void checkBoxVerifiedNo_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxVerifiedNo.Focused == true && checkBoxVerifiedNo.Checked == true)
+            {
+                checkBoxVerifiedYes.Checked = false;
+            }
+        }
+
+        private void checkBoxTerminatedYes_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxTerminatedYes.Focused == true && checkBoxTerminatedYes.Checked == true)
+            {
+                checkBoxTerminatedNo.Checked = false;
+            }
+        }
+
+        private void checkBoxTerminatedNo_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxTerminatedNo.Focused == true && checkBoxTerminatedNo.Checked == true)
+            {
+                checkBoxTerminatedYes.Checked = false;
+            }
+        }
+
+        private void checkBoxBillReferenceYes_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxBillReferenceYes.Focused == true && checkBoxBillReferenceYes.Checked == true)
+            {
+                checkBoxBillReferenceNo.Checked = false;
+            }
+        }
+
+        private void checkBoxBillReferenceNo_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxBillReferenceNo.Focused == true && checkBoxBillReferenceNo.Checked == true)
+            {
+                checkBoxBillReferenceYes.Checked = false;
+            }
+        }
+
+        private void checkBoxImportedYes_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxImportedYes.Focused == true && checkBoxImportedYes.Checked == true)
+            {
+                checkBoxImportedNo.Checked = false;
+            }
+        }
+
+        private void checkBoxImportedNo_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxImportedNo.Focused == true && checkBoxImportedNo.Checked == true)
+            {
+                checkBoxImportedYes.Checked = false;
+            }
+        }
+
+        private void checkBoxDoNotAccountYes_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxDoNotAccountYes.Focused == true && checkBoxDoNotAccountYes.Checked == true)
+            {
+                checkBoxDoNotAccountNo.Checked = false;
+            }
+        }
+
+        private void checkBoxDoNotAccountNo_CheckedChanged(object sender, System.EventArgs e)
+        {
+            // Only a click by the user clears the other box; both may stay unchecked.
+            if (checkBoxDoNotAccountNo.Focused == true && checkBoxDoNotAccountNo.Checked == true)
+            {
+                checkBoxDoNotAccountYes.Checked = false;
+            }
+        }
+
+        /// <summary>
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
+        }
+
+        /// <summary>
+        /// The title of a message box for the given text: a question gets the question title,
+        /// anything else the message title, in the selected language.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+
+        /// <summary>
+        /// The digits of the text, in order; every other character is dropped.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    digits.Append(c);
+                }
+            }
+            return digits.ToString();
+        }
+
+        /// <summary>
+        /// A price as text with two decimals in the current culture, read with either ',' or '.'
+        /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
+        /// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
+        {
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            double value;
+            if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
+            {
+                value = 0;
+            }
+            value = Math.Round(value, roundOff ? 0 : 2, MidpointRounding.AwayFromZero);
+            string text = value.ToString("0.00");
+            if (showCurrency)
+            {
+                text += " " + currency;
+            }
+            return text;
         }
     }
 }
