@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Xml.XPath;
 using System.Security;
-using EEcf;
 
 namespace Ekonomi 
 {

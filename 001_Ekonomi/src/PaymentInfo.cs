@@ -107,6 +107,8 @@ namespace Ekonomi
 
         readonly System.Windows.Forms.Timer timerWait;
         struct MainDatabaseTables {
+            public string Name;
+            public string ShowName;
             public string tableName;               // MSAccess TableName SQL:
             public string tableNamePrefix;         // MSAccess Field prefix
             public string indexPrefix;             // MSAccess Field prefix
@@ -150,160 +152,21 @@ namespace Ekonomi
             public int windowWidth;                     // windowWidth int(11) No 1024
         }
         Users[] user;
-        struct Users2
-        {
-            public int userId;
-            public bool user;
-            public bool edit;
-        }
         Users2[] user2;
         Users2 loggedInUser;
-        struct Terms {
-            public Int64 termId;
-            public string type;
-            public Int16 intFrom;
-            public Int16 intTo;
-            public Int16 intDay;
-            public Int16 intTime;
-            public string noteOpen;
-            public string noteHidden;
-            public string noteClosed;
-            public string noteSpecial;
-            public short costVat;
-
-            public short intDays;
-            public short intThisMonth;
-        }
         Terms[] term;
-        struct Units {
-            public short unitId;
-            public short ordering;
-            public string name;
-            public string nameWithDigits;
-            public string dateModified;
-        }
         Units[] unit;
-        public struct Currencies
-        {
-            public int currencyId;
-            public bool mainCurrency;
-            public short ordering;
-            public string name;
-            public string symbol;
-            public decimal ratio;
-            public string dateCreated;
-            public string dateModified;
-        }
         public Currencies[] currency;
-        struct Vats {
-            public short vatId;         // vatId smallint(6) No
-            public string dateCreated;  // dateCreated datetime No
-            public string dateModified; // dateModified datetime No
-            public string fromDate;     // fromDate
-            public string name;         // name varchar(25) No
-            public string vat;          // vat decimal(12,2) No 0.00
-        }
         Vats[] vat;
-        struct PriceGroup {
-            public short x;
-            public short y;
-            public string description;
-            public decimal price;
-            public decimal item;
-            public short rabatt;
-            public string note;
-        }
         PriceGroup[] priceGroup;
         
-        struct DatabaseConnections
-        {
-            public int ID;
-            public string databaseconnection;
-            public string registryKey;
-            public string userDefinedServerKey;
-            public string userDefinedPipeKey;
-            public string serverName;
-            public string connectionName;
-            public string connectionType;
-            public string userName;
-            public string password;
-            public string backupFile;
-            public string restorePreventTo;
-            public bool allowUser;
-            public bool remember;
-            public int port;
-            public int attempts;
-            public int increment;
-        }
         DatabaseConnections[] databaseConnection;
         DatabaseConnections databaseConnection2;
 
-        struct Countries
-        {
-            public short countryId;
-            public string dateCreated;            // dateCreated datetime No
-            public string dateModified;            // dateModified datetime No
-            public string code;                          // code
-            public string name;                   // name varchar(25) No
-            public string code2;                          // code
-            public string name2;                   // name varchar(25) No
-            public short ordering;                      // ordering tinyint(4) No
-            public string noteHidden;           // noteHidden text No
-        }
         Countries[] country;
-        struct Backups {
-            public Int32 backupId;
-            public string dateCreated;            // dateCreated datetime No
-            public string dateModified;            // dateModified datetime No
-            public string name;
-            public string note;
-            public string comment;
-            public string data;
-            public string file;
-            public string ip;
-            public int halt;
-        }
         Backups[] backup;
-        struct Titles {
-            public short x;
-            public short y;
-            public bool row;
-            public bool pageNbr;
-            public bool number;
-            public bool date;
-            public bool email;
-            public bool phone;
-            public bool info;
-            public bool page;
-            public bool person;
-            public bool fax;
-            public bool bankgiro;
-            public bool name;
-            public bool company;
-            public bool your;
-            public bool our;
-            public bool order;
-            public bool note1;
-            public bool note2;
-            public bool note3;
-        }
         Titles[] title;
 
-        struct StandardDiscounts
-        {
-            public short standardDiscountId;
-
-            public decimal discount1;
-            public decimal discount2;
-            public decimal discount3;
-            public decimal discount4;
-            public decimal discount5;
-            public decimal discount6;
-            public decimal discount7;
-            public decimal discount8;
-            public decimal discount9;
-            public decimal discount10;
-        }
 
         StandardDiscounts[] standardDiscount;
 
