@@ -43,7 +43,7 @@ partial class Engine : IDisposable
         c.CreateFunction("readfile", (string p) => File.ReadAllBytes(LocalPath(p)));
         // Text given to bit, datetime and number columns, read as SQL Server reads it.
         c.CreateFunction("tsql_bit", (object v) => v is string s ? (object)(s.Trim() is "" or "0" || s.Trim().Equals("False", StringComparison.OrdinalIgnoreCase) ? 0L : 1L) : v);
-        c.CreateFunction("tsql_dt", (object v) => v is string s ? (s.Trim() == "" ? "1900-01-01 00:00:00.000" : TdsWriter.TryDate(s, out var d) ? d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture)
+        c.CreateFunction("tsql_dt", (object v) => v is string s ? (s.Trim() == "" ? "1900-01-01 00:00:00.000" : TdsWriter.TryDate(s, out var d) ? TdsWriter.SqlDateTime(d)
             : throw new InvalidOperationException("Conversion failed when converting date and/or time from character string.")) : v);
         c.CreateFunction("tsql_num", (object v) => v is string s ? (s.Trim() == "" ? 0L : long.TryParse(s.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out long l) ? l
             : double.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double x) ? (object)x
@@ -260,7 +260,7 @@ partial class Engine : IDisposable
     {
         null => DBNull.Value,
         bool b => b ? 1L : 0L,
-        DateTime d => d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture),
+        DateTime d => TdsWriter.SqlDateTime(d),
         decimal d => (double)d,
         _ => v,
     };

@@ -2,7 +2,6 @@
 // that the program sends (TOP, GETDATE, ISNULL, SCOPE_IDENTITY/@@IDENTITY, IDENTITY(1,1), CAST,
 // CONVERT, DATEADD, YEAR/MONTH/DAY, 'True'/'False' for bit, + on strings, UPDATE ... FROM,
 // OPENROWSET(BULK), INFORMATION_SCHEMA and sys. views), and the SQL types of result columns.
-using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
@@ -141,7 +140,7 @@ partial class Engine
 
     // ---- T-SQL to SQLite ----
 
-    const string Now = "strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime')";
+    const string Now = "tsql_dt(strftime('%Y-%m-%d %H:%M:%f', 'now', 'localtime'))";
 
     /// <summary>The SQLite text of tokens from..to; each bracketed group is its own scope for TOP.</summary>
     string Emit(List<Tok> t, int from, int to)
@@ -288,7 +287,7 @@ partial class Engine
                 };
                 if (unit == "weeks") { unit = "days"; n = "(" + n + ") * 7"; }
                 if (unit is "years" or "months") n = "CAST(" + n + " AS INTEGER)";
-                return "strftime('%Y-%m-%d %H:%M:%f', " + Arg(2) + ", (" + n + ") || ' " + unit + "')";
+                return "tsql_dt(strftime('%Y-%m-%d %H:%M:%f', " + Arg(2) + ", (" + n + ") || ' " + unit + "'))";
             }
             case "DATEDIFF":
             {
@@ -466,7 +465,7 @@ partial class Engine
         string kind = type.ToLowerInvariant();
         if (kind == "bit" || kind.Contains("date"))
             rest = rest.Select(x => x.Kind != TokKind.String ? x : kind == "bit" ? new Tok(TokKind.Number, TypedValue(x, "bit"))
-                : TdsWriter.TryDate(x.Text.Trim('\''), out var d) ? new Tok(TokKind.String, "'" + d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture) + "'") : x).ToList();
+                : TdsWriter.TryDate(x.Text.Trim('\''), out var d) ? new Tok(TokKind.String, "'" + TdsWriter.SqlDateTime(d) + "'") : x).ToList();
         result.AddRange(rest);
         if (!collate && !identity && TextTypes.Contains(type)) result.AddRange(Lex("COLLATE NOCASE"));
         return result;

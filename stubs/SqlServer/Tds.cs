@@ -384,6 +384,13 @@ class TdsWriter
         _ => Convert.ToString(v, Inv),
     };
 
+    /// <summary>A datetime as stored: SQL Server's datetime counts 1/300 seconds, so .902 is kept as .903.</summary>
+    public static string SqlDateTime(DateTime d)
+    {
+        long units = (long)Math.Round(d.TimeOfDay.Ticks * 300.0 / TimeSpan.TicksPerSecond);
+        return d.Date.AddMilliseconds(Math.Round(units * 10 / 3.0)).ToString("yyyy-MM-dd HH:mm:ss.fff", Inv);
+    }
+
     static readonly string[] DateFormats = { "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-dd'T'HH:mm:ss.FFFFFFF", "yyyy-MM-dd", "yyyyMMdd", "yyyyMMdd HH:mm:ss.FFF", "yyyy-MM-dd HH:mm" };
     public static bool TryDate(string s, out DateTime t) =>
         DateTime.TryParseExact(s.Trim(), DateFormats, Inv, DateTimeStyles.None, out t) || DateTime.TryParse(s, Inv, DateTimeStyles.None, out t);
