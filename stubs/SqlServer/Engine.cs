@@ -312,14 +312,21 @@ partial class Engine : IDisposable
         if (Scalar("SELECT count(*) FROM sqlite_master WHERE type = 'table' AND name = @t COLLATE NOCASE", ("@t", table)) is 0L)
             throw new TsqlException(15009, 16, "The object '" + table + "' does not exist in database '" + file + "' or is invalid for this operation.");
         long rows = (long)Scalar("SELECT count(*) FROM [" + table.Replace("]", "]]") + "]");
-        long data = 0, index = 0;
-        try
+        // Sizes: the bytes that the table's values take, and the same for the columns of its indexes.
+        string Bytes(IEnumerable<string> cols) => "SELECT ifnull(sum(" + string.Join(" + ", cols.Select(c => "ifnull(length([" + c.Replace("]", "]]") + "]), 0)").DefaultIfEmpty("0")) + "), 0) FROM [" + table.Replace("]", "]]") + "]";
+        var names = Tables()[table].Keys;
+        long data = Convert.ToInt64(Scalar(Bytes(names)));
+        var indexed = new List<string>();
+        using (var cmd = conn.CreateCommand())
         {
-            data = Convert.ToInt64(Scalar("SELECT ifnull(sum(pgsize), 0) FROM dbstat WHERE name = @t COLLATE NOCASE", ("@t", table)));
-            index = Convert.ToInt64(Scalar("SELECT ifnull(sum(pgsize), 0) FROM dbstat WHERE name IN (SELECT name FROM sqlite_master WHERE type = 'index' AND tbl_name = @t COLLATE NOCASE)", ("@t", table)));
+            cmd.Transaction = tx;
+            cmd.CommandText = "SELECT i.name FROM sqlite_master m JOIN pragma_index_list(m.name) l JOIN pragma_index_info(l.name) i WHERE m.type = 'table' AND m.name = @t COLLATE NOCASE";
+            cmd.Parameters.AddWithValue("@t", table);
+            using var r = cmd.ExecuteReader();
+            while (r.Read()) indexed.Add(r.GetString(0));
         }
-        catch (SqliteException) { }
-        string Kb(long bytes) => (bytes / 1024) + " KB";
+        long index = indexed.Count == 0 ? 0 : Convert.ToInt64(Scalar(Bytes(indexed)));
+        string Kb(long bytes) => (bytes + 1023) / 1024 + " KB";
         var columns = new[] { "name", "rows", "reserved", "data", "index_size", "unused" }
             .Select(n => new Column { Name = n, Kind = Kind.NVarChar, Length = 128 }).ToList();
         w.ColMetadata(columns);
