@@ -23,10 +23,11 @@ namespace Tests.Support
         /// <summary>A database file path that does not exist yet, in a temporary folder.</summary>
         public static string NewDatabaseFile()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "ekonomi-tests");
             Directory.CreateDirectory(folder);
             return Path.Combine(folder, Guid.NewGuid().ToString("N") + ".mdf");
         }
+
+        static readonly string folder = Path.Combine(Path.GetTempPath(), "ekonomi-tests-" + Guid.NewGuid().ToString("N"));
 
         /// <summary>The connection string that the program builds for these settings (SQL authentication).</summary>
         public static string ConnectionString(string databaseFile) =>
@@ -55,6 +56,7 @@ namespace Tests.Support
         static void Stop()
         {
             try { if (server != null && !server.HasExited) server.Kill(); } catch (InvalidOperationException) { }
+            try { if (server != null && Directory.Exists(folder)) { server.WaitForExit(5000); Directory.Delete(folder, true); } } catch (IOException) { }
         }
     }
 }
