@@ -195,6 +195,9 @@ partial class Engine : IDisposable
                 return;
             case "CREATE" when second == "TABLE": t = CreateTable(t); break;
             case "CREATE": t = CreateIndex(t); break;
+            case "ALTER" when second == "TABLE" && t.Count > 5 && t[3].Upper == "ALTER" && t[4].Upper == "COLUMN":
+                AlterColumn(t[2].Name, t.GetRange(5, t.Count - 5), w, token);
+                return;
             case "ALTER" when second == "TABLE":
             {
                 // Added columns are added; constraints and changed column types are not kept by SQLite.
@@ -254,6 +257,46 @@ partial class Engine : IDisposable
         }
         catch (SqliteException e) { throw Translate(e); }
         if (kw is "CREATE" or "ALTER" or "DROP") schema = null;
+    }
+
+    /// <summary>ALTER TABLE T ALTER COLUMN c type [NOT NULL]: SQLite can't change a column, so the
+    /// table is made again with the column's new type (keeping its default), and its rows and
+    /// indexes are copied over.</summary>
+    void AlterColumn(string table, List<Tok> def, TdsWriter w, byte token)
+    {
+        var sql = Scalar("SELECT sql FROM sqlite_master WHERE type = 'table' AND name = @t COLLATE NOCASE", ("@t", table)) as string
+            ?? throw new TsqlException(4902, 16, "Cannot find the object \"" + table + "\" because it does not exist or you do not have permissions.");
+        var old = Lex(sql);
+        int open = old.FindIndex(x => x.Is("(")), close = Close(old, open);
+        var parts = Items(old, open + 1, close).Select(r => old.GetRange(r.Item1, r.Item2 - r.Item1)).ToList();
+        int at = parts.FindIndex(p => p[0].Name.Equals(def[0].Name, StringComparison.OrdinalIgnoreCase));
+        if (at < 0) throw new TsqlException(4924, 16, "ALTER TABLE ALTER COLUMN failed because column '" + def[0].Name + "' does not exist in table '" + table + "'.");
+        if (parts[at].Any(x => x.Upper == "AUTOINCREMENT")) { w.Done(token, 0x01, 0, 0); return; }
+        int dflt = parts[at].FindIndex(x => x.Upper == "DEFAULT");
+        var kept = dflt < 0 ? new List<Tok>() : parts[at].Skip(dflt).TakeWhile((x, n) => n < 2 || !(x.Upper is "CONSTRAINT" or "NOT" or "NULL" or "COLLATE" or "CHECK")).ToList();
+        parts[at] = ColumnDefinition(def.Concat(kept).ToList(), out _);
+        var created = Lex("CREATE TABLE [tsql_altered] (" + string.Join(" , ", parts.Select(p => string.Join(" ", p.Select(x => x.Text)))) + ")");
+        var indexes = new List<string>();
+        using (var cmd = conn.CreateCommand())
+        {
+            cmd.Transaction = tx;
+            cmd.CommandText = "SELECT sql FROM sqlite_master WHERE type = 'index' AND sql IS NOT NULL AND tbl_name = @t COLLATE NOCASE";
+            cmd.Parameters.AddWithValue("@t", table);
+            using var r = cmd.ExecuteReader();
+            while (r.Read()) indexes.Add(r.GetString(0) + ";");
+        }
+        string name = "[" + table.Replace("]", "]]") + "]";
+        try
+        {
+            Scalar("SAVEPOINT tsql_alter; " + Emit(created, 0, created.Count) + "; INSERT INTO [tsql_altered] SELECT * FROM " + name + "; DROP TABLE " + name +
+                "; ALTER TABLE [tsql_altered] RENAME TO " + name + "; " + string.Join(" ", indexes) + " RELEASE tsql_alter;");
+        }
+        catch (SqliteException e)
+        {
+            Scalar("ROLLBACK TO tsql_alter; RELEASE tsql_alter;");
+            throw Translate(e);
+        }
+        w.Done(token, 0x01, 0, 0);
     }
 
     static object Bind(object v) => v switch

@@ -450,9 +450,8 @@ partial class Engine
         }
         if (identity)
         {
-            // SQLite's autoincrementing key is "integer"; the comment keeps the declared type in sqlite_master.
-            result.Add(new Tok(TokKind.Word, "integer /*" + (type == "" ? "int" : type) + "*/"));
-            result.AddRange(Lex("PRIMARY KEY AUTOINCREMENT"));
+            // SQLite's autoincrementing key is "integer"; the constraint's name keeps the declared type.
+            result.AddRange(Lex("integer CONSTRAINT [tsql_" + (type == "" ? "int" : type) + "] PRIMARY KEY AUTOINCREMENT"));
             for (int k = 0; k + 1 < rest.Count; k++)
                 if (rest[k].Upper == "PRIMARY" && rest[k + 1].Upper == "KEY") { rest.RemoveRange(k, 2); break; }
         }
@@ -540,7 +539,7 @@ partial class Engine
                 if (!tables.TryGetValue(r.GetString(0), out var columns))
                     tables[r.GetString(0)] = columns = new Dictionary<string, ColumnInfo>(StringComparer.OrdinalIgnoreCase);
                 var c = columns[r.GetString(1)] = new ColumnInfo { Name = r.GetString(1), Declared = r.GetString(2), Key = r.GetInt64(3) > 0 };
-                var identity = Regex.Match(r.GetString(4), @"\b" + Regex.Escape(c.Name) + @"\]?\s+integer\s+/\*(\w+)\*/\s+PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
+                var identity = Regex.Match(r.GetString(4), @"\b" + Regex.Escape(c.Name) + @"\]?\s+integer\s+CONSTRAINT\s+\[tsql_(\w+)\]\s+PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
                 if (identity.Success) { c.Identity = true; c.Declared = identity.Groups[1].Value; }
             }
         schemaVersion = version;
