@@ -319,6 +319,19 @@ partial class Engine : IDisposable
         bool backup = t[0].Upper == "BACKUP";
         if (backup ? !Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(target))) : !File.Exists(target))
             throw new TsqlException(3201, 16, "Cannot open backup device '" + target + "'. Operating system error " + (backup ? "3(The system cannot find the path specified.)." : "2(The system cannot find the file specified.)."));
+        // A backup device holds numbered backup sets: set 1 is the file itself, set n the file "<file>.n"
+        // beside it. BACKUP adds the next set (FORMAT or INIT starts over); RESTORE takes WITH FILE = n.
+        string Set(int n) => n <= 1 ? target : target + "." + n;
+        int set = 1;
+        if (backup && t.Any(x => x.Upper is "FORMAT" or "INIT"))
+            for (int k = 2; File.Exists(Set(k)); k++) File.Delete(Set(k));
+        else if (backup)
+            while (File.Exists(Set(set))) set++;
+        else if (t.FindIndex(x => x.Upper == "FILE") is int at && at > 0 && at + 2 < t.Count && t[at + 1].Is("="))
+            set = int.TryParse(Value(t[at + 2]), out int position) ? position : 1;
+        if (!backup && !File.Exists(Set(set)))
+            throw new TsqlException(3013, 16, "Cannot find file ID " + set + " on device '" + target + "'. RESTORE DATABASE is terminating abnormally.");
+        target = Set(set);
         var other = new SqliteConnectionStringBuilder { DataSource = target, Pooling = false, Mode = backup ? SqliteOpenMode.ReadWriteCreate : SqliteOpenMode.ReadOnly }.ToString();
         using (var copy = new SqliteConnection(other))
         {
