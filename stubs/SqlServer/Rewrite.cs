@@ -1,7 +1,8 @@
 // Stand-in for SQL Server: reading T-SQL into tokens and writing the SQLite form of the T-SQL
-// that the program sends (TOP, GETDATE, ISNULL, SCOPE_IDENTITY/@@IDENTITY, IDENTITY(1,1), CAST,
-// CONVERT, DATEADD, YEAR/MONTH/DAY, 'True'/'False' for bit, + on strings, UPDATE ... FROM,
-// OPENROWSET(BULK), INFORMATION_SCHEMA and sys. views), and the SQL types of result columns.
+// that the program sends (TOP, UPDATE/DELETE TOP, GETDATE, ISNULL, LEN, SCOPE_IDENTITY/@@IDENTITY,
+// IDENTITY(1,1), CAST, CONVERT, DATEADD, DATEDIFF, YEAR/MONTH/DAY, COL_LENGTH, SERVERPROPERTY,
+// text given to bit, datetime and number columns, + on strings, UPDATE ... FROM, OPENROWSET(BULK),
+// INFORMATION_SCHEMA and sys. views, CREATE TABLE and INDEX), and the SQL types of result columns.
 using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
@@ -178,6 +179,7 @@ partial class Engine
             else if (k.Upper is "CURRENT_TIMESTAMP") sb.Add(Now);
             else if (k.Upper is "@@VERSION") sb.Add("'Microsoft SQL Server stand-in on SQLite " + SqliteVersion + "'");
             else if ((k.Kind == TokKind.String || k.Text.StartsWith("@")) && TypedValue(k, ComparedTo(t, from, i)) is string typed) sb.Add(typed);
+            else if (DateLiteral(t, from, to, i) is string date) sb.Add(date);
             else if (k.Kind == TokKind.Word && k.Text.StartsWith("@") && parameters.TryGetValue(k.Text, out var p)) sb.Add(p.Name);
             else if (k.IsName && i + 2 < to && t[i + 1].Is(".") && View(k.Name, t[i + 2].Name) is string view) { sb.Add(view); i += 2; }
             else if (k.Upper == "WITH" && call && t[i + 2].Upper is "NOLOCK" or "ROWLOCK" or "UPDLOCK" or "READPAST") i = Close(t, i + 1);
@@ -226,6 +228,17 @@ partial class Engine
         if (type is "datetime" or "smalldatetime" or "datetime2" or "date") return "tsql_dt(" + value + ")";
         return type is "int" or "integer" or "bigint" or "smallint" or "tinyint" or "decimal" or "numeric" or "money" or "smallmoney" or "float" or "real"
             ? "tsql_num(" + value + ")" : null;
+    }
+
+    static readonly Regex DateText = new Regex(@"^'\d{4}-\d{2}-\d{2}( \d{2}:\d{2}(:\d{2}(\.\d+)?)?)?'$");
+
+    /// <summary>'2024-01-31' compared with an expression (such as DATEADD(...)) reads as a datetime.</summary>
+    string DateLiteral(List<Tok> t, int from, int to, int i)
+    {
+        static bool Op(Tok x) => x.Kind == TokKind.Punct && x.Text is "=" or "<>" or "!=" or "<" or ">" or "<=" or ">=";
+        if (t[i].Kind != TokKind.String || !DateText.IsMatch(t[i].Text) || !(i > from && Op(t[i - 1]) || i + 1 < to && Op(t[i + 1]))) return null;
+        if (ComparedTo(t, from, i) is string type && !type.Contains("date")) return null;
+        return TdsWriter.TryDate(t[i].Text.Trim('\''), out var d) ? "'" + TdsWriter.SqlDateTime(d) + "'" : null;
     }
 
     /// <summary>INSERT INTO T (a, b) VALUES (x, y): values given to T's bit and datetime columns.</summary>
@@ -286,8 +299,10 @@ partial class Engine
                     "hour" or "hh" => "hours", "minute" or "mi" or "n" => "minutes", "second" or "ss" or "s" => "seconds", _ => "days",
                 };
                 if (unit == "weeks") { unit = "days"; n = "(" + n + ") * 7"; }
-                if (unit is "years" or "months") n = "CAST(" + n + " AS INTEGER)";
-                return "tsql_dt(strftime('%Y-%m-%d %H:%M:%f', " + Arg(2) + ", (" + n + ") || ' " + unit + "'))";
+                // Months and years end on the month's last day where the day is past it, as in SQL Server ('floor').
+                bool months = unit is "years" or "months";
+                if (months) n = "CAST(" + n + " AS INTEGER)";
+                return "tsql_dt(strftime('%Y-%m-%d %H:%M:%f', " + Arg(2) + ", (" + n + ") || ' " + unit + "'" + (months ? ", 'floor'" : "") + "))";
             }
             case "DATEDIFF":
             {
