@@ -430,6 +430,16 @@ partial class Engine : IDisposable
             return new TsqlException(547, 16, "The statement conflicted with a constraint: " + m);
         if ((x = Regex.Match(m, "near \"([^\"]*)\": syntax error")).Success)
             return new TsqlException(102, 15, "Incorrect syntax near '" + x.Groups[1].Value + "'.");
+        if (m.Contains("incomplete input"))
+            return new TsqlException(102, 15, "Incorrect syntax near the end of the statement.");
+        if ((x = Regex.Match(m, "unrecognized token: \"(.*)\"")).Success)
+            return new TsqlException(105, 15, "Unclosed quotation mark or bracket near '" + x.Groups[1].Value + "'.");
+        if (Regex.IsMatch(m, @"\d+ values for \d+ columns"))
+            return new TsqlException(110, 15, "The number of columns in the INSERT statement and of values in the VALUES clause differ.");
+        if ((x = Regex.Match(m, @"no such function: (\w+)")).Success)
+            return new TsqlException(195, 15, "'" + x.Groups[1].Value + "' is not a recognized built-in function name.");
+        if ((x = Regex.Match(m, @"wrong number of arguments to function (\w+)")).Success)
+            return new TsqlException(174, 15, "The " + x.Groups[1].Value + " function was given the wrong number of arguments.");
         if (e.SqliteErrorCode is 5 or 6)
             return new TsqlException(1222, 16, "Lock request time out period exceeded.");
         return new TsqlException(50000, 16, m);
