@@ -75,17 +75,28 @@ class Session
                 if (payload == null) break;
                 if ((status & 0x08) != 0 && engine != null) engine.ResetConnection();
                 var w = new TdsWriter();
-                switch (type)
+                try
                 {
-                    case PreLogin: WritePreLogin(w); break;
-                    case Login7: DoLogin(payload, w); break;
-                    case SqlBatch:
-                        engine.RunBatch(Encoding.Unicode.GetString(payload, SkipHeaders(payload), payload.Length - SkipHeaders(payload)), null, w, false);
-                        break;
-                    case Rpc: DoRpc(payload, w); break;
-                    case TransactionManager: engine.TransactionRequest(payload, SkipHeaders(payload), w); break;
-                    case Attention: w.Done(TdsWriter.DONE, 0x20, 0, 0); break;
-                    default: throw new InvalidDataException("TDS message type " + type);
+                    switch (type)
+                    {
+                        case PreLogin: WritePreLogin(w); break;
+                        case Login7: DoLogin(payload, w); break;
+                        case SqlBatch:
+                            engine.RunBatch(Encoding.Unicode.GetString(payload, SkipHeaders(payload), payload.Length - SkipHeaders(payload)), null, w, false);
+                            break;
+                        case Rpc: DoRpc(payload, w); break;
+                        case TransactionManager: engine.TransactionRequest(payload, SkipHeaders(payload), w); break;
+                        case Attention: w.Done(TdsWriter.DONE, 0x20, 0, 0); break;
+                        default: throw new NotSupportedException("TDS message type " + type + " is not supported.");
+                    }
+                }
+                catch (Exception e) when (e is not IOException && e is not SocketException)
+                {
+                    // A request that can't be read or run is answered with an error; the connection stays.
+                    Console.Error.WriteLine("session " + spid + ": " + e);
+                    w = new TdsWriter();
+                    w.Error(50000, 1, 16, e.Message, 0);
+                    w.Done(TdsWriter.DONE, 0x02, 0, 0);
                 }
                 WriteMessage(w.ToArray());
             }
