@@ -41,6 +41,11 @@ partial class Engine : IDisposable
         var c = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = path, Pooling = false, DefaultTimeout = 30 }.ToString());
         c.Open();
         c.CreateFunction("readfile", (string p) => File.ReadAllBytes(LocalPath(p)));
+        // Text compares without regard to case in every language (Å = å), as the server's collation does,
+        // and LIKE reads T-SQL's patterns: % _ and [sets].
+        c.CreateCollation("NOCASE", (x, y) => string.Compare(x, y, StringComparison.OrdinalIgnoreCase));
+        c.CreateFunction("like", (object pattern, object value) => pattern == null || value == null ? null
+            : (long?)(Like(Convert.ToString(pattern, CultureInfo.InvariantCulture)).IsMatch(Convert.ToString(value, CultureInfo.InvariantCulture)) ? 1 : 0));
         // Text given to bit, datetime and number columns, read as SQL Server reads it.
         c.CreateFunction("tsql_bit", (object v) => v is string s ? (object)(s.Trim() is "" or "0" || s.Trim().Equals("False", StringComparison.OrdinalIgnoreCase) ? 0L : 1L) : v);
         c.CreateFunction("tsql_dt", (object v) => v is string s ? (s.Trim() == "" ? "1900-01-01 00:00:00.000" : TdsWriter.TryDate(s, out var d) ? TdsWriter.SqlDateTime(d)
@@ -55,6 +60,31 @@ partial class Engine : IDisposable
             cmd.ExecuteNonQuery();
         }
         return c;
+    }
+
+    static readonly Dictionary<string, Regex> likes = new Dictionary<string, Regex>();
+
+    static Regex Like(string pattern)
+    {
+        lock (likes)
+        {
+            if (likes.TryGetValue(pattern, out var regex)) return regex;
+            var sb = new StringBuilder("^");
+            for (int i = 0; i < pattern.Length; i++)
+            {
+                char c = pattern[i];
+                int close = c == '[' ? pattern.IndexOf(']', i + 1) : -1;
+                if (close > i + 1)
+                {
+                    string set = pattern.Substring(i + 1, close - i - 1).Replace("\\", "\\\\");
+                    sb.Append('[').Append(set.StartsWith("^") ? "^" + set.Substring(1) : set).Append(']');
+                    i = close;
+                }
+                else sb.Append(c == '%' ? ".*" : c == '_' ? "." : Regex.Escape(c.ToString()));
+            }
+            if (likes.Count > 1000) likes.Clear();
+            return likes[pattern] = new Regex(sb.Append('$').ToString(), RegexOptions.IgnoreCase | RegexOptions.CultureInvariant | RegexOptions.Singleline);
+        }
     }
 
     /// <summary>Paths given in the program's Windows form name the same files here.</summary>
