@@ -41,9 +41,14 @@ partial class Engine : IDisposable
         var c = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = path, Pooling = false, DefaultTimeout = 30 }.ToString());
         c.Open();
         c.CreateFunction("readfile", (string p) => File.ReadAllBytes(LocalPath(p)));
+        // Text compares without regard to case in every language (Å = å), as the server's collation does,
+        // and LIKE reads T-SQL's patterns: % _ and [sets].
+        c.CreateCollation("NOCASE", (x, y) => string.Compare(x, y, StringComparison.OrdinalIgnoreCase));
+        c.CreateFunction("like", (object pattern, object value) => pattern == null || value == null ? null
+            : (long?)(Like(Convert.ToString(pattern, CultureInfo.InvariantCulture)).IsMatch(Convert.ToString(value, CultureInfo.InvariantCulture)) ? 1 : 0));
         // Text given to bit, datetime and number columns, read as SQL Server reads it.
         c.CreateFunction("tsql_bit", (object v) => v is string s ? (object)(s.Trim() is "" or "0" || s.Trim().Equals("False", StringComparison.OrdinalIgnoreCase) ? 0L : 1L) : v);
-        c.CreateFunction("tsql_dt", (object v) => v is string s ? (s.Trim() == "" ? "1900-01-01 00:00:00.000" : TdsWriter.TryDate(s, out var d) ? d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture)
+        c.CreateFunction("tsql_dt", (object v) => v is string s ? (s.Trim() == "" ? "1900-01-01 00:00:00.000" : TdsWriter.TryDate(s, out var d) ? TdsWriter.SqlDateTime(d)
             : throw new InvalidOperationException("Conversion failed when converting date and/or time from character string.")) : v);
         c.CreateFunction("tsql_num", (object v) => v is string s ? (s.Trim() == "" ? 0L : long.TryParse(s.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out long l) ? l
             : double.TryParse(s.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double x) ? (object)x
@@ -55,6 +60,31 @@ partial class Engine : IDisposable
             cmd.ExecuteNonQuery();
         }
         return c;
+    }
+
+    static readonly Dictionary<string, Regex> likes = new Dictionary<string, Regex>();
+
+    static Regex Like(string pattern)
+    {
+        lock (likes)
+        {
+            if (likes.TryGetValue(pattern, out var regex)) return regex;
+            var sb = new StringBuilder("^");
+            for (int i = 0; i < pattern.Length; i++)
+            {
+                char c = pattern[i];
+                int close = c == '[' ? pattern.IndexOf(']', i + 1) : -1;
+                if (close > i + 1)
+                {
+                    string set = pattern.Substring(i + 1, close - i - 1).Replace("\\", "\\\\");
+                    sb.Append('[').Append(set.StartsWith("^") ? "^" + set.Substring(1) : set).Append(']');
+                    i = close;
+                }
+                else sb.Append(c == '%' ? ".*" : c == '_' ? "." : Regex.Escape(c.ToString()));
+            }
+            if (likes.Count > 1000) likes.Clear();
+            return likes[pattern] = new Regex(sb.Append('$').ToString(), RegexOptions.IgnoreCase | RegexOptions.CultureInvariant | RegexOptions.Singleline);
+        }
     }
 
     /// <summary>Paths given in the program's Windows form name the same files here.</summary>
@@ -195,6 +225,9 @@ partial class Engine : IDisposable
                 return;
             case "CREATE" when second == "TABLE": t = CreateTable(t); break;
             case "CREATE": t = CreateIndex(t); break;
+            case "ALTER" when second == "TABLE" && t.Count > 5 && t[3].Upper == "ALTER" && t[4].Upper == "COLUMN":
+                AlterColumn(t[2].Name, t.GetRange(5, t.Count - 5), w, token);
+                return;
             case "ALTER" when second == "TABLE":
             {
                 // Added columns are added; constraints and changed column types are not kept by SQLite.
@@ -256,11 +289,51 @@ partial class Engine : IDisposable
         if (kw is "CREATE" or "ALTER" or "DROP") schema = null;
     }
 
+    /// <summary>ALTER TABLE T ALTER COLUMN c type [NOT NULL]: SQLite can't change a column, so the
+    /// table is made again with the column's new type (keeping its default), and its rows and
+    /// indexes are copied over.</summary>
+    void AlterColumn(string table, List<Tok> def, TdsWriter w, byte token)
+    {
+        var sql = Scalar("SELECT sql FROM sqlite_master WHERE type = 'table' AND name = @t COLLATE NOCASE", ("@t", table)) as string
+            ?? throw new TsqlException(4902, 16, "Cannot find the object \"" + table + "\" because it does not exist or you do not have permissions.");
+        var old = Lex(sql);
+        int open = old.FindIndex(x => x.Is("(")), close = Close(old, open);
+        var parts = Items(old, open + 1, close).Select(r => old.GetRange(r.Item1, r.Item2 - r.Item1)).ToList();
+        int at = parts.FindIndex(p => p[0].Name.Equals(def[0].Name, StringComparison.OrdinalIgnoreCase));
+        if (at < 0) throw new TsqlException(4924, 16, "ALTER TABLE ALTER COLUMN failed because column '" + def[0].Name + "' does not exist in table '" + table + "'.");
+        if (parts[at].Any(x => x.Upper == "AUTOINCREMENT")) { w.Done(token, 0x01, 0, 0); return; }
+        int dflt = parts[at].FindIndex(x => x.Upper == "DEFAULT");
+        var kept = dflt < 0 ? new List<Tok>() : parts[at].Skip(dflt).TakeWhile((x, n) => n < 2 || !(x.Upper is "CONSTRAINT" or "NOT" or "NULL" or "COLLATE" or "CHECK")).ToList();
+        parts[at] = ColumnDefinition(def.Concat(kept).ToList(), out _);
+        var created = Lex("CREATE TABLE [tsql_altered] (" + string.Join(" , ", parts.Select(p => string.Join(" ", p.Select(x => x.Text)))) + ")");
+        var indexes = new List<string>();
+        using (var cmd = conn.CreateCommand())
+        {
+            cmd.Transaction = tx;
+            cmd.CommandText = "SELECT sql FROM sqlite_master WHERE type = 'index' AND sql IS NOT NULL AND tbl_name = @t COLLATE NOCASE";
+            cmd.Parameters.AddWithValue("@t", table);
+            using var r = cmd.ExecuteReader();
+            while (r.Read()) indexes.Add(r.GetString(0) + ";");
+        }
+        string name = "[" + table.Replace("]", "]]") + "]";
+        try
+        {
+            Scalar("SAVEPOINT tsql_alter; " + Emit(created, 0, created.Count) + "; INSERT INTO [tsql_altered] SELECT * FROM " + name + "; DROP TABLE " + name +
+                "; ALTER TABLE [tsql_altered] RENAME TO " + name + "; " + string.Join(" ", indexes) + " RELEASE tsql_alter;");
+        }
+        catch (SqliteException e)
+        {
+            Scalar("ROLLBACK TO tsql_alter; RELEASE tsql_alter;");
+            throw Translate(e);
+        }
+        w.Done(token, 0x01, 0, 0);
+    }
+
     static object Bind(object v) => v switch
     {
         null => DBNull.Value,
         bool b => b ? 1L : 0L,
-        DateTime d => d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture),
+        DateTime d => TdsWriter.SqlDateTime(d),
         decimal d => (double)d,
         _ => v,
     };
@@ -276,6 +349,19 @@ partial class Engine : IDisposable
         bool backup = t[0].Upper == "BACKUP";
         if (backup ? !Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(target))) : !File.Exists(target))
             throw new TsqlException(3201, 16, "Cannot open backup device '" + target + "'. Operating system error " + (backup ? "3(The system cannot find the path specified.)." : "2(The system cannot find the file specified.)."));
+        // A backup device holds numbered backup sets: set 1 is the file itself, set n the file "<file>.n"
+        // beside it. BACKUP adds the next set (FORMAT or INIT starts over); RESTORE takes WITH FILE = n.
+        string Set(int n) => n <= 1 ? target : target + "." + n;
+        int set = 1;
+        if (backup && t.Any(x => x.Upper is "FORMAT" or "INIT"))
+            for (int k = 2; File.Exists(Set(k)); k++) File.Delete(Set(k));
+        else if (backup)
+            while (File.Exists(Set(set))) set++;
+        else if (t.FindIndex(x => x.Upper == "FILE") is int at && at > 0 && at + 2 < t.Count && t[at + 1].Is("="))
+            set = int.TryParse(Value(t[at + 2]), out int position) ? position : 1;
+        if (!backup && !File.Exists(Set(set)))
+            throw new TsqlException(3013, 16, "Cannot find file ID " + set + " on device '" + target + "'. RESTORE DATABASE is terminating abnormally.");
+        target = Set(set);
         var other = new SqliteConnectionStringBuilder { DataSource = target, Pooling = false, Mode = backup ? SqliteOpenMode.ReadWriteCreate : SqliteOpenMode.ReadOnly }.ToString();
         using (var copy = new SqliteConnection(other))
         {
@@ -312,14 +398,21 @@ partial class Engine : IDisposable
         if (Scalar("SELECT count(*) FROM sqlite_master WHERE type = 'table' AND name = @t COLLATE NOCASE", ("@t", table)) is 0L)
             throw new TsqlException(15009, 16, "The object '" + table + "' does not exist in database '" + file + "' or is invalid for this operation.");
         long rows = (long)Scalar("SELECT count(*) FROM [" + table.Replace("]", "]]") + "]");
-        long data = 0, index = 0;
-        try
+        // Sizes: the bytes that the table's values take, and the same for the columns of its indexes.
+        string Bytes(IEnumerable<string> cols) => "SELECT ifnull(sum(" + string.Join(" + ", cols.Select(c => "ifnull(length([" + c.Replace("]", "]]") + "]), 0)").DefaultIfEmpty("0")) + "), 0) FROM [" + table.Replace("]", "]]") + "]";
+        var names = Tables()[table].Keys;
+        long data = Convert.ToInt64(Scalar(Bytes(names)));
+        var indexed = new List<string>();
+        using (var cmd = conn.CreateCommand())
         {
-            data = Convert.ToInt64(Scalar("SELECT ifnull(sum(pgsize), 0) FROM dbstat WHERE name = @t COLLATE NOCASE", ("@t", table)));
-            index = Convert.ToInt64(Scalar("SELECT ifnull(sum(pgsize), 0) FROM dbstat WHERE name IN (SELECT name FROM sqlite_master WHERE type = 'index' AND tbl_name = @t COLLATE NOCASE)", ("@t", table)));
+            cmd.Transaction = tx;
+            cmd.CommandText = "SELECT i.name FROM sqlite_master m JOIN pragma_index_list(m.name) l JOIN pragma_index_info(l.name) i WHERE m.type = 'table' AND m.name = @t COLLATE NOCASE";
+            cmd.Parameters.AddWithValue("@t", table);
+            using var r = cmd.ExecuteReader();
+            while (r.Read()) indexed.Add(r.GetString(0));
         }
-        catch (SqliteException) { }
-        string Kb(long bytes) => (bytes / 1024) + " KB";
+        long index = indexed.Count == 0 ? 0 : Convert.ToInt64(Scalar(Bytes(indexed)));
+        string Kb(long bytes) => (bytes + 1023) / 1024 + " KB";
         var columns = new[] { "name", "rows", "reserved", "data", "index_size", "unused" }
             .Select(n => new Column { Name = n, Kind = Kind.NVarChar, Length = 128 }).ToList();
         w.ColMetadata(columns);
@@ -367,6 +460,16 @@ partial class Engine : IDisposable
             return new TsqlException(547, 16, "The statement conflicted with a constraint: " + m);
         if ((x = Regex.Match(m, "near \"([^\"]*)\": syntax error")).Success)
             return new TsqlException(102, 15, "Incorrect syntax near '" + x.Groups[1].Value + "'.");
+        if (m.Contains("incomplete input"))
+            return new TsqlException(102, 15, "Incorrect syntax near the end of the statement.");
+        if ((x = Regex.Match(m, "unrecognized token: \"(.*)\"")).Success)
+            return new TsqlException(105, 15, "Unclosed quotation mark or bracket near '" + x.Groups[1].Value + "'.");
+        if (Regex.IsMatch(m, @"\d+ values for \d+ columns"))
+            return new TsqlException(110, 15, "The number of columns in the INSERT statement and of values in the VALUES clause differ.");
+        if ((x = Regex.Match(m, @"no such function: (\w+)")).Success)
+            return new TsqlException(195, 15, "'" + x.Groups[1].Value + "' is not a recognized built-in function name.");
+        if ((x = Regex.Match(m, @"wrong number of arguments to function (\w+)")).Success)
+            return new TsqlException(174, 15, "The " + x.Groups[1].Value + " function was given the wrong number of arguments.");
         if (e.SqliteErrorCode is 5 or 6)
             return new TsqlException(1222, 16, "Lock request time out period exceeded.");
         return new TsqlException(50000, 16, m);
