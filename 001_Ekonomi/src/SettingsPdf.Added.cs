@@ -86,28 +86,19 @@ namespace Ekonomi
         }
     
         /// <summary>
-        /// The credential that EnCryptString stored; empty text when the stored value can't be read.
+        /// The text that EnCryptString stored; as UserSettings' XDeCryptString, it is read as it is.
         /// </summary>
         private string DeCryptString(string text)
         {
-            try
-            {
-                byte[] data = System.Security.Cryptography.ProtectedData.Unprotect(Convert.FromBase64String(text ?? ""), null, System.Security.Cryptography.DataProtectionScope.CurrentUser);
-                return System.Text.Encoding.UTF8.GetString(data);
-            }
-            catch (Exception)
-            {
-                return "";
-            }
+            return text;
         }
         /// <summary>
-        /// A credential as it is stored in a settings file: protected for the current user
-        /// (System.Security's ProtectedData), as Base64 text. DeCryptString reads it back.
+        /// A text as it is stored in a settings file; as UserSettings' XEnCryptString, the text
+        /// is kept as it is.
         /// </summary>
         private string EnCryptString(string text)
         {
-            byte[] data = System.Text.Encoding.UTF8.GetBytes(text ?? "");
-            return Convert.ToBase64String(System.Security.Cryptography.ProtectedData.Protect(data, null, System.Security.Cryptography.DataProtectionScope.CurrentUser));
+            return text;
         }
         /// <summary>
         /// The language code the texts are chosen by, from the user interface culture: "en",

@@ -209,8 +209,6 @@ namespace Ekonomi
 		/// </summary>
 		public bool boolLoadFinished;
 		
-		public string selectedLanguage;
-		public string strDecimal;
 
 		/// <summary>
 		/// releaseVersion, name, version and version date describe the running program and are kept
@@ -273,7 +271,6 @@ namespace Ekonomi
 		/// mainDirectory is public while the other directories are private, so only mainDirectory
 		/// can be read from outside the form.
 		/// </summary>
-		public string mainDirectory;
 		private string formDirectory;
 		private string tempDirectory;
 		private string serverDirectory;
@@ -334,7 +331,7 @@ namespace Ekonomi
 		private string localUserName;
 
 		// For the SQL calculations always use EN-US values
-		readonly System.Globalization.CultureInfo cultureSql = new System.Globalization.CultureInfo("en-US", false);
+		System.Globalization.CultureInfo cultureSql = new System.Globalization.CultureInfo("en-US", false);
 		
 		// Add a one session delay for unexpected errors counter
 		private readonly System.Windows.Forms.Timer timerWait;
@@ -402,8 +399,6 @@ namespace Ekonomi
 		private Int32 increamentFeeNumber;
 		
 		// File settings
-		private bool useAdvancedFileSettings;
-		private string fileNameFileSettings;
 		private string fileNameFileUsers;
 		
 		// Password security
@@ -420,26 +415,19 @@ namespace Ekonomi
 		private Int32 increamentCreditBillNumber;
 		
 		// The calculated OCR-numbers
-		private bool ocrUse;
 		private bool ocrCustomerNumber;
 		private bool ocrBillNumber;
 		private bool ocrOrganisationNumber;
 		/// <summary>
 		/// Each OCR part has its own Int16 order value beside its on/off flag.
 		/// </summary>
-		private Int16 ocrCustomerNumberOrder;
-		private Int16 ocrBillNumberOrder;
-		private Int16 ocrOrganisationNumberOrder;
 		/// <summary>
 		/// The maximum and minimum OCR values are a pair. A maximum below the minimum leaves no
 		/// valid range.
 		/// </summary>
-		private Int16 maximumOcrNumber;
-		private Int16 minimumOcrNumber;
 		/// <summary>
 		/// fillOcrNumber is a string, not a number.
 		/// </summary>
-		private string fillOcrNumber;
 		
 		// Bill remind settings
 		private Int16 maxBillRemind;

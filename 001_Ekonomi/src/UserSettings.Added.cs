@@ -1,0 +1,333 @@
+using System;
+using System.Drawing;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Text;
+using System.Threading;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.Management;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    /// <summary>
+    /// Members that the other pieces of UserSettings use and that stand in no piece of the first commit:
+    /// fields and nested classes as the other forms declare them, and the helpers the pieces call.
+    /// </summary>
+    public partial class UserSettings : Form
+    {
+        /// <summary>
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
+        }
+        /// <summary>
+        /// The title of a message box for the given text: a question gets the question title,
+        /// anything else the message title, in the selected language.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+        /// <summary>
+        /// A price as text with two decimals in the current culture, read with either ',' or '.'
+        /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
+        /// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
+        {
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            double value;
+            if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
+            {
+                value = 0;
+            }
+            value = Math.Round(value, roundOff ? 0 : 2, MidpointRounding.AwayFromZero);
+            string text = value.ToString("0.00");
+            if (showCurrency)
+            {
+                text += " " + currency;
+            }
+            return text;
+        }
+        /// <summary>
+        /// The digits of the text, in order; every other character is dropped.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    digits.Append(c);
+                }
+            }
+            return digits.ToString();
+        }
+        /// <summary>
+        /// The text that EnCryptString stored; as UserSettings' XDeCryptString, it is read as it is.
+        /// </summary>
+        private string DeCryptString(string text)
+        {
+            return text;
+        }
+        /// <summary>
+        /// The flag that EnCryptBool stored; false when it can't be read.
+        /// </summary>
+        private bool DeCryptBool(string text)
+        {
+            return DeCryptString(text) == true.ToString();
+        }
+        /// <summary>
+        /// A text as it is stored in a settings file; as UserSettings' XEnCryptString, the text
+        /// is kept as it is.
+        /// </summary>
+        private string EnCryptString(string text)
+        {
+            return text;
+        }
+        /// <summary>
+        /// A flag as it is stored in a settings file, through EnCryptString.
+        /// </summary>
+        private string EnCryptBool(bool value)
+        {
+            return EnCryptString(value.ToString());
+        }
+    
+        /// <summary>
+        /// The access level chosen in a rights box: its place in strAccess, the order of
+        /// UserAccess (None, Limited, Full); a text not in the list counts as None.
+        /// </summary>
+        private UserAccess GetSelectedAccessValue(ComboBox comboBox)
+        {
+            int index = Array.IndexOf(strAccess, comboBox.Text);
+            return ConvertToUserAccess((short)(index < 0 ? 0 : index));
+        }
+
+        void comboBoxBillDelete_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].BillDelete = GetSelectedAccessValue(comboBoxBillDelete);
+        }
+
+        void comboBoxBillRead_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].BillRead = GetSelectedAccessValue(comboBoxBillRead);
+        }
+
+        void comboBoxBillSaveChanges_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].BillSaveChanges = GetSelectedAccessValue(comboBoxBillSaveChanges);
+        }
+
+        void comboBoxBillSaveNew_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].BillSaveNew = GetSelectedAccessValue(comboBoxBillSaveNew);
+        }
+
+        void comboBoxCustomerDelete_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].CustomerDelete = GetSelectedAccessValue(comboBoxCustomerDelete);
+        }
+
+        void comboBoxCustomerRead_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].CustomerRead = GetSelectedAccessValue(comboBoxCustomerRead);
+        }
+
+        void comboBoxCustomerSaveChanges_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].CustomerSaveChanges = GetSelectedAccessValue(comboBoxCustomerSaveChanges);
+        }
+
+        void comboBoxCustomerSaveNew_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].CustomerSaveNew = GetSelectedAccessValue(comboBoxCustomerSaveNew);
+        }
+
+        void comboBoxOrderDelete_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].OrderDelete = GetSelectedAccessValue(comboBoxOrderDelete);
+        }
+
+        void comboBoxOrderRead_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].OrderRead = GetSelectedAccessValue(comboBoxOrderRead);
+        }
+
+        void comboBoxOrderSaveChanges_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].OrderSaveChanges = GetSelectedAccessValue(comboBoxOrderSaveChanges);
+        }
+
+        void comboBoxOrderSaveNew_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].OrderSaveNew = GetSelectedAccessValue(comboBoxOrderSaveNew);
+        }
+
+        void comboBoxPaymentDelete_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].PaymentDelete = GetSelectedAccessValue(comboBoxPaymentDelete);
+        }
+
+        void comboBoxPaymentRead_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].PaymentRead = GetSelectedAccessValue(comboBoxPaymentRead);
+        }
+
+        void comboBoxPaymentSaveChanges_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].PaymentSaveChanges = GetSelectedAccessValue(comboBoxPaymentSaveChanges);
+        }
+
+        void comboBoxPaymentSaveNew_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].PaymentSaveNew = GetSelectedAccessValue(comboBoxPaymentSaveNew);
+        }
+
+        void comboBoxTemplateDelete_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].TemplateDelete = GetSelectedAccessValue(comboBoxTemplateDelete);
+        }
+
+        void comboBoxTemplateRead_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].TemplateRead = GetSelectedAccessValue(comboBoxTemplateRead);
+        }
+
+        void comboBoxTemplateSaveChanges_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].TemplateSaveChanges = GetSelectedAccessValue(comboBoxTemplateSaveChanges);
+        }
+
+        void comboBoxTemplateSaveNew_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].TemplateSaveNew = GetSelectedAccessValue(comboBoxTemplateSaveNew);
+        }
+
+        void comboBoxVerificationRead_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].VerificationRead = GetSelectedAccessValue(comboBoxVerificationRead);
+        }
+
+        void comboBoxVerificationSaveChanges_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].VerificationSaveChanges = GetSelectedAccessValue(comboBoxVerificationSaveChanges);
+        }
+
+        void comboBoxVerificationSaveNew_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            user2[currentUser].VerificationSaveNew = GetSelectedAccessValue(comboBoxVerificationSaveNew);
+        }
+
+        /// <summary>
+        /// The common parameters are declared once, and the choices of the role, password and
+        /// rights boxes are filled in the form's language.
+        /// </summary>
+        private void UserSettings_Load(object sender, EventArgs e)
+        {
+            if (!boolLoadFinished)
+            {
+                boolLoadFinished = true;
+                DeclareCommonParameters();
+            }
+            if (selectedLanguage == "en")
+            {
+                strAccess = new string[] { "None", "Limited", "Full" };
+                userSelectionUser = new string[] { "User", "Administrator" };
+                passwordSecurity = new string[] { "None", "Low", "High" };
+            }
+            else if (selectedLanguage == "no")
+            {
+                strAccess = new string[] { "Ingen", "Begrenset", "Full" };
+                userSelectionUser = new string[] { "Bruker", "Administrator" };
+                passwordSecurity = new string[] { "Ingen", "Lav", "Høy" };
+            }
+            else if (selectedLanguage == "de")
+            {
+                strAccess = new string[] { "Ingen", "Begrænset", "Fuld" };
+                userSelectionUser = new string[] { "Bruger", "Administrator" };
+                passwordSecurity = new string[] { "Ingen", "Lav", "Høj" };
+            }
+            else if (selectedLanguage == "fi")
+            {
+                strAccess = new string[] { "Ei", "Rajoitettu", "Täysi" };
+                userSelectionUser = new string[] { "Käyttäjä", "Ylläpitäjä" };
+                passwordSecurity = new string[] { "Ei", "Matala", "Korkea" };
+            }
+            else
+            {
+                strAccess = new string[] { "Ingen", "Begränsad", "Full" };
+                userSelectionUser = new string[] { "Användare", "Administratör" };
+                passwordSecurity = new string[] { "Inga", "Låg", "Hög" };
+            }
+            comboBoxRole.Items.Clear();
+            comboBoxRole.Items.AddRange(userSelectionUser);
+            comboBoxPasswordCriteria.Items.Clear();
+            comboBoxPasswordCriteria.Items.AddRange(passwordSecurity);
+            foreach (ComboBox comboBox in new ComboBox[] {comboBoxBillDelete, comboBoxBillRead, comboBoxBillSaveChanges, comboBoxBillSaveNew, comboBoxCompanyDelete, comboBoxCompanyRead, comboBoxCompanySaveChanges, comboBoxCompanySaveNew, comboBoxCustomerDelete, comboBoxCustomerRead, comboBoxCustomerSaveChanges, comboBoxCustomerSaveNew, comboBoxOrderDelete, comboBoxOrderRead, comboBoxOrderSaveChanges, comboBoxOrderSaveNew, comboBoxPaymentDelete, comboBoxPaymentRead, comboBoxPaymentSaveChanges, comboBoxPaymentSaveNew, comboBoxTemplateDelete, comboBoxTemplateRead, comboBoxTemplateSaveChanges, comboBoxTemplateSaveNew, comboBoxTicketDelete, comboBoxTicketRead, comboBoxTicketSaveChanges, comboBoxTicketSaveNew, comboBoxVerificationDelete, comboBoxVerificationRead, comboBoxVerificationSaveChanges, comboBoxVerificationSaveNew})
+            {
+                comboBox.Items.Clear();
+                comboBox.Items.AddRange(strAccess);
+            }
+        }
+
+        /// <summary>
+        /// On each opening the users are read from their file (a single administrator when there
+        /// is none) and shown.
+        /// </summary>
+        private void UserSettings_Activated(object sender, EventArgs e)
+        {
+            if (formOpen != true)
+            {
+                formOpen = true;
+                try
+                {
+                    LoadUsers2();
+                }
+                catch (Exception)
+                {
+                    DeclareNewUsers();
+                }
+                currentUser = 0;
+                UpdateSettings();
+                UpdateUser();
+            }
+        }
+
+        /// <summary>
+        /// The form is only hidden, so that Form1 can show the same instance again.
+        /// </summary>
+        private void UserSettings_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            formOpen = false;
+            this.Visible = false;
+        }
+
+        /// <summary>
+        /// Saves what the form holds before it is disposed: the users, connections and backups.
+        /// </summary>
+        private void SaveAll()
+        {
+            SaveUsers2();
+        }
+    }
+}
