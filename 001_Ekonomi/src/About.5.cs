@@ -4,7 +4,6 @@ using System.Data;
 using System.Net;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using EEm;
 using System.Management;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
