@@ -59,13 +59,19 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The language code the wording branches test ("en", "no", "de", "fi"; any other gives
-        /// Swedish), taken from the user's UI culture; Norwegian Bokmål and Nynorsk count as "no".
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
         /// </summary>
         private string GetSelectedLanguage()
         {
-            string language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-            return language == "nb" || language == "nn" ? "no" : language;
+            switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
         }
 
         /// <summary>

@@ -72,27 +72,20 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Stores a credential of the settings file as the Base64 text of its UTF-8 bytes;
-        /// DeCryptString reads it back.
+        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
+        /// the text itself. DeCryptString reverses it.
         /// </summary>
-        private string EnCryptString(string text)
+        private static string EnCryptString(string word)
         {
-            return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text ?? ""));
+            return word;
         }
 
         /// <summary>
-        /// Reads back what EnCryptString stored; a value that is not Base64 is returned as it is.
+        /// Reverses EnCryptString.
         /// </summary>
-        private string DeCryptString(string text)
+        private static string DeCryptString(string word)
         {
-            try
-            {
-                return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text ?? ""));
-            }
-            catch (FormatException)
-            {
-                return text;
-            }
+            return word;
         }
 
         /// <summary>
@@ -109,13 +102,19 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The language code the wording branches test ("en", "no", "de", "fi"; any other gives
-        /// Swedish), taken from the user's UI culture; Norwegian Bokmål and Nynorsk count as "no".
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
         /// </summary>
         private string GetSelectedLanguage()
         {
-            string language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-            return language == "nb" || language == "nn" ? "no" : language;
+            switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
         }
 
         /// <summary>
