@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using EE;
 
 namespace Ekonomi
 {
@@ -9,7 +8,6 @@ namespace Ekonomi
     {
 
         #region Variables
-        enum UserAccess { None, Limited, Full };      
         #endregion
 
         /// <summary>
