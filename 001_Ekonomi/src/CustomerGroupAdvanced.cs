@@ -168,7 +168,7 @@ namespace Ekonomi
 
 		private CultureInfo cultureSql;
 
-		readonly System.Windows.Forms.Timer timerWait;
+		readonly System.Windows.Forms.Timer timerWait = new System.Windows.Forms.Timer();
 
 		private MainDatabaseTables[] mainDatabaseTable;
 		private DocumentSize[] documentSize;
