@@ -854,7 +854,7 @@ namespace Ekonomi
             this.buttonAdd.Location = buttonAddPoint;
 
             // Add and Remove share one location, so they overlap unless one is hidden elsewhere.
-            System.Drawing.Point buttonRemovePoint = new System.Drawing.Point((Convert.ToInt32(autoScaleRatioX * 399) + sizeX), (Convert.ToInt32(autoScaleRatioY * 58) + sizeY));
+            System.Drawing.Point buttonRemovePoint = new System.Drawing.Point((Convert.ToInt32(autoScaleRatioX * 399) + sizeX), (Convert.ToInt32(autoScaleRatioY * 87) + sizeY));
             this.buttonRemove.Location = buttonRemovePoint;
 
             System.Drawing.Point buttonOkPoint = new System.Drawing.Point((Convert.ToInt32(autoScaleRatioX * 670) + newSizeX), (Convert.ToInt32(autoScaleRatioY * 145) + newSizeY));

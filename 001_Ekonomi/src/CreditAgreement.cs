@@ -1,8 +1,4 @@
-using EE;
-using EEm;
-using EEp;
 using BarcodeLib;
-using EEcf;
 using System;
 using System.Data.OleDb;
 using System.Data.SqlClient;
