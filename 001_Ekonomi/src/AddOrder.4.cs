@@ -10,7 +10,6 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using BarcodeLib;
-using Ekonomi.Properties;
 using FontFamily = System.Drawing.FontFamily;
 
 namespace Ekonomi

@@ -7,7 +7,6 @@ using System.IO.Compression;
 using System.Management;
 using System.Management.Instrumentation;
 using System.Windows.Forms;
-using EEcf;
 
 namespace Ekonomi
 {
