@@ -6,9 +6,6 @@ using System.Data.Sql;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Windows.Forms;
-using EEp;
-using EEm;
-using EEcf;
 
 
 namespace Ekonomi

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Drawing.Printing;
-using EEcf;
 
 namespace Ekonomi
 {
