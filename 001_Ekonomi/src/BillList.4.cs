@@ -621,5 +621,82 @@ namespace Ekonomi
             Limited = 1,
             Full = 2,
         }
+        private class MainDatabaseTables
+        {
+            public string Name;
+            public string ShowName;
+            public MainDatabaseTables()
+            {
+                this.Name = "";
+                this.ShowName = "";
+            }
+        }
+
+        /// <summary>
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
+        }
+
+        /// <summary>
+        /// The title of a message box for the given text: a question gets the question title,
+        /// anything else the message title, in the selected language.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+
+        /// <summary>
+        /// The digits of the text, in order; every other character is dropped.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    digits.Append(c);
+                }
+            }
+            return digits.ToString();
+        }
+
+        /// <summary>
+        /// A price as text with two decimals in the current culture, read with either ',' or '.'
+        /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
+        /// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
+        {
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            double value;
+            if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
+            {
+                value = 0;
+            }
+            value = Math.Round(value, roundOff ? 0 : 2, MidpointRounding.AwayFromZero);
+            string text = value.ToString("0.00");
+            if (showCurrency)
+            {
+                text += " " + currency;
+            }
+            return text;
+        }
     }
 }
