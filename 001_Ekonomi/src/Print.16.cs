@@ -1,8 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using EEp;
-using EEcf;
 
 namespace Ekonomi
 {

@@ -1,8 +1,6 @@
-using Barcode;
 
 namespace Ekonomi
 {
-	using Lib;
 	using System;
 	using System.Drawing;
 	using System.Drawing.Imaging;

@@ -7,9 +7,6 @@ using System.Windows.Forms;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Web;
 using System.Linq;
-using EEm;
-using EEp;
-using EEcf;
 
 namespace Ekonomi
 {

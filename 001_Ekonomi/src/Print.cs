@@ -11,9 +11,6 @@ using System.Net.NetworkInformation;
 using System.Drawing.Text;
 
 using BarcodeLib;
-using EekonomiCommonFunctions;
-using EekonomiPrintFunctions;
-using EekonomiMethodsFunctions;
 
 namespace Ekonomi
 {

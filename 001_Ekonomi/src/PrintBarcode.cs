@@ -12,7 +12,6 @@ using ZXing.QrCode;
 
 using System.DirectoryServices;
 
-using ekonomi;
 
 namespace Ekonomi
 {

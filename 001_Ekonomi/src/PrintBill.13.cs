@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
-using EEp;
 using Microsoft.Win32;
-using EE;
 
 namespace Ekonomi
 {

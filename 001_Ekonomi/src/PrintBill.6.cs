@@ -3,7 +3,6 @@ using System.Drawing.Printing;
 using System.Drawing.Text;
 using System.Windows.Forms;
 using BarcodeLib;
-using DORTANEX;
 
 namespace Ekonomi
 {

@@ -3,7 +3,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using EE;
 
 namespace Ekonomi
 {

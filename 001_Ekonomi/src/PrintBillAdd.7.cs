@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using Microsoft.Win32;
 using System.IO.Compression;
-using EE;
 using System.Net.NetworkInformation;
 using System.Net.Mail;
 using System.Web.UI.DataVisualization.Charting;

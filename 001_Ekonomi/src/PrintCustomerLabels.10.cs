@@ -1,8 +1,6 @@
 namespace Ekonomi
 {
     using BarcodeLib;
-    using EE;
-    using EE.Properties;
     using System;
     using System.CodeDom.Compiler;
     using System.Data;

@@ -9,7 +9,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization;
 using Microsoft.Win32;
-using EEm;
 
 namespace Ekonomi
 {

@@ -15,7 +15,6 @@ using System.DirectoryServices;
 using System.Windows.Forms.DataVisualization.Charting;
 using ZXing;
 
-using EE;
 
 namespace Ekonomi
 {

@@ -1,4 +1,3 @@
-using EEcf;
 using System;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;

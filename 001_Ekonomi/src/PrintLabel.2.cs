@@ -6,9 +6,6 @@ using System.Management;
 using System.Management.Instrumentation;
 using System.IO.Compression;
 using BarcodeLib;
-using EEm;
-using EEcf;
-using EEp;
 
 namespace Ekonomi
 {

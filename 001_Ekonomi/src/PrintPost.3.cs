@@ -1,7 +1,4 @@
 using BarcodeLib;
-using EEcf;
-using EEm;
-using EEp;
 using System;
 using System.Data.SqlClient;
 using System.DirectoryServices;

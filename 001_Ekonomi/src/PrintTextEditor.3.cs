@@ -11,7 +11,6 @@ using System.Security.Principal;
 using System.Data.SqlClient;
 using System.Data;
 using BarcodeLib;
-using EekonomyFunctions;
 #endregion
 namespace Ekonomi
 {

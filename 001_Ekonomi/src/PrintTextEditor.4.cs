@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Security.Cryptography;
 
-using EEcf;
-using EEm;
-using EEp;
 using System.DirectoryServices;
 
 using PrintDialog = System.Windows.Forms.PrintDialog;
