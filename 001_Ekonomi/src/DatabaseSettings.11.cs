@@ -7,16 +7,6 @@ namespace Ekonomi {
     using System.Windows.Forms;
     
     public partial class DatabaseSettings : Form {
-        public string selectedLanguage;
-        public double autoScaleRatioX;
-        public double autoScaleRatioY;
-        public double autoScaleExtraX;
-        public double autoScaleExtraY;
-        string strHistorySqlQuery;
-        DatabaseSettings.MainDatabaseTables[] mainDatabaseTable;
-        DatabaseSettings.Users[] user;
-        DatabaseSettings.Users2 loggedInUser;
-        DatabaseSettings.DatabaseConnections databaseConnection2;
         bool SqlExceptionError(SqlException e, bool showMessage) {
             bool sqlError = true;
             this.ProcessStop();

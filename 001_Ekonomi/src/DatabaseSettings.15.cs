@@ -21,9 +21,6 @@ using ZXing.Common;
 using System.IO.Ports;
 using System.Drawing.Printing;
 using System.Windows.Forms.DataVisualization.Charting;
-using EEcf;
-using EEm;
-using EEp;
 
 
 namespace Ekonomi
