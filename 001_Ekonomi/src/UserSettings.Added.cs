@@ -239,7 +239,7 @@ namespace Ekonomi
 
         /// <summary>
         /// The common parameters are declared once, and the choices of the role, password and
-        /// rights boxes are filled in the form's language.
+        /// rights boxes are filled in the form's language (the password levels as Password names them).
         /// </summary>
         private void UserSettings_Load(object sender, EventArgs e)
         {
@@ -252,31 +252,31 @@ namespace Ekonomi
             {
                 strAccess = new string[] { "None", "Limited", "Full" };
                 userSelectionUser = new string[] { "User", "Administrator" };
-                passwordSecurity = new string[] { "None", "Low", "High" };
+                passwordSecurity = new string[] { "None", "Very low", "Low", "Medium", "High", "Very high" };
             }
             else if (selectedLanguage == "no")
             {
                 strAccess = new string[] { "Ingen", "Begrenset", "Full" };
                 userSelectionUser = new string[] { "Bruker", "Administrator" };
-                passwordSecurity = new string[] { "Ingen", "Lav", "Høy" };
+                passwordSecurity = new string[] { "Ingen", "Veldig lav", "Lav", "Moderat", "Høy", "Veldig høy" };
             }
             else if (selectedLanguage == "de")
             {
                 strAccess = new string[] { "Ingen", "Begrænset", "Fuld" };
                 userSelectionUser = new string[] { "Bruger", "Administrator" };
-                passwordSecurity = new string[] { "Ingen", "Lav", "Høj" };
+                passwordSecurity = new string[] { "Ingen", "Meget lav", "Lav", "Moderat", "Høj", "Meget høj" };
             }
             else if (selectedLanguage == "fi")
             {
                 strAccess = new string[] { "Ei", "Rajoitettu", "Täysi" };
                 userSelectionUser = new string[] { "Käyttäjä", "Ylläpitäjä" };
-                passwordSecurity = new string[] { "Ei", "Matala", "Korkea" };
+                passwordSecurity = new string[] { "Ei", "Erittäin matala", "Matala", "Keskikokoinen", "Korkea", "Erittäin korkea" };
             }
             else
             {
                 strAccess = new string[] { "Ingen", "Begränsad", "Full" };
                 userSelectionUser = new string[] { "Användare", "Administratör" };
-                passwordSecurity = new string[] { "Inga", "Låg", "Hög" };
+                passwordSecurity = new string[] { "Ingen", "Mycket låg", "Låg", "Medel", "Hög", "Mycket hög" };
             }
             comboBoxRole.Items.Clear();
             comboBoxRole.Items.AddRange(userSelectionUser);
