@@ -1,10 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using com.google.zxing;
-using com.google.zxing.common;
-using com.google.zxing.qrcode;
-using com.google.zxing.qrcode.decoder;
 using BarcodeLib;
 
 namespace Ekonomi
