@@ -1,4 +1,3 @@
-using EEm;
 using System;
 using System.IO;
 using System.Windows.Forms;

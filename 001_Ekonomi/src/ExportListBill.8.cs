@@ -1,7 +1,5 @@
 using System.Windows.Forms;
-using EEcf.Common;
 using System.Data.OleDb;
-using EE.Common;
 
 namespace Ekonomi
 {
