@@ -5,9 +5,6 @@ using System.IO;
 using System.Data.SqlClient;
 using System.Runtime.InteropServices;
 using System.Threading;
-using EEm;
-using EEp;
-using EEcf;
 
 namespace Ekonomi
 {

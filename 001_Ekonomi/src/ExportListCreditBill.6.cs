@@ -673,7 +673,7 @@ namespace Ekonomi
         #endregion data classes
 
         /// <summary>
-        /// When disposing is true, ReleaseComponents runs first. The nested finally blocks then
+        /// When disposing is true, DisposeComponents runs first. The nested finally blocks then
         /// make sure base.Dispose and timerWait.Dispose both still run if an earlier step throws.
         /// </summary>
         protected override void Dispose(bool disposing)
@@ -682,7 +682,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    ReleaseComponents();
+                    DisposeComponents();
                 }
                 finally
                 {

@@ -12,7 +12,6 @@ using System.DirectoryServices;
 using System.Net.NetworkInformation;
 using System.Net.Mail;
 using System.IO.Compression;
-using EE;
 using System.Net.Mime;
 using System.Reflection.Emit;
 
