@@ -13,9 +13,6 @@ using System.Text;
 using ZXing;
 using ZXing.QrCode;
 using System.Web.UI.DataVisualization.Charting;
-using EEcf;
-using EEm;
-using EEp;
 using System.Net;
 using System.Web;
 

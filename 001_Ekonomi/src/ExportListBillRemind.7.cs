@@ -760,14 +760,14 @@ namespace Ekonomi
             if (disposing)
             {
                 // Each later step sits in a finally block, so it still runs when an earlier step
-                // throws. If hf() throws, the base form is still disposed, and if that throws,
+                // throws. If DisposeComponents() throws, the base form is still disposed, and if that throws,
                 // timerWait is still disposed. When a later step throws as well, its exception
                 // replaces the earlier one.
                 try
                 {
                     // This runs first, while the form, its controls and timerWait are all still
                     // undisposed.
-                    hf();
+                    DisposeComponents();
                 }
                 finally
                 {
@@ -786,7 +786,7 @@ namespace Ekonomi
             }
             else
             {
-                // On the finalizer path only the base class cleans up. hf() and timerWait are left
+                // On the finalizer path only the base class cleans up. DisposeComponents() and timerWait are left
                 // alone because they are managed objects.
                 base.Dispose(false);
             }
