@@ -6,17 +6,12 @@ using System.DirectoryServices;
 using System.Security.Cryptography;
 using System.IO;
 using System.Windows.Forms.DataVisualization.Charting;
-using EEcf.CrossPlatformTools;
 using System.Windows.Forms.Design;
 using System.Management;
 using System.Management.Instrumentation;
 using System.Runtime.CompilerServices;
 using ZXing;
 using ZXing.QrCode.Internal;
-using EEcf;
-using EEm;
-using EEp;
-using EEp.Billing;
 using BarcodeLib;
 using System.Drawing.Imaging;
 

@@ -159,7 +159,7 @@ namespace Ekonomi {
 		{
 			if(Resource) {
                 try {
-                    hd();
+                    DisposeComponents();
                 }
                 finally {
                     try {

@@ -10,7 +10,6 @@ using System.IO.Pipes;
 using System.Threading;
 using System.Globalization;
 using Microsoft.Win32;
-using ToolKit;
 
 namespace Ekonomi
 {
