@@ -16,13 +16,13 @@ namespace Ekonomi
 		protected override void Dispose(bool disposing)
 		{
 			// On the disposing path, the nested finally blocks make each step run even if the one
-			// before it throws. jd runs first, then the base form is disposed, and timerWait is
+			// before it throws. DisposeComponents runs first, then the base form is disposed, and timerWait is
 			// disposed last.
 			if (disposing)
 			{
 				try
 				{
-					this.jd();
+					this.DisposeComponents();
 				}
 				finally
 				{
