@@ -26,6 +26,7 @@ namespace Ekonomi
 
         // Fields that the form's pieces use and that no piece declared; types and initial values as
         // the other forms declare them.
+        public string currentTable;
         public bool boolLoadFinished;
         public double autoScaleRatioX;
         public double autoScaleRatioY;
@@ -358,18 +359,18 @@ namespace Ekonomi
         /// <summary>
         /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
         /// </summary>
-        private string ConvertToSqlDate(DateTime dateTime)
+        private string ConvertToSqlDate(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
         /// A date and time as SQL Server reads it inside quotes, whatever the culture:
         /// yyyy-MM-dd HH:mm:ss.
         /// </summary>
-        private string ConvertToSqlDateTime(DateTime dateTime)
+        private string ConvertToSqlDateTime(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         private bool LoadSettings()
@@ -1179,6 +1180,14 @@ namespace Ekonomi
             }
 
             MessageBox.Show(message, GetMessageTitle(message), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        /// <summary>
+        /// Shows the control's whole text as its tool tip, so text wider than the box can be read.
+        /// </summary>
+        private void SetControlToolTip(ToolTip toolTip, Control control)
+        {
+            toolTip.SetToolTip(control, control.Text);
         }
 
         /// <summary>

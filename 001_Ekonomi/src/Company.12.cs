@@ -417,7 +417,7 @@ namespace Ekonomi
         private void SaveCompany()
         {
             // Users without save access return here without any message.
-            if (loggedInUser.CompanySaveChanges == (short)UserAccessEnum.HasNoAccess) return;
+            if (loggedInUser.CompanySaveChanges == UserAccess.None) return;
 
             // Save 
             SqlConnection connection = new SqlConnection();
@@ -502,7 +502,7 @@ namespace Ekonomi
         private void SaveBillInfo()
         {
             if (string.IsNullOrEmpty(currentCompany)) return;
-            if (loggedInUser.CompanySaveChanges == (short)UserAccessEnum.HasNoAccess) return;
+            if (loggedInUser.CompanySaveChanges == UserAccess.None) return;
 
             // Save 
             SqlConnection connection = new SqlConnection();
@@ -841,7 +841,7 @@ namespace Ekonomi
                 }
 
                 // Check all access rights
-                if (loggedInUser.CompanyRead == (short)UserAccessEnum.HasNoAccess)
+                if (loggedInUser.CompanyRead == UserAccess.None)
                 {
                     NoUserAccessMessage();
                     // After hiding the form, setup continues with field reset and list load,

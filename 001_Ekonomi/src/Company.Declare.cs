@@ -30,9 +30,60 @@ namespace Ekonomi
         /// A date and time as SQL Server reads it inside quotes, whatever the culture:
         /// yyyy-MM-dd HH:mm:ss.
         /// </summary>
-        private string ConvertToSqlDateTime(DateTime dateTime)
+        private string ConvertToSqlDateTime(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        private void ResizeFormOnce(Form form)
+        {
+            // Sizes the form once to its current designer size plus the extra scale margins. For
+            // example, a 595 by 518 form with extra values of 10.4 and 20.6 becomes 605 by 539,
+            // because Convert.ToInt32 rounds to the nearest integer (with ties going to the even
+            // number).
+            Size OriginalSize = form.Size;
+            // The extra margins are doubles that are added to the size, not multiplied, so a zero
+            // margin leaves the size unchanged and a negative margin shrinks the form.
+            var screenSize = new Point(Convert.ToInt32(autoScaleExtraX) + OriginalSize.Width, Convert.ToInt32(autoScaleExtraY) + OriginalSize.Height);
+            var windowSize = new Size(screenSize);
+            // The maximum is set before the size, so the later assignment of Size is not clamped
+            // by an older, smaller maximum.
+            try
+            {
+                // Each step has its own try block, so a rejected value for one limit does not stop
+                // the later steps. A failure is swallowed without notice, and the form keeps its
+                // earlier value for that property.
+                form.MaximumSize = windowSize;
+            }
+            catch (Exception)
+            {
+            }
+            // Size is set between the maximum and the minimum, so it already matches both limits
+            // when they are fixed to the same value.
+            try
+            {
+                form.Size = windowSize;
+            }
+            catch (Exception)
+            {
+            }
+            // The minimum is set last, so the new size already fits under the maximum. With the
+            // minimum equal to the maximum, the user cannot resize the window.
+            try
+            {
+                form.MinimumSize = windowSize;
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Shows the control's whole text as its tool tip, so text wider than the box can be read.
+        /// </summary>
+        private void SetControlToolTip(ToolTip toolTip, Control control)
+        {
+            toolTip.SetToolTip(control, control.Text);
         }
 
         /// <summary>
@@ -300,9 +351,9 @@ namespace Ekonomi
         /// <summary>
         /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
         /// </summary>
-        private string ConvertToSqlDate(DateTime dateTime)
+        private string ConvertToSqlDate(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -414,8 +414,8 @@ namespace Ekonomi
             // Commas are changed to dots on both sides before parsing, so "1,5" and "1.5" count as
             // the same number and no history row is written for them. The stored old value also
             // uses a dot.
-            testDouble1 = this.GetDoubleFromString(currentValue.Replace(",", "."), true);
-            testDouble2 = this.GetDoubleFromString(compareValue.Replace(",", "."), true);
+            double.TryParse(this.GetDoubleFromString(currentValue.Replace(",", "."), true), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out testDouble1);
+            double.TryParse(this.GetDoubleFromString(compareValue.Replace(",", "."), true), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out testDouble2);
             if (testDouble1 == testDouble2)
                 return false;
             // Inserts are queued in strHistorySqlQuery and separated by " ; ", so

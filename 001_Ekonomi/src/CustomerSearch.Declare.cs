@@ -328,9 +328,9 @@ namespace Ekonomi
         /// A date and time as SQL Server reads it inside quotes, whatever the culture:
         /// yyyy-MM-dd HH:mm:ss.
         /// </summary>
-        private string ConvertToSqlDateTime(DateTime dateTime)
+        private string ConvertToSqlDateTime(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         private bool LoadSettings()
@@ -1212,9 +1212,9 @@ namespace Ekonomi
         /// <summary>
         /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
         /// </summary>
-        private string ConvertToSqlDate(DateTime dateTime)
+        private string ConvertToSqlDate(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -841,12 +841,12 @@ namespace Ekonomi
 		
 		/// <summary>
 		/// Whenever the button becomes enabled, it is switched straight back off if the user's
-		/// right is UserAccess.No. Code elsewhere can therefore enable it freely. Setting it to
+		/// right is UserAccess.None. Code elsewhere can therefore enable it freely. Setting it to
 		/// false when it is already false raises no further event.
 		/// </summary>
 		private void buttonSaveNew_EnabledChanged(object sender, System.EventArgs e)
 		{
-			if (this.loggedInUser.CustomerSaveNew == UserAccess.No)
+			if (this.loggedInUser.CustomerSaveNew == UserAccess.None)
 			{
 				this.buttonSaveNew.Enabled = false;
 			}
@@ -854,7 +854,7 @@ namespace Ekonomi
 		
 		private void buttonSaveChanges_EnabledChanged(object sender, System.EventArgs e)
 		{
-			if (this.loggedInUser.CustomerSaveChanges == UserAccess.No)
+			if (this.loggedInUser.CustomerSaveChanges == UserAccess.None)
 			{
 				this.buttonSaveChanges.Enabled = false;
 			}
@@ -862,7 +862,7 @@ namespace Ekonomi
 		
 		private void buttonDelete_EnabledChanged(object sender, System.EventArgs e)
 		{
-			if (this.loggedInUser.CustomerDelete == UserAccess.No)
+			if (this.loggedInUser.CustomerDelete == UserAccess.None)
 			{
 				this.buttonDelete.Enabled = false;
 			}

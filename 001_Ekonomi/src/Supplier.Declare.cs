@@ -189,6 +189,7 @@ namespace Ekonomi
         private bool formOpen;
         private short currentColumnSupplier;
         private bool currentSortAscendingSupplier;
+        private string currentSupplier;
         private bool boolChangeText;
         private string strAll;
         private bool boolMessageDelete;
@@ -274,6 +275,7 @@ namespace Ekonomi
         private short serverTimeOut;
         private short serverTimeOutTcp;
         private short serverAttemptsTcp;
+        private System.ComponentModel.Container components;
         private int serverTimeOutTcpIncrement;
 
         #endregion
@@ -315,18 +317,18 @@ namespace Ekonomi
         /// <summary>
         /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
         /// </summary>
-        private string ConvertToSqlDate(DateTime dateTime)
+        private string ConvertToSqlDate(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
         /// A date and time as SQL Server reads it inside quotes, whatever the culture:
         /// yyyy-MM-dd HH:mm:ss.
         /// </summary>
-        private string ConvertToSqlDateTime(DateTime dateTime)
+        private string ConvertToSqlDateTime(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         private bool LoadSettings()
@@ -1152,6 +1154,26 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// Shows the control's whole text as its tool tip, so text wider than the box can be read.
+        /// </summary>
+        private void SetControlToolTip(ToolTip toolTip, Control control)
+        {
+            toolTip.SetToolTip(control, control.Text);
+        }
+
+        /// <summary>
+        /// The form's own clean-up, run by Dispose before the base form: releases the components
+        /// container.
+        /// </summary>
+        private void hm()
+        {
+            if (components != null)
+            {
+                components.Dispose();
+            }
+        }
+
+        /// <summary>
         /// Returns the digits of the text, in order, with every other character left out.
         /// </summary>
         private string OnlyKeepNumbersInString(string text)
@@ -1257,7 +1279,8 @@ namespace Ekonomi
         /// </summary>
         private void InitializeComponent()
         {
-            this.toolTipListView = new ToolTip();
+            this.components = new System.ComponentModel.Container();
+            this.toolTipListView = new ToolTip(this.components);
             this.textBoxName = new TextBox();
             this.listViewSupplier = new ListView();
             this.buttonSaveChanges = new Button();
@@ -1271,8 +1294,8 @@ namespace Ekonomi
             this.labelName = new Label();
             this.labelOther = new Label();
             this.labelCompany = new Label();
-            this.toolTip = new ToolTip();
-            this.timerWait = new System.Windows.Forms.Timer();
+            this.toolTip = new ToolTip(this.components);
+            this.timerWait = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             this.textBoxName.Name = "textBoxName";
             this.textBoxName.Location = new System.Drawing.Point(12, 12);
