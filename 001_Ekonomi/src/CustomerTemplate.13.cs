@@ -469,7 +469,7 @@ namespace Ekonomi
 
 		private void buttonSaveNew_EnabledChanged(object sender, EventArgs e)
 		{
-			if (this.loggedInUser.CustomerSaveNew == CustomerTemplate.SpecialPri.No)
+			if (this.loggedInUser.CustomerSaveNew == UserAccess.None)
 			{
 				this.buttonSaveNew.Enabled = false;
 			}
@@ -477,7 +477,7 @@ namespace Ekonomi
 
 		private void buttonSaveChanges_EnabledChanged(object sender, EventArgs e)
 		{
-			if (this.loggedInUser.CustomerSaveChanges == CustomerTemplate.SpecialPri.No)
+			if (this.loggedInUser.CustomerSaveChanges == UserAccess.None)
 			{
 				this.buttonSaveChanges.Enabled = false;
 			}
@@ -485,7 +485,7 @@ namespace Ekonomi
 
 		private void buttonDelete_EnabledChanged(object sender, EventArgs e)
 		{
-			if (this.loggedInUser.CustomerDelete == CustomerTemplate.SpecialPri.No)
+			if (this.loggedInUser.CustomerDelete == UserAccess.None)
 			{
 				this.buttonDelete.Enabled = false;
 			}

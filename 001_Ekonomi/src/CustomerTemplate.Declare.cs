@@ -2,6 +2,8 @@ using System;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Ekonomi
@@ -28,9 +30,214 @@ namespace Ekonomi
         /// A date and time as SQL Server reads it inside quotes, whatever the culture:
         /// yyyy-MM-dd HH:mm:ss.
         /// </summary>
-        private string ConvertToSqlDateTime(DateTime dateTime)
+        private string ConvertToSqlDateTime(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        private bool LoadCurrentServer()
+        {
+            // Licence type 11 always uses the local server with fixed settings and never reads the
+            // server file.
+            if (licenseType == 11)
+            {
+                boolLocalServer = true;
+                serverTimeOut = 20;
+                userDefinedServerKey = "SERVER_KEY_PLACEHOLDER";
+                boolTcpClient = false;
+                return true;
+            }
+
+            ProcessStart();
+
+            BinaryReader binaryReader;
+            FileStream fileStream = null;
+            int attempt = 0;
+
+            while (attempt < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                    binaryReader = new BinaryReader(fileStream);
+                    boolLocalServer = DeCryptBool(binaryReader.ReadString());
+
+                    if (licenseType == 11)
+                    {
+                        boolLocalServer = true;
+                    }
+
+                    currentServer = DeCryptString(binaryReader.ReadString());
+                    // Convert.ToInt16 throws on a value that is not numeric or is outside the
+                    // short range. That error is caught, logged and retried like a read error.
+                    serverTimeOut = (Convert.ToInt16(DeCryptString(binaryReader.ReadString())));
+                    userDefinedServerKey = DeCryptString(binaryReader.ReadString());
+                    boolTcpClient = DeCryptBool(binaryReader.ReadString());
+                    currentTcpIPAdress = DeCryptString(binaryReader.ReadString());
+                    currentTcpPort = (Convert.ToInt32(DeCryptString(binaryReader.ReadString())));
+                    serverTimeOutTcp = (Convert.ToInt16(DeCryptString(binaryReader.ReadString())));
+                    serverAttemptsTcp = (Convert.ToInt16(DeCryptString(binaryReader.ReadString())));
+
+                    fileStream.Close();
+
+                    CalculateServerTimeOutTcpIncrement();
+                    return true;
+
+                }
+                catch (Exception exception)
+                {
+                    DateTime localtime = DateTime.Now;
+                    SaveErrorLogEntry(localtime, exception.Message + "", "");
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    if (exception is FileNotFoundException)
+                    {
+                        return false;
+                    }
+                    Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                attempt++;
+            }
+
+            DateTime localtime2 = DateTime.Now;
+            SaveErrorLogEntry(localtime2, "The server information could not be loaded" + "", "");
+            return (false);
+        }
+
+        private bool LoadCurrentConnection()
+        {
+            ProcessStart();
+
+            FileStream fileStream = null;
+            int attempt = 0;
+            // Up to 5 attempts are made, 500 ms apart, for reading errors such as the file being
+            // locked. A missing file ends the attempts at once with false, because retrying cannot
+            // help.
+            while (attempt < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                    BinaryReader binaryReader = new BinaryReader(fileStream);
+                    currentConnectionName = DeCryptString(binaryReader.ReadString());
+                    fileStream.Close();
+                    return true;
+                }
+                catch (Exception exception)
+                {
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    if (exception is FileNotFoundException)
+                    {
+                        return false;
+                    }
+                    Thread.Sleep(500);
+
+                }
+                finally
+                {
+                    // The finally block runs on every pass, including the early returns.
+                    // ProcessStop is therefore called once per attempt, while ProcessStart is
+                    // called only once before the loop.
+                    ProcessStop();
+                }
+                attempt++;
+
+
+            }
+
+            DateTime dateTime = DateTime.Now;
+            SaveErrorLogEntry(dateTime, "The connection could not be loaded" + "", "");
+            return false;
+        }
+
+        private bool LoadCurrentUser()
+        {
+            FileStream fileStream = null;
+            ProcessStart();
+            int num = 0;
+            while (num < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    BinaryReader binaryReader = new BinaryReader(fileStream);
+                    // The name must be read before the password, because the two strings are
+                    // stored one after the other in that order.
+                    this.currentUserName = this.DeCryptString(binaryReader.ReadString());
+                    this.currentUserPassword = this.DeCryptString(binaryReader.ReadString());
+                    fileStream.Close();
+                    return true;
+                }
+                catch (FileNotFoundException)
+                {
+                    return false;
+                }
+                catch (Exception ex)
+                {
+                    // fileStream is still null if the constructor itself threw. The empty catch
+                    // absorbs the NullReferenceException from Close in that case.
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch
+                    {
+                    }
+                    Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                num++;
+            }
+            DateTime now = DateTime.Now;
+            SaveErrorLogEntry(now, "The user could not be loaded", "");
+            return false;
+        }
+
+        private void NoConnectionToServerMessage()
+        {
+            string message;
+
+            if (selectedLanguage == "en")
+            {
+                message = "Unable to connect to the server.";
+            }
+            else if (selectedLanguage == "no")
+            {
+                message = "Kan ikke koble til serveren.";
+            }
+            else if (selectedLanguage == "de")
+            {
+                message = "Kan ikke oprette forbindelse til serveren.";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                message = "Yhteyden muodostaminen palvelimeen ei onnistu.";
+            }
+            else
+            {
+                message = "Det går inte att ansluta till servern.";
+
+            }
+
+            MessageBox.Show(message, GetMessageTitle(message), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         /// <summary>
@@ -73,6 +280,14 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// Shows the control's whole text as its tool tip, so text wider than the box can be read.
+        /// </summary>
+        private void SetControlToolTip(ToolTip toolTip, Control control)
+        {
+            toolTip.SetToolTip(control, control.Text);
+        }
+
+        /// <summary>
         /// The code of the interface language, taken from the user's UI culture: "en", "no"
         /// (Norwegian Bokmål and Nynorsk too), "de" or "fi"; any other culture gives "sw", which
         /// the text branches show as Swedish.
@@ -110,9 +325,9 @@ namespace Ekonomi
         /// <summary>
         /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
         /// </summary>
-        private string ConvertToSqlDate(DateTime dateTime)
+        private string ConvertToSqlDate(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -138,6 +353,31 @@ namespace Ekonomi
             {
                 return text;
             }
+        }
+
+        /// <summary>
+        /// A yes/no setting written as EnCryptString writes text.
+        /// </summary>
+        private string EnCryptBool(bool value)
+        {
+            return EnCryptString(value.ToString());
+        }
+
+        /// <summary>
+        /// Reads back a yes/no setting that EnCryptBool wrote.
+        /// </summary>
+        private bool DeCryptBool(string text)
+        {
+            return Convert.ToBoolean(DeCryptString(text));
+        }
+
+        /// <summary>
+        /// The wait between attempts to reach the server over TCP: the TCP time-out spread over
+        /// the number of attempts.
+        /// </summary>
+        private void CalculateServerTimeOutTcpIncrement()
+        {
+            serverTimeOutTcpIncrement = serverAttemptsTcp > 0 ? serverTimeOutTcp / serverAttemptsTcp : serverTimeOutTcp;
         }
 
         /// <summary>

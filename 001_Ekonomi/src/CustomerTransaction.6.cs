@@ -590,8 +590,8 @@ namespace Ekonomi
 				myConn.Close();
 			}
 			
-			double doubleNewValueConvert = GetDoubleFromString(strNewValue.Replace(",", "."), true);
-			double doubleCompareValue = GetDoubleFromString(compareValue.Replace(",", "."), true);
+			double doubleNewValueConvert; double.TryParse(GetDoubleFromString(strNewValue.Replace(",", "."), true), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out doubleNewValueConvert);
+			double doubleCompareValue; double.TryParse(GetDoubleFromString(compareValue.Replace(",", "."), true), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out doubleCompareValue);
 			if(doubleNewValueConvert == doubleCompareValue)
 			{
 				return false;

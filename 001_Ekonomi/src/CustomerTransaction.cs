@@ -28,7 +28,7 @@ namespace Ekonomi
 				{
 					try
 					{
-						fileStream = new FileStream(CustomerTransaction.binDirectory + "EEset.bin", FileMode.Open);
+						fileStream = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open);
 						BinaryReader binaryReader = new BinaryReader(fileStream);
 						// The first string is a header such as "Settings20" that SaveSettings
 						// writes. The version is the digits after the eighth character.
@@ -551,7 +551,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(CustomerTransaction.binDirectory + "EEset_Simple.bin", FileMode.Create);
+					fileStream = new FileStream(this.binDirectory + "EEset_Simple.bin", FileMode.Create);
 					BinaryWriter binaryWriter = new BinaryWriter(fileStream);
 					// The header must carry the same version as SaveSettings, so that both files
 					// are read under the same format rules.
@@ -600,7 +600,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(CustomerTransaction.binDirectory + "EEset.bin", FileMode.Create);
+					fileStream = new FileStream(this.binDirectory + "EEset.bin", FileMode.Create);
 					BinaryWriter binaryWriter = new BinaryWriter(fileStream);
 					// This header is parsed by LoadSettings as version 20. Bump it whenever fields
 					// are added, and add a matching ">= N" block there.
