@@ -25,7 +25,7 @@ namespace Ekonomi
         {
             // loggedInUser is replaced wholesale, so any rights granted earlier by
             // EnsureFullRightsForAdmin must be applied again after this call.
-            loggedInUser = GetUserDetails(CampaignUserName);
+            loggedInUser = GetUserDetails(currentUserName);
         }
 
 

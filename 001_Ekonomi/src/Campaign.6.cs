@@ -654,13 +654,13 @@ namespace Ekonomi
                         return "";
                     }
                     break;
-                case (int)SqlTransactionType.Export:
+                case (int)SqlTransactionType.SelectAndExport:
                     if (loggedInUser.LogExport == false)
                     {
                         return "";
                     }
                     break;
-                case (int)SqlTransactionType.Print:
+                case (int)SqlTransactionType.SelectAndPrint:
                     if (loggedInUser.LogPrint == false)
                     {
                         return "";

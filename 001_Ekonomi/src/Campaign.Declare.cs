@@ -2,6 +2,8 @@ using System;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Ekonomi
@@ -25,7 +27,7 @@ namespace Ekonomi
         public Label labelName;
         public Button buttonClear;
         public Label labelOther;
-        public Timer timerWait;
+        public System.Windows.Forms.Timer timerWait;
         public ToolTip toolTipListView;
 
         #endregion
@@ -60,6 +62,7 @@ namespace Ekonomi
         private short maxSaveAttempts;
         private short timeBetweenSaveLoad;
         private Color colorChangedText;
+        private string currentUserName;
         private int increamentCreditBillNumber;
         private long minimumCreditBillNumber;
         private bool boolUnmarkNewAuto;
@@ -96,9 +99,11 @@ namespace Ekonomi
         private string strStandard_TextDocument;
         private MainDatabaseTables[] mainDatabaseTable;
         private bool formOpen;
+        private short currentColumnCampaign;
+        private bool currentSortAscendingCampaign;
+        private string currentCampaign;
         private bool boolChangeText;
         private string currentConnectionName;
-        private string currentUserName;
         private string currentUserPassword;
         private bool boolMessageDelete;
         private string strStandard_All;
@@ -224,6 +229,84 @@ namespace Ekonomi
         private string strStandard_StoredFileDirectory;
         private string strStandard_CreatedFiles;
         private string strStandard_None;
+        private Users2[] user2;
+        private float floatPixelPerCm;
+        private DocumentSize[] documentSize;
+        private Terms[] term;
+        private Units[] unit;
+        private Vats[] vat;
+        private Countries[] country;
+        private Titles[] title;
+        private bool boolMessageValidate;
+        private bool boolMessageHelp;
+        private short searchMaxResults;
+        private bool ocrCustomerNumber;
+        private bool ocrBillNumber;
+        private bool ocrOrganisationNumber;
+        private StandardDiscounts[] standardDiscount;
+        private bool saveFileAuto;
+        private short saveFileResolution;
+        private short saveFileBit;
+        private string saveFileFormat;
+        private bool saveFileTransparent;
+        private bool saveFileBillPrintDate;
+        private bool saveFileBillRemindPrintDate;
+        private bool saveFileCreditBillPrintDate;
+        private bool saveFileDocumentCustomerPrintDate;
+        private bool saveFileDocumentAgreementPrintDate;
+        private bool saveFileDocumentCancelPrintDate;
+        private bool saveFileBillDocumentDate;
+        private bool saveFileBillRemindDocumentDate;
+        private bool saveFileCreditBillDocumentDate;
+        private bool saveFileDocumentCustomerDocumentDate;
+        private bool saveFileDocumentAgreementDocumentDate;
+        private bool saveFileDocumentCancelDocumentDate;
+        private bool saveFileOfferPrintDate;
+        private bool saveFileOfferDocumentDate;
+        private bool boolOptimizePerformance;
+        private bool boolAdvancedSearchAuto;
+        private bool boolAdvancedSearchOpen;
+        private bool boolIncludeAllSubstrings;
+        private short maxDropDown;
+        private bool fillCustomerComboBoxes;
+        private int customerSearchHistory;
+        private bool boolInsertDocumentAgreement;
+        private bool boolInsertDocumentAgreementAsk;
+        private bool boolInsertDocumentCancel;
+        private bool boolInsertDocumentCancelAsk;
+        private bool pdfSecurityBill;
+        private bool pdfSecurityBillRemind;
+        private bool pdfSecurityCreditBill;
+        private bool pdfSecurityDocumentAgreement;
+        private bool pdfSecurityDocumentCustomer;
+        private bool pdfSecurityDocumentCancel;
+        private bool pdfEncrypted40Bit;
+        private bool pdfPermitAccessibilityExtractContent;
+        private bool pdfPermitAnnotations;
+        private bool pdfPermitAssembleDocument;
+        private bool pdfPermitExtractContent;
+        private bool pdfPermitFormsFill;
+        private bool pdfPermitFullQualityPrint;
+        private bool pdfPermitModifyDocument;
+        private bool pdfPermitPrint;
+        private short emailTimeOut;
+        private bool emailSpecifiedPickupDirectory;
+        private short emailWait;
+        private short emailMax;
+        private bool emailPreventSleepMode;
+        private bool emailSsl;
+        private int encodingCodePage;
+        private int intUpdateCurrentListMax;
+        private bool saveFileDateTextDocument;
+        private bool customerSuggestCity;
+        private bool customerAddCitiesCapital;
+        private bool customerAddCities;
+        private bool customerSuggestCountry;
+        private short serverTimeOut;
+        private short serverTimeOutTcp;
+        private short serverAttemptsTcp;
+        private System.ComponentModel.Container components;
+        private int serverTimeOutTcpIncrement;
 
         #endregion
 
@@ -246,9 +329,9 @@ namespace Ekonomi
         /// A date and time as SQL Server reads it inside quotes, whatever the culture:
         /// yyyy-MM-dd HH:mm:ss.
         /// </summary>
-        private string ConvertToSqlDateTime(DateTime dateTime)
+        private string ConvertToSqlDateTime(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -307,11 +390,861 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// The rights of the named user, as the loaded user list holds them; a name that is not in
+        /// the list gives a user with no rights.
+        /// </summary>
+        private Users2 GetUserDetails(string userName)
+        {
+            Users2 details = new Users2();
+            if (user2 != null)
+            {
+                foreach (Users2 user in user2)
+                {
+                    if (user != null && user.UserName == userName)
+                    {
+                        details.Copy(user);
+                        break;
+                    }
+                }
+            }
+            return details;
+        }
+
+        /// <summary>
         /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
         /// </summary>
-        private string ConvertToSqlDate(DateTime dateTime)
+        private string ConvertToSqlDate(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        private bool LoadSettings()
+        {
+            // Variables
+            localIpAddress = GetInformationIpAddress();
+            string tempText = Text;
+
+            // Save in processlist
+            ProcessStart();
+
+            // Load
+            FileStream file = null;
+            // Each attempt reopens the file and reads it from the start. A file that is missing
+            // stops the loop at once, and any other error waits timeBetweenSaveLoad and tries
+            // again, up to maxLoadAttempts times.
+            for (int counter = 0; counter < maxLoadAttempts; counter += 1)
+            {
+                try
+                {
+                    try
+                    {
+                        // Move
+                        file = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                        BinaryReader loadFile = new BinaryReader(file);
+
+                        // Version
+                        string verstring = loadFile.ReadString();
+                        short version = 0;
+                        // The version is the digits after the eighth character of the header
+                        // string: "Settings9" gives 9 and "Settings20" gives 20. Any other header
+                        // length leaves version at 0, which then reads the file as the oldest
+                        // layout.
+                        if (verstring.Length == 9) version = Convert.ToInt16(verstring.Substring(8, 1));
+                        else if (verstring.Length == 10) version = Convert.ToInt16(verstring.Substring(8, 2));
+
+                        #region GetSetting Below Version 14
+                        // Every block read here must be in the same position as when the file was
+                        // written. Files of version 15 and later skip these fields, because
+                        // SaveSettings no longer writes them, so a missing or extra read shifts
+                        // every later field.
+                        if (version <= 14)
+                        {
+                            // Price groups
+                            try
+                            {
+                                priceGroup = null;
+                            }
+                            catch
+                            {
+                            }
+                            // Layouts up to version 14 always hold exactly five price group names,
+                            // with no row count before them.
+                            priceGroup = new PriceGroup[5];
+                            for (int counter2 = 0; counter2 < priceGroup.Length; counter2 += 1)
+                            {
+                                priceGroup[counter2] = new PriceGroup();
+                                priceGroup[counter2].Name = loadFile.ReadString();
+                            }
+                        }
+                        #endregion
+
+                        // Rows
+                        short rows = Convert.ToInt16(loadFile.ReadString());
+
+                        // An A5 cm is
+                        floatPixelPerCm = Convert.ToSingle(loadFile.ReadString());
+
+                        // Document sizes
+                        try
+                        {
+                            documentSize = null;
+                        }
+                        catch
+                        {
+                        }
+                        // The row count comes from the file. A count of zero gives an empty array,
+                        // and a negative count makes the array allocation throw, which is then
+                        // handled as a retry.
+                        documentSize = new DocumentSize[rows];
+                        for (int counter2 = 0; counter2 < documentSize.Length; counter2 += 1)
+                        {
+                            documentSize[counter2] = new DocumentSize();
+                        }
+                        for (int counter2 = 0; counter2 < rows; counter2 += 1)
+                        {
+                            double x = Convert.ToSingle(loadFile.ReadString()); documentSize[counter2].X = x;
+                            double y = Convert.ToSingle(loadFile.ReadString()); documentSize[counter2].Y = y;
+                            documentSize[counter2].Name = loadFile.ReadString();
+
+                            // Range
+                            if (documentSize[counter2].X > 99)   documentSize[counter2].X = 99;
+                            if (documentSize[counter2].X < 1) documentSize[counter2].X = 1;
+                            if (documentSize[counter2].Y > 99)   documentSize[counter2].Y = 99;
+                            if (documentSize[counter2].Y < 1) documentSize[counter2].Y = 1;
+                        }
+
+                        #region GetSetting Below Version 14
+                        if (version <= 14)
+                        {
+                            // Terms
+                            short termrows = Convert.ToInt16(loadFile.ReadString());
+                            try
+                            {
+                                term = null;
+                            }
+                            catch
+                            {
+                            }
+                            term = new Terms[termrows];
+                            for (int counter2 = 0; counter2 < term.Length; counter2 += 1)
+                            {
+                                term[counter2] = new Terms();
+                            }
+                            for (int counter2 = 0; counter2 < termrows; counter2 += 1)
+                            {
+                                term[counter2].Name = loadFile.ReadString();
+                                term[counter2].Days = Convert.ToInt16(loadFile.ReadString());
+                            }
+
+                            if (version <= 14)
+                            {
+                                // Units
+                                short unitrows = Convert.ToInt16(loadFile.ReadString());
+                                try
+                                {
+                                    unit = null;
+                                }
+                                catch
+                                {
+                                }
+                                unit = new Units[unitrows];
+                                for (int counter2 = 0; counter2 < unit.Length; counter2 += 1)
+                                {
+                                    unit[counter2] = new Units();
+                                }
+                                for (int counter2 = 0; counter2 < unitrows; counter2 += 1)
+                                {
+                                    unit[counter2].Name = loadFile.ReadString();
+                                    unit[counter2].Abbreviation = loadFile.ReadString();
+                                }
+                            }
+                        }
+                        #endregion
+
+                        #region GetSetting Below Version 13
+                        // Currencies are only present up to version 13. Inside, fields were added
+                        // per version: RoundUp and RoundDown from 10, and Default from 11.
+                        if (version <= 13)
+                        {
+                            // Currency
+                            do
+                            {
+                                // Important to read out in the same order as in saved file
+                                short currencyrows = Convert.ToInt16(loadFile.ReadString());
+                                try
+                                {
+                                    currency = null;
+                                }
+                                catch
+                                {
+                                }
+                                currency = new Currencies[currencyrows];
+                                for (int counter2 = 0; counter2 < currency.Length; counter2 += 1)
+                                {
+                                    currency[counter2] = new Currencies();
+                                }
+                                for (int counter2 = 0; counter2 < currencyrows; counter2 += 1)
+                                {
+                                    currency[counter2].International = loadFile.ReadString();
+                                    currency[counter2].Name = loadFile.ReadString();
+                                    currency[counter2].Abbreviation = loadFile.ReadString();
+                                    currency[counter2].Suffix = Convert.ToBoolean(loadFile.ReadString());
+                                    currency[counter2].Decimals = Convert.ToInt16(loadFile.ReadString());
+                                    currency[counter2].Round = Convert.ToDouble(loadFile.ReadString());
+                                    currency[counter2].Divider = Convert.ToBoolean(loadFile.ReadString());
+                                    currency[counter2].StringDivider = loadFile.ReadString();
+                                    currency[counter2].UseInternational = Convert.ToBoolean(loadFile.ReadString());
+                                    currency[counter2].UseAbbreviation = Convert.ToBoolean(loadFile.ReadString());
+                                    currency[counter2].Ignore = Convert.ToDouble(loadFile.ReadString());
+                                    currency[counter2].Redebit = Convert.ToDouble(loadFile.ReadString());
+                                    // This check only applies inside the version 13 and earlier
+                                    // block, so only versions 10 to 13 read these two flags.
+                                    if (version >= 10)
+                                    {
+                                        currency[counter2].RoundUp = Convert.ToBoolean(loadFile.ReadString());
+                                        currency[counter2].RoundDown = Convert.ToBoolean(loadFile.ReadString());
+                                    }
+                                    if (version >= 11)
+                                    {
+                                        currency[counter2].Default = Convert.ToBoolean(loadFile.ReadString());
+                                    }
+                                }
+                            }
+                            while (false);
+                        }
+                        #endregion
+
+                        #region GetSetting Below Version 14
+                        if (version <= 14)
+                        {
+                            // Vats
+                            short vatrows = Convert.ToInt16(loadFile.ReadString());
+                            try
+                            {
+                                vat = null;
+                            }
+                            catch
+                            {
+                            }
+                            vat = new Vats[vatrows];
+                            for (int counter2 = 0; counter2 < vat.Length; counter2 += 1)
+                            {
+                                vat[counter2] = new Vats();
+                            }
+                            for (int counter2 = 0; counter2 < vatrows; counter2 += 1)
+                            {
+                                vat[counter2].Name = loadFile.ReadString();
+                                vat[counter2].Percentage = Convert.ToSingle(loadFile.ReadString());
+                            }
+
+                            if (version <= 14)
+                            {
+                                // Countries
+                                short countryrows = Convert.ToInt16(loadFile.ReadString());
+                                try
+                                {
+                                    country = null;
+                                }
+                                catch
+                                {
+                                }
+                                country = new Countries[countryrows];
+                                for (int counter2 = 0; counter2 < country.Length; counter2 += 1)
+                                {
+                                    country[counter2] = new Countries();
+                                }
+                                for (int counter2 = 0; counter2 < countryrows; counter2 += 1)
+                                {
+                                    country[counter2].Name = loadFile.ReadString();
+                                    country[counter2].Currency = loadFile.ReadString();
+                                }
+
+                                if (version <= 14)
+                                {
+                                    // Titles
+                                    short titlerows = Convert.ToInt16(loadFile.ReadString());
+                                    try
+                                    {
+                                        title = null;
+                                    }
+                                    catch
+                                    {
+                                    }
+                                    title = new Titles[titlerows];
+                                    for (int counter2 = 0; counter2 < title.Length; counter2 += 1)
+                                    {
+                                        title[counter2] = new Titles();
+                                    }
+                                    for (int counter2 = 0; counter2 < titlerows; counter2 += 1)
+                                    {
+                                        title[counter2].Name = loadFile.ReadString();
+                                    }
+                                }
+                            }
+                        }
+                        #endregion
+
+                        // Messages
+                        boolMessageValidate = Convert.ToBoolean(loadFile.ReadString());
+                        boolMessageDelete = Convert.ToBoolean(loadFile.ReadString());
+                        boolMessageHelp = Convert.ToBoolean(loadFile.ReadString());
+
+                        // Searchresults
+                        searchMaxResults = Convert.ToInt16(loadFile.ReadString());
+
+                        #region GetSetting Below Version 14
+                        // These order, number and OCR fields must be read in exactly this order to
+                        // stay aligned, and only for version 14 and earlier layouts.
+                        if (version <= 14)
+                        {
+                            // Ordernumber
+                            minimumOrderNumber = Convert.ToInt32(loadFile.ReadString());
+                            separateOrderNumber = Convert.ToBoolean(loadFile.ReadString());
+                            increamentOrderNumber = Convert.ToInt32(loadFile.ReadString());
+
+                            // Ticketnumber
+                            minimumTicketNumber = Convert.ToInt32(loadFile.ReadString());
+                            increamentTicketNumber = Convert.ToInt32(loadFile.ReadString());
+
+                            // Agreementnumber
+                            minimumAgreementNumber = Convert.ToInt32(loadFile.ReadString());
+                            increamentAgreementNumber = Convert.ToInt32(loadFile.ReadString());
+
+                            // Customernumber
+                            minimumCustomerNumber = Convert.ToInt32(loadFile.ReadString());
+                            increamentCustomerNumber = Convert.ToInt32(loadFile.ReadString());
+                            generateCustomerNumber = Convert.ToBoolean(loadFile.ReadString());
+
+                            // Billnumber
+                            minimumBillNumber = Convert.ToInt32(loadFile.ReadString());
+                            increamentBillNumber = Convert.ToInt32(loadFile.ReadString());
+
+                            minimumCreditBillNumber = Convert.ToInt32(loadFile.ReadString());
+                            increamentCreditBillNumber = Convert.ToInt32(loadFile.ReadString());
+
+                            // Feenumber
+                            minimumFeeNumber = Convert.ToInt32(loadFile.ReadString());
+                            increamentFeeNumber = Convert.ToInt32(loadFile.ReadString());
+
+                            ocrUse = Convert.ToBoolean(loadFile.ReadString());
+                            ocrCustomerNumber = Convert.ToBoolean(loadFile.ReadString());
+                            ocrBillNumber = Convert.ToBoolean(loadFile.ReadString());
+                            ocrOrganisationNumber = Convert.ToBoolean(loadFile.ReadString());
+                            ocrCustomerNumberOrder = Convert.ToInt16(loadFile.ReadString());
+                            ocrBillNumberOrder = Convert.ToInt16(loadFile.ReadString());
+                            ocrOrganisationNumberOrder = Convert.ToInt16(loadFile.ReadString());
+                            maximumOcrNumber = Convert.ToInt16(loadFile.ReadString());
+                            minimumOcrNumber = Convert.ToInt16(loadFile.ReadString());
+                            fillOcrNumber = loadFile.ReadString();
+                            maxBillRemind = Convert.ToInt16(loadFile.ReadString());
+                            feeBillRemind = Convert.ToInt16(loadFile.ReadString());
+                            maxOneBillRemind = Convert.ToBoolean(loadFile.ReadString());
+                            boolRebillRees = Convert.ToBoolean(loadFile.ReadString());
+                            boolUpdateFeeDescription = Convert.ToBoolean(loadFile.ReadString());
+                            strUpdateFeeDescription = loadFile.ReadString();
+
+                            // Standard discount
+                            short standardDiscountRows = Convert.ToInt16(loadFile.ReadString());
+                            try
+                            {
+                                standardDiscount = null;
+                            }
+                            catch
+                            {
+                            }
+                            standardDiscount = new StandardDiscounts[standardDiscountRows];
+                            for (int counter2 = 0; counter2 < standardDiscount.Length; counter2 += 1)
+                            {
+                                standardDiscount[counter2] = new StandardDiscounts();
+                            }
+                            for (int counter2 = 0; counter2 < standardDiscountRows; counter2 += 1)
+                            {
+                                standardDiscount[counter2].Percent = Convert.ToSingle(loadFile.ReadString());
+                            }
+                        }
+                        #endregion
+
+                        // Auto Save Format
+                        saveFileAuto = Convert.ToBoolean(loadFile.ReadString());
+
+                        // Save File Resolution: 1 pt = 1/72 inch
+                        saveFileResolution = Convert.ToInt16(loadFile.ReadString());
+                        saveFileBit = Convert.ToInt16(loadFile.ReadString());
+                        saveFileFormat = loadFile.ReadString();
+                        saveFileTransparent = Convert.ToBoolean(loadFile.ReadString());
+
+                        // Save File Name
+                        saveFileNameBill = loadFile.ReadString();
+                        saveFileNameBillRemind = loadFile.ReadString();
+                        saveFileNameCreditBill = loadFile.ReadString();
+
+                        // Save File Path
+                        saveFilePathBill = loadFile.ReadString();
+                        saveFilePathBillRemind = loadFile.ReadString();
+                        saveFilePathCreditBill = loadFile.ReadString();
+
+                        // The blocks from here on are gated by the version in which each field was
+                        // added. The order of the blocks follows the file layout, not the version
+                        // numbers; for example, the email fields from version 17 come before the
+                        // culture from version 8.
+                        if (version >= 2)
+                        {
+                            // Save File Name
+                            saveFileNameDocumentCustomer = loadFile.ReadString();
+                            saveFileNameDocumentAgreement = loadFile.ReadString();
+                            saveFileNameDocumentCancel = loadFile.ReadString();
+
+                            // Save File Path
+                            saveFilePathDocumentCustomer = loadFile.ReadString();
+                            saveFilePathDocumentAgreement = loadFile.ReadString();
+                            saveFilePathDocumentCancel = loadFile.ReadString();
+                        }
+
+                        if (version >= 3)
+                        {
+                            // Insert Date
+                            saveFileBillPrintDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileBillRemindPrintDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileCreditBillPrintDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileDocumentCustomerPrintDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileDocumentAgreementPrintDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileDocumentCancelPrintDate = Convert.ToBoolean(loadFile.ReadString());
+
+                            saveFileBillDocumentDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileBillRemindDocumentDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileCreditBillDocumentDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileDocumentCustomerDocumentDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileDocumentAgreementDocumentDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileDocumentCancelDocumentDate = Convert.ToBoolean(loadFile.ReadString());
+                        }
+
+                        if (version >= 13)
+                        {
+                            // Save file name and path
+                            saveFileNameOffer = loadFile.ReadString();
+                            saveFilePathOffer = loadFile.ReadString();
+
+                            // Insert Date
+                            saveFileOfferPrintDate = Convert.ToBoolean(loadFile.ReadString());
+                            saveFileOfferDocumentDate = Convert.ToBoolean(loadFile.ReadString());
+                        }
+
+                        // Search on/off
+                        boolOptimizePerformance = Convert.ToBoolean(loadFile.ReadString());
+                        boolAdvancedSearchAuto = Convert.ToBoolean(loadFile.ReadString());
+                        boolAdvancedSearchOpen = Convert.ToBoolean(loadFile.ReadString());
+
+                        // Mark new texts
+                        boolUnmarkNewAuto = Convert.ToBoolean(loadFile.ReadString());
+                        boolUnmarkNewDays = Convert.ToBoolean(loadFile.ReadString());
+                        intUnmarkNewDays = Convert.ToInt16(loadFile.ReadString());
+
+                        // Include all substrings in search
+                        if (version >= 4)
+                        {
+                            boolIncludeAllSubstrings = Convert.ToBoolean(loadFile.ReadString());
+                        }
+
+                        // Max itemes shown
+                        maxDropDown = Convert.ToInt16(loadFile.ReadString());
+
+                        // Fill comboboxes
+                        fillCustomerComboBoxes = Convert.ToBoolean(loadFile.ReadString());
+
+                        // Search history
+                        customerSearchHistory = Convert.ToInt16(loadFile.ReadString());
+
+                        if (version >= 3)
+                        {
+                            // Insert Date
+                            boolInsertDocumentAgreement = Convert.ToBoolean(loadFile.ReadString());
+                            boolInsertDocumentAgreementAsk = Convert.ToBoolean(loadFile.ReadString());
+
+                            boolInsertDocumentCancel = Convert.ToBoolean(loadFile.ReadString());
+                            boolInsertDocumentCancelAsk = Convert.ToBoolean(loadFile.ReadString());
+                        }
+
+                        // PDF Security Settings
+                        if (version >= 4)
+                        {
+                            pdfTitle = loadFile.ReadString();
+                            pdfAuthor = loadFile.ReadString();
+                            pdfSubject = loadFile.ReadString();
+                            pdfKeywords = loadFile.ReadString();
+                            pdfSecurityBill = Convert.ToBoolean(loadFile.ReadString());
+                            pdfSecurityBillRemind = Convert.ToBoolean(loadFile.ReadString());
+                            pdfSecurityCreditBill = Convert.ToBoolean(loadFile.ReadString());
+                            pdfSecurityDocumentAgreement = Convert.ToBoolean(loadFile.ReadString());
+                            pdfSecurityDocumentCustomer = Convert.ToBoolean(loadFile.ReadString());
+                            pdfSecurityDocumentCancel = Convert.ToBoolean(loadFile.ReadString());
+                            pdfUserPassword = loadFile.ReadString();
+                            pdfOwnerPassword = loadFile.ReadString();
+                            pdfEncrypted40Bit = Convert.ToBoolean(loadFile.ReadString());
+                            pdfPermitAccessibilityExtractContent = Convert.ToBoolean(loadFile.ReadString());
+                            pdfPermitAnnotations = Convert.ToBoolean(loadFile.ReadString());
+                            pdfPermitAssembleDocument = Convert.ToBoolean(loadFile.ReadString());
+                            pdfPermitExtractContent = Convert.ToBoolean(loadFile.ReadString());
+                            pdfPermitFormsFill = Convert.ToBoolean(loadFile.ReadString());
+                            pdfPermitFullQualityPrint = Convert.ToBoolean(loadFile.ReadString());
+                            pdfPermitModifyDocument = Convert.ToBoolean(loadFile.ReadString());
+                            pdfPermitPrint = Convert.ToBoolean(loadFile.ReadString());
+                        }
+
+                        // DB Sort Direction
+                        if (version >= 6)
+                        {
+                            string value = loadFile.ReadString();
+                            sqlOrderResults = value;
+                            // Any value other than "ASC", "DESC" or empty is replaced by empty.
+                            if (value != "ASC" && sqlOrderResults != "DESC" && sqlOrderResults != "") sqlOrderResults = "";
+                        }
+
+                        if (version >= 7)
+                        {
+                            // E-post-inställningar
+                            emailSmptServer = loadFile.ReadString();
+                            emailPort = loadFile.ReadString();
+                            emailTimeOut = Convert.ToInt16(loadFile.ReadString());
+                            emailPickupDirectoryLocation = loadFile.ReadString();
+                            emailSpecifiedPickupDirectory = Convert.ToBoolean(loadFile.ReadString());
+                            emailFileName = loadFile.ReadString();
+                        }
+
+                        if (version >= 9)
+                        {
+                            emailWait = Convert.ToInt16(loadFile.ReadString());
+                            emailMax = Convert.ToInt16(loadFile.ReadString());
+                        }
+
+                        if (version >= 16)
+                        {
+                            emailPreventSleepMode = Convert.ToBoolean(loadFile.ReadString());
+                        }
+
+                        if (version >= 17)
+                        {
+                            // Email credentials are stored through EnCryptString from version 17
+                            // on, so they must go back through DeCryptString when read.
+                            emailUsername = DeCryptString(loadFile.ReadString());
+                            emailPassword = DeCryptString(loadFile.ReadString());
+                            emailSsl = Convert.ToBoolean(loadFile.ReadString());
+                        }
+
+                        // The culture and code page are also written to EEset_Simple.bin by
+                        // SaveSimplifiedSettings.
+                        if (version >= 8)
+                        {
+                            cultureName = loadFile.ReadString();
+                            encodingCodePage = Convert.ToInt32(loadFile.ReadString());
+                        }
+
+                        if (version >= 12)
+                        {
+                            intUpdateCurrentListMax = Convert.ToInt32(loadFile.ReadString());
+                        }
+
+                        if (version >= 18)
+                        {
+                            saveFileNameTextDocument = loadFile.ReadString();
+                            saveFilePathTextDocument = loadFile.ReadString();
+                            saveFileDateTextDocument = Convert.ToBoolean(loadFile.ReadString());
+                        }
+
+                        if (version >= 19)
+                        {
+                            customerSuggestCity = Convert.ToBoolean(loadFile.ReadString());
+                            customerAddCitiesCapital = Convert.ToBoolean(loadFile.ReadString());
+                            customerAddCities = Convert.ToBoolean(loadFile.ReadString());
+                        }
+                        else
+                        {
+                            // Older files have no city options, so fixed defaults are set here
+                            // instead of keeping whatever values were already held.
+                            customerSuggestCity = true;
+                            customerAddCitiesCapital = false;
+                            customerAddCities = false;
+                        }
+
+                        if (version >= 20)
+                        {
+                            customerSuggestCountry = Convert.ToBoolean(loadFile.ReadString());
+                        }
+                        else
+                        {
+                            customerSuggestCountry = true;
+                        }
+
+                        // Reset, if wrong
+                        if (emailTimeOut < 1 || emailTimeOut > 9999) emailTimeOut = 1;
+                        if (emailWait < 1 || emailWait > 9999) emailWait = 1;
+                        if (emailMax < 1 || emailMax > 9999) emailMax = 1;
+
+                        file.Close();
+                        // The window title is restored on every exit path, both on success here
+                        // and after the last failed attempt.
+                        Text = tempText;
+                        return true;
+                    }
+                    catch (Exception error)
+                    {
+                        try
+                        {
+                            // When the FileStream constructor itself threw, file is still null or
+                            // holds the stream from the last attempt, so Close may throw; this is
+                            // swallowed so the retry can go ahead.
+                            file.Close();
+                        }
+                        catch
+                        {
+                        }
+                        // A missing file is not retried and returns false straight away. Locked,
+                        // truncated or unparsable files fall through to the sleep and are read
+                        // again.
+                        if (error is FileNotFoundException)
+                        {
+                            return false;
+                        }
+                        else
+                        {
+                            System.Threading.Thread.Sleep((int)timeBetweenSaveLoad);
+                        }
+                    }
+                }
+                finally
+                {
+                    // This runs after every attempt, including the successful return, so
+                    // ProcessStop is called once per attempt while ProcessStart was called only
+                    // once before the loop.
+                    ProcessStop();
+                }
+            }
+            Text = tempText;
+            return false;
+        }
+
+        private bool LoadCurrentServer()
+        {
+            // Licence type 11 always uses the local server with fixed settings and never reads the
+            // server file.
+            if (licenseType == 11)
+            {
+                boolLocalServer = true;
+                serverTimeOut = 20;
+                userDefinedServerKey = "SERVER_KEY_PLACEHOLDER";
+                boolTcpClient = false;
+                return true;
+            }
+
+            ProcessStart();
+
+            BinaryReader binaryReader;
+            FileStream fileStream = null;
+            int attempt = 0;
+
+            while (attempt < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                    binaryReader = new BinaryReader(fileStream);
+                    boolLocalServer = DeCryptBool(binaryReader.ReadString());
+
+                    if (licenseType == 11)
+                    {
+                        boolLocalServer = true;
+                    }
+
+                    currentServer = DeCryptString(binaryReader.ReadString());
+                    // Convert.ToInt16 throws on a value that is not numeric or is outside the
+                    // short range. That error is caught, logged and retried like a read error.
+                    serverTimeOut = (Convert.ToInt16(DeCryptString(binaryReader.ReadString())));
+                    userDefinedServerKey = DeCryptString(binaryReader.ReadString());
+                    boolTcpClient = DeCryptBool(binaryReader.ReadString());
+                    currentTcpIPAdress = DeCryptString(binaryReader.ReadString());
+                    currentTcpPort = (Convert.ToInt32(DeCryptString(binaryReader.ReadString())));
+                    serverTimeOutTcp = (Convert.ToInt16(DeCryptString(binaryReader.ReadString())));
+                    serverAttemptsTcp = (Convert.ToInt16(DeCryptString(binaryReader.ReadString())));
+
+                    fileStream.Close();
+
+                    CalculateServerTimeOutTcpIncrement();
+                    return true;
+
+                }
+                catch (Exception exception)
+                {
+                    DateTime localtime = DateTime.Now;
+                    SaveErrorLogEntry(localtime, exception.Message + "", "");
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    if (exception is FileNotFoundException)
+                    {
+                        return false;
+                    }
+                    Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                attempt++;
+            }
+
+            DateTime localtime2 = DateTime.Now;
+            SaveErrorLogEntry(localtime2, "The server information could not be loaded" + "", "");
+            return (false);
+        }
+
+        private bool LoadCurrentConnection()
+        {
+            ProcessStart();
+
+            FileStream fileStream = null;
+            int attempt = 0;
+            // Up to 5 attempts are made, 500 ms apart, for reading errors such as the file being
+            // locked. A missing file ends the attempts at once with false, because retrying cannot
+            // help.
+            while (attempt < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                    BinaryReader binaryReader = new BinaryReader(fileStream);
+                    currentConnectionName = DeCryptString(binaryReader.ReadString());
+                    fileStream.Close();
+                    return true;
+                }
+                catch (Exception exception)
+                {
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    if (exception is FileNotFoundException)
+                    {
+                        return false;
+                    }
+                    Thread.Sleep(500);
+
+                }
+                finally
+                {
+                    // The finally block runs on every pass, including the early returns.
+                    // ProcessStop is therefore called once per attempt, while ProcessStart is
+                    // called only once before the loop.
+                    ProcessStop();
+                }
+                attempt++;
+
+
+            }
+
+            DateTime dateTime = DateTime.Now;
+            SaveErrorLogEntry(dateTime, "The connection could not be loaded" + "", "");
+            return false;
+        }
+
+        private bool LoadCurrentUser()
+        {
+            FileStream fileStream = null;
+            ProcessStart();
+            int num = 0;
+            while (num < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    BinaryReader binaryReader = new BinaryReader(fileStream);
+                    // The name must be read before the password, because the two strings are
+                    // stored one after the other in that order.
+                    this.currentUserName = this.DeCryptString(binaryReader.ReadString());
+                    this.currentUserPassword = this.DeCryptString(binaryReader.ReadString());
+                    fileStream.Close();
+                    return true;
+                }
+                catch (FileNotFoundException)
+                {
+                    return false;
+                }
+                catch (Exception ex)
+                {
+                    // fileStream is still null if the constructor itself threw. The empty catch
+                    // absorbs the NullReferenceException from Close in that case.
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch
+                    {
+                    }
+                    Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                num++;
+            }
+            DateTime now = DateTime.Now;
+            SaveErrorLogEntry(now, "The user could not be loaded", "");
+            return false;
+        }
+
+        private void NoConnectionToServerMessage()
+        {
+            string message;
+
+            if (selectedLanguage == "en")
+            {
+                message = "Unable to connect to the server.";
+            }
+            else if (selectedLanguage == "no")
+            {
+                message = "Kan ikke koble til serveren.";
+            }
+            else if (selectedLanguage == "de")
+            {
+                message = "Kan ikke oprette forbindelse til serveren.";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                message = "Yhteyden muodostaminen palvelimeen ei onnistu.";
+            }
+            else
+            {
+                message = "Det går inte att ansluta till servern.";
+
+            }
+
+            MessageBox.Show(message, GetMessageTitle(message), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        /// <summary>
+        /// Shows the control's whole text as its tool tip, so text wider than the box can be read.
+        /// </summary>
+        private void SetControlToolTip(ToolTip toolTip, Control control)
+        {
+            toolTip.SetToolTip(control, control.Text);
+        }
+
+        /// <summary>
+        /// The form's own clean-up, run by Dispose before the base form: releases the components
+        /// container.
+        /// </summary>
+        private void DisposeComponents()
+        {
+            if (components != null)
+            {
+                components.Dispose();
+            }
         }
 
         /// <summary>
@@ -334,6 +1267,56 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// Writes a setting (an e-mail user or password) for the settings file in a form that is
+        /// not plain text: the UTF-8 bytes in Base64. DeCryptString reverses it.
+        /// </summary>
+        private string EnCryptString(string text)
+        {
+            return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text ?? ""));
+        }
+
+        /// <summary>
+        /// Reads back a setting that EnCryptString wrote; text that is no Base64 comes back as it
+        /// is.
+        /// </summary>
+        private string DeCryptString(string text)
+        {
+            try
+            {
+                return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text ?? ""));
+            }
+            catch (FormatException)
+            {
+                return text;
+            }
+        }
+
+        /// <summary>
+        /// A yes/no setting written as EnCryptString writes text.
+        /// </summary>
+        private string EnCryptBool(bool value)
+        {
+            return EnCryptString(value.ToString());
+        }
+
+        /// <summary>
+        /// Reads back a yes/no setting that EnCryptBool wrote.
+        /// </summary>
+        private bool DeCryptBool(string text)
+        {
+            return Convert.ToBoolean(DeCryptString(text));
+        }
+
+        /// <summary>
+        /// The wait between attempts to reach the server over TCP: the TCP time-out spread over
+        /// the number of attempts.
+        /// </summary>
+        private void CalculateServerTimeOutTcpIncrement()
+        {
+            serverTimeOutTcpIncrement = serverAttemptsTcp > 0 ? serverTimeOutTcp / serverAttemptsTcp : serverTimeOutTcp;
+        }
+
+        /// <summary>
         /// Creates the form and its controls.
         /// </summary>
         public Campaign()
@@ -347,6 +1330,7 @@ namespace Ekonomi
         /// </summary>
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             this.comboBoxCompany = new ComboBox();
             this.textBoxName = new TextBox();
             this.textBoxOther = new TextBox();
@@ -355,14 +1339,14 @@ namespace Ekonomi
             this.buttonSaveNew = new Button();
             this.buttonDelete = new Button();
             this.columnHeaderName = new ColumnHeader();
-            this.toolTip = new ToolTip();
+            this.toolTip = new ToolTip(this.components);
             this.labelCompany = new Label();
             this.buttonClose = new Button();
             this.labelName = new Label();
             this.buttonClear = new Button();
             this.labelOther = new Label();
-            this.timerWait = new Timer();
-            this.toolTipListView = new ToolTip();
+            this.timerWait = new System.Windows.Forms.Timer(this.components);
+            this.toolTipListView = new ToolTip(this.components);
             this.SuspendLayout();
             this.comboBoxCompany.Name = "comboBoxCompany";
             this.comboBoxCompany.Location = new System.Drawing.Point(12, 12);
