@@ -280,5 +280,13 @@ namespace Ekonomi
             this.Text = "CustomerGroupAdvanced";
             this.ResumeLayout(false);
         }
+
+        /// <summary>
+        /// Hides the form; the main window keeps it for the next use.
+        /// </summary>
+        public void CloseForm()
+        {
+            this.Visible = false;
+        }
     }
 }

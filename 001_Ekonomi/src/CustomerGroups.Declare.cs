@@ -2,6 +2,8 @@ using System;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Ekonomi
@@ -26,7 +28,7 @@ namespace Ekonomi
         public Label labelOther;
         public Label labelCompany;
         public ToolTip toolTip;
-        public Timer timerWait;
+        public System.Windows.Forms.Timer timerWait;
         public ToolTip toolTipListView;
 
         #endregion
@@ -65,7 +67,9 @@ namespace Ekonomi
         private int customerFileOption;
         private string customerFileFolder;
         private Users2 loggedInUser;
+        private string currentCustomerGroup;
         private string selectedLanguage;
+        private CustomerGroupAdvanced CustomerGroupAdvancedForm = new CustomerGroupAdvanced();
         private bool boolMessageDelete;
         private bool boolChangeText;
         private string strAll;
@@ -223,17 +227,87 @@ namespace Ekonomi
         private bool formOpen;
         private short currentColumnCustomerGroup;
         private bool currentSortAscendingCustomerGroup;
+        private float floatPixelPerCm;
+        private DocumentSize[] documentSize;
+        private Terms[] term;
+        private Units[] unit;
+        private Vats[] vat;
+        private Countries[] country;
+        private Titles[] title;
+        private bool boolMessageValidate;
+        private bool boolMessageHelp;
+        private short searchMaxResults;
+        private bool ocrCustomerNumber;
+        private bool ocrBillNumber;
+        private bool ocrOrganisationNumber;
+        private StandardDiscounts[] standardDiscount;
+        private bool saveFileAuto;
+        private short saveFileResolution;
+        private short saveFileBit;
+        private string saveFileFormat;
+        private bool saveFileTransparent;
+        private bool saveFileBillPrintDate;
+        private bool saveFileBillRemindPrintDate;
+        private bool saveFileCreditBillPrintDate;
+        private bool saveFileDocumentCustomerPrintDate;
+        private bool saveFileDocumentAgreementPrintDate;
+        private bool saveFileDocumentCancelPrintDate;
+        private bool saveFileBillDocumentDate;
+        private bool saveFileBillRemindDocumentDate;
+        private bool saveFileCreditBillDocumentDate;
+        private bool saveFileDocumentCustomerDocumentDate;
+        private bool saveFileDocumentAgreementDocumentDate;
+        private bool saveFileDocumentCancelDocumentDate;
+        private bool saveFileOfferPrintDate;
+        private bool saveFileOfferDocumentDate;
+        private bool boolOptimizePerformance;
+        private bool boolAdvancedSearchAuto;
+        private bool boolAdvancedSearchOpen;
+        private bool boolUnmarkNewAuto;
+        private bool boolUnmarkNewDays;
+        private short intUnmarkNewDays;
+        private bool boolIncludeAllSubstrings;
+        private short maxDropDown;
+        private bool fillCustomerComboBoxes;
+        private int customerSearchHistory;
+        private bool boolInsertDocumentAgreement;
+        private bool boolInsertDocumentAgreementAsk;
+        private bool boolInsertDocumentCancel;
+        private bool boolInsertDocumentCancelAsk;
+        private bool pdfSecurityBill;
+        private bool pdfSecurityBillRemind;
+        private bool pdfSecurityCreditBill;
+        private bool pdfSecurityDocumentAgreement;
+        private bool pdfSecurityDocumentCustomer;
+        private bool pdfSecurityDocumentCancel;
+        private bool pdfEncrypted40Bit;
+        private bool pdfPermitAccessibilityExtractContent;
+        private bool pdfPermitAnnotations;
+        private bool pdfPermitAssembleDocument;
+        private bool pdfPermitExtractContent;
+        private bool pdfPermitFormsFill;
+        private bool pdfPermitFullQualityPrint;
+        private bool pdfPermitModifyDocument;
+        private bool pdfPermitPrint;
+        private short emailTimeOut;
+        private bool emailSpecifiedPickupDirectory;
+        private short emailWait;
+        private short emailMax;
+        private bool emailPreventSleepMode;
         private bool emailSsl;
+        private int encodingCodePage;
+        private int intUpdateCurrentListMax;
         private bool saveFileDateTextDocument;
         private bool customerSuggestCity;
         private bool customerAddCitiesCapital;
         private bool customerAddCities;
         private bool customerSuggestCountry;
-        private DocumentSize[] documentSize;
-        private float floatPixelPerCm;
-        private bool boolUnmarkNewAuto;
-        private bool boolUnmarkNewDays;
-        private short intUnmarkNewDays;
+        private System.ComponentModel.Container components;
+        private short licenseType;
+        private short serverTimeOut;
+        private short serverTimeOutTcp;
+        private short serverAttemptsTcp;
+        private int serverTimeOutTcpIncrement;
 
         #endregion
 
@@ -256,9 +330,9 @@ namespace Ekonomi
         /// A date and time as SQL Server reads it inside quotes, whatever the culture:
         /// yyyy-MM-dd HH:mm:ss.
         /// </summary>
-        private string ConvertToSqlDateTime(DateTime dateTime)
+        private string ConvertToSqlDateTime(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -272,6 +346,37 @@ namespace Ekonomi
                 return strStandard_QuestionMessage;
             }
             return strStandard_Message;
+        }
+
+        /// <summary>
+        /// Shows the control's whole text as its tool tip, so text wider than the box can be read.
+        /// </summary>
+        private void SetControlToolTip(ToolTip toolTip, Control control)
+        {
+            toolTip.SetToolTip(control, control.Text);
+        }
+
+        /// <summary>
+        /// Shows a dialog of this form over it and waits until the dialog is hidden.
+        /// </summary>
+        private void MakeDialogFormVisible(Form form)
+        {
+            if (!form.Visible)
+            {
+                form.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// The form's own clean-up, run by Dispose before the base form: releases the components
+        /// container.
+        /// </summary>
+        private void fm()
+        {
+            if (components != null)
+            {
+                components.Dispose();
+            }
         }
 
         /// <summary>
@@ -338,9 +443,214 @@ namespace Ekonomi
         /// <summary>
         /// A date as SQL Server reads it inside quotes, whatever the culture: yyyy-MM-dd.
         /// </summary>
-        private string ConvertToSqlDate(DateTime dateTime)
+        private string ConvertToSqlDate(object dateTime)
         {
-            return dateTime.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+            return Convert.ToDateTime(dateTime).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        private bool LoadCurrentServer()
+        {
+            // Licence type 11 always uses the local server with fixed settings and never reads the
+            // server file.
+            if (licenseType == 11)
+            {
+                boolLocalServer = true;
+                serverTimeOut = 20;
+                userDefinedServerKey = "SERVER_KEY_PLACEHOLDER";
+                boolTcpClient = false;
+                return true;
+            }
+
+            ProcessStart();
+
+            BinaryReader binaryReader;
+            FileStream fileStream = null;
+            int attempt = 0;
+
+            while (attempt < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                    binaryReader = new BinaryReader(fileStream);
+                    boolLocalServer = DeCryptBool(binaryReader.ReadString());
+
+                    if (licenseType == 11)
+                    {
+                        boolLocalServer = true;
+                    }
+
+                    currentServer = DeCryptString(binaryReader.ReadString());
+                    // Convert.ToInt16 throws on a value that is not numeric or is outside the
+                    // short range. That error is caught, logged and retried like a read error.
+                    serverTimeOut = (Convert.ToInt16(DeCryptString(binaryReader.ReadString())));
+                    userDefinedServerKey = DeCryptString(binaryReader.ReadString());
+                    boolTcpClient = DeCryptBool(binaryReader.ReadString());
+                    currentTcpIPAdress = DeCryptString(binaryReader.ReadString());
+                    currentTcpPort = (Convert.ToInt32(DeCryptString(binaryReader.ReadString())));
+                    serverTimeOutTcp = (Convert.ToInt16(DeCryptString(binaryReader.ReadString())));
+                    serverAttemptsTcp = (Convert.ToInt16(DeCryptString(binaryReader.ReadString())));
+
+                    fileStream.Close();
+
+                    CalculateServerTimeOutTcpIncrement();
+                    return true;
+
+                }
+                catch (Exception exception)
+                {
+                    DateTime localtime = DateTime.Now;
+                    SaveErrorLogEntry(localtime, exception.Message + "", "");
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    if (exception is FileNotFoundException)
+                    {
+                        return false;
+                    }
+                    Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                attempt++;
+            }
+
+            DateTime localtime2 = DateTime.Now;
+            SaveErrorLogEntry(localtime2, "The server information could not be loaded" + "", "");
+            return (false);
+        }
+
+        private bool LoadCurrentConnection()
+        {
+            ProcessStart();
+
+            FileStream fileStream = null;
+            int attempt = 0;
+            // Up to 5 attempts are made, 500 ms apart, for reading errors such as the file being
+            // locked. A missing file ends the attempts at once with false, because retrying cannot
+            // help.
+            while (attempt < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                    BinaryReader binaryReader = new BinaryReader(fileStream);
+                    currentConnectionName = DeCryptString(binaryReader.ReadString());
+                    fileStream.Close();
+                    return true;
+                }
+                catch (Exception exception)
+                {
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    if (exception is FileNotFoundException)
+                    {
+                        return false;
+                    }
+                    Thread.Sleep(500);
+
+                }
+                finally
+                {
+                    // The finally block runs on every pass, including the early returns.
+                    // ProcessStop is therefore called once per attempt, while ProcessStart is
+                    // called only once before the loop.
+                    ProcessStop();
+                }
+                attempt++;
+
+
+            }
+
+            DateTime dateTime = DateTime.Now;
+            SaveErrorLogEntry(dateTime, "The connection could not be loaded" + "", "");
+            return false;
+        }
+
+        private bool LoadCurrentUser()
+        {
+            FileStream fileStream = null;
+            ProcessStart();
+            int num = 0;
+            while (num < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    BinaryReader binaryReader = new BinaryReader(fileStream);
+                    // The name must be read before the password, because the two strings are
+                    // stored one after the other in that order.
+                    this.currentUserName = this.DeCryptString(binaryReader.ReadString());
+                    this.currentUserPassword = this.DeCryptString(binaryReader.ReadString());
+                    fileStream.Close();
+                    return true;
+                }
+                catch (FileNotFoundException)
+                {
+                    return false;
+                }
+                catch (Exception ex)
+                {
+                    // fileStream is still null if the constructor itself threw. The empty catch
+                    // absorbs the NullReferenceException from Close in that case.
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch
+                    {
+                    }
+                    Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                num++;
+            }
+            DateTime now = DateTime.Now;
+            SaveErrorLogEntry(now, "The user could not be loaded", "");
+            return false;
+        }
+
+        private void NoConnectionToServerMessage()
+        {
+            string message;
+
+            if (selectedLanguage == "en")
+            {
+                message = "Unable to connect to the server.";
+            }
+            else if (selectedLanguage == "no")
+            {
+                message = "Kan ikke koble til serveren.";
+            }
+            else if (selectedLanguage == "de")
+            {
+                message = "Kan ikke oprette forbindelse til serveren.";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                message = "Yhteyden muodostaminen palvelimeen ei onnistu.";
+            }
+            else
+            {
+                message = "Det går inte att ansluta till servern.";
+
+            }
+
+            MessageBox.Show(message, GetMessageTitle(message), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
 
         /// <summary>
@@ -369,11 +679,37 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Creates the form and its controls.
+        /// A yes/no setting written as EnCryptString writes text.
+        /// </summary>
+        private string EnCryptBool(bool value)
+        {
+            return EnCryptString(value.ToString());
+        }
+
+        /// <summary>
+        /// Reads back a yes/no setting that EnCryptBool wrote.
+        /// </summary>
+        private bool DeCryptBool(string text)
+        {
+            return Convert.ToBoolean(DeCryptString(text));
+        }
+
+        /// <summary>
+        /// The wait between attempts to reach the server over TCP: the TCP time-out spread over
+        /// the number of attempts.
+        /// </summary>
+        private void CalculateServerTimeOutTcpIncrement()
+        {
+            serverTimeOutTcpIncrement = serverAttemptsTcp > 0 ? serverTimeOutTcp / serverAttemptsTcp : serverTimeOutTcp;
+        }
+
+        /// <summary>
+        /// Creates the form and its controls; the OK button of the advanced settings saves them.
         /// </summary>
         public CustomerGroups()
         {
             InitializeComponent();
+            CustomerGroupAdvancedForm.buttonOK.Click += CustomerGroupAdvanced_buttonOK_Click;
         }
 
         /// <summary>
@@ -398,7 +734,7 @@ namespace Ekonomi
             this.labelOther = new Label();
             this.labelCompany = new Label();
             this.toolTip = new ToolTip(this.components);
-            this.timerWait = new Timer(this.components);
+            this.timerWait = new System.Windows.Forms.Timer(this.components);
             this.toolTipListView = new ToolTip(this.components);
             this.SuspendLayout();
             this.textBoxName.Name = "textBoxName";
