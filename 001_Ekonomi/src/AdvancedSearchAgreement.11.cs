@@ -3,8 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Windows.Forms;
-using EEp;
-using EEm;
 
 namespace Ekonomi
 {

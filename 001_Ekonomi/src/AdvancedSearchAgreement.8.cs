@@ -12,11 +12,6 @@ using ZXing.QrCode;
 namespace Ekonomi {
 	public partial class AdvancedSearchAgreement : Form {
 		#region Variables
-		public Currencies[] currency;
-		private DatabaseConnections databaseConnection2;
-		private bool boolUnmarkNewAuto = false;
-		private bool boolUnmarkNewDays = false;
-		private Int16 intUnmarkNewDays = 0;
 		#endregion
 		#region Functions
 		/// <summary>
