@@ -1115,14 +1115,14 @@ namespace Ekonomi
                     return "";
                 }
             }
-            else if (intLoggIdMBO == (short)SqlTransactionType.Export)
+            else if (intLoggIdMBO == (short)SqlTransactionType.SelectAndExport)
             {
                 if (loggedInUser.LogExport == false)
                 {
                     return "";
                 }
             }
-            else if (intLoggIdMBO == (short)SqlTransactionType.Print)
+            else if (intLoggIdMBO == (short)SqlTransactionType.SelectAndPrint)
             {
                 if (loggedInUser.LogPrint == false)
                 {
