@@ -5,9 +5,6 @@ using System.Windows;
 using System.Xml.Serialization;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using EEcf;
-using EEm;
-using EEp;
 
 namespace Ekonomi {
     public partial class Vat : Form {

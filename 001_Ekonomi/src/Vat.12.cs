@@ -666,7 +666,7 @@ namespace Ekonomi
                     return;
                 }
 
-                if (loggedInUser.CustomerRead == false)
+                if (loggedInUser.CustomerRead == UserAccess.None)
                 {
                     NoUserAccessMessage();
                     CloseForm();

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using Ekonomi.Properties;
 
 namespace Ekonomi
 {
