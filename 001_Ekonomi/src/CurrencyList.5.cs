@@ -1,6 +1,3 @@
-using EEm;
-using EEcf;
-using EEp;
 using System;
 using System.Data;
 using System.Windows.Forms;

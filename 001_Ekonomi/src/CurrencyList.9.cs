@@ -760,14 +760,14 @@ namespace Ekonomi
                     return "";
                 }
             }
-            else if (tempSqlTransactionType == (int)SqlTransactionType.Export)
+            else if (tempSqlTransactionType == (int)SqlTransactionType.SelectAndExport)
             {
                 if (loggedInUser.LogExport == false)
                 {
                     return "";
                 }
             }
-            else if (tempSqlTransactionType == (int)SqlTransactionType.Print)
+            else if (tempSqlTransactionType == (int)SqlTransactionType.SelectAndPrint)
             {
                 if (loggedInUser.LogPrint == false)
                 {

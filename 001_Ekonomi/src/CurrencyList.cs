@@ -6,9 +6,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Threading;
-using EEp;
-using EEm;
-using EEcf;
 
 namespace Ekonomi
 {
