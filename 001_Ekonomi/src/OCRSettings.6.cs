@@ -5,8 +5,6 @@ using BarcodeLib;
 using System.Data.SqlClient;
 using System.Reflection.Emit;
 using System.Net.Mail;
-using EEm;
-using EEp;
 using ZXing;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Data.OleDb;

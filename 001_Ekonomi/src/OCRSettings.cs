@@ -16,7 +16,6 @@ using System.Threading;
 using System.Web.UI.DataVisualization.Charting;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using Ekonomi.Properties;
 using ZXing;
 using ZXing.Common;
 
@@ -225,7 +224,6 @@ namespace Ekonomi
         /// Readonly, so one generator is reused for the form's lifetime. Creating new Random
         /// instances quickly in a row can repeat the same sequence.
         /// </summary>
-        public readonly Random randNum;
 
         /// <summary>
         /// 0 invalid, otherwise 1 limited, 2 test or 3 full version
@@ -413,7 +411,6 @@ namespace Ekonomi
         /// <summary>
         /// Currently logged in user
         ///</summary>
-        private Users2 loggedInUser;
 
         private Terms[] term;
         
@@ -422,7 +419,6 @@ namespace Ekonomi
         /// <summary>
         /// Option to have multiple currencies, user can change current active currency. Default SEK.
         ///</summary>
-        public Currencies[] currency;
 
         /// <summary>
         /// <p>The program fetches any active VAT for customer when connecting again or adding a new voucher. This is to avoid adding the wrong VAT type.</p>
@@ -440,7 +436,6 @@ namespace Ekonomi
         /// <summary>
         /// Single connection entry, kept apart from the databaseConnection array.
         /// </summary>
-        private DatabaseConnections databaseConnection2;
 
         private Countries[] country;
         private Backups[] backup;
@@ -449,7 +444,6 @@ namespace Ekonomi
         /// <summary>
         /// is used in DataGridFilter to store the displayed title
         ///</summary>
-        private Titles[] title;
 
         /// <summary>
         /// Predefined discounts, user may select number of discounts. User can apply discount on value Net, Ext or Total
