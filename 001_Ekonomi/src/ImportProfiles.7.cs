@@ -8,7 +8,6 @@ using System.Net.Mime;
 using System.Threading;
 using System.Web.UI.DataVisualization.Charting;
 using System.Windows.Forms;
-using Ekonomi.Properties;
 
 namespace Ekonomi
 {

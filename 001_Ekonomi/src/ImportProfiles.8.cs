@@ -10,8 +10,6 @@
 	using System.Windows.Forms;
 	using System.Windows.Forms.DataVisualization.Charting;
 	using BarcodeLib;
-	using EEcf;
-	using EEm;
 
 	namespace Ekonomi
 	{
