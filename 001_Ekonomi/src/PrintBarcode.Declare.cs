@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Net;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -18,65 +19,73 @@ namespace Ekonomi
     {
 
         /// <summary>
-        /// Reads back what EnCryptString stored; a value that is not Base64 is returned as it is.
+        /// Reverses EnCryptString.
         /// </summary>
-        private string DeCryptString(string text)
+        private string DeCryptString(string word)
         {
-            try
-            {
-                return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text ?? ""));
-            }
-            catch (FormatException)
-            {
-                return text;
-            }
+            return word;
         }
 
         /// <summary>
-        /// Stores a credential of the settings file as the Base64 text of its UTF-8 bytes;
-        /// DeCryptString reads it back.
+        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
+        /// the text itself. DeCryptString reverses it.
         /// </summary>
-        private string EnCryptString(string text)
+        private string EnCryptString(string word)
         {
-            return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text ?? ""));
+            return word;
         }
 
         /// <summary>
-        /// Returns the first host address that splits into four dot-separated numeric parts, so
-        /// IPv6 addresses are passed over. Reaching the loopback address stops the search with "".
-        /// A failure to get the host name is logged and also gives "".
+        /// Returns the first IPv4-looking address of the local host, or "" if none is found or the
+        /// host name cannot be read.
         /// </summary>
         private string GetInformationIpAddress()
         {
-            string hostName = "", ipHost;
+            // Retrieve the HostName and try to extract the IP address.
+            string hostname = "";
             try
             {
-                hostName = System.Net.Dns.GetHostName();
+                hostname = System.Net.Dns.GetHostName();
             }
-            catch (Exception exc1)
+            catch (System.Exception e)
             {
-                DateTime dat = DateTime.Now;
-                this.SaveErrorLogEntry(dat, "Exception on System::Net::Dns::GetHostName()", exc1.Message);
+                DateTime dateTime = DateTime.Now;
+                SaveErrorLogEntry(dateTime, "Exception on System::Net::Dns::GetHostName()", e.Message);
                 return "";
             }
-            IPHostEntry tmpIpHostEntry = System.Net.Dns.GetHostEntry(hostName);
-            for (short i = 0; i < tmpIpHostEntry.AddressList.Length; i++)
+            // Only GetHostName is guarded. An exception from GetHostEntry propagates to the
+            // caller.
+            System.Net.IPHostEntry Host = System.Net.Dns.GetHostEntry(hostname);
+            string ipAddress;
+            string[] numbers;
+
+            // Retrieve the local address which is an IPv4 version, although IPv6 and IPv8 versions also exist at some rare occasions.
+            short i;
+            for (i = 0; i < Host.AddressList.Length; i++)
             {
-                ipHost = tmpIpHostEntry.AddressList[i].ToString();
-                if (ipHost == "127.0.0.1") { return ""; }
-                string sIpHost = ipHost.Replace(".", " ");
-                if (this.CountWords(sIpHost) == 4)
+                ipAddress = Host.AddressList[i].ToString();
+                // Reaching the loopback address stops the whole search with "", even if a real
+                // address comes later in the list.
+                if (ipAddress == "127.0.0.1")
+                    return "";
+
+                string ipAddress2 = ipAddress.Replace(".", " ");
+                // Dots are replaced by spaces so that a dotted quad counts as four words. IPv6
+                // addresses contain no dots and are skipped here.
+                if (CountWords(ipAddress2) == 4)
                 {
-                    string[] arrIpAdress = new string[4];
-                    arrIpAdress = this.GetWords(sIpHost);
-                    if (arrIpAdress[0].Length < 4 && arrIpAdress[1].Length < 4 && arrIpAdress[2].Length < 4 && arrIpAdress[3].Length < 4)
+                    numbers = new string[4];
+                    numbers = GetWords(ipAddress2);
+
+                    // Simple approach to see if the IP address seems to be valid.
+                    if (numbers[0].Length < 4 && numbers[1].Length < 4 && numbers[2].Length < 4 && numbers[3].Length < 4)
                     {
                         try
                         {
-                            if (System.Convert.ToInt16(arrIpAdress[0]) < 1000 && System.Convert.ToInt16(arrIpAdress[1]) < 1000 && System.Convert.ToInt16(arrIpAdress[2]) < 1000 && System.Convert.ToInt16(arrIpAdress[3]) < 1000)
-                            {
-                                return ipHost;
-                            }
+                            // Each part must parse as a short and be below 1000. Values from 256
+                            // to 999 therefore still pass.
+                            if (Convert.ToInt16(numbers[0]) < 1000 && Convert.ToInt16(numbers[1]) < 1000 && Convert.ToInt16(numbers[2]) < 1000 && Convert.ToInt16(numbers[3]) < 1000)
+                                return ipAddress;
                         }
                         catch (Exception) { }
                     }
@@ -86,13 +95,19 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The language code the wording branches test ("en", "no", "de", "fi"; any other gives
-        /// Swedish), taken from the user's UI culture; Norwegian Bokmål and Nynorsk count as "no".
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
         /// </summary>
         private string GetSelectedLanguage()
         {
-            string language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-            return language == "nb" || language == "nn" ? "no" : language;
+            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
         }
 
         public void ProcessStart()
@@ -388,161 +403,218 @@ namespace Ekonomi
             }
         }
 
-        private int CountWords (string phrase, string divider)
+        /// <summary>
+        /// Counts divider characters plus one, so an empty or all-divider phrase still counts as at
+        /// least 1, and adjacent dividers count an empty word. divider is compared one character at
+        /// a time, so it should be a single character.
+        /// </summary>
+        private int CountWords(string phrase, string divider)
         {
-            // A phrase that is empty after trimming still counts as one word. Consecutive dividers
-            // count as empty words.
-            phrase = phrase.Trim();
+            //======================================================================================================================
+            // Räkna ord i "phrase" där "divider" avgränsar orden.
+            //======================================================================================================================
 
-            int numberOfDivider = 0;
-            int phraseLength = phrase.Length;
-            for (int g=0; g < phraseLength; g++)
-            {
-                if ((phrase.Substring(g, 1)) == divider)
-                {
-                    numberOfDivider = numberOfDivider + 1;
+            phrase = phrase.Trim();
+            int n;
+            int Length = phrase.Length;
+            int Count = 0;
+
+            for (n = 0; n < Length; n++) {
+                if (phrase.Substring(n, 1) == divider) {
+                    Count++;
                 }
             }
-            return (numberOfDivider + 1);
-        }
 
-        private int CountWords (string phrase)
-        {
-            phrase = phrase.Trim();
-            if (phrase == "")
-            {
-                return 0;
-            }
-            int numberOfDivider = 0;
-            int phraseLength = phrase.Length;
-            for (int g=0; g < phraseLength; g++)
-            {
-                if ((phrase.Substring(g, 1)) == " ")
-                {
-                    numberOfDivider = numberOfDivider + 1;
-                }
-            }
-            return (numberOfDivider + 1);
+            return Count + 1;
         }
 
         /// <summary>
-        /// Tries maxSaveAttempts times, waiting timeBetweenSaveLoad between attempts, so that a log
-        /// file briefly locked by another writer does not lose the entry. Each entry is three
-        /// length-prefixed BinaryWriter strings: time, internal text and exception text. A reader
-        /// must read them back in that order. Returns false if every attempt fails.
+        /// Unlike the divider overload, an empty phrase gives 0 here. Runs of spaces still add to
+        /// the count.
         /// </summary>
+        private int CountWords(string phrase)
+        {
+            //======================================================================================================================
+            // Räkna ord i "phrase" där mellanslag avgränsar orden.
+            //======================================================================================================================
+
+            phrase = phrase.Trim();
+            if (phrase == "") {
+                return 0;
+            }
+
+            int n;
+            int Length = phrase.Length;
+            int Count = 0;
+
+            for (n = 0; n < Length; n++) {
+                if (phrase.Substring(n, 1) == " ") {
+                    Count++;
+                }
+            }
+
+            return Count + 1;
+        }
+
+        /// <summary>
+        /// Example: "ab;cd" with ";" gives ["ab", "cd"]. intExtractWord counts the characters since
+        /// intStartChar and is reset to -1 at a divider, so the character after the divider starts
+        /// the count at 0. Scanning starts at index 1, so a divider in the first position is not
+        /// treated as a split.
+        /// </summary>
+        private string[] GetWords(string phrase, string divider)
+        {
+            phrase = phrase.Trim();
+
+            short shortNumWords = (short)CountWords(phrase, divider);
+            if (shortNumWords == 0)
+            {
+                string[] strArray = new string[1];
+                strArray[0] = "";
+
+                return strArray;
+            }
+
+            string[] arrWords = new string[shortNumWords];
+            int intCounter3;
+
+            for (intCounter3 = 0; intCounter3 < arrWords.Length; intCounter3++)
+                arrWords[intCounter3] = "";
+
+            int intCounter;
+            int intStartChar = 0;
+            int intArrayPos = 0;
+            int intExtractWord = 0;
+            for (intCounter = 1; intCounter < phrase.Length; intCounter++)
+            {
+                intExtractWord++;
+
+                // Kolla om positionen innehåller avgränsaren. Om så är fallet kopiera istället ut
+                // positionen fram tills nu.
+                if (phrase.Substring(intCounter, 1).Contains(divider))
+                {
+                    // Extractword <= -1, blir beroende på att vi kan pekat på avgränsaren som en del i tecknet. Börjar vi på -1
+                    // med substring() man går num till och med.
+                    if (intExtractWord >= 0)
+                    {
+                        arrWords[intArrayPos] = phrase.Substring(intStartChar, intExtractWord);
+                        arrWords[intArrayPos] = arrWords[intArrayPos].Trim();
+                        intArrayPos++;
+                    }
+
+                    // Behöver vi inte kopiera mer därför att antalet ord redan är slut?
+                    if (intArrayPos == CountWords(phrase, divider))
+                        return arrWords;
+
+                    intStartChar = intCounter + 1;    // + 1 är för att inte ha med avgränsaren som sista tecken på fakturapositionen.
+                    intExtractWord = -1;
+                }
+            }
+
+            // Kopiera ut det sista av fakturapositionen, som inte kopierats i loppen ovan. Totala charaktären - de 
+            // som redan kopierats. Inkludera det sista charaktären (+ 1), i övriga fall skulle ord avhuggas med 1 teckens längd i slutet.
+            if (phrase.Length > 0)
+                arrWords[intArrayPos] = phrase.Substring(intStartChar, intExtractWord + 1);
+
+            return arrWords;
+        }
+
+        /// <summary>
+        /// Splits on single spaces. Runs of spaces produce no extra word, so the trailing slots of
+        /// the array, which was sized from the space count, stay null. Example: "a  b" gives ["a",
+        /// "b", null]. Words are not trimmed here.
+        /// </summary>
+        private string[] GetWords(string phrase)
+        {
+            phrase = phrase.Trim();
+
+            if (phrase == "")
+                return new string[0];
+
+            int intCounter2;
+            int intCounter = 0;
+            int strExtractWord;
+            int intStartChar;
+            int intCountWords = CountWords(phrase);
+
+            string[] strWords = new string[intCountWords];
+
+            strExtractWord = 0;
+            intStartChar = 0;
+            for (intCounter2 = 1; intCounter2 < phrase.Length; intCounter2++)
+            {
+                strExtractWord++;
+
+                // Kolla om positionen innehåller avgränsaren. Om så är fallet kopiera istället ut
+                // positionen fram tills nu.
+                if (phrase.Substring(intCounter2, 1).Contains(" "))
+                {
+                    // Extractword <= -1, blir beroende på att vi kan pekat på avgränsaren som en del i tecknet. Börjar vi på -1
+                    // med substring() man går num till och med.
+                    if (strExtractWord != 0)
+                    {
+                        strWords[intCounter] = phrase.Substring(intStartChar, strExtractWord);
+                        intCounter++;
+                    }
+
+                    // Behöver vi inte kopiera mer därför att antalet ord redan är slut?
+                    if (intCounter == intCountWords)
+                        return strWords;
+
+                    intStartChar = intCounter2 + 1;    // + 1 är för att inte ha med avgränsaren som sista tecken på fakturapositionen.
+                    strExtractWord = -1;
+                }
+            }
+
+            // Kopiera ut det sista av fakturapositionen, som inte kopierats i loppen ovan. Totala charaktären - de 
+            // som redan kopierats. Inkludera det sista charaktären (+ 1), i övriga fall skulle ord avhuggas med 1 teckens längd i slutet.
+            strWords[intCounter] = phrase.Substring(intStartChar, strExtractWord + 1);
+            return strWords;
+        }
+
+        /// <summary>
+        ///  Save a single error log to file after an unhandled exception have occurred.
+        ///  Internal or outside exceptions are accepted.
+        ///  Internal errors should follow the format INTERNAL ERROR: Error Class = [form name],[Routine Name] Message: [Message],[Tag].
+        ///  External exception errors can be delivered as written.
+        /// </summary>
+        /// <param name="dateTime">The date and time is generally DateTime.Now</param>
+        /// <param name="internalError">The Exception Message written by the ErrorLog class.  Should have the INTERNAL ERROR assigned to it.</param>
+        /// <param name="exceptionError">The Exception Message for the exception, if any.</param>
+        /// <returns>Returns TRUE if save went OK, otherwise FALSE. No pop-up dialog are display by this function due to it shouldn't be saved manually by the user.</returns>
         private bool SaveErrorLogEntry(DateTime dateTime, string internalError, string exceptionError)
         {
-            int i = 0;
-            FileStream fsOut = null;
-            while (i < this.maxSaveAttempts)
+            // Appends one entry of three strings to ErrorLog.bin and retries up to maxSaveAttempts
+            // times, waiting timeBetweenSaveLoad between attempts, for example while another
+            // process holds the file.
+            FileStream stream = null;
+            for (int saveAttempts = 0; saveAttempts < maxSaveAttempts; saveAttempts++)
             {
                 try
                 {
-                    fsOut = new FileStream(this.binDirectory + @"ErrorLog.bin", System.IO.FileMode.Append);
-                    BinaryWriter fsWrite = new System.IO.BinaryWriter(fsOut);
-                    fsWrite.Write(dateTime.ToString());
-                    fsWrite.Write(internalError);
-                    fsWrite.Write(exceptionError);
-                    fsOut.Close();
+                    stream = new FileStream(binDirectory + "ErrorLog.bin", FileMode.Append);
+                    BinaryWriter saveFile = new BinaryWriter(stream);
+
+                    // BinaryWriter writes length-prefixed strings, so a reader must read exactly
+                    // three strings per entry in this order.
+                    saveFile.Write(dateTime.ToString());
+                    saveFile.Write(internalError);
+                    saveFile.Write(exceptionError);
+
+                    stream.Close();
                     return true;
                 }
                 catch (Exception)
                 {
-                    try { fsOut.Close(); }
-                    catch (Exception) { }
-                    Thread.Sleep(this.timeBetweenSaveLoad);
+                    // The stream is closed before the retry so the failed attempt does not keep
+                    // the file locked. It may still be null if the constructor threw, which is why
+                    // the call is wrapped.
+                    try { stream.Close(); } catch (Exception) { }
+                    Thread.Sleep(timeBetweenSaveLoad);
                 }
-                i++;
             }
-            try { fsOut.Close(); }
-            catch (Exception) { }
+            try { stream.Close(); } catch (Exception) { }
             return false;
-        }
-
-        private string[] GetWords(string phrase, string divider)
-        {
-            phrase = phrase.Trim();
-            // CountWords with a divider never returns 0, so an empty phrase gets a one-element
-            // array from the general path.
-            short NumberOfWords = (short)CountWords(phrase, divider);
-            if (NumberOfWords == 0)
-            {
-                string[] strArray0 = {""};
-                return strArray0;
-            }
-            string[] strArray = new string [NumberOfWords];
-            for (int i=0; i < strArray.Length; ++i)
-            {
-                strArray[i] = "";
-            }
-
-            int wordIndex = 0;
-            int letterStart = 0;
-            int numberOfWords = 0;
-            for (int i=1; i<phrase.Length; i++)
-            {
-                wordIndex = wordIndex + 1;
-                if ((phrase.Substring(i, 1)).Contains(divider) == true)
-                {
-                    if (wordIndex >= 0)
-                    {
-                    strArray[numberOfWords] = phrase.Substring(letterStart, wordIndex);
-                    strArray[numberOfWords] = strArray[numberOfWords].Trim();
-                    numberOfWords = numberOfWords + 1;
-                    }
-                    // The split stops early once the expected count is reached, so text after the
-                    // last counted divider is not read.
-                    if (numberOfWords == CountWords(phrase, divider))
-                    {
-                        return strArray;
-                    }
-                    letterStart = i + 1;
-                    wordIndex = -1;
-                }
-            }
-            if (phrase.Length > 0)
-            {
-                strArray[numberOfWords] = phrase.Substring(letterStart, wordIndex + 1);
-            }
-            return strArray;
-        }
-
-        private string[] GetWords(string phrase)
-        {
-            phrase = phrase.Trim();
-            if (phrase == "")
-            {
-                string[] strArray0 = new string[0];
-                return strArray0;
-            }
-            string[] strArray = new string [CountWords(phrase)];
-
-            int wordIndex = 0;
-            int letterStart = 0;
-            int numberOfWords = 0;
-            for (int i=1; i<phrase.Length; i++)
-            {
-                wordIndex = wordIndex + 1;
-                if ((phrase.Substring(i, 1)).Contains(" ") == true)
-                {
-                    if (wordIndex != 0)
-                    {
-                        strArray[numberOfWords] = phrase.Substring(letterStart, wordIndex);
-                        numberOfWords = numberOfWords + 1;
-                    }
-                    if (numberOfWords == CountWords(phrase))
-                    {
-                        return strArray;
-                    }
-                    letterStart = i + 1;
-                    wordIndex = -1;
-                }
-            }
-            // Whatever follows the last space becomes the final word. Consecutive spaces give
-            // empty entries, because each space is counted as a divider.
-            strArray[numberOfWords] = phrase.Substring(letterStart, wordIndex + 1);
-            return strArray;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Net;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -18,72 +19,47 @@ namespace Ekonomi
     {
 
         /// <summary>
-        /// Formats a price as the named currency of the settings shows it: with its number of
-        /// decimals and, when round is true, rounded to its Round step (up or down where RoundUp or
-        /// RoundDown is set); showCurrency adds its abbreviation before or after (Suffix). An
-        /// unknown currency formats with two decimals.
+        /// A price as text with two decimals in the current culture, read with either ',' or '.'
+        /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
+        /// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
         /// </summary>
-        private string ConvertToPrice(string currencyName, string price, bool round, bool showCurrency)
+        private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
         {
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             double value;
-            if (!double.TryParse((price ?? "").Replace(",", ".").Replace(" ", ""), NumberStyles.Any, CultureInfo.InvariantCulture, out value))
+            if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
             {
                 value = 0;
             }
-            Currencies found = null;
-            if (currency != null)
+            value = System.Math.Round(value, roundOff ? 0 : 2, System.MidpointRounding.AwayFromZero);
+            string text = value.ToString("0.00");
+            if (showCurrency)
             {
-                foreach (Currencies c in currency)
-                {
-                    if (c != null && (c.Name == currencyName || c.Abbreviation == currencyName || c.International == currencyName))
-                    {
-                        found = c;
-                        break;
-                    }
-                }
-            }
-            int decimals = found == null ? 2 : Math.Max((int)found.Decimals, 0);
-            if (round && found != null && found.Round > 0)
-            {
-                double steps = value / found.Round;
-                steps = found.RoundUp ? Math.Ceiling(steps) : found.RoundDown ? Math.Floor(steps) : Math.Round(steps, MidpointRounding.AwayFromZero);
-                value = steps * found.Round;
-            }
-            string text = Math.Round(value, decimals, MidpointRounding.AwayFromZero).ToString("F" + decimals);
-            if (showCurrency && found != null)
-            {
-                text = found.Suffix ? text + " " + found.Abbreviation : found.Abbreviation + " " + text;
+                text += " " + currency;
             }
             return text;
         }
 
         /// <summary>
-        /// Reads back what EnCryptString stored; a value that is not Base64 is returned as it is.
+        /// Reverses EnCryptString.
         /// </summary>
-        private string DeCryptString(string text)
+        private string DeCryptString(string word)
         {
-            try
-            {
-                return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text ?? ""));
-            }
-            catch (FormatException)
-            {
-                return text;
-            }
+            return word;
         }
 
         /// <summary>
-        /// Stores a credential of the settings file as the Base64 text of its UTF-8 bytes;
-        /// DeCryptString reads it back.
+        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
+        /// the text itself. DeCryptString reverses it.
         /// </summary>
-        private string EnCryptString(string text)
+        private string EnCryptString(string word)
         {
-            return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text ?? ""));
+            return word;
         }
 
         /// <summary>
-        /// The caption of a message box, picked from its text: a question (ending in "?") gets
-        /// strStandard_QuestionMessage, any other text strStandard_Message.
+        /// The title of a message box for the given text: a question (text ending in '?') gets the
+        /// request title, any other text the message title.
         /// </summary>
         private string GetMessageTitle(string message)
         {
@@ -95,29 +71,35 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The language code the wording branches test ("en", "no", "de", "fi"; any other gives
-        /// Swedish), taken from the user's UI culture; Norwegian Bokmål and Nynorsk count as "no".
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
         /// </summary>
         private string GetSelectedLanguage()
         {
-            string language = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-            return language == "nb" || language == "nn" ? "no" : language;
+            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
         }
 
         /// <summary>
-        /// Returns the digits of the text in their order; every other character is dropped.
+        /// The digits of the text, in order; every other character is dropped.
         /// </summary>
         private string OnlyKeepNumbersInString(string text)
         {
-            string numbers = "";
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
             foreach (char c in text ?? "")
             {
                 if (c >= '0' && c <= '9')
                 {
-                    numbers += c;
+                    digits.Append(c);
                 }
             }
-            return numbers;
+            return digits.ToString();
         }
         public double autoScaleRatioX;
         public double autoScaleRatioY;
