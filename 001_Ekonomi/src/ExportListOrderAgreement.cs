@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.IO.Compression;
 using System.ComponentModel;
 using System.Globalization;
-using EEcf;
 
 namespace Ekonomi {
     public partial class ExportListOrderAgreement : System.Windows.Forms.Form {

@@ -14,7 +14,6 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using BarcodeLib;
-using EEm;
 
 namespace Ekonomi
 {

@@ -21,10 +21,6 @@ using System.Windows.Forms.VisualStyles;
 
 using BarcodeLib;
 
-using EE;
-using EEcf;
-using EEm;
-using EEp;
 #endregion
 
 namespace Ekonomi

@@ -1,4 +1,3 @@
-using Ekonomi.Properties;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using ExpertEase2.Framework;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using System.Windows.Forms;
-using EekDLL;
-using EEpDLL;
 using static System.Convert;
 using static System.Environment;
 using static System.PlatformID;
@@ -15,9 +13,6 @@ using static System.String;
 using static System.Windows.Forms.DialogResult;
 using static System.Windows.Forms.MessageBox;
 using static Ekonomi.ExportListPayment.Directories;
-using static Ekonomi.Global.MessageBoxTitle;
-using static EekDLL.EekClass;
-using static EEpDLL.EepClass;
 
 namespace Ekonomi
 {

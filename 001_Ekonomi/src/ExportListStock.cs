@@ -5,11 +5,9 @@ using System.Windows.Forms;
 using System.Resources; // Used for localisation and satelite resources library .resources.dll
 using System.Globalization; // Für exakte Darstellung von Zahl
 
-using EEcf.BarcodeLib;
 
 using Ekonomi;
 using System.Drawing;
-using EEp.ListView;
 
 namespace Ekonomi
 {

@@ -19,7 +19,6 @@ using ZXing.QrCode;
 using ZXing.Rendering;
 using ZXing.Datamatrix;
 using ZXing;
-using EEm;
 
 namespace Ekonomi
 {

@@ -1,7 +1,5 @@
 using System.Windows.Forms;
-using EE;
 using System;
-using EE.Export;
 using System.Linq;
 using System.Drawing;
 using System.IO;

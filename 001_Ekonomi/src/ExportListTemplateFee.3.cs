@@ -17,8 +17,6 @@ namespace Ekonomi
 	using System.Drawing.Imaging;
 	using Ekonomi;
 	using BarcodeLib;
-	using com.google.zxing.common;
-	using com.google.zxing.qrcode;
 	using System.Linq;
 	using System.Security.Cryptography.X509Certificates;
 	using System.Windows.Forms.DataVisualization.Charting;

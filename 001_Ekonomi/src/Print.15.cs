@@ -11,29 +11,13 @@ namespace Ekonomi
 {
 	public partial class Print : System.Windows.Forms.Form
 	{
-        public string selectedLanguage;             //Selected language for the program: English, Norwegian
-        public short  licenseType;
-
-		private		string	userDefinedServerKey;	// Server key for TCP used per user defined
 
 
-		public		string		mainDirectory;          //Root directory for the application
-		private		string		tempDirectory;          //Folder where the current connection setting is saved
-		private		string		serverDirectory;        //Folder where the server setting is saved
 
-		private		bool		boolLocalServer;        //Is it local or remote server
-		private		string		currentServer;          //What is the current server?
-		private		string		currentConnectionName;  //What is the current server database?
-		private		short		serverTimeOut;
+
 	
-	    private     bool        boolTcpClient;			//Does the client use tcp as a connection medium to server
-	    private     string      currentTcpIPAdress;
-	    private     int         currentTcpPort;
-	    private     short       serverTimeOutTcp;
-	    private     short       serverAttemptsTcp;
   
 
-		private		Users2      loggedInUser;			//Fields for the application
      
 
 		//*********************************************************************

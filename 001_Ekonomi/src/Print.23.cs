@@ -46,9 +46,7 @@ namespace Ekonomi
         /// set those handlers act on the first element.
         /// </summary>
         ObjectType SelectedObject = new ObjectType();
-        PrintObject[] printObject;
 
-        BarcodePositions[] barcodePositions;
 
         #endregion //Declare variables 
         #region Barcodes

@@ -520,7 +520,7 @@ namespace Ekonomi {
         /// Numbered by position like TextTypes but stored as int. None is 0 and each symbology's
         /// value is its place in the list, so new members belong at the end.
         /// </summary>
-        private enum BarcodeTypes : int {
+        public enum BarcodeTypes : int {
             None,
             BOOKLAND,
             Codabar,

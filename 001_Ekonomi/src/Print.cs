@@ -16,7 +16,6 @@ namespace Ekonomi
 {
 	public partial class Print : System.Windows.Forms.Form
 	{
-		Graphics graphicsPanel;
 		Graphics graphicsPanelWidth;
 		Graphics graphicsPanelHeight;
 		
@@ -46,7 +45,6 @@ namespace Ekonomi
 		string strDirectionHorisontal;
 		string strDirectionVertical;
 		
-		bool showSecondPage;
 		
 		public PrintTextEditor PrintTextForm;
 		
@@ -66,15 +64,7 @@ namespace Ekonomi
 		
 		private Button buttonBarcode;
 		
-		public PrintBarcode PrintBarcodeForm;
 		
-		/// <summary>
-		/// The mode decides how mouse input on the drawing panel is read. None, Select and Selected
-		/// handle existing objects, and the other values each create one object type.
-		/// </summary>
-		enum DrawingModes {
-			None,Select,Selected,LineHorizontal,LineVertical,Rectangle,Image,Text,Figure,Barcode
-		}
 		
 		/// <summary>
 		/// The form starts in None, so mouse input draws nothing until a mode is chosen.
@@ -127,7 +117,6 @@ namespace Ekonomi
 		MaskedTextBox maskedTextBoxHeight;
 		MaskedTextBox maskedTextBoxRectangleSmoothing;
 		Label labelLineWidth;
-		ColorDialog colorDialog;
 		FontDialog fontDialogText;
 		ToolStripMenuItem toolStripMenuItemNew;
 		ToolStripMenuItem toolStripMenuItemOpenTemplate;
@@ -312,7 +301,6 @@ namespace Ekonomi
 		
 		public bool boolLoadFinished;
 		
-		public string selectedLanguage;
 		public string strDecimal;
 		
 		bool releaseVersion;
@@ -389,11 +377,6 @@ namespace Ekonomi
 		string localUserName;
 
 		CultureInfo cultureSql;
-		/// <summary>
-		/// Readonly and not set here, so a constructor must create it. The reference cannot be
-		/// replaced later, though the timer itself can still be started and stopped.
-		/// </summary>
-		readonly Timer timerWait;
 		#endregion
 		#region Properties Variable
 		/// <summary>
@@ -618,7 +601,6 @@ namespace Ekonomi
 		string strStandard_No;
 		string strStandard_UnknownFormat;
 		string strStandard_Message;
-		string strStandard_ErrorMessage;
 		string strStandard_QuestionMessage;
 		string strStandard_CouldNotFindAny;
 		string strStandard_ThatMatchesCriteria;
@@ -868,7 +850,6 @@ namespace Ekonomi
 		public Pen penSelected;
 		public Pen penHovered;
 
-		ObjectType SelectedObject;
 		ObjectType HoveredObject;
 
 		RichTextBox richTextBoxTemp;
