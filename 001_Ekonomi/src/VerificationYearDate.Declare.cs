@@ -1,0 +1,396 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    public partial class VerificationYearDate
+    {
+            public ToolTip toolTipListView;
+        public string mainDirectory;
+        public double autoScaleRatioX;
+        public double autoScaleRatioY;
+        private string selectedLanguage;
+        private string strStandard_Message;
+        private short maxSaveAttempts;
+        private string binDirectory;
+        private short timeBetweenSaveLoad;
+        private Color colorChangedText;
+        private string thisProgramName;
+        private string thisProgramVersion;
+        private DateTime thisProgramVersionDate;
+        private bool releaseVersion;
+        private string serverKey;
+        private string serverPipe;
+        private string userDefinedServerKey;
+        private string formDirectory;
+        private string tempDirectory;
+        private string serverDirectory;
+        private string resourcesDirectory;
+        private string exeDirectory;
+        private string databaseDirectory;
+        private string backupDirectory;
+        private string templateDirectory;
+        private string webDirectory;
+        private short maxLoadAttempts;
+        private Color colorSavedText;
+        private Color colorInvalidText;
+        private bool boolLocalServer;
+        private string currentServer;
+        private string currentConnectionName;
+        private string currentUserName;
+        private string currentUserPassword;
+        private bool boolTcpClient;
+        private string currentTcpIPAdress;
+        private int currentTcpPort;
+        private string strHistorySqlQuery;
+        private short connectionAttempt;
+        private short maxConnectionAttempt;
+        private bool useAdvancedFileSettings;
+        private string fileNameFileSettings;
+        private string fileNameFileUsers;
+        private string localIpAddress;
+        private string localMachineName;
+        private string localUserName;
+        private CultureInfo cultureSql;
+        private string strDecimal;
+        private string saveFileNameBill;
+        private string saveFileNameBillRemind;
+        private string saveFileNameCreditBill;
+        private string saveFilePathBill;
+        private string saveFilePathBillRemind;
+        private string saveFilePathCreditBill;
+        private string saveFileNameDocumentCustomer;
+        private string saveFileNameDocumentAgreement;
+        private string saveFileNameDocumentCancel;
+        private string saveFilePathDocumentCustomer;
+        private string saveFilePathDocumentAgreement;
+        private string saveFilePathDocumentCancel;
+        private string saveFileNameOffer;
+        private string saveFilePathOffer;
+        private string pdfUserPassword;
+        private string pdfOwnerPassword;
+        private string pdfTitle;
+        private string pdfAuthor;
+        private string pdfSubject;
+        private string pdfKeywords;
+        private string sqlOrderResults;
+        private string emailSmptServer;
+        private string emailPort;
+        private string emailPickupDirectoryLocation;
+        private string emailFileName;
+        private string emailUsername;
+        private string emailPassword;
+        private string cultureName;
+        private string noteFileFolder;
+        private string customerFileFolder;
+        private string saveFileNameTextDocument;
+        private string saveFilePathTextDocument;
+        private string strStandard_CustomerName;
+        private string strStandard_CustomerNumber;
+        private string strStandard_OrgNr;
+        private string strStandard_Order;
+        private string strStandard_OrderAgreement;
+        private string strStandard_OrderService;
+        private string strStandard_OrderFee;
+        private string strStandard_Bill;
+        private string strStandard_BillRemind;
+        private string strStandard_CreditBill;
+        private string strStandard_Payment;
+        private string strStandard_Customer;
+        private string strStandard_OCRfile;
+        private string strStandard_All;
+        private string strStandard_Yes;
+        private string strStandard_No;
+        private string strStandard_UnknownFormat;
+        private string strStandard_ErrorMessage;
+        private string strStandard_QuestionMessage;
+        private string strStandard_CouldNotFindAny;
+        private string strStandard_ThatMatchesCriteria;
+        private string strStandard_Bills;
+        private string strStandard_BillReminds;
+        private string strStandard_CreditBills;
+        private string strStandard_Document;
+        private string strStandard_Documents;
+        private string strStandard_DocumentAgreement;
+        private string strStandard_DocumentsAgreement;
+        private string strStandard_DocumentCustomer;
+        private string strStandard_DocumentsCustomer;
+        private string strStandard_DocumentCancel;
+        private string strStandard_DocumentsCancel;
+        private string strStandard_Offer;
+        private string strStandard_Offers;
+        private string strStandard_Template;
+        private string strStandard_TemplateService;
+        private string strStandard_TemplateAgreement;
+        private string strStandard_TemplateFee;
+        private string strStandard_CancelConfirm;
+        private string strStandard_Ticket;
+        private string strStandard_Tickets;
+        private string strStandard_Note;
+        private string strStandard_TableNote;
+        private string strStandard_Email;
+        private string strStandard_EmailTemplate;
+        private string strStandard_NewName;
+        private string strStandard_Search;
+        private string strStandard_PrimaryConnection;
+        private string strStandard_Company;
+        private string strStandard_OurReference;
+        private string strStandard_YourReference;
+        private string strStandard_Verification;
+        private string strStandard_SearchString;
+        private string strStandard_Terminated;
+        private string strStandard_StockTransaction;
+        private string strStandard_Custom;
+        private string strStandard_Files;
+        private string strStandard_TextDocument;
+        private string strStandard_PrintedFile;
+        private string strStandard_StoredFileDatabase;
+        private string strStandard_StoredFileDirectory;
+        private string strStandard_CreatedFiles;
+        private string strStandard_None;
+        private MainDatabaseTables[] mainDatabaseTable;
+        /// <summary>
+        /// The title of a message box for the given text: a question (text ending in '?') gets the
+        /// request title, any other text the message title.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+        /// <summary>
+        /// Returns the digits of the text, in order, with every other character left out.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            string numbers = "";
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    numbers += c;
+                }
+            }
+            return numbers;
+        }
+        /// <summary>
+        /// Writes an amount as text with two decimals and the current culture's decimal sign, so
+        /// that it parses back. roundTotal rounds a price including VAT to whole units of the
+        /// currency; codes starting with '#' (#Q quantities, #INTEREST, #VER) are no currency and
+        /// keep two decimals. showCurrency adds the currency code after the number. Text that is
+        /// no number comes back as it is.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundTotal, bool showCurrency)
+        {
+            double value;
+            string text = (price ?? "").Trim().Replace(" ", "").Replace(",", ".");
+            if (!double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+            {
+                return price;
+            }
+            bool isCurrency = !(currency ?? "").StartsWith("#");
+            bool wholeUnits = roundTotal && isCurrency;
+            value = Math.Round(value, wholeUnits ? 0 : 2, MidpointRounding.AwayFromZero);
+            string result = value.ToString(wholeUnits ? "0" : "0.00");
+            if (showCurrency && isCurrency && !String.IsNullOrEmpty(currency))
+            {
+                result += " " + currency;
+            }
+            return result;
+        }
+        /// <summary>
+        /// The code of the interface language, taken from the user's UI culture: "en", "no"
+        /// (Norwegian Bokmål and Nynorsk too), "de" or "fi"; any other culture gives "sw", which
+        /// the text branches show as Swedish.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            string language = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            if (language == "nb" || language == "nn")
+            {
+                return "no";
+            }
+            if (language == "en" || language == "no" || language == "de" || language == "fi")
+            {
+                return language;
+            }
+            return "sw";
+        }
+        /// <summary>
+        /// A table of the database: its name in SQL and the name shown to the user.
+        /// </summary>
+        private class MainDatabaseTables
+        {
+            public string Name;
+
+            public string ShowName;
+
+            public MainDatabaseTables()
+            {
+                Name = string.Empty;
+                ShowName = string.Empty;
+            }
+        }
+        private bool ocrUse;
+        private short ocrCustomerNumberOrder;
+        private short ocrBillNumberOrder;
+        private short ocrOrganisationNumberOrder;
+        private short minimumOcrNumber;
+        private string fillOcrNumber;
+        private short maximumOcrNumber;
+        public bool LogExport;
+        public bool LogPrint;
+        public bool LogEmail;
+        public string UserName;
+        public string FullName;
+        public string Password;
+        public bool Admin;
+        public short PasswordCriteria;
+        public UserAccess CustomerRead;
+        public UserAccess CustomerSaveNew;
+        public UserAccess CustomerSaveChanges;
+        public UserAccess CustomerDelete;
+        public int CustomerMaxSearchResults;
+        public UserAccess TemplateRead;
+        public UserAccess TemplateSaveNew;
+        public UserAccess TemplateSaveChanges;
+        public UserAccess TemplateDelete;
+        public UserAccess OrderRead;
+        public UserAccess OrderSaveNew;
+        public UserAccess OrderSaveChanges;
+        public UserAccess OrderDelete;
+        public int OrderMaxSearchResults;
+        public UserAccess BillRead;
+        public UserAccess BillSaveNew;
+        public UserAccess BillSaveChanges;
+        public UserAccess BillDelete;
+        public int BillMaxSearchResults;
+        public UserAccess PaymentRead;
+        public UserAccess PaymentSaveNew;
+        public UserAccess PaymentSaveChanges;
+        public UserAccess PaymentDelete;
+        public int PaymentMaxSearchResults;
+        public UserAccess VerificationRead;
+        public UserAccess VerificationSaveNew;
+        public UserAccess VerificationSaveChanges;
+        public UserAccess VerificationDelete;
+        public UserAccess CompanyRead;
+        public UserAccess CompanySaveNew;
+        public UserAccess CompanySaveChanges;
+        public UserAccess CompanyDelete;
+        public UserAccess TicketRead;
+        public UserAccess TicketSaveNew;
+        public UserAccess TicketSaveChanges;
+        public UserAccess TicketDelete;
+        public UserAccess DocumentRead;
+        public UserAccess DocumentSaveNew;
+        public UserAccess DocumentSaveChanges;
+        public UserAccess DocumentDelete;
+        public int DocumentMaxSearchResults;
+        public UserAccess OfferRead;
+        public UserAccess OfferSaveNew;
+        public UserAccess OfferSaveChanges;
+        public UserAccess OfferDelete;
+        public int OfferMaxSearchResults;
+        public bool Print;
+        public bool Backup;
+        public bool BackupRemote;
+        public bool PrintTemplate;
+        public bool MassUpdate;
+        public bool Export;
+        public bool Email;
+        public bool ChangePassword;
+        public bool LogSelect;
+        public bool LogMultiSelect;
+        public bool LogUpdate;
+        public bool LogMultiUpdate;
+        public bool LogInsert;
+        public bool LogMultiInsert;
+        public bool LogDelete;
+        public bool LogMultiDelete;
+
+        partial class Users2
+        {
+            public string UserName;
+            public string FullName;
+            public string Password;
+            public bool Admin;
+            public short PasswordCriteria;
+            public UserAccess CustomerRead;
+            public UserAccess CustomerSaveNew;
+            public UserAccess CustomerSaveChanges;
+            public UserAccess CustomerDelete;
+            public int CustomerMaxSearchResults;
+            public UserAccess TemplateRead;
+            public UserAccess TemplateSaveNew;
+            public UserAccess TemplateSaveChanges;
+            public UserAccess TemplateDelete;
+            public UserAccess OrderRead;
+            public UserAccess OrderSaveNew;
+            public UserAccess OrderSaveChanges;
+            public UserAccess OrderDelete;
+            public int OrderMaxSearchResults;
+            public UserAccess BillRead;
+            public UserAccess BillSaveNew;
+            public UserAccess BillSaveChanges;
+            public UserAccess BillDelete;
+            public int BillMaxSearchResults;
+            public UserAccess PaymentRead;
+            public UserAccess PaymentSaveNew;
+            public UserAccess PaymentSaveChanges;
+            public UserAccess PaymentDelete;
+            public int PaymentMaxSearchResults;
+            public UserAccess VerificationRead;
+            public UserAccess VerificationSaveNew;
+            public UserAccess VerificationSaveChanges;
+            public UserAccess VerificationDelete;
+            public UserAccess CompanyRead;
+            public UserAccess CompanySaveNew;
+            public UserAccess CompanySaveChanges;
+            public UserAccess CompanyDelete;
+            public UserAccess TicketRead;
+            public UserAccess TicketSaveNew;
+            public UserAccess TicketSaveChanges;
+            public UserAccess TicketDelete;
+            public UserAccess DocumentRead;
+            public UserAccess DocumentSaveNew;
+            public UserAccess DocumentSaveChanges;
+            public UserAccess DocumentDelete;
+            public int DocumentMaxSearchResults;
+            public UserAccess OfferRead;
+            public UserAccess OfferSaveNew;
+            public UserAccess OfferSaveChanges;
+            public UserAccess OfferDelete;
+            public int OfferMaxSearchResults;
+            public bool Print;
+            public bool Settings;
+            public bool Backup;
+            public bool BackupRemote;
+            public bool PrintTemplate;
+            public bool MassUpdate;
+            public bool Export;
+            public bool Email;
+            public bool ChangePassword;
+            public bool LogSelect;
+            public bool LogMultiSelect;
+            public bool LogUpdate;
+            public bool LogMultiUpdate;
+            public bool LogInsert;
+            public bool LogMultiInsert;
+            public bool LogDelete;
+            public bool LogMultiDelete;
+            public bool LogExport;
+            public bool LogPrint;
+            public bool LogEmail;
+        }
+}
+}
