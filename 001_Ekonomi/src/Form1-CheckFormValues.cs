@@ -1,5 +1,4 @@
 using BarcodeLib;
-using EEcf;
 using System;
 using System.Drawing;
 using System.IO;

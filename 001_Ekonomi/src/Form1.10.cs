@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Management;
 using System.Xml;
 using System.IO.Compression;
-using ee;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Drawing.Printing;
 using BarcodeLib;
@@ -18,7 +17,6 @@ namespace Ekonomi
 {
     public partial class Form1 : Form
     {
-        private XmlDocument xmlDocumentData;
 
         /// <summary>
         /// Swedish and Danish numbers get a length check as well: 14 characters, as in "SE" plus 12

@@ -15,9 +15,6 @@ namespace Ekonomi
     using BarcodeLib;
     using ZXing;
     using ZXing.Common;
-    using EEcfModule;
-    using EEmModule;
-    using EEpModule;
 
 
     #endregion Namespace imports
@@ -1485,7 +1482,7 @@ namespace Ekonomi
             RepopulateComboBox(); // MUST BE PLACED AFTER LoadMainForm()!!!
             strPendingCommandID = "";
             // Thirty list-view slots are reserved. The entries themselves are not created here.
-            ShowListViewForm = new Form1.ShowListView[30];
+            ShowListViewForm = new ShowListView[30];
             // The ids and names passed between dialogs start empty, so no dialog acts on a
             // leftover selection.
             CustomerGroupAddForm.customerID = "";

@@ -22,55 +22,7 @@ namespace Ekonomi
 {
 	public partial class Form1 : Form
 	{
-		public StockInfo StockInfoForm;
-		private TextBox textBoxTemplateServiceDescription;
-		private ComboBox comboBoxOrderAgreementOurReference;
-		private ComboBox comboBoxOrderAgreementYourReference;
-		private ComboBox comboBoxOrderAgreementCustomerNumber;
-		private ComboBox comboBoxOrderAgreementOrganisationNumber;
-		private ComboBox comboBoxOrderAgreementCustomerName;
-		private TextBox textBoxTemplateServiceVat;
-		private ComboBox comboBoxOrderServiceYourReference;
-		private ComboBox comboBoxOrderServiceOurReference;
-		private ComboBox comboBoxTemplateServiceAccountVat;
-		private Label labelTemplateServiceAccountVat;
-		private ComboBox comboBoxTemplateServiceAccountPrice;
-		private Label labelTemplateServiceAccountPrice;
-		private ComboBox comboBoxTemplateServiceSupplier;
-		private TextBox textBoxStockLocation;
-		string currentTemplateService;
-		string selectedOrderServicePriceGroup;
-		string selectedOrderAgreementPriceGroup;
-		bool boolChangeText;
-		private ListView listViewTemplateService;
-		private TextBox textBoxTemplateServiceName;
-		private TextBox textBoxTemplateServiceNumber;
-		private TextBox textBoxTemplateServicePrice5;
-		private TextBox textBoxTemplateServicePrice4;
-		private TextBox textBoxTemplateServicePrice3;
-		private TextBox textBoxTemplateServicePrice2;
-		private TextBox textBoxTemplateServicePrice1;
-		private ComboBox comboBoxTemplateServiceUnit;
-		private ComboBox comboBoxTemplateServiceVat;
-		private Label labelTemplateServiceVat;
-		private ComboBox comboBoxTemplateServiceCurrency;
-		private Label labelTemplateServiceCurrency;
-		private Button buttonTemplateServiceDelete;
-		private Button buttonTemplateServiceSaveChanges;
-		private Button buttonTemplateServiceSaveNew;
-		private ComboBox comboBoxTemplateAgreementCurrency;
-		private TextBox textBoxTemplateAgreementPrice5;
-		private TextBox textBoxTemplateAgreementPrice4;
-		private TextBox textBoxTemplateAgreementPrice3;
-		private TextBox textBoxTemplateAgreementPrice2;
-		private TextBox textBoxTemplateAgreementPrice1;
-		private ComboBox comboBoxOrderServiceCustomerName;
-		private ComboBox comboBoxOrderServiceOrganisationNumber;
-		private ComboBox comboBoxOrderServiceCustomerNumber;
-		public System.Drawing.Color colorSavedText;
 
-		private Users2 loggedInUser;
-		private DatabaseConnections databaseConnection2;
 		//...Function that is run when TextBox on the TemplateService-tab is changed
 		void TemplateServiceTextBoxChanged()
 		{

@@ -10,11 +10,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Net;
 using System.Windows.Forms;
-using CommonFunctions;
-using Settings;
-using Webserver;
 using ZXing;
-using Sql;
 using System.ComponentModel;
 using Microsoft.Win32;
 
@@ -24,7 +20,6 @@ namespace Ekonomi {
 		#region Variables
 
 			#region Class variables
-		public Print PrintForm;
 
 		//TabPage Service
 		private ComboBox comboBoxOrderServiceYourReference;
@@ -84,7 +79,6 @@ namespace Ekonomi {
 			#endregion
 
 			#region Shared variables
-		public string selectedLanguage = "sw";
 		public Color colorSavedText = Color.Black;
 
 		public string mainDirectory = "";
@@ -95,8 +89,6 @@ namespace Ekonomi {
 		private string webDirectory = "";
 
 		private Users[] user;
-		private Users2 loggedInUser;
-		private DatabaseConnections databaseConnection2;
 		private bool boolMessageDelete = true;
 			#endregion
 

@@ -12,7 +12,6 @@ using System.Threading;
 using System.Linq;
 using System.Globalization;
 using System.Security.Cryptography;
-using EEm;
 
 namespace Ekonomi
 {

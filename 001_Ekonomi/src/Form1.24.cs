@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Security.Cryptography;
 using System.Data.SqlClient;
-using EE.Module;
 using System.Drawing.Imaging;
 using System.Linq;
-using CalculatingController;
 namespace Ekonomi
 {
     partial class Form1

@@ -9,9 +9,6 @@ using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using System.Management;
 using System.Windows.Forms.DataVisualization.Charting;
-using EEcf;
-using EEp;
-using EEm;
 
 using System.DirectoryServices.ActiveDirectory;
 using Microsoft.Win32;
@@ -23,84 +20,13 @@ namespace Ekonomi
     {
         #region InitializeComponents
 
-        private ComboBox comboBoxTemplateAgreementBillIntervall;
-        private CheckBox checkBoxTemplateAgreementUpdatePrice;
-        private CheckBox checkBoxTemplateAgreementRenew;
-        private TextBox textBoxTemplateAgreementDescription;
-        private Button buttonOrderAgreementSaveChange;
-        private Button buttonOrderAgreementAdd;
-        private TextBox textBoxOrderAgreementDescription;
-        private CheckBox checkBoxOrderAgreementRenew;
-        private ComboBox comboBoxOrderAgreementBillIntervall;
-        private CheckBox checkBoxOrderAgreementUpdatePrice;
-        private ComboBox comboBoxOrderAgreementLength;
-        private TextBox textBoxOrderAgreementPrice;
-        private ComboBox comboBoxOrderAgreementName;
-        private ComboBox comboBoxOrderAgreementNumber;
-        private ComboBox comboBoxOrderAgreementCustomerNumber;
-        private ComboBox comboBoxOrderAgreementOrganisationNumber;
-        private ComboBox comboBoxOrderAgreementCustomerName;
-        private ComboBox comboBoxTemplateAgreementCancelTime;
-        private ComboBox comboBoxOrderAgreementCancelTime;
-        private TextBox textBoxTemplateAgreementVat;
-        private TextBox textBoxOrderAgreementVat;
-        private TextBox textBoxOrderAgreementCurrency;
-        private TextBox textBoxOrderAgreementUnit;
 
-        private Button buttonOrderFeeSaveChanges;
-        private Button buttonOrderFeeSaveNew;
-        private ComboBox comboBoxOrderFeeNumber;
-        private ComboBox comboBoxOrderFeeCustomerNumber;
-        private TextBox textBoxTemplateAgreementMonthlyPrice5;
-        private TextBox textBoxTemplateAgreementMonthlyPrice4;
-        private TextBox textBoxTemplateAgreementMonthlyPrice3;
-        private TextBox textBoxTemplateAgreementMonthlyPrice2;
-        private TextBox textBoxTemplateAgreementMonthlyPrice1;
-        private ComboBox comboBoxOrderAgreementSupplier;
-        private TextBox textBoxTemplateAgreementPeriodPrice5;
-        private TextBox textBoxTemplateAgreementPeriodPrice4;
-        private TextBox textBoxTemplateAgreementPeriodPrice3;
-        private TextBox textBoxTemplateAgreementPeriodPrice2;
-        private TextBox textBoxTemplateAgreementPeriodPrice1;
-        private ComboBox comboBoxTemplateAgreementSupplier;
-        private string currentOrderService;
-        private string currentTemplateAgreement;
-        private string currentOrderAgreement;
-        private string currentOrderFee;
 
-        string selectedOrderAgreementPrice1;
-        string selectedOrderAgreementPrice2;
-        string selectedOrderAgreementPrice3;
-        string selectedOrderAgreementPrice4;
-        string selectedOrderAgreementPrice5;
 
-        bool boolChangeText;
 
-        private TextBox textBoxTemplateAgreementNumber;
-        private ListView listViewTemplateAgreement;
-        private TextBox textBoxTemplateAgreementName;
-        private ComboBox comboBoxTemplateAgreementUnit;
-        private ComboBox comboBoxTemplateAgreementVat;
 
-        private TextBox textBoxTemplateAgreementPrice5;
-        private TextBox textBoxTemplateAgreementPrice4;
-        private TextBox textBoxTemplateAgreementPrice3;
-        private TextBox textBoxTemplateAgreementPrice2;
-        private TextBox textBoxTemplateAgreementPrice1;
-        private Button buttonTemplateAgreementDelete;
-        private Button buttonTemplateAgreementSaveChanges;
-        private Button buttonTemplateAgreementSaveNew;
-        private ComboBox comboBoxTemplateAgreementLength;
-        private ComboBox comboBoxOrderServiceCustomerNumber;
-        private ComboBox comboBoxOrderServiceNumber;
 
-        private Button buttonOrderServiceChange;
-        private Button buttonOrderServiceAdd;
 
-        public string selectedLanguage;
-        Users2 loggedInUser;
-        DatabaseConnections databaseConnection2;
-        bool boolMessageDelete;
 
         #endregion
 

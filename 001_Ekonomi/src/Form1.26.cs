@@ -9,10 +9,8 @@ using System.DirectoryServices;
 using System.IO.Compression;
 using System.Management;
 using System.Management.Instrumentation;
-using System.Web.DataVisualization.Charting;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using EEcf;
 
 namespace Ekonomi
 {

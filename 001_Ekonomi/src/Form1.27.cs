@@ -22,60 +22,7 @@ namespace Ekonomi
 	partial class Form1 {
 		
 		#region All Init(ialize)Components initiations in this section
-		private System.Windows.Forms.Button buttonOrderAgreementDelete;
-		private System.Windows.Forms.ListView listViewOrderAgreement;
-		private System.Windows.Forms.DateTimePicker dateTimePickerOrderAgreementStartDate;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementOrderNumber;
-		private System.Windows.Forms.DateTimePicker dateTimePickerOrderAgreementOrderDate;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementOurReference;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementOther;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementDescription;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementRenew;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementBillIntervall;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementUpdatePrice;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementLength;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementDiscount;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementPrice;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementAmount;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementName;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementNumber;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementYourReference;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementCustomerNumber;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementOrganisationNumber;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementCustomerName;
-		private System.Windows.Forms.DateTimePicker dateTimePickerOrderAgreementCanceledDate;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementTerminated;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementCanceled;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementCancelTime;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementVat;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementCurrency;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementUnit;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementBillStart;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementStart;
-		private System.Windows.Forms.Button buttonOrderAgreementBills;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementDec;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementNov;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementOct;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementSep;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementAug;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementJul;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementJun;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementMay;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementApr;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementMar;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementFeb;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementJan;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementSupplier;
-		private System.Windows.Forms.ComboBox comboBoxOrderAgreementCampaign;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementReference;
-		private System.Windows.Forms.DateTimePicker dateTimePickerOrderAgreementBillStartDate;
 
-		private System.Windows.Forms.Button buttonOrderAgreementBillDateChange;
-		private System.Windows.Forms.Button buttonOrderAgreementDateChange;
-		private System.Windows.Forms.Button buttonOrderAgreementNote;
-		private System.Windows.Forms.CheckBox checkBoxOrderAgreementKeepBilling;
-		private System.Windows.Forms.Button buttonOrderAgreementOffer;
-		private System.Windows.Forms.TextBox textBoxOrderAgreementDaysBeforeBill;
 		
 		#endregion
 		
@@ -90,13 +37,10 @@ namespace Ekonomi
 		private string selectedOrderAgreementPrice5 = "";
 		
 		
-		private bool boolChangeText = false;
 		#endregion
 		
 
 		#region All custom Object initiations
-			private Users2 loggedInUser = new Users2();
-			private DatabaseConnections databaseConnection2 = new DatabaseConnections();
 		#endregion
 		
 		private void LoadSelectedOrderAgreement(string sqlString) {

@@ -1,8 +1,4 @@
 using BarcodeLib;
-using EE;
-using EEcf;
-using EEm;
-using EEp;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -15,10 +11,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Windows.Forms.VisualStyles;
 using System.Xml.XPath;
-using zxing;
-using zxing.client.result;
-using zxing.common;
-using zxing.datamatrix;
 
 namespace Ekonomi
 {

@@ -20,16 +20,9 @@ namespace Ekonomi
 	/// </summary>
 	public partial class Form1 : System.Windows.Forms.Form
 	{
-		public LogEntry LogEntryForm;
 		
-		private Action currentAction = Action.StartUp;
-    	public string selectedLanguage = "se";
-		private Users2 loggedInUser = new Users2();
 		public Currencies[] currency = new Currencies[0];
-		private DatabaseConnections databaseConnection2 = new DatabaseConnections();
 		
-		private string strUpdateFeeDescription;
-		private string strStandard_Bill;
 	
 		/// <summary>
 		/// Settles unfinalised payments against their active bills, grouped per bill, and queues

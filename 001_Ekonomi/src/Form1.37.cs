@@ -20,119 +20,30 @@ using System.Windows.Forms.DataVisualization.Charting;
 
 namespace Ekonomi {
 	public partial class Form1 : Form {
-		public PrintBill PrintBillForm;
-		public PaymentsVerify PaymentsVerifyForm;
-		private ComboBox comboBoxTemplateAgreementBillIntervall;
-		private DateTimePicker dateTimePickerOrderAgreementDateTo;
-		private DateTimePicker dateTimePickerOrderAgreementDateFrom;
-		private ComboBox comboBoxOrderAgreementDiscount;
-		private ComboBox comboBoxOrderAgreementAmount;
-		private ComboBox comboBoxOrderAgreementYourReference;
-		private ComboBox comboBoxTemplateAgreementCancelTime;
-		private ComboBox comboBoxOrderAgreementCancelTime;
-		private ListView listViewBill;
-		private TextBox textBoxBillCustomerBillNumber;
-		private DateTimePicker dateTimePickerBillDateTo;
-		private DateTimePicker dateTimePickerBillDateFrom;
-		private ComboBox comboBoxOrderServiceYourReference;
-		private ComboBox comboBoxCustomerBillIntervall;
-		private CheckBox checkBoxBillSearchFinalised;
-		private CheckBox checkBoxBillSearchNotFinalised;
-		private TabPage tabPagePayment;
-		private ListView listViewPayment;
-		private Label labelPaymentDate;
-		private DateTimePicker dateTimePickerPaymentDateFrom;
-		private CheckBox checkBoxPaymentSearchFinalised;
-		private CheckBox checkBoxPaymentSearchNotFinalised;
-		private DateTimePicker dateTimePickerPaymentDateTo;
-		private ComboBox comboBoxCustomerOurReference;
-		private CheckBox checkBoxBillSearchNotPaid;
-		private CheckBox checkBoxBillSearchPaid;
-		private CheckBox checkBoxBillSearchDue;
 
-		private TextBox textBoxTicketNoteText;
-		private ComboBox comboBoxTicketNoteTitle;
-		private Button buttonTicketNoteSaveChanges;
-		private Button buttonTicketNoteSaveNew;
 
-		private ComboBox comboBoxMainTicketYourReference;
-		private Button buttonMainTicketSaveNew;
-		private ComboBox comboBoxMainTicketTitle;
 
-		private ComboBox comboBoxTicketCustomerNumber;
-		private ComboBox comboBoxTicketOrganisationNumber;
-		private ComboBox comboBoxTicketCustomerName;
 
-		private DateTimePicker dateTimePickerTicketSearchTo;
-		private DateTimePicker dateTimePickerTicketSearchFrom;
-		private CheckBox checkBoxTicketSearchDate;
-		private ListView listViewMainTicket;
 
-		private ComboBox comboBoxTicketYourReference;
 
-		private ComboBox comboBoxOrderFeeCustomerNumber;
-		private ComboBox comboBoxOrderFeeOrganisationNumber;
-		private ComboBox comboBoxOrderFeeCustomerName;
 
-		private TabControl tabControlPayment;
-		private TabPage tabPagePaymentIn;
-		private Button buttonMainTicketSaveChanges;
 
-		private ComboBox comboBoxCancelConfirmCustomerNumber;
-		private ComboBox comboBoxCancelConfirmOrganisationNumber;
-		private ComboBox comboBoxCancelConfirmCustomerName;
 
-		private ComboBox comboBoxDocumentCustomerNumber;
-		private ComboBox comboBoxDocumentOrganisationNumber;
-		private ComboBox comboBoxDocumentCustomerName;
 
-		private ComboBox comboBoxAgreementCustomerNumber;
-		private ComboBox comboBoxAgreementOrganisationNumber;
-		private ComboBox comboBoxAgreementCustomerName;
-		private TabControl tabControlMain;
 
 		#region Variables
 
 		//Handle the current details and table rows
 		private string currentCustomer;
 
-		private string currentTemplateService;
-		private string currentOrderService;
-		private string currentTemplateAgreement;
-		private string currentOrderAgreement;
-		private string currentBill;
-		private string currentCreditBill;
-		private string currentPayment;
-		private string currentMainTicket;
-		private string currentNote;
-		private string currentTemplateFee;
-		private string currentOrderFee;
-		private string currentBillRemind;
-		private string currentCancelConfirm;
-		private string currentDocument;
-		private string currentAgreement;
-		private string currentOffer;
-		private string currentStock;
-		private string currentStockTemplateService;
 
-		private bool boolChangeText;
 
-		private Action currentAction;
-		private string currentControlText;
 
-		private string strSqlRowMax;
 
-		private ComboBox comboBoxTemplateAgreementLength;
-		private ComboBox comboBoxOrderServiceAmount;
-		public string selectedLanguage;
-		private ComboBox comboBoxOrderServiceDiscount;
 
-		private DatabaseConnections databaseConnection2;
 
 		#endregion Variables
 
-		private Titles[] title;
-		private string sqlOrderResults;
 
 		private void PaymentsVerifyForm_buttonOK_Click(object sender, EventArgs e) {
 			bool boolTrue = true;

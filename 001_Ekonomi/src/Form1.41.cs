@@ -8,9 +8,7 @@ using System.Web.UI.DataVisualization.Charting;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.IO.Compression;
 using System.Data.SqlClient;
-using EE;
 #region namespaces
-using Ekonomi.Properties;
 #endregion
 
 namespace Ekonomi

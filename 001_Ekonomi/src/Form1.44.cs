@@ -10,53 +10,6 @@ namespace Ekonomi
 {
     public partial class Form1 : Form
     {
-        public Accounts AccountsForm;
-        public Verification VerificationForm;
-        public VerificationList VerificationListForm;
-        public VerificationExport VerificationExportForm;
-        public DatabaseMaintenance DatabaseMaintenanceForm;
-        private ComboBox comboBoxTemplateAgreementBillIntervall;
-        private TextBox textBoxTemplateFeeName;
-        private TextBox textBoxTemplateFeeNumber;
-        private Button buttonTemplateFeeSaveNew;
-        private TextBox textBoxTemplateAgreementMonthlyPrice5;
-        private TextBox textBoxTemplateAgreementMonthlyPrice4;
-        private TextBox textBoxTemplateAgreementMonthlyPrice3;
-        private TextBox textBoxTemplateAgreementMonthlyPrice2;
-        private TextBox textBoxTemplateAgreementMonthlyPrice1;
-        private CheckBox checkBoxOrderAgreementDec;
-        private CheckBox checkBoxOrderAgreementNov;
-        private CheckBox checkBoxOrderAgreementOct;
-        private CheckBox checkBoxOrderAgreementSep;
-        private CheckBox checkBoxOrderAgreementAug;
-        private CheckBox checkBoxOrderAgreementJul;
-        private CheckBox checkBoxOrderAgreementJun;
-        private CheckBox checkBoxOrderAgreementMay;
-        private CheckBox checkBoxOrderAgreementApr;
-        private CheckBox checkBoxOrderAgreementMar;
-        private CheckBox checkBoxOrderAgreementFeb;
-        private CheckBox checkBoxOrderAgreementJan;
-        private ComboBox comboBoxOrderAgreementSupplier;
-        private ComboBox comboBoxOrderAgreementCampaign;
-        private TextBox textBoxOrderAgreementReference;
-        private CheckBox checkBoxOrderAgreementAllMonths;
-        private TextBox textBoxOrderServiceReference;
-        private ComboBox comboBoxOrderServiceSupplier;
-        private ComboBox comboBoxOrderServiceCampaign;
-        private TextBox textBoxTemplateAgreementPeriodPrice5;
-        private TextBox textBoxTemplateAgreementPeriodPrice4;
-        private TextBox textBoxTemplateAgreementPeriodPrice3;
-        private TextBox textBoxTemplateAgreementPeriodPrice2;
-        private TextBox textBoxTemplateAgreementPeriodPrice1;
-        private bool boolChangeText;
-        private Action currentAction;
-        private ComboBox comboBoxTemplateAgreementCurrency;
-        private TextBox textBoxTemplateAgreementPrice5;
-        private TextBox textBoxTemplateAgreementPrice4;
-        private TextBox textBoxTemplateAgreementPrice3;
-        private TextBox textBoxTemplateAgreementPrice2;
-        private TextBox textBoxTemplateAgreementPrice1;
-        public string strDecimal;
 
    private void checkBoxOrderAgreementAllMonths_CheckedChanged(object sender, EventArgs e)
     {

@@ -17,38 +17,12 @@ namespace Ekonomi
 {
     public partial class Form1 : Form
     {
-        public AdvancedSearchAgreement AdvancedSearchAgreementForm;
 
-        private Label labelBillDueDate;
 
-        private TabPage tabPagePayment;
-        private TabControl tabControlPayment;
-        private TabPage tabPagePaymentIn;
-        private ListView listViewImport;
-        private DateTimePicker dateTimePickerImportTo;
-        private DateTimePicker dateTimePickerImportFrom;
-        private CheckBox checkBoxImportSearchDate;
-        private CheckBox checkBoxBillLast;
-        private ComboBox comboBoxCustomerBillFee;
-        private CheckBox checkBoxCustomerBillFee;
-        private CheckBox checkBoxTemplateFeeBill;
-        private CheckBox checkBoxOrderFeeBill;
-        private TextBox textBoxTemplateFeeVat;
-        private ComboBox comboBoxTemplateFeeVat;
-        private Label labelTemplateFeeVat;
-        private DateTimePicker dateTimePickerBillDueDate;
-        private Label labelPaymentDropFilesHere;
-        private TabControl tabControlMain;
 
-        private Action currentAction;
-        private string strSqlRowMaxPayment;
 
-        public string selectedLanguage;
 
-        private Users2 loggedInUser;
-        private DatabaseConnections databaseConnection2;
 
-        private string sqlOrderResults;
 
         private void buttonImportSearch_Click(object sender, EventArgs e)
         {

@@ -11,13 +11,8 @@ namespace Ekonomi
 {
     public partial class Form1 : Form
     {
-        public SearchResults SearchResultsForm;
 
-		private Action		currentAction;
-		private Users2		loggedInUser;
-		private DatabaseConnections databaseConnection2;
 
-		private bool        boolIncludeAllSubstrings;
 
 		    #region SearchOrderAdvancedSearch
 
@@ -944,14 +939,6 @@ namespace Ekonomi
 					return strSQLCommand;
 				}
 
-				/// <summary>
-				/// This doubles single quotes so the value can sit inside a '...' SQL literal. Null
-				/// becomes an empty string.
-				/// </summary>
-				private static String EscapeSqlLiteral(String value)
-				{
-					return (value ?? "").Replace("'", "''");
-				}
 
 			#endregion
 

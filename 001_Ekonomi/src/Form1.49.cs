@@ -1,5 +1,3 @@
-using EE;
-using EEm;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 

@@ -1,5 +1,3 @@
-using EEcf;
-using EEm;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -6,8 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Drawing.Text;
-using EE;
-using EE.Constants;
 using BarcodeLib;
 using System.Security.Cryptography;
 

@@ -16,7 +16,6 @@ using System.ComponentModel;
 using Microsoft.Win32;
 using ZXing;
 using BarcodeLib;
-using EE;
 
 namespace Ekonomi
 {

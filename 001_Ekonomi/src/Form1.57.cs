@@ -21,15 +21,6 @@ namespace Ekonomi
 		/// Hanterar sök för fakturor
 		/// </summary>
 		public BillSearch BillSearchForm;
-		private System.Windows.Forms.TabPage tabPageMainBill;
-		private System.Windows.Forms.TabControl tabControlBill;
-		private System.Windows.Forms.TabPage tabPageBill;
-		private System.Windows.Forms.TabPage tabPageCreditBill;
-		private System.Windows.Forms.TabPage tabPageBillRemind;
-		private System.Windows.Forms.ComboBox comboBoxSearch;
-		private System.Windows.Forms.TabControl tabControlMain;
-		private bool boolIncludeAllSubstrings;
-		private string strStandard_SearchString;
 		
 		#region BillSearch
 		/// <summary>
@@ -401,20 +392,6 @@ namespace Ekonomi
 					CreditBillListUpdate(strSearch, BillSearchForm.comboBoxCustomerGroup.Text);
 				}
 			}
-		}
-		
-		/// <summary>
-		/// Doubles single quotes so that a value can be placed inside a quoted SQL literal.
-		/// </summary>
-		private static string EscapeSqlLiteral(string value)
-		{
-			// A null value is passed through unchanged instead of becoming an empty string.
-			if(value == null)
-			{
-				return null;
-			}
-			// A doubled quote stays inside the literal. For example, O'Brien becomes O''Brien.
-			return value.Replace("'", "''");
 		}
 		#endregion //BillSearch
 		

@@ -1,4 +1,3 @@
-using EE;
 using BarcodeLib;
 
 using System;

@@ -7,7 +7,6 @@ using System.IO.Compression;
 using System.Resources;
 using System.Security;
 using System.Security.Cryptography;
-using EEcf;
 using System.Data.Common;
 using System.Management;
 using System.Web.UI.DataVisualization.Charting;

@@ -3,15 +3,6 @@ using System.Data;
 using System.Runtime.InteropServices;
 namespace Ekonomi {
 	public partial class Form1 : System.Windows.Forms.Form {
-		public Ekonomi.TicketSearch TicketSearchForm;
-		public Ekonomi.BillCredit BillCreditForm;
-		private System.Windows.Forms.ListView listViewAgreementPost;
-		private System.Windows.Forms.TextBox textBoxBillCurrency;
-		private string currentBill;
-		private Ekonomi.Form1.Action currentAction;
-		private Ekonomi.Form1.DatabaseConnections databaseConnection2;
-		private bool boolIncludeAllSubstrings;
-		private string strStandard_OrderFee;
 		/// <summary>
 		/// Turns the search dialog's choices into two WHERE fragments, one for tickets and one for
 		/// notes. Each condition starts with " AND ", so an empty fragment means no filter and a

@@ -11,11 +11,8 @@ namespace Ekonomi
         /// </summary>
         public SumFromList SumFromListForm;
 
-        private Form1.Action currentAction;
 
-        private Form1.SelectedListView currentListView;
 
-        private string[] strSumFromListSelection;
 
         /// <summary>
         /// This is a two-letter language code. The sum command compares it against "en", "no", "de"

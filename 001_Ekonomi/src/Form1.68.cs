@@ -1,4 +1,3 @@
-using Ekonomi.Properties;
 using System;
 using System.Data;
 using System.Data.SqlClient;

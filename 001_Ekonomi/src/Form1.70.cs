@@ -19,68 +19,14 @@ namespace Ekonomi
 {
     public partial class Form1 : Form
     {
-        public Bill BillForm;
-        public PrintBill PrintBillForm;
-        public AdvancedSearchAgreement AdvancedSearchAgreementForm;
-        public BillSearch BillSearchForm;
-        public MassUpdateDate MassUpdateDateForm;
-        public DocumentSearch DocumentSearchForm;
-        public TicketSearch TicketSearchForm;
-        public StatisticsData StatisticsDataForm;
-        public TicketTitle TicketTitleForm;
-        public CurrencyList CurrencyListForm;
-        public StandardList StandardListForm;
-        public DatabaseSettings DatabaseSettingsForm;
-        public DocumentTemplate DocumentTemplateForm;
-        public Vat VatForm;
-        public AddOrder AddOrderForm;
-        private CheckBox checkBoxTemplateAgreementUpdatePrice;
-        private CheckBox checkBoxTemplateAgreementRenew;
-        private DateTimePicker dateTimePickerBillDateTo;
-        private DateTimePicker dateTimePickerBillDateFrom;
-        private DateTimePicker dateTimePickerBillDate;
-        private PrintDocument printDocument;
-        private DateTimePicker dateTimePickerBillRemindDate;
-        private TextBox textBoxBillRemindCount;
-        private CheckBox checkBoxTemplateFeeInterest;
-        private SaveFileDialog saveFileDialog;
-        private TabControl tabControlDocument;
-        private TabPage tabPageCancelConfirm;
-        private TabPage tabPageCustomerDocument;
-        private ComboBox comboBoxCancelConfirmCustomerNumber;
-        private TextBox textBoxCancelConfirmDescription;
-        private TextBox textBoxDocumentDescription;
-        private ComboBox comboBoxDocumentCustomerNumber;
-        private TextBox textBoxDocumentTitle;
-        private TabPage tabPageAgreementDocument;
-        private ComboBox comboBoxAgreementCustomerNumber;
-        private TextBox textBoxAgreementTitle;
-        private TextBox textBoxCancelConfirmTitle;
-        private TextBox textBoxAgreementDescription;
-        private TextBox textBoxPaymentOcr2;
-        private System.Windows.Forms.Button buttonBillCredit;
-        private System.Windows.Forms.Button buttonBillCopyPost;
-        private System.Windows.Forms.Button buttonBillPostMove;
-        private ListView listViewTicketFiles;
-        private PageSetupDialog pageSetupDialog;
 
-        private string currentMainTicket;
-        private string currentNote;
-        private Action currentAction = Action.None;
-        public string selectedLanguage;
-        private string tempDirectory;
-        private Users2 loggedInUser = new Users2();
-        private DatabaseConnections databaseConnection2 = new DatabaseConnections();
         private Backups[] backup = new Backups[1];
-        private bool boolMessageDelete;
 
         // NoteFileOption:
         // 1 = Files in both database and file system
         // 2 = Files in file system only
         public int noteFileOption;
-        public string noteFileFolder;
 
-        private string strStandard_ErrorMessage;
 
         void DeleteSelectedTicketFiles()
         {

@@ -15,19 +15,6 @@ namespace Ekonomi
 {
     public partial class Form1 : Form
     {
-        private System.Windows.Forms.TabControl tabControlCustomerExpanded;
-        private System.Windows.Forms.ToolStripMenuItem ToolStripMenuItemStatisticsDocuments;
-        private System.Windows.Forms.TabPage tabPageCustomerOverview;
-        private System.Windows.Forms.ListView listViewCustomerOverview;
-        private System.Windows.Forms.TabPage tabPageCustomerFiles;
-        private System.Windows.Forms.ListView listViewCustomerFiles;
-        /// <summary>
-        /// Stays null until a time server answers; written from the background worker thread.
-        /// </summary>
-        ValueType nistDate;
-        public short licenseType;
-        string resourcesDirectory = "";
-        DatabaseConnections databaseConnection2 = null;
 
         #region Check Time
         /// <summary>
@@ -102,7 +89,6 @@ namespace Ekonomi
         }
         #endregion
 
-        private string strStandard_ErrorMessage;
 
         /// <summary>
         /// Adds a column, fills existing rows with a default, then optionally forbids NULL. Returns
@@ -828,6 +814,5 @@ namespace Ekonomi
             }
         }
 
-        Users2 loggedInUser;
     }
 }

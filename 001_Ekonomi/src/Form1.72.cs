@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using CommonFunctions;
 using System.Threading;
 using System.IO.Compression;
 

@@ -13,19 +13,8 @@ using System.Drawing.Printing;
 using System.ComponentModel;
 using System.Data;
 using System.IO.Compression;
-using EEm;
-using EEp;
-using EEcf;
 using System.Windows;
-using zxing;
-using zxing.common;
-using zxing.qrcode;
-using zxing.datamatrix;
-using zxing.datamatrix.encoder;
 using BarcodeLib;
-using static Ekonomi.QuickDoc;
-using static Ekonomi.TicketControl;
-using static Ekonomi.MemberControl;
 
 namespace Ekonomi
 {

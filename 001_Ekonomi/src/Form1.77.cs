@@ -398,16 +398,6 @@ namespace Ekonomi
             return tmp_text;
         }
 
-        // doubles single quotes so a value can be placed inside an SQL string literal
-        private string EscapeSqlText(string value)
-        {
-            // A null value becomes an empty literal instead of throwing.
-            if(value==null)
-            {
-                return "";
-            }
-            return value.Replace("\'", "\'\'");
-        }
 
         private void toolStripMenuItemTextDocumentMassCreate_Click(object sender, System.EventArgs e)
         {

@@ -1,6 +1,5 @@
 namespace Ekonomi
 {
-	using EEcf;
 	using System;
 	using System.Collections.Generic;
 	using System.Data;

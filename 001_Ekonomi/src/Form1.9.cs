@@ -7,14 +7,9 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Net.Mail;
 using Microsoft.Win32;
-using DateTimeExtension;
 using System.Security.Cryptography;
 using System.Runtime.ConstrainedExecution;
-using System.Web.DataVisualization.Charting;
-using com.google.zxing;
 using Ekonomi;
-using EEp;
-using EEm;
 using BarcodeLib;
 
 namespace Ekonomi

@@ -5,7 +5,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Runtime.InteropServices;
-using ekblib;
 using BarcodeLib;
 using ZXing;
 using ZXing.QrCode;
@@ -18,20 +17,8 @@ namespace Ekonomi
 {
     public partial class Form1 : Form
     {
-        public string selectedLanguage;
-        public string strDecimal;
-        public string mainDirectory;
 
-                private bool useAdvancedFileSettings; 
-                private string fileNameFileSettings;
 
-                private bool ocrUse;
-                private short ocrCustomerNumberOrder;
-                private short ocrBillNumberOrder;
-                private short ocrOrganisationNumberOrder;
-                private short maximumOcrNumber;
-                private short minimumOcrNumber;
-                private string fillOcrNumber;
 
         /// <summary>
         /// True only when the file opens and its first length-prefixed string is exactly "Users".

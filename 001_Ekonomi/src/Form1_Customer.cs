@@ -7,10 +7,6 @@ using System.Management;
 using System.Net.Mail;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using EE;
-using EEcf;
-using EEp;
-using EEm;
 using BarcodeLib;
 namespace Ekonomi
 {

@@ -5,9 +5,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-    using EEm;
-    using EEcf;
-    using EEp;
 
 public partial class Form1 : Form
 {
