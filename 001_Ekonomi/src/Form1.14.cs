@@ -344,8 +344,8 @@ namespace Ekonomi
 					// Non-admins may reassign only a customer assigned to themselves, and only if
 					// they hold the save-changes right. The user names are compared
 					// case-insensitively, with the resolved name also trimmed. A
-					// CustomerSaveChanges value of '\0' means the right is absent.
-					if (GetUserNameFromOurReferenceName(comboBoxCustomerAssignedReference.Text).Trim().ToLower() == loggedInUser.UserName.ToLower() && loggedInUser.CustomerSaveChanges != '\0')
+					// CustomerSaveChanges value of None means the right is absent.
+					if (GetUserNameFromOurReferenceName(comboBoxCustomerAssignedReference.Text).Trim().ToLower() == loggedInUser.UserName.ToLower() && loggedInUser.CustomerSaveChanges != UserAccess.None)
 					{
 						comboBoxCustomerAssignedReference.Enabled = true;
 					}
@@ -460,7 +460,7 @@ namespace Ekonomi
 			comboBoxOfferOrganisationNumber.Items.Clear();
 			comboBoxOfferCustomerName.Items.Clear();
 			BillForm.comboBoxCustomerBill.Items.Clear();
-			if (loggedInUser.CustomerRead != '\0')
+			if (loggedInUser.CustomerRead != UserAccess.None)
 			{
 				// The leading blank item lets the user clear a selection. When
 				// fillCustomerComboBoxes is false, the blank item is the only entry.

@@ -154,7 +154,7 @@ namespace Ekonomi
 		void LoadSelectedTemplateService(string sqlString)
 		{
 			//Make sure the user has the right to load transactions
-			if(loggedInUser.TemplateRead != Users2.FullAccessOrNo.No)
+			if(loggedInUser.TemplateRead != UserAccess.None)
 			{
 				//Enable buttonTemplateServiceDelete since the TemplateService will be selected
 				buttonTemplateServiceDelete.Enabled = true;

@@ -900,9 +900,9 @@ namespace Ekonomi
 
         private void buttonCustomerSaveNew_EnabledChanged(object sender, EventArgs e)
         {
-            // Convert.ToByte(false) is 0, so a user without this permission cannot have the button
+            // UserAccess.None is 0, so a user without this permission cannot have the button
             // enabled; any attempt to enable it is undone here.
-            if(loggedInUser.CustomerSaveNew == Convert.ToByte(false))
+            if(loggedInUser.CustomerSaveNew == UserAccess.None)
             {
                 buttonCustomerSaveNew.Enabled = false;
             }
@@ -912,7 +912,7 @@ namespace Ekonomi
         {
             // The same permission rule applies to saving changes: a zero flag forces the button
             // off again.
-            if (loggedInUser.CustomerSaveChanges == Convert.ToByte(false))
+            if (loggedInUser.CustomerSaveChanges == UserAccess.None)
             {
                 buttonCustomerSaveChanges.Enabled = false;
             }

@@ -97,9 +97,9 @@ namespace Ekonomi
                     if (separateOrderNumber == false)
                     {
                         // Get the latest OrderNumber
-                        long orderMaxNumber = Convert.ToInt64(GetLatestValue("OrderAgreement", "OrderNumber", "OrderAgreementID"));
-                        long offerMaxNumber = Convert.ToInt64(GetLatestValue("OrderService", "OrderNumber", "OrderServiceID"));
-                        long feeMaxNumber = Convert.ToInt64(GetLatestValue("OrderFee", "OrderNumber", "OrderFeeID"));
+                        long orderMaxNumber = Convert.ToInt64(GetLatestValue("OrderAgreement", "OrderNumber", "OrderAgreementID", false));
+                        long offerMaxNumber = Convert.ToInt64(GetLatestValue("OrderService", "OrderNumber", "OrderServiceID", false));
+                        long feeMaxNumber = Convert.ToInt64(GetLatestValue("OrderFee", "OrderNumber", "OrderFeeID", false));
 
                         // Initialise orderNumber with the highest value
                         orderNumber = orderMaxNumber;
@@ -125,7 +125,7 @@ namespace Ekonomi
                     else
                     {
                         // Get the latest OrderNumber
-                        orderNumber = Convert.ToInt64(GetLatestValue("OrderAgreement", "OrderNumber", "OrderAgreementID"));
+                        orderNumber = Convert.ToInt64(GetLatestValue("OrderAgreement", "OrderNumber", "OrderAgreementID", false));
 
                         // Add the increament
                         orderNumber = orderNumber + increamentAgreementNumber;

@@ -63,7 +63,7 @@ namespace Ekonomi
 		{
 			// Importing is only offered to users whose payment save setting allows saving new
 			// payments.
-			if (this.loggedInUser.PaymentSaveNew != Form1.CalculationSaveType.Never)
+			if (this.loggedInUser.PaymentSaveNew != UserAccess.None)
 			{
 				string text = this.OpenOcrFileFromFileDialog();
 				if (!string.IsNullOrEmpty(text))

@@ -36,7 +36,7 @@ namespace Ekonomi
 
             // A user whose ticket read permission is Deny gets no load at all and sees no message;
             // the form keeps whatever it showed before.
-            if (loggedInUser.TicketRead != Form1.RowPermission.Deny)
+            if (loggedInUser.TicketRead != UserAccess.None)
             {
                 NoteClear();
                 buttonMainTicketSaveNew.Enabled = false;

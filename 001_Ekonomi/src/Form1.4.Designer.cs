@@ -9,7 +9,7 @@ namespace Ekonomi
 
         private void buttonTemplateAgreementSaveChanges_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.TemplateSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.TemplateSaveChanges == UserAccess.None)
             {
                 buttonTemplateAgreementSaveChanges.Enabled = false;
             }
@@ -17,7 +17,7 @@ namespace Ekonomi
 
         private void buttonTemplateAgreementDelete_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.TemplateDelete == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.TemplateDelete == UserAccess.None)
             {
                 buttonTemplateAgreementDelete.Enabled = false;
             }
@@ -25,7 +25,7 @@ namespace Ekonomi
 
         private void buttonTemplateFeeSaveNew_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.TemplateSaveNew == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.TemplateSaveNew == UserAccess.None)
             {
                 buttonTemplateFeeSaveNew.Enabled = false;
             }
@@ -33,7 +33,7 @@ namespace Ekonomi
 
         private void buttonTemplateFeeSaveChanges_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.TemplateSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.TemplateSaveChanges == UserAccess.None)
             {
                 buttonTemplateFeeSaveChanges.Enabled = false;
             }
@@ -41,7 +41,7 @@ namespace Ekonomi
 
         private void buttonTemplateFeeDelete_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.TemplateDelete == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.TemplateDelete == UserAccess.None)
             {
                 buttonTemplateFeeDelete.Enabled = false;
             }
@@ -49,7 +49,7 @@ namespace Ekonomi
 
         private void buttonOrderServiceAdd_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.OrderSaveNew == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.OrderSaveNew == UserAccess.None)
             {
                 buttonOrderServiceAdd.Enabled = false;
             }
@@ -57,7 +57,7 @@ namespace Ekonomi
 
         private void buttonOrderServiceChange_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.OrderSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.OrderSaveChanges == UserAccess.None)
             {
                 buttonOrderServiceChange.Enabled = false;
             }
@@ -65,7 +65,7 @@ namespace Ekonomi
 
         private void buttonOrderServiceDelete_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.OrderDelete == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.OrderDelete == UserAccess.None)
             {
                 buttonOrderServiceDelete.Enabled = false;
             }
@@ -73,7 +73,7 @@ namespace Ekonomi
 
         private void buttonOrderAgreementAdd_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.OrderSaveNew == Users2.enumYtoM.enumYtoM_NO
+            if (loggedInUser.OrderSaveNew == UserAccess.None
                 || (licenseType != 33 && licenseType != 55))
             {
                 buttonOrderAgreementAdd.Enabled = false;
@@ -82,7 +82,7 @@ namespace Ekonomi
 
         private void buttonOrderAgreementSaveChange_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.OrderSaveChanges == Users2.enumYtoM.enumYtoM_NO
+            if (loggedInUser.OrderSaveChanges == UserAccess.None
                 || (licenseType != 33 && licenseType != 55))
             {
                 buttonOrderAgreementSaveChange.Enabled = false;
@@ -91,7 +91,7 @@ namespace Ekonomi
 
         private void buttonOrderAgreementDelete_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.OrderDelete == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.OrderDelete == UserAccess.None)
             {
                 buttonOrderAgreementDelete.Enabled = false;
             }
@@ -99,7 +99,7 @@ namespace Ekonomi
 
         private void buttonOrderFeeSaveNew_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.OrderSaveNew == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.OrderSaveNew == UserAccess.None)
             {
                 buttonOrderFeeSaveNew.Enabled = false;
             }
@@ -107,7 +107,7 @@ namespace Ekonomi
 
         private void buttonOrderFeeSaveChanges_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.OrderSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.OrderSaveChanges == UserAccess.None)
             {
                 buttonOrderFeeSaveChanges.Enabled = false;
             }
@@ -115,7 +115,7 @@ namespace Ekonomi
 
         private void buttonOrderFeeDelete_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.OrderDelete == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.OrderDelete == UserAccess.None)
             {
                 buttonOrderFeeDelete.Enabled = false;
             }
@@ -123,7 +123,7 @@ namespace Ekonomi
 
         private void buttonBillSaveChanges_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.BillSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.BillSaveChanges == UserAccess.None)
             {
                 buttonBillSaveChanges.Enabled = false;
             }
@@ -131,7 +131,7 @@ namespace Ekonomi
 
         private void buttonBillDelete_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.BillDelete == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.BillDelete == UserAccess.None)
             {
                 buttonBillDelete.Enabled = false;
             }
@@ -139,7 +139,7 @@ namespace Ekonomi
 
         private void buttonBillDivide_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.BillSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.BillSaveChanges == UserAccess.None)
             {
                 buttonBillDivide.Enabled = false;
             }
@@ -147,7 +147,7 @@ namespace Ekonomi
 
         private void buttonBillMerge_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.BillSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.BillSaveChanges == UserAccess.None)
             {
                 buttonBillMerge.Enabled = false;
             }
@@ -155,7 +155,7 @@ namespace Ekonomi
 
         private void buttonBillRemindSaveChanges_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.BillSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.BillSaveChanges == UserAccess.None)
             {
                 buttonBillRemindSaveChanges.Enabled = false;
             }
@@ -163,7 +163,7 @@ namespace Ekonomi
 
         private void buttonBillRemindDelete_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.BillDelete == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.BillDelete == UserAccess.None)
             {
                 buttonBillRemindDelete.Enabled = false;
             }
@@ -171,7 +171,7 @@ namespace Ekonomi
 
         private void buttonPaymentSaveNew_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.PaymentSaveNew == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.PaymentSaveNew == UserAccess.None)
             {
                 buttonPaymentSaveNew.Enabled = false;
             }
@@ -179,7 +179,7 @@ namespace Ekonomi
 
         private void buttonPaymentSaveChanges_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.PaymentSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.PaymentSaveChanges == UserAccess.None)
             {
                 buttonPaymentSaveChanges.Enabled = false;
             }
@@ -187,7 +187,7 @@ namespace Ekonomi
 
         private void buttonPaymentDelete_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.PaymentDelete == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.PaymentDelete == UserAccess.None)
             {
                 buttonPaymentDelete.Enabled = false;
             }
@@ -195,7 +195,7 @@ namespace Ekonomi
 
         private void buttonMainTicketSaveNew_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.TicketSaveNew == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.TicketSaveNew == UserAccess.None)
             {
                 buttonMainTicketSaveNew.Enabled = false;
             }
@@ -203,7 +203,7 @@ namespace Ekonomi
 
         private void buttonMainTicketSaveChanges_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.TicketSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.TicketSaveChanges == UserAccess.None)
             {
                 buttonMainTicketSaveChanges.Enabled = false;
             }
@@ -211,7 +211,7 @@ namespace Ekonomi
 
         private void buttonMainTicketDelete_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.TicketDelete == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.TicketDelete == UserAccess.None)
             {
                 buttonMainTicketDelete.Enabled = false;
             }
@@ -219,7 +219,7 @@ namespace Ekonomi
 
         private void buttonTicketNoteSaveNew_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.TicketSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.TicketSaveChanges == UserAccess.None)
             {
                 buttonTicketNoteSaveNew.Enabled = false;
             }
@@ -227,7 +227,7 @@ namespace Ekonomi
 
         private void buttonTicketNoteSaveChanges_EnabledChanged(object sender, System.EventArgs e)
         {
-            if ((Users2.enumYtoM)loggedInUser.TicketSaveChanges == Users2.enumYtoM.enumYtoM_NO)
+            if (loggedInUser.TicketSaveChanges == UserAccess.None)
             {
                 buttonTicketNoteSaveChanges.Enabled = false;
             }

@@ -1093,7 +1093,7 @@ namespace Ekonomi
         {
             // Re-disables the button whenever something enables it, as long as the user lacks the
             // right. The same rule applies to the other template buttons below.
-            if (loggedInUser.TemplateSaveNew == LoggedInUser.IntBool.False)
+            if (loggedInUser.TemplateSaveNew == UserAccess.None)
             {
                 buttonTemplateServiceSaveNew.Enabled = false;
             }
@@ -1101,7 +1101,7 @@ namespace Ekonomi
 
         private void buttonTemplateServiceSaveChanges_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.TemplateSaveChanges == LoggedInUser.IntBool.False)
+            if (loggedInUser.TemplateSaveChanges == UserAccess.None)
             {
                 buttonTemplateServiceSaveChanges.Enabled = false;
             }
@@ -1109,7 +1109,7 @@ namespace Ekonomi
 
         private void buttonTemplateServiceDelete_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.TemplateDelete == LoggedInUser.IntBool.False)
+            if (loggedInUser.TemplateDelete == UserAccess.None)
             {
                 buttonTemplateServiceDelete.Enabled = false;
             }
@@ -1117,7 +1117,7 @@ namespace Ekonomi
 
         private void buttonTemplateAgreementSaveNew_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.TemplateSaveNew == LoggedInUser.IntBool.False)
+            if (loggedInUser.TemplateSaveNew == UserAccess.None)
             {
                 buttonTemplateAgreementSaveNew.Enabled = false;
             }

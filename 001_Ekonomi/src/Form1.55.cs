@@ -553,7 +553,7 @@ namespace Ekonomi
 
 		private void LoadSelectedAgreement(string sqlString)
 		{
-			if (loggedInUser.DocumentRead != UserRights.None) {
+			if (loggedInUser.DocumentRead != UserAccess.None) {
 				SqlConnection sqlConnection = new SqlConnection();
 				sqlConnection = ConnectToDatabase(databaseConnection2);
 				try {

@@ -272,7 +272,7 @@ namespace Ekonomi
         // This builds an extra WHERE fragment that starts with " AND ". Both ends of the range are
         // inclusive. When the date box is unchecked the fragment stays empty and the list is not
         // filtered by date.
-        str = str + " AND DocumentAgreement.Date >= '" + this.ConvertToSqlDate((ValueType) dateTime) + "' AND DocumentAgreement.Date <= '" + this.ConvertToSqlDate((ValueType) sqlvalue) + "'";
+        str = str + " AND DocumentAgreement.Date >= '" + this.ConvertToSqlDate(dateTime) + "' AND DocumentAgreement.Date <= '" + this.ConvertToSqlDate(sqlvalue) + "'";
       }
       this.AgreementListUpdate(str);
     }

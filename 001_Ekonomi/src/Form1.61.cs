@@ -25,7 +25,7 @@ namespace Ekonomi
         {
             // A bill credit button only needs read access to the bill. Any level above NoAccess
             // leaves it enabled.
-            if (loggedInUser.BillRead == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.BillRead == Ekonomi.Form1.UserAccess.None)
             {
                 buttonCreditBill.Enabled = false;
             }
@@ -33,7 +33,7 @@ namespace Ekonomi
 
         private void buttonCreditBillComment_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.BillSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.BillSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonCreditBillComment.Enabled = false;
             }
@@ -41,7 +41,7 @@ namespace Ekonomi
 
         private void buttonCreditBillNote_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.BillSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.BillSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonCreditBillNote.Enabled = false;
             }
@@ -49,7 +49,7 @@ namespace Ekonomi
 
         private void buttonCreditBillSaveChanges_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.BillSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.BillSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonCreditBillSaveChanges.Enabled = false;
             }
@@ -57,7 +57,7 @@ namespace Ekonomi
 
         private void buttonCreditBillDelete_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.BillDelete == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.BillDelete == Ekonomi.Form1.UserAccess.None)
             {
                 buttonCreditBillDelete.Enabled = false;
             }
@@ -65,7 +65,7 @@ namespace Ekonomi
 
         private void buttonDocumentComment_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonDocumentComment.Enabled = false;
             }
@@ -73,7 +73,7 @@ namespace Ekonomi
 
         private void buttonDocumentNote_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonDocumentNote.Enabled = false;
             }
@@ -81,7 +81,7 @@ namespace Ekonomi
 
         private void buttonDocumentSaveNew_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveNew == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveNew == Ekonomi.Form1.UserAccess.None)
             {
                 buttonDocumentSaveNew.Enabled = false;
             }
@@ -89,7 +89,7 @@ namespace Ekonomi
 
         private void buttonDocumentSaveChanges_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonDocumentSaveChanges.Enabled = false;
             }
@@ -97,7 +97,7 @@ namespace Ekonomi
 
         private void buttonDocumentDelete_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentDelete == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentDelete == Ekonomi.Form1.UserAccess.None)
             {
                 buttonDocumentDelete.Enabled = false;
             }
@@ -115,7 +115,7 @@ namespace Ekonomi
 
         private void buttonAgreementComment_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonAgreementComment.Enabled = false;
             }
@@ -123,7 +123,7 @@ namespace Ekonomi
 
         private void buttonAgreementNote_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonAgreementNote.Enabled = false;
             }
@@ -131,7 +131,7 @@ namespace Ekonomi
 
         private void buttonAgreementSaveNew_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveNew == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveNew == Ekonomi.Form1.UserAccess.None)
             {
                 buttonAgreementSaveNew.Enabled = false;
             }
@@ -139,7 +139,7 @@ namespace Ekonomi
 
         private void buttonAgreementSaveChanges_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonAgreementSaveChanges.Enabled = false;
             }
@@ -147,7 +147,7 @@ namespace Ekonomi
 
         private void buttonAgreementDelete_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentDelete == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentDelete == Ekonomi.Form1.UserAccess.None)
             {
                 buttonAgreementDelete.Enabled = false;
             }
@@ -165,7 +165,7 @@ namespace Ekonomi
 
         private void buttonCancelConfirmComment_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonCancelConfirmComment.Enabled = false;
             }
@@ -173,7 +173,7 @@ namespace Ekonomi
 
         private void buttonCancelConfirmNote_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonCancelConfirmNote.Enabled = false;
             }
@@ -181,7 +181,7 @@ namespace Ekonomi
 
         private void buttonCancelConfirmSaveNew_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveNew == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveNew == Ekonomi.Form1.UserAccess.None)
             {
                 buttonCancelConfirmSaveNew.Enabled = false;
             }
@@ -189,7 +189,7 @@ namespace Ekonomi
 
         private void buttonCancelConfirmSaveChanges_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonCancelConfirmSaveChanges.Enabled = false;
             }
@@ -197,7 +197,7 @@ namespace Ekonomi
 
         private void buttonCancelConfirmDelete_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.DocumentDelete == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.DocumentDelete == Ekonomi.Form1.UserAccess.None)
             {
                 buttonCancelConfirmDelete.Enabled = false;
             }
@@ -205,7 +205,7 @@ namespace Ekonomi
 
         private void buttonPaymentComment_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.PaymentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.PaymentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonPaymentComment.Enabled = false;
             }
@@ -213,7 +213,7 @@ namespace Ekonomi
 
         private void buttonPaymentNote_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.PaymentSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.PaymentSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonPaymentNote.Enabled = false;
             }
@@ -221,7 +221,7 @@ namespace Ekonomi
 
         private void buttonOrderServiceNote_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.OrderSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.OrderSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonOrderServiceNote.Enabled = false;
             }
@@ -229,7 +229,7 @@ namespace Ekonomi
 
         private void buttonOrderAgreementNote_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.OrderSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.OrderSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonOrderAgreementNote.Enabled = false;
             }
@@ -237,7 +237,7 @@ namespace Ekonomi
 
         private void buttonOrderFeeNote_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.OrderSaveChanges == Ekonomi.Form1.UserAccess.NoAccess)
+            if (loggedInUser.OrderSaveChanges == Ekonomi.Form1.UserAccess.None)
             {
                 buttonOrderFeeNote.Enabled = false;
             }

@@ -390,7 +390,7 @@ namespace Ekonomi
         /// </summary>
         private void buttonBillCredit_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.BillSaveNew == UserAccess.Off)
+            if (loggedInUser.BillSaveNew == UserAccess.None)
                 buttonBillCredit.Enabled = false;
         }
 

@@ -63,7 +63,7 @@ namespace Ekonomi
                         if (customerTableColumn.NeverVisible == false && customerTableColumn.HeaderText != "")
                         {
                             customerTableColumn = this.customerTableColumn[j];
-                            if (customerTableColumn.Type != CustomerTableTypes.None)
+                            if (customerTableColumn.Type != ColumnType.None)
                             {
                                 CustomerListSettingsAddItem(customerTableColumn);
 

@@ -762,6 +762,104 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// One payment read from an OCR payment file (fixed-width or XML). Texts start empty,
+        /// codes and the amount at 0 and the date at now; Copy copies every field.
+        /// </summary>
+        private class Payments
+        {
+            public string BillID;
+            public string OCR;
+            public string Reference;
+            public string Text;
+            public double Amount;
+            public string Currency;
+            public DateTime Date;
+            public string FromAccount;
+            public string FromBIC;
+            public string ToAccount;
+            public string ToBGAccount;
+            public string BIC;
+            public string BGCnumber;
+            public string Name1;
+            public string Name2;
+            public string Address;
+            public string ZipCode;
+            public string City;
+            public string Country;
+            public string OrganisationNumber;
+            public short PaymentCode;
+            public short Avi;
+            public short Avdragskod;
+            public string FamilyCode;
+            public string SubFamilyCode;
+            public string ProprietaryCode;
+            public string Issuer;
+
+            public Payments()
+            {
+                string text = "";
+                BillID = text;
+                OCR = text;
+                Reference = text;
+                Text = text;
+                Amount = 0.0;
+                Currency = text;
+                Date = DateTime.Now;
+                FromAccount = text;
+                FromBIC = text;
+                ToAccount = text;
+                ToBGAccount = text;
+                BIC = text;
+                BGCnumber = text;
+                Name1 = text;
+                Name2 = text;
+                Address = text;
+                ZipCode = text;
+                City = text;
+                Country = text;
+                OrganisationNumber = text;
+                PaymentCode = 0;
+                Avi = 0;
+                Avdragskod = 0;
+                FamilyCode = text;
+                SubFamilyCode = text;
+                ProprietaryCode = text;
+                Issuer = text;
+            }
+
+            public void Copy(Payments copy)
+            {
+                BillID = copy.BillID;
+                OCR = copy.OCR;
+                Reference = copy.Reference;
+                Text = copy.Text;
+                Amount = copy.Amount;
+                Currency = copy.Currency;
+                Date = copy.Date;
+                FromAccount = copy.FromAccount;
+                FromBIC = copy.FromBIC;
+                ToAccount = copy.ToAccount;
+                ToBGAccount = copy.ToBGAccount;
+                BIC = copy.BIC;
+                BGCnumber = copy.BGCnumber;
+                Name1 = copy.Name1;
+                Name2 = copy.Name2;
+                Address = copy.Address;
+                ZipCode = copy.ZipCode;
+                City = copy.City;
+                Country = copy.Country;
+                OrganisationNumber = copy.OrganisationNumber;
+                PaymentCode = copy.PaymentCode;
+                Avi = copy.Avi;
+                Avdragskod = copy.Avdragskod;
+                FamilyCode = copy.FamilyCode;
+                SubFamilyCode = copy.SubFamilyCode;
+                ProprietaryCode = copy.ProprietaryCode;
+                Issuer = copy.Issuer;
+            }
+        }
+
+        /// <summary>
         /// Machine values are kept as strings, even the counts and memory size, so each one is
         /// stored as read without parsing. This class has no Copy method, unlike the editable
         /// records above.

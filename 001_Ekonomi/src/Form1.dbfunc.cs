@@ -263,7 +263,7 @@ namespace Ekonomi
             textBoxPaymentReference.Text = "";
             // The amount is set to a formatted zero. Its TextChanged handler then disables Save
             // New, because a zero amount cannot be saved.
-            textBoxPaymentAmount.Text = ConvertToPrice("", "0");
+            textBoxPaymentAmount.Text = ConvertToPrice("", "0", false, false);
             DateTime tempDateTime = DateTime.Now;
             dateTimePickerPaymentDate.Value = tempDateTime;
             textBoxPaymentFromAccount.Text = "";
@@ -398,7 +398,7 @@ namespace Ekonomi
                     {
                         // Finalised is parsed from its text form and must read "True" or "False".
                         // A NULL value gives an empty string, which throws FormatException.
-                        PaymentAddItem(tempSqlReader["PaymentID"].ToString(), tempSqlReader["PaymentDate"].ToString(), tempSqlReader["BillNumber"].ToString(), tempSqlReader["OCR"].ToString(), tempSqlReader["Reference"].ToString(), ConvertToPrice(tempSqlReader["Currency"].ToString(), tempSqlReader["Amount"].ToString()), Convert.ToBoolean(tempSqlReader["Finalised"].ToString()));
+                        PaymentAddItem(tempSqlReader["PaymentID"].ToString(), tempSqlReader["PaymentDate"].ToString(), tempSqlReader["BillNumber"].ToString(), tempSqlReader["OCR"].ToString(), tempSqlReader["Reference"].ToString(), ConvertToPrice(tempSqlReader["Currency"].ToString(), tempSqlReader["Amount"].ToString(), false, false), Convert.ToBoolean(tempSqlReader["Finalised"].ToString()));
                     }
                 }
             }
@@ -443,7 +443,7 @@ namespace Ekonomi
                             strEmpty = "";
                             // A payment without a bill has no bill number or OCR, so those columns
                             // are left blank.
-                            PaymentAddItem(tempSqlReader["PaymentID"].ToString(), tempSqlReader["PaymentDate"].ToString(), strEmpty, strEmpty, tempSqlReader["Reference"].ToString(), ConvertToPrice(tempSqlReader["Currency"].ToString(), tempSqlReader["Amount"].ToString()), Convert.ToBoolean(tempSqlReader["Finalised"].ToString()));
+                            PaymentAddItem(tempSqlReader["PaymentID"].ToString(), tempSqlReader["PaymentDate"].ToString(), strEmpty, strEmpty, tempSqlReader["Reference"].ToString(), ConvertToPrice(tempSqlReader["Currency"].ToString(), tempSqlReader["Amount"].ToString(), false, false), Convert.ToBoolean(tempSqlReader["Finalised"].ToString()));
                         }
                     }
                 }

@@ -297,7 +297,7 @@ namespace Ekonomi
         private void LoadSelectedCustomer(string sqlString, bool includeInactivated)
         {
             bool messageActiveBool = true;
-            if (loggedInUser.CustomerRead == true)
+            if (loggedInUser.CustomerRead != UserAccess.None)
             {
                 ProcessStart();
                 SqlConnection databaseConnection = new SqlConnection();

@@ -294,6 +294,7 @@ namespace Ekonomi
             {
             bool boolDeleteItemOrders = true;
             int i;
+            string historyID;
             SqlConnection sqlConnection1 = new SqlConnection();
             SqlConnection sqlConnection = ConnectToDatabase(databaseConnection2);
             string strTermID, strTermDeliveryID, strMessage, message;
@@ -382,39 +383,39 @@ namespace Ekonomi
                         // HistoryAdd returns the key that ties the field entries below to one
                         // change event. A field is recorded only when its control shows
                         // colorChangedText, meaning the user edited it since loading.
-                        i = HistoryAdd(dateChanged, "Offer", currentOffer);
+                        historyID = HistoryAdd(dateChanged, "Offer", currentOffer);
                         if (comboBoxOfferYourReference.ForeColor == colorChangedText)
-                            HistoryAddNvarchar(i, dateChanged, "Offer", currentOffer, "YourReference", comboBoxOfferYourReference.Text);
+                            HistoryAddNvarchar(historyID, dateChanged, "Offer", currentOffer, "YourReference", comboBoxOfferYourReference.Text);
                         if (labelOfferDate.ForeColor == colorChangedText)
                             {
                             DateTime dateTransaction;
                             dateTransaction = dateTimePickerOfferDate.Value;
-                            HistoryAddDate(i, dateChanged, "Offer", currentOffer, "Date", dateTransaction);
+                            HistoryAddDate(historyID, dateChanged, "Offer", currentOffer, "Date", dateTransaction);
                             }
                         if (labelOfferDueDate.ForeColor == colorChangedText)
                             {
                             DateTime dateDue;
                             dateDue = dateTimePickerOfferDueDate.Value;
-                            HistoryAddDate(i, dateChanged, "Offer", currentOffer, "DueDate", dateDue);
+                            HistoryAddDate(historyID, dateChanged, "Offer", currentOffer, "DueDate", dateDue);
                             }
                         if (labelOfferDeliveryDate.ForeColor == colorChangedText)
                             {
                             DateTime dateDelivery;
                             dateDelivery = dateTimePickerOfferDeliveryDate.Value;
-                            HistoryAddDate(i, dateChanged, "Offer", currentOffer, "DeliveryDate", dateDelivery);
+                            HistoryAddDate(historyID, dateChanged, "Offer", currentOffer, "DeliveryDate", dateDelivery);
                             }
                         if (comboBoxOfferDelivery.ForeColor == colorChangedText)
-                            HistoryAddNvarchar(i, dateChanged, "Offer", currentOffer, "DeliveryText", comboBoxOfferDelivery.Text);
+                            HistoryAddNvarchar(historyID, dateChanged, "Offer", currentOffer, "DeliveryText", comboBoxOfferDelivery.Text);
                         if (comboBoxOfferOurReference.ForeColor == colorChangedText)
-                            HistoryAddNvarchar(i, dateChanged, "Offer", currentOffer, "OurReference", comboBoxOfferOurReference.Text);
+                            HistoryAddNvarchar(historyID, dateChanged, "Offer", currentOffer, "OurReference", comboBoxOfferOurReference.Text);
                         if (textBoxOfferTitle.ForeColor == colorChangedText)
-                            HistoryAddNvarchar(i, dateChanged, "Offer", currentOffer, "Title", textBoxOfferTitle.Text);
+                            HistoryAddNvarchar(historyID, dateChanged, "Offer", currentOffer, "Title", textBoxOfferTitle.Text);
                         if (textBoxOfferText.ForeColor == colorChangedText)
-                            HistoryAddNvarchar(i, dateChanged, "Offer", currentOffer, "Text", textBoxOfferText.Text);
+                            HistoryAddNvarchar(historyID, dateChanged, "Offer", currentOffer, "Text", textBoxOfferText.Text);
                         if (checkBoxOfferFinalised.ForeColor == colorChangedText)
-                            HistoryAddBoolean(i, dateChanged, "Offer", currentOffer, "Finalised", checkBoxOfferFinalised.Checked);
+                            HistoryAddBoolean(historyID, dateChanged, "Offer", currentOffer, "Finalised", checkBoxOfferFinalised.Checked);
                         if (checkBoxOfferTerminated.ForeColor == colorChangedText)
-                            HistoryAddBoolean(i, dateChanged, "Offer", currentOffer, "Terminated", checkBoxOfferTerminated.Checked);
+                            HistoryAddBoolean(historyID, dateChanged, "Offer", currentOffer, "Terminated", checkBoxOfferTerminated.Checked);
                         // History entries are queued before the UPDATE runs. They are written by
                         // HistoryInsertSqlQuery only after the update succeeds. On an SQL error
                         // the method returns before that call.
