@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -183,12 +184,137 @@ namespace Ekonomi
             WaitFormUpdate(increment, "", false);
         }
 
+/// <summary>
+        /// Shows the dialog for roughly milliseconds plus the update pauses. 500 gives 50 steps of
+        /// 5 units, each at least 10 ms plus two update sleeps.
+        /// </summary>
+        private void WaitFormPause(int milliseconds, string text)
+        {
+            int time;
+            int timeTemp = milliseconds / 10;
+
+            WaitFormShow();
+            WaitFormUpdate(1, text);
+            if (0 < timeTemp)
+            {
+                time = timeTemp;
+                do
+                {
+                    WaitFormUpdate(5, "");
+
+                    System.Threading.Thread.Sleep(10);
+                    time--;
+                } while (time > 0);
+            }
+            WaitFormHide();
+        }
+
         private void WaitFormTopMost(bool topMost)
         {
             WaitForm.TopMost = topMost;
         }
 
         #endregion Wait form
+
+        #region Connection attempts
+
+        /// <summary>
+        /// Pauses longer for each failed attempt: 0.5 s, then 2 s for 1-2 and 4 s for 3-4. From 5
+        /// on it pauses 5 s and shows an error box titled with the attempt number. critical is not
+        /// used.
+        /// </summary>
+        private void SqlConnectionError(SqlException exception, short attempt, bool critical)
+        {
+            if (attempt == 0)
+            {
+                short temp = 0;
+                WaitFormPause(500, temp + ": Provar att ansluta till databasen...");
+            }
+            else if (attempt == 1 || attempt == 2)
+            {
+                short temp = attempt;
+                WaitFormPause(2000, temp + ": Provar att ansluta till databasen...");
+            }
+            else if (attempt == 3 || attempt == 4)
+            {
+                short temp = attempt;
+                WaitFormPause(4000, temp + ": Provar att ansluta till databasen...");
+            }
+            else
+            {
+                // A negative attempt reaches this branch with an empty message, so the box is
+                // shown blank.
+                string messageString = "";
+
+                if (attempt > 4)
+                {
+                    short temp2 = attempt;
+
+                    WaitFormPause(5000, temp2 + ": Provar att ansluta till databasen...");
+
+                    string dataBaseErrorString;
+                    dataBaseErrorString = exception.Message;
+
+                    string textString;
+
+                    // SQL Server error 4064 means the login's default database could not be
+                    // opened.
+                    if (exception.Number == 4064)
+                    {
+                        int temp3;
+                        temp3 = exception.Number;
+                        textString = "Kunde inte ansluta till databasen. Detta beror antagligen på att databasen används av ett annat program. " + temp3;
+                    }
+                    else
+                    {
+                        int temp3;
+                        temp3 = exception.Number;
+                        textString = "Kunde inte ansluta till databasen." + temp3;
+                    }
+
+                    messageString = textString + "\n\r\n\rSQL felmeddelande:\n\r\"" + dataBaseErrorString + "\"";
+                }
+
+                int dataBaseErrorNumberInteger = attempt;
+
+                MessageBox.Show(messageString, dataBaseErrorNumberInteger.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+
+            }
+        }
+
+        /// <summary>
+        /// Retries Open until it succeeds or connectionAttempt reaches maxConnectionAttempt. The
+        /// counter is a field and is reset only on success, so after a run that gives up, later
+        /// calls return false at once without trying.
+        /// </summary>
+        private bool TryToConnect(SqlConnection connection, bool critical)
+        {
+            while (connectionAttempt < maxConnectionAttempt)
+            {
+                try
+                {
+                    connection.Open();
+                    connectionAttempt = 0;
+                    return true;
+                }
+                catch (SqlException exception)
+                {
+                    connectionAttempt = (short)(connectionAttempt + 1);
+                    try
+                    {
+                        connection.Close();
+                    }
+                    catch (SqlException)
+                    {
+                    }
+                    SqlConnectionError(exception, connectionAttempt, critical);
+                }
+            }
+
+            return false;
+        }
+
+        #endregion Connection attempts
 
         #region Conversions
 
@@ -422,6 +548,313 @@ namespace Ekonomi
         }
 
         #endregion Settings file
+
+        #region Encrypted values in files
+
+        // The encoding of the program's own files (users, connections, server and licence
+        // files), the same as EkonomiReg writes them.
+
+        private string EnCryptString(string word) {
+            return EnCryptString(word, 4, 0, 2);
+        }
+
+        private string EnCryptString(string word, short initialDiluteLength, short randomKey, short betweenDiluteLength) {
+            string cryptWord;
+            int diluteNumber;
+            short multiTo;
+            int x;
+            int wordLength = word.Length;
+            multiTo = 99;
+            cryptWord = "";
+            int numberOfDilutes = initialDiluteLength;
+            if (0 < numberOfDilutes) {
+                uint x5;
+                x5 = (uint)numberOfDilutes;
+
+                do {
+                    char r1 = (char)randNum.Next(34, 534);
+                    cryptWord = cryptWord + r1.ToString();
+                    x5 = x5 - 1;
+                }
+                while (x5 > 0);
+            }
+
+            diluteNumber = randNum.Next(250, 350);
+            char charValue = (char)diluteNumber;
+            cryptWord = cryptWord + charValue.ToString();
+            int x1 = randomKey + diluteNumber - 249;
+
+            if (x1 > 101) {
+                x1 = x1 - 100;
+            }
+
+            x = 0;
+            if (x < wordLength) {
+                int y = betweenDiluteLength;
+
+                do {
+                    char charValue2 = (char)(multiTo + (x1 + word[x]));
+                    cryptWord = cryptWord + charValue2.ToString();
+
+                    if (y > 0) {
+                        uint x4;
+                        x4 = (uint)y;
+                        do {
+                            char charValue3 = (char)randNum.Next(34, 534);
+                            cryptWord = cryptWord + charValue3.ToString();
+                            x4 = x4 - 1;
+                        }
+                        while (x4 > 0);
+                    }
+                    multiTo = (short)(multiTo + 2);
+                    if (multiTo > 150) {
+                        multiTo = 99;
+                    }
+                    x = x + 1;
+                }
+                while (x < wordLength);
+
+            }
+
+            return @cryptWord;
+
+        }
+
+        private string DeCryptString(string word) {
+            return DeCryptString(word, 4, 0, 2);
+        }
+
+        private string DeCryptString(string word, short initialDiluteLength, short randomKey, short betweenDiluteLength) {
+            string cryptWord;
+            short multiTo = 99;
+            int diluteNumber, dilutedLength;
+            if (word.Length > initialDiluteLength) {
+                cryptWord = "";
+                int words, x9;
+
+                word = word.Substring(initialDiluteLength);
+                char s1 = word[0];
+                word = word.Substring(1);
+
+                diluteNumber = randomKey + s1 - 249;
+                if (diluteNumber > 101) {
+                    diluteNumber = diluteNumber - 100;
+                }
+
+                dilutedLength = betweenDiluteLength + 1;
+
+                words = (word.Length / dilutedLength);
+                if (words > 0) {
+                    x9 = words;
+
+                    do {
+                        char s9 = (char)(word[0] - multiTo - diluteNumber);
+                        cryptWord = cryptWord + s9.ToString();
+                        word = word.Substring(dilutedLength);
+                        multiTo = (short)(multiTo + 2);
+                        if (multiTo > 150) {
+                            multiTo = 99;
+                        }
+                        x9 = x9 - 1;
+                    }
+                    while (x9 > 0);
+                }
+
+                return cryptWord;
+
+            }
+
+            return "?";
+
+        }
+
+        //_____
+
+        private string EnCryptBool(bool boolvalue) {
+            string w;
+            uint x;
+            int r;
+            bool trueValue = true;
+            int value = boolvalue == trueValue ? 1 : 0;
+            w = "";
+            x = 2;
+
+            do {
+                char s1 = (char)randNum.Next(34, 534);
+                w = w + s1.ToString();
+                x = x - 1;
+            }
+            while (x > 0);
+
+            r = randNum.Next(180, 430);
+            char s9 = (char)(r);
+            w = w + s9.ToString();
+
+            char s8 = (char)(value + r + 90);
+            w = w + s8.ToString();
+
+            char s3 = (char)randNum.Next(34, 534);
+            w = w + s3.ToString();
+
+            return w;
+        }
+
+        private bool DeCryptBool(string encryptedText) {
+            encryptedText = encryptedText.Substring(2);
+            int r = encryptedText[0];
+            encryptedText = encryptedText.Substring(1);
+            return encryptedText[0] - r - 90 == 1;
+        }
+
+        #endregion Encrypted values in files
+
+        #region Current user and connection
+
+        /// <summary>
+        /// Reads the user name and password from UI.tmp in tempDirectory, in the same order they
+        /// were written. A missing file returns false at once. Any other failure, such as the file
+        /// being locked, is retried up to 5 times with 500 ms between attempts. After that the
+        /// failure is logged and false is returned.
+        /// </summary>
+        private Boolean LoadCurrentUser()
+        {
+            // ProcessStart is called once, before the loop. The finally block below calls
+            // ProcessStop on every pass, including the pass that returns.
+            ProcessStart();
+            int i = 0;
+            int j = 5;
+            while (i < j)
+            {
+                FileStream fileStream = null;
+                try
+                {
+                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open))
+                    {
+                        BinaryReader br = new BinaryReader(fileStream);
+                        // Two encrypted strings are read in a fixed order: the user name, then the
+                        // password. A short file throws EndOfStreamException, which is retried
+                        // like a lock.
+                        this.currentUserName = DeCryptString(br.ReadString());
+                        this.currentUserPassword = DeCryptString(br.ReadString());
+                    }
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    try
+                    {
+                        // fileStream is null when the constructor itself threw. The resulting
+                        // NullReferenceException is swallowed here.
+                        fileStream.Close();
+                    }
+                    catch
+                    {
+                        // ignored
+                    }
+                    // A missing file is the normal "nothing stored" case, so retrying it would
+                    // only add a 2.5 second delay.
+                    if (ex is FileNotFoundException)
+                    {
+                        return false;
+                    }
+                    System.Threading.Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                i += 1;
+            }
+            System.DateTime DateAndTime = System.DateTime.Now;
+            SaveErrorLogEntry(DateAndTime, "The user could not be loaded", "");
+            return false;
+        }
+
+        /// <summary>
+        /// Overwrites CI.tmp with the encrypted connection name. FileMode.Create truncates any
+        /// earlier content. Up to 5 attempts are made, 500 ms apart, and false is returned only
+        /// after all of them fail.
+        /// </summary>
+        private Boolean SaveCurrentConnection(string connectionName)
+        {
+            int i = 0;
+            int j = 5;
+            FileStream fileStream = null;
+            while (i < j)
+            {
+                try
+                {
+                    using (fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Create))
+                    {
+                        BinaryWriter bw = new BinaryWriter(fileStream);
+                        // Only one string is stored. LoadCurrentConnection reads back exactly one
+                        // string.
+                        bw.Write(EnCryptString(connectionName));
+                    }
+                    return true;
+                }
+                catch
+                {
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch
+                    {
+                        // ignored
+                    }
+                    System.Threading.Thread.Sleep(500);
+                }
+                i += 1;
+            }
+            // The using block has already disposed the stream, so this extra Close only matters if
+            // the loop ended with a stream still assigned. Errors from it are ignored.
+            try
+            {
+                fileStream.Close();
+            }
+            catch
+            {
+                // ignored
+            }
+            System.DateTime DateAndTime = System.DateTime.Now;
+            SaveErrorLogEntry(DateAndTime, "The connection could not be saved", "");
+            return false;
+        }
+
+        /// <summary>
+        /// Overwrites UI.tmp with the encrypted user name and password, in the order
+        /// LoadCurrentUser reads them. Up to 5 attempts are made, 500 ms apart, and false is
+        /// returned only after all of them fail.
+        /// </summary>
+        private Boolean SaveCurrentUser(string userName, string password)
+        {
+            int i = 0;
+            int j = 5;
+            while (i < j)
+            {
+                try
+                {
+                    using (FileStream fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Create))
+                    {
+                        BinaryWriter bw = new BinaryWriter(fileStream);
+                        bw.Write(EnCryptString(userName));
+                        bw.Write(EnCryptString(password));
+                    }
+                    return true;
+                }
+                catch
+                {
+                    System.Threading.Thread.Sleep(500);
+                }
+                i += 1;
+            }
+            System.DateTime DateAndTime = System.DateTime.Now;
+            SaveErrorLogEntry(DateAndTime, "The user could not be saved", "");
+            return false;
+        }
+
+        #endregion Current user and connection
 
         #region Simple files
 
