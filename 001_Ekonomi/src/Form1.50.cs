@@ -792,7 +792,7 @@ namespace Ekonomi
             else
             {
                 // On any other button the tooltip is refreshed instead of showing the menu.
-                SetListViewToolTip(toolTipListView, listViewOrderAgreement);
+                MAIN_SetListViewToolTip(toolTipListView, listViewOrderAgreement);
             }
         }
         #endregion

@@ -350,7 +350,7 @@ namespace Ekonomi
                 ShowContextMenu(listViewMainTicket, position, true);
             }
             else
-                SetListViewToolTip(toolTipListView, listViewMainTicket);
+                MAIN_SetListViewToolTip(toolTipListView, listViewMainTicket);
         }
 
         private void dateTimePickerMainTicketFollowUp_ValueChanged(object sender, EventArgs e)

@@ -1,5 +1,7 @@
 using System;
 using System.Data.SqlClient;
+using System.Threading;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
@@ -343,12 +345,34 @@ namespace Ekonomi
             return dateTime.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
-        /// <summary>
-        /// The title of the program's message boxes: the program's visible name.
-        /// </summary>
-        private string GetMessageTitle(string message)
-        {
-            return thisProgramName;
+        private string GetMessageTitle(string text) {
+            if (text.Contains("?")) {
+                //Förfrågan, Inquiry, Spørsmål, Forespørgsel
+                if (selectedLanguage == "en") {
+                    return "Inquiry";
+                } else if (selectedLanguage == "no") {
+                    return "Forespørsel";
+                } else if (selectedLanguage == "de") {
+                    return "Forespørgsel";
+                } else if (selectedLanguage == "fi") {
+                    return "Tiedustelu";
+                } else {
+                    return "Förfrågan";
+                }
+            } else {
+                //Meddelande, Notice, Melding, Besked
+                if (selectedLanguage == "en") {
+                    return "Message";
+                } else if (selectedLanguage == "no") {
+                    return "Melding";
+                } else if (selectedLanguage == "de") {
+                    return "Beskjed";
+                } else if (selectedLanguage == "fi") {
+                    return "Viesti";
+                } else {
+                    return "Meddelande";
+                }
+            }
         }
 
         /// <summary>
@@ -506,45 +530,147 @@ namespace Ekonomi
             return value == "true" || value == "yes" || value == "1" || value == "on";
         }
 
+        private string EnsureIntStringLength(string @string, short length) {
+            return EnsureIntStringLength(@string, length, false);
+        }
+
+        private string EnsureIntStringLength(string @string, short length, bool insertInBeginning ) {
+            int x;
+            int intStringLength = length;
+
+            if (@string.Length > intStringLength) {
+                intStringLength = length;
+                @string = @string.Substring(0, intStringLength);
+            }
+
+            x = length;
+            if (@string.Length < x) {
+                x = length;
+                if (@string.Length < x) {
+                    do {
+                        if (insertInBeginning == false) {
+                            @string = @string + "0";
+                        } else {
+                            @string = "0" + @string;
+                        }	    
+                    }
+                    while (@string.Length < x);
+                }
+            }
+
+            return @string;
+        }
+
         #endregion Text functions
 
         #region Settings file
 
-        /// <summary>
-        /// The rows of a text file in the program's encoding; a file that is missing or cannot be
-        /// read gives no rows.
-        /// </summary>
-        private string[] GetStringArrayFromFile(string path)
-        {
-            try
-            {
-                if (File.Exists(path))
-                {
-                    return File.ReadAllLines(path, Encoding.GetEncoding(encodingCodePage));
-                }
+        private string[] GetStringArrayFromFile(string fileName) {
+            FileStream fileStream = null;
+            string[] retStrArr;
+            string OutString;
+
+            int x;
+            List<string> tempListString = new List<string>();
+
+            System.Text.Encoding enc = System.Text.Encoding.GetEncoding(1252); //Windows-encoding för svenska
+
+            try {
+                fileStream = new FileStream(fileName, FileMode.Open);
+
+            } catch (Exception) {
             }
-            catch (Exception)
-            {
+
+            for (x = 0; x < 2; x++) {
+                try {
+                    StreamReader streamReader = new StreamReader(fileStream, enc);
+
+                    OutString = "";
+
+                    while (true) {
+                        OutString = streamReader.ReadLine();
+                        if (!(OutString != null)) {
+                            break;
+                        }
+                        tempListString.Add(OutString);
+                    }
+                    fileStream.Close();
+                    retStrArr = tempListString.ToArray();
+                    return retStrArr;
+
+                } catch (EndOfStreamException) {
+                    retStrArr = tempListString.ToArray();
+                    return retStrArr;
+                } catch (FileNotFoundException) {
+                    return new string[0];
+                } catch (Exception) {
+                    try {
+                        fileStream.Close();
+                    } catch (Exception) {
+                    }
+                    Thread.Sleep(200);
+                } finally {
+                    if (fileStream != null) {
+                        fileStream.Close();
+                    }
+                }
             }
             return new string[0];
         }
 
-        /// <summary>
-        /// The value of a "key = value" row of a settings file's rows, as CheckForValueInArray
-        /// writes them; the key is matched without regard to case, and a missing key gives "".
-        /// </summary>
-        private string GetValueFromArray(string[] rows, string parameter)
-        {
-            parameter = parameter.Trim().ToLower();
-            for (int i = 0; i < rows.Length; i++)
-            {
-                int equals = rows[i].IndexOf('=');
-                if (equals > 0 && rows[i].Substring(0, equals).Trim().ToLower() == parameter)
-                {
-                    return rows[i].Substring(equals + 1).Trim();
+        private string GetValueFromArray(string[] stringArray, string parameter) {
+            parameter = parameter.ToLower();
+            int x = 0;
+
+            if (x < stringArray.Length) {
+                short z;
+                do {
+                    if (stringArray[x].ToLower().Contains(parameter)) {
+                        z = 0;
+                        if (z < stringArray[x].Length) {
+                            do {
+                                if (stringArray[x].Substring(z, 1) == "=" && stringArray[x].ToLower().Substring(0, z).Trim() == parameter.Trim()) {
+                                    return stringArray[x].Substring(z + 1, stringArray[x].Length - z - 1).Trim();
+                                }
+                                z = (short)(z + 1);
+                            }
+                            while (z < stringArray[x].Length);
+                        }
+                    }
+                    x = x + 1;
                 }
+                while (x < stringArray.Length);
             }
+
             return "";
+        }
+
+        private string GetSelectedLanguage() {
+            string retLanguage;
+            string[] fileToArray;
+
+            fileToArray = GetStringArrayFromFile(mainDirectory + "language.txt");
+
+            retLanguage = GetValueFromArray(fileToArray, "language");
+
+            retLanguage = retLanguage.Trim().ToLower();
+
+            if (retLanguage != "se" && retLanguage != "de" && retLanguage != "fi" && retLanguage != "en" && retLanguage != "no") {
+                if (retLanguage.Contains("eng")) {
+                    return "en";
+                } else if (retLanguage.Contains("fi") || retLanguage.Contains("suo")) {
+                    return "fi";
+                } else if (retLanguage.Contains("no")) {
+                    return "no";
+                } else if (retLanguage.Contains("da") || retLanguage.Contains("dk") || retLanguage.Contains("de")) {
+                    return "de";
+                } else {
+                    return "se";
+                }
+            } else {
+                return retLanguage;
+            }
+
         }
 
         #endregion Settings file
@@ -855,6 +981,84 @@ namespace Ekonomi
         }
 
         #endregion Current user and connection
+
+        #region Controls
+
+        /// <summary>
+        /// Keeps only what a price may hold (digits, one ',' or '.', a leading '-') while the user
+        /// types in a price box; the caret stays where it was.
+        /// </summary>
+        private void PriceTextChanged(TextBox textBox)
+        {
+            string text = GetDoubleFromString(textBox.Text, true);
+            if (text != textBox.Text)
+            {
+                int caret = textBox.SelectionStart - (textBox.Text.Length - text.Length);
+                textBox.Text = text;
+                textBox.SelectionStart = Math.Max(0, Math.Min(caret, text.Length));
+            }
+        }
+
+        /// <summary>
+        /// Shows the control's whole text as its tooltip, so a text too long for its box can be
+        /// read.
+        /// </summary>
+        private void SetControlToolTip(Control control)
+        {
+            toolTip.SetToolTip(control, control.Text);
+        }
+
+        /// <summary>
+        /// Selects the whole value of a text box, so a click and typing replace it.
+        /// </summary>
+        private void SelectValueInTextBox(TextBox textBox)
+        {
+            textBox.SelectAll();
+        }
+
+        /// <summary>
+        /// The offer shows what the database holds: its fields in the saved colour and both save
+        /// buttons off until the user changes something again (OfferTextBoxChanged).
+        /// </summary>
+        private void OfferSaved()
+        {
+            comboBoxOfferYourReference.ForeColor = colorSavedText;
+            comboBoxOfferOurReference.ForeColor = colorSavedText;
+            comboBoxOfferDelivery.ForeColor = colorSavedText;
+            labelOfferDate.ForeColor = colorSavedText;
+            labelOfferDueDate.ForeColor = colorSavedText;
+            labelOfferDeliveryDate.ForeColor = colorSavedText;
+            textBoxOfferTitle.ForeColor = colorSavedText;
+            textBoxOfferText.ForeColor = colorSavedText;
+            checkBoxOfferFinalised.ForeColor = colorSavedText;
+            checkBoxOfferTerminated.ForeColor = colorSavedText;
+
+            buttonOfferSaveNew.Enabled = false;
+            buttonOfferSaveChanges.Enabled = false;
+        }
+
+        #endregion Controls
+
+        #region Files
+
+        /// <summary>
+        /// Removes a temporary file; one that is missing or in use is left as it is.
+        /// </summary>
+        private void DeleteFile(string path)
+        {
+            try
+            {
+                if (File.Exists(path))
+                {
+                    File.Delete(path);
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        #endregion Files
 
         #region Simple files
 
