@@ -225,7 +225,7 @@ namespace Ekonomi
             // bill permission.
             if (loggedInUser.CustomerRead == 0)
             {
-                buttonBillCustomer.Enabled = false;
+                buttonBillLoadCustomer.Enabled = false;
             }
         }
         #endregion

@@ -602,7 +602,7 @@ namespace Ekonomi
                                 // The amount shown for each bill comes from GetBillAmount for the
                                 // normal generated bill report rather than from the stored
                                 // TotalAmount.
-                                double dblTemp = GetBillAmount(myReader["BillID"].ToString(), (short)ReportType.GeneratedBillReportNormal);
+                                double dblTemp = GetBillAmount(myReader["BillID"].ToString(), 11);
 
                                 // The Billed column is passed in as the finalised flag of the list
                                 // row.
