@@ -763,7 +763,8 @@ namespace Ekonomi
 
         /// <summary>
         /// One payment read from an OCR payment file (fixed-width or XML). Texts start empty,
-        /// codes and the amount at 0 and the date at now; Copy copies every field.
+        /// codes and the amount at 0, the date at now and Finalised (its section's totals read) off;
+        /// Copy copies every field.
         /// </summary>
         private class Payments
         {
@@ -794,6 +795,7 @@ namespace Ekonomi
             public string SubFamilyCode;
             public string ProprietaryCode;
             public string Issuer;
+            public bool Finalised;
 
             public Payments()
             {
@@ -825,6 +827,7 @@ namespace Ekonomi
                 SubFamilyCode = text;
                 ProprietaryCode = text;
                 Issuer = text;
+                Finalised = false;
             }
 
             public void Copy(Payments copy)
@@ -856,6 +859,7 @@ namespace Ekonomi
                 SubFamilyCode = copy.SubFamilyCode;
                 ProprietaryCode = copy.ProprietaryCode;
                 Issuer = copy.Issuer;
+                Finalised = copy.Finalised;
             }
         }
 

@@ -98,7 +98,6 @@ namespace Ekonomi
                     listViewItem1.Text = textBoxYourReferenceName.Text;
                     
                     listViewYourReference.Items.Add(listViewItem1);
-                    listViewItem1.Dispose();
                     // The reference combo box is reloaded so that it includes the new name.
                     LoadYourReferenceIntoComboBox();
                     
@@ -535,7 +534,6 @@ namespace Ekonomi
                         listViewItem1 = new ListViewItem();
                         listViewItem1.Text = mySqlDataReader["Name"].ToString();
                         listViewYourReference.Items.Add(listViewItem1);
-                        listViewItem1.Dispose();
                     }
                     boolChangeText = true;
                     YourReferenceSaved();
@@ -655,7 +653,6 @@ namespace Ekonomi
                 listViewItemTicket.SubItems.Add(comboBoxTicketTitle.Text);
 
                 listViewTicket.Items.Add(listViewItemTicket);
-                listViewItemTicket.Dispose();
 
                 InsertLogEntry(SqlTransactionType.Insert, "Ticket", currentTicket);
 
