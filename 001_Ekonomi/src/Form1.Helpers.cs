@@ -1037,6 +1037,22 @@ namespace Ekonomi
             buttonOfferSaveChanges.Enabled = false;
         }
 
+        /// <summary>
+        /// Loads the offer of the list's selected row; the rows show the offer's number, as
+        /// OfferListUpdate fills them.
+        /// </summary>
+        private void SelectOffer(ListView listView)
+        {
+            for (int i = 0; i < listView.Items.Count; i++)
+            {
+                if (listView.Items[i].Selected == true)
+                {
+                    LoadSelectedOffer("Offer.Number = '" + listView.Items[i].Text.Replace("'", "''") + "'");
+                    break;
+                }
+            }
+        }
+
         #endregion Controls
 
         #region Files
