@@ -16,10 +16,7 @@ using System.Net.Mail;
 using System.Drawing.Printing;
 using System.Drawing.Imaging;
 using System.Collections.Generic;
-using EEm;
 using System.Management.Instrumentation;
-using EEp;
-using EEcf;
 using ZXing;
 using BarcodeLib;
 using System.IO.Compression;
@@ -32,106 +29,8 @@ namespace Ekonomi
 	{
 		public Bill BillForm = new Bill();
 
-		private ComboBox comboBoxCustomerCompany;
-		private ComboBox comboBoxOrderAgreementCustomerNumber;
-		private ComboBox comboBoxOrderAgreementOrganisationNumber;
-		private ComboBox comboBoxOrderAgreementCustomerName;
-		private TabPage tabPageCustomerYourReference;
-		private TabPage tabPageTicket;
-		private ComboBox comboBoxCustomerBillCountry;
-		private TextBox textBoxCustomerBillZipCode;
-		private TextBox textBoxCustomerBillAddress2;
-		private TextBox textBoxCustomerBillAddress1;
-		private ComboBox comboBoxCustomerYourReference;
-		private CheckBox checkBoxCustomerNoVat;
-		private CheckBox checkBoxCustomerBillSameAddress;
-		private DateTimePicker dateTimePickerCustomerBillDate;
-		private ComboBox comboBoxCustomerBillIntervall;
-		private CheckBox checkBoxCustomerBillScheme;
-		private Button buttonCustomerService;
-		private Button buttonCustomerBill;
-		private ComboBox comboBoxCustomerOurReference;
-		private ComboBox comboBoxTicketCustomerNumber;
-		private ComboBox comboBoxTicketOrganisationNumber;
-		private ComboBox comboBoxTicketCustomerName;
-		private ComboBox comboBoxOrderFeeCustomerNumber;
-		private ComboBox comboBoxOrderFeeOrganisationNumber;
-		private ComboBox comboBoxOrderFeeCustomerName;
-		private ComboBox comboBoxCustomerFee;
-		private CheckBox checkBoxCustomerFee;
-		private CheckBox checkBoxCustomerInactive;
-		private TextBox textBoxCustomerBillName;
-		private ComboBox comboBoxCustomerBillFee;
-		private CheckBox checkBoxCustomerBillFee;
-		private ComboBox comboBoxCustomerLateFee;
-		private CheckBox checkBoxCustomerLateFee;
-		private ComboBox comboBoxCustomerInterest;
-		private Button buttonCustomerBillCreate;
-		private TabPage tabPageCustomerGroup;
-		private ComboBox comboBoxCustomerCampaign;
-		private CheckBox checkBoxCustomerIgnore;
-		private ComboBox comboBoxCancelConfirmCustomerNumber;
-		private ComboBox comboBoxCancelConfirmOrganisationNumber;
-		private ComboBox comboBoxCancelConfirmCustomerName;
-		private Button buttonCustomerNote;
-		private ComboBox comboBoxDocumentCustomerNumber;
-		private ComboBox comboBoxDocumentOrganisationNumber;
-		private ComboBox comboBoxDocumentCustomerName;
-		private ComboBox comboBoxAgreementCustomerNumber;
-		private ComboBox comboBoxAgreementOrganisationNumber;
-		private ComboBox comboBoxAgreementCustomerName;
-		private CheckBox checkBoxPrintFileIgnore;
-		private CheckBox checkBoxPrintIgnore;
-		private CheckBox checkBoxBillRemindIgnore;
-		private ComboBox comboBoxOfferCustomerNumber;
-		private ComboBox comboBoxOfferOrganisationNumber;
-		private ComboBox comboBoxOfferCustomerName;
-		private Button buttonCustomerDocument;
-		private TabPage tabPageCustomerOverview;
-		private Button buttonScript4;
-		private Button buttonScript3;
-		private Button buttonScript2;
-		private Button buttonScript1;
-		private TabPage tabPageCustomerFiles;
-		private ComboBox comboBoxCustomerCity;
-		private ComboBox comboBoxCustomerBillCity;
-		private TextBox textBoxCustomerListNote;
-		private GroupBox groupBoxCustomerMobile;
-		private CheckBox checkBoxCustomerListPriority;
-		private CheckBox checkBoxCustomerListReturn;
-		private CheckBox checkBoxCustomerListFinalised;
-		private CheckBox checkBoxCustomerListIgnore;
-		private CheckBox checkBoxCustomerTimeTo;
-		private CheckBox checkBoxCustomerTimeFrom;
-		private CheckBox checkBoxCustomerDateTimeTo;
-		private CheckBox checkBoxCustomerDateTimeFrom;
-		private ComboBox comboBoxCustomerAssignedReference;
-		private TextBox textBoxCustomerEmail;
-		private TextBox textBoxCustomerWeb;
-		private TextBox textBoxCustomerFax;
-		private TextBox textBoxCustomerPhone;
-		private ComboBox comboBoxCustomerCountry;
-		private TextBox textBoxCustomerZipCode;
-		private TextBox textBoxCustomerAddress2;
-		private TextBox textBoxCustomerAddress1;
-		private TextBox textBoxCustomerOther;
-		private ComboBox comboBoxCustomerPrice;
-		private ComboBox comboBoxCustomerTerms;
-		private Button buttonCustomerSaveChanges;
-		private Button buttonCustomerSaveNew;
-		private string currentCustomer;
-		private string strSqlRowMaxCustomer;
-		private ComboBox comboBoxCustomerName;
-		private ComboBox comboBoxCustomerOrganisationNumber;
-		private ComboBox comboBoxCustomerNumber;
-		private ComboBox comboBoxOrderServiceCustomerName;
-		private ComboBox comboBoxOrderServiceOrganisationNumber;
-		private ComboBox comboBoxOrderServiceCustomerNumber;
-		public Color colorSavedText;
-		public string mainDirectory;
 		private Users2 loggedInUser = new Users2();
 		private DatabaseConnections databaseConnection2 = new DatabaseConnections();
-		private bool fillCustomerComboBoxes;
 
 		/// <summary>
 		/// Ends every open item tied to the given customer, one table per step. Each UPDATE runs
@@ -445,8 +344,8 @@ namespace Ekonomi
 					// Non-admins may reassign only a customer assigned to themselves, and only if
 					// they hold the save-changes right. The user names are compared
 					// case-insensitively, with the resolved name also trimmed. A
-					// CustomerSaveChanges value of '\0' means the right is absent.
-					if (GetUserNameFromOurReferenceName(comboBoxCustomerAssignedReference.Text).Trim().ToLower() == loggedInUser.UserName.ToLower() && loggedInUser.CustomerSaveChanges != '\0')
+					// CustomerSaveChanges value of None means the right is absent.
+					if (GetUserNameFromOurReferenceName(comboBoxCustomerAssignedReference.Text).Trim().ToLower() == loggedInUser.UserName.ToLower() && loggedInUser.CustomerSaveChanges != UserAccess.None)
 					{
 						comboBoxCustomerAssignedReference.Enabled = true;
 					}
@@ -561,7 +460,7 @@ namespace Ekonomi
 			comboBoxOfferOrganisationNumber.Items.Clear();
 			comboBoxOfferCustomerName.Items.Clear();
 			BillForm.comboBoxCustomerBill.Items.Clear();
-			if (loggedInUser.CustomerRead != '\0')
+			if (loggedInUser.CustomerRead != UserAccess.None)
 			{
 				// The leading blank item lets the user clear a selection. When
 				// fillCustomerComboBoxes is false, the blank item is the only entry.

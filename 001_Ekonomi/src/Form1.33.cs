@@ -1,8 +1,4 @@
 using BarcodeLib;
-using EE;
-using EEcf;
-using EEm;
-using EEp;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -15,10 +11,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Windows.Forms.VisualStyles;
 using System.Xml.XPath;
-using zxing;
-using zxing.client.result;
-using zxing.common;
-using zxing.datamatrix;
 
 namespace Ekonomi
 {
@@ -71,7 +63,7 @@ namespace Ekonomi
 		{
 			// Importing is only offered to users whose payment save setting allows saving new
 			// payments.
-			if (this.loggedInUser.PaymentSaveNew != Form1.CalculationSaveType.Never)
+			if (this.loggedInUser.PaymentSaveNew != UserAccess.None)
 			{
 				string text = this.OpenOcrFileFromFileDialog();
 				if (!string.IsNullOrEmpty(text))

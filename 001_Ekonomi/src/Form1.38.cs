@@ -9,9 +9,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml.Schema;
 using BarcodeLib;
-using EEcf;
-using EEm;
-using EEp;
 using ZXing;
 using ZXing.Aztec;
 using ZXing.Common;
@@ -39,7 +36,7 @@ namespace Ekonomi
 
             // A user whose ticket read permission is Deny gets no load at all and sees no message;
             // the form keeps whatever it showed before.
-            if (loggedInUser.TicketRead != Form1.RowPermission.Deny)
+            if (loggedInUser.TicketRead != UserAccess.None)
             {
                 NoteClear();
                 buttonMainTicketSaveNew.Enabled = false;

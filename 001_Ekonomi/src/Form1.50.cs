@@ -225,7 +225,7 @@ namespace Ekonomi
             // bill permission.
             if (loggedInUser.CustomerRead == 0)
             {
-                buttonBillCustomer.Enabled = false;
+                buttonBillLoadCustomer.Enabled = false;
             }
         }
         #endregion
@@ -792,7 +792,7 @@ namespace Ekonomi
             else
             {
                 // On any other button the tooltip is refreshed instead of showing the menu.
-                SetListViewToolTip(toolTipListView, listViewOrderAgreement);
+                MAIN_SetListViewToolTip(toolTipListView, listViewOrderAgreement);
             }
         }
         #endregion

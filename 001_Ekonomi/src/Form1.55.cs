@@ -16,7 +16,6 @@ using System.ComponentModel;
 using Microsoft.Win32;
 using ZXing;
 using BarcodeLib;
-using EE;
 
 namespace Ekonomi
 {
@@ -554,7 +553,7 @@ namespace Ekonomi
 
 		private void LoadSelectedAgreement(string sqlString)
 		{
-			if (loggedInUser.DocumentRead != UserRights.None) {
+			if (loggedInUser.DocumentRead != UserAccess.None) {
 				SqlConnection sqlConnection = new SqlConnection();
 				sqlConnection = ConnectToDatabase(databaseConnection2);
 				try {

@@ -1,8 +1,8 @@
 using System;
+using CommonFunctions;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using CommonFunctions;
 using System.Threading;
 using System.IO.Compression;
 

@@ -7,10 +7,6 @@ using System.Management;
 using System.Net.Mail;
 using System.Net.NetworkInformation;
 using System.Windows.Forms;
-using EE;
-using EEcf;
-using EEp;
-using EEm;
 using BarcodeLib;
 namespace Ekonomi
 {
@@ -301,7 +297,7 @@ namespace Ekonomi
         private void LoadSelectedCustomer(string sqlString, bool includeInactivated)
         {
             bool messageActiveBool = true;
-            if (loggedInUser.CustomerRead == true)
+            if (loggedInUser.CustomerRead != UserAccess.None)
             {
                 ProcessStart();
                 SqlConnection databaseConnection = new SqlConnection();

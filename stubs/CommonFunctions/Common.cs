@@ -58,5 +58,42 @@ namespace CommonFunctions
             }
             return text.ToString();
         }
+
+        /// <summary>
+        /// The size in bytes that the web server gives for the file at url, asked without
+        /// downloading it; a server that gives no size gives -1. Network errors are thrown.
+        /// </summary>
+        public static int GetDownloadSize(string url)
+        {
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+            request.Method = "HEAD";
+            using (WebResponse response = request.GetResponse())
+            {
+                return (int)response.ContentLength;
+            }
+        }
+
+        /// <summary>
+        /// Asks Windows to keep the computer awake (PreventSleep) or to let it sleep again
+        /// (AllowSleep). Where the call is not available, it throws, and the caller logs it.
+        /// </summary>
+        public static class NativeMethods
+        {
+            private const uint ES_CONTINUOUS = 0x80000000;
+            private const uint ES_SYSTEM_REQUIRED = 0x00000001;
+
+            [System.Runtime.InteropServices.DllImport("kernel32.dll", SetLastError = true)]
+            private static extern uint SetThreadExecutionState(uint esFlags);
+
+            public static void PreventSleep()
+            {
+                SetThreadExecutionState(ES_CONTINUOUS | ES_SYSTEM_REQUIRED);
+            }
+
+            public static void AllowSleep()
+            {
+                SetThreadExecutionState(ES_CONTINUOUS);
+            }
+        }
     }
 }
