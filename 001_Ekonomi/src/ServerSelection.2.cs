@@ -741,7 +741,7 @@ namespace Ekonomi
                     saveWriter.Write(boolWrite.ToString());
                     // customerSearchHistory is written as an Int16, matching the Convert.ToInt16
                     // call in LoadSettings.
-                    Int16 int16Write = customerSearchHistory;
+                    Int16 int16Write = (Int16)customerSearchHistory;
                     saveWriter.Write(int16Write.ToString());
                     boolWrite = boolInsertDocumentAgreement;
                     saveWriter.Write(boolWrite.ToString());
