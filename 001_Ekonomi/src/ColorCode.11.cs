@@ -1,8 +1,6 @@
 namespace Ekonomi
 {
     using BarcodeLib;
-    using EEm;
-    using EEp;
     using System;
     using System.Collections.Generic;
     using System.Data;

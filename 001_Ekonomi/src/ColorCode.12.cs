@@ -665,7 +665,7 @@ namespace Ekonomi
         /// <summary>
         /// Readonly and disposed in the last finally block of Dispose.
         /// </summary>
-        private readonly System.Windows.Forms.Timer timerWait;
+        private readonly System.Windows.Forms.Timer timerWait = new System.Windows.Forms.Timer();
         private Users2 loggedInUser;
         /// <summary>
         /// Runs every time the button's Enabled state changes, so any code that re-enables the

@@ -6,7 +6,6 @@ namespace Ekonomi
 {
     public partial class ColorCode : Form
     {
-        public string selectedLanguage;
         public string strDecimal;
         public string mainDirectory;
         [return: MarshalAs(UnmanagedType.U1)]

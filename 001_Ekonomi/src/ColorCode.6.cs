@@ -15,9 +15,6 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using zxing;
-using zxing.common;
-using zxing.datamatrix;
 
 namespace Ekonomi
 {
