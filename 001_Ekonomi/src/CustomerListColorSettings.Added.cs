@@ -172,9 +172,6 @@ namespace Ekonomi
         public double autoScaleExtraX;
         public double autoScaleExtraY;
         public bool boolLoadFinished;
-        public System.Windows.Forms.ColorDialog colorDialog;
-        public System.Windows.Forms.GroupBox groupBoxColor;
-        public ListView listView;
         private class MainDatabaseTables
         {
             public string Name;
@@ -253,6 +250,7 @@ namespace Ekonomi
     
         public CustomerListColorSettings()
         {
+            InitializeComponent();
             this.Name = "CustomerListColorSettings";
             this.Load += new EventHandler(this.CustomerListColorSettings_Load);
             this.FormClosing += new FormClosingEventHandler(this.CustomerListColorSettings_FormClosing);
@@ -277,6 +275,101 @@ namespace Ekonomi
         {
             e.Cancel = true;
             this.Visible = false;
+        }
+    
+        public bool anyColorChanged;
+        public ListView listView;
+        public GroupBox groupBoxColor;
+        public TextBox textBoxHeaderText;
+        public Button buttonChange;
+        public Button buttonNoColor;
+        public ColorDialog colorDialog;
+        private ColumnHeader columnHeader1;
+
+        /// <summary>
+        /// The customer list's columns, and for the chosen one its header shown in its colours
+        /// with the buttons to change the colour or take it away; Form1 handles them.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.listView = new ListView();
+            this.columnHeader1 = new ColumnHeader();
+            this.groupBoxColor = new GroupBox();
+            this.textBoxHeaderText = new TextBox();
+            this.buttonChange = new Button();
+            this.buttonNoColor = new Button();
+            this.colorDialog = new ColorDialog();
+            this.SuspendLayout();
+            this.columnHeader1.Width = 200;
+            this.listView.Columns.Add(this.columnHeader1);
+            this.listView.Location = new Point(12, 12);
+            this.listView.Size = new Size(220, 300);
+            this.listView.View = View.Details;
+            this.listView.FullRowSelect = true;
+            this.listView.MultiSelect = false;
+            this.listView.HideSelection = false;
+            this.listView.Name = "listView";
+            this.groupBoxColor.Location = new Point(244, 12);
+            this.groupBoxColor.Size = new Size(200, 110);
+            this.groupBoxColor.Enabled = false;
+            this.groupBoxColor.Name = "groupBoxColor";
+            this.textBoxHeaderText.Location = new Point(10, 22);
+            this.textBoxHeaderText.Size = new Size(180, 20);
+            this.textBoxHeaderText.ReadOnly = true;
+            this.textBoxHeaderText.Name = "textBoxHeaderText";
+            this.buttonChange.Location = new Point(10, 50);
+            this.buttonChange.Size = new Size(180, 23);
+            this.buttonChange.Name = "buttonChange";
+            this.buttonNoColor.Location = new Point(10, 78);
+            this.buttonNoColor.Size = new Size(180, 23);
+            this.buttonNoColor.Name = "buttonNoColor";
+            this.groupBoxColor.Controls.Add(this.textBoxHeaderText);
+            this.groupBoxColor.Controls.Add(this.buttonChange);
+            this.groupBoxColor.Controls.Add(this.buttonNoColor);
+            this.ClientSize = new Size(456, 324);
+            this.Controls.Add(this.listView);
+            this.Controls.Add(this.groupBoxColor);
+            this.ResumeLayout(false);
+        }
+
+        public void CloseForm()
+        {
+            this.Visible = false;
+        }
+
+        /// <summary>
+        /// Sets the texts in the given language ("en", "no", "de" with the Danish texts, "fi";
+        /// any other code gives Swedish), as the other forms' SetSelectedLanguage do.
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+            string[] texts;
+            if (selectedLanguage == "en")
+            {
+                texts = new string[] { "Column", "Change colour", "No colour", "Colour", "Customer list colours" };
+            }
+            else if (selectedLanguage == "no")
+            {
+                texts = new string[] { "Kolonne", "Endre farge", "Ingen farge", "Farge", "Kundelistens farger" };
+            }
+            else if (selectedLanguage == "de")
+            {
+                texts = new string[] { "Kolonne", "Skift farve", "Ingen farve", "Farve", "Kundelistens farver" };
+            }
+            else if (selectedLanguage == "fi")
+            {
+                texts = new string[] { "Sarake", "Vaihda väri", "Ei väriä", "Väri", "Asiakasluettelon värit" };
+            }
+            else
+            {
+                texts = new string[] { "Kolumn", "Ändra färg", "Ingen färg", "Färg", "Kundlistans färger" };
+            }
+            columnHeader1.Text = texts[0];
+            buttonChange.Text = texts[1];
+            buttonNoColor.Text = texts[2];
+            groupBoxColor.Text = texts[3];
+            this.Text = texts[4];
         }
     }
 }

@@ -172,7 +172,6 @@ namespace Ekonomi
         public double autoScaleExtraX;
         public double autoScaleExtraY;
         public bool boolLoadFinished;
-        public Button buttonCancel;
         public short licenseType;
         private class MainDatabaseTables
         {
@@ -326,6 +325,7 @@ namespace Ekonomi
     
         public DownloadWait()
         {
+            InitializeComponent();
             this.Name = "DownloadWait";
             this.Load += new EventHandler(this.DownloadWait_Load);
             this.FormClosing += new FormClosingEventHandler(this.DownloadWait_FormClosing);
@@ -350,6 +350,73 @@ namespace Ekonomi
         {
             e.Cancel = true;
             this.Visible = false;
+        }
+    
+        public string strLabelText;
+        public Button buttonCancel;
+        private Label labelText;
+
+        /// <summary>
+        /// A line of text (strLabelText when it is set) and Cancel, which Form1 handles.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.labelText = new Label();
+            this.buttonCancel = new Button();
+            this.SuspendLayout();
+            this.labelText.Location = new Point(12, 12);
+            this.labelText.Size = new Size(300, 40);
+            this.labelText.Name = "labelText";
+            this.buttonCancel.Location = new Point(237, 60);
+            this.buttonCancel.Size = new Size(75, 23);
+            this.buttonCancel.Name = "buttonCancel";
+            this.ClientSize = new Size(324, 95);
+            this.Controls.Add(this.labelText);
+            this.Controls.Add(this.buttonCancel);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.VisibleChanged += new EventHandler(this.DownloadWait_VisibleChanged);
+            this.ResumeLayout(false);
+        }
+
+        private void DownloadWait_VisibleChanged(object sender, EventArgs e)
+        {
+            if (this.Visible && !string.IsNullOrEmpty(strLabelText))
+            {
+                labelText.Text = strLabelText;
+            }
+        }
+
+        /// <summary>
+        /// Sets the texts in the given language ("en", "no", "de" with the Danish texts, "fi";
+        /// any other code gives Swedish), as the other forms' SetSelectedLanguage do.
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+            string[] texts;
+            if (selectedLanguage == "en")
+            {
+                texts = new string[] { "Downloading, please wait...", "Cancel", "Download" };
+            }
+            else if (selectedLanguage == "no")
+            {
+                texts = new string[] { "Laster ned, vennligst vent...", "Avbryt", "Nedlasting" };
+            }
+            else if (selectedLanguage == "de")
+            {
+                texts = new string[] { "Henter, vent venligst...", "Annuller", "Hentning" };
+            }
+            else if (selectedLanguage == "fi")
+            {
+                texts = new string[] { "Ladataan, odota...", "Peruuta", "Lataus" };
+            }
+            else
+            {
+                texts = new string[] { "Laddar ner, var god vänta...", "Avbryt", "Nedladdning" };
+            }
+            labelText.Text = texts[0];
+            buttonCancel.Text = texts[1];
+            this.Text = texts[2];
         }
     }
 }

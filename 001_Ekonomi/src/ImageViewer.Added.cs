@@ -250,6 +250,7 @@ namespace Ekonomi
     
         public ImageViewer()
         {
+            InitializeComponent();
             this.Name = "ImageViewer";
             this.Load += new EventHandler(this.ImageViewer_Load);
             this.FormClosing += new FormClosingEventHandler(this.ImageViewer_FormClosing);
@@ -274,6 +275,63 @@ namespace Ekonomi
         {
             e.Cancel = true;
             this.Visible = false;
+        }
+    
+        private PictureBox pictureBox;
+
+        /// <summary>
+        /// The picture shown, scrolled when it is larger than the window.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.pictureBox = new PictureBox();
+            this.SuspendLayout();
+            this.pictureBox.Location = new Point(0, 0);
+            this.pictureBox.SizeMode = PictureBoxSizeMode.AutoSize;
+            this.pictureBox.Name = "pictureBox";
+            this.AutoScroll = true;
+            this.ClientSize = new Size(600, 450);
+            this.Controls.Add(this.pictureBox);
+            this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// Shows the bitmap, as PrintCustomerLabels previews a sheet of labels.
+        /// </summary>
+        public void ViewBitmap(Bitmap bitmap)
+        {
+            pictureBox.Image = bitmap;
+        }
+
+        /// <summary>
+        /// Sets the texts in the given language ("en", "no", "de" with the Danish texts, "fi";
+        /// any other code gives Swedish), as the other forms' SetSelectedLanguage do.
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+            string[] texts;
+            if (selectedLanguage == "en")
+            {
+                texts = new string[] { "Preview" };
+            }
+            else if (selectedLanguage == "no")
+            {
+                texts = new string[] { "Forhåndsvisning" };
+            }
+            else if (selectedLanguage == "de")
+            {
+                texts = new string[] { "Eksempel" };
+            }
+            else if (selectedLanguage == "fi")
+            {
+                texts = new string[] { "Esikatselu" };
+            }
+            else
+            {
+                texts = new string[] { "Förhandsvisning" };
+            }
+            this.Text = texts[0];
         }
     }
 }

@@ -172,8 +172,6 @@ namespace Ekonomi
         public double autoScaleExtraX;
         public double autoScaleExtraY;
         public bool boolLoadFinished;
-        public ColumnHeader columnHeader1;
-        public ListView listView;
         private class MainDatabaseTables
         {
             public string Name;
@@ -326,6 +324,7 @@ namespace Ekonomi
     
         public ListViewPicker()
         {
+            InitializeComponent();
             this.Name = "ListViewPicker";
             this.Load += new EventHandler(this.ListViewPicker_Load);
             this.FormClosing += new FormClosingEventHandler(this.ListViewPicker_FormClosing);
@@ -350,6 +349,67 @@ namespace Ekonomi
         {
             e.Cancel = true;
             this.Visible = false;
+        }
+    
+        public ListView listView;
+        public ColumnHeader columnHeader1;
+        public CommandType commandType;
+
+
+        /// <summary>
+        /// The list Form1 fills and reads back from when a row is activated.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.listView = new ListView();
+            this.columnHeader1 = new ColumnHeader();
+            this.SuspendLayout();
+            this.columnHeader1.Width = 300;
+            this.listView.Columns.Add(this.columnHeader1);
+            this.listView.Dock = DockStyle.Fill;
+            this.listView.View = View.Details;
+            this.listView.FullRowSelect = true;
+            this.listView.MultiSelect = false;
+            this.listView.Name = "listView";
+            this.ClientSize = new Size(320, 240);
+            this.Controls.Add(this.listView);
+            this.ResumeLayout(false);
+        }
+
+        public void CloseForm()
+        {
+            this.Visible = false;
+        }
+
+        /// <summary>
+        /// Sets the texts in the given language ("en", "no", "de" with the Danish texts, "fi";
+        /// any other code gives Swedish), as the other forms' SetSelectedLanguage do.
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+            string[] texts;
+            if (selectedLanguage == "en")
+            {
+                texts = new string[] { "Select" };
+            }
+            else if (selectedLanguage == "no")
+            {
+                texts = new string[] { "Velg" };
+            }
+            else if (selectedLanguage == "de")
+            {
+                texts = new string[] { "Vælg" };
+            }
+            else if (selectedLanguage == "fi")
+            {
+                texts = new string[] { "Valitse" };
+            }
+            else
+            {
+                texts = new string[] { "Välj" };
+            }
+            this.Text = texts[0];
         }
     }
 }

@@ -173,7 +173,6 @@ namespace Ekonomi
         public double autoScaleExtraY;
         public bool boolLoadFinished;
         public short licenseType;
-        public ListView listView;
         public short showToolTipListView;
         private class MainDatabaseTables
         {
@@ -327,6 +326,7 @@ namespace Ekonomi
     
         public LoggedInUsers()
         {
+            InitializeComponent();
             this.Name = "LoggedInUsers";
             this.Load += new EventHandler(this.LoggedInUsers_Load);
             this.FormClosing += new FormClosingEventHandler(this.LoggedInUsers_FormClosing);
@@ -351,6 +351,76 @@ namespace Ekonomi
         {
             e.Cancel = true;
             this.Visible = false;
+        }
+    
+        public ListView listView;
+        private ColumnHeader columnHeaderUser;
+        private ColumnHeader columnHeaderComputer;
+
+        /// <summary>
+        /// The list of logged-in users that Form1 fills.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.listView = new ListView();
+            this.columnHeaderUser = new ColumnHeader();
+            this.columnHeaderComputer = new ColumnHeader();
+            this.SuspendLayout();
+            this.columnHeaderUser.Width = 180;
+            this.columnHeaderComputer.Width = 180;
+            this.listView.Columns.Add(this.columnHeaderUser);
+            this.listView.Columns.Add(this.columnHeaderComputer);
+            this.listView.Dock = DockStyle.Fill;
+            this.listView.View = View.Details;
+            this.listView.FullRowSelect = true;
+            this.listView.Name = "listView";
+            this.ClientSize = new Size(380, 300);
+            this.Controls.Add(this.listView);
+            this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// Adds one logged-in user: the two values the server gives for it, in the list's two
+        /// columns.
+        /// </summary>
+        public void LoggedInUsersAddItem(string user, string computer)
+        {
+            ListViewItem item = new ListViewItem(user);
+            item.SubItems.Add(computer);
+            listView.Items.Add(item);
+        }
+
+        /// <summary>
+        /// Sets the texts in the given language ("en", "no", "de" with the Danish texts, "fi";
+        /// any other code gives Swedish), as the other forms' SetSelectedLanguage do.
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+            string[] texts;
+            if (selectedLanguage == "en")
+            {
+                texts = new string[] { "User", "Computer", "Logged in users" };
+            }
+            else if (selectedLanguage == "no")
+            {
+                texts = new string[] { "Bruker", "Datamaskin", "Innloggede brukere" };
+            }
+            else if (selectedLanguage == "de")
+            {
+                texts = new string[] { "Bruger", "Computer", "Indloggede brugere" };
+            }
+            else if (selectedLanguage == "fi")
+            {
+                texts = new string[] { "Käyttäjä", "Tietokone", "Kirjautuneet käyttäjät" };
+            }
+            else
+            {
+                texts = new string[] { "Användare", "Dator", "Inloggade användare" };
+            }
+            columnHeaderUser.Text = texts[0];
+            columnHeaderComputer.Text = texts[1];
+            this.Text = texts[2];
         }
     }
 }
