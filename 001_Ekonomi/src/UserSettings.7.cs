@@ -697,7 +697,7 @@ namespace Ekonomi
                     // opens. From this point the previous content is gone, even if a later write
                     // fails. A file held open by another process makes this constructor throw,
                     // which starts the retry.
-                    file = new FileStream("E:\\Ekonomi\\Users.bin", FileMode.Create); // Create file if don't exist
+                    file = new FileStream(GetUsersFileName(), FileMode.Create); // Create file if don't exist
                     // BinaryWriter.Write(string) stores each string with a length prefix. The
                     // reader must use the matching length-prefixed read for every field.
                     writetotext = new BinaryWriter(file);

@@ -239,7 +239,8 @@ namespace Ekonomi
 
         /// <summary>
         /// The common parameters are declared once, and the choices of the role, password and
-        /// rights boxes are filled in the form's language (the password levels as Password names them).
+        /// rights boxes are filled in the form's language (the password levels as Password names them),
+        /// and how often a backup is made and whether it is announced.
         /// </summary>
         private void UserSettings_Load(object sender, EventArgs e)
         {
@@ -253,35 +254,49 @@ namespace Ekonomi
                 strAccess = new string[] { "None", "Limited", "Full" };
                 userSelectionUser = new string[] { "User", "Administrator" };
                 passwordSecurity = new string[] { "None", "Very low", "Low", "Medium", "High", "Very high" };
+                backupSelectionFrequency = new string[] { "Manually", "Every day", "Every week", "Every month" };
+                backupSelectionMessage = new string[] { "No", "Yes" };
             }
             else if (selectedLanguage == "no")
             {
                 strAccess = new string[] { "Ingen", "Begrenset", "Full" };
                 userSelectionUser = new string[] { "Bruker", "Administrator" };
                 passwordSecurity = new string[] { "Ingen", "Veldig lav", "Lav", "Moderat", "Høy", "Veldig høy" };
+                backupSelectionFrequency = new string[] { "Manuelt", "Hver dag", "Hver uke", "Hver måned" };
+                backupSelectionMessage = new string[] { "Nei", "Ja" };
             }
             else if (selectedLanguage == "de")
             {
                 strAccess = new string[] { "Ingen", "Begrænset", "Fuld" };
                 userSelectionUser = new string[] { "Bruger", "Administrator" };
                 passwordSecurity = new string[] { "Ingen", "Meget lav", "Lav", "Moderat", "Høj", "Meget høj" };
+                backupSelectionFrequency = new string[] { "Manuelt", "Hver dag", "Hver uge", "Hver måned" };
+                backupSelectionMessage = new string[] { "Nej", "Ja" };
             }
             else if (selectedLanguage == "fi")
             {
                 strAccess = new string[] { "Ei", "Rajoitettu", "Täysi" };
                 userSelectionUser = new string[] { "Käyttäjä", "Ylläpitäjä" };
                 passwordSecurity = new string[] { "Ei", "Erittäin matala", "Matala", "Keskikokoinen", "Korkea", "Erittäin korkea" };
+                backupSelectionFrequency = new string[] { "Käsin", "Joka päivä", "Joka viikko", "Joka kuukausi" };
+                backupSelectionMessage = new string[] { "Ei", "Kyllä" };
             }
             else
             {
                 strAccess = new string[] { "Ingen", "Begränsad", "Full" };
                 userSelectionUser = new string[] { "Användare", "Administratör" };
                 passwordSecurity = new string[] { "Ingen", "Mycket låg", "Låg", "Medel", "Hög", "Mycket hög" };
+                backupSelectionFrequency = new string[] { "Manuellt", "Varje dag", "Varje vecka", "Varje månad" };
+                backupSelectionMessage = new string[] { "Nej", "Ja" };
             }
             comboBoxRole.Items.Clear();
             comboBoxRole.Items.AddRange(userSelectionUser);
             comboBoxPasswordCriteria.Items.Clear();
             comboBoxPasswordCriteria.Items.AddRange(passwordSecurity);
+            comboBoxBackupFrequency.Items.Clear();
+            comboBoxBackupFrequency.Items.AddRange(backupSelectionFrequency);
+            comboBoxBackupMessage.Items.Clear();
+            comboBoxBackupMessage.Items.AddRange(backupSelectionMessage);
             foreach (ComboBox comboBox in new ComboBox[] {comboBoxBillDelete, comboBoxBillRead, comboBoxBillSaveChanges, comboBoxBillSaveNew, comboBoxCompanyDelete, comboBoxCompanyRead, comboBoxCompanySaveChanges, comboBoxCompanySaveNew, comboBoxCustomerDelete, comboBoxCustomerRead, comboBoxCustomerSaveChanges, comboBoxCustomerSaveNew, comboBoxOrderDelete, comboBoxOrderRead, comboBoxOrderSaveChanges, comboBoxOrderSaveNew, comboBoxPaymentDelete, comboBoxPaymentRead, comboBoxPaymentSaveChanges, comboBoxPaymentSaveNew, comboBoxTemplateDelete, comboBoxTemplateRead, comboBoxTemplateSaveChanges, comboBoxTemplateSaveNew, comboBoxTicketDelete, comboBoxTicketRead, comboBoxTicketSaveChanges, comboBoxTicketSaveNew, comboBoxVerificationDelete, comboBoxVerificationRead, comboBoxVerificationSaveChanges, comboBoxVerificationSaveNew})
             {
                 comboBox.Items.Clear();
@@ -328,6 +343,20 @@ namespace Ekonomi
         private void SaveAll()
         {
             SaveUsers2();
+        }
+    
+        /// <summary>
+        /// The server's users file: fileNameFileUsers with advanced file settings, otherwise
+        /// Users.bin in the server directory.
+        /// </summary>
+        private string GetUsersFileName()
+        {
+            return useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
+        }
+    
+        public UserSettings()
+        {
+            InitializeComponent();
         }
     }
 }

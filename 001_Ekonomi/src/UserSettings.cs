@@ -334,7 +334,7 @@ namespace Ekonomi
 		System.Globalization.CultureInfo cultureSql = new System.Globalization.CultureInfo("en-US", false);
 		
 		// Add a one session delay for unexpected errors counter
-		private readonly System.Windows.Forms.Timer timerWait;
+		private readonly System.Windows.Forms.Timer timerWait = new System.Windows.Forms.Timer();
 		
 		// Main database variables
 		private MainDatabaseTables[] mainDatabaseTable;

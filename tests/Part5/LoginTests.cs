@@ -11,8 +11,8 @@ namespace Tests.Part5
     public class LoginTests
     {
         /// <summary>
-        /// Writes Server/Users.bin under a new folder: one user with the given password and
-        /// full rights, and one database connection; returns the folder with a trailing slash.
+        /// Writes Server/Users.bin under a new folder: one user (not an administrator) with the
+        /// given password and full rights, one database connection and one backup; returns the folder with a trailing slash.
         /// </summary>
         internal static string WriteUsersFile(string userName, string password)
         {
@@ -27,7 +27,7 @@ namespace Tests.Part5
                 writer.Write("Full Name");
                 writer.Write(password);
                 writer.Write("0");
-                writer.Write("True");
+                writer.Write("False");
                 for (int i = 5; i < 41; i++)
                 {
                     writer.Write(i == 9 || i == 18 || i == 23 || i == 28 ? "100" : "2");
@@ -37,6 +37,11 @@ namespace Tests.Part5
                 writer.Write("True");
                 writer.Write("1");
                 foreach (string value in new[] { "Main", "Ekonomi.mdf", "127.0.0.1", "False", "False", "30" })
+                {
+                    writer.Write(value);
+                }
+                writer.Write("1");
+                foreach (string value in new[] { "Daily", "", "1", "False", "0", "True", "False", "False", "0" })
                 {
                     writer.Write(value);
                 }
