@@ -1,5 +1,4 @@
 using BarcodeLib;
-using EEcf;
 using Microsoft.Win32;
 using System;
 using System.Drawing;
