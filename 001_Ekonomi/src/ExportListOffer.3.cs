@@ -3,30 +3,11 @@ using System.IO;
 using System.Windows.Forms;
 using System.ComponentModel.Design;
 using System.Xml.XPath;
-using EE.Properties;
 
 namespace Ekonomi
 {
 	public partial class ExportListOffer : Form
 	{
-		public string selectedLanguage;
-		public string strDecimal;
-		public string mainDirectory;
-
-		// Settings from file:
-		bool useAdvancedFileSettings;
-		string fileNameFileSettings;
-
-		// OCR-numbering
-
-		bool ocrUse;
-		short ocrCustomerNumberOrder;
-		short ocrBillNumberOrder;
-		short ocrOrganisationNumberOrder;
-		short maximumOcrNumber;
-		short minimumOcrNumber;
-		string fillOcrNumber;
-
 		bool LoadUsersTest(string fileName)
 		{
 			FileStream stream = null;

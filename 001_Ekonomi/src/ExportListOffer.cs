@@ -11,11 +11,9 @@ using BarcodeLib;
 using Microsoft.Win32;
 using System.Net.Sockets;
 using System.Drawing.Printing;
-using zxc = com.google.zxing;
 using System.IO.Compression;
 using System.Security.Principal;
 using System.Globalization;
-using Ekonomi.PrimaLibrary;
 
 namespace Ekonomi {
     public partial class ExportListOffer : Form {
