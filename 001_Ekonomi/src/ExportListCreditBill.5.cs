@@ -155,6 +155,9 @@ namespace Ekonomi
 		{
 			InitializeComponent();
 			this.DoubleBuffered = true;
+			// Dispose disposes timerWait, which no piece creates.
+			timerWait = new System.Windows.Forms.Timer();
+			AddPositionNumbers();
 		}
 
 		/// <summary>

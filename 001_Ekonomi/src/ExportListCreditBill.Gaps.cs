@@ -500,5 +500,42 @@ namespace Ekonomi
 
         private const float cmPerInch = 2.54f;
 
+        /// <summary>
+        /// Each field's position list (comboBoxX beside checkBoxX) offers the column numbers 1 to N
+        /// for the N fields, which ValidateComboBoxes picks from; no piece adds them.
+        /// </summary>
+        private void AddPositionNumbers()
+        {
+            List<ComboBox> positions = new List<ComboBox>();
+            foreach (Control checkBox in AllControls(this))
+            {
+                if (checkBox is CheckBox && checkBox.Name.StartsWith("checkBox"))
+                {
+                    Control[] found = this.Controls.Find("comboBox" + checkBox.Name.Substring(8), true);
+                    if (found.Length == 1 && found[0] is ComboBox)
+                    {
+                        positions.Add((ComboBox)found[0]);
+                    }
+                }
+            }
+            foreach (ComboBox comboBox in positions)
+            {
+                for (int i = 1; i <= positions.Count; i++)
+                {
+                    comboBox.Items.Add(i.ToString());
+                }
+            }
+        }
+
+        private static List<Control> AllControls(Control parent)
+        {
+            List<Control> controls = new List<Control>();
+            foreach (Control control in parent.Controls)
+            {
+                controls.Add(control);
+                controls.AddRange(AllControls(control));
+            }
+            return controls;
+        }
     }
 }
