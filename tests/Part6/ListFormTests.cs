@@ -34,6 +34,28 @@ namespace Tests.Part6
             }
         }
 
+        [Theory]
+        [InlineData(typeof(MassUpdateBoolean))]
+        [InlineData(typeof(MassUpdateString))]
+        [InlineData(typeof(MassUpdateDate))]
+        [InlineData(typeof(MassUpdateColumn))]
+        [InlineData(typeof(StoredList))]
+        [InlineData(typeof(SumFromList))]
+        [InlineData(typeof(Months))]
+        [InlineData(typeof(LogEntry))]
+        [InlineData(typeof(BackupFilesPosition))]
+        public void FormOpensHidesOnCloseAndDisposes(Type type)
+        {
+            var form = (Form)Activator.CreateInstance(type);
+            form.Show();
+            Application.DoEvents();
+            form.Close();
+            Assert.False(form.IsDisposed);
+            Assert.False(form.Visible);
+            form.Dispose();
+            Assert.True(form.IsDisposed);
+        }
+
         [Fact]
         public void MassUpdateDateOffersDaysFirst()
         {
