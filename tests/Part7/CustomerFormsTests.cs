@@ -16,6 +16,8 @@ namespace Tests.Part7
         [InlineData(typeof(global::Ekonomi.CommentSingleLine))]
         [InlineData(typeof(global::Ekonomi.AddNote))]
         [InlineData(typeof(global::Ekonomi.SalesTools))]
+        [InlineData(typeof(global::Ekonomi.CustomerListToFromDate))]
+        [InlineData(typeof(global::Ekonomi.NoteFollowUpQuery))]
         public void FormOpensAndSetsItsCommonParameters(Type formType)
         {
             using (var form = (Form)Activator.CreateInstance(formType))
@@ -48,6 +50,47 @@ namespace Tests.Part7
                 typeof(Control).GetMethod("OnEnter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
                 Assert.Equal("Gold", box.Text);
                 form.Hide();
+            }
+        }
+
+        // The main window loads a customer's list period and lets ValidateForm decide OK: a
+        // start after the end is refused, an open bound is not compared.
+        [Fact]
+        public void ListPeriodRefusesStartAfterEnd()
+        {
+            using (var form = new global::Ekonomi.CustomerListToFromDate())
+            {
+                form.Show();
+                form.checkBoxDateFrom.Checked = true;
+                form.checkBoxDateTo.Checked = true;
+                form.dateTimePickerDateFrom.Value = new DateTime(2026, 5, 2);
+                form.dateTimePickerDateTo.Value = new DateTime(2026, 5, 1);
+                form.ValidateForm();
+                Assert.False(form.buttonOK.Enabled);
+                form.checkBoxDateTo.Checked = false;
+                form.ValidateForm();
+                Assert.True(form.buttonOK.Enabled);
+                Assert.False(form.dateTimePickerDateTo.Enabled);
+                form.Hide();
+            }
+        }
+
+        // Answering the follow-up question: Show tells the main window to open the notes,
+        // Close does not; both hide the question.
+        [Fact]
+        public void FollowUpQuestionHandsOnTheAnswer()
+        {
+            using (var form = new global::Ekonomi.NoteFollowUpQuery())
+            {
+                form.Show();
+                ((Button)form.Controls.Find("buttonShow", true)[0]).PerformClick();
+                Assert.True(form.show);
+                Assert.False(form.Visible);
+                form.Show();
+                Assert.False(form.show);
+                ((Button)form.Controls.Find("buttonClose", true)[0]).PerformClick();
+                Assert.False(form.show);
+                Assert.False(form.Visible);
             }
         }
     }
