@@ -43,7 +43,7 @@ namespace Ekonomi
 				SqlConnection databaseConnection = new SqlConnection();
 				SqlCommand databaseCommand = new SqlCommand();
 				SqlDataReader databaseReader;
-				databaseConnection = ConnectToDatabase(databaseConnection);
+				databaseConnection = ConnectToDatabase(databaseConnection2);
 				try
 				{
 					//Create a command object

@@ -727,13 +727,6 @@ namespace Ekonomi
             return text.Replace(",", "").Replace(".", "").Replace("-", "").Replace(" ", "");
         }
 
-        /// <summary>
-        /// Cuts longer text to maxLength characters. Shorter text is returned as it is.
-        /// </summary>
-        private static string LimitLength(string text, int maxLength)
-        {
-            return text.Length > maxLength ? text.Substring(0, maxLength) : text;
-        }
 
         /// <summary>
         /// A negative index marks an unmapped column and returns the default. A mapped column

@@ -6,20 +6,7 @@ namespace Ekonomi
 {
     public partial class ImportFromFile : Form
     {
-        public string selectedLanguage;
-        public string strDecimal;
-        public string mainDirectory;
 
-        private ListView listView;
-        private bool useAdvancedFileSettings;
-        private string fileNameFileSettings;
-        private bool ocrUse;
-        private short ocrCustomerNumberOrder;
-        private short ocrBillNumberOrder;
-        private short ocrOrganisationNumberOrder;
-        private short maximumOcrNumber;
-        private short minimumOcrNumber;
-        private string fillOcrNumber;
 
         /// <summary>
         /// Returns true only when the file opens and its first BinaryWriter-style string is exactly

@@ -15,74 +15,17 @@ namespace Ekonomi
     using System.IO.Compression;
     using System.Linq;
     using System.Data;
-    using System.Web.DataVisualization.Charting;
     using System.Windows.Forms.DataVisualization.Charting;
     using System.ComponentModel.Design;
 
     public partial class ImportFromFile : Form
     {
-        public int countImportedRows = 0;
 
-        private ListView listView;
-        private ListView listViewData;
 
-        private String CustomerTemplateCountry = "";
-        private String CustomerTemplateNoVat = "False";
-        private String CustomerTemplatePrice = "0";
-        private String CustomerTemplateInterest = "False";
-        private String CustomerTemplateCampaign = "False";
-        private String CustomerTemplateBillScheme = "1";
-        private String CustomerTemplateBillIntervall = "0";
-        private String CustomerTemplateFee = "0";
-        private String CustomerTemplateFeeID = "-1";
-        private String CustomerTemplateBillFee = "0";
-        private String CustomerTemplateBillFeeID = "-1";
-        private String CustomerTemplateLateFee = "0";
-        private String CustomerTemplateLateFeeID = "-1";
-        private String CustomerTemplateIgnore = "False";
-        private String CustomerTemplateIgnoreBillRemind = "False";
-        private String CustomerTemplateIgnorePrint = "False";
-        private String CustomerTemplateIgnorePrintFile = "False";
-        private String CustomerTemplateTermID = "-1";
-        private String CustomerTemplateTermDeliveryID = "-1";
-        private String CustomerCompanyID = "-1";
 
-        private int indexImport = -1;
-        private int indexDontImport = -1;
-        private int indexCustomerNumber = -1;
-        private int indexCustomerOrganisationNumber = -1;
-        private int indexCustomerName = -1;
-        private int indexCustomerAddress1 = -1;
-        private int indexCustomerAddress2 = -1;
-        private int indexCustomerZipCode = -1;
-        private int indexCustomerCity = -1;
-        private int indexCustomerCountry = -1;
-        private int indexCustomerPhone = -1;
-        private int indexCustomerFax = -1;
-        private int indexCustomerWeb = -1;
-        private int indexCustomerEmail = -1;
-        private int indexCustomerCampaign = -1;
-        private int indexCustomerInterest = -1;
-        private int indexCustomerOther = -1;
-        private int indexCustomerBillName = -1;
-        private int indexCustomerBillAddress1 = -1;
-        private int indexCustomerBillAddress2 = -1;
-        private int indexCustomerBillZipCode = -1;
-        private int indexCustomerBillCity = -1;
-        private int indexCustomerBillCountry = -1;
-        private int indexCustomerYourReference = -1;
-        private int indexCustomerOurReference = -1;
-        private int indexCustomerCompany = -1;
 
-        private short maxSaveAttempts = 0;
-        private short timeBetweenSaveLoad = 0;
 
-        private Ekonomi.ImportFromFile.Users2 loggedInUser;
-        public Ekonomi.ImportFromFile.Currencies[] currency = null;
-        private Ekonomi.ImportFromFile.DatabaseConnections databaseConnection2;
 
-        private long minimumCustomerNumber = 0;
-        private int increamentCustomerNumber = 0;
 
         private int CustomerSaveNew(ListView listView, int listIndex, String logFile, String localImportType)
         {

@@ -110,15 +110,25 @@ namespace Tests.Part8
             }
         }
 
+        // Module1 (the value one form hands to the next) is internal to the program.
+        static System.Reflection.FieldInfo HandedOnField()
+        {
+            return typeof(ListPosts).Assembly.GetType("Ekonomi.Module1").GetField("g_int");
+        }
+
+        static void SetHandedOn(long value) { HandedOnField().SetValue(null, value); }
+
+        static long HandedOn() { return (long)HandedOnField().GetValue(null); }
+
         [Fact]
         public void ListPostsCloseChoosesNoBill()
         {
             using (var form = new ListPosts())
             {
-                Module1.g_int = 42;
+                SetHandedOn(42);
                 form.Show();
                 Find<Button>(form, "buttonClose").PerformClick();
-                Assert.Equal(-1L, Module1.g_int);
+                Assert.Equal(-1L, HandedOn());
                 Assert.False(form.Visible);
             }
         }
