@@ -1541,14 +1541,6 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// A boolean in the stored form of EnCryptString ("True" or "False").
-        /// </summary>
-        private string EnCryptBool(bool value)
-        {
-            return EnCryptString(value.ToString());
-        }
-
-        /// <summary>
         /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
         /// </summary>
         private bool DeCryptBool(string word)
@@ -1616,14 +1608,6 @@ namespace Ekonomi
         private void CalculateServerTimeOutTcpIncrement()
         {
             serverTimeOutTcpIncrement = serverAttemptsTcp > 0 ? serverTimeOutTcp / serverAttemptsTcp : serverTimeOutTcp;
-        }
-
-        /// <summary>
-        /// The server program is started with its "hide" argument and keeps no window of its own
-        /// here, so there is nothing more to hide.
-        /// </summary>
-        private void HideServer()
-        {
         }
 
         /// <summary>

@@ -1120,38 +1120,6 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns a new, unopened connection for the given settings, built as DatabaseEdit's
-        /// PopulateData builds it; SQL authentication adds the user and password.
-        /// </summary>
-        private SqlConnection ConnectToDatabase(DatabaseConnections databaseConnection)
-        {
-            string connectionString = "Data Source=" + databaseConnection.DataSource + ";AttachDbFilename=" + databaseConnection.FileName + ";Integrated Security=" + databaseConnection.IntegratedSecurity +
-                ";Connect Timeout=" + databaseConnection.ConnectTimeOut + ";User Instance=" + databaseConnection.UserInstance + "";
-            if (databaseConnection.WindowsAuthentication == false)
-            {
-                connectionString += ";User ID=" + databaseConnection.Username + ";Password=" + databaseConnection.Password;
-            }
-            return new SqlConnection(connectionString);
-        }
-
-        /// <summary>
-        /// A date and time as the SQL text and parameters of this form give it: yyyy-MM-dd HH:mm:ss.
-        /// Callers hand it a DateTime, boxed or not.
-        /// </summary>
-        private string ConvertToSqlDateTime(ValueType dateTime)
-        {
-            return ((DateTime)dateTime).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
-        }
-
-        /// <summary>
-        /// A date as the SQL text of this form gives it: yyyy-MM-dd.
-        /// </summary>
-        private string ConvertToSqlDate(DateTime date)
-        {
-            return date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
-        }
-
-        /// <summary>
         /// The title of a message box for the given text: a question (text ending in '?') gets the
         /// request title, any other text the message title.
         /// </summary>
@@ -1162,39 +1130,6 @@ namespace Ekonomi
                 return strStandard_QuestionMessage;
             }
             return strStandard_Message;
-        }
-
-        /// <summary>
-        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
-        /// the text itself. DeCryptString reverses it.
-        /// </summary>
-        private string EnCryptString(string word)
-        {
-            return word;
-        }
-
-        /// <summary>
-        /// Reverses EnCryptString.
-        /// </summary>
-        private string DeCryptString(string word)
-        {
-            return word;
-        }
-
-        /// <summary>
-        /// A boolean in the stored form of EnCryptString ("True" or "False").
-        /// </summary>
-        private string EnCryptBool(bool value)
-        {
-            return EnCryptString(value.ToString());
-        }
-
-        /// <summary>
-        /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
-        /// </summary>
-        private bool DeCryptBool(string word)
-        {
-            return string.Equals(DeCryptString(word), "True", StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -1249,88 +1184,6 @@ namespace Ekonomi
                 case "fi": return "fi";
                 default: return "";
             }
-        }
-
-        /// <summary>
-        /// Spreads the TCP time-out over the attempts: each new attempt waits this much longer.
-        /// </summary>
-        private void CalculateServerTimeOutTcpIncrement()
-        {
-            serverTimeOutTcpIncrement = serverAttemptsTcp > 0 ? serverTimeOutTcp / serverAttemptsTcp : serverTimeOutTcp;
-        }
-
-        /// <summary>
-        /// The server program is started with its "hide" argument and keeps no window of its own
-        /// here, so there is nothing more to hide.
-        /// </summary>
-        private void HideServer()
-        {
-        }
-
-        /// <summary>
-        /// The server's users file: fileNameFileUsers with advanced file settings, otherwise
-        /// Users.bin in the server directory.
-        /// </summary>
-        private string GetUsersFileName()
-        {
-            return useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
-        }
-
-        /// <summary>
-        /// Makes the connection of that name in the server's users file this form's
-        /// databaseConnection2; false when the file holds no such connection.
-        /// </summary>
-        private bool GetDatabaseFromServer(string connectionName)
-        {
-            string[] values = UsersFile.FindConnection(GetUsersFileName(), EnCryptString(connectionName));
-            if (values == null)
-            {
-                return false;
-            }
-            databaseConnection2 = new DatabaseConnections();
-            databaseConnection2.Name = DeCryptString(values[0]);
-            databaseConnection2.FileName = DeCryptString(values[1]);
-            databaseConnection2.DataSource = DeCryptString(values[2]);
-            databaseConnection2.IntegratedSecurity = DeCryptBool(values[3]);
-            databaseConnection2.UserInstance = DeCryptBool(values[4]);
-            databaseConnection2.ConnectTimeOut = Convert.ToInt16(DeCryptString(values[5]));
-            return true;
-        }
-
-        /// <summary>
-        /// Logs the user in: loggedInUser gets the rights stored for that name and password in the
-        /// server's users file (in the order UserSettings writes them), and an administrator gets
-        /// full rights. False when no user has that name and password.
-        /// </summary>
-        private bool LoadUserSettings(string userName, string password)
-        {
-            string[] values = UsersFile.FindUser(GetUsersFileName(), EnCryptString(userName), EnCryptString(password));
-            if (values == null)
-            {
-                return false;
-            }
-            int i = 0;
-            Func<string> next = () => DeCryptString(values[i++]);
-            Func<UserAccess> access = () => ConvertToUserAccess(Convert.ToInt16(next()));
-            Users2 user = new Users2();
-            user.UserName = next(); user.FullName = next(); user.Password = next();
-            user.PasswordCriteria = Convert.ToInt16(next()); user.Admin = DeCryptBool(values[i++]);
-            user.CustomerRead = access(); user.CustomerSaveNew = access(); user.CustomerSaveChanges = access(); user.CustomerDelete = access();
-            user.CustomerMaxSearchResults = Convert.ToInt32(next());
-            user.TemplateRead = access(); user.TemplateSaveNew = access(); user.TemplateSaveChanges = access(); user.TemplateDelete = access();
-            user.OrderRead = access(); user.OrderSaveNew = access(); user.OrderSaveChanges = access(); user.OrderDelete = access();
-            user.OrderMaxSearchResults = Convert.ToInt32(next());
-            user.BillRead = access(); user.BillSaveNew = access(); user.BillSaveChanges = access(); user.BillDelete = access();
-            user.BillMaxSearchResults = Convert.ToInt32(next());
-            user.PaymentRead = access(); user.PaymentSaveNew = access(); user.PaymentSaveChanges = access(); user.PaymentDelete = access();
-            user.PaymentMaxSearchResults = Convert.ToInt32(next());
-            user.VerificationRead = access(); user.VerificationSaveNew = access(); user.VerificationSaveChanges = access(); user.VerificationDelete = access();
-            user.CompanyRead = access(); user.CompanySaveNew = access(); user.CompanySaveChanges = access(); user.CompanyDelete = access();
-            user.TicketRead = access(); user.TicketSaveNew = access(); user.TicketSaveChanges = access(); user.TicketDelete = access();
-            user.Print = DeCryptBool(values[i++]); user.Settings = DeCryptBool(values[i++]); user.Backup = DeCryptBool(values[i++]);
-            loggedInUser = user;
-            EnsureFullRightsForAdmin();
-            return true;
         }
 
         private MainDatabaseTables[] mainDatabaseTable;

@@ -1004,14 +1004,6 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// A boolean in the stored form of EnCryptString ("True" or "False").
-        /// </summary>
-        private string EnCryptBool(bool value)
-        {
-            return EnCryptString(value.ToString());
-        }
-
-        /// <summary>
         /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
         /// </summary>
         private bool DeCryptBool(string word)
@@ -1079,14 +1071,6 @@ namespace Ekonomi
         private void CalculateServerTimeOutTcpIncrement()
         {
             serverTimeOutTcpIncrement = serverAttemptsTcp > 0 ? serverTimeOutTcp / serverAttemptsTcp : serverTimeOutTcp;
-        }
-
-        /// <summary>
-        /// The server program is started with its "hide" argument and keeps no window of its own
-        /// here, so there is nothing more to hide.
-        /// </summary>
-        private void HideServer()
-        {
         }
 
         /// <summary>

@@ -519,14 +519,6 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// A boolean in the stored form of EnCryptString ("True" or "False").
-        /// </summary>
-        private string EnCryptBool(bool value)
-        {
-            return EnCryptString(value.ToString());
-        }
-
-        /// <summary>
         /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
         /// </summary>
         private bool DeCryptBool(string word)
@@ -660,21 +652,6 @@ namespace Ekonomi
         private void SetControlToolTip(ToolTip toolTip, Control control)
         {
             toolTip.SetToolTip(control, control.Text);
-        }
-
-        /// <summary>
-        /// Returns a new, unopened connection for the given settings, built as DatabaseEdit's
-        /// PopulateData builds it; SQL authentication adds the user and password.
-        /// </summary>
-        private SqlConnection ConnectToDatabase(DatabaseConnections databaseConnection)
-        {
-            string connectionString = "Data Source=" + databaseConnection.DataSource + ";AttachDbFilename=" + databaseConnection.FileName + ";Integrated Security=" + databaseConnection.IntegratedSecurity +
-                ";Connect Timeout=" + databaseConnection.ConnectTimeOut + ";User Instance=" + databaseConnection.UserInstance + "";
-            if (databaseConnection.WindowsAuthentication == false)
-            {
-                connectionString += ";User ID=" + databaseConnection.Username + ";Password=" + databaseConnection.Password;
-            }
-            return new SqlConnection(connectionString);
         }
 
         /// <summary>

@@ -397,41 +397,11 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// A boolean in the stored form of EnCryptString ("True" or "False").
-        /// </summary>
-        private string EnCryptBool(bool value)
-        {
-            return EnCryptString(value.ToString());
-        }
-
-        /// <summary>
         /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
         /// </summary>
         private bool DeCryptBool(string word)
         {
             return string.Equals(DeCryptString(word), "True", StringComparison.OrdinalIgnoreCase);
-        }
-
-        /// <summary>
-        /// A price as text with two decimals in the current culture, read with either ',' or '.'
-        /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
-        /// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
-        /// </summary>
-        private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
-        {
-            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-            double value;
-            if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
-            {
-                value = 0;
-            }
-            value = System.Math.Round(value, roundOff ? 0 : 2, System.MidpointRounding.AwayFromZero);
-            string text = value.ToString("0.00");
-            if (showCurrency)
-            {
-                text += " " + currency;
-            }
-            return text;
         }
 
         /// <summary>
@@ -472,14 +442,6 @@ namespace Ekonomi
         private void CalculateServerTimeOutTcpIncrement()
         {
             serverTimeOutTcpIncrement = serverAttemptsTcp > 0 ? serverTimeOutTcp / serverAttemptsTcp : serverTimeOutTcp;
-        }
-
-        /// <summary>
-        /// The server program is started with its "hide" argument and keeps no window of its own
-        /// here, so there is nothing more to hide.
-        /// </summary>
-        private void HideServer()
-        {
         }
 
         /// <summary>
