@@ -1732,6 +1732,7 @@ namespace Ekonomi
             this.buttonImport.Name = "buttonImport";
             this.buttonImport.Size = new System.Drawing.Size(89, 23);
             this.buttonImport.Click += new System.EventHandler(this.buttonImport_Click);
+            this.buttonStartImport.Enabled = false;
             this.buttonStartImport.Location = new System.Drawing.Point(353, 54);
             this.buttonStartImport.Name = "buttonStartImport";
             this.buttonStartImport.Size = new System.Drawing.Size(89, 23);
