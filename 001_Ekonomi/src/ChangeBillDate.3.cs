@@ -1030,7 +1030,7 @@ namespace Ekonomi
 
         /// <summary>
         /// The attribute lets this method's handlers see corrupted-state exceptions. The nested
-        /// finally blocks make base.Dispose and the timer's disposal run even when fb throws.
+        /// finally blocks make base.Dispose and the timer's disposal run even when DisposeComponents throws.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
         protected override void Dispose(bool disposing)
@@ -1039,7 +1039,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    this.fb();
+                    this.DisposeComponents();
                 }
                 finally
                 {
