@@ -15,6 +15,160 @@ namespace Ekonomi
 
     public partial class AddPayment : Form
     {
+        #region Declare (fields the pieces use, declared as in the other forms)
+        public double autoScaleRatioX;
+        public double autoScaleRatioY;
+        private string backupDirectory;
+        private string binDirectory;
+        private bool boolLocalServer;
+        private bool boolTcpClient;
+        public System.Drawing.Color colorChangedText;
+        public System.Drawing.Color colorInvalidText;
+        public System.Drawing.Color colorSavedText;
+        public short connectionAttempt;
+        private string cultureName;
+        private System.Globalization.CultureInfo cultureSql;
+        private string currentConnectionName;
+        private string currentServer;
+        private string currentTcpIPAdress;
+        private int currentTcpPort;
+        private string currentUserName;
+        private string currentUserPassword;
+        public string customerFileFolder;
+        private string databaseDirectory;
+        private string emailFileName;
+        private string emailPassword;
+        private string emailPickupDirectoryLocation;
+        private string emailPort;
+        private string emailSmptServer;
+        private string emailUsername;
+        private string exeDirectory;
+        private string fileNameFileSettings;
+        private string fileNameFileUsers;
+        private string fillOcrNumber;
+        private string formDirectory;
+        private string localIpAddress;
+        private string localMachineName;
+        private string localUserName;
+        private MainDatabaseTables[] mainDatabaseTable;
+        public string mainDirectory;
+        public short maxConnectionAttempt;
+        private short maxLoadAttempts;
+        private short maxSaveAttempts;
+        private short maximumOcrNumber;
+        private short minimumOcrNumber;
+        public string noteFileFolder;
+        private short ocrBillNumberOrder;
+        private short ocrCustomerNumberOrder;
+        private short ocrOrganisationNumberOrder;
+        private bool ocrUse;
+        private string pdfAuthor;
+        private string pdfKeywords;
+        private string pdfOwnerPassword;
+        private string pdfSubject;
+        private string pdfTitle;
+        private string pdfUserPassword;
+        private bool releaseVersion;
+        private string resourcesDirectory;
+        private string saveFileNameBill;
+        private string saveFileNameBillRemind;
+        private string saveFileNameCreditBill;
+        private string saveFileNameDocumentAgreement;
+        private string saveFileNameDocumentCancel;
+        private string saveFileNameDocumentCustomer;
+        private string saveFileNameOffer;
+        public string saveFileNameTextDocument;
+        private string saveFilePathBill;
+        private string saveFilePathBillRemind;
+        private string saveFilePathCreditBill;
+        private string saveFilePathDocumentAgreement;
+        private string saveFilePathDocumentCancel;
+        private string saveFilePathDocumentCustomer;
+        private string saveFilePathOffer;
+        public string saveFilePathTextDocument;
+        public string selectedLanguage;
+        private string serverDirectory;
+        private string serverKey;
+        private string serverPipe;
+        private string sqlOrderResults;
+        public string strDecimal;
+        private string strHistorySqlQuery;
+        private string strStandard_All;
+        private string strStandard_Bill;
+        private string strStandard_BillRemind;
+        private string strStandard_BillReminds;
+        private string strStandard_Bills;
+        private string strStandard_CancelConfirm;
+        private string strStandard_Company;
+        private string strStandard_CouldNotFindAny;
+        private string strStandard_CreatedFiles;
+        private string strStandard_CreditBill;
+        private string strStandard_CreditBills;
+        private string strStandard_Custom;
+        private string strStandard_Customer;
+        private string strStandard_CustomerName;
+        private string strStandard_CustomerNumber;
+        private string strStandard_Document;
+        private string strStandard_DocumentAgreement;
+        private string strStandard_DocumentCancel;
+        private string strStandard_DocumentCustomer;
+        private string strStandard_Documents;
+        private string strStandard_DocumentsAgreement;
+        private string strStandard_DocumentsCancel;
+        private string strStandard_DocumentsCustomer;
+        private string strStandard_Email;
+        private string strStandard_EmailTemplate;
+        private string strStandard_ErrorMessage;
+        private string strStandard_Files;
+        private string strStandard_Message;
+        private string strStandard_NewName;
+        private string strStandard_No;
+        private string strStandard_None;
+        private string strStandard_Note;
+        private string strStandard_OCRfile;
+        private string strStandard_Offer;
+        private string strStandard_Offers;
+        private string strStandard_Order;
+        private string strStandard_OrderAgreement;
+        private string strStandard_OrderFee;
+        private string strStandard_OrderService;
+        private string strStandard_OrgNr;
+        private string strStandard_OurReference;
+        private string strStandard_Payment;
+        private string strStandard_PrimaryConnection;
+        private string strStandard_PrintedFile;
+        private string strStandard_QuestionMessage;
+        private string strStandard_Search;
+        private string strStandard_SearchString;
+        private string strStandard_StockTransaction;
+        private string strStandard_StoredFileDatabase;
+        private string strStandard_StoredFileDirectory;
+        private string strStandard_TableNote;
+        private string strStandard_Template;
+        private string strStandard_TemplateAgreement;
+        private string strStandard_TemplateFee;
+        private string strStandard_TemplateService;
+        private string strStandard_Terminated;
+        private string strStandard_TextDocument;
+        private string strStandard_ThatMatchesCriteria;
+        private string strStandard_Ticket;
+        private string strStandard_Tickets;
+        private string strStandard_UnknownFormat;
+        private string strStandard_Verification;
+        private string strStandard_Yes;
+        private string strStandard_YourReference;
+        private string tempDirectory;
+        private string templateDirectory;
+        private string thisProgramName;
+        private string thisProgramVersion;
+        private System.DateTime thisProgramVersionDate;
+        private short timeBetweenSaveLoad;
+        private System.Windows.Forms.ToolTip toolTipListView;
+        private bool useAdvancedFileSettings;
+        private string userDefinedServerKey;
+        private string webDirectory;
+        #endregion
+
         /// <summary>
         /// Rights for one user. Each area has four UserAccess levels: read, save new, save changes
         /// and delete. Only Customer, Order, Bill, Payment, Document and Offer also carry a cap on
@@ -723,6 +877,83 @@ namespace Ekonomi
             None,
             Limited,
             Full
+        }
+        private class MainDatabaseTables
+        {
+            public string Name;
+            public string ShowName;
+            public MainDatabaseTables()
+            {
+                this.Name = "";
+                this.ShowName = "";
+            }
+        }
+
+        /// <summary>
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
+        }
+
+        /// <summary>
+        /// The title of a message box for the given text: a question gets the question title,
+        /// anything else the message title, in the selected language.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+
+        /// <summary>
+        /// The digits of the text, in order; every other character is dropped.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    digits.Append(c);
+                }
+            }
+            return digits.ToString();
+        }
+
+        /// <summary>
+        /// A price as text with two decimals in the current culture, read with either ',' or '.'
+        /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
+        /// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
+        {
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            double value;
+            if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
+            {
+                value = 0;
+            }
+            value = System.Math.Round(value, roundOff ? 0 : 2, System.MidpointRounding.AwayFromZero);
+            string text = value.ToString("0.00");
+            if (showCurrency)
+            {
+                text += " " + currency;
+            }
+            return text;
         }
     }
 }
