@@ -1,0 +1,26 @@
+using System.Windows.Forms;
+using Ekonomi;
+using Xunit;
+
+namespace Tests.Part9
+{
+    public class PaymentInfoTests
+    {
+        [Fact]
+        public void ShowsThePaymentReadOnlyInTheChosenLanguageAndCloseOnlyHides()
+        {
+            using (var form = new PaymentInfo())
+            {
+                form.Show();
+                Application.DoEvents();
+                form.SetSelectedLanguage("en");
+                form.textBoxName1.Text = "Anna";
+                Assert.True(form.textBoxName1.ReadOnly);
+                Assert.Equal("Payment information", form.Text);
+                form.Close();
+                Assert.False(form.Visible);
+                Assert.False(form.IsDisposed);
+            }
+        }
+    }
+}
