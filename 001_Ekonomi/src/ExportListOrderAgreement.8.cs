@@ -198,7 +198,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    this.ha();
+                    this.DisposeComponents();
                 }
                 finally
                 {

@@ -19,6 +19,12 @@ namespace Ekonomi
     public partial class ExportListOrderAgreement : Form
     {
 
+        public ExportListOrderAgreement()
+        {
+            InitializeComponent();
+        }
+
+
         /// <summary>
         /// A price as text with two decimals in the current culture, read with either ',' or '.'
         /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
