@@ -12,7 +12,6 @@ using static System.PlatformID;
 using static System.String;
 using static System.Windows.Forms.DialogResult;
 using static System.Windows.Forms.MessageBox;
-using static Ekonomi.ExportListPayment.Directories;
 
 namespace Ekonomi
 {

@@ -1030,7 +1030,7 @@ namespace Ekonomi
                 try
                 {
                     // hk runs first, before the base form tears down its controls.
-                    this.hk();
+                    this.DisposeComponents();
                 }
                 finally
                 {
