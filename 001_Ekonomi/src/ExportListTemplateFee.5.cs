@@ -107,7 +107,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					this.ReleaseComponents();
+					this.DisposeComponents();
 				}
 				finally
 				{

@@ -206,42 +206,9 @@ namespace Ekonomi
         //Main Database Table
         private MainDatabaseTables[] mainDatabaseTable;
 
-        /// <summary>
-        /// This is a value type, so reading an element out of the array gives a copy. Changes to
-        /// the added, changed or deleted flags only persist if they are made through the array
-        /// index or the copy is written back.
-        /// </summary>
-        private struct MainDatabaseTables
-        {
-            public int keyItemOrder;
-            public string keyName1;
-            public int keyType;
-            public object keyValue1;
-            public string keyName2;
-            public object keyValue2;
-
-            public string keyValue1Type;
-
-            public string keyValue2Type;
-
-            public bool keyAdded;
-            public bool keyChanged;
-            public bool keyDeleted;
-        }
 
         private DocumentSize[] documentSize;
 
-        /// <summary>
-        /// Each named document size carries three float measurements. It is used together with
-        /// floatPixelPerCm to convert between centimetres and pixels.
-        /// </summary>
-        private struct DocumentSize
-        {
-            public string name;
-            public float sizeA;
-            public float sizeB;
-            public float sizeC;
-        }
 
         /// <summary>
         /// This is the pixel-per-centimetre factor used for on-screen sizing of document
@@ -253,47 +220,9 @@ namespace Ekonomi
         //Users
         private Users[] user;
 
-        /// <summary>
-        /// This is the older user record with int ids. Users2 below uses short ids and string
-        /// access and function fields instead.
-        /// </summary>
-        private struct Users
-        {
-            public string userName;
-            public string userPassword;
-            public string userWindowsUserName;
-
-            public int userAccess;
-            public int userFunction;
-
-            public int userCreatedBy;
-            public int userChangedBy;
-        }
 
         private Users2[] user2;
 
-        /// <summary>
-        /// This user record also stores who created or changed it, with text timestamps.
-        /// </summary>
-        public struct Users2
-        {
-            public short userID;
-            public string userName;
-            public string userPassword;
-            public string userWindowsUserName;
-
-            public short userAccess;
-            public String userAccessLocation;
-            public String userFunction;
-
-            public short userCreatedBy;
-            public string userCreated;
-            public string DatetimeCreated;
-
-            public short userChangedBy;
-            public string userChanged;
-            public string DatetimeChanged;
-        }
 
         /// <summary>
         /// Users2 is a struct, so this field holds its own copy of the user data. Later changes to
@@ -304,68 +233,22 @@ namespace Ekonomi
         //Terms
         private Terms[] term;
 
-        private struct Terms
-        {
-            public string termName;
-            public short termType;
-            public int termCreatedBy;
-            public int termChangedBy;
-        }
 
         //Units
         private Units[] unit;
 
-        private struct Units
-        {
-            public string unitName;
-            public short unitType;
-            public int unitCreatedBy;
-            public int unitChangedBy;
-        }
 
         //Currencys
         public Currencies[] currency;
 
-        /// <summary>
-        /// This is public because the currency array is exposed outside the form. It is still a
-        /// value type, so an element taken from currency is a copy.
-        /// </summary>
-        public struct Currencies
-        {
-            public string currencyName;
-            public string currencySymbol;
-            public int currencySymbolLocation;
-            public bool currencyThousandSeparator;
-            public int currencyDecimal;
-            public double currencyExchangeToEURO;
-            public double currencyRevaluation;
-            public int currencyCreatedBy;
-            public int currencyChangedBy;
-        }
 
         //Vats
         private Vats[] vat;
 
-        private struct Vats
-        {
-            public string vatName;
-            public short vatAmount;
-            public short vatType;
-
-            public int vatCreatedBy;
-            public int vatChangedBy;
-        }
 
         //PriceGroups
         private PriceGroup[] priceGroup;
 
-        private struct PriceGroup
-        {
-            public string priceGroupName;
-
-            public int priceGroupCreatedBy;
-            public int priceGroupChangedBy;
-        }
 
         //DatabaseConnection
         private DatabaseConnections[] databaseConnection;
@@ -376,104 +259,23 @@ namespace Ekonomi
         /// </summary>
         private DatabaseConnections databaseConnection2;
 
-        /// <summary>
-        /// This is a public struct with many string fields, so every assignment or pass by value
-        /// copies all of them. Callers must write the value back to keep any changes.
-        /// </summary>
-        public struct DatabaseConnections
-        {
-            public int orderNr;
-
-            public string connectionName;
-
-            public bool isLocalDB;
-            public string serverHost;
-            public string serverDatabase;
-            public int dataSourceNr;
-            public string dataSource;
-
-            public string userName;
-            public string userPassword;
-            public int packetSize;
-            public int timeOut;
-
-            public bool isTCP;
-            public string tcpIP;
-            public string tcpPORT;
-            public int tcpTimeOut;
-
-            // User Defined Strings
-            public string localBinFile;
-            public string localConnectionStringBinFile;
-            public string localServerKey;
-            public string localServerPipe;
-
-            // Server Strings
-            public string fileName;
-            public string serverKey;
-            public string serverPipe;
-
-            // Server Applications
-            public string serverPingFile;
-            public string serverDatabaseFile;
-            public string serverSocketFile;
-            public string serverWebFile;
-        }
 
         //Countrys
         private Countries[] country;
 
-        private struct Countries
-        {
-            public string countryName;
-            public string countryCode;
-
-            public int countryCreatedBy;
-            public int countryChangedBy;
-        }
 
         //Backup
         private Backups[] backup;
 
-        private struct Backups
-        {
-            public int backupID;
-            public string backupType;
-            public string serverDatabase;
-            public string backupLocation;
-        }
 
         //Title
         private Titles[] title;
 
-        private struct Titles
-        {
-            public string titleName;
-            public int titleType;
-
-            public int titleCreatedBy;
-            public int titleChangedBy;
-        }
 
         // Standard Discounts
 
         private StandardDiscounts[] standardDiscount;
 
-        /// <summary>
-        /// The date ranges are kept both as ints and as text. Both forms need to stay in step when
-        /// a discount is edited.
-        /// </summary>
-        private struct StandardDiscounts
-        {
-            public int RowIndex;
-            public int productCode;
-            public int fromdate;
-            public int todate;
-            public String fromdatetext;
-            public String todatetext;
-            public float discount;
-            public int calculationCode;
-        }
 
         // Bool if message should be shown
         private bool boolMessageValidate;
