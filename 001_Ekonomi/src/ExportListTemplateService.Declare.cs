@@ -19,6 +19,12 @@ namespace Ekonomi
     public partial class ExportListTemplateService : Form
     {
 
+        public ExportListTemplateService()
+        {
+            InitializeComponent();
+        }
+
+
         private class DocumentSize
         {
             public double X;
