@@ -329,7 +329,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    hb();
+                    DisposeComponents();
                 }
                 finally
                 {
