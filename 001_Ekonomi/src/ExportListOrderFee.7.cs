@@ -105,7 +105,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    DisposeManagedResources();
+                    Component_Dispose();
                 }
                 finally
                 {
