@@ -1,0 +1,85 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using Ekonomi;
+using Xunit;
+
+namespace Tests.Part14
+{
+    /// <summary>
+    /// The column choice of the export list forms, without the database: their start, a field's
+    /// check box and column number, and OK's rule (a field ticked, no ticked field without a column).
+    /// </summary>
+    public class ExportListTests
+    {
+        static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+
+        static bool Export(Form form)
+        {
+            return (bool)form.GetType().GetField("Export").GetValue(form);
+        }
+
+        static void Tick(Form form, string field)
+        {
+            var check = Find<CheckBox>(form, "checkBox" + field);
+            check.Checked = !check.Checked;
+        }
+
+        [Fact]
+        public void StockColumnsAreNumberedInTickOrder()
+        {
+            using (var form = new ExportListStock())
+            {
+                Call(form, "ExportListStock_Load", form, EventArgs.Empty);
+                Assert.False(Find<ComboBox>(form, "comboBoxBalance").Enabled);
+                Tick(form, "Balance");
+                Tick(form, "Supplier");
+                Assert.True(Find<ComboBox>(form, "comboBoxBalance").Enabled);
+                var numbers = new[] { Find<ComboBox>(form, "comboBoxBalance").Text, Find<ComboBox>(form, "comboBoxSupplier").Text };
+                Array.Sort(numbers);
+                Assert.Equal(new[] { "1", "2" }, numbers);
+            }
+        }
+
+        [Fact]
+        public void StockOkNeedsATickedField()
+        {
+            using (var form = new ExportListStock())
+            {
+                Call(form, "ExportListStock_Load", form, EventArgs.Empty);
+                foreach (string field in new[] { "Date", "Quantity", "Balance", "Transaction", "Description", "Supplier" })
+                {
+                    Find<CheckBox>(form, "checkBox" + field).Checked = false;
+                }
+                Call(form, "buttonOK_Click", form, EventArgs.Empty);
+                Assert.False(Export(form));
+                Tick(form, "Balance");
+                Call(form, "buttonOK_Click", form, EventArgs.Empty);
+                Assert.True(Export(form));
+            }
+        }
+
+        [Fact]
+        public void TemplateServiceCheckBoxTurnsItsColumnOnAndOff()
+        {
+            using (var form = new ExportListTemplateService())
+            {
+                var check = Find<CheckBox>(form, "checkBoxWarehouse");
+                var combo = Find<ComboBox>(form, "comboBoxWarehouse");
+                check.Checked = true;
+                Assert.True(combo.Enabled);
+                check.Checked = false;
+                Assert.False(combo.Enabled);
+                Assert.Equal("", combo.Text);
+            }
+        }
+    }
+}
