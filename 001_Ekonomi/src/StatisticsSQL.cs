@@ -45,13 +45,9 @@ using System.Xml.Serialization;
 
 
 
-using EE;
 
-using EEm;
 
-using EEcf;
 
-using EEp;
 
 
 
