@@ -4,13 +4,9 @@ using System.IO;
 using System.Data.Common;
 using System.Drawing.Printing;
 using System.Management;
-using EEm;
-using EEcf;
-using EEp;
 using BarcodeLib;
 using System.Xml.Schema;
 using System.Threading;
-using EE;
 using System.Drawing.Imaging;
 namespace Ekonomi
 {
