@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 
-using EE;
 
 namespace Ekonomi {
 public partial class Accounts : Form

@@ -10,8 +10,6 @@ using System.Security.Cryptography;
 using System.Linq;
 using System.Data;
 
-using EEm;
-using EEcf;
 using BarcodeLib;
 
 namespace Ekonomi

@@ -8,7 +8,6 @@ using System.Net.Mail;
 using System.Net.Sockets;
 using Microsoft.Win32;
 using System.Timers;
-using Ekonomi.Help.HelpRecifiers;
 
 namespace Ekonomi
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Threading;
-using EE;
 using System.IO;
 
 namespace Ekonomi

@@ -140,13 +140,13 @@ namespace Ekonomi
         {
             // A user without read access has the form closed immediately. The checks below still
             // run on the closing form.
-            if (loggedInUser.VerificationRead == UserAccess.No)
+            if (loggedInUser.VerificationRead == UserAccess.None)
                 Close();
 
             // Three tiers. No locks every edit control. Limited allows only the text and the date.
             // Full (or any other value) unlocks everything. The EnabledChanged handlers below can
             // still switch some of these controls off again.
-            if (loggedInUser.VerificationSaveChanges == UserAccess.No)
+            if (loggedInUser.VerificationSaveChanges == UserAccess.None)
             {
                 this.comboBoxAccount.Enabled = false;
                 this.textBoxAmount.ReadOnly = true;
@@ -184,7 +184,7 @@ namespace Ekonomi
         /// </summary>
         private void buttonSaveChanges_EnabledChanged(object sender, EventArgs e)
         {
-            if (loggedInUser.VerificationSaveChanges == UserAccess.No)
+            if (loggedInUser.VerificationSaveChanges == UserAccess.None)
             {
                 this.buttonSaveChanges.Enabled = false;
             }

@@ -3,9 +3,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using BarcodeLib;
 using System.IO;
-using EEcf;
-using EEp;
-using EEm;
 
 namespace Ekonomi
 {

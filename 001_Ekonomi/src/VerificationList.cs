@@ -5,7 +5,6 @@ namespace Ekonomi
 	using System.IO;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using EE;
 
 
 
