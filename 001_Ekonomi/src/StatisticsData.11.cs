@@ -3,141 +3,11 @@ using System.Data;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.IO.Compression;
-using EEcf;
 
 namespace Ekonomi
 {
 	public partial class StatisticsData : System.Windows.Forms.Form
 	{
-		public string selectedLanguage = "";
-		public double autoScaleRatioX = 1.0;
-		public double autoScaleRatioY = 1.0;
-		public double autoScaleExtraX = 0;
-		public double autoScaleExtraY = 0;
-
-		private string strHistorySqlQuery = "";
-
-		//
-		// skapa matrixer
-		//
-		// matrix med databas-tabellerna
-		private MainDatabaseTables[] mainDatabaseTable = 
-		{
-			new MainDatabaseTables{ Name="Setting", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=true, ID=0, FolderPath="Settings/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="Users", PrintButton=true, DeleteButton=true, SaveButton=true, RefreshSkipTableNameChooser=false, ID=1, FolderPath="Options/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="DatabaseConnections", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=4, FolderPath="", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="ChartOfAccountsOptions", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=5, FolderPath="Options/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="ChartOfAccountsYears", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=7, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="ChartOfAccountsNumbers", PrintButton=true, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=8, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="ChartOfAccountsVatCodes", PrintButton=true, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=9, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="InvoicesOwnCompany", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=14, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="InvoicesOwnCompanySetting", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=17, FolderPath="Settings/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="AllVouchers", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=19, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="Vouchers", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=20, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="AccountingDimensions", PrintButton=true, DeleteButton=true, SaveButton=true, RefreshSkipTableNameChooser=false, ID=21, FolderPath="Options/", ShowName="", Status=0, UseHistory=true},
-			new MainDatabaseTables{ Name="InvoicesOwnCompanyNumbering", PrintButton=true, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=29, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=true },
-			new MainDatabaseTables{ Name="VouchersApproval", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=30, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="OffersOwnCompany", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=31, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="OffersOwnCompanyNumbering", PrintButton=true, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=32, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="OffersOwnCompanySetting", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=33, FolderPath="Settings/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="VouchersHistory", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=34, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=true },
-			new MainDatabaseTables{ Name="OffersOwnCompanyDetail", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=35, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="InvoicesOwnCompanyDetail", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=36, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="History", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=37, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="Employees", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=38, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="EmployeeSetting", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=39, FolderPath="Settings/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="TimeReports", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=41, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="TimeReportsSetting", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=42, FolderPath="Settings/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="ProductLists", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=43, FolderPath="Settings/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="Products", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=44, FolderPath="Settings/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="SupplierInvoices", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=46, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="SupplierInvoicesSetting", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=47, FolderPath="Settings/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="SupplierInvoicesReminders", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=48, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="ChartOfAccountsAccountPlansGroups", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=49, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="ChartOfAccountsAccountPlans", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=50, FolderPath="Accounting/", ShowName="", Status=0, UseHistory=true },
-			new MainDatabaseTables{ Name="AppSettings", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=51, FolderPath="Settings/", ShowName="", Status=0, UseHistory=true },
-			new MainDatabaseTables{ Name="BankStatementsRoutings", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=52, FolderPath="Settings/", ShowName="", Status=0, UseHistory=false },
-			new MainDatabaseTables{ Name="Areas", PrintButton=false, DeleteButton=false, SaveButton=false, RefreshSkipTableNameChooser=false, ID=53, FolderPath="Settings/", ShowName="", Status=0, UseHistory=false },
-		};
-
-		// matrix med användare
-		private Users[] user = 
-		{
-			new Users{ ID="", UserName="EKO", Password="", ShowName="EASY!", Name="EASY!", Phone="", Email="", Developer=true, Option=true, Service=true, Admin=true, Consultant=true, Demo=false, FullAccess=false, AccountUserAndAccountant=false, MenuInvoice=true, MenuQuestion=true, MenuAbout=true, MenuSupport=true, MenuSettings=true, MenuVoucher=false, GridAll=false, GridVouchers=false, GridVouchersApproval=false, GridVouchersHistorys=false, GridInvoices=false, GridOffers=false, GridOptionsChartOfAccounts=false, GridOptionsAccountingDimensions=false, GridOptionsUsers=false, GridSettingsInvoices=false, GridSettingsInvoicesCompanyInformation=false, GridSettingsInvoicesNumbering=false, GridSettingsEmployees=false, GridSettingsEmployeesMinCost=false, GridSettingsTimeReports=false, GridSettingsProducts=false, GridSettingsSupplierInvoices=false, GridSettingsSupplierInvoicesCompanyInformation=false, GridSettingsSupplierInvoicesCompanyAccounts=false, GridSettingsOffers=false, GridSettingsOffersCompanyInformation=false, GridSettingsOffersNumbering=false, GridSettingsSystemSettings=false, GridSettingsSystemSettingsInformation=false, GridSettingsSystemSettingsRoutings=false, GridSettingsSystemSettingsAreas=false},
-			new Users{ ID="", UserName="DEV", Password="", ShowName="RALBEVAN - Utveckling", Name="RALBEVAN - Utveckling", Phone="", Email="", Developer=true, Option=true, Service=true, Admin=true, Consultant=true, Demo=false, FullAccess=false, AccountUserAndAccountant=false, MenuInvoice=true, MenuQuestion=true, MenuAbout=true, MenuSupport=true, MenuSettings=true, MenuVoucher=true, GridAll=false, GridVouchers=false, GridVouchersApproval=false, GridVouchersHistorys=false, GridInvoices=false, GridOffers=false, GridOptionsChartOfAccounts=false, GridOptionsAccountingDimensions=false, GridOptionsUsers=false, GridSettingsInvoices=false, GridSettingsInvoicesCompanyInformation=false, GridSettingsInvoicesNumbering=false, GridSettingsEmployees=false, GridSettingsEmployeesMinCost=false, GridSettingsTimeReports=false, GridSettingsProducts=false, GridSettingsSupplierInvoices=false, GridSettingsSupplierInvoicesCompanyInformation=false, GridSettingsSupplierInvoicesCompanyAccounts=false, GridSettingsOffers=false, GridSettingsOffersCompanyInformation=false, GridSettingsOffersNumbering=false, GridSettingsSystemSettings=false, GridSettingsSystemSettingsInformation=false, GridSettingsSystemSettingsRoutings=false, GridSettingsSystemSettingsAreas=false}
-		};
-
-		private Users2 loggedInUser = new Users2
-		{
-			ID = "",
-			UserName = "",
-			Password = "",
-			Name = "",
-			Phone = "",
-			Email = "",
-			Developer = false,
-			Option = false,
-			Service = false,
-			Admin = false,
-			Consultant = false,
-			Demo = false,
-			FullAccess = false,
-			AccountUserAndAccountant = false,
-			MenuInvoice = false,
-			MenuQuestion = false,
-			MenuAbout = false,
-			MenuSupport = false,
-			MenuSettings = false,
-			MenuVoucher = false,
-			GridAll = false,
-			GridVouchers = false,
-			GridVouchersApproval = false,
-			GridVouchersHistorys = false,
-			GridInvoices = false,
-			GridOffers = false,
-			GridOptionsChartOfAccounts = false,
-			GridOptionsAccountingDimensions = false,
-			GridOptionsUsers = false,
-			GridSettingsInvoices = false,
-			GridSettingsInvoicesCompanyInformation = false,
-			GridSettingsInvoicesNumbering = false,
-			GridSettingsEmployees = false,
-			GridSettingsEmployeesMinCost = false,
-			GridSettingsTimeReports = false,
-			GridSettingsProducts = false,
-			GridSettingsSupplierInvoices = false,
-			GridSettingsSupplierInvoicesCompanyInformation = false,
-			GridSettingsSupplierInvoicesCompanyAccounts = false,
-			GridSettingsOffers = false,
-			GridSettingsOffersCompanyInformation = false,
-			GridSettingsOffersNumbering = false,
-			GridSettingsSystemSettings = false,
-			GridSettingsSystemSettingsInformation = false,
-			GridSettingsSystemSettingsRoutings = false,
-			GridSettingsSystemSettingsAreas = false,
-		};
-
-		/// <summary>
-		/// Connection settings used by every history method. The login fields start empty and must
-		/// be filled in before ConnectToDatabase can reach a server.
-		/// </summary>
-		private DatabaseConnections databaseConnection2 = new DatabaseConnections()
-		{
-			DatabaseName = "",
-			LoginMethod = "Windows",
-			Password = "",
-			Port = "",
-			User = "",
-			ConnectionString = "",
-			TimeOut = "",
-			WindowsLogin = "Windows",
-			SqlLogin = "SQL",
-			ServerName = "",
-			SqlAuthentication = true,
-			WindowsAuthentication = false,
-			UseCustomValues = false,
-		};
-
 		// SqlExceptionError, databas-felhantering
 		private bool SqlExceptionError(SqlException e, bool showMessage)
 		{
@@ -771,8 +641,8 @@ namespace Ekonomi
 
 			// Both sides are normalised from decimal comma to point before parsing, so "12,50" and
 			// "12.5" compare equal and no history row is written for them.
-			double mTempValue1 = GetDoubleFromString(tempValue1.Replace(",","."), true);
-			double mTempValue2 = GetDoubleFromString(compareValue.Replace(",", "."), true);
+			double.TryParse(GetDoubleFromString(tempValue1.Replace(",","."), true), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double mTempValue1);
+			double.TryParse(GetDoubleFromString(compareValue.Replace(",", "."), true), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double mTempValue2);
 
 			if (mTempValue1 == mTempValue2)
 			{

@@ -4,7 +4,6 @@ using System.Resources;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using Microsoft.Win32;
-using EE;
 
 namespace Ekonomi
 {

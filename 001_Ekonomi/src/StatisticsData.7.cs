@@ -7,11 +7,6 @@ using System.Net.Mime;
 using System.Drawing.Printing;
 
 // START // EEcf
-using EEcf;
-using EEcf.Components;
-using EEcf.Functions;
-using EEcf.Functions.Database;
-using EEcf.Functions.Dll;
 // END // EEcf
 
 namespace Ekonomi

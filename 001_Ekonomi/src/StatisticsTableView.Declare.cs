@@ -25,7 +25,15 @@ namespace Ekonomi
 
         private void StatisticsTableView_Load(object sender, EventArgs e)
         {
-            // The common parameters are set once, at the first load.
+            AsignStandardValues();
+        }
+
+        /// <summary>
+        /// The common parameters, set once: at the first load, or when StatisticsData first fills
+        /// the window.
+        /// </summary>
+        public void AsignStandardValues()
+        {
             if (!boolLoadFinished)
             {
                 boolLoadFinished = true;
