@@ -1005,11 +1005,11 @@ namespace Ekonomi
             // path touches managed objects.
             if (A_0)
             {
-                // The nested finally blocks make base.Dispose(true) run even if ir() throws, and
+                // The nested finally blocks make base.Dispose(true) run even if DisposeComponents() throws, and
                 // make timerWait.Dispose run even if base.Dispose throws.
                 try
                 {
-                    ir();
+                    DisposeComponents();
                 }
                 finally
                 {

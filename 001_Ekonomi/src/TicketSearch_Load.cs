@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Security.Cryptography;
-using System.Web.DataVisualization.Charting;
 using System.Windows.Forms;
 namespace Ekonomi
 {
