@@ -569,39 +569,6 @@ namespace Ekonomi
         /// </summary>
         public short showToolTipListView;
 
-        private GroupBox groupBoxFile;
-        private ComboBox comboBoxTextType;
-        private Label labelTextType;
-        private Label label1;
-        private ComboBox comboBoxFileType;
-        private Label labelDataType;
-        private ComboBox comboBoxDataType;
-        public ComboBox comboBoxDescription;
-        public ComboBox comboBoxRenew;
-        public ComboBox comboBoxCancelTime;
-        public ComboBox comboBoxUpdatePrice;
-        public ComboBox comboBoxBillIntervall;
-        public ComboBox comboBoxPrice3;
-        public ComboBox comboBoxLength;
-        public ComboBox comboBoxPrice2;
-        public ComboBox comboBoxTemplateName;
-        public ComboBox comboBoxPrice1;
-        public ComboBox comboBoxTemplateNumber;
-        public CheckBox checkBoxDescription;
-        public CheckBox checkBoxRenew;
-        public CheckBox checkBoxUpdatePrice;
-        public CheckBox checkBoxPrice3;
-        public CheckBox checkBoxLength;
-        public CheckBox checkBoxBillIntervall;
-        public CheckBox checkBoxCancelTime;
-        public CheckBox checkBoxTemplateNumber;
-        public CheckBox checkBoxTemplateName;
-        public CheckBox checkBoxPrice1;
-        public CheckBox checkBoxPrice2;
-        public ComboBox comboBoxPrice4;
-        public CheckBox checkBoxPrice4;
-        public ComboBox comboBoxPrice5;
-        public CheckBox checkBoxPrice5;
         /// <summary>
         /// Each of these three string arrays lists the choices for one combo box. The int fields
         /// below hold the chosen values alongside them.
@@ -617,24 +584,12 @@ namespace Ekonomi
         public int intFileType;
         public int intTextType;
 
-        private Button buttonCancel;
-        private Button buttonOK;
 
         /// <summary>
         /// Private, unlike the public boolLoadFinished, so only this form can change it.
         /// </summary>
         private bool formOpen;
 
-        /// <summary>
-        /// Each combo box is paired with a check box for the same field, the same as the fields
-        /// declared above.
-        /// </summary>
-        public ComboBox comboBoxVat;
-        public CheckBox checkBoxVat;
-        public ComboBox comboBoxCurrency;
-        public CheckBox checkBoxCurrency;
-        public ComboBox comboBoxUnit;
-        public CheckBox checkBoxUnit;
 
         /// <summary>
         /// components starts as null and is only filled when the designer adds a part that needs

@@ -284,6 +284,15 @@ namespace Ekonomi
             return digits.ToString();
         }
 
+        /// <summary>
+        /// The server's users file: fileNameFileUsers with advanced file settings, otherwise
+        /// Users.bin in the server directory.
+        /// </summary>
+        private string GetUsersFileName()
+        {
+            return useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
+        }
+
         public partial class BarcodeTypeValidation
         {
             public BarcodeTypes BarcodeType;

@@ -81,5 +81,26 @@ namespace Tests.Part14
                 Assert.Equal("", combo.Text);
             }
         }
+    
+        [Fact]
+        public void TemplateAgreementColumnsCloseTheGapOfAnUntickedField()
+        {
+            using (var form = new ExportListTemplateAgreement())
+            {
+                Call(form, "ExportListTemplateAgreement_Load", form, EventArgs.Empty);
+                foreach (string field in new[] { "TemplateName", "TemplateNumber", "Description" })
+                {
+                    Find<CheckBox>(form, "checkBox" + field).Checked = false;
+                }
+                Tick(form, "TemplateName");
+                Tick(form, "TemplateNumber");
+                Tick(form, "Description");
+                Assert.Equal("3", Find<ComboBox>(form, "comboBoxDescription").Text);
+                Tick(form, "TemplateNumber");
+                Assert.Equal("", Find<ComboBox>(form, "comboBoxTemplateNumber").Text);
+                Assert.Equal("2", Find<ComboBox>(form, "comboBoxDescription").Text);
+                Assert.Equal("1", Find<ComboBox>(form, "comboBoxTemplateName").Text);
+            }
+        }
     }
 }
