@@ -102,5 +102,22 @@ namespace Tests.Part14
                 Assert.Equal("1", Find<ComboBox>(form, "comboBoxTemplateName").Text);
             }
         }
+    
+        [Fact]
+        public void OrderFeeOpensAndNumbersATickedField()
+        {
+            using (var form = new ExportListOrderFee())
+            {
+                Call(form, "ExportListOrderFee_Load", form, EventArgs.Empty);
+                Assert.Equal(3, Find<ComboBox>(form, "comboBoxDataType").Items.Count);
+                foreach (string field in new[] { "TemplateName", "TemplateNumber", "OrderNumber", "OrderDate", "CustomerNumber", "CustomerName", "CustomerOrganisationNumber", "Description", "Price", "Other" })
+                {
+                    Find<CheckBox>(form, "checkBox" + field).Checked = false;
+                }
+                Tick(form, "Price");
+                Assert.True(Find<ComboBox>(form, "comboBoxPrice").Enabled);
+                Assert.Equal("1", Find<ComboBox>(form, "comboBoxPrice").Text);
+            }
+        }
     }
 }

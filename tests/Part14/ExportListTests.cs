@@ -65,43 +65,5 @@ namespace Tests.Part14
                 Assert.Equal(new[] { "1", "2", "3" }, numbers);
             }
         }
-    
-        [Fact]
-        public void TemplateAgreementColumnsCloseTheGapOfAnUntickedField()
-        {
-            using (var form = new ExportListTemplateAgreement())
-            {
-                Call(form, "ExportListTemplateAgreement_Load", form, EventArgs.Empty);
-                foreach (string field in new[] { "TemplateName", "TemplateNumber", "Description" })
-                {
-                    Find<CheckBox>(form, "checkBox" + field).Checked = false;
-                }
-                Tick(form, "TemplateName");
-                Tick(form, "TemplateNumber");
-                Tick(form, "Description");
-                Assert.Equal("3", Find<ComboBox>(form, "comboBoxDescription").Text);
-                Tick(form, "TemplateNumber");
-                Assert.Equal("", Find<ComboBox>(form, "comboBoxTemplateNumber").Text);
-                Assert.Equal("2", Find<ComboBox>(form, "comboBoxDescription").Text);
-                Assert.Equal("1", Find<ComboBox>(form, "comboBoxTemplateName").Text);
-            }
-        }
-    
-        [Fact]
-        public void OrderFeeOpensAndNumbersATickedField()
-        {
-            using (var form = new ExportListOrderFee())
-            {
-                Call(form, "ExportListOrderFee_Load", form, EventArgs.Empty);
-                Assert.Equal(3, Find<ComboBox>(form, "comboBoxDataType").Items.Count);
-                foreach (string field in new[] { "TemplateName", "TemplateNumber", "OrderNumber", "OrderDate", "CustomerNumber", "CustomerName", "CustomerOrganisationNumber", "Description", "Price", "Other" })
-                {
-                    Find<CheckBox>(form, "checkBox" + field).Checked = false;
-                }
-                Tick(form, "Price");
-                Assert.True(Find<ComboBox>(form, "comboBoxPrice").Enabled);
-                Assert.Equal("1", Find<ComboBox>(form, "comboBoxPrice").Text);
-            }
-        }
     }
 }
