@@ -7,7 +7,6 @@ using System.IO;
 using System.IO.Compression;
 using System.Drawing;
 using BarcodeLib;
-using EEcf;
 
 namespace Ekonomi
 {

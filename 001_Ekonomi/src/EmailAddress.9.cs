@@ -667,34 +667,6 @@ namespace Ekonomi
 
         #region Strings
 
-        /// <summary>
-        /// Returns the first multiple of increamentFeeNumber that IsManualPostNumberUsed reports as
-        /// free, trying at most 20000 candidates. Returns an empty string when all of them are
-        /// taken.
-        /// </summary>
-        private string GetNewPostNumber()
-        {
-
-            int tempMinimumFeeNumber = 0;
-            string tempString = "";
-
-
-            // Counting starts from zero, not from minimumFeeNumber: with an increment of 5 the
-            // candidates are 5, 10, 15 and so on.
-            for (Int32 i = 0; i < 20000; i++)
-            {
-                tempMinimumFeeNumber = tempMinimumFeeNumber + increamentFeeNumber;
-                tempString=Standard.Convert_Int_String (tempMinimumFeeNumber); 
-                if (IsManualPostNumberUsed(tempString))
-                {
-                }
-                else
-                {
-                    return tempString;
-                }
-            }
-            return "";
-        }
 
         #endregion
 
