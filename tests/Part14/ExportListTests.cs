@@ -119,5 +119,22 @@ namespace Tests.Part14
                 Assert.Equal("1", Find<ComboBox>(form, "comboBoxPrice").Text);
             }
         }
+    
+        [Fact]
+        public void TemplateFeeOpensInItsLanguageAndNumbersATickedField()
+        {
+            using (var form = new ExportListTemplateFee())
+            {
+                form.SetSelectedLanguage("en");
+                Call(form, "ExportListTemplateFee_Load", form, EventArgs.Empty);
+                Assert.Equal("Interest", Find<CheckBox>(form, "checkBoxInterest").Text);
+                foreach (string field in new[] { "TemplateName", "TemplateNumber", "Description", "Price", "Vat", "Currency", "Interest", "BillFee" })
+                {
+                    Find<CheckBox>(form, "checkBox" + field).Checked = false;
+                }
+                Tick(form, "Interest");
+                Assert.Equal("1", Find<ComboBox>(form, "comboBoxInterest").Text);
+            }
+        }
     }
 }
