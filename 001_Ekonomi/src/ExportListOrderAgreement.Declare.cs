@@ -22,6 +22,8 @@ namespace Ekonomi
         public ExportListOrderAgreement()
         {
             InitializeComponent();
+            // Dispose disposes timerWait, which no piece creates.
+            timerWait = new System.Windows.Forms.Timer();
         }
 
 

@@ -319,7 +319,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Teardown runs hb(), then base.Dispose(true), then timerWait.Dispose(). Each later step
+        /// Teardown runs DisposeComponents(), then base.Dispose(true), then timerWait.Dispose(). Each later step
         /// sits in a finally block, so it still runs when an earlier step throws.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
