@@ -136,5 +136,40 @@ namespace Tests.Part14
                 Assert.Equal("1", Find<ComboBox>(form, "comboBoxInterest").Text);
             }
         }
+    
+        /// <summary>The forms whose start and column choice the first commit holds.</summary>
+        [Theory]
+        [InlineData(typeof(ExportListOrderAgreement), "Amount")]
+        [InlineData(typeof(ExportListOrderService), "Amount")]
+        [InlineData(typeof(ExportListPayment), "Amount")]
+        public void OpensAndNumbersATickedFieldFirst(Type formType, string field)
+        {
+            using (var form = (Form)Activator.CreateInstance(formType))
+            {
+                Call(form, formType.Name + "_Load", form, EventArgs.Empty);
+                foreach (Control c in All(form))
+                {
+                    if (c is CheckBox check && c.Name.StartsWith("checkBox"))
+                    {
+                        check.Checked = false;
+                    }
+                }
+                Tick(form, field);
+                Assert.True(Find<ComboBox>(form, "comboBox" + field).Enabled);
+                Assert.Equal("1", Find<ComboBox>(form, "comboBox" + field).Text);
+            }
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c))
+                {
+                    yield return d;
+                }
+            }
+        }
     }
 }
