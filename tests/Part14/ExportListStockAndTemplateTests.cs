@@ -119,5 +119,57 @@ namespace Tests.Part14
                 Assert.Equal("1", Find<ComboBox>(form, "comboBoxPrice").Text);
             }
         }
+    
+        [Fact]
+        public void TemplateFeeOpensInItsLanguageAndNumbersATickedField()
+        {
+            using (var form = new ExportListTemplateFee())
+            {
+                form.SetSelectedLanguage("en");
+                Call(form, "ExportListTemplateFee_Load", form, EventArgs.Empty);
+                Assert.Equal("Interest", Find<CheckBox>(form, "checkBoxInterest").Text);
+                foreach (string field in new[] { "TemplateName", "TemplateNumber", "Description", "Price", "Vat", "Currency", "Interest", "BillFee" })
+                {
+                    Find<CheckBox>(form, "checkBox" + field).Checked = false;
+                }
+                Tick(form, "Interest");
+                Assert.Equal("1", Find<ComboBox>(form, "comboBoxInterest").Text);
+            }
+        }
+    
+        /// <summary>The forms whose start and column choice the first commit holds.</summary>
+        [Theory]
+        [InlineData(typeof(ExportListOrderAgreement), "Amount")]
+        [InlineData(typeof(ExportListOrderService), "Amount")]
+        [InlineData(typeof(ExportListPayment), "Amount")]
+        public void OpensAndNumbersATickedFieldFirst(Type formType, string field)
+        {
+            using (var form = (Form)Activator.CreateInstance(formType))
+            {
+                Call(form, formType.Name + "_Load", form, EventArgs.Empty);
+                foreach (Control c in All(form))
+                {
+                    if (c is CheckBox check && c.Name.StartsWith("checkBox"))
+                    {
+                        check.Checked = false;
+                    }
+                }
+                Tick(form, field);
+                Assert.True(Find<ComboBox>(form, "comboBox" + field).Enabled);
+                Assert.Equal("1", Find<ComboBox>(form, "comboBox" + field).Text);
+            }
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c))
+                {
+                    yield return d;
+                }
+            }
+        }
     }
 }
