@@ -1,5 +1,4 @@
 using System;
-using EE;
 using System.Data.SqlClient;
 using System.IO.Compression;
 using System.Windows.Forms;
