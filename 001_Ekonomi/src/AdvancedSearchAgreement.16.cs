@@ -860,12 +860,13 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Creates the form's controls and the month picker it opens; everything else waits for
-        /// the first Load.
+        /// Creates the form's controls, the wait timer that Dispose disposes and the month picker
+        /// it opens; everything else waits for the first Load.
         /// </summary>
         public AdvancedSearchAgreement()
         {
             InitializeComponent();
+            timerWait = new System.Windows.Forms.Timer();
             SearchMonthForm = new SearchMonth();
         }
 

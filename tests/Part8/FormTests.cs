@@ -149,6 +149,27 @@ namespace Tests.Part8
         }
 
         [Fact]
+        public void AdvancedSearchAgreementClearEmptiesEveryCriterion()
+        {
+            using (var form = new AdvancedSearchAgreement())
+            {
+                form.Show();
+                Find<CheckBox>(form, "checkBoxRenewYes").Checked = true;
+                Find<CheckBox>(form, "checkBoxPrice").Checked = true;
+                Find<TextBox>(form, "textBoxPriceFrom").Text = "100";
+                Find<TextBox>(form, "textBoxProduct").Text = "Hosting";
+                Find<CheckBox>(form, "checkBoxOrderDate").Checked = true;
+                Assert.True(Find<DateTimePicker>(form, "dateTimePickerOrderFrom").Enabled);
+                Find<Button>(form, "buttonClear").PerformClick();
+                Assert.False(Find<CheckBox>(form, "checkBoxRenewYes").Checked);
+                Assert.False(Find<CheckBox>(form, "checkBoxPrice").Checked);
+                Assert.Equal("", Find<TextBox>(form, "textBoxPriceFrom").Text);
+                Assert.Equal("", Find<TextBox>(form, "textBoxProduct").Text);
+                Assert.False(Find<DateTimePicker>(form, "dateTimePickerOrderFrom").Enabled);
+            }
+        }
+
+        [Fact]
         public void StockInfoCloseHidesTheStockBoxes()
         {
             using (var form = new StockInfo())
