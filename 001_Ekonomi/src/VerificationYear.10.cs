@@ -8,7 +8,6 @@ using System.Web.UI.DataVisualization.Charting;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Microsoft.Win32;
-using EEm; 
 using System.Management;
 using Font = System.Drawing.Font;
 

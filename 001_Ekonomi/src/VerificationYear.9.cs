@@ -20,11 +20,6 @@ namespace Ekonomi
 {
     public partial class VerificationYear : Form
     {
-        enum Action
-        {
-            Show, SaveNew, SaveModified
-        }
-
         /// <summary>
         /// Copies the first active FeePost row matched by searchString into a new active row for
         /// newBillID. It stops silently when nothing matches or the read fails.

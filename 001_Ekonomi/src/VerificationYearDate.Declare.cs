@@ -11,6 +11,22 @@ namespace Ekonomi
 {
     public partial class VerificationYearDate
     {
+        /// <summary>
+        /// The date dialog that VerificationYear makes and shows.
+        /// </summary>
+        public VerificationYearDate()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Hides the dialog; VerificationYear keeps it for the next year.
+        /// </summary>
+        public void CloseForm()
+        {
+            this.Visible = false;
+        }
+
             public ToolTip toolTipListView;
         public string mainDirectory;
         public double autoScaleRatioX;
