@@ -1,5 +1,3 @@
-using APP;
-using DATABASE;
 using System;
 using System.Data;
 using System.Data.SqlClient;

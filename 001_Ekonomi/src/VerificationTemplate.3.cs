@@ -5,8 +5,6 @@ using System.Management;
 using System.Data.SqlClient;
 using System.Security.Cryptography;
 using BarcodeLib;
-using EEcf;
-using EEm;
 
 namespace Ekonomi
 {

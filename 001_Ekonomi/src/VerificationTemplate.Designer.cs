@@ -40,7 +40,7 @@ namespace Ekonomi
                 }
                 ++num1;
             }
-            VerificationTemplate.SaveErrorLogEntry(System.DateTime.Now, "The user could not be loaded", "");
+            this.SaveErrorLogEntry(System.DateTime.Now, "The user could not be loaded", "");
             return false;
         }
 
@@ -77,7 +77,7 @@ namespace Ekonomi
             catch (System.Exception)
             {
             }
-            VerificationTemplate.SaveErrorLogEntry(System.DateTime.Now, "The connection could not be saved", "");
+            this.SaveErrorLogEntry(System.DateTime.Now, "The connection could not be saved", "");
             return false;
         }
 
@@ -117,7 +117,7 @@ namespace Ekonomi
                 }
                 ++num1;
             }
-            VerificationTemplate.SaveErrorLogEntry(System.DateTime.Now, "The connection could not be loaded", "");
+            this.SaveErrorLogEntry(System.DateTime.Now, "The connection could not be loaded", "");
             return false;
         }
 
@@ -173,7 +173,7 @@ namespace Ekonomi
             catch (System.Exception)
             {
             }
-            VerificationTemplate.SaveErrorLogEntry(System.DateTime.Now, "The server information could not be saved", "");
+            this.SaveErrorLogEntry(System.DateTime.Now, "The server information could not be saved", "");
             return false;
         }
 
@@ -216,7 +216,7 @@ namespace Ekonomi
                     catch (System.Exception ex)
                     {
                         System.DateTime dt = System.DateTime.Now;
-                        VerificationTemplate.SaveErrorLogEntry(dt, ex.Message, "");
+                        this.SaveErrorLogEntry(dt, ex.Message, "");
                         try
                         {
                             fileStream.Close();
@@ -235,7 +235,7 @@ namespace Ekonomi
                 }
                 ++num1;
             }
-            VerificationTemplate.SaveErrorLogEntry(System.DateTime.Now, "The server information could not be loaded", "");
+            this.SaveErrorLogEntry(System.DateTime.Now, "The server information could not be loaded", "");
             return false;
         }
 
@@ -254,11 +254,11 @@ namespace Ekonomi
             }
             catch (System.UnauthorizedAccessException ex)
             {
-                VerificationTemplate.SaveErrorLogEntry(System.DateTime.Now, "UnauthorizedAccessException", ex.Message);
+                this.SaveErrorLogEntry(System.DateTime.Now, "UnauthorizedAccessException", ex.Message);
             }
             catch (System.Exception ex)
             {
-                VerificationTemplate.SaveErrorLogEntry(System.DateTime.Now, "System::Threading::Mutex::OpenExisting Exception", ex.Message);
+                this.SaveErrorLogEntry(System.DateTime.Now, "System::Threading::Mutex::OpenExisting Exception", ex.Message);
                 flag = true;
             }
             string text2 = "";
@@ -273,7 +273,7 @@ namespace Ekonomi
             }
             catch (System.Exception ex)
             {
-                VerificationTemplate.SaveErrorLogEntry(System.DateTime.Now, "Could not open the server file", ex.Message);
+                this.SaveErrorLogEntry(System.DateTime.Now, "Could not open the server file", ex.Message);
                 this.ProcessStop();
                 return false;
             }
@@ -298,7 +298,7 @@ namespace Ekonomi
                     text2 = ex.Message;
                 }
             }
-            VerificationTemplate.SaveErrorLogEntry(System.DateTime.Now, "Could not find the correct Mutex", text2);
+            this.SaveErrorLogEntry(System.DateTime.Now, "Could not find the correct Mutex", text2);
             this.ProcessStop();
             return true;
         }
