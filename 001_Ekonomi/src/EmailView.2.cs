@@ -5,10 +5,7 @@ using System.Management;
 using System.Data.SqlClient;
 using System.Threading;
 
-using EEmCode;
 using Microsoft.Win32;
-using EEpCode;
-using EEpCode.EEcfCode;
 
 
 namespace Ekonomi
