@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml.Xsl;
 using System.Xml.XPath;
-using EEm;
 using System.Net.Mail;
 using System.Data;
 

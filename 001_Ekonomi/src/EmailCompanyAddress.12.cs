@@ -6,10 +6,7 @@ using System.Drawing.Printing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using EEp;
 using System.Runtime.ExceptionServices;
-using EEm;
-using EEcf;
 
 
 namespace Ekonomi

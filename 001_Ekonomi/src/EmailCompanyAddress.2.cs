@@ -19,7 +19,7 @@ namespace Ekonomi
         private bool LoadSettings()
         {
             //Hämta och lägg in IP-adress
-            localIpAddress = EmailCompanyAddress.GetInformationIpAddress();
+            localIpAddress = this.GetInformationIpAddress();
             string formtext = this.Text;
             //Börja processen
             ProcessStart();
@@ -31,7 +31,7 @@ namespace Ekonomi
                 {
                     // Opens the existing file only; a missing file raises FileNotFoundException,
                     // which the catch below turns into an immediate false instead of a retry.
-                    fs = new FileStream(EmailCompanyAddress.binDirectory + "EEset.bin", FileMode.Open);
+                    fs = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open);
                     BinaryReader l = new BinaryReader(fs);
                     // The first string is the header, such as "Settings20". Every later read
                     // depends on the version taken from it, so it must be read first.
@@ -653,7 +653,7 @@ namespace Ekonomi
                 {
                     // FileMode.Create replaces any existing file, so a failed attempt can leave it
                     // truncated until a later attempt succeeds.
-                    fs = new FileStream(EmailCompanyAddress.binDirectory + "EEset_Simple.bin", FileMode.Create);
+                    fs = new FileStream(this.binDirectory + "EEset_Simple.bin", FileMode.Create);
                     BinaryWriter l = new BinaryWriter(fs);
                     // The header keeps the "Settings" prefix followed by the version, so the
                     // length-based version parsing in LoadSettings applies to this file as well.
@@ -703,7 +703,7 @@ namespace Ekonomi
                 {
                     // FileMode.Create truncates the existing settings file. An exception partway
                     // through can leave a partial file until a retry rewrites it from the start.
-                    fs = new FileStream(EmailCompanyAddress.binDirectory + "EEset.bin", FileMode.Create);
+                    fs = new FileStream(this.binDirectory + "EEset.bin", FileMode.Create);
                     BinaryWriter l = new BinaryWriter(fs);
                     // This header must match the newest version that LoadSettings reads. Raising
                     // it requires a matching version check there for any new field.

@@ -1,4 +1,3 @@
-using EEm;
 using BarcodeLib;
 using System;
 using System.Drawing;
