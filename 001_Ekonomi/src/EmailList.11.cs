@@ -1,4 +1,3 @@
-using EE;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -1001,7 +1001,7 @@ namespace Ekonomi
                 // run even if an earlier step throws.
                 try
                 {
-                    disposing_methodObjects();
+                    DisposeComponents();
                 }
                 finally
                 {

@@ -11,7 +11,6 @@ namespace Ekonomi
   public partial class EmailList : System.Windows.Forms.Form
   {
     /// Language used in message boxes
-    public string selectedLanguage;
     /// Decimal (, or .)
     public string strDecimal;
     /// Directory of the program

@@ -20,10 +20,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.DirectoryServices.ActiveDirectory;
 using System.DirectoryServices;
 using BarcodeLib;
-using com.google.zxing;
-using EEp;
-using EEm;
-using EEcf;
 namespace Ekonomi
 {
     public partial class EmailList : Form

@@ -3,7 +3,6 @@ using System.Data;
 using System.Runtime.InteropServices;
 using System.Management;
 using System.Windows.Forms;
-using CF = EEcf.Library;
 using System.Data.SqlClient;
 using System.Net.Mail;
 
@@ -803,8 +802,8 @@ namespace Ekonomi
                     ((sqlTransactionTypeEnum == SqlTransactionType.MultiInsert) && (!loggedInUser.LogMultiInsert)) ||
                     ((sqlTransactionTypeEnum == SqlTransactionType.Delete) && (!loggedInUser.LogDelete)) ||
                     ((sqlTransactionTypeEnum == SqlTransactionType.MultiDelete) && (!loggedInUser.LogMultiDelete)) ||
-                    ((sqlTransactionTypeEnum == SqlTransactionType.Export) && (!loggedInUser.LogExport)) ||
-                    ((sqlTransactionTypeEnum == SqlTransactionType.Print) && (!loggedInUser.LogPrint)))
+                    ((sqlTransactionTypeEnum == SqlTransactionType.SelectAndExport) && (!loggedInUser.LogExport)) ||
+                    ((sqlTransactionTypeEnum == SqlTransactionType.SelectAndPrint) && (!loggedInUser.LogPrint)))
             {
                 return "";
             }

@@ -28,7 +28,6 @@ namespace Ekonomi
         MainDatabaseTables[] mainDatabaseTable = null;
         Users[] user = null;
         Users2 loggedInUser = null;
-        DatabaseConnections databaseConnection2;
         #endregion
 
         #region "Event-Forms"

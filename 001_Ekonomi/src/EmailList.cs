@@ -96,8 +96,6 @@ namespace Ekonomi
         private ColumnHeader columnHeader10;
         private ColumnHeader columnHeader11;
         public bool boolLoadFinished;
-        public string selectedLanguage;
-        public string strDecimal;
         private bool releaseVersion;
         private string thisProgramName;
         private string thisProgramVersion;
@@ -106,10 +104,6 @@ namespace Ekonomi
         /// Doubles, so scaled sizes have to be rounded or cast back to int before they are given to
         /// control sizes or locations.
         /// </summary>
-        public double autoScaleRatioX;
-        public double autoScaleRatioY;
-        public double autoScaleExtraX;
-        public double autoScaleExtraY;
         public Color colorSavedText;
         public Color colorChangedText;
         public Color colorInvalidText;
@@ -127,9 +121,7 @@ namespace Ekonomi
         private string serverKey;
         private string serverPipe;
         private string userDefinedServerKey;
-        private string strHistorySqlQuery;
         private ToolTip toolTipListView;
-        public string mainDirectory;
         private string formDirectory;
         private string tempDirectory;
         private string serverDirectory;
@@ -176,23 +168,19 @@ namespace Ekonomi
         /// settings and state can change.
         /// </summary>
         private readonly System.Windows.Forms.Timer timerWait;
-        private MainDatabaseTables[] mainDatabaseTable;
         private DocumentSize[] documentSize;
         /// <summary>
         /// A float, not a double like the auto-scale ratios, so mixing the two in one expression
         /// promotes the result to double.
         /// </summary>
         private float floatPixelPerCm;
-        private Users[] user;
         private Users2[] user2;
         /// <summary>
         /// A single Users2 value separate from the user2 array, so replacing an array element does
         /// not change it unless it is set again.
         /// </summary>
-        private Users2 loggedInUser;
         private Terms[] term;
         private Units[] unit;
-        public Currencies[] currency;
         private Vats[] vat;
         private PriceGroup[] priceGroup;
         private DatabaseConnections[] databaseConnection;
@@ -200,7 +188,6 @@ namespace Ekonomi
         /// Kept apart from the databaseConnection array in the same way, so each must be updated on
         /// its own.
         /// </summary>
-        private DatabaseConnections databaseConnection2;
         private Countries[] country;
         private Backups[] backup;
         private Titles[] title;
@@ -225,32 +212,23 @@ namespace Ekonomi
         private bool generateCustomerNumber;
         private long minimumFeeNumber;
         private int increamentFeeNumber;
-        private bool useAdvancedFileSettings;
-        private string fileNameFileSettings;
         private string fileNameFileUsers;
         private short currentPasswordSecurity;
         private long minimumBillNumber;
         private int increamentBillNumber;
         private long minimumCreditBillNumber;
         private int increamentCreditBillNumber;
-        private bool ocrUse;
         private bool ocrCustomerNumber;
         private bool ocrBillNumber;
         private bool ocrOrganisationNumber;
-        private short ocrCustomerNumberOrder;
         /// <summary>
         /// The three OCR order values are separate shorts, so nothing in the types stops two parts
         /// from sharing the same position.
         /// </summary>
-        private short ocrBillNumberOrder;
-        private short ocrOrganisationNumberOrder;
         /// <summary>
         /// Both OCR length limits are shorts, so the maximum and minimum can be compared directly
         /// without any conversion.
         /// </summary>
-        private short maximumOcrNumber;
-        private short minimumOcrNumber;
-        private string fillOcrNumber;
         private short maxBillRemind;
         private short feeBillRemind;
         private bool maxOneBillRemind;
@@ -324,9 +302,6 @@ namespace Ekonomi
         private bool boolInsertDocumentCancelAsk;
         private bool boolAdvancedSearchAuto;
         private bool boolAdvancedSearchOpen;
-        private bool boolUnmarkNewAuto;
-        private bool boolUnmarkNewDays;
-        private short intUnmarkNewDays;
         private bool boolIncludeAllSubstrings;
         public int customerSearchHistory;
         private string sqlOrderResults;
