@@ -522,5 +522,10 @@ namespace Ekonomi
         {
             return useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
         }
+    
+        public EmailCompanyAddress()
+        {
+            InitializeComponent();
+        }
     }
 }
