@@ -109,7 +109,7 @@ namespace Ekonomi
         private string localMachineName;
         private string localUserName;
         private System.Globalization.CultureInfo cultureSql;
-        private readonly System.Windows.Forms.Timer timerWait;
+        private readonly System.Windows.Forms.Timer timerWait = new System.Windows.Forms.Timer();
         private EmailAddress.MainDatabaseTables[] mainDatabaseTable;
         private EmailAddress.DocumentSize[] documentSize;
         private float floatPixelPerCm;
