@@ -196,7 +196,7 @@ namespace Ekonomi
         /// <summary>
         /// Readonly like randNum: the timer instance can't be replaced after construction.
         /// </summary>
-        private readonly System.Windows.Forms.Timer timerWait;
+        private readonly System.Windows.Forms.Timer timerWait = new System.Windows.Forms.Timer();
 
         MainDatabaseTables[] mainDatabaseTable;
         DocumentSize[] documentSize;

@@ -77,7 +77,7 @@ namespace Ekonomi
         public short maxConnectionAttempt;
 
         /// <summary>Inställning för ett tidsintervall som villkorar att laddning/ sparning inte startas innan efter en viss tid</summary>
-        private readonly Timer timerWait;
+        private readonly Timer timerWait = new Timer();
 
         /// <summary>Slumptalsgenerator som alltid finns i programmet (videarebefordras till programsidorna)</summary>
         public readonly Random randNum;
