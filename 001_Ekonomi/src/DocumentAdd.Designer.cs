@@ -1,0 +1,541 @@
+using System;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    /// <summary>
+    /// The dialog for a new document: date, currency, title, text, whether the customer's
+    /// reference is included, and our reference (none, from the customer details or written
+    /// here). Form1 creates the document on OK. The first commit sets these controls' texts but
+    /// declares and lays out none of them; they are here, with the members Form1 calls.
+    /// </summary>
+    public partial class DocumentAdd : Form
+    {
+        #region Declare (fields the pieces use, declared as in the other forms)
+        public double autoScaleRatioX;
+        public double autoScaleRatioY;
+        private string backupDirectory;
+        private string binDirectory;
+        private bool boolAdvancedSearchAuto;
+        private bool boolAdvancedSearchOpen;
+        private bool boolIncludeAllSubstrings;
+        private bool boolInsertDocumentAgreement;
+        private bool boolInsertDocumentAgreementAsk;
+        private bool boolInsertDocumentCancel;
+        private bool boolInsertDocumentCancelAsk;
+        private bool boolLocalServer;
+        private bool boolMessageDelete;
+        private bool boolMessageHelp;
+        private bool boolMessageValidate;
+        private bool boolOptimizePerformance;
+        private bool boolRebillRees;
+        private bool boolTcpClient;
+        private bool boolUnmarkNewAuto;
+        private bool boolUnmarkNewDays;
+        private bool boolUpdateFeeDescription;
+        public System.Drawing.Color colorChangedText;
+        public System.Drawing.Color colorInvalidText;
+        public System.Drawing.Color colorSavedText;
+        public short connectionAttempt;
+        private Countries[] country;
+        private string cultureName;
+        private System.Globalization.CultureInfo cultureSql;
+        public Currencies[] currency;
+        private string currentConnectionName;
+        private string currentServer;
+        private string currentTcpIPAdress;
+        private int currentTcpPort;
+        private string currentUserName;
+        private string currentUserPassword;
+        public bool customerAddCities;
+        public bool customerAddCitiesCapital;
+        public string customerFileFolder;
+        public int customerSearchHistory;
+        public bool customerSuggestCity;
+        public bool customerSuggestCountry;
+        private string databaseDirectory;
+        private DocumentSize[] documentSize;
+        private string emailFileName;
+        private short emailMax;
+        private string emailPassword;
+        private string emailPickupDirectoryLocation;
+        private string emailPort;
+        private bool emailPreventSleepMode;
+        private string emailSmptServer;
+        private bool emailSpecifiedPickupDirectory;
+        private bool emailSsl;
+        private short emailTimeOut;
+        private string emailUsername;
+        private short emailWait;
+        public int encodingCodePage;
+        private string exeDirectory;
+        private short feeBillRemind;
+        private string fileNameFileSettings;
+        private string fileNameFileUsers;
+        private bool fillCustomerComboBoxes;
+        private string fillOcrNumber;
+        private float floatPixelPerCm;
+        private string formDirectory;
+        private bool generateCustomerNumber;
+        private int increamentAgreementNumber;
+        private int increamentBillNumber;
+        private int increamentCreditBillNumber;
+        private int increamentCustomerNumber;
+        private int increamentFeeNumber;
+        private int increamentOrderNumber;
+        private int increamentTicketNumber;
+        private short intUnmarkNewDays;
+        public int intUpdateCurrentListMax;
+        private string localIpAddress;
+        private string localMachineName;
+        private string localUserName;
+        private MainDatabaseTables[] mainDatabaseTable;
+        public string mainDirectory;
+        private short maxBillRemind;
+        public short maxConnectionAttempt;
+        private short maxDropDown;
+        private short maxLoadAttempts;
+        private bool maxOneBillRemind;
+        private short maxSaveAttempts;
+        private short maximumOcrNumber;
+        private long minimumAgreementNumber;
+        private long minimumBillNumber;
+        private long minimumCreditBillNumber;
+        private long minimumCustomerNumber;
+        private long minimumFeeNumber;
+        private short minimumOcrNumber;
+        private long minimumOrderNumber;
+        private long minimumTicketNumber;
+        public string noteFileFolder;
+        private bool ocrBillNumber;
+        private short ocrBillNumberOrder;
+        private bool ocrCustomerNumber;
+        private short ocrCustomerNumberOrder;
+        private bool ocrOrganisationNumber;
+        private short ocrOrganisationNumberOrder;
+        private bool ocrUse;
+        private string pdfAuthor;
+        private bool pdfEncrypted40Bit;
+        private string pdfKeywords;
+        private string pdfOwnerPassword;
+        private bool pdfPermitAccessibilityExtractContent;
+        private bool pdfPermitAnnotations;
+        private bool pdfPermitAssembleDocument;
+        private bool pdfPermitExtractContent;
+        private bool pdfPermitFormsFill;
+        private bool pdfPermitFullQualityPrint;
+        private bool pdfPermitModifyDocument;
+        private bool pdfPermitPrint;
+        private bool pdfSecurityBill;
+        private bool pdfSecurityBillRemind;
+        private bool pdfSecurityCreditBill;
+        private bool pdfSecurityDocumentAgreement;
+        private bool pdfSecurityDocumentCancel;
+        private bool pdfSecurityDocumentCustomer;
+        private string pdfSubject;
+        private string pdfTitle;
+        private string pdfUserPassword;
+        private PriceGroup[] priceGroup;
+        private bool releaseVersion;
+        private string resourcesDirectory;
+        private bool saveFileAuto;
+        private bool saveFileBillDocumentDate;
+        private bool saveFileBillPrintDate;
+        private bool saveFileBillRemindDocumentDate;
+        private bool saveFileBillRemindPrintDate;
+        private short saveFileBit;
+        private bool saveFileCreditBillDocumentDate;
+        private bool saveFileCreditBillPrintDate;
+        public bool saveFileDateTextDocument;
+        private bool saveFileDocumentAgreementDocumentDate;
+        private bool saveFileDocumentAgreementPrintDate;
+        private bool saveFileDocumentCancelDocumentDate;
+        private bool saveFileDocumentCancelPrintDate;
+        private bool saveFileDocumentCustomerDocumentDate;
+        private bool saveFileDocumentCustomerPrintDate;
+        private string saveFileFormat;
+        private string saveFileNameBill;
+        private string saveFileNameBillRemind;
+        private string saveFileNameCreditBill;
+        private string saveFileNameDocumentAgreement;
+        private string saveFileNameDocumentCancel;
+        private string saveFileNameDocumentCustomer;
+        private string saveFileNameOffer;
+        public string saveFileNameTextDocument;
+        private bool saveFileOfferDocumentDate;
+        private bool saveFileOfferPrintDate;
+        private string saveFilePathBill;
+        private string saveFilePathBillRemind;
+        private string saveFilePathCreditBill;
+        private string saveFilePathDocumentAgreement;
+        private string saveFilePathDocumentCancel;
+        private string saveFilePathDocumentCustomer;
+        private string saveFilePathOffer;
+        public string saveFilePathTextDocument;
+        private short saveFileResolution;
+        private bool saveFileTransparent;
+        private short searchMaxResults;
+        public string selectedLanguage;
+        private bool separateOrderNumber;
+        private string serverDirectory;
+        private string serverKey;
+        private string serverPipe;
+        private string sqlOrderResults;
+        private StandardDiscounts[] standardDiscount;
+        public string strDecimal;
+        private string strHistorySqlQuery;
+        private string strStandard_All;
+        private string strStandard_Bill;
+        private string strStandard_BillRemind;
+        private string strStandard_BillReminds;
+        private string strStandard_Bills;
+        private string strStandard_CancelConfirm;
+        private string strStandard_Company;
+        private string strStandard_CouldNotFindAny;
+        private string strStandard_CreatedFiles;
+        private string strStandard_CreditBill;
+        private string strStandard_CreditBills;
+        private string strStandard_Custom;
+        private string strStandard_Customer;
+        private string strStandard_CustomerName;
+        private string strStandard_CustomerNumber;
+        private string strStandard_Document;
+        private string strStandard_DocumentAgreement;
+        private string strStandard_DocumentCancel;
+        private string strStandard_DocumentCustomer;
+        private string strStandard_Documents;
+        private string strStandard_DocumentsAgreement;
+        private string strStandard_DocumentsCancel;
+        private string strStandard_DocumentsCustomer;
+        private string strStandard_Email;
+        private string strStandard_EmailTemplate;
+        private string strStandard_ErrorMessage;
+        private string strStandard_Files;
+        private string strStandard_Message;
+        private string strStandard_NewName;
+        private string strStandard_No;
+        private string strStandard_None;
+        private string strStandard_Note;
+        private string strStandard_OCRfile;
+        private string strStandard_Offer;
+        private string strStandard_Offers;
+        private string strStandard_Order;
+        private string strStandard_OrderAgreement;
+        private string strStandard_OrderFee;
+        private string strStandard_OrderService;
+        private string strStandard_OrgNr;
+        private string strStandard_OurReference;
+        private string strStandard_Payment;
+        private string strStandard_PrimaryConnection;
+        private string strStandard_PrintedFile;
+        private string strStandard_QuestionMessage;
+        private string strStandard_Search;
+        private string strStandard_SearchString;
+        private string strStandard_StockTransaction;
+        private string strStandard_StoredFileDatabase;
+        private string strStandard_StoredFileDirectory;
+        private string strStandard_TableNote;
+        private string strStandard_Template;
+        private string strStandard_TemplateAgreement;
+        private string strStandard_TemplateFee;
+        private string strStandard_TemplateService;
+        private string strStandard_Terminated;
+        private string strStandard_TextDocument;
+        private string strStandard_ThatMatchesCriteria;
+        private string strStandard_Ticket;
+        private string strStandard_Tickets;
+        private string strStandard_UnknownFormat;
+        private string strStandard_Verification;
+        private string strStandard_Yes;
+        private string strStandard_YourReference;
+        private string strUpdateFeeDescription;
+        private string tempDirectory;
+        private string templateDirectory;
+        private Terms[] term;
+        private string thisProgramName;
+        private string thisProgramVersion;
+        private System.DateTime thisProgramVersionDate;
+        private short timeBetweenSaveLoad;
+        private Titles[] title;
+        private System.Windows.Forms.ToolTip toolTipListView;
+        private Units[] unit;
+        private bool useAdvancedFileSettings;
+        private string userDefinedServerKey;
+        private Vats[] vat;
+        private string webDirectory;
+        #endregion
+
+        private System.ComponentModel.IContainer components = null;
+        private readonly System.Windows.Forms.Timer timerWait = new System.Windows.Forms.Timer();
+        private Label labelDate;
+        public DateTimePicker dateTimePicker;
+        private Label labelCurrency;
+        public ComboBox comboBoxCurrency;
+        private Label labelTitle;
+        public TextBox textBoxTitle;
+        private Label labelText;
+        public TextBox textBoxText;
+        public CheckBox checkBoxYourReference;
+        private GroupBox groupBoxOurReference;
+        public RadioButton radioButtonOurReferenceNone;
+        public RadioButton radioButtonOurReferenceCustomer;
+        public RadioButton radioButtonOurReferenceCustom;
+        public TextBox textBoxOurReference;
+        public Button buttonTemplate;
+        public Button buttonOK;
+        public Button buttonCancel;
+        public bool boolLoadFinished = false;
+        public double autoScaleExtraX;
+        public double autoScaleExtraY;
+        public short licenseType;
+        public short showToolTipListView;
+        private bool formOpen = false;
+
+        public DocumentAdd()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.labelDate = new Label();
+            this.dateTimePicker = new DateTimePicker();
+            this.labelCurrency = new Label();
+            this.comboBoxCurrency = new ComboBox();
+            this.labelTitle = new Label();
+            this.textBoxTitle = new TextBox();
+            this.labelText = new Label();
+            this.textBoxText = new TextBox();
+            this.checkBoxYourReference = new CheckBox();
+            this.groupBoxOurReference = new GroupBox();
+            this.radioButtonOurReferenceNone = new RadioButton();
+            this.radioButtonOurReferenceCustomer = new RadioButton();
+            this.radioButtonOurReferenceCustom = new RadioButton();
+            this.textBoxOurReference = new TextBox();
+            this.buttonTemplate = new Button();
+            this.buttonOK = new Button();
+            this.buttonCancel = new Button();
+            this.SuspendLayout();
+            this.labelDate.AutoSize = true;
+            this.labelDate.Location = new System.Drawing.Point(12, 15);
+            this.labelDate.Name = "labelDate";
+            this.dateTimePicker.Location = new System.Drawing.Point(100, 12);
+            this.dateTimePicker.Name = "dateTimePicker";
+            this.dateTimePicker.Size = new System.Drawing.Size(120, 20);
+            this.dateTimePicker.TabIndex = 0;
+            this.Controls.Add(this.labelDate);
+            this.Controls.Add(this.dateTimePicker);
+            this.labelCurrency.AutoSize = true;
+            this.labelCurrency.Location = new System.Drawing.Point(12, 41);
+            this.labelCurrency.Name = "labelCurrency";
+            this.comboBoxCurrency.Location = new System.Drawing.Point(100, 38);
+            this.comboBoxCurrency.Name = "comboBoxCurrency";
+            this.comboBoxCurrency.Size = new System.Drawing.Size(120, 20);
+            this.comboBoxCurrency.TabIndex = 1;
+            this.Controls.Add(this.labelCurrency);
+            this.Controls.Add(this.comboBoxCurrency);
+            this.labelTitle.AutoSize = true;
+            this.labelTitle.Location = new System.Drawing.Point(12, 67);
+            this.labelTitle.Name = "labelTitle";
+            this.textBoxTitle.Location = new System.Drawing.Point(100, 64);
+            this.textBoxTitle.Name = "textBoxTitle";
+            this.textBoxTitle.Size = new System.Drawing.Size(300, 20);
+            this.textBoxTitle.TabIndex = 2;
+            this.Controls.Add(this.labelTitle);
+            this.Controls.Add(this.textBoxTitle);
+            this.labelText.AutoSize = true;
+            this.labelText.Location = new System.Drawing.Point(12, 93);
+            this.labelText.Name = "labelText";
+            this.textBoxText.Location = new System.Drawing.Point(100, 90);
+            this.textBoxText.Name = "textBoxText";
+            this.textBoxText.Size = new System.Drawing.Size(300, 20);
+            this.textBoxText.TabIndex = 3;
+            this.Controls.Add(this.labelText);
+            this.Controls.Add(this.textBoxText);
+            this.dateTimePicker.Format = DateTimePickerFormat.Short;
+            this.textBoxText.Multiline = true;
+            this.textBoxText.ScrollBars = ScrollBars.Vertical;
+            this.textBoxText.Size = new System.Drawing.Size(300, 100);
+            this.checkBoxYourReference.AutoSize = true;
+            this.checkBoxYourReference.Location = new System.Drawing.Point(100, 196);
+            this.checkBoxYourReference.Name = "checkBoxYourReference";
+            this.checkBoxYourReference.TabIndex = 4;
+            this.Controls.Add(this.checkBoxYourReference);
+            this.groupBoxOurReference.Location = new System.Drawing.Point(12, 222);
+            this.groupBoxOurReference.Name = "groupBoxOurReference";
+            this.groupBoxOurReference.Size = new System.Drawing.Size(388, 100);
+            this.groupBoxOurReference.TabIndex = 5;
+            this.Controls.Add(this.groupBoxOurReference);
+            this.radioButtonOurReferenceNone.AutoSize = true;
+            this.radioButtonOurReferenceNone.Checked = true;
+            this.radioButtonOurReferenceNone.Location = new System.Drawing.Point(10, 20);
+            this.radioButtonOurReferenceNone.Name = "radioButtonOurReferenceNone";
+            this.groupBoxOurReference.Controls.Add(this.radioButtonOurReferenceNone);
+            this.radioButtonOurReferenceCustomer.AutoSize = true;
+            this.radioButtonOurReferenceCustomer.Location = new System.Drawing.Point(10, 44);
+            this.radioButtonOurReferenceCustomer.Name = "radioButtonOurReferenceCustomer";
+            this.groupBoxOurReference.Controls.Add(this.radioButtonOurReferenceCustomer);
+            this.radioButtonOurReferenceCustom.AutoSize = true;
+            this.radioButtonOurReferenceCustom.Location = new System.Drawing.Point(10, 68);
+            this.radioButtonOurReferenceCustom.Name = "radioButtonOurReferenceCustom";
+            this.radioButtonOurReferenceCustom.CheckedChanged += new EventHandler(this.radioButtonOurReferenceCustom_CheckedChanged);
+            this.groupBoxOurReference.Controls.Add(this.radioButtonOurReferenceCustom);
+            this.textBoxOurReference.Enabled = false;
+            this.textBoxOurReference.Location = new System.Drawing.Point(150, 66);
+            this.textBoxOurReference.Name = "textBoxOurReference";
+            this.textBoxOurReference.Size = new System.Drawing.Size(228, 20);
+            this.groupBoxOurReference.Controls.Add(this.textBoxOurReference);
+            this.buttonTemplate.Location = new System.Drawing.Point(12, 334);
+            this.buttonTemplate.Name = "buttonTemplate";
+            this.buttonTemplate.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplate.TabIndex = 6;
+            this.Controls.Add(this.buttonTemplate);
+            this.buttonOK.Location = new System.Drawing.Point(244, 334);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Size = new System.Drawing.Size(75, 23);
+            this.buttonOK.TabIndex = 7;
+            this.Controls.Add(this.buttonOK);
+            this.buttonCancel.Location = new System.Drawing.Point(325, 334);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancel.TabIndex = 8;
+            this.buttonCancel.Click += new EventHandler(this.buttonCancel_Click);
+            this.Controls.Add(this.buttonCancel);
+            this.CancelButton = this.buttonCancel;
+            this.ClientSize = new System.Drawing.Size(412, 369);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "DocumentAdd";
+            this.ShowInTaskbar = false;
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Load += new EventHandler(this.DocumentAdd_Load);
+            this.FormClosing += new FormClosingEventHandler(this.DocumentAdd_FormClosing);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+            SetSelectedLanguage("");
+        }
+
+        private void DocumentAdd_Load(object sender, EventArgs e)
+        {
+            if (boolLoadFinished != true)
+            {
+                boolLoadFinished = true;
+                DeclareCommonParameters();
+            }
+            formOpen = true;
+        }
+
+        private void DocumentAdd_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // Closing only hides the dialog, so Form1 can show it again.
+            e.Cancel = true;
+            formOpen = false;
+            this.Visible = false;
+        }
+
+        private void buttonCancel_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        /// <summary>
+        /// Our reference is written by hand only when Custom is chosen.
+        /// </summary>
+        private void radioButtonOurReferenceCustom_CheckedChanged(object sender, EventArgs e)
+        {
+            textBoxOurReference.Enabled = radioButtonOurReferenceCustom.Checked;
+        }
+
+        private void DisposeManagedResources()
+        {
+            if (components != null)
+            {
+                components.Dispose();
+            }
+        }
+        /// <summary>
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
+        }
+
+        /// <summary>
+        /// The title of a message box for the given text: a question gets the question title,
+        /// anything else the message title, in the selected language.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+
+        /// <summary>
+        /// The digits of the text, in order; every other character is dropped.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    digits.Append(c);
+                }
+            }
+            return digits.ToString();
+        }
+
+        /// <summary>
+        /// A price as text with two decimals in the current culture, read with either ',' or '.'
+        /// as decimal sign (text that is no number counts as 0). roundOff rounds to whole units,
+        /// as a bill's total to pay is rounded; showCurrency adds the currency after the amount.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundOff, bool showCurrency)
+        {
+            string separator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            double value;
+            if (!double.TryParse((price ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
+            {
+                value = 0;
+            }
+            value = System.Math.Round(value, roundOff ? 0 : 2, System.MidpointRounding.AwayFromZero);
+            string text = value.ToString("0.00");
+            if (showCurrency)
+            {
+                text += " " + currency;
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
+        /// the text itself. DeCryptString reverses it.
+        /// </summary>
+        private string EnCryptString(string word)
+        {
+            return word;
+        }
+
+        /// <summary>
+        /// Reverses EnCryptString.
+        /// </summary>
+        private string DeCryptString(string word)
+        {
+            return word;
+        }
+    }
+}
