@@ -812,7 +812,7 @@ namespace Ekonomi
                 else
                 {
                     // CHECK IF USER IS ALLOWED TO VIEW THIS SCREEN
-                    if (loggedInUser.BillRead == false)
+                    if (loggedInUser.BillRead == UserAccess.None)
                     {
                         NoUserAccessMessage();
                         CloseForm();
