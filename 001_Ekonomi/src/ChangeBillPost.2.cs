@@ -1,6 +1,5 @@
 namespace Ekonomi
 {
-    using EEcf;
 
     using System;    
     using System.IO;
@@ -19,7 +18,6 @@ namespace Ekonomi
 
     using System.Drawing.Imaging;
 
-    using EEp;
 
     public partial class ChangeBillPost : System.Windows.Forms.Form
     {

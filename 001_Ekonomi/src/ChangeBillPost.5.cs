@@ -8,9 +8,6 @@ namespace Ekonomi {
     public partial class ChangeBillPost : Form {
         public readonly Random randNum = new Random();
 
-        private Ekonomi.ChangeBillPost.Users2 loggedInUser;
-        public Ekonomi.ChangeBillPost.Currencies[] currency;
-        private Ekonomi.ChangeBillPost.DatabaseConnections databaseConnection2;
 
         private Titles[] title;
 
