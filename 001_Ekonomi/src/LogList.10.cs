@@ -845,7 +845,7 @@ namespace Ekonomi
         #endregion
         #region Constructor and other functions
         /// <summary>
-        /// Releases resources in nested finally blocks. base.Dispose still runs if ReleaseResources
+        /// Releases resources in nested finally blocks. base.Dispose still runs if DisposeComponents
         /// throws, and timerWait is still disposed if base.Dispose throws.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
@@ -855,7 +855,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    this.ReleaseResources();
+                    this.DisposeComponents();
                 }
                 finally
                 {
