@@ -780,11 +780,11 @@ namespace Ekonomi
             {
                 return "";
             }
-            if (transactionType == (short)SqlTransactionType.Export && loggedInUser.LogExport == false)
+            if (transactionType == (short)SqlTransactionType.SelectAndExport && loggedInUser.LogExport == false)
             {
                 return "";
             }
-            if (transactionType == (short)SqlTransactionType.Print && loggedInUser.LogPrint == false)
+            if (transactionType == (short)SqlTransactionType.SelectAndPrint && loggedInUser.LogPrint == false)
             {
                 return "";
             }
