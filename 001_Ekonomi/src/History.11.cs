@@ -1081,7 +1081,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					this.im();
+					this.DisposeComponents();
 				}
 				finally
 				{
