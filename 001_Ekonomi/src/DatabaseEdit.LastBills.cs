@@ -1,3 +1,4 @@
+using Ekonomi.Keys;
 
 namespace Ekonomi
 {
