@@ -854,14 +854,14 @@ namespace Ekonomi
                     return "";
                 }
             }
-            else if (loginSqlTransType == Convert.ToInt16(SqlTransactionType.Export))
+            else if (loginSqlTransType == Convert.ToInt16(SqlTransactionType.SelectAndExport))
             {
                 if (this.loggedInUser.LogExport == false)
                 {
                     return "";
                 }
             }
-            else if (loginSqlTransType == Convert.ToInt16(SqlTransactionType.Print))
+            else if (loginSqlTransType == Convert.ToInt16(SqlTransactionType.SelectAndPrint))
             {
                 if (this.loggedInUser.LogPrint == false)
                 {

@@ -1,0 +1,1395 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    /// <summary>
+    /// The designer, fields and helpers that the other pieces of BackupFiles use and that stand in no
+    /// piece of the first commit; the fields have the type and start value they have in the
+    /// other forms.
+    /// </summary>
+    public partial class BackupFiles : Form
+    {
+        public BackupFiles()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
+            this.listViewPosition = new System.Windows.Forms.ListView();
+            this.listViewFile = new System.Windows.Forms.ListView();
+            this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader3 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader4 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader5 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader6 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader7 = new System.Windows.Forms.ColumnHeader();
+            this.splitContainer1 = new System.Windows.Forms.SplitContainer();
+            this.timerWait = new System.Windows.Forms.Timer();
+            this.toolTipListView = new System.Windows.Forms.ToolTip();
+            this.buttonDelete = new System.Windows.Forms.Button();
+            this.buttonRestore = new System.Windows.Forms.Button();
+            this.buttonClose = new System.Windows.Forms.Button();
+            this.buttonRestoreFromFile = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // openFileDialog
+            // listViewPosition
+            this.listViewPosition.Location = new System.Drawing.Point(12, 12);
+            this.listViewPosition.Size = new System.Drawing.Size(560, 300);
+            this.listViewPosition.View = System.Windows.Forms.View.Details;
+            this.listViewPosition.FullRowSelect = true;
+            this.listViewPosition.Name = "listViewPosition";
+            this.listViewPosition.ColumnClick += this.listViewPosition_ColumnClick;
+            // listViewFile
+            this.listViewFile.Location = new System.Drawing.Point(12, 318);
+            this.listViewFile.Size = new System.Drawing.Size(560, 300);
+            this.listViewFile.View = System.Windows.Forms.View.Details;
+            this.listViewFile.FullRowSelect = true;
+            this.listViewFile.Name = "listViewFile";
+            this.listViewFile.ColumnClick += this.listViewFile_ColumnClick;
+            this.listViewFile.ItemActivate += this.listViewFile_ItemActivate;
+            // columnHeader1
+            this.columnHeader1.Name = "columnHeader1";
+            // columnHeader2
+            this.columnHeader2.Name = "columnHeader2";
+            // columnHeader3
+            this.columnHeader3.Name = "columnHeader3";
+            // columnHeader4
+            this.columnHeader4.Name = "columnHeader4";
+            // columnHeader5
+            this.columnHeader5.Name = "columnHeader5";
+            // columnHeader6
+            this.columnHeader6.Name = "columnHeader6";
+            // columnHeader7
+            this.columnHeader7.Name = "columnHeader7";
+            // splitContainer1
+            this.splitContainer1.Location = new System.Drawing.Point(12, 624);
+            this.splitContainer1.Size = new System.Drawing.Size(560, 200);
+            this.splitContainer1.Name = "splitContainer1";
+            // timerWait
+            // toolTipListView
+            // buttonDelete
+            this.buttonDelete.Location = new System.Drawing.Point(12, 830);
+            this.buttonDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonDelete.Name = "buttonDelete";
+            this.buttonDelete.Click += this.buttonDelete_Click;
+            // buttonRestore
+            this.buttonRestore.Location = new System.Drawing.Point(93, 830);
+            this.buttonRestore.Size = new System.Drawing.Size(75, 23);
+            this.buttonRestore.Name = "buttonRestore";
+            this.buttonRestore.Click += this.buttonRestore_Click;
+            // buttonClose
+            this.buttonClose.Location = new System.Drawing.Point(174, 830);
+            this.buttonClose.Size = new System.Drawing.Size(75, 23);
+            this.buttonClose.Name = "buttonClose";
+            this.buttonClose.Click += this.buttonClose_Click;
+            // buttonRestoreFromFile
+            this.buttonRestoreFromFile.Location = new System.Drawing.Point(255, 830);
+            this.buttonRestoreFromFile.Size = new System.Drawing.Size(75, 23);
+            this.buttonRestoreFromFile.Name = "buttonRestoreFromFile";
+            this.buttonRestoreFromFile.Click += this.buttonRestoreFromFile_Click;
+            // BackupFiles
+            this.ClientSize = new System.Drawing.Size(584, 865);
+            this.Controls.Add(this.listViewPosition);
+            this.Controls.Add(this.listViewFile);
+            this.Controls.Add(this.splitContainer1);
+            this.Controls.Add(this.buttonDelete);
+            this.Controls.Add(this.buttonRestore);
+            this.Controls.Add(this.buttonClose);
+            this.Controls.Add(this.buttonRestoreFromFile);
+            this.Name = "BackupFiles";
+            this.Load += this.BackupFiles_Load;
+            this.Activated += this.BackupFiles_Activated;
+            this.FormClosing += this.BackupFiles_FormClosing;
+            this.SizeChanged += this.BackupFiles_SizeChanged;
+            this.splitContainer1.Panel1.SizeChanged += this.splitContainer1_Panel1_SizeChanged;
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        /// <summary>
+        /// Spreads the TCP time-out over the attempts: each new attempt waits this much longer.
+        /// </summary>
+        private void CalculateServerTimeOutTcpIncrement()
+        {
+            serverTimeOutTcpIncrement = serverAttemptsTcp > 0 ? serverTimeOutTcp / serverAttemptsTcp : serverTimeOutTcp;
+        }
+
+        /// <summary>
+        /// Returns a new, unopened connection for the given settings, built as DatabaseEdit's
+        /// PopulateData builds it; SQL authentication adds the user and password.
+        /// </summary>
+        private SqlConnection ConnectToDatabase(DatabaseConnections databaseConnection)
+        {
+            string connectionString = "Data Source=" + databaseConnection.DataSource + ";AttachDbFilename=" + databaseConnection.FileName + ";Integrated Security=" + databaseConnection.IntegratedSecurity +
+                ";Connect Timeout=" + databaseConnection.ConnectTimeOut + ";User Instance=" + databaseConnection.UserInstance + "";
+            if (databaseConnection.WindowsAuthentication == false)
+            {
+                connectionString += ";User ID=" + databaseConnection.Username + ";Password=" + databaseConnection.Password;
+            }
+            return new SqlConnection(connectionString);
+        }
+
+        /// <summary>
+        /// Formats a price as the named currency of the settings shows it: with its number of
+        /// decimals and, when round is true, rounded to its Round step (up or down where RoundUp or
+        /// RoundDown is set); showCurrency adds its abbreviation before or after (Suffix). An
+        /// unknown currency formats with two decimals.
+        /// </summary>
+        private string ConvertToPrice(string currencyName, string price, bool round, bool showCurrency)
+        {
+            double value;
+            if (!double.TryParse((price ?? "").Replace(",", ".").Replace(" ", ""), NumberStyles.Any, CultureInfo.InvariantCulture, out value))
+            {
+                value = 0;
+            }
+            Currencies found = null;
+            if (currency != null)
+            {
+                foreach (Currencies c in currency)
+                {
+                    if (c != null && (c.Name == currencyName || c.Abbreviation == currencyName || c.International == currencyName))
+                    {
+                        found = c;
+                        break;
+                    }
+                }
+            }
+            int decimals = found == null ? 2 : Math.Max((int)found.Decimals, 0);
+            if (round && found != null && found.Round > 0)
+            {
+                double steps = value / found.Round;
+                steps = found.RoundUp ? Math.Ceiling(steps) : found.RoundDown ? Math.Floor(steps) : Math.Round(steps, MidpointRounding.AwayFromZero);
+                value = steps * found.Round;
+            }
+            string text = Math.Round(value, decimals, MidpointRounding.AwayFromZero).ToString("F" + decimals);
+            if (showCurrency && found != null)
+            {
+                text = found.Suffix ? text + " " + found.Abbreviation : found.Abbreviation + " " + text;
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// A date as the SQL text of this form gives it: yyyy-MM-dd.
+        /// </summary>
+        private string ConvertToSqlDate(DateTime date)
+        {
+            return date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// A date and time as the SQL text and parameters of this form give it: yyyy-MM-dd HH:mm:ss.
+        /// Callers hand it a DateTime, boxed or not.
+        /// </summary>
+        private string ConvertToSqlDateTime(ValueType dateTime)
+        {
+            return ((DateTime)dateTime).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// Disposes the designer's component container, when there is one.
+        /// </summary>
+        private void DisposeComponents()
+        {
+            if (components != null)
+                components.Dispose();
+        }
+
+        /// <summary>
+        /// A boolean in the stored form of EnCryptString ("True" or "False").
+        /// </summary>
+        private string EnCryptBool(bool value)
+        {
+            return EnCryptString(value.ToString());
+        }
+
+        /// <summary>
+        /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
+        /// </summary>
+        private bool DeCryptBool(string word)
+        {
+            return string.Equals(DeCryptString(word), "True", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
+        /// the text itself. DeCryptString reverses it.
+        /// </summary>
+        private string EnCryptString(string word)
+        {
+            return word;
+        }
+
+        /// <summary>
+        /// Reverses EnCryptString.
+        /// </summary>
+        private string DeCryptString(string word)
+        {
+            return word;
+        }
+
+        /// <summary>
+        /// Makes the connection of that name in the server's users file this form's
+        /// databaseConnection2; false when the file holds no such connection.
+        /// </summary>
+        private bool GetDatabaseFromServer(string connectionName)
+        {
+            foreach (string[] values in ReadUsersFile(false))
+            {
+                if (values[0] == EnCryptString(connectionName))
+                {
+                    databaseConnection2 = new DatabaseConnections();
+                    databaseConnection2.Name = DeCryptString(values[0]);
+                    databaseConnection2.FileName = DeCryptString(values[1]);
+                    databaseConnection2.DataSource = DeCryptString(values[2]);
+                    databaseConnection2.IntegratedSecurity = DeCryptBool(values[3]);
+                    databaseConnection2.UserInstance = DeCryptBool(values[4]);
+                    databaseConnection2.ConnectTimeOut = Convert.ToInt16(DeCryptString(values[5]));
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The users (44 values each) or the database connections (6 values each) of the server's
+        /// users file, in the layout UserSettings writes: "Users", the number of users and their
+        /// values, then the number of connections and theirs. A file that can't be read gives none.
+        /// </summary>
+        private List<string[]> ReadUsersFile(bool users)
+        {
+            List<string[]> list = new List<string[]>();
+            string fileName = useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
+            try
+            {
+                using (BinaryReader reader = new BinaryReader(new FileStream(fileName, FileMode.Open, FileAccess.Read)))
+                {
+                    if (reader.ReadString() != "Users")
+                    {
+                        return list;
+                    }
+                    for (int part = 0; part < 2; part++)
+                    {
+                        int count = Convert.ToInt32(reader.ReadString());
+                        for (int i = 0; i < count; i++)
+                        {
+                            string[] values = new string[part == 0 ? 44 : 6];
+                            for (int j = 0; j < values.Length; j++)
+                            {
+                                values[j] = reader.ReadString();
+                            }
+                            if (users == (part == 0))
+                            {
+                                list.Add(values);
+                            }
+                        }
+                        if (users)
+                        {
+                            return list;
+                        }
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The caption of a message box, picked from its text: a question (ending in "?") gets
+        /// strStandard_QuestionMessage, any other text strStandard_Message.
+        /// </summary>
+        private string GetMessageTitle(string message)
+        {
+            if (message != null && message.TrimEnd().EndsWith("?"))
+            {
+                return strStandard_QuestionMessage;
+            }
+            return strStandard_Message;
+        }
+
+        /// <summary>
+        /// The language code the texts are chosen by, from the user interface culture: "en",
+        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
+        /// </summary>
+        private string GetSelectedLanguage()
+        {
+            switch (CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
+            {
+                case "en": return "en";
+                case "nb": case "nn": case "no": return "no";
+                case "da": return "de";
+                case "fi": return "fi";
+                default: return "";
+            }
+        }
+
+        /// <summary>
+        /// This is the reading side of SaveCurrentConnection. It holds a single encrypted string,
+        /// and a missing file returns false without logging.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        private bool LoadCurrentConnection()
+        {
+            ProcessStart();
+            FileStream fileStream = null;
+            int num = 0;
+            while (num < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open);
+                    this.currentConnectionName = this.DeCryptString(new BinaryReader(fileStream).ReadString());
+                    fileStream.Close();
+                    return true;
+                }
+                catch (FileNotFoundException)
+                {
+                    return false;
+                }
+                catch (Exception ex)
+                {
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch
+                    {
+                    }
+                    System.Threading.Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                num++;
+            }
+            DateTime now = DateTime.Now;
+            SaveErrorLogEntry(now, "The connection could not be loaded", "");
+            return false;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        private bool LoadCurrentServer()
+        {
+            // With license type 11 the file is never read. Fixed values are used instead, and
+            // currentServer and the TCP address, port and attempts keep whatever they held before.
+            if (this.licenseType == 11)
+            {
+                this.boolLocalServer = true;
+                this.serverTimeOut = 20;
+                this.userDefinedServerKey = "SERVER_KEY_PLACEHOLDER";
+                this.boolTcpClient = false;
+                return true;
+            }
+            ProcessStart();
+            FileStream fileStream = null;
+            int num = 0;
+            while (num < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open);
+                    BinaryReader binaryReader = new BinaryReader(fileStream);
+                    // The fields are read in the same order SaveCurrentServer writes them: local
+                    // flag, server name, time-out, key, TCP flag, address, port, TCP time-out, TCP
+                    // attempts. Any change to one side must be made to the other, or every later
+                    // field is read from the wrong entry.
+                    this.boolLocalServer = this.DeCryptBool(binaryReader.ReadString());
+                    // This check can only be reached when license type 11 is not set, because that
+                    // case has already returned above.
+                    if (this.licenseType == 11)
+                    {
+                        this.boolLocalServer = true;
+                    }
+                    this.currentServer = this.DeCryptString(binaryReader.ReadString());
+                    // Convert.ToInt16 throws on text that is empty, not numeric or outside the
+                    // short range. That lands in the general catch, so a damaged file is retried
+                    // five times and then reported as not loaded.
+                    this.serverTimeOut = Convert.ToInt16(this.DeCryptString(binaryReader.ReadString()));
+                    this.userDefinedServerKey = this.DeCryptString(binaryReader.ReadString());
+                    this.boolTcpClient = this.DeCryptBool(binaryReader.ReadString());
+                    this.currentTcpIPAdress = this.DeCryptString(binaryReader.ReadString());
+                    this.currentTcpPort = Convert.ToInt32(this.DeCryptString(binaryReader.ReadString()));
+                    this.serverTimeOutTcp = Convert.ToInt16(this.DeCryptString(binaryReader.ReadString()));
+                    this.serverAttemptsTcp = Convert.ToInt16(this.DeCryptString(binaryReader.ReadString()));
+                    fileStream.Close();
+                    // The increment is only recalculated after every TCP setting has been read.
+                    // Calling it earlier would use the values left over from before the load.
+                    this.CalculateServerTimeOutTcpIncrement();
+                    return true;
+                }
+                catch (FileNotFoundException fileNotFoundException)
+                {
+                    DateTime now = DateTime.Now;
+                    SaveErrorLogEntry(now, string.Concat(fileNotFoundException.Message), "");
+                    return false;
+                }
+                catch (Exception ex)
+                {
+                    DateTime now = DateTime.Now;
+                    SaveErrorLogEntry(now, string.Concat(ex.Message), "");
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch
+                    {
+                    }
+                    System.Threading.Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                num++;
+            }
+            DateTime dateTime = DateTime.Now;
+            SaveErrorLogEntry(dateTime, "The server information could not be loaded", "");
+            return false;
+        }
+
+        /// <summary>
+        /// Reads the stored user name and password from UI.tmp. A missing file returns false at
+        /// once. Any other error is retried up to five times, 500 ms apart, and only the final
+        /// failure is logged.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        private bool LoadCurrentUser()
+        {
+            FileStream fileStream = null;
+            ProcessStart();
+            int num = 0;
+            while (num < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    BinaryReader binaryReader = new BinaryReader(fileStream);
+                    // The name must be read before the password, because the two strings are
+                    // stored one after the other in that order.
+                    this.currentUserName = this.DeCryptString(binaryReader.ReadString());
+                    this.currentUserPassword = this.DeCryptString(binaryReader.ReadString());
+                    fileStream.Close();
+                    return true;
+                }
+                catch (FileNotFoundException)
+                {
+                    return false;
+                }
+                catch (Exception ex)
+                {
+                    // fileStream is still null if the constructor itself threw. The empty catch
+                    // absorbs the NullReferenceException from Close in that case.
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch
+                    {
+                    }
+                    System.Threading.Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                num++;
+            }
+            DateTime now = DateTime.Now;
+            SaveErrorLogEntry(now, "The user could not be loaded", "");
+            return false;
+        }
+
+        /// <summary>
+        /// Reads EEset.bin in the exact field order SaveSettings writes, skipping blocks by file
+        /// version. Returns true on success, and false if the file is missing or every attempt
+        /// fails.
+        /// </summary>
+        private bool LoadSettings()
+        {
+            localIpAddress = GetInformationIpAddress();
+
+            BinaryReader reader;
+            short liVersion, loop, loop2, loop3, i, intunit;
+            string strVersion;
+            string strTitle = this.Text;
+
+            ProcessStart();
+            FileStream fileIo = null;
+
+            // Any exception other than FileNotFoundException closes the stream, waits
+            // timeBetweenSaveLoad and retries, up to maxLoadAttempts times. A missing file returns
+            // false at once.
+            for (int i3 = 0; i3 < maxLoadAttempts; i3++)
+            {
+                try
+                {
+                    fileIo = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    reader = new BinaryReader(fileIo);
+                    // The header is "Settings" followed by the version digits. "Settings9" has 9
+                    // characters and gives version 9, and "Settings20" has 10 and gives version
+                    // 20. Any other length leaves the version at 0, so the oldest layout is
+                    // assumed.
+                    strVersion = reader.ReadString();
+                    liVersion = 0;
+
+                    if (strVersion.Length == 9)
+                    {
+                        liVersion = Convert.ToInt16(strVersion.Substring(8, 1));
+                    }
+                    else if (strVersion.Length == 10)
+                    {
+                        liVersion = Convert.ToInt16(strVersion.Substring(8, 2));
+                    }
+
+                    // These blocks are read only from version 14 or older files, and SaveSettings
+                    // no longer writes them. In a version 15+ file they are skipped, and the
+                    // arrays keep their current contents.
+                    if (liVersion <= 14)
+                    {
+                        try
+                        {
+                            priceGroup = null;
+                        }
+                        catch (Exception) { }
+                        // The old layout always holds exactly five price group names, with no
+                        // count in front of them.
+                        priceGroup = new PriceGroup[5];
+                        for (int i4 = 0; i4 < priceGroup.Length; i4++) priceGroup[i4] = new PriceGroup();
+                        for (int i4 = 0; i4 < priceGroup.Length; i4++)
+                        {
+                            priceGroup[i4].Name = reader.ReadString();
+                        }
+                    }
+
+                    // The count is stored as text. A non-numeric or negative value throws, which
+                    // sends the load into the retry path.
+                    int iDocumentSize = Convert.ToInt16(reader.ReadString());
+
+                    floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+
+                    try
+                    {
+                        documentSize = null;
+                    }
+                    catch (Exception) { }
+                    documentSize = new DocumentSize[iDocumentSize];
+
+                    for (int i4 = 0; i4 < documentSize.Length; i4++) documentSize[i4] = new DocumentSize();
+                    for (loop3 = 0; loop3 < iDocumentSize; loop3++)
+                    {
+                        documentSize[loop3].X = Convert.ToSingle(reader.ReadString());
+                        documentSize[loop3].Y = Convert.ToSingle(reader.ReadString());
+                        documentSize[loop3].Name = reader.ReadString();
+
+                        // Each dimension is clamped to 1..99. For example, a stored X of 150
+                        // becomes 99 and 0.5 becomes 1.
+                        if (documentSize[loop3].X > 99)
+                            documentSize[loop3].X = 99;
+                        if (documentSize[loop3].X < 1)
+                            documentSize[loop3].X = 1;
+
+                        if (documentSize[loop3].Y > 99)
+                            documentSize[loop3].Y = 99;
+                        if (documentSize[loop3].Y < 1)
+                            documentSize[loop3].Y = 1;
+                    }
+
+                    if (liVersion <= 14)
+                    {
+                        short intTerms = Convert.ToInt16(reader.ReadString());
+
+                        try
+                        {
+                            term = null;
+                        }
+                        catch (Exception) { }
+                        term = new Terms[intTerms];
+
+                        for (int i4 = 0; i4 < term.Length; i4++) term[i4] = new Terms();
+                        for (loop2 = 0; loop2 < intTerms; loop2++)
+                        {
+                            term[loop2].Name = reader.ReadString();
+                            term[loop2].Days = Convert.ToInt16(reader.ReadString());
+                        }
+                    }
+
+                    if (liVersion <= 14)
+                    {
+                        intunit = Convert.ToInt16(reader.ReadString());
+                        try
+                        {
+                            unit = null;
+                        }
+                        catch (Exception) { }
+                        unit = new Units[intunit];
+                        for (int i4 = 0; i4 < unit.Length; i4++) unit[i4] = new Units();
+                        for (loop = 0; loop < intunit; loop++)
+                        {
+                            unit[loop].Name = reader.ReadString();
+                            unit[loop].Abbreviation = reader.ReadString();
+                        }
+                    }
+
+                    // Currencies are read only up to version 13, one version earlier than the
+                    // other legacy blocks. Inside the block, fields added in versions 10 and 11
+                    // are read only when present.
+                    if (liVersion <= 13)
+                    {
+                        short intCurrencies = Convert.ToInt16(reader.ReadString());
+                        try
+                        {
+                            currency = null;
+                        }
+                        catch (Exception) { }
+                        currency = new Currencies[intCurrencies];
+                        for (int i4 = 0; i4 < currency.Length; i4++) currency[i4] = new Currencies();
+                        for (i = 0; i < intCurrencies; i++)
+                        {
+                            currency[i].International = reader.ReadString();
+                            currency[i].Name = reader.ReadString();
+                            currency[i].Abbreviation = reader.ReadString();
+                            currency[i].Suffix = Convert.ToBoolean(reader.ReadString());
+                            currency[i].Decimals = Convert.ToInt16(reader.ReadString());
+                            currency[i].Round = Convert.ToDouble(reader.ReadString());
+                            currency[i].Divider = Convert.ToBoolean(reader.ReadString());
+                            currency[i].StringDivider = reader.ReadString();
+                            currency[i].UseInternational = Convert.ToBoolean(reader.ReadString());
+                            currency[i].UseAbbreviation = Convert.ToBoolean(reader.ReadString());
+                            currency[i].Ignore = Convert.ToDouble(reader.ReadString());
+                            currency[i].Redebit = Convert.ToDouble(reader.ReadString());
+                            if (liVersion >= 10)
+                            {
+                                currency[i].RoundUp = Convert.ToBoolean(reader.ReadString());
+                                currency[i].RoundDown = Convert.ToBoolean(reader.ReadString());
+                            }
+                            if (liVersion >= 11)
+                            {
+                                currency[i].Default = Convert.ToBoolean(reader.ReadString());
+                            }
+                        }
+                    }
+
+                    if (liVersion <= 14)
+                    {
+                        short intVat = Convert.ToInt16(reader.ReadString());
+                        try
+                        {
+                            vat = null;
+                        }
+                        catch (Exception) { }
+                        vat = new Vats[intVat];
+                        for (int i4 = 0; i4 < vat.Length; i4++) vat[i4] = new Vats();
+                        for (loop3 = 0; loop3 < intVat; loop3++)
+                        {
+                            vat[loop3].Name = reader.ReadString();
+                            vat[loop3].Percentage = Convert.ToSingle(reader.ReadString());
+                        }
+                    }
+
+                    if (liVersion <= 14)
+                    {
+                        short intCountries = Convert.ToInt16(reader.ReadString());
+                        try
+                        {
+                            country = null;
+                        }
+                        catch (Exception) { }
+                        country = new Countries[intCountries];
+                        for (int i4 = 0; i4 < country.Length; i4++) country[i4] = new Countries();
+                        for (loop = 0; loop < intCountries; loop++)
+                        {
+                            country[loop].Name = reader.ReadString();
+                            country[loop].Currency = reader.ReadString();
+                        }
+                    }
+
+                    if (liVersion <= 14)
+                    {
+                        short intTitle = Convert.ToInt16(reader.ReadString());
+                        try
+                        {
+                            title = null;
+                        }
+                        catch (Exception) { }
+                        title = new Titles[intTitle];
+                        for (int i4 = 0; i4 < title.Length; i4++) title[i4] = new Titles();
+                        for (loop = 0; loop < intTitle; loop++)
+                        {
+                            title[loop].Name = reader.ReadString();
+                        }
+                    }
+
+                    // Every value is read in sequence, so each Convert here must match what was
+                    // written at this position. One extra or missing read shifts all later fields.
+                    boolMessageValidate = Convert.ToBoolean(reader.ReadString());
+                    boolMessageDelete = Convert.ToBoolean(reader.ReadString());
+                    boolMessageHelp = Convert.ToBoolean(reader.ReadString());
+
+                    searchMaxResults = Convert.ToInt16(reader.ReadString());
+
+                    if (liVersion <= 14)
+                    {
+                        minimumOrderNumber = Convert.ToInt32(reader.ReadString());
+                        separateOrderNumber = Convert.ToBoolean(reader.ReadString());
+                        increamentOrderNumber = Convert.ToInt32(reader.ReadString());
+                        minimumTicketNumber = Convert.ToInt32(reader.ReadString());
+                        increamentTicketNumber = Convert.ToInt32(reader.ReadString());
+                        minimumAgreementNumber = Convert.ToInt32(reader.ReadString());
+                        increamentAgreementNumber = Convert.ToInt32(reader.ReadString());
+                        minimumCustomerNumber = Convert.ToInt32(reader.ReadString());
+                        increamentCustomerNumber = Convert.ToInt32(reader.ReadString());
+                        generateCustomerNumber = Convert.ToBoolean(reader.ReadString());
+                        minimumBillNumber = Convert.ToInt32(reader.ReadString());
+                        increamentBillNumber = Convert.ToInt32(reader.ReadString());
+                        minimumCreditBillNumber = Convert.ToInt32(reader.ReadString());
+                        increamentCreditBillNumber = Convert.ToInt32(reader.ReadString());
+                        minimumFeeNumber = Convert.ToInt32(reader.ReadString());
+                        increamentFeeNumber = Convert.ToInt32(reader.ReadString());
+                        ocrUse = Convert.ToBoolean(reader.ReadString());
+                        ocrCustomerNumber = Convert.ToBoolean(reader.ReadString());
+                        ocrBillNumber = Convert.ToBoolean(reader.ReadString());
+                        ocrOrganisationNumber = Convert.ToBoolean(reader.ReadString());
+                        ocrCustomerNumberOrder = Convert.ToInt16(reader.ReadString());
+                        ocrBillNumberOrder = Convert.ToInt16(reader.ReadString());
+                        ocrOrganisationNumberOrder = Convert.ToInt16(reader.ReadString());
+                        maximumOcrNumber = Convert.ToInt16(reader.ReadString());
+                        minimumOcrNumber = Convert.ToInt16(reader.ReadString());
+                        fillOcrNumber = reader.ReadString();
+                        maxBillRemind = Convert.ToInt16(reader.ReadString());
+                        feeBillRemind = Convert.ToInt16(reader.ReadString());
+                        maxOneBillRemind = Convert.ToBoolean(reader.ReadString());
+                        boolRebillRees = Convert.ToBoolean(reader.ReadString());
+                        boolUpdateFeeDescription = Convert.ToBoolean(reader.ReadString());
+                        strUpdateFeeDescription = reader.ReadString();
+
+                        // Rabatt i förväg
+                        short intDiscount = Convert.ToInt16(reader.ReadString());
+
+                        try
+                        {
+                            standardDiscount = null;
+                        }
+                        catch (Exception) { }
+                        standardDiscount = new StandardDiscounts[intDiscount];
+
+                        for (int i4 = 0; i4 < standardDiscount.Length; i4++) standardDiscount[i4] = new StandardDiscounts();
+                        for (i = 0; i < intDiscount; i++)
+                        {
+                            standardDiscount[i].Percent = Convert.ToSingle(reader.ReadString());
+                        }
+                    }
+
+                    saveFileAuto = Convert.ToBoolean(reader.ReadString());
+                    saveFileResolution = Convert.ToInt16(reader.ReadString());
+                    saveFileBit = Convert.ToInt16(reader.ReadString());
+                    saveFileFormat = reader.ReadString();
+                    saveFileTransparent = Convert.ToBoolean(reader.ReadString());
+                    saveFileNameBill = reader.ReadString();
+                    saveFileNameBillRemind = reader.ReadString();
+                    saveFileNameCreditBill = reader.ReadString();
+                    saveFilePathBill = reader.ReadString();
+                    saveFilePathBillRemind = reader.ReadString();
+                    saveFilePathCreditBill = reader.ReadString();
+
+                    // Each versioned block is read only when the file is new enough to contain it.
+                    // In an older file these fields keep whatever value they held before the load.
+                    if (liVersion >= 2)
+                    {
+                        saveFileNameDocumentCustomer = reader.ReadString();
+                        saveFileNameDocumentAgreement = reader.ReadString();
+                        saveFileNameDocumentCancel = reader.ReadString();
+                        saveFilePathDocumentCustomer = reader.ReadString();
+                        saveFilePathDocumentAgreement = reader.ReadString();
+                        saveFilePathDocumentCancel = reader.ReadString();
+                    }
+
+                    if (liVersion >= 3)
+                    {
+                        saveFileBillPrintDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileBillRemindPrintDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileCreditBillPrintDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileDocumentCustomerPrintDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileDocumentAgreementPrintDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileDocumentCancelPrintDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileBillDocumentDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileBillRemindDocumentDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileCreditBillDocumentDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileDocumentCustomerDocumentDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileDocumentAgreementDocumentDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileDocumentCancelDocumentDate = Convert.ToBoolean(reader.ReadString());
+                    }
+
+                    if (liVersion >= 13)
+                    {
+                        saveFileNameOffer = reader.ReadString();
+                        saveFilePathOffer = reader.ReadString();
+                        saveFileOfferPrintDate = Convert.ToBoolean(reader.ReadString());
+                        saveFileOfferDocumentDate = Convert.ToBoolean(reader.ReadString());
+                    }
+
+                    boolOptimizePerformance = Convert.ToBoolean(reader.ReadString());
+
+                    boolAdvancedSearchAuto = Convert.ToBoolean(reader.ReadString());
+                    boolAdvancedSearchOpen = Convert.ToBoolean(reader.ReadString());
+                    boolUnmarkNewAuto = Convert.ToBoolean(reader.ReadString());
+                    boolUnmarkNewDays = Convert.ToBoolean(reader.ReadString());
+                    intUnmarkNewDays = Convert.ToInt16(reader.ReadString());
+                    if (liVersion >= 4)
+                    {
+                        boolIncludeAllSubstrings = Convert.ToBoolean(reader.ReadString());
+                    }
+
+                    maxDropDown = Convert.ToInt16(reader.ReadString());
+                    fillCustomerComboBoxes = Convert.ToBoolean(reader.ReadString());
+                    customerSearchHistory = Convert.ToInt16(reader.ReadString());
+
+                    if (liVersion >= 3)
+                    {
+                        boolInsertDocumentAgreement = Convert.ToBoolean(reader.ReadString());
+                        boolInsertDocumentAgreementAsk = Convert.ToBoolean(reader.ReadString());
+                        boolInsertDocumentCancel = Convert.ToBoolean(reader.ReadString());
+                        boolInsertDocumentCancelAsk = Convert.ToBoolean(reader.ReadString());
+                    }
+
+                    if (liVersion >= 4)
+                    {
+                        pdfTitle = reader.ReadString();
+                        pdfAuthor = reader.ReadString();
+                        pdfSubject = reader.ReadString();
+                        pdfKeywords = reader.ReadString();
+                        pdfSecurityBill = Convert.ToBoolean(reader.ReadString());
+                        pdfSecurityBillRemind = Convert.ToBoolean(reader.ReadString());
+                        pdfSecurityCreditBill = Convert.ToBoolean(reader.ReadString());
+                        pdfSecurityDocumentAgreement = Convert.ToBoolean(reader.ReadString());
+                        pdfSecurityDocumentCustomer = Convert.ToBoolean(reader.ReadString());
+                        pdfSecurityDocumentCancel = Convert.ToBoolean(reader.ReadString());
+                        pdfUserPassword = reader.ReadString();
+                        pdfOwnerPassword = reader.ReadString();
+                        pdfEncrypted40Bit = Convert.ToBoolean(reader.ReadString());
+                        pdfPermitAccessibilityExtractContent = Convert.ToBoolean(reader.ReadString());
+                        pdfPermitAnnotations = Convert.ToBoolean(reader.ReadString());
+                        pdfPermitAssembleDocument = Convert.ToBoolean(reader.ReadString());
+                        pdfPermitExtractContent = Convert.ToBoolean(reader.ReadString());
+                        pdfPermitFormsFill = Convert.ToBoolean(reader.ReadString());
+                        pdfPermitFullQualityPrint = Convert.ToBoolean(reader.ReadString());
+                        pdfPermitModifyDocument = Convert.ToBoolean(reader.ReadString());
+                        pdfPermitPrint = Convert.ToBoolean(reader.ReadString());
+                    }
+
+                    // Only "ASC", "DESC" or the empty string is kept. Any other value is reset to
+                    // empty.
+                    if (liVersion >= 6)
+                    {
+                        string strTemp = reader.ReadString();
+                        sqlOrderResults = strTemp;
+                        if (strTemp != "ASC" && sqlOrderResults != "DESC" && sqlOrderResults != "")
+                        {
+                            sqlOrderResults = "";
+                        }
+                    }
+
+                    // Email settings
+                    if (liVersion >= 7)
+                    {
+                        emailSmptServer = reader.ReadString();
+                        emailPort = reader.ReadString();
+                        emailTimeOut = Convert.ToInt16(reader.ReadString());
+                        emailPickupDirectoryLocation = reader.ReadString();
+                        emailSpecifiedPickupDirectory = Convert.ToBoolean(reader.ReadString());
+                        emailFileName = reader.ReadString();
+                    }
+
+                    if (liVersion >= 9)
+                    {
+                        emailWait = Convert.ToInt16(reader.ReadString());
+                        emailMax = Convert.ToInt16(reader.ReadString());
+                    }
+
+                    if (liVersion >= 16)
+                    {
+                        emailPreventSleepMode = Convert.ToBoolean(reader.ReadString());
+                    }
+
+                    if (liVersion >= 17)
+                    {
+                        // Credentials are stored through EnCryptString in SaveSettings and must
+                        // pass through DeCryptString here.
+                        emailUsername = DeCryptString(reader.ReadString());
+                        emailPassword = DeCryptString(reader.ReadString());
+                        emailSsl = Convert.ToBoolean(reader.ReadString());
+                    }
+
+                    if (liVersion >= 8)
+                    {
+                        cultureName = reader.ReadString();
+                        encodingCodePage = Convert.ToInt32(reader.ReadString());
+                    }
+
+                    if (liVersion >= 12)
+                    {
+                        intUpdateCurrentListMax = Convert.ToInt32(reader.ReadString());
+                    }
+
+                    if (liVersion >= 18)
+                    {
+                        saveFileNameTextDocument = reader.ReadString();
+                        saveFilePathTextDocument = reader.ReadString();
+                        saveFileDateTextDocument = Convert.ToBoolean(reader.ReadString());
+                    }
+
+                    // Files older than version 19 or 20 carry no city or country suggestion flags.
+                    // These defaults apply instead.
+                    if (liVersion >= 19)
+                    {
+                        customerSuggestCity = Convert.ToBoolean(reader.ReadString());
+                        customerAddCitiesCapital = Convert.ToBoolean(reader.ReadString());
+                        customerAddCities = Convert.ToBoolean(reader.ReadString());
+                    }
+                    else
+                    {
+                        customerSuggestCity = true;
+                        customerAddCitiesCapital = false;
+                        customerAddCities = false;
+                    }
+
+                    if (liVersion >= 20)
+                    {
+                        customerSuggestCountry = Convert.ToBoolean(reader.ReadString());
+                    }
+                    else
+                    {
+                        customerSuggestCountry = true;
+                    }
+
+                    // Control of values
+                    short intEmailTimeout = emailTimeOut;
+                    if (intEmailTimeout < 1 || intEmailTimeout > 9999) emailTimeOut = 1;
+                    short intEmailWait = emailWait;
+                    if (intEmailWait < 1 || intEmailWait > 9999) emailWait = 1;
+                    short intEmailMax = emailMax;
+                    if (intEmailMax < 1 || intEmailMax > 9999) emailMax = 1;
+
+                    // This only closes the stream on success. The title text is put back because
+                    // SaveSettings may have changed it during its retries.
+                    fileIo.Close();
+                    this.Text = strTitle;
+                    return true;
+                }
+                catch (FileNotFoundException)
+                {
+                    try
+                    {
+                        fileIo.Close();
+                    }
+                    catch (Exception) { }
+                    return false;
+                }
+                catch (Exception)
+                {
+                    try
+                    {
+                        fileIo.Close();
+                    }
+                    catch (Exception) { }
+
+                    System.Threading.Thread.Sleep((int)timeBetweenSaveLoad);
+                }
+                finally
+                {
+                    // This runs after every attempt, including the one that returns. ProcessStart
+                    // is called only once, before the loop.
+                    ProcessStop();
+                }
+            }
+            this.Text = strTitle;
+            return false;
+        }
+
+        /// <summary>
+        /// Logs the user in: loggedInUser gets the rights stored for that name and password in the
+        /// server's users file (in the order UserSettings writes them), and an administrator gets
+        /// full rights. False when no user has that name and password.
+        /// </summary>
+        private bool LoadUserSettings(string userName, string password)
+        {
+            foreach (string[] values in ReadUsersFile(true))
+            {
+                if (!string.Equals(values[0], EnCryptString(userName), StringComparison.OrdinalIgnoreCase) || values[2] != EnCryptString(password))
+                {
+                    continue;
+                }
+                int i = 0;
+                Func<string> next = () => DeCryptString(values[i++]);
+                Func<UserAccess> access = () => ConvertToUserAccess(Convert.ToInt16(next()));
+                Users2 user = new Users2();
+                user.UserName = next(); user.FullName = next(); user.Password = next();
+                user.PasswordCriteria = Convert.ToInt16(next()); user.Admin = DeCryptBool(values[i++]);
+                user.CustomerRead = access(); user.CustomerSaveNew = access(); user.CustomerSaveChanges = access(); user.CustomerDelete = access();
+                user.CustomerMaxSearchResults = Convert.ToInt32(next());
+                user.TemplateRead = access(); user.TemplateSaveNew = access(); user.TemplateSaveChanges = access(); user.TemplateDelete = access();
+                user.OrderRead = access(); user.OrderSaveNew = access(); user.OrderSaveChanges = access(); user.OrderDelete = access();
+                user.OrderMaxSearchResults = Convert.ToInt32(next());
+                user.BillRead = access(); user.BillSaveNew = access(); user.BillSaveChanges = access(); user.BillDelete = access();
+                user.BillMaxSearchResults = Convert.ToInt32(next());
+                user.PaymentRead = access(); user.PaymentSaveNew = access(); user.PaymentSaveChanges = access(); user.PaymentDelete = access();
+                user.PaymentMaxSearchResults = Convert.ToInt32(next());
+                user.VerificationRead = access(); user.VerificationSaveNew = access(); user.VerificationSaveChanges = access(); user.VerificationDelete = access();
+                user.CompanyRead = access(); user.CompanySaveNew = access(); user.CompanySaveChanges = access(); user.CompanyDelete = access();
+                user.TicketRead = access(); user.TicketSaveNew = access(); user.TicketSaveChanges = access(); user.TicketDelete = access();
+                user.Print = DeCryptBool(values[i++]); user.Settings = DeCryptBool(values[i++]); user.Backup = DeCryptBool(values[i++]);
+                loggedInUser = user;
+                EnsureFullRightsForAdmin();
+                return true;
+            }
+            return false;
+        }
+
+        private void NoConnectionToServerMessage()
+        {
+            string str;
+            if (this.selectedLanguage == "en")
+            {
+                str = "Unable to connect to the server.";
+            }
+            else if (this.selectedLanguage == "no")
+            {
+                str = "Kan ikke koble til serveren.";
+            }
+            else if (this.selectedLanguage == "de")
+            {
+                str = "Kan ikke oprette forbindelse til serveren.";
+            }
+            else if (this.selectedLanguage != "fi")
+            {
+                str = "En katalog f\u00f6r lagring av filer m\u00e5ste anges under databasinst\u00e4llningar.";
+            }
+            else
+            {
+                str = "Yhteyden muodostaminen palvelimeen ei onnistu.";
+            }
+            MessageBox.Show(str, GetMessageTitle(str), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        }
+
+        /// <summary>
+        /// Returns the digits of the text in their order; every other character is dropped.
+        /// </summary>
+        private string OnlyKeepNumbersInString(string text)
+        {
+            string numbers = "";
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    numbers += c;
+                }
+            }
+            return numbers;
+        }
+
+        private System.Windows.Forms.OpenFileDialog openFileDialog;
+        private System.Windows.Forms.ListView listViewPosition;
+        private System.Windows.Forms.ListView listViewFile;
+        private System.Windows.Forms.ColumnHeader columnHeader1;
+        private System.Windows.Forms.ColumnHeader columnHeader2;
+        private System.Windows.Forms.ColumnHeader columnHeader3;
+        private System.Windows.Forms.ColumnHeader columnHeader4;
+        private System.Windows.Forms.ColumnHeader columnHeader5;
+        private System.Windows.Forms.ColumnHeader columnHeader6;
+        private System.Windows.Forms.ColumnHeader columnHeader7;
+        private System.Windows.Forms.SplitContainer splitContainer1;
+        private System.Windows.Forms.Timer timerWait;
+        private System.Windows.Forms.ToolTip toolTipListView;
+        private System.Windows.Forms.Button buttonDelete;
+        private System.Windows.Forms.Button buttonRestore;
+        private System.Windows.Forms.Button buttonClose;
+        private System.Windows.Forms.Button buttonRestoreFromFile;
+        private string strStandard_Message;
+        private string strStandard_ErrorMessage;
+        private string strStandard_TextDocument;
+        public BackupFilesPosition BackupFilesPositionForm = new BackupFilesPosition();
+        private string currentBackupFile = "";
+        public bool databaseWasRestored;
+        public bool boolLoadFinished;
+        private bool formOpen;
+        private short currentColumnFile;
+        private short currentColumnPosition;
+        private bool currentSortAscendingFile;
+        private bool currentSortAscendingPosition;
+        private string[] backupType;
+        private string currentConnectionName;
+        private string currentUserName;
+        private string currentUserPassword;
+        private short maxSaveAttempts;
+        private string formDirectory;
+        private short timeBetweenSaveLoad;
+        private short maxLoadAttempts;
+        private bool boolLocalServer;
+        private string strStandard_No;
+        private string strStandard_Yes;
+        public string strDecimal;
+        private bool ocrUse;
+        private short ocrCustomerNumberOrder;
+        private short ocrBillNumberOrder;
+        private short ocrOrganisationNumberOrder;
+        private short minimumOcrNumber;
+        private string fillOcrNumber;
+        private short maximumOcrNumber;
+        public string mainDirectory;
+        private bool useAdvancedFileSettings;
+        private string fileNameFileSettings;
+        public Color colorChangedText;
+        private string binDirectory;
+        private int increamentCreditBillNumber;
+        private long minimumCreditBillNumber;
+        private bool boolUnmarkNewAuto;
+        private bool boolUnmarkNewDays;
+        private short intUnmarkNewDays;
+        public readonly Random randNum;
+        public Currencies[] currency;
+        private long minimumCustomerNumber;
+        private int increamentCustomerNumber;
+        private bool generateCustomerNumber;
+        private long minimumTicketNumber;
+        private int increamentTicketNumber;
+        private PriceGroup[] priceGroup;
+        private long minimumOrderNumber;
+        private int increamentOrderNumber;
+        private bool separateOrderNumber;
+        private long minimumAgreementNumber;
+        private int increamentAgreementNumber;
+        private long minimumFeeNumber;
+        private int increamentFeeNumber;
+        private long minimumBillNumber;
+        private int increamentBillNumber;
+        private short maxBillRemind;
+        private short feeBillRemind;
+        private bool maxOneBillRemind;
+        private bool boolRebillRees;
+        private bool boolUpdateFeeDescription;
+        private string strUpdateFeeDescription;
+        public int noteFileOption;
+        public string noteFileFolder;
+        public int customerFileOption;
+        public string customerFileFolder;
+        private short serverTimeOut;
+        private short serverTimeOutTcp;
+        private short serverAttemptsTcp;
+        private float floatPixelPerCm;
+        private DocumentSize[] documentSize;
+        private Terms[] term;
+        private Units[] unit;
+        private Vats[] vat;
+        private Countries[] country;
+        private Titles[] title;
+        private bool boolMessageValidate;
+        private bool boolMessageDelete;
+        private bool boolMessageHelp;
+        private short searchMaxResults;
+        private bool ocrCustomerNumber;
+        private bool ocrBillNumber;
+        private bool ocrOrganisationNumber;
+        private StandardDiscounts[] standardDiscount;
+        private bool saveFileAuto;
+        private short saveFileResolution;
+        private short saveFileBit;
+        private string saveFileFormat;
+        private bool saveFileTransparent;
+        private bool saveFileBillPrintDate;
+        private bool saveFileBillRemindPrintDate;
+        private bool saveFileCreditBillPrintDate;
+        private bool saveFileDocumentCustomerPrintDate;
+        private bool saveFileDocumentAgreementPrintDate;
+        private bool saveFileDocumentCancelPrintDate;
+        private bool saveFileBillDocumentDate;
+        private bool saveFileBillRemindDocumentDate;
+        private bool saveFileCreditBillDocumentDate;
+        private bool saveFileDocumentCustomerDocumentDate;
+        private bool saveFileDocumentAgreementDocumentDate;
+        private bool saveFileDocumentCancelDocumentDate;
+        private bool saveFileOfferPrintDate;
+        private bool saveFileOfferDocumentDate;
+        private bool boolOptimizePerformance;
+        private bool boolAdvancedSearchAuto;
+        private bool boolAdvancedSearchOpen;
+        private bool boolIncludeAllSubstrings;
+        private short maxDropDown;
+        private bool fillCustomerComboBoxes;
+        public int customerSearchHistory;
+        private bool boolInsertDocumentAgreement;
+        private bool boolInsertDocumentAgreementAsk;
+        private bool boolInsertDocumentCancel;
+        private bool boolInsertDocumentCancelAsk;
+        private bool pdfSecurityBill;
+        private bool pdfSecurityBillRemind;
+        private bool pdfSecurityCreditBill;
+        private bool pdfSecurityDocumentAgreement;
+        private bool pdfSecurityDocumentCustomer;
+        private bool pdfSecurityDocumentCancel;
+        private bool pdfEncrypted40Bit;
+        private bool pdfPermitAccessibilityExtractContent;
+        private bool pdfPermitAnnotations;
+        private bool pdfPermitAssembleDocument;
+        private bool pdfPermitExtractContent;
+        private bool pdfPermitFormsFill;
+        private bool pdfPermitFullQualityPrint;
+        private bool pdfPermitModifyDocument;
+        private bool pdfPermitPrint;
+        private short emailTimeOut;
+        private bool emailSpecifiedPickupDirectory;
+        private short emailWait;
+        private short emailMax;
+        private bool emailPreventSleepMode;
+        private bool emailSsl;
+        public int encodingCodePage;
+        public int intUpdateCurrentListMax;
+        public bool saveFileDateTextDocument;
+        public bool customerSuggestCity;
+        public bool customerAddCitiesCapital;
+        public bool customerAddCities;
+        public bool customerSuggestCountry;
+        private CultureInfo cultureSql;
+        private string saveFileNameBill;
+        private string saveFileNameBillRemind;
+        private string saveFileNameCreditBill;
+        private string saveFilePathBill;
+        private string saveFilePathBillRemind;
+        private string saveFilePathCreditBill;
+        private string saveFileNameDocumentCustomer;
+        private string saveFileNameDocumentAgreement;
+        private string saveFileNameDocumentCancel;
+        private string saveFilePathDocumentCustomer;
+        private string saveFilePathDocumentAgreement;
+        private string saveFilePathDocumentCancel;
+        private string saveFileNameOffer;
+        private string saveFilePathOffer;
+        private string pdfUserPassword;
+        private string pdfOwnerPassword;
+        private string pdfTitle;
+        private string pdfAuthor;
+        private string pdfSubject;
+        private string pdfKeywords;
+        private string sqlOrderResults;
+        private string emailSmptServer;
+        private string emailPort;
+        private string emailPickupDirectoryLocation;
+        private string emailFileName;
+        private string emailUsername;
+        private string emailPassword;
+        private string cultureName;
+        public string saveFileNameTextDocument;
+        public string saveFilePathTextDocument;
+        private string strStandard_CustomerName;
+        private string strStandard_CustomerNumber;
+        private string strStandard_OrgNr;
+        private string strStandard_Order;
+        private string strStandard_OrderAgreement;
+        private string strStandard_OrderService;
+        private string strStandard_OrderFee;
+        private string strStandard_Bill;
+        private string strStandard_BillRemind;
+        private string strStandard_CreditBill;
+        private string strStandard_Payment;
+        private string strStandard_Customer;
+        private string strStandard_OCRfile;
+        private string strStandard_All;
+        private string strStandard_UnknownFormat;
+        private string strStandard_QuestionMessage;
+        private string strStandard_CouldNotFindAny;
+        private string strStandard_ThatMatchesCriteria;
+        private string strStandard_Bills;
+        private string strStandard_BillReminds;
+        private string strStandard_CreditBills;
+        private string strStandard_Document;
+        private string strStandard_Documents;
+        private string strStandard_DocumentAgreement;
+        private string strStandard_DocumentsAgreement;
+        private string strStandard_DocumentCustomer;
+        private string strStandard_DocumentsCustomer;
+        private string strStandard_DocumentCancel;
+        private string strStandard_DocumentsCancel;
+        private string strStandard_Offer;
+        private string strStandard_Offers;
+        private string strStandard_Template;
+        private string strStandard_TemplateService;
+        private string strStandard_TemplateAgreement;
+        private string strStandard_TemplateFee;
+        private string strStandard_CancelConfirm;
+        private string strStandard_Ticket;
+        private string strStandard_Tickets;
+        private string strStandard_Note;
+        private string strStandard_TableNote;
+        private string strStandard_Email;
+        private string strStandard_EmailTemplate;
+        private string strStandard_NewName;
+        private string strStandard_Search;
+        private string strStandard_PrimaryConnection;
+        private string strStandard_Company;
+        private string strStandard_OurReference;
+        private string strStandard_YourReference;
+        private string strStandard_Verification;
+        private string strStandard_SearchString;
+        private string strStandard_Terminated;
+        private string strStandard_StockTransaction;
+        private string strStandard_Custom;
+        private string strStandard_Files;
+        private string strStandard_PrintedFile;
+        private string strStandard_StoredFileDatabase;
+        private string strStandard_StoredFileDirectory;
+        private string strStandard_CreatedFiles;
+        private string strStandard_None;
+        private string thisProgramName;
+        private string thisProgramVersion;
+        private DateTime thisProgramVersionDate;
+        private bool releaseVersion;
+        private string serverKey;
+        private string serverPipe;
+        private string userDefinedServerKey;
+        private string tempDirectory;
+        private string serverDirectory;
+        private string resourcesDirectory;
+        private string exeDirectory;
+        private string databaseDirectory;
+        private string backupDirectory;
+        private string templateDirectory;
+        private string webDirectory;
+        public Color colorSavedText;
+        public Color colorInvalidText;
+        private string currentServer;
+        private bool boolTcpClient;
+        private string currentTcpIPAdress;
+        private int currentTcpPort;
+        public short connectionAttempt;
+        public short maxConnectionAttempt;
+        private string fileNameFileUsers;
+        private string localIpAddress;
+        private string localMachineName;
+        private string localUserName;
+        public short licenseType;
+        public short showToolTipListView;
+        private int serverTimeOutTcpIncrement;
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// "YES" when the file is on the server's disk. The server program that would answer
+        /// stands nowhere; in its place the disk this program sees is asked.
+        /// </summary>
+        private string GetFileStatusFromServer(string fileName)
+        {
+            return File.Exists(fileName) ? "YES" : "NO";
+        }
+    }
+}
