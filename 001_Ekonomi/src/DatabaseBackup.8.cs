@@ -587,7 +587,7 @@ namespace Ekonomi
 			{
 				sqlConnection.Close();
 			}
-			if (GetDoubleFromString(value.Replace(",", "."), useErrorLog: true) == GetDoubleFromString(compareValue.Replace(",", "."), useErrorLog: true))
+			if (GetDoubleFromString(value.Replace(",", "."), allowNegative: true) == GetDoubleFromString(compareValue.Replace(",", "."), allowNegative: true))
 			{
 				return false;
 			}
