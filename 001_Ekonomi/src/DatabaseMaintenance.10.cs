@@ -539,13 +539,13 @@ namespace Ekonomi {
 
 		/// <summary>
 		/// Each step sits in a finally block of the one before it, so base.Dispose and
-		/// timerWait.Dispose still run if fv throws.
+		/// timerWait.Dispose still run if DisposeComponents throws.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing) {
 			if (disposing) {
 				try {
-					this.fv();
+					this.DisposeComponents();
 				}
 				finally {
 					try {
