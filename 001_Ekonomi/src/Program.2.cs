@@ -4,9 +4,6 @@ using System.Runtime.InteropServices;
 using System.Data;
 using System.Data.SqlClient;
 using Microsoft.Win32;
-using EEcf;
-using EEm;
-using EEp;
 using BarcodeLib;
 
 namespace Ekonomi

@@ -10,16 +10,6 @@ namespace Ekonomi
     public partial class Verification : Form
     {
         public string[] transaction; //array med alla text för alla språk på ledig mellanrum
-        private string currentVerificationTemplate;
-        public System.Windows.Forms.ComboBox comboBoxCompany;
-        private System.Windows.Forms.Button buttonGet;
-        public System.Windows.Forms.ComboBox comboBoxCurrency;
-        public System.Windows.Forms.ComboBox comboBoxTransaction;
-        private System.Windows.Forms.Label labelVerificationTemplate;
-        private CheckBox checkBoxIncludeNonbound;
-        public string selectedLanguage;
-        public System.Drawing.Color colorInvalidText;
-        private DatabaseConnections databaseConnection2;
 
         private void ValidateForm()
         {

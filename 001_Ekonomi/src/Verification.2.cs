@@ -13,7 +13,6 @@ using System.Management;
 using System.Management.Instrumentation;
 using System.Net.Sockets;
 using System.Security.Cryptography;
-using System.Web.DataVisualization.Charting;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using BarcodeLib;

@@ -26,7 +26,6 @@ namespace Ekonomi
         /// A public array exposed directly. Callers share the same array, so writing to an element
         /// changes it for this form too.
         /// </summary>
-        public string[] transaction;
         private string currentVerificationTemplate;
         /// <summary>
         /// A short is enough for a column index, but the value must stay below the number of

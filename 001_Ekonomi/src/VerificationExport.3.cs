@@ -1,4 +1,3 @@
-using Ekonomi.Properties;
 using Microsoft.Win32;
 using System;
 using System.Data.OleDb;

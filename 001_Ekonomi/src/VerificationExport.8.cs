@@ -1,6 +1,5 @@
 namespace Ekonomi
 {
-    using Ekonomi.Properties;
     using System;
     using System.Data;
     using System.Data.SqlClient;

@@ -9,65 +9,35 @@ namespace Ekonomi {
     
     public partial class VerificationExport : Form {
         
-        private VerificationExport.Users2 loggedInUser;
 
-        public VerificationExport.Currencies[] currency;
 
-        private VerificationExport.PriceGroup[] priceGroup;
 
-        private VerificationExport.DatabaseConnections databaseConnection2;
 
-        private long minimumOrderNumber = 0;
 
-        private bool separateOrderNumber = false;
 
-        private int increamentOrderNumber = 0;
 
-        private long minimumTicketNumber = 0;
 
-        private int increamentTicketNumber = 0;
 
-        private long minimumAgreementNumber = 0;
 
-        private int increamentAgreementNumber = 0;
 
-        private long minimumCustomerNumber = 0;
 
-        private int increamentCustomerNumber = 0;
 
-        private bool generateCustomerNumber = false;
 
-        private long minimumFeeNumber = 0;
 
-        private int increamentFeeNumber = 0;
 
-        private long minimumBillNumber = 0;
 
-        private int increamentBillNumber = 0;
 
-        private long minimumCreditBillNumber = 0;
 
-        private int increamentCreditBillNumber = 0;
 
-        private short maxBillRemind = 0;
 
-        private short feeBillRemind = 0;
 
-        private bool maxOneBillRemind = false;
 
-        private bool boolRebillRees = false;
 
-        private bool boolUpdateFeeDescription = false;
 
-        private string strUpdateFeeDescription = null;
 
-        public int noteFileOption = 0;
 
-        public string noteFileFolder = null;
 
-        public int customerFileOption = 0;
 
-        public string customerFileFolder = null;
 
         private double GetCreditBillAmount(string creditBillID, string number, short type, string currency) {
             SqlConnection myConnection = new SqlConnection();
