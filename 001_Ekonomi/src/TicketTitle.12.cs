@@ -618,7 +618,9 @@ namespace Ekonomi
             Delete = 7,
             MultiDelete = 8,
             SelectAndExport = 9,
-            SelectAndPrint = 10
+            SelectAndPrint = 10,
+            Export = 11,
+            Print = 12
         }
 
         /// <summary>

@@ -1,10 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing.Printing;
-using EkonomiCommon;
 using System.IO;
 using System.Data.SqlClient;
-using EkonomiPrint;
 
 namespace Ekonomi
 {

@@ -15,7 +15,6 @@ using System.Web.UI;
 using ZXing;
 using ZXing.Common;
 using BarcodeLib;
-using EE;
 
 namespace Ekonomi
 {

@@ -13,21 +13,21 @@ namespace Ekonomi
         {
             // The local IP address is refreshed on every load attempt sequence, even when the
             // settings file turns out to be missing.
-            this.localIpAddress = TicketTitle.GetInformationIpAddress();
+            this.localIpAddress = this.GetInformationIpAddress();
             // The caption is saved here so it can be put back on both the success and failure
             // paths.
             string text = this.Text;
             this.ProcessStart();
             FileStream fileStream = null;
             int i = 0;
-            while (i < TicketTitle.maxLoadAttempts)
+            while (i < this.maxLoadAttempts)
             {
                 bool result;
                 try
                 {
                     // FileMode.Open fails with FileNotFoundException when the settings file is
                     // absent; the catch below turns that into an immediate false, with no retry.
-                    fileStream = new FileStream(TicketTitle.binDirectory + "EEset.bin", FileMode.Open);
+                    fileStream = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The first string is the version header, e.g. "Settings20". Its trailing
                     // digits pick which sections follow, so every read below must stay in the same
@@ -71,7 +71,7 @@ namespace Ekonomi
                     // matches the order SaveSettings writes: count, pixel ratio, then X, Y and
                     // Name for each record.
                     short num2 = Convert.ToInt16(binaryReader.ReadString());
-                    TicketTitle.floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString());
+                    this.floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString());
                     try
                     {
                         this.documentSize = null;
@@ -269,46 +269,46 @@ namespace Ekonomi
                     }
                     // These message flags and searchMaxResults are present in every version and
                     // come right after the size records or the legacy blocks.
-                    TicketTitle.boolMessageValidate = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.boolMessageDelete = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.boolMessageHelp = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.searchMaxResults = Convert.ToInt16(binaryReader.ReadString());
+                    this.boolMessageValidate = Convert.ToBoolean(binaryReader.ReadString());
+                    this.boolMessageDelete = Convert.ToBoolean(binaryReader.ReadString());
+                    this.boolMessageHelp = Convert.ToBoolean(binaryReader.ReadString());
+                    this.searchMaxResults = Convert.ToInt16(binaryReader.ReadString());
                     // The legacy number-series, reference and reminder settings sit between
                     // searchMaxResults and saveFileAuto only in files at version 14 or below.
                     if (num <= 14)
                     {
-                        TicketTitle.minimumOrderNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.separateOrderNumber = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.increamentOrderNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.minimumTicketNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.increamentTicketNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.minimumAgreementNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.increamentAgreementNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.minimumCustomerNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.increamentCustomerNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.generateCustomerNumber = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.minimumBillNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.increamentBillNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.minimumCreditBillNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.increamentCreditBillNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.minimumFeeNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.increamentFeeNumber = Convert.ToInt32(binaryReader.ReadString());
-                        TicketTitle.ocrUse = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.ocrCustomerNumber = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.ocrBillNumber = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.ocrOrganisationNumber = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.ocrCustomerNumberOrder = Convert.ToInt16(binaryReader.ReadString());
-                        TicketTitle.ocrBillNumberOrder = Convert.ToInt16(binaryReader.ReadString());
-                        TicketTitle.ocrOrganisationNumberOrder = Convert.ToInt16(binaryReader.ReadString());
-                        TicketTitle.maximumOcrNumber = Convert.ToInt16(binaryReader.ReadString());
-                        TicketTitle.minimumOcrNumber = Convert.ToInt16(binaryReader.ReadString());
-                        TicketTitle.fillOcrNumber = binaryReader.ReadString();
-                        TicketTitle.maxBillRemind = Convert.ToInt16(binaryReader.ReadString());
-                        TicketTitle.feeBillRemind = Convert.ToInt16(binaryReader.ReadString());
-                        TicketTitle.maxOneBillRemind = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.boolRebillRees = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.boolUpdateFeeDescription = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.strUpdateFeeDescription = binaryReader.ReadString();
+                        this.minimumOrderNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.separateOrderNumber = Convert.ToBoolean(binaryReader.ReadString());
+                        this.increamentOrderNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.minimumTicketNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.increamentTicketNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.minimumAgreementNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.increamentAgreementNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.minimumCustomerNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.increamentCustomerNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.generateCustomerNumber = Convert.ToBoolean(binaryReader.ReadString());
+                        this.minimumBillNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.increamentBillNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.minimumCreditBillNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.increamentCreditBillNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.minimumFeeNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.increamentFeeNumber = Convert.ToInt32(binaryReader.ReadString());
+                        this.ocrUse = Convert.ToBoolean(binaryReader.ReadString());
+                        this.ocrCustomerNumber = Convert.ToBoolean(binaryReader.ReadString());
+                        this.ocrBillNumber = Convert.ToBoolean(binaryReader.ReadString());
+                        this.ocrOrganisationNumber = Convert.ToBoolean(binaryReader.ReadString());
+                        this.ocrCustomerNumberOrder = Convert.ToInt16(binaryReader.ReadString());
+                        this.ocrBillNumberOrder = Convert.ToInt16(binaryReader.ReadString());
+                        this.ocrOrganisationNumberOrder = Convert.ToInt16(binaryReader.ReadString());
+                        this.maximumOcrNumber = Convert.ToInt16(binaryReader.ReadString());
+                        this.minimumOcrNumber = Convert.ToInt16(binaryReader.ReadString());
+                        this.fillOcrNumber = binaryReader.ReadString();
+                        this.maxBillRemind = Convert.ToInt16(binaryReader.ReadString());
+                        this.feeBillRemind = Convert.ToInt16(binaryReader.ReadString());
+                        this.maxOneBillRemind = Convert.ToBoolean(binaryReader.ReadString());
+                        this.boolRebillRees = Convert.ToBoolean(binaryReader.ReadString());
+                        this.boolUpdateFeeDescription = Convert.ToBoolean(binaryReader.ReadString());
+                        this.strUpdateFeeDescription = binaryReader.ReadString();
                         // The discount count is followed by one percentage per entry, and the
                         // array is sized from that count.
                         short num11 = Convert.ToInt16(binaryReader.ReadString());
@@ -331,195 +331,195 @@ namespace Ekonomi
                     }
                     // The file-export block is read for every version. Fields added in later
                     // versions follow in the order of the version checks below.
-                    TicketTitle.saveFileAuto = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.saveFileResolution = Convert.ToInt16(binaryReader.ReadString());
-                    TicketTitle.saveFileBit = Convert.ToInt16(binaryReader.ReadString());
-                    TicketTitle.saveFileFormat = binaryReader.ReadString();
-                    TicketTitle.saveFileTransparent = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.saveFileNameBill = binaryReader.ReadString();
-                    TicketTitle.saveFileNameBillRemind = binaryReader.ReadString();
-                    TicketTitle.saveFileNameCreditBill = binaryReader.ReadString();
-                    TicketTitle.saveFilePathBill = binaryReader.ReadString();
-                    TicketTitle.saveFilePathBillRemind = binaryReader.ReadString();
-                    TicketTitle.saveFilePathCreditBill = binaryReader.ReadString();
+                    this.saveFileAuto = Convert.ToBoolean(binaryReader.ReadString());
+                    this.saveFileResolution = Convert.ToInt16(binaryReader.ReadString());
+                    this.saveFileBit = Convert.ToInt16(binaryReader.ReadString());
+                    this.saveFileFormat = binaryReader.ReadString();
+                    this.saveFileTransparent = Convert.ToBoolean(binaryReader.ReadString());
+                    this.saveFileNameBill = binaryReader.ReadString();
+                    this.saveFileNameBillRemind = binaryReader.ReadString();
+                    this.saveFileNameCreditBill = binaryReader.ReadString();
+                    this.saveFilePathBill = binaryReader.ReadString();
+                    this.saveFilePathBillRemind = binaryReader.ReadString();
+                    this.saveFilePathCreditBill = binaryReader.ReadString();
                     // Each versioned block is read only when the header is at least that version.
                     // For older files the matching fields keep their current values instead of
                     // being reset.
                     if (num >= 2)
                     {
-                        TicketTitle.saveFileNameDocumentCustomer = binaryReader.ReadString();
-                        TicketTitle.saveFileNameDocumentAgreement = binaryReader.ReadString();
-                        TicketTitle.saveFileNameDocumentCancel = binaryReader.ReadString();
-                        TicketTitle.saveFilePathDocumentCustomer = binaryReader.ReadString();
-                        TicketTitle.saveFilePathDocumentAgreement = binaryReader.ReadString();
-                        TicketTitle.saveFilePathDocumentCancel = binaryReader.ReadString();
+                        this.saveFileNameDocumentCustomer = binaryReader.ReadString();
+                        this.saveFileNameDocumentAgreement = binaryReader.ReadString();
+                        this.saveFileNameDocumentCancel = binaryReader.ReadString();
+                        this.saveFilePathDocumentCustomer = binaryReader.ReadString();
+                        this.saveFilePathDocumentAgreement = binaryReader.ReadString();
+                        this.saveFilePathDocumentCancel = binaryReader.ReadString();
                     }
                     if (num >= 3)
                     {
-                        TicketTitle.saveFileBillPrintDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileBillRemindPrintDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileCreditBillPrintDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileDocumentCustomerPrintDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileDocumentAgreementPrintDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileDocumentCancelPrintDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileBillDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileBillRemindDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileCreditBillDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileDocumentCustomerDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileDocumentAgreementDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileDocumentCancelDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileBillPrintDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileBillRemindPrintDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileCreditBillPrintDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileDocumentCustomerPrintDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileDocumentAgreementPrintDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileDocumentCancelPrintDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileBillDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileBillRemindDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileCreditBillDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileDocumentCustomerDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileDocumentAgreementDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileDocumentCancelDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
                     }
                     if (num >= 13)
                     {
-                        TicketTitle.saveFileNameOffer = binaryReader.ReadString();
-                        TicketTitle.saveFilePathOffer = binaryReader.ReadString();
-                        TicketTitle.saveFileOfferPrintDate = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.saveFileOfferDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileNameOffer = binaryReader.ReadString();
+                        this.saveFilePathOffer = binaryReader.ReadString();
+                        this.saveFileOfferPrintDate = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileOfferDocumentDate = Convert.ToBoolean(binaryReader.ReadString());
                     }
-                    TicketTitle.boolOptimizePerformance = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.boolAdvancedSearchAuto = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.boolAdvancedSearchOpen = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.boolUnmarkNewAuto = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.boolUnmarkNewDays = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.intUnmarkNewDays = Convert.ToInt16(binaryReader.ReadString());
+                    this.boolOptimizePerformance = Convert.ToBoolean(binaryReader.ReadString());
+                    this.boolAdvancedSearchAuto = Convert.ToBoolean(binaryReader.ReadString());
+                    this.boolAdvancedSearchOpen = Convert.ToBoolean(binaryReader.ReadString());
+                    this.boolUnmarkNewAuto = Convert.ToBoolean(binaryReader.ReadString());
+                    this.boolUnmarkNewDays = Convert.ToBoolean(binaryReader.ReadString());
+                    this.intUnmarkNewDays = Convert.ToInt16(binaryReader.ReadString());
                     if (num >= 4)
                     {
-                        TicketTitle.boolIncludeAllSubstrings = Convert.ToBoolean(binaryReader.ReadString());
+                        this.boolIncludeAllSubstrings = Convert.ToBoolean(binaryReader.ReadString());
                     }
-                    TicketTitle.maxDropDown = Convert.ToInt16(binaryReader.ReadString());
-                    TicketTitle.fillCustomerComboBoxes = Convert.ToBoolean(binaryReader.ReadString());
-                    TicketTitle.customerSearchHistory = Convert.ToInt16(binaryReader.ReadString());
+                    this.maxDropDown = Convert.ToInt16(binaryReader.ReadString());
+                    this.fillCustomerComboBoxes = Convert.ToBoolean(binaryReader.ReadString());
+                    this.customerSearchHistory = Convert.ToInt16(binaryReader.ReadString());
                     // Reading the insert-document flags here at version 3 or later, after
                     // customerSearchHistory, matches the position SaveSettings writes them in.
                     // Moving this block next to the other version 3 fields would misalign the
                     // stream.
                     if (num >= 3)
                     {
-                        TicketTitle.boolInsertDocumentAgreement = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.boolInsertDocumentAgreementAsk = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.boolInsertDocumentCancel = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.boolInsertDocumentCancelAsk = Convert.ToBoolean(binaryReader.ReadString());
+                        this.boolInsertDocumentAgreement = Convert.ToBoolean(binaryReader.ReadString());
+                        this.boolInsertDocumentAgreementAsk = Convert.ToBoolean(binaryReader.ReadString());
+                        this.boolInsertDocumentCancel = Convert.ToBoolean(binaryReader.ReadString());
+                        this.boolInsertDocumentCancelAsk = Convert.ToBoolean(binaryReader.ReadString());
                     }
                     if (num >= 4)
                     {
-                        TicketTitle.pdfTitle = binaryReader.ReadString();
-                        TicketTitle.pdfAuthor = binaryReader.ReadString();
-                        TicketTitle.pdfSubject = binaryReader.ReadString();
-                        TicketTitle.pdfKeywords = binaryReader.ReadString();
-                        TicketTitle.pdfSecurityBill = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfSecurityBillRemind = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfSecurityCreditBill = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfSecurityDocumentAgreement = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfSecurityDocumentCustomer = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfSecurityDocumentCancel = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfUserPassword = binaryReader.ReadString();
-                        TicketTitle.pdfOwnerPassword = binaryReader.ReadString();
-                        TicketTitle.pdfEncrypted40Bit = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfPermitAccessibilityExtractContent = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfPermitAnnotations = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfPermitAssembleDocument = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfPermitExtractContent = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfPermitFormsFill = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfPermitFullQualityPrint = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfPermitModifyDocument = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.pdfPermitPrint = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfTitle = binaryReader.ReadString();
+                        this.pdfAuthor = binaryReader.ReadString();
+                        this.pdfSubject = binaryReader.ReadString();
+                        this.pdfKeywords = binaryReader.ReadString();
+                        this.pdfSecurityBill = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfSecurityBillRemind = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfSecurityCreditBill = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfSecurityDocumentAgreement = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfSecurityDocumentCustomer = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfSecurityDocumentCancel = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfUserPassword = binaryReader.ReadString();
+                        this.pdfOwnerPassword = binaryReader.ReadString();
+                        this.pdfEncrypted40Bit = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfPermitAccessibilityExtractContent = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfPermitAnnotations = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfPermitAssembleDocument = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfPermitExtractContent = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfPermitFormsFill = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfPermitFullQualityPrint = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfPermitModifyDocument = Convert.ToBoolean(binaryReader.ReadString());
+                        this.pdfPermitPrint = Convert.ToBoolean(binaryReader.ReadString());
                     }
                     if (num >= 6)
                     {
                         // Only "ASC", "DESC" or an empty string is kept. Any other stored text is
                         // replaced with an empty string.
                         string text3 = binaryReader.ReadString();
-                        TicketTitle.sqlOrderResults = text3;
-                        if (text3 != "ASC" && TicketTitle.sqlOrderResults != "DESC" && TicketTitle.sqlOrderResults != "")
+                        this.sqlOrderResults = text3;
+                        if (text3 != "ASC" && this.sqlOrderResults != "DESC" && this.sqlOrderResults != "")
                         {
-                            TicketTitle.sqlOrderResults = "";
+                            this.sqlOrderResults = "";
                         }
                     }
                     if (num >= 7)
                     {
-                        TicketTitle.emailSmptServer = binaryReader.ReadString();
-                        TicketTitle.emailPort = binaryReader.ReadString();
-                        TicketTitle.emailTimeOut = Convert.ToInt16(binaryReader.ReadString());
-                        TicketTitle.emailPickupDirectoryLocation = binaryReader.ReadString();
-                        TicketTitle.emailSpecifiedPickupDirectory = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.emailFileName = binaryReader.ReadString();
+                        this.emailSmptServer = binaryReader.ReadString();
+                        this.emailPort = binaryReader.ReadString();
+                        this.emailTimeOut = Convert.ToInt16(binaryReader.ReadString());
+                        this.emailPickupDirectoryLocation = binaryReader.ReadString();
+                        this.emailSpecifiedPickupDirectory = Convert.ToBoolean(binaryReader.ReadString());
+                        this.emailFileName = binaryReader.ReadString();
                     }
                     // The e-mail fields are read in the order 7, 9, 16, 17, and then 8 and 12
                     // follow. The order follows the write sequence, not the version number, so
                     // keep it as is when adding fields.
                     if (num >= 9)
                     {
-                        TicketTitle.emailWait = Convert.ToInt16(binaryReader.ReadString());
-                        TicketTitle.emailMax = Convert.ToInt16(binaryReader.ReadString());
+                        this.emailWait = Convert.ToInt16(binaryReader.ReadString());
+                        this.emailMax = Convert.ToInt16(binaryReader.ReadString());
                     }
                     if (num >= 16)
                     {
-                        TicketTitle.emailPreventSleepMode = Convert.ToBoolean(binaryReader.ReadString());
+                        this.emailPreventSleepMode = Convert.ToBoolean(binaryReader.ReadString());
                     }
                     if (num >= 17)
                     {
                         // The user name and password are stored through EnCryptString and read
                         // back through DeCryptString, so both methods must stay inverse to each
                         // other.
-                        TicketTitle.emailUsername = TicketTitle.DeCryptString(binaryReader.ReadString());
-                        TicketTitle.emailPassword = TicketTitle.DeCryptString(binaryReader.ReadString());
-                        TicketTitle.emailSsl = Convert.ToBoolean(binaryReader.ReadString());
+                        this.emailUsername = this.DeCryptString(binaryReader.ReadString());
+                        this.emailPassword = this.DeCryptString(binaryReader.ReadString());
+                        this.emailSsl = Convert.ToBoolean(binaryReader.ReadString());
                     }
                     if (num >= 8)
                     {
-                        TicketTitle.cultureName = binaryReader.ReadString();
-                        TicketTitle.encodingCodePage = Convert.ToInt32(binaryReader.ReadString());
+                        this.cultureName = binaryReader.ReadString();
+                        this.encodingCodePage = Convert.ToInt32(binaryReader.ReadString());
                     }
                     if (num >= 12)
                     {
-                        TicketTitle.intUpdateCurrentListMax = Convert.ToInt32(binaryReader.ReadString());
+                        this.intUpdateCurrentListMax = Convert.ToInt32(binaryReader.ReadString());
                     }
                     if (num >= 18)
                     {
-                        TicketTitle.saveFileNameTextDocument = binaryReader.ReadString();
-                        TicketTitle.saveFilePathTextDocument = binaryReader.ReadString();
-                        TicketTitle.saveFileDateTextDocument = Convert.ToBoolean(binaryReader.ReadString());
+                        this.saveFileNameTextDocument = binaryReader.ReadString();
+                        this.saveFilePathTextDocument = binaryReader.ReadString();
+                        this.saveFileDateTextDocument = Convert.ToBoolean(binaryReader.ReadString());
                     }
                     // Files older than version 19 get fixed defaults for the city suggestion
                     // flags: suggest on, add capital off, add cities off.
                     if (num >= 19)
                     {
-                        TicketTitle.customerSuggestCity = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.customerAddCitiesCapital = Convert.ToBoolean(binaryReader.ReadString());
-                        TicketTitle.customerAddCities = Convert.ToBoolean(binaryReader.ReadString());
+                        this.customerSuggestCity = Convert.ToBoolean(binaryReader.ReadString());
+                        this.customerAddCitiesCapital = Convert.ToBoolean(binaryReader.ReadString());
+                        this.customerAddCities = Convert.ToBoolean(binaryReader.ReadString());
                     }
                     else
                     {
-                        TicketTitle.customerSuggestCity = true;
-                        TicketTitle.customerAddCitiesCapital = false;
-                        TicketTitle.customerAddCities = false;
+                        this.customerSuggestCity = true;
+                        this.customerAddCitiesCapital = false;
+                        this.customerAddCities = false;
                     }
                     // Files older than version 20 default customerSuggestCountry to true.
                     if (num >= 20)
                     {
-                        TicketTitle.customerSuggestCountry = Convert.ToBoolean(binaryReader.ReadString());
+                        this.customerSuggestCountry = Convert.ToBoolean(binaryReader.ReadString());
                     }
                     else
                     {
-                        TicketTitle.customerSuggestCountry = true;
+                        this.customerSuggestCountry = true;
                     }
                     // The three e-mail counters are checked for every version. A value outside
                     // 1..9999, or a field never read, is reset to 1. For example, a timeout of 0
                     // becomes 1.
-                    short num12 = TicketTitle.emailTimeOut;
+                    short num12 = this.emailTimeOut;
                     if (num12 < 1 || num12 > 9999)
                     {
-                        TicketTitle.emailTimeOut = 1;
+                        this.emailTimeOut = 1;
                     }
-                    short num13 = TicketTitle.emailWait;
+                    short num13 = this.emailWait;
                     if (num13 < 1 || num13 > 9999)
                     {
-                        TicketTitle.emailWait = 1;
+                        this.emailWait = 1;
                     }
-                    short num14 = TicketTitle.emailMax;
+                    short num14 = this.emailMax;
                     if (num14 < 1 || num14 > 9999)
                     {
-                        TicketTitle.emailMax = 1;
+                        this.emailMax = 1;
                     }
                     // The stream is closed before returning. The BinaryReader is not disposed
                     // separately, and closing the stream releases the file handle.
@@ -548,7 +548,7 @@ namespace Ekonomi
                     // Any error other than a missing file, such as a locked file or bad parse
                     // data, waits timeBetweenSaveLoad milliseconds and retries. After
                     // maxLoadAttempts failures the method returns false.
-                    Thread.Sleep((int)TicketTitle.timeBetweenSaveLoad);
+                    Thread.Sleep((int)this.timeBetweenSaveLoad);
                 }
                 finally
                 {
@@ -567,20 +567,20 @@ namespace Ekonomi
         {
             FileStream fileStream = null;
             int i = 0;
-            while (i < TicketTitle.maxSaveAttempts)
+            while (i < this.maxSaveAttempts)
             {
                 bool result;
                 try
                 {
                     // The simplified file holds only the version header, culture name and code
                     // page, in that order. FileMode.Create truncates any earlier file.
-                    fileStream = new FileStream(TicketTitle.binDirectory + "EEset_Simple.bin", FileMode.Create);
+                    fileStream = new FileStream(this.binDirectory + "EEset_Simple.bin", FileMode.Create);
                     BinaryWriter binaryWriter = new BinaryWriter(fileStream);
                     // The header uses the same version text as the full settings file.
                     binaryWriter.Write("Settings20");
-                    binaryWriter.Write(TicketTitle.cultureName);
+                    binaryWriter.Write(this.cultureName);
                     // The code page is stored as text, like every value in these files.
-                    binaryWriter.Write(TicketTitle.encodingCodePage.ToString());
+                    binaryWriter.Write(this.encodingCodePage.ToString());
                     fileStream.Close();
                     result = true;
                     return result;
@@ -596,7 +596,7 @@ namespace Ekonomi
                     }
                     // A failed write, for example a locked file, waits and retries up to
                     // maxSaveAttempts times before the method returns false.
-                    Thread.Sleep((int)TicketTitle.timeBetweenSaveLoad);
+                    Thread.Sleep((int)this.timeBetweenSaveLoad);
                 }
                 i++;
             }
@@ -617,7 +617,7 @@ namespace Ekonomi
             string text = this.Text;
             FileStream fileStream = null;
             int i = 0;
-            while (i < TicketTitle.maxSaveAttempts)
+            while (i < this.maxSaveAttempts)
             {
                 bool result;
                 try
@@ -625,7 +625,7 @@ namespace Ekonomi
                     // FileMode.Create truncates the existing settings file, so a failure partway
                     // through the writes leaves a shortened file. The retry then rewrites it from
                     // the start.
-                    fileStream = new FileStream(TicketTitle.binDirectory + "EEset.bin", FileMode.Create);
+                    fileStream = new FileStream(this.binDirectory + "EEset.bin", FileMode.Create);
                     BinaryWriter binaryWriter = new BinaryWriter(fileStream);
                     // The version is always written as 20, and each later field is written
                     // unconditionally. LoadSettings reads a file at version 20 or above with every
@@ -638,117 +638,117 @@ namespace Ekonomi
                     // Values are stored with ToString and parsed back with Convert. Both use the
                     // current culture, so a file written under one decimal separator may not parse
                     // under another.
-                    binaryWriter.Write(TicketTitle.floatPixelPerCm.ToString());
+                    binaryWriter.Write(this.floatPixelPerCm.ToString());
                     for (int j = 0; j < this.documentSize.Length; j++)
                     {
                         binaryWriter.Write(this.documentSize[j].X.ToString());
                         binaryWriter.Write(this.documentSize[j].Y.ToString());
                         binaryWriter.Write(this.documentSize[j].Name);
                     }
-                    binaryWriter.Write(TicketTitle.boolMessageValidate.ToString());
-                    binaryWriter.Write(TicketTitle.boolMessageDelete.ToString());
-                    binaryWriter.Write(TicketTitle.boolMessageHelp.ToString());
-                    binaryWriter.Write(TicketTitle.searchMaxResults.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileAuto.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileResolution.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileBit.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileFormat);
-                    binaryWriter.Write(TicketTitle.saveFileTransparent.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileNameBill);
-                    binaryWriter.Write(TicketTitle.saveFileNameBillRemind);
-                    binaryWriter.Write(TicketTitle.saveFileNameCreditBill);
-                    binaryWriter.Write(TicketTitle.saveFilePathBill);
-                    binaryWriter.Write(TicketTitle.saveFilePathBillRemind);
-                    binaryWriter.Write(TicketTitle.saveFilePathCreditBill);
-                    binaryWriter.Write(TicketTitle.saveFileNameDocumentCustomer);
-                    binaryWriter.Write(TicketTitle.saveFileNameDocumentAgreement);
-                    binaryWriter.Write(TicketTitle.saveFileNameDocumentCancel);
-                    binaryWriter.Write(TicketTitle.saveFilePathDocumentCustomer);
-                    binaryWriter.Write(TicketTitle.saveFilePathDocumentAgreement);
-                    binaryWriter.Write(TicketTitle.saveFilePathDocumentCancel);
-                    binaryWriter.Write(TicketTitle.saveFileBillPrintDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileBillRemindPrintDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileCreditBillPrintDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileDocumentCustomerPrintDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileDocumentAgreementPrintDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileDocumentCancelPrintDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileBillDocumentDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileBillRemindDocumentDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileCreditBillDocumentDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileDocumentCustomerDocumentDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileDocumentAgreementDocumentDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileDocumentCancelDocumentDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileNameOffer);
-                    binaryWriter.Write(TicketTitle.saveFilePathOffer);
-                    binaryWriter.Write(TicketTitle.saveFileOfferPrintDate.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileOfferDocumentDate.ToString());
-                    binaryWriter.Write(TicketTitle.boolOptimizePerformance.ToString());
-                    binaryWriter.Write(TicketTitle.boolAdvancedSearchAuto.ToString());
-                    binaryWriter.Write(TicketTitle.boolAdvancedSearchOpen.ToString());
-                    binaryWriter.Write(TicketTitle.boolUnmarkNewAuto.ToString());
-                    binaryWriter.Write(TicketTitle.boolUnmarkNewDays.ToString());
-                    binaryWriter.Write(TicketTitle.intUnmarkNewDays.ToString());
+                    binaryWriter.Write(this.boolMessageValidate.ToString());
+                    binaryWriter.Write(this.boolMessageDelete.ToString());
+                    binaryWriter.Write(this.boolMessageHelp.ToString());
+                    binaryWriter.Write(this.searchMaxResults.ToString());
+                    binaryWriter.Write(this.saveFileAuto.ToString());
+                    binaryWriter.Write(this.saveFileResolution.ToString());
+                    binaryWriter.Write(this.saveFileBit.ToString());
+                    binaryWriter.Write(this.saveFileFormat);
+                    binaryWriter.Write(this.saveFileTransparent.ToString());
+                    binaryWriter.Write(this.saveFileNameBill);
+                    binaryWriter.Write(this.saveFileNameBillRemind);
+                    binaryWriter.Write(this.saveFileNameCreditBill);
+                    binaryWriter.Write(this.saveFilePathBill);
+                    binaryWriter.Write(this.saveFilePathBillRemind);
+                    binaryWriter.Write(this.saveFilePathCreditBill);
+                    binaryWriter.Write(this.saveFileNameDocumentCustomer);
+                    binaryWriter.Write(this.saveFileNameDocumentAgreement);
+                    binaryWriter.Write(this.saveFileNameDocumentCancel);
+                    binaryWriter.Write(this.saveFilePathDocumentCustomer);
+                    binaryWriter.Write(this.saveFilePathDocumentAgreement);
+                    binaryWriter.Write(this.saveFilePathDocumentCancel);
+                    binaryWriter.Write(this.saveFileBillPrintDate.ToString());
+                    binaryWriter.Write(this.saveFileBillRemindPrintDate.ToString());
+                    binaryWriter.Write(this.saveFileCreditBillPrintDate.ToString());
+                    binaryWriter.Write(this.saveFileDocumentCustomerPrintDate.ToString());
+                    binaryWriter.Write(this.saveFileDocumentAgreementPrintDate.ToString());
+                    binaryWriter.Write(this.saveFileDocumentCancelPrintDate.ToString());
+                    binaryWriter.Write(this.saveFileBillDocumentDate.ToString());
+                    binaryWriter.Write(this.saveFileBillRemindDocumentDate.ToString());
+                    binaryWriter.Write(this.saveFileCreditBillDocumentDate.ToString());
+                    binaryWriter.Write(this.saveFileDocumentCustomerDocumentDate.ToString());
+                    binaryWriter.Write(this.saveFileDocumentAgreementDocumentDate.ToString());
+                    binaryWriter.Write(this.saveFileDocumentCancelDocumentDate.ToString());
+                    binaryWriter.Write(this.saveFileNameOffer);
+                    binaryWriter.Write(this.saveFilePathOffer);
+                    binaryWriter.Write(this.saveFileOfferPrintDate.ToString());
+                    binaryWriter.Write(this.saveFileOfferDocumentDate.ToString());
+                    binaryWriter.Write(this.boolOptimizePerformance.ToString());
+                    binaryWriter.Write(this.boolAdvancedSearchAuto.ToString());
+                    binaryWriter.Write(this.boolAdvancedSearchOpen.ToString());
+                    binaryWriter.Write(this.boolUnmarkNewAuto.ToString());
+                    binaryWriter.Write(this.boolUnmarkNewDays.ToString());
+                    binaryWriter.Write(this.intUnmarkNewDays.ToString());
                     // This position matches the version 4 read of boolIncludeAllSubstrings, which
                     // sits between intUnmarkNewDays and maxDropDown.
-                    binaryWriter.Write(TicketTitle.boolIncludeAllSubstrings.ToString());
-                    binaryWriter.Write(TicketTitle.maxDropDown.ToString());
-                    binaryWriter.Write(TicketTitle.fillCustomerComboBoxes.ToString());
-                    binaryWriter.Write(TicketTitle.customerSearchHistory.ToString());
-                    binaryWriter.Write(TicketTitle.boolInsertDocumentAgreement.ToString());
-                    binaryWriter.Write(TicketTitle.boolInsertDocumentAgreementAsk.ToString());
-                    binaryWriter.Write(TicketTitle.boolInsertDocumentCancel.ToString());
-                    binaryWriter.Write(TicketTitle.boolInsertDocumentCancelAsk.ToString());
-                    binaryWriter.Write(TicketTitle.pdfTitle);
-                    binaryWriter.Write(TicketTitle.pdfAuthor);
-                    binaryWriter.Write(TicketTitle.pdfSubject);
-                    binaryWriter.Write(TicketTitle.pdfKeywords);
-                    binaryWriter.Write(TicketTitle.pdfSecurityBill.ToString());
-                    binaryWriter.Write(TicketTitle.pdfSecurityBillRemind.ToString());
-                    binaryWriter.Write(TicketTitle.pdfSecurityCreditBill.ToString());
-                    binaryWriter.Write(TicketTitle.pdfSecurityDocumentAgreement.ToString());
-                    binaryWriter.Write(TicketTitle.pdfSecurityDocumentCustomer.ToString());
-                    binaryWriter.Write(TicketTitle.pdfSecurityDocumentCancel.ToString());
-                    binaryWriter.Write(TicketTitle.pdfUserPassword);
-                    binaryWriter.Write(TicketTitle.pdfOwnerPassword);
-                    binaryWriter.Write(TicketTitle.pdfEncrypted40Bit.ToString());
-                    binaryWriter.Write(TicketTitle.pdfPermitAccessibilityExtractContent.ToString());
-                    binaryWriter.Write(TicketTitle.pdfPermitAnnotations.ToString());
-                    binaryWriter.Write(TicketTitle.pdfPermitAssembleDocument.ToString());
-                    binaryWriter.Write(TicketTitle.pdfPermitExtractContent.ToString());
-                    binaryWriter.Write(TicketTitle.pdfPermitFormsFill.ToString());
-                    binaryWriter.Write(TicketTitle.pdfPermitFullQualityPrint.ToString());
-                    binaryWriter.Write(TicketTitle.pdfPermitModifyDocument.ToString());
-                    binaryWriter.Write(TicketTitle.pdfPermitPrint.ToString());
+                    binaryWriter.Write(this.boolIncludeAllSubstrings.ToString());
+                    binaryWriter.Write(this.maxDropDown.ToString());
+                    binaryWriter.Write(this.fillCustomerComboBoxes.ToString());
+                    binaryWriter.Write(this.customerSearchHistory.ToString());
+                    binaryWriter.Write(this.boolInsertDocumentAgreement.ToString());
+                    binaryWriter.Write(this.boolInsertDocumentAgreementAsk.ToString());
+                    binaryWriter.Write(this.boolInsertDocumentCancel.ToString());
+                    binaryWriter.Write(this.boolInsertDocumentCancelAsk.ToString());
+                    binaryWriter.Write(this.pdfTitle);
+                    binaryWriter.Write(this.pdfAuthor);
+                    binaryWriter.Write(this.pdfSubject);
+                    binaryWriter.Write(this.pdfKeywords);
+                    binaryWriter.Write(this.pdfSecurityBill.ToString());
+                    binaryWriter.Write(this.pdfSecurityBillRemind.ToString());
+                    binaryWriter.Write(this.pdfSecurityCreditBill.ToString());
+                    binaryWriter.Write(this.pdfSecurityDocumentAgreement.ToString());
+                    binaryWriter.Write(this.pdfSecurityDocumentCustomer.ToString());
+                    binaryWriter.Write(this.pdfSecurityDocumentCancel.ToString());
+                    binaryWriter.Write(this.pdfUserPassword);
+                    binaryWriter.Write(this.pdfOwnerPassword);
+                    binaryWriter.Write(this.pdfEncrypted40Bit.ToString());
+                    binaryWriter.Write(this.pdfPermitAccessibilityExtractContent.ToString());
+                    binaryWriter.Write(this.pdfPermitAnnotations.ToString());
+                    binaryWriter.Write(this.pdfPermitAssembleDocument.ToString());
+                    binaryWriter.Write(this.pdfPermitExtractContent.ToString());
+                    binaryWriter.Write(this.pdfPermitFormsFill.ToString());
+                    binaryWriter.Write(this.pdfPermitFullQualityPrint.ToString());
+                    binaryWriter.Write(this.pdfPermitModifyDocument.ToString());
+                    binaryWriter.Write(this.pdfPermitPrint.ToString());
                     // sqlOrderResults is written as a string. A null value would make
                     // BinaryWriter.Write throw and send this attempt into the retry path.
-                    binaryWriter.Write(TicketTitle.sqlOrderResults);
-                    binaryWriter.Write(TicketTitle.emailSmptServer);
-                    binaryWriter.Write(TicketTitle.emailPort);
-                    binaryWriter.Write(TicketTitle.emailTimeOut.ToString());
-                    binaryWriter.Write(TicketTitle.emailPickupDirectoryLocation);
-                    binaryWriter.Write(TicketTitle.emailSpecifiedPickupDirectory.ToString());
-                    binaryWriter.Write(TicketTitle.emailFileName);
-                    binaryWriter.Write(TicketTitle.emailWait.ToString());
-                    binaryWriter.Write(TicketTitle.emailMax.ToString());
-                    binaryWriter.Write(TicketTitle.emailPreventSleepMode.ToString());
+                    binaryWriter.Write(this.sqlOrderResults);
+                    binaryWriter.Write(this.emailSmptServer);
+                    binaryWriter.Write(this.emailPort);
+                    binaryWriter.Write(this.emailTimeOut.ToString());
+                    binaryWriter.Write(this.emailPickupDirectoryLocation);
+                    binaryWriter.Write(this.emailSpecifiedPickupDirectory.ToString());
+                    binaryWriter.Write(this.emailFileName);
+                    binaryWriter.Write(this.emailWait.ToString());
+                    binaryWriter.Write(this.emailMax.ToString());
+                    binaryWriter.Write(this.emailPreventSleepMode.ToString());
                     // Credentials are passed through EnCryptString before writing, and
                     // LoadSettings decodes them with DeCryptString.
-                    binaryWriter.Write(TicketTitle.EnCryptString(TicketTitle.emailUsername));
-                    binaryWriter.Write(TicketTitle.EnCryptString(TicketTitle.emailPassword));
-                    binaryWriter.Write(TicketTitle.emailSsl.ToString());
-                    binaryWriter.Write(TicketTitle.cultureName);
-                    binaryWriter.Write(TicketTitle.encodingCodePage.ToString());
-                    binaryWriter.Write(TicketTitle.intUpdateCurrentListMax.ToString());
-                    binaryWriter.Write(TicketTitle.saveFileNameTextDocument);
-                    binaryWriter.Write(TicketTitle.saveFilePathTextDocument);
-                    binaryWriter.Write(TicketTitle.saveFileDateTextDocument.ToString());
-                    binaryWriter.Write(TicketTitle.customerSuggestCity.ToString());
-                    binaryWriter.Write(TicketTitle.customerAddCitiesCapital.ToString());
-                    binaryWriter.Write(TicketTitle.customerAddCities.ToString());
+                    binaryWriter.Write(this.EnCryptString(this.emailUsername));
+                    binaryWriter.Write(this.EnCryptString(this.emailPassword));
+                    binaryWriter.Write(this.emailSsl.ToString());
+                    binaryWriter.Write(this.cultureName);
+                    binaryWriter.Write(this.encodingCodePage.ToString());
+                    binaryWriter.Write(this.intUpdateCurrentListMax.ToString());
+                    binaryWriter.Write(this.saveFileNameTextDocument);
+                    binaryWriter.Write(this.saveFilePathTextDocument);
+                    binaryWriter.Write(this.saveFileDateTextDocument.ToString());
+                    binaryWriter.Write(this.customerSuggestCity.ToString());
+                    binaryWriter.Write(this.customerAddCitiesCapital.ToString());
+                    binaryWriter.Write(this.customerAddCities.ToString());
                     // This is the last field of the version 20 layout. A new field must be
                     // appended after it, with the header version raised and a matching version
                     // check added at the end of LoadSettings.
-                    binaryWriter.Write(TicketTitle.customerSuggestCountry.ToString());
+                    binaryWriter.Write(this.customerSuggestCountry.ToString());
                     fileStream.Close();
                     base.Text = text;
                     result = true;
@@ -766,7 +766,7 @@ namespace Ekonomi
                     // While retrying, the caption shows a saving notice. It is restored on success
                     // and after the final failure.
                     base.Text = text + " (Sparar Inställningar...)";
-                    Thread.Sleep((int)TicketTitle.timeBetweenSaveLoad);
+                    Thread.Sleep((int)this.timeBetweenSaveLoad);
                 }
                 i++;
             }
