@@ -9,8 +9,6 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.Web.UI;
 using System.Web.UI.DataVisualization.Charting;
 using System.Drawing.Drawing2D;
-using EEcf;
-using EEm;
 namespace Ekonomi
 {
     public partial class TextDocumentCreate : Form

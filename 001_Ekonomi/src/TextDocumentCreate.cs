@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Drawing.Printing;
 using System.Security.Cryptography;
-using EEp;
 
 namespace Ekonomi
 {
