@@ -5,9 +5,6 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using EEcf;
-using EEm;
-using EEp;
 
 namespace Ekonomi
 {

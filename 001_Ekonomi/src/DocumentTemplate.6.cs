@@ -13,9 +13,6 @@ using System.Web;
 using System.Net.NetworkInformation;
 using System.DirectoryServices;
 using Microsoft.Win32;
-using EE;
-using EEp;
-using EEm;
 
 namespace Ekonomi
 {

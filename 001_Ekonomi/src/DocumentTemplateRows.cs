@@ -6,7 +6,6 @@ using System.Drawing.Imaging;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 
-using EE;
 
 
 namespace Ekonomi

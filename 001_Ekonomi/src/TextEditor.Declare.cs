@@ -28,7 +28,7 @@ namespace Ekonomi
         private Button buttonAlignLeft;
         private Button buttonAlignCenter;
         private Button buttonAlignRight;
-        private RichTextBox richTextBox;
+        public RichTextBox richTextBox;
         private OpenFileDialog openFileDialog;
         private SaveFileDialog saveFileDialog;
         private ColorDialog colorDialog;
