@@ -650,14 +650,14 @@ namespace Ekonomi
 		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
 		protected override void Dispose(bool disposing)
 		{
-			// The nested finally blocks make base.Dispose run even if ReleaseComponents throws,
+			// The nested finally blocks make base.Dispose run even if DisposeComponents throws,
 			// and timerWait is disposed even if base.Dispose throws. On the finalizer path only
 			// the base class runs, and managed members are left alone.
 			if(disposing)
 			{
 				try
 				{
-					ReleaseComponents();
+					DisposeComponents();
 				}
 				finally
 				{

@@ -815,8 +815,8 @@ namespace Ekonomi
              stt == (short) SqlTransactionType.MultiInsert && !loggedInUser.LogMultiInsert ||
              stt == (short) SqlTransactionType.Delete && !loggedInUser.LogDelete ||
              stt == (short) SqlTransactionType.MultiDelete && !loggedInUser.LogMultiDelete ||
-             stt == (short) SqlTransactionType.Export && !loggedInUser.LogExport ||
-             stt == (short) SqlTransactionType.Print && !loggedInUser.LogPrint)
+             stt == (short) SqlTransactionType.SelectAndExport && !loggedInUser.LogExport ||
+             stt == (short) SqlTransactionType.SelectAndPrint && !loggedInUser.LogPrint)
          {
             return "";
          }
