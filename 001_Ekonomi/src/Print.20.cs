@@ -1021,7 +1021,7 @@ namespace Ekonomi
 		/// </summary>
 		private void textBoxFocus_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (SelectedObject.Type != PrintObject_Type.none)
+			if (SelectedObject.Type != ObjectTypes.None)
 			{
 				switch (e.KeyCode)
 				{

@@ -219,7 +219,7 @@ namespace Ekonomi {
 				PrintPostForm.buttonSelect.Enabled = false;
 				PrintPostForm.buttonSelectAll.Enabled = false;
 				ObjectType ot = SelectedObject;
-				if(ot.Type != ObjectType.Types.None && ObjectTypeIsDocumentPost(printObject[ot.ArrayNumber]) == true) {
+				if(ot.Type != ObjectTypes.None && ObjectTypeIsDocumentPost(printObject[ot.ArrayNumber]) == true) {
 					PrintPostForm.buttonSelect.Enabled = true;
 					PrintPostForm.buttonSelectAll.Enabled = true;
 				}
@@ -649,7 +649,7 @@ namespace Ekonomi {
 		/// </summary>
 		private void TranseferPostValuesToAll() {
 			ObjectType ot = SelectedObject;
-			if(ot.Type != ObjectType.Types.None && ObjectTypeIsDocumentPost(printObject[ot.ArrayNumber]) == true) {
+			if(ot.Type != ObjectTypes.None && ObjectTypeIsDocumentPost(printObject[ot.ArrayNumber]) == true) {
 				int intCounter = 0;
 				foreach(PrintObject pob in printObject) {
 					if(ObjectTypeIsDocumentPost(pob) == true && intCounter != SelectedObject.ArrayNumber) {
@@ -673,7 +673,7 @@ namespace Ekonomi {
 		/// </summary>
 		private void SelectValuesFromPrintPostForm() {
 			ObjectType ot = SelectedObject;
-			if(ot.Type != ObjectType.Types.None && ObjectTypeIsDocumentPost(printObject[ot.ArrayNumber]) == true) {
+			if(ot.Type != ObjectTypes.None && ObjectTypeIsDocumentPost(printObject[ot.ArrayNumber]) == true) {
 				int intArrayNumber = SelectedObject.ArrayNumber;
 				if(PrintPostForm.textBoxNextPageY.Text.Trim() != "") {
 					printObject[intArrayNumber].NextPageY = Convert.ToInt16(PrintPostForm.textBoxNextPageY.Text);

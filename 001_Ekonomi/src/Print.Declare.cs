@@ -18,6 +18,14 @@ namespace Ekonomi
     /// </summary>
     public partial class Print : Form
     {
+        public Print()
+        {
+            InitializeComponent();
+            // The sub-forms that LoadAtFirstRun wires and Form1 scales; no piece creates them.
+            PrintTextForm = new PrintTextEditor();
+            PrintPostForm = new PrintPost();
+            PrintBarcodeForm = new PrintBarcode();
+        }
 
         /// <summary>
         /// Spreads the TCP time-out over the attempts: each new attempt waits this much longer.
@@ -291,6 +299,171 @@ namespace Ekonomi
         private string GetUsersFileName()
         {
             return useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
+        }
+
+        /// <summary>
+        /// Draws the template as XCreateGraphics does, one pixel of the template to one unit of g,
+        /// on the screen and on the printed page alike (as PrintCustomerLabels prints its labels).
+        /// </summary>
+        private void CreateGraphics(Graphics g, bool clear, bool print, Int16 page, bool secondPage = false)
+        {
+            XCreateGraphics(g, clear, print, page, 1, secondPage);
+        }
+
+        /// <summary>
+        /// A number as text with the given count of decimals in the current culture, read with
+        /// either ',' or '.' as decimal sign (text that is no number counts as 0).
+        /// </summary>
+        private string ConvertToDecimal(string number, int decimals)
+        {
+            string separator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            double value;
+            if (!double.TryParse((number ?? "").Trim().Replace(",", separator).Replace(".", separator), out value))
+            {
+                value = 0;
+            }
+            return value.ToString("F" + decimals);
+        }
+
+        /// <summary>
+        /// The text with every character outside ASCII dropped, for barcode types that take
+        /// ASCII only.
+        /// </summary>
+        private string GetASCIIString(string text)
+        {
+            System.Text.StringBuilder ascii = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c < 128)
+                {
+                    ascii.Append(c);
+                }
+            }
+            return ascii.ToString();
+        }
+
+        /// <summary>
+        /// Shows the form beside this one without blocking it, brought to the front.
+        /// </summary>
+        private void MakeFormVisible(Form form)
+        {
+            if (form.WindowState == FormWindowState.Minimized)
+            {
+                form.WindowState = FormWindowState.Normal;
+            }
+            form.Show();
+            form.BringToFront();
+            form.Focus();
+        }
+
+        /// <summary>
+        /// Resizes printObject to length slots. The objects already there keep their places, so
+        /// an object added or loaded into a new slot loses none; each new slot gets an empty object.
+        /// </summary>
+        private void NewArrayPrintObjects(int length)
+        {
+            PrintObject[] objects = new PrintObject[length];
+            for (int i = 0; i < length; i++)
+            {
+                objects[i] = printObject != null && i < printObject.Length && printObject[i] != null ? printObject[i] : new PrintObject();
+            }
+            printObject = objects;
+        }
+
+        /// <summary>
+        /// Shows the control's whole text as its tool tip, so text wider than the box can be read.
+        /// </summary>
+        private void SetControlToolTip(ToolTip toolTip, Control control)
+        {
+            toolTip.SetToolTip(control, control.Text);
+        }
+
+        /// <summary>
+        /// Shows the selected object's values in the object panel, each control as its own handler
+        /// reads it back; with all false only position and size, which moving and resizing change.
+        /// With no object selected the panel is emptied and disabled. Filling the controls is no
+        /// change of the template.
+        /// </summary>
+        private void UpdateProperties(bool all)
+        {
+            bool changed = templateChanged;
+            bool selected = SelectedObject.Type == ObjectTypes.Object && SelectedObject.ArrayNumber < printObject.Length;
+            PrintObject po = selected ? printObject[SelectedObject.ArrayNumber] : new PrintObject();
+            tabPageObject.Enabled = selected;
+            maskedTextBoxPositionX.Text = selected ? po.X.ToString() : "";
+            maskedTextBoxPositionY.Text = selected ? po.Y.ToString() : "";
+            maskedTextBoxWidth.Text = selected ? po.Width.ToString() : "";
+            maskedTextBoxHeight.Text = selected ? po.Height.ToString() : "";
+            if (all)
+            {
+                textBoxID.Text = selected ? po.ID.ToString() : "";
+                maskedTextBoxImageSize.Text = selected && po.HasImage && po.Image != null && po.Image.Width > 0 ? Convert.ToInt32(po.Width * 100.0 / po.Image.Width).ToString() : "";
+                maskedTextBoxRectangleSmoothing.Text = selected ? po.RectangleSmoothing.ToString() : "";
+                maskedTextBoxLineWidth.Text = selected ? Convert.ToInt16(po.LineWidth).ToString() : "";
+                comboBoxRectangle.Text = !selected ? "" : po.Rectangle ? stringFigure[1] : po.Circle ? stringFigure[2] : stringFigure[0];
+                comboBoxSelectObjectType.Text = selected ? stringTextType[(short)po.Type] : "";
+                comboBoxPriority.Text = selected ? po.Priority.ToString() : "";
+                comboBoxTextIndex.Text = !selected ? "" : po.TextIndex == 0 ? strIndexAuto : po.TextIndex.ToString();
+                if (selected && po.TextRtf != null)
+                {
+                    richTextBoxText.Rtf = po.TextRtf;
+                }
+                else
+                {
+                    richTextBoxText.Text = selected ? po.Text : "";
+                }
+                numericUpDownRotate.ValueChanged -= numericUpDownRotate_ValueChanged;
+                numericUpDownRotate.Value = selected ? po.Rotate : 0;
+                numericUpDownRotate.ValueChanged += numericUpDownRotate_ValueChanged;
+                StringAlignment alignment = selected && po.TextStringFormat != null ? po.TextStringFormat.Alignment : StringAlignment.Near;
+                StringAlignment lineAlignment = selected && po.TextStringFormat != null ? po.TextStringFormat.LineAlignment : StringAlignment.Near;
+                comboBoxTextAlignment.Text = alignment == StringAlignment.Center ? strAlignmentCenter : alignment == StringAlignment.Far ? strAlignmentFar : strAlignmentNear;
+                comboBoxTextLineAlignment.Text = lineAlignment == StringAlignment.Center ? strLineAlignmentCenter : lineAlignment == StringAlignment.Far ? strLineAlignmentFar : strLineAlignmentNear;
+                comboBoxTextDirection.Text = po.TextVertical ? strDirectionVertical : strDirectionHorisontal;
+                textBoxFormatTextMax.Text = po.FormatTextMax > 0 ? po.FormatTextMax.ToString() : "";
+                checkBoxFormatTextCase.Checked = po.FormatTextCase;
+                checkBoxFormatTextCapitals.Checked = po.FormatTextCapitals;
+                comboBoxIDVisible.Text = po.IDVisible > 0 ? po.IDVisible.ToString() : "";
+                comboBoxIDNotVisible.Text = po.IDNotVisible > 0 ? po.IDNotVisible.ToString() : "";
+                checkBoxDoesContain.Checked = po.DoesContain;
+                textBoxDoesContain.Enabled = po.DoesContain;
+                textBoxDoesContain.Text = po.DoesContain ? po.DoesContainText : "";
+                checkBoxDoesntContain.Checked = po.DoesntContain;
+                textBoxDoesntContain.Enabled = po.DoesntContain;
+                textBoxDoesntContain.Text = po.DoesntContain ? po.DoesntContainText : "";
+                checkBoxNumberContains.Checked = po.NumberContains;
+                textBoxNumberContains.Enabled = po.NumberContains;
+                textBoxNumberContains.Text = po.NumberContains ? po.NumberContainsText : "";
+                checkBoxSumIsNotZero.Checked = po.SumIsNotZero;
+                checkBoxSumIsNotZeroReplace.Checked = po.SumIsNotZeroReplace;
+                textBoxSumIsNotZeroReplace.Text = po.SumIsNotZeroReplaceText ?? "";
+                checkBoxBillEqualsAgreement.Checked = po.BillEqualsAgreement;
+                checkBoxBillNotEqualsAgreement.Checked = po.BillNotEqualsAgreement;
+                maskedTextBoxTextFormatFrom1.Text = po.TextFormatFrom1.ToString();
+                maskedTextBoxTextFormatTo1.Text = po.TextFormatTo1.ToString();
+                maskedTextBoxTextFormatChange1.Text = po.TextFormatChange1.ToString();
+                maskedTextBoxTextFormatFrom2.Text = po.TextFormatFrom2.ToString();
+                maskedTextBoxTextFormatTo2.Text = po.TextFormatTo2.ToString();
+                maskedTextBoxTextFormatChange2.Text = po.TextFormatChange2.ToString();
+                checkBoxMove.Checked = po.Move;
+                checkBoxExpand.Checked = po.Expand;
+                checkBoxCopy.Checked = po.CopyText;
+                checkBoxExpandCopy.Checked = po.ExpandCopy;
+                maskedTextBoxExpandCopyMargin.Text = po.ExpandCopyMargin.ToString();
+                checkBoxExactly.Checked = po.Exact;
+                maskedTextBoxExactly.Text = po.MoveY.ToString();
+                checkBoxOnePage.Checked = po.OnePage;
+                checkBoxFormatOCR.Checked = po.FormatOCR;
+                maskedTextBoxFirstPageY.Text = po.FirstPageY.ToString();
+                maskedTextBoxFirstPageAdd.Text = po.FirstPageAdd.ToString();
+                maskedTextBoxFirstPageMax.Text = po.FirstPageMax.ToString();
+                maskedTextBoxNextPageStartY.Text = po.NextPageStartY.ToString();
+                maskedTextBoxNextPageY.Text = po.NextPageY.ToString();
+                maskedTextBoxNextPageAdd.Text = po.NextPageAdd.ToString();
+                maskedTextBoxNextPageMax.Text = po.NextPageMax.ToString();
+            }
+            propertyChanged = false;
+            templateChanged = changed;
         }
 
         public partial class BarcodeTypeValidation
