@@ -77,28 +77,20 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Writes a setting (an e-mail user or password) for the settings file in a form that is
-        /// not plain text: the UTF-8 bytes in Base64. DeCryptString reverses it.
+        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
+        /// the text itself. DeCryptString reverses it.
         /// </summary>
-        private string EnCryptString(string text)
+        private string EnCryptString(string word)
         {
-            return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text ?? ""));
+            return word;
         }
 
         /// <summary>
-        /// Reads back a setting that EnCryptString wrote; text that is no Base64 comes back as it
-        /// is.
+        /// Reverses EnCryptString.
         /// </summary>
-        private string DeCryptString(string text)
+        private string DeCryptString(string word)
         {
-            try
-            {
-                return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text ?? ""));
-            }
-            catch (FormatException)
-            {
-                return text;
-            }
+            return word;
         }
 
         /// <summary>

@@ -1216,28 +1216,20 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Writes a setting (an e-mail user or password) for the settings file in a form that is
-        /// not plain text: the UTF-8 bytes in Base64. DeCryptString reverses it.
+        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
+        /// the text itself. DeCryptString reverses it.
         /// </summary>
-        private string EnCryptString(string text)
+        private string EnCryptString(string word)
         {
-            return Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text ?? ""));
+            return word;
         }
 
         /// <summary>
-        /// Reads back a setting that EnCryptString wrote; text that is no Base64 comes back as it
-        /// is.
+        /// Reverses EnCryptString.
         /// </summary>
-        private string DeCryptString(string text)
+        private string DeCryptString(string word)
         {
-            try
-            {
-                return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(text ?? ""));
-            }
-            catch (FormatException)
-            {
-                return text;
-            }
+            return word;
         }
 
         /// <summary>
@@ -1361,6 +1353,72 @@ namespace Ekonomi
             this.Name = "Supplier";
             this.Text = "Supplier";
             this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// The server's users file: fileNameFileUsers with advanced file settings, otherwise
+        /// Users.bin in the server directory.
+        /// </summary>
+        private string GetUsersFileName()
+        {
+            return useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
+        }
+
+        /// <summary>
+        /// Makes the connection of that name in the server's users file this form's
+        /// databaseConnection2; false when the file holds no such connection.
+        /// </summary>
+        private bool GetDatabaseFromServer(string connectionName)
+        {
+            string[] values = UsersFile.FindConnection(GetUsersFileName(), EnCryptString(connectionName));
+            if (values == null)
+            {
+                return false;
+            }
+            databaseConnection2 = new DatabaseConnections();
+            databaseConnection2.Name = DeCryptString(values[0]);
+            databaseConnection2.FileName = DeCryptString(values[1]);
+            databaseConnection2.DataSource = DeCryptString(values[2]);
+            databaseConnection2.IntegratedSecurity = DeCryptBool(values[3]);
+            databaseConnection2.UserInstance = DeCryptBool(values[4]);
+            databaseConnection2.ConnectTimeOut = Convert.ToInt16(DeCryptString(values[5]));
+            return true;
+        }
+
+        /// <summary>
+        /// Logs the user in: loggedInUser gets the rights stored for that name and password in the
+        /// server's users file (in the order UserSettings writes them), and an administrator gets
+        /// full rights. False when no user has that name and password.
+        /// </summary>
+        private bool LoadUserSettings(string userName, string password)
+        {
+            string[] values = UsersFile.FindUser(GetUsersFileName(), EnCryptString(userName), EnCryptString(password));
+            if (values == null)
+            {
+                return false;
+            }
+            int i = 0;
+            Func<string> next = () => DeCryptString(values[i++]);
+            Func<UserAccess> access = () => ConvertToUserAccess(Convert.ToInt16(next()));
+            Users2 user = new Users2();
+            user.UserName = next(); user.FullName = next(); user.Password = next();
+            user.PasswordCriteria = Convert.ToInt16(next()); user.Admin = DeCryptBool(values[i++]);
+            user.CustomerRead = access(); user.CustomerSaveNew = access(); user.CustomerSaveChanges = access(); user.CustomerDelete = access();
+            user.CustomerMaxSearchResults = Convert.ToInt32(next());
+            user.TemplateRead = access(); user.TemplateSaveNew = access(); user.TemplateSaveChanges = access(); user.TemplateDelete = access();
+            user.OrderRead = access(); user.OrderSaveNew = access(); user.OrderSaveChanges = access(); user.OrderDelete = access();
+            user.OrderMaxSearchResults = Convert.ToInt32(next());
+            user.BillRead = access(); user.BillSaveNew = access(); user.BillSaveChanges = access(); user.BillDelete = access();
+            user.BillMaxSearchResults = Convert.ToInt32(next());
+            user.PaymentRead = access(); user.PaymentSaveNew = access(); user.PaymentSaveChanges = access(); user.PaymentDelete = access();
+            user.PaymentMaxSearchResults = Convert.ToInt32(next());
+            user.VerificationRead = access(); user.VerificationSaveNew = access(); user.VerificationSaveChanges = access(); user.VerificationDelete = access();
+            user.CompanyRead = access(); user.CompanySaveNew = access(); user.CompanySaveChanges = access(); user.CompanyDelete = access();
+            user.TicketRead = access(); user.TicketSaveNew = access(); user.TicketSaveChanges = access(); user.TicketDelete = access();
+            user.Print = DeCryptBool(values[i++]); user.Settings = DeCryptBool(values[i++]); user.Backup = DeCryptBool(values[i++]);
+            loggedInUser = user;
+            EnsureFullRightsForAdmin();
+            return true;
         }
     }
 }
