@@ -14,6 +14,8 @@ namespace Tests.Part7
     {
         readonly string directory = Path.Combine(Path.GetTempPath(), "p7jobs" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
+        readonly string database = SqlServerStandIn.NewDatabaseFile();
+
         public JobTests()
         {
             Directory.CreateDirectory(directory + "Temp");
@@ -28,7 +30,7 @@ namespace Tests.Part7
                 for (int i = 0; i < 36; i++) writer.Write(i == 4 || i == 13 || i == 18 || i == 23 ? "100" : "2");
                 for (int i = 0; i < 3; i++) writer.Write("True");
                 writer.Write("1");
-                foreach (var value in new[] { "Main", SqlServerStandIn.NewDatabaseFile(), SqlServerStandIn.DataSource, "False", "False", "15" }) writer.Write(value);
+                foreach (var value in new[] { "Main", database, SqlServerStandIn.DataSource, "False", "False", "15" }) writer.Write(value);
             }
         }
 
@@ -51,6 +53,41 @@ namespace Tests.Part7
         {
             typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
             Application.DoEvents();
+        }
+
+        // Adds a row to a table of the database that the users file names: the given values, and
+        // for every other column without a default a zero, empty text or today's date.
+        long Insert(string table, params object[] columnsAndValues)
+        {
+            string schema = File.ReadAllText(Path.Combine(Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
+            var create = System.Text.RegularExpressions.Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value;
+            var command = new System.Data.SqlClient.SqlCommand();
+            var names = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < columnsAndValues.Length; i += 2)
+            {
+                names.Add((string)columnsAndValues[i]);
+                command.Parameters.AddWithValue("@" + names[names.Count - 1], columnsAndValues[i + 1]);
+            }
+            foreach (System.Text.RegularExpressions.Match column in System.Text.RegularExpressions.Regex.Matches(create, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
+            {
+                string name = column.Groups[1].Value, type = column.Groups[2].Value;
+                if (names.Contains(name) || column.Value.Contains("IDENTITY")) continue;
+                names.Add(name);
+                command.Parameters.AddWithValue("@" + name, type.Contains("char") ? "" : type == "datetime" ? (object)DateTime.Today : 0);
+            }
+            command.CommandText = "INSERT INTO [" + table + "] ([" + string.Join("],[", names) + "]) VALUES (@" + string.Join(",@", names) + "); SELECT @@IDENTITY";
+            using (command.Connection = new System.Data.SqlClient.SqlConnection(SqlServerStandIn.ConnectionString(database)))
+            {
+                command.Connection.Open();
+                return Convert.ToInt64(command.ExecuteScalar());
+            }
+        }
+
+        static string Root()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "001_Ekonomi"))) dir = dir.Parent;
+            return dir.FullName;
         }
 
         static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
@@ -77,6 +114,33 @@ namespace Tests.Part7
                 form.tableID = "8";
                 Open(form);
                 Assert.Empty(list.Items);
+            }
+        }
+
+        // A note whose follow-up date has come is listed by the follow-up form; one whose date
+        // lies ahead is not.
+        [Fact]
+        public void DueFollowUpNoteIsListed()
+        {
+            using (var note = new global::Ekonomi.Note())
+            using (var followUp = new global::Ekonomi.NoteFollowUp())
+            {
+                note.tableName = "Customer";
+                note.tableID = Insert("Customer", "Active", true, "CustomerNumber", 1001).ToString();
+                Open(note);
+                foreach (var days in new[] { -1, 5 })
+                {
+                    Find<CheckBox>(note, "checkBoxFollowUp").Checked = true;
+                    Find<DateTimePicker>(note, "dateTimePickerFollowUp").Value = DateTime.Today.AddDays(days);
+                    Find<TextBox>(note, "textBoxOther").Text = "Due " + days;
+                    Find<Button>(note, "buttonSaveNew").PerformClick();
+                    Find<Button>(note, "buttonClear").PerformClick();
+                }
+                Open(followUp);
+                var list = Find<ListView>(followUp, "listViewNote");
+                Assert.Single(list.Items);
+                Assert.Equal("1001", list.Items[0].SubItems[3].Text);
+                Assert.Equal("Due -1", list.Items[0].SubItems[4].Text);
             }
         }
 
