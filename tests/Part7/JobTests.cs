@@ -1,0 +1,152 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part7
+{
+    // The forms' jobs against the SQL Server stand-in: as the program does, a form takes its
+    // connection and user from the server's Users.bin (named by Temp\CI.tmp and Temp\UI.tmp)
+    // when it is activated.
+    public class JobTests : IDisposable
+    {
+        readonly string directory = Path.Combine(Path.GetTempPath(), "p7jobs" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+
+        readonly string database = SqlServerStandIn.NewDatabaseFile();
+
+        public JobTests()
+        {
+            Directory.CreateDirectory(directory + "Temp");
+            Directory.CreateDirectory(directory + "Server");
+            Write("Temp/CI.tmp", "Main");
+            Write("Temp/UI.tmp", "anna", "secret");
+            using (var writer = new BinaryWriter(File.Create(directory + "Server/Users.bin")))
+            {
+                writer.Write("Users");
+                writer.Write("1");
+                foreach (var value in new[] { "anna", "Anna", "secret", "0", "True" }) writer.Write(value);
+                for (int i = 0; i < 36; i++) writer.Write(i == 4 || i == 13 || i == 18 || i == 23 ? "100" : "2");
+                for (int i = 0; i < 3; i++) writer.Write("True");
+                writer.Write("1");
+                foreach (var value in new[] { "Main", database, SqlServerStandIn.DataSource, "False", "False", "15" }) writer.Write(value);
+            }
+        }
+
+        void Write(string file, params string[] values)
+        {
+            using (var writer = new BinaryWriter(File.Create(directory + file)))
+                foreach (var value in values) writer.Write(value);
+        }
+
+        // Shows the form as the main window does and raises Activated (Xvfb has no window manager).
+        T Open<T>(T form) where T : Form
+        {
+            typeof(T).GetField("mainDirectory").SetValue(form, directory);
+            form.Show();
+            Activate(form);
+            return form;
+        }
+
+        static void Activate(Form form)
+        {
+            typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        // Adds a row to a table of the database that the users file names: the given values, and
+        // for every other column without a default a zero, empty text or today's date.
+        long Insert(string table, params object[] columnsAndValues)
+        {
+            string schema = File.ReadAllText(Path.Combine(Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
+            var create = System.Text.RegularExpressions.Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value;
+            var command = new System.Data.SqlClient.SqlCommand();
+            var names = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < columnsAndValues.Length; i += 2)
+            {
+                names.Add((string)columnsAndValues[i]);
+                command.Parameters.AddWithValue("@" + names[names.Count - 1], columnsAndValues[i + 1]);
+            }
+            foreach (System.Text.RegularExpressions.Match column in System.Text.RegularExpressions.Regex.Matches(create, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
+            {
+                string name = column.Groups[1].Value, type = column.Groups[2].Value;
+                if (names.Contains(name) || column.Value.Contains("IDENTITY")) continue;
+                names.Add(name);
+                command.Parameters.AddWithValue("@" + name, type.Contains("char") ? "" : type == "datetime" ? (object)DateTime.Today : 0);
+            }
+            command.CommandText = "INSERT INTO [" + table + "] ([" + string.Join("],[", names) + "]) VALUES (@" + string.Join(",@", names) + "); SELECT @@IDENTITY";
+            using (command.Connection = new System.Data.SqlClient.SqlConnection(SqlServerStandIn.ConnectionString(database)))
+            {
+                command.Connection.Open();
+                return Convert.ToInt64(command.ExecuteScalar());
+            }
+        }
+
+        static string Root()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "001_Ekonomi"))) dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+        // A note saved on a customer is listed, and is read back from the database when the
+        // notes are opened again for the same customer only.
+        [Fact]
+        public void NoteIsSavedAndListedForItsCustomer()
+        {
+            using (var form = new global::Ekonomi.Note())
+            {
+                form.tableName = "Customer";
+                form.tableID = "7";
+                Open(form);
+                Find<TextBox>(form, "textBoxOther").Text = "Call back";
+                Find<Button>(form, "buttonSaveNew").PerformClick();
+                Find<Button>(form, "buttonClose").PerformClick();
+                var list = Find<ListView>(form, "listViewNote");
+                list.Items.Clear();
+                Open(form);
+                Assert.Single(list.Items);
+                Assert.Equal("Call back", list.Items[0].SubItems[1].Text);
+                Find<Button>(form, "buttonClose").PerformClick();
+                form.tableID = "8";
+                Open(form);
+                Assert.Empty(list.Items);
+            }
+        }
+
+        // A note whose follow-up date has come is listed by the follow-up form; one whose date
+        // lies ahead is not.
+        [Fact]
+        public void DueFollowUpNoteIsListed()
+        {
+            using (var note = new global::Ekonomi.Note())
+            using (var followUp = new global::Ekonomi.NoteFollowUp())
+            {
+                note.tableName = "Customer";
+                note.tableID = Insert("Customer", "Active", true, "CustomerNumber", 1001).ToString();
+                Open(note);
+                foreach (var days in new[] { -1, 5 })
+                {
+                    Find<CheckBox>(note, "checkBoxFollowUp").Checked = true;
+                    Find<DateTimePicker>(note, "dateTimePickerFollowUp").Value = DateTime.Today.AddDays(days);
+                    Find<TextBox>(note, "textBoxOther").Text = "Due " + days;
+                    Find<Button>(note, "buttonSaveNew").PerformClick();
+                    Find<Button>(note, "buttonClear").PerformClick();
+                }
+                Open(followUp);
+                var list = Find<ListView>(followUp, "listViewNote");
+                Assert.Single(list.Items);
+                Assert.Equal("1001", list.Items[0].SubItems[3].Text);
+                Assert.Equal("Due -1", list.Items[0].SubItems[4].Text);
+            }
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(directory, true); } catch (IOException) { }
+        }
+    }
+}
