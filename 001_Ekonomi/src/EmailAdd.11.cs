@@ -8,34 +8,6 @@ namespace Ekonomi
 
     public partial class EmailAdd : Form
     {
-        public ComboBox comboBoxTemplate;
-        public TextBox textBoxFromCustom;
-        public RadioButton radioButtonFromCustom;
-        public RadioButton radioButtonFromCompany;
-        public CheckBox checkBoxToBillReference;
-        public CheckBox checkBoxToAllReferences;
-        public CheckBox checkBoxToCustomer;
-        public RadioButton radioButtonFromTemplate;
-        public TextBox textBoxToSpecificReference;
-        public CheckBox checkBoxToSpecificReference;
-        public TextBox textBoxCcSpecificReference;
-        public CheckBox checkBoxCcSpecificReference;
-        public CheckBox checkBoxCcBillReference;
-        public CheckBox checkBoxCcAllReferences;
-        public CheckBox checkBoxCcCustomer;
-        public CheckBox checkBoxScheduled;
-        public DateTimePicker dateTimePickerTime;
-        public DateTimePicker dateTimePickerDate;
-        public Button buttonOK;
-
-        public bool insertWithoutFrom;
-        public bool insertWithoutTo;
-        public bool insertAsk;
-        public string selectedLanguage;
-
-        Users2 loggedInUser;
-        DatabaseConnections databaseConnection2;
-
         /// <summary>
         /// Enables the "from template" option only when the chosen template's stored sender is a
         /// non-blank address that passes CheckValidEmailAddress. If the template is invalid, the

@@ -7,7 +7,6 @@ using System.Runtime.ExceptionServices;
 using System.Security.Permissions;
 using System.Text;
 using System.Windows.Forms;
-using EEcf;
 namespace Ekonomi
 {
     public partial class EmailAdd: Form
@@ -672,31 +671,6 @@ namespace Ekonomi
             SelectAndExport,
             SelectAndPrint
         }
-        private Label labelTemplate;
-        private GroupBox groupBoxFrom;
-        public RadioButton radioButtonFromCustom;
-        public RadioButton radioButtonFromCompany;
-        private GroupBox groupBoxTo;
-        public CheckBox checkBoxToBillReference;
-        public CheckBox checkBoxToAllReferences;
-        public CheckBox checkBoxToCustomer;
-        public RadioButton radioButtonFromTemplate;
-        public CheckBox checkBoxToSpecificReference;
-        private GroupBox groupBoxCc;
-        public CheckBox checkBoxCcSpecificReference;
-        public CheckBox checkBoxCcBillReference;
-        public CheckBox checkBoxCcAllReferences;
-        public CheckBox checkBoxCcCustomer;
-        public CheckBox checkBoxScheduled;
-        private Button buttonShow;
-        public Button buttonOK;
-        private Button buttonCancel;
-        public string selectedLanguage;
-        /// <summary>
-        /// The field is readonly and is disposed unconditionally in Dispose(true), so it must be
-        /// assigned before the form can be disposed.
-        /// </summary>
-        private readonly Timer timerWait;
         /// <summary>
         /// The parameter hides the field of the same name, and this method never assigns that
         /// field. Only control texts change.
@@ -832,7 +806,7 @@ namespace Ekonomi
                 {
                     // The nested try/finally blocks make base.Dispose and the timer disposal run
                     // even if this call throws.
-                    gn();
+                    DisposeComponents();
                 }
                 finally
                 {

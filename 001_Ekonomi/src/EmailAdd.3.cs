@@ -551,8 +551,8 @@ namespace Ekonomi
                     }
                 }
                 result = false;
+                return result;
             }
-            return result;
         }
 
         private string CreateOCR(string customerNumber, string billNumber, string organisationNumber)

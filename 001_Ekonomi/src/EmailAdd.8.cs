@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Resources;
 using System.Windows.Forms;
-using EEcf;
 
 namespace Ekonomi
 {

@@ -173,7 +173,7 @@ namespace Ekonomi
         /// Starts as a non-null placeholder, so members can be read before a real user is loaded
         /// without a null check.
         /// </summary>
-        Users2 loggedInUser = new Users2("");
+        Users2 loggedInUser = new Users2();
         Terms[] term = null;
         Units[] unit = null;
         public Currencies[] currency = null;
