@@ -13,11 +13,6 @@ namespace Ekonomi
 {
     public partial class PrintBillAdd : Form
     {
-        public Currencies[] currency;
-        DatabaseConnections databaseConnection2;
-        private bool boolUnmarkNewAuto;
-        private bool boolUnmarkNewDays;
-        private Int16 intUnmarkNewDays;
 
         /// <summary>
         /// Totals a bill into a 19-slot array; callers pick the slot they need by the type
