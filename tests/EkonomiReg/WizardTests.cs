@@ -136,7 +136,7 @@ namespace Tests.EkonomiReg
             Timer closer = new Timer { Interval = 100 };
             closer.Tick += (sender, e) =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Namespace != "EkonomiReg");
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
                 if (box != null)
                 {
                     caption = box.Text;

@@ -87,7 +87,7 @@ namespace Tests.Part8
             var closer = new Timer { Interval = 200 };
             closer.Tick += (sender, e) =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is StandardList));
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
                 if (box != null)
                 {
                     message = box.Text;
