@@ -854,7 +854,7 @@ namespace Ekonomi
                     AccountClear();
 
                     //No access to read
-                    if (loggedInUser.VerificationRead == UserAccess.No)
+                    if (loggedInUser.VerificationRead == UserAccess.None)
                     {
                         NoUserAccessMessage();
                         CloseForm();

@@ -918,7 +918,7 @@ namespace Ekonomi
 			// Check if the user have the right to edit existing elements in this table
 			switch (loggedInUser.VerificationSaveChanges)
 			{
-				case UserAccess.Closed:
+				case UserAccess.None:
 					// Set reference toComboBoxs
 					comboBoxType.Enabled = false;
 					break;
@@ -934,7 +934,7 @@ namespace Ekonomi
 
 			switch (loggedInUser.VerificationSaveChanges)
 			{
-				case UserAccess.Closed:
+				case UserAccess.None:
 					// Set reference to TextBoxs
 					textBoxNumber.ReadOnly = true;
 					textBoxName.ReadOnly = true;

@@ -20,7 +20,7 @@ namespace Ekonomi
             // One connection object is reused for every step. Each step opens it and closes it
             // again in its finally block, so only one reader is ever open at a time.
             SqlConnection databaseConnection = new SqlConnection();
-            databaseConnection = ConnectToDatabase(databaseConnection);
+            databaseConnection = ConnectToDatabase(databaseConnection2);
 
             int selectCount = 0;
             try
@@ -305,7 +305,7 @@ namespace Ekonomi
         private bool NewUpdateLastBills()
         {
             SqlConnection databaseConnection = new SqlConnection();
-            databaseConnection = ConnectToDatabase(databaseConnection);
+            databaseConnection = ConnectToDatabase(databaseConnection2);
 
             int selectCount = 0;
             try
