@@ -19,6 +19,7 @@ namespace Ekonomi
         public Accounts()
         {
             InitializeComponent();
+            timerWait = new System.Windows.Forms.Timer();
         }
 
         /// <summary>
