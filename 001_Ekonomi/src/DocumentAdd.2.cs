@@ -11,12 +11,10 @@ using System.Net.Mail;
 using System.Security.Cryptography;
 
 
-using EEm;
 
 using Microsoft.Win32;
 
 
-using EEcf;
 
 namespace Ekonomi
 {

@@ -6,9 +6,6 @@ using System.Data.SqlClient;
 using System.Resources;
 using System.Threading;
 using BarcodeLib;
-using EEm;
-using EEp;
-using EEcf;
 
 namespace Ekonomi
 {
