@@ -6,7 +6,6 @@ namespace Ekonomi
 {
     public partial class DocumentSearch : System.Windows.Forms.Form
     {
-        public readonly Random randNum;
         private Users2 loggedInUser;
         public Currencies[] currency;
         private DatabaseConnections databaseConnection2;

@@ -15,7 +15,6 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Security.Permissions;
 using System.Text;
-using System.Web.UI.DataVisualization.Charting;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Diagnostics.Eventing.Reader;
@@ -769,8 +768,6 @@ namespace Ekonomi
 		#region Event handlers
 
 		#pragma warning disable 1591
-		Label labelCompany;
-		Label labelCustomerGroup;
 
 		/// <summary>
 		/// Each Yes/No pair acts as an exclusive choice in which both boxes may be unchecked.

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Support.Data;
 
 namespace Ekonomi
 {
@@ -53,8 +52,6 @@ namespace Ekonomi
         /// These are extra pixels the form may grow beyond its starting size. ResizeFormOnce reads
         /// them, and Convert.ToInt32 there throws if either value is too large for an int.
         /// </summary>
-        public double autoScaleExtraX;
-        public double autoScaleExtraY;
 
         public void InitializeComponent()
         {

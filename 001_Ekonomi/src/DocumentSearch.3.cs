@@ -16,12 +16,6 @@ using BarcodeLib;
 using System.Drawing.Imaging;
 using System.IO.Compression;
 
-using EEp.Specialized.RuleObjects;
-using EEp.Utilities;
-using EEp.Validation;
-using EEp.Validation.Commons;
-using EEp.Validation.ComponentValidationRules;
-using EEp.Validation.Result;
 
 namespace Ekonomi
 {

@@ -5,11 +5,9 @@ using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Data.SqlClient;
 using System.DirectoryServices;
-using System.Web.UI.DataVisualization.Charting;
 using System.Management;
 using System.Security;
 using BarcodeLib;
-using EEp;
 
 
 namespace Ekonomi

@@ -25,82 +25,49 @@ namespace Ekonomi
     public partial class DocumentSearch: System.Windows.Forms.Form
     {
         // START VARIABLES =============================================================
-        private System.Windows.Forms.Label labelCompany;
-        /// <summary>
         /// Controls that other forms read or fill are public and labels private. Making a public
         /// control private breaks any caller that reads the search criteria directly from it.
         /// </summary>
-        public System.Windows.Forms.ComboBox comboBoxCompany;
         
-        private System.Windows.Forms.Label labelCustomerGroup;
-        /// <summary>
         /// Customer group filter. Like the company box, its items are filled from outside this
         /// file, so it starts empty.
         /// </summary>
-        public System.Windows.Forms.ComboBox comboBoxCustomerGroup;
         
-        private System.Windows.Forms.Button buttonClear;
-        private System.Windows.Forms.Button buttonCancel;
         /// <summary>
         /// The search button is public and the clear and cancel buttons are private. Only the
         /// search button is exposed to other forms.
         /// </summary>
-        public System.Windows.Forms.Button buttonSearch;
         
         /// <summary>
         /// Date range pair. The "to" and "from" pickers are separate controls with no link to each
         /// other, so nothing here stops "to" from being earlier than "from".
         /// </summary>
-        public System.Windows.Forms.DateTimePicker dateTimePickerDateTo;
-        public System.Windows.Forms.Label labelDate;
-        public System.Windows.Forms.DateTimePicker dateTimePickerDateFrom;
         /// <summary>
         /// The check box decides whether the date range takes part in the search. The pickers
         /// always hold some value, even when the check box is off.
         /// </summary>
-        public System.Windows.Forms.CheckBox checkBoxDate;
         
         /// <summary>
         /// Yes and No are two separate check boxes rather than one radio pair. Both can be ticked,
         /// or neither.
         /// </summary>
-        public System.Windows.Forms.CheckBox checkBoxFinalisedNo;
-        public System.Windows.Forms.CheckBox checkBoxFinalisedYes;
-        private System.Windows.Forms.Label labelFinalised;
         
         /// <summary>
         /// Currency filter. It is paired with checkBoxCurrency, so the chosen item only matters
         /// while that box is ticked.
         /// </summary>
-        public System.Windows.Forms.ComboBox comboBoxCurrency;
-        public System.Windows.Forms.CheckBox checkBoxCurrency;
         
         /// <summary>
         /// The Created check box sits apart from its pickers. It still gates
         /// dateTimePickerCreatedFrom and dateTimePickerCreatedTo below.
         /// </summary>
-        public System.Windows.Forms.CheckBox checkBoxCreated;
-        public System.Windows.Forms.DateTimePicker dateTimePickerModifiedTo;
-        public System.Windows.Forms.Label labelModified;
-        public System.Windows.Forms.DateTimePicker dateTimePickerModifiedFrom;
-        public System.Windows.Forms.CheckBox checkBoxModified;
         
-        public System.Windows.Forms.DateTimePicker dateTimePickerCreatedTo;
-        public System.Windows.Forms.Label labelCreated;
-        public System.Windows.Forms.DateTimePicker dateTimePickerCreatedFrom;
         
-        public System.Windows.Forms.TextBox textBoxComment;
-        private System.Windows.Forms.Label labelComment;
         
-        public System.Windows.Forms.TextBox textBoxCustomer;
-        private System.Windows.Forms.Label labelCustomer;
         
         /// <summary>
         /// Terminated follows the same two-box Yes/No pattern as Finalised and Accepted.
         /// </summary>
-        public System.Windows.Forms.CheckBox checkBoxTerminatedNo;
-        public System.Windows.Forms.CheckBox checkBoxTerminatedYes;
-        private System.Windows.Forms.Label labelTerminated;
         
         /// <summary>
         /// Stays null unless designer code creates it. gb checks for null before disposing it.
@@ -113,20 +80,9 @@ namespace Ekonomi
         /// </summary>
         private bool formOpen = false;
         
-        public System.Windows.Forms.TextBox textBoxTitle;
-        private System.Windows.Forms.Label labelTitle;
         
-        public System.Windows.Forms.TextBox textBoxText;
-        private System.Windows.Forms.Label labelText;
         
-        public System.Windows.Forms.CheckBox checkBoxAcceptedNo;
-        public System.Windows.Forms.CheckBox checkBoxAcceptedYes;
-        private System.Windows.Forms.Label labelAccepted;
         
-        public System.Windows.Forms.DateTimePicker dateTimePickerDueDateTo;
-        public System.Windows.Forms.Label labelDueDate;
-        public System.Windows.Forms.DateTimePicker dateTimePickerDueDateFrom;
-        public System.Windows.Forms.CheckBox checkBoxDueDate;
         
         // Form behaves differently if form was loaded for the first time.
         public bool firstLoad = true;
@@ -299,7 +255,6 @@ namespace Ekonomi
         /// earlier throws.
         /// </summary>
         private Users2[] user2;
-        private Users2 loggedInUser;
 
         // Terms
         private Terms[] term;
@@ -308,7 +263,6 @@ namespace Ekonomi
         private Units[] unit;
 
         // Currency
-        public Currencies[] currency;
 
         // VAT
         private Vats[] vat;
@@ -321,7 +275,6 @@ namespace Ekonomi
         /// <summary>
         /// A single connection kept apart from the databaseConnection array.
         /// </summary>
-        private DatabaseConnections databaseConnection2;
 
         // Countries
         private Countries[] country;
@@ -330,7 +283,6 @@ namespace Ekonomi
         private Backups[] backup;
 
         // Titles
-        private Titles[] title;
 
         // Standard Discounts
         private StandardDiscounts[] standardDiscount;
@@ -745,7 +697,7 @@ namespace Ekonomi
         public short showToolTipListView;
         // END GLOBALS =============================================================
 
-        private void gb() {
+        private void DisposeComponents() {
             // Disposal only runs when components was created, so a form built without designer
             // components does not fail here.
             if(components != null) {
