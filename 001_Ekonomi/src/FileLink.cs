@@ -4,8 +4,6 @@ using System.Net.Mail;
 using System.IO;
 using System.Web;
 using System.Windows.Forms;
-using EEm;
-using EEp;
 using System.Linq;
 
 

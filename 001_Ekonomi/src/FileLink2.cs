@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Web.UI.DataVisualization.Charting;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
