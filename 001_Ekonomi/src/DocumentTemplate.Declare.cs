@@ -287,6 +287,8 @@ namespace Ekonomi
         public DocumentTemplate()
         {
             InitializeComponent();
+            // Dispose releases the wait timer, which the form's pieces declare read-only.
+            timerWait = new System.Windows.Forms.Timer();
         }
 
         /// <summary>
