@@ -19,7 +19,7 @@ namespace Tests.Part13
                 Assert.True(form.textBoxOurReference.Enabled);
                 form.radioButtonOurReferenceCustomer.Checked = true;
                 Assert.False(form.textBoxOurReference.Enabled);
-                form.buttonCancel.PerformClick();
+                ((Button)form.Controls.Find("buttonCancel", true)[0]).PerformClick();
                 Assert.False(form.Visible);
                 Assert.False(form.IsDisposed);
             }

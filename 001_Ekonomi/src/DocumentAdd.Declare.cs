@@ -1,17 +1,46 @@
 using System;
+using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace Ekonomi
 {
-    /// <summary>
-    /// The dialog for a new document: date, currency, title, text, whether the customer's
-    /// reference is included, and our reference (none, from the customer details or written
-    /// here). Form1 creates the document on OK. The first commit sets these controls' texts but
-    /// declares and lays out none of them; they are here, with the members Form1 calls.
-    /// </summary>
-    public partial class DocumentAdd : Form
+    public partial class DocumentAdd
     {
-        #region Declare (fields the pieces use, declared as in the other forms)
+        #region Controls
+
+        // Controls that the form's pieces and Form1 use and that no piece declared.
+        private Label labelTitle;
+        public TextBox textBoxTitle;
+        private Label labelText;
+        public TextBox textBoxText;
+        private Label labelDate;
+        public DateTimePicker dateTimePicker;
+        private Label labelCurrency;
+        public ComboBox comboBoxCurrency;
+        public CheckBox checkBoxYourReference;
+        private GroupBox groupBoxOurReference;
+        private RadioButton radioButtonOurReferenceNone;
+        public RadioButton radioButtonOurReferenceCustomer;
+        public RadioButton radioButtonOurReferenceCustom;
+        public TextBox textBoxOurReference;
+        private Button buttonTemplate;
+        public Button buttonOK;
+        private Button buttonCancel;
+
+        #endregion
+
+        #region Declare common parameters
+
+        // Fields that the form's pieces and Form1 use and that no piece declared; types and initial
+        // values as the other forms declare them.
+        public bool boolLoadFinished;
+        public double autoScaleExtraX;
+        public double autoScaleExtraY;
+        public short licenseType;
+        public short showToolTipListView;
+        private System.ComponentModel.Container components;
+        private System.Windows.Forms.Timer timerWait;
         public double autoScaleRatioX;
         public double autoScaleRatioY;
         private string backupDirectory;
@@ -33,26 +62,26 @@ namespace Ekonomi
         private bool boolUnmarkNewAuto;
         private bool boolUnmarkNewDays;
         private bool boolUpdateFeeDescription;
-        public System.Drawing.Color colorChangedText;
-        public System.Drawing.Color colorInvalidText;
-        public System.Drawing.Color colorSavedText;
-        public short connectionAttempt;
+        private Color colorChangedText;
+        private Color colorInvalidText;
+        private Color colorSavedText;
+        private short connectionAttempt;
         private Countries[] country;
         private string cultureName;
-        private System.Globalization.CultureInfo cultureSql;
-        public Currencies[] currency;
+        private CultureInfo cultureSql;
+        private Currencies[] currency;
         private string currentConnectionName;
         private string currentServer;
         private string currentTcpIPAdress;
         private int currentTcpPort;
         private string currentUserName;
         private string currentUserPassword;
-        public bool customerAddCities;
-        public bool customerAddCitiesCapital;
-        public string customerFileFolder;
-        public int customerSearchHistory;
-        public bool customerSuggestCity;
-        public bool customerSuggestCountry;
+        private bool customerAddCities;
+        private bool customerAddCitiesCapital;
+        private string customerFileFolder;
+        private int customerSearchHistory;
+        private bool customerSuggestCity;
+        private bool customerSuggestCountry;
         private string databaseDirectory;
         private DocumentSize[] documentSize;
         private string emailFileName;
@@ -67,7 +96,7 @@ namespace Ekonomi
         private short emailTimeOut;
         private string emailUsername;
         private short emailWait;
-        public int encodingCodePage;
+        private int encodingCodePage;
         private string exeDirectory;
         private short feeBillRemind;
         private string fileNameFileSettings;
@@ -85,14 +114,13 @@ namespace Ekonomi
         private int increamentOrderNumber;
         private int increamentTicketNumber;
         private short intUnmarkNewDays;
-        public int intUpdateCurrentListMax;
+        private int intUpdateCurrentListMax;
         private string localIpAddress;
         private string localMachineName;
         private string localUserName;
-        private MainDatabaseTables[] mainDatabaseTable;
         public string mainDirectory;
         private short maxBillRemind;
-        public short maxConnectionAttempt;
+        private short maxConnectionAttempt;
         private short maxDropDown;
         private short maxLoadAttempts;
         private bool maxOneBillRemind;
@@ -106,7 +134,7 @@ namespace Ekonomi
         private short minimumOcrNumber;
         private long minimumOrderNumber;
         private long minimumTicketNumber;
-        public string noteFileFolder;
+        private string noteFileFolder;
         private bool ocrBillNumber;
         private short ocrBillNumberOrder;
         private bool ocrCustomerNumber;
@@ -146,7 +174,7 @@ namespace Ekonomi
         private short saveFileBit;
         private bool saveFileCreditBillDocumentDate;
         private bool saveFileCreditBillPrintDate;
-        public bool saveFileDateTextDocument;
+        private bool saveFileDateTextDocument;
         private bool saveFileDocumentAgreementDocumentDate;
         private bool saveFileDocumentAgreementPrintDate;
         private bool saveFileDocumentCancelDocumentDate;
@@ -161,7 +189,7 @@ namespace Ekonomi
         private string saveFileNameDocumentCancel;
         private string saveFileNameDocumentCustomer;
         private string saveFileNameOffer;
-        public string saveFileNameTextDocument;
+        private string saveFileNameTextDocument;
         private bool saveFileOfferDocumentDate;
         private bool saveFileOfferPrintDate;
         private string saveFilePathBill;
@@ -171,18 +199,18 @@ namespace Ekonomi
         private string saveFilePathDocumentCancel;
         private string saveFilePathDocumentCustomer;
         private string saveFilePathOffer;
-        public string saveFilePathTextDocument;
+        private string saveFilePathTextDocument;
         private short saveFileResolution;
         private bool saveFileTransparent;
         private short searchMaxResults;
-        public string selectedLanguage;
+        private string selectedLanguage;
         private bool separateOrderNumber;
         private string serverDirectory;
         private string serverKey;
         private string serverPipe;
         private string sqlOrderResults;
         private StandardDiscounts[] standardDiscount;
-        public string strDecimal;
+        private string strDecimal;
         private string strHistorySqlQuery;
         private string strStandard_All;
         private string strStandard_Bill;
@@ -254,199 +282,83 @@ namespace Ekonomi
         private Terms[] term;
         private string thisProgramName;
         private string thisProgramVersion;
-        private System.DateTime thisProgramVersionDate;
+        private DateTime thisProgramVersionDate;
         private short timeBetweenSaveLoad;
         private Titles[] title;
-        private System.Windows.Forms.ToolTip toolTipListView;
+        public ToolTip toolTipListView;
         private Units[] unit;
         private bool useAdvancedFileSettings;
         private string userDefinedServerKey;
         private Vats[] vat;
         private string webDirectory;
+        private MainDatabaseTables[] mainDatabaseTable;
+
         #endregion
 
-        private System.ComponentModel.IContainer components = null;
-        private readonly System.Windows.Forms.Timer timerWait = new System.Windows.Forms.Timer();
-        private Label labelDate;
-        public DateTimePicker dateTimePicker;
-        private Label labelCurrency;
-        public ComboBox comboBoxCurrency;
-        private Label labelTitle;
-        public TextBox textBoxTitle;
-        private Label labelText;
-        public TextBox textBoxText;
-        public CheckBox checkBoxYourReference;
-        private GroupBox groupBoxOurReference;
-        public RadioButton radioButtonOurReferenceNone;
-        public RadioButton radioButtonOurReferenceCustomer;
-        public RadioButton radioButtonOurReferenceCustom;
-        public TextBox textBoxOurReference;
-        public Button buttonTemplate;
-        public Button buttonOK;
-        public Button buttonCancel;
-        public bool boolLoadFinished = false;
-        public double autoScaleExtraX;
-        public double autoScaleExtraY;
-        public short licenseType;
-        public short showToolTipListView;
-        private bool formOpen = false;
+        /// <summary>
+        /// The template list this form picks a title and text from; the main window scales it and
+        /// hands on the language.
+        /// </summary>
+        public DocumentTemplate DocumentTemplateForm = new DocumentTemplate();
 
+        /// <summary>
+        /// Creates the form and its controls.
+        /// </summary>
         public DocumentAdd()
         {
             InitializeComponent();
         }
 
-        private void InitializeComponent()
-        {
-            this.labelDate = new Label();
-            this.dateTimePicker = new DateTimePicker();
-            this.labelCurrency = new Label();
-            this.comboBoxCurrency = new ComboBox();
-            this.labelTitle = new Label();
-            this.textBoxTitle = new TextBox();
-            this.labelText = new Label();
-            this.textBoxText = new TextBox();
-            this.checkBoxYourReference = new CheckBox();
-            this.groupBoxOurReference = new GroupBox();
-            this.radioButtonOurReferenceNone = new RadioButton();
-            this.radioButtonOurReferenceCustomer = new RadioButton();
-            this.radioButtonOurReferenceCustom = new RadioButton();
-            this.textBoxOurReference = new TextBox();
-            this.buttonTemplate = new Button();
-            this.buttonOK = new Button();
-            this.buttonCancel = new Button();
-            this.SuspendLayout();
-            this.labelDate.AutoSize = true;
-            this.labelDate.Location = new System.Drawing.Point(12, 15);
-            this.labelDate.Name = "labelDate";
-            this.dateTimePicker.Location = new System.Drawing.Point(100, 12);
-            this.dateTimePicker.Name = "dateTimePicker";
-            this.dateTimePicker.Size = new System.Drawing.Size(120, 20);
-            this.dateTimePicker.TabIndex = 0;
-            this.Controls.Add(this.labelDate);
-            this.Controls.Add(this.dateTimePicker);
-            this.labelCurrency.AutoSize = true;
-            this.labelCurrency.Location = new System.Drawing.Point(12, 41);
-            this.labelCurrency.Name = "labelCurrency";
-            this.comboBoxCurrency.Location = new System.Drawing.Point(100, 38);
-            this.comboBoxCurrency.Name = "comboBoxCurrency";
-            this.comboBoxCurrency.Size = new System.Drawing.Size(120, 20);
-            this.comboBoxCurrency.TabIndex = 1;
-            this.Controls.Add(this.labelCurrency);
-            this.Controls.Add(this.comboBoxCurrency);
-            this.labelTitle.AutoSize = true;
-            this.labelTitle.Location = new System.Drawing.Point(12, 67);
-            this.labelTitle.Name = "labelTitle";
-            this.textBoxTitle.Location = new System.Drawing.Point(100, 64);
-            this.textBoxTitle.Name = "textBoxTitle";
-            this.textBoxTitle.Size = new System.Drawing.Size(300, 20);
-            this.textBoxTitle.TabIndex = 2;
-            this.Controls.Add(this.labelTitle);
-            this.Controls.Add(this.textBoxTitle);
-            this.labelText.AutoSize = true;
-            this.labelText.Location = new System.Drawing.Point(12, 93);
-            this.labelText.Name = "labelText";
-            this.textBoxText.Location = new System.Drawing.Point(100, 90);
-            this.textBoxText.Name = "textBoxText";
-            this.textBoxText.Size = new System.Drawing.Size(300, 20);
-            this.textBoxText.TabIndex = 3;
-            this.Controls.Add(this.labelText);
-            this.Controls.Add(this.textBoxText);
-            this.dateTimePicker.Format = DateTimePickerFormat.Short;
-            this.textBoxText.Multiline = true;
-            this.textBoxText.ScrollBars = ScrollBars.Vertical;
-            this.textBoxText.Size = new System.Drawing.Size(300, 100);
-            this.checkBoxYourReference.AutoSize = true;
-            this.checkBoxYourReference.Location = new System.Drawing.Point(100, 196);
-            this.checkBoxYourReference.Name = "checkBoxYourReference";
-            this.checkBoxYourReference.TabIndex = 4;
-            this.Controls.Add(this.checkBoxYourReference);
-            this.groupBoxOurReference.Location = new System.Drawing.Point(12, 222);
-            this.groupBoxOurReference.Name = "groupBoxOurReference";
-            this.groupBoxOurReference.Size = new System.Drawing.Size(388, 100);
-            this.groupBoxOurReference.TabIndex = 5;
-            this.Controls.Add(this.groupBoxOurReference);
-            this.radioButtonOurReferenceNone.AutoSize = true;
-            this.radioButtonOurReferenceNone.Checked = true;
-            this.radioButtonOurReferenceNone.Location = new System.Drawing.Point(10, 20);
-            this.radioButtonOurReferenceNone.Name = "radioButtonOurReferenceNone";
-            this.groupBoxOurReference.Controls.Add(this.radioButtonOurReferenceNone);
-            this.radioButtonOurReferenceCustomer.AutoSize = true;
-            this.radioButtonOurReferenceCustomer.Location = new System.Drawing.Point(10, 44);
-            this.radioButtonOurReferenceCustomer.Name = "radioButtonOurReferenceCustomer";
-            this.groupBoxOurReference.Controls.Add(this.radioButtonOurReferenceCustomer);
-            this.radioButtonOurReferenceCustom.AutoSize = true;
-            this.radioButtonOurReferenceCustom.Location = new System.Drawing.Point(10, 68);
-            this.radioButtonOurReferenceCustom.Name = "radioButtonOurReferenceCustom";
-            this.radioButtonOurReferenceCustom.CheckedChanged += new EventHandler(this.radioButtonOurReferenceCustom_CheckedChanged);
-            this.groupBoxOurReference.Controls.Add(this.radioButtonOurReferenceCustom);
-            this.textBoxOurReference.Enabled = false;
-            this.textBoxOurReference.Location = new System.Drawing.Point(150, 66);
-            this.textBoxOurReference.Name = "textBoxOurReference";
-            this.textBoxOurReference.Size = new System.Drawing.Size(228, 20);
-            this.groupBoxOurReference.Controls.Add(this.textBoxOurReference);
-            this.buttonTemplate.Location = new System.Drawing.Point(12, 334);
-            this.buttonTemplate.Name = "buttonTemplate";
-            this.buttonTemplate.Size = new System.Drawing.Size(75, 23);
-            this.buttonTemplate.TabIndex = 6;
-            this.Controls.Add(this.buttonTemplate);
-            this.buttonOK.Location = new System.Drawing.Point(244, 334);
-            this.buttonOK.Name = "buttonOK";
-            this.buttonOK.Size = new System.Drawing.Size(75, 23);
-            this.buttonOK.TabIndex = 7;
-            this.Controls.Add(this.buttonOK);
-            this.buttonCancel.Location = new System.Drawing.Point(325, 334);
-            this.buttonCancel.Name = "buttonCancel";
-            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
-            this.buttonCancel.TabIndex = 8;
-            this.buttonCancel.Click += new EventHandler(this.buttonCancel_Click);
-            this.Controls.Add(this.buttonCancel);
-            this.CancelButton = this.buttonCancel;
-            this.ClientSize = new System.Drawing.Size(412, 369);
-            this.FormBorderStyle = FormBorderStyle.FixedDialog;
-            this.MaximizeBox = false;
-            this.MinimizeBox = false;
-            this.Name = "DocumentAdd";
-            this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Load += new EventHandler(this.DocumentAdd_Load);
-            this.FormClosing += new FormClosingEventHandler(this.DocumentAdd_FormClosing);
-            this.ResumeLayout(false);
-            this.PerformLayout();
-            SetSelectedLanguage("");
-        }
-
+        /// <summary>
+        /// The first time the form is shown, after the main window has handed on mainDirectory,
+        /// its common parameters are set.
+        /// </summary>
         private void DocumentAdd_Load(object sender, EventArgs e)
         {
-            if (boolLoadFinished != true)
+            if (!boolLoadFinished)
             {
                 boolLoadFinished = true;
                 DeclareCommonParameters();
             }
-            formOpen = true;
         }
 
-        private void DocumentAdd_FormClosing(object sender, FormClosingEventArgs e)
+        /// <summary>
+        /// Hides the form; the main window keeps it for the next use.
+        /// </summary>
+        public void CloseForm()
         {
-            // Closing only hides the dialog, so Form1 can show it again.
-            e.Cancel = true;
-            formOpen = false;
             this.Visible = false;
         }
 
         private void buttonCancel_Click(object sender, EventArgs e)
         {
-            Close();
+            CloseForm();
         }
 
         /// <summary>
-        /// Our reference is written by hand only when Custom is chosen.
+        /// Opens the template list, with the directory the main window handed on.
         /// </summary>
-        private void radioButtonOurReferenceCustom_CheckedChanged(object sender, EventArgs e)
+        private void buttonTemplate_Click(object sender, EventArgs e)
         {
-            textBoxOurReference.Enabled = radioButtonOurReferenceCustom.Checked;
+            DocumentTemplateForm.mainDirectory = mainDirectory;
+            DocumentTemplateForm.licenseType = licenseType;
+            DocumentTemplateForm.Show();
+            DocumentTemplateForm.Focus();
         }
 
+        /// <summary>
+        /// The chosen template gives the document its title and text.
+        /// </summary>
+        private void DocumentTemplateForm_buttonOK_Click(object sender, EventArgs e)
+        {
+            DocumentTemplateForm.CloseForm();
+            textBoxTitle.Text = DocumentTemplateForm.textBoxTitle.Text;
+            textBoxText.Text = DocumentTemplateForm.textBoxText.Text;
+        }
+
+        /// <summary>
+        /// The components the designer adds are released with the form.
+        /// </summary>
         private void DisposeManagedResources()
         {
             if (components != null)
@@ -454,25 +366,10 @@ namespace Ekonomi
                 components.Dispose();
             }
         }
-        /// <summary>
-        /// The language code the texts are chosen by, from the user interface culture: "en",
-        /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
-        /// </summary>
-        private string GetSelectedLanguage()
-        {
-            switch (System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
-            {
-                case "en": return "en";
-                case "nb": case "nn": case "no": return "no";
-                case "da": return "de";
-                case "fi": return "fi";
-                default: return "";
-            }
-        }
 
         /// <summary>
-        /// The title of a message box for the given text: a question gets the question title,
-        /// anything else the message title, in the selected language.
+        /// The title of a message box for the given text: a question (text ending in '?') gets the
+        /// request title, any other text the message title.
         /// </summary>
         private string GetMessageTitle(string message)
         {
@@ -484,19 +381,20 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The digits of the text, in order; every other character is dropped.
+        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
+        /// the text itself. DeCryptString reverses it.
         /// </summary>
-        private string OnlyKeepNumbersInString(string text)
+        private string EnCryptString(string word)
         {
-            System.Text.StringBuilder digits = new System.Text.StringBuilder();
-            foreach (char c in text ?? "")
-            {
-                if (c >= '0' && c <= '9')
-                {
-                    digits.Append(c);
-                }
-            }
-            return digits.ToString();
+            return word;
+        }
+
+        /// <summary>
+        /// Reverses EnCryptString.
+        /// </summary>
+        private string DeCryptString(string word)
+        {
+            return word;
         }
 
         /// <summary>
@@ -522,20 +420,140 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
-        /// the text itself. DeCryptString reverses it.
+        /// The digits of the text, in order; every other character is dropped.
         /// </summary>
-        private string EnCryptString(string word)
+        private string OnlyKeepNumbersInString(string text)
         {
-            return word;
+            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            foreach (char c in text ?? "")
+            {
+                if (c >= '0' && c <= '9')
+                {
+                    digits.Append(c);
+                }
+            }
+            return digits.ToString();
         }
 
         /// <summary>
-        /// Reverses EnCryptString.
+        /// The code of the interface language, taken from the user's UI culture: "en", "no"
+        /// (Norwegian Bokmål and Nynorsk too), "de" or "fi"; any other culture gives "sw", which
+        /// the text branches show as Swedish.
         /// </summary>
-        private string DeCryptString(string word)
+        private string GetSelectedLanguage()
         {
-            return word;
+            string language = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+            if (language == "nb" || language == "nn")
+            {
+                return "no";
+            }
+            if (language == "en" || language == "no" || language == "de" || language == "fi")
+            {
+                return language;
+            }
+            return "sw";
+        }
+
+        /// <summary>
+        /// Creates the controls that the form's code and the main window use, one under the other,
+        /// and joins each to the handlers the form holds for it.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.labelTitle = new Label();
+            this.textBoxTitle = new TextBox();
+            this.labelText = new Label();
+            this.textBoxText = new TextBox();
+            this.labelDate = new Label();
+            this.dateTimePicker = new DateTimePicker();
+            this.labelCurrency = new Label();
+            this.comboBoxCurrency = new ComboBox();
+            this.checkBoxYourReference = new CheckBox();
+            this.groupBoxOurReference = new GroupBox();
+            this.radioButtonOurReferenceNone = new RadioButton();
+            this.radioButtonOurReferenceCustomer = new RadioButton();
+            this.radioButtonOurReferenceCustom = new RadioButton();
+            this.textBoxOurReference = new TextBox();
+            this.buttonTemplate = new Button();
+            this.buttonOK = new Button();
+            this.buttonCancel = new Button();
+            this.SuspendLayout();
+            this.labelTitle.Name = "labelTitle";
+            this.labelTitle.Location = new System.Drawing.Point(12, 12);
+            this.labelTitle.Size = new System.Drawing.Size(200, 23);
+            this.Controls.Add(this.labelTitle);
+            this.textBoxTitle.Name = "textBoxTitle";
+            this.textBoxTitle.Location = new System.Drawing.Point(12, 41);
+            this.textBoxTitle.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxTitle);
+            this.labelText.Name = "labelText";
+            this.labelText.Location = new System.Drawing.Point(12, 70);
+            this.labelText.Size = new System.Drawing.Size(200, 23);
+            this.Controls.Add(this.labelText);
+            this.textBoxText.Name = "textBoxText";
+            this.textBoxText.Location = new System.Drawing.Point(12, 99);
+            this.textBoxText.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxText);
+            this.labelDate.Name = "labelDate";
+            this.labelDate.Location = new System.Drawing.Point(12, 128);
+            this.labelDate.Size = new System.Drawing.Size(200, 23);
+            this.Controls.Add(this.labelDate);
+            this.dateTimePicker.Name = "dateTimePicker";
+            this.dateTimePicker.Location = new System.Drawing.Point(12, 157);
+            this.dateTimePicker.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.dateTimePicker);
+            this.labelCurrency.Name = "labelCurrency";
+            this.labelCurrency.Location = new System.Drawing.Point(12, 186);
+            this.labelCurrency.Size = new System.Drawing.Size(200, 23);
+            this.Controls.Add(this.labelCurrency);
+            this.comboBoxCurrency.Name = "comboBoxCurrency";
+            this.comboBoxCurrency.Location = new System.Drawing.Point(12, 215);
+            this.comboBoxCurrency.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.comboBoxCurrency);
+            this.checkBoxYourReference.Name = "checkBoxYourReference";
+            this.checkBoxYourReference.Location = new System.Drawing.Point(12, 244);
+            this.checkBoxYourReference.Size = new System.Drawing.Size(200, 23);
+            this.Controls.Add(this.checkBoxYourReference);
+            this.groupBoxOurReference.Name = "groupBoxOurReference";
+            this.groupBoxOurReference.Location = new System.Drawing.Point(12, 273);
+            this.groupBoxOurReference.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.groupBoxOurReference);
+            this.radioButtonOurReferenceNone.Name = "radioButtonOurReferenceNone";
+            this.radioButtonOurReferenceNone.Location = new System.Drawing.Point(12, 302);
+            this.radioButtonOurReferenceNone.Size = new System.Drawing.Size(200, 23);
+            this.Controls.Add(this.radioButtonOurReferenceNone);
+            this.radioButtonOurReferenceCustomer.Name = "radioButtonOurReferenceCustomer";
+            this.radioButtonOurReferenceCustomer.Location = new System.Drawing.Point(12, 331);
+            this.radioButtonOurReferenceCustomer.Size = new System.Drawing.Size(200, 23);
+            this.Controls.Add(this.radioButtonOurReferenceCustomer);
+            this.radioButtonOurReferenceCustom.Name = "radioButtonOurReferenceCustom";
+            this.radioButtonOurReferenceCustom.Location = new System.Drawing.Point(12, 360);
+            this.radioButtonOurReferenceCustom.Size = new System.Drawing.Size(200, 23);
+            this.Controls.Add(this.radioButtonOurReferenceCustom);
+            this.textBoxOurReference.Name = "textBoxOurReference";
+            this.textBoxOurReference.Location = new System.Drawing.Point(12, 389);
+            this.textBoxOurReference.Size = new System.Drawing.Size(400, 23);
+            this.Controls.Add(this.textBoxOurReference);
+            this.buttonTemplate.Name = "buttonTemplate";
+            this.buttonTemplate.Location = new System.Drawing.Point(12, 418);
+            this.buttonTemplate.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonTemplate);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Location = new System.Drawing.Point(12, 447);
+            this.buttonOK.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonOK);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Location = new System.Drawing.Point(12, 476);
+            this.buttonCancel.Size = new System.Drawing.Size(100, 23);
+            this.Controls.Add(this.buttonCancel);
+            this.Load += this.DocumentAdd_Load;
+            this.buttonTemplate.Click += this.buttonTemplate_Click;
+            this.buttonCancel.Click += this.buttonCancel_Click;
+            this.DocumentTemplateForm.buttonOK.Click += this.DocumentTemplateForm_buttonOK_Click;
+            this.ClientSize = new System.Drawing.Size(424, 511);
+            this.Name = "DocumentAdd";
+            this.Text = "DocumentAdd";
+            this.ResumeLayout(false);
         }
     }
 }
