@@ -144,6 +144,28 @@ namespace Tests.Part7
             }
         }
 
+        // The search lists the active customers whose number or name holds a word of the text.
+        [Fact]
+        public void CustomerSearchFindsByName()
+        {
+            Insert("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+            Insert("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Berg Fisk");
+            Insert("Customer", "Active", false, "CustomerNumber", 1003, "Name", "Andersson Gamla");
+            using (var form = new global::Ekonomi.CustomerSearch())
+            {
+                // The history length and result limit, as the settings file (BIN\EEset.bin) gives them.
+                typeof(global::Ekonomi.CustomerSearch).GetField("customerSearchHistory", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, 10);
+                typeof(global::Ekonomi.CustomerSearch).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, (short)500);
+                Open(form);
+                Find<ComboBox>(form, "comboBoxSearch").Text = "andersson";
+                Find<Button>(form, "buttonSearch").PerformClick();
+                var list = Find<ListView>(form, "listViewSearchResult");
+                Assert.Single(list.Items);
+                Assert.Equal("1001", list.Items[0].Text);
+                Assert.Equal("Andersson Bygg", list.Items[0].SubItems[1].Text);
+            }
+        }
+
         public void Dispose()
         {
             try { Directory.Delete(directory, true); } catch (IOException) { }
