@@ -90,7 +90,7 @@ namespace Ekonomi
         private string serverKey;
         private string serverPipe;
         private string userDefinedServerKey;
-        private string mainDirectory;
+        public string mainDirectory;
         private string tempDirectory;
         private string serverDirectory;
         private string binDirectory;
@@ -796,6 +796,14 @@ namespace Ekonomi
             this.textBoxName.TextChanged += this.textBoxName_TextChanged;
             this.textBoxOther.TextChanged += this.textBoxOther_TextChanged;
             this.comboBoxCompany.SelectionChangeCommitted += this.comboBoxCompany_SelectionChangeCommitted;
+            this.textBoxName.Leave += this.controlBox_Leave;
+            this.textBoxOther.Leave += this.controlBox_Leave;
+            this.listViewCustomerGroup.ItemActivate += this.listViewCustomerGroup_ItemActivate;
+            this.listViewCustomerGroup.ColumnClick += this.listViewCustomerGroup_ColumnClick;
+            this.SizeChanged += this.CustomerGroup_SizeChanged;
+            this.Load += this.CustomerGroup_Load;
+            this.Activated += this.CustomerGroup_Activated;
+            this.FormClosing += this.CustomerGroup_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 528);
             this.Name = "CustomerGroups";
             this.Text = "CustomerGroups";

@@ -415,6 +415,10 @@ namespace Ekonomi
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.CustomerTemplate_FormClosing);
             this.Load += new System.EventHandler(this.CustomerTemplate_Load);
             this.SizeChanged += new System.EventHandler(this.CustomerTemplate_SizeChanged);
+            this.buttonSaveNew.EnabledChanged += new System.EventHandler(this.buttonSaveNew_EnabledChanged);
+            this.buttonSaveChanges.EnabledChanged += new System.EventHandler(this.buttonSaveChanges_EnabledChanged);
+            this.buttonDelete.EnabledChanged += new System.EventHandler(this.buttonDelete_EnabledChanged);
+            this.textBoxName.TextChanged += new System.EventHandler(this.textBoxName_TextChanged);
             this.groupBoxCustomerBill.ResumeLayout(false);
             this.groupBoxCustomerBill.PerformLayout();
             this.ResumeLayout(false);

@@ -1349,6 +1349,16 @@ namespace Ekonomi
             this.buttonSaveNew.EnabledChanged += this.buttonSaveNew_EnabledChanged;
             this.buttonSaveChanges.EnabledChanged += this.buttonSaveChanges_EnabledChanged;
             this.buttonDelete.EnabledChanged += this.buttonDelete_EnabledChanged;
+            this.textBoxName.Leave += this.controlBox_Leave;
+            this.textBoxOther.Leave += this.controlBox_Leave;
+            this.buttonSaveNew.Click += this.buttonSaveNew_Click;
+            this.buttonSaveChanges.Click += this.buttonSaveChanges_Click;
+            this.buttonDelete.Click += this.buttonDelete_Click;
+            this.buttonClear.Click += this.buttonClear_Click;
+            this.buttonClose.Click += this.buttonClose_Click;
+            this.Load += this.Supplier_Load;
+            this.Activated += this.Supplier_Activated;
+            this.FormClosing += this.Supplier_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 499);
             this.Name = "Supplier";
             this.Text = "Supplier";

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Tests.Support;
@@ -43,7 +44,7 @@ namespace Tests.Part7
         // Shows the form as the main window does and raises Activated (Xvfb has no window manager).
         T Open<T>(T form) where T : Form
         {
-            typeof(T).GetField("mainDirectory").SetValue(form, directory);
+            form.GetType().GetField("mainDirectory").SetValue(form, directory);
             form.Show();
             Activate(form);
             return form;
@@ -163,6 +164,26 @@ namespace Tests.Part7
                 Assert.Single(list.Items);
                 Assert.Equal("1001", list.Items[0].Text);
                 Assert.Equal("Andersson Bygg", list.Items[0].SubItems[1].Text);
+            }
+        }
+
+        // A name saved as new is in the form's list when it is opened again, read from the database.
+        [Theory]
+        [InlineData(typeof(global::Ekonomi.CustomerGroups), "listViewCustomerGroup")]
+        [InlineData(typeof(global::Ekonomi.Supplier), "listViewSupplier")]
+        [InlineData(typeof(global::Ekonomi.Campaign), "listViewCampaign")]
+        public void NameIsSavedAndListed(Type formType, string listName)
+        {
+            using (var form = Open((Form)Activator.CreateInstance(formType)))
+            {
+                Find<TextBox>(form, "textBoxName").Text = "Alfa";
+                Find<Button>(form, "buttonSaveNew").PerformClick();
+                Find<Button>(form, "buttonClose").PerformClick();
+                var list = Find<ListView>(form, listName);
+                list.Items.Clear();
+                Open(form);
+                Assert.Single(list.Items);
+                Assert.Contains("Alfa", list.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(item => item.Text));
             }
         }
 
