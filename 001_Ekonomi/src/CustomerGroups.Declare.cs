@@ -69,7 +69,7 @@ namespace Ekonomi
         private Users2 loggedInUser;
         private string currentCustomerGroup;
         private string selectedLanguage;
-        private CustomerGroupAdvanced CustomerGroupAdvancedForm = new CustomerGroupAdvanced();
+        public CustomerGroupAdvanced CustomerGroupAdvancedForm = new CustomerGroupAdvanced();
         private bool boolMessageDelete;
         private bool boolChangeText;
         private string strAll;
@@ -78,10 +78,10 @@ namespace Ekonomi
         private string formDirectory;
         private short timeBetweenSaveLoad;
         private short maxLoadAttempts;
-        private double autoScaleRatioX;
-        private double autoScaleExtraX;
-        private double autoScaleRatioY;
-        private double autoScaleExtraY;
+        public double autoScaleRatioX;
+        public double autoScaleExtraX;
+        public double autoScaleRatioY;
+        public double autoScaleExtraY;
         private Color colorChangedText;
         private string thisProgramName;
         private string thisProgramVersion;
@@ -223,7 +223,7 @@ namespace Ekonomi
         private string fillOcrNumber;
         private short maximumOcrNumber;
         private Random randNum;
-        private bool boolLoadFinished;
+        public bool boolLoadFinished;
         private bool formOpen;
         private short currentColumnCustomerGroup;
         private bool currentSortAscendingCustomerGroup;
@@ -303,7 +303,7 @@ namespace Ekonomi
         private bool customerAddCities;
         private bool customerSuggestCountry;
         private System.ComponentModel.Container components;
-        private short licenseType;
+        public short licenseType;
         private short serverTimeOut;
         private short serverTimeOutTcp;
         private short serverAttemptsTcp;
