@@ -172,6 +172,7 @@ namespace Tests.Part7
         [InlineData(typeof(global::Ekonomi.CustomerGroups), "listViewCustomerGroup")]
         [InlineData(typeof(global::Ekonomi.Supplier), "listViewSupplier")]
         [InlineData(typeof(global::Ekonomi.Campaign), "listViewCampaign")]
+        [InlineData(typeof(global::Ekonomi.CustomerTemplate), "listView")]
         public void NameIsSavedAndListed(Type formType, string listName)
         {
             using (var form = Open((Form)Activator.CreateInstance(formType)))
