@@ -1408,6 +1408,8 @@ namespace Ekonomi
             this.buttonSaveNew.EnabledChanged += this.buttonSaveNew_EnabledChanged;
             this.buttonSaveChanges.EnabledChanged += this.buttonSaveChanges_EnabledChanged;
             this.buttonDelete.EnabledChanged += this.buttonDelete_EnabledChanged;
+            this.textBoxName.Leave += this.controlBox_Leave;
+            this.textBoxOther.Leave += this.controlBox_Leave;
             this.ClientSize = new System.Drawing.Size(424, 499);
             this.Name = "Campaign";
             this.Text = "Campaign";

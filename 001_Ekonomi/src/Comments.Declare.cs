@@ -1304,6 +1304,7 @@ namespace Ekonomi
             this.buttonSave.Click += this.buttonSave_Click;
             this.textBoxComment.TextChanged += this.textBoxComment_TextChanged;
             this.SizeChanged += this.Comments_SizeChanged;
+            this.textBoxComment.Leave += this.controlBox_Leave;
             this.ClientSize = new System.Drawing.Size(424, 111);
             this.Name = "Comments";
             this.Text = "Comments";

@@ -1370,6 +1370,7 @@ namespace Ekonomi
             this.buttonClose.Click += this.buttonClose_Click;
             this.listViewNote.ItemActivate += this.listViewNote_ItemActivate;
             this.listViewNote.ColumnClick += this.listViewNote_ColumnClick;
+            this.textBoxOther.Leave += this.controlBox_Leave;
             this.ClientSize = new System.Drawing.Size(424, 499);
             this.Name = "Note";
             this.Text = "Note";
