@@ -188,6 +188,25 @@ namespace Tests.Part7
             }
         }
 
+        // The search box keeps its history most recent first: a text searched again moves to the
+        // top without being listed twice.
+        [Fact]
+        public void SearchHistoryMovesRepeatedTextToTheTop()
+        {
+            using (var form = new global::Ekonomi.CustomerSearch())
+            {
+                typeof(global::Ekonomi.CustomerSearch).GetField("customerSearchHistory", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, 3);
+                Open(form);
+                var box = Find<ComboBox>(form, "comboBoxSearch");
+                foreach (var text in new[] { "alfa", "beta", "gamma", "beta", "delta" })
+                {
+                    box.Text = text;
+                    Find<Button>(form, "buttonSearch").PerformClick();
+                }
+                Assert.Equal(new[] { "delta", "beta", "gamma" }, box.Items.Cast<string>());
+            }
+        }
+
         public void Dispose()
         {
             try { Directory.Delete(directory, true); } catch (IOException) { }
