@@ -207,6 +207,29 @@ namespace Tests.Part7
             }
         }
 
+        // The comment form opens on the bill the main window names through Module1, shows its
+        // comment and saves the edited text to that bill.
+        [Fact]
+        public void BillCommentIsShownAndSaved()
+        {
+            long bill = Insert("Bill", "Active", true, "BillNumber", 5001, "Comment", "Old");
+            global::Ekonomi.Module1.g_int = bill;
+            global::Ekonomi.Module1.g_int2 = 1;
+            using (var form = Open(new global::Ekonomi.Comments()))
+            {
+                var box = Find<TextBox>(form, "textBoxComment");
+                Assert.Equal("Old", box.Text);
+                box.Text = "New";
+                Find<Button>(form, "buttonSave").PerformClick();
+            }
+            var command = new System.Data.SqlClient.SqlCommand("SELECT Comment FROM Bill WHERE BillID = " + bill, new System.Data.SqlClient.SqlConnection(SqlServerStandIn.ConnectionString(database)));
+            using (command.Connection)
+            {
+                command.Connection.Open();
+                Assert.Equal("New", command.ExecuteScalar());
+            }
+        }
+
         public void Dispose()
         {
             try { Directory.Delete(directory, true); } catch (IOException) { }
