@@ -69,7 +69,7 @@ namespace Ekonomi
         private Users2 loggedInUser;
         private string currentCustomerGroup;
         private string selectedLanguage;
-        private CustomerGroupAdvanced CustomerGroupAdvancedForm = new CustomerGroupAdvanced();
+        public CustomerGroupAdvanced CustomerGroupAdvancedForm = new CustomerGroupAdvanced();
         private bool boolMessageDelete;
         private bool boolChangeText;
         private string strAll;
@@ -78,10 +78,10 @@ namespace Ekonomi
         private string formDirectory;
         private short timeBetweenSaveLoad;
         private short maxLoadAttempts;
-        private double autoScaleRatioX;
-        private double autoScaleExtraX;
-        private double autoScaleRatioY;
-        private double autoScaleExtraY;
+        public double autoScaleRatioX;
+        public double autoScaleExtraX;
+        public double autoScaleRatioY;
+        public double autoScaleExtraY;
         private Color colorChangedText;
         private string thisProgramName;
         private string thisProgramVersion;
@@ -90,7 +90,7 @@ namespace Ekonomi
         private string serverKey;
         private string serverPipe;
         private string userDefinedServerKey;
-        private string mainDirectory;
+        public string mainDirectory;
         private string tempDirectory;
         private string serverDirectory;
         private string binDirectory;
@@ -223,7 +223,7 @@ namespace Ekonomi
         private string fillOcrNumber;
         private short maximumOcrNumber;
         private Random randNum;
-        private bool boolLoadFinished;
+        public bool boolLoadFinished;
         private bool formOpen;
         private short currentColumnCustomerGroup;
         private bool currentSortAscendingCustomerGroup;
@@ -303,7 +303,7 @@ namespace Ekonomi
         private bool customerAddCities;
         private bool customerSuggestCountry;
         private System.ComponentModel.Container components;
-        private short licenseType;
+        public short licenseType;
         private short serverTimeOut;
         private short serverTimeOutTcp;
         private short serverAttemptsTcp;
@@ -796,6 +796,14 @@ namespace Ekonomi
             this.textBoxName.TextChanged += this.textBoxName_TextChanged;
             this.textBoxOther.TextChanged += this.textBoxOther_TextChanged;
             this.comboBoxCompany.SelectionChangeCommitted += this.comboBoxCompany_SelectionChangeCommitted;
+            this.textBoxName.Leave += this.controlBox_Leave;
+            this.textBoxOther.Leave += this.controlBox_Leave;
+            this.listViewCustomerGroup.ItemActivate += this.listViewCustomerGroup_ItemActivate;
+            this.listViewCustomerGroup.ColumnClick += this.listViewCustomerGroup_ColumnClick;
+            this.SizeChanged += this.CustomerGroup_SizeChanged;
+            this.Load += this.CustomerGroup_Load;
+            this.Activated += this.CustomerGroup_Activated;
+            this.FormClosing += this.CustomerGroup_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 528);
             this.Name = "CustomerGroups";
             this.Text = "CustomerGroups";

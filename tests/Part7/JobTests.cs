@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Tests.Support;
@@ -43,7 +44,7 @@ namespace Tests.Part7
         // Shows the form as the main window does and raises Activated (Xvfb has no window manager).
         T Open<T>(T form) where T : Form
         {
-            typeof(T).GetField("mainDirectory").SetValue(form, directory);
+            form.GetType().GetField("mainDirectory").SetValue(form, directory);
             form.Show();
             Activate(form);
             return form;
@@ -141,6 +142,91 @@ namespace Tests.Part7
                 Assert.Single(list.Items);
                 Assert.Equal("1001", list.Items[0].SubItems[3].Text);
                 Assert.Equal("Due -1", list.Items[0].SubItems[4].Text);
+            }
+        }
+
+        // The search lists the active customers whose number or name holds a word of the text.
+        [Fact]
+        public void CustomerSearchFindsByName()
+        {
+            Insert("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+            Insert("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Berg Fisk");
+            Insert("Customer", "Active", false, "CustomerNumber", 1003, "Name", "Andersson Gamla");
+            using (var form = new global::Ekonomi.CustomerSearch())
+            {
+                // The history length and result limit, as the settings file (BIN\EEset.bin) gives them.
+                typeof(global::Ekonomi.CustomerSearch).GetField("customerSearchHistory", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, 10);
+                typeof(global::Ekonomi.CustomerSearch).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, (short)500);
+                Open(form);
+                Find<ComboBox>(form, "comboBoxSearch").Text = "andersson";
+                Find<Button>(form, "buttonSearch").PerformClick();
+                var list = Find<ListView>(form, "listViewSearchResult");
+                Assert.Single(list.Items);
+                Assert.Equal("1001", list.Items[0].Text);
+                Assert.Equal("Andersson Bygg", list.Items[0].SubItems[1].Text);
+            }
+        }
+
+        // A name saved as new is in the form's list when it is opened again, read from the database.
+        [Theory]
+        [InlineData(typeof(global::Ekonomi.CustomerGroups), "listViewCustomerGroup")]
+        [InlineData(typeof(global::Ekonomi.Supplier), "listViewSupplier")]
+        [InlineData(typeof(global::Ekonomi.Campaign), "listViewCampaign")]
+        [InlineData(typeof(global::Ekonomi.CustomerTemplate), "listView")]
+        public void NameIsSavedAndListed(Type formType, string listName)
+        {
+            using (var form = Open((Form)Activator.CreateInstance(formType)))
+            {
+                Find<TextBox>(form, "textBoxName").Text = "Alfa";
+                Find<Button>(form, "buttonSaveNew").PerformClick();
+                Find<Button>(form, "buttonClose").PerformClick();
+                var list = Find<ListView>(form, listName);
+                list.Items.Clear();
+                Open(form);
+                Assert.Single(list.Items);
+                Assert.Contains("Alfa", list.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(item => item.Text));
+            }
+        }
+
+        // The search box keeps its history most recent first: a text searched again moves to the
+        // top without being listed twice.
+        [Fact]
+        public void SearchHistoryMovesRepeatedTextToTheTop()
+        {
+            using (var form = new global::Ekonomi.CustomerSearch())
+            {
+                typeof(global::Ekonomi.CustomerSearch).GetField("customerSearchHistory", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, 3);
+                Open(form);
+                var box = Find<ComboBox>(form, "comboBoxSearch");
+                foreach (var text in new[] { "alfa", "beta", "gamma", "beta", "delta" })
+                {
+                    box.Text = text;
+                    Find<Button>(form, "buttonSearch").PerformClick();
+                }
+                Assert.Equal(new[] { "delta", "beta", "gamma" }, box.Items.Cast<string>());
+            }
+        }
+
+        // The comment form opens on the bill the main window names through Module1, shows its
+        // comment and saves the edited text to that bill.
+        [Fact]
+        public void BillCommentIsShownAndSaved()
+        {
+            long bill = Insert("Bill", "Active", true, "BillNumber", 5001, "Comment", "Old");
+            global::Ekonomi.Module1.g_int = bill;
+            global::Ekonomi.Module1.g_int2 = 1;
+            using (var form = Open(new global::Ekonomi.Comments()))
+            {
+                var box = Find<TextBox>(form, "textBoxComment");
+                Assert.Equal("Old", box.Text);
+                box.Text = "New";
+                Find<Button>(form, "buttonSave").PerformClick();
+            }
+            var command = new System.Data.SqlClient.SqlCommand("SELECT Comment FROM Bill WHERE BillID = " + bill, new System.Data.SqlClient.SqlConnection(SqlServerStandIn.ConnectionString(database)));
+            using (command.Connection)
+            {
+                command.Connection.Open();
+                Assert.Equal("New", command.ExecuteScalar());
             }
         }
 
