@@ -37,6 +37,33 @@ namespace Tests.Part13
         }
 
         [Fact]
+        public void CancelKeepsTheChoicesForTheNextOpening()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "emailadd" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(directory + "Form");
+            using (var form = new global::Ekonomi.EmailAdd())
+            {
+                form.mainDirectory = directory;
+                form.Show();
+                Application.DoEvents();
+                form.checkBoxToCustomer.Checked = true;
+                form.textBoxCcSpecificReference.Text = "boss@example.com";
+                ((Button)form.Controls.Find("buttonCancel", true)[0]).PerformClick();
+                Assert.False(form.Visible);
+            }
+            using (var form = new global::Ekonomi.EmailAdd())
+            {
+                form.mainDirectory = directory;
+                form.Show();
+                Application.DoEvents();
+                Assert.True(form.checkBoxToCustomer.Checked);
+                Assert.Equal("boss@example.com", form.textBoxCcSpecificReference.Text);
+                form.Hide();
+            }
+            Directory.Delete(directory, true);
+        }
+
+        [Fact]
         public void AddEmailStoresTheCustomersEmail()
         {
             string file = SqlServerStandIn.NewDatabaseFile();
