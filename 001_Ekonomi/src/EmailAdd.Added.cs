@@ -161,53 +161,6 @@ namespace Ekonomi
             return strStandard_Message;
         }
         /// <summary>
-        /// A max of 0 means there is no limit on the number of addresses. Only non-empty entries
-        /// between semicolons are counted.
-        /// </summary>
-        private void ValidateEmailInTextBox(TextBox textBox, short max)
-        {
-            string text = textBox.Text;
-            // An empty box counts as valid.
-            if (string.IsNullOrEmpty(text.Trim())) {
-                textBox.ForeColor = colorSavedText;
-                return;
-            }
-            // Spaces are removed before splitting, so only semicolons separate the entries here.
-            text = text.Replace(" ", "");
-            string[] words = GetWords(text, ";");
-            short num = (short)0;
-            for (int i = 0; i < words.Length; i++)
-            {
-                if (words[i].Trim() != "")
-                {
-                    num = (short)((int)num + 1);
-                    if (!CheckValidEmailAddress(words[i]))
-                    {
-                        textBox.ForeColor = colorInvalidText;
-                        return;
-                    }
-                }
-            }
-            if (max != (short)0 && num > max)
-            {
-                textBox.ForeColor = colorInvalidText;
-                return;
-            }
-            textBox.ForeColor = colorSavedText;
-        }
-
-        private void ValidateEmailInTextBox(TextBox textBox)
-        {
-            ValidateEmailInTextBox(textBox, 0);
-        }
-        /// <summary>
-        /// Shows the control's changed text as its tool tip, so a long value can be read whole.
-        /// </summary>
-        private void SetControlToolTip(ToolTip toolTip, Control control)
-        {
-            toolTip.SetToolTip(control, control.Text);
-        }
-        /// <summary>
         /// The language code the texts are chosen by, from the user interface culture: "en",
         /// "no", "de" (the Danish texts) or "fi"; any other culture gives "", the Swedish texts.
         /// </summary>
