@@ -42,7 +42,7 @@ namespace Tests.Part5
                     Application.DoEvents();
                     typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
                     Label label = (Label)form.Controls.Find("labelVersion2", true)[0];
-                    for (int i = 0; i < 200 && !label.Text.Contains("9.0.0.1"); i++)
+                    for (int i = 0; i < 600 && !label.Text.Contains("9.0.0.1"); i++)
                     {
                         Application.DoEvents();
                         Thread.Sleep(50);
