@@ -426,22 +426,23 @@ namespace Ekonomi
                 DeclareCommonParameters();
                 LoadSettings();
                 LoadCurrentConnection();
-                GetDatabaseFromServer(currentConnectionName);
+                LoadCurrentUser();
+                if (GetDatabaseFromServer(currentConnectionName) != true || LoadUserSettings(currentUserName, currentUserPassword) != true)
+                {
+                    databaseConnection2 = null;
+                }
             }
             valueChanged = false;
-            buttonOK.Enabled = false;
-            if (databaseConnection2 == null)
-            {
-                return;
-            }
-            if (currentPostType == PostType.Service)
+            if (databaseConnection2 != null && currentPostType == PostType.Service)
             {
                 LoadService();
             }
-            else if (currentPostType == PostType.Fee || currentPostType == PostType.BillRemindFee)
+            else if (databaseConnection2 != null && (currentPostType == PostType.Fee || currentPostType == PostType.BillRemindFee))
             {
                 LoadFee();
             }
+            // Filling the boxes counts as no edit: OK waits for the user's first change.
+            buttonOK.Enabled = false;
         }
 
         private void ChangeBillPost_FormClosing(object sender, FormClosingEventArgs e)
@@ -1490,6 +1491,184 @@ namespace Ekonomi
             }
             return digits.ToString();
         }
+
+        /// <summary>
+        /// Reads the stored user name and password from UI.tmp. A missing file returns false at
+        /// once. Any other error is retried up to five times, 500 ms apart, and only the final
+        /// failure is logged.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        private bool LoadCurrentUser()
+        {
+            FileStream fileStream = null;
+            ProcessStart();
+            int num = 0;
+            while (num < 5)
+            {
+                try
+                {
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    BinaryReader binaryReader = new BinaryReader(fileStream);
+                    // The name must be read before the password, because the two strings are
+                    // stored one after the other in that order.
+                    this.currentUserName = this.DeCryptString(binaryReader.ReadString());
+                    this.currentUserPassword = this.DeCryptString(binaryReader.ReadString());
+                    fileStream.Close();
+                    return true;
+                }
+                catch (FileNotFoundException)
+                {
+                    return false;
+                }
+                catch (Exception ex)
+                {
+                    // fileStream is still null if the constructor itself threw. The empty catch
+                    // absorbs the NullReferenceException from Close in that case.
+                    try
+                    {
+                        fileStream.Close();
+                    }
+                    catch
+                    {
+                    }
+                    System.Threading.Thread.Sleep(500);
+                }
+                finally
+                {
+                    ProcessStop();
+                }
+                num++;
+            }
+            DateTime now = DateTime.Now;
+            SaveErrorLogEntry(now, "The user could not be loaded", "");
+            return false;
+        }
+
+        /// <summary>
+        /// Logs the user in: loggedInUser gets the rights stored for that name and password in the
+        /// server's users file (in the order UserSettings writes them), and an administrator gets
+        /// full rights. False when no user has that name and password.
+        /// </summary>
+        private bool LoadUserSettings(string userName, string password)
+        {
+            foreach (string[] values in ReadUsersFile(true))
+            {
+                if (!string.Equals(values[0], EnCryptString(userName), StringComparison.OrdinalIgnoreCase) || values[2] != EnCryptString(password))
+                {
+                    continue;
+                }
+                int i = 0;
+                Func<string> next = () => DeCryptString(values[i++]);
+                Func<UserAccess> access = () => ConvertToUserAccess(Convert.ToInt16(next()));
+                Users2 user = new Users2();
+                user.UserName = next(); user.FullName = next(); user.Password = next();
+                user.PasswordCriteria = Convert.ToInt16(next()); user.Admin = DeCryptBool(values[i++]);
+                user.CustomerRead = access(); user.CustomerSaveNew = access(); user.CustomerSaveChanges = access(); user.CustomerDelete = access();
+                user.CustomerMaxSearchResults = Convert.ToInt32(next());
+                user.TemplateRead = access(); user.TemplateSaveNew = access(); user.TemplateSaveChanges = access(); user.TemplateDelete = access();
+                user.OrderRead = access(); user.OrderSaveNew = access(); user.OrderSaveChanges = access(); user.OrderDelete = access();
+                user.OrderMaxSearchResults = Convert.ToInt32(next());
+                user.BillRead = access(); user.BillSaveNew = access(); user.BillSaveChanges = access(); user.BillDelete = access();
+                user.BillMaxSearchResults = Convert.ToInt32(next());
+                user.PaymentRead = access(); user.PaymentSaveNew = access(); user.PaymentSaveChanges = access(); user.PaymentDelete = access();
+                user.PaymentMaxSearchResults = Convert.ToInt32(next());
+                user.VerificationRead = access(); user.VerificationSaveNew = access(); user.VerificationSaveChanges = access(); user.VerificationDelete = access();
+                user.CompanyRead = access(); user.CompanySaveNew = access(); user.CompanySaveChanges = access(); user.CompanyDelete = access();
+                user.TicketRead = access(); user.TicketSaveNew = access(); user.TicketSaveChanges = access(); user.TicketDelete = access();
+                user.Print = DeCryptBool(values[i++]); user.Settings = DeCryptBool(values[i++]); user.Backup = DeCryptBool(values[i++]);
+                loggedInUser = user;
+                EnsureFullRightsForAdmin();
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Only 0, 1 and 2 are mapped. Any other value shows an error box and maps to None.
+        /// </summary>
+        UserAccess ConvertToUserAccess(short i)
+        {
+            if (i == 0)
+                return UserAccess.None;
+            else if (i == 1)
+                return UserAccess.Limited;
+            else if (i == 2)
+                return UserAccess.Full;
+
+            else
+            {
+                MessageBox.Show("The value of UserAccess could not be found.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return UserAccess.None;
+            }
+        }
+
+
+		/// <summary>
+		/// Only the Admin flag is checked. For an admin every area is raised to Full, and the
+		/// search result caps are set to 32766. Non-admin rights are left as loaded.
+		/// </summary>
+		private void EnsureFullRightsForAdmin()
+		{
+			bool value = true;
+			ChangeBillPost.Users2 users = this.loggedInUser;
+			if (users.Admin == value)
+			{
+				users.CustomerRead = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.CustomerSaveNew = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.CustomerSaveChanges = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.CustomerDelete = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.CustomerMaxSearchResults = 32766;
+				this.loggedInUser.TemplateRead = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.TemplateSaveNew = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.TemplateSaveChanges = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.TemplateDelete = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.OrderRead = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.OrderSaveNew = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.OrderSaveChanges = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.OrderDelete = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.OrderMaxSearchResults = 32766;
+				this.loggedInUser.BillRead = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.BillSaveNew = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.BillSaveChanges = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.BillDelete = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.BillMaxSearchResults = 32766;
+				this.loggedInUser.PaymentRead = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.PaymentSaveNew = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.PaymentSaveChanges = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.PaymentDelete = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.PaymentMaxSearchResults = 32766;
+				this.loggedInUser.VerificationRead = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.VerificationSaveNew = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.VerificationSaveChanges = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.VerificationDelete = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.CompanyRead = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.CompanySaveNew = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.CompanySaveChanges = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.CompanyDelete = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.TicketRead = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.TicketSaveNew = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.TicketSaveChanges = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.TicketDelete = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.DocumentRead = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.DocumentSaveNew = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.DocumentSaveChanges = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.DocumentDelete = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.DocumentMaxSearchResults = 32766;
+				this.loggedInUser.OfferRead = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.OfferSaveNew = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.OfferSaveChanges = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.OfferDelete = ChangeBillPost.UserAccess.Full;
+				this.loggedInUser.OfferMaxSearchResults = 32766;
+				// These feature flags are plain booleans, so admins get them switched on outright.
+				this.loggedInUser.Print = true;
+				this.loggedInUser.Settings = true;
+				this.loggedInUser.Backup = true;
+				this.loggedInUser.PrintTemplate = true;
+				this.loggedInUser.MassUpdate = true;
+				this.loggedInUser.Export = true;
+				this.loggedInUser.Email = true;
+			}
+		}
 
     }
 }
