@@ -10,9 +10,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Security;
 using System.Security.Principal;
-using EEWS_DatabaseAccess;
-using EEWS_GlobalFunctions;
-using EEWS_Objects;
 
 namespace Ekonomi
 {

@@ -12,8 +12,6 @@ using System.DirectoryServices;
 using System.IO;
 using System.IO.Pipes;
 using System.Globalization;
-using Engine;
-using SeobAndBarcode;
 using ZXing;
 using Microsoft.Win32;
 using System.IO.Compression;
