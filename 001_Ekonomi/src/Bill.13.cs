@@ -1,5 +1,4 @@
 using BarcodeLib;
-using EEcf;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -19,56 +18,6 @@ namespace Ekonomi
 {
     public partial class Bill : Form
     {
-        public Wait WaitForm;
-        public BillException BillExceptionForm;
-        public Months MonthsForm;
-        public ListView listViewBill;
-        private ColumnHeader columnHeader3;
-        private ColumnHeader columnHeader4;
-        private DateTimePicker dateTimePickerRemindDueDate;
-        private Button buttonMonths;
-        private CheckBox checkBoxMonths;
-        private CheckBox checkBoxBillException;
-        private CheckBox checkBoxIgnoreDaysBeforeBill;
-        public CustomerSearch CustomerSearchForm;
-        private bool formOpen;
-        private bool customerLoaded;
-        private int countBillsCreated;
-        private int countBillsModified;
-        private bool exceptionsLoaded;
-        private Bill.Action currentAction;
-        public bool invoicesCreatedOrChanged;
-        public DateTimePicker dateTimePickerBillDate;
-        private CheckBox checkBoxRemindFee;
-        private ComboBox comboBoxRemindDueDays;
-        private DateTimePicker dateTimePickerRemind;
-        private ComboBox comboBoxFeeDueDays;
-        private DateTimePicker dateTimePickerFee;
-        public DateTimePicker dateTimePickerBillRemindDate;
-        private DateTimePicker dateTimePickerBillDueDate;
-        private CheckBox checkBoxBillDueDate;
-        private CheckBox checkBoxBillDueDays;
-        private DateTimePicker dateTimePickerCancelDateFinal;
-        private DateTimePicker dateTimePickerBillDueDateFinal;
-        private CheckBox checkBoxBillDueDateFinal;
-        private CheckBox checkBoxBillDueDaysFinal;
-        public DateTimePicker dateTimePickerBillDateFinal;
-        private string formDirectory;
-        private short maxLoadAttempts;
-        private short timeBetweenSaveLoad;
-        private string currentConnectionName;
-        private string currentUserName;
-        private string currentUserPassword;
-        private Bill.Users2 loggedInUser;
-        public Bill.Currencies[] currency;
-        private Bill.DatabaseConnections databaseConnection2;
-        private long minimumOrderNumber;
-        private bool separateOrderNumber;
-        private int increamentOrderNumber;
-        private long minimumFeeNumber;
-        private int increamentFeeNumber;
-        private long minimumBillNumber;
-        private int increamentBillNumber;
         /// <summary>
         /// Restores the window layout and options from Bill.frm. The values are read as strings in
         /// a fixed order, so this order must match the order the file was saved in. Returns true

@@ -10,25 +10,6 @@ namespace Ekonomi
 {
     public partial class Bill : Form
     {
-        public BillException BillExceptionForm;
-        public Months MonthsForm;
-        public ListView listViewBill;
-        public ComboBox comboBoxCustomerBill;
-        private DateTimePicker dateTimePickerRemindDueDate;
-        private Button buttonMonths;
-        private CheckBox checkBoxMonths;
-        public CustomerSearch CustomerSearchForm;
-        private Bill.Action currentAction;
-        public bool reloadCustomers;
-        private ComboBox comboBoxFeeDueDays;
-        public DateTimePicker dateTimePickerBillRemindDate;
-        private CheckBox checkBoxIgnoreBillMonths;
-        private DateTimePicker dateTimePickerCancelDateFinal;
-        public string selectedLanguage;
-        private Bill.Users2 loggedInUser;
-        private Bill.DatabaseConnections databaseConnection2;
-        private int increamentOrderNumber;
-        private long minimumFeeNumber;
 
         /// <summary>
         /// Fills the customer combo box with the numbers of customers that are active and not

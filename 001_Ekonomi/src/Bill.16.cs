@@ -197,13 +197,13 @@ namespace Ekonomi
             if (disposing)
             {
                 // The nested try/finally blocks make each later step run even when an earlier one
-                // throws: base.Dispose still runs if ReleaseResources fails, and timerWait is
+                // throws: base.Dispose still runs if DisposeComponents fails, and timerWait is
                 // still disposed if base.Dispose fails. If more than one step throws, the
                 // exception from the later step replaces the earlier one, and only that one
                 // reaches the caller.
                 try
                 {
-                    ReleaseResources();
+                    DisposeComponents();
                 }
                 finally
                 {

@@ -1,4 +1,3 @@
-using EE;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;

@@ -59,7 +59,7 @@ namespace Ekonomi
                             // Agreement lines are priced by CalculateAgreementPrice from the
                             // price, the quantity, the discount and the billing interval. Length
                             // is read but not passed in.
-                            double postAmount = Bill.CalculateAgreementPrice(Convert.ToDouble(agreementReader["Price"].ToString()), Convert.ToDouble(agreementReader["Amount"].ToString()), Convert.ToDouble(agreementReader["Discount"].ToString()), Convert.ToDouble(agreementReader["BillIntervall"].ToString()), Convert.ToDouble(agreementReader["BillIntervallDays"].ToString()));
+                            double postAmount = CalculateAgreementPrice(Convert.ToDouble(agreementReader["Price"].ToString()), Convert.ToDouble(agreementReader["Amount"].ToString()), Convert.ToDouble(agreementReader["Discount"].ToString()), Convert.ToDouble(agreementReader["BillIntervall"].ToString()), Convert.ToDouble(agreementReader["BillIntervallDays"].ToString()));
                             totalExVat = totalExVat + postAmount;
                             // The VAT percentage is turned into a multiplier. With a line of 180
                             // at 25%, this adds (25 + 100) / 100 × 180 = 225.
@@ -238,7 +238,7 @@ namespace Ekonomi
                     {
                         while (creditAgreementReader.Read())
                         {
-                            double creditedAmount = Bill.CalculateAgreementPrice(Convert.ToDouble(creditAgreementReader["Price"].ToString()), Convert.ToDouble(creditAgreementReader["Amount"].ToString()), Convert.ToDouble(creditAgreementReader["Discount"].ToString()), Convert.ToDouble(creditAgreementReader["BillIntervall"].ToString()), Convert.ToDouble(creditAgreementReader["BillIntervallDays"].ToString()));
+                            double creditedAmount = CalculateAgreementPrice(Convert.ToDouble(creditAgreementReader["Price"].ToString()), Convert.ToDouble(creditAgreementReader["Amount"].ToString()), Convert.ToDouble(creditAgreementReader["Discount"].ToString()), Convert.ToDouble(creditAgreementReader["BillIntervall"].ToString()), Convert.ToDouble(creditAgreementReader["BillIntervallDays"].ToString()));
                             creditedExVat = creditedExVat + creditedAmount;
                             creditedVat = Convert.ToDouble(creditAgreementReader["VatPercent"].ToString()) * creditedAmount / 100 + creditedVat;
                             postCount = postCount - 1;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Net;
-using EEDM;
 
 namespace Ekonomi
 {
