@@ -176,6 +176,7 @@ namespace Ekonomi
         private void ValueChanged()
         {
             buttonOK.Enabled = true;
+            valueChanged = true;
             DateTime startTime = dateTimePickerBillStart.Value;
             dateTimePickerBillEnd.MinDate = startTime;
         }

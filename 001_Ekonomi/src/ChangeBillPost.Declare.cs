@@ -432,7 +432,6 @@ namespace Ekonomi
                     databaseConnection2 = null;
                 }
             }
-            valueChanged = false;
             if (databaseConnection2 != null && currentPostType == PostType.Service)
             {
                 LoadService();
@@ -441,8 +440,10 @@ namespace Ekonomi
             {
                 LoadFee();
             }
-            // Filling the boxes counts as no edit: OK waits for the user's first change.
+            // Filling the boxes counts as no edit: OK waits for the user's first change, and
+            // valueChanged tells Form1 afterwards whether to reload the bill's lines.
             buttonOK.Enabled = false;
+            valueChanged = false;
         }
 
         private void ChangeBillPost_FormClosing(object sender, FormClosingEventArgs e)

@@ -49,11 +49,13 @@ namespace Tests.Part9
                 Assert.Equal("Support", form.Controls.Find("textBoxDescription", true)[0].Text);
                 Assert.StartsWith("100", price.Text);
                 Assert.False(form.buttonOK.Enabled);
+                Assert.False(form.valueChanged);
                 price.Text = "150";
                 Assert.True(form.buttonOK.Enabled);
                 form.buttonOK.PerformClick();
                 Assert.Equal(150.0, Convert.ToDouble(Scalar(file, "SELECT Price FROM ServicePost WHERE Number = 7")));
                 Assert.False(form.Visible);
+                Assert.True(form.valueChanged);
             }
         }
 
