@@ -1134,8 +1134,7 @@ namespace Ekonomi
         public bool customerSuggestCity;
         public bool customerSuggestCountry;
         /// <summary>
-        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
-        /// the text itself. DeCryptString reverses it.
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
         /// </summary>
         private string EnCryptString(string word)
         {

@@ -683,8 +683,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// A text as it is stored in a settings file; as UserSettings' XEnCryptString, the text
-        /// is kept as it is.
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
         /// </summary>
         private string EnCryptString(string text)
         {
@@ -692,7 +691,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The text that EnCryptString stored; as UserSettings' XDeCryptString, it is read as it is.
+        /// Reverses EnCryptString.
         /// </summary>
         private string DeCryptString(string text)
         {

@@ -661,15 +661,14 @@ namespace Ekonomi
             return date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
         }
         /// <summary>
-        /// The text that EnCryptString stored; as UserSettings' XDeCryptString, it is read as it is.
+        /// Reverses EnCryptString.
         /// </summary>
         private string DeCryptString(string text)
         {
             return text;
         }
         /// <summary>
-        /// A text as it is stored in a settings file; as UserSettings' XEnCryptString, the text
-        /// is kept as it is.
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
         /// </summary>
         private string EnCryptString(string text)
         {
@@ -683,11 +682,11 @@ namespace Ekonomi
         private System.ComponentModel.IContainer components;
 
         /// <summary>
-        /// The flag that EnCryptBool stored; false when it can't be read.
+        /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
         /// </summary>
         private bool DeCryptBool(string text)
         {
-            return DeCryptString(text) == true.ToString();
+            return string.Equals(DeCryptString(text), "True", StringComparison.OrdinalIgnoreCase);
         }
         /// <summary>
         /// Spreads the TCP time-out over the attempts: each new attempt waits this much longer.

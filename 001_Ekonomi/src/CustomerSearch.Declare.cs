@@ -1237,8 +1237,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
-        /// the text itself. DeCryptString reverses it.
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
         /// </summary>
         private string EnCryptString(string word)
         {
@@ -1254,7 +1253,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// A yes/no setting written as EnCryptString writes text.
+        /// A boolean in the stored form of EnCryptString ("True" or "False").
         /// </summary>
         private string EnCryptBool(bool value)
         {
@@ -1262,11 +1261,11 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Reads back a yes/no setting that EnCryptBool wrote.
+        /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
         /// </summary>
         private bool DeCryptBool(string text)
         {
-            return Convert.ToBoolean(DeCryptString(text));
+            return string.Equals(DeCryptString(text), "True", StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>

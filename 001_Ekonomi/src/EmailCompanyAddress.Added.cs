@@ -401,15 +401,14 @@ namespace Ekonomi
             }
         }
         /// <summary>
-        /// The text that EnCryptString stored; as UserSettings' XDeCryptString, it is read as it is.
+        /// Reverses EnCryptString.
         /// </summary>
         private string DeCryptString(string text)
         {
             return text;
         }
         /// <summary>
-        /// A text as it is stored in a settings file; as UserSettings' XEnCryptString, the text
-        /// is kept as it is.
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
         /// </summary>
         private string EnCryptString(string text)
         {
@@ -450,11 +449,11 @@ namespace Ekonomi
             serverTimeOutTcpIncrement = serverAttemptsTcp > 0 ? serverTimeOutTcp / serverAttemptsTcp : serverTimeOutTcp;
         }
         /// <summary>
-        /// The flag that EnCryptBool stored; false when it can't be read.
+        /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
         /// </summary>
         private bool DeCryptBool(string text)
         {
-            return DeCryptString(text) == true.ToString();
+            return string.Equals(DeCryptString(text), "True", StringComparison.OrdinalIgnoreCase);
         }
         /// <summary>
         /// The server program is started with its "hide" argument and keeps no window of its own
@@ -471,7 +470,7 @@ namespace Ekonomi
             return date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
         }
         /// <summary>
-        /// A flag as it is stored in a settings file, through EnCryptString.
+        /// A boolean in the stored form of EnCryptString ("True" or "False").
         /// </summary>
         private string EnCryptBool(bool value)
         {

@@ -111,8 +111,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
-        /// the text itself. DeCryptString reverses it.
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
         /// </summary>
         private string EnCryptString(string word)
         {

@@ -677,159 +677,34 @@ namespace Ekonomi
 
         #region Encrypted values in files
 
-        // The encoding of the program's own files (users, connections, server and licence
-        // files), the same as EkonomiReg writes them.
+        // The stored form of values in the program's own files, as UserSettings' XEnCryptString.
 
+        /// <summary>
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
+        /// </summary>
         private string EnCryptString(string word) {
-            return EnCryptString(word, 4, 0, 2);
+            return word;
         }
 
-        private string EnCryptString(string word, short initialDiluteLength, short randomKey, short betweenDiluteLength) {
-            string cryptWord;
-            int diluteNumber;
-            short multiTo;
-            int x;
-            int wordLength = word.Length;
-            multiTo = 99;
-            cryptWord = "";
-            int numberOfDilutes = initialDiluteLength;
-            if (0 < numberOfDilutes) {
-                uint x5;
-                x5 = (uint)numberOfDilutes;
-
-                do {
-                    char r1 = (char)randNum.Next(34, 534);
-                    cryptWord = cryptWord + r1.ToString();
-                    x5 = x5 - 1;
-                }
-                while (x5 > 0);
-            }
-
-            diluteNumber = randNum.Next(250, 350);
-            char charValue = (char)diluteNumber;
-            cryptWord = cryptWord + charValue.ToString();
-            int x1 = randomKey + diluteNumber - 249;
-
-            if (x1 > 101) {
-                x1 = x1 - 100;
-            }
-
-            x = 0;
-            if (x < wordLength) {
-                int y = betweenDiluteLength;
-
-                do {
-                    char charValue2 = (char)(multiTo + (x1 + word[x]));
-                    cryptWord = cryptWord + charValue2.ToString();
-
-                    if (y > 0) {
-                        uint x4;
-                        x4 = (uint)y;
-                        do {
-                            char charValue3 = (char)randNum.Next(34, 534);
-                            cryptWord = cryptWord + charValue3.ToString();
-                            x4 = x4 - 1;
-                        }
-                        while (x4 > 0);
-                    }
-                    multiTo = (short)(multiTo + 2);
-                    if (multiTo > 150) {
-                        multiTo = 99;
-                    }
-                    x = x + 1;
-                }
-                while (x < wordLength);
-
-            }
-
-            return @cryptWord;
-
-        }
-
+        /// <summary>
+        /// Reverses EnCryptString.
+        /// </summary>
         private string DeCryptString(string word) {
-            return DeCryptString(word, 4, 0, 2);
+            return word;
         }
 
-        private string DeCryptString(string word, short initialDiluteLength, short randomKey, short betweenDiluteLength) {
-            string cryptWord;
-            short multiTo = 99;
-            int diluteNumber, dilutedLength;
-            if (word.Length > initialDiluteLength) {
-                cryptWord = "";
-                int words, x9;
-
-                word = word.Substring(initialDiluteLength);
-                char s1 = word[0];
-                word = word.Substring(1);
-
-                diluteNumber = randomKey + s1 - 249;
-                if (diluteNumber > 101) {
-                    diluteNumber = diluteNumber - 100;
-                }
-
-                dilutedLength = betweenDiluteLength + 1;
-
-                words = (word.Length / dilutedLength);
-                if (words > 0) {
-                    x9 = words;
-
-                    do {
-                        char s9 = (char)(word[0] - multiTo - diluteNumber);
-                        cryptWord = cryptWord + s9.ToString();
-                        word = word.Substring(dilutedLength);
-                        multiTo = (short)(multiTo + 2);
-                        if (multiTo > 150) {
-                            multiTo = 99;
-                        }
-                        x9 = x9 - 1;
-                    }
-                    while (x9 > 0);
-                }
-
-                return cryptWord;
-
-            }
-
-            return "?";
-
-        }
-
-        //_____
-
+        /// <summary>
+        /// A boolean in the stored form of EnCryptString ("True" or "False").
+        /// </summary>
         private string EnCryptBool(bool boolvalue) {
-            string w;
-            uint x;
-            int r;
-            bool trueValue = true;
-            int value = boolvalue == trueValue ? 1 : 0;
-            w = "";
-            x = 2;
-
-            do {
-                char s1 = (char)randNum.Next(34, 534);
-                w = w + s1.ToString();
-                x = x - 1;
-            }
-            while (x > 0);
-
-            r = randNum.Next(180, 430);
-            char s9 = (char)(r);
-            w = w + s9.ToString();
-
-            char s8 = (char)(value + r + 90);
-            w = w + s8.ToString();
-
-            char s3 = (char)randNum.Next(34, 534);
-            w = w + s3.ToString();
-
-            return w;
+            return EnCryptString(boolvalue.ToString());
         }
 
+        /// <summary>
+        /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
+        /// </summary>
         private bool DeCryptBool(string encryptedText) {
-            encryptedText = encryptedText.Substring(2);
-            int r = encryptedText[0];
-            encryptedText = encryptedText.Substring(1);
-            return encryptedText[0] - r - 90 == 1;
+            return string.Equals(DeCryptString(encryptedText), "True", StringComparison.OrdinalIgnoreCase);
         }
 
         #endregion Encrypted values in files

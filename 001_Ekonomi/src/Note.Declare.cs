@@ -1226,8 +1226,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
-        /// the text itself. DeCryptString reverses it.
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
         /// </summary>
         private string EnCryptString(string word)
         {
@@ -1243,7 +1242,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// A yes/no setting written as EnCryptString writes text.
+        /// A boolean in the stored form of EnCryptString ("True" or "False").
         /// </summary>
         private string EnCryptBool(bool value)
         {
@@ -1251,11 +1250,11 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Reads back a yes/no setting that EnCryptBool wrote.
+        /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
         /// </summary>
         private bool DeCryptBool(string text)
         {
-            return Convert.ToBoolean(DeCryptString(text));
+            return string.Equals(DeCryptString(text), "True", StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>

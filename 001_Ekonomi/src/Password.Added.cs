@@ -1287,7 +1287,7 @@ namespace Ekonomi
         private short serverAttemptsTcp;
 
         /// <summary>
-        /// The text that EnCryptString stored; as UserSettings' XDeCryptString, it is read as it is.
+        /// Reverses EnCryptString.
         /// </summary>
         private string DeCryptString(string text)
         {
@@ -1302,19 +1302,18 @@ namespace Ekonomi
             return useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
         }
         /// <summary>
-        /// A text as it is stored in a settings file; as UserSettings' XEnCryptString, the text
-        /// is kept as it is.
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
         /// </summary>
         private string EnCryptString(string text)
         {
             return text;
         }
         /// <summary>
-        /// The flag that EnCryptBool stored; false when it can't be read.
+        /// Reverses EnCryptBool; anything but "True" (any case) reads as false.
         /// </summary>
         private bool DeCryptBool(string text)
         {
-            return DeCryptString(text) == true.ToString();
+            return string.Equals(DeCryptString(text), "True", StringComparison.OrdinalIgnoreCase);
         }
         /// <summary>
         /// Maps stored values 0, 1 and 2 to None, Limited and Full. Any other value shows an error

@@ -419,8 +419,7 @@ namespace Ekonomi
             return date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
         }
         /// <summary>
-        /// The form a value is stored in in the settings files; as UserSettings' XEnCryptString,
-        /// the text itself. DeCryptString reverses it.
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
         /// </summary>
         private string EnCryptString(string word)
         {
