@@ -20,6 +20,32 @@ namespace Ekonomi
         {
             InitializeComponent();
             timerWait = new System.Windows.Forms.Timer();
+            AccountsImportForm = new AccountsImport();
+        }
+
+        /// <summary>
+        /// The import of accounts from a file, which the Import button opens.
+        /// </summary>
+        public AccountsImport AccountsImportForm;
+
+        /// <summary>
+        /// Opens a dialog in the middle of this window, or brings it to the front when it is open,
+        /// as Form1 does.
+        /// </summary>
+        private void MakeDialogFormVisible(Form form)
+        {
+            if (form.Visible == false)
+            {
+                form.StartPosition = FormStartPosition.Manual;
+                form.Location = new Point(this.Left + (this.Width - form.Width) / 2, this.Top + (this.Height - form.Height) / 2);
+            }
+            if (form.WindowState == FormWindowState.Minimized)
+            {
+                form.WindowState = FormWindowState.Normal;
+            }
+            form.Show();
+            form.BringToFront();
+            form.Focus();
         }
 
         /// <summary>
