@@ -81,6 +81,7 @@ namespace Ekonomi
         public double autoScaleRatioY;
         public double autoScaleExtraX;
         public double autoScaleExtraY;
+        public short showToolTipListView;
         private string selectedLanguage;
         private string strStandard_Message;
         private short maxSaveAttempts;

@@ -509,6 +509,31 @@ namespace Ekonomi
             this.buttonMonth.Text = text;
         }
 
+        /// <summary>
+        /// Brings each range's fields in line with its check box once Form1 has set which check
+        /// boxes are in use: a field is editable only while its check box is enabled and checked.
+        /// </summary>
+        public void ValidateForm()
+        {
+            this.dateTimePickerFirstStartFrom.Enabled = this.dateTimePickerFirstStartTo.Enabled = this.checkBoxFirstStartDate.Enabled && this.checkBoxFirstStartDate.Checked;
+            this.dateTimePickerStartFrom.Enabled = this.dateTimePickerStartTo.Enabled = this.checkBoxStartDate.Enabled && this.checkBoxStartDate.Checked;
+            this.dateTimePickerEndFrom.Enabled = this.dateTimePickerEndTo.Enabled = this.checkBoxEndDate.Enabled && this.checkBoxEndDate.Checked;
+            this.textBoxLengthFrom.Enabled = this.textBoxLengthTo.Enabled = this.checkBoxLength.Enabled && this.checkBoxLength.Checked;
+            this.textBoxBillIntervallFrom.Enabled = this.textBoxBillIntervallTo.Enabled = this.checkBoxBillIntervall.Enabled && this.checkBoxBillIntervall.Checked;
+            this.comboBoxSearchFrequency.Enabled = this.checkBoxAutoSearch.Enabled && this.checkBoxAutoSearch.Checked;
+            this.comboBoxInactive.Enabled = this.checkBoxInactive.Enabled && this.checkBoxInactive.Checked;
+            this.dateTimePickerCreatedFrom.Enabled = this.dateTimePickerCreatedTo.Enabled = this.checkBoxCreated.Enabled && this.checkBoxCreated.Checked;
+            this.dateTimePickerModifiedFrom.Enabled = this.dateTimePickerModifiedTo.Enabled = this.checkBoxModified.Enabled && this.checkBoxModified.Checked;
+            this.dateTimePickerBillStartFrom.Enabled = this.dateTimePickerBillStartTo.Enabled = this.checkBoxBillStart.Enabled && this.checkBoxBillStart.Checked;
+            this.textBoxPriceFrom.Enabled = this.textBoxPriceTo.Enabled = this.checkBoxPrice.Enabled && this.checkBoxPrice.Checked;
+            this.textBoxPriceMonthFrom.Enabled = this.textBoxPriceMonthTo.Enabled = this.checkBoxPriceMonth.Enabled && this.checkBoxPriceMonth.Checked;
+            this.textBoxDiscountFrom.Enabled = this.textBoxDiscountTo.Enabled = this.checkBoxDiscount.Enabled && this.checkBoxDiscount.Checked;
+            this.comboBoxCurrency.Enabled = this.checkBoxCurrency.Enabled && this.checkBoxCurrency.Checked;
+            this.dateTimePickerOrderFrom.Enabled = this.dateTimePickerOrderTo.Enabled = this.checkBoxOrderDate.Enabled && this.checkBoxOrderDate.Checked;
+            this.dateTimePickerCanceledFrom.Enabled = this.dateTimePickerCanceledTo.Enabled = this.checkBoxCanceledDate.Enabled && this.checkBoxCanceledDate.Checked;
+            this.ValidateMonthButton();
+        }
+
         private void checkBoxKeepBillingYes_CheckedChanged(object sender, EventArgs e)
         {
             bool flag = true;

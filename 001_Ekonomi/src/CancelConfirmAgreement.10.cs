@@ -209,6 +209,7 @@ namespace Ekonomi
         public double autoScaleRatioY;
         public double autoScaleExtraX;
         public double autoScaleExtraY;
+        public short showToolTipListView;
         private string formDirectory;
         private short maxLoadAttempts;
         private short timeBetweenSaveLoad;

@@ -1406,7 +1406,7 @@ namespace Ekonomi
         /// </summary>
         public bool valueChanged;
         public DateTime newAgreementStartDate;
-        public bool showToolTipListView;
+        public short showToolTipListView;
         public short licenseType;
 
         /// <summary>

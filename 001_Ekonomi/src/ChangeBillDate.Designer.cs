@@ -16,6 +16,9 @@ namespace Ekonomi
         public double autoScaleExtraY;
         public double autoScaleRatioX;
         public double autoScaleRatioY;
+        public bool boolLoadFinished;
+        public short licenseType;
+        public short showToolTipListView;
         private string backupDirectory;
         private string binDirectory;
         private bool boolLocalServer;

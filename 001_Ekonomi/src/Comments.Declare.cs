@@ -81,7 +81,7 @@ namespace Ekonomi
         private string currentConnectionName;
         private string currentUserName;
         private string currentUserPassword;
-        private bool resultOK;
+        public bool resultOK;
         private Color colorSavedText;
         private string formDirectory;
         private short maxLoadAttempts;

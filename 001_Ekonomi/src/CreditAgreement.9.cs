@@ -2285,7 +2285,7 @@ namespace Ekonomi
         private System.Windows.Forms.Button buttonOk;
         private System.Windows.Forms.Button buttonCancel;
         private System.ComponentModel.IContainer components = null;
-        public bool showToolTipListView;
+        public short showToolTipListView;
 
         /// <summary>
         /// Creates the form's controls; everything else waits for the first Load.

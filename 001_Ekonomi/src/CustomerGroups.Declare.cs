@@ -82,6 +82,7 @@ namespace Ekonomi
         public double autoScaleExtraX;
         public double autoScaleRatioY;
         public double autoScaleExtraY;
+        public short showToolTipListView;
         private Color colorChangedText;
         private string thisProgramName;
         private string thisProgramVersion;

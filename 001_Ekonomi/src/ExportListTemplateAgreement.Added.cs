@@ -745,5 +745,117 @@ namespace Ekonomi
             }//Control
             return false;
         }
+    
+        /// <summary>
+        /// The codes are matched exactly and with case, so any other code gets the Swedish texts of the
+        /// last branch, as ExportListTemplateFee has it.
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            if (selectedLanguage == "en")
+            {
+                this.checkBoxTemplateNumber.Text = "Product number";
+                this.checkBoxTemplateName.Text = "Product name";
+                this.checkBoxDescription.Text = "Description";
+                this.checkBoxRenew.Text = "Renew";
+                this.checkBoxUpdatePrice.Text = "Update price at renewal";
+                this.checkBoxCancelTime.Text = "Notice period";
+                this.checkBoxBillIntervall.Text = "Invoicing intervall";
+                this.checkBoxLength.Text = "Contract period";
+                this.checkBoxUnit.Text = "Unit";
+                this.checkBoxPrice1.Text = "Price (1)";
+                this.checkBoxPrice2.Text = "Price (2)";
+                this.checkBoxPrice3.Text = "Price (3)";
+                this.checkBoxPrice4.Text = "Price (4)";
+                this.checkBoxPrice5.Text = "Price (5)";
+                this.checkBoxVat.Text = "VAT (%)";
+                this.checkBoxCurrency.Text = "Currency";
+                this.groupBoxFile.Text = "File format";
+                this.labelTextType.Text = "Delineate";
+                this.label1.Text = "File type";
+                this.labelDataType.Text = "Type";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Cancel";
+                this.Text = "Export list";
+            }
+            else if (selectedLanguage == "no")
+            {
+                this.checkBoxTemplateNumber.Text = "Produktnummer";
+                this.checkBoxTemplateName.Text = "Produktnavn";
+                this.checkBoxDescription.Text = "Beskrivelse";
+                this.checkBoxRenew.Text = "Fornye";
+                this.checkBoxUpdatePrice.Text = "Oppdater pris ved fornyelse";
+                this.checkBoxCancelTime.Text = "Oppsigelsestid";
+                this.checkBoxBillIntervall.Text = "Faktureringsintervall";
+                this.checkBoxLength.Text = "Avtalsperiode";
+                this.checkBoxUnit.Text = "Enhet";
+                this.checkBoxPrice1.Text = "Pris (1)";
+                this.checkBoxPrice2.Text = "Pris (2)";
+                this.checkBoxPrice3.Text = "Pris (3)";
+                this.checkBoxPrice4.Text = "Pris (4)";
+                this.checkBoxPrice5.Text = "Pris (5)";
+                this.checkBoxVat.Text = "Moms (%)";
+                this.checkBoxCurrency.Text = "Valuta";
+                this.groupBoxFile.Text = "Filformat";
+                this.labelTextType.Text = "Avgrense";
+                this.label1.Text = "Filtype";
+                this.labelDataType.Text = "Type";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Avbryt";
+                this.Text = "Eksporter liste";
+            }
+            else if (selectedLanguage == "de")
+            {
+                this.checkBoxTemplateNumber.Text = "Produktnummer";
+                this.checkBoxTemplateName.Text = "Produktnavn";
+                this.checkBoxDescription.Text = "Beskrivelse";
+                this.checkBoxRenew.Text = "Forny";
+                this.checkBoxUpdatePrice.Text = "Opdater pris ved fornyelse";
+                this.checkBoxCancelTime.Text = "Opsigelsesvarsel";
+                this.checkBoxBillIntervall.Text = "Faktureringsinterval";
+                this.checkBoxLength.Text = "Aftalsperiode";
+                this.checkBoxUnit.Text = "Enhed";
+                this.checkBoxPrice1.Text = "Pris (1)";
+                this.checkBoxPrice2.Text = "Pris (2)";
+                this.checkBoxPrice3.Text = "Pris (3)";
+                this.checkBoxPrice4.Text = "Pris (4)";
+                this.checkBoxPrice5.Text = "Pris (5)";
+                this.checkBoxVat.Text = "Moms (%)";
+                this.checkBoxCurrency.Text = "Valuta";
+                this.groupBoxFile.Text = "Filformat";
+                this.labelTextType.Text = "Afgrænse";
+                this.label1.Text = "Filtype";
+                this.labelDataType.Text = "Type";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Afbryd";
+                this.Text = "Eksport liste";
+            }
+            else
+            {
+                this.checkBoxTemplateNumber.Text = "Produktnummer";
+                this.checkBoxTemplateName.Text = "Produktnamn";
+                this.checkBoxDescription.Text = "Beskrivning";
+                this.checkBoxRenew.Text = "Förnya automatiskt";
+                this.checkBoxUpdatePrice.Text = "Uppdatera pris vid förnyelse";
+                this.checkBoxCancelTime.Text = "Uppsägningstid";
+                this.checkBoxBillIntervall.Text = "Fakturerinsintervall";
+                this.checkBoxLength.Text = "Avtalstid";
+                this.checkBoxUnit.Text = "Enhet";
+                this.checkBoxPrice1.Text = "Pris (1)";
+                this.checkBoxPrice2.Text = "Pris (2)";
+                this.checkBoxPrice3.Text = "Pris (3)";
+                this.checkBoxPrice4.Text = "Pris (4)";
+                this.checkBoxPrice5.Text = "Pris (5)";
+                this.checkBoxVat.Text = "Moms (%)";
+                this.checkBoxCurrency.Text = "Valuta";
+                this.groupBoxFile.Text = "Filformat";
+                this.labelTextType.Text = "Avgränsa";
+                this.label1.Text = "Filtyp";
+                this.labelDataType.Text = "Typ";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Avbryt";
+                this.Text = "Exportera lista";
+            }
+        }
     }
 }

@@ -369,5 +369,129 @@ namespace Ekonomi
             }//Control
             return false;
         }
+    
+        /// <summary>
+        /// The codes are matched exactly and with case, so any other code gets the Swedish texts of the
+        /// last branch, as ExportListTemplateFee has it.
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            if (selectedLanguage == "en")
+            {
+                this.checkBoxTemplateNumber.Text = "Product number";
+                this.checkBoxTemplateName.Text = "Product name";
+                this.checkBoxDescription.Text = "Description";
+                this.checkBoxSupplier.Text = "Supplier";
+                this.checkBoxUnit.Text = "Unit";
+                this.checkBoxPrice1.Text = "Price (1)";
+                this.checkBoxPrice2.Text = "Price (2)";
+                this.checkBoxPrice3.Text = "Price (3)";
+                this.checkBoxPrice4.Text = "Price (4)";
+                this.checkBoxPrice5.Text = "Price (5)";
+                this.checkBoxVat.Text = "VAT (%)";
+                this.checkBoxCurrency.Text = "Currency";
+                this.checkBoxValue.Text = "Value";
+                this.checkBoxBalance.Text = "Balance";
+                this.checkBoxBuffer.Text = "Buffer stock";
+                this.checkBoxOrderPoint.Text = "Order point";
+                this.checkBoxStockLocation.Text = "Stock location";
+                this.checkBoxStockValue.Text = "Stock value";
+                this.checkBoxWarehouse.Text = "Warehouse";
+                this.groupBoxFile.Text = "File format";
+                this.labelTextType.Text = "Delineate";
+                this.label1.Text = "File type";
+                this.labelDataType.Text = "Type";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Cancel";
+                this.Text = "Export list";
+            }
+            else if (selectedLanguage == "no")
+            {
+                this.checkBoxTemplateNumber.Text = "Produktnummer";
+                this.checkBoxTemplateName.Text = "Produktnavn";
+                this.checkBoxDescription.Text = "Beskrivelse";
+                this.checkBoxSupplier.Text = "Leverandør";
+                this.checkBoxUnit.Text = "Enhet";
+                this.checkBoxPrice1.Text = "Pris (1)";
+                this.checkBoxPrice2.Text = "Pris (2)";
+                this.checkBoxPrice3.Text = "Pris (3)";
+                this.checkBoxPrice4.Text = "Pris (4)";
+                this.checkBoxPrice5.Text = "Pris (5)";
+                this.checkBoxVat.Text = "Moms (%)";
+                this.checkBoxCurrency.Text = "Valuta";
+                this.checkBoxValue.Text = "Verdi";
+                this.checkBoxBalance.Text = "Saldo";
+                this.checkBoxBuffer.Text = "Bufferlager";
+                this.checkBoxOrderPoint.Text = "Bestillingspunkt";
+                this.checkBoxStockLocation.Text = "Lagerplass";
+                this.checkBoxStockValue.Text = "Lagerverdi";
+                this.checkBoxWarehouse.Text = "Lagersted";
+                this.groupBoxFile.Text = "Filformat";
+                this.labelTextType.Text = "Avgrense";
+                this.label1.Text = "Filtype";
+                this.labelDataType.Text = "Type";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Avbryt";
+                this.Text = "Eksporter liste";
+            }
+            else if (selectedLanguage == "de")
+            {
+                this.checkBoxTemplateNumber.Text = "Produktnummer";
+                this.checkBoxTemplateName.Text = "Produktnavn";
+                this.checkBoxDescription.Text = "Beskrivelse";
+                this.checkBoxSupplier.Text = "Leverandør";
+                this.checkBoxUnit.Text = "Enhed";
+                this.checkBoxPrice1.Text = "Pris (1)";
+                this.checkBoxPrice2.Text = "Pris (2)";
+                this.checkBoxPrice3.Text = "Pris (3)";
+                this.checkBoxPrice4.Text = "Pris (4)";
+                this.checkBoxPrice5.Text = "Pris (5)";
+                this.checkBoxVat.Text = "Moms (%)";
+                this.checkBoxCurrency.Text = "Valuta";
+                this.checkBoxValue.Text = "Værdi";
+                this.checkBoxBalance.Text = "Saldo";
+                this.checkBoxBuffer.Text = "Bufferlager";
+                this.checkBoxOrderPoint.Text = "Bestillingspunkt";
+                this.checkBoxStockLocation.Text = "Lagerplads";
+                this.checkBoxStockValue.Text = "Lagerværdi";
+                this.checkBoxWarehouse.Text = "Lagersted";
+                this.groupBoxFile.Text = "Filformat";
+                this.labelTextType.Text = "Afgrænse";
+                this.label1.Text = "Filtype";
+                this.labelDataType.Text = "Type";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Afbryd";
+                this.Text = "Eksport liste";
+            }
+            else
+            {
+                this.checkBoxTemplateNumber.Text = "Produktnummer";
+                this.checkBoxTemplateName.Text = "Produktnamn";
+                this.checkBoxDescription.Text = "Beskrivning";
+                this.checkBoxSupplier.Text = "Leverantör";
+                this.checkBoxUnit.Text = "Enhet";
+                this.checkBoxPrice1.Text = "Pris (1)";
+                this.checkBoxPrice2.Text = "Pris (2)";
+                this.checkBoxPrice3.Text = "Pris (3)";
+                this.checkBoxPrice4.Text = "Pris (4)";
+                this.checkBoxPrice5.Text = "Pris (5)";
+                this.checkBoxVat.Text = "Moms (%)";
+                this.checkBoxCurrency.Text = "Valuta";
+                this.checkBoxValue.Text = "Värde";
+                this.checkBoxBalance.Text = "Saldo";
+                this.checkBoxBuffer.Text = "Buffertlager";
+                this.checkBoxOrderPoint.Text = "Beställningspunkt";
+                this.checkBoxStockLocation.Text = "Lagerplats";
+                this.checkBoxStockValue.Text = "Lagervärde";
+                this.checkBoxWarehouse.Text = "Lagerställe";
+                this.groupBoxFile.Text = "Filformat";
+                this.labelTextType.Text = "Avgränsa";
+                this.label1.Text = "Filtyp";
+                this.labelDataType.Text = "Typ";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Avbryt";
+                this.Text = "Exportera lista";
+            }
+        }
     }
 }

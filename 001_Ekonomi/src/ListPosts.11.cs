@@ -2129,6 +2129,6 @@ namespace Ekonomi
             this.ResumeLayout(false);
         }
 
-        public bool showToolTipListView;
+        public short showToolTipListView;
     }
 }

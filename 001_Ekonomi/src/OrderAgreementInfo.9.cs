@@ -2171,7 +2171,7 @@ namespace Ekonomi
         /// before it shows the form.
         /// </summary>
         public string orderAgreementID;
-        public bool showToolTipListView;
+        public short showToolTipListView;
         private short currentColumnPost;
         private bool currentSortAscendingPost;
 

@@ -18,6 +18,8 @@ namespace Ekonomi
         public bool boolLoadFinished = false;
         public double autoScaleExtraX;
         public double autoScaleExtraY;
+        public double autoScaleRatioX;
+        public double autoScaleRatioY;
         public short licenseType;
         public short showToolTipListView;
         private bool formOpen = false;

@@ -195,6 +195,10 @@ namespace Ekonomi
         private string localUserName;
         private MainDatabaseTables[] mainDatabaseTable;
         public string mainDirectory;
+        public double autoScaleRatioX;
+        public double autoScaleRatioY;
+        public double autoScaleExtraX;
+        public double autoScaleExtraY;
         private short maxBillRemind;
         public short maxConnectionAttempt;
         private short maxDropDown;

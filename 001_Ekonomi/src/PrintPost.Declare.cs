@@ -102,6 +102,8 @@ namespace Ekonomi
         }
         public double autoScaleRatioX;
         public double autoScaleRatioY;
+        public double autoScaleExtraX;
+        public double autoScaleExtraY;
         private string backupDirectory;
         private string binDirectory;
         private bool boolAdvancedSearchAuto;

@@ -54,5 +54,10 @@ namespace Ekonomi
             CloseForm();
         }
 
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+        }
+
     }
 }

@@ -171,6 +171,8 @@ namespace Ekonomi
         public UserAccess VerificationSaveNew;
         public double autoScaleRatioX;
         public double autoScaleRatioY;
+        public double autoScaleExtraX;
+        public double autoScaleExtraY;
         private string backupDirectory;
         private string binDirectory;
         private bool boolLocalServer;

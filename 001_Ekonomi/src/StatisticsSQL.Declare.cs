@@ -542,6 +542,17 @@ namespace Ekonomi
         public double autoScaleRatioY;
         public double autoScaleExtraX;
         public double autoScaleExtraY;
+        public bool boolLoadFinished;
+        public short licenseType;
+        public short showToolTipListView;
+
+        /// <summary>
+        /// The form has no texts of its own: the language code decides its messages.
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+        }
         private string selectedLanguage;
         private string strStandard_Message;
         private short maxSaveAttempts;

@@ -1326,7 +1326,7 @@ namespace Ekonomi
         /// when none was chosen.
         /// </summary>
         public string returnID = "-1";
-        public bool showToolTipListView;
+        public short showToolTipListView;
 
         /// <summary>
         /// Creates the form's controls; everything else waits for the form to be shown.

@@ -31,6 +31,8 @@ namespace Ekonomi
         public string mainDirectory;
         public double autoScaleRatioX;
         public double autoScaleRatioY;
+        public double autoScaleExtraX;
+        public double autoScaleExtraY;
         private string selectedLanguage;
         private string strStandard_Message;
         private short maxSaveAttempts;

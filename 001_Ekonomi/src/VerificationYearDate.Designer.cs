@@ -65,5 +65,54 @@ namespace Ekonomi
             this.Text = "VerificationYearDate";
             this.ResumeLayout(false);
         }
+
+        /// <summary>
+        /// Sets the dialog's texts for one language code, as VerificationYear does; any other code
+        /// gets the Swedish texts of the last branch.
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+            if (selectedLanguage == "en")
+            {
+                this.labelFrom.Text = "From";
+                this.labelTo.Text = "To";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Cancel";
+                this.Text = "Fiscal year";
+            }
+            else if (selectedLanguage == "no")
+            {
+                this.labelFrom.Text = "Fra";
+                this.labelTo.Text = "Til";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Avbryt";
+                this.Text = "Regnskapsår";
+            }
+            else if (selectedLanguage == "de")
+            {
+                this.labelFrom.Text = "Fra";
+                this.labelTo.Text = "Til";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Afbryd";
+                this.Text = "Regnskapsår";
+            }
+            else if (selectedLanguage == "fi")
+            {
+                this.labelFrom.Text = "Alkaen";
+                this.labelTo.Text = "Asti";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Peruuta";
+                this.Text = "Tilikausi";
+            }
+            else
+            {
+                this.labelFrom.Text = "Från";
+                this.labelTo.Text = "Till";
+                this.buttonOK.Text = "OK";
+                this.buttonCancel.Text = "Avbryt";
+                this.Text = "Bokföringsår";
+            }
+        }
     }
 }

@@ -1,0 +1,305 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+
+namespace Ekonomi
+{
+    public partial class Form1 : Form
+    {
+        // Members that Form1's pieces call and that stood nowhere, written from their callers.
+
+        #region Payment-file copy (New Version 16.8)
+
+        private delegate void readDataDelegate();
+        private delegate void readDataDelegateString(string value);
+
+        private string serverPaymentDownloadDirectory = "";
+        private string serverOcrDownloadDirectory = "";
+        private string currentOcrFile = "";
+
+        /// <summary>
+        /// The code pages the payment files are read with.
+        /// </summary>
+        private static class EncodingCodePage
+        {
+            public static readonly Encoding Latin1 = Encoding.GetEncoding(28591);
+        }
+
+        /// <summary>
+        /// Writes a line about the payment-file copy to the trace log, with its time.
+        /// </summary>
+        private void LogComment(string comment)
+        {
+            System.Diagnostics.Trace.WriteLine(DateTime.Now.ToString() + " " + comment);
+        }
+
+        /// <summary>
+        /// The last part of a path: the file's name without its folder.
+        /// </summary>
+        private string FindFileName(string path)
+        {
+            return path.Substring(path.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
+        }
+
+        /// <summary>
+        /// The name an entry has inside its directory; its callers use it on files.
+        /// </summary>
+        private string FindDirectoryName(string path)
+        {
+            return FindFileName(path);
+        }
+
+        /// <summary>
+        /// Reads the characters of a name written in Latin1 as the given encoding ("UTF8" or a
+        /// code page name). With fileNameOnly the folder part is dropped first.
+        /// </summary>
+        private string ConvertCharacter(string text, string encodingName, bool fileNameOnly)
+        {
+            if (fileNameOnly == true)
+            {
+                text = FindFileName(text);
+            }
+            Encoding encoding = encodingName == "UTF8" ? Encoding.UTF8 : Encoding.GetEncoding(encodingName);
+            return encoding.GetString(EncodingCodePage.Latin1.GetBytes(text));
+        }
+
+        private string[] ConvertStreamReaderToStringArray(StreamReader reader)
+        {
+            List<string> lines = new List<string>();
+            string line;
+            while ((line = reader.ReadLine()) != null)
+            {
+                lines.Add(line);
+            }
+            return lines.ToArray();
+        }
+
+        /// <summary>
+        /// Drops the pooled connections before a payment file is looked up, so a server that has
+        /// gone offline is connected to anew.
+        /// </summary>
+        private void ClearCurrentAll(string reason)
+        {
+            LogComment("Clearing all pooled connections: " + reason);
+            SqlConnection.ClearAllPools();
+        }
+
+        /// <summary>
+        /// The named SQL texts of the payment-file copy. Values go in as parameters.
+        /// </summary>
+        private string SQLcommand(string name)
+        {
+            switch (name)
+            {
+                case "PaymentSearchByFileName":
+                    return "SELECT PaymentID FROM Payment WHERE Active = 'True' AND Comment = @Value1";
+            }
+            return "";
+        }
+
+        /// <summary>
+        /// The text of a key in the selected language; an unknown key gives the key itself.
+        /// </summary>
+        private string GetLanguageText(string key, bool useSelectedLanguage)
+        {
+            string language = useSelectedLanguage == true ? selectedLanguage : "se";
+            if (key == "PaymentsFolderForImport")
+            {
+                if (language == "en") return "Payments folder for import";
+                else if (language == "no") return "Betalingsmappe for import";
+                else if (language == "de") return "Betalingsmappe til import";
+                else if (language == "fi") return "Maksukansio tuontia varten";
+                else return "Betalningsmapp för import";
+            }
+            return key;
+        }
+
+        /// <summary>
+        /// Reads the payment files in the download folder that are not imported yet, then shows
+        /// the imported files.
+        /// </summary>
+        private void AddFilesToListViewPayment()
+        {
+            foreach (string fileName in Directory.GetFiles(serverPaymentDownloadDirectory))
+            {
+                if (PaymentHasNotBeenImported(fileName) == true)
+                {
+                    LogComment(ReadOcrFile(fileName));
+                }
+            }
+            ImportListUpdate("");
+        }
+
+        /// <summary>
+        /// Checks the bills against the payments read.
+        /// </summary>
+        private void CheckBills()
+        {
+            VerifyPaymentsPaidBills();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Shows how many rows a list holds in the list's context menu.
+        /// </summary>
+        private void UpdateResultsInListView(ListView listView)
+        {
+            toolStripMenuItemNumberOfRows.Text = listView.Items.Count.ToString() + " rader";
+        }
+
+        /// <summary>
+        /// Sets the main window's language: the language code and the shared texts.
+        /// </summary>
+        public void SetSelectedLanguage(string selectedLanguage)
+        {
+            this.selectedLanguage = selectedLanguage;
+            SetCommonLanguageStrings();
+        }
+
+        /// <summary>
+        /// Limits the customer e-mail box to the length of the Customer.Email column.
+        /// COL_LENGTH gives bytes, two a character for nvarchar, and -1 for nvarchar(max).
+        /// </summary>
+        private void SetTextBoxCustomerEmailLength()
+        {
+            SqlConnection connection = ConnectToDatabase(databaseConnection2);
+            try
+            {
+                SqlCommand command = new SqlCommand("SELECT COL_LENGTH('Customer','Email') AS 'EmailLength'", connection);
+                connection.Open();
+                object length = command.ExecuteScalar();
+                if (length != null && length != DBNull.Value && Convert.ToInt32(length) > 0)
+                {
+                    textBoxCustomerEmail.MaxLength = Convert.ToInt32(length) / 2;
+                }
+            }
+            catch (SqlException exception)
+            {
+                SqlExceptionError(exception);
+            }
+            finally
+            {
+                connection.Close();
+            }
+        }
+
+        /// <summary>
+        /// Writes the list that the export dialog was opened for to a file the user picks: a
+        /// header of the column names, then one line a row, separated by semicolons.
+        /// </summary>
+        private void GetDataFromList()
+        {
+            ListView listView;
+            switch (currentListView)
+            {
+                case SelectedListView.Agreement: listView = listViewAgreementDocument; break;
+                case SelectedListView.Bill: listView = listViewBill; break;
+                case SelectedListView.BillRemind: listView = listViewBillRemind; break;
+                case SelectedListView.CancelConfirm: listView = listViewCancelConfirm; break;
+                case SelectedListView.CreditBill: listView = listViewCreditBill; break;
+                case SelectedListView.Customer: listView = listViewCustomerList; break;
+                case SelectedListView.Document: listView = listViewDocument; break;
+                case SelectedListView.MainTicket: listView = listViewMainTicket; break;
+                case SelectedListView.Ocr: listView = listViewImport; break;
+                case SelectedListView.Offer: listView = listViewOffer; break;
+                case SelectedListView.OrderAgreement: listView = listViewOrderAgreement; break;
+                case SelectedListView.OrderFee: listView = listViewOrderFee; break;
+                case SelectedListView.OrderService: listView = listViewOrderService; break;
+                case SelectedListView.Payment: listView = listViewPayment; break;
+                case SelectedListView.StockTemplate: listView = listViewStockTemplate; break;
+                case SelectedListView.StockTransaction: listView = listViewStockTransaction; break;
+                case SelectedListView.TemplateAgreement: listView = listViewTemplateAgreement; break;
+                case SelectedListView.TemplateFee: listView = listViewTemplateFee; break;
+                case SelectedListView.TemplateService: listView = listViewTemplateService; break;
+                default: return;
+            }
+            saveFileDialog.Filter = "Text|*.txt;*.csv|All|*.*";
+            if (saveFileDialog.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+            using (StreamWriter writer = new StreamWriter(saveFileDialog.FileName, false, Encoding.GetEncoding(encodingCodePage)))
+            {
+                List<string> cells = new List<string>();
+                foreach (ColumnHeader column in listView.Columns)
+                {
+                    cells.Add(column.Text);
+                }
+                writer.WriteLine(string.Join(";", cells.ToArray()));
+                foreach (ListViewItem item in listView.Items)
+                {
+                    cells.Clear();
+                    foreach (ListViewItem.ListViewSubItem subItem in item.SubItems)
+                    {
+                        cells.Add(subItem.Text);
+                    }
+                    writer.WriteLine(string.Join(";", cells.ToArray()));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Loads the bill chosen in the bill list.
+        /// </summary>
+        private void BillListForm_buttonOK_Click(object sender, EventArgs e)
+        {
+            BillListForm.CloseForm();
+            SelectBill(BillListForm.listView);
+        }
+
+        /// <summary>
+        /// Adds every customer in the customer list to the group chosen in the dialog, or makes
+        /// an inactive membership active again.
+        /// </summary>
+        private void CustomerGroupMassAddForm_buttonOK_Click(object sender, EventArgs e)
+        {
+            CustomerGroupMassAddForm.Visible = false;
+            string groupName = CustomerGroupMassAddForm.comboBox.Text;
+            if (groupName == "")
+            {
+                return;
+            }
+            SqlConnection connection = ConnectToDatabase(databaseConnection2);
+            try
+            {
+                connection.Open();
+                foreach (ListViewItem item in listViewCustomerList.Items)
+                {
+                    SqlCommand command = new SqlCommand("UPDATE CustomerGroupPost SET Active = 'True' WHERE CustomerGroupID = (SELECT CustomerGroupID FROM CustomerGroup WHERE Active = 'True' AND Name = @Name) " +
+                        "AND CustomerID = (SELECT CustomerID FROM Customer WHERE CustomerNumber = @CustomerNumber)", connection);
+                    command.Parameters.AddWithValue("@Name", groupName);
+                    command.Parameters.AddWithValue("@CustomerNumber", item.Text);
+                    if (command.ExecuteNonQuery() == 0)
+                    {
+                        command.CommandText = "INSERT INTO [CustomerGroupPost] ([Active],[CustomerGroupID],[CustomerID]) SELECT 'True', CustomerGroup.CustomerGroupID, Customer.CustomerID FROM CustomerGroup, Customer " +
+                            "WHERE CustomerGroup.Active = 'True' AND CustomerGroup.Name = @Name AND Customer.CustomerNumber = @CustomerNumber";
+                        command.ExecuteNonQuery();
+                    }
+                }
+            }
+            catch (SqlException exception)
+            {
+                SqlExceptionError(exception);
+            }
+            finally
+            {
+                connection.Close();
+            }
+            InsertLogEntry(SqlTransactionType.MultiUpdate, "CustomerGroupPost", "-1");
+        }
+
+        /// <summary>
+        /// While the group search dialog is open, its ticked groups replace the single group of the
+        /// customer search.
+        /// </summary>
+        private void CustomerGroupSearch_VisibleChanged(object sender, EventArgs e)
+        {
+            comboBoxCustomerSearchGroup.Enabled = !CustomerGroupSearchForm.Visible;
+        }
+    }
+}
