@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
 using BarcodeLib;
-using EE;
 
 namespace Ekonomi
 {

@@ -1,6 +1,3 @@
-using EEcf;
-using EEm;
-using EEp;
 using System;
 using System.Drawing;
 using System.Globalization;

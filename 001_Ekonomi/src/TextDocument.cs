@@ -1,9 +1,5 @@
 #nullable enable
 
-using EE.Properties;
-using EEcf;
-using EEm;
-using EEp.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
