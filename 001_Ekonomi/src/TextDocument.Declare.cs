@@ -1006,7 +1006,6 @@ namespace Ekonomi
             textBoxName.Text = "";
             textBoxText.Text = "";
             richTextBoxText.Text = "";
-            comboBoxCompany.Text = strStandard_All;
             radioButtonRtf.Checked = true;
             currentTextDocument = "";
             TextDocumentSaved();
