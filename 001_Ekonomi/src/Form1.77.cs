@@ -533,7 +533,7 @@ namespace Ekonomi
                 myDatabaseConnection_sqlConnection.Close();
             }
             #region load file
-            if(System.IO.Path.GetExtension(tmp_path)=="rtf")    // if file is rtf, load it as rich text
+            if(System.IO.Path.GetExtension(tmp_path)==".rtf")    // if file is rtf, load it as rich text
             {
                 try
                 {
@@ -718,7 +718,7 @@ namespace Ekonomi
                             // (1).txt".
                             tmp_fileName=GetNextFileName(tmp_fileName);	// check if file exists on disk and add next (#) if it does
 
-                            if(System.IO.Path.GetExtension(tmp_path)=="rtf")	// if modified file is rtf, save it as rich text
+                            if(System.IO.Path.GetExtension(tmp_path)==".rtf")	// if modified file is rtf, save it as rich text
                             {
                                 tempRichTextBox.Rtf=tmp_modifiedText;
                                 try
