@@ -435,5 +435,80 @@ namespace Ekonomi
         {
             return useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
         }
+        /// <summary>
+        /// The file formats the export writes: the number is the SIE type, 4 for the "SIE 4"
+        /// filter or a ".si" file, 5 otherwise (Export).
+        /// </summary>
+        private enum ExportType : short
+        {
+            SIE_4 = 4,
+            SIE_5 = 5
+        }
+
+        /// <summary>
+        /// An account's type as VerificationAccount.Type stores it: its position in the account
+        /// types that the Accounts form offers; None is no type.
+        /// </summary>
+        private enum AccountType : short
+        {
+            None,
+            Asset,
+            Liability,
+            Cost,
+            Income
+        }
+
+        /// <summary>
+        /// An amount as the SIE file writes it: ConvertToPrice's text, with a point as decimal
+        /// sign, as the file format requires whatever the culture.
+        /// </summary>
+        private string ConvertToPrice(string currency, string price, bool roundTotal)
+        {
+            string separator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            return ConvertToPrice(currency, price, roundTotal, false).Replace(separator, ".");
+        }
+
+        /// <summary>
+        /// Both numbering choices keep the start number: Export takes it for the entries it
+        /// numbers, so nothing changes here.
+        /// </summary>
+        private void radioButtonExport_CheckedChanged(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Renumbering starts at the number in textBoxNumber, so the box gets the focus.
+        /// </summary>
+        private void radioButtonNotKeepNumber_Click(object sender, EventArgs e)
+        {
+            textBoxNumber.Focus();
+        }
+
+        private void textBoxNumber_Enter(object sender, EventArgs e)
+        {
+            textBoxNumber.SelectAll();
+        }
+
+        /// <summary>
+        /// The number is checked when the box is left (textBoxNumber_Leave).
+        /// </summary>
+        private void textBoxNumber_Validating(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+        }
+
+        private void textBoxNumber_KeyDown(object sender, KeyEventArgs e)
+        {
+        }
+
+        private void VerificationExport_Deactivate(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Escape is the Close button's (CancelButton); no other key has a job here.
+        /// </summary>
+        private void VerificationExport_KeyDown(object sender, KeyEventArgs e)
+        {
+        }
 }
 }

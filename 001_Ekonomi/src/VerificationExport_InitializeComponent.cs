@@ -99,7 +99,7 @@ namespace Ekonomi {
 			this.checkBoxExported.TabIndex = 3;
 			this.checkBoxExported.Text = "Exported";
 			this.checkBoxExported.ThreeState = true;
-			this.checkBoxExported.Click += new System.EventHandler(this.checkBoxExported_Click);
+			this.checkBoxExported.CheckedChanged += new System.EventHandler(this.checkBoxNotExported_CheckedChanged_1);
 			// 
 			// groupBoxSearch
 			// 
@@ -132,7 +132,7 @@ namespace Ekonomi {
 			this.checkBoxNotExported.Size = new System.Drawing.Size(250, 20);
 			this.checkBoxNotExported.TabIndex = 12;
 			this.checkBoxNotExported.Text = "Not Exported";
-			this.checkBoxNotExported.Click += new System.EventHandler(this.checkBoxExported_Click);
+			this.checkBoxNotExported.CheckedChanged += new System.EventHandler(this.checkBoxNotExported_CheckedChanged);
 			// 
 			// labelDateFrom
 			// 
@@ -147,6 +147,7 @@ namespace Ekonomi {
 			// 
 			this.textBoxNumberTo.Location = new System.Drawing.Point(790, 25);
 			this.textBoxNumberTo.Name = "textBoxNumberTo";
+			this.textBoxNumberTo.Leave += new System.EventHandler(this.textBoxNumberTo_Leave);
 			this.textBoxNumberTo.Size = new System.Drawing.Size(130, 20);
 			this.textBoxNumberTo.TabIndex = 2;
 			// 
@@ -154,6 +155,7 @@ namespace Ekonomi {
 			// 
 			this.textBoxNumberFrom.Location = new System.Drawing.Point(510, 25);
 			this.textBoxNumberFrom.Name = "textBoxNumberFrom";
+			this.textBoxNumberFrom.Leave += new System.EventHandler(this.textBoxNumberFrom_Leave);
 			this.textBoxNumberFrom.Size = new System.Drawing.Size(130, 20);
 			this.textBoxNumberFrom.TabIndex = 1;
 			// 
@@ -193,7 +195,7 @@ namespace Ekonomi {
 			this.comboBoxCurrency.Name = "comboBoxCurrency";
 			this.comboBoxCurrency.Size = new System.Drawing.Size(80, 21);
 			this.comboBoxCurrency.TabIndex = 11;
-			this.comboBoxCurrency.SelectedValueChanged += new System.EventHandler(this.comboBoxCurrency_SelectedValueChanged);
+			this.comboBoxCurrency.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCurrency_SelectionChangeCommitted);
 			// 
 			// comboBoxCompany
 			// 
@@ -204,7 +206,7 @@ namespace Ekonomi {
 			this.comboBoxCompany.Name = "comboBoxCompany";
 			this.comboBoxCompany.Size = new System.Drawing.Size(200, 21);
 			this.comboBoxCompany.TabIndex = 1;
-			this.comboBoxCompany.SelectedValueChanged += new System.EventHandler(this.comboBoxCompany_SelectedValueChanged);
+			this.comboBoxCompany.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCompany_SelectionChangeCommitted);
 			// 
 			// groupBoxExport
 			// 
@@ -250,7 +252,7 @@ namespace Ekonomi {
 			this.listViewDontExport.TabIndex = 0;
 			this.listViewDontExport.UseCompatibleStateImageBehavior = false;
 			this.listViewDontExport.View = System.Windows.Forms.View.Details;
-			this.listViewDontExport.MouseHover += new System.EventHandler(this.listViewDontExport_MouseHover);
+			this.listViewDontExport.ItemActivate += new System.EventHandler(this.listViewDontExport_ItemActivate);
 			// 
 			// groupBoxDoExport
 			// 
@@ -275,7 +277,7 @@ namespace Ekonomi {
 			this.listViewDoExport.TabIndex = 0;
 			this.listViewDoExport.UseCompatibleStateImageBehavior = false;
 			this.listViewDoExport.View = System.Windows.Forms.View.Details;
-			this.listViewDoExport.MouseHover += new System.EventHandler(this.listViewDoExport_MouseHover);
+			this.listViewDoExport.ItemActivate += new System.EventHandler(this.listViewDoExport_ItemActivate);
 			// 
 			// radioButtonKeepNumber
 			// 
@@ -361,6 +363,7 @@ namespace Ekonomi {
 			this.textBoxSerie.Size = new System.Drawing.Size(120, 20);
 			this.textBoxSerie.TabIndex = 13;
 			this.textBoxSerie.TextChanged += new System.EventHandler(this.textBoxSerie_TextChanged);
+			this.textBoxSerie.Leave += new System.EventHandler(this.textBoxSerie_Leave);
 			// 
 			// labelSelectSerie
 			// 
@@ -403,6 +406,8 @@ namespace Ekonomi {
 			this.Deactivate += new System.EventHandler(this.VerificationExport_Deactivate);
 			this.Load += new System.EventHandler(this.VerificationExport_Load);
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.VerificationExport_KeyDown);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.VerificationExport_FormClosing);
+			this.Resize += new System.EventHandler(this.VerificationExport_Resize);
 			this.groupBoxSearch.ResumeLayout(false);
 			this.groupBoxSearch.PerformLayout();
 			this.groupBoxExport.ResumeLayout(false);
