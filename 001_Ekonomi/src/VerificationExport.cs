@@ -14,7 +14,7 @@ namespace Ekonomi
 	{
 		#region VARIABLES, GLOBAL
 
-        private Wait WaitForm;
+        private Wait WaitForm = new Wait();
 
 		private bool formOpen = false;
 		public bool boolLoadFinished = false;
