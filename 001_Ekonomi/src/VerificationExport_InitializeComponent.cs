@@ -52,6 +52,7 @@ namespace Ekonomi {
 			// 
 			this.dateTimePickerFrom.Location = new System.Drawing.Point(510, 88);
 			this.dateTimePickerFrom.Name = "dateTimePickerFrom";
+			this.dateTimePickerFrom.ValueChanged += new System.EventHandler(this.dateTimePickerFrom_ValueChanged);
 			this.dateTimePickerFrom.Size = new System.Drawing.Size(150, 20);
 			this.dateTimePickerFrom.TabIndex = 6;
 			// 

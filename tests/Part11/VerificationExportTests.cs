@@ -146,6 +146,22 @@ namespace Tests.Part11
             Assert.Equal(2, Execute("SELECT COUNT(*) FROM Verification WHERE Number IN (40, 41)"));
         }
 
+        // Activating a kind of transaction in the list of those not exported moves it to the list
+        // to export, and then only verifications of the chosen kinds are exported.
+        [Fact]
+        public void OnlyTheKindsOfTransactionMovedToTheExportListAreExported()
+        {
+            OpenWithVerifications();
+            Execute("UPDATE Verification SET TableName = 'Payment' WHERE Number = 5");
+            var dontExport = Find<ListView>("listViewDontExport");
+            dontExport.Items[0].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dontExport, new object[] { EventArgs.Empty });
+            Assert.Equal(3, dontExport.Items.Count);
+            Assert.Single(Find<ListView>("listViewDoExport").Items);
+            Assert.DoesNotContain("#VER", Export("bills.si"));
+            Assert.False(Exported(5));
+        }
+
         // One of the two filters, exported and not exported, always stays checked.
         [Fact]
         public void ClearingBothExportFiltersKeepsOneChecked()
