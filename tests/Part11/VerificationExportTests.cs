@@ -162,6 +162,25 @@ namespace Tests.Part11
             Assert.False(Exported(5));
         }
 
+        // Closing only hides the window, which Form1 shows again; the choices made are saved and come
+        // back when the window is made the next time.
+        [Fact]
+        public void ClosingHidesTheWindowAndKeepsItsChoicesForTheNextStart()
+        {
+            Directory.CreateDirectory(directory + "Form");
+            form.mainDirectory = directory;
+            form.Show();
+            Find<RadioButton>("radioButtonNotKeepNumber").Checked = true;
+            form.Close();
+            Assert.False(form.Visible);
+            Assert.False(form.IsDisposed);
+            using (var next = new VerificationExport { mainDirectory = directory })
+            {
+                next.Show();
+                Assert.True(((RadioButton)next.Controls.Find("radioButtonNotKeepNumber", true)[0]).Checked);
+            }
+        }
+
         // One of the two filters, exported and not exported, always stays checked.
         [Fact]
         public void ClearingBothExportFiltersKeepsOneChecked()
