@@ -17,7 +17,7 @@ namespace Ekonomi
 {
     public partial class Verification : Form
     {
-        private Wait WaitForm;
+        private Wait WaitForm = new Wait();
 
         private bool formOpen;
 
