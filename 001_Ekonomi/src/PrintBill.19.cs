@@ -437,7 +437,7 @@ namespace Ekonomi
 				this.BarcodeLabelPositions = BarcodeLib.LabelPositions.BOTTOMCENTER;
 			}
 		}
-		public partial class BarcodeTypeValidation
+		private partial class BarcodeTypeValidation
 		{
 			/// <summary>
 			/// MustStartWith and MustEndWith default to empty strings. The SpecifiedLength slots

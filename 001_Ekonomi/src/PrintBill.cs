@@ -51,6 +51,10 @@ namespace Ekonomi {
         private short numberPosts;
         private string currentCompany;
         private bool showAdvanced;
+        /// <summary>
+        /// These four flags choose where SetAndPrint sends its output. Each button sets all four
+        /// together, so no earlier choice carries over.
+        /// </summary>
         private bool boolToPrinter;
         private bool boolToFile;
         private bool boolToEmail;
@@ -88,6 +92,10 @@ namespace Ekonomi {
         private Button buttonSaveFile;
         private FolderBrowserDialog folderBrowserDialog;
         private bool formOpen;
+        /// <summary>
+        /// Holds the step that is waiting to finish. The e-mail buttons set it before the e-mail
+        /// form is shown.
+        /// </summary>
         private Action currentAction;
         public string[] strDocumentType;
         private short currentColumnPrint;

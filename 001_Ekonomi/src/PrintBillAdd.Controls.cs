@@ -14,8 +14,9 @@ namespace Ekonomi
     {
         public PrintBillAdd()
         {
-            // timerWait is readonly and disposed with the form; the customer search is this form's
-            // own, and Form1 scales it and sets its language through CustomerSearchForm.
+            // randNum and timerWait are readonly and set nowhere else; the customer search is this
+            // form's own, and Form1 scales it and sets its language through CustomerSearchForm.
+            randNum = new Random();
             timerWait = new Timer();
             CustomerSearchForm = new CustomerSearch();
             InitializeComponent();
