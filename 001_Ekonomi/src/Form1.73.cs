@@ -198,7 +198,7 @@ namespace Ekonomi
 			// gone.
 			if (DisplayMessageForm.GetType().ToLower().Contains("update"))
 			{
-				UpdateEconExactNow();
+				UpdateTeldeLioNow();
 			}
 		}
 

@@ -1459,7 +1459,6 @@ namespace Ekonomi
             this.columnHeader3 = new System.Windows.Forms.ColumnHeader();
             this.backgroundWorkerCheckDates = new System.ComponentModel.BackgroundWorker();
             this.backgroundWorkerUpdate = new System.ComponentModel.BackgroundWorker();
-            this.timerDownload = new System.Windows.Forms.Timer(this.components);
             this.backgroundWorkerPendingCommand = new System.ComponentModel.BackgroundWorker();
             this.comboBoxCustomerSearch = new System.Windows.Forms.ComboBox();
             this.buttonCustomerDelete = new System.Windows.Forms.Button();
@@ -13673,9 +13672,6 @@ namespace Ekonomi
             // 
             // 
             // backgroundWorkerUpdate
-            // 
-            // 
-            // timerDownload
             // 
             // 
             // backgroundWorkerPendingCommand
