@@ -779,7 +779,7 @@ namespace Ekonomi
             string str4 = "";
             if (customerGroup != "")
             {
-                str3 = ",CustomerGroup, CustomerGroupPost";
+                str3 = ",CustomerGroup, CustomerGroupPost ";
                 str4 = " AND CustomerGroupPost.CustomerGroupID = CustomerGroup.CustomerGroupID AND CustomerGroup.Name = @customerGroup AND CustomerGroupPost.CustomerID = Customer.CustomerID  AND CustomerGroupPost.Active = 'True' ";
             }
             string str5 = "";
@@ -797,8 +797,8 @@ namespace Ekonomi
                     CommandType = CommandType.Text
                 };
                 object obj2 = "";
-                // str3 has no trailing space; "WHERE" stays separate only because str3 is either
-                // empty or follows "TemplateFee ". strSqlRowMaxOrder is placed directly after
+                // str3 is empty or ends with a space, so "WHERE" stays separate.
+                // strSqlRowMaxOrder is placed directly after
                 // SELECT and must end with a separator if it is not empty.
                 obj2 = "SELECT " + this.strSqlRowMaxOrder + "OrderFee.CustomerID,OrderFee.OrderNumber,OrderFee.TemplateFeeID,OrderFee.Price,OrderFee.OrderDate,Customer.CustomerNumber,Customer.Name,TemplateFee.Number,TemplateFee.Name AS 'TemplateFeeName' FROM OrderFee, Customer, TemplateFee " + str3 + "WHERE Customer.CustomerID = OrderFee.CustomerID AND TemplateFee.TemplateFeeID = OrderFee.TemplateFeeID AND OrderFee.Active = 'True'" + str4 + sqlString + str5;
                 command.CommandText = string.Format(obj2 as string, this.Name);

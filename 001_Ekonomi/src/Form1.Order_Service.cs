@@ -583,7 +583,7 @@ namespace Ekonomi
             string CustomerGroupSearchString = "";
             if (customerGroup != "")
             {
-                CustomerGroupName = ",CustomerGroup, CustomerGroupPost";
+                CustomerGroupName = ",CustomerGroup, CustomerGroupPost ";
                 CustomerGroupSearchString = " AND CustomerGroupPost.CustomerGroupID = CustomerGroup.CustomerGroupID AND CustomerGroup.Name = @customerGroup AND CustomerGroupPost.CustomerID = Customer.CustomerID  AND CustomerGroupPost.Active = 'True' ";
             }
 

@@ -1372,7 +1372,7 @@ namespace Ekonomi
 			Selection[143].MaxValue = 0;
 
 			Selection[144].Table = "OrderAgreement";
-			Selection[144].Column = "Jan";
+			Selection[144].Column = "BillJan";
 			Selection[144].Text = strCommon_Jan;
 			Selection[144].IDString = "OrderNumber";
 			Selection[144].Condition = "";
@@ -1381,7 +1381,7 @@ namespace Ekonomi
 			Selection[144].MaxValue = 0;
 
 			Selection[145].Table = "OrderAgreement";
-			Selection[145].Column = "Feb";
+			Selection[145].Column = "BillFeb";
 			Selection[145].Text = strCommon_Feb;
 			Selection[145].IDString = "OrderNumber";
 			Selection[145].Condition = "";
@@ -1390,7 +1390,7 @@ namespace Ekonomi
 			Selection[145].MaxValue = 0;
 
 			Selection[146].Table = "OrderAgreement";
-			Selection[146].Column = "Mar";
+			Selection[146].Column = "BillMar";
 			Selection[146].Text = strCommon_Mar;
 			Selection[146].IDString = "OrderNumber";
 			Selection[146].Condition = "";
@@ -1399,7 +1399,7 @@ namespace Ekonomi
 			Selection[146].MaxValue = 0;
 
 			Selection[147].Table = "OrderAgreement";
-			Selection[147].Column = "Apr";
+			Selection[147].Column = "BillApr";
 			Selection[147].Text = strCommon_Apr;
 			Selection[147].IDString = "OrderNumber";
 			Selection[147].Condition = "";
@@ -1408,7 +1408,7 @@ namespace Ekonomi
 			Selection[147].MaxValue = 0;
 
 			Selection[148].Table = "OrderAgreement";
-			Selection[148].Column = "May";
+			Selection[148].Column = "BillMay";
 			Selection[148].Text = strCommon_May;
 			Selection[148].IDString = "OrderNumber";
 			Selection[148].Condition = "";
@@ -1417,7 +1417,7 @@ namespace Ekonomi
 			Selection[148].MaxValue = 0;
 
 			Selection[149].Table = "OrderAgreement";
-			Selection[149].Column = "Jun";
+			Selection[149].Column = "BillJun";
 			Selection[149].Text = strCommon_Jun;
 			Selection[149].IDString = "OrderNumber";
 			Selection[149].Condition = "";
@@ -1426,7 +1426,7 @@ namespace Ekonomi
 			Selection[149].MaxValue = 0;
 
 			Selection[150].Table = "OrderAgreement";
-			Selection[150].Column = "Jul";
+			Selection[150].Column = "BillJul";
 			Selection[150].Text = strCommon_Jul;
 			Selection[150].IDString = "OrderNumber";
 			Selection[150].Condition = "";
@@ -1435,7 +1435,7 @@ namespace Ekonomi
 			Selection[150].MaxValue = 0;
 
 			Selection[151].Table = "OrderAgreement";
-			Selection[151].Column = "Aug";
+			Selection[151].Column = "BillAug";
 			Selection[151].Text = strCommon_Aug;
 			Selection[151].IDString = "OrderNumber";
 			Selection[151].Condition = "";
@@ -1444,7 +1444,7 @@ namespace Ekonomi
 			Selection[151].MaxValue = 0;
 
 			Selection[152].Table = "OrderAgreement";
-			Selection[152].Column = "Sep";
+			Selection[152].Column = "BillSep";
 			Selection[152].Text = strCommon_Sep;
 			Selection[152].IDString = "OrderNumber";
 			Selection[152].Condition = "";
@@ -1453,7 +1453,7 @@ namespace Ekonomi
 			Selection[152].MaxValue = 0;
 
 			Selection[153].Table = "OrderAgreement";
-			Selection[153].Column = "Oct";
+			Selection[153].Column = "BillOct";
 			Selection[153].Text = strCommon_Oct;
 			Selection[153].IDString = "OrderNumber";
 			Selection[153].Condition = "";
@@ -1462,7 +1462,7 @@ namespace Ekonomi
 			Selection[153].MaxValue = 0;
 
 			Selection[154].Table = "OrderAgreement";
-			Selection[154].Column = "Nov";
+			Selection[154].Column = "BillNov";
 			Selection[154].Text = strCommon_Nov;
 			Selection[154].IDString = "OrderNumber";
 			Selection[154].Condition = "";
@@ -1471,7 +1471,7 @@ namespace Ekonomi
 			Selection[154].MaxValue = 0;
 
 			Selection[155].Table = "OrderAgreement";
-			Selection[155].Column = "Dec";
+			Selection[155].Column = "BillDec";
 			Selection[155].Text = strCommon_Dec;
 			Selection[155].IDString = "OrderNumber";
 			Selection[155].Condition = "";
