@@ -130,7 +130,7 @@ namespace Ekonomi
             // If only one of the boxes is filled in, the other is passed on as an empty string.
             if ((textBoxNumberFrom.Text.Trim() != "") || (textBoxNumberTo.Text.Trim() != ""))
             {
-                strSqlCommonPart = strSqlCommonPart + " AND Number >= @NumberFrom AND Number <= @NumberTo";
+                strSqlCommonPart = strSqlCommonPart + " AND Verification.Number >= @NumberFrom AND Verification.Number <= @NumberTo";
                 commonParameters.Add("@NumberFrom", textBoxNumberFrom.Text);
                 commonParameters.Add("@NumberTo", textBoxNumberTo.Text);
             }
