@@ -215,6 +215,21 @@ partial class Engine : IDisposable
             case "BEGIN" when second.StartsWith("TRAN"): Begin(w); Done(); return;
             case "COMMIT": End(true, w); Done(); return;
             case "ROLLBACK": End(false, w); Done(); return;
+            case "DECLARE" when t.Count > 2 && t[1].Text.StartsWith("@"):
+            {
+                // DECLARE @name type [= value]: the variable stands beside the request's parameters.
+                int eq = t.FindIndex(x => x.Is("="));
+                object value = null;
+                if (eq > 0)
+                {
+                    string expression = Emit(t, eq + 1, t.Count);
+                    value = Scalar("SELECT " + expression, parameters.Values.Where(p => Regex.IsMatch(expression, Regex.Escape(p.Name) + @"\b", RegexOptions.IgnoreCase))
+                        .Select(p => (p.Name, Bind(p.Value))).ToArray());
+                }
+                parameters[t[1].Text] = new Param { Name = t[1].Text, Value = value };
+                Done();
+                return;
+            }
             case "BACKUP": case "RESTORE": BackupOrRestore(t, w, token); return;
             case "EXEC": case "EXECUTE": Procedure(t, w, token); return;
             case "TRUNCATE": t = Lex("DELETE FROM " + t[2].Text); break;
