@@ -20,6 +20,9 @@ partial class Engine : IDisposable
     bool fmtOnly, browse, noCount;
     Dictionary<string, Param> parameters = new Dictionary<string, Param>(StringComparer.OrdinalIgnoreCase);
 
+    /// <summary>The password this session logged in with.</summary>
+    public string Password;
+
     /// <summary>SQL Server names an attached database by its file's path.</summary>
     public string DatabaseName => file.Length <= 128 ? file : Path.GetFileName(file);
 
@@ -227,6 +230,18 @@ partial class Engine : IDisposable
                         .Select(p => (p.Name, Bind(p.Value))).ToArray());
                 }
                 parameters[t[1].Text] = new Param { Name = t[1].Text, Value = value };
+                Done();
+                return;
+            }
+            case "ALTER" when second == "LOGIN" && t.Count > 2:
+            {
+                // ALTER LOGIN name WITH PASSWORD = 'new' [OLD_PASSWORD = 'old']: the new password is asked at the login's next login.
+                string Option(string key) => t.FindIndex(x => x.Upper == key) is int at && at > 0 && at + 2 < t.Count && t[at + 1].Is("=") ? Value(t[at + 2]) : null;
+                string name = t[2].Name, password = Option("PASSWORD"), old = Option("OLD_PASSWORD");
+                string known = Program.Passwords.TryGetValue(name, out var set) ? set : name.Equals(login, StringComparison.OrdinalIgnoreCase) ? Password : null;
+                if (password == null || old != null && known != null && known != old)
+                    throw new TsqlException(15151, 16, "Cannot alter the login '" + name + "', because it does not exist or you do not have permission.");
+                Program.Passwords[name] = password;
                 Done();
                 return;
             }

@@ -11,6 +11,8 @@ static class Program
 {
     public static string DefaultDatabase;
     public static string SchemaFile;
+    /// <summary>Passwords set by ALTER LOGIN, asked at each later login; any other login and password is let in.</summary>
+    public static readonly System.Collections.Concurrent.ConcurrentDictionary<string, string> Passwords = new(StringComparer.OrdinalIgnoreCase);
     static int nextSpid = 51;
 
     static void Main(string[] args)
@@ -184,6 +186,14 @@ class Session
         int requestedSize = BitConverter.ToInt32(p, 8);
         string Field(int at) => Encoding.Unicode.GetString(p, BitConverter.ToUInt16(p, at), BitConverter.ToUInt16(p, at + 2) * 2);
         login = Field(40);
+        // The password comes with each byte XORed with 0xA5 after its two halves were swapped.
+        var sent = p.Skip(BitConverter.ToUInt16(p, 44)).Take(BitConverter.ToUInt16(p, 46) * 2).Select(b => (byte)((b ^ 0xA5) << 4 | (b ^ 0xA5) >> 4)).ToArray();
+        if (Program.Passwords.TryGetValue(login, out var password) && password != Encoding.Unicode.GetString(sent))
+        {
+            w.Error(18456, 1, 14, "Login failed for user '" + login + "'.", 0);
+            w.Done(TdsWriter.DONE, 0x02, 0, 0);
+            return;
+        }
         string attach = Field(82);
         string file = attach != "" ? attach : Program.DefaultDatabase;
         if (file == null)
@@ -194,7 +204,7 @@ class Session
         }
         try
         {
-            engine = new Engine(file, login, Program.SchemaFile);
+            engine = new Engine(file, login, Program.SchemaFile) { Password = Encoding.Unicode.GetString(sent) };
         }
         catch (Exception e)
         {
