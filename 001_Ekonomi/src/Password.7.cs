@@ -661,7 +661,7 @@ namespace Ekonomi
                         // it's becomes 'it''s'. The old password falls back to an empty string
                         // when null so Replace is never called on null. OLD_PASSWORD is the form
                         // SQL Server takes when a login changes its own password.
-                        sqlQuery = "alter login mylogin with password = '" + textBoxNewPassword1.Text.Replace("'", "''")
+                        sqlQuery = "alter login [" + loggedInUser.UserName.Replace("]", "]]") + "] with password = '" + textBoxNewPassword1.Text.Replace("'", "''")
                                       + "' old_password='" + (loggedInUser.Password ?? "").Replace("'", "''") + "'";
 
                         sqlCommand.CommandText = sqlQuery;
