@@ -21,6 +21,10 @@ namespace Ekonomi
             randNum = new Random();
             timerWait = new System.Windows.Forms.Timer();
             InitializeComponent();
+            // The dialogs Bill opens, whose fields Form1 and Bill's load set.
+            BillExceptionForm = new BillException();
+            MonthsForm = new Months();
+            CustomerSearchForm = new CustomerSearch();
         }
 
         /// <summary>
