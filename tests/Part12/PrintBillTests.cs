@@ -1,0 +1,98 @@
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Ekonomi;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part12
+{
+    public class PrintBillTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        [Fact]
+        public void AFoundDocumentMovedToThePrintListReachesPrintBillOnOk()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir + "Form");
+            using (var printBill = new PrintBill())
+            {
+                PrintBillAdd add = printBill.PrintBillAddForm;
+                printBill.mainDirectory = dir;
+                typeof(PrintBill).GetMethod("LoadAtFirstRun", Any).Invoke(printBill, null);
+                typeof(PrintBillAdd).GetMethod("DeclareCommonParameters", Any).Invoke(add, null);
+                foreach (string number in new[] { "1001", "1002" })
+                    add.listViewSearch.Items.Add(new ListViewItem(new[] { number, "2024-01-01", "7", "Kund " + number }));
+                add.listViewSearch.Items[1].Selected = true;
+                typeof(PrintBillAdd).GetMethod("listViewSearch_ItemActivate", Any).Invoke(add, new object[] { add.listViewSearch, EventArgs.Empty });
+                Assert.Equal("1001", ((ListViewItem)Assert.Single(add.listViewSearch.Items)).Text);
+                Assert.Equal("1002", ((ListViewItem)Assert.Single(add.listViewPrint.Items)).Text);
+                typeof(PrintBillAdd).GetMethod("buttonOK_Click", Any).Invoke(add, new object[] { add, EventArgs.Empty });
+                Assert.True(add.resultOK);
+                Assert.True(File.Exists(dir + "Form/PrintBillAdd.frm"));
+                typeof(PrintBill).GetMethod("UpdatePrintList", Any).Invoke(printBill, null);
+                var list = (ListView)printBill.Controls.Find("listViewPrint", true)[0];
+                Assert.Equal("1002", ((ListViewItem)Assert.Single(list.Items)).Text);
+                Assert.Equal("Kund 1002", list.Items[0].SubItems[3].Text);
+            }
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>
+        /// A bill of 2 x 100 at 25 % VAT with 50 paid: a type of the first stage (total before VAT,
+        /// with VAT) stops before payments are read; the amount still owed counts them.
+        /// </summary>
+        [Fact]
+        public void BillAmountsStopAtTheStageOfTheirTypeAndTheOwedAmountCountsPayments()
+        {
+            string file = SqlServerStandIn.NewDatabaseFile();
+            string now = "'2024-01-01'";
+            Execute(file, "INSERT INTO Bill (Active,Accounted,BillDate,Billed,BillNumber,Collect,Comment,Currency,CustomerID,DueDate,LastBill,LateFee,OCR,OfferID,Paid,PayDate,TermDeliveryID,TermID,Terminated,TotalAmount,DateCreated,DateModified,UserCreated,UserModified) VALUES (1,0," + now + ",1,1001,0,'','SEK',1," + now + ",0,0,'',0,0," + now + ",0,0,0,250," + now + "," + now + ",'test','test')");
+            Execute(file, "INSERT INTO ServicePost (Active,Amount,BillDate,BillID,Description,Discount,Number,OrderServiceID,Price,TemplateServiceID,VatPercent,VatText,DateCreated,DateModified,UserCreated,UserModified) VALUES (1,2," + now + ",1,'Support',0,7,0,100,0,25,''," + now + "," + now + ",'test','test')");
+            Execute(file, "INSERT INTO Payment (Active,Accounted,Address,Amount,Avdragskod,Avi,BGC,BillID,City,Comment,Country,Currency,DoNotAccount,Finalised,FromAccount,Imported,Name1,Name2,OCR,OCRfileID,OrganisationNumber,PaymentCode,PaymentDate,Reference,Text,ToAccount,ToBGAccount,ZipCode,DateCreated,DateModified,UserCreated,UserModified) VALUES (1,0,'',50,0,0,'',1,'','','','SEK',0,1,'',0,'','','',0,'',0," + now + ",'','','','',''," + now + "," + now + ",'test','test')");
+            using (var add = new PrintBillAdd())
+            {
+                object connection = Activator.CreateInstance(typeof(PrintBillAdd).GetNestedType("DatabaseConnections", BindingFlags.NonPublic));
+                object[] fields = { "DataSource", SqlServerStandIn.DataSource, "FileName", file, "WindowsAuthentication", false, "IntegratedSecurity", false, "UserInstance", false, "Username", "test", "Password", "test" };
+                for (int i = 0; i < fields.Length; i += 2)
+                    connection.GetType().GetField((string)fields[i]).SetValue(connection, fields[i + 1]);
+                typeof(PrintBillAdd).GetField("databaseConnection2", Any).SetValue(add, connection);
+                string shown = "";
+                var closer = new Timer { Interval = 200 };
+                closer.Tick += (sender, e) =>
+                {
+                    foreach (Form box in new System.Collections.Generic.List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                        if (box.Visible && (box.GetType().Name.Contains("MessageBox") || box is SQLError))
+                        {
+                            foreach (Control c in box.Controls.Find("textBoxMessage", true)) shown += c.Text + "|";
+                            box.Close();
+                        }
+                };
+                closer.Start();
+                MethodInfo array = typeof(PrintBillAdd).GetMethod("GetBillAmountArray", Any);
+                Func<short, double[]> amounts = type => (double[])array.Invoke(add, new object[] { "1", type });
+                double[] first = amounts(2);
+                Assert.Equal("", shown);
+                Assert.Equal(200, first[2], 6);
+                Assert.Equal(250, first[3], 6);
+                Assert.Equal(0, first[7], 6);
+                Assert.Equal(0, amounts(5)[7], 6);
+                double[] all = amounts(7);
+                Assert.Equal(200, all[7], 6);
+                Assert.Equal(50, all[17], 6);
+            }
+        }
+
+        static void Execute(string file, string sql)
+        {
+            using (var c = new SqlConnection(SqlServerStandIn.ConnectionString(file)))
+            {
+                c.Open();
+                new SqlCommand(sql, c).ExecuteNonQuery();
+            }
+        }
+    }
+}
