@@ -881,10 +881,15 @@ namespace Ekonomi
         /// GetBillAmount, and free texts get the common date strings and the %COLUMN% values of the
         /// document and its customer. The printer gets the pages through printDocument; to a file,
         /// each page is a PNG image in the folder the user picks. Then the document is marked as
-        /// billed (or finalised) and gets the new date, as the check boxes say.
+        /// billed (or finalised) and gets the new date, as the check boxes say. E-mail and e-invoice
+        /// are not written here: they put nothing out and mark nothing.
         /// </summary>
         private void PrintBills(Table table, string query)
         {
+            if (!boolToPrinter && !boolToFile)
+            {
+                return;
+            }
             string tableName = table.ToString();
             string idColumn = tableName + "ID";
             bool isBill = table == Table.Bill || table == Table.BillRemind || table == Table.CreditBill;

@@ -83,6 +83,85 @@ namespace Tests.Part12
                 double[] all = amounts(7);
                 Assert.Equal(200, all[7], 6);
                 Assert.Equal(50, all[17], 6);
+                closer.Stop();
+            }
+        }
+
+        /// <summary>
+        /// Save file: the selected bill goes through its company's template (here one empty page)
+        /// into the chosen folder, and is then marked as billed.
+        /// </summary>
+        [Fact]
+        public void SaveFilePutsTheBillThroughItsCompanysTemplateAndMarksItBilled()
+        {
+            string file = SqlServerStandIn.NewDatabaseFile();
+            string template = Path.GetTempFileName();
+            using (var w = new BinaryWriter(File.Create(template)))
+                foreach (string value in new[] { "Template", "1", "800", "1100", "10", "10", "780", "1080", "", "", "", "", "0" })
+                    w.Write(value);
+            Insert(file, "Company", "Name", "'Bolaget'", "BillPath1", "'" + template + "'");
+            Insert(file, "Customer", "CompanyID", "1", "Name", "'Kund'");
+            Insert(file, "Bill", "Active", "1", "BillNumber", "1001", "CustomerID", "1");
+            using (var printBill = new PrintBill())
+            {
+                object connection = Activator.CreateInstance(typeof(PrintBill).GetNestedType("DatabaseConnections", BindingFlags.NonPublic));
+                object[] fields = { "DataSource", SqlServerStandIn.DataSource, "FileName", file, "IntegratedSecurity", false, "UserInstance", false, "WindowsAuthentication", false, "Username", "test", "Password", "test" };
+                for (int i = 0; i < fields.Length; i += 2)
+                    connection.GetType().GetField((string)fields[i]).SetValue(connection, fields[i + 1]);
+                typeof(PrintBill).GetField("databaseConnection2", Any).SetValue(printBill, connection);
+                typeof(PrintBill).GetField("loggedInUser", Any).SetValue(printBill, Activator.CreateInstance(typeof(PrintBill).GetNestedType("Users2", BindingFlags.NonPublic)));
+                typeof(PrintBill).GetField("boolToFile", Any).SetValue(printBill, true);
+                string folder = Path.GetDirectoryName(template);
+                var folderDialog = (FolderBrowserDialog)typeof(PrintBill).GetField("folderBrowserDialog", Any).GetValue(printBill);
+                folderDialog.SelectedPath = folder;
+                ((CheckBox)printBill.Controls.Find("checkBoxMarkAsBilled", true)[0]).Checked = true;
+                string shown = "";
+                var closer = new Timer { Interval = 200 };
+                closer.Tick += (sender, e) =>
+                {
+                    foreach (Form box in new System.Collections.Generic.List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
+                        if (box.Visible && box.GetType().FullName.Contains("DialogForm"))
+                            ((IButtonControl)box.AcceptButton).PerformClick();
+                        else if (box.Visible && (box.GetType().Name.Contains("MessageBox") || box is SQLError))
+                        {
+                            shown += box.GetType().GetField("msgbox_text", Any)?.GetValue(box) + "|";
+                            box.Close();
+                        }
+                };
+                closer.Start();
+                typeof(PrintBill).GetMethod("PrintBills", Any).Invoke(printBill, new[] { Enum.ToObject(typeof(PrintBill).GetNestedType("Table", BindingFlags.NonPublic), 0), " AND Bill.CustomerID = Customer.CustomerID" });
+                closer.Stop();
+                Assert.Equal("", shown);
+                Assert.True(Convert.ToBoolean(Scalar(file, "SELECT Billed FROM Bill WHERE BillNumber = 1001")));
+                string page = Path.Combine(folder, "Bill_1001_1.png");
+                Assert.True(File.Exists(page));
+                File.Delete(page);
+            }
+            File.Delete(template);
+        }
+
+        /// <summary>
+        /// Inserts a row whose columns not given get 0, '' or a date, as the schema's types say.
+        /// </summary>
+        static void Insert(string file, string table, params string[] columnsAndValues)
+        {
+            var values = new System.Collections.Generic.Dictionary<string, string>();
+            for (int i = 0; i < columnsAndValues.Length; i += 2)
+                values[columnsAndValues[i]] = columnsAndValues[i + 1];
+            string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_Ekonomi/Database/Ekonomi.sql"));
+            string create = System.Text.RegularExpressions.Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value;
+            foreach (System.Text.RegularExpressions.Match column in System.Text.RegularExpressions.Regex.Matches(create, @"\[(\w+)\] (\w+)(?! IDENTITY)[^,]*NOT NULL"))
+                if (!values.ContainsKey(column.Groups[1].Value))
+                    values[column.Groups[1].Value] = column.Groups[2].Value.StartsWith("date") ? "'2024-01-01'" : column.Groups[2].Value.Contains("char") ? "''" : "0";
+            Execute(file, "INSERT INTO " + table + " (" + string.Join(",", values.Keys) + ") VALUES (" + string.Join(",", values.Values) + ")");
+        }
+
+        static object Scalar(string file, string sql)
+        {
+            using (var c = new SqlConnection(SqlServerStandIn.ConnectionString(file)))
+            {
+                c.Open();
+                return new SqlCommand(sql, c).ExecuteScalar();
             }
         }
 
