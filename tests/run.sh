@@ -5,10 +5,13 @@ cd "$(dirname "$0")/.."
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -clp:ErrorsOnly
 dotnet build tests/Tests.csproj -nologo -v q -clp:ErrorsOnly
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+# The runner runs from a folder of its own: the main window takes the program's folder from the command line.
+runner=tests/bin/runner
+mkdir -p $runner && cp -r "$packages/xunit.runner.console/2.9.3/tools/net48/." $runner/
 export MONO_IOMAP=all
 status=0
-timeout 3000 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
-  tests/bin/Debug/net48/Tests.dll -parallel none -noshadow -xml tests/bin/results.xml || status=$?
+timeout 3000 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner/xunit.console.exe" \
+  tests/bin/Debug/net48/Tests.dll "$@" -parallel none -noshadow -xml tests/bin/results.xml || status=$?
 python3 - <<'PY'
 import xml.etree.ElementTree as ET
 a = ET.parse('tests/bin/results.xml').getroot().find('assembly')

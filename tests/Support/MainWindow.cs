@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Tests.Support
+{
+    /// <summary>
+    /// Ekonomi's start in the test process: the real Form1, shown and activated as the program
+    /// runs it, in the folder the program takes for its own (the test runner's, as Form1_Load reads
+    /// it from the command line), seeded as the build output is (Server\SI.bin, Server\Users.bin
+    /// with the user admin and a connection to a new stand-in database), then logged in through
+    /// the LoginBox. Xvfb has no window manager here, so Activated is raised as one would raise it;
+    /// message boxes are closed by a timer and their captions kept in Messages.
+    /// </summary>
+    public sealed class MainWindow : IDisposable
+    {
+        public static readonly List<string> Messages = new List<string>();
+
+        public Ekonomi.Form1 Form { get; private set; }
+
+        public string Database { get; } = SqlServerStandIn.NewDatabaseFile();
+
+        public static string Directory => Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]) + Path.DirectorySeparatorChar;
+
+        readonly Timer timer = new Timer { Interval = 200 };
+
+        public static MainWindow Start()
+        {
+            var window = new MainWindow();
+            window.Seed();
+            window.timer.Tick += (s, e) => CloseMessages();
+            window.timer.Start();
+            window.Form = new Ekonomi.Form1();
+            window.Form.Show();
+            Application.DoEvents();
+            window.Activate(window.Form);
+            var login = window.Find<Ekonomi.LoginBox>("LoginBoxForm");
+            if (!login.Visible) throw new InvalidOperationException("no log-in after the start; messages: " + string.Join(" | ", Messages));
+            login.textBoxUserName.Text = "admin";
+            login.textBoxPassword.Text = "admin";
+            login.comboBoxDatabase.SelectedItem = "Ekonomi";
+            login.buttonOK.PerformClick();
+            Application.DoEvents();
+            window.Activate(window.Form);
+            return window;
+        }
+
+        void Seed()
+        {
+            foreach (var folder in new[] { "BIN", "Temp", "Form", "COM", "Server" })
+            {
+                if (System.IO.Directory.Exists(Directory + folder)) System.IO.Directory.Delete(Directory + folder, true);
+                System.IO.Directory.CreateDirectory(Directory + folder);
+            }
+            File.Copy(Path.Combine(Root(), "001_Ekonomi", "Data", "Server", "SI.bin"), Directory + "Server/SI.bin");
+            using (var writer = new BinaryWriter(File.Create(Directory + "Server/Users.bin")))
+            {
+                writer.Write("Users");
+                writer.Write("1");
+                foreach (var value in new[] { "admin", "Admin", "admin", "0", "True" }) writer.Write(value);
+                for (int i = 0; i < 36; i++) writer.Write(i == 4 || i == 13 || i == 18 || i == 23 ? "100" : "2");
+                for (int i = 0; i < 3; i++) writer.Write("True");
+                writer.Write("1");
+                foreach (var value in new[] { "Ekonomi", Database, SqlServerStandIn.DataSource, "False", "False", "15" }) writer.Write(value);
+            }
+        }
+
+        static void CloseMessages()
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToList())
+            {
+                Messages.Add(box.Text);
+                box.Close();
+            }
+        }
+
+        /// <summary>Raises Activated on the form, as a window manager does when it gets the focus.</summary>
+        public void Activate(Form form)
+        {
+            typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>A field of Form1 (a control, menu item or dialog), private ones too.</summary>
+        public T Find<T>(string name) where T : class
+        {
+            for (Type type = Form.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null) return (T)field.GetValue(Form);
+            }
+            return Form.Controls.Find(name, true).FirstOrDefault() as T;
+        }
+
+        /// <summary>Clicks a button or menu item of Form1 by its field name.</summary>
+        public void Click(string name)
+        {
+            object item = Find<object>(name);
+            if (item is Button button) button.PerformClick();
+            else if (item is ToolStripItem menuItem) menuItem.PerformClick();
+            else throw new ArgumentException(name + " is no button or menu item");
+            Application.DoEvents();
+        }
+
+        /// <summary>Inserts a row into the window's database and returns its identity.</summary>
+        public long Insert(string table, params object[] columnsAndValues)
+        {
+            var names = new List<string>();
+            var command = new SqlCommand();
+            for (int i = 0; i < columnsAndValues.Length; i += 2)
+            {
+                names.Add((string)columnsAndValues[i]);
+                command.Parameters.AddWithValue("@" + names[names.Count - 1], columnsAndValues[i + 1]);
+            }
+            command.CommandText = "INSERT INTO [" + table + "] ([" + string.Join("],[", names) + "]) VALUES (@" + string.Join(",@", names) + "); SELECT @@IDENTITY";
+            return Convert.ToInt64(Run(command));
+        }
+
+        /// <summary>The first value a query gives on the window's database; parameters as name, value pairs.</summary>
+        public object Scalar(string sql, params object[] parameters)
+        {
+            var command = new SqlCommand(sql);
+            for (int i = 0; i < parameters.Length; i += 2) command.Parameters.AddWithValue((string)parameters[i], parameters[i + 1]);
+            return Run(command);
+        }
+
+        object Run(SqlCommand command)
+        {
+            using (command.Connection = new SqlConnection(SqlServerStandIn.ConnectionString(Database)))
+            {
+                command.Connection.Open();
+                return command.ExecuteScalar();
+            }
+        }
+
+        static string Root()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (dir != null && !System.IO.Directory.Exists(Path.Combine(dir.FullName, "001_Ekonomi"))) dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        public void Dispose()
+        {
+            timer.Stop();
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                try { form.Hide(); } catch (Exception) { }
+            }
+            try { Form.Dispose(); } catch (Exception) { }
+        }
+    }
+}
