@@ -522,5 +522,187 @@ namespace Ekonomi
                 toolTip.Dispose();
             }
         }
+
+        public EmailAddress()
+        {
+            InitializeComponent();
+            randNum = new Random();
+        }
+
+        /// <summary>
+        /// EmailAddress's designer code, which no piece of the first commit holds: the controls its
+        /// pieces declare, laid out plainly at the design size EmailAddressResizeForm starts from,
+        /// with the handlers its pieces write.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.groupBoxSearch = new GroupBox();
+            this.labelCompany = new Label();
+            this.comboBoxCompany = new ComboBox();
+            this.labelCustomerGroup = new Label();
+            this.comboBoxCustomerGroup = new ComboBox();
+            this.labelCustomer = new Label();
+            this.textBoxCustomer = new TextBox();
+            this.buttonSearch = new Button();
+            this.groupBoxCustomer = new GroupBox();
+            this.listViewCustomer = new ListView();
+            this.columnHeader1 = new ColumnHeader();
+            this.columnHeader2 = new ColumnHeader();
+            this.columnHeader3 = new ColumnHeader();
+            this.labelEmail = new Label();
+            this.comboBoxEmail = new ComboBox();
+            this.buttonCustomerTo = new Button();
+            this.buttonCustomerCc = new Button();
+            this.buttonCustomerBcc = new Button();
+            this.groupBoxEmail = new GroupBox();
+            this.listViewEmail = new ListView();
+            this.columnHeader4 = new ColumnHeader();
+            this.columnHeader5 = new ColumnHeader();
+            this.buttonEmailTo = new Button();
+            this.buttonEmailCc = new Button();
+            this.buttonEmailBcc = new Button();
+            this.groupBoxMain = new GroupBox();
+            this.labelTo = new Label();
+            this.textBoxTo = new TextBox();
+            this.labelCc = new Label();
+            this.textBoxCc = new TextBox();
+            this.labelBcc = new Label();
+            this.textBoxBcc = new TextBox();
+            this.buttonOK = new Button();
+            this.buttonCancel = new Button();
+            this.contextMenuStrip = new ContextMenuStrip(this.components);
+            this.ToolStripMenuItemClear = new ToolStripMenuItem();
+            this.ToolStripMenuItemSelectAll = new ToolStripMenuItem();
+            this.toolTip = new ToolTip(this.components);
+            this.SuspendLayout();
+
+            Control[] searchControls = { this.labelCompany, this.comboBoxCompany, this.labelCustomerGroup, this.comboBoxCustomerGroup, this.labelCustomer, this.textBoxCustomer };
+            string[] searchNames = { "labelCompany", "comboBoxCompany", "labelCustomerGroup", "comboBoxCustomerGroup", "labelCustomer", "textBoxCustomer" };
+            for (int i = 0; i < searchControls.Length; i++)
+            {
+                searchControls[i].Name = searchNames[i];
+                searchControls[i].Location = new Point(i % 2 == 0 ? 6 : 110, 22 + (i / 2) * 27);
+                searchControls[i].Size = new Size(i % 2 == 0 ? 100 : 250, 21);
+                searchControls[i].TextChanged += new EventHandler(this.controlAny_TextChanged);
+            }
+            this.comboBoxCompany.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.comboBoxCustomerGroup.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.textBoxCustomer.KeyDown += new KeyEventHandler(this.textBoxCustomer_KeyDown);
+            this.buttonSearch.Name = "buttonSearch";
+            this.buttonSearch.Location = new Point(366, 73);
+            this.buttonSearch.Size = new Size(75, 23);
+            this.buttonSearch.Click += new EventHandler(this.buttonSearch_Click);
+            this.groupBoxSearch.Name = "groupBoxSearch";
+            this.groupBoxSearch.Location = new Point(12, 12);
+            this.groupBoxSearch.Size = new Size(698, 110);
+            this.groupBoxSearch.Controls.AddRange(searchControls);
+            this.groupBoxSearch.Controls.Add(this.buttonSearch);
+
+            this.listViewCustomer.Name = "listViewCustomer";
+            this.listViewCustomer.Columns.AddRange(new ColumnHeader[] { this.columnHeader1, this.columnHeader2, this.columnHeader3 });
+            this.listViewCustomer.View = View.Details;
+            this.listViewCustomer.FullRowSelect = true;
+            this.listViewCustomer.HideSelection = false;
+            this.listViewCustomer.Location = new Point(6, 19);
+            this.listViewCustomer.Size = new Size(333, 155);
+            this.listViewCustomer.MouseDown += new MouseEventHandler(this.listViewCustomer_MouseDown);
+            this.listViewCustomer.ItemActivate += new EventHandler(this.listViewCustomer_ItemActivate);
+            this.listViewCustomer.SelectedIndexChanged += new EventHandler(this.listViewCustomer_SelectedIndexChanged);
+            this.listViewCustomer.KeyDown += new KeyEventHandler(this.listViewCustomer_KeyDown);
+            this.listViewCustomer.ColumnClick += new ColumnClickEventHandler(this.listViewCustomer_ColumnClick);
+            this.columnHeader1.Width = 100;
+            this.columnHeader2.Width = 130;
+            this.columnHeader3.Width = 100;
+            this.labelEmail.Name = "labelEmail";
+            this.labelEmail.Location = new Point(6, 183);
+            this.labelEmail.Size = new Size(72, 20);
+            this.comboBoxEmail.Name = "comboBoxEmail";
+            this.comboBoxEmail.DropDownStyle = ComboBoxStyle.DropDownList;
+            this.comboBoxEmail.Location = new Point(80, 180);
+            this.comboBoxEmail.Size = new Size(259, 21);
+            this.groupBoxCustomer.Name = "groupBoxCustomer";
+            this.groupBoxCustomer.Location = new Point(12, 128);
+            this.groupBoxCustomer.Size = new Size(346, 236);
+            this.groupBoxCustomer.Controls.AddRange(new Control[] { this.listViewCustomer, this.labelEmail, this.comboBoxEmail, this.buttonCustomerTo, this.buttonCustomerCc, this.buttonCustomerBcc });
+
+            this.listViewEmail.Name = "listViewEmail";
+            this.listViewEmail.Columns.AddRange(new ColumnHeader[] { this.columnHeader4, this.columnHeader5 });
+            this.listViewEmail.View = View.Details;
+            this.listViewEmail.FullRowSelect = true;
+            this.listViewEmail.HideSelection = false;
+            this.listViewEmail.Location = new Point(6, 19);
+            this.listViewEmail.Size = new Size(333, 182);
+            this.listViewEmail.MouseDown += new MouseEventHandler(this.listViewEmail_MouseDown);
+            this.listViewEmail.ColumnClick += new ColumnClickEventHandler(this.listViewEmail_ColumnClick);
+            this.columnHeader4.Width = 150;
+            this.columnHeader5.Width = 170;
+            this.groupBoxEmail.Name = "groupBoxEmail";
+            this.groupBoxEmail.Location = new Point(364, 128);
+            this.groupBoxEmail.Size = new Size(346, 236);
+            this.groupBoxEmail.Controls.AddRange(new Control[] { this.listViewEmail, this.buttonEmailTo, this.buttonEmailCc, this.buttonEmailBcc });
+
+            Button[] addButtons = { this.buttonCustomerTo, this.buttonCustomerCc, this.buttonCustomerBcc, this.buttonEmailTo, this.buttonEmailCc, this.buttonEmailBcc };
+            string[] addNames = { "buttonCustomerTo", "buttonCustomerCc", "buttonCustomerBcc", "buttonEmailTo", "buttonEmailCc", "buttonEmailBcc" };
+            EventHandler[] addClicks = { this.buttonCustomerTo_Click, this.buttonCustomerCc_Click, this.buttonCustomerBcc_Click, this.buttonEmailTo_Click, this.buttonEmailCc_Click, this.buttonEmailBcc_Click };
+            for (int i = 0; i < addButtons.Length; i++)
+            {
+                addButtons[i].Name = addNames[i];
+                addButtons[i].Location = new Point(6 + (i % 3) * 113, 207);
+                addButtons[i].Size = new Size(107, 23);
+                addButtons[i].Click += addClicks[i];
+            }
+
+            Label[] labels = { this.labelTo, this.labelCc, this.labelBcc };
+            TextBox[] textBoxes = { this.textBoxTo, this.textBoxCc, this.textBoxBcc };
+            string[] names = { "To", "Cc", "Bcc" };
+            for (int i = 0; i < labels.Length; i++)
+            {
+                labels[i].Name = "label" + names[i];
+                labels[i].Location = new Point(6, 22 + i * 26);
+                labels[i].Size = new Size(95, 20);
+                textBoxes[i].Name = "textBox" + names[i];
+                textBoxes[i].Location = new Point(107, 19 + i * 26);
+                textBoxes[i].Size = new Size(585, 20);
+                textBoxes[i].TextChanged += new EventHandler(this.controlAny_TextChanged);
+                this.groupBoxMain.Controls.Add(labels[i]);
+                this.groupBoxMain.Controls.Add(textBoxes[i]);
+            }
+            this.textBoxTo.Enter += new EventHandler(this.textBoxTo_Enter);
+            this.textBoxTo.MouseClick += new MouseEventHandler(this.textBoxTo_MouseClick);
+            this.textBoxTo.Leave += new EventHandler(this.textBoxTo_Leave);
+            this.textBoxCc.MouseClick += new MouseEventHandler(this.textBoxCc_MouseClick);
+            this.textBoxCc.Leave += new EventHandler(this.textBoxCc_Leave);
+            this.textBoxBcc.MouseClick += new MouseEventHandler(this.textBoxBcc_MouseClick);
+            this.textBoxBcc.Leave += new EventHandler(this.textBoxBcc_Leave);
+            this.groupBoxMain.Name = "groupBoxMain";
+            this.groupBoxMain.Location = new Point(12, 370);
+            this.groupBoxMain.Size = new Size(698, 104);
+
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Location = new Point(553, 489);
+            this.buttonOK.Size = new Size(75, 23);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Location = new Point(634, 489);
+            this.buttonCancel.Size = new Size(75, 23);
+            this.buttonCancel.Click += new EventHandler(this.buttonCancel_Click);
+
+            this.ToolStripMenuItemClear.Name = "ToolStripMenuItemClear";
+            this.ToolStripMenuItemClear.Click += new EventHandler(this.ToolStripMenuItemClear_Click);
+            this.ToolStripMenuItemSelectAll.Name = "ToolStripMenuItemSelectAll";
+            this.ToolStripMenuItemSelectAll.Click += new EventHandler(this.ToolStripMenuItemSelectAll_Click);
+            this.contextMenuStrip.Name = "contextMenuStrip";
+            this.contextMenuStrip.Items.AddRange(new ToolStripItem[] { this.ToolStripMenuItemClear, this.ToolStripMenuItemSelectAll });
+
+            this.ClientSize = new Size(721, 523);
+            this.Controls.AddRange(new Control[] { this.groupBoxSearch, this.groupBoxCustomer, this.groupBoxEmail, this.groupBoxMain, this.buttonOK, this.buttonCancel });
+            this.Name = "EmailAddress";
+            this.Text = "E-postadresser";
+            this.Load += new EventHandler(this.EmailAddress_Load);
+            this.Activated += new EventHandler(this.EmailAddress_Activated);
+            this.FormClosing += new FormClosingEventHandler(this.EmailAddress_FormClosing);
+            this.Resize += new EventHandler(this.EmailAddress_Resize);
+            this.ResumeLayout(false);
+        }
     }
 }
