@@ -107,7 +107,7 @@ namespace Tests.Part13
         /// Inserts a row with one column given; every other column without a default gets the
         /// plain value of its type, as the schema declares it.
         /// </summary>
-        static void Insert(SqlConnection connection, string table, string column, string value)
+        internal static void Insert(SqlConnection connection, string table, string column, string value)
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(dir.FullName, "001_Ekonomi", "Database", "Ekonomi.sql"))) dir = dir.Parent;
