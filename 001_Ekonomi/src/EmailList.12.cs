@@ -733,15 +733,13 @@ namespace Ekonomi
 			// have a "fi" branch.
 			if (selectedLanguage == "en")
 			{
-				tabPage1.Text = "Sent";
+				tabPage1.Text = "Outbox";
 				columnHeader9.Text = "ID";
 				columnHeader15.Text = "Date / Time";
 				columnHeader14.Text = "From";
 				columnHeader1.Text = "To";
 				columnHeader2.Text = "Subject";
 
-				// The English text for the first tab is also "Sent", so in English the first two
-				// tabs show the same title.
 				tabPage2.Text = "Sent";
 				columnHeader10.Text = "ID";
 				columnHeader8.Text = "Date / Time";

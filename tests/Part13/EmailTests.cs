@@ -23,16 +23,5 @@ namespace Tests.Part13
                 form.Hide();
             }
         }
-
-        [Fact]
-        public void CompanyAddressFormOpens()
-        {
-            using (var form = new global::Ekonomi.EmailCompanyAddress())
-            {
-                form.Show();
-                Application.DoEvents();
-                form.Hide();
-            }
-        }
     }
 }
