@@ -245,6 +245,44 @@ namespace Tests.Part13
             Assert.Equal(new object[] { false, "" }, Rows("SELECT ErrorOnSend, ErrorMessage FROM Email").Single());
         }
 
+        [Fact]
+        public void OpenedEmailIsChanged()
+        {
+            Open();
+            SaveEmailWithAttachment(directory + "bill.pdf");
+            var list = Find<ListView>(form, "listViewOut");
+            list.Items[0].Selected = true;
+            // A double click: Click, then ItemActivate.
+            Raise(list, "OnClick");
+            Raise(list, "OnItemActivate");
+            Assert.False(form.EmailViewForm.textBoxSubject.ReadOnly);
+            form.EmailViewForm.textBoxSubject.Text = "Your new bill";
+            Click(form.EmailViewForm.buttonOK);
+            Assert.Equal("Your new bill", list.Items.Cast<ListViewItem>().Single().SubItems[4].Text);
+            Assert.Equal("Your new bill", Rows("SELECT Subject FROM Email").Single());
+        }
+
+        [Fact]
+        public void SentEmailIsListedAndOpensReadOnly()
+        {
+            Open();
+            SaveEmailWithAttachment(directory + "bill.pdf");
+            using (var connection = new SqlConnection(SqlServerStandIn.ConnectionString(database)))
+            {
+                connection.Open();
+                new SqlCommand("UPDATE Email SET Sent = 1, DateSent = '2024-05-01 10:00:00'", connection).ExecuteNonQuery();
+            }
+            Click(Find<Button>(form, "buttonClose"));
+            Assert.False(form.Visible);
+            Open();
+            Assert.Empty(Find<ListView>(form, "listViewOut").Items);
+            var list = Find<ListView>(form, "listViewSent");
+            list.Items.Cast<ListViewItem>().Single().Selected = true;
+            Raise(list, "OnItemActivate");
+            Assert.Equal("Your bill", form.EmailViewForm.textBoxSubject.Text);
+            Assert.True(form.EmailViewForm.textBoxSubject.ReadOnly);
+        }
+
         static void Raise(Control control, string method, EventArgs args = null)
         {
             control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args == null ? typeof(EventArgs) : args.GetType() }, null)
