@@ -11,7 +11,7 @@ namespace Tests.Support
     /// <summary>
     /// Ekonomi's start in the test process: the real Form1, shown and activated as the program
     /// runs it, in the folder the program takes for its own (the test runner's, as Form1_Load reads
-    /// it from the command line), seeded as the build output is (Server\SI.bin, Server\Users.bin
+    /// it from the command line), seeded as the build output is (Server\SI.bin, BIN\EEset.bin, Server\Users.bin
     /// with the user admin and a connection to a new stand-in database), then logged in through
     /// the LoginBox. Xvfb has no window manager here, so Activated is raised as one would raise it;
     /// message boxes are closed by a timer and their captions kept in Messages.
@@ -40,6 +40,7 @@ namespace Tests.Support
             window.Activate(window.Form);
             var login = window.Find<Ekonomi.LoginBox>("LoginBoxForm");
             if (!login.Visible) throw new InvalidOperationException("no log-in after the start; messages: " + string.Join(" | ", Messages));
+            window.Activate(login);
             login.textBoxUserName.Text = "admin";
             login.textBoxPassword.Text = "admin";
             login.comboBoxDatabase.SelectedItem = "Ekonomi";
@@ -57,6 +58,7 @@ namespace Tests.Support
                 System.IO.Directory.CreateDirectory(Directory + folder);
             }
             File.Copy(Path.Combine(Root(), "001_Ekonomi", "Data", "Server", "SI.bin"), Directory + "Server/SI.bin");
+            File.Copy(Path.Combine(Root(), "001_Ekonomi", "Data", "BIN", "EEset.bin"), Directory + "BIN/EEset.bin");
             using (var writer = new BinaryWriter(File.Create(Directory + "Server/Users.bin")))
             {
                 writer.Write("Users");
