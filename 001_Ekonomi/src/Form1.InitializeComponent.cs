@@ -5079,6 +5079,7 @@ namespace Ekonomi
             this.buttonMainTicketSaveNew.Size = new System.Drawing.Size(75, 23);
             this.buttonMainTicketSaveNew.TabIndex = 7;
             this.buttonMainTicketSaveNew.Text = "Main Ticket Save New";
+            this.buttonMainTicketSaveNew.Click += new System.EventHandler(this.buttonMainTicketSaceNew_Click);
             this.buttonMainTicketSaveNew.EnabledChanged += new System.EventHandler(this.buttonMainTicketSaveNew_EnabledChanged);
             // 
             // dateTimePickerMainTicketDate
@@ -7771,6 +7772,7 @@ namespace Ekonomi
             this.buttonBillRemindComment.Size = new System.Drawing.Size(75, 23);
             this.buttonBillRemindComment.TabIndex = 33;
             this.buttonBillRemindComment.Text = "Bill Remind Comment";
+            this.buttonBillRemindComment.Click += new System.EventHandler(this.buttonBillremindComment_Click);
             this.buttonBillRemindComment.EnabledChanged += new System.EventHandler(this.buttonBillRemindComment_EnabledChanged);
             // 
             // buttonCreditBillComment
@@ -8075,6 +8077,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemListViewExport.Name = "ToolStripMenuItemListViewExport";
             this.ToolStripMenuItemListViewExport.Text = "List View Export";
+            this.ToolStripMenuItemListViewExport.Click += new System.EventHandler(this.exporteraToolStripMenuItem_Click);
             this.ToolStripMenuItemListViewExport.EnabledChanged += new System.EventHandler(this.ToolStripMenuItemListViewExport_EnabledChanged);
             // 
             // saveFileDialog
@@ -10034,6 +10037,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemLogText.Name = "ToolStripMenuItemLogText";
             this.ToolStripMenuItemLogText.Text = "Log Text";
+            this.ToolStripMenuItemLogText.Click += new System.EventHandler(this.logToolStripMenuItem_Click);
             // 
             // ToolStripMenuItemLogTransaction
             // 
@@ -10078,6 +10082,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemVerificationTemplate.Name = "ToolStripMenuItemVerificationTemplate";
             this.ToolStripMenuItemVerificationTemplate.Text = "Verification Template";
+            this.ToolStripMenuItemVerificationTemplate.Click += new System.EventHandler(this.mallarToolStripMenuItem_Click);
             // 
             // toolStripMenuItemVerify
             // 
@@ -11289,6 +11294,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCustomerTemplate.Name = "toolStripMenuItemCustomerTemplate";
             this.toolStripMenuItemCustomerTemplate.Text = "Customer Template";
+            this.toolStripMenuItemCustomerTemplate.Click += new System.EventHandler(this.ToolStripMenuItemCustomerTemplate_Click);
             // 
             // buttonOrderServiceCopy
             // 
@@ -11744,16 +11750,19 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemImportTemplateService.Name = "ToolStripMenuItemImportTemplateService";
             this.ToolStripMenuItemImportTemplateService.Text = "Import Template Service";
+            this.ToolStripMenuItemImportTemplateService.Click += new System.EventHandler(this.toolStripMenuImportTemplateService_Click);
             // 
             // ToolStripMenuItemImportTemplateAgreement
             // 
             this.ToolStripMenuItemImportTemplateAgreement.Name = "ToolStripMenuItemImportTemplateAgreement";
             this.ToolStripMenuItemImportTemplateAgreement.Text = "Import Template Agreement";
+            this.ToolStripMenuItemImportTemplateAgreement.Click += new System.EventHandler(this.toolStripMenuImportTemplateAgreement_Click);
             // 
             // ToolStripMenuItemImportTemplateFee
             // 
             this.ToolStripMenuItemImportTemplateFee.Name = "ToolStripMenuItemImportTemplateFee";
             this.ToolStripMenuItemImportTemplateFee.Text = "Import Template Fee";
+            this.ToolStripMenuItemImportTemplateFee.Click += new System.EventHandler(this.toolStripMenuImportTemplateFee_Click);
             // 
             // toolStripSeparator21
             // 
@@ -12317,6 +12326,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemProcessButtons.Name = "toolStripMenuItemProcessButtons";
             this.toolStripMenuItemProcessButtons.Text = "Process Buttons";
+            this.toolStripMenuItemProcessButtons.Click += new System.EventHandler(this.ToolStripMenuItemProcessButtons_Click);
             // 
             // columnHeader166
             // 
@@ -12352,6 +12362,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemOrderAddToCustomer.Name = "ToolStripMenuItemOrderAddToCustomer";
             this.ToolStripMenuItemOrderAddToCustomer.Text = "Order Add To Customer";
+            this.ToolStripMenuItemOrderAddToCustomer.Click += new System.EventHandler(this.ToolStripMenuItemAddOrderToCustomer_Click);
             // 
             // ToolStripMenuItemOrderAddToBill
             // 
@@ -12359,11 +12370,13 @@ namespace Ekonomi
             this.ToolStripMenuItemOrderAddToBillRemind});
             this.ToolStripMenuItemOrderAddToBill.Name = "ToolStripMenuItemOrderAddToBill";
             this.ToolStripMenuItemOrderAddToBill.Text = "Order Add To Bill";
+            this.ToolStripMenuItemOrderAddToBill.Click += new System.EventHandler(this.ToolStripMenuItemAddOrderToBill_Click);
             // 
             // ToolStripMenuItemOrderAddToBillRemind
             // 
             this.ToolStripMenuItemOrderAddToBillRemind.Name = "ToolStripMenuItemOrderAddToBillRemind";
             this.ToolStripMenuItemOrderAddToBillRemind.Text = "Order Add To Bill Remind";
+            this.ToolStripMenuItemOrderAddToBillRemind.Click += new System.EventHandler(this.ToolStripMenuItemAddOrderToBillRemind_Click);
             // 
             // labelStockLocation
             // 
@@ -12478,6 +12491,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemTextDocumentCreate.Name = "ToolStripMenuItemTextDocumentCreate";
             this.ToolStripMenuItemTextDocumentCreate.Text = "Text Document Create";
+            this.ToolStripMenuItemTextDocumentCreate.Click += new System.EventHandler(this.toolStripMenuItemTextDocumentCreate_Click);
             // 
             // toolStripMenuItemTextDocumentMassCreate
             // 
@@ -12489,11 +12503,13 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemPrintLabel.Name = "toolStripMenuItemPrintLabel";
             this.toolStripMenuItemPrintLabel.Text = "Print Label";
+            this.toolStripMenuItemPrintLabel.Click += new System.EventHandler(this.ToolStripMenuItemPrintLabelProfile_Click);
             // 
             // toolStripMenuItemPrintCustomerLabels
             // 
             this.toolStripMenuItemPrintCustomerLabels.Name = "toolStripMenuItemPrintCustomerLabels";
             this.toolStripMenuItemPrintCustomerLabels.Text = "Print Customer Labels";
+            this.toolStripMenuItemPrintCustomerLabels.Click += new System.EventHandler(this.ToolStripMenuItemPrintCustomerLabelsProfile_Click);
             // 
             // toolStripSeparator26
             // 
@@ -12521,6 +12537,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCurrentTicket.Name = "toolStripMenuItemCurrentTicket";
             this.toolStripMenuItemCurrentTicket.Text = "Current Ticket";
+            this.toolStripMenuItemCurrentTicket.Click += new System.EventHandler(this.ToolStripMenuItemCurrentTicket_Click);
             // 
             // folderBrowserDialog
             // 

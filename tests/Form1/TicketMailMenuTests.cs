@@ -1,0 +1,147 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Form1
+{
+    /// <summary>Tickets, e-mail sending and the forms that Form1's menus and buttons open, from the program's start.</summary>
+    public class TicketMailMenuTests
+    {
+        // Raises a button's or menu item's Click as a user's click does, whatever tab or menu it stands on.
+        static void Fire(MainWindow window, string name)
+        {
+            object item = window.Find<object>(name);
+            item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(item, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void TicketIsSavedAndFoundByTheTicketSearch()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Insert("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+                window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
+                window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
+                Fire(window, "buttonMainTicketSaveNew");
+                Assert.Equal("Printer broken", window.Scalar("SELECT Title FROM Ticket"));
+                Fire(window, "buttonTicketSearchAdvanced");
+                var search = window.Find<Form>("TicketSearchForm");
+                Assert.True(search.Visible);
+                ((Button)search.Controls.Find("buttonSearch", true)[0]).PerformClick();
+                Application.DoEvents();
+                Assert.Equal(1, window.Find<ListView>("listViewMainTicket").Items.Count);
+            }
+        }
+
+        [Fact]
+        public void SendNowDeliversTheQueuedEmailToTheSmtpServerOfTheSettings()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var smtp = Process.Start(new ProcessStartInfo("python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port) { UseShellExecute = false, RedirectStandardOutput = true });
+            var received = new StringBuilder();
+            smtp.OutputDataReceived += (s, e) => { lock (received) received.AppendLine(e.Data); };
+            smtp.BeginOutputReadLine();
+            try
+            {
+                using (var window = MainWindow.Start())
+                {
+                    Fire(window, "toolStripMenuItemSettings");
+                    var settings = window.Find<Form>("SettingsForm");
+                    Assert.True(settings.Visible);
+                    foreach (var (box, value) in new[] { ("textBoxEmailSmptServer", "127.0.0.1"), ("textBoxEmailPort", port.ToString()) })
+                    {
+                        var text = settings.Controls.Find(box, true)[0];
+                        text.Text = value;
+                        typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(text, new object[] { EventArgs.Empty });
+                    }
+                    ((Button)settings.Controls.Find("buttonOK", true)[0]).PerformClick();
+                    window.Activate(window.Form);
+                    window.Insert("Email", "Active", true, "Sent", false, "Deleted", false, "ErrorOnSend", false, "Priority", false,
+                        "AddressFrom", "office@example.com", "AddressTo", "anna@example.com", "Subject", "Your bill",
+                        "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes("Hello Anna"))));
+                    Fire(window, "toolStripMenuItemEmailSendNow");
+                    Assert.True((bool)window.Scalar("SELECT Sent FROM Email"), string.Join(" | ", MainWindow.Messages));
+                }
+                for (int i = 0; i < 50 && !received.ToString().Contains("Your bill"); i++) System.Threading.Thread.Sleep(100);
+                Assert.Contains("Subject: Your bill", received.ToString());
+            }
+            finally
+            {
+                smtp.Kill();
+            }
+        }
+
+        // Every button and menu item of the main window whose Click opens a form (file and printer
+        // dialogs, the log-in and the update download aside) runs from the start without an exception.
+        [Fact]
+        public void EachMenuAndButtonOpensItsFormWithoutAnException()
+        {
+            string names = ""
+            + "buttonOrderServiceNote toolStripMenuItemSettings toolStripMenuItemFileSettings "
+            + "buttonOrderAgreementSaveChange buttonBill buttonBillSaveChanges buttonPaymentVerify buttonBillPrint "
+            + "buttonOrderAgreementBills ToolStripMenuItemPerformMaintenance ToolStripMenuItemAccounts "
+            + "ToolStripMenuItemVerificationList ToolStripMenuItemExport buttonOrderAgreementAdvancedSearch "
+            + "toolStripMenuItemAgreementList buttonBillDivide buttonBillComment buttonBillRemindComment "
+            + "buttonCreditBillComment buttonPaymentComment buttonBillMerge ToolStripMenuItemCustomerTransaction "
+            + "buttonOrderServiceSearchCustomer buttonOrderAgreementSearchCustomer buttonOrderFeeSearchCustomer "
+            + "buttonTicketSearchCustomer buttonCustomerSearchCustomer toolStripMenuItemServer "
+            + "buttonOrderAgreementBillDateChange buttonOrderAgreementDateChange buttonChangePost "
+            + "toolStripMenuItemAbout buttonOrderServiceTemplateSearch buttonTemplateServiceSearch "
+            + "buttonTemplateAgreementSearch buttonTemplateFeeSearch ToolStripMenuItemOcr "
+            + "ToolStripMenuItemListViewExport buttonCancelConfirmSearchCustomer buttonCancelConfirmComment "
+            + "buttonCancelConfirmAgreement buttonOrderAgreementInfo buttonOrderAgreementNote buttonOrderFeeNote "
+            + "buttonBillNote buttonBillRemindNote buttonCreditBillNote buttonCustomerNote "
+            + "ToolStripMenuItemTableNoteFollowUp ToolStripMenuItemStatisticsSQL buttonDocumentComment "
+            + "buttonDocumentSearchCustomer buttonAgreementComment buttonAgreementSearchCustomer "
+            + "buttonOrderServiceAdvancedSearch buttonOrderFeeAdvancedSearch buttonBillAdvancedSearch "
+            + "buttonBillRemindAdvancedSearch buttonCreditBillAdvancedSearch buttonDocumentAdvancedSearch "
+            + "buttonAgreementAdvancedSearch buttonCancelConfirmAdvancedSearch ToolStripMenuItemChangePassword "
+            + "buttonDocumentNote buttonAgreementNote buttonCancelConfirmNote buttonPaymentNote "
+            + "ToolStripMenuItemAddNote ToolStripMenuItemLogText ToolStripMenuItemLogTransaction "
+            + "ToolStripMenuItemLogError ToolStripMenuItemDatabaseBackup ToolStripMenuItemBackupFiles "
+            + "ToolStripMenuItemVerificationTemplate toolStripMenuItemVerify toolStripMenuItemVerificationYear "
+            + "button2 ToolStripMenuItemEmail ToolStripMenuItemEmailShow ToolStripMenuItemHistory "
+            + "buttonPaymentInfo ToolStripMenuItemDocument buttonPaymentAdvancedSearch buttonTicketSearchAdvanced "
+            + "buttonBillCredit ToolStripMenuItemSum ToolStripMenuItemStatisticsDocuments "
+            + "ToolStripMenuItemLoggedInUsers toolStripMenuItemCreditBill toolStripMenuItemPrintDocuments "
+            + "ToolStripMenuItemPrintCurrent buttonOfferOrder buttonTicketReferenceChange "
+            + "toolStripMenuItemCurrency toolStripMenuItemTerms toolStripMenuItemTitle toolStripMenuItemUnit "
+            + "toolStripMenuItemDiscount toolStripMenuItemTicketTitle toolStripMenuItemCountry "
+            + "toolStripMenuItemInterest toolStripMenuItemDatabaseSettings toolStripMenuItemDocumentTemplate "
+            + "buttonCustomerTemplate2 toolStripMenuItemCustomerTemplate toolStripMenuItemTermDelivery "
+            + "toolStripMenuItemDeliveryMethod toolStripMenuItemVat buttonBillCopy buttonBillRemindChangePost "
+            + "ToolStripMenuItemImportTemplateService ToolStripMenuItemImportTemplateAgreement "
+            + "ToolStripMenuItemImportTemplateFee buttonStockNote buttonStockComment "
+            + "ToolStripMenuItemImportOrderService ToolStripMenuItemImportOrderAgreement "
+            + "ToolStripMenuItemImportOrderFee toolStripMenuItemProcessButtons ToolStripMenuItemOrderAddToCustomer "
+            + "ToolStripMenuItemOrderAddToBill ToolStripMenuItemOrderAddToBillRemind toolStripMenuItemTextDocument "
+            + "ToolStripMenuItemTextDocumentCreate toolStripMenuItemTextDocumentMassCreate "
+            + "toolStripMenuItemPrintLabel toolStripMenuItemPrintCustomerLabels ToolStripMenuItemStoredList "
+            + "toolStripMenuItemSaleColor toolStripMenuItemCustomerListSettings "
+            + "toolStripMenuItemCustomerListSearch toolStripMenuItemSalesTools "
+            + "ToolStripMenuItemCustomerListSettingsColors toolStripMenuItemErrorReport toolStripMenuItemPrinter ";
+            using (var window = MainWindow.Start())
+            {
+                var failed = new StringBuilder();
+                foreach (string name in names.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    try { Fire(window, name); }
+                    catch (TargetInvocationException e) { failed.AppendLine(name + ": " + e.InnerException); }
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != window.Form && f.Visible).ToList()) form.Hide();
+                }
+                Assert.True(failed.Length == 0, failed.ToString());
+            }
+        }
+    }
+}
