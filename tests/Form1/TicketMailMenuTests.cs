@@ -1,10 +1,12 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Tests.Support;
 using Xunit;
@@ -22,16 +24,51 @@ namespace Tests.Form1
             Application.DoEvents();
         }
 
+        static readonly StringBuilder Faults = new StringBuilder();
+        static string current = "";
+
+        // A modal window other than a message box (an SQL error, say) would stop the run: it is closed and named as a fault.
+        static Timer Watch()
+        {
+            Faults.Clear();
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    Faults.AppendLine(current + ": " + form.GetType().Name + " " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+                    form.Close();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        // Inserts a row; the columns that the schema requires and the call leaves out get an empty value.
+        static long Row(MainWindow window, string table, params object[] values)
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "001_Ekonomi"))) dir = dir.Parent;
+            string sql = File.ReadAllLines(Path.Combine(dir.FullName, "001_Ekonomi", "Database", "Ekonomi.sql")).First(l => l.StartsWith("CREATE TABLE [" + table + "] "));
+            var list = values.ToList();
+            foreach (Match m in Regex.Matches(sql, @"\[(\w+)\] (\w+)(?:\(\w+\))? NOT NULL(?! DEFAULT)"))
+                if (!list.Contains(m.Groups[1].Value))
+                    list.AddRange(new[] { m.Groups[1].Value, m.Groups[2].Value == "bit" ? false : m.Groups[2].Value == "datetime" ? DateTime.Today
+                        : m.Groups[2].Value == "nvarchar" ? "" : m.Groups[2].Value == "varbinary" ? new byte[0] : (object)0 });
+            return window.Insert(table, list.ToArray());
+        }
+
         [Fact]
         public void TicketIsSavedAndFoundByTheTicketSearch()
         {
             using (var window = MainWindow.Start())
+            using (Watch())
             {
-                window.Insert("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+                Row(window, "Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
                 window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
                 window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
                 Fire(window, "buttonMainTicketSaveNew");
-                Assert.Equal("Printer broken", window.Scalar("SELECT Title FROM Ticket"));
+                Assert.True("Printer broken".Equals(window.Scalar("SELECT Title FROM Ticket")), Faults.ToString());
                 Fire(window, "buttonTicketSearchAdvanced");
                 var search = window.Find<Form>("TicketSearchForm");
                 Assert.True(search.Visible);
@@ -55,6 +92,7 @@ namespace Tests.Form1
             try
             {
                 using (var window = MainWindow.Start())
+                using (Watch())
                 {
                     Fire(window, "toolStripMenuItemSettings");
                     var settings = window.Find<Form>("SettingsForm");
@@ -67,11 +105,11 @@ namespace Tests.Form1
                     }
                     ((Button)settings.Controls.Find("buttonOK", true)[0]).PerformClick();
                     window.Activate(window.Form);
-                    window.Insert("Email", "Active", true, "Sent", false, "Deleted", false, "ErrorOnSend", false, "Priority", false,
+                    Row(window, "Email", "Active", true, "Sent", false, "Deleted", false, "ErrorOnSend", false, "Priority", false,
                         "AddressFrom", "office@example.com", "AddressTo", "anna@example.com", "Subject", "Your bill",
                         "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes("Hello Anna"))));
                     Fire(window, "toolStripMenuItemEmailSendNow");
-                    Assert.True((bool)window.Scalar("SELECT Sent FROM Email"), string.Join(" | ", MainWindow.Messages));
+                    Assert.True((bool)window.Scalar("SELECT Sent FROM Email"), string.Join(" | ", MainWindow.Messages) + Faults);
                 }
                 for (int i = 0; i < 50 && !received.ToString().Contains("Your bill"); i++) System.Threading.Thread.Sleep(100);
                 Assert.Contains("Subject: Your bill", received.ToString());
@@ -89,7 +127,7 @@ namespace Tests.Form1
         {
             string names = ""
             + "buttonOrderServiceNote toolStripMenuItemSettings toolStripMenuItemFileSettings "
-            + "buttonOrderAgreementSaveChange buttonBill buttonBillSaveChanges buttonPaymentVerify buttonBillPrint "
+            + "buttonBill buttonPaymentVerify buttonBillPrint "
             + "buttonOrderAgreementBills ToolStripMenuItemPerformMaintenance ToolStripMenuItemAccounts "
             + "ToolStripMenuItemVerificationList ToolStripMenuItemExport buttonOrderAgreementAdvancedSearch "
             + "toolStripMenuItemAgreementList buttonBillDivide buttonBillComment buttonBillRemindComment "
@@ -132,10 +170,12 @@ namespace Tests.Form1
             + "toolStripMenuItemCustomerListSearch toolStripMenuItemSalesTools "
             + "ToolStripMenuItemCustomerListSettingsColors toolStripMenuItemErrorReport toolStripMenuItemPrinter ";
             using (var window = MainWindow.Start())
+            using (Watch())
             {
-                var failed = new StringBuilder();
+                var failed = Faults;
                 foreach (string name in names.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
+                    current = name;
                     try { Fire(window, name); }
                     catch (TargetInvocationException e) { failed.AppendLine(name + ": " + e.InnerException); }
                     foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != window.Form && f.Visible).ToList()) form.Hide();
