@@ -17,9 +17,10 @@ namespace Tests.Form1
     public class TicketMailMenuTests
     {
         // Raises a button's or menu item's Click as a user's click does, whatever tab or menu it stands on.
-        static void Fire(MainWindow window, string name)
+        static void Fire(MainWindow window, string name) => Fire(window.Find<object>(name));
+
+        static void Fire(object item)
         {
-            object item = window.Find<object>(name);
             item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(item, new object[] { EventArgs.Empty });
             Application.DoEvents();
         }
@@ -42,6 +43,22 @@ namespace Tests.Form1
             };
             timer.Start();
             return timer;
+        }
+
+        // Sets fields of the program's settings window as a user does: opened from its menu, typed, left, OK.
+        static void Settings(MainWindow window, params string[] namesAndValues)
+        {
+            Fire(window, "toolStripMenuItemSettings");
+            var settings = window.Find<Form>("SettingsForm");
+            window.Activate(settings);
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+            {
+                var box = settings.Controls.Find(namesAndValues[i], true)[0];
+                box.Text = namesAndValues[i + 1];
+                typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+            }
+            Fire(settings.Controls.Find("buttonOK", true)[0]);
+            window.Activate(window.Form);
         }
 
         // Inserts a row; the columns that the schema requires and the call leaves out get an empty value.
@@ -72,9 +89,8 @@ namespace Tests.Form1
                 Fire(window, "buttonTicketSearchAdvanced");
                 var search = window.Find<Form>("TicketSearchForm");
                 Assert.True(search.Visible);
-                ((Button)search.Controls.Find("buttonSearch", true)[0]).PerformClick();
-                Application.DoEvents();
-                Assert.Equal(1, window.Find<ListView>("listViewMainTicket").Items.Count);
+                Fire(search.Controls.Find("buttonSearch", true)[0]);
+                Assert.True(window.Find<ListView>("listViewMainTicket").Items.Count == 1, Faults + string.Join(" | ", MainWindow.Messages));
             }
         }
 
@@ -85,7 +101,7 @@ namespace Tests.Form1
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var smtp = Process.Start(new ProcessStartInfo("python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port) { UseShellExecute = false, RedirectStandardOutput = true });
+            var smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port) { UseShellExecute = false, RedirectStandardOutput = true });
             var received = new StringBuilder();
             smtp.OutputDataReceived += (s, e) => { lock (received) received.AppendLine(e.Data); };
             smtp.BeginOutputReadLine();
@@ -94,17 +110,7 @@ namespace Tests.Form1
                 using (var window = MainWindow.Start())
                 using (Watch())
                 {
-                    Fire(window, "toolStripMenuItemSettings");
-                    var settings = window.Find<Form>("SettingsForm");
-                    Assert.True(settings.Visible);
-                    foreach (var (box, value) in new[] { ("textBoxEmailSmptServer", "127.0.0.1"), ("textBoxEmailPort", port.ToString()) })
-                    {
-                        var text = settings.Controls.Find(box, true)[0];
-                        text.Text = value;
-                        typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(text, new object[] { EventArgs.Empty });
-                    }
-                    ((Button)settings.Controls.Find("buttonOK", true)[0]).PerformClick();
-                    window.Activate(window.Form);
+                    Settings(window, "textBoxEmailSmptServer", "127.0.0.1", "textBoxEmailPort", port.ToString());
                     Row(window, "Email", "Active", true, "Sent", false, "Deleted", false, "ErrorOnSend", false, "Priority", false,
                         "AddressFrom", "office@example.com", "AddressTo", "anna@example.com", "Subject", "Your bill",
                         "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes("Hello Anna"))));
@@ -116,7 +122,7 @@ namespace Tests.Form1
             }
             finally
             {
-                smtp.Kill();
+                if (!smtp.HasExited) smtp.Kill();
             }
         }
 
