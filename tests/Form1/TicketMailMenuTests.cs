@@ -113,7 +113,7 @@ namespace Tests.Form1
                     Settings(window, "textBoxEmailSmptServer", "127.0.0.1", "textBoxEmailPort", port.ToString());
                     Row(window, "Email", "Active", true, "Sent", false, "Deleted", false, "ErrorOnSend", false, "Priority", false,
                         "AddressFrom", "office@example.com", "AddressTo", "anna@example.com", "Subject", "Your bill",
-                        "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes("Hello Anna"))));
+                        "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes(@"{\rtf1\ansi Hello Anna}"))));
                     Fire(window, "toolStripMenuItemEmailSendNow");
                     Assert.True((bool)window.Scalar("SELECT Sent FROM Email"), string.Join(" | ", MainWindow.Messages) + Faults);
                 }
