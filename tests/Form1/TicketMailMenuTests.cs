@@ -182,7 +182,12 @@ namespace Tests.Form1
                 foreach (string name in names.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     current = name;
-                    try { Fire(window, name); }
+                    try
+                    {
+                        Fire(window, name);
+                        // The opened form gets the focus, as a window manager gives it.
+                        foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != window.Form && f.Visible).ToList()) window.Activate(form);
+                    }
                     catch (TargetInvocationException e) { failed.AppendLine(name + ": " + e.InnerException); }
                     foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != window.Form && f.Visible).ToList()) form.Hide();
                 }
