@@ -14,7 +14,7 @@ namespace Tests.Support
     /// it from the command line), seeded as the build output is (Server\SI.bin, BIN\EEset.bin, Server\Users.bin
     /// with the user admin and a connection to a new stand-in database), then logged in through
     /// the LoginBox. Xvfb has no window manager here, so Activated is raised as one would raise it;
-    /// message boxes are closed by a timer and their captions kept in Messages.
+    /// message boxes and the SQL error window are closed by a timer and their captions kept in Messages.
     /// </summary>
     public sealed class MainWindow : IDisposable
     {
@@ -73,7 +73,7 @@ namespace Tests.Support
 
         static void CloseMessages()
         {
-            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToList())
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType().Name.Contains("MessageBox") || f is Ekonomi.SQLError)).ToList())
             {
                 Messages.Add(box.Text);
                 box.Close();
