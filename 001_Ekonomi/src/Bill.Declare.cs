@@ -25,6 +25,7 @@ namespace Ekonomi
             BillExceptionForm = new BillException();
             MonthsForm = new Months();
             CustomerSearchForm = new CustomerSearch();
+            WaitForm = new Wait();
         }
 
         /// <summary>

@@ -4068,7 +4068,7 @@ namespace Ekonomi
             // 
             // groupBoxBill
             // 
-            this.groupBoxBill.Controls.Add(this.buttonBill);
+            this.groupBoxBillSearch.Controls.Add(this.buttonBill);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerOCR);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerBillNumber);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerNumber);

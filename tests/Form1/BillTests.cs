@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Form1
+{
+    // Bills, reminders, credit bills and payments on the main window, from the program's start.
+    public class BillTests : IDisposable
+    {
+        readonly MainWindow window = MainWindow.Start();
+
+        public void Dispose() => window.Dispose();
+
+        // A row with the given values, and zero, empty text or today for every other column without a default.
+        long Seed(string table, params object[] values)
+        {
+            var list = new System.Collections.Generic.List<object>(values);
+            string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_Ekonomi/Database/Ekonomi.sql"));
+            foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
+                if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
+                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
+            return window.Insert(table, list.ToArray());
+        }
+
+        long Count(string sql) => Convert.ToInt64(window.Scalar(sql));
+
+        // A customer (terms 30 days) with one unbilled service order of 2 x 100 at 25 % VAT.
+        long ServiceOrder()
+        {
+            long vat = Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            long term = Seed("Term", "Active", true, "Days", 30, "Text", "30 dagar");
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "TermID", term, "BillDate", DateTime.Today);
+            long template = Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", vat);
+            return Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 1, "Amount", 2.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
+        }
+
+        // Brings a tab forward as a click on it does; pairs of tab control and tab page.
+        void Tab(params string[] names)
+        {
+            for (int i = 0; i < names.Length; i += 2) window.Find<TabControl>(names[i]).SelectedTab = window.Find<TabPage>(names[i + 1]);
+            Application.DoEvents();
+        }
+
+        static void Press(Form form, string name)
+        {
+            ((Button)form.Controls.Find(name, true)[0]).PerformClick();
+            Application.DoEvents();
+        }
+
+        static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+        [Fact]
+        public void BillIsMadeFromServiceOrder()
+        {
+            ServiceOrder();
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBill");
+            var bill = window.Find<Ekonomi.Bill>("BillForm");
+            window.Activate(bill);
+            Control<CheckBox>(bill, "checkBoxBillDueDays").Checked = true;
+            Control<CheckBox>(bill, "checkBoxBill").Checked = true;
+            Press(bill, "buttonCreateBill");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Bill"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM ServicePost WHERE Amount = 2"));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Billed = 1"));
+        }
+    }
+}
