@@ -13,6 +13,13 @@ namespace Tests.Form1
     {
         readonly MainWindow window = MainWindow.Start();
 
+        // Searches list at most the settings' maximum of results, which the shipped settings leave at 0: 100, as the Settings form sets it.
+        public BillTests()
+        {
+            typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, (short)100);
+            typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+        }
+
         public void Dispose() => window.Dispose();
 
         // A row with the given values, and zero, empty text or today for every other column without a default.
@@ -45,6 +52,24 @@ namespace Tests.Form1
             Application.DoEvents();
         }
 
+        // A billed, unpaid bill of 250 SEK with OCR 10016 for a new customer, due a month ago.
+        long OverdueBill()
+        {
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today);
+            return Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0,
+                "BillDate", DateTime.Today.AddDays(-40), "DueDate", DateTime.Today.AddDays(-30), "PayDate", DateTime.Today.AddDays(-40));
+        }
+
+        // Double-clicks the first row of a list of the main window.
+        void Open(string listView)
+        {
+            var list = window.Find<ListView>(listView);
+            Assert.True(list.Items.Count > 0, listView + " is empty; " + string.Join(" | ", MainWindow.Messages));
+            list.Items[0].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
         static void Press(Form form, string name)
         {
             ((Button)form.Controls.Find(name, true)[0]).PerformClick();
@@ -67,6 +92,58 @@ namespace Tests.Form1
             Assert.True(1 == Count("SELECT COUNT(*) FROM Bill"), string.Join(" | ", MainWindow.Messages));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM ServicePost WHERE Amount = 2"));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Billed = 1"));
+        }
+    
+
+        [Fact]
+        public void ReminderIsMadeForOverdueBill()
+        {
+            long bill = OverdueBill();
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBill");
+            var form = window.Find<Ekonomi.Bill>("BillForm");
+            window.Activate(form);
+            Control<ComboBox>(form, "comboBoxRemindDueDays").Text = "5";
+            Control<CheckBox>(form, "checkBoxRemind").Checked = true;
+            Press(form, "buttonCreateBill");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM BillRemind WHERE BillID = " + bill), string.Join(" | ", MainWindow.Messages));
+        }
+
+        [Fact]
+        public void BillIsFoundAndCredited()
+        {
+            OverdueBill();
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            Assert.Equal("1001", window.Find<TextBox>("textBoxBillCustomerBillNumber").Text);
+            window.Click("buttonBillCredit");
+            var credit = window.Find<Ekonomi.BillCredit>("BillCreditForm");
+            Assert.True(credit.Visible);
+            credit.radioButtonAll.Checked = true;
+            credit.buttonOK.PerformClick();
+            Application.DoEvents();
+            Assert.True(1 == Count("SELECT COUNT(*) FROM CreditBill"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        [Fact]
+        public void PaymentIsRegisteredByHandAndVerified()
+        {
+            long bill = OverdueBill();
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+            window.Find<TextBox>("textBoxPaymentReference").Text = "10016";
+            window.Click("buttonPaymentSuggest");
+            Open("listViewPaymentBill");
+            window.Find<TextBox>("textBoxPaymentAmount").Text = "250";
+            window.Find<ComboBox>("comboBoxPaymentCurrency").Text = "SEK";
+            window.Click("buttonPaymentSaveNew");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE BillID = " + bill), string.Join(" | ", MainWindow.Messages));
+            window.Click("buttonPaymentVerify");
+            var verify = window.Find<Ekonomi.PaymentsVerify>("PaymentsVerifyForm");
+            verify.checkBoxPayments.Checked = true;
+            verify.buttonOK.PerformClick();
+            Application.DoEvents();
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Bill WHERE Paid = 1"), string.Join(" | ", MainWindow.Messages));
         }
     }
 }
