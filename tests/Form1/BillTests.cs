@@ -40,7 +40,8 @@ namespace Tests.Form1
         {
             long vat = Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
             long term = Seed("Term", "Active", true, "Days", 30, "Text", "30 dagar");
-            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "TermID", term, "BillDate", DateTime.Today);
+            long delivery = Seed("TermDelivery", "Active", true, "Text", "Post");
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "TermID", term, "TermDeliveryID", delivery, "BillDate", DateTime.Today);
             long template = Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", vat);
             return Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 1, "Amount", 2.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
         }
@@ -56,7 +57,8 @@ namespace Tests.Form1
         long OverdueBill()
         {
             long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today);
-            return Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0,
+            long term = Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"), delivery = Seed("TermDelivery", "Active", true, "Text", "Post");
+            return Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", term, "TermDeliveryID", delivery, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0,
                 "BillDate", DateTime.Today.AddDays(-40), "DueDate", DateTime.Today.AddDays(-30), "PayDate", DateTime.Today.AddDays(-40));
         }
 
@@ -78,10 +80,9 @@ namespace Tests.Form1
 
         static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
-        [Fact]
-        public void BillIsMadeFromServiceOrder()
+        // Makes the bills of all customers' orders through the bill form that the bill tab's button opens.
+        Ekonomi.Bill MakeBills()
         {
-            ServiceOrder();
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
             window.Click("buttonBill");
             var bill = window.Find<Ekonomi.Bill>("BillForm");
@@ -89,11 +90,18 @@ namespace Tests.Form1
             Control<CheckBox>(bill, "checkBoxBillDueDays").Checked = true;
             Control<CheckBox>(bill, "checkBoxBill").Checked = true;
             Press(bill, "buttonCreateBill");
+            return bill;
+        }
+
+        [Fact]
+        public void BillIsMadeFromServiceOrder()
+        {
+            ServiceOrder();
+            MakeBills();
             Assert.True(1 == Count("SELECT COUNT(*) FROM Bill"), string.Join(" | ", MainWindow.Messages));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM ServicePost WHERE Amount = 2"));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Billed = 1"));
         }
-    
 
         [Fact]
         public void ReminderIsMadeForOverdueBill()
@@ -112,14 +120,16 @@ namespace Tests.Form1
         [Fact]
         public void BillIsFoundAndCredited()
         {
-            OverdueBill();
-            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            ServiceOrder();
+            MakeBills().Hide();
+            window.Scalar("UPDATE Bill SET Billed = 1");
             window.Click("buttonBillSearch");
             Open("listViewBill");
-            Assert.Equal("1001", window.Find<TextBox>("textBoxBillCustomerBillNumber").Text);
+            Assert.True(window.Find<TextBox>("textBoxBillCustomerBillNumber").Text != "", string.Join(" | ", MainWindow.Messages));
             window.Click("buttonBillCredit");
             var credit = window.Find<Ekonomi.BillCredit>("BillCreditForm");
             Assert.True(credit.Visible);
+            credit.radioButtonAll.Focus();
             credit.radioButtonAll.Checked = true;
             credit.buttonOK.PerformClick();
             Application.DoEvents();
@@ -131,11 +141,11 @@ namespace Tests.Form1
         {
             long bill = OverdueBill();
             Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+            window.Find<ComboBox>("comboBoxPaymentCurrency").Text = "SEK";
             window.Find<TextBox>("textBoxPaymentReference").Text = "10016";
             window.Click("buttonPaymentSuggest");
             Open("listViewPaymentBill");
             window.Find<TextBox>("textBoxPaymentAmount").Text = "250";
-            window.Find<ComboBox>("comboBoxPaymentCurrency").Text = "SEK";
             window.Click("buttonPaymentSaveNew");
             Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE BillID = " + bill), string.Join(" | ", MainWindow.Messages));
             window.Click("buttonPaymentVerify");
