@@ -155,5 +155,32 @@ namespace Tests.Form1
             Application.DoEvents();
             Assert.True(1 == Count("SELECT COUNT(*) FROM Bill WHERE Paid = 1"), string.Join(" | ", MainWindow.Messages));
         }
+    
+
+        // A BgMax file of one OCR payment of 250.00 SEK with reference 10016, the fields at the columns the reader takes.
+        static string BgMaxFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "bgmax-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(file, new[]
+            {
+                "01BGMAX               01" + DateTime.Today.ToString("yyyyMMdd") + "101500",
+                "05" + "0009912346" + "          SEK",
+                "20" + "0003783511" + "10016".PadRight(25) + "25000".PadLeft(18, '0') + "2" + "1" + "000120000018" + "0",
+                "15" + "12345678".PadRight(35) + DateTime.Today.ToString("yyyyMMdd") + "00001" + "25000".PadLeft(18, '0') + "SEK" + "00000001",
+                "70" + "00000001",
+            });
+            return file;
+        }
+
+        [Fact]
+        public void OcrFileIsReadAndPaymentLinkedToBill()
+        {
+            long bill = OverdueBill();
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentImport");
+            // The import button asks for the file in a file dialog; the test hands its file to what the button calls after it.
+            string result = (string)typeof(Ekonomi.Form1).GetMethod("ReadOcrFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { BgMaxFile() });
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND BillID = " + bill), result + " | " + string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM OCRfile"));
+        }
     }
 }
