@@ -115,6 +115,10 @@ namespace Tests.Form1
             Control<CheckBox>(form, "checkBoxRemind").Checked = true;
             Press(form, "buttonCreateBill");
             Assert.True(1 == Count("SELECT COUNT(*) FROM BillRemind WHERE BillID = " + bill), string.Join(" | ", MainWindow.Messages));
+            form.Hide();
+            Tab("tabControlBill", "tabPageBillRemind");
+            window.Click("buttonBillRemindSearch");
+            Assert.Single(window.Find<ListView>("listViewBillRemind").Items);
         }
 
         [Fact]
@@ -134,6 +138,9 @@ namespace Tests.Form1
             credit.buttonOK.PerformClick();
             Application.DoEvents();
             Assert.True(1 == Count("SELECT COUNT(*) FROM CreditBill"), string.Join(" | ", MainWindow.Messages));
+            Tab("tabControlBill", "tabPageCreditBill");
+            window.Click("buttonCreditBillSearch");
+            Assert.Single(window.Find<ListView>("listViewCreditBill").Items);
         }
 
         [Fact]
@@ -148,6 +155,9 @@ namespace Tests.Form1
             window.Find<TextBox>("textBoxPaymentAmount").Text = "250";
             window.Click("buttonPaymentSaveNew");
             Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE BillID = " + bill), string.Join(" | ", MainWindow.Messages));
+            window.Find<ListView>("listViewPayment").Items.Clear();
+            window.Click("buttonPaymentSearch");
+            Assert.Single(window.Find<ListView>("listViewPayment").Items);
             window.Click("buttonPaymentVerify");
             var verify = window.Find<Ekonomi.PaymentsVerify>("PaymentsVerifyForm");
             verify.checkBoxPayments.Checked = true;
