@@ -192,5 +192,23 @@ namespace Tests.Form1
             Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND BillID = " + bill), result + " | " + string.Join(" | ", MainWindow.Messages));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM OCRfile"));
         }
+    
+
+        [Fact]
+        public void LoadedBillIsPutInThePrintList()
+        {
+            OverdueBill();
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            // A click on the menu bar's Printer menu, which sets the menu items for what is loaded.
+            var menu = window.Find<MenuStrip>("menuStrip");
+            typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { new ToolStripItemClickedEventArgs(window.Find<ToolStripItem>("toolStripMenuItemPrinter")) });
+            window.Click("ToolStripMenuItemPrintCurrent");
+            var print = window.Find<Ekonomi.PrintBill>("PrintBillForm");
+            Assert.True(print.Visible, string.Join(" | ", MainWindow.Messages));
+            var list = (ListView)typeof(Ekonomi.PrintBill).GetField("listViewPrint", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(print);
+            Assert.Equal("1001", list.Items[0].Text);
+        }
     }
 }
