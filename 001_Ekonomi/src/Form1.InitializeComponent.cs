@@ -10078,6 +10078,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemVerificationTemplate.Name = "ToolStripMenuItemVerificationTemplate";
             this.ToolStripMenuItemVerificationTemplate.Text = "Verification Template";
+            this.ToolStripMenuItemVerificationTemplate.Click += new System.EventHandler(this.mallarToolStripMenuItem_Click);
             // 
             // toolStripMenuItemVerify
             // 
