@@ -771,6 +771,7 @@ namespace Ekonomi
                     else
                     {
                         this.StatisticsTableViewForm[formIndex].encodingCodePage = this.encodingCodePage;
+                        this.StatisticsTableViewForm[formIndex].dataType = this.dataType;
                         this.StatisticsTableViewForm[formIndex].AsignStandardValues();
                         this.StatisticsTableViewForm[formIndex].UpdateMenuFromChart();
                         this.StatisticsTableViewForm[formIndex].AsignStandardColorsAndFonts();

@@ -21,6 +21,8 @@ namespace Ekonomi
         {
             InitializeComponent();
             timerWait = new System.Windows.Forms.Timer();
+            // The chart type entries are created as the class makes them (Column, no name): nothing names them.
+            for (int i = 0; i < chartType.Length; i++) chartType[i] = new CustomChartTypes();
         }
 
         private void StatisticsTableView_Load(object sender, EventArgs e)
