@@ -24,17 +24,17 @@ namespace Ekonomi
 
         /// <summary>
         /// The positions of the kinds in the transaction array that fills comboBoxTransaction, in
-        /// the order buttonGet_Click reads them.
+        /// the order the main window fills it (and the templates store it).
         /// </summary>
         private enum Transaction : short
         {
             Bill,
             CreditBill,
-            CreditBillSuspectedLoss,
-            CreditBillActualLoss,
             Payment,
             OCR,
-            BillRemind
+            BillRemind,
+            CreditBillSuspectedLoss,
+            CreditBillActualLoss
         }
 
         /// <summary>

@@ -1,0 +1,153 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Form1
+{
+    // The bookkeeping and statistics jobs as the main window opens them. Unlicensed, their menus are
+    // hidden, so each test calls the menu's handler behind the licence check.
+    public class BookkeepingTests
+    {
+        const string Stamp = ",'2020-01-01','2020-01-01','admin','admin'";
+
+        static void Call(MainWindow window, string method, params object[] args)
+        {
+            typeof(Ekonomi.Form1).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, args);
+            Application.DoEvents();
+        }
+
+        // Opens a job by its menu handler and activates its window, as the window manager would.
+        static T Open<T>(MainWindow window, string handler, string field) where T : Form
+        {
+            Call(window, handler, null, EventArgs.Empty);
+            var form = window.Find<T>(field);
+            window.Activate(form);
+            Assert.True(form.Visible, string.Join(" | ", MainWindow.Messages));
+            return form;
+        }
+
+        static C Get<C>(Form form, string name) where C : Control => (C)form.Controls.Find(name, true)[0];
+
+        // A company Acme AB and the currency SEK, loaded into the windows' lists as the main window
+        // reloads them after its company and currency dialogs.
+        static void Company(MainWindow window)
+        {
+            window.Scalar("INSERT INTO Company (Active,Account,Address1,Address2,Bankgiro,BillPath1,BillPath2,BillPath3,BillPath4,BillPath5,BillPath6,BillPath7,City,Country,Email,Fax,Name,OrganisationNumber,Phone,PlusGiro,Web,ZipCode,DateCreated,DateModified,UserCreated,UserModified) VALUES (1,'','','','','','','','','','','','','','','','Acme AB','556123-4567','','','',''" + Stamp + ")");
+            window.Scalar("INSERT INTO Currency (Active,Abbreviation,Decimals,DefaultCurrency,Divider,[Ignore],International,Name,Redebit,[Round],RoundDown,RoundUp,StringDivider,Suffix,UseAbbreviation,UseInternational,DateCreated,DateModified,UserCreated,UserModified) VALUES (1,'kr',2,1,0,0,'SEK','Krona',0,0,0,0,'',1,1,0" + Stamp + ")");
+            Call(window, "UpdateCurrenciesFromDatabase");
+            Call(window, "UpdateCurrencySettings");
+            Call(window, "UpdateCompanyLists");
+        }
+
+        static long Account(MainWindow window, int number, string name) =>
+            window.Insert("VerificationAccount", "Active", true, "Name", name, "Number", number, "Type", 1, "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+
+        [Fact]
+        public void AccountsSavesANewAccount()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = Open<Form>(window, "ToolStripMenuItemAccounts_Click", "AccountsForm");
+                Get<TextBox>(form, "textBoxNumber").Text = "1930";
+                Get<TextBox>(form, "textBoxName").Text = "Bank";
+                var type = Get<ComboBox>(form, "comboBoxType");
+                type.SelectedIndex = type.Items.Count - 1;
+                Get<Button>(form, "buttonSaveNew").PerformClick();
+                Assert.Equal("Bank", window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 1930"));
+                Assert.Equal(1, Get<ListView>(form, "listViewAccount").Items.Count);
+            }
+        }
+
+        [Fact]
+        public void VerificationYearAddsAYearFromTheDateDialog()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                var form = Open<Ekonomi.VerificationYear>(window, "toolStripMenuItemVerificationYear_Click", "VerificationYearForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                Get<Button>(form, "buttonAdd").PerformClick();
+                Assert.True(form.VerificationYearDateForm.Visible);
+                form.VerificationYearDateForm.buttonOK.PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new DateTime(DateTime.Today.Year, 12, 31), Convert.ToDateTime(window.Scalar("SELECT DateEnd FROM VerificationYear WHERE Currency = 'SEK'")));
+            }
+        }
+
+        [Fact]
+        public void VerificationTemplateSavesATemplateWithItsFirstPost()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                Account(window, 1510, "Customers");
+                var form = Open<Ekonomi.VerificationTemplate>(window, "mallarToolStripMenuItem_Click", "VerificationTemplateForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                form.comboBoxTransaction.SelectedIndex = 1;
+                typeof(Ekonomi.VerificationTemplate).GetMethod("comboBoxTransaction_SelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                foreach (var name in new[] { "comboBoxTransactionType", "comboBoxSide", "comboBoxAccount" })
+                {
+                    var box = Get<ComboBox>(form, name);
+                    box.SelectedIndex = box.Items.Count - 1;
+                }
+                Get<Button>(form, "buttonAdd").PerformClick();
+                Assert.Equal(1L, Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM VerificationTemplatePost p JOIN VerificationTemplate t ON t.VerificationTemplateID = p.VerificationTemplateID WHERE t.Currency = 'SEK'")));
+                Assert.Equal(1, Get<ListView>(form, "listViewPosts").Items.Count);
+            }
+        }
+
+        // A payment not bound to a bill, and the company's payment template debiting the bank: the
+        // window lists the payment and creates its verification with the template's post.
+        [Fact]
+        public void VerificationCreatesTheVerificationOfAPayment()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                long bank = Account(window, 1930, "Bank");
+                long template = window.Insert("VerificationTemplate", "Active", true, "CompanyID", 1, "Currency", "SEK", "Text", "Payments", "TransactionType", "2", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                window.Insert("VerificationTemplatePost", "Active", true, "AmountType", 3, "Debit", true, "VerificationAccountID", bank, "VerificationTemplateID", template);
+                var payment = new object[] { "Active", true, "Accounted", false, "Amount", 250.0, "Avdragskod", 0, "Avi", 0, "BillID", -1, "Currency", "SEK", "DoNotAccount", false, "Finalised", false, "Imported", false, "OCRfileID", -1, "PaymentCode", 0, "PaymentDate", DateTime.Today, "Reference", "Paid", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin" };
+                window.Insert("Payment", payment.Concat(new[] { "Address", "BGC", "City", "Comment", "Country", "FromAccount", "Name1", "Name2", "OCR", "OrganisationNumber", "Text", "ToAccount", "ToBGAccount", "ZipCode" }.SelectMany(c => new object[] { c, "" })).ToArray());
+                var form = Open<Ekonomi.Verification>(window, "toolStripMenuItemVerify_Click", "VerificationForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                form.comboBoxTransaction.Text = form.transaction[2];
+                typeof(Ekonomi.Verification).GetMethod("comboBoxTransaction_SelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Get<CheckBox>(form, "checkBoxDate").Checked = false;
+                Get<CheckBox>(form, "checkBoxIncludeNonbound").Checked = true;
+                Get<Button>(form, "buttonGet").PerformClick();
+                Assert.Equal(1, Get<ListView>(form, "listViewVerification").Items.Count);
+                Get<Button>(form, "buttonCreate").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(250.0, Convert.ToDouble(window.Scalar("SELECT Amount FROM VerificationPost WHERE VerificationAccountID = @a", "@a", bank)));
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Payment")));
+            }
+        }
+
+        // A new profile with one collection over the chosen period: the data fill the first free
+        // table view, one row a collection, and its chart one series a row.
+        [Fact]
+        public void StatisticsDataDrawsTheCollectedDataInATableView()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = Open<Ekonomi.StatisticsData>(window, "ToolStripMenuItemStatisticsDocuments_Click", "StatisticsDataForm");
+                Get<Button>(form, "buttonProfileNew").PerformClick();
+                Get<Button>(form, "buttonCollectionNew").PerformClick();
+                var period = Get<ComboBox>(form, "comboBoxPeriod");
+                period.SelectedIndex = period.Items.Count - 1;
+                Get<Button>(form, "buttonCollectData").PerformClick();
+                Application.DoEvents();
+                var view = form.StatisticsTableViewForm.Single(v => v.Visible);
+                Assert.Equal(1, view.dataGridView.Rows.Count);
+                Assert.Single(view.chart.Series);
+            }
+        }
+    }
+}
