@@ -45,6 +45,15 @@ namespace Tests.Form1
         static long Account(MainWindow window, int number, string name) =>
             window.Insert("VerificationAccount", "Active", true, "Name", name, "Number", number, "Type", 1, "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
 
+        // Verification A 7 "Sale" of today: 100 to the bank, -100 to sales.
+        static void Sale(MainWindow window)
+        {
+            long bank = Account(window, 1930, "Bank"), sales = Account(window, 3010, "Sales");
+            long id = window.Insert("Verification", "Active", true, "CompanyID", 1, "Currency", "SEK", "Date", DateTime.Today, "Exported", false, "Number", 7, "Serie", "A", "TableID", 0, "TableName", "Bill", "Text", "Sale", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+            foreach (var (account, amount) in new[] { (bank, 100.0), (sales, -100.0) })
+                window.Insert("VerificationPost", "Active", true, "Amount", amount, "Text", "", "VerificationAccountID", account, "VerificationID", id);
+        }
+
         [Fact]
         public void AccountsSavesANewAccount()
         {
@@ -127,6 +136,47 @@ namespace Tests.Form1
                 Application.DoEvents();
                 Assert.Equal(250.0, Convert.ToDouble(window.Scalar("SELECT Amount FROM VerificationPost WHERE VerificationAccountID = @a", "@a", bank)));
                 Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Payment")));
+            }
+        }
+
+        [Fact]
+        public void VerificationListFindsAVerificationByTextAndShowsItsPosts()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                Sale(window);
+                var form = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList_Click", "VerificationListForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                Get<CheckBox>(form, "checkBoxSearchText").Checked = true;
+                Get<TextBox>(form, "textBoxSearchText").Text = "Sal";
+                Get<Button>(form, "buttonSearch").PerformClick();
+                var list = Get<ListView>(form, "listViewVerification");
+                Assert.Equal(1, list.Items.Count);
+                list.Items[0].Selected = true;
+                typeof(Ekonomi.VerificationList).GetMethod("SelectVerification", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                Assert.Equal("Sale", Get<TextBox>(form, "textBoxText").Text);
+                Assert.Equal(2, Get<ListView>(form, "listViewPosts").Items.Count);
+            }
+        }
+
+        [Fact]
+        public void VerificationExportWritesTheYearToAnSieFile()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                Sale(window);
+                var form = Open<Ekonomi.VerificationExport>(window, "ToolStripMenuItemExport_Click", "VerificationExportForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                Get<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(DateTime.Today.Year, 1, 1);
+                Get<CheckBox>(form, "checkBoxNotExported").Checked = true;
+                string file = System.IO.Path.GetTempFileName() + ".si";
+                typeof(Ekonomi.VerificationExport).GetMethod("Export", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file });
+                Assert.True(System.IO.File.Exists(file), string.Join(" | ", MainWindow.Messages));
+                Assert.Contains("#VER A 7", System.IO.File.ReadAllText(file));
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Exported FROM Verification")));
             }
         }
 
