@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.Form1
 {
     // The bookkeeping and statistics jobs as the main window opens them. Unlicensed, their menus are
-    // hidden, so each test calls the menu's handler behind the licence check.
+    // hidden, so each test raises the menu item's Click behind the licence check.
     public class BookkeepingTests
     {
         const string Stamp = ",'2020-01-01','2020-01-01','admin','admin'";
@@ -19,10 +19,12 @@ namespace Tests.Form1
             Application.DoEvents();
         }
 
-        // Opens a job by its menu handler and activates its window, as the window manager would.
-        static T Open<T>(MainWindow window, string handler, string field) where T : Form
+        // Opens a job by its menu item's Click (hidden items take no PerformClick) and activates its
+        // window, as the window manager would.
+        static T Open<T>(MainWindow window, string item, string field) where T : Form
         {
-            Call(window, handler, null, EventArgs.Empty);
+            typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Find<ToolStripItem>(item), new object[] { EventArgs.Empty });
+            Application.DoEvents();
             var form = window.Find<T>(field);
             window.Activate(form);
             Assert.True(form.Visible, string.Join(" | ", MainWindow.Messages));
@@ -59,7 +61,7 @@ namespace Tests.Form1
         {
             using (var window = MainWindow.Start())
             {
-                var form = Open<Form>(window, "ToolStripMenuItemAccounts_Click", "AccountsForm");
+                var form = Open<Form>(window, "ToolStripMenuItemAccounts", "AccountsForm");
                 Get<TextBox>(form, "textBoxNumber").Text = "1930";
                 Get<TextBox>(form, "textBoxName").Text = "Bank";
                 var type = Get<ComboBox>(form, "comboBoxType");
@@ -76,7 +78,7 @@ namespace Tests.Form1
             using (var window = MainWindow.Start())
             {
                 Company(window);
-                var form = Open<Ekonomi.VerificationYear>(window, "toolStripMenuItemVerificationYear_Click", "VerificationYearForm");
+                var form = Open<Ekonomi.VerificationYear>(window, "toolStripMenuItemVerificationYear", "VerificationYearForm");
                 form.comboBoxCompany.Text = "Acme AB";
                 form.comboBoxCurrency.Text = "SEK";
                 Get<Button>(form, "buttonAdd").PerformClick();
@@ -94,7 +96,7 @@ namespace Tests.Form1
             {
                 Company(window);
                 Account(window, 1510, "Customers");
-                var form = Open<Ekonomi.VerificationTemplate>(window, "mallarToolStripMenuItem_Click", "VerificationTemplateForm");
+                var form = Open<Ekonomi.VerificationTemplate>(window, "ToolStripMenuItemVerificationTemplate", "VerificationTemplateForm");
                 form.comboBoxCompany.Text = "Acme AB";
                 form.comboBoxCurrency.Text = "SEK";
                 form.comboBoxTransaction.SelectedIndex = 1;
@@ -123,7 +125,7 @@ namespace Tests.Form1
                 window.Insert("VerificationTemplatePost", "Active", true, "AmountType", 3, "Debit", true, "VerificationAccountID", bank, "VerificationTemplateID", template);
                 var payment = new object[] { "Active", true, "Accounted", false, "Amount", 250.0, "Avdragskod", 0, "Avi", 0, "BillID", -1, "Currency", "SEK", "DoNotAccount", false, "Finalised", false, "Imported", false, "OCRfileID", -1, "PaymentCode", 0, "PaymentDate", DateTime.Today, "Reference", "Paid", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin" };
                 window.Insert("Payment", payment.Concat(new[] { "Address", "BGC", "City", "Comment", "Country", "FromAccount", "Name1", "Name2", "OCR", "OrganisationNumber", "Text", "ToAccount", "ToBGAccount", "ZipCode" }.SelectMany(c => new object[] { c, "" })).ToArray());
-                var form = Open<Ekonomi.Verification>(window, "toolStripMenuItemVerify_Click", "VerificationForm");
+                var form = Open<Ekonomi.Verification>(window, "toolStripMenuItemVerify", "VerificationForm");
                 form.comboBoxCompany.Text = "Acme AB";
                 form.comboBoxCurrency.Text = "SEK";
                 form.comboBoxTransaction.Text = form.transaction[2];
@@ -146,7 +148,7 @@ namespace Tests.Form1
             {
                 Company(window);
                 Sale(window);
-                var form = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList_Click", "VerificationListForm");
+                var form = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList", "VerificationListForm");
                 form.comboBoxCompany.Text = "Acme AB";
                 Get<CheckBox>(form, "checkBoxSearchText").Checked = true;
                 Get<TextBox>(form, "textBoxSearchText").Text = "Sal";
@@ -167,7 +169,7 @@ namespace Tests.Form1
             {
                 Company(window);
                 Sale(window);
-                var form = Open<Ekonomi.VerificationExport>(window, "ToolStripMenuItemExport_Click", "VerificationExportForm");
+                var form = Open<Ekonomi.VerificationExport>(window, "ToolStripMenuItemExport", "VerificationExportForm");
                 form.comboBoxCompany.Text = "Acme AB";
                 form.comboBoxCurrency.Text = "SEK";
                 Get<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(DateTime.Today.Year, 1, 1);
@@ -187,7 +189,7 @@ namespace Tests.Form1
         {
             using (var window = MainWindow.Start())
             {
-                var form = Open<Ekonomi.StatisticsData>(window, "ToolStripMenuItemStatisticsDocuments_Click", "StatisticsDataForm");
+                var form = Open<Ekonomi.StatisticsData>(window, "ToolStripMenuItemStatisticsDocuments", "StatisticsDataForm");
                 Get<Button>(form, "buttonProfileNew").PerformClick();
                 Get<Button>(form, "buttonCollectionNew").PerformClick();
                 var period = Get<ComboBox>(form, "comboBoxPeriod");
