@@ -69,6 +69,9 @@ namespace Tests.Form1
                 Get<Button>(form, "buttonSaveNew").PerformClick();
                 Assert.Equal("Bank", window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 1930"));
                 Assert.Equal(1, Get<ListView>(form, "listViewAccount").Items.Count);
+                // A second account with the same number is refused.
+                Get<Button>(form, "buttonSaveNew").PerformClick();
+                Assert.Equal(1L, Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM VerificationAccount")));
             }
         }
 
@@ -86,6 +89,9 @@ namespace Tests.Form1
                 form.VerificationYearDateForm.buttonOK.PerformClick();
                 Application.DoEvents();
                 Assert.Equal(new DateTime(DateTime.Today.Year, 12, 31), Convert.ToDateTime(window.Scalar("SELECT DateEnd FROM VerificationYear WHERE Currency = 'SEK'")));
+                // The next year starts the day after the last one ends.
+                Get<Button>(form, "buttonAdd").PerformClick();
+                Assert.Equal(new DateTime(DateTime.Today.Year + 1, 1, 1), form.VerificationYearDateForm.dateTimePickerFrom.Value.Date);
             }
         }
 
