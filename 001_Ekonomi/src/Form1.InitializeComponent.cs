@@ -13613,6 +13613,7 @@ namespace Ekonomi
             this.buttonCustomerClear.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerClear.TabIndex = 74;
             this.buttonCustomerClear.Text = "Customer Clear";
+            this.buttonCustomerClear.Click += new System.EventHandler(this.buttonCustomerClear_Click);
             // 
             // buttonCustomerSaveChanges
             // 
@@ -13621,6 +13622,7 @@ namespace Ekonomi
             this.buttonCustomerSaveChanges.TabIndex = 75;
             this.buttonCustomerSaveChanges.Text = "Customer Save Changes";
             this.buttonCustomerSaveChanges.EnabledChanged += new System.EventHandler(this.buttonCustomerSaveChanges_EnabledChanged);
+            this.buttonCustomerSaveChanges.Click += new System.EventHandler(this.buttonCustomerSaveChange_Click);
             // 
             // buttonCustomerSaveNew
             // 
@@ -13629,6 +13631,7 @@ namespace Ekonomi
             this.buttonCustomerSaveNew.TabIndex = 76;
             this.buttonCustomerSaveNew.Text = "Customer Save New";
             this.buttonCustomerSaveNew.EnabledChanged += new System.EventHandler(this.buttonCustomerSaveNew_EnabledChanged);
+            this.buttonCustomerSaveNew.Click += new System.EventHandler(this.buttonCustomerSaveNew_Click);
             // 
             // listViewCustomerList
             // 
@@ -13690,6 +13693,7 @@ namespace Ekonomi
             this.buttonCustomerDelete.TabIndex = 78;
             this.buttonCustomerDelete.Text = "Customer Delete";
             this.buttonCustomerDelete.EnabledChanged += new System.EventHandler(this.buttonCustomerDelete_EnabledChanged);
+            this.buttonCustomerDelete.Click += new System.EventHandler(this.buttonCustomerDelete_Click);
             // 
             // comboBoxCustomerName
             // 
@@ -13700,6 +13704,7 @@ namespace Ekonomi
             this.comboBoxCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxCustomerName_DropDownClosed);
             this.comboBoxCustomerName.Leave += new System.EventHandler(this.comboBoxCustomerName_Leave);
             this.comboBoxCustomerName.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerName_SelectedValueChanged);
+            this.comboBoxCustomerName.TextChanged += new System.EventHandler(this.comboBoxCustomerName_TextChanged);
             // 
             // comboBoxCustomerOrganisationNumber
             // 
@@ -13709,6 +13714,8 @@ namespace Ekonomi
             this.comboBoxCustomerOrganisationNumber.TabIndex = 80;
             this.comboBoxCustomerOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_DropDownClosed);
             this.comboBoxCustomerOrganisationNumber.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_SelectedValueChanged);
+            this.comboBoxCustomerOrganisationNumber.TextChanged += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_TextChanged);
+            this.comboBoxCustomerOrganisationNumber.Leave += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_Leave);
             // 
             // comboBoxCustomerNumber
             // 
@@ -13718,6 +13725,8 @@ namespace Ekonomi
             this.comboBoxCustomerNumber.TabIndex = 81;
             this.comboBoxCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxCustomerNumber_DropDownClosed);
             this.comboBoxCustomerNumber.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerNumber_SelectedValueChanged);
+            this.comboBoxCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxCustomerNumber_TextChanged);
+            this.comboBoxCustomerNumber.Leave += new System.EventHandler(this.comboBoxCustomerNumber_Leave);
             // 
             // toolStripMenuItemFile
             // 
