@@ -35,7 +35,8 @@ namespace Tests.Form1
             }
         }
 
-        // The search button finds the customer by the name typed in the cleared form and loads it.
+        // The search button lists the customers with the name typed in the cleared form;
+        // the chosen one is loaded back into the form.
         [Fact]
         public void FindCustomerByName()
         {
@@ -44,10 +45,14 @@ namespace Tests.Form1
                 CreateCustomer(w, "Nils Holm");
                 w.Click("buttonCustomerClear");
                 Assert.Equal("", w.Find<ComboBox>("comboBoxCustomerNumber").Text);
-                w.Find<ComboBox>("comboBoxCustomerName").Text = "Nils";
+                w.Find<ComboBox>("comboBoxCustomerName").Text = "Nils Holm";
                 w.Click("buttonCustomerSearch");
+                var list = w.Find<ListView>("listViewCustomerList");
+                Assert.Single(list.Items);
+                list.Items[0].Selected = true;
+                w.Click("buttonCustomerListSelect");
                 Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxCustomerName").Text);
-                Assert.Equal(w.Scalar("SELECT CustomerNumber FROM Customer").ToString(), w.Find<ComboBox>("comboBoxCustomerNumber").Text);
+                Assert.Equal("1001", w.Find<ComboBox>("comboBoxCustomerNumber").Text);
             }
         }
 
