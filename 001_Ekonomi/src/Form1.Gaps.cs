@@ -294,6 +294,20 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// The customer list's Customer Groups menu item opens the dialog that adds the listed
+        /// customers to a group; the list's groups button opens the group search.
+        /// </summary>
+        private void toolStripMenuItemCustomerGroups_Click(object sender, EventArgs e)
+        {
+            MakeFormVisible(CustomerGroupMassAddForm);
+        }
+
+        private void buttonCustomerListGroups_Click(object sender, EventArgs e)
+        {
+            MakeFormVisible(CustomerGroupSearchForm);
+        }
+
+        /// <summary>
         /// While the group search dialog is open, its ticked groups replace the single group of the
         /// customer search.
         /// </summary>

@@ -2073,6 +2073,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemCompany.Name = "ToolStripMenuItemCompany";
             this.ToolStripMenuItemCompany.Text = "Company";
+            this.ToolStripMenuItemCompany.Click += new System.EventHandler(this.företagToolStripMenuItem_Click);
             // 
             // comboBoxCustomerCompany
             // 
@@ -13196,6 +13197,7 @@ namespace Ekonomi
             this.buttonCustomerListGroups.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerListGroups.TabIndex = 5;
             this.buttonCustomerListGroups.Text = "Customer List Groups";
+            this.buttonCustomerListGroups.Click += new System.EventHandler(this.buttonCustomerListGroups_Click);
             // 
             // buttonCustomerListSearchClear
             // 
@@ -13208,6 +13210,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCustomerGroups.Name = "toolStripMenuItemCustomerGroups";
             this.toolStripMenuItemCustomerGroups.Text = "Customer Groups";
+            this.toolStripMenuItemCustomerGroups.Click += new System.EventHandler(this.toolStripMenuItemCustomerGroups_Click);
             // 
             // ToolStripMenuItemCustomerListOpen
             // 
