@@ -2073,6 +2073,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemCompany.Name = "ToolStripMenuItemCompany";
             this.ToolStripMenuItemCompany.Text = "Company";
+            this.ToolStripMenuItemCompany.Click += new System.EventHandler(this.företagToolStripMenuItem_Click);
             // 
             // comboBoxCustomerCompany
             // 
@@ -13213,6 +13214,7 @@ namespace Ekonomi
             this.buttonCustomerListGroups.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerListGroups.TabIndex = 5;
             this.buttonCustomerListGroups.Text = "Customer List Groups";
+            this.buttonCustomerListGroups.Click += new System.EventHandler(this.buttonCustomerListGroups_Click);
             // 
             // buttonCustomerListSearchClear
             // 
@@ -13225,6 +13227,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCustomerGroups.Name = "toolStripMenuItemCustomerGroups";
             this.toolStripMenuItemCustomerGroups.Text = "Customer Groups";
+            this.toolStripMenuItemCustomerGroups.Click += new System.EventHandler(this.toolStripMenuItemCustomerGroups_Click);
             // 
             // ToolStripMenuItemCustomerListOpen
             // 
@@ -13630,6 +13633,7 @@ namespace Ekonomi
             this.buttonCustomerClear.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerClear.TabIndex = 74;
             this.buttonCustomerClear.Text = "Customer Clear";
+            this.buttonCustomerClear.Click += new System.EventHandler(this.buttonCustomerClear_Click);
             // 
             // buttonCustomerSaveChanges
             // 
@@ -13638,6 +13642,7 @@ namespace Ekonomi
             this.buttonCustomerSaveChanges.TabIndex = 75;
             this.buttonCustomerSaveChanges.Text = "Customer Save Changes";
             this.buttonCustomerSaveChanges.EnabledChanged += new System.EventHandler(this.buttonCustomerSaveChanges_EnabledChanged);
+            this.buttonCustomerSaveChanges.Click += new System.EventHandler(this.buttonCustomerSaveChange_Click);
             // 
             // buttonCustomerSaveNew
             // 
@@ -13646,6 +13651,7 @@ namespace Ekonomi
             this.buttonCustomerSaveNew.TabIndex = 76;
             this.buttonCustomerSaveNew.Text = "Customer Save New";
             this.buttonCustomerSaveNew.EnabledChanged += new System.EventHandler(this.buttonCustomerSaveNew_EnabledChanged);
+            this.buttonCustomerSaveNew.Click += new System.EventHandler(this.buttonCustomerSaveNew_Click);
             // 
             // listViewCustomerList
             // 
@@ -13707,6 +13713,7 @@ namespace Ekonomi
             this.buttonCustomerDelete.TabIndex = 78;
             this.buttonCustomerDelete.Text = "Customer Delete";
             this.buttonCustomerDelete.EnabledChanged += new System.EventHandler(this.buttonCustomerDelete_EnabledChanged);
+            this.buttonCustomerDelete.Click += new System.EventHandler(this.buttonCustomerDelete_Click);
             // 
             // comboBoxCustomerName
             // 
@@ -13717,6 +13724,7 @@ namespace Ekonomi
             this.comboBoxCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxCustomerName_DropDownClosed);
             this.comboBoxCustomerName.Leave += new System.EventHandler(this.comboBoxCustomerName_Leave);
             this.comboBoxCustomerName.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerName_SelectedValueChanged);
+            this.comboBoxCustomerName.TextChanged += new System.EventHandler(this.comboBoxCustomerName_TextChanged);
             // 
             // comboBoxCustomerOrganisationNumber
             // 
@@ -13726,6 +13734,8 @@ namespace Ekonomi
             this.comboBoxCustomerOrganisationNumber.TabIndex = 80;
             this.comboBoxCustomerOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_DropDownClosed);
             this.comboBoxCustomerOrganisationNumber.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_SelectedValueChanged);
+            this.comboBoxCustomerOrganisationNumber.TextChanged += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_TextChanged);
+            this.comboBoxCustomerOrganisationNumber.Leave += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_Leave);
             // 
             // comboBoxCustomerNumber
             // 
@@ -13735,6 +13745,8 @@ namespace Ekonomi
             this.comboBoxCustomerNumber.TabIndex = 81;
             this.comboBoxCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxCustomerNumber_DropDownClosed);
             this.comboBoxCustomerNumber.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerNumber_SelectedValueChanged);
+            this.comboBoxCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxCustomerNumber_TextChanged);
+            this.comboBoxCustomerNumber.Leave += new System.EventHandler(this.comboBoxCustomerNumber_Leave);
             // 
             // toolStripMenuItemFile
             // 
