@@ -85,6 +85,11 @@ namespace Ekonomi
       MakeFormVisible(DatabaseMaintenanceForm);
     }
 
+    private void ToolStripMenuItemDatabaseEdit_Click(object sender, EventArgs e)
+    {
+      MakeFormVisible(DatabaseEditForm);
+    }
+
     private void toolStripMenuItemVerify_Click(object sender, EventArgs e)
     {
       currentAction = Action.Verification;

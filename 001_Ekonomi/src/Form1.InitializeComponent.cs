@@ -8105,6 +8105,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemServerOpen.Name = "ToolStripMenuItemServerOpen";
             this.ToolStripMenuItemServerOpen.Text = "Server Open";
+            this.ToolStripMenuItemServerOpen.Click += new System.EventHandler(this.toolStripMenuItemUserSettings_Click);
             // 
             // ToolStripMenuItemCampaign
             // 
@@ -8125,6 +8126,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemDatabaseEdit.Name = "ToolStripMenuItemDatabaseEdit";
             this.ToolStripMenuItemDatabaseEdit.Text = "Database Edit";
+            this.ToolStripMenuItemDatabaseEdit.Click += new System.EventHandler(this.ToolStripMenuItemDatabaseEdit_Click);
             // 
             // ToolStripMenuItemList
             // 
@@ -9931,6 +9933,7 @@ namespace Ekonomi
             this.ToolStripMenuItemMassUpdate.Name = "ToolStripMenuItemMassUpdate";
             this.ToolStripMenuItemMassUpdate.Text = "Mass Update";
             this.ToolStripMenuItemMassUpdate.EnabledChanged += new System.EventHandler(this.ToolStripMenuItemMassUpdate_EnabledChanged);
+            this.ToolStripMenuItemMassUpdate.Click += new System.EventHandler(this.ToolStripMenuItemMassUpdate_Click);
             // 
             // checkBoxPrintFileIgnore
             // 
@@ -10034,6 +10037,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemLogText.Name = "ToolStripMenuItemLogText";
             this.ToolStripMenuItemLogText.Text = "Log Text";
+            this.ToolStripMenuItemLogText.Click += new System.EventHandler(this.logToolStripMenuItem_Click);
             // 
             // ToolStripMenuItemLogTransaction
             // 
@@ -12674,11 +12678,13 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemFastBackupPerform.Name = "toolStripMenuItemFastBackupPerform";
             this.toolStripMenuItemFastBackupPerform.Text = "Fast Backup Perform";
+            this.toolStripMenuItemFastBackupPerform.Click += new System.EventHandler(this.ToolStripMenuItemFastBackupPerform_Click);
             // 
             // toolStripMenuItemFastBackupRestore
             // 
             this.toolStripMenuItemFastBackupRestore.Name = "toolStripMenuItemFastBackupRestore";
             this.toolStripMenuItemFastBackupRestore.Text = "Fast Backup Restore";
+            this.toolStripMenuItemFastBackupRestore.Click += new System.EventHandler(this.ToolStripMenuItemFastBackupRestore_Click);
             // 
             // comboBoxCustomerCity
             // 
