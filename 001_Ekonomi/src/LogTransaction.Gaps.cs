@@ -117,6 +117,10 @@ namespace Ekonomi
             this.buttonClose.Name = "buttonClose";
             this.buttonClose.Click += this.buttonClose_Click;
             this.Controls.Add(this.buttonClose);
+            this.Load += this.LogTransaction_Load;
+            this.Activated += this.LogTransaction_Activated;
+            this.FormClosing += this.LogTransaction_FormClosing;
+            this.SizeChanged += this.LogTransaction_SizeChanged;
         }
 
         public LogTransaction()

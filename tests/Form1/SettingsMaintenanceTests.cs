@@ -62,5 +62,100 @@ namespace Tests.Form1
                 Assert.Equal("eva", window.Find<object>("currentUserName"));
             }
         }
+
+        // File > Settings: a changed value is saved by OK and read back by the main window.
+        [Fact]
+        public void SettingsAreSavedAndReadBack()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemSettings");
+                var settings = window.Find<Form>("SettingsForm");
+                window.Activate(settings);
+                Control<NumericUpDown>(settings, "numericUpDownMaxDropDown").Value = 12;
+                Control<Button>(settings, "buttonOK").PerformClick();
+                window.Activate(window.Form);
+                Assert.Equal((short)12, window.Find<object>("maxDropDown"));
+            }
+        }
+
+        // File > Database Settings: a price group's name is stored in the database's Settings.
+        [Fact]
+        public void DatabaseSettingsAreStored()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemDatabaseSettings");
+                var settings = window.Find<Form>("DatabaseSettingsForm");
+                window.Activate(settings);
+                Control<TextBox>(settings, "textBoxPriceGroup2").Text = "Members";
+                Control<Button>(settings, "buttonOK").PerformClick();
+                Assert.Equal("Members", window.Scalar("SELECT PriceGroupName2 FROM Settings WHERE Active = 'True'"));
+            }
+        }
+
+        // Backup > Database Backup: each active backup profile is written to its file.
+        [Fact]
+        public void BackupProfileWritesItsFile()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
+                window.Insert("BackupProfile", "Active", true, "CopyOnly", false, "ExpireDays", (short)0, "FileName", file, "Format", true, "Name", "Daily", "Type", (short)0,
+                    "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                window.Click("ToolStripMenuItemDatabaseBackup");
+                var backup = window.Find<Form>("DatabaseBackupForm");
+                window.Activate(backup);
+                Control<Button>(backup, "buttonBackup").PerformClick();
+                Assert.True(File.Exists(file), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // Database > Perform Maintenance: nothing is deleted unless its warning is answered OK
+        // (the window's timer closes the warning, which answers Cancel).
+        [Fact]
+        public void MaintenanceDeletesNothingUnconfirmed()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("ToolStripMenuItemPerformMaintenance");
+                var form = window.Find<Form>("DatabaseMaintenanceForm");
+                window.Activate(form);
+                window.Insert("Country", "Active", false, "Country", "Gone");
+                window.Insert("Country", "Active", true, "Country", "Kept");
+                Control<CheckBox>(form, "checkBoxDeleteNonActive").Checked = true;
+                Control<Button>(form, "buttonOK").PerformClick();
+                Assert.Equal(2L, Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM Country")));
+            }
+        }
+
+        // Log > Log Text: the log's entries since the chosen date are listed.
+        [Fact]
+        public void LogTextListsTheLog()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Insert("Log", "Text", "details", "Title", "Nightly import", "DateCreated", DateTime.Now, "UserCreated", "admin");
+                window.Click("ToolStripMenuItemLogText");
+                var form = window.Find<Form>("LogListForm");
+                window.Activate(form);
+                Assert.Equal("Nightly import", Control<ListView>(form, "listViewLogList").Items[0].SubItems[1].Text);
+            }
+        }
+
+        // Log > Log Transaction: a search lists the logged changes of the database.
+        [Fact]
+        public void TransactionLogIsSearched()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Insert("SqlTransactionLog", "DateTime", DateTime.Now, "SqlTransactionType", (short)1, "TableID", 7L, "TableName", "Customer", "UserName", "admin");
+                window.Click("ToolStripMenuItemLogTransaction");
+                var form = window.Find<Form>("LogTransactionForm");
+                window.Activate(form);
+                Control<Button>(form, "buttonSearch").PerformClick();
+                Assert.Equal("Kund", Control<ListView>(form, "listView").Items[0].SubItems[3].Text);
+            }
+        }
     }
 }
