@@ -157,5 +157,19 @@ namespace Tests.Form1
                 Assert.Equal("Kund", Control<ListView>(form, "listView").Items[0].SubItems[3].Text);
             }
         }
+
+        // Backup > Fast Backup Perform, then Fast Backup Restore: the database comes back as it was backed up.
+        [Fact]
+        public void FastBackupIsRestored()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Insert("Country", "Country", "Before");
+                window.Click("toolStripMenuItemFastBackupPerform");
+                window.Insert("Country", "Country", "After");
+                window.Click("toolStripMenuItemFastBackupRestore");
+                Assert.True(1L == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM Country")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
     }
 }
