@@ -8109,6 +8109,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemServerOpen.Name = "ToolStripMenuItemServerOpen";
             this.ToolStripMenuItemServerOpen.Text = "Server Open";
+            this.ToolStripMenuItemServerOpen.Click += new System.EventHandler(this.toolStripMenuItemUserSettings_Click);
             // 
             // ToolStripMenuItemCampaign
             // 
@@ -8129,6 +8130,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemDatabaseEdit.Name = "ToolStripMenuItemDatabaseEdit";
             this.ToolStripMenuItemDatabaseEdit.Text = "Database Edit";
+            this.ToolStripMenuItemDatabaseEdit.Click += new System.EventHandler(this.ToolStripMenuItemDatabaseEdit_Click);
             // 
             // ToolStripMenuItemList
             // 
@@ -9935,6 +9937,7 @@ namespace Ekonomi
             this.ToolStripMenuItemMassUpdate.Name = "ToolStripMenuItemMassUpdate";
             this.ToolStripMenuItemMassUpdate.Text = "Mass Update";
             this.ToolStripMenuItemMassUpdate.EnabledChanged += new System.EventHandler(this.ToolStripMenuItemMassUpdate_EnabledChanged);
+            this.ToolStripMenuItemMassUpdate.Click += new System.EventHandler(this.ToolStripMenuItemMassUpdate_Click);
             // 
             // checkBoxPrintFileIgnore
             // 
@@ -12692,11 +12695,13 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemFastBackupPerform.Name = "toolStripMenuItemFastBackupPerform";
             this.toolStripMenuItemFastBackupPerform.Text = "Fast Backup Perform";
+            this.toolStripMenuItemFastBackupPerform.Click += new System.EventHandler(this.ToolStripMenuItemFastBackupPerform_Click);
             // 
             // toolStripMenuItemFastBackupRestore
             // 
             this.toolStripMenuItemFastBackupRestore.Name = "toolStripMenuItemFastBackupRestore";
             this.toolStripMenuItemFastBackupRestore.Text = "Fast Backup Restore";
+            this.toolStripMenuItemFastBackupRestore.Click += new System.EventHandler(this.ToolStripMenuItemFastBackupRestore_Click);
             // 
             // comboBoxCustomerCity
             // 
