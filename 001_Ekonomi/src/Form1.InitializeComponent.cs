@@ -8074,6 +8074,7 @@ namespace Ekonomi
             // ToolStripMenuItemListViewExport
             // 
             this.ToolStripMenuItemListViewExport.Name = "ToolStripMenuItemListViewExport";
+            this.ToolStripMenuItemListViewExport.Click += new System.EventHandler(this.exporteraToolStripMenuItem_Click);
             this.ToolStripMenuItemListViewExport.Text = "List View Export";
             this.ToolStripMenuItemListViewExport.EnabledChanged += new System.EventHandler(this.ToolStripMenuItemListViewExport_EnabledChanged);
             // 
@@ -12488,11 +12489,13 @@ namespace Ekonomi
             // toolStripMenuItemPrintLabel
             // 
             this.toolStripMenuItemPrintLabel.Name = "toolStripMenuItemPrintLabel";
+            this.toolStripMenuItemPrintLabel.Click += new System.EventHandler(this.ToolStripMenuItemPrintLabelProfile_Click);
             this.toolStripMenuItemPrintLabel.Text = "Print Label";
             // 
             // toolStripMenuItemPrintCustomerLabels
             // 
             this.toolStripMenuItemPrintCustomerLabels.Name = "toolStripMenuItemPrintCustomerLabels";
+            this.toolStripMenuItemPrintCustomerLabels.Click += new System.EventHandler(this.ToolStripMenuItemPrintCustomerLabelsProfile_Click);
             this.toolStripMenuItemPrintCustomerLabels.Text = "Print Customer Labels";
             // 
             // toolStripSeparator26
