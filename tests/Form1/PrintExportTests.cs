@@ -1,6 +1,7 @@
 using System;
-using System.Drawing.Printing;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Tests.Support;
@@ -11,11 +12,13 @@ namespace Tests.Form1
     /// <summary>
     /// Printing and list export from the main window: each dialog opened by Form1's menu or button,
     /// then run up to the print document (a preview controller stands in for the printer Mono lacks
-    /// here) or the written file.
+    /// here) or the written file. Database errors (SQLError) are closed and kept in Errors.
     /// </summary>
     public class PrintExportTests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        readonly List<string> Errors = new List<string>();
 
         static object Call(object target, string method, params object[] args)
         {
@@ -24,18 +27,45 @@ namespace Tests.Form1
 
         static T Field<T>(object target, string name)
         {
-            return (T)target.GetType().GetField(name, Any).GetValue(target);
+            Type type = target.GetType();
+            while (type.GetField(name, Any) == null) type = type.BaseType;
+            return (T)type.GetField(name, Any).GetValue(target);
         }
 
-        static Form Open(MainWindow window, string menu, string form)
+        MainWindow Start()
+        {
+            var closer = new Timer { Interval = 200 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f is Ekonomi.SQLError).ToList())
+                {
+                    foreach (Control c in box.Controls.Cast<Control>().Where(c => c is TextBox)) Errors.Add(c.Text);
+                    box.Close();
+                }
+            };
+            closer.Start();
+            return MainWindow.Start();
+        }
+
+        /// <summary>Opens a dialog by its menu item, button or handler; it shows, and activates without an error.</summary>
+        Form Open(MainWindow window, string menu, string form)
         {
             int shown = MainWindow.Messages.Count;
-            window.Click(menu);
+            if (menu.EndsWith("_Click")) Call(window.Form, menu, window.Form, EventArgs.Empty);
+            else window.Click(menu);
             var dialog = window.Find<Form>(form);
             Assert.True(dialog.Visible);
             window.Activate(dialog);
-            Assert.Equal("", string.Join(" | ", MainWindow.Messages.GetRange(shown, MainWindow.Messages.Count - shown)));
+            Assert.Equal("", string.Join(" | ", MainWindow.Messages.GetRange(shown, MainWindow.Messages.Count - shown).Concat(Errors)));
             return dialog;
+        }
+
+        /// <summary>A row in the order list, chosen by a click as the list's context menu needs.</summary>
+        static void ChooseOrderList(MainWindow window)
+        {
+            var list = window.Find<ListView>("listViewOrderAgreement");
+            list.Items.Add(new ListViewItem(new[] { "A-17", "Kund" }));
+            Call(window.Form, "listViewOrderAgreement_MouseDown", list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
         }
 
         // The context menu's export of the order list behind the licence check: the export dialog's
@@ -43,18 +73,13 @@ namespace Tests.Form1
         [Fact]
         public void ListExportWritesTheListToTheChosenFile()
         {
-            using (var window = MainWindow.Start())
+            using (var window = Start())
             {
-                var list = window.Find<ListView>("listViewOrderAgreement");
-                list.Items.Add(new ListViewItem(new[] { "A-17", "Kund" }));
-                Call(window.Form, "listViewOrderAgreement_MouseDown", list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
-                Call(window.Form, "exporteraToolStripMenuItem_Click", window.Form, EventArgs.Empty);
-                var export = window.Find<Form>("ExportListOrderAgreementForm");
-                Assert.True(export.Visible);
-                window.Activate(export);
+                ChooseOrderList(window);
+                var export = Open(window, "exporteraToolStripMenuItem_Click", "ExportListOrderAgreementForm");
                 ((Button)export.Controls.Find("buttonOK", true)[0]).PerformClick();
                 Assert.False(export.Visible);
-                string file = Path.GetTempFileName();
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
                 var save = window.Find<SaveFileDialog>("saveFileDialog");
                 var answer = new Timer { Interval = 300 };
                 answer.Tick += (s, e) =>
@@ -63,7 +88,7 @@ namespace Tests.Form1
                     if (dialog == null || !dialog.Visible) return;
                     answer.Stop();
                     Field<ComboBox>(save, "fileNameComboBox").Text = file;
-                    Call(save, "OnClickOpenSaveButton", save, EventArgs.Empty);
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
                 };
                 answer.Start();
                 window.Activate(window.Form);
@@ -72,38 +97,46 @@ namespace Tests.Form1
             }
         }
 
-        // Printer: the template designer opens, and its document prints a page.
+        // Printer: the template designer opens on the first page size of the settings.
         [Fact]
-        public void PrinterMenuOpensTheTemplateDesignerThatPrints()
+        public void PrinterMenuOpensTheTemplateDesignerOnTheFirstPageSize()
         {
-            using (var window = MainWindow.Start())
+            using (var window = Start())
             {
+                // The shipped settings list no page size; the designer starts on the first one: A4.
+                string settings = MainWindow.Directory + "BIN/EEset.bin";
+                var values = new List<string>();
+                using (var reader = new BinaryReader(File.OpenRead(settings)))
+                    while (reader.BaseStream.Position < reader.BaseStream.Length) values.Add(reader.ReadString());
+                values.RemoveRange(1, 2);
+                values.InsertRange(1, new[] { "1", "38", "21", "30", "A4" });
+                using (var writer = new BinaryWriter(File.Create(settings)))
+                    values.ForEach(writer.Write);
                 var print = Open(window, "toolStripMenuItemPrinter", "PrintForm");
-                var document = Field<PrintDocument>(print, "printDocument");
-                var preview = new PreviewPrintController();
-                document.PrintController = preview;
-                document.Print();
-                Assert.NotEmpty(preview.GetPreviewPageInfo());
+                Assert.Equal("A4", print.Controls.Find("comboBoxDocumentSize", true)[0].Text);
+                Assert.Equal(21 * 38, Field<int>(print, "intTemplateX"));
             }
         }
 
-        // Print label profiles open from the printer menu.
+        // Label profiles open from the printer menu.
         [Fact]
         public void PrintLabelMenuOpensTheLabelProfiles()
         {
-            using (var window = MainWindow.Start())
+            using (var window = Start())
             {
                 Open(window, "toolStripMenuItemPrintLabel", "PrintLabelForm");
             }
         }
 
-        // Customer labels open from the printer menu with the customer search's selection.
+        // Customer labels open from the printer menu for the customers of the chosen list.
         [Fact]
-        public void PrintCustomerLabelsMenuOpensTheLabels()
+        public void PrintCustomerLabelsMenuOpensForTheChosenList()
         {
-            using (var window = MainWindow.Start())
+            using (var window = Start())
             {
-                Open(window, "toolStripMenuItemPrintCustomerLabels", "PrintCustomerLabelsForm");
+                ChooseOrderList(window);
+                var labels = Open(window, "toolStripMenuItemPrintCustomerLabels", "PrintCustomerLabelsForm");
+                Assert.Contains("A-17", Field<string>(labels, "strCustomerSelectionString"));
             }
         }
 
@@ -111,9 +144,56 @@ namespace Tests.Form1
         [Fact]
         public void BillPrintButtonOpensBillPrinting()
         {
-            using (var window = MainWindow.Start())
+            using (var window = Start())
             {
-                Open(window, "buttonBillPrint", "PrintBillForm");
+                Open(window, "buttonBillPrint_Click", "PrintBillForm");
+            }
+        }
+
+        /// <summary>Inserts a row: the values given, 0, '' or a date in the other NOT NULL columns.</summary>
+        static void Row(MainWindow window, string table, params object[] given)
+        {
+            string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_Ekonomi/Database/Ekonomi.sql"));
+            string create = System.Text.RegularExpressions.Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value;
+            var values = given.ToList();
+            foreach (System.Text.RegularExpressions.Match column in System.Text.RegularExpressions.Regex.Matches(create, @"\[(\w+)\] (\w+)(?! IDENTITY)[^,]*NOT NULL(?! DEFAULT)"))
+                if (!values.Contains(column.Groups[1].Value))
+                    values.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.StartsWith("date") ? (object)new DateTime(2024, 1, 1) : column.Groups[2].Value.Contains("char") ? (object)"" : 0 });
+            window.Insert(table, values.ToArray());
+        }
+
+        // Print documents of the bill list: the listed bill goes to bill printing, whose file
+        // output puts it through its company's template into the chosen folder.
+        [Fact]
+        public void PrintDocumentsSavesTheListedBillToAFile()
+        {
+            using (var window = Start())
+            {
+                string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                string template = Path.Combine(folder, "bill.eet");
+                using (var w = new BinaryWriter(File.Create(template)))
+                    foreach (string value in new[] { "Template", "1", "800", "1100", "10", "10", "780", "1080", "", "", "", "", "0" }) w.Write(value);
+                Row(window, "Company", "Active", true, "Name", "Bolaget", "BillPath1", template);
+                Row(window, "Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Kund");
+                Row(window, "Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+                window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
+                window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" }));
+                Call(window.Form, "PrintBillForm_UpdateCompanyLists");
+                var bills = Open(window, "toolStripMenuItemPrintDocuments", "PrintBillForm");
+                Assert.Equal("1001", ((ListView)bills.Controls.Find("listViewPrint", true)[0]).Items[0].Text);
+                Field<FolderBrowserDialog>(bills, "folderBrowserDialog").SelectedPath = folder;
+                var accept = new Timer { Interval = 300 };
+                accept.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().FullName.Contains("DialogForm")).ToList())
+                        ((IButtonControl)box.AcceptButton).PerformClick();
+                };
+                accept.Start();
+                ((Button)bills.Controls.Find("buttonSaveFile", true)[0]).PerformClick();
+                accept.Stop();
+                Assert.True(File.Exists(Path.Combine(folder, "Bill_1001_1.png")), string.Join(" | ", MainWindow.Messages.Concat(Errors)));
             }
         }
     }
