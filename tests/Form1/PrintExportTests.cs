@@ -140,16 +140,6 @@ namespace Tests.Form1
             }
         }
 
-        // The bill's print button opens bill printing.
-        [Fact]
-        public void BillPrintButtonOpensBillPrinting()
-        {
-            using (var window = Start())
-            {
-                Open(window, "buttonBillPrint_Click", "PrintBillForm");
-            }
-        }
-
         /// <summary>Inserts a row: the values given, 0, '' or a date in the other NOT NULL columns.</summary>
         static void Row(MainWindow window, string table, params object[] given)
         {
@@ -162,7 +152,7 @@ namespace Tests.Form1
             window.Insert(table, values.ToArray());
         }
 
-        // Print documents of the bill list: the listed bill goes to bill printing, whose file
+        // Print documents of the bill list: the listed bills go to bill printing, whose file
         // output puts it through its company's template into the chosen folder.
         [Fact]
         public void PrintDocumentsSavesTheListedBillToAFile()
@@ -181,7 +171,9 @@ namespace Tests.Form1
                 window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
                 window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" }));
                 Call(window.Form, "PrintBillForm_UpdateCompanyLists");
-                var bills = Open(window, "toolStripMenuItemPrintDocuments", "PrintBillForm");
+                // Shown by the bill's print button, the form is active when the menu fills its list.
+                var bills = Open(window, "buttonBillPrint_Click", "PrintBillForm");
+                window.Click("toolStripMenuItemPrintDocuments");
                 Assert.Equal("1001", ((ListView)bills.Controls.Find("listViewPrint", true)[0]).Items[0].Text);
                 Field<FolderBrowserDialog>(bills, "folderBrowserDialog").SelectedPath = folder;
                 var accept = new Timer { Interval = 300 };
@@ -191,7 +183,9 @@ namespace Tests.Form1
                         ((IButtonControl)box.AcceptButton).PerformClick();
                 };
                 accept.Start();
-                ((Button)bills.Controls.Find("buttonSaveFile", true)[0]).PerformClick();
+                var saveFile = (Button)bills.Controls.Find("buttonSaveFile", true)[0];
+                Assert.True(saveFile.Enabled, bills.Controls.Find("comboBoxCompany", true)[0].Text + "/" + bills.Controls.Find("comboBoxDocumentType", true)[0].Text);
+                saveFile.PerformClick();
                 accept.Stop();
                 Assert.True(File.Exists(Path.Combine(folder, "Bill_1001_1.png")), string.Join(" | ", MainWindow.Messages.Concat(Errors)));
             }
