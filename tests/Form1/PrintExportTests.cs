@@ -164,7 +164,9 @@ namespace Tests.Form1
                 string template = Path.Combine(folder, "bill.eet");
                 using (var w = new BinaryWriter(File.Create(template)))
                     foreach (string value in new[] { "Template", "1", "800", "1100", "10", "10", "780", "1080", "", "", "", "", "0" }) w.Write(value);
+                // With two companies the list offers all of them, which the menu chooses.
                 Row(window, "Company", "Active", true, "Name", "Bolaget", "BillPath1", template);
+                Row(window, "Company", "Active", true, "Name", "Andra", "BillPath1", template);
                 Row(window, "Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Kund");
                 Row(window, "Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1);
                 window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
