@@ -8077,6 +8077,7 @@ namespace Ekonomi
             // ToolStripMenuItemListViewExport
             // 
             this.ToolStripMenuItemListViewExport.Name = "ToolStripMenuItemListViewExport";
+            this.ToolStripMenuItemListViewExport.Click += new System.EventHandler(this.exporteraToolStripMenuItem_Click);
             this.ToolStripMenuItemListViewExport.Text = "List View Export";
             this.ToolStripMenuItemListViewExport.Click += new System.EventHandler(this.exporteraToolStripMenuItem_Click);
             this.ToolStripMenuItemListViewExport.EnabledChanged += new System.EventHandler(this.ToolStripMenuItemListViewExport_EnabledChanged);
@@ -12506,12 +12507,14 @@ namespace Ekonomi
             // toolStripMenuItemPrintLabel
             // 
             this.toolStripMenuItemPrintLabel.Name = "toolStripMenuItemPrintLabel";
+            this.toolStripMenuItemPrintLabel.Click += new System.EventHandler(this.ToolStripMenuItemPrintLabelProfile_Click);
             this.toolStripMenuItemPrintLabel.Text = "Print Label";
             this.toolStripMenuItemPrintLabel.Click += new System.EventHandler(this.ToolStripMenuItemPrintLabelProfile_Click);
             // 
             // toolStripMenuItemPrintCustomerLabels
             // 
             this.toolStripMenuItemPrintCustomerLabels.Name = "toolStripMenuItemPrintCustomerLabels";
+            this.toolStripMenuItemPrintCustomerLabels.Click += new System.EventHandler(this.ToolStripMenuItemPrintCustomerLabelsProfile_Click);
             this.toolStripMenuItemPrintCustomerLabels.Text = "Print Customer Labels";
             this.toolStripMenuItemPrintCustomerLabels.Click += new System.EventHandler(this.ToolStripMenuItemPrintCustomerLabelsProfile_Click);
             // 
