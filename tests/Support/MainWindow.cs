@@ -30,6 +30,9 @@ namespace Tests.Support
 
         public static MainWindow Start()
         {
+            // The window installs the Windows Forms context on the test thread; the runner's own is put
+            // back at the end, or the runner would wait on the window's context after the test.
+            var context = System.Threading.SynchronizationContext.Current;
             var window = new MainWindow();
             window.Seed();
             window.timer.Tick += (s, e) => CloseMessages();
@@ -47,6 +50,7 @@ namespace Tests.Support
             login.buttonOK.PerformClick();
             Application.DoEvents();
             window.Activate(window.Form);
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             return window;
         }
 
@@ -68,6 +72,8 @@ namespace Tests.Support
                 for (int i = 0; i < 3; i++) writer.Write("True");
                 writer.Write("1");
                 foreach (var value in new[] { "Ekonomi", Database, SqlServerStandIn.DataSource, "False", "False", "15" }) writer.Write(value);
+                // One backup plan, the section UserSettings reads after the connections.
+                foreach (var value in new[] { "1", "Ekonomi", "", "0", "False", "0", "True", "True", "True", "0" }) writer.Write(value);
             }
         }
 
