@@ -743,10 +743,12 @@ namespace Ekonomi
                     sql_cmnd1.Connection = sqlConnection;
                     sql_cmnd1.CommandType = CommandType.Text;
                     string strCommandText = "";
-                    strCommandText = "UPDATE OrderService, Stock SET OrderService.OfferID = '-1', " +
-                        "OrderService.Offer = 'False', OrderService.Terminated = 'True',Stock.Terminated = 'True'," +
-                        "OrderService.DateModified = @DateModified, OrderService.UserModified = @UserModified, " +
+                    strCommandText = "UPDATE Stock SET Stock.Terminated = 'True'," +
                         "Stock.DateModified = @DateModified, Stock.UserModified = @UserModified " +
+                        "FROM OrderService,Stock WHERE OrderService.OfferID = @OfferID AND Stock.OrderServiceID = OrderService.OrderServiceID; " +
+                        "UPDATE OrderService SET OrderService.OfferID = '-1', " +
+                        "OrderService.Offer = 'False', OrderService.Terminated = 'True'," +
+                        "OrderService.DateModified = @DateModified, OrderService.UserModified = @UserModified " +
                         "FROM OrderService,Stock WHERE OrderService.OfferID = @OfferID AND Stock.OrderServiceID = OrderService.OrderServiceID";
                     sql_cmnd1.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateModified));
                     sql_cmnd1.Parameters.AddWithValue("@UserModified", loggedInUser.UserName);
