@@ -11,13 +11,18 @@ namespace Tests.Form1
     // Orders, agreements, services, fees, stock and offers on the main window, from the program's start.
     public class OrderTests : IDisposable
     {
-        readonly MainWindow window = MainWindow.Start();
+        readonly MainWindow window;
 
         readonly Timer timer = new Timer { Interval = 200 };
 
         // The database error dialog is closed as a message box is, its text kept in Messages.
+        // The window starts here, so the test runner's own context is put back after it: its
+        // continuations must not wait on the window's message loop.
         public OrderTests()
         {
+            var context = System.Threading.SynchronizationContext.Current;
+            window = MainWindow.Start();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             timer.Tick += (s, e) =>
             {
                 foreach (var error in System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Ekonomi.SQLError>(Application.OpenForms)))
@@ -70,7 +75,7 @@ namespace Tests.Form1
             Control<TextBox>("textBoxOrderServicePrice").Text = "100";
             Call("buttonOrderServiceAdd_Click");
             Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Amount = 2"));
-            Assert.Equal(-2.0, Convert.ToDouble(window.Scalar("SELECT Quantity FROM Stock")));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM Stock WHERE Quantity = -2"));
         }
 
         [Fact]
@@ -101,9 +106,9 @@ namespace Tests.Form1
             Control<TextBox>("textBoxTemplateFeeNumber").Text = "40";
             Control<TextBox>("textBoxTemplateFeeName").Text = "Påminnelse";
             Control<TextBox>("textBoxTemplateFeePrice").Text = "60";
-            var vat = Control<ComboBox>("comboBoxTemplateFeeVat");
-            vat.Text = vat.Items.Count > 0 ? vat.Items[vat.Items.Count - 1].ToString() : "25";
-            window.Click("buttonTemplateFeeSaveNew");
+            Seed("Vat", "Active", true, "Text", "25%");
+            Control<ComboBox>("comboBoxTemplateFeeVat").Text = "25%";
+            Call("buttonTemplateFeeSaveNew_Click");
             Assert.Equal(1, Count("SELECT COUNT(*) FROM TemplateFee WHERE Number = 40"));
         }
     }
