@@ -10591,6 +10591,7 @@ namespace Ekonomi
             this.buttonOfferClear.Size = new System.Drawing.Size(75, 23);
             this.buttonOfferClear.TabIndex = 2;
             this.buttonOfferClear.Text = "Offer Clear";
+            this.buttonOfferClear.Click += new System.EventHandler(this.buttonOfferClear_Click);
             // 
             // buttonOfferDelete
             // 
@@ -10598,6 +10599,7 @@ namespace Ekonomi
             this.buttonOfferDelete.Size = new System.Drawing.Size(75, 23);
             this.buttonOfferDelete.TabIndex = 3;
             this.buttonOfferDelete.Text = "Offer Delete";
+            this.buttonOfferDelete.Click += new System.EventHandler(this.buttonOfferDelete_Click);
             this.buttonOfferDelete.EnabledChanged += new System.EventHandler(this.buttonOfferDelete_EnabledChanged);
             // 
             // buttonOfferSaveChanges
@@ -10606,6 +10608,7 @@ namespace Ekonomi
             this.buttonOfferSaveChanges.Size = new System.Drawing.Size(75, 23);
             this.buttonOfferSaveChanges.TabIndex = 4;
             this.buttonOfferSaveChanges.Text = "Offer Save Changes";
+            this.buttonOfferSaveChanges.Click += new System.EventHandler(this.buttonOfferSaveChanges_Click);
             this.buttonOfferSaveChanges.EnabledChanged += new System.EventHandler(this.buttonOfferSaveChanges_EnabledChanged);
             // 
             // buttonOfferSaveNew
@@ -10614,6 +10617,7 @@ namespace Ekonomi
             this.buttonOfferSaveNew.Size = new System.Drawing.Size(75, 23);
             this.buttonOfferSaveNew.TabIndex = 5;
             this.buttonOfferSaveNew.Text = "Offer Save New";
+            this.buttonOfferSaveNew.Click += new System.EventHandler(this.buttonOfferSaveNew_Click);
             this.buttonOfferSaveNew.EnabledChanged += new System.EventHandler(this.buttonOfferSaveNew_EnabledChanged);
             // 
             // groupBoxOfferInformation

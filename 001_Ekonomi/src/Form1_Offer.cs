@@ -586,6 +586,14 @@ namespace Ekonomi
         * 
         * Note    : 
         *******************************************************************************/
+        private void buttonOfferSaveNew_Click(object sender, EventArgs e) { OfferSaveNew(); }
+
+        private void buttonOfferSaveChanges_Click(object sender, EventArgs e) { OfferSaveChanges(); }
+
+        private void buttonOfferDelete_Click(object sender, EventArgs e) { OfferDelete(); }
+
+        private void buttonOfferClear_Click(object sender, EventArgs e) { OfferClear(); }
+
         void OfferDelete()
             {
             bool boolDeleteTransaction = true;
