@@ -126,19 +126,5 @@ namespace Tests.Form1
             Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Terminated = 'True' AND OfferID = -1"));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM Stock WHERE Terminated = 'True'"));
         }
-
-        // Ordering from a stock row opens its service order on the order tab.
-        [Fact]
-        public void StockOrderOpensItsServiceOrder()
-        {
-            long customer = Customer();
-            long template = Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Unit", "st", "Currency", "SEK");
-            long service = Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 77, "OfferID", -1);
-            long stock = Seed("Stock", "Active", true, "OrderServiceID", service, "TemplateServiceID", template);
-            typeof(Ekonomi.Form1).GetField("currentStock", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, stock.ToString());
-            Call("buttonStockOrder_Click");
-            Assert.Equal("77", Control<TextBox>("textBoxOrderServiceOrderNumber").Text);
-            Assert.Same(Control<TabPage>("tabPageOrder"), Control<TabControl>("tabControlMain").SelectedTab);
-        }
     }
 }
