@@ -69,5 +69,28 @@ namespace Tests.Form1
                 Assert.Equal("Storgatan 1", w.Scalar("SELECT Address1 FROM Customer WHERE Name = 'Nils Holm'"));
             }
         }
+
+        // The customer list's Customer Groups menu item opens the dialog that adds the listed
+        // customers to a group.
+        [Fact]
+        public void CustomerGroupsFromTheMenu()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Click("toolStripMenuItemCustomerGroups");
+                Assert.True(w.Find<Ekonomi.CustomerGroupMassAdd>("CustomerGroupMassAddForm").Visible);
+            }
+        }
+
+        // The Company menu item opens the company window.
+        [Fact]
+        public void CompanyFromItsMenu()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Click("ToolStripMenuItemCompany");
+                Assert.True(w.Find<Form>("CompanyForm").Visible);
+            }
+        }
     }
 }
