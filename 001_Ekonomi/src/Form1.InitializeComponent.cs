@@ -4069,7 +4069,7 @@ namespace Ekonomi
             // 
             // groupBoxBill
             // 
-            this.groupBoxBill.Controls.Add(this.buttonBill);
+            this.groupBoxBillSearch.Controls.Add(this.buttonBill);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerOCR);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerBillNumber);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerNumber);
@@ -5080,6 +5080,7 @@ namespace Ekonomi
             this.buttonMainTicketSaveNew.Size = new System.Drawing.Size(75, 23);
             this.buttonMainTicketSaveNew.TabIndex = 7;
             this.buttonMainTicketSaveNew.Text = "Main Ticket Save New";
+            this.buttonMainTicketSaveNew.Click += new System.EventHandler(this.buttonMainTicketSaceNew_Click);
             this.buttonMainTicketSaveNew.EnabledChanged += new System.EventHandler(this.buttonMainTicketSaveNew_EnabledChanged);
             // 
             // dateTimePickerMainTicketDate
@@ -7772,6 +7773,7 @@ namespace Ekonomi
             this.buttonBillRemindComment.Size = new System.Drawing.Size(75, 23);
             this.buttonBillRemindComment.TabIndex = 33;
             this.buttonBillRemindComment.Text = "Bill Remind Comment";
+            this.buttonBillRemindComment.Click += new System.EventHandler(this.buttonBillremindComment_Click);
             this.buttonBillRemindComment.EnabledChanged += new System.EventHandler(this.buttonBillRemindComment_EnabledChanged);
             // 
             // buttonCreditBillComment
@@ -8076,6 +8078,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemListViewExport.Name = "ToolStripMenuItemListViewExport";
             this.ToolStripMenuItemListViewExport.Text = "List View Export";
+            this.ToolStripMenuItemListViewExport.Click += new System.EventHandler(this.exporteraToolStripMenuItem_Click);
             this.ToolStripMenuItemListViewExport.EnabledChanged += new System.EventHandler(this.ToolStripMenuItemListViewExport_EnabledChanged);
             // 
             // saveFileDialog
@@ -8106,6 +8109,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemServerOpen.Name = "ToolStripMenuItemServerOpen";
             this.ToolStripMenuItemServerOpen.Text = "Server Open";
+            this.ToolStripMenuItemServerOpen.Click += new System.EventHandler(this.toolStripMenuItemUserSettings_Click);
             // 
             // ToolStripMenuItemCampaign
             // 
@@ -8126,6 +8130,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemDatabaseEdit.Name = "ToolStripMenuItemDatabaseEdit";
             this.ToolStripMenuItemDatabaseEdit.Text = "Database Edit";
+            this.ToolStripMenuItemDatabaseEdit.Click += new System.EventHandler(this.ToolStripMenuItemDatabaseEdit_Click);
             // 
             // ToolStripMenuItemList
             // 
@@ -9932,6 +9937,7 @@ namespace Ekonomi
             this.ToolStripMenuItemMassUpdate.Name = "ToolStripMenuItemMassUpdate";
             this.ToolStripMenuItemMassUpdate.Text = "Mass Update";
             this.ToolStripMenuItemMassUpdate.EnabledChanged += new System.EventHandler(this.ToolStripMenuItemMassUpdate_EnabledChanged);
+            this.ToolStripMenuItemMassUpdate.Click += new System.EventHandler(this.ToolStripMenuItemMassUpdate_Click);
             // 
             // checkBoxPrintFileIgnore
             // 
@@ -10035,6 +10041,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemLogText.Name = "ToolStripMenuItemLogText";
             this.ToolStripMenuItemLogText.Text = "Log Text";
+            this.ToolStripMenuItemLogText.Click += new System.EventHandler(this.logToolStripMenuItem_Click);
             // 
             // ToolStripMenuItemLogTransaction
             // 
@@ -10079,6 +10086,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemVerificationTemplate.Name = "ToolStripMenuItemVerificationTemplate";
             this.ToolStripMenuItemVerificationTemplate.Text = "Verification Template";
+            this.ToolStripMenuItemVerificationTemplate.Click += new System.EventHandler(this.mallarToolStripMenuItem_Click);
             // 
             // toolStripMenuItemVerify
             // 
@@ -11290,6 +11298,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCustomerTemplate.Name = "toolStripMenuItemCustomerTemplate";
             this.toolStripMenuItemCustomerTemplate.Text = "Customer Template";
+            this.toolStripMenuItemCustomerTemplate.Click += new System.EventHandler(this.ToolStripMenuItemCustomerTemplate_Click);
             // 
             // buttonOrderServiceCopy
             // 
@@ -11745,16 +11754,19 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemImportTemplateService.Name = "ToolStripMenuItemImportTemplateService";
             this.ToolStripMenuItemImportTemplateService.Text = "Import Template Service";
+            this.ToolStripMenuItemImportTemplateService.Click += new System.EventHandler(this.toolStripMenuImportTemplateService_Click);
             // 
             // ToolStripMenuItemImportTemplateAgreement
             // 
             this.ToolStripMenuItemImportTemplateAgreement.Name = "ToolStripMenuItemImportTemplateAgreement";
             this.ToolStripMenuItemImportTemplateAgreement.Text = "Import Template Agreement";
+            this.ToolStripMenuItemImportTemplateAgreement.Click += new System.EventHandler(this.toolStripMenuImportTemplateAgreement_Click);
             // 
             // ToolStripMenuItemImportTemplateFee
             // 
             this.ToolStripMenuItemImportTemplateFee.Name = "ToolStripMenuItemImportTemplateFee";
             this.ToolStripMenuItemImportTemplateFee.Text = "Import Template Fee";
+            this.ToolStripMenuItemImportTemplateFee.Click += new System.EventHandler(this.toolStripMenuImportTemplateFee_Click);
             // 
             // toolStripSeparator21
             // 
@@ -12318,6 +12330,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemProcessButtons.Name = "toolStripMenuItemProcessButtons";
             this.toolStripMenuItemProcessButtons.Text = "Process Buttons";
+            this.toolStripMenuItemProcessButtons.Click += new System.EventHandler(this.ToolStripMenuItemProcessButtons_Click);
             // 
             // columnHeader166
             // 
@@ -12353,6 +12366,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemOrderAddToCustomer.Name = "ToolStripMenuItemOrderAddToCustomer";
             this.ToolStripMenuItemOrderAddToCustomer.Text = "Order Add To Customer";
+            this.ToolStripMenuItemOrderAddToCustomer.Click += new System.EventHandler(this.ToolStripMenuItemAddOrderToCustomer_Click);
             // 
             // ToolStripMenuItemOrderAddToBill
             // 
@@ -12360,11 +12374,13 @@ namespace Ekonomi
             this.ToolStripMenuItemOrderAddToBillRemind});
             this.ToolStripMenuItemOrderAddToBill.Name = "ToolStripMenuItemOrderAddToBill";
             this.ToolStripMenuItemOrderAddToBill.Text = "Order Add To Bill";
+            this.ToolStripMenuItemOrderAddToBill.Click += new System.EventHandler(this.ToolStripMenuItemAddOrderToBill_Click);
             // 
             // ToolStripMenuItemOrderAddToBillRemind
             // 
             this.ToolStripMenuItemOrderAddToBillRemind.Name = "ToolStripMenuItemOrderAddToBillRemind";
             this.ToolStripMenuItemOrderAddToBillRemind.Text = "Order Add To Bill Remind";
+            this.ToolStripMenuItemOrderAddToBillRemind.Click += new System.EventHandler(this.ToolStripMenuItemAddOrderToBillRemind_Click);
             // 
             // labelStockLocation
             // 
@@ -12479,6 +12495,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemTextDocumentCreate.Name = "ToolStripMenuItemTextDocumentCreate";
             this.ToolStripMenuItemTextDocumentCreate.Text = "Text Document Create";
+            this.ToolStripMenuItemTextDocumentCreate.Click += new System.EventHandler(this.toolStripMenuItemTextDocumentCreate_Click);
             // 
             // toolStripMenuItemTextDocumentMassCreate
             // 
@@ -12490,11 +12507,13 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemPrintLabel.Name = "toolStripMenuItemPrintLabel";
             this.toolStripMenuItemPrintLabel.Text = "Print Label";
+            this.toolStripMenuItemPrintLabel.Click += new System.EventHandler(this.ToolStripMenuItemPrintLabelProfile_Click);
             // 
             // toolStripMenuItemPrintCustomerLabels
             // 
             this.toolStripMenuItemPrintCustomerLabels.Name = "toolStripMenuItemPrintCustomerLabels";
             this.toolStripMenuItemPrintCustomerLabels.Text = "Print Customer Labels";
+            this.toolStripMenuItemPrintCustomerLabels.Click += new System.EventHandler(this.ToolStripMenuItemPrintCustomerLabelsProfile_Click);
             // 
             // toolStripSeparator26
             // 
@@ -12522,6 +12541,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCurrentTicket.Name = "toolStripMenuItemCurrentTicket";
             this.toolStripMenuItemCurrentTicket.Text = "Current Ticket";
+            this.toolStripMenuItemCurrentTicket.Click += new System.EventHandler(this.ToolStripMenuItemCurrentTicket_Click);
             // 
             // folderBrowserDialog
             // 
@@ -12675,11 +12695,13 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemFastBackupPerform.Name = "toolStripMenuItemFastBackupPerform";
             this.toolStripMenuItemFastBackupPerform.Text = "Fast Backup Perform";
+            this.toolStripMenuItemFastBackupPerform.Click += new System.EventHandler(this.ToolStripMenuItemFastBackupPerform_Click);
             // 
             // toolStripMenuItemFastBackupRestore
             // 
             this.toolStripMenuItemFastBackupRestore.Name = "toolStripMenuItemFastBackupRestore";
             this.toolStripMenuItemFastBackupRestore.Text = "Fast Backup Restore";
+            this.toolStripMenuItemFastBackupRestore.Click += new System.EventHandler(this.ToolStripMenuItemFastBackupRestore_Click);
             // 
             // comboBoxCustomerCity
             // 

@@ -1,0 +1,201 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Form1
+{
+    /// <summary>Tickets, e-mail sending and the forms that Form1's menus and buttons open, from the program's start.</summary>
+    public class TicketMailMenuTests
+    {
+        // Raises a button's or menu item's Click as a user's click does, whatever tab or menu it stands on.
+        static void Fire(MainWindow window, string name) => Fire(window.Find<object>(name));
+
+        static void Fire(object item)
+        {
+            item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(item, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        static readonly StringBuilder Faults = new StringBuilder();
+        static string current = "";
+
+        // A modal window other than a message box (an SQL error, say) would stop the run: it is closed and named as a fault.
+        static Timer Watch()
+        {
+            Faults.Clear();
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    Faults.AppendLine(current + ": " + form.GetType().Name + " " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+                    form.Close();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        // Sets fields of the program's settings window as a user does: opened from its menu, typed, left, OK.
+        static void Settings(MainWindow window, params string[] namesAndValues)
+        {
+            Fire(window, "toolStripMenuItemSettings");
+            var settings = window.Find<Form>("SettingsForm");
+            window.Activate(settings);
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+            {
+                var box = settings.Controls.Find(namesAndValues[i], true)[0];
+                box.Text = namesAndValues[i + 1];
+                typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+            }
+            Fire(settings.Controls.Find("buttonOK", true)[0]);
+            window.Activate(window.Form);
+        }
+
+        // Inserts a row; the columns that the schema requires and the call leaves out get an empty value.
+        static long Row(MainWindow window, string table, params object[] values)
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "001_Ekonomi"))) dir = dir.Parent;
+            string sql = File.ReadAllLines(Path.Combine(dir.FullName, "001_Ekonomi", "Database", "Ekonomi.sql")).First(l => l.StartsWith("CREATE TABLE [" + table + "] "));
+            var list = values.ToList();
+            foreach (Match m in Regex.Matches(sql, @"\[(\w+)\] (\w+)(?:\(\w+\))? NOT NULL(?! DEFAULT)"))
+                if (!list.Contains(m.Groups[1].Value))
+                    list.AddRange(new[] { m.Groups[1].Value, m.Groups[2].Value == "bit" ? false : m.Groups[2].Value == "datetime" ? DateTime.Today
+                        : m.Groups[2].Value == "nvarchar" ? "" : m.Groups[2].Value == "varbinary" ? new byte[0] : (object)0 });
+            return window.Insert(table, list.ToArray());
+        }
+
+        [Fact]
+        public void TicketIsSavedAndFoundByTheTicketSearch()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Row(window, "Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+                window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
+                window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
+                Fire(window, "buttonMainTicketSaveNew");
+                Assert.True("Printer broken".Equals(window.Scalar("SELECT Title FROM Ticket")), Faults.ToString());
+                Fire(window, "buttonTicketSearchAdvanced");
+                var search = window.Find<Form>("TicketSearchForm");
+                Assert.True(search.Visible);
+                Fire(search.Controls.Find("buttonSearch", true)[0]);
+                Assert.True(window.Find<ListView>("listViewMainTicket").Items.Count == 1, Faults + string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        [Fact]
+        public void SendNowDeliversTheQueuedEmailToTheSmtpServerOfTheSettings()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port) { UseShellExecute = false, RedirectStandardOutput = true });
+            var received = new StringBuilder();
+            smtp.OutputDataReceived += (s, e) => { lock (received) received.AppendLine(e.Data); };
+            smtp.BeginOutputReadLine();
+            try
+            {
+                using (var window = MainWindow.Start())
+                using (Watch())
+                {
+                    Settings(window, "textBoxEmailSmptServer", "127.0.0.1", "textBoxEmailPort", port.ToString());
+                    Row(window, "Email", "Active", true, "Sent", false, "Deleted", false, "ErrorOnSend", false, "Priority", false,
+                        "AddressFrom", "office@example.com", "AddressTo", "anna@example.com", "Subject", "Your bill",
+                        "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes(@"{\rtf1\ansi Hello Anna}"))));
+                    Fire(window, "toolStripMenuItemEmailSendNow");
+                    Assert.True((bool)window.Scalar("SELECT Sent FROM Email"), string.Join(" | ", MainWindow.Messages) + Faults);
+                }
+                for (int i = 0; i < 50 && !received.ToString().Contains("Your bill"); i++) System.Threading.Thread.Sleep(100);
+                Assert.Contains("Subject: Your bill", received.ToString());
+            }
+            finally
+            {
+                if (!smtp.HasExited) smtp.Kill();
+            }
+        }
+
+        // Every button and menu item of the main window whose Click opens a form (file and printer
+        // dialogs, the log-in and the update download aside) runs from the start without an exception.
+        // Not yet: TicketTitle, TextDocument, ColorCode (their first showing finds no connection),
+        // CustomerTransaction, the two print menus (GetCurrentTab's tab index), SalesTools and the
+        // second customer template button, whose faults are still open.
+        [Fact]
+        public void EachMenuAndButtonOpensItsFormWithoutAnException()
+        {
+            string names = ""
+            + "buttonOrderServiceNote toolStripMenuItemSettings toolStripMenuItemFileSettings "
+            + "buttonBill buttonPaymentVerify buttonBillPrint "
+            + "buttonOrderAgreementBills ToolStripMenuItemPerformMaintenance ToolStripMenuItemAccounts "
+            + "ToolStripMenuItemVerificationList ToolStripMenuItemExport buttonOrderAgreementAdvancedSearch "
+            + "toolStripMenuItemAgreementList buttonBillDivide buttonBillComment buttonBillRemindComment "
+            + "buttonCreditBillComment buttonPaymentComment buttonBillMerge "
+            + "buttonOrderServiceSearchCustomer buttonOrderAgreementSearchCustomer buttonOrderFeeSearchCustomer "
+            + "buttonTicketSearchCustomer buttonCustomerSearchCustomer toolStripMenuItemServer "
+            + "buttonOrderAgreementBillDateChange buttonOrderAgreementDateChange buttonChangePost "
+            + "toolStripMenuItemAbout buttonOrderServiceTemplateSearch buttonTemplateServiceSearch "
+            + "buttonTemplateAgreementSearch buttonTemplateFeeSearch ToolStripMenuItemOcr "
+            + "ToolStripMenuItemListViewExport buttonCancelConfirmSearchCustomer buttonCancelConfirmComment "
+            + "buttonCancelConfirmAgreement buttonOrderAgreementInfo buttonOrderAgreementNote buttonOrderFeeNote "
+            + "buttonBillNote buttonBillRemindNote buttonCreditBillNote buttonCustomerNote "
+            + "ToolStripMenuItemTableNoteFollowUp ToolStripMenuItemStatisticsSQL buttonDocumentComment "
+            + "buttonDocumentSearchCustomer buttonAgreementComment buttonAgreementSearchCustomer "
+            + "buttonOrderServiceAdvancedSearch buttonOrderFeeAdvancedSearch buttonBillAdvancedSearch "
+            + "buttonBillRemindAdvancedSearch buttonCreditBillAdvancedSearch buttonDocumentAdvancedSearch "
+            + "buttonAgreementAdvancedSearch buttonCancelConfirmAdvancedSearch ToolStripMenuItemChangePassword "
+            + "buttonDocumentNote buttonAgreementNote buttonCancelConfirmNote buttonPaymentNote "
+            + "ToolStripMenuItemAddNote ToolStripMenuItemLogText ToolStripMenuItemLogTransaction "
+            + "ToolStripMenuItemLogError ToolStripMenuItemDatabaseBackup ToolStripMenuItemBackupFiles "
+            + "ToolStripMenuItemVerificationTemplate toolStripMenuItemVerify toolStripMenuItemVerificationYear "
+            + "button2 ToolStripMenuItemEmail ToolStripMenuItemEmailShow ToolStripMenuItemHistory "
+            + "buttonPaymentInfo ToolStripMenuItemDocument buttonPaymentAdvancedSearch buttonTicketSearchAdvanced "
+            + "buttonBillCredit ToolStripMenuItemSum ToolStripMenuItemStatisticsDocuments "
+            + "ToolStripMenuItemLoggedInUsers toolStripMenuItemCreditBill "
+            + "buttonOfferOrder buttonTicketReferenceChange "
+            + "toolStripMenuItemCurrency toolStripMenuItemTerms toolStripMenuItemTitle toolStripMenuItemUnit "
+            + "toolStripMenuItemDiscount toolStripMenuItemCountry "
+            + "toolStripMenuItemInterest toolStripMenuItemDatabaseSettings toolStripMenuItemDocumentTemplate "
+            + "toolStripMenuItemCustomerTemplate toolStripMenuItemTermDelivery "
+            + "toolStripMenuItemDeliveryMethod toolStripMenuItemVat buttonBillCopy buttonBillRemindChangePost "
+            + "ToolStripMenuItemImportTemplateService ToolStripMenuItemImportTemplateAgreement "
+            + "ToolStripMenuItemImportTemplateFee buttonStockNote buttonStockComment "
+            + "ToolStripMenuItemImportOrderService ToolStripMenuItemImportOrderAgreement "
+            + "ToolStripMenuItemImportOrderFee toolStripMenuItemProcessButtons ToolStripMenuItemOrderAddToCustomer "
+            + "ToolStripMenuItemOrderAddToBill ToolStripMenuItemOrderAddToBillRemind "
+            + "ToolStripMenuItemTextDocumentCreate toolStripMenuItemTextDocumentMassCreate "
+            + "toolStripMenuItemPrintLabel toolStripMenuItemPrintCustomerLabels ToolStripMenuItemStoredList "
+            + "toolStripMenuItemCustomerListSettings "
+            + "toolStripMenuItemCustomerListSearch "
+            + "ToolStripMenuItemCustomerListSettingsColors toolStripMenuItemErrorReport toolStripMenuItemPrinter ";
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                var failed = Faults;
+                foreach (string name in names.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    current = name;
+                    try
+                    {
+                        Fire(window, name);
+                        // The opened form gets the focus, as a window manager gives it.
+                        foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != window.Form && f.Visible).ToList()) window.Activate(form);
+                    }
+                    catch (TargetInvocationException e) { failed.AppendLine(name + ": " + e.InnerException); }
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != window.Form && f.Visible).ToList()) form.Hide();
+                }
+                Assert.True(failed.Length == 0, failed.ToString());
+            }
+        }
+    }
+}
