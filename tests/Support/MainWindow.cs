@@ -155,9 +155,10 @@ namespace Tests.Support
         public void Dispose()
         {
             timer.Stop();
+            // Every window of this start goes, so that none of them answers a later test's dialogs.
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
-                try { form.Hide(); } catch (Exception) { }
+                try { form.Hide(); form.Dispose(); } catch (Exception) { }
             }
             try { Form.Dispose(); } catch (Exception) { }
         }
