@@ -10,8 +10,9 @@ runner=tests/bin/runner
 mkdir -p $runner && cp -r "$packages/xunit.runner.console/2.9.3/tools/net48/." $runner/
 export MONO_IOMAP=all
 status=0
+rm -f tests/bin/results.xml
 timeout 3000 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner/xunit.console.exe" \
-  tests/bin/Debug/net48/Tests.dll "$@" -parallel none -noshadow -xml tests/bin/results.xml || status=$?
+  tests/bin/Debug/net48/Tests.dll "$@" -parallel none -noshadow -noappdomain -xml tests/bin/results.xml || status=$?
 python3 - <<'PY'
 import xml.etree.ElementTree as ET
 a = ET.parse('tests/bin/results.xml').getroot().find('assembly')
