@@ -5,8 +5,8 @@ cd "$(dirname "$0")/.."
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -clp:ErrorsOnly
 dotnet build tests/Tests.csproj -nologo -v q -clp:ErrorsOnly
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
-# The runner runs from a folder of its own: the main window takes the program's folder from the command line.
-runner=tests/bin/runner
+# The runner runs beside the tests: the main window takes the program's folder from the command line.
+runner=tests/bin/Debug/net48
 mkdir -p $runner && cp -r "$packages/xunit.runner.console/2.9.3/tools/net48/." $runner/
 export MONO_IOMAP=all
 status=0
