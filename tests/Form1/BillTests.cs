@@ -26,7 +26,7 @@ namespace Tests.Form1
         long Seed(string table, params object[] values)
         {
             var list = new System.Collections.Generic.List<object>(values);
-            string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_Ekonomi/Database/Ekonomi.sql"));
+            string schema = File.ReadAllText(Path.Combine(Tests.Support.MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
             foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
                 if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
                     list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });

@@ -143,7 +143,7 @@ namespace Tests.Form1
         /// <summary>Inserts a row: the values given, 0, '' or a date in the other NOT NULL columns.</summary>
         static void Row(MainWindow window, string table, params object[] given)
         {
-            string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_Ekonomi/Database/Ekonomi.sql"));
+            string schema = File.ReadAllText(Path.Combine(Tests.Support.MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
             string create = System.Text.RegularExpressions.Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value;
             var values = given.ToList();
             foreach (System.Text.RegularExpressions.Match column in System.Text.RegularExpressions.Regex.Matches(create, @"\[(\w+)\] (\w+)(?! IDENTITY)[^,]*NOT NULL(?! DEFAULT)"))

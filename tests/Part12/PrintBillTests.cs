@@ -148,7 +148,7 @@ namespace Tests.Part12
             var values = new System.Collections.Generic.Dictionary<string, string>();
             for (int i = 0; i < columnsAndValues.Length; i += 2)
                 values[columnsAndValues[i]] = columnsAndValues[i + 1];
-            string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_Ekonomi/Database/Ekonomi.sql"));
+            string schema = File.ReadAllText(Path.Combine(Tests.Support.MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
             string create = System.Text.RegularExpressions.Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value;
             foreach (System.Text.RegularExpressions.Match column in System.Text.RegularExpressions.Regex.Matches(create, @"\[(\w+)\] (\w+)(?! IDENTITY)[^,]*NOT NULL"))
                 if (!values.ContainsKey(column.Groups[1].Value))

@@ -145,7 +145,8 @@ namespace Tests.Support
             }
         }
 
-        static string Root()
+        /// <summary>The repository's folder, found above the tests' own.</summary>
+        public static string Root()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (dir != null && !System.IO.Directory.Exists(Path.Combine(dir.FullName, "001_Ekonomi"))) dir = dir.Parent;
