@@ -28,6 +28,9 @@ namespace Tests.Support
 
         readonly Timer timer = new Timer { Interval = 200 };
 
+        // The file dialogs of a test's jobs move the current folder; it is put back at the end.
+        readonly string currentDirectory = Environment.CurrentDirectory;
+
         public static MainWindow Start()
         {
             // The window installs the Windows Forms context on the test thread; the runner's own is put
@@ -162,6 +165,7 @@ namespace Tests.Support
                 try { form.Hide(); form.Dispose(); } catch (Exception) { }
             }
             try { Form.Dispose(); } catch (Exception) { }
+            Environment.CurrentDirectory = currentDirectory;
         }
     }
 }
