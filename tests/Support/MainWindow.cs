@@ -166,6 +166,12 @@ namespace Tests.Support
             }
             try { Form.Dispose(); } catch (Exception) { }
             Environment.CurrentDirectory = currentDirectory;
+            // The runner's folder is the tests' current folder too: the folders this start seeded and
+            // the program wrote go, so that forms tested on their own don't read its settings.
+            foreach (var folder in new[] { "BIN", "Temp", "Form", "COM", "Server" })
+            {
+                try { System.IO.Directory.Delete(Directory + folder, true); } catch (Exception) { }
+            }
         }
     }
 }
