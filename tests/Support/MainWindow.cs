@@ -24,6 +24,9 @@ namespace Tests.Support
 
         public string Database { get; } = SqlServerStandIn.NewDatabaseFile();
 
+        /// <summary>What the message boxes answer (Yes to a question, say); None closes them.</summary>
+        public DialogResult Answer { get; set; }
+
         public static string Directory => Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]) + Path.DirectorySeparatorChar;
 
         readonly Timer timer = new Timer { Interval = 200 };
@@ -38,7 +41,7 @@ namespace Tests.Support
             var context = System.Threading.SynchronizationContext.Current;
             var window = new MainWindow();
             window.Seed();
-            window.timer.Tick += (s, e) => CloseMessages();
+            window.timer.Tick += (s, e) => window.CloseMessages();
             window.timer.Start();
             window.Form = new Ekonomi.Form1();
             window.Form.Show();
@@ -80,12 +83,13 @@ namespace Tests.Support
             }
         }
 
-        static void CloseMessages()
+        void CloseMessages()
         {
             foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && (f.GetType().Name.Contains("MessageBox") || f is Ekonomi.SQLError)).ToList())
             {
                 Messages.Add(box.Text);
-                box.Close();
+                if (Answer != DialogResult.None && !(box is Ekonomi.SQLError)) box.DialogResult = Answer;
+                else box.Close();
             }
         }
 
