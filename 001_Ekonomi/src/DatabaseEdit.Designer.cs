@@ -64,6 +64,7 @@ namespace Ekonomi
             this.buttonEdit.Location = new System.Drawing.Point(255, 347);
             this.buttonEdit.Size = new System.Drawing.Size(75, 23);
             this.buttonEdit.Name = "buttonEdit";
+            this.buttonEdit.Click += this.button1_Click_1;
             // button1
             this.button1.Location = new System.Drawing.Point(336, 347);
             this.button1.Size = new System.Drawing.Size(75, 23);

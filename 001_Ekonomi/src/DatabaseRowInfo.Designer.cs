@@ -145,6 +145,39 @@ namespace Ekonomi
         /// Returns a new, unopened connection for the given settings, built as DatabaseEdit's
         /// PopulateData builds it; SQL authentication adds the user and password.
         /// </summary>
+        /// <summary>
+        /// The connection the user logged in with (its name in Temp\CI.tmp, which the main window
+        /// saves) taken from the server's users file, as the main window takes it; false when
+        /// either can't be read.
+        /// </summary>
+        private bool GetDatabaseFromServer()
+        {
+            try
+            {
+                using (BinaryReader reader = new BinaryReader(new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read)))
+                {
+                    currentConnectionName = reader.ReadString();
+                }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            string[] values = UsersFile.FindConnection(serverDirectory + "Users.bin", currentConnectionName);
+            if (values == null)
+            {
+                return false;
+            }
+            databaseConnection2 = new DatabaseConnections();
+            databaseConnection2.Name = values[0];
+            databaseConnection2.FileName = values[1];
+            databaseConnection2.DataSource = values[2];
+            databaseConnection2.IntegratedSecurity = Convert.ToBoolean(values[3]);
+            databaseConnection2.UserInstance = Convert.ToBoolean(values[4]);
+            databaseConnection2.ConnectTimeOut = Convert.ToInt16(values[5]);
+            return true;
+        }
+
         private SqlConnection ConnectToDatabase(DatabaseConnections databaseConnection)
         {
             string connectionString = "Data Source=" + databaseConnection.DataSource + ";AttachDbFilename=" + databaseConnection.FileName + ";Integrated Security=" + databaseConnection.IntegratedSecurity +
@@ -1328,6 +1361,10 @@ namespace Ekonomi
             formOpen = true;
             listViewRow.Items.Clear();
             if (table == "" || id == "")
+            {
+                return;
+            }
+            if (!GetDatabaseFromServer())
             {
                 return;
             }

@@ -754,6 +754,7 @@ namespace Ekonomi
             this.ToolStripMenuItemSupplier = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemAdvanced = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemDatabaseEdit = new System.Windows.Forms.ToolStripMenuItem();
+            this.ToolStripMenuItemDatabaseRowInfo = new System.Windows.Forms.ToolStripMenuItem();
             this.ToolStripMenuItemList = new System.Windows.Forms.ToolStripMenuItem();
             this.buttonOrderFeeBill = new System.Windows.Forms.Button();
             this.ToolStripMenuItemCustomerGroup = new System.Windows.Forms.ToolStripMenuItem();
@@ -7723,7 +7724,8 @@ namespace Ekonomi
             this.toolStripMenuItemDatabase.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ToolStripMenuItemPerformMaintenance,
             this.ToolStripMenuItemAdvanced,
-            this.ToolStripMenuItemDatabaseEdit});
+            this.ToolStripMenuItemDatabaseEdit,
+            this.ToolStripMenuItemDatabaseRowInfo});
             this.toolStripMenuItemDatabase.Name = "toolStripMenuItemDatabase";
             this.toolStripMenuItemDatabase.Text = "Database";
             // 
@@ -8132,6 +8134,9 @@ namespace Ekonomi
             this.ToolStripMenuItemDatabaseEdit.Name = "ToolStripMenuItemDatabaseEdit";
             this.ToolStripMenuItemDatabaseEdit.Text = "Database Edit";
             this.ToolStripMenuItemDatabaseEdit.Click += new System.EventHandler(this.ToolStripMenuItemDatabaseEdit_Click);
+            this.ToolStripMenuItemDatabaseRowInfo.Name = "ToolStripMenuItemDatabaseRowInfo";
+            this.ToolStripMenuItemDatabaseRowInfo.Text = "Database Row Info";
+            this.ToolStripMenuItemDatabaseRowInfo.Click += new System.EventHandler(this.ToolStripMenuItemDatabaseRowInfo_Click);
             // 
             // ToolStripMenuItemList
             // 

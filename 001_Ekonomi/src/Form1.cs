@@ -837,6 +837,7 @@ namespace Ekonomi
         private ToolStripMenuItem ToolStripMenuItemSupplier;
         private ToolStripMenuItem ToolStripMenuItemAdvanced;
         private ToolStripMenuItem ToolStripMenuItemDatabaseEdit;
+        private ToolStripMenuItem ToolStripMenuItemDatabaseRowInfo;
         private ToolStripMenuItem ToolStripMenuItemList;
         private Button buttonOrderFeeBill;
         private ToolStripMenuItem ToolStripMenuItemCustomerGroup;

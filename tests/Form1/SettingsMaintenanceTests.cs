@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Tests.Support;
 using Xunit;
@@ -18,6 +20,27 @@ namespace Tests.Form1
         {
             using (var writer = new BinaryWriter(File.Open(MainWindow.Directory + "Server/Users.bin", FileMode.Append)))
                 foreach (var value in new[] { "1", "Ekonomi", "", "0", "False", "0", "True", "True", "True", "0" }) writer.Write(value);
+        }
+
+        // A row with the given values, and zero, empty text or today for every other column without a default.
+        static long Seed(MainWindow window, string table, params object[] values)
+        {
+            var list = new System.Collections.Generic.List<object>(values);
+            string schema = File.ReadAllText(Path.Combine(MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
+            foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
+                if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
+                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
+            return window.Insert(table, list.ToArray());
+        }
+
+        // The ticket tab with a ticket of number 5 chosen, as opening it from the list does.
+        static long Ticket(MainWindow window)
+        {
+            long id = Seed(window, "Ticket", "Active", true, "Number", 5L, "Title", "Old");
+            var main = window.Find<TabControl>("tabControlMain");
+            main.SelectedTab = window.Find<TabPage>("tabPageMainTicket");
+            typeof(Ekonomi.Form1).GetField("currentMainTicket", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, id.ToString());
+            return id;
         }
 
         static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
@@ -169,6 +192,140 @@ namespace Tests.Form1
                 window.Insert("Country", "Country", "After");
                 window.Click("toolStripMenuItemFastBackupRestore");
                 Assert.True(1L == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM Country")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+    
+
+        // Tools > Mass Update on the ticket list: the chosen column of every listed ticket gets the new value.
+        [Fact]
+        public void MassUpdateChangesTheListedTickets()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long id = Ticket(window);
+                var list = window.Find<ListView>("listViewMainTicket");
+                list.Items.Add("5");
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                window.Answer = DialogResult.OK;
+                window.Click("ToolStripMenuItemMassUpdate");
+                var column = window.Find<Form>("MassUpdateColumnForm");
+                window.Activate(column);
+                Control<ComboBox>(column, "comboBoxSelection").SelectedIndex = 1;
+                Control<Button>(column, "buttonOK").PerformClick();
+                var text = window.Find<Form>("MassUpdateStringForm");
+                window.Activate(text);
+                Control<TextBox>(text, "textBox").Text = "New";
+                Control<Button>(text, "buttonOK").PerformClick();
+                Assert.True("New" == (string)window.Scalar("SELECT Title FROM Ticket WHERE TicketID = " + id), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // Tools > History on the chosen ticket: its saved versions are listed.
+        [Fact]
+        public void HistoryListsTheChosenTicketsVersions()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long id = Ticket(window);
+                window.Insert("History", "Active", true, "TableID", id, "TableName", "Ticket", "DateCreated", DateTime.Now, "UserCreated", "admin");
+                window.Click("ToolStripMenuItemHistory");
+                var form = window.Find<Form>("HistoryForm");
+                window.Activate(form);
+                Assert.True(1 == Control<ListView>(form, "listViewTable").Items.Count, string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // Database > Database Row Info on the chosen ticket: its row's columns and values are listed.
+        [Fact]
+        public void RowInfoListsTheChosenTicket()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Ticket(window);
+                window.Click("ToolStripMenuItemDatabaseRowInfo");
+                var form = window.Find<Form>("DatabaseRowInfoForm");
+                window.Activate(form);
+                var rows = Control<ListView>(form, "listViewRow").Items;
+                Assert.Contains(rows.Cast<ListViewItem>(), r => r.Text == "Title" && r.SubItems[1].Text == "Old");
+            }
+        }
+
+        // File > Change Password, for a user allowed to: the new password is saved in the users file.
+        [Fact]
+        public void ChangedPasswordIsSaved()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var user = window.Find<object>("loggedInUser");
+                user.GetType().GetField("ChangePassword").SetValue(user, true);
+                window.Answer = DialogResult.Yes;
+                window.Click("ToolStripMenuItemChangePassword");
+                var form = window.Find<Form>("ChangePasswordForm");
+                Control<TextBox>(form, "textBoxCurrent").Text = "admin";
+                Control<TextBox>(form, "textBoxNew1").Text = "Ny-Kod-2027";
+                Control<TextBox>(form, "textBoxNew2").Text = "Ny-Kod-2027";
+                Control<Button>(form, "buttonOK").PerformClick();
+                Assert.True(File.ReadAllText(MainWindow.Directory + "Server/Users.bin").Contains("Ny-Kod-2027"), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // Log > Errors: the entries the program wrote to its error log are listed.
+        [Fact]
+        public void ErrorLogListsTheWrittenEntries()
+        {
+            using (var window = MainWindow.Start())
+            {
+                typeof(Ekonomi.Form1).GetMethod("SaveErrorLogEntry", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { DateTime.Now, "Import failed", "disk full" });
+                window.Click("ToolStripMenuItemLogError");
+                var form = window.Find<Form>("LogErrorForm");
+                window.Activate(form);
+                Assert.Equal("Import failed", Control<ListView>(form, "listViewLogList").Items[0].SubItems[1].Text);
+            }
+        }
+
+        // Backup > Backup Files: the files backups were written to are listed.
+        [Fact]
+        public void BackupFilesListsTheBackups()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Insert("BackupLog", "Active", true, "Deactivated", false, "FileName", "/tmp/daily.bak", "Name", "Daily", "Position", 1, "Type", (short)0, "DateCreated", DateTime.Now, "UserCreated", "admin");
+                window.Click("ToolStripMenuItemBackupFiles");
+                var form = window.Find<Form>("BackupFilesForm");
+                window.Activate(form);
+                Assert.True(1 == Control<ListView>(form, "listViewFile").Items.Count, string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // Server > Logged In Users: the user logged in here is listed.
+        [Fact]
+        public void LoggedInUsersListsThisUser()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("ToolStripMenuItemLoggedInUsers");
+                var form = window.Find<Form>("LoggedInUsersForm");
+                window.Activate(form);
+                Assert.Contains(Control<ListView>(form, "listView").Items.Cast<ListViewItem>(), i => i.Text == "admin");
+            }
+        }
+
+        // Database > Database Edit: a table opened for editing saves the changed row.
+        [Fact]
+        public void DatabaseEditSavesTheChangedRow()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Insert("Country", "Active", true, "Country", "Old");
+                window.Click("ToolStripMenuItemDatabaseEdit");
+                var form = window.Find<Form>("DatabaseEditForm");
+                window.Activate(form);
+                Control<ComboBox>(form, "comboBoxTables").Text = "Country";
+                Control<Button>(form, "buttonEdit").PerformClick();
+                var grid = Control<DataGridView>(form, "dataGridView");
+                ((System.Data.DataTable)((BindingSource)grid.DataSource).DataSource).Rows[0]["Country"] = "New";
+                Control<Button>(form, "buttonSave").PerformClick();
+                Assert.True("New" == (string)window.Scalar("SELECT Country FROM Country"), string.Join(" | ", MainWindow.Messages));
             }
         }
     }
