@@ -37,9 +37,8 @@ namespace Tests.Form1
         static long Ticket(MainWindow window)
         {
             long id = Seed(window, "Ticket", "Active", true, "Number", 5L, "Title", "Old");
-            var main = window.Find<TabControl>("tabControlMain");
-            main.SelectedTab = window.Find<TabPage>("tabPageMainTicket");
             typeof(Ekonomi.Form1).GetField("currentMainTicket", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, id.ToString());
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainTicket");
             return id;
         }
 
@@ -210,7 +209,8 @@ namespace Tests.Form1
                 window.Click("ToolStripMenuItemMassUpdate");
                 var column = window.Find<Form>("MassUpdateColumnForm");
                 window.Activate(column);
-                Control<ComboBox>(column, "comboBoxSelection").SelectedIndex = 1;
+                object title = ((Array)column.GetType().GetField("Selection").GetValue(column)).GetValue(169);
+                Control<ComboBox>(column, "comboBoxSelection").Text = (string)title.GetType().GetField("Text").GetValue(title);
                 Control<Button>(column, "buttonOK").PerformClick();
                 var text = window.Find<Form>("MassUpdateStringForm");
                 window.Activate(text);
@@ -326,6 +326,26 @@ namespace Tests.Form1
                 ((System.Data.DataTable)((BindingSource)grid.DataSource).DataSource).Rows[0]["Country"] = "New";
                 Control<Button>(form, "buttonSave").PerformClick();
                 Assert.True("New" == (string)window.Scalar("SELECT Country FROM Country"), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+    
+
+        // Bill > Credit Bill on the bill list, answered Yes: each listed bill gets its credit bill.
+        [Fact]
+        public void MassCreditCreditsTheListedBills()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = Seed(window, "Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+                Seed(window, "Bill", "Active", true, "BillNumber", 1001, "CustomerID", customer, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+                window.Find<ListView>("listViewBill").Items.Add("1001");
+                window.Answer = DialogResult.Yes;
+                window.Click("toolStripMenuItemCreditBill");
+                var form = window.Find<Form>("MassCreditBillForm");
+                window.Activate(form);
+                Control<Button>(form, "buttonOK").PerformClick();
+                Assert.True(1L == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM CreditBill")), string.Join(" | ", MainWindow.Messages));
             }
         }
     }
