@@ -283,17 +283,30 @@ namespace Tests.Form1
             }
         }
 
-        // Backup > Backup Files: the files backups were written to are listed.
+        // Backup > Backup Files: the backup a profile wrote is listed and the database restored from it.
         [Fact]
-        public void BackupFilesListsTheBackups()
+        public void BackupFilesRestoresTheBackup()
         {
             using (var window = MainWindow.Start())
             {
-                window.Insert("BackupLog", "Active", true, "Deactivated", false, "FileName", "/tmp/daily.bak", "Name", "Daily", "Position", 1, "Type", (short)0, "DateCreated", DateTime.Now, "UserCreated", "admin");
+                window.Insert("BackupProfile", "Active", true, "CopyOnly", false, "ExpireDays", (short)0, "FileName", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak"), "Format", true, "Name", "Daily", "Type", (short)0,
+                    "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                window.Click("ToolStripMenuItemDatabaseBackup");
+                var backup = window.Find<Form>("DatabaseBackupForm");
+                window.Activate(backup);
+                Control<Button>(backup, "buttonBackup").PerformClick();
+                window.Insert("Country", "Active", true, "Country", "After");
                 window.Click("ToolStripMenuItemBackupFiles");
-                var form = window.Find<Form>("BackupFilesForm");
+                var form = window.Find<Ekonomi.BackupFiles>("BackupFilesForm");
                 window.Activate(form);
-                Assert.True(1 == Control<ListView>(form, "listViewFile").Items.Count, string.Join(" | ", MainWindow.Messages));
+                var files = Control<ListView>(form, "listViewFile");
+                files.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { EventArgs.Empty });
+                window.Answer = DialogResult.Yes;
+                Control<Button>(form, "buttonRestore").PerformClick();
+                form.BackupFilesPositionForm.comboBox.SelectedIndex = 0;
+                Control<Button>(form.BackupFilesPositionForm, "buttonOK").PerformClick();
+                Assert.True(0L == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM Country")), string.Join(" | ", MainWindow.Messages));
             }
         }
 
@@ -346,6 +359,58 @@ namespace Tests.Form1
                 window.Activate(form);
                 Control<Button>(form, "buttonOK").PerformClick();
                 Assert.True(1L == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM CreditBill")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+    
+
+        // Log > Log Text, an entry opened: its text is shown (the program logs whole seconds).
+        [Fact]
+        public void LogTextShowsTheOpenedEntry()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Insert("Log", "Text", "3 customers read", "Title", "Nightly import", "DateCreated", DateTime.Today.AddHours(DateTime.Now.Hour), "UserCreated", "admin");
+                window.Click("ToolStripMenuItemLogText");
+                var form = window.Find<Form>("LogListForm");
+                window.Activate(form);
+                var list = Control<ListView>(form, "listViewLogList");
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                Assert.True("3 customers read" == Control<TextBox>(form, "textBoxText").Text, string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // Customer > Color Codes: a new colour code is saved.
+        [Fact]
+        public void ColorCodeIsSaved()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemSaleColor");
+                var form = window.Find<Form>("ColorCodeForm");
+                window.Activate(form);
+                Control<TextBox>(form, "textBoxName").Text = "VIP";
+                Control<Button>(form, "buttonSaveNew").PerformClick();
+                Assert.True(1L == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM ColorCode WHERE Name = 'VIP'")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+    
+
+        // Customer List > Settings: a column taken off the shown list is saved and stays off when opened again.
+        [Fact]
+        public void CustomerListColumnChoiceIsSaved()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemCustomerListSettings");
+                var form = window.Find<Form>("CustomerListSettingsForm");
+                var shown = Control<ListView>(form, "listViewShown");
+                string column = shown.Items[0].Text;
+                shown.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(shown, new object[] { EventArgs.Empty });
+                Control<Button>(form, "buttonClose").PerformClick();
+                window.Click("toolStripMenuItemCustomerListSettings");
+                Assert.Contains(Control<ListView>(form, "listViewNotShown").Items.Cast<ListViewItem>(), i => i.Text == column);
             }
         }
     }
