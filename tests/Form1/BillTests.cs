@@ -11,16 +11,24 @@ namespace Tests.Form1
     // Bills, reminders, credit bills and payments on the main window, from the program's start.
     public class BillTests : IDisposable
     {
-        readonly MainWindow window = MainWindow.Start();
+        MainWindow started;
 
-        // Searches list at most the settings' maximum of results, which the shipped settings leave at 0: 100, as the Settings form sets it.
-        public BillTests()
+        // The window starts in the test, not in the constructor, so that the jobs' background workers end on its
+        // context (see SynchronizationContextReset). Searches list at most the settings' maximum of results, which
+        // the shipped settings leave at 0: 100, as the Settings form sets it.
+        MainWindow window
         {
-            typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, (short)100);
-            typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+            get
+            {
+                if (started != null) return started;
+                started = MainWindow.Start();
+                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(started.Form, (short)100);
+                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(started.Form, null);
+                return started;
+            }
         }
 
-        public void Dispose() => window.Dispose();
+        public void Dispose() => started?.Dispose();
 
         // A row with the given values, and zero, empty text or today for every other column without a default.
         long Seed(string table, params object[] values)

@@ -11,18 +11,17 @@ namespace Tests.Form1
     // Orders, agreements, services, fees, stock and offers on the main window, from the program's start.
     public class OrderTests : IDisposable
     {
-        readonly MainWindow window;
+        MainWindow started;
+
+        // The window starts in the test, not in the constructor, so that the jobs' background workers end on its
+        // context (see SynchronizationContextReset).
+        MainWindow window => started ?? (started = MainWindow.Start());
 
         readonly Timer timer = new Timer { Interval = 200 };
 
         // The database error dialog is closed as a message box is, its text kept in Messages.
-        // The window starts here, so the test runner's own context is put back after it: its
-        // continuations must not wait on the window's message loop.
         public OrderTests()
         {
-            var context = System.Threading.SynchronizationContext.Current;
-            window = MainWindow.Start();
-            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             timer.Tick += (s, e) =>
             {
                 foreach (var error in System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Ekonomi.SQLError>(Application.OpenForms)))
@@ -38,7 +37,7 @@ namespace Tests.Form1
         {
             timer.Stop();
             Console.WriteLine("MESSAGES: " + string.Join(" | ", MainWindow.Messages));
-            window.Dispose();
+            started?.Dispose();
         }
 
         // A row with the given values, and zero, empty text or today for every other column without a default.

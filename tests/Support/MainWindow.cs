@@ -36,9 +36,9 @@ namespace Tests.Support
 
         public static MainWindow Start()
         {
-            // The window installs the Windows Forms context on the test thread; the runner's own is put
-            // back at the end, or the runner would wait on the window's context after the test.
-            var context = System.Threading.SynchronizationContext.Current;
+            // The window installs the Windows Forms context on the test thread and keeps it, as the
+            // program's thread does: the jobs' background workers end on it (see SynchronizationContextReset).
+            Messages.Clear();
             var window = new MainWindow();
             window.Seed();
             window.timer.Tick += (s, e) => window.CloseMessages();
@@ -56,7 +56,6 @@ namespace Tests.Support
             login.buttonOK.PerformClick();
             Application.DoEvents();
             window.Activate(window.Form);
-            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             return window;
         }
 
