@@ -10973,6 +10973,7 @@ namespace Ekonomi
             this.listViewOffer.TabIndex = 1;
             this.listViewOffer.View = System.Windows.Forms.View.Details;
             this.listViewOffer.FullRowSelect = true;
+            this.listViewOffer.ItemActivate += new System.EventHandler(this.listViewOffer_Extern_ItemActivate);
             // 
             // columnHeader129
             // 
@@ -14843,6 +14844,7 @@ namespace Ekonomi
             this.buttonOrderServiceSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderServiceSearch.TabIndex = 46;
             this.buttonOrderServiceSearch.Text = "Order Service Search";
+            this.buttonOrderServiceSearch.Click += new System.EventHandler(this.buttonOrderServiceUpdate_Click);
             // 
             // toolStripMenuItemTools
             // 

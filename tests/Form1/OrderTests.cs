@@ -9,20 +9,17 @@ using Xunit;
 namespace Tests.Form1
 {
     // Orders, agreements, services, fees, stock and offers on the main window, from the program's start.
-    public class OrderTests : IDisposable
+    public class OrderTests
     {
-        readonly MainWindow window;
+        MainWindow window;
 
-        readonly Timer timer = new Timer { Interval = 200 };
-
-        // The database error dialog is closed as a message box is, its text kept in Messages.
-        // The window starts here, so the test runner's own context is put back after it: its
-        // continuations must not wait on the window's message loop.
-        public OrderTests()
+        // Each test starts, drives and closes the window on its own thread: a window hidden from
+        // another thread waits for ever. The runner's context is put back at the end. The database
+        // error dialog is closed as a message box is, its text kept in Messages.
+        void Run(Action job)
         {
             var context = System.Threading.SynchronizationContext.Current;
-            window = MainWindow.Start();
-            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
                 foreach (var error in System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Ekonomi.SQLError>(Application.OpenForms)))
@@ -31,14 +28,17 @@ namespace Tests.Form1
                     error.Close();
                 }
             };
-            timer.Start();
-        }
-
-        public void Dispose()
-        {
-            timer.Stop();
-            Console.WriteLine("MESSAGES: " + string.Join(" | ", MainWindow.Messages));
-            window.Dispose();
+            MainWindow.Messages.Clear();
+            using (window = MainWindow.Start())
+            {
+                // Searches list at most the settings' maximum, which the shipped settings leave at 0: 100, as the Settings form sets it.
+                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, (short)100);
+                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                timer.Start();
+                try { job(); }
+                finally { timer.Stop(); Console.WriteLine("MESSAGES: " + string.Join(" | ", MainWindow.Messages)); }
+            }
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
         }
 
         // A row with the given values, and zero, empty text or today for every other column without a default.
@@ -64,67 +64,219 @@ namespace Tests.Form1
 
         long Count(string sql, params object[] parameters) => Convert.ToInt64(window.Scalar(sql, parameters));
 
+        // Brings the order tab of the kind forward, searches with its button and opens the first row found, as a double click does.
+        void Open(string kind)
+        {
+            Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>("tabPageOrder");
+            Control<TabControl>("tabControlOrder").SelectedTab = Control<TabPage>("tabPage" + kind);
+            window.Click("button" + kind + "Search");
+            Control<ListView>("listView" + kind).Items[0].Selected = true;
+            Call("listView" + kind + "_ItemActivate");
+        }
+
+        // A dialog's control, by name.
+        static T In<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+        // Templates carry a VAT, which loading an order joins.
+        long Vat() => Seed("Vat", "Active", true, "Text", "25%", "Vat", 25.0);
+
+        long Template() => Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Unit", "st", "Currency", "SEK", "VatID", Vat());
+
+        long Agreement()
+        {
+            long template = Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Length", 12, "BillIntervall", 1, "Currency", "SEK", "VatID", Vat());
+            return Seed("OrderAgreement", "Active", true, "CustomerID", Customer(), "TemplateAgreementID", template, "OrderNumber", 7, "OfferID", -1, "Length", 12, "BillIntervall", 1, "BillJan", true);
+        }
+
         [Fact]
         public void ServiceOrderIsAddedWithItsStockRow()
         {
-            Customer();
-            Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK");
-            Control<ComboBox>("comboBoxOrderServiceCustomerNumber").Text = "1001";
-            Control<ComboBox>("comboBoxOrderServiceNumber").Text = "10";
-            Control<ComboBox>("comboBoxOrderServiceAmount").Text = "2";
-            Control<TextBox>("textBoxOrderServicePrice").Text = "100";
-            Call("buttonOrderServiceAdd_Click");
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Amount = 2"));
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM Stock WHERE Quantity = -2"));
+            Run(() =>
+            {
+                Customer();
+                Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK");
+                Control<ComboBox>("comboBoxOrderServiceCustomerNumber").Text = "1001";
+                Control<ComboBox>("comboBoxOrderServiceNumber").Text = "10";
+                Control<ComboBox>("comboBoxOrderServiceAmount").Text = "2";
+                Control<TextBox>("textBoxOrderServicePrice").Text = "100";
+                Call("buttonOrderServiceAdd_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Amount = 2"));
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM Stock WHERE Quantity = -2"));
+            });
         }
 
         [Fact]
         public void AgreementOrderIsAdded()
         {
-            Customer();
-            Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Price1", 500.0, "Length", 12, "BillIntervall", 1, "Unit", "st", "Currency", "SEK");
-            Control<ComboBox>("comboBoxOrderAgreementCustomerNumber").Text = "1001";
-            Control<ComboBox>("comboBoxOrderAgreementNumber").Text = "20";
-            Call("buttonOrderAgreementAdd_Click");
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderAgreement"));
+            Run(() =>
+            {
+                Customer();
+                Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Price1", 500.0, "Length", 12, "BillIntervall", 1, "Unit", "st", "Currency", "SEK");
+                Control<ComboBox>("comboBoxOrderAgreementCustomerNumber").Text = "1001";
+                Control<ComboBox>("comboBoxOrderAgreementNumber").Text = "20";
+                Call("buttonOrderAgreementAdd_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderAgreement"));
+            });
         }
 
         [Fact]
         public void FeeOrderIsAdded()
         {
-            Customer();
-            Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK");
-            Control<ComboBox>("comboBoxOrderFeeCustomerNumber").Text = "1001";
-            Control<ComboBox>("comboBoxOrderFeeNumber").Text = "30";
-            Call("buttonOrderFeeSaveNew_Click");
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderFee"));
+            Run(() =>
+            {
+                Customer();
+                Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK");
+                Control<ComboBox>("comboBoxOrderFeeCustomerNumber").Text = "1001";
+                Control<ComboBox>("comboBoxOrderFeeNumber").Text = "30";
+                Call("buttonOrderFeeSaveNew_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderFee"));
+            });
         }
 
         [Fact]
         public void TemplateFeeIsAdded()
         {
-            Control<TextBox>("textBoxTemplateFeeNumber").Text = "40";
-            Control<TextBox>("textBoxTemplateFeeName").Text = "Påminnelse";
-            Control<TextBox>("textBoxTemplateFeePrice").Text = "60";
-            Seed("Vat", "Active", true, "Text", "25%");
-            Control<ComboBox>("comboBoxTemplateFeeVat").Text = "25%";
-            Call("buttonTemplateFeeSaveNew_Click");
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM TemplateFee WHERE Number = 40"));
+            Run(() =>
+            {
+                Control<TextBox>("textBoxTemplateFeeNumber").Text = "40";
+                Control<TextBox>("textBoxTemplateFeeName").Text = "Påminnelse";
+                Control<TextBox>("textBoxTemplateFeePrice").Text = "60";
+                Seed("Vat", "Active", true, "Text", "25%");
+                Control<ComboBox>("comboBoxTemplateFeeVat").Text = "25%";
+                Call("buttonTemplateFeeSaveNew_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM TemplateFee WHERE Number = 40"));
+            });
         }
 
         // Deleting an offer flags it inactive and terminates its service orders and their stock rows.
         [Fact]
         public void OfferDeleteTerminatesItsServiceOrders()
         {
-            long customer = Customer();
-            long offer = Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer);
-            long service = Seed("OrderService", "Active", true, "CustomerID", customer, "Offer", true, "OfferID", offer, "OrderNumber", 7);
-            Seed("Stock", "Active", true, "OrderServiceID", service);
-            typeof(Ekonomi.Form1).GetField("currentOffer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, offer.ToString());
-            Call("buttonOfferDelete_Click");
-            Assert.Equal(0, Count("SELECT COUNT(*) FROM Offer WHERE Active = 'True'"));
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Terminated = 'True' AND OfferID = -1"));
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM Stock WHERE Terminated = 'True'"));
+            Run(() =>
+            {
+                long customer = Customer();
+                long offer = Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer);
+                long service = Seed("OrderService", "Active", true, "CustomerID", customer, "Offer", true, "OfferID", offer, "OrderNumber", 7);
+                Seed("Stock", "Active", true, "OrderServiceID", service);
+                typeof(Ekonomi.Form1).GetField("currentOffer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, offer.ToString());
+                Call("buttonOfferDelete_Click");
+                Assert.Equal(0, Count("SELECT COUNT(*) FROM Offer WHERE Active = 'True'"));
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Terminated = 'True' AND OfferID = -1"));
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM Stock WHERE Terminated = 'True'"));
+            });
+        }
+
+        // An agreement is found by the search, changed and deleted on the agreement tab.
+        [Fact]
+        public void AgreementIsFoundChangedAndDeleted()
+        {
+            Run(() =>
+            {
+                Agreement();
+                Open("OrderAgreement");
+                Control<TextBox>("textBoxOrderAgreementDescription").Text = "Ny";
+                Call("buttonOrderAgreementSaveChange_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderAgreement WHERE Description = 'Ny'"));
+                window.Answer = DialogResult.Yes;
+                Call("buttonOrderAgreementDelete_Click");
+                Assert.Equal(0, Count("SELECT COUNT(*) FROM OrderAgreement WHERE Active = 'True'"));
+            });
+        }
+
+        // The agreement's start and bill start are moved through their dialogs and saved.
+        [Fact]
+        public void AgreementDatesAreChanged()
+        {
+            Run(() =>
+            {
+                Agreement();
+                Open("OrderAgreement");
+                foreach (var job in new[] { "DateChange", "BillDateChange" })
+                {
+                    Call("buttonOrderAgreement" + job + "_Click");
+                    var form = window.Find<Form>(job == "DateChange" ? "ChangeAgreementDateForm" : "ChangeBillDateForm");
+                    window.Activate(form);
+                    In<DateTimePicker>(form, "dateTimePickerDate").Value = new DateTime(2030, 1, 1);
+                    In<Button>(form, "buttonOK").PerformClick();
+                    window.Activate(window.Form);
+                }
+                Call("buttonOrderAgreementSaveChange_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderAgreement WHERE YEAR(StartDate) = 2030 AND YEAR(BillDate) = 2030"));
+            });
+        }
+
+        [Fact]
+        public void ServiceOrderIsFoundChangedAndDeleted()
+        {
+            Run(() =>
+            {
+                long template = Template();
+                Seed("OrderService", "Active", true, "CustomerID", Customer(), "TemplateServiceID", template, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
+                Open("OrderService");
+                Control<TextBox>("textBoxOrderServiceDescription").Text = "Ny";
+                Call("buttonOrderServiceChange_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Description = 'Ny'"));
+                window.Answer = DialogResult.Yes;
+                Call("buttonOrderServiceDelete_Click");
+                Assert.Equal(0, Count("SELECT COUNT(*) FROM OrderService WHERE Active = 'True'"));
+            });
+        }
+
+        [Fact]
+        public void FeeOrderIsFoundChangedAndDeleted()
+        {
+            Run(() =>
+            {
+                long template = Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK", "VatID", Vat());
+                Seed("OrderFee", "Active", true, "CustomerID", Customer(), "TemplateFeeID", template, "OrderNumber", 9);
+                Open("OrderFee");
+                Control<TextBox>("textBoxOrderFeeDescription").Text = "Ny";
+                Call("buttonOrderFeeSaveChanges_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderFee WHERE Description = 'Ny'"));
+                window.Answer = DialogResult.Yes;
+                Call("buttonOrderFeeDelete_Click");
+                Assert.Equal(0, Count("SELECT COUNT(*) FROM OrderFee WHERE Active = 'True'"));
+            });
+        }
+
+        // A new offer takes the customer's open service order and is accepted for billing.
+        [Fact]
+        public void OfferIsSavedTakesAnOrderAndIsAccepted()
+        {
+            Run(() =>
+            {
+                long template = Template();
+                long service = Seed("OrderService", "Active", true, "CustomerID", Customer(), "TemplateServiceID", template, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
+                Control<ComboBox>("comboBoxOfferCustomerNumber").Text = "1001";
+                Control<TextBox>("textBoxOfferTitle").Text = "Offert";
+                Call("buttonOfferSaveNew_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM Offer WHERE Title = 'Offert'"));
+                Call("buttonOfferOrder_Click");
+                var form = window.Find<Ekonomi.OfferAddOrder>("OfferAddOrderForm");
+                form.listView.Items[0].Selected = true;
+                form.buttonOK.PerformClick();
+                Application.DoEvents();
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Offer = 'True' AND OfferID > 0"));
+                window.Answer = DialogResult.OK;
+                Call("buttonOfferBill_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM Offer WHERE Accepted = 'True'"));
+            });
+        }
+
+        // Ordering from a stock row opens its service order on the order tab.
+        [Fact]
+        public void StockOrderOpensItsServiceOrder()
+        {
+            Run(() =>
+            {
+                long template = Template();
+                long service = Seed("OrderService", "Active", true, "CustomerID", Customer(), "TemplateServiceID", template, "OrderNumber", 77, "OfferID", -1);
+                long stock = Seed("Stock", "Active", true, "OrderServiceID", service, "TemplateServiceID", template);
+                typeof(Ekonomi.Form1).GetField("currentStock", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, stock.ToString());
+                Call("buttonStockOrder_Click");
+                Assert.Equal("77", Control<TextBox>("textBoxOrderServiceOrderNumber").Text);
+                Assert.Same(Control<TabPage>("tabPageOrder"), Control<TabControl>("tabControlMain").SelectedTab);
+            });
         }
     }
 }
