@@ -8015,6 +8015,7 @@ namespace Ekonomi
             this.buttonOrderAgreementSearchTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderAgreementSearchTemplate.TabIndex = 5;
             this.buttonOrderAgreementSearchTemplate.Text = "Order Agreement Search Template";
+            this.buttonOrderAgreementSearchTemplate.Click += new System.EventHandler(this.button2_Click);
             this.buttonOrderAgreementSearchTemplate.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementSearchTemplate_EnabledChanged);
             // 
             // buttonOrderFeeSearchTemplate
@@ -8023,6 +8024,7 @@ namespace Ekonomi
             this.buttonOrderFeeSearchTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderFeeSearchTemplate.TabIndex = 5;
             this.buttonOrderFeeSearchTemplate.Text = "Order Fee Search Template";
+            this.buttonOrderFeeSearchTemplate.Click += new System.EventHandler(this.button3_Click);
             this.buttonOrderFeeSearchTemplate.EnabledChanged += new System.EventHandler(this.buttonOrderFeeSearchTemplate_EnabledChanged);
             // 
             // buttonTemplateServiceSearch
