@@ -263,6 +263,25 @@ namespace Tests.Form1
             });
         }
 
+        // The fee order tab's template search hands the chosen template to the order (the agreement tab's stays off unlicensed).
+        [Fact]
+        public void TemplateSearchFillsTheFeeOrder()
+        {
+            Run(() =>
+            {
+                Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK", "VatID", Vat());
+                Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>("tabPageOrder");
+                Control<TabControl>("tabControlOrder").SelectedTab = Control<TabPage>("tabPageOrderFee");
+                window.Click("buttonOrderFeeSearchTemplate");
+                var form = window.Find<Form>("TemplateSearchForm");
+                window.Activate(form);
+                In<ListView>(form, "listViewTemplate").Items[0].Selected = true;
+                In<Button>(form, "buttonOK").PerformClick();
+                window.Activate(window.Form);
+                Assert.Equal("30", Control<ComboBox>("comboBoxOrderFeeNumber").Text);
+            });
+        }
+
         // Ordering from a stock row opens its service order on the order tab.
         [Fact]
         public void StockOrderOpensItsServiceOrder()
