@@ -317,6 +317,44 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// The offer buttons of the service and agreement order tabs: OrderAddOfferForm lists the
+        /// order's customer's open offers, with the order's own offer in its boxes, and its OK
+        /// links the order on the current tab (OrderAddOfferForm_buttonOK_Click).
+        /// </summary>
+        private void buttonOrderOffer_Click(object sender, EventArgs e)
+        {
+            string nameOrder = sender == buttonOrderAgreementOffer ? "OrderAgreement" : "OrderService";
+            string currentOrderID = sender == buttonOrderAgreementOffer ? currentOrderAgreement : currentOrderService;
+            string customerID = "", offerID = "-1";
+            if (currentOrderID == "")
+                return;
+            SqlConnection databaseConnection = ConnectToDatabase(databaseConnection2);
+            try
+            {
+                SqlCommand databaseCommand = new SqlCommand("SELECT CustomerID, OfferID FROM " + nameOrder + " WHERE " + nameOrder + "ID = @orderID", databaseConnection);
+                databaseCommand.Parameters.AddWithValue("@orderID", currentOrderID);
+                databaseConnection.Open();
+                SqlDataReader databaseReader = databaseCommand.ExecuteReader();
+                if (databaseReader.Read())
+                {
+                    customerID = databaseReader["CustomerID"].ToString();
+                    offerID = databaseReader["OfferID"].ToString();
+                }
+            }
+            catch (SqlException dbException)
+            {
+                SqlExceptionError(dbException);
+                return;
+            }
+            finally
+            {
+                databaseConnection.Close();
+            }
+            PopulateOrderAddOfferForm(customerID, offerID);
+            MakeFormVisible(OrderAddOfferForm);
+        }
+
+        /// <summary>
         /// Fills OrderAddOfferForm with the customer's open offers. When offerID holds a
         /// non-negative number, it also prefills the boxes with that offer. An empty customerID
         /// does nothing.

@@ -1904,6 +1904,7 @@ namespace Ekonomi
             this.buttonOrderServiceOffer.TabIndex = 1;
             this.buttonOrderServiceOffer.Text = "Order Service Offer";
             this.buttonOrderServiceOffer.EnabledChanged += new System.EventHandler(this.buttonOrderServiceOffer_EnabledChanged);
+            this.buttonOrderServiceOffer.Click += new System.EventHandler(this.buttonOrderOffer_Click);
             // 
             // backgroundWorkerDownloadPages
             // 
@@ -10531,6 +10532,7 @@ namespace Ekonomi
             this.buttonOrderAgreementOffer.TabIndex = 13;
             this.buttonOrderAgreementOffer.Text = "Order Agreement Offer";
             this.buttonOrderAgreementOffer.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementOffer_EnabledChanged);
+            this.buttonOrderAgreementOffer.Click += new System.EventHandler(this.buttonOrderOffer_Click);
             // 
             // tabPageOffer
             // 

@@ -282,6 +282,25 @@ namespace Tests.Form1
             });
         }
 
+        // The service order tab's offer button links the order to one of its customer's offers.
+        [Fact]
+        public void ServiceOrderIsAddedToAnOffer()
+        {
+            Run(() =>
+            {
+                long template = Template();
+                long customer = Customer();
+                Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
+                long offer = Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer, "Title", "Tak");
+                Open("OrderService");
+                window.Click("buttonOrderServiceOffer");
+                var form = window.Find<Ekonomi.OrderAddOffer>("OrderAddOfferForm");
+                form.listView.Items[0].Selected = true;
+                form.buttonOK.PerformClick();
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderService WHERE Offer = 'True' AND OfferID = " + offer));
+            });
+        }
+
         // Ordering from a stock row opens its service order on the order tab.
         [Fact]
         public void StockOrderOpensItsServiceOrder()
