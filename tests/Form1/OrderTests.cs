@@ -301,6 +301,30 @@ namespace Tests.Form1
             });
         }
 
+        // The agreement list's menu adds a fee order to the customers of the rows chosen.
+        [Fact]
+        public void FeeOrderIsAddedToTheListedCustomers()
+        {
+            Run(() =>
+            {
+                Agreement();
+                Control<TextBox>("textBoxTemplateFeeNumber").Text = "40";
+                Control<TextBox>("textBoxTemplateFeeName").Text = "Avgift";
+                Control<TextBox>("textBoxTemplateFeePrice").Text = "60";
+                Control<ComboBox>("comboBoxTemplateFeeVat").Text = "25%";
+                Call("buttonTemplateFeeSaveNew_Click");
+                Open("OrderAgreement");
+                typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                Call("ToolStripMenuItemAddOrderToCustomer_Click");
+                var form = window.Find<Ekonomi.AddOrder>("AddOrderForm");
+                window.Activate(form);
+                form.comboBoxFee.SelectedItem = "40 (Avgift)";
+                In<RadioButton>(form, "radioButtonFee").Checked = true;
+                In<Button>(form, "buttonOK").PerformClick();
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM OrderFee"));
+            });
+        }
+
         // Ordering from a stock row opens its service order on the order tab.
         [Fact]
         public void StockOrderOpensItsServiceOrder()
