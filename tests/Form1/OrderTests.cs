@@ -325,6 +325,40 @@ namespace Tests.Form1
             });
         }
 
+        // The advanced agreement search hands its search back to the agreement list.
+        [Fact]
+        public void AgreementIsFoundByTheAdvancedSearch()
+        {
+            Run(() =>
+            {
+                Agreement();
+                Open("OrderAgreement");
+                Control<ListView>("listViewOrderAgreement").Items.Clear();
+                window.Click("buttonOrderAgreementAdvancedSearch");
+                var form = window.Find<Form>("AdvancedSearchAgreementForm");
+                window.Activate(form);
+                In<Button>(form, "buttonSearch").PerformClick();
+                window.Activate(window.Form);
+                Assert.Single(Control<ListView>("listViewOrderAgreement").Items);
+            });
+        }
+
+        // A cancelled agreement's info window lists the periods left to bill.
+        [Fact]
+        public void AgreementInfoListsTheCancelledAgreementsPeriods()
+        {
+            Run(() =>
+            {
+                Agreement();
+                window.Scalar("UPDATE OrderAgreement SET Canceled = 1");
+                Open("OrderAgreement");
+                window.Click("buttonOrderAgreementInfo");
+                var form = window.Find<Form>("OrderAgreementInfoForm");
+                window.Activate(form);
+                Assert.NotEmpty(In<ListView>(form, "listViewPost").Items);
+            });
+        }
+
         // Ordering from a stock row opens its service order on the order tab.
         [Fact]
         public void StockOrderOpensItsServiceOrder()
