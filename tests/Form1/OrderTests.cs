@@ -359,6 +359,42 @@ namespace Tests.Form1
             });
         }
 
+        // The agreement's bills button lists the bills it stands on; the one chosen opens on the bill tab.
+        [Fact]
+        public void AgreementBillIsListedAndOpened()
+        {
+            Run(() =>
+            {
+                long agreement = Agreement();
+                long bill = Seed("Bill", "Active", true, "BillNumber", 500, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"), "BillDate", DateTime.Today);
+                Seed("AgreementPost", "Active", true, "BillID", bill, "OrderAgreementID", agreement, "Length", 12, "BillIntervall", 1.0);
+                Open("OrderAgreement");
+                window.Click("buttonOrderAgreementBills");
+                var form = window.Find<Form>("ListPostsForm");
+                window.Activate(form);
+                In<ListView>(form, "listViewAgreementPost").Items[0].Selected = true;
+                form.GetType().GetMethod("listViewAgreementPost_ItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                window.Activate(window.Form);
+                Assert.Same(Control<TabPage>("tabPageMainBill"), Control<TabControl>("tabControlMain").SelectedTab);
+            });
+        }
+
+        // The units menu opens the standard list, which stores a new unit.
+        [Fact]
+        public void UnitIsAddedThroughTheMenu()
+        {
+            Run(() =>
+            {
+                window.Click("toolStripMenuItemUnit");
+                var form = window.Find<Form>("StandardListForm");
+                window.Activate(form);
+                In<TextBox>(form, "textBoxColumn1").Text = "Styck";
+                In<TextBox>(form, "textBoxColumn2").Text = "st";
+                In<Button>(form, "buttonSaveNew").PerformClick();
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM Unit WHERE Unit = 'Styck'"));
+            });
+        }
+
         // Ordering from a stock row opens its service order on the order tab.
         [Fact]
         public void StockOrderOpensItsServiceOrder()
