@@ -56,9 +56,11 @@ namespace Tests.Form1
 
         T Control<T>(string name) where T : class => window.Find<T>(name);
 
-        void Call(string method)
+        // Runs a handler of the main window, or of the form given, as its event does.
+        void Call(string method, object form = null)
         {
-            typeof(Ekonomi.Form1).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+            form = form ?? window.Form;
+            form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
             Application.DoEvents();
         }
 
@@ -373,7 +375,7 @@ namespace Tests.Form1
                 var form = window.Find<Form>("ListPostsForm");
                 window.Activate(form);
                 In<ListView>(form, "listViewAgreementPost").Items[0].Selected = true;
-                form.GetType().GetMethod("listViewAgreementPost_ItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Call("listViewAgreementPost_ItemActivate", form);
                 window.Activate(window.Form);
                 Assert.Same(Control<TabPage>("tabPageMainBill"), Control<TabControl>("tabControlMain").SelectedTab);
             });
@@ -392,6 +394,27 @@ namespace Tests.Form1
                 In<TextBox>(form, "textBoxColumn2").Text = "st";
                 In<Button>(form, "buttonSaveNew").PerformClick();
                 Assert.Equal(1, Count("SELECT COUNT(*) FROM Unit WHERE Unit = 'Styck'"));
+            });
+        }
+
+        // A cancellation confirmation takes the customer's cancelled agreement.
+        [Fact]
+        public void CancelConfirmationTakesTheCancelledAgreement()
+        {
+            Run(() =>
+            {
+                Agreement();
+                window.Scalar("UPDATE OrderAgreement SET Canceled = 1");
+                long document = Seed("DocumentCancel", "Active", true, "Number", 3, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"));
+                Control<ComboBox>("comboBoxCancelConfirmCustomerNumber").Text = "1001";
+                typeof(Ekonomi.Form1).GetField("currentCancelConfirm", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, document.ToString());
+                Call("buttonCancelConfirmAgreement_Click");
+                var form = window.Find<Form>("CancelConfirmAgreementForm");
+                window.Activate(form);
+                In<ListView>(form, "listViewNotAdded").Items[0].Selected = true;
+                Call("listViewNotAdded_ItemActivate", form);
+                In<Button>(form, "buttonOK").PerformClick();
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM DocumentCancelPost WHERE Active = 'True'"));
             });
         }
 
