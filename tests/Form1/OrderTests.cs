@@ -418,6 +418,34 @@ namespace Tests.Form1
             });
         }
 
+        // Terminating a billed agreement, after its bill start is moved, offers to credit its bills; the bill chosen gets a credit bill.
+        [Fact]
+        public void TerminatedAgreementsBillIsCredited()
+        {
+            Run(() =>
+            {
+                long agreement = Agreement();
+                long bill = Seed("Bill", "Active", true, "Billed", true, "BillNumber", 500, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"), "BillDate", DateTime.Today);
+                Seed("AgreementPost", "Active", true, "BillID", bill, "OrderAgreementID", agreement, "Length", 12, "BillIntervall", 1.0);
+                Open("OrderAgreement");
+                Call("buttonOrderAgreementBillDateChange_Click");
+                var dates = window.Find<Form>("ChangeBillDateForm");
+                window.Activate(dates);
+                In<DateTimePicker>(dates, "dateTimePickerDate").Value = DateTime.Today.AddMonths(1);
+                In<Button>(dates, "buttonOK").PerformClick();
+                window.Activate(window.Form);
+                Control<CheckBox>("checkBoxOrderAgreementTerminated").Checked = true;
+                window.Answer = DialogResult.Yes;
+                Call("buttonOrderAgreementSaveChange_Click");
+                var form = window.Find<Form>("CreditAgreementForm");
+                window.Activate(form);
+                In<ListView>(form, "listViewDebit").Items[0].Selected = true;
+                Call("listViewDebit_ItemActivate", form);
+                Call("buttonOk_Click", form);
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM CreditAgreementPost"));
+            });
+        }
+
         // Ordering from a stock row opens its service order on the order tab.
         [Fact]
         public void StockOrderOpensItsServiceOrder()
