@@ -446,6 +446,26 @@ namespace Tests.Form1
             });
         }
 
+        // A new service template keeps the stock values typed in its stock window.
+        [Fact]
+        public void ServiceTemplateIsSavedWithItsStockInfo()
+        {
+            Run(() =>
+            {
+                Vat();
+                Call("buttonTemplateServiceStock_Click");
+                var form = window.Find<Form>("StockInfoForm");
+                window.Activate(form);
+                In<TextBox>(form, "textBoxWarehouse").Text = "Lager A";
+                In<TextBox>(form, "textBoxTemplateServiceOrderPoint").Text = "2";
+                Control<TextBox>("textBoxTemplateServiceNumber").Text = "11";
+                Control<TextBox>("textBoxTemplateServiceName").Text = "Mutter";
+                Control<ComboBox>("comboBoxTemplateServiceVat").Text = "25%";
+                Call("buttonTemplateServiceSaveNew_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM TemplateService WHERE Warehouse = 'Lager A' AND OrderPoint = 2"));
+            });
+        }
+
         // Ordering from a stock row opens its service order on the order tab.
         [Fact]
         public void StockOrderOpensItsServiceOrder()
