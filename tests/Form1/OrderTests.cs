@@ -466,6 +466,25 @@ namespace Tests.Form1
             });
         }
 
+        // An offer found by the offer search opens when its row is activated, and is changed.
+        [Fact]
+        public void OfferIsFoundOpenedAndChanged()
+        {
+            Run(() =>
+            {
+                Seed("Offer", "Active", true, "Number", 5, "CustomerID", Customer(), "Title", "Tak", "Date", DateTime.Today, "TermID", Seed("Term", "Active", true, "Text", "30 dagar"), "TermDeliveryID", Seed("TermDelivery", "Active", true, "Text", "Post"));
+                Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>("tabPageOffer");
+                window.Click("buttonOfferSearch");
+                var list = Control<ListView>("listViewOffer");
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                Assert.Equal("Tak", Control<TextBox>("textBoxOfferTitle").Text);
+                Control<TextBox>("textBoxOfferTitle").Text = "Nytt tak";
+                Call("buttonOfferSaveChanges_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM Offer WHERE Title = 'Nytt tak'"));
+            });
+        }
+
         // Ordering from a stock row opens its service order on the order tab.
         [Fact]
         public void StockOrderOpensItsServiceOrder()
