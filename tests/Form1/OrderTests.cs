@@ -446,9 +446,9 @@ namespace Tests.Form1
             });
         }
 
-        // A new service template keeps the stock values typed in its stock window.
+        // A new service template keeps the stock values typed in its stock window, and takes stock on the stock tab.
         [Fact]
-        public void ServiceTemplateIsSavedWithItsStockInfo()
+        public void ServiceTemplateIsSavedWithItsStockInfoAndTakesStock()
         {
             Run(() =>
             {
@@ -463,6 +463,11 @@ namespace Tests.Form1
                 Control<ComboBox>("comboBoxTemplateServiceVat").Text = "25%";
                 Call("buttonTemplateServiceSaveNew_Click");
                 Assert.Equal(1, Count("SELECT COUNT(*) FROM TemplateService WHERE Warehouse = 'Lager A' AND OrderPoint = 2"));
+                Control<ListView>("listViewStockTemplate").Items[0].Selected = true;
+                Call("listViewStockTemplate_ItemActivate");
+                Control<TextBox>("textBoxStockQuantity").Text = "5";
+                Call("buttonStockSaveNew_Click");
+                Assert.Equal(1, Count("SELECT COUNT(*) FROM Stock WHERE Quantity = 5 AND OrderServiceID = -1"));
             });
         }
 
