@@ -490,6 +490,22 @@ namespace Tests.Form1
             });
         }
 
+        // The agreement list menu shows what the saved agreement searches found.
+        [Fact]
+        public void AgreementSearchResultsAreListed()
+        {
+            Run(() =>
+            {
+                long agreement = Agreement();
+                long search = Seed("SearchOrderAgreement", "Active", true, "Main", false, "Name", "Förnyas");
+                Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", search, "OrderAgreementID", agreement, "Number", 1, "New", true);
+                window.Click("toolStripMenuItemAgreementList");
+                var form = window.Find<Form>("SearchResultsForm");
+                window.Activate(form);
+                Assert.Single(In<ListView>(form, "listViewNotFinalised").Items);
+            });
+        }
+
         // Ordering from a stock row opens its service order on the order tab.
         [Fact]
         public void StockOrderOpensItsServiceOrder()
