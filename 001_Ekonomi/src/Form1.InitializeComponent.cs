@@ -1905,6 +1905,7 @@ namespace Ekonomi
             this.buttonOrderServiceOffer.TabIndex = 1;
             this.buttonOrderServiceOffer.Text = "Order Service Offer";
             this.buttonOrderServiceOffer.EnabledChanged += new System.EventHandler(this.buttonOrderServiceOffer_EnabledChanged);
+            this.buttonOrderServiceOffer.Click += new System.EventHandler(this.buttonOrderOffer_Click);
             // 
             // backgroundWorkerDownloadPages
             // 
@@ -8017,6 +8018,7 @@ namespace Ekonomi
             this.buttonOrderAgreementSearchTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderAgreementSearchTemplate.TabIndex = 5;
             this.buttonOrderAgreementSearchTemplate.Text = "Order Agreement Search Template";
+            this.buttonOrderAgreementSearchTemplate.Click += new System.EventHandler(this.button2_Click);
             this.buttonOrderAgreementSearchTemplate.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementSearchTemplate_EnabledChanged);
             // 
             // buttonOrderFeeSearchTemplate
@@ -8025,6 +8027,7 @@ namespace Ekonomi
             this.buttonOrderFeeSearchTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderFeeSearchTemplate.TabIndex = 5;
             this.buttonOrderFeeSearchTemplate.Text = "Order Fee Search Template";
+            this.buttonOrderFeeSearchTemplate.Click += new System.EventHandler(this.button3_Click);
             this.buttonOrderFeeSearchTemplate.EnabledChanged += new System.EventHandler(this.buttonOrderFeeSearchTemplate_EnabledChanged);
             // 
             // buttonTemplateServiceSearch
@@ -10534,6 +10537,7 @@ namespace Ekonomi
             this.buttonOrderAgreementOffer.TabIndex = 13;
             this.buttonOrderAgreementOffer.Text = "Order Agreement Offer";
             this.buttonOrderAgreementOffer.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementOffer_EnabledChanged);
+            this.buttonOrderAgreementOffer.Click += new System.EventHandler(this.buttonOrderOffer_Click);
             // 
             // tabPageOffer
             // 
@@ -10978,6 +10982,7 @@ namespace Ekonomi
             this.listViewOffer.TabIndex = 1;
             this.listViewOffer.View = System.Windows.Forms.View.Details;
             this.listViewOffer.FullRowSelect = true;
+            this.listViewOffer.ItemActivate += new System.EventHandler(this.listViewOffer_Extern_ItemActivate);
             // 
             // columnHeader129
             // 
@@ -14848,6 +14853,7 @@ namespace Ekonomi
             this.buttonOrderServiceSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderServiceSearch.TabIndex = 46;
             this.buttonOrderServiceSearch.Text = "Order Service Search";
+            this.buttonOrderServiceSearch.Click += new System.EventHandler(this.buttonOrderServiceUpdate_Click);
             // 
             // toolStripMenuItemTools
             // 
