@@ -507,6 +507,17 @@ namespace Ekonomi
 			this.ProcessStop();
 		}
 
+		// The list is recorded on any mouse button, as for the other lists, so that the context menu's
+		// commands (export, labels, clear) act on it.
+		private void listViewBill_MouseDown(object sender, MouseEventArgs e)
+		{
+			currentListView = SelectedListView.Bill;
+			if (e.Button == MouseButtons.Right)
+			{
+				ShowContextMenu(listViewBill, listViewBill.PointToScreen(e.Location), true);
+			}
+		}
+
 		[return: MarshalAs(UnmanagedType.U1)]
 		private bool CheckIfYourReferenceExists(string name, string customerID, string exeptYourReferenceID)
 		{

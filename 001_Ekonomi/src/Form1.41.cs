@@ -518,6 +518,17 @@ namespace Ekonomi
             SelectCreditBill(listViewCreditBill);
             ProcessStop();
         }
+
+        // The list is recorded on any mouse button, as for the other lists, so that the context menu's
+        // commands (export, labels, clear) act on it.
+        private void listViewCreditBill_MouseDown(object sender, MouseEventArgs e)
+        {
+            currentListView = SelectedListView.CreditBill;
+            if (e.Button == MouseButtons.Right)
+            {
+                ShowContextMenu(listViewCreditBill, listViewCreditBill.PointToScreen(e.Location), true);
+            }
+        }
         private void CreditBillTextBoxChanged()
         {
             const bool boolTrue = true;

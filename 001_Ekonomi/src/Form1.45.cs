@@ -310,6 +310,17 @@ namespace Ekonomi
             ProcessStop();
         }
 
+        // The list is recorded on any mouse button, as for the other lists, so that the context menu's
+        // commands (export, labels, clear) act on it.
+        private void listViewImport_MouseDown(object sender, MouseEventArgs e)
+        {
+            currentListView = SelectedListView.Ocr;
+            if (e.Button == MouseButtons.Right)
+            {
+                ShowContextMenu(listViewImport, listViewImport.PointToScreen(e.Location), true);
+            }
+        }
+
         private void SelectImport(ListView listView)
         {
             bool trueValue = true;

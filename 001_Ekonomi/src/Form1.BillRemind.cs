@@ -366,6 +366,17 @@ namespace Ekonomi
             SelectBillRemind(listViewBillRemind);
             ProcessStop();
         }
+
+        // The list is recorded on any mouse button, as for the other lists, so that the context menu's
+        // commands (export, labels, clear) act on it.
+        private void listViewBillRemind_MouseDown(object sender, MouseEventArgs e)
+        {
+            currentListView = SelectedListView.BillRemind;
+            if (e.Button == MouseButtons.Right)
+            {
+                ShowContextMenu(listViewBillRemind, listViewBillRemind.PointToScreen(e.Location), true);
+            }
+        }
         /// <summary>
         /// Saves the open reminder in this order: read the stored number, check that a changed
         /// number is unique, write history entries, update the row, reset the change colours, then

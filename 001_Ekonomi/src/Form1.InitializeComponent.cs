@@ -3196,6 +3196,7 @@ namespace Ekonomi
             this.listViewBill.FullRowSelect = true;
             this.listViewBill.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewBill_ColumnClick);
             this.listViewBill.ItemActivate += new System.EventHandler(this.listViewBill_ItemActivate);
+            this.listViewBill.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewBill_MouseDown);
             this.listViewBill.SelectedIndexChanged += new System.EventHandler(this.listViewBill_SelectedIndexChanged);
             // 
             // columnHeader15
@@ -4356,6 +4357,7 @@ namespace Ekonomi
             this.listViewPayment.FullRowSelect = true;
             this.listViewPayment.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewPayment_ColumnClick);
             this.listViewPayment.ItemActivate += new System.EventHandler(this.listViewPayment_ItemActivate);
+            this.listViewPayment.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewPayment_MouseDown);
             // 
             // columnHeader24
             // 
@@ -5470,6 +5472,7 @@ namespace Ekonomi
             this.listViewCreditBill.FullRowSelect = true;
             this.listViewCreditBill.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewCreditBill_ColumnClick);
             this.listViewCreditBill.ItemActivate += new System.EventHandler(this.listViewCreditBill_ItemActivate);
+            this.listViewCreditBill.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewCreditBill_MouseDown);
             // 
             // columnHeader21
             // 
@@ -6074,6 +6077,7 @@ namespace Ekonomi
             this.listViewBillRemind.FullRowSelect = true;
             this.listViewBillRemind.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewBillRemind_ColumnClick);
             this.listViewBillRemind.ItemActivate += new System.EventHandler(this.listViewBillRemind_ItemActivate);
+            this.listViewBillRemind.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewBillRemind_MouseDown);
             // 
             // columnHeader70
             // 
@@ -7406,6 +7410,7 @@ namespace Ekonomi
             this.listViewImport.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewImport_DragDrop);
             this.listViewImport.DragEnter += new System.Windows.Forms.DragEventHandler(this.listViewImport_DragEnter);
             this.listViewImport.ItemActivate += new System.EventHandler(this.listViewImport_ItemActivate);
+            this.listViewImport.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewImport_MouseDown);
             // 
             // groupBoxImportSearch
             // 

@@ -502,6 +502,17 @@ namespace Ekonomi
             ProcessStop();
         }
 
+        // The list is recorded on any mouse button, as for the other lists, so that the context menu's
+        // commands (export, labels, clear) act on it.
+        private void listViewPayment_MouseDown(object sender, MouseEventArgs e)
+        {
+            currentListView = SelectedListView.Payment;
+            if (e.Button == MouseButtons.Right)
+            {
+                ShowContextMenu(listViewPayment, listViewPayment.PointToScreen(e.Location), true);
+            }
+        }
+
         /// <summary>
         /// This loads the first selected row. With no rows, or no row selected, x reaches
         /// Items.Count and nothing is loaded.

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -74,11 +75,29 @@ namespace Tests.Form1
 
         static void Press(Form form, string name)
         {
-            ((Button)form.Controls.Find(name, true)[0]).PerformClick();
+            Control<Button>(form, name).PerformClick();
             Application.DoEvents();
         }
 
-        static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+        // A control of a form by its name, or by its field where the designer gives it no name.
+        static T Control<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).FirstOrDefault() as T ?? (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+
+        static void Activate(ListView list, int row)
+        {
+            list.Items[row].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        // Opens a form of the main window by its menu item or button, activated as a window manager does.
+        T Show<T>(string click, string field) where T : Form
+        {
+            window.Click(click);
+            var form = window.Find<T>(field);
+            Assert.True(form.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(form);
+            return form;
+        }
 
         // Makes the bills of all customers' orders through the bill form that the bill tab's button opens.
         Ekonomi.Bill MakeBills()
@@ -209,6 +228,108 @@ namespace Tests.Form1
             Assert.True(print.Visible, string.Join(" | ", MainWindow.Messages));
             var list = (ListView)typeof(Ekonomi.PrintBill).GetField("listViewPrint", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(print);
             Assert.Equal("1001", list.Items[0].Text);
+        }
+
+        // A click on the bill list, then on the payment list, and the context menu's export opens the export form of that list.
+        [Fact]
+        public void BillAndPaymentListsAreExported()
+        {
+            OverdueBill();
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            foreach (var list in new[] { "Bill", "Payment" })
+            {
+                typeof(Ekonomi.Form1).GetMethod("listView" + list + "_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                typeof(Ekonomi.Form1).GetMethod("exporteraToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+                Assert.True(window.Find<Form>("ExportList" + list + "Form").Visible, list);
+            }
+        }
+
+        // A bill of two lines: the second line is moved to a new bill.
+        [Fact]
+        public void BillIsDivided()
+        {
+            ServiceOrder();
+            Seed("OrderService", "Active", true, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "TemplateServiceID", window.Scalar("SELECT TemplateServiceID FROM TemplateService"), "OrderNumber", 2, "Amount", 3.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
+            MakeBills().Hide();
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            var divide = Show<Ekonomi.BillDivide>("buttonBillDivide", "BillDivideForm");
+            Activate(Control<ListView>(divide, "listViewOld"), 1);
+            Press(divide, "buttonCreate");
+            Assert.True(2 == Count("SELECT COUNT(*) FROM Bill"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(2, Count("SELECT COUNT(DISTINCT BillID) FROM ServicePost"));
+        }
+
+        // Two unbilled bills of a customer: the second one's line goes to the first, which is loaded.
+        [Fact]
+        public void BillsAreMerged()
+        {
+            long first = OverdueBill();
+            window.Scalar("UPDATE Bill SET Billed = 0");
+            long second = Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Currency", "SEK");
+            foreach (long bill in new[] { first, second }) Seed("ServicePost", "Active", true, "BillID", bill, "Amount", 1.0, "Price", 50.0);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Answer = DialogResult.Yes;
+            Console.WriteLine("DBG " + window.Find<Button>("buttonBillMerge").Enabled + " " + window.Find<string>("currentBill") + " " + window.Find<ListView>("listViewAgreementPost").Items.Count + " " + window.Find<CheckBox>("checkBoxBillBilled").Checked + " " + window.Find<ListView>("listViewBill").Items.Count + string.Join(" | ", MainWindow.Messages));
+            var merge = Show<Ekonomi.BillMerge>("buttonBillMerge", "BillMergeForm");
+            Assert.Single(Control<ListView>(merge, "listViewBill").Items);
+            Press(merge, "buttonMerge");
+            Assert.True(2 == Count("SELECT COUNT(*) FROM ServicePost WHERE BillID = " + first), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // An agreement's billing start is moved one period on through the date change form.
+        [Fact]
+        public void AgreementBillStartIsChanged()
+        {
+            Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB");
+            Tab("tabControlMain", "tabPageOrder", "tabControlOrder", "tabPageOrderAgreement");
+            Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Price1", 500.0, "Length", 12, "BillIntervall", 1, "Unit", "st", "Currency", "SEK");
+            window.Find<ComboBox>("comboBoxOrderAgreementCustomerNumber").Text = "1001";
+            window.Find<ComboBox>("comboBoxOrderAgreementNumber").Text = "20";
+            typeof(Ekonomi.Form1).GetMethod("buttonOrderAgreementAdd_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+            window.Click("buttonOrderAgreementSearch");
+            Open("listViewOrderAgreement");
+            var start = window.Find<TextBox>("textBoxOrderAgreementBillStart");
+            string before = start.Text;
+            var change = Show<Ekonomi.ChangeBillDate>("buttonOrderAgreementBillDateChange", "ChangeBillDateForm");
+            Press(change, "buttonOrderAgreementNextPeriod");
+            Press(change, "buttonOK");
+            window.Activate(window.Form);
+            Assert.Equal(Convert.ToDateTime(before).AddMonths(1).ToShortDateString(), start.Text);
+        }
+
+        [Fact]
+        public void CurrencyIsAdded()
+        {
+            var form = Show<Form>("toolStripMenuItemCurrency", "CurrencyListForm");
+            Control<TextBox>(form, "textBoxCurrencyInternational").Text = "EUR";
+            Control<TextBox>(form, "textBoxCurrencyName").Text = "Euro";
+            Press(form, "buttonSaveNew");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Currency WHERE International = 'EUR'"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        [Fact]
+        public void VatRateIsAdded()
+        {
+            var form = Show<Form>("toolStripMenuItemVat", "VatForm");
+            Control<TextBox>(form, "textBoxText").Text = "Moms 12%";
+            Control<TextBox>(form, "textBoxVat").Text = "12";
+            Press(form, "buttonSaveNew");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Vat WHERE Vat = 12"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A new OCR profile is named and kept when the form closes.
+        [Fact]
+        public void OcrProfileIsSaved()
+        {
+            var form = Show<Form>("ToolStripMenuItemOcr", "OCRSettingsForm");
+            Press(form, "buttonNew");
+            Control<TextBox>(form, "textBoxName").Text = "Kund";
+            Press(form, "buttonClose");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM OCRProfile WHERE Name = 'Kund'"), string.Join(" | ", MainWindow.Messages));
         }
     }
 }
