@@ -265,15 +265,17 @@ namespace Tests.Form1
         [Fact]
         public void BillsAreMerged()
         {
-            long first = OverdueBill();
-            window.Scalar("UPDATE Bill SET Billed = 0");
-            long second = Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Currency", "SEK");
-            foreach (long bill in new[] { first, second }) Seed("ServicePost", "Active", true, "BillID", bill, "Amount", 1.0, "Price", 50.0);
+            long order = ServiceOrder(), first = 0;
+            for (int i = 1; i <= 2; i++)
+            {
+                long bill = Seed("Bill", "Active", true, "BillNumber", i, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "TermID", window.Scalar("SELECT TermID FROM Term"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM TermDelivery"), "Currency", "SEK");
+                Seed("ServicePost", "Active", true, "BillID", bill, "OrderServiceID", order, "TemplateServiceID", window.Scalar("SELECT TemplateServiceID FROM TemplateService"), "Amount", 1.0, "Price", 50.0);
+                first = first == 0 ? bill : first;
+            }
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
             window.Click("buttonBillSearch");
             Open("listViewBill");
             window.Answer = DialogResult.Yes;
-            Console.WriteLine("DBG " + window.Find<Button>("buttonBillMerge").Enabled + " " + window.Find<string>("currentBill") + " " + window.Find<ListView>("listViewAgreementPost").Items.Count + " " + window.Find<CheckBox>("checkBoxBillBilled").Checked + " " + window.Find<ListView>("listViewBill").Items.Count + string.Join(" | ", MainWindow.Messages));
             var merge = Show<Ekonomi.BillMerge>("buttonBillMerge", "BillMergeForm");
             Assert.Single(Control<ListView>(merge, "listViewBill").Items);
             Press(merge, "buttonMerge");
