@@ -4127,7 +4127,7 @@ namespace Ekonomi
             this.groupBoxBill.Controls.Add(this.labelBillOrganisationNumber);
             this.groupBoxBill.Controls.Add(this.textBoxBillOrganisationNumber);
             this.groupBoxBill.Controls.Add(this.buttonBillNote);
-            this.groupBoxBill.Controls.Add(this.buttonBillAdvancedSearch);
+            this.groupBoxBillSearch.Controls.Add(this.buttonBillAdvancedSearch);
             this.groupBoxBill.Controls.Add(this.buttonBillCredit);
             this.groupBoxBill.Controls.Add(this.buttonBillCopyPost);
             this.groupBoxBill.Controls.Add(this.buttonBillPostMove);
@@ -6521,7 +6521,7 @@ namespace Ekonomi
             this.groupBoxCreditBill.Controls.Add(this.labelCreditBillOrganisationNumber);
             this.groupBoxCreditBill.Controls.Add(this.textBoxCreditBillOrganisationNumber);
             this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillNote);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillAdvancedSearch);
+            this.groupBoxCreditBillSearch.Controls.Add(this.buttonCreditBillAdvancedSearch);
             this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillDeletePost);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillActualLoss);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillSuspectedLoss);

@@ -333,5 +333,48 @@ namespace Tests.Form1
             Press(form, "buttonClose");
             Assert.True(1 == Count("SELECT COUNT(*) FROM OCRProfile WHERE Name = 'Kund'"), string.Join(" | ", MainWindow.Messages));
         }
+
+        // A line of a made bill gets a new amount through the post form.
+        [Fact]
+        public void BillPostIsChanged()
+        {
+            ServiceOrder();
+            MakeBills().Hide();
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            var post = Show<Ekonomi.ChangeBillPost>("buttonChangePost", "ChangeBillPostForm");
+            Control<TextBox>(post, "textBoxAmount").Text = "5";
+            Press(post, "buttonOK");
+            window.Activate(window.Form);
+            Assert.True(1 == Count("SELECT COUNT(*) FROM ServicePost WHERE Amount = 5"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // The advanced search of bills lists only the finalised one of two bills.
+        [Fact]
+        public void BillIsFoundByAdvancedSearch()
+        {
+            OverdueBill();
+            Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Currency", "SEK");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            var search = Show<Ekonomi.BillSearch>("buttonBillAdvancedSearch", "BillSearchForm");
+            search.checkBoxBilledYes.Checked = true;
+            search.buttonSearch.PerformClick();
+            Application.DoEvents();
+            Assert.Equal("1001", window.Find<ListView>("listViewBill").Items.Cast<ListViewItem>().Single().Text);
+        }
+
+        // The advanced search of payments lists only the verified one of two payments.
+        [Fact]
+        public void PaymentIsFoundByAdvancedSearch()
+        {
+            long bill = OverdueBill();
+            foreach (bool verified in new[] { true, false }) Seed("Payment", "Active", true, "BillID", bill, "Amount", verified ? 100.0 : 50.0, "Currency", "SEK", "OCR", "10016", "Finalised", verified);
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+            var search = Show<Ekonomi.PaymentSearch>("buttonPaymentAdvancedSearch", "PaymentSearchForm");
+            search.checkBoxVerifiedYes.Checked = true;
+            search.buttonSearch.PerformClick();
+            Application.DoEvents();
+            Assert.True(1 == window.Find<ListView>("listViewPayment").Items.Count, string.Join(" | ", MainWindow.Messages));
+        }
     }
 }
