@@ -287,7 +287,7 @@ namespace Ekonomi
         #endregion
 
         #region Wait
-        public Wait WaitForm;
+        public Wait WaitForm = new Wait();
         #endregion
         
         /// <summary>

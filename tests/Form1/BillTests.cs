@@ -376,5 +376,52 @@ namespace Tests.Form1
             Application.DoEvents();
             Assert.True(1 == window.Find<ListView>("listViewPayment").Items.Count, string.Join(" | ", MainWindow.Messages));
         }
+
+        // A loaded bill is marked paid and saved; the question to add a payment is answered Yes, and the payment form's OK records it.
+        [Fact]
+        public void PaymentIsAddedWhenBillIsMarkedPaid()
+        {
+            ServiceOrder();
+            MakeBills().Hide();
+            long bill = Convert.ToInt64(window.Scalar("SELECT BillID FROM Bill"));
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Answer = DialogResult.Yes;
+            window.Find<CheckBox>("checkBoxBillPaid").Checked = true;
+            window.Click("buttonBillSaveChanges");
+            var add = window.Find<Ekonomi.AddPayment>("AddPaymentForm");
+            Assert.True(add.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(add);
+            add.buttonOK.PerformClick();
+            Application.DoEvents();
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND BillID = " + bill), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // Service templates are read from a file of number, name, unit and price, the columns mapped to the fields, and imported.
+        [Fact]
+        public void TemplatesAreImportedFromFile()
+        {
+            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            var form = Show<Form>("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "501;Skruv;st;100", "502;Mutter;st;50" });
+            // The open button asks for the file in a file dialog; the test hands its file to what the button calls after it.
+            form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file, true });
+            string[] fields = { "*Artikelnummer", "*Artikelnamn", "Enhet", "Pris 1" };
+            for (int i = 0; i < fields.Length; i++)
+            {
+                // Each box is chosen as a user chooses it, which is what the form checks its buttons on.
+                foreach (var choice in new[] { Tuple.Create("comboBoxColumn", (i + 1).ToString()), Tuple.Create("comboBoxData", fields[i]) })
+                {
+                    var box = Control<ComboBox>(form, choice.Item1);
+                    box.SelectedItem = choice.Item2;
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                }
+                Press(form, "buttonAdd");
+            }
+            Press(form, "buttonImport");
+            Assert.True(2 == Count("SELECT COUNT(*) FROM TemplateService WHERE Unit = 'st'"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal("Mutter", window.Scalar("SELECT Name FROM TemplateService WHERE Number = 502"));
+        }
     }
 }
