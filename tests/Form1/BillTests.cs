@@ -423,5 +423,37 @@ namespace Tests.Form1
             Assert.True(2 == Count("SELECT COUNT(*) FROM TemplateService WHERE Unit = 'st'"), string.Join(" | ", MainWindow.Messages));
             Assert.Equal("Mutter", window.Scalar("SELECT Name FROM TemplateService WHERE Number = 502"));
         }
+
+        // A payment of the payment list is loaded and its payer shows in the payment information form.
+        [Fact]
+        public void PaymentInfoShowsThePayer()
+        {
+            Seed("Payment", "Active", true, "BillID", OverdueBill(), "Amount", 250.0, "Currency", "SEK", "OCR", "10016", "Name1", "Bertil AB", "City", "Lund");
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+            window.Click("buttonPaymentSearch");
+            Open("listViewPayment");
+            var info = Show<Form>("buttonPaymentInfo", "PaymentInfoForm");
+            Assert.Equal("Bertil AB", Control<TextBox>(info, "textBoxName1").Text);
+            Assert.Equal("Lund", Control<TextBox>(info, "textBoxCity").Text);
+        }
+
+        // The chart of accounts' import reads an SIE file's accounts (code page 437, as SIE files are written); one is chosen and imported.
+        [Fact]
+        public void AccountIsImportedFromSieFile()
+        {
+            var accounts = Show<Form>("ToolStripMenuItemAccounts", "AccountsForm");
+            Press(accounts, "buttonImport");
+            var import = (Form)accounts.GetType().GetField("AccountsImportForm").GetValue(accounts);
+            Assert.True(import.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(import);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".se");
+            File.WriteAllLines(file, new[] { "#FLAGGA 0", "#KONTO 1910 \"Kassa\"", "#KTYP 1910 T", "#KONTO 3010 \"Försäljning tjänster\"" }, System.Text.Encoding.GetEncoding(437));
+            // The open button asks for the file in a file dialog; the test hands its file to what the button calls after it.
+            import.GetType().GetMethod("ImportFromFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { file });
+            Activate(Control<ListView>(import, "listViewNotImport"), 1);
+            Press(import, "buttonStartImport");
+            Assert.Equal("Försäljning tjänster", window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 3010"));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM VerificationAccount"));
+        }
     }
 }
