@@ -455,5 +455,31 @@ namespace Tests.Form1
             Assert.Equal("Försäljning tjänster", window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 3010"));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM VerificationAccount"));
         }
+
+        // An import profile names a file and the columns' fields; the profile's import now reads the file into service templates.
+        [Fact]
+        public void TemplatesAreImportedByProfile()
+        {
+            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            var import = Show<Form>("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            Press(import, "buttonProfiles");
+            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+            Assert.True(profiles.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(profiles);
+            Press(profiles, "buttonProfileNew");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "601;Spik" });
+            Control<RadioButton>(profiles, "radioButtonFromFile").Checked = true;
+            Control<RadioButton>(profiles, "radioButtonSourceFile").Checked = true;
+            Control<TextBox>(profiles, "textBoxSource").Text = file;
+            foreach (var field in new[] { "1*Artikelnummer", "2*Artikelnamn" })
+            {
+                Control<ComboBox>(profiles, "comboBoxColumn").Text = field.Substring(0, 1);
+                Control<ComboBox>(profiles, "comboBoxData").Text = field.Substring(1);
+                Press(profiles, "buttonAdd");
+            }
+            Press(profiles, "buttonDoImport");
+            Assert.True("Spik" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 601"), string.Join(" | ", MainWindow.Messages));
+        }
     }
 }
