@@ -303,6 +303,7 @@ namespace Tests.Form1
             Assert.Equal(Convert.ToDateTime(before).AddMonths(1).ToShortDateString(), start.Text);
         }
 
+        // A currency is added in the currency form that the menu opens.
         [Fact]
         public void CurrencyIsAdded()
         {
@@ -311,8 +312,13 @@ namespace Tests.Form1
             Control<TextBox>(form, "textBoxCurrencyName").Text = "Euro";
             Press(form, "buttonSaveNew");
             Assert.True(1 == Count("SELECT COUNT(*) FROM Currency WHERE International = 'EUR'"), string.Join(" | ", MainWindow.Messages));
+            // Back on the main window, its currency lists hold the new currency.
+            Press(form, "buttonClose");
+            window.Activate(window.Form);
+            Assert.Contains("EUR", window.Find<ComboBox>("comboBoxPaymentCurrency").Items.Cast<object>().Select(o => o.ToString()));
         }
 
+        // A VAT rate is added in the VAT form that the menu opens.
         [Fact]
         public void VatRateIsAdded()
         {
