@@ -487,5 +487,30 @@ namespace Tests.Form1
             Press(profiles, "buttonDoImport");
             Assert.True("Spik" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 601"), string.Join(" | ", MainWindow.Messages));
         }
+
+        // An OCR profile of the customer number with a check digit, for the customer's company and SEK, gives the bill its OCR.
+        [Fact]
+        public void BillGetsOcrOfProfile()
+        {
+            ServiceOrder();
+            window.Scalar("UPDATE Customer SET CompanyID = @c", "@c", Seed("Company", "Active", true, "Name", "Bolaget"));
+            // The currency is chosen from the main window's currencies, which it reads again when the currency form closes.
+            Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
+            Press(Show<Form>("toolStripMenuItemCurrency", "CurrencyListForm"), "buttonClose");
+            window.Activate(window.Form);
+            var form = Show<Form>("ToolStripMenuItemOcr", "OCRSettingsForm");
+            Press(form, "buttonNew");
+            Control<TextBox>(form, "textBoxName").Text = "Kund";
+            Control<CheckBox>(form, "checkBoxCustomerNumber").Checked = true;
+            Control<CheckBox>(form, "checkBoxCheckModulus").Checked = true;
+            Control<ComboBox>(form, "comboBoxCompany").Text = "Bolaget";
+            Press(form, "buttonCompany");
+            Control<ComboBox>(form, "comboBoxCurrency").Text = "SEK";
+            Press(form, "buttonCurrency");
+            Press(form, "buttonClose");
+            MakeBills();
+            // 1001 and its modulus 10 check digit: 1·2 + 0 + 0·2 + 1 = 3, so 7.
+            Assert.Equal("10017", window.Scalar("SELECT OCR FROM Bill"));
+        }
     }
 }
