@@ -311,13 +311,13 @@ namespace Ekonomi
         }
 
         // The list is recorded on any mouse button, as for the other lists, so that the context menu's
-        // commands (export, labels, clear) act on it.
+        // commands (export, clear) act on it. Its rows are payments, so mass update is not offered.
         private void listViewImport_MouseDown(object sender, MouseEventArgs e)
         {
             currentListView = SelectedListView.Ocr;
             if (e.Button == MouseButtons.Right)
             {
-                ShowContextMenu(listViewImport, listViewImport.PointToScreen(e.Location), true);
+                ShowContextMenu(listViewImport, listViewImport.PointToScreen(e.Location), true, false);
             }
         }
 
