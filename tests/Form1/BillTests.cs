@@ -512,5 +512,23 @@ namespace Tests.Form1
             // 1001 and its modulus 10 check digit: 1·2 + 0 + 0·2 + 1 = 3, so 7.
             Assert.Equal("10017", window.Scalar("SELECT OCR FROM Bill"));
         }
+
+        // The bill form's exceptions: a rule is added and kept in the forms' folder, where billing reads it.
+        [Fact]
+        public void BillExceptionIsSaved()
+        {
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            var bill = Show<Ekonomi.Bill>("buttonBill", "BillForm");
+            Control<CheckBox>(bill, "checkBoxBill").Checked = true;
+            Press(bill, "buttonBillException");
+            var rules = bill.BillExceptionForm;
+            Assert.True(rules.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(rules);
+            Press(rules, "buttonAdd");
+            Assert.Single(Control<ListView>(rules, "listViewBillException").Items);
+            Press(rules, "buttonOK");
+            using (var reader = new BinaryReader(File.OpenRead(MainWindow.Directory + "Form/BillException.frm")))
+                Assert.Equal(new[] { "BillException", "1" }, new[] { reader.ReadString(), reader.ReadString() });
+        }
     }
 }
