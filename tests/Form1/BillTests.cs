@@ -530,5 +530,18 @@ namespace Tests.Form1
             using (var reader = new BinaryReader(File.OpenRead(MainWindow.Directory + "Form/BillException.frm")))
                 Assert.Equal(new[] { "BillException", "1" }, new[] { reader.ReadString(), reader.ReadString() });
         }
+
+        // A loaded bill is copied through the divide form in copy mode: a second bill with the same line.
+        [Fact]
+        public void BillIsCopied()
+        {
+            ServiceOrder();
+            MakeBills().Hide();
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            Press(Show<Ekonomi.BillDivide>("buttonBillCopy", "BillDivideForm"), "buttonCreate");
+            Assert.True(2 == Count("SELECT COUNT(*) FROM Bill"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(2, Count("SELECT COUNT(*) FROM ServicePost WHERE Amount = 2"));
+        }
     }
 }
