@@ -543,5 +543,34 @@ namespace Tests.Form1
             Assert.True(2 == Count("SELECT COUNT(*) FROM Bill"), string.Join(" | ", MainWindow.Messages));
             Assert.Equal(2, Count("SELECT COUNT(*) FROM ServicePost WHERE Amount = 2"));
         }
+
+        // The loaded bill's payments button lists only that bill's payments, on the payment tab.
+        [Fact]
+        public void BillPaymentsAreListed()
+        {
+            long bill = OverdueBill();
+            long other = Seed("Bill", "Active", true, "BillNumber", 1002, "OCR", "10024", "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Billed", true, "Currency", "SEK");
+            foreach (long id in new[] { bill, other }) Seed("Payment", "Active", true, "BillID", id, "Amount", 100.0, "Currency", "SEK");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Click("buttonBillPayments");
+            Assert.Same(window.Find<TabPage>("tabPagePayment"), window.Find<TabControl>("tabControlMain").SelectedTab);
+            Assert.True(1 == window.Find<ListView>("listViewPayment").Items.Count, string.Join(" | ", MainWindow.Messages));
+        }
+
+        // An unbilled bill without lines is deleted once the question is answered Yes.
+        [Fact]
+        public void EmptyBillIsDeleted()
+        {
+            OverdueBill();
+            window.Scalar("UPDATE Bill SET Billed = 0");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Answer = DialogResult.Yes;
+            window.Click("buttonBillDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM Bill WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
+        }
     }
 }
