@@ -3198,6 +3198,7 @@ namespace Ekonomi
             this.listViewBill.FullRowSelect = true;
             this.listViewBill.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewBill_ColumnClick);
             this.listViewBill.ItemActivate += new System.EventHandler(this.listViewBill_ItemActivate);
+            this.listViewBill.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewBill_MouseDown);
             this.listViewBill.SelectedIndexChanged += new System.EventHandler(this.listViewBill_SelectedIndexChanged);
             // 
             // columnHeader15
@@ -4128,7 +4129,7 @@ namespace Ekonomi
             this.groupBoxBill.Controls.Add(this.labelBillOrganisationNumber);
             this.groupBoxBill.Controls.Add(this.textBoxBillOrganisationNumber);
             this.groupBoxBill.Controls.Add(this.buttonBillNote);
-            this.groupBoxBill.Controls.Add(this.buttonBillAdvancedSearch);
+            this.groupBoxBillSearch.Controls.Add(this.buttonBillAdvancedSearch);
             this.groupBoxBill.Controls.Add(this.buttonBillCredit);
             this.groupBoxBill.Controls.Add(this.buttonBillCopyPost);
             this.groupBoxBill.Controls.Add(this.buttonBillPostMove);
@@ -4358,6 +4359,7 @@ namespace Ekonomi
             this.listViewPayment.FullRowSelect = true;
             this.listViewPayment.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewPayment_ColumnClick);
             this.listViewPayment.ItemActivate += new System.EventHandler(this.listViewPayment_ItemActivate);
+            this.listViewPayment.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewPayment_MouseDown);
             // 
             // columnHeader24
             // 
@@ -5472,6 +5474,7 @@ namespace Ekonomi
             this.listViewCreditBill.FullRowSelect = true;
             this.listViewCreditBill.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewCreditBill_ColumnClick);
             this.listViewCreditBill.ItemActivate += new System.EventHandler(this.listViewCreditBill_ItemActivate);
+            this.listViewCreditBill.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewCreditBill_MouseDown);
             // 
             // columnHeader21
             // 
@@ -6076,6 +6079,7 @@ namespace Ekonomi
             this.listViewBillRemind.FullRowSelect = true;
             this.listViewBillRemind.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewBillRemind_ColumnClick);
             this.listViewBillRemind.ItemActivate += new System.EventHandler(this.listViewBillRemind_ItemActivate);
+            this.listViewBillRemind.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewBillRemind_MouseDown);
             // 
             // columnHeader70
             // 
@@ -6519,7 +6523,7 @@ namespace Ekonomi
             this.groupBoxCreditBill.Controls.Add(this.labelCreditBillOrganisationNumber);
             this.groupBoxCreditBill.Controls.Add(this.textBoxCreditBillOrganisationNumber);
             this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillNote);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillAdvancedSearch);
+            this.groupBoxCreditBillSearch.Controls.Add(this.buttonCreditBillAdvancedSearch);
             this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillDeletePost);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillActualLoss);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillSuspectedLoss);
@@ -7408,6 +7412,7 @@ namespace Ekonomi
             this.listViewImport.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewImport_DragDrop);
             this.listViewImport.DragEnter += new System.Windows.Forms.DragEventHandler(this.listViewImport_DragEnter);
             this.listViewImport.ItemActivate += new System.EventHandler(this.listViewImport_ItemActivate);
+            this.listViewImport.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewImport_MouseDown);
             // 
             // groupBoxImportSearch
             // 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -82,11 +83,29 @@ namespace Tests.Form1
 
         static void Press(Form form, string name)
         {
-            ((Button)form.Controls.Find(name, true)[0]).PerformClick();
+            Control<Button>(form, name).PerformClick();
             Application.DoEvents();
         }
 
-        static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+        // A control of a form by its name, or by its field where the designer gives it no name.
+        static T Control<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).FirstOrDefault() as T ?? (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+
+        static void Activate(ListView list, int row)
+        {
+            list.Items[row].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        // Opens a form of the main window by its menu item or button, activated as a window manager does.
+        T Show<T>(string click, string field) where T : Form
+        {
+            window.Click(click);
+            var form = window.Find<T>(field);
+            Assert.True(form.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(form);
+            return form;
+        }
 
         // Makes the bills of all customers' orders through the bill form that the bill tab's button opens.
         Ekonomi.Bill MakeBills()
@@ -217,6 +236,349 @@ namespace Tests.Form1
             Assert.True(print.Visible, string.Join(" | ", MainWindow.Messages));
             var list = (ListView)typeof(Ekonomi.PrintBill).GetField("listViewPrint", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(print);
             Assert.Equal("1001", list.Items[0].Text);
+        }
+
+        // A click on the bill list, then on the payment list, and the context menu's export opens the export form of that list.
+        [Fact]
+        public void BillAndPaymentListsAreExported()
+        {
+            OverdueBill();
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            foreach (var list in new[] { "Bill", "Payment" })
+            {
+                typeof(Ekonomi.Form1).GetMethod("listView" + list + "_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                typeof(Ekonomi.Form1).GetMethod("exporteraToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+                Assert.True(window.Find<Form>("ExportList" + list + "Form").Visible, list);
+            }
+        }
+
+        // A bill of two lines: the second line is moved to a new bill.
+        [Fact]
+        public void BillIsDivided()
+        {
+            ServiceOrder();
+            Seed("OrderService", "Active", true, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "TemplateServiceID", window.Scalar("SELECT TemplateServiceID FROM TemplateService"), "OrderNumber", 2, "Amount", 3.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
+            MakeBills().Hide();
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            var divide = Show<Ekonomi.BillDivide>("buttonBillDivide", "BillDivideForm");
+            Activate(Control<ListView>(divide, "listViewOld"), 1);
+            Press(divide, "buttonCreate");
+            Assert.True(2 == Count("SELECT COUNT(*) FROM Bill"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(2, Count("SELECT COUNT(DISTINCT BillID) FROM ServicePost"));
+        }
+
+        // Two unbilled bills of a customer: the second one's line goes to the first, which is loaded.
+        [Fact]
+        public void BillsAreMerged()
+        {
+            long order = ServiceOrder(), first = 0;
+            for (int i = 1; i <= 2; i++)
+            {
+                long bill = Seed("Bill", "Active", true, "BillNumber", i, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "TermID", window.Scalar("SELECT TermID FROM Term"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM TermDelivery"), "Currency", "SEK");
+                Seed("ServicePost", "Active", true, "BillID", bill, "OrderServiceID", order, "TemplateServiceID", window.Scalar("SELECT TemplateServiceID FROM TemplateService"), "Amount", 1.0, "Price", 50.0);
+                first = first == 0 ? bill : first;
+            }
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Answer = DialogResult.Yes;
+            var merge = Show<Ekonomi.BillMerge>("buttonBillMerge", "BillMergeForm");
+            Assert.Single(Control<ListView>(merge, "listViewBill").Items);
+            Press(merge, "buttonMerge");
+            Assert.True(2 == Count("SELECT COUNT(*) FROM ServicePost WHERE BillID = " + first), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // An agreement's billing start is moved one period on through the date change form.
+        [Fact]
+        public void AgreementBillStartIsChanged()
+        {
+            Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB");
+            Tab("tabControlMain", "tabPageOrder", "tabControlOrder", "tabPageOrderAgreement");
+            Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Price1", 500.0, "Length", 12, "BillIntervall", 1, "Unit", "st", "Currency", "SEK");
+            window.Find<ComboBox>("comboBoxOrderAgreementCustomerNumber").Text = "1001";
+            window.Find<ComboBox>("comboBoxOrderAgreementNumber").Text = "20";
+            typeof(Ekonomi.Form1).GetMethod("buttonOrderAgreementAdd_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+            window.Click("buttonOrderAgreementSearch");
+            Open("listViewOrderAgreement");
+            var start = window.Find<TextBox>("textBoxOrderAgreementBillStart");
+            string before = start.Text;
+            var change = Show<Ekonomi.ChangeBillDate>("buttonOrderAgreementBillDateChange", "ChangeBillDateForm");
+            Press(change, "buttonOrderAgreementNextPeriod");
+            Press(change, "buttonOK");
+            window.Activate(window.Form);
+            Assert.Equal(Convert.ToDateTime(before).AddMonths(1).ToShortDateString(), start.Text);
+        }
+
+        // A currency is added in the currency form that the menu opens.
+        [Fact]
+        public void CurrencyIsAdded()
+        {
+            var form = Show<Form>("toolStripMenuItemCurrency", "CurrencyListForm");
+            Control<TextBox>(form, "textBoxCurrencyInternational").Text = "EUR";
+            Control<TextBox>(form, "textBoxCurrencyName").Text = "Euro";
+            Press(form, "buttonSaveNew");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Currency WHERE International = 'EUR'"), string.Join(" | ", MainWindow.Messages));
+            // Back on the main window, its currency lists hold the new currency.
+            Press(form, "buttonClose");
+            window.Activate(window.Form);
+            Assert.Contains("EUR", window.Find<ComboBox>("comboBoxPaymentCurrency").Items.Cast<object>().Select(o => o.ToString()));
+        }
+
+        // A VAT rate is added in the VAT form that the menu opens.
+        [Fact]
+        public void VatRateIsAdded()
+        {
+            var form = Show<Form>("toolStripMenuItemVat", "VatForm");
+            Control<TextBox>(form, "textBoxText").Text = "Moms 12%";
+            Control<TextBox>(form, "textBoxVat").Text = "12";
+            Press(form, "buttonSaveNew");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Vat WHERE Vat = 12"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A new OCR profile is named and kept when the form closes.
+        [Fact]
+        public void OcrProfileIsSaved()
+        {
+            var form = Show<Form>("ToolStripMenuItemOcr", "OCRSettingsForm");
+            Press(form, "buttonNew");
+            Control<TextBox>(form, "textBoxName").Text = "Kund";
+            Press(form, "buttonClose");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM OCRProfile WHERE Name = 'Kund'"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A line of a made bill gets a new amount through the post form.
+        [Fact]
+        public void BillPostIsChanged()
+        {
+            ServiceOrder();
+            MakeBills().Hide();
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            var post = Show<Ekonomi.ChangeBillPost>("buttonChangePost", "ChangeBillPostForm");
+            Control<TextBox>(post, "textBoxAmount").Text = "5";
+            Press(post, "buttonOK");
+            window.Activate(window.Form);
+            Assert.True(1 == Count("SELECT COUNT(*) FROM ServicePost WHERE Amount = 5"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // The advanced search of bills lists only the finalised one of two bills.
+        [Fact]
+        public void BillIsFoundByAdvancedSearch()
+        {
+            OverdueBill();
+            Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Currency", "SEK");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            var search = Show<Ekonomi.BillSearch>("buttonBillAdvancedSearch", "BillSearchForm");
+            search.checkBoxBilledYes.Checked = true;
+            search.buttonSearch.PerformClick();
+            Application.DoEvents();
+            Assert.Equal("1001", window.Find<ListView>("listViewBill").Items.Cast<ListViewItem>().Single().Text);
+        }
+
+        // The advanced search of payments lists only the verified one of two payments.
+        [Fact]
+        public void PaymentIsFoundByAdvancedSearch()
+        {
+            long bill = OverdueBill();
+            foreach (bool verified in new[] { true, false }) Seed("Payment", "Active", true, "BillID", bill, "Amount", verified ? 100.0 : 50.0, "Currency", "SEK", "OCR", "10016", "Finalised", verified);
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+            var search = Show<Ekonomi.PaymentSearch>("buttonPaymentAdvancedSearch", "PaymentSearchForm");
+            search.checkBoxVerifiedYes.Checked = true;
+            search.buttonSearch.PerformClick();
+            Application.DoEvents();
+            Assert.True(1 == window.Find<ListView>("listViewPayment").Items.Count, string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A loaded bill is marked paid and saved; the question to add a payment is answered Yes, and the payment form's OK records it.
+        [Fact]
+        public void PaymentIsAddedWhenBillIsMarkedPaid()
+        {
+            ServiceOrder();
+            MakeBills().Hide();
+            long bill = Convert.ToInt64(window.Scalar("SELECT BillID FROM Bill"));
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Answer = DialogResult.Yes;
+            window.Find<CheckBox>("checkBoxBillPaid").Checked = true;
+            window.Click("buttonBillSaveChanges");
+            var add = window.Find<Ekonomi.AddPayment>("AddPaymentForm");
+            Assert.True(add.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(add);
+            add.buttonOK.PerformClick();
+            Application.DoEvents();
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND BillID = " + bill), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // Service templates are read from a file of number, name, unit and price, the columns mapped to the fields, and imported.
+        [Fact]
+        public void TemplatesAreImportedFromFile()
+        {
+            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            var form = Show<Form>("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "501;Skruv;st;100", "502;Mutter;st;50" });
+            // The open button asks for the file in a file dialog; the test hands its file to what the button calls after it.
+            form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file, true });
+            string[] fields = { "*Artikelnummer", "*Artikelnamn", "Enhet", "Pris 1" };
+            for (int i = 0; i < fields.Length; i++)
+            {
+                // Each box is chosen as a user chooses it, which is what the form checks its buttons on.
+                foreach (var choice in new[] { Tuple.Create("comboBoxColumn", (i + 1).ToString()), Tuple.Create("comboBoxData", fields[i]) })
+                {
+                    var box = Control<ComboBox>(form, choice.Item1);
+                    box.SelectedItem = choice.Item2;
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                }
+                Press(form, "buttonAdd");
+            }
+            Press(form, "buttonImport");
+            Assert.True(2 == Count("SELECT COUNT(*) FROM TemplateService WHERE Unit = 'st'"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal("Mutter", window.Scalar("SELECT Name FROM TemplateService WHERE Number = 502"));
+        }
+
+        // A payment of the payment list is loaded and its payer shows in the payment information form.
+        [Fact]
+        public void PaymentInfoShowsThePayer()
+        {
+            Seed("Payment", "Active", true, "BillID", OverdueBill(), "Amount", 250.0, "Currency", "SEK", "OCR", "10016", "Name1", "Bertil AB", "City", "Lund");
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+            window.Click("buttonPaymentSearch");
+            Open("listViewPayment");
+            var info = Show<Form>("buttonPaymentInfo", "PaymentInfoForm");
+            Assert.Equal("Bertil AB", Control<TextBox>(info, "textBoxName1").Text);
+            Assert.Equal("Lund", Control<TextBox>(info, "textBoxCity").Text);
+        }
+
+        // The chart of accounts' import reads an SIE file's accounts (code page 437, as SIE files are written); one is chosen and imported.
+        [Fact]
+        public void AccountIsImportedFromSieFile()
+        {
+            var accounts = Show<Form>("ToolStripMenuItemAccounts", "AccountsForm");
+            Press(accounts, "buttonImport");
+            var import = (Form)accounts.GetType().GetField("AccountsImportForm").GetValue(accounts);
+            Assert.True(import.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(import);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".se");
+            File.WriteAllLines(file, new[] { "#FLAGGA 0", "#KONTO 1910 \"Kassa\"", "#KTYP 1910 T", "#KONTO 3010 \"Försäljning tjänster\"" }, System.Text.Encoding.GetEncoding(437));
+            // The open button asks for the file in a file dialog; the test hands its file to what the button calls after it.
+            import.GetType().GetMethod("ImportFromFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { file });
+            Activate(Control<ListView>(import, "listViewNotImport"), 1);
+            Press(import, "buttonStartImport");
+            Assert.Equal("Försäljning tjänster", window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 3010"));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM VerificationAccount"));
+        }
+
+        // An import profile names a file and the columns' fields; the profile's import now reads the file into service templates.
+        [Fact]
+        public void TemplatesAreImportedByProfile()
+        {
+            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            var import = Show<Form>("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            Press(import, "buttonProfiles");
+            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+            Assert.True(profiles.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(profiles);
+            Press(profiles, "buttonProfileNew");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "601;Spik" });
+            Control<RadioButton>(profiles, "radioButtonFromFile").Checked = true;
+            Control<RadioButton>(profiles, "radioButtonSourceFile").Checked = true;
+            Control<TextBox>(profiles, "textBoxSource").Text = file;
+            foreach (var field in new[] { "1*Artikelnummer", "2*Artikelnamn" })
+            {
+                Control<ComboBox>(profiles, "comboBoxColumn").Text = field.Substring(0, 1);
+                Control<ComboBox>(profiles, "comboBoxData").Text = field.Substring(1);
+                Press(profiles, "buttonAdd");
+            }
+            Press(profiles, "buttonDoImport");
+            Assert.True("Spik" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 601"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // An OCR profile of the customer number with a check digit, for the customer's company and SEK, gives the bill its OCR.
+        [Fact]
+        public void BillGetsOcrOfProfile()
+        {
+            ServiceOrder();
+            window.Scalar("UPDATE Customer SET CompanyID = @c", "@c", Seed("Company", "Active", true, "Name", "Bolaget"));
+            // The currency is chosen from the main window's currencies, which it reads again when the currency form closes.
+            Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
+            Press(Show<Form>("toolStripMenuItemCurrency", "CurrencyListForm"), "buttonClose");
+            window.Activate(window.Form);
+            var form = Show<Form>("ToolStripMenuItemOcr", "OCRSettingsForm");
+            Press(form, "buttonNew");
+            Control<TextBox>(form, "textBoxName").Text = "Kund";
+            Control<CheckBox>(form, "checkBoxCustomerNumber").Checked = true;
+            Control<CheckBox>(form, "checkBoxCheckModulus").Checked = true;
+            Control<ComboBox>(form, "comboBoxCompany").Text = "Bolaget";
+            Press(form, "buttonCompany");
+            Control<ComboBox>(form, "comboBoxCurrency").Text = "SEK";
+            Press(form, "buttonCurrency");
+            Press(form, "buttonClose");
+            MakeBills();
+            // 1001 and its modulus 10 check digit: 1·2 + 0 + 0·2 + 1 = 3, so 7.
+            Assert.Equal("10017", window.Scalar("SELECT OCR FROM Bill"));
+        }
+
+        // The bill form's exceptions: a rule is added and kept in the forms' folder, where billing reads it.
+        [Fact]
+        public void BillExceptionIsSaved()
+        {
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            var bill = Show<Ekonomi.Bill>("buttonBill", "BillForm");
+            Control<CheckBox>(bill, "checkBoxBill").Checked = true;
+            Press(bill, "buttonBillException");
+            var rules = bill.BillExceptionForm;
+            Assert.True(rules.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(rules);
+            Press(rules, "buttonAdd");
+            Assert.Single(Control<ListView>(rules, "listViewBillException").Items);
+            Press(rules, "buttonOK");
+            using (var reader = new BinaryReader(File.OpenRead(MainWindow.Directory + "Form/BillException.frm")))
+                Assert.Equal(new[] { "BillException", "1" }, new[] { reader.ReadString(), reader.ReadString() });
+        }
+
+        // A loaded bill is copied through the divide form in copy mode: a second bill with the same line.
+        [Fact]
+        public void BillIsCopied()
+        {
+            ServiceOrder();
+            MakeBills().Hide();
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            Press(Show<Ekonomi.BillDivide>("buttonBillCopy", "BillDivideForm"), "buttonCreate");
+            Assert.True(2 == Count("SELECT COUNT(*) FROM Bill"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(2, Count("SELECT COUNT(*) FROM ServicePost WHERE Amount = 2"));
+        }
+
+        // The loaded bill's payments button lists only that bill's payments, on the payment tab.
+        [Fact]
+        public void BillPaymentsAreListed()
+        {
+            long bill = OverdueBill();
+            long other = Seed("Bill", "Active", true, "BillNumber", 1002, "OCR", "10024", "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Billed", true, "Currency", "SEK");
+            foreach (long id in new[] { bill, other }) Seed("Payment", "Active", true, "BillID", id, "Amount", 100.0, "Currency", "SEK");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Click("buttonBillPayments");
+            Assert.Same(window.Find<TabPage>("tabPagePayment"), window.Find<TabControl>("tabControlMain").SelectedTab);
+            Assert.True(1 == window.Find<ListView>("listViewPayment").Items.Count, string.Join(" | ", MainWindow.Messages));
+        }
+
+        // An unbilled bill without lines is deleted once the question is answered Yes.
+        [Fact]
+        public void EmptyBillIsDeleted()
+        {
+            OverdueBill();
+            window.Scalar("UPDATE Bill SET Billed = 0");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Answer = DialogResult.Yes;
+            window.Click("buttonBillDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM Bill WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
         }
     }
 }
