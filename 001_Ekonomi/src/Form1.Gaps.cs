@@ -276,8 +276,8 @@ namespace Ekonomi
                     command.Parameters.AddWithValue("@CustomerNumber", item.Text);
                     if (command.ExecuteNonQuery() == 0)
                     {
-                        command.CommandText = "INSERT INTO [CustomerGroupPost] ([Active],[CustomerGroupID],[CustomerID]) SELECT 'True', CustomerGroup.CustomerGroupID, Customer.CustomerID FROM CustomerGroup, Customer " +
-                            "WHERE CustomerGroup.Active = 'True' AND CustomerGroup.Name = @Name AND Customer.CustomerNumber = @CustomerNumber";
+                        command.CommandText = "INSERT INTO [CustomerGroupPost] ([Active],[CustomerGroupID],[CustomerID]) VALUES('True', (SELECT CustomerGroupID FROM CustomerGroup WHERE Active = 'True' AND Name = @Name), " +
+                            "(SELECT CustomerID FROM Customer WHERE CustomerNumber = @CustomerNumber))";
                         command.ExecuteNonQuery();
                     }
                 }
@@ -305,6 +305,24 @@ namespace Ekonomi
         private void buttonCustomerListGroups_Click(object sender, EventArgs e)
         {
             MakeFormVisible(CustomerGroupSearchForm);
+        }
+
+        /// <summary>
+        /// The Customer Group menu item opens the group window, the customer tab's group button the
+        /// dialog that adds the current customer to groups; the main window's next activation
+        /// loads the groups again.
+        /// </summary>
+        private void ToolStripMenuItemCustomerGroup_Click(object sender, EventArgs e)
+        {
+            currentAction = Action.CustomerGroup;
+            MakeFormVisible(CustomerGroupForm);
+        }
+
+        private void buttonCustomerGroupAdd_Click(object sender, EventArgs e)
+        {
+            currentAction = Action.CustomerGroupAdd;
+            CustomerGroupAddForm.customerID = currentCustomer;
+            MakeFormVisible(CustomerGroupAddForm);
         }
 
         /// <summary>

@@ -8152,6 +8152,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemCustomerGroup.Name = "ToolStripMenuItemCustomerGroup";
             this.ToolStripMenuItemCustomerGroup.Text = "Customer Group";
+            this.ToolStripMenuItemCustomerGroup.Click += new System.EventHandler(this.ToolStripMenuItemCustomerGroup_Click);
             // 
             // tabPageCustomerGroup
             // 
@@ -8200,6 +8201,7 @@ namespace Ekonomi
             this.buttonCustomerGroupAdd.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerGroupAdd.TabIndex = 2;
             this.buttonCustomerGroupAdd.Text = "Customer Group Add";
+            this.buttonCustomerGroupAdd.Click += new System.EventHandler(this.buttonCustomerGroupAdd_Click);
             // 
             // columnHeader97
             // 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Tests.Support;
 using Xunit;
@@ -70,15 +71,72 @@ namespace Tests.Form1
             }
         }
 
-        // The customer list's Customer Groups menu item opens the dialog that adds the listed
-        // customers to a group.
+        // A customer group of every company, as the group window saves it.
+        static void CreateGroup(MainWindow w, string name)
+        {
+            var values = new System.Collections.Generic.List<object> { "Active", true, "CompanyID", -1, "Name", name, "Other", "", "PrintText", "", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "", "UserModified", "" };
+            foreach (var doc in new[] { "Bill", "BillRemind", "CreditBill", "DocumentAgreement", "DocumentCancel", "DocumentCustomer" })
+                foreach (var end in new[] { "", "Print", "PrintFile" }) values.AddRange(new object[] { "Next" + doc + end, false });
+            w.Insert("CustomerGroup", values.ToArray());
+        }
+
+        // The Customer Group menu item opens the group window; a group saved there is offered
+        // by the main window's group lists once it is active again.
         [Fact]
-        public void CustomerGroupsFromTheMenu()
+        public void NewGroupFromTheCustomerGroupMenu()
         {
             using (var w = MainWindow.Start())
             {
+                w.Click("ToolStripMenuItemCustomerGroup");
+                var form = w.Form.CustomerGroupForm;
+                w.Activate(form);
+                ((TextBox)form.Controls.Find("textBoxName", true)[0]).Text = "Gold";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal(1L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM CustomerGroup WHERE Name = 'Gold' AND CompanyID = -1")));
+                ((Button)form.Controls.Find("buttonClose", true)[0]).PerformClick();
+                w.Activate(w.Form);
+                Assert.Contains("Gold", w.Form.CustomerGroupMassAddForm.comboBox.Items.Cast<string>());
+            }
+        }
+
+        // The customer tab's group button opens the dialog that adds the loaded customer to the
+        // activated group; the tab lists the customer's groups.
+        [Fact]
+        public void AddCustomerToAGroupFromTheCustomerTab()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                CreateGroup(w, "Gold");
+                w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerGroup");
+                w.Click("buttonCustomerGroupAdd");
+                var form = w.Form.CustomerGroupAddForm;
+                w.Activate(form);
+                var all = (ListView)form.Controls.Find("listViewAll", true)[0];
+                all.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(all, new object[] { EventArgs.Empty });
+                Assert.Equal(1L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM CustomerGroupPost WHERE Active = 'True'")));
+                form.Hide();
+                w.Activate(w.Form);
+                Assert.Equal("Gold", w.Find<ListView>("listViewCustomerGroups").Items[0].Text);
+            }
+        }
+
+        // The customer list's Customer Groups menu item opens the dialog that adds the listed
+        // customers to the group chosen.
+        [Fact]
+        public void AddListedCustomersToAGroup()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                CreateGroup(w, "Gold");
+                w.Find<ComboBox>("comboBoxCustomerName").Text = "Nils Holm";
+                w.Click("buttonCustomerSearch");
                 w.Click("toolStripMenuItemCustomerGroups");
-                Assert.True(w.Find<Ekonomi.CustomerGroupMassAdd>("CustomerGroupMassAddForm").Visible);
+                w.Form.CustomerGroupMassAddForm.comboBox.Text = "Gold";
+                w.Form.CustomerGroupMassAddForm.buttonOK.PerformClick();
+                Assert.Equal(1L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM CustomerGroupPost WHERE Active = 'True'")));
             }
         }
 
