@@ -308,6 +308,19 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// The customer list is recorded as the list that the context menu and its commands act
+        /// on, as the other lists record themselves; a right click opens the menu.
+        /// </summary>
+        private void listViewCustomerList_MouseDown(object sender, MouseEventArgs e)
+        {
+            currentListView = SelectedListView.Customer;
+            if (e.Button == MouseButtons.Right)
+            {
+                ShowContextMenu(listViewCustomerList, listViewCustomerList.PointToScreen(e.Location), true);
+            }
+        }
+
+        /// <summary>
         /// The Customer Group menu item opens the group window, the customer tab's group button the
         /// dialog that adds the current customer to groups; the main window's next activation
         /// loads the groups again.

@@ -13680,6 +13680,7 @@ namespace Ekonomi
             this.listViewCustomerList.FullRowSelect = true;
             this.listViewCustomerList.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewCustomerList_ColumnClick);
             this.listViewCustomerList.DoubleClick += new System.EventHandler(this.listViewCustomerList_DoubleClick);
+            this.listViewCustomerList.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewCustomerList_MouseDown);
             // 
             // columnHeader1
             // 

@@ -133,10 +133,32 @@ namespace Tests.Form1
                 CreateGroup(w, "Gold");
                 w.Find<ComboBox>("comboBoxCustomerName").Text = "Nils Holm";
                 w.Click("buttonCustomerSearch");
+                RightClick(w.Find<ListView>("listViewCustomerList"));
                 w.Click("toolStripMenuItemCustomerGroups");
                 w.Form.CustomerGroupMassAddForm.comboBox.Text = "Gold";
                 w.Form.CustomerGroupMassAddForm.buttonOK.PerformClick();
                 Assert.Equal(1L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM CustomerGroupPost WHERE Active = 'True'")));
+            }
+        }
+
+        // A right click on a list opens its context menu, as a user opens it.
+        static void RightClick(Control list)
+        {
+            typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+        }
+
+        // The customer list's context menu exports the list: its export item opens the customer
+        // export dialog.
+        [Fact]
+        public void ExportFromTheCustomerList()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("buttonCustomerSearch");
+                RightClick(w.Find<ListView>("listViewCustomerList"));
+                w.Click("ToolStripMenuItemListViewExport");
+                Assert.True(w.Form.ExportListCustomerForm.Visible);
             }
         }
 
