@@ -226,6 +226,8 @@ namespace Ekonomi
         public CustomerTransaction()
         {
             InitializeComponent();
+            // The customer search this form opens with its customer button.
+            CustomerSearchForm = new CustomerSearch();
         }
 
         /// <summary>

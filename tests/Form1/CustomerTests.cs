@@ -162,6 +162,27 @@ namespace Tests.Form1
             }
         }
 
+        // The Customer Transaction menu item opens the transaction window; the customer handed
+        // on as the customer search hands it is loaded, and a transaction is saved for it.
+        [Fact]
+        public void TransactionFromTheCustomerTransactionMenu()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("ToolStripMenuItemCustomerTransaction");
+                var form = w.Form.CustomerTransactionForm;
+                w.Activate(form);
+                Ekonomi.Module1.g_int = Convert.ToInt64(w.Scalar("SELECT CustomerID FROM Customer"));
+                w.Activate(form);
+                var amount = (TextBox)form.Controls.Find("textBoxAmount", true)[0];
+                amount.Focus();
+                amount.Text = "100";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal(100.0, Convert.ToDouble(w.Scalar("SELECT Amount FROM CustomerTransaction")));
+            }
+        }
+
         // The Company menu item opens the company window.
         [Fact]
         public void CompanyFromItsMenu()
