@@ -339,6 +339,21 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// The Supplier menu item opens the supplier window; the main window's next activation
+        /// loads the suppliers again. The Campaign menu item opens the campaign window.
+        /// </summary>
+        private void ToolStripMenuItemSupplier_Click(object sender, EventArgs e)
+        {
+            currentAction = Action.Supplier;
+            MakeFormVisible(SupplierForm);
+        }
+
+        private void ToolStripMenuItemCampaign_Click(object sender, EventArgs e)
+        {
+            MakeFormVisible(CampaignForm);
+        }
+
+        /// <summary>
         /// While the group search dialog is open, its ticked groups replace the single group of the
         /// customer search.
         /// </summary>

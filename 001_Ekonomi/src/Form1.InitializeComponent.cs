@@ -8116,11 +8116,13 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemCampaign.Name = "ToolStripMenuItemCampaign";
             this.ToolStripMenuItemCampaign.Text = "Campaign";
+            this.ToolStripMenuItemCampaign.Click += new System.EventHandler(this.ToolStripMenuItemCampaign_Click);
             // 
             // ToolStripMenuItemSupplier
             // 
             this.ToolStripMenuItemSupplier.Name = "ToolStripMenuItemSupplier";
             this.ToolStripMenuItemSupplier.Text = "Supplier";
+            this.ToolStripMenuItemSupplier.Click += new System.EventHandler(this.ToolStripMenuItemSupplier_Click);
             // 
             // ToolStripMenuItemAdvanced
             // 

@@ -183,14 +183,38 @@ namespace Tests.Form1
             }
         }
 
-        // The Company menu item opens the company window.
+        // The Company menu item opens the company window, whose New button adds a company.
         [Fact]
-        public void CompanyFromItsMenu()
+        public void NewCompanyFromTheCompanyMenu()
         {
             using (var w = MainWindow.Start())
             {
                 w.Click("ToolStripMenuItemCompany");
-                Assert.True(w.Find<Form>("CompanyForm").Visible);
+                var form = w.Find<Form>("CompanyForm");
+                w.Activate(form);
+                ((Button)form.Controls.Find("buttonNew", true)[0]).PerformClick();
+                Assert.Equal(1L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM Company WHERE Name = '--Ny--'")));
+            }
+        }
+
+        // The Supplier and Campaign menu items open their windows, where a named supplier and
+        // campaign are saved.
+        [Theory]
+        [InlineData("ToolStripMenuItemSupplier", "Supplier")]
+        [InlineData("ToolStripMenuItemCampaign", "Campaign")]
+        public void SaveFromTheSupplierAndCampaignMenus(string menu, string table)
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Click(menu);
+                var form = (Form)w.Form.GetType().GetField(table + "Form").GetValue(w.Form);
+                Assert.True(form.Visible);
+                w.Activate(form);
+                var name = (TextBox)form.Controls.Find("textBoxName", true)[0];
+                name.Focus();
+                name.Text = "Nord";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal("Nord", w.Scalar("SELECT Name FROM " + table));
             }
         }
     }
