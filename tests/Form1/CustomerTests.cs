@@ -217,5 +217,46 @@ namespace Tests.Form1
                 Assert.Equal("Nord", w.Scalar("SELECT Name FROM " + table));
             }
         }
+
+        // The customer's note button opens the note window on the loaded customer; a note saved
+        // there is counted on the button once the main window is active again.
+        [Fact]
+        public void NoteOnTheLoadedCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("buttonCustomerNote");
+                var form = w.Form.NoteForm;
+                w.Activate(form);
+                var text = (TextBox)form.Controls.Find("textBoxOther", true)[0];
+                text.Focus();
+                text.Text = "Ring tillbaka";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal("Customer", w.Scalar("SELECT TableName FROM TableNote WHERE Comment = 'Ring tillbaka'"));
+                ((Button)form.Controls.Find("buttonClose", true)[0]).PerformClick();
+                w.Activate(w.Form);
+                Assert.EndsWith(" (1)", w.Find<Button>("buttonCustomerNote").Text);
+            }
+        }
+
+        // The Sales Tools menu item opens its window; its action button gives the signed-in
+        // user's reference a customer that no seller has, and loads it.
+        [Fact]
+        public void SalesToolsAssignsAndLoadsACustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                long me = w.Insert("OurReference", "Active", true, "Common", false, "CompanyID", -1, "Email", "", "Name", "Admin", "Other", "", "Phone", "", "Title", "", "UserName", "admin",
+                    "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "", "UserModified", "");
+                w.Click("buttonCustomerClear");
+                w.Click("toolStripMenuItemSalesTools");
+                w.Form.SalesToolsForm.checkBoxAssignNew.Checked = true;
+                w.Form.SalesToolsForm.buttonAction.PerformClick();
+                Assert.Equal(me, Convert.ToInt64(w.Scalar("SELECT AssignedOurReferenceID FROM Customer")));
+                Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxCustomerName").Text);
+            }
+        }
     }
 }
