@@ -258,5 +258,41 @@ namespace Tests.Form1
                 Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxCustomerName").Text);
             }
         }
+
+        // The customer list's context menu adds a note to every listed customer.
+        [Fact]
+        public void NoteOnTheListedCustomers()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("buttonCustomerSearch");
+                RightClick(w.Find<ListView>("listViewCustomerList"));
+                w.Click("ToolStripMenuItemAddNote");
+                w.Form.AddNoteForm.textBoxOther.Text = "Julkort";
+                w.Form.AddNoteForm.buttonOk.PerformClick();
+                Assert.Equal("Customer", w.Scalar("SELECT TableName FROM TableNote WHERE Comment = 'Julkort' AND TableID = (SELECT CustomerID FROM Customer)"));
+            }
+        }
+
+        // The follow-up menu item lists the notes due for follow-up; choosing one loads its
+        // customer into the main window.
+        [Fact]
+        public void FollowUpLoadsTheNotedCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Insert("TableNote", "Active", true, "TableName", "Customer", "TableID", w.Scalar("SELECT CustomerID FROM Customer"), "Date", DateTime.Today, "Comment", "Ring", "FollowUp", true,
+                    "FollowUpDate", DateTime.Today, "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                w.Click("buttonCustomerClear");
+                w.Click("ToolStripMenuItemTableNoteFollowUp");
+                w.Activate(w.Form.NoteFollowUpForm);
+                var list = w.Form.NoteFollowUpForm.listViewNote;
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxCustomerName").Text);
+            }
+        }
     }
 }
