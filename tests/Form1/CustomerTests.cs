@@ -294,5 +294,40 @@ namespace Tests.Form1
                 Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxCustomerName").Text);
             }
         }
+
+        // A customer template saved from its menu item is chosen with the customer tab's
+        // template button, and its terms fill the customer form.
+        [Fact]
+        public void CustomerTemplateFillsTheCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Insert("Term", "Text", "10 days", "Days", 10);
+                w.Insert("TermDelivery", "Text", "Post");
+                // The terms are read again as the standard list's return reads them.
+                foreach (var update in new[] { "UpdateTermsFromDatabase", "UpdateDeliveryTermsFromDatabase" })
+                    w.Form.GetType().GetMethod(update, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(w.Form, null);
+                w.Click("toolStripMenuItemCustomerTemplate");
+                var form = w.Form.CustomerTemplateForm;
+                w.Activate(form);
+                var name = (TextBox)form.Controls.Find("textBoxName", true)[0];
+                name.Focus();
+                name.Text = "Standard";
+                form.comboBoxCustomerTerms.Text = "10 days";
+                form.comboBoxCustomerDeliveryTerms.Text = "Post";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal("Standard", w.Scalar("SELECT Name FROM CustomerTemplate"));
+                ((Button)form.Controls.Find("buttonClose", true)[0]).PerformClick();
+                w.Activate(w.Form);
+                w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
+                w.Click("buttonCustomerTemplate2");
+                w.Activate(form);
+                var list = (ListView)form.Controls.Find("listView", true)[0];
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                form.buttonSelect.PerformClick();
+                Assert.Equal("10 days", w.Find<ComboBox>("comboBoxCustomerTerms").Text);
+            }
+        }
     }
 }
