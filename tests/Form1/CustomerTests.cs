@@ -329,5 +329,31 @@ namespace Tests.Form1
                 Assert.Equal("10 days", w.Find<ComboBox>("comboBoxCustomerTerms").Text);
             }
         }
+
+        // The customer list's groups button opens the group search; with a group ticked the
+        // list search finds only that group's customers.
+        [Fact]
+        public void ListSearchByTickedGroup()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Find<ComboBox>("comboBoxCustomerNumber").Text = "1002";
+                w.Find<ComboBox>("comboBoxCustomerName").Text = "Eva Berg";
+                w.Click("buttonCustomerSaveNew");
+                CreateGroup(w, "Gold");
+                w.Insert("CustomerGroupPost", "Active", true, "CustomerGroupID", 1, "CustomerID", w.Scalar("SELECT CustomerID FROM Customer WHERE Name = 'Eva Berg'"));
+                w.Click("ToolStripMenuItemCustomerGroup");
+                w.Form.CustomerGroupForm.Hide();
+                w.Activate(w.Form);
+                w.Find<TabControl>("tabControlCustomer").SelectedTab = w.Find<TabPage>("tabPageCustomerList");
+                w.Click("buttonCustomerListGroups");
+                var search = w.Form.CustomerGroupSearchForm;
+                search.dataGridView.Rows[0].Cells[0].Value = true;
+                w.Click("buttonCustomerListSearch");
+                var list = w.Find<ListView>("listViewCustomerList");
+                Assert.Equal("Eva Berg", list.Items.Cast<ListViewItem>().Single().SubItems[2].Text);
+            }
+        }
     }
 }
