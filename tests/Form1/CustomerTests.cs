@@ -355,5 +355,29 @@ namespace Tests.Form1
                 Assert.Equal("Eva Berg", list.Items.Cast<ListViewItem>().Single().SubItems[2].Text);
             }
         }
+
+        // The customer tab's search button opens the customer search; the customer found and
+        // chosen there is loaded when the main window is active again.
+        [Fact]
+        public void CustomerSearchWindowLoadsTheChosenCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("buttonCustomerClear");
+                w.Click("buttonCustomerSearchCustomer");
+                var search = w.Form.CustomerSearchForm;
+                w.Activate(search);
+                var box = (ComboBox)search.Controls.Find("comboBoxSearch", true)[0];
+                box.Text = "Nils";
+                ((Button)search.Controls.Find("buttonSearch", true)[0]).PerformClick();
+                var list = (ListView)search.Controls.Find("listViewSearchResult", true)[0];
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                Assert.False(search.Visible);
+                w.Activate(w.Form);
+                Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxCustomerName").Text);
+            }
+        }
     }
 }
