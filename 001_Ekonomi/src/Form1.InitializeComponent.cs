@@ -3350,6 +3350,7 @@ namespace Ekonomi
             this.tabControlCustomerExpanded.Location = new System.Drawing.Point(396, 20);
             this.tabControlCustomerExpanded.Name = "tabControlCustomerExpanded";
             this.tabControlCustomerExpanded.TabIndex = 3;
+            this.tabControlCustomerExpanded.Selected += new System.Windows.Forms.TabControlEventHandler(this.tabControlCustomerOverview_Selected);
             // 
             // tabPageCustomerYourReference
             // 
@@ -3810,6 +3811,7 @@ namespace Ekonomi
             this.checkBoxCustomerBillSameAddress.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerBillSameAddress.TabIndex = 9;
             this.checkBoxCustomerBillSameAddress.Text = "Customer Bill Same Address";
+            this.checkBoxCustomerBillSameAddress.CheckedChanged += new System.EventHandler(this.checkBoxCustomerBillSameAddress_CheckedChanged);
             this.checkBoxCustomerBillSameAddress.AutoSize = true;
             // 
             // labelTemplateServiceVatPercent
@@ -4056,6 +4058,7 @@ namespace Ekonomi
             this.checkBoxCustomerBillScheme.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerBillScheme.TabIndex = 14;
             this.checkBoxCustomerBillScheme.Text = "Customer Bill Scheme";
+            this.checkBoxCustomerBillScheme.CheckedChanged += new System.EventHandler(this.checkBoxCustomerBillScheme_CheckedChanged);
             this.checkBoxCustomerBillScheme.AutoSize = true;
             // 
             // labelBillSearchDate
@@ -12482,6 +12485,7 @@ namespace Ekonomi
             this.ToolStripMenuItemCustomerListOpen});
             this.toolStripMenuItemCustomerList.Name = "toolStripMenuItemCustomerList";
             this.toolStripMenuItemCustomerList.Text = "Customer List";
+            this.toolStripMenuItemCustomerList.Click += new System.EventHandler(this.ToolStripMenuItemCustomerList_Click);
             // 
             // toolStripMenuItemTextDocument
             // 
@@ -12601,6 +12605,13 @@ namespace Ekonomi
             this.columnHeader182});
             this.listViewCustomerFiles.Location = new System.Drawing.Point(6, 20);
             this.listViewCustomerFiles.Name = "listViewCustomerFiles";
+            this.listViewCustomerFiles.AllowDrop = true;
+            this.listViewCustomerFiles.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewCustomerFile_ColumnClick);
+            this.listViewCustomerFiles.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragDrop);
+            this.listViewCustomerFiles.DragEnter += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragEnter);
+            this.listViewCustomerFiles.ItemActivate += new System.EventHandler(this.listViewCustomerFile_ItemActivate);
+            this.listViewCustomerFiles.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewCustomerFile_KeyDown);
+            this.listViewCustomerFiles.MouseUp += new System.Windows.Forms.MouseEventHandler(this.listViewCustomerFile_MouseUp);
             this.listViewCustomerFiles.TabIndex = 0;
             this.listViewCustomerFiles.View = System.Windows.Forms.View.Details;
             this.listViewCustomerFiles.FullRowSelect = true;
@@ -12658,11 +12669,13 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCustomerFileComment.Name = "toolStripMenuItemCustomerFileComment";
             this.toolStripMenuItemCustomerFileComment.Text = "Customer File Comment";
+            this.toolStripMenuItemCustomerFileComment.Click += new System.EventHandler(this.ToolStripMenuItemCustomerFileComment_Click);
             // 
             // toolStripMenuItemCustomerSaveFiles
             // 
             this.toolStripMenuItemCustomerSaveFiles.Name = "toolStripMenuItemCustomerSaveFiles";
             this.toolStripMenuItemCustomerSaveFiles.Text = "Customer Save Files";
+            this.toolStripMenuItemCustomerSaveFiles.Click += new System.EventHandler(this.ToolStripMenuItemCustomerSaveFiles_Click);
             // 
             // ToolStripMenuItemCustomerDeleteFiles
             // 
@@ -12679,11 +12692,13 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCustomerFileReference.Name = "toolStripMenuItemCustomerFileReference";
             this.toolStripMenuItemCustomerFileReference.Text = "Customer File Reference";
+            this.toolStripMenuItemCustomerFileReference.Click += new System.EventHandler(this.ToolStripMenuItemCustomerFileReference_Click);
             // 
             // ToolStripMenuItemCustomerFileOpen
             // 
             this.ToolStripMenuItemCustomerFileOpen.Name = "ToolStripMenuItemCustomerFileOpen";
             this.ToolStripMenuItemCustomerFileOpen.Text = "Customer File Open";
+            this.ToolStripMenuItemCustomerFileOpen.Click += new System.EventHandler(this.ToolStripMenuItemCustomerFileOpen_Click);
             // 
             // columnHeader182
             // 

@@ -142,9 +142,9 @@ namespace Tests.Form1
         }
 
         // A right click on a list opens its context menu, as a user opens it.
-        static void RightClick(Control list)
+        static void RightClick(Control list, string mouse = "OnMouseDown")
         {
-            typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            typeof(Control).GetMethod(mouse, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
         }
 
         // The customer list's context menu exports the list: its export item opens the customer
@@ -377,6 +377,25 @@ namespace Tests.Form1
                 Assert.False(search.Visible);
                 w.Activate(w.Form);
                 Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxCustomerName").Text);
+            }
+        }
+
+        // The customer's files tab lists its stored files; the files menu's comment item opens
+        // the comment line, whose OK writes the comment to the chosen file.
+        [Fact]
+        public void CommentOnACustomerFile()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Insert("FileTable", "CustomerID", w.Scalar("SELECT CustomerID FROM Customer"), "FileBinary", new byte[] { 1 }, "FileName", "offer.pdf", "DateCreated", DateTime.Now, "DateModified", DateTime.Now);
+                var files = w.Find<ListView>("listViewCustomerFiles");
+                w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerFiles");
+                RightClick(files, "OnMouseUp");
+                w.Click("toolStripMenuItemCustomerFileComment");
+                w.Form.CommentSingleLineForm.textBoxComment.Text = "Signerad";
+                w.Form.CommentSingleLineForm.buttonOK.PerformClick();
+                Assert.Equal("Signerad", w.Scalar("SELECT Comment FROM FileTable"));
             }
         }
     }
