@@ -696,12 +696,12 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Creates the form and its controls; the OK button of the advanced settings saves them.
+        /// Creates the form and its controls; LoadAtFirstRun joins the advanced settings' OK
+        /// button to their save.
         /// </summary>
         public CustomerGroups()
         {
             InitializeComponent();
-            CustomerGroupAdvancedForm.buttonOK.Click += CustomerGroupAdvanced_buttonOK_Click;
         }
 
         /// <summary>

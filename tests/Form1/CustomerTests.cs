@@ -398,5 +398,36 @@ namespace Tests.Form1
                 Assert.Equal("Signerad", w.Scalar("SELECT Comment FROM FileTable"));
             }
         }
+
+        // The group window's advanced button opens the chosen group's settings; their OK saves
+        // them to the group.
+        [Fact]
+        public void GroupAdvancedSettingsAreSaved()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateGroup(w, "Gold");
+                w.Click("ToolStripMenuItemCustomerGroup");
+                var form = w.Form.CustomerGroupForm;
+                w.Activate(form);
+                var groups = (ListView)form.Controls.Find("listViewCustomerGroup", true)[0];
+                groups.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(groups, new object[] { EventArgs.Empty });
+                var advanced = form.CustomerGroupAdvancedForm;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    if (!advanced.Visible) return;
+                    advanced.checkBoxNextBill.Checked = true;
+                    advanced.buttonOK.PerformClick();
+                    if (advanced.Visible) advanced.DialogResult = DialogResult.Cancel;
+                    timer.Stop();
+                };
+                timer.Start();
+                ((Button)form.Controls.Find("buttonAdvanced", true)[0]).PerformClick();
+                timer.Stop();
+                Assert.Equal(true, w.Scalar("SELECT NextBill FROM CustomerGroup"));
+            }
+        }
     }
 }
