@@ -429,5 +429,23 @@ namespace Tests.Form1
                 Assert.Equal(true, w.Scalar("SELECT NextBill FROM CustomerGroup"));
             }
         }
+
+        // Ticking the bill address box copies the customer's address to the bill address,
+        // which is saved with the customer.
+        [Fact]
+        public void BillAddressSameAsTheCustomers()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Find<TextBox>("textBoxCustomerAddress1").Text = "Storgatan 1";
+                var same = w.Find<CheckBox>("checkBoxCustomerBillSameAddress");
+                same.Focus();
+                same.Checked = false;
+                same.Checked = true;
+                w.Click("buttonCustomerSaveChanges");
+                Assert.Equal("Storgatan 1", w.Scalar("SELECT BillAddress1 FROM Customer"));
+            }
+        }
     }
 }
