@@ -447,5 +447,22 @@ namespace Tests.Form1
                 Assert.Equal("Storgatan 1", w.Scalar("SELECT BillAddress1 FROM Customer"));
             }
         }
+
+        // A note due for follow-up makes the start's check ask about it; Show opens the
+        // follow-up list when the main window is active again.
+        [Fact]
+        public void FollowUpQuestionOpensTheFollowUps()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Insert("TableNote", "Active", true, "TableName", "Customer", "TableID", 1, "Date", DateTime.Today, "Comment", "Ring", "FollowUp", true,
+                    "FollowUpDate", DateTime.Today, "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                w.Form.GetType().GetMethod("CheckNoteFollowUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(w.Form, null);
+                Assert.True(w.Form.NoteFollowUpQueryForm.Visible);
+                ((Button)w.Form.NoteFollowUpQueryForm.Controls.Find("buttonShow", true)[0]).PerformClick();
+                w.Activate(w.Form);
+                Assert.True(w.Form.NoteFollowUpForm.Visible);
+            }
+        }
     }
 }
