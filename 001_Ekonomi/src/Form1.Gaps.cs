@@ -276,8 +276,8 @@ namespace Ekonomi
                     command.Parameters.AddWithValue("@CustomerNumber", item.Text);
                     if (command.ExecuteNonQuery() == 0)
                     {
-                        command.CommandText = "INSERT INTO [CustomerGroupPost] ([Active],[CustomerGroupID],[CustomerID]) SELECT 'True', CustomerGroup.CustomerGroupID, Customer.CustomerID FROM CustomerGroup, Customer " +
-                            "WHERE CustomerGroup.Active = 'True' AND CustomerGroup.Name = @Name AND Customer.CustomerNumber = @CustomerNumber";
+                        command.CommandText = "INSERT INTO [CustomerGroupPost] ([Active],[CustomerGroupID],[CustomerID]) VALUES('True', (SELECT CustomerGroupID FROM CustomerGroup WHERE Active = 'True' AND Name = @Name), " +
+                            "(SELECT CustomerID FROM Customer WHERE CustomerNumber = @CustomerNumber))";
                         command.ExecuteNonQuery();
                     }
                 }
@@ -305,6 +305,52 @@ namespace Ekonomi
         private void buttonCustomerListGroups_Click(object sender, EventArgs e)
         {
             MakeFormVisible(CustomerGroupSearchForm);
+        }
+
+        /// <summary>
+        /// The customer list is recorded as the list that the context menu and its commands act
+        /// on, as the other lists record themselves; a right click opens the menu.
+        /// </summary>
+        private void listViewCustomerList_MouseDown(object sender, MouseEventArgs e)
+        {
+            currentListView = SelectedListView.Customer;
+            if (e.Button == MouseButtons.Right)
+            {
+                ShowContextMenu(listViewCustomerList, listViewCustomerList.PointToScreen(e.Location), true);
+            }
+        }
+
+        /// <summary>
+        /// The Customer Group menu item opens the group window, the customer tab's group button the
+        /// dialog that adds the current customer to groups; the main window's next activation
+        /// loads the groups again.
+        /// </summary>
+        private void ToolStripMenuItemCustomerGroup_Click(object sender, EventArgs e)
+        {
+            currentAction = Action.CustomerGroup;
+            MakeFormVisible(CustomerGroupForm);
+        }
+
+        private void buttonCustomerGroupAdd_Click(object sender, EventArgs e)
+        {
+            currentAction = Action.CustomerGroupAdd;
+            CustomerGroupAddForm.customerID = currentCustomer;
+            MakeFormVisible(CustomerGroupAddForm);
+        }
+
+        /// <summary>
+        /// The Supplier menu item opens the supplier window; the main window's next activation
+        /// loads the suppliers again. The Campaign menu item opens the campaign window.
+        /// </summary>
+        private void ToolStripMenuItemSupplier_Click(object sender, EventArgs e)
+        {
+            currentAction = Action.Supplier;
+            MakeFormVisible(SupplierForm);
+        }
+
+        private void ToolStripMenuItemCampaign_Click(object sender, EventArgs e)
+        {
+            MakeFormVisible(CampaignForm);
         }
 
         /// <summary>

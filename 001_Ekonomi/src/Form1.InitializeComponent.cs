@@ -3353,6 +3353,7 @@ namespace Ekonomi
             this.tabControlCustomerExpanded.Location = new System.Drawing.Point(396, 20);
             this.tabControlCustomerExpanded.Name = "tabControlCustomerExpanded";
             this.tabControlCustomerExpanded.TabIndex = 3;
+            this.tabControlCustomerExpanded.Selected += new System.Windows.Forms.TabControlEventHandler(this.tabControlCustomerOverview_Selected);
             // 
             // tabPageCustomerYourReference
             // 
@@ -3813,6 +3814,7 @@ namespace Ekonomi
             this.checkBoxCustomerBillSameAddress.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerBillSameAddress.TabIndex = 9;
             this.checkBoxCustomerBillSameAddress.Text = "Customer Bill Same Address";
+            this.checkBoxCustomerBillSameAddress.CheckedChanged += new System.EventHandler(this.checkBoxCustomerBillSameAddress_CheckedChanged);
             this.checkBoxCustomerBillSameAddress.AutoSize = true;
             // 
             // labelTemplateServiceVatPercent
@@ -4059,6 +4061,7 @@ namespace Ekonomi
             this.checkBoxCustomerBillScheme.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerBillScheme.TabIndex = 14;
             this.checkBoxCustomerBillScheme.Text = "Customer Bill Scheme";
+            this.checkBoxCustomerBillScheme.CheckedChanged += new System.EventHandler(this.checkBoxCustomerBillScheme_CheckedChanged);
             this.checkBoxCustomerBillScheme.AutoSize = true;
             // 
             // labelBillSearchDate
@@ -8126,11 +8129,13 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemCampaign.Name = "ToolStripMenuItemCampaign";
             this.ToolStripMenuItemCampaign.Text = "Campaign";
+            this.ToolStripMenuItemCampaign.Click += new System.EventHandler(this.ToolStripMenuItemCampaign_Click);
             // 
             // ToolStripMenuItemSupplier
             // 
             this.ToolStripMenuItemSupplier.Name = "ToolStripMenuItemSupplier";
             this.ToolStripMenuItemSupplier.Text = "Supplier";
+            this.ToolStripMenuItemSupplier.Click += new System.EventHandler(this.ToolStripMenuItemSupplier_Click);
             // 
             // ToolStripMenuItemAdvanced
             // 
@@ -8165,6 +8170,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemCustomerGroup.Name = "ToolStripMenuItemCustomerGroup";
             this.ToolStripMenuItemCustomerGroup.Text = "Customer Group";
+            this.ToolStripMenuItemCustomerGroup.Click += new System.EventHandler(this.ToolStripMenuItemCustomerGroup_Click);
             // 
             // tabPageCustomerGroup
             // 
@@ -8213,6 +8219,7 @@ namespace Ekonomi
             this.buttonCustomerGroupAdd.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerGroupAdd.TabIndex = 2;
             this.buttonCustomerGroupAdd.Text = "Customer Group Add";
+            this.buttonCustomerGroupAdd.Click += new System.EventHandler(this.buttonCustomerGroupAdd_Click);
             // 
             // columnHeader97
             // 
@@ -12493,6 +12500,7 @@ namespace Ekonomi
             this.ToolStripMenuItemCustomerListOpen});
             this.toolStripMenuItemCustomerList.Name = "toolStripMenuItemCustomerList";
             this.toolStripMenuItemCustomerList.Text = "Customer List";
+            this.toolStripMenuItemCustomerList.Click += new System.EventHandler(this.ToolStripMenuItemCustomerList_Click);
             // 
             // toolStripMenuItemTextDocument
             // 
@@ -12612,6 +12620,13 @@ namespace Ekonomi
             this.columnHeader182});
             this.listViewCustomerFiles.Location = new System.Drawing.Point(6, 20);
             this.listViewCustomerFiles.Name = "listViewCustomerFiles";
+            this.listViewCustomerFiles.AllowDrop = true;
+            this.listViewCustomerFiles.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewCustomerFile_ColumnClick);
+            this.listViewCustomerFiles.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragDrop);
+            this.listViewCustomerFiles.DragEnter += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragEnter);
+            this.listViewCustomerFiles.ItemActivate += new System.EventHandler(this.listViewCustomerFile_ItemActivate);
+            this.listViewCustomerFiles.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewCustomerFile_KeyDown);
+            this.listViewCustomerFiles.MouseUp += new System.Windows.Forms.MouseEventHandler(this.listViewCustomerFile_MouseUp);
             this.listViewCustomerFiles.TabIndex = 0;
             this.listViewCustomerFiles.View = System.Windows.Forms.View.Details;
             this.listViewCustomerFiles.FullRowSelect = true;
@@ -12669,11 +12684,13 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCustomerFileComment.Name = "toolStripMenuItemCustomerFileComment";
             this.toolStripMenuItemCustomerFileComment.Text = "Customer File Comment";
+            this.toolStripMenuItemCustomerFileComment.Click += new System.EventHandler(this.ToolStripMenuItemCustomerFileComment_Click);
             // 
             // toolStripMenuItemCustomerSaveFiles
             // 
             this.toolStripMenuItemCustomerSaveFiles.Name = "toolStripMenuItemCustomerSaveFiles";
             this.toolStripMenuItemCustomerSaveFiles.Text = "Customer Save Files";
+            this.toolStripMenuItemCustomerSaveFiles.Click += new System.EventHandler(this.ToolStripMenuItemCustomerSaveFiles_Click);
             // 
             // ToolStripMenuItemCustomerDeleteFiles
             // 
@@ -12690,11 +12707,13 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCustomerFileReference.Name = "toolStripMenuItemCustomerFileReference";
             this.toolStripMenuItemCustomerFileReference.Text = "Customer File Reference";
+            this.toolStripMenuItemCustomerFileReference.Click += new System.EventHandler(this.ToolStripMenuItemCustomerFileReference_Click);
             // 
             // ToolStripMenuItemCustomerFileOpen
             // 
             this.ToolStripMenuItemCustomerFileOpen.Name = "ToolStripMenuItemCustomerFileOpen";
             this.ToolStripMenuItemCustomerFileOpen.Text = "Customer File Open";
+            this.ToolStripMenuItemCustomerFileOpen.Click += new System.EventHandler(this.ToolStripMenuItemCustomerFileOpen_Click);
             // 
             // columnHeader182
             // 
@@ -13693,6 +13712,7 @@ namespace Ekonomi
             this.listViewCustomerList.FullRowSelect = true;
             this.listViewCustomerList.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewCustomerList_ColumnClick);
             this.listViewCustomerList.DoubleClick += new System.EventHandler(this.listViewCustomerList_DoubleClick);
+            this.listViewCustomerList.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewCustomerList_MouseDown);
             // 
             // columnHeader1
             // 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Tests.Support;
 using Xunit;
@@ -70,26 +71,397 @@ namespace Tests.Form1
             }
         }
 
-        // The customer list's Customer Groups menu item opens the dialog that adds the listed
-        // customers to a group.
+        // A customer group of every company, as the group window saves it.
+        static void CreateGroup(MainWindow w, string name)
+        {
+            var values = new System.Collections.Generic.List<object> { "Active", true, "CompanyID", -1, "Name", name, "Other", "", "PrintText", "", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "", "UserModified", "" };
+            foreach (var doc in new[] { "Bill", "BillRemind", "CreditBill", "DocumentAgreement", "DocumentCancel", "DocumentCustomer" })
+                foreach (var end in new[] { "", "Print", "PrintFile" }) values.AddRange(new object[] { "Next" + doc + end, false });
+            w.Insert("CustomerGroup", values.ToArray());
+        }
+
+        // The Customer Group menu item opens the group window; a group saved there is offered
+        // by the main window's group lists once it is active again.
         [Fact]
-        public void CustomerGroupsFromTheMenu()
+        public void NewGroupFromTheCustomerGroupMenu()
         {
             using (var w = MainWindow.Start())
             {
-                w.Click("toolStripMenuItemCustomerGroups");
-                Assert.True(w.Find<Ekonomi.CustomerGroupMassAdd>("CustomerGroupMassAddForm").Visible);
+                w.Click("ToolStripMenuItemCustomerGroup");
+                var form = w.Form.CustomerGroupForm;
+                w.Activate(form);
+                ((TextBox)form.Controls.Find("textBoxName", true)[0]).Text = "Gold";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal(1L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM CustomerGroup WHERE Name = 'Gold' AND CompanyID = -1")));
+                ((Button)form.Controls.Find("buttonClose", true)[0]).PerformClick();
+                w.Activate(w.Form);
+                Assert.Contains("Gold", w.Form.CustomerGroupMassAddForm.comboBox.Items.Cast<string>());
             }
         }
 
-        // The Company menu item opens the company window.
+        // The customer tab's group button opens the dialog that adds the loaded customer to the
+        // activated group; the tab lists the customer's groups.
         [Fact]
-        public void CompanyFromItsMenu()
+        public void AddCustomerToAGroupFromTheCustomerTab()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                CreateGroup(w, "Gold");
+                w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerGroup");
+                w.Click("buttonCustomerGroupAdd");
+                var form = w.Form.CustomerGroupAddForm;
+                w.Activate(form);
+                var all = (ListView)form.Controls.Find("listViewAll", true)[0];
+                all.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(all, new object[] { EventArgs.Empty });
+                Assert.Equal(1L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM CustomerGroupPost WHERE Active = 'True'")));
+                form.Hide();
+                w.Activate(w.Form);
+                Assert.Equal("Gold", w.Find<ListView>("listViewCustomerGroups").Items[0].Text);
+            }
+        }
+
+        // The customer list's Customer Groups menu item opens the dialog that adds the listed
+        // customers to the group chosen.
+        [Fact]
+        public void AddListedCustomersToAGroup()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                CreateGroup(w, "Gold");
+                w.Find<ComboBox>("comboBoxCustomerName").Text = "Nils Holm";
+                w.Click("buttonCustomerSearch");
+                RightClick(w.Find<ListView>("listViewCustomerList"));
+                w.Click("toolStripMenuItemCustomerGroups");
+                w.Form.CustomerGroupMassAddForm.comboBox.Text = "Gold";
+                w.Form.CustomerGroupMassAddForm.buttonOK.PerformClick();
+                Assert.Equal(1L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM CustomerGroupPost WHERE Active = 'True'")));
+            }
+        }
+
+        // A right click on a list opens its context menu, as a user opens it.
+        static void RightClick(Control list, string mouse = "OnMouseDown")
+        {
+            typeof(Control).GetMethod(mouse, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+        }
+
+        // The customer list's context menu exports the list: its export item opens the customer
+        // export dialog.
+        [Fact]
+        public void ExportFromTheCustomerList()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("buttonCustomerSearch");
+                RightClick(w.Find<ListView>("listViewCustomerList"));
+                w.Click("ToolStripMenuItemListViewExport");
+                Assert.True(w.Form.ExportListCustomerForm.Visible);
+            }
+        }
+
+        // The Customer Transaction menu item opens the transaction window; the customer handed
+        // on as the customer search hands it is loaded, and a transaction is saved for it.
+        [Fact]
+        public void TransactionFromTheCustomerTransactionMenu()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("ToolStripMenuItemCustomerTransaction");
+                var form = w.Form.CustomerTransactionForm;
+                w.Activate(form);
+                Ekonomi.Module1.g_int = Convert.ToInt64(w.Scalar("SELECT CustomerID FROM Customer"));
+                w.Activate(form);
+                var amount = (TextBox)form.Controls.Find("textBoxAmount", true)[0];
+                amount.Focus();
+                amount.Text = "100";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal(100.0, Convert.ToDouble(w.Scalar("SELECT Amount FROM CustomerTransaction")));
+            }
+        }
+
+        // The Company menu item opens the company window, whose New button adds a company.
+        [Fact]
+        public void NewCompanyFromTheCompanyMenu()
         {
             using (var w = MainWindow.Start())
             {
                 w.Click("ToolStripMenuItemCompany");
-                Assert.True(w.Find<Form>("CompanyForm").Visible);
+                var form = w.Find<Form>("CompanyForm");
+                w.Activate(form);
+                ((Button)form.Controls.Find("buttonNew", true)[0]).PerformClick();
+                Assert.Equal(1L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM Company WHERE Name = '--Ny--'")));
+            }
+        }
+
+        // The Supplier and Campaign menu items open their windows, where a named supplier and
+        // campaign are saved.
+        [Theory]
+        [InlineData("ToolStripMenuItemSupplier", "Supplier")]
+        [InlineData("ToolStripMenuItemCampaign", "Campaign")]
+        public void SaveFromTheSupplierAndCampaignMenus(string menu, string table)
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Click(menu);
+                var form = (Form)w.Form.GetType().GetField(table + "Form").GetValue(w.Form);
+                Assert.True(form.Visible);
+                w.Activate(form);
+                var name = (TextBox)form.Controls.Find("textBoxName", true)[0];
+                name.Focus();
+                name.Text = "Nord";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal("Nord", w.Scalar("SELECT Name FROM " + table));
+            }
+        }
+
+        // The customer's note button opens the note window on the loaded customer; a note saved
+        // there is counted on the button once the main window is active again.
+        [Fact]
+        public void NoteOnTheLoadedCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("buttonCustomerNote");
+                var form = w.Form.NoteForm;
+                w.Activate(form);
+                var text = (TextBox)form.Controls.Find("textBoxOther", true)[0];
+                text.Focus();
+                text.Text = "Ring tillbaka";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal("Customer", w.Scalar("SELECT TableName FROM TableNote WHERE Comment = 'Ring tillbaka'"));
+                ((Button)form.Controls.Find("buttonClose", true)[0]).PerformClick();
+                w.Activate(w.Form);
+                Assert.EndsWith(" (1)", w.Find<Button>("buttonCustomerNote").Text);
+            }
+        }
+
+        // The Sales Tools menu item opens its window; its action button gives the signed-in
+        // user's reference a customer that no seller has, and loads it.
+        [Fact]
+        public void SalesToolsAssignsAndLoadsACustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                long me = w.Insert("OurReference", "Active", true, "Common", false, "CompanyID", -1, "Email", "", "Name", "Admin", "Other", "", "Phone", "", "Title", "", "UserName", "admin",
+                    "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "", "UserModified", "");
+                w.Click("buttonCustomerClear");
+                w.Click("toolStripMenuItemSalesTools");
+                w.Form.SalesToolsForm.checkBoxAssignNew.Checked = true;
+                w.Form.SalesToolsForm.buttonAction.PerformClick();
+                Assert.Equal(me, Convert.ToInt64(w.Scalar("SELECT AssignedOurReferenceID FROM Customer")));
+                Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxCustomerName").Text);
+            }
+        }
+
+        // The customer list's context menu adds a note to every listed customer.
+        [Fact]
+        public void NoteOnTheListedCustomers()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("buttonCustomerSearch");
+                RightClick(w.Find<ListView>("listViewCustomerList"));
+                w.Click("ToolStripMenuItemAddNote");
+                w.Form.AddNoteForm.textBoxOther.Text = "Julkort";
+                w.Form.AddNoteForm.buttonOk.PerformClick();
+                Assert.Equal("Customer", w.Scalar("SELECT TableName FROM TableNote WHERE Comment = 'Julkort' AND TableID = (SELECT CustomerID FROM Customer)"));
+            }
+        }
+
+        // The follow-up menu item lists the notes due for follow-up; choosing one loads its
+        // customer into the main window.
+        [Fact]
+        public void FollowUpLoadsTheNotedCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Insert("TableNote", "Active", true, "TableName", "Customer", "TableID", w.Scalar("SELECT CustomerID FROM Customer"), "Date", DateTime.Today, "Comment", "Ring", "FollowUp", true,
+                    "FollowUpDate", DateTime.Today, "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                w.Click("buttonCustomerClear");
+                w.Click("ToolStripMenuItemTableNoteFollowUp");
+                w.Activate(w.Form.NoteFollowUpForm);
+                var list = w.Form.NoteFollowUpForm.listViewNote;
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxCustomerName").Text);
+            }
+        }
+
+        // A customer template saved from its menu item is chosen with the customer tab's
+        // template button, and its terms fill the customer form.
+        [Fact]
+        public void CustomerTemplateFillsTheCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Insert("Term", "Text", "10 days", "Days", 10);
+                w.Insert("TermDelivery", "Text", "Post");
+                // The terms are read again as the standard list's return reads them.
+                foreach (var update in new[] { "UpdateTermsFromDatabase", "UpdateDeliveryTermsFromDatabase" })
+                    w.Form.GetType().GetMethod(update, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(w.Form, null);
+                w.Click("toolStripMenuItemCustomerTemplate");
+                var form = w.Form.CustomerTemplateForm;
+                w.Activate(form);
+                var name = (TextBox)form.Controls.Find("textBoxName", true)[0];
+                name.Focus();
+                name.Text = "Standard";
+                form.comboBoxCustomerTerms.Text = "10 days";
+                form.comboBoxCustomerDeliveryTerms.Text = "Post";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal("Standard", w.Scalar("SELECT Name FROM CustomerTemplate"));
+                ((Button)form.Controls.Find("buttonClose", true)[0]).PerformClick();
+                w.Activate(w.Form);
+                w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
+                w.Click("buttonCustomerTemplate2");
+                w.Activate(form);
+                var list = (ListView)form.Controls.Find("listView", true)[0];
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                form.buttonSelect.PerformClick();
+                Assert.Equal("10 days", w.Find<ComboBox>("comboBoxCustomerTerms").Text);
+            }
+        }
+
+        // The customer list's groups button opens the group search; with a group ticked the
+        // list search finds only that group's customers.
+        [Fact]
+        public void ListSearchByTickedGroup()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Find<ComboBox>("comboBoxCustomerNumber").Text = "1002";
+                w.Find<ComboBox>("comboBoxCustomerName").Text = "Eva Berg";
+                w.Click("buttonCustomerSaveNew");
+                CreateGroup(w, "Gold");
+                w.Insert("CustomerGroupPost", "Active", true, "CustomerGroupID", 1, "CustomerID", w.Scalar("SELECT CustomerID FROM Customer WHERE Name = 'Eva Berg'"));
+                w.Click("ToolStripMenuItemCustomerGroup");
+                w.Form.CustomerGroupForm.Hide();
+                w.Activate(w.Form);
+                w.Find<TabControl>("tabControlCustomer").SelectedTab = w.Find<TabPage>("tabPageCustomerList");
+                w.Click("buttonCustomerListGroups");
+                var search = w.Form.CustomerGroupSearchForm;
+                search.dataGridView.Rows[0].Cells[0].Value = true;
+                w.Click("buttonCustomerListSearch");
+                var list = w.Find<ListView>("listViewCustomerList");
+                Assert.Equal("Eva Berg", list.Items.Cast<ListViewItem>().Single().SubItems[2].Text);
+            }
+        }
+
+        // The customer tab's search button opens the customer search; the customer found and
+        // chosen there is loaded when the main window is active again.
+        [Fact]
+        public void CustomerSearchWindowLoadsTheChosenCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("buttonCustomerClear");
+                w.Click("buttonCustomerSearchCustomer");
+                var search = w.Form.CustomerSearchForm;
+                w.Activate(search);
+                var box = (ComboBox)search.Controls.Find("comboBoxSearch", true)[0];
+                box.Text = "Nils";
+                ((Button)search.Controls.Find("buttonSearch", true)[0]).PerformClick();
+                var list = (ListView)search.Controls.Find("listViewSearchResult", true)[0];
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                Assert.False(search.Visible);
+                w.Activate(w.Form);
+                Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxCustomerName").Text);
+            }
+        }
+
+        // The customer's files tab lists its stored files; the files menu's comment item opens
+        // the comment line, whose OK writes the comment to the chosen file.
+        [Fact]
+        public void CommentOnACustomerFile()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Insert("FileTable", "CustomerID", w.Scalar("SELECT CustomerID FROM Customer"), "FileBinary", new byte[] { 1 }, "FileName", "offer.pdf", "DateCreated", DateTime.Now, "DateModified", DateTime.Now);
+                var files = w.Find<ListView>("listViewCustomerFiles");
+                w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerFiles");
+                RightClick(files, "OnMouseUp");
+                w.Click("toolStripMenuItemCustomerFileComment");
+                w.Form.CommentSingleLineForm.textBoxComment.Text = "Signerad";
+                w.Form.CommentSingleLineForm.buttonOK.PerformClick();
+                Assert.Equal("Signerad", w.Scalar("SELECT Comment FROM FileTable"));
+            }
+        }
+
+        // The group window's advanced button opens the chosen group's settings; their OK saves
+        // them to the group.
+        [Fact]
+        public void GroupAdvancedSettingsAreSaved()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateGroup(w, "Gold");
+                w.Click("ToolStripMenuItemCustomerGroup");
+                var form = w.Form.CustomerGroupForm;
+                w.Activate(form);
+                var groups = (ListView)form.Controls.Find("listViewCustomerGroup", true)[0];
+                groups.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(groups, new object[] { EventArgs.Empty });
+                var advanced = form.CustomerGroupAdvancedForm;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    if (!advanced.Visible) return;
+                    advanced.checkBoxNextBill.Checked = true;
+                    advanced.buttonOK.PerformClick();
+                    if (advanced.Visible) advanced.DialogResult = DialogResult.Cancel;
+                    timer.Stop();
+                };
+                timer.Start();
+                ((Button)form.Controls.Find("buttonAdvanced", true)[0]).PerformClick();
+                timer.Stop();
+                Assert.Equal(true, w.Scalar("SELECT NextBill FROM CustomerGroup"));
+            }
+        }
+
+        // Ticking the bill address box copies the customer's address to the bill address,
+        // which is saved with the customer.
+        [Fact]
+        public void BillAddressSameAsTheCustomers()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Find<TextBox>("textBoxCustomerAddress1").Text = "Storgatan 1";
+                var same = w.Find<CheckBox>("checkBoxCustomerBillSameAddress");
+                same.Focus();
+                same.Checked = false;
+                same.Checked = true;
+                w.Click("buttonCustomerSaveChanges");
+                Assert.Equal("Storgatan 1", w.Scalar("SELECT BillAddress1 FROM Customer"));
+            }
+        }
+
+        // A note due for follow-up makes the start's check ask about it; Show opens the
+        // follow-up list when the main window is active again.
+        [Fact]
+        public void FollowUpQuestionOpensTheFollowUps()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Insert("TableNote", "Active", true, "TableName", "Customer", "TableID", 1, "Date", DateTime.Today, "Comment", "Ring", "FollowUp", true,
+                    "FollowUpDate", DateTime.Today, "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                w.Form.GetType().GetMethod("CheckNoteFollowUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(w.Form, null);
+                Assert.True(w.Form.NoteFollowUpQueryForm.Visible);
+                ((Button)w.Form.NoteFollowUpQueryForm.Controls.Find("buttonShow", true)[0]).PerformClick();
+                w.Activate(w.Form);
+                Assert.True(w.Form.NoteFollowUpForm.Visible);
             }
         }
     }
