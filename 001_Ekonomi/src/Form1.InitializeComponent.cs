@@ -8092,7 +8092,6 @@ namespace Ekonomi
             this.ToolStripMenuItemListViewExport.Name = "ToolStripMenuItemListViewExport";
             this.ToolStripMenuItemListViewExport.Click += new System.EventHandler(this.exporteraToolStripMenuItem_Click);
             this.ToolStripMenuItemListViewExport.Text = "List View Export";
-            this.ToolStripMenuItemListViewExport.Click += new System.EventHandler(this.exporteraToolStripMenuItem_Click);
             this.ToolStripMenuItemListViewExport.EnabledChanged += new System.EventHandler(this.ToolStripMenuItemListViewExport_EnabledChanged);
             // 
             // saveFileDialog
@@ -12536,14 +12535,12 @@ namespace Ekonomi
             this.toolStripMenuItemPrintLabel.Name = "toolStripMenuItemPrintLabel";
             this.toolStripMenuItemPrintLabel.Click += new System.EventHandler(this.ToolStripMenuItemPrintLabelProfile_Click);
             this.toolStripMenuItemPrintLabel.Text = "Print Label";
-            this.toolStripMenuItemPrintLabel.Click += new System.EventHandler(this.ToolStripMenuItemPrintLabelProfile_Click);
             // 
             // toolStripMenuItemPrintCustomerLabels
             // 
             this.toolStripMenuItemPrintCustomerLabels.Name = "toolStripMenuItemPrintCustomerLabels";
             this.toolStripMenuItemPrintCustomerLabels.Click += new System.EventHandler(this.ToolStripMenuItemPrintCustomerLabelsProfile_Click);
             this.toolStripMenuItemPrintCustomerLabels.Text = "Print Customer Labels";
-            this.toolStripMenuItemPrintCustomerLabels.Click += new System.EventHandler(this.ToolStripMenuItemPrintCustomerLabelsProfile_Click);
             // 
             // toolStripSeparator26
             // 
