@@ -618,7 +618,7 @@ namespace Ekonomi {
 			}
 			if(sqlStringNote.Trim() != "") {
 				strSqlTable = strSqlTable + ",Note";
-				sqlString = " AND Note.TicketID = Ticket.TicketID " + sqlStringNote;
+				sqlString = sqlString + " AND Note.TicketID = Ticket.TicketID " + sqlStringNote;
 			}
 
 			string strSqlOrder = "";

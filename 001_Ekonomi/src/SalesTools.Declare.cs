@@ -325,10 +325,12 @@ namespace Ekonomi
             this.chartCustomer.Name = "chartCustomer";
             this.chartCustomer.Location = new System.Drawing.Point(12, 128);
             this.chartCustomer.Size = new System.Drawing.Size(400, 23);
+            this.chartCustomer.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend());
             this.Controls.Add(this.chartCustomer);
             this.chartColorCode.Name = "chartColorCode";
             this.chartColorCode.Location = new System.Drawing.Point(12, 157);
             this.chartColorCode.Size = new System.Drawing.Size(400, 23);
+            this.chartColorCode.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend());
             this.Controls.Add(this.chartColorCode);
             this.buttonAction.Name = "buttonAction";
             this.buttonAction.Location = new System.Drawing.Point(12, 186);
