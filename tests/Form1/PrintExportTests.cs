@@ -192,5 +192,26 @@ namespace Tests.Form1
                 Assert.True(File.Exists(Path.Combine(folder, "Bill_1001_1.png")), string.Join(" | ", MainWindow.Messages.Concat(Errors)));
             }
         }
+        // Print current: the bill chosen in the bill list goes alone to bill printing.
+        [Fact]
+        public void PrintCurrentListsTheChosenBill()
+        {
+            using (var window = Start())
+            {
+                Row(window, "Term", "Text", "30");
+                Row(window, "TermDelivery", "Text", "Post");
+                Row(window, "Customer", "Active", true, "CustomerNumber", 7, "Name", "Kund");
+                Row(window, "Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1, "TermID", 1, "TermDeliveryID", 1);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+                window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
+                var list = window.Find<ListView>("listViewBill");
+                list.Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" })).Selected = true;
+                Call(window.Form, "listViewBill_ItemActivate", list, EventArgs.Empty);
+                // Shown and active first, as Windows activates a form while showing it.
+                var bills = Open(window, "buttonBillPrint_Click", "PrintBillForm");
+                Call(window.Form, "ToolStripMenuItemPrintCurrent_Click", window.Form, EventArgs.Empty);
+                Assert.Equal("1001", ((ListView)bills.Controls.Find("listViewPrint", true)[0]).Items.Cast<ListViewItem>().Single().Text);
+            }
+        }
     }
 }

@@ -94,6 +94,62 @@ namespace Tests.Form1
             }
         }
 
+        // A search by ticket title and note title lists the tickets that match both.
+        [Fact]
+        public void TicketSearchByNoteKeepsTheTicketFilters()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                long customer = Row(window, "Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+                foreach (var title in new[] { "Printer broken", "Screen broken" })
+                    Row(window, "Note", "Active", true, "Title", "Call back", "TicketID", Row(window, "Ticket", "Active", true, "CustomerID", customer, "Title", title));
+                Fire(window, "buttonTicketSearchAdvanced");
+                var search = window.Find<Form>("TicketSearchForm");
+                search.Controls.Find("textBoxTitle", true)[0].Text = "Printer";
+                search.Controls.Find("textBoxTitleNote", true)[0].Text = "Call";
+                Fire(search.Controls.Find("buttonSearch", true)[0]);
+                Assert.Equal("Printer broken", window.Find<ListView>("listViewMainTicket").Items.Cast<ListViewItem>().Single().SubItems[7].Text);
+            }
+        }
+
+        // The list windows of the menus save a new name: a ticket title, a text document, a colour code.
+        [Theory]
+        [InlineData("toolStripMenuItemTicketTitle", "TicketTitleForm", "TicketTitle")]
+        [InlineData("toolStripMenuItemTextDocument", "TextDocumentForm", "TextDocument")]
+        [InlineData("toolStripMenuItemSaleColor", "ColorCodeForm", "ColorCode")]
+        public void ListWindowSavesANewName(string menu, string field, string table)
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Fire(window, menu);
+                var form = window.Find<Form>(field);
+                window.Activate(form);
+                foreach (var box in form.Controls.Find("checkBoxTicket", true)) ((CheckBox)box).Checked = true;
+                form.Controls.Find("textBoxName", true)[0].Text = "Blue";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.True("Blue".Equals(window.Scalar("SELECT Name FROM " + table)), Faults + string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(1, ((ListView)form.Controls.Find("listView" + table, true)[0]).Items.Count);
+            }
+        }
+
+        // Sales tools count the customers assigned to the logged-in user's reference.
+        [Fact]
+        public void SalesToolsChartsTheUsersAssignedCustomers()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                long reference = Row(window, "OurReference", "Active", true, "Name", "Admin", "UserName", "admin");
+                Row(window, "Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg", "AssignedOurReferenceID", reference);
+                Fire(window, "toolStripMenuItemSalesTools");
+                var form = window.Find<Ekonomi.SalesTools>("SalesToolsForm");
+                Assert.True(form.Visible, Faults.ToString());
+                Assert.Equal(1.0, form.chartCustomer.Series[0].Points[0].YValues[0]);
+            }
+        }
+
         [Fact]
         public void SendNowDeliversTheQueuedEmailToTheSmtpServerOfTheSettings()
         {
