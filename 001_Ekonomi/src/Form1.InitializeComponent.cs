@@ -10406,6 +10406,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemCurrentFiles.Name = "ToolStripMenuItemCurrentFiles";
             this.ToolStripMenuItemCurrentFiles.Text = "Current Files";
+            this.ToolStripMenuItemCurrentFiles.Click += new System.EventHandler(this.ToolStripMenuItemFileCurrent_Click);
             // 
             // timerUserLoggedIn
             // 

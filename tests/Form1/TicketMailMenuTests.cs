@@ -175,6 +175,31 @@ namespace Tests.Form1
             }
         }
 
+        // The current object's files: the links of the chosen bill open in the file link window.
+        [Fact]
+        public void CurrentFilesListsTheLinksOfTheChosenBill()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Row(window, "Term", "Text", "30");
+                Row(window, "TermDelivery", "Text", "Post");
+                Row(window, "Customer", "Active", true, "CustomerNumber", 7, "Name", "Kund");
+                Row(window, "Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1, "TermID", 1, "TermDeliveryID", 1);
+                Row(window, "FileLink", "Active", true, "Path", Path.GetTempFileName(), "TableName", "Bill", "TableID", 1);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+                window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
+                var list = window.Find<ListView>("listViewBill");
+                list.Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" })).Selected = true;
+                typeof(Ekonomi.Form1).GetMethod("listViewBill_ItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { list, EventArgs.Empty });
+                Fire(window, "ToolStripMenuItemCurrentFiles");
+                var form = window.Find<Form>("FileLinkForm");
+                window.Activate(form);
+                Assert.True(form.Visible, Faults + string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(1, ((ListView)form.Controls.Find("listView", true)[0]).Items.Count);
+            }
+        }
+
         [Fact]
         public void SendNowDeliversTheQueuedEmailToTheSmtpServerOfTheSettings()
         {
