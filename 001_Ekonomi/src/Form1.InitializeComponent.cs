@@ -9751,6 +9751,7 @@ namespace Ekonomi
             // buttonAgreementDocumentSearch
             // 
             this.buttonAgreementDocumentSearch.Name = "buttonAgreementDocumentSearch";
+            this.buttonAgreementDocumentSearch.Click += new System.EventHandler(this.buttonAgreementSearch_Click);
             this.buttonAgreementDocumentSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonAgreementDocumentSearch.TabIndex = 2;
             this.buttonAgreementDocumentSearch.Text = "Agreement Document Search";
@@ -11092,6 +11093,11 @@ namespace Ekonomi
             this.listViewTicketFiles.View = System.Windows.Forms.View.Details;
             this.listViewTicketFiles.FullRowSelect = true;
             this.listViewTicketFiles.MouseUp += new System.Windows.Forms.MouseEventHandler(this.listViewTicketFiles_MouseUp);
+            this.listViewTicketFiles.AllowDrop = true;
+            this.listViewTicketFiles.DragEnter += new System.Windows.Forms.DragEventHandler(this.listViewTicketFile_DragEnter);
+            this.listViewTicketFiles.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewTicketFile_DragDrop);
+            this.listViewTicketFiles.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewTicketFile_KeyDown);
+            this.listViewTicketFiles.ItemActivate += new System.EventHandler(this.listViewTicketFile_ItemActivate);
             // 
             // columnHeader136
             // 
@@ -11238,6 +11244,7 @@ namespace Ekonomi
             // buttonCustomerTemplate
             // 
             this.buttonCustomerTemplate.Name = "buttonCustomerTemplate";
+            this.buttonCustomerTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
             this.buttonCustomerTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerTemplate.TabIndex = 4;
             this.buttonCustomerTemplate.Text = "Customer Template";
@@ -11245,6 +11252,7 @@ namespace Ekonomi
             // buttonAgreementTemplate
             // 
             this.buttonAgreementTemplate.Name = "buttonAgreementTemplate";
+            this.buttonAgreementTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
             this.buttonAgreementTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonAgreementTemplate.TabIndex = 27;
             this.buttonAgreementTemplate.Text = "Agreement Template";
@@ -11252,6 +11260,7 @@ namespace Ekonomi
             // buttonCancelConfirmTemplate
             // 
             this.buttonCancelConfirmTemplate.Name = "buttonCancelConfirmTemplate";
+            this.buttonCancelConfirmTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
             this.buttonCancelConfirmTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonCancelConfirmTemplate.TabIndex = 25;
             this.buttonCancelConfirmTemplate.Text = "Cancel Confirm Template";
@@ -12601,6 +12610,13 @@ namespace Ekonomi
             this.listViewCustomerFiles.TabIndex = 0;
             this.listViewCustomerFiles.View = System.Windows.Forms.View.Details;
             this.listViewCustomerFiles.FullRowSelect = true;
+            this.listViewCustomerFiles.AllowDrop = true;
+            this.listViewCustomerFiles.MouseUp += new System.Windows.Forms.MouseEventHandler(this.listViewCustomerFile_MouseUp);
+            this.listViewCustomerFiles.DragEnter += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragEnter);
+            this.listViewCustomerFiles.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragDrop);
+            this.listViewCustomerFiles.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewCustomerFile_KeyDown);
+            this.listViewCustomerFiles.ItemActivate += new System.EventHandler(this.listViewCustomerFile_ItemActivate);
+            this.listViewCustomerFiles.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewCustomerFile_ColumnClick);
             // 
             // columnHeader176
             // 
@@ -12655,11 +12671,13 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemCustomerFileComment.Name = "toolStripMenuItemCustomerFileComment";
             this.toolStripMenuItemCustomerFileComment.Text = "Customer File Comment";
+            this.toolStripMenuItemCustomerFileComment.Click += new System.EventHandler(this.ToolStripMenuItemCustomerFileComment_Click);
             // 
             // toolStripMenuItemCustomerSaveFiles
             // 
             this.toolStripMenuItemCustomerSaveFiles.Name = "toolStripMenuItemCustomerSaveFiles";
             this.toolStripMenuItemCustomerSaveFiles.Text = "Customer Save Files";
+            this.toolStripMenuItemCustomerSaveFiles.Click += new System.EventHandler(this.ToolStripMenuItemCustomerSaveFiles_Click);
             // 
             // ToolStripMenuItemCustomerDeleteFiles
             // 
@@ -12671,16 +12689,19 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemTicketFileOpen.Name = "ToolStripMenuItemTicketFileOpen";
             this.ToolStripMenuItemTicketFileOpen.Text = "Ticket File Open";
+            this.ToolStripMenuItemTicketFileOpen.Click += new System.EventHandler(this.ToolStripMenuItemTicketFileOpen_Click);
             // 
             // toolStripMenuItemCustomerFileReference
             // 
             this.toolStripMenuItemCustomerFileReference.Name = "toolStripMenuItemCustomerFileReference";
             this.toolStripMenuItemCustomerFileReference.Text = "Customer File Reference";
+            this.toolStripMenuItemCustomerFileReference.Click += new System.EventHandler(this.ToolStripMenuItemCustomerFileReference_Click);
             // 
             // ToolStripMenuItemCustomerFileOpen
             // 
             this.ToolStripMenuItemCustomerFileOpen.Name = "ToolStripMenuItemCustomerFileOpen";
             this.ToolStripMenuItemCustomerFileOpen.Text = "Customer File Open";
+            this.ToolStripMenuItemCustomerFileOpen.Click += new System.EventHandler(this.ToolStripMenuItemCustomerFileOpen_Click);
             // 
             // columnHeader182
             // 

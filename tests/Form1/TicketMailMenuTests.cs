@@ -200,6 +200,28 @@ namespace Tests.Form1
             }
         }
 
+        // The customer document's template button: the chosen template's title and text fill the document.
+        [Fact]
+        public void DocumentTemplateFillsTheCustomerDocument()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Row(window, "DocumentTemplate", "Active", true, "Name", "Offer", "Title", "Our offer", "Text", "Dear customer");
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageDocument");
+                window.Find<TabControl>("tabControlDocument").SelectedTab = window.Find<TabPage>("tabPageCustomerDocument");
+                window.Click("buttonCustomerTemplate");
+                var form = window.Find<Ekonomi.DocumentTemplate>("DocumentTemplateForm");
+                window.Activate(form);
+                var list = (ListView)form.Controls.Find("listView", true)[0];
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                form.buttonOK.PerformClick();
+                Assert.Equal("Our offer", window.Find<TextBox>("textBoxDocumentTitle").Text);
+                Assert.Equal("Dear customer", window.Find<TextBox>("textBoxDocumentDescription").Text);
+            }
+        }
+
         [Fact]
         public void SendNowDeliversTheQueuedEmailToTheSmtpServerOfTheSettings()
         {
