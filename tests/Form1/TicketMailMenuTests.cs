@@ -222,6 +222,31 @@ namespace Tests.Form1
             }
         }
 
+        // A file dropped on the ticket's file list is copied to the note files' folder and listed with the open note.
+        [Fact]
+        public void FileDroppedOnTheTicketIsStoredWithTheNote()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                window.Scalar("UPDATE Settings SET NoteFileOption = 2, NoteFileFolder = @folder", "@folder", folder);
+                typeof(Ekonomi.Form1).GetMethod("LoadDatabaseSettings", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                Row(window, "Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+                window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
+                window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
+                Fire(window, "buttonMainTicketSaveNew");
+                window.Find<ComboBox>("comboBoxTicketNoteTitle").Text = "Call back";
+                Fire(window, "buttonTicketNoteSaveNew");
+                string file = Path.GetTempFileName();
+                var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Find<ListView>("listViewTicketFiles"), new object[] { drop });
+                Assert.True(Path.GetFileName(file).Equals(window.Scalar("SELECT FileName FROM NoteFile")), Faults + string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(1, window.Find<ListView>("listViewTicketFiles").Items.Count);
+                Assert.Single(Directory.GetFiles(folder, Path.GetFileName(file), SearchOption.AllDirectories));
+            }
+        }
+
         [Fact]
         public void SendNowDeliversTheQueuedEmailToTheSmtpServerOfTheSettings()
         {
