@@ -247,6 +247,24 @@ namespace Tests.Form1
             }
         }
 
+        // The e-mail list shows the queued e-mail in its outbox.
+        [Fact]
+        public void EmailListShowsTheQueuedEmail()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Row(window, "Email", "Active", true, "Sent", false, "Deleted", false, "AddressFrom", "office@example.com", "AddressTo", "anna@example.com", "Subject", "Your bill",
+                    "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes("Hello"))));
+                Fire(window, "ToolStripMenuItemEmailShow");
+                var form = window.Find<Form>("EmailListForm");
+                window.Activate(form);
+                var outbox = (ListView)form.Controls.Find("listViewOut", true)[0];
+                Assert.True(outbox.Items.Count == 1, Faults + string.Join(" | ", MainWindow.Messages));
+                Assert.Contains(outbox.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>(), i => i.Text == "Your bill");
+            }
+        }
+
         [Fact]
         public void SendNowDeliversTheQueuedEmailToTheSmtpServerOfTheSettings()
         {
