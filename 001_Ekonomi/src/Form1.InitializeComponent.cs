@@ -9582,6 +9582,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerAgreement.Location = new System.Drawing.Point(656, 46);
             this.dateTimePickerAgreement.Name = "dateTimePickerAgreement";
+            this.dateTimePickerAgreement.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementDate_ValueChanged);
             this.dateTimePickerAgreement.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerAgreement.TabIndex = 18;
             // 
@@ -9690,6 +9691,8 @@ namespace Ekonomi
             this.columnHeader111});
             this.listViewAgreementDocumentPost.Location = new System.Drawing.Point(6, 20);
             this.listViewAgreementDocumentPost.Name = "listViewAgreementDocumentPost";
+            this.listViewAgreementDocumentPost.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewDocumentAgreementPost_ColumnClick);
+            this.listViewAgreementDocumentPost.ItemActivate += new System.EventHandler(this.listViewDocumentAgreementPost_ItemActivate);
             this.listViewAgreementDocumentPost.Size = new System.Drawing.Size(400, 150);
             this.listViewAgreementDocumentPost.TabIndex = 1;
             this.listViewAgreementDocumentPost.View = System.Windows.Forms.View.Details;
@@ -9798,6 +9801,10 @@ namespace Ekonomi
             this.columnHeader85});
             this.listViewAgreementDocument.Location = new System.Drawing.Point(6, 20);
             this.listViewAgreementDocument.Name = "listViewAgreementDocument";
+            this.listViewAgreementDocument.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewAgreement_ColumnClick);
+            this.listViewAgreementDocument.ItemActivate += new System.EventHandler(this.listViewDocumentAgreement_ItemActivate);
+            this.listViewAgreementDocument.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewAgreement_KeyDown);
+            this.listViewAgreementDocument.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewAgreement_MouseDown);
             this.listViewAgreementDocument.Size = new System.Drawing.Size(400, 150);
             this.listViewAgreementDocument.TabIndex = 1;
             this.listViewAgreementDocument.View = System.Windows.Forms.View.Details;

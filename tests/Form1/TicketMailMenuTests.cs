@@ -265,6 +265,24 @@ namespace Tests.Form1
             }
         }
 
+        // An agreement document chosen in its list is loaded into the agreement document's fields.
+        [Fact]
+        public void AgreementDocumentChosenInTheListIsLoaded()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Row(window, "Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+                Row(window, "DocumentAgreement", "Active", true, "CustomerID", 1, "Number", 5, "Title", "Service agreement");
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageDocument");
+                window.Find<TabControl>("tabControlDocument").SelectedTab = window.Find<TabPage>("tabPageAgreementDocument");
+                var list = window.Find<ListView>("listViewAgreementDocument");
+                list.Items.Add("5").Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                Assert.True(window.Find<TextBox>("textBoxAgreementTitle").Text == "Service agreement", Faults + string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
         [Fact]
         public void SendNowDeliversTheQueuedEmailToTheSmtpServerOfTheSettings()
         {
