@@ -8475,6 +8475,7 @@ namespace Ekonomi
             // 
             this.comboBoxCancelConfirmCustomerNumber.Location = new System.Drawing.Point(266, 20);
             this.comboBoxCancelConfirmCustomerNumber.Name = "comboBoxCancelConfirmCustomerNumber";
+            this.comboBoxCancelConfirmCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmCustomerNumber.TabIndex = 2;
             this.comboBoxCancelConfirmCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmCustomerNumber_TextChanged);
             // 
@@ -8491,12 +8492,14 @@ namespace Ekonomi
             // 
             this.comboBoxCancelConfirmOrganisationNumber.Location = new System.Drawing.Point(266, 20);
             this.comboBoxCancelConfirmOrganisationNumber.Name = "comboBoxCancelConfirmOrganisationNumber";
+            this.comboBoxCancelConfirmOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmOrganisationNumber.TabIndex = 2;
             // 
             // comboBoxCancelConfirmCustomerName
             // 
             this.comboBoxCancelConfirmCustomerName.Location = new System.Drawing.Point(396, 20);
             this.comboBoxCancelConfirmCustomerName.Name = "comboBoxCancelConfirmCustomerName";
+            this.comboBoxCancelConfirmCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmCustomerName.TabIndex = 3;
             // 
             // buttonCancelConfirmClear
@@ -8634,6 +8637,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerCancelConfirm.Location = new System.Drawing.Point(656, 20);
             this.dateTimePickerCancelConfirm.Name = "dateTimePickerCancelConfirm";
+            this.dateTimePickerCancelConfirm.ValueChanged += new System.EventHandler(this.dateTimePickerCancelConfirmDate_ValueChanged);
             this.dateTimePickerCancelConfirm.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerCancelConfirm.TabIndex = 11;
             // 
@@ -8743,6 +8747,7 @@ namespace Ekonomi
             // 
             this.checkBoxCancelConfirm.Location = new System.Drawing.Point(136, 46);
             this.checkBoxCancelConfirm.Name = "checkBoxCancelConfirm";
+            this.checkBoxCancelConfirm.CheckedChanged += new System.EventHandler(this.checkBoxCancelConfirmFinalised_CheckedChanged);
             this.checkBoxCancelConfirm.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCancelConfirm.TabIndex = 13;
             this.checkBoxCancelConfirm.Text = "Cancel Confirm";
@@ -9201,6 +9206,7 @@ namespace Ekonomi
             // 
             this.comboBoxDocumentCustomerNumber.Location = new System.Drawing.Point(266, 20);
             this.comboBoxDocumentCustomerNumber.Name = "comboBoxDocumentCustomerNumber";
+            this.comboBoxDocumentCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentCustomerNumber.TabIndex = 2;
             this.comboBoxDocumentCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxDocumentCustomerNumber_TextChanged);
             // 
@@ -9217,12 +9223,14 @@ namespace Ekonomi
             // 
             this.comboBoxDocumentOrganisationNumber.Location = new System.Drawing.Point(526, 20);
             this.comboBoxDocumentOrganisationNumber.Name = "comboBoxDocumentOrganisationNumber";
+            this.comboBoxDocumentOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentOrganisationNumber.TabIndex = 9;
             // 
             // comboBoxDocumentCustomerName
             // 
             this.comboBoxDocumentCustomerName.Location = new System.Drawing.Point(396, 20);
             this.comboBoxDocumentCustomerName.Name = "comboBoxDocumentCustomerName";
+            this.comboBoxDocumentCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentCustomerName.TabIndex = 3;
             // 
             // groupBoxDocument
@@ -9312,6 +9320,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerDocument.Location = new System.Drawing.Point(656, 46);
             this.dateTimePickerDocument.Name = "dateTimePickerDocument";
+            this.dateTimePickerDocument.ValueChanged += new System.EventHandler(this.dateTimePickerDocumentDate_ValueChanged);
             this.dateTimePickerDocument.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerDocument.TabIndex = 16;
             // 
@@ -9461,6 +9470,7 @@ namespace Ekonomi
             // 
             this.comboBoxAgreementCustomerNumber.Location = new System.Drawing.Point(266, 20);
             this.comboBoxAgreementCustomerNumber.Name = "comboBoxAgreementCustomerNumber";
+            this.comboBoxAgreementCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementCustomerNumber.TabIndex = 2;
             this.comboBoxAgreementCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxAgreementCustomerNumber_TextChanged);
             // 
@@ -9477,12 +9487,14 @@ namespace Ekonomi
             // 
             this.comboBoxAgreementOrganisationNumber.Location = new System.Drawing.Point(396, 20);
             this.comboBoxAgreementOrganisationNumber.Name = "comboBoxAgreementOrganisationNumber";
+            this.comboBoxAgreementOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementOrganisationNumber.TabIndex = 10;
             // 
             // comboBoxAgreementCustomerName
             // 
             this.comboBoxAgreementCustomerName.Location = new System.Drawing.Point(396, 20);
             this.comboBoxAgreementCustomerName.Name = "comboBoxAgreementCustomerName";
+            this.comboBoxAgreementCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementCustomerName.TabIndex = 3;
             // 
             // groupBoxAgreement
@@ -9748,6 +9760,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerAgreementDocumentSearchFrom.Location = new System.Drawing.Point(136, 20);
             this.dateTimePickerAgreementDocumentSearchFrom.Name = "dateTimePickerAgreementDocumentSearchFrom";
+            this.dateTimePickerAgreementDocumentSearchFrom.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementSearchDateFrom_ValueChanged);
             this.dateTimePickerAgreementDocumentSearchFrom.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerAgreementDocumentSearchFrom.TabIndex = 1;
             // 
