@@ -3651,6 +3651,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerTicketFinalised.Location = new System.Drawing.Point(526, 46);
             this.dateTimePickerTicketFinalised.Name = "dateTimePickerTicketFinalised";
+            this.dateTimePickerTicketFinalised.ValueChanged += new System.EventHandler(this.dateTimePickerTicketSolved_ValueChanged);
             this.dateTimePickerTicketFinalised.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerTicketFinalised.TabIndex = 10;
             // 
@@ -3658,6 +3659,7 @@ namespace Ekonomi
             // 
             this.checkBoxTicketFinalised.Location = new System.Drawing.Point(656, 46);
             this.checkBoxTicketFinalised.Name = "checkBoxTicketFinalised";
+            this.checkBoxTicketFinalised.CheckedChanged += new System.EventHandler(this.checkBoxTicketSolved_CheckedChanged);
             this.checkBoxTicketFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTicketFinalised.TabIndex = 11;
             this.checkBoxTicketFinalised.Text = "Ticket Finalised";
