@@ -3655,6 +3655,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerTicketFinalised.Location = new System.Drawing.Point(526, 46);
             this.dateTimePickerTicketFinalised.Name = "dateTimePickerTicketFinalised";
+            this.dateTimePickerTicketFinalised.ValueChanged += new System.EventHandler(this.dateTimePickerTicketSolved_ValueChanged);
             this.dateTimePickerTicketFinalised.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerTicketFinalised.TabIndex = 10;
             // 
@@ -3662,6 +3663,7 @@ namespace Ekonomi
             // 
             this.checkBoxTicketFinalised.Location = new System.Drawing.Point(656, 46);
             this.checkBoxTicketFinalised.Name = "checkBoxTicketFinalised";
+            this.checkBoxTicketFinalised.CheckedChanged += new System.EventHandler(this.checkBoxTicketSolved_CheckedChanged);
             this.checkBoxTicketFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTicketFinalised.TabIndex = 11;
             this.checkBoxTicketFinalised.Text = "Ticket Finalised";
@@ -8494,6 +8496,7 @@ namespace Ekonomi
             // 
             this.comboBoxCancelConfirmCustomerNumber.Location = new System.Drawing.Point(266, 20);
             this.comboBoxCancelConfirmCustomerNumber.Name = "comboBoxCancelConfirmCustomerNumber";
+            this.comboBoxCancelConfirmCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmCustomerNumber.TabIndex = 2;
             this.comboBoxCancelConfirmCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmCustomerNumber_TextChanged);
             // 
@@ -8510,12 +8513,14 @@ namespace Ekonomi
             // 
             this.comboBoxCancelConfirmOrganisationNumber.Location = new System.Drawing.Point(266, 20);
             this.comboBoxCancelConfirmOrganisationNumber.Name = "comboBoxCancelConfirmOrganisationNumber";
+            this.comboBoxCancelConfirmOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmOrganisationNumber.TabIndex = 2;
             // 
             // comboBoxCancelConfirmCustomerName
             // 
             this.comboBoxCancelConfirmCustomerName.Location = new System.Drawing.Point(396, 20);
             this.comboBoxCancelConfirmCustomerName.Name = "comboBoxCancelConfirmCustomerName";
+            this.comboBoxCancelConfirmCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmCustomerName.TabIndex = 3;
             // 
             // buttonCancelConfirmClear
@@ -8653,6 +8658,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerCancelConfirm.Location = new System.Drawing.Point(656, 20);
             this.dateTimePickerCancelConfirm.Name = "dateTimePickerCancelConfirm";
+            this.dateTimePickerCancelConfirm.ValueChanged += new System.EventHandler(this.dateTimePickerCancelConfirmDate_ValueChanged);
             this.dateTimePickerCancelConfirm.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerCancelConfirm.TabIndex = 11;
             // 
@@ -8762,6 +8768,7 @@ namespace Ekonomi
             // 
             this.checkBoxCancelConfirm.Location = new System.Drawing.Point(136, 46);
             this.checkBoxCancelConfirm.Name = "checkBoxCancelConfirm";
+            this.checkBoxCancelConfirm.CheckedChanged += new System.EventHandler(this.checkBoxCancelConfirmFinalised_CheckedChanged);
             this.checkBoxCancelConfirm.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCancelConfirm.TabIndex = 13;
             this.checkBoxCancelConfirm.Text = "Cancel Confirm";
@@ -9220,6 +9227,7 @@ namespace Ekonomi
             // 
             this.comboBoxDocumentCustomerNumber.Location = new System.Drawing.Point(266, 20);
             this.comboBoxDocumentCustomerNumber.Name = "comboBoxDocumentCustomerNumber";
+            this.comboBoxDocumentCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentCustomerNumber.TabIndex = 2;
             this.comboBoxDocumentCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxDocumentCustomerNumber_TextChanged);
             // 
@@ -9236,12 +9244,14 @@ namespace Ekonomi
             // 
             this.comboBoxDocumentOrganisationNumber.Location = new System.Drawing.Point(526, 20);
             this.comboBoxDocumentOrganisationNumber.Name = "comboBoxDocumentOrganisationNumber";
+            this.comboBoxDocumentOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentOrganisationNumber.TabIndex = 9;
             // 
             // comboBoxDocumentCustomerName
             // 
             this.comboBoxDocumentCustomerName.Location = new System.Drawing.Point(396, 20);
             this.comboBoxDocumentCustomerName.Name = "comboBoxDocumentCustomerName";
+            this.comboBoxDocumentCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentCustomerName.TabIndex = 3;
             // 
             // groupBoxDocument
@@ -9331,6 +9341,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerDocument.Location = new System.Drawing.Point(656, 46);
             this.dateTimePickerDocument.Name = "dateTimePickerDocument";
+            this.dateTimePickerDocument.ValueChanged += new System.EventHandler(this.dateTimePickerDocumentDate_ValueChanged);
             this.dateTimePickerDocument.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerDocument.TabIndex = 16;
             // 
@@ -9480,6 +9491,7 @@ namespace Ekonomi
             // 
             this.comboBoxAgreementCustomerNumber.Location = new System.Drawing.Point(266, 20);
             this.comboBoxAgreementCustomerNumber.Name = "comboBoxAgreementCustomerNumber";
+            this.comboBoxAgreementCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementCustomerNumber.TabIndex = 2;
             this.comboBoxAgreementCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxAgreementCustomerNumber_TextChanged);
             // 
@@ -9496,12 +9508,14 @@ namespace Ekonomi
             // 
             this.comboBoxAgreementOrganisationNumber.Location = new System.Drawing.Point(396, 20);
             this.comboBoxAgreementOrganisationNumber.Name = "comboBoxAgreementOrganisationNumber";
+            this.comboBoxAgreementOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementOrganisationNumber.TabIndex = 10;
             // 
             // comboBoxAgreementCustomerName
             // 
             this.comboBoxAgreementCustomerName.Location = new System.Drawing.Point(396, 20);
             this.comboBoxAgreementCustomerName.Name = "comboBoxAgreementCustomerName";
+            this.comboBoxAgreementCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementCustomerName.TabIndex = 3;
             // 
             // groupBoxAgreement
@@ -9601,6 +9615,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerAgreement.Location = new System.Drawing.Point(656, 46);
             this.dateTimePickerAgreement.Name = "dateTimePickerAgreement";
+            this.dateTimePickerAgreement.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementDate_ValueChanged);
             this.dateTimePickerAgreement.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerAgreement.TabIndex = 18;
             // 
@@ -9709,6 +9724,8 @@ namespace Ekonomi
             this.columnHeader111});
             this.listViewAgreementDocumentPost.Location = new System.Drawing.Point(6, 20);
             this.listViewAgreementDocumentPost.Name = "listViewAgreementDocumentPost";
+            this.listViewAgreementDocumentPost.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewDocumentAgreementPost_ColumnClick);
+            this.listViewAgreementDocumentPost.ItemActivate += new System.EventHandler(this.listViewDocumentAgreementPost_ItemActivate);
             this.listViewAgreementDocumentPost.Size = new System.Drawing.Size(400, 150);
             this.listViewAgreementDocumentPost.TabIndex = 1;
             this.listViewAgreementDocumentPost.View = System.Windows.Forms.View.Details;
@@ -9764,12 +9781,14 @@ namespace Ekonomi
             // 
             this.dateTimePickerAgreementDocumentSearchFrom.Location = new System.Drawing.Point(136, 20);
             this.dateTimePickerAgreementDocumentSearchFrom.Name = "dateTimePickerAgreementDocumentSearchFrom";
+            this.dateTimePickerAgreementDocumentSearchFrom.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementSearchDateFrom_ValueChanged);
             this.dateTimePickerAgreementDocumentSearchFrom.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerAgreementDocumentSearchFrom.TabIndex = 1;
             // 
             // buttonAgreementDocumentSearch
             // 
             this.buttonAgreementDocumentSearch.Name = "buttonAgreementDocumentSearch";
+            this.buttonAgreementDocumentSearch.Click += new System.EventHandler(this.buttonAgreementSearch_Click);
             this.buttonAgreementDocumentSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonAgreementDocumentSearch.TabIndex = 2;
             this.buttonAgreementDocumentSearch.Text = "Agreement Document Search";
@@ -9816,6 +9835,10 @@ namespace Ekonomi
             this.columnHeader85});
             this.listViewAgreementDocument.Location = new System.Drawing.Point(6, 20);
             this.listViewAgreementDocument.Name = "listViewAgreementDocument";
+            this.listViewAgreementDocument.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewAgreement_ColumnClick);
+            this.listViewAgreementDocument.ItemActivate += new System.EventHandler(this.listViewDocumentAgreement_ItemActivate);
+            this.listViewAgreementDocument.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewAgreement_KeyDown);
+            this.listViewAgreementDocument.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewAgreement_MouseDown);
             this.listViewAgreementDocument.Size = new System.Drawing.Size(400, 150);
             this.listViewAgreementDocument.TabIndex = 1;
             this.listViewAgreementDocument.View = System.Windows.Forms.View.Details;
@@ -10425,6 +10448,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemCurrentFiles.Name = "ToolStripMenuItemCurrentFiles";
             this.ToolStripMenuItemCurrentFiles.Text = "Current Files";
+            this.ToolStripMenuItemCurrentFiles.Click += new System.EventHandler(this.ToolStripMenuItemFileCurrent_Click);
             // 
             // timerUserLoggedIn
             // 
@@ -11112,6 +11136,11 @@ namespace Ekonomi
             this.listViewTicketFiles.View = System.Windows.Forms.View.Details;
             this.listViewTicketFiles.FullRowSelect = true;
             this.listViewTicketFiles.MouseUp += new System.Windows.Forms.MouseEventHandler(this.listViewTicketFiles_MouseUp);
+            this.listViewTicketFiles.AllowDrop = true;
+            this.listViewTicketFiles.DragEnter += new System.Windows.Forms.DragEventHandler(this.listViewTicketFile_DragEnter);
+            this.listViewTicketFiles.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewTicketFile_DragDrop);
+            this.listViewTicketFiles.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewTicketFile_KeyDown);
+            this.listViewTicketFiles.ItemActivate += new System.EventHandler(this.listViewTicketFile_ItemActivate);
             // 
             // columnHeader136
             // 
@@ -11258,6 +11287,7 @@ namespace Ekonomi
             // buttonCustomerTemplate
             // 
             this.buttonCustomerTemplate.Name = "buttonCustomerTemplate";
+            this.buttonCustomerTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
             this.buttonCustomerTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerTemplate.TabIndex = 4;
             this.buttonCustomerTemplate.Text = "Customer Template";
@@ -11265,6 +11295,7 @@ namespace Ekonomi
             // buttonAgreementTemplate
             // 
             this.buttonAgreementTemplate.Name = "buttonAgreementTemplate";
+            this.buttonAgreementTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
             this.buttonAgreementTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonAgreementTemplate.TabIndex = 27;
             this.buttonAgreementTemplate.Text = "Agreement Template";
@@ -11272,6 +11303,7 @@ namespace Ekonomi
             // buttonCancelConfirmTemplate
             // 
             this.buttonCancelConfirmTemplate.Name = "buttonCancelConfirmTemplate";
+            this.buttonCancelConfirmTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
             this.buttonCancelConfirmTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonCancelConfirmTemplate.TabIndex = 25;
             this.buttonCancelConfirmTemplate.Text = "Cancel Confirm Template";
@@ -12627,6 +12659,13 @@ namespace Ekonomi
             this.listViewCustomerFiles.TabIndex = 0;
             this.listViewCustomerFiles.View = System.Windows.Forms.View.Details;
             this.listViewCustomerFiles.FullRowSelect = true;
+            this.listViewCustomerFiles.AllowDrop = true;
+            this.listViewCustomerFiles.MouseUp += new System.Windows.Forms.MouseEventHandler(this.listViewCustomerFile_MouseUp);
+            this.listViewCustomerFiles.DragEnter += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragEnter);
+            this.listViewCustomerFiles.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragDrop);
+            this.listViewCustomerFiles.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewCustomerFile_KeyDown);
+            this.listViewCustomerFiles.ItemActivate += new System.EventHandler(this.listViewCustomerFile_ItemActivate);
+            this.listViewCustomerFiles.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewCustomerFile_ColumnClick);
             // 
             // columnHeader176
             // 
@@ -12699,6 +12738,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemTicketFileOpen.Name = "ToolStripMenuItemTicketFileOpen";
             this.ToolStripMenuItemTicketFileOpen.Text = "Ticket File Open";
+            this.ToolStripMenuItemTicketFileOpen.Click += new System.EventHandler(this.ToolStripMenuItemTicketFileOpen_Click);
             // 
             // toolStripMenuItemCustomerFileReference
             // 

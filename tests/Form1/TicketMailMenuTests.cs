@@ -94,6 +94,195 @@ namespace Tests.Form1
             }
         }
 
+        // A search by ticket title and note title lists the tickets that match both.
+        [Fact]
+        public void TicketSearchByNoteKeepsTheTicketFilters()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                long customer = Row(window, "Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+                foreach (var title in new[] { "Printer broken", "Screen broken" })
+                    Row(window, "Note", "Active", true, "Title", "Call back", "TicketID", Row(window, "Ticket", "Active", true, "CustomerID", customer, "Title", title));
+                Fire(window, "buttonTicketSearchAdvanced");
+                var search = window.Find<Form>("TicketSearchForm");
+                search.Controls.Find("textBoxTitle", true)[0].Text = "Printer";
+                search.Controls.Find("textBoxTitleNote", true)[0].Text = "Call";
+                Fire(search.Controls.Find("buttonSearch", true)[0]);
+                Assert.Equal("Printer broken", window.Find<ListView>("listViewMainTicket").Items.Cast<ListViewItem>().Single().SubItems[7].Text);
+            }
+        }
+
+        // The list windows of the menus save a new name: a ticket title, a text document, a colour code.
+        [Theory]
+        [InlineData("toolStripMenuItemTicketTitle", "TicketTitleForm", "TicketTitle")]
+        [InlineData("toolStripMenuItemTextDocument", "TextDocumentForm", "TextDocument")]
+        [InlineData("toolStripMenuItemSaleColor", "ColorCodeForm", "ColorCode")]
+        public void ListWindowSavesANewName(string menu, string field, string table)
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Fire(window, menu);
+                var form = window.Find<Form>(field);
+                window.Activate(form);
+                foreach (var box in form.Controls.Find("checkBoxTicket", true)) ((CheckBox)box).Checked = true;
+                form.Controls.Find("textBoxName", true)[0].Text = "Blue";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.True("Blue".Equals(window.Scalar("SELECT Name FROM " + table)), Faults + string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(1, ((ListView)form.Controls.Find("listView" + table, true)[0]).Items.Count);
+            }
+        }
+
+        // Sales tools count the customers assigned to the logged-in user's reference.
+        [Fact]
+        public void SalesToolsChartsTheUsersAssignedCustomers()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                long reference = Row(window, "OurReference", "Active", true, "Name", "Admin", "UserName", "admin");
+                Row(window, "Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg", "AssignedOurReferenceID", reference);
+                Fire(window, "toolStripMenuItemSalesTools");
+                var form = window.Find<Ekonomi.SalesTools>("SalesToolsForm");
+                Assert.True(form.Visible, Faults.ToString());
+                Assert.Equal(1.0, form.chartCustomer.Series[0].Points[0].YValues[0]);
+            }
+        }
+
+        // An e-mail from a template to the customer of the chosen order is queued.
+        [Fact]
+        public void EmailMenuQueuesTheTemplateToTheChosenOrdersCustomer()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Row(window, "Company", "Active", true, "Name", "Acme AB", "Email", "office@example.com");
+                Row(window, "Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 1001, "Name", "Anna", "Email", "anna@example.com");
+                Row(window, "OrderAgreement", "Active", true, "CustomerID", 1, "OrderNumber", 17);
+                Row(window, "EmailTemplate", "Active", true, "Name", "Welcome", "Subject", "Hello", "AddressFrom", "office@example.com", "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes("Hi %NAME%"))));
+                var list = window.Find<ListView>("listViewOrderAgreement");
+                list.Items.Add(new ListViewItem(new[] { "17", "Anna" }));
+                typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                Fire(window, "ToolStripMenuItemEmail");
+                var form = window.Find<Ekonomi.EmailAdd>("EmailAddForm");
+                window.Activate(form);
+                form.comboBoxTemplate.SelectedIndex = 0;
+                ((RadioButton)form.Controls.Find("radioButtonFromTemplate", true)[0]).Checked = true;
+                ((CheckBox)form.Controls.Find("checkBoxToCustomer", true)[0]).Checked = true;
+                form.buttonOK.PerformClick();
+                Assert.True("anna@example.com".Equals(window.Scalar("SELECT AddressTo FROM Email WHERE Subject = 'Hello'")), Faults + string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // The current object's files: the links of the chosen bill open in the file link window.
+        [Fact]
+        public void CurrentFilesListsTheLinksOfTheChosenBill()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Row(window, "Term", "Text", "30");
+                Row(window, "TermDelivery", "Text", "Post");
+                Row(window, "Customer", "Active", true, "CustomerNumber", 7, "Name", "Kund");
+                Row(window, "Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1, "TermID", 1, "TermDeliveryID", 1);
+                Row(window, "FileLink", "Active", true, "Path", Path.GetTempFileName(), "TableName", "Bill", "TableID", 1);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+                window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
+                var list = window.Find<ListView>("listViewBill");
+                list.Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" })).Selected = true;
+                typeof(Ekonomi.Form1).GetMethod("listViewBill_ItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { list, EventArgs.Empty });
+                Fire(window, "ToolStripMenuItemCurrentFiles");
+                var form = window.Find<Form>("FileLinkForm");
+                window.Activate(form);
+                Assert.True(form.Visible, Faults + string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(1, ((ListView)form.Controls.Find("listView", true)[0]).Items.Count);
+            }
+        }
+
+        // The customer document's template button: the chosen template's title and text fill the document.
+        [Fact]
+        public void DocumentTemplateFillsTheCustomerDocument()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Row(window, "DocumentTemplate", "Active", true, "Name", "Offer", "Title", "Our offer", "Text", "Dear customer");
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageDocument");
+                window.Find<TabControl>("tabControlDocument").SelectedTab = window.Find<TabPage>("tabPageCustomerDocument");
+                window.Click("buttonCustomerTemplate");
+                var form = window.Find<Ekonomi.DocumentTemplate>("DocumentTemplateForm");
+                window.Activate(form);
+                var list = (ListView)form.Controls.Find("listView", true)[0];
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                form.buttonOK.PerformClick();
+                Assert.Equal("Our offer", window.Find<TextBox>("textBoxDocumentTitle").Text);
+                Assert.Equal("Dear customer", window.Find<TextBox>("textBoxDocumentDescription").Text);
+            }
+        }
+
+        // A file dropped on the ticket's file list is copied to the note files' folder and listed with the open note.
+        [Fact]
+        public void FileDroppedOnTheTicketIsStoredWithTheNote()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                window.Scalar("UPDATE Settings SET NoteFileOption = 2, NoteFileFolder = @folder", "@folder", folder);
+                typeof(Ekonomi.Form1).GetMethod("LoadDatabaseSettings", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                Row(window, "Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+                window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
+                window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
+                Fire(window, "buttonMainTicketSaveNew");
+                window.Find<ComboBox>("comboBoxTicketNoteTitle").Text = "Call back";
+                Fire(window, "buttonTicketNoteSaveNew");
+                string file = Path.GetTempFileName();
+                var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Find<ListView>("listViewTicketFiles"), new object[] { drop });
+                Assert.True(Path.GetFileName(file).Equals(window.Scalar("SELECT FileName FROM NoteFile")), Faults + string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(1, window.Find<ListView>("listViewTicketFiles").Items.Count);
+                Assert.Single(Directory.GetFiles(folder, Path.GetFileName(file), SearchOption.AllDirectories));
+            }
+        }
+
+        // The e-mail list shows the queued e-mail in its outbox.
+        [Fact]
+        public void EmailListShowsTheQueuedEmail()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Row(window, "Email", "Active", true, "Sent", false, "Deleted", false, "AddressFrom", "office@example.com", "AddressTo", "anna@example.com", "Subject", "Your bill",
+                    "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes("Hello"))));
+                Fire(window, "ToolStripMenuItemEmailShow");
+                var form = window.Find<Form>("EmailListForm");
+                window.Activate(form);
+                var outbox = (ListView)form.Controls.Find("listViewOut", true)[0];
+                Assert.True(outbox.Items.Count == 1, Faults + string.Join(" | ", MainWindow.Messages));
+                Assert.Contains(outbox.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>(), i => i.Text == "Your bill");
+            }
+        }
+
+        // An agreement document chosen in its list is loaded into the agreement document's fields.
+        [Fact]
+        public void AgreementDocumentChosenInTheListIsLoaded()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Row(window, "Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+                Row(window, "DocumentAgreement", "Active", true, "CustomerID", 1, "Number", 5, "Title", "Service agreement");
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageDocument");
+                window.Find<TabControl>("tabControlDocument").SelectedTab = window.Find<TabPage>("tabPageAgreementDocument");
+                var list = window.Find<ListView>("listViewAgreementDocument");
+                list.Items.Add("5").Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                Assert.True(window.Find<TextBox>("textBoxAgreementTitle").Text == "Service agreement", Faults + string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
         [Fact]
         public void SendNowDeliversTheQueuedEmailToTheSmtpServerOfTheSettings()
         {
