@@ -12659,13 +12659,6 @@ namespace Ekonomi
             this.listViewCustomerFiles.TabIndex = 0;
             this.listViewCustomerFiles.View = System.Windows.Forms.View.Details;
             this.listViewCustomerFiles.FullRowSelect = true;
-            this.listViewCustomerFiles.AllowDrop = true;
-            this.listViewCustomerFiles.MouseUp += new System.Windows.Forms.MouseEventHandler(this.listViewCustomerFile_MouseUp);
-            this.listViewCustomerFiles.DragEnter += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragEnter);
-            this.listViewCustomerFiles.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragDrop);
-            this.listViewCustomerFiles.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewCustomerFile_KeyDown);
-            this.listViewCustomerFiles.ItemActivate += new System.EventHandler(this.listViewCustomerFile_ItemActivate);
-            this.listViewCustomerFiles.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewCustomerFile_ColumnClick);
             // 
             // columnHeader176
             // 

@@ -332,9 +332,6 @@ namespace Ekonomi
             this.chartColorCode.Size = new System.Drawing.Size(400, 23);
             this.chartColorCode.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend());
             this.Controls.Add(this.chartColorCode);
-            // Each chart has its designer's legend, which the main window hides.
-            this.chartCustomer.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend());
-            this.chartColorCode.Legends.Add(new System.Windows.Forms.DataVisualization.Charting.Legend());
             this.buttonAction.Name = "buttonAction";
             this.buttonAction.Location = new System.Drawing.Point(12, 186);
             this.buttonAction.Size = new System.Drawing.Size(100, 23);
