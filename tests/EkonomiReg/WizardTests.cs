@@ -146,7 +146,8 @@ namespace Tests.EkonomiReg
             closer.Start();
             Click("buttonOK");
             DateTime end = DateTime.Now.AddSeconds(20);
-            while (caption == null && DateTime.Now < end)
+            // The worker's end is posted to this thread: the loop runs until it has run, and a moment longer.
+            while ((caption == null || DateTime.Now < end.AddSeconds(-19)) && DateTime.Now < end)
             {
                 Application.DoEvents();
             }
