@@ -1915,12 +1915,14 @@ namespace Ekonomi
             this.comboBoxOrderServiceCustomerName.Location = new System.Drawing.Point(6, 20);
             this.comboBoxOrderServiceCustomerName.Name = "comboBoxOrderServiceCustomerName";
             this.comboBoxOrderServiceCustomerName.TabIndex = 0;
+            this.comboBoxOrderServiceCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
             // 
             // comboBoxOrderServiceOrganisationNumber
             // 
             this.comboBoxOrderServiceOrganisationNumber.Location = new System.Drawing.Point(6, 72);
             this.comboBoxOrderServiceOrganisationNumber.Name = "comboBoxOrderServiceOrganisationNumber";
             this.comboBoxOrderServiceOrganisationNumber.TabIndex = 17;
+            this.comboBoxOrderServiceOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
             // 
             // comboBoxOrderServiceCustomerNumber
             // 
@@ -1928,6 +1930,7 @@ namespace Ekonomi
             this.comboBoxOrderServiceCustomerNumber.Name = "comboBoxOrderServiceCustomerNumber";
             this.comboBoxOrderServiceCustomerNumber.TabIndex = 1;
             this.comboBoxOrderServiceCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxOrderServiceCustomerNumber_TextChanged);
+            this.comboBoxOrderServiceCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
             // 
             // comboBoxOrderServiceName
             // 
@@ -2402,6 +2405,7 @@ namespace Ekonomi
             this.textBoxTemplateServiceDescription.Name = "textBoxTemplateServiceDescription";
             this.textBoxTemplateServiceDescription.Size = new System.Drawing.Size(100, 20);
             this.textBoxTemplateServiceDescription.TabIndex = 0;
+            this.textBoxTemplateServiceDescription.TextChanged += new System.EventHandler(this.textBoxTemplateServiceDescription_TextChanged);
             // 
             // labelTemplateServiceDescription
             // 
@@ -2591,6 +2595,7 @@ namespace Ekonomi
             this.dateTimePickerOrderAgreementStartDate.TabIndex = 2;
             this.dateTimePickerOrderAgreementStartDate.EnabledChanged += new System.EventHandler(this.dateTimePickerOrderAgreementStartDate_EnabledChanged);
             this.dateTimePickerOrderAgreementStartDate.Leave += new System.EventHandler(this.dateTimePickerOrderAgreementStartDate_Leave);
+            this.dateTimePickerOrderAgreementStartDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderAgreementStartDate_ValueChanged);
             // 
             // labelOrderAgreementStartDate
             // 
@@ -2617,6 +2622,7 @@ namespace Ekonomi
             this.dateTimePickerOrderAgreementOrderDate.TabIndex = 1;
             this.dateTimePickerOrderAgreementOrderDate.EnabledChanged += new System.EventHandler(this.dateTimePickerOrderAgreementOrderDate_EnabledChanged);
             this.dateTimePickerOrderAgreementOrderDate.Leave += new System.EventHandler(this.dateTimePickerOrderAgreementOrderDate_Leave);
+            this.dateTimePickerOrderAgreementOrderDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderAgreementOrderDate_ValueChanged);
             // 
             // labelOrderAgreementOrderNumber
             // 
@@ -2837,6 +2843,7 @@ namespace Ekonomi
             this.comboBoxOrderAgreementLength.TabIndex = 14;
             this.comboBoxOrderAgreementLength.Leave += new System.EventHandler(this.comboBoxOrderAgreementLength_Leave);
             this.comboBoxOrderAgreementLength.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementLength_TextChanged);
+            this.comboBoxOrderAgreementLength.Enter += new System.EventHandler(this.comboBoxOrderAgreementLength_Enter);
             // 
             // textBoxOrderAgreementTotalPrice
             // 
@@ -2985,6 +2992,7 @@ namespace Ekonomi
             this.comboBoxOrderAgreementCustomerNumber.Name = "comboBoxOrderAgreementCustomerNumber";
             this.comboBoxOrderAgreementCustomerNumber.TabIndex = 2;
             this.comboBoxOrderAgreementCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementCustomerNumber_TextChanged);
+            this.comboBoxOrderAgreementCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
             // 
             // labelOrderAgreementOrganisationNumber
             // 
@@ -3000,12 +3008,14 @@ namespace Ekonomi
             this.comboBoxOrderAgreementOrganisationNumber.Location = new System.Drawing.Point(266, 98);
             this.comboBoxOrderAgreementOrganisationNumber.Name = "comboBoxOrderAgreementOrganisationNumber";
             this.comboBoxOrderAgreementOrganisationNumber.TabIndex = 29;
+            this.comboBoxOrderAgreementOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
             // 
             // comboBoxOrderAgreementCustomerName
             // 
             this.comboBoxOrderAgreementCustomerName.Location = new System.Drawing.Point(396, 20);
             this.comboBoxOrderAgreementCustomerName.Name = "comboBoxOrderAgreementCustomerName";
             this.comboBoxOrderAgreementCustomerName.TabIndex = 3;
+            this.comboBoxOrderAgreementCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
             // 
             // dateTimePickerOrderAgreementCanceledDate
             // 
@@ -3943,6 +3953,7 @@ namespace Ekonomi
             this.textBoxOrderAgreementBillStart.Name = "textBoxOrderAgreementBillStart";
             this.textBoxOrderAgreementBillStart.Size = new System.Drawing.Size(100, 20);
             this.textBoxOrderAgreementBillStart.TabIndex = 4;
+            this.textBoxOrderAgreementBillStart.TextChanged += new System.EventHandler(this.textBoxOrderAgreementBillStart_TextChanged);
             // 
             // textBoxOrderAgreementEnd
             // 
@@ -5911,6 +5922,7 @@ namespace Ekonomi
             this.comboBoxOrderFeeName.Location = new System.Drawing.Point(526, 46);
             this.comboBoxOrderFeeName.Name = "comboBoxOrderFeeName";
             this.comboBoxOrderFeeName.TabIndex = 14;
+            this.comboBoxOrderFeeName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFee_SelectionChangeCommitted);
             // 
             // labelOrderFeeName
             // 
@@ -5926,6 +5938,7 @@ namespace Ekonomi
             this.comboBoxOrderFeeNumber.Location = new System.Drawing.Point(6, 72);
             this.comboBoxOrderFeeNumber.Name = "comboBoxOrderFeeNumber";
             this.comboBoxOrderFeeNumber.TabIndex = 16;
+            this.comboBoxOrderFeeNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFee_SelectionChangeCommitted);
             // 
             // labelOrderFeeNumber
             // 
@@ -5970,6 +5983,7 @@ namespace Ekonomi
             this.comboBoxOrderFeeCustomerNumber.Location = new System.Drawing.Point(266, 20);
             this.comboBoxOrderFeeCustomerNumber.Name = "comboBoxOrderFeeCustomerNumber";
             this.comboBoxOrderFeeCustomerNumber.TabIndex = 2;
+            this.comboBoxOrderFeeCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
             // 
             // labelOrderFeeOrganisationNumber
             // 
@@ -5985,12 +5999,14 @@ namespace Ekonomi
             this.comboBoxOrderFeeOrganisationNumber.Location = new System.Drawing.Point(396, 72);
             this.comboBoxOrderFeeOrganisationNumber.Name = "comboBoxOrderFeeOrganisationNumber";
             this.comboBoxOrderFeeOrganisationNumber.TabIndex = 19;
+            this.comboBoxOrderFeeOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
             // 
             // comboBoxOrderFeeCustomerName
             // 
             this.comboBoxOrderFeeCustomerName.Location = new System.Drawing.Point(396, 20);
             this.comboBoxOrderFeeCustomerName.Name = "comboBoxOrderFeeCustomerName";
             this.comboBoxOrderFeeCustomerName.TabIndex = 3;
+            this.comboBoxOrderFeeCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
             // 
             // comboBoxCustomerFee
             // 
@@ -10371,6 +10387,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemThemeWindows.Name = "ToolStripMenuItemThemeWindows";
             this.ToolStripMenuItemThemeWindows.Text = "Theme Windows";
+            this.ToolStripMenuItemThemeWindows.Click += new System.EventHandler(this.ToolStripMenuItemThemeWindows_Click);
             // 
             // ToolStripMenuItemThemeText
             // 
@@ -10385,16 +10402,19 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemThemeTextNormal.Name = "ToolStripMenuItemThemeTextNormal";
             this.ToolStripMenuItemThemeTextNormal.Text = "Theme Text Normal";
+            this.ToolStripMenuItemThemeTextNormal.Click += new System.EventHandler(this.ToolStripMenuItemThemeTextNormal_Click);
             // 
             // ToolStripMenuItemThemeTextLarger
             // 
             this.ToolStripMenuItemThemeTextLarger.Name = "ToolStripMenuItemThemeTextLarger";
             this.ToolStripMenuItemThemeTextLarger.Text = "Theme Text Larger";
+            this.ToolStripMenuItemThemeTextLarger.Click += new System.EventHandler(this.ToolStripMenuItemThemeTextLarger_Click);
             // 
             // ToolStripMenuItemThemeTextLargest
             // 
             this.ToolStripMenuItemThemeTextLargest.Name = "ToolStripMenuItemThemeTextLargest";
             this.ToolStripMenuItemThemeTextLargest.Text = "Theme Text Largest";
+            this.ToolStripMenuItemThemeTextLargest.Click += new System.EventHandler(this.ToolStripMenuItemThemeTextLargest_Click);
             // 
             // buttonTicketSearchAdvanced
             // 
@@ -10914,6 +10934,7 @@ namespace Ekonomi
             this.listViewOfferPosts.TabIndex = 1;
             this.listViewOfferPosts.View = System.Windows.Forms.View.Details;
             this.listViewOfferPosts.FullRowSelect = true;
+            this.listViewOfferPosts.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewOfferPost_KeyDown);
             // 
             // columnHeader124
             // 
@@ -11854,6 +11875,8 @@ namespace Ekonomi
             this.buttonCreditBillDeletePost.Size = new System.Drawing.Size(75, 23);
             this.buttonCreditBillDeletePost.TabIndex = 29;
             this.buttonCreditBillDeletePost.Text = "Credit Bill Delete Post";
+            this.buttonCreditBillDeletePost.Click += new System.EventHandler(this.buttonCreditBillDeletePost_Click);
+            this.buttonCreditBillDeletePost.EnabledChanged += new System.EventHandler(this.buttonCreditBillDeletePost_EnabledChanged);
             // 
             // checkBoxCreditBillActualLoss
             // 
@@ -12333,24 +12356,28 @@ namespace Ekonomi
             this.buttonScript4.Name = "buttonScript4";
             this.buttonScript4.TabIndex = 33;
             this.buttonScript4.Text = "Script4";
+            this.buttonScript4.Click += new System.EventHandler(this.buttonScript_Click);
             // 
             // buttonScript3
             // 
             this.buttonScript3.Name = "buttonScript3";
             this.buttonScript3.TabIndex = 34;
             this.buttonScript3.Text = "Script3";
+            this.buttonScript3.Click += new System.EventHandler(this.buttonScript_Click);
             // 
             // buttonScript2
             // 
             this.buttonScript2.Name = "buttonScript2";
             this.buttonScript2.TabIndex = 35;
             this.buttonScript2.Text = "Script2";
+            this.buttonScript2.Click += new System.EventHandler(this.buttonScript_Click);
             // 
             // buttonScript1
             // 
             this.buttonScript1.Name = "buttonScript1";
             this.buttonScript1.TabIndex = 36;
             this.buttonScript1.Text = "Script1";
+            this.buttonScript1.Click += new System.EventHandler(this.buttonScript_Click);
             // 
             // ToolStripMenuItemImportOrder
             // 
@@ -12591,6 +12618,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemStoreCurrentList.Name = "toolStripMenuItemStoreCurrentList";
             this.toolStripMenuItemStoreCurrentList.Text = "Store Current List";
+            this.toolStripMenuItemStoreCurrentList.Click += new System.EventHandler(this.ToolStripMenuItemStoreCurrentList_Click);
             // 
             // toolStripSeparator27
             // 
@@ -13283,6 +13311,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemUpdateRemind.Name = "ToolStripMenuItemUpdateRemind";
             this.ToolStripMenuItemUpdateRemind.Text = "Update Remind";
+            this.ToolStripMenuItemUpdateRemind.Click += new System.EventHandler(this.toolStripMenuItemUpdateRemind_Click);
             // 
             // buttonCustomerListGroups
             // 
@@ -14252,6 +14281,7 @@ namespace Ekonomi
             this.buttonTemplateServiceClear.Size = new System.Drawing.Size(75, 23);
             this.buttonTemplateServiceClear.TabIndex = 30;
             this.buttonTemplateServiceClear.Text = "Template Service Clear";
+            this.buttonTemplateServiceClear.Click += new System.EventHandler(this.buttonTemplateServiceClear_Click);
             // 
             // buttonTemplateServiceDelete
             // 
@@ -14260,6 +14290,7 @@ namespace Ekonomi
             this.buttonTemplateServiceDelete.TabIndex = 31;
             this.buttonTemplateServiceDelete.Text = "Template Service Delete";
             this.buttonTemplateServiceDelete.EnabledChanged += new System.EventHandler(this.buttonTemplateServiceDelete_EnabledChanged);
+            this.buttonTemplateServiceDelete.Click += new System.EventHandler(this.buttonTemplateServiceDelete_Click);
             // 
             // buttonTemplateServiceSaveChanges
             // 
@@ -14268,6 +14299,7 @@ namespace Ekonomi
             this.buttonTemplateServiceSaveChanges.TabIndex = 32;
             this.buttonTemplateServiceSaveChanges.Text = "Template Service Save Changes";
             this.buttonTemplateServiceSaveChanges.EnabledChanged += new System.EventHandler(this.buttonTemplateServiceSaveChanges_EnabledChanged);
+            this.buttonTemplateServiceSaveChanges.Click += new System.EventHandler(this.buttonTemplateServiceSaveChanges_Click);
             // 
             // buttonTemplateServiceSaveNew
             // 
@@ -14276,6 +14308,7 @@ namespace Ekonomi
             this.buttonTemplateServiceSaveNew.TabIndex = 33;
             this.buttonTemplateServiceSaveNew.Text = "Template Service Save New";
             this.buttonTemplateServiceSaveNew.EnabledChanged += new System.EventHandler(this.buttonTemplateServiceSaveNew_EnabledChanged);
+            this.buttonTemplateServiceSaveNew.Click += new System.EventHandler(this.buttonTemplateServiceSaveNew_Click);
             // 
             // columnHeaderTemplateService1
             // 
