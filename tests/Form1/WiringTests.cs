@@ -1,0 +1,43 @@
+using System;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Form1
+{
+    // Jobs whose handlers the designer now registers on their controls.
+    public class WiringTests
+    {
+        // A product typed on the template service tab is saved with its button.
+        [Fact]
+        public void SaveNewTemplateServiceWithItsButton()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Insert("Vat", "Active", true, "Text", "25%", "Vat", 25.0, "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "", "UserModified", "");
+                w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageTemplate");
+                w.Find<TabControl>("tabControlTemplate").SelectedTab = w.Find<TabPage>("tabPageTemplateService");
+                w.Find<TextBox>("textBoxTemplateServiceNumber").Text = "77";
+                w.Find<TextBox>("textBoxTemplateServiceName").Text = "Hammare";
+                w.Find<ComboBox>("comboBoxTemplateServiceVat").Text = "25%";
+                // Typing in the focused fields enables the button; text set here has no focus.
+                w.Find<Button>("buttonTemplateServiceSaveNew").Enabled = true;
+                w.Click("buttonTemplateServiceSaveNew");
+                Assert.True(1L == Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM TemplateService WHERE Name = 'Hammare'")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // The text size items of the theme menu check one size at a time.
+        [Fact]
+        public void ThemeTextSizeMenuChecksOneSize()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Click("ToolStripMenuItemThemeTextLarger");
+                Assert.True(w.Find<ToolStripMenuItem>("ToolStripMenuItemThemeTextLarger").Checked);
+                Assert.False(w.Find<ToolStripMenuItem>("ToolStripMenuItemThemeTextNormal").Checked);
+                Assert.False(w.Find<ToolStripMenuItem>("ToolStripMenuItemThemeTextLargest").Checked);
+            }
+        }
+    }
+}
