@@ -39,5 +39,17 @@ namespace Tests.Form1
                 Assert.False(w.Find<ToolStripMenuItem>("ToolStripMenuItemThemeTextLargest").Checked);
             }
         }
+
+        // A new start date on the order agreement tab moves the end date by the agreement's length.
+        [Fact]
+        public void OrderAgreementStartDateSetsEndDate()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Find<ComboBox>("comboBoxOrderAgreementLength").Text = "12";
+                w.Find<DateTimePicker>("dateTimePickerOrderAgreementStartDate").Value = new DateTime(2023, 1, 31);
+                Assert.Equal(new DateTime(2024, 1, 31).ToShortDateString(), w.Find<TextBox>("textBoxOrderAgreementEnd").Text);
+            }
+        }
     }
 }
