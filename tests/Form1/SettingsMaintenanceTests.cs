@@ -413,5 +413,55 @@ namespace Tests.Form1
                 Assert.Contains(Control<ListView>(form, "listViewNotShown").Items.Cast<ListViewItem>(), i => i.Text == column);
             }
         }
-    }
+    
+        // List > Sum on the order list: the chosen currency's active agreements are summed (100 x 3 less 10 %).
+        [Fact]
+        public void SumFromListSumsTheListedAgreements()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Seed(window, "TemplateAgreement", "Active", true, "Currency", "SEK");
+                Seed(window, "OrderAgreement", "Active", true, "OrderNumber", 17L, "TemplateAgreementID", 1L, "Price", 100.0, "Amount", 3.0, "Discount", 10.0);
+                window.Find<ListView>("listViewOrderAgreement").Items.Add("17");
+                typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                window.Click("ToolStripMenuItemSum");
+                var form = window.Find<Ekonomi.SumFromList>("SumFromListForm");
+                Assert.True(form.Visible);
+                form.comboBoxCurrency.Text = "SEK";
+                var texts = new System.Collections.Generic.List<string>();
+                var reader = new Timer { Interval = 20 };
+                reader.Tick += (s, e) => texts.AddRange(Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox"))
+                    .SelectMany(f => f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(x => x.FieldType == typeof(string)).Select(x => (string)x.GetValue(f) ?? "")));
+                reader.Start();
+                form.buttonOK.PerformClick();
+                reader.Stop();
+                Assert.True(texts.Any(t => t.Contains("270")), string.Join(" | ", MainWindow.Messages.Concat(texts)));
+            }
+        }
+
+        // Backup > Backup To File: the database is written to the file chosen in the save dialog.
+        [Fact]
+        public void BackupToFileWritesTheChosenFile()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bak");
+                var save = window.Find<SaveFileDialog>("saveFileDialog");
+                const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+                var answer = new Timer { Interval = 300 };
+                answer.Tick += (s, e) =>
+                {
+                    var dialog = (Form)typeof(FileDialog).GetField("form", Any).GetValue(save);
+                    if (dialog == null || !dialog.Visible) return;
+                    answer.Stop();
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(save)).Text = file;
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
+                };
+                answer.Start();
+                window.Click("ToolStripMenuItemBackupToFile");
+                answer.Stop();
+                Assert.True(File.Exists(file), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+}
 }
