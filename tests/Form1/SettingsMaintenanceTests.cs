@@ -429,12 +429,22 @@ namespace Tests.Form1
                 Assert.True(form.Visible);
                 form.comboBoxCurrency.Text = "SEK";
                 var texts = new System.Collections.Generic.List<string>();
-                var reader = new Timer { Interval = 20 };
-                reader.Tick += (s, e) => texts.AddRange(Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox"))
-                    .SelectMany(f => f.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(x => x.FieldType == typeof(string)).Select(x => (string)x.GetValue(f) ?? "")));
+                // The window's closer stands aside while this one reads the message's text, then closes it.
+                var closer = (Timer)typeof(MainWindow).GetField("timer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+                closer.Stop();
+                var reader = new Timer { Interval = 100 };
+                reader.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToList())
+                    {
+                        texts.AddRange(box.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(x => x.FieldType == typeof(string)).Select(x => (string)x.GetValue(box) ?? ""));
+                        box.Close();
+                    }
+                };
                 reader.Start();
                 form.buttonOK.PerformClick();
                 reader.Stop();
+                closer.Start();
                 Assert.True(texts.Any(t => t.Contains("270")), string.Join(" | ", MainWindow.Messages.Concat(texts)));
             }
         }
