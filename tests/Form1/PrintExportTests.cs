@@ -60,6 +60,15 @@ namespace Tests.Form1
             return dialog;
         }
 
+        /// <summary>Bill printing, first opened by the job itself: Windows activates a form within Show, so its
+        /// first Activated (which loads and clears its list) runs before the job fills the list; Mono's comes later.</summary>
+        static Form ActivatedOnShow(MainWindow window)
+        {
+            var form = window.Find<Form>("PrintBillForm");
+            form.VisibleChanged += (s, e) => { if (form.Visible) window.Activate(form); };
+            return form;
+        }
+
         /// <summary>A row in the order list, chosen by a click as the list's context menu needs.</summary>
         static void ChooseOrderList(MainWindow window)
         {
@@ -173,8 +182,7 @@ namespace Tests.Form1
                 window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
                 window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" }));
                 Call(window.Form, "PrintBillForm_UpdateCompanyLists");
-                // Shown by the bill's print button, the form is active when the menu fills its list.
-                var bills = Open(window, "buttonBillPrint_Click", "PrintBillForm");
+                var bills = ActivatedOnShow(window);
                 window.Click("toolStripMenuItemPrintDocuments");
                 Assert.Equal("1001", ((ListView)bills.Controls.Find("listViewPrint", true)[0]).Items[0].Text);
                 Field<FolderBrowserDialog>(bills, "folderBrowserDialog").SelectedPath = folder;
@@ -207,8 +215,7 @@ namespace Tests.Form1
                 var list = window.Find<ListView>("listViewBill");
                 list.Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" })).Selected = true;
                 Call(window.Form, "listViewBill_ItemActivate", list, EventArgs.Empty);
-                // Shown and active first, as Windows activates a form while showing it.
-                var bills = Open(window, "buttonBillPrint_Click", "PrintBillForm");
+                var bills = ActivatedOnShow(window);
                 Call(window.Form, "ToolStripMenuItemPrintCurrent_Click", window.Form, EventArgs.Empty);
                 Assert.Equal("1001", ((ListView)bills.Controls.Find("listViewPrint", true)[0]).Items.Cast<ListViewItem>().Single().Text);
             }
