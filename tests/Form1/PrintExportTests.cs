@@ -137,15 +137,27 @@ namespace Tests.Form1
             }
         }
 
-        // Customer labels open from the printer menu for the customers of the chosen list.
+        // Customer labels from the chosen customer list: the preview puts the customer's name on the profile's first row.
         [Fact]
-        public void PrintCustomerLabelsMenuOpensForTheChosenList()
+        public void PrintCustomerLabelsPreviewsTheChosenCustomers()
         {
             using (var window = Start())
             {
-                ChooseOrderList(window);
-                var labels = Open(window, "toolStripMenuItemPrintCustomerLabels", "PrintCustomerLabelsForm");
-                Assert.Contains("A-17", Field<string>(labels, "strCustomerSelectionString"));
+                Row(window, "Company", "Active", true, "Name", "Firm");
+                Row(window, "Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Alva Berg");
+                Row(window, "PrintLabel", "Active", true, "CompanyID", 1, "Name", "Address", "RowVisible1", true, "RowText1", "%NAME%", "RowFont1", "Arial, 12pt", "RowColorA1", 255);
+                Call(window.Form, "UpdatePrintLabelFromDatabase");
+                window.Find<ListView>("listViewCustomerList").Items.Add("7");
+                Call(window.Form, "listViewCustomerList_MouseDown", window.Form, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+                var labels = (Ekonomi.PrintCustomerLabels)Open(window, "toolStripMenuItemPrintCustomerLabels", "PrintCustomerLabelsForm");
+                labels.comboBoxPrintLabel.Text = "Address";
+                // The sheet as the user types it: no margins, A4, 3 x 8 labels, from the first.
+                string[] sheet = { "DocumentMarginXLeft", "0", "DocumentMarginXRight", "0", "DocumentMarginYUpper", "0", "DocumentMarginYLower", "0", "LabelMarginXLeft", "0", "LabelMarginXRight", "0",
+                    "LabelMarginYUpper", "0", "LabelMarginYLower", "0", "DocumentSizeWidth", "210", "DocumentSizeHeight", "297", "NumberOfLabelsX", "3", "NumberOfLabelsY", "8", "StartX", "1", "StartY", "1" };
+                for (int i = 0; i < sheet.Length; i += 2) labels.Controls.Find("textBox" + sheet[i], true)[0].Text = sheet[i + 1];
+                ((Button)labels.Controls.Find("buttonPreview", true)[0]).PerformClick();
+                labels.ImageViewerForm.Close();
+                Assert.True("Alva Berg" == Field<string[,]>(labels, "allLabelRowText")[0, 0], string.Join(" | ", MainWindow.Messages.Concat(Errors)));
             }
         }
 
