@@ -127,13 +127,18 @@ namespace Tests.Form1
             }
         }
 
-        // Label profiles open from the printer menu.
+        // Label profiles from the printer menu: a new profile is saved.
         [Fact]
-        public void PrintLabelMenuOpensTheLabelProfiles()
+        public void PrintLabelSavesANewProfile()
         {
             using (var window = Start())
             {
-                Open(window, "toolStripMenuItemPrintLabel", "PrintLabelForm");
+                var form = Open(window, "toolStripMenuItemPrintLabel", "PrintLabelForm");
+                var name = form.Controls.Find("textBoxName", true)[0];
+                name.Focus();
+                name.Text = "Address";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.True(1L == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM PrintLabel WHERE Name = 'Address'")), string.Join(" | ", MainWindow.Messages.Concat(Errors)));
             }
         }
 
