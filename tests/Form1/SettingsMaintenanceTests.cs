@@ -473,5 +473,20 @@ namespace Tests.Form1
                 Assert.True(File.Exists(file), string.Join(" | ", MainWindow.Messages));
             }
         }
+
+        // Error Report: the menu shows the form; closing it only hides it, so the menu shows the same form again.
+        [Fact]
+        public void ErrorReportOpensAgainAfterClosing()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemErrorReport");
+                var form = window.Find<Form>("ErrorReportForm");
+                Assert.True(form.Visible);
+                form.Close();
+                window.Click("toolStripMenuItemErrorReport");
+                Assert.True(form.Visible && !form.IsDisposed);
+            }
+        }
 }
 }
