@@ -60,6 +60,15 @@ namespace Tests.Form1
             return dialog;
         }
 
+        /// <summary>Bill printing, first opened by the job itself: Windows activates a form within Show, so its
+        /// first Activated (which loads and clears its list) runs before the job fills the list; Mono's comes later.</summary>
+        static Form ActivatedOnShow(MainWindow window)
+        {
+            var form = window.Find<Form>("PrintBillForm");
+            form.VisibleChanged += (s, e) => { if (form.Visible) window.Activate(form); };
+            return form;
+        }
+
         /// <summary>A row in the order list, chosen by a click as the list's context menu needs.</summary>
         static void ChooseOrderList(MainWindow window)
         {
@@ -118,25 +127,42 @@ namespace Tests.Form1
             }
         }
 
-        // Label profiles open from the printer menu.
+        // Label profiles from the printer menu: a new profile is saved.
         [Fact]
-        public void PrintLabelMenuOpensTheLabelProfiles()
+        public void PrintLabelSavesANewProfile()
         {
             using (var window = Start())
             {
-                Open(window, "toolStripMenuItemPrintLabel", "PrintLabelForm");
+                var form = Open(window, "toolStripMenuItemPrintLabel", "PrintLabelForm");
+                var name = form.Controls.Find("textBoxName", true)[0];
+                name.Focus();
+                name.Text = "Address";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.True(1L == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM PrintLabel WHERE Name = 'Address'")), string.Join(" | ", MainWindow.Messages.Concat(Errors)));
             }
         }
 
-        // Customer labels open from the printer menu for the customers of the chosen list.
+        // Customer labels from the chosen customer list: the preview puts the customer's name on the profile's first row.
         [Fact]
-        public void PrintCustomerLabelsMenuOpensForTheChosenList()
+        public void PrintCustomerLabelsPreviewsTheChosenCustomers()
         {
             using (var window = Start())
             {
-                ChooseOrderList(window);
-                var labels = Open(window, "toolStripMenuItemPrintCustomerLabels", "PrintCustomerLabelsForm");
-                Assert.Contains("A-17", Field<string>(labels, "strCustomerSelectionString"));
+                Row(window, "Company", "Active", true, "Name", "Firm");
+                Row(window, "Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Alva Berg");
+                Row(window, "PrintLabel", "Active", true, "CompanyID", 1, "Name", "Address", "RowVisible1", true, "RowText1", "%NAME%", "RowFont1", "Arial, 12pt", "RowColorA1", 255);
+                Call(window.Form, "UpdatePrintLabelFromDatabase");
+                window.Find<ListView>("listViewCustomerList").Items.Add("7");
+                Call(window.Form, "listViewCustomerList_MouseDown", window.Form, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+                var labels = (Ekonomi.PrintCustomerLabels)Open(window, "toolStripMenuItemPrintCustomerLabels", "PrintCustomerLabelsForm");
+                labels.comboBoxPrintLabel.Text = "Address";
+                // The sheet as the user types it: no margins, A4, 3 x 8 labels, from the first.
+                string[] sheet = { "DocumentMarginXLeft", "0", "DocumentMarginXRight", "0", "DocumentMarginYUpper", "0", "DocumentMarginYLower", "0", "LabelMarginXLeft", "0", "LabelMarginXRight", "0",
+                    "LabelMarginYUpper", "0", "LabelMarginYLower", "0", "DocumentSizeWidth", "210", "DocumentSizeHeight", "297", "NumberOfLabelsX", "3", "NumberOfLabelsY", "8", "StartX", "1", "StartY", "1" };
+                for (int i = 0; i < sheet.Length; i += 2) labels.Controls.Find("textBox" + sheet[i], true)[0].Text = sheet[i + 1];
+                ((Button)labels.Controls.Find("buttonPreview", true)[0]).PerformClick();
+                labels.ImageViewerForm.Close();
+                Assert.True("Alva Berg" == Field<string[,]>(labels, "allLabelRowText")[0, 0], string.Join(" | ", MainWindow.Messages.Concat(Errors)));
             }
         }
 
@@ -173,8 +199,7 @@ namespace Tests.Form1
                 window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
                 window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" }));
                 Call(window.Form, "PrintBillForm_UpdateCompanyLists");
-                // Shown by the bill's print button, the form is active when the menu fills its list.
-                var bills = Open(window, "buttonBillPrint_Click", "PrintBillForm");
+                var bills = ActivatedOnShow(window);
                 window.Click("toolStripMenuItemPrintDocuments");
                 Assert.Equal("1001", ((ListView)bills.Controls.Find("listViewPrint", true)[0]).Items[0].Text);
                 Field<FolderBrowserDialog>(bills, "folderBrowserDialog").SelectedPath = folder;
@@ -207,8 +232,7 @@ namespace Tests.Form1
                 var list = window.Find<ListView>("listViewBill");
                 list.Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" })).Selected = true;
                 Call(window.Form, "listViewBill_ItemActivate", list, EventArgs.Empty);
-                // Shown and active first, as Windows activates a form while showing it.
-                var bills = Open(window, "buttonBillPrint_Click", "PrintBillForm");
+                var bills = ActivatedOnShow(window);
                 Call(window.Form, "ToolStripMenuItemPrintCurrent_Click", window.Form, EventArgs.Empty);
                 Assert.Equal("1001", ((ListView)bills.Controls.Find("listViewPrint", true)[0]).Items.Cast<ListViewItem>().Single().Text);
             }
