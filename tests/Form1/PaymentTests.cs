@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Form1
+{
+    // Currencies, VAT rates and OCR profiles changed and deleted on the main window's forms, from the program's start.
+    public class PaymentTests : IDisposable
+    {
+        MainWindow started;
+
+        // The window starts in the test, never in the constructor (see SynchronizationContextReset).
+        MainWindow window => started ?? (started = MainWindow.Start());
+
+        public void Dispose() => started?.Dispose();
+
+        // A row with the given values, and zero, empty text or today for every other column without a default.
+        long Seed(string table, params object[] values)
+        {
+            var list = new System.Collections.Generic.List<object>(values);
+            string schema = File.ReadAllText(Path.Combine(MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
+            foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
+                if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
+                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
+            return window.Insert(table, list.ToArray());
+        }
+
+        long Count(string sql) => Convert.ToInt64(window.Scalar(sql));
+
+        static T Control<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).FirstOrDefault() as T ?? (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+
+        static void Press(Form form, string name)
+        {
+            Control<Button>(form, name).PerformClick();
+            Application.DoEvents();
+        }
+
+        // Opens a form of the main window by its menu item, activated as a window manager does.
+        Form Show(string click, string field)
+        {
+            window.Click(click);
+            var form = window.Find<Form>(field);
+            Assert.True(form.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(form);
+            return form;
+        }
+
+        // Double-clicks the first row of a form's list.
+        static void Activate(Form form, string listView)
+        {
+            var list = Control<ListView>(form, listView);
+            Assert.True(list.Items.Count > 0, listView + " is empty; " + string.Join(" | ", MainWindow.Messages));
+            list.Items[0].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        // A currency loaded from the list gets a new name, then is deleted once asked.
+        [Fact]
+        public void CurrencyIsChangedAndDeleted()
+        {
+            Seed("Currency", "Active", true, "International", "EUR", "Name", "Euro");
+            var form = Show("toolStripMenuItemCurrency", "CurrencyListForm");
+            Activate(form, "listViewCurrency");
+            Control<TextBox>(form, "textBoxCurrencyName").Focus();
+            Control<TextBox>(form, "textBoxCurrencyName").Text = "Euron";
+            Press(form, "buttonSaveChanges");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Currency WHERE Name = 'Euron'"), string.Join(" | ", MainWindow.Messages));
+            Activate(form, "listViewCurrency");
+            window.Answer = DialogResult.Yes;
+            Press(form, "buttonDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM Currency WHERE Active = 'True'"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A VAT rate loaded from the list gets a new rate, then is deleted once asked.
+        [Fact]
+        public void VatRateIsChangedAndDeleted()
+        {
+            Seed("Vat", "Active", true, "Text", "Moms 12%", "Vat", 12.0);
+            var form = Show("toolStripMenuItemVat", "VatForm");
+            Activate(form, "listViewVat");
+            Control<TextBox>(form, "textBoxVat").Focus();
+            Control<TextBox>(form, "textBoxVat").Text = "6";
+            Press(form, "buttonSaveChanges");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Vat WHERE Vat = 6"), string.Join(" | ", MainWindow.Messages));
+            Activate(form, "listViewVat");
+            window.Answer = DialogResult.Yes;
+            Press(form, "buttonDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM Vat WHERE Active = 'True'"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A new OCR profile is deleted once asked, and closing the form does not bring it back.
+        [Fact]
+        public void OcrProfileIsDeleted()
+        {
+            var form = Show("ToolStripMenuItemOcr", "OCRSettingsForm");
+            Press(form, "buttonNew");
+            Control<TextBox>(form, "textBoxName").Text = "Kund";
+            window.Answer = DialogResult.Yes;
+            Press(form, "buttonDelete");
+            Press(form, "buttonClose");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM OCRProfile WHERE Active = 'True'"), string.Join(" | ", MainWindow.Messages));
+        }
+    }
+}
