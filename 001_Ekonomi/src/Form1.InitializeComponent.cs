@@ -11797,6 +11797,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemImportCustomer.Name = "ToolStripMenuItemImportCustomer";
             this.ToolStripMenuItemImportCustomer.Text = "Import Customer";
+            this.ToolStripMenuItemImportCustomer.Click += new System.EventHandler(this.toolStripMenuImportCustomer_Click);
             // 
             // ToolStripMenuItemImportTemplate
             // 

@@ -106,5 +106,45 @@ namespace Tests.Form1
             Press(form, "buttonClose");
             Assert.True(0 == Count("SELECT COUNT(*) FROM OCRProfile WHERE Active = 'True'"), string.Join(" | ", MainWindow.Messages));
         }
+
+        // An import profile made in the profile form of the template import is deleted once asked.
+        [Fact]
+        public void ImportProfileIsDeleted()
+        {
+            var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            Press(import, "buttonProfiles");
+            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+            window.Activate(profiles);
+            Press(profiles, "buttonProfileNew");
+            Assert.Single(Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>());
+            window.Answer = DialogResult.Yes;
+            Press(profiles, "buttonProfileDelete");
+            Assert.Empty(Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>());
+        }
+
+        // The customer import of the import menu opens the import form for customers, whose rows become customers.
+        [Fact]
+        public void CustomersAreImportedFromFile()
+        {
+            Seed("CustomerTemplate", "Active", true, "Name", "Standard");
+            var form = Show("ToolStripMenuItemImportCustomer", "ImportFromFileForm");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "Cecilia AB;2001;556000-0001" });
+            // The open button asks for the file in a file dialog; the test hands its file to what the button calls after it.
+            form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file, true });
+            var fields = Control<ComboBox>(form, "comboBoxData").Items.Cast<object>().Select(o => o.ToString()).Where(t => t.StartsWith("*")).ToArray();
+            for (int i = 0; i < 3; i++)
+            {
+                foreach (var choice in new[] { Tuple.Create("comboBoxColumn", (i + 1).ToString()), Tuple.Create("comboBoxData", fields[i]) })
+                {
+                    var box = Control<ComboBox>(form, choice.Item1);
+                    box.SelectedItem = choice.Item2;
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                }
+                Press(form, "buttonAdd");
+            }
+            Press(form, "buttonImport");
+            Assert.True("Cecilia AB" == (string)window.Scalar("SELECT Name FROM Customer WHERE CustomerNumber = 2001"), string.Join(" | ", fields) + " | " + string.Join(" | ", MainWindow.Messages));
+        }
     }
 }
