@@ -968,7 +968,8 @@ namespace Ekonomi
 		private string GetAnyCustomerTemplate()
 		{
 			
-			// Returns the ID of the first active customer template the reader returns, or "" when
+			// Returns the name of the first active customer template the reader returns, which is what
+			// ImportIntoTable looks the template up by, or "" when
 			// none exists or the query fails.
 			SqlCommand sqlComm;
 			SqlDataReader sqlReader;
@@ -984,7 +985,7 @@ namespace Ekonomi
 				sqlComm.CommandType = System.Data.CommandType.Text;
 				
 				string SQLCmd = "";
-				SQLCmd += "SELECT CustomerTemplateID ";
+				SQLCmd += "SELECT CustomerTemplateID, Name ";
 				SQLCmd += " FROM CustomerTemplate ";
 				SQLCmd += " WHERE Active = '" + Convert.ToString(true) + "'";
 				sqlComm.CommandText = string.Format(SQLCmd, Name);
@@ -996,7 +997,7 @@ namespace Ekonomi
 				if (sqlReader.HasRows)
 				{
 					sqlReader.Read();
-					customerTemplateID = Convert.ToString(sqlReader["CustomerTemplateID"]);
+					customerTemplateID = Convert.ToString(sqlReader["Name"]);
 				}
 				
 				return customerTemplateID;

@@ -127,11 +127,20 @@ namespace Tests.Form1
         public void CustomersAreImportedFromFile()
         {
             Seed("CustomerTemplate", "Active", true, "Name", "Standard");
+            Seed("Company", "Active", true, "Name", "Firma AB");
+            // The main window lists the companies as it does once the company form closes.
+            typeof(Ekonomi.Form1).GetMethod("UpdateCompanyLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
             var form = Show("ToolStripMenuItemImportCustomer", "ImportFromFileForm");
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
             File.WriteAllLines(file, new[] { "Cecilia AB;2001;556000-0001" });
             // The open button asks for the file in a file dialog; the test hands its file to what the button calls after it.
             form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file, true });
+            foreach (var choice in new[] { Tuple.Create("comboBoxCompany", "Firma AB"), Tuple.Create("comboBoxTemplate", "Standard") })
+                Control<ComboBox>(form, choice.Item1).SelectedItem = choice.Item2;
+            // The columns the form guesses are removed with the Delete key, as a user removes them.
+            var data = Control<ListView>(form, "listViewData");
+            foreach (ListViewItem item in data.Items) item.Selected = true;
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(data, new object[] { new KeyEventArgs(Keys.Delete) });
             var fields = Control<ComboBox>(form, "comboBoxData").Items.Cast<object>().Select(o => o.ToString()).Where(t => t.StartsWith("*")).ToArray();
             for (int i = 0; i < 3; i++)
             {
@@ -144,7 +153,7 @@ namespace Tests.Form1
                 Press(form, "buttonAdd");
             }
             Press(form, "buttonImport");
-            Assert.True("Cecilia AB" == (string)window.Scalar("SELECT Name FROM Customer WHERE CustomerNumber = 2001"), string.Join(" | ", fields) + " | " + string.Join(" | ", MainWindow.Messages));
+            Assert.True("Cecilia AB" == (string)window.Scalar("SELECT Name FROM Customer WHERE CustomerNumber = 2001"), string.Join(" | ", MainWindow.Messages));
         }
     }
 }
