@@ -14,8 +14,19 @@ namespace Tests.Form1
     {
         MainWindow started;
 
-        // The window starts in the test, never in the constructor (see SynchronizationContextReset).
-        MainWindow window => started ?? (started = MainWindow.Start());
+        // The window starts in the test, never in the constructor (see SynchronizationContextReset). Searches list
+        // at most the settings' maximum of results, which the shipped settings leave at 0: 100, as the Settings form sets it.
+        MainWindow window
+        {
+            get
+            {
+                if (started != null) return started;
+                started = MainWindow.Start();
+                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(started.Form, (short)100);
+                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(started.Form, null);
+                return started;
+            }
+        }
 
         public void Dispose() => started?.Dispose();
 
@@ -154,6 +165,23 @@ namespace Tests.Form1
             }
             Press(form, "buttonImport");
             Assert.True("Cecilia AB" == (string)window.Scalar("SELECT Name FROM Customer WHERE CustomerNumber = 2001"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // The reminder tab's advanced search lists only the sent one of two reminders of an overdue bill.
+        [Fact]
+        public void ReminderIsFoundByAdvancedSearch()
+        {
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today);
+            long bill = Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"),
+                "TermDeliveryID", Seed("TermDelivery", "Active", true, "Text", "Post"), "Billed", true, "Currency", "SEK", "TotalAmount", 250.0, "DueDate", DateTime.Today.AddDays(-30));
+            foreach (bool billed in new[] { true, false }) Seed("BillRemind", "Active", true, "BillID", bill, "Number", billed ? 1 : 2, "Billed", billed);
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+            window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBillRemind");
+            var search = (Ekonomi.BillSearch)Show("buttonBillRemindAdvancedSearch", "BillSearchForm");
+            search.checkBoxBilledYes.Checked = true;
+            search.buttonSearch.PerformClick();
+            Application.DoEvents();
+            Assert.True(1 == window.Find<ListView>("listViewBillRemind").Items.Count, string.Join(" | ", MainWindow.Messages));
         }
     }
 }
