@@ -41,6 +41,14 @@ namespace Tests.Form1
             return window.Insert(table, list.ToArray());
         }
 
+        // A billed, unpaid bill of 250 SEK with OCR 10016 for a new customer, due a month ago.
+        long OverdueBill()
+        {
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today);
+            return Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"),
+                "TermDeliveryID", Seed("TermDelivery", "Active", true, "Text", "Post"), "Billed", true, "Currency", "SEK", "TotalAmount", 250.0, "DueDate", DateTime.Today.AddDays(-30));
+        }
+
         long Count(string sql) => Convert.ToInt64(window.Scalar(sql));
 
         static T Control<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).FirstOrDefault() as T ?? (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
@@ -171,9 +179,7 @@ namespace Tests.Form1
         [Fact]
         public void ReminderIsFoundByAdvancedSearch()
         {
-            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today);
-            long bill = Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"),
-                "TermDeliveryID", Seed("TermDelivery", "Active", true, "Text", "Post"), "Billed", true, "Currency", "SEK", "TotalAmount", 250.0, "DueDate", DateTime.Today.AddDays(-30));
+            long bill = OverdueBill();
             foreach (bool billed in new[] { true, false }) Seed("BillRemind", "Active", true, "BillID", bill, "Number", billed ? 1 : 2, "Billed", billed);
             window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
             window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBillRemind");
@@ -182,6 +188,24 @@ namespace Tests.Form1
             search.buttonSearch.PerformClick();
             Application.DoEvents();
             Assert.True(1 == window.Find<ListView>("listViewBillRemind").Items.Count, string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A loaded payment's comment shows in the comments form its comment button opens, and a new one is saved.
+        [Fact]
+        public void PaymentCommentIsChanged()
+        {
+            Seed("Payment", "Active", true, "BillID", OverdueBill(), "Amount", 250.0, "Currency", "SEK", "OCR", "10016", "Comment", "Delbetalning");
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPagePayment");
+            window.Find<TabControl>("tabControlPayment").SelectedTab = window.Find<TabPage>("tabPagePaymentIn");
+            window.Click("buttonPaymentSearch");
+            Activate(window.Form, "listViewPayment");
+            var form = Show("buttonPaymentComment", "CommentsForm");
+            var box = Control<TextBox>(form, "textBoxComment");
+            Assert.Equal("Delbetalning", box.Text);
+            box.Focus();
+            box.Text = "Slutbetald";
+            Press(form, "buttonSave");
+            Assert.True("Slutbetald" == (string)window.Scalar("SELECT Comment FROM Payment"), string.Join(" | ", MainWindow.Messages));
         }
     }
 }
