@@ -1,0 +1,211 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Form1
+{
+    // Currencies, VAT rates and OCR profiles changed and deleted on the main window's forms, from the program's start.
+    public class PaymentTests : IDisposable
+    {
+        MainWindow started;
+
+        // The window starts in the test, never in the constructor (see SynchronizationContextReset). Searches list
+        // at most the settings' maximum of results, which the shipped settings leave at 0: 100, as the Settings form sets it.
+        MainWindow window
+        {
+            get
+            {
+                if (started != null) return started;
+                started = MainWindow.Start();
+                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(started.Form, (short)100);
+                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(started.Form, null);
+                return started;
+            }
+        }
+
+        public void Dispose() => started?.Dispose();
+
+        // A row with the given values, and zero, empty text or today for every other column without a default.
+        long Seed(string table, params object[] values)
+        {
+            var list = new System.Collections.Generic.List<object>(values);
+            string schema = File.ReadAllText(Path.Combine(MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
+            foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
+                if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
+                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
+            return window.Insert(table, list.ToArray());
+        }
+
+        // A billed, unpaid bill of 250 SEK with OCR 10016 for a new customer, due a month ago.
+        long OverdueBill()
+        {
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today);
+            return Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"),
+                "TermDeliveryID", Seed("TermDelivery", "Active", true, "Text", "Post"), "Billed", true, "Currency", "SEK", "TotalAmount", 250.0, "DueDate", DateTime.Today.AddDays(-30));
+        }
+
+        long Count(string sql) => Convert.ToInt64(window.Scalar(sql));
+
+        static T Control<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).FirstOrDefault() as T ?? (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+
+        static void Press(Form form, string name)
+        {
+            Control<Button>(form, name).PerformClick();
+            Application.DoEvents();
+        }
+
+        // Opens a form of the main window by its menu item, activated as a window manager does.
+        Form Show(string click, string field)
+        {
+            window.Click(click);
+            var form = window.Find<Form>(field);
+            Assert.True(form.Visible, string.Join(" | ", MainWindow.Messages));
+            window.Activate(form);
+            return form;
+        }
+
+        // Double-clicks the first row of a form's list.
+        static void Activate(Form form, string listView)
+        {
+            var list = Control<ListView>(form, listView);
+            Assert.True(list.Items.Count > 0, listView + " is empty; " + string.Join(" | ", MainWindow.Messages));
+            list.Items[0].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        // A currency loaded from the list gets a new name, then is deleted once asked.
+        [Fact]
+        public void CurrencyIsChangedAndDeleted()
+        {
+            Seed("Currency", "Active", true, "International", "EUR", "Name", "Euro");
+            var form = Show("toolStripMenuItemCurrency", "CurrencyListForm");
+            Activate(form, "listViewCurrency");
+            Control<TextBox>(form, "textBoxCurrencyName").Focus();
+            Control<TextBox>(form, "textBoxCurrencyName").Text = "Euron";
+            Press(form, "buttonSaveChanges");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Currency WHERE Name = 'Euron'"), string.Join(" | ", MainWindow.Messages));
+            Activate(form, "listViewCurrency");
+            window.Answer = DialogResult.Yes;
+            Press(form, "buttonDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM Currency WHERE Active = 'True'"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A VAT rate loaded from the list gets a new rate, then is deleted once asked.
+        [Fact]
+        public void VatRateIsChangedAndDeleted()
+        {
+            Seed("Vat", "Active", true, "Text", "Moms 12%", "Vat", 12.0);
+            var form = Show("toolStripMenuItemVat", "VatForm");
+            Activate(form, "listViewVat");
+            Control<TextBox>(form, "textBoxVat").Focus();
+            Control<TextBox>(form, "textBoxVat").Text = "6";
+            Press(form, "buttonSaveChanges");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Vat WHERE Vat = 6"), string.Join(" | ", MainWindow.Messages));
+            Activate(form, "listViewVat");
+            window.Answer = DialogResult.Yes;
+            Press(form, "buttonDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM Vat WHERE Active = 'True'"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A new OCR profile is deleted once asked, and closing the form does not bring it back.
+        [Fact]
+        public void OcrProfileIsDeleted()
+        {
+            var form = Show("ToolStripMenuItemOcr", "OCRSettingsForm");
+            Press(form, "buttonNew");
+            Control<TextBox>(form, "textBoxName").Text = "Kund";
+            window.Answer = DialogResult.Yes;
+            Press(form, "buttonDelete");
+            Press(form, "buttonClose");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM OCRProfile WHERE Active = 'True'"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // An import profile made in the profile form of the template import is deleted once asked.
+        [Fact]
+        public void ImportProfileIsDeleted()
+        {
+            var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            Press(import, "buttonProfiles");
+            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+            window.Activate(profiles);
+            Press(profiles, "buttonProfileNew");
+            Assert.Single(Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>());
+            window.Answer = DialogResult.Yes;
+            Press(profiles, "buttonProfileDelete");
+            Assert.Empty(Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>());
+        }
+
+        // The customer import of the import menu opens the import form for customers, whose rows become customers.
+        [Fact]
+        public void CustomersAreImportedFromFile()
+        {
+            Seed("CustomerTemplate", "Active", true, "Name", "Standard");
+            Seed("Company", "Active", true, "Name", "Firma AB");
+            // The main window lists the companies as it does once the company form closes.
+            typeof(Ekonomi.Form1).GetMethod("UpdateCompanyLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+            var form = Show("ToolStripMenuItemImportCustomer", "ImportFromFileForm");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "Cecilia AB;2001;556000-0001" });
+            // The open button asks for the file in a file dialog; the test hands its file to what the button calls after it.
+            form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file, true });
+            foreach (var choice in new[] { Tuple.Create("comboBoxCompany", "Firma AB"), Tuple.Create("comboBoxTemplate", "Standard") })
+                Control<ComboBox>(form, choice.Item1).SelectedItem = choice.Item2;
+            // The columns the form guesses are removed with the Delete key, as a user removes them.
+            var data = Control<ListView>(form, "listViewData");
+            foreach (ListViewItem item in data.Items) item.Selected = true;
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(data, new object[] { new KeyEventArgs(Keys.Delete) });
+            var fields = Control<ComboBox>(form, "comboBoxData").Items.Cast<object>().Select(o => o.ToString()).Where(t => t.StartsWith("*")).ToArray();
+            for (int i = 0; i < 3; i++)
+            {
+                foreach (var choice in new[] { Tuple.Create("comboBoxColumn", (i + 1).ToString()), Tuple.Create("comboBoxData", fields[i]) })
+                {
+                    var box = Control<ComboBox>(form, choice.Item1);
+                    box.SelectedItem = choice.Item2;
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                }
+                Press(form, "buttonAdd");
+            }
+            Press(form, "buttonImport");
+            Assert.True("Cecilia AB" == (string)window.Scalar("SELECT Name FROM Customer WHERE CustomerNumber = 2001"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // The reminder tab's advanced search lists only the sent one of two reminders of an overdue bill.
+        [Fact]
+        public void ReminderIsFoundByAdvancedSearch()
+        {
+            long bill = OverdueBill();
+            foreach (bool billed in new[] { true, false }) Seed("BillRemind", "Active", true, "BillID", bill, "Number", billed ? 1 : 2, "Billed", billed);
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+            window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBillRemind");
+            var search = (Ekonomi.BillSearch)Show("buttonBillRemindAdvancedSearch", "BillSearchForm");
+            search.checkBoxBilledYes.Checked = true;
+            search.buttonSearch.PerformClick();
+            Application.DoEvents();
+            Assert.True(1 == window.Find<ListView>("listViewBillRemind").Items.Count, string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A loaded payment's comment shows in the comments form its comment button opens, and a new one is saved.
+        [Fact]
+        public void PaymentCommentIsChanged()
+        {
+            Seed("Payment", "Active", true, "BillID", OverdueBill(), "Amount", 250.0, "Currency", "SEK", "OCR", "10016", "Comment", "Delbetalning");
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPagePayment");
+            window.Find<TabControl>("tabControlPayment").SelectedTab = window.Find<TabPage>("tabPagePaymentIn");
+            window.Click("buttonPaymentSearch");
+            Activate(window.Form, "listViewPayment");
+            var form = Show("buttonPaymentComment", "CommentsForm");
+            var box = Control<TextBox>(form, "textBoxComment");
+            Assert.Equal("Delbetalning", box.Text);
+            box.Focus();
+            box.Text = "Slutbetald";
+            Press(form, "buttonSave");
+            Assert.True("Slutbetald" == (string)window.Scalar("SELECT Comment FROM Payment"), string.Join(" | ", MainWindow.Messages));
+        }
+    }
+}
