@@ -161,6 +161,8 @@ namespace Ekonomi
             return "NO";
         }
 
+        private static readonly object loggedInUsersLock = new object();
+
         /// <summary>
         /// The server's list of logged-in users: a line "user TAB computer" for each.
         /// </summary>
@@ -175,6 +177,8 @@ namespace Ekonomi
         /// </summary>
         private void UserLoggedIn(string userName)
         {
+            // The timer's worker and the window both write the list: one at a time.
+            lock (loggedInUsersLock)
             try
             {
                 string line = userName + "\t" + localMachineName;
@@ -194,6 +198,7 @@ namespace Ekonomi
         /// </summary>
         private void UserLoggedOut(string userName)
         {
+            lock (loggedInUsersLock)
             try
             {
                 if (File.Exists(GetLoggedInUsersFileName()))

@@ -279,7 +279,8 @@ namespace Tests.Form1
                 window.Click("ToolStripMenuItemLogError");
                 var form = window.Find<Form>("LogErrorForm");
                 window.Activate(form);
-                Assert.Equal("Import failed", Control<ListView>(form, "listViewLogList").Items[0].SubItems[1].Text);
+                // The program's own timers may log entries of theirs beside it.
+                Assert.Contains(Control<ListView>(form, "listViewLogList").Items.Cast<ListViewItem>(), item => item.SubItems[1].Text == "Import failed");
             }
         }
 
