@@ -9,10 +9,19 @@ packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //'
 runner=tests/bin/Debug/net48
 mkdir -p $runner && cp -r "$packages/xunit.runner.console/2.9.3/tools/net48/." $runner/
 export MONO_IOMAP=all
-status=0
-rm -f tests/bin/results.xml
-timeout 3000 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner/xunit.console.exe" \
-  tests/bin/Debug/net48/Tests.dll "$@" -parallel none -noshadow -noappdomain -xml tests/bin/results.xml || status=$?
+run() {
+  status=0
+  rm -f tests/bin/results.xml
+  timeout 3000 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner/xunit.console.exe" \
+    tests/bin/Debug/net48/Tests.dll "$@" -parallel none -noshadow -noappdomain -xml tests/bin/results.xml || status=$?
+}
+run "$@"
+# Mono's libgdiplus can abort the process natively (fontconfig freeing a font twice); such a crash
+# writes no results, and the run is made once more. A timeout (124) is not run again.
+if [ ! -f tests/bin/results.xml ] && [ $status -ne 124 ]; then
+  echo "the test run crashed (exit $status); running it once more"
+  run "$@"
+fi
 python3 - <<'PY'
 import xml.etree.ElementTree as ET
 a = ET.parse('tests/bin/results.xml').getroot().find('assembly')
