@@ -12,6 +12,13 @@ namespace Tests.Part14
     /// </summary>
     public class ExportListStockAndTemplateTests
     {
+        // The forms read the choices an earlier export stored in Form\ under the current folder: these tests start without them.
+        public ExportListStockAndTemplateTests()
+        {
+            if (!System.IO.Directory.Exists("Form")) return;
+            foreach (string file in System.IO.Directory.GetFiles("Form", "ExpList*.frm")) System.IO.File.Delete(file);
+        }
+
         static T Find<T>(Form form, string name) where T : Control
         {
             return (T)form.Controls.Find(name, true)[0];
