@@ -13,12 +13,10 @@ namespace Tests.Form1
     {
         MainWindow window;
 
-        // Each test starts, drives and closes the window on its own thread: a window hidden from
-        // another thread waits for ever. The runner's context is put back at the end. The database
-        // error dialog is closed as a message box is, its text kept in Messages.
+        // Each test starts, drives and closes the window within the test (see SynchronizationContextReset).
+        // The database error dialog is closed as a message box is, its text kept in Messages.
         void Run(Action job)
         {
-            var context = System.Threading.SynchronizationContext.Current;
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
@@ -28,7 +26,6 @@ namespace Tests.Form1
                     error.Close();
                 }
             };
-            MainWindow.Messages.Clear();
             using (window = MainWindow.Start())
             {
                 // Searches list at most the settings' maximum, which the shipped settings leave at 0: 100, as the Settings form sets it.
@@ -38,7 +35,6 @@ namespace Tests.Form1
                 try { job(); }
                 finally { timer.Stop(); Console.WriteLine("MESSAGES: " + string.Join(" | ", MainWindow.Messages)); }
             }
-            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
         }
 
         // A row with the given values, and zero, empty text or today for every other column without a default.
