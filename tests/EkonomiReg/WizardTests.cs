@@ -8,18 +8,28 @@ namespace Tests.EkonomiReg
     /// <summary>The registration wizard, page by page, through the real Form1 as the user drives it.</summary>
     public class WizardTests : IDisposable
     {
-        private readonly global::EkonomiReg.Form1 form = new global::EkonomiReg.Form1();
+        private global::EkonomiReg.Form1 shown;
 
-        public WizardTests()
+        // The wizard is made in the test, not in the constructor: the runner waits for the work that a
+        // form posts to the context the test begins on (see Support/SynchronizationContextReset).
+        private global::EkonomiReg.Form1 form
         {
-            form.Show();
-            form.Activate();
-            Application.DoEvents();
+            get
+            {
+                if (shown == null)
+                {
+                    shown = new global::EkonomiReg.Form1();
+                    shown.Show();
+                    shown.Activate();
+                    Application.DoEvents();
+                }
+                return shown;
+            }
         }
 
         public void Dispose()
         {
-            form.Dispose();
+            shown?.Dispose();
         }
 
         private T Get<T>(string name) where T : Control
