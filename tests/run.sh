@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
 # Builds both programs and the tests, then runs the tests under Mono in Xvfb displays.
 # With arguments (xunit's, such as -class Tests.Form1.StartTests -verbose) they run in one process;
-# without, the test classes are spread over one process for every two cores (at most four), each in
-# a copy of the runner's folder of its own (the main window takes the program's folder from there).
+# without, each test class runs in a process of its own, in lanes side by side (see below), each lane
+# in a copy of the runner's folder of its own (the main window takes the program's folder from there).
 set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -clp:ErrorsOnly
@@ -13,33 +13,35 @@ mkdir -p $runner && cp -r "$packages/xunit.runner.console/2.9.3/tools/net48/." $
 export MONO_IOMAP=all
 root=$(pwd)
 
-# run NAME TIMEOUT XUNIT-ARGS...: one process in tests/bin/NAME, results in tests/bin/NAME.xml.
-# Mono's libgdiplus can abort the process natively (fontconfig freeing a font twice), and a test can
-# be left waiting for work posted to a thread that no longer pumps; such a run writes no results
-# and is made once more.
+# run DIR DISPLAY TIMEOUT XML XUNIT-ARGS...: one process in a fresh copy of the runner's folder, DIR, on
+# an Xvfb display from DISPLAY up, results in XML. Mono's libgdiplus can abort the process natively
+# (fontconfig freeing a font twice), and a test can be left waiting for work posted to a thread that
+# no longer pumps; such a run writes no results and is made once more.
 run() {
-  local name=$1 limit=$2 status=0; shift 2
+  local dir=$1 display=$2 limit=$3 xml=$4 status=0; shift 4
   for try in 1 2; do
-    rm -rf "tests/bin/$name" "tests/bin/$name.xml" && cp -r $runner "tests/bin/$name"
-    (cd "tests/bin/$name" && rm -rf BIN Temp Form COM Server Import ImportFile)
-    (cd "tests/bin/$name" && timeout $limit xvfb-run -a -s "-screen 0 1280x1024x24" mono xunit.console.exe Tests.dll "$@" \
-      -parallel none -noshadow -noappdomain -xml "$root/tests/bin/$name.xml") || status=$?
-    [ -f "tests/bin/$name.xml" ] && break
-    echo "$name: the test run ended without results (exit $status); running it once more"
+    rm -rf "$dir" "$xml" && cp -r $runner "$dir"
+    (cd "$dir" && rm -rf BIN Temp Form COM Server Import ImportFile)
+    (cd "$dir" && timeout $limit xvfb-run -a -n $display -s "-screen 0 1280x1024x24" mono xunit.console.exe Tests.dll "$@" \
+      -parallel none -noshadow -noappdomain -xml "$root/$xml") || status=$?
+    [ -f "$xml" ] && return 0
+    echo "$dir: the test run ended without results (exit $status); running it once more"
   done
   return $status
 }
 
 status=0
+rm -rf tests/bin/results tests/bin/lane*.txt && mkdir -p tests/bin/results
 if [ $# -gt 0 ]; then
-  run single 3000 "$@" || status=$?
-  names=single
+  run tests/bin/single 99 3000 tests/bin/results/single.xml "$@" || status=$?
 else
-  groups=$(( $(nproc) / 2 )); [ $groups -lt 1 ] && groups=1; [ $groups -gt 4 ] && groups=4
-  # The classes, weighed by their tests (those that start the main window take four times as long).
-  python3 - $groups <<'PY'
+  lanes=$(( $(nproc) / 2 )); [ $lanes -lt 1 ] && lanes=1; [ $lanes -gt 4 ] && lanes=4
+  # Each test class runs in a process of its own, so that a crash or a wait costs that class alone; the
+  # classes, weighed by their tests (those that start the main window take four times as long), are
+  # spread over one lane of processes for every two cores.
+  python3 - $lanes <<'PY'
 import glob, re, sys
-groups = int(sys.argv[1])
+lanes = int(sys.argv[1])
 weights = {}
 for path in glob.glob('tests/**/*.cs', recursive=True):
     if '/bin/' in path or '/obj/' in path: continue
@@ -49,37 +51,44 @@ for path in glob.glob('tests/**/*.cs', recursive=True):
         tests = len(re.findall(r'\[(?:Fact|Theory)\b', match.group(2)))
         if tests and namespace:
             weights[namespace.group(1) + '.' + match.group(1)] = tests * (4 if '.Form1' in namespace.group(1) else 1)
-loads = [[0, []] for _ in range(groups)]
+loads = [[0, []] for _ in range(lanes)]
 for name in sorted(weights, key=lambda n: -weights[n]):
-    group = min(loads, key=lambda g: g[0])
-    group[0] += weights[name]
-    group[1].append(name)
+    lane = min(loads, key=lambda l: l[0])
+    lane[0] += weights[name]
+    lane[1].append(name)
 for i, (_, names) in enumerate(loads):
-    open(f'tests/bin/group{i + 1}.txt', 'w').write('\n'.join(names) + '\n')
+    open(f'tests/bin/lane{i + 1}.txt', 'w').write('\n'.join(names) + '\n')
 PY
-  pids=(); names=
-  for i in $(seq 1 $groups); do
-    args=(); while read -r class; do args+=(-class "$class"); done < tests/bin/group$i.txt
-    run group$i 2400 "${args[@]}" -verbose > tests/bin/group$i.log 2>&1 &
-    pids+=($!); names="$names group$i"
-    sleep 3 # xvfb-run -a takes the first free display: the next one starts once this one has it
+  pids=()
+  for i in $(seq 1 $lanes); do
+    (
+      lane_status=0
+      while read -r class; do
+        run tests/bin/lane$i $((100 + 10 * i)) 1200 tests/bin/results/$class.xml -class "$class" -verbose || lane_status=1
+      done < tests/bin/lane$i.txt
+      exit $lane_status
+    ) > tests/bin/lane$i.log 2>&1 &
+    pids+=($!)
   done
-  for i in $(seq 1 $groups); do
+  for i in $(seq 1 $lanes); do
     wait ${pids[$((i - 1))]} || status=$?
-    grep -v "^MESSAGES: " tests/bin/group$i.log | grep -v "\[STARTING\]\|\[FINISHED\]" || true
+    grep -v "^MESSAGES: \|\[STARTING\]\|\[FINISHED\]" tests/bin/lane$i.log || true
   done
 fi
-python3 - $names <<'PY'
-import os, sys
+# The closing count; a class (or a run with arguments) that left no results counts as one failure.
+python3 - <<'PY' || status=1
+import glob, os, sys
 import xml.etree.ElementTree as ET
 passed = failed = skipped = 0
-for name in sys.argv[1:]:
-    path = f'tests/bin/{name}.xml'
+expected = [line.strip() for path in glob.glob('tests/bin/lane*.txt') for line in open(path) if line.strip()] or ['single']
+for name in expected:
+    path = f'tests/bin/results/{name}.xml'
     if not os.path.exists(path):
         print(f'{name}: no results'); failed += 1; continue
     a = ET.parse(path).getroot().find('assembly')
     passed += int(a.get('passed')); skipped += int(a.get('skipped'))
     failed += int(a.get('failed')) + int(a.get('errors', 0))
 print(f"{passed} passed, {failed} failed, {skipped} skipped")
+sys.exit(1 if failed else 0)
 PY
 exit $status

@@ -21,7 +21,10 @@ namespace Tests.Part13
 
         readonly string database = SqlServerStandIn.NewDatabaseFile();
 
-        readonly global::Ekonomi.EmailList form = new global::Ekonomi.EmailList();
+        global::Ekonomi.EmailList shown;
+
+        // Made in the test, not in the constructor (see Support/SynchronizationContextReset).
+        global::Ekonomi.EmailList form => shown ?? (shown = new global::Ekonomi.EmailList());
 
         public EmailListTests()
         {
@@ -42,7 +45,8 @@ namespace Tests.Part13
 
         public void Dispose()
         {
-            foreach (Form dialog in new Form[] { form.EmailViewForm.EmailAttachmentsForm, form.EmailViewForm, form.EmailAddressForm, form.EmailCompanyAddressForm, form }) dialog.Dispose();
+            if (shown != null)
+                foreach (Form dialog in new Form[] { form.EmailViewForm.EmailAttachmentsForm, form.EmailViewForm, form.EmailAddressForm, form.EmailCompanyAddressForm, form }) dialog.Dispose();
             Directory.Delete(directory, true);
         }
 

@@ -20,7 +20,26 @@ namespace Tests.Part13
 
         readonly string database = SqlServerStandIn.NewDatabaseFile();
 
-        readonly global::Ekonomi.TextDocument form = new global::Ekonomi.TextDocument();
+        global::Ekonomi.TextDocument shown;
+
+        // The form is made and shown in the test, not in the constructor: the runner waits for the work
+        // that a form posts to the context the test begins on (see Support/SynchronizationContextReset).
+        global::Ekonomi.TextDocument form
+        {
+            get
+            {
+                if (shown == null)
+                {
+                    shown = new global::Ekonomi.TextDocument();
+                    // As Form1 hands them on before it shows the form.
+                    shown.mainDirectory = directory;
+                    shown.autoScaleRatioX = shown.autoScaleRatioY = 1;
+                    shown.Show();
+                    Activate();
+                }
+                return shown;
+            }
+        }
 
         public TextDocumentTests()
         {
@@ -37,17 +56,12 @@ namespace Tests.Part13
                 writer.Write("1");
                 foreach (var value in new[] { "Main", database, SqlServerStandIn.DataSource, "False", "False", "15" }) writer.Write(value);
             }
-            // As Form1 hands them on before it shows the form.
-            form.mainDirectory = directory;
-            form.autoScaleRatioX = form.autoScaleRatioY = 1;
-            form.Show();
-            Activate();
         }
 
         public void Dispose()
         {
-            form.TextEditorForm.Dispose();
-            form.Dispose();
+            shown?.TextEditorForm.Dispose();
+            shown?.Dispose();
             Directory.Delete(directory, true);
         }
 
