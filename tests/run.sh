@@ -22,9 +22,11 @@ run() {
   for try in 1 2; do
     rm -rf "$dir" "$xml" && cp -r $runner "$dir"
     (cd "$dir" && rm -rf BIN Temp Form COM Server Import ImportFile)
-    (cd "$dir" && timeout $limit xvfb-run -a -n $display -s "-screen 0 1280x1024x24" mono xunit.console.exe Tests.dll "$@" \
+    (cd "$dir" && xvfb-run -a -n $display -s "-screen 0 1280x1024x24" timeout -k 10 $limit mono xunit.console.exe Tests.dll "$@" \
       -parallel none -noshadow -noappdomain -xml "$root/$xml") || status=$?
     [ -f "$xml" ] && return 0
+    # What such a run left (the SQL Server stand-in that the tests started) goes with it.
+    for p in /proc/[0-9]*; do [ "$(readlink $p/cwd 2>/dev/null)" = "$root/$dir" ] && kill -9 ${p#/proc/} 2>/dev/null; done || true
     echo "$dir: the test run ended without results (exit $status); running it once more"
   done
   return $status
