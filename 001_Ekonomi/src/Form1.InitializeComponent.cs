@@ -1937,6 +1937,7 @@ namespace Ekonomi
             this.comboBoxOrderServiceName.Location = new System.Drawing.Point(136, 72);
             this.comboBoxOrderServiceName.Name = "comboBoxOrderServiceName";
             this.comboBoxOrderServiceName.TabIndex = 18;
+            this.comboBoxOrderServiceName.DropDownClosed += new System.EventHandler(this.UpdateTemplateServiceComboBoxes_DropDownClosed);
             // 
             // comboBoxOrderServiceNumber
             // 
@@ -1944,6 +1945,7 @@ namespace Ekonomi
             this.comboBoxOrderServiceNumber.Name = "comboBoxOrderServiceNumber";
             this.comboBoxOrderServiceNumber.TabIndex = 19;
             this.comboBoxOrderServiceNumber.SelectedIndexChanged += new System.EventHandler(this.comboBoxOrderServiceNumber_SelectedIndexChanged);
+            this.comboBoxOrderServiceNumber.DropDownClosed += new System.EventHandler(this.UpdateTemplateServiceComboBoxes_DropDownClosed);
             // 
             // comboBoxOrderServiceAmount
             // 
@@ -1953,6 +1955,7 @@ namespace Ekonomi
             this.comboBoxOrderServiceAmount.TabIndex = 20;
             this.comboBoxOrderServiceAmount.Enter += new System.EventHandler(this.comboBoxOrderServiceAmount_Enter);
             this.comboBoxOrderServiceAmount.Leave += new System.EventHandler(this.comboBoxOrderServiceAmount_Leave);
+            this.comboBoxOrderServiceAmount.TextChanged += new System.EventHandler(this.textBoxOrder_UpdateTotalprice);
             // 
             // textBoxOrderServicePrice
             // 
@@ -1960,6 +1963,7 @@ namespace Ekonomi
             this.textBoxOrderServicePrice.Size = new System.Drawing.Size(100, 20);
             this.textBoxOrderServicePrice.TabIndex = 21;
             this.textBoxOrderServicePrice.Leave += new System.EventHandler(this.textBoxOrderServicePrice_Leave);
+            this.textBoxOrderServicePrice.TextChanged += new System.EventHandler(this.textBoxOrder_UpdateTotalprice);
             // 
             // labelOrderServiceOrderDate
             // 
@@ -1977,6 +1981,7 @@ namespace Ekonomi
             this.comboBoxOrderServiceDiscount.TabIndex = 22;
             this.comboBoxOrderServiceDiscount.Enter += new System.EventHandler(this.comboBoxOrderServiceDiscount_Enter);
             this.comboBoxOrderServiceDiscount.Leave += new System.EventHandler(this.comboBoxOrderServiceDiscount_Leave);
+            this.comboBoxOrderServiceDiscount.TextChanged += new System.EventHandler(this.textBoxOrder_UpdateTotalprice);
             // 
             // dateTimePickerOrderServiceOrderDate
             // 
@@ -2916,6 +2921,7 @@ namespace Ekonomi
             this.comboBoxOrderAgreementName.Location = new System.Drawing.Point(136, 72);
             this.comboBoxOrderAgreementName.Name = "comboBoxOrderAgreementName";
             this.comboBoxOrderAgreementName.TabIndex = 22;
+            this.comboBoxOrderAgreementName.DropDownClosed += new System.EventHandler(this.UpdateTemplateAgreementComboBoxes_DropDownClosed);
             // 
             // labelOrderAgreementName
             // 
@@ -2931,6 +2937,7 @@ namespace Ekonomi
             this.comboBoxOrderAgreementNumber.Location = new System.Drawing.Point(396, 72);
             this.comboBoxOrderAgreementNumber.Name = "comboBoxOrderAgreementNumber";
             this.comboBoxOrderAgreementNumber.TabIndex = 24;
+            this.comboBoxOrderAgreementNumber.DropDownClosed += new System.EventHandler(this.UpdateTemplateAgreementComboBoxes_DropDownClosed);
             // 
             // labelOrderAgreementNumber
             // 
@@ -4624,6 +4631,7 @@ namespace Ekonomi
             this.textBoxPaymentReference.Size = new System.Drawing.Size(100, 20);
             this.textBoxPaymentReference.TabIndex = 16;
             this.textBoxPaymentReference.TextChanged += new System.EventHandler(this.textBoxPaymentReference_TextChanged);
+            this.textBoxPaymentReference.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBoxPaymentSearch_KeyDown);
             // 
             // textBoxBillTotalPriceIncl
             // 
@@ -8104,6 +8112,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemClear.Name = "ToolStripMenuItemClear";
             this.ToolStripMenuItemClear.Text = "Clear";
+            this.ToolStripMenuItemClear.Click += new System.EventHandler(this.rensaToolStripMenuItem_Click);
             // 
             // ToolStripMenuItemListViewExport
             // 
@@ -9414,6 +9423,7 @@ namespace Ekonomi
             this.buttonAgreement.TabIndex = 1;
             this.buttonAgreement.Text = "Agreement";
             this.buttonAgreement.EnabledChanged += new System.EventHandler(this.buttonAgreement_EnabledChanged);
+            this.buttonAgreement.Click += new System.EventHandler(this.buttonAgreementPost_Click);
             // 
             // buttonAgreementClear
             // 
@@ -12439,6 +12449,7 @@ namespace Ekonomi
             this.buttonOrderServiceStock.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderServiceStock.TabIndex = 12;
             this.buttonOrderServiceStock.Text = "Order Service Stock";
+            this.buttonOrderServiceStock.Click += new System.EventHandler(this.buttonTemplateServiceStock_Click);
             // 
             // StripMenuItemOrder
             // 
@@ -13040,6 +13051,7 @@ namespace Ekonomi
             this.buttonCustomerMobileCall.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerMobileCall.TabIndex = 3;
             this.buttonCustomerMobileCall.Text = "Customer Mobile Call";
+            this.buttonCustomerMobileCall.Click += new System.EventHandler(this.buttonCustomerMobilePhone_Click);
             // 
             // groupBoxCustomerCategory
             // 
