@@ -194,6 +194,19 @@ namespace Tests.Form1
         }
     
 
+        // Return in the payment's reference box suggests the bill of that OCR.
+        [Fact]
+        public void ReturnInThePaymentReferenceSuggestsItsBill()
+        {
+            OverdueBill();
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+            window.Find<ComboBox>("comboBoxPaymentCurrency").Text = "SEK";
+            var reference = window.Find<TextBox>("textBoxPaymentReference");
+            reference.Text = "10016";
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(reference, new object[] { new KeyEventArgs(Keys.Return) });
+            Assert.Single(window.Find<ListView>("listViewPaymentBill").Items);
+        }
+
         // A BgMax file of one OCR payment of 250.00 SEK with reference 10016, the fields at the columns the reader takes.
         static string BgMaxFile()
         {

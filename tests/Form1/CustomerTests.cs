@@ -197,6 +197,19 @@ namespace Tests.Form1
             }
         }
 
+        // The customer's call button sends the loaded customer's one phone number to the mobile.
+        [Fact]
+        public void CallButtonSendsThePhoneToTheMobile()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Find<TextBox>("textBoxCustomerPhone").Text = "0701234567";
+                w.Click("buttonCustomerMobileCall");
+                Assert.True("tel:0701234567" == (string)w.Scalar("SELECT CommandString FROM Command"), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
         // The Supplier and Campaign menu items open their windows, where a named supplier and
         // campaign are saved.
         [Theory]

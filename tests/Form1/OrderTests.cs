@@ -449,7 +449,9 @@ namespace Tests.Form1
             Run(() =>
             {
                 Vat();
-                Call("buttonTemplateServiceStock_Click");
+                Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>("tabPageTemplate");
+                Control<TabControl>("tabControlTemplate").SelectedTab = Control<TabPage>("tabPageTemplateService");
+                window.Click("buttonOrderServiceStock");
                 var form = window.Find<Form>("StockInfoForm");
                 window.Activate(form);
                 In<TextBox>(form, "textBoxWarehouse").Text = "Lager A";
@@ -515,6 +517,55 @@ namespace Tests.Form1
                 Call("buttonStockOrder_Click");
                 Assert.Equal("77", Control<TextBox>("textBoxOrderServiceOrderNumber").Text);
                 Assert.Same(Control<TabPage>("tabPageOrder"), Control<TabControl>("tabControlMain").SelectedTab);
+            });
+        }
+
+        // A template chosen in the service order's number box, as its drop-down list closes, fills the name.
+        [Fact]
+        public void TemplateChosenInTheServiceNumberBoxIsLoaded()
+        {
+            Run(() =>
+            {
+                Template();
+                Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>("tabPageOrder");
+                Control<TabControl>("tabControlOrder").SelectedTab = Control<TabPage>("tabPageOrderService");
+                var number = Control<ComboBox>("comboBoxOrderServiceNumber");
+                number.Focus();
+                number.Text = "10";
+                typeof(ComboBox).GetMethod("OnDropDownClosed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(number, new object[] { EventArgs.Empty });
+                Assert.True("Skruv" == Control<ComboBox>("comboBoxOrderServiceName").Text, string.Join(" | ", MainWindow.Messages));
+            });
+        }
+
+        // The service order's total follows the price, quantity and discount typed.
+        [Fact]
+        public void ServiceOrderTotalFollowsPriceAmountAndDiscount()
+        {
+            Run(() =>
+            {
+                Control<TextBox>("textBoxOrderServicePrice").Text = "200";
+                Control<ComboBox>("comboBoxOrderServiceAmount").Text = "3";
+                Control<ComboBox>("comboBoxOrderServiceDiscount").Text = "15";
+                Assert.Contains("510", Control<TextBox>("textBoxOrderServiceTotalPrice").Text);
+            });
+        }
+
+        // The agreement document's Agreement button opens the agreement window on the document loaded.
+        [Fact]
+        public void AgreementButtonOpensTheDocumentsAgreements()
+        {
+            Run(() =>
+            {
+                long document = Seed("DocumentAgreement", "Active", true, "CustomerID", Customer(), "Number", 5, "Title", "Service");
+                Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>("tabPageDocument");
+                Control<TabControl>("tabControlDocument").SelectedTab = Control<TabPage>("tabPageAgreementDocument");
+                var list = Control<ListView>("listViewAgreementDocument");
+                list.Items.Add("5").Selected = true;
+                Call("listViewDocumentAgreement_ItemActivate");
+                window.Click("buttonAgreement");
+                var form = window.Find<Ekonomi.CancelConfirmAgreement>("CancelConfirmAgreementForm");
+                Assert.True(form.Visible, string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(document.ToString(), form.documentID);
             });
         }
     }

@@ -51,5 +51,42 @@ namespace Tests.Form1
                 Assert.Equal(new DateTime(2024, 1, 31).ToShortDateString(), w.Find<TextBox>("textBoxOrderAgreementEnd").Text);
             }
         }
+
+        // The Clear item of the lists' context menu empties the list last pressed.
+        [Fact]
+        public void ListMenuClearEmptiesTheList()
+        {
+            using (var w = MainWindow.Start())
+            {
+                var list = w.Find<ListView>("listViewCustomerList");
+                list.Items.Add("1001");
+                typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                w.Click("ToolStripMenuItemClear");
+                Assert.Empty(list.Items);
+            }
+        }
+
+        // The company window's reference tab saves a new reference of the company loaded.
+        [Fact]
+        public void CompanyOurReferenceIsSaved()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Click("ToolStripMenuItemCompany");
+                var form = w.Find<Form>("CompanyForm");
+                w.Activate(form);
+                ((Button)form.Controls.Find("buttonNew", true)[0]).PerformClick();
+                // The tabs open when the new company is chosen in the list.
+                var companies = (ListView)form.Controls.Find("listViewCompany", true)[0];
+                companies.Items[0].Selected = true;
+                typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(companies, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                ((TabControl)form.Controls.Find("tabControlMain", true)[0]).SelectedTab = (TabPage)form.Controls.Find("tabPageReference", true)[0];
+                var name = (TextBox)form.Controls.Find("textBoxOurReferenceName", true)[0];
+                name.Focus();
+                name.Text = "Eva Berg";
+                ((Button)form.Controls.Find("buttonOurReferenceSaveNew", true)[0]).PerformClick();
+                Assert.True(Equals(w.Scalar("SELECT CompanyID FROM Company"), w.Scalar("SELECT CompanyID FROM OurReference WHERE Name = 'Eva Berg'")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
     }
 }
