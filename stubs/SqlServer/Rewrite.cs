@@ -324,7 +324,8 @@ partial class Engine
             case "OPENROWSET":
             {
                 var file = t.Skip(from).Take(to - from).FirstOrDefault(x => x.Kind == TokKind.String);
-                return file == null ? null : "(SELECT readfile(" + file.Text + ") AS BulkColumn)";
+                // An empty file is an empty blob, not NULL (SQLite makes an empty function result NULL).
+                return file == null ? null : "(SELECT coalesce(readfile(" + file.Text + "), zeroblob(0)) AS BulkColumn)";
             }
         }
         return null;

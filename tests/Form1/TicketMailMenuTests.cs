@@ -314,5 +314,39 @@ namespace Tests.Form1
                 if (!smtp.HasExited) smtp.Kill();
             }
         }
+        // Files stored in the database (the database settings' customer file option): files dropped on the customer's file
+        // list, an empty one too, are stored in FileTable and saved back from the list with the same bytes.
+        [Fact]
+        public void CustomerFilesStoredInTheDatabaseAreSavedBack()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                window.Click("toolStripMenuItemDatabaseSettings");
+                var settings = window.Find<Form>("DatabaseSettingsForm");
+                window.Activate(settings);
+                ((RadioButton)settings.Controls.Find("radioButtonCustomerFileDatabase", true)[0]).Checked = true;
+                ((Button)settings.Controls.Find("buttonOK", true)[0]).PerformClick();
+                window.Activate(window.Form);
+                Row(window, "Term", "Text", "30");
+                Row(window, "TermDelivery", "Text", "Post");
+                Row(window, "Company", "Active", true, "Name", "Acme");
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainCustomer");
+                foreach (var (box, text) in new[] { ("Number", "1001"), ("Name", "Anna"), ("Terms", "30"), ("DeliveryTerms", "Post"), ("Company", "Acme") })
+                    window.Find<ComboBox>("comboBoxCustomer" + box).Text = text;
+                window.Click("buttonCustomerSaveNew");
+                var dropped = new[] { new byte[] { 37, 80, 68, 70, 0, 255 }, new byte[0] }.ToDictionary(b => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf"));
+                foreach (var file in dropped) File.WriteAllBytes(file.Key, file.Value);
+                var files = window.Find<ListView>("listViewCustomerFiles");
+                var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, dropped.Keys.ToArray()), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { drop });
+                Assert.True(files.Items.Count == 2, Faults + string.Join(" | ", MainWindow.Messages));
+                foreach (ListViewItem item in files.Items) item.Selected = true;
+                string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                typeof(Ekonomi.Form1).GetMethod("SaveCustomerFiles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { folder });
+                foreach (var file in dropped)
+                    Assert.Equal(file.Value, File.ReadAllBytes(Path.Combine(folder, Path.GetFileName(file.Key))));
+            }
+        }
     }
 }
