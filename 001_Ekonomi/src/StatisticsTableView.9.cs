@@ -81,6 +81,8 @@ namespace Ekonomi
 				this.toolStripTextBoxAngleXAxis.Text = "0";
 				this.ToolStripMenuItemResetProfile.Text = "Restore profile";
 				this.buttonSwitch.Text = "button1";
+				this.strButton_Chart = "Chart";
+				this.strButton_DataGridView = "Table";
 				this.toolStripMenuItemWidth.Text = "Line width";
 				this.toolStripMenuItemBorderWidth.Text = "Series";
 				// Likewise resets the border width box to "4" on every language change, in every
@@ -147,6 +149,8 @@ namespace Ekonomi
 				this.toolStripTextBoxAngleXAxis.Text = "0";
 				this.ToolStripMenuItemResetProfile.Text = "Tilbakestill profil";
 				this.buttonSwitch.Text = "button1";
+				this.strButton_Chart = "Diagram";
+				this.strButton_DataGridView = "Tabell";
 				this.toolStripMenuItemWidth.Text = "Linjebredde";
 				this.toolStripMenuItemBorderWidth.Text = "Serie";
 				this.toolStripTextBoxBorderWidth.Text = "4";
@@ -209,6 +213,8 @@ namespace Ekonomi
 				this.toolStripTextBoxAngleXAxis.Text = "0";
 				this.ToolStripMenuItemResetProfile.Text = "Genoprette profil";
 				this.buttonSwitch.Text = "button1";
+				this.strButton_Chart = "Diagram";
+				this.strButton_DataGridView = "Tabel";
 				this.toolStripMenuItemWidth.Text = "Linjebredd";
 				this.toolStripMenuItemBorderWidth.Text = "Serie";
 				this.toolStripTextBoxBorderWidth.Text = "4";
@@ -271,6 +277,8 @@ namespace Ekonomi
 				this.toolStripTextBoxAngleXAxis.Text = "0";
 				this.ToolStripMenuItemResetProfile.Text = "Palauttaa profil";
 				this.buttonSwitch.Text = "button1";
+				this.strButton_Chart = "Kaavio";
+				this.strButton_DataGridView = "Taulukko";
 				this.toolStripMenuItemWidth.Text = "Linjebredd";
 				this.toolStripMenuItemBorderWidth.Text = "Serie";
 				this.toolStripTextBoxBorderWidth.Text = "4";
@@ -332,6 +340,8 @@ namespace Ekonomi
 			this.toolStripTextBoxAngleXAxis.Text = "0";
 			this.ToolStripMenuItemResetProfile.Text = "Återställ profil";
 			this.buttonSwitch.Text = "button1";
+			this.strButton_Chart = "Diagram";
+			this.strButton_DataGridView = "Tabell";
 			this.toolStripMenuItemWidth.Text = "Linjebredd";
 			this.toolStripMenuItemBorderWidth.Text = "Serie";
 			this.toolStripTextBoxBorderWidth.Text = "4";

@@ -207,5 +207,24 @@ namespace Tests.Form1
                 Assert.Single(view.chart.Series);
             }
         }
+        // The table view's switch button shows the chart, then the table again.
+        [Fact]
+        public void StatisticsTableViewSwitchesBetweenChartAndTable()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = Open<Ekonomi.StatisticsData>(window, "ToolStripMenuItemStatisticsDocuments", "StatisticsDataForm");
+                Get<Button>(form, "buttonProfileNew").PerformClick();
+                Get<Button>(form, "buttonCollectionNew").PerformClick();
+                Get<Button>(form, "buttonCollectData").PerformClick();
+                Application.DoEvents();
+                var view = form.StatisticsTableViewForm.Single(v => v.Visible);
+                var button = Get<Button>(view, "buttonSwitch");
+                button.PerformClick();
+                Assert.True(view.chart.Visible && !view.dataGridView.Visible, button.Text);
+                button.PerformClick();
+                Assert.True(view.dataGridView.Visible && !view.chart.Visible, button.Text);
+            }
+        }
     }
 }
