@@ -314,6 +314,18 @@ namespace Tests.Form1
                 if (!smtp.HasExited) smtp.Kill();
             }
         }
+        // The customer Anna, typed on the customer tab and saved with its button: the current customer.
+        static void Customer(MainWindow window)
+        {
+            Row(window, "Term", "Text", "30");
+            Row(window, "TermDelivery", "Text", "Post");
+            Row(window, "Company", "Active", true, "Name", "Acme");
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainCustomer");
+            foreach (var (box, text) in new[] { ("Number", "1001"), ("Name", "Anna"), ("Terms", "30"), ("DeliveryTerms", "Post"), ("Company", "Acme") })
+                window.Find<ComboBox>("comboBoxCustomer" + box).Text = text;
+            window.Click("buttonCustomerSaveNew");
+        }
+
         // Files stored in the database (the database settings' customer file option): files dropped on the customer's file
         // list, an empty one too, are stored in FileTable and saved back from the list with the same bytes.
         [Fact]
@@ -328,13 +340,7 @@ namespace Tests.Form1
                 ((RadioButton)settings.Controls.Find("radioButtonCustomerFileDatabase", true)[0]).Checked = true;
                 ((Button)settings.Controls.Find("buttonOK", true)[0]).PerformClick();
                 window.Activate(window.Form);
-                Row(window, "Term", "Text", "30");
-                Row(window, "TermDelivery", "Text", "Post");
-                Row(window, "Company", "Active", true, "Name", "Acme");
-                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainCustomer");
-                foreach (var (box, text) in new[] { ("Number", "1001"), ("Name", "Anna"), ("Terms", "30"), ("DeliveryTerms", "Post"), ("Company", "Acme") })
-                    window.Find<ComboBox>("comboBoxCustomer" + box).Text = text;
-                window.Click("buttonCustomerSaveNew");
+                Customer(window);
                 var dropped = new[] { new byte[] { 37, 80, 68, 70, 0, 255 }, new byte[0] }.ToDictionary(b => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf"));
                 foreach (var file in dropped) File.WriteAllBytes(file.Key, file.Value);
                 var files = window.Find<ListView>("listViewCustomerFiles");
@@ -346,6 +352,33 @@ namespace Tests.Form1
                 typeof(Ekonomi.Form1).GetMethod("SaveCustomerFiles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { folder });
                 foreach (var file in dropped)
                     Assert.Equal(file.Value, File.ReadAllBytes(Path.Combine(folder, Path.GetFileName(file.Key))));
+            }
+        }
+        // Text document create, its handler called behind the licence check (the menu item stays disabled unlicensed): the
+        // chosen template, stored in the database, is filled with the current customer's values and
+        // written to the chosen folder, linked to the customer.
+        [Fact]
+        public void TextDocumentCreateWritesTheTemplateForTheCurrentCustomer()
+        {
+            using (var window = MainWindow.Start())
+            using (Watch())
+            {
+                Customer(window);
+                long template = Row(window, "TextDocument", "Active", true, "Name", "Letter", "Rtf", false);
+                Row(window, "FileTable", "Active", true, "TableName", "TextDocument", "TableID", template, "FileName", "text.txt", "FileBinary", Encoding.ASCII.GetBytes("Dear %NAME%"));
+                typeof(Ekonomi.Form1).GetMethod("toolStripMenuItemTextDocumentCreate_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+                var form = window.Find<Ekonomi.TextDocumentCreate>("TextDocumentCreateForm");
+                window.Activate(form);
+                string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                form.comboBoxTextDocument.Text = "Letter";
+                form.textBoxTextDocumentName.Text = "Letter %NAME%";
+                form.textBoxTextDocumentPath.Text = folder;
+                form.checkBoxTextDocumentDate.Checked = form.checkBoxOpenDocument.Checked = false;
+                typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.textBoxTextDocumentName, new object[] { EventArgs.Empty });
+                form.buttonOK.PerformClick();
+                Assert.True(File.Exists(Path.Combine(folder, "Letter Anna.txt")), Faults + string.Join(" | ", MainWindow.Messages));
+                Assert.Equal("Dear Anna", File.ReadAllText(Path.Combine(folder, "Letter Anna.txt")));
+                Assert.EndsWith("Letter Anna.txt", (string)window.Scalar("SELECT Path FROM FileLink WHERE TableName = 'TextDocument'"));
             }
         }
     }
