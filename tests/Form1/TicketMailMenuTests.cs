@@ -354,6 +354,7 @@ namespace Tests.Form1
                     Assert.Equal(file.Value, File.ReadAllBytes(Path.Combine(folder, Path.GetFileName(file.Key))));
             }
         }
+
         // Text document create, its handler called behind the licence check (the menu item stays disabled unlicensed): the
         // chosen template, stored in the database, is filled with the current customer's values and
         // written to the chosen folder, linked to the customer.
