@@ -162,6 +162,14 @@ namespace Tests.Support
         public void Dispose()
         {
             timer.Stop();
+            // The windows' timers stop and what their background workers still post back runs now: the runner
+            // waits for that work after the test, when nothing pumps any more.
+            var forms = Application.OpenForms.Cast<Form>().Concat(new Form[] { Form }).Where(f => f != null).ToList();
+            var fields = forms.SelectMany(f => f.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Select(field => field.GetValue(f))).ToList();
+            foreach (var formTimer in fields.OfType<Timer>()) formTimer.Stop();
+            for (var until = DateTime.Now.AddSeconds(10); DateTime.Now < until && fields.OfType<System.ComponentModel.BackgroundWorker>().Any(w => w.IsBusy); System.Threading.Thread.Sleep(10))
+                Application.DoEvents();
+            Application.DoEvents();
             // Every window of this start goes, so that none of them answers a later test's dialogs.
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
