@@ -866,7 +866,7 @@ namespace Ekonomi
         }
         /// <summary>
         /// Marks every editable field as saved and disables saving until the next change. The
-        /// navigation and note buttons are enabled only while a reminder is loaded.
+        /// navigation, note and delete buttons are enabled only while a reminder is loaded.
         /// </summary>
         private void BillRemindSaved()
         {
@@ -887,6 +887,7 @@ namespace Ekonomi
                 buttonBillRemindBill.Enabled = false;
                 buttonBillRemindNote.Enabled = false;
                 buttonBillRemindChangePost.Enabled = false;
+                buttonBillRemindDelete.Enabled = false;
             }
             else
             {
@@ -894,6 +895,7 @@ namespace Ekonomi
                 buttonBillRemindBill.Enabled = true;
                 buttonBillRemindNote.Enabled = true;
                 buttonBillRemindChangePost.Enabled = true;
+                buttonBillRemindDelete.Enabled = true;
             }
         }
         private void buttonBillRemind_Click(object sender, EventArgs e)

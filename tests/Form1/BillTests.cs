@@ -580,5 +580,18 @@ namespace Tests.Form1
             window.Click("buttonBillDelete");
             Assert.True(0 == Count("SELECT COUNT(*) FROM Bill WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
         }
+
+        // A loaded reminder of the reminder list is deleted once the question is answered Yes.
+        [Fact]
+        public void ReminderIsDeleted()
+        {
+            Seed("BillRemind", "Active", true, "BillID", OverdueBill(), "Number", 1);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBillRemind");
+            window.Click("buttonBillRemindSearch");
+            Open("listViewBillRemind");
+            window.Answer = DialogResult.Yes;
+            window.Click("buttonBillRemindDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM BillRemind WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
+        }
     }
 }
