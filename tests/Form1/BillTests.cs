@@ -593,5 +593,29 @@ namespace Tests.Form1
             window.Click("buttonBillRemindDelete");
             Assert.True(0 == Count("SELECT COUNT(*) FROM BillRemind WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
         }
+
+        // A loaded bill's, reminder's and credit bill's comment shows in the comments form its comment button opens; and a new one is saved.
+        [Fact]
+        public void BillReminderAndCreditBillCommentsAreChanged()
+        {
+            long bill = OverdueBill();
+            window.Scalar("UPDATE Bill SET Comment = 'Gammal'");
+            Seed("BillRemind", "Active", true, "BillID", bill, "Number", 1, "Comment", "Gammal");
+            Seed("CreditBill", "Active", true, "BillNumber", 1, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "Currency", "SEK", "Comment", "Gammal");
+            foreach (var table in new[] { "Bill", "BillRemind", "CreditBill" })
+            {
+                Tab("tabControlMain", "tabPageMainBill", "tabControlBill", table == "Bill" ? "tabPageBill" : "tabPage" + table);
+                window.Click("button" + table + "Search");
+                Open("listView" + table);
+                var form = Show<Form>("button" + table + "Comment", "CommentsForm");
+                var box = Control<TextBox>(form, "textBoxComment");
+                Assert.Equal("Gammal", box.Text);
+                box.Focus();
+                box.Text = "Ny " + table;
+                Press(form, "buttonSave");
+                window.Activate(window.Form);
+                Assert.True("Ny " + table == (string)window.Scalar("SELECT Comment FROM " + table), string.Join(" | ", MainWindow.Messages));
+            }
+        }
     }
 }
