@@ -617,5 +617,55 @@ namespace Tests.Form1
                 Assert.True("Ny " + table == (string)window.Scalar("SELECT Comment FROM " + table), string.Join(" | ", MainWindow.Messages));
             }
         }
+
+        // The made bill of a service order, credited whole through the credit form, and the credit bill loaded from its list.
+        void CreditBillLoaded()
+        {
+            ServiceOrder();
+            MakeBills().Hide();
+            window.Scalar("UPDATE Bill SET Billed = 1");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Click("buttonBillCredit");
+            var credit = window.Find<Ekonomi.BillCredit>("BillCreditForm");
+            credit.radioButtonAll.Focus();
+            credit.radioButtonAll.Checked = true;
+            credit.buttonOK.PerformClick();
+            Application.DoEvents();
+            Tab("tabControlBill", "tabPageCreditBill");
+            window.Click("buttonCreditBillSearch");
+            Open("listViewCreditBill");
+        }
+
+        // A loaded credit bill is marked terminated and saved; its bill button lists the credited bill, its customer button loads the customer.
+        [Fact]
+        public void CreditBillIsChangedAndItsBillAndCustomerShown()
+        {
+            CreditBillLoaded();
+            var terminated = window.Find<CheckBox>("checkBoxCreditBillTerminated");
+            terminated.Focus();
+            terminated.Checked = true;
+            window.Click("buttonCreditBillSaveChanges");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM CreditBill WHERE Terminated = 1"), string.Join(" | ", MainWindow.Messages));
+            window.Find<ListView>("listViewBill").Items.Clear();
+            window.Click("buttonCreditBill");
+            Assert.Same(window.Find<TabPage>("tabPageBill"), window.Find<TabControl>("tabControlBill").SelectedTab);
+            Assert.Single(window.Find<ListView>("listViewBill").Items);
+            Tab("tabControlBill", "tabPageCreditBill");
+            window.Click("buttonCreditBillCustomer");
+            Assert.Equal("Anna AB", window.Find<ComboBox>("comboBoxCustomerName").Text);
+        }
+
+        // The loaded credit bill's only line is deleted once asked; the credit bill, now empty, is deleted too.
+        [Fact]
+        public void CreditBillPostAndCreditBillAreDeleted()
+        {
+            CreditBillLoaded();
+            window.Answer = DialogResult.Yes;
+            window.Click("buttonCreditBillDeletePost");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM CreditServicePost WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
+            window.Click("buttonCreditBillDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM CreditBill WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
+        }
     }
 }
