@@ -667,5 +667,19 @@ namespace Tests.Form1
             window.Click("buttonCreditBillDelete");
             Assert.True(0 == Count("SELECT COUNT(*) FROM CreditBill WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
         }
+
+        // The credit bill tab's advanced search lists only the finalised one of two credit bills.
+        [Fact]
+        public void CreditBillIsFoundByAdvancedSearch()
+        {
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+            foreach (bool billed in new[] { true, false }) Seed("CreditBill", "Active", true, "BillNumber", billed ? 1 : 2, "CustomerID", customer, "Currency", "SEK", "Billed", billed);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageCreditBill");
+            var search = Show<Ekonomi.BillSearch>("buttonCreditBillAdvancedSearch", "BillSearchForm");
+            search.checkBoxBilledYes.Checked = true;
+            search.buttonSearch.PerformClick();
+            Application.DoEvents();
+            Assert.True("1" == window.Find<ListView>("listViewCreditBill").Items.Cast<ListViewItem>().Single().Text, string.Join(" | ", MainWindow.Messages));
+        }
     }
 }
