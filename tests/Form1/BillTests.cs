@@ -656,12 +656,15 @@ namespace Tests.Form1
             Assert.Equal("Anna AB", window.Find<ComboBox>("comboBoxCustomerName").Text);
         }
 
-        // The loaded credit bill's only line is deleted once asked; the credit bill, now empty, is deleted too.
+        // The loaded credit bill is not deleted while it has lines; its only line is deleted once asked, and then the credit bill.
         [Fact]
         public void CreditBillPostAndCreditBillAreDeleted()
         {
             CreditBillLoaded();
             window.Answer = DialogResult.Yes;
+            // While it has lines, the credit bill is not deleted.
+            window.Click("buttonCreditBillDelete");
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM CreditBill WHERE Active = 1"));
             window.Click("buttonCreditBillDeletePost");
             Assert.True(0 == Count("SELECT COUNT(*) FROM CreditServicePost WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
             window.Click("buttonCreditBillDelete");
@@ -680,6 +683,24 @@ namespace Tests.Form1
             search.buttonSearch.PerformClick();
             Application.DoEvents();
             Assert.True("1" == window.Find<ListView>("listViewCreditBill").Items.Cast<ListViewItem>().Single().Text, string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A credit bill's number is not changed to another credit bill's: the save tells so and keeps its number.
+        [Fact]
+        public void CreditBillKeepsItsNumberWhenTheNewOneIsTaken()
+        {
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+            foreach (int billNumber in new[] { 1, 2 }) Seed("CreditBill", "Active", true, "BillNumber", billNumber, "CustomerID", customer, "Currency", "SEK");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageCreditBill");
+            window.Click("buttonCreditBillSearch");
+            var list = window.Find<ListView>("listViewCreditBill");
+            Activate(list, list.Items.Cast<ListViewItem>().ToList().FindIndex(item => item.Text == "2"));
+            var number = window.Find<TextBox>("textBoxCreditBillNumber");
+            number.Focus();
+            number.Text = "1";
+            window.Click("buttonCreditBillSaveChanges");
+            Assert.Single(MainWindow.Messages);
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM CreditBill WHERE BillNumber = 2"));
         }
     }
 }
