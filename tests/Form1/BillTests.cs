@@ -594,6 +594,19 @@ namespace Tests.Form1
             Assert.True(0 == Count("SELECT COUNT(*) FROM BillRemind WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
         }
 
+        // A user without the right to delete bills finds the delete button of a loaded reminder disabled.
+        [Fact]
+        public void ReminderIsNotDeletedWithoutTheRight()
+        {
+            Seed("BillRemind", "Active", true, "BillID", OverdueBill(), "Number", 1);
+            object user = window.Find<object>("loggedInUser");
+            user.GetType().GetField("BillDelete").SetValue(user, Enum.ToObject(user.GetType().GetField("BillDelete").FieldType, 0));
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBillRemind");
+            window.Click("buttonBillRemindSearch");
+            Open("listViewBillRemind");
+            Assert.False(window.Find<Button>("buttonBillRemindDelete").Enabled);
+        }
+
         // A loaded bill's, reminder's and credit bill's comment shows in the comments form its comment button opens; and a new one is saved.
         [Fact]
         public void BillReminderAndCreditBillCommentsAreChanged()
