@@ -593,5 +593,140 @@ namespace Tests.Form1
             window.Click("buttonBillDelete");
             Assert.True(0 == Count("SELECT COUNT(*) FROM Bill WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
         }
+
+        // A loaded reminder of the reminder list is deleted once the question is answered Yes.
+        [Fact]
+        public void ReminderIsDeleted()
+        {
+            Seed("BillRemind", "Active", true, "BillID", OverdueBill(), "Number", 1);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBillRemind");
+            window.Click("buttonBillRemindSearch");
+            Open("listViewBillRemind");
+            window.Answer = DialogResult.Yes;
+            window.Click("buttonBillRemindDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM BillRemind WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A user without the right to delete bills finds the delete button of a loaded reminder disabled.
+        [Fact]
+        public void ReminderIsNotDeletedWithoutTheRight()
+        {
+            Seed("BillRemind", "Active", true, "BillID", OverdueBill(), "Number", 1);
+            object user = window.Find<object>("loggedInUser");
+            user.GetType().GetField("BillDelete").SetValue(user, Enum.ToObject(user.GetType().GetField("BillDelete").FieldType, 0));
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBillRemind");
+            window.Click("buttonBillRemindSearch");
+            Open("listViewBillRemind");
+            Assert.False(window.Find<Button>("buttonBillRemindDelete").Enabled);
+        }
+
+        // A loaded bill's, reminder's and credit bill's comment shows in the comments form its comment button opens; and a new one is saved.
+        [Fact]
+        public void BillReminderAndCreditBillCommentsAreChanged()
+        {
+            long bill = OverdueBill();
+            window.Scalar("UPDATE Bill SET Comment = 'Gammal'");
+            Seed("BillRemind", "Active", true, "BillID", bill, "Number", 1, "Comment", "Gammal");
+            Seed("CreditBill", "Active", true, "BillNumber", 1, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "Currency", "SEK", "Comment", "Gammal");
+            foreach (var table in new[] { "Bill", "BillRemind", "CreditBill" })
+            {
+                Tab("tabControlMain", "tabPageMainBill", "tabControlBill", table == "Bill" ? "tabPageBill" : "tabPage" + table);
+                window.Click("button" + table + "Search");
+                Open("listView" + table);
+                var form = Show<Form>("button" + table + "Comment", "CommentsForm");
+                var box = Control<TextBox>(form, "textBoxComment");
+                Assert.Equal("Gammal", box.Text);
+                box.Focus();
+                box.Text = "Ny " + table;
+                Press(form, "buttonSave");
+                window.Activate(window.Form);
+                Assert.True("Ny " + table == (string)window.Scalar("SELECT Comment FROM " + table), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // The made bill of a service order, credited whole through the credit form, and the credit bill loaded from its list.
+        void CreditBillLoaded()
+        {
+            ServiceOrder();
+            MakeBills().Hide();
+            window.Scalar("UPDATE Bill SET Billed = 1");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Click("buttonBillCredit");
+            var credit = window.Find<Ekonomi.BillCredit>("BillCreditForm");
+            credit.radioButtonAll.Focus();
+            credit.radioButtonAll.Checked = true;
+            credit.buttonOK.PerformClick();
+            Application.DoEvents();
+            Tab("tabControlBill", "tabPageCreditBill");
+            window.Click("buttonCreditBillSearch");
+            Open("listViewCreditBill");
+        }
+
+        // A loaded credit bill is marked terminated and saved; its bill button lists the credited bill, its customer button loads the customer.
+        [Fact]
+        public void CreditBillIsChangedAndItsBillAndCustomerShown()
+        {
+            CreditBillLoaded();
+            var terminated = window.Find<CheckBox>("checkBoxCreditBillTerminated");
+            terminated.Focus();
+            terminated.Checked = true;
+            window.Click("buttonCreditBillSaveChanges");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM CreditBill WHERE Terminated = 1"), string.Join(" | ", MainWindow.Messages));
+            window.Find<ListView>("listViewBill").Items.Clear();
+            window.Click("buttonCreditBill");
+            Assert.Same(window.Find<TabPage>("tabPageBill"), window.Find<TabControl>("tabControlBill").SelectedTab);
+            Assert.Single(window.Find<ListView>("listViewBill").Items);
+            Tab("tabControlBill", "tabPageCreditBill");
+            window.Click("buttonCreditBillCustomer");
+            Assert.Equal("Anna AB", window.Find<ComboBox>("comboBoxCustomerName").Text);
+        }
+
+        // The loaded credit bill is not deleted while it has lines; its only line is deleted once asked, and then the credit bill.
+        [Fact]
+        public void CreditBillPostAndCreditBillAreDeleted()
+        {
+            CreditBillLoaded();
+            window.Answer = DialogResult.Yes;
+            // While it has lines, the credit bill is not deleted.
+            window.Click("buttonCreditBillDelete");
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM CreditBill WHERE Active = 1"));
+            window.Click("buttonCreditBillDeletePost");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM CreditServicePost WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
+            window.Click("buttonCreditBillDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM CreditBill WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
+        }
+
+        // The credit bill tab's advanced search lists only the finalised one of two credit bills.
+        [Fact]
+        public void CreditBillIsFoundByAdvancedSearch()
+        {
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+            foreach (bool billed in new[] { true, false }) Seed("CreditBill", "Active", true, "BillNumber", billed ? 1 : 2, "CustomerID", customer, "Currency", "SEK", "Billed", billed);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageCreditBill");
+            var search = Show<Ekonomi.BillSearch>("buttonCreditBillAdvancedSearch", "BillSearchForm");
+            search.checkBoxBilledYes.Checked = true;
+            search.buttonSearch.PerformClick();
+            Application.DoEvents();
+            Assert.True("1" == window.Find<ListView>("listViewCreditBill").Items.Cast<ListViewItem>().Single().Text, string.Join(" | ", MainWindow.Messages));
+        }
+
+        // A credit bill's number is not changed to another credit bill's: the save tells so and keeps its number.
+        [Fact]
+        public void CreditBillKeepsItsNumberWhenTheNewOneIsTaken()
+        {
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+            foreach (int billNumber in new[] { 1, 2 }) Seed("CreditBill", "Active", true, "BillNumber", billNumber, "CustomerID", customer, "Currency", "SEK");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageCreditBill");
+            window.Click("buttonCreditBillSearch");
+            var list = window.Find<ListView>("listViewCreditBill");
+            Activate(list, list.Items.Cast<ListViewItem>().ToList().FindIndex(item => item.Text == "2"));
+            var number = window.Find<TextBox>("textBoxCreditBillNumber");
+            number.Focus();
+            number.Text = "1";
+            window.Click("buttonCreditBillSaveChanges");
+            Assert.Single(MainWindow.Messages);
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM CreditBill WHERE BillNumber = 2"));
+        }
     }
 }
