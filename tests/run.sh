@@ -11,6 +11,8 @@ packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //'
 runner=tests/bin/Debug/net48
 mkdir -p $runner && cp -r "$packages/xunit.runner.console/2.9.3/tools/net48/." $runner/
 export MONO_IOMAP=all
+# A native crash ends the process without a debugger attached to print its threads (that can hang).
+export MONO_DEBUG=no-gdb-backtrace
 root=$(pwd)
 
 # run DIR DISPLAY TIMEOUT XML XUNIT-ARGS...: one process in a fresh copy of the runner's folder, DIR, on
@@ -66,7 +68,7 @@ PY
     (
       lane_status=0
       while read -r class; do
-        run tests/bin/lane$i $((100 + 10 * i)) 1200 tests/bin/results/$class.xml -class "$class" -verbose || lane_status=1
+        run tests/bin/lane$i $((100 + 10 * i)) 900 tests/bin/results/$class.xml -class "$class" -verbose || lane_status=1
       done < tests/bin/lane$i.txt
       exit $lane_status
     ) > tests/bin/lane$i.log 2>&1 &
