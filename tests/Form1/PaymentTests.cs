@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -139,6 +142,78 @@ namespace Tests.Form1
             window.Answer = DialogResult.Yes;
             Press(profiles, "buttonProfileDelete");
             Assert.Empty(Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>());
+        }
+
+        // An import profile made in the profile form is kept when the form's OK closes it, and listed when the form opens again.
+        [Fact]
+        public void ImportProfileIsSavedAndLoaded()
+        {
+            var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            Press(import, "buttonProfiles");
+            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+            window.Activate(profiles);
+            Press(profiles, "buttonProfileNew");
+            Control<TextBox>(profiles, "textBoxName").Text = "Natt";
+            Press(profiles, "buttonOK");
+            Assert.False(profiles.Visible);
+            Press(import, "buttonProfiles");
+            window.Activate(profiles);
+            Assert.Equal("Natt", Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>().Single().Text);
+        }
+
+        // The FTP server of Debian's python3-pyftpdlib on a free loopback port, serving the folder to one user.
+        static Process Ftp(string folder, out int port)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var ftp = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p " + port + " -w -u kund -P hemligt -d " + folder) { UseShellExecute = false, RedirectStandardError = true });
+            ftp.BeginErrorReadLine();
+            for (int i = 0; i < 100; i++, System.Threading.Thread.Sleep(100))
+                try { using (new TcpClient("127.0.0.1", port)) return ftp; } catch (SocketException) { }
+            ftp.Kill();
+            throw new InvalidOperationException("no FTP server on port " + port);
+        }
+
+        // A profile of a file on an FTP server passes the profile form's FTP test; its import reads the file into service templates, then deletes it on the server.
+        [Fact]
+        public void TemplatesAreImportedByFtp()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllLines(Path.Combine(folder, "mall.csv"), new[] { "701;Bult" });
+            var ftp = Ftp(folder, out int port);
+            try
+            {
+                Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+                var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+                Press(import, "buttonProfiles");
+                var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+                window.Activate(profiles);
+                Press(profiles, "buttonProfileNew");
+                Control<RadioButton>(profiles, "radioButtonFromFtp").Checked = true;
+                Control<TextBox>(profiles, "textBoxFtpUserName").Text = "kund";
+                Control<TextBox>(profiles, "textBoxFtpPassword").Text = "hemligt";
+                Control<RadioButton>(profiles, "radioButtonSourceFile").Checked = true;
+                Control<TextBox>(profiles, "textBoxSource").Text = "ftp://127.0.0.1:" + port + "/mall.csv";
+                Control<RadioButton>(profiles, "radioButtonMeasureDelete").Checked = true;
+                foreach (var field in new[] { "1*Artikelnummer", "2*Artikelnamn" })
+                {
+                    Control<ComboBox>(profiles, "comboBoxColumn").Text = field.Substring(0, 1);
+                    Control<ComboBox>(profiles, "comboBoxData").Text = field.Substring(1);
+                    Press(profiles, "buttonAdd");
+                }
+                Press(profiles, "buttonFtpTest");
+                Assert.Equal(new[] { (string)profiles.GetType().GetField("strStandard_Message", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(profiles) }, MainWindow.Messages);
+                Press(profiles, "buttonDoImport");
+                Assert.True("Bult" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 701"), string.Join(" | ", MainWindow.Messages));
+                Assert.False(File.Exists(Path.Combine(folder, "mall.csv")));
+            }
+            finally
+            {
+                if (!ftp.HasExited) ftp.Kill();
+                Directory.Delete(folder, true);
+            }
         }
 
         // The customer import of the import menu opens the import form for customers, whose rows become customers.
