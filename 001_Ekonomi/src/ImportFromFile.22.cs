@@ -477,6 +477,8 @@ namespace Ekonomi
 				else
 				{
 					fileList = GetFilesInFtpFolder(importProfile.Name, ftpSession);
+					// The listing gives the files' names; each file is reached at the folder's address.
+					if (fileList != null) fileList = Array.ConvertAll(fileList, name => importProfile.Path.TrimEnd('/') + "/" + name);
 				}
 			}
 			else
@@ -655,8 +657,7 @@ namespace Ekonomi
 				}
 				else if (importProfile.FromFtp == True)
 				{
-					// The FTP request is built on the profile Path, not on the individual file.
-					FtpWebRequest ftpSession = GetFtpRequest(importProfile.Name, importProfile.Path, importProfile.FtpUserName, importProfile.FtpPassword, importProfile.FtpUseBinary, importProfile.FtpUsePassive);
+					FtpWebRequest ftpSession = GetFtpRequest(importProfile.Name, fileList[i], importProfile.FtpUserName, importProfile.FtpPassword, importProfile.FtpUseBinary, importProfile.FtpUsePassive);
 					if (importProfile.MeasureDelete == True)
 					{
 						DeleteFileOnFtpServer(importProfile.Name, ftpSession);

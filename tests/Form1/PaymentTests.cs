@@ -176,12 +176,12 @@ namespace Tests.Form1
             throw new InvalidOperationException("no FTP server on port " + port);
         }
 
-        // A profile of a file on an FTP server passes the profile form's FTP test; its import reads the file into service templates, then deletes it on the server.
+        // A profile of a folder on an FTP server passes the profile form's FTP test; its import reads each file of the folder into service templates, then deletes it on the server.
         [Fact]
         public void TemplatesAreImportedByFtp()
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
-            File.WriteAllLines(Path.Combine(folder, "mall.csv"), new[] { "701;Bult" });
+            foreach (var row in new[] { "701;Bult", "702;Mutter" }) File.WriteAllLines(Path.Combine(folder, row.Substring(0, 3) + ".csv"), new[] { row });
             var ftp = Ftp(folder, out int port);
             try
             {
@@ -194,8 +194,8 @@ namespace Tests.Form1
                 Control<RadioButton>(profiles, "radioButtonFromFtp").Checked = true;
                 Control<TextBox>(profiles, "textBoxFtpUserName").Text = "kund";
                 Control<TextBox>(profiles, "textBoxFtpPassword").Text = "hemligt";
-                Control<RadioButton>(profiles, "radioButtonSourceFile").Checked = true;
-                Control<TextBox>(profiles, "textBoxSource").Text = "ftp://127.0.0.1:" + port + "/mall.csv";
+                Control<RadioButton>(profiles, "radioButtonSourceFolder").Checked = true;
+                Control<TextBox>(profiles, "textBoxSource").Text = "ftp://127.0.0.1:" + port + "/";
                 Control<RadioButton>(profiles, "radioButtonMeasureDelete").Checked = true;
                 foreach (var field in new[] { "1*Artikelnummer", "2*Artikelnamn" })
                 {
@@ -206,8 +206,9 @@ namespace Tests.Form1
                 Press(profiles, "buttonFtpTest");
                 Assert.Equal(new[] { (string)profiles.GetType().GetField("strStandard_Message", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(profiles) }, MainWindow.Messages);
                 Press(profiles, "buttonDoImport");
-                Assert.True("Bult" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 701"), string.Join(" | ", MainWindow.Messages));
-                Assert.False(File.Exists(Path.Combine(folder, "mall.csv")));
+                Assert.True("Mutter" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 702"), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(2, Count("SELECT COUNT(*) FROM TemplateService"));
+                Assert.Empty(Directory.GetFiles(folder));
             }
             finally
             {
