@@ -217,6 +217,30 @@ namespace Tests.Form1
             }
         }
 
+        // All accounts of an SIE file are chosen by the right-click menu's select all; the one whose number is taken already is left as it was.
+        [Fact]
+        public void AccountsAreImportedButTakenNumberIsLeft()
+        {
+            Seed("VerificationAccount", "Active", true, "Number", 1910, "Name", "Kontanter", "Type", 1);
+            var accounts = Show("ToolStripMenuItemAccounts", "AccountsForm");
+            Press(accounts, "buttonImport");
+            var import = (Form)accounts.GetType().GetField("AccountsImportForm").GetValue(accounts);
+            window.Activate(import);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".se");
+            File.WriteAllLines(file, new[] { "#KONTO 1910 \"Kassa\"", "#KONTO 3010 \"Intäkter\"", "#KTYP 3010 I" }, System.Text.Encoding.GetEncoding(437));
+            import.GetType().GetMethod("ImportFromFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { file });
+            var list = Control<ListView>(import, "listViewNotImport");
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            var menu = (ContextMenuStrip)import.GetType().GetField("contextMenuStrip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(import);
+            Assert.True(menu.Visible);
+            menu.Items[0].PerformClick();
+            menu.Close();
+            Press(import, "buttonStartImport");
+            Assert.True("Kontanter" == (string)window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 1910"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(4, Convert.ToInt32(window.Scalar("SELECT Type FROM VerificationAccount WHERE Number = 3010")));
+            Assert.Equal(2, Count("SELECT COUNT(*) FROM VerificationAccount"));
+        }
+
         // The customer import of the import menu opens the import form for customers, whose rows become customers.
         [Fact]
         public void CustomersAreImportedFromFile()
