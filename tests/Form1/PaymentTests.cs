@@ -129,6 +129,54 @@ namespace Tests.Form1
             Assert.True(0 == Count("SELECT COUNT(*) FROM OCRProfile WHERE Active = 'True'"), string.Join(" | ", MainWindow.Messages));
         }
 
+        // Choosing a profile in the list keeps the edits of the one shown and shows the chosen one's own settings.
+        [Fact]
+        public void OcrProfileIsChosenFromList()
+        {
+            var form = Show("ToolStripMenuItemOcr", "OCRSettingsForm");
+            var name = Control<TextBox>(form, "textBoxName");
+            Press(form, "buttonNew");
+            name.Text = "Kund";
+            Control<CheckBox>(form, "checkBoxCustomerNumber").Checked = true;
+            // The name box saves the profile when the focus leaves it.
+            typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { EventArgs.Empty });
+            Press(form, "buttonNew");
+            Control<CheckBox>(form, "checkBoxBillNumber").Checked = true;
+            var list = Control<ListView>(form, "listViewOcr");
+            list.Items.Cast<ListViewItem>().Single(i => i.Text == "Kund").Selected = true;
+            typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+            Assert.True("Kund" == name.Text, string.Join(" | ", MainWindow.Messages));
+            Assert.True(Control<CheckBox>(form, "checkBoxCustomerNumber").Checked);
+            Assert.False(Control<CheckBox>(form, "checkBoxBillNumber").Checked);
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM OCRProfile WHERE BillNumber = 1 AND CustomerNumber = 0"));
+        }
+
+        // A company and a currency added to a profile are removed again, by the Delete key and by the remove button.
+        [Fact]
+        public void OcrProfileCompanyAndCurrencyAreRemoved()
+        {
+            Seed("Company", "Active", true, "Name", "Bolaget");
+            // The main window reads its currencies again when the currency form closes.
+            Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
+            Press(Show("toolStripMenuItemCurrency", "CurrencyListForm"), "buttonClose");
+            window.Activate(window.Form);
+            var form = Show("ToolStripMenuItemOcr", "OCRSettingsForm");
+            Press(form, "buttonNew");
+            Control<ComboBox>(form, "comboBoxCompany").Text = "Bolaget";
+            Press(form, "buttonCompany");
+            Control<ComboBox>(form, "comboBoxCurrency").Text = "SEK";
+            Press(form, "buttonCurrency");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM OCRProfileCompany WHERE Active = 1"), string.Join(" | ", MainWindow.Messages));
+            var companies = Control<ListView>(form, "listViewCompany");
+            companies.Items[0].Selected = true;
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(companies, new object[] { new KeyEventArgs(Keys.Delete) });
+            Control<ListView>(form, "listViewCurrency").Items[0].Selected = true;
+            Press(form, "buttonCurrencyRemove");
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM OCRProfileCompany WHERE Active = 1"));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM OCRProfileCurrency WHERE Active = 1"));
+            Assert.Empty(companies.Items);
+        }
+
         // An import profile made in the profile form of the template import is deleted once asked.
         [Fact]
         public void ImportProfileIsDeleted()
