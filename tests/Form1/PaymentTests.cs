@@ -177,6 +177,41 @@ namespace Tests.Form1
             Assert.Empty(companies.Items);
         }
 
+        // A profile of a start digit, the bill number filled with zeros to eight digits and a length digit, for the customer's company and SEK, gives a bill made of an order its OCR.
+        [Fact]
+        public void BillGetsOcrFilledToLength()
+        {
+            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "CompanyID", Seed("Company", "Active", true, "Name", "Bolaget"), "BillDate", DateTime.Today,
+                "TermID", Seed("Term", "Active", true, "Days", 30, "Text", "30 dagar"), "TermDeliveryID", Seed("TermDelivery", "Active", true, "Text", "Post"));
+            long template = Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0));
+            Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 1, "Amount", 2.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
+            Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
+            Press(Show("toolStripMenuItemCurrency", "CurrencyListForm"), "buttonClose");
+            window.Activate(window.Form);
+            var form = Show("ToolStripMenuItemOcr", "OCRSettingsForm");
+            Press(form, "buttonNew");
+            Control<CheckBox>(form, "checkBoxBillNumber").Checked = true;
+            var start = Control<TextBox>(form, "textBoxStart");
+            start.Text = "9a";
+            typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(start, new object[] { EventArgs.Empty });
+            Control<NumericUpDown>(form, "numericUpDownLengthMin").Value = 8;
+            Control<CheckBox>(form, "checkBoxCheckLength").Checked = true;
+            Control<ComboBox>(form, "comboBoxCompany").Text = "Bolaget";
+            Press(form, "buttonCompany");
+            Control<ComboBox>(form, "comboBoxCurrency").Text = "SEK";
+            Press(form, "buttonCurrency");
+            Press(form, "buttonClose");
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+            window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
+            var bill = Show("buttonBill", "BillForm");
+            Control<CheckBox>(bill, "checkBoxBillDueDays").Checked = true;
+            Control<CheckBox>(bill, "checkBoxBill").Checked = true;
+            Press(bill, "buttonCreateBill");
+            string number = Convert.ToString(window.Scalar("SELECT BillNumber FROM Bill"));
+            Assert.True(number != "", string.Join(" | ", MainWindow.Messages));
+            Assert.Equal("9" + number + new string('0', 6 - number.Length) + "8", window.Scalar("SELECT OCR FROM Bill"));
+        }
+
         // An import profile made in the profile form of the template import is deleted once asked.
         [Fact]
         public void ImportProfileIsDeleted()
