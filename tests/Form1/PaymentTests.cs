@@ -244,6 +244,38 @@ namespace Tests.Form1
             Assert.Equal("Natt", Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>().Single().Text);
         }
 
+        // The import menu's automatic import runs the saved profiles in the background when its timer ticks.
+        [Fact]
+        public void TemplatesAreImportedOnSchedule()
+        {
+            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            Press(import, "buttonProfiles");
+            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+            window.Activate(profiles);
+            Press(profiles, "buttonProfileNew");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "801;Plugg" });
+            Control<RadioButton>(profiles, "radioButtonSourceFile").Checked = true;
+            Control<TextBox>(profiles, "textBoxSource").Text = file;
+            foreach (var field in new[] { "1*Artikelnummer", "2*Artikelnamn" })
+            {
+                Control<ComboBox>(profiles, "comboBoxColumn").Text = field.Substring(0, 1);
+                Control<ComboBox>(profiles, "comboBoxData").Text = field.Substring(1);
+                Press(profiles, "buttonAdd");
+            }
+            Press(profiles, "buttonOK");
+            window.Click("ToolStripMenuItemImportAutomatic");
+            var timer = (Timer)import.GetType().GetField("timerImport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(import);
+            Assert.True(timer.Enabled, string.Join(" | ", MainWindow.Messages));
+            typeof(Timer).GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(timer, new object[] { EventArgs.Empty });
+            var worker = (System.ComponentModel.BackgroundWorker)import.GetType().GetField("backgroundWorker", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(import);
+            for (int i = 0; i < 200 && worker.IsBusy; i++, System.Threading.Thread.Sleep(50)) Application.DoEvents();
+            window.Click("ToolStripMenuItemImportAutomatic");
+            Assert.False(timer.Enabled);
+            Assert.True("Plugg" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 801"), string.Join(" | ", MainWindow.Messages));
+        }
+
         // The FTP server of Debian's python3-pyftpdlib on a free loopback port, serving the folder to one user.
         static Process Ftp(string folder, out int port)
         {
