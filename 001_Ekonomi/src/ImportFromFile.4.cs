@@ -328,7 +328,7 @@ namespace Ekonomi
 
                         // A slot still holding the placeholder is never treated as a row to insert
                         // before; it is filled by the branch below instead.
-                        if (CompareStrings(strCompare, sortDummyText, tryDouble, tryDate) < 0 && str1 != sortDummyText)
+                        if (CompareStrings(strCompare, sortDummyText, tryDouble, tryDate) < 0 && str1 != "%&")
                         {
                             // Move all items down a notch, start from bottom
                             n2 = intMaxItems - 1;
@@ -350,7 +350,7 @@ namespace Ekonomi
                         }
                         else
                         {
-                            if (str1 == sortDummyText)
+                            if (str1 == "%&")
                             {
                                 CloneListViewItem(listViewTempItem[int1], listView.Items[n3]);
                                 int1 = intMaxItems + 1;

@@ -737,6 +737,7 @@ namespace Ekonomi
             this.listView.DragDrop += new System.Windows.Forms.DragEventHandler(this.listView_DragDrop);
             this.listView.DragEnter += new System.Windows.Forms.DragEventHandler(this.listView_DragEnter);
             this.listView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listView_KeyDown);
+            this.listView.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewImport_ColumnClick);
             // 
             // buttonOpen
             // 

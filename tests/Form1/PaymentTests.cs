@@ -356,6 +356,22 @@ namespace Tests.Form1
             Assert.Equal(2, Count("SELECT COUNT(*) FROM VerificationAccount"));
         }
 
+        // A click on a column of the file's rows sorts them by its numbers, a second click the other way round.
+        [Fact]
+        public void ImportRowsAreSortedByColumn()
+        {
+            var form = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "b;20", "a;3", "c;100" });
+            form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file, true });
+            var rows = Control<ListView>(form, "listView");
+            foreach (var order in new[] { "a b c", "c b a" })
+            {
+                typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { new ColumnClickEventArgs(1) });
+                Assert.Equal(order, string.Join(" ", rows.Items.Cast<ListViewItem>().Select(i => i.Text)));
+            }
+        }
+
         // The customer import of the import menu opens the import form for customers, whose rows become customers.
         [Fact]
         public void CustomersAreImportedFromFile()
