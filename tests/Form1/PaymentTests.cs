@@ -372,6 +372,33 @@ namespace Tests.Form1
             }
         }
 
+        // The columns' fields of an import are kept, and the next file read takes them again, in the order of the columns.
+        [Fact]
+        public void ImportColumnsAreKeptForNextFile()
+        {
+            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            var form = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            var read = form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance);
+            var data = Control<ListView>(form, "listViewData");
+            foreach (var row in new[] { "902;Bricka", "901;Skruv" })
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+                File.WriteAllLines(file, new[] { row });
+                read.Invoke(form, new object[] { file, true });
+                if (row.StartsWith("901")) Assert.Equal("1 2", string.Join(" ", data.Items.Cast<ListViewItem>().Select(i => i.Text)));
+                for (int i = 0; data.Items.Count < 2; i++)
+                    foreach (var choice in new[] { Tuple.Create("comboBoxColumn", (2 - i).ToString()), Tuple.Create("comboBoxData", i == 0 ? "*Artikelnamn" : "*Artikelnummer") })
+                    {
+                        var box = Control<ComboBox>(form, choice.Item1);
+                        box.SelectedItem = choice.Item2;
+                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                        if (choice.Item1 == "comboBoxData") Press(form, "buttonAdd");
+                    }
+                Press(form, "buttonImport");
+            }
+            Assert.True("Skruv" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 901"), string.Join(" | ", MainWindow.Messages));
+        }
+
         // The customer import of the import menu opens the import form for customers, whose rows become customers.
         [Fact]
         public void CustomersAreImportedFromFile()
