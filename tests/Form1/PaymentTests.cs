@@ -116,6 +116,28 @@ namespace Tests.Form1
             Assert.True(0 == Count("SELECT COUNT(*) FROM Vat WHERE Active = 'True'"), string.Join(" | ", MainWindow.Messages));
         }
 
+        // A VAT rate keeps its sales and VAT accounts and its RUT mark, and shows them again when loaded from the list.
+        [Fact]
+        public void VatRateKeepsItsAccounts()
+        {
+            long sale = Seed("VerificationAccount", "Active", true, "Number", 3010, "Name", "Försäljning", "Type", 4);
+            Seed("VerificationAccount", "Active", true, "Number", 2610, "Name", "Utgående moms", "Type", 2);
+            // The main window reads the accounts again when the chart of accounts closes.
+            Press(Show("ToolStripMenuItemAccounts", "AccountsForm"), "buttonClose");
+            window.Activate(window.Form);
+            var form = Show("toolStripMenuItemVat", "VatForm");
+            Control<TextBox>(form, "textBoxText").Text = "Moms 25%";
+            Control<TextBox>(form, "textBoxVat").Text = "25";
+            Control<ComboBox>(form, "comboBoxAccountSale").SelectedItem = "3010";
+            Control<ComboBox>(form, "comboBoxAccountVat").SelectedItem = "2610";
+            Control<CheckBox>(form, "checkBoxRut").Checked = true;
+            Press(form, "buttonSaveNew");
+            Assert.True(sale == Convert.ToInt64(window.Scalar("SELECT AccountID_Sale FROM Vat WHERE RUT = 1")), string.Join(" | ", MainWindow.Messages));
+            Press(form, "buttonClear");
+            Activate(form, "listViewVat");
+            Assert.Equal("2610", Control<ComboBox>(form, "comboBoxAccountVat").Text);
+        }
+
         // A new OCR profile is deleted once asked, and closing the form does not bring it back.
         [Fact]
         public void OcrProfileIsDeleted()
