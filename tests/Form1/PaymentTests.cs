@@ -99,6 +99,20 @@ namespace Tests.Form1
             Assert.True(0 == Count("SELECT COUNT(*) FROM Currency WHERE Active = 'True'"), string.Join(" | ", MainWindow.Messages));
         }
 
+        // A new currency made the standard one takes that place from the currency that held it.
+        [Fact]
+        public void NewDefaultCurrencyReplacesTheOld()
+        {
+            Seed("Currency", "Active", true, "International", "EUR", "Name", "Euro", "DefaultCurrency", true);
+            var form = Show("toolStripMenuItemCurrency", "CurrencyListForm");
+            Control<TextBox>(form, "textBoxCurrencyInternational").Text = "SEK";
+            Control<TextBox>(form, "textBoxCurrencyName").Text = "Krona";
+            Control<CheckBox>(form, "checkBoxCurrencyDefault").Checked = true;
+            Press(form, "buttonSaveNew");
+            Assert.True("SEK" == (string)window.Scalar("SELECT International FROM Currency WHERE DefaultCurrency = 1"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM Currency WHERE DefaultCurrency = 1"));
+        }
+
         // A VAT rate loaded from the list gets a new rate, then is deleted once asked.
         [Fact]
         public void VatRateIsChangedAndDeleted()
