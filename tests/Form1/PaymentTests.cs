@@ -392,6 +392,41 @@ namespace Tests.Form1
             Assert.Equal(2, Count("SELECT COUNT(*) FROM VerificationAccount"));
         }
 
+        // The service order import makes the file's new customer first, then its order of the service template by number.
+        [Fact]
+        public void ServiceOrdersAreImportedFromFile()
+        {
+            Seed("CustomerTemplate", "Active", true, "Name", "Standard");
+            Seed("Company", "Active", true, "Name", "Firma AB");
+            long template = Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0));
+            typeof(Ekonomi.Form1).GetMethod("UpdateCompanyLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+            var form = Show("ToolStripMenuItemImportOrderService", "ImportFromFileForm");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "Cecilia AB;2001;556000-0001;10;3" });
+            form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file, true });
+            foreach (var choice in new[] { Tuple.Create("comboBoxCompany", "Firma AB"), Tuple.Create("comboBoxTemplate", "Standard") })
+                Control<ComboBox>(form, choice.Item1).SelectedItem = choice.Item2;
+            var data = Control<ListView>(form, "listViewData");
+            foreach (ListViewItem item in data.Items) item.Selected = true;
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(data, new object[] { new KeyEventArgs(Keys.Delete) });
+            var texts = Control<ComboBox>(form, "comboBoxData").Items.Cast<object>().Select(o => o.ToString()).ToList();
+            var fields = texts.Where(t => t.StartsWith("Kund: *")).Take(3).Concat(new[] { texts.First(t => t.EndsWith(": *Artikelnummer")), texts.First(t => t.EndsWith(": Kvantitet")) }).ToArray();
+            for (int i = 0; i < fields.Length; i++)
+            {
+                foreach (var choice in new[] { Tuple.Create("comboBoxColumn", (i + 1).ToString()), Tuple.Create("comboBoxData", fields[i]) })
+                {
+                    var box = Control<ComboBox>(form, choice.Item1);
+                    box.SelectedItem = choice.Item2;
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
+                }
+                Press(form, "buttonAdd");
+            }
+            Press(form, "buttonImport");
+            object customer = window.Scalar("SELECT CustomerID FROM Customer WHERE CustomerNumber = 2001");
+            Assert.True(customer != null, string.Join(" | ", fields) + " | " + string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(3.0, Convert.ToDouble(window.Scalar("SELECT Amount FROM OrderService WHERE TemplateServiceID = @t AND CustomerID = @c", "@t", template, "@c", customer)));
+        }
+
         // A click on a column of the file's rows sorts them by its numbers, a second click the other way round.
         [Fact]
         public void ImportRowsAreSortedByColumn()
