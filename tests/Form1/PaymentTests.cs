@@ -427,6 +427,23 @@ namespace Tests.Form1
             Assert.Equal(3.0, Convert.ToDouble(window.Scalar("SELECT Amount FROM OrderService WHERE TemplateServiceID = @t AND CustomerID = @c", "@t", template, "@c", customer)));
         }
 
+        // Two files dropped on the import list are read, the second one's rows after the first one's.
+        [Fact]
+        public void DroppedFilesAreRead()
+        {
+            var form = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            var files = new[] { "501;Skruv", "502;Mutter" }.Select(row =>
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+                File.WriteAllLines(file, new[] { row });
+                return file;
+            }).ToArray();
+            var rows = Control<ListView>(form, "listView");
+            var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 5, 5, DragDropEffects.All, DragDropEffects.All);
+            typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { drop });
+            Assert.Equal("501 502", string.Join(" ", rows.Items.Cast<ListViewItem>().Select(i => i.Text)));
+        }
+
         // A click on a column of the file's rows sorts them by its numbers, a second click the other way round.
         [Fact]
         public void ImportRowsAreSortedByColumn()
