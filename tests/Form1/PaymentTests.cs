@@ -368,7 +368,7 @@ namespace Tests.Form1
             }
         }
 
-        // All accounts of an SIE file are chosen by the right-click menu's select all; the one whose number is taken already is left as it was.
+        // All accounts of an SIE file are chosen by the right-click menu's select all, and one is taken back by a double click; the one whose number is taken already is left as it was.
         [Fact]
         public void AccountsAreImportedButTakenNumberIsLeft()
         {
@@ -378,7 +378,7 @@ namespace Tests.Form1
             var import = (Form)accounts.GetType().GetField("AccountsImportForm").GetValue(accounts);
             window.Activate(import);
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".se");
-            File.WriteAllLines(file, new[] { "#KONTO 1910 \"Kassa\"", "#KONTO 3010 \"Intäkter\"", "#KTYP 3010 I" }, System.Text.Encoding.GetEncoding(437));
+            File.WriteAllLines(file, new[] { "#KONTO 1910 \"Kassa\"", "#KONTO 3010 \"Intäkter\"", "#KTYP 3010 I", "#KONTO 4010 \"Inköp\"" }, System.Text.Encoding.GetEncoding(437));
             import.GetType().GetMethod("ImportFromFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { file });
             var list = Control<ListView>(import, "listViewNotImport");
             typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
@@ -386,6 +386,10 @@ namespace Tests.Form1
             Assert.True(menu.Visible);
             menu.Items[0].PerformClick();
             menu.Close();
+            var chosen = Control<ListView>(import, "listViewImport");
+            chosen.Items.Cast<ListViewItem>().Single(i => i.Text == "4010").Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(chosen, new object[] { EventArgs.Empty });
+            Assert.Equal("4010", list.Items.Cast<ListViewItem>().Single().Text);
             Press(import, "buttonStartImport");
             Assert.True("Kontanter" == (string)window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 1910"), string.Join(" | ", MainWindow.Messages));
             Assert.Equal(4, Convert.ToInt32(window.Scalar("SELECT Type FROM VerificationAccount WHERE Number = 3010")));
