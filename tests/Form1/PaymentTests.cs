@@ -280,6 +280,35 @@ namespace Tests.Form1
             Assert.Equal("Natt", Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>().Single().Text);
         }
 
+        // A profile of a folder imports each of its files, then moves it to the profile's folder for imported files.
+        [Fact]
+        public void FolderIsImportedByProfileAndFilesMoved()
+        {
+            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName, moved = Directory.CreateDirectory(Path.Combine(folder, "klar")).FullName;
+            File.WriteAllLines(Path.Combine(folder, "mall.csv"), new[] { "811;Kil" });
+            var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            Press(import, "buttonProfiles");
+            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+            window.Activate(profiles);
+            Press(profiles, "buttonProfileNew");
+            Control<RadioButton>(profiles, "radioButtonSourceFolder").Checked = true;
+            Control<TextBox>(profiles, "textBoxSource").Text = folder;
+            Control<RadioButton>(profiles, "radioButtonMeasureMove").Checked = true;
+            Control<TextBox>(profiles, "textBoxMeasureMove").Text = moved;
+            foreach (var field in new[] { "1*Artikelnummer", "2*Artikelnamn" })
+            {
+                Control<ComboBox>(profiles, "comboBoxColumn").Text = field.Substring(0, 1);
+                Control<ComboBox>(profiles, "comboBoxData").Text = field.Substring(1);
+                Press(profiles, "buttonAdd");
+            }
+            Press(profiles, "buttonDoImport");
+            Assert.True("Kil" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 811"), string.Join(" | ", MainWindow.Messages));
+            Assert.Empty(Directory.GetFiles(folder));
+            Assert.True(File.Exists(Path.Combine(moved, "mall.csv")));
+            Directory.Delete(folder, true);
+        }
+
         // The import menu's automatic import runs the saved profiles in the background when its timer ticks.
         [Fact]
         public void TemplatesAreImportedOnSchedule()
