@@ -280,6 +280,27 @@ namespace Tests.Form1
             Assert.Equal("Natt", Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>().Single().Text);
         }
 
+        // A new profile of the service template import with the columns number and name, of the given source and after-import measure, its boxes filled as given.
+        Form Profile(string sourceRadio, string source, string measureRadio, params string[] boxesAndTexts)
+        {
+            var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            Press(import, "buttonProfiles");
+            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+            window.Activate(profiles);
+            Press(profiles, "buttonProfileNew");
+            Control<RadioButton>(profiles, sourceRadio).Checked = true;
+            Control<TextBox>(profiles, "textBoxSource").Text = source;
+            Control<RadioButton>(profiles, measureRadio).Checked = true;
+            for (int i = 0; i < boxesAndTexts.Length; i += 2) Control<TextBox>(profiles, boxesAndTexts[i]).Text = boxesAndTexts[i + 1];
+            foreach (var field in new[] { "1*Artikelnummer", "2*Artikelnamn" })
+            {
+                Control<ComboBox>(profiles, "comboBoxColumn").Text = field.Substring(0, 1);
+                Control<ComboBox>(profiles, "comboBoxData").Text = field.Substring(1);
+                Press(profiles, "buttonAdd");
+            }
+            return profiles;
+        }
+
         // A profile of a folder imports each of its files, then moves it to the profile's folder for imported files.
         [Fact]
         public void FolderIsImportedByProfileAndFilesMoved()
@@ -287,26 +308,23 @@ namespace Tests.Form1
             Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName, moved = Directory.CreateDirectory(Path.Combine(folder, "klar")).FullName;
             File.WriteAllLines(Path.Combine(folder, "mall.csv"), new[] { "811;Kil" });
-            var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
-            Press(import, "buttonProfiles");
-            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
-            window.Activate(profiles);
-            Press(profiles, "buttonProfileNew");
-            Control<RadioButton>(profiles, "radioButtonSourceFolder").Checked = true;
-            Control<TextBox>(profiles, "textBoxSource").Text = folder;
-            Control<RadioButton>(profiles, "radioButtonMeasureMove").Checked = true;
-            Control<TextBox>(profiles, "textBoxMeasureMove").Text = moved;
-            foreach (var field in new[] { "1*Artikelnummer", "2*Artikelnamn" })
-            {
-                Control<ComboBox>(profiles, "comboBoxColumn").Text = field.Substring(0, 1);
-                Control<ComboBox>(profiles, "comboBoxData").Text = field.Substring(1);
-                Press(profiles, "buttonAdd");
-            }
-            Press(profiles, "buttonDoImport");
+            Press(Profile("radioButtonSourceFolder", folder, "radioButtonMeasureMove", "textBoxMeasureMove", moved), "buttonDoImport");
             Assert.True("Kil" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 811"), string.Join(" | ", MainWindow.Messages));
             Assert.Empty(Directory.GetFiles(folder));
             Assert.True(File.Exists(Path.Combine(moved, "mall.csv")));
             Directory.Delete(folder, true);
+        }
+
+        // A profile of a file whose measure changes a column imports the file, then writes the given value into that column of its lines.
+        [Fact]
+        public void ImportedFileGetsColumnChanged()
+        {
+            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "821;Nit;0" });
+            Press(Profile("radioButtonSourceFile", file, "radioButtonMeasureChange", "textBoxMeasureChangeColumn", "3", "textBoxMeasureChangeValue", "1"), "buttonDoImport");
+            Assert.True("Nit" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 821"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(new[] { "821;Nit;1" }, File.ReadAllLines(file));
         }
 
         // The import menu's automatic import runs the saved profiles in the background when its timer ticks.
@@ -314,22 +332,10 @@ namespace Tests.Form1
         public void TemplatesAreImportedOnSchedule()
         {
             Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
-            var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
-            Press(import, "buttonProfiles");
-            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
-            window.Activate(profiles);
-            Press(profiles, "buttonProfileNew");
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
             File.WriteAllLines(file, new[] { "801;Plugg" });
-            Control<RadioButton>(profiles, "radioButtonSourceFile").Checked = true;
-            Control<TextBox>(profiles, "textBoxSource").Text = file;
-            foreach (var field in new[] { "1*Artikelnummer", "2*Artikelnamn" })
-            {
-                Control<ComboBox>(profiles, "comboBoxColumn").Text = field.Substring(0, 1);
-                Control<ComboBox>(profiles, "comboBoxData").Text = field.Substring(1);
-                Press(profiles, "buttonAdd");
-            }
-            Press(profiles, "buttonOK");
+            Press(Profile("radioButtonSourceFile", file, "radioButtonMeasureNone"), "buttonOK");
+            var import = window.Find<Form>("ImportFromFileForm");
             window.Click("ToolStripMenuItemImportAutomatic");
             var timer = (Timer)import.GetType().GetField("timerImport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(import);
             Assert.True(timer.Enabled, string.Join(" | ", MainWindow.Messages));
@@ -366,23 +372,8 @@ namespace Tests.Form1
             try
             {
                 Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
-                var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
-                Press(import, "buttonProfiles");
-                var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
-                window.Activate(profiles);
-                Press(profiles, "buttonProfileNew");
+                var profiles = Profile("radioButtonSourceFolder", "ftp://127.0.0.1:" + port + "/", "radioButtonMeasureDelete", "textBoxFtpUserName", "kund", "textBoxFtpPassword", "hemligt");
                 Control<RadioButton>(profiles, "radioButtonFromFtp").Checked = true;
-                Control<TextBox>(profiles, "textBoxFtpUserName").Text = "kund";
-                Control<TextBox>(profiles, "textBoxFtpPassword").Text = "hemligt";
-                Control<RadioButton>(profiles, "radioButtonSourceFolder").Checked = true;
-                Control<TextBox>(profiles, "textBoxSource").Text = "ftp://127.0.0.1:" + port + "/";
-                Control<RadioButton>(profiles, "radioButtonMeasureDelete").Checked = true;
-                foreach (var field in new[] { "1*Artikelnummer", "2*Artikelnamn" })
-                {
-                    Control<ComboBox>(profiles, "comboBoxColumn").Text = field.Substring(0, 1);
-                    Control<ComboBox>(profiles, "comboBoxData").Text = field.Substring(1);
-                    Press(profiles, "buttonAdd");
-                }
                 Press(profiles, "buttonFtpTest");
                 Assert.Equal(new[] { (string)profiles.GetType().GetField("strStandard_Message", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(profiles) }, MainWindow.Messages);
                 Press(profiles, "buttonDoImport");
