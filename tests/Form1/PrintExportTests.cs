@@ -86,24 +86,58 @@ namespace Tests.Form1
             {
                 ChooseOrderList(window);
                 var export = Open(window, "exporteraToolStripMenuItem_Click", "ExportListOrderAgreementForm");
-                ((Button)export.Controls.Find("buttonOK", true)[0]).PerformClick();
-                Assert.False(export.Visible);
-                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
-                var save = window.Find<SaveFileDialog>("saveFileDialog");
-                var answer = new Timer { Interval = 300 };
-                answer.Tick += (s, e) =>
-                {
-                    var dialog = Field<Form>(save, "form");
-                    if (dialog == null || !dialog.Visible) return;
-                    answer.Stop();
-                    Field<ComboBox>(save, "fileNameComboBox").Text = file;
-                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
-                };
-                answer.Start();
-                window.Activate(window.Form);
-                answer.Stop();
-                Assert.Contains("A-17;Kund", File.ReadAllText(file));
+                Assert.Contains("A-17;Kund", Export(window, export));
             }
+        }
+
+        // The other lists' export, each list chosen by a click as its context menu needs: the list's
+        // own export dialog opens, and its OK writes the list to the chosen file.
+        [Theory]
+        [InlineData("listViewCustomerList", "listViewCustomerList_MouseDown", "ExportListCustomerForm")]
+        [InlineData("listViewBill", "listViewBill_MouseDown", "ExportListBillForm")]
+        [InlineData("listViewBillRemind", "listViewBillRemind_MouseDown", "ExportListBillRemindForm")]
+        [InlineData("listViewCreditBill", "listViewCreditBill_MouseDown", "ExportListCreditBillForm")]
+        [InlineData("listViewImport", "listViewImport_MouseDown", "ExportListOcrForm")]
+        [InlineData("listViewPayment", "listViewPayment_MouseDown", "ExportListPaymentForm")]
+        [InlineData("listViewDocument", "listViewDocument_MouseDown", "ExportListDocumentForm")]
+        [InlineData("listViewAgreementDocument", "listViewAgreement_MouseDown", "ExportListDocumentForm")]
+        [InlineData("listViewCancelConfirm", "listViewCancelConfirm_MouseDown", "ExportListDocumentForm")]
+        [InlineData("listViewStockTransaction", "listViewStockTransaction_MouseDown", "ExportListStockForm", "checkBoxDate")]
+        [InlineData("listViewStockTemplate", "listViewStockTemplate_MouseDown", "ExportListTemplateServiceForm", "checkBoxTemplateName")]
+        public void ListExportOpensTheListsDialogAndWritesTheList(string listView, string mouseDown, string form, string tick = null)
+        {
+            using (var window = Start())
+            {
+                var list = window.Find<ListView>(listView);
+                list.Items.Add(new ListViewItem(new[] { "A-17", "Kund" }));
+                Call(window.Form, mouseDown, list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+                var export = Open(window, "exporteraToolStripMenuItem_Click", form);
+                // Forms whose fields start unticked export once the user ticks one.
+                if (tick != null) ((CheckBox)export.Controls.Find(tick, true)[0]).Checked = true;
+                Assert.Contains("A-17;Kund", Export(window, export));
+            }
+        }
+
+        /// <summary>The export dialog's OK, then the main window's return, whose save dialog is answered with a new file; its text.</summary>
+        static string Export(MainWindow window, Form export)
+        {
+            ((Button)export.Controls.Find("buttonOK", true)[0]).PerformClick();
+            Assert.False(export.Visible);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            var save = window.Find<SaveFileDialog>("saveFileDialog");
+            var answer = new Timer { Interval = 300 };
+            answer.Tick += (s, e) =>
+            {
+                var dialog = Field<Form>(save, "form");
+                if (dialog == null || !dialog.Visible) return;
+                answer.Stop();
+                Field<ComboBox>(save, "fileNameComboBox").Text = file;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
+            };
+            answer.Start();
+            window.Activate(window.Form);
+            answer.Stop();
+            return File.Exists(file) ? File.ReadAllText(file) : "";
         }
 
         // Printer: the template designer opens on the first page size of the settings.
