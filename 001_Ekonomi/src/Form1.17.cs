@@ -290,6 +290,16 @@ namespace Ekonomi
 			SelectTemplateService();
 			ProcessStop();
 		}
+		// The list is recorded on any mouse button, as for the other lists, so that the context menu's
+		// commands (export, refresh) act on it.
+		private void listViewTemplateService_MouseDown(object sender, MouseEventArgs e)
+		{
+			currentListView = SelectedListView.TemplateService;
+			if (e.Button == MouseButtons.Right)
+			{
+				ShowContextMenu(listViewTemplateService, listViewTemplateService.PointToScreen(e.Location), false, false);
+			}
+		}
 		void ClearOrderServiceCustomer()
 		{
 			// Each customer field is emptied together with the price group, so no price group is

@@ -650,5 +650,15 @@ namespace Ekonomi
 		        SelectTemplateAgreement();
 		        ProcessStop();
 		    }
+		    // The list is recorded on any mouse button, as for the other lists, so that the context menu's
+		    // commands (export, refresh) act on it.
+		    private void listViewTemplateAgreement_MouseDown(object sender, MouseEventArgs e)
+		    {
+		        currentListView = SelectedListView.TemplateAgreement;
+		        if (e.Button == MouseButtons.Right)
+		        {
+		            ShowContextMenu(listViewTemplateAgreement, listViewTemplateAgreement.PointToScreen(e.Location), false, false);
+		        }
+		    }
 	}
 }

@@ -1129,6 +1129,16 @@ namespace Ekonomi
             SelectTemplateFee();
             ProcessStop();
         }
+        // The list is recorded on any mouse button, as for the other lists, so that the context menu's
+        // commands (export, refresh) act on it.
+        private void listViewTemplateFee_MouseDown(object sender, MouseEventArgs e)
+        {
+            currentListView = SelectedListView.TemplateFee;
+            if (e.Button == MouseButtons.Right)
+            {
+                ShowContextMenu(listViewTemplateFee, listViewTemplateFee.PointToScreen(e.Location), false, false);
+            }
+        }
         private void textBoxTemplateFeeDescription_TextChanged(object sender, EventArgs e)
         {
             ValidateTextBoxChange(textBoxTemplateFeeDescription);

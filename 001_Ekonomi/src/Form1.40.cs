@@ -687,6 +687,17 @@ namespace Ekonomi
             this.ProcessStop();
         }
 
+        // The list is recorded on any mouse button, as for the other lists, so that the context menu's
+        // commands (export, clear) act on it.
+        private void listViewOrderFee_MouseDown(object sender, MouseEventArgs e)
+        {
+            currentListView = SelectedListView.OrderFee;
+            if (e.Button == MouseButtons.Right)
+            {
+                ShowContextMenu(listViewOrderFee, listViewOrderFee.PointToScreen(e.Location), true);
+            }
+        }
+
         /// <summary>
         /// Builds extra "AND" conditions for the list query. The date bounds are inclusive; the
         /// template and customer filters require a selection and show a message and stop if none is

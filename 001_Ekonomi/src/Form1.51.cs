@@ -803,6 +803,17 @@ namespace Ekonomi
             ProcessStop();
         }
 
+        // The list is recorded on any mouse button, as for the other lists, so that the context menu's
+        // commands (export, clear) act on it.
+        private void listViewOffer_MouseDown(object sender, MouseEventArgs e)
+        {
+            currentListView = SelectedListView.Offer;
+            if (e.Button == MouseButtons.Right)
+            {
+                ShowContextMenu(listViewOffer, listViewOffer.PointToScreen(e.Location), true);
+            }
+        }
+
         private void UpdateOffer_Extern(object sender, EventArgs e)
         {
             // Same refresh-on-hide rule as the other external lists, for offers.

@@ -2056,6 +2056,7 @@ namespace Ekonomi
             this.listViewOrderService.FullRowSelect = true;
             this.listViewOrderService.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewOrderService_ColumnClick);
             this.listViewOrderService.ItemActivate += new System.EventHandler(this.listViewOrderService_ItemActivate);
+            this.listViewOrderService.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewOrderService_MouseDown);
             // 
             // dateTimePickerOrderServiceBillDate
             // 
@@ -5372,6 +5373,7 @@ namespace Ekonomi
             this.listViewTemplateFee.FullRowSelect = true;
             this.listViewTemplateFee.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewTemplateFee_ColumnClick);
             this.listViewTemplateFee.ItemActivate += new System.EventHandler(this.listViewTemplateFee_ItemActivate);
+            this.listViewTemplateFee.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewTemplateFee_MouseDown);
             // 
             // columnHeader58
             // 
@@ -5705,6 +5707,7 @@ namespace Ekonomi
             this.listViewOrderFee.FullRowSelect = true;
             this.listViewOrderFee.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewOrderFee_ColumnClick);
             this.listViewOrderFee.ItemActivate += new System.EventHandler(this.listViewOrderFee_ItemActivate);
+            this.listViewOrderFee.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewOrderFee_MouseDown);
             // 
             // columnHeader60
             // 
@@ -11039,6 +11042,7 @@ namespace Ekonomi
             this.listViewOffer.View = System.Windows.Forms.View.Details;
             this.listViewOffer.FullRowSelect = true;
             this.listViewOffer.ItemActivate += new System.EventHandler(this.listViewOffer_Extern_ItemActivate);
+            this.listViewOffer.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewOffer_MouseDown);
             // 
             // columnHeader129
             // 
@@ -14021,6 +14025,7 @@ namespace Ekonomi
             this.listViewTemplateService.FullRowSelect = true;
             this.listViewTemplateService.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewTemplateService_ColumnClick);
             this.listViewTemplateService.ItemActivate += new System.EventHandler(this.listViewTemplateService_ItemActivate);
+            this.listViewTemplateService.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewTemplateService_MouseDown);
             // 
             // textBoxTemplateServiceName
             // 
@@ -14358,6 +14363,7 @@ namespace Ekonomi
             this.listViewTemplateAgreement.FullRowSelect = true;
             this.listViewTemplateAgreement.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewTemplateAgreement_ColumnClick);
             this.listViewTemplateAgreement.ItemActivate += new System.EventHandler(this.listViewTemplateAgreement_ItemActivate);
+            this.listViewTemplateAgreement.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewTemplateAgreement_MouseDown);
             // 
             // textBoxTemplateAgreementName
             // 

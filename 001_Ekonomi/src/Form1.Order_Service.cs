@@ -643,6 +643,17 @@ namespace Ekonomi
             ProcessStop();
         }
 
+        // The list is recorded on any mouse button, as for the other lists, so that the context menu's
+        // commands (export, clear) act on it.
+        private void listViewOrderService_MouseDown(object sender, MouseEventArgs e)
+        {
+            currentListView = SelectedListView.OrderService;
+            if (e.Button == MouseButtons.Right)
+            {
+                ShowContextMenu(listViewOrderService, listViewOrderService.PointToScreen(e.Location), true);
+            }
+        }
+
         private void SelectOrderService(ListView listView)
         {
             bool valueIsCorrect = true;

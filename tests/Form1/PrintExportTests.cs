@@ -102,6 +102,12 @@ namespace Tests.Form1
         [InlineData("listViewDocument", "listViewDocument_MouseDown", "ExportListDocumentForm")]
         [InlineData("listViewAgreementDocument", "listViewAgreement_MouseDown", "ExportListDocumentForm")]
         [InlineData("listViewCancelConfirm", "listViewCancelConfirm_MouseDown", "ExportListDocumentForm")]
+        [InlineData("listViewOrderService", "listViewOrderService_MouseDown", "ExportListOrderServiceForm")]
+        [InlineData("listViewOrderFee", "listViewOrderFee_MouseDown", "ExportListOrderFeeForm")]
+        [InlineData("listViewOffer", "listViewOffer_MouseDown", "ExportListOfferForm")]
+        [InlineData("listViewTemplateAgreement", "listViewTemplateAgreement_MouseDown", "ExportListTemplateAgreementForm", "checkBoxTemplateName")]
+        [InlineData("listViewTemplateService", "listViewTemplateService_MouseDown", "ExportListTemplateServiceForm", "checkBoxTemplateName")]
+        [InlineData("listViewTemplateFee", "listViewTemplateFee_MouseDown", "ExportListTemplateFeeForm", "checkBoxTemplateName")]
         [InlineData("listViewStockTransaction", "listViewStockTransaction_MouseDown", "ExportListStockForm", "checkBoxDate")]
         [InlineData("listViewStockTemplate", "listViewStockTemplate_MouseDown", "ExportListTemplateServiceForm", "checkBoxTemplateName")]
         public void ListExportOpensTheListsDialogAndWritesTheList(string listView, string mouseDown, string form, string tick = null)
