@@ -90,37 +90,57 @@ namespace Tests.Form1
             }
         }
 
-        // The other lists' export, each list chosen by a click as its context menu needs: the list's
-        // own export dialog opens, and its OK writes the list to the chosen file.
+        // The other lists' export: a row of the database, listed by the list's own update; the list
+        // chosen by a click (its MouseDown) as its context menu needs; its export dialog opens, and
+        // its OK writes the list to the chosen file.
         [Theory]
-        [InlineData("listViewCustomerList", "listViewCustomerList_MouseDown", "ExportListCustomerForm")]
-        [InlineData("listViewBill", "listViewBill_MouseDown", "ExportListBillForm")]
-        [InlineData("listViewBillRemind", "listViewBillRemind_MouseDown", "ExportListBillRemindForm")]
-        [InlineData("listViewCreditBill", "listViewCreditBill_MouseDown", "ExportListCreditBillForm")]
-        [InlineData("listViewImport", "listViewImport_MouseDown", "ExportListOcrForm")]
-        [InlineData("listViewPayment", "listViewPayment_MouseDown", "ExportListPaymentForm")]
-        [InlineData("listViewDocument", "listViewDocument_MouseDown", "ExportListDocumentForm")]
-        [InlineData("listViewAgreementDocument", "listViewAgreement_MouseDown", "ExportListDocumentForm")]
-        [InlineData("listViewCancelConfirm", "listViewCancelConfirm_MouseDown", "ExportListDocumentForm")]
-        [InlineData("listViewOrderService", "listViewOrderService_MouseDown", "ExportListOrderServiceForm")]
-        [InlineData("listViewOrderFee", "listViewOrderFee_MouseDown", "ExportListOrderFeeForm")]
-        [InlineData("listViewOffer", "listViewOffer_MouseDown", "ExportListOfferForm")]
-        [InlineData("listViewTemplateAgreement", "listViewTemplateAgreement_MouseDown", "ExportListTemplateAgreementForm", "checkBoxTemplateName")]
-        [InlineData("listViewTemplateService", "listViewTemplateService_MouseDown", "ExportListTemplateServiceForm", "checkBoxTemplateName")]
-        [InlineData("listViewTemplateFee", "listViewTemplateFee_MouseDown", "ExportListTemplateFeeForm", "checkBoxTemplateName")]
-        [InlineData("listViewStockTransaction", "listViewStockTransaction_MouseDown", "ExportListStockForm", "checkBoxDate")]
-        [InlineData("listViewStockTemplate", "listViewStockTemplate_MouseDown", "ExportListTemplateServiceForm", "checkBoxTemplateName")]
-        public void ListExportOpensTheListsDialogAndWritesTheList(string listView, string mouseDown, string form, string tick = null)
+        [InlineData("listViewCustomerList", "ExportListCustomerForm", null, "CustomerListUpdate:Customer.CustomerNumber = 4711", "Customer", "CustomerNumber")]
+        [InlineData("listViewBill", "ExportListBillForm", null, "BillListUpdate", "Bill", "BillNumber")]
+        [InlineData("listViewBillRemind", "ExportListBillRemindForm", null, "BillRemindListUpdate", "BillRemind", "Number")]
+        [InlineData("listViewCreditBill", "ExportListCreditBillForm", null, "CreditBillListUpdate", "CreditBill", "BillNumber")]
+        [InlineData("listViewImport", "ExportListOcrForm", null, "ImportListUpdate", "OCRfile", "Payments")]
+        [InlineData("listViewPayment", "ExportListPaymentForm", null, "PaymentListUpdate", "Payment", "Reference")]
+        [InlineData("listViewDocument", "ExportListDocumentForm", null, "DocumentListUpdate", "DocumentCustomer", "Number")]
+        [InlineData("listViewAgreementDocument", "ExportListDocumentForm", null, "AgreementListUpdate", "DocumentAgreement", "Number")]
+        [InlineData("listViewCancelConfirm", "ExportListDocumentForm", null, "CancelConfirmListUpdate", "DocumentCancel", "Number")]
+        [InlineData("listViewOrderService", "ExportListOrderServiceForm", null, "OrderServiceListUpdate", "OrderService", "OrderNumber")]
+        [InlineData("listViewOrderFee", "ExportListOrderFeeForm", null, "OrderFeeListUpdate", "OrderFee", "OrderNumber")]
+        [InlineData("listViewOffer", "ExportListOfferForm", null, "OfferListUpdate", "Offer", "Number")]
+        [InlineData("listViewTemplateAgreement", "ExportListTemplateAgreementForm", "checkBoxTemplateName", "TemplateAgreementListUpdate", "TemplateAgreement", "Number")]
+        [InlineData("listViewTemplateService", "ExportListTemplateServiceForm", "checkBoxTemplateName", "TemplateServiceListUpdate", "TemplateService", "Number")]
+        [InlineData("listViewTemplateFee", "ExportListTemplateFeeForm", "checkBoxTemplateName", "TemplateFeeListUpdate", "TemplateFee", "Number")]
+        [InlineData("listViewStockTransaction", "ExportListStockForm", "checkBoxDate", "listViewStockTemplate_ItemActivate", "Stock", "Supplier")]
+        [InlineData("listViewStockTemplate", "ExportListTemplateServiceForm", "checkBoxTemplateName", "TemplateServiceListUpdate", "TemplateService", "Number")]
+        public void ListExportOpensTheListsDialogAndWritesTheList(string listView, string form, string tick, string update, string table, string column)
         {
             using (var window = Start())
             {
+                Row(window, "Company", "Active", true, "Name", "Firm");
+                Row(window, "Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Kund");
+                Row(window, "Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1);
+                Row(window, "TemplateService", "Active", true, "Number", 5, "Name", "Tjanst");
+                Row(window, "TemplateFee", "Active", true, "Number", 6, "Name", "Avgift");
+                var row = new List<object> { "Active", true, column, column == "Supplier" || column == "Reference" ? (object)"4711" : 4711 };
+                foreach (string key in new[] { "CompanyID", "CustomerID", "BillID", "TemplateServiceID", "TemplateFeeID" })
+                    if (table != key.Replace("ID", "") && Schema(table).Contains("[" + key + "]")) row.AddRange(new object[] { key, 1 });
+                Row(window, table, row.ToArray());
+                // The stock transactions are those of the stock template chosen in its list.
+                if (update.EndsWith("_ItemActivate"))
+                {
+                    Call(window.Form, "TemplateServiceListUpdate");
+                    window.Find<ListView>("listViewStockTemplate").Items[0].Selected = true;
+                    Call(window.Form, update, window.Form, EventArgs.Empty);
+                }
+                // The lists of a search take its condition ("" all), the template lists none.
+                else if (window.Form.GetType().GetMethod(update.Split(':')[0], Any, null, new[] { typeof(string) }, null) is MethodInfo search)
+                    search.Invoke(window.Form, new object[] { update.Contains(":") ? update.Split(':')[1] : "" });
+                else Call(window.Form, update);
                 var list = window.Find<ListView>(listView);
-                list.Items.Add(new ListViewItem(new[] { "A-17", "Kund" }));
-                Call(window.Form, mouseDown, list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+                typeof(Control).GetMethod("OnMouseDown", Any).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
                 var export = Open(window, "exporteraToolStripMenuItem_Click", form);
                 // Forms whose fields start unticked export once the user ticks one.
                 if (tick != null) ((CheckBox)export.Controls.Find(tick, true)[0]).Checked = true;
-                Assert.Contains("A-17;Kund", Export(window, export));
+                Assert.Contains("4711", Export(window, export));
             }
         }
 
@@ -209,13 +229,19 @@ namespace Tests.Form1
         /// <summary>Inserts a row: the values given, 0, '' or a date in the other NOT NULL columns.</summary>
         static void Row(MainWindow window, string table, params object[] given)
         {
-            string schema = File.ReadAllText(Path.Combine(Tests.Support.MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
-            string create = System.Text.RegularExpressions.Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value;
+            string create = Schema(table);
             var values = given.ToList();
             foreach (System.Text.RegularExpressions.Match column in System.Text.RegularExpressions.Regex.Matches(create, @"\[(\w+)\] (\w+)(?! IDENTITY)[^,]*NOT NULL(?! DEFAULT)"))
                 if (!values.Contains(column.Groups[1].Value))
                     values.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.StartsWith("date") ? (object)new DateTime(2024, 1, 1) : column.Groups[2].Value.Contains("char") ? (object)"" : 0 });
             window.Insert(table, values.ToArray());
+        }
+
+        /// <summary>The columns of a table as the schema creates them.</summary>
+        static string Schema(string table)
+        {
+            string schema = File.ReadAllText(Path.Combine(Tests.Support.MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
+            return System.Text.RegularExpressions.Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value;
         }
 
         // Print documents of the bill list: the listed bills go to bill printing, whose file
