@@ -43,7 +43,7 @@ namespace Ekonomi
                     break;
                 case SelectedListView.OrderFee:
                     listView = listViewOrderFee;
-                    stringTable = " FROM OrderService WHERE Active = 'True' AND OrderNumber = ";
+                    stringTable = " FROM OrderFee WHERE Active = 'True' AND OrderNumber = ";
                     break;
                 case SelectedListView.Bill:
                     listView = listViewBill;

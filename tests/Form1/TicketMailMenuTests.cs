@@ -150,20 +150,22 @@ namespace Tests.Form1
             }
         }
 
-        // An e-mail from a template to the customer of the chosen order is queued.
-        [Fact]
-        public void EmailMenuQueuesTheTemplateToTheChosenOrdersCustomer()
+        // An e-mail from a template to the customer of the chosen agreement or fee order is queued.
+        [Theory]
+        [InlineData("OrderAgreement")]
+        [InlineData("OrderFee")]
+        public void EmailMenuQueuesTheTemplateToTheChosenOrdersCustomer(string table)
         {
             using (var window = MainWindow.Start())
             using (Watch())
             {
                 Row(window, "Company", "Active", true, "Name", "Acme AB", "Email", "office@example.com");
                 Row(window, "Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 1001, "Name", "Anna", "Email", "anna@example.com");
-                Row(window, "OrderAgreement", "Active", true, "CustomerID", 1, "OrderNumber", 17);
+                Row(window, table, "Active", true, "CustomerID", 1, "OrderNumber", 17);
                 Row(window, "EmailTemplate", "Active", true, "Name", "Welcome", "Subject", "Hello", "AddressFrom", "office@example.com", "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes("Hi %NAME%"))));
-                var list = window.Find<ListView>("listViewOrderAgreement");
+                var list = window.Find<ListView>("listView" + table);
                 list.Items.Add(new ListViewItem(new[] { "17", "Anna" }));
-                typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                typeof(Ekonomi.Form1).GetMethod("listView" + table + "_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
                 Fire(window, "ToolStripMenuItemEmail");
                 var form = window.Find<Ekonomi.EmailAdd>("EmailAddForm");
                 window.Activate(form);
