@@ -10827,6 +10827,7 @@ namespace Ekonomi
             this.buttonOfferSearchCustomer.Size = new System.Drawing.Size(75, 23);
             this.buttonOfferSearchCustomer.TabIndex = 0;
             this.buttonOfferSearchCustomer.Text = "Offer Search Customer";
+            this.buttonOfferSearchCustomer.Click += new System.EventHandler(this.buttonDocumentSearchCustomer_Click);
             // 
             // labelOfferYourReference
             // 

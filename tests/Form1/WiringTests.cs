@@ -88,5 +88,37 @@ namespace Tests.Form1
                 Assert.True(Equals(w.Scalar("SELECT CompanyID FROM Company"), w.Scalar("SELECT CompanyID FROM OurReference WHERE Name = 'Eva Berg'")), string.Join(" | ", MainWindow.Messages));
             }
         }
+
+        // The offer tab's customer search fills the offer's customer with the customer chosen.
+        [Fact]
+        public void OfferSearchCustomerFillsTheOfferCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                w.Insert("Term", "Text", "30 days", "Days", 30);
+                w.Insert("TermDelivery", "Text", "Post");
+                w.Insert("Company", "Active", true, "Account", "", "Address1", "", "Address2", "", "Bankgiro", "", "BillPath1", "", "BillPath2", "", "BillPath3", "", "BillPath4", "", "BillPath5", "", "BillPath6", "", "BillPath7", "",
+                    "City", "", "Country", "", "Email", "", "Fax", "", "Name", "Acme", "OrganisationNumber", "", "Phone", "", "PlusGiro", "", "Web", "", "ZipCode", "", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "", "UserModified", "");
+                w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
+                w.Find<ComboBox>("comboBoxCustomerNumber").Text = "1001";
+                w.Find<ComboBox>("comboBoxCustomerName").Text = "Nils Holm";
+                w.Find<ComboBox>("comboBoxCustomerTerms").Text = "30 days";
+                w.Find<ComboBox>("comboBoxCustomerDeliveryTerms").Text = "Post";
+                w.Find<ComboBox>("comboBoxCustomerCompany").Text = "Acme";
+                w.Click("buttonCustomerSaveNew");
+                w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageOffer");
+                w.Click("buttonOfferSearchCustomer");
+                var search = w.Form.CustomerSearchForm;
+                w.Activate(search);
+                ((ComboBox)search.Controls.Find("comboBoxSearch", true)[0]).Text = "Nils";
+                ((Button)search.Controls.Find("buttonSearch", true)[0]).PerformClick();
+                var list = (ListView)search.Controls.Find("listViewSearchResult", true)[0];
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                w.Activate(w.Form);
+                Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxOfferCustomerName").Text);
+                Assert.Equal("1001", w.Find<ComboBox>("comboBoxOfferCustomerNumber").Text);
+            }
+        }
     }
 }
