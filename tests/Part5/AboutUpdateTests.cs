@@ -3,9 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Tests.Support;
 using Xunit;
 
 namespace Tests.Part5
@@ -13,7 +13,7 @@ namespace Tests.Part5
     /// <summary>
     /// About's update check: the maker's update server is stood in for by Python's http.server on
     /// 127.0.0.1:80, reached through the name the code asks (vendor.example, added to the hosts file
-    /// for the test and removed after), serving downloads/version.txt.
+    /// for the test and removed after), serving downloads/version.txt; About is opened from the main window's menu.
     /// </summary>
     public class AboutUpdateTests
     {
@@ -36,20 +36,18 @@ namespace Tests.Part5
                 {
                     try { using (new TcpClient("127.0.0.1", 80)) break; } catch (SocketException) { Thread.Sleep(100); }
                 }
-                using (var form = new global::Ekonomi.About())
+                using (var window = MainWindow.Start())
                 {
-                    form.Show();
-                    Application.DoEvents();
-                    typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
+                    window.Click("toolStripMenuItemAbout");
+                    var form = window.Find<Form>("AboutForm");
+                    window.Activate(form);
                     Label label = (Label)form.Controls.Find("labelVersion2", true)[0];
                     for (int i = 0; i < 600 && !label.Text.Contains("9.0.0.1"); i++)
                     {
                         Application.DoEvents();
                         Thread.Sleep(50);
                     }
-                    Assert.StartsWith("1.2.5.6 (", label.Text);
-                    Assert.Contains("9.0.0.1", label.Text);
-                    form.Hide();
+                    Assert.True(label.Text.StartsWith("1.2.5.6 (") && label.Text.Contains("9.0.0.1"), label.Text + " | " + string.Join(" | ", MainWindow.Messages));
                 }
             }
             finally
