@@ -48,6 +48,8 @@ namespace Tests.Part5
                         Thread.Sleep(50);
                     }
                     Assert.True(label.Text.StartsWith("1.2.5.6 (") && label.Text.Contains("9.0.0.1"), label.Text + " | " + string.Join(" | ", MainWindow.Messages));
+                    // The server's edition and version, asked on the connection the user logged in to.
+                    Assert.Contains("Edition", form.Controls.Find("labelSql2", true)[0].Text);
                 }
             }
             finally
