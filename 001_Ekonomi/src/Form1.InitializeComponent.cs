@@ -1916,6 +1916,7 @@ namespace Ekonomi
             this.comboBoxOrderServiceCustomerName.Name = "comboBoxOrderServiceCustomerName";
             this.comboBoxOrderServiceCustomerName.TabIndex = 0;
             this.comboBoxOrderServiceCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
+            this.comboBoxOrderServiceCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderServiceOrganisationNumber
             // 
@@ -1923,6 +1924,7 @@ namespace Ekonomi
             this.comboBoxOrderServiceOrganisationNumber.Name = "comboBoxOrderServiceOrganisationNumber";
             this.comboBoxOrderServiceOrganisationNumber.TabIndex = 17;
             this.comboBoxOrderServiceOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
+            this.comboBoxOrderServiceOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderServiceCustomerNumber
             // 
@@ -1931,6 +1933,7 @@ namespace Ekonomi
             this.comboBoxOrderServiceCustomerNumber.TabIndex = 1;
             this.comboBoxOrderServiceCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxOrderServiceCustomerNumber_TextChanged);
             this.comboBoxOrderServiceCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
+            this.comboBoxOrderServiceCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderServiceName
             // 
@@ -3001,6 +3004,7 @@ namespace Ekonomi
             this.comboBoxOrderAgreementCustomerNumber.TabIndex = 2;
             this.comboBoxOrderAgreementCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementCustomerNumber_TextChanged);
             this.comboBoxOrderAgreementCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
+            this.comboBoxOrderAgreementCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelOrderAgreementOrganisationNumber
             // 
@@ -3017,6 +3021,7 @@ namespace Ekonomi
             this.comboBoxOrderAgreementOrganisationNumber.Name = "comboBoxOrderAgreementOrganisationNumber";
             this.comboBoxOrderAgreementOrganisationNumber.TabIndex = 29;
             this.comboBoxOrderAgreementOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
+            this.comboBoxOrderAgreementOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderAgreementCustomerName
             // 
@@ -3024,6 +3029,7 @@ namespace Ekonomi
             this.comboBoxOrderAgreementCustomerName.Name = "comboBoxOrderAgreementCustomerName";
             this.comboBoxOrderAgreementCustomerName.TabIndex = 3;
             this.comboBoxOrderAgreementCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
+            this.comboBoxOrderAgreementCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // dateTimePickerOrderAgreementCanceledDate
             // 
@@ -5156,6 +5162,7 @@ namespace Ekonomi
             this.comboBoxTicketCustomerNumber.Name = "comboBoxTicketCustomerNumber";
             this.comboBoxTicketCustomerNumber.TabIndex = 12;
             this.comboBoxTicketCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTicketCustomerNumber_SelectionChangeCommitted);
+            this.comboBoxTicketCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelTicketOrganisationNumber
             // 
@@ -5172,6 +5179,7 @@ namespace Ekonomi
             this.comboBoxTicketOrganisationNumber.Name = "comboBoxTicketOrganisationNumber";
             this.comboBoxTicketOrganisationNumber.TabIndex = 13;
             this.comboBoxTicketOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTicketOrganisationNumber_SelectionChangeCommitted);
+            this.comboBoxTicketOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxTicketCustomerName
             // 
@@ -5179,6 +5187,7 @@ namespace Ekonomi
             this.comboBoxTicketCustomerName.Name = "comboBoxTicketCustomerName";
             this.comboBoxTicketCustomerName.TabIndex = 14;
             this.comboBoxTicketCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTicketCustomerName_SelectionChangeCommitted);
+            this.comboBoxTicketCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // groupBoxTicketSearch
             // 
@@ -5995,6 +6004,7 @@ namespace Ekonomi
             this.comboBoxOrderFeeCustomerNumber.Name = "comboBoxOrderFeeCustomerNumber";
             this.comboBoxOrderFeeCustomerNumber.TabIndex = 2;
             this.comboBoxOrderFeeCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
+            this.comboBoxOrderFeeCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelOrderFeeOrganisationNumber
             // 
@@ -6011,6 +6021,7 @@ namespace Ekonomi
             this.comboBoxOrderFeeOrganisationNumber.Name = "comboBoxOrderFeeOrganisationNumber";
             this.comboBoxOrderFeeOrganisationNumber.TabIndex = 19;
             this.comboBoxOrderFeeOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
+            this.comboBoxOrderFeeOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderFeeCustomerName
             // 
@@ -6018,6 +6029,7 @@ namespace Ekonomi
             this.comboBoxOrderFeeCustomerName.Name = "comboBoxOrderFeeCustomerName";
             this.comboBoxOrderFeeCustomerName.TabIndex = 3;
             this.comboBoxOrderFeeCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
+            this.comboBoxOrderFeeCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxCustomerFee
             // 
@@ -8527,6 +8539,7 @@ namespace Ekonomi
             this.comboBoxCancelConfirmCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmCustomerNumber.TabIndex = 2;
             this.comboBoxCancelConfirmCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmCustomerNumber_TextChanged);
+            this.comboBoxCancelConfirmCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelCancelConfirmOrganisationNumber
             // 
@@ -8543,6 +8556,7 @@ namespace Ekonomi
             this.comboBoxCancelConfirmOrganisationNumber.Name = "comboBoxCancelConfirmOrganisationNumber";
             this.comboBoxCancelConfirmOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmOrganisationNumber.TabIndex = 2;
+            this.comboBoxCancelConfirmOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxCancelConfirmCustomerName
             // 
@@ -8550,6 +8564,7 @@ namespace Ekonomi
             this.comboBoxCancelConfirmCustomerName.Name = "comboBoxCancelConfirmCustomerName";
             this.comboBoxCancelConfirmCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmCustomerName.TabIndex = 3;
+            this.comboBoxCancelConfirmCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // buttonCancelConfirmClear
             // 
@@ -9258,6 +9273,7 @@ namespace Ekonomi
             this.comboBoxDocumentCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentCustomerNumber.TabIndex = 2;
             this.comboBoxDocumentCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxDocumentCustomerNumber_TextChanged);
+            this.comboBoxDocumentCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelDocumentOrganisationNumber
             // 
@@ -9274,6 +9290,7 @@ namespace Ekonomi
             this.comboBoxDocumentOrganisationNumber.Name = "comboBoxDocumentOrganisationNumber";
             this.comboBoxDocumentOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentOrganisationNumber.TabIndex = 9;
+            this.comboBoxDocumentOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxDocumentCustomerName
             // 
@@ -9281,6 +9298,7 @@ namespace Ekonomi
             this.comboBoxDocumentCustomerName.Name = "comboBoxDocumentCustomerName";
             this.comboBoxDocumentCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentCustomerName.TabIndex = 3;
+            this.comboBoxDocumentCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // groupBoxDocument
             // 
@@ -9523,6 +9541,7 @@ namespace Ekonomi
             this.comboBoxAgreementCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementCustomerNumber.TabIndex = 2;
             this.comboBoxAgreementCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxAgreementCustomerNumber_TextChanged);
+            this.comboBoxAgreementCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelAgreementOrganisationNumber
             // 
@@ -9539,6 +9558,7 @@ namespace Ekonomi
             this.comboBoxAgreementOrganisationNumber.Name = "comboBoxAgreementOrganisationNumber";
             this.comboBoxAgreementOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementOrganisationNumber.TabIndex = 10;
+            this.comboBoxAgreementOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxAgreementCustomerName
             // 
@@ -9546,6 +9566,7 @@ namespace Ekonomi
             this.comboBoxAgreementCustomerName.Name = "comboBoxAgreementCustomerName";
             this.comboBoxAgreementCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementCustomerName.TabIndex = 3;
+            this.comboBoxAgreementCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // groupBoxAgreement
             // 
@@ -10867,6 +10888,7 @@ namespace Ekonomi
             this.comboBoxOfferCustomerNumber.Location = new System.Drawing.Point(266, 20);
             this.comboBoxOfferCustomerNumber.Name = "comboBoxOfferCustomerNumber";
             this.comboBoxOfferCustomerNumber.TabIndex = 2;
+            this.comboBoxOfferCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelOfferOrganisationNumber
             // 
@@ -10882,12 +10904,14 @@ namespace Ekonomi
             this.comboBoxOfferOrganisationNumber.Location = new System.Drawing.Point(526, 72);
             this.comboBoxOfferOrganisationNumber.Name = "comboBoxOfferOrganisationNumber";
             this.comboBoxOfferOrganisationNumber.TabIndex = 23;
+            this.comboBoxOfferOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOfferCustomerName
             // 
             this.comboBoxOfferCustomerName.Location = new System.Drawing.Point(396, 20);
             this.comboBoxOfferCustomerName.Name = "comboBoxOfferCustomerName";
             this.comboBoxOfferCustomerName.TabIndex = 3;
+            this.comboBoxOfferCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // splitContainer1
             // 
@@ -13849,6 +13873,7 @@ namespace Ekonomi
             this.comboBoxCustomerName.Leave += new System.EventHandler(this.comboBoxCustomerName_Leave);
             this.comboBoxCustomerName.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerName_SelectedValueChanged);
             this.comboBoxCustomerName.TextChanged += new System.EventHandler(this.comboBoxCustomerName_TextChanged);
+            this.comboBoxCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxCustomerOrganisationNumber
             // 
@@ -13860,6 +13885,7 @@ namespace Ekonomi
             this.comboBoxCustomerOrganisationNumber.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_SelectedValueChanged);
             this.comboBoxCustomerOrganisationNumber.TextChanged += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_TextChanged);
             this.comboBoxCustomerOrganisationNumber.Leave += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_Leave);
+            this.comboBoxCustomerOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxCustomerNumber
             // 
@@ -13871,6 +13897,7 @@ namespace Ekonomi
             this.comboBoxCustomerNumber.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerNumber_SelectedValueChanged);
             this.comboBoxCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxCustomerNumber_TextChanged);
             this.comboBoxCustomerNumber.Leave += new System.EventHandler(this.comboBoxCustomerNumber_Leave);
+            this.comboBoxCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // toolStripMenuItemFile
             // 

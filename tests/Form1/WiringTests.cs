@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Tests.Support;
 using Xunit;
@@ -118,6 +122,41 @@ namespace Tests.Form1
                 w.Activate(w.Form);
                 Assert.Equal("Nils Holm", w.Find<ComboBox>("comboBoxOfferCustomerName").Text);
                 Assert.Equal("1001", w.Find<ComboBox>("comboBoxOfferCustomerNumber").Text);
+            }
+        }
+
+        // A right click at the arrow of a customer box opens its menu, whose refresh lists a customer added since the start.
+        [Theory]
+        [InlineData("comboBoxCustomerName")]
+        [InlineData("comboBoxTicketCustomerName")]
+        [InlineData("comboBoxOfferCustomerName")]
+        public void CustomerBoxMenuRefreshListsNewCustomer(string box)
+        {
+            using (var w = MainWindow.Start())
+            {
+                // The boxes list the customers once the settings ask for it.
+                w.Click("toolStripMenuItemSettings");
+                var settings = w.Find<Form>("SettingsForm");
+                w.Activate(settings);
+                ((CheckBox)settings.Controls.Find("checkBoxFillComboBoxes", true)[0]).Checked = true;
+                ((Button)settings.Controls.Find("buttonOK", true)[0]).PerformClick();
+                w.Activate(w.Form);
+                var row = new List<object> { "Active", true, "Inactivated", false, "CustomerNumber", 4711, "Name", "Greta Lund" };
+                string schema = File.ReadAllText(Path.Combine(MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
+                foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[Customer\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)"))
+                    if (!column.Value.Contains("IDENTITY") && row.IndexOf(column.Groups[1].Value) < 0)
+                        row.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
+                w.Insert("Customer", row.ToArray());
+                var combo = w.Find<ComboBox>(box);
+                var menu = w.Find<ContextMenuStrip>("contextMenuStripCustomerComboBox");
+                typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(combo, new object[] { new MouseEventArgs(MouseButtons.Right, 1, combo.Width - 5, 5, 0) });
+                try
+                {
+                    Assert.True(menu.Visible);
+                    w.Click("ToolStripMenuItemCustomerRefresh");
+                }
+                finally { menu.Close(); }
+                Assert.Contains("Greta Lund", combo.Items.Cast<object>().Select(i => i.ToString()));
             }
         }
     }
