@@ -18,10 +18,10 @@ root=$(pwd)
 # run DIR DISPLAY TIMEOUT XML XUNIT-ARGS...: one process in a fresh copy of the runner's folder, DIR, on
 # an Xvfb display from DISPLAY up, results in XML. Mono's libgdiplus can abort the process natively
 # (fontconfig freeing a font twice), and a test can be left waiting for work posted to a thread that
-# no longer pumps; such a run writes no results and is made once more.
+# no longer pumps; such a run writes no results and is made again, up to three times in all.
 run() {
   local dir=$1 display=$2 limit=$3 xml=$4 status=0; shift 4
-  for try in 1 2; do
+  for try in 1 2 3; do
     rm -rf "$dir" "$xml" && cp -r $runner "$dir"
     (cd "$dir" && rm -rf BIN Temp Form COM Server Import ImportFile)
     (cd "$dir" && xvfb-run -a -n $display -s "-screen 0 1280x1024x24" timeout -k 10 $limit mono xunit.console.exe Tests.dll "$@" \
@@ -29,7 +29,7 @@ run() {
     [ -f "$xml" ] && return 0
     # What such a run left (the SQL Server stand-in that the tests started) goes with it.
     for p in /proc/[0-9]*; do [ "$(readlink $p/cwd 2>/dev/null)" = "$root/$dir" ] && kill -9 ${p#/proc/} 2>/dev/null; done || true
-    echo "$dir: the test run ended without results (exit $status); running it once more"
+    echo "$dir: the test run ended without results (exit $status)"
   done
   return $status
 }

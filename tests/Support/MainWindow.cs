@@ -176,6 +176,10 @@ namespace Tests.Support
                 try { form.Hide(); form.Dispose(); } catch (Exception) { }
             }
             try { Form.Dispose(); } catch (Exception) { }
+            // The fonts of the closed windows are finalized now, while no window draws: Mono's libgdiplus has aborted
+            // runs (a double free) when the finalizer thread deleted fonts while the window thread drew.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Environment.CurrentDirectory = currentDirectory;
             // The runner's folder is the tests' current folder too: the folders this start seeded and
             // the program wrote go, so that forms tested on their own don't read its settings.
