@@ -31,28 +31,17 @@ namespace Tests.Form1
 
         public void Dispose() => started?.Dispose();
 
-        // A row with the given values, and zero, empty text or today for every other column without a default.
-        long Seed(string table, params object[] values)
-        {
-            var list = new System.Collections.Generic.List<object>(values);
-            string schema = File.ReadAllText(Path.Combine(Tests.Support.MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
-            foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
-                if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
-                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
-            return window.Insert(table, list.ToArray());
-        }
-
         long Count(string sql) => Convert.ToInt64(window.Scalar(sql));
 
         // A customer (terms 30 days) with one unbilled service order of 2 x 100 at 25 % VAT.
         long ServiceOrder()
         {
-            long vat = Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
-            long term = Seed("Term", "Active", true, "Days", 30, "Text", "30 dagar");
-            long delivery = Seed("TermDelivery", "Active", true, "Text", "Post");
-            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "TermID", term, "TermDeliveryID", delivery, "BillDate", DateTime.Today);
-            long template = Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", vat);
-            return Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 1, "Amount", 2.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
+            long vat = window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            long term = window.Seed("Term", "Active", true, "Days", 30, "Text", "30 dagar");
+            long delivery = window.Seed("TermDelivery", "Active", true, "Text", "Post");
+            long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "TermID", term, "TermDeliveryID", delivery, "BillDate", DateTime.Today);
+            long template = window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", vat);
+            return window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 1, "Amount", 2.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
         }
 
         // Brings a tab forward as a click on it does; pairs of tab control and tab page.
@@ -65,9 +54,9 @@ namespace Tests.Form1
         // A billed, unpaid bill of 250 SEK with OCR 10016 for a new customer, due a month ago.
         long OverdueBill()
         {
-            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today);
-            long term = Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"), delivery = Seed("TermDelivery", "Active", true, "Text", "Post");
-            return Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", term, "TermDeliveryID", delivery, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0,
+            long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today);
+            long term = window.Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"), delivery = window.Seed("TermDelivery", "Active", true, "Text", "Post");
+            return window.Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", term, "TermDeliveryID", delivery, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0,
                 "BillDate", DateTime.Today.AddDays(-40), "DueDate", DateTime.Today.AddDays(-30), "PayDate", DateTime.Today.AddDays(-40));
         }
 
@@ -271,7 +260,7 @@ namespace Tests.Form1
         public void BillIsDivided()
         {
             ServiceOrder();
-            Seed("OrderService", "Active", true, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "TemplateServiceID", window.Scalar("SELECT TemplateServiceID FROM TemplateService"), "OrderNumber", 2, "Amount", 3.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
+            window.Seed("OrderService", "Active", true, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "TemplateServiceID", window.Scalar("SELECT TemplateServiceID FROM TemplateService"), "OrderNumber", 2, "Amount", 3.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
             MakeBills().Hide();
             window.Click("buttonBillSearch");
             Open("listViewBill");
@@ -289,8 +278,8 @@ namespace Tests.Form1
             long order = ServiceOrder(), first = 0;
             for (int i = 1; i <= 2; i++)
             {
-                long bill = Seed("Bill", "Active", true, "BillNumber", i, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "TermID", window.Scalar("SELECT TermID FROM Term"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM TermDelivery"), "Currency", "SEK");
-                Seed("ServicePost", "Active", true, "BillID", bill, "OrderServiceID", order, "TemplateServiceID", window.Scalar("SELECT TemplateServiceID FROM TemplateService"), "Amount", 1.0, "Price", 50.0);
+                long bill = window.Seed("Bill", "Active", true, "BillNumber", i, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "TermID", window.Scalar("SELECT TermID FROM Term"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM TermDelivery"), "Currency", "SEK");
+                window.Seed("ServicePost", "Active", true, "BillID", bill, "OrderServiceID", order, "TemplateServiceID", window.Scalar("SELECT TemplateServiceID FROM TemplateService"), "Amount", 1.0, "Price", 50.0);
                 first = first == 0 ? bill : first;
             }
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
@@ -307,9 +296,9 @@ namespace Tests.Form1
         [Fact]
         public void AgreementBillStartIsChanged()
         {
-            Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB");
+            window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB");
             Tab("tabControlMain", "tabPageOrder", "tabControlOrder", "tabPageOrderAgreement");
-            Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Price1", 500.0, "Length", 12, "BillIntervall", 1, "Unit", "st", "Currency", "SEK");
+            window.Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Price1", 500.0, "Length", 12, "BillIntervall", 1, "Unit", "st", "Currency", "SEK");
             window.Find<ComboBox>("comboBoxOrderAgreementCustomerNumber").Text = "1001";
             window.Find<ComboBox>("comboBoxOrderAgreementNumber").Text = "20";
             typeof(Ekonomi.Form1).GetMethod("buttonOrderAgreementAdd_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
@@ -381,7 +370,7 @@ namespace Tests.Form1
         public void BillIsFoundByAdvancedSearch()
         {
             OverdueBill();
-            Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Currency", "SEK");
+            window.Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Currency", "SEK");
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
             var search = Show<Ekonomi.BillSearch>("buttonBillAdvancedSearch", "BillSearchForm");
             search.checkBoxBilledYes.Checked = true;
@@ -395,7 +384,7 @@ namespace Tests.Form1
         public void PaymentIsFoundByAdvancedSearch()
         {
             long bill = OverdueBill();
-            foreach (bool verified in new[] { true, false }) Seed("Payment", "Active", true, "BillID", bill, "Amount", verified ? 100.0 : 50.0, "Currency", "SEK", "OCR", "10016", "Finalised", verified);
+            foreach (bool verified in new[] { true, false }) window.Seed("Payment", "Active", true, "BillID", bill, "Amount", verified ? 100.0 : 50.0, "Currency", "SEK", "OCR", "10016", "Finalised", verified);
             Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
             var search = Show<Ekonomi.PaymentSearch>("buttonPaymentAdvancedSearch", "PaymentSearchForm");
             search.checkBoxVerifiedYes.Checked = true;
@@ -428,7 +417,7 @@ namespace Tests.Form1
         [Fact]
         public void TemplatesAreImportedFromFile()
         {
-            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
             var form = Show<Form>("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
             File.WriteAllLines(file, new[] { "501;Skruv;st;100", "502;Mutter;st;50" });
@@ -455,7 +444,7 @@ namespace Tests.Form1
         [Fact]
         public void PaymentInfoShowsThePayer()
         {
-            Seed("Payment", "Active", true, "BillID", OverdueBill(), "Amount", 250.0, "Currency", "SEK", "OCR", "10016", "Name1", "Bertil AB", "City", "Lund");
+            window.Seed("Payment", "Active", true, "BillID", OverdueBill(), "Amount", 250.0, "Currency", "SEK", "OCR", "10016", "Name1", "Bertil AB", "City", "Lund");
             Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
             window.Click("buttonPaymentSearch");
             Open("listViewPayment");
@@ -487,7 +476,7 @@ namespace Tests.Form1
         [Fact]
         public void TemplatesAreImportedByProfile()
         {
-            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
             var import = Show<Form>("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
             Press(import, "buttonProfiles");
             var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
@@ -514,9 +503,9 @@ namespace Tests.Form1
         public void BillGetsOcrOfProfile()
         {
             ServiceOrder();
-            window.Scalar("UPDATE Customer SET CompanyID = @c", "@c", Seed("Company", "Active", true, "Name", "Bolaget"));
+            window.Scalar("UPDATE Customer SET CompanyID = @c", "@c", window.Seed("Company", "Active", true, "Name", "Bolaget"));
             // The currency is chosen from the main window's currencies, which it reads again when the currency form closes.
-            Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
+            window.Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
             Press(Show<Form>("toolStripMenuItemCurrency", "CurrencyListForm"), "buttonClose");
             window.Activate(window.Form);
             var form = Show<Form>("ToolStripMenuItemOcr", "OCRSettingsForm");
@@ -570,8 +559,8 @@ namespace Tests.Form1
         public void BillPaymentsAreListed()
         {
             long bill = OverdueBill();
-            long other = Seed("Bill", "Active", true, "BillNumber", 1002, "OCR", "10024", "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Billed", true, "Currency", "SEK");
-            foreach (long id in new[] { bill, other }) Seed("Payment", "Active", true, "BillID", id, "Amount", 100.0, "Currency", "SEK");
+            long other = window.Seed("Bill", "Active", true, "BillNumber", 1002, "OCR", "10024", "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Billed", true, "Currency", "SEK");
+            foreach (long id in new[] { bill, other }) window.Seed("Payment", "Active", true, "BillID", id, "Amount", 100.0, "Currency", "SEK");
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
             window.Click("buttonBillSearch");
             Open("listViewBill");
@@ -598,7 +587,7 @@ namespace Tests.Form1
         [Fact]
         public void ReminderIsDeleted()
         {
-            Seed("BillRemind", "Active", true, "BillID", OverdueBill(), "Number", 1);
+            window.Seed("BillRemind", "Active", true, "BillID", OverdueBill(), "Number", 1);
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBillRemind");
             window.Click("buttonBillRemindSearch");
             Open("listViewBillRemind");
@@ -611,7 +600,7 @@ namespace Tests.Form1
         [Fact]
         public void ReminderIsNotDeletedWithoutTheRight()
         {
-            Seed("BillRemind", "Active", true, "BillID", OverdueBill(), "Number", 1);
+            window.Seed("BillRemind", "Active", true, "BillID", OverdueBill(), "Number", 1);
             object user = window.Find<object>("loggedInUser");
             user.GetType().GetField("BillDelete").SetValue(user, Enum.ToObject(user.GetType().GetField("BillDelete").FieldType, 0));
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBillRemind");
@@ -626,8 +615,8 @@ namespace Tests.Form1
         {
             long bill = OverdueBill();
             window.Scalar("UPDATE Bill SET Comment = 'Gammal'");
-            Seed("BillRemind", "Active", true, "BillID", bill, "Number", 1, "Comment", "Gammal");
-            Seed("CreditBill", "Active", true, "BillNumber", 1, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "Currency", "SEK", "Comment", "Gammal");
+            window.Seed("BillRemind", "Active", true, "BillID", bill, "Number", 1, "Comment", "Gammal");
+            window.Seed("CreditBill", "Active", true, "BillNumber", 1, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "Currency", "SEK", "Comment", "Gammal");
             foreach (var table in new[] { "Bill", "BillRemind", "CreditBill" })
             {
                 Tab("tabControlMain", "tabPageMainBill", "tabControlBill", table == "Bill" ? "tabPageBill" : "tabPage" + table);
@@ -701,8 +690,8 @@ namespace Tests.Form1
         [Fact]
         public void CreditBillIsFoundByAdvancedSearch()
         {
-            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
-            foreach (bool billed in new[] { true, false }) Seed("CreditBill", "Active", true, "BillNumber", billed ? 1 : 2, "CustomerID", customer, "Currency", "SEK", "Billed", billed);
+            long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+            foreach (bool billed in new[] { true, false }) window.Seed("CreditBill", "Active", true, "BillNumber", billed ? 1 : 2, "CustomerID", customer, "Currency", "SEK", "Billed", billed);
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageCreditBill");
             var search = Show<Ekonomi.BillSearch>("buttonCreditBillAdvancedSearch", "BillSearchForm");
             search.checkBoxBilledYes.Checked = true;
@@ -715,8 +704,8 @@ namespace Tests.Form1
         [Fact]
         public void CreditBillKeepsItsNumberWhenTheNewOneIsTaken()
         {
-            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
-            foreach (int billNumber in new[] { 1, 2 }) Seed("CreditBill", "Active", true, "BillNumber", billNumber, "CustomerID", customer, "Currency", "SEK");
+            long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+            foreach (int billNumber in new[] { 1, 2 }) window.Seed("CreditBill", "Active", true, "BillNumber", billNumber, "CustomerID", customer, "Currency", "SEK");
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageCreditBill");
             window.Click("buttonCreditBillSearch");
             var list = window.Find<ListView>("listViewCreditBill");

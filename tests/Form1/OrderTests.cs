@@ -37,18 +37,7 @@ namespace Tests.Form1
             }
         }
 
-        // A row with the given values, and zero, empty text or today for every other column without a default.
-        long Seed(string table, params object[] values)
-        {
-            var list = new System.Collections.Generic.List<object>(values);
-            string schema = File.ReadAllText(Path.Combine(Tests.Support.MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
-            foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
-                if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
-                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
-            return window.Insert(table, list.ToArray());
-        }
-
-        long Customer() => Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB");
+        long Customer() => window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB");
 
         T Control<T>(string name) where T : class => window.Find<T>(name);
 
@@ -76,14 +65,14 @@ namespace Tests.Form1
         static T In<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
         // Templates carry a VAT, which loading an order joins.
-        long Vat() => Seed("Vat", "Active", true, "Text", "25%", "Vat", 25.0);
+        long Vat() => window.Seed("Vat", "Active", true, "Text", "25%", "Vat", 25.0);
 
-        long Template() => Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Unit", "st", "Currency", "SEK", "VatID", Vat());
+        long Template() => window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Unit", "st", "Currency", "SEK", "VatID", Vat());
 
         long Agreement()
         {
-            long template = Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Length", 12, "BillIntervall", 1, "Currency", "SEK", "VatID", Vat());
-            return Seed("OrderAgreement", "Active", true, "CustomerID", Customer(), "TemplateAgreementID", template, "OrderNumber", 7, "OfferID", -1, "Length", 12, "BillIntervall", 1, "BillJan", true);
+            long template = window.Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Length", 12, "BillIntervall", 1, "Currency", "SEK", "VatID", Vat());
+            return window.Seed("OrderAgreement", "Active", true, "CustomerID", Customer(), "TemplateAgreementID", template, "OrderNumber", 7, "OfferID", -1, "Length", 12, "BillIntervall", 1, "BillJan", true);
         }
 
         [Fact]
@@ -92,7 +81,7 @@ namespace Tests.Form1
             Run(() =>
             {
                 Customer();
-                Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK");
+                window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK");
                 Control<ComboBox>("comboBoxOrderServiceCustomerNumber").Text = "1001";
                 Control<ComboBox>("comboBoxOrderServiceNumber").Text = "10";
                 Control<ComboBox>("comboBoxOrderServiceAmount").Text = "2";
@@ -109,7 +98,7 @@ namespace Tests.Form1
             Run(() =>
             {
                 Customer();
-                Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Price1", 500.0, "Length", 12, "BillIntervall", 1, "Unit", "st", "Currency", "SEK");
+                window.Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Price1", 500.0, "Length", 12, "BillIntervall", 1, "Unit", "st", "Currency", "SEK");
                 Control<ComboBox>("comboBoxOrderAgreementCustomerNumber").Text = "1001";
                 Control<ComboBox>("comboBoxOrderAgreementNumber").Text = "20";
                 Call("buttonOrderAgreementAdd_Click");
@@ -123,7 +112,7 @@ namespace Tests.Form1
             Run(() =>
             {
                 Customer();
-                Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK");
+                window.Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK");
                 Control<ComboBox>("comboBoxOrderFeeCustomerNumber").Text = "1001";
                 Control<ComboBox>("comboBoxOrderFeeNumber").Text = "30";
                 Call("buttonOrderFeeSaveNew_Click");
@@ -139,7 +128,7 @@ namespace Tests.Form1
                 Control<TextBox>("textBoxTemplateFeeNumber").Text = "40";
                 Control<TextBox>("textBoxTemplateFeeName").Text = "Påminnelse";
                 Control<TextBox>("textBoxTemplateFeePrice").Text = "60";
-                Seed("Vat", "Active", true, "Text", "25%");
+                window.Seed("Vat", "Active", true, "Text", "25%");
                 Control<ComboBox>("comboBoxTemplateFeeVat").Text = "25%";
                 Call("buttonTemplateFeeSaveNew_Click");
                 Assert.Equal(1, Count("SELECT COUNT(*) FROM TemplateFee WHERE Number = 40"));
@@ -153,9 +142,9 @@ namespace Tests.Form1
             Run(() =>
             {
                 long customer = Customer();
-                long offer = Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer);
-                long service = Seed("OrderService", "Active", true, "CustomerID", customer, "Offer", true, "OfferID", offer, "OrderNumber", 7);
-                Seed("Stock", "Active", true, "OrderServiceID", service);
+                long offer = window.Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer);
+                long service = window.Seed("OrderService", "Active", true, "CustomerID", customer, "Offer", true, "OfferID", offer, "OrderNumber", 7);
+                window.Seed("Stock", "Active", true, "OrderServiceID", service);
                 typeof(Ekonomi.Form1).GetField("currentOffer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, offer.ToString());
                 Call("buttonOfferDelete_Click");
                 Assert.Equal(0, Count("SELECT COUNT(*) FROM Offer WHERE Active = 'True'"));
@@ -209,7 +198,7 @@ namespace Tests.Form1
             Run(() =>
             {
                 long template = Template();
-                Seed("OrderService", "Active", true, "CustomerID", Customer(), "TemplateServiceID", template, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
+                window.Seed("OrderService", "Active", true, "CustomerID", Customer(), "TemplateServiceID", template, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
                 Open("OrderService");
                 Control<TextBox>("textBoxOrderServiceDescription").Text = "Ny";
                 Call("buttonOrderServiceChange_Click");
@@ -225,8 +214,8 @@ namespace Tests.Form1
         {
             Run(() =>
             {
-                long template = Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK", "VatID", Vat());
-                Seed("OrderFee", "Active", true, "CustomerID", Customer(), "TemplateFeeID", template, "OrderNumber", 9);
+                long template = window.Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK", "VatID", Vat());
+                window.Seed("OrderFee", "Active", true, "CustomerID", Customer(), "TemplateFeeID", template, "OrderNumber", 9);
                 Open("OrderFee");
                 Control<TextBox>("textBoxOrderFeeDescription").Text = "Ny";
                 Call("buttonOrderFeeSaveChanges_Click");
@@ -244,7 +233,7 @@ namespace Tests.Form1
             Run(() =>
             {
                 long template = Template();
-                long service = Seed("OrderService", "Active", true, "CustomerID", Customer(), "TemplateServiceID", template, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
+                long service = window.Seed("OrderService", "Active", true, "CustomerID", Customer(), "TemplateServiceID", template, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
                 Control<ComboBox>("comboBoxOfferCustomerNumber").Text = "1001";
                 Control<TextBox>("textBoxOfferTitle").Text = "Offert";
                 Call("buttonOfferSaveNew_Click");
@@ -267,7 +256,7 @@ namespace Tests.Form1
         {
             Run(() =>
             {
-                Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK", "VatID", Vat());
+                window.Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK", "VatID", Vat());
                 Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>("tabPageOrder");
                 Control<TabControl>("tabControlOrder").SelectedTab = Control<TabPage>("tabPageOrderFee");
                 window.Click("buttonOrderFeeSearchTemplate");
@@ -288,8 +277,8 @@ namespace Tests.Form1
             {
                 long template = Template();
                 long customer = Customer();
-                Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
-                long offer = Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer, "Title", "Tak");
+                window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
+                long offer = window.Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer, "Title", "Tak");
                 Open("OrderService");
                 window.Click("buttonOrderServiceOffer");
                 var form = window.Find<Ekonomi.OrderAddOffer>("OrderAddOfferForm");
@@ -364,8 +353,8 @@ namespace Tests.Form1
             Run(() =>
             {
                 long agreement = Agreement();
-                long bill = Seed("Bill", "Active", true, "BillNumber", 500, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"), "BillDate", DateTime.Today);
-                Seed("AgreementPost", "Active", true, "BillID", bill, "OrderAgreementID", agreement, "Length", 12, "BillIntervall", 1.0);
+                long bill = window.Seed("Bill", "Active", true, "BillNumber", 500, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"), "BillDate", DateTime.Today);
+                window.Seed("AgreementPost", "Active", true, "BillID", bill, "OrderAgreementID", agreement, "Length", 12, "BillIntervall", 1.0);
                 Open("OrderAgreement");
                 window.Click("buttonOrderAgreementBills");
                 var form = window.Find<Form>("ListPostsForm");
@@ -401,7 +390,7 @@ namespace Tests.Form1
             {
                 Agreement();
                 window.Scalar("UPDATE OrderAgreement SET Canceled = 1");
-                long document = Seed("DocumentCancel", "Active", true, "Number", 3, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"));
+                long document = window.Seed("DocumentCancel", "Active", true, "Number", 3, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"));
                 Control<ComboBox>("comboBoxCancelConfirmCustomerNumber").Text = "1001";
                 typeof(Ekonomi.Form1).GetField("currentCancelConfirm", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, document.ToString());
                 Call("buttonCancelConfirmAgreement_Click");
@@ -421,8 +410,8 @@ namespace Tests.Form1
             Run(() =>
             {
                 long agreement = Agreement();
-                long bill = Seed("Bill", "Active", true, "Billed", true, "BillNumber", 500, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"), "BillDate", DateTime.Today);
-                Seed("AgreementPost", "Active", true, "BillID", bill, "OrderAgreementID", agreement, "Length", 12, "BillIntervall", 1.0);
+                long bill = window.Seed("Bill", "Active", true, "Billed", true, "BillNumber", 500, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"), "BillDate", DateTime.Today);
+                window.Seed("AgreementPost", "Active", true, "BillID", bill, "OrderAgreementID", agreement, "Length", 12, "BillIntervall", 1.0);
                 Open("OrderAgreement");
                 Call("buttonOrderAgreementBillDateChange_Click");
                 var dates = window.Find<Form>("ChangeBillDateForm");
@@ -475,7 +464,7 @@ namespace Tests.Form1
         {
             Run(() =>
             {
-                Seed("Offer", "Active", true, "Number", 5, "CustomerID", Customer(), "Title", "Tak", "Date", DateTime.Today, "TermID", Seed("Term", "Active", true, "Text", "30 dagar"), "TermDeliveryID", Seed("TermDelivery", "Active", true, "Text", "Post"));
+                window.Seed("Offer", "Active", true, "Number", 5, "CustomerID", Customer(), "Title", "Tak", "Date", DateTime.Today, "TermID", window.Seed("Term", "Active", true, "Text", "30 dagar"), "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"));
                 Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>("tabPageOffer");
                 window.Click("buttonOfferSearch");
                 var list = Control<ListView>("listViewOffer");
@@ -495,8 +484,8 @@ namespace Tests.Form1
             Run(() =>
             {
                 long agreement = Agreement();
-                long search = Seed("SearchOrderAgreement", "Active", true, "Main", false, "Name", "Förnyas");
-                Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", search, "OrderAgreementID", agreement, "Number", 1, "New", true);
+                long search = window.Seed("SearchOrderAgreement", "Active", true, "Main", false, "Name", "Förnyas");
+                window.Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", search, "OrderAgreementID", agreement, "Number", 1, "New", true);
                 window.Click("toolStripMenuItemAgreementList");
                 var form = window.Find<Form>("SearchResultsForm");
                 window.Activate(form);
@@ -511,8 +500,8 @@ namespace Tests.Form1
             Run(() =>
             {
                 long template = Template();
-                long service = Seed("OrderService", "Active", true, "CustomerID", Customer(), "TemplateServiceID", template, "OrderNumber", 77, "OfferID", -1);
-                long stock = Seed("Stock", "Active", true, "OrderServiceID", service, "TemplateServiceID", template);
+                long service = window.Seed("OrderService", "Active", true, "CustomerID", Customer(), "TemplateServiceID", template, "OrderNumber", 77, "OfferID", -1);
+                long stock = window.Seed("Stock", "Active", true, "OrderServiceID", service, "TemplateServiceID", template);
                 typeof(Ekonomi.Form1).GetField("currentStock", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, stock.ToString());
                 Call("buttonStockOrder_Click");
                 Assert.Equal("77", Control<TextBox>("textBoxOrderServiceOrderNumber").Text);
@@ -556,7 +545,7 @@ namespace Tests.Form1
         {
             Run(() =>
             {
-                long document = Seed("DocumentAgreement", "Active", true, "CustomerID", Customer(), "Number", 5, "Title", "Service");
+                long document = window.Seed("DocumentAgreement", "Active", true, "CustomerID", Customer(), "Number", 5, "Title", "Service");
                 Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>("tabPageDocument");
                 Control<TabControl>("tabControlDocument").SelectedTab = Control<TabPage>("tabPageAgreementDocument");
                 var list = Control<ListView>("listViewAgreementDocument");

@@ -33,23 +33,12 @@ namespace Tests.Form1
 
         public void Dispose() => started?.Dispose();
 
-        // A row with the given values, and zero, empty text or today for every other column without a default.
-        long Seed(string table, params object[] values)
-        {
-            var list = new System.Collections.Generic.List<object>(values);
-            string schema = File.ReadAllText(Path.Combine(MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
-            foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
-                if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
-                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
-            return window.Insert(table, list.ToArray());
-        }
-
         // A billed, unpaid bill of 250 SEK with OCR 10016 for a new customer, due a month ago.
         long OverdueBill()
         {
-            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today);
-            return Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"),
-                "TermDeliveryID", Seed("TermDelivery", "Active", true, "Text", "Post"), "Billed", true, "Currency", "SEK", "TotalAmount", 250.0, "DueDate", DateTime.Today.AddDays(-30));
+            long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today);
+            return window.Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", window.Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"),
+                "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"), "Billed", true, "Currency", "SEK", "TotalAmount", 250.0, "DueDate", DateTime.Today.AddDays(-30));
         }
 
         long Count(string sql) => Convert.ToInt64(window.Scalar(sql));
@@ -86,7 +75,7 @@ namespace Tests.Form1
         [Fact]
         public void CurrencyIsChangedAndDeleted()
         {
-            Seed("Currency", "Active", true, "International", "EUR", "Name", "Euro");
+            window.Seed("Currency", "Active", true, "International", "EUR", "Name", "Euro");
             var form = Show("toolStripMenuItemCurrency", "CurrencyListForm");
             Activate(form, "listViewCurrency");
             Control<TextBox>(form, "textBoxCurrencyName").Focus();
@@ -103,7 +92,7 @@ namespace Tests.Form1
         [Fact]
         public void NewDefaultCurrencyReplacesTheOld()
         {
-            Seed("Currency", "Active", true, "International", "EUR", "Name", "Euro", "DefaultCurrency", true);
+            window.Seed("Currency", "Active", true, "International", "EUR", "Name", "Euro", "DefaultCurrency", true);
             var form = Show("toolStripMenuItemCurrency", "CurrencyListForm");
             Control<TextBox>(form, "textBoxCurrencyInternational").Text = "SEK";
             Control<TextBox>(form, "textBoxCurrencyName").Text = "Krona";
@@ -117,7 +106,7 @@ namespace Tests.Form1
         [Fact]
         public void VatRateIsChangedAndDeleted()
         {
-            Seed("Vat", "Active", true, "Text", "Moms 12%", "Vat", 12.0);
+            window.Seed("Vat", "Active", true, "Text", "Moms 12%", "Vat", 12.0);
             var form = Show("toolStripMenuItemVat", "VatForm");
             Activate(form, "listViewVat");
             Control<TextBox>(form, "textBoxVat").Focus();
@@ -134,8 +123,8 @@ namespace Tests.Form1
         [Fact]
         public void VatRateKeepsItsAccounts()
         {
-            long sale = Seed("VerificationAccount", "Active", true, "Number", 3010, "Name", "Försäljning", "Type", 4);
-            Seed("VerificationAccount", "Active", true, "Number", 2610, "Name", "Utgående moms", "Type", 2);
+            long sale = window.Seed("VerificationAccount", "Active", true, "Number", 3010, "Name", "Försäljning", "Type", 4);
+            window.Seed("VerificationAccount", "Active", true, "Number", 2610, "Name", "Utgående moms", "Type", 2);
             // The main window reads the accounts again when the chart of accounts closes.
             Press(Show("ToolStripMenuItemAccounts", "AccountsForm"), "buttonClose");
             window.Activate(window.Form);
@@ -191,9 +180,9 @@ namespace Tests.Form1
         [Fact]
         public void OcrProfileCompanyAndCurrencyAreRemoved()
         {
-            Seed("Company", "Active", true, "Name", "Bolaget");
+            window.Seed("Company", "Active", true, "Name", "Bolaget");
             // The main window reads its currencies again when the currency form closes.
-            Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
+            window.Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
             Press(Show("toolStripMenuItemCurrency", "CurrencyListForm"), "buttonClose");
             window.Activate(window.Form);
             var form = Show("ToolStripMenuItemOcr", "OCRSettingsForm");
@@ -217,11 +206,11 @@ namespace Tests.Form1
         [Fact]
         public void BillGetsOcrFilledToLength()
         {
-            long customer = Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "CompanyID", Seed("Company", "Active", true, "Name", "Bolaget"), "BillDate", DateTime.Today,
-                "TermID", Seed("Term", "Active", true, "Days", 30, "Text", "30 dagar"), "TermDeliveryID", Seed("TermDelivery", "Active", true, "Text", "Post"));
-            long template = Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0));
-            Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 1, "Amount", 2.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
-            Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
+            long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "CompanyID", window.Seed("Company", "Active", true, "Name", "Bolaget"), "BillDate", DateTime.Today,
+                "TermID", window.Seed("Term", "Active", true, "Days", 30, "Text", "30 dagar"), "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"));
+            long template = window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0));
+            window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 1, "Amount", 2.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
+            window.Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
             Press(Show("toolStripMenuItemCurrency", "CurrencyListForm"), "buttonClose");
             window.Activate(window.Form);
             var form = Show("ToolStripMenuItemOcr", "OCRSettingsForm");
@@ -305,7 +294,7 @@ namespace Tests.Form1
         [Fact]
         public void FolderIsImportedByProfileAndFilesMoved()
         {
-            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName, moved = Directory.CreateDirectory(Path.Combine(folder, "klar")).FullName;
             File.WriteAllLines(Path.Combine(folder, "mall.csv"), new[] { "811;Kil" });
             Press(Profile("radioButtonSourceFolder", folder, "radioButtonMeasureMove", "textBoxMeasureMove", moved), "buttonDoImport");
@@ -319,7 +308,7 @@ namespace Tests.Form1
         [Fact]
         public void ImportedFileGetsColumnChanged()
         {
-            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
             File.WriteAllLines(file, new[] { "821;Nit;0" });
             Press(Profile("radioButtonSourceFile", file, "radioButtonMeasureChange", "textBoxMeasureChangeColumn", "3", "textBoxMeasureChangeValue", "1"), "buttonDoImport");
@@ -331,7 +320,7 @@ namespace Tests.Form1
         [Fact]
         public void TemplatesAreImportedOnSchedule()
         {
-            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
             File.WriteAllLines(file, new[] { "801;Plugg" });
             Press(Profile("radioButtonSourceFile", file, "radioButtonMeasureNone"), "buttonOK");
@@ -371,7 +360,7 @@ namespace Tests.Form1
             var ftp = Ftp(folder, out int port);
             try
             {
-                Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+                window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
                 var profiles = Profile("radioButtonSourceFolder", "ftp://127.0.0.1:" + port + "/", "radioButtonMeasureDelete", "textBoxFtpUserName", "kund", "textBoxFtpPassword", "hemligt");
                 Control<RadioButton>(profiles, "radioButtonFromFtp").Checked = true;
                 Press(profiles, "buttonFtpTest");
@@ -392,7 +381,7 @@ namespace Tests.Form1
         [Fact]
         public void AccountsAreImportedButTakenNumberIsLeft()
         {
-            Seed("VerificationAccount", "Active", true, "Number", 1910, "Name", "Kontanter", "Type", 1);
+            window.Seed("VerificationAccount", "Active", true, "Number", 1910, "Name", "Kontanter", "Type", 1);
             var accounts = Show("ToolStripMenuItemAccounts", "AccountsForm");
             Press(accounts, "buttonImport");
             var import = (Form)accounts.GetType().GetField("AccountsImportForm").GetValue(accounts);
@@ -420,9 +409,9 @@ namespace Tests.Form1
         [Fact]
         public void ServiceOrdersAreImportedFromFile()
         {
-            Seed("CustomerTemplate", "Active", true, "Name", "Standard");
-            Seed("Company", "Active", true, "Name", "Firma AB");
-            long template = Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0));
+            window.Seed("CustomerTemplate", "Active", true, "Name", "Standard");
+            window.Seed("Company", "Active", true, "Name", "Firma AB");
+            long template = window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0));
             typeof(Ekonomi.Form1).GetMethod("UpdateCompanyLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
             var form = Show("ToolStripMenuItemImportOrderService", "ImportFromFileForm");
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
@@ -488,7 +477,7 @@ namespace Tests.Form1
         [Fact]
         public void ImportColumnsAreKeptForNextFile()
         {
-            Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
             var form = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
             var read = form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance);
             var data = Control<ListView>(form, "listViewData");
@@ -515,8 +504,8 @@ namespace Tests.Form1
         [Fact]
         public void CustomersAreImportedFromFile()
         {
-            Seed("CustomerTemplate", "Active", true, "Name", "Standard");
-            Seed("Company", "Active", true, "Name", "Firma AB");
+            window.Seed("CustomerTemplate", "Active", true, "Name", "Standard");
+            window.Seed("Company", "Active", true, "Name", "Firma AB");
             // The main window lists the companies as it does once the company form closes.
             typeof(Ekonomi.Form1).GetMethod("UpdateCompanyLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
             var form = Show("ToolStripMenuItemImportCustomer", "ImportFromFileForm");
@@ -550,7 +539,7 @@ namespace Tests.Form1
         public void ReminderIsFoundByAdvancedSearch()
         {
             long bill = OverdueBill();
-            foreach (bool billed in new[] { true, false }) Seed("BillRemind", "Active", true, "BillID", bill, "Number", billed ? 1 : 2, "Billed", billed);
+            foreach (bool billed in new[] { true, false }) window.Seed("BillRemind", "Active", true, "BillID", bill, "Number", billed ? 1 : 2, "Billed", billed);
             window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
             window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBillRemind");
             var search = (Ekonomi.BillSearch)Show("buttonBillRemindAdvancedSearch", "BillSearchForm");
@@ -564,7 +553,7 @@ namespace Tests.Form1
         [Fact]
         public void PaymentCommentIsChanged()
         {
-            Seed("Payment", "Active", true, "BillID", OverdueBill(), "Amount", 250.0, "Currency", "SEK", "OCR", "10016", "Comment", "Delbetalning");
+            window.Seed("Payment", "Active", true, "BillID", OverdueBill(), "Amount", 250.0, "Currency", "SEK", "OCR", "10016", "Comment", "Delbetalning");
             window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPagePayment");
             window.Find<TabControl>("tabControlPayment").SelectedTab = window.Find<TabPage>("tabPagePaymentIn");
             window.Click("buttonPaymentSearch");

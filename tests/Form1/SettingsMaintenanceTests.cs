@@ -22,21 +22,10 @@ namespace Tests.Form1
                 foreach (var value in new[] { "1", "Ekonomi", "", "0", "False", "0", "True", "True", "True", "0" }) writer.Write(value);
         }
 
-        // A row with the given values, and zero, empty text or today for every other column without a default.
-        static long Seed(MainWindow window, string table, params object[] values)
-        {
-            var list = new System.Collections.Generic.List<object>(values);
-            string schema = File.ReadAllText(Path.Combine(MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
-            foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
-                if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
-                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
-            return window.Insert(table, list.ToArray());
-        }
-
         // The ticket tab with a ticket of number 5 chosen, as opening it from the list does.
         static long Ticket(MainWindow window)
         {
-            long id = Seed(window, "Ticket", "Active", true, "Number", 5L, "Title", "Old");
+            long id = window.Seed("Ticket", "Active", true, "Number", 5L, "Title", "Old");
             typeof(Ekonomi.Form1).GetField("currentMainTicket", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, id.ToString());
             window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainTicket");
             return id;
@@ -350,8 +339,8 @@ namespace Tests.Form1
         {
             using (var window = MainWindow.Start())
             {
-                long customer = Seed(window, "Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
-                Seed(window, "Bill", "Active", true, "BillNumber", 1001, "CustomerID", customer, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0);
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+                window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", customer, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0);
                 window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
                 window.Find<ListView>("listViewBill").Items.Add("1001");
                 window.Answer = DialogResult.Yes;
@@ -421,8 +410,8 @@ namespace Tests.Form1
         {
             using (var window = MainWindow.Start())
             {
-                Seed(window, "TemplateAgreement", "Active", true, "Currency", "SEK");
-                Seed(window, "OrderAgreement", "Active", true, "OrderNumber", 17L, "TemplateAgreementID", 1L, "Price", 100.0, "Amount", 3.0, "Discount", 10.0);
+                window.Seed("TemplateAgreement", "Active", true, "Currency", "SEK");
+                window.Seed("OrderAgreement", "Active", true, "OrderNumber", 17L, "TemplateAgreementID", 1L, "Price", 100.0, "Amount", 3.0, "Discount", 10.0);
                 window.Find<ListView>("listViewOrderAgreement").Items.Add("17");
                 typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
                 window.Click("ToolStripMenuItemSum");

@@ -14,17 +14,6 @@ namespace Tests.Form1
     {
         static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
-        // A row with the given values, and zero, empty text or today for every other column without a default.
-        static long Seed(MainWindow window, string table, params object[] values)
-        {
-            var list = values.ToList();
-            string schema = File.ReadAllText(Path.Combine(MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
-            foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
-                if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
-                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
-            return window.Insert(table, list.ToArray());
-        }
-
         // File > Settings with the given boxes checked, saved by OK (which also sets the searches' maximum of results).
         static void Settings(MainWindow window, params string[] checkBoxes)
         {
@@ -59,8 +48,8 @@ namespace Tests.Form1
         {
             using (var window = MainWindow.Start())
             {
-                long bill = Seed(window, "Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "Billed", true, "Currency", "SEK", "TotalAmount", 250.0);
-                Seed(window, "Payment", "Active", true, "BillID", bill, "Amount", 250.0, "Currency", "SEK", "OCR", "10016", "BIC", "HANDSESSXXX", "FromBIC", "DEUTDEFF");
+                long bill = window.Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "Billed", true, "Currency", "SEK", "TotalAmount", 250.0);
+                window.Seed("Payment", "Active", true, "BillID", bill, "Amount", 250.0, "Currency", "SEK", "OCR", "10016", "BIC", "HANDSESSXXX", "FromBIC", "DEUTDEFF");
                 Settings(window);
                 window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPagePayment");
                 window.Click("buttonPaymentSearch");

@@ -141,12 +141,7 @@ namespace Tests.Form1
                 ((CheckBox)settings.Controls.Find("checkBoxFillComboBoxes", true)[0]).Checked = true;
                 ((Button)settings.Controls.Find("buttonOK", true)[0]).PerformClick();
                 w.Activate(w.Form);
-                var row = new List<object> { "Active", true, "Inactivated", false, "CustomerNumber", 4711, "Name", "Greta Lund" };
-                string schema = File.ReadAllText(Path.Combine(MainWindow.Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
-                foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[Customer\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)"))
-                    if (!column.Value.Contains("IDENTITY") && row.IndexOf(column.Groups[1].Value) < 0)
-                        row.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
-                w.Insert("Customer", row.ToArray());
+                w.Seed("Customer", "Active", true, "Inactivated", false, "CustomerNumber", 4711, "Name", "Greta Lund");
                 var combo = w.Find<ComboBox>(box);
                 var menu = w.Find<ContextMenuStrip>("contextMenuStripCustomerComboBox");
                 typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(combo, new object[] { new MouseEventArgs(MouseButtons.Right, 1, combo.Width - 5, 5, 0) });

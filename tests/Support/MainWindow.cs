@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace Tests.Support
@@ -132,6 +133,18 @@ namespace Tests.Support
             }
             command.CommandText = "INSERT INTO [" + table + "] ([" + string.Join("],[", names) + "]) VALUES (@" + string.Join(",@", names) + "); SELECT @@IDENTITY";
             return Convert.ToInt64(Run(command));
+        }
+
+        /// <summary>Inserts a row with the given values, and zero, empty text or today for every other column that the
+        /// schema requires without a default; returns its identity.</summary>
+        public long Seed(string table, params object[] values)
+        {
+            var list = new List<object>(values);
+            string schema = File.ReadAllText(Path.Combine(Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
+            foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
+                if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
+                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
+            return Insert(table, list.ToArray());
         }
 
         /// <summary>The first value a query gives on the window's database; parameters as name, value pairs.</summary>
