@@ -76,7 +76,7 @@ PY
   done
   for i in $(seq 1 $lanes); do
     wait ${pids[$((i - 1))]} || status=$?
-    grep -v "^MESSAGES: \|\[STARTING\]\|\[FINISHED\]" tests/bin/lane$i.log || true
+    grep -v "\[STARTING\]\|\[FINISHED\]" tests/bin/lane$i.log || true
   done
 fi
 # The closing count; a class (or a run with arguments) that left no results counts as one failure.

@@ -33,7 +33,7 @@ namespace Tests.Form1
                 typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
                 timer.Start();
                 try { job(); }
-                finally { timer.Stop(); Console.WriteLine("MESSAGES: " + string.Join(" | ", MainWindow.Messages)); }
+                finally { timer.Stop(); }
             }
         }
 
