@@ -437,7 +437,7 @@ namespace Ekonomi
         void UpdateDatabase()
         {
             // Visa alla databaser.
-            if (user[Module1.g_usedUser].Administrator != 0)
+            if (user2[Module1.g_usedUser].Admin)
             {
                 listViewDatabase.Clear();
                 foreach (DatabaseConnections member in databaseConnection)
@@ -944,11 +944,11 @@ namespace Ekonomi
                 {
                     // Users are matched by Name, so every user with that name is included. Several
                     // selected rows are handled in one click.
-                    for (j = 0; j < user.Length; j++)
+                    for (j = 0; j < user2.Length; j++)
                     {
-                        if (listViewBackupUserRemoved.Items[i].Text == user[j].Name)
+                        if (listViewBackupUserRemoved.Items[i].Text == user2[j].UserName)
                         {
-                            user[j].Backup = true;
+                            user2[j].Backup = true;
                         }
                     }
                 }
@@ -965,12 +965,12 @@ namespace Ekonomi
             {
                 if (listViewBackupUserAdded.Items[i].Selected == true)
                 {
-                    for (j = 0; j < user.Length; j++)
+                    for (j = 0; j < user2.Length; j++)
                     {
                         // Every user whose Name equals a selected row is excluded from backups.
-                        if (listViewBackupUserAdded.Items[i].Text == user[j].Name)
+                        if (listViewBackupUserAdded.Items[i].Text == user2[j].UserName)
                         {
-                            user[j].Backup = false;
+                            user2[j].Backup = false;
                         }
                     }
                 }

@@ -406,11 +406,11 @@ namespace Ekonomi
             listViewBackup.Sorting = System.Windows.Forms.SortOrder.Ascending;
             listViewBackupUserAdded.Clear();
             listViewBackupUserRemoved.Clear();
-            foreach(Users us in user)
+            foreach(Users2 us in user2)
                 if(us.Backup==true)
-                    listViewBackupUserAdded.Items.Add(us.Name);
+                    listViewBackupUserAdded.Items.Add(us.UserName);
                 else
-                    listViewBackupUserRemoved.Items.Add(us.Name);
+                    listViewBackupUserRemoved.Items.Add(us.UserName);
             listViewBackupUserAdded.Sorting = System.Windows.Forms.SortOrder.Ascending;
             listViewBackupUserRemoved.Sorting = System.Windows.Forms.SortOrder.Ascending;
         }

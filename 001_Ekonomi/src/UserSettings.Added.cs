@@ -323,6 +323,8 @@ namespace Ekonomi
                 currentUser = 0;
                 UpdateSettings();
                 UpdateUser();
+                UpdateDatabase();
+                UpdateBackup();
             }
         }
 
