@@ -1,0 +1,260 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part6
+{
+    /// <summary>
+    /// Backup profiles and files, maintenance, logs, history, stored lists and mass updates, each
+    /// run from the main window's menus as the program runs them.
+    /// </summary>
+    public class MoreJobTests
+    {
+        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static string Log => string.Join(" | ", MainWindow.Messages);
+
+        static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+        static Form Open(MainWindow window, string menu, string form)
+        {
+            window.Click(menu);
+            var opened = window.Find<Form>(form);
+            window.Activate(opened);
+            return opened;
+        }
+
+        // A button the form enables as the user types: enabled as typing would, then clicked.
+        static void Click(Form form, string name)
+        {
+            var button = Control<Button>(form, name);
+            button.Enabled = true;
+            button.PerformClick();
+            Application.DoEvents();
+        }
+
+        static void Activate(ListView list, int index)
+        {
+            list.Items[index].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", Any).Invoke(list, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        static void MouseDown(MainWindow window, string list) =>
+            typeof(Ekonomi.Form1).GetMethod(list + "_MouseDown", Any).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+
+        static long Count(MainWindow window, string sql, params object[] parameters) => Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM " + sql, parameters));
+
+        // Backup > Database Backup: a profile is saved new, opened, changed and deleted (made inactive).
+        [Fact]
+        public void BackupProfileIsSavedChangedAndDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm");
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
+                Control<ComboBox>(form, "comboBoxType").SelectedIndex = 0;
+                Control<TextBox>(form, "textBoxFile").Text = file;
+                Control<TextBox>(form, "textBoxName").Text = "Weekly";
+                Click(form, "buttonSaveNew");
+                Assert.True(1L == Count(window, "BackupProfile WHERE Name = 'Weekly' AND Active = 'True' AND FileName = @f", "@f", file), Log);
+                Click(form, "buttonClear");
+                Activate(Control<ListView>(form, "listView"), 0);
+                Assert.Equal(file, Control<TextBox>(form, "textBoxFile").Text);
+                Control<TextBox>(form, "textBoxName").Text = "Monthly";
+                Click(form, "buttonSaveChanges");
+                Assert.True(1L == Count(window, "BackupProfile WHERE Name = 'Monthly'"), Log);
+                window.Answer = DialogResult.Yes;
+                Click(form, "buttonDelete");
+                Assert.True(1L == Count(window, "BackupProfile WHERE Active = 'False'"), Log);
+                Assert.Empty(Control<ListView>(form, "listView").Items);
+            }
+        }
+
+        // Backup > Backup Files, Delete answered Yes: the backup's file and its log entry go.
+        [Fact]
+        public void BackupFileIsDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
+                window.Insert("BackupProfile", "Active", true, "CopyOnly", false, "ExpireDays", (short)0, "FileName", file, "Format", true, "Name", "Daily", "Type", (short)0,
+                    "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                var backup = Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm");
+                Control<Button>(backup, "buttonBackup").PerformClick();
+                Assert.True(File.Exists(file), Log);
+                var form = Open(window, "ToolStripMenuItemBackupFiles", "BackupFilesForm");
+                Activate(Control<ListView>(form, "listViewFile"), 0);
+                window.Answer = DialogResult.Yes;
+                Click(form, "buttonDelete");
+                Assert.False(File.Exists(file), Log);
+                Assert.Equal(0L, Count(window, "BackupLog WHERE Active = 'True'"));
+                Assert.Empty(Control<ListView>(form, "listViewFile").Items);
+            }
+        }
+
+        // Database > Perform Maintenance answered OK: inactive rows, old log and transaction log
+        // entries and old history go; the rest stays; no table's delete fails.
+        [Fact]
+        public void MaintenanceDeletesWhatIsChosen()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = Open(window, "ToolStripMenuItemPerformMaintenance", "DatabaseMaintenanceForm");
+                DateTime old = DateTime.Today.AddYears(-2);
+                window.Insert("Country", "Active", false, "Country", "Gone");
+                window.Insert("Country", "Active", true, "Country", "Kept");
+                window.Insert("Log", "Text", "", "Title", "old", "DateCreated", old, "UserCreated", "admin");
+                window.Insert("Log", "Text", "", "Title", "new", "DateCreated", DateTime.Now, "UserCreated", "admin");
+                window.Insert("SqlTransactionLog", "DateTime", old, "SqlTransactionType", (short)1, "TableID", 7L, "TableName", "Customer", "UserName", "admin");
+                long history = window.Seed("History", "Active", true, "TableID", 1L, "TableName", "Ticket", "DateCreated", old);
+                window.Seed("HistoryNvarchar100", "HistoryID", history, "ColumnName", "Title", "Value", "x");
+                foreach (var box in new[] { "NonActive", "Log", "TransactionLog", "History" })
+                    Control<CheckBox>(form, "checkBoxDelete" + box).Checked = true;
+                foreach (var picker in new[] { "Log", "TransactionLog", "History" })
+                    Control<DateTimePicker>(form, "dateTimePickerDelete" + picker).Value = DateTime.Today.AddYears(-1);
+                window.Answer = DialogResult.OK;
+                Control<Button>(form, "buttonOK").PerformClick();
+                // The question and nothing else: a failed delete shows its table under the same caption.
+                Assert.True(1 == MainWindow.Messages.Count(m => m == "Meddelande"), Log);
+                Assert.Equal("Kept", window.Scalar("SELECT Country FROM Country"));
+                Assert.Equal("new", window.Scalar("SELECT Title FROM Log"));
+                Assert.Equal(0L, Count(window, "SqlTransactionLog WHERE TableID = 7"));
+                Assert.Equal(0L, Count(window, "History") + Count(window, "HistoryNvarchar100"));
+            }
+        }
+
+        // Log > Log Transaction: the user, table and type filters narrow the search; an entry
+        // opened shows its row.
+        [Fact]
+        public void TransactionLogIsFilteredAndOpened()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+                window.Insert("SqlTransactionLog", "DateTime", DateTime.Now, "SqlTransactionType", (short)3, "TableID", customer, "TableName", "Customer", "UserName", "admin");
+                window.Insert("SqlTransactionLog", "DateTime", DateTime.Now, "SqlTransactionType", (short)5, "TableID", 9L, "TableName", "Bill", "UserName", "eva");
+                var form = Open(window, "ToolStripMenuItemLogTransaction", "LogTransactionForm");
+                var list = Control<ListView>(form, "listView");
+                Control<TextBox>(form, "textBoxUser").Text = "ev";
+                Control<Button>(form, "buttonSearch").PerformClick();
+                Assert.True(1 == list.Items.Count && list.Items[0].SubItems[2].Text == "eva", Log);
+                Control<TextBox>(form, "textBoxUser").Text = "";
+                var type = Control<ComboBox>(form, "comboBoxType");
+                type.Text = (string)((Array)form.GetType().GetField("transactionType", Any).GetValue(form)).GetValue(3);
+                Control<Button>(form, "buttonSearch").PerformClick();
+                Assert.True(1 == list.Items.Count && list.Items[0].SubItems[2].Text == "admin", Log);
+                type.Text = "";
+                Control<ComboBox>(form, "comboBoxTable").Text = list.Items[0].SubItems[3].Text;
+                Control<Button>(form, "buttonSearch").PerformClick();
+                Assert.True(1 == list.Items.Count && list.Items[0].SubItems[2].Text == "admin", Log);
+                Activate(list, 0);
+                Assert.True(Control<TextBox>(form, "textBoxInfo").Text.Contains("Bertil AB"), Log);
+            }
+        }
+
+        // Tools > History on the chosen ticket: a saved value is opened and restored to the ticket.
+        [Fact]
+        public void HistoryRestoresTheChosenValue()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long id = window.Seed("Ticket", "Active", true, "Number", 5L, "Title", "Old");
+                typeof(Ekonomi.Form1).GetField("currentMainTicket", Any).SetValue(window.Form, id.ToString());
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainTicket");
+                long history = window.Seed("History", "Active", true, "TableID", id, "TableName", "Ticket", "DateCreated", DateTime.Today.AddHours(DateTime.Now.Hour));
+                window.Seed("HistoryNvarchar100", "HistoryID", history, "ColumnName", "Title", "Value", "Older");
+                var form = Open(window, "ToolStripMenuItemHistory", "HistoryForm");
+                Activate(Control<ListView>(form, "listViewTable"), 0);
+                var columns = Control<ListView>(form, "listViewColumn");
+                Assert.True(1 == columns.Items.Count, Log);
+                Activate(columns, 0);
+                window.Answer = DialogResult.Yes;
+                Click(form, "buttonRestore");
+                Assert.True("Older" == (string)window.Scalar("SELECT Title FROM Ticket WHERE TicketID = " + id), Log);
+            }
+        }
+
+        // List > Store Current List on the bill list, then Stored List: the list is kept, opened
+        // again into the bill list, renamed and deleted.
+        [Fact]
+        public void StoredListIsKeptOpenedRenamedAndDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+                window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", customer);
+                window.Seed("Bill", "Active", true, "BillNumber", 1003, "CustomerID", customer);
+                var bills = window.Find<ListView>("listViewBill");
+                bills.Items.Add("1001");
+                MouseDown(window, "listViewBill");
+                window.Click("toolStripMenuItemStoreCurrentList");
+                Assert.True(1L == Count(window, "StoredList WHERE TableName = 'Bill' AND Count = 1 AND Active = 'True'"), Log);
+                window.Click("ToolStripMenuItemStoredList");
+                var form = window.Find<Ekonomi.StoredList>("StoredListForm");
+                Assert.True(1 == form.listView.Items.Count, Log);
+                bills.Items.Clear();
+                Activate(form.listView, 0);
+                Assert.True(1 == bills.Items.Count && bills.Items[0].Text == "1001", Log);
+                form.textBoxText.Text = "Unpaid";
+                typeof(Control).GetMethod("OnLeave", Any).Invoke(form.textBoxText, new object[] { EventArgs.Empty });
+                Assert.True(1L == Count(window, "StoredList WHERE Text = 'Unpaid'"), Log);
+                form.listView.Items[0].Selected = true;
+                typeof(Control).GetMethod("OnKeyDown", Any).Invoke(form.listView, new object[] { new KeyEventArgs(Keys.Delete) });
+                Assert.Equal(0L, Count(window, "StoredList WHERE Active = 'True'"));
+                Assert.Empty(form.listView.Items);
+            }
+        }
+
+        // Tools > Mass Update on the ticket list, one column of each kind: a date moved on by days,
+        // a yes/no set, and (on the order list) a number added to.
+        [Fact]
+        public void MassUpdateOfDatesBooleansAndNumbers()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long ticket = window.Seed("Ticket", "Active", true, "Number", 5L, "Date", new DateTime(2026, 1, 10), "Finalised", false);
+                window.Find<ListView>("listViewMainTicket").Items.Add("5");
+                MouseDown(window, "listViewMainTicket");
+                window.Answer = DialogResult.OK;
+                var column = Open(window, "ToolStripMenuItemMassUpdate", "MassUpdateColumnForm");
+                var date = (Ekonomi.MassUpdateDate)Choose(window, column, 168, "MassUpdateDateForm");
+                date.checkBox.Checked = true;
+                date.textBox.Text = "5";
+                date.comboBox.Text = date.strDays;
+                date.buttonOK.PerformClick();
+                Assert.True(new DateTime(2026, 1, 15) == Convert.ToDateTime(window.Scalar("SELECT Date FROM Ticket WHERE TicketID = " + ticket)), Log);
+                window.Click("ToolStripMenuItemMassUpdate");
+                var yesNo = (Ekonomi.MassUpdateBoolean)Choose(window, column, 171, "MassUpdateBooleanForm");
+                yesNo.checkBox.Checked = true;
+                yesNo.buttonOK.PerformClick();
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Finalised FROM Ticket WHERE TicketID = " + ticket)), Log);
+
+                window.Seed("OrderAgreement", "Active", true, "OrderNumber", 17L, "DaysBeforeBill", (short)10);
+                window.Find<ListView>("listViewOrderAgreement").Items.Add("17");
+                MouseDown(window, "listViewOrderAgreement");
+                window.Click("ToolStripMenuItemMassUpdate");
+                var number = (Ekonomi.MassUpdateString)Choose(window, column, 175, "MassUpdateStringForm");
+                number.checkBoxAddition.Checked = true;
+                number.textBox.Text = "5";
+                number.buttonOK.PerformClick();
+                Assert.True(15L == Convert.ToInt64(window.Scalar("SELECT DaysBeforeBill FROM OrderAgreement WHERE OrderNumber = 17")), Log);
+            }
+        }
+
+        static Form Choose(MainWindow window, Form column, int selection, string next)
+        {
+            window.Activate(column);
+            object entry = ((Array)column.GetType().GetField("Selection").GetValue(column)).GetValue(selection);
+            Control<ComboBox>(column, "comboBoxSelection").Text = (string)entry.GetType().GetField("Text").GetValue(entry);
+            Control<Button>(column, "buttonOK").PerformClick();
+            var form = window.Find<Form>(next);
+            window.Activate(form);
+            return form;
+        }
+    }
+}
