@@ -246,6 +246,87 @@ namespace Tests.Part6
             }
         }
 
+        // Backup > Backup Files, Restore From File: the database comes back from the file chosen in the open dialog.
+        [Fact]
+        public void BackupIsRestoredFromTheChosenFile()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
+                window.Insert("BackupProfile", "Active", true, "CopyOnly", false, "ExpireDays", (short)0, "FileName", file, "Format", true, "Name", "Daily", "Type", (short)0,
+                    "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                Control<Button>(Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm"), "buttonBackup").PerformClick();
+                window.Insert("Country", "Active", true, "Country", "After");
+                var form = Open(window, "ToolStripMenuItemBackupFiles", "BackupFilesForm");
+                var open = (OpenFileDialog)form.GetType().GetField("openFileDialog", Any).GetValue(form);
+                var answer = new Timer { Interval = 300 };
+                answer.Tick += (s, e) =>
+                {
+                    var dialog = (Form)typeof(FileDialog).GetField("form", Any).GetValue(open);
+                    if (dialog == null || !dialog.Visible) return;
+                    answer.Stop();
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(open)).Text = file;
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(open, new object[] { open, EventArgs.Empty });
+                };
+                answer.Start();
+                window.Answer = DialogResult.Yes;
+                Control<Button>(form, "buttonRestoreFromFile").PerformClick();
+                answer.Stop();
+                Assert.True(0L == Count(window, "Country"), Log);
+            }
+        }
+
+        // Database > Database Edit, Open: the table is shown read-only, with nothing to save.
+        [Fact]
+        public void DatabaseEditOpensATableReadOnly()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Insert("Country", "Active", true, "Country", "Norge");
+                var form = Open(window, "ToolStripMenuItemDatabaseEdit", "DatabaseEditForm");
+                Control<ComboBox>(form, "comboBoxTables").Text = "Country";
+                Click(form, "buttonOpen");
+                var grid = Control<DataGridView>(form, "dataGridView");
+                Assert.Equal("Norge", ((System.Data.DataTable)((BindingSource)grid.DataSource).DataSource).Rows[0]["Country"]);
+                Assert.True(grid.Columns.Cast<DataGridViewColumn>().All(c => c.ReadOnly));
+                Assert.False(Control<Button>(form, "buttonSave").Enabled);
+            }
+        }
+
+        // Log > Errors, Clear answered Yes: the error log is deleted and the list emptied.
+        [Fact]
+        public void ErrorLogIsCleared()
+        {
+            using (var window = MainWindow.Start())
+            {
+                typeof(Ekonomi.Form1).GetMethod("SaveErrorLogEntry", Any).Invoke(window.Form, new object[] { DateTime.Now, "Import failed", "disk full" });
+                var form = Open(window, "ToolStripMenuItemLogError", "LogErrorForm");
+                window.Answer = DialogResult.Yes;
+                Control<Button>(form, "buttonClear").PerformClick();
+                Assert.False(File.Exists(MainWindow.Directory + "BIN/ErrorLog.bin"), Log);
+                Assert.Empty(Control<ListView>(form, "listViewLogList").Items);
+            }
+        }
+
+        // Log > Log Text: an earlier date chosen lists the older entries too.
+        [Fact]
+        public void LogTextListsFromTheChosenDate()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Insert("Log", "Text", "", "Title", "Old import", "DateCreated", DateTime.Today.AddDays(-10), "UserCreated", "admin");
+                window.Insert("Log", "Text", "", "Title", "New import", "DateCreated", DateTime.Now, "UserCreated", "admin");
+                var form = Open(window, "ToolStripMenuItemLogText", "LogListForm");
+                var list = Control<ListView>(form, "listViewLogList");
+                Assert.True(1 == list.Items.Count, Log);
+                var picker = Control<DateTimePicker>(form, "dateTimePickerLog");
+                picker.Focus();
+                picker.Value = DateTime.Today.AddDays(-20);
+                Application.DoEvents();
+                Assert.True(2 == list.Items.Count, Log);
+            }
+        }
+
         static Form Choose(MainWindow window, Form column, int selection, string next)
         {
             window.Activate(column);
