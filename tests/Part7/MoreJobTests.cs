@@ -50,5 +50,169 @@ namespace Tests.Part7
                 Assert.Empty(list.Items);
             }
         }
+            // A customer of a company, loaded into the main window's customer tab as its list's select loads it.
+        static long LoadCustomer(MainWindow w)
+        {
+            long company = w.Seed("Company", "Active", true, "Name", "Acme");
+            long id = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", company);
+            w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
+            w.Find<ComboBox>("comboBoxCustomerName").Text = "Nils Holm";
+            w.Click("buttonCustomerSearch");
+            w.Find<ListView>("listViewCustomerList").Items[0].Selected = true;
+            w.Click("buttonCustomerListSelect");
+            return id;
+        }
+
+        static Form OpenCompany(MainWindow w)
+        {
+            w.Click("ToolStripMenuItemCompany");
+            var form = w.Find<Form>("CompanyForm");
+            w.Activate(form);
+            Find<Button>(form, "buttonNew").PerformClick();
+            var companies = Find<ListView>(form, "listViewCompany");
+            companies.Items[0].Selected = true;
+            Raise(companies, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            return form;
+        }
+
+        // Leaving a changed field of the chosen company saves it; Close saves its bill paths.
+        [Fact]
+        public void CompanyIsSavedOnLeaveAndItsBillPathsOnClose()
+        {
+            using (var w = MainWindow.Start())
+            {
+                var form = OpenCompany(w);
+                var name = Find<TextBox>(form, "textBoxName");
+                name.Focus();
+                name.Text = "Acme AB";
+                Raise(name, "OnLeave", EventArgs.Empty);
+                Assert.True("Acme AB".Equals(w.Scalar("SELECT Name FROM Company")), string.Join(" | ", MainWindow.Messages));
+                Find<TextBox>(form, "textBoxBillPath1").Text = "bill.eet";
+                Find<Button>(form, "buttonClose").PerformClick();
+                Assert.Equal("bill.eet", w.Scalar("SELECT BillPath1 FROM Company"));
+            }
+        }
+
+        // A company with an active customer is not deleted; without one it is, when the question is answered Yes.
+        [Fact]
+        public void CompanyIsDeletedOnlyWithoutCustomers()
+        {
+            using (var w = MainWindow.Start())
+            {
+                var form = OpenCompany(w);
+                long customer = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", w.Scalar("SELECT CompanyID FROM Company"));
+                w.Answer = DialogResult.Yes;
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.Equal(true, w.Scalar("SELECT Active FROM Company"));
+                w.Scalar("UPDATE Customer SET Active = 'False' WHERE CustomerID = @id", "@id", customer);
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.True(Equals(false, w.Scalar("SELECT Active FROM Company")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // A reference of the company, chosen in its list, is renamed with Save Changes and deleted.
+        [Fact]
+        public void CompanyReferenceIsChangedAndDeleted()
+        {
+            using (var w = MainWindow.Start())
+            {
+                var form = OpenCompany(w);
+                Find<TabControl>(form, "tabControlMain").SelectedTab = Find<TabPage>(form, "tabPageReference");
+                var name = Find<TextBox>(form, "textBoxOurReferenceName");
+                name.Focus();
+                name.Text = "Eva Berg";
+                Find<Button>(form, "buttonOurReferenceSaveNew").PerformClick();
+                Activate(Find<ListView>(form, "listViewOurReference"), 0);
+                name.Focus();
+                name.Text = "Eva Lund";
+                Find<Button>(form, "buttonOurReferenceSaveChanges").PerformClick();
+                Assert.True("Eva Lund".Equals(w.Scalar("SELECT Name FROM OurReference")), string.Join(" | ", MainWindow.Messages));
+                Activate(Find<ListView>(form, "listViewOurReference"), 0);
+                w.Answer = DialogResult.Yes;
+                Find<Button>(form, "buttonOurReferenceDelete").PerformClick();
+                Assert.Equal(false, w.Scalar("SELECT Active FROM OurReference"));
+            }
+        }
+
+        // The customer's transactions are listed by the customer search; one chosen is changed and deleted.
+        [Fact]
+        public void CustomerTransactionIsListedChangedAndDeleted()
+        {
+            using (var w = MainWindow.Start())
+            {
+                long customer = LoadCustomer(w);
+                w.Click("ToolStripMenuItemCustomerTransaction");
+                var form = w.Form.CustomerTransactionForm;
+                w.Activate(form);
+                Ekonomi.Module1.g_int = customer;
+                w.Activate(form);
+                var amount = Find<TextBox>(form, "textBoxAmount");
+                amount.Focus();
+                amount.Text = "100";
+                Find<Button>(form, "buttonSaveNew").PerformClick();
+                Find<Button>(form, "buttonClear").PerformClick();
+                Find<Button>(form, "buttonSearchCustomer").PerformClick();
+                var list = Find<ListView>(form, "listViewTransaction");
+                Assert.Single(list.Items);
+                Activate(list, 0);
+                amount.Focus();
+                amount.Text = "250";
+                Find<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.True(250.0 == Convert.ToDouble(w.Scalar("SELECT Amount FROM CustomerTransaction")), string.Join(" | ", MainWindow.Messages));
+                Activate(list, 0);
+                w.Answer = DialogResult.Yes;
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.Equal(false, w.Scalar("SELECT Active FROM CustomerTransaction"));
+                Assert.Empty(list.Items);
+            }
+        }
+
+        // Activating a group of the customer's added ones takes the customer out of that group.
+        [Fact]
+        public void CustomerIsRemovedFromAGroup()
+        {
+            using (var w = MainWindow.Start())
+            {
+                long customer = LoadCustomer(w);
+                long group = w.Seed("CustomerGroup", "Active", true, "CompanyID", -1, "Name", "Gold");
+                w.Insert("CustomerGroupPost", "Active", true, "CustomerGroupID", group, "CustomerID", customer);
+                w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerGroup");
+                w.Click("buttonCustomerGroupAdd");
+                var form = w.Form.CustomerGroupAddForm;
+                w.Activate(form);
+                var added = Find<ListView>(form, "listViewAdded");
+                Activate(added, 0);
+                Assert.Empty(added.Items);
+                Assert.True(Equals(false, w.Scalar("SELECT Active FROM CustomerGroupPost")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // A due follow-up chosen in the list is moved to a later date, which takes it off the
+        // list; another is closed with the don't-follow-up button.
+        [Fact]
+        public void FollowUpIsMovedAndClosed()
+        {
+            using (var w = MainWindow.Start())
+            {
+                long customer = LoadCustomer(w);
+                foreach (var text in new[] { "Ring", "Skriv" })
+                    w.Seed("TableNote", "Active", true, "TableName", "Customer", "TableID", customer, "Date", DateTime.Today.AddDays(text == "Ring" ? -1 : -2), "Comment", text, "FollowUp", true, "FollowUpDate", DateTime.Today);
+                w.Click("ToolStripMenuItemTableNoteFollowUp");
+                var form = w.Form.NoteFollowUpForm;
+                w.Activate(form);
+                var list = form.listViewNote;
+                Assert.Equal(2, list.Items.Count);
+                int ring = list.Items[0].SubItems[4].Text == "Ring" ? 0 : 1;
+                list.Items[ring].Selected = true;
+                Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                form.dateTimePickerFollowUp.Value = DateTime.Today.AddDays(3);
+                Assert.True(DateTime.Today.AddDays(3).Equals(w.Scalar("SELECT FollowUpDate FROM TableNote WHERE Comment = 'Ring'")), string.Join(" | ", MainWindow.Messages));
+                Assert.Single(list.Items);
+                list.Items[0].Selected = true;
+                Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                form.buttonDontFollowUp.PerformClick();
+                Assert.Equal(false, w.Scalar("SELECT FollowUp FROM TableNote WHERE Comment = 'Skriv'"));
+            }
+        }
     }
 }
