@@ -1,0 +1,421 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part8
+{
+    // The template, stock, order and agreement jobs of the main window and its dialogs that no other test runs.
+    public class MoreJobTests
+    {
+        MainWindow window;
+
+        // Starts the window for the test, as OrderTests does; the database error window is closed and its text kept.
+        void Run(Action job)
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var error in Application.OpenForms.OfType<Ekonomi.SQLError>().ToList())
+                {
+                    MainWindow.Messages.Add(error.textBoxMessage.Text);
+                    error.Close();
+                }
+            };
+            using (window = MainWindow.Start())
+            {
+                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, (short)100);
+                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                timer.Start();
+                try { job(); }
+                finally { timer.Stop(); }
+            }
+        }
+
+        T Control<T>(string name) where T : class => window.Find<T>(name);
+
+        static T In<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+        void Call(string method, object form = null)
+        {
+            form = form ?? window.Form;
+            form.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        long Count(string sql) => Convert.ToInt64(window.Scalar(sql));
+
+        string Messages => string.Join(" | ", MainWindow.Messages);
+
+        long Vat() => window.Seed("Vat", "Active", true, "Text", "25%", "Vat", 25.0);
+
+        long Customer() => window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB");
+
+        void Tab(string main, string control = null, string page = null)
+        {
+            Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>(main);
+            if (control != null) Control<TabControl>(control).SelectedTab = Control<TabPage>(page);
+        }
+
+        long Template() => window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Unit", "st", "Currency", "SEK", "VatID", Vat());
+
+        long Agreement()
+        {
+            long template = window.Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Length", 12, "BillIntervall", 1, "Currency", "SEK", "VatID", Vat());
+            return window.Seed("OrderAgreement", "Active", true, "CustomerID", Customer(), "TemplateAgreementID", template, "OrderNumber", 7, "OfferID", -1, "Length", 12, "BillIntervall", 1, "BillJan", true);
+        }
+
+        // Searches the order tab of the kind and opens the first row found, as a double click does.
+        void Open(string kind)
+        {
+            Tab("tabPageOrder", "tabControlOrder", "tabPage" + kind);
+            window.Click("button" + kind + "Search");
+            Control<ListView>("listView" + kind).Items[0].Selected = true;
+            Call("listView" + kind + "_ItemActivate");
+        }
+
+        // Opens a dialog of the main window by its button and activates it.
+        Form Dialog(string button, string field)
+        {
+            window.Click(button);
+            var form = window.Find<Form>(field);
+            window.Activate(form);
+            return form;
+        }
+
+        // Saves a template through its tab, as the user types it: the order windows list it from then on.
+        void SaveTemplate(string kind, string number, string name)
+        {
+            Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplate" + kind);
+            Control<TextBox>("textBoxTemplate" + kind + "Number").Text = number;
+            Control<TextBox>("textBoxTemplate" + kind + "Name").Text = name;
+            Control<ComboBox>("comboBoxTemplate" + kind + "Vat").Text = "25%";
+            window.Click("buttonTemplate" + kind + "SaveNew");
+        }
+
+        // The template search of a template tab loads the template chosen.
+        void SearchTemplate(string kind)
+        {
+            Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplate" + kind);
+            window.Click("buttonTemplate" + kind + "Search");
+            var form = window.Find<Form>("TemplateSearchForm");
+            window.Activate(form);
+            In<ListView>(form, "listViewTemplate").Items[0].Selected = true;
+            In<Button>(form, "buttonOK").PerformClick();
+            window.Activate(window.Form);
+        }
+
+        // An agreement template is saved, found by the template search, changed and deleted.
+        [Fact]
+        public void AgreementTemplateIsSavedFoundChangedAndDeleted()
+        {
+            Run(() =>
+            {
+                Vat();
+                Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplateAgreement");
+                Control<TextBox>("textBoxTemplateAgreementNumber").Text = "21";
+                Control<TextBox>("textBoxTemplateAgreementName").Text = "Drift";
+                Control<ComboBox>("comboBoxTemplateAgreementVat").Text = "25%";
+                Control<ComboBox>("comboBoxTemplateAgreementLength").Text = "12";
+                Control<ComboBox>("comboBoxTemplateAgreementBillIntervall").Text = "3";
+                window.Click("buttonTemplateAgreementSaveNew");
+                Assert.True(1 == Count("SELECT COUNT(*) FROM TemplateAgreement WHERE Number = 21 AND Length = 12"), Messages);
+                window.Click("buttonTemplateAgreementClear");
+                SearchTemplate("Agreement");
+                Assert.Equal("Drift", Control<TextBox>("textBoxTemplateAgreementName").Text);
+                Control<TextBox>("textBoxTemplateAgreementName").Text = "Drift 2";
+                window.Click("buttonTemplateAgreementSaveChanges");
+                Assert.True(1 == Count("SELECT COUNT(*) FROM TemplateAgreement WHERE Name = 'Drift 2'"), Messages);
+                window.Answer = DialogResult.Yes;
+                window.Click("buttonTemplateAgreementDelete");
+                Assert.True(0 == Count("SELECT COUNT(*) FROM TemplateAgreement WHERE Active = 'True'"), Messages);
+            });
+        }
+
+        // Service and fee templates are found by the template search, changed and deleted.
+        [Fact]
+        public void ServiceAndFeeTemplatesAreFoundChangedAndDeleted()
+        {
+            Run(() =>
+            {
+                long vat = Vat();
+                window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Unit", "st", "Currency", "SEK", "VatID", vat);
+                window.Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK", "VatID", vat);
+                window.Answer = DialogResult.Yes;
+                foreach (var kind in new[] { "Service", "Fee" })
+                {
+                    SearchTemplate(kind);
+                    Control<TextBox>("textBoxTemplate" + kind + "Name").Text = "Ny";
+                    window.Click("buttonTemplate" + kind + "SaveChanges");
+                    Assert.True(1 == Count("SELECT COUNT(*) FROM Template" + kind + " WHERE Name = 'Ny'"), kind + ": " + Messages);
+                    window.Click("buttonTemplate" + kind + "Delete");
+                    Assert.True(0 == Count("SELECT COUNT(*) FROM Template" + kind + " WHERE Active = 'True'"), kind + ": " + Messages);
+                }
+            });
+        }
+
+        // A stock transaction of a template is opened on the stock tab, changed and deleted.
+        [Fact]
+        public void StockTransactionIsChangedAndDeleted()
+        {
+            Run(() =>
+            {
+                Vat();
+                Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplateService");
+                Control<TextBox>("textBoxTemplateServiceNumber").Text = "11";
+                Control<TextBox>("textBoxTemplateServiceName").Text = "Mutter";
+                Control<ComboBox>("comboBoxTemplateServiceVat").Text = "25%";
+                window.Click("buttonTemplateServiceSaveNew");
+                Tab("tabPageStock");
+                Control<ListView>("listViewStockTemplate").Items[0].Selected = true;
+                Call("listViewStockTemplate_ItemActivate");
+                Control<TextBox>("textBoxStockQuantity").Text = "5";
+                Call("buttonStockSaveNew_Click");
+                Assert.True(1 == Count("SELECT COUNT(*) FROM Stock WHERE Quantity = 5"), Messages);
+                Control<ListView>("listViewStockTransaction").Items[0].Selected = true;
+                Call("listViewStockTransaction_ItemActivate");
+                Control<TextBox>("textBoxStockQuantity").Text = "7";
+                // Stock rows are edited only under the licences that allow it: the jobs run behind that check.
+                Call("buttonStockSaveChanges_Click");
+                Assert.True(1 == Count("SELECT COUNT(*) FROM Stock WHERE Quantity = 7"), Messages);
+                window.Answer = DialogResult.Yes;
+                Call("buttonStockDelete_Click");
+                Assert.True(0 == Count("SELECT COUNT(*) FROM Stock WHERE Active = 'True'"), Messages);
+            });
+        }
+    
+        // A service order and an agreement are copied into new orders of the same customer.
+        [Fact]
+        public void OrdersAreCopied()
+        {
+            Run(() =>
+            {
+                Agreement();
+                window.Seed("OrderService", "Active", true, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"), "TemplateServiceID", Template(), "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
+                Open("OrderService");
+                window.Click("buttonOrderServiceCopy");
+                Call("buttonOrderServiceAdd_Click");
+                Assert.True(2 == Count("SELECT COUNT(*) FROM OrderService WHERE Active = 'True'"), Messages);
+                Open("OrderAgreement");
+                window.Click("buttonOrderAgreementCopy");
+                Call("buttonOrderAgreementAdd_Click");
+                Assert.True(2 == Count("SELECT COUNT(*) FROM OrderAgreement WHERE Active = 'True' AND Length = 12"), Messages);
+            });
+        }
+
+        // The offer's bill button opens the bill made from the offer on the bill tab.
+        [Fact]
+        public void OfferBillIsOpened()
+        {
+            Run(() =>
+            {
+                long customer = Customer();
+                long offer = window.Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer, "Accepted", true);
+                window.Seed("Bill", "Active", true, "BillNumber", 500, "CustomerID", customer, "OfferID", offer, "BillDate", DateTime.Today, "TermID", window.Seed("Term", "Active", true, "Text", "30 dagar"), "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"));
+                typeof(Ekonomi.Form1).GetField("currentOffer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, offer.ToString());
+                Call("buttonOfferBill2_Click");
+                Assert.Same(Control<TabPage>("tabPageMainBill"), Control<TabControl>("tabControlMain").SelectedTab);
+                Assert.True("500" == Control<TextBox>("textBoxBillCustomerBillNumber").Text, Messages);
+            });
+        }
+
+        // A unit of the standard list is opened from its list, changed and deleted.
+        [Fact]
+        public void StandardListUnitIsChangedAndDeleted()
+        {
+            Run(() =>
+            {
+                window.Seed("Unit", "Active", true, "Unit", "Styck", "Abbreviation", "st");
+                var form = Dialog("toolStripMenuItemUnit", "StandardListForm");
+                var list = In<ListView>(form, "listView");
+                list.Items[0].Selected = true;
+                Call("listView_ItemActivate", form);
+                Assert.Equal("Styck", In<TextBox>(form, "textBoxColumn1").Text);
+                In<TextBox>(form, "textBoxColumn1").Text = "Stycke";
+                In<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.True(1 == Count("SELECT COUNT(*) FROM Unit WHERE Unit = 'Stycke' AND Active = 'True'"), Messages);
+                list.Items[0].Selected = true;
+                Call("listView_ItemActivate", form);
+                window.Answer = DialogResult.Yes;
+                In<Button>(form, "buttonDelete").PerformClick();
+                Assert.True(0 == Count("SELECT COUNT(*) FROM Unit WHERE Active = 'True'"), Messages);
+            });
+        }
+
+        // A saved search's result is marked finalised with a comment, moves to the finalised list, and is deleted.
+        [Fact]
+        public void SearchResultIsFinalisedAndDeleted()
+        {
+            Run(() =>
+            {
+                long agreement = Agreement();
+                long search = window.Seed("SearchOrderAgreement", "Active", true, "Main", false, "Name", "Förnyas");
+                window.Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", search, "OrderAgreementID", agreement, "Number", 1, "New", true);
+                window.Click("toolStripMenuItemAgreementList");
+                var form = window.Find<Form>("SearchResultsForm");
+                window.Activate(form);
+                In<ListView>(form, "listViewNotFinalised").Items[0].Selected = true;
+                Call("listViewNotFinalised_ItemActivate", form);
+                In<CheckBox>(form, "checkBoxFinalised").Checked = true;
+                In<TextBox>(form, "textBoxComment").Text = "Klar";
+                Call("buttonSaveChanges_Click", form);
+                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Finalised = 'True' AND Comment = 'Klar'"), Messages);
+                Assert.Single(In<ListView>(form, "listViewFinalised").Items);
+                Assert.Empty(In<ListView>(form, "listViewNotFinalised").Items);
+                window.Answer = DialogResult.Yes;
+                Call("buttonDelete_Click", form);
+                Assert.True(0 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Active = 'True'"), Messages);
+            });
+        }
+
+        // The advanced agreement search saves its criteria under a name, renames them and deletes them.
+        [Fact]
+        public void AgreementSearchIsSavedRenamedAndDeleted()
+        {
+            Run(() =>
+            {
+                Tab("tabPageOrder", "tabControlOrder", "tabPageOrderAgreement");
+                var form = Dialog("buttonOrderAgreementAdvancedSearch", "AdvancedSearchAgreementForm");
+                In<TextBox>(form, "textBoxName").Text = "Förnyas";
+                In<CheckBox>(form, "checkBoxRenewYes").Checked = true;
+                Call("buttonSaveNew_Click", form);
+                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Name = 'Förnyas' AND Active = 'True'"), Messages);
+                In<ListView>(form, "listViewSearch").Items.Cast<ListViewItem>().Single(item => item.Text == "Förnyas").Selected = true;
+                Call("listViewSearch_ItemActivate", form);
+                Assert.True(In<CheckBox>(form, "checkBoxRenewYes").Checked);
+                In<TextBox>(form, "textBoxName").Text = "Förnyas snart";
+                Call("button1_Click", form);
+                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Name = 'Förnyas snart'"), Messages);
+                window.Answer = DialogResult.Yes;
+                Call("buttonDelete_Click", form);
+                Assert.True(0 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Active = 'True' AND Main = 'False'"), Messages);
+            });
+        }
+
+        // An agreement taken into a cancellation confirmation is taken out again.
+        [Fact]
+        public void CancelConfirmationLetsTheAgreementGo()
+        {
+            Run(() =>
+            {
+                Agreement();
+                window.Scalar("UPDATE OrderAgreement SET Canceled = 1");
+                long document = window.Seed("DocumentCancel", "Active", true, "Number", 3, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"));
+                Control<ComboBox>("comboBoxCancelConfirmCustomerNumber").Text = "1001";
+                typeof(Ekonomi.Form1).GetField("currentCancelConfirm", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, document.ToString());
+                foreach (var list in new[] { "listViewNotAdded", "listViewAdded" })
+                {
+                    Call("buttonCancelConfirmAgreement_Click");
+                    var form = window.Find<Form>("CancelConfirmAgreementForm");
+                    window.Activate(form);
+                    In<ListView>(form, list).Items[0].Selected = true;
+                    Call(list + "_ItemActivate", form);
+                    In<Button>(form, "buttonOK").PerformClick();
+                    window.Activate(window.Form);
+                }
+                Assert.True(0 == Count("SELECT COUNT(*) FROM DocumentCancelPost WHERE Active = 'True'"), Messages);
+            });
+        }
+
+        // The template search lists only the templates whose name holds the text searched for.
+        [Fact]
+        public void TemplateSearchFindsByName()
+        {
+            Run(() =>
+            {
+                Template();
+                window.Seed("TemplateService", "Active", true, "Number", 11, "Name", "Mutter", "Unit", "st", "Currency", "SEK", "VatID", Vat());
+                Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplateService");
+                var form = Dialog("buttonTemplateServiceSearch", "TemplateSearchForm");
+                Assert.Equal(2, In<ListView>(form, "listViewTemplate").Items.Count);
+                In<TextBox>(form, "textBoxSearch").Text = "mut";
+                In<Button>(form, "buttonSearch").PerformClick();
+                Assert.Equal("11", In<ListView>(form, "listViewTemplate").Items.Cast<ListViewItem>().Single().Text);
+            });
+        }
+    
+        // The agreement list's menu adds a service order and an agreement to the customers of the rows chosen.
+        [Fact]
+        public void ServiceOrderAndAgreementAreAddedToTheListedCustomers()
+        {
+            Run(() =>
+            {
+                Agreement();
+                SaveTemplate("Service", "11", "Mutter");
+                SaveTemplate("Agreement", "21", "Drift");
+                foreach (var kind in new[] { "Service", "Agreement" })
+                {
+                    Open("OrderAgreement");
+                    typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                    Call("ToolStripMenuItemAddOrderToCustomer_Click");
+                    var form = window.Find<Ekonomi.AddOrder>("AddOrderForm");
+                    window.Activate(form);
+                    In<ComboBox>(form, "comboBox" + kind).SelectedItem = kind == "Service" ? "11 (Mutter)" : "21 (Drift)";
+                    In<RadioButton>(form, "radioButton" + kind).Checked = true;
+                    In<Button>(form, "buttonOK").PerformClick();
+                    window.Activate(window.Form);
+                }
+                Assert.True(1 == Count("SELECT COUNT(*) FROM OrderService"), Messages);
+                Assert.True(2 == Count("SELECT COUNT(*) FROM OrderAgreement WHERE Active = 'True'"), Messages);
+            });
+        }
+
+        // The advanced search of the service orders keeps to the campaign asked for; the fee orders' lists every fee order.
+        [Fact]
+        public void ServiceAndFeeOrdersAreFoundByTheAdvancedSearch()
+        {
+            Run(() =>
+            {
+                long customer = Customer();
+                long template = Template();
+                window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0, "Campaign", "Vår");
+                window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 9, "OfferID", -1, "Amount", 1.0);
+                window.Seed("OrderFee", "Active", true, "CustomerID", customer, "TemplateFeeID", window.Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Currency", "SEK", "VatID", Vat()), "OrderNumber", 10);
+                foreach (var kind in new[] { "Service", "Fee" })
+                {
+                    Tab("tabPageOrder", "tabControlOrder", "tabPageOrder" + kind);
+                    var form = Dialog("buttonOrder" + kind + "AdvancedSearch", "AdvancedSearchAgreementForm");
+                    In<TextBox>(form, "textBoxCampaign").Text = kind == "Service" ? "Vår" : "";
+                    In<Button>(form, "buttonSearch").PerformClick();
+                    window.Activate(window.Form);
+                    var items = Control<ListView>("listViewOrder" + kind).Items.Cast<ListViewItem>().Select(item => item.Text).ToList();
+                    Assert.True(new[] { kind == "Service" ? "8" : "10" }.SequenceEqual(items), kind + ": " + string.Join(",", items) + " " + Messages);
+                }
+            });
+        }
+
+        // A bill moved to the credit list and back is not credited.
+        [Fact]
+        public void BillTakenOffTheCreditListIsNotCredited()
+        {
+            Run(() =>
+            {
+                long agreement = Agreement();
+                long bill = window.Seed("Bill", "Active", true, "Billed", true, "BillNumber", 500, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"), "BillDate", DateTime.Today);
+                window.Seed("AgreementPost", "Active", true, "BillID", bill, "OrderAgreementID", agreement, "Length", 12, "BillIntervall", 1.0);
+                Open("OrderAgreement");
+                Call("buttonOrderAgreementBillDateChange_Click");
+                var dates = window.Find<Form>("ChangeBillDateForm");
+                window.Activate(dates);
+                In<DateTimePicker>(dates, "dateTimePickerDate").Value = DateTime.Today.AddMonths(1);
+                In<Button>(dates, "buttonOK").PerformClick();
+                window.Activate(window.Form);
+                Control<CheckBox>("checkBoxOrderAgreementTerminated").Checked = true;
+                window.Answer = DialogResult.Yes;
+                Call("buttonOrderAgreementSaveChange_Click");
+                var form = window.Find<Form>("CreditAgreementForm");
+                window.Activate(form);
+                In<ListView>(form, "listViewDebit").Items[0].Selected = true;
+                In<Button>(form, "buttonAdd").PerformClick();
+                Assert.Single(In<ListView>(form, "listViewCredit").Items);
+                In<ListView>(form, "listViewCredit").Items[0].Selected = true;
+                In<Button>(form, "buttonRemove").PerformClick();
+                Assert.Single(In<ListView>(form, "listViewDebit").Items);
+                Call("buttonOk_Click", form);
+                Assert.True(0 == Count("SELECT COUNT(*) FROM CreditAgreementPost"), Messages);
+            });
+        }
+    }
+}
