@@ -1,0 +1,197 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part11
+{
+    // The bookkeeping jobs that edit and remove what is kept (accounts, years, verifications and
+    // their posts), run from the main window as its menus open them (behind the licence check).
+    public class MoreJobTests
+    {
+        const string Stamp = ",'2020-01-01','2020-01-01','admin','admin'";
+
+        static T Open<T>(MainWindow window, string item, string field) where T : Form
+        {
+            typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Find<ToolStripItem>(item), new object[] { EventArgs.Empty });
+            Application.DoEvents();
+            var form = window.Find<T>(field);
+            window.Activate(form);
+            Assert.True(form.Visible, string.Join(" | ", MainWindow.Messages));
+            return form;
+        }
+
+        static C Get<C>(Form form, string name) where C : Control => (C)form.Controls.Find(name, true)[0];
+
+        static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+            Application.DoEvents();
+        }
+
+        // Selects a row of a list and activates it, as a double click does.
+        static void Activate(ListView list, int row)
+        {
+            list.Items[row].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        static long Count(MainWindow window, string sql, params object[] args) => Convert.ToInt64(window.Scalar(sql, args));
+
+        static void Company(MainWindow window)
+        {
+            window.Scalar("INSERT INTO Company (Active,Account,Address1,Address2,Bankgiro,BillPath1,BillPath2,BillPath3,BillPath4,BillPath5,BillPath6,BillPath7,City,Country,Email,Fax,Name,OrganisationNumber,Phone,PlusGiro,Web,ZipCode,DateCreated,DateModified,UserCreated,UserModified) VALUES (1,'','','','','','','','','','','','','','','','Acme AB','556123-4567','','','',''" + Stamp + ")");
+            window.Scalar("INSERT INTO Currency (Active,Abbreviation,Decimals,DefaultCurrency,Divider,[Ignore],International,Name,Redebit,[Round],RoundDown,RoundUp,StringDivider,Suffix,UseAbbreviation,UseInternational,DateCreated,DateModified,UserCreated,UserModified) VALUES (1,'kr',2,1,0,0,'SEK','Krona',0,0,0,0,'',1,1,0" + Stamp + ")");
+            Call(window.Form, "UpdateCurrenciesFromDatabase");
+            Call(window.Form, "UpdateCurrencySettings");
+            Call(window.Form, "UpdateCompanyLists");
+        }
+
+        static long Account(MainWindow window, int number, string name) =>
+            window.Seed("VerificationAccount", "Active", true, "Name", name, "Number", number, "Type", 1);
+
+        // Verification A number "text" of the date, 100 to the bank and -100 to sales; its id.
+        static long Verification(MainWindow window, int number, string text, DateTime date, bool exported, long bank, long sales)
+        {
+            long id = window.Seed("Verification", "Active", true, "CompanyID", 1, "Currency", "SEK", "Date", date, "Exported", exported, "Number", number, "Serie", "A", "TableID", 0, "TableName", "Bill", "Text", text);
+            foreach (var (account, amount) in new[] { (bank, 100.0), (sales, -100.0) })
+                window.Seed("VerificationPost", "Active", true, "Amount", amount, "Text", "", "VerificationAccountID", account, "VerificationID", id);
+            return id;
+        }
+
+        [Fact]
+        public void AccountsChangesAndDeletesTheSelectedAccount()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Account(window, 1930, "Bank");
+                var form = Open<Form>(window, "ToolStripMenuItemAccounts", "AccountsForm");
+                var list = Get<ListView>(form, "listViewAccount");
+                Activate(list, 0);
+                Assert.Equal("Bank", Get<TextBox>(form, "textBoxName").Text);
+                Get<TextBox>(form, "textBoxName").Text = "Bank SEB";
+                Get<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.Equal("Bank SEB", window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 1930"));
+                window.Answer = DialogResult.Yes;
+                Get<Button>(form, "buttonDelete").PerformClick();
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Active FROM VerificationAccount")), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(0, list.Items.Count);
+            }
+        }
+
+        [Fact]
+        public void VerificationYearChangesAndDeletesTheSelectedYear()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                int year = DateTime.Today.Year;
+                window.Seed("VerificationYear", "Active", true, "CompanyID", 1, "Currency", "SEK", "DateStart", new DateTime(year, 1, 1), "DateEnd", new DateTime(year, 12, 31));
+                var form = Open<Ekonomi.VerificationYear>(window, "toolStripMenuItemVerificationYear", "VerificationYearForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                Call(form, "comboBoxCurrency_SelectionChangeCommitted", null, EventArgs.Empty);
+                var list = Get<ListView>(form, "listView");
+                Assert.Equal(1, list.Items.Count);
+                Activate(list, 0);
+                var dates = form.VerificationYearDateForm;
+                Assert.True(dates.Visible, string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(new DateTime(year, 12, 31), dates.dateTimePickerTo.Value.Date);
+                dates.dateTimePickerTo.Value = new DateTime(year, 6, 30);
+                dates.buttonOK.PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new DateTime(year, 6, 30), Convert.ToDateTime(window.Scalar("SELECT DateEnd FROM VerificationYear")));
+                window.Answer = DialogResult.Yes;
+                list.Items[0].Selected = true;
+                Get<Button>(form, "buttonDelete").PerformClick();
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Active FROM VerificationYear")), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(0, list.Items.Count);
+            }
+        }
+
+        // The list's verification: its text changed, a post added and one removed, then the
+        // verification removed with its posts.
+        [Fact]
+        public void VerificationListEditsTheVerificationAndItsPostsThenRemovesIt()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                long bank = Account(window, 1930, "Bank"), sales = Account(window, 3010, "Sales");
+                Account(window, 2610, "Vat");
+                long id = Verification(window, 7, "Sale", DateTime.Today, false, bank, sales);
+                var form = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList", "VerificationListForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                Get<Button>(form, "buttonSearch").PerformClick();
+                var list = Get<ListView>(form, "listViewVerification");
+                Assert.Equal(1, list.Items.Count);
+                Activate(list, 0);
+                Get<TextBox>(form, "textBoxText").Text = "Sale of goods";
+                Get<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.Equal("Sale of goods", window.Scalar("SELECT Text FROM Verification"));
+                var account = Get<ComboBox>(form, "comboBoxAccount");
+                account.SelectedIndex = account.FindString("2610");
+                Call(form, "comboBoxAccount_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<TextBox>(form, "textBoxAmount").Text = "25";
+                Get<Button>(form, "buttonPostSaveNew").PerformClick();
+                var posts = Get<ListView>(form, "listViewPosts");
+                Assert.True(3 == posts.Items.Count, string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(25.0, Convert.ToDouble(window.Scalar("SELECT Amount FROM VerificationPost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE a.Number = 2610")));
+                window.Answer = DialogResult.Yes;
+                for (int i = 0; i < posts.Items.Count; i++) posts.Items[i].Selected = posts.Items[i].Text.StartsWith("2610");
+                Get<Button>(form, "buttonRemove").PerformClick();
+                Assert.Equal(2, posts.Items.Count);
+                Assert.Equal(2, Count(window, "SELECT COUNT(*) FROM VerificationPost WHERE Active = 1"));
+                list.Items[0].Selected = true;
+                Get<Button>(form, "buttonVerificationRemove").PerformClick();
+                Assert.Equal(0, list.Items.Count);
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Active FROM Verification WHERE VerificationID = @id", "@id", id)));
+                Assert.Equal(0, Count(window, "SELECT COUNT(*) FROM VerificationPost WHERE Active = 1"));
+            }
+        }
+
+        // The search's filters: a range of numbers, a period, and exported or not.
+        [Fact]
+        public void VerificationListFiltersByNumberDateAndExported()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                long bank = Account(window, 1930, "Bank"), sales = Account(window, 3010, "Sales");
+                int year = DateTime.Today.Year;
+                Verification(window, 3, "Old", new DateTime(year - 1, 5, 5), true, bank, sales);
+                Verification(window, 7, "Sale", new DateTime(year, 2, 2), false, bank, sales);
+                Verification(window, 9, "Rent", new DateTime(year, 3, 3), true, bank, sales);
+                var form = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList", "VerificationListForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                var list = Get<ListView>(form, "listViewVerification");
+                Func<string> search = () =>
+                {
+                    Get<Button>(form, "buttonSearch").PerformClick();
+                    var texts = new System.Collections.Generic.List<string>();
+                    foreach (ListViewItem item in list.Items) texts.Add(item.SubItems[4].Text);
+                    texts.Sort();
+                    return string.Join(",", texts);
+                };
+                Get<CheckBox>(form, "checkBoxSearchNumber").Checked = true;
+                Get<TextBox>(form, "textBoxSearchNumber").Text = "5-9";
+                Assert.Equal("Rent,Sale", search());
+                Get<TextBox>(form, "textBoxSearchNumber").Text = "-7";
+                Assert.Equal("Old,Sale", search());
+                Get<CheckBox>(form, "checkBoxSearchNumber").Checked = false;
+                Get<CheckBox>(form, "checkBoxSearchExported").Checked = true;
+                Assert.Equal("Old,Rent", search());
+                Get<CheckBox>(form, "checkBoxSearchNotExported").Checked = true;
+                Assert.False(Get<CheckBox>(form, "checkBoxSearchExported").Checked);
+                Assert.Equal("Sale", search());
+                Get<CheckBox>(form, "checkBoxSearchNotExported").Checked = false;
+                Get<CheckBox>(form, "checkBoxSearchDate").Checked = true;
+                Get<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = new DateTime(year, 1, 1);
+                Get<DateTimePicker>(form, "dateTimePickerSearchTo").Value = new DateTime(year, 2, 28);
+                Assert.Equal("Sale", search());
+            }
+        }
+    }
+}
