@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Tests.Support;
@@ -191,6 +192,108 @@ namespace Tests.Part11
                 Get<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = new DateTime(year, 1, 1);
                 Get<DateTimePicker>(form, "dateTimePickerSearchTo").Value = new DateTime(year, 2, 28);
                 Assert.Equal("Sale", search());
+            }
+        }
+
+        // Two posts added to the company's bill template, then the first removed: only it is
+        // made inactive.
+        [Fact]
+        public void VerificationTemplateRemovesTheSelectedPost()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                Account(window, 1510, "Customers");
+                Account(window, 3010, "Sales");
+                var form = Open<Ekonomi.VerificationTemplate>(window, "ToolStripMenuItemVerificationTemplate", "VerificationTemplateForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                form.comboBoxTransaction.SelectedIndex = 1;
+                Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
+                var side = Get<ComboBox>(form, "comboBoxSide");
+                var account = Get<ComboBox>(form, "comboBoxAccount");
+                Get<ComboBox>(form, "comboBoxTransactionType").SelectedIndex = 0;
+                side.SelectedIndex = 0;
+                account.SelectedIndex = account.FindString("1510");
+                Get<Button>(form, "buttonAdd").PerformClick();
+                side.SelectedIndex = side.Items.Count - 1;
+                account.SelectedIndex = account.FindString("3010");
+                Get<Button>(form, "buttonAdd").PerformClick();
+                var posts = Get<ListView>(form, "listViewPosts");
+                Assert.True(2 == posts.Items.Count, string.Join(" | ", MainWindow.Messages));
+                posts.Items[0].Selected = true;
+                string removed = posts.Items[0].SubItems[1].Text + posts.Items[0].SubItems[2].Text;
+                Get<Button>(form, "buttonRemove").PerformClick();
+                Assert.Equal(1, posts.Items.Count);
+                Assert.Equal(1, Count(window, "SELECT COUNT(*) FROM VerificationTemplatePost WHERE Active = 1"));
+                Assert.Equal(removed.StartsWith("1510") ? 3010L : 1510L, Count(window, "SELECT a.Number FROM VerificationTemplatePost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE p.Active = 1"));
+            }
+        }
+
+        // The export's filters: a range of numbers and a series, then only those exported before.
+        [Fact]
+        public void VerificationExportTakesOnlyTheChosenNumbersAndSeries()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                long bank = Account(window, 1930, "Bank"), sales = Account(window, 3010, "Sales");
+                var day = new DateTime(DateTime.Today.Year, 1, 15);
+                Verification(window, 5, "Five", day, false, bank, sales);
+                window.Scalar("UPDATE Verification SET Serie = 'B' WHERE VerificationID = @id", "@id", Verification(window, 6, "Six", day, false, bank, sales));
+                Verification(window, 8, "Eight", day, false, bank, sales);
+                var form = Open<Ekonomi.VerificationExport>(window, "ToolStripMenuItemExport", "VerificationExportForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                Get<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(day.Year, 1, 1);
+                Get<DateTimePicker>(form, "dateTimePickerTo").Value = new DateTime(day.Year, 12, 31);
+                Get<CheckBox>(form, "checkBoxNotExported").Checked = true;
+                Get<TextBox>(form, "textBoxNumberFrom").Text = "5";
+                Get<TextBox>(form, "textBoxNumberTo").Text = "6";
+                Get<TextBox>(form, "textBoxSelectSerie").Text = "A;C";
+                Func<string> export = () =>
+                {
+                    string file = System.IO.Path.GetTempFileName() + ".si";
+                    typeof(Ekonomi.VerificationExport).GetMethod("Export", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file });
+                    Assert.True(System.IO.File.Exists(file), string.Join(" | ", MainWindow.Messages));
+                    return string.Join(" ", System.Text.RegularExpressions.Regex.Matches(System.IO.File.ReadAllText(file), @"#VER (\w \d+)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
+                };
+                Assert.Equal("A 5", export());
+                Get<TextBox>(form, "textBoxNumberFrom").Text = "";
+                Get<TextBox>(form, "textBoxNumberTo").Text = "";
+                Get<TextBox>(form, "textBoxSelectSerie").Text = "";
+                Get<CheckBox>(form, "checkBoxExported").Checked = true;
+                Get<CheckBox>(form, "checkBoxNotExported").Checked = false;
+                Assert.Equal("A 5", export());
+            }
+        }
+
+        // Bills of January and February of last year, counted a month at a time.
+        [Fact]
+        public void StatisticsDataCountsTheBillsOfEachMonth()
+        {
+            using (var window = MainWindow.Start())
+            {
+                int year = DateTime.Today.Year - 1;
+                foreach (var day in new[] { new DateTime(year, 1, 10), new DateTime(year, 2, 5), new DateTime(year, 2, 20) })
+                    window.Seed("Bill", "Active", true, "BillDate", day, "Currency", "SEK");
+                var form = Open<Ekonomi.StatisticsData>(window, "ToolStripMenuItemStatisticsDocuments", "StatisticsDataForm");
+                Get<Button>(form, "buttonProfileNew").PerformClick();
+                Get<Button>(form, "buttonCollectionNew").PerformClick();
+                var data = Get<ComboBox>(form, "comboBoxData");
+                data.Text = ((string[])typeof(Ekonomi.StatisticsData).GetField("dataType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form))[1];
+                Call(form, "comboBoxData_SelectionChangeCommitted", null, EventArgs.Empty);
+                var period = Get<ComboBox>(form, "comboBoxPeriod");
+                period.SelectedIndex = 2;
+                Call(form, "comboBoxPeriod_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<MonthCalendar>(form, "monthCalendarTo").SetDate(new DateTime(year, 3, 31));
+                Get<MonthCalendar>(form, "monthCalendarFrom").SetDate(new DateTime(year, 1, 1));
+                Get<Button>(form, "buttonCollectData").PerformClick();
+                Application.DoEvents();
+                var view = form.StatisticsTableViewForm[0];
+                var values = new System.Collections.Generic.List<string>();
+                for (int i = 4; i < view.dataGridView.Columns.Count; i++) values.Add(Convert.ToString(view.dataGridView.Rows[0].Cells[i].Value));
+                Assert.Equal("1 2 0", System.Text.RegularExpressions.Regex.Replace(string.Join(" ", values), "[.,]0+", ""));
             }
         }
     }
