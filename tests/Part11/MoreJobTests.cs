@@ -296,5 +296,40 @@ namespace Tests.Part11
                 Assert.Equal("1 2 0", System.Text.RegularExpressions.Regex.Replace(string.Join(" ", values), "[.,]0+", ""));
             }
         }
+
+        // A billed bill of two items at 100 with 25 % VAT, and the company's bill template: the
+        // customer debited the total, sales credited the rows and the VAT account the VAT.
+        [Fact]
+        public void VerificationCreatesTheVerificationOfABill()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                long customers = Account(window, 1510, "Customers"), sales = Account(window, 3010, "Sales"), vat = Account(window, 2610, "Vat");
+                long template = window.Seed("VerificationTemplate", "Active", true, "CompanyID", 1, "Currency", "SEK", "Text", "Bills", "TransactionType", "0");
+                foreach (var (type, debit, account) in new[] { (0, true, customers), (1, false, sales), (2, false, vat) })
+                    window.Seed("VerificationTemplatePost", "Active", true, "AmountType", type, "Debit", debit, "VerificationAccountID", account, "VerificationTemplateID", template);
+                long vatId = window.Seed("Vat", "Active", true, "AccountID_Sale", sales, "AccountID_Vat", vat, "AccountID_SaleVatFree", -1, "AccountID_SaleVatFreeEU", -1, "AccountID_SaleVatFreeNotEU", -1, "Vat", 25);
+                long service = window.Seed("TemplateService", "Active", true, "Name", "Work", "Number", 10, "VatID", vatId, "VerificationAccountID", -1, "VatVerificationAccountID", -1);
+                long customer = window.Seed("Customer", "Active", true, "CompanyID", 1, "Name", "Kund AB");
+                long bill = window.Seed("Bill", "Active", true, "Billed", true, "Accounted", false, "Currency", "SEK", "CustomerID", customer, "BillNumber", 1001, "BillDate", DateTime.Today);
+                window.Seed("ServicePost", "Active", true, "BillID", bill, "TemplateServiceID", service, "Amount", 2, "Price", 100, "Discount", 0, "VatPercent", 25);
+                var form = Open<Ekonomi.Verification>(window, "toolStripMenuItemVerify", "VerificationForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                form.comboBoxTransaction.Text = form.transaction[0];
+                Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<CheckBox>(form, "checkBoxDate").Checked = false;
+                Get<Button>(form, "buttonGet").PerformClick();
+                Assert.True(1 == Get<ListView>(form, "listViewVerification").Items.Count, string.Join(" | ", MainWindow.Messages));
+                Get<Button>(form, "buttonCreate").PerformClick();
+                Application.DoEvents();
+                Func<long, double> posted = account => Convert.ToDouble(window.Scalar("SELECT SUM(Amount) FROM VerificationPost WHERE VerificationAccountID = @a", "@a", account));
+                Assert.True(250.0 == posted(customers), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(-200.0, posted(sales));
+                Assert.Equal(-50.0, posted(vat));
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill")));
+            }
+        }
     }
 }
