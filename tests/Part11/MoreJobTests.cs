@@ -75,10 +75,17 @@ namespace Tests.Part11
                 Get<TextBox>(form, "textBoxName").Text = "Bank SEB";
                 Get<Button>(form, "buttonSaveChanges").PerformClick();
                 Assert.Equal("Bank SEB", window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 1930"));
+                // Another account's number is refused.
+                Account(window, 1910, "Cash");
+                Get<TextBox>(form, "textBoxNumber").Text = "1910";
+                Get<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.Equal(1L, Count(window, "SELECT COUNT(*) FROM VerificationAccount WHERE Number = 1930"));
+                Get<TextBox>(form, "textBoxNumber").Text = "1930";
                 window.Answer = DialogResult.Yes;
                 Get<Button>(form, "buttonDelete").PerformClick();
-                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Active FROM VerificationAccount")), string.Join(" | ", MainWindow.Messages));
-                Assert.Equal(0, list.Items.Count);
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Active FROM VerificationAccount WHERE Number = 1930")), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal("1910", list.Items[0].Text);
+                Assert.Equal(1, list.Items.Count);
             }
         }
 
@@ -104,11 +111,21 @@ namespace Tests.Part11
                 dates.buttonOK.PerformClick();
                 Application.DoEvents();
                 Assert.Equal(new DateTime(year, 6, 30), Convert.ToDateTime(window.Scalar("SELECT DateEnd FROM VerificationYear")));
+                // A change into the next year is refused.
+                window.Seed("VerificationYear", "Active", true, "CompanyID", 1, "Currency", "SEK", "DateStart", new DateTime(year, 7, 1), "DateEnd", new DateTime(year + 1, 6, 30));
+                Call(form, "comboBoxCurrency_SelectionChangeCommitted", null, EventArgs.Empty);
+                Assert.Equal(2, list.Items.Count);
+                int first = list.Items[0].Text == new DateTime(year, 1, 1).ToShortDateString() ? 0 : 1;
+                Activate(list, first);
+                dates.dateTimePickerTo.Value = new DateTime(year, 12, 31);
+                dates.buttonOK.PerformClick();
+                Assert.Equal(new DateTime(year, 6, 30), Convert.ToDateTime(window.Scalar("SELECT DateEnd FROM VerificationYear WHERE DateStart = @d", "@d", new DateTime(year, 1, 1))));
                 window.Answer = DialogResult.Yes;
-                list.Items[0].Selected = true;
+                list.Items[1 - first].Selected = false;
+                list.Items[first].Selected = true;
                 Get<Button>(form, "buttonDelete").PerformClick();
-                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Active FROM VerificationYear")), string.Join(" | ", MainWindow.Messages));
-                Assert.Equal(0, list.Items.Count);
+                Assert.Equal(1L, Count(window, "SELECT COUNT(*) FROM VerificationYear WHERE Active = 1 AND DateStart = @d", "@d", new DateTime(year, 7, 1)));
+                Assert.True(1 == list.Items.Count, string.Join(" | ", MainWindow.Messages));
             }
         }
 
@@ -140,6 +157,11 @@ namespace Tests.Part11
                 var posts = Get<ListView>(form, "listViewPosts");
                 Assert.True(3 == posts.Items.Count, string.Join(" | ", MainWindow.Messages));
                 Assert.Equal(25.0, Convert.ToDouble(window.Scalar("SELECT Amount FROM VerificationPost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE a.Number = 2610")));
+                int vat = posts.Items.IndexOf(posts.Items.Cast<ListViewItem>().Single(item => item.Text.StartsWith("2610")));
+                Activate(posts, vat);
+                Get<TextBox>(form, "textBoxAmount").Text = "30";
+                Get<Button>(form, "buttonPostSaveChanges").PerformClick();
+                Assert.True(30.0 == Convert.ToDouble(window.Scalar("SELECT Amount FROM VerificationPost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE a.Number = 2610")), string.Join(" | ", MainWindow.Messages));
                 window.Answer = DialogResult.Yes;
                 for (int i = 0; i < posts.Items.Count; i++) posts.Items[i].Selected = posts.Items[i].Text.StartsWith("2610");
                 Get<Button>(form, "buttonRemove").PerformClick();
