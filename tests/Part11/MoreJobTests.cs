@@ -1,0 +1,357 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part11
+{
+    // The bookkeeping jobs that edit and remove what is kept (accounts, years, verifications and
+    // their posts), run from the main window as its menus open them (behind the licence check).
+    public class MoreJobTests
+    {
+        const string Stamp = ",'2020-01-01','2020-01-01','admin','admin'";
+
+        static T Open<T>(MainWindow window, string item, string field) where T : Form
+        {
+            typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Find<ToolStripItem>(item), new object[] { EventArgs.Empty });
+            Application.DoEvents();
+            var form = window.Find<T>(field);
+            window.Activate(form);
+            Assert.True(form.Visible, string.Join(" | ", MainWindow.Messages));
+            return form;
+        }
+
+        static C Get<C>(Form form, string name) where C : Control => (C)form.Controls.Find(name, true)[0];
+
+        static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+            Application.DoEvents();
+        }
+
+        // Selects a row of a list and activates it, as a double click does.
+        static void Activate(ListView list, int row)
+        {
+            list.Items[row].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        static long Count(MainWindow window, string sql, params object[] args) => Convert.ToInt64(window.Scalar(sql, args));
+
+        static void Company(MainWindow window)
+        {
+            window.Scalar("INSERT INTO Company (Active,Account,Address1,Address2,Bankgiro,BillPath1,BillPath2,BillPath3,BillPath4,BillPath5,BillPath6,BillPath7,City,Country,Email,Fax,Name,OrganisationNumber,Phone,PlusGiro,Web,ZipCode,DateCreated,DateModified,UserCreated,UserModified) VALUES (1,'','','','','','','','','','','','','','','','Acme AB','556123-4567','','','',''" + Stamp + ")");
+            window.Scalar("INSERT INTO Currency (Active,Abbreviation,Decimals,DefaultCurrency,Divider,[Ignore],International,Name,Redebit,[Round],RoundDown,RoundUp,StringDivider,Suffix,UseAbbreviation,UseInternational,DateCreated,DateModified,UserCreated,UserModified) VALUES (1,'kr',2,1,0,0,'SEK','Krona',0,0,0,0,'',1,1,0" + Stamp + ")");
+            Call(window.Form, "UpdateCurrenciesFromDatabase");
+            Call(window.Form, "UpdateCurrencySettings");
+            Call(window.Form, "UpdateCompanyLists");
+        }
+
+        static long Account(MainWindow window, int number, string name) =>
+            window.Seed("VerificationAccount", "Active", true, "Name", name, "Number", number, "Type", 1);
+
+        // Verification A number "text" of the date, 100 to the bank and -100 to sales; its id.
+        static long Verification(MainWindow window, int number, string text, DateTime date, bool exported, long bank, long sales)
+        {
+            long id = window.Seed("Verification", "Active", true, "CompanyID", 1, "Currency", "SEK", "Date", date, "Exported", exported, "Number", number, "Serie", "A", "TableID", 0, "TableName", "Bill", "Text", text);
+            foreach (var (account, amount) in new[] { (bank, 100.0), (sales, -100.0) })
+                window.Seed("VerificationPost", "Active", true, "Amount", amount, "Text", "", "VerificationAccountID", account, "VerificationID", id);
+            return id;
+        }
+
+        [Fact]
+        public void AccountsChangesAndDeletesTheSelectedAccount()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Account(window, 1930, "Bank");
+                var form = Open<Form>(window, "ToolStripMenuItemAccounts", "AccountsForm");
+                var list = Get<ListView>(form, "listViewAccount");
+                Activate(list, 0);
+                Assert.Equal("Bank", Get<TextBox>(form, "textBoxName").Text);
+                Get<TextBox>(form, "textBoxName").Text = "Bank SEB";
+                Get<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.Equal("Bank SEB", window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 1930"));
+                // Another account's number is refused.
+                Account(window, 1910, "Cash");
+                Get<TextBox>(form, "textBoxNumber").Text = "1910";
+                Get<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.Equal(1L, Count(window, "SELECT COUNT(*) FROM VerificationAccount WHERE Number = 1930"));
+                Get<TextBox>(form, "textBoxNumber").Text = "1930";
+                window.Answer = DialogResult.Yes;
+                Get<Button>(form, "buttonDelete").PerformClick();
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Active FROM VerificationAccount WHERE Number = 1930")), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal("1910", list.Items[0].Text);
+                Assert.Equal(1, list.Items.Count);
+            }
+        }
+
+        [Fact]
+        public void VerificationYearChangesAndDeletesTheSelectedYear()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                int year = DateTime.Today.Year;
+                window.Seed("VerificationYear", "Active", true, "CompanyID", 1, "Currency", "SEK", "DateStart", new DateTime(year, 1, 1), "DateEnd", new DateTime(year, 12, 31));
+                var form = Open<Ekonomi.VerificationYear>(window, "toolStripMenuItemVerificationYear", "VerificationYearForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                Call(form, "comboBoxCurrency_SelectionChangeCommitted", null, EventArgs.Empty);
+                var list = Get<ListView>(form, "listView");
+                Assert.Equal(1, list.Items.Count);
+                Activate(list, 0);
+                var dates = form.VerificationYearDateForm;
+                Assert.True(dates.Visible, string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(new DateTime(year, 12, 31), dates.dateTimePickerTo.Value.Date);
+                dates.dateTimePickerTo.Value = new DateTime(year, 6, 30);
+                dates.buttonOK.PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new DateTime(year, 6, 30), Convert.ToDateTime(window.Scalar("SELECT DateEnd FROM VerificationYear")));
+                // A change into the next year is refused.
+                window.Seed("VerificationYear", "Active", true, "CompanyID", 1, "Currency", "SEK", "DateStart", new DateTime(year, 7, 1), "DateEnd", new DateTime(year + 1, 6, 30));
+                Call(form, "comboBoxCurrency_SelectionChangeCommitted", null, EventArgs.Empty);
+                Assert.Equal(2, list.Items.Count);
+                int first = list.Items[0].Text == new DateTime(year, 1, 1).ToShortDateString() ? 0 : 1;
+                Activate(list, first);
+                dates.dateTimePickerTo.Value = new DateTime(year, 12, 31);
+                dates.buttonOK.PerformClick();
+                Assert.Equal(new DateTime(year, 6, 30), Convert.ToDateTime(window.Scalar("SELECT DateEnd FROM VerificationYear WHERE DateStart = @d", "@d", new DateTime(year, 1, 1))));
+                window.Answer = DialogResult.Yes;
+                list.Items[1 - first].Selected = false;
+                list.Items[first].Selected = true;
+                Get<Button>(form, "buttonDelete").PerformClick();
+                Assert.Equal(1L, Count(window, "SELECT COUNT(*) FROM VerificationYear WHERE Active = 1 AND DateStart = @d", "@d", new DateTime(year, 7, 1)));
+                Assert.True(1 == list.Items.Count, string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // The list's verification: its text changed, a post added and one removed, then the
+        // verification removed with its posts.
+        [Fact]
+        public void VerificationListEditsTheVerificationAndItsPostsThenRemovesIt()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                long bank = Account(window, 1930, "Bank"), sales = Account(window, 3010, "Sales");
+                Account(window, 2610, "Vat");
+                long id = Verification(window, 7, "Sale", DateTime.Today, false, bank, sales);
+                var form = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList", "VerificationListForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                Get<Button>(form, "buttonSearch").PerformClick();
+                var list = Get<ListView>(form, "listViewVerification");
+                Assert.Equal(1, list.Items.Count);
+                Activate(list, 0);
+                Get<TextBox>(form, "textBoxText").Text = "Sale of goods";
+                Get<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.Equal("Sale of goods", window.Scalar("SELECT Text FROM Verification"));
+                var account = Get<ComboBox>(form, "comboBoxAccount");
+                account.SelectedIndex = account.FindString("2610");
+                Call(form, "comboBoxAccount_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<TextBox>(form, "textBoxAmount").Text = "25";
+                Get<Button>(form, "buttonPostSaveNew").PerformClick();
+                var posts = Get<ListView>(form, "listViewPosts");
+                Assert.True(3 == posts.Items.Count, string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(25.0, Convert.ToDouble(window.Scalar("SELECT Amount FROM VerificationPost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE a.Number = 2610")));
+                int vat = posts.Items.IndexOf(posts.Items.Cast<ListViewItem>().Single(item => item.Text.StartsWith("2610")));
+                Activate(posts, vat);
+                Get<TextBox>(form, "textBoxAmount").Text = "30";
+                Get<Button>(form, "buttonPostSaveChanges").PerformClick();
+                Assert.True(30.0 == Convert.ToDouble(window.Scalar("SELECT Amount FROM VerificationPost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE a.Number = 2610")), string.Join(" | ", MainWindow.Messages));
+                window.Answer = DialogResult.Yes;
+                for (int i = 0; i < posts.Items.Count; i++) posts.Items[i].Selected = posts.Items[i].Text.StartsWith("2610");
+                Get<Button>(form, "buttonRemove").PerformClick();
+                Assert.Equal(2, posts.Items.Count);
+                Assert.Equal(2, Count(window, "SELECT COUNT(*) FROM VerificationPost WHERE Active = 1"));
+                list.Items[0].Selected = true;
+                Get<Button>(form, "buttonVerificationRemove").PerformClick();
+                Assert.Equal(0, list.Items.Count);
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Active FROM Verification WHERE VerificationID = @id", "@id", id)));
+                Assert.Equal(0, Count(window, "SELECT COUNT(*) FROM VerificationPost WHERE Active = 1"));
+            }
+        }
+
+        // The search's filters: a range of numbers, a period, and exported or not.
+        [Fact]
+        public void VerificationListFiltersByNumberDateAndExported()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                long bank = Account(window, 1930, "Bank"), sales = Account(window, 3010, "Sales");
+                int year = DateTime.Today.Year;
+                Verification(window, 3, "Old", new DateTime(year - 1, 5, 5), true, bank, sales);
+                Verification(window, 7, "Sale", new DateTime(year, 2, 2), false, bank, sales);
+                Verification(window, 9, "Rent", new DateTime(year, 3, 3), true, bank, sales);
+                var form = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList", "VerificationListForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                var list = Get<ListView>(form, "listViewVerification");
+                Func<string> search = () =>
+                {
+                    Get<Button>(form, "buttonSearch").PerformClick();
+                    var texts = new System.Collections.Generic.List<string>();
+                    foreach (ListViewItem item in list.Items) texts.Add(item.SubItems[4].Text);
+                    texts.Sort();
+                    return string.Join(",", texts);
+                };
+                Get<CheckBox>(form, "checkBoxSearchNumber").Checked = true;
+                Get<TextBox>(form, "textBoxSearchNumber").Text = "5-9";
+                Assert.Equal("Rent,Sale", search());
+                Get<TextBox>(form, "textBoxSearchNumber").Text = "-7";
+                Assert.Equal("Old,Sale", search());
+                Get<CheckBox>(form, "checkBoxSearchNumber").Checked = false;
+                Get<CheckBox>(form, "checkBoxSearchExported").Checked = true;
+                Assert.Equal("Old,Rent", search());
+                Get<CheckBox>(form, "checkBoxSearchNotExported").Checked = true;
+                Assert.False(Get<CheckBox>(form, "checkBoxSearchExported").Checked);
+                Assert.Equal("Sale", search());
+                Get<CheckBox>(form, "checkBoxSearchNotExported").Checked = false;
+                Get<CheckBox>(form, "checkBoxSearchDate").Checked = true;
+                Get<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = new DateTime(year, 1, 1);
+                Get<DateTimePicker>(form, "dateTimePickerSearchTo").Value = new DateTime(year, 2, 28);
+                Assert.Equal("Sale", search());
+            }
+        }
+
+        // Two posts added to the company's bill template, then the first removed: only it is
+        // made inactive.
+        [Fact]
+        public void VerificationTemplateRemovesTheSelectedPost()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                Account(window, 1510, "Customers");
+                Account(window, 3010, "Sales");
+                var form = Open<Ekonomi.VerificationTemplate>(window, "ToolStripMenuItemVerificationTemplate", "VerificationTemplateForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                form.comboBoxTransaction.SelectedIndex = 1;
+                Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
+                var side = Get<ComboBox>(form, "comboBoxSide");
+                var account = Get<ComboBox>(form, "comboBoxAccount");
+                Get<ComboBox>(form, "comboBoxTransactionType").SelectedIndex = 0;
+                side.SelectedIndex = 0;
+                account.SelectedIndex = account.FindString("1510");
+                Get<Button>(form, "buttonAdd").PerformClick();
+                side.SelectedIndex = side.Items.Count - 1;
+                account.SelectedIndex = account.FindString("3010");
+                Get<Button>(form, "buttonAdd").PerformClick();
+                var posts = Get<ListView>(form, "listViewPosts");
+                Assert.True(2 == posts.Items.Count, string.Join(" | ", MainWindow.Messages));
+                posts.Items[0].Selected = true;
+                string removed = posts.Items[0].SubItems[1].Text + posts.Items[0].SubItems[2].Text;
+                Get<Button>(form, "buttonRemove").PerformClick();
+                Assert.Equal(1, posts.Items.Count);
+                Assert.Equal(1, Count(window, "SELECT COUNT(*) FROM VerificationTemplatePost WHERE Active = 1"));
+                Assert.Equal(removed.StartsWith("1510") ? 3010L : 1510L, Count(window, "SELECT a.Number FROM VerificationTemplatePost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE p.Active = 1"));
+            }
+        }
+
+        // The export's filters: a range of numbers and a series, then only those exported before.
+        [Fact]
+        public void VerificationExportTakesOnlyTheChosenNumbersAndSeries()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                long bank = Account(window, 1930, "Bank"), sales = Account(window, 3010, "Sales");
+                var day = new DateTime(DateTime.Today.Year, 1, 15);
+                Verification(window, 5, "Five", day, false, bank, sales);
+                window.Scalar("UPDATE Verification SET Serie = 'B' WHERE VerificationID = @id", "@id", Verification(window, 6, "Six", day, false, bank, sales));
+                Verification(window, 8, "Eight", day, false, bank, sales);
+                var form = Open<Ekonomi.VerificationExport>(window, "ToolStripMenuItemExport", "VerificationExportForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                Get<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(day.Year, 1, 1);
+                Get<DateTimePicker>(form, "dateTimePickerTo").Value = new DateTime(day.Year, 12, 31);
+                Get<CheckBox>(form, "checkBoxNotExported").Checked = true;
+                Get<TextBox>(form, "textBoxNumberFrom").Text = "5";
+                Get<TextBox>(form, "textBoxNumberTo").Text = "6";
+                Get<TextBox>(form, "textBoxSelectSerie").Text = "A;C";
+                Func<string> export = () =>
+                {
+                    string file = System.IO.Path.GetTempFileName() + ".si";
+                    typeof(Ekonomi.VerificationExport).GetMethod("Export", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file });
+                    Assert.True(System.IO.File.Exists(file), string.Join(" | ", MainWindow.Messages));
+                    return string.Join(" ", System.Text.RegularExpressions.Regex.Matches(System.IO.File.ReadAllText(file), @"#VER (\w \d+)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
+                };
+                Assert.Equal("A 5", export());
+                Get<TextBox>(form, "textBoxNumberFrom").Text = "";
+                Get<TextBox>(form, "textBoxNumberTo").Text = "";
+                Get<TextBox>(form, "textBoxSelectSerie").Text = "";
+                Get<CheckBox>(form, "checkBoxExported").Checked = true;
+                Get<CheckBox>(form, "checkBoxNotExported").Checked = false;
+                Assert.Equal("A 5", export());
+            }
+        }
+
+        // Bills of January and February of last year, counted a month at a time.
+        [Fact]
+        public void StatisticsDataCountsTheBillsOfEachMonth()
+        {
+            using (var window = MainWindow.Start())
+            {
+                int year = DateTime.Today.Year - 1;
+                foreach (var day in new[] { new DateTime(year, 1, 10), new DateTime(year, 2, 5), new DateTime(year, 2, 20) })
+                    window.Seed("Bill", "Active", true, "BillDate", day, "Currency", "SEK");
+                var form = Open<Ekonomi.StatisticsData>(window, "ToolStripMenuItemStatisticsDocuments", "StatisticsDataForm");
+                Get<Button>(form, "buttonProfileNew").PerformClick();
+                Get<Button>(form, "buttonCollectionNew").PerformClick();
+                var data = Get<ComboBox>(form, "comboBoxData");
+                data.Text = ((string[])typeof(Ekonomi.StatisticsData).GetField("dataType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form))[1];
+                Call(form, "comboBoxData_SelectionChangeCommitted", null, EventArgs.Empty);
+                var period = Get<ComboBox>(form, "comboBoxPeriod");
+                period.SelectedIndex = 2;
+                Call(form, "comboBoxPeriod_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<MonthCalendar>(form, "monthCalendarTo").SetDate(new DateTime(year, 3, 31));
+                Get<MonthCalendar>(form, "monthCalendarFrom").SetDate(new DateTime(year, 1, 1));
+                Get<Button>(form, "buttonCollectData").PerformClick();
+                Application.DoEvents();
+                var view = form.StatisticsTableViewForm[0];
+                var values = new System.Collections.Generic.List<string>();
+                for (int i = 4; i < view.dataGridView.Columns.Count; i++) values.Add(Convert.ToString(view.dataGridView.Rows[0].Cells[i].Value));
+                Assert.Equal("1 2 0", System.Text.RegularExpressions.Regex.Replace(string.Join(" ", values), "[.,]0+", ""));
+            }
+        }
+
+        // A billed bill of two items at 100 with 25 % VAT, and the company's bill template: the
+        // customer debited the total, sales credited the rows and the VAT account the VAT.
+        [Fact]
+        public void VerificationCreatesTheVerificationOfABill()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Company(window);
+                long customers = Account(window, 1510, "Customers"), sales = Account(window, 3010, "Sales"), vat = Account(window, 2610, "Vat");
+                long template = window.Seed("VerificationTemplate", "Active", true, "CompanyID", 1, "Currency", "SEK", "Text", "Bills", "TransactionType", "0");
+                foreach (var (type, debit, account) in new[] { (0, true, customers), (1, false, sales), (2, false, vat) })
+                    window.Seed("VerificationTemplatePost", "Active", true, "AmountType", type, "Debit", debit, "VerificationAccountID", account, "VerificationTemplateID", template);
+                long vatId = window.Seed("Vat", "Active", true, "AccountID_Sale", sales, "AccountID_Vat", vat, "AccountID_SaleVatFree", -1, "AccountID_SaleVatFreeEU", -1, "AccountID_SaleVatFreeNotEU", -1, "Vat", 25);
+                long service = window.Seed("TemplateService", "Active", true, "Name", "Work", "Number", 10, "VatID", vatId, "VerificationAccountID", -1, "VatVerificationAccountID", -1);
+                long customer = window.Seed("Customer", "Active", true, "CompanyID", 1, "Name", "Kund AB");
+                long bill = window.Seed("Bill", "Active", true, "Billed", true, "Accounted", false, "Currency", "SEK", "CustomerID", customer, "BillNumber", 1001, "BillDate", DateTime.Today);
+                window.Seed("ServicePost", "Active", true, "BillID", bill, "TemplateServiceID", service, "Amount", 2, "Price", 100, "Discount", 0, "VatPercent", 25);
+                var form = Open<Ekonomi.Verification>(window, "toolStripMenuItemVerify", "VerificationForm");
+                form.comboBoxCompany.Text = "Acme AB";
+                form.comboBoxCurrency.Text = "SEK";
+                form.comboBoxTransaction.Text = form.transaction[0];
+                Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<CheckBox>(form, "checkBoxDate").Checked = false;
+                Get<Button>(form, "buttonGet").PerformClick();
+                Assert.True(1 == Get<ListView>(form, "listViewVerification").Items.Count, string.Join(" | ", MainWindow.Messages));
+                Get<Button>(form, "buttonCreate").PerformClick();
+                Application.DoEvents();
+                Func<long, double> posted = account => Convert.ToDouble(window.Scalar("SELECT SUM(Amount) FROM VerificationPost WHERE VerificationAccountID = @a", "@a", account));
+                Assert.True(250.0 == posted(customers), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(-200.0, posted(sales));
+                Assert.Equal(-50.0, posted(vat));
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill")));
+            }
+        }
+    }
+}
