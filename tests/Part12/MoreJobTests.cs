@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part12
+{
+    /// <summary>
+    /// The layout editor's sub-dialogs (document posts, text editor, barcode) from the printer menu of
+    /// the main window, and the export dialogs' choices and cancel.
+    /// </summary>
+    public class MoreJobTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, Any).Invoke(target, args);
+        }
+
+        static object Get(object target, string field)
+        {
+            Type type = target.GetType();
+            while (type.GetField(field, Any) == null) type = type.BaseType;
+            return type.GetField(field, Any).GetValue(target);
+        }
+
+        static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>Raises a control's protected event method (OnLeave, OnSelectionChangeCommitted), as the user's action does.</summary>
+        static void Raise(Control control, string method)
+        {
+            control.GetType().GetMethod(method, Any).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>The layout editor opened by the printer menu, on an A4 page of the settings.</summary>
+        static Form OpenPrint(MainWindow window)
+        {
+            string settings = MainWindow.Directory + "BIN/EEset.bin";
+            var values = new List<string>();
+            using (var reader = new BinaryReader(File.OpenRead(settings)))
+                while (reader.BaseStream.Position < reader.BaseStream.Length) values.Add(reader.ReadString());
+            values.RemoveRange(1, 2);
+            values.InsertRange(1, new[] { "1", "38", "21", "30", "A4" });
+            using (var writer = new BinaryWriter(File.Create(settings)))
+                values.ForEach(writer.Write);
+            window.Click("toolStripMenuItemPrinter");
+            var print = window.Find<Form>("PrintForm");
+            window.Activate(print);
+            return print;
+        }
+
+        /// <summary>Clicks a tool button, then the page at (x, y), as the user places an object.</summary>
+        static void Place(Form print, string button, int x, int y)
+        {
+            Find<Button>(print, button).PerformClick();
+            Call(print, "panelGraphics_MouseDown", Find<Panel>(print, "panelGraphics"), new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+        }
+
+        /// <summary>Clicks a button of the editor, on the tab that shows it.</summary>
+        static void Click(Form print, string name)
+        {
+            var button = Find<Button>(print, name);
+            for (Control c = button; c != null; c = c.Parent)
+                if (c is TabPage page) ((TabControl)page.Parent).SelectedTab = page;
+            button.PerformClick();
+        }
+
+        static object PrintObject(Form print, int index)
+        {
+            return ((Array)Get(print, "printObject")).GetValue(index);
+        }
+
+        /// <summary>Chooses the object type of the selected object by its list entry, as the user does.</summary>
+        static void ChooseType(Form print, int type)
+        {
+            var names = (string[])Get(print, "stringTextType");
+            MethodInfo convert = print.GetType().GetMethod("ConvertToTextType", Any);
+            int index = Enumerable.Range(0, names.Length).First(i => Convert.ToInt32(convert.Invoke(print, new object[] { (short)i })) == type);
+            var combo = Find<ComboBox>(print, "comboBoxSelectObjectType");
+            combo.Text = names[index];
+            Raise(combo, "OnSelectionChangeCommitted");
+        }
+
+        // Document posts: the automatic post button proposes the row spacing from the post's height;
+        // Select stores the dialog's values in the chosen post and closes the dialog.
+        [Fact]
+        public void AutoPostProposesSpacingAndSelectStoresIt()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonAdd", 100, 300);
+                ChooseType(print, 30);
+                Click(print, "buttonAutoPost");
+                var post = (Form)Get(print, "PrintPostForm");
+                Assert.True(post.Visible, string.Join(" | ", MainWindow.Messages));
+                short height = (short)Get(PrintObject(print, 0), "Height");
+                Assert.Equal((height + 4).ToString(), Find<TextBox>(post, "textBoxFirstPageY").Text);
+                var nextY = Find<TextBox>(post, "textBoxNextPageY");
+                nextY.Text = "40";
+                Find<Button>(post, "buttonSelect").PerformClick();
+                Assert.Equal((short)40, Get(PrintObject(print, 0), "NextPageY"));
+                Assert.Equal("40", Find<MaskedTextBox>(print, "maskedTextBoxNextPageY").Text);
+                Assert.False(post.Visible);
+            }
+        }
+
+        // Select all copies the chosen post's values to every other document post.
+        [Fact]
+        public void SelectAllCopiesThePostValuesToTheOtherPosts()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonAdd", 300, 300);
+                ChooseType(print, 30);
+                Place(print, "buttonAdd", 100, 300);
+                ChooseType(print, 30);
+                Click(print, "buttonAutoPost");
+                var post = (Form)Get(print, "PrintPostForm");
+                Find<TextBox>(post, "textBoxFirstPageMax").Text = "12";
+                Raise(Find<TextBox>(post, "textBoxFirstPageMax"), "OnLeave");
+                Find<Button>(post, "buttonSelectAll").PerformClick();
+                Assert.Equal((short)12, Get(PrintObject(print, 1), "FirstPageMax"));
+                Assert.Equal((short)12, Get(PrintObject(print, 0), "FirstPageMax"));
+                Assert.False(post.Visible);
+            }
+        }
+
+        // Without a document post the button only tells so.
+        [Fact]
+        public void AutoPostWithoutDocumentPostsOnlyTellsSo()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonAdd", 100, 300);
+                int shown = MainWindow.Messages.Count;
+                Click(print, "buttonAutoPost");
+                for (int i = 0; i < 20 && MainWindow.Messages.Count == shown; i++) { System.Threading.Thread.Sleep(50); Application.DoEvents(); }
+                Assert.False(((Form)Get(print, "PrintPostForm")).Visible);
+                Assert.True(MainWindow.Messages.Count > shown);
+            }
+        }
+
+        // Text editor: the object's text opens in the editor, and OK puts the edited text back on the object.
+        [Fact]
+        public void TextEditorPutsTheEditedTextOnTheObject()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonAdd", 100, 100);
+                Click(print, "buttonText");
+                var editor = (Form)Get(print, "PrintTextForm");
+                Assert.True(editor.Visible);
+                var box = Find<RichTextBox>(editor, "richTextBox");
+                // Mono's rich text box gives the text back with the line ends of its RTF.
+                Assert.Equal(((string)Get(PrintObject(print, 0), "Text")).TrimEnd(), box.Text.TrimEnd());
+                box.Text = "Tack for ordern";
+                Find<Button>(editor, "buttonOK").PerformClick();
+                Assert.Equal("Tack for ordern", ((string)Get(PrintObject(print, 0), "Text")).TrimEnd());
+                Assert.Equal("Tack for ordern", Find<RichTextBox>(print, "richTextBoxText").Text.TrimEnd());
+                Assert.False(editor.Visible);
+            }
+        }
+
+        // Barcode: a placed barcode opens its dialog; the text and type chosen there reach the object,
+        // and the printed page shows its bars.
+        [Fact]
+        public void PlacedBarcodePrintsItsBars()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonBarcode", 100, 100);
+                var dialog = (Form)Get(print, "PrintBarcodeForm");
+                Assert.True(dialog.Visible);
+                var text = Find<TextBox>(dialog, "textBox");
+                text.Text = "ABC-123";
+                Raise(text, "OnLeave");
+                var type = Find<ComboBox>(dialog, "comboBoxType");
+                type.SelectedItem = "CODE128";
+                Raise(type, "OnSelectionChangeCommitted");
+                object barcode = PrintObject(print, 0);
+                Assert.Equal("ABC-123", Get(barcode, "BarcodeText"));
+                Assert.Equal("CODE128", Get(barcode, "BarcodeType").ToString());
+                var page = new Bitmap(850, 1100);
+                using (var g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    var bounds = new Rectangle(0, 0, 850, 1100);
+                    Call(print, "printDocument_PrintPage", Get(print, "printDocument"), new PrintPageEventArgs(g, bounds, bounds, new PageSettings()));
+                }
+                // The bars alternate dark and light along a line through the middle of the object.
+                int changes = 0;
+                for (int x = 100; x < 250; x++)
+                    if ((page.GetPixel(x, 125).GetBrightness() < 0.5f) != (page.GetPixel(x + 1, 125).GetBrightness() < 0.5f)) changes++;
+                Assert.True(changes > 10, "changes: " + changes);
+            }
+        }
+
+        // A quarter turn of the barcode swaps its width and height; a half turn from there swaps them back.
+        [Fact]
+        public void BarcodeRotationSwapsWidthAndHeight()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonBarcode", 100, 100);
+                var rotation = Find<ComboBox>((Form)Get(print, "PrintBarcodeForm"), "comboBoxRotation");
+                object barcode = PrintObject(print, 0);
+                rotation.Text = "90";
+                Raise(rotation, "OnSelectionChangeCommitted");
+                Assert.Equal(new[] { (short)50, (short)150 }, new[] { (short)Get(barcode, "Width"), (short)Get(barcode, "Height") });
+                rotation.Text = "180";
+                Raise(rotation, "OnSelectionChangeCommitted");
+                Assert.Equal(new[] { (short)150, (short)50 }, new[] { (short)Get(barcode, "Width"), (short)Get(barcode, "Height") });
+            }
+        }
+    }
+}
