@@ -228,5 +228,131 @@ namespace Tests.Part12
                 Assert.Equal(new[] { (short)150, (short)50 }, new[] { (short)Get(barcode, "Width"), (short)Get(barcode, "Height") });
             }
         }
+
+        // Adding to bill printing: the search lists the bills of the chosen status, All moves the found
+        // bills to the print list, and a double click in the print list moves one back.
+        [Fact]
+        public void PrintBillAddFindsTheBilledBillsAndMovesThem()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Bolaget");
+                window.Seed("Company", "Active", true, "Name", "Andra");
+                window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Kund");
+                window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1, "Billed", false);
+                window.Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", 1, "Billed", true);
+                window.Seed("Bill", "Active", true, "BillNumber", 1003, "CustomerID", 1, "Billed", true);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+                window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
+                window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" }));
+                Call(window.Form, "PrintBillForm_UpdateCompanyLists");
+                var bills = window.Find<Form>("PrintBillForm");
+                bills.VisibleChanged += (s, e) => { if (bills.Visible) window.Activate(bills); };
+                window.Click("toolStripMenuItemPrintDocuments");
+                // The user picks the company from the list.
+                Find<ComboBox>(bills, "comboBoxCompany").Text = "Bolaget";
+                Call(bills, "comboBoxCompany_DropDownClosed", bills, EventArgs.Empty);
+                Find<Button>(bills, "buttonAdd").PerformClick();
+                var add = (Form)Get(bills, "PrintBillAddForm");
+                Assert.True(add.Visible, string.Join(" | ", MainWindow.Messages));
+                window.Activate(add);
+                Find<CheckBox>(add, "checkBoxBilled").Checked = true;
+                Find<Button>(add, "buttonSearch").PerformClick();
+                var found = Find<ListView>(add, "listViewSearch");
+                Assert.Equal(new[] { "1002", "1003" }, found.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                var printList = Find<ListView>(add, "listViewPrint");
+                typeof(Control).GetMethod("OnMouseDown", Any).Invoke(found, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                Call(add, "ToolStripMenuItemAll_Click", add, EventArgs.Empty);
+                Assert.Equal(2, printList.Items.Count);
+                Assert.Empty(found.Items);
+                printList.Items[0].Selected = true;
+                Call(add, "listViewPrint_ItemActivate", printList, EventArgs.Empty);
+                Assert.Single(printList.Items);
+                Assert.Single(found.Items);
+            }
+        }
+
+        // The export dialogs' choices: a column given the number of another swaps with it, and Cancel
+        // exports nothing but keeps the choices, which the dialog of the next start reads back.
+        [Fact]
+        public void ExportChoicesAreKeptOnCancelAndReadAtTheNextStart()
+        {
+            var failed = new List<string>();
+            using (var window = MainWindow.Start())
+            {
+                foreach (string[] pair in new[] {
+                    new[] { "listViewCustomerList", "ExportListCustomerForm" }, new[] { "listViewBill", "ExportListBillForm" },
+                    new[] { "listViewBillRemind", "ExportListBillRemindForm" }, new[] { "listViewCreditBill", "ExportListCreditBillForm" },
+                    new[] { "listViewPayment", "ExportListPaymentForm" },
+                    new[] { "listViewDocument", "ExportListDocumentForm" }, new[] { "listViewOrderService", "ExportListOrderServiceForm" },
+                    new[] { "listViewOrderFee", "ExportListOrderFeeForm" }, new[] { "listViewOffer", "ExportListOfferForm" },
+                    new[] { "listViewTemplateAgreement", "ExportListTemplateAgreementForm" }, new[] { "listViewTemplateService", "ExportListTemplateServiceForm" },
+                    new[] { "listViewTemplateFee", "ExportListTemplateFeeForm" }, new[] { "listViewStockTransaction", "ExportListStockForm" },
+                    new[] { "listViewOrderAgreement", "ExportListOrderAgreementForm" } })
+                {
+                    try
+                    {
+                        string problem = ExportChoices(window, pair[0], pair[1]);
+                        if (problem != null) failed.Add(pair[1] + ": " + problem);
+                    }
+                    catch (Exception e)
+                    {
+                        failed.Add(pair[1] + ": " + (e.InnerException ?? e).Message);
+                    }
+                }
+            }
+            Assert.True(failed.Count == 0, string.Join(" | ", failed));
+        }
+
+        /// <summary>Runs one export dialog's choices and cancel; what went wrong, or null.</summary>
+        static string ExportChoices(MainWindow window, string listView, string formName)
+        {
+            typeof(Control).GetMethod("OnMouseDown", Any).Invoke(window.Find<ListView>(listView), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+            Call(window.Form, "exporteraToolStripMenuItem_Click", window.Form, EventArgs.Empty);
+            var export = window.Find<Form>(formName);
+            if (!export.Visible) return "not shown";
+            window.Activate(export);
+            // Every field ticked; the columns are the combo boxes beside the fields' tick boxes.
+            var ticks = All<CheckBox>(export).Where(c => export.Controls.Find("comboBox" + c.Name.Substring(8), true).Length > 0).ToList();
+            foreach (var tick in ticks) tick.Checked = true;
+            var columns = ticks.Select(t => Find<ComboBox>(export, "comboBox" + t.Name.Substring(8))).ToList();
+            if (columns.Count < 3) return "fields: " + columns.Count;
+            string first = columns[0].Text, second = columns[1].Text;
+            columns[0].Text = second;
+            Raise(columns[0], "OnSelectionChangeCommitted");
+            var numbers = columns.Where(c => c.Enabled).Select(c => c.Text).ToList();
+            if (columns[0].Text != second || numbers.Distinct().Count() != numbers.Count || numbers.Contains(""))
+                return "columns " + first + "/" + second + " gave " + string.Join(",", numbers);
+            ticks[ticks.Count - 1].Checked = false;
+            string state = State(export);
+            Find<Button>(export, "buttonCancel").PerformClick();
+            if (export.Visible || (bool)Get(export, "Export")) return "cancel left it open or exporting";
+            window.Activate(window.Form);
+            // The next start's dialog, in the same folders.
+            using (var next = (Form)Activator.CreateInstance(export.GetType()))
+            {
+                next.GetType().GetField("mainDirectory").SetValue(next, Get(export, "mainDirectory"));
+                next.Show();
+                Application.DoEvents();
+                string read = State(next);
+                next.Hide();
+                return read == state ? null : "kept " + state + " read " + read;
+            }
+        }
+
+        static IEnumerable<T> All<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T t) yield return t;
+                foreach (T inner in All<T>(c)) yield return inner;
+            }
+        }
+
+        /// <summary>The ticks and column numbers of an export dialog.</summary>
+        static string State(Form export)
+        {
+            return string.Join(",", All<CheckBox>(export).Select(c => c.Name.Substring(8) + "=" + c.Checked).Concat(All<ComboBox>(export).Select(c => c.Name + "=" + c.Text)));
+        }
     }
 }
