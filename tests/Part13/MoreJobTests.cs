@@ -87,5 +87,116 @@ namespace Tests.Part13
                 Assert.Null(window.Scalar("SELECT Name FROM TicketTitle WHERE Active = 1"));
             }
         }
+
+        // A ticket is linked to a customer document chosen in the reference window, and Go to opens that document.
+        [Fact]
+        public void TicketReferenceLinksTheDocumentAndGoesToIt()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                window.Seed("DocumentCustomer", "Active", true, "CustomerID", customer, "Number", 5, "Title", "Service agreement", "Date", new DateTime(2024, 3, 1));
+                Tab(window, "tabControlMain", "tabPageMainTicket");
+                window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
+                window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
+                Fire(window.Find<Button>("buttonMainTicketSaveNew"));
+                Fire(window.Find<Button>("buttonTicketReferenceChange"));
+                var form = window.Find<Ekonomi.TicketReference>("TicketReferenceForm");
+                Assert.True(form.Visible, Said);
+                window.Activate(form);
+                form.comboBoxType.SelectedIndex = 9;
+                Assert.True(form.listView.Items.Count == 1, Said);
+                form.listView.Items[0].Selected = true;
+                form.buttonOK.PerformClick();
+                Assert.Equal("DocumentCustomer", window.Scalar("SELECT TableName FROM Ticket"));
+                Assert.Equal(1L, window.Scalar("SELECT TableID FROM Ticket"));
+                Assert.Equal("5", window.Find<TextBox>("textBoxTicketReferenceNumber").Text);
+                Fire(window.Find<Button>("buttonTicketReferenceGoTo"));
+                Assert.Equal("Service agreement", window.Find<TextBox>("textBoxDocumentTitle").Text);
+            }
+        }
+
+        // The document's files: a link to a missing file is left out with a message, Show all lists it.
+        [Fact]
+        public void FileLinksShowAllListsTheMissingFiles()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                window.Seed("DocumentCustomer", "Active", true, "CustomerID", customer, "Number", 5, "Title", "Offer");
+                window.Seed("FileLink", "Active", true, "Path", System.IO.Path.GetTempFileName(), "TableName", "DocumentCustomer", "TableID", 1);
+                window.Seed("FileLink", "Active", true, "Path", "/nowhere/gone.pdf", "TableName", "DocumentCustomer", "TableID", 1);
+                Tab(window, "tabControlMain", "tabPageDocument");
+                Tab(window, "tabControlDocument", "tabPageCustomerDocument");
+                var documents = window.Find<ListView>("listViewDocument");
+                documents.Items.Add("5").Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(documents, new object[] { EventArgs.Empty });
+                Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemCurrentFiles"));
+                var form = window.Find<Form>("FileLinkForm");
+                window.Activate(form);
+                var list = Find<ListView>(form, "listView");
+                Assert.True(list.Items.Count == 1, Said);
+                Assert.NotEqual("", Find<TextBox>(form, "textBoxMessage").Text);
+                Fire(Find<Button>(form, "buttonShowAll"));
+                Assert.Equal(new[] { "gone.pdf" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text).Where(n => n == "gone.pdf"));
+                Assert.Equal(2, list.Items.Count);
+            }
+        }
+
+        // A document from the list's menu: one document for the customer of the chosen agreement, its name put in the title.
+        [Fact]
+        public void DocumentMenuCreatesADocumentForTheChosenOrdersCustomer()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Term", "Text", "30");
+                window.Seed("Company", "Active", true, "Name", "Acme");
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna", "TermID", 1, "CompanyID", 1);
+                window.Seed("OrderAgreement", "Active", true, "CustomerID", 1, "OrderNumber", 17);
+                var list = window.Find<ListView>("listViewOrderAgreement");
+                list.Items.Add(new ListViewItem(new[] { "17", "Anna" }));
+                typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemDocument"));
+                var form = window.Find<Ekonomi.DocumentAdd>("DocumentAddForm");
+                Assert.True(form.Visible, Said);
+                window.Activate(form);
+                form.textBoxTitle.Text = "Offer for %NAME%";
+                form.textBoxText.Text = "Dear customer";
+                form.buttonOK.PerformClick();
+                Assert.True("Offer for Anna".Equals(window.Scalar("SELECT Title FROM DocumentCustomer WHERE CustomerID = 1")), Said);
+                Assert.Equal("Dear customer", window.Scalar("SELECT Text FROM DocumentCustomer"));
+            }
+        }
+
+        // The address book: the chosen customer's contacts are listed, and the one chosen goes to Cc of the new e-mail.
+        [Fact]
+        public void AddressBookPutsTheContactInCc()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna Berg", "Email", "anna@example.com", "YourReference", "Anna");
+                window.Seed("YourReference", "Active", true, "CustomerID", customer, "Name", "Bo Ek", "Email", "bo@example.com");
+                Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
+                var emails = window.Find<Ekonomi.EmailList>("EmailListForm");
+                window.Activate(emails);
+                Fire(Find<Button>(emails, "buttonNew"));
+                Fire(emails.EmailViewForm.buttonTo);
+                var book = emails.EmailAddressForm;
+                window.Activate(book);
+                Find<TextBox>(book, "textBoxCustomer").Text = "Berg";
+                Fire(Find<Button>(book, "buttonSearch"));
+                var customers = Find<ListView>(book, "listViewCustomer");
+                Assert.True(customers.Items.Count == 1, Said);
+                customers.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(customers, new object[] { EventArgs.Empty });
+                var addresses = Find<ListView>(book, "listViewEmail");
+                Assert.Equal(new[] { "anna@example.com", "bo@example.com" }, addresses.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+                addresses.Items[1].Selected = true;
+                Fire(Find<Button>(book, "buttonEmailCc"));
+                Fire(book.buttonOK);
+                Assert.Equal("bo@example.com", emails.EmailViewForm.textBoxCc.Text);
+                Assert.Equal("", emails.EmailViewForm.textBoxTo.Text);
+            }
+        }
     }
 }
