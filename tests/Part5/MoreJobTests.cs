@@ -52,6 +52,23 @@ namespace Tests.Part5
             return timer;
         }
 
+        // Answers the colour dialog with the given colour once it shows.
+        static Timer Answer(ColorDialog dialog, System.Drawing.Color color)
+        {
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                var form = (Form)typeof(CommonDialog).GetField("form", Any).GetValue(dialog);
+                if (form == null || !form.Visible) return;
+                timer.Stop();
+                ((Panel)typeof(ColorDialog).GetField("selectedColorPanel", Any).GetValue(dialog)).BackColor = color;
+                ((Button)typeof(ColorDialog).GetField("okButton", Any).GetValue(dialog)).PerformClick();
+            };
+            timer.Start();
+            return timer;
+        }
+
         // Server > Open: a new user is copied, the copy deleted, a backup plan added; OK saves them all.
         [Fact]
         public void UserCopyDeleteAndBackupPlanAreSaved()
@@ -126,6 +143,43 @@ namespace Tests.Part5
                 Click(form, "buttonDelete");
                 Assert.Equal(false, window.Scalar("SELECT Active FROM ColorCode"));
                 Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), i => i.Text == "Gold");
+            }
+        }
+
+        // Customer List > Colours: a column's colour chosen in the colour dialog is saved when the form closes and
+        // shown when it is opened again; No Colour makes it white again.
+        [Fact]
+        public void CustomerListColumnColourIsSaved()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = window.Find<Ekonomi.CustomerListColorSettings>("CustomerListColorSettingsForm");
+                for (int round = 0; round < 2; round++)
+                {
+                    window.Click("ToolStripMenuItemCustomerListSettingsColors");
+                    form.listView.Items[0].Selected = true;
+                    Raise(form.listView, "OnItemActivate");
+                    if (round == 0)
+                    {
+                        var answer = Answer(form.colorDialog, System.Drawing.Color.FromArgb(255, 255, 0));
+                        form.buttonChange.PerformClick();
+                        answer.Stop();
+                    }
+                    else
+                    {
+                        Assert.Equal(-256, form.textBoxHeaderText.BackColor.ToArgb());
+                        form.buttonNoColor.PerformClick();
+                    }
+                    Assert.Equal(round == 0 ? -256 : -1, form.textBoxHeaderText.BackColor.ToArgb());
+                    form.Close();
+                    Application.DoEvents();
+                    using (var reader = new BinaryReader(File.OpenRead(MainWindow.Directory + "Form/Main3.frm")))
+                    {
+                        reader.ReadString();
+                        var colours = Enumerable.Range(0, int.Parse(reader.ReadString())).Select(i => string.Join(",", reader.ReadString(), reader.ReadString(), reader.ReadString(), reader.ReadString())).ToList();
+                        Assert.Equal(round == 0, colours.Contains("255,255,255,0"));
+                    }
+                }
             }
         }
     }
