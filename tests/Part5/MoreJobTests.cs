@@ -182,5 +182,40 @@ namespace Tests.Part5
                 }
             }
         }
+
+        // File > Settings, Print: a new paper format is named, sized and saved by OK; chosen again and deleted, it is gone.
+        [Fact]
+        public void PaperFormatIsAddedAndDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var settings = window.Find<Form>("SettingsForm");
+                Func<object[]> sizes = () => ((Array)window.Find<object>("documentSize")).Cast<object>().Where(d => (string)d.GetType().GetField("Name").GetValue(d) == "Label").ToArray();
+                for (int round = 0; round < 2; round++)
+                {
+                    window.Click("toolStripMenuItemSettings");
+                    window.Activate(settings);
+                    Control<TabControl>(settings, "tabControlMain").SelectedTab = Control<TabPage>(settings, "tabPagePrint");
+                    Application.DoEvents();
+                    if (round == 0)
+                    {
+                        Click(settings, "buttonPaperFormatNew");
+                        Type(settings, "textBoxPaperFormatName", "Label");
+                        Type(settings, "textBoxPaperFormatWidthCm", "10");
+                    }
+                    else
+                    {
+                        var list = Control<ListView>(settings, "listViewPaperFormat");
+                        list.Items.Cast<ListViewItem>().Single(i => i.Text == "Label").Selected = true;
+                        list.GetType().GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                        Click(settings, "buttonPaperFormatDelete");
+                    }
+                    Click(settings, "buttonOK");
+                    window.Activate(window.Form);
+                    Assert.Equal(round == 0 ? 1 : 0, sizes().Length);
+                    if (round == 0) Assert.Equal(10.0, Convert.ToDouble(sizes()[0].GetType().GetField("X").GetValue(sizes()[0])), 3);
+                }
+            }
+        }
     }
 }
