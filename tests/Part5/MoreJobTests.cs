@@ -217,5 +217,33 @@ namespace Tests.Part5
                 }
             }
         }
+
+        // File > Database Settings: what OK stored is shown when the form is opened again; Cancel stores nothing.
+        [Fact]
+        public void DatabaseSettingsAreShownAgainAndCancelStoresNothing()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = window.Find<Form>("DatabaseSettingsForm");
+                window.Click("toolStripMenuItemDatabaseSettings");
+                window.Activate(form);
+                var group = Control<TextBox>(form, "textBoxPriceGroup2");
+                group.Text = "Guests";
+                Control<TextBox>(form, "textBoxBillNumberMin").Text = "5000";
+                Control<CheckBox>(form, "checkBoxOrderNumberSeparate").Checked = true;
+                Control<NumericUpDown>(form, "numericUpDownBillRemindMax").Value = 4;
+                Control<RadioButton>(form, "radioButtonNoteFileFolder").Checked = true;
+                Click(form, "buttonOK");
+                window.Click("toolStripMenuItemDatabaseSettings");
+                window.Activate(form);
+                Assert.Equal("5000", Control<TextBox>(form, "textBoxBillNumberMin").Text);
+                Assert.True(Control<CheckBox>(form, "checkBoxOrderNumberSeparate").Checked && Control<TextBox>(form, "textBoxFeeNumberMin").Enabled);
+                Assert.Equal(4, Control<NumericUpDown>(form, "numericUpDownBillRemindMax").Value);
+                Assert.True(Control<RadioButton>(form, "radioButtonNoteFileFolder").Checked, string.Join(" | ", MainWindow.Messages));
+                group.Text = "Members";
+                Click(form, "buttonCancel");
+                Assert.Equal("Guests", window.Scalar("SELECT PriceGroupName2 FROM Settings WHERE Active = 'True'"));
+            }
+        }
     }
 }
