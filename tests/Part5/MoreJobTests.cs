@@ -245,5 +245,26 @@ namespace Tests.Part5
                 Assert.Equal("Guests", window.Scalar("SELECT PriceGroupName2 FROM Settings WHERE Active = 'True'"));
             }
         }
+
+        // Customer, Mobile SMS with two numbers in the phone field: the picker lists both, and the one chosen there
+        // is queued as the mobile command; the picker closes.
+        [Fact]
+        public void PickedPhoneNumberIsQueued()
+        {
+            using (var window = MainWindow.Start())
+            {
+                typeof(Tests.Form1.CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                window.Find<TextBox>("textBoxCustomerPhone").Text = "0701234567;0709876543";
+                window.Click("buttonCustomerMobileSms");
+                var picker = window.Find<Ekonomi.ListViewPicker>("ListViewPickerForm");
+                Assert.True(picker.Visible && picker.listView.Items.Count == 2, string.Join(" | ", MainWindow.Messages));
+                picker.listView.Items[1].Selected = true;
+                Raise(picker.listView, "OnItemActivate");
+                Assert.Equal("sms:0709876543", window.Scalar("SELECT CommandString FROM Command"));
+                Assert.False(picker.Visible);
+                // The device takes the command, so the wait for it ends.
+                window.Scalar("UPDATE Command SET Active = 'False'");
+            }
+        }
     }
 }
