@@ -266,5 +266,32 @@ namespace Tests.Part5
                 window.Scalar("UPDATE Command SET Active = 'False'");
             }
         }
+
+        // Tools > Process Buttons: button 1 set up with its text, program and arguments is saved by OK and shown on the
+        // customer tab; clicking it runs the program with the loaded customer's number put in.
+        [Fact]
+        public void ProcessButtonRunsItsProgram()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                typeof(Tests.Form1.CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                window.Click("toolStripMenuItemProcessButtons");
+                var form = window.Find<Form>("ProcessButtonsForm");
+                window.Activate(form);
+                Control<CheckBox>(form, "checkBoxButton1").Checked = true;
+                Control<TextBox>(form, "textBoxText1").Text = "Mark";
+                Control<TextBox>(form, "textBoxProcess1").Text = "touch";
+                Control<TextBox>(form, "textBoxCommand1").Text = file + "-%NUMBER%";
+                Click(form, "buttonOK");
+                window.Activate(window.Form);
+                var button = window.Find<Button>("buttonScript1");
+                Assert.True(button.Visible && button.Text == "Mark", string.Join(" | ", MainWindow.Messages));
+                window.Click("buttonScript1");
+                for (int i = 0; i < 50 && !File.Exists(file + "-1001"); i++) System.Threading.Thread.Sleep(100);
+                Assert.True(File.Exists(file + "-1001"), string.Join(" | ", MainWindow.Messages));
+                File.Delete(file + "-1001");
+            }
+        }
     }
 }
