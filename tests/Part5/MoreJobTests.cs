@@ -52,6 +52,23 @@ namespace Tests.Part5
             return timer;
         }
 
+        // Answers the colour dialog with the given colour once it shows.
+        static Timer Answer(ColorDialog dialog, System.Drawing.Color color)
+        {
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                var form = (Form)typeof(CommonDialog).GetField("form", Any).GetValue(dialog);
+                if (form == null || !form.Visible) return;
+                timer.Stop();
+                ((Panel)typeof(ColorDialog).GetField("selectedColorPanel", Any).GetValue(dialog)).BackColor = color;
+                ((Button)typeof(ColorDialog).GetField("okButton", Any).GetValue(dialog)).PerformClick();
+            };
+            timer.Start();
+            return timer;
+        }
+
         // Server > Open: a new user is copied, the copy deleted, a backup plan added; OK saves them all.
         [Fact]
         public void UserCopyDeleteAndBackupPlanAreSaved()
@@ -126,6 +143,154 @@ namespace Tests.Part5
                 Click(form, "buttonDelete");
                 Assert.Equal(false, window.Scalar("SELECT Active FROM ColorCode"));
                 Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), i => i.Text == "Gold");
+            }
+        }
+
+        // Customer List > Colours: a column's colour chosen in the colour dialog is saved when the form closes and
+        // shown when it is opened again; No Colour makes it white again.
+        [Fact]
+        public void CustomerListColumnColourIsSaved()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = window.Find<Ekonomi.CustomerListColorSettings>("CustomerListColorSettingsForm");
+                for (int round = 0; round < 2; round++)
+                {
+                    window.Click("ToolStripMenuItemCustomerListSettingsColors");
+                    form.listView.Items[0].Selected = true;
+                    Raise(form.listView, "OnItemActivate");
+                    if (round == 0)
+                    {
+                        var answer = Answer(form.colorDialog, System.Drawing.Color.FromArgb(255, 255, 0));
+                        form.buttonChange.PerformClick();
+                        answer.Stop();
+                    }
+                    else
+                    {
+                        Assert.Equal(-256, form.textBoxHeaderText.BackColor.ToArgb());
+                        form.buttonNoColor.PerformClick();
+                    }
+                    Assert.Equal(round == 0 ? -256 : -1, form.textBoxHeaderText.BackColor.ToArgb());
+                    form.Close();
+                    Application.DoEvents();
+                    using (var reader = new BinaryReader(File.OpenRead(MainWindow.Directory + "Form/Main3.frm")))
+                    {
+                        reader.ReadString();
+                        var colours = Enumerable.Range(0, int.Parse(reader.ReadString())).Select(i => string.Join(",", reader.ReadString(), reader.ReadString(), reader.ReadString(), reader.ReadString())).ToList();
+                        Assert.Equal(round == 0, colours.Contains("255,255,255,0"));
+                    }
+                }
+            }
+        }
+
+        // File > Settings, Print: a new paper format is named, sized and saved by OK; chosen again and deleted, it is gone.
+        [Fact]
+        public void PaperFormatIsAddedAndDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var settings = window.Find<Form>("SettingsForm");
+                Func<object[]> sizes = () => ((Array)window.Find<object>("documentSize")).Cast<object>().Where(d => (string)d.GetType().GetField("Name").GetValue(d) == "Label").ToArray();
+                for (int round = 0; round < 2; round++)
+                {
+                    window.Click("toolStripMenuItemSettings");
+                    window.Activate(settings);
+                    Control<TabControl>(settings, "tabControlMain").SelectedTab = Control<TabPage>(settings, "tabPagePrint");
+                    Application.DoEvents();
+                    if (round == 0)
+                    {
+                        Click(settings, "buttonPaperFormatNew");
+                        Type(settings, "textBoxPaperFormatName", "Label");
+                        Type(settings, "textBoxPaperFormatWidthCm", "10");
+                    }
+                    else
+                    {
+                        var list = Control<ListView>(settings, "listViewPaperFormat");
+                        list.Items.Cast<ListViewItem>().Single(i => i.Text == "Label").Selected = true;
+                        list.GetType().GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                        Click(settings, "buttonPaperFormatDelete");
+                    }
+                    Click(settings, "buttonOK");
+                    window.Activate(window.Form);
+                    Assert.Equal(round == 0 ? 1 : 0, sizes().Length);
+                    if (round == 0) Assert.Equal(10.0, Convert.ToDouble(sizes()[0].GetType().GetField("X").GetValue(sizes()[0])), 3);
+                }
+            }
+        }
+
+        // File > Database Settings: what OK stored is shown when the form is opened again; Cancel stores nothing.
+        [Fact]
+        public void DatabaseSettingsAreShownAgainAndCancelStoresNothing()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = window.Find<Form>("DatabaseSettingsForm");
+                window.Click("toolStripMenuItemDatabaseSettings");
+                window.Activate(form);
+                var group = Control<TextBox>(form, "textBoxPriceGroup2");
+                group.Text = "Guests";
+                Control<TextBox>(form, "textBoxBillNumberMin").Text = "5000";
+                Control<CheckBox>(form, "checkBoxOrderNumberSeparate").Checked = true;
+                Control<NumericUpDown>(form, "numericUpDownBillRemindMax").Value = 4;
+                Control<RadioButton>(form, "radioButtonNoteFileFolder").Checked = true;
+                Click(form, "buttonOK");
+                window.Click("toolStripMenuItemDatabaseSettings");
+                window.Activate(form);
+                Assert.Equal("5000", Control<TextBox>(form, "textBoxBillNumberMin").Text);
+                Assert.True(Control<CheckBox>(form, "checkBoxOrderNumberSeparate").Checked && Control<TextBox>(form, "textBoxFeeNumberMin").Enabled);
+                Assert.Equal(4, Control<NumericUpDown>(form, "numericUpDownBillRemindMax").Value);
+                Assert.True(Control<RadioButton>(form, "radioButtonNoteFileFolder").Checked, string.Join(" | ", MainWindow.Messages));
+                group.Text = "Members";
+                Click(form, "buttonCancel");
+                Assert.Equal("Guests", window.Scalar("SELECT PriceGroupName2 FROM Settings WHERE Active = 'True'"));
+            }
+        }
+
+        // Customer, Mobile SMS with two numbers in the phone field: the picker lists both, and the one chosen there
+        // is queued as the mobile command; the picker closes.
+        [Fact]
+        public void PickedPhoneNumberIsQueued()
+        {
+            using (var window = MainWindow.Start())
+            {
+                typeof(Tests.Form1.CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                window.Find<TextBox>("textBoxCustomerPhone").Text = "0701234567;0709876543";
+                window.Click("buttonCustomerMobileSms");
+                var picker = window.Find<Ekonomi.ListViewPicker>("ListViewPickerForm");
+                Assert.True(picker.Visible && picker.listView.Items.Count == 2, string.Join(" | ", MainWindow.Messages));
+                picker.listView.Items[1].Selected = true;
+                Raise(picker.listView, "OnItemActivate");
+                Assert.Equal("sms:0709876543", window.Scalar("SELECT CommandString FROM Command"));
+                Assert.False(picker.Visible);
+                // The device takes the command, so the wait for it ends.
+                window.Scalar("UPDATE Command SET Active = 'False'");
+            }
+        }
+
+        // Tools > Process Buttons: button 1 set up with its text, program and arguments is saved by OK and shown on the
+        // customer tab; clicking it runs the program with the loaded customer's number put in.
+        [Fact]
+        public void ProcessButtonRunsItsProgram()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                typeof(Tests.Form1.CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                window.Click("toolStripMenuItemProcessButtons");
+                var form = window.Find<Form>("ProcessButtonsForm");
+                window.Activate(form);
+                Control<CheckBox>(form, "checkBoxButton1").Checked = true;
+                Control<TextBox>(form, "textBoxText1").Text = "Mark";
+                Control<TextBox>(form, "textBoxProcess1").Text = "touch";
+                Control<TextBox>(form, "textBoxCommand1").Text = file + "-%NUMBER%";
+                Click(form, "buttonOK");
+                window.Activate(window.Form);
+                var button = window.Find<Button>("buttonScript1");
+                Assert.True(button.Visible && button.Text == "Mark", string.Join(" | ", MainWindow.Messages));
+                window.Click("buttonScript1");
+                for (int i = 0; i < 50 && !File.Exists(file + "-1001"); i++) System.Threading.Thread.Sleep(100);
+                Assert.True(File.Exists(file + "-1001"), string.Join(" | ", MainWindow.Messages));
+                File.Delete(file + "-1001");
             }
         }
     }
