@@ -75,28 +75,6 @@ namespace Tests.Part6
             }
         }
 
-        // Backup > Backup Files, Delete answered Yes: the backup's file and its log entry go.
-        [Fact]
-        public void BackupFileIsDeleted()
-        {
-            using (var window = MainWindow.Start())
-            {
-                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
-                window.Insert("BackupProfile", "Active", true, "CopyOnly", false, "ExpireDays", (short)0, "FileName", file, "Format", true, "Name", "Daily", "Type", (short)0,
-                    "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
-                var backup = Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm");
-                Control<Button>(backup, "buttonBackup").PerformClick();
-                Assert.True(File.Exists(file), Log);
-                var form = Open(window, "ToolStripMenuItemBackupFiles", "BackupFilesForm");
-                Activate(Control<ListView>(form, "listViewFile"), 0);
-                window.Answer = DialogResult.Yes;
-                Click(form, "buttonDelete");
-                Assert.False(File.Exists(file), Log);
-                Assert.Equal(0L, Count(window, "BackupLog WHERE Active = 'True'"));
-                Assert.Empty(Control<ListView>(form, "listViewFile").Items);
-            }
-        }
-
         // Database > Perform Maintenance answered OK: inactive rows, old log and transaction log
         // entries and old history go; the rest stays; no table's delete fails.
         [Fact]
@@ -246,9 +224,10 @@ namespace Tests.Part6
             }
         }
 
-        // Backup > Backup Files, Restore From File: the database comes back from the file chosen in the open dialog.
+        // Backup > Backup Files, Restore From File: the database comes back from the file chosen in the open dialog;
+        // then Delete answered Yes: the backup's file and its log entry go.
         [Fact]
-        public void BackupIsRestoredFromTheChosenFile()
+        public void BackupIsRestoredFromTheChosenFileAndDeleted()
         {
             using (var window = MainWindow.Start())
             {
@@ -273,6 +252,12 @@ namespace Tests.Part6
                 Control<Button>(form, "buttonRestoreFromFile").PerformClick();
                 answer.Stop();
                 Assert.True(0L == Count(window, "Country"), Log);
+                Activate(Control<ListView>(form, "listViewFile"), 0);
+                Click(form, "buttonDelete");
+                Assert.False(File.Exists(file), Log);
+                // The restore writes the log back with blank rows after the real ones; the list leaves those out.
+                Assert.Equal(0L, Count(window, "BackupLog WHERE Active = 'True' AND FileName = @f", "@f", file));
+                Assert.Empty(Control<ListView>(form, "listViewFile").Items);
             }
         }
 
@@ -293,24 +278,10 @@ namespace Tests.Part6
             }
         }
 
-        // Log > Errors, Clear answered Yes: the error log is deleted and the list emptied.
+        // Log > Log Text: an earlier date chosen lists the older entries too. Log > Errors, Clear answered Yes:
+        // the error log is deleted and its list emptied.
         [Fact]
-        public void ErrorLogIsCleared()
-        {
-            using (var window = MainWindow.Start())
-            {
-                typeof(Ekonomi.Form1).GetMethod("SaveErrorLogEntry", Any).Invoke(window.Form, new object[] { DateTime.Now, "Import failed", "disk full" });
-                var form = Open(window, "ToolStripMenuItemLogError", "LogErrorForm");
-                window.Answer = DialogResult.Yes;
-                Control<Button>(form, "buttonClear").PerformClick();
-                Assert.False(File.Exists(MainWindow.Directory + "BIN/ErrorLog.bin"), Log);
-                Assert.Empty(Control<ListView>(form, "listViewLogList").Items);
-            }
-        }
-
-        // Log > Log Text: an earlier date chosen lists the older entries too.
-        [Fact]
-        public void LogTextListsFromTheChosenDate()
+        public void LogTextListsFromTheChosenDateAndErrorLogIsCleared()
         {
             using (var window = MainWindow.Start())
             {
@@ -324,6 +295,12 @@ namespace Tests.Part6
                 picker.Value = DateTime.Today.AddDays(-20);
                 Application.DoEvents();
                 Assert.True(2 == list.Items.Count, Log);
+                typeof(Ekonomi.Form1).GetMethod("SaveErrorLogEntry", Any).Invoke(window.Form, new object[] { DateTime.Now, "Import failed", "disk full" });
+                var errors = Open(window, "ToolStripMenuItemLogError", "LogErrorForm");
+                window.Answer = DialogResult.Yes;
+                Control<Button>(errors, "buttonClear").PerformClick();
+                Assert.False(File.Exists(MainWindow.Directory + "BIN/ErrorLog.bin"), Log);
+                Assert.Empty(Control<ListView>(errors, "listViewLogList").Items);
             }
         }
 
