@@ -188,14 +188,14 @@ namespace Tests.Part6
             }
         }
 
-        // Tools > Mass Update on the ticket list, one column of each kind: a date moved on by days,
-        // a yes/no set, and (on the order list) a number added to.
+        // Tools > Mass Update on the ticket list, one column of each kind: a date moved on by days, a yes/no set,
+        // a text part replaced (the change kept in the history), and (on the order list) a number added to.
         [Fact]
-        public void MassUpdateOfDatesBooleansAndNumbers()
+        public void MassUpdateOfDatesBooleansTextsAndNumbers()
         {
             using (var window = MainWindow.Start())
             {
-                long ticket = window.Seed("Ticket", "Active", true, "Number", 5L, "Date", new DateTime(2026, 1, 10), "Finalised", false);
+                long ticket = window.Seed("Ticket", "Active", true, "Number", 5L, "Date", new DateTime(2026, 1, 10), "Finalised", false, "Title", "Old ticket");
                 window.Find<ListView>("listViewMainTicket").Items.Add("5");
                 MouseDown(window, "listViewMainTicket");
                 window.Answer = DialogResult.OK;
@@ -211,12 +211,21 @@ namespace Tests.Part6
                 yesNo.checkBox.Checked = true;
                 yesNo.buttonOK.PerformClick();
                 Assert.True(Convert.ToBoolean(window.Scalar("SELECT Finalised FROM Ticket WHERE TicketID = " + ticket)), Log);
+                window.Click("ToolStripMenuItemMassUpdate");
+                var text = (Ekonomi.MassUpdateString)Choose(window, column, 169, "MassUpdateStringForm");
+                text.checkBoxReplace.Checked = true;
+                text.textBoxReplace.Text = "Old";
+                text.textBox.Text = "New";
+                text.buttonOK.PerformClick();
+                Assert.True("New ticket" == (string)window.Scalar("SELECT Title FROM Ticket WHERE TicketID = " + ticket), Log);
+                Assert.True(0L < Count(window, "History WHERE TableName = 'Ticket' AND TableID = " + ticket), Log);
 
                 window.Seed("OrderAgreement", "Active", true, "OrderNumber", 17L, "DaysBeforeBill", (short)10);
                 window.Find<ListView>("listViewOrderAgreement").Items.Add("17");
                 MouseDown(window, "listViewOrderAgreement");
                 window.Click("ToolStripMenuItemMassUpdate");
                 var number = (Ekonomi.MassUpdateString)Choose(window, column, 175, "MassUpdateStringForm");
+                number.checkBoxReplace.Checked = false;
                 number.checkBoxAddition.Checked = true;
                 number.textBox.Text = "5";
                 number.buttonOK.PerformClick();
