@@ -270,6 +270,32 @@ namespace Tests.Part6
             }
         }
 
+        // Backup > Database Backup with a profile that appends (no Format): the second backup goes to the file's next
+        // position, and Backup Files restores the position chosen.
+        [Fact]
+        public void AppendedBackupIsRestoredByItsPosition()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
+                window.Insert("BackupProfile", "Active", true, "CopyOnly", false, "ExpireDays", (short)0, "FileName", file, "Format", false, "Name", "Daily", "Type", (short)0,
+                    "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                var backup = Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm");
+                window.Insert("Country", "Active", true, "Country", "First");
+                Control<Button>(backup, "buttonBackup").PerformClick();
+                window.Insert("Country", "Active", true, "Country", "Second");
+                Control<Button>(backup, "buttonBackup").PerformClick();
+                Assert.True(1L == Count(window, "BackupLog WHERE FileName = @f AND Position = '2'", "@f", file), Log);
+                var form = (Ekonomi.BackupFiles)Open(window, "ToolStripMenuItemBackupFiles", "BackupFilesForm");
+                Activate(Control<ListView>(form, "listViewFile"), 0);
+                window.Answer = DialogResult.Yes;
+                Control<Button>(form, "buttonRestore").PerformClick();
+                form.BackupFilesPositionForm.comboBox.SelectedItem = "1";
+                Control<Button>(form.BackupFilesPositionForm, "buttonOK").PerformClick();
+                Assert.True("First" == (string)window.Scalar("SELECT Country FROM Country") && 1L == Count(window, "Country"), Log);
+            }
+        }
+
         // Database > Database Edit, Open: the table is shown read-only, with nothing to save.
         [Fact]
         public void DatabaseEditOpensATableReadOnly()
