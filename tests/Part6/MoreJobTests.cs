@@ -313,8 +313,8 @@ namespace Tests.Part6
             }
         }
 
-        // Log > Log Text: an earlier date chosen lists the older entries too. Log > Errors, Clear answered Yes:
-        // the error log is deleted and its list emptied.
+        // Log > Log Text: an earlier date chosen lists the older entries too. Log > Errors: the chosen entry's error
+        // is shown; Clear answered Yes deletes the error log and empties its list.
         [Fact]
         public void LogTextListsFromTheChosenDateAndErrorLogIsCleared()
         {
@@ -332,6 +332,9 @@ namespace Tests.Part6
                 Assert.True(2 == list.Items.Count, Log);
                 typeof(Ekonomi.Form1).GetMethod("SaveErrorLogEntry", Any).Invoke(window.Form, new object[] { DateTime.Now, "Import failed", "disk full" });
                 var errors = Open(window, "ToolStripMenuItemLogError", "LogErrorForm");
+                Control<ListView>(errors, "listViewLogList").Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == "Import failed").Selected = true;
+                Application.DoEvents();
+                Assert.Equal("disk full", Control<TextBox>(errors, "textBoxError").Text);
                 window.Answer = DialogResult.Yes;
                 Control<Button>(errors, "buttonClear").PerformClick();
                 Assert.False(File.Exists(MainWindow.Directory + "BIN/ErrorLog.bin"), Log);
