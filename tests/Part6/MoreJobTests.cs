@@ -158,7 +158,7 @@ namespace Tests.Part6
         }
 
         // List > Store Current List on the bill list, then Stored List: the list is kept, opened
-        // again into the bill list, renamed and deleted.
+        // again into the bill list, renamed and deleted; a customer list is opened into the customer list.
         [Fact]
         public void StoredListIsKeptOpenedRenamedAndDeleted()
         {
@@ -185,6 +185,17 @@ namespace Tests.Part6
                 typeof(Control).GetMethod("OnKeyDown", Any).Invoke(form.listView, new object[] { new KeyEventArgs(Keys.Delete) });
                 Assert.Equal(0L, Count(window, "StoredList WHERE Active = 'True'"));
                 Assert.Empty(form.listView.Items);
+                // A stored customer list opens into the customer list (its search stands alone there).
+                long company = window.Seed("Company", "Name", "Us");
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1004, "Name", "Cecilia AB", "CompanyID", company);
+                var customers = window.Find<ListView>("listViewCustomerList");
+                customers.Items.Clear();
+                customers.Items.Add("1004");
+                MouseDown(window, "listViewCustomerList");
+                window.Click("toolStripMenuItemStoreCurrentList");
+                customers.Items.Clear();
+                Activate(form.listView, 0);
+                Assert.True(1 == customers.Items.Count && customers.Items[0].Text == "1004", Log);
             }
         }
 
