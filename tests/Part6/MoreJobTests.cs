@@ -75,28 +75,6 @@ namespace Tests.Part6
             }
         }
 
-        // Backup > Backup Files, Delete answered Yes: the backup's file and its log entry go.
-        [Fact]
-        public void BackupFileIsDeleted()
-        {
-            using (var window = MainWindow.Start())
-            {
-                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
-                window.Insert("BackupProfile", "Active", true, "CopyOnly", false, "ExpireDays", (short)0, "FileName", file, "Format", true, "Name", "Daily", "Type", (short)0,
-                    "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
-                var backup = Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm");
-                Control<Button>(backup, "buttonBackup").PerformClick();
-                Assert.True(File.Exists(file), Log);
-                var form = Open(window, "ToolStripMenuItemBackupFiles", "BackupFilesForm");
-                Activate(Control<ListView>(form, "listViewFile"), 0);
-                window.Answer = DialogResult.Yes;
-                Click(form, "buttonDelete");
-                Assert.False(File.Exists(file), Log);
-                Assert.Equal(0L, Count(window, "BackupLog WHERE Active = 'True'"));
-                Assert.Empty(Control<ListView>(form, "listViewFile").Items);
-            }
-        }
-
         // Database > Perform Maintenance answered OK: inactive rows, old log and transaction log
         // entries and old history go; the rest stays; no table's delete fails.
         [Fact]
@@ -180,7 +158,7 @@ namespace Tests.Part6
         }
 
         // List > Store Current List on the bill list, then Stored List: the list is kept, opened
-        // again into the bill list, renamed and deleted.
+        // again into the bill list, renamed and deleted; a customer list is opened into the customer list.
         [Fact]
         public void StoredListIsKeptOpenedRenamedAndDeleted()
         {
@@ -207,17 +185,28 @@ namespace Tests.Part6
                 typeof(Control).GetMethod("OnKeyDown", Any).Invoke(form.listView, new object[] { new KeyEventArgs(Keys.Delete) });
                 Assert.Equal(0L, Count(window, "StoredList WHERE Active = 'True'"));
                 Assert.Empty(form.listView.Items);
+                // A stored customer list opens into the customer list (its search stands alone there).
+                long company = window.Seed("Company", "Name", "Us");
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1004, "Name", "Cecilia AB", "CompanyID", company);
+                var customers = window.Find<ListView>("listViewCustomerList");
+                customers.Items.Clear();
+                customers.Items.Add("1004");
+                MouseDown(window, "listViewCustomerList");
+                window.Click("toolStripMenuItemStoreCurrentList");
+                customers.Items.Clear();
+                Activate(form.listView, 0);
+                Assert.True(1 == customers.Items.Count && customers.Items[0].Text == "1004", Log);
             }
         }
 
-        // Tools > Mass Update on the ticket list, one column of each kind: a date moved on by days,
-        // a yes/no set, and (on the order list) a number added to.
+        // Tools > Mass Update on the ticket list, one column of each kind: a date moved on by days, a yes/no set,
+        // a text part replaced (the change kept in the history), and (on the order list) a number added to.
         [Fact]
-        public void MassUpdateOfDatesBooleansAndNumbers()
+        public void MassUpdateOfDatesBooleansTextsAndNumbers()
         {
             using (var window = MainWindow.Start())
             {
-                long ticket = window.Seed("Ticket", "Active", true, "Number", 5L, "Date", new DateTime(2026, 1, 10), "Finalised", false);
+                long ticket = window.Seed("Ticket", "Active", true, "Number", 5L, "Date", new DateTime(2026, 1, 10), "Finalised", false, "Title", "Old ticket");
                 window.Find<ListView>("listViewMainTicket").Items.Add("5");
                 MouseDown(window, "listViewMainTicket");
                 window.Answer = DialogResult.OK;
@@ -233,12 +222,21 @@ namespace Tests.Part6
                 yesNo.checkBox.Checked = true;
                 yesNo.buttonOK.PerformClick();
                 Assert.True(Convert.ToBoolean(window.Scalar("SELECT Finalised FROM Ticket WHERE TicketID = " + ticket)), Log);
+                window.Click("ToolStripMenuItemMassUpdate");
+                var text = (Ekonomi.MassUpdateString)Choose(window, column, 169, "MassUpdateStringForm");
+                text.checkBoxReplace.Checked = true;
+                text.textBoxReplace.Text = "Old";
+                text.textBox.Text = "New";
+                text.buttonOK.PerformClick();
+                Assert.True("New ticket" == (string)window.Scalar("SELECT Title FROM Ticket WHERE TicketID = " + ticket), Log);
+                Assert.True(0L < Count(window, "History WHERE TableName = 'Ticket' AND TableID = " + ticket), Log);
 
                 window.Seed("OrderAgreement", "Active", true, "OrderNumber", 17L, "DaysBeforeBill", (short)10);
                 window.Find<ListView>("listViewOrderAgreement").Items.Add("17");
                 MouseDown(window, "listViewOrderAgreement");
                 window.Click("ToolStripMenuItemMassUpdate");
                 var number = (Ekonomi.MassUpdateString)Choose(window, column, 175, "MassUpdateStringForm");
+                number.checkBoxReplace.Checked = false;
                 number.checkBoxAddition.Checked = true;
                 number.textBox.Text = "5";
                 number.buttonOK.PerformClick();
@@ -246,9 +244,10 @@ namespace Tests.Part6
             }
         }
 
-        // Backup > Backup Files, Restore From File: the database comes back from the file chosen in the open dialog.
+        // Backup > Backup Files, Restore From File: the database comes back from the file chosen in the open dialog;
+        // then Delete answered Yes: the backup's file and its log entry go.
         [Fact]
-        public void BackupIsRestoredFromTheChosenFile()
+        public void BackupIsRestoredFromTheChosenFileAndDeleted()
         {
             using (var window = MainWindow.Start())
             {
@@ -273,6 +272,38 @@ namespace Tests.Part6
                 Control<Button>(form, "buttonRestoreFromFile").PerformClick();
                 answer.Stop();
                 Assert.True(0L == Count(window, "Country"), Log);
+                Activate(Control<ListView>(form, "listViewFile"), 0);
+                Click(form, "buttonDelete");
+                Assert.False(File.Exists(file), Log);
+                // The restore writes the log back with blank rows after the real ones; the list leaves those out.
+                Assert.Equal(0L, Count(window, "BackupLog WHERE Active = 'True' AND FileName = @f", "@f", file));
+                Assert.Empty(Control<ListView>(form, "listViewFile").Items);
+            }
+        }
+
+        // Backup > Database Backup with a profile that appends (no Format): the second backup goes to the file's next
+        // position, and Backup Files restores the position chosen.
+        [Fact]
+        public void AppendedBackupIsRestoredByItsPosition()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
+                window.Insert("BackupProfile", "Active", true, "CopyOnly", false, "ExpireDays", (short)0, "FileName", file, "Format", false, "Name", "Daily", "Type", (short)0,
+                    "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                var backup = Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm");
+                window.Insert("Country", "Active", true, "Country", "First");
+                Control<Button>(backup, "buttonBackup").PerformClick();
+                window.Insert("Country", "Active", true, "Country", "Second");
+                Control<Button>(backup, "buttonBackup").PerformClick();
+                Assert.True(1L == Count(window, "BackupLog WHERE FileName = @f AND Position = '2'", "@f", file), Log);
+                var form = (Ekonomi.BackupFiles)Open(window, "ToolStripMenuItemBackupFiles", "BackupFilesForm");
+                Activate(Control<ListView>(form, "listViewFile"), 0);
+                window.Answer = DialogResult.Yes;
+                Control<Button>(form, "buttonRestore").PerformClick();
+                form.BackupFilesPositionForm.comboBox.SelectedItem = "1";
+                Control<Button>(form.BackupFilesPositionForm, "buttonOK").PerformClick();
+                Assert.True("First" == (string)window.Scalar("SELECT Country FROM Country") && 1L == Count(window, "Country"), Log);
             }
         }
 
@@ -293,24 +324,10 @@ namespace Tests.Part6
             }
         }
 
-        // Log > Errors, Clear answered Yes: the error log is deleted and the list emptied.
+        // Log > Log Text: an earlier date chosen lists the older entries too. Log > Errors: the chosen entry's error
+        // is shown; Clear answered Yes deletes the error log and empties its list.
         [Fact]
-        public void ErrorLogIsCleared()
-        {
-            using (var window = MainWindow.Start())
-            {
-                typeof(Ekonomi.Form1).GetMethod("SaveErrorLogEntry", Any).Invoke(window.Form, new object[] { DateTime.Now, "Import failed", "disk full" });
-                var form = Open(window, "ToolStripMenuItemLogError", "LogErrorForm");
-                window.Answer = DialogResult.Yes;
-                Control<Button>(form, "buttonClear").PerformClick();
-                Assert.False(File.Exists(MainWindow.Directory + "BIN/ErrorLog.bin"), Log);
-                Assert.Empty(Control<ListView>(form, "listViewLogList").Items);
-            }
-        }
-
-        // Log > Log Text: an earlier date chosen lists the older entries too.
-        [Fact]
-        public void LogTextListsFromTheChosenDate()
+        public void LogTextListsFromTheChosenDateAndErrorLogIsCleared()
         {
             using (var window = MainWindow.Start())
             {
@@ -324,6 +341,15 @@ namespace Tests.Part6
                 picker.Value = DateTime.Today.AddDays(-20);
                 Application.DoEvents();
                 Assert.True(2 == list.Items.Count, Log);
+                typeof(Ekonomi.Form1).GetMethod("SaveErrorLogEntry", Any).Invoke(window.Form, new object[] { DateTime.Now, "Import failed", "disk full" });
+                var errors = Open(window, "ToolStripMenuItemLogError", "LogErrorForm");
+                Control<ListView>(errors, "listViewLogList").Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == "Import failed").Selected = true;
+                Application.DoEvents();
+                Assert.Equal("disk full", Control<TextBox>(errors, "textBoxError").Text);
+                window.Answer = DialogResult.Yes;
+                Control<Button>(errors, "buttonClear").PerformClick();
+                Assert.False(File.Exists(MainWindow.Directory + "BIN/ErrorLog.bin"), Log);
+                Assert.Empty(Control<ListView>(errors, "listViewLogList").Items);
             }
         }
 
