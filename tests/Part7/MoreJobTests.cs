@@ -50,11 +50,12 @@ namespace Tests.Part7
                 Assert.Empty(list.Items);
             }
         }
-            // A customer of a company, loaded into the main window's customer tab as its list's select loads it.
+            // A customer of a company, with terms, loaded into the main window's customer tab as its list's select loads it.
         static long LoadCustomer(MainWindow w)
         {
             long company = w.Seed("Company", "Active", true, "Name", "Acme");
-            long id = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", company);
+            long id = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", company,
+                "TermID", w.Insert("Term", "Text", "30 days", "Days", 30), "TermDeliveryID", w.Insert("TermDelivery", "Text", "Post"));
             w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
             w.Find<ComboBox>("comboBoxCustomerName").Text = "Nils Holm";
             w.Click("buttonCustomerSearch");
@@ -134,7 +135,8 @@ namespace Tests.Part7
             }
         }
 
-        // The customer's transactions are listed by the customer search; one chosen is changed and deleted.
+        // The customer's transactions are listed by the customer search, not by a search of another period;
+        // one chosen is changed and deleted.
         [Fact]
         public void CustomerTransactionIsListedChangedAndDeleted()
         {
@@ -151,8 +153,14 @@ namespace Tests.Part7
                 amount.Text = "100";
                 Find<Button>(form, "buttonSaveNew").PerformClick();
                 Find<Button>(form, "buttonClear").PerformClick();
-                Find<Button>(form, "buttonSearchCustomer").PerformClick();
+                // The date search lists only the transactions of its period; the customer search the customer's.
+                Find<CheckBox>(form, "checkBoxSearchDate").Checked = true;
+                Find<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = DateTime.Today.AddDays(-9);
+                Find<DateTimePicker>(form, "dateTimePickerSearchTo").Value = DateTime.Today.AddDays(-1);
+                Find<Button>(form, "buttonSearch").PerformClick();
                 var list = Find<ListView>(form, "listViewTransaction");
+                Assert.Empty(list.Items);
+                Find<Button>(form, "buttonSearchCustomer").PerformClick();
                 Assert.Single(list.Items);
                 Activate(list, 0);
                 amount.Focus();
@@ -212,6 +220,80 @@ namespace Tests.Part7
                 Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
                 form.buttonDontFollowUp.PerformClick();
                 Assert.Equal(false, w.Scalar("SELECT FollowUp FROM TableNote WHERE Comment = 'Skriv'"));
+            }
+        }
+            // A customer with a billed bill is not deleted; one whose bills are not billed yet is, with those bills.
+        [Fact]
+        public void CustomerIsDeletedWithItsOpenBillsOnly()
+        {
+            using (var w = MainWindow.Start())
+            {
+                long customer = LoadCustomer(w);
+                w.Seed("Bill", "Active", true, "Billed", true, "CustomerID", customer, "BillNumber", 5001);
+                w.Answer = DialogResult.Yes;
+                w.Click("buttonCustomerDelete");
+                Assert.Equal(true, w.Scalar("SELECT Active FROM Customer"));
+                w.Scalar("UPDATE Bill SET Billed = 'False'");
+                w.Click("buttonCustomerDelete");
+                Assert.True(Equals(false, w.Scalar("SELECT Active FROM Customer")), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(false, w.Scalar("SELECT Active FROM Bill"));
+                Assert.Empty(w.Find<ListView>("listViewCustomerList").Items);
+            }
+        }
+
+        // The files menu's delete takes the chosen stored file off the customer.
+        [Fact]
+        public void CustomerFileIsDeleted()
+        {
+            using (var w = MainWindow.Start())
+            {
+                long customer = LoadCustomer(w);
+                w.Insert("FileTable", "CustomerID", customer, "FileBinary", new byte[] { 1 }, "FileName", "offer.pdf", "DateCreated", DateTime.Now, "DateModified", DateTime.Now);
+                w.Click("buttonCustomerSearch");
+                w.Find<ListView>("listViewCustomerList").Items[0].Selected = true;
+                w.Click("buttonCustomerListSelect");
+                var files = w.Find<ListView>("listViewCustomerFiles");
+                w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerFiles");
+                files.Items[0].Selected = true;
+                Raise(files, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                w.Answer = DialogResult.Yes;
+                w.Click("ToolStripMenuItemCustomerDeleteFiles");
+                Assert.True(Equals(false, w.Scalar("SELECT Active FROM FileTable")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // A template's fee is saved as the chosen fee's identity, loaded back as its number and
+        // handed to the customer form by Select.
+        [Fact]
+        public void TemplateFeeIsSavedAndHandedToTheCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                long fee = w.Seed("TemplateFee", "Active", true, "Number", 7, "Name", "Avi");
+                w.Insert("Term", "Text", "10 days", "Days", 10);
+                w.Insert("TermDelivery", "Text", "Post");
+                // The fee and term lists are filled again as their saves fill them.
+                foreach (var update in new[] { "LoadTemplateFeeIntoComboBox", "UpdateTermsFromDatabase", "UpdateDeliveryTermsFromDatabase" })
+                    w.Form.GetType().GetMethod(update, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w.Form, null);
+                w.Click("toolStripMenuItemCustomerTemplate");
+                var form = w.Form.CustomerTemplateForm;
+                w.Activate(form);
+                var name = Find<TextBox>(form, "textBoxName");
+                name.Focus();
+                name.Text = "Avgift";
+                form.comboBoxCustomerTerms.Text = "10 days";
+                form.comboBoxCustomerDeliveryTerms.Text = "Post";
+                form.checkBoxCustomerFee.Checked = true;
+                form.comboBoxCustomerFee.Text = "7";
+                Find<Button>(form, "buttonSaveNew").PerformClick();
+                Assert.True(fee.Equals(Convert.ToInt64(w.Scalar("SELECT FeeID FROM CustomerTemplate"))), string.Join(" | ", MainWindow.Messages));
+                Find<Button>(form, "buttonClear").PerformClick();
+                Assert.Equal("", form.comboBoxCustomerFee.Text);
+                Activate(Find<ListView>(form, "listView"), 0);
+                Assert.Equal("7", form.comboBoxCustomerFee.Text);
+                form.buttonSelect.PerformClick();
+                Assert.True(w.Find<CheckBox>("checkBoxCustomerFee").Checked);
+                Assert.Equal("7", w.Find<ComboBox>("comboBoxCustomerFee").Text);
             }
         }
     }
