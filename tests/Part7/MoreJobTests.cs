@@ -50,7 +50,7 @@ namespace Tests.Part7
                 Assert.Empty(list.Items);
             }
         }
-            // A customer of a company, with terms, loaded into the main window's customer tab as its list's select loads it.
+        // A customer of a company, with terms, loaded into the main window's customer tab as its list's select loads it.
         static long LoadCustomer(MainWindow w)
         {
             long company = w.Seed("Company", "Active", true, "Name", "Acme");
@@ -94,26 +94,10 @@ namespace Tests.Part7
             }
         }
 
-        // A company with an active customer is not deleted; without one it is, when the question is answered Yes.
+        // A reference of the company, chosen in its list, is renamed with Save Changes and deleted;
+        // the company is deleted only while no active customer belongs to it.
         [Fact]
-        public void CompanyIsDeletedOnlyWithoutCustomers()
-        {
-            using (var w = MainWindow.Start())
-            {
-                var form = OpenCompany(w);
-                long customer = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", w.Scalar("SELECT CompanyID FROM Company"));
-                w.Answer = DialogResult.Yes;
-                Find<Button>(form, "buttonDelete").PerformClick();
-                Assert.Equal(true, w.Scalar("SELECT Active FROM Company"));
-                w.Scalar("UPDATE Customer SET Active = 'False' WHERE CustomerID = @id", "@id", customer);
-                Find<Button>(form, "buttonDelete").PerformClick();
-                Assert.True(Equals(false, w.Scalar("SELECT Active FROM Company")), string.Join(" | ", MainWindow.Messages));
-            }
-        }
-
-        // A reference of the company, chosen in its list, is renamed with Save Changes and deleted.
-        [Fact]
-        public void CompanyReferenceIsChangedAndDeleted()
+        public void CompanyReferenceAndCompanyAreDeleted()
         {
             using (var w = MainWindow.Start())
             {
@@ -132,6 +116,12 @@ namespace Tests.Part7
                 w.Answer = DialogResult.Yes;
                 Find<Button>(form, "buttonOurReferenceDelete").PerformClick();
                 Assert.Equal(false, w.Scalar("SELECT Active FROM OurReference"));
+                long customer = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", w.Scalar("SELECT CompanyID FROM Company"));
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.Equal(true, w.Scalar("SELECT Active FROM Company"));
+                w.Scalar("UPDATE Customer SET Active = 'False' WHERE CustomerID = @id", "@id", customer);
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.True(Equals(false, w.Scalar("SELECT Active FROM Company")), string.Join(" | ", MainWindow.Messages));
             }
         }
 
@@ -222,36 +212,15 @@ namespace Tests.Part7
                 Assert.Equal(false, w.Scalar("SELECT FollowUp FROM TableNote WHERE Comment = 'Skriv'"));
             }
         }
-            // A customer with a billed bill is not deleted; one whose bills are not billed yet is, with those bills.
+        // The files menu's delete takes the chosen stored file off the customer. A customer with a
+        // billed bill is not deleted; one whose bills are not billed yet is, with those bills.
         [Fact]
-        public void CustomerIsDeletedWithItsOpenBillsOnly()
-        {
-            using (var w = MainWindow.Start())
-            {
-                long customer = LoadCustomer(w);
-                w.Seed("Bill", "Active", true, "Billed", true, "CustomerID", customer, "BillNumber", 5001);
-                w.Answer = DialogResult.Yes;
-                w.Click("buttonCustomerDelete");
-                Assert.Equal(true, w.Scalar("SELECT Active FROM Customer"));
-                w.Scalar("UPDATE Bill SET Billed = 'False'");
-                w.Click("buttonCustomerDelete");
-                Assert.True(Equals(false, w.Scalar("SELECT Active FROM Customer")), string.Join(" | ", MainWindow.Messages));
-                Assert.Equal(false, w.Scalar("SELECT Active FROM Bill"));
-                Assert.Empty(w.Find<ListView>("listViewCustomerList").Items);
-            }
-        }
-
-        // The files menu's delete takes the chosen stored file off the customer.
-        [Fact]
-        public void CustomerFileIsDeleted()
+        public void CustomerFileAndCustomerAreDeleted()
         {
             using (var w = MainWindow.Start())
             {
                 long customer = LoadCustomer(w);
                 w.Insert("FileTable", "CustomerID", customer, "FileBinary", new byte[] { 1 }, "FileName", "offer.pdf", "DateCreated", DateTime.Now, "DateModified", DateTime.Now);
-                w.Click("buttonCustomerSearch");
-                w.Find<ListView>("listViewCustomerList").Items[0].Selected = true;
-                w.Click("buttonCustomerListSelect");
                 var files = w.Find<ListView>("listViewCustomerFiles");
                 w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerFiles");
                 files.Items[0].Selected = true;
@@ -259,6 +228,14 @@ namespace Tests.Part7
                 w.Answer = DialogResult.Yes;
                 w.Click("ToolStripMenuItemCustomerDeleteFiles");
                 Assert.True(Equals(false, w.Scalar("SELECT Active FROM FileTable")), string.Join(" | ", MainWindow.Messages));
+                w.Seed("Bill", "Active", true, "Billed", true, "CustomerID", customer, "BillNumber", 5001);
+                w.Click("buttonCustomerDelete");
+                Assert.Equal(true, w.Scalar("SELECT Active FROM Customer"));
+                w.Scalar("UPDATE Bill SET Billed = 'False'");
+                w.Click("buttonCustomerDelete");
+                Assert.True(Equals(false, w.Scalar("SELECT Active FROM Customer")), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(false, w.Scalar("SELECT Active FROM Bill"));
+                Assert.Empty(w.Find<ListView>("listViewCustomerList").Items);
             }
         }
 
@@ -294,6 +271,51 @@ namespace Tests.Part7
                 form.buttonSelect.PerformClick();
                 Assert.True(w.Find<CheckBox>("checkBoxCustomerFee").Checked);
                 Assert.Equal("7", w.Find<ComboBox>("comboBoxCustomerFee").Text);
+            }
+        }
+            // The transaction window's customer button opens its customer search; the customer chosen
+        // there is loaded when the window is active again.
+        [Fact]
+        public void TransactionCustomerIsChosenInTheSearch()
+        {
+            using (var w = MainWindow.Start())
+            {
+                LoadCustomer(w);
+                w.Click("ToolStripMenuItemCustomerTransaction");
+                var form = w.Form.CustomerTransactionForm;
+                w.Activate(form);
+                Find<Button>(form, "buttonCustomer").PerformClick();
+                var search = (Form)form.GetType().GetField("CustomerSearchForm", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                w.Activate(search);
+                Find<ComboBox>(search, "comboBoxSearch").Text = "Nils";
+                Find<Button>(search, "buttonSearch").PerformClick();
+                Activate(Find<ListView>(search, "listViewSearchResult"), 0);
+                Assert.False(search.Visible);
+                w.Activate(form);
+                Assert.Equal("1001", Find<TextBox>(form, "textBoxCustomerNumber").Text);
+            }
+        }
+
+        // A double click on a list period cell of the customer grid opens the period dialog; its
+        // OK saves the period to that customer, an open end as 2100-01-01.
+        [Fact]
+        public void ListPeriodIsSavedFromTheCustomerGrid()
+        {
+            using (var w = MainWindow.Start())
+            {
+                LoadCustomer(w);
+                var grid = w.Find<DataGridView>("dataGridViewCustomer");
+                grid.CurrentCell = grid.Rows[0].Cells["ListDateTimeFrom"];
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.CurrentCell.ColumnIndex, 0) });
+                var period = w.Form.CustomerListToFromDateForm;
+                Assert.True(period.Visible);
+                period.checkBoxDateFrom.Checked = true;
+                period.dateTimePickerDateFrom.Value = new DateTime(2026, 5, 1);
+                period.dateTimePickerTimeFrom.Value = new DateTime(2026, 5, 1, 8, 0, 0);
+                period.checkBoxDateTo.Checked = false;
+                period.buttonOK.PerformClick();
+                Assert.True(new DateTime(2026, 5, 1, 8, 0, 0).Equals(w.Scalar("SELECT ListDateTimeFrom FROM Customer")), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(new DateTime(2100, 1, 1), w.Scalar("SELECT ListDateTimeTo FROM Customer"));
             }
         }
     }
