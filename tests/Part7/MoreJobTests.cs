@@ -19,26 +19,32 @@ namespace Tests.Part7
             typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
         }
 
-        // A name saved from the window its menu item opens is chosen in the list, renamed with
-        // Save Changes and then deleted (the question answered Yes): the row stays, inactive.
+        // A name saved from the window its menu item opens, for the company chosen, is chosen in the
+        // list (its company shown again), renamed with Save Changes and then deleted (the question
+        // answered Yes): the row stays, inactive.
         [Theory]
         [InlineData("ToolStripMenuItemSupplier", "SupplierForm", "Supplier", "listViewSupplier")]
         [InlineData("ToolStripMenuItemCampaign", "CampaignForm", "Campaign", "listViewCampaign")]
         [InlineData("ToolStripMenuItemCustomerGroup", "CustomerGroupForm", "CustomerGroup", "listViewCustomerGroup")]
-        [InlineData("toolStripMenuItemCustomerTemplate", "CustomerTemplateForm", "CustomerTemplate", "listView")]
         public void NameIsRenamedAndDeleted(string menu, string field, string table, string listName)
         {
             using (var w = MainWindow.Start())
             {
+                long acme = w.Seed("Company", "Active", true, "Name", "Acme");
                 w.Click(menu);
                 var form = w.Find<Form>(field);
                 w.Activate(form);
+                var company = Find<ComboBox>(form, "comboBoxCompany");
+                company.Text = "Acme";
                 var name = Find<TextBox>(form, "textBoxName");
                 name.Focus();
                 name.Text = "Alfa";
                 Find<Button>(form, "buttonSaveNew").PerformClick();
+                Assert.Equal(acme, Convert.ToInt64(w.Scalar("SELECT CompanyID FROM " + table)));
                 var list = Find<ListView>(form, listName);
+                Find<Button>(form, "buttonClear").PerformClick();
                 Activate(list, 0);
+                Assert.Equal("Acme", company.Text);
                 name.Focus();
                 name.Text = "Beta";
                 Find<Button>(form, "buttonSaveChanges").PerformClick();
@@ -76,7 +82,8 @@ namespace Tests.Part7
             return form;
         }
 
-        // Leaving a changed field of the chosen company saves it; Close saves its bill paths.
+        // Leaving a changed field of the chosen company saves it, as does ticking F-skatt; Close saves
+        // its bill paths.
         [Fact]
         public void CompanyIsSavedOnLeaveAndItsBillPathsOnClose()
         {
@@ -88,6 +95,10 @@ namespace Tests.Part7
                 name.Text = "Acme AB";
                 Raise(name, "OnLeave", EventArgs.Empty);
                 Assert.True("Acme AB".Equals(w.Scalar("SELECT Name FROM Company")), string.Join(" | ", MainWindow.Messages));
+                var fskatt = Find<CheckBox>(form, "checkBoxFskatt");
+                fskatt.Focus();
+                fskatt.Checked = !fskatt.Checked;
+                Assert.Equal(fskatt.Checked, w.Scalar("SELECT Fskatt FROM Company"));
                 Find<TextBox>(form, "textBoxBillPath1").Text = "bill.eet";
                 Find<Button>(form, "buttonClose").PerformClick();
                 Assert.Equal("bill.eet", w.Scalar("SELECT BillPath1 FROM Company"));
@@ -239,8 +250,8 @@ namespace Tests.Part7
             }
         }
 
-        // A template's fee is saved as the chosen fee's identity, loaded back as its number and
-        // handed to the customer form by Select.
+        // A template's fee is saved as the chosen fee's identity and loaded back as its number; the
+        // template is renamed with Save Changes, handed to the customer form by Select, and deleted.
         [Fact]
         public void TemplateFeeIsSavedAndHandedToTheCustomer()
         {
@@ -268,12 +279,22 @@ namespace Tests.Part7
                 Assert.Equal("", form.comboBoxCustomerFee.Text);
                 Activate(Find<ListView>(form, "listView"), 0);
                 Assert.Equal("7", form.comboBoxCustomerFee.Text);
+                name.Focus();
+                name.Text = "Standard";
+                Find<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.Equal("Standard", w.Scalar("SELECT Name FROM CustomerTemplate"));
                 form.buttonSelect.PerformClick();
                 Assert.True(w.Find<CheckBox>("checkBoxCustomerFee").Checked);
                 Assert.Equal("7", w.Find<ComboBox>("comboBoxCustomerFee").Text);
+                w.Click("toolStripMenuItemCustomerTemplate");
+                w.Activate(form);
+                Activate(Find<ListView>(form, "listView"), 0);
+                w.Answer = DialogResult.Yes;
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.Equal(false, w.Scalar("SELECT Active FROM CustomerTemplate"));
             }
         }
-            // The transaction window's customer button opens its customer search; the customer chosen
+        // The transaction window's customer button opens its customer search; the customer chosen
         // there is loaded when the window is active again.
         [Fact]
         public void TransactionCustomerIsChosenInTheSearch()
