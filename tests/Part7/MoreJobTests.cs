@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Tests.Support;
@@ -197,7 +198,7 @@ namespace Tests.Part7
         }
 
         // A due follow-up chosen in the list is moved to a later date, which takes it off the
-        // list; another is closed with the don't-follow-up button.
+        // list until a later until-date is chosen; another is closed with the don't-follow-up button.
         [Fact]
         public void FollowUpIsMovedAndClosed()
         {
@@ -221,6 +222,9 @@ namespace Tests.Part7
                 Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
                 form.buttonDontFollowUp.PerformClick();
                 Assert.Equal(false, w.Scalar("SELECT FollowUp FROM TableNote WHERE Comment = 'Skriv'"));
+                // A later until-date lists the moved follow-up again.
+                form.dateTimePicker.Value = DateTime.Today.AddDays(5);
+                Assert.Equal("Ring", list.Items.Cast<ListViewItem>().Single().SubItems[4].Text);
             }
         }
         // The files menu's delete takes the chosen stored file off the customer. A customer with a
@@ -337,6 +341,27 @@ namespace Tests.Part7
                 period.buttonOK.PerformClick();
                 Assert.True(new DateTime(2026, 5, 1, 8, 0, 0).Equals(w.Scalar("SELECT ListDateTimeFrom FROM Customer")), string.Join(" | ", MainWindow.Messages));
                 Assert.Equal(new DateTime(2100, 1, 1), w.Scalar("SELECT ListDateTimeTo FROM Customer"));
+            }
+        }
+            // The sales tools' action takes the user's priority customer before the others, and passes
+        // over one whose list period has not begun.
+        [Fact]
+        public void SalesToolsTakesThePriorityCustomerFirst()
+        {
+            using (var w = MainWindow.Start())
+            {
+                LoadCustomer(w);
+                long me = w.Seed("OurReference", "Active", true, "CompanyID", -1, "Name", "Admin", "UserName", "admin");
+                w.Scalar("UPDATE Customer SET AssignedOurReferenceID = @me", "@me", me);
+                w.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Eva Berg", "AssignedOurReferenceID", me, "ListPriority", true,
+                    "CompanyID", w.Scalar("SELECT CompanyID FROM Customer"), "TermID", w.Scalar("SELECT TermID FROM Customer"), "TermDeliveryID", w.Scalar("SELECT TermDeliveryID FROM Customer"));
+                w.Click("toolStripMenuItemSalesTools");
+                w.Form.SalesToolsForm.buttonAction.PerformClick();
+                var name = w.Find<ComboBox>("comboBoxCustomerName");
+                Assert.True("Eva Berg" == name.Text, string.Join(" | ", MainWindow.Messages));
+                w.Scalar("UPDATE Customer SET ListDateTimeFrom = @tomorrow WHERE CustomerNumber = 1002", "@tomorrow", DateTime.Today.AddDays(1));
+                w.Form.SalesToolsForm.buttonAction.PerformClick();
+                Assert.Equal("Nils Holm", name.Text);
             }
         }
     }
