@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Tests.Support;
@@ -19,26 +20,32 @@ namespace Tests.Part7
             typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
         }
 
-        // A name saved from the window its menu item opens is chosen in the list, renamed with
-        // Save Changes and then deleted (the question answered Yes): the row stays, inactive.
+        // A name saved from the window its menu item opens, for the company chosen, is chosen in the
+        // list (its company shown again), renamed with Save Changes and then deleted (the question
+        // answered Yes): the row stays, inactive.
         [Theory]
         [InlineData("ToolStripMenuItemSupplier", "SupplierForm", "Supplier", "listViewSupplier")]
         [InlineData("ToolStripMenuItemCampaign", "CampaignForm", "Campaign", "listViewCampaign")]
         [InlineData("ToolStripMenuItemCustomerGroup", "CustomerGroupForm", "CustomerGroup", "listViewCustomerGroup")]
-        [InlineData("toolStripMenuItemCustomerTemplate", "CustomerTemplateForm", "CustomerTemplate", "listView")]
         public void NameIsRenamedAndDeleted(string menu, string field, string table, string listName)
         {
             using (var w = MainWindow.Start())
             {
+                long acme = w.Seed("Company", "Active", true, "Name", "Acme");
                 w.Click(menu);
                 var form = w.Find<Form>(field);
                 w.Activate(form);
+                var company = Find<ComboBox>(form, "comboBoxCompany");
+                company.Text = "Acme";
                 var name = Find<TextBox>(form, "textBoxName");
                 name.Focus();
                 name.Text = "Alfa";
                 Find<Button>(form, "buttonSaveNew").PerformClick();
+                Assert.Equal(acme, Convert.ToInt64(w.Scalar("SELECT CompanyID FROM " + table)));
                 var list = Find<ListView>(form, listName);
+                Find<Button>(form, "buttonClear").PerformClick();
                 Activate(list, 0);
+                Assert.Equal("Acme", company.Text);
                 name.Focus();
                 name.Text = "Beta";
                 Find<Button>(form, "buttonSaveChanges").PerformClick();
@@ -50,11 +57,12 @@ namespace Tests.Part7
                 Assert.Empty(list.Items);
             }
         }
-            // A customer of a company, loaded into the main window's customer tab as its list's select loads it.
+        // A customer of a company, with terms, loaded into the main window's customer tab as its list's select loads it.
         static long LoadCustomer(MainWindow w)
         {
             long company = w.Seed("Company", "Active", true, "Name", "Acme");
-            long id = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", company);
+            long id = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", company,
+                "TermID", w.Insert("Term", "Text", "30 days", "Days", 30), "TermDeliveryID", w.Insert("TermDelivery", "Text", "Post"));
             w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
             w.Find<ComboBox>("comboBoxCustomerName").Text = "Nils Holm";
             w.Click("buttonCustomerSearch");
@@ -75,7 +83,8 @@ namespace Tests.Part7
             return form;
         }
 
-        // Leaving a changed field of the chosen company saves it; Close saves its bill paths.
+        // Leaving a changed field of the chosen company saves it, as does ticking F-skatt; Close saves
+        // its bill paths.
         [Fact]
         public void CompanyIsSavedOnLeaveAndItsBillPathsOnClose()
         {
@@ -87,32 +96,20 @@ namespace Tests.Part7
                 name.Text = "Acme AB";
                 Raise(name, "OnLeave", EventArgs.Empty);
                 Assert.True("Acme AB".Equals(w.Scalar("SELECT Name FROM Company")), string.Join(" | ", MainWindow.Messages));
+                var fskatt = Find<CheckBox>(form, "checkBoxFskatt");
+                fskatt.Focus();
+                fskatt.Checked = !fskatt.Checked;
+                Assert.Equal(fskatt.Checked, w.Scalar("SELECT Fskatt FROM Company"));
                 Find<TextBox>(form, "textBoxBillPath1").Text = "bill.eet";
                 Find<Button>(form, "buttonClose").PerformClick();
                 Assert.Equal("bill.eet", w.Scalar("SELECT BillPath1 FROM Company"));
             }
         }
 
-        // A company with an active customer is not deleted; without one it is, when the question is answered Yes.
+        // A reference of the company, chosen in its list, is renamed with Save Changes and deleted;
+        // the company is deleted only while no active customer belongs to it.
         [Fact]
-        public void CompanyIsDeletedOnlyWithoutCustomers()
-        {
-            using (var w = MainWindow.Start())
-            {
-                var form = OpenCompany(w);
-                long customer = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", w.Scalar("SELECT CompanyID FROM Company"));
-                w.Answer = DialogResult.Yes;
-                Find<Button>(form, "buttonDelete").PerformClick();
-                Assert.Equal(true, w.Scalar("SELECT Active FROM Company"));
-                w.Scalar("UPDATE Customer SET Active = 'False' WHERE CustomerID = @id", "@id", customer);
-                Find<Button>(form, "buttonDelete").PerformClick();
-                Assert.True(Equals(false, w.Scalar("SELECT Active FROM Company")), string.Join(" | ", MainWindow.Messages));
-            }
-        }
-
-        // A reference of the company, chosen in its list, is renamed with Save Changes and deleted.
-        [Fact]
-        public void CompanyReferenceIsChangedAndDeleted()
+        public void CompanyReferenceAndCompanyAreDeleted()
         {
             using (var w = MainWindow.Start())
             {
@@ -131,10 +128,17 @@ namespace Tests.Part7
                 w.Answer = DialogResult.Yes;
                 Find<Button>(form, "buttonOurReferenceDelete").PerformClick();
                 Assert.Equal(false, w.Scalar("SELECT Active FROM OurReference"));
+                long customer = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", w.Scalar("SELECT CompanyID FROM Company"));
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.Equal(true, w.Scalar("SELECT Active FROM Company"));
+                w.Scalar("UPDATE Customer SET Active = 'False' WHERE CustomerID = @id", "@id", customer);
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.True(Equals(false, w.Scalar("SELECT Active FROM Company")), string.Join(" | ", MainWindow.Messages));
             }
         }
 
-        // The customer's transactions are listed by the customer search; one chosen is changed and deleted.
+        // The customer's transactions are listed by the customer search, not by a search of another period;
+        // one chosen is changed and deleted.
         [Fact]
         public void CustomerTransactionIsListedChangedAndDeleted()
         {
@@ -151,8 +155,14 @@ namespace Tests.Part7
                 amount.Text = "100";
                 Find<Button>(form, "buttonSaveNew").PerformClick();
                 Find<Button>(form, "buttonClear").PerformClick();
-                Find<Button>(form, "buttonSearchCustomer").PerformClick();
+                // The date search lists only the transactions of its period; the customer search the customer's.
+                Find<CheckBox>(form, "checkBoxSearchDate").Checked = true;
+                Find<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = DateTime.Today.AddDays(-9);
+                Find<DateTimePicker>(form, "dateTimePickerSearchTo").Value = DateTime.Today.AddDays(-1);
+                Find<Button>(form, "buttonSearch").PerformClick();
                 var list = Find<ListView>(form, "listViewTransaction");
+                Assert.Empty(list.Items);
+                Find<Button>(form, "buttonSearchCustomer").PerformClick();
                 Assert.Single(list.Items);
                 Activate(list, 0);
                 amount.Focus();
@@ -188,7 +198,7 @@ namespace Tests.Part7
         }
 
         // A due follow-up chosen in the list is moved to a later date, which takes it off the
-        // list; another is closed with the don't-follow-up button.
+        // list until a later until-date is chosen; another is closed with the don't-follow-up button.
         [Fact]
         public void FollowUpIsMovedAndClosed()
         {
@@ -212,6 +222,146 @@ namespace Tests.Part7
                 Raise(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
                 form.buttonDontFollowUp.PerformClick();
                 Assert.Equal(false, w.Scalar("SELECT FollowUp FROM TableNote WHERE Comment = 'Skriv'"));
+                // A later until-date lists the moved follow-up again.
+                form.dateTimePicker.Value = DateTime.Today.AddDays(5);
+                Assert.Equal("Ring", list.Items.Cast<ListViewItem>().Single().SubItems[4].Text);
+            }
+        }
+        // The files menu's delete takes the chosen stored file off the customer. A customer with a
+        // billed bill is not deleted; one whose bills are not billed yet is, with those bills.
+        [Fact]
+        public void CustomerFileAndCustomerAreDeleted()
+        {
+            using (var w = MainWindow.Start())
+            {
+                long customer = LoadCustomer(w);
+                w.Insert("FileTable", "CustomerID", customer, "FileBinary", new byte[] { 1 }, "FileName", "offer.pdf", "DateCreated", DateTime.Now, "DateModified", DateTime.Now);
+                var files = w.Find<ListView>("listViewCustomerFiles");
+                w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerFiles");
+                files.Items[0].Selected = true;
+                Raise(files, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                w.Answer = DialogResult.Yes;
+                w.Click("ToolStripMenuItemCustomerDeleteFiles");
+                Assert.True(Equals(false, w.Scalar("SELECT Active FROM FileTable")), string.Join(" | ", MainWindow.Messages));
+                w.Seed("Bill", "Active", true, "Billed", true, "CustomerID", customer, "BillNumber", 5001);
+                w.Click("buttonCustomerDelete");
+                Assert.Equal(true, w.Scalar("SELECT Active FROM Customer"));
+                w.Scalar("UPDATE Bill SET Billed = 'False'");
+                w.Click("buttonCustomerDelete");
+                Assert.True(Equals(false, w.Scalar("SELECT Active FROM Customer")), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(false, w.Scalar("SELECT Active FROM Bill"));
+                Assert.Empty(w.Find<ListView>("listViewCustomerList").Items);
+            }
+        }
+
+        // A template's fee is saved as the chosen fee's identity and loaded back as its number; the
+        // template is renamed with Save Changes, handed to the customer form by Select, and deleted.
+        [Fact]
+        public void TemplateFeeIsSavedAndHandedToTheCustomer()
+        {
+            using (var w = MainWindow.Start())
+            {
+                long fee = w.Seed("TemplateFee", "Active", true, "Number", 7, "Name", "Avi");
+                w.Insert("Term", "Text", "10 days", "Days", 10);
+                w.Insert("TermDelivery", "Text", "Post");
+                // The fee and term lists are filled again as their saves fill them.
+                foreach (var update in new[] { "LoadTemplateFeeIntoComboBox", "UpdateTermsFromDatabase", "UpdateDeliveryTermsFromDatabase" })
+                    w.Form.GetType().GetMethod(update, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w.Form, null);
+                w.Click("toolStripMenuItemCustomerTemplate");
+                var form = w.Form.CustomerTemplateForm;
+                w.Activate(form);
+                var name = Find<TextBox>(form, "textBoxName");
+                name.Focus();
+                name.Text = "Avgift";
+                form.comboBoxCustomerTerms.Text = "10 days";
+                form.comboBoxCustomerDeliveryTerms.Text = "Post";
+                form.checkBoxCustomerFee.Checked = true;
+                form.comboBoxCustomerFee.Text = "7";
+                Find<Button>(form, "buttonSaveNew").PerformClick();
+                Assert.True(fee.Equals(Convert.ToInt64(w.Scalar("SELECT FeeID FROM CustomerTemplate"))), string.Join(" | ", MainWindow.Messages));
+                Find<Button>(form, "buttonClear").PerformClick();
+                Assert.Equal("", form.comboBoxCustomerFee.Text);
+                Activate(Find<ListView>(form, "listView"), 0);
+                Assert.Equal("7", form.comboBoxCustomerFee.Text);
+                name.Focus();
+                name.Text = "Standard";
+                Find<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.Equal("Standard", w.Scalar("SELECT Name FROM CustomerTemplate"));
+                form.buttonSelect.PerformClick();
+                Assert.True(w.Find<CheckBox>("checkBoxCustomerFee").Checked);
+                Assert.Equal("7", w.Find<ComboBox>("comboBoxCustomerFee").Text);
+                w.Click("toolStripMenuItemCustomerTemplate");
+                w.Activate(form);
+                Activate(Find<ListView>(form, "listView"), 0);
+                w.Answer = DialogResult.Yes;
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.Equal(false, w.Scalar("SELECT Active FROM CustomerTemplate"));
+            }
+        }
+        // The transaction window's customer button opens its customer search; the customer chosen
+        // there is loaded when the window is active again.
+        [Fact]
+        public void TransactionCustomerIsChosenInTheSearch()
+        {
+            using (var w = MainWindow.Start())
+            {
+                LoadCustomer(w);
+                w.Click("ToolStripMenuItemCustomerTransaction");
+                var form = w.Form.CustomerTransactionForm;
+                w.Activate(form);
+                Find<Button>(form, "buttonCustomer").PerformClick();
+                var search = (Form)form.GetType().GetField("CustomerSearchForm", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                w.Activate(search);
+                Find<ComboBox>(search, "comboBoxSearch").Text = "Nils";
+                Find<Button>(search, "buttonSearch").PerformClick();
+                Activate(Find<ListView>(search, "listViewSearchResult"), 0);
+                Assert.False(search.Visible);
+                w.Activate(form);
+                Assert.Equal("1001", Find<TextBox>(form, "textBoxCustomerNumber").Text);
+            }
+        }
+
+        // A double click on a list period cell of the customer grid opens the period dialog; its
+        // OK saves the period to that customer, an open end as 2100-01-01.
+        [Fact]
+        public void ListPeriodIsSavedFromTheCustomerGrid()
+        {
+            using (var w = MainWindow.Start())
+            {
+                LoadCustomer(w);
+                var grid = w.Find<DataGridView>("dataGridViewCustomer");
+                grid.CurrentCell = grid.Rows[0].Cells["ListDateTimeFrom"];
+                typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.CurrentCell.ColumnIndex, 0) });
+                var period = w.Form.CustomerListToFromDateForm;
+                Assert.True(period.Visible);
+                period.checkBoxDateFrom.Checked = true;
+                period.dateTimePickerDateFrom.Value = new DateTime(2026, 5, 1);
+                period.dateTimePickerTimeFrom.Value = new DateTime(2026, 5, 1, 8, 0, 0);
+                period.checkBoxDateTo.Checked = false;
+                period.buttonOK.PerformClick();
+                Assert.True(new DateTime(2026, 5, 1, 8, 0, 0).Equals(w.Scalar("SELECT ListDateTimeFrom FROM Customer")), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(new DateTime(2100, 1, 1), w.Scalar("SELECT ListDateTimeTo FROM Customer"));
+            }
+        }
+            // The sales tools' action takes the user's priority customer before the others, and passes
+        // over one whose list period has not begun.
+        [Fact]
+        public void SalesToolsTakesThePriorityCustomerFirst()
+        {
+            using (var w = MainWindow.Start())
+            {
+                LoadCustomer(w);
+                long me = w.Seed("OurReference", "Active", true, "CompanyID", -1, "Name", "Admin", "UserName", "admin");
+                w.Scalar("UPDATE Customer SET AssignedOurReferenceID = @me", "@me", me);
+                w.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Eva Berg", "AssignedOurReferenceID", me, "ListPriority", true,
+                    "CompanyID", w.Scalar("SELECT CompanyID FROM Customer"), "TermID", w.Scalar("SELECT TermID FROM Customer"), "TermDeliveryID", w.Scalar("SELECT TermDeliveryID FROM Customer"));
+                w.Click("toolStripMenuItemSalesTools");
+                w.Form.SalesToolsForm.buttonAction.PerformClick();
+                var name = w.Find<ComboBox>("comboBoxCustomerName");
+                Assert.True("Eva Berg" == name.Text, string.Join(" | ", MainWindow.Messages));
+                w.Scalar("UPDATE Customer SET ListDateTimeFrom = @tomorrow WHERE CustomerNumber = 1002", "@tomorrow", DateTime.Today.AddDays(1));
+                w.Form.SalesToolsForm.buttonAction.PerformClick();
+                Assert.Equal("Nils Holm", name.Text);
             }
         }
     }
