@@ -134,7 +134,8 @@ namespace Tests.Part8
             });
         }
 
-        // Service and fee templates are found by the template search, changed and deleted.
+        // The template search lists the templates whose name holds the text searched for; service and fee templates
+        // are found by it, changed and deleted.
         [Fact]
         public void ServiceAndFeeTemplatesAreFoundChangedAndDeleted()
         {
@@ -142,7 +143,17 @@ namespace Tests.Part8
             {
                 long vat = Vat();
                 window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Unit", "st", "Currency", "SEK", "VatID", vat);
+                window.Seed("TemplateService", "Active", true, "Number", 11, "Name", "Mutter", "Unit", "st", "Currency", "SEK", "VatID", vat);
                 window.Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK", "VatID", vat);
+                Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplateService");
+                var search = Dialog("buttonTemplateServiceSearch", "TemplateSearchForm");
+                Assert.Equal(2, In<ListView>(search, "listViewTemplate").Items.Count);
+                In<TextBox>(search, "textBoxSearch").Text = "mut";
+                In<Button>(search, "buttonSearch").PerformClick();
+                Assert.Equal("11", In<ListView>(search, "listViewTemplate").Items.Cast<ListViewItem>().Single().Text);
+                In<TextBox>(search, "textBoxSearch").Text = "";
+                In<Button>(search, "buttonCancel").PerformClick();
+                window.Activate(window.Form);
                 window.Answer = DialogResult.Yes;
                 foreach (var kind in new[] { "Service", "Fee" })
                 {
@@ -151,7 +162,7 @@ namespace Tests.Part8
                     window.Click("buttonTemplate" + kind + "SaveChanges");
                     Assert.True(1 == Count("SELECT COUNT(*) FROM Template" + kind + " WHERE Name = 'Ny'"), kind + ": " + Messages);
                     window.Click("buttonTemplate" + kind + "Delete");
-                    Assert.True(0 == Count("SELECT COUNT(*) FROM Template" + kind + " WHERE Active = 'True'"), kind + ": " + Messages);
+                    Assert.True(0 == Count("SELECT COUNT(*) FROM Template" + kind + " WHERE Active = 'True' AND Name = 'Ny'"), kind + ": " + Messages);
                 }
             });
         }
@@ -319,23 +330,6 @@ namespace Tests.Part8
             });
         }
 
-        // The template search lists only the templates whose name holds the text searched for.
-        [Fact]
-        public void TemplateSearchFindsByName()
-        {
-            Run(() =>
-            {
-                Template();
-                window.Seed("TemplateService", "Active", true, "Number", 11, "Name", "Mutter", "Unit", "st", "Currency", "SEK", "VatID", Vat());
-                Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplateService");
-                var form = Dialog("buttonTemplateServiceSearch", "TemplateSearchForm");
-                Assert.Equal(2, In<ListView>(form, "listViewTemplate").Items.Count);
-                In<TextBox>(form, "textBoxSearch").Text = "mut";
-                In<Button>(form, "buttonSearch").PerformClick();
-                Assert.Equal("11", In<ListView>(form, "listViewTemplate").Items.Cast<ListViewItem>().Single().Text);
-            });
-        }
-    
         // The agreement list's menu adds a service order and an agreement to the customers of the rows chosen.
         [Fact]
         public void ServiceOrderAndAgreementAreAddedToTheListedCustomers()
@@ -352,8 +346,10 @@ namespace Tests.Part8
                     Call("ToolStripMenuItemAddOrderToCustomer_Click");
                     var form = window.Find<Ekonomi.AddOrder>("AddOrderForm");
                     window.Activate(form);
-                    In<ComboBox>(form, "comboBox" + kind).SelectedItem = kind == "Service" ? "11 (Mutter)" : "21 (Drift)";
                     In<RadioButton>(form, "radioButton" + kind).Checked = true;
+                    // The template chosen from the list, as the user's choice commits it.
+                    In<ComboBox>(form, "comboBox" + kind).SelectedItem = kind == "Service" ? "11 (Mutter)" : "21 (Drift)";
+                    Call("comboBox_SelectionChangeCommitted", form);
                     In<Button>(form, "buttonOK").PerformClick();
                     window.Activate(window.Form);
                 }
