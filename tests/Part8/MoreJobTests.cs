@@ -413,5 +413,37 @@ namespace Tests.Part8
                 Assert.True(0 == Count("SELECT COUNT(*) FROM CreditAgreementPost"), Messages);
             });
         }
+    
+        // The advanced agreement search keeps to each criterion: renewal, length, price, description and billing month.
+        [Fact]
+        public void AgreementsAreFoundByEachCriterion()
+        {
+            Run(() =>
+            {
+                long customer = Customer();
+                long template = window.Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Length", 12, "BillIntervall", 1, "Currency", "SEK", "VatID", Vat());
+                foreach (var row in new object[][] { new object[] { 7, true, 12, 1000.0, "Hosting", true }, new object[] { 8, false, 24, 500.0, "Support", false }, new object[] { 9, true, 6, 200.0, "Hosting extra", false } })
+                    window.Seed("OrderAgreement", "Active", true, "CustomerID", customer, "TemplateAgreementID", template, "OfferID", -1, "BillIntervall", 1, "OrderNumber", row[0], "Renew", row[1], "Length", row[2], "Price", row[3], "Description", row[4], "BillJan", row[5]);
+                Tab("tabPageOrder", "tabControlOrder", "tabPageOrderAgreement");
+                var criteria = new (string, Action<Form>)[]
+                {
+                    ("7,9", form => In<CheckBox>(form, "checkBoxRenewYes").Checked = true),
+                    ("7,8", form => { In<CheckBox>(form, "checkBoxLength").Checked = true; In<TextBox>(form, "textBoxLengthFrom").Text = "10"; In<TextBox>(form, "textBoxLengthTo").Text = "30"; }),
+                    ("7,8", form => { In<CheckBox>(form, "checkBoxPrice").Checked = true; In<TextBox>(form, "textBoxPriceFrom").Text = "300"; In<TextBox>(form, "textBoxPriceTo").Text = "2000"; }),
+                    ("7,9", form => In<TextBox>(form, "textBoxDescription").Text = "Hosting"),
+                    ("7", form => In<CheckBox>((Form)form.GetType().GetField("SearchMonthForm", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form), "checkBoxJanYes").Checked = true),
+                };
+                foreach (var (expected, set) in criteria)
+                {
+                    var form = Dialog("buttonOrderAgreementAdvancedSearch", "AdvancedSearchAgreementForm");
+                    In<Button>(form, "buttonClear").PerformClick();
+                    set(form);
+                    In<Button>(form, "buttonSearch").PerformClick();
+                    window.Activate(window.Form);
+                    string found = string.Join(",", Control<ListView>("listViewOrderAgreement").Items.Cast<ListViewItem>().Select(item => item.Text).OrderBy(text => text));
+                    Assert.True(expected == found, expected + " <> " + found + " " + Messages);
+                }
+            });
+        }
     }
 }
