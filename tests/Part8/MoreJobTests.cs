@@ -445,5 +445,40 @@ namespace Tests.Part8
                 }
             });
         }
+    
+        // The search results list keeps to the search chosen, to the new results, and to the active ones unless asked;
+        // closing it marks the finalised results of a search that retires them after a day inactive.
+        [Fact]
+        public void SearchResultsAreListedBySearchAndRetiredOnClose()
+        {
+            Run(() =>
+            {
+                long agreement = Agreement();
+                long renew = window.Seed("SearchOrderAgreement", "Active", true, "Main", false, "Name", "Förnyas");
+                long cancel = window.Seed("SearchOrderAgreement", "Active", true, "Main", false, "Name", "Uppsägning", "Inactive", true, "InactiveDays", 1);
+                window.Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", renew, "OrderAgreementID", agreement, "Number", 1, "New", true);
+                window.Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", cancel, "OrderAgreementID", agreement, "Number", 2, "Finalised", true, "DateCreated", DateTime.Today.AddDays(-5));
+                window.Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", cancel, "OrderAgreementID", agreement, "Number", 3, "Inactive", true);
+                window.Click("toolStripMenuItemAgreementList");
+                var form = window.Find<Form>("SearchResultsForm");
+                window.Activate(form);
+                var criteria = In<ComboBox>(form, "comboBoxSearchCriteria");
+                string Listed()
+                {
+                    Call("comboBoxSearchCriteria_SelectionChangeCommitted", form);
+                    return string.Join(",", new[] { "listViewNotFinalised", "listViewFinalised" }.SelectMany(list => In<ListView>(form, list).Items.Cast<ListViewItem>()).Select(item => item.Text).OrderBy(text => text));
+                }
+                criteria.SelectedIndex = 0;
+                Assert.Equal("1,2", Listed());
+                criteria.SelectedIndex = 1;
+                Assert.Equal("1", Listed());
+                criteria.SelectedItem = "Uppsägning";
+                Assert.Equal("2", Listed());
+                In<CheckBox>(form, "checkBoxIncludeInactive").Checked = true;
+                Assert.Equal("2,3", Listed());
+                In<Button>(form, "buttonClose").PerformClick();
+                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Number = 2 AND Inactive = 'True'"), Messages);
+            });
+        }
     }
 }
