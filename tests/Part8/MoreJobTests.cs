@@ -480,5 +480,36 @@ namespace Tests.Part8
                 Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Number = 2 AND Inactive = 'True'"), Messages);
             });
         }
+    
+        // The bill list's menu adds a service and a fee order to the bills chosen: each is billed at once, with its post on the bill.
+        [Fact]
+        public void OrdersAreAddedToTheListedBills()
+        {
+            Run(() =>
+            {
+                long bill = window.Seed("Bill", "Active", true, "BillNumber", 500, "CustomerID", Customer(), "BillDate", DateTime.Today, "Currency", "SEK",
+                    "TermID", window.Seed("Term", "Active", true, "Text", "30 dagar"), "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"));
+                Vat();
+                SaveTemplate("Service", "11", "Mutter");
+                SaveTemplate("Fee", "31", "Frakt");
+                foreach (var kind in new[] { "Service", "Fee" })
+                {
+                    Tab("tabPageMainBill", "tabControlBill", "tabPageBill");
+                    window.Click("buttonBillSearch");
+                    Control<ListView>("listViewBill").Items[0].Selected = true;
+                    typeof(Ekonomi.Form1).GetMethod("listViewBill_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                    Call("ToolStripMenuItemAddOrderToBill_Click");
+                    var form = window.Find<Ekonomi.AddOrder>("AddOrderForm");
+                    window.Activate(form);
+                    In<RadioButton>(form, "radioButton" + kind).Checked = true;
+                    In<ComboBox>(form, "comboBox" + kind).SelectedItem = kind == "Service" ? "11 (Mutter)" : "31 (Frakt)";
+                    Call("comboBox_SelectionChangeCommitted", form);
+                    In<Button>(form, "buttonOK").PerformClick();
+                    window.Activate(window.Form);
+                    Assert.True(1 == Count("SELECT COUNT(*) FROM Order" + kind + " WHERE Billed = 'True'"), kind + ": " + Messages);
+                    Assert.True(1 == Count("SELECT COUNT(*) FROM " + kind + "Post WHERE BillID = " + bill), kind + ": " + Messages);
+                }
+            });
+        }
     }
 }
