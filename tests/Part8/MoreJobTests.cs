@@ -196,7 +196,7 @@ namespace Tests.Part8
                 Assert.True(0 == Count("SELECT COUNT(*) FROM Stock WHERE Active = 'True'"), Messages);
             });
         }
-    
+
         // A service order and an agreement are copied into new orders of the same customer.
         [Fact]
         public void OrdersAreCopied()
@@ -255,56 +255,6 @@ namespace Tests.Part8
             });
         }
 
-        // A saved search's result is marked finalised with a comment, moves to the finalised list, and is deleted.
-        [Fact]
-        public void SearchResultIsFinalisedAndDeleted()
-        {
-            Run(() =>
-            {
-                long agreement = Agreement();
-                long search = window.Seed("SearchOrderAgreement", "Active", true, "Main", false, "Name", "Förnyas");
-                window.Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", search, "OrderAgreementID", agreement, "Number", 1, "New", true);
-                window.Click("toolStripMenuItemAgreementList");
-                var form = window.Find<Form>("SearchResultsForm");
-                window.Activate(form);
-                In<ListView>(form, "listViewNotFinalised").Items[0].Selected = true;
-                Call("listViewNotFinalised_ItemActivate", form);
-                In<CheckBox>(form, "checkBoxFinalised").Checked = true;
-                In<TextBox>(form, "textBoxComment").Text = "Klar";
-                Call("buttonSaveChanges_Click", form);
-                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Finalised = 'True' AND Comment = 'Klar'"), Messages);
-                Assert.Single(In<ListView>(form, "listViewFinalised").Items);
-                Assert.Empty(In<ListView>(form, "listViewNotFinalised").Items);
-                window.Answer = DialogResult.Yes;
-                Call("buttonDelete_Click", form);
-                Assert.True(0 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Active = 'True'"), Messages);
-            });
-        }
-
-        // The advanced agreement search saves its criteria under a name, renames them and deletes them.
-        [Fact]
-        public void AgreementSearchIsSavedRenamedAndDeleted()
-        {
-            Run(() =>
-            {
-                Tab("tabPageOrder", "tabControlOrder", "tabPageOrderAgreement");
-                var form = Dialog("buttonOrderAgreementAdvancedSearch", "AdvancedSearchAgreementForm");
-                In<TextBox>(form, "textBoxName").Text = "Förnyas";
-                In<CheckBox>(form, "checkBoxRenewYes").Checked = true;
-                Call("buttonSaveNew_Click", form);
-                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Name = 'Förnyas' AND Active = 'True'"), Messages);
-                In<ListView>(form, "listViewSearch").Items.Cast<ListViewItem>().Single(item => item.Text == "Förnyas").Selected = true;
-                Call("listViewSearch_ItemActivate", form);
-                Assert.True(In<CheckBox>(form, "checkBoxRenewYes").Checked);
-                In<TextBox>(form, "textBoxName").Text = "Förnyas snart";
-                Call("button1_Click", form);
-                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Name = 'Förnyas snart'"), Messages);
-                window.Answer = DialogResult.Yes;
-                Call("buttonDelete_Click", form);
-                Assert.True(0 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Active = 'True' AND Main = 'False'"), Messages);
-            });
-        }
-
         // An agreement taken into a cancellation confirmation is taken out again.
         [Fact]
         public void CancelConfirmationLetsTheAgreementGo()
@@ -327,34 +277,6 @@ namespace Tests.Part8
                     window.Activate(window.Form);
                 }
                 Assert.True(0 == Count("SELECT COUNT(*) FROM DocumentCancelPost WHERE Active = 'True'"), Messages);
-            });
-        }
-
-        // The agreement list's menu adds a service order and an agreement to the customers of the rows chosen.
-        [Fact]
-        public void ServiceOrderAndAgreementAreAddedToTheListedCustomers()
-        {
-            Run(() =>
-            {
-                Agreement();
-                SaveTemplate("Service", "11", "Mutter");
-                SaveTemplate("Agreement", "21", "Drift");
-                foreach (var kind in new[] { "Service", "Agreement" })
-                {
-                    Open("OrderAgreement");
-                    typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
-                    Call("ToolStripMenuItemAddOrderToCustomer_Click");
-                    var form = window.Find<Ekonomi.AddOrder>("AddOrderForm");
-                    window.Activate(form);
-                    In<RadioButton>(form, "radioButton" + kind).Checked = true;
-                    // The template chosen from the list, as the user's choice commits it.
-                    In<ComboBox>(form, "comboBox" + kind).SelectedItem = kind == "Service" ? "11 (Mutter)" : "21 (Drift)";
-                    Call("comboBox_SelectionChangeCommitted", form);
-                    In<Button>(form, "buttonOK").PerformClick();
-                    window.Activate(window.Form);
-                }
-                Assert.True(1 == Count("SELECT COUNT(*) FROM OrderService"), Messages);
-                Assert.True(2 == Count("SELECT COUNT(*) FROM OrderAgreement WHERE Active = 'True'"), Messages);
             });
         }
 
@@ -413,10 +335,54 @@ namespace Tests.Part8
                 Assert.True(0 == Count("SELECT COUNT(*) FROM CreditAgreementPost"), Messages);
             });
         }
-    
-        // The advanced agreement search keeps to each criterion: renewal, length, price, description and billing month.
+
+        // The list menus add orders of each kind: a service order and an agreement to the customers of the agreement rows
+        // chosen, and a service and a fee order to the bills chosen, billed at once with their posts on the bill.
         [Fact]
-        public void AgreementsAreFoundByEachCriterion()
+        public void OrdersAreAddedToTheListedCustomersAndBills()
+        {
+            Run(() =>
+            {
+                Agreement();
+                long bill = window.Seed("Bill", "Active", true, "BillNumber", 500, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"), "BillDate", DateTime.Today, "Currency", "SEK",
+                    "TermID", window.Seed("Term", "Active", true, "Text", "30 dagar"), "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"));
+                SaveTemplate("Service", "11", "Mutter");
+                SaveTemplate("Agreement", "21", "Drift");
+                SaveTemplate("Fee", "31", "Frakt");
+                foreach (var (list, kind) in new[] { ("OrderAgreement", "Service"), ("OrderAgreement", "Agreement"), ("Bill", "Service"), ("Bill", "Fee") })
+                {
+                    if (list == "Bill")
+                    {
+                        Tab("tabPageMainBill", "tabControlBill", "tabPageBill");
+                        window.Click("buttonBillSearch");
+                        Control<ListView>("listViewBill").Items[0].Selected = true;
+                    }
+                    else Open(list);
+                    typeof(Ekonomi.Form1).GetMethod("listView" + list + "_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                    Call(list == "Bill" ? "ToolStripMenuItemAddOrderToBill_Click" : "ToolStripMenuItemAddOrderToCustomer_Click");
+                    var form = window.Find<Ekonomi.AddOrder>("AddOrderForm");
+                    window.Activate(form);
+                    In<RadioButton>(form, "radioButton" + kind).Checked = true;
+                    // The template chosen from the list, as the user's choice commits it.
+                    In<ComboBox>(form, "comboBox" + kind).SelectedItem = kind == "Service" ? "11 (Mutter)" : kind == "Fee" ? "31 (Frakt)" : "21 (Drift)";
+                    Call("comboBox_SelectionChangeCommitted", form);
+                    In<Button>(form, "buttonOK").PerformClick();
+                    window.Activate(window.Form);
+                }
+                Assert.True(1 == Count("SELECT COUNT(*) FROM OrderService WHERE Billed = 'False'"), Messages);
+                Assert.True(2 == Count("SELECT COUNT(*) FROM OrderAgreement WHERE Active = 'True'"), Messages);
+                foreach (var kind in new[] { "Service", "Fee" })
+                {
+                    Assert.True(1 == Count("SELECT COUNT(*) FROM Order" + kind + " WHERE Billed = 'True'"), kind + ": " + Messages);
+                    Assert.True(1 == Count("SELECT COUNT(*) FROM " + kind + "Post WHERE BillID = " + bill), kind + ": " + Messages);
+                }
+            });
+        }
+
+        // The advanced agreement search keeps to each criterion (renewal, length, price, description, billing month), and
+        // saves its criteria under a name, renames them and deletes them.
+        [Fact]
+        public void AgreementsAreFoundByEachCriterionAndTheSearchIsSaved()
         {
             Run(() =>
             {
@@ -427,15 +393,16 @@ namespace Tests.Part8
                 Tab("tabPageOrder", "tabControlOrder", "tabPageOrderAgreement");
                 var criteria = new (string, Action<Form>)[]
                 {
-                    ("7,9", form => In<CheckBox>(form, "checkBoxRenewYes").Checked = true),
-                    ("7,8", form => { In<CheckBox>(form, "checkBoxLength").Checked = true; In<TextBox>(form, "textBoxLengthFrom").Text = "10"; In<TextBox>(form, "textBoxLengthTo").Text = "30"; }),
-                    ("7,8", form => { In<CheckBox>(form, "checkBoxPrice").Checked = true; In<TextBox>(form, "textBoxPriceFrom").Text = "300"; In<TextBox>(form, "textBoxPriceTo").Text = "2000"; }),
-                    ("7,9", form => In<TextBox>(form, "textBoxDescription").Text = "Hosting"),
-                    ("7", form => In<CheckBox>((Form)form.GetType().GetField("SearchMonthForm", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form), "checkBoxJanYes").Checked = true),
+                    ("7,9", f => In<CheckBox>(f, "checkBoxRenewYes").Checked = true),
+                    ("7,8", f => { In<CheckBox>(f, "checkBoxLength").Checked = true; In<TextBox>(f, "textBoxLengthFrom").Text = "10"; In<TextBox>(f, "textBoxLengthTo").Text = "30"; }),
+                    ("7,8", f => { In<CheckBox>(f, "checkBoxPrice").Checked = true; In<TextBox>(f, "textBoxPriceFrom").Text = "300"; In<TextBox>(f, "textBoxPriceTo").Text = "2000"; }),
+                    ("7,9", f => In<TextBox>(f, "textBoxDescription").Text = "Hosting"),
+                    ("7", f => In<CheckBox>((Form)f.GetType().GetField("SearchMonthForm", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(f), "checkBoxJanYes").Checked = true),
                 };
+                Form form;
                 foreach (var (expected, set) in criteria)
                 {
-                    var form = Dialog("buttonOrderAgreementAdvancedSearch", "AdvancedSearchAgreementForm");
+                    form = Dialog("buttonOrderAgreementAdvancedSearch", "AdvancedSearchAgreementForm");
                     In<Button>(form, "buttonClear").PerformClick();
                     set(form);
                     In<Button>(form, "buttonSearch").PerformClick();
@@ -443,13 +410,30 @@ namespace Tests.Part8
                     string found = string.Join(",", Control<ListView>("listViewOrderAgreement").Items.Cast<ListViewItem>().Select(item => item.Text).OrderBy(text => text));
                     Assert.True(expected == found, expected + " <> " + found + " " + Messages);
                 }
+                form = Dialog("buttonOrderAgreementAdvancedSearch", "AdvancedSearchAgreementForm");
+                In<Button>(form, "buttonClear").PerformClick();
+                In<TextBox>(form, "textBoxName").Text = "Förnyas";
+                In<CheckBox>(form, "checkBoxRenewYes").Checked = true;
+                Call("buttonSaveNew_Click", form);
+                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Name = 'Förnyas' AND Active = 'True'"), Messages);
+                In<Button>(form, "buttonClear").PerformClick();
+                In<ListView>(form, "listViewSearch").Items.Cast<ListViewItem>().Single(item => item.Text == "Förnyas").Selected = true;
+                Call("listViewSearch_ItemActivate", form);
+                Assert.True(In<CheckBox>(form, "checkBoxRenewYes").Checked);
+                In<TextBox>(form, "textBoxName").Text = "Förnyas snart";
+                Call("button1_Click", form);
+                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Name = 'Förnyas snart'"), Messages);
+                window.Answer = DialogResult.Yes;
+                Call("buttonDelete_Click", form);
+                Assert.True(0 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Active = 'True' AND Main = 'False'"), Messages);
             });
         }
-    
-        // The search results list keeps to the search chosen, to the new results, and to the active ones unless asked;
-        // closing it marks the finalised results of a search that retires them after a day inactive.
+
+        // The search results list keeps to the search chosen, to the new results, and to the active ones unless asked; a result
+        // is marked finalised with a comment, moves to the finalised list, and is deleted; closing the list marks the finalised
+        // results of a search that retires them after a day inactive.
         [Fact]
-        public void SearchResultsAreListedBySearchAndRetiredOnClose()
+        public void SearchResultsAreListedFinalisedDeletedAndRetired()
         {
             Run(() =>
             {
@@ -468,47 +452,28 @@ namespace Tests.Part8
                     Call("comboBoxSearchCriteria_SelectionChangeCommitted", form);
                     return string.Join(",", new[] { "listViewNotFinalised", "listViewFinalised" }.SelectMany(list => In<ListView>(form, list).Items.Cast<ListViewItem>()).Select(item => item.Text).OrderBy(text => text));
                 }
-                criteria.SelectedIndex = 0;
-                Assert.Equal("1,2", Listed());
                 criteria.SelectedIndex = 1;
                 Assert.Equal("1", Listed());
                 criteria.SelectedItem = "Uppsägning";
                 Assert.Equal("2", Listed());
                 In<CheckBox>(form, "checkBoxIncludeInactive").Checked = true;
                 Assert.Equal("2,3", Listed());
+                In<CheckBox>(form, "checkBoxIncludeInactive").Checked = false;
+                criteria.SelectedIndex = 0;
+                Assert.Equal("1,2", Listed());
+                In<ListView>(form, "listViewNotFinalised").Items[0].Selected = true;
+                Call("listViewNotFinalised_ItemActivate", form);
+                In<CheckBox>(form, "checkBoxFinalised").Checked = true;
+                In<TextBox>(form, "textBoxComment").Text = "Klar";
+                Call("buttonSaveChanges_Click", form);
+                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Finalised = 'True' AND Comment = 'Klar'"), Messages);
+                Assert.Equal(2, In<ListView>(form, "listViewFinalised").Items.Count);
+                Assert.Empty(In<ListView>(form, "listViewNotFinalised").Items);
+                window.Answer = DialogResult.Yes;
+                Call("buttonDelete_Click", form);
+                Assert.True(0 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Active = 'True' AND Number = 1"), Messages);
                 In<Button>(form, "buttonClose").PerformClick();
                 Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Number = 2 AND Inactive = 'True'"), Messages);
-            });
-        }
-    
-        // The bill list's menu adds a service and a fee order to the bills chosen: each is billed at once, with its post on the bill.
-        [Fact]
-        public void OrdersAreAddedToTheListedBills()
-        {
-            Run(() =>
-            {
-                long bill = window.Seed("Bill", "Active", true, "BillNumber", 500, "CustomerID", Customer(), "BillDate", DateTime.Today, "Currency", "SEK",
-                    "TermID", window.Seed("Term", "Active", true, "Text", "30 dagar"), "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"));
-                Vat();
-                SaveTemplate("Service", "11", "Mutter");
-                SaveTemplate("Fee", "31", "Frakt");
-                foreach (var kind in new[] { "Service", "Fee" })
-                {
-                    Tab("tabPageMainBill", "tabControlBill", "tabPageBill");
-                    window.Click("buttonBillSearch");
-                    Control<ListView>("listViewBill").Items[0].Selected = true;
-                    typeof(Ekonomi.Form1).GetMethod("listViewBill_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
-                    Call("ToolStripMenuItemAddOrderToBill_Click");
-                    var form = window.Find<Ekonomi.AddOrder>("AddOrderForm");
-                    window.Activate(form);
-                    In<RadioButton>(form, "radioButton" + kind).Checked = true;
-                    In<ComboBox>(form, "comboBox" + kind).SelectedItem = kind == "Service" ? "11 (Mutter)" : "31 (Frakt)";
-                    Call("comboBox_SelectionChangeCommitted", form);
-                    In<Button>(form, "buttonOK").PerformClick();
-                    window.Activate(window.Form);
-                    Assert.True(1 == Count("SELECT COUNT(*) FROM Order" + kind + " WHERE Billed = 'True'"), kind + ": " + Messages);
-                    Assert.True(1 == Count("SELECT COUNT(*) FROM " + kind + "Post WHERE BillID = " + bill), kind + ": " + Messages);
-                }
             });
         }
     }
