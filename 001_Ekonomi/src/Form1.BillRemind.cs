@@ -512,7 +512,7 @@ namespace Ekonomi
 
             if (textBoxBillRemindNumber.ForeColor == colorChangedText)
             {
-                HistoryAddInt(historyID, modifiedTime, "BillRemind", currentBillRemind, "BillNumber", textBoxBillRemindNumber.Text);
+                HistoryAddInt(historyID, modifiedTime, "BillRemind", currentBillRemind, "Number", textBoxBillRemindNumber.Text);
             }
 
             if (labelBillRemindDate.ForeColor == colorChangedText)

@@ -6072,7 +6072,7 @@ namespace Ekonomi
             this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindBilled);
             this.tabPageBillRemind.Controls.Add(this.dateTimePickerBillRemindDueDate);
             this.tabPageBillRemind.Controls.Add(this.labelBillRemindDueDate);
-            this.tabPageBillRemind.Controls.Add(this.buttonBillRemind);
+            this.groupBoxBill.Controls.Add(this.buttonBillRemind);
             this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindCollect);
             this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindPaid);
             this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindTerminated);

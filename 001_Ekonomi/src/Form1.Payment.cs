@@ -65,6 +65,7 @@ namespace Ekonomi
                         checkBoxPaymentDoNotAccount.Checked = Convert.ToBoolean(sqlDataReader["DoNotAccount"].ToString());
                         checkBoxPaymentImported.Checked = Convert.ToBoolean(sqlDataReader["Imported"].ToString());
                         checkBoxPaymentAccounted.Checked = Convert.ToBoolean(sqlDataReader["Accounted"].ToString());
+                        checkBoxPaymentAccounted_CheckedChanged(checkBoxPaymentAccounted, EventArgs.Empty);
 
                         if (string.IsNullOrEmpty(sqlDataReader["Comment"].ToString()))
                         {

@@ -1,0 +1,201 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part9
+{
+    // Bill, payment, currency, VAT, OCR and import jobs that the other tests leave, from the program's start.
+    public class MoreJobTests : IDisposable
+    {
+        MainWindow started;
+
+        // The window starts in the test, never in the constructor (see SynchronizationContextReset); searches list up to 100.
+        MainWindow window
+        {
+            get
+            {
+                if (started != null) return started;
+                started = MainWindow.Start();
+                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(started.Form, (short)100);
+                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(started.Form, null);
+                return started;
+            }
+        }
+
+        public void Dispose() => started?.Dispose();
+
+        long Count(string sql) => Convert.ToInt64(window.Scalar(sql));
+
+        // The first column of a list of the main window, row by row.
+        string Texts(string listView) => string.Join(",", window.Find<ListView>(listView).Items.Cast<ListViewItem>().Select(i => i.Text));
+
+        // A value as the job left it, with the messages the window showed on the way.
+        void Is(string expected, object actual) => Assert.True(expected == Convert.ToString(actual), expected + " != " + actual + "; " + Said);
+
+        string Said => string.Join(" | ", MainWindow.Messages);
+
+        // A billed, unpaid bill of 250 SEK with OCR 10016 for a new customer, due a month ago.
+        long OverdueBill()
+        {
+            long term = window.Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"), delivery = window.Seed("TermDelivery", "Active", true, "Text", "Post");
+            long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today, "TermID", term, "TermDeliveryID", delivery);
+            return window.Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", term, "TermDeliveryID", delivery, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0,
+                "BillDate", DateTime.Today.AddDays(-40), "DueDate", DateTime.Today.AddDays(-30), "PayDate", DateTime.Today.AddDays(-40));
+        }
+
+        // Brings a tab forward as a click on it does; pairs of tab control and tab page.
+        void Tab(params string[] names)
+        {
+            for (int i = 0; i < names.Length; i += 2) window.Find<TabControl>(names[i]).SelectedTab = window.Find<TabPage>(names[i + 1]);
+            Application.DoEvents();
+        }
+
+        // Double-clicks the first row of a list.
+        static void Open(ListView list)
+        {
+            Assert.True(list.Items.Count > 0, list.Name + " is empty; " + string.Join(" | ", MainWindow.Messages));
+            list.Items[0].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        static T Control<T>(Form form, string name) where T : Control => form.Controls.Find(name, true).FirstOrDefault() as T ?? (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+
+        static void Press(Form form, string name)
+        {
+            Control<Button>(form, name).PerformClick();
+            Application.DoEvents();
+        }
+
+        // Types into a box as a user does: focus first, so that its change marks the record changed.
+        static void Type(Control box, string text)
+        {
+            box.Focus();
+            box.Text = text;
+            Application.DoEvents();
+        }
+
+        // A loaded payment gets a new amount through Save Changes (with its history row), then is deleted once asked.
+        [Fact]
+        public void PaymentIsChangedAndDeleted()
+        {
+            window.Seed("Payment", "Active", true, "BillID", OverdueBill(), "Amount", 250.0, "Currency", "SEK", "OCR", "10016");
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+            window.Click("buttonPaymentSearch");
+            Open(window.Find<ListView>("listViewPayment"));
+            Type(window.Find<TextBox>("textBoxPaymentAmount"), "300");
+            Assert.True(window.Find<Button>("buttonPaymentSaveChanges").Enabled, "save changes off; " + window.Find<TextBox>("textBoxPaymentAmount").Text);
+            window.Click("buttonPaymentSaveChanges");
+            Is("300", window.Scalar("SELECT Amount FROM Payment"));
+            Assert.Equal(1, Count("SELECT COUNT(*) FROM HistoryFloat WHERE ColumnName = 'Amount'"));
+            window.Answer = DialogResult.Yes;
+            window.Click("buttonPaymentDelete");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM Payment WHERE Active = 1"), Said);
+            Assert.Empty(window.Find<ListView>("listViewPayment").Items);
+        }
+    
+        // A loaded reminder gets a new number through Save Changes; its bill button loads its bill, whose reminder
+        // button lists it again; the bill's customer button loads the customer, whose bill button lists the bill.
+        [Fact]
+        public void ReminderIsChangedAndItsBillAndCustomerShown()
+        {
+            window.Seed("BillRemind", "Active", true, "BillID", OverdueBill(), "Number", 1);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBillRemind");
+            window.Click("buttonBillRemindSearch");
+            Open(window.Find<ListView>("listViewBillRemind"));
+            Type(window.Find<TextBox>("textBoxBillRemindNumber"), "5");
+            window.Click("buttonBillRemindSaveChanges");
+            Is("5", window.Scalar("SELECT Number FROM BillRemind"));
+            // The history keeps the old number under the reminder's own column, without a SQL error on the way.
+            Is("1", window.Scalar("SELECT Value FROM HistoryInt WHERE ColumnName = 'Number'"));
+            Assert.Empty(MainWindow.Messages);
+            window.Click("buttonBillRemindBill");
+            Assert.Same(window.Find<TabPage>("tabPageBill"), window.Find<TabControl>("tabControlBill").SelectedTab);
+            Assert.Equal("1001", window.Find<TextBox>("textBoxBillCustomerBillNumber").Text);
+            window.Find<ListView>("listViewBillRemind").Items.Clear();
+            window.Click("buttonBillRemind");
+            Is("5", Texts("listViewBillRemind"));
+            Tab("tabControlBill", "tabPageBill");
+            window.Click("buttonBillLoadCustomer");
+            Is("Bertil AB", window.Find<ComboBox>("comboBoxCustomerName").Text);
+            window.Find<ListView>("listViewBill").Items.Clear();
+            window.Click("buttonCustomerBill");
+            Assert.Same(window.Find<TabPage>("tabPageMainBill"), window.Find<TabControl>("tabControlMain").SelectedTab);
+            Is("1001", Texts("listViewBill"));
+        }
+
+        // The advanced search by due dates and customer text lists only the overdue bill of the named customer.
+        [Fact]
+        public void BillIsFoundByDueDateAndCustomer()
+        {
+            OverdueBill();
+            object term = window.Scalar("SELECT TermID FROM Bill"), delivery = window.Scalar("SELECT TermDeliveryID FROM Bill");
+            long other = window.Seed("Customer", "Active", true, "CustomerNumber", 1003, "Name", "Cesar AB", "BillDate", DateTime.Today);
+            window.Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", other, "TermID", term, "TermDeliveryID", delivery, "Currency", "SEK", "DueDate", DateTime.Today.AddDays(-30));
+            window.Seed("Bill", "Active", true, "BillNumber", 1003, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer WHERE CustomerNumber = 1002"), "TermID", term, "TermDeliveryID", delivery, "Currency", "SEK", "DueDate", DateTime.Today);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillAdvancedSearch");
+            var search = window.Find<Ekonomi.BillSearch>("BillSearchForm");
+            window.Activate(search);
+            search.checkBoxDue.Checked = true;
+            search.dateTimePickerDueFrom.Value = DateTime.Today.AddDays(-35);
+            search.dateTimePickerDueTo.Value = DateTime.Today.AddDays(-25);
+            search.textBoxCustomer.Text = "Bertil";
+            search.buttonSearch.PerformClick();
+            Application.DoEvents();
+            Is("1001", Texts("listViewBill"));
+        }
+
+        // A bank's camt.054 notification (XML) of one payment of 250 SEK with the bill's OCR is read and linked to the bill.
+        [Fact]
+        public void CamtFileIsReadAndPaymentLinkedToBill()
+        {
+            long bill = OverdueBill();
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "camt-" + Guid.NewGuid().ToString("N") + ".xml");
+            System.IO.File.WriteAllText(file, "<?xml version=\"1.0\"?><Document xmlns=\"urn:iso:std:iso:20022:tech:xsd:camt.054.001.02\"><BkToCstmrDbtCdtNtfctn>" +
+                "<GrpHdr><MsgId>M1</MsgId><CreDtTm>" + DateTime.Today.ToString("yyyy-MM-dd") + "T10:00:00</CreDtTm></GrpHdr>" +
+                "<Ntfctn><Acct><Id><IBAN>SE4550000000058398257466</IBAN></Id></Acct><Ntry><ValDt><Dt>" + DateTime.Today.ToString("yyyy-MM-dd") + "</Dt></ValDt>" +
+                "<NtryDtls><TxDtls><AmtDtls><TxAmt><Amt Ccy=\"SEK\">250</Amt></TxAmt></AmtDtls><RltdPties><Dbtr><Nm>Bertil AB</Nm></Dbtr></RltdPties>" +
+                "<RmtInf><Strd><CdtrRefInf><Ref>10016</Ref></CdtrRefInf></Strd></RmtInf></TxDtls></NtryDtls></Ntry></Ntfctn></BkToCstmrDbtCdtNtfctn></Document>");
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentImport");
+            // The import button asks for the file in a file dialog; the test hands its file to what the button calls after it.
+            string result = (string)typeof(Ekonomi.Form1).GetMethod("ReadOcrFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { file });
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND BillID = " + bill), result + " | " + Said);
+            Assert.Equal("Bertil AB", window.Scalar("SELECT Name1 FROM Payment"));
+        }
+
+        // The bill tab's OCR button gives the loaded bill the OCR of the profile for its customer's company and currency.
+        [Fact]
+        public void LoadedBillGetsOcrFromItsButton()
+        {
+            OverdueBill();
+            window.Scalar("UPDATE Customer SET CompanyID = @c", "@c", window.Seed("Company", "Active", true, "Name", "Bolaget"));
+            window.Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
+            window.Click("toolStripMenuItemCurrency");
+            Press(window.Find<Form>("CurrencyListForm"), "buttonClose");
+            window.Activate(window.Form);
+            window.Click("ToolStripMenuItemOcr");
+            var form = window.Find<Form>("OCRSettingsForm");
+            window.Activate(form);
+            Press(form, "buttonNew");
+            Control<TextBox>(form, "textBoxName").Text = "Kund";
+            Control<CheckBox>(form, "checkBoxCustomerNumber").Checked = true;
+            Control<CheckBox>(form, "checkBoxCheckModulus").Checked = true;
+            Control<ComboBox>(form, "comboBoxCompany").Text = "Bolaget";
+            Press(form, "buttonCompany");
+            Control<ComboBox>(form, "comboBoxCurrency").Text = "SEK";
+            Press(form, "buttonCurrency");
+            Press(form, "buttonClose");
+            window.Activate(window.Form);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open(window.Find<ListView>("listViewBill"));
+            window.Click("buttonBillOCR");
+            // 1002 and its modulus 10 check digit: 2·2 + 0 + 0·2 + 1 = 5, so 5.
+            Is("10025", window.Find<TextBox>("textBoxBillCustomerOCR").Text);
+        }
+    }
+}
