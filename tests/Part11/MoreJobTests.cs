@@ -39,6 +39,29 @@ namespace Tests.Part11
             Application.DoEvents();
         }
 
+        // Runs a job that asks for a file in the form's save dialog, answers it with a new file of
+        // the extension, and gives that file's text.
+        static string Save(Form form, string extension, Action job)
+        {
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var save = (SaveFileDialog)form.GetType().GetField("saveFileDialog", Any | BindingFlags.Public).GetValue(form);
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            var answer = new Timer { Interval = 300 };
+            answer.Tick += (s, e) =>
+            {
+                var dialog = (Form)typeof(FileDialog).GetField("form", Any).GetValue(save);
+                if (dialog == null || !dialog.Visible) return;
+                answer.Stop();
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(save)).Text = file;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
+            };
+            answer.Start();
+            job();
+            answer.Stop();
+            Application.DoEvents();
+            return System.IO.File.Exists(file) ? System.IO.File.ReadAllText(file).Replace("\r\n", "\n") : "";
+        }
+
         static long Count(MainWindow window, string sql, params object[] args) => Convert.ToInt64(window.Scalar(sql, args));
 
         static void Company(MainWindow window)
@@ -267,6 +290,7 @@ namespace Tests.Part11
                 var form = Open<Ekonomi.VerificationExport>(window, "ToolStripMenuItemExport", "VerificationExportForm");
                 form.comboBoxCompany.Text = "Acme AB";
                 form.comboBoxCurrency.Text = "SEK";
+                Call(form, "comboBoxCompany_SelectionChangeCommitted", null, EventArgs.Empty);
                 Get<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(day.Year, 1, 1);
                 Get<DateTimePicker>(form, "dateTimePickerTo").Value = new DateTime(day.Year, 12, 31);
                 Get<CheckBox>(form, "checkBoxNotExported").Checked = true;
@@ -280,7 +304,8 @@ namespace Tests.Part11
                     Assert.True(System.IO.File.Exists(file), string.Join(" | ", MainWindow.Messages));
                     return string.Join(" ", System.Text.RegularExpressions.Regex.Matches(System.IO.File.ReadAllText(file), @"#VER (\w \d+)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
                 };
-                Assert.Equal("A 5", export());
+                string text = Save(form, ".si", () => Get<Button>(form, "buttonExport").PerformClick());
+                Assert.Equal("A 5", string.Join(" ", System.Text.RegularExpressions.Regex.Matches(text, @"#VER (\w \d+)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value)));
                 Get<TextBox>(form, "textBoxNumberFrom").Text = "";
                 Get<TextBox>(form, "textBoxNumberTo").Text = "";
                 Get<TextBox>(form, "textBoxSelectSerie").Text = "";
@@ -316,6 +341,12 @@ namespace Tests.Part11
                 var values = new System.Collections.Generic.List<string>();
                 for (int i = 4; i < view.dataGridView.Columns.Count; i++) values.Add(Convert.ToString(view.dataGridView.Rows[0].Cells[i].Value));
                 Assert.Equal("1 2 0", System.Text.RegularExpressions.Regex.Replace(string.Join(" ", values), "[.,]0+", ""));
+                // Exported from the view's menu, the first format separates with semicolons.
+                var item = (ToolStripItem)typeof(Ekonomi.StatisticsTableView).GetField("ToolStripMenuItemExport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                string text = Save(view, ".skv", () => typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { EventArgs.Empty }));
+                string[] lines = text.Split('\n');
+                Assert.Equal(view.dataGridView.Columns[2].HeaderText + ";" + view.dataGridView.Columns[3].HeaderText + ";", lines[0].Substring(0, lines[0].IndexOf(';', lines[0].IndexOf(';') + 1) + 1));
+                Assert.EndsWith(";" + string.Join(";", values), lines[1]);
             }
         }
 
