@@ -347,6 +347,15 @@ namespace Tests.Part11
                 string[] lines = text.Split('\n');
                 Assert.Equal(view.dataGridView.Columns[2].HeaderText + ";" + view.dataGridView.Columns[3].HeaderText + ";", lines[0].Substring(0, lines[0].IndexOf(';', lines[0].IndexOf(';') + 1) + 1));
                 Assert.EndsWith(";" + string.Join(";", values), lines[1]);
+                // A second row deleted, then the profile.
+                window.Answer = DialogResult.Yes;
+                var rows = Get<ListView>(form, "listViewCollection");
+                Get<Button>(form, "buttonCollectionNew").PerformClick();
+                Assert.Equal(2, rows.Items.Count);
+                Get<Button>(form, "buttonCollectionDelete").PerformClick();
+                Assert.Equal(1, rows.Items.Count);
+                Get<Button>(form, "buttonProfileDelete").PerformClick();
+                Assert.Equal(0, Get<ListView>(form, "listViewProfile").Items.Count);
             }
         }
 
