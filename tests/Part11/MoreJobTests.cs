@@ -391,6 +391,23 @@ namespace Tests.Part11
                 Assert.Equal(-200.0, posted(sales));
                 Assert.Equal(-50.0, posted(vat));
                 Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill")));
+                // Its credit bill, through the credit template with the sides turned, undoes it.
+                long credit = window.Seed("VerificationTemplate", "Active", true, "CompanyID", 1, "Currency", "SEK", "Text", "Credits", "TransactionType", "1");
+                foreach (var (type, debit, account) in new[] { (0, false, customers), (1, true, sales), (2, true, vat) })
+                    window.Seed("VerificationTemplatePost", "Active", true, "AmountType", type, "Debit", debit, "VerificationAccountID", account, "VerificationTemplateID", credit);
+                long creditBill = window.Seed("CreditBill", "Active", true, "Billed", true, "Accounted", false, "Currency", "SEK", "CustomerID", customer, "BillNumber", 2001, "BillDate", DateTime.Today);
+                window.Seed("CreditServicePost", "Active", true, "CreditBillID", creditBill, "ServicePostID", window.Scalar("SELECT ServicePostID FROM ServicePost"));
+                form.comboBoxTransaction.Text = form.transaction[1];
+                Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<Button>(form, "buttonGet").PerformClick();
+                Assert.True(1 == Get<ListView>(form, "listViewVerification").Items.Count, string.Join(" | ", MainWindow.Messages));
+                Get<Button>(form, "buttonCreate").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(2L, Count(window, "SELECT COUNT(*) FROM Verification WHERE Active = 1"));
+                Assert.True(0.0 == posted(customers), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(0.0, posted(sales));
+                Assert.Equal(0.0, posted(vat));
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM CreditBill")));
             }
         }
     }
