@@ -272,6 +272,13 @@ namespace Tests.Part11
                 Assert.Equal(1, posts.Items.Count);
                 Assert.Equal(1, Count(window, "SELECT COUNT(*) FROM VerificationTemplatePost WHERE Active = 1"));
                 Assert.Equal(removed.StartsWith("1510") ? 3010L : 1510L, Count(window, "SELECT a.Number FROM VerificationTemplatePost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE p.Active = 1"));
+                // Its text is saved on leaving the box, and both come back when it is chosen again.
+                Get<TextBox>(form, "textBoxText").Text = "Sales";
+                Call(form, "textBoxText_Leave", null, EventArgs.Empty);
+                Assert.Equal("Sales", window.Scalar("SELECT Text FROM VerificationTemplate"));
+                Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
+                Assert.Equal("Sales", Get<TextBox>(form, "textBoxText").Text);
+                Assert.Equal(1, posts.Items.Count);
             }
         }
 
