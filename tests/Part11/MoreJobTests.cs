@@ -313,6 +313,8 @@ namespace Tests.Part11
                 };
                 string text = Save(form, ".si", () => Get<Button>(form, "buttonExport").PerformClick());
                 Assert.Equal("A 5", string.Join(" ", System.Text.RegularExpressions.Regex.Matches(text, @"#VER (\w \d+)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value)));
+                // The next free number of the period follows the export.
+                Assert.Equal("9", Get<TextBox>(form, "textBoxNumber").Text);
                 Get<TextBox>(form, "textBoxNumberFrom").Text = "";
                 Get<TextBox>(form, "textBoxNumberTo").Text = "";
                 Get<TextBox>(form, "textBoxSelectSerie").Text = "";
@@ -383,6 +385,8 @@ namespace Tests.Part11
                 long customer = window.Seed("Customer", "Active", true, "CompanyID", 1, "Name", "Kund AB");
                 long bill = window.Seed("Bill", "Active", true, "Billed", true, "Accounted", false, "Currency", "SEK", "CustomerID", customer, "BillNumber", 1001, "BillDate", DateTime.Today);
                 window.Seed("ServicePost", "Active", true, "BillID", bill, "TemplateServiceID", service, "Amount", 2, "Price", 100, "Discount", 0, "VatPercent", 25);
+                long other = window.Seed("Bill", "Active", true, "Billed", true, "Accounted", false, "Currency", "SEK", "CustomerID", customer, "BillNumber", 1002, "BillDate", DateTime.Today);
+                window.Seed("ServicePost", "Active", true, "BillID", other, "TemplateServiceID", service, "Amount", 1, "Price", 40, "Discount", 0, "VatPercent", 25);
                 var form = Open<Ekonomi.Verification>(window, "toolStripMenuItemVerify", "VerificationForm");
                 form.comboBoxCompany.Text = "Acme AB";
                 form.comboBoxCurrency.Text = "SEK";
@@ -390,20 +394,26 @@ namespace Tests.Part11
                 Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
                 Get<CheckBox>(form, "checkBoxDate").Checked = false;
                 Get<Button>(form, "buttonGet").PerformClick();
-                Assert.True(1 == Get<ListView>(form, "listViewVerification").Items.Count, string.Join(" | ", MainWindow.Messages));
+                // The second bill is taken off the list and so left out.
+                var list = Get<ListView>(form, "listViewVerification");
+                Assert.True(2 == list.Items.Count, string.Join(" | ", MainWindow.Messages));
+                foreach (ListViewItem item in list.Items) item.Selected = item.Text == "1002";
+                Get<Button>(form, "buttonRemove").PerformClick();
+                Assert.Equal("1001", list.Items.Cast<ListViewItem>().Single().Text);
                 Get<Button>(form, "buttonCreate").PerformClick();
                 Application.DoEvents();
                 Func<long, double> posted = account => Convert.ToDouble(window.Scalar("SELECT SUM(Amount) FROM VerificationPost WHERE VerificationAccountID = @a", "@a", account));
                 Assert.True(250.0 == posted(customers), string.Join(" | ", MainWindow.Messages));
                 Assert.Equal(-200.0, posted(sales));
                 Assert.Equal(-50.0, posted(vat));
-                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill")));
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill WHERE BillNumber = 1001")));
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill WHERE BillNumber = 1002")));
                 // Its credit bill, through the credit template with the sides turned, undoes it.
                 long credit = window.Seed("VerificationTemplate", "Active", true, "CompanyID", 1, "Currency", "SEK", "Text", "Credits", "TransactionType", "1");
                 foreach (var (type, debit, account) in new[] { (0, false, customers), (1, true, sales), (2, true, vat) })
                     window.Seed("VerificationTemplatePost", "Active", true, "AmountType", type, "Debit", debit, "VerificationAccountID", account, "VerificationTemplateID", credit);
                 long creditBill = window.Seed("CreditBill", "Active", true, "Billed", true, "Accounted", false, "Currency", "SEK", "CustomerID", customer, "BillNumber", 2001, "BillDate", DateTime.Today);
-                window.Seed("CreditServicePost", "Active", true, "CreditBillID", creditBill, "ServicePostID", window.Scalar("SELECT ServicePostID FROM ServicePost"));
+                window.Seed("CreditServicePost", "Active", true, "CreditBillID", creditBill, "ServicePostID", window.Scalar("SELECT ServicePostID FROM ServicePost WHERE BillID = @b", "@b", bill));
                 form.comboBoxTransaction.Text = form.transaction[1];
                 Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
                 Get<Button>(form, "buttonGet").PerformClick();
