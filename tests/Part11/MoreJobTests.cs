@@ -39,6 +39,29 @@ namespace Tests.Part11
             Application.DoEvents();
         }
 
+        // Runs a job that asks for a file in the form's save dialog, answers it with a new file of
+        // the extension, and gives that file's text.
+        static string Save(Form form, string extension, Action job)
+        {
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var save = (SaveFileDialog)form.GetType().GetField("saveFileDialog", Any | BindingFlags.Public).GetValue(form);
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            var answer = new Timer { Interval = 300 };
+            answer.Tick += (s, e) =>
+            {
+                var dialog = (Form)typeof(FileDialog).GetField("form", Any).GetValue(save);
+                if (dialog == null || !dialog.Visible) return;
+                answer.Stop();
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(save)).Text = file;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
+            };
+            answer.Start();
+            job();
+            answer.Stop();
+            Application.DoEvents();
+            return System.IO.File.Exists(file) ? System.IO.File.ReadAllText(file).Replace("\r\n", "\n") : "";
+        }
+
         static long Count(MainWindow window, string sql, params object[] args) => Convert.ToInt64(window.Scalar(sql, args));
 
         static void Company(MainWindow window)
@@ -249,6 +272,13 @@ namespace Tests.Part11
                 Assert.Equal(1, posts.Items.Count);
                 Assert.Equal(1, Count(window, "SELECT COUNT(*) FROM VerificationTemplatePost WHERE Active = 1"));
                 Assert.Equal(removed.StartsWith("1510") ? 3010L : 1510L, Count(window, "SELECT a.Number FROM VerificationTemplatePost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE p.Active = 1"));
+                // Its text is saved on leaving the box, and both come back when it is chosen again.
+                Get<TextBox>(form, "textBoxText").Text = "Sales";
+                Call(form, "textBoxText_Leave", null, EventArgs.Empty);
+                Assert.Equal("Sales", window.Scalar("SELECT Text FROM VerificationTemplate"));
+                Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
+                Assert.Equal("Sales", Get<TextBox>(form, "textBoxText").Text);
+                Assert.Equal(1, posts.Items.Count);
             }
         }
 
@@ -267,6 +297,7 @@ namespace Tests.Part11
                 var form = Open<Ekonomi.VerificationExport>(window, "ToolStripMenuItemExport", "VerificationExportForm");
                 form.comboBoxCompany.Text = "Acme AB";
                 form.comboBoxCurrency.Text = "SEK";
+                Call(form, "comboBoxCompany_SelectionChangeCommitted", null, EventArgs.Empty);
                 Get<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(day.Year, 1, 1);
                 Get<DateTimePicker>(form, "dateTimePickerTo").Value = new DateTime(day.Year, 12, 31);
                 Get<CheckBox>(form, "checkBoxNotExported").Checked = true;
@@ -280,7 +311,10 @@ namespace Tests.Part11
                     Assert.True(System.IO.File.Exists(file), string.Join(" | ", MainWindow.Messages));
                     return string.Join(" ", System.Text.RegularExpressions.Regex.Matches(System.IO.File.ReadAllText(file), @"#VER (\w \d+)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
                 };
-                Assert.Equal("A 5", export());
+                string text = Save(form, ".si", () => Get<Button>(form, "buttonExport").PerformClick());
+                Assert.Equal("A 5", string.Join(" ", System.Text.RegularExpressions.Regex.Matches(text, @"#VER (\w \d+)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value)));
+                // The next free number of the period follows the export.
+                Assert.Equal("9", Get<TextBox>(form, "textBoxNumber").Text);
                 Get<TextBox>(form, "textBoxNumberFrom").Text = "";
                 Get<TextBox>(form, "textBoxNumberTo").Text = "";
                 Get<TextBox>(form, "textBoxSelectSerie").Text = "";
@@ -316,6 +350,21 @@ namespace Tests.Part11
                 var values = new System.Collections.Generic.List<string>();
                 for (int i = 4; i < view.dataGridView.Columns.Count; i++) values.Add(Convert.ToString(view.dataGridView.Rows[0].Cells[i].Value));
                 Assert.Equal("1 2 0", System.Text.RegularExpressions.Regex.Replace(string.Join(" ", values), "[.,]0+", ""));
+                // Exported from the view's menu, the first format separates with semicolons.
+                var item = (ToolStripItem)typeof(Ekonomi.StatisticsTableView).GetField("ToolStripMenuItemExport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                string text = Save(view, ".skv", () => typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { EventArgs.Empty }));
+                string[] lines = text.Split('\n');
+                Assert.Equal(view.dataGridView.Columns[2].HeaderText + ";" + view.dataGridView.Columns[3].HeaderText + ";", lines[0].Substring(0, lines[0].IndexOf(';', lines[0].IndexOf(';') + 1) + 1));
+                Assert.EndsWith(";" + string.Join(";", values), lines[1]);
+                // A second row deleted, then the profile.
+                window.Answer = DialogResult.Yes;
+                var rows = Get<ListView>(form, "listViewCollection");
+                Get<Button>(form, "buttonCollectionNew").PerformClick();
+                Assert.Equal(2, rows.Items.Count);
+                Get<Button>(form, "buttonCollectionDelete").PerformClick();
+                Assert.Equal(1, rows.Items.Count);
+                Get<Button>(form, "buttonProfileDelete").PerformClick();
+                Assert.Equal(0, Get<ListView>(form, "listViewProfile").Items.Count);
             }
         }
 
@@ -336,6 +385,8 @@ namespace Tests.Part11
                 long customer = window.Seed("Customer", "Active", true, "CompanyID", 1, "Name", "Kund AB");
                 long bill = window.Seed("Bill", "Active", true, "Billed", true, "Accounted", false, "Currency", "SEK", "CustomerID", customer, "BillNumber", 1001, "BillDate", DateTime.Today);
                 window.Seed("ServicePost", "Active", true, "BillID", bill, "TemplateServiceID", service, "Amount", 2, "Price", 100, "Discount", 0, "VatPercent", 25);
+                long other = window.Seed("Bill", "Active", true, "Billed", true, "Accounted", false, "Currency", "SEK", "CustomerID", customer, "BillNumber", 1002, "BillDate", DateTime.Today);
+                window.Seed("ServicePost", "Active", true, "BillID", other, "TemplateServiceID", service, "Amount", 1, "Price", 40, "Discount", 0, "VatPercent", 25);
                 var form = Open<Ekonomi.Verification>(window, "toolStripMenuItemVerify", "VerificationForm");
                 form.comboBoxCompany.Text = "Acme AB";
                 form.comboBoxCurrency.Text = "SEK";
@@ -343,14 +394,37 @@ namespace Tests.Part11
                 Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
                 Get<CheckBox>(form, "checkBoxDate").Checked = false;
                 Get<Button>(form, "buttonGet").PerformClick();
-                Assert.True(1 == Get<ListView>(form, "listViewVerification").Items.Count, string.Join(" | ", MainWindow.Messages));
+                // The second bill is taken off the list and so left out.
+                var list = Get<ListView>(form, "listViewVerification");
+                Assert.True(2 == list.Items.Count, string.Join(" | ", MainWindow.Messages));
+                foreach (ListViewItem item in list.Items) item.Selected = item.Text == "1002";
+                Get<Button>(form, "buttonRemove").PerformClick();
+                Assert.Equal("1001", list.Items.Cast<ListViewItem>().Single().Text);
                 Get<Button>(form, "buttonCreate").PerformClick();
                 Application.DoEvents();
                 Func<long, double> posted = account => Convert.ToDouble(window.Scalar("SELECT SUM(Amount) FROM VerificationPost WHERE VerificationAccountID = @a", "@a", account));
                 Assert.True(250.0 == posted(customers), string.Join(" | ", MainWindow.Messages));
                 Assert.Equal(-200.0, posted(sales));
                 Assert.Equal(-50.0, posted(vat));
-                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill")));
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill WHERE BillNumber = 1001")));
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill WHERE BillNumber = 1002")));
+                // Its credit bill, through the credit template with the sides turned, undoes it.
+                long credit = window.Seed("VerificationTemplate", "Active", true, "CompanyID", 1, "Currency", "SEK", "Text", "Credits", "TransactionType", "1");
+                foreach (var (type, debit, account) in new[] { (0, false, customers), (1, true, sales), (2, true, vat) })
+                    window.Seed("VerificationTemplatePost", "Active", true, "AmountType", type, "Debit", debit, "VerificationAccountID", account, "VerificationTemplateID", credit);
+                long creditBill = window.Seed("CreditBill", "Active", true, "Billed", true, "Accounted", false, "Currency", "SEK", "CustomerID", customer, "BillNumber", 2001, "BillDate", DateTime.Today);
+                window.Seed("CreditServicePost", "Active", true, "CreditBillID", creditBill, "ServicePostID", window.Scalar("SELECT ServicePostID FROM ServicePost WHERE BillID = @b", "@b", bill));
+                form.comboBoxTransaction.Text = form.transaction[1];
+                Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<Button>(form, "buttonGet").PerformClick();
+                Assert.True(1 == Get<ListView>(form, "listViewVerification").Items.Count, string.Join(" | ", MainWindow.Messages));
+                Get<Button>(form, "buttonCreate").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(2L, Count(window, "SELECT COUNT(*) FROM Verification WHERE Active = 1"));
+                Assert.True(0.0 == posted(customers), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(0.0, posted(sales));
+                Assert.Equal(0.0, posted(vat));
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM CreditBill")));
             }
         }
     }
