@@ -272,6 +272,40 @@ namespace Tests.Part12
             }
         }
 
+        // Label profiles: a listed profile opens by a double click, Save changes stores its edited row,
+        // and Delete, once confirmed, takes it off the list.
+        [Fact]
+        public void LabelProfileOpensSavesChangesAndIsDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Firm");
+                // A profile as the program saves it: a font on every row.
+                var profile = new List<object> { "Active", true, "CompanyID", 1, "Name", "Adress", "RowVisible1", true, "RowText1", "%NAME%", "RowColorA1", 255 };
+                for (int n = 1; n <= 10; n++) profile.AddRange(new object[] { "RowFont" + n, "Arial, 12pt" });
+                window.Seed("PrintLabel", profile.ToArray());
+                window.Click("toolStripMenuItemPrintLabel");
+                var form = window.Find<Form>("PrintLabelForm");
+                window.Activate(form);
+                var list = Find<ListView>(form, "listViewPrintLabel");
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "Adress").Selected = true;
+                Call(form, "listViewPrintLabel_ItemActivate", list, EventArgs.Empty);
+                Assert.Equal("Adress", Find<TextBox>(form, "textBoxName").Text);
+                var row = Find<RichTextBox>(form, "richTextBoxRow1");
+                Assert.Equal("%NAME%", row.Text);
+                row.Focus();
+                row.Text = "%CITY%";
+                var save = Find<Button>(form, "buttonSaveChanges");
+                Assert.True(save.Enabled);
+                save.PerformClick();
+                Assert.Equal("%CITY%", window.Scalar("SELECT RowText1 FROM PrintLabel WHERE Name = 'Adress'"));
+                window.Answer = DialogResult.Yes;
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.Equal(false, window.Scalar("SELECT Active FROM PrintLabel WHERE Name = 'Adress'"));
+                Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), i => i.Text == "Adress");
+            }
+        }
+
         // The export dialogs' choices: a column given the number of another swaps with it, and Cancel
         // exports nothing but keeps the choices, which the dialog of the next start reads back.
         [Fact]
