@@ -306,6 +306,35 @@ namespace Tests.Part12
             }
         }
 
+        // The editor's object menu: Copy and Paste put a copy beside the object, Undo takes back a move,
+        // and Delete's removal is taken back by Undo delete.
+        [Fact]
+        public void ObjectMenuCopiesUndoesAndRestoresADeletedObject()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonRectangle", 100, 100);
+                Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(print, name);
+                item("toolStripMenuItemCopy").PerformClick();
+                item("toolStripMenuItemPaste").PerformClick();
+                object copy = PrintObject(print, 1);
+                Assert.Equal(new object[] { (short)130, (short)130, true }, new[] { Get(copy, "X"), Get(copy, "Y"), Get(copy, "Rectangle") });
+                var x = Find<MaskedTextBox>(print, "maskedTextBoxPositionX");
+                x.Text = "250";
+                Call(print, "maskedTextBoxPositionX_Leave", x, EventArgs.Empty);
+                Assert.Equal((short)250, Get(PrintObject(print, 1), "X"));
+                item("toolStripMenuItemUndo").PerformClick();
+                Assert.Equal((short)130, Get(PrintObject(print, 1), "X"));
+                Func<int> active = () => ((Array)Get(print, "printObject")).Cast<object>().Count(o => (bool)Call(o, "GetActive"));
+                item("toolStripMenuItemDelete").PerformClick();
+                Assert.Equal(1, active());
+                item("toolStripMenuItemUndoDelete").PerformClick();
+                Assert.Equal(2, active());
+                Assert.Equal((short)130, Get(PrintObject(print, 1), "X"));
+            }
+        }
+
         // The export dialogs' choices: a column given the number of another swaps with it, and Cancel
         // exports nothing but keeps the choices, which the dialog of the next start reads back.
         [Fact]
