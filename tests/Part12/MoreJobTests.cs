@@ -335,6 +335,46 @@ namespace Tests.Part12
             }
         }
 
+        // Templates from the editor's file menu: Save as writes the chosen file, New empties the page,
+        // and Open brings the saved object back.
+        [Fact]
+        public void FileMenuSavesANewTemplateAndOpensIt()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonRectangle", 140, 90);
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eet");
+                Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(print, name);
+                Answer((FileDialog)Get(print, "saveFileDialog"), file, () => item("toolStripMenuItemSaveAsTemplate").PerformClick());
+                Assert.True(File.Exists(file));
+                item("toolStripMenuItemNew").PerformClick();
+                Assert.False((bool)Call(PrintObject(print, 0), "GetActive"));
+                Answer((FileDialog)Get(print, "openFileDialog"), file, () => item("toolStripMenuItemOpenTemplate").PerformClick());
+                Assert.True((bool)Call(PrintObject(print, 0), "GetActive"));
+                Assert.Equal((short)140, Get(PrintObject(print, 0), "X"));
+                Assert.True((bool)Get(PrintObject(print, 0), "Rectangle"));
+            }
+        }
+
+        /// <summary>Runs a job whose file dialog is answered with the file; a dialog still open after five seconds is cancelled.</summary>
+        static void Answer(FileDialog dialog, string file, System.Action job)
+        {
+            var until = DateTime.Now.AddSeconds(5);
+            var answer = new Timer { Interval = 300 };
+            answer.Tick += (s, e) =>
+            {
+                var form = (Form)Get(dialog, "form");
+                if (form == null || !form.Visible) return;
+                if (DateTime.Now > until) { answer.Stop(); form.DialogResult = DialogResult.Cancel; return; }
+                ((ComboBox)Get(dialog, "fileNameComboBox")).Text = file;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+            };
+            answer.Start();
+            job();
+            answer.Stop();
+        }
+
         // The export dialogs' choices: a column given the number of another swaps with it, and Cancel
         // exports nothing but keeps the choices, which the dialog of the next start reads back.
         [Fact]
