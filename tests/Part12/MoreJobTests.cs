@@ -91,8 +91,8 @@ namespace Tests.Part12
             Raise(combo, "OnSelectionChangeCommitted");
         }
 
-        // Document posts: the automatic post button proposes the row spacing from the post's height;
-        // Select stores the dialog's values in the chosen post and closes the dialog.
+        // Document posts: without one the automatic post button only tells so; with one it proposes the
+        // row spacing from the post's height; Select stores the dialog's values in the post, Select all in every post.
         [Fact]
         public void AutoPostProposesSpacingAndSelectStoresIt()
         {
@@ -100,9 +100,14 @@ namespace Tests.Part12
             {
                 var print = OpenPrint(window);
                 Place(print, "buttonAdd", 100, 300);
+                var post = (Form)Get(print, "PrintPostForm");
+                int shown = MainWindow.Messages.Count;
+                Click(print, "buttonAutoPost");
+                for (int i = 0; i < 20 && MainWindow.Messages.Count == shown; i++) { System.Threading.Thread.Sleep(50); Application.DoEvents(); }
+                Assert.False(post.Visible);
+                Assert.True(MainWindow.Messages.Count > shown);
                 ChooseType(print, 30);
                 Click(print, "buttonAutoPost");
-                var post = (Form)Get(print, "PrintPostForm");
                 Assert.True(post.Visible, string.Join(" | ", MainWindow.Messages));
                 short height = (short)Get(PrintObject(print, 0), "Height");
                 Assert.Equal((height + 4).ToString(), Find<TextBox>(post, "textBoxFirstPageY").Text);
@@ -112,44 +117,16 @@ namespace Tests.Part12
                 Assert.Equal((short)40, Get(PrintObject(print, 0), "NextPageY"));
                 Assert.Equal("40", Find<MaskedTextBox>(print, "maskedTextBoxNextPageY").Text);
                 Assert.False(post.Visible);
-            }
-        }
-
-        // Select all copies the chosen post's values to every other document post.
-        [Fact]
-        public void SelectAllCopiesThePostValuesToTheOtherPosts()
-        {
-            using (var window = MainWindow.Start())
-            {
-                var print = OpenPrint(window);
+                // A second post: Select all copies the values to the other post too.
                 Place(print, "buttonAdd", 300, 300);
                 ChooseType(print, 30);
-                Place(print, "buttonAdd", 100, 300);
-                ChooseType(print, 30);
                 Click(print, "buttonAutoPost");
-                var post = (Form)Get(print, "PrintPostForm");
                 Find<TextBox>(post, "textBoxFirstPageMax").Text = "12";
                 Raise(Find<TextBox>(post, "textBoxFirstPageMax"), "OnLeave");
                 Find<Button>(post, "buttonSelectAll").PerformClick();
                 Assert.Equal((short)12, Get(PrintObject(print, 1), "FirstPageMax"));
                 Assert.Equal((short)12, Get(PrintObject(print, 0), "FirstPageMax"));
                 Assert.False(post.Visible);
-            }
-        }
-
-        // Without a document post the button only tells so.
-        [Fact]
-        public void AutoPostWithoutDocumentPostsOnlyTellsSo()
-        {
-            using (var window = MainWindow.Start())
-            {
-                var print = OpenPrint(window);
-                Place(print, "buttonAdd", 100, 300);
-                int shown = MainWindow.Messages.Count;
-                Click(print, "buttonAutoPost");
-                for (int i = 0; i < 20 && MainWindow.Messages.Count == shown; i++) { System.Threading.Thread.Sleep(50); Application.DoEvents(); }
-                Assert.False(((Form)Get(print, "PrintPostForm")).Visible);
-                Assert.True(MainWindow.Messages.Count > shown);
             }
         }
 
@@ -176,7 +153,8 @@ namespace Tests.Part12
         }
 
         // Barcode: a placed barcode opens its dialog; the text and type chosen there reach the object,
-        // and the printed page shows its bars.
+        // and the printed page shows its bars. A quarter turn swaps its width and height, a half turn back;
+        // the object menu takes the barcode off and puts it back.
         [Fact]
         public void PlacedBarcodePrintsItsBars()
         {
@@ -207,25 +185,20 @@ namespace Tests.Part12
                 for (int x = 100; x < 250; x++)
                     if ((page.GetPixel(x, 125).GetBrightness() < 0.5f) != (page.GetPixel(x + 1, 125).GetBrightness() < 0.5f)) changes++;
                 Assert.True(changes > 10, "changes: " + changes);
-            }
-        }
-
-        // A quarter turn of the barcode swaps its width and height; a half turn from there swaps them back.
-        [Fact]
-        public void BarcodeRotationSwapsWidthAndHeight()
-        {
-            using (var window = MainWindow.Start())
-            {
-                var print = OpenPrint(window);
-                Place(print, "buttonBarcode", 100, 100);
-                var rotation = Find<ComboBox>((Form)Get(print, "PrintBarcodeForm"), "comboBoxRotation");
-                object barcode = PrintObject(print, 0);
+                var rotation = Find<ComboBox>(dialog, "comboBoxRotation");
                 rotation.Text = "90";
                 Raise(rotation, "OnSelectionChangeCommitted");
                 Assert.Equal(new[] { (short)50, (short)150 }, new[] { (short)Get(barcode, "Width"), (short)Get(barcode, "Height") });
                 rotation.Text = "180";
                 Raise(rotation, "OnSelectionChangeCommitted");
                 Assert.Equal(new[] { (short)150, (short)50 }, new[] { (short)Get(barcode, "Width"), (short)Get(barcode, "Height") });
+                dialog.Hide();
+                ((ToolStripMenuItem)Get(print, "ToolStripMenuItemBarcodeDelete")).PerformClick();
+                Assert.False((bool)Get(barcode, "Barcode"));
+                ((ToolStripMenuItem)Get(print, "ToolStripMenuItemBarcodeEdit")).PerformClick();
+                Assert.True((bool)Get(barcode, "Barcode"));
+                Assert.True(dialog.Visible);
+                Assert.Equal("ABC-123", Get(barcode, "BarcodeText"));
             }
         }
 
