@@ -91,8 +91,8 @@ namespace Tests.Part12
             Raise(combo, "OnSelectionChangeCommitted");
         }
 
-        // Document posts: the automatic post button proposes the row spacing from the post's height;
-        // Select stores the dialog's values in the chosen post and closes the dialog.
+        // Document posts: without one the automatic post button only tells so; with one it proposes the
+        // row spacing from the post's height; Select stores the dialog's values in the post, Select all in every post.
         [Fact]
         public void AutoPostProposesSpacingAndSelectStoresIt()
         {
@@ -100,9 +100,14 @@ namespace Tests.Part12
             {
                 var print = OpenPrint(window);
                 Place(print, "buttonAdd", 100, 300);
+                var post = (Form)Get(print, "PrintPostForm");
+                int shown = MainWindow.Messages.Count;
+                Click(print, "buttonAutoPost");
+                for (int i = 0; i < 20 && MainWindow.Messages.Count == shown; i++) { System.Threading.Thread.Sleep(50); Application.DoEvents(); }
+                Assert.False(post.Visible);
+                Assert.True(MainWindow.Messages.Count > shown);
                 ChooseType(print, 30);
                 Click(print, "buttonAutoPost");
-                var post = (Form)Get(print, "PrintPostForm");
                 Assert.True(post.Visible, string.Join(" | ", MainWindow.Messages));
                 short height = (short)Get(PrintObject(print, 0), "Height");
                 Assert.Equal((height + 4).ToString(), Find<TextBox>(post, "textBoxFirstPageY").Text);
@@ -112,44 +117,16 @@ namespace Tests.Part12
                 Assert.Equal((short)40, Get(PrintObject(print, 0), "NextPageY"));
                 Assert.Equal("40", Find<MaskedTextBox>(print, "maskedTextBoxNextPageY").Text);
                 Assert.False(post.Visible);
-            }
-        }
-
-        // Select all copies the chosen post's values to every other document post.
-        [Fact]
-        public void SelectAllCopiesThePostValuesToTheOtherPosts()
-        {
-            using (var window = MainWindow.Start())
-            {
-                var print = OpenPrint(window);
+                // A second post: Select all copies the values to the other post too.
                 Place(print, "buttonAdd", 300, 300);
                 ChooseType(print, 30);
-                Place(print, "buttonAdd", 100, 300);
-                ChooseType(print, 30);
                 Click(print, "buttonAutoPost");
-                var post = (Form)Get(print, "PrintPostForm");
                 Find<TextBox>(post, "textBoxFirstPageMax").Text = "12";
                 Raise(Find<TextBox>(post, "textBoxFirstPageMax"), "OnLeave");
                 Find<Button>(post, "buttonSelectAll").PerformClick();
                 Assert.Equal((short)12, Get(PrintObject(print, 1), "FirstPageMax"));
                 Assert.Equal((short)12, Get(PrintObject(print, 0), "FirstPageMax"));
                 Assert.False(post.Visible);
-            }
-        }
-
-        // Without a document post the button only tells so.
-        [Fact]
-        public void AutoPostWithoutDocumentPostsOnlyTellsSo()
-        {
-            using (var window = MainWindow.Start())
-            {
-                var print = OpenPrint(window);
-                Place(print, "buttonAdd", 100, 300);
-                int shown = MainWindow.Messages.Count;
-                Click(print, "buttonAutoPost");
-                for (int i = 0; i < 20 && MainWindow.Messages.Count == shown; i++) { System.Threading.Thread.Sleep(50); Application.DoEvents(); }
-                Assert.False(((Form)Get(print, "PrintPostForm")).Visible);
-                Assert.True(MainWindow.Messages.Count > shown);
             }
         }
 
@@ -176,7 +153,8 @@ namespace Tests.Part12
         }
 
         // Barcode: a placed barcode opens its dialog; the text and type chosen there reach the object,
-        // and the printed page shows its bars.
+        // and the printed page shows its bars. A quarter turn swaps its width and height, a half turn back;
+        // the object menu takes the barcode off and puts it back.
         [Fact]
         public void PlacedBarcodePrintsItsBars()
         {
@@ -207,25 +185,20 @@ namespace Tests.Part12
                 for (int x = 100; x < 250; x++)
                     if ((page.GetPixel(x, 125).GetBrightness() < 0.5f) != (page.GetPixel(x + 1, 125).GetBrightness() < 0.5f)) changes++;
                 Assert.True(changes > 10, "changes: " + changes);
-            }
-        }
-
-        // A quarter turn of the barcode swaps its width and height; a half turn from there swaps them back.
-        [Fact]
-        public void BarcodeRotationSwapsWidthAndHeight()
-        {
-            using (var window = MainWindow.Start())
-            {
-                var print = OpenPrint(window);
-                Place(print, "buttonBarcode", 100, 100);
-                var rotation = Find<ComboBox>((Form)Get(print, "PrintBarcodeForm"), "comboBoxRotation");
-                object barcode = PrintObject(print, 0);
+                var rotation = Find<ComboBox>(dialog, "comboBoxRotation");
                 rotation.Text = "90";
                 Raise(rotation, "OnSelectionChangeCommitted");
                 Assert.Equal(new[] { (short)50, (short)150 }, new[] { (short)Get(barcode, "Width"), (short)Get(barcode, "Height") });
                 rotation.Text = "180";
                 Raise(rotation, "OnSelectionChangeCommitted");
                 Assert.Equal(new[] { (short)150, (short)50 }, new[] { (short)Get(barcode, "Width"), (short)Get(barcode, "Height") });
+                dialog.Hide();
+                ((ToolStripMenuItem)Get(print, "ToolStripMenuItemBarcodeDelete")).PerformClick();
+                Assert.False((bool)Get(barcode, "Barcode"));
+                ((ToolStripMenuItem)Get(print, "ToolStripMenuItemBarcodeEdit")).PerformClick();
+                Assert.True((bool)Get(barcode, "Barcode"));
+                Assert.True(dialog.Visible);
+                Assert.Equal("ABC-123", Get(barcode, "BarcodeText"));
             }
         }
 
@@ -270,6 +243,109 @@ namespace Tests.Part12
                 Assert.Single(printList.Items);
                 Assert.Single(found.Items);
             }
+        }
+
+        // Label profiles: a listed profile opens by a double click, Save changes stores its edited row,
+        // and Delete, once confirmed, takes it off the list.
+        [Fact]
+        public void LabelProfileOpensSavesChangesAndIsDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Firm");
+                // A profile as the program saves it: a font on every row.
+                var profile = new List<object> { "Active", true, "CompanyID", 1, "Name", "Adress", "RowVisible1", true, "RowText1", "%NAME%", "RowColorA1", 255 };
+                for (int n = 1; n <= 10; n++) profile.AddRange(new object[] { "RowFont" + n, "Arial, 12pt" });
+                window.Seed("PrintLabel", profile.ToArray());
+                window.Click("toolStripMenuItemPrintLabel");
+                var form = window.Find<Form>("PrintLabelForm");
+                window.Activate(form);
+                var list = Find<ListView>(form, "listViewPrintLabel");
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "Adress").Selected = true;
+                Call(form, "listViewPrintLabel_ItemActivate", list, EventArgs.Empty);
+                Assert.Equal("Adress", Find<TextBox>(form, "textBoxName").Text);
+                var row = Find<RichTextBox>(form, "richTextBoxRow1");
+                Assert.Equal("%NAME%", row.Text);
+                row.Focus();
+                row.Text = "%CITY%";
+                var save = Find<Button>(form, "buttonSaveChanges");
+                Assert.True(save.Enabled);
+                save.PerformClick();
+                Assert.Equal("%CITY%", window.Scalar("SELECT RowText1 FROM PrintLabel WHERE Name = 'Adress'"));
+                window.Answer = DialogResult.Yes;
+                Find<Button>(form, "buttonDelete").PerformClick();
+                Assert.Equal(false, window.Scalar("SELECT Active FROM PrintLabel WHERE Name = 'Adress'"));
+                Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), i => i.Text == "Adress");
+            }
+        }
+
+        // The editor's object menu: Copy and Paste put a copy beside the object, Undo takes back a move,
+        // and Delete's removal is taken back by Undo delete.
+        [Fact]
+        public void ObjectMenuCopiesUndoesAndRestoresADeletedObject()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonRectangle", 100, 100);
+                Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(print, name);
+                item("toolStripMenuItemCopy").PerformClick();
+                item("toolStripMenuItemPaste").PerformClick();
+                object copy = PrintObject(print, 1);
+                Assert.Equal(new object[] { (short)130, (short)130, true }, new[] { Get(copy, "X"), Get(copy, "Y"), Get(copy, "Rectangle") });
+                var x = Find<MaskedTextBox>(print, "maskedTextBoxPositionX");
+                x.Text = "250";
+                Call(print, "maskedTextBoxPositionX_Leave", x, EventArgs.Empty);
+                Assert.Equal((short)250, Get(PrintObject(print, 1), "X"));
+                item("toolStripMenuItemUndo").PerformClick();
+                Assert.Equal((short)130, Get(PrintObject(print, 1), "X"));
+                Func<int> active = () => ((Array)Get(print, "printObject")).Cast<object>().Count(o => (bool)Call(o, "GetActive"));
+                item("toolStripMenuItemDelete").PerformClick();
+                Assert.Equal(1, active());
+                item("toolStripMenuItemUndoDelete").PerformClick();
+                Assert.Equal(2, active());
+                Assert.Equal((short)130, Get(PrintObject(print, 1), "X"));
+            }
+        }
+
+        // Templates from the editor's file menu: Save as writes the chosen file, New empties the page,
+        // and Open brings the saved object back.
+        [Fact]
+        public void FileMenuSavesANewTemplateAndOpensIt()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonRectangle", 140, 90);
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eet");
+                Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(print, name);
+                Answer((FileDialog)Get(print, "saveFileDialog"), file, () => item("toolStripMenuItemSaveAsTemplate").PerformClick());
+                Assert.True(File.Exists(file));
+                item("toolStripMenuItemNew").PerformClick();
+                Assert.False((bool)Call(PrintObject(print, 0), "GetActive"));
+                Answer((FileDialog)Get(print, "openFileDialog"), file, () => item("toolStripMenuItemOpenTemplate").PerformClick());
+                Assert.True((bool)Call(PrintObject(print, 0), "GetActive"));
+                Assert.Equal((short)140, Get(PrintObject(print, 0), "X"));
+                Assert.True((bool)Get(PrintObject(print, 0), "Rectangle"));
+            }
+        }
+
+        /// <summary>Runs a job whose file dialog is answered with the file; a dialog still open after five seconds is cancelled.</summary>
+        static void Answer(FileDialog dialog, string file, System.Action job)
+        {
+            var until = DateTime.Now.AddSeconds(5);
+            var answer = new Timer { Interval = 300 };
+            answer.Tick += (s, e) =>
+            {
+                var form = (Form)Get(dialog, "form");
+                if (form == null || !form.Visible) return;
+                if (DateTime.Now > until) { answer.Stop(); form.DialogResult = DialogResult.Cancel; return; }
+                ((ComboBox)Get(dialog, "fileNameComboBox")).Text = file;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+            };
+            answer.Start();
+            job();
+            answer.Stop();
         }
 
         // The export dialogs' choices: a column given the number of another swaps with it, and Cancel
