@@ -198,5 +198,72 @@ namespace Tests.Part13
                 Assert.Equal("", emails.EmailViewForm.textBoxTo.Text);
             }
         }
+
+        static byte[] Body(string rtf) => System.Text.Encoding.UTF8.GetBytes(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(rtf)));
+
+        static void Raise(Control control, string method, EventArgs args)
+        {
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args.GetType() }, null).Invoke(control, new object[] { args });
+            Application.DoEvents();
+        }
+
+        static Ekonomi.EmailList Emails(MainWindow window)
+        {
+            Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
+            var emails = window.Find<Ekonomi.EmailList>("EmailListForm");
+            window.Activate(emails);
+            return emails;
+        }
+
+        // An e-mail that could not be sent is opened and sent again; deleted, then deleted from the deleted list, it is gone.
+        [Fact]
+        public void FailedEmailIsResentThenDeletedForGood()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Email", "Active", true, "AddressTo", "anna@example.com", "Subject", "Your bill", "ErrorOnSend", true, "ErrorMessage", "No server", "Text", Body(@"{\rtf1\ansi Hello}"));
+                var emails = Emails(window);
+                var outbox = Find<ListView>(emails, "listViewOut");
+                Assert.True(outbox.Items.Count == 1, Said);
+                outbox.Items[0].Selected = true;
+                Raise(outbox, "OnClick", EventArgs.Empty);
+                Raise(outbox, "OnItemActivate", EventArgs.Empty);
+                Assert.True(emails.EmailViewForm.buttonResend.Visible, emails.EmailViewForm.labelInfo.Text);
+                Fire(emails.EmailViewForm.buttonResend);
+                Assert.Equal(false, window.Scalar("SELECT ErrorOnSend FROM Email"));
+                Assert.Equal("", window.Scalar("SELECT ErrorMessage FROM Email"));
+                emails.EmailViewForm.Close();
+                Raise(outbox, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                var deleted = Find<ListView>(emails, "listViewDeleted");
+                deleted.Items[0].Selected = true;
+                Raise(deleted, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.Empty(deleted.Items);
+                Assert.Equal(false, window.Scalar("SELECT Active FROM Email"));
+            }
+        }
+
+        // A template opened from its list is changed and saved.
+        [Fact]
+        public void EmailTemplateIsOpenedAndChanged()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("EmailTemplate", "Active", true, "Name", "Welcome", "Subject", "Hello", "Text", Body(@"{\rtf1\ansi Hi}"));
+                var emails = Emails(window);
+                var templates = Find<ListView>(emails, "listViewTemplate");
+                Assert.True(templates.Items.Count == 1, Said);
+                templates.Items[0].Selected = true;
+                // A double click: Click, then ItemActivate.
+                Raise(templates, "OnClick", EventArgs.Empty);
+                Raise(templates, "OnItemActivate", EventArgs.Empty);
+                var view = emails.EmailViewForm;
+                Assert.True(view.Visible, Said);
+                Assert.Equal("Welcome", view.textBoxName.Text);
+                view.textBoxSubject.Text = "Hello again";
+                Fire(view.buttonOK);
+                Assert.True("Hello again".Equals(window.Scalar("SELECT Subject FROM EmailTemplate WHERE Active = 1")), Said);
+                Assert.Equal(1, window.Scalar("SELECT COUNT(*) FROM EmailTemplate"));
+            }
+        }
     }
 }
