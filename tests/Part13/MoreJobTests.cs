@@ -265,5 +265,65 @@ namespace Tests.Part13
                 Assert.Equal(1, window.Scalar("SELECT COUNT(*) FROM EmailTemplate"));
             }
         }
+    
+        // Answers the job's file dialog (a field of the form) as a user does: types the file's name and presses Open or Save.
+        // The dialog is never left open: it is closed if that did not end it.
+        static Timer Choose(object owner, string dialogField, string path)
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = (FileDialog)owner.GetType().GetField(dialogField, flags).GetValue(owner);
+            var timer = new Timer { Interval = 300 };
+            bool busy = false;
+            timer.Tick += (s, e) =>
+            {
+                var form = (Form)typeof(FileDialog).GetField("form", flags).GetValue(dialog);
+                if (busy || form == null || !form.Visible) return;
+                busy = true;
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+                if (form.Visible) form.Close();
+                busy = false;
+            };
+            timer.Start();
+            return timer;
+        }
+
+        // The text editor of a text document: Save as writes the file, New empties the editor, Open reads the file back.
+        // The document itself takes its text from a file.
+        [Fact]
+        public void TextEditorSavesAndOpensAFile()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                string text = System.IO.Path.Combine(folder, "note.txt"), rtf = System.IO.Path.Combine(folder, "letter.rtf");
+                System.IO.File.WriteAllText(text, "Dear %NAME%");
+                Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemTextDocument"));
+                var document = window.Find<Ekonomi.TextDocument>("TextDocumentForm");
+                window.Activate(document);
+                using (Choose(document, "openFileDialog", text))
+                    Fire(Find<Button>(document, "buttonFromFile"));
+                Assert.True(Find<RadioButton>(document, "radioButtonText").Checked);
+                Assert.Equal("Dear %NAME%", Find<TextBox>(document, "textBoxText").Text);
+                Fire(Find<Button>(document, "buttonEdit"));
+                var editor = document.TextEditorForm;
+                Assert.Equal("Dear %NAME%", editor.richTextBox.Text);
+                editor.richTextBox.Text = "Hello world";
+                object Item(string name) => editor.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+                using (Choose(editor, "saveFileDialog", rtf))
+                    Fire(Item("ToolStripMenuItemSaveAs"));
+                Assert.True(System.IO.File.Exists(rtf), Said);
+                Assert.Contains("Hello world", System.IO.File.ReadAllText(rtf));
+                Fire(Item("ToolStripMenuItemNew"));
+                Assert.Equal("", editor.richTextBox.Text);
+                Assert.Empty(MainWindow.Messages);
+                using (Choose(editor, "openFileDialog", rtf))
+                    Fire(Item("ToolStripMenuItemOpen"));
+                Assert.Equal("Hello world", editor.richTextBox.Text.TrimEnd('\n'));
+                editor.richTextBox.Text = "Hello again";
+                Fire(Item("ToolStripMenuItemSave"));
+                Assert.Contains("Hello again", System.IO.File.ReadAllText(rtf));
+            }
+        }
     }
 }
