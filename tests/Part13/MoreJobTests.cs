@@ -242,7 +242,7 @@ namespace Tests.Part13
             }
         }
 
-        // A template opened from its list is changed and saved.
+        // A template opened from its list is changed, a file attached through the attachments window's file dialog, and saved.
         [Fact]
         public void EmailTemplateIsOpenedAndChanged()
         {
@@ -260,8 +260,17 @@ namespace Tests.Part13
                 Assert.True(view.Visible, Said);
                 Assert.Equal("Welcome", view.textBoxName.Text);
                 view.textBoxSubject.Text = "Hello again";
+                Fire(view.buttonAttachments);
+                var attachments = view.EmailAttachmentsForm;
+                Assert.True(attachments.Visible);
+                string file = System.IO.Path.GetTempFileName();
+                using (Choose(attachments, "openFileDialog", file))
+                    Fire(attachments.buttonAdd);
+                attachments.Close();
+                Assert.Equal(System.IO.Path.GetFileName(file), view.textBoxAttachments.Text);
                 Fire(view.buttonOK);
                 Assert.True("Hello again".Equals(window.Scalar("SELECT Subject FROM EmailTemplate WHERE Active = 1")), Said);
+                Assert.EndsWith(System.IO.Path.GetFileName(file), (string)window.Scalar("SELECT Attachments FROM EmailTemplate"));
                 Assert.Equal(1, window.Scalar("SELECT COUNT(*) FROM EmailTemplate"));
             }
         }
