@@ -334,5 +334,29 @@ namespace Tests.Part13
                 Assert.Contains("Hello again", System.IO.File.ReadAllText(rtf));
             }
         }
+    
+        // The customer list's text search moves to the next cell holding the text, and keeps the text in its history.
+        [Fact]
+        public void TextSearchFindsTheCustomerInTheList()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Acme");
+                foreach (var name in new[] { "Anna Berg", "Anna Ek" })
+                    window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", name.Length, "Name", name, "City", "Lund", "BillCity", "Lund");
+                Tab(window, "tabControlMain", "tabPageMainCustomer");
+                window.Find<ComboBox>("comboBoxCustomerCity").Text = "Lund";
+                Fire(window.Find<Button>("buttonCustomerSearch"));
+                var grid = window.Find<DataGridView>("dataGridViewCustomer");
+                Assert.True(grid.Rows.Count >= 2, Said);
+                Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemCustomerListSearch"));
+                var search = window.Form.TextSearchForm;
+                Assert.True(search.Visible, Said);
+                search.comboBoxSearch.Text = "Ek";
+                Fire(search.buttonSearch);
+                Assert.Equal("Anna Ek", grid.CurrentCell.Value);
+                Assert.Equal("Ek", search.comboBoxSearch.Items[0]);
+            }
+        }
     }
 }
