@@ -198,5 +198,165 @@ namespace Tests.Part13
                 Assert.Equal("", emails.EmailViewForm.textBoxTo.Text);
             }
         }
+
+        static byte[] Body(string rtf) => System.Text.Encoding.UTF8.GetBytes(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(rtf)));
+
+        static void Raise(Control control, string method, EventArgs args)
+        {
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args.GetType() }, null).Invoke(control, new object[] { args });
+            Application.DoEvents();
+        }
+
+        static Ekonomi.EmailList Emails(MainWindow window)
+        {
+            Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
+            var emails = window.Find<Ekonomi.EmailList>("EmailListForm");
+            window.Activate(emails);
+            return emails;
+        }
+
+        // An e-mail that could not be sent is opened and sent again; deleted, then deleted from the deleted list, it is gone.
+        [Fact]
+        public void FailedEmailIsResentThenDeletedForGood()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Email", "Active", true, "AddressTo", "anna@example.com", "Subject", "Your bill", "ErrorOnSend", true, "ErrorMessage", "No server", "Text", Body(@"{\rtf1\ansi Hello}"));
+                var emails = Emails(window);
+                var outbox = Find<ListView>(emails, "listViewOut");
+                Assert.True(outbox.Items.Count == 1, Said);
+                outbox.Items[0].Selected = true;
+                Raise(outbox, "OnClick", EventArgs.Empty);
+                Raise(outbox, "OnItemActivate", EventArgs.Empty);
+                Assert.True(emails.EmailViewForm.buttonResend.Visible, emails.EmailViewForm.labelInfo.Text);
+                Fire(emails.EmailViewForm.buttonResend);
+                Assert.Equal(false, window.Scalar("SELECT ErrorOnSend FROM Email"));
+                Assert.Equal("", window.Scalar("SELECT ErrorMessage FROM Email"));
+                emails.EmailViewForm.Close();
+                Raise(outbox, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                var deleted = Find<ListView>(emails, "listViewDeleted");
+                deleted.Items[0].Selected = true;
+                Raise(deleted, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+                Assert.Empty(deleted.Items);
+                Assert.Equal(false, window.Scalar("SELECT Active FROM Email"));
+            }
+        }
+
+        // A template opened from its list is changed, a file attached through the attachments window's file dialog, and saved.
+        [Fact]
+        public void EmailTemplateIsOpenedAndChanged()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("EmailTemplate", "Active", true, "Name", "Welcome", "Subject", "Hello", "Text", Body(@"{\rtf1\ansi Hi}"));
+                var emails = Emails(window);
+                var templates = Find<ListView>(emails, "listViewTemplate");
+                Assert.True(templates.Items.Count == 1, Said);
+                templates.Items[0].Selected = true;
+                // A double click: Click, then ItemActivate.
+                Raise(templates, "OnClick", EventArgs.Empty);
+                Raise(templates, "OnItemActivate", EventArgs.Empty);
+                var view = emails.EmailViewForm;
+                Assert.True(view.Visible, Said);
+                Assert.Equal("Welcome", view.textBoxName.Text);
+                view.textBoxSubject.Text = "Hello again";
+                Fire(view.buttonAttachments);
+                var attachments = view.EmailAttachmentsForm;
+                Assert.True(attachments.Visible);
+                string file = System.IO.Path.GetTempFileName();
+                using (Choose(attachments, "openFileDialog", file))
+                    Fire(attachments.buttonAdd);
+                attachments.Close();
+                Assert.Equal(System.IO.Path.GetFileName(file), view.textBoxAttachments.Text);
+                Fire(view.buttonOK);
+                Assert.True("Hello again".Equals(window.Scalar("SELECT Subject FROM EmailTemplate WHERE Active = 1")), Said);
+                Assert.EndsWith(System.IO.Path.GetFileName(file), (string)window.Scalar("SELECT Attachments FROM EmailTemplate"));
+                Assert.Equal(1, window.Scalar("SELECT COUNT(*) FROM EmailTemplate"));
+            }
+        }
+    
+        // Answers the job's file dialog (a field of the form) as a user does: types the file's name and presses Open or Save.
+        // The dialog is never left open: it is closed if that did not end it.
+        static Timer Choose(object owner, string dialogField, string path)
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = (FileDialog)owner.GetType().GetField(dialogField, flags).GetValue(owner);
+            var timer = new Timer { Interval = 300 };
+            bool busy = false;
+            timer.Tick += (s, e) =>
+            {
+                var form = (Form)typeof(FileDialog).GetField("form", flags).GetValue(dialog);
+                if (busy || form == null || !form.Visible) return;
+                busy = true;
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+                if (form.Visible) form.Close();
+                busy = false;
+            };
+            timer.Start();
+            return timer;
+        }
+
+        // The text editor of a text document: Save as writes the file, New empties the editor, Open reads the file back.
+        // The document itself takes its text from a file.
+        [Fact]
+        public void TextEditorSavesAndOpensAFile()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                string text = System.IO.Path.Combine(folder, "note.txt"), rtf = System.IO.Path.Combine(folder, "letter.rtf");
+                System.IO.File.WriteAllText(text, "Dear %NAME%");
+                Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemTextDocument"));
+                var document = window.Find<Ekonomi.TextDocument>("TextDocumentForm");
+                window.Activate(document);
+                using (Choose(document, "openFileDialog", text))
+                    Fire(Find<Button>(document, "buttonFromFile"));
+                Assert.True(Find<RadioButton>(document, "radioButtonText").Checked);
+                Assert.Equal("Dear %NAME%", Find<TextBox>(document, "textBoxText").Text);
+                Fire(Find<Button>(document, "buttonEdit"));
+                var editor = document.TextEditorForm;
+                Assert.Equal("Dear %NAME%", editor.richTextBox.Text);
+                editor.richTextBox.Text = "Hello world";
+                object Item(string name) => editor.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+                using (Choose(editor, "saveFileDialog", rtf))
+                    Fire(Item("ToolStripMenuItemSaveAs"));
+                Assert.True(System.IO.File.Exists(rtf), Said);
+                Assert.Contains("Hello world", System.IO.File.ReadAllText(rtf));
+                Fire(Item("ToolStripMenuItemNew"));
+                Assert.Equal("", editor.richTextBox.Text);
+                Assert.Empty(MainWindow.Messages);
+                using (Choose(editor, "openFileDialog", rtf))
+                    Fire(Item("ToolStripMenuItemOpen"));
+                Assert.Equal("Hello world", editor.richTextBox.Text.TrimEnd('\n'));
+                editor.richTextBox.Text = "Hello again";
+                Fire(Item("ToolStripMenuItemSave"));
+                Assert.Contains("Hello again", System.IO.File.ReadAllText(rtf));
+            }
+        }
+    
+        // The customer list's text search moves to the next cell holding the text, and keeps the text in its history.
+        [Fact]
+        public void TextSearchFindsTheCustomerInTheList()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Acme");
+                foreach (var name in new[] { "Anna Berg", "Anna Ek" })
+                    window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", name.Length, "Name", name, "City", "Lund", "BillCity", "Lund");
+                Tab(window, "tabControlMain", "tabPageMainCustomer");
+                window.Find<ComboBox>("comboBoxCustomerCity").Text = "Lund";
+                Fire(window.Find<Button>("buttonCustomerSearch"));
+                var grid = window.Find<DataGridView>("dataGridViewCustomer");
+                Assert.True(grid.Rows.Count >= 2, Said);
+                Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemCustomerListSearch"));
+                var search = window.Form.TextSearchForm;
+                Assert.True(search.Visible, Said);
+                search.comboBoxSearch.Text = "Ek";
+                Fire(search.buttonSearch);
+                Assert.Equal("Anna Ek", grid.CurrentCell.Value);
+                Assert.Equal("Ek", search.comboBoxSearch.Items[0]);
+            }
+        }
     }
 }
