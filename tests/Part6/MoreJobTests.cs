@@ -49,7 +49,7 @@ namespace Tests.Part6
 
         static long Count(MainWindow window, string sql, params object[] parameters) => Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM " + sql, parameters));
 
-        // Backup > Database Backup: a profile is saved new, opened, changed and deleted (made inactive).
+        // Backup > Database Backup: a profile is saved new, opened with its settings, changed and deleted (made inactive).
         [Fact]
         public void BackupProfileIsSavedChangedAndDeleted()
         {
@@ -60,11 +60,15 @@ namespace Tests.Part6
                 Control<ComboBox>(form, "comboBoxType").SelectedIndex = 0;
                 Control<TextBox>(form, "textBoxFile").Text = file;
                 Control<TextBox>(form, "textBoxName").Text = "Weekly";
+                Control<CheckBox>(form, "checkBoxCopyOnly").Checked = true;
+                Control<NumericUpDown>(form, "numericUpDownExpire").Value = 7;
                 Click(form, "buttonSaveNew");
                 Assert.True(1L == Count(window, "BackupProfile WHERE Name = 'Weekly' AND Active = 'True' AND FileName = @f", "@f", file), Log);
                 Click(form, "buttonClear");
                 Activate(Control<ListView>(form, "listView"), 0);
                 Assert.Equal(file, Control<TextBox>(form, "textBoxFile").Text);
+                Assert.True(Control<CheckBox>(form, "checkBoxCopyOnly").Checked && !Control<CheckBox>(form, "checkBoxFormat").Checked);
+                Assert.Equal(7m, Control<NumericUpDown>(form, "numericUpDownExpire").Value);
                 Control<TextBox>(form, "textBoxName").Text = "Monthly";
                 Click(form, "buttonSaveChanges");
                 Assert.True(1L == Count(window, "BackupProfile WHERE Name = 'Monthly'"), Log);
