@@ -1063,6 +1063,7 @@ namespace Ekonomi
             listView.UseCompatibleStateImageBehavior = false;
             listView.View = View.Details;
             listView.ColumnClick += listView_ColumnClick;
+            listView.ContextMenuStrip = contextMenuStrip;
             //columnHeader1
             columnHeader1.Text = "Namn";
             columnHeader1.Width = 184;
@@ -1167,10 +1168,12 @@ namespace Ekonomi
             ToolStripMenuItemClear.Name = "ToolStripMenuItemClear";
             ToolStripMenuItemClear.Size = new Size(114, 22);
             ToolStripMenuItemClear.Text = "Rensa";
+            ToolStripMenuItemClear.Click += ToolStripMenuItemClear_Click;
             //ToolStripMenuItemSelectAll
             ToolStripMenuItemSelectAll.Name = "ToolStripMenuItemSelectAll";
             ToolStripMenuItemSelectAll.Size = new Size(114, 22);
             ToolStripMenuItemSelectAll.Text = "Välj alla";
+            ToolStripMenuItemSelectAll.Click += ToolStripMenuItemSelectAll_Click;
             //EmailCompanyAddress
             AutoScaleDimensions = new SizeF(96F, 96F);
             AutoScaleMode = AutoScaleMode.Dpi;

@@ -169,11 +169,13 @@ namespace Tests.Part13
         }
 
         // The address book: the chosen customer's contacts are listed, and the one chosen goes to Cc of the new e-mail.
+        // The company addresses' list empties from its menu.
         [Fact]
         public void AddressBookPutsTheContactInCc()
         {
             using (var window = MainWindow.Start())
             {
+                window.Seed("Company", "Active", true, "Name", "Acme", "Email", "office@example.com");
                 long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna Berg", "Email", "anna@example.com", "YourReference", "Anna");
                 window.Seed("YourReference", "Active", true, "CustomerID", customer, "Name", "Bo Ek", "Email", "bo@example.com");
                 Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
@@ -196,6 +198,14 @@ namespace Tests.Part13
                 Fire(book.buttonOK);
                 Assert.Equal("bo@example.com", emails.EmailViewForm.textBoxCc.Text);
                 Assert.Equal("", emails.EmailViewForm.textBoxTo.Text);
+                Fire(emails.EmailViewForm.buttonFrom);
+                var companies = emails.EmailCompanyAddressForm;
+                window.Activate(companies);
+                Find<ComboBox>(companies, "comboBoxCompany").SelectedItem = "Acme";
+                var list = Find<ListView>(companies, "listView");
+                Assert.Equal("office@example.com", list.Items.Cast<ListViewItem>().Single().SubItems[1].Text);
+                Fire(list.ContextMenuStrip.Items[0]);
+                Assert.Empty(list.Items);
             }
         }
 
