@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Part13
 {
-    /// <summary>Jobs of part 13 from the program's start: document and ticket searches, ticket titles and references, file links and addresses.</summary>
+    /// <summary>Jobs of part 13 from the program's start: document and ticket searches, ticket titles and references, file links, address books, e-mails and templates, the text editor and the text search.</summary>
     public class MoreJobTests
     {
         // Raises a button's or menu item's Click as a user's click does, whatever tab or menu it stands on.
