@@ -197,9 +197,10 @@ namespace Tests.Part8
             });
         }
 
-        // A service order and an agreement are copied into new orders of the same customer.
+        // A service order and an agreement are copied into new orders of the same customer; the agreement's totals follow its
+        // yearly price, quantity, discount and billing period.
         [Fact]
-        public void OrdersAreCopied()
+        public void OrdersAreCopiedAndTheAgreementIsPriced()
         {
             Run(() =>
             {
@@ -213,6 +214,12 @@ namespace Tests.Part8
                 window.Click("buttonOrderAgreementCopy");
                 Call("buttonOrderAgreementAdd_Click");
                 Assert.True(2 == Count("SELECT COUNT(*) FROM OrderAgreement WHERE Active = 'True' AND Length = 12"), Messages);
+                Control<TextBox>("textBoxOrderAgreementPrice").Text = "600";
+                Control<ComboBox>("comboBoxOrderAgreementAmount").Text = "2";
+                Control<ComboBox>("comboBoxOrderAgreementBillIntervall").Text = "3";
+                Control<ComboBox>("comboBoxOrderAgreementDiscount").Text = "25";
+                var totals = new[] { "TotalPrice", "MonthlyTotalPrice", "PeriodPrice", "PeriodTotalPrice" }.Select(box => Control<TextBox>("textBoxOrderAgreement" + box).Text).ToArray();
+                Assert.True(totals[0].StartsWith("900") && totals[1].StartsWith("75") && totals[2].StartsWith("112") && totals[3].StartsWith("225"), string.Join(" | ", totals));
             });
         }
 
