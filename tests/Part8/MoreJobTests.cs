@@ -239,9 +239,9 @@ namespace Tests.Part8
             });
         }
 
-        // A unit of the standard list is opened from its list, changed and deleted.
+        // A unit of the standard list is opened from its list, changed and deleted; a term in use is not deleted.
         [Fact]
-        public void StandardListUnitIsChangedAndDeleted()
+        public void StandardListUnitIsChangedAndDeletedButATermInUseIsKept()
         {
             Run(() =>
             {
@@ -259,6 +259,14 @@ namespace Tests.Part8
                 window.Answer = DialogResult.Yes;
                 In<Button>(form, "buttonDelete").PerformClick();
                 Assert.True(0 == Count("SELECT COUNT(*) FROM Unit WHERE Active = 'True'"), Messages);
+                // A term that a customer uses is kept.
+                In<Button>(form, "buttonClose").PerformClick();
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "TermID", window.Seed("Term", "Active", true, "Text", "30 dagar", "Days", 30));
+                form = Dialog("toolStripMenuItemTerms", "StandardListForm");
+                In<ListView>(form, "listView").Items.Cast<ListViewItem>().Single(item => item.Text == "30 dagar").Selected = true;
+                Call("listView_ItemActivate", form);
+                In<Button>(form, "buttonDelete").PerformClick();
+                Assert.True(1 == Count("SELECT COUNT(*) FROM Term WHERE Active = 'True'"), Messages);
             });
         }
 
