@@ -198,9 +198,9 @@ namespace Tests.Part8
         }
 
         // A service order and an agreement are copied into new orders of the same customer; the agreement's totals follow its
-        // yearly price, quantity, discount and billing period.
+        // yearly price, quantity, discount and billing period; the offer's bill button opens the bill made from the offer.
         [Fact]
-        public void OrdersAreCopiedAndTheAgreementIsPriced()
+        public void OrdersAreCopiedAndPricedAndTheOffersBillOpens()
         {
             Run(() =>
             {
@@ -220,16 +220,7 @@ namespace Tests.Part8
                 Control<ComboBox>("comboBoxOrderAgreementDiscount").Text = "25";
                 var totals = new[] { "TotalPrice", "MonthlyTotalPrice", "PeriodPrice", "PeriodTotalPrice" }.Select(box => Control<TextBox>("textBoxOrderAgreement" + box).Text).ToArray();
                 Assert.True(totals[0].StartsWith("900") && totals[1].StartsWith("75") && totals[2].StartsWith("112") && totals[3].StartsWith("225"), string.Join(" | ", totals));
-            });
-        }
-
-        // The offer's bill button opens the bill made from the offer on the bill tab.
-        [Fact]
-        public void OfferBillIsOpened()
-        {
-            Run(() =>
-            {
-                long customer = Customer();
+                long customer = Convert.ToInt64(window.Scalar("SELECT CustomerID FROM OrderAgreement"));
                 long offer = window.Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer, "Accepted", true);
                 window.Seed("Bill", "Active", true, "BillNumber", 500, "CustomerID", customer, "OfferID", offer, "BillDate", DateTime.Today, "TermID", window.Seed("Term", "Active", true, "Text", "30 dagar"), "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"));
                 typeof(Ekonomi.Form1).GetField("currentOffer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, offer.ToString());
@@ -490,6 +481,24 @@ namespace Tests.Part8
                 In<Button>(form, "buttonClose").PerformClick();
                 Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Number = 2 AND Inactive = 'True'"), Messages);
             });
+        }
+
+        // The agreement info's periods sort by a column's numbers, up on the first click and down on the next.
+        [Fact]
+        public void AgreementInfoPeriodsSortByNumberBothWays()
+        {
+            using (var form = new Ekonomi.OrderAgreementInfo())
+            {
+                form.Show();
+                var list = In<ListView>(form, "listViewPost");
+                foreach (var price in new[] { "10", "9", "100", "25" })
+                    list.Items.Add(new ListViewItem(new[] { "2026-01", price, price }));
+                foreach (var order in new[] { "9 10 25 100", "100 25 10 9" })
+                {
+                    typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+                    Assert.Equal(order, string.Join(" ", list.Items.Cast<ListViewItem>().Select(item => item.SubItems[1].Text)));
+                }
+            }
         }
     }
 }
