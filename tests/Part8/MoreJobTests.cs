@@ -197,9 +197,10 @@ namespace Tests.Part8
             });
         }
 
-        // A service order and an agreement are copied into new orders of the same customer.
+        // A service order and an agreement are copied into new orders of the same customer; the agreement's totals follow its
+        // yearly price, quantity, discount and billing period; the offer's bill button opens the bill made from the offer.
         [Fact]
-        public void OrdersAreCopied()
+        public void OrdersAreCopiedAndPricedAndTheOffersBillOpens()
         {
             Run(() =>
             {
@@ -213,16 +214,13 @@ namespace Tests.Part8
                 window.Click("buttonOrderAgreementCopy");
                 Call("buttonOrderAgreementAdd_Click");
                 Assert.True(2 == Count("SELECT COUNT(*) FROM OrderAgreement WHERE Active = 'True' AND Length = 12"), Messages);
-            });
-        }
-
-        // The offer's bill button opens the bill made from the offer on the bill tab.
-        [Fact]
-        public void OfferBillIsOpened()
-        {
-            Run(() =>
-            {
-                long customer = Customer();
+                Control<TextBox>("textBoxOrderAgreementPrice").Text = "600";
+                Control<ComboBox>("comboBoxOrderAgreementAmount").Text = "2";
+                Control<ComboBox>("comboBoxOrderAgreementBillIntervall").Text = "3";
+                Control<ComboBox>("comboBoxOrderAgreementDiscount").Text = "25";
+                var totals = new[] { "TotalPrice", "MonthlyTotalPrice", "PeriodPrice", "PeriodTotalPrice" }.Select(box => Control<TextBox>("textBoxOrderAgreement" + box).Text).ToArray();
+                Assert.True(totals[0].StartsWith("900") && totals[1].StartsWith("75") && totals[2].StartsWith("112") && totals[3].StartsWith("225"), string.Join(" | ", totals));
+                long customer = Convert.ToInt64(window.Scalar("SELECT CustomerID FROM OrderAgreement"));
                 long offer = window.Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer, "Accepted", true);
                 window.Seed("Bill", "Active", true, "BillNumber", 500, "CustomerID", customer, "OfferID", offer, "BillDate", DateTime.Today, "TermID", window.Seed("Term", "Active", true, "Text", "30 dagar"), "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"));
                 typeof(Ekonomi.Form1).GetField("currentOffer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, offer.ToString());
@@ -232,9 +230,9 @@ namespace Tests.Part8
             });
         }
 
-        // A unit of the standard list is opened from its list, changed and deleted.
+        // A unit of the standard list is opened from its list, changed and deleted; a term in use is not deleted.
         [Fact]
-        public void StandardListUnitIsChangedAndDeleted()
+        public void StandardListUnitIsChangedAndDeletedButATermInUseIsKept()
         {
             Run(() =>
             {
@@ -252,6 +250,14 @@ namespace Tests.Part8
                 window.Answer = DialogResult.Yes;
                 In<Button>(form, "buttonDelete").PerformClick();
                 Assert.True(0 == Count("SELECT COUNT(*) FROM Unit WHERE Active = 'True'"), Messages);
+                // A term that a customer uses is kept.
+                In<Button>(form, "buttonClose").PerformClick();
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "TermID", window.Seed("Term", "Active", true, "Text", "30 dagar", "Days", 30));
+                form = Dialog("toolStripMenuItemTerms", "StandardListForm");
+                In<ListView>(form, "listView").Items.Cast<ListViewItem>().Single(item => item.Text == "30 dagar").Selected = true;
+                Call("listView_ItemActivate", form);
+                In<Button>(form, "buttonDelete").PerformClick();
+                Assert.True(1 == Count("SELECT COUNT(*) FROM Term WHERE Active = 'True'"), Messages);
             });
         }
 
@@ -475,6 +481,24 @@ namespace Tests.Part8
                 In<Button>(form, "buttonClose").PerformClick();
                 Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Number = 2 AND Inactive = 'True'"), Messages);
             });
+        }
+
+        // The agreement info's periods sort by a column's numbers, up on the first click and down on the next.
+        [Fact]
+        public void AgreementInfoPeriodsSortByNumberBothWays()
+        {
+            using (var form = new Ekonomi.OrderAgreementInfo())
+            {
+                form.Show();
+                var list = In<ListView>(form, "listViewPost");
+                foreach (var price in new[] { "10", "9", "100", "25" })
+                    list.Items.Add(new ListViewItem(new[] { "2026-01", price, price }));
+                foreach (var order in new[] { "9 10 25 100", "100 25 10 9" })
+                {
+                    typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+                    Assert.Equal(order, string.Join(" ", list.Items.Cast<ListViewItem>().Select(item => item.SubItems[1].Text)));
+                }
+            }
         }
     }
 }
