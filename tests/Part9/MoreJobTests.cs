@@ -197,5 +197,68 @@ namespace Tests.Part9
             // 1002 and its modulus 10 check digit: 2·2 + 0 + 0·2 + 1 = 5, so 5.
             Is("10025", window.Find<TextBox>("textBoxBillCustomerOCR").Text);
         }
+    
+        // A service is added to an unbilled bill of the bill list through the add order form (behind the licence check of the list's menu).
+        [Fact]
+        public void ServiceIsAddedToBillFromTheList()
+        {
+            long bill = OverdueBill();
+            window.Scalar("UPDATE Bill SET Billed = 0");
+            long vat = window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", vat);
+            typeof(Ekonomi.Form1).GetMethod("TemplateServiceListUpdate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            var list = window.Find<ListView>("listViewBill");
+            typeof(Ekonomi.Form1).GetMethod("listViewBill_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+            list.Items[0].Selected = true;
+            typeof(Ekonomi.Form1).GetMethod("ToolStripMenuItemAddOrderToBill_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+            var add = window.Find<Ekonomi.AddOrder>("AddOrderForm");
+            Assert.True(add.Visible, "add order hidden; " + Said);
+            window.Activate(add);
+            add.comboBoxService.SelectedItem = "10 (Skruv)";
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add.comboBoxService, new object[] { EventArgs.Empty });
+            Press(add, "buttonOK");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM ServicePost WHERE BillID = " + bill), add.comboBoxService.Text + "; " + Said);
+        }
+
+        // A currency saved with its own format (no decimals, its abbreviation after the amount) shows it again when loaded.
+        [Fact]
+        public void CurrencyFormatIsSavedAndLoaded()
+        {
+            window.Click("toolStripMenuItemCurrency");
+            var form = window.Find<Form>("CurrencyListForm");
+            window.Activate(form);
+            Control<TextBox>(form, "textBoxCurrencyInternational").Text = "NOK";
+            Control<TextBox>(form, "textBoxCurrencyName").Text = "Krone";
+            Control<TextBox>(form, "textBoxCurrencyAbbreviation").Text = "kr";
+            Control<CheckBox>(form, "checkBoxCurrencyAbbreviation").Checked = true;
+            Control<NumericUpDown>(form, "numericUpDownCurrencyDecimal").Value = 0;
+            Control<RadioButton>(form, "radioButtonCurrencySuffix").Checked = true;
+            Press(form, "buttonSaveNew");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Currency WHERE Decimals = 0 AND UseAbbreviation = 1 AND Suffix = 1"), Said);
+            Open(Control<ListView>(form, "listViewCurrency"));
+            Assert.Equal(0, Control<NumericUpDown>(form, "numericUpDownCurrencyDecimal").Value);
+            Assert.True(Control<CheckBox>(form, "checkBoxCurrencyAbbreviation").Checked);
+            Assert.True(Control<RadioButton>(form, "radioButtonCurrencySuffix").Checked);
+        }
+
+        // An import profile's schedule shorter than five minutes is raised to five, with a message.
+        [Fact]
+        public void ImportScheduleIsAtLeastFiveMinutes()
+        {
+            window.Click("ToolStripMenuItemImportTemplateService");
+            var import = window.Find<Form>("ImportFromFileForm");
+            window.Activate(import);
+            Press(import, "buttonProfiles");
+            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+            window.Activate(profiles);
+            Press(profiles, "buttonProfileNew");
+            var picker = Control<DateTimePicker>(profiles, "dateTimePickerScheduled");
+            picker.Value = new DateTime(2018, 1, 1, 0, 2, 0);
+            typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(picker, new object[] { EventArgs.Empty });
+            Assert.Equal(new TimeSpan(0, 5, 0), picker.Value.TimeOfDay);
+            Assert.Single(MainWindow.Messages);
+        }
     }
 }
