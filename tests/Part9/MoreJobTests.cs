@@ -167,11 +167,9 @@ namespace Tests.Part9
             Assert.Equal("Bertil AB", window.Scalar("SELECT Name1 FROM Payment"));
         }
 
-        // The bill tab's OCR button gives the loaded bill the OCR of the profile for its customer's company and currency.
-        [Fact]
-        public void LoadedBillGetsOcrFromItsButton()
+        // An OCR profile for the company Bolaget (the seeded customers' company) and SEK, its rules set by the given step, kept as the form closes.
+        void OcrProfile(Action<Form> rules)
         {
-            OverdueBill();
             window.Scalar("UPDATE Customer SET CompanyID = @c", "@c", window.Seed("Company", "Active", true, "Name", "Bolaget"));
             window.Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona");
             window.Click("toolStripMenuItemCurrency");
@@ -182,22 +180,77 @@ namespace Tests.Part9
             window.Activate(form);
             Press(form, "buttonNew");
             Control<TextBox>(form, "textBoxName").Text = "Kund";
-            Control<CheckBox>(form, "checkBoxCustomerNumber").Checked = true;
-            Control<CheckBox>(form, "checkBoxCheckModulus").Checked = true;
+            rules(form);
             Control<ComboBox>(form, "comboBoxCompany").Text = "Bolaget";
             Press(form, "buttonCompany");
             Control<ComboBox>(form, "comboBoxCurrency").Text = "SEK";
             Press(form, "buttonCurrency");
             Press(form, "buttonClose");
             window.Activate(window.Form);
+        }
+
+        // Loads the bill of the bill tab's list and presses its OCR button; the OCR it shows.
+        string NewOcrOfLoadedBill()
+        {
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
             window.Click("buttonBillSearch");
             Open(window.Find<ListView>("listViewBill"));
             window.Click("buttonBillOCR");
-            // 1002 and its modulus 10 check digit: 2·2 + 0 + 0·2 + 1 = 5, so 5.
-            Is("10025", window.Find<TextBox>("textBoxBillCustomerOCR").Text);
+            return window.Find<TextBox>("textBoxBillCustomerOCR").Text;
         }
-    
+
+        // The bill tab's OCR button gives the loaded bill the OCR of the profile for its customer's company and currency.
+        [Fact]
+        public void LoadedBillGetsOcrFromItsButton()
+        {
+            OverdueBill();
+            OcrProfile(form =>
+            {
+                Control<CheckBox>(form, "checkBoxCustomerNumber").Checked = true;
+                Control<CheckBox>(form, "checkBoxCheckModulus").Checked = true;
+            });
+            // 1002 and its modulus 10 check digit: 2·2 + 0 + 0·2 + 1 = 5, so 5.
+            Is("10025", NewOcrOfLoadedBill());
+        }
+
+        // A profile of the organisation number cut to its last four digits (and an OCR of at least four) gives those four digits.
+        [Fact]
+        public void OcrOfOrganisationNumberIsCutToItsLength()
+        {
+            OverdueBill();
+            window.Scalar("UPDATE Customer SET OrganisationNumber = '5566778899'");
+            OcrProfile(form =>
+            {
+                Control<CheckBox>(form, "checkBoxOrganisationNumber").Checked = true;
+                Control<CheckBox>(form, "checkBoxOrganisationNumberLength").Checked = true;
+                Control<NumericUpDown>(form, "numericUpDownOrganisationNumberLength").Value = 4;
+                Control<NumericUpDown>(form, "numericUpDownLengthMin").Value = 4;
+            });
+            Is("8899", NewOcrOfLoadedBill());
+        }
+
+        // A reminder's fee line gets a new price through the change post form that the reminder tab's button opens.
+        [Fact]
+        public void ReminderFeeIsChanged()
+        {
+            long remind = window.Seed("BillRemind", "Active", true, "BillID", OverdueBill(), "Number", 1);
+            long customer = Convert.ToInt64(window.Scalar("SELECT CustomerID FROM Customer"));
+            long template = window.Seed("TemplateFee", "Active", true, "Number", 20, "Name", "Avgift", "Price", 50.0, "Currency", "SEK");
+            long order = window.Seed("OrderFee", "Active", true, "CustomerID", customer, "TemplateFeeID", template, "OrderNumber", 7, "Price", 50.0);
+            window.Seed("FeePost", "Active", true, "BillID", -1, "BillRemindID", remind, "OrderFeeID", order, "TemplateFeeID", template, "Number", 1, "Price", 50.0, "Description", "Avgift");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBillRemind");
+            window.Click("buttonBillRemindSearch");
+            Open(window.Find<ListView>("listViewBillRemind"));
+            Assert.True(1 == window.Find<ListView>("listViewBillRemindFee").Items.Count, Said);
+            window.Click("buttonBillRemindChangePost");
+            var post = window.Find<Ekonomi.ChangeBillPost>("ChangeBillPostForm");
+            Assert.True(post.Visible, Said);
+            window.Activate(post);
+            Type(Control<TextBox>(post, "textBoxPrice"), "60");
+            Press(post, "buttonOK");
+            Is("60", window.Scalar("SELECT Price FROM FeePost"));
+        }
+
         // A service is added to an unbilled bill of the bill list through the add order form (behind the licence check of the list's menu).
         [Fact]
         public void ServiceIsAddedToBillFromTheList()
