@@ -149,22 +149,47 @@ namespace Tests.Part9
             Is("1001", Texts("listViewBill"));
         }
 
+        // Reads a payment file as the payment tab's import button does after its file dialog; the result text.
+        string ReadPaymentFile(string extension, string text)
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "payments-" + Guid.NewGuid().ToString("N") + extension);
+            System.IO.File.WriteAllText(file, text);
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentImport");
+            return (string)typeof(Ekonomi.Form1).GetMethod("ReadOcrFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { file });
+        }
+
         // A bank's camt.054 notification (XML) of one payment of 250 SEK with the bill's OCR is read and linked to the bill.
         [Fact]
         public void CamtFileIsReadAndPaymentLinkedToBill()
         {
             long bill = OverdueBill();
-            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "camt-" + Guid.NewGuid().ToString("N") + ".xml");
-            System.IO.File.WriteAllText(file, "<?xml version=\"1.0\"?><Document xmlns=\"urn:iso:std:iso:20022:tech:xsd:camt.054.001.02\"><BkToCstmrDbtCdtNtfctn>" +
-                "<GrpHdr><MsgId>M1</MsgId><CreDtTm>" + DateTime.Today.ToString("yyyy-MM-dd") + "T10:00:00</CreDtTm></GrpHdr>" +
-                "<Ntfctn><Acct><Id><IBAN>SE4550000000058398257466</IBAN></Id></Acct><Ntry><ValDt><Dt>" + DateTime.Today.ToString("yyyy-MM-dd") + "</Dt></ValDt>" +
+            string today = DateTime.Today.ToString("yyyy-MM-dd");
+            string result = ReadPaymentFile(".xml", "<?xml version=\"1.0\"?><Document xmlns=\"urn:iso:std:iso:20022:tech:xsd:camt.054.001.02\"><BkToCstmrDbtCdtNtfctn>" +
+                "<GrpHdr><MsgId>M1</MsgId><CreDtTm>" + today + "T10:00:00</CreDtTm></GrpHdr>" +
+                "<Ntfctn><Acct><Id><IBAN>SE4550000000058398257466</IBAN></Id></Acct><Ntry><ValDt><Dt>" + today + "</Dt></ValDt>" +
                 "<NtryDtls><TxDtls><AmtDtls><TxAmt><Amt Ccy=\"SEK\">250</Amt></TxAmt></AmtDtls><RltdPties><Dbtr><Nm>Bertil AB</Nm></Dbtr></RltdPties>" +
                 "<RmtInf><Strd><CdtrRefInf><Ref>10016</Ref></CdtrRefInf></Strd></RmtInf></TxDtls></NtryDtls></Ntry></Ntfctn></BkToCstmrDbtCdtNtfctn></Document>");
-            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentImport");
-            // The import button asks for the file in a file dialog; the test hands its file to what the button calls after it.
-            string result = (string)typeof(Ekonomi.Form1).GetMethod("ReadOcrFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { file });
             Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND BillID = " + bill), result + " | " + Said);
-            Assert.Equal("Bertil AB", window.Scalar("SELECT Name1 FROM Payment"));
+            Is("Bertil AB", window.Scalar("SELECT Name1 FROM Payment"));
+        }
+
+        // A Total-IN file of one payment of 250.00 SEK with the bill's OCR and the payer's name, the fields at the columns the reader takes, is read and linked to the bill.
+        [Fact]
+        public void TotalInFileIsReadAndPaymentLinkedToBill()
+        {
+            long bill = OverdueBill();
+            string today = DateTime.Today.ToString("yyyyMMdd");
+            string result = ReadPaymentFile(".txt", string.Join("\r\n", new[]
+            {
+                "00" + "000000000001" + today + "101500" + new string(' ', 11) + "TOTALIN   ",
+                "10" + "99123456".PadLeft(36, '0') + "SEK",
+                "20" + "10016".PadRight(35) + "25000".PadLeft(15, '0') + "00000000000000001" + "12345678",
+                "50" + "Bertil AB".PadRight(35) + new string(' ', 35),
+                "90" + "00000001" + "25000".PadLeft(17, '0') + today,
+                "99",
+            }) + "\r\n");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND Currency = 'SEK' AND BillID = " + bill), result + " | " + Said);
+            Is("Bertil AB", window.Scalar("SELECT Name1 FROM Payment"));
         }
 
         // An OCR profile for the company Bolaget (the seeded customers' company) and SEK, its rules set by the given step, kept as the form closes.
