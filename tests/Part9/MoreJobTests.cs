@@ -78,7 +78,7 @@ namespace Tests.Part9
             Application.DoEvents();
         }
 
-        // A loaded payment gets a new amount through Save Changes (with its history row), then is deleted once asked.
+        // A loaded payment gets a new amount through Save Changes (with its history row), then is deleted once asked; an accounted one is not.
         [Fact]
         public void PaymentIsChangedAndDeleted()
         {
@@ -95,6 +95,11 @@ namespace Tests.Part9
             window.Click("buttonPaymentDelete");
             Assert.True(0 == Count("SELECT COUNT(*) FROM Payment WHERE Active = 1"), Said);
             Assert.Empty(window.Find<ListView>("listViewPayment").Items);
+            // An accounted payment loaded after it can't be deleted.
+            window.Seed("Payment", "Active", true, "BillID", window.Scalar("SELECT BillID FROM Bill"), "Amount", 100.0, "Currency", "SEK", "Accounted", true);
+            window.Click("buttonPaymentSearch");
+            Open(window.Find<ListView>("listViewPayment"));
+            Assert.False(window.Find<Button>("buttonPaymentDelete").Enabled);
         }
     
         // A loaded reminder gets a new number through Save Changes; its bill button loads its bill, whose reminder
