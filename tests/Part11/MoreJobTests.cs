@@ -324,20 +324,23 @@ namespace Tests.Part11
             }
         }
 
-        // Bills of January and February of last year, counted a month at a time.
+        // Bills of January and February of last year, counted and summed a month at a time.
         [Fact]
-        public void StatisticsDataCountsTheBillsOfEachMonth()
+        public void StatisticsDataCountsAndSumsTheBillsOfEachMonth()
         {
             using (var window = MainWindow.Start())
             {
                 int year = DateTime.Today.Year - 1;
                 foreach (var day in new[] { new DateTime(year, 1, 10), new DateTime(year, 2, 5), new DateTime(year, 2, 20) })
                     window.Seed("Bill", "Active", true, "BillDate", day, "Currency", "SEK");
+                long service = window.Seed("TemplateService", "Active", true, "Name", "Work", "Number", 10);
+                window.Seed("ServicePost", "Active", true, "BillID", 1, "TemplateServiceID", service, "Amount", 2, "Price", 100, "Discount", 0, "VatPercent", 25);
                 var form = Open<Ekonomi.StatisticsData>(window, "ToolStripMenuItemStatisticsDocuments", "StatisticsDataForm");
                 Get<Button>(form, "buttonProfileNew").PerformClick();
                 Get<Button>(form, "buttonCollectionNew").PerformClick();
                 var data = Get<ComboBox>(form, "comboBoxData");
-                data.Text = ((string[])typeof(Ekonomi.StatisticsData).GetField("dataType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form))[1];
+                var types = (string[])typeof(Ekonomi.StatisticsData).GetField("dataType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                data.Text = types[1];
                 Call(form, "comboBoxData_SelectionChangeCommitted", null, EventArgs.Empty);
                 var period = Get<ComboBox>(form, "comboBoxPeriod");
                 period.SelectedIndex = 2;
@@ -361,6 +364,15 @@ namespace Tests.Part11
                 var rows = Get<ListView>(form, "listViewCollection");
                 Get<Button>(form, "buttonCollectionNew").PerformClick();
                 Assert.Equal(2, rows.Items.Count);
+                // It sums the bills' items without VAT, in a second view.
+                data.Text = types[4];
+                Call(form, "comboBoxData_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<Button>(form, "buttonCollectData").PerformClick();
+                Application.DoEvents();
+                view = form.StatisticsTableViewForm[1];
+                values.Clear();
+                for (int i = 4; i < view.dataGridView.Columns.Count; i++) values.Add(Convert.ToString(view.dataGridView.Rows[1].Cells[i].Value));
+                Assert.Equal("200 0 0", System.Text.RegularExpressions.Regex.Replace(string.Join(" ", values), "[.,]0+", ""));
                 Get<Button>(form, "buttonCollectionDelete").PerformClick();
                 Assert.Equal(1, rows.Items.Count);
                 Get<Button>(form, "buttonProfileDelete").PerformClick();
