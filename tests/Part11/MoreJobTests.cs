@@ -321,6 +321,15 @@ namespace Tests.Part11
                 Get<CheckBox>(form, "checkBoxExported").Checked = true;
                 Get<CheckBox>(form, "checkBoxNotExported").Checked = false;
                 Assert.Equal("A 5", export());
+                // A financial year ends the period the export may reach; the series' next number.
+                window.Seed("VerificationYear", "Active", true, "CompanyID", 1, "Currency", "SEK", "DateStart", new DateTime(day.Year, 1, 1), "DateEnd", new DateTime(day.Year, 6, 30));
+                Get<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(day.Year, 1, 2);
+                Assert.Equal(new DateTime(day.Year, 6, 30), Get<DateTimePicker>(form, "dateTimePickerTo").MaxDate.Date);
+                Assert.Equal("9", Get<TextBox>(form, "textBoxNumber").Text);
+                Get<TextBox>(form, "textBoxSerie").Text = "b";
+                Call(form, "textBoxSerie_Leave", null, EventArgs.Empty);
+                Assert.Equal("B", Get<TextBox>(form, "textBoxSerie").Text);
+                Assert.Equal("7", Get<TextBox>(form, "textBoxNumber").Text);
             }
         }
 
