@@ -446,6 +446,18 @@ namespace Tests.Part11
                 Assert.Equal(0.0, posted(sales));
                 Assert.Equal(0.0, posted(vat));
                 Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM CreditBill")));
+                // Removed in the list of verifications, the bill's verification leaves the bill unaccounted.
+                var verifications = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList", "VerificationListForm");
+                verifications.comboBoxCompany.Text = "Acme AB";
+                Get<Button>(verifications, "buttonSearch").PerformClick();
+                string id = Convert.ToString(window.Scalar("SELECT VerificationID FROM Verification WHERE TableName = 'Bill' AND TableID = @b", "@b", bill));
+                var found = Get<ListView>(verifications, "listViewVerification");
+                foreach (ListViewItem item in found.Items) item.Selected = item.Text == id;
+                window.Answer = DialogResult.Yes;
+                Get<Button>(verifications, "buttonVerificationRemove").PerformClick();
+                Assert.Equal(1, found.Items.Count);
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill WHERE BillNumber = 1001")), string.Join(" | ", MainWindow.Messages));
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM CreditBill")));
             }
         }
     }
