@@ -40,18 +40,22 @@ namespace Tests.Part11
         }
 
         // Runs a job that asks for a file in the form's save dialog, answers it with a new file of
-        // the extension, and gives that file's text.
+        // the extension (a dialog still open six seconds later is cancelled, so that nothing waits
+        // on it), and gives that file's text.
         static string Save(Form form, string extension, Action job)
         {
             const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
             var save = (SaveFileDialog)form.GetType().GetField("saveFileDialog", Any | BindingFlags.Public).GetValue(form);
-            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            string name = Guid.NewGuid().ToString("N"), file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name + extension);
+            // The dialog opens in the folder the user last chose (kept for all programs by Mono); the file's own folder here.
+            save.InitialDirectory = System.IO.Path.GetTempPath();
+            int tries = 0;
             var answer = new Timer { Interval = 300 };
             answer.Tick += (s, e) =>
             {
                 var dialog = (Form)typeof(FileDialog).GetField("form", Any).GetValue(save);
                 if (dialog == null || !dialog.Visible) return;
-                answer.Stop();
+                if (tries++ > 0) { if (tries > 20) dialog.DialogResult = DialogResult.Cancel; return; }
                 ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(save)).Text = file;
                 typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
             };
@@ -59,7 +63,8 @@ namespace Tests.Part11
             job();
             answer.Stop();
             Application.DoEvents();
-            return System.IO.File.Exists(file) ? System.IO.File.ReadAllText(file).Replace("\r\n", "\n") : "";
+            file = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), name + "*").FirstOrDefault();
+            return file != null ? System.IO.File.ReadAllText(file).Replace("\r\n", "\n") : "";
         }
 
         static long Count(MainWindow window, string sql, params object[] args) => Convert.ToInt64(window.Scalar(sql, args));
@@ -365,6 +370,7 @@ namespace Tests.Part11
                 // Exported from the view's menu, the first format separates with semicolons.
                 var item = (ToolStripItem)typeof(Ekonomi.StatisticsTableView).GetField("ToolStripMenuItemExport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
                 string text = Save(view, ".skv", () => typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { EventArgs.Empty }));
+                Assert.True(text.Contains(";"), text);
                 string[] lines = text.Split('\n');
                 Assert.Equal(view.dataGridView.Columns[2].HeaderText + ";" + view.dataGridView.Columns[3].HeaderText + ";", lines[0].Substring(0, lines[0].IndexOf(';', lines[0].IndexOf(';') + 1) + 1));
                 Assert.EndsWith(";" + string.Join(";", values), lines[1]);
