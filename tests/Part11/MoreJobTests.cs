@@ -40,18 +40,22 @@ namespace Tests.Part11
         }
 
         // Runs a job that asks for a file in the form's save dialog, answers it with a new file of
-        // the extension, and gives that file's text.
+        // the extension (a dialog still open six seconds later is cancelled, so that nothing waits
+        // on it), and gives that file's text.
         static string Save(Form form, string extension, Action job)
         {
             const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
             var save = (SaveFileDialog)form.GetType().GetField("saveFileDialog", Any | BindingFlags.Public).GetValue(form);
-            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            string name = Guid.NewGuid().ToString("N"), file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name + extension);
+            // The dialog opens in the folder the user last chose (kept for all programs by Mono); the file's own folder here.
+            save.InitialDirectory = System.IO.Path.GetTempPath();
+            int tries = 0;
             var answer = new Timer { Interval = 300 };
             answer.Tick += (s, e) =>
             {
                 var dialog = (Form)typeof(FileDialog).GetField("form", Any).GetValue(save);
                 if (dialog == null || !dialog.Visible) return;
-                answer.Stop();
+                if (tries++ > 0) { if (tries > 20) dialog.DialogResult = DialogResult.Cancel; return; }
                 ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(save)).Text = file;
                 typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
             };
@@ -59,7 +63,8 @@ namespace Tests.Part11
             job();
             answer.Stop();
             Application.DoEvents();
-            return System.IO.File.Exists(file) ? System.IO.File.ReadAllText(file).Replace("\r\n", "\n") : "";
+            file = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), name + "*").FirstOrDefault();
+            return file != null ? System.IO.File.ReadAllText(file).Replace("\r\n", "\n") : "";
         }
 
         static long Count(MainWindow window, string sql, params object[] args) => Convert.ToInt64(window.Scalar(sql, args));
@@ -321,23 +326,35 @@ namespace Tests.Part11
                 Get<CheckBox>(form, "checkBoxExported").Checked = true;
                 Get<CheckBox>(form, "checkBoxNotExported").Checked = false;
                 Assert.Equal("A 5", export());
+                // A financial year ends the period the export may reach; the series' next number.
+                window.Seed("VerificationYear", "Active", true, "CompanyID", 1, "Currency", "SEK", "DateStart", new DateTime(day.Year, 1, 1), "DateEnd", new DateTime(day.Year, 6, 30));
+                Get<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(day.Year, 1, 2);
+                Assert.Equal(new DateTime(day.Year, 6, 30), Get<DateTimePicker>(form, "dateTimePickerTo").MaxDate.Date);
+                Assert.Equal("9", Get<TextBox>(form, "textBoxNumber").Text);
+                Get<TextBox>(form, "textBoxSerie").Text = "b";
+                Call(form, "textBoxSerie_Leave", null, EventArgs.Empty);
+                Assert.Equal("B", Get<TextBox>(form, "textBoxSerie").Text);
+                Assert.Equal("7", Get<TextBox>(form, "textBoxNumber").Text);
             }
         }
 
-        // Bills of January and February of last year, counted a month at a time.
+        // Bills of January and February of last year, counted and summed a month at a time.
         [Fact]
-        public void StatisticsDataCountsTheBillsOfEachMonth()
+        public void StatisticsDataCountsAndSumsTheBillsOfEachMonth()
         {
             using (var window = MainWindow.Start())
             {
                 int year = DateTime.Today.Year - 1;
                 foreach (var day in new[] { new DateTime(year, 1, 10), new DateTime(year, 2, 5), new DateTime(year, 2, 20) })
                     window.Seed("Bill", "Active", true, "BillDate", day, "Currency", "SEK");
+                long service = window.Seed("TemplateService", "Active", true, "Name", "Work", "Number", 10);
+                window.Seed("ServicePost", "Active", true, "BillID", 1, "TemplateServiceID", service, "Amount", 2, "Price", 100, "Discount", 0, "VatPercent", 25);
                 var form = Open<Ekonomi.StatisticsData>(window, "ToolStripMenuItemStatisticsDocuments", "StatisticsDataForm");
                 Get<Button>(form, "buttonProfileNew").PerformClick();
                 Get<Button>(form, "buttonCollectionNew").PerformClick();
                 var data = Get<ComboBox>(form, "comboBoxData");
-                data.Text = ((string[])typeof(Ekonomi.StatisticsData).GetField("dataType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form))[1];
+                var types = (string[])typeof(Ekonomi.StatisticsData).GetField("dataType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                data.Text = types[1];
                 Call(form, "comboBoxData_SelectionChangeCommitted", null, EventArgs.Empty);
                 var period = Get<ComboBox>(form, "comboBoxPeriod");
                 period.SelectedIndex = 2;
@@ -353,6 +370,7 @@ namespace Tests.Part11
                 // Exported from the view's menu, the first format separates with semicolons.
                 var item = (ToolStripItem)typeof(Ekonomi.StatisticsTableView).GetField("ToolStripMenuItemExport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
                 string text = Save(view, ".skv", () => typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { EventArgs.Empty }));
+                Assert.True(text.Contains(";"), text);
                 string[] lines = text.Split('\n');
                 Assert.Equal(view.dataGridView.Columns[2].HeaderText + ";" + view.dataGridView.Columns[3].HeaderText + ";", lines[0].Substring(0, lines[0].IndexOf(';', lines[0].IndexOf(';') + 1) + 1));
                 Assert.EndsWith(";" + string.Join(";", values), lines[1]);
@@ -361,6 +379,15 @@ namespace Tests.Part11
                 var rows = Get<ListView>(form, "listViewCollection");
                 Get<Button>(form, "buttonCollectionNew").PerformClick();
                 Assert.Equal(2, rows.Items.Count);
+                // It sums the bills' items without VAT, in a second view.
+                data.Text = types[4];
+                Call(form, "comboBoxData_SelectionChangeCommitted", null, EventArgs.Empty);
+                Get<Button>(form, "buttonCollectData").PerformClick();
+                Application.DoEvents();
+                view = form.StatisticsTableViewForm[1];
+                values.Clear();
+                for (int i = 4; i < view.dataGridView.Columns.Count; i++) values.Add(Convert.ToString(view.dataGridView.Rows[1].Cells[i].Value));
+                Assert.Equal("200 0 0", System.Text.RegularExpressions.Regex.Replace(string.Join(" ", values), "[.,]0+", ""));
                 Get<Button>(form, "buttonCollectionDelete").PerformClick();
                 Assert.Equal(1, rows.Items.Count);
                 Get<Button>(form, "buttonProfileDelete").PerformClick();
@@ -424,6 +451,18 @@ namespace Tests.Part11
                 Assert.True(0.0 == posted(customers), string.Join(" | ", MainWindow.Messages));
                 Assert.Equal(0.0, posted(sales));
                 Assert.Equal(0.0, posted(vat));
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM CreditBill")));
+                // Removed in the list of verifications, the bill's verification leaves the bill unaccounted.
+                var verifications = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList", "VerificationListForm");
+                verifications.comboBoxCompany.Text = "Acme AB";
+                Get<Button>(verifications, "buttonSearch").PerformClick();
+                string id = Convert.ToString(window.Scalar("SELECT VerificationID FROM Verification WHERE TableName = 'Bill' AND TableID = @b", "@b", bill));
+                var found = Get<ListView>(verifications, "listViewVerification");
+                foreach (ListViewItem item in found.Items) item.Selected = item.Text == id;
+                window.Answer = DialogResult.Yes;
+                Get<Button>(verifications, "buttonVerificationRemove").PerformClick();
+                Assert.Equal(1, found.Items.Count);
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill WHERE BillNumber = 1001")), string.Join(" | ", MainWindow.Messages));
                 Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM CreditBill")));
             }
         }
