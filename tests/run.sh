@@ -23,8 +23,10 @@ run() {
   local dir=$1 display=$2 limit=$3 xml=$4 status=0; shift 4
   for try in 1 2 3; do
     rm -rf "$dir" "$xml" && cp -r $runner "$dir"
-    (cd "$dir" && rm -rf BIN Temp Form COM Server Import ImportFile)
-    (cd "$dir" && xvfb-run -a -n $display -s "-screen 0 1280x1024x24" timeout -k 10 $limit mono xunit.console.exe Tests.dll "$@" \
+    (cd "$dir" && rm -rf BIN Temp Form COM Server Import ImportFile && mkdir home)
+    # A home of its own: Mono's file dialogs keep their last folder in ~/.mono/mwf_config, and a folder
+    # left there by another process (such as Desktop://) keeps a typed full path from being taken.
+    (cd "$dir" && HOME="$root/$dir/home" xvfb-run -a -n $display -s "-screen 0 1280x1024x24" timeout -k 10 $limit mono xunit.console.exe Tests.dll "$@" \
       -parallel none -noshadow -noappdomain -xml "$root/$xml") || status=$?
     [ -f "$xml" ] && return 0
     # What such a run left (the SQL Server stand-in that the tests started) goes with it.
