@@ -293,5 +293,29 @@ namespace Tests.Part5
                 File.Delete(file + "-1001");
             }
         }
+
+        // List > Show on the ticket list: the list opens in a window of its own; a row activated there opens that
+        // ticket in the main window.
+        [Fact]
+        public void ShownListOpensTheActivatedTicket()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+                long id = window.Seed("Ticket", "Active", true, "Number", 5L, "Title", "Printer", "CustomerID", customer);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainTicket");
+                var list = window.Find<ListView>("listViewMainTicket");
+                list.Items.Add("5");
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainCustomer");
+                window.Click("ToolStripMenuItemShow");
+                var shown = window.Find<Ekonomi.ShowListView[]>("ShowListViewForm")[0];
+                Assert.True(shown.Visible && shown.listView.Items.Count == 1, string.Join(" | ", MainWindow.Messages));
+                shown.listView.Items[0].Selected = true;
+                Raise(shown.listView, "OnItemActivate");
+                Assert.Equal(window.Find<TabPage>("tabPageMainTicket"), window.Find<TabControl>("tabControlMain").SelectedTab);
+                Assert.Equal(id.ToString(), window.Find<object>("currentMainTicket"));
+            }
+        }
     }
 }
