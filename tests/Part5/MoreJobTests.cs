@@ -317,5 +317,27 @@ namespace Tests.Part5
                 Assert.Equal(id.ToString(), window.Find<object>("currentMainTicket"));
             }
         }
+
+        // Help > Update with no update server to reach: the wait window shows while the download is tried, then the
+        // failure is reported, the wait window goes and the menu item can be used again.
+        [Fact]
+        public void FailedUpdateDownloadIsReported()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var wait = window.Find<Form>("DownloadWaitForm");
+                int before = MainWindow.Messages.Count;
+                window.Click("toolStripMenuItemUpdate");
+                for (int i = 0; i < 300 && wait.Visible; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.False(wait.Visible);
+                Assert.True(window.Find<ToolStripMenuItem>("toolStripMenuItemUpdate").Enabled);
+                Assert.StartsWith("###", window.Find<string>("strErrorMessageBackgroundWorkerUpdate"));
+                Assert.True(MainWindow.Messages.Count > before, string.Join(" | ", MainWindow.Messages));
+            }
+        }
     }
 }
