@@ -339,5 +339,37 @@ namespace Tests.Part5
                 Assert.True(MainWindow.Messages.Count > before, string.Join(" | ", MainWindow.Messages));
             }
         }
+
+        // Server > Open: a new user given the administrator role is saved with it, and logs in as an administrator.
+        [Fact]
+        public void AdministratorRoleIsSavedAndLogsIn()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("ToolStripMenuItemServerOpen");
+                var users = window.Find<Form>("UserSettingsForm");
+                window.Activate(users);
+                Click(users, "buttonNew");
+                Type(users, "textBoxUserName", "eva");
+                Type(users, "textBoxPassword", "secret");
+                var role = Control<ComboBox>(users, "comboBoxRole");
+                role.SelectedIndex = 1;
+                Raise(role, "OnSelectionChangeCommitted");
+                Assert.False(Control<GroupBox>(users, "groupBoxCustomer").Enabled);
+                Click(users, "buttonOK");
+                users.Close();
+                window.Click("toolStripMenuItemLogout");
+                window.Click("toolStripMenuItemLogin");
+                var login = window.Find<Ekonomi.LoginBox>("LoginBoxForm");
+                window.Activate(login);
+                login.textBoxUserName.Text = "eva";
+                login.textBoxPassword.Text = "secret";
+                login.comboBoxDatabase.SelectedItem = "Ekonomi";
+                login.buttonOK.PerformClick();
+                window.Activate(window.Form);
+                var user = window.Find<object>("loggedInUser");
+                Assert.True(window.Find<object>("currentUserName") as string == "eva" && (bool)user.GetType().GetField("Admin").GetValue(user), string.Join(" | ", MainWindow.Messages));
+            }
+        }
     }
 }
