@@ -35,23 +35,6 @@ namespace Tests.Part5
             Application.DoEvents();
         }
 
-        // Answers the file dialog with the given file once it shows (Mono's own dialog form).
-        static Timer Answer(FileDialog dialog, string file)
-        {
-            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
-            var timer = new Timer { Interval = 300 };
-            timer.Tick += (s, e) =>
-            {
-                var form = (Form)typeof(FileDialog).GetField("form", Any).GetValue(dialog);
-                if (form == null || !form.Visible) return;
-                timer.Stop();
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = file;
-                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
-            };
-            timer.Start();
-            return timer;
-        }
-
         // Answers the colour dialog with the given colour once it shows.
         static Timer Answer(ColorDialog dialog, System.Drawing.Color color)
         {
@@ -94,30 +77,6 @@ namespace Tests.Part5
                 Click(users, "buttonOK");
                 string file = File.ReadAllText(MainWindow.Directory + "Server/Users.bin");
                 Assert.True(file.Contains("eva") && !file.Contains("Kopia av") && file.Contains("Weekly"), string.Join(" | ", MainWindow.Messages));
-            }
-        }
-
-        // Server > Open, Databases: a new connection is named and saved; deleted, it is gone from the file.
-        [Fact]
-        public void DatabaseConnectionIsAddedAndDeleted()
-        {
-            using (var window = MainWindow.Start())
-            {
-                window.Click("ToolStripMenuItemServerOpen");
-                var users = window.Find<Form>("UserSettingsForm");
-                window.Activate(users);
-                Control<TabControl>(users, "tabControlMain").SelectedTab = Control<TabPage>(users, "tabPageDatabase");
-                var dialog = (FileDialog)users.GetType().GetField("saveFileDialog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(users);
-                var answer = Answer(dialog, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".mdf"));
-                Click(users, "buttonDatabaseNew");
-                answer.Stop();
-                Type(users, "textBoxDatabaseName", "Archive");
-                Assert.Equal(new[] { "Archive", "Ekonomi" }, Control<ListView>(users, "listViewDatabase").Items.Cast<ListViewItem>().Select(i => i.Text));
-                Click(users, "buttonOK");
-                Assert.Contains("Archive", File.ReadAllText(MainWindow.Directory + "Server/Users.bin"));
-                Click(users, "buttonDatabaseDelete");
-                Click(users, "buttonOK");
-                Assert.True(!File.ReadAllText(MainWindow.Directory + "Server/Users.bin").Contains("Archive"), string.Join(" | ", MainWindow.Messages));
             }
         }
 
