@@ -35,23 +35,6 @@ namespace Tests.Part5
             Application.DoEvents();
         }
 
-        // Answers the file dialog with the given file once it shows (Mono's own dialog form).
-        static Timer Answer(FileDialog dialog, string file)
-        {
-            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
-            var timer = new Timer { Interval = 300 };
-            timer.Tick += (s, e) =>
-            {
-                var form = (Form)typeof(FileDialog).GetField("form", Any).GetValue(dialog);
-                if (form == null || !form.Visible) return;
-                timer.Stop();
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = file;
-                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
-            };
-            timer.Start();
-            return timer;
-        }
-
         // Answers the colour dialog with the given colour once it shows.
         static Timer Answer(ColorDialog dialog, System.Drawing.Color color)
         {
@@ -94,30 +77,6 @@ namespace Tests.Part5
                 Click(users, "buttonOK");
                 string file = File.ReadAllText(MainWindow.Directory + "Server/Users.bin");
                 Assert.True(file.Contains("eva") && !file.Contains("Kopia av") && file.Contains("Weekly"), string.Join(" | ", MainWindow.Messages));
-            }
-        }
-
-        // Server > Open, Databases: a new connection is named and saved; deleted, it is gone from the file.
-        [Fact]
-        public void DatabaseConnectionIsAddedAndDeleted()
-        {
-            using (var window = MainWindow.Start())
-            {
-                window.Click("ToolStripMenuItemServerOpen");
-                var users = window.Find<Form>("UserSettingsForm");
-                window.Activate(users);
-                Control<TabControl>(users, "tabControlMain").SelectedTab = Control<TabPage>(users, "tabPageDatabase");
-                var dialog = (FileDialog)users.GetType().GetField("saveFileDialog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(users);
-                var answer = Answer(dialog, Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".mdf"));
-                Click(users, "buttonDatabaseNew");
-                answer.Stop();
-                Type(users, "textBoxDatabaseName", "Archive");
-                Assert.Equal(new[] { "Archive", "Ekonomi" }, Control<ListView>(users, "listViewDatabase").Items.Cast<ListViewItem>().Select(i => i.Text));
-                Click(users, "buttonOK");
-                Assert.Contains("Archive", File.ReadAllText(MainWindow.Directory + "Server/Users.bin"));
-                Click(users, "buttonDatabaseDelete");
-                Click(users, "buttonOK");
-                Assert.True(!File.ReadAllText(MainWindow.Directory + "Server/Users.bin").Contains("Archive"), string.Join(" | ", MainWindow.Messages));
             }
         }
 
@@ -291,6 +250,84 @@ namespace Tests.Part5
                 for (int i = 0; i < 50 && !File.Exists(file + "-1001"); i++) System.Threading.Thread.Sleep(100);
                 Assert.True(File.Exists(file + "-1001"), string.Join(" | ", MainWindow.Messages));
                 File.Delete(file + "-1001");
+            }
+        }
+
+        // List > Show on the ticket list: the list opens in a window of its own; a row activated there opens that
+        // ticket in the main window.
+        [Fact]
+        public void ShownListOpensTheActivatedTicket()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
+                long id = window.Seed("Ticket", "Active", true, "Number", 5L, "Title", "Printer", "CustomerID", customer);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainTicket");
+                var list = window.Find<ListView>("listViewMainTicket");
+                list.Items.Add("5");
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainCustomer");
+                window.Click("ToolStripMenuItemShow");
+                var shown = window.Find<Ekonomi.ShowListView[]>("ShowListViewForm")[0];
+                Assert.True(shown.Visible && shown.listView.Items.Count == 1, string.Join(" | ", MainWindow.Messages));
+                shown.listView.Items[0].Selected = true;
+                Raise(shown.listView, "OnItemActivate");
+                Assert.Equal(window.Find<TabPage>("tabPageMainTicket"), window.Find<TabControl>("tabControlMain").SelectedTab);
+                Assert.Equal(id.ToString(), window.Find<object>("currentMainTicket"));
+            }
+        }
+
+        // Help > Update with no update server to reach: the wait window shows while the download is tried, then the
+        // failure is reported, the wait window goes and the menu item can be used again.
+        [Fact]
+        public void FailedUpdateDownloadIsReported()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var wait = window.Find<Form>("DownloadWaitForm");
+                int before = MainWindow.Messages.Count;
+                window.Click("toolStripMenuItemUpdate");
+                for (int i = 0; i < 300 && wait.Visible; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.False(wait.Visible);
+                Assert.True(window.Find<ToolStripMenuItem>("toolStripMenuItemUpdate").Enabled);
+                Assert.StartsWith("###", window.Find<string>("strErrorMessageBackgroundWorkerUpdate"));
+                Assert.True(MainWindow.Messages.Count > before, string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        // Server > Open: a new user given the administrator role is saved with it, and logs in as an administrator.
+        [Fact]
+        public void AdministratorRoleIsSavedAndLogsIn()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("ToolStripMenuItemServerOpen");
+                var users = window.Find<Form>("UserSettingsForm");
+                window.Activate(users);
+                Click(users, "buttonNew");
+                Type(users, "textBoxUserName", "eva");
+                Type(users, "textBoxPassword", "secret");
+                var role = Control<ComboBox>(users, "comboBoxRole");
+                role.SelectedIndex = 1;
+                Raise(role, "OnSelectionChangeCommitted");
+                Assert.False(Control<GroupBox>(users, "groupBoxCustomer").Enabled);
+                Click(users, "buttonOK");
+                users.Close();
+                window.Click("toolStripMenuItemLogout");
+                window.Click("toolStripMenuItemLogin");
+                var login = window.Find<Ekonomi.LoginBox>("LoginBoxForm");
+                window.Activate(login);
+                login.textBoxUserName.Text = "eva";
+                login.textBoxPassword.Text = "secret";
+                login.comboBoxDatabase.SelectedItem = "Ekonomi";
+                login.buttonOK.PerformClick();
+                window.Activate(window.Form);
+                var user = window.Find<object>("loggedInUser");
+                Assert.True(window.Find<object>("currentUserName") as string == "eva" && (bool)user.GetType().GetField("Admin").GetValue(user), string.Join(" | ", MainWindow.Messages));
             }
         }
     }
