@@ -203,7 +203,8 @@ namespace Tests.Part12
         }
 
         // Adding to bill printing: the search lists the bills of the chosen status, All moves the found
-        // bills to the print list, and a double click in the print list moves one back.
+        // bills to the print list, and a double click in the print list moves one back; the customer
+        // search lists the chosen customer's bills.
         [Fact]
         public void PrintBillAddFindsTheBilledBillsAndMovesThem()
         {
@@ -215,6 +216,8 @@ namespace Tests.Part12
                 window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1, "Billed", false);
                 window.Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", 1, "Billed", true);
                 window.Seed("Bill", "Active", true, "BillNumber", 1003, "CustomerID", 1, "Billed", true);
+                window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 8, "Name", "Annan");
+                window.Seed("Bill", "Active", true, "BillNumber", 2001, "CustomerID", 2, "Billed", true);
                 window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
                 window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
                 window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" }));
@@ -232,16 +235,29 @@ namespace Tests.Part12
                 Find<CheckBox>(add, "checkBoxBilled").Checked = true;
                 Find<Button>(add, "buttonSearch").PerformClick();
                 var found = Find<ListView>(add, "listViewSearch");
-                Assert.Equal(new[] { "1002", "1003" }, found.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                Assert.Equal(new[] { "1002", "1003", "2001" }, found.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
                 var printList = Find<ListView>(add, "listViewPrint");
                 typeof(Control).GetMethod("OnMouseDown", Any).Invoke(found, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
                 Call(add, "ToolStripMenuItemAll_Click", add, EventArgs.Empty);
-                Assert.Equal(2, printList.Items.Count);
+                Assert.Equal(3, printList.Items.Count);
                 Assert.Empty(found.Items);
                 printList.Items[0].Selected = true;
                 Call(add, "listViewPrint_ItemActivate", printList, EventArgs.Empty);
-                Assert.Single(printList.Items);
+                Assert.Equal(2, printList.Items.Count);
                 Assert.Single(found.Items);
+                // The customer search: the customer chosen there gives the search its bills.
+                Find<Button>(add, "buttonSearchCustomer").PerformClick();
+                var customers = (Form)Get(add, "CustomerSearchForm");
+                Assert.True(customers.Visible);
+                window.Activate(customers);
+                Find<ComboBox>(customers, "comboBoxSearch").Text = "Annan";
+                Find<Button>(customers, "buttonSearch").PerformClick();
+                var result = Find<ListView>(customers, "listViewSearchResult");
+                result.Items[0].Selected = true;
+                Call(customers, "listViewSearchResult_ItemActivate", result, EventArgs.Empty);
+                Assert.False(customers.Visible);
+                window.Activate(add);
+                Assert.Equal(new[] { "2001" }, found.Items.Cast<ListViewItem>().Select(i => i.Text));
             }
         }
 
