@@ -325,7 +325,7 @@ namespace Tests.Part12
         }
 
         // Templates from the editor's file menu: Save as writes the chosen file, New empties the page,
-        // and Open brings the saved object back.
+        // and Open brings the saved objects back, each on its page (front or back).
         [Fact]
         public void FileMenuSavesANewTemplateAndOpensIt()
         {
@@ -333,6 +333,10 @@ namespace Tests.Part12
             {
                 var print = OpenPrint(window);
                 Place(print, "buttonRectangle", 140, 90);
+                // A line on the back page.
+                Find<Button>(print, "buttonSecondPage").PerformClick();
+                Place(print, "buttonLineHorizontal", 50, 60);
+                Find<Button>(print, "buttonFirstPage").PerformClick();
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eet");
                 Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(print, name);
                 Answer((FileDialog)Get(print, "saveFileDialog"), file, () => item("toolStripMenuItemSaveAsTemplate").PerformClick());
@@ -343,6 +347,7 @@ namespace Tests.Part12
                 Assert.True((bool)Call(PrintObject(print, 0), "GetActive"));
                 Assert.Equal((short)140, Get(PrintObject(print, 0), "X"));
                 Assert.True((bool)Get(PrintObject(print, 0), "Rectangle"));
+                Assert.Equal(new object[] { false, true }, new[] { Get(PrintObject(print, 0), "SecondPage"), Get(PrintObject(print, 1), "SecondPage") });
             }
         }
 
