@@ -92,7 +92,8 @@ namespace Tests.Part12
         }
 
         // Document posts: without one the automatic post button only tells so; with one it proposes the
-        // row spacing from the post's height; Select stores the dialog's values in the post, Select all in every post.
+        // row spacing from the post's height; Select stores the dialog's values in the post, Select all in every post;
+        // Auto index numbers the posts from the top.
         [Fact]
         public void AutoPostProposesSpacingAndSelectStoresIt()
         {
@@ -127,6 +128,12 @@ namespace Tests.Part12
                 Assert.Equal((short)12, Get(PrintObject(print, 1), "FirstPageMax"));
                 Assert.Equal((short)12, Get(PrintObject(print, 0), "FirstPageMax"));
                 Assert.False(post.Visible);
+                // Auto index numbers the posts from the top: the second one, moved above the first, gets 1.
+                var y = Find<MaskedTextBox>(print, "maskedTextBoxPositionY");
+                y.Text = "200";
+                Call(print, "maskedTextBoxPositionY_Leave", y, EventArgs.Empty);
+                Click(print, "buttonAutoindex");
+                Assert.Equal(new object[] { (short)2, (short)1 }, new[] { Get(PrintObject(print, 0), "TextIndex"), Get(PrintObject(print, 1), "TextIndex") });
             }
         }
 
