@@ -771,7 +771,7 @@ namespace Ekonomi
                     return;
                 }
 
-                for (int i = 0; i < printObject.Length; i++)
+                for (int i = printObject.Length - 1; i >= 0; i--)
                 {
                     if (printObject[i].Y > intTemplateY * numberPages - 5)
                     {

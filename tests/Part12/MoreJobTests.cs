@@ -137,6 +137,29 @@ namespace Tests.Part12
             }
         }
 
+        // Fewer pages: once confirmed, every object below the new last page goes, however many follow each other.
+        [Fact]
+        public void FewerPagesRemoveEveryObjectBelowTheLastPage()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                var pages = Find<ComboBox>(print, "comboBoxNumberPages");
+                pages.Text = "2";
+                Raise(pages, "OnSelectionChangeCommitted");
+                int height = (int)Get(print, "intTemplateY");
+                Place(print, "buttonRectangle", 100, 100);
+                Place(print, "buttonRectangle", 100, height + 100);
+                Place(print, "buttonRectangle", 100, height + 300);
+                window.Answer = DialogResult.Yes;
+                pages.Text = "1";
+                Raise(pages, "OnSelectionChangeCommitted");
+                Func<int> active = () => ((Array)Get(print, "printObject")).Cast<object>().Count(o => (bool)Call(o, "GetActive"));
+                Assert.Equal(1, active());
+                Assert.Equal((short)100, Get(PrintObject(print, 0), "Y"));
+            }
+        }
+
         // Text editor: the object's text opens in the editor, and OK puts the edited text back on the object.
         [Fact]
         public void TextEditorPutsTheEditedTextOnTheObject()
