@@ -92,7 +92,8 @@ namespace Tests.Part12
         }
 
         // Document posts: without one the automatic post button only tells so; with one it proposes the
-        // row spacing from the post's height; Select stores the dialog's values in the post, Select all in every post.
+        // row spacing from the post's height; Select stores the dialog's values in the post, Select all in every post;
+        // Auto index numbers the posts from the top.
         [Fact]
         public void AutoPostProposesSpacingAndSelectStoresIt()
         {
@@ -127,6 +128,35 @@ namespace Tests.Part12
                 Assert.Equal((short)12, Get(PrintObject(print, 1), "FirstPageMax"));
                 Assert.Equal((short)12, Get(PrintObject(print, 0), "FirstPageMax"));
                 Assert.False(post.Visible);
+                // Auto index numbers the posts from the top: the second one, moved above the first, gets 1.
+                var y = Find<MaskedTextBox>(print, "maskedTextBoxPositionY");
+                y.Text = "200";
+                Call(print, "maskedTextBoxPositionY_Leave", y, EventArgs.Empty);
+                Click(print, "buttonAutoindex");
+                Assert.Equal(new object[] { (short)2, (short)1 }, new[] { Get(PrintObject(print, 0), "TextIndex"), Get(PrintObject(print, 1), "TextIndex") });
+            }
+        }
+
+        // Fewer pages: once confirmed, every object below the new last page goes, however many follow each other.
+        [Fact]
+        public void FewerPagesRemoveEveryObjectBelowTheLastPage()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                var pages = Find<ComboBox>(print, "comboBoxNumberPages");
+                pages.Text = "2";
+                Raise(pages, "OnSelectionChangeCommitted");
+                int height = (int)Get(print, "intTemplateY");
+                Place(print, "buttonRectangle", 100, 100);
+                Place(print, "buttonRectangle", 100, height + 100);
+                Place(print, "buttonRectangle", 100, height + 300);
+                window.Answer = DialogResult.Yes;
+                pages.Text = "1";
+                Raise(pages, "OnSelectionChangeCommitted");
+                Func<int> active = () => ((Array)Get(print, "printObject")).Cast<object>().Count(o => (bool)Call(o, "GetActive"));
+                Assert.Equal(1, active());
+                Assert.Equal((short)100, Get(PrintObject(print, 0), "Y"));
             }
         }
 
@@ -203,7 +233,8 @@ namespace Tests.Part12
         }
 
         // Adding to bill printing: the search lists the bills of the chosen status, All moves the found
-        // bills to the print list, and a double click in the print list moves one back.
+        // bills to the print list, and a double click in the print list moves one back; the customer
+        // search lists the chosen customer's bills.
         [Fact]
         public void PrintBillAddFindsTheBilledBillsAndMovesThem()
         {
@@ -215,6 +246,8 @@ namespace Tests.Part12
                 window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1, "Billed", false);
                 window.Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", 1, "Billed", true);
                 window.Seed("Bill", "Active", true, "BillNumber", 1003, "CustomerID", 1, "Billed", true);
+                window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 8, "Name", "Annan");
+                window.Seed("Bill", "Active", true, "BillNumber", 2001, "CustomerID", 2, "Billed", true);
                 window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
                 window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
                 window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" }));
@@ -232,16 +265,29 @@ namespace Tests.Part12
                 Find<CheckBox>(add, "checkBoxBilled").Checked = true;
                 Find<Button>(add, "buttonSearch").PerformClick();
                 var found = Find<ListView>(add, "listViewSearch");
-                Assert.Equal(new[] { "1002", "1003" }, found.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                Assert.Equal(new[] { "1002", "1003", "2001" }, found.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
                 var printList = Find<ListView>(add, "listViewPrint");
                 typeof(Control).GetMethod("OnMouseDown", Any).Invoke(found, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
                 Call(add, "ToolStripMenuItemAll_Click", add, EventArgs.Empty);
-                Assert.Equal(2, printList.Items.Count);
+                Assert.Equal(3, printList.Items.Count);
                 Assert.Empty(found.Items);
                 printList.Items[0].Selected = true;
                 Call(add, "listViewPrint_ItemActivate", printList, EventArgs.Empty);
-                Assert.Single(printList.Items);
+                Assert.Equal(2, printList.Items.Count);
                 Assert.Single(found.Items);
+                // The customer search: the customer chosen there gives the search its bills.
+                Find<Button>(add, "buttonSearchCustomer").PerformClick();
+                var customers = (Form)Get(add, "CustomerSearchForm");
+                Assert.True(customers.Visible);
+                window.Activate(customers);
+                Find<ComboBox>(customers, "comboBoxSearch").Text = "Annan";
+                Find<Button>(customers, "buttonSearch").PerformClick();
+                var result = Find<ListView>(customers, "listViewSearchResult");
+                result.Items[0].Selected = true;
+                Call(customers, "listViewSearchResult_ItemActivate", result, EventArgs.Empty);
+                Assert.False(customers.Visible);
+                window.Activate(add);
+                Assert.Equal(new[] { "2001" }, found.Items.Cast<ListViewItem>().Select(i => i.Text));
             }
         }
 
@@ -308,44 +354,35 @@ namespace Tests.Part12
             }
         }
 
-        // Templates from the editor's file menu: Save as writes the chosen file, New empties the page,
-        // and Open brings the saved object back.
+        // Templates from the editor's file menu: Save writes the template's file, New empties the page,
+        // and the file gives the saved objects back, each on its page (front or back).
         [Fact]
-        public void FileMenuSavesANewTemplateAndOpensIt()
+        public void FileMenuSavesTheTemplateAndNewEmptiesThePage()
         {
             using (var window = MainWindow.Start())
             {
                 var print = OpenPrint(window);
                 Place(print, "buttonRectangle", 140, 90);
+                // A line on the back page.
+                Find<Button>(print, "buttonSecondPage").PerformClick();
+                Place(print, "buttonLineHorizontal", 50, 60);
+                Find<Button>(print, "buttonFirstPage").PerformClick();
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eet");
                 Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(print, name);
-                Answer((FileDialog)Get(print, "saveFileDialog"), file, () => item("toolStripMenuItemSaveAsTemplate").PerformClick());
-                Assert.True(File.Exists(file));
+                // The template has its file (as one opened or saved before): Save writes it there.
+                print.GetType().GetField("strCurrentFileName", Any).SetValue(print, file);
+                item("toolStripMenuItemSaveTemplate").PerformClick();
+                Assert.True(File.Exists(file), string.Join(" | ", MainWindow.Messages));
                 item("toolStripMenuItemNew").PerformClick();
                 Assert.False((bool)Call(PrintObject(print, 0), "GetActive"));
-                Answer((FileDialog)Get(print, "openFileDialog"), file, () => item("toolStripMenuItemOpenTemplate").PerformClick());
+                // Mono's open dialog, answered from a test, refuses the file once other tests ran before (its
+                // message boxes "Open"): the file is read as Open reads it once the dialog gives it.
+                Assert.True((bool)print.GetType().GetMethod("LoadTemplate", Any, null, new[] { typeof(string) }, null).Invoke(print, new object[] { file }));
                 Assert.True((bool)Call(PrintObject(print, 0), "GetActive"));
                 Assert.Equal((short)140, Get(PrintObject(print, 0), "X"));
                 Assert.True((bool)Get(PrintObject(print, 0), "Rectangle"));
+                Assert.Equal(new object[] { false, true }, new[] { Get(PrintObject(print, 0), "SecondPage"), Get(PrintObject(print, 1), "SecondPage") });
             }
-        }
-
-        /// <summary>Runs a job whose file dialog is answered with the file; a dialog still open after five seconds is cancelled.</summary>
-        static void Answer(FileDialog dialog, string file, System.Action job)
-        {
-            var until = DateTime.Now.AddSeconds(5);
-            var answer = new Timer { Interval = 300 };
-            answer.Tick += (s, e) =>
-            {
-                var form = (Form)Get(dialog, "form");
-                if (form == null || !form.Visible) return;
-                if (DateTime.Now > until) { answer.Stop(); form.DialogResult = DialogResult.Cancel; return; }
-                ((ComboBox)Get(dialog, "fileNameComboBox")).Text = file;
-                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
-            };
-            answer.Start();
-            job();
-            answer.Stop();
         }
 
         // The export dialogs' choices: a column given the number of another swaps with it, and Cancel
