@@ -1,0 +1,114 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Form1
+{
+    /// <summary>Form1's own menus that no other test runs: the standard lists of the Tools menu, the customer list of the
+    /// chosen list, the list refresh, the customer grid's colour code, clearing the customer grid.</summary>
+    public class MoreJobTests
+    {
+        static string Said => string.Join(" | ", MainWindow.Messages);
+
+        static void Fire(object item)
+        {
+            item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(item, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        static void Set(MainWindow window, string field, object value) =>
+            typeof(Ekonomi.Form1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).SetValue(window.Form, value);
+
+        static object ListView(string name) => Enum.Parse(typeof(Ekonomi.Form1).GetNestedType("SelectedListView", BindingFlags.NonPublic | BindingFlags.Public), name);
+
+        // Each list of the Tools menu opens the standard list on its own table, which stores a new row.
+        [Fact]
+        public void StandardListMenusStoreInTheirTables()
+        {
+            using (var window = MainWindow.Start())
+            {
+                foreach (var pair in new[] { "toolStripMenuItemTerms Term", "toolStripMenuItemTitle ReferenceTitle", "toolStripMenuItemDiscount Discount",
+                    "toolStripMenuItemCountry Country", "toolStripMenuItemInterest Interest", "toolStripMenuItemTermDelivery TermDelivery",
+                    "toolStripMenuItemDeliveryMethod DeliveryMethod", "toolStripMenuItemDocumentTemplate DocumentTemplate" }.Select(p => p.Split(' ')))
+                {
+                    Fire(window.Find<object>(pair[0]));
+                    var form = window.Find<Form>("StandardListForm");
+                    window.Activate(form);
+                    Assert.True(form.Visible, pair[0] + Said);
+                    foreach (var box in new[] { "textBoxColumn1", "textBoxColumn2", "textBoxColumn3" })
+                        foreach (var c in form.Controls.Find(box, true).Where(c => c.Visible)) c.Text = "12";
+                    ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                    Assert.True(1.Equals(Convert.ToInt32(window.Scalar("SELECT COUNT(*) FROM " + pair[1]))), pair[1] + Said);
+                    ((Button)form.Controls.Find("buttonClose", true)[0]).PerformClick();
+                }
+            }
+        }
+
+        // The customer list menu lists the customers of the bills in the bill list.
+        [Fact]
+        public void CustomerListMenuListsTheCustomersOfTheBillList()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long company = window.Seed("Company", "Active", true, "Name", "Acme");
+                long term = window.Seed("Term", "Active", true, "Text", "30");
+                long delivery = window.Seed("TermDelivery", "Active", true, "Text", "Post");
+                foreach (var n in new[] { 7, 8 })
+                    window.Seed("Customer", "Active", true, "CompanyID", company, "CustomerNumber", n, "Name", "Kund " + n, "TermID", term, "TermDeliveryID", delivery);
+                window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", 2, "TermID", term, "TermDeliveryID", delivery, "BillDate", DateTime.Today);
+                window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001" }));
+                Set(window, "currentListView", ListView("Bill"));
+                Fire(window.Find<object>("toolStripMenuItemCustomerList"));
+                var list = window.Find<ListView>("listViewCustomerList");
+                Assert.True(list.Items.Count == 1, Said);
+                Assert.Equal("8", list.Items[0].SubItems[0].Text);
+                Assert.Same(window.Find<TabPage>("tabPageMainCustomer"), window.Find<TabControl>("tabControlMain").SelectedTab);
+            }
+        }
+
+        // The refresh menu reads the rows of the current list again from the database.
+        [Fact]
+        public void RefreshMenuReadsTheCurrentListAgain()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long company = window.Seed("Company", "Active", true, "Name", "Acme");
+                long term = window.Seed("Term", "Active", true, "Text", "30");
+                long delivery = window.Seed("TermDelivery", "Active", true, "Text", "Post");
+                window.Seed("Customer", "Active", true, "CompanyID", company, "CustomerNumber", 7, "Name", "Kund", "TermID", term, "TermDeliveryID", delivery);
+                window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1, "TermID", term, "TermDeliveryID", delivery, "BillDate", DateTime.Today);
+                var bills = window.Find<ListView>("listViewBill");
+                bills.Items.Add(new ListViewItem(new[] { "1001", "", "", "", "Old", "", "", "", "", "" }));
+                Set(window, "currentListView", ListView("Bill"));
+                Fire(window.Find<object>("toolStripMenuItemRefresh"));
+                Assert.True(bills.Items.Count == 1, Said);
+                Assert.Contains(bills.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>(), s => s.Text == "Kund");
+            }
+        }
+
+        // The customer grid's menu: no colour code writes -1 to the customer; clearing empties the grid.
+        [Fact]
+        public void CustomerGridColourCodeIsClearedAndTheGridEmptied()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Acme");
+                long color = window.Seed("ColorCode", "Active", true, "Name", "Blue");
+                window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Anna Berg", "City", "Lund", "BillCity", "Lund", "ColorCodeID", color);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainCustomer");
+                window.Find<ComboBox>("comboBoxCustomerCity").Text = "Lund";
+                Fire(window.Find<Button>("buttonCustomerSearch"));
+                var grid = window.Find<DataGridView>("dataGridViewCustomer");
+                Assert.True(grid.Rows.Count >= 1, Said);
+                grid.CurrentCell = grid.Rows[0].Cells["Name"];
+                Fire(window.Find<object>("toolStripMenuItemColorCodeNone"));
+                Assert.True((-1).Equals(Convert.ToInt32(window.Scalar("SELECT ColorCodeID FROM Customer"))), Said);
+                Fire(window.Find<object>("toolStripMenuItemCustomerListClear"));
+                Assert.Equal(0, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+            }
+        }
+    }
+}
