@@ -110,5 +110,64 @@ namespace Tests.Form1
                 Assert.Equal(0, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
             }
         }
+
+        // The ticket files' menu deletes the chosen file of the open note (it stays, inactive).
+        [Fact]
+        public void TicketFileIsDeletedThroughTheMenu()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Scalar("UPDATE Settings SET NoteFileOption = 2, NoteFileFolder = @folder", "@folder", System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+                typeof(Ekonomi.Form1).GetMethod("LoadDatabaseSettings", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
+                window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
+                window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
+                Fire(window.Find<object>("buttonMainTicketSaveNew"));
+                window.Find<ComboBox>("comboBoxTicketNoteTitle").Text = "Call back";
+                Fire(window.Find<object>("buttonTicketNoteSaveNew"));
+                var files = window.Find<ListView>("listViewTicketFiles");
+                var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { System.IO.Path.GetTempFileName() }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { drop });
+                Assert.True(files.Items.Count == 1, Said);
+                files.Items[0].Selected = true;
+                window.Answer = DialogResult.Yes;
+                Fire(window.Find<object>("ToolStripMenuItemTicketDeleteFiles"));
+                Assert.True(0.Equals(Convert.ToInt32(window.Scalar("SELECT COUNT(*) FROM NoteFile WHERE Active = 'True'"))), Said);
+                Assert.Empty(files.Items);
+            }
+        }
+
+        // The customer grid's mobile menu queues an open-customer command for the mobile.
+        [Fact]
+        public void CustomerGridQueuesTheMobileOpenCommand()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Acme");
+                long customer = window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Anna Berg", "City", "Lund", "BillCity", "Lund");
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainCustomer");
+                window.Find<ComboBox>("comboBoxCustomerCity").Text = "Lund";
+                Fire(window.Find<Button>("buttonCustomerSearch"));
+                var grid = window.Find<DataGridView>("dataGridViewCustomer");
+                grid.CurrentCell = grid.Rows[0].Cells["Name"];
+                Fire(window.Find<object>("ToolStripMenuItemCustomerListMobileOpen"));
+                Assert.True(("##Customer:" + customer).Equals(window.Scalar("SELECT CommandString FROM Command")), Said);
+            }
+        }
+
+        // The show menu opens a separate window with a copy of the current list.
+        [Fact]
+        public void ShowMenuOpensACopyOfTheCurrentList()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "", "", "7", "Kund" }));
+                Set(window, "currentListView", ListView("Bill"));
+                Fire(window.Find<object>("ToolStripMenuItemShow"));
+                var shown = Application.OpenForms.OfType<Ekonomi.ShowListView>().FirstOrDefault(f => f.Visible);
+                Assert.True(shown != null, Said);
+                Assert.Equal("1001", shown.listView.Items.Cast<ListViewItem>().Single().Text);
+            }
+        }
     }
 }
