@@ -169,5 +169,30 @@ namespace Tests.Form1
                 Assert.Equal("1001", shown.listView.Items.Cast<ListViewItem>().Single().Text);
             }
         }
+
+        // The view menu's choices (short dates, Windows theme, list tooltips) are kept in Main.frm and read back.
+        [Fact]
+        public void ViewChoicesAreSavedAndReadBack()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Fire(window.Find<object>("ToolStripMenuItemThemeDateShort"));
+                Fire(window.Find<object>("ToolStripMenuItemThemeWindows"));
+                bool windows = window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeWindows").Checked;
+                var tips = window.Find<ToolStripComboBox>("toolStripComboBoxShowToolTipListView");
+                tips.SelectedIndex = 1;
+                Assert.Equal((short)1, Convert.ToInt16(window.Find<object>("showToolTipListView")));
+                Func<string, bool> call = m => (bool)typeof(Ekonomi.Form1).GetMethod(m, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                Assert.True(call("SaveMainForm"), Said);
+                Fire(window.Find<object>("ToolStripMenuItemThemeDateLong"));
+                Fire(window.Find<object>("ToolStripMenuItemThemeWindows"));
+                tips.SelectedIndex = 0;
+                Assert.True(call("LoadMainForm"), Said);
+                Assert.True(window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeDateShort").Checked);
+                Assert.False(window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeDateLong").Checked);
+                Assert.Equal(windows, window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeWindows").Checked);
+                Assert.Equal((short)1, Convert.ToInt16(window.Find<object>("showToolTipListView")));
+            }
+        }
     }
 }
