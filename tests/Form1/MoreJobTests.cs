@@ -194,5 +194,27 @@ namespace Tests.Form1
                 Assert.Equal((short)1, Convert.ToInt16(window.Find<object>("showToolTipListView")));
             }
         }
+
+        // The current menu counts the tickets of the bill on screen, and lists them on the ticket tab.
+        [Fact]
+        public void CurrentMenuListsTheTicketsOfTheBill()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 7, "Name", "Kund");
+                long bill = window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", customer, "TermID", window.Seed("Term", "Active", true, "Text", "30"),
+                    "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"), "BillDate", DateTime.Today);
+                window.Seed("Ticket", "Active", true, "CustomerID", customer, "Number", 5, "Title", "Wrong amount", "TableName", "Bill", "TableID", bill);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+                window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
+                Set(window, "currentBill", bill.ToString());
+                typeof(Ekonomi.Form1).GetMethod("toolStripMenuItemCurrent_DropDownOpening", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+                var item = window.Find<ToolStripMenuItem>("toolStripMenuItemCurrentTicket");
+                Assert.True(item.Enabled && item.Text.EndsWith("(1)"), item.Text + Said);
+                Fire(item);
+                Assert.Same(window.Find<TabPage>("tabPageMainTicket"), window.Find<TabControl>("tabControlMain").SelectedTab);
+                Assert.True(window.Find<ListView>("listViewMainTicket").Items.Count == 1, Said);
+            }
+        }
     }
 }
