@@ -216,5 +216,35 @@ namespace Tests.Form1
                 Assert.True(window.Find<ListView>("listViewMainTicket").Items.Count == 1, Said);
             }
         }
+
+        // The mass text document: the template is written once for each customer of the customer list.
+        [Fact]
+        public void MassTextDocumentIsWrittenForEachListedCustomer()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long company = window.Seed("Company", "Active", true, "Name", "Acme");
+                foreach (var name in new[] { "Anna", "Eva" })
+                    window.Seed("Customer", "Active", true, "CompanyID", company, "CustomerNumber", name.Length + name[0], "Name", name);
+                long template = window.Seed("TextDocument", "Active", true, "Name", "Letter", "Rtf", false);
+                window.Seed("FileTable", "Active", true, "TableName", "TextDocument", "TableID", template, "FileName", "text.txt", "FileBinary", System.Text.Encoding.ASCII.GetBytes("Dear %NAME%"));
+                foreach (var name in new[] { "Anna", "Eva" })
+                    window.Find<ListView>("listViewCustomerList").Items.Add((name.Length + name[0]).ToString());
+                Set(window, "currentListView", ListView("Customer"));
+                Fire(window.Find<object>("toolStripMenuItemTextDocumentMassCreate"));
+                var form = window.Find<Ekonomi.TextDocumentCreate>("TextDocumentCreateForm");
+                window.Activate(form);
+                Assert.True(form.Visible && !form.checkBoxOpenDocument.Visible, Said);
+                string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                form.comboBoxTextDocument.Text = "Letter";
+                form.textBoxTextDocumentName.Text = "Letter %NAME%";
+                form.textBoxTextDocumentPath.Text = folder;
+                form.checkBoxTextDocumentDate.Checked = false;
+                typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.textBoxTextDocumentName, new object[] { EventArgs.Empty });
+                form.buttonOK.PerformClick();
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "Letter Eva.txt")), Said);
+                Assert.Equal("Dear Anna", System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "Letter Anna.txt")));
+            }
+        }
     }
 }
