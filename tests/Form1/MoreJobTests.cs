@@ -246,5 +246,32 @@ namespace Tests.Form1
                 Assert.Equal("Dear Anna", System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "Letter Anna.txt")));
             }
         }
+
+        // The reminder list's menu adds a fee order to the chosen reminder, billed on it at once.
+        [Fact]
+        public void FeeOrderIsAddedToTheChosenReminder()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 7, "Name", "Kund");
+                long bill = window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", customer, "TermID", window.Seed("Term", "Active", true, "Text", "30"),
+                    "TermDeliveryID", window.Seed("TermDelivery", "Active", true, "Text", "Post"), "BillDate", DateTime.Today, "Currency", "SEK");
+                long remind = window.Seed("BillRemind", "Active", true, "BillID", bill, "Number", 3, "BillDate", DateTime.Today, "DueDate", DateTime.Today);
+                window.Seed("TemplateFee", "Active", true, "Number", 31, "Name", "Frakt", "Price", 50.0, "Currency", "SEK", "VatID", window.Seed("Vat", "Active", true, "Text", "25%", "Vat", 25.0));
+                Set(window, "currentListView", ListView("TemplateFee"));
+                Fire(window.Find<object>("toolStripMenuItemRefresh"));
+                window.Find<ListView>("listViewBillRemind").Items.Add("3").Selected = true;
+                Set(window, "currentListView", ListView("BillRemind"));
+                Fire(window.Find<object>("ToolStripMenuItemOrderAddToBillRemind"));
+                var form = window.Find<Ekonomi.AddOrder>("AddOrderForm");
+                window.Activate(form);
+                Assert.True(form.Visible, Said);
+                var fee = (ComboBox)form.Controls.Find("comboBoxFee", true)[0];
+                fee.SelectedItem = fee.Items.Cast<object>().First(i => i.ToString().StartsWith("31"));
+                typeof(Ekonomi.AddOrder).GetMethod("comboBox_SelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { fee, EventArgs.Empty });
+                ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
+                Assert.True(remind.Equals(Convert.ToInt64(window.Scalar("SELECT BillRemindID FROM FeePost"))), Said);
+            }
+        }
     }
 }
