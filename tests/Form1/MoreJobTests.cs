@@ -170,7 +170,7 @@ namespace Tests.Form1
             }
         }
 
-        // The view menu's choices (short dates, Windows theme, list tooltips) are kept in Main.frm and read back.
+        // The menus' choices (short dates, Windows theme, list tooltips, update reminder, e-mail sending) are kept in Main.frm and read back.
         [Fact]
         public void ViewChoicesAreSavedAndReadBack()
         {
@@ -178,7 +178,11 @@ namespace Tests.Form1
             {
                 Fire(window.Find<object>("ToolStripMenuItemThemeDateShort"));
                 Fire(window.Find<object>("ToolStripMenuItemThemeWindows"));
+                Fire(window.Find<object>("ToolStripMenuItemUpdateRemind"));
+                Fire(window.Find<object>("ToolStripMenuItemEmailSend"));
                 bool windows = window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeWindows").Checked;
+                bool remind = window.Find<ToolStripMenuItem>("ToolStripMenuItemUpdateRemind").Checked;
+                bool send = window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailSend").Checked;
                 var tips = window.Find<ToolStripComboBox>("toolStripComboBoxShowToolTipListView");
                 tips.SelectedIndex = 1;
                 Assert.Equal((short)1, Convert.ToInt16(window.Find<object>("showToolTipListView")));
@@ -186,11 +190,15 @@ namespace Tests.Form1
                 Assert.True(call("SaveMainForm"), Said);
                 Fire(window.Find<object>("ToolStripMenuItemThemeDateLong"));
                 Fire(window.Find<object>("ToolStripMenuItemThemeWindows"));
+                Fire(window.Find<object>("ToolStripMenuItemUpdateRemind"));
+                window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailSend").Checked = !send;
                 tips.SelectedIndex = 0;
                 Assert.True(call("LoadMainForm"), Said);
                 Assert.True(window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeDateShort").Checked);
                 Assert.False(window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeDateLong").Checked);
                 Assert.Equal(windows, window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeWindows").Checked);
+                Assert.Equal(remind, window.Find<ToolStripMenuItem>("ToolStripMenuItemUpdateRemind").Checked);
+                Assert.Equal(send, window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailSend").Checked);
                 Assert.Equal((short)1, Convert.ToInt16(window.Find<object>("showToolTipListView")));
             }
         }
@@ -271,6 +279,20 @@ namespace Tests.Form1
                 typeof(Ekonomi.AddOrder).GetMethod("comboBox_SelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { fee, EventArgs.Empty });
                 ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
                 Assert.True(remind.Equals(Convert.ToInt64(window.Scalar("SELECT BillRemindID FROM FeePost"))), Said);
+            }
+        }
+
+        // The exit menu closes the main window, which keeps its layout in Main.frm.
+        [Fact]
+        public void ExitMenuClosesTheWindowAndKeepsItsLayout()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string file = (string)window.Find<object>("formDirectory") + "Main.frm";
+                System.IO.File.Delete(file);
+                Fire(window.Find<object>("avslutaToolStripMenuItem"));
+                Assert.False(window.Form.Visible, Said);
+                Assert.True(System.IO.File.Exists(file), Said);
             }
         }
     }
