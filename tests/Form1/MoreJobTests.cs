@@ -295,5 +295,25 @@ namespace Tests.Form1
                 Assert.True(System.IO.File.Exists(file), Said);
             }
         }
+
+        // The customer files' menu opens the reference window on the type and number of the chosen file.
+        [Fact]
+        public void CustomerFileReferenceOpensOnTheChosenFile()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                Set(window, "currentCustomer", customer.ToString());
+                window.Find<ListView>("listViewCustomerFiles").Items.Add(new ListViewItem(new[] { "offer.pdf", "2024-03-01", "Offer", "5" })).Selected = true;
+                Fire(window.Find<object>("toolStripMenuItemCustomerFileReference"));
+                var form = window.Find<Ekonomi.TicketReference>("TicketReferenceForm");
+                window.Activate(form);
+                Assert.True(form.Visible, Said);
+                Assert.Equal(customer.ToString(), form.customerID);
+                Assert.Equal("Offer", form.textBoxType.Text);
+                Assert.Equal("5", form.textBoxNumber.Text);
+                Assert.True(form.buttonOK.Enabled);
+            }
+        }
     }
 }
