@@ -7,8 +7,10 @@ using Xunit;
 
 namespace Tests.Form1
 {
-    /// <summary>Form1's own menus that no other test runs: the standard lists of the Tools menu, the customer list of the
-    /// chosen list, the list refresh, the customer grid's colour code, clearing the customer grid.</summary>
+    /// <summary>Form1's own menus that no other test runs: the standard lists of the Tools menu, the customer list and the
+    /// mass text document of the chosen list, refresh, show list, the customer grid's colour code, clear and mobile open,
+    /// ticket file delete, customer file reference, the current menu's tickets, a fee order on a reminder, the choices
+    /// kept in Main.frm, and exit.</summary>
     public class MoreJobTests
     {
         static string Said => string.Join(" | ", MainWindow.Messages);
