@@ -194,12 +194,22 @@ partial class Engine
 
     // ---- values given to bit and datetime columns ----
 
-    /// <summary>The declared type of the column in "[table.]column op value" when i is at the value.</summary>
+    /// <summary>The declared type of the column in "[table.]column op value", or in "([table.]column + x) op value"
+    /// (+ - * / keep the column's type), when i is at the value.</summary>
     string ComparedTo(List<Tok> t, int from, int i)
     {
-        if (i - 2 < from || t[i - 1].Kind != TokKind.Punct || !(t[i - 1].Text is "=" or "<>" or "!=" or "<" or ">" or "<=" or ">=") || !t[i - 2].IsName) return null;
-        string table = i - 4 >= from && t[i - 3].Is(".") ? t[i - 4].Name : null;
-        string type = DeclaredType(table, t[i - 2].Name, t);
+        if (i - 2 < from || t[i - 1].Kind != TokKind.Punct || !(t[i - 1].Text is "=" or "<>" or "!=" or "<" or ">" or "<=" or ">=")) return null;
+        int at = i - 2;
+        if (t[at].Is(")"))
+        {
+            int open = at, depth = 0;
+            for (; open >= from; open--) if (t[open].Is(")")) depth++; else if (t[open].Is("(") && --depth == 0) break;
+            at = open + 2 < i && t[open + 2].Is(".") ? open + 3 : open + 1;
+            if (open < from || at + 1 >= i || !(t[at + 1].Kind == TokKind.Punct && t[at + 1].Text is "+" or "-" or "*" or "/")) return null;
+        }
+        if (!t[at].IsName) return null;
+        string table = at - 2 >= from && t[at - 1].Is(".") ? t[at - 2].Name : null;
+        string type = DeclaredType(table, t[at].Name, t);
         return type == "bit" && !(t[i - 1].Text is "=" or "<>" or "!=") ? null : type;
     }
 

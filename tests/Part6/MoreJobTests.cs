@@ -204,7 +204,7 @@ namespace Tests.Part6
         }
 
         // Tools > Mass Update on the ticket list, one column of each kind: a date moved on by days, a yes/no set,
-        // a text part replaced (the change kept in the history), and (on the order list) a number added to.
+        // a text part replaced (the change kept in the history), and (on the order list) a number added to within its limit.
         [Fact]
         public void MassUpdateOfDatesBooleansTextsAndNumbers()
         {
@@ -236,7 +236,9 @@ namespace Tests.Part6
                 Assert.True(0L < Count(window, "History WHERE TableName = 'Ticket' AND TableID = " + ticket), Log);
 
                 window.Seed("OrderAgreement", "Active", true, "OrderNumber", 17L, "DaysBeforeBill", (short)10);
+                window.Seed("OrderAgreement", "Active", true, "OrderNumber", 18L, "DaysBeforeBill", (short)998);
                 window.Find<ListView>("listViewOrderAgreement").Items.Add("17");
+                window.Find<ListView>("listViewOrderAgreement").Items.Add("18");
                 MouseDown(window, "listViewOrderAgreement");
                 window.Click("ToolStripMenuItemMassUpdate");
                 var number = (Ekonomi.MassUpdateString)Choose(window, column, 175, "MassUpdateStringForm");
@@ -245,6 +247,8 @@ namespace Tests.Part6
                 number.textBox.Text = "5";
                 number.buttonOK.PerformClick();
                 Assert.True(15L == Convert.ToInt64(window.Scalar("SELECT DaysBeforeBill FROM OrderAgreement WHERE OrderNumber = 17")), Log);
+                // The column's limit (999) holds: 998 + 5 is left as it was.
+                Assert.True(998L == Convert.ToInt64(window.Scalar("SELECT DaysBeforeBill FROM OrderAgreement WHERE OrderNumber = 18")), Log);
             }
         }
 
