@@ -23,19 +23,9 @@ namespace Tests.Part11
             return form;
         }
 
-        static C Get<C>(Form form, string name) where C : Control => (C)form.Controls.Find(name, true)[0];
-
         static void Call(object target, string method, params object[] args)
         {
             target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
-            Application.DoEvents();
-        }
-
-        // Selects a row of a list and activates it, as a double click does.
-        static void Activate(ListView list, int row)
-        {
-            list.Items[row].Selected = true;
-            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
             Application.DoEvents();
         }
 
@@ -97,20 +87,20 @@ namespace Tests.Part11
             {
                 Account(window, 1930, "Bank");
                 var form = Open<Form>(window, "ToolStripMenuItemAccounts", "AccountsForm");
-                var list = Get<ListView>(form, "listViewAccount");
-                Activate(list, 0);
-                Assert.Equal("Bank", Get<TextBox>(form, "textBoxName").Text);
-                Get<TextBox>(form, "textBoxName").Text = "Bank SEB";
-                Get<Button>(form, "buttonSaveChanges").PerformClick();
+                var list = MainWindow.Control<ListView>(form, "listViewAccount");
+                MainWindow.Activate(list, 0);
+                Assert.Equal("Bank", MainWindow.Control<TextBox>(form, "textBoxName").Text);
+                MainWindow.Control<TextBox>(form, "textBoxName").Text = "Bank SEB";
+                MainWindow.Control<Button>(form, "buttonSaveChanges").PerformClick();
                 Assert.Equal("Bank SEB", window.Scalar("SELECT Name FROM VerificationAccount WHERE Number = 1930"));
                 // Another account's number is refused.
                 Account(window, 1910, "Cash");
-                Get<TextBox>(form, "textBoxNumber").Text = "1910";
-                Get<Button>(form, "buttonSaveChanges").PerformClick();
+                MainWindow.Control<TextBox>(form, "textBoxNumber").Text = "1910";
+                MainWindow.Control<Button>(form, "buttonSaveChanges").PerformClick();
                 Assert.Equal(1L, Count(window, "SELECT COUNT(*) FROM VerificationAccount WHERE Number = 1930"));
-                Get<TextBox>(form, "textBoxNumber").Text = "1930";
+                MainWindow.Control<TextBox>(form, "textBoxNumber").Text = "1930";
                 window.Answer = DialogResult.Yes;
-                Get<Button>(form, "buttonDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.False(Convert.ToBoolean(window.Scalar("SELECT Active FROM VerificationAccount WHERE Number = 1930")), string.Join(" | ", MainWindow.Messages));
                 Assert.Equal("1910", list.Items[0].Text);
                 Assert.Equal(1, list.Items.Count);
@@ -129,9 +119,9 @@ namespace Tests.Part11
                 form.comboBoxCompany.Text = "Acme AB";
                 form.comboBoxCurrency.Text = "SEK";
                 Call(form, "comboBoxCurrency_SelectionChangeCommitted", null, EventArgs.Empty);
-                var list = Get<ListView>(form, "listView");
+                var list = MainWindow.Control<ListView>(form, "listView");
                 Assert.Equal(1, list.Items.Count);
-                Activate(list, 0);
+                MainWindow.Activate(list, 0);
                 var dates = form.VerificationYearDateForm;
                 Assert.True(dates.Visible, string.Join(" | ", MainWindow.Messages));
                 Assert.Equal(new DateTime(year, 12, 31), dates.dateTimePickerTo.Value.Date);
@@ -144,14 +134,14 @@ namespace Tests.Part11
                 Call(form, "comboBoxCurrency_SelectionChangeCommitted", null, EventArgs.Empty);
                 Assert.Equal(2, list.Items.Count);
                 int first = list.Items[0].Text == new DateTime(year, 1, 1).ToShortDateString() ? 0 : 1;
-                Activate(list, first);
+                MainWindow.Activate(list, first);
                 dates.dateTimePickerTo.Value = new DateTime(year, 12, 31);
                 dates.buttonOK.PerformClick();
                 Assert.Equal(new DateTime(year, 6, 30), Convert.ToDateTime(window.Scalar("SELECT DateEnd FROM VerificationYear WHERE DateStart = @d", "@d", new DateTime(year, 1, 1))));
                 window.Answer = DialogResult.Yes;
                 list.Items[1 - first].Selected = false;
                 list.Items[first].Selected = true;
-                Get<Button>(form, "buttonDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.Equal(1L, Count(window, "SELECT COUNT(*) FROM VerificationYear WHERE Active = 1 AND DateStart = @d", "@d", new DateTime(year, 7, 1)));
                 Assert.True(1 == list.Items.Count, string.Join(" | ", MainWindow.Messages));
             }
@@ -170,33 +160,33 @@ namespace Tests.Part11
                 long id = Verification(window, 7, "Sale", DateTime.Today, false, bank, sales);
                 var form = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList", "VerificationListForm");
                 form.comboBoxCompany.Text = "Acme AB";
-                Get<Button>(form, "buttonSearch").PerformClick();
-                var list = Get<ListView>(form, "listViewVerification");
+                MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
+                var list = MainWindow.Control<ListView>(form, "listViewVerification");
                 Assert.Equal(1, list.Items.Count);
-                Activate(list, 0);
-                Get<TextBox>(form, "textBoxText").Text = "Sale of goods";
-                Get<Button>(form, "buttonSaveChanges").PerformClick();
+                MainWindow.Activate(list, 0);
+                MainWindow.Control<TextBox>(form, "textBoxText").Text = "Sale of goods";
+                MainWindow.Control<Button>(form, "buttonSaveChanges").PerformClick();
                 Assert.Equal("Sale of goods", window.Scalar("SELECT Text FROM Verification"));
-                var account = Get<ComboBox>(form, "comboBoxAccount");
+                var account = MainWindow.Control<ComboBox>(form, "comboBoxAccount");
                 account.SelectedIndex = account.FindString("2610");
                 Call(form, "comboBoxAccount_SelectionChangeCommitted", null, EventArgs.Empty);
-                Get<TextBox>(form, "textBoxAmount").Text = "25";
-                Get<Button>(form, "buttonPostSaveNew").PerformClick();
-                var posts = Get<ListView>(form, "listViewPosts");
+                MainWindow.Control<TextBox>(form, "textBoxAmount").Text = "25";
+                MainWindow.Control<Button>(form, "buttonPostSaveNew").PerformClick();
+                var posts = MainWindow.Control<ListView>(form, "listViewPosts");
                 Assert.True(3 == posts.Items.Count, string.Join(" | ", MainWindow.Messages));
                 Assert.Equal(25.0, Convert.ToDouble(window.Scalar("SELECT Amount FROM VerificationPost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE a.Number = 2610")));
                 int vat = posts.Items.IndexOf(posts.Items.Cast<ListViewItem>().Single(item => item.Text.StartsWith("2610")));
-                Activate(posts, vat);
-                Get<TextBox>(form, "textBoxAmount").Text = "30";
-                Get<Button>(form, "buttonPostSaveChanges").PerformClick();
+                MainWindow.Activate(posts, vat);
+                MainWindow.Control<TextBox>(form, "textBoxAmount").Text = "30";
+                MainWindow.Control<Button>(form, "buttonPostSaveChanges").PerformClick();
                 Assert.True(30.0 == Convert.ToDouble(window.Scalar("SELECT Amount FROM VerificationPost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE a.Number = 2610")), string.Join(" | ", MainWindow.Messages));
                 window.Answer = DialogResult.Yes;
                 for (int i = 0; i < posts.Items.Count; i++) posts.Items[i].Selected = posts.Items[i].Text.StartsWith("2610");
-                Get<Button>(form, "buttonRemove").PerformClick();
+                MainWindow.Control<Button>(form, "buttonRemove").PerformClick();
                 Assert.Equal(2, posts.Items.Count);
                 Assert.Equal(2, Count(window, "SELECT COUNT(*) FROM VerificationPost WHERE Active = 1"));
                 list.Items[0].Selected = true;
-                Get<Button>(form, "buttonVerificationRemove").PerformClick();
+                MainWindow.Control<Button>(form, "buttonVerificationRemove").PerformClick();
                 Assert.Equal(0, list.Items.Count);
                 Assert.False(Convert.ToBoolean(window.Scalar("SELECT Active FROM Verification WHERE VerificationID = @id", "@id", id)));
                 Assert.Equal(0, Count(window, "SELECT COUNT(*) FROM VerificationPost WHERE Active = 1"));
@@ -217,30 +207,30 @@ namespace Tests.Part11
                 Verification(window, 9, "Rent", new DateTime(year, 3, 3), true, bank, sales);
                 var form = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList", "VerificationListForm");
                 form.comboBoxCompany.Text = "Acme AB";
-                var list = Get<ListView>(form, "listViewVerification");
+                var list = MainWindow.Control<ListView>(form, "listViewVerification");
                 Func<string> search = () =>
                 {
-                    Get<Button>(form, "buttonSearch").PerformClick();
+                    MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
                     var texts = new System.Collections.Generic.List<string>();
                     foreach (ListViewItem item in list.Items) texts.Add(item.SubItems[4].Text);
                     texts.Sort();
                     return string.Join(",", texts);
                 };
-                Get<CheckBox>(form, "checkBoxSearchNumber").Checked = true;
-                Get<TextBox>(form, "textBoxSearchNumber").Text = "5-9";
+                MainWindow.Control<CheckBox>(form, "checkBoxSearchNumber").Checked = true;
+                MainWindow.Control<TextBox>(form, "textBoxSearchNumber").Text = "5-9";
                 Assert.Equal("Rent,Sale", search());
-                Get<TextBox>(form, "textBoxSearchNumber").Text = "-7";
+                MainWindow.Control<TextBox>(form, "textBoxSearchNumber").Text = "-7";
                 Assert.Equal("Old,Sale", search());
-                Get<CheckBox>(form, "checkBoxSearchNumber").Checked = false;
-                Get<CheckBox>(form, "checkBoxSearchExported").Checked = true;
+                MainWindow.Control<CheckBox>(form, "checkBoxSearchNumber").Checked = false;
+                MainWindow.Control<CheckBox>(form, "checkBoxSearchExported").Checked = true;
                 Assert.Equal("Old,Rent", search());
-                Get<CheckBox>(form, "checkBoxSearchNotExported").Checked = true;
-                Assert.False(Get<CheckBox>(form, "checkBoxSearchExported").Checked);
+                MainWindow.Control<CheckBox>(form, "checkBoxSearchNotExported").Checked = true;
+                Assert.False(MainWindow.Control<CheckBox>(form, "checkBoxSearchExported").Checked);
                 Assert.Equal("Sale", search());
-                Get<CheckBox>(form, "checkBoxSearchNotExported").Checked = false;
-                Get<CheckBox>(form, "checkBoxSearchDate").Checked = true;
-                Get<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = new DateTime(year, 1, 1);
-                Get<DateTimePicker>(form, "dateTimePickerSearchTo").Value = new DateTime(year, 2, 28);
+                MainWindow.Control<CheckBox>(form, "checkBoxSearchNotExported").Checked = false;
+                MainWindow.Control<CheckBox>(form, "checkBoxSearchDate").Checked = true;
+                MainWindow.Control<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = new DateTime(year, 1, 1);
+                MainWindow.Control<DateTimePicker>(form, "dateTimePickerSearchTo").Value = new DateTime(year, 2, 28);
                 Assert.Equal("Sale", search());
             }
         }
@@ -260,29 +250,29 @@ namespace Tests.Part11
                 form.comboBoxCurrency.Text = "SEK";
                 form.comboBoxTransaction.SelectedIndex = 1;
                 Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
-                var side = Get<ComboBox>(form, "comboBoxSide");
-                var account = Get<ComboBox>(form, "comboBoxAccount");
-                Get<ComboBox>(form, "comboBoxTransactionType").SelectedIndex = 0;
+                var side = MainWindow.Control<ComboBox>(form, "comboBoxSide");
+                var account = MainWindow.Control<ComboBox>(form, "comboBoxAccount");
+                MainWindow.Control<ComboBox>(form, "comboBoxTransactionType").SelectedIndex = 0;
                 side.SelectedIndex = 0;
                 account.SelectedIndex = account.FindString("1510");
-                Get<Button>(form, "buttonAdd").PerformClick();
+                MainWindow.Control<Button>(form, "buttonAdd").PerformClick();
                 side.SelectedIndex = side.Items.Count - 1;
                 account.SelectedIndex = account.FindString("3010");
-                Get<Button>(form, "buttonAdd").PerformClick();
-                var posts = Get<ListView>(form, "listViewPosts");
+                MainWindow.Control<Button>(form, "buttonAdd").PerformClick();
+                var posts = MainWindow.Control<ListView>(form, "listViewPosts");
                 Assert.True(2 == posts.Items.Count, string.Join(" | ", MainWindow.Messages));
                 posts.Items[0].Selected = true;
                 string removed = posts.Items[0].SubItems[1].Text + posts.Items[0].SubItems[2].Text;
-                Get<Button>(form, "buttonRemove").PerformClick();
+                MainWindow.Control<Button>(form, "buttonRemove").PerformClick();
                 Assert.Equal(1, posts.Items.Count);
                 Assert.Equal(1, Count(window, "SELECT COUNT(*) FROM VerificationTemplatePost WHERE Active = 1"));
                 Assert.Equal(removed.StartsWith("1510") ? 3010L : 1510L, Count(window, "SELECT a.Number FROM VerificationTemplatePost p JOIN VerificationAccount a ON a.VerificationAccountID = p.VerificationAccountID WHERE p.Active = 1"));
                 // Its text is saved on leaving the box, and both come back when it is chosen again.
-                Get<TextBox>(form, "textBoxText").Text = "Sales";
+                MainWindow.Control<TextBox>(form, "textBoxText").Text = "Sales";
                 Call(form, "textBoxText_Leave", null, EventArgs.Empty);
                 Assert.Equal("Sales", window.Scalar("SELECT Text FROM VerificationTemplate"));
                 Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
-                Assert.Equal("Sales", Get<TextBox>(form, "textBoxText").Text);
+                Assert.Equal("Sales", MainWindow.Control<TextBox>(form, "textBoxText").Text);
                 Assert.Equal(1, posts.Items.Count);
             }
         }
@@ -303,12 +293,12 @@ namespace Tests.Part11
                 form.comboBoxCompany.Text = "Acme AB";
                 form.comboBoxCurrency.Text = "SEK";
                 Call(form, "comboBoxCompany_SelectionChangeCommitted", null, EventArgs.Empty);
-                Get<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(day.Year, 1, 1);
-                Get<DateTimePicker>(form, "dateTimePickerTo").Value = new DateTime(day.Year, 12, 31);
-                Get<CheckBox>(form, "checkBoxNotExported").Checked = true;
-                Get<TextBox>(form, "textBoxNumberFrom").Text = "5";
-                Get<TextBox>(form, "textBoxNumberTo").Text = "6";
-                Get<TextBox>(form, "textBoxSelectSerie").Text = "A;C";
+                MainWindow.Control<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(day.Year, 1, 1);
+                MainWindow.Control<DateTimePicker>(form, "dateTimePickerTo").Value = new DateTime(day.Year, 12, 31);
+                MainWindow.Control<CheckBox>(form, "checkBoxNotExported").Checked = true;
+                MainWindow.Control<TextBox>(form, "textBoxNumberFrom").Text = "5";
+                MainWindow.Control<TextBox>(form, "textBoxNumberTo").Text = "6";
+                MainWindow.Control<TextBox>(form, "textBoxSelectSerie").Text = "A;C";
                 Func<string> export = () =>
                 {
                     string file = System.IO.Path.GetTempFileName() + ".si";
@@ -316,25 +306,25 @@ namespace Tests.Part11
                     Assert.True(System.IO.File.Exists(file), string.Join(" | ", MainWindow.Messages));
                     return string.Join(" ", System.Text.RegularExpressions.Regex.Matches(System.IO.File.ReadAllText(file), @"#VER (\w \d+)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
                 };
-                string text = Save(form, ".si", () => Get<Button>(form, "buttonExport").PerformClick());
+                string text = Save(form, ".si", () => MainWindow.Control<Button>(form, "buttonExport").PerformClick());
                 Assert.Equal("A 5", string.Join(" ", System.Text.RegularExpressions.Regex.Matches(text, @"#VER (\w \d+)").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value)));
                 // The next free number of the period follows the export.
-                Assert.Equal("9", Get<TextBox>(form, "textBoxNumber").Text);
-                Get<TextBox>(form, "textBoxNumberFrom").Text = "";
-                Get<TextBox>(form, "textBoxNumberTo").Text = "";
-                Get<TextBox>(form, "textBoxSelectSerie").Text = "";
-                Get<CheckBox>(form, "checkBoxExported").Checked = true;
-                Get<CheckBox>(form, "checkBoxNotExported").Checked = false;
+                Assert.Equal("9", MainWindow.Control<TextBox>(form, "textBoxNumber").Text);
+                MainWindow.Control<TextBox>(form, "textBoxNumberFrom").Text = "";
+                MainWindow.Control<TextBox>(form, "textBoxNumberTo").Text = "";
+                MainWindow.Control<TextBox>(form, "textBoxSelectSerie").Text = "";
+                MainWindow.Control<CheckBox>(form, "checkBoxExported").Checked = true;
+                MainWindow.Control<CheckBox>(form, "checkBoxNotExported").Checked = false;
                 Assert.Equal("A 5", export());
                 // A financial year ends the period the export may reach; the series' next number.
                 window.Seed("VerificationYear", "Active", true, "CompanyID", 1, "Currency", "SEK", "DateStart", new DateTime(day.Year, 1, 1), "DateEnd", new DateTime(day.Year, 6, 30));
-                Get<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(day.Year, 1, 2);
-                Assert.Equal(new DateTime(day.Year, 6, 30), Get<DateTimePicker>(form, "dateTimePickerTo").MaxDate.Date);
-                Assert.Equal("9", Get<TextBox>(form, "textBoxNumber").Text);
-                Get<TextBox>(form, "textBoxSerie").Text = "b";
+                MainWindow.Control<DateTimePicker>(form, "dateTimePickerFrom").Value = new DateTime(day.Year, 1, 2);
+                Assert.Equal(new DateTime(day.Year, 6, 30), MainWindow.Control<DateTimePicker>(form, "dateTimePickerTo").MaxDate.Date);
+                Assert.Equal("9", MainWindow.Control<TextBox>(form, "textBoxNumber").Text);
+                MainWindow.Control<TextBox>(form, "textBoxSerie").Text = "b";
                 Call(form, "textBoxSerie_Leave", null, EventArgs.Empty);
-                Assert.Equal("B", Get<TextBox>(form, "textBoxSerie").Text);
-                Assert.Equal("7", Get<TextBox>(form, "textBoxNumber").Text);
+                Assert.Equal("B", MainWindow.Control<TextBox>(form, "textBoxSerie").Text);
+                Assert.Equal("7", MainWindow.Control<TextBox>(form, "textBoxNumber").Text);
             }
         }
 
@@ -350,18 +340,18 @@ namespace Tests.Part11
                 long service = window.Seed("TemplateService", "Active", true, "Name", "Work", "Number", 10);
                 window.Seed("ServicePost", "Active", true, "BillID", 1, "TemplateServiceID", service, "Amount", 2, "Price", 100, "Discount", 0, "VatPercent", 25);
                 var form = Open<Ekonomi.StatisticsData>(window, "ToolStripMenuItemStatisticsDocuments", "StatisticsDataForm");
-                Get<Button>(form, "buttonProfileNew").PerformClick();
-                Get<Button>(form, "buttonCollectionNew").PerformClick();
-                var data = Get<ComboBox>(form, "comboBoxData");
+                MainWindow.Control<Button>(form, "buttonProfileNew").PerformClick();
+                MainWindow.Control<Button>(form, "buttonCollectionNew").PerformClick();
+                var data = MainWindow.Control<ComboBox>(form, "comboBoxData");
                 var types = (string[])typeof(Ekonomi.StatisticsData).GetField("dataType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 data.Text = types[1];
                 Call(form, "comboBoxData_SelectionChangeCommitted", null, EventArgs.Empty);
-                var period = Get<ComboBox>(form, "comboBoxPeriod");
+                var period = MainWindow.Control<ComboBox>(form, "comboBoxPeriod");
                 period.SelectedIndex = 2;
                 Call(form, "comboBoxPeriod_SelectionChangeCommitted", null, EventArgs.Empty);
-                Get<MonthCalendar>(form, "monthCalendarTo").SetDate(new DateTime(year, 3, 31));
-                Get<MonthCalendar>(form, "monthCalendarFrom").SetDate(new DateTime(year, 1, 1));
-                Get<Button>(form, "buttonCollectData").PerformClick();
+                MainWindow.Control<MonthCalendar>(form, "monthCalendarTo").SetDate(new DateTime(year, 3, 31));
+                MainWindow.Control<MonthCalendar>(form, "monthCalendarFrom").SetDate(new DateTime(year, 1, 1));
+                MainWindow.Control<Button>(form, "buttonCollectData").PerformClick();
                 Application.DoEvents();
                 var view = form.StatisticsTableViewForm[0];
                 var values = new System.Collections.Generic.List<string>();
@@ -376,22 +366,22 @@ namespace Tests.Part11
                 Assert.EndsWith(";" + string.Join(";", values), lines[1]);
                 // A second row deleted, then the profile.
                 window.Answer = DialogResult.Yes;
-                var rows = Get<ListView>(form, "listViewCollection");
-                Get<Button>(form, "buttonCollectionNew").PerformClick();
+                var rows = MainWindow.Control<ListView>(form, "listViewCollection");
+                MainWindow.Control<Button>(form, "buttonCollectionNew").PerformClick();
                 Assert.Equal(2, rows.Items.Count);
                 // It sums the bills' items without VAT, in a second view.
                 data.Text = types[4];
                 Call(form, "comboBoxData_SelectionChangeCommitted", null, EventArgs.Empty);
-                Get<Button>(form, "buttonCollectData").PerformClick();
+                MainWindow.Control<Button>(form, "buttonCollectData").PerformClick();
                 Application.DoEvents();
                 view = form.StatisticsTableViewForm[1];
                 values.Clear();
                 for (int i = 4; i < view.dataGridView.Columns.Count; i++) values.Add(Convert.ToString(view.dataGridView.Rows[1].Cells[i].Value));
                 Assert.Equal("200 0 0", System.Text.RegularExpressions.Regex.Replace(string.Join(" ", values), "[.,]0+", ""));
-                Get<Button>(form, "buttonCollectionDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonCollectionDelete").PerformClick();
                 Assert.Equal(1, rows.Items.Count);
-                Get<Button>(form, "buttonProfileDelete").PerformClick();
-                Assert.Equal(0, Get<ListView>(form, "listViewProfile").Items.Count);
+                MainWindow.Control<Button>(form, "buttonProfileDelete").PerformClick();
+                Assert.Equal(0, MainWindow.Control<ListView>(form, "listViewProfile").Items.Count);
             }
         }
 
@@ -419,15 +409,15 @@ namespace Tests.Part11
                 form.comboBoxCurrency.Text = "SEK";
                 form.comboBoxTransaction.Text = form.transaction[0];
                 Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
-                Get<CheckBox>(form, "checkBoxDate").Checked = false;
-                Get<Button>(form, "buttonGet").PerformClick();
+                MainWindow.Control<CheckBox>(form, "checkBoxDate").Checked = false;
+                MainWindow.Control<Button>(form, "buttonGet").PerformClick();
                 // The second bill is taken off the list and so left out.
-                var list = Get<ListView>(form, "listViewVerification");
+                var list = MainWindow.Control<ListView>(form, "listViewVerification");
                 Assert.True(2 == list.Items.Count, string.Join(" | ", MainWindow.Messages));
                 foreach (ListViewItem item in list.Items) item.Selected = item.Text == "1002";
-                Get<Button>(form, "buttonRemove").PerformClick();
+                MainWindow.Control<Button>(form, "buttonRemove").PerformClick();
                 Assert.Equal("1001", list.Items.Cast<ListViewItem>().Single().Text);
-                Get<Button>(form, "buttonCreate").PerformClick();
+                MainWindow.Control<Button>(form, "buttonCreate").PerformClick();
                 Application.DoEvents();
                 Func<long, double> posted = account => Convert.ToDouble(window.Scalar("SELECT SUM(Amount) FROM VerificationPost WHERE VerificationAccountID = @a", "@a", account));
                 Assert.True(250.0 == posted(customers), string.Join(" | ", MainWindow.Messages));
@@ -443,9 +433,9 @@ namespace Tests.Part11
                 window.Seed("CreditServicePost", "Active", true, "CreditBillID", creditBill, "ServicePostID", window.Scalar("SELECT ServicePostID FROM ServicePost WHERE BillID = @b", "@b", bill));
                 form.comboBoxTransaction.Text = form.transaction[1];
                 Call(form, "comboBoxTransaction_SelectionChangeCommitted", null, EventArgs.Empty);
-                Get<Button>(form, "buttonGet").PerformClick();
-                Assert.True(1 == Get<ListView>(form, "listViewVerification").Items.Count, string.Join(" | ", MainWindow.Messages));
-                Get<Button>(form, "buttonCreate").PerformClick();
+                MainWindow.Control<Button>(form, "buttonGet").PerformClick();
+                Assert.True(1 == MainWindow.Control<ListView>(form, "listViewVerification").Items.Count, string.Join(" | ", MainWindow.Messages));
+                MainWindow.Control<Button>(form, "buttonCreate").PerformClick();
                 Application.DoEvents();
                 Assert.Equal(2L, Count(window, "SELECT COUNT(*) FROM Verification WHERE Active = 1"));
                 Assert.True(0.0 == posted(customers), string.Join(" | ", MainWindow.Messages));
@@ -455,12 +445,12 @@ namespace Tests.Part11
                 // Removed in the list of verifications, the bill's verification leaves the bill unaccounted.
                 var verifications = Open<Ekonomi.VerificationList>(window, "ToolStripMenuItemVerificationList", "VerificationListForm");
                 verifications.comboBoxCompany.Text = "Acme AB";
-                Get<Button>(verifications, "buttonSearch").PerformClick();
+                MainWindow.Control<Button>(verifications, "buttonSearch").PerformClick();
                 string id = Convert.ToString(window.Scalar("SELECT VerificationID FROM Verification WHERE TableName = 'Bill' AND TableID = @b", "@b", bill));
-                var found = Get<ListView>(verifications, "listViewVerification");
+                var found = MainWindow.Control<ListView>(verifications, "listViewVerification");
                 foreach (ListViewItem item in found.Items) item.Selected = item.Text == id;
                 window.Answer = DialogResult.Yes;
-                Get<Button>(verifications, "buttonVerificationRemove").PerformClick();
+                MainWindow.Control<Button>(verifications, "buttonVerificationRemove").PerformClick();
                 Assert.Equal(1, found.Items.Count);
                 Assert.False(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Bill WHERE BillNumber = 1001")), string.Join(" | ", MainWindow.Messages));
                 Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM CreditBill")));

@@ -31,11 +31,6 @@ namespace Tests.Part12
             return type.GetField(field, Any).GetValue(target);
         }
 
-        static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true)[0];
-        }
-
         /// <summary>Raises a control's protected event method (OnLeave, OnSelectionChangeCommitted), as the user's action does.</summary>
         static void Raise(Control control, string method)
         {
@@ -62,14 +57,14 @@ namespace Tests.Part12
         /// <summary>Clicks a tool button, then the page at (x, y), as the user places an object.</summary>
         static void Place(Form print, string button, int x, int y)
         {
-            Find<Button>(print, button).PerformClick();
-            Call(print, "panelGraphics_MouseDown", Find<Panel>(print, "panelGraphics"), new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            MainWindow.Control<Button>(print, button).PerformClick();
+            Call(print, "panelGraphics_MouseDown", MainWindow.Control<Panel>(print, "panelGraphics"), new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
         }
 
         /// <summary>Clicks a button of the editor, on the tab that shows it.</summary>
         static void Click(Form print, string name)
         {
-            var button = Find<Button>(print, name);
+            var button = MainWindow.Control<Button>(print, name);
             for (Control c = button; c != null; c = c.Parent)
                 if (c is TabPage page) ((TabControl)page.Parent).SelectedTab = page;
             button.PerformClick();
@@ -86,7 +81,7 @@ namespace Tests.Part12
             var names = (string[])Get(print, "stringTextType");
             MethodInfo convert = print.GetType().GetMethod("ConvertToTextType", Any);
             int index = Enumerable.Range(0, names.Length).First(i => Convert.ToInt32(convert.Invoke(print, new object[] { (short)i })) == type);
-            var combo = Find<ComboBox>(print, "comboBoxSelectObjectType");
+            var combo = MainWindow.Control<ComboBox>(print, "comboBoxSelectObjectType");
             combo.Text = names[index];
             Raise(combo, "OnSelectionChangeCommitted");
         }
@@ -111,25 +106,25 @@ namespace Tests.Part12
                 Click(print, "buttonAutoPost");
                 Assert.True(post.Visible, string.Join(" | ", MainWindow.Messages));
                 short height = (short)Get(PrintObject(print, 0), "Height");
-                Assert.Equal((height + 4).ToString(), Find<TextBox>(post, "textBoxFirstPageY").Text);
-                var nextY = Find<TextBox>(post, "textBoxNextPageY");
+                Assert.Equal((height + 4).ToString(), MainWindow.Control<TextBox>(post, "textBoxFirstPageY").Text);
+                var nextY = MainWindow.Control<TextBox>(post, "textBoxNextPageY");
                 nextY.Text = "40";
-                Find<Button>(post, "buttonSelect").PerformClick();
+                MainWindow.Control<Button>(post, "buttonSelect").PerformClick();
                 Assert.Equal((short)40, Get(PrintObject(print, 0), "NextPageY"));
-                Assert.Equal("40", Find<MaskedTextBox>(print, "maskedTextBoxNextPageY").Text);
+                Assert.Equal("40", MainWindow.Control<MaskedTextBox>(print, "maskedTextBoxNextPageY").Text);
                 Assert.False(post.Visible);
                 // A second post: Select all copies the values to the other post too.
                 Place(print, "buttonAdd", 300, 300);
                 ChooseType(print, 30);
                 Click(print, "buttonAutoPost");
-                Find<TextBox>(post, "textBoxFirstPageMax").Text = "12";
-                Raise(Find<TextBox>(post, "textBoxFirstPageMax"), "OnLeave");
-                Find<Button>(post, "buttonSelectAll").PerformClick();
+                MainWindow.Control<TextBox>(post, "textBoxFirstPageMax").Text = "12";
+                Raise(MainWindow.Control<TextBox>(post, "textBoxFirstPageMax"), "OnLeave");
+                MainWindow.Control<Button>(post, "buttonSelectAll").PerformClick();
                 Assert.Equal((short)12, Get(PrintObject(print, 1), "FirstPageMax"));
                 Assert.Equal((short)12, Get(PrintObject(print, 0), "FirstPageMax"));
                 Assert.False(post.Visible);
                 // Auto index numbers the posts from the top: the second one, moved above the first, gets 1.
-                var y = Find<MaskedTextBox>(print, "maskedTextBoxPositionY");
+                var y = MainWindow.Control<MaskedTextBox>(print, "maskedTextBoxPositionY");
                 y.Text = "200";
                 Call(print, "maskedTextBoxPositionY_Leave", y, EventArgs.Empty);
                 Click(print, "buttonAutoindex");
@@ -144,7 +139,7 @@ namespace Tests.Part12
             using (var window = MainWindow.Start())
             {
                 var print = OpenPrint(window);
-                var pages = Find<ComboBox>(print, "comboBoxNumberPages");
+                var pages = MainWindow.Control<ComboBox>(print, "comboBoxNumberPages");
                 pages.Text = "2";
                 Raise(pages, "OnSelectionChangeCommitted");
                 int height = (int)Get(print, "intTemplateY");
@@ -171,13 +166,13 @@ namespace Tests.Part12
                 Click(print, "buttonText");
                 var editor = (Form)Get(print, "PrintTextForm");
                 Assert.True(editor.Visible);
-                var box = Find<RichTextBox>(editor, "richTextBox");
+                var box = MainWindow.Control<RichTextBox>(editor, "richTextBox");
                 // Mono's rich text box gives the text back with the line ends of its RTF.
                 Assert.Equal(((string)Get(PrintObject(print, 0), "Text")).TrimEnd(), box.Text.TrimEnd());
                 box.Text = "Tack for ordern";
-                Find<Button>(editor, "buttonOK").PerformClick();
+                MainWindow.Control<Button>(editor, "buttonOK").PerformClick();
                 Assert.Equal("Tack for ordern", ((string)Get(PrintObject(print, 0), "Text")).TrimEnd());
-                Assert.Equal("Tack for ordern", Find<RichTextBox>(print, "richTextBoxText").Text.TrimEnd());
+                Assert.Equal("Tack for ordern", MainWindow.Control<RichTextBox>(print, "richTextBoxText").Text.TrimEnd());
                 Assert.False(editor.Visible);
             }
         }
@@ -194,10 +189,10 @@ namespace Tests.Part12
                 Place(print, "buttonBarcode", 100, 100);
                 var dialog = (Form)Get(print, "PrintBarcodeForm");
                 Assert.True(dialog.Visible);
-                var text = Find<TextBox>(dialog, "textBox");
+                var text = MainWindow.Control<TextBox>(dialog, "textBox");
                 text.Text = "ABC-123";
                 Raise(text, "OnLeave");
-                var type = Find<ComboBox>(dialog, "comboBoxType");
+                var type = MainWindow.Control<ComboBox>(dialog, "comboBoxType");
                 type.SelectedItem = "CODE128";
                 Raise(type, "OnSelectionChangeCommitted");
                 object barcode = PrintObject(print, 0);
@@ -215,7 +210,7 @@ namespace Tests.Part12
                 for (int x = 100; x < 250; x++)
                     if ((page.GetPixel(x, 125).GetBrightness() < 0.5f) != (page.GetPixel(x + 1, 125).GetBrightness() < 0.5f)) changes++;
                 Assert.True(changes > 10, "changes: " + changes);
-                var rotation = Find<ComboBox>(dialog, "comboBoxRotation");
+                var rotation = MainWindow.Control<ComboBox>(dialog, "comboBoxRotation");
                 rotation.Text = "90";
                 Raise(rotation, "OnSelectionChangeCommitted");
                 Assert.Equal(new[] { (short)50, (short)150 }, new[] { (short)Get(barcode, "Width"), (short)Get(barcode, "Height") });
@@ -256,17 +251,17 @@ namespace Tests.Part12
                 bills.VisibleChanged += (s, e) => { if (bills.Visible) window.Activate(bills); };
                 window.Click("toolStripMenuItemPrintDocuments");
                 // The user picks the company from the list.
-                Find<ComboBox>(bills, "comboBoxCompany").Text = "Bolaget";
+                MainWindow.Control<ComboBox>(bills, "comboBoxCompany").Text = "Bolaget";
                 Call(bills, "comboBoxCompany_DropDownClosed", bills, EventArgs.Empty);
-                Find<Button>(bills, "buttonAdd").PerformClick();
+                MainWindow.Control<Button>(bills, "buttonAdd").PerformClick();
                 var add = (Form)Get(bills, "PrintBillAddForm");
                 Assert.True(add.Visible, string.Join(" | ", MainWindow.Messages));
                 window.Activate(add);
-                Find<CheckBox>(add, "checkBoxBilled").Checked = true;
-                Find<Button>(add, "buttonSearch").PerformClick();
-                var found = Find<ListView>(add, "listViewSearch");
+                MainWindow.Control<CheckBox>(add, "checkBoxBilled").Checked = true;
+                MainWindow.Control<Button>(add, "buttonSearch").PerformClick();
+                var found = MainWindow.Control<ListView>(add, "listViewSearch");
                 Assert.Equal(new[] { "1002", "1003", "2001" }, found.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
-                var printList = Find<ListView>(add, "listViewPrint");
+                var printList = MainWindow.Control<ListView>(add, "listViewPrint");
                 typeof(Control).GetMethod("OnMouseDown", Any).Invoke(found, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
                 Call(add, "ToolStripMenuItemAll_Click", add, EventArgs.Empty);
                 Assert.Equal(3, printList.Items.Count);
@@ -276,13 +271,13 @@ namespace Tests.Part12
                 Assert.Equal(2, printList.Items.Count);
                 Assert.Single(found.Items);
                 // The customer search: the customer chosen there gives the search its bills.
-                Find<Button>(add, "buttonSearchCustomer").PerformClick();
+                MainWindow.Control<Button>(add, "buttonSearchCustomer").PerformClick();
                 var customers = (Form)Get(add, "CustomerSearchForm");
                 Assert.True(customers.Visible);
                 window.Activate(customers);
-                Find<ComboBox>(customers, "comboBoxSearch").Text = "Annan";
-                Find<Button>(customers, "buttonSearch").PerformClick();
-                var result = Find<ListView>(customers, "listViewSearchResult");
+                MainWindow.Control<ComboBox>(customers, "comboBoxSearch").Text = "Annan";
+                MainWindow.Control<Button>(customers, "buttonSearch").PerformClick();
+                var result = MainWindow.Control<ListView>(customers, "listViewSearchResult");
                 result.Items[0].Selected = true;
                 Call(customers, "listViewSearchResult_ItemActivate", result, EventArgs.Empty);
                 Assert.False(customers.Visible);
@@ -306,20 +301,20 @@ namespace Tests.Part12
                 window.Click("toolStripMenuItemPrintLabel");
                 var form = window.Find<Form>("PrintLabelForm");
                 window.Activate(form);
-                var list = Find<ListView>(form, "listViewPrintLabel");
+                var list = MainWindow.Control<ListView>(form, "listViewPrintLabel");
                 list.Items.Cast<ListViewItem>().Single(i => i.Text == "Adress").Selected = true;
                 Call(form, "listViewPrintLabel_ItemActivate", list, EventArgs.Empty);
-                Assert.Equal("Adress", Find<TextBox>(form, "textBoxName").Text);
-                var row = Find<RichTextBox>(form, "richTextBoxRow1");
+                Assert.Equal("Adress", MainWindow.Control<TextBox>(form, "textBoxName").Text);
+                var row = MainWindow.Control<RichTextBox>(form, "richTextBoxRow1");
                 Assert.Equal("%NAME%", row.Text);
                 row.Focus();
                 row.Text = "%CITY%";
-                var save = Find<Button>(form, "buttonSaveChanges");
+                var save = MainWindow.Control<Button>(form, "buttonSaveChanges");
                 Assert.True(save.Enabled);
                 save.PerformClick();
                 Assert.Equal("%CITY%", window.Scalar("SELECT RowText1 FROM PrintLabel WHERE Name = 'Adress'"));
                 window.Answer = DialogResult.Yes;
-                Find<Button>(form, "buttonDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.Equal(false, window.Scalar("SELECT Active FROM PrintLabel WHERE Name = 'Adress'"));
                 Assert.DoesNotContain(list.Items.Cast<ListViewItem>(), i => i.Text == "Adress");
             }
@@ -339,7 +334,7 @@ namespace Tests.Part12
                 item("toolStripMenuItemPaste").PerformClick();
                 object copy = PrintObject(print, 1);
                 Assert.Equal(new object[] { (short)130, (short)130, true }, new[] { Get(copy, "X"), Get(copy, "Y"), Get(copy, "Rectangle") });
-                var x = Find<MaskedTextBox>(print, "maskedTextBoxPositionX");
+                var x = MainWindow.Control<MaskedTextBox>(print, "maskedTextBoxPositionX");
                 x.Text = "250";
                 Call(print, "maskedTextBoxPositionX_Leave", x, EventArgs.Empty);
                 Assert.Equal((short)250, Get(PrintObject(print, 1), "X"));
@@ -364,9 +359,9 @@ namespace Tests.Part12
                 var print = OpenPrint(window);
                 Place(print, "buttonRectangle", 140, 90);
                 // A line on the back page.
-                Find<Button>(print, "buttonSecondPage").PerformClick();
+                MainWindow.Control<Button>(print, "buttonSecondPage").PerformClick();
                 Place(print, "buttonLineHorizontal", 50, 60);
-                Find<Button>(print, "buttonFirstPage").PerformClick();
+                MainWindow.Control<Button>(print, "buttonFirstPage").PerformClick();
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eet");
                 Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(print, name);
                 // The template has its file (as one opened or saved before): Save writes it there.
@@ -428,7 +423,7 @@ namespace Tests.Part12
             // Every field ticked; the columns are the combo boxes beside the fields' tick boxes.
             var ticks = All<CheckBox>(export).Where(c => export.Controls.Find("comboBox" + c.Name.Substring(8), true).Length > 0).ToList();
             foreach (var tick in ticks) tick.Checked = true;
-            var columns = ticks.Select(t => Find<ComboBox>(export, "comboBox" + t.Name.Substring(8))).ToList();
+            var columns = ticks.Select(t => MainWindow.Control<ComboBox>(export, "comboBox" + t.Name.Substring(8))).ToList();
             if (columns.Count < 3) return "fields: " + columns.Count;
             string first = columns[0].Text, second = columns[1].Text;
             columns[0].Text = second;
@@ -438,7 +433,7 @@ namespace Tests.Part12
                 return "columns " + first + "/" + second + " gave " + string.Join(",", numbers);
             ticks[ticks.Count - 1].Checked = false;
             string state = State(export);
-            Find<Button>(export, "buttonCancel").PerformClick();
+            MainWindow.Control<Button>(export, "buttonCancel").PerformClick();
             if (export.Visible || (bool)Get(export, "Export")) return "cancel left it open or exporting";
             window.Activate(window.Form);
             // The next start's dialog, in the same folders.

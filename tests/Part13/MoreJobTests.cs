@@ -17,8 +17,6 @@ namespace Tests.Part13
             Application.DoEvents();
         }
 
-        static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
-
         static void Tab(MainWindow window, string control, string page) => window.Find<TabControl>(control).SelectedTab = window.Find<TabPage>(page);
 
         static string Said => string.Join(" | ", MainWindow.Messages);
@@ -37,8 +35,8 @@ namespace Tests.Part13
                 Fire(window.Find<Button>("buttonDocumentAdvancedSearch"));
                 var search = window.Find<Form>("DocumentSearchForm");
                 window.Activate(search);
-                Find<TextBox>(search, "textBoxTitle").Text = "offer";
-                Fire(Find<Button>(search, "buttonSearch"));
+                MainWindow.Control<TextBox>(search, "textBoxTitle").Text = "offer";
+                Fire(MainWindow.Control<Button>(search, "buttonSearch"));
                 var list = window.Find<ListView>("listViewDocument");
                 Assert.True(list.Items.Count == 1, Said);
                 Assert.Contains(list.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>(), s => s.Text == "Service offer");
@@ -73,16 +71,16 @@ namespace Tests.Part13
                 Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemTicketTitle"));
                 var form = window.Find<Form>("TicketTitleForm");
                 window.Activate(form);
-                var list = Find<ListView>(form, "listViewTicketTitle");
+                var list = MainWindow.Control<ListView>(form, "listViewTicketTitle");
                 Assert.True(list.Items.Count == 1, Said);
                 list.Items[0].Selected = true;
                 typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
-                Find<TextBox>(form, "textBoxName").Text = "Printer broken";
-                Fire(Find<Button>(form, "buttonSaveChanges"));
+                MainWindow.Control<TextBox>(form, "textBoxName").Text = "Printer broken";
+                Fire(MainWindow.Control<Button>(form, "buttonSaveChanges"));
                 Assert.True("Printer broken".Equals(window.Scalar("SELECT Name FROM TicketTitle WHERE Active = 1")), Said);
                 Assert.Equal("Printer broken", list.Items.Cast<ListViewItem>().Single().Text);
                 window.Answer = DialogResult.Yes;
-                Fire(Find<Button>(form, "buttonDelete"));
+                Fire(MainWindow.Control<Button>(form, "buttonDelete"));
                 Assert.Empty(list.Items);
                 Assert.Null(window.Scalar("SELECT Name FROM TicketTitle WHERE Active = 1"));
             }
@@ -134,10 +132,10 @@ namespace Tests.Part13
                 Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemCurrentFiles"));
                 var form = window.Find<Form>("FileLinkForm");
                 window.Activate(form);
-                var list = Find<ListView>(form, "listView");
+                var list = MainWindow.Control<ListView>(form, "listView");
                 Assert.True(list.Items.Count == 1, Said);
-                Assert.NotEqual("", Find<TextBox>(form, "textBoxMessage").Text);
-                Fire(Find<Button>(form, "buttonShowAll"));
+                Assert.NotEqual("", MainWindow.Control<TextBox>(form, "textBoxMessage").Text);
+                Fire(MainWindow.Control<Button>(form, "buttonShowAll"));
                 Assert.Equal(new[] { "gone.pdf" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text).Where(n => n == "gone.pdf"));
                 Assert.Equal(2, list.Items.Count);
             }
@@ -181,28 +179,28 @@ namespace Tests.Part13
                 Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
                 var emails = window.Find<Ekonomi.EmailList>("EmailListForm");
                 window.Activate(emails);
-                Fire(Find<Button>(emails, "buttonNew"));
+                Fire(MainWindow.Control<Button>(emails, "buttonNew"));
                 Fire(emails.EmailViewForm.buttonTo);
                 var book = emails.EmailAddressForm;
                 window.Activate(book);
-                Find<TextBox>(book, "textBoxCustomer").Text = "Berg";
-                Fire(Find<Button>(book, "buttonSearch"));
-                var customers = Find<ListView>(book, "listViewCustomer");
+                MainWindow.Control<TextBox>(book, "textBoxCustomer").Text = "Berg";
+                Fire(MainWindow.Control<Button>(book, "buttonSearch"));
+                var customers = MainWindow.Control<ListView>(book, "listViewCustomer");
                 Assert.True(customers.Items.Count == 1, Said);
                 customers.Items[0].Selected = true;
                 typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(customers, new object[] { EventArgs.Empty });
-                var addresses = Find<ListView>(book, "listViewEmail");
+                var addresses = MainWindow.Control<ListView>(book, "listViewEmail");
                 Assert.Equal(new[] { "anna@example.com", "bo@example.com" }, addresses.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
                 addresses.Items[1].Selected = true;
-                Fire(Find<Button>(book, "buttonEmailCc"));
+                Fire(MainWindow.Control<Button>(book, "buttonEmailCc"));
                 Fire(book.buttonOK);
                 Assert.Equal("bo@example.com", emails.EmailViewForm.textBoxCc.Text);
                 Assert.Equal("", emails.EmailViewForm.textBoxTo.Text);
                 Fire(emails.EmailViewForm.buttonFrom);
                 var companies = emails.EmailCompanyAddressForm;
                 window.Activate(companies);
-                Find<ComboBox>(companies, "comboBoxCompany").SelectedItem = "Acme";
-                var list = Find<ListView>(companies, "listView");
+                MainWindow.Control<ComboBox>(companies, "comboBoxCompany").SelectedItem = "Acme";
+                var list = MainWindow.Control<ListView>(companies, "listView");
                 Assert.Equal("office@example.com", list.Items.Cast<ListViewItem>().Single().SubItems[1].Text);
                 Fire(list.ContextMenuStrip.Items[0]);
                 Assert.Empty(list.Items);
@@ -233,7 +231,7 @@ namespace Tests.Part13
             {
                 window.Seed("Email", "Active", true, "AddressTo", "anna@example.com", "Subject", "Your bill", "ErrorOnSend", true, "ErrorMessage", "No server", "Text", Body(@"{\rtf1\ansi Hello}"));
                 var emails = Emails(window);
-                var outbox = Find<ListView>(emails, "listViewOut");
+                var outbox = MainWindow.Control<ListView>(emails, "listViewOut");
                 Assert.True(outbox.Items.Count == 1, Said);
                 outbox.Items[0].Selected = true;
                 Raise(outbox, "OnClick", EventArgs.Empty);
@@ -244,7 +242,7 @@ namespace Tests.Part13
                 Assert.Equal("", window.Scalar("SELECT ErrorMessage FROM Email"));
                 emails.EmailViewForm.Close();
                 Raise(outbox, "OnKeyDown", new KeyEventArgs(Keys.Delete));
-                var deleted = Find<ListView>(emails, "listViewDeleted");
+                var deleted = MainWindow.Control<ListView>(emails, "listViewDeleted");
                 deleted.Items[0].Selected = true;
                 Raise(deleted, "OnKeyDown", new KeyEventArgs(Keys.Delete));
                 Assert.Empty(deleted.Items);
@@ -260,7 +258,7 @@ namespace Tests.Part13
             {
                 window.Seed("EmailTemplate", "Active", true, "Name", "Welcome", "Subject", "Hello", "Text", Body(@"{\rtf1\ansi Hi}"));
                 var emails = Emails(window);
-                var templates = Find<ListView>(emails, "listViewTemplate");
+                var templates = MainWindow.Control<ListView>(emails, "listViewTemplate");
                 Assert.True(templates.Items.Count == 1, Said);
                 templates.Items[0].Selected = true;
                 // A double click: Click, then ItemActivate.
@@ -321,10 +319,10 @@ namespace Tests.Part13
                 var document = window.Find<Ekonomi.TextDocument>("TextDocumentForm");
                 window.Activate(document);
                 using (Choose(document, "openFileDialog", text))
-                    Fire(Find<Button>(document, "buttonFromFile"));
-                Assert.True(Find<RadioButton>(document, "radioButtonText").Checked);
-                Assert.Equal("Dear %NAME%", Find<TextBox>(document, "textBoxText").Text);
-                Fire(Find<Button>(document, "buttonEdit"));
+                    Fire(MainWindow.Control<Button>(document, "buttonFromFile"));
+                Assert.True(MainWindow.Control<RadioButton>(document, "radioButtonText").Checked);
+                Assert.Equal("Dear %NAME%", MainWindow.Control<TextBox>(document, "textBoxText").Text);
+                Fire(MainWindow.Control<Button>(document, "buttonEdit"));
                 var editor = document.TextEditorForm;
                 Assert.Equal("Dear %NAME%", editor.richTextBox.Text);
                 editor.richTextBox.Text = "Hello world";

@@ -14,8 +14,6 @@ namespace Tests.Part5
     /// </summary>
     public class MoreJobTests
     {
-        static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
-
         static void Raise(Control control, string method)
         {
             control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(control, new object[] { EventArgs.Empty });
@@ -24,14 +22,14 @@ namespace Tests.Part5
 
         static void Type(Form form, string name, string text)
         {
-            var box = Control<Control>(form, name);
+            var box = MainWindow.Control<Control>(form, name);
             box.Text = text;
             Raise(box, "OnLeave");
         }
 
         static void Click(Form form, string name)
         {
-            Control<Button>(form, name).PerformClick();
+            MainWindow.Control<Button>(form, name).PerformClick();
             Application.DoEvents();
         }
 
@@ -64,16 +62,16 @@ namespace Tests.Part5
                 Click(users, "buttonNew");
                 Type(users, "textBoxUserName", "eva");
                 Click(users, "buttonCopy");
-                Assert.Contains(Control<ListView>(users, "listViewUser").Items.Cast<ListViewItem>(), i => i.Text == "Kopia av eva");
+                Assert.Contains(MainWindow.Control<ListView>(users, "listViewUser").Items.Cast<ListViewItem>(), i => i.Text == "Kopia av eva");
                 Click(users, "buttonDelete");
-                Control<TabControl>(users, "tabControlMain").SelectedTab = Control<TabPage>(users, "tabPageBackup");
+                MainWindow.Control<TabControl>(users, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(users, "tabPageBackup");
                 Click(users, "buttonBackupNew");
                 Type(users, "textBoxBackupName", "Weekly");
-                var added = Control<ListView>(users, "listViewBackupUserAdded");
+                var added = MainWindow.Control<ListView>(users, "listViewBackupUserAdded");
                 added.Items.Cast<ListViewItem>().Single(i => i.Text == "admin").Selected = true;
                 Click(users, "buttonBackupUserRemove");
-                Assert.Contains(Control<ListView>(users, "listViewBackupUserRemoved").Items.Cast<ListViewItem>(), i => i.Text == "admin");
-                Assert.Equal(2, Control<ListView>(users, "listViewBackup").Items.Count);
+                Assert.Contains(MainWindow.Control<ListView>(users, "listViewBackupUserRemoved").Items.Cast<ListViewItem>(), i => i.Text == "admin");
+                Assert.Equal(2, MainWindow.Control<ListView>(users, "listViewBackup").Items.Count);
                 Click(users, "buttonOK");
                 string file = File.ReadAllText(MainWindow.Directory + "Server/Users.bin");
                 Assert.True(file.Contains("eva") && !file.Contains("Kopia av") && file.Contains("Weekly"), string.Join(" | ", MainWindow.Messages));
@@ -89,12 +87,12 @@ namespace Tests.Part5
                 window.Click("toolStripMenuItemSaleColor");
                 var form = window.Find<Form>("ColorCodeForm");
                 window.Activate(form);
-                Control<TextBox>(form, "textBoxName").Text = "VIP";
+                MainWindow.Control<TextBox>(form, "textBoxName").Text = "VIP";
                 Click(form, "buttonSaveNew");
-                var list = Control<ListView>(form, "listViewColorCode");
+                var list = MainWindow.Control<ListView>(form, "listViewColorCode");
                 list.Items.Cast<ListViewItem>().Single(i => i.Text == "VIP").Selected = true;
                 Raise(list, "OnItemActivate");
-                Control<TextBox>(form, "textBoxName").Text = "Gold";
+                MainWindow.Control<TextBox>(form, "textBoxName").Text = "Gold";
                 Click(form, "buttonSaveChanges");
                 Assert.True("Gold" == (string)window.Scalar("SELECT Name FROM ColorCode"), string.Join(" | ", MainWindow.Messages));
                 Assert.Contains(list.Items.Cast<ListViewItem>(), i => i.Text == "Gold");
@@ -154,7 +152,7 @@ namespace Tests.Part5
                 {
                     window.Click("toolStripMenuItemSettings");
                     window.Activate(settings);
-                    Control<TabControl>(settings, "tabControlMain").SelectedTab = Control<TabPage>(settings, "tabPagePrint");
+                    MainWindow.Control<TabControl>(settings, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(settings, "tabPagePrint");
                     Application.DoEvents();
                     if (round == 0)
                     {
@@ -164,7 +162,7 @@ namespace Tests.Part5
                     }
                     else
                     {
-                        var list = Control<ListView>(settings, "listViewPaperFormat");
+                        var list = MainWindow.Control<ListView>(settings, "listViewPaperFormat");
                         list.Items.Cast<ListViewItem>().Single(i => i.Text == "Label").Selected = true;
                         list.GetType().GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
                         Click(settings, "buttonPaperFormatDelete");
@@ -186,19 +184,19 @@ namespace Tests.Part5
                 var form = window.Find<Form>("DatabaseSettingsForm");
                 window.Click("toolStripMenuItemDatabaseSettings");
                 window.Activate(form);
-                var group = Control<TextBox>(form, "textBoxPriceGroup2");
+                var group = MainWindow.Control<TextBox>(form, "textBoxPriceGroup2");
                 group.Text = "Guests";
-                Control<TextBox>(form, "textBoxBillNumberMin").Text = "5000";
-                Control<CheckBox>(form, "checkBoxOrderNumberSeparate").Checked = true;
-                Control<NumericUpDown>(form, "numericUpDownBillRemindMax").Value = 4;
-                Control<RadioButton>(form, "radioButtonNoteFileFolder").Checked = true;
+                MainWindow.Control<TextBox>(form, "textBoxBillNumberMin").Text = "5000";
+                MainWindow.Control<CheckBox>(form, "checkBoxOrderNumberSeparate").Checked = true;
+                MainWindow.Control<NumericUpDown>(form, "numericUpDownBillRemindMax").Value = 4;
+                MainWindow.Control<RadioButton>(form, "radioButtonNoteFileFolder").Checked = true;
                 Click(form, "buttonOK");
                 window.Click("toolStripMenuItemDatabaseSettings");
                 window.Activate(form);
-                Assert.Equal("5000", Control<TextBox>(form, "textBoxBillNumberMin").Text);
-                Assert.True(Control<CheckBox>(form, "checkBoxOrderNumberSeparate").Checked && Control<TextBox>(form, "textBoxFeeNumberMin").Enabled);
-                Assert.Equal(4, Control<NumericUpDown>(form, "numericUpDownBillRemindMax").Value);
-                Assert.True(Control<RadioButton>(form, "radioButtonNoteFileFolder").Checked, string.Join(" | ", MainWindow.Messages));
+                Assert.Equal("5000", MainWindow.Control<TextBox>(form, "textBoxBillNumberMin").Text);
+                Assert.True(MainWindow.Control<CheckBox>(form, "checkBoxOrderNumberSeparate").Checked && MainWindow.Control<TextBox>(form, "textBoxFeeNumberMin").Enabled);
+                Assert.Equal(4, MainWindow.Control<NumericUpDown>(form, "numericUpDownBillRemindMax").Value);
+                Assert.True(MainWindow.Control<RadioButton>(form, "radioButtonNoteFileFolder").Checked, string.Join(" | ", MainWindow.Messages));
                 group.Text = "Members";
                 Click(form, "buttonCancel");
                 Assert.Equal("Guests", window.Scalar("SELECT PriceGroupName2 FROM Settings WHERE Active = 'True'"));
@@ -238,10 +236,10 @@ namespace Tests.Part5
                 window.Click("toolStripMenuItemProcessButtons");
                 var form = window.Find<Form>("ProcessButtonsForm");
                 window.Activate(form);
-                Control<CheckBox>(form, "checkBoxButton1").Checked = true;
-                Control<TextBox>(form, "textBoxText1").Text = "Mark";
-                Control<TextBox>(form, "textBoxProcess1").Text = "touch";
-                Control<TextBox>(form, "textBoxCommand1").Text = file + "-%NUMBER%";
+                MainWindow.Control<CheckBox>(form, "checkBoxButton1").Checked = true;
+                MainWindow.Control<TextBox>(form, "textBoxText1").Text = "Mark";
+                MainWindow.Control<TextBox>(form, "textBoxProcess1").Text = "touch";
+                MainWindow.Control<TextBox>(form, "textBoxCommand1").Text = file + "-%NUMBER%";
                 Click(form, "buttonOK");
                 window.Activate(window.Form);
                 var button = window.Find<Button>("buttonScript1");
@@ -311,10 +309,10 @@ namespace Tests.Part5
                 Click(users, "buttonNew");
                 Type(users, "textBoxUserName", "eva");
                 Type(users, "textBoxPassword", "secret");
-                var role = Control<ComboBox>(users, "comboBoxRole");
+                var role = MainWindow.Control<ComboBox>(users, "comboBoxRole");
                 role.SelectedIndex = 1;
                 Raise(role, "OnSelectionChangeCommitted");
-                Assert.False(Control<GroupBox>(users, "groupBoxCustomer").Enabled);
+                Assert.False(MainWindow.Control<GroupBox>(users, "groupBoxCustomer").Enabled);
                 Click(users, "buttonOK");
                 users.Close();
                 window.Click("toolStripMenuItemLogout");

@@ -18,8 +18,6 @@ namespace Tests.Part6
 
         static string Log => string.Join(" | ", MainWindow.Messages);
 
-        static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
-
         static Form Open(MainWindow window, string menu, string form)
         {
             window.Click(menu);
@@ -31,16 +29,9 @@ namespace Tests.Part6
         // A button the form enables as the user types: enabled as typing would, then clicked.
         static void Click(Form form, string name)
         {
-            var button = Control<Button>(form, name);
+            var button = MainWindow.Control<Button>(form, name);
             button.Enabled = true;
             button.PerformClick();
-            Application.DoEvents();
-        }
-
-        static void Activate(ListView list, int index)
-        {
-            list.Items[index].Selected = true;
-            typeof(ListView).GetMethod("OnItemActivate", Any).Invoke(list, new object[] { EventArgs.Empty });
             Application.DoEvents();
         }
 
@@ -57,25 +48,25 @@ namespace Tests.Part6
             {
                 var form = Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm");
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
-                Control<ComboBox>(form, "comboBoxType").SelectedIndex = 0;
-                Control<TextBox>(form, "textBoxFile").Text = file;
-                Control<TextBox>(form, "textBoxName").Text = "Weekly";
-                Control<CheckBox>(form, "checkBoxCopyOnly").Checked = true;
-                Control<NumericUpDown>(form, "numericUpDownExpire").Value = 7;
+                MainWindow.Control<ComboBox>(form, "comboBoxType").SelectedIndex = 0;
+                MainWindow.Control<TextBox>(form, "textBoxFile").Text = file;
+                MainWindow.Control<TextBox>(form, "textBoxName").Text = "Weekly";
+                MainWindow.Control<CheckBox>(form, "checkBoxCopyOnly").Checked = true;
+                MainWindow.Control<NumericUpDown>(form, "numericUpDownExpire").Value = 7;
                 Click(form, "buttonSaveNew");
                 Assert.True(1L == Count(window, "BackupProfile WHERE Name = 'Weekly' AND Active = 'True' AND FileName = @f", "@f", file), Log);
                 Click(form, "buttonClear");
-                Activate(Control<ListView>(form, "listView"), 0);
-                Assert.Equal(file, Control<TextBox>(form, "textBoxFile").Text);
-                Assert.True(Control<CheckBox>(form, "checkBoxCopyOnly").Checked && !Control<CheckBox>(form, "checkBoxFormat").Checked);
-                Assert.Equal(7m, Control<NumericUpDown>(form, "numericUpDownExpire").Value);
-                Control<TextBox>(form, "textBoxName").Text = "Monthly";
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listView"), 0);
+                Assert.Equal(file, MainWindow.Control<TextBox>(form, "textBoxFile").Text);
+                Assert.True(MainWindow.Control<CheckBox>(form, "checkBoxCopyOnly").Checked && !MainWindow.Control<CheckBox>(form, "checkBoxFormat").Checked);
+                Assert.Equal(7m, MainWindow.Control<NumericUpDown>(form, "numericUpDownExpire").Value);
+                MainWindow.Control<TextBox>(form, "textBoxName").Text = "Monthly";
                 Click(form, "buttonSaveChanges");
                 Assert.True(1L == Count(window, "BackupProfile WHERE Name = 'Monthly'"), Log);
                 window.Answer = DialogResult.Yes;
                 Click(form, "buttonDelete");
                 Assert.True(1L == Count(window, "BackupProfile WHERE Active = 'False'"), Log);
-                Assert.Empty(Control<ListView>(form, "listView").Items);
+                Assert.Empty(MainWindow.Control<ListView>(form, "listView").Items);
             }
         }
 
@@ -96,11 +87,11 @@ namespace Tests.Part6
                 long history = window.Seed("History", "Active", true, "TableID", 1L, "TableName", "Ticket", "DateCreated", old);
                 window.Seed("HistoryNvarchar100", "HistoryID", history, "ColumnName", "Title", "Value", "x");
                 foreach (var box in new[] { "NonActive", "Log", "TransactionLog", "History" })
-                    Control<CheckBox>(form, "checkBoxDelete" + box).Checked = true;
+                    MainWindow.Control<CheckBox>(form, "checkBoxDelete" + box).Checked = true;
                 foreach (var picker in new[] { "Log", "TransactionLog", "History" })
-                    Control<DateTimePicker>(form, "dateTimePickerDelete" + picker).Value = DateTime.Today.AddYears(-1);
+                    MainWindow.Control<DateTimePicker>(form, "dateTimePickerDelete" + picker).Value = DateTime.Today.AddYears(-1);
                 window.Answer = DialogResult.OK;
-                Control<Button>(form, "buttonOK").PerformClick();
+                MainWindow.Control<Button>(form, "buttonOK").PerformClick();
                 // The question and nothing else: a failed delete shows its table under the same caption.
                 Assert.True(1 == MainWindow.Messages.Count(m => m == "Meddelande"), Log);
                 Assert.Equal("Kept", window.Scalar("SELECT Country FROM Country"));
@@ -121,21 +112,21 @@ namespace Tests.Part6
                 window.Insert("SqlTransactionLog", "DateTime", DateTime.Now, "SqlTransactionType", (short)3, "TableID", customer, "TableName", "Customer", "UserName", "admin");
                 window.Insert("SqlTransactionLog", "DateTime", DateTime.Now, "SqlTransactionType", (short)5, "TableID", 9L, "TableName", "Bill", "UserName", "eva");
                 var form = Open(window, "ToolStripMenuItemLogTransaction", "LogTransactionForm");
-                var list = Control<ListView>(form, "listView");
-                Control<TextBox>(form, "textBoxUser").Text = "ev";
-                Control<Button>(form, "buttonSearch").PerformClick();
+                var list = MainWindow.Control<ListView>(form, "listView");
+                MainWindow.Control<TextBox>(form, "textBoxUser").Text = "ev";
+                MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
                 Assert.True(1 == list.Items.Count && list.Items[0].SubItems[2].Text == "eva", Log);
-                Control<TextBox>(form, "textBoxUser").Text = "";
-                var type = Control<ComboBox>(form, "comboBoxType");
+                MainWindow.Control<TextBox>(form, "textBoxUser").Text = "";
+                var type = MainWindow.Control<ComboBox>(form, "comboBoxType");
                 type.Text = (string)((Array)form.GetType().GetField("transactionType", Any).GetValue(form)).GetValue(3);
-                Control<Button>(form, "buttonSearch").PerformClick();
+                MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
                 Assert.True(1 == list.Items.Count && list.Items[0].SubItems[2].Text == "admin", Log);
                 type.Text = "";
-                Control<ComboBox>(form, "comboBoxTable").Text = list.Items[0].SubItems[3].Text;
-                Control<Button>(form, "buttonSearch").PerformClick();
+                MainWindow.Control<ComboBox>(form, "comboBoxTable").Text = list.Items[0].SubItems[3].Text;
+                MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
                 Assert.True(1 == list.Items.Count && list.Items[0].SubItems[2].Text == "admin", Log);
-                Activate(list, 0);
-                Assert.True(Control<TextBox>(form, "textBoxInfo").Text.Contains("Bertil AB"), Log);
+                MainWindow.Activate(list, 0);
+                Assert.True(MainWindow.Control<TextBox>(form, "textBoxInfo").Text.Contains("Bertil AB"), Log);
             }
         }
 
@@ -151,10 +142,10 @@ namespace Tests.Part6
                 long history = window.Seed("History", "Active", true, "TableID", id, "TableName", "Ticket", "DateCreated", DateTime.Today.AddHours(DateTime.Now.Hour));
                 window.Seed("HistoryNvarchar100", "HistoryID", history, "ColumnName", "Title", "Value", "Older");
                 var form = Open(window, "ToolStripMenuItemHistory", "HistoryForm");
-                Activate(Control<ListView>(form, "listViewTable"), 0);
-                var columns = Control<ListView>(form, "listViewColumn");
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewTable"), 0);
+                var columns = MainWindow.Control<ListView>(form, "listViewColumn");
                 Assert.True(1 == columns.Items.Count, Log);
-                Activate(columns, 0);
+                MainWindow.Activate(columns, 0);
                 window.Answer = DialogResult.Yes;
                 Click(form, "buttonRestore");
                 Assert.True("Older" == (string)window.Scalar("SELECT Title FROM Ticket WHERE TicketID = " + id), Log);
@@ -180,7 +171,7 @@ namespace Tests.Part6
                 var form = window.Find<Ekonomi.StoredList>("StoredListForm");
                 Assert.True(1 == form.listView.Items.Count, Log);
                 bills.Items.Clear();
-                Activate(form.listView, 0);
+                MainWindow.Activate(form.listView, 0);
                 Assert.True(1 == bills.Items.Count && bills.Items[0].Text == "1001", Log);
                 form.textBoxText.Text = "Unpaid";
                 typeof(Control).GetMethod("OnLeave", Any).Invoke(form.textBoxText, new object[] { EventArgs.Empty });
@@ -198,7 +189,7 @@ namespace Tests.Part6
                 MouseDown(window, "listViewCustomerList");
                 window.Click("toolStripMenuItemStoreCurrentList");
                 customers.Items.Clear();
-                Activate(form.listView, 0);
+                MainWindow.Activate(form.listView, 0);
                 Assert.True(1 == customers.Items.Count && customers.Items[0].Text == "1004", Log);
             }
         }
@@ -262,7 +253,7 @@ namespace Tests.Part6
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bak");
                 window.Insert("BackupProfile", "Active", true, "CopyOnly", false, "ExpireDays", (short)0, "FileName", file, "Format", true, "Name", "Daily", "Type", (short)0,
                     "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
-                Control<Button>(Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm"), "buttonBackup").PerformClick();
+                MainWindow.Control<Button>(Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm"), "buttonBackup").PerformClick();
                 window.Insert("Country", "Active", true, "Country", "After");
                 var form = Open(window, "ToolStripMenuItemBackupFiles", "BackupFilesForm");
                 var open = (OpenFileDialog)form.GetType().GetField("openFileDialog", Any).GetValue(form);
@@ -277,15 +268,15 @@ namespace Tests.Part6
                 };
                 answer.Start();
                 window.Answer = DialogResult.Yes;
-                Control<Button>(form, "buttonRestoreFromFile").PerformClick();
+                MainWindow.Control<Button>(form, "buttonRestoreFromFile").PerformClick();
                 answer.Stop();
                 Assert.True(0L == Count(window, "Country"), Log);
-                Activate(Control<ListView>(form, "listViewFile"), 0);
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewFile"), 0);
                 Click(form, "buttonDelete");
                 Assert.False(File.Exists(file), Log);
                 // The restore writes the log back with blank rows after the real ones; the list leaves those out.
                 Assert.Equal(0L, Count(window, "BackupLog WHERE Active = 'True' AND FileName = @f", "@f", file));
-                Assert.Empty(Control<ListView>(form, "listViewFile").Items);
+                Assert.Empty(MainWindow.Control<ListView>(form, "listViewFile").Items);
             }
         }
 
@@ -301,16 +292,16 @@ namespace Tests.Part6
                     "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
                 var backup = Open(window, "ToolStripMenuItemDatabaseBackup", "DatabaseBackupForm");
                 window.Insert("Country", "Active", true, "Country", "First");
-                Control<Button>(backup, "buttonBackup").PerformClick();
+                MainWindow.Control<Button>(backup, "buttonBackup").PerformClick();
                 window.Insert("Country", "Active", true, "Country", "Second");
-                Control<Button>(backup, "buttonBackup").PerformClick();
+                MainWindow.Control<Button>(backup, "buttonBackup").PerformClick();
                 Assert.True(1L == Count(window, "BackupLog WHERE FileName = @f AND Position = '2'", "@f", file), Log);
                 var form = (Ekonomi.BackupFiles)Open(window, "ToolStripMenuItemBackupFiles", "BackupFilesForm");
-                Activate(Control<ListView>(form, "listViewFile"), 0);
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewFile"), 0);
                 window.Answer = DialogResult.Yes;
-                Control<Button>(form, "buttonRestore").PerformClick();
+                MainWindow.Control<Button>(form, "buttonRestore").PerformClick();
                 form.BackupFilesPositionForm.comboBox.SelectedItem = "1";
-                Control<Button>(form.BackupFilesPositionForm, "buttonOK").PerformClick();
+                MainWindow.Control<Button>(form.BackupFilesPositionForm, "buttonOK").PerformClick();
                 Assert.True("First" == (string)window.Scalar("SELECT Country FROM Country") && 1L == Count(window, "Country"), Log);
             }
         }
@@ -323,12 +314,12 @@ namespace Tests.Part6
             {
                 window.Insert("Country", "Active", true, "Country", "Norge");
                 var form = Open(window, "ToolStripMenuItemDatabaseEdit", "DatabaseEditForm");
-                Control<ComboBox>(form, "comboBoxTables").Text = "Country";
+                MainWindow.Control<ComboBox>(form, "comboBoxTables").Text = "Country";
                 Click(form, "buttonOpen");
-                var grid = Control<DataGridView>(form, "dataGridView");
+                var grid = MainWindow.Control<DataGridView>(form, "dataGridView");
                 Assert.Equal("Norge", ((System.Data.DataTable)((BindingSource)grid.DataSource).DataSource).Rows[0]["Country"]);
                 Assert.True(grid.Columns.Cast<DataGridViewColumn>().All(c => c.ReadOnly));
-                Assert.False(Control<Button>(form, "buttonSave").Enabled);
+                Assert.False(MainWindow.Control<Button>(form, "buttonSave").Enabled);
             }
         }
 
@@ -342,22 +333,22 @@ namespace Tests.Part6
                 window.Insert("Log", "Text", "", "Title", "Old import", "DateCreated", DateTime.Today.AddDays(-10), "UserCreated", "admin");
                 window.Insert("Log", "Text", "", "Title", "New import", "DateCreated", DateTime.Now, "UserCreated", "admin");
                 var form = Open(window, "ToolStripMenuItemLogText", "LogListForm");
-                var list = Control<ListView>(form, "listViewLogList");
+                var list = MainWindow.Control<ListView>(form, "listViewLogList");
                 Assert.True(1 == list.Items.Count, Log);
-                var picker = Control<DateTimePicker>(form, "dateTimePickerLog");
+                var picker = MainWindow.Control<DateTimePicker>(form, "dateTimePickerLog");
                 picker.Focus();
                 picker.Value = DateTime.Today.AddDays(-20);
                 Application.DoEvents();
                 Assert.True(2 == list.Items.Count, Log);
                 typeof(Ekonomi.Form1).GetMethod("SaveErrorLogEntry", Any).Invoke(window.Form, new object[] { DateTime.Now, "Import failed", "disk full" });
                 var errors = Open(window, "ToolStripMenuItemLogError", "LogErrorForm");
-                Control<ListView>(errors, "listViewLogList").Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == "Import failed").Selected = true;
+                MainWindow.Control<ListView>(errors, "listViewLogList").Items.Cast<ListViewItem>().First(i => i.SubItems[1].Text == "Import failed").Selected = true;
                 Application.DoEvents();
-                Assert.Equal("disk full", Control<TextBox>(errors, "textBoxError").Text);
+                Assert.Equal("disk full", MainWindow.Control<TextBox>(errors, "textBoxError").Text);
                 window.Answer = DialogResult.Yes;
-                Control<Button>(errors, "buttonClear").PerformClick();
+                MainWindow.Control<Button>(errors, "buttonClear").PerformClick();
                 Assert.False(File.Exists(MainWindow.Directory + "BIN/ErrorLog.bin"), Log);
-                Assert.Empty(Control<ListView>(errors, "listViewLogList").Items);
+                Assert.Empty(MainWindow.Control<ListView>(errors, "listViewLogList").Items);
             }
         }
 
@@ -365,8 +356,8 @@ namespace Tests.Part6
         {
             window.Activate(column);
             object entry = ((Array)column.GetType().GetField("Selection").GetValue(column)).GetValue(selection);
-            Control<ComboBox>(column, "comboBoxSelection").Text = (string)entry.GetType().GetField("Text").GetValue(entry);
-            Control<Button>(column, "buttonOK").PerformClick();
+            MainWindow.Control<ComboBox>(column, "comboBoxSelection").Text = (string)entry.GetType().GetField("Text").GetValue(entry);
+            MainWindow.Control<Button>(column, "buttonOK").PerformClick();
             var form = window.Find<Form>(next);
             window.Activate(form);
             return form;

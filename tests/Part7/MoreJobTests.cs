@@ -9,16 +9,8 @@ namespace Tests.Part7
 {
     public class MoreJobTests
     {
-        static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
-
         static void Raise(Control control, string method, EventArgs e) =>
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
-
-        static void Activate(ListView list, int index)
-        {
-            list.Items[index].Selected = true;
-            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
-        }
 
         // A name saved from the window its menu item opens, for the company chosen, is chosen in the
         // list (its company shown again), renamed with Save Changes and then deleted (the question
@@ -35,24 +27,24 @@ namespace Tests.Part7
                 w.Click(menu);
                 var form = w.Find<Form>(field);
                 w.Activate(form);
-                var company = Find<ComboBox>(form, "comboBoxCompany");
+                var company = MainWindow.Control<ComboBox>(form, "comboBoxCompany");
                 company.Text = "Acme";
-                var name = Find<TextBox>(form, "textBoxName");
+                var name = MainWindow.Control<TextBox>(form, "textBoxName");
                 name.Focus();
                 name.Text = "Alfa";
-                Find<Button>(form, "buttonSaveNew").PerformClick();
+                MainWindow.Control<Button>(form, "buttonSaveNew").PerformClick();
                 Assert.Equal(acme, Convert.ToInt64(w.Scalar("SELECT CompanyID FROM " + table)));
-                var list = Find<ListView>(form, listName);
-                Find<Button>(form, "buttonClear").PerformClick();
-                Activate(list, 0);
+                var list = MainWindow.Control<ListView>(form, listName);
+                MainWindow.Control<Button>(form, "buttonClear").PerformClick();
+                MainWindow.Activate(list, 0);
                 Assert.Equal("Acme", company.Text);
                 name.Focus();
                 name.Text = "Beta";
-                Find<Button>(form, "buttonSaveChanges").PerformClick();
+                MainWindow.Control<Button>(form, "buttonSaveChanges").PerformClick();
                 Assert.True("Beta".Equals(w.Scalar("SELECT Name FROM " + table)), string.Join(" | ", MainWindow.Messages));
-                Activate(list, 0);
+                MainWindow.Activate(list, 0);
                 w.Answer = DialogResult.Yes;
-                Find<Button>(form, "buttonDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.True(Equals(false, w.Scalar("SELECT Active FROM " + table)), string.Join(" | ", MainWindow.Messages));
                 Assert.Empty(list.Items);
             }
@@ -76,8 +68,8 @@ namespace Tests.Part7
             w.Click("ToolStripMenuItemCompany");
             var form = w.Find<Form>("CompanyForm");
             w.Activate(form);
-            Find<Button>(form, "buttonNew").PerformClick();
-            var companies = Find<ListView>(form, "listViewCompany");
+            MainWindow.Control<Button>(form, "buttonNew").PerformClick();
+            var companies = MainWindow.Control<ListView>(form, "listViewCompany");
             companies.Items[0].Selected = true;
             Raise(companies, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             return form;
@@ -91,17 +83,17 @@ namespace Tests.Part7
             using (var w = MainWindow.Start())
             {
                 var form = OpenCompany(w);
-                var name = Find<TextBox>(form, "textBoxName");
+                var name = MainWindow.Control<TextBox>(form, "textBoxName");
                 name.Focus();
                 name.Text = "Acme AB";
                 Raise(name, "OnLeave", EventArgs.Empty);
                 Assert.True("Acme AB".Equals(w.Scalar("SELECT Name FROM Company")), string.Join(" | ", MainWindow.Messages));
-                var fskatt = Find<CheckBox>(form, "checkBoxFskatt");
+                var fskatt = MainWindow.Control<CheckBox>(form, "checkBoxFskatt");
                 fskatt.Focus();
                 fskatt.Checked = !fskatt.Checked;
                 Assert.Equal(fskatt.Checked, w.Scalar("SELECT Fskatt FROM Company"));
-                Find<TextBox>(form, "textBoxBillPath1").Text = "bill.eet";
-                Find<Button>(form, "buttonClose").PerformClick();
+                MainWindow.Control<TextBox>(form, "textBoxBillPath1").Text = "bill.eet";
+                MainWindow.Control<Button>(form, "buttonClose").PerformClick();
                 Assert.Equal("bill.eet", w.Scalar("SELECT BillPath1 FROM Company"));
             }
         }
@@ -114,25 +106,25 @@ namespace Tests.Part7
             using (var w = MainWindow.Start())
             {
                 var form = OpenCompany(w);
-                Find<TabControl>(form, "tabControlMain").SelectedTab = Find<TabPage>(form, "tabPageReference");
-                var name = Find<TextBox>(form, "textBoxOurReferenceName");
+                MainWindow.Control<TabControl>(form, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(form, "tabPageReference");
+                var name = MainWindow.Control<TextBox>(form, "textBoxOurReferenceName");
                 name.Focus();
                 name.Text = "Eva Berg";
-                Find<Button>(form, "buttonOurReferenceSaveNew").PerformClick();
-                Activate(Find<ListView>(form, "listViewOurReference"), 0);
+                MainWindow.Control<Button>(form, "buttonOurReferenceSaveNew").PerformClick();
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewOurReference"), 0);
                 name.Focus();
                 name.Text = "Eva Lund";
-                Find<Button>(form, "buttonOurReferenceSaveChanges").PerformClick();
+                MainWindow.Control<Button>(form, "buttonOurReferenceSaveChanges").PerformClick();
                 Assert.True("Eva Lund".Equals(w.Scalar("SELECT Name FROM OurReference")), string.Join(" | ", MainWindow.Messages));
-                Activate(Find<ListView>(form, "listViewOurReference"), 0);
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewOurReference"), 0);
                 w.Answer = DialogResult.Yes;
-                Find<Button>(form, "buttonOurReferenceDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonOurReferenceDelete").PerformClick();
                 Assert.Equal(false, w.Scalar("SELECT Active FROM OurReference"));
                 long customer = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", w.Scalar("SELECT CompanyID FROM Company"));
-                Find<Button>(form, "buttonDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.Equal(true, w.Scalar("SELECT Active FROM Company"));
                 w.Scalar("UPDATE Customer SET Active = 'False' WHERE CustomerID = @id", "@id", customer);
-                Find<Button>(form, "buttonDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.True(Equals(false, w.Scalar("SELECT Active FROM Company")), string.Join(" | ", MainWindow.Messages));
             }
         }
@@ -150,28 +142,28 @@ namespace Tests.Part7
                 w.Activate(form);
                 Ekonomi.Module1.g_int = customer;
                 w.Activate(form);
-                var amount = Find<TextBox>(form, "textBoxAmount");
+                var amount = MainWindow.Control<TextBox>(form, "textBoxAmount");
                 amount.Focus();
                 amount.Text = "100";
-                Find<Button>(form, "buttonSaveNew").PerformClick();
-                Find<Button>(form, "buttonClear").PerformClick();
+                MainWindow.Control<Button>(form, "buttonSaveNew").PerformClick();
+                MainWindow.Control<Button>(form, "buttonClear").PerformClick();
                 // The date search lists only the transactions of its period; the customer search the customer's.
-                Find<CheckBox>(form, "checkBoxSearchDate").Checked = true;
-                Find<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = DateTime.Today.AddDays(-9);
-                Find<DateTimePicker>(form, "dateTimePickerSearchTo").Value = DateTime.Today.AddDays(-1);
-                Find<Button>(form, "buttonSearch").PerformClick();
-                var list = Find<ListView>(form, "listViewTransaction");
+                MainWindow.Control<CheckBox>(form, "checkBoxSearchDate").Checked = true;
+                MainWindow.Control<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = DateTime.Today.AddDays(-9);
+                MainWindow.Control<DateTimePicker>(form, "dateTimePickerSearchTo").Value = DateTime.Today.AddDays(-1);
+                MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
+                var list = MainWindow.Control<ListView>(form, "listViewTransaction");
                 Assert.Empty(list.Items);
-                Find<Button>(form, "buttonSearchCustomer").PerformClick();
+                MainWindow.Control<Button>(form, "buttonSearchCustomer").PerformClick();
                 Assert.Single(list.Items);
-                Activate(list, 0);
+                MainWindow.Activate(list, 0);
                 amount.Focus();
                 amount.Text = "250";
-                Find<Button>(form, "buttonSaveChanges").PerformClick();
+                MainWindow.Control<Button>(form, "buttonSaveChanges").PerformClick();
                 Assert.True(250.0 == Convert.ToDouble(w.Scalar("SELECT Amount FROM CustomerTransaction")), string.Join(" | ", MainWindow.Messages));
-                Activate(list, 0);
+                MainWindow.Activate(list, 0);
                 w.Answer = DialogResult.Yes;
-                Find<Button>(form, "buttonDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.Equal(false, w.Scalar("SELECT Active FROM CustomerTransaction"));
                 Assert.Empty(list.Items);
             }
@@ -190,8 +182,8 @@ namespace Tests.Part7
                 w.Click("buttonCustomerGroupAdd");
                 var form = w.Form.CustomerGroupAddForm;
                 w.Activate(form);
-                var added = Find<ListView>(form, "listViewAdded");
-                Activate(added, 0);
+                var added = MainWindow.Control<ListView>(form, "listViewAdded");
+                MainWindow.Activate(added, 0);
                 Assert.Empty(added.Items);
                 Assert.True(Equals(false, w.Scalar("SELECT Active FROM CustomerGroupPost")), string.Join(" | ", MainWindow.Messages));
             }
@@ -270,31 +262,31 @@ namespace Tests.Part7
                 w.Click("toolStripMenuItemCustomerTemplate");
                 var form = w.Form.CustomerTemplateForm;
                 w.Activate(form);
-                var name = Find<TextBox>(form, "textBoxName");
+                var name = MainWindow.Control<TextBox>(form, "textBoxName");
                 name.Focus();
                 name.Text = "Avgift";
                 form.comboBoxCustomerTerms.Text = "10 days";
                 form.comboBoxCustomerDeliveryTerms.Text = "Post";
                 form.checkBoxCustomerFee.Checked = true;
                 form.comboBoxCustomerFee.Text = "7";
-                Find<Button>(form, "buttonSaveNew").PerformClick();
+                MainWindow.Control<Button>(form, "buttonSaveNew").PerformClick();
                 Assert.True(fee.Equals(Convert.ToInt64(w.Scalar("SELECT FeeID FROM CustomerTemplate"))), string.Join(" | ", MainWindow.Messages));
-                Find<Button>(form, "buttonClear").PerformClick();
+                MainWindow.Control<Button>(form, "buttonClear").PerformClick();
                 Assert.Equal("", form.comboBoxCustomerFee.Text);
-                Activate(Find<ListView>(form, "listView"), 0);
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listView"), 0);
                 Assert.Equal("7", form.comboBoxCustomerFee.Text);
                 name.Focus();
                 name.Text = "Standard";
-                Find<Button>(form, "buttonSaveChanges").PerformClick();
+                MainWindow.Control<Button>(form, "buttonSaveChanges").PerformClick();
                 Assert.Equal("Standard", w.Scalar("SELECT Name FROM CustomerTemplate"));
                 form.buttonSelect.PerformClick();
                 Assert.True(w.Find<CheckBox>("checkBoxCustomerFee").Checked);
                 Assert.Equal("7", w.Find<ComboBox>("comboBoxCustomerFee").Text);
                 w.Click("toolStripMenuItemCustomerTemplate");
                 w.Activate(form);
-                Activate(Find<ListView>(form, "listView"), 0);
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listView"), 0);
                 w.Answer = DialogResult.Yes;
-                Find<Button>(form, "buttonDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.Equal(false, w.Scalar("SELECT Active FROM CustomerTemplate"));
             }
         }
@@ -309,15 +301,15 @@ namespace Tests.Part7
                 w.Click("ToolStripMenuItemCustomerTransaction");
                 var form = w.Form.CustomerTransactionForm;
                 w.Activate(form);
-                Find<Button>(form, "buttonCustomer").PerformClick();
+                MainWindow.Control<Button>(form, "buttonCustomer").PerformClick();
                 var search = (Form)form.GetType().GetField("CustomerSearchForm", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 w.Activate(search);
-                Find<ComboBox>(search, "comboBoxSearch").Text = "Nils";
-                Find<Button>(search, "buttonSearch").PerformClick();
-                Activate(Find<ListView>(search, "listViewSearchResult"), 0);
+                MainWindow.Control<ComboBox>(search, "comboBoxSearch").Text = "Nils";
+                MainWindow.Control<Button>(search, "buttonSearch").PerformClick();
+                MainWindow.Activate(MainWindow.Control<ListView>(search, "listViewSearchResult"), 0);
                 Assert.False(search.Visible);
                 w.Activate(form);
-                Assert.Equal("1001", Find<TextBox>(form, "textBoxCustomerNumber").Text);
+                Assert.Equal("1001", MainWindow.Control<TextBox>(form, "textBoxCustomerNumber").Text);
             }
         }
 

@@ -36,7 +36,6 @@ namespace Tests.Part8
 
         T Control<T>(string name) where T : class => window.Find<T>(name);
 
-        static T In<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
 
         void Call(string method, object form = null)
         {
@@ -102,8 +101,8 @@ namespace Tests.Part8
             window.Click("buttonTemplate" + kind + "Search");
             var form = window.Find<Form>("TemplateSearchForm");
             window.Activate(form);
-            In<ListView>(form, "listViewTemplate").Items[0].Selected = true;
-            In<Button>(form, "buttonOK").PerformClick();
+            MainWindow.Control<ListView>(form, "listViewTemplate").Items[0].Selected = true;
+            MainWindow.Control<Button>(form, "buttonOK").PerformClick();
             window.Activate(window.Form);
         }
 
@@ -147,12 +146,12 @@ namespace Tests.Part8
                 window.Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Price", 25.0, "Currency", "SEK", "VatID", vat);
                 Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplateService");
                 var search = Dialog("buttonTemplateServiceSearch", "TemplateSearchForm");
-                Assert.Equal(2, In<ListView>(search, "listViewTemplate").Items.Count);
-                In<TextBox>(search, "textBoxSearch").Text = "mut";
-                In<Button>(search, "buttonSearch").PerformClick();
-                Assert.Equal("11", In<ListView>(search, "listViewTemplate").Items.Cast<ListViewItem>().Single().Text);
-                In<TextBox>(search, "textBoxSearch").Text = "";
-                In<Button>(search, "buttonCancel").PerformClick();
+                Assert.Equal(2, MainWindow.Control<ListView>(search, "listViewTemplate").Items.Count);
+                MainWindow.Control<TextBox>(search, "textBoxSearch").Text = "mut";
+                MainWindow.Control<Button>(search, "buttonSearch").PerformClick();
+                Assert.Equal("11", MainWindow.Control<ListView>(search, "listViewTemplate").Items.Cast<ListViewItem>().Single().Text);
+                MainWindow.Control<TextBox>(search, "textBoxSearch").Text = "";
+                MainWindow.Control<Button>(search, "buttonCancel").PerformClick();
                 window.Activate(window.Form);
                 window.Answer = DialogResult.Yes;
                 foreach (var kind in new[] { "Service", "Fee" })
@@ -238,25 +237,25 @@ namespace Tests.Part8
             {
                 window.Seed("Unit", "Active", true, "Unit", "Styck", "Abbreviation", "st");
                 var form = Dialog("toolStripMenuItemUnit", "StandardListForm");
-                var list = In<ListView>(form, "listView");
+                var list = MainWindow.Control<ListView>(form, "listView");
                 list.Items[0].Selected = true;
                 Call("listView_ItemActivate", form);
-                Assert.Equal("Styck", In<TextBox>(form, "textBoxColumn1").Text);
-                In<TextBox>(form, "textBoxColumn1").Text = "Stycke";
-                In<Button>(form, "buttonSaveChanges").PerformClick();
+                Assert.Equal("Styck", MainWindow.Control<TextBox>(form, "textBoxColumn1").Text);
+                MainWindow.Control<TextBox>(form, "textBoxColumn1").Text = "Stycke";
+                MainWindow.Control<Button>(form, "buttonSaveChanges").PerformClick();
                 Assert.True(1 == Count("SELECT COUNT(*) FROM Unit WHERE Unit = 'Stycke' AND Active = 'True'"), Messages);
                 list.Items[0].Selected = true;
                 Call("listView_ItemActivate", form);
                 window.Answer = DialogResult.Yes;
-                In<Button>(form, "buttonDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.True(0 == Count("SELECT COUNT(*) FROM Unit WHERE Active = 'True'"), Messages);
                 // A term that a customer uses is kept.
-                In<Button>(form, "buttonClose").PerformClick();
+                MainWindow.Control<Button>(form, "buttonClose").PerformClick();
                 window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "TermID", window.Seed("Term", "Active", true, "Text", "30 dagar", "Days", 30));
                 form = Dialog("toolStripMenuItemTerms", "StandardListForm");
-                In<ListView>(form, "listView").Items.Cast<ListViewItem>().Single(item => item.Text == "30 dagar").Selected = true;
+                MainWindow.Control<ListView>(form, "listView").Items.Cast<ListViewItem>().Single(item => item.Text == "30 dagar").Selected = true;
                 Call("listView_ItemActivate", form);
-                In<Button>(form, "buttonDelete").PerformClick();
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.True(1 == Count("SELECT COUNT(*) FROM Term WHERE Active = 'True'"), Messages);
             });
         }
@@ -277,9 +276,9 @@ namespace Tests.Part8
                     Call("buttonCancelConfirmAgreement_Click");
                     var form = window.Find<Form>("CancelConfirmAgreementForm");
                     window.Activate(form);
-                    In<ListView>(form, list).Items[0].Selected = true;
+                    MainWindow.Control<ListView>(form, list).Items[0].Selected = true;
                     Call(list + "_ItemActivate", form);
-                    In<Button>(form, "buttonOK").PerformClick();
+                    MainWindow.Control<Button>(form, "buttonOK").PerformClick();
                     window.Activate(window.Form);
                 }
                 Assert.True(0 == Count("SELECT COUNT(*) FROM DocumentCancelPost WHERE Active = 'True'"), Messages);
@@ -301,8 +300,8 @@ namespace Tests.Part8
                 {
                     Tab("tabPageOrder", "tabControlOrder", "tabPageOrder" + kind);
                     var form = Dialog("buttonOrder" + kind + "AdvancedSearch", "AdvancedSearchAgreementForm");
-                    In<TextBox>(form, "textBoxCampaign").Text = kind == "Service" ? "Vår" : "";
-                    In<Button>(form, "buttonSearch").PerformClick();
+                    MainWindow.Control<TextBox>(form, "textBoxCampaign").Text = kind == "Service" ? "Vår" : "";
+                    MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
                     window.Activate(window.Form);
                     var items = Control<ListView>("listViewOrder" + kind).Items.Cast<ListViewItem>().Select(item => item.Text).ToList();
                     Assert.True(new[] { kind == "Service" ? "8" : "10" }.SequenceEqual(items), kind + ": " + string.Join(",", items) + " " + Messages);
@@ -323,20 +322,20 @@ namespace Tests.Part8
                 Call("buttonOrderAgreementBillDateChange_Click");
                 var dates = window.Find<Form>("ChangeBillDateForm");
                 window.Activate(dates);
-                In<DateTimePicker>(dates, "dateTimePickerDate").Value = DateTime.Today.AddMonths(1);
-                In<Button>(dates, "buttonOK").PerformClick();
+                MainWindow.Control<DateTimePicker>(dates, "dateTimePickerDate").Value = DateTime.Today.AddMonths(1);
+                MainWindow.Control<Button>(dates, "buttonOK").PerformClick();
                 window.Activate(window.Form);
                 Control<CheckBox>("checkBoxOrderAgreementTerminated").Checked = true;
                 window.Answer = DialogResult.Yes;
                 Call("buttonOrderAgreementSaveChange_Click");
                 var form = window.Find<Form>("CreditAgreementForm");
                 window.Activate(form);
-                In<ListView>(form, "listViewDebit").Items[0].Selected = true;
-                In<Button>(form, "buttonAdd").PerformClick();
-                Assert.Single(In<ListView>(form, "listViewCredit").Items);
-                In<ListView>(form, "listViewCredit").Items[0].Selected = true;
-                In<Button>(form, "buttonRemove").PerformClick();
-                Assert.Single(In<ListView>(form, "listViewDebit").Items);
+                MainWindow.Control<ListView>(form, "listViewDebit").Items[0].Selected = true;
+                MainWindow.Control<Button>(form, "buttonAdd").PerformClick();
+                Assert.Single(MainWindow.Control<ListView>(form, "listViewCredit").Items);
+                MainWindow.Control<ListView>(form, "listViewCredit").Items[0].Selected = true;
+                MainWindow.Control<Button>(form, "buttonRemove").PerformClick();
+                Assert.Single(MainWindow.Control<ListView>(form, "listViewDebit").Items);
                 Call("buttonOk_Click", form);
                 Assert.True(0 == Count("SELECT COUNT(*) FROM CreditAgreementPost"), Messages);
             });
@@ -368,11 +367,11 @@ namespace Tests.Part8
                     Call(list == "Bill" ? "ToolStripMenuItemAddOrderToBill_Click" : "ToolStripMenuItemAddOrderToCustomer_Click");
                     var form = window.Find<Ekonomi.AddOrder>("AddOrderForm");
                     window.Activate(form);
-                    In<RadioButton>(form, "radioButton" + kind).Checked = true;
+                    MainWindow.Control<RadioButton>(form, "radioButton" + kind).Checked = true;
                     // The template chosen from the list, as the user's choice commits it.
-                    In<ComboBox>(form, "comboBox" + kind).SelectedItem = kind == "Service" ? "11 (Mutter)" : kind == "Fee" ? "31 (Frakt)" : "21 (Drift)";
+                    MainWindow.Control<ComboBox>(form, "comboBox" + kind).SelectedItem = kind == "Service" ? "11 (Mutter)" : kind == "Fee" ? "31 (Frakt)" : "21 (Drift)";
                     Call("comboBox_SelectionChangeCommitted", form);
-                    In<Button>(form, "buttonOK").PerformClick();
+                    MainWindow.Control<Button>(form, "buttonOK").PerformClick();
                     window.Activate(window.Form);
                 }
                 Assert.True(1 == Count("SELECT COUNT(*) FROM OrderService WHERE Billed = 'False'"), Messages);
@@ -399,34 +398,34 @@ namespace Tests.Part8
                 Tab("tabPageOrder", "tabControlOrder", "tabPageOrderAgreement");
                 var criteria = new (string, Action<Form>)[]
                 {
-                    ("7,9", f => In<CheckBox>(f, "checkBoxRenewYes").Checked = true),
-                    ("7,8", f => { In<CheckBox>(f, "checkBoxLength").Checked = true; In<TextBox>(f, "textBoxLengthFrom").Text = "10"; In<TextBox>(f, "textBoxLengthTo").Text = "30"; }),
-                    ("7,8", f => { In<CheckBox>(f, "checkBoxPrice").Checked = true; In<TextBox>(f, "textBoxPriceFrom").Text = "300"; In<TextBox>(f, "textBoxPriceTo").Text = "2000"; }),
-                    ("7,9", f => In<TextBox>(f, "textBoxDescription").Text = "Hosting"),
-                    ("7", f => In<CheckBox>((Form)f.GetType().GetField("SearchMonthForm", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(f), "checkBoxJanYes").Checked = true),
+                    ("7,9", f => MainWindow.Control<CheckBox>(f, "checkBoxRenewYes").Checked = true),
+                    ("7,8", f => { MainWindow.Control<CheckBox>(f, "checkBoxLength").Checked = true; MainWindow.Control<TextBox>(f, "textBoxLengthFrom").Text = "10"; MainWindow.Control<TextBox>(f, "textBoxLengthTo").Text = "30"; }),
+                    ("7,8", f => { MainWindow.Control<CheckBox>(f, "checkBoxPrice").Checked = true; MainWindow.Control<TextBox>(f, "textBoxPriceFrom").Text = "300"; MainWindow.Control<TextBox>(f, "textBoxPriceTo").Text = "2000"; }),
+                    ("7,9", f => MainWindow.Control<TextBox>(f, "textBoxDescription").Text = "Hosting"),
+                    ("7", f => MainWindow.Control<CheckBox>((Form)f.GetType().GetField("SearchMonthForm", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(f), "checkBoxJanYes").Checked = true),
                 };
                 Form form;
                 foreach (var (expected, set) in criteria)
                 {
                     form = Dialog("buttonOrderAgreementAdvancedSearch", "AdvancedSearchAgreementForm");
-                    In<Button>(form, "buttonClear").PerformClick();
+                    MainWindow.Control<Button>(form, "buttonClear").PerformClick();
                     set(form);
-                    In<Button>(form, "buttonSearch").PerformClick();
+                    MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
                     window.Activate(window.Form);
                     string found = string.Join(",", Control<ListView>("listViewOrderAgreement").Items.Cast<ListViewItem>().Select(item => item.Text).OrderBy(text => text));
                     Assert.True(expected == found, expected + " <> " + found + " " + Messages);
                 }
                 form = Dialog("buttonOrderAgreementAdvancedSearch", "AdvancedSearchAgreementForm");
-                In<Button>(form, "buttonClear").PerformClick();
-                In<TextBox>(form, "textBoxName").Text = "Förnyas";
-                In<CheckBox>(form, "checkBoxRenewYes").Checked = true;
+                MainWindow.Control<Button>(form, "buttonClear").PerformClick();
+                MainWindow.Control<TextBox>(form, "textBoxName").Text = "Förnyas";
+                MainWindow.Control<CheckBox>(form, "checkBoxRenewYes").Checked = true;
                 Call("buttonSaveNew_Click", form);
                 Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Name = 'Förnyas' AND Active = 'True'"), Messages);
-                In<Button>(form, "buttonClear").PerformClick();
-                In<ListView>(form, "listViewSearch").Items.Cast<ListViewItem>().Single(item => item.Text == "Förnyas").Selected = true;
+                MainWindow.Control<Button>(form, "buttonClear").PerformClick();
+                MainWindow.Control<ListView>(form, "listViewSearch").Items.Cast<ListViewItem>().Single(item => item.Text == "Förnyas").Selected = true;
                 Call("listViewSearch_ItemActivate", form);
-                Assert.True(In<CheckBox>(form, "checkBoxRenewYes").Checked);
-                In<TextBox>(form, "textBoxName").Text = "Förnyas snart";
+                Assert.True(MainWindow.Control<CheckBox>(form, "checkBoxRenewYes").Checked);
+                MainWindow.Control<TextBox>(form, "textBoxName").Text = "Förnyas snart";
                 Call("button1_Click", form);
                 Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreement WHERE Name = 'Förnyas snart'"), Messages);
                 window.Answer = DialogResult.Yes;
@@ -452,33 +451,33 @@ namespace Tests.Part8
                 window.Click("toolStripMenuItemAgreementList");
                 var form = window.Find<Form>("SearchResultsForm");
                 window.Activate(form);
-                var criteria = In<ComboBox>(form, "comboBoxSearchCriteria");
+                var criteria = MainWindow.Control<ComboBox>(form, "comboBoxSearchCriteria");
                 string Listed()
                 {
                     Call("comboBoxSearchCriteria_SelectionChangeCommitted", form);
-                    return string.Join(",", new[] { "listViewNotFinalised", "listViewFinalised" }.SelectMany(list => In<ListView>(form, list).Items.Cast<ListViewItem>()).Select(item => item.Text).OrderBy(text => text));
+                    return string.Join(",", new[] { "listViewNotFinalised", "listViewFinalised" }.SelectMany(list => MainWindow.Control<ListView>(form, list).Items.Cast<ListViewItem>()).Select(item => item.Text).OrderBy(text => text));
                 }
                 criteria.SelectedIndex = 1;
                 Assert.Equal("1", Listed());
                 criteria.SelectedItem = "Uppsägning";
                 Assert.Equal("2", Listed());
-                In<CheckBox>(form, "checkBoxIncludeInactive").Checked = true;
+                MainWindow.Control<CheckBox>(form, "checkBoxIncludeInactive").Checked = true;
                 Assert.Equal("2,3", Listed());
-                In<CheckBox>(form, "checkBoxIncludeInactive").Checked = false;
+                MainWindow.Control<CheckBox>(form, "checkBoxIncludeInactive").Checked = false;
                 criteria.SelectedIndex = 0;
                 Assert.Equal("1,2", Listed());
-                In<ListView>(form, "listViewNotFinalised").Items[0].Selected = true;
+                MainWindow.Control<ListView>(form, "listViewNotFinalised").Items[0].Selected = true;
                 Call("listViewNotFinalised_ItemActivate", form);
-                In<CheckBox>(form, "checkBoxFinalised").Checked = true;
-                In<TextBox>(form, "textBoxComment").Text = "Klar";
+                MainWindow.Control<CheckBox>(form, "checkBoxFinalised").Checked = true;
+                MainWindow.Control<TextBox>(form, "textBoxComment").Text = "Klar";
                 Call("buttonSaveChanges_Click", form);
                 Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Finalised = 'True' AND Comment = 'Klar'"), Messages);
-                Assert.Equal(2, In<ListView>(form, "listViewFinalised").Items.Count);
-                Assert.Empty(In<ListView>(form, "listViewNotFinalised").Items);
+                Assert.Equal(2, MainWindow.Control<ListView>(form, "listViewFinalised").Items.Count);
+                Assert.Empty(MainWindow.Control<ListView>(form, "listViewNotFinalised").Items);
                 window.Answer = DialogResult.Yes;
                 Call("buttonDelete_Click", form);
                 Assert.True(0 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Active = 'True' AND Number = 1"), Messages);
-                In<Button>(form, "buttonClose").PerformClick();
+                MainWindow.Control<Button>(form, "buttonClose").PerformClick();
                 Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Number = 2 AND Inactive = 'True'"), Messages);
             });
         }
@@ -490,7 +489,7 @@ namespace Tests.Part8
             using (var form = new Ekonomi.OrderAgreementInfo())
             {
                 form.Show();
-                var list = In<ListView>(form, "listViewPost");
+                var list = MainWindow.Control<ListView>(form, "listViewPost");
                 foreach (var price in new[] { "10", "9", "100", "25" })
                     list.Items.Add(new ListViewItem(new[] { "2026-01", price, price }));
                 foreach (var order in new[] { "9 10 25 100", "100 25 10 9" })

@@ -100,6 +100,17 @@ namespace Tests.Support
             Application.DoEvents();
         }
 
+        /// <summary>A control of any form by its name, among the form's child controls too.</summary>
+        public static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true)[0];
+
+        /// <summary>Selects a row of a list and activates it, as a double click does.</summary>
+        public static void Activate(ListView list, int index)
+        {
+            list.Items[index].Selected = true;
+            typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
         /// <summary>A field of Form1 (a control, menu item or dialog), private ones too.</summary>
         public T Find<T>(string name) where T : class
         {
