@@ -151,18 +151,8 @@ namespace Tests.Form1
             Assert.False(export.Visible);
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
             var save = window.Find<SaveFileDialog>("saveFileDialog");
-            var answer = new Timer { Interval = 300 };
-            answer.Tick += (s, e) =>
-            {
-                var dialog = Field<Form>(save, "form");
-                if (dialog == null || !dialog.Visible) return;
-                answer.Stop();
-                Field<ComboBox>(save, "fileNameComboBox").Text = file;
-                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
-            };
-            answer.Start();
-            window.Activate(window.Form);
-            answer.Stop();
+            using (MainWindow.Choose(save, file))
+                window.Activate(window.Form);
             return File.Exists(file) ? File.ReadAllText(file) : "";
         }
 

@@ -447,19 +447,8 @@ namespace Tests.Form1
             {
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bak");
                 var save = window.Find<SaveFileDialog>("saveFileDialog");
-                const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
-                var answer = new Timer { Interval = 300 };
-                answer.Tick += (s, e) =>
-                {
-                    var dialog = (Form)typeof(FileDialog).GetField("form", Any).GetValue(save);
-                    if (dialog == null || !dialog.Visible) return;
-                    answer.Stop();
-                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(save)).Text = file;
-                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
-                };
-                answer.Start();
-                window.Click("ToolStripMenuItemBackupToFile");
-                answer.Stop();
+                using (MainWindow.Choose(save, file))
+                    window.Click("ToolStripMenuItemBackupToFile");
                 Assert.True(File.Exists(file), string.Join(" | ", MainWindow.Messages));
             }
         }

@@ -37,21 +37,8 @@ namespace Tests.Part11
             const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
             var save = (SaveFileDialog)form.GetType().GetField("saveFileDialog", Any | BindingFlags.Public).GetValue(form);
             string name = Guid.NewGuid().ToString("N"), file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name + extension);
-            // The dialog opens in the folder the user last chose (kept for all programs by Mono); the file's own folder here.
-            save.InitialDirectory = System.IO.Path.GetTempPath();
-            int tries = 0;
-            var answer = new Timer { Interval = 300 };
-            answer.Tick += (s, e) =>
-            {
-                var dialog = (Form)typeof(FileDialog).GetField("form", Any).GetValue(save);
-                if (dialog == null || !dialog.Visible) return;
-                if (tries++ > 0) { if (tries > 20) dialog.DialogResult = DialogResult.Cancel; return; }
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(save)).Text = file;
-                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(save, new object[] { save, EventArgs.Empty });
-            };
-            answer.Start();
-            job();
-            answer.Stop();
+            using (MainWindow.Choose(save, file))
+                job();
             Application.DoEvents();
             file = System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), name + "*").FirstOrDefault();
             return file != null ? System.IO.File.ReadAllText(file).Replace("\r\n", "\n") : "";

@@ -283,27 +283,9 @@ namespace Tests.Part13
             }
         }
     
-        // Answers the job's file dialog (a field of the form) as a user does: types the file's name and presses Open or Save.
-        // The dialog is never left open: it is closed if that did not end it.
-        static Timer Choose(object owner, string dialogField, string path)
-        {
-            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-            var dialog = (FileDialog)owner.GetType().GetField(dialogField, flags).GetValue(owner);
-            var timer = new Timer { Interval = 300 };
-            bool busy = false;
-            timer.Tick += (s, e) =>
-            {
-                var form = (Form)typeof(FileDialog).GetField("form", flags).GetValue(dialog);
-                if (busy || form == null || !form.Visible) return;
-                busy = true;
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
-                ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
-                if (form.Visible) form.Close();
-                busy = false;
-            };
-            timer.Start();
-            return timer;
-        }
+        // Answers the job's file dialog (a field of the form) as a user does.
+        static Timer Choose(object owner, string dialogField, string path) =>
+            MainWindow.Choose((FileDialog)owner.GetType().GetField(dialogField, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner), path);
 
         // The text editor of a text document: Save as writes the file, New empties the editor, Open reads the file back.
         // The document itself takes its text from a file.

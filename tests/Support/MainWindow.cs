@@ -111,6 +111,29 @@ namespace Tests.Support
             Application.DoEvents();
         }
 
+        /// <summary>
+        /// Answers the file dialog as a user does once it shows: types the path and presses Open or Save.
+        /// A dialog still open after that is closed, so no test waits on it. Stop the timer after the job.
+        /// </summary>
+        public static Timer Choose(FileDialog dialog, string path)
+        {
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var timer = new Timer { Interval = 300 };
+            bool busy = false;
+            timer.Tick += (s, e) =>
+            {
+                var form = (Form)typeof(FileDialog).GetField("form", Any).GetValue(dialog);
+                if (busy || form == null || !form.Visible) return;
+                busy = true;
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+                if (form.Visible) form.Close();
+                busy = false;
+            };
+            timer.Start();
+            return timer;
+        }
+
         /// <summary>A field of Form1 (a control, menu item or dialog), private ones too.</summary>
         public T Find<T>(string name) where T : class
         {
