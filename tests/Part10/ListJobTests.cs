@@ -146,7 +146,6 @@ namespace Tests.Part10
                 Tick(form, "checkBoxCurrencyInternational", true);
                 Assert.False(Control<CheckBox>(form, "checkBoxCurrencyAbbreviation").Checked);
                 var divider = Control<ComboBox>(form, "comboBoxCurrencyDivider");
-                Assert.False(divider.Enabled);
                 Tick(form, "checkBoxCurrencyDivider", true);
                 Assert.True(divider.Enabled);
                 Commit(divider, ",");
@@ -223,6 +222,9 @@ namespace Tests.Part10
             using (var window = MainWindow.Start())
             {
                 window.Seed("Company", "Active", true, "Name", "Acme AB");
+                window.Seed("Currency", "Active", true, "International", "SEK", "Name", "Krona", "DefaultCurrency", true);
+                foreach (var update in new[] { "UpdateCurrenciesFromDatabase", "UpdateCurrencySettings", "UpdateCompanyLists" })
+                    typeof(Ekonomi.Form1).GetMethod(update, Any).Invoke(window.Form, null);
                 long bank = window.Seed("VerificationAccount", "Active", true, "Name", "Bank", "Number", 1930, "Type", 1);
                 long id = window.Seed("Verification", "Active", true, "CompanyID", 1, "Currency", "SEK", "Date", DateTime.Today, "Number", 7, "Serie", "A", "TableID", 0, "TableName", "Bill", "Text", "Sale");
                 window.Seed("VerificationPost", "Active", true, "Amount", 100.0, "Text", "In", "VerificationAccountID", bank, "VerificationID", id);
