@@ -10506,6 +10506,7 @@ namespace Ekonomi
             // 
             // timerUserLoggedIn
             // 
+            this.timerUserLoggedIn.Interval = 60000;
             this.timerUserLoggedIn.Tick += new System.EventHandler(this.timerUserLoggedIn_Tick);
             // 
             // ToolStripMenuItemLoggedInUsers
@@ -12889,6 +12890,7 @@ namespace Ekonomi
             // 
             // dataGridViewCustomer
             // 
+            this.dataGridViewCustomer.AllowUserToAddRows = false;
             this.dataGridViewCustomer.Location = new System.Drawing.Point(396, 20);
             this.dataGridViewCustomer.Name = "dataGridViewCustomer";
             this.dataGridViewCustomer.TabIndex = 3;
