@@ -59,5 +59,175 @@ namespace Tests.Form1
                 Assert.Equal("Storgatan 1", grid.Rows[0].Cells["Address1"].Value);
             }
         }
+
+        // The device takes the queued command, so the window's wait for it ends.
+        static void Consume(MainWindow window)
+        {
+            window.Scalar("UPDATE Command SET Active = 'False'");
+            var worker = window.Find<System.ComponentModel.BackgroundWorker>("backgroundWorkerPendingCommand");
+            for (var until = DateTime.Now.AddSeconds(5); worker.IsBusy && DateTime.Now < until; System.Threading.Thread.Sleep(20)) Application.DoEvents();
+        }
+
+        // The customer tab's mobile buttons queue the loaded customer's e-mail and the customer itself for the mobile; the
+        // customer grid's menu queues the e-mail and a call of the row's customer.
+        [Fact]
+        public void MobileCommandsOfTheLoadedAndListedCustomer()
+        {
+            using (var window = MainWindow.Start())
+            {
+                CreateCustomer(window, "Nils Holm");
+                string id = window.Scalar("SELECT CustomerID FROM Customer").ToString();
+                window.Find<TextBox>("textBoxCustomerEmail").Text = "nils@example.com";
+                window.Find<TextBox>("textBoxCustomerPhone").Text = "0701234567";
+                window.Click("buttonCustomerSaveChanges");
+                window.Click("buttonCustomerMobileEmail");
+                Assert.True("mailto:nils@example.com".Equals(window.Scalar("SELECT CommandString FROM Command WHERE Active = 'True'")), Said);
+                Consume(window);
+                window.Click("buttonCustomerMobileOpen");
+                Assert.Equal("##Customer:" + id, window.Scalar("SELECT CommandString FROM Command WHERE Active = 'True'"));
+                Consume(window);
+                window.Click("buttonCustomerSearch");
+                var grid = window.Find<DataGridView>("dataGridViewCustomer");
+                grid.CurrentCell = grid.Rows[0].Cells["Name"];
+                window.Click("ToolStripMenuItemCustomerListEmail");
+                Assert.Equal("mailto:nils@example.com", window.Scalar("SELECT CommandString FROM Command WHERE Active = 'True'"));
+                Consume(window);
+                window.Click("ToolStripMenuItemCustomerListMobileCall");
+                Assert.Equal("tel:0701234567", window.Scalar("SELECT CommandString FROM Command WHERE Active = 'True'"));
+                Consume(window);
+            }
+        }
+
+        // The document and service buttons list only the loaded customer's documents and service orders, on their tabs.
+        [Fact]
+        public void DocumentAndServiceButtonsListTheLoadedCustomers()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long other = window.Seed("Customer", "Active", true, "CustomerNumber", 900, "Name", "Eva Berg");
+                CreateCustomer(window, "Nils Holm");
+                long mine = Convert.ToInt64(window.Scalar("SELECT CustomerID FROM Customer WHERE Name = 'Nils Holm'"));
+                long template = window.Seed("TemplateService", "Active", true, "Number", 1, "Name", "Service");
+                foreach (var (customer, number) in new[] { (mine, 1), (other, 2) })
+                {
+                    window.Seed("DocumentCustomer", "Active", true, "CustomerID", customer, "Number", number, "Title", "Doc" + number);
+                    window.Seed("OrderService", "Active", true, "CustomerID", customer, "OrderNumber", number, "TemplateServiceID", template, "Amount", 1, "Price", 10);
+                }
+                window.Click("buttonCustomerDocument");
+                Assert.Equal(window.Find<TabPage>("tabPageDocument"), window.Find<TabControl>("tabControlMain").SelectedTab);
+                Assert.Equal("1", window.Find<ListView>("listViewDocument").Items.Cast<ListViewItem>().Single().Text);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainCustomer");
+                window.Click("buttonCustomerService");
+                Assert.Equal(window.Find<TabPage>("tabPageOrder"), window.Find<TabControl>("tabControlMain").SelectedTab);
+                Assert.Equal("1", window.Find<ListView>("listViewOrderService").Items.Cast<ListViewItem>().Single().Text);
+            }
+        }
+
+        // The overview tab sums the loaded customer's billed bills; a bill's row, activated, loads that bill.
+        [Fact]
+        public void OverviewRowLoadsItsBill()
+        {
+            using (var window = MainWindow.Start())
+            {
+                CreateCustomer(window, "Nils Holm");
+                long bill = window.Seed("Bill", "Active", true, "Billed", true, "BillNumber", 1001, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "Currency", "SEK",
+                    "BillDate", DateTime.Today, "TermID", 1, "TermDeliveryID", 1);
+                window.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = window.Find<TabPage>("tabPageCustomerOverview");
+                var overview = window.Find<ListView>("listViewCustomerOverview");
+                int row = overview.Items.Cast<ListViewItem>().ToList().FindIndex(i => i.SubItems[2].Text == "1001");
+                Assert.True(row >= 0, Said + string.Join(";", overview.Items.Cast<ListViewItem>().Select(i => i.Text)));
+                MainWindow.Activate(overview, row);
+                Assert.Equal(window.Find<TabPage>("tabPageMainBill"), window.Find<TabControl>("tabControlMain").SelectedTab);
+                Assert.Equal(bill.ToString(), window.Find<string>("currentBill"));
+            }
+        }
+
+        static T Helper<T>(Type tests, string name, params object[] values) =>
+            (T)tests.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, values);
+
+        // The company's browse button takes a chosen printing template as the bill path, and leaves the path for a file that
+        // is none; the reference tab's clear button empties the reference.
+        [Fact]
+        public void CompanyBrowseTakesAPrintingTemplate()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = Helper<Form>(typeof(Tests.Part7.MoreJobTests), "OpenCompany", window);
+                MainWindow.Control<TabControl>(form, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(form, "tabPageBill");
+                var path = MainWindow.Control<TextBox>(form, "textBoxBillPath1");
+                foreach (var (first, expected) in new[] { ("PrintTemplate 1", true), ("Not a template", false) })
+                {
+                    string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eet");
+                    using (var writer = new System.IO.BinaryWriter(System.IO.File.Create(file))) writer.Write(first);
+                    using (Helper<Timer>(typeof(Tests.Part13.MoreJobTests), "Choose", form, "openFileDialog", file))
+                        MainWindow.Control<Button>(form, "buttonBillBrowse1").PerformClick();
+                    Assert.True(expected == (path.Text == file), path.Text + Said);
+                    System.IO.File.Delete(file);
+                }
+                MainWindow.Control<TabControl>(form, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(form, "tabPageReference");
+                MainWindow.Control<TextBox>(form, "textBoxOurReferenceName").Text = "Eva Berg";
+                MainWindow.Control<Button>(form, "buttonOurReferenceClear").PerformClick();
+                Assert.Equal("", MainWindow.Control<TextBox>(form, "textBoxOurReferenceName").Text);
+            }
+        }
+
+        // The colour code's background and text colours are chosen in the colour dialog and saved with the code; a text
+        // colour equal to the background is refused.
+        [Fact]
+        public void ColorCodeColoursAreChosenAndSaved()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemSaleColor");
+                var form = window.Find<Form>("ColorCodeForm");
+                window.Activate(form);
+                var dialog = (ColorDialog)form.GetType().GetField("colorDialog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                var example = MainWindow.Control<TextBox>(form, "textBoxExample");
+                var yellow = System.Drawing.Color.FromArgb(255, 255, 0);
+                foreach (var (button, color) in new[] { ("buttonBackColor", yellow), ("buttonForeColor", System.Drawing.Color.FromArgb(0, 0, 128)), ("buttonForeColor", yellow) })
+                {
+                    var answer = Helper<Timer>(typeof(Tests.Part5.MoreJobTests), "Answer", dialog, color);
+                    MainWindow.Control<Button>(form, button).PerformClick();
+                    answer.Stop();
+                }
+                Assert.Equal(yellow.ToArgb(), example.BackColor.ToArgb());
+                Assert.Equal(128, example.ForeColor.B);
+                MainWindow.Control<TextBox>(form, "textBoxName").Text = "VIP";
+                MainWindow.Control<Button>(form, "buttonSaveNew").PerformClick();
+                Assert.True(255L.Equals(Convert.ToInt64(window.Scalar("SELECT BackColorG FROM ColorCode"))), Said);
+                Assert.Equal(128L, Convert.ToInt64(window.Scalar("SELECT ForeColorB FROM ColorCode")));
+            }
+        }
+
+        // The customer template's fee and bill scheme boxes enable their choices (a scheme gets 12 months), clearing a fee
+        // when unticked; a ticked rule box is saved with the template.
+        [Fact]
+        public void CustomerTemplateRuleBoxes()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemCustomerTemplate");
+                var form = window.Form.CustomerTemplateForm;
+                window.Activate(form);
+                var name = MainWindow.Control<TextBox>(form, "textBoxName");
+                name.Focus();
+                name.Text = "Standard";
+                var scheme = MainWindow.Control<CheckBox>(form, "checkBoxCustomerBillScheme");
+                scheme.Checked = true;
+                Assert.True(MainWindow.Control<ComboBox>(form, "comboBoxCustomerBillIntervall").Enabled);
+                Assert.Equal("12", MainWindow.Control<ComboBox>(form, "comboBoxCustomerBillIntervall").Text);
+                var fee = MainWindow.Control<CheckBox>(form, "checkBoxCustomerBillFee");
+                var feeChoice = MainWindow.Control<ComboBox>(form, "comboBoxCustomerBillFee");
+                fee.Checked = true;
+                Assert.True(feeChoice.Enabled);
+                feeChoice.Text = "25";
+                fee.Checked = false;
+                Assert.True(!feeChoice.Enabled && feeChoice.Text == "");
+                MainWindow.Control<CheckBox>(form, "checkBoxCustomerNoVat").Checked = true;
+                MainWindow.Control<Button>(form, "buttonSaveNew").PerformClick();
+                Assert.True(true.Equals(window.Scalar("SELECT NoVat FROM CustomerTemplate WHERE Name = 'Standard'")), Said);
+                Assert.Equal(true, window.Scalar("SELECT BillScheme FROM CustomerTemplate"));
+            }
+        }
     }
 }
