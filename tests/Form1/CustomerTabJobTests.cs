@@ -229,5 +229,57 @@ namespace Tests.Form1
                 Assert.Equal(true, window.Scalar("SELECT BillScheme FROM CustomerTemplate"));
             }
         }
+
+        // The customer's time window: with both ends ticked on one day, a start after the end is moved back to the end; a
+        // ticked list flag makes the customer changed, and Save Changes stores it.
+        [Fact]
+        public void CustomerTimeWindowAndListFlag()
+        {
+            using (var window = MainWindow.Start())
+            {
+                CreateCustomer(window, "Nils Holm");
+                foreach (var (picker, hour) in new[] { ("DateFrom", 0), ("DateTo", 0), ("DateTimeFrom", 14), ("DateTimeTo", 9) })
+                    window.Find<DateTimePicker>("dateTimePickerCustomer" + picker).Value = DateTime.Today.AddHours(hour);
+                foreach (var box in new[] { "checkBoxCustomerDateTimeTo", "checkBoxCustomerDateTimeFrom", "checkBoxCustomerListPriority" })
+                {
+                    window.Find<CheckBox>(box).Focus();
+                    window.Find<CheckBox>(box).Checked = true;
+                }
+                Assert.Equal(9, window.Find<DateTimePicker>("dateTimePickerCustomerDateTimeFrom").Value.Hour);
+                Assert.True(window.Find<Button>("buttonCustomerSaveChanges").Enabled, Said);
+                window.Click("buttonCustomerSaveChanges");
+                Assert.Equal(true, window.Scalar("SELECT ListPriority FROM Customer"));
+            }
+        }
+
+        // The customer files' Save menu writes the chosen stored file to the folder chosen in the folder dialog.
+        [Fact]
+        public void CustomerFileIsSavedToTheChosenFolder()
+        {
+            using (var window = MainWindow.Start())
+            {
+                CreateCustomer(window, "Nils Holm");
+                window.Insert("FileTable", "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "FileBinary", new byte[] { 1, 2, 3 }, "FileName", "offer.pdf", "DateCreated", DateTime.Now, "DateModified", DateTime.Now);
+                window.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = window.Find<TabPage>("tabPageCustomerFiles");
+                window.Find<ListView>("listViewCustomerFiles").Items[0].Selected = true;
+                string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                window.Find<FolderBrowserDialog>("folderBrowserDialog").SelectedPath = folder;
+                var accept = new Timer { Interval = 300 };
+                accept.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().FullName.Contains("DialogForm")).ToList())
+                    {
+                        (box.AcceptButton as IButtonControl)?.PerformClick();
+                        if (box.Visible) box.Close();
+                    }
+                };
+                accept.Start();
+                window.Click("toolStripMenuItemCustomerSaveFiles");
+                accept.Stop();
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "offer.pdf")), Said);
+                Assert.Equal(new byte[] { 1, 2, 3 }, System.IO.File.ReadAllBytes(System.IO.Path.Combine(folder, "offer.pdf")));
+                System.IO.Directory.Delete(folder, true);
+            }
+        }
     }
 }
