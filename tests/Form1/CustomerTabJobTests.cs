@@ -57,6 +57,9 @@ namespace Tests.Form1
                 window.Click("buttonCustomerSaveChanges");
                 Assert.Equal("Storgatan 1", window.Scalar("SELECT Address1 FROM Customer"));
                 Assert.Equal("Storgatan 1", grid.Rows[0].Cells["Address1"].Value);
+                window.Find<TabControl>("tabControlCustomer").SelectedTab = window.Find<TabPage>("tabPageCustomerList");
+                window.Click("buttonCustomerListClear");
+                Assert.True(grid.Rows.Count == 0 && window.Find<ListView>("listViewCustomerList").Items.Count == 0);
             }
         }
 
