@@ -65,5 +65,96 @@ namespace Tests.Form1
                 Assert.Equal("", title.Text);
             }
         }
+
+        // The ticket tab: a ticket saved new, its note saved, cleared, chosen in the note list, changed and deleted; the
+        // ticket finalised (which takes its follow-up away), changed, cleared, found by the ticket search and deleted.
+        [Fact]
+        public void TicketAndItsNoteAreSavedChangedAndDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                Tab(window, "tabControlMain", "tabPageMainTicket");
+                var title = window.Find<ComboBox>("comboBoxMainTicketTitle");
+                window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
+                title.Text = "Printer broken";
+                Fire(window.Find<Button>("buttonMainTicketSaveNew"));
+                var noteTitle = window.Find<ComboBox>("comboBoxTicketNoteTitle");
+                noteTitle.Text = "Call back";
+                Fire(window.Find<Button>("buttonTicketNoteSaveNew"));
+                Assert.True("Call back".Equals(window.Scalar("SELECT Title FROM Note")), Said);
+                Fire(window.Find<Button>("buttonTicketNoteClear"));
+                Assert.Equal("", noteTitle.Text);
+                var notes = window.Find<ListView>("listViewTicketNote");
+                MainWindow.Activate(notes, 0);
+                Assert.Equal("Call back", noteTitle.Text);
+                window.Find<TextBox>("textBoxTicketNoteText").Text = "Called at nine";
+                Fire(window.Find<Button>("buttonTicketNoteSaveChanges"));
+                Assert.Equal("Called at nine", window.Scalar("SELECT Text FROM Note"));
+                window.Answer = DialogResult.Yes;
+                Fire(window.Find<Button>("buttonTicketNoteDelete"));
+                Assert.Equal(false, window.Scalar("SELECT Active FROM Note"));
+                Assert.Equal("", noteTitle.Text);
+                var followUp = window.Find<CheckBox>("checkBoxMainTicketFollowUp");
+                followUp.Checked = true;
+                window.Find<CheckBox>("checkBoxMainTicketFinalised").Checked = true;
+                Assert.False(followUp.Checked);
+                Assert.True(window.Find<DateTimePicker>("dateTimePickerMainTicketFinalised").Enabled);
+                Assert.False(window.Find<DateTimePicker>("dateTimePickerMainTicketFollowUp").Enabled);
+                title.Text = "Printer fixed";
+                Fire(window.Find<Button>("buttonMainTicketSaveChanges"));
+                Assert.True("Printer fixed".Equals(window.Scalar("SELECT Title FROM Ticket")), Said);
+                Assert.Equal(true, window.Scalar("SELECT Finalised FROM Ticket"));
+                Assert.Equal(false, window.Scalar("SELECT FollowUp FROM Ticket"));
+                Fire(window.Find<Button>("buttonMainTicketClear"));
+                Assert.Equal("", title.Text);
+                var list = window.Find<ListView>("listViewMainTicket");
+                list.Items.Clear();
+                Fire(window.Find<Button>("buttonTicketSearch"));
+                Assert.Equal(1, list.Items.Count);
+                MainWindow.Activate(list, 0);
+                Assert.Equal("Printer fixed", title.Text);
+                Fire(window.Find<Button>("buttonMainTicketDelete"));
+                Assert.Equal(false, window.Scalar("SELECT Active FROM Ticket"));
+                Assert.Empty(list.Items);
+                Assert.Equal("", title.Text);
+            }
+        }
+
+        // The customer's own ticket tab: a ticket of the loaded customer saved new and changed; chosen in its list it opens
+        // on the ticket tab; deleted; the fields cleared.
+        [Fact]
+        public void CustomersTicketIsSavedChangedOpenedAndDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Term", "Text", "30");
+                window.Seed("TermDelivery", "Text", "Post");
+                window.Seed("Company", "Active", true, "Name", "Acme");
+                Tab(window, "tabControlMain", "tabPageMainCustomer");
+                foreach (var (box, text) in new[] { ("Number", "1001"), ("Name", "Anna"), ("Terms", "30"), ("DeliveryTerms", "Post"), ("Company", "Acme") })
+                    window.Find<ComboBox>("comboBoxCustomer" + box).Text = text;
+                window.Click("buttonCustomerSaveNew");
+                var title = window.Find<ComboBox>("comboBoxTicketTitle");
+                title.Text = "Invoice question";
+                Fire(window.Find<Button>("buttonTicketSaveNew"));
+                Assert.True("Invoice question".Equals(window.Scalar("SELECT Title FROM Ticket WHERE CustomerID = 1")), Said);
+                var list = window.Find<ListView>("listViewTicket");
+                Assert.Equal(1, list.Items.Count);
+                title.Text = "Invoice answered";
+                Fire(window.Find<Button>("buttonTicketSaveChanges"));
+                Assert.Equal("Invoice answered", window.Scalar("SELECT Title FROM Ticket"));
+                MainWindow.Activate(list, 0);
+                Assert.Same(window.Find<TabPage>("tabPageMainTicket"), window.Find<TabControl>("tabControlMain").SelectedTab);
+                Assert.Equal("Invoice answered", window.Find<ComboBox>("comboBoxMainTicketTitle").Text);
+                window.Answer = DialogResult.Yes;
+                Fire(window.Find<Button>("buttonTicketDelete"));
+                Assert.Equal(false, window.Scalar("SELECT Active FROM Ticket"));
+                Assert.Empty(list.Items);
+                title.Text = "Draft";
+                Fire(window.Find<Button>("buttonTicketClear"));
+                Assert.Equal("", title.Text);
+            }
+        }
     }
 }
