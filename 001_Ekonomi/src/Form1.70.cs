@@ -851,9 +851,8 @@ namespace Ekonomi
             title.Text = DocumentTemplateForm.textBoxTitle.Text;
             description.Text = DocumentTemplateForm.textBoxText.Text;
 
-            // Placeholders are filled only when the customer document tab's customer number has
-            // text.
-            if (comboBoxDocumentCustomerNumber.Text.Trim() != "")
+            // Placeholders are filled only when the active tab's customer number has text.
+            if ((tabControlDocument.SelectedTab == tabPageAgreementDocument ? comboBoxAgreementCustomerNumber : tabControlDocument.SelectedTab == tabPageCancelConfirm ? comboBoxCancelConfirmCustomerNumber : comboBoxDocumentCustomerNumber).Text.Trim() != "")
             {
                 // At least two '%' are needed before replacement is tried, so a lone percent sign
                 // is left as plain text.

@@ -156,5 +156,124 @@ namespace Tests.Form1
                 Assert.Equal("", title.Text);
             }
         }
+
+        // An agreement document's and a cancel confirmation's agreements: chosen in the document's agreement list, the order
+        // agreement opens on the order tab. The agreement document's template button fills the title with the customer's name.
+        [Fact]
+        public void DocumentsAgreementOpensAndTemplateNamesTheCustomer()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Term", "Text", "30");
+                window.Seed("Company", "Active", true, "Name", "Acme");
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna", "TermID", 1, "CompanyID", 1);
+                window.Seed("Vat", "Active", true, "Text", "25");
+                window.Seed("TemplateAgreement", "Active", true, "Number", 1, "Name", "Service", "VatID", 1);
+                window.Seed("OrderAgreement", "Active", true, "CustomerID", 1, "OrderNumber", 17, "TemplateAgreementID", 1);
+                window.Seed("DocumentAgreement", "Active", true, "CustomerID", 1, "Number", 5, "Title", "Service agreement");
+                window.Seed("DocumentAgreementPost", "Active", true, "DocumentAgreementID", 1, "OrderAgreementID", 1);
+                window.Seed("DocumentCancel", "Active", true, "CustomerID", 1, "Number", 6, "Title", "Cancelled");
+                window.Seed("DocumentCancelPost", "Active", true, "DocumentCancelID", 1, "OrderAgreementID", 1);
+                window.Seed("DocumentTemplate", "Active", true, "Name", "Offer", "Title", "Agreement for %NAME%", "Text", "Dear customer");
+                var order = window.Find<TextBox>("textBoxOrderAgreementOrderNumber");
+                foreach (var (page, listName, posts) in new[] { ("tabPageCancelConfirm", "listViewCancelConfirm", "listViewCancelConfirmAgreement"), ("tabPageAgreementDocument", "listViewAgreementDocument", "listViewAgreementDocumentPost") })
+                {
+                    Tab(window, "tabControlMain", "tabPageDocument");
+                    Tab(window, "tabControlDocument", page);
+                    var list = window.Find<ListView>(listName);
+                    list.Items.Add(page == "tabPageCancelConfirm" ? "6" : "5");
+                    MainWindow.Activate(list, 0);
+                    var agreements = window.Find<ListView>(posts);
+                    Assert.True(agreements.Items.Count == 1, Said);
+                    order.Text = "";
+                    MainWindow.Activate(agreements, 0);
+                    Assert.Same(window.Find<TabPage>("tabPageOrder"), window.Find<TabControl>("tabControlMain").SelectedTab);
+                    Assert.Equal("17", order.Text);
+                }
+                Tab(window, "tabControlMain", "tabPageDocument");
+                Fire(window.Find<Button>("buttonAgreementTemplate"));
+                var form = window.Find<Ekonomi.DocumentTemplate>("DocumentTemplateForm");
+                window.Activate(form);
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listView"), 0);
+                form.buttonOK.PerformClick();
+                Assert.Equal("Dear customer", window.Find<TextBox>("textBoxAgreementDescription").Text);
+                Assert.Equal("Agreement for Anna", window.Find<TextBox>("textBoxAgreementTitle").Text);
+            }
+        }
+
+        // Ticks a box as a user does: it has the focus first.
+        static void Tick(Form form, string name, bool value = true)
+        {
+            var box = MainWindow.Control<CheckBox>(form, name);
+            box.Focus();
+            box.Checked = value;
+            Application.DoEvents();
+        }
+
+        // The advanced search of the agreement documents and of the cancel confirmations: Finalised Yes takes No away, the
+        // created box enables its dates, and the search lists the finalised documents created in the chosen month only.
+        [Fact]
+        public void DocumentSearchFiltersOnFinalisedAndCreated()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                foreach (var table in new[] { "DocumentAgreement", "DocumentCancel" })
+                    foreach (var (number, finalised, created) in new[] { (1, true, new DateTime(2024, 3, 10)), (2, false, new DateTime(2024, 3, 12)), (3, true, new DateTime(2024, 5, 1)) })
+                        window.Seed(table, "Active", true, "CustomerID", 1, "Number", number, "Finalised", finalised, "DateCreated", created, "Date", created);
+                Tab(window, "tabControlMain", "tabPageDocument");
+                foreach (var (kind, page, listName) in new[] { ("Agreement", "tabPageAgreementDocument", "listViewAgreementDocument"), ("CancelConfirm", "tabPageCancelConfirm", "listViewCancelConfirm") })
+                {
+                    Tab(window, "tabControlDocument", page);
+                    Fire(window.Find<Button>("button" + kind + "AdvancedSearch"));
+                    var search = window.Find<Form>("DocumentSearchForm");
+                    window.Activate(search);
+                    Fire(MainWindow.Control<Button>(search, "buttonClear"));
+                    Tick(search, "checkBoxFinalisedNo");
+                    Tick(search, "checkBoxFinalisedYes");
+                    Assert.False(MainWindow.Control<CheckBox>(search, "checkBoxFinalisedNo").Checked);
+                    var from = MainWindow.Control<DateTimePicker>(search, "dateTimePickerCreatedFrom");
+                    Assert.False(from.Enabled);
+                    Tick(search, "checkBoxCreated");
+                    Assert.True(from.Enabled);
+                    from.Value = new DateTime(2024, 3, 1);
+                    Assert.Equal(new DateTime(2024, 3, 1), MainWindow.Control<DateTimePicker>(search, "dateTimePickerCreatedTo").MinDate);
+                    MainWindow.Control<DateTimePicker>(search, "dateTimePickerCreatedTo").Value = new DateTime(2024, 3, 31);
+                    Fire(MainWindow.Control<Button>(search, "buttonSearch"));
+                    Assert.Equal(new[] { "1" }, window.Find<ListView>(listName).Items.Cast<ListViewItem>().Select(i => i.Text));
+                }
+            }
+        }
+
+        // The ticket search: the closed date range is usable only with Closed Yes, and lists the tickets closed in it;
+        // Follow-up Yes takes No away.
+        [Fact]
+        public void TicketSearchFiltersOnTheClosedDates()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                foreach (var (number, finalised, date) in new[] { (1, true, new DateTime(2024, 3, 10)), (2, true, new DateTime(2024, 6, 1)), (3, false, new DateTime(2024, 3, 10)) })
+                    window.Seed("Ticket", "Active", true, "CustomerID", 1, "Number", number, "Title", "T" + number, "Finalised", finalised, "FinalisedDate", date);
+                Fire(window.Find<Button>("buttonTicketSearchAdvanced"));
+                var search = window.Find<Form>("TicketSearchForm");
+                window.Activate(search);
+                var range = MainWindow.Control<CheckBox>(search, "checkBoxFinalised");
+                Assert.False(range.Enabled);
+                Tick(search, "checkBoxFinalisedYes");
+                Assert.True(range.Enabled);
+                Tick(search, "checkBoxFinalised");
+                var from = MainWindow.Control<DateTimePicker>(search, "dateTimePickerFinalisedFrom");
+                Assert.True(from.Enabled);
+                from.Value = new DateTime(2024, 3, 1);
+                MainWindow.Control<DateTimePicker>(search, "dateTimePickerFinalisedTo").Value = new DateTime(2024, 3, 31);
+                Tick(search, "checkBoxFollowUpNo");
+                Tick(search, "checkBoxFollowUpYes");
+                Assert.False(MainWindow.Control<CheckBox>(search, "checkBoxFollowUpNo").Checked);
+                Tick(search, "checkBoxFollowUpYes", false);
+                Fire(MainWindow.Control<Button>(search, "buttonSearch"));
+                Assert.Equal(new[] { "1" }, window.Find<ListView>("listViewMainTicket").Items.Cast<ListViewItem>().Select(i => i.Text));
+            }
+        }
     }
 }
