@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -21,8 +22,8 @@ namespace Tests.Form1
 
         static string Said => string.Join(" | ", MainWindow.Messages);
 
-        // A document of each kind: saved new for the typed customer, changed, commented, cleared, found by its search
-        // and loaded from the list, then deleted.
+        // A document of each kind: saved new for the typed customer, changed, commented, given a note, cleared, found by
+        // its search and loaded from the list, then deleted.
         [Theory]
         [InlineData("Agreement", "tabPageAgreementDocument", "buttonAgreementDocumentSearch", "listViewAgreementDocument", "DocumentAgreement")]
         [InlineData("CancelConfirm", "tabPageCancelConfirm", "buttonCancelConfirmSearch", "listViewCancelConfirm", "DocumentCancel")]
@@ -50,6 +51,16 @@ namespace Tests.Form1
                 Fire(MainWindow.Control<Button>(comments, "buttonSave"));
                 window.Activate(window.Form);
                 Assert.True("Signed".Equals(window.Scalar("SELECT Comment FROM " + table)), Said);
+                Fire(window.Find<Button>("button" + kind + "Note"));
+                var note = window.Form.NoteForm;
+                window.Activate(note);
+                var text = MainWindow.Control<TextBox>(note, "textBoxOther");
+                text.Focus();
+                text.Text = "Call back";
+                Fire(MainWindow.Control<Button>(note, "buttonSaveNew"));
+                Assert.Equal(table, window.Scalar("SELECT TableName FROM TableNote WHERE Comment = 'Call back' AND TableID = 1"));
+                Fire(MainWindow.Control<Button>(note, "buttonClose"));
+                window.Activate(window.Form);
                 Fire(window.Find<Button>("button" + kind + "Clear"));
                 Assert.Equal("", title.Text);
                 var list = window.Find<ListView>(listName);
@@ -273,6 +284,79 @@ namespace Tests.Form1
                 Tick(search, "checkBoxFollowUpYes", false);
                 Fire(MainWindow.Control<Button>(search, "buttonSearch"));
                 Assert.Equal(new[] { "1" }, window.Find<ListView>("listViewMainTicket").Items.Cast<ListViewItem>().Select(i => i.Text));
+            }
+        }
+
+        // A file of a ticket's note, kept in the note files' folder, is saved from the file list's menu to the chosen folder.
+        [Fact]
+        public void TicketFileIsSavedToTheChosenFolder()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), target = Directory.CreateDirectory(folder + "-to").FullName;
+                window.Scalar("UPDATE Settings SET NoteFileOption = 2, NoteFileFolder = @folder", "@folder", folder);
+                typeof(Ekonomi.Form1).GetMethod("LoadDatabaseSettings", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                Tab(window, "tabControlMain", "tabPageMainTicket");
+                window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
+                window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
+                Fire(window.Find<Button>("buttonMainTicketSaveNew"));
+                window.Find<ComboBox>("comboBoxTicketNoteTitle").Text = "Call back";
+                Fire(window.Find<Button>("buttonTicketNoteSaveNew"));
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+                File.WriteAllText(file, "Error log");
+                var files = window.Find<ListView>("listViewTicketFiles");
+                var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { drop });
+                Assert.True(files.Items.Count == 1, Said);
+                files.Items[0].Selected = true;
+                window.Find<FolderBrowserDialog>("folderBrowserDialog").SelectedPath = target;
+                // The folder dialog is accepted as a user does; it is never left open.
+                using (var accept = new Timer { Interval = 300 })
+                {
+                    accept.Tick += (s, e) =>
+                    {
+                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().FullName.Contains("DialogForm")).ToList())
+                        {
+                            ((IButtonControl)box.AcceptButton).PerformClick();
+                            if (box.Visible) box.Close();
+                        }
+                    };
+                    accept.Start();
+                    Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemTicketSaveFiles"));
+                }
+                Assert.Equal("Error log", File.ReadAllText(Path.Combine(target, Path.GetFileName(file))));
+            }
+        }
+
+        // A new e-mail from a template to the chosen agreement's customer: To the bill reference (the contact named as the
+        // customer's reference), Cc all references; ticking Cc all references takes Cc bill reference away.
+        [Fact]
+        public void EmailGoesToTheBillReferenceAndCcToAllReferences()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Acme AB", "Email", "office@example.com");
+                window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 1001, "Name", "Anna AB", "Email", "info@example.com", "YourReference", "Anna");
+                window.Seed("YourReference", "Active", true, "CustomerID", 1, "Name", "Anna Berg", "Email", "anna@example.com");
+                window.Seed("YourReference", "Active", true, "CustomerID", 1, "Name", "Bo Ek", "Email", "bo@example.com");
+                window.Seed("OrderAgreement", "Active", true, "CustomerID", 1, "OrderNumber", 17);
+                window.Seed("EmailTemplate", "Active", true, "Name", "Welcome", "Subject", "Hello", "AddressFrom", "office@example.com", "Text", System.Text.Encoding.UTF8.GetBytes(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("Hi"))));
+                var list = window.Find<ListView>("listViewOrderAgreement");
+                list.Items.Add(new ListViewItem(new[] { "17", "Anna AB" }));
+                typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmail"));
+                var form = window.Find<Ekonomi.EmailAdd>("EmailAddForm");
+                window.Activate(form);
+                form.comboBoxTemplate.SelectedIndex = 0;
+                MainWindow.Control<RadioButton>(form, "radioButtonFromTemplate").Checked = true;
+                Tick(form, "checkBoxToBillReference");
+                Tick(form, "checkBoxCcBillReference");
+                Tick(form, "checkBoxCcAllReferences");
+                Assert.False(MainWindow.Control<CheckBox>(form, "checkBoxCcBillReference").Checked);
+                form.buttonOK.PerformClick();
+                Assert.True("anna@example.com".Equals(window.Scalar("SELECT AddressTo FROM Email")), Said);
+                Assert.Equal("anna@example.com ; bo@example.com", window.Scalar("SELECT AddressCc FROM Email"));
             }
         }
     }
