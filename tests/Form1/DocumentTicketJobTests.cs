@@ -359,5 +359,51 @@ namespace Tests.Form1
                 Assert.Equal("anna@example.com ; bo@example.com", window.Scalar("SELECT AddressCc FROM Email"));
             }
         }
+
+        // A new e-mail scheduled for a time of its own (the box shows its date and time), copied to every customer the
+        // address book found (its list's Select all, then Cc), is queued with its schedule.
+        [Fact]
+        public void ScheduledEmailIsCopiedToAllFoundCustomers()
+        {
+            using (var window = MainWindow.Start())
+            {
+                foreach (var (number, name) in new[] { (1, "anna"), (2, "bo") })
+                    window.Seed("Customer", "Active", true, "CustomerNumber", number, "Name", name + " AB", "Email", name + "@example.com");
+                Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
+                var emails = window.Find<Ekonomi.EmailList>("EmailListForm");
+                window.Activate(emails);
+                Fire(MainWindow.Control<Button>(emails, "buttonNew"));
+                var view = emails.EmailViewForm;
+                var date = MainWindow.Control<DateTimePicker>(view, "dateTimePickerDate");
+                Assert.False(date.Visible);
+                Tick(view, "checkBoxScheduled");
+                Assert.True(date.Visible && MainWindow.Control<DateTimePicker>(view, "dateTimePickerTime").Visible);
+                date.Value = new DateTime(2030, 1, 2);
+                MainWindow.Control<DateTimePicker>(view, "dateTimePickerTime").Value = new DateTime(2030, 1, 2, 8, 30, 0);
+                view.textBoxFrom.Text = "shop@example.com";
+                view.textBoxTo.Text = "office@example.com";
+                view.textBoxSubject.Text = "News";
+                Fire(view.buttonTo);
+                var book = emails.EmailAddressForm;
+                window.Activate(book);
+                MainWindow.Control<TextBox>(book, "textBoxCustomer").Text = "AB";
+                Fire(MainWindow.Control<Button>(book, "buttonSearch"));
+                var customers = MainWindow.Control<ListView>(book, "listViewCustomer");
+                Assert.True(customers.Items.Count == 2, Said);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(customers, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0) });
+                object Item(string name) => book.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(book);
+                ((ContextMenuStrip)Item("contextMenuStrip")).Close();
+                Fire(Item("ToolStripMenuItemSelectAll"));
+                Assert.Equal(2, customers.SelectedItems.Count);
+                Fire(MainWindow.Control<Button>(book, "buttonCustomerCc"));
+                Fire(book.buttonOK);
+                Fire(view.buttonOK);
+                Assert.True(true.Equals(window.Scalar("SELECT Scheduled FROM Email")), Said);
+                Assert.Equal(new DateTime(2030, 1, 2, 8, 30, 0), window.Scalar("SELECT DateScheduled FROM Email"));
+                string cc = (string)window.Scalar("SELECT AddressCc FROM Email");
+                Assert.Contains("anna@example.com", cc);
+                Assert.Contains("bo@example.com", cc);
+            }
+        }
     }
 }
