@@ -78,13 +78,15 @@ namespace Tests.Form1
         }
 
         // The ticket tab: a ticket saved new, its note saved, cleared, chosen in the note list, changed and deleted; the
-        // ticket finalised (which takes its follow-up away), changed, cleared, found by the ticket search and deleted.
+        // ticket finalised (which takes its follow-up away), given another reference, changed, cleared, found by the ticket search and deleted.
         [Fact]
         public void TicketAndItsNoteAreSavedChangedAndDeleted()
         {
             using (var window = MainWindow.Start())
             {
                 window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                foreach (var name in new[] { "Anna", "Bo" })
+                    window.Seed("OurReference", "Active", true, "Name", name);
                 Tab(window, "tabControlMain", "tabPageMainTicket");
                 var title = window.Find<ComboBox>("comboBoxMainTicketTitle");
                 window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
@@ -113,7 +115,9 @@ namespace Tests.Form1
                 Assert.True(window.Find<DateTimePicker>("dateTimePickerMainTicketFinalised").Enabled);
                 Assert.False(window.Find<DateTimePicker>("dateTimePickerMainTicketFollowUp").Enabled);
                 title.Text = "Printer fixed";
+                window.Find<ComboBox>("comboBoxMainTicketOurReference").Text = "Bo";
                 Fire(window.Find<Button>("buttonMainTicketSaveChanges"));
+                Assert.Equal(2L, window.Scalar("SELECT OurReferenceID FROM Ticket"));
                 Assert.True("Printer fixed".Equals(window.Scalar("SELECT Title FROM Ticket")), Said);
                 Assert.Equal(true, window.Scalar("SELECT Finalised FROM Ticket"));
                 Assert.Equal(false, window.Scalar("SELECT FollowUp FROM Ticket"));
