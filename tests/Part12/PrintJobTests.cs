@@ -297,6 +297,17 @@ namespace Tests.Part12
                 Assert.True((bool)Get(PrintObject(print, 1), "HasImage"), string.Join(" | ", MainWindow.Messages));
                 page = PrintedPage(print);
                 Assert.True(Count(page, new Rectangle(300, 300, 40, 40), c => c.B > 200 && c.R < 80) > 400);
+                // The image menu: Adjust sizes the object to the image, Remove takes the image off.
+                object picture = PrintObject(print, 1);
+                picture.GetType().GetField("Width").SetValue(picture, (short)120);
+                var panel = MainWindow.Control<Panel>(print, "panelGraphics");
+                Call(print, "panelGraphics_MouseMove", panel, new MouseEventArgs(MouseButtons.None, 0, 305, 305, 0));
+                Call(print, "panelGraphics_MouseDown", panel, new MouseEventArgs(MouseButtons.Right, 1, 305, 305, 0));
+                ((ContextMenuStrip)Get(print, "contextMenuStripClick")).Close();
+                ((ToolStripMenuItem)Get(print, "toolStripMenuItemAdjust")).PerformClick();
+                Assert.Equal((short)40, Get(picture, "Width"));
+                ((ToolStripMenuItem)Get(print, "toolStripMenuItemRemove")).PerformClick();
+                Assert.False((bool)Get(picture, "HasImage"));
                 // A text: its colour and font.
                 Place(print, "buttonAdd", 500, 100);
                 object text = PrintObject(print, 2);
@@ -404,6 +415,104 @@ namespace Tests.Part12
                 Answer(fonts, () => fonts.Font = new Font(FontFamily.GenericSansSerif, 18), () => MainWindow.Control<Button>(form, "buttonFont1").PerformClick());
                 row1.SelectAll();
                 Assert.Equal(18f, row1.SelectionFont.Size);
+            }
+        }
+        // The object menu: Adjust X and Width take the clicked object's values; Back draws the object first,
+        // Forward last; Page down and up move it a page, within the pages there are.
+        [Fact]
+        public void ObjectMenuAdjustsOrdersAndMovesBetweenPages()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                var pages = MainWindow.Control<ComboBox>(print, "comboBoxNumberPages");
+                pages.Text = "2";
+                typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", Any).Invoke(pages, new object[] { EventArgs.Empty });
+                Place(print, "buttonRectangle", 100, 100);
+                Place(print, "buttonLineHorizontal", 300, 400);
+                object first = PrintObject(print, 0), second = PrintObject(print, 1);
+                Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(print, name);
+                Action<int, int> click = (x, y) =>
+                {
+                    var panel = MainWindow.Control<Panel>(print, "panelGraphics");
+                    Call(print, "panelGraphics_MouseMove", panel, new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+                    Call(print, "panelGraphics_MouseDown", panel, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+                };
+                item("toolStripMenuItemAdjustX").PerformClick();
+                click(110, 110);
+                Assert.Equal((short)100, Get(second, "X"));
+                item("toolStripMenuItemAdjustWidth").PerformClick();
+                click(110, 110);
+                Assert.Equal(Get(first, "Width"), Get(second, "Width"));
+                item("toolStripMenuItemMoveBack").PerformClick();
+                Assert.Equal(new object[] { (short)400, (short)100 }, new[] { Get(PrintObject(print, 0), "Y"), Get(PrintObject(print, 1), "Y") });
+                item("toolStripMenuItemMoveForward").PerformClick();
+                Assert.Equal(new object[] { (short)100, (short)400 }, new[] { Get(PrintObject(print, 0), "Y"), Get(PrintObject(print, 1), "Y") });
+                int height = (int)Get(print, "intTemplateY");
+                item("toolStripMenuItemMovePageDown").PerformClick();
+                Assert.Equal((short)(400 + height), Get(PrintObject(print, 1), "Y"));
+                item("toolStripMenuItemMovePageDown").PerformClick();
+                Assert.Equal((short)(400 + height), Get(PrintObject(print, 1), "Y"));
+                item("toolStripMenuItemMovePageUp").PerformClick();
+                Assert.Equal((short)400, Get(PrintObject(print, 1), "Y"));
+            }
+        }
+
+        // Templates through the file menu's dialogs: Save as writes the chosen file, Open reads it back
+        // after the page was emptied, and Exit closes the editor.
+        [Fact]
+        public void SaveAsAndOpenTemplateThroughTheirDialogs()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenPrint(window);
+                Place(print, "buttonRectangle", 140, 90);
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eet");
+                Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(print, name);
+                var save = (FileDialog)Get(print, "saveFileDialog");
+                Answer(save, () => ((ComboBox)Get(save, "fileNameComboBox")).Text = file, () => item("toolStripMenuItemSaveAsTemplate").PerformClick());
+                Assert.True(File.Exists(file), string.Join(" | ", MainWindow.Messages));
+                item("toolStripMenuItemNew").PerformClick();
+                Assert.False((bool)Call(PrintObject(print, 0), "GetActive"));
+                var open = (FileDialog)Get(print, "openFileDialog");
+                Answer(open, () => ((ComboBox)Get(open, "fileNameComboBox")).Text = file, () => item("toolStripMenuItemOpenTemplate").PerformClick());
+                Assert.True((bool)Call(PrintObject(print, 0), "GetActive"), string.Join(" | ", MainWindow.Messages));
+                Assert.Equal((short)140, Get(PrintObject(print, 0), "X"));
+                item("toolStripMenuItemExit").PerformClick();
+                Assert.False(print.Visible);
+            }
+        }
+
+        // Customer labels: the longest text box opens with its check box, and the labels' rows are cut
+        // to that length.
+        [Fact]
+        public void CustomerLabelsCutTheRowsToTheLongestText()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Firm");
+                window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Alva Berg");
+                window.Seed("PrintLabel", "Active", true, "CompanyID", 1, "Name", "Address", "RowVisible1", true, "RowText1", "%NAME%", "RowFont1", "Arial, 12pt", "RowColorA1", 255);
+                Call(window.Form, "UpdatePrintLabelFromDatabase");
+                window.Find<ListView>("listViewCustomerList").Items.Add("7");
+                Call(window.Form, "listViewCustomerList_MouseDown", window.Form, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+                window.Click("toolStripMenuItemPrintCustomerLabels");
+                var labels = window.Find<Ekonomi.PrintCustomerLabels>("PrintCustomerLabelsForm");
+                window.Activate(labels);
+                labels.comboBoxPrintLabel.Text = "Address";
+                string[] sheet = { "DocumentMarginXLeft", "0", "DocumentMarginXRight", "0", "DocumentMarginYUpper", "0", "DocumentMarginYLower", "0", "LabelMarginXLeft", "0", "LabelMarginXRight", "0",
+                    "LabelMarginYUpper", "0", "LabelMarginYLower", "0", "DocumentSizeWidth", "210", "DocumentSizeHeight", "297", "NumberOfLabelsX", "3", "NumberOfLabelsY", "8", "StartX", "1", "StartY", "1" };
+                for (int i = 0; i < sheet.Length; i += 2) labels.Controls.Find("textBox" + sheet[i], true)[0].Text = sheet[i + 1];
+                var box = MainWindow.Control<CheckBox>(labels, "checkBoxMaxTextLength");
+                var length = MainWindow.Control<TextBox>(labels, "textBoxMaxTextLength");
+                box.Checked = false;
+                Assert.False(length.Enabled);
+                box.Checked = true;
+                Assert.True(length.Enabled);
+                length.Text = "4";
+                MainWindow.Control<Button>(labels, "buttonPreview").PerformClick();
+                labels.ImageViewerForm.Close();
+                Assert.Equal("Alva", ((string[,])Get(labels, "allLabelRowText"))[0, 0]);
             }
         }
     }
