@@ -351,7 +351,7 @@ namespace Tests.Part12
         }
 
         // The object's print rules: Move, Expand and Copy exclude each other, as do One page and Exactly,
-        // and "bill equals agreement" and its opposite.
+        // "bill equals agreement" and its opposite, and capitals and case; the text conditions open their box.
         [Fact]
         public void ObjectRulesExcludeEachOther()
         {
@@ -383,6 +383,23 @@ namespace Tests.Part12
                 tick("checkBoxBillNotEqualsAgreement");
                 Assert.Equal(new object[] { true, false }, new[] { Get(text, "BillNotEqualsAgreement"), Get(text, "BillEqualsAgreement") });
                 Assert.False(MainWindow.Control<CheckBox>(print, "checkBoxBillEqualsAgreement").Checked);
+                tick("checkBoxFormatTextCase");
+                tick("checkBoxFormatTextCapitals");
+                Assert.Equal(new object[] { true, false }, new[] { Get(text, "FormatTextCapitals"), Get(text, "FormatTextCase") });
+                // "Does contain" opens its text box with the object's text, and closes it empty, keeping the text.
+                text.GetType().GetField("DoesContainText").SetValue(text, "AB");
+                var contains = MainWindow.Control<TextBox>(print, "textBoxDoesContain");
+                tick("checkBoxDoesContain");
+                Assert.True(contains.Enabled && contains.Text == "AB" && (bool)Get(text, "DoesContain"), "opened");
+                tick("checkBoxDoesContain");
+                Assert.True(!contains.Enabled && contains.Text == "" && !(bool)Get(text, "DoesContain"), "closed");
+                Assert.Equal("AB", Get(text, "DoesContainText"));
+                // A full turn is none.
+                var rotate = MainWindow.Control<NumericUpDown>(print, "numericUpDownRotate");
+                rotate.Value = 90;
+                Assert.Equal((short)90, Get(text, "Rotate"));
+                rotate.Value = 360;
+                Assert.True((short)0 == (short)Get(text, "Rotate") && rotate.Value == 0, "full turn");
             }
         }
 
@@ -484,7 +501,7 @@ namespace Tests.Part12
         }
 
         // Customer labels: the longest text box opens with its check box, and the labels' rows are cut
-        // to that length.
+        // to that length; Print loads the labels and starts at the label chosen.
         [Fact]
         public void CustomerLabelsCutTheRowsToTheLongestText()
         {
@@ -513,6 +530,15 @@ namespace Tests.Part12
                 MainWindow.Control<Button>(labels, "buttonPreview").PerformClick();
                 labels.ImageViewerForm.Close();
                 Assert.Equal("Alva", ((string[,])Get(labels, "allLabelRowText"))[0, 0]);
+                // Print, from the second label across: the print dialog's OK loads the labels and starts
+                // there; Mono has no printer here, which the job logs. The start goes back to the first.
+                length.Text = "20";
+                MainWindow.Control<TextBox>(labels, "textBoxStartX").Text = "2";
+                ((string[,])Get(labels, "allLabelRowText"))[0, 0] = "";
+                Answer((CommonDialog)Get(labels, "printDialog"), () => { }, () => MainWindow.Control<Button>(labels, "buttonPrint").PerformClick());
+                Assert.Equal("Alva Berg", ((string[,])Get(labels, "allLabelRowText"))[0, 0]);
+                Assert.Equal(1, Get(labels, "startX"));
+                Assert.Equal("1", MainWindow.Control<TextBox>(labels, "textBoxStartX").Text);
             }
         }
     }
