@@ -143,8 +143,10 @@ namespace Tests.Part12
 
         // Print: the listed bill goes through its company's template (one page of 800 x 1100) to the
         // printer; Mono has none here, which the job tells, so the page is drawn as PrintPage draws it.
+        // E-mail: without an e-mail template it only tells so; with one the e-mail form opens, taking the
+        // bills without asking for sender or receiver. E-mail XML opens it the same way.
         [Fact]
-        public void PrintSendsTheListedBillThroughItsTemplateToThePrinter()
+        public void PrintSendsTheBillToThePrinterAndEmailOpensTheEmailForm()
         {
             using (var window = MainWindow.Start())
             {
@@ -161,19 +163,8 @@ namespace Tests.Part12
                     Call(bills, "printDocument_PrintPage", Get(bills, "printDocument"), e);
                     Assert.False(e.HasMorePages);
                 }
-            }
-        }
-
-        // E-mail: without an e-mail template it only tells so; with one the e-mail form opens, taking the
-        // bills without asking for sender or receiver. E-mail XML opens it the same way.
-        [Fact]
-        public void EmailOpensTheEmailFormOnceATemplateExists()
-        {
-            using (var window = MainWindow.Start())
-            {
-                var bills = OpenBills(window);
                 var email = (Form)Get(bills, "EmailAddForm");
-                int shown = MainWindow.Messages.Count;
+                shown = MainWindow.Messages.Count;
                 MainWindow.Control<Button>(bills, "buttonEmail").PerformClick();
                 Assert.False(email.Visible);
                 Assert.True(MainWindow.Messages.Count > shown);
