@@ -190,35 +190,49 @@ namespace Ekonomi
 
         /// <summary>
         /// Writes the list that the export dialog was opened for to a file the user picks: a
-        /// header of the column names, then one line a row, separated by semicolons.
+        /// header of the column names, then one line a row. The export form's choices give the
+        /// delimiter (0 semicolon, 1 colon, 2 tab), the file type (SKV, CSV, TSV, TXT) and the
+        /// quoting (0 none, 1 numbers starting with 0, 2 all text). The OCR list's form has no
+        /// such choices: semicolons, no quoting.
         /// </summary>
         private void GetDataFromList()
         {
             ListView listView;
+            int[] choices = null;
             switch (currentListView)
             {
-                case SelectedListView.Agreement: listView = listViewAgreementDocument; break;
-                case SelectedListView.Bill: listView = listViewBill; break;
-                case SelectedListView.BillRemind: listView = listViewBillRemind; break;
-                case SelectedListView.CancelConfirm: listView = listViewCancelConfirm; break;
-                case SelectedListView.CreditBill: listView = listViewCreditBill; break;
-                case SelectedListView.Customer: listView = listViewCustomerList; break;
-                case SelectedListView.Document: listView = listViewDocument; break;
+                case SelectedListView.Agreement: listView = listViewAgreementDocument; choices = new int[] { ExportListDocumentForm.intDataType, ExportListDocumentForm.intFileType, ExportListDocumentForm.intTextType }; break;
+                case SelectedListView.Bill: listView = listViewBill; choices = new int[] { ExportListBillForm.intDataType, ExportListBillForm.intFileType, ExportListBillForm.intTextType }; break;
+                case SelectedListView.BillRemind: listView = listViewBillRemind; choices = new int[] { ExportListBillRemindForm.intDataType, ExportListBillRemindForm.intFileType, ExportListBillRemindForm.intTextType }; break;
+                case SelectedListView.CancelConfirm: listView = listViewCancelConfirm; choices = new int[] { ExportListDocumentForm.intDataType, ExportListDocumentForm.intFileType, ExportListDocumentForm.intTextType }; break;
+                case SelectedListView.CreditBill: listView = listViewCreditBill; choices = new int[] { ExportListCreditBillForm.intDataType, ExportListCreditBillForm.intFileType, ExportListCreditBillForm.intTextType }; break;
+                case SelectedListView.Customer: listView = listViewCustomerList; choices = new int[] { ExportListCustomerForm.intDataType, ExportListCustomerForm.intFileType, ExportListCustomerForm.intTextType }; break;
+                case SelectedListView.Document: listView = listViewDocument; choices = new int[] { ExportListDocumentForm.intDataType, ExportListDocumentForm.intFileType, ExportListDocumentForm.intTextType }; break;
                 case SelectedListView.MainTicket: listView = listViewMainTicket; break;
                 case SelectedListView.Ocr: listView = listViewImport; break;
-                case SelectedListView.Offer: listView = listViewOffer; break;
-                case SelectedListView.OrderAgreement: listView = listViewOrderAgreement; break;
-                case SelectedListView.OrderFee: listView = listViewOrderFee; break;
-                case SelectedListView.OrderService: listView = listViewOrderService; break;
-                case SelectedListView.Payment: listView = listViewPayment; break;
-                case SelectedListView.StockTemplate: listView = listViewStockTemplate; break;
-                case SelectedListView.StockTransaction: listView = listViewStockTransaction; break;
-                case SelectedListView.TemplateAgreement: listView = listViewTemplateAgreement; break;
-                case SelectedListView.TemplateFee: listView = listViewTemplateFee; break;
-                case SelectedListView.TemplateService: listView = listViewTemplateService; break;
+                case SelectedListView.Offer: listView = listViewOffer; choices = new int[] { ExportListOfferForm.intDataType, ExportListOfferForm.intFileType, ExportListOfferForm.intTextType }; break;
+                case SelectedListView.OrderAgreement: listView = listViewOrderAgreement; choices = new int[] { ExportListOrderAgreementForm.intDataType, ExportListOrderAgreementForm.intFileType, ExportListOrderAgreementForm.intTextType }; break;
+                case SelectedListView.OrderFee: listView = listViewOrderFee; choices = new int[] { ExportListOrderFeeForm.intDataType, ExportListOrderFeeForm.intFileType, ExportListOrderFeeForm.intTextType }; break;
+                case SelectedListView.OrderService: listView = listViewOrderService; choices = new int[] { ExportListOrderServiceForm.intDataType, ExportListOrderServiceForm.intFileType, ExportListOrderServiceForm.intTextType }; break;
+                case SelectedListView.Payment: listView = listViewPayment; choices = new int[] { ExportListPaymentForm.intDataType, ExportListPaymentForm.intFileType, ExportListPaymentForm.intTextType }; break;
+                case SelectedListView.StockTemplate: listView = listViewStockTemplate; choices = new int[] { ExportListTemplateServiceForm.intDataType, ExportListTemplateServiceForm.intFileType, ExportListTemplateServiceForm.intTextType }; break;
+                case SelectedListView.StockTransaction: listView = listViewStockTransaction; choices = new int[] { ExportListStockForm.intDataType, ExportListStockForm.intFileType, ExportListStockForm.intTextType }; break;
+                case SelectedListView.TemplateAgreement: listView = listViewTemplateAgreement; choices = new int[] { ExportListTemplateAgreementForm.intDataType, ExportListTemplateAgreementForm.intFileType, ExportListTemplateAgreementForm.intTextType }; break;
+                case SelectedListView.TemplateFee: listView = listViewTemplateFee; choices = new int[] { ExportListTemplateFeeForm.intDataType, ExportListTemplateFeeForm.intFileType, ExportListTemplateFeeForm.intTextType }; break;
+                case SelectedListView.TemplateService: listView = listViewTemplateService; choices = new int[] { ExportListTemplateServiceForm.intDataType, ExportListTemplateServiceForm.intFileType, ExportListTemplateServiceForm.intTextType }; break;
                 default: return;
             }
+            string delimiter = ";";
+            int textType = 0;
             saveFileDialog.Filter = "Text|*.txt;*.csv|All|*.*";
+            if (choices != null)
+            {
+                string fileType = new string[] { "SKV", "CSV", "TSV", "TXT" }[choices[1]];
+                delimiter = new string[] { ";", ":", "\t" }[choices[0]];
+                textType = choices[2];
+                saveFileDialog.Filter = fileType + "|*." + fileType.ToLower() + "|All|*.*";
+                saveFileDialog.DefaultExt = fileType.ToLower();
+            }
             if (saveFileDialog.ShowDialog(this) != DialogResult.OK)
             {
                 return;
@@ -228,19 +242,40 @@ namespace Ekonomi
                 List<string> cells = new List<string>();
                 foreach (ColumnHeader column in listView.Columns)
                 {
-                    cells.Add(column.Text);
+                    cells.Add(ExportCell(column.Text, textType));
                 }
-                writer.WriteLine(string.Join(";", cells.ToArray()));
+                writer.WriteLine(string.Join(delimiter, cells.ToArray()));
                 foreach (ListViewItem item in listView.Items)
                 {
                     cells.Clear();
                     foreach (ListViewItem.ListViewSubItem subItem in item.SubItems)
                     {
-                        cells.Add(subItem.Text);
+                        cells.Add(ExportCell(subItem.Text, textType));
                     }
-                    writer.WriteLine(string.Join(";", cells.ToArray()));
+                    writer.WriteLine(string.Join(delimiter, cells.ToArray()));
                 }
             }
+        }
+
+        /// <summary>
+        /// A cell of the export as the export form's text type says: 1 quotes a number that starts
+        /// with 0 (digits only), 2 quotes every cell, 0 none. A quote inside is doubled.
+        /// </summary>
+        private static string ExportCell(string text, int textType)
+        {
+            bool number = text.Length > 0;
+            foreach (char character in text)
+            {
+                if (!char.IsDigit(character))
+                {
+                    number = false;
+                }
+            }
+            if (textType == 2 || textType == 1 && number && text.StartsWith("0"))
+            {
+                return "\"" + text.Replace("\"", "\"\"") + "\"";
+            }
+            return text;
         }
 
         /// <summary>
