@@ -231,7 +231,6 @@ namespace Ekonomi
                 delimiter = new string[] { ";", ":", "\t" }[choices[0]];
                 textType = choices[2];
                 saveFileDialog.Filter = fileType + "|*." + fileType.ToLower() + "|All|*.*";
-                saveFileDialog.DefaultExt = fileType.ToLower();
             }
             if (saveFileDialog.ShowDialog(this) != DialogResult.OK)
             {
