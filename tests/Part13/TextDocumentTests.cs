@@ -43,19 +43,7 @@ namespace Tests.Part13
 
         public TextDocumentTests()
         {
-            foreach (var folder in new[] { "Temp", "Server", "Form" }) Directory.CreateDirectory(directory + folder);
-            Write("Temp/CI.tmp", "Main");
-            Write("Temp/UI.tmp", "anna", "secret");
-            using (var writer = new BinaryWriter(File.Create(directory + "Server/Users.bin")))
-            {
-                writer.Write("Users");
-                writer.Write("1");
-                foreach (var value in new[] { "anna", "Anna", "secret", "0", "True" }) writer.Write(value);
-                for (int i = 0; i < 36; i++) writer.Write(i == 4 || i == 13 || i == 18 || i == 23 ? "100" : "2");
-                for (int i = 0; i < 3; i++) writer.Write("True");
-                writer.Write("1");
-                foreach (var value in new[] { "Main", database, SqlServerStandIn.DataSource, "False", "False", "15" }) writer.Write(value);
-            }
+            ServerFolder.Write(directory, database);
         }
 
         public void Dispose()
@@ -63,12 +51,6 @@ namespace Tests.Part13
             shown?.TextEditorForm.Dispose();
             shown?.Dispose();
             Directory.Delete(directory, true);
-        }
-
-        void Write(string file, params string[] values)
-        {
-            using (var writer = new BinaryWriter(File.Create(directory + file)))
-                foreach (var value in values) writer.Write(value);
         }
 
         // Xvfb has no window manager: raise Activated as Windows would.

@@ -19,26 +19,7 @@ namespace Tests.Part7
 
         public JobTests()
         {
-            Directory.CreateDirectory(directory + "Temp");
-            Directory.CreateDirectory(directory + "Server");
-            Write("Temp/CI.tmp", "Main");
-            Write("Temp/UI.tmp", "anna", "secret");
-            using (var writer = new BinaryWriter(File.Create(directory + "Server/Users.bin")))
-            {
-                writer.Write("Users");
-                writer.Write("1");
-                foreach (var value in new[] { "anna", "Anna", "secret", "0", "True" }) writer.Write(value);
-                for (int i = 0; i < 36; i++) writer.Write(i == 4 || i == 13 || i == 18 || i == 23 ? "100" : "2");
-                for (int i = 0; i < 3; i++) writer.Write("True");
-                writer.Write("1");
-                foreach (var value in new[] { "Main", database, SqlServerStandIn.DataSource, "False", "False", "15" }) writer.Write(value);
-            }
-        }
-
-        void Write(string file, params string[] values)
-        {
-            using (var writer = new BinaryWriter(File.Create(directory + file)))
-                foreach (var value in values) writer.Write(value);
+            ServerFolder.Write(directory, database);
         }
 
         // Shows the form as the main window does and raises Activated (Xvfb has no window manager).

@@ -21,39 +21,7 @@ namespace Tests.Part8
 
         public StandardListDatabaseTests()
         {
-            Directory.CreateDirectory(Path.Combine(directory, "Server"));
-            Directory.CreateDirectory(Path.Combine(directory, "Temp"));
-            using (var writer = new BinaryWriter(File.Create(Path.Combine(directory, "Server", "Users.bin"))))
-            {
-                writer.Write("Users");
-                writer.Write("1");
-                foreach (var value in new[] { "boss", "BOSS", "top", "0", "True" })
-                {
-                    writer.Write(value);
-                }
-                for (int i = 0; i < 36; i++)
-                {
-                    writer.Write(i == 4 || i == 13 || i == 18 || i == 23 ? "100" : "2");
-                }
-                for (int i = 0; i < 3; i++)
-                {
-                    writer.Write("True");
-                }
-                writer.Write("1");
-                foreach (var value in new[] { "Main", databaseFile, SqlServerStandIn.DataSource, "False", "False", "15" })
-                {
-                    writer.Write(value);
-                }
-            }
-            using (var writer = new BinaryWriter(File.Create(Path.Combine(directory, "Temp", "CI.tmp"))))
-            {
-                writer.Write("Main");
-            }
-            using (var writer = new BinaryWriter(File.Create(Path.Combine(directory, "Temp", "UI.tmp"))))
-            {
-                writer.Write("boss");
-                writer.Write("top");
-            }
+            ServerFolder.Write(directory, databaseFile, "boss", "top");
             form.mainDirectory = directory + Path.DirectorySeparatorChar;
         }
 
