@@ -471,11 +471,6 @@ namespace Ekonomi
             checkBoxDatabaseUserInstance.Checked = databaseConnection[currentDbConnection].UserInstance;
 
             comboBoxDatabaseTimeOut.Text = databaseConnection[currentDbConnection].ConnectTimeOut.ToString();
-            textBoxDatabaseName.Text = "";
-            textBoxDatabaseFileName.Text = "";
-            comboBoxDatabaseDataSource.Text = "";
-            checkBoxDatabaseIntegratedSecurity.Checked = false;
-            checkBoxDatabaseUserInstance.Checked = false;
 
             textBoxBackupName.Text = backup[currentBackup].Name;
             textBoxBackupFolder.Text = backup[currentBackup].Folder;

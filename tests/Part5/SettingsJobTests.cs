@@ -1,0 +1,168 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part5
+{
+    /// <summary>
+    /// The settings forms' file and folder choices, the users' database connections and backup plans,
+    /// and the main window's menus and wait window of part 5 and 6, each from the program's start.
+    /// </summary>
+    public class SettingsJobTests
+    {
+        const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        static void Click(Form form, string name)
+        {
+            MainWindow.Control<Button>(form, name).PerformClick();
+            Application.DoEvents();
+        }
+
+        // Answers the file dialog (a field of the form) with the path as a user types it and presses Open or Save;
+        // a folder dialog is given the path and accepted. A dialog still open after that is closed.
+        static Timer Answer(Form owner, string dialogField, string path)
+        {
+            var dialog = (CommonDialog)owner.GetType().GetField(dialogField, Any).GetValue(owner);
+            if (dialog is FolderBrowserDialog folder) folder.SelectedPath = path;
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                var form = dialog is FileDialog ? (Form)typeof(FileDialog).GetField("form", Any).GetValue(dialog)
+                    : Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().FullName.Contains("DialogForm"));
+                if (form == null || !form.Visible) return;
+                timer.Stop();
+                if (dialog is FileDialog)
+                {
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick();
+                }
+                else ((IButtonControl)form.AcceptButton).PerformClick();
+                if (form.Visible) form.Close();
+            };
+            timer.Start();
+            return timer;
+        }
+
+        static string Said => string.Join(" | ", MainWindow.Messages);
+
+        // The users file as strings, in the order UserSettings writes them.
+        static string[] UsersFile()
+        {
+            using (var reader = new BinaryReader(File.OpenRead(MainWindow.Directory + "Server/Users.bin")))
+                return Enumerable.Range(0, int.MaxValue).TakeWhile(i => reader.BaseStream.Position < reader.BaseStream.Length).Select(i => reader.ReadString()).ToArray();
+        }
+
+        static void Leave(Control box, string text)
+        {
+            box.Text = text;
+            typeof(Control).GetMethod("OnLeave", Any).Invoke(box, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        static void Choose(ListView list, string text)
+        {
+            list.SelectedItems.Clear();
+            list.Items.Cast<ListViewItem>().Single(i => i.Text == text).Selected = true;
+            list.GetType().GetMethod("OnMouseClick", Any).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+            Application.DoEvents();
+        }
+
+        static Form OpenUsers(MainWindow window, string tab)
+        {
+            window.Click("ToolStripMenuItemServerOpen");
+            var users = window.Find<Form>("UserSettingsForm");
+            window.Activate(users);
+            MainWindow.Control<TabControl>(users, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(users, tab);
+            Application.DoEvents();
+            return users;
+        }
+
+        // Server > Open, Database tab: a new connection is named; a database file is imported; the chosen
+        // connection's file is changed with Open and its user instance set, which stays when another is chosen;
+        // one is deleted. OK saves the list.
+        [Fact]
+        public void DatabaseConnectionsAreAddedChangedAndDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                string first = Path.Combine(folder, "first.mdf"), second = Path.Combine(folder, "second.mdf");
+                File.WriteAllText(first, "");
+                File.WriteAllText(second, "");
+                var users = OpenUsers(window, "tabPageDatabase");
+                var list = MainWindow.Control<ListView>(users, "listViewDatabase");
+                var name = MainWindow.Control<TextBox>(users, "textBoxDatabaseName");
+                var file = MainWindow.Control<TextBox>(users, "textBoxDatabaseFileName");
+                using (Answer(users, "saveFileDialog", Path.Combine(folder, "new.mdf")))
+                    Click(users, "buttonDatabaseNew");
+                Assert.True("--Ny--" == name.Text, Said);
+                Leave(name, "Second");
+                using (Answer(users, "openFileDialog", first))
+                    Click(users, "buttonDatabaseImport");
+                Assert.Equal(first, file.Text);
+                Leave(name, "Third");
+                Choose(list, "Second");
+                using (Answer(users, "openFileDialog", second))
+                    Click(users, "buttonDatabaseOpen");
+                Assert.Equal(second, file.Text);
+                MainWindow.Control<CheckBox>(users, "checkBoxDatabaseUserInstance").Checked = true;
+                Choose(list, "Ekonomi");
+                Assert.Equal(window.Database, file.Text);
+                Choose(list, "Third");
+                Click(users, "buttonDatabaseDelete");
+                Assert.Equal(new[] { "Ekonomi", "Second" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Choose(list, "Second");
+                Assert.True(MainWindow.Control<CheckBox>(users, "checkBoxDatabaseUserInstance").Checked);
+                Click(users, "buttonOK");
+                var saved = UsersFile();
+                int at = Array.IndexOf(saved, "Second");
+                Assert.True(at > 0 && saved[at + 1] == second && saved[at + 4] == "True", string.Join(",", saved));
+                Assert.DoesNotContain("Third", saved);
+            }
+        }
+
+        // Server > Open, Backup tab: the plan's folder is chosen with Open, its database part switched on and the
+        // connection chosen; a user taken off the backup is added again; a new plan is deleted. OK saves them.
+        [Fact]
+        public void BackupPlanFolderUsersAndDeleteAreSaved()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string folder = Path.GetTempPath().TrimEnd('/');
+                var users = OpenUsers(window, "tabPageBackup");
+                var plans = MainWindow.Control<ListView>(users, "listViewBackup");
+                Choose(plans, "Ekonomi");
+                using (Answer(users, "folderBrowserDialog", folder))
+                    Click(users, "buttonBackupOpen");
+                Assert.True(folder == MainWindow.Control<TextBox>(users, "textBoxBackupFolder").Text, Said);
+                var database = MainWindow.Control<CheckBox>(users, "checkBoxBackupDatabase");
+                var connection = MainWindow.Control<ComboBox>(users, "comboBoxBackupDatabase");
+                database.Checked = false;
+                Assert.False(connection.Enabled);
+                database.Checked = true;
+                Assert.True(connection.Enabled);
+                connection.SelectedItem = "Ekonomi";
+                connection.GetType().GetMethod("OnSelectionChangeCommitted", Any).Invoke(connection, new object[] { EventArgs.Empty });
+                var added = MainWindow.Control<ListView>(users, "listViewBackupUserAdded");
+                var removed = MainWindow.Control<ListView>(users, "listViewBackupUserRemoved");
+                added.Items[0].Selected = true;
+                Click(users, "buttonBackupUserRemove");
+                removed.Items.Cast<ListViewItem>().Single(i => i.Text == "admin").Selected = true;
+                Click(users, "buttonBackupUserAdd");
+                Assert.Contains(added.Items.Cast<ListViewItem>(), i => i.Text == "admin");
+                Click(users, "buttonBackupNew");
+                Assert.Equal(2, plans.Items.Count);
+                Click(users, "buttonBackupDelete");
+                Assert.Equal(new[] { "Ekonomi" }, plans.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Click(users, "buttonOK");
+                var saved = UsersFile();
+                Assert.True(saved.Length > 4 && saved[saved.Length - 9] == "Ekonomi" && saved[saved.Length - 8] == folder, string.Join(",", saved));
+                Assert.Equal(new[] { "True", "True", "True", "0" }, saved.Skip(saved.Length - 4));
+            }
+        }
+    }
+}
