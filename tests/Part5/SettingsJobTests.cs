@@ -164,5 +164,69 @@ namespace Tests.Part5
                 Assert.Equal(new[] { "True", "True", "True", "0" }, saved.Skip(saved.Length - 4));
             }
         }
+
+        // A button on a tab page is clicked as a user does: its page is chosen first.
+        static void ClickOnItsPage(Form form, string name)
+        {
+            var button = MainWindow.Control<Button>(form, name);
+            for (Control c = button; c != null; c = c.Parent)
+                if (c is TabPage page) ((TabControl)page.Parent).SelectedTab = page;
+            Application.DoEvents();
+            button.PerformClick();
+            Application.DoEvents();
+        }
+
+        // File > Settings: the folder chosen with each Browse button (the bills', reminders', credit bills', documents',
+        // offers', text documents' and the e-mail pickup folder) is saved by OK and read by the main window.
+        [Fact]
+        public void ChosenFoldersAreSavedAndReadBack()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var folders = new[] { "Bill", "BillRemind", "CreditBill", "DocumentCustomer", "DocumentAgreement", "DocumentCancel", "Offer" }
+                    .ToDictionary(k => "buttonSaveFile" + k, k => "saveFilePath" + k);
+                folders["buttonEmailPickupDirectoryLocation"] = "emailPickupDirectoryLocation";
+                folders["buttonTextDocumentPath"] = "saveFilePathTextDocument";
+                string root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                window.Click("toolStripMenuItemSettings");
+                var settings = window.Find<Form>("SettingsForm");
+                window.Activate(settings);
+                foreach (var button in folders.Keys)
+                    using (Answer(settings, "folderBrowserDialog", Directory.CreateDirectory(Path.Combine(root, button)).FullName))
+                        ClickOnItsPage(settings, button);
+                Click(settings, "buttonOK");
+                window.Activate(window.Form);
+                foreach (var pair in folders)
+                    Assert.True(Path.Combine(root, pair.Key) == window.Find<string>(pair.Value), pair.Value + ": " + window.Find<string>(pair.Value) + Said);
+            }
+        }
+
+        // File > Database Settings: a check box set by the program leaves OK as it is; the note and customer file
+        // folders chosen with Browse are stored by OK in the database's settings.
+        [Fact]
+        public void BrowsedFileFoldersAreStored()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string notes = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                string customers = Directory.CreateDirectory(Path.Combine(notes, "customers")).FullName;
+                window.Click("toolStripMenuItemDatabaseSettings");
+                var form = window.Find<Form>("DatabaseSettingsForm");
+                window.Activate(form);
+                var ok = MainWindow.Control<Button>(form, "buttonOK");
+                var remind = MainWindow.Control<CheckBox>(form, "checkBoxBillRemind");
+                remind.Checked = !remind.Checked;
+                Assert.False(ok.Enabled);
+                using (Answer(form, "folderBrowserDialog", notes))
+                    ClickOnItsPage(form, "buttonNoteFileBrowse");
+                Assert.True(ok.Enabled, Said);
+                using (Answer(form, "folderBrowserDialog", customers))
+                    ClickOnItsPage(form, "buttonCustomerFileBrowse");
+                Assert.Equal(customers, MainWindow.Control<TextBox>(form, "textBoxCustomerFileFolder").Text);
+                Click(form, "buttonOK");
+                Assert.Equal(notes, window.Scalar("SELECT NoteFileFolder FROM Settings WHERE Active = 'True'"));
+                Assert.Equal(customers, window.Scalar("SELECT CustomerFileFolder FROM Settings WHERE Active = 'True'"));
+            }
+        }
     }
 }
