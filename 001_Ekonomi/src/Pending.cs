@@ -95,6 +95,7 @@ namespace Ekonomi
             this.Load += new System.EventHandler(this.Pending_Load);
             this.Click += new System.EventHandler(this.Pending_Click);
             this.MouseClick += new System.Windows.Forms.MouseEventHandler(this.Pending_MouseClick);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Pending_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

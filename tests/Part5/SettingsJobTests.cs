@@ -228,5 +228,52 @@ namespace Tests.Part5
                 Assert.Equal(customers, window.Scalar("SELECT CustomerFileFolder FROM Settings WHERE Active = 'True'"));
             }
         }
+
+        // Pumps the window's messages until the condition holds or the time is up.
+        static bool Until(Func<bool> done, int milliseconds)
+        {
+            for (var end = DateTime.Now.AddMilliseconds(milliseconds); !done() && DateTime.Now < end; System.Threading.Thread.Sleep(20))
+                Application.DoEvents();
+            return done();
+        }
+
+        // Customer, Mobile Open: the wait window shows the waiting text with its dots counting and a pale pulse; when
+        // the device takes the command it turns green and goes. A click on it ends the wait at once; closed, it is only
+        // hidden, and the next command shows it again.
+        [Fact]
+        public void WaitWindowFollowsTheQueuedCommand()
+        {
+            using (var window = MainWindow.Start())
+            {
+                typeof(Tests.Form1.CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                var pending = window.Find<Ekonomi.Pending>("PendingForm");
+                var worker = window.Find<System.ComponentModel.BackgroundWorker>("backgroundWorkerPendingCommand");
+                var label = MainWindow.Control<Label>(pending, "labelMessage");
+                Action consume = () =>
+                {
+                    window.Scalar("UPDATE Command SET Active = 'False'");
+                    Assert.True(Until(() => !worker.IsBusy, 5000));
+                };
+                window.Click("buttonCustomerMobileOpen");
+                Assert.True(pending.Visible && label.Text == "Väntar.", label.Text + Said);
+                Assert.True(Until(() => label.Text == "Väntar.." && pending.BackColor.B < 255, 2000), label.Text + " " + pending.BackColor);
+                window.Scalar("UPDATE Command SET Active = 'False'");
+                bool green = false;
+                Assert.True(Until(() => (green |= pending.BackColor.G > pending.BackColor.R + 50) && !pending.Visible, 5000), pending.BackColor.ToString());
+                window.Click("buttonCustomerMobileOpen");
+                Assert.True(pending.Visible);
+                pending.GetType().GetMethod("OnMouseClick", Any).Invoke(pending, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
+                Assert.False(pending.Visible);
+                consume();
+                window.Click("buttonCustomerMobileOpen");
+                pending.Close();
+                Application.DoEvents();
+                Assert.False(pending.Visible || pending.IsDisposed);
+                consume();
+                window.Click("buttonCustomerMobileOpen");
+                Assert.True(pending.Visible, Said);
+                consume();
+            }
+        }
     }
 }
