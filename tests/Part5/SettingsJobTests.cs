@@ -275,5 +275,56 @@ namespace Tests.Part5
                 consume();
             }
         }
+
+        // File > File Settings shows the application files window; Language, answered Yes, reports that its helper
+        // program is missing and the main window stays open.
+        [Fact]
+        public void FileSettingsAndLanguageMenus()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemFileSettings");
+                Assert.True(window.Find<Form>("ApplicationFilesForm").Visible, Said);
+                int before = MainWindow.Messages.Count;
+                window.Answer = DialogResult.Yes;
+                window.Click("toolStripMenuItemLanguage");
+                Until(() => MainWindow.Messages.Count >= before + 2, 2000);
+                Assert.True(MainWindow.Messages.Count == before + 2 && window.Form.Visible && !window.Form.IsDisposed, Said);
+            }
+        }
+
+        // Server > Open: a new user whose bill reading is set to none is saved so; logged in, the user's bill searches
+        // are shut. Show password shows the typed password.
+        [Fact]
+        public void AccessLevelIsSavedAndShutsTheBillSearch()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var users = OpenUsers(window, "tabPageUser");
+                Click(users, "buttonNew");
+                Leave(MainWindow.Control<TextBox>(users, "textBoxUserName"), "eva");
+                var password = MainWindow.Control<TextBox>(users, "textBoxPassword");
+                Leave(password, "secret");
+                MainWindow.Control<CheckBox>(users, "checkBoxPassword").Checked = true;
+                Assert.False(password.UseSystemPasswordChar);
+                var read = MainWindow.Control<ComboBox>(users, "comboBoxBillRead");
+                read.SelectedIndex = 0;
+                read.GetType().GetMethod("OnSelectionChangeCommitted", Any).Invoke(read, new object[] { EventArgs.Empty });
+                Click(users, "buttonOK");
+                users.Close();
+                Assert.True(window.Find<Button>("buttonBillSearch").Enabled);
+                window.Click("toolStripMenuItemLogout");
+                window.Click("toolStripMenuItemLogin");
+                var login = window.Find<Ekonomi.LoginBox>("LoginBoxForm");
+                window.Activate(login);
+                login.textBoxUserName.Text = "eva";
+                login.textBoxPassword.Text = "secret";
+                login.comboBoxDatabase.SelectedItem = "Ekonomi";
+                login.buttonOK.PerformClick();
+                window.Activate(window.Form);
+                Assert.True("eva" == window.Find<object>("currentUserName") as string, Said);
+                Assert.False(window.Find<Button>("buttonBillSearch").Enabled || window.Find<Button>("buttonCreditBillSearch").Enabled);
+            }
+        }
     }
 }
