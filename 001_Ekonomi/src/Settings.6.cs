@@ -863,8 +863,8 @@ namespace Ekonomi
 			if (checkBoxUnmarkNewDays.Enabled == true)
 			{
 				boolUnmarkNewDays = checkBoxUnmarkNewDays.Checked;
-				// Unticking this box also clears automatic unmarking.
-				if (!checkBoxUnmarkNewDays.Checked)
+				// Ticking this box clears automatic unmarking, as ticking that one clears this.
+				if (checkBoxUnmarkNewDays.Checked)
 				{
 					checkBoxUnmarkNewAuto.Checked = false;
 					boolUnmarkNewAuto = false;

@@ -326,5 +326,33 @@ namespace Tests.Part5
                 Assert.False(window.Find<Button>("buttonBillSearch").Enabled || window.Find<Button>("buttonCreditBillSearch").Enabled);
             }
         }
+
+        // File > Settings: unmarking new rows automatically and after some days exclude each other, and the days
+        // can be chosen only with the latter; automatic advanced search off takes its opening of the form with it.
+        // OK hands what is left on to the main window.
+        [Fact]
+        public void UnmarkAndAdvancedSearchChoicesExcludeEachOther()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemSettings");
+                var settings = window.Find<Form>("SettingsForm");
+                window.Activate(settings);
+                CheckBox Box(string name) => MainWindow.Control<CheckBox>(settings, name);
+                Box("checkBoxUnmarkNewDays").Checked = true;
+                Assert.True(MainWindow.Control<ComboBox>(settings, "comboBoxUnmarkNewDays").Enabled);
+                Box("checkBoxUnmarkNewAuto").Checked = true;
+                Assert.False(Box("checkBoxUnmarkNewDays").Checked || MainWindow.Control<ComboBox>(settings, "comboBoxUnmarkNewDays").Enabled);
+                Assert.True(Box("checkBoxUnmarkNewAuto").Checked);
+                Box("checkBoxAdvancedSearchAuto").Checked = true;
+                Box("checkBoxAdvancedSearchOpenForm").Checked = true;
+                Box("checkBoxAdvancedSearchAuto").Checked = false;
+                Assert.False(Box("checkBoxAdvancedSearchOpenForm").Checked);
+                Click(settings, "buttonOK");
+                window.Activate(window.Form);
+                Assert.Equal(new object[] { true, false, false, false },
+                    new[] { "boolUnmarkNewAuto", "boolUnmarkNewDays", "boolAdvancedSearchAuto", "boolAdvancedSearchOpen" }.Select(f => window.Find<object>(f)));
+            }
+        }
     }
 }
