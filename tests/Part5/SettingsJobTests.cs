@@ -126,7 +126,7 @@ namespace Tests.Part5
         }
 
         // Server > Open, Backup tab: the plan's folder is chosen with Open, its database part switched on and the
-        // connection chosen; a user taken off the backup is added again; a new plan is deleted. OK saves them.
+        // connection, frequency and message chosen; a user taken off the backup is added again; a new plan is deleted. OK saves them.
         [Fact]
         public void BackupPlanFolderUsersAndDeleteAreSaved()
         {
@@ -145,8 +145,13 @@ namespace Tests.Part5
                 Assert.False(connection.Enabled);
                 database.Checked = true;
                 Assert.True(connection.Enabled);
-                connection.SelectedItem = "Ekonomi";
-                connection.GetType().GetMethod("OnSelectionChangeCommitted", Any).Invoke(connection, new object[] { EventArgs.Empty });
+                foreach (var choice in new[] { Tuple.Create("comboBoxBackupDatabase", 1), Tuple.Create("comboBoxBackupFrequency", 2), Tuple.Create("comboBoxBackupMessage", 1) })
+                {
+                    var box = MainWindow.Control<ComboBox>(users, choice.Item1);
+                    box.SelectedIndex = choice.Item2;
+                    box.GetType().GetMethod("OnSelectionChangeCommitted", Any).Invoke(box, new object[] { EventArgs.Empty });
+                }
+                MainWindow.Control<CheckBox>(users, "checkBoxBackupOverwrite").Checked = true;
                 var added = MainWindow.Control<ListView>(users, "listViewBackupUserAdded");
                 var removed = MainWindow.Control<ListView>(users, "listViewBackupUserRemoved");
                 added.Items[0].Selected = true;
@@ -161,7 +166,7 @@ namespace Tests.Part5
                 Click(users, "buttonOK");
                 var saved = UsersFile();
                 Assert.True(saved.Length > 4 && saved[saved.Length - 9] == "Ekonomi" && saved[saved.Length - 8] == folder, string.Join(",", saved));
-                Assert.Equal(new[] { "True", "True", "True", "0" }, saved.Skip(saved.Length - 4));
+                Assert.Equal(new[] { "2", "True", "1", "True", "True", "True", "0" }, saved.Skip(saved.Length - 7));
             }
         }
 
