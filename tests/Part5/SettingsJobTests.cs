@@ -31,8 +31,7 @@ namespace Tests.Part5
             var timer = new Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
-                var form = dialog is FileDialog ? (Form)typeof(FileDialog).GetField("form", Any).GetValue(dialog)
-                    : Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().FullName.Contains("DialogForm"));
+                var form = (Form)typeof(CommonDialog).GetField("form", Any).GetValue(dialog);
                 if (form == null || !form.Visible) return;
                 timer.Stop();
                 if (dialog is FileDialog)
@@ -40,7 +39,7 @@ namespace Tests.Part5
                     ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
                     ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick();
                 }
-                else ((IButtonControl)form.AcceptButton).PerformClick();
+                else form.AcceptButton?.PerformClick();
                 if (form.Visible) form.Close();
             };
             timer.Start();
