@@ -10008,7 +10008,7 @@ namespace Ekonomi
             // 
             // comboBoxSearch
             // 
-            this.comboBoxSearch.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxSearch.Location = new System.Drawing.Point(794, 30);
             this.comboBoxSearch.Name = "comboBoxSearch";
             this.comboBoxSearch.TabIndex = 3;
             this.comboBoxSearch.Enter += new System.EventHandler(this.comboBoxSearch_Enter);
@@ -15054,6 +15054,7 @@ namespace Ekonomi
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.ClientSize = new System.Drawing.Size(1003, 700);
+            this.MinimumSize = new System.Drawing.Size(1003, 700);
             this.Controls.Add(this.textBoxTemp);
             this.Controls.Add(this.statusStrip);
             this.Controls.Add(this.button1);
