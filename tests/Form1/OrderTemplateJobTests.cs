@@ -96,7 +96,7 @@ namespace Tests.Form1
             });
         }
 
-        // The clear buttons empty a loaded service order, fee order, stock transaction and offer, and let go of the record.
+        // The clear buttons empty a loaded service order, fee order, service and fee template, stock transaction and offer, and let go of the record.
         [Fact]
         public void ClearLetsGoOfTheLoadedOrdersStockAndOffer()
         {
@@ -114,6 +114,17 @@ namespace Tests.Form1
                     window.Click("buttonOrder" + kind + "Clear");
                     Assert.True("" == window.Find<string>("currentOrder" + kind) && "" == Control<TextBox>("textBoxOrder" + kind + "OrderNumber").Text, kind);
                     Assert.False(Control<Button>("buttonOrder" + kind + "Delete").Enabled, kind);
+                }
+                foreach (var kind in new[] { "Service", "Fee" })
+                {
+                    Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplate" + kind);
+                    var search = Dialog("buttonTemplate" + kind + "Search", "TemplateSearchForm");
+                    MainWindow.Activate(MainWindow.Control<ListView>(search, "listViewTemplate"), 0);
+                    MainWindow.Control<Button>(search, "buttonOK").PerformClick();
+                    window.Activate(window.Form);
+                    Assert.NotEqual("", window.Find<string>("currentTemplate" + kind));
+                    window.Click("buttonTemplate" + kind + "Clear");
+                    Assert.True("" == window.Find<string>("currentTemplate" + kind) && "" == Control<TextBox>("textBoxTemplate" + kind + "Name").Text, kind);
                 }
                 long stock = window.Seed("Stock", "Active", true, "OrderServiceID", order, "TemplateServiceID", service, "Quantity", 3.0, "Supplier", "Lev");
                 typeof(Ekonomi.Form1).GetField("currentStock", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, stock.ToString());
@@ -232,8 +243,8 @@ namespace Tests.Form1
             File.Delete(file);
         }
 
-        // A fee template and an agreement template are imported from files; then a fee order of the imported fee, for a
-        // customer there already, by its number.
+        // A fee template and an agreement template are imported from files; then a fee order and an agreement order of the
+        // imported templates, for a customer there already, by their numbers.
         [Fact]
         public void FeeAndAgreementTemplatesAndAFeeOrderAreImported()
         {
@@ -247,6 +258,8 @@ namespace Tests.Form1
                 Assert.True("Drift" == (string)window.Scalar("SELECT Name FROM TemplateAgreement WHERE Number = 21"), Messages);
                 Import("ToolStripMenuItemImportOrderFee", "1001;41", "*Kundnummer", ": *Artikelnummer");
                 Assert.True(1 == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM OrderFee WHERE CustomerID = 1 AND TemplateFeeID = 1")), Messages);
+                Import("ToolStripMenuItemImportOrderAgreement", "1001;21", "*Kundnummer", ": *Artikelnummer");
+                Assert.True(1 == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM OrderAgreement WHERE CustomerID = 1 AND TemplateAgreementID = 1")), Messages);
             });
         }
 
@@ -336,6 +349,32 @@ namespace Tests.Form1
                 Assert.False(Control<Button>("buttonOrderFeeSaveChanges").Enabled);
                 Control<CheckBox>("checkBoxOrderFeeBilled").Checked = true;
                 Assert.True(Control<Button>("buttonOrderFeeSaveChanges").Enabled);
+            });
+        }
+
+        // On the agreement search results, marking a result inactive marks it finalised and not new; marking it new again
+        // takes back both.
+        [Fact]
+        public void SearchResultInactiveMeansFinalisedAndNotNew()
+        {
+            Run(() =>
+            {
+                long vat = Vat();
+                long template = window.Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Length", 12, "BillIntervall", 1, "Currency", "SEK", "VatID", vat);
+                long agreement = window.Seed("OrderAgreement", "Active", true, "CustomerID", Customer(), "TemplateAgreementID", template, "OrderNumber", 7, "OfferID", -1, "Length", 12, "BillIntervall", 1, "BillJan", true);
+                long search = window.Seed("SearchOrderAgreement", "Active", true, "Main", false, "Name", "Förnyas");
+                window.Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", search, "OrderAgreementID", agreement, "Number", 1, "New", true);
+                var form = Dialog("toolStripMenuItemAgreementList", "SearchResultsForm");
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewNotFinalised"), 0);
+                CheckBox Box(string name) => MainWindow.Control<CheckBox>(form, "checkBox" + name);
+                Assert.True(Box("New").Checked, Messages);
+                Box("Inactive").Focus();
+                Box("Inactive").Checked = true;
+                Assert.True(Box("Finalised").Checked && !Box("New").Checked);
+                Assert.True(MainWindow.Control<Button>(form, "buttonSaveChanges").Enabled);
+                Box("New").Focus();
+                Box("New").Checked = true;
+                Assert.False(Box("Finalised").Checked || Box("Inactive").Checked);
             });
         }
     }
