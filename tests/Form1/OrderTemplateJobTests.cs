@@ -294,7 +294,8 @@ namespace Tests.Form1
         }
 
         // The advanced agreement search: a range's check box opens its dates, a No box takes back its Yes box, and the month
-        // window's Yes and No boxes of a month exclude each other; a month chosen marks the month button.
+        // window's Yes and No boxes of a month exclude each other; a month chosen marks the month button; a range's To date
+        // follows its From date. The monthly price, discount and terminated boxes each find their agreement.
         [Fact]
         public void AdvancedSearchBoxesKeepTheirRules()
         {
@@ -322,6 +323,29 @@ namespace Tests.Form1
                 Assert.False(MainWindow.Control<CheckBox>(month, "checkBoxJanYes").Checked);
                 MainWindow.Control<Button>(month, "buttonOK").PerformClick();
                 Assert.EndsWith("...", MainWindow.Control<Button>(form, "buttonMonth").Text);
+                MainWindow.Control<DateTimePicker>(form, "dateTimePickerBillStartFrom").Value = DateTime.Today.AddDays(30);
+                Assert.True(MainWindow.Control<DateTimePicker>(form, "dateTimePickerBillStartTo").Value >= DateTime.Today.AddDays(30));
+                // The monthly price (the yearly price in twelve), discount and terminated boxes keep to their agreements.
+                long customer = Customer();
+                long template = window.Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Length", 12, "BillIntervall", 1, "Currency", "SEK", "VatID", Vat());
+                foreach (var row in new object[][] { new object[] { 7, 1200.0, 0.0, false }, new object[] { 8, 6000.0, 0.0, true }, new object[] { 9, 600.0, 10.0, false } })
+                    window.Seed("OrderAgreement", "Active", true, "CustomerID", customer, "TemplateAgreementID", template, "OfferID", -1, "BillIntervall", 1, "Length", 12, "OrderNumber", row[0], "Price", row[1], "Discount", row[2], "Terminated", row[3]);
+                var criteria = new (string, Action)[]
+                {
+                    ("7", () => { MainWindow.Control<CheckBox>(form, "checkBoxPriceMonth").Checked = true; MainWindow.Control<TextBox>(form, "textBoxPriceMonthFrom").Text = "80"; MainWindow.Control<TextBox>(form, "textBoxPriceMonthTo").Text = "150"; }),
+                    ("9", () => { MainWindow.Control<CheckBox>(form, "checkBoxDiscount").Checked = true; MainWindow.Control<TextBox>(form, "textBoxDiscountFrom").Text = "5"; MainWindow.Control<TextBox>(form, "textBoxDiscountTo").Text = "20"; }),
+                    ("8", () => MainWindow.Control<CheckBox>(form, "checkBoxTerminatedYes").Checked = true),
+                };
+                foreach (var (expected, set) in criteria)
+                {
+                    MainWindow.Control<Button>(form, "buttonClear").PerformClick();
+                    set();
+                    MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
+                    window.Activate(window.Form);
+                    string found = string.Join(",", Control<ListView>("listViewOrderAgreement").Items.Cast<ListViewItem>().Select(item => item.Text).OrderBy(text => text));
+                    Assert.True(expected == found, expected + " <> " + found + " " + Messages);
+                    form = Dialog("buttonOrderAgreementAdvancedSearch", "AdvancedSearchAgreementForm");
+                }
             });
         }
 
