@@ -244,7 +244,7 @@ namespace Tests.Form1
         }
 
         // A fee template and an agreement template are imported from files; then a fee order and an agreement order of the
-        // imported templates, for a customer there already, by their numbers.
+        // imported templates, for a customer there already, by their numbers, the fee order at its template's price.
         [Fact]
         public void FeeAndAgreementTemplatesAndAFeeOrderAreImported()
         {
@@ -257,7 +257,7 @@ namespace Tests.Form1
                 Import("ToolStripMenuItemImportTemplateAgreement", "21;Drift", "*Artikelnummer", "*Artikelnamn");
                 Assert.True("Drift" == (string)window.Scalar("SELECT Name FROM TemplateAgreement WHERE Number = 21"), Messages);
                 Import("ToolStripMenuItemImportOrderFee", "1001;41", "*Kundnummer", ": *Artikelnummer");
-                Assert.True(1 == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM OrderFee WHERE CustomerID = 1 AND TemplateFeeID = 1")), Messages);
+                Assert.True(1 == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM OrderFee WHERE CustomerID = 1 AND TemplateFeeID = 1 AND Price = 60")), Messages);
                 Import("ToolStripMenuItemImportOrderAgreement", "1001;21", "*Kundnummer", ": *Artikelnummer");
                 Assert.True(1 == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM OrderAgreement WHERE CustomerID = 1 AND TemplateAgreementID = 1")), Messages);
             });
