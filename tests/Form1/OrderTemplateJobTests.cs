@@ -50,6 +50,12 @@ namespace Tests.Form1
 
         long Customer() => window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB");
 
+        long Agreement(long customer, long vat)
+        {
+            long template = window.Seed("TemplateAgreement", "Active", true, "Number", 20, "Name", "Service", "Length", 12, "BillIntervall", 1, "Currency", "SEK", "VatID", vat);
+            return window.Seed("OrderAgreement", "Active", true, "CustomerID", customer, "TemplateAgreementID", template, "OrderNumber", 7, "OfferID", -1, "Length", 12, "BillIntervall", 1, "BillJan", true);
+        }
+
         void Tab(string main, string control = null, string page = null)
         {
             Control<TabControl>("tabControlMain").SelectedTab = Control<TabPage>(main);
@@ -96,7 +102,7 @@ namespace Tests.Form1
             });
         }
 
-        // The clear buttons empty a loaded service order, fee order, service and fee template, stock transaction and offer, and let go of the record.
+        // The clear buttons empty a loaded service, fee and agreement order, service and fee template, stock transaction and offer, and let go of the record.
         [Fact]
         public void ClearLetsGoOfTheLoadedOrdersStockAndOffer()
         {
@@ -107,7 +113,8 @@ namespace Tests.Form1
                 long service = window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Unit", "st", "Currency", "SEK", "VatID", vat);
                 long order = window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", service, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
                 window.Seed("OrderFee", "Active", true, "CustomerID", customer, "TemplateFeeID", window.Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Currency", "SEK", "VatID", vat), "OrderNumber", 9);
-                foreach (var kind in new[] { "Service", "Fee" })
+                Agreement(customer, vat);
+                foreach (var kind in new[] { "Service", "Fee", "Agreement" })
                 {
                     Open("Order" + kind);
                     Assert.NotEqual("", window.Find<string>("currentOrder" + kind));
@@ -142,7 +149,7 @@ namespace Tests.Form1
             });
         }
 
-        // The note buttons of a loaded service order, fee order and stock transaction open the notes of that record;
+        // The note buttons of a loaded service, fee and agreement order and stock transaction open the notes of that record;
         // the stock transaction's comment button opens and saves its comment.
         [Fact]
         public void NotesAndCommentOpenOnTheLoadedRecord()
@@ -155,9 +162,10 @@ namespace Tests.Form1
                 long order = window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", service, "OrderNumber", 8, "OfferID", -1, "Amount", 1.0);
                 long fee = window.Seed("OrderFee", "Active", true, "CustomerID", customer, "TemplateFeeID", window.Seed("TemplateFee", "Active", true, "Number", 30, "Name", "Avgift", "Currency", "SEK", "VatID", vat), "OrderNumber", 9);
                 long stock = window.Seed("Stock", "Active", true, "OrderServiceID", order, "TemplateServiceID", service, "Quantity", 3.0, "Comment", "Gammal");
-                foreach (var note in new[] { Tuple.Create("OrderService", order), Tuple.Create("OrderFee", fee), Tuple.Create("Stock", stock) })
+                long agreement = Agreement(customer, vat);
+                foreach (var note in new[] { Tuple.Create("OrderService", order), Tuple.Create("OrderFee", fee), Tuple.Create("OrderAgreement", agreement), Tuple.Create("Stock", stock) })
                     window.Seed("TableNote", "Active", true, "TableName", note.Item1, "TableID", note.Item2, "Date", DateTime.Today, "Comment", "Not " + note.Item1);
-                foreach (var kind in new[] { "OrderService", "OrderFee", "Stock" })
+                foreach (var kind in new[] { "OrderService", "OrderFee", "OrderAgreement", "Stock" })
                 {
                     if (kind == "Stock")
                         typeof(Ekonomi.Form1).GetField("currentStock", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, stock.ToString());
@@ -399,6 +407,45 @@ namespace Tests.Form1
                 Box("New").Focus();
                 Box("New").Checked = true;
                 Assert.False(Box("Finalised").Checked || Box("Inactive").Checked);
+            });
+        }
+
+        // The customer search of each order tab hands the customer chosen to that tab's order.
+        [Fact]
+        public void CustomerSearchFillsEachOrderTab()
+        {
+            Run(() =>
+            {
+                Customer();
+                foreach (var kind in new[] { "Service", "Agreement", "Fee" })
+                {
+                    Tab("tabPageOrder", "tabControlOrder", "tabPageOrder" + kind);
+                    // The agreement tab's button stays off unlicensed: its job is run behind the check.
+                    var search = Dialog("buttonOrder" + kind + "SearchCustomer" + (kind == "Agreement" ? "_Click" : ""), "CustomerSearchForm");
+                    MainWindow.Control<ComboBox>(search, "comboBoxSearch").Text = "Anna";
+                    MainWindow.Control<Button>(search, "buttonSearch").PerformClick();
+                    MainWindow.Activate(MainWindow.Control<ListView>(search, "listViewSearchResult"), 0);
+                    window.Activate(window.Form);
+                    Assert.True("1001" == Control<ComboBox>("comboBoxOrder" + kind + "CustomerNumber").Text, kind + ": " + Messages);
+                }
+            });
+        }
+
+        // The agreement order's offer button links the agreement to one of its customer's offers.
+        [Fact]
+        public void AgreementOrderIsAddedToAnOffer()
+        {
+            Run(() =>
+            {
+                long customer = Customer();
+                Agreement(customer, Vat());
+                long offer = window.Seed("Offer", "Active", true, "Number", 5, "CustomerID", customer, "Title", "Tak");
+                Open("OrderAgreement");
+                window.Click("buttonOrderAgreementOffer");
+                var form = window.Find<Ekonomi.OrderAddOffer>("OrderAddOfferForm");
+                form.listView.Items[0].Selected = true;
+                form.buttonOK.PerformClick();
+                Assert.True(1 == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM OrderAgreement WHERE Offer = 'True' AND OfferID = " + offer)), Messages);
             });
         }
     }
