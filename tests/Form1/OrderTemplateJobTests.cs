@@ -254,7 +254,7 @@ namespace Tests.Form1
         // A fee template and an agreement template are imported from files; then a fee order and an agreement order of the
         // imported templates, for a customer there already, by their numbers, the fee order at its template's price.
         [Fact]
-        public void FeeAndAgreementTemplatesAndAFeeOrderAreImported()
+        public void FeeAndAgreementTemplatesAndOrdersAreImported()
         {
             Run(() =>
             {
