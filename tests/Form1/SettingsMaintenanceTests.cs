@@ -300,12 +300,19 @@ namespace Tests.Form1
             }
         }
 
-        // Server > Logged In Users: the user logged in here is listed.
+        // Server > Logged In Users: the user logged in here is listed once the logged-in timer has told the server.
         [Fact]
         public void LoggedInUsersListsThisUser()
         {
             using (var window = MainWindow.Start())
             {
+                typeof(Ekonomi.Form1).GetMethod("timerUserLoggedIn_Tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+                var worker = window.Find<System.ComponentModel.BackgroundWorker>("backgroundWorkerUserLoggedIn");
+                for (int i = 0; i < 100 && worker.IsBusy; i++)
+                {
+                    System.Threading.Thread.Sleep(50);
+                    Application.DoEvents();
+                }
                 window.Click("ToolStripMenuItemLoggedInUsers");
                 var form = window.Find<Form>("LoggedInUsersForm");
                 window.Activate(form);
