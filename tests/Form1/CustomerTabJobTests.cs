@@ -266,19 +266,8 @@ namespace Tests.Form1
                 window.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = window.Find<TabPage>("tabPageCustomerFiles");
                 window.Find<ListView>("listViewCustomerFiles").Items[0].Selected = true;
                 string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
-                window.Find<FolderBrowserDialog>("folderBrowserDialog").SelectedPath = folder;
-                var accept = new Timer { Interval = 300 };
-                accept.Tick += (s, e) =>
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().FullName.Contains("DialogForm")).ToList())
-                    {
-                        (box.AcceptButton as IButtonControl)?.PerformClick();
-                        if (box.Visible) box.Close();
-                    }
-                };
-                accept.Start();
-                window.Click("toolStripMenuItemCustomerSaveFiles");
-                accept.Stop();
+                using (MainWindow.Choose(window.Find<FolderBrowserDialog>("folderBrowserDialog"), folder))
+                    window.Click("toolStripMenuItemCustomerSaveFiles");
                 Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "offer.pdf")), Said);
                 Assert.Equal(new byte[] { 1, 2, 3 }, System.IO.File.ReadAllBytes(System.IO.Path.Combine(folder, "offer.pdf")));
                 System.IO.Directory.Delete(folder, true);

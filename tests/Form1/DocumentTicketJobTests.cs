@@ -314,21 +314,8 @@ namespace Tests.Form1
                 typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { drop });
                 Assert.True(files.Items.Count == 1, Said);
                 files.Items[0].Selected = true;
-                window.Find<FolderBrowserDialog>("folderBrowserDialog").SelectedPath = target;
-                // The folder dialog is accepted as a user does; it is never left open.
-                using (var accept = new Timer { Interval = 300 })
-                {
-                    accept.Tick += (s, e) =>
-                    {
-                        foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().FullName.Contains("DialogForm")).ToList())
-                        {
-                            ((IButtonControl)box.AcceptButton).PerformClick();
-                            if (box.Visible) box.Close();
-                        }
-                    };
-                    accept.Start();
+                using (MainWindow.Choose(window.Find<FolderBrowserDialog>("folderBrowserDialog"), target))
                     Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemTicketSaveFiles"));
-                }
                 Assert.Equal("Error log", File.ReadAllText(Path.Combine(target, Path.GetFileName(file))));
             }
         }

@@ -258,18 +258,10 @@ namespace Tests.Form1
                 var bills = ActivatedOnShow(window);
                 window.Click("toolStripMenuItemPrintDocuments");
                 Assert.Equal("1001", ((ListView)bills.Controls.Find("listViewPrint", true)[0]).Items[0].Text);
-                Field<FolderBrowserDialog>(bills, "folderBrowserDialog").SelectedPath = folder;
-                var accept = new Timer { Interval = 300 };
-                accept.Tick += (s, e) =>
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().FullName.Contains("DialogForm")).ToList())
-                        ((IButtonControl)box.AcceptButton).PerformClick();
-                };
-                accept.Start();
                 var saveFile = (Button)bills.Controls.Find("buttonSaveFile", true)[0];
                 Assert.True(saveFile.Enabled, bills.Controls.Find("comboBoxCompany", true)[0].Text + "/" + bills.Controls.Find("comboBoxDocumentType", true)[0].Text);
-                saveFile.PerformClick();
-                accept.Stop();
+                using (MainWindow.Choose(Field<FolderBrowserDialog>(bills, "folderBrowserDialog"), folder))
+                    saveFile.PerformClick();
                 Assert.True(File.Exists(Path.Combine(folder, "Bill_1001_1.png")), string.Join(" | ", MainWindow.Messages.Concat(Errors)));
             }
         }

@@ -76,19 +76,8 @@ namespace Tests.Part10
                     Press(profiles, "buttonAdd");
                 }
                 Control<CheckBox>(profiles, "checkBoxLog").Checked = true;
-                ((FolderBrowserDialog)profiles.GetType().GetField("folderBrowserDialog", Any).GetValue(profiles)).SelectedPath = folder;
-                // The folder dialog is accepted as it opens; one still open four seconds later is closed, so that nothing waits on it.
-                int ticks = 0;
-                var accept = new Timer { Interval = 200 };
-                accept.Tick += (s, e) =>
-                {
-                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().FullName.Contains("DialogForm")).ToList())
-                        if (ticks++ < 20 && dialog.AcceptButton != null) dialog.AcceptButton.PerformClick();
-                        else dialog.Close();
-                };
-                accept.Start();
-                Press(profiles, "buttonLog");
-                accept.Stop();
+                using (MainWindow.Choose((FolderBrowserDialog)profiles.GetType().GetField("folderBrowserDialog", Any).GetValue(profiles), folder))
+                    Press(profiles, "buttonLog");
                 Assert.Equal(folder, Control<TextBox>(profiles, "textBoxLog").Text);
                 Press(profiles, "buttonDoImport");
                 Assert.True("Bult" == (string)window.Scalar("SELECT Name FROM TemplateService WHERE Number = 831"), Said);

@@ -34,21 +34,7 @@ namespace Tests.Part5
         }
 
         // Answers the colour dialog with the given colour once it shows.
-        static Timer Answer(ColorDialog dialog, System.Drawing.Color color)
-        {
-            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
-            var timer = new Timer { Interval = 300 };
-            timer.Tick += (s, e) =>
-            {
-                var form = (Form)typeof(CommonDialog).GetField("form", Any).GetValue(dialog);
-                if (form == null || !form.Visible) return;
-                timer.Stop();
-                ((Panel)typeof(ColorDialog).GetField("selectedColorPanel", Any).GetValue(dialog)).BackColor = color;
-                ((Button)typeof(ColorDialog).GetField("okButton", Any).GetValue(dialog)).PerformClick();
-            };
-            timer.Start();
-            return timer;
-        }
+        static Timer Answer(ColorDialog dialog, System.Drawing.Color color) => MainWindow.Choose(dialog, color);
 
         // Server > Open: a new user is copied, the copy deleted, a backup plan added; OK saves them all.
         [Fact]

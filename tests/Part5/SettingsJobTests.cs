@@ -22,28 +22,11 @@ namespace Tests.Part5
             Application.DoEvents();
         }
 
-        // Answers the file dialog (a field of the form) with the path as a user types it and presses Open or Save;
-        // a folder dialog is given the path and accepted. A dialog still open after that is closed.
+        // Answers the file or folder dialog (a field of the form) with the path, as a user does.
         static Timer Answer(Form owner, string dialogField, string path)
         {
-            var dialog = (CommonDialog)owner.GetType().GetField(dialogField, Any).GetValue(owner);
-            if (dialog is FolderBrowserDialog folder) folder.SelectedPath = path;
-            var timer = new Timer { Interval = 300 };
-            timer.Tick += (s, e) =>
-            {
-                var form = (Form)typeof(CommonDialog).GetField("form", Any).GetValue(dialog);
-                if (form == null || !form.Visible) return;
-                timer.Stop();
-                if (dialog is FileDialog)
-                {
-                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
-                    ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick();
-                }
-                else form.AcceptButton?.PerformClick();
-                if (form.Visible) form.Close();
-            };
-            timer.Start();
-            return timer;
+            var dialog = owner.GetType().GetField(dialogField, Any).GetValue(owner);
+            return dialog is FolderBrowserDialog folder ? MainWindow.Choose(folder, path) : MainWindow.Choose((FileDialog)dialog, path);
         }
 
         static string Said => string.Join(" | ", MainWindow.Messages);

@@ -257,19 +257,9 @@ namespace Tests.Part6
                 window.Insert("Country", "Active", true, "Country", "After");
                 var form = Open(window, "ToolStripMenuItemBackupFiles", "BackupFilesForm");
                 var open = (OpenFileDialog)form.GetType().GetField("openFileDialog", Any).GetValue(form);
-                var answer = new Timer { Interval = 300 };
-                answer.Tick += (s, e) =>
-                {
-                    var dialog = (Form)typeof(FileDialog).GetField("form", Any).GetValue(open);
-                    if (dialog == null || !dialog.Visible) return;
-                    answer.Stop();
-                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(open)).Text = file;
-                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(open, new object[] { open, EventArgs.Empty });
-                };
-                answer.Start();
                 window.Answer = DialogResult.Yes;
-                MainWindow.Control<Button>(form, "buttonRestoreFromFile").PerformClick();
-                answer.Stop();
+                using (MainWindow.Choose(open, file))
+                    MainWindow.Control<Button>(form, "buttonRestoreFromFile").PerformClick();
                 Assert.True(0L == Count(window, "Country"), Log);
                 MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewFile"), 0);
                 Click(form, "buttonDelete");

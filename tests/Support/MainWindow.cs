@@ -115,18 +115,39 @@ namespace Tests.Support
         /// Answers the file dialog as a user does once it shows: types the path and presses Open or Save.
         /// A dialog still open after that is closed, so no test waits on it. Stop the timer after the job.
         /// </summary>
-        public static Timer Choose(FileDialog dialog, string path)
+        public static Timer Choose(FileDialog dialog, string path) => Respond(dialog, () =>
         {
-            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = path;
+            typeof(FileDialog).GetMethod("OnClickOpenSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+        });
+
+        /// <summary>Answers the folder dialog as a user picks the folder and presses OK (see the file dialog's).</summary>
+        public static Timer Choose(FolderBrowserDialog dialog, string folder)
+        {
+            dialog.SelectedPath = folder;
+            return Respond(dialog, null);
+        }
+
+        /// <summary>Answers the colour dialog as a user clicks the colour and presses OK (see the file dialog's).</summary>
+        public static Timer Choose(ColorDialog dialog, System.Drawing.Color color) => Respond(dialog, () =>
+        {
+            ((Panel)typeof(ColorDialog).GetField("selectedColorPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).BackColor = color;
+            ((Button)typeof(ColorDialog).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+        });
+
+        // Once the dialog's window shows: the choice (which presses the dialog's own button), or OK without one;
+        // then the window is closed if it is still open.
+        static Timer Respond(CommonDialog dialog, Action choose)
+        {
             var timer = new Timer { Interval = 300 };
             bool busy = false;
             timer.Tick += (s, e) =>
             {
-                var form = (Form)typeof(FileDialog).GetField("form", Any).GetValue(dialog);
+                var form = (Form)typeof(CommonDialog).GetField("form", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
                 if (busy || form == null || !form.Visible) return;
                 busy = true;
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
-                typeof(FileDialog).GetMethod("OnClickOpenSaveButton", Any).Invoke(dialog, new object[] { dialog, EventArgs.Empty });
+                choose?.Invoke();
+                if (choose == null) form.AcceptButton?.PerformClick();
                 if (form.Visible) form.Close();
                 busy = false;
             };
