@@ -874,7 +874,7 @@ namespace Ekonomi
 		private void listViewBillRemindOther_ItemActivate(object sender, EventArgs e)
 		{
 			ProcessStart();
-			SelectBillRemind(listViewBillRemindFee);
+			SelectBillRemind(listViewBillRemindOther);
 			ProcessStop();
 		}
 		

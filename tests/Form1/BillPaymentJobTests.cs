@@ -1,0 +1,219 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Form1
+{
+    // Bill, reminder, credit bill and payment jobs of the main window and the bill form, from the program's start.
+    public class BillPaymentJobTests : IDisposable
+    {
+        MainWindow started;
+
+        // Started in the test, never in the constructor (see SynchronizationContextReset); searches list up to 100 rows.
+        MainWindow window
+        {
+            get
+            {
+                if (started != null) return started;
+                started = MainWindow.Start();
+                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(started.Form, (short)100);
+                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(started.Form, null);
+                return started;
+            }
+        }
+
+        public void Dispose() => started?.Dispose();
+
+        string Said => string.Join(" | ", MainWindow.Messages);
+
+        void Is(object expected, object actual) => Assert.True(Convert.ToString(expected) == Convert.ToString(actual), expected + " != " + actual + "; " + Said);
+
+        void Tab(params string[] names)
+        {
+            for (int i = 0; i < names.Length; i += 2) window.Find<TabControl>(names[i]).SelectedTab = window.Find<TabPage>(names[i + 1]);
+            Application.DoEvents();
+        }
+
+        static void Press(Form form, string name)
+        {
+            MainWindow.Control<Button>(form, name).PerformClick();
+            Application.DoEvents();
+        }
+
+        // A customer with one unbilled service order of 2 x 100 at 25 % VAT, terms 30 days.
+        long ServiceOrder(int number, string name)
+        {
+            long vat = window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            long term = window.Seed("Term", "Active", true, "Days", 30, "Text", "30 dagar");
+            long delivery = window.Seed("TermDelivery", "Active", true, "Text", "Post");
+            long customer = window.Seed("Customer", "Active", true, "CustomerNumber", number, "Name", name, "TermID", term, "TermDeliveryID", delivery, "BillDate", DateTime.Today);
+            long template = window.Seed("TemplateService", "Active", true, "Number", number, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK", "VatID", vat);
+            window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", number, "Amount", 2.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
+            return customer;
+        }
+
+        // A billed, unpaid bill of 250 SEK with OCR 10016 for a new customer, due a month ago.
+        long OverdueBill()
+        {
+            long term = window.Seed("Term", "Active", true, "Days", 10, "Text", "10 dagar"), delivery = window.Seed("TermDelivery", "Active", true, "Text", "Post");
+            long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB", "BillDate", DateTime.Today, "TermID", term, "TermDeliveryID", delivery);
+            return window.Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", term, "TermDeliveryID", delivery, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0,
+                "BillDate", DateTime.Today.AddDays(-40), "DueDate", DateTime.Today.AddDays(-30), "PayDate", DateTime.Today.AddDays(-40));
+        }
+
+        Ekonomi.Bill BillForm()
+        {
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBill");
+            var bill = window.Find<Ekonomi.Bill>("BillForm");
+            window.Activate(bill);
+            return bill;
+        }
+
+        // The bill form bills only the customers in its list: one added by number, one through the customer search;
+        // a third added and removed again stays unbilled. Clear empties the list.
+        [Fact]
+        public void BillsAreMadeForTheListedCustomers()
+        {
+            ServiceOrder(1001, "Anna AB");
+            ServiceOrder(1002, "Bertil AB");
+            ServiceOrder(1003, "Cesar AB");
+            var bill = BillForm();
+            var list = MainWindow.Control<ListView>(bill, "listViewBill");
+            foreach (string number in new[] { "1001", "1003" })
+            {
+                MainWindow.Control<ComboBox>(bill, "comboBoxCustomerBill").Text = number;
+                Press(bill, "buttonAddBill");
+            }
+            Press(bill, "buttonSearchCustomerBill");
+            var search = bill.CustomerSearchForm;
+            Assert.True(search.Visible);
+            // The history length and result limit, as the Settings form sets them (the shipped settings leave them at 0).
+            typeof(Ekonomi.CustomerSearch).GetField("customerSearchHistory", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(search, 10);
+            typeof(Ekonomi.CustomerSearch).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(search, (short)100);
+            MainWindow.Control<ComboBox>(search, "comboBoxSearch").Text = "Bertil";
+            Press(search, "buttonSearch");
+            MainWindow.Activate(MainWindow.Control<ListView>(search, "listViewSearchResult"), 0);
+            window.Activate(bill);
+            Is("1001,1003,1002", string.Join(",", list.Items.Cast<ListViewItem>().Select(i => i.Text)));
+            list.Items[1].Selected = true;
+            Press(bill, "buttonRemoveBill");
+            Is("1001,1002", string.Join(",", list.Items.Cast<ListViewItem>().Select(i => i.Text)));
+            MainWindow.Control<CheckBox>(bill, "checkBoxBillDueDays").Checked = true;
+            MainWindow.Control<CheckBox>(bill, "checkBoxBill").Checked = true;
+            Press(bill, "buttonCreateBill");
+            Is(2, window.Scalar("SELECT COUNT(*) FROM Bill"));
+            Is(0, window.Scalar("SELECT COUNT(*) FROM OrderService WHERE Billed = 0 AND OrderNumber <> 1003"));
+            Press(bill, "buttonClearBill");
+            Assert.Empty(list.Items);
+        }
+
+        // Double-clicks the row of a main window's list whose first column reads text.
+        void Open(string listView, string text)
+        {
+            var list = window.Find<ListView>(listView);
+            int row = list.Items.Cast<ListViewItem>().ToList().FindIndex(item => item.Text == text);
+            Assert.True(row >= 0, listView + " lacks " + text + "; " + Said);
+            MainWindow.Activate(list, row);
+        }
+
+        // A reminder's list of the bill's other reminders loads the one double-clicked; the customer button loads its customer.
+        [Fact]
+        public void OtherReminderOfTheBillIsLoadedAndItsCustomerShown()
+        {
+            long bill = OverdueBill();
+            foreach (int number in new[] { 1, 2 })
+                window.Seed("BillRemind", "Active", true, "BillID", bill, "Number", number, "BillDate", DateTime.Today.AddDays(-number), "DueDate", DateTime.Today.AddDays(10 - number));
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBillRemind");
+            window.Click("buttonBillRemindSearch");
+            Open("listViewBillRemind", "1");
+            Open("listViewBillRemindOther", "2");
+            Is("2", window.Find<TextBox>("textBoxBillRemindNumber").Text);
+            Is("1", window.Find<ListView>("listViewBillRemindOther").Items.Cast<ListViewItem>().Single().Text);
+            window.Click("buttonBillRemindCustomer");
+            Assert.Same(window.Find<TabPage>("tabPageMainCustomer"), window.Find<TabControl>("tabControlMain").SelectedTab);
+            Is("Bertil AB", window.Find<ComboBox>("comboBoxCustomerName").Text);
+        }
+
+        // The note button of a loaded bill, reminder, credit bill and payment writes a note on that record;
+        // the clear button then leaves no record loaded.
+        [Fact]
+        public void NotesAreWrittenOnTheLoadedRecordAndClearUnloadsIt()
+        {
+            long bill = OverdueBill(), customer = Convert.ToInt64(window.Scalar("SELECT CustomerID FROM Bill"));
+            window.Seed("BillRemind", "Active", true, "BillID", bill, "Number", 1);
+            window.Seed("CreditBill", "Active", true, "BillNumber", 1, "CustomerID", customer, "Currency", "SEK");
+            window.Seed("Payment", "Active", true, "BillID", bill, "Amount", 250.0, "Currency", "SEK", "OCR", "10016");
+            foreach (var table in new[] { "Bill", "BillRemind", "CreditBill", "Payment" })
+            {
+                if (table == "Payment") Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+                else Tab("tabControlMain", "tabPageMainBill", "tabControlBill", table == "Bill" ? "tabPageBill" : "tabPage" + table);
+                window.Click("button" + table + "Search");
+                MainWindow.Activate(window.Find<ListView>("listView" + table), 0);
+                string id = window.Find<string>("current" + table);
+                window.Click("button" + table + "Note");
+                var note = window.Form.NoteForm;
+                Assert.True(note.Visible, table);
+                window.Activate(note);
+                var text = MainWindow.Control<TextBox>(note, "textBoxOther");
+                text.Focus();
+                text.Text = "Ring " + table;
+                Press(note, "buttonSaveNew");
+                Is(id, window.Scalar("SELECT TableID FROM TableNote WHERE TableName = @t AND Comment = @c", "@t", table, "@c", "Ring " + table));
+                Press(note, "buttonClose");
+                window.Activate(window.Form);
+                window.Click("button" + table + "Clear");
+                Is("", window.Find<string>("current" + table));
+            }
+        }
+
+        // A line of a loaded credit bill opens the service order it credits.
+        [Fact]
+        public void CreditBillLineOpensItsOrder()
+        {
+            ServiceOrder(1001, "Anna AB");
+            var bill = BillForm();
+            MainWindow.Control<CheckBox>(bill, "checkBoxBillDueDays").Checked = true;
+            MainWindow.Control<CheckBox>(bill, "checkBoxBill").Checked = true;
+            Press(bill, "buttonCreateBill");
+            bill.Hide();
+            window.Scalar("UPDATE Bill SET Billed = 1");
+            window.Click("buttonBillSearch");
+            MainWindow.Activate(window.Find<ListView>("listViewBill"), 0);
+            window.Click("buttonBillCredit");
+            var credit = window.Find<Ekonomi.BillCredit>("BillCreditForm");
+            credit.radioButtonAll.Focus();
+            credit.radioButtonAll.Checked = true;
+            credit.buttonOK.PerformClick();
+            Application.DoEvents();
+            Tab("tabControlBill", "tabPageCreditBill");
+            window.Click("buttonCreditBillSearch");
+            MainWindow.Activate(window.Find<ListView>("listViewCreditBill"), 0);
+            MainWindow.Activate(window.Find<ListView>("listViewCreditBillPosts"), 0);
+            Assert.Same(window.Find<TabPage>("tabPageOrder"), window.Find<TabControl>("tabControlMain").SelectedTab);
+            Assert.Same(window.Find<TabPage>("tabPageOrderService"), window.Find<TabControl>("tabControlOrder").SelectedTab);
+            Is(window.Scalar("SELECT OrderServiceID FROM OrderService"), window.Find<string>("currentOrderService"));
+        }
+
+        // A loaded bill's offer button loads the offer it was made from; its print button opens the print form.
+        [Fact]
+        public void BillOpensItsOfferAndPrintForm()
+        {
+            long bill = OverdueBill();
+            long offer = window.Seed("Offer", "Active", true, "Number", 5, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"));
+            window.Scalar("UPDATE Bill SET OfferID = @o", "@o", offer);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            MainWindow.Activate(window.Find<ListView>("listViewBill"), 0);
+            window.Click("buttonBillPrint");
+            Assert.True(window.Find<Form>("PrintBillForm").Visible, Said);
+            window.Find<Form>("PrintBillForm").Hide();
+            window.Click("buttonBillOffer");
+            Assert.Same(window.Find<TabPage>("tabPageOffer"), window.Find<TabControl>("tabControlMain").SelectedTab);
+            Is("5", window.Find<TextBox>("textBoxOfferNumber").Text);
+        }
+    }
+}
