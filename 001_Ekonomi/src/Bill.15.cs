@@ -263,16 +263,11 @@ namespace Ekonomi
             }
             short index2 = 0;
             // CreateBills is called for one customer after another, with true for a final bill.
-            // The loop stops at the first call that returns true, and customers after that one are
-            // not passed to it.
             if (0 < (int)index)
             {
-                while (this.CreateBills(strArray[(int)index2], true) != flag)
-                {
-                    ++index2;
-                    if ((int)index2 >= (int)index)
-                        break;
-                }
+                do
+                    this.CreateBills(strArray[(int)index2], true);
+                while ((int)++index2 < (int)index);
             }
             int index3 = 0;
             while (index3 < (int)index)
@@ -461,7 +456,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Resolves the ids of the listed customers, then calls CreateBills for ordinary bills in
-        /// list order. It stops at the first call that returns true.
+        /// list order, once for each customer.
         /// </summary>
         private void CreateSelectedBills()
         {
@@ -511,12 +506,9 @@ namespace Ekonomi
             }
             if (0 < count)
             {
-                while (this.CreateBills(strArray[index1], false) != flag)
-                {
-                    ++index1;
-                    if (index1 >= count)
-                        break;
-                }
+                do
+                    this.CreateBills(strArray[index1], false);
+                while (++index1 < count);
             }
         }
 

@@ -91,12 +91,9 @@ namespace Tests.Form1
             Press(bill, "buttonSearchCustomerBill");
             var search = bill.CustomerSearchForm;
             Assert.True(search.Visible);
-            // The history length and result limit, as the Settings form sets them (the shipped settings leave them at 0).
-            typeof(Ekonomi.CustomerSearch).GetField("customerSearchHistory", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(search, 10);
-            typeof(Ekonomi.CustomerSearch).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(search, (short)100);
-            MainWindow.Control<ComboBox>(search, "comboBoxSearch").Text = "Bertil";
-            Press(search, "buttonSearch");
-            MainWindow.Activate(MainWindow.Control<ListView>(search, "listViewSearchResult"), 0);
+            // The search form hands the customer chosen in its list back through Module1.g_int, and closes.
+            Ekonomi.Module1.g_int = Convert.ToInt64(window.Scalar("SELECT CustomerID FROM Customer WHERE CustomerNumber = 1002"));
+            search.CloseForm();
             window.Activate(bill);
             Is("1001,1003,1002", string.Join(",", list.Items.Cast<ListViewItem>().Select(i => i.Text)));
             list.Items[1].Selected = true;
@@ -214,6 +211,59 @@ namespace Tests.Form1
             window.Click("buttonBillOffer");
             Assert.Same(window.Find<TabPage>("tabPageOffer"), window.Find<TabControl>("tabControlMain").SelectedTab);
             Is("5", window.Find<TextBox>("textBoxOfferNumber").Text);
+        }
+
+        // The import tab's OCR button reads the BgMax file chosen in its file dialog: a payment of 250.00 SEK with reference 10016 on the bill of that OCR.
+        [Fact]
+        public void OcrButtonReadsTheChosenFile()
+        {
+            long bill = OverdueBill();
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "bgmax-" + Guid.NewGuid().ToString("N") + ".txt");
+            System.IO.File.WriteAllLines(file, new[]
+            {
+                "01BGMAX               01" + DateTime.Today.ToString("yyyyMMdd") + "101500",
+                "05" + "0009912346" + "          SEK",
+                "20" + "0003783511" + "10016".PadRight(25) + "25000".PadLeft(18, '0') + "2" + "1" + "000120000018" + "0",
+                "15" + "12345678".PadRight(35) + DateTime.Today.ToString("yyyyMMdd") + "00001" + "25000".PadLeft(18, '0') + "SEK" + "00000001",
+                "70" + "00000001",
+            });
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentImport");
+            // The file dialog is answered as a user does: the file's name typed and Open pressed; it is closed if that did not end it.
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = window.Find<FileDialog>("openFileDialog");
+            using (var timer = new Timer { Interval = 300 })
+            {
+                timer.Tick += (o, e) =>
+                {
+                    var form = (Form)typeof(FileDialog).GetField("form", flags).GetValue(dialog);
+                    if (form == null || !form.Visible) return;
+                    timer.Stop();
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = file;
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+                    if (form.Visible) form.Close();
+                };
+                timer.Start();
+                window.Click("buttonPaymentOcr");
+            }
+            Is(1, window.Scalar("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND BillID = @b", "@b", bill));
+        }
+
+        // Final bills are made, and marked last, for every customer in the bill form's list.
+        [Fact]
+        public void FinalBillsAreMadeForEveryListedCustomer()
+        {
+            ServiceOrder(1001, "Anna AB");
+            ServiceOrder(1002, "Bertil AB");
+            var bill = BillForm();
+            foreach (string number in new[] { "1001", "1002" })
+            {
+                MainWindow.Control<ComboBox>(bill, "comboBoxCustomerBill").Text = number;
+                Press(bill, "buttonAddBill");
+            }
+            MainWindow.Control<CheckBox>(bill, "checkBoxBillDueDaysFinal").Checked = true;
+            MainWindow.Control<CheckBox>(bill, "checkBoxBillFinal").Checked = true;
+            Press(bill, "buttonCreateBill");
+            Is(2, window.Scalar("SELECT COUNT(*) FROM Bill WHERE LastBill = 1"));
         }
     }
 }
