@@ -213,7 +213,7 @@ namespace Ekonomi
 							databaseConnection.Close();
 						}
 						if (!string.IsNullOrEmpty(OrderAgreementID)) {
-							LoadSelectedOrderService("OrderFee.OrderFeeID = '" + OrderAgreementID.Replace("'", "''") + "'");
+							LoadSelectedOrderFee("OrderFee.OrderFeeID = '" + OrderAgreementID.Replace("'", "''") + "'");
 							tabControlOrder.SelectedTab = tabPageOrderFee;
 							tabControlMain.SelectedTab = tabPageOrder;
 						}

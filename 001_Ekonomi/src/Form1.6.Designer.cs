@@ -55,7 +55,7 @@ namespace Ekonomi
 			{
 				strWhere = strWhere + " AND Payment.DoNotAccount = 'True'";
 			}
-			else if (PaymentSearchForm.checkBoxDoNotAccountYes.Checked == boolTrue)
+			else if (PaymentSearchForm.checkBoxDoNotAccountNo.Checked == boolTrue)
 			{
 				strWhere = strWhere + " AND Payment.DoNotAccount = 'False'";
 			}
@@ -64,7 +64,7 @@ namespace Ekonomi
 			{
 				strWhere = strWhere + " AND Payment.Imported = 'True'";
 			}
-			else if (PaymentSearchForm.checkBoxImportedYes.Checked == boolTrue)
+			else if (PaymentSearchForm.checkBoxImportedNo.Checked == boolTrue)
 			{
 				strWhere = strWhere + " AND Payment.Imported = 'False'";
 			}

@@ -265,5 +265,73 @@ namespace Tests.Form1
             Press(bill, "buttonCreateBill");
             Is(2, window.Scalar("SELECT COUNT(*) FROM Bill WHERE LastBill = 1"));
         }
+
+        // A fee line of a credit bill opens the fee order it credits.
+        [Fact]
+        public void CreditBillFeeLineOpensItsFeeOrder()
+        {
+            long bill = OverdueBill(), customer = Convert.ToInt64(window.Scalar("SELECT CustomerID FROM Bill"));
+            long vat = window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            long template = window.Seed("TemplateFee", "Active", true, "Number", 3, "Name", "Påminnelse", "Price", 60.0, "Currency", "SEK", "VatID", vat);
+            long fee = window.Seed("OrderFee", "Active", true, "CustomerID", customer, "TemplateFeeID", template, "OrderNumber", 7, "Price", 60.0, "Billed", true);
+            long post = window.Seed("FeePost", "Active", true, "BillID", bill, "OrderFeeID", fee, "TemplateFeeID", template, "Number", 1, "Price", 60.0, "Description", "Avgift");
+            long credit = window.Seed("CreditBill", "Active", true, "BillNumber", 1, "CustomerID", customer, "Currency", "SEK");
+            window.Seed("CreditFeePost", "Active", true, "CreditBillID", credit, "FeePostID", post);
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageCreditBill");
+            window.Click("buttonCreditBillSearch");
+            MainWindow.Activate(window.Find<ListView>("listViewCreditBill"), 0);
+            MainWindow.Activate(window.Find<ListView>("listViewCreditBillPosts"), 0);
+            Is(fee, window.Find<string>("currentOrderFee"));
+            Assert.Same(window.Find<TabPage>("tabPageOrderFee"), window.Find<TabControl>("tabControlOrder").SelectedTab);
+        }
+
+        string Texts(string listView) => string.Join(",", window.Find<ListView>(listView).Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+
+        // The bill search's paid date range, open only while "paid" is ticked, lists the bill paid in it; "unpaid on" a date
+        // lists the bills billed by then and not paid by then.
+        [Fact]
+        public void BillsAreFoundByPaidDateAndUnpaidOnADate()
+        {
+            OverdueBill();
+            foreach (int days in new[] { 5, 20 })
+                window.Seed("Bill", "Active", true, "BillNumber", 2000 + days, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"),
+                    "Currency", "SEK", "Paid", true, "BillDate", DateTime.Today.AddDays(-40), "PayDate", DateTime.Today.AddDays(-days));
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillAdvancedSearch");
+            var search = window.Find<Ekonomi.BillSearch>("BillSearchForm");
+            window.Activate(search);
+            var paid = MainWindow.Control<CheckBox>(search, "checkBoxPaid");
+            MainWindow.Control<CheckBox>(search, "checkBoxPaidYes").Checked = true;
+            Assert.True(paid.Enabled);
+            paid.Checked = true;
+            MainWindow.Control<DateTimePicker>(search, "dateTimePickerPaidFrom").Value = DateTime.Today.AddDays(-10);
+            Press(search, "buttonSearch");
+            Is("2005", Texts("listViewBill"));
+            window.Click("buttonBillAdvancedSearch");
+            MainWindow.Control<CheckBox>(search, "checkBoxPaidYes").Checked = false;
+            Assert.False(paid.Enabled || paid.Checked);
+            MainWindow.Control<CheckBox>(search, "checkBoxUnpaid").Checked = true;
+            MainWindow.Control<DateTimePicker>(search, "dateTimePickerUnpaid").Value = DateTime.Today.AddDays(-10);
+            Press(search, "buttonSearch");
+            Is("1001,2005", Texts("listViewBill"));
+        }
+
+        // The payment search's "no" boxes of imported and of do-not-account each leave out the payments that are.
+        [Fact]
+        public void PaymentsAreFoundByNotImportedAndNotDoNotAccount()
+        {
+            long bill = OverdueBill();
+            foreach (var kind in new[] { "Imported", "DoNotAccount", "" })
+                window.Seed("Payment", "Active", true, "BillID", bill, "Amount", 10.0 + kind.Length, "Currency", "SEK", "OCR", "10016", "Imported", kind == "Imported", "DoNotAccount", kind == "DoNotAccount");
+            Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+            window.Click("buttonPaymentAdvancedSearch");
+            var search = window.Find<Ekonomi.PaymentSearch>("PaymentSearchForm");
+            window.Activate(search);
+            search.checkBoxImportedNo.Checked = true;
+            search.checkBoxDoNotAccountNo.Checked = true;
+            search.buttonSearch.PerformClick();
+            Application.DoEvents();
+            Assert.True(1 == window.Find<ListView>("listViewPayment").Items.Count, Said);
+        }
     }
 }
