@@ -434,7 +434,9 @@ namespace Ekonomi {
 		}
 
 		private void checkBoxBillSearchDue_CheckedChanged(object sender, EventArgs e) {
-			checkBoxBillSearchPaid.Checked = false;
+			if(checkBoxBillSearchDue.Checked == true) {
+				checkBoxBillSearchPaid.Checked = false;
+			}
 		}
 
 		private void comboBoxTicketYourReference_TextChanged(object sender, EventArgs e) {

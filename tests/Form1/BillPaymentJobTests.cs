@@ -101,6 +101,13 @@ namespace Tests.Form1
             Is("1001,1002", string.Join(",", list.Items.Cast<ListViewItem>().Select(i => i.Text)));
             MainWindow.Control<CheckBox>(bill, "checkBoxBillDueDays").Checked = true;
             MainWindow.Control<CheckBox>(bill, "checkBoxBill").Checked = true;
+            // Chosen months open the months form; ignoring the bill months takes them off again.
+            MainWindow.Control<CheckBox>(bill, "checkBoxMonths").Checked = true;
+            Press(bill, "buttonMonths");
+            Assert.True(bill.MonthsForm.Visible);
+            bill.MonthsForm.Hide();
+            MainWindow.Control<CheckBox>(bill, "checkBoxIgnoreBillMonths").Checked = true;
+            Assert.False(MainWindow.Control<CheckBox>(bill, "checkBoxMonths").Checked || MainWindow.Control<Button>(bill, "buttonMonths").Enabled);
             Press(bill, "buttonCreateBill");
             Is(2, window.Scalar("SELECT COUNT(*) FROM Bill"));
             Is(0, window.Scalar("SELECT COUNT(*) FROM OrderService WHERE Billed = 0 AND OrderNumber <> 1003"));
@@ -332,6 +339,76 @@ namespace Tests.Form1
             search.buttonSearch.PerformClick();
             Application.DoEvents();
             Assert.True(1 == window.Find<ListView>("listViewPayment").Items.Count, Said);
+        }
+
+        // The bill tab's quick search: "due" lists the overdue unpaid bill; "paid" takes "due" off and lists the paid one.
+        [Fact]
+        public void BillTabSearchListsDueOrPaidBills()
+        {
+            OverdueBill();
+            window.Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"),
+                "Currency", "SEK", "Paid", true, "DueDate", DateTime.Today.AddDays(-30));
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            var due = window.Find<CheckBox>("checkBoxBillSearchDue");
+            due.Checked = true;
+            window.Click("buttonBillSearch");
+            Is("1001", Texts("listViewBill"));
+            window.Find<CheckBox>("checkBoxBillSearchPaid").Checked = true;
+            Assert.False(due.Checked);
+            window.Click("buttonBillSearch");
+            Is("1002", Texts("listViewBill"));
+        }
+
+        // In the divide form a line moved to the new bill is moved back by a double click on it: the new bill gets only the other line.
+        [Fact]
+        public void DivideLineIsMovedBackFromTheNewBill()
+        {
+            long customer = ServiceOrder(1001, "Anna AB");
+            window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", window.Scalar("SELECT TemplateServiceID FROM TemplateService"), "OrderNumber", 2, "Amount", 3.0, "Price", 100.0, "BillDate", DateTime.Today.AddDays(-1));
+            var bill = BillForm();
+            MainWindow.Control<CheckBox>(bill, "checkBoxBillDueDays").Checked = true;
+            MainWindow.Control<CheckBox>(bill, "checkBoxBill").Checked = true;
+            Press(bill, "buttonCreateBill");
+            bill.Hide();
+            window.Click("buttonBillSearch");
+            MainWindow.Activate(window.Find<ListView>("listViewBill"), 0);
+            window.Click("buttonBillDivide");
+            var divide = window.Find<Ekonomi.BillDivide>("BillDivideForm");
+            window.Activate(divide);
+            var old = MainWindow.Control<ListView>(divide, "listViewOld");
+            var moved = MainWindow.Control<ListView>(divide, "listViewNew");
+            MainWindow.Activate(old, 0);
+            MainWindow.Activate(old, 0);
+            Assert.Empty(old.Items);
+            MainWindow.Activate(moved, 0);
+            Assert.Single(old.Items);
+            Press(divide, "buttonCreate");
+            Is(2, window.Scalar("SELECT COUNT(DISTINCT BillID) FROM ServicePost"));
+        }
+
+        // A made bill's remaining amount is credited, with the note ticked for the credit bill: the note stands on the new credit bill.
+        [Fact]
+        public void RemainingAmountIsCreditedWithANoteOnTheCreditBill()
+        {
+            ServiceOrder(1001, "Anna AB");
+            var bill = BillForm();
+            MainWindow.Control<CheckBox>(bill, "checkBoxBillDueDays").Checked = true;
+            MainWindow.Control<CheckBox>(bill, "checkBoxBill").Checked = true;
+            Press(bill, "buttonCreateBill");
+            bill.Hide();
+            window.Scalar("UPDATE Bill SET Billed = 1");
+            window.Click("buttonBillSearch");
+            MainWindow.Activate(window.Find<ListView>("listViewBill"), 0);
+            window.Click("buttonBillCredit");
+            var credit = window.Find<Ekonomi.BillCredit>("BillCreditForm");
+            credit.radioButtonAmount.Checked = true;
+            Assert.True(credit.buttonOK.Enabled);
+            credit.checkBoxCreditBillNote.Checked = true;
+            credit.textBoxNote.Text = "Kreditering";
+            credit.buttonOK.PerformClick();
+            Application.DoEvents();
+            Is(window.Scalar("SELECT CreditBillID FROM CreditBill"), window.Scalar("SELECT TableID FROM TableNote WHERE TableName = 'CreditBill' AND Comment = 'Kreditering'"));
+            Is(1, window.Scalar("SELECT COUNT(*) FROM CreditBillPost"));
         }
     }
 }
