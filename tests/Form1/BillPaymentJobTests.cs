@@ -255,7 +255,7 @@ namespace Tests.Form1
             Is(1, window.Scalar("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND BillID = @b", "@b", bill));
         }
 
-        // Final bills are made, and marked last, for every customer in the bill form's list.
+        // Final bills are made, marked last and due on the chosen date, for every customer in the bill form's list.
         [Fact]
         public void FinalBillsAreMadeForEveryListedCustomer()
         {
@@ -267,13 +267,20 @@ namespace Tests.Form1
                 MainWindow.Control<ComboBox>(bill, "comboBoxCustomerBill").Text = number;
                 Press(bill, "buttonAddBill");
             }
-            MainWindow.Control<CheckBox>(bill, "checkBoxBillDueDaysFinal").Checked = true;
+            // A chosen due date, at least a day after the final bills' date.
+            MainWindow.Control<CheckBox>(bill, "checkBoxBillDueDateFinal").Checked = true;
+            MainWindow.Control<DateTimePicker>(bill, "dateTimePickerBillDateFinal").Value = DateTime.Today.AddDays(20);
+            var due = MainWindow.Control<DateTimePicker>(bill, "dateTimePickerBillDueDateFinal");
+            Is(DateTime.Today.AddDays(21), due.MinDate);
+            due.Value = DateTime.Today.AddDays(30);
             MainWindow.Control<CheckBox>(bill, "checkBoxBillFinal").Checked = true;
             Press(bill, "buttonCreateBill");
             Is(2, window.Scalar("SELECT COUNT(*) FROM Bill WHERE LastBill = 1"));
+            foreach (var edge in new[] { "MIN", "MAX" })
+                Is(DateTime.Today.AddDays(30), Convert.ToDateTime(window.Scalar("SELECT " + edge + "(DueDate) FROM Bill")).Date);
         }
 
-        // A fee line of a credit bill opens the fee order it credits.
+        // A fee line of a credit bill opens the fee order it credits; the credit bill's loss boxes are saved.
         [Fact]
         public void CreditBillFeeLineOpensItsFeeOrder()
         {
@@ -282,7 +289,7 @@ namespace Tests.Form1
             long template = window.Seed("TemplateFee", "Active", true, "Number", 3, "Name", "Påminnelse", "Price", 60.0, "Currency", "SEK", "VatID", vat);
             long fee = window.Seed("OrderFee", "Active", true, "CustomerID", customer, "TemplateFeeID", template, "OrderNumber", 7, "Price", 60.0, "Billed", true);
             long post = window.Seed("FeePost", "Active", true, "BillID", bill, "OrderFeeID", fee, "TemplateFeeID", template, "Number", 1, "Price", 60.0, "Description", "Avgift");
-            long credit = window.Seed("CreditBill", "Active", true, "BillNumber", 1, "CustomerID", customer, "Currency", "SEK");
+            long credit = window.Seed("CreditBill", "Active", true, "BillNumber", 1, "CustomerID", customer, "Currency", "SEK", "SuspectedLoss", true);
             window.Seed("CreditFeePost", "Active", true, "CreditBillID", credit, "FeePostID", post);
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageCreditBill");
             window.Click("buttonCreditBillSearch");
@@ -290,6 +297,14 @@ namespace Tests.Form1
             MainWindow.Activate(window.Find<ListView>("listViewCreditBillPosts"), 0);
             Is(fee, window.Find<string>("currentOrderFee"));
             Assert.Same(window.Find<TabPage>("tabPageOrderFee"), window.Find<TabControl>("tabControlOrder").SelectedTab);
+            // An actual loss is no longer a suspected one, and is saved so.
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageCreditBill");
+            var actual = window.Find<CheckBox>("checkBoxCreditBillActualLoss");
+            actual.Focus();
+            actual.Checked = true;
+            Assert.False(window.Find<CheckBox>("checkBoxCreditBillSuspectedLoss").Checked);
+            window.Click("buttonCreditBillSaveChanges");
+            Is(1, window.Scalar("SELECT COUNT(*) FROM CreditBill WHERE ActualLoss = 1 AND SuspectedLoss = 0"));
         }
 
         string Texts(string listView) => string.Join(",", window.Find<ListView>(listView).Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
