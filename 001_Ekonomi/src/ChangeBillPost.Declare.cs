@@ -440,10 +440,63 @@ namespace Ekonomi
             {
                 LoadFee();
             }
+            else if (databaseConnection2 != null && currentPostType == PostType.Agreement)
+            {
+                LoadAgreement();
+            }
             // Filling the boxes counts as no edit: OK waits for the user's first change, and
             // valueChanged tells Form1 afterwards whether to reload the bill's lines.
             buttonOK.Enabled = false;
             valueChanged = false;
+        }
+
+        /// <summary>
+        /// Loads one agreement line of the bill, found as LoadService finds a service line, into
+        /// the boxes and its dates into the pickers that SaveAgreement reads: the billing period
+        /// ends its interval (months, or days when the months are 0) after the line's bill date.
+        /// </summary>
+        private void LoadAgreement()
+        {
+            string sqlWhere = !string.IsNullOrEmpty(postNumber) ? " AND AgreementPost.Number = @PostKey" : " AND AgreementPost.AgreementPostID = @PostKey";
+            SqlConnection myConnection = ConnectToDatabase(databaseConnection2);
+            ProcessStart();
+            try
+            {
+                SqlCommand myCommand = new SqlCommand("SELECT AgreementPost.AgreementPostID,AgreementPost.Amount,AgreementPost.Price,AgreementPost.Discount,AgreementPost.Description,AgreementPost.VatPercent,AgreementPost.StartDate,AgreementPost.BillDate,AgreementPost.BillIntervall,AgreementPost.BillIntervallDays,Bill.Currency FROM AgreementPost, Bill WHERE AgreementPost.BillID = Bill.BillID AND Bill.BillID = @BillID" + sqlWhere, myConnection);
+                myCommand.Parameters.AddWithValue("@BillID", billID ?? "");
+                myCommand.Parameters.AddWithValue("@PostKey", (!string.IsNullOrEmpty(postNumber) ? postNumber : postID) ?? "");
+                myConnection.Open();
+                SqlDataReader myReader = myCommand.ExecuteReader();
+                if (myReader.Read())
+                {
+                    currentCurrency = myReader["Currency"].ToString();
+                    postID = myReader["AgreementPostID"].ToString();
+                    textBoxAmount.Text = myReader["Amount"].ToString();
+                    textBoxPrice.Text = ConvertToPrice(currentCurrency, myReader["Price"].ToString(), false, false);
+                    textBoxDiscount.Text = myReader["Discount"].ToString();
+                    textBoxVat.Text = myReader["VatPercent"].ToString();
+                    textBoxDescription.Text = myReader["Description"].ToString();
+                    DateTime billDate = Convert.ToDateTime(myReader["BillDate"]);
+                    int months = Convert.ToInt32(myReader["BillIntervall"]);
+                    dateTimePickerAgreementStart.Value = Convert.ToDateTime(myReader["StartDate"]);
+                    dateTimePickerBillStart.Value = billDate;
+                    dateTimePickerBillEnd.Value = months > 0 ? billDate.AddMonths(months) : billDate.AddDays(Convert.ToDouble(myReader["BillIntervallDays"]));
+                }
+                else
+                {
+                    MessageBox.Show("Could not find the selected Post", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+            catch (SqlException ex)
+            {
+                SqlExceptionError(ex);
+                return;
+            }
+            finally
+            {
+                myConnection.Close();
+            }
+            ProcessStop();
         }
 
         private void ChangeBillPost_FormClosing(object sender, FormClosingEventArgs e)

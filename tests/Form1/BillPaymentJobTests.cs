@@ -425,5 +425,31 @@ namespace Tests.Form1
             Is(window.Scalar("SELECT CreditBillID FROM CreditBill"), window.Scalar("SELECT TableID FROM TableNote WHERE TableName = 'CreditBill' AND Comment = 'Kreditering'"));
             Is(1, window.Scalar("SELECT COUNT(*) FROM CreditBillPost"));
         }
+
+        // An agreement line of an unfinalised bill gets a new billing period through the post form: start and end on the same day of the month give whole months.
+        [Fact]
+        public void AgreementLineGetsANewBillingPeriod()
+        {
+            long bill = OverdueBill(), customer = Convert.ToInt64(window.Scalar("SELECT CustomerID FROM Bill"));
+            long vat = window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            long template = window.Seed("TemplateAgreement", "Active", true, "Number", 4, "Name", "Hyra", "Price1", 100.0, "Currency", "SEK", "VatID", vat);
+            long agreement = window.Seed("OrderAgreement", "Active", true, "CustomerID", customer, "TemplateAgreementID", template, "OrderNumber", 9, "BillIntervall", 1);
+            window.Seed("AgreementPost", "Active", true, "BillID", bill, "OrderAgreementID", agreement, "TemplateAgreementID", template, "Number", 1, "Amount", 1.0, "Price", 100.0, "BillIntervall", 1.0, "Length", 12,
+                "Description", "Hyra", "VatPercent", 25.0, "StartDate", DateTime.Today.AddMonths(-1), "BillDate", DateTime.Today.AddMonths(-1));
+            window.Scalar("UPDATE Bill SET Billed = 0");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            MainWindow.Activate(window.Find<ListView>("listViewBill"), 0);
+            window.Click("buttonChangePost");
+            var post = window.Find<Ekonomi.ChangeBillPost>("ChangeBillPostForm");
+            Assert.True(post.Visible, Said);
+            window.Activate(post);
+            DateTime start = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            MainWindow.Control<DateTimePicker>(post, "dateTimePickerBillStart").Value = start;
+            MainWindow.Control<DateTimePicker>(post, "dateTimePickerBillEnd").Value = start.AddMonths(3);
+            Press(post, "buttonOK");
+            Is(3, window.Scalar("SELECT BillIntervall FROM AgreementPost"));
+            Is(start, Convert.ToDateTime(window.Scalar("SELECT BillDate FROM AgreementPost")));
+        }
     }
 }
