@@ -309,16 +309,26 @@ namespace Tests.Form1
 
         string Texts(string listView) => string.Join(",", window.Find<ListView>(listView).Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
 
-        // The bill search's paid date range, open only while "paid" is ticked, lists the bill paid in it; "unpaid on" a date
-        // lists the bills billed by then and not paid by then.
+        // The bill tab's search by due and paid; the advanced search's paid date range, open only while "paid" is ticked, lists
+        // the bill paid in it; "unpaid on" a date lists the bills billed by then and not paid by then.
         [Fact]
-        public void BillsAreFoundByPaidDateAndUnpaidOnADate()
+        public void BillsAreFoundByTabSearchPaidDateAndUnpaidOnADate()
         {
             OverdueBill();
             foreach (int days in new[] { 5, 20 })
                 window.Seed("Bill", "Active", true, "BillNumber", 2000 + days, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"),
                     "Currency", "SEK", "Paid", true, "BillDate", DateTime.Today.AddDays(-40), "PayDate", DateTime.Today.AddDays(-days));
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            // The tab's own search: "due" lists the overdue unpaid bill; "paid" takes "due" off and lists the paid ones.
+            var due = window.Find<CheckBox>("checkBoxBillSearchDue");
+            due.Checked = true;
+            window.Click("buttonBillSearch");
+            Is("1001", Texts("listViewBill"));
+            window.Find<CheckBox>("checkBoxBillSearchPaid").Checked = true;
+            Assert.False(due.Checked);
+            window.Click("buttonBillSearch");
+            Is("2005,2020", Texts("listViewBill"));
+            window.Find<CheckBox>("checkBoxBillSearchPaid").Checked = false;
             window.Click("buttonBillAdvancedSearch");
             var search = window.Find<Ekonomi.BillSearch>("BillSearchForm");
             window.Activate(search);
@@ -354,24 +364,6 @@ namespace Tests.Form1
             search.buttonSearch.PerformClick();
             Application.DoEvents();
             Assert.True(1 == window.Find<ListView>("listViewPayment").Items.Count, Said);
-        }
-
-        // The bill tab's quick search: "due" lists the overdue unpaid bill; "paid" takes "due" off and lists the paid one.
-        [Fact]
-        public void BillTabSearchListsDueOrPaidBills()
-        {
-            OverdueBill();
-            window.Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"),
-                "Currency", "SEK", "Paid", true, "DueDate", DateTime.Today.AddDays(-30));
-            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
-            var due = window.Find<CheckBox>("checkBoxBillSearchDue");
-            due.Checked = true;
-            window.Click("buttonBillSearch");
-            Is("1001", Texts("listViewBill"));
-            window.Find<CheckBox>("checkBoxBillSearchPaid").Checked = true;
-            Assert.False(due.Checked);
-            window.Click("buttonBillSearch");
-            Is("1002", Texts("listViewBill"));
         }
 
         // In the divide form a line moved to the new bill is moved back by a double click on it: the new bill gets only the other line.
