@@ -235,23 +235,8 @@ namespace Tests.Form1
                 "70" + "00000001",
             });
             Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentImport");
-            // The file dialog is answered as a user does: the file's name typed and Open pressed; it is closed if that did not end it.
-            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
-            var dialog = window.Find<FileDialog>("openFileDialog");
-            using (var timer = new Timer { Interval = 300 })
-            {
-                timer.Tick += (o, e) =>
-                {
-                    var form = (Form)typeof(FileDialog).GetField("form", flags).GetValue(dialog);
-                    if (form == null || !form.Visible) return;
-                    timer.Stop();
-                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = file;
-                    ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
-                    if (form.Visible) form.Close();
-                };
-                timer.Start();
+            using (MainWindow.Choose(window.Find<FileDialog>("openFileDialog"), file))
                 window.Click("buttonPaymentOcr");
-            }
             Is(1, window.Scalar("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND BillID = @b", "@b", bill));
         }
 

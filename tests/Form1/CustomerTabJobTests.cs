@@ -162,7 +162,7 @@ namespace Tests.Form1
                 {
                     string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eet");
                     using (var writer = new System.IO.BinaryWriter(System.IO.File.Create(file))) writer.Write(first);
-                    using (Helper<Timer>(typeof(Tests.Part13.MoreJobTests), "Choose", form, "openFileDialog", file))
+                    using (MainWindow.Choose((FileDialog)form.GetType().GetField("openFileDialog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form), file))
                         MainWindow.Control<Button>(form, "buttonBillBrowse1").PerformClick();
                     Assert.True(expected == (path.Text == file), path.Text + Said);
                     System.IO.File.Delete(file);
@@ -189,9 +189,8 @@ namespace Tests.Form1
                 var yellow = System.Drawing.Color.FromArgb(255, 255, 0);
                 foreach (var (button, color) in new[] { ("buttonBackColor", yellow), ("buttonForeColor", System.Drawing.Color.FromArgb(0, 0, 128)), ("buttonForeColor", yellow) })
                 {
-                    var answer = Helper<Timer>(typeof(Tests.Part5.MoreJobTests), "Answer", dialog, color);
-                    MainWindow.Control<Button>(form, button).PerformClick();
-                    answer.Stop();
+                    using (MainWindow.Choose(dialog, color))
+                        MainWindow.Control<Button>(form, button).PerformClick();
                 }
                 Assert.Equal(yellow.ToArgb(), example.BackColor.ToArgb());
                 Assert.Equal(128, example.ForeColor.B);

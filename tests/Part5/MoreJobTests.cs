@@ -33,9 +33,6 @@ namespace Tests.Part5
             Application.DoEvents();
         }
 
-        // Answers the colour dialog with the given colour once it shows.
-        static Timer Answer(ColorDialog dialog, System.Drawing.Color color) => MainWindow.Choose(dialog, color);
-
         // Server > Open: a new user is copied, the copy deleted, a backup plan added; OK saves them all.
         [Fact]
         public void UserCopyDeleteAndBackupPlanAreSaved()
@@ -104,9 +101,8 @@ namespace Tests.Part5
                     Raise(form.listView, "OnItemActivate");
                     if (round == 0)
                     {
-                        var answer = Answer(form.colorDialog, System.Drawing.Color.FromArgb(255, 255, 0));
-                        form.buttonChange.PerformClick();
-                        answer.Stop();
+                        using (MainWindow.Choose(form.colorDialog, System.Drawing.Color.FromArgb(255, 255, 0)))
+                            form.buttonChange.PerformClick();
                     }
                     else
                     {
