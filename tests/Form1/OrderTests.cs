@@ -14,28 +14,7 @@ namespace Tests.Form1
         MainWindow window;
 
         // Each test starts, drives and closes the window within the test (see SynchronizationContextReset).
-        // The database error dialog is closed as a message box is, its text kept in Messages.
-        void Run(Action job)
-        {
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (var error in System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Ekonomi.SQLError>(Application.OpenForms)))
-                {
-                    MainWindow.Messages.Add(error.textBoxMessage.Text);
-                    error.Close();
-                }
-            };
-            using (window = MainWindow.Start())
-            {
-                // Searches list at most the settings' maximum, which the shipped settings leave at 0: 100, as the Settings form sets it.
-                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, (short)100);
-                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
-                timer.Start();
-                try { job(); }
-                finally { timer.Stop(); }
-            }
-        }
+        void Run(Action job) => MainWindow.Run(started => { window = started; job(); });
 
         long Customer() => window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB");
 

@@ -12,27 +12,8 @@ namespace Tests.Part8
     {
         MainWindow window;
 
-        // Starts the window for the test, as OrderTests does; the database error window is closed and its text kept.
-        void Run(Action job)
-        {
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (var error in Application.OpenForms.OfType<Ekonomi.SQLError>().ToList())
-                {
-                    MainWindow.Messages.Add(error.textBoxMessage.Text);
-                    error.Close();
-                }
-            };
-            using (window = MainWindow.Start())
-            {
-                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, (short)100);
-                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
-                timer.Start();
-                try { job(); }
-                finally { timer.Stop(); }
-            }
-        }
+        // Each test starts, drives and closes the window within the test (see SynchronizationContextReset).
+        void Run(Action job) => MainWindow.Run(started => { window = started; job(); });
 
         T Control<T>(string name) where T : class => window.Find<T>(name);
 

@@ -93,6 +93,31 @@ namespace Tests.Support
             }
         }
 
+        /// <summary>
+        /// Runs the job on a started window whose searches list at most 100 rows (the shipped settings leave the
+        /// maximum at 0; 100 as the Settings form sets it); the database error window is closed, its text kept in Messages.
+        /// </summary>
+        public static void Run(Action<MainWindow> job)
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var error in Application.OpenForms.OfType<Ekonomi.SQLError>().ToList())
+                {
+                    Messages.Add(error.textBoxMessage.Text);
+                    error.Close();
+                }
+            };
+            using (var window = Start())
+            {
+                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, (short)100);
+                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                timer.Start();
+                try { job(window); }
+                finally { timer.Stop(); }
+            }
+        }
+
         /// <summary>Raises Activated on the form, as a window manager does when it gets the focus.</summary>
         public void Activate(Form form)
         {
