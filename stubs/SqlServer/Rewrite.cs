@@ -516,6 +516,13 @@ partial class Engine
             }
             else
             {
+                // A computed column, name AS (column), has the type of the column it names, as SQL
+                // Server types it; SQLite compares its values by that declared type.
+                if (def.Count > 3 && def[1].Upper == "AS" && def[2].Is("("))
+                {
+                    var source = Items(t, open + 1, close).Select(r => t.GetRange(r.Item1, r.Item2 - r.Item1)).FirstOrDefault(d => d.Count > 1 && d[0].IsName && d[0].Name.Equals(def[3].Name, StringComparison.OrdinalIgnoreCase));
+                    if (source != null) def.Insert(1, source[1]);
+                }
                 def = ColumnDefinition(def, out bool identity);
                 if (identity) identityColumn = def[0].Name;
                 definitions.Add(def);

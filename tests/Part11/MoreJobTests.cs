@@ -95,6 +95,21 @@ namespace Tests.Part11
         }
 
         [Fact]
+        public void AnAccountThatAVerificationUsesIsNotDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long bank = Account(window, 1930, "Bank");
+                Verification(window, 1, "Betalning", DateTime.Today, false, bank, Account(window, 3010, "Sales"));
+                var form = Open<Form>(window, "ToolStripMenuItemAccounts", "AccountsForm");
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewAccount"), 0);
+                window.Answer = DialogResult.Yes;
+                MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Active FROM VerificationAccount WHERE Number = 1930")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
+        [Fact]
         public void VerificationYearChangesAndDeletesTheSelectedYear()
         {
             using (var window = MainWindow.Start())
