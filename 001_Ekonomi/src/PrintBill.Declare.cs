@@ -881,12 +881,15 @@ namespace Ekonomi
         /// GetBillAmount, and free texts get the common date strings and the %COLUMN% values of the
         /// document and its customer. The printer gets the pages through printDocument; to a file,
         /// each page is a PNG image in the folder the user picks. Then the document is marked as
-        /// billed (or finalised) and gets the new date, as the check boxes say. E-mail and e-invoice
-        /// are not written here: they put nothing out and mark nothing.
+        /// billed (or finalised) and gets the new date, as the check boxes say. The e-invoice alone
+        /// (XML without e-mail) needs no template: WriteBillXml writes each document as an XML file
+        /// into the folder the user picks, and a document it writes none for is not marked. E-mail is
+        /// not written here: it puts nothing out and marks nothing.
         /// </summary>
         private void PrintBills(Table table, string query)
         {
-            if (!boolToPrinter && !boolToFile)
+            bool toXmlFile = boolToXml && !boolToEmail;
+            if (!boolToPrinter && !boolToFile && !toXmlFile)
             {
                 return;
             }
@@ -911,7 +914,7 @@ namespace Ekonomi
                 connection.Close();
             }
             string folder = "";
-            if (boolToFile)
+            if (boolToFile || toXmlFile)
             {
                 if (documents.Rows.Count == 0 || folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
                 {
@@ -931,13 +934,23 @@ namespace Ekonomi
                 DataRow customer = GetDocumentRow("Customer", "CustomerID", document["CustomerID"].ToString());
                 DataRow company = GetDocumentRow("Company", "CompanyID", document["CompanyID"].ToString());
                 string templateFile = company == null ? "" : company["BillPath" + ((int)table + 1)].ToString();
-                if (row == null || customer == null || templateFile == "" || !LoadTemplate(templateFile))
+                if (row == null || customer == null || company == null || (!toXmlFile && (templateFile == "" || !LoadTemplate(templateFile))))
                 {
                     string message = "The template of the company could not be opened: " + templateFile;
                     MessageBox.Show(message, GetMessageTitle(message), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return;
                 }
-                FillTemplate(table, row, customer, company);
+                if (toXmlFile)
+                {
+                    if (WriteBillXml(table, row, customer, company, folder) == null)
+                    {
+                        continue;
+                    }
+                }
+                else
+                {
+                    FillTemplate(table, row, customer, company);
+                }
                 if (boolToPrinter)
                 {
                     intPageToPrint = 0;
