@@ -21,8 +21,7 @@ namespace Ekonomi
     {
         /// <summary>
         /// Reloads the ticket list for currentCustomer and does nothing when no customer is
-        /// selected. Each row shows the number, date, follow-up date, finalised date and title. The
-        /// follow-up and finalised dates stay empty unless their flags are true.
+        /// selected. Each row shows the number, date and title, under the list's three columns.
         /// </summary>
         private void TicketListUpdate()
         {
@@ -86,8 +85,6 @@ namespace Ekonomi
                                 ListViewItem itmX = new ListViewItem();
                                 itmX.Text = objDataReader["Number"].ToString();
                                 itmX.SubItems.Add(strDate);
-                                itmX.SubItems.Add(strDateFollowUp);
-                                itmX.SubItems.Add(strDateFinalised);
                                 itmX.SubItems.Add(objDataReader["Title"].ToString());
                                 listViewTicket.Items.Add(itmX);
                                 ListViewItem i1 = itmX;
