@@ -549,6 +549,11 @@ namespace Ekonomi
         {
             InsertMobileCommand("##Customer:" + dataGridViewCustomer.CurrentRow.Cells["CustomerID"].Value.ToString());
         }
+        private void toolStripMenuItemListMobileSms_Click(object sender, EventArgs e)
+        {
+            ListViewPickerForm.commandType = ListViewPicker.CommandType.MobileSms;
+            OpenPhone(dataGridViewCustomer.CurrentRow.Cells["CustomerID"].Value.ToString());
+        }
 
         #endregion
 

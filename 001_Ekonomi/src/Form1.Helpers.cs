@@ -893,7 +893,8 @@ namespace Ekonomi
 
         /// <summary>
         /// The offer shows what the database holds: its fields in the saved colour and both save
-        /// buttons off until the user changes something again (OfferTextBoxChanged).
+        /// buttons off until the user changes something again (OfferTextBoxChanged); the note and
+        /// comment buttons are on while an offer is loaded, as StockSaved sets the stock's.
         /// </summary>
         private void OfferSaved()
         {
@@ -908,6 +909,16 @@ namespace Ekonomi
             checkBoxOfferFinalised.ForeColor = colorSavedText;
             checkBoxOfferTerminated.ForeColor = colorSavedText;
 
+            if (!string.IsNullOrEmpty(currentOffer))
+            {
+                buttonOfferComment.Enabled = true;
+                buttonOfferNote.Enabled = true;
+            }
+            else
+            {
+                buttonOfferComment.Enabled = false;
+                buttonOfferNote.Enabled = false;
+            }
             buttonOfferSaveNew.Enabled = false;
             buttonOfferSaveChanges.Enabled = false;
         }

@@ -10685,6 +10685,7 @@ namespace Ekonomi
             this.buttonOfferNote.TabIndex = 0;
             this.buttonOfferNote.Text = "Offer Note";
             this.buttonOfferNote.EnabledChanged += new System.EventHandler(this.buttonOfferNote_EnabledChanged);
+            this.buttonOfferNote.Click += new System.EventHandler(this.buttonOfferNote_Click);
             // 
             // buttonOfferComment
             // 
@@ -10693,6 +10694,7 @@ namespace Ekonomi
             this.buttonOfferComment.TabIndex = 1;
             this.buttonOfferComment.Text = "Offer Comment";
             this.buttonOfferComment.EnabledChanged += new System.EventHandler(this.buttonOfferComment_EnabledChanged);
+            this.buttonOfferComment.Click += new System.EventHandler(this.buttonOfferComment_Click);
             // 
             // buttonOfferClear
             // 
@@ -11020,6 +11022,7 @@ namespace Ekonomi
             this.buttonOfferSearchAdvanced.Size = new System.Drawing.Size(75, 23);
             this.buttonOfferSearchAdvanced.TabIndex = 1;
             this.buttonOfferSearchAdvanced.Text = "Offer Search Advanced";
+            this.buttonOfferSearchAdvanced.Click += new System.EventHandler(this.buttonOfferSearchAdvanced_Click);
             // 
             // checkBoxOfferSearchDate
             // 
@@ -13304,6 +13307,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemListMobileSms.Name = "toolStripMenuItemListMobileSms";
             this.toolStripMenuItemListMobileSms.Text = "List Mobile Sms";
+            this.toolStripMenuItemListMobileSms.Click += new System.EventHandler(this.toolStripMenuItemListMobileSms_Click);
             // 
             // toolStripSeparator32
             // 
@@ -13350,6 +13354,7 @@ namespace Ekonomi
             // 
             this.ToolStripMenuItemUppdateNow.Name = "ToolStripMenuItemUppdateNow";
             this.ToolStripMenuItemUppdateNow.Text = "Uppdate Now";
+            this.ToolStripMenuItemUppdateNow.Click += new System.EventHandler(this.toolStripMenuItemUpdate_Click);
             // 
             // ToolStripMenuItemUpdateRemind
             // 

@@ -448,6 +448,44 @@ namespace Ekonomi
         }
         //////////////////////////////////////////////////
 
+        // Note and comment of the offer /////////////////
+        private void buttonOfferNote_Click(object sender, EventArgs e)
+        {
+            if (currentOffer != "")
+            {
+                NoteForm.tableName = "Offer";
+                NoteForm.tableID = currentOffer;
+                currentAction = Action.Note;
+                MakeFormVisible(NoteForm);
+            }
+        }
+
+        private void buttonOfferComment_Click(object sender, EventArgs e)
+        {
+            if (!string.IsNullOrEmpty(currentOffer))
+            {
+                // 8 tells the comments dialog that the key is an offer's.
+                Module1.g_int = Convert.ToInt64(currentOffer);
+                Module1.g_int2 = 8L;
+                currentAction = Action.Comments;
+                MakeFormVisible(CommentsForm);
+            }
+        }
+        //////////////////////////////////////////////////
+
+        // Advanced search of offers /////////////////////
+        private void buttonOfferSearchAdvanced_Click(object sender, EventArgs e)
+        {
+            // The document search dialog searches offers while the offer tab is shown; the
+            // accepted and due date filters, which the document searches turn off, are the offer's.
+            Module1.g_int = -1L;
+            DocumentSearchForm.checkBoxAcceptedYes.Enabled = true;
+            DocumentSearchForm.checkBoxAcceptedNo.Enabled = true;
+            DocumentSearchForm.checkBoxDueDate.Enabled = true;
+            MakeFormVisible(DocumentSearchForm);
+        }
+        //////////////////////////////////////////////////
+
 
 
 
