@@ -5032,6 +5032,7 @@ namespace Ekonomi
             // listViewTicketNote
             // 
             this.listViewTicketNote.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.columnHeaderNoteNumber,
             this.columnHeaderTicketNoteDate,
             this.columnHeaderTicketNoteTitle});
             this.listViewTicketNote.Location = new System.Drawing.Point(136, 20);
@@ -5243,12 +5244,14 @@ namespace Ekonomi
             // listViewMainTicket
             // 
             this.listViewMainTicket.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-            this.columnHeaderMainTicketDate,
             this.columnHeaderMainTicketNumber,
-            this.columnHeaderMainTicketCustomer,
-            this.columnHeaderMainTicketTitle,
+            this.columnHeaderMainTicketDate,
+            new System.Windows.Forms.ColumnHeader { Text = "Main Ticket Follow Up" },
             this.columnHeaderMainTicketFinalised,
-            this.columnHeaderNoteNumber});
+            this.columnHeaderMainTicketCustomer,
+            new System.Windows.Forms.ColumnHeader { Text = "Main Ticket Name" },
+            new System.Windows.Forms.ColumnHeader { Text = "Main Ticket Organisation" },
+            this.columnHeaderMainTicketTitle});
             this.listViewMainTicket.Name = "listViewMainTicket";
             this.listViewMainTicket.TabIndex = 11;
             this.listViewMainTicket.View = System.Windows.Forms.View.Details;

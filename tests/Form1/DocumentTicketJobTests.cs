@@ -99,6 +99,7 @@ namespace Tests.Form1
                 Fire(window.Find<Button>("buttonTicketNoteClear"));
                 Assert.Equal("", noteTitle.Text);
                 var notes = window.Find<ListView>("listViewTicketNote");
+                Assert.Equal("Call back", notes.Items[0].SubItems[notes.Columns.IndexOf(window.Find<ColumnHeader>("columnHeaderTicketNoteTitle"))].Text);
                 MainWindow.Activate(notes, 0);
                 Assert.Equal("Call back", noteTitle.Text);
                 window.Find<TextBox>("textBoxTicketNoteText").Text = "Called at nine";

@@ -109,7 +109,8 @@ namespace Tests.Form1
                 search.Controls.Find("textBoxTitle", true)[0].Text = "Printer";
                 search.Controls.Find("textBoxTitleNote", true)[0].Text = "Call";
                 Fire(search.Controls.Find("buttonSearch", true)[0]);
-                Assert.Equal("Printer broken", window.Find<ListView>("listViewMainTicket").Items.Cast<ListViewItem>().Single().SubItems[7].Text);
+                var list = window.Find<ListView>("listViewMainTicket");
+                Assert.Equal("Printer broken", list.Items.Cast<ListViewItem>().Single().SubItems[list.Columns.IndexOf(window.Find<ColumnHeader>("columnHeaderMainTicketTitle"))].Text);
             }
         }
 
