@@ -880,13 +880,14 @@ namespace Ekonomi
         /// customer's Name, BillOcr the bill's OCR) shows that value, a bill's totals come from
         /// GetBillAmount, and free texts get the common date strings and the %COLUMN% values of the
         /// document and its customer. The printer gets the pages through printDocument; to a file,
-        /// each page is a PNG image in the folder the user picks. Then the document is marked as
-        /// billed (or finalised) and gets the new date, as the check boxes say. E-mail and e-invoice
-        /// are not written here: they put nothing out and mark nothing.
+        /// each page is a PNG image in the folder the user picks; by e-mail, the pages are saved so
+        /// in the temporary folder and go with an e-mail to the customer from the template chosen in
+        /// the e-mail form (AddBillEmail). Then the document is marked as billed (or finalised) and
+        /// gets the new date, as the check boxes say. The XML e-invoice is not written here.
         /// </summary>
         private void PrintBills(Table table, string query)
         {
-            if (!boolToPrinter && !boolToFile)
+            if (!boolToPrinter && !boolToFile && !boolToEmail)
             {
                 return;
             }
@@ -953,17 +954,11 @@ namespace Ekonomi
                 }
                 if (boolToFile)
                 {
-                    string number = GetColumnText(row, "BillNumber", "Number") ?? id;
-                    for (short page = 0; page < intNumberPages; page++)
-                    {
-                        using (Bitmap bitmap = new Bitmap(Math.Max(1, intTemplateX), Math.Max(1, intTemplateY)))
-                        using (Graphics g = Graphics.FromImage(bitmap))
-                        {
-                            g.Clear(Color.White);
-                            CreateGraphics(g, true, true, page);
-                            bitmap.Save(Path.Combine(folder, tableName + "_" + number + "_" + (page + 1) + ".png"), System.Drawing.Imaging.ImageFormat.Png);
-                        }
-                    }
+                    SaveDocumentPages(folder, tableName, row, id);
+                }
+                if (boolToEmail && !AddBillEmail(table, row, customer, company, id))
+                {
+                    return;
                 }
                 if (checkBoxMarkAsBilled.Checked || checkBoxNewDate.Checked)
                 {

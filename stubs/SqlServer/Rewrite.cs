@@ -225,7 +225,7 @@ partial class Engine
         return types.Count == 1 ? types[0] : null;
     }
 
-    /// <summary>SQL Server reads 'True'/'False' given to a bit column as 1/0 (here literally, or
+    /// <summary>SQL Server reads 'True'/'False' (and '') given to a bit column as 1/0 (here literally, or
     /// through tsql_bit for a parameter), text given to a datetime column as a date (tsql_dt
     /// writes it in the one form that compares right), and text given to a number column as a
     /// number, '' as 0 (tsql_num).</summary>
@@ -234,7 +234,7 @@ partial class Engine
         string value = k.Kind == TokKind.Word && parameters.TryGetValue(k.Text, out var p) ? p.Name : k.Text;
         if (type == "bit")
             return k.Kind == TokKind.Word ? "tsql_bit(" + value + ")"
-                : value.Equals("'True'", StringComparison.OrdinalIgnoreCase) ? "1" : value.Equals("'False'", StringComparison.OrdinalIgnoreCase) ? "0" : value;
+                : value.Equals("'True'", StringComparison.OrdinalIgnoreCase) ? "1" : value.Equals("'False'", StringComparison.OrdinalIgnoreCase) || value == "''" ? "0" : value;
         if (type is "datetime" or "smalldatetime" or "datetime2" or "date") return "tsql_dt(" + value + ")";
         return type is "int" or "integer" or "bigint" or "smallint" or "tinyint" or "decimal" or "numeric" or "money" or "smallmoney" or "float" or "real"
             ? "tsql_num(" + value + ")" : null;
