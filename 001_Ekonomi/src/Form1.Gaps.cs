@@ -194,32 +194,40 @@ namespace Ekonomi
         /// delimiter (0 semicolon, 1 colon, 2 tab), the file type (SKV, CSV, TSV, TXT) and the
         /// quoting (0 none, 1 numbers starting with 0, 2 all text). The OCR list's form has no
         /// such choices: semicolons, no quoting.
+        /// The fields ticked in the export form are written in the order of their column numbers,
+        /// each under its tick box's text: field X (checkBoxX, comboBoxX) is the list's column
+        /// that fields names X, as the list's add-item method fills it. A ticked field the list
+        /// does not show is left out; where no ticked field is shown, every column is written.
         /// </summary>
         private void GetDataFromList()
         {
             ListView listView;
             int[] choices = null;
+            Form exportForm = null;
+            string[] fields = new string[0];
+            string[] documentFields = new string[] { "Number", "Date", "CustomerNumber", "Name", "OrganisationNumber", "Title" };
+            string[] orderFields = new string[] { "OrderNumber", "OrderDate", "CustomerNumber", "CustomerName", "TemplateNumber", "TemplateName", "Amount", "Price", "Totalprice" };
             switch (currentListView)
             {
-                case SelectedListView.Agreement: listView = listViewAgreementDocument; choices = new int[] { ExportListDocumentForm.intDataType, ExportListDocumentForm.intFileType, ExportListDocumentForm.intTextType }; break;
-                case SelectedListView.Bill: listView = listViewBill; choices = new int[] { ExportListBillForm.intDataType, ExportListBillForm.intFileType, ExportListBillForm.intTextType }; break;
-                case SelectedListView.BillRemind: listView = listViewBillRemind; choices = new int[] { ExportListBillRemindForm.intDataType, ExportListBillRemindForm.intFileType, ExportListBillRemindForm.intTextType }; break;
-                case SelectedListView.CancelConfirm: listView = listViewCancelConfirm; choices = new int[] { ExportListDocumentForm.intDataType, ExportListDocumentForm.intFileType, ExportListDocumentForm.intTextType }; break;
-                case SelectedListView.CreditBill: listView = listViewCreditBill; choices = new int[] { ExportListCreditBillForm.intDataType, ExportListCreditBillForm.intFileType, ExportListCreditBillForm.intTextType }; break;
-                case SelectedListView.Customer: listView = listViewCustomerList; choices = new int[] { ExportListCustomerForm.intDataType, ExportListCustomerForm.intFileType, ExportListCustomerForm.intTextType }; break;
-                case SelectedListView.Document: listView = listViewDocument; choices = new int[] { ExportListDocumentForm.intDataType, ExportListDocumentForm.intFileType, ExportListDocumentForm.intTextType }; break;
+                case SelectedListView.Agreement: listView = listViewAgreementDocument; choices = new int[] { ExportListDocumentForm.intDataType, ExportListDocumentForm.intFileType, ExportListDocumentForm.intTextType }; exportForm = ExportListDocumentForm; fields = documentFields; break;
+                case SelectedListView.Bill: listView = listViewBill; choices = new int[] { ExportListBillForm.intDataType, ExportListBillForm.intFileType, ExportListBillForm.intTextType }; exportForm = ExportListBillForm; fields = new string[] { "BillNumber", "BillDate", "DueDate", "CustomerNumber", "Name", "Ocr", "Billed", "Terminated", "Paid", "Collect" }; break;
+                case SelectedListView.BillRemind: listView = listViewBillRemind; choices = new int[] { ExportListBillRemindForm.intDataType, ExportListBillRemindForm.intFileType, ExportListBillRemindForm.intTextType }; exportForm = ExportListBillRemindForm; fields = new string[] { "Number", "RemindDate", "DueDateRemind", "BillNumber", "BillDate", "DueDate", "CustomerNumber", "Name", "BilledRemind" }; break;
+                case SelectedListView.CancelConfirm: listView = listViewCancelConfirm; choices = new int[] { ExportListDocumentForm.intDataType, ExportListDocumentForm.intFileType, ExportListDocumentForm.intTextType }; exportForm = ExportListDocumentForm; fields = documentFields; break;
+                case SelectedListView.CreditBill: listView = listViewCreditBill; choices = new int[] { ExportListCreditBillForm.intDataType, ExportListCreditBillForm.intFileType, ExportListCreditBillForm.intTextType }; exportForm = ExportListCreditBillForm; fields = new string[] { "BillNumber", "BillDate", "CustomerNumber", "Name", "Billed", "Terminated" }; break;
+                case SelectedListView.Customer: listView = listViewCustomerList; choices = new int[] { ExportListCustomerForm.intDataType, ExportListCustomerForm.intFileType, ExportListCustomerForm.intTextType }; exportForm = ExportListCustomerForm; fields = new string[] { "CustomerNumber", "OrganisationNumber", "Name", "", "", "Company", "ZipCode", "City", "Country", "Phone" }; break;
+                case SelectedListView.Document: listView = listViewDocument; choices = new int[] { ExportListDocumentForm.intDataType, ExportListDocumentForm.intFileType, ExportListDocumentForm.intTextType }; exportForm = ExportListDocumentForm; fields = documentFields; break;
                 case SelectedListView.MainTicket: listView = listViewMainTicket; break;
                 case SelectedListView.Ocr: listView = listViewImport; break;
-                case SelectedListView.Offer: listView = listViewOffer; choices = new int[] { ExportListOfferForm.intDataType, ExportListOfferForm.intFileType, ExportListOfferForm.intTextType }; break;
-                case SelectedListView.OrderAgreement: listView = listViewOrderAgreement; choices = new int[] { ExportListOrderAgreementForm.intDataType, ExportListOrderAgreementForm.intFileType, ExportListOrderAgreementForm.intTextType }; break;
-                case SelectedListView.OrderFee: listView = listViewOrderFee; choices = new int[] { ExportListOrderFeeForm.intDataType, ExportListOrderFeeForm.intFileType, ExportListOrderFeeForm.intTextType }; break;
-                case SelectedListView.OrderService: listView = listViewOrderService; choices = new int[] { ExportListOrderServiceForm.intDataType, ExportListOrderServiceForm.intFileType, ExportListOrderServiceForm.intTextType }; break;
-                case SelectedListView.Payment: listView = listViewPayment; choices = new int[] { ExportListPaymentForm.intDataType, ExportListPaymentForm.intFileType, ExportListPaymentForm.intTextType }; break;
-                case SelectedListView.StockTemplate: listView = listViewStockTemplate; choices = new int[] { ExportListTemplateServiceForm.intDataType, ExportListTemplateServiceForm.intFileType, ExportListTemplateServiceForm.intTextType }; break;
-                case SelectedListView.StockTransaction: listView = listViewStockTransaction; choices = new int[] { ExportListStockForm.intDataType, ExportListStockForm.intFileType, ExportListStockForm.intTextType }; break;
-                case SelectedListView.TemplateAgreement: listView = listViewTemplateAgreement; choices = new int[] { ExportListTemplateAgreementForm.intDataType, ExportListTemplateAgreementForm.intFileType, ExportListTemplateAgreementForm.intTextType }; break;
-                case SelectedListView.TemplateFee: listView = listViewTemplateFee; choices = new int[] { ExportListTemplateFeeForm.intDataType, ExportListTemplateFeeForm.intFileType, ExportListTemplateFeeForm.intTextType }; break;
-                case SelectedListView.TemplateService: listView = listViewTemplateService; choices = new int[] { ExportListTemplateServiceForm.intDataType, ExportListTemplateServiceForm.intFileType, ExportListTemplateServiceForm.intTextType }; break;
+                case SelectedListView.Offer: listView = listViewOffer; choices = new int[] { ExportListOfferForm.intDataType, ExportListOfferForm.intFileType, ExportListOfferForm.intTextType }; exportForm = ExportListOfferForm; fields = documentFields; break;
+                case SelectedListView.OrderAgreement: listView = listViewOrderAgreement; choices = new int[] { ExportListOrderAgreementForm.intDataType, ExportListOrderAgreementForm.intFileType, ExportListOrderAgreementForm.intTextType }; exportForm = ExportListOrderAgreementForm; fields = orderFields; break;
+                case SelectedListView.OrderFee: listView = listViewOrderFee; choices = new int[] { ExportListOrderFeeForm.intDataType, ExportListOrderFeeForm.intFileType, ExportListOrderFeeForm.intTextType }; exportForm = ExportListOrderFeeForm; fields = new string[] { "OrderNumber", "OrderDate", "CustomerNumber", "CustomerName", "TemplateNumber", "TemplateName", "Price" }; break;
+                case SelectedListView.OrderService: listView = listViewOrderService; choices = new int[] { ExportListOrderServiceForm.intDataType, ExportListOrderServiceForm.intFileType, ExportListOrderServiceForm.intTextType }; exportForm = ExportListOrderServiceForm; fields = orderFields; break;
+                case SelectedListView.Payment: listView = listViewPayment; choices = new int[] { ExportListPaymentForm.intDataType, ExportListPaymentForm.intFileType, ExportListPaymentForm.intTextType }; exportForm = ExportListPaymentForm; fields = new string[] { "", "Date", "BillNumber", "Ocr", "Reference", "Amount", "Finalised" }; break;
+                case SelectedListView.StockTemplate: listView = listViewStockTemplate; choices = new int[] { ExportListTemplateServiceForm.intDataType, ExportListTemplateServiceForm.intFileType, ExportListTemplateServiceForm.intTextType }; exportForm = ExportListTemplateServiceForm; fields = new string[] { "TemplateNumber", "TemplateName", "Description", "Balance", "OrderPoint" }; break;
+                case SelectedListView.StockTransaction: listView = listViewStockTransaction; choices = new int[] { ExportListStockForm.intDataType, ExportListStockForm.intFileType, ExportListStockForm.intTextType }; exportForm = ExportListStockForm; fields = new string[] { "", "Date", "Quantity", "Transaction", "Supplier", "Description" }; break;
+                case SelectedListView.TemplateAgreement: listView = listViewTemplateAgreement; choices = new int[] { ExportListTemplateAgreementForm.intDataType, ExportListTemplateAgreementForm.intFileType, ExportListTemplateAgreementForm.intTextType }; exportForm = ExportListTemplateAgreementForm; fields = new string[] { "TemplateNumber", "TemplateName", "Length", "BillIntervall", "Description" }; break;
+                case SelectedListView.TemplateFee: listView = listViewTemplateFee; choices = new int[] { ExportListTemplateFeeForm.intDataType, ExportListTemplateFeeForm.intFileType, ExportListTemplateFeeForm.intTextType }; exportForm = ExportListTemplateFeeForm; fields = new string[] { "TemplateNumber", "TemplateName", "Description" }; break;
+                case SelectedListView.TemplateService: listView = listViewTemplateService; choices = new int[] { ExportListTemplateServiceForm.intDataType, ExportListTemplateServiceForm.intFileType, ExportListTemplateServiceForm.intTextType }; exportForm = ExportListTemplateServiceForm; fields = new string[] { "TemplateNumber", "TemplateName", "Description" }; break;
                 default: return;
             }
             string delimiter = ";";
@@ -236,20 +244,47 @@ namespace Ekonomi
             {
                 return;
             }
+            // The chosen columns by column number: the list's column and the tick box's text.
+            SortedList<int, int> chosen = new SortedList<int, int>();
+            SortedList<int, string> titles = new SortedList<int, string>();
+            for (int i = 0; i < fields.Length; i++)
+            {
+                Control[] box = exportForm.Controls.Find("checkBox" + fields[i], true);
+                Control[] number = exportForm.Controls.Find("comboBox" + fields[i], true);
+                if (box.Length > 0 && ((CheckBox)box[0]).Checked && number.Length > 0 && int.TryParse(number[0].Text, out int position))
+                {
+                    chosen[position] = i;
+                    titles[position] = box[0].Text;
+                }
+            }
             using (StreamWriter writer = new StreamWriter(saveFileDialog.FileName, false, Encoding.GetEncoding(encodingCodePage)))
             {
                 List<string> cells = new List<string>();
-                foreach (ColumnHeader column in listView.Columns)
+                foreach (string title in titles.Values)
                 {
-                    cells.Add(ExportCell(column.Text, textType));
+                    cells.Add(ExportCell(title, textType));
+                }
+                if (chosen.Count == 0)
+                {
+                    foreach (ColumnHeader column in listView.Columns)
+                    {
+                        cells.Add(ExportCell(column.Text, textType));
+                    }
                 }
                 writer.WriteLine(string.Join(delimiter, cells.ToArray()));
                 foreach (ListViewItem item in listView.Items)
                 {
                     cells.Clear();
-                    foreach (ListViewItem.ListViewSubItem subItem in item.SubItems)
+                    foreach (int i in chosen.Values)
                     {
-                        cells.Add(ExportCell(subItem.Text, textType));
+                        cells.Add(ExportCell(item.SubItems[i].Text, textType));
+                    }
+                    if (chosen.Count == 0)
+                    {
+                        foreach (ListViewItem.ListViewSubItem subItem in item.SubItems)
+                        {
+                            cells.Add(ExportCell(subItem.Text, textType));
+                        }
                     }
                     writer.WriteLine(string.Join(delimiter, cells.ToArray()));
                 }

@@ -106,11 +106,11 @@ namespace Tests.Form1
         [InlineData("listViewOrderService", "ExportListOrderServiceForm", null, "OrderServiceListUpdate", "OrderService", "OrderNumber")]
         [InlineData("listViewOrderFee", "ExportListOrderFeeForm", null, "OrderFeeListUpdate", "OrderFee", "OrderNumber")]
         [InlineData("listViewOffer", "ExportListOfferForm", null, "OfferListUpdate", "Offer", "Number")]
-        [InlineData("listViewTemplateAgreement", "ExportListTemplateAgreementForm", "checkBoxTemplateName", "TemplateAgreementListUpdate", "TemplateAgreement", "Number")]
-        [InlineData("listViewTemplateService", "ExportListTemplateServiceForm", "checkBoxTemplateName", "TemplateServiceListUpdate", "TemplateService", "Number")]
-        [InlineData("listViewTemplateFee", "ExportListTemplateFeeForm", "checkBoxTemplateName", "TemplateFeeListUpdate", "TemplateFee", "Number")]
-        [InlineData("listViewStockTransaction", "ExportListStockForm", "checkBoxDate", "listViewStockTemplate_ItemActivate", "Stock", "Supplier")]
-        [InlineData("listViewStockTemplate", "ExportListTemplateServiceForm", "checkBoxTemplateName", "TemplateServiceListUpdate", "TemplateService", "Number")]
+        [InlineData("listViewTemplateAgreement", "ExportListTemplateAgreementForm", "checkBoxTemplateNumber", "TemplateAgreementListUpdate", "TemplateAgreement", "Number")]
+        [InlineData("listViewTemplateService", "ExportListTemplateServiceForm", "checkBoxTemplateNumber", "TemplateServiceListUpdate", "TemplateService", "Number")]
+        [InlineData("listViewTemplateFee", "ExportListTemplateFeeForm", "checkBoxTemplateNumber", "TemplateFeeListUpdate", "TemplateFee", "Number")]
+        [InlineData("listViewStockTransaction", "ExportListStockForm", "checkBoxSupplier", "listViewStockTemplate_ItemActivate", "Stock", "Supplier")]
+        [InlineData("listViewStockTemplate", "ExportListTemplateServiceForm", "checkBoxTemplateNumber", "TemplateServiceListUpdate", "TemplateService", "Number")]
         public void ListExportOpensTheListsDialogAndWritesTheList(string listView, string form, string tick, string update, string table, string column)
         {
             using (var window = Start())
@@ -138,7 +138,7 @@ namespace Tests.Form1
                 var list = window.Find<ListView>(listView);
                 typeof(Control).GetMethod("OnMouseDown", Any).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
                 var export = Open(window, "exporteraToolStripMenuItem_Click", form);
-                // Forms whose fields start unticked export once the user ticks one.
+                // Forms whose fields start unticked export once the user ticks one: the field holding 4711.
                 if (tick != null) ((CheckBox)export.Controls.Find(tick, true)[0]).Checked = true;
                 Assert.Contains("4711", Export(window, export));
             }
