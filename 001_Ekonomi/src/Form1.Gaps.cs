@@ -195,9 +195,10 @@ namespace Ekonomi
         /// quoting (0 none, 1 numbers starting with 0, 2 all text). The OCR list's form has no
         /// such choices: semicolons, no quoting.
         /// The fields ticked in the export form are written in the order of their column numbers,
-        /// each under its tick box's text: field X (checkBoxX, comboBoxX) is the list's column
-        /// that fields names X, as the list's add-item method fills it. A ticked field the list
-        /// does not show is left out; where no ticked field is shown, every column is written.
+        /// each under its tick box's text. fields names the list's columns in the order its
+        /// add-item method fills them; field X is ticked in checkBoxX, numbered in comboBoxX. A
+        /// ticked field the list does not show is left out; with no ticked field shown, every
+        /// column is written.
         /// </summary>
         private void GetDataFromList()
         {
