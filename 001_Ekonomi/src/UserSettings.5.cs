@@ -305,8 +305,35 @@ namespace Ekonomi
             }
         }
 
+        /// <summary>
+        /// Opens the shown connection once and tells whether the database answered.
+        /// </summary>
         private void buttonDatabaseTest_Click(object sender, EventArgs e)
         {
+            string message;
+            try
+            {
+                using (var connection = ConnectToDatabase(databaseConnection[currentDbConnection]))
+                {
+                    connection.Open();
+                }
+            }
+            catch (Exception ex)
+            {
+                if (selectedLanguage == "en") message = "Could not connect to the database.";
+                else if (selectedLanguage == "no") message = "Kunne ikke koble til databasen.";
+                else if (selectedLanguage == "de") message = "Kunne ikke forbinde til databasen.";
+                else if (selectedLanguage == "fi") message = "Tietokantaan ei saatu yhteyttä.";
+                else message = "Det gick inte att ansluta till databasen.";
+                MessageBox.Show(message + "\r\n\r\n" + ex.Message, strStandard_ErrorMessage, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            if (selectedLanguage == "en") message = "The connection to the database works.";
+            else if (selectedLanguage == "no") message = "Tilkoblingen til databasen fungerer.";
+            else if (selectedLanguage == "de") message = "Forbindelsen til databasen virker.";
+            else if (selectedLanguage == "fi") message = "Yhteys tietokantaan toimii.";
+            else message = "Anslutningen till databasen fungerar.";
+            MessageBox.Show(message, GetMessageTitle(message), MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         private void textBoxDatabaseName_Leave(object sender, EventArgs e)

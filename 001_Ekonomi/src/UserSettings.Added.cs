@@ -355,6 +355,21 @@ namespace Ekonomi
             return useAdvancedFileSettings && !string.IsNullOrEmpty(fileNameFileUsers) ? fileNameFileUsers : serverDirectory + "Users.bin";
         }
     
+        /// <summary>
+        /// Returns a new, unopened connection for the given settings, built as DatabaseEdit's
+        /// PopulateData builds it; SQL authentication adds the user and password.
+        /// </summary>
+        private SqlConnection ConnectToDatabase(DatabaseConnections databaseConnection)
+        {
+            string connectionString = "Data Source=" + databaseConnection.DataSource + ";AttachDbFilename=" + databaseConnection.FileName + ";Integrated Security=" + databaseConnection.IntegratedSecurity +
+                ";Connect Timeout=" + databaseConnection.ConnectTimeOut + ";User Instance=" + databaseConnection.UserInstance + "";
+            if (databaseConnection.WindowsAuthentication == false)
+            {
+                connectionString += ";User ID=" + databaseConnection.Username + ";Password=" + databaseConnection.Password;
+            }
+            return new SqlConnection(connectionString);
+        }
+    
         public UserSettings()
         {
             InitializeComponent();

@@ -1355,6 +1355,7 @@ namespace Ekonomi
             this.comboBoxDatabaseDataSource.Size = new System.Drawing.Size(247, 21);
             this.comboBoxDatabaseDataSource.TabIndex = 53;
             this.comboBoxDatabaseDataSource.Leave += new System.EventHandler(this.comboBoxDatabaseDataSource_Leave);
+            this.comboBoxDatabaseDataSource.TextChanged += new System.EventHandler(this.textBox_TextChanged);
             // 
             // buttonDatabaseOpen
             // 
