@@ -775,6 +775,7 @@ namespace Ekonomi
                         this.StatisticsTableViewForm[formIndex].AsignStandardValues();
                         this.StatisticsTableViewForm[formIndex].UpdateMenuFromChart();
                         this.StatisticsTableViewForm[formIndex].AsignStandardColorsAndFonts();
+                        this.StatisticsTableViewForm[formIndex].LoadStatisticsTableViewForm();
                         this.StatisticsTableViewForm[formIndex].Text = "Statistik - " + this.textBoxProfileName.Text;
                         if (this.textBoxTitle.Text.Trim() != "")
                         {

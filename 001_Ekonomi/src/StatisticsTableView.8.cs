@@ -573,7 +573,7 @@ namespace Ekonomi
         /// Loads the default profile silently. binDirectory is joined by plain concatenation, so it
         /// must end with a path separator.
         /// </summary>
-        private bool LoadStatisticsTableViewForm()
+        public bool LoadStatisticsTableViewForm()
         {
             return LoadStatisticsTableViewForm(binDirectory + "StatProfile.eep", false);
         }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
 using Tests.Support;
 using Xunit;
 
@@ -74,8 +75,8 @@ namespace Tests.Form1
             }
         }
 
-        // Server > Open, Database tab: Test opens the chosen connection and says it works; on a port where no server
-        // answers it says what failed.
+        // Server > Open, Database tab: Test on a data source where no server answers says what failed; the data source
+        // typed back, it opens the connection and says it works.
         [Fact]
         public void DatabaseTestTellsWhetherTheConnectionAnswers()
         {
@@ -85,16 +86,61 @@ namespace Tests.Form1
                 var users = window.Find<Form>("UserSettingsForm");
                 window.Activate(users);
                 MainWindow.Control<TabControl>(users, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(users, "tabPageDatabase");
-                var test = MainWindow.Control<Button>(users, "buttonDatabaseTest");
-                MainWindow.Messages.Clear();
-                test.PerformClick();
-                Assert.Equal(new[] { (string)Get(users, "strStandard_Message") }, MainWindow.Messages);
                 var source = MainWindow.Control<ComboBox>(users, "comboBoxDatabaseDataSource");
-                source.Focus();
-                source.Text = "127.0.0.1,1";
-                typeof(Control).GetMethod("OnLeave", Any).Invoke(source, new object[] { EventArgs.Empty });
-                test.PerformClick();
-                Assert.Equal((string)Get(users, "strStandard_ErrorMessage"), MainWindow.Messages.Last());
+                string server = source.Text;
+                foreach (var text in new[] { "127.0.0.1,1", server })
+                {
+                    source.Text = text;
+                    typeof(Control).GetMethod("OnLeave", Any).Invoke(source, new object[] { EventArgs.Empty });
+                    MainWindow.Messages.Clear();
+                    MainWindow.Control<Button>(users, "buttonDatabaseTest").PerformClick();
+                    Assert.Equal(new[] { (string)Get(users, text == server ? "strStandard_Message" : "strStandard_ErrorMessage") }, MainWindow.Messages);
+                }
+            }
+        }
+
+        // The statistics view's profile: 3D and the Fire palette saved to a file come back when it is opened after
+        // Reset took them away; saved as the standard profile they are the look of the next view filled; Save image
+        // writes the chart.
+        [Fact]
+        public void StatisticsProfileIsSavedResetAndOpenedBack()
+        {
+            using (var window = MainWindow.Start())
+            {
+                Fire(window.Find<ToolStripItem>("ToolStripMenuItemStatisticsDocuments"));
+                var form = window.Find<Ekonomi.StatisticsData>("StatisticsDataForm");
+                window.Activate(form);
+                MainWindow.Control<Button>(form, "buttonProfileNew").PerformClick();
+                MainWindow.Control<Button>(form, "buttonCollectionNew").PerformClick();
+                MainWindow.Control<Button>(form, "buttonCollectData").PerformClick();
+                Application.DoEvents();
+                var view = form.StatisticsTableViewForm[0];
+                Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(view, name);
+                Fire(item("ToolStripMenuItem3D"));
+                Fire(item("ToolStripMenuItemPaletteFire"));
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eep");
+                using (MainWindow.Choose((FileDialog)Get(view, "saveFileDialog"), file))
+                    Fire(item("toolStripMenuItemSaveProfile"));
+                Assert.True(File.Exists(file), Said);
+                Fire(item("ToolStripMenuItemResetProfile"));
+                Assert.False(view.chart.ChartAreas[0].Area3DStyle.Enable3D);
+                Assert.Equal(ChartColorPalette.BrightPastel, view.chart.Palette);
+                using (MainWindow.Choose((FileDialog)Get(view, "openFileDialog"), file))
+                    Fire(item("toolStripMenuItemOpenProfile"));
+                Assert.True(view.chart.ChartAreas[0].Area3DStyle.Enable3D, Said);
+                Assert.Equal(ChartColorPalette.Fire, view.chart.Palette);
+                MainWindow.Messages.Clear();
+                Fire(item("toolStripMenuItemSaveStandardProfile"));
+                Assert.Equal(new[] { (string)Get(view, "strStandard_Message") }, MainWindow.Messages);
+                MainWindow.Control<Button>(form, "buttonCollectData").PerformClick();
+                Application.DoEvents();
+                Assert.True(form.StatisticsTableViewForm[1].Visible, Said);
+                Assert.Equal(ChartColorPalette.Fire, form.StatisticsTableViewForm[1].chart.Palette);
+                string image = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bmp");
+                using (MainWindow.Choose((FileDialog)Get(view, "saveFileDialog"), image))
+                    Fire(item("ToolStripMenuItemSaveImage"));
+                using (var bitmap = new System.Drawing.Bitmap(image))
+                    Assert.Equal(view.chart.Width, bitmap.Width);
             }
         }
     }
