@@ -143,5 +143,38 @@ namespace Tests.Form1
                     Assert.Equal(view.chart.Width, bitmap.Width);
             }
         }
+
+        // The layout editor's object menu: Adjust Y and Adjust height take the clicked object's values; the post tab's
+        // Transfer values copies the chosen document post's page values to the other post.
+        [Fact]
+        public void PrintAdjustsYAndHeightAndTransfersPostValues()
+        {
+            Func<string, object[], object> part12 = (name, args) => typeof(Part12.MoreJobTests).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+            using (var window = MainWindow.Start())
+            {
+                var print = (Form)part12("OpenPrint", new object[] { window });
+                part12("Place", new object[] { print, "buttonRectangle", 100, 100 });
+                part12("Place", new object[] { print, "buttonLineHorizontal", 300, 400 });
+                object first = part12("PrintObject", new object[] { print, 0 }), second = part12("PrintObject", new object[] { print, 1 });
+                var panel = MainWindow.Control<Panel>(print, "panelGraphics");
+                foreach (var adjust in new[] { "Y", "Height" })
+                {
+                    Fire(Get(print, "toolStripMenuItemAdjust" + adjust));
+                    print.GetType().GetMethod("panelGraphics_MouseMove", Any).Invoke(print, new object[] { panel, new MouseEventArgs(MouseButtons.None, 0, 110, 110, 0) });
+                    print.GetType().GetMethod("panelGraphics_MouseDown", Any).Invoke(print, new object[] { panel, new MouseEventArgs(MouseButtons.Left, 1, 110, 110, 0) });
+                    Assert.Equal(Get(first, adjust), Get(second, adjust));
+                }
+                foreach (var x in new[] { 100, 300 })
+                {
+                    part12("Place", new object[] { print, "buttonAdd", x, 600 });
+                    part12("ChooseType", new object[] { print, 30 });
+                }
+                var nextY = MainWindow.Control<MaskedTextBox>(print, "maskedTextBoxNextPageY");
+                nextY.Text = "40";
+                print.GetType().GetMethod("maskedTextBoxNextPageY_Leave", Any).Invoke(print, new object[] { nextY, EventArgs.Empty });
+                part12("Click", new object[] { print, "buttonTransferValues" });
+                Assert.Equal((short)40, Get(part12("PrintObject", new object[] { print, 2 }), "NextPageY"));
+            }
+        }
     }
 }
