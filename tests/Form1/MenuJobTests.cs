@@ -10,8 +10,8 @@ using Xunit;
 namespace Tests.Form1
 {
     /// <summary>Menus and buttons that no other test runs: the server menu behind the licence check, the customer and
-    /// ticket files' Open, the connection test of the user settings, the layout editor's adjust and transfer items, the
-    /// statistics view's profiles and image, and the OCR profile's company removal.</summary>
+    /// ticket files' Open, the connection test of the user settings, the layout editor's adjust and transfer items, and
+    /// the statistics view's profiles and image.</summary>
     public class MenuJobTests
     {
         const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
