@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using Tests.Support;
@@ -69,9 +70,49 @@ namespace Tests.Part12
             });
         }
 
+        // Send e-invoice: the e-mail from the template chosen in the e-mail form goes to the customer with the bill's page
+        // and its e-invoice, Bill_1001.xml, written beside the page in the temporary folder.
+        [Fact]
+        public void EmailXmlQueuesTheBillsPageAndItsXmlToTheCustomer()
+        {
+            MainWindow.Run(window =>
+            {
+                var bills = Open(window, "SE556677889901");
+                string template = MainWindow.Directory + "Form/Bill.eet";
+                using (var w = new BinaryWriter(File.Create(template)))
+                    foreach (string value in new[] { "Template", "1", "800", "1100", "10", "10", "780", "1080", "", "", "", "", "0" }) w.Write(value);
+                window.Scalar("UPDATE Company SET BillPath1 = @path", "@path", template);
+                window.Scalar("UPDATE Customer SET Email = 'kund@example.com'");
+                window.Seed("EmailTemplate", "Active", true, "Name", "Faktura", "Subject", "Faktura", "AddressFrom", "office@example.com",
+                    "Text", Encoding.UTF8.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes(@"{\rtf1\ansi Hi}"))));
+                var email = bills.EmailAddForm;
+                // The e-mail form is answered once it shows, as a user does; one still open after OK is closed.
+                using (var timer = new Timer { Interval = 200 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        if (!email.Visible) return;
+                        timer.Stop();
+                        window.Activate(email);
+                        email.comboBoxTemplate.Text = "Faktura";
+                        email.radioButtonFromTemplate.Checked = email.checkBoxToCustomer.Checked = true;
+                        try { email.buttonOK.PerformClick(); }
+                        finally { if (email.Visible) email.Close(); }
+                    };
+                    timer.Start();
+                    MainWindow.Control<Button>(bills, "buttonEmailXml").PerformClick();
+                    for (int i = 0; i < 100 && timer.Enabled; i++) { System.Threading.Thread.Sleep(50); Application.DoEvents(); }
+                }
+                Assert.True("kund@example.com".Equals(window.Scalar("SELECT AddressTo FROM Email")), string.Join(" | ", MainWindow.Messages));
+                string[] attachments = ((string)window.Scalar("SELECT Attachments FROM Email")).Split(';');
+                Assert.Equal(new[] { "Bill_1001_1.png", "Bill_1001.xml" }, attachments.Select(Path.GetFileName));
+                Assert.Equal(Path.GetDirectoryName(attachments[0]), Path.GetDirectoryName(attachments[1]));
+                Assert.All(attachments, file => Assert.True(File.Exists(file), file));
+            });
+        }
+
         /// <summary>
-        /// Bill 1001 listed in bill printing (opened by the bill list's Print documents) of a company with that VAT
-        /// number; XML clicked with Mark as billed and the folder chosen; then the check on the folder.
+        /// XML clicked in bill printing (see Open) with Mark as billed and the folder chosen; then the check on the folder.
         /// </summary>
         static void Run(string vatNumber, Action<MainWindow, string> check)
         {
@@ -81,22 +122,7 @@ namespace Tests.Part12
             {
                 MainWindow.Run(window =>
                 {
-                    window.Seed("Company", "Active", true, "Name", "Bolaget AB", "OrganisationNumber", "556677-8899", "VatNumber", vatNumber, "Address1", "Storgatan 1",
-                        "City", "Stockholm", "ZipCode", "111 22", "Country", "Sverige", "Bankgiro", "123-4567");
-                    window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Kund AB", "OrganisationNumber", "559988-7766", "YourReference", "Anna");
-                    long bill = window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1, "Billed", false, "Currency", "SEK", "OCR", "10016", "BillDate", new DateTime(2024, 3, 1),
-                        "DueDate", new DateTime(2024, 3, 31), "BillName", "Kund AB", "BillAddress1", "Vägen 2", "BillCity", "Göteborg", "BillZipCode", "411 01", "BillCountry", "Sverige");
-                    long hour = window.Seed("TemplateService", "Active", true, "Name", "Konsult", "Unit", "HUR");
-                    window.Seed("ServicePost", "Active", true, "BillID", bill, "Description", "Konsulttimmar", "Amount", 2.0, "Price", 500.0, "Discount", 10.0, "VatPercent", 25.0, "TemplateServiceID", hour);
-                    window.Seed("ServicePost", "Active", true, "BillID", bill, "Description", "Bok", "Amount", 1.0, "Price", 100.0, "VatPercent", 12.0, "TemplateServiceID", -1);
-                    window.Seed("FeePost", "Active", true, "BillID", bill, "BillRemindID", -1, "Description", "Fakturaavgift", "Price", 50.0, "VatPercent", 25.0);
-                    window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
-                    window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
-                    window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "2024-03-01", "", "7", "Kund AB" }));
-                    typeof(Ekonomi.Form1).GetMethod("PrintBillForm_UpdateCompanyLists", Any).Invoke(window.Form, null);
-                    var bills = window.Find<Form>("PrintBillForm");
-                    bills.VisibleChanged += (s, e) => { if (bills.Visible) window.Activate(bills); };
-                    window.Click("toolStripMenuItemPrintDocuments");
+                    var bills = Open(window, vatNumber);
                     MainWindow.Control<CheckBox>(bills, "checkBoxMarkAsBilled").Checked = true;
                     var xml = MainWindow.Control<Button>(bills, "buttonXml");
                     Assert.True(xml.Enabled);
@@ -110,6 +136,30 @@ namespace Tests.Part12
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        /// <summary>
+        /// Bill 1001 listed in bill printing (opened by the bill list's Print documents) of a company with that VAT number.
+        /// </summary>
+        static Ekonomi.PrintBill Open(MainWindow window, string vatNumber)
+        {
+            window.Seed("Company", "Active", true, "Name", "Bolaget AB", "OrganisationNumber", "556677-8899", "VatNumber", vatNumber, "Address1", "Storgatan 1",
+                "City", "Stockholm", "ZipCode", "111 22", "Country", "Sverige", "Bankgiro", "123-4567");
+            window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Kund AB", "OrganisationNumber", "559988-7766", "YourReference", "Anna");
+            long bill = window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1, "Billed", false, "Currency", "SEK", "OCR", "10016", "BillDate", new DateTime(2024, 3, 1),
+                "DueDate", new DateTime(2024, 3, 31), "BillName", "Kund AB", "BillAddress1", "Vägen 2", "BillCity", "Göteborg", "BillZipCode", "411 01", "BillCountry", "Sverige");
+            long hour = window.Seed("TemplateService", "Active", true, "Name", "Konsult", "Unit", "HUR");
+            window.Seed("ServicePost", "Active", true, "BillID", bill, "Description", "Konsulttimmar", "Amount", 2.0, "Price", 500.0, "Discount", 10.0, "VatPercent", 25.0, "TemplateServiceID", hour);
+            window.Seed("ServicePost", "Active", true, "BillID", bill, "Description", "Bok", "Amount", 1.0, "Price", 100.0, "VatPercent", 12.0, "TemplateServiceID", -1);
+            window.Seed("FeePost", "Active", true, "BillID", bill, "BillRemindID", -1, "Description", "Fakturaavgift", "Price", 50.0, "VatPercent", 25.0);
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+            window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
+            window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "2024-03-01", "", "7", "Kund AB" }));
+            typeof(Ekonomi.Form1).GetMethod("PrintBillForm_UpdateCompanyLists", Any).Invoke(window.Form, null);
+            var bills = window.Find<Ekonomi.PrintBill>("PrintBillForm");
+            bills.VisibleChanged += (s, e) => { if (bills.Visible) window.Activate(bills); };
+            window.Click("toolStripMenuItemPrintDocuments");
+            return bills;
         }
     }
 }
