@@ -12931,15 +12931,12 @@ namespace Ekonomi
             this.ToolStripMenuItemCustomerListColor,
             this.ToolStripMenuItemCustomerListMobile,
             this.ToolStripMenuItemCustomerListEmail,
-            this.ToolStripMenuItemCustomerListMobileCall,
-            this.ToolStripMenuItemCustomerListMobileOpen,
             this.toolStripMenuItemCustomerListNumberOfRows,
             this.toolStripMenuItemCustomerListClear,
             this.toolStripMenuItemCustomerListSettings,
             this.toolStripMenuItemCustomerListSearch,
             this.ToolStripMenuItemCustomerListSettingsList,
             this.ToolStripMenuItemCustomerListSettingsColors,
-            this.toolStripMenuItemListMobileSms,
             this.toolStripSeparator32});
             this.contextMenuStripCustomerList.Name = "contextMenuStripCustomerList";
             // 
@@ -12953,6 +12950,10 @@ namespace Ekonomi
             // 
             // ToolStripMenuItemCustomerListMobile
             // 
+            this.ToolStripMenuItemCustomerListMobile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.ToolStripMenuItemCustomerListMobileCall,
+            this.toolStripMenuItemListMobileSms,
+            this.ToolStripMenuItemCustomerListMobileOpen});
             this.ToolStripMenuItemCustomerListMobile.Name = "ToolStripMenuItemCustomerListMobile";
             this.ToolStripMenuItemCustomerListMobile.Text = "Customer List Mobile";
             // 
