@@ -2048,14 +2048,14 @@ namespace Ekonomi
             // 
             this.listViewOrderService.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeaderOrderService1,
+            this.columnHeaderOrderService2,
+            this.columnHeaderOrderService3,
+            this.columnHeaderOrderService4,
             this.columnHeaderOrderService5,
             this.columnHeaderOrderService6,
             this.columnHeaderOrderService7,
             this.columnHeaderOrderService8,
-            this.columnHeaderOrderService9,
-            this.columnHeaderOrderService3,
-            this.columnHeaderOrderService4,
-            this.columnHeaderOrderService2});
+            this.columnHeaderOrderService9});
             this.listViewOrderService.Location = new System.Drawing.Point(6, 20);
             this.listViewOrderService.Name = "listViewOrderService";
             this.listViewOrderService.Size = new System.Drawing.Size(400, 150);
@@ -2362,12 +2362,12 @@ namespace Ekonomi
             // columnHeader4
             // 
             this.columnHeader4.Name = "columnHeader4";
-            this.columnHeader4.Text = "Column Header4";
+            this.columnHeader4.Text = "Import ID";
             // 
             // columnHeader5
             // 
             this.columnHeader5.Name = "columnHeader5";
-            this.columnHeader5.Text = "Column Header5";
+            this.columnHeader5.Text = "Import Ocr Date";
             // 
             // comboBoxTemplateAgreementBillIntervall
             // 
@@ -2445,17 +2445,17 @@ namespace Ekonomi
             // columnHeaderTemplateAgreement1
             // 
             this.columnHeaderTemplateAgreement1.Name = "columnHeaderTemplateAgreement1";
-            this.columnHeaderTemplateAgreement1.Text = "Template Agreement1";
+            this.columnHeaderTemplateAgreement1.Text = "Template Agreement Number";
             // 
             // columnHeaderTemplateAgreement2
             // 
             this.columnHeaderTemplateAgreement2.Name = "columnHeaderTemplateAgreement2";
-            this.columnHeaderTemplateAgreement2.Text = "Template Agreement2";
+            this.columnHeaderTemplateAgreement2.Text = "Template Agreement Name";
             // 
             // columnHeaderTemplateAgreement3
             // 
             this.columnHeaderTemplateAgreement3.Name = "columnHeaderTemplateAgreement3";
-            this.columnHeaderTemplateAgreement3.Text = "Template Agreement3";
+            this.columnHeaderTemplateAgreement3.Text = "Template Agreement Length";
             // 
             // buttonOrderAgreementClear
             // 
@@ -2542,47 +2542,47 @@ namespace Ekonomi
             // columnHeader6
             // 
             this.columnHeader6.Name = "columnHeader6";
-            this.columnHeader6.Text = "Column Header6";
+            this.columnHeader6.Text = "Order Agreement Order Number";
             // 
             // columnHeader7
             // 
             this.columnHeader7.Name = "columnHeader7";
-            this.columnHeader7.Text = "Column Header7";
+            this.columnHeader7.Text = "Order Agreement Date";
             // 
             // columnHeader8
             // 
             this.columnHeader8.Name = "columnHeader8";
-            this.columnHeader8.Text = "Column Header8";
+            this.columnHeader8.Text = "Order Agreement Customer Number";
             // 
             // columnHeader9
             // 
             this.columnHeader9.Name = "columnHeader9";
-            this.columnHeader9.Text = "Column Header9";
+            this.columnHeader9.Text = "Order Agreement Customer Name";
             // 
             // columnHeader10
             // 
             this.columnHeader10.Name = "columnHeader10";
-            this.columnHeader10.Text = "Column Header10";
+            this.columnHeader10.Text = "Order Agreement Number";
             // 
             // columnHeader11
             // 
             this.columnHeader11.Name = "columnHeader11";
-            this.columnHeader11.Text = "Column Header11";
+            this.columnHeader11.Text = "Order Agreement Name";
             // 
             // columnHeader12
             // 
             this.columnHeader12.Name = "columnHeader12";
-            this.columnHeader12.Text = "Column Header12";
+            this.columnHeader12.Text = "Order Agreement Amount";
             // 
             // columnHeader13
             // 
             this.columnHeader13.Name = "columnHeader13";
-            this.columnHeader13.Text = "Column Header13";
+            this.columnHeader13.Text = "Order Agreement Price";
             // 
             // columnHeader14
             // 
             this.columnHeader14.Name = "columnHeader14";
-            this.columnHeader14.Text = "Column Header14";
+            this.columnHeader14.Text = "Order Agreement Total Price";
             // 
             // groupBoxOrderAgreementOrder
             // 
@@ -3146,13 +3146,18 @@ namespace Ekonomi
             // 
             this.listViewAgreementPost.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeaderAgreementNumber,
-            this.columnHeaderTemplateName,
             this.columnHeader26,
             this.columnHeader27,
             this.columnHeader28,
+            this.columnHeaderTemplateName,
             this.columnHeader29,
             this.columnHeader30,
-            this.columnHeader31});
+            this.columnHeader31,
+            new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Amount" },
+            new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Price" },
+            new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Discount" },
+            new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Total Price" },
+            new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Total Price Incl" }});
             this.listViewAgreementPost.Location = new System.Drawing.Point(6, 20);
             this.listViewAgreementPost.Name = "listViewAgreementPost";
             this.listViewAgreementPost.Size = new System.Drawing.Size(400, 150);
@@ -3177,32 +3182,32 @@ namespace Ekonomi
             // columnHeader26
             // 
             this.columnHeader26.Name = "columnHeader26";
-            this.columnHeader26.Text = "Column Header26";
+            this.columnHeader26.Text = "Agreement Post Type";
             // 
             // columnHeader27
             // 
             this.columnHeader27.Name = "columnHeader27";
-            this.columnHeader27.Text = "Column Header27";
+            this.columnHeader27.Text = "Agreement Post Number";
             // 
             // columnHeader28
             // 
             this.columnHeader28.Name = "columnHeader28";
-            this.columnHeader28.Text = "Column Header28";
+            this.columnHeader28.Text = "Agreement Post Template Number";
             // 
             // columnHeader29
             // 
             this.columnHeader29.Name = "columnHeader29";
-            this.columnHeader29.Text = "Column Header29";
+            this.columnHeader29.Text = "Agreement Post Agreement Period";
             // 
             // columnHeader30
             // 
             this.columnHeader30.Name = "columnHeader30";
-            this.columnHeader30.Text = "Column Header30";
+            this.columnHeader30.Text = "Agreement Post Bill Period";
             // 
             // columnHeader31
             // 
             this.columnHeader31.Name = "columnHeader31";
-            this.columnHeader31.Text = "Column Header31";
+            this.columnHeader31.Text = "Agreement Post Description";
             // 
             // listViewBill
             // 
@@ -3213,7 +3218,10 @@ namespace Ekonomi
             this.columnHeader18,
             this.columnHeader19,
             this.columnHeader20,
-            this.columnHeader22});
+            this.columnHeader22,
+            new System.Windows.Forms.ColumnHeader { Text = "Bill Terminated" },
+            new System.Windows.Forms.ColumnHeader { Text = "Bill Paid" },
+            new System.Windows.Forms.ColumnHeader { Text = "Bill Collect" }});
             this.listViewBill.Location = new System.Drawing.Point(6, 20);
             this.listViewBill.Name = "listViewBill";
             this.listViewBill.Size = new System.Drawing.Size(400, 150);
@@ -3228,37 +3236,37 @@ namespace Ekonomi
             // columnHeader15
             // 
             this.columnHeader15.Name = "columnHeader15";
-            this.columnHeader15.Text = "Column Header15";
+            this.columnHeader15.Text = "Bill Number";
             // 
             // columnHeader16
             // 
             this.columnHeader16.Name = "columnHeader16";
-            this.columnHeader16.Text = "Column Header16";
+            this.columnHeader16.Text = "Bill Date";
             // 
             // columnHeader17
             // 
             this.columnHeader17.Name = "columnHeader17";
-            this.columnHeader17.Text = "Column Header17";
+            this.columnHeader17.Text = "Bill Due Date";
             // 
             // columnHeader18
             // 
             this.columnHeader18.Name = "columnHeader18";
-            this.columnHeader18.Text = "Column Header18";
+            this.columnHeader18.Text = "Bill Customer Number";
             // 
             // columnHeader19
             // 
             this.columnHeader19.Name = "columnHeader19";
-            this.columnHeader19.Text = "Column Header19";
+            this.columnHeader19.Text = "Bill Customer Name";
             // 
             // columnHeader20
             // 
             this.columnHeader20.Name = "columnHeader20";
-            this.columnHeader20.Text = "Column Header20";
+            this.columnHeader20.Text = "Bill Ocr";
             // 
             // columnHeader22
             // 
             this.columnHeader22.Name = "columnHeader22";
-            this.columnHeader22.Text = "Column Header22";
+            this.columnHeader22.Text = "Bill Billed";
             // 
             // tabPageCreditBill
             // 
@@ -4394,37 +4402,37 @@ namespace Ekonomi
             // columnHeader24
             // 
             this.columnHeader24.Name = "columnHeader24";
-            this.columnHeader24.Text = "Column Header24";
+            this.columnHeader24.Text = "Payment ID";
             // 
             // columnHeader25
             // 
             this.columnHeader25.Name = "columnHeader25";
-            this.columnHeader25.Text = "Column Header25";
+            this.columnHeader25.Text = "Payment Date";
             // 
             // columnHeader32
             // 
             this.columnHeader32.Name = "columnHeader32";
-            this.columnHeader32.Text = "Column Header32";
+            this.columnHeader32.Text = "Payment Bill Number";
             // 
             // columnHeader40
             // 
             this.columnHeader40.Name = "columnHeader40";
-            this.columnHeader40.Text = "Column Header40";
+            this.columnHeader40.Text = "Payment Ocr";
             // 
             // columnHeader41
             // 
             this.columnHeader41.Name = "columnHeader41";
-            this.columnHeader41.Text = "Column Header41";
+            this.columnHeader41.Text = "Payment Reference";
             // 
             // columnHeader42
             // 
             this.columnHeader42.Name = "columnHeader42";
-            this.columnHeader42.Text = "Column Header42";
+            this.columnHeader42.Text = "Payment Amount";
             // 
             // columnHeader43
             // 
             this.columnHeader43.Name = "columnHeader43";
-            this.columnHeader43.Text = "Column Header43";
+            this.columnHeader43.Text = "Payment Finalised";
             // 
             // buttonPaymentClear
             // 
@@ -4471,7 +4479,8 @@ namespace Ekonomi
             this.columnHeader48,
             this.columnHeader49,
             this.columnHeader50,
-            this.columnHeader51});
+            this.columnHeader51,
+            new System.Windows.Forms.ColumnHeader { Text = "Payment Bill Amount" }});
             this.listViewPaymentBill.Location = new System.Drawing.Point(6, 20);
             this.listViewPaymentBill.Name = "listViewPaymentBill";
             this.listViewPaymentBill.Size = new System.Drawing.Size(400, 150);
@@ -4484,42 +4493,42 @@ namespace Ekonomi
             // columnHeader44
             // 
             this.columnHeader44.Name = "columnHeader44";
-            this.columnHeader44.Text = "Column Header44";
+            this.columnHeader44.Text = "Payment Bill Number";
             // 
             // columnHeader45
             // 
             this.columnHeader45.Name = "columnHeader45";
-            this.columnHeader45.Text = "Column Header45";
+            this.columnHeader45.Text = "Payment Bill Date";
             // 
             // columnHeader46
             // 
             this.columnHeader46.Name = "columnHeader46";
-            this.columnHeader46.Text = "Column Header46";
+            this.columnHeader46.Text = "Payment Bill Customer Number";
             // 
             // columnHeader47
             // 
             this.columnHeader47.Name = "columnHeader47";
-            this.columnHeader47.Text = "Column Header47";
+            this.columnHeader47.Text = "Payment Bill Customer Name";
             // 
             // columnHeader48
             // 
             this.columnHeader48.Name = "columnHeader48";
-            this.columnHeader48.Text = "Column Header48";
+            this.columnHeader48.Text = "Payment Bill Ocr";
             // 
             // columnHeader49
             // 
             this.columnHeader49.Name = "columnHeader49";
-            this.columnHeader49.Text = "Column Header49";
+            this.columnHeader49.Text = "Payment Bill Billed";
             // 
             // columnHeader50
             // 
             this.columnHeader50.Name = "columnHeader50";
-            this.columnHeader50.Text = "Column Header50";
+            this.columnHeader50.Text = "Payment Bill Paid";
             // 
             // columnHeader51
             // 
             this.columnHeader51.Name = "columnHeader51";
-            this.columnHeader51.Text = "Column Header51";
+            this.columnHeader51.Text = "Payment Bill Terminated";
             // 
             // groupBoxPaymentInfo
             // 
@@ -4767,7 +4776,7 @@ namespace Ekonomi
             // columnHeaderTemplateAgreement5
             // 
             this.columnHeaderTemplateAgreement5.Name = "columnHeaderTemplateAgreement5";
-            this.columnHeaderTemplateAgreement5.Text = "Template Agreement5";
+            this.columnHeaderTemplateAgreement5.Text = "Template Agreement Description";
             // 
             // buttonBillPayments
             // 
@@ -5398,17 +5407,17 @@ namespace Ekonomi
             // columnHeader58
             // 
             this.columnHeader58.Name = "columnHeader58";
-            this.columnHeader58.Text = "Column Header58";
+            this.columnHeader58.Text = "Template Fee Number";
             // 
             // columnHeader59
             // 
             this.columnHeader59.Name = "columnHeader59";
-            this.columnHeader59.Text = "Column Header59";
+            this.columnHeader59.Text = "Template Fee Name";
             // 
             // columnHeader61
             // 
             this.columnHeader61.Name = "columnHeader61";
-            this.columnHeader61.Text = "Column Header61";
+            this.columnHeader61.Text = "Template Fee Description";
             // 
             // textBoxTemplateFeePrice
             // 
@@ -5503,7 +5512,8 @@ namespace Ekonomi
             this.columnHeader23,
             this.columnHeader53,
             this.columnHeader54,
-            this.columnHeader55});
+            this.columnHeader55,
+            new System.Windows.Forms.ColumnHeader { Text = "Credit Bill Terminated" }});
             this.listViewCreditBill.Location = new System.Drawing.Point(6, 20);
             this.listViewCreditBill.Name = "listViewCreditBill";
             this.listViewCreditBill.Size = new System.Drawing.Size(400, 150);
@@ -5517,27 +5527,27 @@ namespace Ekonomi
             // columnHeader21
             // 
             this.columnHeader21.Name = "columnHeader21";
-            this.columnHeader21.Text = "Column Header21";
+            this.columnHeader21.Text = "Credit Bill Number";
             // 
             // columnHeader23
             // 
             this.columnHeader23.Name = "columnHeader23";
-            this.columnHeader23.Text = "Column Header23";
+            this.columnHeader23.Text = "Credit Bill Date";
             // 
             // columnHeader53
             // 
             this.columnHeader53.Name = "columnHeader53";
-            this.columnHeader53.Text = "Column Header53";
+            this.columnHeader53.Text = "Credit Bill Customer Number";
             // 
             // columnHeader54
             // 
             this.columnHeader54.Name = "columnHeader54";
-            this.columnHeader54.Text = "Column Header54";
+            this.columnHeader54.Text = "Credit Bill Customer Name";
             // 
             // columnHeader55
             // 
             this.columnHeader55.Name = "columnHeader55";
-            this.columnHeader55.Text = "Column Header55";
+            this.columnHeader55.Text = "Credit Bill Billed";
             // 
             // buttonTemplateFeeClear
             // 
@@ -5732,37 +5742,37 @@ namespace Ekonomi
             // columnHeader60
             // 
             this.columnHeader60.Name = "columnHeader60";
-            this.columnHeader60.Text = "Column Header60";
+            this.columnHeader60.Text = "Order Fee Order Number";
             // 
             // columnHeader63
             // 
             this.columnHeader63.Name = "columnHeader63";
-            this.columnHeader63.Text = "Column Header63";
+            this.columnHeader63.Text = "Order Fee Date";
             // 
             // columnHeader64
             // 
             this.columnHeader64.Name = "columnHeader64";
-            this.columnHeader64.Text = "Column Header64";
+            this.columnHeader64.Text = "Order Fee Customer Number";
             // 
             // columnHeader65
             // 
             this.columnHeader65.Name = "columnHeader65";
-            this.columnHeader65.Text = "Column Header65";
+            this.columnHeader65.Text = "Order Fee Customer Name";
             // 
             // columnHeader66
             // 
             this.columnHeader66.Name = "columnHeader66";
-            this.columnHeader66.Text = "Column Header66";
+            this.columnHeader66.Text = "Order Fee Number";
             // 
             // columnHeader67
             // 
             this.columnHeader67.Name = "columnHeader67";
-            this.columnHeader67.Text = "Column Header67";
+            this.columnHeader67.Text = "Order Fee Name";
             // 
             // columnHeader69
             // 
             this.columnHeader69.Name = "columnHeader69";
-            this.columnHeader69.Text = "Column Header69";
+            this.columnHeader69.Text = "Order Fee Price";
             // 
             // buttonOrderFeeClear
             // 
@@ -6131,37 +6141,37 @@ namespace Ekonomi
             // columnHeader70
             // 
             this.columnHeader70.Name = "columnHeader70";
-            this.columnHeader70.Text = "Column Header70";
+            this.columnHeader70.Text = "Bill Remind Number";
             // 
             // columnHeader71
             // 
             this.columnHeader71.Name = "columnHeader71";
-            this.columnHeader71.Text = "Column Header71";
+            this.columnHeader71.Text = "Bill Remind Date";
             // 
             // columnHeader73
             // 
             this.columnHeader73.Name = "columnHeader73";
-            this.columnHeader73.Text = "Column Header73";
+            this.columnHeader73.Text = "Bill Remind Due Date";
             // 
             // columnHeader74
             // 
             this.columnHeader74.Name = "columnHeader74";
-            this.columnHeader74.Text = "Column Header74";
+            this.columnHeader74.Text = "Bill Remind Bill Number";
             // 
             // columnHeader75
             // 
             this.columnHeader75.Name = "columnHeader75";
-            this.columnHeader75.Text = "Column Header75";
+            this.columnHeader75.Text = "Bill Remind Bill Date";
             // 
             // columnHeader76
             // 
             this.columnHeader76.Name = "columnHeader76";
-            this.columnHeader76.Text = "Column Header76";
+            this.columnHeader76.Text = "Bill Remind Bill Due Date";
             // 
             // columnHeader77
             // 
             this.columnHeader77.Name = "columnHeader77";
-            this.columnHeader77.Text = "Column Header77";
+            this.columnHeader77.Text = "Bill Remind Customer Number";
             // 
             // groupBoxBillRemindSearch
             // 
@@ -6455,12 +6465,12 @@ namespace Ekonomi
             // columnHeader78
             // 
             this.columnHeader78.Name = "columnHeader78";
-            this.columnHeader78.Text = "Column Header78";
+            this.columnHeader78.Text = "Bill Remind Customer Name";
             // 
             // columnHeader79
             // 
             this.columnHeader79.Name = "columnHeader79";
-            this.columnHeader79.Text = "Column Header79";
+            this.columnHeader79.Text = "Bill Remind Paid";
             // 
             // checkBoxBillSearchCollect
             // 
@@ -6734,7 +6744,9 @@ namespace Ekonomi
             this.columnHeader84,
             this.columnHeader56,
             this.columnHeader86,
-            this.columnHeader87});
+            this.columnHeader87,
+            new System.Windows.Forms.ColumnHeader { Text = "Credit Bill Posts Amount" },
+            new System.Windows.Forms.ColumnHeader { Text = "Credit Bill Posts Total Price" }});
             this.listViewCreditBillPosts.Location = new System.Drawing.Point(6, 20);
             this.listViewCreditBillPosts.Name = "listViewCreditBillPosts";
             this.listViewCreditBillPosts.Size = new System.Drawing.Size(400, 150);
@@ -6747,32 +6759,32 @@ namespace Ekonomi
             // columnHeader57
             // 
             this.columnHeader57.Name = "columnHeader57";
-            this.columnHeader57.Text = "Column Header57";
+            this.columnHeader57.Text = "Credit Bill Posts Date";
             // 
             // columnHeader80
             // 
             this.columnHeader80.Name = "columnHeader80";
-            this.columnHeader80.Text = "Column Header80";
+            this.columnHeader80.Text = "Credit Bill Posts Bill Number";
             // 
             // columnHeader81
             // 
             this.columnHeader81.Name = "columnHeader81";
-            this.columnHeader81.Text = "Column Header81";
+            this.columnHeader81.Text = "Credit Bill Posts Bill Date";
             // 
             // columnHeader82
             // 
             this.columnHeader82.Name = "columnHeader82";
-            this.columnHeader82.Text = "Column Header82";
+            this.columnHeader82.Text = "Credit Bill Posts Post Number";
             // 
             // columnHeader83
             // 
             this.columnHeader83.Name = "columnHeader83";
-            this.columnHeader83.Text = "Column Header83";
+            this.columnHeader83.Text = "Credit Bill Posts Template Number";
             // 
             // columnHeader84
             // 
             this.columnHeader84.Name = "columnHeader84";
-            this.columnHeader84.Text = "Column Header84";
+            this.columnHeader84.Text = "Credit Bill Posts Name";
             // 
             // checkBoxCreditBillTerminated
             // 
@@ -6846,17 +6858,17 @@ namespace Ekonomi
             // columnHeader56
             // 
             this.columnHeader56.Name = "columnHeader56";
-            this.columnHeader56.Text = "Column Header56";
+            this.columnHeader56.Text = "Credit Bill Posts Order Number";
             // 
             // columnHeader86
             // 
             this.columnHeader86.Name = "columnHeader86";
-            this.columnHeader86.Text = "Column Header86";
+            this.columnHeader86.Text = "Credit Bill Posts Description";
             // 
             // columnHeader87
             // 
             this.columnHeader87.Name = "columnHeader87";
-            this.columnHeader87.Text = "Column Header87";
+            this.columnHeader87.Text = "Credit Bill Posts Price";
             // 
             // labelBillCreditPrice
             // 
@@ -7450,7 +7462,9 @@ namespace Ekonomi
             // 
             this.listViewImport.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeader4,
-            this.columnHeader5});
+            this.columnHeader5,
+            new System.Windows.Forms.ColumnHeader { Text = "Import Date" },
+            new System.Windows.Forms.ColumnHeader { Text = "Import Payments" }});
             this.listViewImport.Location = new System.Drawing.Point(6, 20);
             this.listViewImport.Name = "listViewImport";
             this.listViewImport.TabIndex = 1;
@@ -7559,7 +7573,7 @@ namespace Ekonomi
             // columnHeaderTemplateAgreement4
             // 
             this.columnHeaderTemplateAgreement4.Name = "columnHeaderTemplateAgreement4";
-            this.columnHeaderTemplateAgreement4.Text = "Template Agreement4";
+            this.columnHeaderTemplateAgreement4.Text = "Template Agreement Bill Intervall";
             // 
             // textBoxTemplateFeeVat
             // 
@@ -7616,7 +7630,10 @@ namespace Ekonomi
             this.columnHeader88,
             this.columnHeader89,
             this.columnHeader90,
-            this.columnHeader93});
+            this.columnHeader93,
+            new System.Windows.Forms.ColumnHeader { Text = "Bill Remind Fee Description" },
+            new System.Windows.Forms.ColumnHeader { Text = "Bill Remind Fee Price Excl" },
+            new System.Windows.Forms.ColumnHeader { Text = "Bill Remind Fee Price Incl" }});
             this.listViewBillRemindFee.Location = new System.Drawing.Point(6, 20);
             this.listViewBillRemindFee.Name = "listViewBillRemindFee";
             this.listViewBillRemindFee.Size = new System.Drawing.Size(400, 150);
@@ -7629,30 +7646,29 @@ namespace Ekonomi
             // columnHeader88
             // 
             this.columnHeader88.Name = "columnHeader88";
-            this.columnHeader88.Text = "Column Header88";
+            this.columnHeader88.Text = "Bill Remind Fee Number";
             // 
             // columnHeader89
             // 
             this.columnHeader89.Name = "columnHeader89";
-            this.columnHeader89.Text = "Column Header89";
+            this.columnHeader89.Text = "Bill Remind Fee Post Number";
             // 
             // columnHeader90
             // 
             this.columnHeader90.Name = "columnHeader90";
-            this.columnHeader90.Text = "Column Header90";
+            this.columnHeader90.Text = "Bill Remind Fee Template Number";
             // 
             // columnHeader93
             // 
             this.columnHeader93.Name = "columnHeader93";
-            this.columnHeader93.Text = "Column Header93";
+            this.columnHeader93.Text = "Bill Remind Fee Template Name";
             // 
             // listViewBillRemindOther
             // 
             this.listViewBillRemindOther.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeader91,
             this.columnHeader92,
-            this.columnHeader94,
-            this.columnHeader52});
+            this.columnHeader94});
             this.listViewBillRemindOther.Location = new System.Drawing.Point(6, 20);
             this.listViewBillRemindOther.Name = "listViewBillRemindOther";
             this.listViewBillRemindOther.Size = new System.Drawing.Size(400, 150);
@@ -7665,12 +7681,12 @@ namespace Ekonomi
             // columnHeader91
             // 
             this.columnHeader91.Name = "columnHeader91";
-            this.columnHeader91.Text = "Column Header91";
+            this.columnHeader91.Text = "Bill Remind Other Number";
             // 
             // columnHeader92
             // 
             this.columnHeader92.Name = "columnHeader92";
-            this.columnHeader92.Text = "Column Header92";
+            this.columnHeader92.Text = "Bill Remind Other Date";
             // 
             // groupBoxBillRemind2
             // 
@@ -8003,7 +8019,7 @@ namespace Ekonomi
             // columnHeader94
             // 
             this.columnHeader94.Name = "columnHeader94";
-            this.columnHeader94.Text = "Column Header94";
+            this.columnHeader94.Text = "Bill Remind Other Due Date";
             // 
             // buttonOrderAgreementBillDateChange
             // 
@@ -8268,7 +8284,7 @@ namespace Ekonomi
             // columnHeader97
             // 
             this.columnHeader97.Name = "columnHeader97";
-            this.columnHeader97.Text = "Column Header97";
+            this.columnHeader97.Text = "Customer Groups Name";
             // 
             // splitContainer3
             // 
@@ -8634,27 +8650,27 @@ namespace Ekonomi
             // columnHeader98
             // 
             this.columnHeader98.Name = "columnHeader98";
-            this.columnHeader98.Text = "Column Header98";
+            this.columnHeader98.Text = "Cancel Confirm Agreement Order Number";
             // 
             // columnHeader100
             // 
             this.columnHeader100.Name = "columnHeader100";
-            this.columnHeader100.Text = "Column Header100";
+            this.columnHeader100.Text = "Cancel Confirm Agreement Number";
             // 
             // columnHeader101
             // 
             this.columnHeader101.Name = "columnHeader101";
-            this.columnHeader101.Text = "Column Header101";
+            this.columnHeader101.Text = "Cancel Confirm Agreement Name";
             // 
             // columnHeader99
             // 
             this.columnHeader99.Name = "columnHeader99";
-            this.columnHeader99.Text = "Column Header99";
+            this.columnHeader99.Text = "Cancel Confirm Agreement Date";
             // 
             // columnHeader102
             // 
             this.columnHeader102.Name = "columnHeader102";
-            this.columnHeader102.Text = "Column Header102";
+            this.columnHeader102.Text = "Cancel Confirm Agreement Description";
             // 
             // labelCancelConfirmAgreement
             // 
@@ -8723,7 +8739,9 @@ namespace Ekonomi
             this.columnHeader103,
             this.columnHeader104,
             this.columnHeader105,
-            this.columnHeader106});
+            this.columnHeader106,
+            new System.Windows.Forms.ColumnHeader { Text = "Cancel Confirm Organisation Number" },
+            new System.Windows.Forms.ColumnHeader { Text = "Cancel Confirm Title" }});
             this.listViewCancelConfirm.Location = new System.Drawing.Point(6, 20);
             this.listViewCancelConfirm.Name = "listViewCancelConfirm";
             this.listViewCancelConfirm.Size = new System.Drawing.Size(400, 150);
@@ -8738,22 +8756,22 @@ namespace Ekonomi
             // columnHeader103
             // 
             this.columnHeader103.Name = "columnHeader103";
-            this.columnHeader103.Text = "Column Header103";
+            this.columnHeader103.Text = "Cancel Confirm Number";
             // 
             // columnHeader104
             // 
             this.columnHeader104.Name = "columnHeader104";
-            this.columnHeader104.Text = "Column Header104";
+            this.columnHeader104.Text = "Cancel Confirm Date";
             // 
             // columnHeader105
             // 
             this.columnHeader105.Name = "columnHeader105";
-            this.columnHeader105.Text = "Column Header105";
+            this.columnHeader105.Text = "Cancel Confirm Customer Number";
             // 
             // columnHeader106
             // 
             this.columnHeader106.Name = "columnHeader106";
-            this.columnHeader106.Text = "Column Header106";
+            this.columnHeader106.Text = "Cancel Confirm Name";
             // 
             // groupBoxCancelConfirmSearch
             // 
@@ -9140,7 +9158,9 @@ namespace Ekonomi
             this.columnHeader112,
             this.columnHeader113,
             this.columnHeader114,
-            this.columnHeader115});
+            this.columnHeader115,
+            new System.Windows.Forms.ColumnHeader { Text = "Document Organisation Number" },
+            new System.Windows.Forms.ColumnHeader { Text = "Document Title" }});
             this.listViewDocument.Location = new System.Drawing.Point(6, 20);
             this.listViewDocument.Name = "listViewDocument";
             this.listViewDocument.Size = new System.Drawing.Size(400, 150);
@@ -9155,22 +9175,22 @@ namespace Ekonomi
             // columnHeader112
             // 
             this.columnHeader112.Name = "columnHeader112";
-            this.columnHeader112.Text = "Column Header112";
+            this.columnHeader112.Text = "Document Number";
             // 
             // columnHeader113
             // 
             this.columnHeader113.Name = "columnHeader113";
-            this.columnHeader113.Text = "Column Header113";
+            this.columnHeader113.Text = "Document Date";
             // 
             // columnHeader114
             // 
             this.columnHeader114.Name = "columnHeader114";
-            this.columnHeader114.Text = "Column Header114";
+            this.columnHeader114.Text = "Document Customer Number";
             // 
             // columnHeader115
             // 
             this.columnHeader115.Name = "columnHeader115";
-            this.columnHeader115.Text = "Column Header115";
+            this.columnHeader115.Text = "Document Name";
             // 
             // buttonDocumentComment
             // 
@@ -9787,27 +9807,27 @@ namespace Ekonomi
             // columnHeader107
             // 
             this.columnHeader107.Name = "columnHeader107";
-            this.columnHeader107.Text = "Column Header107";
+            this.columnHeader107.Text = "Agreement Document Post Order Number";
             // 
             // columnHeader108
             // 
             this.columnHeader108.Name = "columnHeader108";
-            this.columnHeader108.Text = "Column Header108";
+            this.columnHeader108.Text = "Agreement Document Post Number";
             // 
             // columnHeader109
             // 
             this.columnHeader109.Name = "columnHeader109";
-            this.columnHeader109.Text = "Column Header109";
+            this.columnHeader109.Text = "Agreement Document Post Name";
             // 
             // columnHeader110
             // 
             this.columnHeader110.Name = "columnHeader110";
-            this.columnHeader110.Text = "Column Header110";
+            this.columnHeader110.Text = "Agreement Document Post Date";
             // 
             // columnHeader111
             // 
             this.columnHeader111.Name = "columnHeader111";
-            this.columnHeader111.Text = "Column Header111";
+            this.columnHeader111.Text = "Agreement Document Post Description";
             // 
             // groupBoxAgreementDocumentSearch
             // 
@@ -9870,22 +9890,7 @@ namespace Ekonomi
             this.columnHeader118,
             this.columnHeader119,
             this.columnHeader120,
-            this.columnHeader121,
-            this.columnHeader122,
-            this.columnHeader33,
-            this.columnHeader34,
-            this.columnHeader35,
-            this.columnHeader36,
-            this.columnHeader62,
-            this.columnHeader68,
-            this.columnHeader72,
-            this.columnHeader37,
-            this.columnHeader38,
-            this.columnHeader39,
-            this.columnHeader95,
-            this.columnHeader96,
-            this.columnHeader123,
-            this.columnHeader85});
+            this.columnHeader121});
             this.listViewAgreementDocument.Location = new System.Drawing.Point(6, 20);
             this.listViewAgreementDocument.Name = "listViewAgreementDocument";
             this.listViewAgreementDocument.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewAgreement_ColumnClick);
@@ -9900,22 +9905,22 @@ namespace Ekonomi
             // columnHeader116
             // 
             this.columnHeader116.Name = "columnHeader116";
-            this.columnHeader116.Text = "Column Header116";
+            this.columnHeader116.Text = "Agreement Document Number";
             // 
             // columnHeader117
             // 
             this.columnHeader117.Name = "columnHeader117";
-            this.columnHeader117.Text = "Column Header117";
+            this.columnHeader117.Text = "Agreement Document Date";
             // 
             // columnHeader118
             // 
             this.columnHeader118.Name = "columnHeader118";
-            this.columnHeader118.Text = "Column Header118";
+            this.columnHeader118.Text = "Agreement Document Customer Number";
             // 
             // columnHeader119
             // 
             this.columnHeader119.Name = "columnHeader119";
-            this.columnHeader119.Text = "Column Header119";
+            this.columnHeader119.Text = "Agreement Document Name";
             // 
             // comboBoxAgreementCurrency
             // 
@@ -10246,12 +10251,12 @@ namespace Ekonomi
             // columnHeader120
             // 
             this.columnHeader120.Name = "columnHeader120";
-            this.columnHeader120.Text = "Column Header120";
+            this.columnHeader120.Text = "Agreement Document Organisation Number";
             // 
             // columnHeader121
             // 
             this.columnHeader121.Name = "columnHeader121";
-            this.columnHeader121.Text = "Column Header121";
+            this.columnHeader121.Text = "Agreement Document Title";
             // 
             // columnHeader122
             // 
@@ -10971,7 +10976,8 @@ namespace Ekonomi
             this.columnHeader127,
             this.columnHeader125,
             this.columnHeader126,
-            this.columnHeader128});
+            this.columnHeader128,
+            new System.Windows.Forms.ColumnHeader { Text = "Offer Posts Description" }});
             this.listViewOfferPosts.Location = new System.Drawing.Point(6, 20);
             this.listViewOfferPosts.Name = "listViewOfferPosts";
             this.listViewOfferPosts.Size = new System.Drawing.Size(400, 150);
@@ -10983,27 +10989,27 @@ namespace Ekonomi
             // columnHeader124
             // 
             this.columnHeader124.Name = "columnHeader124";
-            this.columnHeader124.Text = "Column Header124";
+            this.columnHeader124.Text = "Offer Posts Order Number";
             // 
             // columnHeader127
             // 
             this.columnHeader127.Name = "columnHeader127";
-            this.columnHeader127.Text = "Column Header127";
+            this.columnHeader127.Text = "Offer Posts Date";
             // 
             // columnHeader125
             // 
             this.columnHeader125.Name = "columnHeader125";
-            this.columnHeader125.Text = "Column Header125";
+            this.columnHeader125.Text = "Offer Posts Number";
             // 
             // columnHeader126
             // 
             this.columnHeader126.Name = "columnHeader126";
-            this.columnHeader126.Text = "Column Header126";
+            this.columnHeader126.Text = "Offer Posts Name";
             // 
             // columnHeader128
             // 
             this.columnHeader128.Name = "columnHeader128";
-            this.columnHeader128.Text = "Column Header128";
+            this.columnHeader128.Text = "Offer Posts Period";
             // 
             // groupBoxOfferSearch
             // 
@@ -11075,8 +11081,7 @@ namespace Ekonomi
             this.columnHeader131,
             this.columnHeader132,
             this.columnHeader133,
-            this.columnHeader134,
-            this.columnHeader135});
+            this.columnHeader134});
             this.listViewOffer.Location = new System.Drawing.Point(6, 20);
             this.listViewOffer.Name = "listViewOffer";
             this.listViewOffer.Size = new System.Drawing.Size(400, 150);
@@ -11089,32 +11094,32 @@ namespace Ekonomi
             // columnHeader129
             // 
             this.columnHeader129.Name = "columnHeader129";
-            this.columnHeader129.Text = "Column Header129";
+            this.columnHeader129.Text = "Offer Number";
             // 
             // columnHeader130
             // 
             this.columnHeader130.Name = "columnHeader130";
-            this.columnHeader130.Text = "Column Header130";
+            this.columnHeader130.Text = "Offer Date";
             // 
             // columnHeader131
             // 
             this.columnHeader131.Name = "columnHeader131";
-            this.columnHeader131.Text = "Column Header131";
+            this.columnHeader131.Text = "Offer Customer Number";
             // 
             // columnHeader132
             // 
             this.columnHeader132.Name = "columnHeader132";
-            this.columnHeader132.Text = "Column Header132";
+            this.columnHeader132.Text = "Offer Name";
             // 
             // columnHeader133
             // 
             this.columnHeader133.Name = "columnHeader133";
-            this.columnHeader133.Text = "Column Header133";
+            this.columnHeader133.Text = "Offer Organisation Number";
             // 
             // columnHeader134
             // 
             this.columnHeader134.Name = "columnHeader134";
-            this.columnHeader134.Text = "Column Header134";
+            this.columnHeader134.Text = "Offer Title";
             // 
             // buttonOfferOrder
             // 
@@ -11191,13 +11196,7 @@ namespace Ekonomi
             // listViewTicketFiles
             // 
             this.listViewTicketFiles.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
-            this.columnHeader136,
-            this.columnHeader137,
-            this.columnHeader138,
-            this.columnHeader139,
-            this.columnHeader140,
-            this.columnHeader141,
-            this.columnHeader142});
+            this.columnHeader136});
             this.listViewTicketFiles.Name = "listViewTicketFiles";
             this.listViewTicketFiles.TabIndex = 25;
             this.listViewTicketFiles.View = System.Windows.Forms.View.Details;
@@ -11212,7 +11211,7 @@ namespace Ekonomi
             // columnHeader136
             // 
             this.columnHeader136.Name = "columnHeader136";
-            this.columnHeader136.Text = "Column Header136";
+            this.columnHeader136.Text = "Ticket Files Name";
             // 
             // textBoxTicketReferenceNumber
             // 
@@ -11740,9 +11739,7 @@ namespace Ekonomi
             this.columnHeader151,
             this.columnHeader152,
             this.columnHeader153,
-            this.columnHeader154,
-            this.columnHeader155,
-            this.columnHeader156});
+            this.columnHeader154});
             this.listViewCustomerOverview.Location = new System.Drawing.Point(6, 20);
             this.listViewCustomerOverview.Name = "listViewCustomerOverview";
             this.listViewCustomerOverview.TabIndex = 0;
@@ -11755,62 +11752,62 @@ namespace Ekonomi
             // columnHeader143
             // 
             this.columnHeader143.Name = "columnHeader143";
-            this.columnHeader143.Text = "Column Header143";
+            this.columnHeader143.Text = "Customer Overview Date";
             // 
             // columnHeader144
             // 
             this.columnHeader144.Name = "columnHeader144";
-            this.columnHeader144.Text = "Column Header144";
+            this.columnHeader144.Text = "Customer Overview Currency";
             // 
             // columnHeader145
             // 
             this.columnHeader145.Name = "columnHeader145";
-            this.columnHeader145.Text = "Column Header145";
+            this.columnHeader145.Text = "Customer Overview Number";
             // 
             // columnHeader146
             // 
             this.columnHeader146.Name = "columnHeader146";
-            this.columnHeader146.Text = "Column Header146";
+            this.columnHeader146.Text = "Customer Overview Total Excl";
             // 
             // columnHeader147
             // 
             this.columnHeader147.Name = "columnHeader147";
-            this.columnHeader147.Text = "Column Header147";
+            this.columnHeader147.Text = "Customer Overview Total Vat";
             // 
             // columnHeader148
             // 
             this.columnHeader148.Name = "columnHeader148";
-            this.columnHeader148.Text = "Column Header148";
+            this.columnHeader148.Text = "Customer Overview Total Incl";
             // 
             // columnHeader149
             // 
             this.columnHeader149.Name = "columnHeader149";
-            this.columnHeader149.Text = "Column Header149";
+            this.columnHeader149.Text = "Customer Overview Total Credit";
             // 
             // columnHeader150
             // 
             this.columnHeader150.Name = "columnHeader150";
-            this.columnHeader150.Text = "Column Header150";
+            this.columnHeader150.Text = "Customer Overview Total Reminder";
             // 
             // columnHeader151
             // 
             this.columnHeader151.Name = "columnHeader151";
-            this.columnHeader151.Text = "Column Header151";
+            this.columnHeader151.Text = "Customer Overview Total Remind Incl";
             // 
             // columnHeader152
             // 
             this.columnHeader152.Name = "columnHeader152";
-            this.columnHeader152.Text = "Column Header152";
+            this.columnHeader152.Text = "Customer Overview Total To Be Paid";
             // 
             // columnHeader153
             // 
             this.columnHeader153.Name = "columnHeader153";
-            this.columnHeader153.Text = "Column Header153";
+            this.columnHeader153.Text = "Customer Overview Total Paid";
             // 
             // columnHeader154
             // 
             this.columnHeader154.Name = "columnHeader154";
-            this.columnHeader154.Text = "Column Header154";
+            this.columnHeader154.Text = "Customer Overview Total Left To Pay";
             // 
             // buttonBillCopy
             // 
@@ -12284,7 +12281,8 @@ namespace Ekonomi
             this.columnHeader161,
             this.columnHeader162,
             this.columnHeader163,
-            this.columnHeader164});
+            this.columnHeader164,
+            new System.Windows.Forms.ColumnHeader { Text = "Stock Transaction Description" }});
             this.listViewStockTransaction.Location = new System.Drawing.Point(6, 20);
             this.listViewStockTransaction.Name = "listViewStockTransaction";
             this.listViewStockTransaction.Size = new System.Drawing.Size(400, 150);
@@ -12299,27 +12297,27 @@ namespace Ekonomi
             // columnHeader160
             // 
             this.columnHeader160.Name = "columnHeader160";
-            this.columnHeader160.Text = "Column Header160";
+            this.columnHeader160.Text = "Stock Transaction ID";
             // 
             // columnHeader161
             // 
             this.columnHeader161.Name = "columnHeader161";
-            this.columnHeader161.Text = "Column Header161";
+            this.columnHeader161.Text = "Stock Transaction Date";
             // 
             // columnHeader162
             // 
             this.columnHeader162.Name = "columnHeader162";
-            this.columnHeader162.Text = "Column Header162";
+            this.columnHeader162.Text = "Stock Transaction Quantity";
             // 
             // columnHeader163
             // 
             this.columnHeader163.Name = "columnHeader163";
-            this.columnHeader163.Text = "Column Header163";
+            this.columnHeader163.Text = "Stock Transaction Status";
             // 
             // columnHeader164
             // 
             this.columnHeader164.Name = "columnHeader164";
-            this.columnHeader164.Text = "Column Header164";
+            this.columnHeader164.Text = "Stock Transaction Supplier";
             // 
             // listViewStockTemplate
             // 
@@ -12329,15 +12327,7 @@ namespace Ekonomi
             this.columnHeader159,
             this.columnHeader165,
             this.columnHeader166,
-            this.columnHeader167,
-            this.columnHeader168,
-            this.columnHeader169,
-            this.columnHeader170,
-            this.columnHeader171,
-            this.columnHeader172,
-            this.columnHeader173,
-            this.columnHeader174,
-            this.columnHeader175});
+            this.columnHeader167});
             this.listViewStockTemplate.Location = new System.Drawing.Point(6, 20);
             this.listViewStockTemplate.Name = "listViewStockTemplate";
             this.listViewStockTemplate.Size = new System.Drawing.Size(400, 150);
@@ -12351,17 +12341,17 @@ namespace Ekonomi
             // columnHeader157
             // 
             this.columnHeader157.Name = "columnHeader157";
-            this.columnHeader157.Text = "Column Header157";
+            this.columnHeader157.Text = "Stock Template Number";
             // 
             // columnHeader158
             // 
             this.columnHeader158.Name = "columnHeader158";
-            this.columnHeader158.Text = "Column Header158";
+            this.columnHeader158.Text = "Stock Template Name";
             // 
             // columnHeader159
             // 
             this.columnHeader159.Name = "columnHeader159";
-            this.columnHeader159.Text = "Column Header159";
+            this.columnHeader159.Text = "Stock Template Description";
             // 
             // buttonStockOrder
             // 
@@ -12396,7 +12386,7 @@ namespace Ekonomi
             // columnHeader165
             // 
             this.columnHeader165.Name = "columnHeader165";
-            this.columnHeader165.Text = "Column Header165";
+            this.columnHeader165.Text = "Stock Template Balance";
             // 
             // buttonScript4
             // 
@@ -12467,12 +12457,12 @@ namespace Ekonomi
             // columnHeader166
             // 
             this.columnHeader166.Name = "columnHeader166";
-            this.columnHeader166.Text = "Column Header166";
+            this.columnHeader166.Text = "Stock Template Order Point";
             // 
             // columnHeader167
             // 
             this.columnHeader167.Name = "columnHeader167";
-            this.columnHeader167.Text = "Column Header167";
+            this.columnHeader167.Text = "Stock Template Difference";
             // 
             // columnHeader168
             // 
@@ -12739,32 +12729,32 @@ namespace Ekonomi
             // columnHeader176
             // 
             this.columnHeader176.Name = "columnHeader176";
-            this.columnHeader176.Text = "Column Header176";
+            this.columnHeader176.Text = "Customer Files Date";
             // 
             // columnHeader177
             // 
             this.columnHeader177.Name = "columnHeader177";
-            this.columnHeader177.Text = "Column Header177";
+            this.columnHeader177.Text = "Customer Files Source";
             // 
             // columnHeader178
             // 
             this.columnHeader178.Name = "columnHeader178";
-            this.columnHeader178.Text = "Column Header178";
+            this.columnHeader178.Text = "Customer Files Table";
             // 
             // columnHeader179
             // 
             this.columnHeader179.Name = "columnHeader179";
-            this.columnHeader179.Text = "Column Header179";
+            this.columnHeader179.Text = "Customer Files Number";
             // 
             // columnHeader180
             // 
             this.columnHeader180.Name = "columnHeader180";
-            this.columnHeader180.Text = "Column Header180";
+            this.columnHeader180.Text = "Customer Files Name";
             // 
             // columnHeader181
             // 
             this.columnHeader181.Name = "columnHeader181";
-            this.columnHeader181.Text = "Column Header181";
+            this.columnHeader181.Text = "Customer Files Folder";
             // 
             // ToolStripMenuItemTicketDeleteFiles
             // 
@@ -12824,7 +12814,7 @@ namespace Ekonomi
             // columnHeader182
             // 
             this.columnHeader182.Name = "columnHeader182";
-            this.columnHeader182.Text = "Column Header182";
+            this.columnHeader182.Text = "Customer Files Comment";
             // 
             // toolStripSeparator29
             // 
@@ -13815,7 +13805,14 @@ namespace Ekonomi
             this.listViewCustomerList.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeader1,
             this.columnHeader2,
-            this.columnHeader3});
+            this.columnHeader3,
+            new System.Windows.Forms.ColumnHeader { Text = "Customer List Date Created" },
+            new System.Windows.Forms.ColumnHeader { Text = "Customer List Date Modified" },
+            new System.Windows.Forms.ColumnHeader { Text = "Customer List Company" },
+            new System.Windows.Forms.ColumnHeader { Text = "Customer List Zip Code" },
+            new System.Windows.Forms.ColumnHeader { Text = "Customer List City" },
+            new System.Windows.Forms.ColumnHeader { Text = "Customer List Country" },
+            new System.Windows.Forms.ColumnHeader { Text = "Customer List Phone" }});
             this.listViewCustomerList.Location = new System.Drawing.Point(656, 20);
             this.listViewCustomerList.Name = "listViewCustomerList";
             this.listViewCustomerList.TabIndex = 6;
@@ -13828,7 +13825,7 @@ namespace Ekonomi
             // columnHeader1
             // 
             this.columnHeader1.Name = "columnHeader1";
-            this.columnHeader1.Text = "Column Header1";
+            this.columnHeader1.Text = "Customer List Number";
             // 
             // buttonCustomerListClear
             // 
@@ -13842,12 +13839,12 @@ namespace Ekonomi
             // columnHeader2
             // 
             this.columnHeader2.Name = "columnHeader2";
-            this.columnHeader2.Text = "Column Header2";
+            this.columnHeader2.Text = "Customer List Organisation Number";
             // 
             // columnHeader3
             // 
             this.columnHeader3.Name = "columnHeader3";
-            this.columnHeader3.Text = "Column Header3";
+            this.columnHeader3.Text = "Customer List Name";
             // 
             // backgroundWorkerCheckDates
             // 
@@ -14369,17 +14366,17 @@ namespace Ekonomi
             // columnHeaderTemplateService1
             // 
             this.columnHeaderTemplateService1.Name = "columnHeaderTemplateService1";
-            this.columnHeaderTemplateService1.Text = "Template Service1";
+            this.columnHeaderTemplateService1.Text = "Template Service Number";
             // 
             // columnHeaderTemplateService2
             // 
             this.columnHeaderTemplateService2.Name = "columnHeaderTemplateService2";
-            this.columnHeaderTemplateService2.Text = "Template Service2";
+            this.columnHeaderTemplateService2.Text = "Template Service Name";
             // 
             // columnHeaderTemplateService3
             // 
             this.columnHeaderTemplateService3.Name = "columnHeaderTemplateService3";
-            this.columnHeaderTemplateService3.Text = "Template Service3";
+            this.columnHeaderTemplateService3.Text = "Template Service Description";
             // 
             // textBoxTemplateAgreementNumber
             // 
@@ -14404,8 +14401,8 @@ namespace Ekonomi
             this.columnHeaderTemplateAgreement1,
             this.columnHeaderTemplateAgreement2,
             this.columnHeaderTemplateAgreement3,
-            this.columnHeaderTemplateAgreement5,
-            this.columnHeaderTemplateAgreement4});
+            this.columnHeaderTemplateAgreement4,
+            this.columnHeaderTemplateAgreement5});
             this.listViewTemplateAgreement.Location = new System.Drawing.Point(6, 124);
             this.listViewTemplateAgreement.Name = "listViewTemplateAgreement";
             this.listViewTemplateAgreement.TabIndex = 37;
@@ -14950,47 +14947,47 @@ namespace Ekonomi
             // columnHeaderOrderService1
             // 
             this.columnHeaderOrderService1.Name = "columnHeaderOrderService1";
-            this.columnHeaderOrderService1.Text = "Order Service1";
+            this.columnHeaderOrderService1.Text = "Order Service Order Number";
             // 
             // columnHeaderOrderService5
             // 
             this.columnHeaderOrderService5.Name = "columnHeaderOrderService5";
-            this.columnHeaderOrderService5.Text = "Order Service5";
+            this.columnHeaderOrderService5.Text = "Order Service Number";
             // 
             // columnHeaderOrderService6
             // 
             this.columnHeaderOrderService6.Name = "columnHeaderOrderService6";
-            this.columnHeaderOrderService6.Text = "Order Service6";
+            this.columnHeaderOrderService6.Text = "Order Service Name";
             // 
             // columnHeaderOrderService7
             // 
             this.columnHeaderOrderService7.Name = "columnHeaderOrderService7";
-            this.columnHeaderOrderService7.Text = "Order Service7";
+            this.columnHeaderOrderService7.Text = "Order Service Amount";
             // 
             // columnHeaderOrderService8
             // 
             this.columnHeaderOrderService8.Name = "columnHeaderOrderService8";
-            this.columnHeaderOrderService8.Text = "Order Service8";
+            this.columnHeaderOrderService8.Text = "Order Service Price";
             // 
             // columnHeaderOrderService9
             // 
             this.columnHeaderOrderService9.Name = "columnHeaderOrderService9";
-            this.columnHeaderOrderService9.Text = "Order Service9";
+            this.columnHeaderOrderService9.Text = "Order Service Total Price";
             // 
             // columnHeaderOrderService3
             // 
             this.columnHeaderOrderService3.Name = "columnHeaderOrderService3";
-            this.columnHeaderOrderService3.Text = "Order Service3";
+            this.columnHeaderOrderService3.Text = "Order Service Customer Number";
             // 
             // columnHeaderOrderService4
             // 
             this.columnHeaderOrderService4.Name = "columnHeaderOrderService4";
-            this.columnHeaderOrderService4.Text = "Order Service4";
+            this.columnHeaderOrderService4.Text = "Order Service Customer Name";
             // 
             // columnHeaderOrderService2
             // 
             this.columnHeaderOrderService2.Name = "columnHeaderOrderService2";
-            this.columnHeaderOrderService2.Text = "Order Service2";
+            this.columnHeaderOrderService2.Text = "Order Service Date";
             // 
             // buttonOrderServiceSearch
             // 
