@@ -878,7 +878,8 @@ namespace Ekonomi
         /// of document (Company.BillPath1 to BillPath7, in the order of Table). A text object whose
         /// type names a column of the document, its customer or its company (CustomerName is the
         /// customer's Name, BillOcr the bill's OCR) shows that value, a bill's totals come from
-        /// GetBillAmount, and free texts get the common date strings and the %COLUMN% values of the
+        /// GetBillAmount, its lines fill the post objects (FillPostRows, which adds pages where they
+        /// need more), and free texts get the common date strings and the %COLUMN% values of the
         /// document and its customer. The printer gets the pages through printDocument; to a file,
         /// each page is a PNG image in the folder the user picks; by e-mail, the pages are saved so
         /// in the temporary folder and go with an e-mail to the customer from the template chosen in
@@ -1095,6 +1096,7 @@ namespace Ekonomi
                     }
                 }
             }
+            FillPostRows(table, row, currency);
         }
     }
 }

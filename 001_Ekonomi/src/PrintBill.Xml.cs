@@ -275,7 +275,8 @@ namespace Ekonomi
         /// The lines of the document, priced as GetBillAmountArray prices them: a bill's service,
         /// agreement and fee posts, a reminder's fees, and the posts a credit bill credits with its own
         /// credit lines (whose VAT is an amount). Each line has its text, quantity, unit (of its
-        /// service or agreement template), amount excluding VAT and VAT percent; null on a database error.
+        /// service or agreement template), amount excluding VAT, VAT percent and its post's own row
+        /// (Post, for the other values of a printed line); null on a database error.
         /// </summary>
         private DataTable GetXmlLines(Table table, string id)
         {
@@ -285,6 +286,7 @@ namespace Ekonomi
             lines.Columns.Add("Unit");
             lines.Columns.Add("Amount", typeof(double));
             lines.Columns.Add("VatPercent", typeof(double));
+            lines.Columns.Add("Post", typeof(DataRow));
             foreach (string post in new string[] { "ServicePost", "AgreementPost", "FeePost", "CreditBillPost" })
             {
                 string condition;
@@ -341,7 +343,7 @@ namespace Ekonomi
                         amount = CalculateAgreementPrice(price, quantity, Convert.ToDouble(row["Discount"]), Convert.ToDouble(row["BillIntervall"]), Convert.ToDouble(row["BillIntervallDays"]));
                     }
                     double vatPercent = post != "CreditBillPost" ? Convert.ToDouble(row["VatPercent"]) : price == 0 ? 0 : Math.Round(Convert.ToDouble(row["Vat"]) * 100 / price, 2);
-                    lines.Rows.Add(row["Description"].ToString(), quantity, template == "" ? "" : row["Unit"].ToString(), amount, vatPercent);
+                    lines.Rows.Add(row["Description"].ToString(), quantity, template == "" ? "" : row["Unit"].ToString(), amount, vatPercent, row);
                 }
             }
             return lines;
