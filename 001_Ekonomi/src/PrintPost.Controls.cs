@@ -76,7 +76,7 @@ namespace Ekonomi
             labelFirstPageAdd.Name = "labelFirstPageAdd";
             labelFirstPageAdd.Location = new Point(12, 71);
             labelFirstPageAdd.AutoSize = true;
-            labelFirstPageAdd.Text = "Första sidan, radavstånd";
+            labelFirstPageAdd.Text = "Första sidan, ny sida över";
             Controls.Add(labelFirstPageAdd);
             textBoxFirstPageAdd.Name = "textBoxFirstPageAdd";
             textBoxFirstPageAdd.Location = new Point(180, 68);
@@ -112,7 +112,7 @@ namespace Ekonomi
             labelNextPageAdd.Name = "labelNextPageAdd";
             labelNextPageAdd.Location = new Point(12, 183);
             labelNextPageAdd.AutoSize = true;
-            labelNextPageAdd.Text = "Nästa sida, radavstånd";
+            labelNextPageAdd.Text = "Nästa sida, ny sida över";
             Controls.Add(labelNextPageAdd);
             textBoxNextPageAdd.Name = "textBoxNextPageAdd";
             textBoxNextPageAdd.Location = new Point(180, 180);
