@@ -491,6 +491,21 @@ namespace Ekonomi
             tabControlMain.SelectedTab = tabPageMainBill;
         }
 
+        // The loaded customer is listed in the bill form, which then bills that customer only.
+        private void buttonCustomerBillCreate_Click(object sender, EventArgs e)
+        {
+            MakeFormVisible(BillForm);
+            currentAction = Form1.Action.Bill;
+            BillForm.CustomerAddItem(BillForm.listViewBill, comboBoxCustomerNumber.Text, comboBoxCustomerName.Text);
+        }
+
+        // A new ticket for the loaded customer: the ticket tab, cleared.
+        private void buttonCustomerTicketNew_Click(object sender, EventArgs e)
+        {
+            TicketClear();
+            tabControlMain.SelectedTab = tabPageTicket;
+        }
+
         private void buttonCustomerService_Click(object sender, EventArgs e)
         {
             OrderServiceListUpdate(" AND Customer.CustomerID = '" + currentCustomer + "'");

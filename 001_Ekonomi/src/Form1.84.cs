@@ -120,6 +120,15 @@ namespace Ekonomi
 			OpenEmail(currentCustomer);
 		}
 
+		// The customer's web address opens in the browser, as the e-mail button opens the mail client.
+		private void buttonCustomerWeb_Click(object sender, EventArgs e)
+		{
+			if (textBoxCustomerWeb.Text.Trim() != "")
+			{
+				System.Diagnostics.Process.Start(textBoxCustomerWeb.Text.Trim());
+			}
+		}
+
 		/// <summary>
 		/// Builds a list of "address|name" entries from the customer's active references plus the
 		/// primary e-mail box, then opens the mail client directly for one address or shows a

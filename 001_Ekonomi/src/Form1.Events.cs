@@ -701,6 +701,52 @@ namespace Ekonomi
             }
         }
 
+        // A billed service or fee order shows the bill that its post stands on, as the offer's bill button does.
+        private void buttonOrderServiceBill_Click(object sender, EventArgs e)
+        {
+            ShowBillForOrder("ServicePost", "OrderServiceID", currentOrderService);
+        }
+
+        private void buttonOrderFeeBill_Click(object sender, EventArgs e)
+        {
+            ShowBillForOrder("FeePost", "OrderFeeID", currentOrderFee);
+        }
+
+        private void ShowBillForOrder(string postTable, string orderColumn, string orderID)
+        {
+            if (string.IsNullOrEmpty(orderID))
+            {
+                return;
+            }
+            string billID = "";
+            SqlConnection sqlConnection = ConnectToDatabase(databaseConnection2);
+            ProcessStart();
+            try
+            {
+                SqlCommand sqlCommand = new SqlCommand("SELECT BillID FROM " + postTable + " WHERE Active = 'True' AND " + orderColumn + " = @OrderID", sqlConnection);
+                sqlCommand.Parameters.AddWithValue("@OrderID", orderID);
+                sqlConnection.Open();
+                SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
+                if (sqlDataReader.Read())
+                {
+                    billID = sqlDataReader["BillID"].ToString();
+                }
+            }
+            catch (SqlException sqlException)
+            {
+                SqlExceptionError(sqlException);
+                return;
+            }
+            finally
+            {
+                sqlConnection.Close();
+                ProcessStop();
+            }
+            LoadSelectedBill("Bill.BillID = '" + billID + "'");
+            tabControlMain.SelectedTab = tabPageMainBill;
+            tabControlBill.SelectedTab = tabPageBill;
+        }
+
         private void buttonBillOffer_Click(object sender, EventArgs e)
         {
             if (currentBill != "")

@@ -1880,6 +1880,7 @@ namespace Ekonomi
             this.buttonOrderServiceBill.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderServiceBill.TabIndex = 16;
             this.buttonOrderServiceBill.Text = "Order Service Bill";
+            this.buttonOrderServiceBill.Click += new System.EventHandler(this.buttonOrderServiceBill_Click);
             this.buttonOrderServiceBill.EnabledChanged += new System.EventHandler(this.buttonOrderServiceBill_EnabledChanged);
             // 
             // buttonOrderServiceNote
@@ -8164,6 +8165,7 @@ namespace Ekonomi
             this.buttonCustomerBillCreate.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerBillCreate.TabIndex = 19;
             this.buttonCustomerBillCreate.Text = "Customer Bill Create";
+            this.buttonCustomerBillCreate.Click += new System.EventHandler(this.buttonCustomerBillCreate_Click);
             this.buttonCustomerBillCreate.EnabledChanged += new System.EventHandler(this.buttonCustomerBillCreate_EnabledChanged);
             // 
             // buttonCustomerWeb
@@ -8172,6 +8174,7 @@ namespace Ekonomi
             this.buttonCustomerWeb.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerWeb.TabIndex = 20;
             this.buttonCustomerWeb.Text = "Customer Web";
+            this.buttonCustomerWeb.Click += new System.EventHandler(this.buttonCustomerWeb_Click);
             // 
             // ToolStripMenuItemServerSelect
             // 
@@ -8224,6 +8227,7 @@ namespace Ekonomi
             this.buttonOrderFeeBill.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderFeeBill.TabIndex = 24;
             this.buttonOrderFeeBill.Text = "Order Fee Bill";
+            this.buttonOrderFeeBill.Click += new System.EventHandler(this.buttonOrderFeeBill_Click);
             this.buttonOrderFeeBill.EnabledChanged += new System.EventHandler(this.buttonOrderFeeBill_EnabledChanged);
             // 
             // ToolStripMenuItemCustomerGroup
@@ -10627,6 +10631,7 @@ namespace Ekonomi
             this.buttonCustomerTicketNew.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerTicketNew.TabIndex = 28;
             this.buttonCustomerTicketNew.Text = "Customer Ticket New";
+            this.buttonCustomerTicketNew.Click += new System.EventHandler(this.buttonCustomerTicketNew_Click);
             // 
             // buttonOrderAgreementOffer
             // 
