@@ -549,7 +549,6 @@ namespace Ekonomi
 
         private void CheckIfCustomerTemplateExists()
         {
-            MessageBox.Show("test", "test", MessageBoxButtons.OK, MessageBoxIcon.Information);
             SqlConnection databaseConnection = new SqlConnection();
             SqlConnection sqlConnection = ConnectToDatabase(databaseConnection2);
             try

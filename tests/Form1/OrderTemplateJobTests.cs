@@ -249,6 +249,7 @@ namespace Tests.Form1
                 Assert.True(1 == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM OrderFee WHERE CustomerID = 1 AND TemplateFeeID = 1 AND Price = 60")), Messages);
                 Import("ToolStripMenuItemImportOrderAgreement", "1001;21", "*Kundnummer", ": *Artikelnummer");
                 Assert.True(1 == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM OrderAgreement WHERE CustomerID = 1 AND TemplateAgreementID = 1")), Messages);
+                Assert.DoesNotContain("test", MainWindow.Messages);
             });
         }
 
