@@ -111,11 +111,8 @@ namespace Ekonomi
             {
                 p.Text = lines.Rows.Count > 0 ? GetPostText(p.Type, lines.Rows[0], 1, currency) : "";
             }
-            printObject = new PrintObject[objects.Count + 10];
-            for (int i = 0; i < printObject.Length; i++)
-            {
-                printObject[i] = i < objects.Count ? objects[i] : new PrintObject();
-            }
+            printObject = objects.ToArray();
+            NewArrayPrintObjects(objects.Count + 10);
             intNumberPages = (short)(intNumberPages + added);
         }
 
