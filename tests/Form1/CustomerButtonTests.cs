@@ -20,13 +20,6 @@ namespace Tests.Form1
             Application.DoEvents();
         }
 
-        // Raises a button's Click as a user's click does, whatever tab it stands on.
-        static void Fire(Button button)
-        {
-            typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
-            Application.DoEvents();
-        }
-
         // The loaded customer's bill-create button lists that customer in the bill form, which bills it alone; its
         // ticket-new button opens the customer's ticket tab cleared, and the ticket saved there is a new one.
         [Fact]
@@ -44,7 +37,7 @@ namespace Tests.Form1
                 }
                 // The bill tab's customer button loads the customer by number.
                 window.Find<TextBox>("textBoxBillCustomerNumber").Text = "1001";
-                Fire(window.Find<Button>("buttonBillLoadCustomer"));
+                MainWindow.Fire(window.Find<Button>("buttonBillLoadCustomer"));
                 Is("Anna AB", window.Find<ComboBox>("comboBoxCustomerName").Text);
                 window.Click("buttonCustomerBillCreate");
                 var bill = window.Form.BillForm;
@@ -62,14 +55,14 @@ namespace Tests.Form1
 
                 var title = window.Find<ComboBox>("comboBoxTicketTitle");
                 title.Text = "Fakturafråga";
-                Fire(window.Find<Button>("buttonTicketSaveNew"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketSaveNew"));
                 Assert.NotEqual("", window.Find<TextBox>("textBoxTicketNumber").Text);
                 Tab(window, "tabControlMain", "tabPageMainCustomer");
                 window.Click("buttonCustomerTicketNew");
                 Assert.Same(window.Find<TabPage>("tabPageTicket"), window.Find<TabControl>("tabControlMain").SelectedTab);
                 Is("", title.Text + window.Find<TextBox>("textBoxTicketNumber").Text + window.Find<string>("currentTicket"));
                 title.Text = "Leverans";
-                Fire(window.Find<Button>("buttonTicketSaveNew"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketSaveNew"));
                 Is(2, window.Scalar("SELECT COUNT(*) FROM Ticket WHERE CustomerID = (SELECT CustomerID FROM Customer WHERE CustomerNumber = 1001)"));
             });
         }

@@ -11,13 +11,6 @@ namespace Tests.Form1
     /// <summary>The document tabs' jobs (agreement document, cancel confirmation, customer document) and the tickets' jobs, from the program's start.</summary>
     public class DocumentTicketJobTests
     {
-        // Raises a button's or menu item's Click as a user's click does, whatever tab or menu it stands on.
-        static void Fire(object item)
-        {
-            item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(item, new object[] { EventArgs.Empty });
-            Application.DoEvents();
-        }
-
         static void Tab(MainWindow window, string control, string page) => window.Find<TabControl>(control).SelectedTab = window.Find<TabPage>(page);
 
         static string Said => string.Join(" | ", MainWindow.Messages);
@@ -38,39 +31,39 @@ namespace Tests.Form1
                 var title = window.Find<TextBox>("textBox" + kind + "Title");
                 window.Find<ComboBox>("comboBox" + kind + "CustomerNumber").Text = "1001";
                 title.Text = "First";
-                Fire(window.Find<Button>("button" + kind + "SaveNew"));
+                MainWindow.Fire(window.Find<Button>("button" + kind + "SaveNew"));
                 Assert.True("First".Equals(window.Scalar("SELECT Title FROM " + table + " WHERE Active = 1")), Said);
                 Assert.Equal("1", window.Find<TextBox>("textBox" + kind + "Number").Text);
                 title.Text = "Second";
-                Fire(window.Find<Button>("button" + kind + "SaveChanges"));
+                MainWindow.Fire(window.Find<Button>("button" + kind + "SaveChanges"));
                 Assert.Equal("Second", window.Scalar("SELECT Title FROM " + table));
-                Fire(window.Find<Button>("button" + kind + "Comment"));
+                MainWindow.Fire(window.Find<Button>("button" + kind + "Comment"));
                 var comments = window.Find<Form>("CommentsForm");
                 window.Activate(comments);
                 MainWindow.Control<TextBox>(comments, "textBoxComment").Text = "Signed";
-                Fire(MainWindow.Control<Button>(comments, "buttonSave"));
+                MainWindow.Fire(MainWindow.Control<Button>(comments, "buttonSave"));
                 window.Activate(window.Form);
                 Assert.True("Signed".Equals(window.Scalar("SELECT Comment FROM " + table)), Said);
-                Fire(window.Find<Button>("button" + kind + "Note"));
+                MainWindow.Fire(window.Find<Button>("button" + kind + "Note"));
                 var note = window.Form.NoteForm;
                 window.Activate(note);
                 var text = MainWindow.Control<TextBox>(note, "textBoxOther");
                 text.Focus();
                 text.Text = "Call back";
-                Fire(MainWindow.Control<Button>(note, "buttonSaveNew"));
+                MainWindow.Fire(MainWindow.Control<Button>(note, "buttonSaveNew"));
                 Assert.Equal(table, window.Scalar("SELECT TableName FROM TableNote WHERE Comment = 'Call back' AND TableID = 1"));
-                Fire(MainWindow.Control<Button>(note, "buttonClose"));
+                MainWindow.Fire(MainWindow.Control<Button>(note, "buttonClose"));
                 window.Activate(window.Form);
-                Fire(window.Find<Button>("button" + kind + "Clear"));
+                MainWindow.Fire(window.Find<Button>("button" + kind + "Clear"));
                 Assert.Equal("", title.Text);
                 var list = window.Find<ListView>(listName);
                 list.Items.Clear();
-                Fire(window.Find<Button>(search));
+                MainWindow.Fire(window.Find<Button>(search));
                 Assert.Equal(new[] { "1" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
                 MainWindow.Activate(list, 0);
                 Assert.Equal("Second", title.Text);
                 window.Answer = DialogResult.Yes;
-                Fire(window.Find<Button>("button" + kind + "Delete"));
+                MainWindow.Fire(window.Find<Button>("button" + kind + "Delete"));
                 Assert.Equal(false, window.Scalar("SELECT Active FROM " + table));
                 Assert.Empty(list.Items);
                 Assert.Equal("", title.Text);
@@ -91,22 +84,22 @@ namespace Tests.Form1
                 var title = window.Find<ComboBox>("comboBoxMainTicketTitle");
                 window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
                 title.Text = "Printer broken";
-                Fire(window.Find<Button>("buttonMainTicketSaveNew"));
+                MainWindow.Fire(window.Find<Button>("buttonMainTicketSaveNew"));
                 var noteTitle = window.Find<ComboBox>("comboBoxTicketNoteTitle");
                 noteTitle.Text = "Call back";
-                Fire(window.Find<Button>("buttonTicketNoteSaveNew"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketNoteSaveNew"));
                 Assert.True("Call back".Equals(window.Scalar("SELECT Title FROM Note")), Said);
-                Fire(window.Find<Button>("buttonTicketNoteClear"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketNoteClear"));
                 Assert.Equal("", noteTitle.Text);
                 var notes = window.Find<ListView>("listViewTicketNote");
                 Assert.Equal("Call back", notes.Items[0].SubItems[notes.Columns.IndexOf(window.Find<ColumnHeader>("columnHeaderTicketNoteTitle"))].Text);
                 MainWindow.Activate(notes, 0);
                 Assert.Equal("Call back", noteTitle.Text);
                 window.Find<TextBox>("textBoxTicketNoteText").Text = "Called at nine";
-                Fire(window.Find<Button>("buttonTicketNoteSaveChanges"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketNoteSaveChanges"));
                 Assert.Equal("Called at nine", window.Scalar("SELECT Text FROM Note"));
                 window.Answer = DialogResult.Yes;
-                Fire(window.Find<Button>("buttonTicketNoteDelete"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketNoteDelete"));
                 Assert.Equal(false, window.Scalar("SELECT Active FROM Note"));
                 Assert.Equal("", noteTitle.Text);
                 var followUp = window.Find<CheckBox>("checkBoxMainTicketFollowUp");
@@ -117,20 +110,20 @@ namespace Tests.Form1
                 Assert.False(window.Find<DateTimePicker>("dateTimePickerMainTicketFollowUp").Enabled);
                 title.Text = "Printer fixed";
                 window.Find<ComboBox>("comboBoxMainTicketOurReference").Text = "Bo";
-                Fire(window.Find<Button>("buttonMainTicketSaveChanges"));
+                MainWindow.Fire(window.Find<Button>("buttonMainTicketSaveChanges"));
                 Assert.Equal(2L, window.Scalar("SELECT OurReferenceID FROM Ticket"));
                 Assert.True("Printer fixed".Equals(window.Scalar("SELECT Title FROM Ticket")), Said);
                 Assert.Equal(true, window.Scalar("SELECT Finalised FROM Ticket"));
                 Assert.Equal(false, window.Scalar("SELECT FollowUp FROM Ticket"));
-                Fire(window.Find<Button>("buttonMainTicketClear"));
+                MainWindow.Fire(window.Find<Button>("buttonMainTicketClear"));
                 Assert.Equal("", title.Text);
                 var list = window.Find<ListView>("listViewMainTicket");
                 list.Items.Clear();
-                Fire(window.Find<Button>("buttonTicketSearch"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketSearch"));
                 Assert.Equal(1, list.Items.Count);
                 MainWindow.Activate(list, 0);
                 Assert.Equal("Printer fixed", title.Text);
-                Fire(window.Find<Button>("buttonMainTicketDelete"));
+                MainWindow.Fire(window.Find<Button>("buttonMainTicketDelete"));
                 Assert.Equal(false, window.Scalar("SELECT Active FROM Ticket"));
                 Assert.Empty(list.Items);
                 Assert.Equal("", title.Text);
@@ -153,22 +146,22 @@ namespace Tests.Form1
                 window.Click("buttonCustomerSaveNew");
                 var title = window.Find<ComboBox>("comboBoxTicketTitle");
                 title.Text = "Invoice question";
-                Fire(window.Find<Button>("buttonTicketSaveNew"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketSaveNew"));
                 Assert.True("Invoice question".Equals(window.Scalar("SELECT Title FROM Ticket WHERE CustomerID = 1")), Said);
                 var list = window.Find<ListView>("listViewTicket");
                 Assert.Equal(1, list.Items.Count);
                 title.Text = "Invoice answered";
-                Fire(window.Find<Button>("buttonTicketSaveChanges"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketSaveChanges"));
                 Assert.Equal("Invoice answered", window.Scalar("SELECT Title FROM Ticket"));
                 MainWindow.Activate(list, 0);
                 Assert.Same(window.Find<TabPage>("tabPageMainTicket"), window.Find<TabControl>("tabControlMain").SelectedTab);
                 Assert.Equal("Invoice answered", window.Find<ComboBox>("comboBoxMainTicketTitle").Text);
                 window.Answer = DialogResult.Yes;
-                Fire(window.Find<Button>("buttonTicketDelete"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketDelete"));
                 Assert.Equal(false, window.Scalar("SELECT Active FROM Ticket"));
                 Assert.Empty(list.Items);
                 title.Text = "Draft";
-                Fire(window.Find<Button>("buttonTicketClear"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketClear"));
                 Assert.Equal("", title.Text);
             }
         }
@@ -207,7 +200,7 @@ namespace Tests.Form1
                     Assert.Equal("17", order.Text);
                 }
                 Tab(window, "tabControlMain", "tabPageDocument");
-                Fire(window.Find<Button>("buttonAgreementTemplate"));
+                MainWindow.Fire(window.Find<Button>("buttonAgreementTemplate"));
                 var form = window.Find<Ekonomi.DocumentTemplate>("DocumentTemplateForm");
                 window.Activate(form);
                 MainWindow.Activate(MainWindow.Control<ListView>(form, "listView"), 0);
@@ -241,10 +234,10 @@ namespace Tests.Form1
                 foreach (var (kind, page, listName) in new[] { ("Agreement", "tabPageAgreementDocument", "listViewAgreementDocument"), ("CancelConfirm", "tabPageCancelConfirm", "listViewCancelConfirm") })
                 {
                     Tab(window, "tabControlDocument", page);
-                    Fire(window.Find<Button>("button" + kind + "AdvancedSearch"));
+                    MainWindow.Fire(window.Find<Button>("button" + kind + "AdvancedSearch"));
                     var search = window.Find<Form>("DocumentSearchForm");
                     window.Activate(search);
-                    Fire(MainWindow.Control<Button>(search, "buttonClear"));
+                    MainWindow.Fire(MainWindow.Control<Button>(search, "buttonClear"));
                     Tick(search, "checkBoxFinalisedNo");
                     Tick(search, "checkBoxFinalisedYes");
                     Assert.False(MainWindow.Control<CheckBox>(search, "checkBoxFinalisedNo").Checked);
@@ -255,7 +248,7 @@ namespace Tests.Form1
                     from.Value = new DateTime(2024, 3, 1);
                     Assert.Equal(new DateTime(2024, 3, 1), MainWindow.Control<DateTimePicker>(search, "dateTimePickerCreatedTo").MinDate);
                     MainWindow.Control<DateTimePicker>(search, "dateTimePickerCreatedTo").Value = new DateTime(2024, 3, 31);
-                    Fire(MainWindow.Control<Button>(search, "buttonSearch"));
+                    MainWindow.Fire(MainWindow.Control<Button>(search, "buttonSearch"));
                     Assert.Equal(new[] { "1" }, window.Find<ListView>(listName).Items.Cast<ListViewItem>().Select(i => i.Text));
                 }
             }
@@ -271,7 +264,7 @@ namespace Tests.Form1
                 window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
                 foreach (var (number, finalised, date) in new[] { (1, true, new DateTime(2024, 3, 10)), (2, true, new DateTime(2024, 6, 1)), (3, false, new DateTime(2024, 3, 10)) })
                     window.Seed("Ticket", "Active", true, "CustomerID", 1, "Number", number, "Title", "T" + number, "Finalised", finalised, "FinalisedDate", date);
-                Fire(window.Find<Button>("buttonTicketSearchAdvanced"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketSearchAdvanced"));
                 var search = window.Find<Form>("TicketSearchForm");
                 window.Activate(search);
                 var range = MainWindow.Control<CheckBox>(search, "checkBoxFinalised");
@@ -287,7 +280,7 @@ namespace Tests.Form1
                 Tick(search, "checkBoxFollowUpYes");
                 Assert.False(MainWindow.Control<CheckBox>(search, "checkBoxFollowUpNo").Checked);
                 Tick(search, "checkBoxFollowUpYes", false);
-                Fire(MainWindow.Control<Button>(search, "buttonSearch"));
+                MainWindow.Fire(MainWindow.Control<Button>(search, "buttonSearch"));
                 Assert.Equal(new[] { "1" }, window.Find<ListView>("listViewMainTicket").Items.Cast<ListViewItem>().Select(i => i.Text));
             }
         }
@@ -305,9 +298,9 @@ namespace Tests.Form1
                 Tab(window, "tabControlMain", "tabPageMainTicket");
                 window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
                 window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
-                Fire(window.Find<Button>("buttonMainTicketSaveNew"));
+                MainWindow.Fire(window.Find<Button>("buttonMainTicketSaveNew"));
                 window.Find<ComboBox>("comboBoxTicketNoteTitle").Text = "Call back";
-                Fire(window.Find<Button>("buttonTicketNoteSaveNew"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketNoteSaveNew"));
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
                 File.WriteAllText(file, "Error log");
                 var files = window.Find<ListView>("listViewTicketFiles");
@@ -316,7 +309,7 @@ namespace Tests.Form1
                 Assert.True(files.Items.Count == 1, Said);
                 files.Items[0].Selected = true;
                 using (MainWindow.Choose(window.Find<FolderBrowserDialog>("folderBrowserDialog"), target))
-                    Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemTicketSaveFiles"));
+                    MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemTicketSaveFiles"));
                 Assert.Equal("Error log", File.ReadAllText(Path.Combine(target, Path.GetFileName(file))));
             }
         }
@@ -337,7 +330,7 @@ namespace Tests.Form1
                 var list = window.Find<ListView>("listViewOrderAgreement");
                 list.Items.Add(new ListViewItem(new[] { "17", "Anna AB" }));
                 typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
-                Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmail"));
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmail"));
                 var form = window.Find<Ekonomi.EmailAdd>("EmailAddForm");
                 window.Activate(form);
                 form.comboBoxTemplate.SelectedIndex = 0;
@@ -361,10 +354,10 @@ namespace Tests.Form1
             {
                 foreach (var (number, name) in new[] { (1, "anna"), (2, "bo") })
                     window.Seed("Customer", "Active", true, "CustomerNumber", number, "Name", name + " AB", "Email", name + "@example.com");
-                Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
                 var emails = window.Find<Ekonomi.EmailList>("EmailListForm");
                 window.Activate(emails);
-                Fire(MainWindow.Control<Button>(emails, "buttonNew"));
+                MainWindow.Fire(MainWindow.Control<Button>(emails, "buttonNew"));
                 var view = emails.EmailViewForm;
                 var date = MainWindow.Control<DateTimePicker>(view, "dateTimePickerDate");
                 Assert.False(date.Visible);
@@ -375,21 +368,21 @@ namespace Tests.Form1
                 view.textBoxFrom.Text = "shop@example.com";
                 view.textBoxTo.Text = "office@example.com";
                 view.textBoxSubject.Text = "News";
-                Fire(view.buttonTo);
+                MainWindow.Fire(view.buttonTo);
                 var book = emails.EmailAddressForm;
                 window.Activate(book);
                 MainWindow.Control<TextBox>(book, "textBoxCustomer").Text = "AB";
-                Fire(MainWindow.Control<Button>(book, "buttonSearch"));
+                MainWindow.Fire(MainWindow.Control<Button>(book, "buttonSearch"));
                 var customers = MainWindow.Control<ListView>(book, "listViewCustomer");
                 Assert.True(customers.Items.Count == 2, Said);
                 typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(customers, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0) });
                 object Item(string name) => book.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(book);
                 ((ContextMenuStrip)Item("contextMenuStrip")).Close();
-                Fire(Item("ToolStripMenuItemSelectAll"));
+                MainWindow.Fire(Item("ToolStripMenuItemSelectAll"));
                 Assert.Equal(2, customers.SelectedItems.Count);
-                Fire(MainWindow.Control<Button>(book, "buttonCustomerCc"));
-                Fire(book.buttonOK);
-                Fire(view.buttonOK);
+                MainWindow.Fire(MainWindow.Control<Button>(book, "buttonCustomerCc"));
+                MainWindow.Fire(book.buttonOK);
+                MainWindow.Fire(view.buttonOK);
                 Assert.True(true.Equals(window.Scalar("SELECT Scheduled FROM Email")), Said);
                 Assert.Equal(new DateTime(2030, 1, 2, 8, 30, 0), window.Scalar("SELECT DateScheduled FROM Email"));
                 string cc = (string)window.Scalar("SELECT AddressCc FROM Email");

@@ -25,12 +25,6 @@ namespace Tests.Form1
             return type.GetField(field, Any).GetValue(target);
         }
 
-        static void Fire(object item)
-        {
-            item.GetType().GetMethod("OnClick", Any, null, new[] { typeof(EventArgs) }, null).Invoke(item, new object[] { EventArgs.Empty });
-            Application.DoEvents();
-        }
-
         // Unlicensed, the server menu stops at the licence check with its message; the server choice stays closed.
         [Fact]
         public void ServerMenuStopsAtTheLicenceCheck()
@@ -107,7 +101,7 @@ namespace Tests.Form1
         {
             using (var window = MainWindow.Start())
             {
-                Fire(window.Find<ToolStripItem>("ToolStripMenuItemStatisticsDocuments"));
+                MainWindow.Fire(window.Find<ToolStripItem>("ToolStripMenuItemStatisticsDocuments"));
                 var form = window.Find<Ekonomi.StatisticsData>("StatisticsDataForm");
                 window.Activate(form);
                 MainWindow.Control<Button>(form, "buttonProfileNew").PerformClick();
@@ -116,21 +110,21 @@ namespace Tests.Form1
                 Application.DoEvents();
                 var view = form.StatisticsTableViewForm[0];
                 Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Get(view, name);
-                Fire(item("ToolStripMenuItem3D"));
-                Fire(item("ToolStripMenuItemPaletteFire"));
+                MainWindow.Fire(item("ToolStripMenuItem3D"));
+                MainWindow.Fire(item("ToolStripMenuItemPaletteFire"));
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".eep");
                 using (MainWindow.Choose((FileDialog)Get(view, "saveFileDialog"), file))
-                    Fire(item("toolStripMenuItemSaveProfile"));
+                    MainWindow.Fire(item("toolStripMenuItemSaveProfile"));
                 Assert.True(File.Exists(file), Said);
-                Fire(item("ToolStripMenuItemResetProfile"));
+                MainWindow.Fire(item("ToolStripMenuItemResetProfile"));
                 Assert.False(view.chart.ChartAreas[0].Area3DStyle.Enable3D);
                 Assert.Equal(ChartColorPalette.BrightPastel, view.chart.Palette);
                 using (MainWindow.Choose((FileDialog)Get(view, "openFileDialog"), file))
-                    Fire(item("toolStripMenuItemOpenProfile"));
+                    MainWindow.Fire(item("toolStripMenuItemOpenProfile"));
                 Assert.True(view.chart.ChartAreas[0].Area3DStyle.Enable3D, Said);
                 Assert.Equal(ChartColorPalette.Fire, view.chart.Palette);
                 MainWindow.Messages.Clear();
-                Fire(item("toolStripMenuItemSaveStandardProfile"));
+                MainWindow.Fire(item("toolStripMenuItemSaveStandardProfile"));
                 Assert.Equal(new[] { (string)Get(view, "strStandard_Message") }, MainWindow.Messages);
                 MainWindow.Control<Button>(form, "buttonCollectData").PerformClick();
                 Application.DoEvents();
@@ -138,7 +132,7 @@ namespace Tests.Form1
                 Assert.Equal(ChartColorPalette.Fire, form.StatisticsTableViewForm[1].chart.Palette);
                 string image = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bmp");
                 using (MainWindow.Choose((FileDialog)Get(view, "saveFileDialog"), image))
-                    Fire(item("ToolStripMenuItemSaveImage"));
+                    MainWindow.Fire(item("ToolStripMenuItemSaveImage"));
                 using (var bitmap = new System.Drawing.Bitmap(image))
                     Assert.Equal(view.chart.Width, bitmap.Width);
             }
@@ -159,7 +153,7 @@ namespace Tests.Form1
                 var panel = MainWindow.Control<Panel>(print, "panelGraphics");
                 foreach (var adjust in new[] { "Y", "Height" })
                 {
-                    Fire(Get(print, "toolStripMenuItemAdjust" + adjust));
+                    MainWindow.Fire(Get(print, "toolStripMenuItemAdjust" + adjust));
                     print.GetType().GetMethod("panelGraphics_MouseMove", Any).Invoke(print, new object[] { panel, new MouseEventArgs(MouseButtons.None, 0, 110, 110, 0) });
                     print.GetType().GetMethod("panelGraphics_MouseDown", Any).Invoke(print, new object[] { panel, new MouseEventArgs(MouseButtons.Left, 1, 110, 110, 0) });
                     Assert.Equal(Get(first, adjust), Get(second, adjust));

@@ -15,12 +15,6 @@ namespace Tests.Form1
     {
         static string Said => string.Join(" | ", MainWindow.Messages);
 
-        static void Fire(object item)
-        {
-            item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(item, new object[] { EventArgs.Empty });
-            Application.DoEvents();
-        }
-
         static void Set(MainWindow window, string field, object value) =>
             typeof(Ekonomi.Form1).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).SetValue(window.Form, value);
 
@@ -36,7 +30,7 @@ namespace Tests.Form1
                     "toolStripMenuItemCountry Country", "toolStripMenuItemInterest Interest", "toolStripMenuItemTermDelivery TermDelivery",
                     "toolStripMenuItemDeliveryMethod DeliveryMethod", "toolStripMenuItemDocumentTemplate DocumentTemplate" }.Select(p => p.Split(' ')))
                 {
-                    Fire(window.Find<object>(pair[0]));
+                    MainWindow.Fire(window.Find<object>(pair[0]));
                     var form = window.Find<Form>("StandardListForm");
                     window.Activate(form);
                     Assert.True(form.Visible, pair[0] + Said);
@@ -63,7 +57,7 @@ namespace Tests.Form1
                 window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", 2, "TermID", term, "TermDeliveryID", delivery, "BillDate", DateTime.Today);
                 window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001" }));
                 Set(window, "currentListView", ListView("Bill"));
-                Fire(window.Find<object>("toolStripMenuItemCustomerList"));
+                MainWindow.Fire(window.Find<object>("toolStripMenuItemCustomerList"));
                 var list = window.Find<ListView>("listViewCustomerList");
                 Assert.True(list.Items.Count == 1, Said);
                 Assert.Equal("8", list.Items[0].SubItems[0].Text);
@@ -85,7 +79,7 @@ namespace Tests.Form1
                 var bills = window.Find<ListView>("listViewBill");
                 bills.Items.Add(new ListViewItem(new[] { "1001", "", "", "", "Old", "", "", "", "", "" }));
                 Set(window, "currentListView", ListView("Bill"));
-                Fire(window.Find<object>("toolStripMenuItemRefresh"));
+                MainWindow.Fire(window.Find<object>("toolStripMenuItemRefresh"));
                 Assert.True(bills.Items.Count == 1, Said);
                 Assert.Contains(bills.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>(), s => s.Text == "Kund");
             }
@@ -102,13 +96,13 @@ namespace Tests.Form1
                 window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Anna Berg", "City", "Lund", "BillCity", "Lund", "ColorCodeID", color);
                 window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainCustomer");
                 window.Find<ComboBox>("comboBoxCustomerCity").Text = "Lund";
-                Fire(window.Find<Button>("buttonCustomerSearch"));
+                MainWindow.Fire(window.Find<Button>("buttonCustomerSearch"));
                 var grid = window.Find<DataGridView>("dataGridViewCustomer");
                 Assert.True(grid.Rows.Count >= 1, Said);
                 grid.CurrentCell = grid.Rows[0].Cells["Name"];
-                Fire(window.Find<object>("toolStripMenuItemColorCodeNone"));
+                MainWindow.Fire(window.Find<object>("toolStripMenuItemColorCodeNone"));
                 Assert.True((-1).Equals(Convert.ToInt32(window.Scalar("SELECT ColorCodeID FROM Customer"))), Said);
-                Fire(window.Find<object>("toolStripMenuItemCustomerListClear"));
+                MainWindow.Fire(window.Find<object>("toolStripMenuItemCustomerListClear"));
                 Assert.Equal(0, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
             }
         }
@@ -124,16 +118,16 @@ namespace Tests.Form1
                 window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Andersson Bygg");
                 window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
                 window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
-                Fire(window.Find<object>("buttonMainTicketSaveNew"));
+                MainWindow.Fire(window.Find<object>("buttonMainTicketSaveNew"));
                 window.Find<ComboBox>("comboBoxTicketNoteTitle").Text = "Call back";
-                Fire(window.Find<object>("buttonTicketNoteSaveNew"));
+                MainWindow.Fire(window.Find<object>("buttonTicketNoteSaveNew"));
                 var files = window.Find<ListView>("listViewTicketFiles");
                 var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { System.IO.Path.GetTempFileName() }), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
                 typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { drop });
                 Assert.True(files.Items.Count == 1, Said);
                 files.Items[0].Selected = true;
                 window.Answer = DialogResult.Yes;
-                Fire(window.Find<object>("ToolStripMenuItemTicketDeleteFiles"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemTicketDeleteFiles"));
                 Assert.True(0.Equals(Convert.ToInt32(window.Scalar("SELECT COUNT(*) FROM NoteFile WHERE Active = 'True'"))), Said);
                 Assert.Empty(files.Items);
             }
@@ -149,10 +143,10 @@ namespace Tests.Form1
                 long customer = window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Anna Berg", "City", "Lund", "BillCity", "Lund");
                 window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainCustomer");
                 window.Find<ComboBox>("comboBoxCustomerCity").Text = "Lund";
-                Fire(window.Find<Button>("buttonCustomerSearch"));
+                MainWindow.Fire(window.Find<Button>("buttonCustomerSearch"));
                 var grid = window.Find<DataGridView>("dataGridViewCustomer");
                 grid.CurrentCell = grid.Rows[0].Cells["Name"];
-                Fire(window.Find<object>("ToolStripMenuItemCustomerListMobileOpen"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemCustomerListMobileOpen"));
                 Assert.True(("##Customer:" + customer).Equals(window.Scalar("SELECT CommandString FROM Command")), Said);
             }
         }
@@ -165,7 +159,7 @@ namespace Tests.Form1
             {
                 window.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "", "", "7", "Kund" }));
                 Set(window, "currentListView", ListView("Bill"));
-                Fire(window.Find<object>("ToolStripMenuItemShow"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemShow"));
                 var shown = Application.OpenForms.OfType<Ekonomi.ShowListView>().FirstOrDefault(f => f.Visible);
                 Assert.True(shown != null, Said);
                 Assert.Equal("1001", shown.listView.Items.Cast<ListViewItem>().Single().Text);
@@ -178,10 +172,10 @@ namespace Tests.Form1
         {
             using (var window = MainWindow.Start())
             {
-                Fire(window.Find<object>("ToolStripMenuItemThemeDateShort"));
-                Fire(window.Find<object>("ToolStripMenuItemThemeWindows"));
-                Fire(window.Find<object>("ToolStripMenuItemUpdateRemind"));
-                Fire(window.Find<object>("ToolStripMenuItemEmailSend"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemThemeDateShort"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemThemeWindows"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemUpdateRemind"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemEmailSend"));
                 bool windows = window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeWindows").Checked;
                 bool remind = window.Find<ToolStripMenuItem>("ToolStripMenuItemUpdateRemind").Checked;
                 bool send = window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailSend").Checked;
@@ -190,9 +184,9 @@ namespace Tests.Form1
                 Assert.Equal((short)1, Convert.ToInt16(window.Find<object>("showToolTipListView")));
                 Func<string, bool> call = m => (bool)typeof(Ekonomi.Form1).GetMethod(m, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
                 Assert.True(call("SaveMainForm"), Said);
-                Fire(window.Find<object>("ToolStripMenuItemThemeDateLong"));
-                Fire(window.Find<object>("ToolStripMenuItemThemeWindows"));
-                Fire(window.Find<object>("ToolStripMenuItemUpdateRemind"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemThemeDateLong"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemThemeWindows"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemUpdateRemind"));
                 window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailSend").Checked = !send;
                 tips.SelectedIndex = 0;
                 Assert.True(call("LoadMainForm"), Said);
@@ -221,7 +215,7 @@ namespace Tests.Form1
                 typeof(Ekonomi.Form1).GetMethod("toolStripMenuItemCurrent_DropDownOpening", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
                 var item = window.Find<ToolStripMenuItem>("toolStripMenuItemCurrentTicket");
                 Assert.True(item.Enabled && item.Text.EndsWith("(1)"), item.Text + Said);
-                Fire(item);
+                MainWindow.Fire(item);
                 Assert.Same(window.Find<TabPage>("tabPageMainTicket"), window.Find<TabControl>("tabControlMain").SelectedTab);
                 Assert.True(window.Find<ListView>("listViewMainTicket").Items.Count == 1, Said);
             }
@@ -241,7 +235,7 @@ namespace Tests.Form1
                 foreach (var name in new[] { "Anna", "Eva" })
                     window.Find<ListView>("listViewCustomerList").Items.Add((name.Length + name[0]).ToString());
                 Set(window, "currentListView", ListView("Customer"));
-                Fire(window.Find<object>("toolStripMenuItemTextDocumentMassCreate"));
+                MainWindow.Fire(window.Find<object>("toolStripMenuItemTextDocumentMassCreate"));
                 var form = window.Find<Ekonomi.TextDocumentCreate>("TextDocumentCreateForm");
                 window.Activate(form);
                 Assert.True(form.Visible && !form.checkBoxOpenDocument.Visible, Said);
@@ -269,10 +263,10 @@ namespace Tests.Form1
                 long remind = window.Seed("BillRemind", "Active", true, "BillID", bill, "Number", 3, "BillDate", DateTime.Today, "DueDate", DateTime.Today);
                 window.Seed("TemplateFee", "Active", true, "Number", 31, "Name", "Frakt", "Price", 50.0, "Currency", "SEK", "VatID", window.Seed("Vat", "Active", true, "Text", "25%", "Vat", 25.0));
                 Set(window, "currentListView", ListView("TemplateFee"));
-                Fire(window.Find<object>("toolStripMenuItemRefresh"));
+                MainWindow.Fire(window.Find<object>("toolStripMenuItemRefresh"));
                 window.Find<ListView>("listViewBillRemind").Items.Add("3").Selected = true;
                 Set(window, "currentListView", ListView("BillRemind"));
-                Fire(window.Find<object>("ToolStripMenuItemOrderAddToBillRemind"));
+                MainWindow.Fire(window.Find<object>("ToolStripMenuItemOrderAddToBillRemind"));
                 var form = window.Find<Ekonomi.AddOrder>("AddOrderForm");
                 window.Activate(form);
                 Assert.True(form.Visible, Said);
@@ -292,7 +286,7 @@ namespace Tests.Form1
             {
                 string file = (string)window.Find<object>("formDirectory") + "Main.frm";
                 System.IO.File.Delete(file);
-                Fire(window.Find<object>("avslutaToolStripMenuItem"));
+                MainWindow.Fire(window.Find<object>("avslutaToolStripMenuItem"));
                 Assert.False(window.Form.Visible, Said);
                 Assert.True(System.IO.File.Exists(file), Said);
             }
@@ -307,7 +301,7 @@ namespace Tests.Form1
                 long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
                 Set(window, "currentCustomer", customer.ToString());
                 window.Find<ListView>("listViewCustomerFiles").Items.Add(new ListViewItem(new[] { "offer.pdf", "2024-03-01", "Offer", "5" })).Selected = true;
-                Fire(window.Find<object>("toolStripMenuItemCustomerFileReference"));
+                MainWindow.Fire(window.Find<object>("toolStripMenuItemCustomerFileReference"));
                 var form = window.Find<Ekonomi.TicketReference>("TicketReferenceForm");
                 window.Activate(form);
                 Assert.True(form.Visible, Said);

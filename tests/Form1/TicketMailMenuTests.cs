@@ -16,14 +16,7 @@ namespace Tests.Form1
     /// <summary>Tickets, e-mail sending and the forms that Form1's menus and buttons open, from the program's start.</summary>
     public class TicketMailMenuTests
     {
-        // Raises a button's or menu item's Click as a user's click does, whatever tab or menu it stands on.
-        static void Fire(MainWindow window, string name) => Fire(window.Find<object>(name));
-
-        static void Fire(object item)
-        {
-            item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(item, new object[] { EventArgs.Empty });
-            Application.DoEvents();
-        }
+        static void Fire(MainWindow window, string name) => MainWindow.Fire(window.Find<object>(name));
 
         static readonly StringBuilder Faults = new StringBuilder();
         static string current = "";
@@ -57,7 +50,7 @@ namespace Tests.Form1
                 box.Text = namesAndValues[i + 1];
                 typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { EventArgs.Empty });
             }
-            Fire(settings.Controls.Find("buttonOK", true)[0]);
+            MainWindow.Fire(settings.Controls.Find("buttonOK", true)[0]);
             window.Activate(window.Form);
         }
 
@@ -89,7 +82,7 @@ namespace Tests.Form1
                 Fire(window, "buttonTicketSearchAdvanced");
                 var search = window.Find<Form>("TicketSearchForm");
                 Assert.True(search.Visible);
-                Fire(search.Controls.Find("buttonSearch", true)[0]);
+                MainWindow.Fire(search.Controls.Find("buttonSearch", true)[0]);
                 Assert.True(window.Find<ListView>("listViewMainTicket").Items.Count == 1, Faults + string.Join(" | ", MainWindow.Messages));
             }
         }
@@ -108,7 +101,7 @@ namespace Tests.Form1
                 var search = window.Find<Form>("TicketSearchForm");
                 search.Controls.Find("textBoxTitle", true)[0].Text = "Printer";
                 search.Controls.Find("textBoxTitleNote", true)[0].Text = "Call";
-                Fire(search.Controls.Find("buttonSearch", true)[0]);
+                MainWindow.Fire(search.Controls.Find("buttonSearch", true)[0]);
                 var list = window.Find<ListView>("listViewMainTicket");
                 Assert.Equal("Printer broken", list.Items.Cast<ListViewItem>().Single().SubItems[list.Columns.IndexOf(window.Find<ColumnHeader>("columnHeaderMainTicketTitle"))].Text);
             }

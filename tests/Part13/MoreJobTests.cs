@@ -10,13 +10,6 @@ namespace Tests.Part13
     /// <summary>Jobs of part 13 from the program's start: document and ticket searches, ticket titles and references, file links, address books, e-mails and templates, the text editor and the text search.</summary>
     public class MoreJobTests
     {
-        // Raises a button's or menu item's Click as a user's click does, whatever tab or menu it stands on.
-        static void Fire(object item)
-        {
-            item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(item, new object[] { EventArgs.Empty });
-            Application.DoEvents();
-        }
-
         static void Tab(MainWindow window, string control, string page) => window.Find<TabControl>(control).SelectedTab = window.Find<TabPage>(page);
 
         static string Said => string.Join(" | ", MainWindow.Messages);
@@ -32,11 +25,11 @@ namespace Tests.Part13
                     window.Seed("DocumentCustomer", "Active", true, "CustomerID", customer, "Number", title.Length, "Title", title);
                 Tab(window, "tabControlMain", "tabPageDocument");
                 Tab(window, "tabControlDocument", "tabPageCustomerDocument");
-                Fire(window.Find<Button>("buttonDocumentAdvancedSearch"));
+                MainWindow.Fire(window.Find<Button>("buttonDocumentAdvancedSearch"));
                 var search = window.Find<Form>("DocumentSearchForm");
                 window.Activate(search);
                 MainWindow.Control<TextBox>(search, "textBoxTitle").Text = "offer";
-                Fire(MainWindow.Control<Button>(search, "buttonSearch"));
+                MainWindow.Fire(MainWindow.Control<Button>(search, "buttonSearch"));
                 var list = window.Find<ListView>("listViewDocument");
                 Assert.True(list.Items.Count == 1, Said);
                 Assert.Contains(list.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>(), s => s.Text == "Service offer");
@@ -54,7 +47,7 @@ namespace Tests.Part13
                 long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
                 foreach (var (number, reference, finalised) in new[] { (1, mine, false), (2, mine, true), (3, other, false) })
                     window.Seed("Ticket", "Active", true, "CustomerID", customer, "Number", number, "Title", "T" + number, "OurReferenceID", reference, "Finalised", finalised);
-                Fire(window.Find<Button>("buttonTicketSearchMine"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketSearchMine"));
                 var list = window.Find<ListView>("listViewMainTicket");
                 Assert.True(list.Items.Count == 1, Said);
                 Assert.Contains(list.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>(), s => s.Text == "T1");
@@ -68,7 +61,7 @@ namespace Tests.Part13
             using (var window = MainWindow.Start())
             {
                 window.Seed("TicketTitle", "Active", true, "Name", "Printer", "TicketTitle", true);
-                Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemTicketTitle"));
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemTicketTitle"));
                 var form = window.Find<Form>("TicketTitleForm");
                 window.Activate(form);
                 var list = MainWindow.Control<ListView>(form, "listViewTicketTitle");
@@ -76,11 +69,11 @@ namespace Tests.Part13
                 list.Items[0].Selected = true;
                 typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
                 MainWindow.Control<TextBox>(form, "textBoxName").Text = "Printer broken";
-                Fire(MainWindow.Control<Button>(form, "buttonSaveChanges"));
+                MainWindow.Fire(MainWindow.Control<Button>(form, "buttonSaveChanges"));
                 Assert.True("Printer broken".Equals(window.Scalar("SELECT Name FROM TicketTitle WHERE Active = 1")), Said);
                 Assert.Equal("Printer broken", list.Items.Cast<ListViewItem>().Single().Text);
                 window.Answer = DialogResult.Yes;
-                Fire(MainWindow.Control<Button>(form, "buttonDelete"));
+                MainWindow.Fire(MainWindow.Control<Button>(form, "buttonDelete"));
                 Assert.Empty(list.Items);
                 Assert.Null(window.Scalar("SELECT Name FROM TicketTitle WHERE Active = 1"));
             }
@@ -97,8 +90,8 @@ namespace Tests.Part13
                 Tab(window, "tabControlMain", "tabPageMainTicket");
                 window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
                 window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Printer broken";
-                Fire(window.Find<Button>("buttonMainTicketSaveNew"));
-                Fire(window.Find<Button>("buttonTicketReferenceChange"));
+                MainWindow.Fire(window.Find<Button>("buttonMainTicketSaveNew"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketReferenceChange"));
                 var form = window.Find<Ekonomi.TicketReference>("TicketReferenceForm");
                 Assert.True(form.Visible, Said);
                 window.Activate(form);
@@ -109,7 +102,7 @@ namespace Tests.Part13
                 Assert.Equal("DocumentCustomer", window.Scalar("SELECT TableName FROM Ticket"));
                 Assert.Equal(1L, window.Scalar("SELECT TableID FROM Ticket"));
                 Assert.Equal("5", window.Find<TextBox>("textBoxTicketReferenceNumber").Text);
-                Fire(window.Find<Button>("buttonTicketReferenceGoTo"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketReferenceGoTo"));
                 Assert.Equal("Service agreement", window.Find<TextBox>("textBoxDocumentTitle").Text);
             }
         }
@@ -129,13 +122,13 @@ namespace Tests.Part13
                 var documents = window.Find<ListView>("listViewDocument");
                 documents.Items.Add("5").Selected = true;
                 typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(documents, new object[] { EventArgs.Empty });
-                Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemCurrentFiles"));
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemCurrentFiles"));
                 var form = window.Find<Form>("FileLinkForm");
                 window.Activate(form);
                 var list = MainWindow.Control<ListView>(form, "listView");
                 Assert.True(list.Items.Count == 1, Said);
                 Assert.NotEqual("", MainWindow.Control<TextBox>(form, "textBoxMessage").Text);
-                Fire(MainWindow.Control<Button>(form, "buttonShowAll"));
+                MainWindow.Fire(MainWindow.Control<Button>(form, "buttonShowAll"));
                 Assert.Equal(new[] { "gone.pdf" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text).Where(n => n == "gone.pdf"));
                 Assert.Equal(2, list.Items.Count);
             }
@@ -154,7 +147,7 @@ namespace Tests.Part13
                 var list = window.Find<ListView>("listViewOrderAgreement");
                 list.Items.Add(new ListViewItem(new[] { "17", "Anna" }));
                 typeof(Ekonomi.Form1).GetMethod("listViewOrderAgreement_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { list, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
-                Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemDocument"));
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemDocument"));
                 var form = window.Find<Ekonomi.DocumentAdd>("DocumentAddForm");
                 Assert.True(form.Visible, Said);
                 window.Activate(form);
@@ -176,15 +169,15 @@ namespace Tests.Part13
                 window.Seed("Company", "Active", true, "Name", "Acme", "Email", "office@example.com");
                 long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna Berg", "Email", "anna@example.com", "YourReference", "Anna");
                 window.Seed("YourReference", "Active", true, "CustomerID", customer, "Name", "Bo Ek", "Email", "bo@example.com");
-                Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
                 var emails = window.Find<Ekonomi.EmailList>("EmailListForm");
                 window.Activate(emails);
-                Fire(MainWindow.Control<Button>(emails, "buttonNew"));
-                Fire(emails.EmailViewForm.buttonTo);
+                MainWindow.Fire(MainWindow.Control<Button>(emails, "buttonNew"));
+                MainWindow.Fire(emails.EmailViewForm.buttonTo);
                 var book = emails.EmailAddressForm;
                 window.Activate(book);
                 MainWindow.Control<TextBox>(book, "textBoxCustomer").Text = "Berg";
-                Fire(MainWindow.Control<Button>(book, "buttonSearch"));
+                MainWindow.Fire(MainWindow.Control<Button>(book, "buttonSearch"));
                 var customers = MainWindow.Control<ListView>(book, "listViewCustomer");
                 Assert.True(customers.Items.Count == 1, Said);
                 customers.Items[0].Selected = true;
@@ -192,17 +185,17 @@ namespace Tests.Part13
                 var addresses = MainWindow.Control<ListView>(book, "listViewEmail");
                 Assert.Equal(new[] { "anna@example.com", "bo@example.com" }, addresses.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
                 addresses.Items[1].Selected = true;
-                Fire(MainWindow.Control<Button>(book, "buttonEmailCc"));
-                Fire(book.buttonOK);
+                MainWindow.Fire(MainWindow.Control<Button>(book, "buttonEmailCc"));
+                MainWindow.Fire(book.buttonOK);
                 Assert.Equal("bo@example.com", emails.EmailViewForm.textBoxCc.Text);
                 Assert.Equal("", emails.EmailViewForm.textBoxTo.Text);
-                Fire(emails.EmailViewForm.buttonFrom);
+                MainWindow.Fire(emails.EmailViewForm.buttonFrom);
                 var companies = emails.EmailCompanyAddressForm;
                 window.Activate(companies);
                 MainWindow.Control<ComboBox>(companies, "comboBoxCompany").SelectedItem = "Acme";
                 var list = MainWindow.Control<ListView>(companies, "listView");
                 Assert.Equal("office@example.com", list.Items.Cast<ListViewItem>().Single().SubItems[1].Text);
-                Fire(list.ContextMenuStrip.Items[0]);
+                MainWindow.Fire(list.ContextMenuStrip.Items[0]);
                 Assert.Empty(list.Items);
             }
         }
@@ -217,7 +210,7 @@ namespace Tests.Part13
 
         static Ekonomi.EmailList Emails(MainWindow window)
         {
-            Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
+            MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
             var emails = window.Find<Ekonomi.EmailList>("EmailListForm");
             window.Activate(emails);
             return emails;
@@ -237,7 +230,7 @@ namespace Tests.Part13
                 Raise(outbox, "OnClick", EventArgs.Empty);
                 Raise(outbox, "OnItemActivate", EventArgs.Empty);
                 Assert.True(emails.EmailViewForm.buttonResend.Visible, emails.EmailViewForm.labelInfo.Text);
-                Fire(emails.EmailViewForm.buttonResend);
+                MainWindow.Fire(emails.EmailViewForm.buttonResend);
                 Assert.Equal(false, window.Scalar("SELECT ErrorOnSend FROM Email"));
                 Assert.Equal("", window.Scalar("SELECT ErrorMessage FROM Email"));
                 emails.EmailViewForm.Close();
@@ -268,15 +261,15 @@ namespace Tests.Part13
                 Assert.True(view.Visible, Said);
                 Assert.Equal("Welcome", view.textBoxName.Text);
                 view.textBoxSubject.Text = "Hello again";
-                Fire(view.buttonAttachments);
+                MainWindow.Fire(view.buttonAttachments);
                 var attachments = view.EmailAttachmentsForm;
                 Assert.True(attachments.Visible);
                 string file = System.IO.Path.GetTempFileName();
                 using (Choose(attachments, "openFileDialog", file))
-                    Fire(attachments.buttonAdd);
+                    MainWindow.Fire(attachments.buttonAdd);
                 attachments.Close();
                 Assert.Equal(System.IO.Path.GetFileName(file), view.textBoxAttachments.Text);
-                Fire(view.buttonOK);
+                MainWindow.Fire(view.buttonOK);
                 Assert.True("Hello again".Equals(window.Scalar("SELECT Subject FROM EmailTemplate WHERE Active = 1")), Said);
                 Assert.EndsWith(System.IO.Path.GetFileName(file), (string)window.Scalar("SELECT Attachments FROM EmailTemplate"));
                 Assert.Equal(1, window.Scalar("SELECT COUNT(*) FROM EmailTemplate"));
@@ -297,30 +290,30 @@ namespace Tests.Part13
                 string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
                 string text = System.IO.Path.Combine(folder, "note.txt"), rtf = System.IO.Path.Combine(folder, "letter.rtf");
                 System.IO.File.WriteAllText(text, "Dear %NAME%");
-                Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemTextDocument"));
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemTextDocument"));
                 var document = window.Find<Ekonomi.TextDocument>("TextDocumentForm");
                 window.Activate(document);
                 using (Choose(document, "openFileDialog", text))
-                    Fire(MainWindow.Control<Button>(document, "buttonFromFile"));
+                    MainWindow.Fire(MainWindow.Control<Button>(document, "buttonFromFile"));
                 Assert.True(MainWindow.Control<RadioButton>(document, "radioButtonText").Checked);
                 Assert.Equal("Dear %NAME%", MainWindow.Control<TextBox>(document, "textBoxText").Text);
-                Fire(MainWindow.Control<Button>(document, "buttonEdit"));
+                MainWindow.Fire(MainWindow.Control<Button>(document, "buttonEdit"));
                 var editor = document.TextEditorForm;
                 Assert.Equal("Dear %NAME%", editor.richTextBox.Text);
                 editor.richTextBox.Text = "Hello world";
                 object Item(string name) => editor.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
                 using (Choose(editor, "saveFileDialog", rtf))
-                    Fire(Item("ToolStripMenuItemSaveAs"));
+                    MainWindow.Fire(Item("ToolStripMenuItemSaveAs"));
                 Assert.True(System.IO.File.Exists(rtf), Said);
                 Assert.Contains("Hello world", System.IO.File.ReadAllText(rtf));
-                Fire(Item("ToolStripMenuItemNew"));
+                MainWindow.Fire(Item("ToolStripMenuItemNew"));
                 Assert.Equal("", editor.richTextBox.Text);
                 Assert.Empty(MainWindow.Messages);
                 using (Choose(editor, "openFileDialog", rtf))
-                    Fire(Item("ToolStripMenuItemOpen"));
+                    MainWindow.Fire(Item("ToolStripMenuItemOpen"));
                 Assert.Equal("Hello world", editor.richTextBox.Text.TrimEnd('\n'));
                 editor.richTextBox.Text = "Hello again";
-                Fire(Item("ToolStripMenuItemSave"));
+                MainWindow.Fire(Item("ToolStripMenuItemSave"));
                 Assert.Contains("Hello again", System.IO.File.ReadAllText(rtf));
             }
         }
@@ -336,14 +329,14 @@ namespace Tests.Part13
                     window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", name.Length, "Name", name, "City", "Lund", "BillCity", "Lund");
                 Tab(window, "tabControlMain", "tabPageMainCustomer");
                 window.Find<ComboBox>("comboBoxCustomerCity").Text = "Lund";
-                Fire(window.Find<Button>("buttonCustomerSearch"));
+                MainWindow.Fire(window.Find<Button>("buttonCustomerSearch"));
                 var grid = window.Find<DataGridView>("dataGridViewCustomer");
                 Assert.True(grid.Rows.Count >= 2, Said);
-                Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemCustomerListSearch"));
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemCustomerListSearch"));
                 var search = window.Form.TextSearchForm;
                 Assert.True(search.Visible, Said);
                 search.comboBoxSearch.Text = "Ek";
-                Fire(search.buttonSearch);
+                MainWindow.Fire(search.buttonSearch);
                 Assert.Equal("Anna Ek", grid.CurrentCell.Value);
                 Assert.Equal("Ek", search.comboBoxSearch.Items[0]);
             }

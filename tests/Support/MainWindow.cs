@@ -191,6 +191,13 @@ namespace Tests.Support
             return Form.Controls.Find(name, true).FirstOrDefault() as T;
         }
 
+        /// <summary>Runs a button's or menu item's click as the control itself raises it, enabled or not.</summary>
+        public static void Fire(object item)
+        {
+            item.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(item, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
         /// <summary>Clicks a button or menu item of Form1 by its field name.</summary>
         public void Click(string name)
         {
