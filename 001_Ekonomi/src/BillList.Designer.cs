@@ -16,6 +16,7 @@ namespace Ekonomi
         public double autoScaleExtraY;
         public short licenseType;
         public short showToolTipListView;
+        public Action currentAction = Action.None;
         private bool formOpen = false;
 
         public BillList()
@@ -36,7 +37,7 @@ namespace Ekonomi
             this.listView.Name = "listView";
             this.listView.Size = new System.Drawing.Size(560, 300);
             this.listView.TabIndex = 0;
-            this.listView.View = View.Details;
+            this.listView.View = View.List;
             this.buttonOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.buttonOK.Location = new System.Drawing.Point(416, 322);
             this.buttonOK.Name = "buttonOK";

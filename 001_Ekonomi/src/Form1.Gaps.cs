@@ -314,12 +314,16 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Loads the bill chosen in the bill list.
+        /// Loads the bill chosen in the bill list, or copies or moves the bill tab's selected post
+        /// to it when the list was opened for that.
         /// </summary>
         private void BillListForm_buttonOK_Click(object sender, EventArgs e)
         {
             BillListForm.CloseForm();
-            SelectBill(BillListForm.listView);
+            if (BillListForm.currentAction == BillList.Action.None)
+                SelectBill(BillListForm.listView);
+            else
+                CopyOrMovePostToChosenBill();
         }
 
         /// <summary>

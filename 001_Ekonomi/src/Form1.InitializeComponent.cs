@@ -10604,6 +10604,7 @@ namespace Ekonomi
             this.buttonBillCopyPost.TabIndex = 59;
             this.buttonBillCopyPost.Text = "Bill Copy Post";
             this.buttonBillCopyPost.EnabledChanged += new System.EventHandler(this.buttonBillCopyPost_EnabledChanged);
+            this.buttonBillCopyPost.Click += new System.EventHandler(this.buttonBillCopyPost_Click);
             // 
             // buttonBillPostMove
             // 
@@ -10612,6 +10613,7 @@ namespace Ekonomi
             this.buttonBillPostMove.TabIndex = 60;
             this.buttonBillPostMove.Text = "Bill Post Move";
             this.buttonBillPostMove.EnabledChanged += new System.EventHandler(this.buttonBillPostMove_EnabledChanged);
+            this.buttonBillPostMove.Click += new System.EventHandler(this.buttonBillPostMove_Click);
             // 
             // toolStripSeparator8
             // 
