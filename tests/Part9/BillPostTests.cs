@@ -68,5 +68,15 @@ namespace Tests.Part9
             Assert.Equal(1L, Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM AgreementPost WHERE BillID = " + bills[0])));
             Assert.Equal("Hyra", window.Scalar("SELECT Description FROM AgreementPost WHERE Number = 3 AND BillID = " + bills[1]));
         });
+
+        // A billed bill's posts may still be copied but no longer moved.
+        [Fact]
+        public void BilledBillsPostsAreCopiedNotMoved() => MainWindow.Run(window =>
+        {
+            window.Scalar("UPDATE Bill SET Billed = 1 WHERE BillID = " + TwoBills(window)[0]);
+            typeof(Ekonomi.Form1).GetMethod("UpdateCurrentBill", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(window.Form, null);
+            Assert.True(window.Find<Button>("buttonBillCopyPost").Enabled);
+            Assert.False(window.Find<Button>("buttonBillPostMove").Enabled);
+        });
     }
 }
