@@ -880,7 +880,9 @@ namespace Ekonomi
         /// customer's Name, BillOcr the bill's OCR) shows that value, a bill's totals come from
         /// GetBillAmount, its lines fill the post objects (FillPostRows, which adds pages where they
         /// need more), and free texts get the common date strings and the %COLUMN% values of the
-        /// document and its customer. The printer gets the pages through printDocument; to a file,
+        /// document and its customer; LayOutPages then lays out its pages (those out of the form's
+        /// page range are left out, and a document with none is skipped; the back pages as the
+        /// print or the file box says). The printer gets the pages through printDocument; to a file,
         /// each page is a PNG image in the folder the user picks; by e-mail, the pages are saved so
         /// in the temporary folder and go with an e-mail to the customer from the template chosen in
         /// the e-mail form (AddBillEmail), with the XML e-invoice when that is chosen too. The
@@ -952,7 +954,12 @@ namespace Ekonomi
                 }
                 else
                 {
+                    short templatePages = intNumberPages;
                     FillTemplate(table, row, customer, company);
+                    if (!LayOutPages(templatePages, boolToPrinter ? checkBoxPrintSecondPage.Checked : checkBoxPrintFileSecondPage.Checked))
+                    {
+                        continue;
+                    }
                 }
                 if (boolToPrinter)
                 {
