@@ -30,6 +30,7 @@ namespace Ekonomi
             {
                 return;
             }
+            lines = ApplyAdvancedOptions(lines, currency);
             List<PrintObject> objects = new List<PrintObject>();
             List<PrintObject> columns = new List<PrintObject>();
             // As the drawing does, the active objects are those before the first inactive one.
