@@ -17,7 +17,6 @@ namespace Tests.Part12
     public class BillPostMergeTests
     {
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
-        const BindingFlags Static = BindingFlags.NonPublic | BindingFlags.Static;
         static readonly string Base = "Konsulttimmar|2|" + Price(500) + "|" + Price(900) + ",Bok|1|" + Price(100) + "|" + Price(100);
 
         // Licenses of template number 200 (A, B, A at 100, A at 80) and an administration fee marked BillFee.
@@ -117,10 +116,9 @@ namespace Tests.Part12
         {
             var types = typeof(Ekonomi.PrintBill).GetNestedType("TextTypes", BindingFlags.NonPublic);
             Func<string, int> type = name => Convert.ToInt32(Enum.Parse(types, name));
-            Func<object[], string[]> text = values => (string[])typeof(BillPostRowTests).GetMethod("Text", Static).Invoke(null, values);
             var objects = new[] { "PostDescription", "PostAmount", "PostEachPriceExcl", "PostPriceExclDiscounted" }
-                .Select((name, i) => text(new object[] { "", type(name), 0, 50 + 150 * i, 300, false, false, new[] { 10, 20, 30 } }))
-                .Concat(new[] { text(new object[] { "X", type("BillFee"), 0, 50, 1000, false, false, new int[0] }) }).ToArray();
+                .Select((name, i) => BillPostRowTests.Text("", type(name), 0, 50 + 150 * i, 300, false, false, 10, 20, 30))
+                .Concat(new[] { BillPostRowTests.Text("X", type("BillFee"), 0, 50, 1000, false, false) }).ToArray();
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             string template = folder + ".eet";
             try
@@ -130,7 +128,7 @@ namespace Tests.Part12
                         w.Write(value);
                 MainWindow.Run(window =>
                 {
-                    var bills = (Ekonomi.PrintBill)typeof(BillXmlTests).GetMethod("Open", Static).Invoke(null, new object[] { window, "SE556677889901" });
+                    var bills = BillXmlTests.Open(window, "SE556677889901");
                     seed(window);
                     window.Scalar("UPDATE Company SET BillPath1 = @path", "@path", template);
                     window.Seed("Company", "Active", true, "Name", "Andra");

@@ -101,7 +101,7 @@ namespace Tests.Part12
         static string[] Post(int type, int index, int x, int y, params int[] post) => Text("", type, index, x, y, false, false, post);
 
         /// <summary>A text object of a version 0 template, with its Move and Copy (the editor's page expansion).</summary>
-        static string[] Text(string text, int type, int index, int x, int y, bool move, bool copy, params int[] post)
+        internal static string[] Text(string text, int type, int index, int x, int y, bool move, bool copy, params int[] post)
         {
             int[] values = post.Concat(new[] { 1, 1, 50, 1, 1, 50, 50 }.Skip(post.Length)).ToArray();
             return new[] { "True", "Arial", "12", "0", "255", "0", "0", "0", "255", "0", "0", "0", "False", "20", "False", "0", "", text, index.ToString(), type.ToString(),

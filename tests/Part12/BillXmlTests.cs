@@ -141,7 +141,7 @@ namespace Tests.Part12
         /// <summary>
         /// Bill 1001 listed in bill printing (opened by the bill list's Print documents) of a company with that VAT number.
         /// </summary>
-        static Ekonomi.PrintBill Open(MainWindow window, string vatNumber)
+        internal static Ekonomi.PrintBill Open(MainWindow window, string vatNumber)
         {
             window.Seed("Company", "Active", true, "Name", "Bolaget AB", "OrganisationNumber", "556677-8899", "VatNumber", vatNumber, "Address1", "Storgatan 1",
                 "City", "Stockholm", "ZipCode", "111 22", "Country", "Sverige", "Bankgiro", "123-4567");
