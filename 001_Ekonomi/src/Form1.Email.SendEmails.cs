@@ -14,7 +14,7 @@ namespace Ekonomi
         /// Each pass of the loop reads one queued message from the Email table, builds a
         /// MailMessage, sends it by SMTP and/or saves a copy to the pickup directory, then marks
         /// the row sent or failed. The method returns when no unsent, undeleted, error-free row is
-        /// left, on a database error, or once emailMax messages have gone out by SMTP.
+        /// due, on a database error, or once emailMax messages have gone out by SMTP.
         /// </summary>
         private void SendEmails()
         {
@@ -110,8 +110,8 @@ namespace Ekonomi
                 // through the returns below, not by counting.
                 numberOfEmailsFound = 0;
                 // The bound of 9999 is only a safety limit. Each pass re-queries and takes the
-                // first matching row, so a row is only left behind once it is marked Sent or
-                // ErrorOnSend. If neither update happens for a row, the same row is picked again
+                // first matching row that is due, so a row is only left behind once it is marked Sent
+                // or ErrorOnSend. If neither update happens for a row, the same row is picked again
                 // on the next pass.
                 for (index = 0; index < 9999; index = (short)(index + 1))
                 {
@@ -126,15 +126,19 @@ namespace Ekonomi
                             sSql = "";
                             // The query has no format placeholders, so the String.Format below
                             // leaves it unchanged. ORDER BY Priority DESC puts high-priority rows
-                            // first, and only the first row is read.
+                            // first, and the first row that is due is read: a scheduled e-mail
+                            // waits until its DateScheduled has come.
                             sSql = "SELECT EmailID,Sent,Deleted,Scheduled,DateScheduled,DateSent,AddressFrom,AddressTo,AddressCc,AddressBcc,Subject,Text,Attachments,Priority FROM Email WHERE Active = 'True' AND Sent = 'False' AND Deleted = 'False' AND ErrorOnSend = 'False' ORDER BY Priority DESC";
                             myCommand3.CommandText = String.Format(sSql, Name);
                             mySqlConnection.Open();
                             myReader = myCommand3.ExecuteReader();
-                            if (myReader.HasRows)
+                            bool due = false;
+                            while (!due && myReader.Read())
                             {
-                                myReader.Read();
-
+                                due = !Convert.ToBoolean(myReader["Scheduled"].ToString()) || Convert.ToDateTime(myReader["DateScheduled"].ToString()) <= DateTime.Now;
+                            }
+                            if (due)
+                            {
                                 Name = myReader["EmailID"].ToString();
                                 sAddressFrom = myReader["AddressFrom"].ToString();
                                 sAddressTo = myReader["AddressTo"].ToString();
@@ -166,8 +170,8 @@ namespace Ekonomi
                             }
                             else
                             {
-                                // No rows left means the queue is empty, which is the normal way
-                                // out of the loop.
+                                // No due rows left means the queue is empty for now, which is the
+                                // normal way out of the loop.
                                 ToolStripProgressBarHide();
                                 return;
                             }

@@ -882,7 +882,7 @@ namespace Ekonomi
         /// need more), and free texts get the common date strings and the %COLUMN% values of the
         /// document and its customer. The printer gets the pages through printDocument; to a file,
         /// each page is a PNG image in the folder the user picks; by e-mail, the pages are saved so
-        /// in the temporary folder and go with an e-mail to the customer from the template chosen in
+        /// in the e-mail folder and go with an e-mail to the customer from the template chosen in
         /// the e-mail form (AddBillEmail), with the XML e-invoice when that is chosen too. The
         /// e-invoice alone (XML without e-mail) needs no template: WriteBillXml writes each document
         /// as an XML file into the folder the user picks, and a document it writes none for is not

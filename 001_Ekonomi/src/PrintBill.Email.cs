@@ -18,7 +18,7 @@ namespace Ekonomi
         /// <summary>
         /// Saves each page of the filled template as a PNG image in the folder, named by the table,
         /// the document's number (its ID when it has none) and the page: Bill_1001_1.png. The image
-        /// goes through a file stream, which takes the program's own paths (mainDirectory + "Temp\")
+        /// goes through a file stream, which takes the program's own paths (mainDirectory + "Email\")
         /// as its other files do. Returns the files' paths.
         /// </summary>
         private List<string> SaveDocumentPages(string folder, string tableName, DataRow row, string id)
@@ -45,8 +45,10 @@ namespace Ekonomi
         /// Queues the e-mail of one document to its customer, as Form1's e-mail job queues its own:
         /// the template chosen in the e-mail form gives the addresses, subject, text, attachments and
         /// priority (a template not found leaves them empty); the document's pages, saved in the
-        /// temporary folder, are added to its attachments; EmailAddForm.AddEmail adds the customer's
-        /// addresses as the form's choices say and stores the e-mail, which Form1's sending delivers.
+        /// e-mail folder (mainDirectory + "Email\", which the program's closing leaves as it leaves
+        /// the files that a template's attachments name, so that a queued e-mail keeps its pages), are
+        /// added to its attachments; EmailAddForm.AddEmail adds the customer's addresses as the
+        /// form's choices say and stores the e-mail, which Form1's sending delivers.
         /// False when the template could not be read.
         /// </summary>
         private bool AddBillEmail(Table table, DataRow row, DataRow customer, DataRow company, string id)
@@ -80,9 +82,11 @@ namespace Ekonomi
             string attachments = template == null ? "" : template["Attachments"].ToString();
             // The sending takes '|' as the separator of every attachment when the field holds one.
             string separator = attachments.Contains("|") ? "|" : ";";
-            List<string> files = SaveDocumentPages(tempDirectory, table.ToString(), row, id);
+            string folder = mainDirectory + "Email\\";
+            Directory.CreateDirectory(folder);
+            List<string> files = SaveDocumentPages(folder, table.ToString(), row, id);
             // XML (buttonEmailXml sets boolToXml too): the e-invoice goes with the pages.
-            string xml = boolToXml ? WriteBillXml(table, row, customer, company, tempDirectory) : null;
+            string xml = boolToXml ? WriteBillXml(table, row, customer, company, folder) : null;
             if (xml != null)
             {
                 files.Add(xml);
