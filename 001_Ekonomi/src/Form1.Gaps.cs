@@ -197,8 +197,9 @@ namespace Ekonomi
         /// The fields ticked in the export form are written in the order of their column numbers,
         /// each under its tick box's text. fields names the list's columns in the order its
         /// add-item method fills them; field X is ticked in checkBoxX, numbered in comboBoxX. A
-        /// ticked field the list does not show is left out; with no ticked field shown, every
-        /// column is written.
+        /// ticked field the list does not show is read from the database row that the list item
+        /// stands for (rowFields, for the customer and bill lists), else left out; with no ticked
+        /// field written, every column is written.
         /// </summary>
         private void GetDataFromList()
         {
@@ -231,6 +232,25 @@ namespace Ekonomi
                 case SelectedListView.TemplateService: listView = listViewTemplateService; choices = new int[] { ExportListTemplateServiceForm.intDataType, ExportListTemplateServiceForm.intFileType, ExportListTemplateServiceForm.intTextType }; exportForm = ExportListTemplateServiceForm; fields = new string[] { "TemplateNumber", "TemplateName", "Description" }; break;
                 default: return;
             }
+            // Fields the list does not show, read by ReadExportRow from the row of the number in
+            // the item's first column: the customer's own columns, its invoicing address (Post)
+            // and its term's days; the bill's address, currency and term, its customer's
+            // organisation number, and its amounts (GetBillAmountArray: 2 excl VAT, 3 incl VAT,
+            // 7 left to pay).
+            string rowSql = "";
+            string[] rowFields = new string[0];
+            if (currentListView == SelectedListView.Customer)
+            {
+                rowSql = "SELECT Address1,Address2,Email,Fax,Web,Other,OurReference,YourReference,Interest,BillAddress1 AS 'PostAddress1',BillAddress2 AS 'PostAddress2',BillZipCode AS 'PostZipCode',BillCity AS 'PostCity',BillCountry AS 'PostCountry'," +
+                    "(SELECT Days FROM Term WHERE Term.TermID = Customer.TermID) AS 'TermDays' FROM Customer WHERE Active = 'True' AND CustomerNumber = @Number";
+                rowFields = new string[] { "Address1", "Address2", "Email", "Fax", "Web", "Other", "OurReference", "YourReference", "Interest", "PostAddress1", "PostAddress2", "PostZipCode", "PostCity", "PostCountry", "TermDays" };
+            }
+            else if (currentListView == SelectedListView.Bill)
+            {
+                rowSql = "SELECT Bill.BillID,Bill.BillAddress1 AS 'Address1',Bill.BillAddress2 AS 'Address2',Bill.BillZipCode AS 'ZipCode',Bill.BillCity AS 'City',Bill.BillCountry AS 'Country',Bill.Currency,Bill.Accounted,Customer.OrganisationNumber," +
+                    "(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays' FROM Bill, Customer WHERE Bill.CustomerID = Customer.CustomerID AND Bill.Active = 'True' AND Bill.BillNumber = @Number";
+                rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber", "TermDays", "PriceExcl", "PriceIncl", "PaymentLeft" };
+            }
             string delimiter = ";";
             int textType = 0;
             saveFileDialog.Filter = "Text|*.txt;*.csv|All|*.*";
@@ -245,16 +265,18 @@ namespace Ekonomi
             {
                 return;
             }
-            // The chosen columns by column number: the list's column and the tick box's text.
-            SortedList<int, int> chosen = new SortedList<int, int>();
+            // The chosen fields by column number: the field and the tick box's text.
+            SortedList<int, string> chosen = new SortedList<int, string>();
             SortedList<int, string> titles = new SortedList<int, string>();
-            for (int i = 0; i < fields.Length; i++)
+            List<string> names = new List<string>(fields);
+            names.AddRange(rowFields);
+            foreach (string name in names)
             {
-                Control[] box = exportForm.Controls.Find("checkBox" + fields[i], true);
-                Control[] number = exportForm.Controls.Find("comboBox" + fields[i], true);
-                if (box.Length > 0 && ((CheckBox)box[0]).Checked && number.Length > 0 && int.TryParse(number[0].Text, out int position))
+                Control[] box = exportForm.Controls.Find("checkBox" + name, true);
+                Control[] number = exportForm.Controls.Find("comboBox" + name, true);
+                if (name != "" && box.Length > 0 && ((CheckBox)box[0]).Checked && number.Length > 0 && int.TryParse(number[0].Text, out int position))
                 {
-                    chosen[position] = i;
+                    chosen[position] = name;
                     titles[position] = box[0].Text;
                 }
             }
@@ -276,9 +298,15 @@ namespace Ekonomi
                 foreach (ListViewItem item in listView.Items)
                 {
                     cells.Clear();
-                    foreach (int i in chosen.Values)
+                    Dictionary<string, string> row = null;
+                    foreach (string name in chosen.Values)
                     {
-                        cells.Add(ExportCell(item.SubItems[i].Text, textType));
+                        int i = Array.IndexOf(fields, name);
+                        if (i < 0 && row == null)
+                        {
+                            row = ReadExportRow(rowSql, item.Text);
+                        }
+                        cells.Add(ExportCell(i >= 0 ? item.SubItems[i].Text : row.ContainsKey(name) ? row[name] : "", textType));
                     }
                     if (chosen.Count == 0)
                     {
@@ -290,6 +318,47 @@ namespace Ekonomi
                     writer.WriteLine(string.Join(delimiter, cells.ToArray()));
                 }
             }
+        }
+
+        /// <summary>
+        /// The values of the row a listed item stands for, by column name; a bit reads as the
+        /// lists show it (Yes/No). A bill's row adds its amounts.
+        /// </summary>
+        private Dictionary<string, string> ReadExportRow(string sqlQuery, string number)
+        {
+            Dictionary<string, string> row = new Dictionary<string, string>();
+            SqlConnection connection = ConnectToDatabase(databaseConnection2);
+            try
+            {
+                SqlCommand command = new SqlCommand(sqlQuery, connection);
+                command.Parameters.AddWithValue("@Number", number);
+                connection.Open();
+                SqlDataReader reader = command.ExecuteReader();
+                if (reader.Read())
+                {
+                    for (int i = 0; i < reader.FieldCount; i++)
+                    {
+                        object value = reader.GetValue(i);
+                        row[reader.GetName(i)] = value is bool ? ((bool)value ? strStandard_Yes : strStandard_No) : value.ToString();
+                    }
+                }
+            }
+            catch (SqlException exception)
+            {
+                SqlExceptionError(exception);
+            }
+            finally
+            {
+                connection.Close();
+            }
+            if (row.ContainsKey("BillID"))
+            {
+                double[] amounts = GetBillAmountArray(row["BillID"], 0);
+                row["PriceExcl"] = amounts[2].ToString();
+                row["PriceIncl"] = amounts[3].ToString();
+                row["PaymentLeft"] = amounts[7].ToString();
+            }
+            return row;
         }
 
         /// <summary>

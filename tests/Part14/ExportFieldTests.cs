@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part14
+{
+    /// <summary>
+    /// Ticked fields that the screen's list does not show are read from the database row the
+    /// listed item stands for. The export menu is hidden without a licence; its item is clicked
+    /// behind the check.
+    /// </summary>
+    public class ExportFieldTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>The list filled by its update method with where, exported from its context
+        /// menu with the named export form's fields ticked (numbered in that order); the file's lines.</summary>
+        static string[] Export(MainWindow window, string update, string where, string list, string form, params string[] ticked)
+        {
+            typeof(Ekonomi.Form1).GetMethod(update, Any, null, new[] { typeof(string) }, null).Invoke(window.Form, new object[] { where });
+            typeof(Control).GetMethod("OnMouseDown", Any).Invoke(window.Find<ListView>(list), new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            window.Click("ToolStripMenuItemListViewExport");
+            var export = window.Find<Form>(form);
+            window.Activate(export);
+            for (int i = 0; i < ticked.Length; i++)
+            {
+                MainWindow.Control<CheckBox>(export, "checkBox" + ticked[i]).Checked = true;
+                var number = MainWindow.Control<ComboBox>(export, "comboBox" + ticked[i]);
+                number.SelectedIndex = number.Items.IndexOf((i + 1).ToString());
+                typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", Any).Invoke(number, new object[] { EventArgs.Empty });
+            }
+            MainWindow.Control<Button>(export, "buttonOK").PerformClick();
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".skv");
+            using (MainWindow.Choose(window.Find<SaveFileDialog>("saveFileDialog"), file))
+                window.Activate(window.Form);
+            return File.ReadAllLines(file);
+        }
+
+        // Fax, our reference, the invoicing city and the term's days stand in no list column; the
+        // customer number does: all five are written, in their numbers' order.
+        [Fact]
+        public void CustomerExportWritesFieldsTheListDoesNotShow()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Firma");
+                long term = window.Seed("Term", "Active", true, "Days", 30, "Text", "30 dagar");
+                window.Seed("Customer", "Active", true, "CompanyID", window.Scalar("SELECT CompanyID FROM Company"), "CustomerNumber", 4711, "Name", "Kund", "Fax", "046-2", "OurReference", "Eva", "BillCity", "Malmö", "TermID", term);
+                string[] lines = Export(window, "CustomerListUpdate", "Customer.CustomerNumber = 4711", "listViewCustomerList", "ExportListCustomerForm", "Fax", "CustomerNumber", "OurReference", "PostCity", "TermDays");
+                Assert.Equal("046-2;4711;Eva;Malmö;30", lines[1]);
+            }
+        }
+
+        // The bill's own city and currency and its customer's organisation number.
+        [Fact]
+        public void BillExportWritesTheBillsRowAndItsCustomers()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 12, "Name", "Kund", "OrganisationNumber", "556000-0000");
+                long bill = window.Seed("Bill", "Active", true, "CustomerID", customer, "BillNumber", 901, "BillCity", "Lund", "Currency", "SEK", "BillDate", new DateTime(2026, 1, 1), "DueDate", new DateTime(2026, 1, 31));
+                string[] lines = Export(window, "BillListUpdate", "", "listViewBill", "ExportListBillForm", "BillNumber", "City", "OrganisationNumber", "Currency");
+                Assert.Equal("901;Lund;556000-0000;SEK", lines[1]);
+            }
+        }
+    }
+}
