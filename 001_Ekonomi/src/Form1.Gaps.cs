@@ -198,7 +198,7 @@ namespace Ekonomi
         /// each under its tick box's text. fields names the list's columns in the order its
         /// add-item method fills them; field X is ticked in checkBoxX, numbered in comboBoxX. A
         /// ticked field the list does not show is read from the database row that the list item
-        /// stands for (rowFields, for the customer and bill lists), else left out; with no ticked
+        /// stands for (rowFields), else left out; with no ticked
         /// field written, every column is written.
         /// </summary>
         private void GetDataFromList()
@@ -232,24 +232,75 @@ namespace Ekonomi
                 case SelectedListView.TemplateService: listView = listViewTemplateService; choices = new int[] { ExportListTemplateServiceForm.intDataType, ExportListTemplateServiceForm.intFileType, ExportListTemplateServiceForm.intTextType }; exportForm = ExportListTemplateServiceForm; fields = new string[] { "TemplateNumber", "TemplateName", "Description" }; break;
                 default: return;
             }
-            // Fields the list does not show, read by ReadExportRow from the row of the number in
-            // the item's first column: the customer's own columns, its invoicing address (Post)
-            // and its term's days; the bill's address, currency and term, its customer's
-            // organisation number, and its amounts (GetBillAmountArray: 2 excl VAT, 3 incl VAT,
-            // 7 left to pay).
+            // Fields the list does not show, read by ReadExportRow from the row of the number (the
+            // payment list: the ID) in the item's first column, as the export forms' texts name
+            // them: the row's own columns, its customer's (organisation number; a document's
+            // address), its term's days, a customer's invoicing address (Post), a template's VAT
+            // percent. A row with a BillID adds the bill's amounts.
             string rowSql = "";
             string[] rowFields = new string[0];
-            if (currentListView == SelectedListView.Customer)
+            string customerOf = "FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.{1} = @Number";
+            string documentOf = "SELECT Customer.Address1,Customer.Address2,Customer.ZipCode,Customer.City,Customer.Country,{0}.Currency,{0}.Finalised,{0}.Terminated FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.Number = @Number";
+            string[] documentFields2 = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Finalised", "Terminated" };
+            switch (currentListView)
             {
-                rowSql = "SELECT Address1,Address2,Email,Fax,Web,Other,OurReference,YourReference,Interest,BillAddress1 AS 'PostAddress1',BillAddress2 AS 'PostAddress2',BillZipCode AS 'PostZipCode',BillCity AS 'PostCity',BillCountry AS 'PostCountry'," +
-                    "(SELECT Days FROM Term WHERE Term.TermID = Customer.TermID) AS 'TermDays' FROM Customer WHERE Active = 'True' AND CustomerNumber = @Number";
-                rowFields = new string[] { "Address1", "Address2", "Email", "Fax", "Web", "Other", "OurReference", "YourReference", "Interest", "PostAddress1", "PostAddress2", "PostZipCode", "PostCity", "PostCountry", "TermDays" };
-            }
-            else if (currentListView == SelectedListView.Bill)
-            {
-                rowSql = "SELECT Bill.BillID,Bill.BillAddress1 AS 'Address1',Bill.BillAddress2 AS 'Address2',Bill.BillZipCode AS 'ZipCode',Bill.BillCity AS 'City',Bill.BillCountry AS 'Country',Bill.Currency,Bill.Accounted,Customer.OrganisationNumber," +
-                    "(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays' FROM Bill, Customer WHERE Bill.CustomerID = Customer.CustomerID AND Bill.Active = 'True' AND Bill.BillNumber = @Number";
-                rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber", "TermDays", "PriceExcl", "PriceIncl", "PaymentLeft" };
+                case SelectedListView.Customer:
+                    rowSql = "SELECT Address1,Address2,Email,Fax,Web,Other,OurReference,YourReference,Interest,BillAddress1 AS 'PostAddress1',BillAddress2 AS 'PostAddress2',BillZipCode AS 'PostZipCode',BillCity AS 'PostCity',BillCountry AS 'PostCountry'," +
+                        "(SELECT Days FROM Term WHERE Term.TermID = Customer.TermID) AS 'TermDays' FROM Customer WHERE Active = 'True' AND CustomerNumber = @Number";
+                    rowFields = new string[] { "Address1", "Address2", "Email", "Fax", "Web", "Other", "OurReference", "YourReference", "Interest", "PostAddress1", "PostAddress2", "PostZipCode", "PostCity", "PostCountry", "TermDays" };
+                    break;
+                case SelectedListView.Bill:
+                    rowSql = "SELECT Bill.BillID,Bill.BillAddress1 AS 'Address1',Bill.BillAddress2 AS 'Address2',Bill.BillZipCode AS 'ZipCode',Bill.BillCity AS 'City',Bill.BillCountry AS 'Country',Bill.Currency,Bill.Accounted," +
+                        "(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays',Customer.OrganisationNumber " + string.Format(customerOf, "Bill", "BillNumber");
+                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber", "TermDays", "PriceExcl", "PriceIncl", "PaymentLeft" };
+                    break;
+                case SelectedListView.BillRemind:
+                    rowSql = "SELECT Bill.BillID,Bill.BillAddress1 AS 'Address1',Bill.BillAddress2 AS 'Address2',Bill.BillZipCode AS 'ZipCode',Bill.BillCity AS 'City',Bill.BillCountry AS 'Country',Bill.Currency,Bill.OCR AS 'Ocr',Bill.Accounted,Bill.Paid,Bill.Terminated," +
+                        "BillRemind.Accounted AS 'AccountedRemind',BillRemind.Paid AS 'PaidRemind',BillRemind.Terminated AS 'TerminatedRemind',BillRemind.Count,(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays',Customer.OrganisationNumber " +
+                        "FROM BillRemind, Bill, Customer WHERE BillRemind.BillID = Bill.BillID AND Bill.CustomerID = Customer.CustomerID AND BillRemind.Active = 'True' AND BillRemind.Number = @Number";
+                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Ocr", "Accounted", "Paid", "Terminated", "AccountedRemind", "PaidRemind", "TerminatedRemind", "Count", "TermDays", "OrganisationNumber", "PriceExcl", "PriceIncl", "PaymentLeft" };
+                    break;
+                case SelectedListView.CreditBill:
+                    rowSql = "SELECT CreditBill.BillAddress1 AS 'Address1',CreditBill.BillAddress2 AS 'Address2',CreditBill.BillZipCode AS 'ZipCode',CreditBill.BillCity AS 'City',CreditBill.BillCountry AS 'Country',CreditBill.Currency,CreditBill.Accounted,Customer.OrganisationNumber " + string.Format(customerOf, "CreditBill", "BillNumber");
+                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber" };
+                    break;
+                case SelectedListView.Document: rowSql = string.Format(documentOf, "DocumentCustomer"); rowFields = documentFields2; break;
+                case SelectedListView.Agreement: rowSql = string.Format(documentOf, "DocumentAgreement"); rowFields = documentFields2; break;
+                case SelectedListView.CancelConfirm: rowSql = string.Format(documentOf, "DocumentCancel"); rowFields = documentFields2; break;
+                case SelectedListView.Offer:
+                    rowSql = string.Format(documentOf, "Offer").Replace(" FROM", ",Offer.Accepted,Offer.DueDate FROM");
+                    rowFields = new List<string>(documentFields2) { "Accepted", "DueDate" }.ToArray();
+                    break;
+                case SelectedListView.OrderService:
+                    rowSql = "SELECT OrderService.AgreementReference,OrderService.Campaign,OrderService.Description,OrderService.Other,OrderService.OurReference,OrderService.Supplier,Customer.OrganisationNumber AS 'CustomerOrganisationNumber' " + string.Format(customerOf, "OrderService", "OrderNumber");
+                    rowFields = new string[] { "AgreementReference", "Campaign", "Description", "Other", "OurReference", "Supplier", "CustomerOrganisationNumber" };
+                    break;
+                case SelectedListView.OrderAgreement:
+                    rowSql = "SELECT OrderAgreement.AgreementReference,OrderAgreement.Campaign,OrderAgreement.Description,OrderAgreement.Other,OrderAgreement.OurReference,OrderAgreement.Supplier,OrderAgreement.BillIntervall,OrderAgreement.CancelTime,OrderAgreement.Length,OrderAgreement.Renew,OrderAgreement.UpdatePrice," +
+                        "OrderAgreement.StartDate AS 'Start',OrderAgreement.FirstStartDate AS 'FirstStart',Customer.OrganisationNumber AS 'CustomerOrganisationNumber' " + string.Format(customerOf, "OrderAgreement", "OrderNumber");
+                    rowFields = new string[] { "AgreementReference", "Campaign", "Description", "Other", "OurReference", "Supplier", "BillIntervall", "CancelTime", "Length", "Renew", "UpdatePrice", "Start", "FirstStart", "CustomerOrganisationNumber" };
+                    break;
+                case SelectedListView.OrderFee:
+                    rowSql = "SELECT OrderFee.Description,OrderFee.Other,Customer.OrganisationNumber AS 'CustomerOrganisationNumber' " + string.Format(customerOf, "OrderFee", "OrderNumber");
+                    rowFields = new string[] { "Description", "Other", "CustomerOrganisationNumber" };
+                    break;
+                case SelectedListView.Payment:
+                    rowSql = "SELECT Payment.Accounted,Payment.Currency,Payment.FromAccount,Payment.LB,Payment.ToAccount,Customer.CustomerNumber,Customer.Name,Customer.OrganisationNumber FROM Payment LEFT JOIN Bill ON Bill.BillID = Payment.BillID LEFT JOIN Customer ON Customer.CustomerID = Bill.CustomerID WHERE Payment.PaymentID = @Number";
+                    rowFields = new string[] { "Accounted", "Currency", "FromAccount", "LB", "ToAccount", "CustomerNumber", "Name", "OrganisationNumber" };
+                    break;
+                case SelectedListView.TemplateService:
+                case SelectedListView.StockTemplate:
+                    rowSql = "SELECT Currency,Price1,Price2,Price3,Price4,Price5,StockLocation,Supplier,Unit,Value,VatPercent AS 'Vat',Warehouse,OrderPoint FROM TemplateService WHERE Active = 'True' AND Number = @Number";
+                    rowFields = new string[] { "Currency", "Price1", "Price2", "Price3", "Price4", "Price5", "StockLocation", "Supplier", "Unit", "Value", "Vat", "Warehouse", "OrderPoint" };
+                    break;
+                case SelectedListView.TemplateAgreement:
+                    rowSql = "SELECT CancelTime,Currency,Price1,Price2,Price3,Price4,Price5,Renew,Unit,UpdatePrice,VatPercent AS 'Vat' FROM TemplateAgreement WHERE Active = 'True' AND Number = @Number";
+                    rowFields = new string[] { "CancelTime", "Currency", "Price1", "Price2", "Price3", "Price4", "Price5", "Renew", "Unit", "UpdatePrice", "Vat" };
+                    break;
+                case SelectedListView.TemplateFee:
+                    rowSql = "SELECT BillFee,Currency,Interest,Price,VatPercent AS 'Vat' FROM TemplateFee WHERE Active = 'True' AND Number = @Number";
+                    rowFields = new string[] { "BillFee", "Currency", "Interest", "Price", "Vat" };
+                    break;
             }
             string delimiter = ";";
             int textType = 0;
@@ -321,8 +372,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The values of the row a listed item stands for, by column name; a bit reads as the
-        /// lists show it (Yes/No). A bill's row adds its amounts.
+        /// The values of the row a listed item stands for, by column name; a bit and a date read as
+        /// the lists show them (Yes/No, short date). A bill's row adds its amounts.
         /// </summary>
         private Dictionary<string, string> ReadExportRow(string sqlQuery, string number)
         {
@@ -339,7 +390,7 @@ namespace Ekonomi
                     for (int i = 0; i < reader.FieldCount; i++)
                     {
                         object value = reader.GetValue(i);
-                        row[reader.GetName(i)] = value is bool ? ((bool)value ? strStandard_Yes : strStandard_No) : value.ToString();
+                        row[reader.GetName(i)] = value is bool ? ((bool)value ? strStandard_Yes : strStandard_No) : value is DateTime ? ((DateTime)value).ToShortDateString() : value.ToString();
                     }
                 }
             }
