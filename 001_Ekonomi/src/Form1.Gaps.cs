@@ -434,6 +434,50 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// The List menu item, enabled with the list export (ShowContextMenu), shows the current
+        /// list in the list window: its column headers in row 0 of the window's items, then one
+        /// row a listed row.
+        /// </summary>
+        private void ToolStripMenuItemList_Click(object sender, EventArgs e)
+        {
+            ListView listView;
+            switch (currentListView)
+            {
+                case SelectedListView.Agreement: listView = listViewAgreementDocument; break;
+                case SelectedListView.Bill: listView = listViewBill; break;
+                case SelectedListView.BillRemind: listView = listViewBillRemind; break;
+                case SelectedListView.CancelConfirm: listView = listViewCancelConfirm; break;
+                case SelectedListView.CreditBill: listView = listViewCreditBill; break;
+                case SelectedListView.Customer: listView = listViewCustomerList; break;
+                case SelectedListView.Document: listView = listViewDocument; break;
+                case SelectedListView.Ocr: listView = listViewImport; break;
+                case SelectedListView.Offer: listView = listViewOffer; break;
+                case SelectedListView.OrderAgreement: listView = listViewOrderAgreement; break;
+                case SelectedListView.OrderFee: listView = listViewOrderFee; break;
+                case SelectedListView.OrderService: listView = listViewOrderService; break;
+                case SelectedListView.Payment: listView = listViewPayment; break;
+                case SelectedListView.StockTemplate: listView = listViewStockTemplate; break;
+                case SelectedListView.StockTransaction: listView = listViewStockTransaction; break;
+                case SelectedListView.TemplateAgreement: listView = listViewTemplateAgreement; break;
+                case SelectedListView.TemplateFee: listView = listViewTemplateFee; break;
+                case SelectedListView.TemplateService: listView = listViewTemplateService; break;
+                default: return;
+            }
+            ExportListForm.aLength = listView.Items.Count + 1;
+            ExportListForm.bLength = listView.Columns.Count;
+            ExportListForm.item = new string[ExportListForm.aLength, ExportListForm.bLength];
+            for (int j = 0; j < ExportListForm.bLength; j++)
+            {
+                ExportListForm.item[0, j] = listView.Columns[j].Text;
+                for (int i = 0; i < listView.Items.Count; i++)
+                {
+                    ExportListForm.item[i + 1, j] = j < listView.Items[i].SubItems.Count ? listView.Items[i].SubItems[j].Text : "";
+                }
+            }
+            MakeFormVisible(ExportListForm);
+        }
+
+        /// <summary>
         /// Loads the bill chosen in the bill list.
         /// </summary>
         private void BillListForm_buttonOK_Click(object sender, EventArgs e)

@@ -8219,6 +8219,7 @@ namespace Ekonomi
             this.ToolStripMenuItemList.Name = "ToolStripMenuItemList";
             this.ToolStripMenuItemList.Text = "List";
             this.ToolStripMenuItemList.EnabledChanged += new System.EventHandler(this.ToolStripMenuItemList_EnabledChanged);
+            this.ToolStripMenuItemList.Click += new System.EventHandler(this.ToolStripMenuItemList_Click);
             // 
             // buttonOrderFeeBill
             // 

@@ -66,5 +66,27 @@ namespace Tests.Part14
                 Assert.Equal("901;Lund;556000-0000;SEK", lines[1]);
             }
         }
+
+        // The List menu item shows the current list in the list window's grid: its headers, then
+        // its rows.
+        [Fact]
+        public void ListMenuShowsTheCurrentListInTheListWindow()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Firma");
+                window.Seed("Customer", "Active", true, "CompanyID", window.Scalar("SELECT CompanyID FROM Company"), "CustomerNumber", 4711, "Name", "Kund", "City", "Lund");
+                typeof(Ekonomi.Form1).GetMethod("CustomerListUpdate", Any, null, new[] { typeof(string) }, null).Invoke(window.Form, new object[] { "Customer.CustomerNumber = 4711" });
+                var list = window.Find<ListView>("listViewCustomerList");
+                typeof(Control).GetMethod("OnMouseDown", Any).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemList"));
+                var form = window.Form.ExportListForm;
+                Assert.True(form.Visible);
+                window.Activate(form);
+                var grid = MainWindow.Control<DataGridView>(form, "dataGridView");
+                Assert.Equal(list.Columns[7].Text, grid.Columns[7].HeaderText);
+                Assert.Equal(new object[] { "4711", "Lund" }, new[] { grid.Rows[0].Cells[0].Value, grid.Rows[0].Cells[7].Value });
+            }
+        }
     }
 }
