@@ -236,7 +236,9 @@ namespace Ekonomi
             // payment list: the ID) in the item's first column, as the export forms' texts name
             // them: the row's own columns, its customer's (organisation number; a document's
             // address), its term's days, a customer's invoicing address (Post), a template's VAT
-            // percent. A row with a BillID adds the bill's amounts.
+            // percent. A row with a BillID adds the bill's amounts (GetBillAmountArray: 2 and 3 the
+            // posts excl and incl VAT, 10 and 11 with the reminder fees, 18 the reminder fees incl
+            // VAT, 7 left to pay, 17 paid).
             string rowSql = "";
             string[] rowFields = new string[0];
             string customerOf = "FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.{1} = @Number";
@@ -252,7 +254,7 @@ namespace Ekonomi
                 case SelectedListView.Bill:
                     rowSql = "SELECT Bill.BillID,Bill.BillAddress1 AS 'Address1',Bill.BillAddress2 AS 'Address2',Bill.BillZipCode AS 'ZipCode',Bill.BillCity AS 'City',Bill.BillCountry AS 'Country',Bill.Currency,Bill.Accounted," +
                         "(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays',Customer.OrganisationNumber " + string.Format(customerOf, "Bill", "BillNumber");
-                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber", "TermDays", "PriceExcl", "PriceIncl", "PaymentLeft" };
+                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber", "TermDays", "PriceExcl", "PriceIncl", "PaymentLeft", "FeeExcl", "FeeIncl", "PriceFeeExcl", "PriceFeeIncl", "PaymentReceived" };
                     break;
                 case SelectedListView.BillRemind:
                     rowSql = "SELECT Bill.BillID,Bill.BillAddress1 AS 'Address1',Bill.BillAddress2 AS 'Address2',Bill.BillZipCode AS 'ZipCode',Bill.BillCity AS 'City',Bill.BillCountry AS 'Country',Bill.Currency,Bill.OCR AS 'Ocr',Bill.Accounted,Bill.Paid,Bill.Terminated," +
@@ -408,6 +410,11 @@ namespace Ekonomi
                 row["PriceExcl"] = amounts[2].ToString();
                 row["PriceIncl"] = amounts[3].ToString();
                 row["PaymentLeft"] = amounts[7].ToString();
+                row["FeeExcl"] = (amounts[10] - amounts[2]).ToString();
+                row["FeeIncl"] = amounts[18].ToString();
+                row["PriceFeeExcl"] = amounts[10].ToString();
+                row["PriceFeeIncl"] = amounts[11].ToString();
+                row["PaymentReceived"] = amounts[17] != 0 ? strStandard_Yes : strStandard_No;
             }
             return row;
         }

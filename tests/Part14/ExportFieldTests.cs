@@ -54,7 +54,8 @@ namespace Tests.Part14
             }
         }
 
-        // The bill's own city and currency and its customer's organisation number.
+        // The bill's own city and currency, its customer's organisation number and its reminder
+        // fee of 60 at 25 % VAT, excl and incl VAT.
         [Fact]
         public void BillExportWritesTheBillsRowAndItsCustomers()
         {
@@ -62,8 +63,10 @@ namespace Tests.Part14
             {
                 long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 12, "Name", "Kund", "OrganisationNumber", "556000-0000");
                 long bill = window.Seed("Bill", "Active", true, "CustomerID", customer, "BillNumber", 901, "BillCity", "Lund", "Currency", "SEK", "BillDate", new DateTime(2026, 1, 1), "DueDate", new DateTime(2026, 1, 31));
-                string[] lines = Export(window, "BillListUpdate", "", "listViewBill", "ExportListBillForm", "BillNumber", "City", "OrganisationNumber", "Currency");
-                Assert.Equal("901;Lund;556000-0000;SEK", lines[1]);
+                long remind = window.Seed("BillRemind", "Active", true, "BillID", bill, "Number", 1, "Billed", true, "Terminated", false);
+                window.Seed("FeePost", "Active", true, "BillRemindID", remind, "Price", 60.0, "VatPercent", 25.0);
+                string[] lines = Export(window, "BillListUpdate", "", "listViewBill", "ExportListBillForm", "BillNumber", "City", "OrganisationNumber", "Currency", "FeeExcl", "FeeIncl");
+                Assert.Equal("901;Lund;556000-0000;SEK;60;75", lines[1]);
             }
         }
 
