@@ -198,8 +198,8 @@ namespace Ekonomi
         /// each under its tick box's text. fields names the list's columns in the order its
         /// add-item method fills them; field X is ticked in checkBoxX, numbered in comboBoxX. A
         /// ticked field the list does not show is read from the database row that the list item
-        /// stands for (rowFields), else left out; with no ticked
-        /// field written, every column is written.
+        /// stands for (rowFields), else left out; with no ticked field written, every column is
+        /// written.
         /// </summary>
         private void GetDataFromList()
         {
@@ -243,7 +243,7 @@ namespace Ekonomi
             string[] rowFields = new string[0];
             string customerOf = "FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.{1} = @Number";
             string documentOf = "SELECT Customer.Address1,Customer.Address2,Customer.ZipCode,Customer.City,Customer.Country,{0}.Currency,{0}.Finalised,{0}.Terminated FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.Number = @Number";
-            string[] documentFields2 = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Finalised", "Terminated" };
+            string[] documentRowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Finalised", "Terminated" };
             switch (currentListView)
             {
                 case SelectedListView.Customer:
@@ -266,12 +266,12 @@ namespace Ekonomi
                     rowSql = "SELECT CreditBill.BillAddress1 AS 'Address1',CreditBill.BillAddress2 AS 'Address2',CreditBill.BillZipCode AS 'ZipCode',CreditBill.BillCity AS 'City',CreditBill.BillCountry AS 'Country',CreditBill.Currency,CreditBill.Accounted,Customer.OrganisationNumber " + string.Format(customerOf, "CreditBill", "BillNumber");
                     rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber" };
                     break;
-                case SelectedListView.Document: rowSql = string.Format(documentOf, "DocumentCustomer"); rowFields = documentFields2; break;
-                case SelectedListView.Agreement: rowSql = string.Format(documentOf, "DocumentAgreement"); rowFields = documentFields2; break;
-                case SelectedListView.CancelConfirm: rowSql = string.Format(documentOf, "DocumentCancel"); rowFields = documentFields2; break;
+                case SelectedListView.Document: rowSql = string.Format(documentOf, "DocumentCustomer"); rowFields = documentRowFields; break;
+                case SelectedListView.Agreement: rowSql = string.Format(documentOf, "DocumentAgreement"); rowFields = documentRowFields; break;
+                case SelectedListView.CancelConfirm: rowSql = string.Format(documentOf, "DocumentCancel"); rowFields = documentRowFields; break;
                 case SelectedListView.Offer:
                     rowSql = string.Format(documentOf, "Offer").Replace(" FROM", ",Offer.Accepted,Offer.DueDate FROM");
-                    rowFields = new List<string>(documentFields2) { "Accepted", "DueDate" }.ToArray();
+                    rowFields = new List<string>(documentRowFields) { "Accepted", "DueDate" }.ToArray();
                     break;
                 case SelectedListView.OrderService:
                     rowSql = "SELECT OrderService.AgreementReference,OrderService.Campaign,OrderService.Description,OrderService.Other,OrderService.OurReference,OrderService.Supplier,Customer.OrganisationNumber AS 'CustomerOrganisationNumber' " + string.Format(customerOf, "OrderService", "OrderNumber");
