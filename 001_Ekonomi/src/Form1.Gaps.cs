@@ -197,8 +197,9 @@ namespace Ekonomi
         /// The fields ticked in the export form are written in the order of their column numbers,
         /// each under its tick box's text. fields names the list's columns in the order its
         /// add-item method fills them; field X is ticked in checkBoxX, numbered in comboBoxX. A
-        /// ticked field the list does not show is left out; with no ticked field shown, every
-        /// column is written.
+        /// ticked field the list does not show is read from the database row that the list item
+        /// stands for (rowFields), else left out; with no ticked field written, every column is
+        /// written.
         /// </summary>
         private void GetDataFromList()
         {
@@ -231,6 +232,78 @@ namespace Ekonomi
                 case SelectedListView.TemplateService: listView = listViewTemplateService; choices = new int[] { ExportListTemplateServiceForm.intDataType, ExportListTemplateServiceForm.intFileType, ExportListTemplateServiceForm.intTextType }; exportForm = ExportListTemplateServiceForm; fields = new string[] { "TemplateNumber", "TemplateName", "Description" }; break;
                 default: return;
             }
+            // Fields the list does not show, read by ReadExportRow from the row of the number (the
+            // payment list: the ID) in the item's first column, as the export forms' texts name
+            // them: the row's own columns, its customer's (organisation number; a document's
+            // address), its term's days, a customer's invoicing address (Post), a template's VAT
+            // percent. A row with a BillID adds the bill's amounts (GetBillAmountArray: 2 and 3 the
+            // posts excl and incl VAT, 10 and 11 with the reminder fees, 18 the reminder fees incl
+            // VAT, 7 left to pay, 17 paid).
+            string rowSql = "";
+            string[] rowFields = new string[0];
+            string customerOf = "FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.{1} = @Number";
+            string documentOf = "SELECT Customer.Address1,Customer.Address2,Customer.ZipCode,Customer.City,Customer.Country,{0}.Currency,{0}.Finalised,{0}.Terminated FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.Number = @Number";
+            string[] documentRowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Finalised", "Terminated" };
+            switch (currentListView)
+            {
+                case SelectedListView.Customer:
+                    rowSql = "SELECT Address1,Address2,Email,Fax,Web,Other,OurReference,YourReference,Interest,BillAddress1 AS 'PostAddress1',BillAddress2 AS 'PostAddress2',BillZipCode AS 'PostZipCode',BillCity AS 'PostCity',BillCountry AS 'PostCountry'," +
+                        "(SELECT Days FROM Term WHERE Term.TermID = Customer.TermID) AS 'TermDays' FROM Customer WHERE Active = 'True' AND CustomerNumber = @Number";
+                    rowFields = new string[] { "Address1", "Address2", "Email", "Fax", "Web", "Other", "OurReference", "YourReference", "Interest", "PostAddress1", "PostAddress2", "PostZipCode", "PostCity", "PostCountry", "TermDays" };
+                    break;
+                case SelectedListView.Bill:
+                    rowSql = "SELECT Bill.BillID,Bill.BillAddress1 AS 'Address1',Bill.BillAddress2 AS 'Address2',Bill.BillZipCode AS 'ZipCode',Bill.BillCity AS 'City',Bill.BillCountry AS 'Country',Bill.Currency,Bill.Accounted," +
+                        "(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays',Customer.OrganisationNumber " + string.Format(customerOf, "Bill", "BillNumber");
+                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber", "TermDays", "PriceExcl", "PriceIncl", "PaymentLeft", "FeeExcl", "FeeIncl", "PriceFeeExcl", "PriceFeeIncl", "PaymentReceived" };
+                    break;
+                case SelectedListView.BillRemind:
+                    rowSql = "SELECT Bill.BillID,Bill.BillAddress1 AS 'Address1',Bill.BillAddress2 AS 'Address2',Bill.BillZipCode AS 'ZipCode',Bill.BillCity AS 'City',Bill.BillCountry AS 'Country',Bill.Currency,Bill.OCR AS 'Ocr',Bill.Accounted,Bill.Paid,Bill.Terminated," +
+                        "BillRemind.Accounted AS 'AccountedRemind',BillRemind.Paid AS 'PaidRemind',BillRemind.Terminated AS 'TerminatedRemind',BillRemind.Count,(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays',Customer.OrganisationNumber " +
+                        "FROM BillRemind, Bill, Customer WHERE BillRemind.BillID = Bill.BillID AND Bill.CustomerID = Customer.CustomerID AND BillRemind.Active = 'True' AND BillRemind.Number = @Number";
+                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Ocr", "Accounted", "Paid", "Terminated", "AccountedRemind", "PaidRemind", "TerminatedRemind", "Count", "TermDays", "OrganisationNumber", "PriceExcl", "PriceIncl", "PaymentLeft" };
+                    break;
+                case SelectedListView.CreditBill:
+                    rowSql = "SELECT CreditBill.BillAddress1 AS 'Address1',CreditBill.BillAddress2 AS 'Address2',CreditBill.BillZipCode AS 'ZipCode',CreditBill.BillCity AS 'City',CreditBill.BillCountry AS 'Country',CreditBill.Currency,CreditBill.Accounted,Customer.OrganisationNumber " + string.Format(customerOf, "CreditBill", "BillNumber");
+                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber" };
+                    break;
+                case SelectedListView.Document: rowSql = string.Format(documentOf, "DocumentCustomer"); rowFields = documentRowFields; break;
+                case SelectedListView.Agreement: rowSql = string.Format(documentOf, "DocumentAgreement"); rowFields = documentRowFields; break;
+                case SelectedListView.CancelConfirm: rowSql = string.Format(documentOf, "DocumentCancel"); rowFields = documentRowFields; break;
+                case SelectedListView.Offer:
+                    rowSql = string.Format(documentOf, "Offer").Replace(" FROM", ",Offer.Accepted,Offer.DueDate FROM");
+                    rowFields = new List<string>(documentRowFields) { "Accepted", "DueDate" }.ToArray();
+                    break;
+                case SelectedListView.OrderService:
+                    rowSql = "SELECT OrderService.AgreementReference,OrderService.Campaign,OrderService.Description,OrderService.Other,OrderService.OurReference,OrderService.Supplier,Customer.OrganisationNumber AS 'CustomerOrganisationNumber' " + string.Format(customerOf, "OrderService", "OrderNumber");
+                    rowFields = new string[] { "AgreementReference", "Campaign", "Description", "Other", "OurReference", "Supplier", "CustomerOrganisationNumber" };
+                    break;
+                case SelectedListView.OrderAgreement:
+                    rowSql = "SELECT OrderAgreement.AgreementReference,OrderAgreement.Campaign,OrderAgreement.Description,OrderAgreement.Other,OrderAgreement.OurReference,OrderAgreement.Supplier,OrderAgreement.BillIntervall,OrderAgreement.CancelTime,OrderAgreement.Length,OrderAgreement.Renew,OrderAgreement.UpdatePrice," +
+                        "OrderAgreement.StartDate AS 'Start',OrderAgreement.FirstStartDate AS 'FirstStart',Customer.OrganisationNumber AS 'CustomerOrganisationNumber' " + string.Format(customerOf, "OrderAgreement", "OrderNumber");
+                    rowFields = new string[] { "AgreementReference", "Campaign", "Description", "Other", "OurReference", "Supplier", "BillIntervall", "CancelTime", "Length", "Renew", "UpdatePrice", "Start", "FirstStart", "CustomerOrganisationNumber" };
+                    break;
+                case SelectedListView.OrderFee:
+                    rowSql = "SELECT OrderFee.Description,OrderFee.Other,Customer.OrganisationNumber AS 'CustomerOrganisationNumber' " + string.Format(customerOf, "OrderFee", "OrderNumber");
+                    rowFields = new string[] { "Description", "Other", "CustomerOrganisationNumber" };
+                    break;
+                case SelectedListView.Payment:
+                    rowSql = "SELECT Payment.Accounted,Payment.Currency,Payment.FromAccount,Payment.LB,Payment.ToAccount,Customer.CustomerNumber,Customer.Name,Customer.OrganisationNumber FROM Payment LEFT JOIN Bill ON Bill.BillID = Payment.BillID LEFT JOIN Customer ON Customer.CustomerID = Bill.CustomerID WHERE Payment.PaymentID = @Number";
+                    rowFields = new string[] { "Accounted", "Currency", "FromAccount", "LB", "ToAccount", "CustomerNumber", "Name", "OrganisationNumber" };
+                    break;
+                case SelectedListView.TemplateService:
+                case SelectedListView.StockTemplate:
+                    rowSql = "SELECT Currency,Price1,Price2,Price3,Price4,Price5,StockLocation,Supplier,Unit,Value,VatPercent AS 'Vat',Warehouse,OrderPoint FROM TemplateService WHERE Active = 'True' AND Number = @Number";
+                    rowFields = new string[] { "Currency", "Price1", "Price2", "Price3", "Price4", "Price5", "StockLocation", "Supplier", "Unit", "Value", "Vat", "Warehouse", "OrderPoint" };
+                    break;
+                case SelectedListView.TemplateAgreement:
+                    rowSql = "SELECT CancelTime,Currency,Price1,Price2,Price3,Price4,Price5,Renew,Unit,UpdatePrice,VatPercent AS 'Vat' FROM TemplateAgreement WHERE Active = 'True' AND Number = @Number";
+                    rowFields = new string[] { "CancelTime", "Currency", "Price1", "Price2", "Price3", "Price4", "Price5", "Renew", "Unit", "UpdatePrice", "Vat" };
+                    break;
+                case SelectedListView.TemplateFee:
+                    rowSql = "SELECT BillFee,Currency,Interest,Price,VatPercent AS 'Vat' FROM TemplateFee WHERE Active = 'True' AND Number = @Number";
+                    rowFields = new string[] { "BillFee", "Currency", "Interest", "Price", "Vat" };
+                    break;
+            }
             string delimiter = ";";
             int textType = 0;
             saveFileDialog.Filter = "Text|*.txt;*.csv|All|*.*";
@@ -245,16 +318,18 @@ namespace Ekonomi
             {
                 return;
             }
-            // The chosen columns by column number: the list's column and the tick box's text.
-            SortedList<int, int> chosen = new SortedList<int, int>();
+            // The chosen fields by column number: the field and the tick box's text.
+            SortedList<int, string> chosen = new SortedList<int, string>();
             SortedList<int, string> titles = new SortedList<int, string>();
-            for (int i = 0; i < fields.Length; i++)
+            List<string> names = new List<string>(fields);
+            names.AddRange(rowFields);
+            foreach (string name in names)
             {
-                Control[] box = exportForm.Controls.Find("checkBox" + fields[i], true);
-                Control[] number = exportForm.Controls.Find("comboBox" + fields[i], true);
-                if (box.Length > 0 && ((CheckBox)box[0]).Checked && number.Length > 0 && int.TryParse(number[0].Text, out int position))
+                Control[] box = exportForm.Controls.Find("checkBox" + name, true);
+                Control[] number = exportForm.Controls.Find("comboBox" + name, true);
+                if (name != "" && box.Length > 0 && ((CheckBox)box[0]).Checked && number.Length > 0 && int.TryParse(number[0].Text, out int position))
                 {
-                    chosen[position] = i;
+                    chosen[position] = name;
                     titles[position] = box[0].Text;
                 }
             }
@@ -276,9 +351,15 @@ namespace Ekonomi
                 foreach (ListViewItem item in listView.Items)
                 {
                     cells.Clear();
-                    foreach (int i in chosen.Values)
+                    Dictionary<string, string> row = null;
+                    foreach (string name in chosen.Values)
                     {
-                        cells.Add(ExportCell(item.SubItems[i].Text, textType));
+                        int i = Array.IndexOf(fields, name);
+                        if (i < 0 && row == null)
+                        {
+                            row = ReadExportRow(rowSql, item.Text);
+                        }
+                        cells.Add(ExportCell(i >= 0 ? item.SubItems[i].Text : row.ContainsKey(name) ? row[name] : "", textType));
                     }
                     if (chosen.Count == 0)
                     {
@@ -290,6 +371,52 @@ namespace Ekonomi
                     writer.WriteLine(string.Join(delimiter, cells.ToArray()));
                 }
             }
+        }
+
+        /// <summary>
+        /// The values of the row a listed item stands for, by column name; a bit and a date read as
+        /// the lists show them (Yes/No, short date). A bill's row adds its amounts.
+        /// </summary>
+        private Dictionary<string, string> ReadExportRow(string sqlQuery, string number)
+        {
+            Dictionary<string, string> row = new Dictionary<string, string>();
+            SqlConnection connection = ConnectToDatabase(databaseConnection2);
+            try
+            {
+                SqlCommand command = new SqlCommand(sqlQuery, connection);
+                command.Parameters.AddWithValue("@Number", number);
+                connection.Open();
+                SqlDataReader reader = command.ExecuteReader();
+                if (reader.Read())
+                {
+                    for (int i = 0; i < reader.FieldCount; i++)
+                    {
+                        object value = reader.GetValue(i);
+                        row[reader.GetName(i)] = value is bool ? ((bool)value ? strStandard_Yes : strStandard_No) : value is DateTime ? ((DateTime)value).ToShortDateString() : value.ToString();
+                    }
+                }
+            }
+            catch (SqlException exception)
+            {
+                SqlExceptionError(exception);
+            }
+            finally
+            {
+                connection.Close();
+            }
+            if (row.ContainsKey("BillID"))
+            {
+                double[] amounts = GetBillAmountArray(row["BillID"], 0);
+                row["PriceExcl"] = amounts[2].ToString();
+                row["PriceIncl"] = amounts[3].ToString();
+                row["PaymentLeft"] = amounts[7].ToString();
+                row["FeeExcl"] = (amounts[10] - amounts[2]).ToString();
+                row["FeeIncl"] = amounts[18].ToString();
+                row["PriceFeeExcl"] = amounts[10].ToString();
+                row["PriceFeeIncl"] = amounts[11].ToString();
+                row["PaymentReceived"] = amounts[17] != 0 ? strStandard_Yes : strStandard_No;
+            }
+            return row;
         }
 
         /// <summary>
@@ -311,6 +438,50 @@ namespace Ekonomi
                 return "\"" + text.Replace("\"", "\"\"") + "\"";
             }
             return text;
+        }
+
+        /// <summary>
+        /// The List menu item, enabled with the list export (ShowContextMenu), shows the current
+        /// list in the list window: its column headers in row 0 of the window's items, then one
+        /// row a listed row.
+        /// </summary>
+        private void ToolStripMenuItemList_Click(object sender, EventArgs e)
+        {
+            ListView listView;
+            switch (currentListView)
+            {
+                case SelectedListView.Agreement: listView = listViewAgreementDocument; break;
+                case SelectedListView.Bill: listView = listViewBill; break;
+                case SelectedListView.BillRemind: listView = listViewBillRemind; break;
+                case SelectedListView.CancelConfirm: listView = listViewCancelConfirm; break;
+                case SelectedListView.CreditBill: listView = listViewCreditBill; break;
+                case SelectedListView.Customer: listView = listViewCustomerList; break;
+                case SelectedListView.Document: listView = listViewDocument; break;
+                case SelectedListView.Ocr: listView = listViewImport; break;
+                case SelectedListView.Offer: listView = listViewOffer; break;
+                case SelectedListView.OrderAgreement: listView = listViewOrderAgreement; break;
+                case SelectedListView.OrderFee: listView = listViewOrderFee; break;
+                case SelectedListView.OrderService: listView = listViewOrderService; break;
+                case SelectedListView.Payment: listView = listViewPayment; break;
+                case SelectedListView.StockTemplate: listView = listViewStockTemplate; break;
+                case SelectedListView.StockTransaction: listView = listViewStockTransaction; break;
+                case SelectedListView.TemplateAgreement: listView = listViewTemplateAgreement; break;
+                case SelectedListView.TemplateFee: listView = listViewTemplateFee; break;
+                case SelectedListView.TemplateService: listView = listViewTemplateService; break;
+                default: return;
+            }
+            ExportListForm.aLength = listView.Items.Count + 1;
+            ExportListForm.bLength = listView.Columns.Count;
+            ExportListForm.item = new string[ExportListForm.aLength, ExportListForm.bLength];
+            for (int j = 0; j < ExportListForm.bLength; j++)
+            {
+                ExportListForm.item[0, j] = listView.Columns[j].Text;
+                for (int i = 0; i < listView.Items.Count; i++)
+                {
+                    ExportListForm.item[i + 1, j] = j < listView.Items[i].SubItems.Count ? listView.Items[i].SubItems[j].Text : "";
+                }
+            }
+            MakeFormVisible(ExportListForm);
         }
 
         /// <summary>
