@@ -540,9 +540,10 @@ namespace Ekonomi {
                 }
             }
             // Payments are verified before zero bills, and only then are the views reloaded, so
-            // the lists show the state after both checks.
+            // the lists show the state after both checks. VerifyPayments takes a PaymentID or ""
+            // (every open payment); the bill's own payments are among the latter.
             this.WaitFormUpdate(140, "Uppdaterar visning");
-            this.VerifyPayments(this.currentBill);
+            this.VerifyPayments("");
             this.WaitFormUpdate(140, "");
             this.VerifyZeroBills(this.currentBill);
             this.WaitFormUpdate(100, "");

@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part9
+{
+    // Bill and payment jobs that gave a wrong result, from the program's start.
+    public class FaultTests : IDisposable
+    {
+        MainWindow started;
+
+        // The window starts in the test, never in the constructor (see SynchronizationContextReset); searches list up to 100.
+        MainWindow window
+        {
+            get
+            {
+                if (started != null) return started;
+                started = MainWindow.Start();
+                typeof(Ekonomi.Form1).GetField("searchMaxResults", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(started.Form, (short)100);
+                typeof(Ekonomi.Form1).GetMethod("SetStringSqlRowMax", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(started.Form, null);
+                return started;
+            }
+        }
+
+        public void Dispose() => started?.Dispose();
+
+        void Is(object expected, object actual) => Assert.True(Convert.ToString(expected) == Convert.ToString(actual), expected + " != " + actual + "; " + string.Join(" | ", MainWindow.Messages));
+
+        // A billed, unpaid bill 1001 of 2 x 100 at 25 % VAT (250 SEK) for a new customer; returns its BillID.
+        long BilledBill()
+        {
+            long term = window.Seed("Term", "Active", true, "Days", 30, "Text", "30 dagar"), delivery = window.Seed("TermDelivery", "Active", true, "Text", "Post");
+            long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna AB", "TermID", term, "TermDeliveryID", delivery, "BillDate", DateTime.Today);
+            long bill = window.Seed("Bill", "Active", true, "BillNumber", 1001, "OCR", "10016", "CustomerID", customer, "TermID", term, "TermDeliveryID", delivery, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0,
+                "BillDate", DateTime.Today.AddDays(-10), "DueDate", DateTime.Today.AddDays(20), "PayDate", DateTime.Today.AddDays(-10));
+            long template = window.Seed("TemplateService", "Active", true, "Number", 10, "Name", "Skruv", "Price1", 100.0, "Unit", "st", "Currency", "SEK");
+            long order = window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", template, "OrderNumber", 1, "Amount", 2.0, "Price", 100.0, "Billed", true);
+            window.Seed("ServicePost", "Active", true, "BillID", bill, "OrderServiceID", order, "TemplateServiceID", template, "Number", 1, "Amount", 2.0, "Price", 100.0, "VatPercent", 25.0, "Description", "Skruv");
+            return bill;
+        }
+
+        // Lists the bills and loads the first, as a double click does.
+        void OpenBill()
+        {
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+            window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBill");
+            Application.DoEvents();
+            window.Click("buttonBillSearch");
+            MainWindow.Activate(window.Find<ListView>("listViewBill"), 0);
+        }
+
+        // A bill paid in part, whose rest is credited: the payment then settles it (the credit checked the payment
+        // whose PaymentID was the bill's BillID).
+        [Fact]
+        public void PartPaidBillIsSettledWhenItsRestIsCredited()
+        {
+            window.Seed("Payment", "Active", false, "BillID", -1, "Currency", "SEK", "Amount", 1.0, "PaymentDate", DateTime.Today);
+            long bill = BilledBill();
+            long payment = window.Seed("Payment", "Active", true, "BillID", bill, "Currency", "SEK", "Amount", 200.0, "PaymentDate", DateTime.Today);
+            OpenBill();
+            window.Click("buttonBillCredit");
+            var credit = window.Find<Ekonomi.BillCredit>("BillCreditForm");
+            credit.radioButtonAmount.Checked = true;
+            credit.buttonOK.PerformClick();
+            Application.DoEvents();
+            Is(1, window.Scalar("SELECT COUNT(*) FROM CreditBillPost"));
+            Is(true, window.Scalar("SELECT Finalised FROM Payment WHERE PaymentID = " + payment));
+            Is(true, window.Scalar("SELECT Paid FROM Bill WHERE BillID = " + bill));
+        }
+    }
+}
