@@ -722,9 +722,10 @@ namespace Ekonomi
                         dateBill = Convert.ToDateTime(sqlDataReader["BillDate"].ToString()).ToShortDateString();
 
                         // Agreement lines are priced by CalculateAgreementPrice from the price,
-                        // amount, discount and billing interval. VatPercent is read by this query
-                        // but is not passed to the calculation.
+                        // amount, discount and billing interval; VAT is added after, as for the
+                        // service and fee lines below.
                         localDouble = CalculateAgreementPrice(Convert.ToDouble(sqlDataReader["Price"].ToString()), Convert.ToDouble(sqlDataReader["Amount"].ToString()), Convert.ToDouble(sqlDataReader["Discount"].ToString()), Convert.ToDouble(sqlDataReader["BillIntervall"].ToString()), Convert.ToDouble(sqlDataReader["BillIntervallDays"].ToString()));
+                        localDouble = ((Convert.ToDouble(sqlDataReader["VatPercent"].ToString()) + 100) / 100 * localDouble);
 
                         AddItem(listViewOld, sqlDataReader["OrderNumber"].ToString(), sqlDataReader["PostNumber"].ToString(), dateBill, sqlDataReader["Number"].ToString(), sqlDataReader["Name"].ToString(), sqlDataReader["Description"].ToString(), ConvertToPrice(localString, localDouble + "", false, false));
 

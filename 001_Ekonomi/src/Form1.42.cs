@@ -132,7 +132,7 @@ namespace Ekonomi
 					totalPriceExcludingVat = Convert.ToDouble(objDataReader["Price"].ToString());
 					totalAmountExcludingVat = totalAmountExcludingVat + totalPriceExcludingVat;
 					vatAmount = (Convert.ToDouble(objDataReader["VatPercent"].ToString()) * totalPriceExcludingVat / 100) + vatAmount;
-					totalAmount = CalculateVat(totalPriceExcludingVat, Convert.ToDouble(objDataReader["VatPercent"].ToString()));
+					totalAmount = CalculatePriceInclVat(totalPriceExcludingVat, Convert.ToDouble(objDataReader["VatPercent"].ToString()));
 					totalPriceTotal = totalPriceTotal + totalAmount;
 					CreditBillPostsAddItem(Convert.ToDateTime(objDataReader["DateCreated"].ToString()).ToShortDateString(), objDataReader["BillNumber"].ToString(), Convert.ToDateTime(objDataReader["BillDate"].ToString()).ToShortDateString(), objDataReader["PostNumber"].ToString(), objDataReader["Number"].ToString(), objDataReader["Name"].ToString(), objDataReader["OrderNumber"].ToString(), objDataReader["Description"].ToString(), "1", ConvertToPrice(objDataReader["Currency"].ToString(), totalPriceExcludingVat.ToString(), false, false), ConvertToPrice(objDataReader["Currency"].ToString(), totalAmount.ToString(), false, false));
 				}
@@ -148,7 +148,7 @@ namespace Ekonomi
 					totalPriceExcludingVat = Convert.ToDouble(objDataReader["Price"].ToString());
 					totalAmountExcludingVat = totalAmountExcludingVat + totalPriceExcludingVat;
 					vatAmount = (Convert.ToDouble(objDataReader["VatPercent"].ToString()) * totalPriceExcludingVat / 100) + vatAmount;
-					totalAmount = CalculateVat(totalPriceExcludingVat, Convert.ToDouble(objDataReader["VatPercent"].ToString()));
+					totalAmount = CalculatePriceInclVat(totalPriceExcludingVat, Convert.ToDouble(objDataReader["VatPercent"].ToString()));
 					totalPriceTotal = totalPriceTotal + totalAmount;
 					CreditBillPostsAddItem(Convert.ToDateTime(objDataReader["DateCreated"].ToString()).ToShortDateString(), objDataReader["BillNumber"].ToString(), Convert.ToDateTime(objDataReader["BillDate"].ToString()).ToShortDateString(), objDataReader["PostNumber"].ToString(), objDataReader["Number"].ToString(), objDataReader["Name"].ToString(), objDataReader["OrderNumber"].ToString(), objDataReader["Description"].ToString(), "1", ConvertToPrice(objDataReader["Currency"].ToString(), totalPriceExcludingVat.ToString(), false, false), ConvertToPrice(objDataReader["Currency"].ToString(), totalAmount.ToString(), false, false));
 				}

@@ -70,5 +70,46 @@ namespace Tests.Part9
             Is(true, window.Scalar("SELECT Finalised FROM Payment WHERE PaymentID = " + payment));
             Is(true, window.Scalar("SELECT Paid FROM Bill WHERE BillID = " + bill));
         }
+
+        // A credit bill of a fee line of 100 at 25 % VAT is 125 in all, as its order lines count with their VAT
+        // (the fee lines added their VAT alone to the total).
+        [Fact]
+        public void CreditedFeeLineCountsWithItsVatInTheCreditBillTotal()
+        {
+            long bill = BilledBill(), customer = Convert.ToInt64(window.Scalar("SELECT CustomerID FROM Bill"));
+            long template = window.Seed("TemplateFee", "Active", true, "Number", 5, "Name", "Avgift", "Price", 100.0, "Currency", "SEK");
+            long order = window.Seed("OrderFee", "Active", true, "CustomerID", customer, "TemplateFeeID", template, "OrderNumber", 2, "Price", 100.0, "Billed", true);
+            long fee = window.Seed("FeePost", "Active", true, "BillID", bill, "BillRemindID", -1, "OrderFeeID", order, "TemplateFeeID", template, "Number", 2, "Price", 100.0, "VatPercent", 25.0, "Description", "Avgift");
+            long credit = window.Seed("CreditBill", "Active", true, "CustomerID", customer, "BillNumber", 5001, "Currency", "SEK", "Billed", true, "BillDate", DateTime.Today);
+            window.Seed("CreditFeePost", "Active", true, "CreditBillID", credit, "FeePostID", fee);
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+            window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageCreditBill");
+            Application.DoEvents();
+            window.Click("buttonCreditBillSearch");
+            MainWindow.Activate(window.Find<ListView>("listViewCreditBill"), 0);
+            string total = window.Find<TextBox>("textBoxCreditBillTotalPriceIncl").Text;
+            Assert.True(total.StartsWith("125"), total + "; " + string.Join(" | ", MainWindow.Messages));
+        }
+
+        // The divide form lists each line at its price with VAT: an agreement line of 100 at 25 % as 125, as a service
+        // line is listed (the agreement lines were listed without their VAT).
+        [Fact]
+        public void DivideListsAgreementLineWithItsVat()
+        {
+            long bill = BilledBill(), customer = Convert.ToInt64(window.Scalar("SELECT CustomerID FROM Bill"));
+            long template = window.Seed("TemplateAgreement", "Active", true, "Number", 4, "Name", "Hyra", "Price1", 100.0, "Currency", "SEK");
+            long agreement = window.Seed("OrderAgreement", "Active", true, "CustomerID", customer, "TemplateAgreementID", template, "OrderNumber", 9, "BillIntervall", 12);
+            window.Seed("AgreementPost", "Active", true, "BillID", bill, "OrderAgreementID", agreement, "TemplateAgreementID", template, "Number", 2, "Amount", 1.0, "Price", 100.0, "BillIntervall", 12.0, "Length", 12,
+                "Description", "Hyra", "VatPercent", 25.0, "StartDate", DateTime.Today, "BillDate", DateTime.Today);
+            window.Scalar("UPDATE Bill SET Billed = 0");
+            OpenBill();
+            window.Click("buttonBillDivide");
+            var divide = window.Find<Ekonomi.BillDivide>("BillDivideForm");
+            window.Activate(divide);
+            var lines = MainWindow.Control<ListView>(divide, "listViewOld").Items.Cast<ListViewItem>().ToList();
+            string price = lines.Where(l => l.SubItems[5].Text == "Hyra").Select(l => l.SubItems[6].Text).FirstOrDefault() ?? "none of " + lines.Count;
+            Assert.True(price.StartsWith("125"), price + "; " + string.Join(" | ", MainWindow.Messages));
+            divide.Hide();
+        }
     }
 }
