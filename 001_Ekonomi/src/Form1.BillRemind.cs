@@ -85,7 +85,7 @@ namespace Ekonomi
 
                 // strSqlRowMaxBill sits directly before the column list, so it must be either
                 // empty or a complete fragment that ends where a column name can follow.
-                strSqlCompanyFiscalYears = "SELECT " + strSqlRowMaxBill + "BillRemind.Number,BillRemind.BillDate AS 'BillRemindDate',BillRemind.DueDate AS 'BillRemindDueDate',BillRemind.Billed,Bill.BillNumber,Bill.BillDate,Bill.DueDate,Customer.Name,Customer.CustomerNumber FROM BillRemind, Bill, Customer" + strSqlCompanyCustomerGroupPost + " WHERE BillRemind.Active = 'True' AND Bill.CustomerID = Customer.CustomerID AND BillRemind.BillID = Bill.BillID " + strOrderCustomerGroup + sqlString + strOrder;
+                strSqlCompanyFiscalYears = "SELECT " + strSqlRowMaxBill + "BillRemind.Number,BillRemind.BillDate AS 'BillRemindDate',BillRemind.DueDate AS 'BillRemindDueDate',Bill.Paid,Bill.BillNumber,Bill.BillDate,Bill.DueDate,Customer.Name,Customer.CustomerNumber FROM BillRemind, Bill, Customer" + strSqlCompanyCustomerGroupPost + " WHERE BillRemind.Active = 'True' AND Bill.CustomerID = Customer.CustomerID AND BillRemind.BillID = Bill.BillID " + strOrderCustomerGroup + sqlString + strOrder;
                 // string.Format treats braces as format items, so a literal "{" or "}" in
                 // sqlString or the ordering text makes this throw FormatException.
                 cmd.CommandText = string.Format(strSqlCompanyFiscalYears, Name);
@@ -113,7 +113,7 @@ namespace Ekonomi
                             thisReader["DueDate"].ToString(),
                             thisReader["CustomerNumber"].ToString(),
                             thisReader["Name"].ToString(),
-                            Convert.ToBoolean(thisReader["Billed"].ToString()));
+                            Convert.ToBoolean(thisReader["Paid"].ToString()));
                     }
                 }
             }

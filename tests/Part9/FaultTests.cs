@@ -111,5 +111,21 @@ namespace Tests.Part9
             Assert.True(price.StartsWith("125"), price + "; " + string.Join(" | ", MainWindow.Messages));
             divide.Hide();
         }
+
+        // The reminder list's last column tells whether the reminded bill is paid, on the search as on the list's
+        // refresh (the search filled it with whether the reminder was billed).
+        [Fact]
+        public void ReminderListShowsWhetherTheBillIsPaid()
+        {
+            long bill = BilledBill();
+            window.Seed("BillRemind", "Active", true, "Number", 1, "BillID", bill, "Count", 1, "Billed", true, "BillDate", DateTime.Today, "DueDate", DateTime.Today.AddDays(10));
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
+            window.Find<TabControl>("tabControlBill").SelectedTab = window.Find<TabPage>("tabPageBillRemind");
+            Application.DoEvents();
+            window.Click("buttonBillRemindSearch");
+            var list = window.Find<ListView>("listViewBillRemind");
+            Assert.True(list.Items.Count == 1, string.Join(" | ", MainWindow.Messages));
+            Is(window.Find<string>("strStandard_No"), list.Items[0].SubItems[8].Text);
+        }
     }
 }
