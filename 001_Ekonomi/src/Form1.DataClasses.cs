@@ -800,7 +800,8 @@ namespace Ekonomi
             public Payments()
             {
                 string text = "";
-                BillID = text;
+                // "-1" until the OCR is matched to a bill: the payment lists and searches take -1 for no bill.
+                BillID = "-1";
                 OCR = text;
                 Reference = text;
                 Text = text;

@@ -127,5 +127,30 @@ namespace Tests.Part9
             Assert.True(list.Items.Count == 1, string.Join(" | ", MainWindow.Messages));
             Is(window.Find<string>("strStandard_No"), list.Items[0].SubItems[8].Text);
         }
+
+        // A payment of a Total-IN file whose OCR matches no bill is listed among the payments without a bill, as one
+        // registered by hand is (it was stored with BillID '' = 0, which neither list query finds).
+        [Fact]
+        public void ImportedPaymentWithoutBillIsListed()
+        {
+            string today = DateTime.Today.ToString("yyyyMMdd"), file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "payments-" + Guid.NewGuid().ToString("N") + ".txt");
+            System.IO.File.WriteAllText(file, string.Join("\r\n", new[]
+            {
+                "00" + "000000000001" + today + "101500" + new string(' ', 11) + "TOTALIN   ",
+                "10" + "99123456".PadLeft(36, '0') + "SEK",
+                "20" + "99999".PadRight(35) + "25000".PadLeft(15, '0') + "00000000000000001" + "12345678",
+                "90" + "00000001" + "25000".PadLeft(17, '0') + today,
+                "99",
+            }) + "\r\n");
+            window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPagePayment");
+            window.Find<TabControl>("tabControlPayment").SelectedTab = window.Find<TabPage>("tabPagePaymentImport");
+            Application.DoEvents();
+            typeof(Ekonomi.Form1).GetMethod("ReadOcrFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { file });
+            Is(1, window.Scalar("SELECT COUNT(*) FROM Payment WHERE Amount = 250"));
+            window.Find<TabControl>("tabControlPayment").SelectedTab = window.Find<TabPage>("tabPagePaymentIn");
+            Application.DoEvents();
+            window.Click("buttonPaymentSearch");
+            Assert.True(1 == window.Find<ListView>("listViewPayment").Items.Count, "listed: " + window.Find<ListView>("listViewPayment").Items.Count + "; BillID " + window.Scalar("SELECT BillID FROM Payment"));
+        }
     }
 }
