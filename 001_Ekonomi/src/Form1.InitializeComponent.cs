@@ -3198,12 +3198,12 @@ namespace Ekonomi
             // columnHeader29
             // 
             this.columnHeader29.Name = "columnHeader29";
-            this.columnHeader29.Text = "Agreement Post Agreement Period";
+            this.columnHeader29.Text = "Agreement Post Bill Period";
             // 
             // columnHeader30
             // 
             this.columnHeader30.Name = "columnHeader30";
-            this.columnHeader30.Text = "Agreement Post Bill Period";
+            this.columnHeader30.Text = "Agreement Post Agreement Period";
             // 
             // columnHeader31
             // 
