@@ -343,6 +343,30 @@ namespace Ekonomi
             CustomerListSearch();
         }
 
+        private void buttonCustomerListSearchClear_Click(object sender, EventArgs e)
+        {
+            checkBoxCustomerSearchInactive.Checked = false;
+            comboBoxCustomerSearchAssignedReference.Text = "";
+
+            checkBoxCustomerSearchCreated.Checked = false;
+            dateTimePickerCustomerSearchCreatedFrom.Value = DateTime.Now;
+            dateTimePickerCustomerSearchCreatedTo.Value = DateTime.Now;
+
+            checkBoxCustomerSearchModified.Checked = false;
+            dateTimePickerCustomerSearchModifiedFrom.Value = DateTime.Now;
+            dateTimePickerCustomerSearchModifiedTo.Value = DateTime.Now;
+
+            checkBoxCustomerSearchNumber.Checked = false;
+            textBoxCustomerSearchNumberFrom.Text = "";
+            textBoxCustomerSearchNumberTo.Text = "";
+
+            checkBoxCustomerSearchName.Checked = false;
+            comboBoxCustomerSearchNameFrom.Text = "";
+            comboBoxCustomerSearchNameTo.Text = "";
+
+            comboBoxCustomerSearchGroup.Text = "";
+        }
+
         private void dateTimePickerCustomerSearchCreatedFrom_ValueChanged(object sender, EventArgs e)
         {
             dateTimePickerCustomerSearchCreatedTo.MinDate = dateTimePickerCustomerSearchCreatedFrom.Value;

@@ -13375,6 +13375,7 @@ namespace Ekonomi
             this.buttonCustomerListSearchClear.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerListSearchClear.TabIndex = 6;
             this.buttonCustomerListSearchClear.Text = "Customer List Search Clear";
+            this.buttonCustomerListSearchClear.Click += new System.EventHandler(this.buttonCustomerListSearchClear_Click);
             // 
             // toolStripMenuItemCustomerGroups
             // 
