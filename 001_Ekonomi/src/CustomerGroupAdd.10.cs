@@ -876,9 +876,9 @@ namespace Ekonomi
                 sqlCommandSelect.CommandType = CommandType.Text;
                 string query = "";
 
-                // Groups are found by name alone, because the list items hold only the name. With
+                // Active groups are found by name alone, because the list items hold only the name. With
                 // duplicate names the first row returned is used, in no defined order.
-                query = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
+                query = "SELECT CustomerGroupID FROM CustomerGroup WHERE Active = 'True' AND Name = @Name";
 
                 sqlCommandSelect.CommandText = string.Format(query, this.Name);
                 sqlCommandSelect.Parameters.AddWithValue("@Name", name ?? "");
@@ -1035,7 +1035,7 @@ namespace Ekonomi
                 sqlCommandSelect.CommandType = CommandType.Text;
                 string query = "";
 
-                query = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
+                query = "SELECT CustomerGroupID FROM CustomerGroup WHERE Active = 'True' AND Name = @Name";
 
                 sqlCommandSelect.CommandText = string.Format(query, this.Name);
                 sqlCommandSelect.Parameters.AddWithValue("@Name", name ?? "");

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Tests.Support;
 using Xunit;
@@ -33,6 +34,27 @@ namespace Tests.Part7
                 Assert.Equal("", w.Find<TextBox>("textBoxCustomerSearchNumberFrom").Text);
                 w.Click("buttonCustomerListSearch");
                 Assert.Equal(2, list.Items.Count);
+            }
+        }
+
+        // A group deleted earlier keeps its row, inactive; the group add dialog puts the customer in
+        // the active group of the name it lists, not in the deleted one, and takes them out of it again.
+        [Fact]
+        public void GroupAddTakesTheActiveGroupOfTheName()
+        {
+            using (var w = MainWindow.Start())
+            {
+                long customer = (long)typeof(MoreJobTests).GetMethod("LoadCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { w });
+                w.Seed("CustomerGroup", "Active", false, "CompanyID", -1, "Name", "Gold");
+                long gold = w.Seed("CustomerGroup", "Active", true, "CompanyID", -1, "Name", "Gold");
+                w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerGroup");
+                w.Click("buttonCustomerGroupAdd");
+                var form = w.Form.CustomerGroupAddForm;
+                w.Activate(form);
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewAll"), 0);
+                Assert.Equal(gold, Convert.ToInt64(w.Scalar("SELECT CustomerGroupID FROM CustomerGroupPost WHERE Active = 'True' AND CustomerID = @c", "@c", customer)));
+                MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewAdded"), 0);
+                Assert.Equal(0L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM CustomerGroupPost WHERE Active = 'True'")));
             }
         }
     }
