@@ -295,7 +295,7 @@ namespace Ekonomi
 				myQuery2.CommandType		= CommandType.Text;
 				
 				string tempSql2 = "";
-				tempSql2 = "SELECT TableNote.TableNoteID,TableNote.Date,TableNote.Comment,TableNote.FollowUp,TableNote.FollowUpDate FROM TableNote WHERE " + sqlString + " AND TableNote.TableName = @TableName AND TableNote.TableID = @TableID";
+				tempSql2 = "SELECT TableNote.TableNoteID,TableNote.Date,TableNote.Comment,TableNote.FollowUp,TableNote.FollowUpDate FROM TableNote WHERE TableNote.Active = 'True' AND " + sqlString + " AND TableNote.TableName = @TableName AND TableNote.TableID = @TableID";
 				myQuery2.CommandText		= string.Format(tempSql2, this.Name);
 				myQuery2.Parameters.AddWithValue("@TableName", tableName ?? "");
 				myQuery2.Parameters.AddWithValue("@TableID", tableID ?? "");
@@ -303,8 +303,7 @@ namespace Ekonomi
 				MyConnection2.Open();
 				SqlDataReader myReader2 = myQuery2.ExecuteReader();
 				if (myReader2.HasRows) {
-					// Only the first matching row is read. The query here does not filter on
-					// Active.
+					// Only the first matching active row is read.
 					myReader2.Read();
 					
 					currentNote						= myReader2["TableNoteID"].ToString();

@@ -57,5 +57,36 @@ namespace Tests.Part7
                 Assert.Equal(0L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM CustomerGroupPost WHERE Active = 'True'")));
             }
         }
+
+        // A note deleted keeps its row, inactive; a note of the same day and text written after it,
+        // chosen in the list and changed, is the one changed.
+        [Fact]
+        public void NoteChosenIsTheActiveOneOfItsText()
+        {
+            using (var w = MainWindow.Start())
+            {
+                typeof(MoreJobTests).GetMethod("LoadCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { w });
+                w.Click("buttonCustomerNote");
+                var form = w.Form.NoteForm;
+                w.Activate(form);
+                var text = MainWindow.Control<TextBox>(form, "textBoxOther");
+                var list = MainWindow.Control<ListView>(form, "listViewNote");
+                Action<string> click = name => MainWindow.Control<Button>(form, name).PerformClick();
+                text.Text = "Ring";
+                click("buttonSaveNew");
+                MainWindow.Activate(list, 0);
+                w.Answer = DialogResult.Yes;
+                click("buttonDelete");
+                click("buttonClear");
+                text.Text = "Ring";
+                click("buttonSaveNew");
+                click("buttonClear");
+                MainWindow.Activate(list, 0);
+                text.Focus();
+                text.Text = "Ring igen";
+                click("buttonSaveChanges");
+                Assert.Equal("Ring igen", w.Scalar("SELECT Comment FROM TableNote WHERE Active = 'True'"));
+            }
+        }
     }
 }
