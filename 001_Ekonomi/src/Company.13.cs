@@ -168,7 +168,7 @@ namespace Ekonomi
                 cmd.Connection = sqlConnection;
                 cmd.CommandType = CommandType.Text;
                 string commandText = "";
-                commandText = "SELECT OurReferenceID,Common,Name,Title,Phone,Email,UserName,Other FROM OurReference WHERE CompanyID = @CompanyID AND Name = @Name OR Common = 'True' AND Name = @Name";
+                commandText = "SELECT OurReferenceID,Common,Name,Title,Phone,Email,UserName,Other FROM OurReference WHERE Active = 'True' AND CompanyID = @CompanyID AND Name = @Name OR Active = 'True' AND Common = 'True' AND Name = @Name";
                 cmd.Parameters.AddWithValue("@CompanyID", currentCompany ?? "");
                 cmd.Parameters.AddWithValue("@Name", listViewOurReference.Items[selectedItem].Text ?? "");
                 cmd.CommandText = string.Format(commandText, this.Name);

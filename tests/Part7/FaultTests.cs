@@ -88,5 +88,35 @@ namespace Tests.Part7
                 Assert.Equal("Ring igen", w.Scalar("SELECT Comment FROM TableNote WHERE Active = 'True'"));
             }
         }
+
+        // A reference deleted keeps its row, inactive; a reference of the same name saved after it,
+        // chosen in the company's list and renamed, is the one renamed.
+        [Fact]
+        public void ReferenceChosenIsTheActiveOneOfItsName()
+        {
+            using (var w = MainWindow.Start())
+            {
+                var form = (Form)typeof(MoreJobTests).GetMethod("OpenCompany", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { w });
+                MainWindow.Control<TabControl>(form, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(form, "tabPageReference");
+                var name = MainWindow.Control<TextBox>(form, "textBoxOurReferenceName");
+                var list = MainWindow.Control<ListView>(form, "listViewOurReference");
+                Action<string> click = button => MainWindow.Control<Button>(form, button).PerformClick();
+                name.Focus();
+                name.Text = "Eva Berg";
+                click("buttonOurReferenceSaveNew");
+                MainWindow.Activate(list, 0);
+                w.Answer = DialogResult.Yes;
+                click("buttonOurReferenceDelete");
+                click("buttonOurReferenceClear");
+                name.Focus();
+                name.Text = "Eva Berg";
+                click("buttonOurReferenceSaveNew");
+                MainWindow.Activate(list, 0);
+                name.Focus();
+                name.Text = "Eva Lund";
+                click("buttonOurReferenceSaveChanges");
+                Assert.True("Eva Lund".Equals(w.Scalar("SELECT Name FROM OurReference WHERE Active = 'True'")), string.Join(" | ", MainWindow.Messages));
+            }
+        }
     }
 }
