@@ -277,7 +277,7 @@ namespace Ekonomi
                 while (index < listView.Items.Count);
                 
                 if (foundBool)
-                    LoadSelectedCustomer("Customer.CustomerNumber = '" +  listView.Items[index].SubItems[0].Text.Replace("'", "''") + "'" + "AND Customer.OrganisationNumber = '" + listView.Items[index].SubItems[1].Text.Replace("'", "''") + "'" + "AND Customer.Name = '" + listView.Items[index].SubItems[2].Text.Replace("'", "''") + "'");
+                    LoadSelectedCustomer("Customer.CustomerNumber = '" +  listView.Items[index].SubItems[0].Text.Replace("'", "''") + "'" + "AND Customer.OrganisationNumber = '" + listView.Items[index].SubItems[1].Text.Replace("'", "''") + "'" + "AND Customer.Name = '" + listView.Items[index].SubItems[2].Text.Replace("'", "''") + "' AND Customer.Active = 'True'");
             }
         }
 

@@ -118,5 +118,25 @@ namespace Tests.Part7
                 Assert.True("Eva Lund".Equals(w.Scalar("SELECT Name FROM OurReference WHERE Active = 'True'")), string.Join(" | ", MainWindow.Messages));
             }
         }
+
+        // A customer deleted keeps its row, inactive; the customer list's select loads the active
+        // customer of the number and name listed, not the deleted one.
+        [Fact]
+        public void ListSelectLoadsTheActiveCustomerOfTheRow()
+        {
+            using (var w = MainWindow.Start())
+            {
+                long company = w.Seed("Company", "Active", true, "Name", "Acme");
+                long term = w.Insert("Term", "Text", "30 days", "Days", 30), delivery = w.Insert("TermDelivery", "Text", "Post");
+                foreach (var active in new[] { false, true })
+                    w.Seed("Customer", "Active", active, "CustomerNumber", 1001, "Name", "Nils Holm", "Other", active ? "Ny" : "Borttagen", "CompanyID", company, "TermID", term, "TermDeliveryID", delivery);
+                w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
+                w.Find<TabControl>("tabControlCustomer").SelectedTab = w.Find<TabPage>("tabPageCustomerList");
+                w.Click("buttonCustomerListSearch");
+                w.Find<ListView>("listViewCustomerList").Items[0].Selected = true;
+                w.Click("buttonCustomerListSelect");
+                Assert.Equal("Ny", w.Find<TextBox>("textBoxCustomerOther").Text);
+            }
+        }
     }
 }
