@@ -256,7 +256,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Uses the first selected item. With no items or no selection, nothing is loaded.
-        /// Sub-items 0, 1 and 2 are taken as customer number, organisation number and name. Single
+        /// Sub-items 0, 1 and 2 are taken as the active customer's number, organisation number and name. Single
         /// quotes are doubled so they stay inside the SQL literals.
         /// </summary>
         private void SelectCustomer(ListView listView)
