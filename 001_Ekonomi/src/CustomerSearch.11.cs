@@ -372,9 +372,9 @@ namespace Ekonomi
 				if (this.listViewSearchResult.Items[index].Selected)
 				{
 					ListViewItem selectedItem = this.listViewSearchResult.Items[index];
-					// The row is looked up again by number, name and organisation number exactly
+					// The row is looked up again among the active customers by number, name and organisation number exactly
 					// as they appear in the list columns. Only the first selected row is used.
-					this.ReturnCustomer("Customer.CustomerNumber = @customerNumber AND Customer.Name = @customerName AND Customer.OrganisationNumber = @organisationNumber",
+					this.ReturnCustomer("Customer.CustomerNumber = @customerNumber AND Customer.Name = @customerName AND Customer.OrganisationNumber = @organisationNumber AND Customer.Active = 'True'",
 						new SqlParameter("@customerNumber", selectedItem.Text),
 						new SqlParameter("@customerName", selectedItem.SubItems[1].Text),
 						new SqlParameter("@organisationNumber", selectedItem.SubItems[2].Text));

@@ -126,15 +126,41 @@ namespace Tests.Part7
         {
             using (var w = MainWindow.Start())
             {
-                long company = w.Seed("Company", "Active", true, "Name", "Acme");
-                long term = w.Insert("Term", "Text", "30 days", "Days", 30), delivery = w.Insert("TermDelivery", "Text", "Post");
-                foreach (var active in new[] { false, true })
-                    w.Seed("Customer", "Active", active, "CustomerNumber", 1001, "Name", "Nils Holm", "Other", active ? "Ny" : "Borttagen", "CompanyID", company, "TermID", term, "TermDeliveryID", delivery);
+                DeletedAndNewCustomer(w);
                 w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
                 w.Find<TabControl>("tabControlCustomer").SelectedTab = w.Find<TabPage>("tabPageCustomerList");
                 w.Click("buttonCustomerListSearch");
                 w.Find<ListView>("listViewCustomerList").Items[0].Selected = true;
                 w.Click("buttonCustomerListSelect");
+                Assert.Equal("Ny", w.Find<TextBox>("textBoxCustomerOther").Text);
+            }
+        }
+
+        // A deleted customer, its row kept inactive, and a new one of the same number and name.
+        static void DeletedAndNewCustomer(MainWindow w)
+        {
+            long company = w.Seed("Company", "Active", true, "Name", "Acme");
+            long term = w.Insert("Term", "Text", "30 days", "Days", 30), delivery = w.Insert("TermDelivery", "Text", "Post");
+            foreach (var active in new[] { false, true })
+                w.Seed("Customer", "Active", active, "CustomerNumber", 1001, "Name", "Nils Holm", "Other", active ? "Ny" : "Borttagen", "CompanyID", company, "TermID", term, "TermDeliveryID", delivery);
+        }
+
+        // The customer search hands on the active customer of the row chosen, not a deleted one of
+        // the same number and name.
+        [Fact]
+        public void CustomerSearchHandsOnTheActiveCustomerOfTheRow()
+        {
+            using (var w = MainWindow.Start())
+            {
+                DeletedAndNewCustomer(w);
+                w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
+                w.Click("buttonCustomerSearchCustomer");
+                var search = w.Form.CustomerSearchForm;
+                w.Activate(search);
+                MainWindow.Control<ComboBox>(search, "comboBoxSearch").Text = "Nils";
+                MainWindow.Control<Button>(search, "buttonSearch").PerformClick();
+                MainWindow.Activate(MainWindow.Control<ListView>(search, "listViewSearchResult"), 0);
+                w.Activate(w.Form);
                 Assert.Equal("Ny", w.Find<TextBox>("textBoxCustomerOther").Text);
             }
         }
