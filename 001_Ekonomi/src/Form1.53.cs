@@ -712,7 +712,7 @@ namespace Ekonomi
                     }
                     else if (type == strStandard_Customer)
                     {
-                        LoadSelectedCustomer(sqlString);
+                        LoadSelectedCustomer(sqlString + " AND Customer.Active = 'True'");
                         tabControlMain.SelectedTab = tabPageMainCustomer;
                         tabControlCustomer.SelectedTab = tabPageCustomer;
                     }

@@ -164,5 +164,23 @@ namespace Tests.Part7
                 Assert.Equal("Ny", w.Find<TextBox>("textBoxCustomerOther").Text);
             }
         }
+
+        // A customer's due follow-up, activated in the follow-up list, opens that active customer,
+        // not a deleted one of the same number.
+        [Fact]
+        public void FollowUpOpensTheActiveCustomerOfItsNumber()
+        {
+            using (var w = MainWindow.Start())
+            {
+                DeletedAndNewCustomer(w);
+                w.Seed("TableNote", "Active", true, "TableName", "Customer", "TableID", w.Scalar("SELECT CustomerID FROM Customer WHERE Active = 'True'"), "Date", DateTime.Today,
+                    "Comment", "Ring", "FollowUp", true, "FollowUpDate", DateTime.Today);
+                w.Click("ToolStripMenuItemTableNoteFollowUp");
+                var form = w.Form.NoteFollowUpForm;
+                w.Activate(form);
+                MainWindow.Activate(form.listViewNote, 0);
+                Assert.Equal("Ny", w.Find<TextBox>("textBoxCustomerOther").Text);
+            }
+        }
     }
 }
