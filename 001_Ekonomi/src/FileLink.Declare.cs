@@ -1365,7 +1365,7 @@ namespace Ekonomi
             this.timerWait = new System.Windows.Forms.Timer();
             this.toolTipListView = new ToolTip();
             this.SuspendLayout();
-            this.listView.Columns.AddRange(new ColumnHeader[] { this.columnHeader1, this.columnHeader2, this.columnHeader3, this.columnHeader4 });
+            this.listView.Columns.AddRange(new ColumnHeader[] { this.columnHeader3, this.columnHeader4, this.columnHeader1, this.columnHeader2 });
             this.listView.Name = "listView";
             this.listView.Location = new System.Drawing.Point(12, 12);
             this.listView.Size = new System.Drawing.Size(400, 150);

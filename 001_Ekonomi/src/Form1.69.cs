@@ -64,7 +64,7 @@ namespace Ekonomi
                     }
                     else if (tableName == "Offer")
                     {
-                        orderby = "OfferID";
+                        orderby = "Number";
                     }
                     else if (tableName == "DocumentCustomer")
                     {

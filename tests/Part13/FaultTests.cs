@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Part13
+{
+    /// <summary>Faults found in part 13's jobs, each run from the program's start.</summary>
+    public class FaultTests
+    {
+        static void Tab(MainWindow window, string control, string page) => window.Find<TabControl>(control).SelectedTab = window.Find<TabPage>(page);
+
+        static string Said => string.Join(" | ", MainWindow.Messages);
+
+        static void Activate(ListView list) => typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+
+        // An offer chosen as the ticket's reference is linked by the number the list shows, not by its row id.
+        [Fact]
+        public void TicketReferenceLinksTheOfferByItsNumber()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                window.Seed("Offer", "Active", true, "CustomerID", customer, "Number", 7, "Title", "First", "Date", new DateTime(2024, 3, 1));
+                long offer = window.Seed("Offer", "Active", true, "CustomerID", customer, "Number", 1, "Title", "Second", "Date", new DateTime(2024, 3, 2));
+                Tab(window, "tabControlMain", "tabPageMainTicket");
+                window.Find<ComboBox>("comboBoxTicketCustomerNumber").Text = "1001";
+                window.Find<ComboBox>("comboBoxMainTicketTitle").Text = "Price question";
+                MainWindow.Fire(window.Find<Button>("buttonMainTicketSaveNew"));
+                MainWindow.Fire(window.Find<Button>("buttonTicketReferenceChange"));
+                var form = window.Find<Ekonomi.TicketReference>("TicketReferenceForm");
+                window.Activate(form);
+                form.comboBoxType.SelectedIndex = 8;
+                var row = form.listView.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "1");
+                row.Selected = true;
+                form.buttonOK.PerformClick();
+                Assert.Equal(offer, window.Scalar("SELECT TableID FROM Ticket"));
+            }
+        }
+
+        // The file link window's columns are headed by what they hold: the file name under the file name header.
+        [Fact]
+        public void FileLinkColumnsHoldWhatTheirHeadersSay()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                window.Seed("DocumentCustomer", "Active", true, "CustomerID", customer, "Number", 5, "Title", "Offer");
+                string file = System.IO.Path.GetTempFileName();
+                window.Seed("FileLink", "Active", true, "Path", file, "TableName", "DocumentCustomer", "TableID", 1);
+                Tab(window, "tabControlMain", "tabPageDocument");
+                Tab(window, "tabControlDocument", "tabPageCustomerDocument");
+                var documents = window.Find<ListView>("listViewDocument");
+                documents.Items.Add("5").Selected = true;
+                Activate(documents);
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemCurrentFiles"));
+                var form = window.Find<Form>("FileLinkForm");
+                window.Activate(form);
+                var list = MainWindow.Control<ListView>(form, "listView");
+                Assert.True(list.Items.Count == 1, Said);
+                var headers = list.Columns.Cast<ColumnHeader>().Select(c => c.Text).ToList();
+                int name = headers.FindIndex(h => h == "Filnamn" || h == "File name");
+                int folder = headers.FindIndex(h => h == "Mapp" || h == "Folder");
+                Assert.True(name >= 0 && folder >= 0, string.Join(",", headers));
+                Assert.Equal(System.IO.Path.GetFileName(file), list.Items[0].SubItems[name].Text);
+                Assert.Equal(System.IO.Path.GetDirectoryName(file), list.Items[0].SubItems[folder].Text);
+            }
+        }
+    }
+}
