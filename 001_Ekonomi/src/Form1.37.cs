@@ -441,7 +441,7 @@ namespace Ekonomi {
 
 		private void comboBoxTicketYourReference_TextChanged(object sender, EventArgs e) {
 			ValidateComboBoxChange(comboBoxTicketYourReference);
-			MainTicketTextBoxChanged();
+			TicketTextBoxChanged();
 		}
 
 		private void buttonTicketSearch_Click(object sender, EventArgs e) {

@@ -68,5 +68,28 @@ namespace Tests.Part13
                 Assert.Equal(System.IO.Path.GetDirectoryName(file), list.Items[0].SubItems[folder].Text);
             }
         }
+        // On the customer's ticket tab, changing the ticket's your reference marks that ticket as changed (it marked the ticket tab's ticket instead).
+        [Fact]
+        public void CustomersTicketYourReferenceChangeIsSaved()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Term", "Text", "30");
+                window.Seed("TermDelivery", "Text", "Post");
+                window.Seed("Company", "Active", true, "Name", "Acme");
+                Tab(window, "tabControlMain", "tabPageMainCustomer");
+                foreach (var (box, text) in new[] { ("Number", "1001"), ("Name", "Anna"), ("Terms", "30"), ("DeliveryTerms", "Post"), ("Company", "Acme") })
+                    window.Find<ComboBox>("comboBoxCustomer" + box).Text = text;
+                window.Click("buttonCustomerSaveNew");
+                window.Find<ComboBox>("comboBoxTicketTitle").Text = "Invoice question";
+                MainWindow.Fire(window.Find<Button>("buttonTicketSaveNew"));
+                var save = window.Find<Button>("buttonTicketSaveChanges");
+                Assert.False(save.Enabled, Said);
+                window.Find<ComboBox>("comboBoxTicketYourReference").Text = "Bo";
+                Assert.True(save.Enabled, Said);
+                MainWindow.Fire(save);
+                Assert.Equal("Bo", window.Scalar("SELECT YourReference FROM Ticket"));
+            }
+        }
     }
 }
