@@ -204,6 +204,7 @@ namespace Ekonomi
             richTextBox.Text = "";
 
             textBoxAttachments.Text = "";
+            attachments = "";
 
             textBoxName.Text = "";
 

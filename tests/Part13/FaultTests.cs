@@ -91,5 +91,34 @@ namespace Tests.Part13
                 Assert.Equal("Bo", window.Scalar("SELECT YourReference FROM Ticket"));
             }
         }
+            // A new e-mail starts with no attachments: it took the previous e-mail's, which its editor had cleared from view.
+        [Fact]
+        public void NewEmailDoesNotTakeThePreviousEmailsAttachments()
+        {
+            using (var window = MainWindow.Start())
+            {
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemEmailShow"));
+                var form = window.Find<Ekonomi.EmailList>("EmailListForm");
+                window.Activate(form);
+                var view = form.EmailViewForm;
+                foreach (string subject in new[] { "With bill", "Without" })
+                {
+                    MainWindow.Fire(MainWindow.Control<Button>(form, "buttonNew"));
+                    view.textBoxTo.Text = "anna@example.com";
+                    view.textBoxSubject.Text = subject;
+                    if (subject == "With bill")
+                    {
+                        view.buttonAttachments.PerformClick();
+                        view.EmailAttachmentsForm.AddAttachment(MainWindow.Directory + "bill.pdf");
+                        view.EmailAttachmentsForm.Close();
+                    }
+                    Assert.Equal(subject == "With bill" ? "bill.pdf" : "", view.textBoxAttachments.Text);
+                    view.buttonOK.PerformClick();
+                    Application.DoEvents();
+                }
+                Assert.EndsWith("bill.pdf", (string)window.Scalar("SELECT Attachments FROM Email WHERE Subject = 'With bill'"));
+                Assert.Equal("", window.Scalar("SELECT Attachments FROM Email WHERE Subject = 'Without'"));
+            }
+        }
     }
 }
