@@ -360,9 +360,9 @@ namespace Ekonomi
                 {
                     tmp_text=" DocumentCancel.DocumentCancelID = \'"+EscapeSqlText(currentCancelConfirm)+"\' AND DocumentCancel.CustomerID = Customer.CustomerID";
                 }
-                else if(tabControlDocument.SelectedTab==this.tabPageCustomerDocument && currentCustomer!="")
+                else if(tabControlDocument.SelectedTab==this.tabPageCustomerDocument && currentDocument!="")
                 {
-                    tmp_text=" DocumentCustomer.DocumentCustomerID = \'"+EscapeSqlText(currentCustomer)+"\' AND DocumentCustomer.CustomerID = Customer.CustomerID";
+                    tmp_text=" DocumentCustomer.DocumentCustomerID = \'"+EscapeSqlText(currentDocument)+"\' AND DocumentCustomer.CustomerID = Customer.CustomerID";
                 }
                 else if(tabControlDocument.SelectedTab==this.tabPageAgreementDocument && currentAgreement!="")
                 {

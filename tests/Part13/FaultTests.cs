@@ -120,5 +120,35 @@ namespace Tests.Part13
                 Assert.Equal("", window.Scalar("SELECT Attachments FROM Email WHERE Subject = 'Without'"));
             }
         }
+            // Text document create on the customer document tab fills the template for the loaded document's customer (it looked the document up by the customer tab's id).
+        [Fact]
+        public void TextDocumentOfTheLoadedDocumentIsForItsCustomer()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long company = window.Seed("Company", "Active", true, "Name", "Acme");
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna", "CompanyID", company);
+                long bo = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bo", "CompanyID", company);
+                window.Seed("DocumentCustomer", "Active", true, "CustomerID", bo, "Number", 5, "Title", "Offer");
+                long template = window.Seed("TextDocument", "Active", true, "Name", "Letter", "Rtf", false);
+                window.Seed("FileTable", "Active", true, "TableName", "TextDocument", "TableID", template, "FileName", "text.txt", "FileBinary", System.Text.Encoding.ASCII.GetBytes("Dear %NAME%"));
+                Tab(window, "tabControlMain", "tabPageDocument");
+                Tab(window, "tabControlDocument", "tabPageCustomerDocument");
+                var documents = window.Find<ListView>("listViewDocument");
+                documents.Items.Add("5").Selected = true;
+                Activate(documents);
+                typeof(Ekonomi.Form1).GetMethod("toolStripMenuItemTextDocumentCreate_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { null, EventArgs.Empty });
+                var form = window.Find<Ekonomi.TextDocumentCreate>("TextDocumentCreateForm");
+                window.Activate(form);
+                string folder = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
+                form.comboBoxTextDocument.Text = "Letter";
+                form.textBoxTextDocumentName.Text = "Letter %NAME%";
+                form.textBoxTextDocumentPath.Text = folder;
+                form.checkBoxTextDocumentDate.Checked = form.checkBoxOpenDocument.Checked = false;
+                form.buttonOK.Enabled = true;
+                form.buttonOK.PerformClick();
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "Letter Bo.txt")), Said + " | " + string.Join(",", System.IO.Directory.GetFiles(folder)));
+            }
+        }
     }
 }
