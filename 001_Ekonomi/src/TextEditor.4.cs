@@ -77,6 +77,43 @@ namespace Ekonomi
             GetFontValues();
         }
 
+        // Bold and italic turn the selection's style on and off as underline does.
+        private void buttonBold_Click(System.Object sender, System.EventArgs e)
+        {
+            SetSelectionStyle(FontStyle.Bold);
+        }
+
+        private void buttonItalic_Click(System.Object sender, System.EventArgs e)
+        {
+            SetSelectionStyle(FontStyle.Italic);
+        }
+
+        /// <summary>
+        /// As buttonUnderline_Click: the style, or regular where the selection has it already, is
+        /// given to each selected character in its own font name and size.
+        /// </summary>
+        private void SetSelectionStyle(FontStyle style)
+        {
+            GetSelectedText();
+            FontStyle fStyle = style;
+            try
+            {
+                if (richTextBox.SelectionFont.Style == style)
+                    fStyle = FontStyle.Regular;
+            }
+            catch (Exception)
+            {
+            }
+            for (int j = this.intSelectStart; j <= intSelectStart + intSelectLength - 1; j++)
+            {
+                richTextBox.Select(j, 1);
+                Font tmpFont = richTextBox.SelectionFont;
+                richTextBox.SelectionFont = new Font(tmpFont.Name, tmpFont.Size, fStyle);
+            }
+            this.SetSelectedText();
+            GetFontValues();
+        }
+
         // || CUSTOM: Get font values
         private void GetFontValues()
         {

@@ -479,6 +479,8 @@ namespace Ekonomi
             this.buttonAlignLeft.Name = "buttonAlignLeft";
             this.buttonAlignCenter.Name = "buttonAlignCenter";
             this.buttonAlignRight.Name = "buttonAlignRight";
+            this.buttonBold.Click += this.buttonBold_Click;
+            this.buttonItalic.Click += this.buttonItalic_Click;
             this.buttonUnderline.Click += this.buttonUnderline_Click;
             this.buttonColor.Click += this.buttonColor_Click;
             this.buttonBackColor.Click += this.buttonBackColor_Click;

@@ -150,5 +150,33 @@ namespace Tests.Part13
                 Assert.True(System.IO.File.Exists(System.IO.Path.Combine(folder, "Letter Bo.txt")), Said + " | " + string.Join(",", System.IO.Directory.GetFiles(folder)));
             }
         }
+
+        // The text editor's bold and italic buttons (unwired; underline alone worked) turn the selection's style on and off.
+        [Fact]
+        public void TextEditorBoldAndItalicStyleTheSelection()
+        {
+            using (var window = MainWindow.Start())
+            {
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemTextDocument"));
+                var document = window.Find<Ekonomi.TextDocument>("TextDocumentForm");
+                window.Activate(document);
+                MainWindow.Fire(MainWindow.Control<Button>(document, "buttonEdit"));
+                var editor = document.TextEditorForm;
+                editor.richTextBox.Text = "Hello world";
+                editor.richTextBox.Select(0, 5);
+                MainWindow.Fire(MainWindow.Control<Button>(editor, "buttonBold"));
+                editor.richTextBox.Select(6, 5);
+                MainWindow.Fire(MainWindow.Control<Button>(editor, "buttonItalic"));
+                editor.richTextBox.Select(0, 1);
+                Assert.True(editor.richTextBox.SelectionFont.Bold);
+                editor.richTextBox.Select(6, 1);
+                Assert.False(editor.richTextBox.SelectionFont.Bold);
+                Assert.True(editor.richTextBox.SelectionFont.Italic);
+                editor.richTextBox.Select(0, 1);
+                MainWindow.Fire(MainWindow.Control<Button>(editor, "buttonBold"));
+                editor.richTextBox.Select(0, 1);
+                Assert.False(editor.richTextBox.SelectionFont.Bold);
+            }
+        }
     }
 }
