@@ -114,6 +114,55 @@ namespace Ekonomi
             GetFontValues();
         }
 
+        // Font name and size: a choice in the box while it has the focus, or a typed value and
+        // Return, sets each selected character's font as EmailView's editor does.
+        private void comboBoxFont_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (comboBoxFont.Focused)
+                SetSelectionFont();
+        }
+
+        private void comboBoxSize_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (comboBoxSize.Focused)
+                SetSelectionFont();
+        }
+
+        private void comboBoxFontSize_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Return)
+                SetSelectionFont();
+        }
+
+        /// <summary>
+        /// Gives each selected character the name and size in the boxes (an empty box keeps the
+        /// character's own; a size is kept between 1 and 99, as EmailView's SetSize keeps it), in
+        /// its own style. A name that is no font, or a size that is no number, changes nothing.
+        /// </summary>
+        private void SetSelectionFont()
+        {
+            GetSelectedText();
+            float size = 0;
+            if (comboBoxSize.Text != "" && !float.TryParse(comboBoxSize.Text, out size))
+                return;
+            if (comboBoxSize.Text != "")
+                size = Math.Min(99, Math.Max(1, size));
+            try
+            {
+                for (int j = this.intSelectStart; j <= intSelectStart + intSelectLength - 1; j++)
+                {
+                    richTextBox.Select(j, 1);
+                    Font tmpFont = richTextBox.SelectionFont;
+                    richTextBox.SelectionFont = new Font(comboBoxFont.Text == "" ? tmpFont.Name : comboBoxFont.Text, size > 0 ? size : tmpFont.Size, tmpFont.Style);
+                }
+            }
+            catch (Exception)
+            {
+            }
+            this.SetSelectedText();
+            GetFontValues();
+        }
+
         // || CUSTOM: Get font values
         private void GetFontValues()
         {

@@ -479,6 +479,12 @@ namespace Ekonomi
             this.buttonAlignLeft.Name = "buttonAlignLeft";
             this.buttonAlignCenter.Name = "buttonAlignCenter";
             this.buttonAlignRight.Name = "buttonAlignRight";
+            this.comboBoxFont.Items.AddRange(new object[] { "Arial", "Courier New", "Microsoft Sans Serif", "Times New Roman", "Verdana" });
+            this.comboBoxSize.Items.AddRange(new object[] { "8", "9", "10", "11", "12", "14", "16", "18", "20", "24", "28", "36", "48", "72" });
+            this.comboBoxFont.SelectedIndexChanged += this.comboBoxFont_SelectedIndexChanged;
+            this.comboBoxSize.SelectedIndexChanged += this.comboBoxSize_SelectedIndexChanged;
+            this.comboBoxFont.KeyDown += this.comboBoxFontSize_KeyDown;
+            this.comboBoxSize.KeyDown += this.comboBoxFontSize_KeyDown;
             this.buttonBold.Click += this.buttonBold_Click;
             this.buttonItalic.Click += this.buttonItalic_Click;
             this.buttonUnderline.Click += this.buttonUnderline_Click;

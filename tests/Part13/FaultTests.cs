@@ -151,9 +151,10 @@ namespace Tests.Part13
             }
         }
 
-        // The text editor's bold and italic buttons (unwired; underline alone worked) turn the selection's style on and off.
+        // The text editor's bold and italic buttons and its font and size boxes (unwired; underline alone worked) format the
+        // selection: the style on and off, a typed size or font name with Return for each selected character.
         [Fact]
-        public void TextEditorBoldAndItalicStyleTheSelection()
+        public void TextEditorStyleFontAndSizeFormatTheSelection()
         {
             using (var window = MainWindow.Start())
             {
@@ -176,6 +177,27 @@ namespace Tests.Part13
                 MainWindow.Fire(MainWindow.Control<Button>(editor, "buttonBold"));
                 editor.richTextBox.Select(0, 1);
                 Assert.False(editor.richTextBox.SelectionFont.Bold);
+                void Return(string box, string text)
+                {
+                    var combo = MainWindow.Control<ComboBox>(editor, box);
+                    combo.Text = text;
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(combo, new object[] { new KeyEventArgs(Keys.Return) });
+                }
+                editor.richTextBox.Select(0, 5);
+                Return("comboBoxFont", "");
+                Return("comboBoxSize", "20");
+                editor.richTextBox.Select(4, 1);
+                Assert.Equal(20f, editor.richTextBox.SelectionFont.Size);
+                editor.richTextBox.Select(6, 1);
+                Assert.NotEqual(20f, editor.richTextBox.SelectionFont.Size);
+                editor.richTextBox.Select(6, 5);
+                Return("comboBoxSize", "");
+                Return("comboBoxFont", "Courier New");
+                editor.richTextBox.Select(6, 1);
+                string courier = new System.Drawing.Font("Courier New", 10).Name;
+                Assert.NotEqual(courier, editor.richTextBox.Font.Name);
+                Assert.Equal(courier, editor.richTextBox.SelectionFont.Name);
+                Assert.True(editor.richTextBox.SelectionFont.Italic);
             }
         }
     }
