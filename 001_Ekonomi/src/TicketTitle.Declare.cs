@@ -843,6 +843,8 @@ namespace Ekonomi
             this.buttonClear.Click += this.buttonClear_Click;
             this.textBoxName.TextChanged += this.textBoxName_TextChanged;
             this.textBoxOther.TextChanged += this.textBoxOther_TextChanged;
+            this.textBoxName.Leave += this.controlBox_Leave;
+            this.textBoxOther.Leave += this.controlBox_Leave;
             this.comboBoxCompany.SelectionChangeCommitted += this.comboBoxCompany_SelectionChangeCommitted;
             this.buttonClose.Click += this.buttonClose_Click;
             this.listViewTicketTitle.ItemActivate += this.listViewTicketTitle_ItemActivate;

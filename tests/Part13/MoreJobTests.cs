@@ -54,7 +54,8 @@ namespace Tests.Part13
             }
         }
 
-        // A ticket title opened from the list is changed, then deleted.
+        // A ticket title opened from the list is changed (leaving the name box turns its quote into an acute accent, as
+        // Campaign's boxes do), then deleted.
         [Fact]
         public void TicketTitleIsChangedAndDeleted()
         {
@@ -68,10 +69,12 @@ namespace Tests.Part13
                 Assert.True(list.Items.Count == 1, Said);
                 list.Items[0].Selected = true;
                 typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
-                MainWindow.Control<TextBox>(form, "textBoxName").Text = "Printer broken";
+                var name = MainWindow.Control<TextBox>(form, "textBoxName");
+                name.Text = "Printer's broken";
+                typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { EventArgs.Empty });
                 MainWindow.Fire(MainWindow.Control<Button>(form, "buttonSaveChanges"));
-                Assert.True("Printer broken".Equals(window.Scalar("SELECT Name FROM TicketTitle WHERE Active = 1")), Said);
-                Assert.Equal("Printer broken", list.Items.Cast<ListViewItem>().Single().Text);
+                Assert.True("Printer´s broken".Equals(window.Scalar("SELECT Name FROM TicketTitle WHERE Active = 1")), Said);
+                Assert.Equal("Printer´s broken", list.Items.Cast<ListViewItem>().Single().Text);
                 window.Answer = DialogResult.Yes;
                 MainWindow.Fire(MainWindow.Control<Button>(form, "buttonDelete"));
                 Assert.Empty(list.Items);
