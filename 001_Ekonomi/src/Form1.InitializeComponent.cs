@@ -3167,7 +3167,6 @@ namespace Ekonomi
             this.listViewAgreementPost.FullRowSelect = true;
             this.listViewAgreementPost.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewAgreementPost_ColumnClick);
             this.listViewAgreementPost.ItemActivate += new System.EventHandler(this.listViewAgreementPost_ItemActivate);
-            this.listViewAgreementPost.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewAgreementPost_KeyDown);
             this.listViewAgreementPost.SelectedIndexChanged += new System.EventHandler(this.listViewAgreementPost_SelectedIndexChanged);
             // 
             // columnHeaderAgreementNumber
@@ -9804,6 +9803,7 @@ namespace Ekonomi
             this.listViewAgreementDocumentPost.Name = "listViewAgreementDocumentPost";
             this.listViewAgreementDocumentPost.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewDocumentAgreementPost_ColumnClick);
             this.listViewAgreementDocumentPost.ItemActivate += new System.EventHandler(this.listViewDocumentAgreementPost_ItemActivate);
+            this.listViewAgreementDocumentPost.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewAgreementPost_KeyDown);
             this.listViewAgreementDocumentPost.Size = new System.Drawing.Size(400, 150);
             this.listViewAgreementDocumentPost.TabIndex = 1;
             this.listViewAgreementDocumentPost.View = System.Windows.Forms.View.Details;

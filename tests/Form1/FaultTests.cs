@@ -1,0 +1,45 @@
+using System.Reflection;
+using System.Windows.Forms;
+using Tests.Support;
+using Xunit;
+
+namespace Tests.Form1
+{
+    /// <summary>Wrong results in the main window's list jobs, each seen failing before its mend.</summary>
+    public class FaultTests
+    {
+        static string Said => string.Join(" | ", MainWindow.Messages);
+
+        static void Key(ListView list, Keys key) =>
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new KeyEventArgs(key) });
+
+        // Delete on an agreement document's agreements takes the chosen one off the document (after Yes);
+        // Delete on the bill's posts leaves the document's agreements alone.
+        [Fact]
+        public void DeleteKeyRemovesTheAgreementFromItsDocumentOnly()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                window.Seed("TemplateAgreement", "Active", true, "Number", 1, "Name", "Service", "VatID", 1);
+                window.Seed("OrderAgreement", "Active", true, "CustomerID", 1, "OrderNumber", 17, "TemplateAgreementID", 1);
+                window.Seed("DocumentAgreement", "Active", true, "CustomerID", 1, "Number", 5, "Title", "Service agreement");
+                window.Seed("DocumentAgreementPost", "Active", true, "DocumentAgreementID", 1, "OrderAgreementID", 1);
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageDocument");
+                window.Find<TabControl>("tabControlDocument").SelectedTab = window.Find<TabPage>("tabPageAgreementDocument");
+                var list = window.Find<ListView>("listViewAgreementDocument");
+                list.Items.Add("5");
+                MainWindow.Activate(list, 0);
+                var posts = window.Find<ListView>("listViewAgreementDocumentPost");
+                Assert.True(posts.Items.Count == 1, Said);
+                posts.Items[0].Selected = true;
+                window.Answer = DialogResult.Yes;
+                Key(window.Find<ListView>("listViewAgreementPost"), Keys.Delete);
+                Assert.Equal(true, window.Scalar("SELECT Active FROM DocumentAgreementPost"));
+                Key(posts, Keys.Delete);
+                Assert.True(false.Equals(window.Scalar("SELECT Active FROM DocumentAgreementPost")), Said);
+                Assert.Empty(posts.Items);
+            }
+        }
+    }
+}
