@@ -64,6 +64,10 @@ namespace Ekonomi
             {
                 listViewCurrent = listViewCancelConfirm;
             }
+            else if (selectedListView == SelectedListView.Offer)
+            {
+                listViewCurrent = listViewOffer;
+            }
             else
             {
                 if (selectedListView != SelectedListView.MainTicket)

@@ -41,5 +41,31 @@ namespace Tests.Form1
                 Assert.Empty(posts.Items);
             }
         }
+
+        // Tools > Mass Update on the offer list: the chosen column of every listed offer gets the new value.
+        [Fact]
+        public void MassUpdateChangesTheListedOffers()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                window.Seed("Offer", "Active", true, "CustomerID", 1, "Number", 8, "OurReference", "Old");
+                var list = window.Find<ListView>("listViewOffer");
+                list.Items.Add(new ListViewItem(new[] { "8", "", "1001", "Anna", "", "" }));
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                window.Answer = DialogResult.OK;
+                window.Click("ToolStripMenuItemMassUpdate");
+                var column = window.Find<Form>("MassUpdateColumnForm");
+                window.Activate(column);
+                object reference = ((System.Array)column.GetType().GetField("Selection").GetValue(column)).GetValue(197);
+                MainWindow.Control<ComboBox>(column, "comboBoxSelection").Text = (string)reference.GetType().GetField("Text").GetValue(reference);
+                MainWindow.Control<Button>(column, "buttonOK").PerformClick();
+                var text = window.Find<Form>("MassUpdateStringForm");
+                window.Activate(text);
+                MainWindow.Control<TextBox>(text, "textBox").Text = "New";
+                MainWindow.Control<Button>(text, "buttonOK").PerformClick();
+                Assert.True("New".Equals(window.Scalar("SELECT OurReference FROM Offer")), Said);
+            }
+        }
     }
 }
