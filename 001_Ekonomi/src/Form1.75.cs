@@ -253,7 +253,7 @@ namespace Ekonomi
             }
             else
             {
-                this.currentColumnStockTransaction = 1;
+                this.currentSortAscendingStockTransaction = true;
             }
 
             this.currentColumnStockTransaction = (short)e.Column;
@@ -322,7 +322,7 @@ namespace Ekonomi
             }
             else
             {
-                this.currentColumnStockTemplate = 1;
+                this.currentSortAscendingStockTemplate = true;
             }
 
             this.currentColumnStockTemplate = (short)e.Column;

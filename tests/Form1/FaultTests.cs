@@ -42,6 +42,24 @@ namespace Tests.Form1
             }
         }
 
+        // The stock lists sort as the others: a click on another column starts ascending, even after a descending sort.
+        [Fact]
+        public void StockListsSortANewColumnAscending()
+        {
+            using (var window = MainWindow.Start())
+            {
+                foreach (var name in new[] { "listViewStockTemplate", "listViewStockTransaction" })
+                {
+                    var list = window.Find<ListView>(name);
+                    foreach (var row in new[] { new[] { "2", "b" }, new[] { "1", "c" }, new[] { "3", "a" } })
+                        list.Items.Add(new ListViewItem(row));
+                    foreach (int column in new[] { 0, 0, 1 })
+                        typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new ColumnClickEventArgs(column) });
+                    Assert.Equal("a b c", string.Join(" ", System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<ListViewItem>(list.Items), i => i.SubItems[1].Text)));
+                }
+            }
+        }
+
         // Tools > Mass Update on the offer list: the chosen column of every listed offer gets the new value.
         [Fact]
         public void MassUpdateChangesTheListedOffers()
