@@ -643,7 +643,7 @@ namespace Ekonomi
             else if (type == strStandard_BillRemind)
             {
                 table = "BillRemind";
-                column = "BillNumber";
+                column = "Number";
             }
             else if (type == strStandard_CreditBill)
             {

@@ -1139,7 +1139,7 @@ namespace Ekonomi
                         else if (catalogsReader["TableName"].ToString() == "BillRemind")
                         {
                             tableTranslatedName = strStandard_BillRemind;
-                            orderNumberColumn = "BillNumber";
+                            orderNumberColumn = "Number";
                         }
                         else if (catalogsReader["TableName"].ToString() == "CreditBill")
                         {

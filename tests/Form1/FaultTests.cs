@@ -42,6 +42,28 @@ namespace Tests.Form1
             }
         }
 
+        // A reminder's due follow-up note is listed with the reminder's number, and choosing it opens that reminder.
+        [Fact]
+        public void FollowUpNoteOfAReminderOpensTheReminder()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                window.Seed("Bill", "Active", true, "BillNumber", 40, "CustomerID", 1);
+                window.Seed("BillRemind", "Active", true, "Number", 3, "BillID", 1);
+                window.Seed("TableNote", "Active", true, "TableName", "BillRemind", "TableID", 1, "Comment", "Call", "FollowUp", true,
+                    "Date", System.DateTime.Today.AddDays(-2), "FollowUpDate", System.DateTime.Today.AddDays(-1));
+                window.Click("ToolStripMenuItemTableNoteFollowUp");
+                var form = window.Find<Form>("NoteFollowUpForm");
+                window.Activate(form);
+                var list = MainWindow.Control<ListView>(form, "listViewNote");
+                Assert.True(list.Items.Count == 1, Said);
+                Assert.Equal("3", list.Items[0].SubItems[3].Text);
+                MainWindow.Activate(list, 0);
+                Assert.Equal("3", window.Find<TextBox>("textBoxBillRemindNumber").Text);
+            }
+        }
+
         // The stock lists sort as the others: a click on another column starts ascending, even after a descending sort.
         [Fact]
         public void StockListsSortANewColumnAscending()
