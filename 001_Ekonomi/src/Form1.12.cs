@@ -29,10 +29,6 @@ namespace Ekonomi
             {
                 SearchString = ", Payment, Bill";
             }
-            else if ((partsqlquery.IndexOf("Bill.CustomerID = Customer.CustomerID") >= 0))
-            {
-                SearchString = ", Bill";
-            }
             else if ((partsqlquery.IndexOf("BillRemind.BillID = Bill.BillID") >= 0))
             {
                 SearchString = ", Bill, BillRemind";
@@ -40,6 +36,10 @@ namespace Ekonomi
             else if ((partsqlquery.IndexOf("CreditBill.CustomerID = Customer.CustomerID") >= 0))
             {
                 SearchString = ", CreditBill";
+            }
+            else if ((partsqlquery.IndexOf("Bill.CustomerID = Customer.CustomerID") >= 0))
+            {
+                SearchString = ", Bill";
             }
             else if ((partsqlquery.IndexOf("Offer.CustomerID = Customer.CustomerID") >= 0))
             {

@@ -64,6 +64,32 @@ namespace Tests.Form1
             }
         }
 
+        // The customer list menu on the reminder list and on the credit note list lists the customers of their rows.
+        [Fact]
+        public void CustomerListMenuListsTheCustomersOfRemindersAndCreditNotes()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long company = window.Seed("Company", "Active", true, "Name", "Acme");
+                foreach (var n in new[] { 7, 8 })
+                    window.Seed("Customer", "Active", true, "CompanyID", company, "CustomerNumber", n, "Name", "Kund " + n);
+                window.Seed("Bill", "Active", true, "BillNumber", 40, "CustomerID", 2);
+                window.Seed("BillRemind", "Active", true, "Number", 3, "BillID", 1);
+                window.Seed("CreditBill", "Active", true, "BillNumber", 50, "CustomerID", 2);
+                foreach (var (name, row) in new[] { ("listViewBillRemind", "3"), ("listViewCreditBill", "50") })
+                {
+                    var rows = window.Find<ListView>(name);
+                    rows.Items.Add(row);
+                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                    MainWindow.Fire(window.Find<object>("toolStripMenuItemCustomerList"));
+                    var list = window.Find<ListView>("listViewCustomerList");
+                    Assert.True(list.Items.Count == 1, name + ": " + Said);
+                    Assert.Equal("8", list.Items[0].Text);
+                    list.Items.Clear();
+                }
+            }
+        }
+
         // The stock lists sort as the others: a click on another column starts ascending, even after a descending sort.
         [Fact]
         public void StockListsSortANewColumnAscending()
