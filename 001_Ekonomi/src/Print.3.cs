@@ -2020,6 +2020,7 @@ namespace Ekonomi
 			this.textBoxDocumentTitleCancelConfirm.Size = new System.Drawing.Size(113, 20);
 			this.textBoxDocumentTitleCancelConfirm.TabIndex = 7;
 			this.textBoxDocumentTitleCancelConfirm.TextChanged += new System.EventHandler(this.control_PropertyChanged);
+			this.textBoxDocumentTitleCancelConfirm.Leave += new System.EventHandler(this.textBoxDocumentTitleCancelConfirm_Leave);
 			// 
 			// labelDocumentTitleCancelConfirm
 			// 
@@ -2037,6 +2038,7 @@ namespace Ekonomi
 			this.textBoxDocumentTitleAgreement.Size = new System.Drawing.Size(113, 20);
 			this.textBoxDocumentTitleAgreement.TabIndex = 6;
 			this.textBoxDocumentTitleAgreement.TextChanged += new System.EventHandler(this.control_PropertyChanged);
+			this.textBoxDocumentTitleAgreement.Leave += new System.EventHandler(this.textBoxDocumentTitleAgreement_Leave);
 			// 
 			// labelDocumentTitleAgreement
 			// 
@@ -2054,6 +2056,7 @@ namespace Ekonomi
 			this.textBoxDocumentTitleCustomer.Size = new System.Drawing.Size(113, 20);
 			this.textBoxDocumentTitleCustomer.TabIndex = 5;
 			this.textBoxDocumentTitleCustomer.TextChanged += new System.EventHandler(this.control_PropertyChanged);
+			this.textBoxDocumentTitleCustomer.Leave += new System.EventHandler(this.textBoxDocumentTitleCustomer_Leave);
 			// 
 			// labelDocumentTitleCustomer
 			// 
