@@ -381,6 +381,7 @@ namespace Ekonomi
                                     }
                                 }
                             }
+                        }
 
                             for (int i4 = 0; i4 < 10; i4++)
                             {
@@ -393,7 +394,6 @@ namespace Ekonomi
                                     }
                                 }
                             }
-                        }
                         i1++;
                     }
                     for (int i2 = 0; i2 < 10; i2++)

@@ -53,5 +53,34 @@ namespace Tests.Part12
                 File.Delete(file);
             }
         }
+
+        // Customer labels' longest text cuts the row as printed: a key word later in the list than the
+        // customer's name is put in before the cut, not cut to a piece of the key word.
+        [Fact]
+        public void CustomerLabelsCutTheRowAfterItsKeyWordsArePutIn()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Firm");
+                window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Alva Berg");
+                window.Seed("PrintLabel", "Active", true, "CompanyID", 1, "Name", "Number", "RowVisible1", true, "RowText1", "%NUMBER%", "RowFont1", "Arial, 12pt", "RowColorA1", 255);
+                window.Form.GetType().GetMethod("UpdatePrintLabelFromDatabase", Any, null, Type.EmptyTypes, null).Invoke(window.Form, null);
+                window.Find<ListView>("listViewCustomerList").Items.Add("7");
+                Call(window.Form, "listViewCustomerList_MouseDown", window.Form, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+                window.Click("toolStripMenuItemPrintCustomerLabels");
+                var labels = window.Find<Ekonomi.PrintCustomerLabels>("PrintCustomerLabelsForm");
+                window.Activate(labels);
+                labels.comboBoxPrintLabel.Text = "Number";
+                string[] sheet = { "DocumentMarginXLeft", "0", "DocumentMarginXRight", "0", "DocumentMarginYUpper", "0", "DocumentMarginYLower", "0", "LabelMarginXLeft", "0", "LabelMarginXRight", "0",
+                    "LabelMarginYUpper", "0", "LabelMarginYLower", "0", "DocumentSizeWidth", "210", "DocumentSizeHeight", "297", "NumberOfLabelsX", "3", "NumberOfLabelsY", "8", "StartX", "1", "StartY", "1" };
+                for (int i = 0; i < sheet.Length; i += 2) labels.Controls.Find("textBox" + sheet[i], true)[0].Text = sheet[i + 1];
+                MainWindow.Control<CheckBox>(labels, "checkBoxMaxTextLength").Checked = true;
+                MainWindow.Control<TextBox>(labels, "textBoxMaxTextLength").Text = "4";
+                MainWindow.Control<Button>(labels, "buttonPreview").PerformClick();
+                labels.ImageViewerForm.Close();
+                var rows = (string[,])labels.GetType().GetField("allLabelRowText", Any).GetValue(labels);
+                Assert.Equal("7", rows[0, 0]);
+            }
+        }
     }
 }
