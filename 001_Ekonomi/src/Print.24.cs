@@ -241,7 +241,7 @@ namespace Ekonomi {
                 TextRtf = @object.TextRtf;
                 Text = @object.Text;
                 TextIndex = @object.TextIndex;
-                TextStringFormat = @object.TextStringFormat;
+                TextStringFormat = new StringFormat(@object.TextStringFormat);
                 TextVertical = @object.TextVertical;
                 Type = @object.Type;
                 Font = @object.Font;

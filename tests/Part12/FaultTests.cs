@@ -82,5 +82,37 @@ namespace Tests.Part12
                 Assert.Equal("7", rows[0, 0]);
             }
         }
+
+        // The layout editor's Undo takes back a change of a text's alignment, as it does a move: the undo
+        // copy has an alignment of its own, not the one the change then alters.
+        [Fact]
+        public void UndoTakesBackATextsAlignment()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string settings = MainWindow.Directory + "BIN/EEset.bin";
+                var values = new System.Collections.Generic.List<string>();
+                using (var reader = new BinaryReader(File.OpenRead(settings)))
+                    while (reader.BaseStream.Position < reader.BaseStream.Length) values.Add(reader.ReadString());
+                values.RemoveRange(1, 2);
+                values.InsertRange(1, new[] { "1", "38", "21", "30", "A4" });
+                using (var writer = new BinaryWriter(File.Create(settings)))
+                    values.ForEach(writer.Write);
+                window.Click("toolStripMenuItemPrinter");
+                var print = window.Find<Form>("PrintForm");
+                window.Activate(print);
+                MainWindow.Control<Button>(print, "buttonAdd").PerformClick();
+                Call(print, "panelGraphics_MouseDown", MainWindow.Control<Panel>(print, "panelGraphics"), new MouseEventArgs(MouseButtons.Left, 1, 120, 80, 0));
+                object text = ((Array)print.GetType().GetField("printObject", Any).GetValue(print)).GetValue(0);
+                Func<System.Drawing.StringAlignment> alignment = () => ((System.Drawing.StringFormat)text.GetType().GetField("TextStringFormat", Any).GetValue(text)).Alignment;
+                var box = MainWindow.Control<ComboBox>(print, "comboBoxTextAlignment");
+                box.Text = (string)print.GetType().GetField("strAlignmentCenter", Any).GetValue(print);
+                typeof(ComboBox).GetMethod("OnDropDownClosed", Any).Invoke(box, new object[] { EventArgs.Empty });
+                Assert.Equal(System.Drawing.StringAlignment.Center, alignment());
+                ((ToolStripMenuItem)print.GetType().GetField("toolStripMenuItemUndo", Any).GetValue(print)).PerformClick();
+                text = ((Array)print.GetType().GetField("printObject", Any).GetValue(print)).GetValue(0);
+                Assert.Equal(System.Drawing.StringAlignment.Near, alignment());
+            }
+        }
     }
 }
