@@ -54,6 +54,37 @@ namespace Tests.Part12
             }
         }
 
+        /// <summary>Customer labels opened from the printer menu for the customer list's customer 7, on a
+        /// sheet of 3 x 8 A4 labels with no margins; the profiles given are in the PrintLabel table.</summary>
+        static Ekonomi.PrintCustomerLabels OpenLabels(MainWindow window, params object[][] profiles)
+        {
+            window.Seed("Company", "Active", true, "Name", "Firm");
+            window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Alva Berg");
+            foreach (object[] profile in profiles) window.Seed("PrintLabel", profile);
+            window.Form.GetType().GetMethod("UpdatePrintLabelFromDatabase", Any, null, Type.EmptyTypes, null).Invoke(window.Form, null);
+            window.Find<ListView>("listViewCustomerList").Items.Add("7");
+            Call(window.Form, "listViewCustomerList_MouseDown", window.Form, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+            window.Click("toolStripMenuItemPrintCustomerLabels");
+            var labels = window.Find<Ekonomi.PrintCustomerLabels>("PrintCustomerLabelsForm");
+            window.Activate(labels);
+            string[] sheet = { "DocumentMarginXLeft", "0", "DocumentMarginXRight", "0", "DocumentMarginYUpper", "0", "DocumentMarginYLower", "0", "LabelMarginXLeft", "0", "LabelMarginXRight", "0",
+                "LabelMarginYUpper", "0", "LabelMarginYLower", "0", "DocumentSizeWidth", "210", "DocumentSizeHeight", "297", "NumberOfLabelsX", "3", "NumberOfLabelsY", "8", "StartX", "1", "StartY", "1" };
+            for (int i = 0; i < sheet.Length; i += 2) labels.Controls.Find("textBox" + sheet[i], true)[0].Text = sheet[i + 1];
+            return labels;
+        }
+
+        static void Preview(Ekonomi.PrintCustomerLabels labels, string profile)
+        {
+            labels.comboBoxPrintLabel.Text = profile;
+            MainWindow.Control<Button>(labels, "buttonPreview").PerformClick();
+            labels.ImageViewerForm.Close();
+        }
+
+        static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, Any).GetValue(target);
+        }
+
         // Customer labels' longest text cuts the row as printed: a key word later in the list than the
         // customer's name is put in before the cut, not cut to a piece of the key word.
         [Fact]
@@ -61,25 +92,11 @@ namespace Tests.Part12
         {
             using (var window = MainWindow.Start())
             {
-                window.Seed("Company", "Active", true, "Name", "Firm");
-                window.Seed("Customer", "Active", true, "CompanyID", 1, "CustomerNumber", 7, "Name", "Alva Berg");
-                window.Seed("PrintLabel", "Active", true, "CompanyID", 1, "Name", "Number", "RowVisible1", true, "RowText1", "%NUMBER%", "RowFont1", "Arial, 12pt", "RowColorA1", 255);
-                window.Form.GetType().GetMethod("UpdatePrintLabelFromDatabase", Any, null, Type.EmptyTypes, null).Invoke(window.Form, null);
-                window.Find<ListView>("listViewCustomerList").Items.Add("7");
-                Call(window.Form, "listViewCustomerList_MouseDown", window.Form, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
-                window.Click("toolStripMenuItemPrintCustomerLabels");
-                var labels = window.Find<Ekonomi.PrintCustomerLabels>("PrintCustomerLabelsForm");
-                window.Activate(labels);
-                labels.comboBoxPrintLabel.Text = "Number";
-                string[] sheet = { "DocumentMarginXLeft", "0", "DocumentMarginXRight", "0", "DocumentMarginYUpper", "0", "DocumentMarginYLower", "0", "LabelMarginXLeft", "0", "LabelMarginXRight", "0",
-                    "LabelMarginYUpper", "0", "LabelMarginYLower", "0", "DocumentSizeWidth", "210", "DocumentSizeHeight", "297", "NumberOfLabelsX", "3", "NumberOfLabelsY", "8", "StartX", "1", "StartY", "1" };
-                for (int i = 0; i < sheet.Length; i += 2) labels.Controls.Find("textBox" + sheet[i], true)[0].Text = sheet[i + 1];
+                var labels = OpenLabels(window, new object[] { "Active", true, "CompanyID", 1, "Name", "Number", "RowVisible1", true, "RowText1", "%NUMBER%", "RowFont1", "Arial, 12pt", "RowColorA1", 255 });
                 MainWindow.Control<CheckBox>(labels, "checkBoxMaxTextLength").Checked = true;
                 MainWindow.Control<TextBox>(labels, "textBoxMaxTextLength").Text = "4";
-                MainWindow.Control<Button>(labels, "buttonPreview").PerformClick();
-                labels.ImageViewerForm.Close();
-                var rows = (string[,])labels.GetType().GetField("allLabelRowText", Any).GetValue(labels);
-                Assert.Equal("7", rows[0, 0]);
+                Preview(labels, "Number");
+                Assert.Equal("7", ((string[,])Field(labels, "allLabelRowText"))[0, 0]);
             }
         }
 
