@@ -397,7 +397,7 @@ namespace Ekonomi
             {
                 textBoxID.Text = selected ? po.ID.ToString() : "";
                 maskedTextBoxImageSize.Text = selected && po.HasImage && po.Image != null && po.Image.Width > 0 ? Convert.ToInt32(po.Width * 100.0 / po.Image.Width).ToString() : "";
-                maskedTextBoxRectangleSmoothing.Text = selected ? po.RectangleSmoothing.ToString() : "";
+                maskedTextBoxRectangleSmoothing.Text = selected ? (po.RectangleSmoothing >> 1).ToString() : "";
                 maskedTextBoxLineWidth.Text = selected ? Convert.ToInt16(po.LineWidth).ToString() : "";
                 comboBoxRectangle.Text = !selected ? "" : po.Rectangle ? stringFigure[1] : po.Circle ? stringFigure[2] : stringFigure[0];
                 comboBoxSelectObjectType.Text = selected ? stringTextType[(short)po.Type] : "";

@@ -100,6 +100,30 @@ namespace Tests.Part12
             }
         }
 
+        /// <summary>The layout editor from the printer menu, on an A4 page of the settings.</summary>
+        static Form OpenEditor(MainWindow window)
+        {
+            string settings = MainWindow.Directory + "BIN/EEset.bin";
+            var values = new System.Collections.Generic.List<string>();
+            using (var reader = new BinaryReader(File.OpenRead(settings)))
+                while (reader.BaseStream.Position < reader.BaseStream.Length) values.Add(reader.ReadString());
+            values.RemoveRange(1, 2);
+            values.InsertRange(1, new[] { "1", "38", "21", "30", "A4" });
+            using (var writer = new BinaryWriter(File.Create(settings)))
+                values.ForEach(writer.Write);
+            window.Click("toolStripMenuItemPrinter");
+            var print = window.Find<Form>("PrintForm");
+            window.Activate(print);
+            return print;
+        }
+
+        /// <summary>A click on the editor's page at (x, y), the mouse moved there first.</summary>
+        static void ClickPage(Form print, int x, int y)
+        {
+            Call(print, "panelGraphics_MouseMove", MainWindow.Control<Panel>(print, "panelGraphics"), new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+            Call(print, "panelGraphics_MouseDown", MainWindow.Control<Panel>(print, "panelGraphics"), new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+        }
+
         // The layout editor's Undo takes back a change of a text's alignment, as it does a move: the undo
         // copy has an alignment of its own, not the one the change then alters.
         [Fact]
@@ -107,19 +131,9 @@ namespace Tests.Part12
         {
             using (var window = MainWindow.Start())
             {
-                string settings = MainWindow.Directory + "BIN/EEset.bin";
-                var values = new System.Collections.Generic.List<string>();
-                using (var reader = new BinaryReader(File.OpenRead(settings)))
-                    while (reader.BaseStream.Position < reader.BaseStream.Length) values.Add(reader.ReadString());
-                values.RemoveRange(1, 2);
-                values.InsertRange(1, new[] { "1", "38", "21", "30", "A4" });
-                using (var writer = new BinaryWriter(File.Create(settings)))
-                    values.ForEach(writer.Write);
-                window.Click("toolStripMenuItemPrinter");
-                var print = window.Find<Form>("PrintForm");
-                window.Activate(print);
+                var print = OpenEditor(window);
                 MainWindow.Control<Button>(print, "buttonAdd").PerformClick();
-                Call(print, "panelGraphics_MouseDown", MainWindow.Control<Panel>(print, "panelGraphics"), new MouseEventArgs(MouseButtons.Left, 1, 120, 80, 0));
+                ClickPage(print, 120, 80);
                 object text = ((Array)print.GetType().GetField("printObject", Any).GetValue(print)).GetValue(0);
                 Func<System.Drawing.StringAlignment> alignment = () => ((System.Drawing.StringFormat)text.GetType().GetField("TextStringFormat", Any).GetValue(text)).Alignment;
                 var box = MainWindow.Control<ComboBox>(print, "comboBoxTextAlignment");
@@ -129,6 +143,30 @@ namespace Tests.Part12
                 ((ToolStripMenuItem)print.GetType().GetField("toolStripMenuItemUndo", Any).GetValue(print)).PerformClick();
                 text = ((Array)print.GetType().GetField("printObject", Any).GetValue(print)).GetValue(0);
                 Assert.Equal(System.Drawing.StringAlignment.Near, alignment());
+            }
+        }
+
+        // A rectangle's rounding shows as it was typed: the box holds half the stored value, as its Leave
+        // stores twice what it holds, so choosing the object again and leaving its box keeps the rounding.
+        [Fact]
+        public void RectangleRoundingStaysWhenItsBoxIsLeftAgain()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenEditor(window);
+                MainWindow.Control<Button>(print, "buttonRectangle").PerformClick();
+                ClickPage(print, 140, 90);
+                object rectangle = ((Array)print.GetType().GetField("printObject", Any).GetValue(print)).GetValue(0);
+                var box = MainWindow.Control<MaskedTextBox>(print, "maskedTextBoxRectangleSmoothing");
+                box.Text = "5";
+                Leave(box);
+                Assert.Equal((short)10, rectangle.GetType().GetField("RectangleSmoothing", Any).GetValue(rectangle));
+                // Another click away and back on the rectangle, then through its rounding box.
+                ClickPage(print, 600, 600);
+                ClickPage(print, 145, 95);
+                Assert.Equal("5", box.Text);
+                Leave(box);
+                Assert.Equal((short)10, rectangle.GetType().GetField("RectangleSmoothing", Any).GetValue(rectangle));
             }
         }
     }
