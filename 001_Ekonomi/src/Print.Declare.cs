@@ -452,7 +452,9 @@ namespace Ekonomi
                 checkBoxExactly.Checked = po.Exact;
                 maskedTextBoxExactly.Text = po.MoveY.ToString();
                 checkBoxOnePage.Checked = po.OnePage;
+                checkBoxFormatOCR.CheckedChanged -= checkBoxFormatOCR_CheckedChanged;
                 checkBoxFormatOCR.Checked = po.FormatOCR;
+                checkBoxFormatOCR.CheckedChanged += checkBoxFormatOCR_CheckedChanged;
                 maskedTextBoxFirstPageY.Text = po.FirstPageY.ToString();
                 maskedTextBoxFirstPageAdd.Text = po.FirstPageAdd.ToString();
                 maskedTextBoxFirstPageMax.Text = po.FirstPageMax.ToString();

@@ -169,5 +169,23 @@ namespace Tests.Part12
                 Assert.Equal((short)10, rectangle.GetType().GetField("RectangleSmoothing", Any).GetValue(rectangle));
             }
         }
+
+        // A text formatted as an OCR line keeps the format when the user clicks away from it: emptying
+        // the object panel does not write the panel's empty OCR box onto the last object chosen.
+        [Fact]
+        public void OcrFormatStaysWhenTheTextIsNoLongerChosen()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenEditor(window);
+                MainWindow.Control<Button>(print, "buttonAdd").PerformClick();
+                ClickPage(print, 120, 80);
+                object text = ((Array)print.GetType().GetField("printObject", Any).GetValue(print)).GetValue(0);
+                MainWindow.Control<CheckBox>(print, "checkBoxFormatOCR").Checked = true;
+                Assert.True((bool)text.GetType().GetField("FormatOCR", Any).GetValue(text));
+                ClickPage(print, 600, 600);
+                Assert.True((bool)text.GetType().GetField("FormatOCR", Any).GetValue(text));
+            }
+        }
     }
 }
