@@ -32,9 +32,7 @@ namespace Tests.Part12
         {
             using (var window = MainWindow.Start())
             {
-                window.Click("toolStripMenuItemPrinter");
-                var print = window.Find<Form>("PrintForm");
-                window.Activate(print);
+                var print = OpenEditor(window);
                 var kinds = new[] { "Customer", "Agreement", "CancelConfirm" };
                 foreach (string kind in kinds)
                 {
