@@ -238,7 +238,8 @@ namespace Ekonomi
             // address), its term's days, a customer's invoicing address (Post), a template's VAT
             // percent. A row with a BillID adds the bill's amounts (GetBillAmountArray: 2 and 3 the
             // posts excl and incl VAT, 10 and 11 with the reminder fees, 18 the reminder fees incl
-            // VAT, 7 left to pay, 17 paid).
+            // VAT, 7 left to pay, 17 paid); a credit bill's CreditBillID its amounts excl and incl
+            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them).
             string rowSql = "";
             string[] rowFields = new string[0];
             string customerOf = "FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.{1} = @Number";
@@ -263,8 +264,8 @@ namespace Ekonomi
                     rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Ocr", "Accounted", "Paid", "Terminated", "AccountedRemind", "PaidRemind", "TerminatedRemind", "Count", "TermDays", "OrganisationNumber", "PriceExcl", "PriceIncl", "PaymentLeft" };
                     break;
                 case SelectedListView.CreditBill:
-                    rowSql = "SELECT CreditBill.BillAddress1 AS 'Address1',CreditBill.BillAddress2 AS 'Address2',CreditBill.BillZipCode AS 'ZipCode',CreditBill.BillCity AS 'City',CreditBill.BillCountry AS 'Country',CreditBill.Currency,CreditBill.Accounted,Customer.OrganisationNumber " + string.Format(customerOf, "CreditBill", "BillNumber");
-                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber" };
+                    rowSql = "SELECT CreditBill.CreditBillID,CreditBill.BillAddress1 AS 'Address1',CreditBill.BillAddress2 AS 'Address2',CreditBill.BillZipCode AS 'ZipCode',CreditBill.BillCity AS 'City',CreditBill.BillCountry AS 'Country',CreditBill.Currency,CreditBill.Accounted,Customer.OrganisationNumber " + string.Format(customerOf, "CreditBill", "BillNumber");
+                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber", "PriceExcl", "PriceIncl" };
                     break;
                 case SelectedListView.Document: rowSql = string.Format(documentOf, "DocumentCustomer"); rowFields = documentRowFields; break;
                 case SelectedListView.Agreement: rowSql = string.Format(documentOf, "DocumentAgreement"); rowFields = documentRowFields; break;
@@ -415,6 +416,11 @@ namespace Ekonomi
                 row["PriceFeeExcl"] = amounts[10].ToString();
                 row["PriceFeeIncl"] = amounts[11].ToString();
                 row["PaymentReceived"] = amounts[17] != 0 ? strStandard_Yes : strStandard_No;
+            }
+            if (row.ContainsKey("CreditBillID"))
+            {
+                row["PriceExcl"] = GetCreditBillAmount(row["CreditBillID"], "", 2).ToString();
+                row["PriceIncl"] = GetCreditBillAmount(row["CreditBillID"], "", 3).ToString();
             }
             return row;
         }

@@ -70,6 +70,23 @@ namespace Tests.Part14
             }
         }
 
+        // A credit bill's amounts excl and incl VAT, as the list's Sum reads them: a credited service line of 2 at 50
+        // with 25 % VAT.
+        [Fact]
+        public void CreditBillExportWritesItsAmounts()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 12, "Name", "Kund");
+                long bill = window.Seed("Bill", "Active", true, "CustomerID", customer, "BillNumber", 901, "BillDate", new DateTime(2026, 1, 1), "DueDate", new DateTime(2026, 1, 31));
+                long post = window.Seed("ServicePost", "Active", true, "BillID", bill, "Amount", 2.0, "Price", 50.0, "Discount", 0.0, "VatPercent", 25.0);
+                long credit = window.Seed("CreditBill", "Active", true, "CustomerID", customer, "BillNumber", 2001, "Currency", "SEK", "BillDate", new DateTime(2026, 2, 1));
+                window.Seed("CreditServicePost", "Active", true, "CreditBillID", credit, "ServicePostID", post);
+                string[] lines = Export(window, "CreditBillListUpdate", "", "listViewCreditBill", "ExportListCreditBillForm", "BillNumber", "PriceExcl", "PriceIncl");
+                Assert.Equal("2001;100;125", lines[1]);
+            }
+        }
+
         // The List menu item shows the current list in the list window's grid: its headers, then
         // its rows.
         [Fact]
