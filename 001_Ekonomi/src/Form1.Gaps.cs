@@ -491,6 +491,24 @@ namespace Ekonomi
         }
 
         /// <summary>
+        /// The offer and OCR import lists sort as the others (listViewDocument_ColumnClick): the
+        /// sorted column again turns the direction, another column starts ascending.
+        /// </summary>
+        private void listViewOffer_ColumnClick(object sender, ColumnClickEventArgs e)
+        {
+            currentSortAscendingOffer = e.Column != currentColumnOffer || !currentSortAscendingOffer;
+            currentColumnOffer = (short)e.Column;
+            SortListView(listViewOffer, (short)e.Column, currentSortAscendingOffer);
+        }
+
+        private void listViewImport_ColumnClick(object sender, ColumnClickEventArgs e)
+        {
+            currentSortAscendingOcr = e.Column != currentColumnOcr || !currentSortAscendingOcr;
+            currentColumnOcr = (short)e.Column;
+            SortListView(listViewImport, (short)e.Column, currentSortAscendingOcr);
+        }
+
+        /// <summary>
         /// Loads the bill chosen in the bill list, or copies or moves the bill tab's selected post
         /// to it when the list was opened for that.
         /// </summary>

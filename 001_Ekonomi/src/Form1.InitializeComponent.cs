@@ -7473,6 +7473,7 @@ namespace Ekonomi
             this.listViewImport.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewImport_DragDrop);
             this.listViewImport.DragEnter += new System.Windows.Forms.DragEventHandler(this.listViewImport_DragEnter);
             this.listViewImport.ItemActivate += new System.EventHandler(this.listViewImport_ItemActivate);
+            this.listViewImport.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewImport_ColumnClick);
             this.listViewImport.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewImport_MouseDown);
             // 
             // groupBoxImportSearch
@@ -11097,6 +11098,7 @@ namespace Ekonomi
             this.listViewOffer.View = System.Windows.Forms.View.Details;
             this.listViewOffer.FullRowSelect = true;
             this.listViewOffer.ItemActivate += new System.EventHandler(this.listViewOffer_Extern_ItemActivate);
+            this.listViewOffer.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewOffer_ColumnClick);
             this.listViewOffer.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewOffer_MouseDown);
             // 
             // columnHeader129

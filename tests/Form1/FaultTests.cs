@@ -90,13 +90,14 @@ namespace Tests.Form1
             }
         }
 
-        // The stock lists sort as the others: a click on another column starts ascending, even after a descending sort.
+        // The stock lists sort as the others: a click on another column starts ascending, even after a descending sort;
+        // the offer and OCR import lists (no sort handler) sort so too.
         [Fact]
-        public void StockListsSortANewColumnAscending()
+        public void StockOfferAndImportListsSortANewColumnAscending()
         {
             using (var window = MainWindow.Start())
             {
-                foreach (var name in new[] { "listViewStockTemplate", "listViewStockTransaction" })
+                foreach (var name in new[] { "listViewStockTemplate", "listViewStockTransaction", "listViewOffer", "listViewImport" })
                 {
                     var list = window.Find<ListView>(name);
                     foreach (var row in new[] { new[] { "2", "b" }, new[] { "1", "c" }, new[] { "3", "a" } })
