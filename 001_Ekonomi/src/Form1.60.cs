@@ -886,6 +886,11 @@ namespace Ekonomi
                             tableName = "DocumentAgreement";
                             tableField = "Number";
                             break;
+                        case SelectedListView.Offer:
+                            theListView = listViewOffer;
+                            tableName = "Offer";
+                            tableField = "Number";
+                            break;
                         default: break;
                     }
                     selectedID = "";

@@ -109,9 +109,10 @@ namespace Tests.Form1
             }
         }
 
-        // Tools > Mass Update on the offer list: the chosen column of every listed offer gets the new value.
+        // Tools > Mass Update on the offer list: the chosen column of every listed offer gets the new value; Add Note,
+        // offered with it, notes every listed offer.
         [Fact]
-        public void MassUpdateChangesTheListedOffers()
+        public void MassUpdateAndAddNoteActOnTheListedOffers()
         {
             using (var window = MainWindow.Start())
             {
@@ -132,6 +133,10 @@ namespace Tests.Form1
                 MainWindow.Control<TextBox>(text, "textBox").Text = "New";
                 MainWindow.Control<Button>(text, "buttonOK").PerformClick();
                 Assert.True("New".Equals(window.Scalar("SELECT OurReference FROM Offer")), Said);
+                window.Click("ToolStripMenuItemAddNote");
+                window.Form.AddNoteForm.textBoxOther.Text = "Call back";
+                window.Form.AddNoteForm.buttonOk.PerformClick();
+                Assert.True("Offer".Equals(window.Scalar("SELECT TableName FROM TableNote WHERE Comment = 'Call back' AND TableID = (SELECT OfferID FROM Offer)")), Said);
             }
         }
     }
