@@ -14,7 +14,7 @@ namespace Tests.Form1
         static string Said => string.Join(" | ", MainWindow.Messages);
 
         static void CreateCustomer(MainWindow window, string name) =>
-            typeof(CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, name });
+            CustomerTests.CreateCustomer(window, name);
 
         // The references tab: a reference saved new is listed, activated from the list, changed and deleted (it stays, inactive).
         [Fact]

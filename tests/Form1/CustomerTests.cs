@@ -10,7 +10,7 @@ namespace Tests.Form1
     {
         // A customer typed on the customer tab and saved with its button, with the terms and
         // company a new customer needs.
-        static void CreateCustomer(MainWindow w, string name)
+        internal static void CreateCustomer(MainWindow w, string name)
         {
             w.Insert("Term", "Text", "30 days", "Days", 30);
             w.Insert("TermDelivery", "Text", "Post");

@@ -44,7 +44,7 @@ namespace Tests.Form1
         {
             using (var window = MainWindow.Start())
             {
-                typeof(CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                CustomerTests.CreateCustomer(window, "Nils Holm");
                 window.Insert("FileTable", "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "FileBinary", new byte[] { 1, 2, 3 }, "FileName", "offer.pdf", "DateCreated", DateTime.Now, "DateModified", DateTime.Now);
                 window.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = window.Find<TabPage>("tabPageCustomerFiles");
                 window.Find<ListView>("listViewCustomerFiles").Items[0].Selected = true;

@@ -261,7 +261,7 @@ namespace Tests.Form1
             {
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
                 // The buttons act on the customer loaded.
-                typeof(CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                CustomerTests.CreateCustomer(window, "Nils Holm");
                 var form = Dialog("toolStripMenuItemProcessButtons", "ProcessButtonsForm");
                 for (int i = 1; i <= 4; i++)
                 {

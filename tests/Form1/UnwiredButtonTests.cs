@@ -86,7 +86,7 @@ namespace Tests.Form1
         {
             using (var window = MainWindow.Start())
             {
-                typeof(CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                CustomerTests.CreateCustomer(window, "Nils Holm");
                 window.Find<TextBox>("textBoxCustomerPhone").Text = "0701234567";
                 window.Click("buttonCustomerSaveChanges");
                 window.Click("buttonCustomerSearch");

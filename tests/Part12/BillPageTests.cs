@@ -98,7 +98,7 @@ namespace Tests.Part12
                         w.Write(value);
                 MainWindow.Run(window =>
                 {
-                    var bills = (Ekonomi.PrintBill)typeof(BillXmlTests).GetMethod("Open", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "SE556677889901" });
+                    var bills = BillXmlTests.Open(window, "SE556677889901");
                     window.Scalar("UPDATE Company SET BillPath1 = @path", "@path", template);
                     window.Seed("Company", "Active", true, "Name", "Andra");
                     typeof(Ekonomi.Form1).GetMethod("PrintBillForm_UpdateCompanyLists", Any).Invoke(window.Form, null);

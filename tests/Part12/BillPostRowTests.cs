@@ -65,7 +65,7 @@ namespace Tests.Part12
                         w.Write(value);
                 MainWindow.Run(window =>
                 {
-                    var bills = (Ekonomi.PrintBill)typeof(BillXmlTests).GetMethod("Open", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "SE556677889901" });
+                    var bills = BillXmlTests.Open(window, "SE556677889901");
                     window.Scalar("UPDATE Company SET BillPath1 = @path", "@path", template);
                     // With one company the menu leaves the company unchosen and Save file off; with two it chooses all.
                     window.Seed("Company", "Active", true, "Name", "Andra");

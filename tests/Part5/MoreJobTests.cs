@@ -192,7 +192,7 @@ namespace Tests.Part5
         {
             using (var window = MainWindow.Start())
             {
-                typeof(Tests.Form1.CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                Tests.Form1.CustomerTests.CreateCustomer(window, "Nils Holm");
                 window.Find<TextBox>("textBoxCustomerPhone").Text = "0701234567;0709876543";
                 window.Click("buttonCustomerMobileSms");
                 var picker = window.Find<Ekonomi.ListViewPicker>("ListViewPickerForm");
@@ -214,7 +214,7 @@ namespace Tests.Part5
             using (var window = MainWindow.Start())
             {
                 string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-                typeof(Tests.Form1.CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                Tests.Form1.CustomerTests.CreateCustomer(window, "Nils Holm");
                 window.Click("toolStripMenuItemProcessButtons");
                 var form = window.Find<Form>("ProcessButtonsForm");
                 window.Activate(form);

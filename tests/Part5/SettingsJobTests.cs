@@ -232,7 +232,7 @@ namespace Tests.Part5
         {
             using (var window = MainWindow.Start())
             {
-                typeof(Tests.Form1.CustomerTests).GetMethod("CreateCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { window, "Nils Holm" });
+                Tests.Form1.CustomerTests.CreateCustomer(window, "Nils Holm");
                 var pending = window.Find<Ekonomi.Pending>("PendingForm");
                 var worker = window.Find<System.ComponentModel.BackgroundWorker>("backgroundWorkerPendingCommand");
                 var label = MainWindow.Control<Label>(pending, "labelMessage");

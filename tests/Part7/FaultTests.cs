@@ -44,7 +44,7 @@ namespace Tests.Part7
         {
             using (var w = MainWindow.Start())
             {
-                long customer = (long)typeof(MoreJobTests).GetMethod("LoadCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { w });
+                long customer = MoreJobTests.LoadCustomer(w);
                 w.Seed("CustomerGroup", "Active", false, "CompanyID", -1, "Name", "Gold");
                 long gold = w.Seed("CustomerGroup", "Active", true, "CompanyID", -1, "Name", "Gold");
                 w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerGroup");
@@ -65,7 +65,7 @@ namespace Tests.Part7
         {
             using (var w = MainWindow.Start())
             {
-                typeof(MoreJobTests).GetMethod("LoadCustomer", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { w });
+                MoreJobTests.LoadCustomer(w);
                 w.Click("buttonCustomerNote");
                 var form = w.Form.NoteForm;
                 w.Activate(form);
@@ -96,7 +96,7 @@ namespace Tests.Part7
         {
             using (var w = MainWindow.Start())
             {
-                var form = (Form)typeof(MoreJobTests).GetMethod("OpenCompany", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { w });
+                var form = MoreJobTests.OpenCompany(w);
                 MainWindow.Control<TabControl>(form, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(form, "tabPageReference");
                 var name = MainWindow.Control<TextBox>(form, "textBoxOurReferenceName");
                 var list = MainWindow.Control<ListView>(form, "listViewOurReference");

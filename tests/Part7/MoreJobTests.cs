@@ -50,7 +50,7 @@ namespace Tests.Part7
             }
         }
         // A customer of a company, with terms, loaded into the main window's customer tab as its list's select loads it.
-        static long LoadCustomer(MainWindow w)
+        internal static long LoadCustomer(MainWindow w)
         {
             long company = w.Seed("Company", "Active", true, "Name", "Acme");
             long id = w.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Nils Holm", "CompanyID", company,
@@ -63,7 +63,7 @@ namespace Tests.Part7
             return id;
         }
 
-        static Form OpenCompany(MainWindow w)
+        internal static Form OpenCompany(MainWindow w)
         {
             w.Click("ToolStripMenuItemCompany");
             var form = w.Find<Form>("CompanyForm");
