@@ -259,6 +259,28 @@ namespace Ekonomi
             GetFontValues();
         }
 
+        // || BUTTON: Font | visa typsnittsdialog
+        private void buttonFont_Click(System.Object sender, EventArgs e)
+        {
+
+            // set markerat
+            GetSelectedText();
+
+            // The dialog opens at the selection's font and colour, as EmailView's font button does.
+            this.fontDialog.Font = richTextBox.SelectionFont;
+            this.fontDialog.Color = richTextBox.SelectionColor;
+
+            // om resultat från YES/OK
+            if (this.fontDialog.ShowDialog() == DialogResult.OK)
+            {
+                richTextBox.SelectionFont = this.fontDialog.Font;
+                richTextBox.SelectionColor = this.fontDialog.Color;
+            }
+
+            // sätt markerat text igen
+            SetSelectedText();
+        }
+
         // || BUTTON: Color | visa färgdialog
         private void buttonColor_Click(System.Object sender, EventArgs e)
         {

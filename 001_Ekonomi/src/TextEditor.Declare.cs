@@ -32,6 +32,7 @@ namespace Ekonomi
         private OpenFileDialog openFileDialog;
         private SaveFileDialog saveFileDialog;
         private ColorDialog colorDialog;
+        private FontDialog fontDialog;
 
         #endregion
 
@@ -445,6 +446,7 @@ namespace Ekonomi
             this.openFileDialog = new OpenFileDialog();
             this.saveFileDialog = new SaveFileDialog();
             this.colorDialog = new ColorDialog();
+            this.fontDialog = new FontDialog();
             this.SuspendLayout();
             this.ToolStripMenuItemNew.Name = "ToolStripMenuItemNew";
             this.ToolStripMenuItemOpen.Name = "ToolStripMenuItemOpen";
@@ -485,6 +487,7 @@ namespace Ekonomi
             this.comboBoxSize.SelectedIndexChanged += this.comboBoxSize_SelectedIndexChanged;
             this.comboBoxFont.KeyDown += this.comboBoxFontSize_KeyDown;
             this.comboBoxSize.KeyDown += this.comboBoxFontSize_KeyDown;
+            this.buttonFont.Click += this.buttonFont_Click;
             this.buttonBold.Click += this.buttonBold_Click;
             this.buttonItalic.Click += this.buttonItalic_Click;
             this.buttonUnderline.Click += this.buttonUnderline_Click;

@@ -200,5 +200,34 @@ namespace Tests.Part13
                 Assert.True(editor.richTextBox.SelectionFont.Italic);
             }
         }
+
+        // The text editor's font button (no handler before) sets the font chosen in its dialog on the selection only.
+        [Fact]
+        public void TextEditorFontButtonSetsTheChosenFont()
+        {
+            using (var window = MainWindow.Start())
+            {
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemTextDocument"));
+                var document = window.Find<Ekonomi.TextDocument>("TextDocumentForm");
+                window.Activate(document);
+                MainWindow.Fire(MainWindow.Control<Button>(document, "buttonEdit"));
+                var editor = document.TextEditorForm;
+                editor.richTextBox.Text = "Hello world";
+                editor.richTextBox.Select(6, 5);
+                var dialog = (FontDialog)editor.GetType().GetField("fontDialog", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(editor);
+                Assert.NotNull(dialog);
+                var font = new System.Drawing.Font("Courier New", 20, System.Drawing.FontStyle.Bold);
+                using (MainWindow.Choose(dialog, font))
+                    MainWindow.Fire(MainWindow.Control<Button>(editor, "buttonFont"));
+                Assert.Equal(6, editor.richTextBox.SelectionStart);
+                Assert.Equal(5, editor.richTextBox.SelectionLength);
+                editor.richTextBox.Select(10, 1);
+                Assert.Equal(font.Name, editor.richTextBox.SelectionFont.Name);
+                Assert.Equal(20f, editor.richTextBox.SelectionFont.Size);
+                Assert.True(editor.richTextBox.SelectionFont.Bold);
+                editor.richTextBox.Select(4, 1);
+                Assert.NotEqual(20f, editor.richTextBox.SelectionFont.Size);
+            }
+        }
     }
 }

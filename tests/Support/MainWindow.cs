@@ -160,6 +160,13 @@ namespace Tests.Support
             ((Button)typeof(ColorDialog).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
         });
 
+        /// <summary>Answers the font dialog as a user picks the font and presses OK (see the file dialog's).</summary>
+        public static Timer Choose(FontDialog dialog, System.Drawing.Font font) => Respond(dialog, () =>
+        {
+            typeof(FontDialog).GetField("font", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, font);
+            ((Button)typeof(FontDialog).GetField("okButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+        });
+
         // Once the dialog's window shows: the choice (which presses the dialog's own button), or OK without one;
         // then the window is closed if it is still open.
         static Timer Respond(CommonDialog dialog, Action choose)
