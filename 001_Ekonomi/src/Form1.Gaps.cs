@@ -239,7 +239,12 @@ namespace Ekonomi
             // percent. A row with a BillID adds the bill's amounts (GetBillAmountArray: 2 and 3 the
             // posts excl and incl VAT, 10 and 11 with the reminder fees, 18 the reminder fees incl
             // VAT, 7 left to pay, 17 paid); a credit bill's CreditBillID its amounts excl and incl
-            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them).
+            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them). A TemplateServiceID
+            // adds the stock balance as the stock tab shows it (GetStockQuantityBalance): a
+            // template's whole balance, a stock transaction's (StockID) up to its date as
+            // UpdateStockTransactionValues sums it; a template's Value its stock value, the balance
+            // times the value as UpdateStockValues reckons it. A template's buffer stock stands in
+            // no column or control and is left out.
             string rowSql = "";
             string[] rowFields = new string[0];
             string customerOf = "FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.{1} = @Number";
@@ -293,8 +298,12 @@ namespace Ekonomi
                     break;
                 case SelectedListView.TemplateService:
                 case SelectedListView.StockTemplate:
-                    rowSql = "SELECT Currency,Price1,Price2,Price3,Price4,Price5,StockLocation,Supplier,Unit,Value,VatPercent AS 'Vat',Warehouse,OrderPoint FROM TemplateService WHERE Active = 'True' AND Number = @Number";
-                    rowFields = new string[] { "Currency", "Price1", "Price2", "Price3", "Price4", "Price5", "StockLocation", "Supplier", "Unit", "Value", "Vat", "Warehouse", "OrderPoint" };
+                    rowSql = "SELECT TemplateServiceID,Currency,Price1,Price2,Price3,Price4,Price5,StockLocation,Supplier,Unit,Value,VatPercent AS 'Vat',Warehouse,OrderPoint FROM TemplateService WHERE Active = 'True' AND Number = @Number";
+                    rowFields = new string[] { "Currency", "Price1", "Price2", "Price3", "Price4", "Price5", "StockLocation", "Supplier", "Unit", "Value", "Vat", "Warehouse", "OrderPoint", "Balance", "StockValue" };
+                    break;
+                case SelectedListView.StockTransaction:
+                    rowSql = "SELECT StockID,TemplateServiceID,Date FROM Stock WHERE Active = 'True' AND StockID = @Number";
+                    rowFields = new string[] { "Balance" };
                     break;
                 case SelectedListView.TemplateAgreement:
                     rowSql = "SELECT CancelTime,Currency,Price1,Price2,Price3,Price4,Price5,Renew,Unit,UpdatePrice,VatPercent AS 'Vat' FROM TemplateAgreement WHERE Active = 'True' AND Number = @Number";
@@ -376,7 +385,8 @@ namespace Ekonomi
 
         /// <summary>
         /// The values of the row a listed item stands for, by column name; a bit and a date read as
-        /// the lists show them (Yes/No, short date). A bill's row adds its amounts.
+        /// the lists show them (Yes/No, short date). A bill's row adds its amounts, a stock
+        /// template's or transaction's its stock balance.
         /// </summary>
         private Dictionary<string, string> ReadExportRow(string sqlQuery, string number)
         {
@@ -421,6 +431,14 @@ namespace Ekonomi
             {
                 row["PriceExcl"] = GetCreditBillAmount(row["CreditBillID"], "", 2).ToString();
                 row["PriceIncl"] = GetCreditBillAmount(row["CreditBillID"], "", 3).ToString();
+            }
+            if (row.ContainsKey("TemplateServiceID"))
+            {
+                row["Balance"] = ConvertToPrice("#Q", GetStockQuantityBalance(" Stock.TemplateServiceID = '" + row["TemplateServiceID"] + "'" + (row.ContainsKey("StockID") ? " AND Stock.Date <= '" + ConvertToSqlDate(Convert.ToDateTime(row["Date"])) + "'" : "")).ToString(), false, false);
+            }
+            if (row.ContainsKey("Value"))
+            {
+                row["StockValue"] = ConvertToPrice(row["Currency"], (ConvertPriceFromStringToDouble(row["Balance"]) * ConvertPriceFromStringToDouble(row["Value"])).ToString(), false, false);
             }
             return row;
         }

@@ -16,11 +16,11 @@ namespace Tests.Part14
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 
-        /// <summary>The list filled by its update method with where, exported from its context
+        /// <summary>The list filled by its update method with where (none: filled before), exported from its context
         /// menu with the named export form's fields ticked (numbered in that order); the file's lines.</summary>
         static string[] Export(MainWindow window, string update, string where, string list, string form, params string[] ticked)
         {
-            typeof(Ekonomi.Form1).GetMethod(update, Any, null, new[] { typeof(string) }, null).Invoke(window.Form, new object[] { where });
+            if (update != null) typeof(Ekonomi.Form1).GetMethod(update, Any, null, new[] { typeof(string) }, null).Invoke(window.Form, new object[] { where });
             typeof(Control).GetMethod("OnMouseDown", Any).Invoke(window.Find<ListView>(list), new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
             window.Click("ToolStripMenuItemListViewExport");
             var export = window.Find<Form>(form);
@@ -106,6 +106,26 @@ namespace Tests.Part14
                 var grid = MainWindow.Control<DataGridView>(form, "dataGridView");
                 Assert.Equal(list.Columns[7].Text, grid.Columns[7].HeaderText);
                 Assert.Equal(new object[] { "4711", "Lund" }, new[] { grid.Rows[0].Cells[0].Value, grid.Rows[0].Cells[7].Value });
+            }
+        }
+
+        // The stock: a product's transactions of +10, -3 and +5 write the balance up to each one's
+        // date, as the stock tab shows a chosen transaction's; the product list its whole balance
+        // and the stock value (the balance at its value of 2.5).
+        [Fact]
+        public void StockExportsWriteTheirBalances()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long product = window.Seed("TemplateService", "Active", true, "Number", 5, "Name", "Skruv", "Value", 2.5, "Currency", "SEK");
+                foreach (var (date, quantity) in new[] { (new DateTime(2026, 1, 1), 10.0), (new DateTime(2026, 2, 1), -3.0), (new DateTime(2026, 3, 1), 5.0) })
+                    window.Seed("Stock", "Active", true, "TemplateServiceID", product, "OrderServiceID", -1, "Date", date, "Quantity", quantity, "Terminated", false);
+                typeof(Ekonomi.Form1).GetMethod("LoadSelectedStockTemplate", Any).Invoke(window.Form, new object[] { "TemplateService.Number = '5'", true });
+                string[] lines = Export(window, null, null, "listViewStockTransaction", "ExportListStockForm", "Date", "Balance");
+                Assert.Equal(new[] { new DateTime(2026, 3, 1).ToShortDateString() + ";" + 12.ToString("F2"), new DateTime(2026, 2, 1).ToShortDateString() + ";" + 7.ToString("F2"), new DateTime(2026, 1, 1).ToShortDateString() + ";" + 10.ToString("F2") }, new[] { lines[1], lines[2], lines[3] });
+                typeof(Ekonomi.Form1).GetMethod("TemplateServiceListUpdate", Any).Invoke(window.Form, null);
+                lines = Export(window, null, null, "listViewTemplateService", "ExportListTemplateServiceForm", "TemplateNumber", "Balance", "StockValue");
+                Assert.Equal("5;" + 12.ToString("F2") + ";" + 30.ToString("F2"), lines[1]);
             }
         }
     }
