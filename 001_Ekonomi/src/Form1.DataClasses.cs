@@ -1063,7 +1063,8 @@ namespace Ekonomi
             VerificationExport = 114,
             VerificationList = 115,
             VerificationTemplate = 116,
-            VerificationYear = 117
+            VerificationYear = 117,
+            ExportList = 118
         }
 
         private enum SelectedListView : short

@@ -467,7 +467,8 @@ namespace Ekonomi
         /// <summary>
         /// The List menu item, enabled with the list export (ShowContextMenu), shows the current
         /// list in the list window: its column headers in row 0 of the window's items, then one
-        /// row a listed row.
+        /// row a listed row. The window's Export leaves its flag for the main window's next
+        /// activation, as the export forms do (ExportList), which writes the rows (ExportListRows).
         /// </summary>
         private void ToolStripMenuItemList_Click(object sender, EventArgs e)
         {
@@ -505,7 +506,33 @@ namespace Ekonomi
                     ExportListForm.item[i + 1, j] = j < listView.Items[i].SubItems.Count ? listView.Items[i].SubItems[j].Text : "";
                 }
             }
+            currentAction = Action.ExportList;
             MakeFormVisible(ExportListForm);
+        }
+
+        /// <summary>
+        /// Writes the list window's rows, its headers first, to a file the user picks, as
+        /// GetDataFromList writes a list that has no export form: semicolons, no quoting.
+        /// </summary>
+        private void ExportListRows()
+        {
+            saveFileDialog.Filter = "Text|*.txt;*.csv|All|*.*";
+            if (saveFileDialog.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+            using (StreamWriter writer = new StreamWriter(saveFileDialog.FileName, false, Encoding.GetEncoding(encodingCodePage)))
+            {
+                for (int i = 0; i < ExportListForm.aLength; i++)
+                {
+                    string[] cells = new string[ExportListForm.bLength];
+                    for (int j = 0; j < cells.Length; j++)
+                    {
+                        cells[j] = ExportListForm.item[i, j];
+                    }
+                    writer.WriteLine(string.Join(";", cells));
+                }
+            }
         }
 
         /// <summary>

@@ -128,5 +128,27 @@ namespace Tests.Part14
                 Assert.Equal("5;" + 12.ToString("F2") + ";" + 30.ToString("F2"), lines[1]);
             }
         }
+
+        // The list window's Export writes the rows it shows, its headers first, to the file chosen.
+        [Fact]
+        public void ListWindowExportWritesItsRows()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Company", "Active", true, "Name", "Firma");
+                window.Seed("Customer", "Active", true, "CompanyID", window.Scalar("SELECT CompanyID FROM Company"), "CustomerNumber", 4711, "Name", "Kund", "City", "Lund");
+                typeof(Ekonomi.Form1).GetMethod("CustomerListUpdate", Any, null, new[] { typeof(string) }, null).Invoke(window.Form, new object[] { "Customer.CustomerNumber = 4711" });
+                var list = window.Find<ListView>("listViewCustomerList");
+                typeof(Control).GetMethod("OnMouseDown", Any).Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("ToolStripMenuItemList"));
+                window.Activate(window.Form.ExportListForm);
+                MainWindow.Control<Button>(window.Form.ExportListForm, "buttonExport").PerformClick();
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".skv");
+                using (MainWindow.Choose(window.Find<SaveFileDialog>("saveFileDialog"), file))
+                    window.Activate(window.Form);
+                string[] lines = File.ReadAllLines(file);
+                Assert.Equal(new[] { list.Columns[7].Text, "4711", "Lund" }, new[] { lines[0].Split(';')[7], lines[1].Split(';')[0], lines[1].Split(';')[7] });
+            }
+        }
     }
 }
