@@ -239,11 +239,11 @@ namespace Ekonomi
             // percent. A row with a BillID adds the bill's amounts (GetBillAmountArray: 2 and 3 the
             // posts excl and incl VAT, 10 and 11 with the reminder fees, 18 the reminder fees incl
             // VAT, 7 left to pay, 17 paid); a credit bill's CreditBillID its amounts excl and incl
-            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them). A TemplateServiceID
-            // adds the stock balance as the stock tab shows it (GetStockQuantityBalance): a
-            // template's whole balance, a stock transaction's (StockID) up to its date as
-            // UpdateStockTransactionValues sums it; a template's Value its stock value, the balance
-            // times the value as UpdateStockValues reckons it. A template's buffer stock stands in
+            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them). The stock balance is
+            // summed as the stock tab sums it (GetStockQuantityBalance): a template's whole balance,
+            // a stock transaction's up to its date as UpdateStockTransactionValues sums it; a
+            // template's Value gives its stock value, the balance times the value as
+            // UpdateStockValues reckons it. A template's buffer stock stands in
             // no column or control and is left out.
             string rowSql = "";
             string[] rowFields = new string[0];
@@ -298,11 +298,11 @@ namespace Ekonomi
                     break;
                 case SelectedListView.TemplateService:
                 case SelectedListView.StockTemplate:
-                    rowSql = "SELECT TemplateServiceID,Currency,Price1,Price2,Price3,Price4,Price5,StockLocation,Supplier,Unit,Value,VatPercent AS 'Vat',Warehouse,OrderPoint FROM TemplateService WHERE Active = 'True' AND Number = @Number";
+                    rowSql = "SELECT (SELECT SUM(Stock.Quantity) FROM Stock WHERE Stock.Active = 'True' AND Stock.Terminated = 'False' AND Stock.TemplateServiceID = TemplateService.TemplateServiceID) AS 'Balance',Currency,Price1,Price2,Price3,Price4,Price5,StockLocation,Supplier,Unit,Value,VatPercent AS 'Vat',Warehouse,OrderPoint FROM TemplateService WHERE Active = 'True' AND Number = @Number";
                     rowFields = new string[] { "Currency", "Price1", "Price2", "Price3", "Price4", "Price5", "StockLocation", "Supplier", "Unit", "Value", "Vat", "Warehouse", "OrderPoint", "Balance", "StockValue" };
                     break;
                 case SelectedListView.StockTransaction:
-                    rowSql = "SELECT StockID,TemplateServiceID,Date FROM Stock WHERE Active = 'True' AND StockID = @Number";
+                    rowSql = "SELECT (SELECT SUM(Total.Quantity) FROM Stock Total WHERE Total.Active = 'True' AND Total.Terminated = 'False' AND Total.TemplateServiceID = Stock.TemplateServiceID AND Total.Date <= Stock.Date) AS 'Balance' FROM Stock WHERE Active = 'True' AND StockID = @Number";
                     rowFields = new string[] { "Balance" };
                     break;
                 case SelectedListView.TemplateAgreement:
@@ -432,9 +432,9 @@ namespace Ekonomi
                 row["PriceExcl"] = GetCreditBillAmount(row["CreditBillID"], "", 2).ToString();
                 row["PriceIncl"] = GetCreditBillAmount(row["CreditBillID"], "", 3).ToString();
             }
-            if (row.ContainsKey("TemplateServiceID"))
+            if (row.ContainsKey("Balance"))
             {
-                row["Balance"] = ConvertToPrice("#Q", GetStockQuantityBalance(" Stock.TemplateServiceID = '" + row["TemplateServiceID"] + "'" + (row.ContainsKey("StockID") ? " AND Stock.Date <= '" + ConvertToSqlDate(Convert.ToDateTime(row["Date"])) + "'" : "")).ToString(), false, false);
+                row["Balance"] = ConvertToPrice("#Q", row["Balance"], false, false);
             }
             if (row.ContainsKey("Value"))
             {
