@@ -239,7 +239,12 @@ namespace Ekonomi
             // percent. A row with a BillID adds the bill's amounts (GetBillAmountArray: 2 and 3 the
             // posts excl and incl VAT, 10 and 11 with the reminder fees, 18 the reminder fees incl
             // VAT, 7 left to pay, 17 paid); a credit bill's CreditBillID its amounts excl and incl
-            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them).
+            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them). The stock balance is
+            // summed as the stock tab sums it (GetStockQuantityBalance): a template's whole balance,
+            // a stock transaction's up to its date as UpdateStockTransactionValues sums it; a
+            // template's Value gives its stock value, the balance times the value as
+            // UpdateStockValues reckons it. A template's buffer stock stands in
+            // no column or control and is left out.
             string rowSql = "";
             string[] rowFields = new string[0];
             string customerOf = "FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.{1} = @Number";
@@ -293,8 +298,12 @@ namespace Ekonomi
                     break;
                 case SelectedListView.TemplateService:
                 case SelectedListView.StockTemplate:
-                    rowSql = "SELECT Currency,Price1,Price2,Price3,Price4,Price5,StockLocation,Supplier,Unit,Value,VatPercent AS 'Vat',Warehouse,OrderPoint FROM TemplateService WHERE Active = 'True' AND Number = @Number";
-                    rowFields = new string[] { "Currency", "Price1", "Price2", "Price3", "Price4", "Price5", "StockLocation", "Supplier", "Unit", "Value", "Vat", "Warehouse", "OrderPoint" };
+                    rowSql = "SELECT (SELECT SUM(Stock.Quantity) FROM Stock WHERE Stock.Active = 'True' AND Stock.Terminated = 'False' AND Stock.TemplateServiceID = TemplateService.TemplateServiceID) AS 'Balance',Currency,Price1,Price2,Price3,Price4,Price5,StockLocation,Supplier,Unit,Value,VatPercent AS 'Vat',Warehouse,OrderPoint FROM TemplateService WHERE Active = 'True' AND Number = @Number";
+                    rowFields = new string[] { "Currency", "Price1", "Price2", "Price3", "Price4", "Price5", "StockLocation", "Supplier", "Unit", "Value", "Vat", "Warehouse", "OrderPoint", "Balance", "StockValue" };
+                    break;
+                case SelectedListView.StockTransaction:
+                    rowSql = "SELECT (SELECT SUM(Total.Quantity) FROM Stock Total WHERE Total.Active = 'True' AND Total.Terminated = 'False' AND Total.TemplateServiceID = Stock.TemplateServiceID AND Total.Date <= Stock.Date) AS 'Balance' FROM Stock WHERE Active = 'True' AND StockID = @Number";
+                    rowFields = new string[] { "Balance" };
                     break;
                 case SelectedListView.TemplateAgreement:
                     rowSql = "SELECT CancelTime,Currency,Price1,Price2,Price3,Price4,Price5,Renew,Unit,UpdatePrice,VatPercent AS 'Vat' FROM TemplateAgreement WHERE Active = 'True' AND Number = @Number";
@@ -376,7 +385,8 @@ namespace Ekonomi
 
         /// <summary>
         /// The values of the row a listed item stands for, by column name; a bit and a date read as
-        /// the lists show them (Yes/No, short date). A bill's row adds its amounts.
+        /// the lists show them (Yes/No, short date). A bill's row adds its amounts, a stock
+        /// template's or transaction's its stock balance.
         /// </summary>
         private Dictionary<string, string> ReadExportRow(string sqlQuery, string number)
         {
@@ -422,6 +432,14 @@ namespace Ekonomi
                 row["PriceExcl"] = GetCreditBillAmount(row["CreditBillID"], "", 2).ToString();
                 row["PriceIncl"] = GetCreditBillAmount(row["CreditBillID"], "", 3).ToString();
             }
+            if (row.ContainsKey("Balance"))
+            {
+                row["Balance"] = ConvertToPrice("#Q", row["Balance"], false, false);
+            }
+            if (row.ContainsKey("Value"))
+            {
+                row["StockValue"] = ConvertToPrice(row["Currency"], (ConvertPriceFromStringToDouble(row["Balance"]) * ConvertPriceFromStringToDouble(row["Value"])).ToString(), false, false);
+            }
             return row;
         }
 
@@ -449,7 +467,8 @@ namespace Ekonomi
         /// <summary>
         /// The List menu item, enabled with the list export (ShowContextMenu), shows the current
         /// list in the list window: its column headers in row 0 of the window's items, then one
-        /// row a listed row.
+        /// row a listed row. The window's Export leaves its flag for the main window's next
+        /// activation, as the export forms do (ExportList), which writes the rows (ExportListRows).
         /// </summary>
         private void ToolStripMenuItemList_Click(object sender, EventArgs e)
         {
@@ -487,7 +506,33 @@ namespace Ekonomi
                     ExportListForm.item[i + 1, j] = j < listView.Items[i].SubItems.Count ? listView.Items[i].SubItems[j].Text : "";
                 }
             }
+            currentAction = Action.ExportList;
             MakeFormVisible(ExportListForm);
+        }
+
+        /// <summary>
+        /// Writes the list window's rows, its headers first, to a file the user picks, as
+        /// GetDataFromList writes a list that has no export form: semicolons, no quoting.
+        /// </summary>
+        private void ExportListRows()
+        {
+            saveFileDialog.Filter = "Text|*.txt;*.csv|All|*.*";
+            if (saveFileDialog.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+            using (StreamWriter writer = new StreamWriter(saveFileDialog.FileName, false, Encoding.GetEncoding(encodingCodePage)))
+            {
+                for (int i = 0; i < ExportListForm.aLength; i++)
+                {
+                    string[] cells = new string[ExportListForm.bLength];
+                    for (int j = 0; j < cells.Length; j++)
+                    {
+                        cells[j] = ExportListForm.item[i, j];
+                    }
+                    writer.WriteLine(string.Join(";", cells));
+                }
+            }
         }
 
         /// <summary>
