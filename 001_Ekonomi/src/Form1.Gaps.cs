@@ -221,7 +221,7 @@ namespace Ekonomi
                 case SelectedListView.MainTicket: listView = listViewMainTicket; break;
                 case SelectedListView.Ocr: listView = listViewImport; break;
                 case SelectedListView.Offer: listView = listViewOffer; choices = new int[] { ExportListOfferForm.intDataType, ExportListOfferForm.intFileType, ExportListOfferForm.intTextType }; exportForm = ExportListOfferForm; fields = documentFields; break;
-                case SelectedListView.OrderAgreement: listView = listViewOrderAgreement; choices = new int[] { ExportListOrderAgreementForm.intDataType, ExportListOrderAgreementForm.intFileType, ExportListOrderAgreementForm.intTextType }; exportForm = ExportListOrderAgreementForm; fields = orderFields; break;
+                case SelectedListView.OrderAgreement: listView = listViewOrderAgreement; choices = new int[] { ExportListOrderAgreementForm.intDataType, ExportListOrderAgreementForm.intFileType, ExportListOrderAgreementForm.intTextType }; exportForm = ExportListOrderAgreementForm; fields = new string[] { "OrderNumber", "OrderDate", "CustomerNumber", "CustomerName", "TemplateNumber", "TemplateName", "Amount", "PriceYear", "TotalpriceYear" }; break;
                 case SelectedListView.OrderFee: listView = listViewOrderFee; choices = new int[] { ExportListOrderFeeForm.intDataType, ExportListOrderFeeForm.intFileType, ExportListOrderFeeForm.intTextType }; exportForm = ExportListOrderFeeForm; fields = new string[] { "OrderNumber", "OrderDate", "CustomerNumber", "CustomerName", "TemplateNumber", "TemplateName", "Price" }; break;
                 case SelectedListView.OrderService: listView = listViewOrderService; choices = new int[] { ExportListOrderServiceForm.intDataType, ExportListOrderServiceForm.intFileType, ExportListOrderServiceForm.intTextType }; exportForm = ExportListOrderServiceForm; fields = orderFields; break;
                 case SelectedListView.Payment: listView = listViewPayment; choices = new int[] { ExportListPaymentForm.intDataType, ExportListPaymentForm.intFileType, ExportListPaymentForm.intTextType }; exportForm = ExportListPaymentForm; fields = new string[] { "", "Date", "BillNumber", "Ocr", "Reference", "Amount", "Finalised" }; break;
@@ -239,7 +239,12 @@ namespace Ekonomi
             // percent. A row with a BillID adds the bill's amounts (GetBillAmountArray: 2 and 3 the
             // posts excl and incl VAT, 10 and 11 with the reminder fees, 18 the reminder fees incl
             // VAT, 7 left to pay, 17 paid); a credit bill's CreditBillID its amounts excl and incl
-            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them).
+            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them). An order agreement's
+            // list shows its price and total price a year; its row adds, as the agreement tab and
+            // search show them, its end (start plus length; canceled, GetLastOrderAgreementEndDate),
+            // its next bill period (BillDate plus BillIntervall months), its first bill's date (its
+            // BillDate while unbilled) and its prices a period and a month (CalculateAgreementPrice:
+            // the price a month without the discount, the others less it), in the list's price form.
             string rowSql = "";
             string[] rowFields = new string[0];
             string customerOf = "FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.{1} = @Number";
@@ -280,8 +285,10 @@ namespace Ekonomi
                     break;
                 case SelectedListView.OrderAgreement:
                     rowSql = "SELECT OrderAgreement.AgreementReference,OrderAgreement.Campaign,OrderAgreement.Description,OrderAgreement.Other,OrderAgreement.OurReference,OrderAgreement.Supplier,OrderAgreement.BillIntervall,OrderAgreement.CancelTime,OrderAgreement.Length,OrderAgreement.Renew,OrderAgreement.UpdatePrice," +
-                        "OrderAgreement.StartDate AS 'Start',OrderAgreement.FirstStartDate AS 'FirstStart',Customer.OrganisationNumber AS 'CustomerOrganisationNumber' " + string.Format(customerOf, "OrderAgreement", "OrderNumber");
-                    rowFields = new string[] { "AgreementReference", "Campaign", "Description", "Other", "OurReference", "Supplier", "BillIntervall", "CancelTime", "Length", "Renew", "UpdatePrice", "Start", "FirstStart", "CustomerOrganisationNumber" };
+                        "OrderAgreement.StartDate AS 'Start',OrderAgreement.FirstStartDate AS 'FirstStart',Customer.OrganisationNumber AS 'CustomerOrganisationNumber',DATEADD(month, OrderAgreement.Length, OrderAgreement.StartDate) AS 'End',OrderAgreement.BillDate AS 'BillStart'," +
+                        "DATEADD(month, OrderAgreement.BillIntervall, OrderAgreement.BillDate) AS 'BillEnd',ISNULL((SELECT MIN(AgreementPost.BillDate) FROM AgreementPost WHERE AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND AgreementPost.Active = 'True'), OrderAgreement.BillDate) AS 'FirstBillStart'," +
+                        "OrderAgreement.Canceled AS 'AgreementCanceled',OrderAgreement.CanceledDate AS 'AgreementCanceledDate',OrderAgreement.Price AS 'AgreementPrice',OrderAgreement.Amount AS 'AgreementAmount',OrderAgreement.Discount AS 'AgreementDiscount' " + string.Format(customerOf, "OrderAgreement", "OrderNumber");
+                    rowFields = new string[] { "AgreementReference", "Campaign", "Description", "Other", "OurReference", "Supplier", "BillIntervall", "CancelTime", "Length", "Renew", "UpdatePrice", "Start", "FirstStart", "CustomerOrganisationNumber", "End", "BillStart", "BillEnd", "FirstBillStart", "PriceBill", "PriceMonth", "TotalpriceBill", "TotalpriceMonth" };
                     break;
                 case SelectedListView.OrderFee:
                     rowSql = "SELECT OrderFee.Description,OrderFee.Other,Customer.OrganisationNumber AS 'CustomerOrganisationNumber' " + string.Format(customerOf, "OrderFee", "OrderNumber");
@@ -376,7 +383,8 @@ namespace Ekonomi
 
         /// <summary>
         /// The values of the row a listed item stands for, by column name; a bit and a date read as
-        /// the lists show them (Yes/No, short date). A bill's row adds its amounts.
+        /// the lists show them (Yes/No, short date). A bill's row adds its amounts, an order
+        /// agreement's its prices and a canceled one's last end.
         /// </summary>
         private Dictionary<string, string> ReadExportRow(string sqlQuery, string number)
         {
@@ -421,6 +429,18 @@ namespace Ekonomi
             {
                 row["PriceExcl"] = GetCreditBillAmount(row["CreditBillID"], "", 2).ToString();
                 row["PriceIncl"] = GetCreditBillAmount(row["CreditBillID"], "", 3).ToString();
+            }
+            if (row.ContainsKey("AgreementPrice"))
+            {
+                double price = Convert.ToDouble(row["AgreementPrice"]), amount = Convert.ToDouble(row["AgreementAmount"]), discount = Convert.ToDouble(row["AgreementDiscount"]), billIntervall = Convert.ToDouble(row["BillIntervall"]);
+                row["PriceBill"] = ConvertToPrice(textBoxOrderAgreementCurrency.Text, CalculateAgreementPrice(price, 1, discount, billIntervall, 0).ToString(), false, false);
+                row["PriceMonth"] = ConvertToPrice(textBoxOrderAgreementCurrency.Text, CalculateAgreementPrice(price, 1, 0, 1, 0).ToString(), false, false);
+                row["TotalpriceBill"] = ConvertToPrice(textBoxOrderAgreementCurrency.Text, CalculateAgreementPrice(price, amount, discount, billIntervall, 0).ToString(), false, false);
+                row["TotalpriceMonth"] = ConvertToPrice(textBoxOrderAgreementCurrency.Text, CalculateAgreementPrice(price, amount, discount, 1, 0).ToString(), false, false);
+                if (row["AgreementCanceled"] == strStandard_Yes)
+                {
+                    row["End"] = GetLastOrderAgreementEndDate(Convert.ToDateTime(row["Start"]), Convert.ToInt32(row["Length"]), true, Convert.ToDateTime(row["AgreementCanceledDate"]), Convert.ToInt32(row["CancelTime"])).ToShortDateString();
+                }
             }
             return row;
         }

@@ -87,6 +87,31 @@ namespace Tests.Part14
             }
         }
 
+        // An agreement of 2 at 1200 a year, 10 % off, billed every 3 months: its end (start plus
+        // length; a canceled one's last end by its notice), its next bill period, its first bill's
+        // date (its bill date while it has none), its prices a period, a month and a year (the
+        // list's) and its totals less the discount, in the list's price form.
+        [Fact]
+        public void OrderAgreementExportWritesItsDatesAndPrices()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 12, "Name", "Kund");
+                long template = window.Seed("TemplateAgreement", "Active", true, "Number", 4, "Name", "Hyra");
+                long running = window.Seed("OrderAgreement", "Active", true, "CustomerID", customer, "TemplateAgreementID", template, "OrderNumber", 501, "Amount", 2.0, "Price", 1200.0, "Discount", 10.0, "BillIntervall", 3, "Length", 12,
+                    "StartDate", new DateTime(2026, 1, 1), "FirstStartDate", new DateTime(2025, 1, 1), "BillDate", new DateTime(2026, 4, 1));
+                window.Seed("AgreementPost", "Active", true, "OrderAgreementID", running, "BillDate", new DateTime(2026, 1, 1));
+                window.Seed("AgreementPost", "Active", true, "OrderAgreementID", running, "BillDate", new DateTime(2025, 1, 1));
+                window.Seed("OrderAgreement", "Active", true, "CustomerID", customer, "TemplateAgreementID", template, "OrderNumber", 502, "Amount", 1.0, "Price", 600.0, "Discount", 0.0, "BillIntervall", 1, "Length", 12,
+                    "StartDate", new DateTime(2026, 1, 1), "BillDate", new DateTime(2026, 6, 1), "Canceled", true, "CanceledDate", new DateTime(2026, 11, 15), "CancelTime", 3);
+                string[] lines = Export(window, "OrderAgreementListUpdate", "", "listViewOrderAgreement", "ExportListOrderAgreementForm",
+                    "OrderNumber", "End", "BillStart", "BillEnd", "FirstBillStart", "PriceBill", "PriceMonth", "PriceYear", "TotalpriceBill", "TotalpriceMonth", "TotalpriceYear");
+                Func<int, int, string> date = (year, month) => new DateTime(year, month, 1).ToShortDateString();
+                Assert.Equal("501;" + date(2027, 1) + ";" + date(2026, 4) + ";" + date(2026, 7) + ";" + date(2025, 1) + ";270.00;100.00;1200.00;540.00;180.00;2160.00", lines[1]);
+                Assert.Equal("502;" + date(2028, 1) + ";" + date(2026, 6) + ";" + date(2026, 7) + ";" + date(2026, 6) + ";50.00;50.00;600.00;50.00;50.00;600.00", lines[2]);
+            }
+        }
+
         // The List menu item shows the current list in the list window's grid: its headers, then
         // its rows.
         [Fact]
