@@ -239,12 +239,22 @@ namespace Ekonomi
             // percent. A row with a BillID adds the bill's amounts (GetBillAmountArray: 2 and 3 the
             // posts excl and incl VAT, 10 and 11 with the reminder fees, 18 the reminder fees incl
             // VAT, 7 left to pay, 17 paid); a credit bill's CreditBillID its amounts excl and incl
-            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them).
+            // VAT (GetCreditBillAmount 2 and 3, as the list's Sum reads them). A bill's reminder
+            // date (Remind) is the latest of its billed reminders not terminated, as the bill tab
+            // shows it; a reminder's fees are its own fee posts, as the reminder tab lists them.
+            // ordersSql reads an agreement or cancel-confirm document's orders (its posts) or an
+            // offer's, as their tabs list them, and ReadExportRow adds up their price x amount less
+            // the discount, excl and incl their template's VAT, as the order lists and the list's
+            // Sum count an order; a customer document has no orders, and its amounts stay empty.
             string rowSql = "";
             string[] rowFields = new string[0];
             string customerOf = "FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.{1} = @Number";
             string documentOf = "SELECT Customer.Address1,Customer.Address2,Customer.ZipCode,Customer.City,Customer.Country,{0}.Currency,{0}.Finalised,{0}.Terminated FROM Customer, {0} WHERE {0}.CustomerID = Customer.CustomerID AND {0}.Active = 'True' AND {0}.Number = @Number";
-            string[] documentRowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Finalised", "Terminated" };
+            string[] documentRowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Finalised", "Terminated", "PriceExcl", "PriceIncl" };
+            string ordersSql = "";
+            string documentOrdersOf = "SELECT OrderAgreement.Price,OrderAgreement.Amount,OrderAgreement.Discount,TemplateAgreement.VatPercent FROM OrderAgreement, TemplateAgreement, {0}Post, {0} WHERE OrderAgreement.Active = 'True' AND TemplateAgreement.TemplateAgreementID = OrderAgreement.TemplateAgreementID AND " +
+                "{0}Post.Active = 'True' AND {0}Post.OrderAgreementID = OrderAgreement.OrderAgreementID AND {0}Post.{0}ID = {0}.{0}ID AND {0}.Active = 'True' AND {0}.Number = @Number";
+            string offerOrdersOf = "SELECT Order{0}.Price,Order{0}.Amount,Order{0}.Discount,Template{0}.VatPercent FROM Order{0}, Template{0}, Offer WHERE Order{0}.Active = 'True' AND Template{0}.Template{0}ID = Order{0}.Template{0}ID AND Order{0}.OfferID = Offer.OfferID AND Offer.Active = 'True' AND Offer.Number = @Number";
             switch (currentListView)
             {
                 case SelectedListView.Customer:
@@ -254,25 +264,28 @@ namespace Ekonomi
                     break;
                 case SelectedListView.Bill:
                     rowSql = "SELECT Bill.BillID,Bill.BillAddress1 AS 'Address1',Bill.BillAddress2 AS 'Address2',Bill.BillZipCode AS 'ZipCode',Bill.BillCity AS 'City',Bill.BillCountry AS 'Country',Bill.Currency,Bill.Accounted," +
-                        "(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays',Customer.OrganisationNumber " + string.Format(customerOf, "Bill", "BillNumber");
-                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber", "TermDays", "PriceExcl", "PriceIncl", "PaymentLeft", "FeeExcl", "FeeIncl", "PriceFeeExcl", "PriceFeeIncl", "PaymentReceived" };
+                        "(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays',Customer.OrganisationNumber," +
+                        "(SELECT MAX(BillRemind.BillDate) FROM BillRemind WHERE BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID) AS 'Remind' " + string.Format(customerOf, "Bill", "BillNumber");
+                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber", "TermDays", "PriceExcl", "PriceIncl", "PaymentLeft", "FeeExcl", "FeeIncl", "PriceFeeExcl", "PriceFeeIncl", "PaymentReceived", "Remind" };
                     break;
                 case SelectedListView.BillRemind:
                     rowSql = "SELECT Bill.BillID,Bill.BillAddress1 AS 'Address1',Bill.BillAddress2 AS 'Address2',Bill.BillZipCode AS 'ZipCode',Bill.BillCity AS 'City',Bill.BillCountry AS 'Country',Bill.Currency,Bill.OCR AS 'Ocr',Bill.Accounted,Bill.Paid,Bill.Terminated," +
-                        "BillRemind.Accounted AS 'AccountedRemind',BillRemind.Paid AS 'PaidRemind',BillRemind.Terminated AS 'TerminatedRemind',BillRemind.Count,(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays',Customer.OrganisationNumber " +
+                        "BillRemind.Accounted AS 'AccountedRemind',BillRemind.Paid AS 'PaidRemind',BillRemind.Terminated AS 'TerminatedRemind',BillRemind.Count,(SELECT Days FROM Term WHERE Term.TermID = Bill.TermID) AS 'TermDays',Customer.OrganisationNumber," +
+                        "(SELECT ISNULL(SUM(FeePost.Price), 0) FROM FeePost WHERE FeePost.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID) AS 'FeeExcl',(SELECT ISNULL(SUM((FeePost.VatPercent + 100) * FeePost.Price / 100), 0) FROM FeePost WHERE FeePost.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID) AS 'FeeIncl' " +
                         "FROM BillRemind, Bill, Customer WHERE BillRemind.BillID = Bill.BillID AND Bill.CustomerID = Customer.CustomerID AND BillRemind.Active = 'True' AND BillRemind.Number = @Number";
-                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Ocr", "Accounted", "Paid", "Terminated", "AccountedRemind", "PaidRemind", "TerminatedRemind", "Count", "TermDays", "OrganisationNumber", "PriceExcl", "PriceIncl", "PaymentLeft" };
+                    rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Ocr", "Accounted", "Paid", "Terminated", "AccountedRemind", "PaidRemind", "TerminatedRemind", "Count", "TermDays", "OrganisationNumber", "PriceExcl", "PriceIncl", "PaymentLeft", "FeeExcl", "FeeIncl", "PaymentReceived" };
                     break;
                 case SelectedListView.CreditBill:
                     rowSql = "SELECT CreditBill.CreditBillID,CreditBill.BillAddress1 AS 'Address1',CreditBill.BillAddress2 AS 'Address2',CreditBill.BillZipCode AS 'ZipCode',CreditBill.BillCity AS 'City',CreditBill.BillCountry AS 'Country',CreditBill.Currency,CreditBill.Accounted,Customer.OrganisationNumber " + string.Format(customerOf, "CreditBill", "BillNumber");
                     rowFields = new string[] { "Address1", "Address2", "ZipCode", "City", "Country", "Currency", "Accounted", "OrganisationNumber", "PriceExcl", "PriceIncl" };
                     break;
                 case SelectedListView.Document: rowSql = string.Format(documentOf, "DocumentCustomer"); rowFields = documentRowFields; break;
-                case SelectedListView.Agreement: rowSql = string.Format(documentOf, "DocumentAgreement"); rowFields = documentRowFields; break;
-                case SelectedListView.CancelConfirm: rowSql = string.Format(documentOf, "DocumentCancel"); rowFields = documentRowFields; break;
+                case SelectedListView.Agreement: rowSql = string.Format(documentOf, "DocumentAgreement"); rowFields = documentRowFields; ordersSql = string.Format(documentOrdersOf, "DocumentAgreement"); break;
+                case SelectedListView.CancelConfirm: rowSql = string.Format(documentOf, "DocumentCancel"); rowFields = documentRowFields; ordersSql = string.Format(documentOrdersOf, "DocumentCancel"); break;
                 case SelectedListView.Offer:
                     rowSql = string.Format(documentOf, "Offer").Replace(" FROM", ",Offer.Accepted,Offer.DueDate FROM");
                     rowFields = new List<string>(documentRowFields) { "Accepted", "DueDate" }.ToArray();
+                    ordersSql = string.Format(offerOrdersOf, "Agreement") + " UNION ALL " + string.Format(offerOrdersOf, "Service");
                     break;
                 case SelectedListView.OrderService:
                     rowSql = "SELECT OrderService.AgreementReference,OrderService.Campaign,OrderService.Description,OrderService.Other,OrderService.OurReference,OrderService.Supplier,Customer.OrganisationNumber AS 'CustomerOrganisationNumber' " + string.Format(customerOf, "OrderService", "OrderNumber");
@@ -358,7 +371,7 @@ namespace Ekonomi
                         int i = Array.IndexOf(fields, name);
                         if (i < 0 && row == null)
                         {
-                            row = ReadExportRow(rowSql, item.Text);
+                            row = ReadExportRow(rowSql, item.Text, ordersSql);
                         }
                         cells.Add(ExportCell(i >= 0 ? item.SubItems[i].Text : row.ContainsKey(name) ? row[name] : "", textType));
                     }
@@ -376,9 +389,10 @@ namespace Ekonomi
 
         /// <summary>
         /// The values of the row a listed item stands for, by column name; a bit and a date read as
-        /// the lists show them (Yes/No, short date). A bill's row adds its amounts.
+        /// the lists show them (Yes/No, short date). A bill's row adds its amounts (a reminder's
+        /// keeps its own fees), and the orders that ordersSql reads add a document's.
         /// </summary>
-        private Dictionary<string, string> ReadExportRow(string sqlQuery, string number)
+        private Dictionary<string, string> ReadExportRow(string sqlQuery, string number, string ordersSql)
         {
             Dictionary<string, string> row = new Dictionary<string, string>();
             SqlConnection connection = ConnectToDatabase(databaseConnection2);
@@ -411,8 +425,11 @@ namespace Ekonomi
                 row["PriceExcl"] = amounts[2].ToString();
                 row["PriceIncl"] = amounts[3].ToString();
                 row["PaymentLeft"] = amounts[7].ToString();
-                row["FeeExcl"] = (amounts[10] - amounts[2]).ToString();
-                row["FeeIncl"] = amounts[18].ToString();
+                if (!row.ContainsKey("FeeExcl"))
+                {
+                    row["FeeExcl"] = (amounts[10] - amounts[2]).ToString();
+                    row["FeeIncl"] = amounts[18].ToString();
+                }
                 row["PriceFeeExcl"] = amounts[10].ToString();
                 row["PriceFeeIncl"] = amounts[11].ToString();
                 row["PaymentReceived"] = amounts[17] != 0 ? strStandard_Yes : strStandard_No;
@@ -421,6 +438,33 @@ namespace Ekonomi
             {
                 row["PriceExcl"] = GetCreditBillAmount(row["CreditBillID"], "", 2).ToString();
                 row["PriceIncl"] = GetCreditBillAmount(row["CreditBillID"], "", 3).ToString();
+            }
+            if (ordersSql != "")
+            {
+                double priceExcl = 0, priceIncl = 0;
+                try
+                {
+                    SqlCommand command = new SqlCommand(ordersSql, connection);
+                    command.Parameters.AddWithValue("@Number", number);
+                    connection.Open();
+                    SqlDataReader reader = command.ExecuteReader();
+                    while (reader.Read())
+                    {
+                        double price = (100 - Convert.ToDouble(reader["Discount"])) * Convert.ToDouble(reader["Price"]) * Convert.ToDouble(reader["Amount"]) / 100;
+                        priceExcl += price;
+                        priceIncl += CalculatePriceInclVat(price, Convert.ToDouble(reader["VatPercent"]));
+                    }
+                }
+                catch (SqlException exception)
+                {
+                    SqlExceptionError(exception);
+                }
+                finally
+                {
+                    connection.Close();
+                }
+                row["PriceExcl"] = priceExcl.ToString();
+                row["PriceIncl"] = priceIncl.ToString();
             }
             return row;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Tests.Support;
@@ -51,6 +52,53 @@ namespace Tests.Part14
                 window.Seed("Customer", "Active", true, "CompanyID", window.Scalar("SELECT CompanyID FROM Company"), "CustomerNumber", 4711, "Name", "Kund", "Fax", "046-2", "OurReference", "Eva", "BillCity", "Malmö", "TermID", term);
                 string[] lines = Export(window, "CustomerListUpdate", "Customer.CustomerNumber = 4711", "listViewCustomerList", "ExportListCustomerForm", "Fax", "CustomerNumber", "OurReference", "PostCity", "TermDays");
                 Assert.Equal("046-2;4711;Eva;Malmö;30", lines[1]);
+            }
+        }
+
+        // A bill's reminder date as its tab shows it: the latest of its billed reminders not
+        // terminated. A reminder's own fee (60 and 100 at 25 % VAT, none), excl and incl VAT, and
+        // whether its bill has a payment.
+        [Fact]
+        public void BillAndReminderExportsWriteReminderDateFeesAndPayment()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 12, "Name", "Kund");
+                long bill = window.Seed("Bill", "Active", true, "CustomerID", customer, "BillNumber", 901, "BillDate", new DateTime(2026, 1, 1), "DueDate", new DateTime(2026, 1, 31));
+                long first = window.Seed("BillRemind", "Active", true, "BillID", bill, "Number", 1, "Count", 1, "Billed", true, "BillDate", new DateTime(2026, 2, 10));
+                long second = window.Seed("BillRemind", "Active", true, "BillID", bill, "Number", 2, "Count", 2, "Billed", true, "BillDate", new DateTime(2026, 3, 10));
+                window.Seed("BillRemind", "Active", true, "BillID", bill, "Number", 3, "Count", 3, "Billed", true, "Terminated", true, "BillDate", new DateTime(2026, 4, 10));
+                window.Seed("FeePost", "Active", true, "BillRemindID", first, "Price", 60.0, "VatPercent", 25.0);
+                window.Seed("FeePost", "Active", true, "BillRemindID", second, "Price", 100.0, "VatPercent", 25.0);
+                window.Seed("Payment", "Active", true, "BillID", bill, "Amount", 50.0);
+                Assert.Equal("901;" + new DateTime(2026, 3, 10).ToShortDateString(), Export(window, "BillListUpdate", "", "listViewBill", "ExportListBillForm", "BillNumber", "Remind")[1]);
+                string[] lines = Export(window, "BillRemindListUpdate", "", "listViewBillRemind", "ExportListBillRemindForm", "Number", "FeeExcl", "FeeIncl", "PaymentReceived");
+                Assert.Equal(new[] { "1;60;75;Ja", "2;100;125;Ja", "3;0;0;Ja" }, lines.Skip(1).OrderBy(line => line));
+            }
+        }
+
+        // A document's or offer's amount excl and incl VAT: its orders' price x amount less the
+        // discount, with their templates' VAT (an agreement of 2 at 100 less 10 % at 25 % VAT; an
+        // offer's agreement of 1 at 100 and service of 3 at 10 at 20 % VAT).
+        [Fact]
+        public void DocumentAndOfferExportsWriteTheirAmounts()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 12, "Name", "Kund");
+                long agreement = window.Seed("TemplateAgreement", "Active", true, "VatPercent", 25.0);
+                long service = window.Seed("TemplateService", "Active", true, "VatPercent", 20.0);
+                long order = window.Seed("OrderAgreement", "Active", true, "CustomerID", customer, "TemplateAgreementID", agreement, "Amount", 2.0, "Price", 100.0, "Discount", 10.0, "OfferID", -1);
+                long document = window.Seed("DocumentAgreement", "Active", true, "CustomerID", customer, "Number", 31);
+                window.Seed("DocumentAgreementPost", "Active", true, "DocumentAgreementID", document, "OrderAgreementID", order);
+                long cancel = window.Seed("DocumentCancel", "Active", true, "CustomerID", customer, "Number", 41);
+                window.Seed("DocumentCancelPost", "Active", true, "DocumentCancelID", cancel, "OrderAgreementID", order);
+                long offer = window.Seed("Offer", "Active", true, "CustomerID", customer, "Number", 51);
+                window.Seed("OrderAgreement", "Active", true, "CustomerID", customer, "TemplateAgreementID", agreement, "Amount", 1.0, "Price", 100.0, "OfferID", offer);
+                window.Seed("OrderService", "Active", true, "CustomerID", customer, "TemplateServiceID", service, "Amount", 3.0, "Price", 10.0, "OfferID", offer);
+                Assert.Equal("31;180;225", Export(window, "AgreementListUpdate", "", "listViewAgreementDocument", "ExportListDocumentForm", "Number", "PriceExcl", "PriceIncl")[1]);
+                Assert.Equal("41;180;225", Export(window, "CancelConfirmListUpdate", "", "listViewCancelConfirm", "ExportListDocumentForm", "Number", "PriceExcl", "PriceIncl")[1]);
+                Assert.Equal("51;130;161", Export(window, "OfferListUpdate", "", "listViewOffer", "ExportListOfferForm", "Number", "PriceExcl", "PriceIncl")[1]);
             }
         }
 
