@@ -18,7 +18,10 @@ root=$(pwd)
 # run DIR DISPLAY TIMEOUT XML XUNIT-ARGS...: one process in a fresh copy of the runner's folder, DIR, on
 # an Xvfb display from DISPLAY up, results in XML. Mono's libgdiplus can abort the process natively
 # (fontconfig freeing a font twice), and a test can be left waiting for work posted to a thread that
-# no longer pumps; such a run writes no results and is made again, up to three times in all.
+# no longer pumps; such a run writes no results and is made again, up to three times in all. So is a run
+# whose Xvfb did not answer (every test of the class then fails with "Could not open display"), each try
+# on a display number that no earlier run used (DISPLAY + try - 1, or the next free one up), as an X
+# server told to end can still be closing on its own.
 run() {
   local dir=$1 display=$2 limit=$3 xml=$4 status=0; shift 4
   for try in 1 2 3; do
@@ -26,9 +29,13 @@ run() {
     (cd "$dir" && rm -rf BIN Temp Form COM Server Import ImportFile && mkdir home)
     # A home of its own: Mono's file dialogs keep their last folder in ~/.mono/mwf_config, and a folder
     # left there by another process (such as Desktop://) keeps a typed full path from being taken.
-    (cd "$dir" && HOME="$root/$dir/home" xvfb-run -a -n $display -s "-screen 0 1280x1024x24" timeout -k 10 $limit mono xunit.console.exe Tests.dll "$@" \
+    (cd "$dir" && HOME="$root/$dir/home" xvfb-run -n $((display + try - 1)) -a -s "-screen 0 1280x1024x24" timeout -k 10 $limit mono xunit.console.exe Tests.dll "$@" \
       -parallel none -noshadow -noappdomain -xml "$root/$xml") || status=$?
-    [ -f "$xml" ] && return 0
+    if [ -f "$xml" ]; then
+      grep -q "Could not open display" "$xml" && [ $try -lt 3 ] || return 0
+      echo "$dir: the test run could not open its display"
+      continue
+    fi
     # What such a run left (the SQL Server stand-in that the tests started) goes with it.
     for p in /proc/[0-9]*; do [ "$(readlink $p/cwd 2>/dev/null)" = "$root/$dir" ] && kill -9 ${p#/proc/} 2>/dev/null; done || true
     echo "$dir: the test run ended without results (exit $status)"
@@ -68,9 +75,10 @@ PY
   pids=()
   for i in $(seq 1 $lanes); do
     (
-      lane_status=0
+      lane_status=0 runs=0
       while read -r class; do
-        run tests/bin/lane$i $((100 + 10 * i)) 900 tests/bin/results/$class.xml -class "$class" -verbose || lane_status=1
+        run tests/bin/lane$i $((100 * i + 3 * runs)) 900 tests/bin/results/$class.xml -class "$class" -verbose || lane_status=1
+        runs=$((runs + 1))
       done < tests/bin/lane$i.txt
       exit $lane_status
     ) > tests/bin/lane$i.log 2>&1 &
