@@ -187,6 +187,30 @@ namespace Tests.Support
             return timer;
         }
 
+        /// <summary>
+        /// The inputs, buttons and lists shown under root that a mouse can't reach: no point of a 7x3 grid on them
+        /// lies inside every parent and in front of the siblings added before them (which stand in front).
+        /// </summary>
+        public static List<string> Unreachable(Control root)
+        {
+            IEnumerable<Control> own(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(own(x)));
+            bool reachable(Control c, System.Drawing.Point p)
+            {
+                for (Control cur = c; cur.Parent != null && !(cur is Form); cur = cur.Parent)
+                {
+                    p = new System.Drawing.Point(p.X + cur.Left, p.Y + cur.Top);
+                    Control parent = cur.Parent;
+                    if (!parent.ClientRectangle.Contains(p)) return false;
+                    for (int i = 0; i < parent.Controls.GetChildIndex(cur); i++)
+                        if (parent.Controls[i].Visible && parent.Controls[i].Bounds.Contains(p)) return false;
+                }
+                return true;
+            }
+            return own(root).Where(c => c.Visible && (c is TextBoxBase || c is ComboBox || c is ButtonBase || c is DateTimePicker || c is ListView || c is DataGridView || c is ListBox))
+                .Where(c => !Enumerable.Range(0, 21).Any(k => reachable(c, new System.Drawing.Point(2 + (c.Width - 4) * (k % 7) / 6, 2 + (c.Height - 4) * (k / 7) / 2))))
+                .Select(c => c.Name).ToList();
+        }
+
         /// <summary>A field of Form1 (a control, menu item or dialog), private ones too.</summary>
         public T Find<T>(string name) where T : class
         {
