@@ -188,6 +188,16 @@ namespace Tests.Support
         }
 
         /// <summary>
+        /// Gives the main window the bounds it has maximized on a 1280x1024 screen under jwm (whose task bar takes
+        /// the rest); Xvfb has no window manager here to maximize it.
+        /// </summary>
+        public void Maximize()
+        {
+            Form.Bounds = new System.Drawing.Rectangle(0, 0, 1280, 995);
+            Application.DoEvents();
+        }
+
+        /// <summary>
         /// The inputs, buttons and lists shown under root that a mouse can't reach: no point of a 7x3 grid on them
         /// lies inside every parent and in front of the siblings added before them (which stand in front).
         /// </summary>
