@@ -170,5 +170,31 @@ namespace Tests.Form1
                 Assert.Equal((short)40, Get(part12("PrintObject", new object[] { print, 2 }), "NextPageY"));
             }
         }
+        // Language, answered Yes: the main window runs the language program from its own folder with the current
+        // language and the program's path (EE.exe in that folder, as the code names the program), and closes.
+        [Fact]
+        public void LanguageMenuRestartsThroughTheLanguageProgram()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Answer = DialogResult.Yes;
+                window.Click("toolStripMenuItemLanguage");
+                string[] started = null;
+                for (var until = DateTime.Now.AddSeconds(20); started == null && DateTime.Now < until; System.Threading.Thread.Sleep(100))
+                    foreach (string process in Directory.GetDirectories("/proc"))
+                    {
+                        string[] arguments;
+                        try { arguments = File.ReadAllText(process + "/cmdline").Split('\0'); } catch (Exception) { continue; }
+                        if (!arguments.Any(a => a.EndsWith("EElanguage.exe"))) continue;
+                        started = arguments;
+                        System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(process))).Kill();
+                    }
+                Assert.NotNull(started);
+                string program = started.First(a => a.EndsWith("EElanguage.exe"));
+                Assert.Equal(Path.GetFullPath(MainWindow.Directory + "EElanguage.exe"), Path.GetFullPath(program));
+                Assert.Equal(new[] { "se", Path.GetFullPath(MainWindow.Directory + "EE.exe") }, started.SkipWhile(a => a != program).Skip(1).Take(2).Select((a, k) => k == 0 ? a : Path.GetFullPath(a)));
+                Assert.False(window.Form.Visible, Said);
+            }
+        }
     }
 }
