@@ -3119,15 +3119,15 @@ namespace Ekonomi
             this.tabControlBill.Controls.Add(this.tabPageBill);
             this.tabControlBill.Controls.Add(this.tabPageCreditBill);
             this.tabControlBill.Controls.Add(this.tabPageBillRemind);
-            this.tabControlBill.Location = new System.Drawing.Point(6, 20);
+            this.tabControlBill.Location = new System.Drawing.Point(6, 6);
             this.tabControlBill.Name = "tabControlBill";
             this.tabControlBill.TabIndex = 0;
             // 
             // tabPageBill
             // 
             this.tabPageBill.Controls.Add(this.groupBoxBill);
-            this.tabPageBill.Controls.Add(this.groupBoxBillSearch);
-            this.tabPageBill.Controls.Add(this.labelBoxBillTotalPriceExcl);
+            this.splitContainer3.Panel2.Controls.Add(this.groupBoxBillSearch);
+            this.groupBoxBill.Controls.Add(this.labelBoxBillTotalPriceExcl);
             this.tabPageBill.Controls.Add(this.buttonChangePost);
             this.tabPageBill.Controls.Add(this.splitContainer3);
             this.tabPageBill.Name = "tabPageBill";
@@ -3138,7 +3138,7 @@ namespace Ekonomi
             // buttonBill
             // 
             this.buttonBill.Name = "buttonBill";
-            this.buttonBill.Size = new System.Drawing.Size(75, 23);
+            this.buttonBill.Size = new System.Drawing.Size(88, 23);
             this.buttonBill.TabIndex = 0;
             this.buttonBill.Text = "Bill";
             this.buttonBill.Click += new System.EventHandler(this.buttonBill_Click);
@@ -3159,7 +3159,7 @@ namespace Ekonomi
             new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Discount" },
             new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Total Price" },
             new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Total Price Incl" }});
-            this.listViewAgreementPost.Location = new System.Drawing.Point(6, 20);
+            this.listViewAgreementPost.Location = new System.Drawing.Point(4, 4);
             this.listViewAgreementPost.Name = "listViewAgreementPost";
             this.listViewAgreementPost.Size = new System.Drawing.Size(400, 150);
             this.listViewAgreementPost.TabIndex = 0;
@@ -3222,7 +3222,7 @@ namespace Ekonomi
             new System.Windows.Forms.ColumnHeader { Text = "Bill Terminated" },
             new System.Windows.Forms.ColumnHeader { Text = "Bill Paid" },
             new System.Windows.Forms.ColumnHeader { Text = "Bill Collect" }});
-            this.listViewBill.Location = new System.Drawing.Point(6, 20);
+            this.listViewBill.Location = new System.Drawing.Point(4, 72);
             this.listViewBill.Name = "listViewBill";
             this.listViewBill.Size = new System.Drawing.Size(400, 150);
             this.listViewBill.TabIndex = 1;
@@ -3271,7 +3271,7 @@ namespace Ekonomi
             // tabPageCreditBill
             // 
             this.tabPageCreditBill.Controls.Add(this.groupBoxCreditBill);
-            this.tabPageCreditBill.Controls.Add(this.groupBoxCreditBillSearch);
+            this.splitContainer6.Panel2.Controls.Add(this.groupBoxCreditBillSearch);
             this.tabPageCreditBill.Controls.Add(this.splitContainer6);
             this.tabPageCreditBill.Name = "tabPageCreditBill";
             this.tabPageCreditBill.TabIndex = 1;
@@ -3280,96 +3280,105 @@ namespace Ekonomi
             // 
             // labelBillCustomerOCR
             // 
-            this.labelBillCustomerOCR.Location = new System.Drawing.Point(6, 20);
+            this.labelBillCustomerOCR.Location = new System.Drawing.Point(6, 104);
             this.labelBillCustomerOCR.Name = "labelBillCustomerOCR";
             this.labelBillCustomerOCR.Size = new System.Drawing.Size(100, 13);
             this.labelBillCustomerOCR.TabIndex = 1;
-            this.labelBillCustomerOCR.Text = "Bill Customer OCR";
+            this.labelBillCustomerOCR.Text = "OCR";
             this.labelBillCustomerOCR.AutoSize = true;
             // 
             // labelBillCustomerBillNumber
             // 
-            this.labelBillCustomerBillNumber.Location = new System.Drawing.Point(136, 20);
+            this.labelBillCustomerBillNumber.Location = new System.Drawing.Point(6, 16);
             this.labelBillCustomerBillNumber.Name = "labelBillCustomerBillNumber";
             this.labelBillCustomerBillNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillCustomerBillNumber.TabIndex = 2;
-            this.labelBillCustomerBillNumber.Text = "Bill Customer Bill Number";
+            this.labelBillCustomerBillNumber.Text = "Bill Number";
             this.labelBillCustomerBillNumber.AutoSize = true;
             // 
             // labelBillCustomerNumber
             // 
-            this.labelBillCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.labelBillCustomerNumber.Location = new System.Drawing.Point(6, 38);
             this.labelBillCustomerNumber.Name = "labelBillCustomerNumber";
             this.labelBillCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillCustomerNumber.TabIndex = 3;
-            this.labelBillCustomerNumber.Text = "Bill Customer Number";
+            this.labelBillCustomerNumber.Text = "Customer No.";
             this.labelBillCustomerNumber.AutoSize = true;
             // 
             // labelBillCustomerName
             // 
-            this.labelBillCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.labelBillCustomerName.Location = new System.Drawing.Point(6, 60);
             this.labelBillCustomerName.Name = "labelBillCustomerName";
             this.labelBillCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelBillCustomerName.TabIndex = 4;
-            this.labelBillCustomerName.Text = "Bill Customer Name";
+            this.labelBillCustomerName.Text = "Customer Name";
             this.labelBillCustomerName.AutoSize = true;
             // 
             // checkBoxBillBilled
             // 
             this.checkBoxBillBilled.Name = "checkBoxBillBilled";
+            this.checkBoxBillBilled.Location = new System.Drawing.Point(488, 13);
             this.checkBoxBillBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillBilled.TabIndex = 5;
-            this.checkBoxBillBilled.Text = "Bill Billed";
+            this.checkBoxBillBilled.Text = "Billed";
             this.checkBoxBillBilled.AutoSize = true;
             this.checkBoxBillBilled.CheckedChanged += new System.EventHandler(this.checkBoxBillBilled_CheckedChanged);
             this.checkBoxBillBilled.EnabledChanged += new System.EventHandler(this.checkBoxBillBilled_EnabledChanged);
             // 
             // textBoxBillCustomerNumber
             // 
-            this.textBoxBillCustomerNumber.Location = new System.Drawing.Point(526, 20);
+            this.textBoxBillCustomerNumber.Location = new System.Drawing.Point(110, 35);
             this.textBoxBillCustomerNumber.Name = "textBoxBillCustomerNumber";
+            this.textBoxBillCustomerNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxBillCustomerNumber.TabIndex = 6;
             // 
             // textBoxBillCustomerOCR
             // 
-            this.textBoxBillCustomerOCR.Location = new System.Drawing.Point(656, 20);
+            this.textBoxBillCustomerOCR.Location = new System.Drawing.Point(110, 101);
             this.textBoxBillCustomerOCR.Name = "textBoxBillCustomerOCR";
+            this.textBoxBillCustomerOCR.Size = new System.Drawing.Size(100, 20);
             this.textBoxBillCustomerOCR.TabIndex = 7;
             this.textBoxBillCustomerOCR.TextChanged += new System.EventHandler(this.textBoxBillCustomerOCR_TextChanged);
             // 
             // textBoxBillCustomerBillNumber
             // 
-            this.textBoxBillCustomerBillNumber.Location = new System.Drawing.Point(6, 46);
+            this.textBoxBillCustomerBillNumber.Location = new System.Drawing.Point(110, 13);
             this.textBoxBillCustomerBillNumber.Name = "textBoxBillCustomerBillNumber";
+            this.textBoxBillCustomerBillNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxBillCustomerBillNumber.TabIndex = 8;
             this.textBoxBillCustomerBillNumber.TextChanged += new System.EventHandler(this.textBoxBillCustomerBillNumber_TextChanged);
             // 
             // textBoxBillCustomerName
             // 
-            this.textBoxBillCustomerName.Location = new System.Drawing.Point(136, 46);
+            this.textBoxBillCustomerName.Location = new System.Drawing.Point(110, 57);
             this.textBoxBillCustomerName.Name = "textBoxBillCustomerName";
+            this.textBoxBillCustomerName.Size = new System.Drawing.Size(156, 20);
             this.textBoxBillCustomerName.TabIndex = 9;
             this.textBoxBillCustomerName.TextChanged += new System.EventHandler(this.textBoxBillCustomerName_TextChanged);
             // 
             // dateTimePickerBillDateTo
             // 
-            this.dateTimePickerBillDateTo.Location = new System.Drawing.Point(266, 46);
+            this.dateTimePickerBillDateTo.Location = new System.Drawing.Point(200, 14);
             this.dateTimePickerBillDateTo.Name = "dateTimePickerBillDateTo";
-            this.dateTimePickerBillDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillDateTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillDateTo.TabIndex = 10;
             // 
             // dateTimePickerBillDateFrom
             // 
-            this.dateTimePickerBillDateFrom.Location = new System.Drawing.Point(396, 46);
+            this.dateTimePickerBillDateFrom.Location = new System.Drawing.Point(66, 14);
             this.dateTimePickerBillDateFrom.Name = "dateTimePickerBillDateFrom";
-            this.dateTimePickerBillDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillDateFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillDateFrom.TabIndex = 11;
             this.dateTimePickerBillDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerBillDateFrom_ValueChanged);
             // 
             // dateTimePickerBillDate
             // 
             this.dateTimePickerBillDate.Name = "dateTimePickerBillDate";
-            this.dateTimePickerBillDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillDate.Location = new System.Drawing.Point(571, 31);
+            this.dateTimePickerBillDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillDate.TabIndex = 12;
             this.dateTimePickerBillDate.EnabledChanged += new System.EventHandler(this.dateTimePickerBillDate_EnabledChanged);
             this.dateTimePickerBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillDate_ValueChanged);
@@ -4101,16 +4110,16 @@ namespace Ekonomi
             // 
             // labelBillSearchDate
             // 
-            this.labelBillSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.labelBillSearchDate.Location = new System.Drawing.Point(184, 17);
             this.labelBillSearchDate.Name = "labelBillSearchDate";
             this.labelBillSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillSearchDate.TabIndex = 0;
-            this.labelBillSearchDate.Text = "Bill Search Date";
+            this.labelBillSearchDate.Text = "-";
             this.labelBillSearchDate.AutoSize = true;
             // 
             // groupBoxBill
             // 
-            this.groupBoxBillSearch.Controls.Add(this.buttonBill);
+            this.Controls.Add(this.buttonBill);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerOCR);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerBillNumber);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerNumber);
@@ -4120,12 +4129,12 @@ namespace Ekonomi
             this.groupBoxBill.Controls.Add(this.textBoxBillCustomerOCR);
             this.groupBoxBill.Controls.Add(this.textBoxBillCustomerBillNumber);
             this.groupBoxBill.Controls.Add(this.textBoxBillCustomerName);
-            this.groupBoxBill.Controls.Add(this.dateTimePickerBillDateTo);
-            this.groupBoxBill.Controls.Add(this.dateTimePickerBillDateFrom);
+            this.groupBoxBillSearch.Controls.Add(this.dateTimePickerBillDateTo);
+            this.groupBoxBillSearch.Controls.Add(this.dateTimePickerBillDateFrom);
             this.groupBoxBill.Controls.Add(this.dateTimePickerBillDate);
-            this.groupBoxBill.Controls.Add(this.buttonBillLoadCustomer);
-            this.groupBoxBill.Controls.Add(this.buttonBillClear);
-            this.groupBoxBill.Controls.Add(this.buttonBillSaveChanges);
+            this.tabPageBill.Controls.Add(this.buttonBillLoadCustomer);
+            this.tabPageBill.Controls.Add(this.buttonBillClear);
+            this.tabPageBill.Controls.Add(this.buttonBillSaveChanges);
             this.groupBoxBill.Controls.Add(this.textBoxBillTotalPrice);
             this.groupBoxBill.Controls.Add(this.dateTimePickerBillPayDate);
             this.groupBoxBill.Controls.Add(this.checkBoxBillPaid);
@@ -4139,9 +4148,9 @@ namespace Ekonomi
             this.groupBoxBill.Controls.Add(this.textBoxBillTotalPriceIncl);
             this.groupBoxBill.Controls.Add(this.labelBillVat);
             this.groupBoxBill.Controls.Add(this.textBoxBillVat);
-            this.groupBoxBill.Controls.Add(this.buttonBillPayments);
-            this.groupBoxBill.Controls.Add(this.buttonBillPrint);
-            this.groupBoxBill.Controls.Add(this.buttonBillDelete);
+            this.tabPageBill.Controls.Add(this.buttonBillPayments);
+            this.Controls.Add(this.buttonBillPrint);
+            this.tabPageBill.Controls.Add(this.buttonBillDelete);
             this.groupBoxBill.Controls.Add(this.checkBoxBillCollect);
             this.groupBoxBill.Controls.Add(this.labelBillDate);
             this.groupBoxBill.Controls.Add(this.labelBillCreditPrice);
@@ -4159,36 +4168,37 @@ namespace Ekonomi
             this.groupBoxBill.Controls.Add(this.textBoxBillTotalPriceFee);
             this.groupBoxBill.Controls.Add(this.labelBillTotalPriceFee);
             this.groupBoxBill.Controls.Add(this.dateTimePickerBillDueDate);
-            this.groupBoxBill.Controls.Add(this.buttonBillDivide);
-            this.groupBoxBill.Controls.Add(this.buttonBillComment);
+            this.tabPageBill.Controls.Add(this.buttonBillDivide);
+            this.tabPageBill.Controls.Add(this.buttonBillComment);
             this.groupBoxBill.Controls.Add(this.textBoxBillInterest);
             this.groupBoxBill.Controls.Add(this.labelBillInterest);
-            this.groupBoxBill.Controls.Add(this.buttonBillMerge);
+            this.tabPageBill.Controls.Add(this.buttonBillMerge);
             this.groupBoxBill.Controls.Add(this.labelBillOrganisationNumber);
             this.groupBoxBill.Controls.Add(this.textBoxBillOrganisationNumber);
-            this.groupBoxBill.Controls.Add(this.buttonBillNote);
+            this.tabPageBill.Controls.Add(this.buttonBillNote);
             this.groupBoxBillSearch.Controls.Add(this.buttonBillAdvancedSearch);
-            this.groupBoxBill.Controls.Add(this.buttonBillCredit);
-            this.groupBoxBill.Controls.Add(this.buttonBillCopyPost);
-            this.groupBoxBill.Controls.Add(this.buttonBillPostMove);
+            this.tabPageBill.Controls.Add(this.buttonBillCredit);
+            this.tabPageBill.Controls.Add(this.buttonBillCopyPost);
+            this.tabPageBill.Controls.Add(this.buttonBillPostMove);
             this.groupBoxBill.Controls.Add(this.buttonBillOCR);
             this.groupBoxBill.Controls.Add(this.labelBillDeliveryTerms);
             this.groupBoxBill.Controls.Add(this.comboBoxBillDeliveryTerms);
             this.groupBoxBill.Controls.Add(this.labelBillTerms);
             this.groupBoxBill.Controls.Add(this.comboBoxBillTerms);
-            this.groupBoxBill.Controls.Add(this.buttonBillOffer);
-            this.groupBoxBill.Controls.Add(this.buttonBillCopy);
-            this.groupBoxBill.Location = new System.Drawing.Point(6, 20);
+            this.tabPageBill.Controls.Add(this.buttonBillOffer);
+            this.tabPageBill.Controls.Add(this.buttonBillCopy);
+            this.groupBoxBill.Location = new System.Drawing.Point(6, 6);
             this.groupBoxBill.Name = "groupBoxBill";
+            this.groupBoxBill.Size = new System.Drawing.Size(741, 224);
             this.groupBoxBill.TabIndex = 0;
             this.groupBoxBill.Text = "Bill";
             // 
             // buttonBillLoadCustomer
             // 
             this.buttonBillLoadCustomer.Name = "buttonBillLoadCustomer";
-            this.buttonBillLoadCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillLoadCustomer.Size = new System.Drawing.Size(88, 23);
             this.buttonBillLoadCustomer.TabIndex = 13;
-            this.buttonBillLoadCustomer.Text = "Bill Load Customer";
+            this.buttonBillLoadCustomer.Text = "Customer";
             this.buttonBillLoadCustomer.Click += new System.EventHandler(this.buttonBillLoadCustomer_Click);
             this.buttonBillLoadCustomer.EnabledChanged += new System.EventHandler(this.buttonBillLoadCustomer_EnabledChanged);
             // 
@@ -4212,21 +4222,21 @@ namespace Ekonomi
             // 
             // checkBoxBillSearchFinalised
             // 
-            this.checkBoxBillSearchFinalised.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxBillSearchFinalised.Location = new System.Drawing.Point(340, 16);
             this.checkBoxBillSearchFinalised.Name = "checkBoxBillSearchFinalised";
             this.checkBoxBillSearchFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchFinalised.TabIndex = 1;
-            this.checkBoxBillSearchFinalised.Text = "Bill Search Finalised";
+            this.checkBoxBillSearchFinalised.Text = "Finalised";
             this.checkBoxBillSearchFinalised.AutoSize = true;
             this.checkBoxBillSearchFinalised.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchFinalised_CheckedChanged);
             // 
             // checkBoxBillSearchDate
             // 
-            this.checkBoxBillSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxBillSearchDate.Location = new System.Drawing.Point(6, 16);
             this.checkBoxBillSearchDate.Name = "checkBoxBillSearchDate";
             this.checkBoxBillSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchDate.TabIndex = 2;
-            this.checkBoxBillSearchDate.Text = "Bill Search Date";
+            this.checkBoxBillSearchDate.Text = "Date";
             this.checkBoxBillSearchDate.AutoSize = true;
             // 
             // groupBoxBillSearch
@@ -4242,57 +4252,61 @@ namespace Ekonomi
             this.groupBoxBillSearch.Controls.Add(this.checkBoxBillSearchCollect);
             this.groupBoxBillSearch.Controls.Add(this.checkBoxBillSearchNotTerminated);
             this.groupBoxBillSearch.Controls.Add(this.checkBoxBillSearchTerminated);
-            this.groupBoxBillSearch.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxBillSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxBillSearch.Name = "groupBoxBillSearch";
+            this.groupBoxBillSearch.Size = new System.Drawing.Size(916, 65);
             this.groupBoxBillSearch.TabIndex = 1;
-            this.groupBoxBillSearch.Text = "Bill Search";
+            this.groupBoxBillSearch.Text = "Search";
             // 
             // buttonBillSearch
             // 
             this.buttonBillSearch.Name = "buttonBillSearch";
-            this.buttonBillSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonBillSearch.TabIndex = 3;
-            this.buttonBillSearch.Text = "Bill Search";
+            this.buttonBillSearch.Text = "Search";
             this.buttonBillSearch.Click += new System.EventHandler(this.buttonBillSearch_Click);
             // 
             // checkBoxBillSearchNotFinalised
             // 
-            this.checkBoxBillSearchNotFinalised.Location = new System.Drawing.Point(396, 20);
+            this.checkBoxBillSearchNotFinalised.Location = new System.Drawing.Point(430, 16);
             this.checkBoxBillSearchNotFinalised.Name = "checkBoxBillSearchNotFinalised";
             this.checkBoxBillSearchNotFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchNotFinalised.TabIndex = 4;
-            this.checkBoxBillSearchNotFinalised.Text = "Bill Search Not Finalised";
+            this.checkBoxBillSearchNotFinalised.Text = "Not Finalised";
             this.checkBoxBillSearchNotFinalised.AutoSize = true;
             this.checkBoxBillSearchNotFinalised.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchNotFinalised_CheckedChanged);
             // 
             // buttonBillClear
             // 
             this.buttonBillClear.Name = "buttonBillClear";
-            this.buttonBillClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillClear.Size = new System.Drawing.Size(88, 23);
             this.buttonBillClear.TabIndex = 14;
-            this.buttonBillClear.Text = "Bill Clear";
+            this.buttonBillClear.Text = "Clear";
             this.buttonBillClear.Click += new System.EventHandler(this.buttonBillClear_Click);
             // 
             // buttonBillSaveChanges
             // 
             this.buttonBillSaveChanges.Name = "buttonBillSaveChanges";
-            this.buttonBillSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillSaveChanges.Size = new System.Drawing.Size(88, 23);
             this.buttonBillSaveChanges.TabIndex = 15;
-            this.buttonBillSaveChanges.Text = "Bill Save Changes";
+            this.buttonBillSaveChanges.Text = "Save Changes";
             this.buttonBillSaveChanges.Click += new System.EventHandler(this.buttonBillSaveChanges_Click);
             this.buttonBillSaveChanges.EnabledChanged += new System.EventHandler(this.buttonBillSaveChanges_EnabledChanged);
             // 
             // textBoxBillTotalPrice
             // 
             this.textBoxBillTotalPrice.Name = "textBoxBillTotalPrice";
+            this.textBoxBillTotalPrice.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillTotalPrice.Location = new System.Drawing.Point(432, 13);
             this.textBoxBillTotalPrice.TabIndex = 16;
             // 
             // labelBoxBillTotalPriceExcl
             // 
             this.labelBoxBillTotalPriceExcl.Name = "labelBoxBillTotalPriceExcl";
+            this.labelBoxBillTotalPriceExcl.Location = new System.Drawing.Point(269, 14);
             this.labelBoxBillTotalPriceExcl.Size = new System.Drawing.Size(100, 13);
             this.labelBoxBillTotalPriceExcl.TabIndex = 2;
-            this.labelBoxBillTotalPriceExcl.Text = "Box Bill Total Price Excl";
+            this.labelBoxBillTotalPriceExcl.Text = "Total Price Excl";
             this.labelBoxBillTotalPriceExcl.AutoSize = true;
             // 
             // buttonOrderAgreementSearch
@@ -4306,7 +4320,9 @@ namespace Ekonomi
             // dateTimePickerBillPayDate
             // 
             this.dateTimePickerBillPayDate.Name = "dateTimePickerBillPayDate";
-            this.dateTimePickerBillPayDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillPayDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillPayDate.Location = new System.Drawing.Point(571, 131);
+            this.dateTimePickerBillPayDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillPayDate.TabIndex = 17;
             this.dateTimePickerBillPayDate.EnabledChanged += new System.EventHandler(this.dateTimePickerBillPayDate_EnabledChanged);
             this.dateTimePickerBillPayDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillPayDate_ValueChanged);
@@ -4314,60 +4330,70 @@ namespace Ekonomi
             // checkBoxBillPaid
             // 
             this.checkBoxBillPaid.Name = "checkBoxBillPaid";
+            this.checkBoxBillPaid.Location = new System.Drawing.Point(488, 134);
             this.checkBoxBillPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillPaid.TabIndex = 18;
-            this.checkBoxBillPaid.Text = "Bill Paid";
+            this.checkBoxBillPaid.Text = "Paid";
             this.checkBoxBillPaid.AutoSize = true;
             this.checkBoxBillPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillPaid_CheckedChanged);
             // 
             // labelBillDueDate
             // 
             this.labelBillDueDate.Name = "labelBillDueDate";
+            this.labelBillDueDate.Location = new System.Drawing.Point(485, 59);
             this.labelBillDueDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillDueDate.TabIndex = 19;
-            this.labelBillDueDate.Text = "Bill Due Date";
+            this.labelBillDueDate.Text = "Due Date";
             this.labelBillDueDate.AutoSize = true;
             // 
             // textBoxBillAmountRemain
             // 
             this.textBoxBillAmountRemain.Name = "textBoxBillAmountRemain";
+            this.textBoxBillAmountRemain.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillAmountRemain.Location = new System.Drawing.Point(432, 190);
             this.textBoxBillAmountRemain.TabIndex = 20;
             // 
             // labelBillAmountRemain
             // 
             this.labelBillAmountRemain.Name = "labelBillAmountRemain";
+            this.labelBillAmountRemain.Location = new System.Drawing.Point(269, 191);
             this.labelBillAmountRemain.Size = new System.Drawing.Size(100, 13);
             this.labelBillAmountRemain.TabIndex = 21;
-            this.labelBillAmountRemain.Text = "Bill Amount Remain";
+            this.labelBillAmountRemain.Text = "Amount Remain";
             this.labelBillAmountRemain.AutoSize = true;
             // 
             // textBoxBillAmountPaid
             // 
             this.textBoxBillAmountPaid.Name = "textBoxBillAmountPaid";
+            this.textBoxBillAmountPaid.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillAmountPaid.Location = new System.Drawing.Point(432, 168);
             this.textBoxBillAmountPaid.TabIndex = 22;
             // 
             // labelBillAmountPaid
             // 
             this.labelBillAmountPaid.Name = "labelBillAmountPaid";
+            this.labelBillAmountPaid.Location = new System.Drawing.Point(269, 169);
             this.labelBillAmountPaid.Size = new System.Drawing.Size(100, 13);
             this.labelBillAmountPaid.TabIndex = 23;
-            this.labelBillAmountPaid.Text = "Bill Amount Paid";
+            this.labelBillAmountPaid.Text = "Amount Paid";
             this.labelBillAmountPaid.AutoSize = true;
             // 
             // labelBillTotalPriceIncl
             // 
             this.labelBillTotalPriceIncl.Name = "labelBillTotalPriceIncl";
+            this.labelBillTotalPriceIncl.Location = new System.Drawing.Point(269, 80);
             this.labelBillTotalPriceIncl.Size = new System.Drawing.Size(100, 13);
             this.labelBillTotalPriceIncl.TabIndex = 24;
-            this.labelBillTotalPriceIncl.Text = "Bill Total Price Incl";
+            this.labelBillTotalPriceIncl.Text = "Total Price Incl";
             this.labelBillTotalPriceIncl.AutoSize = true;
             // 
             // checkBoxBillTerminated
             // 
             this.checkBoxBillTerminated.Name = "checkBoxBillTerminated";
+            this.checkBoxBillTerminated.Location = new System.Drawing.Point(595, 180);
             this.checkBoxBillTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillTerminated.TabIndex = 25;
-            this.checkBoxBillTerminated.Text = "Bill Terminated";
+            this.checkBoxBillTerminated.Text = "Terminated";
             this.checkBoxBillTerminated.AutoSize = true;
             this.checkBoxBillTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillTerminated_CheckedChanged);
             // 
@@ -4389,7 +4415,7 @@ namespace Ekonomi
             this.columnHeader41,
             this.columnHeader42,
             this.columnHeader43});
-            this.listViewPayment.Location = new System.Drawing.Point(6, 20);
+            this.listViewPayment.Location = new System.Drawing.Point(4, 50);
             this.listViewPayment.Name = "listViewPayment";
             this.listViewPayment.Size = new System.Drawing.Size(400, 150);
             this.listViewPayment.TabIndex = 0;
@@ -4437,35 +4463,35 @@ namespace Ekonomi
             // buttonPaymentClear
             // 
             this.buttonPaymentClear.Name = "buttonPaymentClear";
-            this.buttonPaymentClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentClear.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentClear.TabIndex = 0;
-            this.buttonPaymentClear.Text = "Payment Clear";
+            this.buttonPaymentClear.Text = "Clear";
             this.buttonPaymentClear.Click += new System.EventHandler(this.buttonPaymentClear_Click);
             // 
             // buttonPaymentDelete
             // 
             this.buttonPaymentDelete.Name = "buttonPaymentDelete";
-            this.buttonPaymentDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentDelete.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentDelete.TabIndex = 1;
-            this.buttonPaymentDelete.Text = "Payment Delete";
+            this.buttonPaymentDelete.Text = "Delete";
             this.buttonPaymentDelete.Click += new System.EventHandler(this.buttonPaymentDelete_Click);
             this.buttonPaymentDelete.EnabledChanged += new System.EventHandler(this.buttonPaymentDelete_EnabledChanged);
             // 
             // buttonPaymentSaveChanges
             // 
             this.buttonPaymentSaveChanges.Name = "buttonPaymentSaveChanges";
-            this.buttonPaymentSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentSaveChanges.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentSaveChanges.TabIndex = 2;
-            this.buttonPaymentSaveChanges.Text = "Payment Save Changes";
+            this.buttonPaymentSaveChanges.Text = "Save Changes";
             this.buttonPaymentSaveChanges.Click += new System.EventHandler(this.buttonPaymentSaveChanges_Click);
             this.buttonPaymentSaveChanges.EnabledChanged += new System.EventHandler(this.buttonPaymentSaveChanges_EnabledChanged);
             // 
             // buttonPaymentSaveNew
             // 
             this.buttonPaymentSaveNew.Name = "buttonPaymentSaveNew";
-            this.buttonPaymentSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentSaveNew.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentSaveNew.TabIndex = 3;
-            this.buttonPaymentSaveNew.Text = "Payment Save New";
+            this.buttonPaymentSaveNew.Text = "Save New";
             this.buttonPaymentSaveNew.Click += new System.EventHandler(this.buttonPaymentSaveNew_Click);
             this.buttonPaymentSaveNew.EnabledChanged += new System.EventHandler(this.buttonPaymentSaveNew_EnabledChanged);
             // 
@@ -4481,7 +4507,7 @@ namespace Ekonomi
             this.columnHeader50,
             this.columnHeader51,
             new System.Windows.Forms.ColumnHeader { Text = "Payment Bill Amount" }});
-            this.listViewPaymentBill.Location = new System.Drawing.Point(6, 20);
+            this.listViewPaymentBill.Location = new System.Drawing.Point(4, 18);
             this.listViewPaymentBill.Name = "listViewPaymentBill";
             this.listViewPaymentBill.Size = new System.Drawing.Size(400, 150);
             this.listViewPaymentBill.TabIndex = 1;
@@ -4532,52 +4558,52 @@ namespace Ekonomi
             // 
             // groupBoxPaymentInfo
             // 
-            this.groupBoxPaymentInfo.Controls.Add(this.buttonPaymentInfo);
-            this.groupBoxPaymentInfo.Location = new System.Drawing.Point(6, 20);
+            this.tabPagePaymentIn.Controls.Add(this.buttonPaymentInfo);
+            this.groupBoxPaymentInfo.Location = new System.Drawing.Point(6, 6);
             this.groupBoxPaymentInfo.Name = "groupBoxPaymentInfo";
-            this.groupBoxPaymentInfo.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxPaymentInfo.Size = new System.Drawing.Size(741, 136);
             this.groupBoxPaymentInfo.TabIndex = 4;
-            this.groupBoxPaymentInfo.Text = "Payment Info";
+            this.groupBoxPaymentInfo.Text = "Payment";
             // 
             // checkBoxPaymentFinalised
             // 
-            this.checkBoxPaymentFinalised.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxPaymentFinalised.Location = new System.Drawing.Point(580, 15);
             this.checkBoxPaymentFinalised.Name = "checkBoxPaymentFinalised";
             this.checkBoxPaymentFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentFinalised.TabIndex = 5;
-            this.checkBoxPaymentFinalised.Text = "Payment Finalised";
+            this.checkBoxPaymentFinalised.Text = "Finalised";
             this.checkBoxPaymentFinalised.AutoSize = true;
             this.checkBoxPaymentFinalised.CheckedChanged += new System.EventHandler(this.checkBoxPaymentFinalised_CheckedChanged);
             // 
             // labelPaymentDate
             // 
-            this.labelPaymentDate.Location = new System.Drawing.Point(266, 20);
+            this.labelPaymentDate.Location = new System.Drawing.Point(6, 18);
             this.labelPaymentDate.Name = "labelPaymentDate";
             this.labelPaymentDate.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentDate.TabIndex = 6;
-            this.labelPaymentDate.Text = "Payment Date";
+            this.labelPaymentDate.Text = "Date";
             this.labelPaymentDate.AutoSize = true;
             // 
             // textBoxPaymentOcr
             // 
-            this.textBoxPaymentOcr.Location = new System.Drawing.Point(396, 20);
+            this.textBoxPaymentOcr.Location = new System.Drawing.Point(380, 38);
             this.textBoxPaymentOcr.Name = "textBoxPaymentOcr";
-            this.textBoxPaymentOcr.Size = new System.Drawing.Size(100, 20);
+            this.textBoxPaymentOcr.Size = new System.Drawing.Size(150, 20);
             this.textBoxPaymentOcr.TabIndex = 7;
             this.textBoxPaymentOcr.TextChanged += new System.EventHandler(this.textBoxPaymentOcr_TextChanged);
             // 
             // labelPaymentOcr
             // 
-            this.labelPaymentOcr.Location = new System.Drawing.Point(526, 20);
+            this.labelPaymentOcr.Location = new System.Drawing.Point(280, 41);
             this.labelPaymentOcr.Name = "labelPaymentOcr";
             this.labelPaymentOcr.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentOcr.TabIndex = 8;
-            this.labelPaymentOcr.Text = "Payment Ocr";
+            this.labelPaymentOcr.Text = "Bill OCR";
             this.labelPaymentOcr.AutoSize = true;
             // 
             // textBoxPaymentAmount
             // 
-            this.textBoxPaymentAmount.Location = new System.Drawing.Point(656, 20);
+            this.textBoxPaymentAmount.Location = new System.Drawing.Point(110, 38);
             this.textBoxPaymentAmount.Name = "textBoxPaymentAmount";
             this.textBoxPaymentAmount.Size = new System.Drawing.Size(100, 20);
             this.textBoxPaymentAmount.TabIndex = 9;
@@ -4589,16 +4615,16 @@ namespace Ekonomi
             // 
             // labelPaymentBillNumber
             // 
-            this.labelPaymentBillNumber.Location = new System.Drawing.Point(6, 46);
+            this.labelPaymentBillNumber.Location = new System.Drawing.Point(280, 18);
             this.labelPaymentBillNumber.Name = "labelPaymentBillNumber";
             this.labelPaymentBillNumber.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentBillNumber.TabIndex = 10;
-            this.labelPaymentBillNumber.Text = "Payment Bill Number";
+            this.labelPaymentBillNumber.Text = "Bill Number";
             this.labelPaymentBillNumber.AutoSize = true;
             // 
             // textBoxPaymentBillNumber
             // 
-            this.textBoxPaymentBillNumber.Location = new System.Drawing.Point(136, 46);
+            this.textBoxPaymentBillNumber.Location = new System.Drawing.Point(380, 15);
             this.textBoxPaymentBillNumber.Name = "textBoxPaymentBillNumber";
             this.textBoxPaymentBillNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxPaymentBillNumber.TabIndex = 11;
@@ -4606,45 +4632,46 @@ namespace Ekonomi
             // 
             // buttonPaymentSuggest
             // 
-            this.buttonPaymentSuggest.Location = new System.Drawing.Point(266, 46);
+            this.buttonPaymentSuggest.Location = new System.Drawing.Point(484, 14);
             this.buttonPaymentSuggest.Name = "buttonPaymentSuggest";
-            this.buttonPaymentSuggest.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentSuggest.Size = new System.Drawing.Size(70, 23);
             this.buttonPaymentSuggest.TabIndex = 12;
-            this.buttonPaymentSuggest.Text = "Payment Suggest";
+            this.buttonPaymentSuggest.Text = "Suggest";
             this.buttonPaymentSuggest.Click += new System.EventHandler(this.buttonPaymentSuggest_Click);
             // 
             // dateTimePickerPaymentDate
             // 
-            this.dateTimePickerPaymentDate.Location = new System.Drawing.Point(396, 46);
+            this.dateTimePickerPaymentDate.Location = new System.Drawing.Point(110, 15);
             this.dateTimePickerPaymentDate.Name = "dateTimePickerPaymentDate";
-            this.dateTimePickerPaymentDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerPaymentDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerPaymentDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerPaymentDate.TabIndex = 13;
             this.dateTimePickerPaymentDate.EnabledChanged += new System.EventHandler(this.dateTimePickerPaymentDate_EnabledChanged);
             this.dateTimePickerPaymentDate.ValueChanged += new System.EventHandler(this.dateTimePickerPaymentDate_ValueChanged);
             // 
             // labelPaymentAmount
             // 
-            this.labelPaymentAmount.Location = new System.Drawing.Point(526, 46);
+            this.labelPaymentAmount.Location = new System.Drawing.Point(6, 41);
             this.labelPaymentAmount.Name = "labelPaymentAmount";
             this.labelPaymentAmount.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentAmount.TabIndex = 14;
-            this.labelPaymentAmount.Text = "Payment Amount";
+            this.labelPaymentAmount.Text = "Amount";
             this.labelPaymentAmount.AutoSize = true;
             // 
             // labelPaymentReference
             // 
-            this.labelPaymentReference.Location = new System.Drawing.Point(656, 46);
+            this.labelPaymentReference.Location = new System.Drawing.Point(6, 87);
             this.labelPaymentReference.Name = "labelPaymentReference";
             this.labelPaymentReference.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentReference.TabIndex = 15;
-            this.labelPaymentReference.Text = "Payment Reference";
+            this.labelPaymentReference.Text = "Reference";
             this.labelPaymentReference.AutoSize = true;
             // 
             // textBoxPaymentReference
             // 
-            this.textBoxPaymentReference.Location = new System.Drawing.Point(6, 72);
+            this.textBoxPaymentReference.Location = new System.Drawing.Point(110, 84);
             this.textBoxPaymentReference.Name = "textBoxPaymentReference";
-            this.textBoxPaymentReference.Size = new System.Drawing.Size(100, 20);
+            this.textBoxPaymentReference.Size = new System.Drawing.Size(150, 20);
             this.textBoxPaymentReference.TabIndex = 16;
             this.textBoxPaymentReference.TextChanged += new System.EventHandler(this.textBoxPaymentReference_TextChanged);
             this.textBoxPaymentReference.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBoxPaymentSearch_KeyDown);
@@ -4652,101 +4679,105 @@ namespace Ekonomi
             // textBoxBillTotalPriceIncl
             // 
             this.textBoxBillTotalPriceIncl.Name = "textBoxBillTotalPriceIncl";
+            this.textBoxBillTotalPriceIncl.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillTotalPriceIncl.Location = new System.Drawing.Point(432, 79);
             this.textBoxBillTotalPriceIncl.TabIndex = 26;
             // 
             // checkBoxPaymentSearchDate
             // 
-            this.checkBoxPaymentSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxPaymentSearchDate.Location = new System.Drawing.Point(6, 18);
             this.checkBoxPaymentSearchDate.Name = "checkBoxPaymentSearchDate";
             this.checkBoxPaymentSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentSearchDate.TabIndex = 0;
-            this.checkBoxPaymentSearchDate.Text = "Payment Search Date";
+            this.checkBoxPaymentSearchDate.Text = "Date";
             this.checkBoxPaymentSearchDate.AutoSize = true;
             // 
             // buttonPaymentSearch
             // 
             this.buttonPaymentSearch.Name = "buttonPaymentSearch";
-            this.buttonPaymentSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentSearch.TabIndex = 1;
-            this.buttonPaymentSearch.Text = "Payment Search";
+            this.buttonPaymentSearch.Text = "Search";
             this.buttonPaymentSearch.Click += new System.EventHandler(this.buttonPaymentSearch_Click);
             // 
             // dateTimePickerPaymentDateFrom
             // 
-            this.dateTimePickerPaymentDateFrom.Location = new System.Drawing.Point(136, 72);
+            this.dateTimePickerPaymentDateFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerPaymentDateFrom.Name = "dateTimePickerPaymentDateFrom";
-            this.dateTimePickerPaymentDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerPaymentDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerPaymentDateFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerPaymentDateFrom.TabIndex = 17;
             this.dateTimePickerPaymentDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerPaymentDateFrom_ValueChanged);
             // 
             // checkBoxPaymentSearchFinalised
             // 
-            this.checkBoxPaymentSearchFinalised.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxPaymentSearchFinalised.Location = new System.Drawing.Point(340, 18);
             this.checkBoxPaymentSearchFinalised.Name = "checkBoxPaymentSearchFinalised";
             this.checkBoxPaymentSearchFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentSearchFinalised.TabIndex = 2;
-            this.checkBoxPaymentSearchFinalised.Text = "Payment Search Finalised";
+            this.checkBoxPaymentSearchFinalised.Text = "Finalised";
             this.checkBoxPaymentSearchFinalised.AutoSize = true;
             this.checkBoxPaymentSearchFinalised.CheckedChanged += new System.EventHandler(this.checkBoxPaymentSearchFinalised_CheckedChanged);
             // 
             // labelPaymentSearchDate
             // 
-            this.labelPaymentSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.labelPaymentSearchDate.Location = new System.Drawing.Point(184, 19);
             this.labelPaymentSearchDate.Name = "labelPaymentSearchDate";
             this.labelPaymentSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentSearchDate.TabIndex = 3;
-            this.labelPaymentSearchDate.Text = "Payment Search Date";
+            this.labelPaymentSearchDate.Text = "-";
             this.labelPaymentSearchDate.AutoSize = true;
             // 
             // checkBoxPaymentSearchNotFinalised
             // 
-            this.checkBoxPaymentSearchNotFinalised.Location = new System.Drawing.Point(396, 20);
+            this.checkBoxPaymentSearchNotFinalised.Location = new System.Drawing.Point(430, 18);
             this.checkBoxPaymentSearchNotFinalised.Name = "checkBoxPaymentSearchNotFinalised";
             this.checkBoxPaymentSearchNotFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentSearchNotFinalised.TabIndex = 4;
-            this.checkBoxPaymentSearchNotFinalised.Text = "Payment Search Not Finalised";
+            this.checkBoxPaymentSearchNotFinalised.Text = "Not Finalised";
             this.checkBoxPaymentSearchNotFinalised.AutoSize = true;
             this.checkBoxPaymentSearchNotFinalised.CheckedChanged += new System.EventHandler(this.checkBoxPaymentSearchNotFinalised_CheckedChanged);
             // 
             // dateTimePickerPaymentDateTo
             // 
-            this.dateTimePickerPaymentDateTo.Location = new System.Drawing.Point(266, 72);
+            this.dateTimePickerPaymentDateTo.Location = new System.Drawing.Point(200, 16);
             this.dateTimePickerPaymentDateTo.Name = "dateTimePickerPaymentDateTo";
-            this.dateTimePickerPaymentDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerPaymentDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerPaymentDateTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerPaymentDateTo.TabIndex = 18;
             // 
             // labelPaymentToAccount
             // 
-            this.labelPaymentToAccount.Location = new System.Drawing.Point(396, 72);
+            this.labelPaymentToAccount.Location = new System.Drawing.Point(280, 87);
             this.labelPaymentToAccount.Name = "labelPaymentToAccount";
             this.labelPaymentToAccount.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentToAccount.TabIndex = 19;
-            this.labelPaymentToAccount.Text = "Payment To Account";
+            this.labelPaymentToAccount.Text = "To Account";
             this.labelPaymentToAccount.AutoSize = true;
             // 
             // textBoxPaymentToAccount
             // 
-            this.textBoxPaymentToAccount.Location = new System.Drawing.Point(526, 72);
+            this.textBoxPaymentToAccount.Location = new System.Drawing.Point(380, 84);
             this.textBoxPaymentToAccount.Name = "textBoxPaymentToAccount";
-            this.textBoxPaymentToAccount.Size = new System.Drawing.Size(100, 20);
+            this.textBoxPaymentToAccount.Size = new System.Drawing.Size(150, 20);
             this.textBoxPaymentToAccount.TabIndex = 20;
             this.textBoxPaymentToAccount.TextChanged += new System.EventHandler(this.textBoxPaymentToAccount_TextChanged);
             // 
             // textBoxPaymentFromAccount
             // 
-            this.textBoxPaymentFromAccount.Location = new System.Drawing.Point(656, 72);
+            this.textBoxPaymentFromAccount.Location = new System.Drawing.Point(380, 61);
             this.textBoxPaymentFromAccount.Name = "textBoxPaymentFromAccount";
-            this.textBoxPaymentFromAccount.Size = new System.Drawing.Size(100, 20);
+            this.textBoxPaymentFromAccount.Size = new System.Drawing.Size(150, 20);
             this.textBoxPaymentFromAccount.TabIndex = 21;
             this.textBoxPaymentFromAccount.TextChanged += new System.EventHandler(this.textBoxPaymentFromAccount_TextChanged);
             // 
             // labelPaymentFromAccount
             // 
-            this.labelPaymentFromAccount.Location = new System.Drawing.Point(6, 98);
+            this.labelPaymentFromAccount.Location = new System.Drawing.Point(280, 64);
             this.labelPaymentFromAccount.Name = "labelPaymentFromAccount";
             this.labelPaymentFromAccount.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentFromAccount.TabIndex = 22;
-            this.labelPaymentFromAccount.Text = "Payment From Account";
+            this.labelPaymentFromAccount.Text = "From Account";
             this.labelPaymentFromAccount.AutoSize = true;
             // 
             // openFileDialog
@@ -4755,22 +4786,25 @@ namespace Ekonomi
             // labelBillVat
             // 
             this.labelBillVat.Name = "labelBillVat";
+            this.labelBillVat.Location = new System.Drawing.Point(269, 36);
             this.labelBillVat.Size = new System.Drawing.Size(100, 13);
             this.labelBillVat.TabIndex = 27;
-            this.labelBillVat.Text = "Bill Vat";
+            this.labelBillVat.Text = "Vat";
             this.labelBillVat.AutoSize = true;
             // 
             // textBoxBillVat
             // 
             this.textBoxBillVat.Name = "textBoxBillVat";
+            this.textBoxBillVat.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillVat.Location = new System.Drawing.Point(432, 35);
             this.textBoxBillVat.TabIndex = 28;
             // 
             // buttonPaymentVerify
             // 
             this.buttonPaymentVerify.Name = "buttonPaymentVerify";
-            this.buttonPaymentVerify.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentVerify.Size = new System.Drawing.Size(110, 23);
             this.buttonPaymentVerify.TabIndex = 23;
-            this.buttonPaymentVerify.Text = "Payment Verify";
+            this.buttonPaymentVerify.Text = "Verify Payments";
             this.buttonPaymentVerify.Click += new System.EventHandler(this.buttonPaymentVerify_Click);
             // 
             // columnHeaderTemplateAgreement5
@@ -4781,18 +4815,18 @@ namespace Ekonomi
             // buttonBillPayments
             // 
             this.buttonBillPayments.Name = "buttonBillPayments";
-            this.buttonBillPayments.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillPayments.Size = new System.Drawing.Size(88, 23);
             this.buttonBillPayments.TabIndex = 29;
-            this.buttonBillPayments.Text = "Bill Payments";
+            this.buttonBillPayments.Text = "Payments";
             this.buttonBillPayments.Click += new System.EventHandler(this.buttonBillPayments_Click);
             this.buttonBillPayments.EnabledChanged += new System.EventHandler(this.buttonBillPayments_EnabledChanged);
             // 
             // buttonBillPrint
             // 
             this.buttonBillPrint.Name = "buttonBillPrint";
-            this.buttonBillPrint.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillPrint.Size = new System.Drawing.Size(88, 23);
             this.buttonBillPrint.TabIndex = 30;
-            this.buttonBillPrint.Text = "Bill Print";
+            this.buttonBillPrint.Text = "Print Bills";
             this.buttonBillPrint.Click += new System.EventHandler(this.buttonBillPrint_Click);
             // 
             // printDialog
@@ -4832,10 +4866,11 @@ namespace Ekonomi
             this.groupBoxPaymentSerach.Controls.Add(this.checkBoxPaymentSearchFinalised);
             this.groupBoxPaymentSerach.Controls.Add(this.labelPaymentSearchDate);
             this.groupBoxPaymentSerach.Controls.Add(this.checkBoxPaymentSearchNotFinalised);
-            this.groupBoxPaymentSerach.Location = new System.Drawing.Point(136, 98);
+            this.groupBoxPaymentSerach.Location = new System.Drawing.Point(4, 3);
             this.groupBoxPaymentSerach.Name = "groupBoxPaymentSerach";
+            this.groupBoxPaymentSerach.Size = new System.Drawing.Size(916, 43);
             this.groupBoxPaymentSerach.TabIndex = 24;
-            this.groupBoxPaymentSerach.Text = "Payment Serach";
+            this.groupBoxPaymentSerach.Text = "Search";
             // 
             // checkBoxOrderAgreementSearchProduct
             // 
@@ -4866,31 +4901,31 @@ namespace Ekonomi
             // 
             // checkBoxBillSearchNotPaid
             // 
-            this.checkBoxBillSearchNotPaid.Location = new System.Drawing.Point(526, 20);
+            this.checkBoxBillSearchNotPaid.Location = new System.Drawing.Point(600, 16);
             this.checkBoxBillSearchNotPaid.Name = "checkBoxBillSearchNotPaid";
             this.checkBoxBillSearchNotPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchNotPaid.TabIndex = 5;
-            this.checkBoxBillSearchNotPaid.Text = "Bill Search Not Paid";
+            this.checkBoxBillSearchNotPaid.Text = "Not Paid";
             this.checkBoxBillSearchNotPaid.AutoSize = true;
             this.checkBoxBillSearchNotPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchNotPaid_CheckedChanged);
             // 
             // checkBoxBillSearchPaid
             // 
-            this.checkBoxBillSearchPaid.Location = new System.Drawing.Point(656, 20);
+            this.checkBoxBillSearchPaid.Location = new System.Drawing.Point(540, 16);
             this.checkBoxBillSearchPaid.Name = "checkBoxBillSearchPaid";
             this.checkBoxBillSearchPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchPaid.TabIndex = 6;
-            this.checkBoxBillSearchPaid.Text = "Bill Search Paid";
+            this.checkBoxBillSearchPaid.Text = "Paid";
             this.checkBoxBillSearchPaid.AutoSize = true;
             this.checkBoxBillSearchPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchPaid_CheckedChanged);
             // 
             // checkBoxBillSearchDue
             // 
-            this.checkBoxBillSearchDue.Location = new System.Drawing.Point(6, 46);
+            this.checkBoxBillSearchDue.Location = new System.Drawing.Point(6, 40);
             this.checkBoxBillSearchDue.Name = "checkBoxBillSearchDue";
             this.checkBoxBillSearchDue.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchDue.TabIndex = 7;
-            this.checkBoxBillSearchDue.Text = "Bill Search Due";
+            this.checkBoxBillSearchDue.Text = "Due";
             this.checkBoxBillSearchDue.AutoSize = true;
             this.checkBoxBillSearchDue.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchDue_CheckedChanged);
             // 
@@ -5350,9 +5385,9 @@ namespace Ekonomi
             // buttonBillDelete
             // 
             this.buttonBillDelete.Name = "buttonBillDelete";
-            this.buttonBillDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillDelete.Size = new System.Drawing.Size(88, 23);
             this.buttonBillDelete.TabIndex = 31;
-            this.buttonBillDelete.Text = "Bill Delete";
+            this.buttonBillDelete.Text = "Delete";
             this.buttonBillDelete.Click += new System.EventHandler(this.buttonBillDelete_Click);
             this.buttonBillDelete.EnabledChanged += new System.EventHandler(this.buttonBillDelete_EnabledChanged);
             // 
@@ -5514,7 +5549,7 @@ namespace Ekonomi
             this.columnHeader54,
             this.columnHeader55,
             new System.Windows.Forms.ColumnHeader { Text = "Credit Bill Terminated" }});
-            this.listViewCreditBill.Location = new System.Drawing.Point(6, 20);
+            this.listViewCreditBill.Location = new System.Drawing.Point(4, 50);
             this.listViewCreditBill.Name = "listViewCreditBill";
             this.listViewCreditBill.Size = new System.Drawing.Size(400, 150);
             this.listViewCreditBill.TabIndex = 0;
@@ -6062,47 +6097,47 @@ namespace Ekonomi
             // tabPageBillRemind
             // 
             this.tabPageBillRemind.Controls.Add(this.groupBoxBillRemind1);
-            this.tabPageBillRemind.Controls.Add(this.groupBoxBillRemindSearch);
-            this.tabPageBillRemind.Controls.Add(this.dateTimePickerBillRemindDateFrom);
-            this.tabPageBillRemind.Controls.Add(this.dateTimePickerBillRemindDateTo);
+            this.splitContainer4.Panel2.Controls.Add(this.groupBoxBillRemindSearch);
+            this.groupBoxBillRemindSearch.Controls.Add(this.dateTimePickerBillRemindDateFrom);
+            this.groupBoxBillRemindSearch.Controls.Add(this.dateTimePickerBillRemindDateTo);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindCustomer);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindBill);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindClear);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindDelete);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindSaveChanges);
-            this.tabPageBillRemind.Controls.Add(this.dateTimePickerBillRemindDate);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindBillDate);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindCustomerNumber);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindCustomerName);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindBillNumber);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindNumber);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindDate);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindBillDate);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindCustomerName);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindCustomerNumber);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindBillNumber);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindNumber);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindBilled);
-            this.tabPageBillRemind.Controls.Add(this.dateTimePickerBillRemindDueDate);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindDueDate);
-            this.groupBoxBill.Controls.Add(this.buttonBillRemind);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindCollect);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindPaid);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindTerminated);
+            this.groupBoxBillRemind2.Controls.Add(this.dateTimePickerBillRemindDate);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindBillDate);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindCustomerNumber);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindCustomerName);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindBillNumber);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindNumber);
+            this.groupBoxBillRemind2.Controls.Add(this.labelBillRemindDate);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindBillDate);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindCustomerName);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindCustomerNumber);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindBillNumber);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindNumber);
+            this.groupBoxBillRemind2.Controls.Add(this.checkBoxBillRemindBilled);
+            this.groupBoxBillRemind2.Controls.Add(this.dateTimePickerBillRemindDueDate);
+            this.groupBoxBillRemind2.Controls.Add(this.labelBillRemindDueDate);
+            this.tabPageBill.Controls.Add(this.buttonBillRemind);
+            this.groupBoxBillRemind1.Controls.Add(this.checkBoxBillRemindCollect);
+            this.groupBoxBillRemind1.Controls.Add(this.checkBoxBillRemindPaid);
+            this.groupBoxBillRemind1.Controls.Add(this.checkBoxBillRemindTerminated);
             this.tabPageBillRemind.Controls.Add(this.groupBoxBillRemind2);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindTerminated2);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindPaid2);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindCount);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindCount);
+            this.groupBoxBillRemind2.Controls.Add(this.checkBoxBillRemindTerminated2);
+            this.groupBoxBillRemind2.Controls.Add(this.checkBoxBillRemindPaid2);
+            this.groupBoxBillRemind2.Controls.Add(this.textBoxBillRemindCount);
+            this.groupBoxBillRemind2.Controls.Add(this.labelBillRemindCount);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindComment);
             this.tabPageBillRemind.Controls.Add(this.splitContainer4);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindOther);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindFee);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindAccounted);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindOrganisationNumber);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindOrganisationNumber);
+            this.splitContainer5.Panel1.Controls.Add(this.labelBillRemindOther);
+            this.splitContainer5.Panel2.Controls.Add(this.labelBillRemindFee);
+            this.groupBoxBillRemind2.Controls.Add(this.checkBoxBillRemindAccounted);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindOrganisationNumber);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindOrganisationNumber);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindNote);
-            this.tabPageBillRemind.Controls.Add(this.buttonBillRemindAdvancedSearch);
+            this.groupBoxBillRemindSearch.Controls.Add(this.buttonBillRemindAdvancedSearch);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindChangePost);
             this.tabPageBillRemind.Name = "tabPageBillRemind";
             this.tabPageBillRemind.TabIndex = 2;
@@ -6111,10 +6146,11 @@ namespace Ekonomi
             // 
             // groupBoxBillRemind1
             // 
-            this.groupBoxBillRemind1.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxBillRemind1.Location = new System.Drawing.Point(6, 6);
             this.groupBoxBillRemind1.Name = "groupBoxBillRemind1";
+            this.groupBoxBillRemind1.Size = new System.Drawing.Size(346, 157);
             this.groupBoxBillRemind1.TabIndex = 0;
-            this.groupBoxBillRemind1.Text = "Bill Remind1";
+            this.groupBoxBillRemind1.Text = "Bill";
             // 
             // listViewBillRemind
             // 
@@ -6128,7 +6164,7 @@ namespace Ekonomi
             this.columnHeader77,
             this.columnHeader78,
             this.columnHeader79});
-            this.listViewBillRemind.Location = new System.Drawing.Point(6, 20);
+            this.listViewBillRemind.Location = new System.Drawing.Point(4, 72);
             this.listViewBillRemind.Name = "listViewBillRemind";
             this.listViewBillRemind.Size = new System.Drawing.Size(400, 150);
             this.listViewBillRemind.TabIndex = 0;
@@ -6184,119 +6220,123 @@ namespace Ekonomi
             this.groupBoxBillRemindSearch.Controls.Add(this.checkBoxBillRemindSearchBilled);
             this.groupBoxBillRemindSearch.Controls.Add(this.checkBoxBillRemindSearchNotTerminated);
             this.groupBoxBillRemindSearch.Controls.Add(this.checkBoxBillRemindSearchTerminated);
-            this.groupBoxBillRemindSearch.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxBillRemindSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxBillRemindSearch.Name = "groupBoxBillRemindSearch";
+            this.groupBoxBillRemindSearch.Size = new System.Drawing.Size(916, 65);
             this.groupBoxBillRemindSearch.TabIndex = 1;
-            this.groupBoxBillRemindSearch.Text = "Bill Remind Search";
+            this.groupBoxBillRemindSearch.Text = "Search";
             // 
             // checkBoxBillRemindSearchNotPaid
             // 
-            this.checkBoxBillRemindSearchNotPaid.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxBillRemindSearchNotPaid.Location = new System.Drawing.Point(400, 16);
             this.checkBoxBillRemindSearchNotPaid.Name = "checkBoxBillRemindSearchNotPaid";
             this.checkBoxBillRemindSearchNotPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchNotPaid.TabIndex = 0;
-            this.checkBoxBillRemindSearchNotPaid.Text = "Bill Remind Search Not Paid";
+            this.checkBoxBillRemindSearchNotPaid.Text = "Not Paid";
             this.checkBoxBillRemindSearchNotPaid.AutoSize = true;
             this.checkBoxBillRemindSearchNotPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchNotPaid_CheckedChanged);
             // 
             // checkBoxBillRemindSearchPaid
             // 
-            this.checkBoxBillRemindSearchPaid.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxBillRemindSearchPaid.Location = new System.Drawing.Point(340, 16);
             this.checkBoxBillRemindSearchPaid.Name = "checkBoxBillRemindSearchPaid";
             this.checkBoxBillRemindSearchPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchPaid.TabIndex = 1;
-            this.checkBoxBillRemindSearchPaid.Text = "Bill Remind Search Paid";
+            this.checkBoxBillRemindSearchPaid.Text = "Paid";
             this.checkBoxBillRemindSearchPaid.AutoSize = true;
             this.checkBoxBillRemindSearchPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchPaid_CheckedChanged);
             // 
             // checkBoxBillRemindSearchDate
             // 
-            this.checkBoxBillRemindSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxBillRemindSearchDate.Location = new System.Drawing.Point(6, 16);
             this.checkBoxBillRemindSearchDate.Name = "checkBoxBillRemindSearchDate";
             this.checkBoxBillRemindSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchDate.TabIndex = 2;
-            this.checkBoxBillRemindSearchDate.Text = "Bill Remind Search Date";
+            this.checkBoxBillRemindSearchDate.Text = "Date";
             this.checkBoxBillRemindSearchDate.AutoSize = true;
             // 
             // dateTimePickerBillRemindDateFrom
             // 
-            this.dateTimePickerBillRemindDateFrom.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerBillRemindDateFrom.Location = new System.Drawing.Point(66, 14);
             this.dateTimePickerBillRemindDateFrom.Name = "dateTimePickerBillRemindDateFrom";
-            this.dateTimePickerBillRemindDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillRemindDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillRemindDateFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillRemindDateFrom.TabIndex = 2;
             this.dateTimePickerBillRemindDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerBillRemindDateFrom_ValueChanged);
             // 
             // labelBillRemindSearchDate
             // 
-            this.labelBillRemindSearchDate.Location = new System.Drawing.Point(396, 20);
+            this.labelBillRemindSearchDate.Location = new System.Drawing.Point(184, 17);
             this.labelBillRemindSearchDate.Name = "labelBillRemindSearchDate";
             this.labelBillRemindSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindSearchDate.TabIndex = 3;
-            this.labelBillRemindSearchDate.Text = "Bill Remind Search Date";
+            this.labelBillRemindSearchDate.Text = "-";
             this.labelBillRemindSearchDate.AutoSize = true;
             // 
             // dateTimePickerBillRemindDateTo
             // 
-            this.dateTimePickerBillRemindDateTo.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerBillRemindDateTo.Location = new System.Drawing.Point(200, 14);
             this.dateTimePickerBillRemindDateTo.Name = "dateTimePickerBillRemindDateTo";
-            this.dateTimePickerBillRemindDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillRemindDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillRemindDateTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillRemindDateTo.TabIndex = 3;
             // 
             // buttonBillRemindCustomer
             // 
             this.buttonBillRemindCustomer.Name = "buttonBillRemindCustomer";
-            this.buttonBillRemindCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindCustomer.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindCustomer.TabIndex = 4;
-            this.buttonBillRemindCustomer.Text = "Bill Remind Customer";
+            this.buttonBillRemindCustomer.Text = "Customer";
             this.buttonBillRemindCustomer.Click += new System.EventHandler(this.buttonBillRemindCustomer_Click);
             this.buttonBillRemindCustomer.EnabledChanged += new System.EventHandler(this.buttonBillRemindCustomer_EnabledChanged);
             // 
             // buttonBillRemindBill
             // 
             this.buttonBillRemindBill.Name = "buttonBillRemindBill";
-            this.buttonBillRemindBill.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindBill.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindBill.TabIndex = 5;
-            this.buttonBillRemindBill.Text = "Bill Remind Bill";
+            this.buttonBillRemindBill.Text = "Bill";
             this.buttonBillRemindBill.Click += new System.EventHandler(this.buttonBillRemindBill_Click);
             this.buttonBillRemindBill.EnabledChanged += new System.EventHandler(this.buttonBillRemindBill_EnabledChanged);
             // 
             // buttonBillRemindClear
             // 
             this.buttonBillRemindClear.Name = "buttonBillRemindClear";
-            this.buttonBillRemindClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindClear.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindClear.TabIndex = 6;
-            this.buttonBillRemindClear.Text = "Bill Remind Clear";
+            this.buttonBillRemindClear.Text = "Clear";
             this.buttonBillRemindClear.Click += new System.EventHandler(this.buttonBillRemindClear_Click);
             // 
             // buttonBillRemindDelete
             // 
             this.buttonBillRemindDelete.Name = "buttonBillRemindDelete";
-            this.buttonBillRemindDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindDelete.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindDelete.TabIndex = 7;
-            this.buttonBillRemindDelete.Text = "Bill Remind Delete";
+            this.buttonBillRemindDelete.Text = "Delete";
             this.buttonBillRemindDelete.Click += new System.EventHandler(this.buttonBillRemindDelete_Click);
             this.buttonBillRemindDelete.EnabledChanged += new System.EventHandler(this.buttonBillRemindDelete_EnabledChanged);
             // 
             // buttonBillRemindSaveChanges
             // 
             this.buttonBillRemindSaveChanges.Name = "buttonBillRemindSaveChanges";
-            this.buttonBillRemindSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindSaveChanges.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindSaveChanges.TabIndex = 8;
-            this.buttonBillRemindSaveChanges.Text = "Bill Remind Save Changes";
+            this.buttonBillRemindSaveChanges.Text = "Save Changes";
             this.buttonBillRemindSaveChanges.Click += new System.EventHandler(this.buttonBillRemindSaveChanges_Click);
             this.buttonBillRemindSaveChanges.EnabledChanged += new System.EventHandler(this.buttonBillRemindSaveChanges_EnabledChanged);
             // 
             // dateTimePickerBillRemindDate
             // 
-            this.dateTimePickerBillRemindDate.Location = new System.Drawing.Point(526, 20);
+            this.dateTimePickerBillRemindDate.Location = new System.Drawing.Point(100, 15);
             this.dateTimePickerBillRemindDate.Name = "dateTimePickerBillRemindDate";
-            this.dateTimePickerBillRemindDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillRemindDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillRemindDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillRemindDate.TabIndex = 9;
             this.dateTimePickerBillRemindDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillRemindDate_ValueChanged);
             // 
             // textBoxBillRemindBillDate
             // 
-            this.textBoxBillRemindBillDate.Location = new System.Drawing.Point(656, 20);
+            this.textBoxBillRemindBillDate.Location = new System.Drawing.Point(107, 125);
             this.textBoxBillRemindBillDate.Name = "textBoxBillRemindBillDate";
             this.textBoxBillRemindBillDate.Size = new System.Drawing.Size(100, 20);
             this.textBoxBillRemindBillDate.TabIndex = 10;
@@ -6304,160 +6344,169 @@ namespace Ekonomi
             // 
             // textBoxBillRemindCustomerNumber
             // 
-            this.textBoxBillRemindCustomerNumber.Location = new System.Drawing.Point(6, 46);
+            this.textBoxBillRemindCustomerNumber.Location = new System.Drawing.Point(107, 59);
             this.textBoxBillRemindCustomerNumber.Name = "textBoxBillRemindCustomerNumber";
+            this.textBoxBillRemindCustomerNumber.Size = new System.Drawing.Size(126, 20);
             this.textBoxBillRemindCustomerNumber.TabIndex = 11;
             // 
             // textBoxBillRemindCustomerName
             // 
-            this.textBoxBillRemindCustomerName.Location = new System.Drawing.Point(136, 46);
+            this.textBoxBillRemindCustomerName.Location = new System.Drawing.Point(107, 81);
             this.textBoxBillRemindCustomerName.Name = "textBoxBillRemindCustomerName";
+            this.textBoxBillRemindCustomerName.Size = new System.Drawing.Size(126, 20);
             this.textBoxBillRemindCustomerName.TabIndex = 12;
             this.textBoxBillRemindCustomerName.TextChanged += new System.EventHandler(this.textBoxBillRemindCustomerName_TextChanged);
             // 
             // textBoxBillRemindBillNumber
             // 
-            this.textBoxBillRemindBillNumber.Location = new System.Drawing.Point(266, 46);
+            this.textBoxBillRemindBillNumber.Location = new System.Drawing.Point(107, 37);
             this.textBoxBillRemindBillNumber.Name = "textBoxBillRemindBillNumber";
+            this.textBoxBillRemindBillNumber.Size = new System.Drawing.Size(126, 20);
             this.textBoxBillRemindBillNumber.TabIndex = 13;
             // 
             // textBoxBillRemindNumber
             // 
-            this.textBoxBillRemindNumber.Location = new System.Drawing.Point(396, 46);
+            this.textBoxBillRemindNumber.Location = new System.Drawing.Point(107, 15);
             this.textBoxBillRemindNumber.Name = "textBoxBillRemindNumber";
+            this.textBoxBillRemindNumber.Size = new System.Drawing.Size(126, 20);
             this.textBoxBillRemindNumber.TabIndex = 14;
             this.textBoxBillRemindNumber.TextChanged += new System.EventHandler(this.textBoxBillRemindNumber_TextChanged);
             // 
             // labelBillRemindDate
             // 
-            this.labelBillRemindDate.Location = new System.Drawing.Point(526, 46);
+            this.labelBillRemindDate.Location = new System.Drawing.Point(6, 18);
             this.labelBillRemindDate.Name = "labelBillRemindDate";
             this.labelBillRemindDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindDate.TabIndex = 15;
-            this.labelBillRemindDate.Text = "Bill Remind Date";
+            this.labelBillRemindDate.Text = "Date";
             this.labelBillRemindDate.AutoSize = true;
             // 
             // labelBillRemindBillDate
             // 
-            this.labelBillRemindBillDate.Location = new System.Drawing.Point(656, 46);
+            this.labelBillRemindBillDate.Location = new System.Drawing.Point(6, 128);
             this.labelBillRemindBillDate.Name = "labelBillRemindBillDate";
             this.labelBillRemindBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindBillDate.TabIndex = 16;
-            this.labelBillRemindBillDate.Text = "Bill Remind Bill Date";
+            this.labelBillRemindBillDate.Text = "Bill Date";
             this.labelBillRemindBillDate.AutoSize = true;
             // 
             // labelBillRemindCustomerName
             // 
-            this.labelBillRemindCustomerName.Location = new System.Drawing.Point(6, 72);
+            this.labelBillRemindCustomerName.Location = new System.Drawing.Point(6, 84);
             this.labelBillRemindCustomerName.Name = "labelBillRemindCustomerName";
             this.labelBillRemindCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindCustomerName.TabIndex = 17;
-            this.labelBillRemindCustomerName.Text = "Bill Remind Customer Name";
+            this.labelBillRemindCustomerName.Text = "Customer Name";
             this.labelBillRemindCustomerName.AutoSize = true;
             // 
             // labelBillRemindCustomerNumber
             // 
-            this.labelBillRemindCustomerNumber.Location = new System.Drawing.Point(136, 72);
+            this.labelBillRemindCustomerNumber.Location = new System.Drawing.Point(6, 62);
             this.labelBillRemindCustomerNumber.Name = "labelBillRemindCustomerNumber";
             this.labelBillRemindCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindCustomerNumber.TabIndex = 18;
-            this.labelBillRemindCustomerNumber.Text = "Bill Remind Customer Number";
+            this.labelBillRemindCustomerNumber.Text = "Customer No.";
             this.labelBillRemindCustomerNumber.AutoSize = true;
             // 
             // labelBillRemindBillNumber
             // 
-            this.labelBillRemindBillNumber.Location = new System.Drawing.Point(266, 72);
+            this.labelBillRemindBillNumber.Location = new System.Drawing.Point(6, 40);
             this.labelBillRemindBillNumber.Name = "labelBillRemindBillNumber";
             this.labelBillRemindBillNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindBillNumber.TabIndex = 19;
-            this.labelBillRemindBillNumber.Text = "Bill Remind Bill Number";
+            this.labelBillRemindBillNumber.Text = "Bill Number";
             this.labelBillRemindBillNumber.AutoSize = true;
             // 
             // labelBillRemindNumber
             // 
-            this.labelBillRemindNumber.Location = new System.Drawing.Point(396, 72);
+            this.labelBillRemindNumber.Location = new System.Drawing.Point(6, 18);
             this.labelBillRemindNumber.Name = "labelBillRemindNumber";
             this.labelBillRemindNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindNumber.TabIndex = 20;
-            this.labelBillRemindNumber.Text = "Bill Remind Number";
+            this.labelBillRemindNumber.Text = "Number";
             this.labelBillRemindNumber.AutoSize = true;
             // 
             // buttonBillRemindSearch
             // 
             this.buttonBillRemindSearch.Name = "buttonBillRemindSearch";
-            this.buttonBillRemindSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindSearch.TabIndex = 4;
-            this.buttonBillRemindSearch.Text = "Bill Remind Search";
+            this.buttonBillRemindSearch.Text = "Search";
             this.buttonBillRemindSearch.Click += new System.EventHandler(this.buttonBillRemindSearch_Click_1);
             // 
             // checkBoxBillCollect
             // 
             this.checkBoxBillCollect.Name = "checkBoxBillCollect";
+            this.checkBoxBillCollect.Location = new System.Drawing.Point(488, 157);
             this.checkBoxBillCollect.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillCollect.TabIndex = 32;
-            this.checkBoxBillCollect.Text = "Bill Collect";
+            this.checkBoxBillCollect.Text = "Collect";
             this.checkBoxBillCollect.AutoSize = true;
             this.checkBoxBillCollect.CheckedChanged += new System.EventHandler(this.checkBoxBillCollect_CheckedChanged);
             // 
             // labelBillDate
             // 
             this.labelBillDate.Name = "labelBillDate";
+            this.labelBillDate.Location = new System.Drawing.Point(485, 34);
             this.labelBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillDate.TabIndex = 33;
-            this.labelBillDate.Text = "Bill Date";
+            this.labelBillDate.Text = "Date";
             this.labelBillDate.AutoSize = true;
             // 
             // checkBoxBillRemindBilled
             // 
-            this.checkBoxBillRemindBilled.Location = new System.Drawing.Point(526, 72);
+            this.checkBoxBillRemindBilled.Location = new System.Drawing.Point(262, 15);
             this.checkBoxBillRemindBilled.Name = "checkBoxBillRemindBilled";
             this.checkBoxBillRemindBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindBilled.TabIndex = 21;
-            this.checkBoxBillRemindBilled.Text = "Bill Remind Billed";
+            this.checkBoxBillRemindBilled.Text = "Billed";
             this.checkBoxBillRemindBilled.AutoSize = true;
             this.checkBoxBillRemindBilled.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindBilled_CheckedChanged);
             // 
             // dateTimePickerBillRemindDueDate
             // 
-            this.dateTimePickerBillRemindDueDate.Location = new System.Drawing.Point(656, 72);
+            this.dateTimePickerBillRemindDueDate.Location = new System.Drawing.Point(100, 38);
             this.dateTimePickerBillRemindDueDate.Name = "dateTimePickerBillRemindDueDate";
-            this.dateTimePickerBillRemindDueDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillRemindDueDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillRemindDueDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillRemindDueDate.TabIndex = 22;
             this.dateTimePickerBillRemindDueDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillRemindDueDate_ValueChanged);
             // 
             // labelBillRemindDueDate
             // 
-            this.labelBillRemindDueDate.Location = new System.Drawing.Point(6, 98);
+            this.labelBillRemindDueDate.Location = new System.Drawing.Point(6, 41);
             this.labelBillRemindDueDate.Name = "labelBillRemindDueDate";
             this.labelBillRemindDueDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindDueDate.TabIndex = 23;
-            this.labelBillRemindDueDate.Text = "Bill Remind Due Date";
+            this.labelBillRemindDueDate.Text = "Due Date";
             this.labelBillRemindDueDate.AutoSize = true;
             // 
             // buttonBillRemind
             // 
             this.buttonBillRemind.Name = "buttonBillRemind";
-            this.buttonBillRemind.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemind.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemind.TabIndex = 24;
-            this.buttonBillRemind.Text = "Bill Remind";
+            this.buttonBillRemind.Text = "Remind";
             this.buttonBillRemind.Click += new System.EventHandler(this.buttonBillRemind_Click);
             this.buttonBillRemind.EnabledChanged += new System.EventHandler(this.buttonBillRemind_EnabledChanged);
             // 
             // checkBoxBillRemindCollect
             // 
             this.checkBoxBillRemindCollect.Name = "checkBoxBillRemindCollect";
+            this.checkBoxBillRemindCollect.Location = new System.Drawing.Point(239, 61);
             this.checkBoxBillRemindCollect.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindCollect.TabIndex = 25;
-            this.checkBoxBillRemindCollect.Text = "Bill Remind Collect";
+            this.checkBoxBillRemindCollect.Text = "Collect";
             this.checkBoxBillRemindCollect.AutoSize = true;
             this.checkBoxBillRemindCollect.MouseClick += new System.Windows.Forms.MouseEventHandler(this.checkBoxBillRemindCollect_MouseClick);
             // 
             // checkBoxBillRemindPaid
             // 
             this.checkBoxBillRemindPaid.Name = "checkBoxBillRemindPaid";
+            this.checkBoxBillRemindPaid.Location = new System.Drawing.Point(239, 15);
             this.checkBoxBillRemindPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindPaid.TabIndex = 26;
-            this.checkBoxBillRemindPaid.Text = "Bill Remind Paid";
+            this.checkBoxBillRemindPaid.Text = "Paid";
             this.checkBoxBillRemindPaid.AutoSize = true;
             this.checkBoxBillRemindPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindPaid_CheckedChanged);
             this.checkBoxBillRemindPaid.MouseClick += new System.Windows.Forms.MouseEventHandler(this.checkBoxBillRemindPaid_MouseClick);
@@ -6474,79 +6523,80 @@ namespace Ekonomi
             // 
             // checkBoxBillSearchCollect
             // 
-            this.checkBoxBillSearchCollect.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxBillSearchCollect.Location = new System.Drawing.Point(66, 40);
             this.checkBoxBillSearchCollect.Name = "checkBoxBillSearchCollect";
             this.checkBoxBillSearchCollect.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchCollect.TabIndex = 8;
-            this.checkBoxBillSearchCollect.Text = "Bill Search Collect";
+            this.checkBoxBillSearchCollect.Text = "Collect";
             this.checkBoxBillSearchCollect.AutoSize = true;
             // 
             // checkBoxBillSearchNotTerminated
             // 
-            this.checkBoxBillSearchNotTerminated.Location = new System.Drawing.Point(266, 46);
+            this.checkBoxBillSearchNotTerminated.Location = new System.Drawing.Point(240, 40);
             this.checkBoxBillSearchNotTerminated.Name = "checkBoxBillSearchNotTerminated";
             this.checkBoxBillSearchNotTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchNotTerminated.TabIndex = 9;
-            this.checkBoxBillSearchNotTerminated.Text = "Bill Search Not Terminated";
+            this.checkBoxBillSearchNotTerminated.Text = "Not Terminated";
             this.checkBoxBillSearchNotTerminated.AutoSize = true;
             this.checkBoxBillSearchNotTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchNotTerminated_CheckedChanged);
             // 
             // checkBoxBillSearchTerminated
             // 
-            this.checkBoxBillSearchTerminated.Location = new System.Drawing.Point(396, 46);
+            this.checkBoxBillSearchTerminated.Location = new System.Drawing.Point(140, 40);
             this.checkBoxBillSearchTerminated.Name = "checkBoxBillSearchTerminated";
             this.checkBoxBillSearchTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchTerminated.TabIndex = 10;
-            this.checkBoxBillSearchTerminated.Text = "Bill Search Terminated";
+            this.checkBoxBillSearchTerminated.Text = "Terminated";
             this.checkBoxBillSearchTerminated.AutoSize = true;
             this.checkBoxBillSearchTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchTerminated_CheckedChanged);
             // 
             // checkBoxBillRemindTerminated
             // 
             this.checkBoxBillRemindTerminated.Name = "checkBoxBillRemindTerminated";
+            this.checkBoxBillRemindTerminated.Location = new System.Drawing.Point(239, 38);
             this.checkBoxBillRemindTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindTerminated.TabIndex = 27;
-            this.checkBoxBillRemindTerminated.Text = "Bill Remind Terminated";
+            this.checkBoxBillRemindTerminated.Text = "Terminated";
             this.checkBoxBillRemindTerminated.AutoSize = true;
             this.checkBoxBillRemindTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindTerminated_CheckedChanged);
             // 
             // checkBoxBillRemindSearchNotBilled
             // 
-            this.checkBoxBillRemindSearchNotBilled.Location = new System.Drawing.Point(526, 20);
+            this.checkBoxBillRemindSearchNotBilled.Location = new System.Drawing.Point(550, 16);
             this.checkBoxBillRemindSearchNotBilled.Name = "checkBoxBillRemindSearchNotBilled";
             this.checkBoxBillRemindSearchNotBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchNotBilled.TabIndex = 5;
-            this.checkBoxBillRemindSearchNotBilled.Text = "Bill Remind Search Not Billed";
+            this.checkBoxBillRemindSearchNotBilled.Text = "Not Billed";
             this.checkBoxBillRemindSearchNotBilled.AutoSize = true;
             this.checkBoxBillRemindSearchNotBilled.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchNotBilled_CheckedChanged);
             // 
             // checkBoxBillRemindSearchBilled
             // 
-            this.checkBoxBillRemindSearchBilled.Location = new System.Drawing.Point(656, 20);
+            this.checkBoxBillRemindSearchBilled.Location = new System.Drawing.Point(480, 16);
             this.checkBoxBillRemindSearchBilled.Name = "checkBoxBillRemindSearchBilled";
             this.checkBoxBillRemindSearchBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchBilled.TabIndex = 6;
-            this.checkBoxBillRemindSearchBilled.Text = "Bill Remind Search Billed";
+            this.checkBoxBillRemindSearchBilled.Text = "Billed";
             this.checkBoxBillRemindSearchBilled.AutoSize = true;
             this.checkBoxBillRemindSearchBilled.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchBilled_CheckedChanged);
             // 
             // checkBoxBillRemindSearchNotTerminated
             // 
-            this.checkBoxBillRemindSearchNotTerminated.Location = new System.Drawing.Point(6, 46);
+            this.checkBoxBillRemindSearchNotTerminated.Location = new System.Drawing.Point(106, 40);
             this.checkBoxBillRemindSearchNotTerminated.Name = "checkBoxBillRemindSearchNotTerminated";
             this.checkBoxBillRemindSearchNotTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchNotTerminated.TabIndex = 7;
-            this.checkBoxBillRemindSearchNotTerminated.Text = "Bill Remind Search Not Terminated";
+            this.checkBoxBillRemindSearchNotTerminated.Text = "Not Terminated";
             this.checkBoxBillRemindSearchNotTerminated.AutoSize = true;
             this.checkBoxBillRemindSearchNotTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchNotTerminated_CheckedChanged);
             // 
             // checkBoxBillRemindSearchTerminated
             // 
-            this.checkBoxBillRemindSearchTerminated.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxBillRemindSearchTerminated.Location = new System.Drawing.Point(6, 40);
             this.checkBoxBillRemindSearchTerminated.Name = "checkBoxBillRemindSearchTerminated";
             this.checkBoxBillRemindSearchTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchTerminated.TabIndex = 8;
-            this.checkBoxBillRemindSearchTerminated.Text = "Bill Remind Search Terminated";
+            this.checkBoxBillRemindSearchTerminated.Text = "Terminated";
             this.checkBoxBillRemindSearchTerminated.AutoSize = true;
             this.checkBoxBillRemindSearchTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchTerminated_CheckedChanged);
             // 
@@ -6564,172 +6614,189 @@ namespace Ekonomi
             this.groupBoxCreditBill.Controls.Add(this.labelCreditBillCustomerName);
             this.groupBoxCreditBill.Controls.Add(this.labelCreditBillNumber);
             this.groupBoxCreditBill.Controls.Add(this.textBoxCreditBillVat);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillCustomer);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillDelete);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillClear);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillSaveChanges);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillCustomer);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillDelete);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillClear);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillSaveChanges);
             this.groupBoxCreditBill.Controls.Add(this.dateTimePickerCreditBillDate);
             this.groupBoxCreditBill.Controls.Add(this.labelCreditBillDate);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillBilled);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillTerminated);
-            this.groupBoxCreditBill.Controls.Add(this.dateTimePickerCreditBillDateTo);
-            this.groupBoxCreditBill.Controls.Add(this.dateTimePickerCreditBillDateFrom);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBill);
+            this.groupBoxCreditBillSearch.Controls.Add(this.dateTimePickerCreditBillDateTo);
+            this.groupBoxCreditBillSearch.Controls.Add(this.dateTimePickerCreditBillDateFrom);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBill);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillAccounted);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillComment);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillComment);
             this.groupBoxCreditBill.Controls.Add(this.labelCreditBillOrganisationNumber);
             this.groupBoxCreditBill.Controls.Add(this.textBoxCreditBillOrganisationNumber);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillNote);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillNote);
             this.groupBoxCreditBillSearch.Controls.Add(this.buttonCreditBillAdvancedSearch);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillDeletePost);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillDeletePost);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillActualLoss);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillSuspectedLoss);
-            this.groupBoxCreditBill.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxCreditBill.Location = new System.Drawing.Point(6, 6);
             this.groupBoxCreditBill.Name = "groupBoxCreditBill";
+            this.groupBoxCreditBill.Size = new System.Drawing.Size(741, 159);
             this.groupBoxCreditBill.TabIndex = 0;
             this.groupBoxCreditBill.Text = "Credit Bill";
             // 
             // textBoxCreditBillTotalPriceIncl
             // 
             this.textBoxCreditBillTotalPriceIncl.Name = "textBoxCreditBillTotalPriceIncl";
+            this.textBoxCreditBillTotalPriceIncl.Size = new System.Drawing.Size(45, 20);
+            this.textBoxCreditBillTotalPriceIncl.Location = new System.Drawing.Point(426, 36);
             this.textBoxCreditBillTotalPriceIncl.TabIndex = 0;
             // 
             // textBoxCreditBillTotalPriceExcl
             // 
             this.textBoxCreditBillTotalPriceExcl.Name = "textBoxCreditBillTotalPriceExcl";
+            this.textBoxCreditBillTotalPriceExcl.Size = new System.Drawing.Size(45, 20);
+            this.textBoxCreditBillTotalPriceExcl.Location = new System.Drawing.Point(426, 15);
             this.textBoxCreditBillTotalPriceExcl.TabIndex = 1;
             // 
             // labelCreditBillVat
             // 
             this.labelCreditBillVat.Name = "labelCreditBillVat";
+            this.labelCreditBillVat.Location = new System.Drawing.Point(293, 57);
             this.labelCreditBillVat.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillVat.TabIndex = 2;
-            this.labelCreditBillVat.Text = "Credit Bill Vat";
+            this.labelCreditBillVat.Text = "Vat";
             this.labelCreditBillVat.AutoSize = true;
             // 
             // labelCreditBillTotalPriceIncl
             // 
             this.labelCreditBillTotalPriceIncl.Name = "labelCreditBillTotalPriceIncl";
+            this.labelCreditBillTotalPriceIncl.Location = new System.Drawing.Point(293, 38);
             this.labelCreditBillTotalPriceIncl.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillTotalPriceIncl.TabIndex = 3;
-            this.labelCreditBillTotalPriceIncl.Text = "Credit Bill Total Price Incl";
+            this.labelCreditBillTotalPriceIncl.Text = "Total Price Incl";
             this.labelCreditBillTotalPriceIncl.AutoSize = true;
             // 
             // labelCreditBillTotalPriceExcl
             // 
             this.labelCreditBillTotalPriceExcl.Name = "labelCreditBillTotalPriceExcl";
+            this.labelCreditBillTotalPriceExcl.Location = new System.Drawing.Point(293, 18);
             this.labelCreditBillTotalPriceExcl.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillTotalPriceExcl.TabIndex = 4;
-            this.labelCreditBillTotalPriceExcl.Text = "Credit Bill Total Price Excl";
+            this.labelCreditBillTotalPriceExcl.Text = "Total Price Excl";
             this.labelCreditBillTotalPriceExcl.AutoSize = true;
             // 
             // textBoxCreditBillCustomerNumber
             // 
-            this.textBoxCreditBillCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.textBoxCreditBillCustomerNumber.Location = new System.Drawing.Point(110, 37);
             this.textBoxCreditBillCustomerNumber.Name = "textBoxCreditBillCustomerNumber";
+            this.textBoxCreditBillCustomerNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxCreditBillCustomerNumber.TabIndex = 5;
             // 
             // textBoxCreditBillCustomerName
             // 
-            this.textBoxCreditBillCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.textBoxCreditBillCustomerName.Location = new System.Drawing.Point(110, 59);
             this.textBoxCreditBillCustomerName.Name = "textBoxCreditBillCustomerName";
+            this.textBoxCreditBillCustomerName.Size = new System.Drawing.Size(156, 20);
             this.textBoxCreditBillCustomerName.TabIndex = 6;
             // 
             // textBoxCreditBillNumber
             // 
-            this.textBoxCreditBillNumber.Location = new System.Drawing.Point(266, 20);
+            this.textBoxCreditBillNumber.Location = new System.Drawing.Point(110, 15);
             this.textBoxCreditBillNumber.Name = "textBoxCreditBillNumber";
+            this.textBoxCreditBillNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxCreditBillNumber.TabIndex = 7;
             this.textBoxCreditBillNumber.TextChanged += new System.EventHandler(this.textBoxCreditBillNumber_TextChanged);
             // 
             // labelCreditBillCustomerNumber
             // 
-            this.labelCreditBillCustomerNumber.Location = new System.Drawing.Point(396, 20);
+            this.labelCreditBillCustomerNumber.Location = new System.Drawing.Point(6, 40);
             this.labelCreditBillCustomerNumber.Name = "labelCreditBillCustomerNumber";
             this.labelCreditBillCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillCustomerNumber.TabIndex = 8;
-            this.labelCreditBillCustomerNumber.Text = "Credit Bill Customer Number";
+            this.labelCreditBillCustomerNumber.Text = "Customer No.";
             this.labelCreditBillCustomerNumber.AutoSize = true;
             // 
             // labelCreditBillCustomerName
             // 
-            this.labelCreditBillCustomerName.Location = new System.Drawing.Point(526, 20);
+            this.labelCreditBillCustomerName.Location = new System.Drawing.Point(6, 62);
             this.labelCreditBillCustomerName.Name = "labelCreditBillCustomerName";
             this.labelCreditBillCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillCustomerName.TabIndex = 9;
-            this.labelCreditBillCustomerName.Text = "Credit Bill Customer Name";
+            this.labelCreditBillCustomerName.Text = "Customer Name";
             this.labelCreditBillCustomerName.AutoSize = true;
             // 
             // labelCreditBillNumber
             // 
-            this.labelCreditBillNumber.Location = new System.Drawing.Point(656, 20);
+            this.labelCreditBillNumber.Location = new System.Drawing.Point(6, 18);
             this.labelCreditBillNumber.Name = "labelCreditBillNumber";
             this.labelCreditBillNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillNumber.TabIndex = 10;
-            this.labelCreditBillNumber.Text = "Credit Bill Number";
+            this.labelCreditBillNumber.Text = "Bill Number";
             this.labelCreditBillNumber.AutoSize = true;
             // 
             // textBoxCreditBillVat
             // 
             this.textBoxCreditBillVat.Name = "textBoxCreditBillVat";
+            this.textBoxCreditBillVat.Size = new System.Drawing.Size(45, 20);
+            this.textBoxCreditBillVat.Location = new System.Drawing.Point(426, 57);
             this.textBoxCreditBillVat.TabIndex = 11;
             // 
             // buttonCreditBillCustomer
             // 
             this.buttonCreditBillCustomer.Name = "buttonCreditBillCustomer";
-            this.buttonCreditBillCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillCustomer.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillCustomer.TabIndex = 12;
-            this.buttonCreditBillCustomer.Text = "Credit Bill Customer";
+            this.buttonCreditBillCustomer.Text = "Customer";
             this.buttonCreditBillCustomer.Click += new System.EventHandler(this.buttonCreditBillCustomer_Click);
             this.buttonCreditBillCustomer.EnabledChanged += new System.EventHandler(this.buttonCreditBillCustomer_EnabledChanged);
             // 
             // buttonCreditBillDelete
             // 
             this.buttonCreditBillDelete.Name = "buttonCreditBillDelete";
-            this.buttonCreditBillDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillDelete.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillDelete.TabIndex = 13;
-            this.buttonCreditBillDelete.Text = "Credit Bill Delete";
+            this.buttonCreditBillDelete.Text = "Delete";
             this.buttonCreditBillDelete.Click += new System.EventHandler(this.buttonCreditBillDelete_Click);
             this.buttonCreditBillDelete.EnabledChanged += new System.EventHandler(this.buttonCreditBillDelete_EnabledChanged);
             // 
             // buttonCreditBillClear
             // 
             this.buttonCreditBillClear.Name = "buttonCreditBillClear";
-            this.buttonCreditBillClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillClear.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillClear.TabIndex = 14;
-            this.buttonCreditBillClear.Text = "Credit Bill Clear";
+            this.buttonCreditBillClear.Text = "Clear";
             this.buttonCreditBillClear.Click += new System.EventHandler(this.buttonCreditBillClear_Click);
             // 
             // buttonCreditBillSaveChanges
             // 
             this.buttonCreditBillSaveChanges.Name = "buttonCreditBillSaveChanges";
-            this.buttonCreditBillSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillSaveChanges.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillSaveChanges.TabIndex = 15;
-            this.buttonCreditBillSaveChanges.Text = "Credit Bill Save Changes";
+            this.buttonCreditBillSaveChanges.Text = "Save Changes";
             this.buttonCreditBillSaveChanges.Click += new System.EventHandler(this.buttonCreditBillSaveChanges_Click);
             this.buttonCreditBillSaveChanges.EnabledChanged += new System.EventHandler(this.buttonCreditBillSaveChanges_EnabledChanged);
             // 
             // dateTimePickerCreditBillDate
             // 
             this.dateTimePickerCreditBillDate.Name = "dateTimePickerCreditBillDate";
-            this.dateTimePickerCreditBillDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCreditBillDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerCreditBillDate.Location = new System.Drawing.Point(569, 35);
+            this.dateTimePickerCreditBillDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCreditBillDate.TabIndex = 16;
             this.dateTimePickerCreditBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerCreditBillDate_ValueChanged);
             // 
             // labelCreditBillDate
             // 
             this.labelCreditBillDate.Name = "labelCreditBillDate";
+            this.labelCreditBillDate.Location = new System.Drawing.Point(491, 38);
             this.labelCreditBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillDate.TabIndex = 17;
-            this.labelCreditBillDate.Text = "Credit Bill Date";
+            this.labelCreditBillDate.Text = "Date";
             this.labelCreditBillDate.AutoSize = true;
             // 
             // checkBoxCreditBillBilled
             // 
             this.checkBoxCreditBillBilled.Name = "checkBoxCreditBillBilled";
+            this.checkBoxCreditBillBilled.Location = new System.Drawing.Point(494, 17);
             this.checkBoxCreditBillBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillBilled.TabIndex = 18;
-            this.checkBoxCreditBillBilled.Text = "Credit Bill Billed";
+            this.checkBoxCreditBillBilled.Text = "Billed";
             this.checkBoxCreditBillBilled.AutoSize = true;
             this.checkBoxCreditBillBilled.CheckedChanged += new System.EventHandler(this.checkBoxCreditBillBilled_CheckedChanged);
             // 
@@ -6747,7 +6814,7 @@ namespace Ekonomi
             this.columnHeader87,
             new System.Windows.Forms.ColumnHeader { Text = "Credit Bill Posts Amount" },
             new System.Windows.Forms.ColumnHeader { Text = "Credit Bill Posts Total Price" }});
-            this.listViewCreditBillPosts.Location = new System.Drawing.Point(6, 20);
+            this.listViewCreditBillPosts.Location = new System.Drawing.Point(4, 4);
             this.listViewCreditBillPosts.Name = "listViewCreditBillPosts";
             this.listViewCreditBillPosts.Size = new System.Drawing.Size(400, 150);
             this.listViewCreditBillPosts.TabIndex = 1;
@@ -6789,9 +6856,10 @@ namespace Ekonomi
             // checkBoxCreditBillTerminated
             // 
             this.checkBoxCreditBillTerminated.Name = "checkBoxCreditBillTerminated";
+            this.checkBoxCreditBillTerminated.Location = new System.Drawing.Point(494, 61);
             this.checkBoxCreditBillTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillTerminated.TabIndex = 19;
-            this.checkBoxCreditBillTerminated.Text = "Credit Bill Terminated";
+            this.checkBoxCreditBillTerminated.Text = "Terminated";
             this.checkBoxCreditBillTerminated.AutoSize = true;
             this.checkBoxCreditBillTerminated.CheckedChanged += new System.EventHandler(this.checkBoxCreditBillTerminated_CheckedChanged);
             // 
@@ -6800,58 +6868,61 @@ namespace Ekonomi
             this.groupBoxCreditBillSearch.Controls.Add(this.buttonCreditBillSearch);
             this.groupBoxCreditBillSearch.Controls.Add(this.labelCreditBillSearchDate);
             this.groupBoxCreditBillSearch.Controls.Add(this.checkBoxCreditBillSearchDate);
-            this.groupBoxCreditBillSearch.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxCreditBillSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxCreditBillSearch.Name = "groupBoxCreditBillSearch";
+            this.groupBoxCreditBillSearch.Size = new System.Drawing.Size(916, 43);
             this.groupBoxCreditBillSearch.TabIndex = 1;
-            this.groupBoxCreditBillSearch.Text = "Credit Bill Search";
+            this.groupBoxCreditBillSearch.Text = "Search";
             // 
             // buttonCreditBillSearch
             // 
             this.buttonCreditBillSearch.Name = "buttonCreditBillSearch";
-            this.buttonCreditBillSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillSearch.TabIndex = 0;
-            this.buttonCreditBillSearch.Text = "Credit Bill Search";
+            this.buttonCreditBillSearch.Text = "Search";
             this.buttonCreditBillSearch.Click += new System.EventHandler(this.buttonCreditBillSearch_Click);
             // 
             // dateTimePickerCreditBillDateTo
             // 
-            this.dateTimePickerCreditBillDateTo.Location = new System.Drawing.Point(6, 46);
+            this.dateTimePickerCreditBillDateTo.Location = new System.Drawing.Point(200, 16);
             this.dateTimePickerCreditBillDateTo.Name = "dateTimePickerCreditBillDateTo";
-            this.dateTimePickerCreditBillDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCreditBillDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerCreditBillDateTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCreditBillDateTo.TabIndex = 20;
             // 
             // labelCreditBillSearchDate
             // 
-            this.labelCreditBillSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.labelCreditBillSearchDate.Location = new System.Drawing.Point(184, 19);
             this.labelCreditBillSearchDate.Name = "labelCreditBillSearchDate";
             this.labelCreditBillSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillSearchDate.TabIndex = 1;
-            this.labelCreditBillSearchDate.Text = "Credit Bill Search Date";
+            this.labelCreditBillSearchDate.Text = "-";
             this.labelCreditBillSearchDate.AutoSize = true;
             // 
             // dateTimePickerCreditBillDateFrom
             // 
-            this.dateTimePickerCreditBillDateFrom.Location = new System.Drawing.Point(136, 46);
+            this.dateTimePickerCreditBillDateFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerCreditBillDateFrom.Name = "dateTimePickerCreditBillDateFrom";
-            this.dateTimePickerCreditBillDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCreditBillDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerCreditBillDateFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCreditBillDateFrom.TabIndex = 21;
             this.dateTimePickerCreditBillDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerCreditBillDateFrom_ValueChanged);
             // 
             // checkBoxCreditBillSearchDate
             // 
-            this.checkBoxCreditBillSearchDate.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxCreditBillSearchDate.Location = new System.Drawing.Point(6, 18);
             this.checkBoxCreditBillSearchDate.Name = "checkBoxCreditBillSearchDate";
             this.checkBoxCreditBillSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillSearchDate.TabIndex = 2;
-            this.checkBoxCreditBillSearchDate.Text = "Credit Bill Search Date";
+            this.checkBoxCreditBillSearchDate.Text = "Date";
             this.checkBoxCreditBillSearchDate.AutoSize = true;
             // 
             // buttonCreditBill
             // 
             this.buttonCreditBill.Name = "buttonCreditBill";
-            this.buttonCreditBill.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBill.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBill.TabIndex = 22;
-            this.buttonCreditBill.Text = "Credit Bill";
+            this.buttonCreditBill.Text = "Bill";
             this.buttonCreditBill.Click += new System.EventHandler(this.buttonCreditBill_Click);
             this.buttonCreditBill.EnabledChanged += new System.EventHandler(this.buttonCreditBill_EnabledChanged);
             // 
@@ -6873,14 +6944,17 @@ namespace Ekonomi
             // labelBillCreditPrice
             // 
             this.labelBillCreditPrice.Name = "labelBillCreditPrice";
+            this.labelBillCreditPrice.Location = new System.Drawing.Point(269, 102);
             this.labelBillCreditPrice.Size = new System.Drawing.Size(100, 13);
             this.labelBillCreditPrice.TabIndex = 34;
-            this.labelBillCreditPrice.Text = "Bill Credit Price";
+            this.labelBillCreditPrice.Text = "Credit Price";
             this.labelBillCreditPrice.AutoSize = true;
             // 
             // textBoxBillTotalPriceCredit
             // 
             this.textBoxBillTotalPriceCredit.Name = "textBoxBillTotalPriceCredit";
+            this.textBoxBillTotalPriceCredit.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillTotalPriceCredit.Location = new System.Drawing.Point(432, 101);
             this.textBoxBillTotalPriceCredit.TabIndex = 35;
             // 
             // checkBoxCustomerInactive
@@ -6905,47 +6979,50 @@ namespace Ekonomi
             // 
             // textBoxBillCurrency
             // 
-            this.textBoxBillCurrency.Location = new System.Drawing.Point(526, 46);
+            this.textBoxBillCurrency.Location = new System.Drawing.Point(110, 167);
             this.textBoxBillCurrency.Name = "textBoxBillCurrency";
             this.textBoxBillCurrency.Size = new System.Drawing.Size(100, 20);
             this.textBoxBillCurrency.TabIndex = 36;
             // 
             // labelBillCurrency
             // 
-            this.labelBillCurrency.Location = new System.Drawing.Point(656, 46);
+            this.labelBillCurrency.Location = new System.Drawing.Point(6, 170);
             this.labelBillCurrency.Name = "labelBillCurrency";
             this.labelBillCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelBillCurrency.TabIndex = 37;
-            this.labelBillCurrency.Text = "Bill Currency";
+            this.labelBillCurrency.Text = "Currency";
             this.labelBillCurrency.AutoSize = true;
             // 
             // labelBillRound
             // 
             this.labelBillRound.Name = "labelBillRound";
+            this.labelBillRound.Location = new System.Drawing.Point(269, 58);
             this.labelBillRound.Size = new System.Drawing.Size(100, 13);
             this.labelBillRound.TabIndex = 38;
-            this.labelBillRound.Text = "Bill Round";
+            this.labelBillRound.Text = "Round";
             this.labelBillRound.AutoSize = true;
             // 
             // textBoxBillRound
             // 
             this.textBoxBillRound.Name = "textBoxBillRound";
+            this.textBoxBillRound.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillRound.Location = new System.Drawing.Point(432, 57);
             this.textBoxBillRound.TabIndex = 39;
             // 
             // labelPaymentCurrency
             // 
-            this.labelPaymentCurrency.Location = new System.Drawing.Point(266, 98);
+            this.labelPaymentCurrency.Location = new System.Drawing.Point(6, 64);
             this.labelPaymentCurrency.Name = "labelPaymentCurrency";
             this.labelPaymentCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentCurrency.TabIndex = 25;
-            this.labelPaymentCurrency.Text = "Payment Currency";
+            this.labelPaymentCurrency.Text = "Currency";
             this.labelPaymentCurrency.AutoSize = true;
             // 
             // comboBoxPaymentCurrency
             // 
-            this.comboBoxPaymentCurrency.Location = new System.Drawing.Point(396, 98);
+            this.comboBoxPaymentCurrency.Location = new System.Drawing.Point(110, 61);
             this.comboBoxPaymentCurrency.Name = "comboBoxPaymentCurrency";
-            this.comboBoxPaymentCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxPaymentCurrency.Size = new System.Drawing.Size(80, 21);
             this.comboBoxPaymentCurrency.TabIndex = 26;
             this.comboBoxPaymentCurrency.EnabledChanged += new System.EventHandler(this.comboBoxPaymentCurrency_EnabledChanged);
             // 
@@ -7297,26 +7374,28 @@ namespace Ekonomi
             // checkBoxBillAccounted
             // 
             this.checkBoxBillAccounted.Name = "checkBoxBillAccounted";
+            this.checkBoxBillAccounted.Location = new System.Drawing.Point(488, 180);
             this.checkBoxBillAccounted.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillAccounted.TabIndex = 40;
-            this.checkBoxBillAccounted.Text = "Bill Accounted";
+            this.checkBoxBillAccounted.Text = "Accounted";
             this.checkBoxBillAccounted.AutoSize = true;
             // 
             // checkBoxCreditBillAccounted
             // 
             this.checkBoxCreditBillAccounted.Name = "checkBoxCreditBillAccounted";
+            this.checkBoxCreditBillAccounted.Location = new System.Drawing.Point(494, 84);
             this.checkBoxCreditBillAccounted.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillAccounted.TabIndex = 23;
-            this.checkBoxCreditBillAccounted.Text = "Credit Bill Accounted";
+            this.checkBoxCreditBillAccounted.Text = "Accounted";
             this.checkBoxCreditBillAccounted.AutoSize = true;
             // 
             // checkBoxPaymentAccounted
             // 
-            this.checkBoxPaymentAccounted.Location = new System.Drawing.Point(526, 98);
+            this.checkBoxPaymentAccounted.Location = new System.Drawing.Point(580, 38);
             this.checkBoxPaymentAccounted.Name = "checkBoxPaymentAccounted";
             this.checkBoxPaymentAccounted.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentAccounted.TabIndex = 27;
-            this.checkBoxPaymentAccounted.Text = "Payment Accounted";
+            this.checkBoxPaymentAccounted.Text = "Accounted";
             this.checkBoxPaymentAccounted.AutoSize = true;
             this.checkBoxPaymentAccounted.CheckedChanged += new System.EventHandler(this.checkBoxPaymentAccounted_CheckedChanged);
             // 
@@ -7379,7 +7458,7 @@ namespace Ekonomi
             // 
             this.tabControlPayment.Controls.Add(this.tabPagePaymentIn);
             this.tabControlPayment.Controls.Add(this.tabPagePaymentImport);
-            this.tabControlPayment.Location = new System.Drawing.Point(6, 20);
+            this.tabControlPayment.Location = new System.Drawing.Point(6, 6);
             this.tabControlPayment.Name = "tabControlPayment";
             this.tabControlPayment.TabIndex = 0;
             // 
@@ -7390,37 +7469,37 @@ namespace Ekonomi
             this.tabPagePaymentIn.Controls.Add(this.buttonPaymentSaveChanges);
             this.tabPagePaymentIn.Controls.Add(this.buttonPaymentSaveNew);
             this.tabPagePaymentIn.Controls.Add(this.groupBoxPaymentInfo);
-            this.tabPagePaymentIn.Controls.Add(this.checkBoxPaymentFinalised);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentDate);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentOcr);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentOcr);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentAmount);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentBillNumber);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentBillNumber);
-            this.tabPagePaymentIn.Controls.Add(this.buttonPaymentSuggest);
-            this.tabPagePaymentIn.Controls.Add(this.dateTimePickerPaymentDate);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentAmount);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentReference);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentReference);
-            this.tabPagePaymentIn.Controls.Add(this.dateTimePickerPaymentDateFrom);
-            this.tabPagePaymentIn.Controls.Add(this.dateTimePickerPaymentDateTo);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentToAccount);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentToAccount);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentFromAccount);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentFromAccount);
-            this.tabPagePaymentIn.Controls.Add(this.buttonPaymentVerify);
-            this.tabPagePaymentIn.Controls.Add(this.groupBoxPaymentSerach);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentCurrency);
-            this.tabPagePaymentIn.Controls.Add(this.comboBoxPaymentCurrency);
-            this.tabPagePaymentIn.Controls.Add(this.checkBoxPaymentAccounted);
+            this.groupBoxPaymentInfo.Controls.Add(this.checkBoxPaymentFinalised);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentDate);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentOcr);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentOcr);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentAmount);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentBillNumber);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentBillNumber);
+            this.groupBoxPaymentInfo.Controls.Add(this.buttonPaymentSuggest);
+            this.groupBoxPaymentInfo.Controls.Add(this.dateTimePickerPaymentDate);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentAmount);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentReference);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentReference);
+            this.groupBoxPaymentSerach.Controls.Add(this.dateTimePickerPaymentDateFrom);
+            this.groupBoxPaymentSerach.Controls.Add(this.dateTimePickerPaymentDateTo);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentToAccount);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentToAccount);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentFromAccount);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentFromAccount);
+            this.Controls.Add(this.buttonPaymentVerify);
+            this.splitContainer10.Panel2.Controls.Add(this.groupBoxPaymentSerach);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentCurrency);
+            this.groupBoxPaymentInfo.Controls.Add(this.comboBoxPaymentCurrency);
+            this.groupBoxPaymentInfo.Controls.Add(this.checkBoxPaymentAccounted);
             this.tabPagePaymentIn.Controls.Add(this.buttonPaymentComment);
             this.tabPagePaymentIn.Controls.Add(this.splitContainer10);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentBillSearchResults);
+            this.splitContainer10.Panel1.Controls.Add(this.labelPaymentBillSearchResults);
             this.tabPagePaymentIn.Controls.Add(this.buttonPaymentNote);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentOcr2);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentOcr2);
-            this.tabPagePaymentIn.Controls.Add(this.buttonPaymentAdvancedSearch);
-            this.tabPagePaymentIn.Controls.Add(this.checkBoxPaymentDoNotAccount);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentOcr2);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentOcr2);
+            this.groupBoxPaymentSerach.Controls.Add(this.buttonPaymentAdvancedSearch);
+            this.groupBoxPaymentInfo.Controls.Add(this.checkBoxPaymentDoNotAccount);
             this.tabPagePaymentIn.Name = "tabPagePaymentIn";
             this.tabPagePaymentIn.TabIndex = 0;
             this.tabPagePaymentIn.Text = "Payment In";
@@ -7429,12 +7508,12 @@ namespace Ekonomi
             // tabPagePaymentImport
             // 
             this.tabPagePaymentImport.Controls.Add(this.buttonPaymentOcr);
+            this.tabPagePaymentImport.Controls.Add(this.labelPaymentDropFilesHere);
             this.tabPagePaymentImport.Controls.Add(this.listViewImport);
             this.tabPagePaymentImport.Controls.Add(this.groupBoxImportSearch);
-            this.tabPagePaymentImport.Controls.Add(this.dateTimePickerImportTo);
-            this.tabPagePaymentImport.Controls.Add(this.dateTimePickerImportFrom);
-            this.tabPagePaymentImport.Controls.Add(this.checkBoxPaymentImported);
-            this.tabPagePaymentImport.Controls.Add(this.labelPaymentDropFilesHere);
+            this.groupBoxImportSearch.Controls.Add(this.dateTimePickerImportTo);
+            this.groupBoxImportSearch.Controls.Add(this.dateTimePickerImportFrom);
+            this.groupBoxPaymentInfo.Controls.Add(this.checkBoxPaymentImported);
             this.tabPagePaymentImport.Name = "tabPagePaymentImport";
             this.tabPagePaymentImport.TabIndex = 1;
             this.tabPagePaymentImport.Text = "Payment Import";
@@ -7443,9 +7522,9 @@ namespace Ekonomi
             // buttonPaymentOcr
             // 
             this.buttonPaymentOcr.Name = "buttonPaymentOcr";
-            this.buttonPaymentOcr.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentOcr.Size = new System.Drawing.Size(85, 23);
             this.buttonPaymentOcr.TabIndex = 0;
-            this.buttonPaymentOcr.Text = "Payment Ocr";
+            this.buttonPaymentOcr.Text = "Import OCR";
             this.buttonPaymentOcr.Click += new System.EventHandler(this.buttonPaymentOcr_Click);
             this.buttonPaymentOcr.Click += new System.EventHandler(this.buttonPaymentOcr_Click_1);
             // 
@@ -7465,7 +7544,7 @@ namespace Ekonomi
             this.columnHeader5,
             new System.Windows.Forms.ColumnHeader { Text = "Import Date" },
             new System.Windows.Forms.ColumnHeader { Text = "Import Payments" }});
-            this.listViewImport.Location = new System.Drawing.Point(6, 20);
+            this.listViewImport.Location = new System.Drawing.Point(6, 49);
             this.listViewImport.Name = "listViewImport";
             this.listViewImport.TabIndex = 1;
             this.listViewImport.View = System.Windows.Forms.View.Details;
@@ -7481,58 +7560,62 @@ namespace Ekonomi
             this.groupBoxImportSearch.Controls.Add(this.buttonImportSearch);
             this.groupBoxImportSearch.Controls.Add(this.labelImportSearchDate);
             this.groupBoxImportSearch.Controls.Add(this.checkBoxImportSearchDate);
-            this.groupBoxImportSearch.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxImportSearch.Location = new System.Drawing.Point(6, 3);
             this.groupBoxImportSearch.Name = "groupBoxImportSearch";
+            this.groupBoxImportSearch.Size = new System.Drawing.Size(827, 43);
             this.groupBoxImportSearch.TabIndex = 2;
-            this.groupBoxImportSearch.Text = "Import Search";
+            this.groupBoxImportSearch.Text = "Search";
             // 
             // buttonImportSearch
             // 
             this.buttonImportSearch.Name = "buttonImportSearch";
-            this.buttonImportSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonImportSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonImportSearch.TabIndex = 0;
-            this.buttonImportSearch.Text = "Import Search";
+            this.buttonImportSearch.Text = "Search";
             this.buttonImportSearch.Click += new System.EventHandler(this.buttonImportSearch_Click);
             // 
             // dateTimePickerImportTo
             // 
-            this.dateTimePickerImportTo.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerImportTo.Location = new System.Drawing.Point(200, 16);
             this.dateTimePickerImportTo.Name = "dateTimePickerImportTo";
-            this.dateTimePickerImportTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerImportTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerImportTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerImportTo.TabIndex = 3;
             // 
             // labelImportSearchDate
             // 
-            this.labelImportSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.labelImportSearchDate.Location = new System.Drawing.Point(184, 19);
             this.labelImportSearchDate.Name = "labelImportSearchDate";
             this.labelImportSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelImportSearchDate.TabIndex = 1;
-            this.labelImportSearchDate.Text = "Import Search Date";
+            this.labelImportSearchDate.Text = "-";
             this.labelImportSearchDate.AutoSize = true;
             // 
             // dateTimePickerImportFrom
             // 
-            this.dateTimePickerImportFrom.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerImportFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerImportFrom.Name = "dateTimePickerImportFrom";
-            this.dateTimePickerImportFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerImportFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerImportFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerImportFrom.TabIndex = 4;
             this.dateTimePickerImportFrom.ValueChanged += new System.EventHandler(this.dateTimePickerImportFrom_ValueChanged);
             // 
             // checkBoxImportSearchDate
             // 
-            this.checkBoxImportSearchDate.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxImportSearchDate.Location = new System.Drawing.Point(6, 18);
             this.checkBoxImportSearchDate.Name = "checkBoxImportSearchDate";
             this.checkBoxImportSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxImportSearchDate.TabIndex = 2;
-            this.checkBoxImportSearchDate.Text = "Import Search Date";
+            this.checkBoxImportSearchDate.Text = "Date";
             this.checkBoxImportSearchDate.AutoSize = true;
             // 
             // checkBoxBillLast
             // 
             this.checkBoxBillLast.Name = "checkBoxBillLast";
+            this.checkBoxBillLast.Location = new System.Drawing.Point(595, 157);
             this.checkBoxBillLast.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillLast.TabIndex = 41;
-            this.checkBoxBillLast.Text = "Bill Last";
+            this.checkBoxBillLast.Text = "Last";
             this.checkBoxBillLast.AutoSize = true;
             this.checkBoxBillLast.CheckedChanged += new System.EventHandler(this.checkBoxBillLast_CheckedChanged);
             this.checkBoxBillLast.EnabledChanged += new System.EventHandler(this.checkBoxBillLast_EnabledChanged);
@@ -7635,7 +7718,7 @@ namespace Ekonomi
             new System.Windows.Forms.ColumnHeader { Text = "Bill Remind Fee Description" },
             new System.Windows.Forms.ColumnHeader { Text = "Bill Remind Fee Price Excl" },
             new System.Windows.Forms.ColumnHeader { Text = "Bill Remind Fee Price Incl" }});
-            this.listViewBillRemindFee.Location = new System.Drawing.Point(6, 20);
+            this.listViewBillRemindFee.Location = new System.Drawing.Point(4, 18);
             this.listViewBillRemindFee.Name = "listViewBillRemindFee";
             this.listViewBillRemindFee.Size = new System.Drawing.Size(400, 150);
             this.listViewBillRemindFee.TabIndex = 0;
@@ -7670,7 +7753,7 @@ namespace Ekonomi
             this.columnHeader91,
             this.columnHeader92,
             this.columnHeader94});
-            this.listViewBillRemindOther.Location = new System.Drawing.Point(6, 20);
+            this.listViewBillRemindOther.Location = new System.Drawing.Point(4, 18);
             this.listViewBillRemindOther.Name = "listViewBillRemindOther";
             this.listViewBillRemindOther.Size = new System.Drawing.Size(400, 150);
             this.listViewBillRemindOther.TabIndex = 1;
@@ -7692,91 +7775,102 @@ namespace Ekonomi
             // groupBoxBillRemind2
             // 
             this.groupBoxBillRemind2.Name = "groupBoxBillRemind2";
-            this.groupBoxBillRemind2.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxBillRemind2.Location = new System.Drawing.Point(358, 6);
+            this.groupBoxBillRemind2.Size = new System.Drawing.Size(390, 157);
             this.groupBoxBillRemind2.TabIndex = 28;
-            this.groupBoxBillRemind2.Text = "Bill Remind2";
+            this.groupBoxBillRemind2.Text = "Reminder";
             // 
             // checkBoxBillRemindTerminated2
             // 
-            this.checkBoxBillRemindTerminated2.Location = new System.Drawing.Point(136, 98);
+            this.checkBoxBillRemindTerminated2.Location = new System.Drawing.Point(262, 61);
             this.checkBoxBillRemindTerminated2.Name = "checkBoxBillRemindTerminated2";
             this.checkBoxBillRemindTerminated2.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindTerminated2.TabIndex = 29;
-            this.checkBoxBillRemindTerminated2.Text = "Bill Remind Terminated2";
+            this.checkBoxBillRemindTerminated2.Text = "Terminated";
             this.checkBoxBillRemindTerminated2.AutoSize = true;
             this.checkBoxBillRemindTerminated2.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindTerminated2_CheckedChanged);
             // 
             // checkBoxBillRemindPaid2
             // 
-            this.checkBoxBillRemindPaid2.Location = new System.Drawing.Point(266, 98);
+            this.checkBoxBillRemindPaid2.Location = new System.Drawing.Point(262, 38);
             this.checkBoxBillRemindPaid2.Name = "checkBoxBillRemindPaid2";
             this.checkBoxBillRemindPaid2.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindPaid2.TabIndex = 30;
-            this.checkBoxBillRemindPaid2.Text = "Bill Remind Paid2";
+            this.checkBoxBillRemindPaid2.Text = "Paid";
             this.checkBoxBillRemindPaid2.AutoSize = true;
             this.checkBoxBillRemindPaid2.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindPaid2_CheckedChanged);
             // 
             // textBoxBillLatestRemind
             // 
             this.textBoxBillLatestRemind.Name = "textBoxBillLatestRemind";
-            this.textBoxBillLatestRemind.Size = new System.Drawing.Size(100, 20);
+            this.textBoxBillLatestRemind.Location = new System.Drawing.Point(587, 79);
+            this.textBoxBillLatestRemind.Size = new System.Drawing.Size(134, 20);
             this.textBoxBillLatestRemind.TabIndex = 42;
             // 
             // labelBillLatestRemind
             // 
             this.labelBillLatestRemind.Name = "labelBillLatestRemind";
+            this.labelBillLatestRemind.Location = new System.Drawing.Point(485, 82);
             this.labelBillLatestRemind.Size = new System.Drawing.Size(100, 13);
             this.labelBillLatestRemind.TabIndex = 43;
-            this.labelBillLatestRemind.Text = "Bill Latest Remind";
+            this.labelBillLatestRemind.Text = "Latest Remind";
             this.labelBillLatestRemind.AutoSize = true;
             // 
             // labelBillTotalPriceFinal
             // 
             this.labelBillTotalPriceFinal.Name = "labelBillTotalPriceFinal";
+            this.labelBillTotalPriceFinal.Location = new System.Drawing.Point(269, 146);
             this.labelBillTotalPriceFinal.Size = new System.Drawing.Size(100, 13);
             this.labelBillTotalPriceFinal.TabIndex = 44;
-            this.labelBillTotalPriceFinal.Text = "Bill Total Price Final";
+            this.labelBillTotalPriceFinal.Text = "Total Price Final";
             this.labelBillTotalPriceFinal.AutoSize = true;
             // 
             // textBoxBillTotalPriceFinal
             // 
             this.textBoxBillTotalPriceFinal.Name = "textBoxBillTotalPriceFinal";
+            this.textBoxBillTotalPriceFinal.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillTotalPriceFinal.Location = new System.Drawing.Point(432, 145);
             this.textBoxBillTotalPriceFinal.TabIndex = 45;
             // 
             // textBoxBillTotalPriceFee
             // 
             this.textBoxBillTotalPriceFee.Name = "textBoxBillTotalPriceFee";
+            this.textBoxBillTotalPriceFee.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillTotalPriceFee.Location = new System.Drawing.Point(432, 123);
             this.textBoxBillTotalPriceFee.TabIndex = 46;
             // 
             // labelBillTotalPriceFee
             // 
             this.labelBillTotalPriceFee.Name = "labelBillTotalPriceFee";
+            this.labelBillTotalPriceFee.Location = new System.Drawing.Point(269, 124);
             this.labelBillTotalPriceFee.Size = new System.Drawing.Size(100, 13);
             this.labelBillTotalPriceFee.TabIndex = 47;
-            this.labelBillTotalPriceFee.Text = "Bill Total Price Fee";
+            this.labelBillTotalPriceFee.Text = "Total Price Fee";
             this.labelBillTotalPriceFee.AutoSize = true;
             // 
             // textBoxBillRemindCount
             // 
-            this.textBoxBillRemindCount.Location = new System.Drawing.Point(396, 98);
+            this.textBoxBillRemindCount.Location = new System.Drawing.Point(100, 61);
             this.textBoxBillRemindCount.Name = "textBoxBillRemindCount";
-            this.textBoxBillRemindCount.Size = new System.Drawing.Size(100, 20);
+            this.textBoxBillRemindCount.Size = new System.Drawing.Size(60, 20);
             this.textBoxBillRemindCount.TabIndex = 31;
             this.textBoxBillRemindCount.TextChanged += new System.EventHandler(this.textBoxBillRemindCount_TextChanged);
             // 
             // labelBillRemindCount
             // 
-            this.labelBillRemindCount.Location = new System.Drawing.Point(526, 98);
+            this.labelBillRemindCount.Location = new System.Drawing.Point(6, 64);
             this.labelBillRemindCount.Name = "labelBillRemindCount";
             this.labelBillRemindCount.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindCount.TabIndex = 32;
-            this.labelBillRemindCount.Text = "Bill Remind Count";
+            this.labelBillRemindCount.Text = "Count";
             this.labelBillRemindCount.AutoSize = true;
             // 
             // dateTimePickerBillDueDate
             // 
             this.dateTimePickerBillDueDate.Name = "dateTimePickerBillDueDate";
-            this.dateTimePickerBillDueDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillDueDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillDueDate.Location = new System.Drawing.Point(571, 54);
+            this.dateTimePickerBillDueDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillDueDate.TabIndex = 48;
             this.dateTimePickerBillDueDate.EnabledChanged += new System.EventHandler(this.dateTimePickerBillDueDate_EnabledChanged);
             this.dateTimePickerBillDueDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillDueDate_ValueChanged);
@@ -7824,45 +7918,45 @@ namespace Ekonomi
             // buttonBillDivide
             // 
             this.buttonBillDivide.Name = "buttonBillDivide";
-            this.buttonBillDivide.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillDivide.Size = new System.Drawing.Size(88, 23);
             this.buttonBillDivide.TabIndex = 49;
-            this.buttonBillDivide.Text = "Bill Divide";
+            this.buttonBillDivide.Text = "Divide";
             this.buttonBillDivide.Click += new System.EventHandler(this.buttonBillDivide_Click);
             this.buttonBillDivide.EnabledChanged += new System.EventHandler(this.buttonBillDivide_EnabledChanged);
             // 
             // buttonBillComment
             // 
             this.buttonBillComment.Name = "buttonBillComment";
-            this.buttonBillComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillComment.Size = new System.Drawing.Size(88, 23);
             this.buttonBillComment.TabIndex = 50;
-            this.buttonBillComment.Text = "Bill Comment";
+            this.buttonBillComment.Text = "Comment";
             this.buttonBillComment.Click += new System.EventHandler(this.buttonBillComment_Click);
             this.buttonBillComment.EnabledChanged += new System.EventHandler(this.buttonBillComment_EnabledChanged);
             // 
             // buttonBillRemindComment
             // 
             this.buttonBillRemindComment.Name = "buttonBillRemindComment";
-            this.buttonBillRemindComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindComment.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindComment.TabIndex = 33;
-            this.buttonBillRemindComment.Text = "Bill Remind Comment";
+            this.buttonBillRemindComment.Text = "Comment";
             this.buttonBillRemindComment.Click += new System.EventHandler(this.buttonBillremindComment_Click);
             this.buttonBillRemindComment.EnabledChanged += new System.EventHandler(this.buttonBillRemindComment_EnabledChanged);
             // 
             // buttonCreditBillComment
             // 
             this.buttonCreditBillComment.Name = "buttonCreditBillComment";
-            this.buttonCreditBillComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillComment.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillComment.TabIndex = 24;
-            this.buttonCreditBillComment.Text = "Credit Bill Comment";
+            this.buttonCreditBillComment.Text = "Comment";
             this.buttonCreditBillComment.Click += new System.EventHandler(this.buttonCreditBillComment_Click);
             this.buttonCreditBillComment.EnabledChanged += new System.EventHandler(this.buttonCreditBillComment_EnabledChanged);
             // 
             // buttonPaymentComment
             // 
             this.buttonPaymentComment.Name = "buttonPaymentComment";
-            this.buttonPaymentComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentComment.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentComment.TabIndex = 28;
-            this.buttonPaymentComment.Text = "Payment Comment";
+            this.buttonPaymentComment.Text = "Comment";
             this.buttonPaymentComment.Click += new System.EventHandler(this.buttonPaymentComment_Click);
             this.buttonPaymentComment.EnabledChanged += new System.EventHandler(this.buttonPaymentComment_EnabledChanged);
             // 
@@ -7920,23 +8014,25 @@ namespace Ekonomi
             // textBoxBillInterest
             // 
             this.textBoxBillInterest.Name = "textBoxBillInterest";
-            this.textBoxBillInterest.Size = new System.Drawing.Size(100, 20);
+            this.textBoxBillInterest.Location = new System.Drawing.Point(587, 102);
+            this.textBoxBillInterest.Size = new System.Drawing.Size(134, 20);
             this.textBoxBillInterest.TabIndex = 51;
             // 
             // labelBillInterest
             // 
             this.labelBillInterest.Name = "labelBillInterest";
+            this.labelBillInterest.Location = new System.Drawing.Point(485, 105);
             this.labelBillInterest.Size = new System.Drawing.Size(100, 13);
             this.labelBillInterest.TabIndex = 52;
-            this.labelBillInterest.Text = "Bill Interest";
+            this.labelBillInterest.Text = "Interest";
             this.labelBillInterest.AutoSize = true;
             // 
             // buttonBillMerge
             // 
             this.buttonBillMerge.Name = "buttonBillMerge";
-            this.buttonBillMerge.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillMerge.Size = new System.Drawing.Size(88, 23);
             this.buttonBillMerge.TabIndex = 53;
-            this.buttonBillMerge.Text = "Bill Merge";
+            this.buttonBillMerge.Text = "Merge";
             this.buttonBillMerge.Click += new System.EventHandler(this.buttonBillMerge_Click);
             this.buttonBillMerge.EnabledChanged += new System.EventHandler(this.buttonBillMerge_EnabledChanged);
             // 
@@ -8042,7 +8138,7 @@ namespace Ekonomi
             // buttonChangePost
             // 
             this.buttonChangePost.Name = "buttonChangePost";
-            this.buttonChangePost.Size = new System.Drawing.Size(75, 23);
+            this.buttonChangePost.Size = new System.Drawing.Size(88, 23);
             this.buttonChangePost.TabIndex = 3;
             this.buttonChangePost.Text = "Change Post";
             this.buttonChangePost.Click += new System.EventHandler(this.buttonChangePost_Click);
@@ -8295,8 +8391,11 @@ namespace Ekonomi
             // 
             this.splitContainer3.Panel1.Controls.Add(this.listViewAgreementPost);
             this.splitContainer3.Panel2.Controls.Add(this.listViewBill);
-            this.splitContainer3.Location = new System.Drawing.Point(266, 20);
+            this.splitContainer3.Location = new System.Drawing.Point(6, 238);
             this.splitContainer3.Name = "splitContainer3";
+            this.splitContainer3.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer3.Size = new System.Drawing.Size(926, 295);
+            this.splitContainer3.SplitterDistance = 100;
             this.splitContainer3.TabIndex = 4;
             this.splitContainer3.Panel1.Resize += new System.EventHandler(this.splitContainer3_Panel1_Resize);
             // 
@@ -8304,8 +8403,11 @@ namespace Ekonomi
             // 
             this.splitContainer4.Panel1.Controls.Add(this.splitContainer5);
             this.splitContainer4.Panel2.Controls.Add(this.listViewBillRemind);
-            this.splitContainer4.Location = new System.Drawing.Point(656, 98);
+            this.splitContainer4.Location = new System.Drawing.Point(6, 170);
             this.splitContainer4.Name = "splitContainer4";
+            this.splitContainer4.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer4.Size = new System.Drawing.Size(926, 363);
+            this.splitContainer4.SplitterDistance = 150;
             this.splitContainer4.TabIndex = 34;
             // 
             // splitContainer5
@@ -8314,34 +8416,39 @@ namespace Ekonomi
             this.splitContainer5.Panel2.Controls.Add(this.listViewBillRemindFee);
             this.splitContainer5.Location = new System.Drawing.Point(6, 20);
             this.splitContainer5.Name = "splitContainer5";
-            this.splitContainer5.Size = new System.Drawing.Size(400, 300);
+            this.splitContainer5.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer5.Size = new System.Drawing.Size(926, 150);
+            this.splitContainer5.SplitterDistance = 400;
             this.splitContainer5.TabIndex = 1;
             this.splitContainer5.Panel2.SizeChanged += new System.EventHandler(this.splitContainer5_Panel2_SizeChanged);
             // 
             // labelBillRemindOther
             // 
-            this.labelBillRemindOther.Location = new System.Drawing.Point(6, 124);
+            this.labelBillRemindOther.Location = new System.Drawing.Point(4, 3);
             this.labelBillRemindOther.Name = "labelBillRemindOther";
             this.labelBillRemindOther.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindOther.TabIndex = 35;
-            this.labelBillRemindOther.Text = "Bill Remind Other";
+            this.labelBillRemindOther.Text = "Other";
             this.labelBillRemindOther.AutoSize = true;
             // 
             // labelBillRemindFee
             // 
-            this.labelBillRemindFee.Location = new System.Drawing.Point(136, 124);
+            this.labelBillRemindFee.Location = new System.Drawing.Point(4, 3);
             this.labelBillRemindFee.Name = "labelBillRemindFee";
             this.labelBillRemindFee.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindFee.TabIndex = 36;
-            this.labelBillRemindFee.Text = "Bill Remind Fee";
+            this.labelBillRemindFee.Text = "Fee";
             this.labelBillRemindFee.AutoSize = true;
             // 
             // splitContainer6
             // 
             this.splitContainer6.Panel1.Controls.Add(this.listViewCreditBillPosts);
             this.splitContainer6.Panel2.Controls.Add(this.listViewCreditBill);
-            this.splitContainer6.Location = new System.Drawing.Point(266, 20);
+            this.splitContainer6.Location = new System.Drawing.Point(6, 172);
             this.splitContainer6.Name = "splitContainer6";
+            this.splitContainer6.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer6.Size = new System.Drawing.Size(926, 361);
+            this.splitContainer6.SplitterDistance = 120;
             this.splitContainer6.TabIndex = 2;
             this.splitContainer6.Panel1.SizeChanged += new System.EventHandler(this.splitContainer6_Panel1_SizeChanged);
             // 
@@ -8425,18 +8532,21 @@ namespace Ekonomi
             // 
             this.splitContainer10.Panel1.Controls.Add(this.listViewPaymentBill);
             this.splitContainer10.Panel2.Controls.Add(this.listViewPayment);
-            this.splitContainer10.Location = new System.Drawing.Point(656, 98);
+            this.splitContainer10.Location = new System.Drawing.Point(6, 150);
             this.splitContainer10.Name = "splitContainer10";
+            this.splitContainer10.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer10.Size = new System.Drawing.Size(926, 383);
+            this.splitContainer10.SplitterDistance = 120;
             this.splitContainer10.TabIndex = 29;
             this.splitContainer10.Panel1.SizeChanged += new System.EventHandler(this.splitContainer10_Panel1_SizeChanged);
             // 
             // labelPaymentBillSearchResults
             // 
-            this.labelPaymentBillSearchResults.Location = new System.Drawing.Point(6, 124);
+            this.labelPaymentBillSearchResults.Location = new System.Drawing.Point(4, 3);
             this.labelPaymentBillSearchResults.Name = "labelPaymentBillSearchResults";
             this.labelPaymentBillSearchResults.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentBillSearchResults.TabIndex = 30;
-            this.labelPaymentBillSearchResults.Text = "Payment Bill Search Results";
+            this.labelPaymentBillSearchResults.Text = "Bill Search Results";
             this.labelPaymentBillSearchResults.AutoSize = true;
             // 
             // tabControlDocument
@@ -8862,56 +8972,59 @@ namespace Ekonomi
             // 
             // checkBoxBillRemindAccounted
             // 
-            this.checkBoxBillRemindAccounted.Location = new System.Drawing.Point(266, 124);
+            this.checkBoxBillRemindAccounted.Location = new System.Drawing.Point(262, 84);
             this.checkBoxBillRemindAccounted.Name = "checkBoxBillRemindAccounted";
             this.checkBoxBillRemindAccounted.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindAccounted.TabIndex = 37;
-            this.checkBoxBillRemindAccounted.Text = "Bill Remind Accounted";
+            this.checkBoxBillRemindAccounted.Text = "Accounted";
             this.checkBoxBillRemindAccounted.AutoSize = true;
             // 
             // labelBillOrganisationNumber
             // 
-            this.labelBillOrganisationNumber.Location = new System.Drawing.Point(6, 72);
+            this.labelBillOrganisationNumber.Location = new System.Drawing.Point(6, 82);
             this.labelBillOrganisationNumber.Name = "labelBillOrganisationNumber";
             this.labelBillOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillOrganisationNumber.TabIndex = 54;
-            this.labelBillOrganisationNumber.Text = "Bill Organisation Number";
+            this.labelBillOrganisationNumber.Text = "Org. Number";
             this.labelBillOrganisationNumber.AutoSize = true;
             // 
             // textBoxBillOrganisationNumber
             // 
-            this.textBoxBillOrganisationNumber.Location = new System.Drawing.Point(136, 72);
+            this.textBoxBillOrganisationNumber.Location = new System.Drawing.Point(110, 79);
             this.textBoxBillOrganisationNumber.Name = "textBoxBillOrganisationNumber";
+            this.textBoxBillOrganisationNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxBillOrganisationNumber.TabIndex = 55;
             // 
             // labelBillRemindOrganisationNumber
             // 
-            this.labelBillRemindOrganisationNumber.Location = new System.Drawing.Point(396, 124);
+            this.labelBillRemindOrganisationNumber.Location = new System.Drawing.Point(6, 106);
             this.labelBillRemindOrganisationNumber.Name = "labelBillRemindOrganisationNumber";
             this.labelBillRemindOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindOrganisationNumber.TabIndex = 38;
-            this.labelBillRemindOrganisationNumber.Text = "Bill Remind Organisation Number";
+            this.labelBillRemindOrganisationNumber.Text = "Org. Number";
             this.labelBillRemindOrganisationNumber.AutoSize = true;
             // 
             // textBoxBillRemindOrganisationNumber
             // 
-            this.textBoxBillRemindOrganisationNumber.Location = new System.Drawing.Point(526, 124);
+            this.textBoxBillRemindOrganisationNumber.Location = new System.Drawing.Point(107, 103);
             this.textBoxBillRemindOrganisationNumber.Name = "textBoxBillRemindOrganisationNumber";
+            this.textBoxBillRemindOrganisationNumber.Size = new System.Drawing.Size(126, 20);
             this.textBoxBillRemindOrganisationNumber.TabIndex = 39;
             // 
             // labelCreditBillOrganisationNumber
             // 
-            this.labelCreditBillOrganisationNumber.Location = new System.Drawing.Point(266, 46);
+            this.labelCreditBillOrganisationNumber.Location = new System.Drawing.Point(6, 84);
             this.labelCreditBillOrganisationNumber.Name = "labelCreditBillOrganisationNumber";
             this.labelCreditBillOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillOrganisationNumber.TabIndex = 25;
-            this.labelCreditBillOrganisationNumber.Text = "Credit Bill Organisation Number";
+            this.labelCreditBillOrganisationNumber.Text = "Org. Number";
             this.labelCreditBillOrganisationNumber.AutoSize = true;
             // 
             // textBoxCreditBillOrganisationNumber
             // 
-            this.textBoxCreditBillOrganisationNumber.Location = new System.Drawing.Point(396, 46);
+            this.textBoxCreditBillOrganisationNumber.Location = new System.Drawing.Point(110, 81);
             this.textBoxCreditBillOrganisationNumber.Name = "textBoxCreditBillOrganisationNumber";
+            this.textBoxCreditBillOrganisationNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxCreditBillOrganisationNumber.TabIndex = 26;
             // 
             // buttonOrderAgreementInfo
@@ -8944,27 +9057,27 @@ namespace Ekonomi
             // buttonBillNote
             // 
             this.buttonBillNote.Name = "buttonBillNote";
-            this.buttonBillNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillNote.Size = new System.Drawing.Size(88, 23);
             this.buttonBillNote.TabIndex = 56;
-            this.buttonBillNote.Text = "Bill Note";
+            this.buttonBillNote.Text = "Note";
             this.buttonBillNote.Click += new System.EventHandler(this.buttonBillNote_Click);
             this.buttonBillNote.EnabledChanged += new System.EventHandler(this.buttonBillNote_EnabledChanged);
             // 
             // buttonBillRemindNote
             // 
             this.buttonBillRemindNote.Name = "buttonBillRemindNote";
-            this.buttonBillRemindNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindNote.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindNote.TabIndex = 40;
-            this.buttonBillRemindNote.Text = "Bill Remind Note";
+            this.buttonBillRemindNote.Text = "Note";
             this.buttonBillRemindNote.Click += new System.EventHandler(this.buttonBillRemindNote_Click);
             this.buttonBillRemindNote.EnabledChanged += new System.EventHandler(this.buttonBillRemindNote_EnabledChanged);
             // 
             // buttonCreditBillNote
             // 
             this.buttonCreditBillNote.Name = "buttonCreditBillNote";
-            this.buttonCreditBillNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillNote.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillNote.TabIndex = 27;
-            this.buttonCreditBillNote.Text = "Credit Bill Note";
+            this.buttonCreditBillNote.Text = "Note";
             this.buttonCreditBillNote.Click += new System.EventHandler(this.buttonCreditBillNote_Click);
             this.buttonCreditBillNote.EnabledChanged += new System.EventHandler(this.buttonCreditBillNote_EnabledChanged);
             // 
@@ -9975,25 +10088,25 @@ namespace Ekonomi
             // buttonBillAdvancedSearch
             // 
             this.buttonBillAdvancedSearch.Name = "buttonBillAdvancedSearch";
-            this.buttonBillAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonBillAdvancedSearch.TabIndex = 57;
-            this.buttonBillAdvancedSearch.Text = "Bill Advanced Search";
+            this.buttonBillAdvancedSearch.Text = "Advanced Search";
             this.buttonBillAdvancedSearch.Click += new System.EventHandler(this.buttonBillAdvancedSearch_Click);
             // 
             // buttonBillRemindAdvancedSearch
             // 
             this.buttonBillRemindAdvancedSearch.Name = "buttonBillRemindAdvancedSearch";
-            this.buttonBillRemindAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonBillRemindAdvancedSearch.TabIndex = 41;
-            this.buttonBillRemindAdvancedSearch.Text = "Bill Remind Advanced Search";
+            this.buttonBillRemindAdvancedSearch.Text = "Advanced Search";
             this.buttonBillRemindAdvancedSearch.Click += new System.EventHandler(this.buttonBillRemindAdvancedSearch_Click);
             // 
             // buttonCreditBillAdvancedSearch
             // 
             this.buttonCreditBillAdvancedSearch.Name = "buttonCreditBillAdvancedSearch";
-            this.buttonCreditBillAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonCreditBillAdvancedSearch.TabIndex = 28;
-            this.buttonCreditBillAdvancedSearch.Text = "Credit Bill Advanced Search";
+            this.buttonCreditBillAdvancedSearch.Text = "Advanced Search";
             this.buttonCreditBillAdvancedSearch.Click += new System.EventHandler(this.buttonCreditBillAdvancedSearch_Click);
             // 
             // buttonDocumentAdvancedSearch
@@ -10131,9 +10244,9 @@ namespace Ekonomi
             // buttonPaymentNote
             // 
             this.buttonPaymentNote.Name = "buttonPaymentNote";
-            this.buttonPaymentNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentNote.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentNote.TabIndex = 31;
-            this.buttonPaymentNote.Text = "Payment Note";
+            this.buttonPaymentNote.Text = "Note";
             this.buttonPaymentNote.Click += new System.EventHandler(this.buttonPaymentNote_Click);
             this.buttonPaymentNote.EnabledChanged += new System.EventHandler(this.buttonPaymentNote_EnabledChanged);
             // 
@@ -10306,26 +10419,26 @@ namespace Ekonomi
             // buttonPaymentInfo
             // 
             this.buttonPaymentInfo.Name = "buttonPaymentInfo";
-            this.buttonPaymentInfo.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentInfo.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentInfo.TabIndex = 0;
-            this.buttonPaymentInfo.Text = "Payment Info";
+            this.buttonPaymentInfo.Text = "Info";
             this.buttonPaymentInfo.Click += new System.EventHandler(this.buttonPaymentInfo_Click);
             // 
             // textBoxPaymentOcr2
             // 
-            this.textBoxPaymentOcr2.Location = new System.Drawing.Point(136, 124);
+            this.textBoxPaymentOcr2.Location = new System.Drawing.Point(110, 107);
             this.textBoxPaymentOcr2.Name = "textBoxPaymentOcr2";
-            this.textBoxPaymentOcr2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxPaymentOcr2.Size = new System.Drawing.Size(150, 20);
             this.textBoxPaymentOcr2.TabIndex = 32;
             this.textBoxPaymentOcr2.TextChanged += new System.EventHandler(this.textBoxPaymentOcr2_TextChanged);
             // 
             // labelPaymentOcr2
             // 
-            this.labelPaymentOcr2.Location = new System.Drawing.Point(266, 124);
+            this.labelPaymentOcr2.Location = new System.Drawing.Point(6, 110);
             this.labelPaymentOcr2.Name = "labelPaymentOcr2";
             this.labelPaymentOcr2.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentOcr2.TabIndex = 33;
-            this.labelPaymentOcr2.Text = "Payment Ocr2";
+            this.labelPaymentOcr2.Text = "OCR";
             this.labelPaymentOcr2.AutoSize = true;
             // 
             // ToolStripMenuItemDocument
@@ -10337,9 +10450,9 @@ namespace Ekonomi
             // buttonPaymentAdvancedSearch
             // 
             this.buttonPaymentAdvancedSearch.Name = "buttonPaymentAdvancedSearch";
-            this.buttonPaymentAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonPaymentAdvancedSearch.TabIndex = 34;
-            this.buttonPaymentAdvancedSearch.Text = "Payment Advanced Search";
+            this.buttonPaymentAdvancedSearch.Text = "Advanced Search";
             this.buttonPaymentAdvancedSearch.Click += new System.EventHandler(this.buttonPaymentAdvancedSearch_Click);
             // 
             // dateTimePickerMainTicketFollowUp
@@ -10483,9 +10596,9 @@ namespace Ekonomi
             // buttonBillCredit
             // 
             this.buttonBillCredit.Name = "buttonBillCredit";
-            this.buttonBillCredit.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillCredit.Size = new System.Drawing.Size(88, 23);
             this.buttonBillCredit.TabIndex = 58;
-            this.buttonBillCredit.Text = "Bill Credit";
+            this.buttonBillCredit.Text = "Credit";
             this.buttonBillCredit.Click += new System.EventHandler(this.buttonBillCredit_Click);
             this.buttonBillCredit.EnabledChanged += new System.EventHandler(this.buttonBillCredit_EnabledChanged);
             // 
@@ -10582,38 +10695,38 @@ namespace Ekonomi
             // 
             // checkBoxPaymentImported
             // 
-            this.checkBoxPaymentImported.Location = new System.Drawing.Point(526, 20);
+            this.checkBoxPaymentImported.Location = new System.Drawing.Point(580, 84);
             this.checkBoxPaymentImported.Name = "checkBoxPaymentImported";
             this.checkBoxPaymentImported.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentImported.TabIndex = 5;
-            this.checkBoxPaymentImported.Text = "Payment Imported";
+            this.checkBoxPaymentImported.Text = "Imported";
             this.checkBoxPaymentImported.AutoSize = true;
             // 
             // checkBoxPaymentDoNotAccount
             // 
-            this.checkBoxPaymentDoNotAccount.Location = new System.Drawing.Point(396, 124);
+            this.checkBoxPaymentDoNotAccount.Location = new System.Drawing.Point(580, 61);
             this.checkBoxPaymentDoNotAccount.Name = "checkBoxPaymentDoNotAccount";
             this.checkBoxPaymentDoNotAccount.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentDoNotAccount.TabIndex = 35;
-            this.checkBoxPaymentDoNotAccount.Text = "Payment Do Not Account";
+            this.checkBoxPaymentDoNotAccount.Text = "Do Not Account";
             this.checkBoxPaymentDoNotAccount.AutoSize = true;
             this.checkBoxPaymentDoNotAccount.EnabledChanged += new System.EventHandler(this.checkBoxPaymentDoNotAccount_EnabledChanged);
             // 
             // buttonBillCopyPost
             // 
             this.buttonBillCopyPost.Name = "buttonBillCopyPost";
-            this.buttonBillCopyPost.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillCopyPost.Size = new System.Drawing.Size(88, 23);
             this.buttonBillCopyPost.TabIndex = 59;
-            this.buttonBillCopyPost.Text = "Bill Copy Post";
+            this.buttonBillCopyPost.Text = "Copy Post";
             this.buttonBillCopyPost.EnabledChanged += new System.EventHandler(this.buttonBillCopyPost_EnabledChanged);
             this.buttonBillCopyPost.Click += new System.EventHandler(this.buttonBillCopyPost_Click);
             // 
             // buttonBillPostMove
             // 
             this.buttonBillPostMove.Name = "buttonBillPostMove";
-            this.buttonBillPostMove.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillPostMove.Size = new System.Drawing.Size(88, 23);
             this.buttonBillPostMove.TabIndex = 60;
-            this.buttonBillPostMove.Text = "Bill Post Move";
+            this.buttonBillPostMove.Text = "Move Post";
             this.buttonBillPostMove.EnabledChanged += new System.EventHandler(this.buttonBillPostMove_EnabledChanged);
             this.buttonBillPostMove.Click += new System.EventHandler(this.buttonBillPostMove_Click);
             // 
@@ -10655,39 +10768,39 @@ namespace Ekonomi
             this.tabPageOffer.Controls.Add(this.buttonOfferSaveChanges);
             this.tabPageOffer.Controls.Add(this.buttonOfferSaveNew);
             this.tabPageOffer.Controls.Add(this.groupBoxOfferInformation);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferCurrency);
-            this.tabPageOffer.Controls.Add(this.labelOfferCurrency);
-            this.tabPageOffer.Controls.Add(this.textBoxOfferTitle);
-            this.tabPageOffer.Controls.Add(this.labelOfferTitle);
-            this.tabPageOffer.Controls.Add(this.textBoxOfferNumber);
-            this.tabPageOffer.Controls.Add(this.labelOfferNumber);
-            this.tabPageOffer.Controls.Add(this.checkBoxOfferTerminated);
-            this.tabPageOffer.Controls.Add(this.labelOfferOurReference);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferOurReference);
-            this.tabPageOffer.Controls.Add(this.checkBoxOfferFinalised);
-            this.tabPageOffer.Controls.Add(this.dateTimePickerOfferDate);
-            this.tabPageOffer.Controls.Add(this.labelOfferDate);
+            this.groupBoxOfferInformation.Controls.Add(this.comboBoxOfferCurrency);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferCurrency);
+            this.groupBoxOfferInformation.Controls.Add(this.textBoxOfferTitle);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferTitle);
+            this.groupBoxOfferInformation.Controls.Add(this.textBoxOfferNumber);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferNumber);
+            this.groupBoxOfferInformation.Controls.Add(this.checkBoxOfferTerminated);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferOurReference);
+            this.groupBoxOfferInformation.Controls.Add(this.comboBoxOfferOurReference);
+            this.groupBoxOfferInformation.Controls.Add(this.checkBoxOfferFinalised);
+            this.groupBoxOfferInformation.Controls.Add(this.dateTimePickerOfferDate);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferDate);
             this.tabPageOffer.Controls.Add(this.groupBoxOfferCustomer);
-            this.tabPageOffer.Controls.Add(this.labelOfferYourReference);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferYourReference);
-            this.tabPageOffer.Controls.Add(this.labelOfferOrganisationNumber);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferOrganisationNumber);
+            this.groupBoxOfferCustomer.Controls.Add(this.labelOfferYourReference);
+            this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferYourReference);
+            this.groupBoxOfferCustomer.Controls.Add(this.labelOfferOrganisationNumber);
+            this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferOrganisationNumber);
             this.tabPageOffer.Controls.Add(this.splitContainer1);
-            this.tabPageOffer.Controls.Add(this.labelOfferText);
-            this.tabPageOffer.Controls.Add(this.labelOfferPosts);
-            this.tabPageOffer.Controls.Add(this.groupBoxOfferSearch);
+            this.splitContainer2.Panel1.Controls.Add(this.labelOfferText);
+            this.splitContainer2.Panel2.Controls.Add(this.labelOfferPosts);
+            this.splitContainer1.Panel2.Controls.Add(this.groupBoxOfferSearch);
             this.tabPageOffer.Controls.Add(this.buttonOfferOrder);
             this.tabPageOffer.Controls.Add(this.buttonOfferBill);
-            this.tabPageOffer.Controls.Add(this.dateTimePickerOfferDueDate);
-            this.tabPageOffer.Controls.Add(this.labelOfferDueDate);
-            this.tabPageOffer.Controls.Add(this.labelOfferDeliveryTerms);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferDeliveryTerms);
-            this.tabPageOffer.Controls.Add(this.labelOfferTerms);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferTerms);
-            this.tabPageOffer.Controls.Add(this.labelOfferDelivery);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferDelivery);
-            this.tabPageOffer.Controls.Add(this.dateTimePickerOfferDeliveryDate);
-            this.tabPageOffer.Controls.Add(this.labelOfferDeliveryDate);
+            this.groupBoxOfferInformation.Controls.Add(this.dateTimePickerOfferDueDate);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferDueDate);
+            this.groupBoxOfferCustomer.Controls.Add(this.labelOfferDeliveryTerms);
+            this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferDeliveryTerms);
+            this.groupBoxOfferCustomer.Controls.Add(this.labelOfferTerms);
+            this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferTerms);
+            this.groupBoxOfferCustomer.Controls.Add(this.labelOfferDelivery);
+            this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferDelivery);
+            this.groupBoxOfferInformation.Controls.Add(this.dateTimePickerOfferDeliveryDate);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferDeliveryDate);
             this.tabPageOffer.Controls.Add(this.buttonOfferBill2);
             this.tabPageOffer.Name = "tabPageOffer";
             this.tabPageOffer.TabIndex = 5;
@@ -10698,157 +10811,161 @@ namespace Ekonomi
             // buttonOfferNote
             // 
             this.buttonOfferNote.Name = "buttonOfferNote";
-            this.buttonOfferNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferNote.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferNote.TabIndex = 0;
-            this.buttonOfferNote.Text = "Offer Note";
+            this.buttonOfferNote.Text = "Note";
             this.buttonOfferNote.EnabledChanged += new System.EventHandler(this.buttonOfferNote_EnabledChanged);
             this.buttonOfferNote.Click += new System.EventHandler(this.buttonOfferNote_Click);
             // 
             // buttonOfferComment
             // 
             this.buttonOfferComment.Name = "buttonOfferComment";
-            this.buttonOfferComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferComment.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferComment.TabIndex = 1;
-            this.buttonOfferComment.Text = "Offer Comment";
+            this.buttonOfferComment.Text = "Comment";
             this.buttonOfferComment.EnabledChanged += new System.EventHandler(this.buttonOfferComment_EnabledChanged);
             this.buttonOfferComment.Click += new System.EventHandler(this.buttonOfferComment_Click);
             // 
             // buttonOfferClear
             // 
             this.buttonOfferClear.Name = "buttonOfferClear";
-            this.buttonOfferClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferClear.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferClear.TabIndex = 2;
-            this.buttonOfferClear.Text = "Offer Clear";
+            this.buttonOfferClear.Text = "Clear";
             this.buttonOfferClear.Click += new System.EventHandler(this.buttonOfferClear_Click);
             // 
             // buttonOfferDelete
             // 
             this.buttonOfferDelete.Name = "buttonOfferDelete";
-            this.buttonOfferDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferDelete.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferDelete.TabIndex = 3;
-            this.buttonOfferDelete.Text = "Offer Delete";
+            this.buttonOfferDelete.Text = "Delete";
             this.buttonOfferDelete.Click += new System.EventHandler(this.buttonOfferDelete_Click);
             this.buttonOfferDelete.EnabledChanged += new System.EventHandler(this.buttonOfferDelete_EnabledChanged);
             // 
             // buttonOfferSaveChanges
             // 
             this.buttonOfferSaveChanges.Name = "buttonOfferSaveChanges";
-            this.buttonOfferSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferSaveChanges.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferSaveChanges.TabIndex = 4;
-            this.buttonOfferSaveChanges.Text = "Offer Save Changes";
+            this.buttonOfferSaveChanges.Text = "Save Changes";
             this.buttonOfferSaveChanges.Click += new System.EventHandler(this.buttonOfferSaveChanges_Click);
             this.buttonOfferSaveChanges.EnabledChanged += new System.EventHandler(this.buttonOfferSaveChanges_EnabledChanged);
             // 
             // buttonOfferSaveNew
             // 
             this.buttonOfferSaveNew.Name = "buttonOfferSaveNew";
-            this.buttonOfferSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferSaveNew.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferSaveNew.TabIndex = 5;
-            this.buttonOfferSaveNew.Text = "Offer Save New";
+            this.buttonOfferSaveNew.Text = "Save New";
             this.buttonOfferSaveNew.Click += new System.EventHandler(this.buttonOfferSaveNew_Click);
             this.buttonOfferSaveNew.EnabledChanged += new System.EventHandler(this.buttonOfferSaveNew_EnabledChanged);
             // 
             // groupBoxOfferInformation
             // 
             this.groupBoxOfferInformation.Name = "groupBoxOfferInformation";
+            this.groupBoxOfferInformation.Size = new System.Drawing.Size(400, 197);
+            this.groupBoxOfferInformation.Location = new System.Drawing.Point(349, 3);
             this.groupBoxOfferInformation.TabIndex = 6;
-            this.groupBoxOfferInformation.Text = "Offer Information";
+            this.groupBoxOfferInformation.Text = "Offer";
             // 
             // comboBoxOfferCurrency
             // 
-            this.comboBoxOfferCurrency.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxOfferCurrency.Location = new System.Drawing.Point(94, 165);
             this.comboBoxOfferCurrency.Name = "comboBoxOfferCurrency";
-            this.comboBoxOfferCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOfferCurrency.Size = new System.Drawing.Size(80, 21);
             this.comboBoxOfferCurrency.TabIndex = 7;
             // 
             // labelOfferCurrency
             // 
-            this.labelOfferCurrency.Location = new System.Drawing.Point(136, 20);
+            this.labelOfferCurrency.Location = new System.Drawing.Point(6, 168);
             this.labelOfferCurrency.Name = "labelOfferCurrency";
             this.labelOfferCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelOfferCurrency.TabIndex = 8;
-            this.labelOfferCurrency.Text = "Offer Currency";
+            this.labelOfferCurrency.Text = "Currency";
             this.labelOfferCurrency.AutoSize = true;
             // 
             // textBoxOfferTitle
             // 
-            this.textBoxOfferTitle.Location = new System.Drawing.Point(266, 20);
+            this.textBoxOfferTitle.Location = new System.Drawing.Point(94, 21);
             this.textBoxOfferTitle.Name = "textBoxOfferTitle";
+            this.textBoxOfferTitle.Size = new System.Drawing.Size(300, 20);
             this.textBoxOfferTitle.TabIndex = 9;
             // 
             // labelOfferTitle
             // 
-            this.labelOfferTitle.Location = new System.Drawing.Point(396, 20);
+            this.labelOfferTitle.Location = new System.Drawing.Point(6, 24);
             this.labelOfferTitle.Name = "labelOfferTitle";
             this.labelOfferTitle.Size = new System.Drawing.Size(100, 13);
             this.labelOfferTitle.TabIndex = 10;
-            this.labelOfferTitle.Text = "Offer Title";
+            this.labelOfferTitle.Text = "Title";
             this.labelOfferTitle.AutoSize = true;
             // 
             // textBoxOfferNumber
             // 
-            this.textBoxOfferNumber.Location = new System.Drawing.Point(526, 20);
+            this.textBoxOfferNumber.Location = new System.Drawing.Point(94, 45);
             this.textBoxOfferNumber.Name = "textBoxOfferNumber";
-            this.textBoxOfferNumber.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOfferNumber.Size = new System.Drawing.Size(130, 20);
             this.textBoxOfferNumber.TabIndex = 11;
             // 
             // labelOfferNumber
             // 
-            this.labelOfferNumber.Location = new System.Drawing.Point(656, 20);
+            this.labelOfferNumber.Location = new System.Drawing.Point(6, 48);
             this.labelOfferNumber.Name = "labelOfferNumber";
             this.labelOfferNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOfferNumber.TabIndex = 12;
-            this.labelOfferNumber.Text = "Offer Number";
+            this.labelOfferNumber.Text = "Number";
             this.labelOfferNumber.AutoSize = true;
             // 
             // checkBoxOfferTerminated
             // 
-            this.checkBoxOfferTerminated.Location = new System.Drawing.Point(6, 46);
+            this.checkBoxOfferTerminated.Location = new System.Drawing.Point(240, 69);
             this.checkBoxOfferTerminated.Name = "checkBoxOfferTerminated";
             this.checkBoxOfferTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOfferTerminated.TabIndex = 13;
-            this.checkBoxOfferTerminated.Text = "Offer Terminated";
+            this.checkBoxOfferTerminated.Text = "Terminated";
             this.checkBoxOfferTerminated.AutoSize = true;
             // 
             // labelOfferOurReference
             // 
-            this.labelOfferOurReference.Location = new System.Drawing.Point(136, 46);
+            this.labelOfferOurReference.Location = new System.Drawing.Point(6, 144);
             this.labelOfferOurReference.Name = "labelOfferOurReference";
             this.labelOfferOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelOfferOurReference.TabIndex = 14;
-            this.labelOfferOurReference.Text = "Offer Our Reference";
+            this.labelOfferOurReference.Text = "Our Reference";
             this.labelOfferOurReference.AutoSize = true;
             // 
             // comboBoxOfferOurReference
             // 
-            this.comboBoxOfferOurReference.Location = new System.Drawing.Point(266, 46);
+            this.comboBoxOfferOurReference.Location = new System.Drawing.Point(94, 141);
             this.comboBoxOfferOurReference.Name = "comboBoxOfferOurReference";
-            this.comboBoxOfferOurReference.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOfferOurReference.Size = new System.Drawing.Size(214, 21);
             this.comboBoxOfferOurReference.TabIndex = 15;
             // 
             // checkBoxOfferFinalised
             // 
-            this.checkBoxOfferFinalised.Location = new System.Drawing.Point(396, 46);
+            this.checkBoxOfferFinalised.Location = new System.Drawing.Point(240, 45);
             this.checkBoxOfferFinalised.Name = "checkBoxOfferFinalised";
             this.checkBoxOfferFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOfferFinalised.TabIndex = 16;
-            this.checkBoxOfferFinalised.Text = "Offer Finalised";
+            this.checkBoxOfferFinalised.Text = "Finalised";
             this.checkBoxOfferFinalised.AutoSize = true;
             // 
             // dateTimePickerOfferDate
             // 
-            this.dateTimePickerOfferDate.Location = new System.Drawing.Point(526, 46);
+            this.dateTimePickerOfferDate.Location = new System.Drawing.Point(94, 69);
             this.dateTimePickerOfferDate.Name = "dateTimePickerOfferDate";
-            this.dateTimePickerOfferDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOfferDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerOfferDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerOfferDate.TabIndex = 17;
             // 
             // labelOfferDate
             // 
-            this.labelOfferDate.Location = new System.Drawing.Point(656, 46);
+            this.labelOfferDate.Location = new System.Drawing.Point(6, 72);
             this.labelOfferDate.Name = "labelOfferDate";
             this.labelOfferDate.Size = new System.Drawing.Size(100, 13);
             this.labelOfferDate.TabIndex = 18;
-            this.labelOfferDate.Text = "Offer Date";
+            this.labelOfferDate.Text = "Date";
             this.labelOfferDate.AutoSize = true;
             // 
             // groupBoxOfferCustomer
@@ -10857,79 +10974,85 @@ namespace Ekonomi
             this.groupBoxOfferCustomer.Controls.Add(this.labelOfferCustomerName);
             this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferCustomerNumber);
             this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferCustomerName);
-            this.groupBoxOfferCustomer.Location = new System.Drawing.Point(6, 72);
+            this.groupBoxOfferCustomer.Location = new System.Drawing.Point(6, 3);
             this.groupBoxOfferCustomer.Name = "groupBoxOfferCustomer";
+            this.groupBoxOfferCustomer.Size = new System.Drawing.Size(340, 197);
             this.groupBoxOfferCustomer.TabIndex = 19;
-            this.groupBoxOfferCustomer.Text = "Offer Customer";
+            this.groupBoxOfferCustomer.Text = "Customer";
             // 
             // buttonOfferSearchCustomer
             // 
             this.buttonOfferSearchCustomer.Name = "buttonOfferSearchCustomer";
-            this.buttonOfferSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferSearchCustomer.Location = new System.Drawing.Point(268, 21);
+            this.buttonOfferSearchCustomer.Size = new System.Drawing.Size(66, 21);
             this.buttonOfferSearchCustomer.TabIndex = 0;
-            this.buttonOfferSearchCustomer.Text = "Offer Search Customer";
+            this.buttonOfferSearchCustomer.Text = "Search";
             this.buttonOfferSearchCustomer.Click += new System.EventHandler(this.buttonDocumentSearchCustomer_Click);
             // 
             // labelOfferYourReference
             // 
-            this.labelOfferYourReference.Location = new System.Drawing.Point(136, 72);
+            this.labelOfferYourReference.Location = new System.Drawing.Point(6, 96);
             this.labelOfferYourReference.Name = "labelOfferYourReference";
             this.labelOfferYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelOfferYourReference.TabIndex = 20;
-            this.labelOfferYourReference.Text = "Offer Your Reference";
+            this.labelOfferYourReference.Text = "Your Reference";
             this.labelOfferYourReference.AutoSize = true;
             // 
             // comboBoxOfferYourReference
             // 
-            this.comboBoxOfferYourReference.Location = new System.Drawing.Point(266, 72);
+            this.comboBoxOfferYourReference.Location = new System.Drawing.Point(120, 93);
             this.comboBoxOfferYourReference.Name = "comboBoxOfferYourReference";
+            this.comboBoxOfferYourReference.Size = new System.Drawing.Size(214, 21);
             this.comboBoxOfferYourReference.TabIndex = 21;
             // 
             // labelOfferCustomerNumber
             // 
-            this.labelOfferCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelOfferCustomerNumber.Location = new System.Drawing.Point(6, 24);
             this.labelOfferCustomerNumber.Name = "labelOfferCustomerNumber";
             this.labelOfferCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOfferCustomerNumber.TabIndex = 0;
-            this.labelOfferCustomerNumber.Text = "Offer Customer Number";
+            this.labelOfferCustomerNumber.Text = "Customer No.";
             this.labelOfferCustomerNumber.AutoSize = true;
             // 
             // labelOfferCustomerName
             // 
-            this.labelOfferCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelOfferCustomerName.Location = new System.Drawing.Point(6, 72);
             this.labelOfferCustomerName.Name = "labelOfferCustomerName";
             this.labelOfferCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelOfferCustomerName.TabIndex = 1;
-            this.labelOfferCustomerName.Text = "Offer Customer Name";
+            this.labelOfferCustomerName.Text = "Customer Name";
             this.labelOfferCustomerName.AutoSize = true;
             // 
             // comboBoxOfferCustomerNumber
             // 
-            this.comboBoxOfferCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxOfferCustomerNumber.Location = new System.Drawing.Point(120, 21);
             this.comboBoxOfferCustomerNumber.Name = "comboBoxOfferCustomerNumber";
+            this.comboBoxOfferCustomerNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxOfferCustomerNumber.TabIndex = 2;
             this.comboBoxOfferCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelOfferOrganisationNumber
             // 
-            this.labelOfferOrganisationNumber.Location = new System.Drawing.Point(396, 72);
+            this.labelOfferOrganisationNumber.Location = new System.Drawing.Point(6, 48);
             this.labelOfferOrganisationNumber.Name = "labelOfferOrganisationNumber";
             this.labelOfferOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOfferOrganisationNumber.TabIndex = 22;
-            this.labelOfferOrganisationNumber.Text = "Offer Organisation Number";
+            this.labelOfferOrganisationNumber.Text = "Org. Number";
             this.labelOfferOrganisationNumber.AutoSize = true;
             // 
             // comboBoxOfferOrganisationNumber
             // 
-            this.comboBoxOfferOrganisationNumber.Location = new System.Drawing.Point(526, 72);
+            this.comboBoxOfferOrganisationNumber.Location = new System.Drawing.Point(120, 45);
             this.comboBoxOfferOrganisationNumber.Name = "comboBoxOfferOrganisationNumber";
+            this.comboBoxOfferOrganisationNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxOfferOrganisationNumber.TabIndex = 23;
             this.comboBoxOfferOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOfferCustomerName
             // 
-            this.comboBoxOfferCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxOfferCustomerName.Location = new System.Drawing.Point(120, 69);
             this.comboBoxOfferCustomerName.Name = "comboBoxOfferCustomerName";
+            this.comboBoxOfferCustomerName.Size = new System.Drawing.Size(214, 21);
             this.comboBoxOfferCustomerName.TabIndex = 3;
             this.comboBoxOfferCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
@@ -10937,8 +11060,11 @@ namespace Ekonomi
             // 
             this.splitContainer1.Panel1.Controls.Add(this.splitContainer2);
             this.splitContainer1.Panel2.Controls.Add(this.listViewOffer);
-            this.splitContainer1.Location = new System.Drawing.Point(656, 72);
+            this.splitContainer1.Location = new System.Drawing.Point(6, 206);
             this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer1.Size = new System.Drawing.Size(944, 365);
+            this.splitContainer1.SplitterDistance = 150;
             this.splitContainer1.TabIndex = 24;
             this.splitContainer1.Panel1.SizeChanged += new System.EventHandler(this.splitContainer1_Panel1_SizeChanged);
             // 
@@ -10948,34 +11074,37 @@ namespace Ekonomi
             this.splitContainer2.Panel2.Controls.Add(this.listViewOfferPosts);
             this.splitContainer2.Location = new System.Drawing.Point(6, 20);
             this.splitContainer2.Name = "splitContainer2";
-            this.splitContainer2.Size = new System.Drawing.Size(400, 300);
+            this.splitContainer2.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer2.Size = new System.Drawing.Size(944, 150);
+            this.splitContainer2.SplitterDistance = 400;
             this.splitContainer2.TabIndex = 0;
             this.splitContainer2.Panel1.SizeChanged += new System.EventHandler(this.splitContainer2_Panel1_SizeChanged);
             this.splitContainer2.Panel2.SizeChanged += new System.EventHandler(this.splitContainer2_Panel2_SizeChanged);
             // 
             // textBoxOfferText
             // 
-            this.textBoxOfferText.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOfferText.Location = new System.Drawing.Point(4, 18);
             this.textBoxOfferText.Name = "textBoxOfferText";
+            this.textBoxOfferText.Multiline = true;
             this.textBoxOfferText.Size = new System.Drawing.Size(100, 20);
             this.textBoxOfferText.TabIndex = 0;
             // 
             // labelOfferText
             // 
-            this.labelOfferText.Location = new System.Drawing.Point(6, 98);
+            this.labelOfferText.Location = new System.Drawing.Point(4, 3);
             this.labelOfferText.Name = "labelOfferText";
             this.labelOfferText.Size = new System.Drawing.Size(100, 13);
             this.labelOfferText.TabIndex = 25;
-            this.labelOfferText.Text = "Offer Text";
+            this.labelOfferText.Text = "Text";
             this.labelOfferText.AutoSize = true;
             // 
             // labelOfferPosts
             // 
-            this.labelOfferPosts.Location = new System.Drawing.Point(136, 98);
+            this.labelOfferPosts.Location = new System.Drawing.Point(4, 3);
             this.labelOfferPosts.Name = "labelOfferPosts";
             this.labelOfferPosts.Size = new System.Drawing.Size(100, 13);
             this.labelOfferPosts.TabIndex = 26;
-            this.labelOfferPosts.Text = "Offer Posts";
+            this.labelOfferPosts.Text = "Posts";
             this.labelOfferPosts.AutoSize = true;
             // 
             // listViewOfferPosts
@@ -10987,7 +11116,7 @@ namespace Ekonomi
             this.columnHeader126,
             this.columnHeader128,
             new System.Windows.Forms.ColumnHeader { Text = "Offer Posts Description" }});
-            this.listViewOfferPosts.Location = new System.Drawing.Point(6, 20);
+            this.listViewOfferPosts.Location = new System.Drawing.Point(4, 18);
             this.listViewOfferPosts.Name = "listViewOfferPosts";
             this.listViewOfferPosts.Size = new System.Drawing.Size(400, 150);
             this.listViewOfferPosts.TabIndex = 1;
@@ -11022,64 +11151,67 @@ namespace Ekonomi
             // 
             // groupBoxOfferSearch
             // 
-            this.groupBoxOfferSearch.Controls.Add(this.buttonOfferSearchCustomer);
+            this.groupBoxOfferCustomer.Controls.Add(this.buttonOfferSearchCustomer);
             this.groupBoxOfferSearch.Controls.Add(this.buttonOfferSearchAdvanced);
             this.groupBoxOfferSearch.Controls.Add(this.checkBoxOfferSearchDate);
             this.groupBoxOfferSearch.Controls.Add(this.dateTimePickerOfferSearchDateFrom);
             this.groupBoxOfferSearch.Controls.Add(this.buttonOfferSearch);
             this.groupBoxOfferSearch.Controls.Add(this.labelOfferSearch);
             this.groupBoxOfferSearch.Controls.Add(this.dateTimePickerOfferSearchDateTo);
-            this.groupBoxOfferSearch.Location = new System.Drawing.Point(266, 98);
+            this.groupBoxOfferSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxOfferSearch.Name = "groupBoxOfferSearch";
+            this.groupBoxOfferSearch.Size = new System.Drawing.Size(934, 43);
             this.groupBoxOfferSearch.TabIndex = 27;
-            this.groupBoxOfferSearch.Text = "Offer Search";
+            this.groupBoxOfferSearch.Text = "Search";
             // 
             // buttonOfferSearchAdvanced
             // 
             this.buttonOfferSearchAdvanced.Name = "buttonOfferSearchAdvanced";
-            this.buttonOfferSearchAdvanced.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferSearchAdvanced.Size = new System.Drawing.Size(108, 23);
             this.buttonOfferSearchAdvanced.TabIndex = 1;
-            this.buttonOfferSearchAdvanced.Text = "Offer Search Advanced";
+            this.buttonOfferSearchAdvanced.Text = "Advanced Search";
             this.buttonOfferSearchAdvanced.Click += new System.EventHandler(this.buttonOfferSearchAdvanced_Click);
             // 
             // checkBoxOfferSearchDate
             // 
-            this.checkBoxOfferSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxOfferSearchDate.Location = new System.Drawing.Point(6, 18);
             this.checkBoxOfferSearchDate.Name = "checkBoxOfferSearchDate";
             this.checkBoxOfferSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOfferSearchDate.TabIndex = 2;
-            this.checkBoxOfferSearchDate.Text = "Offer Search Date";
+            this.checkBoxOfferSearchDate.Text = "Date";
             this.checkBoxOfferSearchDate.AutoSize = true;
             // 
             // dateTimePickerOfferSearchDateFrom
             // 
-            this.dateTimePickerOfferSearchDateFrom.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerOfferSearchDateFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerOfferSearchDateFrom.Name = "dateTimePickerOfferSearchDateFrom";
-            this.dateTimePickerOfferSearchDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOfferSearchDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerOfferSearchDateFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerOfferSearchDateFrom.TabIndex = 3;
             // 
             // buttonOfferSearch
             // 
             this.buttonOfferSearch.Name = "buttonOfferSearch";
-            this.buttonOfferSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferSearch.TabIndex = 4;
-            this.buttonOfferSearch.Text = "Offer Search";
+            this.buttonOfferSearch.Text = "Search";
             this.buttonOfferSearch.Click += new System.EventHandler(this.buttonOfferSearch_Click);
             // 
             // labelOfferSearch
             // 
-            this.labelOfferSearch.Location = new System.Drawing.Point(266, 20);
+            this.labelOfferSearch.Location = new System.Drawing.Point(184, 19);
             this.labelOfferSearch.Name = "labelOfferSearch";
             this.labelOfferSearch.Size = new System.Drawing.Size(100, 13);
             this.labelOfferSearch.TabIndex = 5;
-            this.labelOfferSearch.Text = "Offer Search";
+            this.labelOfferSearch.Text = "-";
             this.labelOfferSearch.AutoSize = true;
             // 
             // dateTimePickerOfferSearchDateTo
             // 
-            this.dateTimePickerOfferSearchDateTo.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerOfferSearchDateTo.Location = new System.Drawing.Point(200, 16);
             this.dateTimePickerOfferSearchDateTo.Name = "dateTimePickerOfferSearchDateTo";
-            this.dateTimePickerOfferSearchDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOfferSearchDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerOfferSearchDateTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerOfferSearchDateTo.TabIndex = 6;
             // 
             // listViewOffer
@@ -11091,7 +11223,7 @@ namespace Ekonomi
             this.columnHeader132,
             this.columnHeader133,
             this.columnHeader134});
-            this.listViewOffer.Location = new System.Drawing.Point(6, 20);
+            this.listViewOffer.Location = new System.Drawing.Point(4, 50);
             this.listViewOffer.Name = "listViewOffer";
             this.listViewOffer.Size = new System.Drawing.Size(400, 150);
             this.listViewOffer.TabIndex = 1;
@@ -11134,9 +11266,9 @@ namespace Ekonomi
             // buttonOfferOrder
             // 
             this.buttonOfferOrder.Name = "buttonOfferOrder";
-            this.buttonOfferOrder.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferOrder.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferOrder.TabIndex = 28;
-            this.buttonOfferOrder.Text = "Offer Order";
+            this.buttonOfferOrder.Text = "Order";
             this.buttonOfferOrder.Click += new System.EventHandler(this.buttonOfferOrder_Click);
             this.buttonOfferOrder.EnabledChanged += new System.EventHandler(this.buttonOfferOrder_EnabledChanged);
             // 
@@ -11148,27 +11280,28 @@ namespace Ekonomi
             // buttonOfferBill
             // 
             this.buttonOfferBill.Name = "buttonOfferBill";
-            this.buttonOfferBill.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferBill.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferBill.TabIndex = 29;
-            this.buttonOfferBill.Text = "Offer Bill";
+            this.buttonOfferBill.Text = "Bill";
             this.buttonOfferBill.Click += new System.EventHandler(this.buttonOfferBill_Click);
             this.buttonOfferBill.EnabledChanged += new System.EventHandler(this.buttonOfferBill_EnabledChanged);
             // 
             // dateTimePickerOfferDueDate
             // 
-            this.dateTimePickerOfferDueDate.Location = new System.Drawing.Point(396, 98);
+            this.dateTimePickerOfferDueDate.Location = new System.Drawing.Point(94, 93);
             this.dateTimePickerOfferDueDate.Name = "dateTimePickerOfferDueDate";
-            this.dateTimePickerOfferDueDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOfferDueDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerOfferDueDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerOfferDueDate.TabIndex = 30;
             this.dateTimePickerOfferDueDate.ValueChanged += new System.EventHandler(this.dateTimePickerOfferDueDate_ValueChanged);
             // 
             // labelOfferDueDate
             // 
-            this.labelOfferDueDate.Location = new System.Drawing.Point(526, 98);
+            this.labelOfferDueDate.Location = new System.Drawing.Point(6, 96);
             this.labelOfferDueDate.Name = "labelOfferDueDate";
             this.labelOfferDueDate.Size = new System.Drawing.Size(100, 13);
             this.labelOfferDueDate.TabIndex = 31;
-            this.labelOfferDueDate.Text = "Offer Due Date";
+            this.labelOfferDueDate.Text = "Due Date";
             this.labelOfferDueDate.AutoSize = true;
             // 
             // buttonTicketReferenceGoTo
@@ -11455,9 +11588,10 @@ namespace Ekonomi
             // buttonBillOCR
             // 
             this.buttonBillOCR.Name = "buttonBillOCR";
-            this.buttonBillOCR.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillOCR.Location = new System.Drawing.Point(213, 101);
+            this.buttonBillOCR.Size = new System.Drawing.Size(53, 21);
             this.buttonBillOCR.TabIndex = 61;
-            this.buttonBillOCR.Text = "Bill OCR";
+            this.buttonBillOCR.Text = "OCR";
             this.buttonBillOCR.Click += new System.EventHandler(this.buttonBillOCR_Click);
             this.buttonBillOCR.EnabledChanged += new System.EventHandler(this.buttonBillOCR_EnabledChanged);
             // 
@@ -11581,65 +11715,69 @@ namespace Ekonomi
             // 
             // labelOfferDeliveryTerms
             // 
-            this.labelOfferDeliveryTerms.Location = new System.Drawing.Point(656, 98);
+            this.labelOfferDeliveryTerms.Location = new System.Drawing.Point(6, 144);
             this.labelOfferDeliveryTerms.Name = "labelOfferDeliveryTerms";
             this.labelOfferDeliveryTerms.Size = new System.Drawing.Size(100, 13);
             this.labelOfferDeliveryTerms.TabIndex = 32;
-            this.labelOfferDeliveryTerms.Text = "Offer Delivery Terms";
+            this.labelOfferDeliveryTerms.Text = "Delivery Terms";
             this.labelOfferDeliveryTerms.AutoSize = true;
             // 
             // comboBoxOfferDeliveryTerms
             // 
-            this.comboBoxOfferDeliveryTerms.Location = new System.Drawing.Point(6, 124);
+            this.comboBoxOfferDeliveryTerms.Location = new System.Drawing.Point(120, 141);
             this.comboBoxOfferDeliveryTerms.Name = "comboBoxOfferDeliveryTerms";
+            this.comboBoxOfferDeliveryTerms.Size = new System.Drawing.Size(214, 21);
             this.comboBoxOfferDeliveryTerms.TabIndex = 33;
             this.comboBoxOfferDeliveryTerms.TextChanged += new System.EventHandler(this.comboBoxOfferDeliveryTerms_TextChanged);
             // 
             // labelOfferTerms
             // 
-            this.labelOfferTerms.Location = new System.Drawing.Point(136, 124);
+            this.labelOfferTerms.Location = new System.Drawing.Point(6, 120);
             this.labelOfferTerms.Name = "labelOfferTerms";
             this.labelOfferTerms.Size = new System.Drawing.Size(100, 13);
             this.labelOfferTerms.TabIndex = 34;
-            this.labelOfferTerms.Text = "Offer Terms";
+            this.labelOfferTerms.Text = "Terms";
             this.labelOfferTerms.AutoSize = true;
             // 
             // comboBoxOfferTerms
             // 
-            this.comboBoxOfferTerms.Location = new System.Drawing.Point(266, 124);
+            this.comboBoxOfferTerms.Location = new System.Drawing.Point(120, 117);
             this.comboBoxOfferTerms.Name = "comboBoxOfferTerms";
+            this.comboBoxOfferTerms.Size = new System.Drawing.Size(214, 21);
             this.comboBoxOfferTerms.TabIndex = 35;
             this.comboBoxOfferTerms.TextChanged += new System.EventHandler(this.comboBoxOfferTerms_TextChanged);
             // 
             // labelBillDeliveryTerms
             // 
-            this.labelBillDeliveryTerms.Location = new System.Drawing.Point(266, 72);
+            this.labelBillDeliveryTerms.Location = new System.Drawing.Point(6, 148);
             this.labelBillDeliveryTerms.Name = "labelBillDeliveryTerms";
             this.labelBillDeliveryTerms.Size = new System.Drawing.Size(100, 13);
             this.labelBillDeliveryTerms.TabIndex = 62;
-            this.labelBillDeliveryTerms.Text = "Bill Delivery Terms";
+            this.labelBillDeliveryTerms.Text = "Delivery Terms";
             this.labelBillDeliveryTerms.AutoSize = true;
             // 
             // comboBoxBillDeliveryTerms
             // 
-            this.comboBoxBillDeliveryTerms.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxBillDeliveryTerms.Location = new System.Drawing.Point(110, 145);
             this.comboBoxBillDeliveryTerms.Name = "comboBoxBillDeliveryTerms";
+            this.comboBoxBillDeliveryTerms.Size = new System.Drawing.Size(142, 21);
             this.comboBoxBillDeliveryTerms.TabIndex = 63;
             this.comboBoxBillDeliveryTerms.TextChanged += new System.EventHandler(this.comboBoxBillDeliveryTerms_TextChanged);
             // 
             // labelBillTerms
             // 
-            this.labelBillTerms.Location = new System.Drawing.Point(526, 72);
+            this.labelBillTerms.Location = new System.Drawing.Point(6, 126);
             this.labelBillTerms.Name = "labelBillTerms";
             this.labelBillTerms.Size = new System.Drawing.Size(100, 13);
             this.labelBillTerms.TabIndex = 64;
-            this.labelBillTerms.Text = "Bill Terms";
+            this.labelBillTerms.Text = "Terms";
             this.labelBillTerms.AutoSize = true;
             // 
             // comboBoxBillTerms
             // 
-            this.comboBoxBillTerms.Location = new System.Drawing.Point(656, 72);
+            this.comboBoxBillTerms.Location = new System.Drawing.Point(110, 123);
             this.comboBoxBillTerms.Name = "comboBoxBillTerms";
+            this.comboBoxBillTerms.Size = new System.Drawing.Size(142, 21);
             this.comboBoxBillTerms.TabIndex = 65;
             this.comboBoxBillTerms.TextChanged += new System.EventHandler(this.comboBoxBillTerms_TextChanged);
             // 
@@ -11651,36 +11789,37 @@ namespace Ekonomi
             // 
             // labelOfferDelivery
             // 
-            this.labelOfferDelivery.Location = new System.Drawing.Point(396, 124);
+            this.labelOfferDelivery.Location = new System.Drawing.Point(6, 168);
             this.labelOfferDelivery.Name = "labelOfferDelivery";
             this.labelOfferDelivery.Size = new System.Drawing.Size(100, 13);
             this.labelOfferDelivery.TabIndex = 36;
-            this.labelOfferDelivery.Text = "Offer Delivery";
+            this.labelOfferDelivery.Text = "Delivery";
             this.labelOfferDelivery.AutoSize = true;
             // 
             // comboBoxOfferDelivery
             // 
-            this.comboBoxOfferDelivery.Location = new System.Drawing.Point(526, 124);
+            this.comboBoxOfferDelivery.Location = new System.Drawing.Point(120, 165);
             this.comboBoxOfferDelivery.Name = "comboBoxOfferDelivery";
-            this.comboBoxOfferDelivery.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOfferDelivery.Size = new System.Drawing.Size(142, 21);
             this.comboBoxOfferDelivery.TabIndex = 37;
             this.comboBoxOfferDelivery.TextChanged += new System.EventHandler(this.comboBoxOfferDelivery_TextChanged);
             // 
             // dateTimePickerOfferDeliveryDate
             // 
-            this.dateTimePickerOfferDeliveryDate.Location = new System.Drawing.Point(656, 124);
+            this.dateTimePickerOfferDeliveryDate.Location = new System.Drawing.Point(94, 117);
             this.dateTimePickerOfferDeliveryDate.Name = "dateTimePickerOfferDeliveryDate";
-            this.dateTimePickerOfferDeliveryDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOfferDeliveryDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerOfferDeliveryDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerOfferDeliveryDate.TabIndex = 38;
             this.dateTimePickerOfferDeliveryDate.ValueChanged += new System.EventHandler(this.dateTimePickerOfferDeliveryDate_ValueChanged);
             // 
             // labelOfferDeliveryDate
             // 
-            this.labelOfferDeliveryDate.Location = new System.Drawing.Point(6, 150);
+            this.labelOfferDeliveryDate.Location = new System.Drawing.Point(6, 120);
             this.labelOfferDeliveryDate.Name = "labelOfferDeliveryDate";
             this.labelOfferDeliveryDate.Size = new System.Drawing.Size(100, 13);
             this.labelOfferDeliveryDate.TabIndex = 39;
-            this.labelOfferDeliveryDate.Text = "Offer Delivery Date";
+            this.labelOfferDeliveryDate.Text = "Delivery Date";
             this.labelOfferDeliveryDate.AutoSize = true;
             // 
             // toolStripMenuItemDeliveryMethod
@@ -11692,18 +11831,18 @@ namespace Ekonomi
             // buttonOfferBill2
             // 
             this.buttonOfferBill2.Name = "buttonOfferBill2";
-            this.buttonOfferBill2.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferBill2.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferBill2.TabIndex = 40;
-            this.buttonOfferBill2.Text = "Offer Bill2";
+            this.buttonOfferBill2.Text = "Show Bill";
             this.buttonOfferBill2.Click += new System.EventHandler(this.buttonOfferBill2_Click);
             this.buttonOfferBill2.EnabledChanged += new System.EventHandler(this.buttonOfferBill2_EnabledChanged);
             // 
             // buttonBillOffer
             // 
             this.buttonBillOffer.Name = "buttonBillOffer";
-            this.buttonBillOffer.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillOffer.Size = new System.Drawing.Size(88, 23);
             this.buttonBillOffer.TabIndex = 66;
-            this.buttonBillOffer.Text = "Bill Offer";
+            this.buttonBillOffer.Text = "Offer";
             this.buttonBillOffer.Click += new System.EventHandler(this.buttonBillOffer_Click);
             this.buttonBillOffer.EnabledChanged += new System.EventHandler(this.buttonBillOffer_EnabledChanged);
             // 
@@ -11822,9 +11961,9 @@ namespace Ekonomi
             // buttonBillCopy
             // 
             this.buttonBillCopy.Name = "buttonBillCopy";
-            this.buttonBillCopy.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillCopy.Size = new System.Drawing.Size(88, 23);
             this.buttonBillCopy.TabIndex = 67;
-            this.buttonBillCopy.Text = "Bill Copy";
+            this.buttonBillCopy.Text = "Copy";
             this.buttonBillCopy.Click += new System.EventHandler(this.buttonBillCopy_Click);
             // 
             // columnHeader155
@@ -11835,9 +11974,9 @@ namespace Ekonomi
             // buttonBillRemindChangePost
             // 
             this.buttonBillRemindChangePost.Name = "buttonBillRemindChangePost";
-            this.buttonBillRemindChangePost.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindChangePost.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindChangePost.TabIndex = 42;
-            this.buttonBillRemindChangePost.Text = "Bill Remind Change Post";
+            this.buttonBillRemindChangePost.Text = "Change Post";
             this.buttonBillRemindChangePost.Click += new System.EventHandler(this.buttonBillRemindChangePost_Click);
             this.buttonBillRemindChangePost.EnabledChanged += new System.EventHandler(this.buttonBillRemindChangePost_EnabledChanged);
             // 
@@ -11926,27 +12065,29 @@ namespace Ekonomi
             // buttonCreditBillDeletePost
             // 
             this.buttonCreditBillDeletePost.Name = "buttonCreditBillDeletePost";
-            this.buttonCreditBillDeletePost.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillDeletePost.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillDeletePost.TabIndex = 29;
-            this.buttonCreditBillDeletePost.Text = "Credit Bill Delete Post";
+            this.buttonCreditBillDeletePost.Text = "Delete Post";
             this.buttonCreditBillDeletePost.Click += new System.EventHandler(this.buttonCreditBillDeletePost_Click);
             this.buttonCreditBillDeletePost.EnabledChanged += new System.EventHandler(this.buttonCreditBillDeletePost_EnabledChanged);
             // 
             // checkBoxCreditBillActualLoss
             // 
             this.checkBoxCreditBillActualLoss.Name = "checkBoxCreditBillActualLoss";
+            this.checkBoxCreditBillActualLoss.Location = new System.Drawing.Point(494, 130);
             this.checkBoxCreditBillActualLoss.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillActualLoss.TabIndex = 30;
-            this.checkBoxCreditBillActualLoss.Text = "Credit Bill Actual Loss";
+            this.checkBoxCreditBillActualLoss.Text = "Actual Loss";
             this.checkBoxCreditBillActualLoss.AutoSize = true;
             this.checkBoxCreditBillActualLoss.CheckedChanged += new System.EventHandler(this.checkBoxCreditBillActualLoss_CheckedChanged);
             // 
             // checkBoxCreditBillSuspectedLoss
             // 
             this.checkBoxCreditBillSuspectedLoss.Name = "checkBoxCreditBillSuspectedLoss";
+            this.checkBoxCreditBillSuspectedLoss.Location = new System.Drawing.Point(494, 107);
             this.checkBoxCreditBillSuspectedLoss.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillSuspectedLoss.TabIndex = 31;
-            this.checkBoxCreditBillSuspectedLoss.Text = "Credit Bill Suspected Loss";
+            this.checkBoxCreditBillSuspectedLoss.Text = "Suspected Loss";
             this.checkBoxCreditBillSuspectedLoss.AutoSize = true;
             this.checkBoxCreditBillSuspectedLoss.CheckedChanged += new System.EventHandler(this.checkBoxCreditBillSuspectedLoss_CheckedChanged);
             // 
