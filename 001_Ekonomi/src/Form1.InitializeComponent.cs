@@ -1735,134 +1735,144 @@ namespace Ekonomi
             // 
             // comboBoxOrderServiceYourReference
             // 
-            this.comboBoxOrderServiceYourReference.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxOrderServiceYourReference.Location = new System.Drawing.Point(130, 97);
             this.comboBoxOrderServiceYourReference.Name = "comboBoxOrderServiceYourReference";
+            this.comboBoxOrderServiceYourReference.Size = new System.Drawing.Size(342, 21);
             this.comboBoxOrderServiceYourReference.TabIndex = 0;
             this.comboBoxOrderServiceYourReference.TextChanged += new System.EventHandler(this.comboBoxOrderServiceYourReference_TextChanged);
             // 
             // checkBoxOrderServiceTerminated
             // 
-            this.checkBoxOrderServiceTerminated.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxOrderServiceTerminated.Location = new System.Drawing.Point(230, 47);
             this.checkBoxOrderServiceTerminated.Name = "checkBoxOrderServiceTerminated";
             this.checkBoxOrderServiceTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderServiceTerminated.TabIndex = 1;
-            this.checkBoxOrderServiceTerminated.Text = "Order Service Terminated";
+            this.checkBoxOrderServiceTerminated.Text = "Terminated";
             this.checkBoxOrderServiceTerminated.AutoSize = true;
             this.checkBoxOrderServiceTerminated.CheckedChanged += new System.EventHandler(this.checkBoxOrderServiceTerminated_CheckedChanged);
             // 
             // checkBoxOrderServiceBilled
             // 
-            this.checkBoxOrderServiceBilled.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxOrderServiceBilled.Location = new System.Drawing.Point(130, 47);
             this.checkBoxOrderServiceBilled.Name = "checkBoxOrderServiceBilled";
             this.checkBoxOrderServiceBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderServiceBilled.TabIndex = 2;
-            this.checkBoxOrderServiceBilled.Text = "Order Service Billed";
+            this.checkBoxOrderServiceBilled.Text = "Billed";
             this.checkBoxOrderServiceBilled.AutoSize = true;
             this.checkBoxOrderServiceBilled.CheckedChanged += new System.EventHandler(this.checkBoxOrderServiceBilled_CheckedChanged);
             this.checkBoxOrderServiceBilled.MouseClick += new System.Windows.Forms.MouseEventHandler(this.checkBoxOrderServiceBilled_MouseClick);
             // 
             // textBoxOrderServiceUnit
             // 
-            this.textBoxOrderServiceUnit.Location = new System.Drawing.Point(396, 20);
+            this.textBoxOrderServiceUnit.Location = new System.Drawing.Point(186, 72);
             this.textBoxOrderServiceUnit.Name = "textBoxOrderServiceUnit";
-            this.textBoxOrderServiceUnit.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceUnit.Size = new System.Drawing.Size(60, 20);
             this.textBoxOrderServiceUnit.TabIndex = 3;
             // 
             // comboBoxOrderServiceOurReference
             // 
-            this.comboBoxOrderServiceOurReference.Location = new System.Drawing.Point(526, 20);
+            this.comboBoxOrderServiceOurReference.Location = new System.Drawing.Point(100, 99);
             this.comboBoxOrderServiceOurReference.Name = "comboBoxOrderServiceOurReference";
+            this.comboBoxOrderServiceOurReference.Size = new System.Drawing.Size(344, 21);
             this.comboBoxOrderServiceOurReference.TabIndex = 4;
             this.comboBoxOrderServiceOurReference.TextChanged += new System.EventHandler(this.comboBoxOrderServiceOurReference_TextChanged);
             // 
             // textBoxOrderServiceOther
             // 
-            this.textBoxOrderServiceOther.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOrderServiceOther.Location = new System.Drawing.Point(4, 18);
             this.textBoxOrderServiceOther.Name = "textBoxOrderServiceOther";
-            this.textBoxOrderServiceOther.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceOther.Size = new System.Drawing.Size(1195, 38);
             this.textBoxOrderServiceOther.TabIndex = 0;
             this.textBoxOrderServiceOther.TextChanged += new System.EventHandler(this.textBoxOrderServiceOther_TextChanged);
             // 
             // textBoxOrderServiceDescription
             // 
-            this.textBoxOrderServiceDescription.Location = new System.Drawing.Point(656, 20);
+            this.textBoxOrderServiceDescription.Location = new System.Drawing.Point(100, 180);
             this.textBoxOrderServiceDescription.Name = "textBoxOrderServiceDescription";
+            this.textBoxOrderServiceDescription.Size = new System.Drawing.Size(521, 20);
             this.textBoxOrderServiceDescription.TabIndex = 5;
             this.textBoxOrderServiceDescription.TextChanged += new System.EventHandler(this.textBoxOrderServiceDescription_TextChanged);
             // 
             // textBoxOrderServiceCurrency
             // 
+            this.textBoxOrderServiceCurrency.Location = new System.Drawing.Point(530, 91);
             this.textBoxOrderServiceCurrency.Name = "textBoxOrderServiceCurrency";
-            this.textBoxOrderServiceCurrency.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceCurrency.Size = new System.Drawing.Size(85, 20);
             this.textBoxOrderServiceCurrency.TabIndex = 6;
             // 
             // labelOrderServiceCurrency
             // 
+            this.labelOrderServiceCurrency.Location = new System.Drawing.Point(451, 91);
             this.labelOrderServiceCurrency.Name = "labelOrderServiceCurrency";
             this.labelOrderServiceCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceCurrency.TabIndex = 7;
-            this.labelOrderServiceCurrency.Text = "Order Service Currency";
+            this.labelOrderServiceCurrency.Text = "Currency";
             this.labelOrderServiceCurrency.AutoSize = true;
             // 
             // textBoxOrderServiceVat
             // 
+            this.textBoxOrderServiceVat.Location = new System.Drawing.Point(530, 114);
             this.textBoxOrderServiceVat.Name = "textBoxOrderServiceVat";
-            this.textBoxOrderServiceVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceVat.Size = new System.Drawing.Size(85, 20);
             this.textBoxOrderServiceVat.TabIndex = 8;
             // 
             // labelOrderServiceVat
             // 
+            this.labelOrderServiceVat.Location = new System.Drawing.Point(451, 117);
             this.labelOrderServiceVat.Name = "labelOrderServiceVat";
             this.labelOrderServiceVat.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceVat.TabIndex = 9;
-            this.labelOrderServiceVat.Text = "Order Service Vat";
+            this.labelOrderServiceVat.Text = "Vat";
             this.labelOrderServiceVat.AutoSize = true;
             // 
             // checkBoxOrderServiceSearchProduct
             // 
-            this.checkBoxOrderServiceSearchProduct.Location = new System.Drawing.Point(6, 46);
+            this.checkBoxOrderServiceSearchProduct.Location = new System.Drawing.Point(720, 17);
             this.checkBoxOrderServiceSearchProduct.Name = "checkBoxOrderServiceSearchProduct";
             this.checkBoxOrderServiceSearchProduct.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderServiceSearchProduct.TabIndex = 10;
-            this.checkBoxOrderServiceSearchProduct.Text = "Order Service Search Product";
+            this.checkBoxOrderServiceSearchProduct.Text = "Search Product";
             this.checkBoxOrderServiceSearchProduct.AutoSize = true;
             // 
             // checkBoxOrderServiceSearchCustomer
             // 
-            this.checkBoxOrderServiceSearchCustomer.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxOrderServiceSearchCustomer.Location = new System.Drawing.Point(575, 17);
             this.checkBoxOrderServiceSearchCustomer.Name = "checkBoxOrderServiceSearchCustomer";
             this.checkBoxOrderServiceSearchCustomer.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderServiceSearchCustomer.TabIndex = 11;
-            this.checkBoxOrderServiceSearchCustomer.Text = "Order Service Search Customer";
+            this.checkBoxOrderServiceSearchCustomer.Text = "Search Customer";
             this.checkBoxOrderServiceSearchCustomer.AutoSize = true;
             // 
             // checkBoxOrderServiceSearchDate
             // 
-            this.checkBoxOrderServiceSearchDate.Location = new System.Drawing.Point(266, 46);
+            this.checkBoxOrderServiceSearchDate.Location = new System.Drawing.Point(6, 17);
             this.checkBoxOrderServiceSearchDate.Name = "checkBoxOrderServiceSearchDate";
             this.checkBoxOrderServiceSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderServiceSearchDate.TabIndex = 12;
-            this.checkBoxOrderServiceSearchDate.Text = "Order Service Search Date";
+            this.checkBoxOrderServiceSearchDate.Text = "Search Date";
             this.checkBoxOrderServiceSearchDate.AutoSize = true;
             // 
             // textBoxOrderServiceReference
             // 
+            this.textBoxOrderServiceReference.Location = new System.Drawing.Point(529, 143);
             this.textBoxOrderServiceReference.Name = "textBoxOrderServiceReference";
-            this.textBoxOrderServiceReference.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceReference.Size = new System.Drawing.Size(85, 20);
             this.textBoxOrderServiceReference.TabIndex = 13;
             this.textBoxOrderServiceReference.TextChanged += new System.EventHandler(this.textBoxOrderServiceReference_TextChanged);
             // 
             // comboBoxOrderServiceSupplier
             // 
-            this.comboBoxOrderServiceSupplier.Location = new System.Drawing.Point(396, 46);
+            this.comboBoxOrderServiceSupplier.Location = new System.Drawing.Point(100, 153);
             this.comboBoxOrderServiceSupplier.Name = "comboBoxOrderServiceSupplier";
+            this.comboBoxOrderServiceSupplier.Size = new System.Drawing.Size(344, 21);
             this.comboBoxOrderServiceSupplier.TabIndex = 14;
             this.comboBoxOrderServiceSupplier.TextChanged += new System.EventHandler(this.comboBoxOrderServiceSupplier_TextChanged);
             // 
             // comboBoxOrderServiceCampaign
             // 
-            this.comboBoxOrderServiceCampaign.Location = new System.Drawing.Point(526, 46);
+            this.comboBoxOrderServiceCampaign.Location = new System.Drawing.Point(100, 126);
             this.comboBoxOrderServiceCampaign.Name = "comboBoxOrderServiceCampaign";
+            this.comboBoxOrderServiceCampaign.Size = new System.Drawing.Size(344, 21);
             this.comboBoxOrderServiceCampaign.TabIndex = 15;
             this.comboBoxOrderServiceCampaign.TextChanged += new System.EventHandler(this.comboBoxOrderServiceCampaign_TextChanged);
             // 
@@ -1875,20 +1885,21 @@ namespace Ekonomi
             // 
             // buttonOrderServiceBill
             // 
-            this.buttonOrderServiceBill.Location = new System.Drawing.Point(656, 46);
+            this.buttonOrderServiceBill.Location = new System.Drawing.Point(356, 18);
             this.buttonOrderServiceBill.Name = "buttonOrderServiceBill";
             this.buttonOrderServiceBill.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderServiceBill.TabIndex = 16;
-            this.buttonOrderServiceBill.Text = "Order Service Bill";
+            this.buttonOrderServiceBill.Text = "Bill";
             this.buttonOrderServiceBill.Click += new System.EventHandler(this.buttonOrderServiceBill_Click);
             this.buttonOrderServiceBill.EnabledChanged += new System.EventHandler(this.buttonOrderServiceBill_EnabledChanged);
             // 
             // buttonOrderServiceNote
             // 
+            this.buttonOrderServiceNote.Location = new System.Drawing.Point(1125, 122);
             this.buttonOrderServiceNote.Name = "buttonOrderServiceNote";
-            this.buttonOrderServiceNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceNote.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceNote.TabIndex = 0;
-            this.buttonOrderServiceNote.Text = "Order Service Note";
+            this.buttonOrderServiceNote.Text = "Note";
             this.buttonOrderServiceNote.Click += new System.EventHandler(this.buttonOrderServiceNote_Click);
             this.buttonOrderServiceNote.EnabledChanged += new System.EventHandler(this.buttonOrderServiceNote_EnabledChanged);
             // 
@@ -1901,10 +1912,11 @@ namespace Ekonomi
             // 
             // buttonOrderServiceOffer
             // 
+            this.buttonOrderServiceOffer.Location = new System.Drawing.Point(1125, 151);
             this.buttonOrderServiceOffer.Name = "buttonOrderServiceOffer";
-            this.buttonOrderServiceOffer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceOffer.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceOffer.TabIndex = 1;
-            this.buttonOrderServiceOffer.Text = "Order Service Offer";
+            this.buttonOrderServiceOffer.Text = "Offer";
             this.buttonOrderServiceOffer.EnabledChanged += new System.EventHandler(this.buttonOrderServiceOffer_EnabledChanged);
             this.buttonOrderServiceOffer.Click += new System.EventHandler(this.buttonOrderOffer_Click);
             // 
@@ -1913,24 +1925,27 @@ namespace Ekonomi
             // 
             // comboBoxOrderServiceCustomerName
             // 
-            this.comboBoxOrderServiceCustomerName.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxOrderServiceCustomerName.Location = new System.Drawing.Point(130, 71);
             this.comboBoxOrderServiceCustomerName.Name = "comboBoxOrderServiceCustomerName";
+            this.comboBoxOrderServiceCustomerName.Size = new System.Drawing.Size(342, 21);
             this.comboBoxOrderServiceCustomerName.TabIndex = 0;
             this.comboBoxOrderServiceCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
             this.comboBoxOrderServiceCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderServiceOrganisationNumber
             // 
-            this.comboBoxOrderServiceOrganisationNumber.Location = new System.Drawing.Point(6, 72);
+            this.comboBoxOrderServiceOrganisationNumber.Location = new System.Drawing.Point(130, 45);
             this.comboBoxOrderServiceOrganisationNumber.Name = "comboBoxOrderServiceOrganisationNumber";
+            this.comboBoxOrderServiceOrganisationNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderServiceOrganisationNumber.TabIndex = 17;
             this.comboBoxOrderServiceOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
             this.comboBoxOrderServiceOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderServiceCustomerNumber
             // 
-            this.comboBoxOrderServiceCustomerNumber.Location = new System.Drawing.Point(136, 20);
+            this.comboBoxOrderServiceCustomerNumber.Location = new System.Drawing.Point(130, 19);
             this.comboBoxOrderServiceCustomerNumber.Name = "comboBoxOrderServiceCustomerNumber";
+            this.comboBoxOrderServiceCustomerNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderServiceCustomerNumber.TabIndex = 1;
             this.comboBoxOrderServiceCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxOrderServiceCustomerNumber_TextChanged);
             this.comboBoxOrderServiceCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
@@ -1938,24 +1953,26 @@ namespace Ekonomi
             // 
             // comboBoxOrderServiceName
             // 
-            this.comboBoxOrderServiceName.Location = new System.Drawing.Point(136, 72);
+            this.comboBoxOrderServiceName.Location = new System.Drawing.Point(100, 45);
             this.comboBoxOrderServiceName.Name = "comboBoxOrderServiceName";
+            this.comboBoxOrderServiceName.Size = new System.Drawing.Size(325, 21);
             this.comboBoxOrderServiceName.TabIndex = 18;
             this.comboBoxOrderServiceName.DropDownClosed += new System.EventHandler(this.UpdateTemplateServiceComboBoxes_DropDownClosed);
             // 
             // comboBoxOrderServiceNumber
             // 
-            this.comboBoxOrderServiceNumber.Location = new System.Drawing.Point(266, 72);
+            this.comboBoxOrderServiceNumber.Location = new System.Drawing.Point(100, 18);
             this.comboBoxOrderServiceNumber.Name = "comboBoxOrderServiceNumber";
+            this.comboBoxOrderServiceNumber.Size = new System.Drawing.Size(246, 21);
             this.comboBoxOrderServiceNumber.TabIndex = 19;
             this.comboBoxOrderServiceNumber.SelectedIndexChanged += new System.EventHandler(this.comboBoxOrderServiceNumber_SelectedIndexChanged);
             this.comboBoxOrderServiceNumber.DropDownClosed += new System.EventHandler(this.UpdateTemplateServiceComboBoxes_DropDownClosed);
             // 
             // comboBoxOrderServiceAmount
             // 
-            this.comboBoxOrderServiceAmount.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxOrderServiceAmount.Location = new System.Drawing.Point(100, 72);
             this.comboBoxOrderServiceAmount.Name = "comboBoxOrderServiceAmount";
-            this.comboBoxOrderServiceAmount.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderServiceAmount.Size = new System.Drawing.Size(80, 21);
             this.comboBoxOrderServiceAmount.TabIndex = 20;
             this.comboBoxOrderServiceAmount.Enter += new System.EventHandler(this.comboBoxOrderServiceAmount_Enter);
             this.comboBoxOrderServiceAmount.Leave += new System.EventHandler(this.comboBoxOrderServiceAmount_Leave);
@@ -1963,25 +1980,27 @@ namespace Ekonomi
             // 
             // textBoxOrderServicePrice
             // 
+            this.textBoxOrderServicePrice.Location = new System.Drawing.Point(531, 16);
             this.textBoxOrderServicePrice.Name = "textBoxOrderServicePrice";
-            this.textBoxOrderServicePrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServicePrice.Size = new System.Drawing.Size(85, 20);
             this.textBoxOrderServicePrice.TabIndex = 21;
             this.textBoxOrderServicePrice.Leave += new System.EventHandler(this.textBoxOrderServicePrice_Leave);
             this.textBoxOrderServicePrice.TextChanged += new System.EventHandler(this.textBoxOrder_UpdateTotalprice);
             // 
             // labelOrderServiceOrderDate
             // 
-            this.labelOrderServiceOrderDate.Location = new System.Drawing.Point(6, 20);
+            this.labelOrderServiceOrderDate.Location = new System.Drawing.Point(230, 20);
             this.labelOrderServiceOrderDate.Name = "labelOrderServiceOrderDate";
             this.labelOrderServiceOrderDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceOrderDate.TabIndex = 0;
-            this.labelOrderServiceOrderDate.Text = "Order Service Order Date";
+            this.labelOrderServiceOrderDate.Text = "Order Date";
             this.labelOrderServiceOrderDate.AutoSize = true;
             // 
             // comboBoxOrderServiceDiscount
             // 
+            this.comboBoxOrderServiceDiscount.Location = new System.Drawing.Point(530, 65);
             this.comboBoxOrderServiceDiscount.Name = "comboBoxOrderServiceDiscount";
-            this.comboBoxOrderServiceDiscount.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderServiceDiscount.Size = new System.Drawing.Size(85, 21);
             this.comboBoxOrderServiceDiscount.TabIndex = 22;
             this.comboBoxOrderServiceDiscount.Enter += new System.EventHandler(this.comboBoxOrderServiceDiscount_Enter);
             this.comboBoxOrderServiceDiscount.Leave += new System.EventHandler(this.comboBoxOrderServiceDiscount_Leave);
@@ -1989,15 +2008,15 @@ namespace Ekonomi
             // 
             // dateTimePickerOrderServiceOrderDate
             // 
-            this.dateTimePickerOrderServiceOrderDate.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerOrderServiceOrderDate.Location = new System.Drawing.Point(310, 17);
             this.dateTimePickerOrderServiceOrderDate.Name = "dateTimePickerOrderServiceOrderDate";
-            this.dateTimePickerOrderServiceOrderDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderServiceOrderDate.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderServiceOrderDate.TabIndex = 1;
             this.dateTimePickerOrderServiceOrderDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderServiceOrderDate_ValueChanged);
             // 
             // textBoxOrderServiceOrderNumber
             // 
-            this.textBoxOrderServiceOrderNumber.Location = new System.Drawing.Point(266, 20);
+            this.textBoxOrderServiceOrderNumber.Location = new System.Drawing.Point(110, 17);
             this.textBoxOrderServiceOrderNumber.Name = "textBoxOrderServiceOrderNumber";
             this.textBoxOrderServiceOrderNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxOrderServiceOrderNumber.TabIndex = 2;
@@ -2005,43 +2024,46 @@ namespace Ekonomi
             // 
             // buttonOrderServiceDelete
             // 
+            this.buttonOrderServiceDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonOrderServiceDelete.Name = "buttonOrderServiceDelete";
-            this.buttonOrderServiceDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceDelete.TabIndex = 2;
-            this.buttonOrderServiceDelete.Text = "Order Service Delete";
+            this.buttonOrderServiceDelete.Text = "Delete";
             this.buttonOrderServiceDelete.Click += new System.EventHandler(this.buttonOrderServiceDelete_Click);
             this.buttonOrderServiceDelete.EnabledChanged += new System.EventHandler(this.buttonOrderServiceDelete_EnabledChanged);
             // 
             // buttonOrderServiceChange
             // 
+            this.buttonOrderServiceChange.Location = new System.Drawing.Point(1125, 35);
             this.buttonOrderServiceChange.Name = "buttonOrderServiceChange";
-            this.buttonOrderServiceChange.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceChange.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceChange.TabIndex = 3;
-            this.buttonOrderServiceChange.Text = "Order Service Change";
+            this.buttonOrderServiceChange.Text = "Change";
             this.buttonOrderServiceChange.Click += new System.EventHandler(this.buttonOrderServiceChange_Click);
             this.buttonOrderServiceChange.EnabledChanged += new System.EventHandler(this.buttonOrderServiceChange_EnabledChanged);
             // 
             // buttonOrderServiceAdd
             // 
+            this.buttonOrderServiceAdd.Location = new System.Drawing.Point(1125, 6);
             this.buttonOrderServiceAdd.Name = "buttonOrderServiceAdd";
-            this.buttonOrderServiceAdd.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceAdd.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceAdd.TabIndex = 4;
-            this.buttonOrderServiceAdd.Text = "Order Service Add";
+            this.buttonOrderServiceAdd.Text = "Add";
             this.buttonOrderServiceAdd.Click += new System.EventHandler(this.buttonOrderServiceAdd_Click);
             this.buttonOrderServiceAdd.EnabledChanged += new System.EventHandler(this.buttonOrderServiceAdd_EnabledChanged);
             // 
             // dateTimePickerOrderServiceDateTo
             // 
-            this.dateTimePickerOrderServiceDateTo.Location = new System.Drawing.Point(526, 72);
+            this.dateTimePickerOrderServiceDateTo.Location = new System.Drawing.Point(340, 14);
             this.dateTimePickerOrderServiceDateTo.Name = "dateTimePickerOrderServiceDateTo";
-            this.dateTimePickerOrderServiceDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderServiceDateTo.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderServiceDateTo.TabIndex = 23;
             // 
             // dateTimePickerOrderServiceDateFrom
             // 
-            this.dateTimePickerOrderServiceDateFrom.Location = new System.Drawing.Point(656, 72);
+            this.dateTimePickerOrderServiceDateFrom.Location = new System.Drawing.Point(104, 14);
             this.dateTimePickerOrderServiceDateFrom.Name = "dateTimePickerOrderServiceDateFrom";
-            this.dateTimePickerOrderServiceDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderServiceDateFrom.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderServiceDateFrom.TabIndex = 24;
             this.dateTimePickerOrderServiceDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerOrderServiceDateFrom_ValueChanged);
             // 
@@ -2057,9 +2079,9 @@ namespace Ekonomi
             this.columnHeaderOrderService7,
             this.columnHeaderOrderService8,
             this.columnHeaderOrderService9});
-            this.listViewOrderService.Location = new System.Drawing.Point(6, 20);
+            this.listViewOrderService.Location = new System.Drawing.Point(4, 47);
             this.listViewOrderService.Name = "listViewOrderService";
-            this.listViewOrderService.Size = new System.Drawing.Size(400, 150);
+            this.listViewOrderService.Size = new System.Drawing.Size(1195, 439);
             this.listViewOrderService.TabIndex = 1;
             this.listViewOrderService.View = System.Windows.Forms.View.Details;
             this.listViewOrderService.FullRowSelect = true;
@@ -2069,19 +2091,19 @@ namespace Ekonomi
             // 
             // dateTimePickerOrderServiceBillDate
             // 
-            this.dateTimePickerOrderServiceBillDate.Location = new System.Drawing.Point(6, 98);
+            this.dateTimePickerOrderServiceBillDate.Location = new System.Drawing.Point(130, 19);
             this.dateTimePickerOrderServiceBillDate.Name = "dateTimePickerOrderServiceBillDate";
-            this.dateTimePickerOrderServiceBillDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderServiceBillDate.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderServiceBillDate.TabIndex = 25;
             this.dateTimePickerOrderServiceBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderServiceBillDate_ValueChanged);
             // 
             // labelOrderServiceBillDate
             // 
-            this.labelOrderServiceBillDate.Location = new System.Drawing.Point(136, 98);
+            this.labelOrderServiceBillDate.Location = new System.Drawing.Point(6, 22);
             this.labelOrderServiceBillDate.Name = "labelOrderServiceBillDate";
             this.labelOrderServiceBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceBillDate.TabIndex = 26;
-            this.labelOrderServiceBillDate.Text = "Order Service Bill Date";
+            this.labelOrderServiceBillDate.Text = "Bill Date";
             this.labelOrderServiceBillDate.AutoSize = true;
             // 
             // ToolStripMenuItemCompany
@@ -2372,9 +2394,9 @@ namespace Ekonomi
             // 
             // comboBoxTemplateAgreementBillIntervall
             // 
-            this.comboBoxTemplateAgreementBillIntervall.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxTemplateAgreementBillIntervall.Location = new System.Drawing.Point(470, 32);
             this.comboBoxTemplateAgreementBillIntervall.Name = "comboBoxTemplateAgreementBillIntervall";
-            this.comboBoxTemplateAgreementBillIntervall.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementBillIntervall.Size = new System.Drawing.Size(80, 21);
             this.comboBoxTemplateAgreementBillIntervall.TabIndex = 0;
             this.comboBoxTemplateAgreementBillIntervall.Enter += new System.EventHandler(this.comboBoxTemplateAgreementBillIntervall_Enter);
             this.comboBoxTemplateAgreementBillIntervall.Leave += new System.EventHandler(this.comboBoxTemplateAgreementBillIntervall_Leave);
@@ -2382,65 +2404,65 @@ namespace Ekonomi
             // 
             // checkBoxTemplateAgreementUpdatePrice
             // 
-            this.checkBoxTemplateAgreementUpdatePrice.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxTemplateAgreementUpdatePrice.Location = new System.Drawing.Point(380, 109);
             this.checkBoxTemplateAgreementUpdatePrice.Name = "checkBoxTemplateAgreementUpdatePrice";
             this.checkBoxTemplateAgreementUpdatePrice.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTemplateAgreementUpdatePrice.TabIndex = 1;
-            this.checkBoxTemplateAgreementUpdatePrice.Text = "Template Agreement Update Price";
+            this.checkBoxTemplateAgreementUpdatePrice.Text = "Update Price";
             this.checkBoxTemplateAgreementUpdatePrice.AutoSize = true;
             this.checkBoxTemplateAgreementUpdatePrice.CheckedChanged += new System.EventHandler(this.checkBoxTemplateAgreementUpdatePrice_CheckedChanged);
             // 
             // abelTemplateAgreementBillIntervall
             // 
-            this.abelTemplateAgreementBillIntervall.Location = new System.Drawing.Point(266, 20);
+            this.abelTemplateAgreementBillIntervall.Location = new System.Drawing.Point(380, 35);
             this.abelTemplateAgreementBillIntervall.Name = "abelTemplateAgreementBillIntervall";
             this.abelTemplateAgreementBillIntervall.Size = new System.Drawing.Size(100, 13);
             this.abelTemplateAgreementBillIntervall.TabIndex = 2;
-            this.abelTemplateAgreementBillIntervall.Text = "Template Agreement Bill Intervall";
+            this.abelTemplateAgreementBillIntervall.Text = "Bill Intervall";
             this.abelTemplateAgreementBillIntervall.AutoSize = true;
             // 
             // checkBoxTemplateAgreementRenew
             // 
-            this.checkBoxTemplateAgreementRenew.Location = new System.Drawing.Point(396, 20);
+            this.checkBoxTemplateAgreementRenew.Location = new System.Drawing.Point(380, 86);
             this.checkBoxTemplateAgreementRenew.Name = "checkBoxTemplateAgreementRenew";
             this.checkBoxTemplateAgreementRenew.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTemplateAgreementRenew.TabIndex = 3;
-            this.checkBoxTemplateAgreementRenew.Text = "Template Agreement Renew";
+            this.checkBoxTemplateAgreementRenew.Text = "Renew";
             this.checkBoxTemplateAgreementRenew.AutoSize = true;
             this.checkBoxTemplateAgreementRenew.CheckedChanged += new System.EventHandler(this.checkBoxTemplateAgreementRenew_CheckedChanged);
             // 
             // textBoxTemplateServiceDescription
             // 
-            this.textBoxTemplateServiceDescription.Location = new System.Drawing.Point(6, 20);
+            this.textBoxTemplateServiceDescription.Location = new System.Drawing.Point(110, 58);
             this.textBoxTemplateServiceDescription.Name = "textBoxTemplateServiceDescription";
-            this.textBoxTemplateServiceDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServiceDescription.Size = new System.Drawing.Size(400, 20);
             this.textBoxTemplateServiceDescription.TabIndex = 0;
             this.textBoxTemplateServiceDescription.TextChanged += new System.EventHandler(this.textBoxTemplateServiceDescription_TextChanged);
             // 
             // labelTemplateServiceDescription
             // 
-            this.labelTemplateServiceDescription.Location = new System.Drawing.Point(136, 20);
+            this.labelTemplateServiceDescription.Location = new System.Drawing.Point(6, 61);
             this.labelTemplateServiceDescription.Name = "labelTemplateServiceDescription";
             this.labelTemplateServiceDescription.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceDescription.TabIndex = 1;
-            this.labelTemplateServiceDescription.Text = "Template Service Description";
+            this.labelTemplateServiceDescription.Text = "Description";
             this.labelTemplateServiceDescription.AutoSize = true;
             // 
             // textBoxTemplateAgreementDescription
             // 
-            this.textBoxTemplateAgreementDescription.Location = new System.Drawing.Point(526, 20);
+            this.textBoxTemplateAgreementDescription.Location = new System.Drawing.Point(110, 58);
             this.textBoxTemplateAgreementDescription.Name = "textBoxTemplateAgreementDescription";
-            this.textBoxTemplateAgreementDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementDescription.Size = new System.Drawing.Size(250, 20);
             this.textBoxTemplateAgreementDescription.TabIndex = 4;
             this.textBoxTemplateAgreementDescription.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementDescription_TextChanged);
             // 
             // labelTemplateAgreementDescription
             // 
-            this.labelTemplateAgreementDescription.Location = new System.Drawing.Point(656, 20);
+            this.labelTemplateAgreementDescription.Location = new System.Drawing.Point(6, 61);
             this.labelTemplateAgreementDescription.Name = "labelTemplateAgreementDescription";
             this.labelTemplateAgreementDescription.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementDescription.TabIndex = 5;
-            this.labelTemplateAgreementDescription.Text = "Template Agreement Description";
+            this.labelTemplateAgreementDescription.Text = "Description";
             this.labelTemplateAgreementDescription.AutoSize = true;
             // 
             // columnHeaderTemplateAgreement1
@@ -2460,36 +2482,40 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementClear
             // 
+            this.buttonOrderAgreementClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonOrderAgreementClear.Name = "buttonOrderAgreementClear";
-            this.buttonOrderAgreementClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementClear.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementClear.TabIndex = 0;
-            this.buttonOrderAgreementClear.Text = "Order Agreement Clear";
+            this.buttonOrderAgreementClear.Text = "Clear";
             this.buttonOrderAgreementClear.Click += new System.EventHandler(this.buttonOrderAgreementClear_Click);
             // 
             // buttonOrderAgreementDelete
             // 
+            this.buttonOrderAgreementDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonOrderAgreementDelete.Name = "buttonOrderAgreementDelete";
-            this.buttonOrderAgreementDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementDelete.TabIndex = 1;
-            this.buttonOrderAgreementDelete.Text = "Order Agreement Delete";
+            this.buttonOrderAgreementDelete.Text = "Delete";
             this.buttonOrderAgreementDelete.Click += new System.EventHandler(this.buttonOrderAgreementDelete_Click);
             this.buttonOrderAgreementDelete.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementDelete_EnabledChanged);
             // 
             // buttonOrderAgreementSaveChange
             // 
+            this.buttonOrderAgreementSaveChange.Location = new System.Drawing.Point(1125, 35);
             this.buttonOrderAgreementSaveChange.Name = "buttonOrderAgreementSaveChange";
-            this.buttonOrderAgreementSaveChange.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementSaveChange.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementSaveChange.TabIndex = 2;
-            this.buttonOrderAgreementSaveChange.Text = "Order Agreement Save Change";
+            this.buttonOrderAgreementSaveChange.Text = "Save Change";
             this.buttonOrderAgreementSaveChange.Click += new System.EventHandler(this.buttonOrderAgreementSaveChange_Click);
             this.buttonOrderAgreementSaveChange.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementSaveChange_EnabledChanged);
             // 
             // buttonOrderAgreementAdd
             // 
+            this.buttonOrderAgreementAdd.Location = new System.Drawing.Point(1125, 6);
             this.buttonOrderAgreementAdd.Name = "buttonOrderAgreementAdd";
-            this.buttonOrderAgreementAdd.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementAdd.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementAdd.TabIndex = 3;
-            this.buttonOrderAgreementAdd.Text = "Order Agreement Add";
+            this.buttonOrderAgreementAdd.Text = "Add";
             this.buttonOrderAgreementAdd.Click += new System.EventHandler(this.buttonOrderAgreementAdd_Click);
             this.buttonOrderAgreementAdd.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementAdd_EnabledChanged);
             // 
@@ -2499,21 +2525,21 @@ namespace Ekonomi
             this.label19.Name = "label19";
             this.label19.Size = new System.Drawing.Size(100, 13);
             this.label19.TabIndex = 4;
-            this.label19.Text = "Label19";
+            this.label19.Text = "";
             this.label19.AutoSize = true;
             // 
             // dateTimePickerOrderAgreementDateTo
             // 
-            this.dateTimePickerOrderAgreementDateTo.Location = new System.Drawing.Point(6, 20);
+            this.dateTimePickerOrderAgreementDateTo.Location = new System.Drawing.Point(340, 14);
             this.dateTimePickerOrderAgreementDateTo.Name = "dateTimePickerOrderAgreementDateTo";
-            this.dateTimePickerOrderAgreementDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementDateTo.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderAgreementDateTo.TabIndex = 0;
             // 
             // dateTimePickerOrderAgreementDateFrom
             // 
-            this.dateTimePickerOrderAgreementDateFrom.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerOrderAgreementDateFrom.Location = new System.Drawing.Point(104, 14);
             this.dateTimePickerOrderAgreementDateFrom.Name = "dateTimePickerOrderAgreementDateFrom";
-            this.dateTimePickerOrderAgreementDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementDateFrom.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderAgreementDateFrom.TabIndex = 1;
             this.dateTimePickerOrderAgreementDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerOrderAgreementDateFrom_ValueChanged);
             // 
@@ -2529,9 +2555,9 @@ namespace Ekonomi
             this.columnHeader12,
             this.columnHeader13,
             this.columnHeader14});
-            this.listViewOrderAgreement.Location = new System.Drawing.Point(6, 20);
+            this.listViewOrderAgreement.Location = new System.Drawing.Point(4, 47);
             this.listViewOrderAgreement.Name = "listViewOrderAgreement";
-            this.listViewOrderAgreement.Size = new System.Drawing.Size(400, 150);
+            this.listViewOrderAgreement.Size = new System.Drawing.Size(1195, 347);
             this.listViewOrderAgreement.TabIndex = 0;
             this.listViewOrderAgreement.View = System.Windows.Forms.View.Details;
             this.listViewOrderAgreement.FullRowSelect = true;
@@ -2591,17 +2617,21 @@ namespace Ekonomi
             this.groupBoxOrderAgreementOrder.Controls.Add(this.dateTimePickerOrderAgreementOrderDate);
             this.groupBoxOrderAgreementOrder.Controls.Add(this.labelOrderAgreementOrderNumber);
             this.groupBoxOrderAgreementOrder.Controls.Add(this.labelOrderAgreementOrderDate);
-            this.groupBoxOrderAgreementOrder.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxOrderAgreementOrder.Controls.Add(this.labelOrderAgreementStartDate);
+            this.groupBoxOrderAgreementOrder.Controls.Add(this.dateTimePickerOrderAgreementStartDate);
+            this.groupBoxOrderAgreementOrder.Controls.Add(this.labelOrderAgreementBillStartDate);
+            this.groupBoxOrderAgreementOrder.Controls.Add(this.dateTimePickerOrderAgreementBillStartDate);
+            this.groupBoxOrderAgreementOrder.Location = new System.Drawing.Point(6, 3);
             this.groupBoxOrderAgreementOrder.Name = "groupBoxOrderAgreementOrder";
-            this.groupBoxOrderAgreementOrder.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxOrderAgreementOrder.Size = new System.Drawing.Size(1113, 46);
             this.groupBoxOrderAgreementOrder.TabIndex = 5;
-            this.groupBoxOrderAgreementOrder.Text = "Order Agreement Order";
+            this.groupBoxOrderAgreementOrder.Text = "Order";
             // 
             // dateTimePickerOrderAgreementStartDate
             // 
-            this.dateTimePickerOrderAgreementStartDate.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerOrderAgreementStartDate.Location = new System.Drawing.Point(570, 17);
             this.dateTimePickerOrderAgreementStartDate.Name = "dateTimePickerOrderAgreementStartDate";
-            this.dateTimePickerOrderAgreementStartDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementStartDate.Size = new System.Drawing.Size(210, 20);
             this.dateTimePickerOrderAgreementStartDate.TabIndex = 2;
             this.dateTimePickerOrderAgreementStartDate.EnabledChanged += new System.EventHandler(this.dateTimePickerOrderAgreementStartDate_EnabledChanged);
             this.dateTimePickerOrderAgreementStartDate.Leave += new System.EventHandler(this.dateTimePickerOrderAgreementStartDate_Leave);
@@ -2609,16 +2639,16 @@ namespace Ekonomi
             // 
             // labelOrderAgreementStartDate
             // 
-            this.labelOrderAgreementStartDate.Location = new System.Drawing.Point(396, 20);
+            this.labelOrderAgreementStartDate.Location = new System.Drawing.Point(512, 20);
             this.labelOrderAgreementStartDate.Name = "labelOrderAgreementStartDate";
             this.labelOrderAgreementStartDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementStartDate.TabIndex = 3;
-            this.labelOrderAgreementStartDate.Text = "Order Agreement Start Date";
+            this.labelOrderAgreementStartDate.Text = "Start Date";
             this.labelOrderAgreementStartDate.AutoSize = true;
             // 
             // textBoxOrderAgreementOrderNumber
             // 
-            this.textBoxOrderAgreementOrderNumber.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOrderAgreementOrderNumber.Location = new System.Drawing.Point(110, 17);
             this.textBoxOrderAgreementOrderNumber.Name = "textBoxOrderAgreementOrderNumber";
             this.textBoxOrderAgreementOrderNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxOrderAgreementOrderNumber.TabIndex = 0;
@@ -2626,9 +2656,9 @@ namespace Ekonomi
             // 
             // dateTimePickerOrderAgreementOrderDate
             // 
-            this.dateTimePickerOrderAgreementOrderDate.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerOrderAgreementOrderDate.Location = new System.Drawing.Point(290, 17);
             this.dateTimePickerOrderAgreementOrderDate.Name = "dateTimePickerOrderAgreementOrderDate";
-            this.dateTimePickerOrderAgreementOrderDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementOrderDate.Size = new System.Drawing.Size(210, 20);
             this.dateTimePickerOrderAgreementOrderDate.TabIndex = 1;
             this.dateTimePickerOrderAgreementOrderDate.EnabledChanged += new System.EventHandler(this.dateTimePickerOrderAgreementOrderDate_EnabledChanged);
             this.dateTimePickerOrderAgreementOrderDate.Leave += new System.EventHandler(this.dateTimePickerOrderAgreementOrderDate_Leave);
@@ -2636,34 +2666,30 @@ namespace Ekonomi
             // 
             // labelOrderAgreementOrderNumber
             // 
-            this.labelOrderAgreementOrderNumber.Location = new System.Drawing.Point(266, 20);
+            this.labelOrderAgreementOrderNumber.Location = new System.Drawing.Point(6, 20);
             this.labelOrderAgreementOrderNumber.Name = "labelOrderAgreementOrderNumber";
             this.labelOrderAgreementOrderNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementOrderNumber.TabIndex = 2;
-            this.labelOrderAgreementOrderNumber.Text = "Order Agreement Order Number";
+            this.labelOrderAgreementOrderNumber.Text = "Order Number";
             this.labelOrderAgreementOrderNumber.AutoSize = true;
             // 
             // labelOrderAgreementOrderDate
             // 
-            this.labelOrderAgreementOrderDate.Location = new System.Drawing.Point(396, 20);
+            this.labelOrderAgreementOrderDate.Location = new System.Drawing.Point(222, 20);
             this.labelOrderAgreementOrderDate.Name = "labelOrderAgreementOrderDate";
             this.labelOrderAgreementOrderDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementOrderDate.TabIndex = 3;
-            this.labelOrderAgreementOrderDate.Text = "Order Agreement Order Date";
+            this.labelOrderAgreementOrderDate.Text = "Order Date";
             this.labelOrderAgreementOrderDate.AutoSize = true;
             // 
             // groupBoxOrderAgreement
             // 
-            this.groupBoxOrderAgreement.Controls.Add(this.dateTimePickerOrderAgreementDateTo);
-            this.groupBoxOrderAgreement.Controls.Add(this.dateTimePickerOrderAgreementDateFrom);
-            this.groupBoxOrderAgreement.Controls.Add(this.dateTimePickerOrderAgreementStartDate);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementStartDate);
+            this.groupBoxOrderAgreement.Location = new System.Drawing.Point(490, 55);
             this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementOurReference);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementOurReference);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementLength);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementVat);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementCurrency);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementOther);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementDescription);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementDescription);
             this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementRenew);
@@ -2680,20 +2706,12 @@ namespace Ekonomi
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementName);
             this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementNumber);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementNumber);
-            this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementYourReference);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementYourReference);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementOrganisationNumber);
-            this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementOrganisationNumber);
-            this.groupBoxOrderAgreement.Controls.Add(this.dateTimePickerOrderAgreementCanceledDate);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementTerminated);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementCanceled);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementEndDate);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementCancelTime);
             this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementCancelTime);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementVat);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementCurrency);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementUnit);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementPeriodEnd);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementEnd);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementStart);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementPeriod);
@@ -2704,133 +2722,122 @@ namespace Ekonomi
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementMonthlyTotalPrice);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementMonthlyPrice);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementPerYear);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementMonths);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementDec);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementNov);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementOct);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementSep);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementAug);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementJul);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementJun);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementMay);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementApr);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementMar);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementFeb);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementJan);
             this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementSupplier);
             this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementCampaign);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementSupplier);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementReference);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementReference);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementCampaign);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementAllMonths);
-            this.groupBoxOrderAgreement.Controls.Add(this.buttonOrderAgreementAdvancedSearch);
             this.groupBoxOrderAgreement.Controls.Add(this.buttonOrderAgreementDateChange);
-            this.groupBoxOrderAgreement.Controls.Add(this.buttonOrderAgreementInfo);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementKeepBilling);
-            this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementDaysBeforeBill);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementDaysBeforeBill);
+            this.groupBoxOrderAgreement.Controls.Add(this.labelPrice);
+            this.groupBoxOrderAgreement.Controls.Add(this.buttonOrderAgreementSearchTemplate);
             this.groupBoxOrderAgreement.Name = "groupBoxOrderAgreement";
+            this.groupBoxOrderAgreement.Size = new System.Drawing.Size(628, 299);
             this.groupBoxOrderAgreement.TabIndex = 6;
-            this.groupBoxOrderAgreement.Text = "Order Agreement";
+            this.groupBoxOrderAgreement.Text = "Agreement";
             // 
             // comboBoxOrderAgreementOurReference
             // 
-            this.comboBoxOrderAgreementOurReference.Location = new System.Drawing.Point(526, 20);
+            this.comboBoxOrderAgreementOurReference.Location = new System.Drawing.Point(86, 124);
             this.comboBoxOrderAgreementOurReference.Name = "comboBoxOrderAgreementOurReference";
+            this.comboBoxOrderAgreementOurReference.Size = new System.Drawing.Size(321, 21);
             this.comboBoxOrderAgreementOurReference.TabIndex = 4;
             this.comboBoxOrderAgreementOurReference.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementOurReference_TextChanged);
             // 
             // labelOrderAgreementOurReference
             // 
-            this.labelOrderAgreementOurReference.Location = new System.Drawing.Point(656, 20);
+            this.labelOrderAgreementOurReference.Location = new System.Drawing.Point(6, 127);
             this.labelOrderAgreementOurReference.Name = "labelOrderAgreementOurReference";
             this.labelOrderAgreementOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementOurReference.TabIndex = 5;
-            this.labelOrderAgreementOurReference.Text = "Order Agreement Our Reference";
+            this.labelOrderAgreementOurReference.Text = "Our Reference";
             this.labelOrderAgreementOurReference.AutoSize = true;
             // 
             // labelOrderAgreementBillIntervall
             // 
-            this.labelOrderAgreementBillIntervall.Location = new System.Drawing.Point(6, 20);
+            this.labelOrderAgreementBillIntervall.Location = new System.Drawing.Point(6, 43);
             this.labelOrderAgreementBillIntervall.Name = "labelOrderAgreementBillIntervall";
             this.labelOrderAgreementBillIntervall.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementBillIntervall.TabIndex = 0;
-            this.labelOrderAgreementBillIntervall.Text = "Order Agreement Bill Intervall";
+            this.labelOrderAgreementBillIntervall.Text = "Bill Intervall";
             this.labelOrderAgreementBillIntervall.AutoSize = true;
             // 
             // labelOrderAgreementLength
             // 
-            this.labelOrderAgreementLength.Location = new System.Drawing.Point(6, 46);
+            this.labelOrderAgreementLength.Location = new System.Drawing.Point(6, 154);
             this.labelOrderAgreementLength.Name = "labelOrderAgreementLength";
             this.labelOrderAgreementLength.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementLength.TabIndex = 6;
-            this.labelOrderAgreementLength.Text = "Order Agreement Length";
+            this.labelOrderAgreementLength.Text = "Length";
             this.labelOrderAgreementLength.AutoSize = true;
             // 
             // labelOrderAgreementVat
             // 
+            this.labelOrderAgreementVat.Location = new System.Drawing.Point(414, 147);
             this.labelOrderAgreementVat.Name = "labelOrderAgreementVat";
             this.labelOrderAgreementVat.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementVat.TabIndex = 7;
-            this.labelOrderAgreementVat.Text = "Order Agreement Vat";
+            this.labelOrderAgreementVat.Text = "Vat";
             this.labelOrderAgreementVat.AutoSize = true;
             // 
             // labelOrderAgreementCurrency
             // 
+            this.labelOrderAgreementCurrency.Location = new System.Drawing.Point(414, 123);
             this.labelOrderAgreementCurrency.Name = "labelOrderAgreementCurrency";
             this.labelOrderAgreementCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementCurrency.TabIndex = 8;
-            this.labelOrderAgreementCurrency.Text = "Order Agreement Currency";
+            this.labelOrderAgreementCurrency.Text = "Currency";
             this.labelOrderAgreementCurrency.AutoSize = true;
             // 
             // textBoxOrderAgreementOther
             // 
-            this.textBoxOrderAgreementOther.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOrderAgreementOther.Location = new System.Drawing.Point(4, 18);
             this.textBoxOrderAgreementOther.Name = "textBoxOrderAgreementOther";
-            this.textBoxOrderAgreementOther.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementOther.Size = new System.Drawing.Size(1195, 38);
             this.textBoxOrderAgreementOther.TabIndex = 1;
             this.textBoxOrderAgreementOther.TextChanged += new System.EventHandler(this.textBoxOrderAgreementOther_TextChanged);
             // 
             // labelOrderAgreementOther
             // 
-            this.labelOrderAgreementOther.Location = new System.Drawing.Point(136, 46);
+            this.labelOrderAgreementOther.Location = new System.Drawing.Point(3, 2);
             this.labelOrderAgreementOther.Name = "labelOrderAgreementOther";
             this.labelOrderAgreementOther.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementOther.TabIndex = 9;
-            this.labelOrderAgreementOther.Text = "Order Agreement Other";
+            this.labelOrderAgreementOther.Text = "Other";
             this.labelOrderAgreementOther.AutoSize = true;
             // 
             // textBoxOrderAgreementDescription
             // 
-            this.textBoxOrderAgreementDescription.Location = new System.Drawing.Point(266, 46);
+            this.textBoxOrderAgreementDescription.Location = new System.Drawing.Point(86, 270);
             this.textBoxOrderAgreementDescription.Name = "textBoxOrderAgreementDescription";
+            this.textBoxOrderAgreementDescription.Size = new System.Drawing.Size(538, 20);
             this.textBoxOrderAgreementDescription.TabIndex = 10;
             this.textBoxOrderAgreementDescription.TextChanged += new System.EventHandler(this.textBoxOrderAgreementDescription_TextChanged);
             // 
             // labelOrderAgreementDescription
             // 
-            this.labelOrderAgreementDescription.Location = new System.Drawing.Point(396, 46);
+            this.labelOrderAgreementDescription.Location = new System.Drawing.Point(6, 273);
             this.labelOrderAgreementDescription.Name = "labelOrderAgreementDescription";
             this.labelOrderAgreementDescription.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementDescription.TabIndex = 11;
-            this.labelOrderAgreementDescription.Text = "Order Agreement Description";
+            this.labelOrderAgreementDescription.Text = "Description";
             this.labelOrderAgreementDescription.AutoSize = true;
             // 
             // checkBoxOrderAgreementRenew
             // 
+            this.checkBoxOrderAgreementRenew.Location = new System.Drawing.Point(417, 168);
             this.checkBoxOrderAgreementRenew.Name = "checkBoxOrderAgreementRenew";
             this.checkBoxOrderAgreementRenew.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementRenew.TabIndex = 12;
-            this.checkBoxOrderAgreementRenew.Text = "Order Agreement Renew";
+            this.checkBoxOrderAgreementRenew.Text = "Renew";
             this.checkBoxOrderAgreementRenew.AutoSize = true;
             this.checkBoxOrderAgreementRenew.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementRenew_CheckedChanged);
             // 
             // comboBoxOrderAgreementBillIntervall
             // 
-            this.comboBoxOrderAgreementBillIntervall.Location = new System.Drawing.Point(136, 20);
+            this.comboBoxOrderAgreementBillIntervall.Location = new System.Drawing.Point(110, 40);
             this.comboBoxOrderAgreementBillIntervall.Name = "comboBoxOrderAgreementBillIntervall";
-            this.comboBoxOrderAgreementBillIntervall.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderAgreementBillIntervall.Size = new System.Drawing.Size(60, 21);
             this.comboBoxOrderAgreementBillIntervall.TabIndex = 1;
             this.comboBoxOrderAgreementBillIntervall.Enter += new System.EventHandler(this.comboBoxOrderAgreementBillIntervall_Enter);
             this.comboBoxOrderAgreementBillIntervall.Leave += new System.EventHandler(this.comboBoxOrderAgreementBillIntervall_Leave);
@@ -2838,18 +2845,19 @@ namespace Ekonomi
             // 
             // checkBoxOrderAgreementUpdatePrice
             // 
+            this.checkBoxOrderAgreementUpdatePrice.Location = new System.Drawing.Point(417, 191);
             this.checkBoxOrderAgreementUpdatePrice.Name = "checkBoxOrderAgreementUpdatePrice";
             this.checkBoxOrderAgreementUpdatePrice.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementUpdatePrice.TabIndex = 13;
-            this.checkBoxOrderAgreementUpdatePrice.Text = "Order Agreement Update Price";
+            this.checkBoxOrderAgreementUpdatePrice.Text = "Update Price";
             this.checkBoxOrderAgreementUpdatePrice.AutoSize = true;
             this.checkBoxOrderAgreementUpdatePrice.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementUpdatePrice_CheckedChanged);
             // 
             // comboBoxOrderAgreementLength
             // 
-            this.comboBoxOrderAgreementLength.Location = new System.Drawing.Point(526, 46);
+            this.comboBoxOrderAgreementLength.Location = new System.Drawing.Point(86, 151);
             this.comboBoxOrderAgreementLength.Name = "comboBoxOrderAgreementLength";
-            this.comboBoxOrderAgreementLength.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderAgreementLength.Size = new System.Drawing.Size(60, 21);
             this.comboBoxOrderAgreementLength.TabIndex = 14;
             this.comboBoxOrderAgreementLength.Leave += new System.EventHandler(this.comboBoxOrderAgreementLength_Leave);
             this.comboBoxOrderAgreementLength.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementLength_TextChanged);
@@ -2857,22 +2865,25 @@ namespace Ekonomi
             // 
             // textBoxOrderAgreementTotalPrice
             // 
+            this.textBoxOrderAgreementTotalPrice.Location = new System.Drawing.Point(555, 49);
             this.textBoxOrderAgreementTotalPrice.Name = "textBoxOrderAgreementTotalPrice";
-            this.textBoxOrderAgreementTotalPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementTotalPrice.Size = new System.Drawing.Size(67, 20);
             this.textBoxOrderAgreementTotalPrice.TabIndex = 15;
             // 
             // labelOrderAgreementTotalPrice
             // 
+            this.labelOrderAgreementTotalPrice.Location = new System.Drawing.Point(552, 13);
             this.labelOrderAgreementTotalPrice.Name = "labelOrderAgreementTotalPrice";
             this.labelOrderAgreementTotalPrice.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementTotalPrice.TabIndex = 16;
-            this.labelOrderAgreementTotalPrice.Text = "Order Agreement Total Price";
+            this.labelOrderAgreementTotalPrice.Text = "Total Price";
             this.labelOrderAgreementTotalPrice.AutoSize = true;
             // 
             // comboBoxOrderAgreementDiscount
             // 
+            this.comboBoxOrderAgreementDiscount.Location = new System.Drawing.Point(481, 94);
             this.comboBoxOrderAgreementDiscount.Name = "comboBoxOrderAgreementDiscount";
-            this.comboBoxOrderAgreementDiscount.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderAgreementDiscount.Size = new System.Drawing.Size(70, 21);
             this.comboBoxOrderAgreementDiscount.TabIndex = 17;
             this.comboBoxOrderAgreementDiscount.Enter += new System.EventHandler(this.comboBoxOrderAgreementDiscount_Enter);
             this.comboBoxOrderAgreementDiscount.Leave += new System.EventHandler(this.comboBoxOrderAgreementDiscount_Leave);
@@ -2880,22 +2891,25 @@ namespace Ekonomi
             // 
             // labelOrderAgreementDiscount
             // 
+            this.labelOrderAgreementDiscount.Location = new System.Drawing.Point(414, 97);
             this.labelOrderAgreementDiscount.Name = "labelOrderAgreementDiscount";
             this.labelOrderAgreementDiscount.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementDiscount.TabIndex = 18;
-            this.labelOrderAgreementDiscount.Text = "Order Agreement Discount";
+            this.labelOrderAgreementDiscount.Text = "Discount";
             this.labelOrderAgreementDiscount.AutoSize = true;
             // 
             // textBoxOrderAgreementPrice
             // 
+            this.textBoxOrderAgreementPrice.Location = new System.Drawing.Point(481, 49);
             this.textBoxOrderAgreementPrice.Name = "textBoxOrderAgreementPrice";
-            this.textBoxOrderAgreementPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementPrice.Size = new System.Drawing.Size(70, 20);
             this.textBoxOrderAgreementPrice.TabIndex = 19;
             this.textBoxOrderAgreementPrice.Leave += new System.EventHandler(this.textBoxOrderAgreementPrice_Leave);
             this.textBoxOrderAgreementPrice.TextChanged += new System.EventHandler(this.textBoxOrderAgreementPrice_TextChanged);
             // 
             // labelPrice
             // 
+            this.labelPrice.Location = new System.Drawing.Point(478, 13);
             this.labelPrice.Name = "labelPrice";
             this.labelPrice.Size = new System.Drawing.Size(100, 13);
             this.labelPrice.TabIndex = 7;
@@ -2904,9 +2918,9 @@ namespace Ekonomi
             // 
             // comboBoxOrderAgreementAmount
             // 
-            this.comboBoxOrderAgreementAmount.Location = new System.Drawing.Point(656, 46);
+            this.comboBoxOrderAgreementAmount.Location = new System.Drawing.Point(86, 97);
             this.comboBoxOrderAgreementAmount.Name = "comboBoxOrderAgreementAmount";
-            this.comboBoxOrderAgreementAmount.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderAgreementAmount.Size = new System.Drawing.Size(60, 21);
             this.comboBoxOrderAgreementAmount.TabIndex = 20;
             this.comboBoxOrderAgreementAmount.Enter += new System.EventHandler(this.comboBoxOrderAgreementAmount_Enter);
             this.comboBoxOrderAgreementAmount.Leave += new System.EventHandler(this.comboBoxOrderAgreementAmount_Leave);
@@ -2914,43 +2928,45 @@ namespace Ekonomi
             // 
             // labelOrderAgreementAmount
             // 
-            this.labelOrderAgreementAmount.Location = new System.Drawing.Point(6, 72);
+            this.labelOrderAgreementAmount.Location = new System.Drawing.Point(6, 100);
             this.labelOrderAgreementAmount.Name = "labelOrderAgreementAmount";
             this.labelOrderAgreementAmount.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementAmount.TabIndex = 21;
-            this.labelOrderAgreementAmount.Text = "Order Agreement Amount";
+            this.labelOrderAgreementAmount.Text = "Amount";
             this.labelOrderAgreementAmount.AutoSize = true;
             // 
             // comboBoxOrderAgreementName
             // 
-            this.comboBoxOrderAgreementName.Location = new System.Drawing.Point(136, 72);
+            this.comboBoxOrderAgreementName.Location = new System.Drawing.Point(86, 70);
             this.comboBoxOrderAgreementName.Name = "comboBoxOrderAgreementName";
+            this.comboBoxOrderAgreementName.Size = new System.Drawing.Size(321, 21);
             this.comboBoxOrderAgreementName.TabIndex = 22;
             this.comboBoxOrderAgreementName.DropDownClosed += new System.EventHandler(this.UpdateTemplateAgreementComboBoxes_DropDownClosed);
             // 
             // labelOrderAgreementName
             // 
-            this.labelOrderAgreementName.Location = new System.Drawing.Point(266, 72);
+            this.labelOrderAgreementName.Location = new System.Drawing.Point(6, 73);
             this.labelOrderAgreementName.Name = "labelOrderAgreementName";
             this.labelOrderAgreementName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementName.TabIndex = 23;
-            this.labelOrderAgreementName.Text = "Order Agreement Name";
+            this.labelOrderAgreementName.Text = "Name";
             this.labelOrderAgreementName.AutoSize = true;
             // 
             // comboBoxOrderAgreementNumber
             // 
-            this.comboBoxOrderAgreementNumber.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxOrderAgreementNumber.Location = new System.Drawing.Point(86, 43);
             this.comboBoxOrderAgreementNumber.Name = "comboBoxOrderAgreementNumber";
+            this.comboBoxOrderAgreementNumber.Size = new System.Drawing.Size(243, 21);
             this.comboBoxOrderAgreementNumber.TabIndex = 24;
             this.comboBoxOrderAgreementNumber.DropDownClosed += new System.EventHandler(this.UpdateTemplateAgreementComboBoxes_DropDownClosed);
             // 
             // labelOrderAgreementNumber
             // 
-            this.labelOrderAgreementNumber.Location = new System.Drawing.Point(526, 72);
+            this.labelOrderAgreementNumber.Location = new System.Drawing.Point(6, 46);
             this.labelOrderAgreementNumber.Name = "labelOrderAgreementNumber";
             this.labelOrderAgreementNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementNumber.TabIndex = 25;
-            this.labelOrderAgreementNumber.Text = "Order Agreement Number";
+            this.labelOrderAgreementNumber.Text = "Number";
             this.labelOrderAgreementNumber.AutoSize = true;
             // 
             // groupBoxOrderAgreementCustomer
@@ -2959,49 +2975,57 @@ namespace Ekonomi
             this.groupBoxOrderAgreementCustomer.Controls.Add(this.labelOrderAgreementCustomerName);
             this.groupBoxOrderAgreementCustomer.Controls.Add(this.comboBoxOrderAgreementCustomerNumber);
             this.groupBoxOrderAgreementCustomer.Controls.Add(this.comboBoxOrderAgreementCustomerName);
-            this.groupBoxOrderAgreementCustomer.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxOrderAgreementCustomer.Controls.Add(this.buttonOrderAgreementSearchCustomer);
+            this.groupBoxOrderAgreementCustomer.Controls.Add(this.labelOrderAgreementOrganisationNumber);
+            this.groupBoxOrderAgreementCustomer.Controls.Add(this.comboBoxOrderAgreementOrganisationNumber);
+            this.groupBoxOrderAgreementCustomer.Controls.Add(this.labelOrderAgreementYourReference);
+            this.groupBoxOrderAgreementCustomer.Controls.Add(this.comboBoxOrderAgreementYourReference);
+            this.groupBoxOrderAgreementCustomer.Location = new System.Drawing.Point(6, 55);
             this.groupBoxOrderAgreementCustomer.Name = "groupBoxOrderAgreementCustomer";
+            this.groupBoxOrderAgreementCustomer.Size = new System.Drawing.Size(478, 126);
             this.groupBoxOrderAgreementCustomer.TabIndex = 8;
-            this.groupBoxOrderAgreementCustomer.Text = "Order Agreement Customer";
+            this.groupBoxOrderAgreementCustomer.Text = "Customer";
             // 
             // comboBoxOrderAgreementYourReference
             // 
-            this.comboBoxOrderAgreementYourReference.Location = new System.Drawing.Point(656, 72);
+            this.comboBoxOrderAgreementYourReference.Location = new System.Drawing.Point(130, 97);
             this.comboBoxOrderAgreementYourReference.Name = "comboBoxOrderAgreementYourReference";
+            this.comboBoxOrderAgreementYourReference.Size = new System.Drawing.Size(342, 21);
             this.comboBoxOrderAgreementYourReference.TabIndex = 26;
             this.comboBoxOrderAgreementYourReference.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementYourReference_TextChanged);
             // 
             // labelOrderAgreementYourReference
             // 
-            this.labelOrderAgreementYourReference.Location = new System.Drawing.Point(6, 98);
+            this.labelOrderAgreementYourReference.Location = new System.Drawing.Point(6, 100);
             this.labelOrderAgreementYourReference.Name = "labelOrderAgreementYourReference";
             this.labelOrderAgreementYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementYourReference.TabIndex = 27;
-            this.labelOrderAgreementYourReference.Text = "Order Agreement Your Reference";
+            this.labelOrderAgreementYourReference.Text = "Your Reference";
             this.labelOrderAgreementYourReference.AutoSize = true;
             // 
             // labelOrderAgreementCustomerNumber
             // 
-            this.labelOrderAgreementCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelOrderAgreementCustomerNumber.Location = new System.Drawing.Point(6, 22);
             this.labelOrderAgreementCustomerNumber.Name = "labelOrderAgreementCustomerNumber";
             this.labelOrderAgreementCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementCustomerNumber.TabIndex = 0;
-            this.labelOrderAgreementCustomerNumber.Text = "Order Agreement Customer Number";
+            this.labelOrderAgreementCustomerNumber.Text = "Customer Number";
             this.labelOrderAgreementCustomerNumber.AutoSize = true;
             // 
             // labelOrderAgreementCustomerName
             // 
-            this.labelOrderAgreementCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelOrderAgreementCustomerName.Location = new System.Drawing.Point(6, 74);
             this.labelOrderAgreementCustomerName.Name = "labelOrderAgreementCustomerName";
             this.labelOrderAgreementCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementCustomerName.TabIndex = 1;
-            this.labelOrderAgreementCustomerName.Text = "Order Agreement Customer Name";
+            this.labelOrderAgreementCustomerName.Text = "Customer Name";
             this.labelOrderAgreementCustomerName.AutoSize = true;
             // 
             // comboBoxOrderAgreementCustomerNumber
             // 
-            this.comboBoxOrderAgreementCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxOrderAgreementCustomerNumber.Location = new System.Drawing.Point(130, 19);
             this.comboBoxOrderAgreementCustomerNumber.Name = "comboBoxOrderAgreementCustomerNumber";
+            this.comboBoxOrderAgreementCustomerNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderAgreementCustomerNumber.TabIndex = 2;
             this.comboBoxOrderAgreementCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementCustomerNumber_TextChanged);
             this.comboBoxOrderAgreementCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
@@ -3009,62 +3033,64 @@ namespace Ekonomi
             // 
             // labelOrderAgreementOrganisationNumber
             // 
-            this.labelOrderAgreementOrganisationNumber.Location = new System.Drawing.Point(136, 98);
+            this.labelOrderAgreementOrganisationNumber.Location = new System.Drawing.Point(6, 48);
             this.labelOrderAgreementOrganisationNumber.Name = "labelOrderAgreementOrganisationNumber";
             this.labelOrderAgreementOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementOrganisationNumber.TabIndex = 28;
-            this.labelOrderAgreementOrganisationNumber.Text = "Order Agreement Organisation Number";
+            this.labelOrderAgreementOrganisationNumber.Text = "Organisation Number";
             this.labelOrderAgreementOrganisationNumber.AutoSize = true;
             // 
             // comboBoxOrderAgreementOrganisationNumber
             // 
-            this.comboBoxOrderAgreementOrganisationNumber.Location = new System.Drawing.Point(266, 98);
+            this.comboBoxOrderAgreementOrganisationNumber.Location = new System.Drawing.Point(130, 45);
             this.comboBoxOrderAgreementOrganisationNumber.Name = "comboBoxOrderAgreementOrganisationNumber";
+            this.comboBoxOrderAgreementOrganisationNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderAgreementOrganisationNumber.TabIndex = 29;
             this.comboBoxOrderAgreementOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
             this.comboBoxOrderAgreementOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderAgreementCustomerName
             // 
-            this.comboBoxOrderAgreementCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxOrderAgreementCustomerName.Location = new System.Drawing.Point(130, 71);
             this.comboBoxOrderAgreementCustomerName.Name = "comboBoxOrderAgreementCustomerName";
+            this.comboBoxOrderAgreementCustomerName.Size = new System.Drawing.Size(342, 21);
             this.comboBoxOrderAgreementCustomerName.TabIndex = 3;
             this.comboBoxOrderAgreementCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
             this.comboBoxOrderAgreementCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // dateTimePickerOrderAgreementCanceledDate
             // 
-            this.dateTimePickerOrderAgreementCanceledDate.Location = new System.Drawing.Point(396, 98);
+            this.dateTimePickerOrderAgreementCanceledDate.Location = new System.Drawing.Point(110, 125);
             this.dateTimePickerOrderAgreementCanceledDate.Name = "dateTimePickerOrderAgreementCanceledDate";
-            this.dateTimePickerOrderAgreementCanceledDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementCanceledDate.Size = new System.Drawing.Size(190, 20);
             this.dateTimePickerOrderAgreementCanceledDate.TabIndex = 30;
             this.dateTimePickerOrderAgreementCanceledDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderAgreementCanceledDate_ValueChanged);
             // 
             // checkBoxOrderAgreementTerminated
             // 
-            this.checkBoxOrderAgreementTerminated.Location = new System.Drawing.Point(526, 98);
+            this.checkBoxOrderAgreementTerminated.Location = new System.Drawing.Point(306, 128);
             this.checkBoxOrderAgreementTerminated.Name = "checkBoxOrderAgreementTerminated";
             this.checkBoxOrderAgreementTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementTerminated.TabIndex = 31;
-            this.checkBoxOrderAgreementTerminated.Text = "Order Agreement Terminated";
+            this.checkBoxOrderAgreementTerminated.Text = "Terminated";
             this.checkBoxOrderAgreementTerminated.AutoSize = true;
             this.checkBoxOrderAgreementTerminated.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementTerminated_CheckedChanged);
             // 
             // checkBoxOrderAgreementCanceled
             // 
-            this.checkBoxOrderAgreementCanceled.Location = new System.Drawing.Point(656, 98);
+            this.checkBoxOrderAgreementCanceled.Location = new System.Drawing.Point(6, 128);
             this.checkBoxOrderAgreementCanceled.Name = "checkBoxOrderAgreementCanceled";
             this.checkBoxOrderAgreementCanceled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementCanceled.TabIndex = 32;
-            this.checkBoxOrderAgreementCanceled.Text = "Order Agreement Canceled";
+            this.checkBoxOrderAgreementCanceled.Text = "Canceled";
             this.checkBoxOrderAgreementCanceled.AutoSize = true;
             this.checkBoxOrderAgreementCanceled.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementCanceled_CheckedChanged);
             // 
             // comboBoxTemplateAgreementCancelTime
             // 
-            this.comboBoxTemplateAgreementCancelTime.Location = new System.Drawing.Point(6, 46);
+            this.comboBoxTemplateAgreementCancelTime.Location = new System.Drawing.Point(470, 58);
             this.comboBoxTemplateAgreementCancelTime.Name = "comboBoxTemplateAgreementCancelTime";
-            this.comboBoxTemplateAgreementCancelTime.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementCancelTime.Size = new System.Drawing.Size(80, 21);
             this.comboBoxTemplateAgreementCancelTime.TabIndex = 6;
             this.comboBoxTemplateAgreementCancelTime.Enter += new System.EventHandler(this.comboBoxTemplateAgreementCancelTime_Enter);
             this.comboBoxTemplateAgreementCancelTime.Leave += new System.EventHandler(this.comboBoxTemplateAgreementCancelTime_Leave);
@@ -3072,35 +3098,36 @@ namespace Ekonomi
             // 
             // labelTemplateAgreementCancelTime
             // 
-            this.labelTemplateAgreementCancelTime.Location = new System.Drawing.Point(136, 46);
+            this.labelTemplateAgreementCancelTime.Location = new System.Drawing.Point(380, 61);
             this.labelTemplateAgreementCancelTime.Name = "labelTemplateAgreementCancelTime";
             this.labelTemplateAgreementCancelTime.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementCancelTime.TabIndex = 7;
-            this.labelTemplateAgreementCancelTime.Text = "Template Agreement Cancel Time";
+            this.labelTemplateAgreementCancelTime.Text = "Cancel Time";
             this.labelTemplateAgreementCancelTime.AutoSize = true;
             // 
             // labelOrderAgreementEndDate
             // 
+            this.labelOrderAgreementEndDate.Location = new System.Drawing.Point(174, 21);
             this.labelOrderAgreementEndDate.Name = "labelOrderAgreementEndDate";
             this.labelOrderAgreementEndDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementEndDate.TabIndex = 33;
-            this.labelOrderAgreementEndDate.Text = "Order Agreement End Date";
+            this.labelOrderAgreementEndDate.Text = "-";
             this.labelOrderAgreementEndDate.AutoSize = true;
             // 
             // labelOrderAgreementCancelTime
             // 
-            this.labelOrderAgreementCancelTime.Location = new System.Drawing.Point(6, 124);
+            this.labelOrderAgreementCancelTime.Location = new System.Drawing.Point(6, 181);
             this.labelOrderAgreementCancelTime.Name = "labelOrderAgreementCancelTime";
             this.labelOrderAgreementCancelTime.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementCancelTime.TabIndex = 34;
-            this.labelOrderAgreementCancelTime.Text = "Order Agreement Cancel Time";
+            this.labelOrderAgreementCancelTime.Text = "Cancel Time";
             this.labelOrderAgreementCancelTime.AutoSize = true;
             // 
             // comboBoxOrderAgreementCancelTime
             // 
-            this.comboBoxOrderAgreementCancelTime.Location = new System.Drawing.Point(136, 124);
+            this.comboBoxOrderAgreementCancelTime.Location = new System.Drawing.Point(86, 178);
             this.comboBoxOrderAgreementCancelTime.Name = "comboBoxOrderAgreementCancelTime";
-            this.comboBoxOrderAgreementCancelTime.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderAgreementCancelTime.Size = new System.Drawing.Size(60, 21);
             this.comboBoxOrderAgreementCancelTime.TabIndex = 35;
             this.comboBoxOrderAgreementCancelTime.Enter += new System.EventHandler(this.comboBoxOrderAgreementCancelTime_Enter);
             this.comboBoxOrderAgreementCancelTime.Leave += new System.EventHandler(this.comboBoxOrderAgreementCancelTime_Leave);
@@ -3853,66 +3880,68 @@ namespace Ekonomi
             // 
             // labelTemplateServiceVatPercent
             // 
-            this.labelTemplateServiceVatPercent.Location = new System.Drawing.Point(266, 20);
+            this.labelTemplateServiceVatPercent.Location = new System.Drawing.Point(220, 113);
             this.labelTemplateServiceVatPercent.Name = "labelTemplateServiceVatPercent";
             this.labelTemplateServiceVatPercent.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceVatPercent.TabIndex = 2;
-            this.labelTemplateServiceVatPercent.Text = "Template Service Vat Percent";
+            this.labelTemplateServiceVatPercent.Text = "%";
             this.labelTemplateServiceVatPercent.AutoSize = true;
             // 
             // textBoxTemplateServiceVat
             // 
-            this.textBoxTemplateServiceVat.Location = new System.Drawing.Point(396, 20);
+            this.textBoxTemplateServiceVat.Location = new System.Drawing.Point(176, 110);
             this.textBoxTemplateServiceVat.Name = "textBoxTemplateServiceVat";
-            this.textBoxTemplateServiceVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServiceVat.Size = new System.Drawing.Size(40, 20);
             this.textBoxTemplateServiceVat.TabIndex = 3;
             this.textBoxTemplateServiceVat.Leave += new System.EventHandler(this.textBoxTemplateServiceVat_Leave);
             this.textBoxTemplateServiceVat.TextChanged += new System.EventHandler(this.textBoxTemplateServiceVat_TextChanged);
             // 
             // textBoxTemplateAgreementVat
             // 
-            this.textBoxTemplateAgreementVat.Location = new System.Drawing.Point(266, 46);
+            this.textBoxTemplateAgreementVat.Location = new System.Drawing.Point(176, 110);
             this.textBoxTemplateAgreementVat.Name = "textBoxTemplateAgreementVat";
-            this.textBoxTemplateAgreementVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementVat.Size = new System.Drawing.Size(40, 20);
             this.textBoxTemplateAgreementVat.TabIndex = 8;
             this.textBoxTemplateAgreementVat.Leave += new System.EventHandler(this.textBoxTemplateAgreementVat_Leave);
             this.textBoxTemplateAgreementVat.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementVat_TextChanged);
             // 
             // labelTemplateAgreementVatPercent
             // 
-            this.labelTemplateAgreementVatPercent.Location = new System.Drawing.Point(396, 46);
+            this.labelTemplateAgreementVatPercent.Location = new System.Drawing.Point(220, 113);
             this.labelTemplateAgreementVatPercent.Name = "labelTemplateAgreementVatPercent";
             this.labelTemplateAgreementVatPercent.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementVatPercent.TabIndex = 9;
-            this.labelTemplateAgreementVatPercent.Text = "Template Agreement Vat Percent";
+            this.labelTemplateAgreementVatPercent.Text = "%";
             this.labelTemplateAgreementVatPercent.AutoSize = true;
             // 
             // labelOrderServiceYourReference
             // 
-            this.labelOrderServiceYourReference.Location = new System.Drawing.Point(266, 98);
+            this.labelOrderServiceYourReference.Location = new System.Drawing.Point(6, 100);
             this.labelOrderServiceYourReference.Name = "labelOrderServiceYourReference";
             this.labelOrderServiceYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceYourReference.TabIndex = 27;
-            this.labelOrderServiceYourReference.Text = "Order Service Your Reference";
+            this.labelOrderServiceYourReference.Text = "Your Reference";
             this.labelOrderServiceYourReference.AutoSize = true;
             // 
             // textBoxOrderAgreementVat
             // 
+            this.textBoxOrderAgreementVat.Location = new System.Drawing.Point(481, 144);
             this.textBoxOrderAgreementVat.Name = "textBoxOrderAgreementVat";
-            this.textBoxOrderAgreementVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementVat.Size = new System.Drawing.Size(70, 20);
             this.textBoxOrderAgreementVat.TabIndex = 36;
             // 
             // textBoxOrderAgreementCurrency
             // 
+            this.textBoxOrderAgreementCurrency.Location = new System.Drawing.Point(481, 120);
             this.textBoxOrderAgreementCurrency.Name = "textBoxOrderAgreementCurrency";
-            this.textBoxOrderAgreementCurrency.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementCurrency.Size = new System.Drawing.Size(70, 20);
             this.textBoxOrderAgreementCurrency.TabIndex = 37;
             // 
             // textBoxOrderAgreementUnit
             // 
-            this.textBoxOrderAgreementUnit.Location = new System.Drawing.Point(266, 124);
+            this.textBoxOrderAgreementUnit.Location = new System.Drawing.Point(152, 97);
             this.textBoxOrderAgreementUnit.Name = "textBoxOrderAgreementUnit";
-            this.textBoxOrderAgreementUnit.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementUnit.Size = new System.Drawing.Size(50, 20);
             this.textBoxOrderAgreementUnit.TabIndex = 38;
             // 
             // groupBoxOrderAgreementBill
@@ -3923,21 +3952,42 @@ namespace Ekonomi
             this.groupBoxOrderAgreementBill.Controls.Add(this.textBoxOrderAgreementBillEnd);
             this.groupBoxOrderAgreementBill.Controls.Add(this.textBoxOrderAgreementBillStart);
             this.groupBoxOrderAgreementBill.Controls.Add(this.buttonOrderAgreementBills);
-            this.groupBoxOrderAgreementBill.Controls.Add(this.dateTimePickerOrderAgreementBillStartDate);
-            this.groupBoxOrderAgreementBill.Controls.Add(this.labelOrderAgreementBillStartDate);
             this.groupBoxOrderAgreementBill.Controls.Add(this.buttonOrderAgreementBillDateChange);
-            this.groupBoxOrderAgreementBill.Location = new System.Drawing.Point(396, 20);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.labelOrderAgreementPeriodEnd);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.labelOrderAgreementDaysBeforeBill);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.textBoxOrderAgreementDaysBeforeBill);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementKeepBilling);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.labelOrderAgreementMonths);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementAllMonths);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementJan);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementFeb);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementMar);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementApr);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementMay);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementJun);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementJul);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementAug);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementSep);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementOct);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementNov);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementDec);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementCanceled);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.dateTimePickerOrderAgreementCanceledDate);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementTerminated);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.buttonOrderAgreementInfo);
+            this.groupBoxOrderAgreementBill.Location = new System.Drawing.Point(6, 187);
             this.groupBoxOrderAgreementBill.Name = "groupBoxOrderAgreementBill";
+            this.groupBoxOrderAgreementBill.Size = new System.Drawing.Size(478, 165);
             this.groupBoxOrderAgreementBill.TabIndex = 9;
-            this.groupBoxOrderAgreementBill.Text = "Order Agreement Bill";
+            this.groupBoxOrderAgreementBill.Text = "Bill";
             // 
             // labelOrderAgreementBillPeriod
             // 
-            this.labelOrderAgreementBillPeriod.Location = new System.Drawing.Point(266, 20);
+            this.labelOrderAgreementBillPeriod.Location = new System.Drawing.Point(6, 19);
             this.labelOrderAgreementBillPeriod.Name = "labelOrderAgreementBillPeriod";
             this.labelOrderAgreementBillPeriod.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementBillPeriod.TabIndex = 2;
-            this.labelOrderAgreementBillPeriod.Text = "Order Agreement Bill Period";
+            this.labelOrderAgreementBillPeriod.Text = "Bill Period";
             this.labelOrderAgreementBillPeriod.AutoSize = true;
             // 
             // groupBoxOrderAgreementSearch
@@ -3946,118 +3996,133 @@ namespace Ekonomi
             this.groupBoxOrderAgreementSearch.Controls.Add(this.checkBoxOrderAgreementSearchProduct);
             this.groupBoxOrderAgreementSearch.Controls.Add(this.checkBoxOrderAgreementSearchCustomer);
             this.groupBoxOrderAgreementSearch.Controls.Add(this.checkBoxOrderAgreementSearchDate);
-            this.groupBoxOrderAgreementSearch.Controls.Add(this.buttonOrderAgreementSearchCustomer);
-            this.groupBoxOrderAgreementSearch.Controls.Add(this.buttonOrderAgreementSearchTemplate);
-            this.groupBoxOrderAgreementSearch.Location = new System.Drawing.Point(526, 20);
+            this.groupBoxOrderAgreementSearch.Controls.Add(this.dateTimePickerOrderAgreementDateFrom);
+            this.groupBoxOrderAgreementSearch.Controls.Add(this.dateTimePickerOrderAgreementDateTo);
+            this.groupBoxOrderAgreementSearch.Controls.Add(this.buttonOrderAgreementAdvancedSearch);
+            this.groupBoxOrderAgreementSearch.Location = new System.Drawing.Point(4, 0);
             this.groupBoxOrderAgreementSearch.Name = "groupBoxOrderAgreementSearch";
+            this.groupBoxOrderAgreementSearch.Size = new System.Drawing.Size(1193, 43);
             this.groupBoxOrderAgreementSearch.TabIndex = 10;
-            this.groupBoxOrderAgreementSearch.Text = "Order Agreement Search";
+            this.groupBoxOrderAgreementSearch.Text = "Search";
             // 
             // labelOrderAgreementPeriodEnd
             // 
-            this.labelOrderAgreementPeriodEnd.Location = new System.Drawing.Point(396, 124);
+            this.labelOrderAgreementPeriodEnd.Location = new System.Drawing.Point(188, 19);
             this.labelOrderAgreementPeriodEnd.Name = "labelOrderAgreementPeriodEnd";
             this.labelOrderAgreementPeriodEnd.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementPeriodEnd.TabIndex = 39;
-            this.labelOrderAgreementPeriodEnd.Text = "Order Agreement Period End";
+            this.labelOrderAgreementPeriodEnd.Text = "-";
             this.labelOrderAgreementPeriodEnd.AutoSize = true;
             // 
             // textBoxOrderAgreementBillEnd
             // 
-            this.textBoxOrderAgreementBillEnd.Location = new System.Drawing.Point(396, 20);
+            this.textBoxOrderAgreementBillEnd.Location = new System.Drawing.Point(198, 16);
             this.textBoxOrderAgreementBillEnd.Name = "textBoxOrderAgreementBillEnd";
-            this.textBoxOrderAgreementBillEnd.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementBillEnd.Size = new System.Drawing.Size(76, 20);
             this.textBoxOrderAgreementBillEnd.TabIndex = 3;
             // 
             // textBoxOrderAgreementBillStart
             // 
-            this.textBoxOrderAgreementBillStart.Location = new System.Drawing.Point(526, 20);
+            this.textBoxOrderAgreementBillStart.Location = new System.Drawing.Point(110, 16);
             this.textBoxOrderAgreementBillStart.Name = "textBoxOrderAgreementBillStart";
-            this.textBoxOrderAgreementBillStart.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementBillStart.Size = new System.Drawing.Size(76, 20);
             this.textBoxOrderAgreementBillStart.TabIndex = 4;
             this.textBoxOrderAgreementBillStart.TextChanged += new System.EventHandler(this.textBoxOrderAgreementBillStart_TextChanged);
             // 
             // textBoxOrderAgreementEnd
             // 
+            this.textBoxOrderAgreementEnd.Location = new System.Drawing.Point(183, 18);
             this.textBoxOrderAgreementEnd.Name = "textBoxOrderAgreementEnd";
+            this.textBoxOrderAgreementEnd.Size = new System.Drawing.Size(88, 20);
             this.textBoxOrderAgreementEnd.TabIndex = 40;
             // 
             // textBoxOrderAgreementStart
             // 
-            this.textBoxOrderAgreementStart.Location = new System.Drawing.Point(526, 124);
+            this.textBoxOrderAgreementStart.Location = new System.Drawing.Point(86, 18);
             this.textBoxOrderAgreementStart.Name = "textBoxOrderAgreementStart";
+            this.textBoxOrderAgreementStart.Size = new System.Drawing.Size(88, 20);
             this.textBoxOrderAgreementStart.TabIndex = 41;
             this.textBoxOrderAgreementStart.TextChanged += new System.EventHandler(this.textBoxOrderAgreementStart_TextChanged);
             // 
             // labelOrderAgreementPeriod
             // 
-            this.labelOrderAgreementPeriod.Location = new System.Drawing.Point(656, 124);
+            this.labelOrderAgreementPeriod.Location = new System.Drawing.Point(6, 21);
             this.labelOrderAgreementPeriod.Name = "labelOrderAgreementPeriod";
             this.labelOrderAgreementPeriod.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementPeriod.TabIndex = 42;
-            this.labelOrderAgreementPeriod.Text = "Order Agreement Period";
+            this.labelOrderAgreementPeriod.Text = "Period";
             this.labelOrderAgreementPeriod.AutoSize = true;
             // 
             // groupBoxOrderServiceBillMonitor
             // 
-            this.groupBoxOrderServiceBillMonitor.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxOrderServiceBillMonitor.Controls.Add(this.labelOrderServiceBillDate);
+            this.groupBoxOrderServiceBillMonitor.Controls.Add(this.dateTimePickerOrderServiceBillDate);
+            this.groupBoxOrderServiceBillMonitor.Controls.Add(this.buttonOrderServiceBill);
+            this.groupBoxOrderServiceBillMonitor.Controls.Add(this.checkBoxOrderServiceBilled);
+            this.groupBoxOrderServiceBillMonitor.Controls.Add(this.checkBoxOrderServiceTerminated);
+            this.groupBoxOrderServiceBillMonitor.Location = new System.Drawing.Point(6, 187);
             this.groupBoxOrderServiceBillMonitor.Name = "groupBoxOrderServiceBillMonitor";
+            this.groupBoxOrderServiceBillMonitor.Size = new System.Drawing.Size(478, 75);
             this.groupBoxOrderServiceBillMonitor.TabIndex = 5;
-            this.groupBoxOrderServiceBillMonitor.Text = "Order Service Bill Monitor";
+            this.groupBoxOrderServiceBillMonitor.Text = "Bill Monitor";
             // 
             // labelOrderServiceOurReference
             // 
-            this.labelOrderServiceOurReference.Location = new System.Drawing.Point(396, 98);
+            this.labelOrderServiceOurReference.Location = new System.Drawing.Point(6, 102);
             this.labelOrderServiceOurReference.Name = "labelOrderServiceOurReference";
             this.labelOrderServiceOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceOurReference.TabIndex = 28;
-            this.labelOrderServiceOurReference.Text = "Order Service Our Reference";
+            this.labelOrderServiceOurReference.Text = "Our Reference";
             this.labelOrderServiceOurReference.AutoSize = true;
             // 
             // labelOrderServiceOther
             // 
-            this.labelOrderServiceOther.Location = new System.Drawing.Point(526, 98);
+            this.labelOrderServiceOther.Location = new System.Drawing.Point(3, 2);
             this.labelOrderServiceOther.Name = "labelOrderServiceOther";
             this.labelOrderServiceOther.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceOther.TabIndex = 29;
-            this.labelOrderServiceOther.Text = "Order Service Other";
+            this.labelOrderServiceOther.Text = "Other";
             this.labelOrderServiceOther.AutoSize = true;
             // 
             // labeOrderServiceDescription
             // 
-            this.labeOrderServiceDescription.Location = new System.Drawing.Point(656, 98);
+            this.labeOrderServiceDescription.Location = new System.Drawing.Point(6, 183);
             this.labeOrderServiceDescription.Name = "labeOrderServiceDescription";
             this.labeOrderServiceDescription.Size = new System.Drawing.Size(100, 13);
             this.labeOrderServiceDescription.TabIndex = 30;
-            this.labeOrderServiceDescription.Text = "Order Service Description";
+            this.labeOrderServiceDescription.Text = "Description";
             this.labeOrderServiceDescription.AutoSize = true;
             // 
             // labelOrderAgreementPerPeriod
             // 
+            this.labelOrderAgreementPerPeriod.Location = new System.Drawing.Point(414, 73);
             this.labelOrderAgreementPerPeriod.Name = "labelOrderAgreementPerPeriod";
             this.labelOrderAgreementPerPeriod.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementPerPeriod.TabIndex = 43;
-            this.labelOrderAgreementPerPeriod.Text = "Order Agreement Per Period";
+            this.labelOrderAgreementPerPeriod.Text = "Per Period";
             this.labelOrderAgreementPerPeriod.AutoSize = true;
             // 
             // labelOrderAgreementPerMonth
             // 
+            this.labelOrderAgreementPerMonth.Location = new System.Drawing.Point(414, 32);
             this.labelOrderAgreementPerMonth.Name = "labelOrderAgreementPerMonth";
             this.labelOrderAgreementPerMonth.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementPerMonth.TabIndex = 44;
-            this.labelOrderAgreementPerMonth.Text = "Order Agreement Per Month";
+            this.labelOrderAgreementPerMonth.Text = "Per Month";
             this.labelOrderAgreementPerMonth.AutoSize = true;
             // 
             // textBoxOrderAgreementPeriodTotalPrice
             // 
+            this.textBoxOrderAgreementPeriodTotalPrice.Location = new System.Drawing.Point(555, 69);
             this.textBoxOrderAgreementPeriodTotalPrice.Name = "textBoxOrderAgreementPeriodTotalPrice";
-            this.textBoxOrderAgreementPeriodTotalPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementPeriodTotalPrice.Size = new System.Drawing.Size(67, 20);
             this.textBoxOrderAgreementPeriodTotalPrice.TabIndex = 45;
             // 
             // textBoxOrderAgreementPeriodPrice
             // 
+            this.textBoxOrderAgreementPeriodPrice.Location = new System.Drawing.Point(481, 69);
             this.textBoxOrderAgreementPeriodPrice.Name = "textBoxOrderAgreementPeriodPrice";
-            this.textBoxOrderAgreementPeriodPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementPeriodPrice.Size = new System.Drawing.Size(70, 20);
             this.textBoxOrderAgreementPeriodPrice.TabIndex = 46;
             // 
             // dateTimePickerCustomerBillDate
@@ -4297,10 +4362,11 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementSearch
             // 
+            this.buttonOrderAgreementSearch.Location = new System.Drawing.Point(1099, 14);
             this.buttonOrderAgreementSearch.Name = "buttonOrderAgreementSearch";
-            this.buttonOrderAgreementSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementSearch.Size = new System.Drawing.Size(85, 23);
             this.buttonOrderAgreementSearch.TabIndex = 0;
-            this.buttonOrderAgreementSearch.Text = "Order Agreement Search";
+            this.buttonOrderAgreementSearch.Text = "Search";
             this.buttonOrderAgreementSearch.Click += new System.EventHandler(this.buttonOrderAgreementSearch_Click);
             // 
             // dateTimePickerBillPayDate
@@ -4820,10 +4886,19 @@ namespace Ekonomi
             // 
             // groupBoxTemplateServiceSearch
             // 
-            this.groupBoxTemplateServiceSearch.Location = new System.Drawing.Point(526, 20);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.checkBoxOrderServiceSearchDate);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.dateTimePickerOrderServiceDateFrom);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.labelOrderServiceDateTo);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.dateTimePickerOrderServiceDateTo);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.checkBoxOrderServiceSearchCustomer);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.checkBoxOrderServiceSearchProduct);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.buttonOrderServiceAdvancedSearch);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.buttonOrderServiceSearch);
+            this.groupBoxTemplateServiceSearch.Location = new System.Drawing.Point(4, 0);
             this.groupBoxTemplateServiceSearch.Name = "groupBoxTemplateServiceSearch";
+            this.groupBoxTemplateServiceSearch.Size = new System.Drawing.Size(1193, 43);
             this.groupBoxTemplateServiceSearch.TabIndex = 4;
-            this.groupBoxTemplateServiceSearch.Text = "Template Service Search";
+            this.groupBoxTemplateServiceSearch.Text = "Search";
             // 
             // groupBoxPaymentSerach
             // 
@@ -4839,29 +4914,29 @@ namespace Ekonomi
             // 
             // checkBoxOrderAgreementSearchProduct
             // 
-            this.checkBoxOrderAgreementSearchProduct.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxOrderAgreementSearchProduct.Location = new System.Drawing.Point(720, 17);
             this.checkBoxOrderAgreementSearchProduct.Name = "checkBoxOrderAgreementSearchProduct";
             this.checkBoxOrderAgreementSearchProduct.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementSearchProduct.TabIndex = 1;
-            this.checkBoxOrderAgreementSearchProduct.Text = "Order Agreement Search Product";
+            this.checkBoxOrderAgreementSearchProduct.Text = "Search Product";
             this.checkBoxOrderAgreementSearchProduct.AutoSize = true;
             // 
             // checkBoxOrderAgreementSearchCustomer
             // 
-            this.checkBoxOrderAgreementSearchCustomer.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxOrderAgreementSearchCustomer.Location = new System.Drawing.Point(575, 17);
             this.checkBoxOrderAgreementSearchCustomer.Name = "checkBoxOrderAgreementSearchCustomer";
             this.checkBoxOrderAgreementSearchCustomer.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementSearchCustomer.TabIndex = 2;
-            this.checkBoxOrderAgreementSearchCustomer.Text = "Order Agreement Search Customer";
+            this.checkBoxOrderAgreementSearchCustomer.Text = "Search Customer";
             this.checkBoxOrderAgreementSearchCustomer.AutoSize = true;
             // 
             // checkBoxOrderAgreementSearchDate
             // 
-            this.checkBoxOrderAgreementSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxOrderAgreementSearchDate.Location = new System.Drawing.Point(6, 17);
             this.checkBoxOrderAgreementSearchDate.Name = "checkBoxOrderAgreementSearchDate";
             this.checkBoxOrderAgreementSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementSearchDate.TabIndex = 3;
-            this.checkBoxOrderAgreementSearchDate.Text = "Order Agreement Search Date";
+            this.checkBoxOrderAgreementSearchDate.Text = "Search Date";
             this.checkBoxOrderAgreementSearchDate.AutoSize = true;
             // 
             // checkBoxBillSearchNotPaid
@@ -5339,11 +5414,11 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementBills
             // 
-            this.buttonOrderAgreementBills.Location = new System.Drawing.Point(656, 20);
+            this.buttonOrderAgreementBills.Location = new System.Drawing.Point(357, 15);
             this.buttonOrderAgreementBills.Name = "buttonOrderAgreementBills";
             this.buttonOrderAgreementBills.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderAgreementBills.TabIndex = 5;
-            this.buttonOrderAgreementBills.Text = "Order Agreement Bills";
+            this.buttonOrderAgreementBills.Text = "Bills";
             this.buttonOrderAgreementBills.Click += new System.EventHandler(this.buttonOrderAgreementBills_Click);
             this.buttonOrderAgreementBills.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementBills_EnabledChanged);
             // 
@@ -5395,8 +5470,9 @@ namespace Ekonomi
             this.columnHeader58,
             this.columnHeader59,
             this.columnHeader61});
-            this.listViewTemplateFee.Location = new System.Drawing.Point(6, 20);
+            this.listViewTemplateFee.Location = new System.Drawing.Point(6, 194);
             this.listViewTemplateFee.Name = "listViewTemplateFee";
+            this.listViewTemplateFee.Size = new System.Drawing.Size(1203, 634);
             this.listViewTemplateFee.TabIndex = 0;
             this.listViewTemplateFee.View = System.Windows.Forms.View.Details;
             this.listViewTemplateFee.FullRowSelect = true;
@@ -5421,76 +5497,76 @@ namespace Ekonomi
             // 
             // textBoxTemplateFeePrice
             // 
-            this.textBoxTemplateFeePrice.Location = new System.Drawing.Point(136, 20);
+            this.textBoxTemplateFeePrice.Location = new System.Drawing.Point(110, 84);
             this.textBoxTemplateFeePrice.Name = "textBoxTemplateFeePrice";
-            this.textBoxTemplateFeePrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateFeePrice.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateFeePrice.TabIndex = 1;
             this.textBoxTemplateFeePrice.Leave += new System.EventHandler(this.textBoxTemplateFeePrice_Leave);
             this.textBoxTemplateFeePrice.TextChanged += new System.EventHandler(this.textBoxTemplateFeePrice_TextChanged);
             // 
             // labelTemplateFeePrice
             // 
-            this.labelTemplateFeePrice.Location = new System.Drawing.Point(266, 20);
+            this.labelTemplateFeePrice.Location = new System.Drawing.Point(6, 87);
             this.labelTemplateFeePrice.Name = "labelTemplateFeePrice";
             this.labelTemplateFeePrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeePrice.TabIndex = 2;
-            this.labelTemplateFeePrice.Text = "Template Fee Price";
+            this.labelTemplateFeePrice.Text = "Price";
             this.labelTemplateFeePrice.AutoSize = true;
             // 
             // comboBoxTemplateFeeCurrency
             // 
-            this.comboBoxTemplateFeeCurrency.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxTemplateFeeCurrency.Location = new System.Drawing.Point(260, 84);
             this.comboBoxTemplateFeeCurrency.Name = "comboBoxTemplateFeeCurrency";
-            this.comboBoxTemplateFeeCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateFeeCurrency.Size = new System.Drawing.Size(70, 21);
             this.comboBoxTemplateFeeCurrency.TabIndex = 3;
             this.comboBoxTemplateFeeCurrency.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTemplateFeeCurrency_SelectionChangeCommitted);
             // 
             // labelTemplateFeeCurrency
             // 
-            this.labelTemplateFeeCurrency.Location = new System.Drawing.Point(526, 20);
+            this.labelTemplateFeeCurrency.Location = new System.Drawing.Point(200, 87);
             this.labelTemplateFeeCurrency.Name = "labelTemplateFeeCurrency";
             this.labelTemplateFeeCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeCurrency.TabIndex = 4;
-            this.labelTemplateFeeCurrency.Text = "Template Fee Currency";
+            this.labelTemplateFeeCurrency.Text = "Currency";
             this.labelTemplateFeeCurrency.AutoSize = true;
             // 
             // textBoxTemplateFeeDescription
             // 
-            this.textBoxTemplateFeeDescription.Location = new System.Drawing.Point(656, 20);
+            this.textBoxTemplateFeeDescription.Location = new System.Drawing.Point(110, 58);
             this.textBoxTemplateFeeDescription.Name = "textBoxTemplateFeeDescription";
-            this.textBoxTemplateFeeDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateFeeDescription.Size = new System.Drawing.Size(400, 20);
             this.textBoxTemplateFeeDescription.TabIndex = 5;
             this.textBoxTemplateFeeDescription.TextChanged += new System.EventHandler(this.textBoxTemplateFeeDescription_TextChanged);
             // 
             // labelTemplateFeeDescription
             // 
-            this.labelTemplateFeeDescription.Location = new System.Drawing.Point(6, 46);
+            this.labelTemplateFeeDescription.Location = new System.Drawing.Point(6, 61);
             this.labelTemplateFeeDescription.Name = "labelTemplateFeeDescription";
             this.labelTemplateFeeDescription.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeDescription.TabIndex = 6;
-            this.labelTemplateFeeDescription.Text = "Template Fee Description";
+            this.labelTemplateFeeDescription.Text = "Description";
             this.labelTemplateFeeDescription.AutoSize = true;
             // 
             // labelTemplateFeeName
             // 
-            this.labelTemplateFeeName.Location = new System.Drawing.Point(136, 46);
+            this.labelTemplateFeeName.Location = new System.Drawing.Point(6, 35);
             this.labelTemplateFeeName.Name = "labelTemplateFeeName";
             this.labelTemplateFeeName.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeName.TabIndex = 7;
-            this.labelTemplateFeeName.Text = "Template Fee Name";
+            this.labelTemplateFeeName.Text = "Name";
             this.labelTemplateFeeName.AutoSize = true;
             // 
             // textBoxTemplateFeeName
             // 
-            this.textBoxTemplateFeeName.Location = new System.Drawing.Point(266, 46);
+            this.textBoxTemplateFeeName.Location = new System.Drawing.Point(110, 32);
             this.textBoxTemplateFeeName.Name = "textBoxTemplateFeeName";
-            this.textBoxTemplateFeeName.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateFeeName.Size = new System.Drawing.Size(250, 20);
             this.textBoxTemplateFeeName.TabIndex = 8;
             this.textBoxTemplateFeeName.TextChanged += new System.EventHandler(this.textBoxTemplateFeeName_TextChanged);
             // 
             // textBoxTemplateFeeNumber
             // 
-            this.textBoxTemplateFeeNumber.Location = new System.Drawing.Point(396, 46);
+            this.textBoxTemplateFeeNumber.Location = new System.Drawing.Point(110, 6);
             this.textBoxTemplateFeeNumber.Name = "textBoxTemplateFeeNumber";
             this.textBoxTemplateFeeNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxTemplateFeeNumber.TabIndex = 9;
@@ -5498,11 +5574,11 @@ namespace Ekonomi
             // 
             // labelTemplateFeeNumber
             // 
-            this.labelTemplateFeeNumber.Location = new System.Drawing.Point(526, 46);
+            this.labelTemplateFeeNumber.Location = new System.Drawing.Point(6, 9);
             this.labelTemplateFeeNumber.Name = "labelTemplateFeeNumber";
             this.labelTemplateFeeNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeNumber.TabIndex = 10;
-            this.labelTemplateFeeNumber.Text = "Template Fee Number";
+            this.labelTemplateFeeNumber.Text = "Number";
             this.labelTemplateFeeNumber.AutoSize = true;
             // 
             // listViewCreditBill
@@ -5551,42 +5627,45 @@ namespace Ekonomi
             // 
             // buttonTemplateFeeClear
             // 
+            this.buttonTemplateFeeClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonTemplateFeeClear.Name = "buttonTemplateFeeClear";
-            this.buttonTemplateFeeClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateFeeClear.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateFeeClear.TabIndex = 11;
-            this.buttonTemplateFeeClear.Text = "Template Fee Clear";
+            this.buttonTemplateFeeClear.Text = "Clear";
             this.buttonTemplateFeeClear.Click += new System.EventHandler(this.buttonTemplateFeeClear_Click);
             // 
             // buttonTemplateFeeDelete
             // 
+            this.buttonTemplateFeeDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonTemplateFeeDelete.Name = "buttonTemplateFeeDelete";
-            this.buttonTemplateFeeDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateFeeDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateFeeDelete.TabIndex = 12;
-            this.buttonTemplateFeeDelete.Text = "Template Fee Delete";
+            this.buttonTemplateFeeDelete.Text = "Delete";
             this.buttonTemplateFeeDelete.Click += new System.EventHandler(this.buttonTemplateFeeDelete_Click);
             this.buttonTemplateFeeDelete.EnabledChanged += new System.EventHandler(this.buttonTemplateFeeDelete_EnabledChanged);
             // 
             // buttonTemplateFeeSaveChanges
             // 
+            this.buttonTemplateFeeSaveChanges.Location = new System.Drawing.Point(1125, 35);
             this.buttonTemplateFeeSaveChanges.Name = "buttonTemplateFeeSaveChanges";
-            this.buttonTemplateFeeSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateFeeSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateFeeSaveChanges.TabIndex = 13;
-            this.buttonTemplateFeeSaveChanges.Text = "Template Fee Save Changes";
+            this.buttonTemplateFeeSaveChanges.Text = "Save Changes";
             this.buttonTemplateFeeSaveChanges.Click += new System.EventHandler(this.buttonTemplateFeeSaveChanges_Click);
             this.buttonTemplateFeeSaveChanges.EnabledChanged += new System.EventHandler(this.buttonTemplateFeeSaveChanges_EnabledChanged);
             // 
             // buttonTemplateFeeSaveNew
             // 
+            this.buttonTemplateFeeSaveNew.Location = new System.Drawing.Point(1125, 6);
             this.buttonTemplateFeeSaveNew.Name = "buttonTemplateFeeSaveNew";
-            this.buttonTemplateFeeSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateFeeSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateFeeSaveNew.TabIndex = 14;
-            this.buttonTemplateFeeSaveNew.Text = "Template Fee Save New";
+            this.buttonTemplateFeeSaveNew.Text = "Save New";
             this.buttonTemplateFeeSaveNew.Click += new System.EventHandler(this.buttonTemplateFeeSaveNew_Click);
             this.buttonTemplateFeeSaveNew.EnabledChanged += new System.EventHandler(this.buttonTemplateFeeSaveNew_EnabledChanged);
             // 
             // tabPageOrderFee
             // 
-            this.tabPageOrderFee.Controls.Add(this.groupBoxOrderFeeSearch);
             this.tabPageOrderFee.Controls.Add(this.groupBoxOrderFeeFollowUp);
             this.tabPageOrderFee.Controls.Add(this.buttonOrderFeeClear);
             this.tabPageOrderFee.Controls.Add(this.groupBoxOrderFeeOrder);
@@ -5608,113 +5687,123 @@ namespace Ekonomi
             this.groupBoxOrderFeeSearch.Controls.Add(this.checkBoxOrderFeeSearchCustomer);
             this.groupBoxOrderFeeSearch.Controls.Add(this.checkBoxOrderFeeSearchDate);
             this.groupBoxOrderFeeSearch.Controls.Add(this.buttonOrderFeeSearch);
-            this.groupBoxOrderFeeSearch.Controls.Add(this.buttonOrderFeeSearchCustomer);
-            this.groupBoxOrderFeeSearch.Controls.Add(this.buttonOrderFeeSearchTemplate);
-            this.groupBoxOrderFeeSearch.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxOrderFeeSearch.Controls.Add(this.dateTimePickerOrderFeeDateFrom);
+            this.groupBoxOrderFeeSearch.Controls.Add(this.labelOrderFeeDateTo);
+            this.groupBoxOrderFeeSearch.Controls.Add(this.dateTimePickerOrderFeeDateTo);
+            this.groupBoxOrderFeeSearch.Controls.Add(this.buttonOrderFeeAdvancedSearch);
+            this.groupBoxOrderFeeSearch.Location = new System.Drawing.Point(4, 0);
             this.groupBoxOrderFeeSearch.Name = "groupBoxOrderFeeSearch";
+            this.groupBoxOrderFeeSearch.Size = new System.Drawing.Size(1193, 43);
             this.groupBoxOrderFeeSearch.TabIndex = 0;
-            this.groupBoxOrderFeeSearch.Text = "Order Fee Search";
+            this.groupBoxOrderFeeSearch.Text = "Search";
             // 
             // checkBoxOrderFeeSearchFee
             // 
-            this.checkBoxOrderFeeSearchFee.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxOrderFeeSearchFee.Location = new System.Drawing.Point(720, 17);
             this.checkBoxOrderFeeSearchFee.Name = "checkBoxOrderFeeSearchFee";
             this.checkBoxOrderFeeSearchFee.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeSearchFee.TabIndex = 0;
-            this.checkBoxOrderFeeSearchFee.Text = "Order Fee Search Fee";
+            this.checkBoxOrderFeeSearchFee.Text = "Search Fee";
             this.checkBoxOrderFeeSearchFee.AutoSize = true;
             // 
             // checkBoxOrderFeeSearchCustomer
             // 
-            this.checkBoxOrderFeeSearchCustomer.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxOrderFeeSearchCustomer.Location = new System.Drawing.Point(575, 17);
             this.checkBoxOrderFeeSearchCustomer.Name = "checkBoxOrderFeeSearchCustomer";
             this.checkBoxOrderFeeSearchCustomer.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeSearchCustomer.TabIndex = 1;
-            this.checkBoxOrderFeeSearchCustomer.Text = "Order Fee Search Customer";
+            this.checkBoxOrderFeeSearchCustomer.Text = "Search Customer";
             this.checkBoxOrderFeeSearchCustomer.AutoSize = true;
             // 
             // checkBoxOrderFeeSearchDate
             // 
-            this.checkBoxOrderFeeSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxOrderFeeSearchDate.Location = new System.Drawing.Point(6, 17);
             this.checkBoxOrderFeeSearchDate.Name = "checkBoxOrderFeeSearchDate";
             this.checkBoxOrderFeeSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeSearchDate.TabIndex = 2;
-            this.checkBoxOrderFeeSearchDate.Text = "Order Fee Search Date";
+            this.checkBoxOrderFeeSearchDate.Text = "Search Date";
             this.checkBoxOrderFeeSearchDate.AutoSize = true;
             // 
             // dateTimePickerOrderFeeDateFrom
             // 
-            this.dateTimePickerOrderFeeDateFrom.Location = new System.Drawing.Point(6, 20);
+            this.dateTimePickerOrderFeeDateFrom.Location = new System.Drawing.Point(104, 14);
             this.dateTimePickerOrderFeeDateFrom.Name = "dateTimePickerOrderFeeDateFrom";
-            this.dateTimePickerOrderFeeDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderFeeDateFrom.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderFeeDateFrom.TabIndex = 0;
             this.dateTimePickerOrderFeeDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerOrderFeeDateFrom_ValueChanged);
             // 
             // buttonOrderFeeSearch
             // 
+            this.buttonOrderFeeSearch.Location = new System.Drawing.Point(1099, 14);
             this.buttonOrderFeeSearch.Name = "buttonOrderFeeSearch";
-            this.buttonOrderFeeSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeSearch.Size = new System.Drawing.Size(85, 23);
             this.buttonOrderFeeSearch.TabIndex = 3;
-            this.buttonOrderFeeSearch.Text = "Order Fee Search";
+            this.buttonOrderFeeSearch.Text = "Search";
             this.buttonOrderFeeSearch.Click += new System.EventHandler(this.buttonOrderFeeSearch_Click);
             // 
             // labelOrderFeeDateTo
             // 
-            this.labelOrderFeeDateTo.Location = new System.Drawing.Point(136, 20);
+            this.labelOrderFeeDateTo.Location = new System.Drawing.Point(328, 17);
             this.labelOrderFeeDateTo.Name = "labelOrderFeeDateTo";
             this.labelOrderFeeDateTo.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeDateTo.TabIndex = 1;
-            this.labelOrderFeeDateTo.Text = "Order Fee Date To";
+            this.labelOrderFeeDateTo.Text = "-";
             this.labelOrderFeeDateTo.AutoSize = true;
             // 
             // dateTimePickerOrderFeeDateTo
             // 
-            this.dateTimePickerOrderFeeDateTo.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerOrderFeeDateTo.Location = new System.Drawing.Point(340, 14);
             this.dateTimePickerOrderFeeDateTo.Name = "dateTimePickerOrderFeeDateTo";
-            this.dateTimePickerOrderFeeDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderFeeDateTo.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderFeeDateTo.TabIndex = 2;
             // 
             // groupBoxOrderFeeFollowUp
             // 
-            this.groupBoxOrderFeeFollowUp.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxOrderFeeFollowUp.Controls.Add(this.labelOrderFeeBillDate);
+            this.groupBoxOrderFeeFollowUp.Controls.Add(this.dateTimePickerOrderFeeBillDate);
+            this.groupBoxOrderFeeFollowUp.Controls.Add(this.checkBoxOrderFeeBilled);
+            this.groupBoxOrderFeeFollowUp.Controls.Add(this.checkBoxOrderFeeTerminated);
+            this.groupBoxOrderFeeFollowUp.Controls.Add(this.buttonOrderFeeBill);
+            this.groupBoxOrderFeeFollowUp.Location = new System.Drawing.Point(6, 169);
             this.groupBoxOrderFeeFollowUp.Name = "groupBoxOrderFeeFollowUp";
+            this.groupBoxOrderFeeFollowUp.Size = new System.Drawing.Size(1113, 51);
             this.groupBoxOrderFeeFollowUp.TabIndex = 1;
-            this.groupBoxOrderFeeFollowUp.Text = "Order Fee Follow Up";
+            this.groupBoxOrderFeeFollowUp.Text = "Follow Up";
             // 
             // dateTimePickerOrderFeeBillDate
             // 
-            this.dateTimePickerOrderFeeBillDate.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerOrderFeeBillDate.Location = new System.Drawing.Point(130, 19);
             this.dateTimePickerOrderFeeBillDate.Name = "dateTimePickerOrderFeeBillDate";
-            this.dateTimePickerOrderFeeBillDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderFeeBillDate.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderFeeBillDate.TabIndex = 3;
             this.dateTimePickerOrderFeeBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderFeeBillDate_ValueChanged);
             // 
             // labelOrderFeeBillDate
             // 
-            this.labelOrderFeeBillDate.Location = new System.Drawing.Point(526, 20);
+            this.labelOrderFeeBillDate.Location = new System.Drawing.Point(6, 22);
             this.labelOrderFeeBillDate.Name = "labelOrderFeeBillDate";
             this.labelOrderFeeBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeBillDate.TabIndex = 4;
-            this.labelOrderFeeBillDate.Text = "Order Fee Bill Date";
+            this.labelOrderFeeBillDate.Text = "Bill Date";
             this.labelOrderFeeBillDate.AutoSize = true;
             // 
             // checkBoxOrderFeeTerminated
             // 
-            this.checkBoxOrderFeeTerminated.Location = new System.Drawing.Point(656, 20);
+            this.checkBoxOrderFeeTerminated.Location = new System.Drawing.Point(460, 20);
             this.checkBoxOrderFeeTerminated.Name = "checkBoxOrderFeeTerminated";
             this.checkBoxOrderFeeTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeTerminated.TabIndex = 5;
-            this.checkBoxOrderFeeTerminated.Text = "Order Fee Terminated";
+            this.checkBoxOrderFeeTerminated.Text = "Terminated";
             this.checkBoxOrderFeeTerminated.AutoSize = true;
             this.checkBoxOrderFeeTerminated.CheckedChanged += new System.EventHandler(this.checkBoxOrderFeeTerminated_CheckedChanged);
             // 
             // checkBoxOrderFeeBilled
             // 
-            this.checkBoxOrderFeeBilled.Location = new System.Drawing.Point(6, 46);
+            this.checkBoxOrderFeeBilled.Location = new System.Drawing.Point(370, 20);
             this.checkBoxOrderFeeBilled.Name = "checkBoxOrderFeeBilled";
             this.checkBoxOrderFeeBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeBilled.TabIndex = 6;
-            this.checkBoxOrderFeeBilled.Text = "Order Fee Billed";
+            this.checkBoxOrderFeeBilled.Text = "Billed";
             this.checkBoxOrderFeeBilled.AutoSize = true;
             this.checkBoxOrderFeeBilled.CheckedChanged += new System.EventHandler(this.checkBoxOrderFeeBilled_CheckedChanged);
             this.checkBoxOrderFeeBilled.MouseClick += new System.Windows.Forms.MouseEventHandler(this.checkBoxOrderFeeBilled_MouseClick);
@@ -5729,9 +5818,9 @@ namespace Ekonomi
             this.columnHeader66,
             this.columnHeader67,
             this.columnHeader69});
-            this.listViewOrderFee.Location = new System.Drawing.Point(6, 20);
+            this.listViewOrderFee.Location = new System.Drawing.Point(4, 47);
             this.listViewOrderFee.Name = "listViewOrderFee";
-            this.listViewOrderFee.Size = new System.Drawing.Size(400, 150);
+            this.listViewOrderFee.Size = new System.Drawing.Size(1195, 481);
             this.listViewOrderFee.TabIndex = 0;
             this.listViewOrderFee.View = System.Windows.Forms.View.Details;
             this.listViewOrderFee.FullRowSelect = true;
@@ -5776,10 +5865,11 @@ namespace Ekonomi
             // 
             // buttonOrderFeeClear
             // 
+            this.buttonOrderFeeClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonOrderFeeClear.Name = "buttonOrderFeeClear";
-            this.buttonOrderFeeClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeClear.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderFeeClear.TabIndex = 2;
-            this.buttonOrderFeeClear.Text = "Order Fee Clear";
+            this.buttonOrderFeeClear.Text = "Clear";
             this.buttonOrderFeeClear.Click += new System.EventHandler(this.buttonOrderFeeClear_Click);
             // 
             // groupBoxOrderFeeOrder
@@ -5788,15 +5878,15 @@ namespace Ekonomi
             this.groupBoxOrderFeeOrder.Controls.Add(this.dateTimePickerOrderFeeOrderDate);
             this.groupBoxOrderFeeOrder.Controls.Add(this.labelOrderFeeOrderNumber);
             this.groupBoxOrderFeeOrder.Controls.Add(this.labelOrderFeeOrderDate);
-            this.groupBoxOrderFeeOrder.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxOrderFeeOrder.Location = new System.Drawing.Point(6, 3);
             this.groupBoxOrderFeeOrder.Name = "groupBoxOrderFeeOrder";
-            this.groupBoxOrderFeeOrder.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxOrderFeeOrder.Size = new System.Drawing.Size(1113, 46);
             this.groupBoxOrderFeeOrder.TabIndex = 3;
-            this.groupBoxOrderFeeOrder.Text = "Order Fee Order";
+            this.groupBoxOrderFeeOrder.Text = "Order";
             // 
             // textBoxOrderFeeOrderNumber
             // 
-            this.textBoxOrderFeeOrderNumber.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOrderFeeOrderNumber.Location = new System.Drawing.Point(110, 17);
             this.textBoxOrderFeeOrderNumber.Name = "textBoxOrderFeeOrderNumber";
             this.textBoxOrderFeeOrderNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxOrderFeeOrderNumber.TabIndex = 0;
@@ -5804,69 +5894,65 @@ namespace Ekonomi
             // 
             // dateTimePickerOrderFeeOrderDate
             // 
-            this.dateTimePickerOrderFeeOrderDate.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerOrderFeeOrderDate.Location = new System.Drawing.Point(310, 17);
             this.dateTimePickerOrderFeeOrderDate.Name = "dateTimePickerOrderFeeOrderDate";
-            this.dateTimePickerOrderFeeOrderDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderFeeOrderDate.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderFeeOrderDate.TabIndex = 1;
             this.dateTimePickerOrderFeeOrderDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderFeeOrderDate_ValueChanged);
             // 
             // labelOrderFeeOrderNumber
             // 
-            this.labelOrderFeeOrderNumber.Location = new System.Drawing.Point(266, 20);
+            this.labelOrderFeeOrderNumber.Location = new System.Drawing.Point(6, 20);
             this.labelOrderFeeOrderNumber.Name = "labelOrderFeeOrderNumber";
             this.labelOrderFeeOrderNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeOrderNumber.TabIndex = 2;
-            this.labelOrderFeeOrderNumber.Text = "Order Fee Order Number";
+            this.labelOrderFeeOrderNumber.Text = "Order Number";
             this.labelOrderFeeOrderNumber.AutoSize = true;
             // 
             // labelOrderFeeOrderDate
             // 
-            this.labelOrderFeeOrderDate.Location = new System.Drawing.Point(396, 20);
+            this.labelOrderFeeOrderDate.Location = new System.Drawing.Point(230, 20);
             this.labelOrderFeeOrderDate.Name = "labelOrderFeeOrderDate";
             this.labelOrderFeeOrderDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeOrderDate.TabIndex = 3;
-            this.labelOrderFeeOrderDate.Text = "Order Fee Order Date";
+            this.labelOrderFeeOrderDate.Text = "Order Date";
             this.labelOrderFeeOrderDate.AutoSize = true;
             // 
             // buttonOrderFeeDelete
             // 
+            this.buttonOrderFeeDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonOrderFeeDelete.Name = "buttonOrderFeeDelete";
-            this.buttonOrderFeeDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderFeeDelete.TabIndex = 4;
-            this.buttonOrderFeeDelete.Text = "Order Fee Delete";
+            this.buttonOrderFeeDelete.Text = "Delete";
             this.buttonOrderFeeDelete.Click += new System.EventHandler(this.buttonOrderFeeDelete_Click);
             this.buttonOrderFeeDelete.EnabledChanged += new System.EventHandler(this.buttonOrderFeeDelete_EnabledChanged);
             // 
             // buttonOrderFeeSaveChanges
             // 
+            this.buttonOrderFeeSaveChanges.Location = new System.Drawing.Point(1125, 35);
             this.buttonOrderFeeSaveChanges.Name = "buttonOrderFeeSaveChanges";
-            this.buttonOrderFeeSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderFeeSaveChanges.TabIndex = 5;
-            this.buttonOrderFeeSaveChanges.Text = "Order Fee Save Changes";
+            this.buttonOrderFeeSaveChanges.Text = "Save Changes";
             this.buttonOrderFeeSaveChanges.Click += new System.EventHandler(this.buttonOrderFeeSaveChanges_Click);
             this.buttonOrderFeeSaveChanges.EnabledChanged += new System.EventHandler(this.buttonOrderFeeSaveChanges_EnabledChanged);
             // 
             // buttonOrderFeeSaveNew
             // 
+            this.buttonOrderFeeSaveNew.Location = new System.Drawing.Point(1125, 6);
             this.buttonOrderFeeSaveNew.Name = "buttonOrderFeeSaveNew";
-            this.buttonOrderFeeSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderFeeSaveNew.TabIndex = 6;
-            this.buttonOrderFeeSaveNew.Text = "Order Fee Save New";
+            this.buttonOrderFeeSaveNew.Text = "Save New";
             this.buttonOrderFeeSaveNew.Click += new System.EventHandler(this.buttonOrderFeeSaveNew_Click);
             this.buttonOrderFeeSaveNew.EnabledChanged += new System.EventHandler(this.buttonOrderFeeSaveNew_EnabledChanged);
             // 
             // groupBoxOrderFee
             // 
-            this.groupBoxOrderFee.Controls.Add(this.dateTimePickerOrderFeeDateFrom);
-            this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeDateTo);
-            this.groupBoxOrderFee.Controls.Add(this.dateTimePickerOrderFeeDateTo);
-            this.groupBoxOrderFee.Controls.Add(this.dateTimePickerOrderFeeBillDate);
-            this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeBillDate);
-            this.groupBoxOrderFee.Controls.Add(this.checkBoxOrderFeeTerminated);
-            this.groupBoxOrderFee.Controls.Add(this.checkBoxOrderFeeBilled);
+            this.groupBoxOrderFee.Location = new System.Drawing.Point(490, 55);
             this.groupBoxOrderFee.Controls.Add(this.textBoxOrderFeeCurrency);
             this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeCurrency);
-            this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeOther);
             this.groupBoxOrderFee.Controls.Add(this.textBoxOrderFeeDescription);
             this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeDescription);
             this.groupBoxOrderFee.Controls.Add(this.textBoxOrderFeePrice);
@@ -5875,111 +5961,116 @@ namespace Ekonomi
             this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeName);
             this.groupBoxOrderFee.Controls.Add(this.comboBoxOrderFeeNumber);
             this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeNumber);
-            this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeOrganisationNumber);
-            this.groupBoxOrderFee.Controls.Add(this.comboBoxOrderFeeOrganisationNumber);
             this.groupBoxOrderFee.Controls.Add(this.checkBoxOrderFeeBill);
             this.groupBoxOrderFee.Controls.Add(this.textBoxOrderFeeVat);
             this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeVat);
             this.groupBoxOrderFee.Controls.Add(this.checkBoxOrderFeeInterest);
-            this.groupBoxOrderFee.Controls.Add(this.buttonOrderFeeBill);
-            this.groupBoxOrderFee.Controls.Add(this.buttonOrderFeeAdvancedSearch);
+            this.groupBoxOrderFee.Controls.Add(this.buttonOrderFeeSearchTemplate);
             this.groupBoxOrderFee.Name = "groupBoxOrderFee";
+            this.groupBoxOrderFee.Size = new System.Drawing.Size(628, 108);
             this.groupBoxOrderFee.TabIndex = 7;
-            this.groupBoxOrderFee.Text = "Order Fee";
+            this.groupBoxOrderFee.Text = "Fee";
             // 
             // textBoxOrderFeeCurrency
             // 
+            this.textBoxOrderFeeCurrency.Location = new System.Drawing.Point(564, 34);
             this.textBoxOrderFeeCurrency.Name = "textBoxOrderFeeCurrency";
-            this.textBoxOrderFeeCurrency.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderFeeCurrency.Size = new System.Drawing.Size(58, 20);
             this.textBoxOrderFeeCurrency.TabIndex = 7;
             // 
             // labelOrderFeeCurrency
             // 
+            this.labelOrderFeeCurrency.Location = new System.Drawing.Point(514, 37);
             this.labelOrderFeeCurrency.Name = "labelOrderFeeCurrency";
             this.labelOrderFeeCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeCurrency.TabIndex = 8;
-            this.labelOrderFeeCurrency.Text = "Order Fee Currency";
+            this.labelOrderFeeCurrency.Text = "Currency";
             this.labelOrderFeeCurrency.AutoSize = true;
             // 
             // textBoxOrderFeeOther
             // 
-            this.textBoxOrderFeeOther.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOrderFeeOther.Location = new System.Drawing.Point(4, 18);
             this.textBoxOrderFeeOther.Name = "textBoxOrderFeeOther";
-            this.textBoxOrderFeeOther.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderFeeOther.Size = new System.Drawing.Size(1195, 38);
             this.textBoxOrderFeeOther.TabIndex = 1;
             this.textBoxOrderFeeOther.TextChanged += new System.EventHandler(this.textBoxOrderFeeOther_TextChanged);
             // 
             // labelOrderFeeOther
             // 
-            this.labelOrderFeeOther.Location = new System.Drawing.Point(136, 46);
+            this.labelOrderFeeOther.Location = new System.Drawing.Point(3, 2);
             this.labelOrderFeeOther.Name = "labelOrderFeeOther";
             this.labelOrderFeeOther.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeOther.TabIndex = 9;
-            this.labelOrderFeeOther.Text = "Order Fee Other";
+            this.labelOrderFeeOther.Text = "Other";
             this.labelOrderFeeOther.AutoSize = true;
             // 
             // textBoxOrderFeeDescription
             // 
-            this.textBoxOrderFeeDescription.Location = new System.Drawing.Point(266, 46);
+            this.textBoxOrderFeeDescription.Location = new System.Drawing.Point(100, 80);
             this.textBoxOrderFeeDescription.Name = "textBoxOrderFeeDescription";
+            this.textBoxOrderFeeDescription.Size = new System.Drawing.Size(521, 20);
             this.textBoxOrderFeeDescription.TabIndex = 10;
             this.textBoxOrderFeeDescription.TextChanged += new System.EventHandler(this.textBoxOrderFeeDescription_TextChanged);
             // 
             // labelOrderFeeDescription
             // 
-            this.labelOrderFeeDescription.Location = new System.Drawing.Point(396, 46);
+            this.labelOrderFeeDescription.Location = new System.Drawing.Point(6, 83);
             this.labelOrderFeeDescription.Name = "labelOrderFeeDescription";
             this.labelOrderFeeDescription.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeDescription.TabIndex = 11;
-            this.labelOrderFeeDescription.Text = "Order Fee Description";
+            this.labelOrderFeeDescription.Text = "Description";
             this.labelOrderFeeDescription.AutoSize = true;
             // 
             // textBoxOrderFeePrice
             // 
+            this.textBoxOrderFeePrice.Location = new System.Drawing.Point(564, 13);
             this.textBoxOrderFeePrice.Name = "textBoxOrderFeePrice";
-            this.textBoxOrderFeePrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderFeePrice.Size = new System.Drawing.Size(58, 20);
             this.textBoxOrderFeePrice.TabIndex = 12;
             this.textBoxOrderFeePrice.Leave += new System.EventHandler(this.textBoxOrderFeePrice_Leave);
             this.textBoxOrderFeePrice.TextChanged += new System.EventHandler(this.textBoxOrderFeePrice_TextChanged);
             // 
             // labelOrderFeePrice
             // 
+            this.labelOrderFeePrice.Location = new System.Drawing.Point(514, 16);
             this.labelOrderFeePrice.Name = "labelOrderFeePrice";
             this.labelOrderFeePrice.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeePrice.TabIndex = 13;
-            this.labelOrderFeePrice.Text = "Order Fee Price";
+            this.labelOrderFeePrice.Text = "Price";
             this.labelOrderFeePrice.AutoSize = true;
             // 
             // comboBoxOrderFeeName
             // 
-            this.comboBoxOrderFeeName.Location = new System.Drawing.Point(526, 46);
+            this.comboBoxOrderFeeName.Location = new System.Drawing.Point(100, 45);
             this.comboBoxOrderFeeName.Name = "comboBoxOrderFeeName";
+            this.comboBoxOrderFeeName.Size = new System.Drawing.Size(321, 21);
             this.comboBoxOrderFeeName.TabIndex = 14;
             this.comboBoxOrderFeeName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFee_SelectionChangeCommitted);
             // 
             // labelOrderFeeName
             // 
-            this.labelOrderFeeName.Location = new System.Drawing.Point(656, 46);
+            this.labelOrderFeeName.Location = new System.Drawing.Point(6, 48);
             this.labelOrderFeeName.Name = "labelOrderFeeName";
             this.labelOrderFeeName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeName.TabIndex = 15;
-            this.labelOrderFeeName.Text = "Order Fee Name";
+            this.labelOrderFeeName.Text = "Name";
             this.labelOrderFeeName.AutoSize = true;
             // 
             // comboBoxOrderFeeNumber
             // 
-            this.comboBoxOrderFeeNumber.Location = new System.Drawing.Point(6, 72);
+            this.comboBoxOrderFeeNumber.Location = new System.Drawing.Point(100, 18);
             this.comboBoxOrderFeeNumber.Name = "comboBoxOrderFeeNumber";
+            this.comboBoxOrderFeeNumber.Size = new System.Drawing.Size(242, 21);
             this.comboBoxOrderFeeNumber.TabIndex = 16;
             this.comboBoxOrderFeeNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFee_SelectionChangeCommitted);
             // 
             // labelOrderFeeNumber
             // 
-            this.labelOrderFeeNumber.Location = new System.Drawing.Point(136, 72);
+            this.labelOrderFeeNumber.Location = new System.Drawing.Point(6, 21);
             this.labelOrderFeeNumber.Name = "labelOrderFeeNumber";
             this.labelOrderFeeNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeNumber.TabIndex = 17;
-            this.labelOrderFeeNumber.Text = "Order Fee Number";
+            this.labelOrderFeeNumber.Text = "Number";
             this.labelOrderFeeNumber.AutoSize = true;
             // 
             // groupBoxOrderFeeCustomer
@@ -5988,58 +6079,65 @@ namespace Ekonomi
             this.groupBoxOrderFeeCustomer.Controls.Add(this.labelOrderFeeCustomerName);
             this.groupBoxOrderFeeCustomer.Controls.Add(this.comboBoxOrderFeeCustomerNumber);
             this.groupBoxOrderFeeCustomer.Controls.Add(this.comboBoxOrderFeeCustomerName);
-            this.groupBoxOrderFeeCustomer.Location = new System.Drawing.Point(396, 20);
+            this.groupBoxOrderFeeCustomer.Controls.Add(this.buttonOrderFeeSearchCustomer);
+            this.groupBoxOrderFeeCustomer.Controls.Add(this.labelOrderFeeOrganisationNumber);
+            this.groupBoxOrderFeeCustomer.Controls.Add(this.comboBoxOrderFeeOrganisationNumber);
+            this.groupBoxOrderFeeCustomer.Location = new System.Drawing.Point(6, 55);
             this.groupBoxOrderFeeCustomer.Name = "groupBoxOrderFeeCustomer";
+            this.groupBoxOrderFeeCustomer.Size = new System.Drawing.Size(478, 108);
             this.groupBoxOrderFeeCustomer.TabIndex = 8;
-            this.groupBoxOrderFeeCustomer.Text = "Order Fee Customer";
+            this.groupBoxOrderFeeCustomer.Text = "Customer";
             // 
             // labelOrderFeeCustomerNumber
             // 
-            this.labelOrderFeeCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelOrderFeeCustomerNumber.Location = new System.Drawing.Point(6, 24);
             this.labelOrderFeeCustomerNumber.Name = "labelOrderFeeCustomerNumber";
             this.labelOrderFeeCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeCustomerNumber.TabIndex = 0;
-            this.labelOrderFeeCustomerNumber.Text = "Order Fee Customer Number";
+            this.labelOrderFeeCustomerNumber.Text = "Customer Number";
             this.labelOrderFeeCustomerNumber.AutoSize = true;
             // 
             // labelOrderFeeCustomerName
             // 
-            this.labelOrderFeeCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelOrderFeeCustomerName.Location = new System.Drawing.Point(6, 78);
             this.labelOrderFeeCustomerName.Name = "labelOrderFeeCustomerName";
             this.labelOrderFeeCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeCustomerName.TabIndex = 1;
-            this.labelOrderFeeCustomerName.Text = "Order Fee Customer Name";
+            this.labelOrderFeeCustomerName.Text = "Customer Name";
             this.labelOrderFeeCustomerName.AutoSize = true;
             // 
             // comboBoxOrderFeeCustomerNumber
             // 
-            this.comboBoxOrderFeeCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxOrderFeeCustomerNumber.Location = new System.Drawing.Point(130, 21);
             this.comboBoxOrderFeeCustomerNumber.Name = "comboBoxOrderFeeCustomerNumber";
+            this.comboBoxOrderFeeCustomerNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderFeeCustomerNumber.TabIndex = 2;
             this.comboBoxOrderFeeCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
             this.comboBoxOrderFeeCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelOrderFeeOrganisationNumber
             // 
-            this.labelOrderFeeOrganisationNumber.Location = new System.Drawing.Point(266, 72);
+            this.labelOrderFeeOrganisationNumber.Location = new System.Drawing.Point(6, 51);
             this.labelOrderFeeOrganisationNumber.Name = "labelOrderFeeOrganisationNumber";
             this.labelOrderFeeOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeOrganisationNumber.TabIndex = 18;
-            this.labelOrderFeeOrganisationNumber.Text = "Order Fee Organisation Number";
+            this.labelOrderFeeOrganisationNumber.Text = "Organisation Number";
             this.labelOrderFeeOrganisationNumber.AutoSize = true;
             // 
             // comboBoxOrderFeeOrganisationNumber
             // 
-            this.comboBoxOrderFeeOrganisationNumber.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxOrderFeeOrganisationNumber.Location = new System.Drawing.Point(130, 48);
             this.comboBoxOrderFeeOrganisationNumber.Name = "comboBoxOrderFeeOrganisationNumber";
+            this.comboBoxOrderFeeOrganisationNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderFeeOrganisationNumber.TabIndex = 19;
             this.comboBoxOrderFeeOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
             this.comboBoxOrderFeeOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderFeeCustomerName
             // 
-            this.comboBoxOrderFeeCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxOrderFeeCustomerName.Location = new System.Drawing.Point(130, 75);
             this.comboBoxOrderFeeCustomerName.Name = "comboBoxOrderFeeCustomerName";
+            this.comboBoxOrderFeeCustomerName.Size = new System.Drawing.Size(342, 21);
             this.comboBoxOrderFeeCustomerName.TabIndex = 3;
             this.comboBoxOrderFeeCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
             this.comboBoxOrderFeeCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
@@ -6977,75 +7075,85 @@ namespace Ekonomi
             // 
             // textBoxTemplateAgreementMonthlyPrice5
             // 
+            this.textBoxTemplateAgreementMonthlyPrice5.Location = new System.Drawing.Point(219, 152);
             this.textBoxTemplateAgreementMonthlyPrice5.Name = "textBoxTemplateAgreementMonthlyPrice5";
-            this.textBoxTemplateAgreementMonthlyPrice5.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementMonthlyPrice5.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementMonthlyPrice5.TabIndex = 10;
             this.textBoxTemplateAgreementMonthlyPrice5.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementMonthlyPrice5_TextChanged);
             // 
             // textBoxTemplateAgreementMonthlyPrice4
             // 
+            this.textBoxTemplateAgreementMonthlyPrice4.Location = new System.Drawing.Point(219, 126);
             this.textBoxTemplateAgreementMonthlyPrice4.Name = "textBoxTemplateAgreementMonthlyPrice4";
-            this.textBoxTemplateAgreementMonthlyPrice4.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementMonthlyPrice4.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementMonthlyPrice4.TabIndex = 11;
             this.textBoxTemplateAgreementMonthlyPrice4.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementMonthlyPrice4_TextChanged);
             // 
             // textBoxTemplateAgreementMonthlyPrice3
             // 
+            this.textBoxTemplateAgreementMonthlyPrice3.Location = new System.Drawing.Point(219, 100);
             this.textBoxTemplateAgreementMonthlyPrice3.Name = "textBoxTemplateAgreementMonthlyPrice3";
-            this.textBoxTemplateAgreementMonthlyPrice3.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementMonthlyPrice3.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementMonthlyPrice3.TabIndex = 12;
             this.textBoxTemplateAgreementMonthlyPrice3.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementMonthlyPrice3_TextChanged);
             // 
             // textBoxTemplateAgreementMonthlyPrice2
             // 
+            this.textBoxTemplateAgreementMonthlyPrice2.Location = new System.Drawing.Point(219, 74);
             this.textBoxTemplateAgreementMonthlyPrice2.Name = "textBoxTemplateAgreementMonthlyPrice2";
-            this.textBoxTemplateAgreementMonthlyPrice2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementMonthlyPrice2.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementMonthlyPrice2.TabIndex = 13;
             this.textBoxTemplateAgreementMonthlyPrice2.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementMonthlyPrice2_TextChanged);
             // 
             // textBoxTemplateAgreementMonthlyPrice1
             // 
+            this.textBoxTemplateAgreementMonthlyPrice1.Location = new System.Drawing.Point(219, 48);
             this.textBoxTemplateAgreementMonthlyPrice1.Name = "textBoxTemplateAgreementMonthlyPrice1";
-            this.textBoxTemplateAgreementMonthlyPrice1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementMonthlyPrice1.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementMonthlyPrice1.TabIndex = 14;
             this.textBoxTemplateAgreementMonthlyPrice1.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementMonthlyPrice1_TextChanged);
             // 
             // labelTemplateAgreementAnnualPrice
             // 
+            this.labelTemplateAgreementAnnualPrice.Location = new System.Drawing.Point(388, 32);
             this.labelTemplateAgreementAnnualPrice.Name = "labelTemplateAgreementAnnualPrice";
             this.labelTemplateAgreementAnnualPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementAnnualPrice.TabIndex = 15;
-            this.labelTemplateAgreementAnnualPrice.Text = "Template Agreement Annual Price";
+            this.labelTemplateAgreementAnnualPrice.Text = "Annual Price";
             this.labelTemplateAgreementAnnualPrice.AutoSize = true;
             // 
             // labelTemplateAgreementMonthlyPrice
             // 
+            this.labelTemplateAgreementMonthlyPrice.Location = new System.Drawing.Point(216, 32);
             this.labelTemplateAgreementMonthlyPrice.Name = "labelTemplateAgreementMonthlyPrice";
             this.labelTemplateAgreementMonthlyPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementMonthlyPrice.TabIndex = 16;
-            this.labelTemplateAgreementMonthlyPrice.Text = "Template Agreement Monthly Price";
+            this.labelTemplateAgreementMonthlyPrice.Text = "Monthly Price";
             this.labelTemplateAgreementMonthlyPrice.AutoSize = true;
             // 
             // textBoxOrderAgreementMonthlyTotalPrice
             // 
+            this.textBoxOrderAgreementMonthlyTotalPrice.Location = new System.Drawing.Point(555, 29);
             this.textBoxOrderAgreementMonthlyTotalPrice.Name = "textBoxOrderAgreementMonthlyTotalPrice";
-            this.textBoxOrderAgreementMonthlyTotalPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementMonthlyTotalPrice.Size = new System.Drawing.Size(67, 20);
             this.textBoxOrderAgreementMonthlyTotalPrice.TabIndex = 47;
             // 
             // textBoxOrderAgreementMonthlyPrice
             // 
+            this.textBoxOrderAgreementMonthlyPrice.Location = new System.Drawing.Point(481, 29);
             this.textBoxOrderAgreementMonthlyPrice.Name = "textBoxOrderAgreementMonthlyPrice";
-            this.textBoxOrderAgreementMonthlyPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementMonthlyPrice.Size = new System.Drawing.Size(70, 20);
             this.textBoxOrderAgreementMonthlyPrice.TabIndex = 48;
             this.textBoxOrderAgreementMonthlyPrice.Leave += new System.EventHandler(this.textBoxOrderAgreementMonthlyPrice_Leave);
             this.textBoxOrderAgreementMonthlyPrice.TextChanged += new System.EventHandler(this.textBoxOrderAgreementMonthlyPrice_TextChanged);
             // 
             // labelOrderAgreementPerYear
             // 
+            this.labelOrderAgreementPerYear.Location = new System.Drawing.Point(414, 52);
             this.labelOrderAgreementPerYear.Name = "labelOrderAgreementPerYear";
             this.labelOrderAgreementPerYear.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementPerYear.TabIndex = 49;
-            this.labelOrderAgreementPerYear.Text = "Order Agreement Per Year";
+            this.labelOrderAgreementPerYear.Text = "Per Year";
             this.labelOrderAgreementPerYear.AutoSize = true;
             // 
             // textBoxCustomerBillName
@@ -7068,214 +7176,219 @@ namespace Ekonomi
             // 
             // labelOrderAgreementMonths
             // 
-            this.labelOrderAgreementMonths.Location = new System.Drawing.Point(6, 150);
+            this.labelOrderAgreementMonths.Location = new System.Drawing.Point(6, 66);
             this.labelOrderAgreementMonths.Name = "labelOrderAgreementMonths";
             this.labelOrderAgreementMonths.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementMonths.TabIndex = 50;
-            this.labelOrderAgreementMonths.Text = "Order Agreement Months";
+            this.labelOrderAgreementMonths.Text = "Months";
             this.labelOrderAgreementMonths.AutoSize = true;
             // 
             // checkBoxOrderAgreementDec
             // 
-            this.checkBoxOrderAgreementDec.Location = new System.Drawing.Point(136, 150);
+            this.checkBoxOrderAgreementDec.Location = new System.Drawing.Point(410, 104);
             this.checkBoxOrderAgreementDec.Name = "checkBoxOrderAgreementDec";
             this.checkBoxOrderAgreementDec.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementDec.TabIndex = 51;
-            this.checkBoxOrderAgreementDec.Text = "Order Agreement Dec";
+            this.checkBoxOrderAgreementDec.Text = "Dec";
             this.checkBoxOrderAgreementDec.AutoSize = true;
             this.checkBoxOrderAgreementDec.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementDec_CheckedChanged);
             // 
             // checkBoxOrderAgreementNov
             // 
-            this.checkBoxOrderAgreementNov.Location = new System.Drawing.Point(266, 150);
+            this.checkBoxOrderAgreementNov.Location = new System.Drawing.Point(350, 104);
             this.checkBoxOrderAgreementNov.Name = "checkBoxOrderAgreementNov";
             this.checkBoxOrderAgreementNov.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementNov.TabIndex = 52;
-            this.checkBoxOrderAgreementNov.Text = "Order Agreement Nov";
+            this.checkBoxOrderAgreementNov.Text = "Nov";
             this.checkBoxOrderAgreementNov.AutoSize = true;
             this.checkBoxOrderAgreementNov.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementNov_CheckedChanged);
             // 
             // checkBoxOrderAgreementOct
             // 
-            this.checkBoxOrderAgreementOct.Location = new System.Drawing.Point(396, 150);
+            this.checkBoxOrderAgreementOct.Location = new System.Drawing.Point(290, 104);
             this.checkBoxOrderAgreementOct.Name = "checkBoxOrderAgreementOct";
             this.checkBoxOrderAgreementOct.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementOct.TabIndex = 53;
-            this.checkBoxOrderAgreementOct.Text = "Order Agreement Oct";
+            this.checkBoxOrderAgreementOct.Text = "Oct";
             this.checkBoxOrderAgreementOct.AutoSize = true;
             this.checkBoxOrderAgreementOct.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementOct_CheckedChanged);
             // 
             // checkBoxOrderAgreementSep
             // 
-            this.checkBoxOrderAgreementSep.Location = new System.Drawing.Point(526, 150);
+            this.checkBoxOrderAgreementSep.Location = new System.Drawing.Point(230, 104);
             this.checkBoxOrderAgreementSep.Name = "checkBoxOrderAgreementSep";
             this.checkBoxOrderAgreementSep.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementSep.TabIndex = 54;
-            this.checkBoxOrderAgreementSep.Text = "Order Agreement Sep";
+            this.checkBoxOrderAgreementSep.Text = "Sep";
             this.checkBoxOrderAgreementSep.AutoSize = true;
             this.checkBoxOrderAgreementSep.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementSep_CheckedChanged);
             // 
             // checkBoxOrderAgreementAug
             // 
-            this.checkBoxOrderAgreementAug.Location = new System.Drawing.Point(656, 150);
+            this.checkBoxOrderAgreementAug.Location = new System.Drawing.Point(170, 104);
             this.checkBoxOrderAgreementAug.Name = "checkBoxOrderAgreementAug";
             this.checkBoxOrderAgreementAug.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementAug.TabIndex = 55;
-            this.checkBoxOrderAgreementAug.Text = "Order Agreement Aug";
+            this.checkBoxOrderAgreementAug.Text = "Aug";
             this.checkBoxOrderAgreementAug.AutoSize = true;
             this.checkBoxOrderAgreementAug.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementAug_CheckedChanged);
             // 
             // checkBoxOrderAgreementJul
             // 
-            this.checkBoxOrderAgreementJul.Location = new System.Drawing.Point(6, 176);
+            this.checkBoxOrderAgreementJul.Location = new System.Drawing.Point(110, 104);
             this.checkBoxOrderAgreementJul.Name = "checkBoxOrderAgreementJul";
             this.checkBoxOrderAgreementJul.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementJul.TabIndex = 56;
-            this.checkBoxOrderAgreementJul.Text = "Order Agreement Jul";
+            this.checkBoxOrderAgreementJul.Text = "Jul";
             this.checkBoxOrderAgreementJul.AutoSize = true;
             this.checkBoxOrderAgreementJul.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementJul_CheckedChanged);
             // 
             // checkBoxOrderAgreementJun
             // 
-            this.checkBoxOrderAgreementJun.Location = new System.Drawing.Point(136, 176);
+            this.checkBoxOrderAgreementJun.Location = new System.Drawing.Point(410, 84);
             this.checkBoxOrderAgreementJun.Name = "checkBoxOrderAgreementJun";
             this.checkBoxOrderAgreementJun.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementJun.TabIndex = 57;
-            this.checkBoxOrderAgreementJun.Text = "Order Agreement Jun";
+            this.checkBoxOrderAgreementJun.Text = "Jun";
             this.checkBoxOrderAgreementJun.AutoSize = true;
             this.checkBoxOrderAgreementJun.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementJun_CheckedChanged);
             // 
             // checkBoxOrderAgreementMay
             // 
-            this.checkBoxOrderAgreementMay.Location = new System.Drawing.Point(266, 176);
+            this.checkBoxOrderAgreementMay.Location = new System.Drawing.Point(350, 84);
             this.checkBoxOrderAgreementMay.Name = "checkBoxOrderAgreementMay";
             this.checkBoxOrderAgreementMay.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementMay.TabIndex = 58;
-            this.checkBoxOrderAgreementMay.Text = "Order Agreement May";
+            this.checkBoxOrderAgreementMay.Text = "May";
             this.checkBoxOrderAgreementMay.AutoSize = true;
             this.checkBoxOrderAgreementMay.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementMay_CheckedChanged);
             // 
             // checkBoxOrderAgreementApr
             // 
-            this.checkBoxOrderAgreementApr.Location = new System.Drawing.Point(396, 176);
+            this.checkBoxOrderAgreementApr.Location = new System.Drawing.Point(290, 84);
             this.checkBoxOrderAgreementApr.Name = "checkBoxOrderAgreementApr";
             this.checkBoxOrderAgreementApr.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementApr.TabIndex = 59;
-            this.checkBoxOrderAgreementApr.Text = "Order Agreement Apr";
+            this.checkBoxOrderAgreementApr.Text = "Apr";
             this.checkBoxOrderAgreementApr.AutoSize = true;
             this.checkBoxOrderAgreementApr.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementApr_CheckedChanged);
             // 
             // checkBoxOrderAgreementMar
             // 
-            this.checkBoxOrderAgreementMar.Location = new System.Drawing.Point(526, 176);
+            this.checkBoxOrderAgreementMar.Location = new System.Drawing.Point(230, 84);
             this.checkBoxOrderAgreementMar.Name = "checkBoxOrderAgreementMar";
             this.checkBoxOrderAgreementMar.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementMar.TabIndex = 60;
-            this.checkBoxOrderAgreementMar.Text = "Order Agreement Mar";
+            this.checkBoxOrderAgreementMar.Text = "Mar";
             this.checkBoxOrderAgreementMar.AutoSize = true;
             this.checkBoxOrderAgreementMar.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementMar_CheckedChanged);
             // 
             // checkBoxOrderAgreementFeb
             // 
-            this.checkBoxOrderAgreementFeb.Location = new System.Drawing.Point(656, 176);
+            this.checkBoxOrderAgreementFeb.Location = new System.Drawing.Point(170, 84);
             this.checkBoxOrderAgreementFeb.Name = "checkBoxOrderAgreementFeb";
             this.checkBoxOrderAgreementFeb.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementFeb.TabIndex = 61;
-            this.checkBoxOrderAgreementFeb.Text = "Order Agreement Feb";
+            this.checkBoxOrderAgreementFeb.Text = "Feb";
             this.checkBoxOrderAgreementFeb.AutoSize = true;
             this.checkBoxOrderAgreementFeb.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementFeb_CheckedChanged);
             // 
             // checkBoxOrderAgreementJan
             // 
-            this.checkBoxOrderAgreementJan.Location = new System.Drawing.Point(6, 202);
+            this.checkBoxOrderAgreementJan.Location = new System.Drawing.Point(110, 84);
             this.checkBoxOrderAgreementJan.Name = "checkBoxOrderAgreementJan";
             this.checkBoxOrderAgreementJan.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementJan.TabIndex = 62;
-            this.checkBoxOrderAgreementJan.Text = "Order Agreement Jan";
+            this.checkBoxOrderAgreementJan.Text = "Jan";
             this.checkBoxOrderAgreementJan.AutoSize = true;
             this.checkBoxOrderAgreementJan.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementJan_CheckedChanged);
             // 
             // comboBoxOrderAgreementSupplier
             // 
-            this.comboBoxOrderAgreementSupplier.Location = new System.Drawing.Point(136, 202);
+            this.comboBoxOrderAgreementSupplier.Location = new System.Drawing.Point(86, 237);
             this.comboBoxOrderAgreementSupplier.Name = "comboBoxOrderAgreementSupplier";
+            this.comboBoxOrderAgreementSupplier.Size = new System.Drawing.Size(344, 21);
             this.comboBoxOrderAgreementSupplier.TabIndex = 63;
             this.comboBoxOrderAgreementSupplier.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementSupplier_TextChanged);
             // 
             // comboBoxOrderAgreementCampaign
             // 
-            this.comboBoxOrderAgreementCampaign.Location = new System.Drawing.Point(266, 202);
+            this.comboBoxOrderAgreementCampaign.Location = new System.Drawing.Point(86, 210);
             this.comboBoxOrderAgreementCampaign.Name = "comboBoxOrderAgreementCampaign";
+            this.comboBoxOrderAgreementCampaign.Size = new System.Drawing.Size(344, 21);
             this.comboBoxOrderAgreementCampaign.TabIndex = 64;
             this.comboBoxOrderAgreementCampaign.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementCampaign_TextChanged);
             // 
             // labelOrderAgreementSupplier
             // 
-            this.labelOrderAgreementSupplier.Location = new System.Drawing.Point(396, 202);
+            this.labelOrderAgreementSupplier.Location = new System.Drawing.Point(6, 240);
             this.labelOrderAgreementSupplier.Name = "labelOrderAgreementSupplier";
             this.labelOrderAgreementSupplier.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementSupplier.TabIndex = 65;
-            this.labelOrderAgreementSupplier.Text = "Order Agreement Supplier";
+            this.labelOrderAgreementSupplier.Text = "Supplier";
             this.labelOrderAgreementSupplier.AutoSize = true;
             // 
             // textBoxOrderAgreementReference
             // 
+            this.textBoxOrderAgreementReference.Location = new System.Drawing.Point(514, 246);
             this.textBoxOrderAgreementReference.Name = "textBoxOrderAgreementReference";
-            this.textBoxOrderAgreementReference.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementReference.Size = new System.Drawing.Size(108, 20);
             this.textBoxOrderAgreementReference.TabIndex = 66;
             this.textBoxOrderAgreementReference.TextChanged += new System.EventHandler(this.textBoxOrderAgreementReference_TextChanged);
             // 
             // labelOrderAgreementReference
             // 
+            this.labelOrderAgreementReference.Location = new System.Drawing.Point(432, 249);
             this.labelOrderAgreementReference.Name = "labelOrderAgreementReference";
             this.labelOrderAgreementReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementReference.TabIndex = 67;
-            this.labelOrderAgreementReference.Text = "Order Agreement Reference";
+            this.labelOrderAgreementReference.Text = "Reference";
             this.labelOrderAgreementReference.AutoSize = true;
             // 
             // labelOrderAgreementCampaign
             // 
-            this.labelOrderAgreementCampaign.Location = new System.Drawing.Point(526, 202);
+            this.labelOrderAgreementCampaign.Location = new System.Drawing.Point(6, 213);
             this.labelOrderAgreementCampaign.Name = "labelOrderAgreementCampaign";
             this.labelOrderAgreementCampaign.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementCampaign.TabIndex = 68;
-            this.labelOrderAgreementCampaign.Text = "Order Agreement Campaign";
+            this.labelOrderAgreementCampaign.Text = "Campaign";
             this.labelOrderAgreementCampaign.AutoSize = true;
             // 
             // checkBoxOrderAgreementAllMonths
             // 
-            this.checkBoxOrderAgreementAllMonths.Location = new System.Drawing.Point(656, 202);
+            this.checkBoxOrderAgreementAllMonths.Location = new System.Drawing.Point(110, 64);
             this.checkBoxOrderAgreementAllMonths.Name = "checkBoxOrderAgreementAllMonths";
             this.checkBoxOrderAgreementAllMonths.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementAllMonths.TabIndex = 69;
-            this.checkBoxOrderAgreementAllMonths.Text = "Order Agreement All Months";
+            this.checkBoxOrderAgreementAllMonths.Text = "All Months";
             this.checkBoxOrderAgreementAllMonths.AutoSize = true;
             this.checkBoxOrderAgreementAllMonths.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementAllMonths_CheckedChanged);
             // 
             // labelOrderServiceReference
             // 
+            this.labelOrderServiceReference.Location = new System.Drawing.Point(449, 146);
             this.labelOrderServiceReference.Name = "labelOrderServiceReference";
             this.labelOrderServiceReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceReference.TabIndex = 31;
-            this.labelOrderServiceReference.Text = "Order Service Reference";
+            this.labelOrderServiceReference.Text = "Reference";
             this.labelOrderServiceReference.AutoSize = true;
             // 
             // labelOrderServiceSupplier
             // 
-            this.labelOrderServiceSupplier.Location = new System.Drawing.Point(6, 124);
+            this.labelOrderServiceSupplier.Location = new System.Drawing.Point(6, 156);
             this.labelOrderServiceSupplier.Name = "labelOrderServiceSupplier";
             this.labelOrderServiceSupplier.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceSupplier.TabIndex = 32;
-            this.labelOrderServiceSupplier.Text = "Order Service Supplier";
+            this.labelOrderServiceSupplier.Text = "Supplier";
             this.labelOrderServiceSupplier.AutoSize = true;
             // 
             // labelOrderServiceCampaign
             // 
-            this.labelOrderServiceCampaign.Location = new System.Drawing.Point(136, 124);
+            this.labelOrderServiceCampaign.Location = new System.Drawing.Point(6, 129);
             this.labelOrderServiceCampaign.Name = "labelOrderServiceCampaign";
             this.labelOrderServiceCampaign.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceCampaign.TabIndex = 33;
-            this.labelOrderServiceCampaign.Text = "Order Service Campaign";
+            this.labelOrderServiceCampaign.Text = "Campaign";
             this.labelOrderServiceCampaign.AutoSize = true;
             // 
             // ToolStripMenuItemPerformMaintenance
@@ -7334,44 +7447,50 @@ namespace Ekonomi
             // 
             // labelTemplateAgreementPeriodPrice
             // 
+            this.labelTemplateAgreementPeriodPrice.Location = new System.Drawing.Point(302, 32);
             this.labelTemplateAgreementPeriodPrice.Name = "labelTemplateAgreementPeriodPrice";
             this.labelTemplateAgreementPeriodPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPeriodPrice.TabIndex = 17;
-            this.labelTemplateAgreementPeriodPrice.Text = "Template Agreement Period Price";
+            this.labelTemplateAgreementPeriodPrice.Text = "Period Price";
             this.labelTemplateAgreementPeriodPrice.AutoSize = true;
             // 
             // textBoxTemplateAgreementPeriodPrice5
             // 
+            this.textBoxTemplateAgreementPeriodPrice5.Location = new System.Drawing.Point(305, 152);
             this.textBoxTemplateAgreementPeriodPrice5.Name = "textBoxTemplateAgreementPeriodPrice5";
-            this.textBoxTemplateAgreementPeriodPrice5.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPeriodPrice5.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPeriodPrice5.TabIndex = 18;
             this.textBoxTemplateAgreementPeriodPrice5.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPeriodPrice5_TextChanged);
             // 
             // textBoxTemplateAgreementPeriodPrice4
             // 
+            this.textBoxTemplateAgreementPeriodPrice4.Location = new System.Drawing.Point(305, 126);
             this.textBoxTemplateAgreementPeriodPrice4.Name = "textBoxTemplateAgreementPeriodPrice4";
-            this.textBoxTemplateAgreementPeriodPrice4.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPeriodPrice4.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPeriodPrice4.TabIndex = 19;
             this.textBoxTemplateAgreementPeriodPrice4.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPeriodPrice4_TextChanged);
             // 
             // textBoxTemplateAgreementPeriodPrice3
             // 
+            this.textBoxTemplateAgreementPeriodPrice3.Location = new System.Drawing.Point(305, 100);
             this.textBoxTemplateAgreementPeriodPrice3.Name = "textBoxTemplateAgreementPeriodPrice3";
-            this.textBoxTemplateAgreementPeriodPrice3.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPeriodPrice3.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPeriodPrice3.TabIndex = 20;
             this.textBoxTemplateAgreementPeriodPrice3.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPeriodPrice3_TextChanged);
             // 
             // textBoxTemplateAgreementPeriodPrice2
             // 
+            this.textBoxTemplateAgreementPeriodPrice2.Location = new System.Drawing.Point(305, 74);
             this.textBoxTemplateAgreementPeriodPrice2.Name = "textBoxTemplateAgreementPeriodPrice2";
-            this.textBoxTemplateAgreementPeriodPrice2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPeriodPrice2.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPeriodPrice2.TabIndex = 21;
             this.textBoxTemplateAgreementPeriodPrice2.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPeriodPrice2_TextChanged);
             // 
             // textBoxTemplateAgreementPeriodPrice1
             // 
+            this.textBoxTemplateAgreementPeriodPrice1.Location = new System.Drawing.Point(305, 48);
             this.textBoxTemplateAgreementPeriodPrice1.Name = "textBoxTemplateAgreementPeriodPrice1";
-            this.textBoxTemplateAgreementPeriodPrice1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPeriodPrice1.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPeriodPrice1.TabIndex = 22;
             this.textBoxTemplateAgreementPeriodPrice1.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPeriodPrice1_TextChanged);
             // 
@@ -7554,20 +7673,21 @@ namespace Ekonomi
             // 
             // checkBoxTemplateFeeBill
             // 
-            this.checkBoxTemplateFeeBill.Location = new System.Drawing.Point(656, 46);
+            this.checkBoxTemplateFeeBill.Location = new System.Drawing.Point(110, 137);
             this.checkBoxTemplateFeeBill.Name = "checkBoxTemplateFeeBill";
             this.checkBoxTemplateFeeBill.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTemplateFeeBill.TabIndex = 15;
-            this.checkBoxTemplateFeeBill.Text = "Template Fee Bill";
+            this.checkBoxTemplateFeeBill.Text = "Bill";
             this.checkBoxTemplateFeeBill.AutoSize = true;
             this.checkBoxTemplateFeeBill.CheckedChanged += new System.EventHandler(this.checkBoxTemplateFeeBill_CheckedChanged);
             // 
             // checkBoxOrderFeeBill
             // 
+            this.checkBoxOrderFeeBill.Location = new System.Drawing.Point(435, 15);
             this.checkBoxOrderFeeBill.Name = "checkBoxOrderFeeBill";
             this.checkBoxOrderFeeBill.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeBill.TabIndex = 20;
-            this.checkBoxOrderFeeBill.Text = "Order Fee Bill";
+            this.checkBoxOrderFeeBill.Text = "Bill";
             this.checkBoxOrderFeeBill.AutoSize = true;
             this.checkBoxOrderFeeBill.CheckedChanged += new System.EventHandler(this.checkBoxOrderFeeBill_CheckedChanged);
             // 
@@ -7578,51 +7698,53 @@ namespace Ekonomi
             // 
             // textBoxTemplateFeeVat
             // 
-            this.textBoxTemplateFeeVat.Location = new System.Drawing.Point(6, 72);
+            this.textBoxTemplateFeeVat.Location = new System.Drawing.Point(176, 110);
             this.textBoxTemplateFeeVat.Name = "textBoxTemplateFeeVat";
-            this.textBoxTemplateFeeVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateFeeVat.Size = new System.Drawing.Size(40, 20);
             this.textBoxTemplateFeeVat.TabIndex = 16;
             this.textBoxTemplateFeeVat.Leave += new System.EventHandler(this.textBoxTemplateFeeVat_Leave);
             this.textBoxTemplateFeeVat.TextChanged += new System.EventHandler(this.textBoxTemplateFeeVat_TextChanged);
             // 
             // labelTemplateFeeVatPercent
             // 
-            this.labelTemplateFeeVatPercent.Location = new System.Drawing.Point(136, 72);
+            this.labelTemplateFeeVatPercent.Location = new System.Drawing.Point(220, 113);
             this.labelTemplateFeeVatPercent.Name = "labelTemplateFeeVatPercent";
             this.labelTemplateFeeVatPercent.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeVatPercent.TabIndex = 17;
-            this.labelTemplateFeeVatPercent.Text = "Template Fee Vat Percent";
+            this.labelTemplateFeeVatPercent.Text = "%";
             this.labelTemplateFeeVatPercent.AutoSize = true;
             // 
             // comboBoxTemplateFeeVat
             // 
-            this.comboBoxTemplateFeeVat.Location = new System.Drawing.Point(266, 72);
+            this.comboBoxTemplateFeeVat.Location = new System.Drawing.Point(110, 110);
             this.comboBoxTemplateFeeVat.Name = "comboBoxTemplateFeeVat";
-            this.comboBoxTemplateFeeVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateFeeVat.Size = new System.Drawing.Size(60, 21);
             this.comboBoxTemplateFeeVat.TabIndex = 18;
             this.comboBoxTemplateFeeVat.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTemplateFeeVat_SelectionChangeCommitted);
             // 
             // labelTemplateFeeVat
             // 
-            this.labelTemplateFeeVat.Location = new System.Drawing.Point(396, 72);
+            this.labelTemplateFeeVat.Location = new System.Drawing.Point(6, 113);
             this.labelTemplateFeeVat.Name = "labelTemplateFeeVat";
             this.labelTemplateFeeVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeVat.TabIndex = 19;
-            this.labelTemplateFeeVat.Text = "Template Fee Vat";
+            this.labelTemplateFeeVat.Text = "Vat";
             this.labelTemplateFeeVat.AutoSize = true;
             // 
             // textBoxOrderFeeVat
             // 
+            this.textBoxOrderFeeVat.Location = new System.Drawing.Point(532, 57);
             this.textBoxOrderFeeVat.Name = "textBoxOrderFeeVat";
-            this.textBoxOrderFeeVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderFeeVat.Size = new System.Drawing.Size(58, 20);
             this.textBoxOrderFeeVat.TabIndex = 21;
             // 
             // labelOrderFeeVat
             // 
+            this.labelOrderFeeVat.Location = new System.Drawing.Point(488, 60);
             this.labelOrderFeeVat.Name = "labelOrderFeeVat";
             this.labelOrderFeeVat.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeVat.TabIndex = 22;
-            this.labelOrderFeeVat.Text = "Order Fee Vat";
+            this.labelOrderFeeVat.Text = "Vat";
             this.labelOrderFeeVat.AutoSize = true;
             // 
             // listViewBillRemindFee
@@ -7783,10 +7905,11 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementAdvancedSearch
             // 
+            this.buttonOrderAgreementAdvancedSearch.Location = new System.Drawing.Point(988, 14);
             this.buttonOrderAgreementAdvancedSearch.Name = "buttonOrderAgreementAdvancedSearch";
-            this.buttonOrderAgreementAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonOrderAgreementAdvancedSearch.TabIndex = 70;
-            this.buttonOrderAgreementAdvancedSearch.Text = "Order Agreement Advanced Search";
+            this.buttonOrderAgreementAdvancedSearch.Text = "Advanced Search";
             this.buttonOrderAgreementAdvancedSearch.Click += new System.EventHandler(this.buttonOrderAgreementAdvancedSearch_Click);
             // 
             // toolStripMenuItemDatabase
@@ -7901,20 +8024,21 @@ namespace Ekonomi
             // 
             // checkBoxTemplateFeeInterest
             // 
-            this.checkBoxTemplateFeeInterest.Location = new System.Drawing.Point(526, 72);
+            this.checkBoxTemplateFeeInterest.Location = new System.Drawing.Point(200, 137);
             this.checkBoxTemplateFeeInterest.Name = "checkBoxTemplateFeeInterest";
             this.checkBoxTemplateFeeInterest.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTemplateFeeInterest.TabIndex = 20;
-            this.checkBoxTemplateFeeInterest.Text = "Template Fee Interest";
+            this.checkBoxTemplateFeeInterest.Text = "Interest";
             this.checkBoxTemplateFeeInterest.AutoSize = true;
             this.checkBoxTemplateFeeInterest.CheckedChanged += new System.EventHandler(this.checkBoxTemplateFeeInterest_CheckedChanged);
             // 
             // checkBoxOrderFeeInterest
             // 
+            this.checkBoxOrderFeeInterest.Location = new System.Drawing.Point(435, 36);
             this.checkBoxOrderFeeInterest.Name = "checkBoxOrderFeeInterest";
             this.checkBoxOrderFeeInterest.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeInterest.TabIndex = 23;
-            this.checkBoxOrderFeeInterest.Text = "Order Fee Interest";
+            this.checkBoxOrderFeeInterest.Text = "Interest";
             this.checkBoxOrderFeeInterest.AutoSize = true;
             // 
             // textBoxBillInterest
@@ -7948,28 +8072,31 @@ namespace Ekonomi
             // 
             // buttonOrderServiceSearchCustomer
             // 
+            this.buttonOrderServiceSearchCustomer.Location = new System.Drawing.Point(406, 18);
             this.buttonOrderServiceSearchCustomer.Name = "buttonOrderServiceSearchCustomer";
-            this.buttonOrderServiceSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonOrderServiceSearchCustomer.TabIndex = 34;
-            this.buttonOrderServiceSearchCustomer.Text = "Order Service Search Customer";
+            this.buttonOrderServiceSearchCustomer.Text = "Search";
             this.buttonOrderServiceSearchCustomer.Click += new System.EventHandler(this.buttonOrderServiceSearchCustomer_Click);
             this.buttonOrderServiceSearchCustomer.EnabledChanged += new System.EventHandler(this.buttonOrderServiceSearchCustomer_EnabledChanged);
             // 
             // buttonOrderAgreementSearchCustomer
             // 
+            this.buttonOrderAgreementSearchCustomer.Location = new System.Drawing.Point(406, 18);
             this.buttonOrderAgreementSearchCustomer.Name = "buttonOrderAgreementSearchCustomer";
-            this.buttonOrderAgreementSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonOrderAgreementSearchCustomer.TabIndex = 4;
-            this.buttonOrderAgreementSearchCustomer.Text = "Order Agreement Search Customer";
+            this.buttonOrderAgreementSearchCustomer.Text = "Search";
             this.buttonOrderAgreementSearchCustomer.Click += new System.EventHandler(this.buttonOrderAgreementSearchCustomer_Click);
             this.buttonOrderAgreementSearchCustomer.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementSearchCustomer_EnabledChanged);
             // 
             // buttonOrderFeeSearchCustomer
             // 
+            this.buttonOrderFeeSearchCustomer.Location = new System.Drawing.Point(406, 20);
             this.buttonOrderFeeSearchCustomer.Name = "buttonOrderFeeSearchCustomer";
-            this.buttonOrderFeeSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonOrderFeeSearchCustomer.TabIndex = 4;
-            this.buttonOrderFeeSearchCustomer.Text = "Order Fee Search Customer";
+            this.buttonOrderFeeSearchCustomer.Text = "Search";
             this.buttonOrderFeeSearchCustomer.Click += new System.EventHandler(this.buttonOrderFeeSearchCustomer_Click);
             this.buttonOrderFeeSearchCustomer.EnabledChanged += new System.EventHandler(this.buttonOrderFeeSearchCustomer_EnabledChanged);
             // 
@@ -7992,20 +8119,20 @@ namespace Ekonomi
             // 
             // dateTimePickerOrderAgreementBillStartDate
             // 
-            this.dateTimePickerOrderAgreementBillStartDate.Location = new System.Drawing.Point(6, 46);
+            this.dateTimePickerOrderAgreementBillStartDate.Location = new System.Drawing.Point(875, 17);
             this.dateTimePickerOrderAgreementBillStartDate.Name = "dateTimePickerOrderAgreementBillStartDate";
-            this.dateTimePickerOrderAgreementBillStartDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementBillStartDate.Size = new System.Drawing.Size(210, 20);
             this.dateTimePickerOrderAgreementBillStartDate.TabIndex = 6;
             this.dateTimePickerOrderAgreementBillStartDate.EnabledChanged += new System.EventHandler(this.dateTimePickerOrderAgreementBillStartDate_EnabledChanged);
             this.dateTimePickerOrderAgreementBillStartDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderAgreementBillStartDate_ValueChanged);
             // 
             // labelOrderAgreementBillStartDate
             // 
-            this.labelOrderAgreementBillStartDate.Location = new System.Drawing.Point(136, 46);
+            this.labelOrderAgreementBillStartDate.Location = new System.Drawing.Point(792, 20);
             this.labelOrderAgreementBillStartDate.Name = "labelOrderAgreementBillStartDate";
             this.labelOrderAgreementBillStartDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementBillStartDate.TabIndex = 7;
-            this.labelOrderAgreementBillStartDate.Text = "Order Agreement Bill Start Date";
+            this.labelOrderAgreementBillStartDate.Text = "Bill Start Date";
             this.labelOrderAgreementBillStartDate.AutoSize = true;
             // 
             // toolStripMenuItemServer
@@ -8024,18 +8151,21 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementBillDateChange
             // 
-            this.buttonOrderAgreementBillDateChange.Location = new System.Drawing.Point(266, 46);
+            this.buttonOrderAgreementBillDateChange.Location = new System.Drawing.Point(278, 15);
             this.buttonOrderAgreementBillDateChange.Name = "buttonOrderAgreementBillDateChange";
+            this.buttonOrderAgreementBillDateChange.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderAgreementBillDateChange.TabIndex = 8;
-            this.buttonOrderAgreementBillDateChange.Text = "Order Agreement Bill Date Change";
+            this.buttonOrderAgreementBillDateChange.Text = "Change";
             this.buttonOrderAgreementBillDateChange.Click += new System.EventHandler(this.buttonOrderAgreementBillDateChange_Click);
             this.buttonOrderAgreementBillDateChange.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementBillDateChange_EnabledChanged);
             // 
             // buttonOrderAgreementDateChange
             // 
+            this.buttonOrderAgreementDateChange.Location = new System.Drawing.Point(275, 17);
             this.buttonOrderAgreementDateChange.Name = "buttonOrderAgreementDateChange";
+            this.buttonOrderAgreementDateChange.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderAgreementDateChange.TabIndex = 71;
-            this.buttonOrderAgreementDateChange.Text = "Order Agreement Date Change";
+            this.buttonOrderAgreementDateChange.Text = "Change";
             this.buttonOrderAgreementDateChange.Click += new System.EventHandler(this.buttonOrderAgreementDateChange_Click);
             this.buttonOrderAgreementDateChange.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementDateChange_EnabledChanged);
             // 
@@ -8074,56 +8204,59 @@ namespace Ekonomi
             // 
             // buttonOrderServiceTemplateSearch
             // 
+            this.buttonOrderServiceTemplateSearch.Location = new System.Drawing.Point(351, 17);
             this.buttonOrderServiceTemplateSearch.Name = "buttonOrderServiceTemplateSearch";
             this.buttonOrderServiceTemplateSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderServiceTemplateSearch.TabIndex = 35;
-            this.buttonOrderServiceTemplateSearch.Text = "Order Service Template Search";
+            this.buttonOrderServiceTemplateSearch.Text = "Search";
             this.buttonOrderServiceTemplateSearch.Click += new System.EventHandler(this.buttonOrderServiceTemplateSearch_Click);
             this.buttonOrderServiceTemplateSearch.EnabledChanged += new System.EventHandler(this.buttonOrderServiceTemplateSearch_EnabledChanged);
             // 
             // buttonOrderAgreementSearchTemplate
             // 
+            this.buttonOrderAgreementSearchTemplate.Location = new System.Drawing.Point(334, 42);
             this.buttonOrderAgreementSearchTemplate.Name = "buttonOrderAgreementSearchTemplate";
             this.buttonOrderAgreementSearchTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderAgreementSearchTemplate.TabIndex = 5;
-            this.buttonOrderAgreementSearchTemplate.Text = "Order Agreement Search Template";
+            this.buttonOrderAgreementSearchTemplate.Text = "Search";
             this.buttonOrderAgreementSearchTemplate.Click += new System.EventHandler(this.button2_Click);
             this.buttonOrderAgreementSearchTemplate.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementSearchTemplate_EnabledChanged);
             // 
             // buttonOrderFeeSearchTemplate
             // 
+            this.buttonOrderFeeSearchTemplate.Location = new System.Drawing.Point(347, 17);
             this.buttonOrderFeeSearchTemplate.Name = "buttonOrderFeeSearchTemplate";
             this.buttonOrderFeeSearchTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderFeeSearchTemplate.TabIndex = 5;
-            this.buttonOrderFeeSearchTemplate.Text = "Order Fee Search Template";
+            this.buttonOrderFeeSearchTemplate.Text = "Search";
             this.buttonOrderFeeSearchTemplate.Click += new System.EventHandler(this.button3_Click);
             this.buttonOrderFeeSearchTemplate.EnabledChanged += new System.EventHandler(this.buttonOrderFeeSearchTemplate_EnabledChanged);
             // 
             // buttonTemplateServiceSearch
             // 
-            this.buttonTemplateServiceSearch.Location = new System.Drawing.Point(656, 20);
+            this.buttonTemplateServiceSearch.Location = new System.Drawing.Point(216, 5);
             this.buttonTemplateServiceSearch.Name = "buttonTemplateServiceSearch";
             this.buttonTemplateServiceSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonTemplateServiceSearch.TabIndex = 5;
-            this.buttonTemplateServiceSearch.Text = "Template Service Search";
+            this.buttonTemplateServiceSearch.Text = "Search";
             this.buttonTemplateServiceSearch.Click += new System.EventHandler(this.buttonTemplateServiceSearch_Click);
             // 
             // buttonTemplateAgreementSearch
             // 
-            this.buttonTemplateAgreementSearch.Location = new System.Drawing.Point(526, 46);
+            this.buttonTemplateAgreementSearch.Location = new System.Drawing.Point(216, 5);
             this.buttonTemplateAgreementSearch.Name = "buttonTemplateAgreementSearch";
             this.buttonTemplateAgreementSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonTemplateAgreementSearch.TabIndex = 23;
-            this.buttonTemplateAgreementSearch.Text = "Template Agreement Search";
+            this.buttonTemplateAgreementSearch.Text = "Search";
             this.buttonTemplateAgreementSearch.Click += new System.EventHandler(this.buttonTemplateAgreementSearch_Click);
             // 
             // buttonTemplateFeeSearch
             // 
-            this.buttonTemplateFeeSearch.Location = new System.Drawing.Point(656, 72);
+            this.buttonTemplateFeeSearch.Location = new System.Drawing.Point(216, 5);
             this.buttonTemplateFeeSearch.Name = "buttonTemplateFeeSearch";
             this.buttonTemplateFeeSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonTemplateFeeSearch.TabIndex = 21;
-            this.buttonTemplateFeeSearch.Text = "Template Fee Search";
+            this.buttonTemplateFeeSearch.Text = "Search";
             this.buttonTemplateFeeSearch.Click += new System.EventHandler(this.buttonTemplateFeeSearch_Click);
             // 
             // ToolStripMenuItemOcr
@@ -8223,11 +8356,11 @@ namespace Ekonomi
             // 
             // buttonOrderFeeBill
             // 
-            this.buttonOrderFeeBill.Location = new System.Drawing.Point(526, 72);
+            this.buttonOrderFeeBill.Location = new System.Drawing.Point(580, 17);
             this.buttonOrderFeeBill.Name = "buttonOrderFeeBill";
             this.buttonOrderFeeBill.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderFeeBill.TabIndex = 24;
-            this.buttonOrderFeeBill.Text = "Order Fee Bill";
+            this.buttonOrderFeeBill.Text = "Bill";
             this.buttonOrderFeeBill.Click += new System.EventHandler(this.buttonOrderFeeBill_Click);
             this.buttonOrderFeeBill.EnabledChanged += new System.EventHandler(this.buttonOrderFeeBill_EnabledChanged);
             // 
@@ -8348,27 +8481,42 @@ namespace Ekonomi
             // splitContainer7
             // 
             this.splitContainer7.Panel1.Controls.Add(this.textBoxOrderFeeOther);
+            this.splitContainer7.Panel1.Controls.Add(this.labelOrderFeeOther);
             this.splitContainer7.Panel2.Controls.Add(this.listViewOrderFee);
-            this.splitContainer7.Location = new System.Drawing.Point(526, 20);
+            this.splitContainer7.Panel2.Controls.Add(this.groupBoxOrderFeeSearch);
+            this.splitContainer7.Location = new System.Drawing.Point(6, 226);
+            this.splitContainer7.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer7.Name = "splitContainer7";
+            this.splitContainer7.Size = new System.Drawing.Size(1203, 602);
+            this.splitContainer7.SplitterDistance = 60;
             this.splitContainer7.TabIndex = 9;
             this.splitContainer7.Panel1.SizeChanged += new System.EventHandler(this.splitContainer7_Panel1_SizeChanged);
             // 
             // splitContainer9
             // 
             this.splitContainer9.Panel1.Controls.Add(this.textBoxOrderServiceOther);
+            this.splitContainer9.Panel1.Controls.Add(this.labelOrderServiceOther);
             this.splitContainer9.Panel2.Controls.Add(this.listViewOrderService);
-            this.splitContainer9.Location = new System.Drawing.Point(136, 20);
+            this.splitContainer9.Panel2.Controls.Add(this.groupBoxTemplateServiceSearch);
+            this.splitContainer9.Location = new System.Drawing.Point(6, 268);
+            this.splitContainer9.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer9.Name = "splitContainer9";
+            this.splitContainer9.Size = new System.Drawing.Size(1203, 560);
+            this.splitContainer9.SplitterDistance = 60;
             this.splitContainer9.TabIndex = 6;
             this.splitContainer9.Panel1.SizeChanged += new System.EventHandler(this.splitContainer9_Panel1_SizeChanged);
             // 
             // splitContainer8
             // 
             this.splitContainer8.Panel1.Controls.Add(this.textBoxOrderAgreementOther);
+            this.splitContainer8.Panel1.Controls.Add(this.labelOrderAgreementOther);
             this.splitContainer8.Panel2.Controls.Add(this.listViewOrderAgreement);
-            this.splitContainer8.Location = new System.Drawing.Point(656, 20);
+            this.splitContainer8.Panel2.Controls.Add(this.groupBoxOrderAgreementSearch);
+            this.splitContainer8.Location = new System.Drawing.Point(6, 360);
+            this.splitContainer8.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer8.Name = "splitContainer8";
+            this.splitContainer8.Size = new System.Drawing.Size(1203, 468);
+            this.splitContainer8.SplitterDistance = 60;
             this.splitContainer8.TabIndex = 11;
             this.splitContainer8.Panel1.SizeChanged += new System.EventHandler(this.splitContainer8_Panel1_SizeChanged);
             // 
@@ -8916,28 +9064,30 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementInfo
             // 
-            this.buttonOrderAgreementInfo.Location = new System.Drawing.Point(6, 228);
+            this.buttonOrderAgreementInfo.Location = new System.Drawing.Point(398, 124);
             this.buttonOrderAgreementInfo.Name = "buttonOrderAgreementInfo";
-            this.buttonOrderAgreementInfo.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementInfo.Size = new System.Drawing.Size(74, 23);
             this.buttonOrderAgreementInfo.TabIndex = 72;
-            this.buttonOrderAgreementInfo.Text = "Order Agreement Info";
+            this.buttonOrderAgreementInfo.Text = "Info";
             this.buttonOrderAgreementInfo.Click += new System.EventHandler(this.buttonOrderAgreementInfo_Click);
             // 
             // buttonOrderAgreementNote
             // 
+            this.buttonOrderAgreementNote.Location = new System.Drawing.Point(1125, 122);
             this.buttonOrderAgreementNote.Name = "buttonOrderAgreementNote";
-            this.buttonOrderAgreementNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementNote.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementNote.TabIndex = 12;
-            this.buttonOrderAgreementNote.Text = "Order Agreement Note";
+            this.buttonOrderAgreementNote.Text = "Note";
             this.buttonOrderAgreementNote.Click += new System.EventHandler(this.buttonOrderAgreementNote_Click);
             this.buttonOrderAgreementNote.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementNote_EnabledChanged);
             // 
             // buttonOrderFeeNote
             // 
+            this.buttonOrderFeeNote.Location = new System.Drawing.Point(1125, 122);
             this.buttonOrderFeeNote.Name = "buttonOrderFeeNote";
-            this.buttonOrderFeeNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeNote.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderFeeNote.TabIndex = 10;
-            this.buttonOrderFeeNote.Text = "Order Fee Note";
+            this.buttonOrderFeeNote.Text = "Note";
             this.buttonOrderFeeNote.Click += new System.EventHandler(this.buttonOrderFeeNote_Click);
             this.buttonOrderFeeNote.EnabledChanged += new System.EventHandler(this.buttonOrderFeeNote_EnabledChanged);
             // 
@@ -9958,18 +10108,20 @@ namespace Ekonomi
             // 
             // buttonOrderServiceAdvancedSearch
             // 
+            this.buttonOrderServiceAdvancedSearch.Location = new System.Drawing.Point(988, 14);
             this.buttonOrderServiceAdvancedSearch.Name = "buttonOrderServiceAdvancedSearch";
-            this.buttonOrderServiceAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonOrderServiceAdvancedSearch.TabIndex = 36;
-            this.buttonOrderServiceAdvancedSearch.Text = "Order Service Advanced Search";
+            this.buttonOrderServiceAdvancedSearch.Text = "Advanced Search";
             this.buttonOrderServiceAdvancedSearch.Click += new System.EventHandler(this.buttonOrderServiceAdvancedSearch_Click);
             // 
             // buttonOrderFeeAdvancedSearch
             // 
+            this.buttonOrderFeeAdvancedSearch.Location = new System.Drawing.Point(988, 14);
             this.buttonOrderFeeAdvancedSearch.Name = "buttonOrderFeeAdvancedSearch";
-            this.buttonOrderFeeAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonOrderFeeAdvancedSearch.TabIndex = 25;
-            this.buttonOrderFeeAdvancedSearch.Text = "Order Fee Advanced Search";
+            this.buttonOrderFeeAdvancedSearch.Text = "Advanced Search";
             this.buttonOrderFeeAdvancedSearch.Click += new System.EventHandler(this.buttonOrderFeeAdvancedSearch_Click);
             // 
             // buttonBillAdvancedSearch
@@ -10536,11 +10688,11 @@ namespace Ekonomi
             // 
             // checkBoxOrderAgreementKeepBilling
             // 
-            this.checkBoxOrderAgreementKeepBilling.Location = new System.Drawing.Point(136, 228);
+            this.checkBoxOrderAgreementKeepBilling.Location = new System.Drawing.Point(330, 42);
             this.checkBoxOrderAgreementKeepBilling.Name = "checkBoxOrderAgreementKeepBilling";
             this.checkBoxOrderAgreementKeepBilling.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementKeepBilling.TabIndex = 73;
-            this.checkBoxOrderAgreementKeepBilling.Text = "Order Agreement Keep Billing";
+            this.checkBoxOrderAgreementKeepBilling.Text = "Keep Billing";
             this.checkBoxOrderAgreementKeepBilling.AutoSize = true;
             this.checkBoxOrderAgreementKeepBilling.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementKeepBilling_CheckedChanged);
             // 
@@ -10639,10 +10791,11 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementOffer
             // 
+            this.buttonOrderAgreementOffer.Location = new System.Drawing.Point(1125, 151);
             this.buttonOrderAgreementOffer.Name = "buttonOrderAgreementOffer";
-            this.buttonOrderAgreementOffer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementOffer.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementOffer.TabIndex = 13;
-            this.buttonOrderAgreementOffer.Text = "Order Agreement Offer";
+            this.buttonOrderAgreementOffer.Text = "Offer";
             this.buttonOrderAgreementOffer.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementOffer_EnabledChanged);
             this.buttonOrderAgreementOffer.Click += new System.EventHandler(this.buttonOrderOffer_Click);
             // 
@@ -11436,19 +11589,21 @@ namespace Ekonomi
             // 
             // buttonOrderServiceCopy
             // 
+            this.buttonOrderServiceCopy.Location = new System.Drawing.Point(1125, 180);
             this.buttonOrderServiceCopy.Name = "buttonOrderServiceCopy";
-            this.buttonOrderServiceCopy.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceCopy.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceCopy.TabIndex = 7;
-            this.buttonOrderServiceCopy.Text = "Order Service Copy";
+            this.buttonOrderServiceCopy.Text = "Copy";
             this.buttonOrderServiceCopy.Click += new System.EventHandler(this.buttonOrderServiceCopy_Click);
             this.buttonOrderServiceCopy.EnabledChanged += new System.EventHandler(this.buttonOrderServiceCopy_EnabledChanged);
             // 
             // buttonOrderAgreementCopy
             // 
+            this.buttonOrderAgreementCopy.Location = new System.Drawing.Point(1125, 180);
             this.buttonOrderAgreementCopy.Name = "buttonOrderAgreementCopy";
-            this.buttonOrderAgreementCopy.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementCopy.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementCopy.TabIndex = 14;
-            this.buttonOrderAgreementCopy.Text = "Order Agreement Copy";
+            this.buttonOrderAgreementCopy.Text = "Copy";
             this.buttonOrderAgreementCopy.Click += new System.EventHandler(this.buttonOrderAgreementCopy_Click);
             this.buttonOrderAgreementCopy.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementCopy_EnabledChanged);
             // 
@@ -11479,104 +11634,104 @@ namespace Ekonomi
             // 
             // comboBoxTemplateServiceAccountVat
             // 
-            this.comboBoxTemplateServiceAccountVat.Location = new System.Drawing.Point(6, 46);
+            this.comboBoxTemplateServiceAccountVat.Location = new System.Drawing.Point(300, 162);
             this.comboBoxTemplateServiceAccountVat.Name = "comboBoxTemplateServiceAccountVat";
-            this.comboBoxTemplateServiceAccountVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceAccountVat.Size = new System.Drawing.Size(100, 21);
             this.comboBoxTemplateServiceAccountVat.TabIndex = 6;
             this.comboBoxTemplateServiceAccountVat.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceAccountVat_TextChanged);
             // 
             // labelTemplateServiceAccountVat
             // 
-            this.labelTemplateServiceAccountVat.Location = new System.Drawing.Point(136, 46);
+            this.labelTemplateServiceAccountVat.Location = new System.Drawing.Point(220, 165);
             this.labelTemplateServiceAccountVat.Name = "labelTemplateServiceAccountVat";
             this.labelTemplateServiceAccountVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceAccountVat.TabIndex = 7;
-            this.labelTemplateServiceAccountVat.Text = "Template Service Account Vat";
+            this.labelTemplateServiceAccountVat.Text = "Account Vat";
             this.labelTemplateServiceAccountVat.AutoSize = true;
             // 
             // comboBoxTemplateServiceAccountPrice
             // 
-            this.comboBoxTemplateServiceAccountPrice.Location = new System.Drawing.Point(266, 46);
+            this.comboBoxTemplateServiceAccountPrice.Location = new System.Drawing.Point(110, 162);
             this.comboBoxTemplateServiceAccountPrice.Name = "comboBoxTemplateServiceAccountPrice";
-            this.comboBoxTemplateServiceAccountPrice.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceAccountPrice.Size = new System.Drawing.Size(100, 21);
             this.comboBoxTemplateServiceAccountPrice.TabIndex = 8;
             this.comboBoxTemplateServiceAccountPrice.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceAccountPrice_TextChanged);
             // 
             // labelTemplateServiceAccountPrice
             // 
-            this.labelTemplateServiceAccountPrice.Location = new System.Drawing.Point(396, 46);
+            this.labelTemplateServiceAccountPrice.Location = new System.Drawing.Point(6, 165);
             this.labelTemplateServiceAccountPrice.Name = "labelTemplateServiceAccountPrice";
             this.labelTemplateServiceAccountPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceAccountPrice.TabIndex = 9;
-            this.labelTemplateServiceAccountPrice.Text = "Template Service Account Price";
+            this.labelTemplateServiceAccountPrice.Text = "Account Price";
             this.labelTemplateServiceAccountPrice.AutoSize = true;
             // 
             // comboBoxTemplateAgreementAccountVat
             // 
-            this.comboBoxTemplateAgreementAccountVat.Location = new System.Drawing.Point(656, 46);
+            this.comboBoxTemplateAgreementAccountVat.Location = new System.Drawing.Point(290, 162);
             this.comboBoxTemplateAgreementAccountVat.Name = "comboBoxTemplateAgreementAccountVat";
-            this.comboBoxTemplateAgreementAccountVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementAccountVat.Size = new System.Drawing.Size(70, 21);
             this.comboBoxTemplateAgreementAccountVat.TabIndex = 24;
             this.comboBoxTemplateAgreementAccountVat.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementAccountVat_TextChanged);
             // 
             // labelTemplateAgreementAccountVat
             // 
-            this.labelTemplateAgreementAccountVat.Location = new System.Drawing.Point(6, 72);
+            this.labelTemplateAgreementAccountVat.Location = new System.Drawing.Point(220, 165);
             this.labelTemplateAgreementAccountVat.Name = "labelTemplateAgreementAccountVat";
             this.labelTemplateAgreementAccountVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementAccountVat.TabIndex = 25;
-            this.labelTemplateAgreementAccountVat.Text = "Template Agreement Account Vat";
+            this.labelTemplateAgreementAccountVat.Text = "Account Vat";
             this.labelTemplateAgreementAccountVat.AutoSize = true;
             // 
             // comboBoxTemplateAgreementAccountPrice
             // 
-            this.comboBoxTemplateAgreementAccountPrice.Location = new System.Drawing.Point(136, 72);
+            this.comboBoxTemplateAgreementAccountPrice.Location = new System.Drawing.Point(110, 162);
             this.comboBoxTemplateAgreementAccountPrice.Name = "comboBoxTemplateAgreementAccountPrice";
-            this.comboBoxTemplateAgreementAccountPrice.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementAccountPrice.Size = new System.Drawing.Size(100, 21);
             this.comboBoxTemplateAgreementAccountPrice.TabIndex = 26;
             this.comboBoxTemplateAgreementAccountPrice.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementAccountPrice_TextChanged);
             // 
             // labelTemplateAgreementAccountPrice
             // 
-            this.labelTemplateAgreementAccountPrice.Location = new System.Drawing.Point(266, 72);
+            this.labelTemplateAgreementAccountPrice.Location = new System.Drawing.Point(6, 165);
             this.labelTemplateAgreementAccountPrice.Name = "labelTemplateAgreementAccountPrice";
             this.labelTemplateAgreementAccountPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementAccountPrice.TabIndex = 27;
-            this.labelTemplateAgreementAccountPrice.Text = "Template Agreement Account Price";
+            this.labelTemplateAgreementAccountPrice.Text = "Account Price";
             this.labelTemplateAgreementAccountPrice.AutoSize = true;
             // 
             // comboBoxTemplateFeeAccountVat
             // 
-            this.comboBoxTemplateFeeAccountVat.Location = new System.Drawing.Point(6, 98);
+            this.comboBoxTemplateFeeAccountVat.Location = new System.Drawing.Point(300, 162);
             this.comboBoxTemplateFeeAccountVat.Name = "comboBoxTemplateFeeAccountVat";
-            this.comboBoxTemplateFeeAccountVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateFeeAccountVat.Size = new System.Drawing.Size(100, 21);
             this.comboBoxTemplateFeeAccountVat.TabIndex = 22;
             this.comboBoxTemplateFeeAccountVat.TextChanged += new System.EventHandler(this.comboBoxTemplateFeeAccountVat_TextChanged);
             // 
             // labelTemplateFeeAccountVat
             // 
-            this.labelTemplateFeeAccountVat.Location = new System.Drawing.Point(136, 98);
+            this.labelTemplateFeeAccountVat.Location = new System.Drawing.Point(220, 165);
             this.labelTemplateFeeAccountVat.Name = "labelTemplateFeeAccountVat";
             this.labelTemplateFeeAccountVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeAccountVat.TabIndex = 23;
-            this.labelTemplateFeeAccountVat.Text = "Template Fee Account Vat";
+            this.labelTemplateFeeAccountVat.Text = "Account Vat";
             this.labelTemplateFeeAccountVat.AutoSize = true;
             // 
             // comboBoxTemplateFeeAccountPrice
             // 
-            this.comboBoxTemplateFeeAccountPrice.Location = new System.Drawing.Point(266, 98);
+            this.comboBoxTemplateFeeAccountPrice.Location = new System.Drawing.Point(110, 162);
             this.comboBoxTemplateFeeAccountPrice.Name = "comboBoxTemplateFeeAccountPrice";
-            this.comboBoxTemplateFeeAccountPrice.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateFeeAccountPrice.Size = new System.Drawing.Size(100, 21);
             this.comboBoxTemplateFeeAccountPrice.TabIndex = 24;
             this.comboBoxTemplateFeeAccountPrice.TextChanged += new System.EventHandler(this.comboBoxTemplateFeeAccountPrice_TextChanged);
             // 
             // labelTemplateFeeAccountPrice
             // 
-            this.labelTemplateFeeAccountPrice.Location = new System.Drawing.Point(396, 98);
+            this.labelTemplateFeeAccountPrice.Location = new System.Drawing.Point(6, 165);
             this.labelTemplateFeeAccountPrice.Name = "labelTemplateFeeAccountPrice";
             this.labelTemplateFeeAccountPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeAccountPrice.TabIndex = 25;
-            this.labelTemplateFeeAccountPrice.Text = "Template Fee Account Price";
+            this.labelTemplateFeeAccountPrice.Text = "Account Price";
             this.labelTemplateFeeAccountPrice.AutoSize = true;
             // 
             // labelOfferDeliveryTerms
@@ -11907,20 +12062,20 @@ namespace Ekonomi
             // 
             // textBoxOrderAgreementDaysBeforeBill
             // 
-            this.textBoxOrderAgreementDaysBeforeBill.Location = new System.Drawing.Point(266, 228);
+            this.textBoxOrderAgreementDaysBeforeBill.Location = new System.Drawing.Point(280, 40);
             this.textBoxOrderAgreementDaysBeforeBill.Name = "textBoxOrderAgreementDaysBeforeBill";
-            this.textBoxOrderAgreementDaysBeforeBill.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementDaysBeforeBill.Size = new System.Drawing.Size(40, 20);
             this.textBoxOrderAgreementDaysBeforeBill.TabIndex = 74;
             this.textBoxOrderAgreementDaysBeforeBill.Leave += new System.EventHandler(this.textBoxOrderAgreementDaysBeforeBill_Leave);
             this.textBoxOrderAgreementDaysBeforeBill.TextChanged += new System.EventHandler(this.textBoxOrderAgreementDaysBeforeBill_TextChanged);
             // 
             // labelOrderAgreementDaysBeforeBill
             // 
-            this.labelOrderAgreementDaysBeforeBill.Location = new System.Drawing.Point(396, 228);
+            this.labelOrderAgreementDaysBeforeBill.Location = new System.Drawing.Point(180, 43);
             this.labelOrderAgreementDaysBeforeBill.Name = "labelOrderAgreementDaysBeforeBill";
             this.labelOrderAgreementDaysBeforeBill.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementDaysBeforeBill.TabIndex = 75;
-            this.labelOrderAgreementDaysBeforeBill.Text = "Order Agreement Days Before Bill";
+            this.labelOrderAgreementDaysBeforeBill.Text = "Days Before Bill";
             this.labelOrderAgreementDaysBeforeBill.AutoSize = true;
             // 
             // buttonCreditBillDeletePost
@@ -12014,36 +12169,36 @@ namespace Ekonomi
             // 
             // comboBoxTemplateServiceSupplier
             // 
-            this.comboBoxTemplateServiceSupplier.Location = new System.Drawing.Point(526, 46);
+            this.comboBoxTemplateServiceSupplier.Location = new System.Drawing.Point(110, 136);
             this.comboBoxTemplateServiceSupplier.Name = "comboBoxTemplateServiceSupplier";
-            this.comboBoxTemplateServiceSupplier.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceSupplier.Size = new System.Drawing.Size(250, 21);
             this.comboBoxTemplateServiceSupplier.TabIndex = 10;
             this.comboBoxTemplateServiceSupplier.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceSupplier_TextChanged);
             // 
             // labelTemplateServiceSupplier
             // 
-            this.labelTemplateServiceSupplier.Location = new System.Drawing.Point(656, 46);
+            this.labelTemplateServiceSupplier.Location = new System.Drawing.Point(6, 139);
             this.labelTemplateServiceSupplier.Name = "labelTemplateServiceSupplier";
             this.labelTemplateServiceSupplier.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceSupplier.TabIndex = 11;
-            this.labelTemplateServiceSupplier.Text = "Template Service Supplier";
+            this.labelTemplateServiceSupplier.Text = "Supplier";
             this.labelTemplateServiceSupplier.AutoSize = true;
             // 
             // comboBoxTemplateAgreementSupplier
             // 
-            this.comboBoxTemplateAgreementSupplier.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxTemplateAgreementSupplier.Location = new System.Drawing.Point(110, 136);
             this.comboBoxTemplateAgreementSupplier.Name = "comboBoxTemplateAgreementSupplier";
-            this.comboBoxTemplateAgreementSupplier.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementSupplier.Size = new System.Drawing.Size(250, 21);
             this.comboBoxTemplateAgreementSupplier.TabIndex = 28;
             this.comboBoxTemplateAgreementSupplier.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementSupplier_TextChanged);
             // 
             // labelTemplateAgreementSupplier
             // 
-            this.labelTemplateAgreementSupplier.Location = new System.Drawing.Point(526, 72);
+            this.labelTemplateAgreementSupplier.Location = new System.Drawing.Point(6, 139);
             this.labelTemplateAgreementSupplier.Name = "labelTemplateAgreementSupplier";
             this.labelTemplateAgreementSupplier.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementSupplier.TabIndex = 29;
-            this.labelTemplateAgreementSupplier.Text = "Template Agreement Supplier";
+            this.labelTemplateAgreementSupplier.Text = "Supplier";
             this.labelTemplateAgreementSupplier.AutoSize = true;
             // 
             // buttonStockNote
@@ -12481,10 +12636,11 @@ namespace Ekonomi
             // 
             // buttonOrderServiceStock
             // 
+            this.buttonOrderServiceStock.Location = new System.Drawing.Point(1125, 122);
             this.buttonOrderServiceStock.Name = "buttonOrderServiceStock";
-            this.buttonOrderServiceStock.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceStock.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceStock.TabIndex = 12;
-            this.buttonOrderServiceStock.Text = "Order Service Stock";
+            this.buttonOrderServiceStock.Text = "Stock";
             this.buttonOrderServiceStock.Click += new System.EventHandler(this.buttonTemplateServiceStock_Click);
             // 
             // StripMenuItemOrder
@@ -13974,7 +14130,6 @@ namespace Ekonomi
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceDescription);
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceVatPercent);
             this.tabPageTemplateService.Controls.Add(this.textBoxTemplateServiceVat);
-            this.tabPageTemplateService.Controls.Add(this.groupBoxTemplateServiceSearch);
             this.tabPageTemplateService.Controls.Add(this.buttonTemplateServiceSearch);
             this.tabPageTemplateService.Controls.Add(this.comboBoxTemplateServiceAccountVat);
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceAccountVat);
@@ -13989,11 +14144,6 @@ namespace Ekonomi
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceName);
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceNumber);
             this.tabPageTemplateService.Controls.Add(this.groupBoxTemplateServicePrice);
-            this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceNumber4);
-            this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceNumber3);
-            this.tabPageTemplateService.Controls.Add(this.labellabelTemplateServiceNumber2);
-            this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceNumber1);
-            this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceNumber5);
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceUnit);
             this.tabPageTemplateService.Controls.Add(this.comboBoxTemplateServiceUnit);
             this.tabPageTemplateService.Controls.Add(this.comboBoxTemplateServiceVat);
@@ -14022,19 +14172,6 @@ namespace Ekonomi
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementCancelTime);
             this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementVat);
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementVatPercent);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice5);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice4);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice3);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice2);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice1);
-            this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementAnnualPrice);
-            this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementMonthlyPrice);
-            this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementPeriodPrice);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementPeriodPrice5);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementPeriodPrice4);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementPeriodPrice3);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementPeriodPrice2);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementPeriodPrice1);
             this.tabPageTemplateAgreement.Controls.Add(this.buttonTemplateAgreementSearch);
             this.tabPageTemplateAgreement.Controls.Add(this.comboBoxTemplateAgreementAccountVat);
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementAccountVat);
@@ -14042,11 +14179,6 @@ namespace Ekonomi
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementAccountPrice);
             this.tabPageTemplateAgreement.Controls.Add(this.comboBoxTemplateAgreementSupplier);
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementSupplier);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateServicePrice5);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateServicePrice4);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateServicePrice3);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateServicePrice2);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateServicePrice1);
             this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementNumber);
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementNumber);
             this.tabPageTemplateAgreement.Controls.Add(this.listViewTemplateAgreement);
@@ -14059,7 +14191,6 @@ namespace Ekonomi
             this.tabPageTemplateAgreement.Controls.Add(this.comboBoxTemplateAgreementCurrency);
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementCurrency);
             this.tabPageTemplateAgreement.Controls.Add(this.groupBoxTemplateAgreementPrice);
-            this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementNr);
             this.tabPageTemplateAgreement.Controls.Add(this.buttonTemplateAgreementClear);
             this.tabPageTemplateAgreement.Controls.Add(this.buttonTemplateAgreementDelete);
             this.tabPageTemplateAgreement.Controls.Add(this.buttonTemplateAgreementSaveChanges);
@@ -14077,8 +14208,9 @@ namespace Ekonomi
             this.columnHeaderTemplateService1,
             this.columnHeaderTemplateService2,
             this.columnHeaderTemplateService3});
-            this.listViewTemplateService.Location = new System.Drawing.Point(6, 72);
+            this.listViewTemplateService.Location = new System.Drawing.Point(6, 194);
             this.listViewTemplateService.Name = "listViewTemplateService";
+            this.listViewTemplateService.Size = new System.Drawing.Size(1203, 634);
             this.listViewTemplateService.TabIndex = 13;
             this.listViewTemplateService.View = System.Windows.Forms.View.Details;
             this.listViewTemplateService.FullRowSelect = true;
@@ -14088,15 +14220,15 @@ namespace Ekonomi
             // 
             // textBoxTemplateServiceName
             // 
-            this.textBoxTemplateServiceName.Location = new System.Drawing.Point(136, 72);
+            this.textBoxTemplateServiceName.Location = new System.Drawing.Point(110, 32);
             this.textBoxTemplateServiceName.Name = "textBoxTemplateServiceName";
-            this.textBoxTemplateServiceName.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServiceName.Size = new System.Drawing.Size(250, 20);
             this.textBoxTemplateServiceName.TabIndex = 14;
             this.textBoxTemplateServiceName.TextChanged += new System.EventHandler(this.textBoxTemplateServiceName_TextChanged);
             // 
             // textBoxTemplateServiceNumber
             // 
-            this.textBoxTemplateServiceNumber.Location = new System.Drawing.Point(266, 72);
+            this.textBoxTemplateServiceNumber.Location = new System.Drawing.Point(110, 6);
             this.textBoxTemplateServiceNumber.Name = "textBoxTemplateServiceNumber";
             this.textBoxTemplateServiceNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxTemplateServiceNumber.TabIndex = 15;
@@ -14104,20 +14236,20 @@ namespace Ekonomi
             // 
             // labelTemplateServiceName
             // 
-            this.labelTemplateServiceName.Location = new System.Drawing.Point(396, 72);
+            this.labelTemplateServiceName.Location = new System.Drawing.Point(6, 35);
             this.labelTemplateServiceName.Name = "labelTemplateServiceName";
             this.labelTemplateServiceName.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceName.TabIndex = 16;
-            this.labelTemplateServiceName.Text = "Template Service Name";
+            this.labelTemplateServiceName.Text = "Name";
             this.labelTemplateServiceName.AutoSize = true;
             // 
             // labelTemplateServiceNumber
             // 
-            this.labelTemplateServiceNumber.Location = new System.Drawing.Point(526, 72);
+            this.labelTemplateServiceNumber.Location = new System.Drawing.Point(6, 9);
             this.labelTemplateServiceNumber.Name = "labelTemplateServiceNumber";
             this.labelTemplateServiceNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceNumber.TabIndex = 17;
-            this.labelTemplateServiceNumber.Text = "Template Service Number";
+            this.labelTemplateServiceNumber.Text = "Number";
             this.labelTemplateServiceNumber.AutoSize = true;
             // 
             // groupBoxTemplateServicePrice
@@ -14130,248 +14262,262 @@ namespace Ekonomi
             this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePriceName1);
             this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServicePrice);
             this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServicePriceGroup);
-            this.groupBoxTemplateServicePrice.Location = new System.Drawing.Point(656, 72);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServiceNumber1);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.labellabelTemplateServiceNumber2);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServiceNumber3);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServiceNumber4);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServiceNumber5);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePrice1);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePrice2);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePrice3);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePrice4);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePrice5);
+            this.groupBoxTemplateServicePrice.Location = new System.Drawing.Point(560, 6);
             this.groupBoxTemplateServicePrice.Name = "groupBoxTemplateServicePrice";
-            this.groupBoxTemplateServicePrice.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxTemplateServicePrice.Size = new System.Drawing.Size(270, 182);
             this.groupBoxTemplateServicePrice.TabIndex = 18;
-            this.groupBoxTemplateServicePrice.Text = "Template Service Price";
+            this.groupBoxTemplateServicePrice.Text = "Price";
             // 
             // labelTemplateServiceNumber4
             // 
-            this.labelTemplateServiceNumber4.Location = new System.Drawing.Point(6, 98);
+            this.labelTemplateServiceNumber4.Location = new System.Drawing.Point(6, 129);
             this.labelTemplateServiceNumber4.Name = "labelTemplateServiceNumber4";
             this.labelTemplateServiceNumber4.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceNumber4.TabIndex = 19;
-            this.labelTemplateServiceNumber4.Text = "Template Service Number4";
+            this.labelTemplateServiceNumber4.Text = "4";
             this.labelTemplateServiceNumber4.AutoSize = true;
             // 
             // labelTemplateServiceNumber3
             // 
-            this.labelTemplateServiceNumber3.Location = new System.Drawing.Point(136, 98);
+            this.labelTemplateServiceNumber3.Location = new System.Drawing.Point(6, 103);
             this.labelTemplateServiceNumber3.Name = "labelTemplateServiceNumber3";
             this.labelTemplateServiceNumber3.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceNumber3.TabIndex = 20;
-            this.labelTemplateServiceNumber3.Text = "Template Service Number3";
+            this.labelTemplateServiceNumber3.Text = "3";
             this.labelTemplateServiceNumber3.AutoSize = true;
             // 
             // labellabelTemplateServiceNumber2
             // 
-            this.labellabelTemplateServiceNumber2.Location = new System.Drawing.Point(266, 98);
+            this.labellabelTemplateServiceNumber2.Location = new System.Drawing.Point(6, 77);
             this.labellabelTemplateServiceNumber2.Name = "labellabelTemplateServiceNumber2";
             this.labellabelTemplateServiceNumber2.Size = new System.Drawing.Size(100, 13);
             this.labellabelTemplateServiceNumber2.TabIndex = 21;
-            this.labellabelTemplateServiceNumber2.Text = "Label Template Service Number2";
+            this.labellabelTemplateServiceNumber2.Text = "2";
             this.labellabelTemplateServiceNumber2.AutoSize = true;
             // 
             // labelTemplateServiceNumber1
             // 
-            this.labelTemplateServiceNumber1.Location = new System.Drawing.Point(396, 98);
+            this.labelTemplateServiceNumber1.Location = new System.Drawing.Point(6, 51);
             this.labelTemplateServiceNumber1.Name = "labelTemplateServiceNumber1";
             this.labelTemplateServiceNumber1.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceNumber1.TabIndex = 22;
-            this.labelTemplateServiceNumber1.Text = "Template Service Number1";
+            this.labelTemplateServiceNumber1.Text = "1";
             this.labelTemplateServiceNumber1.AutoSize = true;
             // 
             // labelTemplateServicePriceNumber
             // 
-            this.labelTemplateServicePriceNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelTemplateServicePriceNumber.Location = new System.Drawing.Point(6, 32);
             this.labelTemplateServicePriceNumber.Name = "labelTemplateServicePriceNumber";
             this.labelTemplateServicePriceNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServicePriceNumber.TabIndex = 0;
-            this.labelTemplateServicePriceNumber.Text = "Template Service Price Number";
+            this.labelTemplateServicePriceNumber.Text = "Nr";
             this.labelTemplateServicePriceNumber.AutoSize = true;
             // 
             // labelTemplateServiceNumber5
             // 
-            this.labelTemplateServiceNumber5.Location = new System.Drawing.Point(526, 98);
+            this.labelTemplateServiceNumber5.Location = new System.Drawing.Point(6, 155);
             this.labelTemplateServiceNumber5.Name = "labelTemplateServiceNumber5";
             this.labelTemplateServiceNumber5.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceNumber5.TabIndex = 23;
-            this.labelTemplateServiceNumber5.Text = "Template Service Number5";
+            this.labelTemplateServiceNumber5.Text = "5";
             this.labelTemplateServiceNumber5.AutoSize = true;
             // 
             // textBoxTemplateServicePriceName5
             // 
-            this.textBoxTemplateServicePriceName5.Location = new System.Drawing.Point(136, 20);
+            this.textBoxTemplateServicePriceName5.Location = new System.Drawing.Point(26, 152);
             this.textBoxTemplateServicePriceName5.Name = "textBoxTemplateServicePriceName5";
-            this.textBoxTemplateServicePriceName5.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePriceName5.Size = new System.Drawing.Size(150, 20);
             this.textBoxTemplateServicePriceName5.TabIndex = 1;
             // 
             // textBoxTemplateServicePriceName4
             // 
-            this.textBoxTemplateServicePriceName4.Location = new System.Drawing.Point(266, 20);
+            this.textBoxTemplateServicePriceName4.Location = new System.Drawing.Point(26, 126);
             this.textBoxTemplateServicePriceName4.Name = "textBoxTemplateServicePriceName4";
-            this.textBoxTemplateServicePriceName4.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePriceName4.Size = new System.Drawing.Size(150, 20);
             this.textBoxTemplateServicePriceName4.TabIndex = 2;
             // 
             // textBoxTemplateServicePriceName3
             // 
-            this.textBoxTemplateServicePriceName3.Location = new System.Drawing.Point(396, 20);
+            this.textBoxTemplateServicePriceName3.Location = new System.Drawing.Point(26, 100);
             this.textBoxTemplateServicePriceName3.Name = "textBoxTemplateServicePriceName3";
-            this.textBoxTemplateServicePriceName3.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePriceName3.Size = new System.Drawing.Size(150, 20);
             this.textBoxTemplateServicePriceName3.TabIndex = 3;
             // 
             // textBoxTemplateServicePriceName2
             // 
-            this.textBoxTemplateServicePriceName2.Location = new System.Drawing.Point(526, 20);
+            this.textBoxTemplateServicePriceName2.Location = new System.Drawing.Point(26, 74);
             this.textBoxTemplateServicePriceName2.Name = "textBoxTemplateServicePriceName2";
-            this.textBoxTemplateServicePriceName2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePriceName2.Size = new System.Drawing.Size(150, 20);
             this.textBoxTemplateServicePriceName2.TabIndex = 4;
             // 
             // textBoxTemplateServicePriceName1
             // 
-            this.textBoxTemplateServicePriceName1.Location = new System.Drawing.Point(656, 20);
+            this.textBoxTemplateServicePriceName1.Location = new System.Drawing.Point(26, 48);
             this.textBoxTemplateServicePriceName1.Name = "textBoxTemplateServicePriceName1";
-            this.textBoxTemplateServicePriceName1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePriceName1.Size = new System.Drawing.Size(150, 20);
             this.textBoxTemplateServicePriceName1.TabIndex = 5;
             // 
             // labelTemplateServicePrice
             // 
-            this.labelTemplateServicePrice.Location = new System.Drawing.Point(6, 46);
+            this.labelTemplateServicePrice.Location = new System.Drawing.Point(182, 32);
             this.labelTemplateServicePrice.Name = "labelTemplateServicePrice";
             this.labelTemplateServicePrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServicePrice.TabIndex = 6;
-            this.labelTemplateServicePrice.Text = "Template Service Price";
+            this.labelTemplateServicePrice.Text = "Price";
             this.labelTemplateServicePrice.AutoSize = true;
             // 
             // labelTemplateServicePriceGroup
             // 
-            this.labelTemplateServicePriceGroup.Location = new System.Drawing.Point(136, 46);
+            this.labelTemplateServicePriceGroup.Location = new System.Drawing.Point(26, 32);
             this.labelTemplateServicePriceGroup.Name = "labelTemplateServicePriceGroup";
             this.labelTemplateServicePriceGroup.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServicePriceGroup.TabIndex = 7;
-            this.labelTemplateServicePriceGroup.Text = "Template Service Price Group";
+            this.labelTemplateServicePriceGroup.Text = "Price Group";
             this.labelTemplateServicePriceGroup.AutoSize = true;
             // 
             // textBoxTemplateServicePrice5
             // 
-            this.textBoxTemplateServicePrice5.Location = new System.Drawing.Point(656, 72);
+            this.textBoxTemplateServicePrice5.Location = new System.Drawing.Point(182, 152);
             this.textBoxTemplateServicePrice5.Name = "textBoxTemplateServicePrice5";
-            this.textBoxTemplateServicePrice5.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePrice5.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateServicePrice5.TabIndex = 30;
             this.textBoxTemplateServicePrice5.Leave += new System.EventHandler(this.textBoxTemplateServicePrice5_Leave);
             this.textBoxTemplateServicePrice5.TextChanged += new System.EventHandler(this.textBoxTemplateServicePrice5_TextChanged);
             // 
             // textBoxTemplateServicePrice4
             // 
-            this.textBoxTemplateServicePrice4.Location = new System.Drawing.Point(6, 98);
+            this.textBoxTemplateServicePrice4.Location = new System.Drawing.Point(182, 126);
             this.textBoxTemplateServicePrice4.Name = "textBoxTemplateServicePrice4";
-            this.textBoxTemplateServicePrice4.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePrice4.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateServicePrice4.TabIndex = 31;
             this.textBoxTemplateServicePrice4.Leave += new System.EventHandler(this.textBoxTemplateServicePrice4_Leave);
             this.textBoxTemplateServicePrice4.TextChanged += new System.EventHandler(this.textBoxTemplateServicePrice4_TextChanged);
             // 
             // textBoxTemplateServicePrice3
             // 
-            this.textBoxTemplateServicePrice3.Location = new System.Drawing.Point(136, 98);
+            this.textBoxTemplateServicePrice3.Location = new System.Drawing.Point(182, 100);
             this.textBoxTemplateServicePrice3.Name = "textBoxTemplateServicePrice3";
-            this.textBoxTemplateServicePrice3.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePrice3.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateServicePrice3.TabIndex = 32;
             this.textBoxTemplateServicePrice3.Leave += new System.EventHandler(this.textBoxTemplateServicePrice3_Leave);
             this.textBoxTemplateServicePrice3.TextChanged += new System.EventHandler(this.textBoxTemplateServicePrice3_TextChanged);
             // 
             // textBoxTemplateServicePrice2
             // 
-            this.textBoxTemplateServicePrice2.Location = new System.Drawing.Point(266, 98);
+            this.textBoxTemplateServicePrice2.Location = new System.Drawing.Point(182, 74);
             this.textBoxTemplateServicePrice2.Name = "textBoxTemplateServicePrice2";
-            this.textBoxTemplateServicePrice2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePrice2.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateServicePrice2.TabIndex = 33;
             this.textBoxTemplateServicePrice2.Leave += new System.EventHandler(this.textBoxTemplateServicePrice2_Leave);
             this.textBoxTemplateServicePrice2.TextChanged += new System.EventHandler(this.textBoxTemplateServicePrice2_TextChanged);
             // 
             // textBoxTemplateServicePrice1
             // 
-            this.textBoxTemplateServicePrice1.Location = new System.Drawing.Point(396, 98);
+            this.textBoxTemplateServicePrice1.Location = new System.Drawing.Point(182, 48);
             this.textBoxTemplateServicePrice1.Name = "textBoxTemplateServicePrice1";
-            this.textBoxTemplateServicePrice1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePrice1.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateServicePrice1.TabIndex = 34;
             this.textBoxTemplateServicePrice1.Leave += new System.EventHandler(this.textBoxTemplateServicePrice1_Leave);
             this.textBoxTemplateServicePrice1.TextChanged += new System.EventHandler(this.textBoxTemplateServicePrice1_TextChanged);
             // 
             // labelTemplateServiceUnit
             // 
-            this.labelTemplateServiceUnit.Location = new System.Drawing.Point(656, 98);
+            this.labelTemplateServiceUnit.Location = new System.Drawing.Point(6, 87);
             this.labelTemplateServiceUnit.Name = "labelTemplateServiceUnit";
             this.labelTemplateServiceUnit.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceUnit.TabIndex = 24;
-            this.labelTemplateServiceUnit.Text = "Template Service Unit";
+            this.labelTemplateServiceUnit.Text = "Unit";
             this.labelTemplateServiceUnit.AutoSize = true;
             // 
             // comboBoxTemplateServiceUnit
             // 
-            this.comboBoxTemplateServiceUnit.Location = new System.Drawing.Point(6, 124);
+            this.comboBoxTemplateServiceUnit.Location = new System.Drawing.Point(110, 84);
             this.comboBoxTemplateServiceUnit.Name = "comboBoxTemplateServiceUnit";
-            this.comboBoxTemplateServiceUnit.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceUnit.Size = new System.Drawing.Size(80, 21);
             this.comboBoxTemplateServiceUnit.TabIndex = 25;
             this.comboBoxTemplateServiceUnit.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceUnit_TextChanged);
             // 
             // comboBoxTemplateServiceVat
             // 
-            this.comboBoxTemplateServiceVat.Location = new System.Drawing.Point(136, 124);
+            this.comboBoxTemplateServiceVat.Location = new System.Drawing.Point(110, 110);
             this.comboBoxTemplateServiceVat.Name = "comboBoxTemplateServiceVat";
-            this.comboBoxTemplateServiceVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceVat.Size = new System.Drawing.Size(60, 21);
             this.comboBoxTemplateServiceVat.TabIndex = 26;
             this.comboBoxTemplateServiceVat.DropDownClosed += new System.EventHandler(this.comboBoxTemplateServiceVat_DropDownClosed);
             this.comboBoxTemplateServiceVat.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceVat_TextChanged);
             // 
             // labelTemplateServiceVat
             // 
-            this.labelTemplateServiceVat.Location = new System.Drawing.Point(266, 124);
+            this.labelTemplateServiceVat.Location = new System.Drawing.Point(6, 113);
             this.labelTemplateServiceVat.Name = "labelTemplateServiceVat";
             this.labelTemplateServiceVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceVat.TabIndex = 27;
-            this.labelTemplateServiceVat.Text = "Template Service Vat";
+            this.labelTemplateServiceVat.Text = "Vat";
             this.labelTemplateServiceVat.AutoSize = true;
             // 
             // comboBoxTemplateServiceCurrency
             // 
-            this.comboBoxTemplateServiceCurrency.Location = new System.Drawing.Point(396, 124);
+            this.comboBoxTemplateServiceCurrency.Location = new System.Drawing.Point(260, 84);
             this.comboBoxTemplateServiceCurrency.Name = "comboBoxTemplateServiceCurrency";
-            this.comboBoxTemplateServiceCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceCurrency.Size = new System.Drawing.Size(70, 21);
             this.comboBoxTemplateServiceCurrency.TabIndex = 28;
             this.comboBoxTemplateServiceCurrency.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceCurrency_TextChanged);
             // 
             // labelTemplateServiceCurrency
             // 
-            this.labelTemplateServiceCurrency.Location = new System.Drawing.Point(526, 124);
+            this.labelTemplateServiceCurrency.Location = new System.Drawing.Point(200, 87);
             this.labelTemplateServiceCurrency.Name = "labelTemplateServiceCurrency";
             this.labelTemplateServiceCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceCurrency.TabIndex = 29;
-            this.labelTemplateServiceCurrency.Text = "Template Service Currency";
+            this.labelTemplateServiceCurrency.Text = "Currency";
             this.labelTemplateServiceCurrency.AutoSize = true;
             // 
             // buttonTemplateServiceClear
             // 
+            this.buttonTemplateServiceClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonTemplateServiceClear.Name = "buttonTemplateServiceClear";
-            this.buttonTemplateServiceClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateServiceClear.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateServiceClear.TabIndex = 30;
-            this.buttonTemplateServiceClear.Text = "Template Service Clear";
+            this.buttonTemplateServiceClear.Text = "Clear";
             this.buttonTemplateServiceClear.Click += new System.EventHandler(this.buttonTemplateServiceClear_Click);
             // 
             // buttonTemplateServiceDelete
             // 
+            this.buttonTemplateServiceDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonTemplateServiceDelete.Name = "buttonTemplateServiceDelete";
-            this.buttonTemplateServiceDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateServiceDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateServiceDelete.TabIndex = 31;
-            this.buttonTemplateServiceDelete.Text = "Template Service Delete";
+            this.buttonTemplateServiceDelete.Text = "Delete";
             this.buttonTemplateServiceDelete.EnabledChanged += new System.EventHandler(this.buttonTemplateServiceDelete_EnabledChanged);
             this.buttonTemplateServiceDelete.Click += new System.EventHandler(this.buttonTemplateServiceDelete_Click);
             // 
             // buttonTemplateServiceSaveChanges
             // 
+            this.buttonTemplateServiceSaveChanges.Location = new System.Drawing.Point(1125, 35);
             this.buttonTemplateServiceSaveChanges.Name = "buttonTemplateServiceSaveChanges";
-            this.buttonTemplateServiceSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateServiceSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateServiceSaveChanges.TabIndex = 32;
-            this.buttonTemplateServiceSaveChanges.Text = "Template Service Save Changes";
+            this.buttonTemplateServiceSaveChanges.Text = "Save Changes";
             this.buttonTemplateServiceSaveChanges.EnabledChanged += new System.EventHandler(this.buttonTemplateServiceSaveChanges_EnabledChanged);
             this.buttonTemplateServiceSaveChanges.Click += new System.EventHandler(this.buttonTemplateServiceSaveChanges_Click);
             // 
             // buttonTemplateServiceSaveNew
             // 
+            this.buttonTemplateServiceSaveNew.Location = new System.Drawing.Point(1125, 6);
             this.buttonTemplateServiceSaveNew.Name = "buttonTemplateServiceSaveNew";
-            this.buttonTemplateServiceSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateServiceSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateServiceSaveNew.TabIndex = 33;
-            this.buttonTemplateServiceSaveNew.Text = "Template Service Save New";
+            this.buttonTemplateServiceSaveNew.Text = "Save New";
             this.buttonTemplateServiceSaveNew.EnabledChanged += new System.EventHandler(this.buttonTemplateServiceSaveNew_EnabledChanged);
             this.buttonTemplateServiceSaveNew.Click += new System.EventHandler(this.buttonTemplateServiceSaveNew_Click);
             // 
@@ -14392,7 +14538,7 @@ namespace Ekonomi
             // 
             // textBoxTemplateAgreementNumber
             // 
-            this.textBoxTemplateAgreementNumber.Location = new System.Drawing.Point(526, 98);
+            this.textBoxTemplateAgreementNumber.Location = new System.Drawing.Point(110, 6);
             this.textBoxTemplateAgreementNumber.Name = "textBoxTemplateAgreementNumber";
             this.textBoxTemplateAgreementNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxTemplateAgreementNumber.TabIndex = 35;
@@ -14400,11 +14546,11 @@ namespace Ekonomi
             // 
             // labelTemplateAgreementNumber
             // 
-            this.labelTemplateAgreementNumber.Location = new System.Drawing.Point(656, 98);
+            this.labelTemplateAgreementNumber.Location = new System.Drawing.Point(6, 9);
             this.labelTemplateAgreementNumber.Name = "labelTemplateAgreementNumber";
             this.labelTemplateAgreementNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementNumber.TabIndex = 36;
-            this.labelTemplateAgreementNumber.Text = "Template Agreement Number";
+            this.labelTemplateAgreementNumber.Text = "Number";
             this.labelTemplateAgreementNumber.AutoSize = true;
             // 
             // listViewTemplateAgreement
@@ -14415,8 +14561,9 @@ namespace Ekonomi
             this.columnHeaderTemplateAgreement3,
             this.columnHeaderTemplateAgreement4,
             this.columnHeaderTemplateAgreement5});
-            this.listViewTemplateAgreement.Location = new System.Drawing.Point(6, 124);
+            this.listViewTemplateAgreement.Location = new System.Drawing.Point(6, 194);
             this.listViewTemplateAgreement.Name = "listViewTemplateAgreement";
+            this.listViewTemplateAgreement.Size = new System.Drawing.Size(1203, 634);
             this.listViewTemplateAgreement.TabIndex = 37;
             this.listViewTemplateAgreement.View = System.Windows.Forms.View.Details;
             this.listViewTemplateAgreement.FullRowSelect = true;
@@ -14426,71 +14573,71 @@ namespace Ekonomi
             // 
             // textBoxTemplateAgreementName
             // 
-            this.textBoxTemplateAgreementName.Location = new System.Drawing.Point(136, 124);
+            this.textBoxTemplateAgreementName.Location = new System.Drawing.Point(110, 32);
             this.textBoxTemplateAgreementName.Name = "textBoxTemplateAgreementName";
-            this.textBoxTemplateAgreementName.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementName.Size = new System.Drawing.Size(250, 20);
             this.textBoxTemplateAgreementName.TabIndex = 38;
             this.textBoxTemplateAgreementName.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementName_TextChanged);
             // 
             // labelTemplateAgreementName
             // 
-            this.labelTemplateAgreementName.Location = new System.Drawing.Point(266, 124);
+            this.labelTemplateAgreementName.Location = new System.Drawing.Point(6, 35);
             this.labelTemplateAgreementName.Name = "labelTemplateAgreementName";
             this.labelTemplateAgreementName.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementName.TabIndex = 39;
-            this.labelTemplateAgreementName.Text = "Template Agreement Name";
+            this.labelTemplateAgreementName.Text = "Name";
             this.labelTemplateAgreementName.AutoSize = true;
             // 
             // comboBoxTemplateAgreementUnit
             // 
-            this.comboBoxTemplateAgreementUnit.Location = new System.Drawing.Point(396, 124);
+            this.comboBoxTemplateAgreementUnit.Location = new System.Drawing.Point(110, 84);
             this.comboBoxTemplateAgreementUnit.Name = "comboBoxTemplateAgreementUnit";
-            this.comboBoxTemplateAgreementUnit.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementUnit.Size = new System.Drawing.Size(80, 21);
             this.comboBoxTemplateAgreementUnit.TabIndex = 40;
             this.comboBoxTemplateAgreementUnit.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementUnit_TextChanged);
             // 
             // labelTemplateAgreementUnit
             // 
-            this.labelTemplateAgreementUnit.Location = new System.Drawing.Point(526, 124);
+            this.labelTemplateAgreementUnit.Location = new System.Drawing.Point(6, 87);
             this.labelTemplateAgreementUnit.Name = "labelTemplateAgreementUnit";
             this.labelTemplateAgreementUnit.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementUnit.TabIndex = 41;
-            this.labelTemplateAgreementUnit.Text = "Template Agreement Unit";
+            this.labelTemplateAgreementUnit.Text = "Unit";
             this.labelTemplateAgreementUnit.AutoSize = true;
             // 
             // comboBoxTemplateAgreementVat
             // 
-            this.comboBoxTemplateAgreementVat.Location = new System.Drawing.Point(656, 124);
+            this.comboBoxTemplateAgreementVat.Location = new System.Drawing.Point(110, 110);
             this.comboBoxTemplateAgreementVat.Name = "comboBoxTemplateAgreementVat";
-            this.comboBoxTemplateAgreementVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementVat.Size = new System.Drawing.Size(60, 21);
             this.comboBoxTemplateAgreementVat.TabIndex = 42;
             this.comboBoxTemplateAgreementVat.DropDownClosed += new System.EventHandler(this.comboBoxTemplateAgreementVat_DropDownClosed);
             this.comboBoxTemplateAgreementVat.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementVat_TextChanged);
             // 
             // labelTemplateAgreementVat
             // 
-            this.labelTemplateAgreementVat.Location = new System.Drawing.Point(6, 150);
+            this.labelTemplateAgreementVat.Location = new System.Drawing.Point(6, 113);
             this.labelTemplateAgreementVat.Name = "labelTemplateAgreementVat";
             this.labelTemplateAgreementVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementVat.TabIndex = 43;
-            this.labelTemplateAgreementVat.Text = "Template Agreement Vat";
+            this.labelTemplateAgreementVat.Text = "Vat";
             this.labelTemplateAgreementVat.AutoSize = true;
             // 
             // comboBoxTemplateAgreementCurrency
             // 
-            this.comboBoxTemplateAgreementCurrency.Location = new System.Drawing.Point(136, 150);
+            this.comboBoxTemplateAgreementCurrency.Location = new System.Drawing.Point(260, 84);
             this.comboBoxTemplateAgreementCurrency.Name = "comboBoxTemplateAgreementCurrency";
-            this.comboBoxTemplateAgreementCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementCurrency.Size = new System.Drawing.Size(70, 21);
             this.comboBoxTemplateAgreementCurrency.TabIndex = 44;
             this.comboBoxTemplateAgreementCurrency.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementCurrency_TextChanged);
             // 
             // labelTemplateAgreementCurrency
             // 
-            this.labelTemplateAgreementCurrency.Location = new System.Drawing.Point(266, 150);
+            this.labelTemplateAgreementCurrency.Location = new System.Drawing.Point(200, 87);
             this.labelTemplateAgreementCurrency.Name = "labelTemplateAgreementCurrency";
             this.labelTemplateAgreementCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementCurrency.TabIndex = 45;
-            this.labelTemplateAgreementCurrency.Text = "Template Agreement Currency";
+            this.labelTemplateAgreementCurrency.Text = "Currency";
             this.labelTemplateAgreementCurrency.AutoSize = true;
             // 
             // groupBoxTemplateAgreementPrice
@@ -14512,192 +14659,222 @@ namespace Ekonomi
             this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementPrice3);
             this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementPrice2);
             this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementPrice1);
-            this.groupBoxTemplateAgreementPrice.Location = new System.Drawing.Point(396, 150);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementNr);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementMonthlyPrice);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementPeriodPrice);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementAnnualPrice);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice1);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice2);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice3);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice4);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice5);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementPeriodPrice1);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementPeriodPrice2);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementPeriodPrice3);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementPeriodPrice4);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementPeriodPrice5);
+            this.groupBoxTemplateAgreementPrice.Location = new System.Drawing.Point(560, 6);
             this.groupBoxTemplateAgreementPrice.Name = "groupBoxTemplateAgreementPrice";
+            this.groupBoxTemplateAgreementPrice.Size = new System.Drawing.Size(477, 182);
             this.groupBoxTemplateAgreementPrice.TabIndex = 46;
-            this.groupBoxTemplateAgreementPrice.Text = "Template Agreement Price";
+            this.groupBoxTemplateAgreementPrice.Text = "Price";
             // 
             // textBoxTemplateAgreementPrice5
             // 
+            this.textBoxTemplateAgreementPrice5.Location = new System.Drawing.Point(391, 152);
             this.textBoxTemplateAgreementPrice5.Name = "textBoxTemplateAgreementPrice5";
-            this.textBoxTemplateAgreementPrice5.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPrice5.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPrice5.TabIndex = 0;
             this.textBoxTemplateAgreementPrice5.Leave += new System.EventHandler(this.textBoxTemplateAgreementPrice5_Leave);
             this.textBoxTemplateAgreementPrice5.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPrice5_TextChanged);
             // 
             // textBoxTemplateAgreementPrice4
             // 
+            this.textBoxTemplateAgreementPrice4.Location = new System.Drawing.Point(391, 126);
             this.textBoxTemplateAgreementPrice4.Name = "textBoxTemplateAgreementPrice4";
-            this.textBoxTemplateAgreementPrice4.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPrice4.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPrice4.TabIndex = 1;
             this.textBoxTemplateAgreementPrice4.Leave += new System.EventHandler(this.textBoxTemplateAgreementPrice4_Leave);
             this.textBoxTemplateAgreementPrice4.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPrice4_TextChanged);
             // 
             // textBoxTemplateAgreementPrice3
             // 
+            this.textBoxTemplateAgreementPrice3.Location = new System.Drawing.Point(391, 100);
             this.textBoxTemplateAgreementPrice3.Name = "textBoxTemplateAgreementPrice3";
-            this.textBoxTemplateAgreementPrice3.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPrice3.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPrice3.TabIndex = 2;
             this.textBoxTemplateAgreementPrice3.Leave += new System.EventHandler(this.textBoxTemplateAgreementPrice3_Leave);
             this.textBoxTemplateAgreementPrice3.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPrice3_TextChanged);
             // 
             // textBoxTemplateAgreementPrice2
             // 
+            this.textBoxTemplateAgreementPrice2.Location = new System.Drawing.Point(391, 74);
             this.textBoxTemplateAgreementPrice2.Name = "textBoxTemplateAgreementPrice2";
-            this.textBoxTemplateAgreementPrice2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPrice2.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPrice2.TabIndex = 3;
             this.textBoxTemplateAgreementPrice2.Leave += new System.EventHandler(this.textBoxTemplateAgreementPrice2_Leave);
             this.textBoxTemplateAgreementPrice2.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPrice2_TextChanged);
             // 
             // textBoxTemplateAgreementPrice1
             // 
+            this.textBoxTemplateAgreementPrice1.Location = new System.Drawing.Point(391, 48);
             this.textBoxTemplateAgreementPrice1.Name = "textBoxTemplateAgreementPrice1";
-            this.textBoxTemplateAgreementPrice1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPrice1.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPrice1.TabIndex = 4;
             this.textBoxTemplateAgreementPrice1.Leave += new System.EventHandler(this.textBoxTemplateAgreementPrice1_Leave);
             this.textBoxTemplateAgreementPrice1.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPrice1_TextChanged);
             // 
             // textBoxTemplateAgreementPriceName5
             // 
-            this.textBoxTemplateAgreementPriceName5.Location = new System.Drawing.Point(6, 20);
+            this.textBoxTemplateAgreementPriceName5.Location = new System.Drawing.Point(26, 152);
             this.textBoxTemplateAgreementPriceName5.Name = "textBoxTemplateAgreementPriceName5";
+            this.textBoxTemplateAgreementPriceName5.Size = new System.Drawing.Size(187, 20);
             this.textBoxTemplateAgreementPriceName5.TabIndex = 5;
             // 
             // textBoxTemplateAgreementPriceName4
             // 
-            this.textBoxTemplateAgreementPriceName4.Location = new System.Drawing.Point(136, 20);
+            this.textBoxTemplateAgreementPriceName4.Location = new System.Drawing.Point(26, 126);
             this.textBoxTemplateAgreementPriceName4.Name = "textBoxTemplateAgreementPriceName4";
+            this.textBoxTemplateAgreementPriceName4.Size = new System.Drawing.Size(187, 20);
             this.textBoxTemplateAgreementPriceName4.TabIndex = 6;
             // 
             // textBoxTemplateAgreementPriceName3
             // 
-            this.textBoxTemplateAgreementPriceName3.Location = new System.Drawing.Point(266, 20);
+            this.textBoxTemplateAgreementPriceName3.Location = new System.Drawing.Point(26, 100);
             this.textBoxTemplateAgreementPriceName3.Name = "textBoxTemplateAgreementPriceName3";
+            this.textBoxTemplateAgreementPriceName3.Size = new System.Drawing.Size(187, 20);
             this.textBoxTemplateAgreementPriceName3.TabIndex = 7;
             // 
             // textBoxTemplateAgreementPriceName2
             // 
-            this.textBoxTemplateAgreementPriceName2.Location = new System.Drawing.Point(396, 20);
+            this.textBoxTemplateAgreementPriceName2.Location = new System.Drawing.Point(26, 74);
             this.textBoxTemplateAgreementPriceName2.Name = "textBoxTemplateAgreementPriceName2";
+            this.textBoxTemplateAgreementPriceName2.Size = new System.Drawing.Size(187, 20);
             this.textBoxTemplateAgreementPriceName2.TabIndex = 8;
             // 
             // textBoxTemplateAgreementPriceName1
             // 
-            this.textBoxTemplateAgreementPriceName1.Location = new System.Drawing.Point(526, 20);
+            this.textBoxTemplateAgreementPriceName1.Location = new System.Drawing.Point(26, 48);
             this.textBoxTemplateAgreementPriceName1.Name = "textBoxTemplateAgreementPriceName1";
+            this.textBoxTemplateAgreementPriceName1.Size = new System.Drawing.Size(187, 20);
             this.textBoxTemplateAgreementPriceName1.TabIndex = 9;
             // 
             // labelTemplateAgreementPrice
             // 
+            this.labelTemplateAgreementPrice.Location = new System.Drawing.Point(216, 16);
             this.labelTemplateAgreementPrice.Name = "labelTemplateAgreementPrice";
             this.labelTemplateAgreementPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice.TabIndex = 10;
-            this.labelTemplateAgreementPrice.Text = "Template Agreement Price";
+            this.labelTemplateAgreementPrice.Text = "Price";
             this.labelTemplateAgreementPrice.AutoSize = true;
             // 
             // labelTemplateAgreementPriceGroup
             // 
-            this.labelTemplateAgreementPriceGroup.Location = new System.Drawing.Point(656, 20);
+            this.labelTemplateAgreementPriceGroup.Location = new System.Drawing.Point(26, 32);
             this.labelTemplateAgreementPriceGroup.Name = "labelTemplateAgreementPriceGroup";
             this.labelTemplateAgreementPriceGroup.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPriceGroup.TabIndex = 11;
-            this.labelTemplateAgreementPriceGroup.Text = "Template Agreement Price Group";
+            this.labelTemplateAgreementPriceGroup.Text = "Price Group";
             this.labelTemplateAgreementPriceGroup.AutoSize = true;
             // 
             // labelTemplateAgreementPrice5
             // 
-            this.labelTemplateAgreementPrice5.Location = new System.Drawing.Point(6, 46);
+            this.labelTemplateAgreementPrice5.Location = new System.Drawing.Point(6, 155);
             this.labelTemplateAgreementPrice5.Name = "labelTemplateAgreementPrice5";
             this.labelTemplateAgreementPrice5.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice5.TabIndex = 12;
-            this.labelTemplateAgreementPrice5.Text = "Template Agreement Price5";
+            this.labelTemplateAgreementPrice5.Text = "5";
             this.labelTemplateAgreementPrice5.AutoSize = true;
             // 
             // labelTemplateAgreementPrice4
             // 
-            this.labelTemplateAgreementPrice4.Location = new System.Drawing.Point(136, 46);
+            this.labelTemplateAgreementPrice4.Location = new System.Drawing.Point(6, 129);
             this.labelTemplateAgreementPrice4.Name = "labelTemplateAgreementPrice4";
             this.labelTemplateAgreementPrice4.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice4.TabIndex = 13;
-            this.labelTemplateAgreementPrice4.Text = "Template Agreement Price4";
+            this.labelTemplateAgreementPrice4.Text = "4";
             this.labelTemplateAgreementPrice4.AutoSize = true;
             // 
             // labelTemplateAgreementPrice3
             // 
-            this.labelTemplateAgreementPrice3.Location = new System.Drawing.Point(266, 46);
+            this.labelTemplateAgreementPrice3.Location = new System.Drawing.Point(6, 103);
             this.labelTemplateAgreementPrice3.Name = "labelTemplateAgreementPrice3";
             this.labelTemplateAgreementPrice3.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice3.TabIndex = 14;
-            this.labelTemplateAgreementPrice3.Text = "Template Agreement Price3";
+            this.labelTemplateAgreementPrice3.Text = "3";
             this.labelTemplateAgreementPrice3.AutoSize = true;
             // 
             // labelTemplateAgreementPrice2
             // 
-            this.labelTemplateAgreementPrice2.Location = new System.Drawing.Point(396, 46);
+            this.labelTemplateAgreementPrice2.Location = new System.Drawing.Point(6, 77);
             this.labelTemplateAgreementPrice2.Name = "labelTemplateAgreementPrice2";
             this.labelTemplateAgreementPrice2.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice2.TabIndex = 15;
-            this.labelTemplateAgreementPrice2.Text = "Template Agreement Price2";
+            this.labelTemplateAgreementPrice2.Text = "2";
             this.labelTemplateAgreementPrice2.AutoSize = true;
             // 
             // labelTemplateAgreementPrice1
             // 
-            this.labelTemplateAgreementPrice1.Location = new System.Drawing.Point(526, 46);
+            this.labelTemplateAgreementPrice1.Location = new System.Drawing.Point(6, 51);
             this.labelTemplateAgreementPrice1.Name = "labelTemplateAgreementPrice1";
             this.labelTemplateAgreementPrice1.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice1.TabIndex = 16;
-            this.labelTemplateAgreementPrice1.Text = "Template Agreement Price1";
+            this.labelTemplateAgreementPrice1.Text = "1";
             this.labelTemplateAgreementPrice1.AutoSize = true;
             // 
             // labelTemplateAgreementNr
             // 
-            this.labelTemplateAgreementNr.Location = new System.Drawing.Point(526, 150);
+            this.labelTemplateAgreementNr.Location = new System.Drawing.Point(6, 32);
             this.labelTemplateAgreementNr.Name = "labelTemplateAgreementNr";
             this.labelTemplateAgreementNr.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementNr.TabIndex = 47;
-            this.labelTemplateAgreementNr.Text = "Template Agreement Nr";
+            this.labelTemplateAgreementNr.Text = "Nr";
             this.labelTemplateAgreementNr.AutoSize = true;
             // 
             // buttonTemplateAgreementClear
             // 
+            this.buttonTemplateAgreementClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonTemplateAgreementClear.Name = "buttonTemplateAgreementClear";
-            this.buttonTemplateAgreementClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateAgreementClear.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateAgreementClear.TabIndex = 48;
-            this.buttonTemplateAgreementClear.Text = "Template Agreement Clear";
+            this.buttonTemplateAgreementClear.Text = "Clear";
             this.buttonTemplateAgreementClear.Click += new System.EventHandler(this.buttonTemplateAgreementClear_Click);
             // 
             // buttonTemplateAgreementDelete
             // 
+            this.buttonTemplateAgreementDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonTemplateAgreementDelete.Name = "buttonTemplateAgreementDelete";
-            this.buttonTemplateAgreementDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateAgreementDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateAgreementDelete.TabIndex = 49;
-            this.buttonTemplateAgreementDelete.Text = "Template Agreement Delete";
+            this.buttonTemplateAgreementDelete.Text = "Delete";
             this.buttonTemplateAgreementDelete.Click += new System.EventHandler(this.buttonTemplateAgreementDelete_Click);
             this.buttonTemplateAgreementDelete.EnabledChanged += new System.EventHandler(this.buttonTemplateAgreementDelete_EnabledChanged);
             // 
             // buttonTemplateAgreementSaveChanges
             // 
+            this.buttonTemplateAgreementSaveChanges.Location = new System.Drawing.Point(1125, 35);
             this.buttonTemplateAgreementSaveChanges.Name = "buttonTemplateAgreementSaveChanges";
-            this.buttonTemplateAgreementSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateAgreementSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateAgreementSaveChanges.TabIndex = 50;
-            this.buttonTemplateAgreementSaveChanges.Text = "Template Agreement Save Changes";
+            this.buttonTemplateAgreementSaveChanges.Text = "Save Changes";
             this.buttonTemplateAgreementSaveChanges.Click += new System.EventHandler(this.buttonTemplateAgreementSaveChanges_Click);
             this.buttonTemplateAgreementSaveChanges.EnabledChanged += new System.EventHandler(this.buttonTemplateAgreementSaveChanges_EnabledChanged);
             // 
             // buttonTemplateAgreementSaveNew
             // 
+            this.buttonTemplateAgreementSaveNew.Location = new System.Drawing.Point(1125, 6);
             this.buttonTemplateAgreementSaveNew.Name = "buttonTemplateAgreementSaveNew";
-            this.buttonTemplateAgreementSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateAgreementSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateAgreementSaveNew.TabIndex = 51;
-            this.buttonTemplateAgreementSaveNew.Text = "Template Agreement Save New";
+            this.buttonTemplateAgreementSaveNew.Text = "Save New";
             this.buttonTemplateAgreementSaveNew.Click += new System.EventHandler(this.buttonTemplateAgreementSaveNew_Click);
             this.buttonTemplateAgreementSaveNew.EnabledChanged += new System.EventHandler(this.buttonTemplateAgreementSaveNew_EnabledChanged);
             // 
             // comboBoxTemplateAgreementLength
             // 
-            this.comboBoxTemplateAgreementLength.Location = new System.Drawing.Point(656, 150);
+            this.comboBoxTemplateAgreementLength.Location = new System.Drawing.Point(470, 6);
             this.comboBoxTemplateAgreementLength.Name = "comboBoxTemplateAgreementLength";
-            this.comboBoxTemplateAgreementLength.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementLength.Size = new System.Drawing.Size(80, 21);
             this.comboBoxTemplateAgreementLength.TabIndex = 52;
             this.comboBoxTemplateAgreementLength.Enter += new System.EventHandler(this.comboBoxTemplateAgreementLength_Enter);
             this.comboBoxTemplateAgreementLength.Leave += new System.EventHandler(this.comboBoxTemplateAgreementLength_Leave);
@@ -14705,11 +14882,11 @@ namespace Ekonomi
             // 
             // labelTemplateAgreementLength
             // 
-            this.labelTemplateAgreementLength.Location = new System.Drawing.Point(6, 176);
+            this.labelTemplateAgreementLength.Location = new System.Drawing.Point(380, 9);
             this.labelTemplateAgreementLength.Name = "labelTemplateAgreementLength";
             this.labelTemplateAgreementLength.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementLength.TabIndex = 53;
-            this.labelTemplateAgreementLength.Text = "Template Agreement Length";
+            this.labelTemplateAgreementLength.Text = "Length";
             this.labelTemplateAgreementLength.AutoSize = true;
             // 
             // tabPageOrder
@@ -14757,10 +14934,8 @@ namespace Ekonomi
             this.tabPageOrderAgreement.Controls.Add(this.label19);
             this.tabPageOrderAgreement.Controls.Add(this.groupBoxOrderAgreementOrder);
             this.tabPageOrderAgreement.Controls.Add(this.groupBoxOrderAgreement);
-            this.tabPageOrderAgreement.Controls.Add(this.labelPrice);
             this.tabPageOrderAgreement.Controls.Add(this.groupBoxOrderAgreementCustomer);
             this.tabPageOrderAgreement.Controls.Add(this.groupBoxOrderAgreementBill);
-            this.tabPageOrderAgreement.Controls.Add(this.groupBoxOrderAgreementSearch);
             this.tabPageOrderAgreement.Controls.Add(this.splitContainer8);
             this.tabPageOrderAgreement.Controls.Add(this.buttonOrderAgreementNote);
             this.tabPageOrderAgreement.Controls.Add(this.buttonOrderAgreementOffer);
@@ -14772,36 +14947,34 @@ namespace Ekonomi
             // 
             // labelOrderServiceCustomerName
             // 
-            this.labelOrderServiceCustomerName.Location = new System.Drawing.Point(266, 20);
+            this.labelOrderServiceCustomerName.Location = new System.Drawing.Point(6, 74);
             this.labelOrderServiceCustomerName.Name = "labelOrderServiceCustomerName";
             this.labelOrderServiceCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceCustomerName.TabIndex = 2;
-            this.labelOrderServiceCustomerName.Text = "Order Service Customer Name";
+            this.labelOrderServiceCustomerName.Text = "Customer Name";
             this.labelOrderServiceCustomerName.AutoSize = true;
             // 
             // labelOrderServiceOrganisationNumber
             // 
-            this.labelOrderServiceOrganisationNumber.Location = new System.Drawing.Point(266, 124);
+            this.labelOrderServiceOrganisationNumber.Location = new System.Drawing.Point(6, 48);
             this.labelOrderServiceOrganisationNumber.Name = "labelOrderServiceOrganisationNumber";
             this.labelOrderServiceOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceOrganisationNumber.TabIndex = 37;
-            this.labelOrderServiceOrganisationNumber.Text = "Order Service Organisation Number";
+            this.labelOrderServiceOrganisationNumber.Text = "Organisation Number";
             this.labelOrderServiceOrganisationNumber.AutoSize = true;
             // 
             // labelorderServiceCustomerNumber
             // 
-            this.labelorderServiceCustomerNumber.Location = new System.Drawing.Point(396, 20);
+            this.labelorderServiceCustomerNumber.Location = new System.Drawing.Point(6, 22);
             this.labelorderServiceCustomerNumber.Name = "labelorderServiceCustomerNumber";
             this.labelorderServiceCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelorderServiceCustomerNumber.TabIndex = 3;
-            this.labelorderServiceCustomerNumber.Text = "Order Service Customer Number";
+            this.labelorderServiceCustomerNumber.Text = "Customer Number";
             this.labelorderServiceCustomerNumber.AutoSize = true;
             // 
             // groupBoxOrderService
             // 
-            this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceYourReference);
-            this.groupBoxOrderService.Controls.Add(this.checkBoxOrderServiceTerminated);
-            this.groupBoxOrderService.Controls.Add(this.checkBoxOrderServiceBilled);
+            this.groupBoxOrderService.Location = new System.Drawing.Point(490, 55);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServiceUnit);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceOurReference);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServiceDescription);
@@ -14809,54 +14982,39 @@ namespace Ekonomi
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceCurrency);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServiceVat);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceVat);
-            this.groupBoxOrderService.Controls.Add(this.checkBoxOrderServiceSearchProduct);
-            this.groupBoxOrderService.Controls.Add(this.checkBoxOrderServiceSearchCustomer);
-            this.groupBoxOrderService.Controls.Add(this.checkBoxOrderServiceSearchDate);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServiceReference);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceSupplier);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceCampaign);
-            this.groupBoxOrderService.Controls.Add(this.buttonOrderServiceBill);
-            this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceOrganisationNumber);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceName);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceNumber);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceAmount);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServicePrice);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceDiscount);
-            this.groupBoxOrderService.Controls.Add(this.dateTimePickerOrderServiceDateTo);
-            this.groupBoxOrderService.Controls.Add(this.dateTimePickerOrderServiceDateFrom);
-            this.groupBoxOrderService.Controls.Add(this.dateTimePickerOrderServiceBillDate);
-            this.groupBoxOrderService.Controls.Add(this.labelOrderServiceBillDate);
-            this.groupBoxOrderService.Controls.Add(this.labelOrderServiceYourReference);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceOurReference);
-            this.groupBoxOrderService.Controls.Add(this.labelOrderServiceOther);
             this.groupBoxOrderService.Controls.Add(this.labeOrderServiceDescription);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceReference);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceSupplier);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceCampaign);
-            this.groupBoxOrderService.Controls.Add(this.buttonOrderServiceSearchCustomer);
             this.groupBoxOrderService.Controls.Add(this.buttonOrderServiceTemplateSearch);
-            this.groupBoxOrderService.Controls.Add(this.buttonOrderServiceAdvancedSearch);
-            this.groupBoxOrderService.Controls.Add(this.labelOrderServiceOrganisationNumber);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceNumber);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceName);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServicePrice);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceAmount);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceDiscount);
-            this.groupBoxOrderService.Controls.Add(this.labelOrderServiceDateTo);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServiceTotalPrice);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceToralPrice);
-            this.groupBoxOrderService.Controls.Add(this.buttonOrderServiceSearch);
             this.groupBoxOrderService.Name = "groupBoxOrderService";
+            this.groupBoxOrderService.Size = new System.Drawing.Size(628, 207);
             this.groupBoxOrderService.TabIndex = 8;
-            this.groupBoxOrderService.Text = "Order Service";
+            this.groupBoxOrderService.Text = "Service";
             // 
             // labelOrderServiceNumber
             // 
-            this.labelOrderServiceNumber.Location = new System.Drawing.Point(396, 124);
+            this.labelOrderServiceNumber.Location = new System.Drawing.Point(6, 21);
             this.labelOrderServiceNumber.Name = "labelOrderServiceNumber";
             this.labelOrderServiceNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceNumber.TabIndex = 38;
-            this.labelOrderServiceNumber.Text = "Order Service Number";
+            this.labelOrderServiceNumber.Text = "Number";
             this.labelOrderServiceNumber.AutoSize = true;
             // 
             // groupBoxOrderServiceCustomer
@@ -14865,43 +15023,51 @@ namespace Ekonomi
             this.groupBoxOrderServiceCustomer.Controls.Add(this.comboBoxOrderServiceCustomerNumber);
             this.groupBoxOrderServiceCustomer.Controls.Add(this.labelOrderServiceCustomerName);
             this.groupBoxOrderServiceCustomer.Controls.Add(this.labelorderServiceCustomerNumber);
-            this.groupBoxOrderServiceCustomer.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxOrderServiceCustomer.Controls.Add(this.buttonOrderServiceSearchCustomer);
+            this.groupBoxOrderServiceCustomer.Controls.Add(this.labelOrderServiceOrganisationNumber);
+            this.groupBoxOrderServiceCustomer.Controls.Add(this.comboBoxOrderServiceOrganisationNumber);
+            this.groupBoxOrderServiceCustomer.Controls.Add(this.labelOrderServiceYourReference);
+            this.groupBoxOrderServiceCustomer.Controls.Add(this.comboBoxOrderServiceYourReference);
+            this.groupBoxOrderServiceCustomer.Location = new System.Drawing.Point(6, 55);
             this.groupBoxOrderServiceCustomer.Name = "groupBoxOrderServiceCustomer";
+            this.groupBoxOrderServiceCustomer.Size = new System.Drawing.Size(478, 126);
             this.groupBoxOrderServiceCustomer.TabIndex = 9;
-            this.groupBoxOrderServiceCustomer.Text = "Order Service Customer";
+            this.groupBoxOrderServiceCustomer.Text = "Customer";
             // 
             // labelOrderServiceName
             // 
-            this.labelOrderServiceName.Location = new System.Drawing.Point(526, 124);
+            this.labelOrderServiceName.Location = new System.Drawing.Point(6, 48);
             this.labelOrderServiceName.Name = "labelOrderServiceName";
             this.labelOrderServiceName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceName.TabIndex = 39;
-            this.labelOrderServiceName.Text = "Order Service Name";
+            this.labelOrderServiceName.Text = "Name";
             this.labelOrderServiceName.AutoSize = true;
             // 
             // labelOrderServicePrice
             // 
+            this.labelOrderServicePrice.Location = new System.Drawing.Point(451, 19);
             this.labelOrderServicePrice.Name = "labelOrderServicePrice";
             this.labelOrderServicePrice.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServicePrice.TabIndex = 40;
-            this.labelOrderServicePrice.Text = "Order Service Price";
+            this.labelOrderServicePrice.Text = "Price";
             this.labelOrderServicePrice.AutoSize = true;
             // 
             // labelOrderServiceAmount
             // 
-            this.labelOrderServiceAmount.Location = new System.Drawing.Point(656, 124);
+            this.labelOrderServiceAmount.Location = new System.Drawing.Point(6, 75);
             this.labelOrderServiceAmount.Name = "labelOrderServiceAmount";
             this.labelOrderServiceAmount.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceAmount.TabIndex = 41;
-            this.labelOrderServiceAmount.Text = "Order Service Amount";
+            this.labelOrderServiceAmount.Text = "Amount";
             this.labelOrderServiceAmount.AutoSize = true;
             // 
             // labelOrderServiceDiscount
             // 
+            this.labelOrderServiceDiscount.Location = new System.Drawing.Point(451, 65);
             this.labelOrderServiceDiscount.Name = "labelOrderServiceDiscount";
             this.labelOrderServiceDiscount.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceDiscount.TabIndex = 42;
-            this.labelOrderServiceDiscount.Text = "Order Service Discount";
+            this.labelOrderServiceDiscount.Text = "Discount";
             this.labelOrderServiceDiscount.AutoSize = true;
             // 
             // groupBoxOrderServiceOrder
@@ -14910,50 +15076,53 @@ namespace Ekonomi
             this.groupBoxOrderServiceOrder.Controls.Add(this.dateTimePickerOrderServiceOrderDate);
             this.groupBoxOrderServiceOrder.Controls.Add(this.textBoxOrderServiceOrderNumber);
             this.groupBoxOrderServiceOrder.Controls.Add(this.labelOrderServiceOrderNumber);
-            this.groupBoxOrderServiceOrder.Location = new System.Drawing.Point(396, 20);
+            this.groupBoxOrderServiceOrder.Location = new System.Drawing.Point(6, 3);
             this.groupBoxOrderServiceOrder.Name = "groupBoxOrderServiceOrder";
-            this.groupBoxOrderServiceOrder.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxOrderServiceOrder.Size = new System.Drawing.Size(1113, 46);
             this.groupBoxOrderServiceOrder.TabIndex = 10;
-            this.groupBoxOrderServiceOrder.Text = "Order Service Order";
+            this.groupBoxOrderServiceOrder.Text = "Order";
             // 
             // labelOrderServiceOrderNumber
             // 
-            this.labelOrderServiceOrderNumber.Location = new System.Drawing.Point(396, 20);
+            this.labelOrderServiceOrderNumber.Location = new System.Drawing.Point(6, 20);
             this.labelOrderServiceOrderNumber.Name = "labelOrderServiceOrderNumber";
             this.labelOrderServiceOrderNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceOrderNumber.TabIndex = 3;
-            this.labelOrderServiceOrderNumber.Text = "Order Service Order Number";
+            this.labelOrderServiceOrderNumber.Text = "Order Number";
             this.labelOrderServiceOrderNumber.AutoSize = true;
             // 
             // labelOrderServiceDateTo
             // 
-            this.labelOrderServiceDateTo.Location = new System.Drawing.Point(6, 150);
+            this.labelOrderServiceDateTo.Location = new System.Drawing.Point(328, 17);
             this.labelOrderServiceDateTo.Name = "labelOrderServiceDateTo";
             this.labelOrderServiceDateTo.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceDateTo.TabIndex = 43;
-            this.labelOrderServiceDateTo.Text = "Order Service Date To";
+            this.labelOrderServiceDateTo.Text = "-";
             this.labelOrderServiceDateTo.AutoSize = true;
             // 
             // textBoxOrderServiceTotalPrice
             // 
+            this.textBoxOrderServiceTotalPrice.Location = new System.Drawing.Point(531, 39);
             this.textBoxOrderServiceTotalPrice.Name = "textBoxOrderServiceTotalPrice";
-            this.textBoxOrderServiceTotalPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceTotalPrice.Size = new System.Drawing.Size(85, 20);
             this.textBoxOrderServiceTotalPrice.TabIndex = 44;
             // 
             // labelOrderServiceToralPrice
             // 
+            this.labelOrderServiceToralPrice.Location = new System.Drawing.Point(451, 39);
             this.labelOrderServiceToralPrice.Name = "labelOrderServiceToralPrice";
             this.labelOrderServiceToralPrice.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceToralPrice.TabIndex = 45;
-            this.labelOrderServiceToralPrice.Text = "Order Service Toral Price";
+            this.labelOrderServiceToralPrice.Text = "Total Price";
             this.labelOrderServiceToralPrice.AutoSize = true;
             // 
             // buttonOrderServiceClear
             // 
+            this.buttonOrderServiceClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonOrderServiceClear.Name = "buttonOrderServiceClear";
-            this.buttonOrderServiceClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceClear.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceClear.TabIndex = 11;
-            this.buttonOrderServiceClear.Text = "Order Service Clear";
+            this.buttonOrderServiceClear.Text = "Clear";
             this.buttonOrderServiceClear.Click += new System.EventHandler(this.buttonOrderServiceClear_Click);
             // 
             // columnHeaderOrderService1
@@ -15003,10 +15172,11 @@ namespace Ekonomi
             // 
             // buttonOrderServiceSearch
             // 
+            this.buttonOrderServiceSearch.Location = new System.Drawing.Point(1099, 14);
             this.buttonOrderServiceSearch.Name = "buttonOrderServiceSearch";
-            this.buttonOrderServiceSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceSearch.Size = new System.Drawing.Size(85, 23);
             this.buttonOrderServiceSearch.TabIndex = 46;
-            this.buttonOrderServiceSearch.Text = "Order Service Search";
+            this.buttonOrderServiceSearch.Text = "Search";
             this.buttonOrderServiceSearch.Click += new System.EventHandler(this.buttonOrderServiceUpdate_Click);
             // 
             // toolStripMenuItemTools
