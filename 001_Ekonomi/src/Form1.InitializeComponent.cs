@@ -1894,7 +1894,7 @@ namespace Ekonomi
             // 
             // webBrowserMain
             // 
-            this.webBrowserMain.Location = new System.Drawing.Point(6, 20);
+            this.webBrowserMain.Location = new System.Drawing.Point(6, 6);
             this.webBrowserMain.Name = "webBrowserMain";
             this.webBrowserMain.TabIndex = 0;
             this.webBrowserMain.Navigating += new System.Windows.Forms.WebBrowserNavigatingEventHandler(this.webBrowserMain_Navigating);
@@ -8453,7 +8453,14 @@ namespace Ekonomi
             this.tabPageCancelConfirm.Controls.Add(this.groupBoxCancelConfirm);
             this.tabPageCancelConfirm.Controls.Add(this.groupBoxCancelConfirmCustomer);
             this.tabPageCancelConfirm.Controls.Add(this.splitContainer11);
-            this.tabPageCancelConfirm.Controls.Add(this.groupBoxCancelConfirmSearch);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmSaveNew);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmSaveChanges);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmDelete);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmClear);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmComment);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmAgreement);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmNote);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmTemplate);
             this.tabPageCancelConfirm.Name = "tabPageCancelConfirm";
             this.tabPageCancelConfirm.TabIndex = 0;
             this.tabPageCancelConfirm.Text = "Cancel Confirm";
@@ -8462,10 +8469,15 @@ namespace Ekonomi
             // tabPageCustomerDocument
             // 
             this.tabPageCustomerDocument.Controls.Add(this.splitContainer12);
-            this.tabPageCustomerDocument.Controls.Add(this.groupBoxDocumentSearch);
             this.tabPageCustomerDocument.Controls.Add(this.groupBoxDocumentCustomer);
             this.tabPageCustomerDocument.Controls.Add(this.groupBoxDocument);
             this.tabPageCustomerDocument.Controls.Add(this.buttonCustomerTemplate);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentSaveNew);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentSaveChanges);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentDelete);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentClear);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentComment);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentNote);
             this.tabPageCustomerDocument.Name = "tabPageCustomerDocument";
             this.tabPageCustomerDocument.TabIndex = 1;
             this.tabPageCustomerDocument.Text = "Customer Document";
@@ -8473,93 +8485,90 @@ namespace Ekonomi
             // 
             // groupBoxCancelConfirm
             // 
-            this.groupBoxCancelConfirm.Controls.Add(this.comboBoxCancelConfirmYourReference);
-            this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmOrganisationNumber);
-            this.groupBoxCancelConfirm.Controls.Add(this.comboBoxCancelConfirmOrganisationNumber);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmClear);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmDelete);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmSaveChanges);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmSaveNew);
-            this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmAgreement);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmComment);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmAgreement);
-            this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmDescription);
-            this.groupBoxCancelConfirm.Controls.Add(this.dateTimePickerCancelConfirm);
+            this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmNumber);
+            this.groupBoxCancelConfirm.Controls.Add(this.textBoxCancelConfirmNumber);
             this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmDate);
-            this.groupBoxCancelConfirm.Controls.Add(this.checkBoxCancelConfirm);
+            this.groupBoxCancelConfirm.Controls.Add(this.dateTimePickerCancelConfirm);
             this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmOurReference);
             this.groupBoxCancelConfirm.Controls.Add(this.comboBoxCancelConfirmOurReference);
-            this.groupBoxCancelConfirm.Controls.Add(this.textBoxCancelConfirmNumber);
-            this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmNumber);
-            this.groupBoxCancelConfirm.Controls.Add(this.comboBoxCancelConfirmCurrency);
             this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmCurrency);
-            this.groupBoxCancelConfirm.Controls.Add(this.checkBoxCancelConfirmTerminated);
+            this.groupBoxCancelConfirm.Controls.Add(this.comboBoxCancelConfirmCurrency);
             this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmTitle);
             this.groupBoxCancelConfirm.Controls.Add(this.textBoxCancelConfirmTitle);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmAdvancedSearch);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmNote);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmTemplate);
+            this.groupBoxCancelConfirm.Controls.Add(this.checkBoxCancelConfirm);
+            this.groupBoxCancelConfirm.Controls.Add(this.checkBoxCancelConfirmTerminated);
+            this.groupBoxCancelConfirm.Location = new System.Drawing.Point(352, 6);
             this.groupBoxCancelConfirm.Name = "groupBoxCancelConfirm";
+            this.groupBoxCancelConfirm.Size = new System.Drawing.Size(400, 126);
             this.groupBoxCancelConfirm.TabIndex = 0;
-            this.groupBoxCancelConfirm.Text = "Cancel Confirm";
+            this.groupBoxCancelConfirm.Text = "Cancel Confirmation";
             // 
             // groupBoxCancelConfirmCustomer
             // 
             this.groupBoxCancelConfirmCustomer.Controls.Add(this.labelCancelConfirmCustomerNumber);
-            this.groupBoxCancelConfirmCustomer.Controls.Add(this.labelCancelConfirmCustomerName);
             this.groupBoxCancelConfirmCustomer.Controls.Add(this.comboBoxCancelConfirmCustomerNumber);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.buttonCancelConfirmSearchCustomer);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.labelCancelConfirmOrganisationNumber);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.comboBoxCancelConfirmOrganisationNumber);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.labelCancelConfirmCustomerName);
             this.groupBoxCancelConfirmCustomer.Controls.Add(this.comboBoxCancelConfirmCustomerName);
-            this.groupBoxCancelConfirmCustomer.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.label1);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.comboBoxCancelConfirmYourReference);
+            this.groupBoxCancelConfirmCustomer.Location = new System.Drawing.Point(6, 6);
             this.groupBoxCancelConfirmCustomer.Name = "groupBoxCancelConfirmCustomer";
+            this.groupBoxCancelConfirmCustomer.Size = new System.Drawing.Size(340, 126);
             this.groupBoxCancelConfirmCustomer.TabIndex = 1;
-            this.groupBoxCancelConfirmCustomer.Text = "Cancel Confirm Customer";
+            this.groupBoxCancelConfirmCustomer.Text = "Customer";
             // 
             // buttonCancelConfirmSearchCustomer
             // 
+            this.buttonCancelConfirmSearchCustomer.Location = new System.Drawing.Point(268, 21);
             this.buttonCancelConfirmSearchCustomer.Name = "buttonCancelConfirmSearchCustomer";
-            this.buttonCancelConfirmSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonCancelConfirmSearchCustomer.TabIndex = 0;
-            this.buttonCancelConfirmSearchCustomer.Text = "Cancel Confirm Search Customer";
+            this.buttonCancelConfirmSearchCustomer.Text = "Search";
             this.buttonCancelConfirmSearchCustomer.Click += new System.EventHandler(this.buttonCancelConfirmSearchCustomer_Click);
             // 
             // label1
             // 
-            this.label1.Location = new System.Drawing.Point(6, 20);
+            this.label1.Location = new System.Drawing.Point(6, 103);
             this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(100, 13);
             this.label1.TabIndex = 1;
-            this.label1.Text = "Label1";
+            this.label1.Text = "Your Reference";
             this.label1.AutoSize = true;
             // 
             // comboBoxCancelConfirmYourReference
             // 
-            this.comboBoxCancelConfirmYourReference.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxCancelConfirmYourReference.Location = new System.Drawing.Point(120, 100);
             this.comboBoxCancelConfirmYourReference.Name = "comboBoxCancelConfirmYourReference";
+            this.comboBoxCancelConfirmYourReference.Size = new System.Drawing.Size(214, 21);
             this.comboBoxCancelConfirmYourReference.TabIndex = 0;
             this.comboBoxCancelConfirmYourReference.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmYourReference_TextChanged);
             // 
             // labelCancelConfirmCustomerNumber
             // 
-            this.labelCancelConfirmCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelCancelConfirmCustomerNumber.Location = new System.Drawing.Point(6, 25);
             this.labelCancelConfirmCustomerNumber.Name = "labelCancelConfirmCustomerNumber";
             this.labelCancelConfirmCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmCustomerNumber.TabIndex = 0;
-            this.labelCancelConfirmCustomerNumber.Text = "Cancel Confirm Customer Number";
+            this.labelCancelConfirmCustomerNumber.Text = "Customer Number";
             this.labelCancelConfirmCustomerNumber.AutoSize = true;
             // 
             // labelCancelConfirmCustomerName
             // 
-            this.labelCancelConfirmCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelCancelConfirmCustomerName.Location = new System.Drawing.Point(6, 77);
             this.labelCancelConfirmCustomerName.Name = "labelCancelConfirmCustomerName";
             this.labelCancelConfirmCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmCustomerName.TabIndex = 1;
-            this.labelCancelConfirmCustomerName.Text = "Cancel Confirm Customer Name";
+            this.labelCancelConfirmCustomerName.Text = "Customer Name";
             this.labelCancelConfirmCustomerName.AutoSize = true;
             // 
             // comboBoxCancelConfirmCustomerNumber
             // 
-            this.comboBoxCancelConfirmCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxCancelConfirmCustomerNumber.Location = new System.Drawing.Point(120, 22);
             this.comboBoxCancelConfirmCustomerNumber.Name = "comboBoxCancelConfirmCustomerNumber";
+            this.comboBoxCancelConfirmCustomerNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxCancelConfirmCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmCustomerNumber.TabIndex = 2;
             this.comboBoxCancelConfirmCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmCustomerNumber_TextChanged);
@@ -8567,72 +8576,81 @@ namespace Ekonomi
             // 
             // labelCancelConfirmOrganisationNumber
             // 
-            this.labelCancelConfirmOrganisationNumber.Location = new System.Drawing.Point(136, 20);
+            this.labelCancelConfirmOrganisationNumber.Location = new System.Drawing.Point(6, 51);
             this.labelCancelConfirmOrganisationNumber.Name = "labelCancelConfirmOrganisationNumber";
             this.labelCancelConfirmOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmOrganisationNumber.TabIndex = 1;
-            this.labelCancelConfirmOrganisationNumber.Text = "Cancel Confirm Organisation Number";
+            this.labelCancelConfirmOrganisationNumber.Text = "Org. Number";
             this.labelCancelConfirmOrganisationNumber.AutoSize = true;
             // 
             // comboBoxCancelConfirmOrganisationNumber
             // 
-            this.comboBoxCancelConfirmOrganisationNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxCancelConfirmOrganisationNumber.Location = new System.Drawing.Point(120, 48);
             this.comboBoxCancelConfirmOrganisationNumber.Name = "comboBoxCancelConfirmOrganisationNumber";
+            this.comboBoxCancelConfirmOrganisationNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxCancelConfirmOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmOrganisationNumber.TabIndex = 2;
             this.comboBoxCancelConfirmOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxCancelConfirmCustomerName
             // 
-            this.comboBoxCancelConfirmCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxCancelConfirmCustomerName.Location = new System.Drawing.Point(120, 74);
             this.comboBoxCancelConfirmCustomerName.Name = "comboBoxCancelConfirmCustomerName";
+            this.comboBoxCancelConfirmCustomerName.Size = new System.Drawing.Size(214, 21);
             this.comboBoxCancelConfirmCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmCustomerName.TabIndex = 3;
             this.comboBoxCancelConfirmCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // buttonCancelConfirmClear
             // 
+            this.buttonCancelConfirmClear.Location = new System.Drawing.Point(848, 93);
             this.buttonCancelConfirmClear.Name = "buttonCancelConfirmClear";
-            this.buttonCancelConfirmClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmClear.Size = new System.Drawing.Size(89, 23);
             this.buttonCancelConfirmClear.TabIndex = 3;
-            this.buttonCancelConfirmClear.Text = "Cancel Confirm Clear";
+            this.buttonCancelConfirmClear.Text = "Clear";
             this.buttonCancelConfirmClear.Click += new System.EventHandler(this.buttonCancelConfirmClear_Click);
             // 
             // buttonCancelConfirmDelete
             // 
+            this.buttonCancelConfirmDelete.Location = new System.Drawing.Point(848, 64);
             this.buttonCancelConfirmDelete.Name = "buttonCancelConfirmDelete";
-            this.buttonCancelConfirmDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonCancelConfirmDelete.TabIndex = 4;
-            this.buttonCancelConfirmDelete.Text = "Cancel Confirm Delete";
+            this.buttonCancelConfirmDelete.Text = "Delete";
             this.buttonCancelConfirmDelete.Click += new System.EventHandler(this.buttonCancelConfirmDelete_Click);
             this.buttonCancelConfirmDelete.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmDelete_EnabledChanged);
             // 
             // buttonCancelConfirmSaveChanges
             // 
+            this.buttonCancelConfirmSaveChanges.Location = new System.Drawing.Point(848, 35);
             this.buttonCancelConfirmSaveChanges.Name = "buttonCancelConfirmSaveChanges";
-            this.buttonCancelConfirmSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonCancelConfirmSaveChanges.TabIndex = 5;
-            this.buttonCancelConfirmSaveChanges.Text = "Cancel Confirm Save Changes";
+            this.buttonCancelConfirmSaveChanges.Text = "Save Changes";
             this.buttonCancelConfirmSaveChanges.Click += new System.EventHandler(this.buttonCancelConfirmSaveChanges_Click);
             this.buttonCancelConfirmSaveChanges.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmSaveChanges_EnabledChanged);
             // 
             // buttonCancelConfirmSaveNew
             // 
+            this.buttonCancelConfirmSaveNew.Location = new System.Drawing.Point(848, 6);
             this.buttonCancelConfirmSaveNew.Name = "buttonCancelConfirmSaveNew";
-            this.buttonCancelConfirmSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonCancelConfirmSaveNew.TabIndex = 6;
-            this.buttonCancelConfirmSaveNew.Text = "Cancel Confirm Save New";
+            this.buttonCancelConfirmSaveNew.Text = "Save New";
             this.buttonCancelConfirmSaveNew.Click += new System.EventHandler(this.buttonCancelConfirmSaveNew_Click);
             this.buttonCancelConfirmSaveNew.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmSaveNew_EnabledChanged);
             // 
             // splitContainer11
             // 
             this.splitContainer11.Panel1.Controls.Add(this.splitContainer13);
+            this.splitContainer11.Panel2.Controls.Add(this.groupBoxCancelConfirmSearch);
             this.splitContainer11.Panel2.Controls.Add(this.listViewCancelConfirm);
-            this.splitContainer11.Location = new System.Drawing.Point(136, 20);
+            this.splitContainer11.Location = new System.Drawing.Point(6, 138);
             this.splitContainer11.Name = "splitContainer11";
+            this.splitContainer11.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer11.Size = new System.Drawing.Size(926, 395);
+            this.splitContainer11.SplitterDistance = 150;
             this.splitContainer11.TabIndex = 2;
-            this.splitContainer11.Panel1.SizeChanged += new System.EventHandler(this.splitContainer11_Panel1_SizeChanged);
             // 
             // listViewCancelConfirmAgreement
             // 
@@ -8642,9 +8660,9 @@ namespace Ekonomi
             this.columnHeader101,
             this.columnHeader99,
             this.columnHeader102});
-            this.listViewCancelConfirmAgreement.Location = new System.Drawing.Point(6, 20);
+            this.listViewCancelConfirmAgreement.Location = new System.Drawing.Point(4, 18);
             this.listViewCancelConfirmAgreement.Name = "listViewCancelConfirmAgreement";
-            this.listViewCancelConfirmAgreement.Size = new System.Drawing.Size(400, 150);
+            this.listViewCancelConfirmAgreement.Size = new System.Drawing.Size(454, 128);
             this.listViewCancelConfirmAgreement.TabIndex = 0;
             this.listViewCancelConfirmAgreement.View = System.Windows.Forms.View.Details;
             this.listViewCancelConfirmAgreement.FullRowSelect = true;
@@ -8679,63 +8697,68 @@ namespace Ekonomi
             // 
             // labelCancelConfirmAgreement
             // 
-            this.labelCancelConfirmAgreement.Location = new System.Drawing.Point(396, 20);
+            this.labelCancelConfirmAgreement.Location = new System.Drawing.Point(3, 2);
             this.labelCancelConfirmAgreement.Name = "labelCancelConfirmAgreement";
             this.labelCancelConfirmAgreement.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmAgreement.TabIndex = 7;
-            this.labelCancelConfirmAgreement.Text = "Cancel Confirm Agreement";
+            this.labelCancelConfirmAgreement.Text = "Agreements";
             this.labelCancelConfirmAgreement.AutoSize = true;
             // 
             // buttonCancelConfirmComment
             // 
+            this.buttonCancelConfirmComment.Location = new System.Drawing.Point(757, 6);
             this.buttonCancelConfirmComment.Name = "buttonCancelConfirmComment";
-            this.buttonCancelConfirmComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmComment.Size = new System.Drawing.Size(85, 23);
             this.buttonCancelConfirmComment.TabIndex = 8;
-            this.buttonCancelConfirmComment.Text = "Cancel Confirm Comment";
+            this.buttonCancelConfirmComment.Text = "Comment";
             this.buttonCancelConfirmComment.Click += new System.EventHandler(this.buttonCancelConfirmComment_Click);
             this.buttonCancelConfirmComment.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmComment_EnabledChanged);
             // 
             // buttonCancelConfirmAgreement
             // 
+            this.buttonCancelConfirmAgreement.Location = new System.Drawing.Point(757, 35);
             this.buttonCancelConfirmAgreement.Name = "buttonCancelConfirmAgreement";
-            this.buttonCancelConfirmAgreement.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmAgreement.Size = new System.Drawing.Size(85, 23);
             this.buttonCancelConfirmAgreement.TabIndex = 9;
-            this.buttonCancelConfirmAgreement.Text = "Cancel Confirm Agreement";
+            this.buttonCancelConfirmAgreement.Text = "Agreement";
             this.buttonCancelConfirmAgreement.Click += new System.EventHandler(this.buttonCancelConfirmAgreement_Click);
             this.buttonCancelConfirmAgreement.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmAgreement_EnabledChanged);
             // 
             // textBoxCancelConfirmDescription
             // 
-            this.textBoxCancelConfirmDescription.Location = new System.Drawing.Point(6, 20);
+            this.textBoxCancelConfirmDescription.Location = new System.Drawing.Point(4, 18);
             this.textBoxCancelConfirmDescription.Name = "textBoxCancelConfirmDescription";
-            this.textBoxCancelConfirmDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCancelConfirmDescription.Size = new System.Drawing.Size(452, 128);
+            this.textBoxCancelConfirmDescription.Multiline = true;
+            this.textBoxCancelConfirmDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.textBoxCancelConfirmDescription.TabIndex = 1;
             this.textBoxCancelConfirmDescription.TextChanged += new System.EventHandler(this.textBoxCancelConfirmDescription_TextChanged);
             // 
             // labelCancelConfirmDescription
             // 
-            this.labelCancelConfirmDescription.Location = new System.Drawing.Point(526, 20);
+            this.labelCancelConfirmDescription.Location = new System.Drawing.Point(3, 2);
             this.labelCancelConfirmDescription.Name = "labelCancelConfirmDescription";
             this.labelCancelConfirmDescription.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmDescription.TabIndex = 10;
-            this.labelCancelConfirmDescription.Text = "Cancel Confirm Description";
+            this.labelCancelConfirmDescription.Text = "Description";
             this.labelCancelConfirmDescription.AutoSize = true;
             // 
             // dateTimePickerCancelConfirm
             // 
-            this.dateTimePickerCancelConfirm.Location = new System.Drawing.Point(656, 20);
+            this.dateTimePickerCancelConfirm.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerCancelConfirm.Name = "dateTimePickerCancelConfirm";
+            this.dateTimePickerCancelConfirm.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerCancelConfirm.ValueChanged += new System.EventHandler(this.dateTimePickerCancelConfirmDate_ValueChanged);
-            this.dateTimePickerCancelConfirm.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCancelConfirm.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCancelConfirm.TabIndex = 11;
             // 
             // labelCancelConfirmDate
             // 
-            this.labelCancelConfirmDate.Location = new System.Drawing.Point(6, 46);
+            this.labelCancelConfirmDate.Location = new System.Drawing.Point(196, 22);
             this.labelCancelConfirmDate.Name = "labelCancelConfirmDate";
             this.labelCancelConfirmDate.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmDate.TabIndex = 12;
-            this.labelCancelConfirmDate.Text = "Cancel Confirm Date";
+            this.labelCancelConfirmDate.Text = "Date";
             this.labelCancelConfirmDate.AutoSize = true;
             // 
             // listViewCancelConfirm
@@ -8747,9 +8770,9 @@ namespace Ekonomi
             this.columnHeader106,
             new System.Windows.Forms.ColumnHeader { Text = "Cancel Confirm Organisation Number" },
             new System.Windows.Forms.ColumnHeader { Text = "Cancel Confirm Title" }});
-            this.listViewCancelConfirm.Location = new System.Drawing.Point(6, 20);
+            this.listViewCancelConfirm.Location = new System.Drawing.Point(4, 49);
             this.listViewCancelConfirm.Name = "listViewCancelConfirm";
-            this.listViewCancelConfirm.Size = new System.Drawing.Size(400, 150);
+            this.listViewCancelConfirm.Size = new System.Drawing.Size(918, 184);
             this.listViewCancelConfirm.TabIndex = 0;
             this.listViewCancelConfirm.View = System.Windows.Forms.View.Details;
             this.listViewCancelConfirm.FullRowSelect = true;
@@ -8780,83 +8803,86 @@ namespace Ekonomi
             // 
             // groupBoxCancelConfirmSearch
             // 
-            this.groupBoxCancelConfirmSearch.Controls.Add(this.buttonCancelConfirmSearchCustomer);
-            this.groupBoxCancelConfirmSearch.Controls.Add(this.label1);
             this.groupBoxCancelConfirmSearch.Controls.Add(this.checkBoxCancelConfirmSearchDate);
             this.groupBoxCancelConfirmSearch.Controls.Add(this.dateTimePickerCancelConfirmSearchDateFrom);
-            this.groupBoxCancelConfirmSearch.Controls.Add(this.buttonCancelConfirmSearch);
             this.groupBoxCancelConfirmSearch.Controls.Add(this.labelCancelConfirmSearchDate);
             this.groupBoxCancelConfirmSearch.Controls.Add(this.dateTimePickerCancelConfirmSearchDateTo);
-            this.groupBoxCancelConfirmSearch.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxCancelConfirmSearch.Controls.Add(this.buttonCancelConfirmAdvancedSearch);
+            this.groupBoxCancelConfirmSearch.Controls.Add(this.buttonCancelConfirmSearch);
+            this.groupBoxCancelConfirmSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxCancelConfirmSearch.Name = "groupBoxCancelConfirmSearch";
+            this.groupBoxCancelConfirmSearch.Size = new System.Drawing.Size(916, 43);
             this.groupBoxCancelConfirmSearch.TabIndex = 3;
-            this.groupBoxCancelConfirmSearch.Text = "Cancel Confirm Search";
+            this.groupBoxCancelConfirmSearch.Text = "Search";
             // 
             // checkBoxCancelConfirmSearchDate
             // 
-            this.checkBoxCancelConfirmSearchDate.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxCancelConfirmSearchDate.Location = new System.Drawing.Point(8, 17);
             this.checkBoxCancelConfirmSearchDate.Name = "checkBoxCancelConfirmSearchDate";
             this.checkBoxCancelConfirmSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCancelConfirmSearchDate.TabIndex = 2;
-            this.checkBoxCancelConfirmSearchDate.Text = "Cancel Confirm Search Date";
+            this.checkBoxCancelConfirmSearchDate.Text = "Date";
             this.checkBoxCancelConfirmSearchDate.AutoSize = true;
             // 
             // dateTimePickerCancelConfirmSearchDateFrom
             // 
-            this.dateTimePickerCancelConfirmSearchDateFrom.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerCancelConfirmSearchDateFrom.Location = new System.Drawing.Point(70, 14);
             this.dateTimePickerCancelConfirmSearchDateFrom.Name = "dateTimePickerCancelConfirmSearchDateFrom";
+            this.dateTimePickerCancelConfirmSearchDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerCancelConfirmSearchDateFrom.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerCancelConfirmSearchDateFrom.TabIndex = 3;
             this.dateTimePickerCancelConfirmSearchDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerCancelConfirmSearchDateFrom_ValueChanged);
             // 
             // buttonCancelConfirmSearch
             // 
+            this.buttonCancelConfirmSearch.Location = new System.Drawing.Point(822, 14);
             this.buttonCancelConfirmSearch.Name = "buttonCancelConfirmSearch";
             this.buttonCancelConfirmSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonCancelConfirmSearch.TabIndex = 4;
-            this.buttonCancelConfirmSearch.Text = "Cancel Confirm Search";
+            this.buttonCancelConfirmSearch.Text = "Search";
             this.buttonCancelConfirmSearch.Click += new System.EventHandler(this.buttonCancelConfirmSearch_Click);
             // 
             // labelCancelConfirmSearchDate
             // 
-            this.labelCancelConfirmSearchDate.Location = new System.Drawing.Point(396, 20);
+            this.labelCancelConfirmSearchDate.Location = new System.Drawing.Point(176, 17);
             this.labelCancelConfirmSearchDate.Name = "labelCancelConfirmSearchDate";
             this.labelCancelConfirmSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmSearchDate.TabIndex = 5;
-            this.labelCancelConfirmSearchDate.Text = "Cancel Confirm Search Date";
+            this.labelCancelConfirmSearchDate.Text = "-";
             this.labelCancelConfirmSearchDate.AutoSize = true;
             // 
             // dateTimePickerCancelConfirmSearchDateTo
             // 
-            this.dateTimePickerCancelConfirmSearchDateTo.Location = new System.Drawing.Point(526, 20);
+            this.dateTimePickerCancelConfirmSearchDateTo.Location = new System.Drawing.Point(190, 14);
             this.dateTimePickerCancelConfirmSearchDateTo.Name = "dateTimePickerCancelConfirmSearchDateTo";
+            this.dateTimePickerCancelConfirmSearchDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerCancelConfirmSearchDateTo.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerCancelConfirmSearchDateTo.TabIndex = 6;
             // 
             // checkBoxCancelConfirm
             // 
-            this.checkBoxCancelConfirm.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxCancelConfirm.Location = new System.Drawing.Point(89, 98);
             this.checkBoxCancelConfirm.Name = "checkBoxCancelConfirm";
             this.checkBoxCancelConfirm.CheckedChanged += new System.EventHandler(this.checkBoxCancelConfirmFinalised_CheckedChanged);
             this.checkBoxCancelConfirm.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCancelConfirm.TabIndex = 13;
-            this.checkBoxCancelConfirm.Text = "Cancel Confirm";
+            this.checkBoxCancelConfirm.Text = "Finalised";
             this.checkBoxCancelConfirm.AutoSize = true;
             // 
             // labelCancelConfirmOurReference
             // 
-            this.labelCancelConfirmOurReference.Location = new System.Drawing.Point(266, 46);
+            this.labelCancelConfirmOurReference.Location = new System.Drawing.Point(6, 48);
             this.labelCancelConfirmOurReference.Name = "labelCancelConfirmOurReference";
             this.labelCancelConfirmOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmOurReference.TabIndex = 14;
-            this.labelCancelConfirmOurReference.Text = "Cancel Confirm Our Reference";
+            this.labelCancelConfirmOurReference.Text = "Our Reference";
             this.labelCancelConfirmOurReference.AutoSize = true;
             // 
             // comboBoxCancelConfirmOurReference
             // 
-            this.comboBoxCancelConfirmOurReference.Location = new System.Drawing.Point(396, 46);
+            this.comboBoxCancelConfirmOurReference.Location = new System.Drawing.Point(89, 45);
             this.comboBoxCancelConfirmOurReference.Name = "comboBoxCancelConfirmOurReference";
-            this.comboBoxCancelConfirmOurReference.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCancelConfirmOurReference.Size = new System.Drawing.Size(100, 21);
             this.comboBoxCancelConfirmOurReference.TabIndex = 15;
             this.comboBoxCancelConfirmOurReference.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmOurReference_TextChanged);
             // 
@@ -9022,45 +9048,45 @@ namespace Ekonomi
             // 
             // textBoxCancelConfirmNumber
             // 
-            this.textBoxCancelConfirmNumber.Location = new System.Drawing.Point(526, 46);
+            this.textBoxCancelConfirmNumber.Location = new System.Drawing.Point(89, 19);
             this.textBoxCancelConfirmNumber.Name = "textBoxCancelConfirmNumber";
             this.textBoxCancelConfirmNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxCancelConfirmNumber.TabIndex = 16;
             // 
             // labelCancelConfirmNumber
             // 
-            this.labelCancelConfirmNumber.Location = new System.Drawing.Point(656, 46);
+            this.labelCancelConfirmNumber.Location = new System.Drawing.Point(6, 22);
             this.labelCancelConfirmNumber.Name = "labelCancelConfirmNumber";
             this.labelCancelConfirmNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmNumber.TabIndex = 17;
-            this.labelCancelConfirmNumber.Text = "Cancel Confirm Number";
+            this.labelCancelConfirmNumber.Text = "Number";
             this.labelCancelConfirmNumber.AutoSize = true;
             // 
             // comboBoxCancelConfirmCurrency
             // 
-            this.comboBoxCancelConfirmCurrency.Location = new System.Drawing.Point(6, 72);
+            this.comboBoxCancelConfirmCurrency.Location = new System.Drawing.Point(254, 45);
             this.comboBoxCancelConfirmCurrency.Name = "comboBoxCancelConfirmCurrency";
-            this.comboBoxCancelConfirmCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCancelConfirmCurrency.Size = new System.Drawing.Size(110, 21);
             this.comboBoxCancelConfirmCurrency.TabIndex = 18;
             this.comboBoxCancelConfirmCurrency.EnabledChanged += new System.EventHandler(this.comboBoxCancelConfirmCurrency_EnabledChanged);
             this.comboBoxCancelConfirmCurrency.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmCurrency_TextChanged);
             // 
             // labelCancelConfirmCurrency
             // 
-            this.labelCancelConfirmCurrency.Location = new System.Drawing.Point(136, 72);
+            this.labelCancelConfirmCurrency.Location = new System.Drawing.Point(196, 48);
             this.labelCancelConfirmCurrency.Name = "labelCancelConfirmCurrency";
             this.labelCancelConfirmCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmCurrency.TabIndex = 19;
-            this.labelCancelConfirmCurrency.Text = "Cancel Confirm Currency";
+            this.labelCancelConfirmCurrency.Text = "Currency";
             this.labelCancelConfirmCurrency.AutoSize = true;
             // 
             // checkBoxCancelConfirmTerminated
             // 
-            this.checkBoxCancelConfirmTerminated.Location = new System.Drawing.Point(266, 72);
+            this.checkBoxCancelConfirmTerminated.Location = new System.Drawing.Point(254, 98);
             this.checkBoxCancelConfirmTerminated.Name = "checkBoxCancelConfirmTerminated";
             this.checkBoxCancelConfirmTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCancelConfirmTerminated.TabIndex = 20;
-            this.checkBoxCancelConfirmTerminated.Text = "Cancel Confirm Terminated";
+            this.checkBoxCancelConfirmTerminated.Text = "Terminated";
             this.checkBoxCancelConfirmTerminated.AutoSize = true;
             this.checkBoxCancelConfirmTerminated.CheckedChanged += new System.EventHandler(this.checkBoxCancelConfirmTerminated_CheckedChanged);
             // 
@@ -9080,80 +9106,92 @@ namespace Ekonomi
             // 
             // splitContainer12
             // 
+            this.splitContainer12.Panel1.Controls.Add(this.labelDocumentDescription);
             this.splitContainer12.Panel1.Controls.Add(this.textBoxDocumentDescription);
+            this.splitContainer12.Panel2.Controls.Add(this.groupBoxDocumentSearch);
             this.splitContainer12.Panel2.Controls.Add(this.listViewDocument);
-            this.splitContainer12.Location = new System.Drawing.Point(6, 20);
+            this.splitContainer12.Location = new System.Drawing.Point(6, 138);
             this.splitContainer12.Name = "splitContainer12";
+            this.splitContainer12.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer12.Size = new System.Drawing.Size(926, 395);
+            this.splitContainer12.SplitterDistance = 150;
             this.splitContainer12.TabIndex = 0;
+            this.splitContainer12.Panel1.SizeChanged += new System.EventHandler(this.splitContainer11_Panel1_SizeChanged);
             // 
             // textBoxDocumentDescription
             // 
-            this.textBoxDocumentDescription.Location = new System.Drawing.Point(6, 20);
+            this.textBoxDocumentDescription.Location = new System.Drawing.Point(4, 18);
             this.textBoxDocumentDescription.Name = "textBoxDocumentDescription";
-            this.textBoxDocumentDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxDocumentDescription.Size = new System.Drawing.Size(918, 128);
+            this.textBoxDocumentDescription.Multiline = true;
+            this.textBoxDocumentDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.textBoxDocumentDescription.TabIndex = 0;
             this.textBoxDocumentDescription.TextChanged += new System.EventHandler(this.textBoxDocumentDescription_TextChanged);
             // 
             // labelDocumentDescription
             // 
-            this.labelDocumentDescription.Location = new System.Drawing.Point(6, 20);
+            this.labelDocumentDescription.Location = new System.Drawing.Point(3, 2);
             this.labelDocumentDescription.Name = "labelDocumentDescription";
             this.labelDocumentDescription.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentDescription.TabIndex = 0;
-            this.labelDocumentDescription.Text = "Document Description";
+            this.labelDocumentDescription.Text = "Description";
             this.labelDocumentDescription.AutoSize = true;
             // 
             // groupBoxDocumentSearch
             // 
             this.groupBoxDocumentSearch.Controls.Add(this.checkBoxDocumentSearchDate);
             this.groupBoxDocumentSearch.Controls.Add(this.dateTimePickerDocumentSearchFrom);
-            this.groupBoxDocumentSearch.Controls.Add(this.buttonDocumentSearch);
             this.groupBoxDocumentSearch.Controls.Add(this.labelDocumentSearchDateTo);
             this.groupBoxDocumentSearch.Controls.Add(this.dateTimePickerDocumentSearchTo);
-            this.groupBoxDocumentSearch.Controls.Add(this.buttonDocumentSearchCustomer);
-            this.groupBoxDocumentSearch.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxDocumentSearch.Controls.Add(this.buttonDocumentAdvancedSearch);
+            this.groupBoxDocumentSearch.Controls.Add(this.buttonDocumentSearch);
+            this.groupBoxDocumentSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxDocumentSearch.Name = "groupBoxDocumentSearch";
+            this.groupBoxDocumentSearch.Size = new System.Drawing.Size(916, 43);
             this.groupBoxDocumentSearch.TabIndex = 1;
-            this.groupBoxDocumentSearch.Text = "Document Search";
+            this.groupBoxDocumentSearch.Text = "Search";
             // 
             // checkBoxDocumentSearchDate
             // 
-            this.checkBoxDocumentSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxDocumentSearchDate.Location = new System.Drawing.Point(8, 17);
             this.checkBoxDocumentSearchDate.Name = "checkBoxDocumentSearchDate";
             this.checkBoxDocumentSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxDocumentSearchDate.TabIndex = 0;
-            this.checkBoxDocumentSearchDate.Text = "Document Search Date";
+            this.checkBoxDocumentSearchDate.Text = "Date";
             this.checkBoxDocumentSearchDate.AutoSize = true;
             // 
             // dateTimePickerDocumentSearchFrom
             // 
-            this.dateTimePickerDocumentSearchFrom.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerDocumentSearchFrom.Location = new System.Drawing.Point(70, 14);
             this.dateTimePickerDocumentSearchFrom.Name = "dateTimePickerDocumentSearchFrom";
+            this.dateTimePickerDocumentSearchFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerDocumentSearchFrom.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerDocumentSearchFrom.TabIndex = 1;
             this.dateTimePickerDocumentSearchFrom.ValueChanged += new System.EventHandler(this.dateTimePickerDocumentSearchFrom_ValueChanged);
             // 
             // buttonDocumentSearch
             // 
+            this.buttonDocumentSearch.Location = new System.Drawing.Point(822, 14);
             this.buttonDocumentSearch.Name = "buttonDocumentSearch";
             this.buttonDocumentSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonDocumentSearch.TabIndex = 2;
-            this.buttonDocumentSearch.Text = "Document Search";
+            this.buttonDocumentSearch.Text = "Search";
             this.buttonDocumentSearch.Click += new System.EventHandler(this.buttonDocumentSearch_Click);
             // 
             // labelDocumentSearchDateTo
             // 
-            this.labelDocumentSearchDateTo.Location = new System.Drawing.Point(266, 20);
+            this.labelDocumentSearchDateTo.Location = new System.Drawing.Point(176, 17);
             this.labelDocumentSearchDateTo.Name = "labelDocumentSearchDateTo";
             this.labelDocumentSearchDateTo.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentSearchDateTo.TabIndex = 3;
-            this.labelDocumentSearchDateTo.Text = "Document Search Date To";
+            this.labelDocumentSearchDateTo.Text = "-";
             this.labelDocumentSearchDateTo.AutoSize = true;
             // 
             // dateTimePickerDocumentSearchTo
             // 
-            this.dateTimePickerDocumentSearchTo.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerDocumentSearchTo.Location = new System.Drawing.Point(190, 14);
             this.dateTimePickerDocumentSearchTo.Name = "dateTimePickerDocumentSearchTo";
+            this.dateTimePickerDocumentSearchTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerDocumentSearchTo.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerDocumentSearchTo.TabIndex = 4;
             // 
@@ -9166,9 +9204,9 @@ namespace Ekonomi
             this.columnHeader115,
             new System.Windows.Forms.ColumnHeader { Text = "Document Organisation Number" },
             new System.Windows.Forms.ColumnHeader { Text = "Document Title" }});
-            this.listViewDocument.Location = new System.Drawing.Point(6, 20);
+            this.listViewDocument.Location = new System.Drawing.Point(4, 49);
             this.listViewDocument.Name = "listViewDocument";
-            this.listViewDocument.Size = new System.Drawing.Size(400, 150);
+            this.listViewDocument.Size = new System.Drawing.Size(918, 184);
             this.listViewDocument.TabIndex = 1;
             this.listViewDocument.View = System.Windows.Forms.View.Details;
             this.listViewDocument.FullRowSelect = true;
@@ -9199,105 +9237,119 @@ namespace Ekonomi
             // 
             // buttonDocumentComment
             // 
+            this.buttonDocumentComment.Location = new System.Drawing.Point(757, 6);
             this.buttonDocumentComment.Name = "buttonDocumentComment";
-            this.buttonDocumentComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentComment.Size = new System.Drawing.Size(85, 23);
             this.buttonDocumentComment.TabIndex = 1;
-            this.buttonDocumentComment.Text = "Document Comment";
+            this.buttonDocumentComment.Text = "Comment";
             this.buttonDocumentComment.Click += new System.EventHandler(this.buttonDocumentComment_Click);
             this.buttonDocumentComment.EnabledChanged += new System.EventHandler(this.buttonDocumentComment_EnabledChanged);
             // 
             // buttonDocumentClear
             // 
+            this.buttonDocumentClear.Location = new System.Drawing.Point(848, 93);
             this.buttonDocumentClear.Name = "buttonDocumentClear";
-            this.buttonDocumentClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentClear.Size = new System.Drawing.Size(89, 23);
             this.buttonDocumentClear.TabIndex = 2;
-            this.buttonDocumentClear.Text = "Document Clear";
+            this.buttonDocumentClear.Text = "Clear";
             this.buttonDocumentClear.Click += new System.EventHandler(this.buttonDocumentClear_Click);
             // 
             // buttonDocumentDelete
             // 
+            this.buttonDocumentDelete.Location = new System.Drawing.Point(848, 64);
             this.buttonDocumentDelete.Name = "buttonDocumentDelete";
-            this.buttonDocumentDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonDocumentDelete.TabIndex = 3;
-            this.buttonDocumentDelete.Text = "Document Delete";
+            this.buttonDocumentDelete.Text = "Delete";
             this.buttonDocumentDelete.Click += new System.EventHandler(this.buttonDocumentDelete_Click);
             this.buttonDocumentDelete.EnabledChanged += new System.EventHandler(this.buttonDocumentDelete_EnabledChanged);
             // 
             // buttonDocumentSaveChanges
             // 
+            this.buttonDocumentSaveChanges.Location = new System.Drawing.Point(848, 35);
             this.buttonDocumentSaveChanges.Name = "buttonDocumentSaveChanges";
-            this.buttonDocumentSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonDocumentSaveChanges.TabIndex = 4;
-            this.buttonDocumentSaveChanges.Text = "Document Save Changes";
+            this.buttonDocumentSaveChanges.Text = "Save Changes";
             this.buttonDocumentSaveChanges.Click += new System.EventHandler(this.buttonDocumentSaveChanges_Click);
             this.buttonDocumentSaveChanges.EnabledChanged += new System.EventHandler(this.buttonDocumentSaveChanges_EnabledChanged);
             // 
             // buttonDocumentSaveNew
             // 
+            this.buttonDocumentSaveNew.Location = new System.Drawing.Point(848, 6);
             this.buttonDocumentSaveNew.Name = "buttonDocumentSaveNew";
-            this.buttonDocumentSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonDocumentSaveNew.TabIndex = 5;
-            this.buttonDocumentSaveNew.Text = "Document Save New";
+            this.buttonDocumentSaveNew.Text = "Save New";
             this.buttonDocumentSaveNew.Click += new System.EventHandler(this.buttonDocumentSaveNew_Click);
             this.buttonDocumentSaveNew.EnabledChanged += new System.EventHandler(this.buttonDocumentSaveNew_EnabledChanged);
             // 
             // groupBoxDocumentCustomer
             // 
             this.groupBoxDocumentCustomer.Controls.Add(this.labelDocumentCustomerNumber);
-            this.groupBoxDocumentCustomer.Controls.Add(this.labelDocumentCustomerName);
             this.groupBoxDocumentCustomer.Controls.Add(this.comboBoxDocumentCustomerNumber);
+            this.groupBoxDocumentCustomer.Controls.Add(this.buttonDocumentSearchCustomer);
+            this.groupBoxDocumentCustomer.Controls.Add(this.labelDocumentOrganisationNumber);
+            this.groupBoxDocumentCustomer.Controls.Add(this.comboBoxDocumentOrganisationNumber);
+            this.groupBoxDocumentCustomer.Controls.Add(this.labelDocumentCustomerName);
             this.groupBoxDocumentCustomer.Controls.Add(this.comboBoxDocumentCustomerName);
-            this.groupBoxDocumentCustomer.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxDocumentCustomer.Controls.Add(this.labelDocumentYourReference);
+            this.groupBoxDocumentCustomer.Controls.Add(this.comboBoxDocumentYourReference);
+            this.groupBoxDocumentCustomer.Location = new System.Drawing.Point(6, 6);
             this.groupBoxDocumentCustomer.Name = "groupBoxDocumentCustomer";
+            this.groupBoxDocumentCustomer.Size = new System.Drawing.Size(340, 126);
             this.groupBoxDocumentCustomer.TabIndex = 2;
-            this.groupBoxDocumentCustomer.Text = "Document Customer";
+            this.groupBoxDocumentCustomer.Text = "Customer";
             // 
             // buttonDocumentSearchCustomer
             // 
+            this.buttonDocumentSearchCustomer.Location = new System.Drawing.Point(268, 21);
             this.buttonDocumentSearchCustomer.Name = "buttonDocumentSearchCustomer";
-            this.buttonDocumentSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonDocumentSearchCustomer.TabIndex = 5;
-            this.buttonDocumentSearchCustomer.Text = "Document Search Customer";
+            this.buttonDocumentSearchCustomer.Text = "Search";
             this.buttonDocumentSearchCustomer.Click += new System.EventHandler(this.buttonDocumentSearchCustomer_Click);
             // 
             // labelDocumentYourReference
             // 
-            this.labelDocumentYourReference.Location = new System.Drawing.Point(136, 20);
+            this.labelDocumentYourReference.Location = new System.Drawing.Point(6, 103);
             this.labelDocumentYourReference.Name = "labelDocumentYourReference";
             this.labelDocumentYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentYourReference.TabIndex = 6;
-            this.labelDocumentYourReference.Text = "Document Your Reference";
+            this.labelDocumentYourReference.Text = "Your Reference";
             this.labelDocumentYourReference.AutoSize = true;
             // 
             // comboBoxDocumentYourReference
             // 
-            this.comboBoxDocumentYourReference.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxDocumentYourReference.Location = new System.Drawing.Point(120, 100);
             this.comboBoxDocumentYourReference.Name = "comboBoxDocumentYourReference";
+            this.comboBoxDocumentYourReference.Size = new System.Drawing.Size(214, 21);
             this.comboBoxDocumentYourReference.TabIndex = 7;
             this.comboBoxDocumentYourReference.TextChanged += new System.EventHandler(this.comboBoxDocumentYourReference_TextChanged);
             // 
             // labelDocumentCustomerNumber
             // 
-            this.labelDocumentCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelDocumentCustomerNumber.Location = new System.Drawing.Point(6, 25);
             this.labelDocumentCustomerNumber.Name = "labelDocumentCustomerNumber";
             this.labelDocumentCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentCustomerNumber.TabIndex = 0;
-            this.labelDocumentCustomerNumber.Text = "Document Customer Number";
+            this.labelDocumentCustomerNumber.Text = "Customer Number";
             this.labelDocumentCustomerNumber.AutoSize = true;
             // 
             // labelDocumentCustomerName
             // 
-            this.labelDocumentCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelDocumentCustomerName.Location = new System.Drawing.Point(6, 77);
             this.labelDocumentCustomerName.Name = "labelDocumentCustomerName";
             this.labelDocumentCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentCustomerName.TabIndex = 1;
-            this.labelDocumentCustomerName.Text = "Document Customer Name";
+            this.labelDocumentCustomerName.Text = "Customer Name";
             this.labelDocumentCustomerName.AutoSize = true;
             // 
             // comboBoxDocumentCustomerNumber
             // 
-            this.comboBoxDocumentCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxDocumentCustomerNumber.Location = new System.Drawing.Point(120, 22);
             this.comboBoxDocumentCustomerNumber.Name = "comboBoxDocumentCustomerNumber";
+            this.comboBoxDocumentCustomerNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxDocumentCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentCustomerNumber.TabIndex = 2;
             this.comboBoxDocumentCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxDocumentCustomerNumber_TextChanged);
@@ -9305,143 +9357,137 @@ namespace Ekonomi
             // 
             // labelDocumentOrganisationNumber
             // 
-            this.labelDocumentOrganisationNumber.Location = new System.Drawing.Point(396, 20);
+            this.labelDocumentOrganisationNumber.Location = new System.Drawing.Point(6, 51);
             this.labelDocumentOrganisationNumber.Name = "labelDocumentOrganisationNumber";
             this.labelDocumentOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentOrganisationNumber.TabIndex = 8;
-            this.labelDocumentOrganisationNumber.Text = "Document Organisation Number";
+            this.labelDocumentOrganisationNumber.Text = "Org. Number";
             this.labelDocumentOrganisationNumber.AutoSize = true;
             // 
             // comboBoxDocumentOrganisationNumber
             // 
-            this.comboBoxDocumentOrganisationNumber.Location = new System.Drawing.Point(526, 20);
+            this.comboBoxDocumentOrganisationNumber.Location = new System.Drawing.Point(120, 48);
             this.comboBoxDocumentOrganisationNumber.Name = "comboBoxDocumentOrganisationNumber";
+            this.comboBoxDocumentOrganisationNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxDocumentOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentOrganisationNumber.TabIndex = 9;
             this.comboBoxDocumentOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxDocumentCustomerName
             // 
-            this.comboBoxDocumentCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxDocumentCustomerName.Location = new System.Drawing.Point(120, 74);
             this.comboBoxDocumentCustomerName.Name = "comboBoxDocumentCustomerName";
+            this.comboBoxDocumentCustomerName.Size = new System.Drawing.Size(214, 21);
             this.comboBoxDocumentCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentCustomerName.TabIndex = 3;
             this.comboBoxDocumentCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // groupBoxDocument
             // 
-            this.groupBoxDocument.Controls.Add(this.labelDocumentDescription);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentComment);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentClear);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentDelete);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentSaveChanges);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentSaveNew);
-            this.groupBoxDocument.Controls.Add(this.labelDocumentYourReference);
-            this.groupBoxDocument.Controls.Add(this.comboBoxDocumentYourReference);
-            this.groupBoxDocument.Controls.Add(this.labelDocumentOrganisationNumber);
-            this.groupBoxDocument.Controls.Add(this.comboBoxDocumentOrganisationNumber);
-            this.groupBoxDocument.Controls.Add(this.textBoxDocumentNumber);
             this.groupBoxDocument.Controls.Add(this.labelDocumentNumber);
-            this.groupBoxDocument.Controls.Add(this.checkBoxDocumentTerminated);
+            this.groupBoxDocument.Controls.Add(this.textBoxDocumentNumber);
+            this.groupBoxDocument.Controls.Add(this.labelDocumentDate);
+            this.groupBoxDocument.Controls.Add(this.dateTimePickerDocument);
             this.groupBoxDocument.Controls.Add(this.labelDocumentOurReference);
             this.groupBoxDocument.Controls.Add(this.comboBoxDocumentOurReference);
-            this.groupBoxDocument.Controls.Add(this.checkBoxDocumentFinalised);
-            this.groupBoxDocument.Controls.Add(this.dateTimePickerDocument);
-            this.groupBoxDocument.Controls.Add(this.labelDocumentDate);
-            this.groupBoxDocument.Controls.Add(this.textBoxDocumentTitle);
-            this.groupBoxDocument.Controls.Add(this.labelDocumentTitle);
-            this.groupBoxDocument.Controls.Add(this.comboBoxDocumentCurrency);
             this.groupBoxDocument.Controls.Add(this.labelDocumentCurrency);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentAdvancedSearch);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentNote);
+            this.groupBoxDocument.Controls.Add(this.comboBoxDocumentCurrency);
+            this.groupBoxDocument.Controls.Add(this.labelDocumentTitle);
+            this.groupBoxDocument.Controls.Add(this.textBoxDocumentTitle);
+            this.groupBoxDocument.Controls.Add(this.checkBoxDocumentFinalised);
+            this.groupBoxDocument.Controls.Add(this.checkBoxDocumentTerminated);
+            this.groupBoxDocument.Location = new System.Drawing.Point(352, 6);
             this.groupBoxDocument.Name = "groupBoxDocument";
+            this.groupBoxDocument.Size = new System.Drawing.Size(400, 126);
             this.groupBoxDocument.TabIndex = 3;
             this.groupBoxDocument.Text = "Document";
             // 
             // textBoxDocumentNumber
             // 
-            this.textBoxDocumentNumber.Location = new System.Drawing.Point(656, 20);
+            this.textBoxDocumentNumber.Location = new System.Drawing.Point(89, 19);
             this.textBoxDocumentNumber.Name = "textBoxDocumentNumber";
             this.textBoxDocumentNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxDocumentNumber.TabIndex = 10;
             // 
             // labelDocumentNumber
             // 
-            this.labelDocumentNumber.Location = new System.Drawing.Point(6, 46);
+            this.labelDocumentNumber.Location = new System.Drawing.Point(6, 22);
             this.labelDocumentNumber.Name = "labelDocumentNumber";
             this.labelDocumentNumber.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentNumber.TabIndex = 11;
-            this.labelDocumentNumber.Text = "Document Number";
+            this.labelDocumentNumber.Text = "Number";
             this.labelDocumentNumber.AutoSize = true;
             // 
             // checkBoxDocumentTerminated
             // 
-            this.checkBoxDocumentTerminated.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxDocumentTerminated.Location = new System.Drawing.Point(254, 98);
             this.checkBoxDocumentTerminated.Name = "checkBoxDocumentTerminated";
             this.checkBoxDocumentTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxDocumentTerminated.TabIndex = 12;
-            this.checkBoxDocumentTerminated.Text = "Document Terminated";
+            this.checkBoxDocumentTerminated.Text = "Terminated";
             this.checkBoxDocumentTerminated.AutoSize = true;
             this.checkBoxDocumentTerminated.CheckedChanged += new System.EventHandler(this.checkBoxDocumentTerminated_CheckedChanged);
             // 
             // labelDocumentOurReference
             // 
-            this.labelDocumentOurReference.Location = new System.Drawing.Point(266, 46);
+            this.labelDocumentOurReference.Location = new System.Drawing.Point(6, 48);
             this.labelDocumentOurReference.Name = "labelDocumentOurReference";
             this.labelDocumentOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentOurReference.TabIndex = 13;
-            this.labelDocumentOurReference.Text = "Document Our Reference";
+            this.labelDocumentOurReference.Text = "Our Reference";
             this.labelDocumentOurReference.AutoSize = true;
             // 
             // comboBoxDocumentOurReference
             // 
-            this.comboBoxDocumentOurReference.Location = new System.Drawing.Point(396, 46);
+            this.comboBoxDocumentOurReference.Location = new System.Drawing.Point(89, 45);
             this.comboBoxDocumentOurReference.Name = "comboBoxDocumentOurReference";
-            this.comboBoxDocumentOurReference.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxDocumentOurReference.Size = new System.Drawing.Size(100, 21);
             this.comboBoxDocumentOurReference.TabIndex = 14;
             this.comboBoxDocumentOurReference.TextChanged += new System.EventHandler(this.comboBoxDocumentOurReference_TextChanged);
             // 
             // checkBoxDocumentFinalised
             // 
-            this.checkBoxDocumentFinalised.Location = new System.Drawing.Point(526, 46);
+            this.checkBoxDocumentFinalised.Location = new System.Drawing.Point(89, 98);
             this.checkBoxDocumentFinalised.Name = "checkBoxDocumentFinalised";
             this.checkBoxDocumentFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxDocumentFinalised.TabIndex = 15;
-            this.checkBoxDocumentFinalised.Text = "Document Finalised";
+            this.checkBoxDocumentFinalised.Text = "Finalised";
             this.checkBoxDocumentFinalised.AutoSize = true;
             this.checkBoxDocumentFinalised.CheckedChanged += new System.EventHandler(this.checkBoxDocumentFinalised_CheckedChanged);
             // 
             // dateTimePickerDocument
             // 
-            this.dateTimePickerDocument.Location = new System.Drawing.Point(656, 46);
+            this.dateTimePickerDocument.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerDocument.Name = "dateTimePickerDocument";
+            this.dateTimePickerDocument.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerDocument.ValueChanged += new System.EventHandler(this.dateTimePickerDocumentDate_ValueChanged);
-            this.dateTimePickerDocument.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerDocument.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerDocument.TabIndex = 16;
             // 
             // labelDocumentDate
             // 
-            this.labelDocumentDate.Location = new System.Drawing.Point(6, 72);
+            this.labelDocumentDate.Location = new System.Drawing.Point(196, 22);
             this.labelDocumentDate.Name = "labelDocumentDate";
             this.labelDocumentDate.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentDate.TabIndex = 17;
-            this.labelDocumentDate.Text = "Document Date";
+            this.labelDocumentDate.Text = "Date";
             this.labelDocumentDate.AutoSize = true;
             // 
             // textBoxDocumentTitle
             // 
-            this.textBoxDocumentTitle.Location = new System.Drawing.Point(136, 72);
+            this.textBoxDocumentTitle.Location = new System.Drawing.Point(89, 71);
             this.textBoxDocumentTitle.Name = "textBoxDocumentTitle";
+            this.textBoxDocumentTitle.Size = new System.Drawing.Size(305, 20);
             this.textBoxDocumentTitle.TabIndex = 18;
             this.textBoxDocumentTitle.TextChanged += new System.EventHandler(this.textBoxDocumentTitle_TextChanged);
             // 
             // labelDocumentTitle
             // 
-            this.labelDocumentTitle.Location = new System.Drawing.Point(266, 72);
+            this.labelDocumentTitle.Location = new System.Drawing.Point(6, 74);
             this.labelDocumentTitle.Name = "labelDocumentTitle";
             this.labelDocumentTitle.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentTitle.TabIndex = 19;
-            this.labelDocumentTitle.Text = "Document Title";
+            this.labelDocumentTitle.Text = "Title";
             this.labelDocumentTitle.AutoSize = true;
             // 
             // tabPageAgreementDocument
@@ -9449,7 +9495,14 @@ namespace Ekonomi
             this.tabPageAgreementDocument.Controls.Add(this.groupBoxAgreementCustomer);
             this.tabPageAgreementDocument.Controls.Add(this.groupBoxAgreement);
             this.tabPageAgreementDocument.Controls.Add(this.splitContainer14);
-            this.tabPageAgreementDocument.Controls.Add(this.groupBoxAgreementDocumentSearch);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementSaveNew);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementSaveChanges);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementDelete);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementClear);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementComment);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreement);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementNote);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementTemplate);
             this.tabPageAgreementDocument.Name = "tabPageAgreementDocument";
             this.tabPageAgreementDocument.TabIndex = 2;
             this.tabPageAgreementDocument.Text = "Agreement Document";
@@ -9458,17 +9511,19 @@ namespace Ekonomi
             // 
             // buttonAgreementComment
             // 
+            this.buttonAgreementComment.Location = new System.Drawing.Point(757, 6);
             this.buttonAgreementComment.Name = "buttonAgreementComment";
-            this.buttonAgreementComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementComment.Size = new System.Drawing.Size(85, 23);
             this.buttonAgreementComment.TabIndex = 0;
-            this.buttonAgreementComment.Text = "Agreement Comment";
+            this.buttonAgreementComment.Text = "Comment";
             this.buttonAgreementComment.Click += new System.EventHandler(this.buttonAgreementComment_Click);
             this.buttonAgreementComment.EnabledChanged += new System.EventHandler(this.buttonAgreementComment_EnabledChanged);
             // 
             // buttonAgreement
             // 
+            this.buttonAgreement.Location = new System.Drawing.Point(757, 35);
             this.buttonAgreement.Name = "buttonAgreement";
-            this.buttonAgreement.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreement.Size = new System.Drawing.Size(85, 23);
             this.buttonAgreement.TabIndex = 1;
             this.buttonAgreement.Text = "Agreement";
             this.buttonAgreement.EnabledChanged += new System.EventHandler(this.buttonAgreement_EnabledChanged);
@@ -9476,96 +9531,109 @@ namespace Ekonomi
             // 
             // buttonAgreementClear
             // 
+            this.buttonAgreementClear.Location = new System.Drawing.Point(848, 93);
             this.buttonAgreementClear.Name = "buttonAgreementClear";
-            this.buttonAgreementClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementClear.Size = new System.Drawing.Size(89, 23);
             this.buttonAgreementClear.TabIndex = 2;
-            this.buttonAgreementClear.Text = "Agreement Clear";
+            this.buttonAgreementClear.Text = "Clear";
             this.buttonAgreementClear.Click += new System.EventHandler(this.buttonAgreementClear_Click);
             // 
             // buttonAgreementDelete
             // 
+            this.buttonAgreementDelete.Location = new System.Drawing.Point(848, 64);
             this.buttonAgreementDelete.Name = "buttonAgreementDelete";
-            this.buttonAgreementDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonAgreementDelete.TabIndex = 3;
-            this.buttonAgreementDelete.Text = "Agreement Delete";
+            this.buttonAgreementDelete.Text = "Delete";
             this.buttonAgreementDelete.Click += new System.EventHandler(this.buttonAgreementDelete_Click);
             this.buttonAgreementDelete.EnabledChanged += new System.EventHandler(this.buttonAgreementDelete_EnabledChanged);
             // 
             // buttonAgreementSaveChanges
             // 
+            this.buttonAgreementSaveChanges.Location = new System.Drawing.Point(848, 35);
             this.buttonAgreementSaveChanges.Name = "buttonAgreementSaveChanges";
-            this.buttonAgreementSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonAgreementSaveChanges.TabIndex = 4;
-            this.buttonAgreementSaveChanges.Text = "Agreement Save Changes";
+            this.buttonAgreementSaveChanges.Text = "Save Changes";
             this.buttonAgreementSaveChanges.Click += new System.EventHandler(this.buttonAgreementSaveChanges_Click);
             this.buttonAgreementSaveChanges.EnabledChanged += new System.EventHandler(this.buttonAgreementSaveChanges_EnabledChanged);
             // 
             // buttonAgreementSaveNew
             // 
+            this.buttonAgreementSaveNew.Location = new System.Drawing.Point(848, 6);
             this.buttonAgreementSaveNew.Name = "buttonAgreementSaveNew";
-            this.buttonAgreementSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonAgreementSaveNew.TabIndex = 5;
-            this.buttonAgreementSaveNew.Text = "Agreement Save New";
+            this.buttonAgreementSaveNew.Text = "Save New";
             this.buttonAgreementSaveNew.Click += new System.EventHandler(this.buttonAgreementSaveNew_Click);
             this.buttonAgreementSaveNew.EnabledChanged += new System.EventHandler(this.buttonAgreementSaveNew_EnabledChanged);
             // 
             // groupBoxAgreementCustomer
             // 
             this.groupBoxAgreementCustomer.Controls.Add(this.labelAgreementCustomerNumber);
-            this.groupBoxAgreementCustomer.Controls.Add(this.labelAgreementCustomerName);
             this.groupBoxAgreementCustomer.Controls.Add(this.comboBoxAgreementCustomerNumber);
+            this.groupBoxAgreementCustomer.Controls.Add(this.buttonAgreementSearchCustomer);
+            this.groupBoxAgreementCustomer.Controls.Add(this.labelAgreementOrganisationNumber);
+            this.groupBoxAgreementCustomer.Controls.Add(this.comboBoxAgreementOrganisationNumber);
+            this.groupBoxAgreementCustomer.Controls.Add(this.labelAgreementCustomerName);
             this.groupBoxAgreementCustomer.Controls.Add(this.comboBoxAgreementCustomerName);
-            this.groupBoxAgreementCustomer.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxAgreementCustomer.Controls.Add(this.labelAgreementYourReference);
+            this.groupBoxAgreementCustomer.Controls.Add(this.comboBoxAgreementYourReference);
+            this.groupBoxAgreementCustomer.Location = new System.Drawing.Point(6, 6);
             this.groupBoxAgreementCustomer.Name = "groupBoxAgreementCustomer";
+            this.groupBoxAgreementCustomer.Size = new System.Drawing.Size(340, 126);
             this.groupBoxAgreementCustomer.TabIndex = 0;
-            this.groupBoxAgreementCustomer.Text = "Agreement Customer";
+            this.groupBoxAgreementCustomer.Text = "Customer";
             // 
             // buttonAgreementSearchCustomer
             // 
+            this.buttonAgreementSearchCustomer.Location = new System.Drawing.Point(268, 21);
             this.buttonAgreementSearchCustomer.Name = "buttonAgreementSearchCustomer";
-            this.buttonAgreementSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonAgreementSearchCustomer.TabIndex = 6;
-            this.buttonAgreementSearchCustomer.Text = "Agreement Search Customer";
+            this.buttonAgreementSearchCustomer.Text = "Search";
             this.buttonAgreementSearchCustomer.Click += new System.EventHandler(this.buttonAgreementSearchCustomer_Click);
             // 
             // labelAgreementYourReference
             // 
-            this.labelAgreementYourReference.Location = new System.Drawing.Point(6, 20);
+            this.labelAgreementYourReference.Location = new System.Drawing.Point(6, 103);
             this.labelAgreementYourReference.Name = "labelAgreementYourReference";
             this.labelAgreementYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementYourReference.TabIndex = 7;
-            this.labelAgreementYourReference.Text = "Agreement Your Reference";
+            this.labelAgreementYourReference.Text = "Your Reference";
             this.labelAgreementYourReference.AutoSize = true;
             // 
             // comboBoxAgreementYourReference
             // 
-            this.comboBoxAgreementYourReference.Location = new System.Drawing.Point(136, 20);
+            this.comboBoxAgreementYourReference.Location = new System.Drawing.Point(120, 100);
             this.comboBoxAgreementYourReference.Name = "comboBoxAgreementYourReference";
+            this.comboBoxAgreementYourReference.Size = new System.Drawing.Size(214, 21);
             this.comboBoxAgreementYourReference.TabIndex = 8;
             this.comboBoxAgreementYourReference.TextChanged += new System.EventHandler(this.comboBoxAgreementYourReference_TextChanged);
             // 
             // labelAgreementCustomerNumber
             // 
-            this.labelAgreementCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelAgreementCustomerNumber.Location = new System.Drawing.Point(6, 25);
             this.labelAgreementCustomerNumber.Name = "labelAgreementCustomerNumber";
             this.labelAgreementCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementCustomerNumber.TabIndex = 0;
-            this.labelAgreementCustomerNumber.Text = "Agreement Customer Number";
+            this.labelAgreementCustomerNumber.Text = "Customer Number";
             this.labelAgreementCustomerNumber.AutoSize = true;
             // 
             // labelAgreementCustomerName
             // 
-            this.labelAgreementCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelAgreementCustomerName.Location = new System.Drawing.Point(6, 77);
             this.labelAgreementCustomerName.Name = "labelAgreementCustomerName";
             this.labelAgreementCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementCustomerName.TabIndex = 1;
-            this.labelAgreementCustomerName.Text = "Agreement Customer Name";
+            this.labelAgreementCustomerName.Text = "Customer Name";
             this.labelAgreementCustomerName.AutoSize = true;
             // 
             // comboBoxAgreementCustomerNumber
             // 
-            this.comboBoxAgreementCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxAgreementCustomerNumber.Location = new System.Drawing.Point(120, 22);
             this.comboBoxAgreementCustomerNumber.Name = "comboBoxAgreementCustomerNumber";
+            this.comboBoxAgreementCustomerNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxAgreementCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementCustomerNumber.TabIndex = 2;
             this.comboBoxAgreementCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxAgreementCustomerNumber_TextChanged);
@@ -9573,223 +9641,228 @@ namespace Ekonomi
             // 
             // labelAgreementOrganisationNumber
             // 
-            this.labelAgreementOrganisationNumber.Location = new System.Drawing.Point(266, 20);
+            this.labelAgreementOrganisationNumber.Location = new System.Drawing.Point(6, 51);
             this.labelAgreementOrganisationNumber.Name = "labelAgreementOrganisationNumber";
             this.labelAgreementOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementOrganisationNumber.TabIndex = 9;
-            this.labelAgreementOrganisationNumber.Text = "Agreement Organisation Number";
+            this.labelAgreementOrganisationNumber.Text = "Org. Number";
             this.labelAgreementOrganisationNumber.AutoSize = true;
             // 
             // comboBoxAgreementOrganisationNumber
             // 
-            this.comboBoxAgreementOrganisationNumber.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxAgreementOrganisationNumber.Location = new System.Drawing.Point(120, 48);
             this.comboBoxAgreementOrganisationNumber.Name = "comboBoxAgreementOrganisationNumber";
+            this.comboBoxAgreementOrganisationNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxAgreementOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementOrganisationNumber.TabIndex = 10;
             this.comboBoxAgreementOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxAgreementCustomerName
             // 
-            this.comboBoxAgreementCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxAgreementCustomerName.Location = new System.Drawing.Point(120, 74);
             this.comboBoxAgreementCustomerName.Name = "comboBoxAgreementCustomerName";
+            this.comboBoxAgreementCustomerName.Size = new System.Drawing.Size(214, 21);
             this.comboBoxAgreementCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementCustomerName.TabIndex = 3;
             this.comboBoxAgreementCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // groupBoxAgreement
             // 
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementComment);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreement);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementClear);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementDelete);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementSaveChanges);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementSaveNew);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementSearchCustomer);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementYourReference);
-            this.groupBoxAgreement.Controls.Add(this.comboBoxAgreementYourReference);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementOrganisationNumber);
-            this.groupBoxAgreement.Controls.Add(this.comboBoxAgreementOrganisationNumber);
-            this.groupBoxAgreement.Controls.Add(this.textBoxAgreementNumber);
             this.groupBoxAgreement.Controls.Add(this.labelAgreementNumber);
+            this.groupBoxAgreement.Controls.Add(this.textBoxAgreementNumber);
+            this.groupBoxAgreement.Controls.Add(this.labelAgreementDate);
+            this.groupBoxAgreement.Controls.Add(this.dateTimePickerAgreement);
             this.groupBoxAgreement.Controls.Add(this.labelAgreementOurReference);
             this.groupBoxAgreement.Controls.Add(this.comboBoxAgreementOurReference);
-            this.groupBoxAgreement.Controls.Add(this.checkBoxAgreementFinalised);
-            this.groupBoxAgreement.Controls.Add(this.textBoxAgreementTitle);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementTitle);
-            this.groupBoxAgreement.Controls.Add(this.dateTimePickerAgreement);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementDate);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementDescription);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementPost);
-            this.groupBoxAgreement.Controls.Add(this.comboBoxAgreementCurrency);
             this.groupBoxAgreement.Controls.Add(this.labelAgreementCurrency);
+            this.groupBoxAgreement.Controls.Add(this.comboBoxAgreementCurrency);
+            this.groupBoxAgreement.Controls.Add(this.labelAgreementTitle);
+            this.groupBoxAgreement.Controls.Add(this.textBoxAgreementTitle);
+            this.groupBoxAgreement.Controls.Add(this.checkBoxAgreementFinalised);
             this.groupBoxAgreement.Controls.Add(this.checkBoxAgreementTerminated);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementAdvancedSearch);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementNote);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementTemplate);
+            this.groupBoxAgreement.Location = new System.Drawing.Point(352, 6);
             this.groupBoxAgreement.Name = "groupBoxAgreement";
+            this.groupBoxAgreement.Size = new System.Drawing.Size(400, 126);
             this.groupBoxAgreement.TabIndex = 1;
             this.groupBoxAgreement.Text = "Agreement";
             // 
             // textBoxAgreementNumber
             // 
-            this.textBoxAgreementNumber.Location = new System.Drawing.Point(526, 20);
+            this.textBoxAgreementNumber.Location = new System.Drawing.Point(89, 19);
             this.textBoxAgreementNumber.Name = "textBoxAgreementNumber";
             this.textBoxAgreementNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxAgreementNumber.TabIndex = 11;
             // 
             // labelAgreementNumber
             // 
-            this.labelAgreementNumber.Location = new System.Drawing.Point(656, 20);
+            this.labelAgreementNumber.Location = new System.Drawing.Point(6, 22);
             this.labelAgreementNumber.Name = "labelAgreementNumber";
             this.labelAgreementNumber.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementNumber.TabIndex = 12;
-            this.labelAgreementNumber.Text = "Agreement Number";
+            this.labelAgreementNumber.Text = "Number";
             this.labelAgreementNumber.AutoSize = true;
             // 
             // labelAgreementOurReference
             // 
-            this.labelAgreementOurReference.Location = new System.Drawing.Point(6, 46);
+            this.labelAgreementOurReference.Location = new System.Drawing.Point(6, 48);
             this.labelAgreementOurReference.Name = "labelAgreementOurReference";
             this.labelAgreementOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementOurReference.TabIndex = 13;
-            this.labelAgreementOurReference.Text = "Agreement Our Reference";
+            this.labelAgreementOurReference.Text = "Our Reference";
             this.labelAgreementOurReference.AutoSize = true;
             // 
             // comboBoxAgreementOurReference
             // 
-            this.comboBoxAgreementOurReference.Location = new System.Drawing.Point(136, 46);
+            this.comboBoxAgreementOurReference.Location = new System.Drawing.Point(89, 45);
             this.comboBoxAgreementOurReference.Name = "comboBoxAgreementOurReference";
-            this.comboBoxAgreementOurReference.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxAgreementOurReference.Size = new System.Drawing.Size(100, 21);
             this.comboBoxAgreementOurReference.TabIndex = 14;
             this.comboBoxAgreementOurReference.TextChanged += new System.EventHandler(this.comboBoxAgreementOurReference_TextChanged);
             // 
             // checkBoxAgreementFinalised
             // 
-            this.checkBoxAgreementFinalised.Location = new System.Drawing.Point(266, 46);
+            this.checkBoxAgreementFinalised.Location = new System.Drawing.Point(89, 98);
             this.checkBoxAgreementFinalised.Name = "checkBoxAgreementFinalised";
             this.checkBoxAgreementFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxAgreementFinalised.TabIndex = 15;
-            this.checkBoxAgreementFinalised.Text = "Agreement Finalised";
+            this.checkBoxAgreementFinalised.Text = "Finalised";
             this.checkBoxAgreementFinalised.AutoSize = true;
             this.checkBoxAgreementFinalised.CheckedChanged += new System.EventHandler(this.checkBoxAgreementFinalised_CheckedChanged);
             // 
             // textBoxAgreementTitle
             // 
-            this.textBoxAgreementTitle.Location = new System.Drawing.Point(396, 46);
+            this.textBoxAgreementTitle.Location = new System.Drawing.Point(89, 71);
             this.textBoxAgreementTitle.Name = "textBoxAgreementTitle";
+            this.textBoxAgreementTitle.Size = new System.Drawing.Size(305, 20);
             this.textBoxAgreementTitle.TabIndex = 16;
             this.textBoxAgreementTitle.TextChanged += new System.EventHandler(this.textBoxAgreementTitle_TextChanged);
             // 
             // labelAgreementTitle
             // 
-            this.labelAgreementTitle.Location = new System.Drawing.Point(526, 46);
+            this.labelAgreementTitle.Location = new System.Drawing.Point(6, 74);
             this.labelAgreementTitle.Name = "labelAgreementTitle";
             this.labelAgreementTitle.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementTitle.TabIndex = 17;
-            this.labelAgreementTitle.Text = "Agreement Title";
+            this.labelAgreementTitle.Text = "Title";
             this.labelAgreementTitle.AutoSize = true;
             // 
             // dateTimePickerAgreement
             // 
-            this.dateTimePickerAgreement.Location = new System.Drawing.Point(656, 46);
+            this.dateTimePickerAgreement.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerAgreement.Name = "dateTimePickerAgreement";
+            this.dateTimePickerAgreement.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerAgreement.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementDate_ValueChanged);
-            this.dateTimePickerAgreement.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerAgreement.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerAgreement.TabIndex = 18;
             // 
             // labelAgreementDate
             // 
-            this.labelAgreementDate.Location = new System.Drawing.Point(6, 72);
+            this.labelAgreementDate.Location = new System.Drawing.Point(196, 22);
             this.labelAgreementDate.Name = "labelAgreementDate";
             this.labelAgreementDate.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementDate.TabIndex = 19;
-            this.labelAgreementDate.Text = "Agreement Date";
+            this.labelAgreementDate.Text = "Date";
             this.labelAgreementDate.AutoSize = true;
             // 
             // splitContainer13
             // 
+            this.splitContainer13.Panel1.Controls.Add(this.labelCancelConfirmDescription);
             this.splitContainer13.Panel1.Controls.Add(this.textBoxCancelConfirmDescription);
+            this.splitContainer13.Panel2.Controls.Add(this.labelCancelConfirmAgreement);
             this.splitContainer13.Panel2.Controls.Add(this.listViewCancelConfirmAgreement);
-            this.splitContainer13.Location = new System.Drawing.Point(6, 20);
+            this.splitContainer13.Location = new System.Drawing.Point(0, 0);
+            this.splitContainer13.Dock = System.Windows.Forms.DockStyle.Fill;
             this.splitContainer13.Name = "splitContainer13";
-            this.splitContainer13.Size = new System.Drawing.Size(400, 300);
+            this.splitContainer13.Size = new System.Drawing.Size(926, 150);
+            this.splitContainer13.SplitterDistance = 460;
             this.splitContainer13.TabIndex = 1;
             this.splitContainer13.Panel1.SizeChanged += new System.EventHandler(this.splitContainer13_Panel1_SizeChanged);
             // 
             // labelCancelConfirmTitle
             // 
-            this.labelCancelConfirmTitle.Location = new System.Drawing.Point(396, 72);
+            this.labelCancelConfirmTitle.Location = new System.Drawing.Point(6, 74);
             this.labelCancelConfirmTitle.Name = "labelCancelConfirmTitle";
             this.labelCancelConfirmTitle.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmTitle.TabIndex = 21;
-            this.labelCancelConfirmTitle.Text = "Cancel Confirm Title";
+            this.labelCancelConfirmTitle.Text = "Title";
             this.labelCancelConfirmTitle.AutoSize = true;
             // 
             // textBoxCancelConfirmTitle
             // 
-            this.textBoxCancelConfirmTitle.Location = new System.Drawing.Point(526, 72);
+            this.textBoxCancelConfirmTitle.Location = new System.Drawing.Point(89, 71);
             this.textBoxCancelConfirmTitle.Name = "textBoxCancelConfirmTitle";
+            this.textBoxCancelConfirmTitle.Size = new System.Drawing.Size(305, 20);
             this.textBoxCancelConfirmTitle.TabIndex = 22;
             this.textBoxCancelConfirmTitle.TextChanged += new System.EventHandler(this.textBoxCancelConfirmTitle_TextChanged);
             // 
             // comboBoxDocumentCurrency
             // 
-            this.comboBoxDocumentCurrency.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxDocumentCurrency.Location = new System.Drawing.Point(254, 45);
             this.comboBoxDocumentCurrency.Name = "comboBoxDocumentCurrency";
-            this.comboBoxDocumentCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxDocumentCurrency.Size = new System.Drawing.Size(110, 21);
             this.comboBoxDocumentCurrency.TabIndex = 20;
             // 
             // labelDocumentCurrency
             // 
-            this.labelDocumentCurrency.Location = new System.Drawing.Point(526, 72);
+            this.labelDocumentCurrency.Location = new System.Drawing.Point(196, 48);
             this.labelDocumentCurrency.Name = "labelDocumentCurrency";
             this.labelDocumentCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentCurrency.TabIndex = 21;
-            this.labelDocumentCurrency.Text = "Document Currency";
+            this.labelDocumentCurrency.Text = "Currency";
             this.labelDocumentCurrency.AutoSize = true;
             // 
             // splitContainer14
             // 
             this.splitContainer14.Panel1.Controls.Add(this.splitContainer15);
+            this.splitContainer14.Panel2.Controls.Add(this.groupBoxAgreementDocumentSearch);
             this.splitContainer14.Panel2.Controls.Add(this.listViewAgreementDocument);
-            this.splitContainer14.Location = new System.Drawing.Point(136, 20);
+            this.splitContainer14.Location = new System.Drawing.Point(6, 138);
             this.splitContainer14.Name = "splitContainer14";
+            this.splitContainer14.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer14.Size = new System.Drawing.Size(926, 395);
+            this.splitContainer14.SplitterDistance = 150;
             this.splitContainer14.TabIndex = 2;
             // 
             // splitContainer15
             // 
+            this.splitContainer15.Panel1.Controls.Add(this.labelAgreementDescription);
             this.splitContainer15.Panel1.Controls.Add(this.textBoxAgreementDescription);
+            this.splitContainer15.Panel2.Controls.Add(this.labelAgreementPost);
             this.splitContainer15.Panel2.Controls.Add(this.listViewAgreementDocumentPost);
-            this.splitContainer15.Location = new System.Drawing.Point(6, 20);
+            this.splitContainer15.Location = new System.Drawing.Point(0, 0);
+            this.splitContainer15.Dock = System.Windows.Forms.DockStyle.Fill;
             this.splitContainer15.Name = "splitContainer15";
-            this.splitContainer15.Size = new System.Drawing.Size(400, 300);
+            this.splitContainer15.Size = new System.Drawing.Size(926, 150);
+            this.splitContainer15.SplitterDistance = 460;
             this.splitContainer15.TabIndex = 0;
             this.splitContainer15.Panel1.SizeChanged += new System.EventHandler(this.splitContainer15_Panel1_SizeChanged);
             // 
             // textBoxAgreementDescription
             // 
-            this.textBoxAgreementDescription.Location = new System.Drawing.Point(6, 20);
+            this.textBoxAgreementDescription.Location = new System.Drawing.Point(4, 18);
             this.textBoxAgreementDescription.Name = "textBoxAgreementDescription";
-            this.textBoxAgreementDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxAgreementDescription.Size = new System.Drawing.Size(452, 128);
+            this.textBoxAgreementDescription.Multiline = true;
+            this.textBoxAgreementDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.textBoxAgreementDescription.TabIndex = 0;
             this.textBoxAgreementDescription.TextChanged += new System.EventHandler(this.textBoxAgreementDescription_TextChanged);
             // 
             // labelAgreementDescription
             // 
-            this.labelAgreementDescription.Location = new System.Drawing.Point(136, 72);
+            this.labelAgreementDescription.Location = new System.Drawing.Point(3, 2);
             this.labelAgreementDescription.Name = "labelAgreementDescription";
             this.labelAgreementDescription.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementDescription.TabIndex = 20;
-            this.labelAgreementDescription.Text = "Agreement Description";
+            this.labelAgreementDescription.Text = "Description";
             this.labelAgreementDescription.AutoSize = true;
             // 
             // labelAgreementPost
             // 
-            this.labelAgreementPost.Location = new System.Drawing.Point(266, 72);
+            this.labelAgreementPost.Location = new System.Drawing.Point(3, 2);
             this.labelAgreementPost.Name = "labelAgreementPost";
             this.labelAgreementPost.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementPost.TabIndex = 21;
-            this.labelAgreementPost.Text = "Agreement Post";
+            this.labelAgreementPost.Text = "Agreements";
             this.labelAgreementPost.AutoSize = true;
             // 
             // listViewAgreementDocumentPost
@@ -9800,12 +9873,12 @@ namespace Ekonomi
             this.columnHeader109,
             this.columnHeader110,
             this.columnHeader111});
-            this.listViewAgreementDocumentPost.Location = new System.Drawing.Point(6, 20);
+            this.listViewAgreementDocumentPost.Location = new System.Drawing.Point(4, 18);
             this.listViewAgreementDocumentPost.Name = "listViewAgreementDocumentPost";
             this.listViewAgreementDocumentPost.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewDocumentAgreementPost_ColumnClick);
             this.listViewAgreementDocumentPost.ItemActivate += new System.EventHandler(this.listViewDocumentAgreementPost_ItemActivate);
             this.listViewAgreementDocumentPost.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewAgreementPost_KeyDown);
-            this.listViewAgreementDocumentPost.Size = new System.Drawing.Size(400, 150);
+            this.listViewAgreementDocumentPost.Size = new System.Drawing.Size(454, 128);
             this.listViewAgreementDocumentPost.TabIndex = 1;
             this.listViewAgreementDocumentPost.View = System.Windows.Forms.View.Details;
             this.listViewAgreementDocumentPost.FullRowSelect = true;
@@ -9839,52 +9912,57 @@ namespace Ekonomi
             // 
             this.groupBoxAgreementDocumentSearch.Controls.Add(this.checkBoxAgreementDocumentSearchDate);
             this.groupBoxAgreementDocumentSearch.Controls.Add(this.dateTimePickerAgreementDocumentSearchFrom);
-            this.groupBoxAgreementDocumentSearch.Controls.Add(this.buttonAgreementDocumentSearch);
             this.groupBoxAgreementDocumentSearch.Controls.Add(this.labelAgreementDocumentSearchDate);
             this.groupBoxAgreementDocumentSearch.Controls.Add(this.dateTimePickerAgreementDocumentSearchTo);
-            this.groupBoxAgreementDocumentSearch.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxAgreementDocumentSearch.Controls.Add(this.buttonAgreementAdvancedSearch);
+            this.groupBoxAgreementDocumentSearch.Controls.Add(this.buttonAgreementDocumentSearch);
+            this.groupBoxAgreementDocumentSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxAgreementDocumentSearch.Name = "groupBoxAgreementDocumentSearch";
+            this.groupBoxAgreementDocumentSearch.Size = new System.Drawing.Size(916, 43);
             this.groupBoxAgreementDocumentSearch.TabIndex = 3;
-            this.groupBoxAgreementDocumentSearch.Text = "Agreement Document Search";
+            this.groupBoxAgreementDocumentSearch.Text = "Search";
             // 
             // checkBoxAgreementDocumentSearchDate
             // 
-            this.checkBoxAgreementDocumentSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxAgreementDocumentSearchDate.Location = new System.Drawing.Point(8, 17);
             this.checkBoxAgreementDocumentSearchDate.Name = "checkBoxAgreementDocumentSearchDate";
             this.checkBoxAgreementDocumentSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxAgreementDocumentSearchDate.TabIndex = 0;
-            this.checkBoxAgreementDocumentSearchDate.Text = "Agreement Document Search Date";
+            this.checkBoxAgreementDocumentSearchDate.Text = "Date";
             this.checkBoxAgreementDocumentSearchDate.AutoSize = true;
             // 
             // dateTimePickerAgreementDocumentSearchFrom
             // 
-            this.dateTimePickerAgreementDocumentSearchFrom.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerAgreementDocumentSearchFrom.Location = new System.Drawing.Point(70, 14);
             this.dateTimePickerAgreementDocumentSearchFrom.Name = "dateTimePickerAgreementDocumentSearchFrom";
+            this.dateTimePickerAgreementDocumentSearchFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerAgreementDocumentSearchFrom.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementSearchDateFrom_ValueChanged);
             this.dateTimePickerAgreementDocumentSearchFrom.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerAgreementDocumentSearchFrom.TabIndex = 1;
             // 
             // buttonAgreementDocumentSearch
             // 
+            this.buttonAgreementDocumentSearch.Location = new System.Drawing.Point(822, 14);
             this.buttonAgreementDocumentSearch.Name = "buttonAgreementDocumentSearch";
             this.buttonAgreementDocumentSearch.Click += new System.EventHandler(this.buttonAgreementSearch_Click);
             this.buttonAgreementDocumentSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonAgreementDocumentSearch.TabIndex = 2;
-            this.buttonAgreementDocumentSearch.Text = "Agreement Document Search";
+            this.buttonAgreementDocumentSearch.Text = "Search";
             // 
             // labelAgreementDocumentSearchDate
             // 
-            this.labelAgreementDocumentSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.labelAgreementDocumentSearchDate.Location = new System.Drawing.Point(176, 17);
             this.labelAgreementDocumentSearchDate.Name = "labelAgreementDocumentSearchDate";
             this.labelAgreementDocumentSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementDocumentSearchDate.TabIndex = 3;
-            this.labelAgreementDocumentSearchDate.Text = "Agreement Document Search Date";
+            this.labelAgreementDocumentSearchDate.Text = "-";
             this.labelAgreementDocumentSearchDate.AutoSize = true;
             // 
             // dateTimePickerAgreementDocumentSearchTo
             // 
-            this.dateTimePickerAgreementDocumentSearchTo.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerAgreementDocumentSearchTo.Location = new System.Drawing.Point(190, 14);
             this.dateTimePickerAgreementDocumentSearchTo.Name = "dateTimePickerAgreementDocumentSearchTo";
+            this.dateTimePickerAgreementDocumentSearchTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerAgreementDocumentSearchTo.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerAgreementDocumentSearchTo.TabIndex = 4;
             // 
@@ -9897,13 +9975,13 @@ namespace Ekonomi
             this.columnHeader119,
             this.columnHeader120,
             this.columnHeader121});
-            this.listViewAgreementDocument.Location = new System.Drawing.Point(6, 20);
+            this.listViewAgreementDocument.Location = new System.Drawing.Point(4, 49);
             this.listViewAgreementDocument.Name = "listViewAgreementDocument";
             this.listViewAgreementDocument.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewAgreement_ColumnClick);
             this.listViewAgreementDocument.ItemActivate += new System.EventHandler(this.listViewDocumentAgreement_ItemActivate);
             this.listViewAgreementDocument.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewAgreement_KeyDown);
             this.listViewAgreementDocument.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewAgreement_MouseDown);
-            this.listViewAgreementDocument.Size = new System.Drawing.Size(400, 150);
+            this.listViewAgreementDocument.Size = new System.Drawing.Size(918, 184);
             this.listViewAgreementDocument.TabIndex = 1;
             this.listViewAgreementDocument.View = System.Windows.Forms.View.Details;
             this.listViewAgreementDocument.FullRowSelect = true;
@@ -9930,29 +10008,29 @@ namespace Ekonomi
             // 
             // comboBoxAgreementCurrency
             // 
-            this.comboBoxAgreementCurrency.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxAgreementCurrency.Location = new System.Drawing.Point(254, 45);
             this.comboBoxAgreementCurrency.Name = "comboBoxAgreementCurrency";
-            this.comboBoxAgreementCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxAgreementCurrency.Size = new System.Drawing.Size(110, 21);
             this.comboBoxAgreementCurrency.TabIndex = 22;
             this.comboBoxAgreementCurrency.EnabledChanged += new System.EventHandler(this.comboBoxAgreementCurrency_EnabledChanged);
             this.comboBoxAgreementCurrency.TextChanged += new System.EventHandler(this.comboBoxAgreementCurrency_TextChanged);
             // 
             // labelAgreementCurrency
             // 
-            this.labelAgreementCurrency.Location = new System.Drawing.Point(526, 72);
+            this.labelAgreementCurrency.Location = new System.Drawing.Point(196, 48);
             this.labelAgreementCurrency.Name = "labelAgreementCurrency";
             this.labelAgreementCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementCurrency.TabIndex = 23;
-            this.labelAgreementCurrency.Text = "Agreement Currency";
+            this.labelAgreementCurrency.Text = "Currency";
             this.labelAgreementCurrency.AutoSize = true;
             // 
             // checkBoxAgreementTerminated
             // 
-            this.checkBoxAgreementTerminated.Location = new System.Drawing.Point(656, 72);
+            this.checkBoxAgreementTerminated.Location = new System.Drawing.Point(254, 98);
             this.checkBoxAgreementTerminated.Name = "checkBoxAgreementTerminated";
             this.checkBoxAgreementTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxAgreementTerminated.TabIndex = 24;
-            this.checkBoxAgreementTerminated.Text = "Agreement Terminated";
+            this.checkBoxAgreementTerminated.Text = "Terminated";
             this.checkBoxAgreementTerminated.AutoSize = true;
             this.checkBoxAgreementTerminated.CheckedChanged += new System.EventHandler(this.checkBoxAgreementTerminated_CheckedChanged);
             // 
@@ -9998,26 +10076,29 @@ namespace Ekonomi
             // 
             // buttonDocumentAdvancedSearch
             // 
+            this.buttonDocumentAdvancedSearch.Location = new System.Drawing.Point(711, 14);
             this.buttonDocumentAdvancedSearch.Name = "buttonDocumentAdvancedSearch";
-            this.buttonDocumentAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentAdvancedSearch.Size = new System.Drawing.Size(105, 23);
             this.buttonDocumentAdvancedSearch.TabIndex = 22;
-            this.buttonDocumentAdvancedSearch.Text = "Document Advanced Search";
+            this.buttonDocumentAdvancedSearch.Text = "Advanced Search";
             this.buttonDocumentAdvancedSearch.Click += new System.EventHandler(this.buttonDocumentAdvancedSearch_Click);
             // 
             // buttonAgreementAdvancedSearch
             // 
+            this.buttonAgreementAdvancedSearch.Location = new System.Drawing.Point(711, 14);
             this.buttonAgreementAdvancedSearch.Name = "buttonAgreementAdvancedSearch";
-            this.buttonAgreementAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementAdvancedSearch.Size = new System.Drawing.Size(105, 23);
             this.buttonAgreementAdvancedSearch.TabIndex = 25;
-            this.buttonAgreementAdvancedSearch.Text = "Agreement Advanced Search";
+            this.buttonAgreementAdvancedSearch.Text = "Advanced Search";
             this.buttonAgreementAdvancedSearch.Click += new System.EventHandler(this.buttonAgreementAdvancedSearch_Click);
             // 
             // buttonCancelConfirmAdvancedSearch
             // 
+            this.buttonCancelConfirmAdvancedSearch.Location = new System.Drawing.Point(711, 14);
             this.buttonCancelConfirmAdvancedSearch.Name = "buttonCancelConfirmAdvancedSearch";
-            this.buttonCancelConfirmAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmAdvancedSearch.Size = new System.Drawing.Size(105, 23);
             this.buttonCancelConfirmAdvancedSearch.TabIndex = 23;
-            this.buttonCancelConfirmAdvancedSearch.Text = "Cancel Confirm Advanced Search";
+            this.buttonCancelConfirmAdvancedSearch.Text = "Advanced Search";
             this.buttonCancelConfirmAdvancedSearch.Click += new System.EventHandler(this.buttonCancelConfirmAdvancedSearch_Click);
             // 
             // comboBoxSearch
@@ -10103,28 +10184,31 @@ namespace Ekonomi
             // 
             // buttonDocumentNote
             // 
+            this.buttonDocumentNote.Location = new System.Drawing.Point(757, 35);
             this.buttonDocumentNote.Name = "buttonDocumentNote";
-            this.buttonDocumentNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentNote.Size = new System.Drawing.Size(85, 23);
             this.buttonDocumentNote.TabIndex = 23;
-            this.buttonDocumentNote.Text = "Document Note";
+            this.buttonDocumentNote.Text = "Note";
             this.buttonDocumentNote.Click += new System.EventHandler(this.buttonDocumentNote_Click);
             this.buttonDocumentNote.EnabledChanged += new System.EventHandler(this.buttonDocumentNote_EnabledChanged);
             // 
             // buttonAgreementNote
             // 
+            this.buttonAgreementNote.Location = new System.Drawing.Point(757, 64);
             this.buttonAgreementNote.Name = "buttonAgreementNote";
-            this.buttonAgreementNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementNote.Size = new System.Drawing.Size(85, 23);
             this.buttonAgreementNote.TabIndex = 26;
-            this.buttonAgreementNote.Text = "Agreement Note";
+            this.buttonAgreementNote.Text = "Note";
             this.buttonAgreementNote.Click += new System.EventHandler(this.buttonAgreementNote_Click);
             this.buttonAgreementNote.EnabledChanged += new System.EventHandler(this.buttonAgreementNote_EnabledChanged);
             // 
             // buttonCancelConfirmNote
             // 
+            this.buttonCancelConfirmNote.Location = new System.Drawing.Point(757, 64);
             this.buttonCancelConfirmNote.Name = "buttonCancelConfirmNote";
-            this.buttonCancelConfirmNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmNote.Size = new System.Drawing.Size(85, 23);
             this.buttonCancelConfirmNote.TabIndex = 24;
-            this.buttonCancelConfirmNote.Text = "Cancel Confirm Note";
+            this.buttonCancelConfirmNote.Text = "Note";
             this.buttonCancelConfirmNote.Click += new System.EventHandler(this.buttonCancelConfirmNote_Click);
             this.buttonCancelConfirmNote.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmNote_EnabledChanged);
             // 
@@ -11362,27 +11446,30 @@ namespace Ekonomi
             // 
             // buttonCustomerTemplate
             // 
+            this.buttonCustomerTemplate.Location = new System.Drawing.Point(757, 64);
             this.buttonCustomerTemplate.Name = "buttonCustomerTemplate";
             this.buttonCustomerTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
-            this.buttonCustomerTemplate.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerTemplate.Size = new System.Drawing.Size(85, 23);
             this.buttonCustomerTemplate.TabIndex = 4;
-            this.buttonCustomerTemplate.Text = "Customer Template";
+            this.buttonCustomerTemplate.Text = "Template";
             // 
             // buttonAgreementTemplate
             // 
+            this.buttonAgreementTemplate.Location = new System.Drawing.Point(757, 93);
             this.buttonAgreementTemplate.Name = "buttonAgreementTemplate";
             this.buttonAgreementTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
-            this.buttonAgreementTemplate.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementTemplate.Size = new System.Drawing.Size(85, 23);
             this.buttonAgreementTemplate.TabIndex = 27;
-            this.buttonAgreementTemplate.Text = "Agreement Template";
+            this.buttonAgreementTemplate.Text = "Template";
             // 
             // buttonCancelConfirmTemplate
             // 
+            this.buttonCancelConfirmTemplate.Location = new System.Drawing.Point(757, 93);
             this.buttonCancelConfirmTemplate.Name = "buttonCancelConfirmTemplate";
             this.buttonCancelConfirmTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
-            this.buttonCancelConfirmTemplate.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmTemplate.Size = new System.Drawing.Size(85, 23);
             this.buttonCancelConfirmTemplate.TabIndex = 25;
-            this.buttonCancelConfirmTemplate.Text = "Cancel Confirm Template";
+            this.buttonCancelConfirmTemplate.Text = "Template";
             // 
             // toolStripMenuItemDocumentTemplate
             // 
@@ -11972,32 +12059,11 @@ namespace Ekonomi
             this.tabPageStock.Controls.Add(this.buttonStockNote);
             this.tabPageStock.Controls.Add(this.buttonStockComment);
             this.tabPageStock.Controls.Add(this.groupBoxStockTransaction);
-            this.tabPageStock.Controls.Add(this.labelStockQuantity);
-            this.tabPageStock.Controls.Add(this.comboBoxStockSupplier);
-            this.tabPageStock.Controls.Add(this.textBoxStockQuantity);
-            this.tabPageStock.Controls.Add(this.labelStockSupplier);
-            this.tabPageStock.Controls.Add(this.dateTimePickerStockDate);
-            this.tabPageStock.Controls.Add(this.labelStockDate);
-            this.tabPageStock.Controls.Add(this.comboBoxStockDescription);
-            this.tabPageStock.Controls.Add(this.labelStockDescription);
             this.tabPageStock.Controls.Add(this.groupBoxStockTemplate);
-            this.tabPageStock.Controls.Add(this.labelStockValue);
-            this.tabPageStock.Controls.Add(this.textBoxStockValue);
-            this.tabPageStock.Controls.Add(this.labelStockUnit);
-            this.tabPageStock.Controls.Add(this.textBoxStockUnit);
-            this.tabPageStock.Controls.Add(this.labelStockBalance);
-            this.tabPageStock.Controls.Add(this.textBoxStockBalance);
             this.tabPageStock.Controls.Add(this.buttonStockClear);
             this.tabPageStock.Controls.Add(this.buttonStockDelete);
             this.tabPageStock.Controls.Add(this.buttonStockSaveChanges);
             this.tabPageStock.Controls.Add(this.buttonStockSaveNew);
-            this.tabPageStock.Controls.Add(this.buttonStockOrder);
-            this.tabPageStock.Controls.Add(this.labelStockCurrency);
-            this.tabPageStock.Controls.Add(this.textBoxStockCurrency);
-            this.tabPageStock.Controls.Add(this.labelStockLocation);
-            this.tabPageStock.Controls.Add(this.textBoxStockLocation);
-            this.tabPageStock.Controls.Add(this.labelStockWarehouse);
-            this.tabPageStock.Controls.Add(this.textBoxStockWarehouse);
             this.tabPageStock.Name = "tabPageStock";
             this.tabPageStock.TabIndex = 6;
             this.tabPageStock.Text = "Stock";
@@ -12007,8 +12073,11 @@ namespace Ekonomi
             // 
             this.splitContainer16.Panel1.Controls.Add(this.listViewStockTransaction);
             this.splitContainer16.Panel2.Controls.Add(this.listViewStockTemplate);
-            this.splitContainer16.Location = new System.Drawing.Point(6, 20);
+            this.splitContainer16.Location = new System.Drawing.Point(6, 138);
             this.splitContainer16.Name = "splitContainer16";
+            this.splitContainer16.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer16.Size = new System.Drawing.Size(944, 433);
+            this.splitContainer16.SplitterDistance = 200;
             this.splitContainer16.TabIndex = 0;
             this.splitContainer16.Panel2.SizeChanged += new System.EventHandler(this.splitContainer16_Panel2_SizeChanged);
             // 
@@ -12048,239 +12117,267 @@ namespace Ekonomi
             // 
             // buttonStockNote
             // 
+            this.buttonStockNote.Location = new System.Drawing.Point(775, 35);
             this.buttonStockNote.Name = "buttonStockNote";
-            this.buttonStockNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockNote.Size = new System.Drawing.Size(85, 23);
             this.buttonStockNote.TabIndex = 1;
-            this.buttonStockNote.Text = "Stock Note";
+            this.buttonStockNote.Text = "Note";
             this.buttonStockNote.Click += new System.EventHandler(this.buttonStockNote_Click);
             // 
             // buttonStockComment
             // 
+            this.buttonStockComment.Location = new System.Drawing.Point(775, 6);
             this.buttonStockComment.Name = "buttonStockComment";
-            this.buttonStockComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockComment.Size = new System.Drawing.Size(85, 23);
             this.buttonStockComment.TabIndex = 2;
-            this.buttonStockComment.Text = "Stock Comment";
+            this.buttonStockComment.Text = "Comment";
             this.buttonStockComment.Click += new System.EventHandler(this.buttonStockComment_Click);
             // 
             // groupBoxStockTransaction
             // 
-            this.groupBoxStockTransaction.Controls.Add(this.textBoxStockTransactionBalance);
+            this.groupBoxStockTransaction.Controls.Add(this.labelStockDate);
+            this.groupBoxStockTransaction.Controls.Add(this.dateTimePickerStockDate);
+            this.groupBoxStockTransaction.Controls.Add(this.labelStockQuantity);
+            this.groupBoxStockTransaction.Controls.Add(this.textBoxStockQuantity);
+            this.groupBoxStockTransaction.Controls.Add(this.labelStockSupplier);
+            this.groupBoxStockTransaction.Controls.Add(this.comboBoxStockSupplier);
+            this.groupBoxStockTransaction.Controls.Add(this.labelStockDescription);
+            this.groupBoxStockTransaction.Controls.Add(this.comboBoxStockDescription);
             this.groupBoxStockTransaction.Controls.Add(this.labelStockTransactionBalance);
-            this.groupBoxStockTransaction.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxStockTransaction.Controls.Add(this.textBoxStockTransactionBalance);
+            this.groupBoxStockTransaction.Controls.Add(this.buttonStockOrder);
+            this.groupBoxStockTransaction.Location = new System.Drawing.Point(452, 6);
             this.groupBoxStockTransaction.Name = "groupBoxStockTransaction";
-            this.groupBoxStockTransaction.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxStockTransaction.Size = new System.Drawing.Size(440, 126);
             this.groupBoxStockTransaction.TabIndex = 3;
-            this.groupBoxStockTransaction.Text = "Stock Transaction";
+            this.groupBoxStockTransaction.Text = "Transaction";
             // 
             // textBoxStockTransactionBalance
             // 
-            this.textBoxStockTransactionBalance.Location = new System.Drawing.Point(6, 20);
+            this.textBoxStockTransactionBalance.Location = new System.Drawing.Point(80, 97);
             this.textBoxStockTransactionBalance.Name = "textBoxStockTransactionBalance";
-            this.textBoxStockTransactionBalance.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockTransactionBalance.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockTransactionBalance.TabIndex = 0;
             // 
             // labelStockTransactionBalance
             // 
-            this.labelStockTransactionBalance.Location = new System.Drawing.Point(136, 20);
+            this.labelStockTransactionBalance.Location = new System.Drawing.Point(6, 100);
             this.labelStockTransactionBalance.Name = "labelStockTransactionBalance";
             this.labelStockTransactionBalance.Size = new System.Drawing.Size(100, 13);
             this.labelStockTransactionBalance.TabIndex = 1;
-            this.labelStockTransactionBalance.Text = "Stock Transaction Balance";
+            this.labelStockTransactionBalance.Text = "Balance";
             this.labelStockTransactionBalance.AutoSize = true;
             // 
             // labelStockQuantity
             // 
-            this.labelStockQuantity.Location = new System.Drawing.Point(266, 20);
+            this.labelStockQuantity.Location = new System.Drawing.Point(220, 22);
             this.labelStockQuantity.Name = "labelStockQuantity";
             this.labelStockQuantity.Size = new System.Drawing.Size(100, 13);
             this.labelStockQuantity.TabIndex = 4;
-            this.labelStockQuantity.Text = "Stock Quantity";
+            this.labelStockQuantity.Text = "Quantity";
             this.labelStockQuantity.AutoSize = true;
             // 
             // comboBoxStockSupplier
             // 
-            this.comboBoxStockSupplier.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxStockSupplier.Location = new System.Drawing.Point(80, 45);
             this.comboBoxStockSupplier.Name = "comboBoxStockSupplier";
-            this.comboBoxStockSupplier.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxStockSupplier.Size = new System.Drawing.Size(344, 21);
             this.comboBoxStockSupplier.TabIndex = 5;
             this.comboBoxStockSupplier.TextChanged += new System.EventHandler(this.comboBoxStockSupplier_TextChanged);
             // 
             // textBoxStockQuantity
             // 
-            this.textBoxStockQuantity.Location = new System.Drawing.Point(526, 20);
+            this.textBoxStockQuantity.Location = new System.Drawing.Point(294, 19);
             this.textBoxStockQuantity.Name = "textBoxStockQuantity";
-            this.textBoxStockQuantity.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockQuantity.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockQuantity.TabIndex = 6;
             this.textBoxStockQuantity.Leave += new System.EventHandler(this.textBoxStockQuantity_Leave);
             this.textBoxStockQuantity.TextChanged += new System.EventHandler(this.textBoxStockQuantity_TextChanged);
             // 
             // labelStockSupplier
             // 
-            this.labelStockSupplier.Location = new System.Drawing.Point(656, 20);
+            this.labelStockSupplier.Location = new System.Drawing.Point(6, 48);
             this.labelStockSupplier.Name = "labelStockSupplier";
             this.labelStockSupplier.Size = new System.Drawing.Size(100, 13);
             this.labelStockSupplier.TabIndex = 7;
-            this.labelStockSupplier.Text = "Stock Supplier";
+            this.labelStockSupplier.Text = "Supplier";
             this.labelStockSupplier.AutoSize = true;
             // 
             // dateTimePickerStockDate
             // 
-            this.dateTimePickerStockDate.Location = new System.Drawing.Point(6, 46);
+            this.dateTimePickerStockDate.Location = new System.Drawing.Point(80, 19);
             this.dateTimePickerStockDate.Name = "dateTimePickerStockDate";
-            this.dateTimePickerStockDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerStockDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerStockDate.Size = new System.Drawing.Size(130, 20);
             this.dateTimePickerStockDate.TabIndex = 8;
             this.dateTimePickerStockDate.ValueChanged += new System.EventHandler(this.dateTimePickerStockDate_ValueChanged);
             // 
             // labelStockDate
             // 
-            this.labelStockDate.Location = new System.Drawing.Point(136, 46);
+            this.labelStockDate.Location = new System.Drawing.Point(6, 22);
             this.labelStockDate.Name = "labelStockDate";
             this.labelStockDate.Size = new System.Drawing.Size(100, 13);
             this.labelStockDate.TabIndex = 9;
-            this.labelStockDate.Text = "Stock Date";
+            this.labelStockDate.Text = "Date";
             this.labelStockDate.AutoSize = true;
             // 
             // comboBoxStockDescription
             // 
-            this.comboBoxStockDescription.Location = new System.Drawing.Point(266, 46);
+            this.comboBoxStockDescription.Location = new System.Drawing.Point(80, 71);
             this.comboBoxStockDescription.Name = "comboBoxStockDescription";
-            this.comboBoxStockDescription.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxStockDescription.Size = new System.Drawing.Size(344, 21);
             this.comboBoxStockDescription.TabIndex = 10;
             this.comboBoxStockDescription.TextChanged += new System.EventHandler(this.comboBoxStockDescription_TextChanged);
             // 
             // labelStockDescription
             // 
-            this.labelStockDescription.Location = new System.Drawing.Point(396, 46);
+            this.labelStockDescription.Location = new System.Drawing.Point(6, 74);
             this.labelStockDescription.Name = "labelStockDescription";
             this.labelStockDescription.Size = new System.Drawing.Size(100, 13);
             this.labelStockDescription.TabIndex = 11;
-            this.labelStockDescription.Text = "Stock Description";
+            this.labelStockDescription.Text = "Description";
             this.labelStockDescription.AutoSize = true;
             // 
             // groupBoxStockTemplate
             // 
-            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockTemplateName);
             this.groupBoxStockTemplate.Controls.Add(this.labelStockTemplateNumber);
-            this.groupBoxStockTemplate.Controls.Add(this.labelStockTemplateName);
             this.groupBoxStockTemplate.Controls.Add(this.textBoxStockTemplateNumber);
-            this.groupBoxStockTemplate.Location = new System.Drawing.Point(526, 46);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockTemplateName);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockTemplateName);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockUnit);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockUnit);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockCurrency);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockCurrency);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockBalance);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockBalance);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockValue);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockValue);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockWarehouse);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockWarehouse);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockLocation);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockLocation);
+            this.groupBoxStockTemplate.Location = new System.Drawing.Point(6, 6);
             this.groupBoxStockTemplate.Name = "groupBoxStockTemplate";
-            this.groupBoxStockTemplate.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxStockTemplate.Size = new System.Drawing.Size(440, 126);
             this.groupBoxStockTemplate.TabIndex = 12;
-            this.groupBoxStockTemplate.Text = "Stock Template";
+            this.groupBoxStockTemplate.Text = "Product";
             // 
             // labelStockValue
             // 
-            this.labelStockValue.Location = new System.Drawing.Point(656, 46);
+            this.labelStockValue.Location = new System.Drawing.Point(220, 74);
             this.labelStockValue.Name = "labelStockValue";
             this.labelStockValue.Size = new System.Drawing.Size(100, 13);
             this.labelStockValue.TabIndex = 13;
-            this.labelStockValue.Text = "Stock Value";
+            this.labelStockValue.Text = "Value";
             this.labelStockValue.AutoSize = true;
             // 
             // textBoxStockValue
             // 
-            this.textBoxStockValue.Location = new System.Drawing.Point(6, 72);
+            this.textBoxStockValue.Location = new System.Drawing.Point(294, 71);
             this.textBoxStockValue.Name = "textBoxStockValue";
-            this.textBoxStockValue.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockValue.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockValue.TabIndex = 14;
             // 
             // labelStockUnit
             // 
-            this.labelStockUnit.Location = new System.Drawing.Point(136, 72);
+            this.labelStockUnit.Location = new System.Drawing.Point(6, 48);
             this.labelStockUnit.Name = "labelStockUnit";
             this.labelStockUnit.Size = new System.Drawing.Size(100, 13);
             this.labelStockUnit.TabIndex = 15;
-            this.labelStockUnit.Text = "Stock Unit";
+            this.labelStockUnit.Text = "Unit";
             this.labelStockUnit.AutoSize = true;
             // 
             // textBoxStockUnit
             // 
-            this.textBoxStockUnit.Location = new System.Drawing.Point(266, 72);
+            this.textBoxStockUnit.Location = new System.Drawing.Point(80, 45);
             this.textBoxStockUnit.Name = "textBoxStockUnit";
-            this.textBoxStockUnit.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockUnit.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockUnit.TabIndex = 16;
             // 
             // labelStockBalance
             // 
-            this.labelStockBalance.Location = new System.Drawing.Point(396, 72);
+            this.labelStockBalance.Location = new System.Drawing.Point(6, 74);
             this.labelStockBalance.Name = "labelStockBalance";
             this.labelStockBalance.Size = new System.Drawing.Size(100, 13);
             this.labelStockBalance.TabIndex = 17;
-            this.labelStockBalance.Text = "Stock Balance";
+            this.labelStockBalance.Text = "Balance";
             this.labelStockBalance.AutoSize = true;
             // 
             // textBoxStockBalance
             // 
-            this.textBoxStockBalance.Location = new System.Drawing.Point(526, 72);
+            this.textBoxStockBalance.Location = new System.Drawing.Point(80, 71);
             this.textBoxStockBalance.Name = "textBoxStockBalance";
-            this.textBoxStockBalance.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockBalance.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockBalance.TabIndex = 18;
             // 
             // textBoxStockTemplateName
             // 
-            this.textBoxStockTemplateName.Location = new System.Drawing.Point(6, 20);
+            this.textBoxStockTemplateName.Location = new System.Drawing.Point(294, 19);
             this.textBoxStockTemplateName.Name = "textBoxStockTemplateName";
-            this.textBoxStockTemplateName.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockTemplateName.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockTemplateName.TabIndex = 0;
             // 
             // labelStockTemplateNumber
             // 
-            this.labelStockTemplateNumber.Location = new System.Drawing.Point(136, 20);
+            this.labelStockTemplateNumber.Location = new System.Drawing.Point(6, 22);
             this.labelStockTemplateNumber.Name = "labelStockTemplateNumber";
             this.labelStockTemplateNumber.Size = new System.Drawing.Size(100, 13);
             this.labelStockTemplateNumber.TabIndex = 1;
-            this.labelStockTemplateNumber.Text = "Stock Template Number";
+            this.labelStockTemplateNumber.Text = "Number";
             this.labelStockTemplateNumber.AutoSize = true;
             // 
             // labelStockTemplateName
             // 
-            this.labelStockTemplateName.Location = new System.Drawing.Point(266, 20);
+            this.labelStockTemplateName.Location = new System.Drawing.Point(220, 22);
             this.labelStockTemplateName.Name = "labelStockTemplateName";
             this.labelStockTemplateName.Size = new System.Drawing.Size(100, 13);
             this.labelStockTemplateName.TabIndex = 2;
-            this.labelStockTemplateName.Text = "Stock Template Name";
+            this.labelStockTemplateName.Text = "Name";
             this.labelStockTemplateName.AutoSize = true;
             // 
             // textBoxStockTemplateNumber
             // 
-            this.textBoxStockTemplateNumber.Location = new System.Drawing.Point(396, 20);
+            this.textBoxStockTemplateNumber.Location = new System.Drawing.Point(80, 19);
             this.textBoxStockTemplateNumber.Name = "textBoxStockTemplateNumber";
-            this.textBoxStockTemplateNumber.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockTemplateNumber.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockTemplateNumber.TabIndex = 3;
             // 
             // buttonStockClear
             // 
+            this.buttonStockClear.Location = new System.Drawing.Point(866, 93);
             this.buttonStockClear.Name = "buttonStockClear";
-            this.buttonStockClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockClear.Size = new System.Drawing.Size(89, 23);
             this.buttonStockClear.TabIndex = 19;
-            this.buttonStockClear.Text = "Stock Clear";
+            this.buttonStockClear.Text = "Clear";
             this.buttonStockClear.Click += new System.EventHandler(this.buttonStockClear_Click);
             // 
             // buttonStockDelete
             // 
+            this.buttonStockDelete.Location = new System.Drawing.Point(866, 64);
             this.buttonStockDelete.Name = "buttonStockDelete";
-            this.buttonStockDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonStockDelete.TabIndex = 20;
-            this.buttonStockDelete.Text = "Stock Delete";
+            this.buttonStockDelete.Text = "Delete";
             this.buttonStockDelete.Click += new System.EventHandler(this.buttonStockDelete_Click);
             this.buttonStockDelete.EnabledChanged += new System.EventHandler(this.buttonStockDelete_EnabledChanged);
             // 
             // buttonStockSaveChanges
             // 
+            this.buttonStockSaveChanges.Location = new System.Drawing.Point(866, 35);
             this.buttonStockSaveChanges.Name = "buttonStockSaveChanges";
-            this.buttonStockSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonStockSaveChanges.TabIndex = 21;
-            this.buttonStockSaveChanges.Text = "Stock Save Changes";
+            this.buttonStockSaveChanges.Text = "Save Changes";
             this.buttonStockSaveChanges.Click += new System.EventHandler(this.buttonStockSaveChanges_Click);
             this.buttonStockSaveChanges.EnabledChanged += new System.EventHandler(this.buttonStockSaveChanges_EnabledChanged);
             // 
             // buttonStockSaveNew
             // 
+            this.buttonStockSaveNew.Location = new System.Drawing.Point(866, 6);
             this.buttonStockSaveNew.Name = "buttonStockSaveNew";
-            this.buttonStockSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonStockSaveNew.TabIndex = 22;
-            this.buttonStockSaveNew.Text = "Stock Save New";
+            this.buttonStockSaveNew.Text = "Save New";
             this.buttonStockSaveNew.Click += new System.EventHandler(this.buttonStockSaveNew_Click);
             this.buttonStockSaveNew.EnabledChanged += new System.EventHandler(this.buttonStockSaveNew_EnabledChanged);
             // 
@@ -12293,9 +12390,9 @@ namespace Ekonomi
             this.columnHeader163,
             this.columnHeader164,
             new System.Windows.Forms.ColumnHeader { Text = "Stock Transaction Description" }});
-            this.listViewStockTransaction.Location = new System.Drawing.Point(6, 20);
+            this.listViewStockTransaction.Location = new System.Drawing.Point(4, 4);
             this.listViewStockTransaction.Name = "listViewStockTransaction";
-            this.listViewStockTransaction.Size = new System.Drawing.Size(400, 150);
+            this.listViewStockTransaction.Size = new System.Drawing.Size(936, 192);
             this.listViewStockTransaction.TabIndex = 0;
             this.listViewStockTransaction.View = System.Windows.Forms.View.Details;
             this.listViewStockTransaction.FullRowSelect = true;
@@ -12338,9 +12435,9 @@ namespace Ekonomi
             this.columnHeader165,
             this.columnHeader166,
             this.columnHeader167});
-            this.listViewStockTemplate.Location = new System.Drawing.Point(6, 20);
+            this.listViewStockTemplate.Location = new System.Drawing.Point(4, 4);
             this.listViewStockTemplate.Name = "listViewStockTemplate";
-            this.listViewStockTemplate.Size = new System.Drawing.Size(400, 150);
+            this.listViewStockTemplate.Size = new System.Drawing.Size(936, 221);
             this.listViewStockTemplate.TabIndex = 1;
             this.listViewStockTemplate.View = System.Windows.Forms.View.Details;
             this.listViewStockTemplate.FullRowSelect = true;
@@ -12365,27 +12462,27 @@ namespace Ekonomi
             // 
             // buttonStockOrder
             // 
-            this.buttonStockOrder.Location = new System.Drawing.Point(656, 72);
+            this.buttonStockOrder.Location = new System.Drawing.Point(294, 96);
             this.buttonStockOrder.Name = "buttonStockOrder";
             this.buttonStockOrder.Size = new System.Drawing.Size(75, 23);
             this.buttonStockOrder.TabIndex = 23;
-            this.buttonStockOrder.Text = "Stock Order";
+            this.buttonStockOrder.Text = "Order";
             this.buttonStockOrder.Click += new System.EventHandler(this.buttonStockOrder_Click);
             // 
             // labelStockCurrency
             // 
-            this.labelStockCurrency.Location = new System.Drawing.Point(6, 98);
+            this.labelStockCurrency.Location = new System.Drawing.Point(220, 48);
             this.labelStockCurrency.Name = "labelStockCurrency";
             this.labelStockCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelStockCurrency.TabIndex = 24;
-            this.labelStockCurrency.Text = "Stock Currency";
+            this.labelStockCurrency.Text = "Currency";
             this.labelStockCurrency.AutoSize = true;
             // 
             // textBoxStockCurrency
             // 
-            this.textBoxStockCurrency.Location = new System.Drawing.Point(136, 98);
+            this.textBoxStockCurrency.Location = new System.Drawing.Point(294, 45);
             this.textBoxStockCurrency.Name = "textBoxStockCurrency";
-            this.textBoxStockCurrency.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockCurrency.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockCurrency.TabIndex = 25;
             // 
             // toolStripMenuItemStockTransaction
@@ -12517,34 +12614,34 @@ namespace Ekonomi
             // 
             // labelStockLocation
             // 
-            this.labelStockLocation.Location = new System.Drawing.Point(266, 98);
+            this.labelStockLocation.Location = new System.Drawing.Point(220, 100);
             this.labelStockLocation.Name = "labelStockLocation";
             this.labelStockLocation.Size = new System.Drawing.Size(100, 13);
             this.labelStockLocation.TabIndex = 26;
-            this.labelStockLocation.Text = "Stock Location";
+            this.labelStockLocation.Text = "Location";
             this.labelStockLocation.AutoSize = true;
             // 
             // textBoxStockLocation
             // 
-            this.textBoxStockLocation.Location = new System.Drawing.Point(396, 98);
+            this.textBoxStockLocation.Location = new System.Drawing.Point(294, 97);
             this.textBoxStockLocation.Name = "textBoxStockLocation";
-            this.textBoxStockLocation.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockLocation.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockLocation.TabIndex = 27;
             // 
             // labelStockWarehouse
             // 
-            this.labelStockWarehouse.Location = new System.Drawing.Point(526, 98);
+            this.labelStockWarehouse.Location = new System.Drawing.Point(6, 100);
             this.labelStockWarehouse.Name = "labelStockWarehouse";
             this.labelStockWarehouse.Size = new System.Drawing.Size(100, 13);
             this.labelStockWarehouse.TabIndex = 28;
-            this.labelStockWarehouse.Text = "Stock Warehouse";
+            this.labelStockWarehouse.Text = "Warehouse";
             this.labelStockWarehouse.AutoSize = true;
             // 
             // textBoxStockWarehouse
             // 
-            this.textBoxStockWarehouse.Location = new System.Drawing.Point(656, 98);
+            this.textBoxStockWarehouse.Location = new System.Drawing.Point(80, 97);
             this.textBoxStockWarehouse.Name = "textBoxStockWarehouse";
-            this.textBoxStockWarehouse.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockWarehouse.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockWarehouse.TabIndex = 29;
             // 
             // toolStripSeparator23
