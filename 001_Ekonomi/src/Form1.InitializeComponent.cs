@@ -1735,134 +1735,144 @@ namespace Ekonomi
             // 
             // comboBoxOrderServiceYourReference
             // 
-            this.comboBoxOrderServiceYourReference.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxOrderServiceYourReference.Location = new System.Drawing.Point(130, 97);
             this.comboBoxOrderServiceYourReference.Name = "comboBoxOrderServiceYourReference";
+            this.comboBoxOrderServiceYourReference.Size = new System.Drawing.Size(342, 21);
             this.comboBoxOrderServiceYourReference.TabIndex = 0;
             this.comboBoxOrderServiceYourReference.TextChanged += new System.EventHandler(this.comboBoxOrderServiceYourReference_TextChanged);
             // 
             // checkBoxOrderServiceTerminated
             // 
-            this.checkBoxOrderServiceTerminated.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxOrderServiceTerminated.Location = new System.Drawing.Point(230, 47);
             this.checkBoxOrderServiceTerminated.Name = "checkBoxOrderServiceTerminated";
             this.checkBoxOrderServiceTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderServiceTerminated.TabIndex = 1;
-            this.checkBoxOrderServiceTerminated.Text = "Order Service Terminated";
+            this.checkBoxOrderServiceTerminated.Text = "Terminated";
             this.checkBoxOrderServiceTerminated.AutoSize = true;
             this.checkBoxOrderServiceTerminated.CheckedChanged += new System.EventHandler(this.checkBoxOrderServiceTerminated_CheckedChanged);
             // 
             // checkBoxOrderServiceBilled
             // 
-            this.checkBoxOrderServiceBilled.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxOrderServiceBilled.Location = new System.Drawing.Point(130, 47);
             this.checkBoxOrderServiceBilled.Name = "checkBoxOrderServiceBilled";
             this.checkBoxOrderServiceBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderServiceBilled.TabIndex = 2;
-            this.checkBoxOrderServiceBilled.Text = "Order Service Billed";
+            this.checkBoxOrderServiceBilled.Text = "Billed";
             this.checkBoxOrderServiceBilled.AutoSize = true;
             this.checkBoxOrderServiceBilled.CheckedChanged += new System.EventHandler(this.checkBoxOrderServiceBilled_CheckedChanged);
             this.checkBoxOrderServiceBilled.MouseClick += new System.Windows.Forms.MouseEventHandler(this.checkBoxOrderServiceBilled_MouseClick);
             // 
             // textBoxOrderServiceUnit
             // 
-            this.textBoxOrderServiceUnit.Location = new System.Drawing.Point(396, 20);
+            this.textBoxOrderServiceUnit.Location = new System.Drawing.Point(186, 72);
             this.textBoxOrderServiceUnit.Name = "textBoxOrderServiceUnit";
-            this.textBoxOrderServiceUnit.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceUnit.Size = new System.Drawing.Size(60, 20);
             this.textBoxOrderServiceUnit.TabIndex = 3;
             // 
             // comboBoxOrderServiceOurReference
             // 
-            this.comboBoxOrderServiceOurReference.Location = new System.Drawing.Point(526, 20);
+            this.comboBoxOrderServiceOurReference.Location = new System.Drawing.Point(100, 99);
             this.comboBoxOrderServiceOurReference.Name = "comboBoxOrderServiceOurReference";
+            this.comboBoxOrderServiceOurReference.Size = new System.Drawing.Size(344, 21);
             this.comboBoxOrderServiceOurReference.TabIndex = 4;
             this.comboBoxOrderServiceOurReference.TextChanged += new System.EventHandler(this.comboBoxOrderServiceOurReference_TextChanged);
             // 
             // textBoxOrderServiceOther
             // 
-            this.textBoxOrderServiceOther.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOrderServiceOther.Location = new System.Drawing.Point(4, 18);
             this.textBoxOrderServiceOther.Name = "textBoxOrderServiceOther";
-            this.textBoxOrderServiceOther.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceOther.Size = new System.Drawing.Size(1195, 38);
             this.textBoxOrderServiceOther.TabIndex = 0;
             this.textBoxOrderServiceOther.TextChanged += new System.EventHandler(this.textBoxOrderServiceOther_TextChanged);
             // 
             // textBoxOrderServiceDescription
             // 
-            this.textBoxOrderServiceDescription.Location = new System.Drawing.Point(656, 20);
+            this.textBoxOrderServiceDescription.Location = new System.Drawing.Point(100, 180);
             this.textBoxOrderServiceDescription.Name = "textBoxOrderServiceDescription";
+            this.textBoxOrderServiceDescription.Size = new System.Drawing.Size(521, 20);
             this.textBoxOrderServiceDescription.TabIndex = 5;
             this.textBoxOrderServiceDescription.TextChanged += new System.EventHandler(this.textBoxOrderServiceDescription_TextChanged);
             // 
             // textBoxOrderServiceCurrency
             // 
+            this.textBoxOrderServiceCurrency.Location = new System.Drawing.Point(530, 91);
             this.textBoxOrderServiceCurrency.Name = "textBoxOrderServiceCurrency";
-            this.textBoxOrderServiceCurrency.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceCurrency.Size = new System.Drawing.Size(85, 20);
             this.textBoxOrderServiceCurrency.TabIndex = 6;
             // 
             // labelOrderServiceCurrency
             // 
+            this.labelOrderServiceCurrency.Location = new System.Drawing.Point(451, 91);
             this.labelOrderServiceCurrency.Name = "labelOrderServiceCurrency";
             this.labelOrderServiceCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceCurrency.TabIndex = 7;
-            this.labelOrderServiceCurrency.Text = "Order Service Currency";
+            this.labelOrderServiceCurrency.Text = "Currency";
             this.labelOrderServiceCurrency.AutoSize = true;
             // 
             // textBoxOrderServiceVat
             // 
+            this.textBoxOrderServiceVat.Location = new System.Drawing.Point(530, 114);
             this.textBoxOrderServiceVat.Name = "textBoxOrderServiceVat";
-            this.textBoxOrderServiceVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceVat.Size = new System.Drawing.Size(85, 20);
             this.textBoxOrderServiceVat.TabIndex = 8;
             // 
             // labelOrderServiceVat
             // 
+            this.labelOrderServiceVat.Location = new System.Drawing.Point(451, 117);
             this.labelOrderServiceVat.Name = "labelOrderServiceVat";
             this.labelOrderServiceVat.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceVat.TabIndex = 9;
-            this.labelOrderServiceVat.Text = "Order Service Vat";
+            this.labelOrderServiceVat.Text = "Vat";
             this.labelOrderServiceVat.AutoSize = true;
             // 
             // checkBoxOrderServiceSearchProduct
             // 
-            this.checkBoxOrderServiceSearchProduct.Location = new System.Drawing.Point(6, 46);
+            this.checkBoxOrderServiceSearchProduct.Location = new System.Drawing.Point(720, 17);
             this.checkBoxOrderServiceSearchProduct.Name = "checkBoxOrderServiceSearchProduct";
             this.checkBoxOrderServiceSearchProduct.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderServiceSearchProduct.TabIndex = 10;
-            this.checkBoxOrderServiceSearchProduct.Text = "Order Service Search Product";
+            this.checkBoxOrderServiceSearchProduct.Text = "Search Product";
             this.checkBoxOrderServiceSearchProduct.AutoSize = true;
             // 
             // checkBoxOrderServiceSearchCustomer
             // 
-            this.checkBoxOrderServiceSearchCustomer.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxOrderServiceSearchCustomer.Location = new System.Drawing.Point(575, 17);
             this.checkBoxOrderServiceSearchCustomer.Name = "checkBoxOrderServiceSearchCustomer";
             this.checkBoxOrderServiceSearchCustomer.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderServiceSearchCustomer.TabIndex = 11;
-            this.checkBoxOrderServiceSearchCustomer.Text = "Order Service Search Customer";
+            this.checkBoxOrderServiceSearchCustomer.Text = "Search Customer";
             this.checkBoxOrderServiceSearchCustomer.AutoSize = true;
             // 
             // checkBoxOrderServiceSearchDate
             // 
-            this.checkBoxOrderServiceSearchDate.Location = new System.Drawing.Point(266, 46);
+            this.checkBoxOrderServiceSearchDate.Location = new System.Drawing.Point(6, 17);
             this.checkBoxOrderServiceSearchDate.Name = "checkBoxOrderServiceSearchDate";
             this.checkBoxOrderServiceSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderServiceSearchDate.TabIndex = 12;
-            this.checkBoxOrderServiceSearchDate.Text = "Order Service Search Date";
+            this.checkBoxOrderServiceSearchDate.Text = "Search Date";
             this.checkBoxOrderServiceSearchDate.AutoSize = true;
             // 
             // textBoxOrderServiceReference
             // 
+            this.textBoxOrderServiceReference.Location = new System.Drawing.Point(529, 143);
             this.textBoxOrderServiceReference.Name = "textBoxOrderServiceReference";
-            this.textBoxOrderServiceReference.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceReference.Size = new System.Drawing.Size(85, 20);
             this.textBoxOrderServiceReference.TabIndex = 13;
             this.textBoxOrderServiceReference.TextChanged += new System.EventHandler(this.textBoxOrderServiceReference_TextChanged);
             // 
             // comboBoxOrderServiceSupplier
             // 
-            this.comboBoxOrderServiceSupplier.Location = new System.Drawing.Point(396, 46);
+            this.comboBoxOrderServiceSupplier.Location = new System.Drawing.Point(100, 153);
             this.comboBoxOrderServiceSupplier.Name = "comboBoxOrderServiceSupplier";
+            this.comboBoxOrderServiceSupplier.Size = new System.Drawing.Size(344, 21);
             this.comboBoxOrderServiceSupplier.TabIndex = 14;
             this.comboBoxOrderServiceSupplier.TextChanged += new System.EventHandler(this.comboBoxOrderServiceSupplier_TextChanged);
             // 
             // comboBoxOrderServiceCampaign
             // 
-            this.comboBoxOrderServiceCampaign.Location = new System.Drawing.Point(526, 46);
+            this.comboBoxOrderServiceCampaign.Location = new System.Drawing.Point(100, 126);
             this.comboBoxOrderServiceCampaign.Name = "comboBoxOrderServiceCampaign";
+            this.comboBoxOrderServiceCampaign.Size = new System.Drawing.Size(344, 21);
             this.comboBoxOrderServiceCampaign.TabIndex = 15;
             this.comboBoxOrderServiceCampaign.TextChanged += new System.EventHandler(this.comboBoxOrderServiceCampaign_TextChanged);
             // 
@@ -1875,36 +1885,38 @@ namespace Ekonomi
             // 
             // buttonOrderServiceBill
             // 
-            this.buttonOrderServiceBill.Location = new System.Drawing.Point(656, 46);
+            this.buttonOrderServiceBill.Location = new System.Drawing.Point(356, 18);
             this.buttonOrderServiceBill.Name = "buttonOrderServiceBill";
             this.buttonOrderServiceBill.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderServiceBill.TabIndex = 16;
-            this.buttonOrderServiceBill.Text = "Order Service Bill";
+            this.buttonOrderServiceBill.Text = "Bill";
             this.buttonOrderServiceBill.Click += new System.EventHandler(this.buttonOrderServiceBill_Click);
             this.buttonOrderServiceBill.EnabledChanged += new System.EventHandler(this.buttonOrderServiceBill_EnabledChanged);
             // 
             // buttonOrderServiceNote
             // 
+            this.buttonOrderServiceNote.Location = new System.Drawing.Point(1125, 122);
             this.buttonOrderServiceNote.Name = "buttonOrderServiceNote";
-            this.buttonOrderServiceNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceNote.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceNote.TabIndex = 0;
-            this.buttonOrderServiceNote.Text = "Order Service Note";
+            this.buttonOrderServiceNote.Text = "Note";
             this.buttonOrderServiceNote.Click += new System.EventHandler(this.buttonOrderServiceNote_Click);
             this.buttonOrderServiceNote.EnabledChanged += new System.EventHandler(this.buttonOrderServiceNote_EnabledChanged);
             // 
             // webBrowserMain
             // 
-            this.webBrowserMain.Location = new System.Drawing.Point(6, 20);
+            this.webBrowserMain.Location = new System.Drawing.Point(6, 6);
             this.webBrowserMain.Name = "webBrowserMain";
             this.webBrowserMain.TabIndex = 0;
             this.webBrowserMain.Navigating += new System.Windows.Forms.WebBrowserNavigatingEventHandler(this.webBrowserMain_Navigating);
             // 
             // buttonOrderServiceOffer
             // 
+            this.buttonOrderServiceOffer.Location = new System.Drawing.Point(1125, 151);
             this.buttonOrderServiceOffer.Name = "buttonOrderServiceOffer";
-            this.buttonOrderServiceOffer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceOffer.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceOffer.TabIndex = 1;
-            this.buttonOrderServiceOffer.Text = "Order Service Offer";
+            this.buttonOrderServiceOffer.Text = "Offer";
             this.buttonOrderServiceOffer.EnabledChanged += new System.EventHandler(this.buttonOrderServiceOffer_EnabledChanged);
             this.buttonOrderServiceOffer.Click += new System.EventHandler(this.buttonOrderOffer_Click);
             // 
@@ -1913,24 +1925,27 @@ namespace Ekonomi
             // 
             // comboBoxOrderServiceCustomerName
             // 
-            this.comboBoxOrderServiceCustomerName.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxOrderServiceCustomerName.Location = new System.Drawing.Point(130, 71);
             this.comboBoxOrderServiceCustomerName.Name = "comboBoxOrderServiceCustomerName";
+            this.comboBoxOrderServiceCustomerName.Size = new System.Drawing.Size(342, 21);
             this.comboBoxOrderServiceCustomerName.TabIndex = 0;
             this.comboBoxOrderServiceCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
             this.comboBoxOrderServiceCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderServiceOrganisationNumber
             // 
-            this.comboBoxOrderServiceOrganisationNumber.Location = new System.Drawing.Point(6, 72);
+            this.comboBoxOrderServiceOrganisationNumber.Location = new System.Drawing.Point(130, 45);
             this.comboBoxOrderServiceOrganisationNumber.Name = "comboBoxOrderServiceOrganisationNumber";
+            this.comboBoxOrderServiceOrganisationNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderServiceOrganisationNumber.TabIndex = 17;
             this.comboBoxOrderServiceOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
             this.comboBoxOrderServiceOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderServiceCustomerNumber
             // 
-            this.comboBoxOrderServiceCustomerNumber.Location = new System.Drawing.Point(136, 20);
+            this.comboBoxOrderServiceCustomerNumber.Location = new System.Drawing.Point(130, 19);
             this.comboBoxOrderServiceCustomerNumber.Name = "comboBoxOrderServiceCustomerNumber";
+            this.comboBoxOrderServiceCustomerNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderServiceCustomerNumber.TabIndex = 1;
             this.comboBoxOrderServiceCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxOrderServiceCustomerNumber_TextChanged);
             this.comboBoxOrderServiceCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderServiceCustomer_DropDownClosed);
@@ -1938,24 +1953,26 @@ namespace Ekonomi
             // 
             // comboBoxOrderServiceName
             // 
-            this.comboBoxOrderServiceName.Location = new System.Drawing.Point(136, 72);
+            this.comboBoxOrderServiceName.Location = new System.Drawing.Point(100, 45);
             this.comboBoxOrderServiceName.Name = "comboBoxOrderServiceName";
+            this.comboBoxOrderServiceName.Size = new System.Drawing.Size(325, 21);
             this.comboBoxOrderServiceName.TabIndex = 18;
             this.comboBoxOrderServiceName.DropDownClosed += new System.EventHandler(this.UpdateTemplateServiceComboBoxes_DropDownClosed);
             // 
             // comboBoxOrderServiceNumber
             // 
-            this.comboBoxOrderServiceNumber.Location = new System.Drawing.Point(266, 72);
+            this.comboBoxOrderServiceNumber.Location = new System.Drawing.Point(100, 18);
             this.comboBoxOrderServiceNumber.Name = "comboBoxOrderServiceNumber";
+            this.comboBoxOrderServiceNumber.Size = new System.Drawing.Size(246, 21);
             this.comboBoxOrderServiceNumber.TabIndex = 19;
             this.comboBoxOrderServiceNumber.SelectedIndexChanged += new System.EventHandler(this.comboBoxOrderServiceNumber_SelectedIndexChanged);
             this.comboBoxOrderServiceNumber.DropDownClosed += new System.EventHandler(this.UpdateTemplateServiceComboBoxes_DropDownClosed);
             // 
             // comboBoxOrderServiceAmount
             // 
-            this.comboBoxOrderServiceAmount.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxOrderServiceAmount.Location = new System.Drawing.Point(100, 72);
             this.comboBoxOrderServiceAmount.Name = "comboBoxOrderServiceAmount";
-            this.comboBoxOrderServiceAmount.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderServiceAmount.Size = new System.Drawing.Size(80, 21);
             this.comboBoxOrderServiceAmount.TabIndex = 20;
             this.comboBoxOrderServiceAmount.Enter += new System.EventHandler(this.comboBoxOrderServiceAmount_Enter);
             this.comboBoxOrderServiceAmount.Leave += new System.EventHandler(this.comboBoxOrderServiceAmount_Leave);
@@ -1963,25 +1980,27 @@ namespace Ekonomi
             // 
             // textBoxOrderServicePrice
             // 
+            this.textBoxOrderServicePrice.Location = new System.Drawing.Point(531, 16);
             this.textBoxOrderServicePrice.Name = "textBoxOrderServicePrice";
-            this.textBoxOrderServicePrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServicePrice.Size = new System.Drawing.Size(85, 20);
             this.textBoxOrderServicePrice.TabIndex = 21;
             this.textBoxOrderServicePrice.Leave += new System.EventHandler(this.textBoxOrderServicePrice_Leave);
             this.textBoxOrderServicePrice.TextChanged += new System.EventHandler(this.textBoxOrder_UpdateTotalprice);
             // 
             // labelOrderServiceOrderDate
             // 
-            this.labelOrderServiceOrderDate.Location = new System.Drawing.Point(6, 20);
+            this.labelOrderServiceOrderDate.Location = new System.Drawing.Point(230, 20);
             this.labelOrderServiceOrderDate.Name = "labelOrderServiceOrderDate";
             this.labelOrderServiceOrderDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceOrderDate.TabIndex = 0;
-            this.labelOrderServiceOrderDate.Text = "Order Service Order Date";
+            this.labelOrderServiceOrderDate.Text = "Order Date";
             this.labelOrderServiceOrderDate.AutoSize = true;
             // 
             // comboBoxOrderServiceDiscount
             // 
+            this.comboBoxOrderServiceDiscount.Location = new System.Drawing.Point(530, 65);
             this.comboBoxOrderServiceDiscount.Name = "comboBoxOrderServiceDiscount";
-            this.comboBoxOrderServiceDiscount.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderServiceDiscount.Size = new System.Drawing.Size(85, 21);
             this.comboBoxOrderServiceDiscount.TabIndex = 22;
             this.comboBoxOrderServiceDiscount.Enter += new System.EventHandler(this.comboBoxOrderServiceDiscount_Enter);
             this.comboBoxOrderServiceDiscount.Leave += new System.EventHandler(this.comboBoxOrderServiceDiscount_Leave);
@@ -1989,15 +2008,15 @@ namespace Ekonomi
             // 
             // dateTimePickerOrderServiceOrderDate
             // 
-            this.dateTimePickerOrderServiceOrderDate.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerOrderServiceOrderDate.Location = new System.Drawing.Point(310, 17);
             this.dateTimePickerOrderServiceOrderDate.Name = "dateTimePickerOrderServiceOrderDate";
-            this.dateTimePickerOrderServiceOrderDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderServiceOrderDate.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderServiceOrderDate.TabIndex = 1;
             this.dateTimePickerOrderServiceOrderDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderServiceOrderDate_ValueChanged);
             // 
             // textBoxOrderServiceOrderNumber
             // 
-            this.textBoxOrderServiceOrderNumber.Location = new System.Drawing.Point(266, 20);
+            this.textBoxOrderServiceOrderNumber.Location = new System.Drawing.Point(110, 17);
             this.textBoxOrderServiceOrderNumber.Name = "textBoxOrderServiceOrderNumber";
             this.textBoxOrderServiceOrderNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxOrderServiceOrderNumber.TabIndex = 2;
@@ -2005,43 +2024,46 @@ namespace Ekonomi
             // 
             // buttonOrderServiceDelete
             // 
+            this.buttonOrderServiceDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonOrderServiceDelete.Name = "buttonOrderServiceDelete";
-            this.buttonOrderServiceDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceDelete.TabIndex = 2;
-            this.buttonOrderServiceDelete.Text = "Order Service Delete";
+            this.buttonOrderServiceDelete.Text = "Delete";
             this.buttonOrderServiceDelete.Click += new System.EventHandler(this.buttonOrderServiceDelete_Click);
             this.buttonOrderServiceDelete.EnabledChanged += new System.EventHandler(this.buttonOrderServiceDelete_EnabledChanged);
             // 
             // buttonOrderServiceChange
             // 
+            this.buttonOrderServiceChange.Location = new System.Drawing.Point(1125, 35);
             this.buttonOrderServiceChange.Name = "buttonOrderServiceChange";
-            this.buttonOrderServiceChange.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceChange.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceChange.TabIndex = 3;
-            this.buttonOrderServiceChange.Text = "Order Service Change";
+            this.buttonOrderServiceChange.Text = "Change";
             this.buttonOrderServiceChange.Click += new System.EventHandler(this.buttonOrderServiceChange_Click);
             this.buttonOrderServiceChange.EnabledChanged += new System.EventHandler(this.buttonOrderServiceChange_EnabledChanged);
             // 
             // buttonOrderServiceAdd
             // 
+            this.buttonOrderServiceAdd.Location = new System.Drawing.Point(1125, 6);
             this.buttonOrderServiceAdd.Name = "buttonOrderServiceAdd";
-            this.buttonOrderServiceAdd.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceAdd.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceAdd.TabIndex = 4;
-            this.buttonOrderServiceAdd.Text = "Order Service Add";
+            this.buttonOrderServiceAdd.Text = "Add";
             this.buttonOrderServiceAdd.Click += new System.EventHandler(this.buttonOrderServiceAdd_Click);
             this.buttonOrderServiceAdd.EnabledChanged += new System.EventHandler(this.buttonOrderServiceAdd_EnabledChanged);
             // 
             // dateTimePickerOrderServiceDateTo
             // 
-            this.dateTimePickerOrderServiceDateTo.Location = new System.Drawing.Point(526, 72);
+            this.dateTimePickerOrderServiceDateTo.Location = new System.Drawing.Point(340, 14);
             this.dateTimePickerOrderServiceDateTo.Name = "dateTimePickerOrderServiceDateTo";
-            this.dateTimePickerOrderServiceDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderServiceDateTo.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderServiceDateTo.TabIndex = 23;
             // 
             // dateTimePickerOrderServiceDateFrom
             // 
-            this.dateTimePickerOrderServiceDateFrom.Location = new System.Drawing.Point(656, 72);
+            this.dateTimePickerOrderServiceDateFrom.Location = new System.Drawing.Point(104, 14);
             this.dateTimePickerOrderServiceDateFrom.Name = "dateTimePickerOrderServiceDateFrom";
-            this.dateTimePickerOrderServiceDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderServiceDateFrom.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderServiceDateFrom.TabIndex = 24;
             this.dateTimePickerOrderServiceDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerOrderServiceDateFrom_ValueChanged);
             // 
@@ -2057,9 +2079,9 @@ namespace Ekonomi
             this.columnHeaderOrderService7,
             this.columnHeaderOrderService8,
             this.columnHeaderOrderService9});
-            this.listViewOrderService.Location = new System.Drawing.Point(6, 20);
+            this.listViewOrderService.Location = new System.Drawing.Point(4, 47);
             this.listViewOrderService.Name = "listViewOrderService";
-            this.listViewOrderService.Size = new System.Drawing.Size(400, 150);
+            this.listViewOrderService.Size = new System.Drawing.Size(1195, 439);
             this.listViewOrderService.TabIndex = 1;
             this.listViewOrderService.View = System.Windows.Forms.View.Details;
             this.listViewOrderService.FullRowSelect = true;
@@ -2069,19 +2091,19 @@ namespace Ekonomi
             // 
             // dateTimePickerOrderServiceBillDate
             // 
-            this.dateTimePickerOrderServiceBillDate.Location = new System.Drawing.Point(6, 98);
+            this.dateTimePickerOrderServiceBillDate.Location = new System.Drawing.Point(130, 19);
             this.dateTimePickerOrderServiceBillDate.Name = "dateTimePickerOrderServiceBillDate";
-            this.dateTimePickerOrderServiceBillDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderServiceBillDate.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderServiceBillDate.TabIndex = 25;
             this.dateTimePickerOrderServiceBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderServiceBillDate_ValueChanged);
             // 
             // labelOrderServiceBillDate
             // 
-            this.labelOrderServiceBillDate.Location = new System.Drawing.Point(136, 98);
+            this.labelOrderServiceBillDate.Location = new System.Drawing.Point(6, 22);
             this.labelOrderServiceBillDate.Name = "labelOrderServiceBillDate";
             this.labelOrderServiceBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceBillDate.TabIndex = 26;
-            this.labelOrderServiceBillDate.Text = "Order Service Bill Date";
+            this.labelOrderServiceBillDate.Text = "Bill Date";
             this.labelOrderServiceBillDate.AutoSize = true;
             // 
             // ToolStripMenuItemCompany
@@ -2372,9 +2394,9 @@ namespace Ekonomi
             // 
             // comboBoxTemplateAgreementBillIntervall
             // 
-            this.comboBoxTemplateAgreementBillIntervall.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxTemplateAgreementBillIntervall.Location = new System.Drawing.Point(470, 32);
             this.comboBoxTemplateAgreementBillIntervall.Name = "comboBoxTemplateAgreementBillIntervall";
-            this.comboBoxTemplateAgreementBillIntervall.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementBillIntervall.Size = new System.Drawing.Size(80, 21);
             this.comboBoxTemplateAgreementBillIntervall.TabIndex = 0;
             this.comboBoxTemplateAgreementBillIntervall.Enter += new System.EventHandler(this.comboBoxTemplateAgreementBillIntervall_Enter);
             this.comboBoxTemplateAgreementBillIntervall.Leave += new System.EventHandler(this.comboBoxTemplateAgreementBillIntervall_Leave);
@@ -2382,65 +2404,65 @@ namespace Ekonomi
             // 
             // checkBoxTemplateAgreementUpdatePrice
             // 
-            this.checkBoxTemplateAgreementUpdatePrice.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxTemplateAgreementUpdatePrice.Location = new System.Drawing.Point(380, 109);
             this.checkBoxTemplateAgreementUpdatePrice.Name = "checkBoxTemplateAgreementUpdatePrice";
             this.checkBoxTemplateAgreementUpdatePrice.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTemplateAgreementUpdatePrice.TabIndex = 1;
-            this.checkBoxTemplateAgreementUpdatePrice.Text = "Template Agreement Update Price";
+            this.checkBoxTemplateAgreementUpdatePrice.Text = "Update Price";
             this.checkBoxTemplateAgreementUpdatePrice.AutoSize = true;
             this.checkBoxTemplateAgreementUpdatePrice.CheckedChanged += new System.EventHandler(this.checkBoxTemplateAgreementUpdatePrice_CheckedChanged);
             // 
             // abelTemplateAgreementBillIntervall
             // 
-            this.abelTemplateAgreementBillIntervall.Location = new System.Drawing.Point(266, 20);
+            this.abelTemplateAgreementBillIntervall.Location = new System.Drawing.Point(380, 35);
             this.abelTemplateAgreementBillIntervall.Name = "abelTemplateAgreementBillIntervall";
             this.abelTemplateAgreementBillIntervall.Size = new System.Drawing.Size(100, 13);
             this.abelTemplateAgreementBillIntervall.TabIndex = 2;
-            this.abelTemplateAgreementBillIntervall.Text = "Template Agreement Bill Intervall";
+            this.abelTemplateAgreementBillIntervall.Text = "Bill Intervall";
             this.abelTemplateAgreementBillIntervall.AutoSize = true;
             // 
             // checkBoxTemplateAgreementRenew
             // 
-            this.checkBoxTemplateAgreementRenew.Location = new System.Drawing.Point(396, 20);
+            this.checkBoxTemplateAgreementRenew.Location = new System.Drawing.Point(380, 86);
             this.checkBoxTemplateAgreementRenew.Name = "checkBoxTemplateAgreementRenew";
             this.checkBoxTemplateAgreementRenew.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTemplateAgreementRenew.TabIndex = 3;
-            this.checkBoxTemplateAgreementRenew.Text = "Template Agreement Renew";
+            this.checkBoxTemplateAgreementRenew.Text = "Renew";
             this.checkBoxTemplateAgreementRenew.AutoSize = true;
             this.checkBoxTemplateAgreementRenew.CheckedChanged += new System.EventHandler(this.checkBoxTemplateAgreementRenew_CheckedChanged);
             // 
             // textBoxTemplateServiceDescription
             // 
-            this.textBoxTemplateServiceDescription.Location = new System.Drawing.Point(6, 20);
+            this.textBoxTemplateServiceDescription.Location = new System.Drawing.Point(110, 58);
             this.textBoxTemplateServiceDescription.Name = "textBoxTemplateServiceDescription";
-            this.textBoxTemplateServiceDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServiceDescription.Size = new System.Drawing.Size(400, 20);
             this.textBoxTemplateServiceDescription.TabIndex = 0;
             this.textBoxTemplateServiceDescription.TextChanged += new System.EventHandler(this.textBoxTemplateServiceDescription_TextChanged);
             // 
             // labelTemplateServiceDescription
             // 
-            this.labelTemplateServiceDescription.Location = new System.Drawing.Point(136, 20);
+            this.labelTemplateServiceDescription.Location = new System.Drawing.Point(6, 61);
             this.labelTemplateServiceDescription.Name = "labelTemplateServiceDescription";
             this.labelTemplateServiceDescription.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceDescription.TabIndex = 1;
-            this.labelTemplateServiceDescription.Text = "Template Service Description";
+            this.labelTemplateServiceDescription.Text = "Description";
             this.labelTemplateServiceDescription.AutoSize = true;
             // 
             // textBoxTemplateAgreementDescription
             // 
-            this.textBoxTemplateAgreementDescription.Location = new System.Drawing.Point(526, 20);
+            this.textBoxTemplateAgreementDescription.Location = new System.Drawing.Point(110, 58);
             this.textBoxTemplateAgreementDescription.Name = "textBoxTemplateAgreementDescription";
-            this.textBoxTemplateAgreementDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementDescription.Size = new System.Drawing.Size(250, 20);
             this.textBoxTemplateAgreementDescription.TabIndex = 4;
             this.textBoxTemplateAgreementDescription.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementDescription_TextChanged);
             // 
             // labelTemplateAgreementDescription
             // 
-            this.labelTemplateAgreementDescription.Location = new System.Drawing.Point(656, 20);
+            this.labelTemplateAgreementDescription.Location = new System.Drawing.Point(6, 61);
             this.labelTemplateAgreementDescription.Name = "labelTemplateAgreementDescription";
             this.labelTemplateAgreementDescription.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementDescription.TabIndex = 5;
-            this.labelTemplateAgreementDescription.Text = "Template Agreement Description";
+            this.labelTemplateAgreementDescription.Text = "Description";
             this.labelTemplateAgreementDescription.AutoSize = true;
             // 
             // columnHeaderTemplateAgreement1
@@ -2460,36 +2482,40 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementClear
             // 
+            this.buttonOrderAgreementClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonOrderAgreementClear.Name = "buttonOrderAgreementClear";
-            this.buttonOrderAgreementClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementClear.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementClear.TabIndex = 0;
-            this.buttonOrderAgreementClear.Text = "Order Agreement Clear";
+            this.buttonOrderAgreementClear.Text = "Clear";
             this.buttonOrderAgreementClear.Click += new System.EventHandler(this.buttonOrderAgreementClear_Click);
             // 
             // buttonOrderAgreementDelete
             // 
+            this.buttonOrderAgreementDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonOrderAgreementDelete.Name = "buttonOrderAgreementDelete";
-            this.buttonOrderAgreementDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementDelete.TabIndex = 1;
-            this.buttonOrderAgreementDelete.Text = "Order Agreement Delete";
+            this.buttonOrderAgreementDelete.Text = "Delete";
             this.buttonOrderAgreementDelete.Click += new System.EventHandler(this.buttonOrderAgreementDelete_Click);
             this.buttonOrderAgreementDelete.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementDelete_EnabledChanged);
             // 
             // buttonOrderAgreementSaveChange
             // 
+            this.buttonOrderAgreementSaveChange.Location = new System.Drawing.Point(1125, 35);
             this.buttonOrderAgreementSaveChange.Name = "buttonOrderAgreementSaveChange";
-            this.buttonOrderAgreementSaveChange.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementSaveChange.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementSaveChange.TabIndex = 2;
-            this.buttonOrderAgreementSaveChange.Text = "Order Agreement Save Change";
+            this.buttonOrderAgreementSaveChange.Text = "Save Change";
             this.buttonOrderAgreementSaveChange.Click += new System.EventHandler(this.buttonOrderAgreementSaveChange_Click);
             this.buttonOrderAgreementSaveChange.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementSaveChange_EnabledChanged);
             // 
             // buttonOrderAgreementAdd
             // 
+            this.buttonOrderAgreementAdd.Location = new System.Drawing.Point(1125, 6);
             this.buttonOrderAgreementAdd.Name = "buttonOrderAgreementAdd";
-            this.buttonOrderAgreementAdd.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementAdd.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementAdd.TabIndex = 3;
-            this.buttonOrderAgreementAdd.Text = "Order Agreement Add";
+            this.buttonOrderAgreementAdd.Text = "Add";
             this.buttonOrderAgreementAdd.Click += new System.EventHandler(this.buttonOrderAgreementAdd_Click);
             this.buttonOrderAgreementAdd.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementAdd_EnabledChanged);
             // 
@@ -2499,21 +2525,21 @@ namespace Ekonomi
             this.label19.Name = "label19";
             this.label19.Size = new System.Drawing.Size(100, 13);
             this.label19.TabIndex = 4;
-            this.label19.Text = "Label19";
+            this.label19.Text = "";
             this.label19.AutoSize = true;
             // 
             // dateTimePickerOrderAgreementDateTo
             // 
-            this.dateTimePickerOrderAgreementDateTo.Location = new System.Drawing.Point(6, 20);
+            this.dateTimePickerOrderAgreementDateTo.Location = new System.Drawing.Point(340, 14);
             this.dateTimePickerOrderAgreementDateTo.Name = "dateTimePickerOrderAgreementDateTo";
-            this.dateTimePickerOrderAgreementDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementDateTo.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderAgreementDateTo.TabIndex = 0;
             // 
             // dateTimePickerOrderAgreementDateFrom
             // 
-            this.dateTimePickerOrderAgreementDateFrom.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerOrderAgreementDateFrom.Location = new System.Drawing.Point(104, 14);
             this.dateTimePickerOrderAgreementDateFrom.Name = "dateTimePickerOrderAgreementDateFrom";
-            this.dateTimePickerOrderAgreementDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementDateFrom.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderAgreementDateFrom.TabIndex = 1;
             this.dateTimePickerOrderAgreementDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerOrderAgreementDateFrom_ValueChanged);
             // 
@@ -2529,9 +2555,9 @@ namespace Ekonomi
             this.columnHeader12,
             this.columnHeader13,
             this.columnHeader14});
-            this.listViewOrderAgreement.Location = new System.Drawing.Point(6, 20);
+            this.listViewOrderAgreement.Location = new System.Drawing.Point(4, 47);
             this.listViewOrderAgreement.Name = "listViewOrderAgreement";
-            this.listViewOrderAgreement.Size = new System.Drawing.Size(400, 150);
+            this.listViewOrderAgreement.Size = new System.Drawing.Size(1195, 347);
             this.listViewOrderAgreement.TabIndex = 0;
             this.listViewOrderAgreement.View = System.Windows.Forms.View.Details;
             this.listViewOrderAgreement.FullRowSelect = true;
@@ -2591,17 +2617,21 @@ namespace Ekonomi
             this.groupBoxOrderAgreementOrder.Controls.Add(this.dateTimePickerOrderAgreementOrderDate);
             this.groupBoxOrderAgreementOrder.Controls.Add(this.labelOrderAgreementOrderNumber);
             this.groupBoxOrderAgreementOrder.Controls.Add(this.labelOrderAgreementOrderDate);
-            this.groupBoxOrderAgreementOrder.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxOrderAgreementOrder.Controls.Add(this.labelOrderAgreementStartDate);
+            this.groupBoxOrderAgreementOrder.Controls.Add(this.dateTimePickerOrderAgreementStartDate);
+            this.groupBoxOrderAgreementOrder.Controls.Add(this.labelOrderAgreementBillStartDate);
+            this.groupBoxOrderAgreementOrder.Controls.Add(this.dateTimePickerOrderAgreementBillStartDate);
+            this.groupBoxOrderAgreementOrder.Location = new System.Drawing.Point(6, 3);
             this.groupBoxOrderAgreementOrder.Name = "groupBoxOrderAgreementOrder";
-            this.groupBoxOrderAgreementOrder.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxOrderAgreementOrder.Size = new System.Drawing.Size(1113, 46);
             this.groupBoxOrderAgreementOrder.TabIndex = 5;
-            this.groupBoxOrderAgreementOrder.Text = "Order Agreement Order";
+            this.groupBoxOrderAgreementOrder.Text = "Order";
             // 
             // dateTimePickerOrderAgreementStartDate
             // 
-            this.dateTimePickerOrderAgreementStartDate.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerOrderAgreementStartDate.Location = new System.Drawing.Point(570, 17);
             this.dateTimePickerOrderAgreementStartDate.Name = "dateTimePickerOrderAgreementStartDate";
-            this.dateTimePickerOrderAgreementStartDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementStartDate.Size = new System.Drawing.Size(210, 20);
             this.dateTimePickerOrderAgreementStartDate.TabIndex = 2;
             this.dateTimePickerOrderAgreementStartDate.EnabledChanged += new System.EventHandler(this.dateTimePickerOrderAgreementStartDate_EnabledChanged);
             this.dateTimePickerOrderAgreementStartDate.Leave += new System.EventHandler(this.dateTimePickerOrderAgreementStartDate_Leave);
@@ -2609,16 +2639,16 @@ namespace Ekonomi
             // 
             // labelOrderAgreementStartDate
             // 
-            this.labelOrderAgreementStartDate.Location = new System.Drawing.Point(396, 20);
+            this.labelOrderAgreementStartDate.Location = new System.Drawing.Point(512, 20);
             this.labelOrderAgreementStartDate.Name = "labelOrderAgreementStartDate";
             this.labelOrderAgreementStartDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementStartDate.TabIndex = 3;
-            this.labelOrderAgreementStartDate.Text = "Order Agreement Start Date";
+            this.labelOrderAgreementStartDate.Text = "Start Date";
             this.labelOrderAgreementStartDate.AutoSize = true;
             // 
             // textBoxOrderAgreementOrderNumber
             // 
-            this.textBoxOrderAgreementOrderNumber.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOrderAgreementOrderNumber.Location = new System.Drawing.Point(110, 17);
             this.textBoxOrderAgreementOrderNumber.Name = "textBoxOrderAgreementOrderNumber";
             this.textBoxOrderAgreementOrderNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxOrderAgreementOrderNumber.TabIndex = 0;
@@ -2626,9 +2656,9 @@ namespace Ekonomi
             // 
             // dateTimePickerOrderAgreementOrderDate
             // 
-            this.dateTimePickerOrderAgreementOrderDate.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerOrderAgreementOrderDate.Location = new System.Drawing.Point(290, 17);
             this.dateTimePickerOrderAgreementOrderDate.Name = "dateTimePickerOrderAgreementOrderDate";
-            this.dateTimePickerOrderAgreementOrderDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementOrderDate.Size = new System.Drawing.Size(210, 20);
             this.dateTimePickerOrderAgreementOrderDate.TabIndex = 1;
             this.dateTimePickerOrderAgreementOrderDate.EnabledChanged += new System.EventHandler(this.dateTimePickerOrderAgreementOrderDate_EnabledChanged);
             this.dateTimePickerOrderAgreementOrderDate.Leave += new System.EventHandler(this.dateTimePickerOrderAgreementOrderDate_Leave);
@@ -2636,34 +2666,30 @@ namespace Ekonomi
             // 
             // labelOrderAgreementOrderNumber
             // 
-            this.labelOrderAgreementOrderNumber.Location = new System.Drawing.Point(266, 20);
+            this.labelOrderAgreementOrderNumber.Location = new System.Drawing.Point(6, 20);
             this.labelOrderAgreementOrderNumber.Name = "labelOrderAgreementOrderNumber";
             this.labelOrderAgreementOrderNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementOrderNumber.TabIndex = 2;
-            this.labelOrderAgreementOrderNumber.Text = "Order Agreement Order Number";
+            this.labelOrderAgreementOrderNumber.Text = "Order Number";
             this.labelOrderAgreementOrderNumber.AutoSize = true;
             // 
             // labelOrderAgreementOrderDate
             // 
-            this.labelOrderAgreementOrderDate.Location = new System.Drawing.Point(396, 20);
+            this.labelOrderAgreementOrderDate.Location = new System.Drawing.Point(222, 20);
             this.labelOrderAgreementOrderDate.Name = "labelOrderAgreementOrderDate";
             this.labelOrderAgreementOrderDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementOrderDate.TabIndex = 3;
-            this.labelOrderAgreementOrderDate.Text = "Order Agreement Order Date";
+            this.labelOrderAgreementOrderDate.Text = "Order Date";
             this.labelOrderAgreementOrderDate.AutoSize = true;
             // 
             // groupBoxOrderAgreement
             // 
-            this.groupBoxOrderAgreement.Controls.Add(this.dateTimePickerOrderAgreementDateTo);
-            this.groupBoxOrderAgreement.Controls.Add(this.dateTimePickerOrderAgreementDateFrom);
-            this.groupBoxOrderAgreement.Controls.Add(this.dateTimePickerOrderAgreementStartDate);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementStartDate);
+            this.groupBoxOrderAgreement.Location = new System.Drawing.Point(490, 55);
             this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementOurReference);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementOurReference);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementLength);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementVat);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementCurrency);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementOther);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementDescription);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementDescription);
             this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementRenew);
@@ -2680,20 +2706,12 @@ namespace Ekonomi
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementName);
             this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementNumber);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementNumber);
-            this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementYourReference);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementYourReference);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementOrganisationNumber);
-            this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementOrganisationNumber);
-            this.groupBoxOrderAgreement.Controls.Add(this.dateTimePickerOrderAgreementCanceledDate);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementTerminated);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementCanceled);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementEndDate);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementCancelTime);
             this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementCancelTime);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementVat);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementCurrency);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementUnit);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementPeriodEnd);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementEnd);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementStart);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementPeriod);
@@ -2704,133 +2722,122 @@ namespace Ekonomi
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementMonthlyTotalPrice);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementMonthlyPrice);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementPerYear);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementMonths);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementDec);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementNov);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementOct);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementSep);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementAug);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementJul);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementJun);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementMay);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementApr);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementMar);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementFeb);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementJan);
             this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementSupplier);
             this.groupBoxOrderAgreement.Controls.Add(this.comboBoxOrderAgreementCampaign);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementSupplier);
             this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementReference);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementReference);
             this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementCampaign);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementAllMonths);
-            this.groupBoxOrderAgreement.Controls.Add(this.buttonOrderAgreementAdvancedSearch);
             this.groupBoxOrderAgreement.Controls.Add(this.buttonOrderAgreementDateChange);
-            this.groupBoxOrderAgreement.Controls.Add(this.buttonOrderAgreementInfo);
-            this.groupBoxOrderAgreement.Controls.Add(this.checkBoxOrderAgreementKeepBilling);
-            this.groupBoxOrderAgreement.Controls.Add(this.textBoxOrderAgreementDaysBeforeBill);
-            this.groupBoxOrderAgreement.Controls.Add(this.labelOrderAgreementDaysBeforeBill);
+            this.groupBoxOrderAgreement.Controls.Add(this.labelPrice);
+            this.groupBoxOrderAgreement.Controls.Add(this.buttonOrderAgreementSearchTemplate);
             this.groupBoxOrderAgreement.Name = "groupBoxOrderAgreement";
+            this.groupBoxOrderAgreement.Size = new System.Drawing.Size(628, 299);
             this.groupBoxOrderAgreement.TabIndex = 6;
-            this.groupBoxOrderAgreement.Text = "Order Agreement";
+            this.groupBoxOrderAgreement.Text = "Agreement";
             // 
             // comboBoxOrderAgreementOurReference
             // 
-            this.comboBoxOrderAgreementOurReference.Location = new System.Drawing.Point(526, 20);
+            this.comboBoxOrderAgreementOurReference.Location = new System.Drawing.Point(86, 124);
             this.comboBoxOrderAgreementOurReference.Name = "comboBoxOrderAgreementOurReference";
+            this.comboBoxOrderAgreementOurReference.Size = new System.Drawing.Size(321, 21);
             this.comboBoxOrderAgreementOurReference.TabIndex = 4;
             this.comboBoxOrderAgreementOurReference.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementOurReference_TextChanged);
             // 
             // labelOrderAgreementOurReference
             // 
-            this.labelOrderAgreementOurReference.Location = new System.Drawing.Point(656, 20);
+            this.labelOrderAgreementOurReference.Location = new System.Drawing.Point(6, 127);
             this.labelOrderAgreementOurReference.Name = "labelOrderAgreementOurReference";
             this.labelOrderAgreementOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementOurReference.TabIndex = 5;
-            this.labelOrderAgreementOurReference.Text = "Order Agreement Our Reference";
+            this.labelOrderAgreementOurReference.Text = "Our Reference";
             this.labelOrderAgreementOurReference.AutoSize = true;
             // 
             // labelOrderAgreementBillIntervall
             // 
-            this.labelOrderAgreementBillIntervall.Location = new System.Drawing.Point(6, 20);
+            this.labelOrderAgreementBillIntervall.Location = new System.Drawing.Point(6, 43);
             this.labelOrderAgreementBillIntervall.Name = "labelOrderAgreementBillIntervall";
             this.labelOrderAgreementBillIntervall.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementBillIntervall.TabIndex = 0;
-            this.labelOrderAgreementBillIntervall.Text = "Order Agreement Bill Intervall";
+            this.labelOrderAgreementBillIntervall.Text = "Bill Intervall";
             this.labelOrderAgreementBillIntervall.AutoSize = true;
             // 
             // labelOrderAgreementLength
             // 
-            this.labelOrderAgreementLength.Location = new System.Drawing.Point(6, 46);
+            this.labelOrderAgreementLength.Location = new System.Drawing.Point(6, 154);
             this.labelOrderAgreementLength.Name = "labelOrderAgreementLength";
             this.labelOrderAgreementLength.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementLength.TabIndex = 6;
-            this.labelOrderAgreementLength.Text = "Order Agreement Length";
+            this.labelOrderAgreementLength.Text = "Length";
             this.labelOrderAgreementLength.AutoSize = true;
             // 
             // labelOrderAgreementVat
             // 
+            this.labelOrderAgreementVat.Location = new System.Drawing.Point(414, 147);
             this.labelOrderAgreementVat.Name = "labelOrderAgreementVat";
             this.labelOrderAgreementVat.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementVat.TabIndex = 7;
-            this.labelOrderAgreementVat.Text = "Order Agreement Vat";
+            this.labelOrderAgreementVat.Text = "Vat";
             this.labelOrderAgreementVat.AutoSize = true;
             // 
             // labelOrderAgreementCurrency
             // 
+            this.labelOrderAgreementCurrency.Location = new System.Drawing.Point(414, 123);
             this.labelOrderAgreementCurrency.Name = "labelOrderAgreementCurrency";
             this.labelOrderAgreementCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementCurrency.TabIndex = 8;
-            this.labelOrderAgreementCurrency.Text = "Order Agreement Currency";
+            this.labelOrderAgreementCurrency.Text = "Currency";
             this.labelOrderAgreementCurrency.AutoSize = true;
             // 
             // textBoxOrderAgreementOther
             // 
-            this.textBoxOrderAgreementOther.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOrderAgreementOther.Location = new System.Drawing.Point(4, 18);
             this.textBoxOrderAgreementOther.Name = "textBoxOrderAgreementOther";
-            this.textBoxOrderAgreementOther.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementOther.Size = new System.Drawing.Size(1195, 38);
             this.textBoxOrderAgreementOther.TabIndex = 1;
             this.textBoxOrderAgreementOther.TextChanged += new System.EventHandler(this.textBoxOrderAgreementOther_TextChanged);
             // 
             // labelOrderAgreementOther
             // 
-            this.labelOrderAgreementOther.Location = new System.Drawing.Point(136, 46);
+            this.labelOrderAgreementOther.Location = new System.Drawing.Point(3, 2);
             this.labelOrderAgreementOther.Name = "labelOrderAgreementOther";
             this.labelOrderAgreementOther.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementOther.TabIndex = 9;
-            this.labelOrderAgreementOther.Text = "Order Agreement Other";
+            this.labelOrderAgreementOther.Text = "Other";
             this.labelOrderAgreementOther.AutoSize = true;
             // 
             // textBoxOrderAgreementDescription
             // 
-            this.textBoxOrderAgreementDescription.Location = new System.Drawing.Point(266, 46);
+            this.textBoxOrderAgreementDescription.Location = new System.Drawing.Point(86, 270);
             this.textBoxOrderAgreementDescription.Name = "textBoxOrderAgreementDescription";
+            this.textBoxOrderAgreementDescription.Size = new System.Drawing.Size(538, 20);
             this.textBoxOrderAgreementDescription.TabIndex = 10;
             this.textBoxOrderAgreementDescription.TextChanged += new System.EventHandler(this.textBoxOrderAgreementDescription_TextChanged);
             // 
             // labelOrderAgreementDescription
             // 
-            this.labelOrderAgreementDescription.Location = new System.Drawing.Point(396, 46);
+            this.labelOrderAgreementDescription.Location = new System.Drawing.Point(6, 273);
             this.labelOrderAgreementDescription.Name = "labelOrderAgreementDescription";
             this.labelOrderAgreementDescription.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementDescription.TabIndex = 11;
-            this.labelOrderAgreementDescription.Text = "Order Agreement Description";
+            this.labelOrderAgreementDescription.Text = "Description";
             this.labelOrderAgreementDescription.AutoSize = true;
             // 
             // checkBoxOrderAgreementRenew
             // 
+            this.checkBoxOrderAgreementRenew.Location = new System.Drawing.Point(417, 168);
             this.checkBoxOrderAgreementRenew.Name = "checkBoxOrderAgreementRenew";
             this.checkBoxOrderAgreementRenew.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementRenew.TabIndex = 12;
-            this.checkBoxOrderAgreementRenew.Text = "Order Agreement Renew";
+            this.checkBoxOrderAgreementRenew.Text = "Renew";
             this.checkBoxOrderAgreementRenew.AutoSize = true;
             this.checkBoxOrderAgreementRenew.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementRenew_CheckedChanged);
             // 
             // comboBoxOrderAgreementBillIntervall
             // 
-            this.comboBoxOrderAgreementBillIntervall.Location = new System.Drawing.Point(136, 20);
+            this.comboBoxOrderAgreementBillIntervall.Location = new System.Drawing.Point(110, 40);
             this.comboBoxOrderAgreementBillIntervall.Name = "comboBoxOrderAgreementBillIntervall";
-            this.comboBoxOrderAgreementBillIntervall.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderAgreementBillIntervall.Size = new System.Drawing.Size(60, 21);
             this.comboBoxOrderAgreementBillIntervall.TabIndex = 1;
             this.comboBoxOrderAgreementBillIntervall.Enter += new System.EventHandler(this.comboBoxOrderAgreementBillIntervall_Enter);
             this.comboBoxOrderAgreementBillIntervall.Leave += new System.EventHandler(this.comboBoxOrderAgreementBillIntervall_Leave);
@@ -2838,18 +2845,19 @@ namespace Ekonomi
             // 
             // checkBoxOrderAgreementUpdatePrice
             // 
+            this.checkBoxOrderAgreementUpdatePrice.Location = new System.Drawing.Point(417, 191);
             this.checkBoxOrderAgreementUpdatePrice.Name = "checkBoxOrderAgreementUpdatePrice";
             this.checkBoxOrderAgreementUpdatePrice.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementUpdatePrice.TabIndex = 13;
-            this.checkBoxOrderAgreementUpdatePrice.Text = "Order Agreement Update Price";
+            this.checkBoxOrderAgreementUpdatePrice.Text = "Update Price";
             this.checkBoxOrderAgreementUpdatePrice.AutoSize = true;
             this.checkBoxOrderAgreementUpdatePrice.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementUpdatePrice_CheckedChanged);
             // 
             // comboBoxOrderAgreementLength
             // 
-            this.comboBoxOrderAgreementLength.Location = new System.Drawing.Point(526, 46);
+            this.comboBoxOrderAgreementLength.Location = new System.Drawing.Point(86, 151);
             this.comboBoxOrderAgreementLength.Name = "comboBoxOrderAgreementLength";
-            this.comboBoxOrderAgreementLength.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderAgreementLength.Size = new System.Drawing.Size(60, 21);
             this.comboBoxOrderAgreementLength.TabIndex = 14;
             this.comboBoxOrderAgreementLength.Leave += new System.EventHandler(this.comboBoxOrderAgreementLength_Leave);
             this.comboBoxOrderAgreementLength.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementLength_TextChanged);
@@ -2857,22 +2865,25 @@ namespace Ekonomi
             // 
             // textBoxOrderAgreementTotalPrice
             // 
+            this.textBoxOrderAgreementTotalPrice.Location = new System.Drawing.Point(555, 49);
             this.textBoxOrderAgreementTotalPrice.Name = "textBoxOrderAgreementTotalPrice";
-            this.textBoxOrderAgreementTotalPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementTotalPrice.Size = new System.Drawing.Size(67, 20);
             this.textBoxOrderAgreementTotalPrice.TabIndex = 15;
             // 
             // labelOrderAgreementTotalPrice
             // 
+            this.labelOrderAgreementTotalPrice.Location = new System.Drawing.Point(552, 13);
             this.labelOrderAgreementTotalPrice.Name = "labelOrderAgreementTotalPrice";
             this.labelOrderAgreementTotalPrice.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementTotalPrice.TabIndex = 16;
-            this.labelOrderAgreementTotalPrice.Text = "Order Agreement Total Price";
+            this.labelOrderAgreementTotalPrice.Text = "Total Price";
             this.labelOrderAgreementTotalPrice.AutoSize = true;
             // 
             // comboBoxOrderAgreementDiscount
             // 
+            this.comboBoxOrderAgreementDiscount.Location = new System.Drawing.Point(481, 94);
             this.comboBoxOrderAgreementDiscount.Name = "comboBoxOrderAgreementDiscount";
-            this.comboBoxOrderAgreementDiscount.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderAgreementDiscount.Size = new System.Drawing.Size(70, 21);
             this.comboBoxOrderAgreementDiscount.TabIndex = 17;
             this.comboBoxOrderAgreementDiscount.Enter += new System.EventHandler(this.comboBoxOrderAgreementDiscount_Enter);
             this.comboBoxOrderAgreementDiscount.Leave += new System.EventHandler(this.comboBoxOrderAgreementDiscount_Leave);
@@ -2880,22 +2891,25 @@ namespace Ekonomi
             // 
             // labelOrderAgreementDiscount
             // 
+            this.labelOrderAgreementDiscount.Location = new System.Drawing.Point(414, 97);
             this.labelOrderAgreementDiscount.Name = "labelOrderAgreementDiscount";
             this.labelOrderAgreementDiscount.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementDiscount.TabIndex = 18;
-            this.labelOrderAgreementDiscount.Text = "Order Agreement Discount";
+            this.labelOrderAgreementDiscount.Text = "Discount";
             this.labelOrderAgreementDiscount.AutoSize = true;
             // 
             // textBoxOrderAgreementPrice
             // 
+            this.textBoxOrderAgreementPrice.Location = new System.Drawing.Point(481, 49);
             this.textBoxOrderAgreementPrice.Name = "textBoxOrderAgreementPrice";
-            this.textBoxOrderAgreementPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementPrice.Size = new System.Drawing.Size(70, 20);
             this.textBoxOrderAgreementPrice.TabIndex = 19;
             this.textBoxOrderAgreementPrice.Leave += new System.EventHandler(this.textBoxOrderAgreementPrice_Leave);
             this.textBoxOrderAgreementPrice.TextChanged += new System.EventHandler(this.textBoxOrderAgreementPrice_TextChanged);
             // 
             // labelPrice
             // 
+            this.labelPrice.Location = new System.Drawing.Point(478, 13);
             this.labelPrice.Name = "labelPrice";
             this.labelPrice.Size = new System.Drawing.Size(100, 13);
             this.labelPrice.TabIndex = 7;
@@ -2904,9 +2918,9 @@ namespace Ekonomi
             // 
             // comboBoxOrderAgreementAmount
             // 
-            this.comboBoxOrderAgreementAmount.Location = new System.Drawing.Point(656, 46);
+            this.comboBoxOrderAgreementAmount.Location = new System.Drawing.Point(86, 97);
             this.comboBoxOrderAgreementAmount.Name = "comboBoxOrderAgreementAmount";
-            this.comboBoxOrderAgreementAmount.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderAgreementAmount.Size = new System.Drawing.Size(60, 21);
             this.comboBoxOrderAgreementAmount.TabIndex = 20;
             this.comboBoxOrderAgreementAmount.Enter += new System.EventHandler(this.comboBoxOrderAgreementAmount_Enter);
             this.comboBoxOrderAgreementAmount.Leave += new System.EventHandler(this.comboBoxOrderAgreementAmount_Leave);
@@ -2914,43 +2928,45 @@ namespace Ekonomi
             // 
             // labelOrderAgreementAmount
             // 
-            this.labelOrderAgreementAmount.Location = new System.Drawing.Point(6, 72);
+            this.labelOrderAgreementAmount.Location = new System.Drawing.Point(6, 100);
             this.labelOrderAgreementAmount.Name = "labelOrderAgreementAmount";
             this.labelOrderAgreementAmount.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementAmount.TabIndex = 21;
-            this.labelOrderAgreementAmount.Text = "Order Agreement Amount";
+            this.labelOrderAgreementAmount.Text = "Amount";
             this.labelOrderAgreementAmount.AutoSize = true;
             // 
             // comboBoxOrderAgreementName
             // 
-            this.comboBoxOrderAgreementName.Location = new System.Drawing.Point(136, 72);
+            this.comboBoxOrderAgreementName.Location = new System.Drawing.Point(86, 70);
             this.comboBoxOrderAgreementName.Name = "comboBoxOrderAgreementName";
+            this.comboBoxOrderAgreementName.Size = new System.Drawing.Size(321, 21);
             this.comboBoxOrderAgreementName.TabIndex = 22;
             this.comboBoxOrderAgreementName.DropDownClosed += new System.EventHandler(this.UpdateTemplateAgreementComboBoxes_DropDownClosed);
             // 
             // labelOrderAgreementName
             // 
-            this.labelOrderAgreementName.Location = new System.Drawing.Point(266, 72);
+            this.labelOrderAgreementName.Location = new System.Drawing.Point(6, 73);
             this.labelOrderAgreementName.Name = "labelOrderAgreementName";
             this.labelOrderAgreementName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementName.TabIndex = 23;
-            this.labelOrderAgreementName.Text = "Order Agreement Name";
+            this.labelOrderAgreementName.Text = "Name";
             this.labelOrderAgreementName.AutoSize = true;
             // 
             // comboBoxOrderAgreementNumber
             // 
-            this.comboBoxOrderAgreementNumber.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxOrderAgreementNumber.Location = new System.Drawing.Point(86, 43);
             this.comboBoxOrderAgreementNumber.Name = "comboBoxOrderAgreementNumber";
+            this.comboBoxOrderAgreementNumber.Size = new System.Drawing.Size(243, 21);
             this.comboBoxOrderAgreementNumber.TabIndex = 24;
             this.comboBoxOrderAgreementNumber.DropDownClosed += new System.EventHandler(this.UpdateTemplateAgreementComboBoxes_DropDownClosed);
             // 
             // labelOrderAgreementNumber
             // 
-            this.labelOrderAgreementNumber.Location = new System.Drawing.Point(526, 72);
+            this.labelOrderAgreementNumber.Location = new System.Drawing.Point(6, 46);
             this.labelOrderAgreementNumber.Name = "labelOrderAgreementNumber";
             this.labelOrderAgreementNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementNumber.TabIndex = 25;
-            this.labelOrderAgreementNumber.Text = "Order Agreement Number";
+            this.labelOrderAgreementNumber.Text = "Number";
             this.labelOrderAgreementNumber.AutoSize = true;
             // 
             // groupBoxOrderAgreementCustomer
@@ -2959,49 +2975,57 @@ namespace Ekonomi
             this.groupBoxOrderAgreementCustomer.Controls.Add(this.labelOrderAgreementCustomerName);
             this.groupBoxOrderAgreementCustomer.Controls.Add(this.comboBoxOrderAgreementCustomerNumber);
             this.groupBoxOrderAgreementCustomer.Controls.Add(this.comboBoxOrderAgreementCustomerName);
-            this.groupBoxOrderAgreementCustomer.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxOrderAgreementCustomer.Controls.Add(this.buttonOrderAgreementSearchCustomer);
+            this.groupBoxOrderAgreementCustomer.Controls.Add(this.labelOrderAgreementOrganisationNumber);
+            this.groupBoxOrderAgreementCustomer.Controls.Add(this.comboBoxOrderAgreementOrganisationNumber);
+            this.groupBoxOrderAgreementCustomer.Controls.Add(this.labelOrderAgreementYourReference);
+            this.groupBoxOrderAgreementCustomer.Controls.Add(this.comboBoxOrderAgreementYourReference);
+            this.groupBoxOrderAgreementCustomer.Location = new System.Drawing.Point(6, 55);
             this.groupBoxOrderAgreementCustomer.Name = "groupBoxOrderAgreementCustomer";
+            this.groupBoxOrderAgreementCustomer.Size = new System.Drawing.Size(478, 126);
             this.groupBoxOrderAgreementCustomer.TabIndex = 8;
-            this.groupBoxOrderAgreementCustomer.Text = "Order Agreement Customer";
+            this.groupBoxOrderAgreementCustomer.Text = "Customer";
             // 
             // comboBoxOrderAgreementYourReference
             // 
-            this.comboBoxOrderAgreementYourReference.Location = new System.Drawing.Point(656, 72);
+            this.comboBoxOrderAgreementYourReference.Location = new System.Drawing.Point(130, 97);
             this.comboBoxOrderAgreementYourReference.Name = "comboBoxOrderAgreementYourReference";
+            this.comboBoxOrderAgreementYourReference.Size = new System.Drawing.Size(342, 21);
             this.comboBoxOrderAgreementYourReference.TabIndex = 26;
             this.comboBoxOrderAgreementYourReference.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementYourReference_TextChanged);
             // 
             // labelOrderAgreementYourReference
             // 
-            this.labelOrderAgreementYourReference.Location = new System.Drawing.Point(6, 98);
+            this.labelOrderAgreementYourReference.Location = new System.Drawing.Point(6, 100);
             this.labelOrderAgreementYourReference.Name = "labelOrderAgreementYourReference";
             this.labelOrderAgreementYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementYourReference.TabIndex = 27;
-            this.labelOrderAgreementYourReference.Text = "Order Agreement Your Reference";
+            this.labelOrderAgreementYourReference.Text = "Your Reference";
             this.labelOrderAgreementYourReference.AutoSize = true;
             // 
             // labelOrderAgreementCustomerNumber
             // 
-            this.labelOrderAgreementCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelOrderAgreementCustomerNumber.Location = new System.Drawing.Point(6, 22);
             this.labelOrderAgreementCustomerNumber.Name = "labelOrderAgreementCustomerNumber";
             this.labelOrderAgreementCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementCustomerNumber.TabIndex = 0;
-            this.labelOrderAgreementCustomerNumber.Text = "Order Agreement Customer Number";
+            this.labelOrderAgreementCustomerNumber.Text = "Customer Number";
             this.labelOrderAgreementCustomerNumber.AutoSize = true;
             // 
             // labelOrderAgreementCustomerName
             // 
-            this.labelOrderAgreementCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelOrderAgreementCustomerName.Location = new System.Drawing.Point(6, 74);
             this.labelOrderAgreementCustomerName.Name = "labelOrderAgreementCustomerName";
             this.labelOrderAgreementCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementCustomerName.TabIndex = 1;
-            this.labelOrderAgreementCustomerName.Text = "Order Agreement Customer Name";
+            this.labelOrderAgreementCustomerName.Text = "Customer Name";
             this.labelOrderAgreementCustomerName.AutoSize = true;
             // 
             // comboBoxOrderAgreementCustomerNumber
             // 
-            this.comboBoxOrderAgreementCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxOrderAgreementCustomerNumber.Location = new System.Drawing.Point(130, 19);
             this.comboBoxOrderAgreementCustomerNumber.Name = "comboBoxOrderAgreementCustomerNumber";
+            this.comboBoxOrderAgreementCustomerNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderAgreementCustomerNumber.TabIndex = 2;
             this.comboBoxOrderAgreementCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementCustomerNumber_TextChanged);
             this.comboBoxOrderAgreementCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
@@ -3009,62 +3033,64 @@ namespace Ekonomi
             // 
             // labelOrderAgreementOrganisationNumber
             // 
-            this.labelOrderAgreementOrganisationNumber.Location = new System.Drawing.Point(136, 98);
+            this.labelOrderAgreementOrganisationNumber.Location = new System.Drawing.Point(6, 48);
             this.labelOrderAgreementOrganisationNumber.Name = "labelOrderAgreementOrganisationNumber";
             this.labelOrderAgreementOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementOrganisationNumber.TabIndex = 28;
-            this.labelOrderAgreementOrganisationNumber.Text = "Order Agreement Organisation Number";
+            this.labelOrderAgreementOrganisationNumber.Text = "Organisation Number";
             this.labelOrderAgreementOrganisationNumber.AutoSize = true;
             // 
             // comboBoxOrderAgreementOrganisationNumber
             // 
-            this.comboBoxOrderAgreementOrganisationNumber.Location = new System.Drawing.Point(266, 98);
+            this.comboBoxOrderAgreementOrganisationNumber.Location = new System.Drawing.Point(130, 45);
             this.comboBoxOrderAgreementOrganisationNumber.Name = "comboBoxOrderAgreementOrganisationNumber";
+            this.comboBoxOrderAgreementOrganisationNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderAgreementOrganisationNumber.TabIndex = 29;
             this.comboBoxOrderAgreementOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
             this.comboBoxOrderAgreementOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderAgreementCustomerName
             // 
-            this.comboBoxOrderAgreementCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxOrderAgreementCustomerName.Location = new System.Drawing.Point(130, 71);
             this.comboBoxOrderAgreementCustomerName.Name = "comboBoxOrderAgreementCustomerName";
+            this.comboBoxOrderAgreementCustomerName.Size = new System.Drawing.Size(342, 21);
             this.comboBoxOrderAgreementCustomerName.TabIndex = 3;
             this.comboBoxOrderAgreementCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxOrderAgreementCustomer_DropDownClosed);
             this.comboBoxOrderAgreementCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // dateTimePickerOrderAgreementCanceledDate
             // 
-            this.dateTimePickerOrderAgreementCanceledDate.Location = new System.Drawing.Point(396, 98);
+            this.dateTimePickerOrderAgreementCanceledDate.Location = new System.Drawing.Point(110, 125);
             this.dateTimePickerOrderAgreementCanceledDate.Name = "dateTimePickerOrderAgreementCanceledDate";
-            this.dateTimePickerOrderAgreementCanceledDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementCanceledDate.Size = new System.Drawing.Size(190, 20);
             this.dateTimePickerOrderAgreementCanceledDate.TabIndex = 30;
             this.dateTimePickerOrderAgreementCanceledDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderAgreementCanceledDate_ValueChanged);
             // 
             // checkBoxOrderAgreementTerminated
             // 
-            this.checkBoxOrderAgreementTerminated.Location = new System.Drawing.Point(526, 98);
+            this.checkBoxOrderAgreementTerminated.Location = new System.Drawing.Point(306, 128);
             this.checkBoxOrderAgreementTerminated.Name = "checkBoxOrderAgreementTerminated";
             this.checkBoxOrderAgreementTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementTerminated.TabIndex = 31;
-            this.checkBoxOrderAgreementTerminated.Text = "Order Agreement Terminated";
+            this.checkBoxOrderAgreementTerminated.Text = "Terminated";
             this.checkBoxOrderAgreementTerminated.AutoSize = true;
             this.checkBoxOrderAgreementTerminated.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementTerminated_CheckedChanged);
             // 
             // checkBoxOrderAgreementCanceled
             // 
-            this.checkBoxOrderAgreementCanceled.Location = new System.Drawing.Point(656, 98);
+            this.checkBoxOrderAgreementCanceled.Location = new System.Drawing.Point(6, 128);
             this.checkBoxOrderAgreementCanceled.Name = "checkBoxOrderAgreementCanceled";
             this.checkBoxOrderAgreementCanceled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementCanceled.TabIndex = 32;
-            this.checkBoxOrderAgreementCanceled.Text = "Order Agreement Canceled";
+            this.checkBoxOrderAgreementCanceled.Text = "Canceled";
             this.checkBoxOrderAgreementCanceled.AutoSize = true;
             this.checkBoxOrderAgreementCanceled.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementCanceled_CheckedChanged);
             // 
             // comboBoxTemplateAgreementCancelTime
             // 
-            this.comboBoxTemplateAgreementCancelTime.Location = new System.Drawing.Point(6, 46);
+            this.comboBoxTemplateAgreementCancelTime.Location = new System.Drawing.Point(470, 58);
             this.comboBoxTemplateAgreementCancelTime.Name = "comboBoxTemplateAgreementCancelTime";
-            this.comboBoxTemplateAgreementCancelTime.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementCancelTime.Size = new System.Drawing.Size(80, 21);
             this.comboBoxTemplateAgreementCancelTime.TabIndex = 6;
             this.comboBoxTemplateAgreementCancelTime.Enter += new System.EventHandler(this.comboBoxTemplateAgreementCancelTime_Enter);
             this.comboBoxTemplateAgreementCancelTime.Leave += new System.EventHandler(this.comboBoxTemplateAgreementCancelTime_Leave);
@@ -3072,35 +3098,36 @@ namespace Ekonomi
             // 
             // labelTemplateAgreementCancelTime
             // 
-            this.labelTemplateAgreementCancelTime.Location = new System.Drawing.Point(136, 46);
+            this.labelTemplateAgreementCancelTime.Location = new System.Drawing.Point(380, 61);
             this.labelTemplateAgreementCancelTime.Name = "labelTemplateAgreementCancelTime";
             this.labelTemplateAgreementCancelTime.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementCancelTime.TabIndex = 7;
-            this.labelTemplateAgreementCancelTime.Text = "Template Agreement Cancel Time";
+            this.labelTemplateAgreementCancelTime.Text = "Cancel Time";
             this.labelTemplateAgreementCancelTime.AutoSize = true;
             // 
             // labelOrderAgreementEndDate
             // 
+            this.labelOrderAgreementEndDate.Location = new System.Drawing.Point(174, 21);
             this.labelOrderAgreementEndDate.Name = "labelOrderAgreementEndDate";
             this.labelOrderAgreementEndDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementEndDate.TabIndex = 33;
-            this.labelOrderAgreementEndDate.Text = "Order Agreement End Date";
+            this.labelOrderAgreementEndDate.Text = "-";
             this.labelOrderAgreementEndDate.AutoSize = true;
             // 
             // labelOrderAgreementCancelTime
             // 
-            this.labelOrderAgreementCancelTime.Location = new System.Drawing.Point(6, 124);
+            this.labelOrderAgreementCancelTime.Location = new System.Drawing.Point(6, 181);
             this.labelOrderAgreementCancelTime.Name = "labelOrderAgreementCancelTime";
             this.labelOrderAgreementCancelTime.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementCancelTime.TabIndex = 34;
-            this.labelOrderAgreementCancelTime.Text = "Order Agreement Cancel Time";
+            this.labelOrderAgreementCancelTime.Text = "Cancel Time";
             this.labelOrderAgreementCancelTime.AutoSize = true;
             // 
             // comboBoxOrderAgreementCancelTime
             // 
-            this.comboBoxOrderAgreementCancelTime.Location = new System.Drawing.Point(136, 124);
+            this.comboBoxOrderAgreementCancelTime.Location = new System.Drawing.Point(86, 178);
             this.comboBoxOrderAgreementCancelTime.Name = "comboBoxOrderAgreementCancelTime";
-            this.comboBoxOrderAgreementCancelTime.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOrderAgreementCancelTime.Size = new System.Drawing.Size(60, 21);
             this.comboBoxOrderAgreementCancelTime.TabIndex = 35;
             this.comboBoxOrderAgreementCancelTime.Enter += new System.EventHandler(this.comboBoxOrderAgreementCancelTime_Enter);
             this.comboBoxOrderAgreementCancelTime.Leave += new System.EventHandler(this.comboBoxOrderAgreementCancelTime_Leave);
@@ -3119,15 +3146,15 @@ namespace Ekonomi
             this.tabControlBill.Controls.Add(this.tabPageBill);
             this.tabControlBill.Controls.Add(this.tabPageCreditBill);
             this.tabControlBill.Controls.Add(this.tabPageBillRemind);
-            this.tabControlBill.Location = new System.Drawing.Point(6, 20);
+            this.tabControlBill.Location = new System.Drawing.Point(6, 6);
             this.tabControlBill.Name = "tabControlBill";
             this.tabControlBill.TabIndex = 0;
             // 
             // tabPageBill
             // 
             this.tabPageBill.Controls.Add(this.groupBoxBill);
-            this.tabPageBill.Controls.Add(this.groupBoxBillSearch);
-            this.tabPageBill.Controls.Add(this.labelBoxBillTotalPriceExcl);
+            this.splitContainer3.Panel2.Controls.Add(this.groupBoxBillSearch);
+            this.groupBoxBill.Controls.Add(this.labelBoxBillTotalPriceExcl);
             this.tabPageBill.Controls.Add(this.buttonChangePost);
             this.tabPageBill.Controls.Add(this.splitContainer3);
             this.tabPageBill.Name = "tabPageBill";
@@ -3138,7 +3165,7 @@ namespace Ekonomi
             // buttonBill
             // 
             this.buttonBill.Name = "buttonBill";
-            this.buttonBill.Size = new System.Drawing.Size(75, 23);
+            this.buttonBill.Size = new System.Drawing.Size(88, 23);
             this.buttonBill.TabIndex = 0;
             this.buttonBill.Text = "Bill";
             this.buttonBill.Click += new System.EventHandler(this.buttonBill_Click);
@@ -3159,7 +3186,7 @@ namespace Ekonomi
             new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Discount" },
             new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Total Price" },
             new System.Windows.Forms.ColumnHeader { Text = "Agreement Post Total Price Incl" }});
-            this.listViewAgreementPost.Location = new System.Drawing.Point(6, 20);
+            this.listViewAgreementPost.Location = new System.Drawing.Point(4, 4);
             this.listViewAgreementPost.Name = "listViewAgreementPost";
             this.listViewAgreementPost.Size = new System.Drawing.Size(400, 150);
             this.listViewAgreementPost.TabIndex = 0;
@@ -3222,7 +3249,7 @@ namespace Ekonomi
             new System.Windows.Forms.ColumnHeader { Text = "Bill Terminated" },
             new System.Windows.Forms.ColumnHeader { Text = "Bill Paid" },
             new System.Windows.Forms.ColumnHeader { Text = "Bill Collect" }});
-            this.listViewBill.Location = new System.Drawing.Point(6, 20);
+            this.listViewBill.Location = new System.Drawing.Point(4, 72);
             this.listViewBill.Name = "listViewBill";
             this.listViewBill.Size = new System.Drawing.Size(400, 150);
             this.listViewBill.TabIndex = 1;
@@ -3271,7 +3298,7 @@ namespace Ekonomi
             // tabPageCreditBill
             // 
             this.tabPageCreditBill.Controls.Add(this.groupBoxCreditBill);
-            this.tabPageCreditBill.Controls.Add(this.groupBoxCreditBillSearch);
+            this.splitContainer6.Panel2.Controls.Add(this.groupBoxCreditBillSearch);
             this.tabPageCreditBill.Controls.Add(this.splitContainer6);
             this.tabPageCreditBill.Name = "tabPageCreditBill";
             this.tabPageCreditBill.TabIndex = 1;
@@ -3280,96 +3307,105 @@ namespace Ekonomi
             // 
             // labelBillCustomerOCR
             // 
-            this.labelBillCustomerOCR.Location = new System.Drawing.Point(6, 20);
+            this.labelBillCustomerOCR.Location = new System.Drawing.Point(6, 104);
             this.labelBillCustomerOCR.Name = "labelBillCustomerOCR";
             this.labelBillCustomerOCR.Size = new System.Drawing.Size(100, 13);
             this.labelBillCustomerOCR.TabIndex = 1;
-            this.labelBillCustomerOCR.Text = "Bill Customer OCR";
+            this.labelBillCustomerOCR.Text = "OCR";
             this.labelBillCustomerOCR.AutoSize = true;
             // 
             // labelBillCustomerBillNumber
             // 
-            this.labelBillCustomerBillNumber.Location = new System.Drawing.Point(136, 20);
+            this.labelBillCustomerBillNumber.Location = new System.Drawing.Point(6, 16);
             this.labelBillCustomerBillNumber.Name = "labelBillCustomerBillNumber";
             this.labelBillCustomerBillNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillCustomerBillNumber.TabIndex = 2;
-            this.labelBillCustomerBillNumber.Text = "Bill Customer Bill Number";
+            this.labelBillCustomerBillNumber.Text = "Bill Number";
             this.labelBillCustomerBillNumber.AutoSize = true;
             // 
             // labelBillCustomerNumber
             // 
-            this.labelBillCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.labelBillCustomerNumber.Location = new System.Drawing.Point(6, 38);
             this.labelBillCustomerNumber.Name = "labelBillCustomerNumber";
             this.labelBillCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillCustomerNumber.TabIndex = 3;
-            this.labelBillCustomerNumber.Text = "Bill Customer Number";
+            this.labelBillCustomerNumber.Text = "Customer No.";
             this.labelBillCustomerNumber.AutoSize = true;
             // 
             // labelBillCustomerName
             // 
-            this.labelBillCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.labelBillCustomerName.Location = new System.Drawing.Point(6, 60);
             this.labelBillCustomerName.Name = "labelBillCustomerName";
             this.labelBillCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelBillCustomerName.TabIndex = 4;
-            this.labelBillCustomerName.Text = "Bill Customer Name";
+            this.labelBillCustomerName.Text = "Customer Name";
             this.labelBillCustomerName.AutoSize = true;
             // 
             // checkBoxBillBilled
             // 
             this.checkBoxBillBilled.Name = "checkBoxBillBilled";
+            this.checkBoxBillBilled.Location = new System.Drawing.Point(488, 13);
             this.checkBoxBillBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillBilled.TabIndex = 5;
-            this.checkBoxBillBilled.Text = "Bill Billed";
+            this.checkBoxBillBilled.Text = "Billed";
             this.checkBoxBillBilled.AutoSize = true;
             this.checkBoxBillBilled.CheckedChanged += new System.EventHandler(this.checkBoxBillBilled_CheckedChanged);
             this.checkBoxBillBilled.EnabledChanged += new System.EventHandler(this.checkBoxBillBilled_EnabledChanged);
             // 
             // textBoxBillCustomerNumber
             // 
-            this.textBoxBillCustomerNumber.Location = new System.Drawing.Point(526, 20);
+            this.textBoxBillCustomerNumber.Location = new System.Drawing.Point(110, 35);
             this.textBoxBillCustomerNumber.Name = "textBoxBillCustomerNumber";
+            this.textBoxBillCustomerNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxBillCustomerNumber.TabIndex = 6;
             // 
             // textBoxBillCustomerOCR
             // 
-            this.textBoxBillCustomerOCR.Location = new System.Drawing.Point(656, 20);
+            this.textBoxBillCustomerOCR.Location = new System.Drawing.Point(110, 101);
             this.textBoxBillCustomerOCR.Name = "textBoxBillCustomerOCR";
+            this.textBoxBillCustomerOCR.Size = new System.Drawing.Size(100, 20);
             this.textBoxBillCustomerOCR.TabIndex = 7;
             this.textBoxBillCustomerOCR.TextChanged += new System.EventHandler(this.textBoxBillCustomerOCR_TextChanged);
             // 
             // textBoxBillCustomerBillNumber
             // 
-            this.textBoxBillCustomerBillNumber.Location = new System.Drawing.Point(6, 46);
+            this.textBoxBillCustomerBillNumber.Location = new System.Drawing.Point(110, 13);
             this.textBoxBillCustomerBillNumber.Name = "textBoxBillCustomerBillNumber";
+            this.textBoxBillCustomerBillNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxBillCustomerBillNumber.TabIndex = 8;
             this.textBoxBillCustomerBillNumber.TextChanged += new System.EventHandler(this.textBoxBillCustomerBillNumber_TextChanged);
             // 
             // textBoxBillCustomerName
             // 
-            this.textBoxBillCustomerName.Location = new System.Drawing.Point(136, 46);
+            this.textBoxBillCustomerName.Location = new System.Drawing.Point(110, 57);
             this.textBoxBillCustomerName.Name = "textBoxBillCustomerName";
+            this.textBoxBillCustomerName.Size = new System.Drawing.Size(156, 20);
             this.textBoxBillCustomerName.TabIndex = 9;
             this.textBoxBillCustomerName.TextChanged += new System.EventHandler(this.textBoxBillCustomerName_TextChanged);
             // 
             // dateTimePickerBillDateTo
             // 
-            this.dateTimePickerBillDateTo.Location = new System.Drawing.Point(266, 46);
+            this.dateTimePickerBillDateTo.Location = new System.Drawing.Point(200, 14);
             this.dateTimePickerBillDateTo.Name = "dateTimePickerBillDateTo";
-            this.dateTimePickerBillDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillDateTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillDateTo.TabIndex = 10;
             // 
             // dateTimePickerBillDateFrom
             // 
-            this.dateTimePickerBillDateFrom.Location = new System.Drawing.Point(396, 46);
+            this.dateTimePickerBillDateFrom.Location = new System.Drawing.Point(66, 14);
             this.dateTimePickerBillDateFrom.Name = "dateTimePickerBillDateFrom";
-            this.dateTimePickerBillDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillDateFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillDateFrom.TabIndex = 11;
             this.dateTimePickerBillDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerBillDateFrom_ValueChanged);
             // 
             // dateTimePickerBillDate
             // 
             this.dateTimePickerBillDate.Name = "dateTimePickerBillDate";
-            this.dateTimePickerBillDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillDate.Location = new System.Drawing.Point(571, 31);
+            this.dateTimePickerBillDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillDate.TabIndex = 12;
             this.dateTimePickerBillDate.EnabledChanged += new System.EventHandler(this.dateTimePickerBillDate_EnabledChanged);
             this.dateTimePickerBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillDate_ValueChanged);
@@ -3853,66 +3889,68 @@ namespace Ekonomi
             // 
             // labelTemplateServiceVatPercent
             // 
-            this.labelTemplateServiceVatPercent.Location = new System.Drawing.Point(266, 20);
+            this.labelTemplateServiceVatPercent.Location = new System.Drawing.Point(220, 113);
             this.labelTemplateServiceVatPercent.Name = "labelTemplateServiceVatPercent";
             this.labelTemplateServiceVatPercent.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceVatPercent.TabIndex = 2;
-            this.labelTemplateServiceVatPercent.Text = "Template Service Vat Percent";
+            this.labelTemplateServiceVatPercent.Text = "%";
             this.labelTemplateServiceVatPercent.AutoSize = true;
             // 
             // textBoxTemplateServiceVat
             // 
-            this.textBoxTemplateServiceVat.Location = new System.Drawing.Point(396, 20);
+            this.textBoxTemplateServiceVat.Location = new System.Drawing.Point(176, 110);
             this.textBoxTemplateServiceVat.Name = "textBoxTemplateServiceVat";
-            this.textBoxTemplateServiceVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServiceVat.Size = new System.Drawing.Size(40, 20);
             this.textBoxTemplateServiceVat.TabIndex = 3;
             this.textBoxTemplateServiceVat.Leave += new System.EventHandler(this.textBoxTemplateServiceVat_Leave);
             this.textBoxTemplateServiceVat.TextChanged += new System.EventHandler(this.textBoxTemplateServiceVat_TextChanged);
             // 
             // textBoxTemplateAgreementVat
             // 
-            this.textBoxTemplateAgreementVat.Location = new System.Drawing.Point(266, 46);
+            this.textBoxTemplateAgreementVat.Location = new System.Drawing.Point(176, 110);
             this.textBoxTemplateAgreementVat.Name = "textBoxTemplateAgreementVat";
-            this.textBoxTemplateAgreementVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementVat.Size = new System.Drawing.Size(40, 20);
             this.textBoxTemplateAgreementVat.TabIndex = 8;
             this.textBoxTemplateAgreementVat.Leave += new System.EventHandler(this.textBoxTemplateAgreementVat_Leave);
             this.textBoxTemplateAgreementVat.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementVat_TextChanged);
             // 
             // labelTemplateAgreementVatPercent
             // 
-            this.labelTemplateAgreementVatPercent.Location = new System.Drawing.Point(396, 46);
+            this.labelTemplateAgreementVatPercent.Location = new System.Drawing.Point(220, 113);
             this.labelTemplateAgreementVatPercent.Name = "labelTemplateAgreementVatPercent";
             this.labelTemplateAgreementVatPercent.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementVatPercent.TabIndex = 9;
-            this.labelTemplateAgreementVatPercent.Text = "Template Agreement Vat Percent";
+            this.labelTemplateAgreementVatPercent.Text = "%";
             this.labelTemplateAgreementVatPercent.AutoSize = true;
             // 
             // labelOrderServiceYourReference
             // 
-            this.labelOrderServiceYourReference.Location = new System.Drawing.Point(266, 98);
+            this.labelOrderServiceYourReference.Location = new System.Drawing.Point(6, 100);
             this.labelOrderServiceYourReference.Name = "labelOrderServiceYourReference";
             this.labelOrderServiceYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceYourReference.TabIndex = 27;
-            this.labelOrderServiceYourReference.Text = "Order Service Your Reference";
+            this.labelOrderServiceYourReference.Text = "Your Reference";
             this.labelOrderServiceYourReference.AutoSize = true;
             // 
             // textBoxOrderAgreementVat
             // 
+            this.textBoxOrderAgreementVat.Location = new System.Drawing.Point(481, 144);
             this.textBoxOrderAgreementVat.Name = "textBoxOrderAgreementVat";
-            this.textBoxOrderAgreementVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementVat.Size = new System.Drawing.Size(70, 20);
             this.textBoxOrderAgreementVat.TabIndex = 36;
             // 
             // textBoxOrderAgreementCurrency
             // 
+            this.textBoxOrderAgreementCurrency.Location = new System.Drawing.Point(481, 120);
             this.textBoxOrderAgreementCurrency.Name = "textBoxOrderAgreementCurrency";
-            this.textBoxOrderAgreementCurrency.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementCurrency.Size = new System.Drawing.Size(70, 20);
             this.textBoxOrderAgreementCurrency.TabIndex = 37;
             // 
             // textBoxOrderAgreementUnit
             // 
-            this.textBoxOrderAgreementUnit.Location = new System.Drawing.Point(266, 124);
+            this.textBoxOrderAgreementUnit.Location = new System.Drawing.Point(152, 97);
             this.textBoxOrderAgreementUnit.Name = "textBoxOrderAgreementUnit";
-            this.textBoxOrderAgreementUnit.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementUnit.Size = new System.Drawing.Size(50, 20);
             this.textBoxOrderAgreementUnit.TabIndex = 38;
             // 
             // groupBoxOrderAgreementBill
@@ -3923,21 +3961,42 @@ namespace Ekonomi
             this.groupBoxOrderAgreementBill.Controls.Add(this.textBoxOrderAgreementBillEnd);
             this.groupBoxOrderAgreementBill.Controls.Add(this.textBoxOrderAgreementBillStart);
             this.groupBoxOrderAgreementBill.Controls.Add(this.buttonOrderAgreementBills);
-            this.groupBoxOrderAgreementBill.Controls.Add(this.dateTimePickerOrderAgreementBillStartDate);
-            this.groupBoxOrderAgreementBill.Controls.Add(this.labelOrderAgreementBillStartDate);
             this.groupBoxOrderAgreementBill.Controls.Add(this.buttonOrderAgreementBillDateChange);
-            this.groupBoxOrderAgreementBill.Location = new System.Drawing.Point(396, 20);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.labelOrderAgreementPeriodEnd);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.labelOrderAgreementDaysBeforeBill);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.textBoxOrderAgreementDaysBeforeBill);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementKeepBilling);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.labelOrderAgreementMonths);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementAllMonths);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementJan);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementFeb);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementMar);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementApr);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementMay);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementJun);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementJul);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementAug);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementSep);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementOct);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementNov);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementDec);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementCanceled);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.dateTimePickerOrderAgreementCanceledDate);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.checkBoxOrderAgreementTerminated);
+            this.groupBoxOrderAgreementBill.Controls.Add(this.buttonOrderAgreementInfo);
+            this.groupBoxOrderAgreementBill.Location = new System.Drawing.Point(6, 187);
             this.groupBoxOrderAgreementBill.Name = "groupBoxOrderAgreementBill";
+            this.groupBoxOrderAgreementBill.Size = new System.Drawing.Size(478, 165);
             this.groupBoxOrderAgreementBill.TabIndex = 9;
-            this.groupBoxOrderAgreementBill.Text = "Order Agreement Bill";
+            this.groupBoxOrderAgreementBill.Text = "Bill";
             // 
             // labelOrderAgreementBillPeriod
             // 
-            this.labelOrderAgreementBillPeriod.Location = new System.Drawing.Point(266, 20);
+            this.labelOrderAgreementBillPeriod.Location = new System.Drawing.Point(6, 19);
             this.labelOrderAgreementBillPeriod.Name = "labelOrderAgreementBillPeriod";
             this.labelOrderAgreementBillPeriod.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementBillPeriod.TabIndex = 2;
-            this.labelOrderAgreementBillPeriod.Text = "Order Agreement Bill Period";
+            this.labelOrderAgreementBillPeriod.Text = "Bill Period";
             this.labelOrderAgreementBillPeriod.AutoSize = true;
             // 
             // groupBoxOrderAgreementSearch
@@ -3946,118 +4005,133 @@ namespace Ekonomi
             this.groupBoxOrderAgreementSearch.Controls.Add(this.checkBoxOrderAgreementSearchProduct);
             this.groupBoxOrderAgreementSearch.Controls.Add(this.checkBoxOrderAgreementSearchCustomer);
             this.groupBoxOrderAgreementSearch.Controls.Add(this.checkBoxOrderAgreementSearchDate);
-            this.groupBoxOrderAgreementSearch.Controls.Add(this.buttonOrderAgreementSearchCustomer);
-            this.groupBoxOrderAgreementSearch.Controls.Add(this.buttonOrderAgreementSearchTemplate);
-            this.groupBoxOrderAgreementSearch.Location = new System.Drawing.Point(526, 20);
+            this.groupBoxOrderAgreementSearch.Controls.Add(this.dateTimePickerOrderAgreementDateFrom);
+            this.groupBoxOrderAgreementSearch.Controls.Add(this.dateTimePickerOrderAgreementDateTo);
+            this.groupBoxOrderAgreementSearch.Controls.Add(this.buttonOrderAgreementAdvancedSearch);
+            this.groupBoxOrderAgreementSearch.Location = new System.Drawing.Point(4, 0);
             this.groupBoxOrderAgreementSearch.Name = "groupBoxOrderAgreementSearch";
+            this.groupBoxOrderAgreementSearch.Size = new System.Drawing.Size(1193, 43);
             this.groupBoxOrderAgreementSearch.TabIndex = 10;
-            this.groupBoxOrderAgreementSearch.Text = "Order Agreement Search";
+            this.groupBoxOrderAgreementSearch.Text = "Search";
             // 
             // labelOrderAgreementPeriodEnd
             // 
-            this.labelOrderAgreementPeriodEnd.Location = new System.Drawing.Point(396, 124);
+            this.labelOrderAgreementPeriodEnd.Location = new System.Drawing.Point(188, 19);
             this.labelOrderAgreementPeriodEnd.Name = "labelOrderAgreementPeriodEnd";
             this.labelOrderAgreementPeriodEnd.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementPeriodEnd.TabIndex = 39;
-            this.labelOrderAgreementPeriodEnd.Text = "Order Agreement Period End";
+            this.labelOrderAgreementPeriodEnd.Text = "-";
             this.labelOrderAgreementPeriodEnd.AutoSize = true;
             // 
             // textBoxOrderAgreementBillEnd
             // 
-            this.textBoxOrderAgreementBillEnd.Location = new System.Drawing.Point(396, 20);
+            this.textBoxOrderAgreementBillEnd.Location = new System.Drawing.Point(198, 16);
             this.textBoxOrderAgreementBillEnd.Name = "textBoxOrderAgreementBillEnd";
-            this.textBoxOrderAgreementBillEnd.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementBillEnd.Size = new System.Drawing.Size(76, 20);
             this.textBoxOrderAgreementBillEnd.TabIndex = 3;
             // 
             // textBoxOrderAgreementBillStart
             // 
-            this.textBoxOrderAgreementBillStart.Location = new System.Drawing.Point(526, 20);
+            this.textBoxOrderAgreementBillStart.Location = new System.Drawing.Point(110, 16);
             this.textBoxOrderAgreementBillStart.Name = "textBoxOrderAgreementBillStart";
-            this.textBoxOrderAgreementBillStart.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementBillStart.Size = new System.Drawing.Size(76, 20);
             this.textBoxOrderAgreementBillStart.TabIndex = 4;
             this.textBoxOrderAgreementBillStart.TextChanged += new System.EventHandler(this.textBoxOrderAgreementBillStart_TextChanged);
             // 
             // textBoxOrderAgreementEnd
             // 
+            this.textBoxOrderAgreementEnd.Location = new System.Drawing.Point(183, 18);
             this.textBoxOrderAgreementEnd.Name = "textBoxOrderAgreementEnd";
+            this.textBoxOrderAgreementEnd.Size = new System.Drawing.Size(88, 20);
             this.textBoxOrderAgreementEnd.TabIndex = 40;
             // 
             // textBoxOrderAgreementStart
             // 
-            this.textBoxOrderAgreementStart.Location = new System.Drawing.Point(526, 124);
+            this.textBoxOrderAgreementStart.Location = new System.Drawing.Point(86, 18);
             this.textBoxOrderAgreementStart.Name = "textBoxOrderAgreementStart";
+            this.textBoxOrderAgreementStart.Size = new System.Drawing.Size(88, 20);
             this.textBoxOrderAgreementStart.TabIndex = 41;
             this.textBoxOrderAgreementStart.TextChanged += new System.EventHandler(this.textBoxOrderAgreementStart_TextChanged);
             // 
             // labelOrderAgreementPeriod
             // 
-            this.labelOrderAgreementPeriod.Location = new System.Drawing.Point(656, 124);
+            this.labelOrderAgreementPeriod.Location = new System.Drawing.Point(6, 21);
             this.labelOrderAgreementPeriod.Name = "labelOrderAgreementPeriod";
             this.labelOrderAgreementPeriod.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementPeriod.TabIndex = 42;
-            this.labelOrderAgreementPeriod.Text = "Order Agreement Period";
+            this.labelOrderAgreementPeriod.Text = "Period";
             this.labelOrderAgreementPeriod.AutoSize = true;
             // 
             // groupBoxOrderServiceBillMonitor
             // 
-            this.groupBoxOrderServiceBillMonitor.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxOrderServiceBillMonitor.Controls.Add(this.labelOrderServiceBillDate);
+            this.groupBoxOrderServiceBillMonitor.Controls.Add(this.dateTimePickerOrderServiceBillDate);
+            this.groupBoxOrderServiceBillMonitor.Controls.Add(this.buttonOrderServiceBill);
+            this.groupBoxOrderServiceBillMonitor.Controls.Add(this.checkBoxOrderServiceBilled);
+            this.groupBoxOrderServiceBillMonitor.Controls.Add(this.checkBoxOrderServiceTerminated);
+            this.groupBoxOrderServiceBillMonitor.Location = new System.Drawing.Point(6, 187);
             this.groupBoxOrderServiceBillMonitor.Name = "groupBoxOrderServiceBillMonitor";
+            this.groupBoxOrderServiceBillMonitor.Size = new System.Drawing.Size(478, 75);
             this.groupBoxOrderServiceBillMonitor.TabIndex = 5;
-            this.groupBoxOrderServiceBillMonitor.Text = "Order Service Bill Monitor";
+            this.groupBoxOrderServiceBillMonitor.Text = "Bill Monitor";
             // 
             // labelOrderServiceOurReference
             // 
-            this.labelOrderServiceOurReference.Location = new System.Drawing.Point(396, 98);
+            this.labelOrderServiceOurReference.Location = new System.Drawing.Point(6, 102);
             this.labelOrderServiceOurReference.Name = "labelOrderServiceOurReference";
             this.labelOrderServiceOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceOurReference.TabIndex = 28;
-            this.labelOrderServiceOurReference.Text = "Order Service Our Reference";
+            this.labelOrderServiceOurReference.Text = "Our Reference";
             this.labelOrderServiceOurReference.AutoSize = true;
             // 
             // labelOrderServiceOther
             // 
-            this.labelOrderServiceOther.Location = new System.Drawing.Point(526, 98);
+            this.labelOrderServiceOther.Location = new System.Drawing.Point(3, 2);
             this.labelOrderServiceOther.Name = "labelOrderServiceOther";
             this.labelOrderServiceOther.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceOther.TabIndex = 29;
-            this.labelOrderServiceOther.Text = "Order Service Other";
+            this.labelOrderServiceOther.Text = "Other";
             this.labelOrderServiceOther.AutoSize = true;
             // 
             // labeOrderServiceDescription
             // 
-            this.labeOrderServiceDescription.Location = new System.Drawing.Point(656, 98);
+            this.labeOrderServiceDescription.Location = new System.Drawing.Point(6, 183);
             this.labeOrderServiceDescription.Name = "labeOrderServiceDescription";
             this.labeOrderServiceDescription.Size = new System.Drawing.Size(100, 13);
             this.labeOrderServiceDescription.TabIndex = 30;
-            this.labeOrderServiceDescription.Text = "Order Service Description";
+            this.labeOrderServiceDescription.Text = "Description";
             this.labeOrderServiceDescription.AutoSize = true;
             // 
             // labelOrderAgreementPerPeriod
             // 
+            this.labelOrderAgreementPerPeriod.Location = new System.Drawing.Point(414, 73);
             this.labelOrderAgreementPerPeriod.Name = "labelOrderAgreementPerPeriod";
             this.labelOrderAgreementPerPeriod.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementPerPeriod.TabIndex = 43;
-            this.labelOrderAgreementPerPeriod.Text = "Order Agreement Per Period";
+            this.labelOrderAgreementPerPeriod.Text = "Per Period";
             this.labelOrderAgreementPerPeriod.AutoSize = true;
             // 
             // labelOrderAgreementPerMonth
             // 
+            this.labelOrderAgreementPerMonth.Location = new System.Drawing.Point(414, 32);
             this.labelOrderAgreementPerMonth.Name = "labelOrderAgreementPerMonth";
             this.labelOrderAgreementPerMonth.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementPerMonth.TabIndex = 44;
-            this.labelOrderAgreementPerMonth.Text = "Order Agreement Per Month";
+            this.labelOrderAgreementPerMonth.Text = "Per Month";
             this.labelOrderAgreementPerMonth.AutoSize = true;
             // 
             // textBoxOrderAgreementPeriodTotalPrice
             // 
+            this.textBoxOrderAgreementPeriodTotalPrice.Location = new System.Drawing.Point(555, 69);
             this.textBoxOrderAgreementPeriodTotalPrice.Name = "textBoxOrderAgreementPeriodTotalPrice";
-            this.textBoxOrderAgreementPeriodTotalPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementPeriodTotalPrice.Size = new System.Drawing.Size(67, 20);
             this.textBoxOrderAgreementPeriodTotalPrice.TabIndex = 45;
             // 
             // textBoxOrderAgreementPeriodPrice
             // 
+            this.textBoxOrderAgreementPeriodPrice.Location = new System.Drawing.Point(481, 69);
             this.textBoxOrderAgreementPeriodPrice.Name = "textBoxOrderAgreementPeriodPrice";
-            this.textBoxOrderAgreementPeriodPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementPeriodPrice.Size = new System.Drawing.Size(70, 20);
             this.textBoxOrderAgreementPeriodPrice.TabIndex = 46;
             // 
             // dateTimePickerCustomerBillDate
@@ -4101,16 +4175,16 @@ namespace Ekonomi
             // 
             // labelBillSearchDate
             // 
-            this.labelBillSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.labelBillSearchDate.Location = new System.Drawing.Point(184, 17);
             this.labelBillSearchDate.Name = "labelBillSearchDate";
             this.labelBillSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillSearchDate.TabIndex = 0;
-            this.labelBillSearchDate.Text = "Bill Search Date";
+            this.labelBillSearchDate.Text = "-";
             this.labelBillSearchDate.AutoSize = true;
             // 
             // groupBoxBill
             // 
-            this.groupBoxBillSearch.Controls.Add(this.buttonBill);
+            this.Controls.Add(this.buttonBill);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerOCR);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerBillNumber);
             this.groupBoxBill.Controls.Add(this.labelBillCustomerNumber);
@@ -4120,12 +4194,12 @@ namespace Ekonomi
             this.groupBoxBill.Controls.Add(this.textBoxBillCustomerOCR);
             this.groupBoxBill.Controls.Add(this.textBoxBillCustomerBillNumber);
             this.groupBoxBill.Controls.Add(this.textBoxBillCustomerName);
-            this.groupBoxBill.Controls.Add(this.dateTimePickerBillDateTo);
-            this.groupBoxBill.Controls.Add(this.dateTimePickerBillDateFrom);
+            this.groupBoxBillSearch.Controls.Add(this.dateTimePickerBillDateTo);
+            this.groupBoxBillSearch.Controls.Add(this.dateTimePickerBillDateFrom);
             this.groupBoxBill.Controls.Add(this.dateTimePickerBillDate);
-            this.groupBoxBill.Controls.Add(this.buttonBillLoadCustomer);
-            this.groupBoxBill.Controls.Add(this.buttonBillClear);
-            this.groupBoxBill.Controls.Add(this.buttonBillSaveChanges);
+            this.tabPageBill.Controls.Add(this.buttonBillLoadCustomer);
+            this.tabPageBill.Controls.Add(this.buttonBillClear);
+            this.tabPageBill.Controls.Add(this.buttonBillSaveChanges);
             this.groupBoxBill.Controls.Add(this.textBoxBillTotalPrice);
             this.groupBoxBill.Controls.Add(this.dateTimePickerBillPayDate);
             this.groupBoxBill.Controls.Add(this.checkBoxBillPaid);
@@ -4139,9 +4213,9 @@ namespace Ekonomi
             this.groupBoxBill.Controls.Add(this.textBoxBillTotalPriceIncl);
             this.groupBoxBill.Controls.Add(this.labelBillVat);
             this.groupBoxBill.Controls.Add(this.textBoxBillVat);
-            this.groupBoxBill.Controls.Add(this.buttonBillPayments);
-            this.groupBoxBill.Controls.Add(this.buttonBillPrint);
-            this.groupBoxBill.Controls.Add(this.buttonBillDelete);
+            this.tabPageBill.Controls.Add(this.buttonBillPayments);
+            this.Controls.Add(this.buttonBillPrint);
+            this.tabPageBill.Controls.Add(this.buttonBillDelete);
             this.groupBoxBill.Controls.Add(this.checkBoxBillCollect);
             this.groupBoxBill.Controls.Add(this.labelBillDate);
             this.groupBoxBill.Controls.Add(this.labelBillCreditPrice);
@@ -4159,36 +4233,37 @@ namespace Ekonomi
             this.groupBoxBill.Controls.Add(this.textBoxBillTotalPriceFee);
             this.groupBoxBill.Controls.Add(this.labelBillTotalPriceFee);
             this.groupBoxBill.Controls.Add(this.dateTimePickerBillDueDate);
-            this.groupBoxBill.Controls.Add(this.buttonBillDivide);
-            this.groupBoxBill.Controls.Add(this.buttonBillComment);
+            this.tabPageBill.Controls.Add(this.buttonBillDivide);
+            this.tabPageBill.Controls.Add(this.buttonBillComment);
             this.groupBoxBill.Controls.Add(this.textBoxBillInterest);
             this.groupBoxBill.Controls.Add(this.labelBillInterest);
-            this.groupBoxBill.Controls.Add(this.buttonBillMerge);
+            this.tabPageBill.Controls.Add(this.buttonBillMerge);
             this.groupBoxBill.Controls.Add(this.labelBillOrganisationNumber);
             this.groupBoxBill.Controls.Add(this.textBoxBillOrganisationNumber);
-            this.groupBoxBill.Controls.Add(this.buttonBillNote);
+            this.tabPageBill.Controls.Add(this.buttonBillNote);
             this.groupBoxBillSearch.Controls.Add(this.buttonBillAdvancedSearch);
-            this.groupBoxBill.Controls.Add(this.buttonBillCredit);
-            this.groupBoxBill.Controls.Add(this.buttonBillCopyPost);
-            this.groupBoxBill.Controls.Add(this.buttonBillPostMove);
+            this.tabPageBill.Controls.Add(this.buttonBillCredit);
+            this.tabPageBill.Controls.Add(this.buttonBillCopyPost);
+            this.tabPageBill.Controls.Add(this.buttonBillPostMove);
             this.groupBoxBill.Controls.Add(this.buttonBillOCR);
             this.groupBoxBill.Controls.Add(this.labelBillDeliveryTerms);
             this.groupBoxBill.Controls.Add(this.comboBoxBillDeliveryTerms);
             this.groupBoxBill.Controls.Add(this.labelBillTerms);
             this.groupBoxBill.Controls.Add(this.comboBoxBillTerms);
-            this.groupBoxBill.Controls.Add(this.buttonBillOffer);
-            this.groupBoxBill.Controls.Add(this.buttonBillCopy);
-            this.groupBoxBill.Location = new System.Drawing.Point(6, 20);
+            this.tabPageBill.Controls.Add(this.buttonBillOffer);
+            this.tabPageBill.Controls.Add(this.buttonBillCopy);
+            this.groupBoxBill.Location = new System.Drawing.Point(6, 6);
             this.groupBoxBill.Name = "groupBoxBill";
+            this.groupBoxBill.Size = new System.Drawing.Size(741, 224);
             this.groupBoxBill.TabIndex = 0;
             this.groupBoxBill.Text = "Bill";
             // 
             // buttonBillLoadCustomer
             // 
             this.buttonBillLoadCustomer.Name = "buttonBillLoadCustomer";
-            this.buttonBillLoadCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillLoadCustomer.Size = new System.Drawing.Size(88, 23);
             this.buttonBillLoadCustomer.TabIndex = 13;
-            this.buttonBillLoadCustomer.Text = "Bill Load Customer";
+            this.buttonBillLoadCustomer.Text = "Customer";
             this.buttonBillLoadCustomer.Click += new System.EventHandler(this.buttonBillLoadCustomer_Click);
             this.buttonBillLoadCustomer.EnabledChanged += new System.EventHandler(this.buttonBillLoadCustomer_EnabledChanged);
             // 
@@ -4212,21 +4287,21 @@ namespace Ekonomi
             // 
             // checkBoxBillSearchFinalised
             // 
-            this.checkBoxBillSearchFinalised.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxBillSearchFinalised.Location = new System.Drawing.Point(340, 16);
             this.checkBoxBillSearchFinalised.Name = "checkBoxBillSearchFinalised";
             this.checkBoxBillSearchFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchFinalised.TabIndex = 1;
-            this.checkBoxBillSearchFinalised.Text = "Bill Search Finalised";
+            this.checkBoxBillSearchFinalised.Text = "Finalised";
             this.checkBoxBillSearchFinalised.AutoSize = true;
             this.checkBoxBillSearchFinalised.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchFinalised_CheckedChanged);
             // 
             // checkBoxBillSearchDate
             // 
-            this.checkBoxBillSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxBillSearchDate.Location = new System.Drawing.Point(6, 16);
             this.checkBoxBillSearchDate.Name = "checkBoxBillSearchDate";
             this.checkBoxBillSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchDate.TabIndex = 2;
-            this.checkBoxBillSearchDate.Text = "Bill Search Date";
+            this.checkBoxBillSearchDate.Text = "Date";
             this.checkBoxBillSearchDate.AutoSize = true;
             // 
             // groupBoxBillSearch
@@ -4242,71 +4317,78 @@ namespace Ekonomi
             this.groupBoxBillSearch.Controls.Add(this.checkBoxBillSearchCollect);
             this.groupBoxBillSearch.Controls.Add(this.checkBoxBillSearchNotTerminated);
             this.groupBoxBillSearch.Controls.Add(this.checkBoxBillSearchTerminated);
-            this.groupBoxBillSearch.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxBillSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxBillSearch.Name = "groupBoxBillSearch";
+            this.groupBoxBillSearch.Size = new System.Drawing.Size(916, 65);
             this.groupBoxBillSearch.TabIndex = 1;
-            this.groupBoxBillSearch.Text = "Bill Search";
+            this.groupBoxBillSearch.Text = "Search";
             // 
             // buttonBillSearch
             // 
             this.buttonBillSearch.Name = "buttonBillSearch";
-            this.buttonBillSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonBillSearch.TabIndex = 3;
-            this.buttonBillSearch.Text = "Bill Search";
+            this.buttonBillSearch.Text = "Search";
             this.buttonBillSearch.Click += new System.EventHandler(this.buttonBillSearch_Click);
             // 
             // checkBoxBillSearchNotFinalised
             // 
-            this.checkBoxBillSearchNotFinalised.Location = new System.Drawing.Point(396, 20);
+            this.checkBoxBillSearchNotFinalised.Location = new System.Drawing.Point(430, 16);
             this.checkBoxBillSearchNotFinalised.Name = "checkBoxBillSearchNotFinalised";
             this.checkBoxBillSearchNotFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchNotFinalised.TabIndex = 4;
-            this.checkBoxBillSearchNotFinalised.Text = "Bill Search Not Finalised";
+            this.checkBoxBillSearchNotFinalised.Text = "Not Finalised";
             this.checkBoxBillSearchNotFinalised.AutoSize = true;
             this.checkBoxBillSearchNotFinalised.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchNotFinalised_CheckedChanged);
             // 
             // buttonBillClear
             // 
             this.buttonBillClear.Name = "buttonBillClear";
-            this.buttonBillClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillClear.Size = new System.Drawing.Size(88, 23);
             this.buttonBillClear.TabIndex = 14;
-            this.buttonBillClear.Text = "Bill Clear";
+            this.buttonBillClear.Text = "Clear";
             this.buttonBillClear.Click += new System.EventHandler(this.buttonBillClear_Click);
             // 
             // buttonBillSaveChanges
             // 
             this.buttonBillSaveChanges.Name = "buttonBillSaveChanges";
-            this.buttonBillSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillSaveChanges.Size = new System.Drawing.Size(88, 23);
             this.buttonBillSaveChanges.TabIndex = 15;
-            this.buttonBillSaveChanges.Text = "Bill Save Changes";
+            this.buttonBillSaveChanges.Text = "Save Changes";
             this.buttonBillSaveChanges.Click += new System.EventHandler(this.buttonBillSaveChanges_Click);
             this.buttonBillSaveChanges.EnabledChanged += new System.EventHandler(this.buttonBillSaveChanges_EnabledChanged);
             // 
             // textBoxBillTotalPrice
             // 
             this.textBoxBillTotalPrice.Name = "textBoxBillTotalPrice";
+            this.textBoxBillTotalPrice.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillTotalPrice.Location = new System.Drawing.Point(432, 13);
             this.textBoxBillTotalPrice.TabIndex = 16;
             // 
             // labelBoxBillTotalPriceExcl
             // 
             this.labelBoxBillTotalPriceExcl.Name = "labelBoxBillTotalPriceExcl";
+            this.labelBoxBillTotalPriceExcl.Location = new System.Drawing.Point(269, 14);
             this.labelBoxBillTotalPriceExcl.Size = new System.Drawing.Size(100, 13);
             this.labelBoxBillTotalPriceExcl.TabIndex = 2;
-            this.labelBoxBillTotalPriceExcl.Text = "Box Bill Total Price Excl";
+            this.labelBoxBillTotalPriceExcl.Text = "Total Price Excl";
             this.labelBoxBillTotalPriceExcl.AutoSize = true;
             // 
             // buttonOrderAgreementSearch
             // 
+            this.buttonOrderAgreementSearch.Location = new System.Drawing.Point(1099, 14);
             this.buttonOrderAgreementSearch.Name = "buttonOrderAgreementSearch";
-            this.buttonOrderAgreementSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementSearch.Size = new System.Drawing.Size(85, 23);
             this.buttonOrderAgreementSearch.TabIndex = 0;
-            this.buttonOrderAgreementSearch.Text = "Order Agreement Search";
+            this.buttonOrderAgreementSearch.Text = "Search";
             this.buttonOrderAgreementSearch.Click += new System.EventHandler(this.buttonOrderAgreementSearch_Click);
             // 
             // dateTimePickerBillPayDate
             // 
             this.dateTimePickerBillPayDate.Name = "dateTimePickerBillPayDate";
-            this.dateTimePickerBillPayDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillPayDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillPayDate.Location = new System.Drawing.Point(571, 131);
+            this.dateTimePickerBillPayDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillPayDate.TabIndex = 17;
             this.dateTimePickerBillPayDate.EnabledChanged += new System.EventHandler(this.dateTimePickerBillPayDate_EnabledChanged);
             this.dateTimePickerBillPayDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillPayDate_ValueChanged);
@@ -4314,60 +4396,70 @@ namespace Ekonomi
             // checkBoxBillPaid
             // 
             this.checkBoxBillPaid.Name = "checkBoxBillPaid";
+            this.checkBoxBillPaid.Location = new System.Drawing.Point(488, 134);
             this.checkBoxBillPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillPaid.TabIndex = 18;
-            this.checkBoxBillPaid.Text = "Bill Paid";
+            this.checkBoxBillPaid.Text = "Paid";
             this.checkBoxBillPaid.AutoSize = true;
             this.checkBoxBillPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillPaid_CheckedChanged);
             // 
             // labelBillDueDate
             // 
             this.labelBillDueDate.Name = "labelBillDueDate";
+            this.labelBillDueDate.Location = new System.Drawing.Point(485, 59);
             this.labelBillDueDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillDueDate.TabIndex = 19;
-            this.labelBillDueDate.Text = "Bill Due Date";
+            this.labelBillDueDate.Text = "Due Date";
             this.labelBillDueDate.AutoSize = true;
             // 
             // textBoxBillAmountRemain
             // 
             this.textBoxBillAmountRemain.Name = "textBoxBillAmountRemain";
+            this.textBoxBillAmountRemain.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillAmountRemain.Location = new System.Drawing.Point(432, 190);
             this.textBoxBillAmountRemain.TabIndex = 20;
             // 
             // labelBillAmountRemain
             // 
             this.labelBillAmountRemain.Name = "labelBillAmountRemain";
+            this.labelBillAmountRemain.Location = new System.Drawing.Point(269, 191);
             this.labelBillAmountRemain.Size = new System.Drawing.Size(100, 13);
             this.labelBillAmountRemain.TabIndex = 21;
-            this.labelBillAmountRemain.Text = "Bill Amount Remain";
+            this.labelBillAmountRemain.Text = "Amount Remain";
             this.labelBillAmountRemain.AutoSize = true;
             // 
             // textBoxBillAmountPaid
             // 
             this.textBoxBillAmountPaid.Name = "textBoxBillAmountPaid";
+            this.textBoxBillAmountPaid.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillAmountPaid.Location = new System.Drawing.Point(432, 168);
             this.textBoxBillAmountPaid.TabIndex = 22;
             // 
             // labelBillAmountPaid
             // 
             this.labelBillAmountPaid.Name = "labelBillAmountPaid";
+            this.labelBillAmountPaid.Location = new System.Drawing.Point(269, 169);
             this.labelBillAmountPaid.Size = new System.Drawing.Size(100, 13);
             this.labelBillAmountPaid.TabIndex = 23;
-            this.labelBillAmountPaid.Text = "Bill Amount Paid";
+            this.labelBillAmountPaid.Text = "Amount Paid";
             this.labelBillAmountPaid.AutoSize = true;
             // 
             // labelBillTotalPriceIncl
             // 
             this.labelBillTotalPriceIncl.Name = "labelBillTotalPriceIncl";
+            this.labelBillTotalPriceIncl.Location = new System.Drawing.Point(269, 80);
             this.labelBillTotalPriceIncl.Size = new System.Drawing.Size(100, 13);
             this.labelBillTotalPriceIncl.TabIndex = 24;
-            this.labelBillTotalPriceIncl.Text = "Bill Total Price Incl";
+            this.labelBillTotalPriceIncl.Text = "Total Price Incl";
             this.labelBillTotalPriceIncl.AutoSize = true;
             // 
             // checkBoxBillTerminated
             // 
             this.checkBoxBillTerminated.Name = "checkBoxBillTerminated";
+            this.checkBoxBillTerminated.Location = new System.Drawing.Point(595, 180);
             this.checkBoxBillTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillTerminated.TabIndex = 25;
-            this.checkBoxBillTerminated.Text = "Bill Terminated";
+            this.checkBoxBillTerminated.Text = "Terminated";
             this.checkBoxBillTerminated.AutoSize = true;
             this.checkBoxBillTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillTerminated_CheckedChanged);
             // 
@@ -4389,7 +4481,7 @@ namespace Ekonomi
             this.columnHeader41,
             this.columnHeader42,
             this.columnHeader43});
-            this.listViewPayment.Location = new System.Drawing.Point(6, 20);
+            this.listViewPayment.Location = new System.Drawing.Point(4, 50);
             this.listViewPayment.Name = "listViewPayment";
             this.listViewPayment.Size = new System.Drawing.Size(400, 150);
             this.listViewPayment.TabIndex = 0;
@@ -4437,35 +4529,35 @@ namespace Ekonomi
             // buttonPaymentClear
             // 
             this.buttonPaymentClear.Name = "buttonPaymentClear";
-            this.buttonPaymentClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentClear.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentClear.TabIndex = 0;
-            this.buttonPaymentClear.Text = "Payment Clear";
+            this.buttonPaymentClear.Text = "Clear";
             this.buttonPaymentClear.Click += new System.EventHandler(this.buttonPaymentClear_Click);
             // 
             // buttonPaymentDelete
             // 
             this.buttonPaymentDelete.Name = "buttonPaymentDelete";
-            this.buttonPaymentDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentDelete.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentDelete.TabIndex = 1;
-            this.buttonPaymentDelete.Text = "Payment Delete";
+            this.buttonPaymentDelete.Text = "Delete";
             this.buttonPaymentDelete.Click += new System.EventHandler(this.buttonPaymentDelete_Click);
             this.buttonPaymentDelete.EnabledChanged += new System.EventHandler(this.buttonPaymentDelete_EnabledChanged);
             // 
             // buttonPaymentSaveChanges
             // 
             this.buttonPaymentSaveChanges.Name = "buttonPaymentSaveChanges";
-            this.buttonPaymentSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentSaveChanges.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentSaveChanges.TabIndex = 2;
-            this.buttonPaymentSaveChanges.Text = "Payment Save Changes";
+            this.buttonPaymentSaveChanges.Text = "Save Changes";
             this.buttonPaymentSaveChanges.Click += new System.EventHandler(this.buttonPaymentSaveChanges_Click);
             this.buttonPaymentSaveChanges.EnabledChanged += new System.EventHandler(this.buttonPaymentSaveChanges_EnabledChanged);
             // 
             // buttonPaymentSaveNew
             // 
             this.buttonPaymentSaveNew.Name = "buttonPaymentSaveNew";
-            this.buttonPaymentSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentSaveNew.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentSaveNew.TabIndex = 3;
-            this.buttonPaymentSaveNew.Text = "Payment Save New";
+            this.buttonPaymentSaveNew.Text = "Save New";
             this.buttonPaymentSaveNew.Click += new System.EventHandler(this.buttonPaymentSaveNew_Click);
             this.buttonPaymentSaveNew.EnabledChanged += new System.EventHandler(this.buttonPaymentSaveNew_EnabledChanged);
             // 
@@ -4481,7 +4573,7 @@ namespace Ekonomi
             this.columnHeader50,
             this.columnHeader51,
             new System.Windows.Forms.ColumnHeader { Text = "Payment Bill Amount" }});
-            this.listViewPaymentBill.Location = new System.Drawing.Point(6, 20);
+            this.listViewPaymentBill.Location = new System.Drawing.Point(4, 18);
             this.listViewPaymentBill.Name = "listViewPaymentBill";
             this.listViewPaymentBill.Size = new System.Drawing.Size(400, 150);
             this.listViewPaymentBill.TabIndex = 1;
@@ -4532,52 +4624,52 @@ namespace Ekonomi
             // 
             // groupBoxPaymentInfo
             // 
-            this.groupBoxPaymentInfo.Controls.Add(this.buttonPaymentInfo);
-            this.groupBoxPaymentInfo.Location = new System.Drawing.Point(6, 20);
+            this.tabPagePaymentIn.Controls.Add(this.buttonPaymentInfo);
+            this.groupBoxPaymentInfo.Location = new System.Drawing.Point(6, 6);
             this.groupBoxPaymentInfo.Name = "groupBoxPaymentInfo";
-            this.groupBoxPaymentInfo.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxPaymentInfo.Size = new System.Drawing.Size(741, 136);
             this.groupBoxPaymentInfo.TabIndex = 4;
-            this.groupBoxPaymentInfo.Text = "Payment Info";
+            this.groupBoxPaymentInfo.Text = "Payment";
             // 
             // checkBoxPaymentFinalised
             // 
-            this.checkBoxPaymentFinalised.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxPaymentFinalised.Location = new System.Drawing.Point(580, 15);
             this.checkBoxPaymentFinalised.Name = "checkBoxPaymentFinalised";
             this.checkBoxPaymentFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentFinalised.TabIndex = 5;
-            this.checkBoxPaymentFinalised.Text = "Payment Finalised";
+            this.checkBoxPaymentFinalised.Text = "Finalised";
             this.checkBoxPaymentFinalised.AutoSize = true;
             this.checkBoxPaymentFinalised.CheckedChanged += new System.EventHandler(this.checkBoxPaymentFinalised_CheckedChanged);
             // 
             // labelPaymentDate
             // 
-            this.labelPaymentDate.Location = new System.Drawing.Point(266, 20);
+            this.labelPaymentDate.Location = new System.Drawing.Point(6, 18);
             this.labelPaymentDate.Name = "labelPaymentDate";
             this.labelPaymentDate.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentDate.TabIndex = 6;
-            this.labelPaymentDate.Text = "Payment Date";
+            this.labelPaymentDate.Text = "Date";
             this.labelPaymentDate.AutoSize = true;
             // 
             // textBoxPaymentOcr
             // 
-            this.textBoxPaymentOcr.Location = new System.Drawing.Point(396, 20);
+            this.textBoxPaymentOcr.Location = new System.Drawing.Point(380, 38);
             this.textBoxPaymentOcr.Name = "textBoxPaymentOcr";
-            this.textBoxPaymentOcr.Size = new System.Drawing.Size(100, 20);
+            this.textBoxPaymentOcr.Size = new System.Drawing.Size(150, 20);
             this.textBoxPaymentOcr.TabIndex = 7;
             this.textBoxPaymentOcr.TextChanged += new System.EventHandler(this.textBoxPaymentOcr_TextChanged);
             // 
             // labelPaymentOcr
             // 
-            this.labelPaymentOcr.Location = new System.Drawing.Point(526, 20);
+            this.labelPaymentOcr.Location = new System.Drawing.Point(280, 41);
             this.labelPaymentOcr.Name = "labelPaymentOcr";
             this.labelPaymentOcr.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentOcr.TabIndex = 8;
-            this.labelPaymentOcr.Text = "Payment Ocr";
+            this.labelPaymentOcr.Text = "Bill OCR";
             this.labelPaymentOcr.AutoSize = true;
             // 
             // textBoxPaymentAmount
             // 
-            this.textBoxPaymentAmount.Location = new System.Drawing.Point(656, 20);
+            this.textBoxPaymentAmount.Location = new System.Drawing.Point(110, 38);
             this.textBoxPaymentAmount.Name = "textBoxPaymentAmount";
             this.textBoxPaymentAmount.Size = new System.Drawing.Size(100, 20);
             this.textBoxPaymentAmount.TabIndex = 9;
@@ -4589,16 +4681,16 @@ namespace Ekonomi
             // 
             // labelPaymentBillNumber
             // 
-            this.labelPaymentBillNumber.Location = new System.Drawing.Point(6, 46);
+            this.labelPaymentBillNumber.Location = new System.Drawing.Point(280, 18);
             this.labelPaymentBillNumber.Name = "labelPaymentBillNumber";
             this.labelPaymentBillNumber.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentBillNumber.TabIndex = 10;
-            this.labelPaymentBillNumber.Text = "Payment Bill Number";
+            this.labelPaymentBillNumber.Text = "Bill Number";
             this.labelPaymentBillNumber.AutoSize = true;
             // 
             // textBoxPaymentBillNumber
             // 
-            this.textBoxPaymentBillNumber.Location = new System.Drawing.Point(136, 46);
+            this.textBoxPaymentBillNumber.Location = new System.Drawing.Point(380, 15);
             this.textBoxPaymentBillNumber.Name = "textBoxPaymentBillNumber";
             this.textBoxPaymentBillNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxPaymentBillNumber.TabIndex = 11;
@@ -4606,45 +4698,46 @@ namespace Ekonomi
             // 
             // buttonPaymentSuggest
             // 
-            this.buttonPaymentSuggest.Location = new System.Drawing.Point(266, 46);
+            this.buttonPaymentSuggest.Location = new System.Drawing.Point(484, 14);
             this.buttonPaymentSuggest.Name = "buttonPaymentSuggest";
-            this.buttonPaymentSuggest.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentSuggest.Size = new System.Drawing.Size(70, 23);
             this.buttonPaymentSuggest.TabIndex = 12;
-            this.buttonPaymentSuggest.Text = "Payment Suggest";
+            this.buttonPaymentSuggest.Text = "Suggest";
             this.buttonPaymentSuggest.Click += new System.EventHandler(this.buttonPaymentSuggest_Click);
             // 
             // dateTimePickerPaymentDate
             // 
-            this.dateTimePickerPaymentDate.Location = new System.Drawing.Point(396, 46);
+            this.dateTimePickerPaymentDate.Location = new System.Drawing.Point(110, 15);
             this.dateTimePickerPaymentDate.Name = "dateTimePickerPaymentDate";
-            this.dateTimePickerPaymentDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerPaymentDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerPaymentDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerPaymentDate.TabIndex = 13;
             this.dateTimePickerPaymentDate.EnabledChanged += new System.EventHandler(this.dateTimePickerPaymentDate_EnabledChanged);
             this.dateTimePickerPaymentDate.ValueChanged += new System.EventHandler(this.dateTimePickerPaymentDate_ValueChanged);
             // 
             // labelPaymentAmount
             // 
-            this.labelPaymentAmount.Location = new System.Drawing.Point(526, 46);
+            this.labelPaymentAmount.Location = new System.Drawing.Point(6, 41);
             this.labelPaymentAmount.Name = "labelPaymentAmount";
             this.labelPaymentAmount.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentAmount.TabIndex = 14;
-            this.labelPaymentAmount.Text = "Payment Amount";
+            this.labelPaymentAmount.Text = "Amount";
             this.labelPaymentAmount.AutoSize = true;
             // 
             // labelPaymentReference
             // 
-            this.labelPaymentReference.Location = new System.Drawing.Point(656, 46);
+            this.labelPaymentReference.Location = new System.Drawing.Point(6, 87);
             this.labelPaymentReference.Name = "labelPaymentReference";
             this.labelPaymentReference.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentReference.TabIndex = 15;
-            this.labelPaymentReference.Text = "Payment Reference";
+            this.labelPaymentReference.Text = "Reference";
             this.labelPaymentReference.AutoSize = true;
             // 
             // textBoxPaymentReference
             // 
-            this.textBoxPaymentReference.Location = new System.Drawing.Point(6, 72);
+            this.textBoxPaymentReference.Location = new System.Drawing.Point(110, 84);
             this.textBoxPaymentReference.Name = "textBoxPaymentReference";
-            this.textBoxPaymentReference.Size = new System.Drawing.Size(100, 20);
+            this.textBoxPaymentReference.Size = new System.Drawing.Size(150, 20);
             this.textBoxPaymentReference.TabIndex = 16;
             this.textBoxPaymentReference.TextChanged += new System.EventHandler(this.textBoxPaymentReference_TextChanged);
             this.textBoxPaymentReference.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBoxPaymentSearch_KeyDown);
@@ -4652,101 +4745,105 @@ namespace Ekonomi
             // textBoxBillTotalPriceIncl
             // 
             this.textBoxBillTotalPriceIncl.Name = "textBoxBillTotalPriceIncl";
+            this.textBoxBillTotalPriceIncl.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillTotalPriceIncl.Location = new System.Drawing.Point(432, 79);
             this.textBoxBillTotalPriceIncl.TabIndex = 26;
             // 
             // checkBoxPaymentSearchDate
             // 
-            this.checkBoxPaymentSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxPaymentSearchDate.Location = new System.Drawing.Point(6, 18);
             this.checkBoxPaymentSearchDate.Name = "checkBoxPaymentSearchDate";
             this.checkBoxPaymentSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentSearchDate.TabIndex = 0;
-            this.checkBoxPaymentSearchDate.Text = "Payment Search Date";
+            this.checkBoxPaymentSearchDate.Text = "Date";
             this.checkBoxPaymentSearchDate.AutoSize = true;
             // 
             // buttonPaymentSearch
             // 
             this.buttonPaymentSearch.Name = "buttonPaymentSearch";
-            this.buttonPaymentSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentSearch.TabIndex = 1;
-            this.buttonPaymentSearch.Text = "Payment Search";
+            this.buttonPaymentSearch.Text = "Search";
             this.buttonPaymentSearch.Click += new System.EventHandler(this.buttonPaymentSearch_Click);
             // 
             // dateTimePickerPaymentDateFrom
             // 
-            this.dateTimePickerPaymentDateFrom.Location = new System.Drawing.Point(136, 72);
+            this.dateTimePickerPaymentDateFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerPaymentDateFrom.Name = "dateTimePickerPaymentDateFrom";
-            this.dateTimePickerPaymentDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerPaymentDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerPaymentDateFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerPaymentDateFrom.TabIndex = 17;
             this.dateTimePickerPaymentDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerPaymentDateFrom_ValueChanged);
             // 
             // checkBoxPaymentSearchFinalised
             // 
-            this.checkBoxPaymentSearchFinalised.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxPaymentSearchFinalised.Location = new System.Drawing.Point(340, 18);
             this.checkBoxPaymentSearchFinalised.Name = "checkBoxPaymentSearchFinalised";
             this.checkBoxPaymentSearchFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentSearchFinalised.TabIndex = 2;
-            this.checkBoxPaymentSearchFinalised.Text = "Payment Search Finalised";
+            this.checkBoxPaymentSearchFinalised.Text = "Finalised";
             this.checkBoxPaymentSearchFinalised.AutoSize = true;
             this.checkBoxPaymentSearchFinalised.CheckedChanged += new System.EventHandler(this.checkBoxPaymentSearchFinalised_CheckedChanged);
             // 
             // labelPaymentSearchDate
             // 
-            this.labelPaymentSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.labelPaymentSearchDate.Location = new System.Drawing.Point(184, 19);
             this.labelPaymentSearchDate.Name = "labelPaymentSearchDate";
             this.labelPaymentSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentSearchDate.TabIndex = 3;
-            this.labelPaymentSearchDate.Text = "Payment Search Date";
+            this.labelPaymentSearchDate.Text = "-";
             this.labelPaymentSearchDate.AutoSize = true;
             // 
             // checkBoxPaymentSearchNotFinalised
             // 
-            this.checkBoxPaymentSearchNotFinalised.Location = new System.Drawing.Point(396, 20);
+            this.checkBoxPaymentSearchNotFinalised.Location = new System.Drawing.Point(430, 18);
             this.checkBoxPaymentSearchNotFinalised.Name = "checkBoxPaymentSearchNotFinalised";
             this.checkBoxPaymentSearchNotFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentSearchNotFinalised.TabIndex = 4;
-            this.checkBoxPaymentSearchNotFinalised.Text = "Payment Search Not Finalised";
+            this.checkBoxPaymentSearchNotFinalised.Text = "Not Finalised";
             this.checkBoxPaymentSearchNotFinalised.AutoSize = true;
             this.checkBoxPaymentSearchNotFinalised.CheckedChanged += new System.EventHandler(this.checkBoxPaymentSearchNotFinalised_CheckedChanged);
             // 
             // dateTimePickerPaymentDateTo
             // 
-            this.dateTimePickerPaymentDateTo.Location = new System.Drawing.Point(266, 72);
+            this.dateTimePickerPaymentDateTo.Location = new System.Drawing.Point(200, 16);
             this.dateTimePickerPaymentDateTo.Name = "dateTimePickerPaymentDateTo";
-            this.dateTimePickerPaymentDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerPaymentDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerPaymentDateTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerPaymentDateTo.TabIndex = 18;
             // 
             // labelPaymentToAccount
             // 
-            this.labelPaymentToAccount.Location = new System.Drawing.Point(396, 72);
+            this.labelPaymentToAccount.Location = new System.Drawing.Point(280, 87);
             this.labelPaymentToAccount.Name = "labelPaymentToAccount";
             this.labelPaymentToAccount.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentToAccount.TabIndex = 19;
-            this.labelPaymentToAccount.Text = "Payment To Account";
+            this.labelPaymentToAccount.Text = "To Account";
             this.labelPaymentToAccount.AutoSize = true;
             // 
             // textBoxPaymentToAccount
             // 
-            this.textBoxPaymentToAccount.Location = new System.Drawing.Point(526, 72);
+            this.textBoxPaymentToAccount.Location = new System.Drawing.Point(380, 84);
             this.textBoxPaymentToAccount.Name = "textBoxPaymentToAccount";
-            this.textBoxPaymentToAccount.Size = new System.Drawing.Size(100, 20);
+            this.textBoxPaymentToAccount.Size = new System.Drawing.Size(150, 20);
             this.textBoxPaymentToAccount.TabIndex = 20;
             this.textBoxPaymentToAccount.TextChanged += new System.EventHandler(this.textBoxPaymentToAccount_TextChanged);
             // 
             // textBoxPaymentFromAccount
             // 
-            this.textBoxPaymentFromAccount.Location = new System.Drawing.Point(656, 72);
+            this.textBoxPaymentFromAccount.Location = new System.Drawing.Point(380, 61);
             this.textBoxPaymentFromAccount.Name = "textBoxPaymentFromAccount";
-            this.textBoxPaymentFromAccount.Size = new System.Drawing.Size(100, 20);
+            this.textBoxPaymentFromAccount.Size = new System.Drawing.Size(150, 20);
             this.textBoxPaymentFromAccount.TabIndex = 21;
             this.textBoxPaymentFromAccount.TextChanged += new System.EventHandler(this.textBoxPaymentFromAccount_TextChanged);
             // 
             // labelPaymentFromAccount
             // 
-            this.labelPaymentFromAccount.Location = new System.Drawing.Point(6, 98);
+            this.labelPaymentFromAccount.Location = new System.Drawing.Point(280, 64);
             this.labelPaymentFromAccount.Name = "labelPaymentFromAccount";
             this.labelPaymentFromAccount.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentFromAccount.TabIndex = 22;
-            this.labelPaymentFromAccount.Text = "Payment From Account";
+            this.labelPaymentFromAccount.Text = "From Account";
             this.labelPaymentFromAccount.AutoSize = true;
             // 
             // openFileDialog
@@ -4755,22 +4852,25 @@ namespace Ekonomi
             // labelBillVat
             // 
             this.labelBillVat.Name = "labelBillVat";
+            this.labelBillVat.Location = new System.Drawing.Point(269, 36);
             this.labelBillVat.Size = new System.Drawing.Size(100, 13);
             this.labelBillVat.TabIndex = 27;
-            this.labelBillVat.Text = "Bill Vat";
+            this.labelBillVat.Text = "Vat";
             this.labelBillVat.AutoSize = true;
             // 
             // textBoxBillVat
             // 
             this.textBoxBillVat.Name = "textBoxBillVat";
+            this.textBoxBillVat.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillVat.Location = new System.Drawing.Point(432, 35);
             this.textBoxBillVat.TabIndex = 28;
             // 
             // buttonPaymentVerify
             // 
             this.buttonPaymentVerify.Name = "buttonPaymentVerify";
-            this.buttonPaymentVerify.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentVerify.Size = new System.Drawing.Size(110, 23);
             this.buttonPaymentVerify.TabIndex = 23;
-            this.buttonPaymentVerify.Text = "Payment Verify";
+            this.buttonPaymentVerify.Text = "Verify Payments";
             this.buttonPaymentVerify.Click += new System.EventHandler(this.buttonPaymentVerify_Click);
             // 
             // columnHeaderTemplateAgreement5
@@ -4781,18 +4881,18 @@ namespace Ekonomi
             // buttonBillPayments
             // 
             this.buttonBillPayments.Name = "buttonBillPayments";
-            this.buttonBillPayments.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillPayments.Size = new System.Drawing.Size(88, 23);
             this.buttonBillPayments.TabIndex = 29;
-            this.buttonBillPayments.Text = "Bill Payments";
+            this.buttonBillPayments.Text = "Payments";
             this.buttonBillPayments.Click += new System.EventHandler(this.buttonBillPayments_Click);
             this.buttonBillPayments.EnabledChanged += new System.EventHandler(this.buttonBillPayments_EnabledChanged);
             // 
             // buttonBillPrint
             // 
             this.buttonBillPrint.Name = "buttonBillPrint";
-            this.buttonBillPrint.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillPrint.Size = new System.Drawing.Size(88, 23);
             this.buttonBillPrint.TabIndex = 30;
-            this.buttonBillPrint.Text = "Bill Print";
+            this.buttonBillPrint.Text = "Print Bills";
             this.buttonBillPrint.Click += new System.EventHandler(this.buttonBillPrint_Click);
             // 
             // printDialog
@@ -4820,10 +4920,19 @@ namespace Ekonomi
             // 
             // groupBoxTemplateServiceSearch
             // 
-            this.groupBoxTemplateServiceSearch.Location = new System.Drawing.Point(526, 20);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.checkBoxOrderServiceSearchDate);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.dateTimePickerOrderServiceDateFrom);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.labelOrderServiceDateTo);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.dateTimePickerOrderServiceDateTo);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.checkBoxOrderServiceSearchCustomer);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.checkBoxOrderServiceSearchProduct);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.buttonOrderServiceAdvancedSearch);
+            this.groupBoxTemplateServiceSearch.Controls.Add(this.buttonOrderServiceSearch);
+            this.groupBoxTemplateServiceSearch.Location = new System.Drawing.Point(4, 0);
             this.groupBoxTemplateServiceSearch.Name = "groupBoxTemplateServiceSearch";
+            this.groupBoxTemplateServiceSearch.Size = new System.Drawing.Size(1193, 43);
             this.groupBoxTemplateServiceSearch.TabIndex = 4;
-            this.groupBoxTemplateServiceSearch.Text = "Template Service Search";
+            this.groupBoxTemplateServiceSearch.Text = "Search";
             // 
             // groupBoxPaymentSerach
             // 
@@ -4832,65 +4941,66 @@ namespace Ekonomi
             this.groupBoxPaymentSerach.Controls.Add(this.checkBoxPaymentSearchFinalised);
             this.groupBoxPaymentSerach.Controls.Add(this.labelPaymentSearchDate);
             this.groupBoxPaymentSerach.Controls.Add(this.checkBoxPaymentSearchNotFinalised);
-            this.groupBoxPaymentSerach.Location = new System.Drawing.Point(136, 98);
+            this.groupBoxPaymentSerach.Location = new System.Drawing.Point(4, 3);
             this.groupBoxPaymentSerach.Name = "groupBoxPaymentSerach";
+            this.groupBoxPaymentSerach.Size = new System.Drawing.Size(916, 43);
             this.groupBoxPaymentSerach.TabIndex = 24;
-            this.groupBoxPaymentSerach.Text = "Payment Serach";
+            this.groupBoxPaymentSerach.Text = "Search";
             // 
             // checkBoxOrderAgreementSearchProduct
             // 
-            this.checkBoxOrderAgreementSearchProduct.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxOrderAgreementSearchProduct.Location = new System.Drawing.Point(720, 17);
             this.checkBoxOrderAgreementSearchProduct.Name = "checkBoxOrderAgreementSearchProduct";
             this.checkBoxOrderAgreementSearchProduct.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementSearchProduct.TabIndex = 1;
-            this.checkBoxOrderAgreementSearchProduct.Text = "Order Agreement Search Product";
+            this.checkBoxOrderAgreementSearchProduct.Text = "Search Product";
             this.checkBoxOrderAgreementSearchProduct.AutoSize = true;
             // 
             // checkBoxOrderAgreementSearchCustomer
             // 
-            this.checkBoxOrderAgreementSearchCustomer.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxOrderAgreementSearchCustomer.Location = new System.Drawing.Point(575, 17);
             this.checkBoxOrderAgreementSearchCustomer.Name = "checkBoxOrderAgreementSearchCustomer";
             this.checkBoxOrderAgreementSearchCustomer.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementSearchCustomer.TabIndex = 2;
-            this.checkBoxOrderAgreementSearchCustomer.Text = "Order Agreement Search Customer";
+            this.checkBoxOrderAgreementSearchCustomer.Text = "Search Customer";
             this.checkBoxOrderAgreementSearchCustomer.AutoSize = true;
             // 
             // checkBoxOrderAgreementSearchDate
             // 
-            this.checkBoxOrderAgreementSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxOrderAgreementSearchDate.Location = new System.Drawing.Point(6, 17);
             this.checkBoxOrderAgreementSearchDate.Name = "checkBoxOrderAgreementSearchDate";
             this.checkBoxOrderAgreementSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementSearchDate.TabIndex = 3;
-            this.checkBoxOrderAgreementSearchDate.Text = "Order Agreement Search Date";
+            this.checkBoxOrderAgreementSearchDate.Text = "Search Date";
             this.checkBoxOrderAgreementSearchDate.AutoSize = true;
             // 
             // checkBoxBillSearchNotPaid
             // 
-            this.checkBoxBillSearchNotPaid.Location = new System.Drawing.Point(526, 20);
+            this.checkBoxBillSearchNotPaid.Location = new System.Drawing.Point(600, 16);
             this.checkBoxBillSearchNotPaid.Name = "checkBoxBillSearchNotPaid";
             this.checkBoxBillSearchNotPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchNotPaid.TabIndex = 5;
-            this.checkBoxBillSearchNotPaid.Text = "Bill Search Not Paid";
+            this.checkBoxBillSearchNotPaid.Text = "Not Paid";
             this.checkBoxBillSearchNotPaid.AutoSize = true;
             this.checkBoxBillSearchNotPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchNotPaid_CheckedChanged);
             // 
             // checkBoxBillSearchPaid
             // 
-            this.checkBoxBillSearchPaid.Location = new System.Drawing.Point(656, 20);
+            this.checkBoxBillSearchPaid.Location = new System.Drawing.Point(540, 16);
             this.checkBoxBillSearchPaid.Name = "checkBoxBillSearchPaid";
             this.checkBoxBillSearchPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchPaid.TabIndex = 6;
-            this.checkBoxBillSearchPaid.Text = "Bill Search Paid";
+            this.checkBoxBillSearchPaid.Text = "Paid";
             this.checkBoxBillSearchPaid.AutoSize = true;
             this.checkBoxBillSearchPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchPaid_CheckedChanged);
             // 
             // checkBoxBillSearchDue
             // 
-            this.checkBoxBillSearchDue.Location = new System.Drawing.Point(6, 46);
+            this.checkBoxBillSearchDue.Location = new System.Drawing.Point(6, 40);
             this.checkBoxBillSearchDue.Name = "checkBoxBillSearchDue";
             this.checkBoxBillSearchDue.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchDue.TabIndex = 7;
-            this.checkBoxBillSearchDue.Text = "Bill Search Due";
+            this.checkBoxBillSearchDue.Text = "Due";
             this.checkBoxBillSearchDue.AutoSize = true;
             this.checkBoxBillSearchDue.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchDue_CheckedChanged);
             // 
@@ -5339,20 +5449,20 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementBills
             // 
-            this.buttonOrderAgreementBills.Location = new System.Drawing.Point(656, 20);
+            this.buttonOrderAgreementBills.Location = new System.Drawing.Point(357, 15);
             this.buttonOrderAgreementBills.Name = "buttonOrderAgreementBills";
             this.buttonOrderAgreementBills.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderAgreementBills.TabIndex = 5;
-            this.buttonOrderAgreementBills.Text = "Order Agreement Bills";
+            this.buttonOrderAgreementBills.Text = "Bills";
             this.buttonOrderAgreementBills.Click += new System.EventHandler(this.buttonOrderAgreementBills_Click);
             this.buttonOrderAgreementBills.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementBills_EnabledChanged);
             // 
             // buttonBillDelete
             // 
             this.buttonBillDelete.Name = "buttonBillDelete";
-            this.buttonBillDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillDelete.Size = new System.Drawing.Size(88, 23);
             this.buttonBillDelete.TabIndex = 31;
-            this.buttonBillDelete.Text = "Bill Delete";
+            this.buttonBillDelete.Text = "Delete";
             this.buttonBillDelete.Click += new System.EventHandler(this.buttonBillDelete_Click);
             this.buttonBillDelete.EnabledChanged += new System.EventHandler(this.buttonBillDelete_EnabledChanged);
             // 
@@ -5395,8 +5505,9 @@ namespace Ekonomi
             this.columnHeader58,
             this.columnHeader59,
             this.columnHeader61});
-            this.listViewTemplateFee.Location = new System.Drawing.Point(6, 20);
+            this.listViewTemplateFee.Location = new System.Drawing.Point(6, 194);
             this.listViewTemplateFee.Name = "listViewTemplateFee";
+            this.listViewTemplateFee.Size = new System.Drawing.Size(1203, 634);
             this.listViewTemplateFee.TabIndex = 0;
             this.listViewTemplateFee.View = System.Windows.Forms.View.Details;
             this.listViewTemplateFee.FullRowSelect = true;
@@ -5421,76 +5532,76 @@ namespace Ekonomi
             // 
             // textBoxTemplateFeePrice
             // 
-            this.textBoxTemplateFeePrice.Location = new System.Drawing.Point(136, 20);
+            this.textBoxTemplateFeePrice.Location = new System.Drawing.Point(110, 84);
             this.textBoxTemplateFeePrice.Name = "textBoxTemplateFeePrice";
-            this.textBoxTemplateFeePrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateFeePrice.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateFeePrice.TabIndex = 1;
             this.textBoxTemplateFeePrice.Leave += new System.EventHandler(this.textBoxTemplateFeePrice_Leave);
             this.textBoxTemplateFeePrice.TextChanged += new System.EventHandler(this.textBoxTemplateFeePrice_TextChanged);
             // 
             // labelTemplateFeePrice
             // 
-            this.labelTemplateFeePrice.Location = new System.Drawing.Point(266, 20);
+            this.labelTemplateFeePrice.Location = new System.Drawing.Point(6, 87);
             this.labelTemplateFeePrice.Name = "labelTemplateFeePrice";
             this.labelTemplateFeePrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeePrice.TabIndex = 2;
-            this.labelTemplateFeePrice.Text = "Template Fee Price";
+            this.labelTemplateFeePrice.Text = "Price";
             this.labelTemplateFeePrice.AutoSize = true;
             // 
             // comboBoxTemplateFeeCurrency
             // 
-            this.comboBoxTemplateFeeCurrency.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxTemplateFeeCurrency.Location = new System.Drawing.Point(260, 84);
             this.comboBoxTemplateFeeCurrency.Name = "comboBoxTemplateFeeCurrency";
-            this.comboBoxTemplateFeeCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateFeeCurrency.Size = new System.Drawing.Size(70, 21);
             this.comboBoxTemplateFeeCurrency.TabIndex = 3;
             this.comboBoxTemplateFeeCurrency.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTemplateFeeCurrency_SelectionChangeCommitted);
             // 
             // labelTemplateFeeCurrency
             // 
-            this.labelTemplateFeeCurrency.Location = new System.Drawing.Point(526, 20);
+            this.labelTemplateFeeCurrency.Location = new System.Drawing.Point(200, 87);
             this.labelTemplateFeeCurrency.Name = "labelTemplateFeeCurrency";
             this.labelTemplateFeeCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeCurrency.TabIndex = 4;
-            this.labelTemplateFeeCurrency.Text = "Template Fee Currency";
+            this.labelTemplateFeeCurrency.Text = "Currency";
             this.labelTemplateFeeCurrency.AutoSize = true;
             // 
             // textBoxTemplateFeeDescription
             // 
-            this.textBoxTemplateFeeDescription.Location = new System.Drawing.Point(656, 20);
+            this.textBoxTemplateFeeDescription.Location = new System.Drawing.Point(110, 58);
             this.textBoxTemplateFeeDescription.Name = "textBoxTemplateFeeDescription";
-            this.textBoxTemplateFeeDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateFeeDescription.Size = new System.Drawing.Size(400, 20);
             this.textBoxTemplateFeeDescription.TabIndex = 5;
             this.textBoxTemplateFeeDescription.TextChanged += new System.EventHandler(this.textBoxTemplateFeeDescription_TextChanged);
             // 
             // labelTemplateFeeDescription
             // 
-            this.labelTemplateFeeDescription.Location = new System.Drawing.Point(6, 46);
+            this.labelTemplateFeeDescription.Location = new System.Drawing.Point(6, 61);
             this.labelTemplateFeeDescription.Name = "labelTemplateFeeDescription";
             this.labelTemplateFeeDescription.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeDescription.TabIndex = 6;
-            this.labelTemplateFeeDescription.Text = "Template Fee Description";
+            this.labelTemplateFeeDescription.Text = "Description";
             this.labelTemplateFeeDescription.AutoSize = true;
             // 
             // labelTemplateFeeName
             // 
-            this.labelTemplateFeeName.Location = new System.Drawing.Point(136, 46);
+            this.labelTemplateFeeName.Location = new System.Drawing.Point(6, 35);
             this.labelTemplateFeeName.Name = "labelTemplateFeeName";
             this.labelTemplateFeeName.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeName.TabIndex = 7;
-            this.labelTemplateFeeName.Text = "Template Fee Name";
+            this.labelTemplateFeeName.Text = "Name";
             this.labelTemplateFeeName.AutoSize = true;
             // 
             // textBoxTemplateFeeName
             // 
-            this.textBoxTemplateFeeName.Location = new System.Drawing.Point(266, 46);
+            this.textBoxTemplateFeeName.Location = new System.Drawing.Point(110, 32);
             this.textBoxTemplateFeeName.Name = "textBoxTemplateFeeName";
-            this.textBoxTemplateFeeName.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateFeeName.Size = new System.Drawing.Size(250, 20);
             this.textBoxTemplateFeeName.TabIndex = 8;
             this.textBoxTemplateFeeName.TextChanged += new System.EventHandler(this.textBoxTemplateFeeName_TextChanged);
             // 
             // textBoxTemplateFeeNumber
             // 
-            this.textBoxTemplateFeeNumber.Location = new System.Drawing.Point(396, 46);
+            this.textBoxTemplateFeeNumber.Location = new System.Drawing.Point(110, 6);
             this.textBoxTemplateFeeNumber.Name = "textBoxTemplateFeeNumber";
             this.textBoxTemplateFeeNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxTemplateFeeNumber.TabIndex = 9;
@@ -5498,11 +5609,11 @@ namespace Ekonomi
             // 
             // labelTemplateFeeNumber
             // 
-            this.labelTemplateFeeNumber.Location = new System.Drawing.Point(526, 46);
+            this.labelTemplateFeeNumber.Location = new System.Drawing.Point(6, 9);
             this.labelTemplateFeeNumber.Name = "labelTemplateFeeNumber";
             this.labelTemplateFeeNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeNumber.TabIndex = 10;
-            this.labelTemplateFeeNumber.Text = "Template Fee Number";
+            this.labelTemplateFeeNumber.Text = "Number";
             this.labelTemplateFeeNumber.AutoSize = true;
             // 
             // listViewCreditBill
@@ -5514,7 +5625,7 @@ namespace Ekonomi
             this.columnHeader54,
             this.columnHeader55,
             new System.Windows.Forms.ColumnHeader { Text = "Credit Bill Terminated" }});
-            this.listViewCreditBill.Location = new System.Drawing.Point(6, 20);
+            this.listViewCreditBill.Location = new System.Drawing.Point(4, 50);
             this.listViewCreditBill.Name = "listViewCreditBill";
             this.listViewCreditBill.Size = new System.Drawing.Size(400, 150);
             this.listViewCreditBill.TabIndex = 0;
@@ -5551,42 +5662,45 @@ namespace Ekonomi
             // 
             // buttonTemplateFeeClear
             // 
+            this.buttonTemplateFeeClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonTemplateFeeClear.Name = "buttonTemplateFeeClear";
-            this.buttonTemplateFeeClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateFeeClear.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateFeeClear.TabIndex = 11;
-            this.buttonTemplateFeeClear.Text = "Template Fee Clear";
+            this.buttonTemplateFeeClear.Text = "Clear";
             this.buttonTemplateFeeClear.Click += new System.EventHandler(this.buttonTemplateFeeClear_Click);
             // 
             // buttonTemplateFeeDelete
             // 
+            this.buttonTemplateFeeDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonTemplateFeeDelete.Name = "buttonTemplateFeeDelete";
-            this.buttonTemplateFeeDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateFeeDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateFeeDelete.TabIndex = 12;
-            this.buttonTemplateFeeDelete.Text = "Template Fee Delete";
+            this.buttonTemplateFeeDelete.Text = "Delete";
             this.buttonTemplateFeeDelete.Click += new System.EventHandler(this.buttonTemplateFeeDelete_Click);
             this.buttonTemplateFeeDelete.EnabledChanged += new System.EventHandler(this.buttonTemplateFeeDelete_EnabledChanged);
             // 
             // buttonTemplateFeeSaveChanges
             // 
+            this.buttonTemplateFeeSaveChanges.Location = new System.Drawing.Point(1125, 35);
             this.buttonTemplateFeeSaveChanges.Name = "buttonTemplateFeeSaveChanges";
-            this.buttonTemplateFeeSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateFeeSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateFeeSaveChanges.TabIndex = 13;
-            this.buttonTemplateFeeSaveChanges.Text = "Template Fee Save Changes";
+            this.buttonTemplateFeeSaveChanges.Text = "Save Changes";
             this.buttonTemplateFeeSaveChanges.Click += new System.EventHandler(this.buttonTemplateFeeSaveChanges_Click);
             this.buttonTemplateFeeSaveChanges.EnabledChanged += new System.EventHandler(this.buttonTemplateFeeSaveChanges_EnabledChanged);
             // 
             // buttonTemplateFeeSaveNew
             // 
+            this.buttonTemplateFeeSaveNew.Location = new System.Drawing.Point(1125, 6);
             this.buttonTemplateFeeSaveNew.Name = "buttonTemplateFeeSaveNew";
-            this.buttonTemplateFeeSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateFeeSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateFeeSaveNew.TabIndex = 14;
-            this.buttonTemplateFeeSaveNew.Text = "Template Fee Save New";
+            this.buttonTemplateFeeSaveNew.Text = "Save New";
             this.buttonTemplateFeeSaveNew.Click += new System.EventHandler(this.buttonTemplateFeeSaveNew_Click);
             this.buttonTemplateFeeSaveNew.EnabledChanged += new System.EventHandler(this.buttonTemplateFeeSaveNew_EnabledChanged);
             // 
             // tabPageOrderFee
             // 
-            this.tabPageOrderFee.Controls.Add(this.groupBoxOrderFeeSearch);
             this.tabPageOrderFee.Controls.Add(this.groupBoxOrderFeeFollowUp);
             this.tabPageOrderFee.Controls.Add(this.buttonOrderFeeClear);
             this.tabPageOrderFee.Controls.Add(this.groupBoxOrderFeeOrder);
@@ -5608,113 +5722,123 @@ namespace Ekonomi
             this.groupBoxOrderFeeSearch.Controls.Add(this.checkBoxOrderFeeSearchCustomer);
             this.groupBoxOrderFeeSearch.Controls.Add(this.checkBoxOrderFeeSearchDate);
             this.groupBoxOrderFeeSearch.Controls.Add(this.buttonOrderFeeSearch);
-            this.groupBoxOrderFeeSearch.Controls.Add(this.buttonOrderFeeSearchCustomer);
-            this.groupBoxOrderFeeSearch.Controls.Add(this.buttonOrderFeeSearchTemplate);
-            this.groupBoxOrderFeeSearch.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxOrderFeeSearch.Controls.Add(this.dateTimePickerOrderFeeDateFrom);
+            this.groupBoxOrderFeeSearch.Controls.Add(this.labelOrderFeeDateTo);
+            this.groupBoxOrderFeeSearch.Controls.Add(this.dateTimePickerOrderFeeDateTo);
+            this.groupBoxOrderFeeSearch.Controls.Add(this.buttonOrderFeeAdvancedSearch);
+            this.groupBoxOrderFeeSearch.Location = new System.Drawing.Point(4, 0);
             this.groupBoxOrderFeeSearch.Name = "groupBoxOrderFeeSearch";
+            this.groupBoxOrderFeeSearch.Size = new System.Drawing.Size(1193, 43);
             this.groupBoxOrderFeeSearch.TabIndex = 0;
-            this.groupBoxOrderFeeSearch.Text = "Order Fee Search";
+            this.groupBoxOrderFeeSearch.Text = "Search";
             // 
             // checkBoxOrderFeeSearchFee
             // 
-            this.checkBoxOrderFeeSearchFee.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxOrderFeeSearchFee.Location = new System.Drawing.Point(720, 17);
             this.checkBoxOrderFeeSearchFee.Name = "checkBoxOrderFeeSearchFee";
             this.checkBoxOrderFeeSearchFee.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeSearchFee.TabIndex = 0;
-            this.checkBoxOrderFeeSearchFee.Text = "Order Fee Search Fee";
+            this.checkBoxOrderFeeSearchFee.Text = "Search Fee";
             this.checkBoxOrderFeeSearchFee.AutoSize = true;
             // 
             // checkBoxOrderFeeSearchCustomer
             // 
-            this.checkBoxOrderFeeSearchCustomer.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxOrderFeeSearchCustomer.Location = new System.Drawing.Point(575, 17);
             this.checkBoxOrderFeeSearchCustomer.Name = "checkBoxOrderFeeSearchCustomer";
             this.checkBoxOrderFeeSearchCustomer.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeSearchCustomer.TabIndex = 1;
-            this.checkBoxOrderFeeSearchCustomer.Text = "Order Fee Search Customer";
+            this.checkBoxOrderFeeSearchCustomer.Text = "Search Customer";
             this.checkBoxOrderFeeSearchCustomer.AutoSize = true;
             // 
             // checkBoxOrderFeeSearchDate
             // 
-            this.checkBoxOrderFeeSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxOrderFeeSearchDate.Location = new System.Drawing.Point(6, 17);
             this.checkBoxOrderFeeSearchDate.Name = "checkBoxOrderFeeSearchDate";
             this.checkBoxOrderFeeSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeSearchDate.TabIndex = 2;
-            this.checkBoxOrderFeeSearchDate.Text = "Order Fee Search Date";
+            this.checkBoxOrderFeeSearchDate.Text = "Search Date";
             this.checkBoxOrderFeeSearchDate.AutoSize = true;
             // 
             // dateTimePickerOrderFeeDateFrom
             // 
-            this.dateTimePickerOrderFeeDateFrom.Location = new System.Drawing.Point(6, 20);
+            this.dateTimePickerOrderFeeDateFrom.Location = new System.Drawing.Point(104, 14);
             this.dateTimePickerOrderFeeDateFrom.Name = "dateTimePickerOrderFeeDateFrom";
-            this.dateTimePickerOrderFeeDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderFeeDateFrom.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderFeeDateFrom.TabIndex = 0;
             this.dateTimePickerOrderFeeDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerOrderFeeDateFrom_ValueChanged);
             // 
             // buttonOrderFeeSearch
             // 
+            this.buttonOrderFeeSearch.Location = new System.Drawing.Point(1099, 14);
             this.buttonOrderFeeSearch.Name = "buttonOrderFeeSearch";
-            this.buttonOrderFeeSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeSearch.Size = new System.Drawing.Size(85, 23);
             this.buttonOrderFeeSearch.TabIndex = 3;
-            this.buttonOrderFeeSearch.Text = "Order Fee Search";
+            this.buttonOrderFeeSearch.Text = "Search";
             this.buttonOrderFeeSearch.Click += new System.EventHandler(this.buttonOrderFeeSearch_Click);
             // 
             // labelOrderFeeDateTo
             // 
-            this.labelOrderFeeDateTo.Location = new System.Drawing.Point(136, 20);
+            this.labelOrderFeeDateTo.Location = new System.Drawing.Point(328, 17);
             this.labelOrderFeeDateTo.Name = "labelOrderFeeDateTo";
             this.labelOrderFeeDateTo.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeDateTo.TabIndex = 1;
-            this.labelOrderFeeDateTo.Text = "Order Fee Date To";
+            this.labelOrderFeeDateTo.Text = "-";
             this.labelOrderFeeDateTo.AutoSize = true;
             // 
             // dateTimePickerOrderFeeDateTo
             // 
-            this.dateTimePickerOrderFeeDateTo.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerOrderFeeDateTo.Location = new System.Drawing.Point(340, 14);
             this.dateTimePickerOrderFeeDateTo.Name = "dateTimePickerOrderFeeDateTo";
-            this.dateTimePickerOrderFeeDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderFeeDateTo.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderFeeDateTo.TabIndex = 2;
             // 
             // groupBoxOrderFeeFollowUp
             // 
-            this.groupBoxOrderFeeFollowUp.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxOrderFeeFollowUp.Controls.Add(this.labelOrderFeeBillDate);
+            this.groupBoxOrderFeeFollowUp.Controls.Add(this.dateTimePickerOrderFeeBillDate);
+            this.groupBoxOrderFeeFollowUp.Controls.Add(this.checkBoxOrderFeeBilled);
+            this.groupBoxOrderFeeFollowUp.Controls.Add(this.checkBoxOrderFeeTerminated);
+            this.groupBoxOrderFeeFollowUp.Controls.Add(this.buttonOrderFeeBill);
+            this.groupBoxOrderFeeFollowUp.Location = new System.Drawing.Point(6, 169);
             this.groupBoxOrderFeeFollowUp.Name = "groupBoxOrderFeeFollowUp";
+            this.groupBoxOrderFeeFollowUp.Size = new System.Drawing.Size(1113, 51);
             this.groupBoxOrderFeeFollowUp.TabIndex = 1;
-            this.groupBoxOrderFeeFollowUp.Text = "Order Fee Follow Up";
+            this.groupBoxOrderFeeFollowUp.Text = "Follow Up";
             // 
             // dateTimePickerOrderFeeBillDate
             // 
-            this.dateTimePickerOrderFeeBillDate.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerOrderFeeBillDate.Location = new System.Drawing.Point(130, 19);
             this.dateTimePickerOrderFeeBillDate.Name = "dateTimePickerOrderFeeBillDate";
-            this.dateTimePickerOrderFeeBillDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderFeeBillDate.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderFeeBillDate.TabIndex = 3;
             this.dateTimePickerOrderFeeBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderFeeBillDate_ValueChanged);
             // 
             // labelOrderFeeBillDate
             // 
-            this.labelOrderFeeBillDate.Location = new System.Drawing.Point(526, 20);
+            this.labelOrderFeeBillDate.Location = new System.Drawing.Point(6, 22);
             this.labelOrderFeeBillDate.Name = "labelOrderFeeBillDate";
             this.labelOrderFeeBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeBillDate.TabIndex = 4;
-            this.labelOrderFeeBillDate.Text = "Order Fee Bill Date";
+            this.labelOrderFeeBillDate.Text = "Bill Date";
             this.labelOrderFeeBillDate.AutoSize = true;
             // 
             // checkBoxOrderFeeTerminated
             // 
-            this.checkBoxOrderFeeTerminated.Location = new System.Drawing.Point(656, 20);
+            this.checkBoxOrderFeeTerminated.Location = new System.Drawing.Point(460, 20);
             this.checkBoxOrderFeeTerminated.Name = "checkBoxOrderFeeTerminated";
             this.checkBoxOrderFeeTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeTerminated.TabIndex = 5;
-            this.checkBoxOrderFeeTerminated.Text = "Order Fee Terminated";
+            this.checkBoxOrderFeeTerminated.Text = "Terminated";
             this.checkBoxOrderFeeTerminated.AutoSize = true;
             this.checkBoxOrderFeeTerminated.CheckedChanged += new System.EventHandler(this.checkBoxOrderFeeTerminated_CheckedChanged);
             // 
             // checkBoxOrderFeeBilled
             // 
-            this.checkBoxOrderFeeBilled.Location = new System.Drawing.Point(6, 46);
+            this.checkBoxOrderFeeBilled.Location = new System.Drawing.Point(370, 20);
             this.checkBoxOrderFeeBilled.Name = "checkBoxOrderFeeBilled";
             this.checkBoxOrderFeeBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeBilled.TabIndex = 6;
-            this.checkBoxOrderFeeBilled.Text = "Order Fee Billed";
+            this.checkBoxOrderFeeBilled.Text = "Billed";
             this.checkBoxOrderFeeBilled.AutoSize = true;
             this.checkBoxOrderFeeBilled.CheckedChanged += new System.EventHandler(this.checkBoxOrderFeeBilled_CheckedChanged);
             this.checkBoxOrderFeeBilled.MouseClick += new System.Windows.Forms.MouseEventHandler(this.checkBoxOrderFeeBilled_MouseClick);
@@ -5729,9 +5853,9 @@ namespace Ekonomi
             this.columnHeader66,
             this.columnHeader67,
             this.columnHeader69});
-            this.listViewOrderFee.Location = new System.Drawing.Point(6, 20);
+            this.listViewOrderFee.Location = new System.Drawing.Point(4, 47);
             this.listViewOrderFee.Name = "listViewOrderFee";
-            this.listViewOrderFee.Size = new System.Drawing.Size(400, 150);
+            this.listViewOrderFee.Size = new System.Drawing.Size(1195, 481);
             this.listViewOrderFee.TabIndex = 0;
             this.listViewOrderFee.View = System.Windows.Forms.View.Details;
             this.listViewOrderFee.FullRowSelect = true;
@@ -5776,10 +5900,11 @@ namespace Ekonomi
             // 
             // buttonOrderFeeClear
             // 
+            this.buttonOrderFeeClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonOrderFeeClear.Name = "buttonOrderFeeClear";
-            this.buttonOrderFeeClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeClear.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderFeeClear.TabIndex = 2;
-            this.buttonOrderFeeClear.Text = "Order Fee Clear";
+            this.buttonOrderFeeClear.Text = "Clear";
             this.buttonOrderFeeClear.Click += new System.EventHandler(this.buttonOrderFeeClear_Click);
             // 
             // groupBoxOrderFeeOrder
@@ -5788,15 +5913,15 @@ namespace Ekonomi
             this.groupBoxOrderFeeOrder.Controls.Add(this.dateTimePickerOrderFeeOrderDate);
             this.groupBoxOrderFeeOrder.Controls.Add(this.labelOrderFeeOrderNumber);
             this.groupBoxOrderFeeOrder.Controls.Add(this.labelOrderFeeOrderDate);
-            this.groupBoxOrderFeeOrder.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxOrderFeeOrder.Location = new System.Drawing.Point(6, 3);
             this.groupBoxOrderFeeOrder.Name = "groupBoxOrderFeeOrder";
-            this.groupBoxOrderFeeOrder.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxOrderFeeOrder.Size = new System.Drawing.Size(1113, 46);
             this.groupBoxOrderFeeOrder.TabIndex = 3;
-            this.groupBoxOrderFeeOrder.Text = "Order Fee Order";
+            this.groupBoxOrderFeeOrder.Text = "Order";
             // 
             // textBoxOrderFeeOrderNumber
             // 
-            this.textBoxOrderFeeOrderNumber.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOrderFeeOrderNumber.Location = new System.Drawing.Point(110, 17);
             this.textBoxOrderFeeOrderNumber.Name = "textBoxOrderFeeOrderNumber";
             this.textBoxOrderFeeOrderNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxOrderFeeOrderNumber.TabIndex = 0;
@@ -5804,69 +5929,65 @@ namespace Ekonomi
             // 
             // dateTimePickerOrderFeeOrderDate
             // 
-            this.dateTimePickerOrderFeeOrderDate.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerOrderFeeOrderDate.Location = new System.Drawing.Point(310, 17);
             this.dateTimePickerOrderFeeOrderDate.Name = "dateTimePickerOrderFeeOrderDate";
-            this.dateTimePickerOrderFeeOrderDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderFeeOrderDate.Size = new System.Drawing.Size(220, 20);
             this.dateTimePickerOrderFeeOrderDate.TabIndex = 1;
             this.dateTimePickerOrderFeeOrderDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderFeeOrderDate_ValueChanged);
             // 
             // labelOrderFeeOrderNumber
             // 
-            this.labelOrderFeeOrderNumber.Location = new System.Drawing.Point(266, 20);
+            this.labelOrderFeeOrderNumber.Location = new System.Drawing.Point(6, 20);
             this.labelOrderFeeOrderNumber.Name = "labelOrderFeeOrderNumber";
             this.labelOrderFeeOrderNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeOrderNumber.TabIndex = 2;
-            this.labelOrderFeeOrderNumber.Text = "Order Fee Order Number";
+            this.labelOrderFeeOrderNumber.Text = "Order Number";
             this.labelOrderFeeOrderNumber.AutoSize = true;
             // 
             // labelOrderFeeOrderDate
             // 
-            this.labelOrderFeeOrderDate.Location = new System.Drawing.Point(396, 20);
+            this.labelOrderFeeOrderDate.Location = new System.Drawing.Point(230, 20);
             this.labelOrderFeeOrderDate.Name = "labelOrderFeeOrderDate";
             this.labelOrderFeeOrderDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeOrderDate.TabIndex = 3;
-            this.labelOrderFeeOrderDate.Text = "Order Fee Order Date";
+            this.labelOrderFeeOrderDate.Text = "Order Date";
             this.labelOrderFeeOrderDate.AutoSize = true;
             // 
             // buttonOrderFeeDelete
             // 
+            this.buttonOrderFeeDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonOrderFeeDelete.Name = "buttonOrderFeeDelete";
-            this.buttonOrderFeeDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderFeeDelete.TabIndex = 4;
-            this.buttonOrderFeeDelete.Text = "Order Fee Delete";
+            this.buttonOrderFeeDelete.Text = "Delete";
             this.buttonOrderFeeDelete.Click += new System.EventHandler(this.buttonOrderFeeDelete_Click);
             this.buttonOrderFeeDelete.EnabledChanged += new System.EventHandler(this.buttonOrderFeeDelete_EnabledChanged);
             // 
             // buttonOrderFeeSaveChanges
             // 
+            this.buttonOrderFeeSaveChanges.Location = new System.Drawing.Point(1125, 35);
             this.buttonOrderFeeSaveChanges.Name = "buttonOrderFeeSaveChanges";
-            this.buttonOrderFeeSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderFeeSaveChanges.TabIndex = 5;
-            this.buttonOrderFeeSaveChanges.Text = "Order Fee Save Changes";
+            this.buttonOrderFeeSaveChanges.Text = "Save Changes";
             this.buttonOrderFeeSaveChanges.Click += new System.EventHandler(this.buttonOrderFeeSaveChanges_Click);
             this.buttonOrderFeeSaveChanges.EnabledChanged += new System.EventHandler(this.buttonOrderFeeSaveChanges_EnabledChanged);
             // 
             // buttonOrderFeeSaveNew
             // 
+            this.buttonOrderFeeSaveNew.Location = new System.Drawing.Point(1125, 6);
             this.buttonOrderFeeSaveNew.Name = "buttonOrderFeeSaveNew";
-            this.buttonOrderFeeSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderFeeSaveNew.TabIndex = 6;
-            this.buttonOrderFeeSaveNew.Text = "Order Fee Save New";
+            this.buttonOrderFeeSaveNew.Text = "Save New";
             this.buttonOrderFeeSaveNew.Click += new System.EventHandler(this.buttonOrderFeeSaveNew_Click);
             this.buttonOrderFeeSaveNew.EnabledChanged += new System.EventHandler(this.buttonOrderFeeSaveNew_EnabledChanged);
             // 
             // groupBoxOrderFee
             // 
-            this.groupBoxOrderFee.Controls.Add(this.dateTimePickerOrderFeeDateFrom);
-            this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeDateTo);
-            this.groupBoxOrderFee.Controls.Add(this.dateTimePickerOrderFeeDateTo);
-            this.groupBoxOrderFee.Controls.Add(this.dateTimePickerOrderFeeBillDate);
-            this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeBillDate);
-            this.groupBoxOrderFee.Controls.Add(this.checkBoxOrderFeeTerminated);
-            this.groupBoxOrderFee.Controls.Add(this.checkBoxOrderFeeBilled);
+            this.groupBoxOrderFee.Location = new System.Drawing.Point(490, 55);
             this.groupBoxOrderFee.Controls.Add(this.textBoxOrderFeeCurrency);
             this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeCurrency);
-            this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeOther);
             this.groupBoxOrderFee.Controls.Add(this.textBoxOrderFeeDescription);
             this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeDescription);
             this.groupBoxOrderFee.Controls.Add(this.textBoxOrderFeePrice);
@@ -5875,111 +5996,116 @@ namespace Ekonomi
             this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeName);
             this.groupBoxOrderFee.Controls.Add(this.comboBoxOrderFeeNumber);
             this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeNumber);
-            this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeOrganisationNumber);
-            this.groupBoxOrderFee.Controls.Add(this.comboBoxOrderFeeOrganisationNumber);
             this.groupBoxOrderFee.Controls.Add(this.checkBoxOrderFeeBill);
             this.groupBoxOrderFee.Controls.Add(this.textBoxOrderFeeVat);
             this.groupBoxOrderFee.Controls.Add(this.labelOrderFeeVat);
             this.groupBoxOrderFee.Controls.Add(this.checkBoxOrderFeeInterest);
-            this.groupBoxOrderFee.Controls.Add(this.buttonOrderFeeBill);
-            this.groupBoxOrderFee.Controls.Add(this.buttonOrderFeeAdvancedSearch);
+            this.groupBoxOrderFee.Controls.Add(this.buttonOrderFeeSearchTemplate);
             this.groupBoxOrderFee.Name = "groupBoxOrderFee";
+            this.groupBoxOrderFee.Size = new System.Drawing.Size(628, 108);
             this.groupBoxOrderFee.TabIndex = 7;
-            this.groupBoxOrderFee.Text = "Order Fee";
+            this.groupBoxOrderFee.Text = "Fee";
             // 
             // textBoxOrderFeeCurrency
             // 
+            this.textBoxOrderFeeCurrency.Location = new System.Drawing.Point(564, 34);
             this.textBoxOrderFeeCurrency.Name = "textBoxOrderFeeCurrency";
-            this.textBoxOrderFeeCurrency.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderFeeCurrency.Size = new System.Drawing.Size(58, 20);
             this.textBoxOrderFeeCurrency.TabIndex = 7;
             // 
             // labelOrderFeeCurrency
             // 
+            this.labelOrderFeeCurrency.Location = new System.Drawing.Point(514, 37);
             this.labelOrderFeeCurrency.Name = "labelOrderFeeCurrency";
             this.labelOrderFeeCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeCurrency.TabIndex = 8;
-            this.labelOrderFeeCurrency.Text = "Order Fee Currency";
+            this.labelOrderFeeCurrency.Text = "Currency";
             this.labelOrderFeeCurrency.AutoSize = true;
             // 
             // textBoxOrderFeeOther
             // 
-            this.textBoxOrderFeeOther.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOrderFeeOther.Location = new System.Drawing.Point(4, 18);
             this.textBoxOrderFeeOther.Name = "textBoxOrderFeeOther";
-            this.textBoxOrderFeeOther.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderFeeOther.Size = new System.Drawing.Size(1195, 38);
             this.textBoxOrderFeeOther.TabIndex = 1;
             this.textBoxOrderFeeOther.TextChanged += new System.EventHandler(this.textBoxOrderFeeOther_TextChanged);
             // 
             // labelOrderFeeOther
             // 
-            this.labelOrderFeeOther.Location = new System.Drawing.Point(136, 46);
+            this.labelOrderFeeOther.Location = new System.Drawing.Point(3, 2);
             this.labelOrderFeeOther.Name = "labelOrderFeeOther";
             this.labelOrderFeeOther.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeOther.TabIndex = 9;
-            this.labelOrderFeeOther.Text = "Order Fee Other";
+            this.labelOrderFeeOther.Text = "Other";
             this.labelOrderFeeOther.AutoSize = true;
             // 
             // textBoxOrderFeeDescription
             // 
-            this.textBoxOrderFeeDescription.Location = new System.Drawing.Point(266, 46);
+            this.textBoxOrderFeeDescription.Location = new System.Drawing.Point(100, 80);
             this.textBoxOrderFeeDescription.Name = "textBoxOrderFeeDescription";
+            this.textBoxOrderFeeDescription.Size = new System.Drawing.Size(521, 20);
             this.textBoxOrderFeeDescription.TabIndex = 10;
             this.textBoxOrderFeeDescription.TextChanged += new System.EventHandler(this.textBoxOrderFeeDescription_TextChanged);
             // 
             // labelOrderFeeDescription
             // 
-            this.labelOrderFeeDescription.Location = new System.Drawing.Point(396, 46);
+            this.labelOrderFeeDescription.Location = new System.Drawing.Point(6, 83);
             this.labelOrderFeeDescription.Name = "labelOrderFeeDescription";
             this.labelOrderFeeDescription.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeDescription.TabIndex = 11;
-            this.labelOrderFeeDescription.Text = "Order Fee Description";
+            this.labelOrderFeeDescription.Text = "Description";
             this.labelOrderFeeDescription.AutoSize = true;
             // 
             // textBoxOrderFeePrice
             // 
+            this.textBoxOrderFeePrice.Location = new System.Drawing.Point(564, 13);
             this.textBoxOrderFeePrice.Name = "textBoxOrderFeePrice";
-            this.textBoxOrderFeePrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderFeePrice.Size = new System.Drawing.Size(58, 20);
             this.textBoxOrderFeePrice.TabIndex = 12;
             this.textBoxOrderFeePrice.Leave += new System.EventHandler(this.textBoxOrderFeePrice_Leave);
             this.textBoxOrderFeePrice.TextChanged += new System.EventHandler(this.textBoxOrderFeePrice_TextChanged);
             // 
             // labelOrderFeePrice
             // 
+            this.labelOrderFeePrice.Location = new System.Drawing.Point(514, 16);
             this.labelOrderFeePrice.Name = "labelOrderFeePrice";
             this.labelOrderFeePrice.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeePrice.TabIndex = 13;
-            this.labelOrderFeePrice.Text = "Order Fee Price";
+            this.labelOrderFeePrice.Text = "Price";
             this.labelOrderFeePrice.AutoSize = true;
             // 
             // comboBoxOrderFeeName
             // 
-            this.comboBoxOrderFeeName.Location = new System.Drawing.Point(526, 46);
+            this.comboBoxOrderFeeName.Location = new System.Drawing.Point(100, 45);
             this.comboBoxOrderFeeName.Name = "comboBoxOrderFeeName";
+            this.comboBoxOrderFeeName.Size = new System.Drawing.Size(321, 21);
             this.comboBoxOrderFeeName.TabIndex = 14;
             this.comboBoxOrderFeeName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFee_SelectionChangeCommitted);
             // 
             // labelOrderFeeName
             // 
-            this.labelOrderFeeName.Location = new System.Drawing.Point(656, 46);
+            this.labelOrderFeeName.Location = new System.Drawing.Point(6, 48);
             this.labelOrderFeeName.Name = "labelOrderFeeName";
             this.labelOrderFeeName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeName.TabIndex = 15;
-            this.labelOrderFeeName.Text = "Order Fee Name";
+            this.labelOrderFeeName.Text = "Name";
             this.labelOrderFeeName.AutoSize = true;
             // 
             // comboBoxOrderFeeNumber
             // 
-            this.comboBoxOrderFeeNumber.Location = new System.Drawing.Point(6, 72);
+            this.comboBoxOrderFeeNumber.Location = new System.Drawing.Point(100, 18);
             this.comboBoxOrderFeeNumber.Name = "comboBoxOrderFeeNumber";
+            this.comboBoxOrderFeeNumber.Size = new System.Drawing.Size(242, 21);
             this.comboBoxOrderFeeNumber.TabIndex = 16;
             this.comboBoxOrderFeeNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFee_SelectionChangeCommitted);
             // 
             // labelOrderFeeNumber
             // 
-            this.labelOrderFeeNumber.Location = new System.Drawing.Point(136, 72);
+            this.labelOrderFeeNumber.Location = new System.Drawing.Point(6, 21);
             this.labelOrderFeeNumber.Name = "labelOrderFeeNumber";
             this.labelOrderFeeNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeNumber.TabIndex = 17;
-            this.labelOrderFeeNumber.Text = "Order Fee Number";
+            this.labelOrderFeeNumber.Text = "Number";
             this.labelOrderFeeNumber.AutoSize = true;
             // 
             // groupBoxOrderFeeCustomer
@@ -5988,58 +6114,65 @@ namespace Ekonomi
             this.groupBoxOrderFeeCustomer.Controls.Add(this.labelOrderFeeCustomerName);
             this.groupBoxOrderFeeCustomer.Controls.Add(this.comboBoxOrderFeeCustomerNumber);
             this.groupBoxOrderFeeCustomer.Controls.Add(this.comboBoxOrderFeeCustomerName);
-            this.groupBoxOrderFeeCustomer.Location = new System.Drawing.Point(396, 20);
+            this.groupBoxOrderFeeCustomer.Controls.Add(this.buttonOrderFeeSearchCustomer);
+            this.groupBoxOrderFeeCustomer.Controls.Add(this.labelOrderFeeOrganisationNumber);
+            this.groupBoxOrderFeeCustomer.Controls.Add(this.comboBoxOrderFeeOrganisationNumber);
+            this.groupBoxOrderFeeCustomer.Location = new System.Drawing.Point(6, 55);
             this.groupBoxOrderFeeCustomer.Name = "groupBoxOrderFeeCustomer";
+            this.groupBoxOrderFeeCustomer.Size = new System.Drawing.Size(478, 108);
             this.groupBoxOrderFeeCustomer.TabIndex = 8;
-            this.groupBoxOrderFeeCustomer.Text = "Order Fee Customer";
+            this.groupBoxOrderFeeCustomer.Text = "Customer";
             // 
             // labelOrderFeeCustomerNumber
             // 
-            this.labelOrderFeeCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelOrderFeeCustomerNumber.Location = new System.Drawing.Point(6, 24);
             this.labelOrderFeeCustomerNumber.Name = "labelOrderFeeCustomerNumber";
             this.labelOrderFeeCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeCustomerNumber.TabIndex = 0;
-            this.labelOrderFeeCustomerNumber.Text = "Order Fee Customer Number";
+            this.labelOrderFeeCustomerNumber.Text = "Customer Number";
             this.labelOrderFeeCustomerNumber.AutoSize = true;
             // 
             // labelOrderFeeCustomerName
             // 
-            this.labelOrderFeeCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelOrderFeeCustomerName.Location = new System.Drawing.Point(6, 78);
             this.labelOrderFeeCustomerName.Name = "labelOrderFeeCustomerName";
             this.labelOrderFeeCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeCustomerName.TabIndex = 1;
-            this.labelOrderFeeCustomerName.Text = "Order Fee Customer Name";
+            this.labelOrderFeeCustomerName.Text = "Customer Name";
             this.labelOrderFeeCustomerName.AutoSize = true;
             // 
             // comboBoxOrderFeeCustomerNumber
             // 
-            this.comboBoxOrderFeeCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxOrderFeeCustomerNumber.Location = new System.Drawing.Point(130, 21);
             this.comboBoxOrderFeeCustomerNumber.Name = "comboBoxOrderFeeCustomerNumber";
+            this.comboBoxOrderFeeCustomerNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderFeeCustomerNumber.TabIndex = 2;
             this.comboBoxOrderFeeCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
             this.comboBoxOrderFeeCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelOrderFeeOrganisationNumber
             // 
-            this.labelOrderFeeOrganisationNumber.Location = new System.Drawing.Point(266, 72);
+            this.labelOrderFeeOrganisationNumber.Location = new System.Drawing.Point(6, 51);
             this.labelOrderFeeOrganisationNumber.Name = "labelOrderFeeOrganisationNumber";
             this.labelOrderFeeOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeOrganisationNumber.TabIndex = 18;
-            this.labelOrderFeeOrganisationNumber.Text = "Order Fee Organisation Number";
+            this.labelOrderFeeOrganisationNumber.Text = "Organisation Number";
             this.labelOrderFeeOrganisationNumber.AutoSize = true;
             // 
             // comboBoxOrderFeeOrganisationNumber
             // 
-            this.comboBoxOrderFeeOrganisationNumber.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxOrderFeeOrganisationNumber.Location = new System.Drawing.Point(130, 48);
             this.comboBoxOrderFeeOrganisationNumber.Name = "comboBoxOrderFeeOrganisationNumber";
+            this.comboBoxOrderFeeOrganisationNumber.Size = new System.Drawing.Size(270, 21);
             this.comboBoxOrderFeeOrganisationNumber.TabIndex = 19;
             this.comboBoxOrderFeeOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
             this.comboBoxOrderFeeOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOrderFeeCustomerName
             // 
-            this.comboBoxOrderFeeCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxOrderFeeCustomerName.Location = new System.Drawing.Point(130, 75);
             this.comboBoxOrderFeeCustomerName.Name = "comboBoxOrderFeeCustomerName";
+            this.comboBoxOrderFeeCustomerName.Size = new System.Drawing.Size(342, 21);
             this.comboBoxOrderFeeCustomerName.TabIndex = 3;
             this.comboBoxOrderFeeCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxOrderFeeCustomer_SelectionChangeCommitted);
             this.comboBoxOrderFeeCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
@@ -6062,47 +6195,47 @@ namespace Ekonomi
             // tabPageBillRemind
             // 
             this.tabPageBillRemind.Controls.Add(this.groupBoxBillRemind1);
-            this.tabPageBillRemind.Controls.Add(this.groupBoxBillRemindSearch);
-            this.tabPageBillRemind.Controls.Add(this.dateTimePickerBillRemindDateFrom);
-            this.tabPageBillRemind.Controls.Add(this.dateTimePickerBillRemindDateTo);
+            this.splitContainer4.Panel2.Controls.Add(this.groupBoxBillRemindSearch);
+            this.groupBoxBillRemindSearch.Controls.Add(this.dateTimePickerBillRemindDateFrom);
+            this.groupBoxBillRemindSearch.Controls.Add(this.dateTimePickerBillRemindDateTo);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindCustomer);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindBill);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindClear);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindDelete);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindSaveChanges);
-            this.tabPageBillRemind.Controls.Add(this.dateTimePickerBillRemindDate);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindBillDate);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindCustomerNumber);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindCustomerName);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindBillNumber);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindNumber);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindDate);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindBillDate);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindCustomerName);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindCustomerNumber);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindBillNumber);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindNumber);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindBilled);
-            this.tabPageBillRemind.Controls.Add(this.dateTimePickerBillRemindDueDate);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindDueDate);
-            this.groupBoxBill.Controls.Add(this.buttonBillRemind);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindCollect);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindPaid);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindTerminated);
+            this.groupBoxBillRemind2.Controls.Add(this.dateTimePickerBillRemindDate);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindBillDate);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindCustomerNumber);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindCustomerName);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindBillNumber);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindNumber);
+            this.groupBoxBillRemind2.Controls.Add(this.labelBillRemindDate);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindBillDate);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindCustomerName);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindCustomerNumber);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindBillNumber);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindNumber);
+            this.groupBoxBillRemind2.Controls.Add(this.checkBoxBillRemindBilled);
+            this.groupBoxBillRemind2.Controls.Add(this.dateTimePickerBillRemindDueDate);
+            this.groupBoxBillRemind2.Controls.Add(this.labelBillRemindDueDate);
+            this.tabPageBill.Controls.Add(this.buttonBillRemind);
+            this.groupBoxBillRemind1.Controls.Add(this.checkBoxBillRemindCollect);
+            this.groupBoxBillRemind1.Controls.Add(this.checkBoxBillRemindPaid);
+            this.groupBoxBillRemind1.Controls.Add(this.checkBoxBillRemindTerminated);
             this.tabPageBillRemind.Controls.Add(this.groupBoxBillRemind2);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindTerminated2);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindPaid2);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindCount);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindCount);
+            this.groupBoxBillRemind2.Controls.Add(this.checkBoxBillRemindTerminated2);
+            this.groupBoxBillRemind2.Controls.Add(this.checkBoxBillRemindPaid2);
+            this.groupBoxBillRemind2.Controls.Add(this.textBoxBillRemindCount);
+            this.groupBoxBillRemind2.Controls.Add(this.labelBillRemindCount);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindComment);
             this.tabPageBillRemind.Controls.Add(this.splitContainer4);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindOther);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindFee);
-            this.tabPageBillRemind.Controls.Add(this.checkBoxBillRemindAccounted);
-            this.tabPageBillRemind.Controls.Add(this.labelBillRemindOrganisationNumber);
-            this.tabPageBillRemind.Controls.Add(this.textBoxBillRemindOrganisationNumber);
+            this.splitContainer5.Panel1.Controls.Add(this.labelBillRemindOther);
+            this.splitContainer5.Panel2.Controls.Add(this.labelBillRemindFee);
+            this.groupBoxBillRemind2.Controls.Add(this.checkBoxBillRemindAccounted);
+            this.groupBoxBillRemind1.Controls.Add(this.labelBillRemindOrganisationNumber);
+            this.groupBoxBillRemind1.Controls.Add(this.textBoxBillRemindOrganisationNumber);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindNote);
-            this.tabPageBillRemind.Controls.Add(this.buttonBillRemindAdvancedSearch);
+            this.groupBoxBillRemindSearch.Controls.Add(this.buttonBillRemindAdvancedSearch);
             this.tabPageBillRemind.Controls.Add(this.buttonBillRemindChangePost);
             this.tabPageBillRemind.Name = "tabPageBillRemind";
             this.tabPageBillRemind.TabIndex = 2;
@@ -6111,10 +6244,11 @@ namespace Ekonomi
             // 
             // groupBoxBillRemind1
             // 
-            this.groupBoxBillRemind1.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxBillRemind1.Location = new System.Drawing.Point(6, 6);
             this.groupBoxBillRemind1.Name = "groupBoxBillRemind1";
+            this.groupBoxBillRemind1.Size = new System.Drawing.Size(346, 157);
             this.groupBoxBillRemind1.TabIndex = 0;
-            this.groupBoxBillRemind1.Text = "Bill Remind1";
+            this.groupBoxBillRemind1.Text = "Bill";
             // 
             // listViewBillRemind
             // 
@@ -6128,7 +6262,7 @@ namespace Ekonomi
             this.columnHeader77,
             this.columnHeader78,
             this.columnHeader79});
-            this.listViewBillRemind.Location = new System.Drawing.Point(6, 20);
+            this.listViewBillRemind.Location = new System.Drawing.Point(4, 72);
             this.listViewBillRemind.Name = "listViewBillRemind";
             this.listViewBillRemind.Size = new System.Drawing.Size(400, 150);
             this.listViewBillRemind.TabIndex = 0;
@@ -6184,119 +6318,123 @@ namespace Ekonomi
             this.groupBoxBillRemindSearch.Controls.Add(this.checkBoxBillRemindSearchBilled);
             this.groupBoxBillRemindSearch.Controls.Add(this.checkBoxBillRemindSearchNotTerminated);
             this.groupBoxBillRemindSearch.Controls.Add(this.checkBoxBillRemindSearchTerminated);
-            this.groupBoxBillRemindSearch.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxBillRemindSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxBillRemindSearch.Name = "groupBoxBillRemindSearch";
+            this.groupBoxBillRemindSearch.Size = new System.Drawing.Size(916, 65);
             this.groupBoxBillRemindSearch.TabIndex = 1;
-            this.groupBoxBillRemindSearch.Text = "Bill Remind Search";
+            this.groupBoxBillRemindSearch.Text = "Search";
             // 
             // checkBoxBillRemindSearchNotPaid
             // 
-            this.checkBoxBillRemindSearchNotPaid.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxBillRemindSearchNotPaid.Location = new System.Drawing.Point(400, 16);
             this.checkBoxBillRemindSearchNotPaid.Name = "checkBoxBillRemindSearchNotPaid";
             this.checkBoxBillRemindSearchNotPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchNotPaid.TabIndex = 0;
-            this.checkBoxBillRemindSearchNotPaid.Text = "Bill Remind Search Not Paid";
+            this.checkBoxBillRemindSearchNotPaid.Text = "Not Paid";
             this.checkBoxBillRemindSearchNotPaid.AutoSize = true;
             this.checkBoxBillRemindSearchNotPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchNotPaid_CheckedChanged);
             // 
             // checkBoxBillRemindSearchPaid
             // 
-            this.checkBoxBillRemindSearchPaid.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxBillRemindSearchPaid.Location = new System.Drawing.Point(340, 16);
             this.checkBoxBillRemindSearchPaid.Name = "checkBoxBillRemindSearchPaid";
             this.checkBoxBillRemindSearchPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchPaid.TabIndex = 1;
-            this.checkBoxBillRemindSearchPaid.Text = "Bill Remind Search Paid";
+            this.checkBoxBillRemindSearchPaid.Text = "Paid";
             this.checkBoxBillRemindSearchPaid.AutoSize = true;
             this.checkBoxBillRemindSearchPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchPaid_CheckedChanged);
             // 
             // checkBoxBillRemindSearchDate
             // 
-            this.checkBoxBillRemindSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxBillRemindSearchDate.Location = new System.Drawing.Point(6, 16);
             this.checkBoxBillRemindSearchDate.Name = "checkBoxBillRemindSearchDate";
             this.checkBoxBillRemindSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchDate.TabIndex = 2;
-            this.checkBoxBillRemindSearchDate.Text = "Bill Remind Search Date";
+            this.checkBoxBillRemindSearchDate.Text = "Date";
             this.checkBoxBillRemindSearchDate.AutoSize = true;
             // 
             // dateTimePickerBillRemindDateFrom
             // 
-            this.dateTimePickerBillRemindDateFrom.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerBillRemindDateFrom.Location = new System.Drawing.Point(66, 14);
             this.dateTimePickerBillRemindDateFrom.Name = "dateTimePickerBillRemindDateFrom";
-            this.dateTimePickerBillRemindDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillRemindDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillRemindDateFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillRemindDateFrom.TabIndex = 2;
             this.dateTimePickerBillRemindDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerBillRemindDateFrom_ValueChanged);
             // 
             // labelBillRemindSearchDate
             // 
-            this.labelBillRemindSearchDate.Location = new System.Drawing.Point(396, 20);
+            this.labelBillRemindSearchDate.Location = new System.Drawing.Point(184, 17);
             this.labelBillRemindSearchDate.Name = "labelBillRemindSearchDate";
             this.labelBillRemindSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindSearchDate.TabIndex = 3;
-            this.labelBillRemindSearchDate.Text = "Bill Remind Search Date";
+            this.labelBillRemindSearchDate.Text = "-";
             this.labelBillRemindSearchDate.AutoSize = true;
             // 
             // dateTimePickerBillRemindDateTo
             // 
-            this.dateTimePickerBillRemindDateTo.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerBillRemindDateTo.Location = new System.Drawing.Point(200, 14);
             this.dateTimePickerBillRemindDateTo.Name = "dateTimePickerBillRemindDateTo";
-            this.dateTimePickerBillRemindDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillRemindDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillRemindDateTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillRemindDateTo.TabIndex = 3;
             // 
             // buttonBillRemindCustomer
             // 
             this.buttonBillRemindCustomer.Name = "buttonBillRemindCustomer";
-            this.buttonBillRemindCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindCustomer.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindCustomer.TabIndex = 4;
-            this.buttonBillRemindCustomer.Text = "Bill Remind Customer";
+            this.buttonBillRemindCustomer.Text = "Customer";
             this.buttonBillRemindCustomer.Click += new System.EventHandler(this.buttonBillRemindCustomer_Click);
             this.buttonBillRemindCustomer.EnabledChanged += new System.EventHandler(this.buttonBillRemindCustomer_EnabledChanged);
             // 
             // buttonBillRemindBill
             // 
             this.buttonBillRemindBill.Name = "buttonBillRemindBill";
-            this.buttonBillRemindBill.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindBill.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindBill.TabIndex = 5;
-            this.buttonBillRemindBill.Text = "Bill Remind Bill";
+            this.buttonBillRemindBill.Text = "Bill";
             this.buttonBillRemindBill.Click += new System.EventHandler(this.buttonBillRemindBill_Click);
             this.buttonBillRemindBill.EnabledChanged += new System.EventHandler(this.buttonBillRemindBill_EnabledChanged);
             // 
             // buttonBillRemindClear
             // 
             this.buttonBillRemindClear.Name = "buttonBillRemindClear";
-            this.buttonBillRemindClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindClear.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindClear.TabIndex = 6;
-            this.buttonBillRemindClear.Text = "Bill Remind Clear";
+            this.buttonBillRemindClear.Text = "Clear";
             this.buttonBillRemindClear.Click += new System.EventHandler(this.buttonBillRemindClear_Click);
             // 
             // buttonBillRemindDelete
             // 
             this.buttonBillRemindDelete.Name = "buttonBillRemindDelete";
-            this.buttonBillRemindDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindDelete.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindDelete.TabIndex = 7;
-            this.buttonBillRemindDelete.Text = "Bill Remind Delete";
+            this.buttonBillRemindDelete.Text = "Delete";
             this.buttonBillRemindDelete.Click += new System.EventHandler(this.buttonBillRemindDelete_Click);
             this.buttonBillRemindDelete.EnabledChanged += new System.EventHandler(this.buttonBillRemindDelete_EnabledChanged);
             // 
             // buttonBillRemindSaveChanges
             // 
             this.buttonBillRemindSaveChanges.Name = "buttonBillRemindSaveChanges";
-            this.buttonBillRemindSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindSaveChanges.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindSaveChanges.TabIndex = 8;
-            this.buttonBillRemindSaveChanges.Text = "Bill Remind Save Changes";
+            this.buttonBillRemindSaveChanges.Text = "Save Changes";
             this.buttonBillRemindSaveChanges.Click += new System.EventHandler(this.buttonBillRemindSaveChanges_Click);
             this.buttonBillRemindSaveChanges.EnabledChanged += new System.EventHandler(this.buttonBillRemindSaveChanges_EnabledChanged);
             // 
             // dateTimePickerBillRemindDate
             // 
-            this.dateTimePickerBillRemindDate.Location = new System.Drawing.Point(526, 20);
+            this.dateTimePickerBillRemindDate.Location = new System.Drawing.Point(100, 15);
             this.dateTimePickerBillRemindDate.Name = "dateTimePickerBillRemindDate";
-            this.dateTimePickerBillRemindDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillRemindDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillRemindDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillRemindDate.TabIndex = 9;
             this.dateTimePickerBillRemindDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillRemindDate_ValueChanged);
             // 
             // textBoxBillRemindBillDate
             // 
-            this.textBoxBillRemindBillDate.Location = new System.Drawing.Point(656, 20);
+            this.textBoxBillRemindBillDate.Location = new System.Drawing.Point(107, 125);
             this.textBoxBillRemindBillDate.Name = "textBoxBillRemindBillDate";
             this.textBoxBillRemindBillDate.Size = new System.Drawing.Size(100, 20);
             this.textBoxBillRemindBillDate.TabIndex = 10;
@@ -6304,160 +6442,169 @@ namespace Ekonomi
             // 
             // textBoxBillRemindCustomerNumber
             // 
-            this.textBoxBillRemindCustomerNumber.Location = new System.Drawing.Point(6, 46);
+            this.textBoxBillRemindCustomerNumber.Location = new System.Drawing.Point(107, 59);
             this.textBoxBillRemindCustomerNumber.Name = "textBoxBillRemindCustomerNumber";
+            this.textBoxBillRemindCustomerNumber.Size = new System.Drawing.Size(126, 20);
             this.textBoxBillRemindCustomerNumber.TabIndex = 11;
             // 
             // textBoxBillRemindCustomerName
             // 
-            this.textBoxBillRemindCustomerName.Location = new System.Drawing.Point(136, 46);
+            this.textBoxBillRemindCustomerName.Location = new System.Drawing.Point(107, 81);
             this.textBoxBillRemindCustomerName.Name = "textBoxBillRemindCustomerName";
+            this.textBoxBillRemindCustomerName.Size = new System.Drawing.Size(126, 20);
             this.textBoxBillRemindCustomerName.TabIndex = 12;
             this.textBoxBillRemindCustomerName.TextChanged += new System.EventHandler(this.textBoxBillRemindCustomerName_TextChanged);
             // 
             // textBoxBillRemindBillNumber
             // 
-            this.textBoxBillRemindBillNumber.Location = new System.Drawing.Point(266, 46);
+            this.textBoxBillRemindBillNumber.Location = new System.Drawing.Point(107, 37);
             this.textBoxBillRemindBillNumber.Name = "textBoxBillRemindBillNumber";
+            this.textBoxBillRemindBillNumber.Size = new System.Drawing.Size(126, 20);
             this.textBoxBillRemindBillNumber.TabIndex = 13;
             // 
             // textBoxBillRemindNumber
             // 
-            this.textBoxBillRemindNumber.Location = new System.Drawing.Point(396, 46);
+            this.textBoxBillRemindNumber.Location = new System.Drawing.Point(107, 15);
             this.textBoxBillRemindNumber.Name = "textBoxBillRemindNumber";
+            this.textBoxBillRemindNumber.Size = new System.Drawing.Size(126, 20);
             this.textBoxBillRemindNumber.TabIndex = 14;
             this.textBoxBillRemindNumber.TextChanged += new System.EventHandler(this.textBoxBillRemindNumber_TextChanged);
             // 
             // labelBillRemindDate
             // 
-            this.labelBillRemindDate.Location = new System.Drawing.Point(526, 46);
+            this.labelBillRemindDate.Location = new System.Drawing.Point(6, 18);
             this.labelBillRemindDate.Name = "labelBillRemindDate";
             this.labelBillRemindDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindDate.TabIndex = 15;
-            this.labelBillRemindDate.Text = "Bill Remind Date";
+            this.labelBillRemindDate.Text = "Date";
             this.labelBillRemindDate.AutoSize = true;
             // 
             // labelBillRemindBillDate
             // 
-            this.labelBillRemindBillDate.Location = new System.Drawing.Point(656, 46);
+            this.labelBillRemindBillDate.Location = new System.Drawing.Point(6, 128);
             this.labelBillRemindBillDate.Name = "labelBillRemindBillDate";
             this.labelBillRemindBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindBillDate.TabIndex = 16;
-            this.labelBillRemindBillDate.Text = "Bill Remind Bill Date";
+            this.labelBillRemindBillDate.Text = "Bill Date";
             this.labelBillRemindBillDate.AutoSize = true;
             // 
             // labelBillRemindCustomerName
             // 
-            this.labelBillRemindCustomerName.Location = new System.Drawing.Point(6, 72);
+            this.labelBillRemindCustomerName.Location = new System.Drawing.Point(6, 84);
             this.labelBillRemindCustomerName.Name = "labelBillRemindCustomerName";
             this.labelBillRemindCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindCustomerName.TabIndex = 17;
-            this.labelBillRemindCustomerName.Text = "Bill Remind Customer Name";
+            this.labelBillRemindCustomerName.Text = "Customer Name";
             this.labelBillRemindCustomerName.AutoSize = true;
             // 
             // labelBillRemindCustomerNumber
             // 
-            this.labelBillRemindCustomerNumber.Location = new System.Drawing.Point(136, 72);
+            this.labelBillRemindCustomerNumber.Location = new System.Drawing.Point(6, 62);
             this.labelBillRemindCustomerNumber.Name = "labelBillRemindCustomerNumber";
             this.labelBillRemindCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindCustomerNumber.TabIndex = 18;
-            this.labelBillRemindCustomerNumber.Text = "Bill Remind Customer Number";
+            this.labelBillRemindCustomerNumber.Text = "Customer No.";
             this.labelBillRemindCustomerNumber.AutoSize = true;
             // 
             // labelBillRemindBillNumber
             // 
-            this.labelBillRemindBillNumber.Location = new System.Drawing.Point(266, 72);
+            this.labelBillRemindBillNumber.Location = new System.Drawing.Point(6, 40);
             this.labelBillRemindBillNumber.Name = "labelBillRemindBillNumber";
             this.labelBillRemindBillNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindBillNumber.TabIndex = 19;
-            this.labelBillRemindBillNumber.Text = "Bill Remind Bill Number";
+            this.labelBillRemindBillNumber.Text = "Bill Number";
             this.labelBillRemindBillNumber.AutoSize = true;
             // 
             // labelBillRemindNumber
             // 
-            this.labelBillRemindNumber.Location = new System.Drawing.Point(396, 72);
+            this.labelBillRemindNumber.Location = new System.Drawing.Point(6, 18);
             this.labelBillRemindNumber.Name = "labelBillRemindNumber";
             this.labelBillRemindNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindNumber.TabIndex = 20;
-            this.labelBillRemindNumber.Text = "Bill Remind Number";
+            this.labelBillRemindNumber.Text = "Number";
             this.labelBillRemindNumber.AutoSize = true;
             // 
             // buttonBillRemindSearch
             // 
             this.buttonBillRemindSearch.Name = "buttonBillRemindSearch";
-            this.buttonBillRemindSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindSearch.TabIndex = 4;
-            this.buttonBillRemindSearch.Text = "Bill Remind Search";
+            this.buttonBillRemindSearch.Text = "Search";
             this.buttonBillRemindSearch.Click += new System.EventHandler(this.buttonBillRemindSearch_Click_1);
             // 
             // checkBoxBillCollect
             // 
             this.checkBoxBillCollect.Name = "checkBoxBillCollect";
+            this.checkBoxBillCollect.Location = new System.Drawing.Point(488, 157);
             this.checkBoxBillCollect.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillCollect.TabIndex = 32;
-            this.checkBoxBillCollect.Text = "Bill Collect";
+            this.checkBoxBillCollect.Text = "Collect";
             this.checkBoxBillCollect.AutoSize = true;
             this.checkBoxBillCollect.CheckedChanged += new System.EventHandler(this.checkBoxBillCollect_CheckedChanged);
             // 
             // labelBillDate
             // 
             this.labelBillDate.Name = "labelBillDate";
+            this.labelBillDate.Location = new System.Drawing.Point(485, 34);
             this.labelBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillDate.TabIndex = 33;
-            this.labelBillDate.Text = "Bill Date";
+            this.labelBillDate.Text = "Date";
             this.labelBillDate.AutoSize = true;
             // 
             // checkBoxBillRemindBilled
             // 
-            this.checkBoxBillRemindBilled.Location = new System.Drawing.Point(526, 72);
+            this.checkBoxBillRemindBilled.Location = new System.Drawing.Point(262, 15);
             this.checkBoxBillRemindBilled.Name = "checkBoxBillRemindBilled";
             this.checkBoxBillRemindBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindBilled.TabIndex = 21;
-            this.checkBoxBillRemindBilled.Text = "Bill Remind Billed";
+            this.checkBoxBillRemindBilled.Text = "Billed";
             this.checkBoxBillRemindBilled.AutoSize = true;
             this.checkBoxBillRemindBilled.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindBilled_CheckedChanged);
             // 
             // dateTimePickerBillRemindDueDate
             // 
-            this.dateTimePickerBillRemindDueDate.Location = new System.Drawing.Point(656, 72);
+            this.dateTimePickerBillRemindDueDate.Location = new System.Drawing.Point(100, 38);
             this.dateTimePickerBillRemindDueDate.Name = "dateTimePickerBillRemindDueDate";
-            this.dateTimePickerBillRemindDueDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillRemindDueDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillRemindDueDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillRemindDueDate.TabIndex = 22;
             this.dateTimePickerBillRemindDueDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillRemindDueDate_ValueChanged);
             // 
             // labelBillRemindDueDate
             // 
-            this.labelBillRemindDueDate.Location = new System.Drawing.Point(6, 98);
+            this.labelBillRemindDueDate.Location = new System.Drawing.Point(6, 41);
             this.labelBillRemindDueDate.Name = "labelBillRemindDueDate";
             this.labelBillRemindDueDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindDueDate.TabIndex = 23;
-            this.labelBillRemindDueDate.Text = "Bill Remind Due Date";
+            this.labelBillRemindDueDate.Text = "Due Date";
             this.labelBillRemindDueDate.AutoSize = true;
             // 
             // buttonBillRemind
             // 
             this.buttonBillRemind.Name = "buttonBillRemind";
-            this.buttonBillRemind.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemind.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemind.TabIndex = 24;
-            this.buttonBillRemind.Text = "Bill Remind";
+            this.buttonBillRemind.Text = "Remind";
             this.buttonBillRemind.Click += new System.EventHandler(this.buttonBillRemind_Click);
             this.buttonBillRemind.EnabledChanged += new System.EventHandler(this.buttonBillRemind_EnabledChanged);
             // 
             // checkBoxBillRemindCollect
             // 
             this.checkBoxBillRemindCollect.Name = "checkBoxBillRemindCollect";
+            this.checkBoxBillRemindCollect.Location = new System.Drawing.Point(239, 61);
             this.checkBoxBillRemindCollect.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindCollect.TabIndex = 25;
-            this.checkBoxBillRemindCollect.Text = "Bill Remind Collect";
+            this.checkBoxBillRemindCollect.Text = "Collect";
             this.checkBoxBillRemindCollect.AutoSize = true;
             this.checkBoxBillRemindCollect.MouseClick += new System.Windows.Forms.MouseEventHandler(this.checkBoxBillRemindCollect_MouseClick);
             // 
             // checkBoxBillRemindPaid
             // 
             this.checkBoxBillRemindPaid.Name = "checkBoxBillRemindPaid";
+            this.checkBoxBillRemindPaid.Location = new System.Drawing.Point(239, 15);
             this.checkBoxBillRemindPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindPaid.TabIndex = 26;
-            this.checkBoxBillRemindPaid.Text = "Bill Remind Paid";
+            this.checkBoxBillRemindPaid.Text = "Paid";
             this.checkBoxBillRemindPaid.AutoSize = true;
             this.checkBoxBillRemindPaid.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindPaid_CheckedChanged);
             this.checkBoxBillRemindPaid.MouseClick += new System.Windows.Forms.MouseEventHandler(this.checkBoxBillRemindPaid_MouseClick);
@@ -6474,79 +6621,80 @@ namespace Ekonomi
             // 
             // checkBoxBillSearchCollect
             // 
-            this.checkBoxBillSearchCollect.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxBillSearchCollect.Location = new System.Drawing.Point(66, 40);
             this.checkBoxBillSearchCollect.Name = "checkBoxBillSearchCollect";
             this.checkBoxBillSearchCollect.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchCollect.TabIndex = 8;
-            this.checkBoxBillSearchCollect.Text = "Bill Search Collect";
+            this.checkBoxBillSearchCollect.Text = "Collect";
             this.checkBoxBillSearchCollect.AutoSize = true;
             // 
             // checkBoxBillSearchNotTerminated
             // 
-            this.checkBoxBillSearchNotTerminated.Location = new System.Drawing.Point(266, 46);
+            this.checkBoxBillSearchNotTerminated.Location = new System.Drawing.Point(240, 40);
             this.checkBoxBillSearchNotTerminated.Name = "checkBoxBillSearchNotTerminated";
             this.checkBoxBillSearchNotTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchNotTerminated.TabIndex = 9;
-            this.checkBoxBillSearchNotTerminated.Text = "Bill Search Not Terminated";
+            this.checkBoxBillSearchNotTerminated.Text = "Not Terminated";
             this.checkBoxBillSearchNotTerminated.AutoSize = true;
             this.checkBoxBillSearchNotTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchNotTerminated_CheckedChanged);
             // 
             // checkBoxBillSearchTerminated
             // 
-            this.checkBoxBillSearchTerminated.Location = new System.Drawing.Point(396, 46);
+            this.checkBoxBillSearchTerminated.Location = new System.Drawing.Point(140, 40);
             this.checkBoxBillSearchTerminated.Name = "checkBoxBillSearchTerminated";
             this.checkBoxBillSearchTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchTerminated.TabIndex = 10;
-            this.checkBoxBillSearchTerminated.Text = "Bill Search Terminated";
+            this.checkBoxBillSearchTerminated.Text = "Terminated";
             this.checkBoxBillSearchTerminated.AutoSize = true;
             this.checkBoxBillSearchTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillSearchTerminated_CheckedChanged);
             // 
             // checkBoxBillRemindTerminated
             // 
             this.checkBoxBillRemindTerminated.Name = "checkBoxBillRemindTerminated";
+            this.checkBoxBillRemindTerminated.Location = new System.Drawing.Point(239, 38);
             this.checkBoxBillRemindTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindTerminated.TabIndex = 27;
-            this.checkBoxBillRemindTerminated.Text = "Bill Remind Terminated";
+            this.checkBoxBillRemindTerminated.Text = "Terminated";
             this.checkBoxBillRemindTerminated.AutoSize = true;
             this.checkBoxBillRemindTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindTerminated_CheckedChanged);
             // 
             // checkBoxBillRemindSearchNotBilled
             // 
-            this.checkBoxBillRemindSearchNotBilled.Location = new System.Drawing.Point(526, 20);
+            this.checkBoxBillRemindSearchNotBilled.Location = new System.Drawing.Point(550, 16);
             this.checkBoxBillRemindSearchNotBilled.Name = "checkBoxBillRemindSearchNotBilled";
             this.checkBoxBillRemindSearchNotBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchNotBilled.TabIndex = 5;
-            this.checkBoxBillRemindSearchNotBilled.Text = "Bill Remind Search Not Billed";
+            this.checkBoxBillRemindSearchNotBilled.Text = "Not Billed";
             this.checkBoxBillRemindSearchNotBilled.AutoSize = true;
             this.checkBoxBillRemindSearchNotBilled.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchNotBilled_CheckedChanged);
             // 
             // checkBoxBillRemindSearchBilled
             // 
-            this.checkBoxBillRemindSearchBilled.Location = new System.Drawing.Point(656, 20);
+            this.checkBoxBillRemindSearchBilled.Location = new System.Drawing.Point(480, 16);
             this.checkBoxBillRemindSearchBilled.Name = "checkBoxBillRemindSearchBilled";
             this.checkBoxBillRemindSearchBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchBilled.TabIndex = 6;
-            this.checkBoxBillRemindSearchBilled.Text = "Bill Remind Search Billed";
+            this.checkBoxBillRemindSearchBilled.Text = "Billed";
             this.checkBoxBillRemindSearchBilled.AutoSize = true;
             this.checkBoxBillRemindSearchBilled.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchBilled_CheckedChanged);
             // 
             // checkBoxBillRemindSearchNotTerminated
             // 
-            this.checkBoxBillRemindSearchNotTerminated.Location = new System.Drawing.Point(6, 46);
+            this.checkBoxBillRemindSearchNotTerminated.Location = new System.Drawing.Point(106, 40);
             this.checkBoxBillRemindSearchNotTerminated.Name = "checkBoxBillRemindSearchNotTerminated";
             this.checkBoxBillRemindSearchNotTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchNotTerminated.TabIndex = 7;
-            this.checkBoxBillRemindSearchNotTerminated.Text = "Bill Remind Search Not Terminated";
+            this.checkBoxBillRemindSearchNotTerminated.Text = "Not Terminated";
             this.checkBoxBillRemindSearchNotTerminated.AutoSize = true;
             this.checkBoxBillRemindSearchNotTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchNotTerminated_CheckedChanged);
             // 
             // checkBoxBillRemindSearchTerminated
             // 
-            this.checkBoxBillRemindSearchTerminated.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxBillRemindSearchTerminated.Location = new System.Drawing.Point(6, 40);
             this.checkBoxBillRemindSearchTerminated.Name = "checkBoxBillRemindSearchTerminated";
             this.checkBoxBillRemindSearchTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchTerminated.TabIndex = 8;
-            this.checkBoxBillRemindSearchTerminated.Text = "Bill Remind Search Terminated";
+            this.checkBoxBillRemindSearchTerminated.Text = "Terminated";
             this.checkBoxBillRemindSearchTerminated.AutoSize = true;
             this.checkBoxBillRemindSearchTerminated.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindSearchTerminated_CheckedChanged);
             // 
@@ -6564,172 +6712,189 @@ namespace Ekonomi
             this.groupBoxCreditBill.Controls.Add(this.labelCreditBillCustomerName);
             this.groupBoxCreditBill.Controls.Add(this.labelCreditBillNumber);
             this.groupBoxCreditBill.Controls.Add(this.textBoxCreditBillVat);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillCustomer);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillDelete);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillClear);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillSaveChanges);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillCustomer);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillDelete);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillClear);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillSaveChanges);
             this.groupBoxCreditBill.Controls.Add(this.dateTimePickerCreditBillDate);
             this.groupBoxCreditBill.Controls.Add(this.labelCreditBillDate);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillBilled);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillTerminated);
-            this.groupBoxCreditBill.Controls.Add(this.dateTimePickerCreditBillDateTo);
-            this.groupBoxCreditBill.Controls.Add(this.dateTimePickerCreditBillDateFrom);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBill);
+            this.groupBoxCreditBillSearch.Controls.Add(this.dateTimePickerCreditBillDateTo);
+            this.groupBoxCreditBillSearch.Controls.Add(this.dateTimePickerCreditBillDateFrom);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBill);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillAccounted);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillComment);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillComment);
             this.groupBoxCreditBill.Controls.Add(this.labelCreditBillOrganisationNumber);
             this.groupBoxCreditBill.Controls.Add(this.textBoxCreditBillOrganisationNumber);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillNote);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillNote);
             this.groupBoxCreditBillSearch.Controls.Add(this.buttonCreditBillAdvancedSearch);
-            this.groupBoxCreditBill.Controls.Add(this.buttonCreditBillDeletePost);
+            this.tabPageCreditBill.Controls.Add(this.buttonCreditBillDeletePost);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillActualLoss);
             this.groupBoxCreditBill.Controls.Add(this.checkBoxCreditBillSuspectedLoss);
-            this.groupBoxCreditBill.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxCreditBill.Location = new System.Drawing.Point(6, 6);
             this.groupBoxCreditBill.Name = "groupBoxCreditBill";
+            this.groupBoxCreditBill.Size = new System.Drawing.Size(741, 159);
             this.groupBoxCreditBill.TabIndex = 0;
             this.groupBoxCreditBill.Text = "Credit Bill";
             // 
             // textBoxCreditBillTotalPriceIncl
             // 
             this.textBoxCreditBillTotalPriceIncl.Name = "textBoxCreditBillTotalPriceIncl";
+            this.textBoxCreditBillTotalPriceIncl.Size = new System.Drawing.Size(45, 20);
+            this.textBoxCreditBillTotalPriceIncl.Location = new System.Drawing.Point(426, 36);
             this.textBoxCreditBillTotalPriceIncl.TabIndex = 0;
             // 
             // textBoxCreditBillTotalPriceExcl
             // 
             this.textBoxCreditBillTotalPriceExcl.Name = "textBoxCreditBillTotalPriceExcl";
+            this.textBoxCreditBillTotalPriceExcl.Size = new System.Drawing.Size(45, 20);
+            this.textBoxCreditBillTotalPriceExcl.Location = new System.Drawing.Point(426, 15);
             this.textBoxCreditBillTotalPriceExcl.TabIndex = 1;
             // 
             // labelCreditBillVat
             // 
             this.labelCreditBillVat.Name = "labelCreditBillVat";
+            this.labelCreditBillVat.Location = new System.Drawing.Point(293, 57);
             this.labelCreditBillVat.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillVat.TabIndex = 2;
-            this.labelCreditBillVat.Text = "Credit Bill Vat";
+            this.labelCreditBillVat.Text = "Vat";
             this.labelCreditBillVat.AutoSize = true;
             // 
             // labelCreditBillTotalPriceIncl
             // 
             this.labelCreditBillTotalPriceIncl.Name = "labelCreditBillTotalPriceIncl";
+            this.labelCreditBillTotalPriceIncl.Location = new System.Drawing.Point(293, 38);
             this.labelCreditBillTotalPriceIncl.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillTotalPriceIncl.TabIndex = 3;
-            this.labelCreditBillTotalPriceIncl.Text = "Credit Bill Total Price Incl";
+            this.labelCreditBillTotalPriceIncl.Text = "Total Price Incl";
             this.labelCreditBillTotalPriceIncl.AutoSize = true;
             // 
             // labelCreditBillTotalPriceExcl
             // 
             this.labelCreditBillTotalPriceExcl.Name = "labelCreditBillTotalPriceExcl";
+            this.labelCreditBillTotalPriceExcl.Location = new System.Drawing.Point(293, 18);
             this.labelCreditBillTotalPriceExcl.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillTotalPriceExcl.TabIndex = 4;
-            this.labelCreditBillTotalPriceExcl.Text = "Credit Bill Total Price Excl";
+            this.labelCreditBillTotalPriceExcl.Text = "Total Price Excl";
             this.labelCreditBillTotalPriceExcl.AutoSize = true;
             // 
             // textBoxCreditBillCustomerNumber
             // 
-            this.textBoxCreditBillCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.textBoxCreditBillCustomerNumber.Location = new System.Drawing.Point(110, 37);
             this.textBoxCreditBillCustomerNumber.Name = "textBoxCreditBillCustomerNumber";
+            this.textBoxCreditBillCustomerNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxCreditBillCustomerNumber.TabIndex = 5;
             // 
             // textBoxCreditBillCustomerName
             // 
-            this.textBoxCreditBillCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.textBoxCreditBillCustomerName.Location = new System.Drawing.Point(110, 59);
             this.textBoxCreditBillCustomerName.Name = "textBoxCreditBillCustomerName";
+            this.textBoxCreditBillCustomerName.Size = new System.Drawing.Size(156, 20);
             this.textBoxCreditBillCustomerName.TabIndex = 6;
             // 
             // textBoxCreditBillNumber
             // 
-            this.textBoxCreditBillNumber.Location = new System.Drawing.Point(266, 20);
+            this.textBoxCreditBillNumber.Location = new System.Drawing.Point(110, 15);
             this.textBoxCreditBillNumber.Name = "textBoxCreditBillNumber";
+            this.textBoxCreditBillNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxCreditBillNumber.TabIndex = 7;
             this.textBoxCreditBillNumber.TextChanged += new System.EventHandler(this.textBoxCreditBillNumber_TextChanged);
             // 
             // labelCreditBillCustomerNumber
             // 
-            this.labelCreditBillCustomerNumber.Location = new System.Drawing.Point(396, 20);
+            this.labelCreditBillCustomerNumber.Location = new System.Drawing.Point(6, 40);
             this.labelCreditBillCustomerNumber.Name = "labelCreditBillCustomerNumber";
             this.labelCreditBillCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillCustomerNumber.TabIndex = 8;
-            this.labelCreditBillCustomerNumber.Text = "Credit Bill Customer Number";
+            this.labelCreditBillCustomerNumber.Text = "Customer No.";
             this.labelCreditBillCustomerNumber.AutoSize = true;
             // 
             // labelCreditBillCustomerName
             // 
-            this.labelCreditBillCustomerName.Location = new System.Drawing.Point(526, 20);
+            this.labelCreditBillCustomerName.Location = new System.Drawing.Point(6, 62);
             this.labelCreditBillCustomerName.Name = "labelCreditBillCustomerName";
             this.labelCreditBillCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillCustomerName.TabIndex = 9;
-            this.labelCreditBillCustomerName.Text = "Credit Bill Customer Name";
+            this.labelCreditBillCustomerName.Text = "Customer Name";
             this.labelCreditBillCustomerName.AutoSize = true;
             // 
             // labelCreditBillNumber
             // 
-            this.labelCreditBillNumber.Location = new System.Drawing.Point(656, 20);
+            this.labelCreditBillNumber.Location = new System.Drawing.Point(6, 18);
             this.labelCreditBillNumber.Name = "labelCreditBillNumber";
             this.labelCreditBillNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillNumber.TabIndex = 10;
-            this.labelCreditBillNumber.Text = "Credit Bill Number";
+            this.labelCreditBillNumber.Text = "Bill Number";
             this.labelCreditBillNumber.AutoSize = true;
             // 
             // textBoxCreditBillVat
             // 
             this.textBoxCreditBillVat.Name = "textBoxCreditBillVat";
+            this.textBoxCreditBillVat.Size = new System.Drawing.Size(45, 20);
+            this.textBoxCreditBillVat.Location = new System.Drawing.Point(426, 57);
             this.textBoxCreditBillVat.TabIndex = 11;
             // 
             // buttonCreditBillCustomer
             // 
             this.buttonCreditBillCustomer.Name = "buttonCreditBillCustomer";
-            this.buttonCreditBillCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillCustomer.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillCustomer.TabIndex = 12;
-            this.buttonCreditBillCustomer.Text = "Credit Bill Customer";
+            this.buttonCreditBillCustomer.Text = "Customer";
             this.buttonCreditBillCustomer.Click += new System.EventHandler(this.buttonCreditBillCustomer_Click);
             this.buttonCreditBillCustomer.EnabledChanged += new System.EventHandler(this.buttonCreditBillCustomer_EnabledChanged);
             // 
             // buttonCreditBillDelete
             // 
             this.buttonCreditBillDelete.Name = "buttonCreditBillDelete";
-            this.buttonCreditBillDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillDelete.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillDelete.TabIndex = 13;
-            this.buttonCreditBillDelete.Text = "Credit Bill Delete";
+            this.buttonCreditBillDelete.Text = "Delete";
             this.buttonCreditBillDelete.Click += new System.EventHandler(this.buttonCreditBillDelete_Click);
             this.buttonCreditBillDelete.EnabledChanged += new System.EventHandler(this.buttonCreditBillDelete_EnabledChanged);
             // 
             // buttonCreditBillClear
             // 
             this.buttonCreditBillClear.Name = "buttonCreditBillClear";
-            this.buttonCreditBillClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillClear.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillClear.TabIndex = 14;
-            this.buttonCreditBillClear.Text = "Credit Bill Clear";
+            this.buttonCreditBillClear.Text = "Clear";
             this.buttonCreditBillClear.Click += new System.EventHandler(this.buttonCreditBillClear_Click);
             // 
             // buttonCreditBillSaveChanges
             // 
             this.buttonCreditBillSaveChanges.Name = "buttonCreditBillSaveChanges";
-            this.buttonCreditBillSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillSaveChanges.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillSaveChanges.TabIndex = 15;
-            this.buttonCreditBillSaveChanges.Text = "Credit Bill Save Changes";
+            this.buttonCreditBillSaveChanges.Text = "Save Changes";
             this.buttonCreditBillSaveChanges.Click += new System.EventHandler(this.buttonCreditBillSaveChanges_Click);
             this.buttonCreditBillSaveChanges.EnabledChanged += new System.EventHandler(this.buttonCreditBillSaveChanges_EnabledChanged);
             // 
             // dateTimePickerCreditBillDate
             // 
             this.dateTimePickerCreditBillDate.Name = "dateTimePickerCreditBillDate";
-            this.dateTimePickerCreditBillDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCreditBillDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerCreditBillDate.Location = new System.Drawing.Point(569, 35);
+            this.dateTimePickerCreditBillDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCreditBillDate.TabIndex = 16;
             this.dateTimePickerCreditBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerCreditBillDate_ValueChanged);
             // 
             // labelCreditBillDate
             // 
             this.labelCreditBillDate.Name = "labelCreditBillDate";
+            this.labelCreditBillDate.Location = new System.Drawing.Point(491, 38);
             this.labelCreditBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillDate.TabIndex = 17;
-            this.labelCreditBillDate.Text = "Credit Bill Date";
+            this.labelCreditBillDate.Text = "Date";
             this.labelCreditBillDate.AutoSize = true;
             // 
             // checkBoxCreditBillBilled
             // 
             this.checkBoxCreditBillBilled.Name = "checkBoxCreditBillBilled";
+            this.checkBoxCreditBillBilled.Location = new System.Drawing.Point(494, 17);
             this.checkBoxCreditBillBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillBilled.TabIndex = 18;
-            this.checkBoxCreditBillBilled.Text = "Credit Bill Billed";
+            this.checkBoxCreditBillBilled.Text = "Billed";
             this.checkBoxCreditBillBilled.AutoSize = true;
             this.checkBoxCreditBillBilled.CheckedChanged += new System.EventHandler(this.checkBoxCreditBillBilled_CheckedChanged);
             // 
@@ -6747,7 +6912,7 @@ namespace Ekonomi
             this.columnHeader87,
             new System.Windows.Forms.ColumnHeader { Text = "Credit Bill Posts Amount" },
             new System.Windows.Forms.ColumnHeader { Text = "Credit Bill Posts Total Price" }});
-            this.listViewCreditBillPosts.Location = new System.Drawing.Point(6, 20);
+            this.listViewCreditBillPosts.Location = new System.Drawing.Point(4, 4);
             this.listViewCreditBillPosts.Name = "listViewCreditBillPosts";
             this.listViewCreditBillPosts.Size = new System.Drawing.Size(400, 150);
             this.listViewCreditBillPosts.TabIndex = 1;
@@ -6789,9 +6954,10 @@ namespace Ekonomi
             // checkBoxCreditBillTerminated
             // 
             this.checkBoxCreditBillTerminated.Name = "checkBoxCreditBillTerminated";
+            this.checkBoxCreditBillTerminated.Location = new System.Drawing.Point(494, 61);
             this.checkBoxCreditBillTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillTerminated.TabIndex = 19;
-            this.checkBoxCreditBillTerminated.Text = "Credit Bill Terminated";
+            this.checkBoxCreditBillTerminated.Text = "Terminated";
             this.checkBoxCreditBillTerminated.AutoSize = true;
             this.checkBoxCreditBillTerminated.CheckedChanged += new System.EventHandler(this.checkBoxCreditBillTerminated_CheckedChanged);
             // 
@@ -6800,58 +6966,61 @@ namespace Ekonomi
             this.groupBoxCreditBillSearch.Controls.Add(this.buttonCreditBillSearch);
             this.groupBoxCreditBillSearch.Controls.Add(this.labelCreditBillSearchDate);
             this.groupBoxCreditBillSearch.Controls.Add(this.checkBoxCreditBillSearchDate);
-            this.groupBoxCreditBillSearch.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxCreditBillSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxCreditBillSearch.Name = "groupBoxCreditBillSearch";
+            this.groupBoxCreditBillSearch.Size = new System.Drawing.Size(916, 43);
             this.groupBoxCreditBillSearch.TabIndex = 1;
-            this.groupBoxCreditBillSearch.Text = "Credit Bill Search";
+            this.groupBoxCreditBillSearch.Text = "Search";
             // 
             // buttonCreditBillSearch
             // 
             this.buttonCreditBillSearch.Name = "buttonCreditBillSearch";
-            this.buttonCreditBillSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillSearch.TabIndex = 0;
-            this.buttonCreditBillSearch.Text = "Credit Bill Search";
+            this.buttonCreditBillSearch.Text = "Search";
             this.buttonCreditBillSearch.Click += new System.EventHandler(this.buttonCreditBillSearch_Click);
             // 
             // dateTimePickerCreditBillDateTo
             // 
-            this.dateTimePickerCreditBillDateTo.Location = new System.Drawing.Point(6, 46);
+            this.dateTimePickerCreditBillDateTo.Location = new System.Drawing.Point(200, 16);
             this.dateTimePickerCreditBillDateTo.Name = "dateTimePickerCreditBillDateTo";
-            this.dateTimePickerCreditBillDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCreditBillDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerCreditBillDateTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCreditBillDateTo.TabIndex = 20;
             // 
             // labelCreditBillSearchDate
             // 
-            this.labelCreditBillSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.labelCreditBillSearchDate.Location = new System.Drawing.Point(184, 19);
             this.labelCreditBillSearchDate.Name = "labelCreditBillSearchDate";
             this.labelCreditBillSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillSearchDate.TabIndex = 1;
-            this.labelCreditBillSearchDate.Text = "Credit Bill Search Date";
+            this.labelCreditBillSearchDate.Text = "-";
             this.labelCreditBillSearchDate.AutoSize = true;
             // 
             // dateTimePickerCreditBillDateFrom
             // 
-            this.dateTimePickerCreditBillDateFrom.Location = new System.Drawing.Point(136, 46);
+            this.dateTimePickerCreditBillDateFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerCreditBillDateFrom.Name = "dateTimePickerCreditBillDateFrom";
-            this.dateTimePickerCreditBillDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCreditBillDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerCreditBillDateFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCreditBillDateFrom.TabIndex = 21;
             this.dateTimePickerCreditBillDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerCreditBillDateFrom_ValueChanged);
             // 
             // checkBoxCreditBillSearchDate
             // 
-            this.checkBoxCreditBillSearchDate.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxCreditBillSearchDate.Location = new System.Drawing.Point(6, 18);
             this.checkBoxCreditBillSearchDate.Name = "checkBoxCreditBillSearchDate";
             this.checkBoxCreditBillSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillSearchDate.TabIndex = 2;
-            this.checkBoxCreditBillSearchDate.Text = "Credit Bill Search Date";
+            this.checkBoxCreditBillSearchDate.Text = "Date";
             this.checkBoxCreditBillSearchDate.AutoSize = true;
             // 
             // buttonCreditBill
             // 
             this.buttonCreditBill.Name = "buttonCreditBill";
-            this.buttonCreditBill.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBill.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBill.TabIndex = 22;
-            this.buttonCreditBill.Text = "Credit Bill";
+            this.buttonCreditBill.Text = "Bill";
             this.buttonCreditBill.Click += new System.EventHandler(this.buttonCreditBill_Click);
             this.buttonCreditBill.EnabledChanged += new System.EventHandler(this.buttonCreditBill_EnabledChanged);
             // 
@@ -6873,14 +7042,17 @@ namespace Ekonomi
             // labelBillCreditPrice
             // 
             this.labelBillCreditPrice.Name = "labelBillCreditPrice";
+            this.labelBillCreditPrice.Location = new System.Drawing.Point(269, 102);
             this.labelBillCreditPrice.Size = new System.Drawing.Size(100, 13);
             this.labelBillCreditPrice.TabIndex = 34;
-            this.labelBillCreditPrice.Text = "Bill Credit Price";
+            this.labelBillCreditPrice.Text = "Credit Price";
             this.labelBillCreditPrice.AutoSize = true;
             // 
             // textBoxBillTotalPriceCredit
             // 
             this.textBoxBillTotalPriceCredit.Name = "textBoxBillTotalPriceCredit";
+            this.textBoxBillTotalPriceCredit.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillTotalPriceCredit.Location = new System.Drawing.Point(432, 101);
             this.textBoxBillTotalPriceCredit.TabIndex = 35;
             // 
             // checkBoxCustomerInactive
@@ -6905,47 +7077,50 @@ namespace Ekonomi
             // 
             // textBoxBillCurrency
             // 
-            this.textBoxBillCurrency.Location = new System.Drawing.Point(526, 46);
+            this.textBoxBillCurrency.Location = new System.Drawing.Point(110, 167);
             this.textBoxBillCurrency.Name = "textBoxBillCurrency";
             this.textBoxBillCurrency.Size = new System.Drawing.Size(100, 20);
             this.textBoxBillCurrency.TabIndex = 36;
             // 
             // labelBillCurrency
             // 
-            this.labelBillCurrency.Location = new System.Drawing.Point(656, 46);
+            this.labelBillCurrency.Location = new System.Drawing.Point(6, 170);
             this.labelBillCurrency.Name = "labelBillCurrency";
             this.labelBillCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelBillCurrency.TabIndex = 37;
-            this.labelBillCurrency.Text = "Bill Currency";
+            this.labelBillCurrency.Text = "Currency";
             this.labelBillCurrency.AutoSize = true;
             // 
             // labelBillRound
             // 
             this.labelBillRound.Name = "labelBillRound";
+            this.labelBillRound.Location = new System.Drawing.Point(269, 58);
             this.labelBillRound.Size = new System.Drawing.Size(100, 13);
             this.labelBillRound.TabIndex = 38;
-            this.labelBillRound.Text = "Bill Round";
+            this.labelBillRound.Text = "Round";
             this.labelBillRound.AutoSize = true;
             // 
             // textBoxBillRound
             // 
             this.textBoxBillRound.Name = "textBoxBillRound";
+            this.textBoxBillRound.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillRound.Location = new System.Drawing.Point(432, 57);
             this.textBoxBillRound.TabIndex = 39;
             // 
             // labelPaymentCurrency
             // 
-            this.labelPaymentCurrency.Location = new System.Drawing.Point(266, 98);
+            this.labelPaymentCurrency.Location = new System.Drawing.Point(6, 64);
             this.labelPaymentCurrency.Name = "labelPaymentCurrency";
             this.labelPaymentCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentCurrency.TabIndex = 25;
-            this.labelPaymentCurrency.Text = "Payment Currency";
+            this.labelPaymentCurrency.Text = "Currency";
             this.labelPaymentCurrency.AutoSize = true;
             // 
             // comboBoxPaymentCurrency
             // 
-            this.comboBoxPaymentCurrency.Location = new System.Drawing.Point(396, 98);
+            this.comboBoxPaymentCurrency.Location = new System.Drawing.Point(110, 61);
             this.comboBoxPaymentCurrency.Name = "comboBoxPaymentCurrency";
-            this.comboBoxPaymentCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxPaymentCurrency.Size = new System.Drawing.Size(80, 21);
             this.comboBoxPaymentCurrency.TabIndex = 26;
             this.comboBoxPaymentCurrency.EnabledChanged += new System.EventHandler(this.comboBoxPaymentCurrency_EnabledChanged);
             // 
@@ -6977,75 +7152,85 @@ namespace Ekonomi
             // 
             // textBoxTemplateAgreementMonthlyPrice5
             // 
+            this.textBoxTemplateAgreementMonthlyPrice5.Location = new System.Drawing.Point(219, 152);
             this.textBoxTemplateAgreementMonthlyPrice5.Name = "textBoxTemplateAgreementMonthlyPrice5";
-            this.textBoxTemplateAgreementMonthlyPrice5.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementMonthlyPrice5.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementMonthlyPrice5.TabIndex = 10;
             this.textBoxTemplateAgreementMonthlyPrice5.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementMonthlyPrice5_TextChanged);
             // 
             // textBoxTemplateAgreementMonthlyPrice4
             // 
+            this.textBoxTemplateAgreementMonthlyPrice4.Location = new System.Drawing.Point(219, 126);
             this.textBoxTemplateAgreementMonthlyPrice4.Name = "textBoxTemplateAgreementMonthlyPrice4";
-            this.textBoxTemplateAgreementMonthlyPrice4.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementMonthlyPrice4.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementMonthlyPrice4.TabIndex = 11;
             this.textBoxTemplateAgreementMonthlyPrice4.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementMonthlyPrice4_TextChanged);
             // 
             // textBoxTemplateAgreementMonthlyPrice3
             // 
+            this.textBoxTemplateAgreementMonthlyPrice3.Location = new System.Drawing.Point(219, 100);
             this.textBoxTemplateAgreementMonthlyPrice3.Name = "textBoxTemplateAgreementMonthlyPrice3";
-            this.textBoxTemplateAgreementMonthlyPrice3.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementMonthlyPrice3.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementMonthlyPrice3.TabIndex = 12;
             this.textBoxTemplateAgreementMonthlyPrice3.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementMonthlyPrice3_TextChanged);
             // 
             // textBoxTemplateAgreementMonthlyPrice2
             // 
+            this.textBoxTemplateAgreementMonthlyPrice2.Location = new System.Drawing.Point(219, 74);
             this.textBoxTemplateAgreementMonthlyPrice2.Name = "textBoxTemplateAgreementMonthlyPrice2";
-            this.textBoxTemplateAgreementMonthlyPrice2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementMonthlyPrice2.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementMonthlyPrice2.TabIndex = 13;
             this.textBoxTemplateAgreementMonthlyPrice2.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementMonthlyPrice2_TextChanged);
             // 
             // textBoxTemplateAgreementMonthlyPrice1
             // 
+            this.textBoxTemplateAgreementMonthlyPrice1.Location = new System.Drawing.Point(219, 48);
             this.textBoxTemplateAgreementMonthlyPrice1.Name = "textBoxTemplateAgreementMonthlyPrice1";
-            this.textBoxTemplateAgreementMonthlyPrice1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementMonthlyPrice1.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementMonthlyPrice1.TabIndex = 14;
             this.textBoxTemplateAgreementMonthlyPrice1.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementMonthlyPrice1_TextChanged);
             // 
             // labelTemplateAgreementAnnualPrice
             // 
+            this.labelTemplateAgreementAnnualPrice.Location = new System.Drawing.Point(388, 32);
             this.labelTemplateAgreementAnnualPrice.Name = "labelTemplateAgreementAnnualPrice";
             this.labelTemplateAgreementAnnualPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementAnnualPrice.TabIndex = 15;
-            this.labelTemplateAgreementAnnualPrice.Text = "Template Agreement Annual Price";
+            this.labelTemplateAgreementAnnualPrice.Text = "Annual Price";
             this.labelTemplateAgreementAnnualPrice.AutoSize = true;
             // 
             // labelTemplateAgreementMonthlyPrice
             // 
+            this.labelTemplateAgreementMonthlyPrice.Location = new System.Drawing.Point(216, 32);
             this.labelTemplateAgreementMonthlyPrice.Name = "labelTemplateAgreementMonthlyPrice";
             this.labelTemplateAgreementMonthlyPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementMonthlyPrice.TabIndex = 16;
-            this.labelTemplateAgreementMonthlyPrice.Text = "Template Agreement Monthly Price";
+            this.labelTemplateAgreementMonthlyPrice.Text = "Monthly Price";
             this.labelTemplateAgreementMonthlyPrice.AutoSize = true;
             // 
             // textBoxOrderAgreementMonthlyTotalPrice
             // 
+            this.textBoxOrderAgreementMonthlyTotalPrice.Location = new System.Drawing.Point(555, 29);
             this.textBoxOrderAgreementMonthlyTotalPrice.Name = "textBoxOrderAgreementMonthlyTotalPrice";
-            this.textBoxOrderAgreementMonthlyTotalPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementMonthlyTotalPrice.Size = new System.Drawing.Size(67, 20);
             this.textBoxOrderAgreementMonthlyTotalPrice.TabIndex = 47;
             // 
             // textBoxOrderAgreementMonthlyPrice
             // 
+            this.textBoxOrderAgreementMonthlyPrice.Location = new System.Drawing.Point(481, 29);
             this.textBoxOrderAgreementMonthlyPrice.Name = "textBoxOrderAgreementMonthlyPrice";
-            this.textBoxOrderAgreementMonthlyPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementMonthlyPrice.Size = new System.Drawing.Size(70, 20);
             this.textBoxOrderAgreementMonthlyPrice.TabIndex = 48;
             this.textBoxOrderAgreementMonthlyPrice.Leave += new System.EventHandler(this.textBoxOrderAgreementMonthlyPrice_Leave);
             this.textBoxOrderAgreementMonthlyPrice.TextChanged += new System.EventHandler(this.textBoxOrderAgreementMonthlyPrice_TextChanged);
             // 
             // labelOrderAgreementPerYear
             // 
+            this.labelOrderAgreementPerYear.Location = new System.Drawing.Point(414, 52);
             this.labelOrderAgreementPerYear.Name = "labelOrderAgreementPerYear";
             this.labelOrderAgreementPerYear.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementPerYear.TabIndex = 49;
-            this.labelOrderAgreementPerYear.Text = "Order Agreement Per Year";
+            this.labelOrderAgreementPerYear.Text = "Per Year";
             this.labelOrderAgreementPerYear.AutoSize = true;
             // 
             // textBoxCustomerBillName
@@ -7068,214 +7253,219 @@ namespace Ekonomi
             // 
             // labelOrderAgreementMonths
             // 
-            this.labelOrderAgreementMonths.Location = new System.Drawing.Point(6, 150);
+            this.labelOrderAgreementMonths.Location = new System.Drawing.Point(6, 66);
             this.labelOrderAgreementMonths.Name = "labelOrderAgreementMonths";
             this.labelOrderAgreementMonths.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementMonths.TabIndex = 50;
-            this.labelOrderAgreementMonths.Text = "Order Agreement Months";
+            this.labelOrderAgreementMonths.Text = "Months";
             this.labelOrderAgreementMonths.AutoSize = true;
             // 
             // checkBoxOrderAgreementDec
             // 
-            this.checkBoxOrderAgreementDec.Location = new System.Drawing.Point(136, 150);
+            this.checkBoxOrderAgreementDec.Location = new System.Drawing.Point(410, 104);
             this.checkBoxOrderAgreementDec.Name = "checkBoxOrderAgreementDec";
             this.checkBoxOrderAgreementDec.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementDec.TabIndex = 51;
-            this.checkBoxOrderAgreementDec.Text = "Order Agreement Dec";
+            this.checkBoxOrderAgreementDec.Text = "Dec";
             this.checkBoxOrderAgreementDec.AutoSize = true;
             this.checkBoxOrderAgreementDec.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementDec_CheckedChanged);
             // 
             // checkBoxOrderAgreementNov
             // 
-            this.checkBoxOrderAgreementNov.Location = new System.Drawing.Point(266, 150);
+            this.checkBoxOrderAgreementNov.Location = new System.Drawing.Point(350, 104);
             this.checkBoxOrderAgreementNov.Name = "checkBoxOrderAgreementNov";
             this.checkBoxOrderAgreementNov.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementNov.TabIndex = 52;
-            this.checkBoxOrderAgreementNov.Text = "Order Agreement Nov";
+            this.checkBoxOrderAgreementNov.Text = "Nov";
             this.checkBoxOrderAgreementNov.AutoSize = true;
             this.checkBoxOrderAgreementNov.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementNov_CheckedChanged);
             // 
             // checkBoxOrderAgreementOct
             // 
-            this.checkBoxOrderAgreementOct.Location = new System.Drawing.Point(396, 150);
+            this.checkBoxOrderAgreementOct.Location = new System.Drawing.Point(290, 104);
             this.checkBoxOrderAgreementOct.Name = "checkBoxOrderAgreementOct";
             this.checkBoxOrderAgreementOct.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementOct.TabIndex = 53;
-            this.checkBoxOrderAgreementOct.Text = "Order Agreement Oct";
+            this.checkBoxOrderAgreementOct.Text = "Oct";
             this.checkBoxOrderAgreementOct.AutoSize = true;
             this.checkBoxOrderAgreementOct.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementOct_CheckedChanged);
             // 
             // checkBoxOrderAgreementSep
             // 
-            this.checkBoxOrderAgreementSep.Location = new System.Drawing.Point(526, 150);
+            this.checkBoxOrderAgreementSep.Location = new System.Drawing.Point(230, 104);
             this.checkBoxOrderAgreementSep.Name = "checkBoxOrderAgreementSep";
             this.checkBoxOrderAgreementSep.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementSep.TabIndex = 54;
-            this.checkBoxOrderAgreementSep.Text = "Order Agreement Sep";
+            this.checkBoxOrderAgreementSep.Text = "Sep";
             this.checkBoxOrderAgreementSep.AutoSize = true;
             this.checkBoxOrderAgreementSep.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementSep_CheckedChanged);
             // 
             // checkBoxOrderAgreementAug
             // 
-            this.checkBoxOrderAgreementAug.Location = new System.Drawing.Point(656, 150);
+            this.checkBoxOrderAgreementAug.Location = new System.Drawing.Point(170, 104);
             this.checkBoxOrderAgreementAug.Name = "checkBoxOrderAgreementAug";
             this.checkBoxOrderAgreementAug.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementAug.TabIndex = 55;
-            this.checkBoxOrderAgreementAug.Text = "Order Agreement Aug";
+            this.checkBoxOrderAgreementAug.Text = "Aug";
             this.checkBoxOrderAgreementAug.AutoSize = true;
             this.checkBoxOrderAgreementAug.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementAug_CheckedChanged);
             // 
             // checkBoxOrderAgreementJul
             // 
-            this.checkBoxOrderAgreementJul.Location = new System.Drawing.Point(6, 176);
+            this.checkBoxOrderAgreementJul.Location = new System.Drawing.Point(110, 104);
             this.checkBoxOrderAgreementJul.Name = "checkBoxOrderAgreementJul";
             this.checkBoxOrderAgreementJul.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementJul.TabIndex = 56;
-            this.checkBoxOrderAgreementJul.Text = "Order Agreement Jul";
+            this.checkBoxOrderAgreementJul.Text = "Jul";
             this.checkBoxOrderAgreementJul.AutoSize = true;
             this.checkBoxOrderAgreementJul.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementJul_CheckedChanged);
             // 
             // checkBoxOrderAgreementJun
             // 
-            this.checkBoxOrderAgreementJun.Location = new System.Drawing.Point(136, 176);
+            this.checkBoxOrderAgreementJun.Location = new System.Drawing.Point(410, 84);
             this.checkBoxOrderAgreementJun.Name = "checkBoxOrderAgreementJun";
             this.checkBoxOrderAgreementJun.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementJun.TabIndex = 57;
-            this.checkBoxOrderAgreementJun.Text = "Order Agreement Jun";
+            this.checkBoxOrderAgreementJun.Text = "Jun";
             this.checkBoxOrderAgreementJun.AutoSize = true;
             this.checkBoxOrderAgreementJun.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementJun_CheckedChanged);
             // 
             // checkBoxOrderAgreementMay
             // 
-            this.checkBoxOrderAgreementMay.Location = new System.Drawing.Point(266, 176);
+            this.checkBoxOrderAgreementMay.Location = new System.Drawing.Point(350, 84);
             this.checkBoxOrderAgreementMay.Name = "checkBoxOrderAgreementMay";
             this.checkBoxOrderAgreementMay.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementMay.TabIndex = 58;
-            this.checkBoxOrderAgreementMay.Text = "Order Agreement May";
+            this.checkBoxOrderAgreementMay.Text = "May";
             this.checkBoxOrderAgreementMay.AutoSize = true;
             this.checkBoxOrderAgreementMay.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementMay_CheckedChanged);
             // 
             // checkBoxOrderAgreementApr
             // 
-            this.checkBoxOrderAgreementApr.Location = new System.Drawing.Point(396, 176);
+            this.checkBoxOrderAgreementApr.Location = new System.Drawing.Point(290, 84);
             this.checkBoxOrderAgreementApr.Name = "checkBoxOrderAgreementApr";
             this.checkBoxOrderAgreementApr.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementApr.TabIndex = 59;
-            this.checkBoxOrderAgreementApr.Text = "Order Agreement Apr";
+            this.checkBoxOrderAgreementApr.Text = "Apr";
             this.checkBoxOrderAgreementApr.AutoSize = true;
             this.checkBoxOrderAgreementApr.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementApr_CheckedChanged);
             // 
             // checkBoxOrderAgreementMar
             // 
-            this.checkBoxOrderAgreementMar.Location = new System.Drawing.Point(526, 176);
+            this.checkBoxOrderAgreementMar.Location = new System.Drawing.Point(230, 84);
             this.checkBoxOrderAgreementMar.Name = "checkBoxOrderAgreementMar";
             this.checkBoxOrderAgreementMar.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementMar.TabIndex = 60;
-            this.checkBoxOrderAgreementMar.Text = "Order Agreement Mar";
+            this.checkBoxOrderAgreementMar.Text = "Mar";
             this.checkBoxOrderAgreementMar.AutoSize = true;
             this.checkBoxOrderAgreementMar.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementMar_CheckedChanged);
             // 
             // checkBoxOrderAgreementFeb
             // 
-            this.checkBoxOrderAgreementFeb.Location = new System.Drawing.Point(656, 176);
+            this.checkBoxOrderAgreementFeb.Location = new System.Drawing.Point(170, 84);
             this.checkBoxOrderAgreementFeb.Name = "checkBoxOrderAgreementFeb";
             this.checkBoxOrderAgreementFeb.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementFeb.TabIndex = 61;
-            this.checkBoxOrderAgreementFeb.Text = "Order Agreement Feb";
+            this.checkBoxOrderAgreementFeb.Text = "Feb";
             this.checkBoxOrderAgreementFeb.AutoSize = true;
             this.checkBoxOrderAgreementFeb.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementFeb_CheckedChanged);
             // 
             // checkBoxOrderAgreementJan
             // 
-            this.checkBoxOrderAgreementJan.Location = new System.Drawing.Point(6, 202);
+            this.checkBoxOrderAgreementJan.Location = new System.Drawing.Point(110, 84);
             this.checkBoxOrderAgreementJan.Name = "checkBoxOrderAgreementJan";
             this.checkBoxOrderAgreementJan.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementJan.TabIndex = 62;
-            this.checkBoxOrderAgreementJan.Text = "Order Agreement Jan";
+            this.checkBoxOrderAgreementJan.Text = "Jan";
             this.checkBoxOrderAgreementJan.AutoSize = true;
             this.checkBoxOrderAgreementJan.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementJan_CheckedChanged);
             // 
             // comboBoxOrderAgreementSupplier
             // 
-            this.comboBoxOrderAgreementSupplier.Location = new System.Drawing.Point(136, 202);
+            this.comboBoxOrderAgreementSupplier.Location = new System.Drawing.Point(86, 237);
             this.comboBoxOrderAgreementSupplier.Name = "comboBoxOrderAgreementSupplier";
+            this.comboBoxOrderAgreementSupplier.Size = new System.Drawing.Size(344, 21);
             this.comboBoxOrderAgreementSupplier.TabIndex = 63;
             this.comboBoxOrderAgreementSupplier.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementSupplier_TextChanged);
             // 
             // comboBoxOrderAgreementCampaign
             // 
-            this.comboBoxOrderAgreementCampaign.Location = new System.Drawing.Point(266, 202);
+            this.comboBoxOrderAgreementCampaign.Location = new System.Drawing.Point(86, 210);
             this.comboBoxOrderAgreementCampaign.Name = "comboBoxOrderAgreementCampaign";
+            this.comboBoxOrderAgreementCampaign.Size = new System.Drawing.Size(344, 21);
             this.comboBoxOrderAgreementCampaign.TabIndex = 64;
             this.comboBoxOrderAgreementCampaign.TextChanged += new System.EventHandler(this.comboBoxOrderAgreementCampaign_TextChanged);
             // 
             // labelOrderAgreementSupplier
             // 
-            this.labelOrderAgreementSupplier.Location = new System.Drawing.Point(396, 202);
+            this.labelOrderAgreementSupplier.Location = new System.Drawing.Point(6, 240);
             this.labelOrderAgreementSupplier.Name = "labelOrderAgreementSupplier";
             this.labelOrderAgreementSupplier.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementSupplier.TabIndex = 65;
-            this.labelOrderAgreementSupplier.Text = "Order Agreement Supplier";
+            this.labelOrderAgreementSupplier.Text = "Supplier";
             this.labelOrderAgreementSupplier.AutoSize = true;
             // 
             // textBoxOrderAgreementReference
             // 
+            this.textBoxOrderAgreementReference.Location = new System.Drawing.Point(514, 246);
             this.textBoxOrderAgreementReference.Name = "textBoxOrderAgreementReference";
-            this.textBoxOrderAgreementReference.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementReference.Size = new System.Drawing.Size(108, 20);
             this.textBoxOrderAgreementReference.TabIndex = 66;
             this.textBoxOrderAgreementReference.TextChanged += new System.EventHandler(this.textBoxOrderAgreementReference_TextChanged);
             // 
             // labelOrderAgreementReference
             // 
+            this.labelOrderAgreementReference.Location = new System.Drawing.Point(432, 249);
             this.labelOrderAgreementReference.Name = "labelOrderAgreementReference";
             this.labelOrderAgreementReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementReference.TabIndex = 67;
-            this.labelOrderAgreementReference.Text = "Order Agreement Reference";
+            this.labelOrderAgreementReference.Text = "Reference";
             this.labelOrderAgreementReference.AutoSize = true;
             // 
             // labelOrderAgreementCampaign
             // 
-            this.labelOrderAgreementCampaign.Location = new System.Drawing.Point(526, 202);
+            this.labelOrderAgreementCampaign.Location = new System.Drawing.Point(6, 213);
             this.labelOrderAgreementCampaign.Name = "labelOrderAgreementCampaign";
             this.labelOrderAgreementCampaign.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementCampaign.TabIndex = 68;
-            this.labelOrderAgreementCampaign.Text = "Order Agreement Campaign";
+            this.labelOrderAgreementCampaign.Text = "Campaign";
             this.labelOrderAgreementCampaign.AutoSize = true;
             // 
             // checkBoxOrderAgreementAllMonths
             // 
-            this.checkBoxOrderAgreementAllMonths.Location = new System.Drawing.Point(656, 202);
+            this.checkBoxOrderAgreementAllMonths.Location = new System.Drawing.Point(110, 64);
             this.checkBoxOrderAgreementAllMonths.Name = "checkBoxOrderAgreementAllMonths";
             this.checkBoxOrderAgreementAllMonths.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementAllMonths.TabIndex = 69;
-            this.checkBoxOrderAgreementAllMonths.Text = "Order Agreement All Months";
+            this.checkBoxOrderAgreementAllMonths.Text = "All Months";
             this.checkBoxOrderAgreementAllMonths.AutoSize = true;
             this.checkBoxOrderAgreementAllMonths.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementAllMonths_CheckedChanged);
             // 
             // labelOrderServiceReference
             // 
+            this.labelOrderServiceReference.Location = new System.Drawing.Point(449, 146);
             this.labelOrderServiceReference.Name = "labelOrderServiceReference";
             this.labelOrderServiceReference.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceReference.TabIndex = 31;
-            this.labelOrderServiceReference.Text = "Order Service Reference";
+            this.labelOrderServiceReference.Text = "Reference";
             this.labelOrderServiceReference.AutoSize = true;
             // 
             // labelOrderServiceSupplier
             // 
-            this.labelOrderServiceSupplier.Location = new System.Drawing.Point(6, 124);
+            this.labelOrderServiceSupplier.Location = new System.Drawing.Point(6, 156);
             this.labelOrderServiceSupplier.Name = "labelOrderServiceSupplier";
             this.labelOrderServiceSupplier.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceSupplier.TabIndex = 32;
-            this.labelOrderServiceSupplier.Text = "Order Service Supplier";
+            this.labelOrderServiceSupplier.Text = "Supplier";
             this.labelOrderServiceSupplier.AutoSize = true;
             // 
             // labelOrderServiceCampaign
             // 
-            this.labelOrderServiceCampaign.Location = new System.Drawing.Point(136, 124);
+            this.labelOrderServiceCampaign.Location = new System.Drawing.Point(6, 129);
             this.labelOrderServiceCampaign.Name = "labelOrderServiceCampaign";
             this.labelOrderServiceCampaign.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceCampaign.TabIndex = 33;
-            this.labelOrderServiceCampaign.Text = "Order Service Campaign";
+            this.labelOrderServiceCampaign.Text = "Campaign";
             this.labelOrderServiceCampaign.AutoSize = true;
             // 
             // ToolStripMenuItemPerformMaintenance
@@ -7297,26 +7487,28 @@ namespace Ekonomi
             // checkBoxBillAccounted
             // 
             this.checkBoxBillAccounted.Name = "checkBoxBillAccounted";
+            this.checkBoxBillAccounted.Location = new System.Drawing.Point(488, 180);
             this.checkBoxBillAccounted.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillAccounted.TabIndex = 40;
-            this.checkBoxBillAccounted.Text = "Bill Accounted";
+            this.checkBoxBillAccounted.Text = "Accounted";
             this.checkBoxBillAccounted.AutoSize = true;
             // 
             // checkBoxCreditBillAccounted
             // 
             this.checkBoxCreditBillAccounted.Name = "checkBoxCreditBillAccounted";
+            this.checkBoxCreditBillAccounted.Location = new System.Drawing.Point(494, 84);
             this.checkBoxCreditBillAccounted.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillAccounted.TabIndex = 23;
-            this.checkBoxCreditBillAccounted.Text = "Credit Bill Accounted";
+            this.checkBoxCreditBillAccounted.Text = "Accounted";
             this.checkBoxCreditBillAccounted.AutoSize = true;
             // 
             // checkBoxPaymentAccounted
             // 
-            this.checkBoxPaymentAccounted.Location = new System.Drawing.Point(526, 98);
+            this.checkBoxPaymentAccounted.Location = new System.Drawing.Point(580, 38);
             this.checkBoxPaymentAccounted.Name = "checkBoxPaymentAccounted";
             this.checkBoxPaymentAccounted.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentAccounted.TabIndex = 27;
-            this.checkBoxPaymentAccounted.Text = "Payment Accounted";
+            this.checkBoxPaymentAccounted.Text = "Accounted";
             this.checkBoxPaymentAccounted.AutoSize = true;
             this.checkBoxPaymentAccounted.CheckedChanged += new System.EventHandler(this.checkBoxPaymentAccounted_CheckedChanged);
             // 
@@ -7334,44 +7526,50 @@ namespace Ekonomi
             // 
             // labelTemplateAgreementPeriodPrice
             // 
+            this.labelTemplateAgreementPeriodPrice.Location = new System.Drawing.Point(302, 32);
             this.labelTemplateAgreementPeriodPrice.Name = "labelTemplateAgreementPeriodPrice";
             this.labelTemplateAgreementPeriodPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPeriodPrice.TabIndex = 17;
-            this.labelTemplateAgreementPeriodPrice.Text = "Template Agreement Period Price";
+            this.labelTemplateAgreementPeriodPrice.Text = "Period Price";
             this.labelTemplateAgreementPeriodPrice.AutoSize = true;
             // 
             // textBoxTemplateAgreementPeriodPrice5
             // 
+            this.textBoxTemplateAgreementPeriodPrice5.Location = new System.Drawing.Point(305, 152);
             this.textBoxTemplateAgreementPeriodPrice5.Name = "textBoxTemplateAgreementPeriodPrice5";
-            this.textBoxTemplateAgreementPeriodPrice5.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPeriodPrice5.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPeriodPrice5.TabIndex = 18;
             this.textBoxTemplateAgreementPeriodPrice5.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPeriodPrice5_TextChanged);
             // 
             // textBoxTemplateAgreementPeriodPrice4
             // 
+            this.textBoxTemplateAgreementPeriodPrice4.Location = new System.Drawing.Point(305, 126);
             this.textBoxTemplateAgreementPeriodPrice4.Name = "textBoxTemplateAgreementPeriodPrice4";
-            this.textBoxTemplateAgreementPeriodPrice4.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPeriodPrice4.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPeriodPrice4.TabIndex = 19;
             this.textBoxTemplateAgreementPeriodPrice4.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPeriodPrice4_TextChanged);
             // 
             // textBoxTemplateAgreementPeriodPrice3
             // 
+            this.textBoxTemplateAgreementPeriodPrice3.Location = new System.Drawing.Point(305, 100);
             this.textBoxTemplateAgreementPeriodPrice3.Name = "textBoxTemplateAgreementPeriodPrice3";
-            this.textBoxTemplateAgreementPeriodPrice3.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPeriodPrice3.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPeriodPrice3.TabIndex = 20;
             this.textBoxTemplateAgreementPeriodPrice3.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPeriodPrice3_TextChanged);
             // 
             // textBoxTemplateAgreementPeriodPrice2
             // 
+            this.textBoxTemplateAgreementPeriodPrice2.Location = new System.Drawing.Point(305, 74);
             this.textBoxTemplateAgreementPeriodPrice2.Name = "textBoxTemplateAgreementPeriodPrice2";
-            this.textBoxTemplateAgreementPeriodPrice2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPeriodPrice2.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPeriodPrice2.TabIndex = 21;
             this.textBoxTemplateAgreementPeriodPrice2.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPeriodPrice2_TextChanged);
             // 
             // textBoxTemplateAgreementPeriodPrice1
             // 
+            this.textBoxTemplateAgreementPeriodPrice1.Location = new System.Drawing.Point(305, 48);
             this.textBoxTemplateAgreementPeriodPrice1.Name = "textBoxTemplateAgreementPeriodPrice1";
-            this.textBoxTemplateAgreementPeriodPrice1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPeriodPrice1.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPeriodPrice1.TabIndex = 22;
             this.textBoxTemplateAgreementPeriodPrice1.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPeriodPrice1_TextChanged);
             // 
@@ -7379,7 +7577,7 @@ namespace Ekonomi
             // 
             this.tabControlPayment.Controls.Add(this.tabPagePaymentIn);
             this.tabControlPayment.Controls.Add(this.tabPagePaymentImport);
-            this.tabControlPayment.Location = new System.Drawing.Point(6, 20);
+            this.tabControlPayment.Location = new System.Drawing.Point(6, 6);
             this.tabControlPayment.Name = "tabControlPayment";
             this.tabControlPayment.TabIndex = 0;
             // 
@@ -7390,37 +7588,37 @@ namespace Ekonomi
             this.tabPagePaymentIn.Controls.Add(this.buttonPaymentSaveChanges);
             this.tabPagePaymentIn.Controls.Add(this.buttonPaymentSaveNew);
             this.tabPagePaymentIn.Controls.Add(this.groupBoxPaymentInfo);
-            this.tabPagePaymentIn.Controls.Add(this.checkBoxPaymentFinalised);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentDate);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentOcr);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentOcr);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentAmount);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentBillNumber);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentBillNumber);
-            this.tabPagePaymentIn.Controls.Add(this.buttonPaymentSuggest);
-            this.tabPagePaymentIn.Controls.Add(this.dateTimePickerPaymentDate);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentAmount);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentReference);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentReference);
-            this.tabPagePaymentIn.Controls.Add(this.dateTimePickerPaymentDateFrom);
-            this.tabPagePaymentIn.Controls.Add(this.dateTimePickerPaymentDateTo);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentToAccount);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentToAccount);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentFromAccount);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentFromAccount);
-            this.tabPagePaymentIn.Controls.Add(this.buttonPaymentVerify);
-            this.tabPagePaymentIn.Controls.Add(this.groupBoxPaymentSerach);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentCurrency);
-            this.tabPagePaymentIn.Controls.Add(this.comboBoxPaymentCurrency);
-            this.tabPagePaymentIn.Controls.Add(this.checkBoxPaymentAccounted);
+            this.groupBoxPaymentInfo.Controls.Add(this.checkBoxPaymentFinalised);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentDate);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentOcr);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentOcr);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentAmount);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentBillNumber);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentBillNumber);
+            this.groupBoxPaymentInfo.Controls.Add(this.buttonPaymentSuggest);
+            this.groupBoxPaymentInfo.Controls.Add(this.dateTimePickerPaymentDate);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentAmount);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentReference);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentReference);
+            this.groupBoxPaymentSerach.Controls.Add(this.dateTimePickerPaymentDateFrom);
+            this.groupBoxPaymentSerach.Controls.Add(this.dateTimePickerPaymentDateTo);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentToAccount);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentToAccount);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentFromAccount);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentFromAccount);
+            this.Controls.Add(this.buttonPaymentVerify);
+            this.splitContainer10.Panel2.Controls.Add(this.groupBoxPaymentSerach);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentCurrency);
+            this.groupBoxPaymentInfo.Controls.Add(this.comboBoxPaymentCurrency);
+            this.groupBoxPaymentInfo.Controls.Add(this.checkBoxPaymentAccounted);
             this.tabPagePaymentIn.Controls.Add(this.buttonPaymentComment);
             this.tabPagePaymentIn.Controls.Add(this.splitContainer10);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentBillSearchResults);
+            this.splitContainer10.Panel1.Controls.Add(this.labelPaymentBillSearchResults);
             this.tabPagePaymentIn.Controls.Add(this.buttonPaymentNote);
-            this.tabPagePaymentIn.Controls.Add(this.textBoxPaymentOcr2);
-            this.tabPagePaymentIn.Controls.Add(this.labelPaymentOcr2);
-            this.tabPagePaymentIn.Controls.Add(this.buttonPaymentAdvancedSearch);
-            this.tabPagePaymentIn.Controls.Add(this.checkBoxPaymentDoNotAccount);
+            this.groupBoxPaymentInfo.Controls.Add(this.textBoxPaymentOcr2);
+            this.groupBoxPaymentInfo.Controls.Add(this.labelPaymentOcr2);
+            this.groupBoxPaymentSerach.Controls.Add(this.buttonPaymentAdvancedSearch);
+            this.groupBoxPaymentInfo.Controls.Add(this.checkBoxPaymentDoNotAccount);
             this.tabPagePaymentIn.Name = "tabPagePaymentIn";
             this.tabPagePaymentIn.TabIndex = 0;
             this.tabPagePaymentIn.Text = "Payment In";
@@ -7429,12 +7627,12 @@ namespace Ekonomi
             // tabPagePaymentImport
             // 
             this.tabPagePaymentImport.Controls.Add(this.buttonPaymentOcr);
+            this.tabPagePaymentImport.Controls.Add(this.labelPaymentDropFilesHere);
             this.tabPagePaymentImport.Controls.Add(this.listViewImport);
             this.tabPagePaymentImport.Controls.Add(this.groupBoxImportSearch);
-            this.tabPagePaymentImport.Controls.Add(this.dateTimePickerImportTo);
-            this.tabPagePaymentImport.Controls.Add(this.dateTimePickerImportFrom);
-            this.tabPagePaymentImport.Controls.Add(this.checkBoxPaymentImported);
-            this.tabPagePaymentImport.Controls.Add(this.labelPaymentDropFilesHere);
+            this.groupBoxImportSearch.Controls.Add(this.dateTimePickerImportTo);
+            this.groupBoxImportSearch.Controls.Add(this.dateTimePickerImportFrom);
+            this.groupBoxPaymentInfo.Controls.Add(this.checkBoxPaymentImported);
             this.tabPagePaymentImport.Name = "tabPagePaymentImport";
             this.tabPagePaymentImport.TabIndex = 1;
             this.tabPagePaymentImport.Text = "Payment Import";
@@ -7443,9 +7641,9 @@ namespace Ekonomi
             // buttonPaymentOcr
             // 
             this.buttonPaymentOcr.Name = "buttonPaymentOcr";
-            this.buttonPaymentOcr.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentOcr.Size = new System.Drawing.Size(85, 23);
             this.buttonPaymentOcr.TabIndex = 0;
-            this.buttonPaymentOcr.Text = "Payment Ocr";
+            this.buttonPaymentOcr.Text = "Import OCR";
             this.buttonPaymentOcr.Click += new System.EventHandler(this.buttonPaymentOcr_Click);
             this.buttonPaymentOcr.Click += new System.EventHandler(this.buttonPaymentOcr_Click_1);
             // 
@@ -7465,7 +7663,7 @@ namespace Ekonomi
             this.columnHeader5,
             new System.Windows.Forms.ColumnHeader { Text = "Import Date" },
             new System.Windows.Forms.ColumnHeader { Text = "Import Payments" }});
-            this.listViewImport.Location = new System.Drawing.Point(6, 20);
+            this.listViewImport.Location = new System.Drawing.Point(6, 49);
             this.listViewImport.Name = "listViewImport";
             this.listViewImport.TabIndex = 1;
             this.listViewImport.View = System.Windows.Forms.View.Details;
@@ -7481,58 +7679,62 @@ namespace Ekonomi
             this.groupBoxImportSearch.Controls.Add(this.buttonImportSearch);
             this.groupBoxImportSearch.Controls.Add(this.labelImportSearchDate);
             this.groupBoxImportSearch.Controls.Add(this.checkBoxImportSearchDate);
-            this.groupBoxImportSearch.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxImportSearch.Location = new System.Drawing.Point(6, 3);
             this.groupBoxImportSearch.Name = "groupBoxImportSearch";
+            this.groupBoxImportSearch.Size = new System.Drawing.Size(827, 43);
             this.groupBoxImportSearch.TabIndex = 2;
-            this.groupBoxImportSearch.Text = "Import Search";
+            this.groupBoxImportSearch.Text = "Search";
             // 
             // buttonImportSearch
             // 
             this.buttonImportSearch.Name = "buttonImportSearch";
-            this.buttonImportSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonImportSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonImportSearch.TabIndex = 0;
-            this.buttonImportSearch.Text = "Import Search";
+            this.buttonImportSearch.Text = "Search";
             this.buttonImportSearch.Click += new System.EventHandler(this.buttonImportSearch_Click);
             // 
             // dateTimePickerImportTo
             // 
-            this.dateTimePickerImportTo.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerImportTo.Location = new System.Drawing.Point(200, 16);
             this.dateTimePickerImportTo.Name = "dateTimePickerImportTo";
-            this.dateTimePickerImportTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerImportTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerImportTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerImportTo.TabIndex = 3;
             // 
             // labelImportSearchDate
             // 
-            this.labelImportSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.labelImportSearchDate.Location = new System.Drawing.Point(184, 19);
             this.labelImportSearchDate.Name = "labelImportSearchDate";
             this.labelImportSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelImportSearchDate.TabIndex = 1;
-            this.labelImportSearchDate.Text = "Import Search Date";
+            this.labelImportSearchDate.Text = "-";
             this.labelImportSearchDate.AutoSize = true;
             // 
             // dateTimePickerImportFrom
             // 
-            this.dateTimePickerImportFrom.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerImportFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerImportFrom.Name = "dateTimePickerImportFrom";
-            this.dateTimePickerImportFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerImportFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerImportFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerImportFrom.TabIndex = 4;
             this.dateTimePickerImportFrom.ValueChanged += new System.EventHandler(this.dateTimePickerImportFrom_ValueChanged);
             // 
             // checkBoxImportSearchDate
             // 
-            this.checkBoxImportSearchDate.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxImportSearchDate.Location = new System.Drawing.Point(6, 18);
             this.checkBoxImportSearchDate.Name = "checkBoxImportSearchDate";
             this.checkBoxImportSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxImportSearchDate.TabIndex = 2;
-            this.checkBoxImportSearchDate.Text = "Import Search Date";
+            this.checkBoxImportSearchDate.Text = "Date";
             this.checkBoxImportSearchDate.AutoSize = true;
             // 
             // checkBoxBillLast
             // 
             this.checkBoxBillLast.Name = "checkBoxBillLast";
+            this.checkBoxBillLast.Location = new System.Drawing.Point(595, 157);
             this.checkBoxBillLast.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillLast.TabIndex = 41;
-            this.checkBoxBillLast.Text = "Bill Last";
+            this.checkBoxBillLast.Text = "Last";
             this.checkBoxBillLast.AutoSize = true;
             this.checkBoxBillLast.CheckedChanged += new System.EventHandler(this.checkBoxBillLast_CheckedChanged);
             this.checkBoxBillLast.EnabledChanged += new System.EventHandler(this.checkBoxBillLast_EnabledChanged);
@@ -7554,20 +7756,21 @@ namespace Ekonomi
             // 
             // checkBoxTemplateFeeBill
             // 
-            this.checkBoxTemplateFeeBill.Location = new System.Drawing.Point(656, 46);
+            this.checkBoxTemplateFeeBill.Location = new System.Drawing.Point(110, 137);
             this.checkBoxTemplateFeeBill.Name = "checkBoxTemplateFeeBill";
             this.checkBoxTemplateFeeBill.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTemplateFeeBill.TabIndex = 15;
-            this.checkBoxTemplateFeeBill.Text = "Template Fee Bill";
+            this.checkBoxTemplateFeeBill.Text = "Bill";
             this.checkBoxTemplateFeeBill.AutoSize = true;
             this.checkBoxTemplateFeeBill.CheckedChanged += new System.EventHandler(this.checkBoxTemplateFeeBill_CheckedChanged);
             // 
             // checkBoxOrderFeeBill
             // 
+            this.checkBoxOrderFeeBill.Location = new System.Drawing.Point(435, 15);
             this.checkBoxOrderFeeBill.Name = "checkBoxOrderFeeBill";
             this.checkBoxOrderFeeBill.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeBill.TabIndex = 20;
-            this.checkBoxOrderFeeBill.Text = "Order Fee Bill";
+            this.checkBoxOrderFeeBill.Text = "Bill";
             this.checkBoxOrderFeeBill.AutoSize = true;
             this.checkBoxOrderFeeBill.CheckedChanged += new System.EventHandler(this.checkBoxOrderFeeBill_CheckedChanged);
             // 
@@ -7578,51 +7781,53 @@ namespace Ekonomi
             // 
             // textBoxTemplateFeeVat
             // 
-            this.textBoxTemplateFeeVat.Location = new System.Drawing.Point(6, 72);
+            this.textBoxTemplateFeeVat.Location = new System.Drawing.Point(176, 110);
             this.textBoxTemplateFeeVat.Name = "textBoxTemplateFeeVat";
-            this.textBoxTemplateFeeVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateFeeVat.Size = new System.Drawing.Size(40, 20);
             this.textBoxTemplateFeeVat.TabIndex = 16;
             this.textBoxTemplateFeeVat.Leave += new System.EventHandler(this.textBoxTemplateFeeVat_Leave);
             this.textBoxTemplateFeeVat.TextChanged += new System.EventHandler(this.textBoxTemplateFeeVat_TextChanged);
             // 
             // labelTemplateFeeVatPercent
             // 
-            this.labelTemplateFeeVatPercent.Location = new System.Drawing.Point(136, 72);
+            this.labelTemplateFeeVatPercent.Location = new System.Drawing.Point(220, 113);
             this.labelTemplateFeeVatPercent.Name = "labelTemplateFeeVatPercent";
             this.labelTemplateFeeVatPercent.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeVatPercent.TabIndex = 17;
-            this.labelTemplateFeeVatPercent.Text = "Template Fee Vat Percent";
+            this.labelTemplateFeeVatPercent.Text = "%";
             this.labelTemplateFeeVatPercent.AutoSize = true;
             // 
             // comboBoxTemplateFeeVat
             // 
-            this.comboBoxTemplateFeeVat.Location = new System.Drawing.Point(266, 72);
+            this.comboBoxTemplateFeeVat.Location = new System.Drawing.Point(110, 110);
             this.comboBoxTemplateFeeVat.Name = "comboBoxTemplateFeeVat";
-            this.comboBoxTemplateFeeVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateFeeVat.Size = new System.Drawing.Size(60, 21);
             this.comboBoxTemplateFeeVat.TabIndex = 18;
             this.comboBoxTemplateFeeVat.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTemplateFeeVat_SelectionChangeCommitted);
             // 
             // labelTemplateFeeVat
             // 
-            this.labelTemplateFeeVat.Location = new System.Drawing.Point(396, 72);
+            this.labelTemplateFeeVat.Location = new System.Drawing.Point(6, 113);
             this.labelTemplateFeeVat.Name = "labelTemplateFeeVat";
             this.labelTemplateFeeVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeVat.TabIndex = 19;
-            this.labelTemplateFeeVat.Text = "Template Fee Vat";
+            this.labelTemplateFeeVat.Text = "Vat";
             this.labelTemplateFeeVat.AutoSize = true;
             // 
             // textBoxOrderFeeVat
             // 
+            this.textBoxOrderFeeVat.Location = new System.Drawing.Point(532, 57);
             this.textBoxOrderFeeVat.Name = "textBoxOrderFeeVat";
-            this.textBoxOrderFeeVat.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderFeeVat.Size = new System.Drawing.Size(58, 20);
             this.textBoxOrderFeeVat.TabIndex = 21;
             // 
             // labelOrderFeeVat
             // 
+            this.labelOrderFeeVat.Location = new System.Drawing.Point(488, 60);
             this.labelOrderFeeVat.Name = "labelOrderFeeVat";
             this.labelOrderFeeVat.Size = new System.Drawing.Size(100, 13);
             this.labelOrderFeeVat.TabIndex = 22;
-            this.labelOrderFeeVat.Text = "Order Fee Vat";
+            this.labelOrderFeeVat.Text = "Vat";
             this.labelOrderFeeVat.AutoSize = true;
             // 
             // listViewBillRemindFee
@@ -7635,7 +7840,7 @@ namespace Ekonomi
             new System.Windows.Forms.ColumnHeader { Text = "Bill Remind Fee Description" },
             new System.Windows.Forms.ColumnHeader { Text = "Bill Remind Fee Price Excl" },
             new System.Windows.Forms.ColumnHeader { Text = "Bill Remind Fee Price Incl" }});
-            this.listViewBillRemindFee.Location = new System.Drawing.Point(6, 20);
+            this.listViewBillRemindFee.Location = new System.Drawing.Point(4, 18);
             this.listViewBillRemindFee.Name = "listViewBillRemindFee";
             this.listViewBillRemindFee.Size = new System.Drawing.Size(400, 150);
             this.listViewBillRemindFee.TabIndex = 0;
@@ -7670,7 +7875,7 @@ namespace Ekonomi
             this.columnHeader91,
             this.columnHeader92,
             this.columnHeader94});
-            this.listViewBillRemindOther.Location = new System.Drawing.Point(6, 20);
+            this.listViewBillRemindOther.Location = new System.Drawing.Point(4, 18);
             this.listViewBillRemindOther.Name = "listViewBillRemindOther";
             this.listViewBillRemindOther.Size = new System.Drawing.Size(400, 150);
             this.listViewBillRemindOther.TabIndex = 1;
@@ -7692,101 +7897,113 @@ namespace Ekonomi
             // groupBoxBillRemind2
             // 
             this.groupBoxBillRemind2.Name = "groupBoxBillRemind2";
-            this.groupBoxBillRemind2.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxBillRemind2.Location = new System.Drawing.Point(358, 6);
+            this.groupBoxBillRemind2.Size = new System.Drawing.Size(390, 157);
             this.groupBoxBillRemind2.TabIndex = 28;
-            this.groupBoxBillRemind2.Text = "Bill Remind2";
+            this.groupBoxBillRemind2.Text = "Reminder";
             // 
             // checkBoxBillRemindTerminated2
             // 
-            this.checkBoxBillRemindTerminated2.Location = new System.Drawing.Point(136, 98);
+            this.checkBoxBillRemindTerminated2.Location = new System.Drawing.Point(262, 61);
             this.checkBoxBillRemindTerminated2.Name = "checkBoxBillRemindTerminated2";
             this.checkBoxBillRemindTerminated2.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindTerminated2.TabIndex = 29;
-            this.checkBoxBillRemindTerminated2.Text = "Bill Remind Terminated2";
+            this.checkBoxBillRemindTerminated2.Text = "Terminated";
             this.checkBoxBillRemindTerminated2.AutoSize = true;
             this.checkBoxBillRemindTerminated2.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindTerminated2_CheckedChanged);
             // 
             // checkBoxBillRemindPaid2
             // 
-            this.checkBoxBillRemindPaid2.Location = new System.Drawing.Point(266, 98);
+            this.checkBoxBillRemindPaid2.Location = new System.Drawing.Point(262, 38);
             this.checkBoxBillRemindPaid2.Name = "checkBoxBillRemindPaid2";
             this.checkBoxBillRemindPaid2.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindPaid2.TabIndex = 30;
-            this.checkBoxBillRemindPaid2.Text = "Bill Remind Paid2";
+            this.checkBoxBillRemindPaid2.Text = "Paid";
             this.checkBoxBillRemindPaid2.AutoSize = true;
             this.checkBoxBillRemindPaid2.CheckedChanged += new System.EventHandler(this.checkBoxBillRemindPaid2_CheckedChanged);
             // 
             // textBoxBillLatestRemind
             // 
             this.textBoxBillLatestRemind.Name = "textBoxBillLatestRemind";
-            this.textBoxBillLatestRemind.Size = new System.Drawing.Size(100, 20);
+            this.textBoxBillLatestRemind.Location = new System.Drawing.Point(587, 79);
+            this.textBoxBillLatestRemind.Size = new System.Drawing.Size(134, 20);
             this.textBoxBillLatestRemind.TabIndex = 42;
             // 
             // labelBillLatestRemind
             // 
             this.labelBillLatestRemind.Name = "labelBillLatestRemind";
+            this.labelBillLatestRemind.Location = new System.Drawing.Point(485, 82);
             this.labelBillLatestRemind.Size = new System.Drawing.Size(100, 13);
             this.labelBillLatestRemind.TabIndex = 43;
-            this.labelBillLatestRemind.Text = "Bill Latest Remind";
+            this.labelBillLatestRemind.Text = "Latest Remind";
             this.labelBillLatestRemind.AutoSize = true;
             // 
             // labelBillTotalPriceFinal
             // 
             this.labelBillTotalPriceFinal.Name = "labelBillTotalPriceFinal";
+            this.labelBillTotalPriceFinal.Location = new System.Drawing.Point(269, 146);
             this.labelBillTotalPriceFinal.Size = new System.Drawing.Size(100, 13);
             this.labelBillTotalPriceFinal.TabIndex = 44;
-            this.labelBillTotalPriceFinal.Text = "Bill Total Price Final";
+            this.labelBillTotalPriceFinal.Text = "Total Price Final";
             this.labelBillTotalPriceFinal.AutoSize = true;
             // 
             // textBoxBillTotalPriceFinal
             // 
             this.textBoxBillTotalPriceFinal.Name = "textBoxBillTotalPriceFinal";
+            this.textBoxBillTotalPriceFinal.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillTotalPriceFinal.Location = new System.Drawing.Point(432, 145);
             this.textBoxBillTotalPriceFinal.TabIndex = 45;
             // 
             // textBoxBillTotalPriceFee
             // 
             this.textBoxBillTotalPriceFee.Name = "textBoxBillTotalPriceFee";
+            this.textBoxBillTotalPriceFee.Size = new System.Drawing.Size(45, 20);
+            this.textBoxBillTotalPriceFee.Location = new System.Drawing.Point(432, 123);
             this.textBoxBillTotalPriceFee.TabIndex = 46;
             // 
             // labelBillTotalPriceFee
             // 
             this.labelBillTotalPriceFee.Name = "labelBillTotalPriceFee";
+            this.labelBillTotalPriceFee.Location = new System.Drawing.Point(269, 124);
             this.labelBillTotalPriceFee.Size = new System.Drawing.Size(100, 13);
             this.labelBillTotalPriceFee.TabIndex = 47;
-            this.labelBillTotalPriceFee.Text = "Bill Total Price Fee";
+            this.labelBillTotalPriceFee.Text = "Total Price Fee";
             this.labelBillTotalPriceFee.AutoSize = true;
             // 
             // textBoxBillRemindCount
             // 
-            this.textBoxBillRemindCount.Location = new System.Drawing.Point(396, 98);
+            this.textBoxBillRemindCount.Location = new System.Drawing.Point(100, 61);
             this.textBoxBillRemindCount.Name = "textBoxBillRemindCount";
-            this.textBoxBillRemindCount.Size = new System.Drawing.Size(100, 20);
+            this.textBoxBillRemindCount.Size = new System.Drawing.Size(60, 20);
             this.textBoxBillRemindCount.TabIndex = 31;
             this.textBoxBillRemindCount.TextChanged += new System.EventHandler(this.textBoxBillRemindCount_TextChanged);
             // 
             // labelBillRemindCount
             // 
-            this.labelBillRemindCount.Location = new System.Drawing.Point(526, 98);
+            this.labelBillRemindCount.Location = new System.Drawing.Point(6, 64);
             this.labelBillRemindCount.Name = "labelBillRemindCount";
             this.labelBillRemindCount.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindCount.TabIndex = 32;
-            this.labelBillRemindCount.Text = "Bill Remind Count";
+            this.labelBillRemindCount.Text = "Count";
             this.labelBillRemindCount.AutoSize = true;
             // 
             // dateTimePickerBillDueDate
             // 
             this.dateTimePickerBillDueDate.Name = "dateTimePickerBillDueDate";
-            this.dateTimePickerBillDueDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerBillDueDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerBillDueDate.Location = new System.Drawing.Point(571, 54);
+            this.dateTimePickerBillDueDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerBillDueDate.TabIndex = 48;
             this.dateTimePickerBillDueDate.EnabledChanged += new System.EventHandler(this.dateTimePickerBillDueDate_EnabledChanged);
             this.dateTimePickerBillDueDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillDueDate_ValueChanged);
             // 
             // buttonOrderAgreementAdvancedSearch
             // 
+            this.buttonOrderAgreementAdvancedSearch.Location = new System.Drawing.Point(988, 14);
             this.buttonOrderAgreementAdvancedSearch.Name = "buttonOrderAgreementAdvancedSearch";
-            this.buttonOrderAgreementAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonOrderAgreementAdvancedSearch.TabIndex = 70;
-            this.buttonOrderAgreementAdvancedSearch.Text = "Order Agreement Advanced Search";
+            this.buttonOrderAgreementAdvancedSearch.Text = "Advanced Search";
             this.buttonOrderAgreementAdvancedSearch.Click += new System.EventHandler(this.buttonOrderAgreementAdvancedSearch_Click);
             // 
             // toolStripMenuItemDatabase
@@ -7824,45 +8041,45 @@ namespace Ekonomi
             // buttonBillDivide
             // 
             this.buttonBillDivide.Name = "buttonBillDivide";
-            this.buttonBillDivide.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillDivide.Size = new System.Drawing.Size(88, 23);
             this.buttonBillDivide.TabIndex = 49;
-            this.buttonBillDivide.Text = "Bill Divide";
+            this.buttonBillDivide.Text = "Divide";
             this.buttonBillDivide.Click += new System.EventHandler(this.buttonBillDivide_Click);
             this.buttonBillDivide.EnabledChanged += new System.EventHandler(this.buttonBillDivide_EnabledChanged);
             // 
             // buttonBillComment
             // 
             this.buttonBillComment.Name = "buttonBillComment";
-            this.buttonBillComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillComment.Size = new System.Drawing.Size(88, 23);
             this.buttonBillComment.TabIndex = 50;
-            this.buttonBillComment.Text = "Bill Comment";
+            this.buttonBillComment.Text = "Comment";
             this.buttonBillComment.Click += new System.EventHandler(this.buttonBillComment_Click);
             this.buttonBillComment.EnabledChanged += new System.EventHandler(this.buttonBillComment_EnabledChanged);
             // 
             // buttonBillRemindComment
             // 
             this.buttonBillRemindComment.Name = "buttonBillRemindComment";
-            this.buttonBillRemindComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindComment.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindComment.TabIndex = 33;
-            this.buttonBillRemindComment.Text = "Bill Remind Comment";
+            this.buttonBillRemindComment.Text = "Comment";
             this.buttonBillRemindComment.Click += new System.EventHandler(this.buttonBillremindComment_Click);
             this.buttonBillRemindComment.EnabledChanged += new System.EventHandler(this.buttonBillRemindComment_EnabledChanged);
             // 
             // buttonCreditBillComment
             // 
             this.buttonCreditBillComment.Name = "buttonCreditBillComment";
-            this.buttonCreditBillComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillComment.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillComment.TabIndex = 24;
-            this.buttonCreditBillComment.Text = "Credit Bill Comment";
+            this.buttonCreditBillComment.Text = "Comment";
             this.buttonCreditBillComment.Click += new System.EventHandler(this.buttonCreditBillComment_Click);
             this.buttonCreditBillComment.EnabledChanged += new System.EventHandler(this.buttonCreditBillComment_EnabledChanged);
             // 
             // buttonPaymentComment
             // 
             this.buttonPaymentComment.Name = "buttonPaymentComment";
-            this.buttonPaymentComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentComment.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentComment.TabIndex = 28;
-            this.buttonPaymentComment.Text = "Payment Comment";
+            this.buttonPaymentComment.Text = "Comment";
             this.buttonPaymentComment.Click += new System.EventHandler(this.buttonPaymentComment_Click);
             this.buttonPaymentComment.EnabledChanged += new System.EventHandler(this.buttonPaymentComment_EnabledChanged);
             // 
@@ -7901,42 +8118,45 @@ namespace Ekonomi
             // 
             // checkBoxTemplateFeeInterest
             // 
-            this.checkBoxTemplateFeeInterest.Location = new System.Drawing.Point(526, 72);
+            this.checkBoxTemplateFeeInterest.Location = new System.Drawing.Point(200, 137);
             this.checkBoxTemplateFeeInterest.Name = "checkBoxTemplateFeeInterest";
             this.checkBoxTemplateFeeInterest.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTemplateFeeInterest.TabIndex = 20;
-            this.checkBoxTemplateFeeInterest.Text = "Template Fee Interest";
+            this.checkBoxTemplateFeeInterest.Text = "Interest";
             this.checkBoxTemplateFeeInterest.AutoSize = true;
             this.checkBoxTemplateFeeInterest.CheckedChanged += new System.EventHandler(this.checkBoxTemplateFeeInterest_CheckedChanged);
             // 
             // checkBoxOrderFeeInterest
             // 
+            this.checkBoxOrderFeeInterest.Location = new System.Drawing.Point(435, 36);
             this.checkBoxOrderFeeInterest.Name = "checkBoxOrderFeeInterest";
             this.checkBoxOrderFeeInterest.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderFeeInterest.TabIndex = 23;
-            this.checkBoxOrderFeeInterest.Text = "Order Fee Interest";
+            this.checkBoxOrderFeeInterest.Text = "Interest";
             this.checkBoxOrderFeeInterest.AutoSize = true;
             // 
             // textBoxBillInterest
             // 
             this.textBoxBillInterest.Name = "textBoxBillInterest";
-            this.textBoxBillInterest.Size = new System.Drawing.Size(100, 20);
+            this.textBoxBillInterest.Location = new System.Drawing.Point(587, 102);
+            this.textBoxBillInterest.Size = new System.Drawing.Size(134, 20);
             this.textBoxBillInterest.TabIndex = 51;
             // 
             // labelBillInterest
             // 
             this.labelBillInterest.Name = "labelBillInterest";
+            this.labelBillInterest.Location = new System.Drawing.Point(485, 105);
             this.labelBillInterest.Size = new System.Drawing.Size(100, 13);
             this.labelBillInterest.TabIndex = 52;
-            this.labelBillInterest.Text = "Bill Interest";
+            this.labelBillInterest.Text = "Interest";
             this.labelBillInterest.AutoSize = true;
             // 
             // buttonBillMerge
             // 
             this.buttonBillMerge.Name = "buttonBillMerge";
-            this.buttonBillMerge.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillMerge.Size = new System.Drawing.Size(88, 23);
             this.buttonBillMerge.TabIndex = 53;
-            this.buttonBillMerge.Text = "Bill Merge";
+            this.buttonBillMerge.Text = "Merge";
             this.buttonBillMerge.Click += new System.EventHandler(this.buttonBillMerge_Click);
             this.buttonBillMerge.EnabledChanged += new System.EventHandler(this.buttonBillMerge_EnabledChanged);
             // 
@@ -7948,28 +8168,31 @@ namespace Ekonomi
             // 
             // buttonOrderServiceSearchCustomer
             // 
+            this.buttonOrderServiceSearchCustomer.Location = new System.Drawing.Point(406, 18);
             this.buttonOrderServiceSearchCustomer.Name = "buttonOrderServiceSearchCustomer";
-            this.buttonOrderServiceSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonOrderServiceSearchCustomer.TabIndex = 34;
-            this.buttonOrderServiceSearchCustomer.Text = "Order Service Search Customer";
+            this.buttonOrderServiceSearchCustomer.Text = "Search";
             this.buttonOrderServiceSearchCustomer.Click += new System.EventHandler(this.buttonOrderServiceSearchCustomer_Click);
             this.buttonOrderServiceSearchCustomer.EnabledChanged += new System.EventHandler(this.buttonOrderServiceSearchCustomer_EnabledChanged);
             // 
             // buttonOrderAgreementSearchCustomer
             // 
+            this.buttonOrderAgreementSearchCustomer.Location = new System.Drawing.Point(406, 18);
             this.buttonOrderAgreementSearchCustomer.Name = "buttonOrderAgreementSearchCustomer";
-            this.buttonOrderAgreementSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonOrderAgreementSearchCustomer.TabIndex = 4;
-            this.buttonOrderAgreementSearchCustomer.Text = "Order Agreement Search Customer";
+            this.buttonOrderAgreementSearchCustomer.Text = "Search";
             this.buttonOrderAgreementSearchCustomer.Click += new System.EventHandler(this.buttonOrderAgreementSearchCustomer_Click);
             this.buttonOrderAgreementSearchCustomer.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementSearchCustomer_EnabledChanged);
             // 
             // buttonOrderFeeSearchCustomer
             // 
+            this.buttonOrderFeeSearchCustomer.Location = new System.Drawing.Point(406, 20);
             this.buttonOrderFeeSearchCustomer.Name = "buttonOrderFeeSearchCustomer";
-            this.buttonOrderFeeSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonOrderFeeSearchCustomer.TabIndex = 4;
-            this.buttonOrderFeeSearchCustomer.Text = "Order Fee Search Customer";
+            this.buttonOrderFeeSearchCustomer.Text = "Search";
             this.buttonOrderFeeSearchCustomer.Click += new System.EventHandler(this.buttonOrderFeeSearchCustomer_Click);
             this.buttonOrderFeeSearchCustomer.EnabledChanged += new System.EventHandler(this.buttonOrderFeeSearchCustomer_EnabledChanged);
             // 
@@ -7992,20 +8215,20 @@ namespace Ekonomi
             // 
             // dateTimePickerOrderAgreementBillStartDate
             // 
-            this.dateTimePickerOrderAgreementBillStartDate.Location = new System.Drawing.Point(6, 46);
+            this.dateTimePickerOrderAgreementBillStartDate.Location = new System.Drawing.Point(875, 17);
             this.dateTimePickerOrderAgreementBillStartDate.Name = "dateTimePickerOrderAgreementBillStartDate";
-            this.dateTimePickerOrderAgreementBillStartDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOrderAgreementBillStartDate.Size = new System.Drawing.Size(210, 20);
             this.dateTimePickerOrderAgreementBillStartDate.TabIndex = 6;
             this.dateTimePickerOrderAgreementBillStartDate.EnabledChanged += new System.EventHandler(this.dateTimePickerOrderAgreementBillStartDate_EnabledChanged);
             this.dateTimePickerOrderAgreementBillStartDate.ValueChanged += new System.EventHandler(this.dateTimePickerOrderAgreementBillStartDate_ValueChanged);
             // 
             // labelOrderAgreementBillStartDate
             // 
-            this.labelOrderAgreementBillStartDate.Location = new System.Drawing.Point(136, 46);
+            this.labelOrderAgreementBillStartDate.Location = new System.Drawing.Point(792, 20);
             this.labelOrderAgreementBillStartDate.Name = "labelOrderAgreementBillStartDate";
             this.labelOrderAgreementBillStartDate.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementBillStartDate.TabIndex = 7;
-            this.labelOrderAgreementBillStartDate.Text = "Order Agreement Bill Start Date";
+            this.labelOrderAgreementBillStartDate.Text = "Bill Start Date";
             this.labelOrderAgreementBillStartDate.AutoSize = true;
             // 
             // toolStripMenuItemServer
@@ -8024,25 +8247,28 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementBillDateChange
             // 
-            this.buttonOrderAgreementBillDateChange.Location = new System.Drawing.Point(266, 46);
+            this.buttonOrderAgreementBillDateChange.Location = new System.Drawing.Point(278, 15);
             this.buttonOrderAgreementBillDateChange.Name = "buttonOrderAgreementBillDateChange";
+            this.buttonOrderAgreementBillDateChange.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderAgreementBillDateChange.TabIndex = 8;
-            this.buttonOrderAgreementBillDateChange.Text = "Order Agreement Bill Date Change";
+            this.buttonOrderAgreementBillDateChange.Text = "Change";
             this.buttonOrderAgreementBillDateChange.Click += new System.EventHandler(this.buttonOrderAgreementBillDateChange_Click);
             this.buttonOrderAgreementBillDateChange.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementBillDateChange_EnabledChanged);
             // 
             // buttonOrderAgreementDateChange
             // 
+            this.buttonOrderAgreementDateChange.Location = new System.Drawing.Point(275, 17);
             this.buttonOrderAgreementDateChange.Name = "buttonOrderAgreementDateChange";
+            this.buttonOrderAgreementDateChange.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderAgreementDateChange.TabIndex = 71;
-            this.buttonOrderAgreementDateChange.Text = "Order Agreement Date Change";
+            this.buttonOrderAgreementDateChange.Text = "Change";
             this.buttonOrderAgreementDateChange.Click += new System.EventHandler(this.buttonOrderAgreementDateChange_Click);
             this.buttonOrderAgreementDateChange.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementDateChange_EnabledChanged);
             // 
             // buttonChangePost
             // 
             this.buttonChangePost.Name = "buttonChangePost";
-            this.buttonChangePost.Size = new System.Drawing.Size(75, 23);
+            this.buttonChangePost.Size = new System.Drawing.Size(88, 23);
             this.buttonChangePost.TabIndex = 3;
             this.buttonChangePost.Text = "Change Post";
             this.buttonChangePost.Click += new System.EventHandler(this.buttonChangePost_Click);
@@ -8074,56 +8300,59 @@ namespace Ekonomi
             // 
             // buttonOrderServiceTemplateSearch
             // 
+            this.buttonOrderServiceTemplateSearch.Location = new System.Drawing.Point(351, 17);
             this.buttonOrderServiceTemplateSearch.Name = "buttonOrderServiceTemplateSearch";
             this.buttonOrderServiceTemplateSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderServiceTemplateSearch.TabIndex = 35;
-            this.buttonOrderServiceTemplateSearch.Text = "Order Service Template Search";
+            this.buttonOrderServiceTemplateSearch.Text = "Search";
             this.buttonOrderServiceTemplateSearch.Click += new System.EventHandler(this.buttonOrderServiceTemplateSearch_Click);
             this.buttonOrderServiceTemplateSearch.EnabledChanged += new System.EventHandler(this.buttonOrderServiceTemplateSearch_EnabledChanged);
             // 
             // buttonOrderAgreementSearchTemplate
             // 
+            this.buttonOrderAgreementSearchTemplate.Location = new System.Drawing.Point(334, 42);
             this.buttonOrderAgreementSearchTemplate.Name = "buttonOrderAgreementSearchTemplate";
             this.buttonOrderAgreementSearchTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderAgreementSearchTemplate.TabIndex = 5;
-            this.buttonOrderAgreementSearchTemplate.Text = "Order Agreement Search Template";
+            this.buttonOrderAgreementSearchTemplate.Text = "Search";
             this.buttonOrderAgreementSearchTemplate.Click += new System.EventHandler(this.button2_Click);
             this.buttonOrderAgreementSearchTemplate.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementSearchTemplate_EnabledChanged);
             // 
             // buttonOrderFeeSearchTemplate
             // 
+            this.buttonOrderFeeSearchTemplate.Location = new System.Drawing.Point(347, 17);
             this.buttonOrderFeeSearchTemplate.Name = "buttonOrderFeeSearchTemplate";
             this.buttonOrderFeeSearchTemplate.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderFeeSearchTemplate.TabIndex = 5;
-            this.buttonOrderFeeSearchTemplate.Text = "Order Fee Search Template";
+            this.buttonOrderFeeSearchTemplate.Text = "Search";
             this.buttonOrderFeeSearchTemplate.Click += new System.EventHandler(this.button3_Click);
             this.buttonOrderFeeSearchTemplate.EnabledChanged += new System.EventHandler(this.buttonOrderFeeSearchTemplate_EnabledChanged);
             // 
             // buttonTemplateServiceSearch
             // 
-            this.buttonTemplateServiceSearch.Location = new System.Drawing.Point(656, 20);
+            this.buttonTemplateServiceSearch.Location = new System.Drawing.Point(216, 5);
             this.buttonTemplateServiceSearch.Name = "buttonTemplateServiceSearch";
             this.buttonTemplateServiceSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonTemplateServiceSearch.TabIndex = 5;
-            this.buttonTemplateServiceSearch.Text = "Template Service Search";
+            this.buttonTemplateServiceSearch.Text = "Search";
             this.buttonTemplateServiceSearch.Click += new System.EventHandler(this.buttonTemplateServiceSearch_Click);
             // 
             // buttonTemplateAgreementSearch
             // 
-            this.buttonTemplateAgreementSearch.Location = new System.Drawing.Point(526, 46);
+            this.buttonTemplateAgreementSearch.Location = new System.Drawing.Point(216, 5);
             this.buttonTemplateAgreementSearch.Name = "buttonTemplateAgreementSearch";
             this.buttonTemplateAgreementSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonTemplateAgreementSearch.TabIndex = 23;
-            this.buttonTemplateAgreementSearch.Text = "Template Agreement Search";
+            this.buttonTemplateAgreementSearch.Text = "Search";
             this.buttonTemplateAgreementSearch.Click += new System.EventHandler(this.buttonTemplateAgreementSearch_Click);
             // 
             // buttonTemplateFeeSearch
             // 
-            this.buttonTemplateFeeSearch.Location = new System.Drawing.Point(656, 72);
+            this.buttonTemplateFeeSearch.Location = new System.Drawing.Point(216, 5);
             this.buttonTemplateFeeSearch.Name = "buttonTemplateFeeSearch";
             this.buttonTemplateFeeSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonTemplateFeeSearch.TabIndex = 21;
-            this.buttonTemplateFeeSearch.Text = "Template Fee Search";
+            this.buttonTemplateFeeSearch.Text = "Search";
             this.buttonTemplateFeeSearch.Click += new System.EventHandler(this.buttonTemplateFeeSearch_Click);
             // 
             // ToolStripMenuItemOcr
@@ -8223,11 +8452,11 @@ namespace Ekonomi
             // 
             // buttonOrderFeeBill
             // 
-            this.buttonOrderFeeBill.Location = new System.Drawing.Point(526, 72);
+            this.buttonOrderFeeBill.Location = new System.Drawing.Point(580, 17);
             this.buttonOrderFeeBill.Name = "buttonOrderFeeBill";
             this.buttonOrderFeeBill.Size = new System.Drawing.Size(75, 23);
             this.buttonOrderFeeBill.TabIndex = 24;
-            this.buttonOrderFeeBill.Text = "Order Fee Bill";
+            this.buttonOrderFeeBill.Text = "Bill";
             this.buttonOrderFeeBill.Click += new System.EventHandler(this.buttonOrderFeeBill_Click);
             this.buttonOrderFeeBill.EnabledChanged += new System.EventHandler(this.buttonOrderFeeBill_EnabledChanged);
             // 
@@ -8295,8 +8524,11 @@ namespace Ekonomi
             // 
             this.splitContainer3.Panel1.Controls.Add(this.listViewAgreementPost);
             this.splitContainer3.Panel2.Controls.Add(this.listViewBill);
-            this.splitContainer3.Location = new System.Drawing.Point(266, 20);
+            this.splitContainer3.Location = new System.Drawing.Point(6, 238);
             this.splitContainer3.Name = "splitContainer3";
+            this.splitContainer3.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer3.Size = new System.Drawing.Size(926, 295);
+            this.splitContainer3.SplitterDistance = 100;
             this.splitContainer3.TabIndex = 4;
             this.splitContainer3.Panel1.Resize += new System.EventHandler(this.splitContainer3_Panel1_Resize);
             // 
@@ -8304,8 +8536,11 @@ namespace Ekonomi
             // 
             this.splitContainer4.Panel1.Controls.Add(this.splitContainer5);
             this.splitContainer4.Panel2.Controls.Add(this.listViewBillRemind);
-            this.splitContainer4.Location = new System.Drawing.Point(656, 98);
+            this.splitContainer4.Location = new System.Drawing.Point(6, 170);
             this.splitContainer4.Name = "splitContainer4";
+            this.splitContainer4.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer4.Size = new System.Drawing.Size(926, 363);
+            this.splitContainer4.SplitterDistance = 150;
             this.splitContainer4.TabIndex = 34;
             // 
             // splitContainer5
@@ -8314,61 +8549,81 @@ namespace Ekonomi
             this.splitContainer5.Panel2.Controls.Add(this.listViewBillRemindFee);
             this.splitContainer5.Location = new System.Drawing.Point(6, 20);
             this.splitContainer5.Name = "splitContainer5";
-            this.splitContainer5.Size = new System.Drawing.Size(400, 300);
+            this.splitContainer5.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer5.Size = new System.Drawing.Size(926, 150);
+            this.splitContainer5.SplitterDistance = 400;
             this.splitContainer5.TabIndex = 1;
             this.splitContainer5.Panel2.SizeChanged += new System.EventHandler(this.splitContainer5_Panel2_SizeChanged);
             // 
             // labelBillRemindOther
             // 
-            this.labelBillRemindOther.Location = new System.Drawing.Point(6, 124);
+            this.labelBillRemindOther.Location = new System.Drawing.Point(4, 3);
             this.labelBillRemindOther.Name = "labelBillRemindOther";
             this.labelBillRemindOther.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindOther.TabIndex = 35;
-            this.labelBillRemindOther.Text = "Bill Remind Other";
+            this.labelBillRemindOther.Text = "Other";
             this.labelBillRemindOther.AutoSize = true;
             // 
             // labelBillRemindFee
             // 
-            this.labelBillRemindFee.Location = new System.Drawing.Point(136, 124);
+            this.labelBillRemindFee.Location = new System.Drawing.Point(4, 3);
             this.labelBillRemindFee.Name = "labelBillRemindFee";
             this.labelBillRemindFee.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindFee.TabIndex = 36;
-            this.labelBillRemindFee.Text = "Bill Remind Fee";
+            this.labelBillRemindFee.Text = "Fee";
             this.labelBillRemindFee.AutoSize = true;
             // 
             // splitContainer6
             // 
             this.splitContainer6.Panel1.Controls.Add(this.listViewCreditBillPosts);
             this.splitContainer6.Panel2.Controls.Add(this.listViewCreditBill);
-            this.splitContainer6.Location = new System.Drawing.Point(266, 20);
+            this.splitContainer6.Location = new System.Drawing.Point(6, 172);
             this.splitContainer6.Name = "splitContainer6";
+            this.splitContainer6.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer6.Size = new System.Drawing.Size(926, 361);
+            this.splitContainer6.SplitterDistance = 120;
             this.splitContainer6.TabIndex = 2;
             this.splitContainer6.Panel1.SizeChanged += new System.EventHandler(this.splitContainer6_Panel1_SizeChanged);
             // 
             // splitContainer7
             // 
             this.splitContainer7.Panel1.Controls.Add(this.textBoxOrderFeeOther);
+            this.splitContainer7.Panel1.Controls.Add(this.labelOrderFeeOther);
             this.splitContainer7.Panel2.Controls.Add(this.listViewOrderFee);
-            this.splitContainer7.Location = new System.Drawing.Point(526, 20);
+            this.splitContainer7.Panel2.Controls.Add(this.groupBoxOrderFeeSearch);
+            this.splitContainer7.Location = new System.Drawing.Point(6, 226);
+            this.splitContainer7.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer7.Name = "splitContainer7";
+            this.splitContainer7.Size = new System.Drawing.Size(1203, 602);
+            this.splitContainer7.SplitterDistance = 60;
             this.splitContainer7.TabIndex = 9;
             this.splitContainer7.Panel1.SizeChanged += new System.EventHandler(this.splitContainer7_Panel1_SizeChanged);
             // 
             // splitContainer9
             // 
             this.splitContainer9.Panel1.Controls.Add(this.textBoxOrderServiceOther);
+            this.splitContainer9.Panel1.Controls.Add(this.labelOrderServiceOther);
             this.splitContainer9.Panel2.Controls.Add(this.listViewOrderService);
-            this.splitContainer9.Location = new System.Drawing.Point(136, 20);
+            this.splitContainer9.Panel2.Controls.Add(this.groupBoxTemplateServiceSearch);
+            this.splitContainer9.Location = new System.Drawing.Point(6, 268);
+            this.splitContainer9.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer9.Name = "splitContainer9";
+            this.splitContainer9.Size = new System.Drawing.Size(1203, 560);
+            this.splitContainer9.SplitterDistance = 60;
             this.splitContainer9.TabIndex = 6;
             this.splitContainer9.Panel1.SizeChanged += new System.EventHandler(this.splitContainer9_Panel1_SizeChanged);
             // 
             // splitContainer8
             // 
             this.splitContainer8.Panel1.Controls.Add(this.textBoxOrderAgreementOther);
+            this.splitContainer8.Panel1.Controls.Add(this.labelOrderAgreementOther);
             this.splitContainer8.Panel2.Controls.Add(this.listViewOrderAgreement);
-            this.splitContainer8.Location = new System.Drawing.Point(656, 20);
+            this.splitContainer8.Panel2.Controls.Add(this.groupBoxOrderAgreementSearch);
+            this.splitContainer8.Location = new System.Drawing.Point(6, 360);
+            this.splitContainer8.Orientation = System.Windows.Forms.Orientation.Horizontal;
             this.splitContainer8.Name = "splitContainer8";
+            this.splitContainer8.Size = new System.Drawing.Size(1203, 468);
+            this.splitContainer8.SplitterDistance = 60;
             this.splitContainer8.TabIndex = 11;
             this.splitContainer8.Panel1.SizeChanged += new System.EventHandler(this.splitContainer8_Panel1_SizeChanged);
             // 
@@ -8425,18 +8680,21 @@ namespace Ekonomi
             // 
             this.splitContainer10.Panel1.Controls.Add(this.listViewPaymentBill);
             this.splitContainer10.Panel2.Controls.Add(this.listViewPayment);
-            this.splitContainer10.Location = new System.Drawing.Point(656, 98);
+            this.splitContainer10.Location = new System.Drawing.Point(6, 150);
             this.splitContainer10.Name = "splitContainer10";
+            this.splitContainer10.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer10.Size = new System.Drawing.Size(926, 383);
+            this.splitContainer10.SplitterDistance = 120;
             this.splitContainer10.TabIndex = 29;
             this.splitContainer10.Panel1.SizeChanged += new System.EventHandler(this.splitContainer10_Panel1_SizeChanged);
             // 
             // labelPaymentBillSearchResults
             // 
-            this.labelPaymentBillSearchResults.Location = new System.Drawing.Point(6, 124);
+            this.labelPaymentBillSearchResults.Location = new System.Drawing.Point(4, 3);
             this.labelPaymentBillSearchResults.Name = "labelPaymentBillSearchResults";
             this.labelPaymentBillSearchResults.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentBillSearchResults.TabIndex = 30;
-            this.labelPaymentBillSearchResults.Text = "Payment Bill Search Results";
+            this.labelPaymentBillSearchResults.Text = "Bill Search Results";
             this.labelPaymentBillSearchResults.AutoSize = true;
             // 
             // tabControlDocument
@@ -8453,7 +8711,14 @@ namespace Ekonomi
             this.tabPageCancelConfirm.Controls.Add(this.groupBoxCancelConfirm);
             this.tabPageCancelConfirm.Controls.Add(this.groupBoxCancelConfirmCustomer);
             this.tabPageCancelConfirm.Controls.Add(this.splitContainer11);
-            this.tabPageCancelConfirm.Controls.Add(this.groupBoxCancelConfirmSearch);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmSaveNew);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmSaveChanges);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmDelete);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmClear);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmComment);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmAgreement);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmNote);
+            this.tabPageCancelConfirm.Controls.Add(this.buttonCancelConfirmTemplate);
             this.tabPageCancelConfirm.Name = "tabPageCancelConfirm";
             this.tabPageCancelConfirm.TabIndex = 0;
             this.tabPageCancelConfirm.Text = "Cancel Confirm";
@@ -8462,10 +8727,15 @@ namespace Ekonomi
             // tabPageCustomerDocument
             // 
             this.tabPageCustomerDocument.Controls.Add(this.splitContainer12);
-            this.tabPageCustomerDocument.Controls.Add(this.groupBoxDocumentSearch);
             this.tabPageCustomerDocument.Controls.Add(this.groupBoxDocumentCustomer);
             this.tabPageCustomerDocument.Controls.Add(this.groupBoxDocument);
             this.tabPageCustomerDocument.Controls.Add(this.buttonCustomerTemplate);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentSaveNew);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentSaveChanges);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentDelete);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentClear);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentComment);
+            this.tabPageCustomerDocument.Controls.Add(this.buttonDocumentNote);
             this.tabPageCustomerDocument.Name = "tabPageCustomerDocument";
             this.tabPageCustomerDocument.TabIndex = 1;
             this.tabPageCustomerDocument.Text = "Customer Document";
@@ -8473,93 +8743,90 @@ namespace Ekonomi
             // 
             // groupBoxCancelConfirm
             // 
-            this.groupBoxCancelConfirm.Controls.Add(this.comboBoxCancelConfirmYourReference);
-            this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmOrganisationNumber);
-            this.groupBoxCancelConfirm.Controls.Add(this.comboBoxCancelConfirmOrganisationNumber);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmClear);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmDelete);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmSaveChanges);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmSaveNew);
-            this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmAgreement);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmComment);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmAgreement);
-            this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmDescription);
-            this.groupBoxCancelConfirm.Controls.Add(this.dateTimePickerCancelConfirm);
+            this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmNumber);
+            this.groupBoxCancelConfirm.Controls.Add(this.textBoxCancelConfirmNumber);
             this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmDate);
-            this.groupBoxCancelConfirm.Controls.Add(this.checkBoxCancelConfirm);
+            this.groupBoxCancelConfirm.Controls.Add(this.dateTimePickerCancelConfirm);
             this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmOurReference);
             this.groupBoxCancelConfirm.Controls.Add(this.comboBoxCancelConfirmOurReference);
-            this.groupBoxCancelConfirm.Controls.Add(this.textBoxCancelConfirmNumber);
-            this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmNumber);
-            this.groupBoxCancelConfirm.Controls.Add(this.comboBoxCancelConfirmCurrency);
             this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmCurrency);
-            this.groupBoxCancelConfirm.Controls.Add(this.checkBoxCancelConfirmTerminated);
+            this.groupBoxCancelConfirm.Controls.Add(this.comboBoxCancelConfirmCurrency);
             this.groupBoxCancelConfirm.Controls.Add(this.labelCancelConfirmTitle);
             this.groupBoxCancelConfirm.Controls.Add(this.textBoxCancelConfirmTitle);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmAdvancedSearch);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmNote);
-            this.groupBoxCancelConfirm.Controls.Add(this.buttonCancelConfirmTemplate);
+            this.groupBoxCancelConfirm.Controls.Add(this.checkBoxCancelConfirm);
+            this.groupBoxCancelConfirm.Controls.Add(this.checkBoxCancelConfirmTerminated);
+            this.groupBoxCancelConfirm.Location = new System.Drawing.Point(352, 6);
             this.groupBoxCancelConfirm.Name = "groupBoxCancelConfirm";
+            this.groupBoxCancelConfirm.Size = new System.Drawing.Size(400, 126);
             this.groupBoxCancelConfirm.TabIndex = 0;
-            this.groupBoxCancelConfirm.Text = "Cancel Confirm";
+            this.groupBoxCancelConfirm.Text = "Cancel Confirmation";
             // 
             // groupBoxCancelConfirmCustomer
             // 
             this.groupBoxCancelConfirmCustomer.Controls.Add(this.labelCancelConfirmCustomerNumber);
-            this.groupBoxCancelConfirmCustomer.Controls.Add(this.labelCancelConfirmCustomerName);
             this.groupBoxCancelConfirmCustomer.Controls.Add(this.comboBoxCancelConfirmCustomerNumber);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.buttonCancelConfirmSearchCustomer);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.labelCancelConfirmOrganisationNumber);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.comboBoxCancelConfirmOrganisationNumber);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.labelCancelConfirmCustomerName);
             this.groupBoxCancelConfirmCustomer.Controls.Add(this.comboBoxCancelConfirmCustomerName);
-            this.groupBoxCancelConfirmCustomer.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.label1);
+            this.groupBoxCancelConfirmCustomer.Controls.Add(this.comboBoxCancelConfirmYourReference);
+            this.groupBoxCancelConfirmCustomer.Location = new System.Drawing.Point(6, 6);
             this.groupBoxCancelConfirmCustomer.Name = "groupBoxCancelConfirmCustomer";
+            this.groupBoxCancelConfirmCustomer.Size = new System.Drawing.Size(340, 126);
             this.groupBoxCancelConfirmCustomer.TabIndex = 1;
-            this.groupBoxCancelConfirmCustomer.Text = "Cancel Confirm Customer";
+            this.groupBoxCancelConfirmCustomer.Text = "Customer";
             // 
             // buttonCancelConfirmSearchCustomer
             // 
+            this.buttonCancelConfirmSearchCustomer.Location = new System.Drawing.Point(268, 21);
             this.buttonCancelConfirmSearchCustomer.Name = "buttonCancelConfirmSearchCustomer";
-            this.buttonCancelConfirmSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonCancelConfirmSearchCustomer.TabIndex = 0;
-            this.buttonCancelConfirmSearchCustomer.Text = "Cancel Confirm Search Customer";
+            this.buttonCancelConfirmSearchCustomer.Text = "Search";
             this.buttonCancelConfirmSearchCustomer.Click += new System.EventHandler(this.buttonCancelConfirmSearchCustomer_Click);
             // 
             // label1
             // 
-            this.label1.Location = new System.Drawing.Point(6, 20);
+            this.label1.Location = new System.Drawing.Point(6, 103);
             this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(100, 13);
             this.label1.TabIndex = 1;
-            this.label1.Text = "Label1";
+            this.label1.Text = "Your Reference";
             this.label1.AutoSize = true;
             // 
             // comboBoxCancelConfirmYourReference
             // 
-            this.comboBoxCancelConfirmYourReference.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxCancelConfirmYourReference.Location = new System.Drawing.Point(120, 100);
             this.comboBoxCancelConfirmYourReference.Name = "comboBoxCancelConfirmYourReference";
+            this.comboBoxCancelConfirmYourReference.Size = new System.Drawing.Size(214, 21);
             this.comboBoxCancelConfirmYourReference.TabIndex = 0;
             this.comboBoxCancelConfirmYourReference.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmYourReference_TextChanged);
             // 
             // labelCancelConfirmCustomerNumber
             // 
-            this.labelCancelConfirmCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelCancelConfirmCustomerNumber.Location = new System.Drawing.Point(6, 25);
             this.labelCancelConfirmCustomerNumber.Name = "labelCancelConfirmCustomerNumber";
             this.labelCancelConfirmCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmCustomerNumber.TabIndex = 0;
-            this.labelCancelConfirmCustomerNumber.Text = "Cancel Confirm Customer Number";
+            this.labelCancelConfirmCustomerNumber.Text = "Customer Number";
             this.labelCancelConfirmCustomerNumber.AutoSize = true;
             // 
             // labelCancelConfirmCustomerName
             // 
-            this.labelCancelConfirmCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelCancelConfirmCustomerName.Location = new System.Drawing.Point(6, 77);
             this.labelCancelConfirmCustomerName.Name = "labelCancelConfirmCustomerName";
             this.labelCancelConfirmCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmCustomerName.TabIndex = 1;
-            this.labelCancelConfirmCustomerName.Text = "Cancel Confirm Customer Name";
+            this.labelCancelConfirmCustomerName.Text = "Customer Name";
             this.labelCancelConfirmCustomerName.AutoSize = true;
             // 
             // comboBoxCancelConfirmCustomerNumber
             // 
-            this.comboBoxCancelConfirmCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxCancelConfirmCustomerNumber.Location = new System.Drawing.Point(120, 22);
             this.comboBoxCancelConfirmCustomerNumber.Name = "comboBoxCancelConfirmCustomerNumber";
+            this.comboBoxCancelConfirmCustomerNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxCancelConfirmCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmCustomerNumber.TabIndex = 2;
             this.comboBoxCancelConfirmCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmCustomerNumber_TextChanged);
@@ -8567,72 +8834,81 @@ namespace Ekonomi
             // 
             // labelCancelConfirmOrganisationNumber
             // 
-            this.labelCancelConfirmOrganisationNumber.Location = new System.Drawing.Point(136, 20);
+            this.labelCancelConfirmOrganisationNumber.Location = new System.Drawing.Point(6, 51);
             this.labelCancelConfirmOrganisationNumber.Name = "labelCancelConfirmOrganisationNumber";
             this.labelCancelConfirmOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmOrganisationNumber.TabIndex = 1;
-            this.labelCancelConfirmOrganisationNumber.Text = "Cancel Confirm Organisation Number";
+            this.labelCancelConfirmOrganisationNumber.Text = "Org. Number";
             this.labelCancelConfirmOrganisationNumber.AutoSize = true;
             // 
             // comboBoxCancelConfirmOrganisationNumber
             // 
-            this.comboBoxCancelConfirmOrganisationNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxCancelConfirmOrganisationNumber.Location = new System.Drawing.Point(120, 48);
             this.comboBoxCancelConfirmOrganisationNumber.Name = "comboBoxCancelConfirmOrganisationNumber";
+            this.comboBoxCancelConfirmOrganisationNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxCancelConfirmOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmOrganisationNumber.TabIndex = 2;
             this.comboBoxCancelConfirmOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxCancelConfirmCustomerName
             // 
-            this.comboBoxCancelConfirmCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxCancelConfirmCustomerName.Location = new System.Drawing.Point(120, 74);
             this.comboBoxCancelConfirmCustomerName.Name = "comboBoxCancelConfirmCustomerName";
+            this.comboBoxCancelConfirmCustomerName.Size = new System.Drawing.Size(214, 21);
             this.comboBoxCancelConfirmCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCancelConfirmCustomer_SelectionChangeCommitted);
             this.comboBoxCancelConfirmCustomerName.TabIndex = 3;
             this.comboBoxCancelConfirmCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // buttonCancelConfirmClear
             // 
+            this.buttonCancelConfirmClear.Location = new System.Drawing.Point(848, 93);
             this.buttonCancelConfirmClear.Name = "buttonCancelConfirmClear";
-            this.buttonCancelConfirmClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmClear.Size = new System.Drawing.Size(89, 23);
             this.buttonCancelConfirmClear.TabIndex = 3;
-            this.buttonCancelConfirmClear.Text = "Cancel Confirm Clear";
+            this.buttonCancelConfirmClear.Text = "Clear";
             this.buttonCancelConfirmClear.Click += new System.EventHandler(this.buttonCancelConfirmClear_Click);
             // 
             // buttonCancelConfirmDelete
             // 
+            this.buttonCancelConfirmDelete.Location = new System.Drawing.Point(848, 64);
             this.buttonCancelConfirmDelete.Name = "buttonCancelConfirmDelete";
-            this.buttonCancelConfirmDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonCancelConfirmDelete.TabIndex = 4;
-            this.buttonCancelConfirmDelete.Text = "Cancel Confirm Delete";
+            this.buttonCancelConfirmDelete.Text = "Delete";
             this.buttonCancelConfirmDelete.Click += new System.EventHandler(this.buttonCancelConfirmDelete_Click);
             this.buttonCancelConfirmDelete.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmDelete_EnabledChanged);
             // 
             // buttonCancelConfirmSaveChanges
             // 
+            this.buttonCancelConfirmSaveChanges.Location = new System.Drawing.Point(848, 35);
             this.buttonCancelConfirmSaveChanges.Name = "buttonCancelConfirmSaveChanges";
-            this.buttonCancelConfirmSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonCancelConfirmSaveChanges.TabIndex = 5;
-            this.buttonCancelConfirmSaveChanges.Text = "Cancel Confirm Save Changes";
+            this.buttonCancelConfirmSaveChanges.Text = "Save Changes";
             this.buttonCancelConfirmSaveChanges.Click += new System.EventHandler(this.buttonCancelConfirmSaveChanges_Click);
             this.buttonCancelConfirmSaveChanges.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmSaveChanges_EnabledChanged);
             // 
             // buttonCancelConfirmSaveNew
             // 
+            this.buttonCancelConfirmSaveNew.Location = new System.Drawing.Point(848, 6);
             this.buttonCancelConfirmSaveNew.Name = "buttonCancelConfirmSaveNew";
-            this.buttonCancelConfirmSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonCancelConfirmSaveNew.TabIndex = 6;
-            this.buttonCancelConfirmSaveNew.Text = "Cancel Confirm Save New";
+            this.buttonCancelConfirmSaveNew.Text = "Save New";
             this.buttonCancelConfirmSaveNew.Click += new System.EventHandler(this.buttonCancelConfirmSaveNew_Click);
             this.buttonCancelConfirmSaveNew.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmSaveNew_EnabledChanged);
             // 
             // splitContainer11
             // 
             this.splitContainer11.Panel1.Controls.Add(this.splitContainer13);
+            this.splitContainer11.Panel2.Controls.Add(this.groupBoxCancelConfirmSearch);
             this.splitContainer11.Panel2.Controls.Add(this.listViewCancelConfirm);
-            this.splitContainer11.Location = new System.Drawing.Point(136, 20);
+            this.splitContainer11.Location = new System.Drawing.Point(6, 138);
             this.splitContainer11.Name = "splitContainer11";
+            this.splitContainer11.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer11.Size = new System.Drawing.Size(926, 395);
+            this.splitContainer11.SplitterDistance = 150;
             this.splitContainer11.TabIndex = 2;
-            this.splitContainer11.Panel1.SizeChanged += new System.EventHandler(this.splitContainer11_Panel1_SizeChanged);
             // 
             // listViewCancelConfirmAgreement
             // 
@@ -8642,9 +8918,9 @@ namespace Ekonomi
             this.columnHeader101,
             this.columnHeader99,
             this.columnHeader102});
-            this.listViewCancelConfirmAgreement.Location = new System.Drawing.Point(6, 20);
+            this.listViewCancelConfirmAgreement.Location = new System.Drawing.Point(4, 18);
             this.listViewCancelConfirmAgreement.Name = "listViewCancelConfirmAgreement";
-            this.listViewCancelConfirmAgreement.Size = new System.Drawing.Size(400, 150);
+            this.listViewCancelConfirmAgreement.Size = new System.Drawing.Size(454, 128);
             this.listViewCancelConfirmAgreement.TabIndex = 0;
             this.listViewCancelConfirmAgreement.View = System.Windows.Forms.View.Details;
             this.listViewCancelConfirmAgreement.FullRowSelect = true;
@@ -8679,63 +8955,68 @@ namespace Ekonomi
             // 
             // labelCancelConfirmAgreement
             // 
-            this.labelCancelConfirmAgreement.Location = new System.Drawing.Point(396, 20);
+            this.labelCancelConfirmAgreement.Location = new System.Drawing.Point(3, 2);
             this.labelCancelConfirmAgreement.Name = "labelCancelConfirmAgreement";
             this.labelCancelConfirmAgreement.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmAgreement.TabIndex = 7;
-            this.labelCancelConfirmAgreement.Text = "Cancel Confirm Agreement";
+            this.labelCancelConfirmAgreement.Text = "Agreements";
             this.labelCancelConfirmAgreement.AutoSize = true;
             // 
             // buttonCancelConfirmComment
             // 
+            this.buttonCancelConfirmComment.Location = new System.Drawing.Point(757, 6);
             this.buttonCancelConfirmComment.Name = "buttonCancelConfirmComment";
-            this.buttonCancelConfirmComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmComment.Size = new System.Drawing.Size(85, 23);
             this.buttonCancelConfirmComment.TabIndex = 8;
-            this.buttonCancelConfirmComment.Text = "Cancel Confirm Comment";
+            this.buttonCancelConfirmComment.Text = "Comment";
             this.buttonCancelConfirmComment.Click += new System.EventHandler(this.buttonCancelConfirmComment_Click);
             this.buttonCancelConfirmComment.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmComment_EnabledChanged);
             // 
             // buttonCancelConfirmAgreement
             // 
+            this.buttonCancelConfirmAgreement.Location = new System.Drawing.Point(757, 35);
             this.buttonCancelConfirmAgreement.Name = "buttonCancelConfirmAgreement";
-            this.buttonCancelConfirmAgreement.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmAgreement.Size = new System.Drawing.Size(85, 23);
             this.buttonCancelConfirmAgreement.TabIndex = 9;
-            this.buttonCancelConfirmAgreement.Text = "Cancel Confirm Agreement";
+            this.buttonCancelConfirmAgreement.Text = "Agreement";
             this.buttonCancelConfirmAgreement.Click += new System.EventHandler(this.buttonCancelConfirmAgreement_Click);
             this.buttonCancelConfirmAgreement.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmAgreement_EnabledChanged);
             // 
             // textBoxCancelConfirmDescription
             // 
-            this.textBoxCancelConfirmDescription.Location = new System.Drawing.Point(6, 20);
+            this.textBoxCancelConfirmDescription.Location = new System.Drawing.Point(4, 18);
             this.textBoxCancelConfirmDescription.Name = "textBoxCancelConfirmDescription";
-            this.textBoxCancelConfirmDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCancelConfirmDescription.Size = new System.Drawing.Size(452, 128);
+            this.textBoxCancelConfirmDescription.Multiline = true;
+            this.textBoxCancelConfirmDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.textBoxCancelConfirmDescription.TabIndex = 1;
             this.textBoxCancelConfirmDescription.TextChanged += new System.EventHandler(this.textBoxCancelConfirmDescription_TextChanged);
             // 
             // labelCancelConfirmDescription
             // 
-            this.labelCancelConfirmDescription.Location = new System.Drawing.Point(526, 20);
+            this.labelCancelConfirmDescription.Location = new System.Drawing.Point(3, 2);
             this.labelCancelConfirmDescription.Name = "labelCancelConfirmDescription";
             this.labelCancelConfirmDescription.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmDescription.TabIndex = 10;
-            this.labelCancelConfirmDescription.Text = "Cancel Confirm Description";
+            this.labelCancelConfirmDescription.Text = "Description";
             this.labelCancelConfirmDescription.AutoSize = true;
             // 
             // dateTimePickerCancelConfirm
             // 
-            this.dateTimePickerCancelConfirm.Location = new System.Drawing.Point(656, 20);
+            this.dateTimePickerCancelConfirm.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerCancelConfirm.Name = "dateTimePickerCancelConfirm";
+            this.dateTimePickerCancelConfirm.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerCancelConfirm.ValueChanged += new System.EventHandler(this.dateTimePickerCancelConfirmDate_ValueChanged);
-            this.dateTimePickerCancelConfirm.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCancelConfirm.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCancelConfirm.TabIndex = 11;
             // 
             // labelCancelConfirmDate
             // 
-            this.labelCancelConfirmDate.Location = new System.Drawing.Point(6, 46);
+            this.labelCancelConfirmDate.Location = new System.Drawing.Point(196, 22);
             this.labelCancelConfirmDate.Name = "labelCancelConfirmDate";
             this.labelCancelConfirmDate.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmDate.TabIndex = 12;
-            this.labelCancelConfirmDate.Text = "Cancel Confirm Date";
+            this.labelCancelConfirmDate.Text = "Date";
             this.labelCancelConfirmDate.AutoSize = true;
             // 
             // listViewCancelConfirm
@@ -8747,9 +9028,9 @@ namespace Ekonomi
             this.columnHeader106,
             new System.Windows.Forms.ColumnHeader { Text = "Cancel Confirm Organisation Number" },
             new System.Windows.Forms.ColumnHeader { Text = "Cancel Confirm Title" }});
-            this.listViewCancelConfirm.Location = new System.Drawing.Point(6, 20);
+            this.listViewCancelConfirm.Location = new System.Drawing.Point(4, 49);
             this.listViewCancelConfirm.Name = "listViewCancelConfirm";
-            this.listViewCancelConfirm.Size = new System.Drawing.Size(400, 150);
+            this.listViewCancelConfirm.Size = new System.Drawing.Size(918, 184);
             this.listViewCancelConfirm.TabIndex = 0;
             this.listViewCancelConfirm.View = System.Windows.Forms.View.Details;
             this.listViewCancelConfirm.FullRowSelect = true;
@@ -8780,191 +9061,199 @@ namespace Ekonomi
             // 
             // groupBoxCancelConfirmSearch
             // 
-            this.groupBoxCancelConfirmSearch.Controls.Add(this.buttonCancelConfirmSearchCustomer);
-            this.groupBoxCancelConfirmSearch.Controls.Add(this.label1);
             this.groupBoxCancelConfirmSearch.Controls.Add(this.checkBoxCancelConfirmSearchDate);
             this.groupBoxCancelConfirmSearch.Controls.Add(this.dateTimePickerCancelConfirmSearchDateFrom);
-            this.groupBoxCancelConfirmSearch.Controls.Add(this.buttonCancelConfirmSearch);
             this.groupBoxCancelConfirmSearch.Controls.Add(this.labelCancelConfirmSearchDate);
             this.groupBoxCancelConfirmSearch.Controls.Add(this.dateTimePickerCancelConfirmSearchDateTo);
-            this.groupBoxCancelConfirmSearch.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxCancelConfirmSearch.Controls.Add(this.buttonCancelConfirmAdvancedSearch);
+            this.groupBoxCancelConfirmSearch.Controls.Add(this.buttonCancelConfirmSearch);
+            this.groupBoxCancelConfirmSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxCancelConfirmSearch.Name = "groupBoxCancelConfirmSearch";
+            this.groupBoxCancelConfirmSearch.Size = new System.Drawing.Size(916, 43);
             this.groupBoxCancelConfirmSearch.TabIndex = 3;
-            this.groupBoxCancelConfirmSearch.Text = "Cancel Confirm Search";
+            this.groupBoxCancelConfirmSearch.Text = "Search";
             // 
             // checkBoxCancelConfirmSearchDate
             // 
-            this.checkBoxCancelConfirmSearchDate.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxCancelConfirmSearchDate.Location = new System.Drawing.Point(8, 17);
             this.checkBoxCancelConfirmSearchDate.Name = "checkBoxCancelConfirmSearchDate";
             this.checkBoxCancelConfirmSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCancelConfirmSearchDate.TabIndex = 2;
-            this.checkBoxCancelConfirmSearchDate.Text = "Cancel Confirm Search Date";
+            this.checkBoxCancelConfirmSearchDate.Text = "Date";
             this.checkBoxCancelConfirmSearchDate.AutoSize = true;
             // 
             // dateTimePickerCancelConfirmSearchDateFrom
             // 
-            this.dateTimePickerCancelConfirmSearchDateFrom.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerCancelConfirmSearchDateFrom.Location = new System.Drawing.Point(70, 14);
             this.dateTimePickerCancelConfirmSearchDateFrom.Name = "dateTimePickerCancelConfirmSearchDateFrom";
+            this.dateTimePickerCancelConfirmSearchDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerCancelConfirmSearchDateFrom.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerCancelConfirmSearchDateFrom.TabIndex = 3;
             this.dateTimePickerCancelConfirmSearchDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerCancelConfirmSearchDateFrom_ValueChanged);
             // 
             // buttonCancelConfirmSearch
             // 
+            this.buttonCancelConfirmSearch.Location = new System.Drawing.Point(822, 14);
             this.buttonCancelConfirmSearch.Name = "buttonCancelConfirmSearch";
             this.buttonCancelConfirmSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonCancelConfirmSearch.TabIndex = 4;
-            this.buttonCancelConfirmSearch.Text = "Cancel Confirm Search";
+            this.buttonCancelConfirmSearch.Text = "Search";
             this.buttonCancelConfirmSearch.Click += new System.EventHandler(this.buttonCancelConfirmSearch_Click);
             // 
             // labelCancelConfirmSearchDate
             // 
-            this.labelCancelConfirmSearchDate.Location = new System.Drawing.Point(396, 20);
+            this.labelCancelConfirmSearchDate.Location = new System.Drawing.Point(176, 17);
             this.labelCancelConfirmSearchDate.Name = "labelCancelConfirmSearchDate";
             this.labelCancelConfirmSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmSearchDate.TabIndex = 5;
-            this.labelCancelConfirmSearchDate.Text = "Cancel Confirm Search Date";
+            this.labelCancelConfirmSearchDate.Text = "-";
             this.labelCancelConfirmSearchDate.AutoSize = true;
             // 
             // dateTimePickerCancelConfirmSearchDateTo
             // 
-            this.dateTimePickerCancelConfirmSearchDateTo.Location = new System.Drawing.Point(526, 20);
+            this.dateTimePickerCancelConfirmSearchDateTo.Location = new System.Drawing.Point(190, 14);
             this.dateTimePickerCancelConfirmSearchDateTo.Name = "dateTimePickerCancelConfirmSearchDateTo";
+            this.dateTimePickerCancelConfirmSearchDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerCancelConfirmSearchDateTo.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerCancelConfirmSearchDateTo.TabIndex = 6;
             // 
             // checkBoxCancelConfirm
             // 
-            this.checkBoxCancelConfirm.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxCancelConfirm.Location = new System.Drawing.Point(89, 98);
             this.checkBoxCancelConfirm.Name = "checkBoxCancelConfirm";
             this.checkBoxCancelConfirm.CheckedChanged += new System.EventHandler(this.checkBoxCancelConfirmFinalised_CheckedChanged);
             this.checkBoxCancelConfirm.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCancelConfirm.TabIndex = 13;
-            this.checkBoxCancelConfirm.Text = "Cancel Confirm";
+            this.checkBoxCancelConfirm.Text = "Finalised";
             this.checkBoxCancelConfirm.AutoSize = true;
             // 
             // labelCancelConfirmOurReference
             // 
-            this.labelCancelConfirmOurReference.Location = new System.Drawing.Point(266, 46);
+            this.labelCancelConfirmOurReference.Location = new System.Drawing.Point(6, 48);
             this.labelCancelConfirmOurReference.Name = "labelCancelConfirmOurReference";
             this.labelCancelConfirmOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmOurReference.TabIndex = 14;
-            this.labelCancelConfirmOurReference.Text = "Cancel Confirm Our Reference";
+            this.labelCancelConfirmOurReference.Text = "Our Reference";
             this.labelCancelConfirmOurReference.AutoSize = true;
             // 
             // comboBoxCancelConfirmOurReference
             // 
-            this.comboBoxCancelConfirmOurReference.Location = new System.Drawing.Point(396, 46);
+            this.comboBoxCancelConfirmOurReference.Location = new System.Drawing.Point(89, 45);
             this.comboBoxCancelConfirmOurReference.Name = "comboBoxCancelConfirmOurReference";
-            this.comboBoxCancelConfirmOurReference.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCancelConfirmOurReference.Size = new System.Drawing.Size(100, 21);
             this.comboBoxCancelConfirmOurReference.TabIndex = 15;
             this.comboBoxCancelConfirmOurReference.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmOurReference_TextChanged);
             // 
             // checkBoxBillRemindAccounted
             // 
-            this.checkBoxBillRemindAccounted.Location = new System.Drawing.Point(266, 124);
+            this.checkBoxBillRemindAccounted.Location = new System.Drawing.Point(262, 84);
             this.checkBoxBillRemindAccounted.Name = "checkBoxBillRemindAccounted";
             this.checkBoxBillRemindAccounted.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindAccounted.TabIndex = 37;
-            this.checkBoxBillRemindAccounted.Text = "Bill Remind Accounted";
+            this.checkBoxBillRemindAccounted.Text = "Accounted";
             this.checkBoxBillRemindAccounted.AutoSize = true;
             // 
             // labelBillOrganisationNumber
             // 
-            this.labelBillOrganisationNumber.Location = new System.Drawing.Point(6, 72);
+            this.labelBillOrganisationNumber.Location = new System.Drawing.Point(6, 82);
             this.labelBillOrganisationNumber.Name = "labelBillOrganisationNumber";
             this.labelBillOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillOrganisationNumber.TabIndex = 54;
-            this.labelBillOrganisationNumber.Text = "Bill Organisation Number";
+            this.labelBillOrganisationNumber.Text = "Org. Number";
             this.labelBillOrganisationNumber.AutoSize = true;
             // 
             // textBoxBillOrganisationNumber
             // 
-            this.textBoxBillOrganisationNumber.Location = new System.Drawing.Point(136, 72);
+            this.textBoxBillOrganisationNumber.Location = new System.Drawing.Point(110, 79);
             this.textBoxBillOrganisationNumber.Name = "textBoxBillOrganisationNumber";
+            this.textBoxBillOrganisationNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxBillOrganisationNumber.TabIndex = 55;
             // 
             // labelBillRemindOrganisationNumber
             // 
-            this.labelBillRemindOrganisationNumber.Location = new System.Drawing.Point(396, 124);
+            this.labelBillRemindOrganisationNumber.Location = new System.Drawing.Point(6, 106);
             this.labelBillRemindOrganisationNumber.Name = "labelBillRemindOrganisationNumber";
             this.labelBillRemindOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindOrganisationNumber.TabIndex = 38;
-            this.labelBillRemindOrganisationNumber.Text = "Bill Remind Organisation Number";
+            this.labelBillRemindOrganisationNumber.Text = "Org. Number";
             this.labelBillRemindOrganisationNumber.AutoSize = true;
             // 
             // textBoxBillRemindOrganisationNumber
             // 
-            this.textBoxBillRemindOrganisationNumber.Location = new System.Drawing.Point(526, 124);
+            this.textBoxBillRemindOrganisationNumber.Location = new System.Drawing.Point(107, 103);
             this.textBoxBillRemindOrganisationNumber.Name = "textBoxBillRemindOrganisationNumber";
+            this.textBoxBillRemindOrganisationNumber.Size = new System.Drawing.Size(126, 20);
             this.textBoxBillRemindOrganisationNumber.TabIndex = 39;
             // 
             // labelCreditBillOrganisationNumber
             // 
-            this.labelCreditBillOrganisationNumber.Location = new System.Drawing.Point(266, 46);
+            this.labelCreditBillOrganisationNumber.Location = new System.Drawing.Point(6, 84);
             this.labelCreditBillOrganisationNumber.Name = "labelCreditBillOrganisationNumber";
             this.labelCreditBillOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillOrganisationNumber.TabIndex = 25;
-            this.labelCreditBillOrganisationNumber.Text = "Credit Bill Organisation Number";
+            this.labelCreditBillOrganisationNumber.Text = "Org. Number";
             this.labelCreditBillOrganisationNumber.AutoSize = true;
             // 
             // textBoxCreditBillOrganisationNumber
             // 
-            this.textBoxCreditBillOrganisationNumber.Location = new System.Drawing.Point(396, 46);
+            this.textBoxCreditBillOrganisationNumber.Location = new System.Drawing.Point(110, 81);
             this.textBoxCreditBillOrganisationNumber.Name = "textBoxCreditBillOrganisationNumber";
+            this.textBoxCreditBillOrganisationNumber.Size = new System.Drawing.Size(156, 20);
             this.textBoxCreditBillOrganisationNumber.TabIndex = 26;
             // 
             // buttonOrderAgreementInfo
             // 
-            this.buttonOrderAgreementInfo.Location = new System.Drawing.Point(6, 228);
+            this.buttonOrderAgreementInfo.Location = new System.Drawing.Point(398, 124);
             this.buttonOrderAgreementInfo.Name = "buttonOrderAgreementInfo";
-            this.buttonOrderAgreementInfo.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementInfo.Size = new System.Drawing.Size(74, 23);
             this.buttonOrderAgreementInfo.TabIndex = 72;
-            this.buttonOrderAgreementInfo.Text = "Order Agreement Info";
+            this.buttonOrderAgreementInfo.Text = "Info";
             this.buttonOrderAgreementInfo.Click += new System.EventHandler(this.buttonOrderAgreementInfo_Click);
             // 
             // buttonOrderAgreementNote
             // 
+            this.buttonOrderAgreementNote.Location = new System.Drawing.Point(1125, 122);
             this.buttonOrderAgreementNote.Name = "buttonOrderAgreementNote";
-            this.buttonOrderAgreementNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementNote.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementNote.TabIndex = 12;
-            this.buttonOrderAgreementNote.Text = "Order Agreement Note";
+            this.buttonOrderAgreementNote.Text = "Note";
             this.buttonOrderAgreementNote.Click += new System.EventHandler(this.buttonOrderAgreementNote_Click);
             this.buttonOrderAgreementNote.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementNote_EnabledChanged);
             // 
             // buttonOrderFeeNote
             // 
+            this.buttonOrderFeeNote.Location = new System.Drawing.Point(1125, 122);
             this.buttonOrderFeeNote.Name = "buttonOrderFeeNote";
-            this.buttonOrderFeeNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeNote.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderFeeNote.TabIndex = 10;
-            this.buttonOrderFeeNote.Text = "Order Fee Note";
+            this.buttonOrderFeeNote.Text = "Note";
             this.buttonOrderFeeNote.Click += new System.EventHandler(this.buttonOrderFeeNote_Click);
             this.buttonOrderFeeNote.EnabledChanged += new System.EventHandler(this.buttonOrderFeeNote_EnabledChanged);
             // 
             // buttonBillNote
             // 
             this.buttonBillNote.Name = "buttonBillNote";
-            this.buttonBillNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillNote.Size = new System.Drawing.Size(88, 23);
             this.buttonBillNote.TabIndex = 56;
-            this.buttonBillNote.Text = "Bill Note";
+            this.buttonBillNote.Text = "Note";
             this.buttonBillNote.Click += new System.EventHandler(this.buttonBillNote_Click);
             this.buttonBillNote.EnabledChanged += new System.EventHandler(this.buttonBillNote_EnabledChanged);
             // 
             // buttonBillRemindNote
             // 
             this.buttonBillRemindNote.Name = "buttonBillRemindNote";
-            this.buttonBillRemindNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindNote.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindNote.TabIndex = 40;
-            this.buttonBillRemindNote.Text = "Bill Remind Note";
+            this.buttonBillRemindNote.Text = "Note";
             this.buttonBillRemindNote.Click += new System.EventHandler(this.buttonBillRemindNote_Click);
             this.buttonBillRemindNote.EnabledChanged += new System.EventHandler(this.buttonBillRemindNote_EnabledChanged);
             // 
             // buttonCreditBillNote
             // 
             this.buttonCreditBillNote.Name = "buttonCreditBillNote";
-            this.buttonCreditBillNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillNote.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillNote.TabIndex = 27;
-            this.buttonCreditBillNote.Text = "Credit Bill Note";
+            this.buttonCreditBillNote.Text = "Note";
             this.buttonCreditBillNote.Click += new System.EventHandler(this.buttonCreditBillNote_Click);
             this.buttonCreditBillNote.EnabledChanged += new System.EventHandler(this.buttonCreditBillNote_EnabledChanged);
             // 
@@ -9022,45 +9311,45 @@ namespace Ekonomi
             // 
             // textBoxCancelConfirmNumber
             // 
-            this.textBoxCancelConfirmNumber.Location = new System.Drawing.Point(526, 46);
+            this.textBoxCancelConfirmNumber.Location = new System.Drawing.Point(89, 19);
             this.textBoxCancelConfirmNumber.Name = "textBoxCancelConfirmNumber";
             this.textBoxCancelConfirmNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxCancelConfirmNumber.TabIndex = 16;
             // 
             // labelCancelConfirmNumber
             // 
-            this.labelCancelConfirmNumber.Location = new System.Drawing.Point(656, 46);
+            this.labelCancelConfirmNumber.Location = new System.Drawing.Point(6, 22);
             this.labelCancelConfirmNumber.Name = "labelCancelConfirmNumber";
             this.labelCancelConfirmNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmNumber.TabIndex = 17;
-            this.labelCancelConfirmNumber.Text = "Cancel Confirm Number";
+            this.labelCancelConfirmNumber.Text = "Number";
             this.labelCancelConfirmNumber.AutoSize = true;
             // 
             // comboBoxCancelConfirmCurrency
             // 
-            this.comboBoxCancelConfirmCurrency.Location = new System.Drawing.Point(6, 72);
+            this.comboBoxCancelConfirmCurrency.Location = new System.Drawing.Point(254, 45);
             this.comboBoxCancelConfirmCurrency.Name = "comboBoxCancelConfirmCurrency";
-            this.comboBoxCancelConfirmCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCancelConfirmCurrency.Size = new System.Drawing.Size(110, 21);
             this.comboBoxCancelConfirmCurrency.TabIndex = 18;
             this.comboBoxCancelConfirmCurrency.EnabledChanged += new System.EventHandler(this.comboBoxCancelConfirmCurrency_EnabledChanged);
             this.comboBoxCancelConfirmCurrency.TextChanged += new System.EventHandler(this.comboBoxCancelConfirmCurrency_TextChanged);
             // 
             // labelCancelConfirmCurrency
             // 
-            this.labelCancelConfirmCurrency.Location = new System.Drawing.Point(136, 72);
+            this.labelCancelConfirmCurrency.Location = new System.Drawing.Point(196, 48);
             this.labelCancelConfirmCurrency.Name = "labelCancelConfirmCurrency";
             this.labelCancelConfirmCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmCurrency.TabIndex = 19;
-            this.labelCancelConfirmCurrency.Text = "Cancel Confirm Currency";
+            this.labelCancelConfirmCurrency.Text = "Currency";
             this.labelCancelConfirmCurrency.AutoSize = true;
             // 
             // checkBoxCancelConfirmTerminated
             // 
-            this.checkBoxCancelConfirmTerminated.Location = new System.Drawing.Point(266, 72);
+            this.checkBoxCancelConfirmTerminated.Location = new System.Drawing.Point(254, 98);
             this.checkBoxCancelConfirmTerminated.Name = "checkBoxCancelConfirmTerminated";
             this.checkBoxCancelConfirmTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCancelConfirmTerminated.TabIndex = 20;
-            this.checkBoxCancelConfirmTerminated.Text = "Cancel Confirm Terminated";
+            this.checkBoxCancelConfirmTerminated.Text = "Terminated";
             this.checkBoxCancelConfirmTerminated.AutoSize = true;
             this.checkBoxCancelConfirmTerminated.CheckedChanged += new System.EventHandler(this.checkBoxCancelConfirmTerminated_CheckedChanged);
             // 
@@ -9080,80 +9369,92 @@ namespace Ekonomi
             // 
             // splitContainer12
             // 
+            this.splitContainer12.Panel1.Controls.Add(this.labelDocumentDescription);
             this.splitContainer12.Panel1.Controls.Add(this.textBoxDocumentDescription);
+            this.splitContainer12.Panel2.Controls.Add(this.groupBoxDocumentSearch);
             this.splitContainer12.Panel2.Controls.Add(this.listViewDocument);
-            this.splitContainer12.Location = new System.Drawing.Point(6, 20);
+            this.splitContainer12.Location = new System.Drawing.Point(6, 138);
             this.splitContainer12.Name = "splitContainer12";
+            this.splitContainer12.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer12.Size = new System.Drawing.Size(926, 395);
+            this.splitContainer12.SplitterDistance = 150;
             this.splitContainer12.TabIndex = 0;
+            this.splitContainer12.Panel1.SizeChanged += new System.EventHandler(this.splitContainer11_Panel1_SizeChanged);
             // 
             // textBoxDocumentDescription
             // 
-            this.textBoxDocumentDescription.Location = new System.Drawing.Point(6, 20);
+            this.textBoxDocumentDescription.Location = new System.Drawing.Point(4, 18);
             this.textBoxDocumentDescription.Name = "textBoxDocumentDescription";
-            this.textBoxDocumentDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxDocumentDescription.Size = new System.Drawing.Size(918, 128);
+            this.textBoxDocumentDescription.Multiline = true;
+            this.textBoxDocumentDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.textBoxDocumentDescription.TabIndex = 0;
             this.textBoxDocumentDescription.TextChanged += new System.EventHandler(this.textBoxDocumentDescription_TextChanged);
             // 
             // labelDocumentDescription
             // 
-            this.labelDocumentDescription.Location = new System.Drawing.Point(6, 20);
+            this.labelDocumentDescription.Location = new System.Drawing.Point(3, 2);
             this.labelDocumentDescription.Name = "labelDocumentDescription";
             this.labelDocumentDescription.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentDescription.TabIndex = 0;
-            this.labelDocumentDescription.Text = "Document Description";
+            this.labelDocumentDescription.Text = "Description";
             this.labelDocumentDescription.AutoSize = true;
             // 
             // groupBoxDocumentSearch
             // 
             this.groupBoxDocumentSearch.Controls.Add(this.checkBoxDocumentSearchDate);
             this.groupBoxDocumentSearch.Controls.Add(this.dateTimePickerDocumentSearchFrom);
-            this.groupBoxDocumentSearch.Controls.Add(this.buttonDocumentSearch);
             this.groupBoxDocumentSearch.Controls.Add(this.labelDocumentSearchDateTo);
             this.groupBoxDocumentSearch.Controls.Add(this.dateTimePickerDocumentSearchTo);
-            this.groupBoxDocumentSearch.Controls.Add(this.buttonDocumentSearchCustomer);
-            this.groupBoxDocumentSearch.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxDocumentSearch.Controls.Add(this.buttonDocumentAdvancedSearch);
+            this.groupBoxDocumentSearch.Controls.Add(this.buttonDocumentSearch);
+            this.groupBoxDocumentSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxDocumentSearch.Name = "groupBoxDocumentSearch";
+            this.groupBoxDocumentSearch.Size = new System.Drawing.Size(916, 43);
             this.groupBoxDocumentSearch.TabIndex = 1;
-            this.groupBoxDocumentSearch.Text = "Document Search";
+            this.groupBoxDocumentSearch.Text = "Search";
             // 
             // checkBoxDocumentSearchDate
             // 
-            this.checkBoxDocumentSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxDocumentSearchDate.Location = new System.Drawing.Point(8, 17);
             this.checkBoxDocumentSearchDate.Name = "checkBoxDocumentSearchDate";
             this.checkBoxDocumentSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxDocumentSearchDate.TabIndex = 0;
-            this.checkBoxDocumentSearchDate.Text = "Document Search Date";
+            this.checkBoxDocumentSearchDate.Text = "Date";
             this.checkBoxDocumentSearchDate.AutoSize = true;
             // 
             // dateTimePickerDocumentSearchFrom
             // 
-            this.dateTimePickerDocumentSearchFrom.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerDocumentSearchFrom.Location = new System.Drawing.Point(70, 14);
             this.dateTimePickerDocumentSearchFrom.Name = "dateTimePickerDocumentSearchFrom";
+            this.dateTimePickerDocumentSearchFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerDocumentSearchFrom.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerDocumentSearchFrom.TabIndex = 1;
             this.dateTimePickerDocumentSearchFrom.ValueChanged += new System.EventHandler(this.dateTimePickerDocumentSearchFrom_ValueChanged);
             // 
             // buttonDocumentSearch
             // 
+            this.buttonDocumentSearch.Location = new System.Drawing.Point(822, 14);
             this.buttonDocumentSearch.Name = "buttonDocumentSearch";
             this.buttonDocumentSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonDocumentSearch.TabIndex = 2;
-            this.buttonDocumentSearch.Text = "Document Search";
+            this.buttonDocumentSearch.Text = "Search";
             this.buttonDocumentSearch.Click += new System.EventHandler(this.buttonDocumentSearch_Click);
             // 
             // labelDocumentSearchDateTo
             // 
-            this.labelDocumentSearchDateTo.Location = new System.Drawing.Point(266, 20);
+            this.labelDocumentSearchDateTo.Location = new System.Drawing.Point(176, 17);
             this.labelDocumentSearchDateTo.Name = "labelDocumentSearchDateTo";
             this.labelDocumentSearchDateTo.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentSearchDateTo.TabIndex = 3;
-            this.labelDocumentSearchDateTo.Text = "Document Search Date To";
+            this.labelDocumentSearchDateTo.Text = "-";
             this.labelDocumentSearchDateTo.AutoSize = true;
             // 
             // dateTimePickerDocumentSearchTo
             // 
-            this.dateTimePickerDocumentSearchTo.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerDocumentSearchTo.Location = new System.Drawing.Point(190, 14);
             this.dateTimePickerDocumentSearchTo.Name = "dateTimePickerDocumentSearchTo";
+            this.dateTimePickerDocumentSearchTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerDocumentSearchTo.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerDocumentSearchTo.TabIndex = 4;
             // 
@@ -9166,9 +9467,9 @@ namespace Ekonomi
             this.columnHeader115,
             new System.Windows.Forms.ColumnHeader { Text = "Document Organisation Number" },
             new System.Windows.Forms.ColumnHeader { Text = "Document Title" }});
-            this.listViewDocument.Location = new System.Drawing.Point(6, 20);
+            this.listViewDocument.Location = new System.Drawing.Point(4, 49);
             this.listViewDocument.Name = "listViewDocument";
-            this.listViewDocument.Size = new System.Drawing.Size(400, 150);
+            this.listViewDocument.Size = new System.Drawing.Size(918, 184);
             this.listViewDocument.TabIndex = 1;
             this.listViewDocument.View = System.Windows.Forms.View.Details;
             this.listViewDocument.FullRowSelect = true;
@@ -9199,105 +9500,119 @@ namespace Ekonomi
             // 
             // buttonDocumentComment
             // 
+            this.buttonDocumentComment.Location = new System.Drawing.Point(757, 6);
             this.buttonDocumentComment.Name = "buttonDocumentComment";
-            this.buttonDocumentComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentComment.Size = new System.Drawing.Size(85, 23);
             this.buttonDocumentComment.TabIndex = 1;
-            this.buttonDocumentComment.Text = "Document Comment";
+            this.buttonDocumentComment.Text = "Comment";
             this.buttonDocumentComment.Click += new System.EventHandler(this.buttonDocumentComment_Click);
             this.buttonDocumentComment.EnabledChanged += new System.EventHandler(this.buttonDocumentComment_EnabledChanged);
             // 
             // buttonDocumentClear
             // 
+            this.buttonDocumentClear.Location = new System.Drawing.Point(848, 93);
             this.buttonDocumentClear.Name = "buttonDocumentClear";
-            this.buttonDocumentClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentClear.Size = new System.Drawing.Size(89, 23);
             this.buttonDocumentClear.TabIndex = 2;
-            this.buttonDocumentClear.Text = "Document Clear";
+            this.buttonDocumentClear.Text = "Clear";
             this.buttonDocumentClear.Click += new System.EventHandler(this.buttonDocumentClear_Click);
             // 
             // buttonDocumentDelete
             // 
+            this.buttonDocumentDelete.Location = new System.Drawing.Point(848, 64);
             this.buttonDocumentDelete.Name = "buttonDocumentDelete";
-            this.buttonDocumentDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonDocumentDelete.TabIndex = 3;
-            this.buttonDocumentDelete.Text = "Document Delete";
+            this.buttonDocumentDelete.Text = "Delete";
             this.buttonDocumentDelete.Click += new System.EventHandler(this.buttonDocumentDelete_Click);
             this.buttonDocumentDelete.EnabledChanged += new System.EventHandler(this.buttonDocumentDelete_EnabledChanged);
             // 
             // buttonDocumentSaveChanges
             // 
+            this.buttonDocumentSaveChanges.Location = new System.Drawing.Point(848, 35);
             this.buttonDocumentSaveChanges.Name = "buttonDocumentSaveChanges";
-            this.buttonDocumentSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonDocumentSaveChanges.TabIndex = 4;
-            this.buttonDocumentSaveChanges.Text = "Document Save Changes";
+            this.buttonDocumentSaveChanges.Text = "Save Changes";
             this.buttonDocumentSaveChanges.Click += new System.EventHandler(this.buttonDocumentSaveChanges_Click);
             this.buttonDocumentSaveChanges.EnabledChanged += new System.EventHandler(this.buttonDocumentSaveChanges_EnabledChanged);
             // 
             // buttonDocumentSaveNew
             // 
+            this.buttonDocumentSaveNew.Location = new System.Drawing.Point(848, 6);
             this.buttonDocumentSaveNew.Name = "buttonDocumentSaveNew";
-            this.buttonDocumentSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonDocumentSaveNew.TabIndex = 5;
-            this.buttonDocumentSaveNew.Text = "Document Save New";
+            this.buttonDocumentSaveNew.Text = "Save New";
             this.buttonDocumentSaveNew.Click += new System.EventHandler(this.buttonDocumentSaveNew_Click);
             this.buttonDocumentSaveNew.EnabledChanged += new System.EventHandler(this.buttonDocumentSaveNew_EnabledChanged);
             // 
             // groupBoxDocumentCustomer
             // 
             this.groupBoxDocumentCustomer.Controls.Add(this.labelDocumentCustomerNumber);
-            this.groupBoxDocumentCustomer.Controls.Add(this.labelDocumentCustomerName);
             this.groupBoxDocumentCustomer.Controls.Add(this.comboBoxDocumentCustomerNumber);
+            this.groupBoxDocumentCustomer.Controls.Add(this.buttonDocumentSearchCustomer);
+            this.groupBoxDocumentCustomer.Controls.Add(this.labelDocumentOrganisationNumber);
+            this.groupBoxDocumentCustomer.Controls.Add(this.comboBoxDocumentOrganisationNumber);
+            this.groupBoxDocumentCustomer.Controls.Add(this.labelDocumentCustomerName);
             this.groupBoxDocumentCustomer.Controls.Add(this.comboBoxDocumentCustomerName);
-            this.groupBoxDocumentCustomer.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxDocumentCustomer.Controls.Add(this.labelDocumentYourReference);
+            this.groupBoxDocumentCustomer.Controls.Add(this.comboBoxDocumentYourReference);
+            this.groupBoxDocumentCustomer.Location = new System.Drawing.Point(6, 6);
             this.groupBoxDocumentCustomer.Name = "groupBoxDocumentCustomer";
+            this.groupBoxDocumentCustomer.Size = new System.Drawing.Size(340, 126);
             this.groupBoxDocumentCustomer.TabIndex = 2;
-            this.groupBoxDocumentCustomer.Text = "Document Customer";
+            this.groupBoxDocumentCustomer.Text = "Customer";
             // 
             // buttonDocumentSearchCustomer
             // 
+            this.buttonDocumentSearchCustomer.Location = new System.Drawing.Point(268, 21);
             this.buttonDocumentSearchCustomer.Name = "buttonDocumentSearchCustomer";
-            this.buttonDocumentSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonDocumentSearchCustomer.TabIndex = 5;
-            this.buttonDocumentSearchCustomer.Text = "Document Search Customer";
+            this.buttonDocumentSearchCustomer.Text = "Search";
             this.buttonDocumentSearchCustomer.Click += new System.EventHandler(this.buttonDocumentSearchCustomer_Click);
             // 
             // labelDocumentYourReference
             // 
-            this.labelDocumentYourReference.Location = new System.Drawing.Point(136, 20);
+            this.labelDocumentYourReference.Location = new System.Drawing.Point(6, 103);
             this.labelDocumentYourReference.Name = "labelDocumentYourReference";
             this.labelDocumentYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentYourReference.TabIndex = 6;
-            this.labelDocumentYourReference.Text = "Document Your Reference";
+            this.labelDocumentYourReference.Text = "Your Reference";
             this.labelDocumentYourReference.AutoSize = true;
             // 
             // comboBoxDocumentYourReference
             // 
-            this.comboBoxDocumentYourReference.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxDocumentYourReference.Location = new System.Drawing.Point(120, 100);
             this.comboBoxDocumentYourReference.Name = "comboBoxDocumentYourReference";
+            this.comboBoxDocumentYourReference.Size = new System.Drawing.Size(214, 21);
             this.comboBoxDocumentYourReference.TabIndex = 7;
             this.comboBoxDocumentYourReference.TextChanged += new System.EventHandler(this.comboBoxDocumentYourReference_TextChanged);
             // 
             // labelDocumentCustomerNumber
             // 
-            this.labelDocumentCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelDocumentCustomerNumber.Location = new System.Drawing.Point(6, 25);
             this.labelDocumentCustomerNumber.Name = "labelDocumentCustomerNumber";
             this.labelDocumentCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentCustomerNumber.TabIndex = 0;
-            this.labelDocumentCustomerNumber.Text = "Document Customer Number";
+            this.labelDocumentCustomerNumber.Text = "Customer Number";
             this.labelDocumentCustomerNumber.AutoSize = true;
             // 
             // labelDocumentCustomerName
             // 
-            this.labelDocumentCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelDocumentCustomerName.Location = new System.Drawing.Point(6, 77);
             this.labelDocumentCustomerName.Name = "labelDocumentCustomerName";
             this.labelDocumentCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentCustomerName.TabIndex = 1;
-            this.labelDocumentCustomerName.Text = "Document Customer Name";
+            this.labelDocumentCustomerName.Text = "Customer Name";
             this.labelDocumentCustomerName.AutoSize = true;
             // 
             // comboBoxDocumentCustomerNumber
             // 
-            this.comboBoxDocumentCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxDocumentCustomerNumber.Location = new System.Drawing.Point(120, 22);
             this.comboBoxDocumentCustomerNumber.Name = "comboBoxDocumentCustomerNumber";
+            this.comboBoxDocumentCustomerNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxDocumentCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentCustomerNumber.TabIndex = 2;
             this.comboBoxDocumentCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxDocumentCustomerNumber_TextChanged);
@@ -9305,143 +9620,137 @@ namespace Ekonomi
             // 
             // labelDocumentOrganisationNumber
             // 
-            this.labelDocumentOrganisationNumber.Location = new System.Drawing.Point(396, 20);
+            this.labelDocumentOrganisationNumber.Location = new System.Drawing.Point(6, 51);
             this.labelDocumentOrganisationNumber.Name = "labelDocumentOrganisationNumber";
             this.labelDocumentOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentOrganisationNumber.TabIndex = 8;
-            this.labelDocumentOrganisationNumber.Text = "Document Organisation Number";
+            this.labelDocumentOrganisationNumber.Text = "Org. Number";
             this.labelDocumentOrganisationNumber.AutoSize = true;
             // 
             // comboBoxDocumentOrganisationNumber
             // 
-            this.comboBoxDocumentOrganisationNumber.Location = new System.Drawing.Point(526, 20);
+            this.comboBoxDocumentOrganisationNumber.Location = new System.Drawing.Point(120, 48);
             this.comboBoxDocumentOrganisationNumber.Name = "comboBoxDocumentOrganisationNumber";
+            this.comboBoxDocumentOrganisationNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxDocumentOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentOrganisationNumber.TabIndex = 9;
             this.comboBoxDocumentOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxDocumentCustomerName
             // 
-            this.comboBoxDocumentCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxDocumentCustomerName.Location = new System.Drawing.Point(120, 74);
             this.comboBoxDocumentCustomerName.Name = "comboBoxDocumentCustomerName";
+            this.comboBoxDocumentCustomerName.Size = new System.Drawing.Size(214, 21);
             this.comboBoxDocumentCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxDocumentCustomer_SelectionChangeCommitted);
             this.comboBoxDocumentCustomerName.TabIndex = 3;
             this.comboBoxDocumentCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // groupBoxDocument
             // 
-            this.groupBoxDocument.Controls.Add(this.labelDocumentDescription);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentComment);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentClear);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentDelete);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentSaveChanges);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentSaveNew);
-            this.groupBoxDocument.Controls.Add(this.labelDocumentYourReference);
-            this.groupBoxDocument.Controls.Add(this.comboBoxDocumentYourReference);
-            this.groupBoxDocument.Controls.Add(this.labelDocumentOrganisationNumber);
-            this.groupBoxDocument.Controls.Add(this.comboBoxDocumentOrganisationNumber);
-            this.groupBoxDocument.Controls.Add(this.textBoxDocumentNumber);
             this.groupBoxDocument.Controls.Add(this.labelDocumentNumber);
-            this.groupBoxDocument.Controls.Add(this.checkBoxDocumentTerminated);
+            this.groupBoxDocument.Controls.Add(this.textBoxDocumentNumber);
+            this.groupBoxDocument.Controls.Add(this.labelDocumentDate);
+            this.groupBoxDocument.Controls.Add(this.dateTimePickerDocument);
             this.groupBoxDocument.Controls.Add(this.labelDocumentOurReference);
             this.groupBoxDocument.Controls.Add(this.comboBoxDocumentOurReference);
-            this.groupBoxDocument.Controls.Add(this.checkBoxDocumentFinalised);
-            this.groupBoxDocument.Controls.Add(this.dateTimePickerDocument);
-            this.groupBoxDocument.Controls.Add(this.labelDocumentDate);
-            this.groupBoxDocument.Controls.Add(this.textBoxDocumentTitle);
-            this.groupBoxDocument.Controls.Add(this.labelDocumentTitle);
-            this.groupBoxDocument.Controls.Add(this.comboBoxDocumentCurrency);
             this.groupBoxDocument.Controls.Add(this.labelDocumentCurrency);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentAdvancedSearch);
-            this.groupBoxDocument.Controls.Add(this.buttonDocumentNote);
+            this.groupBoxDocument.Controls.Add(this.comboBoxDocumentCurrency);
+            this.groupBoxDocument.Controls.Add(this.labelDocumentTitle);
+            this.groupBoxDocument.Controls.Add(this.textBoxDocumentTitle);
+            this.groupBoxDocument.Controls.Add(this.checkBoxDocumentFinalised);
+            this.groupBoxDocument.Controls.Add(this.checkBoxDocumentTerminated);
+            this.groupBoxDocument.Location = new System.Drawing.Point(352, 6);
             this.groupBoxDocument.Name = "groupBoxDocument";
+            this.groupBoxDocument.Size = new System.Drawing.Size(400, 126);
             this.groupBoxDocument.TabIndex = 3;
             this.groupBoxDocument.Text = "Document";
             // 
             // textBoxDocumentNumber
             // 
-            this.textBoxDocumentNumber.Location = new System.Drawing.Point(656, 20);
+            this.textBoxDocumentNumber.Location = new System.Drawing.Point(89, 19);
             this.textBoxDocumentNumber.Name = "textBoxDocumentNumber";
             this.textBoxDocumentNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxDocumentNumber.TabIndex = 10;
             // 
             // labelDocumentNumber
             // 
-            this.labelDocumentNumber.Location = new System.Drawing.Point(6, 46);
+            this.labelDocumentNumber.Location = new System.Drawing.Point(6, 22);
             this.labelDocumentNumber.Name = "labelDocumentNumber";
             this.labelDocumentNumber.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentNumber.TabIndex = 11;
-            this.labelDocumentNumber.Text = "Document Number";
+            this.labelDocumentNumber.Text = "Number";
             this.labelDocumentNumber.AutoSize = true;
             // 
             // checkBoxDocumentTerminated
             // 
-            this.checkBoxDocumentTerminated.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxDocumentTerminated.Location = new System.Drawing.Point(254, 98);
             this.checkBoxDocumentTerminated.Name = "checkBoxDocumentTerminated";
             this.checkBoxDocumentTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxDocumentTerminated.TabIndex = 12;
-            this.checkBoxDocumentTerminated.Text = "Document Terminated";
+            this.checkBoxDocumentTerminated.Text = "Terminated";
             this.checkBoxDocumentTerminated.AutoSize = true;
             this.checkBoxDocumentTerminated.CheckedChanged += new System.EventHandler(this.checkBoxDocumentTerminated_CheckedChanged);
             // 
             // labelDocumentOurReference
             // 
-            this.labelDocumentOurReference.Location = new System.Drawing.Point(266, 46);
+            this.labelDocumentOurReference.Location = new System.Drawing.Point(6, 48);
             this.labelDocumentOurReference.Name = "labelDocumentOurReference";
             this.labelDocumentOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentOurReference.TabIndex = 13;
-            this.labelDocumentOurReference.Text = "Document Our Reference";
+            this.labelDocumentOurReference.Text = "Our Reference";
             this.labelDocumentOurReference.AutoSize = true;
             // 
             // comboBoxDocumentOurReference
             // 
-            this.comboBoxDocumentOurReference.Location = new System.Drawing.Point(396, 46);
+            this.comboBoxDocumentOurReference.Location = new System.Drawing.Point(89, 45);
             this.comboBoxDocumentOurReference.Name = "comboBoxDocumentOurReference";
-            this.comboBoxDocumentOurReference.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxDocumentOurReference.Size = new System.Drawing.Size(100, 21);
             this.comboBoxDocumentOurReference.TabIndex = 14;
             this.comboBoxDocumentOurReference.TextChanged += new System.EventHandler(this.comboBoxDocumentOurReference_TextChanged);
             // 
             // checkBoxDocumentFinalised
             // 
-            this.checkBoxDocumentFinalised.Location = new System.Drawing.Point(526, 46);
+            this.checkBoxDocumentFinalised.Location = new System.Drawing.Point(89, 98);
             this.checkBoxDocumentFinalised.Name = "checkBoxDocumentFinalised";
             this.checkBoxDocumentFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxDocumentFinalised.TabIndex = 15;
-            this.checkBoxDocumentFinalised.Text = "Document Finalised";
+            this.checkBoxDocumentFinalised.Text = "Finalised";
             this.checkBoxDocumentFinalised.AutoSize = true;
             this.checkBoxDocumentFinalised.CheckedChanged += new System.EventHandler(this.checkBoxDocumentFinalised_CheckedChanged);
             // 
             // dateTimePickerDocument
             // 
-            this.dateTimePickerDocument.Location = new System.Drawing.Point(656, 46);
+            this.dateTimePickerDocument.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerDocument.Name = "dateTimePickerDocument";
+            this.dateTimePickerDocument.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerDocument.ValueChanged += new System.EventHandler(this.dateTimePickerDocumentDate_ValueChanged);
-            this.dateTimePickerDocument.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerDocument.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerDocument.TabIndex = 16;
             // 
             // labelDocumentDate
             // 
-            this.labelDocumentDate.Location = new System.Drawing.Point(6, 72);
+            this.labelDocumentDate.Location = new System.Drawing.Point(196, 22);
             this.labelDocumentDate.Name = "labelDocumentDate";
             this.labelDocumentDate.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentDate.TabIndex = 17;
-            this.labelDocumentDate.Text = "Document Date";
+            this.labelDocumentDate.Text = "Date";
             this.labelDocumentDate.AutoSize = true;
             // 
             // textBoxDocumentTitle
             // 
-            this.textBoxDocumentTitle.Location = new System.Drawing.Point(136, 72);
+            this.textBoxDocumentTitle.Location = new System.Drawing.Point(89, 71);
             this.textBoxDocumentTitle.Name = "textBoxDocumentTitle";
+            this.textBoxDocumentTitle.Size = new System.Drawing.Size(305, 20);
             this.textBoxDocumentTitle.TabIndex = 18;
             this.textBoxDocumentTitle.TextChanged += new System.EventHandler(this.textBoxDocumentTitle_TextChanged);
             // 
             // labelDocumentTitle
             // 
-            this.labelDocumentTitle.Location = new System.Drawing.Point(266, 72);
+            this.labelDocumentTitle.Location = new System.Drawing.Point(6, 74);
             this.labelDocumentTitle.Name = "labelDocumentTitle";
             this.labelDocumentTitle.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentTitle.TabIndex = 19;
-            this.labelDocumentTitle.Text = "Document Title";
+            this.labelDocumentTitle.Text = "Title";
             this.labelDocumentTitle.AutoSize = true;
             // 
             // tabPageAgreementDocument
@@ -9449,7 +9758,14 @@ namespace Ekonomi
             this.tabPageAgreementDocument.Controls.Add(this.groupBoxAgreementCustomer);
             this.tabPageAgreementDocument.Controls.Add(this.groupBoxAgreement);
             this.tabPageAgreementDocument.Controls.Add(this.splitContainer14);
-            this.tabPageAgreementDocument.Controls.Add(this.groupBoxAgreementDocumentSearch);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementSaveNew);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementSaveChanges);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementDelete);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementClear);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementComment);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreement);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementNote);
+            this.tabPageAgreementDocument.Controls.Add(this.buttonAgreementTemplate);
             this.tabPageAgreementDocument.Name = "tabPageAgreementDocument";
             this.tabPageAgreementDocument.TabIndex = 2;
             this.tabPageAgreementDocument.Text = "Agreement Document";
@@ -9458,17 +9774,19 @@ namespace Ekonomi
             // 
             // buttonAgreementComment
             // 
+            this.buttonAgreementComment.Location = new System.Drawing.Point(757, 6);
             this.buttonAgreementComment.Name = "buttonAgreementComment";
-            this.buttonAgreementComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementComment.Size = new System.Drawing.Size(85, 23);
             this.buttonAgreementComment.TabIndex = 0;
-            this.buttonAgreementComment.Text = "Agreement Comment";
+            this.buttonAgreementComment.Text = "Comment";
             this.buttonAgreementComment.Click += new System.EventHandler(this.buttonAgreementComment_Click);
             this.buttonAgreementComment.EnabledChanged += new System.EventHandler(this.buttonAgreementComment_EnabledChanged);
             // 
             // buttonAgreement
             // 
+            this.buttonAgreement.Location = new System.Drawing.Point(757, 35);
             this.buttonAgreement.Name = "buttonAgreement";
-            this.buttonAgreement.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreement.Size = new System.Drawing.Size(85, 23);
             this.buttonAgreement.TabIndex = 1;
             this.buttonAgreement.Text = "Agreement";
             this.buttonAgreement.EnabledChanged += new System.EventHandler(this.buttonAgreement_EnabledChanged);
@@ -9476,96 +9794,109 @@ namespace Ekonomi
             // 
             // buttonAgreementClear
             // 
+            this.buttonAgreementClear.Location = new System.Drawing.Point(848, 93);
             this.buttonAgreementClear.Name = "buttonAgreementClear";
-            this.buttonAgreementClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementClear.Size = new System.Drawing.Size(89, 23);
             this.buttonAgreementClear.TabIndex = 2;
-            this.buttonAgreementClear.Text = "Agreement Clear";
+            this.buttonAgreementClear.Text = "Clear";
             this.buttonAgreementClear.Click += new System.EventHandler(this.buttonAgreementClear_Click);
             // 
             // buttonAgreementDelete
             // 
+            this.buttonAgreementDelete.Location = new System.Drawing.Point(848, 64);
             this.buttonAgreementDelete.Name = "buttonAgreementDelete";
-            this.buttonAgreementDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonAgreementDelete.TabIndex = 3;
-            this.buttonAgreementDelete.Text = "Agreement Delete";
+            this.buttonAgreementDelete.Text = "Delete";
             this.buttonAgreementDelete.Click += new System.EventHandler(this.buttonAgreementDelete_Click);
             this.buttonAgreementDelete.EnabledChanged += new System.EventHandler(this.buttonAgreementDelete_EnabledChanged);
             // 
             // buttonAgreementSaveChanges
             // 
+            this.buttonAgreementSaveChanges.Location = new System.Drawing.Point(848, 35);
             this.buttonAgreementSaveChanges.Name = "buttonAgreementSaveChanges";
-            this.buttonAgreementSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonAgreementSaveChanges.TabIndex = 4;
-            this.buttonAgreementSaveChanges.Text = "Agreement Save Changes";
+            this.buttonAgreementSaveChanges.Text = "Save Changes";
             this.buttonAgreementSaveChanges.Click += new System.EventHandler(this.buttonAgreementSaveChanges_Click);
             this.buttonAgreementSaveChanges.EnabledChanged += new System.EventHandler(this.buttonAgreementSaveChanges_EnabledChanged);
             // 
             // buttonAgreementSaveNew
             // 
+            this.buttonAgreementSaveNew.Location = new System.Drawing.Point(848, 6);
             this.buttonAgreementSaveNew.Name = "buttonAgreementSaveNew";
-            this.buttonAgreementSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonAgreementSaveNew.TabIndex = 5;
-            this.buttonAgreementSaveNew.Text = "Agreement Save New";
+            this.buttonAgreementSaveNew.Text = "Save New";
             this.buttonAgreementSaveNew.Click += new System.EventHandler(this.buttonAgreementSaveNew_Click);
             this.buttonAgreementSaveNew.EnabledChanged += new System.EventHandler(this.buttonAgreementSaveNew_EnabledChanged);
             // 
             // groupBoxAgreementCustomer
             // 
             this.groupBoxAgreementCustomer.Controls.Add(this.labelAgreementCustomerNumber);
-            this.groupBoxAgreementCustomer.Controls.Add(this.labelAgreementCustomerName);
             this.groupBoxAgreementCustomer.Controls.Add(this.comboBoxAgreementCustomerNumber);
+            this.groupBoxAgreementCustomer.Controls.Add(this.buttonAgreementSearchCustomer);
+            this.groupBoxAgreementCustomer.Controls.Add(this.labelAgreementOrganisationNumber);
+            this.groupBoxAgreementCustomer.Controls.Add(this.comboBoxAgreementOrganisationNumber);
+            this.groupBoxAgreementCustomer.Controls.Add(this.labelAgreementCustomerName);
             this.groupBoxAgreementCustomer.Controls.Add(this.comboBoxAgreementCustomerName);
-            this.groupBoxAgreementCustomer.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxAgreementCustomer.Controls.Add(this.labelAgreementYourReference);
+            this.groupBoxAgreementCustomer.Controls.Add(this.comboBoxAgreementYourReference);
+            this.groupBoxAgreementCustomer.Location = new System.Drawing.Point(6, 6);
             this.groupBoxAgreementCustomer.Name = "groupBoxAgreementCustomer";
+            this.groupBoxAgreementCustomer.Size = new System.Drawing.Size(340, 126);
             this.groupBoxAgreementCustomer.TabIndex = 0;
-            this.groupBoxAgreementCustomer.Text = "Agreement Customer";
+            this.groupBoxAgreementCustomer.Text = "Customer";
             // 
             // buttonAgreementSearchCustomer
             // 
+            this.buttonAgreementSearchCustomer.Location = new System.Drawing.Point(268, 21);
             this.buttonAgreementSearchCustomer.Name = "buttonAgreementSearchCustomer";
-            this.buttonAgreementSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementSearchCustomer.Size = new System.Drawing.Size(66, 23);
             this.buttonAgreementSearchCustomer.TabIndex = 6;
-            this.buttonAgreementSearchCustomer.Text = "Agreement Search Customer";
+            this.buttonAgreementSearchCustomer.Text = "Search";
             this.buttonAgreementSearchCustomer.Click += new System.EventHandler(this.buttonAgreementSearchCustomer_Click);
             // 
             // labelAgreementYourReference
             // 
-            this.labelAgreementYourReference.Location = new System.Drawing.Point(6, 20);
+            this.labelAgreementYourReference.Location = new System.Drawing.Point(6, 103);
             this.labelAgreementYourReference.Name = "labelAgreementYourReference";
             this.labelAgreementYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementYourReference.TabIndex = 7;
-            this.labelAgreementYourReference.Text = "Agreement Your Reference";
+            this.labelAgreementYourReference.Text = "Your Reference";
             this.labelAgreementYourReference.AutoSize = true;
             // 
             // comboBoxAgreementYourReference
             // 
-            this.comboBoxAgreementYourReference.Location = new System.Drawing.Point(136, 20);
+            this.comboBoxAgreementYourReference.Location = new System.Drawing.Point(120, 100);
             this.comboBoxAgreementYourReference.Name = "comboBoxAgreementYourReference";
+            this.comboBoxAgreementYourReference.Size = new System.Drawing.Size(214, 21);
             this.comboBoxAgreementYourReference.TabIndex = 8;
             this.comboBoxAgreementYourReference.TextChanged += new System.EventHandler(this.comboBoxAgreementYourReference_TextChanged);
             // 
             // labelAgreementCustomerNumber
             // 
-            this.labelAgreementCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelAgreementCustomerNumber.Location = new System.Drawing.Point(6, 25);
             this.labelAgreementCustomerNumber.Name = "labelAgreementCustomerNumber";
             this.labelAgreementCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementCustomerNumber.TabIndex = 0;
-            this.labelAgreementCustomerNumber.Text = "Agreement Customer Number";
+            this.labelAgreementCustomerNumber.Text = "Customer Number";
             this.labelAgreementCustomerNumber.AutoSize = true;
             // 
             // labelAgreementCustomerName
             // 
-            this.labelAgreementCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelAgreementCustomerName.Location = new System.Drawing.Point(6, 77);
             this.labelAgreementCustomerName.Name = "labelAgreementCustomerName";
             this.labelAgreementCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementCustomerName.TabIndex = 1;
-            this.labelAgreementCustomerName.Text = "Agreement Customer Name";
+            this.labelAgreementCustomerName.Text = "Customer Name";
             this.labelAgreementCustomerName.AutoSize = true;
             // 
             // comboBoxAgreementCustomerNumber
             // 
-            this.comboBoxAgreementCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxAgreementCustomerNumber.Location = new System.Drawing.Point(120, 22);
             this.comboBoxAgreementCustomerNumber.Name = "comboBoxAgreementCustomerNumber";
+            this.comboBoxAgreementCustomerNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxAgreementCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementCustomerNumber.TabIndex = 2;
             this.comboBoxAgreementCustomerNumber.TextChanged += new System.EventHandler(this.comboBoxAgreementCustomerNumber_TextChanged);
@@ -9573,223 +9904,228 @@ namespace Ekonomi
             // 
             // labelAgreementOrganisationNumber
             // 
-            this.labelAgreementOrganisationNumber.Location = new System.Drawing.Point(266, 20);
+            this.labelAgreementOrganisationNumber.Location = new System.Drawing.Point(6, 51);
             this.labelAgreementOrganisationNumber.Name = "labelAgreementOrganisationNumber";
             this.labelAgreementOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementOrganisationNumber.TabIndex = 9;
-            this.labelAgreementOrganisationNumber.Text = "Agreement Organisation Number";
+            this.labelAgreementOrganisationNumber.Text = "Org. Number";
             this.labelAgreementOrganisationNumber.AutoSize = true;
             // 
             // comboBoxAgreementOrganisationNumber
             // 
-            this.comboBoxAgreementOrganisationNumber.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxAgreementOrganisationNumber.Location = new System.Drawing.Point(120, 48);
             this.comboBoxAgreementOrganisationNumber.Name = "comboBoxAgreementOrganisationNumber";
+            this.comboBoxAgreementOrganisationNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxAgreementOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementOrganisationNumber.TabIndex = 10;
             this.comboBoxAgreementOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxAgreementCustomerName
             // 
-            this.comboBoxAgreementCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxAgreementCustomerName.Location = new System.Drawing.Point(120, 74);
             this.comboBoxAgreementCustomerName.Name = "comboBoxAgreementCustomerName";
+            this.comboBoxAgreementCustomerName.Size = new System.Drawing.Size(214, 21);
             this.comboBoxAgreementCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxAgreementCustomer_SelectionChangeCommitted);
             this.comboBoxAgreementCustomerName.TabIndex = 3;
             this.comboBoxAgreementCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // groupBoxAgreement
             // 
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementComment);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreement);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementClear);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementDelete);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementSaveChanges);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementSaveNew);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementSearchCustomer);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementYourReference);
-            this.groupBoxAgreement.Controls.Add(this.comboBoxAgreementYourReference);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementOrganisationNumber);
-            this.groupBoxAgreement.Controls.Add(this.comboBoxAgreementOrganisationNumber);
-            this.groupBoxAgreement.Controls.Add(this.textBoxAgreementNumber);
             this.groupBoxAgreement.Controls.Add(this.labelAgreementNumber);
+            this.groupBoxAgreement.Controls.Add(this.textBoxAgreementNumber);
+            this.groupBoxAgreement.Controls.Add(this.labelAgreementDate);
+            this.groupBoxAgreement.Controls.Add(this.dateTimePickerAgreement);
             this.groupBoxAgreement.Controls.Add(this.labelAgreementOurReference);
             this.groupBoxAgreement.Controls.Add(this.comboBoxAgreementOurReference);
-            this.groupBoxAgreement.Controls.Add(this.checkBoxAgreementFinalised);
-            this.groupBoxAgreement.Controls.Add(this.textBoxAgreementTitle);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementTitle);
-            this.groupBoxAgreement.Controls.Add(this.dateTimePickerAgreement);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementDate);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementDescription);
-            this.groupBoxAgreement.Controls.Add(this.labelAgreementPost);
-            this.groupBoxAgreement.Controls.Add(this.comboBoxAgreementCurrency);
             this.groupBoxAgreement.Controls.Add(this.labelAgreementCurrency);
+            this.groupBoxAgreement.Controls.Add(this.comboBoxAgreementCurrency);
+            this.groupBoxAgreement.Controls.Add(this.labelAgreementTitle);
+            this.groupBoxAgreement.Controls.Add(this.textBoxAgreementTitle);
+            this.groupBoxAgreement.Controls.Add(this.checkBoxAgreementFinalised);
             this.groupBoxAgreement.Controls.Add(this.checkBoxAgreementTerminated);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementAdvancedSearch);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementNote);
-            this.groupBoxAgreement.Controls.Add(this.buttonAgreementTemplate);
+            this.groupBoxAgreement.Location = new System.Drawing.Point(352, 6);
             this.groupBoxAgreement.Name = "groupBoxAgreement";
+            this.groupBoxAgreement.Size = new System.Drawing.Size(400, 126);
             this.groupBoxAgreement.TabIndex = 1;
             this.groupBoxAgreement.Text = "Agreement";
             // 
             // textBoxAgreementNumber
             // 
-            this.textBoxAgreementNumber.Location = new System.Drawing.Point(526, 20);
+            this.textBoxAgreementNumber.Location = new System.Drawing.Point(89, 19);
             this.textBoxAgreementNumber.Name = "textBoxAgreementNumber";
             this.textBoxAgreementNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxAgreementNumber.TabIndex = 11;
             // 
             // labelAgreementNumber
             // 
-            this.labelAgreementNumber.Location = new System.Drawing.Point(656, 20);
+            this.labelAgreementNumber.Location = new System.Drawing.Point(6, 22);
             this.labelAgreementNumber.Name = "labelAgreementNumber";
             this.labelAgreementNumber.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementNumber.TabIndex = 12;
-            this.labelAgreementNumber.Text = "Agreement Number";
+            this.labelAgreementNumber.Text = "Number";
             this.labelAgreementNumber.AutoSize = true;
             // 
             // labelAgreementOurReference
             // 
-            this.labelAgreementOurReference.Location = new System.Drawing.Point(6, 46);
+            this.labelAgreementOurReference.Location = new System.Drawing.Point(6, 48);
             this.labelAgreementOurReference.Name = "labelAgreementOurReference";
             this.labelAgreementOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementOurReference.TabIndex = 13;
-            this.labelAgreementOurReference.Text = "Agreement Our Reference";
+            this.labelAgreementOurReference.Text = "Our Reference";
             this.labelAgreementOurReference.AutoSize = true;
             // 
             // comboBoxAgreementOurReference
             // 
-            this.comboBoxAgreementOurReference.Location = new System.Drawing.Point(136, 46);
+            this.comboBoxAgreementOurReference.Location = new System.Drawing.Point(89, 45);
             this.comboBoxAgreementOurReference.Name = "comboBoxAgreementOurReference";
-            this.comboBoxAgreementOurReference.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxAgreementOurReference.Size = new System.Drawing.Size(100, 21);
             this.comboBoxAgreementOurReference.TabIndex = 14;
             this.comboBoxAgreementOurReference.TextChanged += new System.EventHandler(this.comboBoxAgreementOurReference_TextChanged);
             // 
             // checkBoxAgreementFinalised
             // 
-            this.checkBoxAgreementFinalised.Location = new System.Drawing.Point(266, 46);
+            this.checkBoxAgreementFinalised.Location = new System.Drawing.Point(89, 98);
             this.checkBoxAgreementFinalised.Name = "checkBoxAgreementFinalised";
             this.checkBoxAgreementFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxAgreementFinalised.TabIndex = 15;
-            this.checkBoxAgreementFinalised.Text = "Agreement Finalised";
+            this.checkBoxAgreementFinalised.Text = "Finalised";
             this.checkBoxAgreementFinalised.AutoSize = true;
             this.checkBoxAgreementFinalised.CheckedChanged += new System.EventHandler(this.checkBoxAgreementFinalised_CheckedChanged);
             // 
             // textBoxAgreementTitle
             // 
-            this.textBoxAgreementTitle.Location = new System.Drawing.Point(396, 46);
+            this.textBoxAgreementTitle.Location = new System.Drawing.Point(89, 71);
             this.textBoxAgreementTitle.Name = "textBoxAgreementTitle";
+            this.textBoxAgreementTitle.Size = new System.Drawing.Size(305, 20);
             this.textBoxAgreementTitle.TabIndex = 16;
             this.textBoxAgreementTitle.TextChanged += new System.EventHandler(this.textBoxAgreementTitle_TextChanged);
             // 
             // labelAgreementTitle
             // 
-            this.labelAgreementTitle.Location = new System.Drawing.Point(526, 46);
+            this.labelAgreementTitle.Location = new System.Drawing.Point(6, 74);
             this.labelAgreementTitle.Name = "labelAgreementTitle";
             this.labelAgreementTitle.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementTitle.TabIndex = 17;
-            this.labelAgreementTitle.Text = "Agreement Title";
+            this.labelAgreementTitle.Text = "Title";
             this.labelAgreementTitle.AutoSize = true;
             // 
             // dateTimePickerAgreement
             // 
-            this.dateTimePickerAgreement.Location = new System.Drawing.Point(656, 46);
+            this.dateTimePickerAgreement.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerAgreement.Name = "dateTimePickerAgreement";
+            this.dateTimePickerAgreement.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerAgreement.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementDate_ValueChanged);
-            this.dateTimePickerAgreement.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerAgreement.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerAgreement.TabIndex = 18;
             // 
             // labelAgreementDate
             // 
-            this.labelAgreementDate.Location = new System.Drawing.Point(6, 72);
+            this.labelAgreementDate.Location = new System.Drawing.Point(196, 22);
             this.labelAgreementDate.Name = "labelAgreementDate";
             this.labelAgreementDate.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementDate.TabIndex = 19;
-            this.labelAgreementDate.Text = "Agreement Date";
+            this.labelAgreementDate.Text = "Date";
             this.labelAgreementDate.AutoSize = true;
             // 
             // splitContainer13
             // 
+            this.splitContainer13.Panel1.Controls.Add(this.labelCancelConfirmDescription);
             this.splitContainer13.Panel1.Controls.Add(this.textBoxCancelConfirmDescription);
+            this.splitContainer13.Panel2.Controls.Add(this.labelCancelConfirmAgreement);
             this.splitContainer13.Panel2.Controls.Add(this.listViewCancelConfirmAgreement);
-            this.splitContainer13.Location = new System.Drawing.Point(6, 20);
+            this.splitContainer13.Location = new System.Drawing.Point(0, 0);
+            this.splitContainer13.Dock = System.Windows.Forms.DockStyle.Fill;
             this.splitContainer13.Name = "splitContainer13";
-            this.splitContainer13.Size = new System.Drawing.Size(400, 300);
+            this.splitContainer13.Size = new System.Drawing.Size(926, 150);
+            this.splitContainer13.SplitterDistance = 460;
             this.splitContainer13.TabIndex = 1;
             this.splitContainer13.Panel1.SizeChanged += new System.EventHandler(this.splitContainer13_Panel1_SizeChanged);
             // 
             // labelCancelConfirmTitle
             // 
-            this.labelCancelConfirmTitle.Location = new System.Drawing.Point(396, 72);
+            this.labelCancelConfirmTitle.Location = new System.Drawing.Point(6, 74);
             this.labelCancelConfirmTitle.Name = "labelCancelConfirmTitle";
             this.labelCancelConfirmTitle.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmTitle.TabIndex = 21;
-            this.labelCancelConfirmTitle.Text = "Cancel Confirm Title";
+            this.labelCancelConfirmTitle.Text = "Title";
             this.labelCancelConfirmTitle.AutoSize = true;
             // 
             // textBoxCancelConfirmTitle
             // 
-            this.textBoxCancelConfirmTitle.Location = new System.Drawing.Point(526, 72);
+            this.textBoxCancelConfirmTitle.Location = new System.Drawing.Point(89, 71);
             this.textBoxCancelConfirmTitle.Name = "textBoxCancelConfirmTitle";
+            this.textBoxCancelConfirmTitle.Size = new System.Drawing.Size(305, 20);
             this.textBoxCancelConfirmTitle.TabIndex = 22;
             this.textBoxCancelConfirmTitle.TextChanged += new System.EventHandler(this.textBoxCancelConfirmTitle_TextChanged);
             // 
             // comboBoxDocumentCurrency
             // 
-            this.comboBoxDocumentCurrency.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxDocumentCurrency.Location = new System.Drawing.Point(254, 45);
             this.comboBoxDocumentCurrency.Name = "comboBoxDocumentCurrency";
-            this.comboBoxDocumentCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxDocumentCurrency.Size = new System.Drawing.Size(110, 21);
             this.comboBoxDocumentCurrency.TabIndex = 20;
             // 
             // labelDocumentCurrency
             // 
-            this.labelDocumentCurrency.Location = new System.Drawing.Point(526, 72);
+            this.labelDocumentCurrency.Location = new System.Drawing.Point(196, 48);
             this.labelDocumentCurrency.Name = "labelDocumentCurrency";
             this.labelDocumentCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentCurrency.TabIndex = 21;
-            this.labelDocumentCurrency.Text = "Document Currency";
+            this.labelDocumentCurrency.Text = "Currency";
             this.labelDocumentCurrency.AutoSize = true;
             // 
             // splitContainer14
             // 
             this.splitContainer14.Panel1.Controls.Add(this.splitContainer15);
+            this.splitContainer14.Panel2.Controls.Add(this.groupBoxAgreementDocumentSearch);
             this.splitContainer14.Panel2.Controls.Add(this.listViewAgreementDocument);
-            this.splitContainer14.Location = new System.Drawing.Point(136, 20);
+            this.splitContainer14.Location = new System.Drawing.Point(6, 138);
             this.splitContainer14.Name = "splitContainer14";
+            this.splitContainer14.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer14.Size = new System.Drawing.Size(926, 395);
+            this.splitContainer14.SplitterDistance = 150;
             this.splitContainer14.TabIndex = 2;
             // 
             // splitContainer15
             // 
+            this.splitContainer15.Panel1.Controls.Add(this.labelAgreementDescription);
             this.splitContainer15.Panel1.Controls.Add(this.textBoxAgreementDescription);
+            this.splitContainer15.Panel2.Controls.Add(this.labelAgreementPost);
             this.splitContainer15.Panel2.Controls.Add(this.listViewAgreementDocumentPost);
-            this.splitContainer15.Location = new System.Drawing.Point(6, 20);
+            this.splitContainer15.Location = new System.Drawing.Point(0, 0);
+            this.splitContainer15.Dock = System.Windows.Forms.DockStyle.Fill;
             this.splitContainer15.Name = "splitContainer15";
-            this.splitContainer15.Size = new System.Drawing.Size(400, 300);
+            this.splitContainer15.Size = new System.Drawing.Size(926, 150);
+            this.splitContainer15.SplitterDistance = 460;
             this.splitContainer15.TabIndex = 0;
             this.splitContainer15.Panel1.SizeChanged += new System.EventHandler(this.splitContainer15_Panel1_SizeChanged);
             // 
             // textBoxAgreementDescription
             // 
-            this.textBoxAgreementDescription.Location = new System.Drawing.Point(6, 20);
+            this.textBoxAgreementDescription.Location = new System.Drawing.Point(4, 18);
             this.textBoxAgreementDescription.Name = "textBoxAgreementDescription";
-            this.textBoxAgreementDescription.Size = new System.Drawing.Size(100, 20);
+            this.textBoxAgreementDescription.Size = new System.Drawing.Size(452, 128);
+            this.textBoxAgreementDescription.Multiline = true;
+            this.textBoxAgreementDescription.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.textBoxAgreementDescription.TabIndex = 0;
             this.textBoxAgreementDescription.TextChanged += new System.EventHandler(this.textBoxAgreementDescription_TextChanged);
             // 
             // labelAgreementDescription
             // 
-            this.labelAgreementDescription.Location = new System.Drawing.Point(136, 72);
+            this.labelAgreementDescription.Location = new System.Drawing.Point(3, 2);
             this.labelAgreementDescription.Name = "labelAgreementDescription";
             this.labelAgreementDescription.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementDescription.TabIndex = 20;
-            this.labelAgreementDescription.Text = "Agreement Description";
+            this.labelAgreementDescription.Text = "Description";
             this.labelAgreementDescription.AutoSize = true;
             // 
             // labelAgreementPost
             // 
-            this.labelAgreementPost.Location = new System.Drawing.Point(266, 72);
+            this.labelAgreementPost.Location = new System.Drawing.Point(3, 2);
             this.labelAgreementPost.Name = "labelAgreementPost";
             this.labelAgreementPost.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementPost.TabIndex = 21;
-            this.labelAgreementPost.Text = "Agreement Post";
+            this.labelAgreementPost.Text = "Agreements";
             this.labelAgreementPost.AutoSize = true;
             // 
             // listViewAgreementDocumentPost
@@ -9800,12 +10136,12 @@ namespace Ekonomi
             this.columnHeader109,
             this.columnHeader110,
             this.columnHeader111});
-            this.listViewAgreementDocumentPost.Location = new System.Drawing.Point(6, 20);
+            this.listViewAgreementDocumentPost.Location = new System.Drawing.Point(4, 18);
             this.listViewAgreementDocumentPost.Name = "listViewAgreementDocumentPost";
             this.listViewAgreementDocumentPost.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewDocumentAgreementPost_ColumnClick);
             this.listViewAgreementDocumentPost.ItemActivate += new System.EventHandler(this.listViewDocumentAgreementPost_ItemActivate);
             this.listViewAgreementDocumentPost.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewAgreementPost_KeyDown);
-            this.listViewAgreementDocumentPost.Size = new System.Drawing.Size(400, 150);
+            this.listViewAgreementDocumentPost.Size = new System.Drawing.Size(454, 128);
             this.listViewAgreementDocumentPost.TabIndex = 1;
             this.listViewAgreementDocumentPost.View = System.Windows.Forms.View.Details;
             this.listViewAgreementDocumentPost.FullRowSelect = true;
@@ -9839,52 +10175,57 @@ namespace Ekonomi
             // 
             this.groupBoxAgreementDocumentSearch.Controls.Add(this.checkBoxAgreementDocumentSearchDate);
             this.groupBoxAgreementDocumentSearch.Controls.Add(this.dateTimePickerAgreementDocumentSearchFrom);
-            this.groupBoxAgreementDocumentSearch.Controls.Add(this.buttonAgreementDocumentSearch);
             this.groupBoxAgreementDocumentSearch.Controls.Add(this.labelAgreementDocumentSearchDate);
             this.groupBoxAgreementDocumentSearch.Controls.Add(this.dateTimePickerAgreementDocumentSearchTo);
-            this.groupBoxAgreementDocumentSearch.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxAgreementDocumentSearch.Controls.Add(this.buttonAgreementAdvancedSearch);
+            this.groupBoxAgreementDocumentSearch.Controls.Add(this.buttonAgreementDocumentSearch);
+            this.groupBoxAgreementDocumentSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxAgreementDocumentSearch.Name = "groupBoxAgreementDocumentSearch";
+            this.groupBoxAgreementDocumentSearch.Size = new System.Drawing.Size(916, 43);
             this.groupBoxAgreementDocumentSearch.TabIndex = 3;
-            this.groupBoxAgreementDocumentSearch.Text = "Agreement Document Search";
+            this.groupBoxAgreementDocumentSearch.Text = "Search";
             // 
             // checkBoxAgreementDocumentSearchDate
             // 
-            this.checkBoxAgreementDocumentSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxAgreementDocumentSearchDate.Location = new System.Drawing.Point(8, 17);
             this.checkBoxAgreementDocumentSearchDate.Name = "checkBoxAgreementDocumentSearchDate";
             this.checkBoxAgreementDocumentSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxAgreementDocumentSearchDate.TabIndex = 0;
-            this.checkBoxAgreementDocumentSearchDate.Text = "Agreement Document Search Date";
+            this.checkBoxAgreementDocumentSearchDate.Text = "Date";
             this.checkBoxAgreementDocumentSearchDate.AutoSize = true;
             // 
             // dateTimePickerAgreementDocumentSearchFrom
             // 
-            this.dateTimePickerAgreementDocumentSearchFrom.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerAgreementDocumentSearchFrom.Location = new System.Drawing.Point(70, 14);
             this.dateTimePickerAgreementDocumentSearchFrom.Name = "dateTimePickerAgreementDocumentSearchFrom";
+            this.dateTimePickerAgreementDocumentSearchFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerAgreementDocumentSearchFrom.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementSearchDateFrom_ValueChanged);
             this.dateTimePickerAgreementDocumentSearchFrom.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerAgreementDocumentSearchFrom.TabIndex = 1;
             // 
             // buttonAgreementDocumentSearch
             // 
+            this.buttonAgreementDocumentSearch.Location = new System.Drawing.Point(822, 14);
             this.buttonAgreementDocumentSearch.Name = "buttonAgreementDocumentSearch";
             this.buttonAgreementDocumentSearch.Click += new System.EventHandler(this.buttonAgreementSearch_Click);
             this.buttonAgreementDocumentSearch.Size = new System.Drawing.Size(75, 23);
             this.buttonAgreementDocumentSearch.TabIndex = 2;
-            this.buttonAgreementDocumentSearch.Text = "Agreement Document Search";
+            this.buttonAgreementDocumentSearch.Text = "Search";
             // 
             // labelAgreementDocumentSearchDate
             // 
-            this.labelAgreementDocumentSearchDate.Location = new System.Drawing.Point(266, 20);
+            this.labelAgreementDocumentSearchDate.Location = new System.Drawing.Point(176, 17);
             this.labelAgreementDocumentSearchDate.Name = "labelAgreementDocumentSearchDate";
             this.labelAgreementDocumentSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementDocumentSearchDate.TabIndex = 3;
-            this.labelAgreementDocumentSearchDate.Text = "Agreement Document Search Date";
+            this.labelAgreementDocumentSearchDate.Text = "-";
             this.labelAgreementDocumentSearchDate.AutoSize = true;
             // 
             // dateTimePickerAgreementDocumentSearchTo
             // 
-            this.dateTimePickerAgreementDocumentSearchTo.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerAgreementDocumentSearchTo.Location = new System.Drawing.Point(190, 14);
             this.dateTimePickerAgreementDocumentSearchTo.Name = "dateTimePickerAgreementDocumentSearchTo";
+            this.dateTimePickerAgreementDocumentSearchTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerAgreementDocumentSearchTo.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerAgreementDocumentSearchTo.TabIndex = 4;
             // 
@@ -9897,13 +10238,13 @@ namespace Ekonomi
             this.columnHeader119,
             this.columnHeader120,
             this.columnHeader121});
-            this.listViewAgreementDocument.Location = new System.Drawing.Point(6, 20);
+            this.listViewAgreementDocument.Location = new System.Drawing.Point(4, 49);
             this.listViewAgreementDocument.Name = "listViewAgreementDocument";
             this.listViewAgreementDocument.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewAgreement_ColumnClick);
             this.listViewAgreementDocument.ItemActivate += new System.EventHandler(this.listViewDocumentAgreement_ItemActivate);
             this.listViewAgreementDocument.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listViewAgreement_KeyDown);
             this.listViewAgreementDocument.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listViewAgreement_MouseDown);
-            this.listViewAgreementDocument.Size = new System.Drawing.Size(400, 150);
+            this.listViewAgreementDocument.Size = new System.Drawing.Size(918, 184);
             this.listViewAgreementDocument.TabIndex = 1;
             this.listViewAgreementDocument.View = System.Windows.Forms.View.Details;
             this.listViewAgreementDocument.FullRowSelect = true;
@@ -9930,94 +10271,99 @@ namespace Ekonomi
             // 
             // comboBoxAgreementCurrency
             // 
-            this.comboBoxAgreementCurrency.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxAgreementCurrency.Location = new System.Drawing.Point(254, 45);
             this.comboBoxAgreementCurrency.Name = "comboBoxAgreementCurrency";
-            this.comboBoxAgreementCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxAgreementCurrency.Size = new System.Drawing.Size(110, 21);
             this.comboBoxAgreementCurrency.TabIndex = 22;
             this.comboBoxAgreementCurrency.EnabledChanged += new System.EventHandler(this.comboBoxAgreementCurrency_EnabledChanged);
             this.comboBoxAgreementCurrency.TextChanged += new System.EventHandler(this.comboBoxAgreementCurrency_TextChanged);
             // 
             // labelAgreementCurrency
             // 
-            this.labelAgreementCurrency.Location = new System.Drawing.Point(526, 72);
+            this.labelAgreementCurrency.Location = new System.Drawing.Point(196, 48);
             this.labelAgreementCurrency.Name = "labelAgreementCurrency";
             this.labelAgreementCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementCurrency.TabIndex = 23;
-            this.labelAgreementCurrency.Text = "Agreement Currency";
+            this.labelAgreementCurrency.Text = "Currency";
             this.labelAgreementCurrency.AutoSize = true;
             // 
             // checkBoxAgreementTerminated
             // 
-            this.checkBoxAgreementTerminated.Location = new System.Drawing.Point(656, 72);
+            this.checkBoxAgreementTerminated.Location = new System.Drawing.Point(254, 98);
             this.checkBoxAgreementTerminated.Name = "checkBoxAgreementTerminated";
             this.checkBoxAgreementTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxAgreementTerminated.TabIndex = 24;
-            this.checkBoxAgreementTerminated.Text = "Agreement Terminated";
+            this.checkBoxAgreementTerminated.Text = "Terminated";
             this.checkBoxAgreementTerminated.AutoSize = true;
             this.checkBoxAgreementTerminated.CheckedChanged += new System.EventHandler(this.checkBoxAgreementTerminated_CheckedChanged);
             // 
             // buttonOrderServiceAdvancedSearch
             // 
+            this.buttonOrderServiceAdvancedSearch.Location = new System.Drawing.Point(988, 14);
             this.buttonOrderServiceAdvancedSearch.Name = "buttonOrderServiceAdvancedSearch";
-            this.buttonOrderServiceAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonOrderServiceAdvancedSearch.TabIndex = 36;
-            this.buttonOrderServiceAdvancedSearch.Text = "Order Service Advanced Search";
+            this.buttonOrderServiceAdvancedSearch.Text = "Advanced Search";
             this.buttonOrderServiceAdvancedSearch.Click += new System.EventHandler(this.buttonOrderServiceAdvancedSearch_Click);
             // 
             // buttonOrderFeeAdvancedSearch
             // 
+            this.buttonOrderFeeAdvancedSearch.Location = new System.Drawing.Point(988, 14);
             this.buttonOrderFeeAdvancedSearch.Name = "buttonOrderFeeAdvancedSearch";
-            this.buttonOrderFeeAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderFeeAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonOrderFeeAdvancedSearch.TabIndex = 25;
-            this.buttonOrderFeeAdvancedSearch.Text = "Order Fee Advanced Search";
+            this.buttonOrderFeeAdvancedSearch.Text = "Advanced Search";
             this.buttonOrderFeeAdvancedSearch.Click += new System.EventHandler(this.buttonOrderFeeAdvancedSearch_Click);
             // 
             // buttonBillAdvancedSearch
             // 
             this.buttonBillAdvancedSearch.Name = "buttonBillAdvancedSearch";
-            this.buttonBillAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonBillAdvancedSearch.TabIndex = 57;
-            this.buttonBillAdvancedSearch.Text = "Bill Advanced Search";
+            this.buttonBillAdvancedSearch.Text = "Advanced Search";
             this.buttonBillAdvancedSearch.Click += new System.EventHandler(this.buttonBillAdvancedSearch_Click);
             // 
             // buttonBillRemindAdvancedSearch
             // 
             this.buttonBillRemindAdvancedSearch.Name = "buttonBillRemindAdvancedSearch";
-            this.buttonBillRemindAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonBillRemindAdvancedSearch.TabIndex = 41;
-            this.buttonBillRemindAdvancedSearch.Text = "Bill Remind Advanced Search";
+            this.buttonBillRemindAdvancedSearch.Text = "Advanced Search";
             this.buttonBillRemindAdvancedSearch.Click += new System.EventHandler(this.buttonBillRemindAdvancedSearch_Click);
             // 
             // buttonCreditBillAdvancedSearch
             // 
             this.buttonCreditBillAdvancedSearch.Name = "buttonCreditBillAdvancedSearch";
-            this.buttonCreditBillAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonCreditBillAdvancedSearch.TabIndex = 28;
-            this.buttonCreditBillAdvancedSearch.Text = "Credit Bill Advanced Search";
+            this.buttonCreditBillAdvancedSearch.Text = "Advanced Search";
             this.buttonCreditBillAdvancedSearch.Click += new System.EventHandler(this.buttonCreditBillAdvancedSearch_Click);
             // 
             // buttonDocumentAdvancedSearch
             // 
+            this.buttonDocumentAdvancedSearch.Location = new System.Drawing.Point(711, 14);
             this.buttonDocumentAdvancedSearch.Name = "buttonDocumentAdvancedSearch";
-            this.buttonDocumentAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentAdvancedSearch.Size = new System.Drawing.Size(105, 23);
             this.buttonDocumentAdvancedSearch.TabIndex = 22;
-            this.buttonDocumentAdvancedSearch.Text = "Document Advanced Search";
+            this.buttonDocumentAdvancedSearch.Text = "Advanced Search";
             this.buttonDocumentAdvancedSearch.Click += new System.EventHandler(this.buttonDocumentAdvancedSearch_Click);
             // 
             // buttonAgreementAdvancedSearch
             // 
+            this.buttonAgreementAdvancedSearch.Location = new System.Drawing.Point(711, 14);
             this.buttonAgreementAdvancedSearch.Name = "buttonAgreementAdvancedSearch";
-            this.buttonAgreementAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementAdvancedSearch.Size = new System.Drawing.Size(105, 23);
             this.buttonAgreementAdvancedSearch.TabIndex = 25;
-            this.buttonAgreementAdvancedSearch.Text = "Agreement Advanced Search";
+            this.buttonAgreementAdvancedSearch.Text = "Advanced Search";
             this.buttonAgreementAdvancedSearch.Click += new System.EventHandler(this.buttonAgreementAdvancedSearch_Click);
             // 
             // buttonCancelConfirmAdvancedSearch
             // 
+            this.buttonCancelConfirmAdvancedSearch.Location = new System.Drawing.Point(711, 14);
             this.buttonCancelConfirmAdvancedSearch.Name = "buttonCancelConfirmAdvancedSearch";
-            this.buttonCancelConfirmAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmAdvancedSearch.Size = new System.Drawing.Size(105, 23);
             this.buttonCancelConfirmAdvancedSearch.TabIndex = 23;
-            this.buttonCancelConfirmAdvancedSearch.Text = "Cancel Confirm Advanced Search";
+            this.buttonCancelConfirmAdvancedSearch.Text = "Advanced Search";
             this.buttonCancelConfirmAdvancedSearch.Click += new System.EventHandler(this.buttonCancelConfirmAdvancedSearch_Click);
             // 
             // comboBoxSearch
@@ -10103,37 +10449,40 @@ namespace Ekonomi
             // 
             // buttonDocumentNote
             // 
+            this.buttonDocumentNote.Location = new System.Drawing.Point(757, 35);
             this.buttonDocumentNote.Name = "buttonDocumentNote";
-            this.buttonDocumentNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonDocumentNote.Size = new System.Drawing.Size(85, 23);
             this.buttonDocumentNote.TabIndex = 23;
-            this.buttonDocumentNote.Text = "Document Note";
+            this.buttonDocumentNote.Text = "Note";
             this.buttonDocumentNote.Click += new System.EventHandler(this.buttonDocumentNote_Click);
             this.buttonDocumentNote.EnabledChanged += new System.EventHandler(this.buttonDocumentNote_EnabledChanged);
             // 
             // buttonAgreementNote
             // 
+            this.buttonAgreementNote.Location = new System.Drawing.Point(757, 64);
             this.buttonAgreementNote.Name = "buttonAgreementNote";
-            this.buttonAgreementNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementNote.Size = new System.Drawing.Size(85, 23);
             this.buttonAgreementNote.TabIndex = 26;
-            this.buttonAgreementNote.Text = "Agreement Note";
+            this.buttonAgreementNote.Text = "Note";
             this.buttonAgreementNote.Click += new System.EventHandler(this.buttonAgreementNote_Click);
             this.buttonAgreementNote.EnabledChanged += new System.EventHandler(this.buttonAgreementNote_EnabledChanged);
             // 
             // buttonCancelConfirmNote
             // 
+            this.buttonCancelConfirmNote.Location = new System.Drawing.Point(757, 64);
             this.buttonCancelConfirmNote.Name = "buttonCancelConfirmNote";
-            this.buttonCancelConfirmNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmNote.Size = new System.Drawing.Size(85, 23);
             this.buttonCancelConfirmNote.TabIndex = 24;
-            this.buttonCancelConfirmNote.Text = "Cancel Confirm Note";
+            this.buttonCancelConfirmNote.Text = "Note";
             this.buttonCancelConfirmNote.Click += new System.EventHandler(this.buttonCancelConfirmNote_Click);
             this.buttonCancelConfirmNote.EnabledChanged += new System.EventHandler(this.buttonCancelConfirmNote_EnabledChanged);
             // 
             // buttonPaymentNote
             // 
             this.buttonPaymentNote.Name = "buttonPaymentNote";
-            this.buttonPaymentNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentNote.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentNote.TabIndex = 31;
-            this.buttonPaymentNote.Text = "Payment Note";
+            this.buttonPaymentNote.Text = "Note";
             this.buttonPaymentNote.Click += new System.EventHandler(this.buttonPaymentNote_Click);
             this.buttonPaymentNote.EnabledChanged += new System.EventHandler(this.buttonPaymentNote_EnabledChanged);
             // 
@@ -10306,26 +10655,26 @@ namespace Ekonomi
             // buttonPaymentInfo
             // 
             this.buttonPaymentInfo.Name = "buttonPaymentInfo";
-            this.buttonPaymentInfo.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentInfo.Size = new System.Drawing.Size(88, 23);
             this.buttonPaymentInfo.TabIndex = 0;
-            this.buttonPaymentInfo.Text = "Payment Info";
+            this.buttonPaymentInfo.Text = "Info";
             this.buttonPaymentInfo.Click += new System.EventHandler(this.buttonPaymentInfo_Click);
             // 
             // textBoxPaymentOcr2
             // 
-            this.textBoxPaymentOcr2.Location = new System.Drawing.Point(136, 124);
+            this.textBoxPaymentOcr2.Location = new System.Drawing.Point(110, 107);
             this.textBoxPaymentOcr2.Name = "textBoxPaymentOcr2";
-            this.textBoxPaymentOcr2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxPaymentOcr2.Size = new System.Drawing.Size(150, 20);
             this.textBoxPaymentOcr2.TabIndex = 32;
             this.textBoxPaymentOcr2.TextChanged += new System.EventHandler(this.textBoxPaymentOcr2_TextChanged);
             // 
             // labelPaymentOcr2
             // 
-            this.labelPaymentOcr2.Location = new System.Drawing.Point(266, 124);
+            this.labelPaymentOcr2.Location = new System.Drawing.Point(6, 110);
             this.labelPaymentOcr2.Name = "labelPaymentOcr2";
             this.labelPaymentOcr2.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentOcr2.TabIndex = 33;
-            this.labelPaymentOcr2.Text = "Payment Ocr2";
+            this.labelPaymentOcr2.Text = "OCR";
             this.labelPaymentOcr2.AutoSize = true;
             // 
             // ToolStripMenuItemDocument
@@ -10337,9 +10686,9 @@ namespace Ekonomi
             // buttonPaymentAdvancedSearch
             // 
             this.buttonPaymentAdvancedSearch.Name = "buttonPaymentAdvancedSearch";
-            this.buttonPaymentAdvancedSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonPaymentAdvancedSearch.Size = new System.Drawing.Size(108, 23);
             this.buttonPaymentAdvancedSearch.TabIndex = 34;
-            this.buttonPaymentAdvancedSearch.Text = "Payment Advanced Search";
+            this.buttonPaymentAdvancedSearch.Text = "Advanced Search";
             this.buttonPaymentAdvancedSearch.Click += new System.EventHandler(this.buttonPaymentAdvancedSearch_Click);
             // 
             // dateTimePickerMainTicketFollowUp
@@ -10483,9 +10832,9 @@ namespace Ekonomi
             // buttonBillCredit
             // 
             this.buttonBillCredit.Name = "buttonBillCredit";
-            this.buttonBillCredit.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillCredit.Size = new System.Drawing.Size(88, 23);
             this.buttonBillCredit.TabIndex = 58;
-            this.buttonBillCredit.Text = "Bill Credit";
+            this.buttonBillCredit.Text = "Credit";
             this.buttonBillCredit.Click += new System.EventHandler(this.buttonBillCredit_Click);
             this.buttonBillCredit.EnabledChanged += new System.EventHandler(this.buttonBillCredit_EnabledChanged);
             // 
@@ -10536,11 +10885,11 @@ namespace Ekonomi
             // 
             // checkBoxOrderAgreementKeepBilling
             // 
-            this.checkBoxOrderAgreementKeepBilling.Location = new System.Drawing.Point(136, 228);
+            this.checkBoxOrderAgreementKeepBilling.Location = new System.Drawing.Point(330, 42);
             this.checkBoxOrderAgreementKeepBilling.Name = "checkBoxOrderAgreementKeepBilling";
             this.checkBoxOrderAgreementKeepBilling.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOrderAgreementKeepBilling.TabIndex = 73;
-            this.checkBoxOrderAgreementKeepBilling.Text = "Order Agreement Keep Billing";
+            this.checkBoxOrderAgreementKeepBilling.Text = "Keep Billing";
             this.checkBoxOrderAgreementKeepBilling.AutoSize = true;
             this.checkBoxOrderAgreementKeepBilling.CheckedChanged += new System.EventHandler(this.checkBoxOrderAgreementKeepBilling_CheckedChanged);
             // 
@@ -10582,38 +10931,38 @@ namespace Ekonomi
             // 
             // checkBoxPaymentImported
             // 
-            this.checkBoxPaymentImported.Location = new System.Drawing.Point(526, 20);
+            this.checkBoxPaymentImported.Location = new System.Drawing.Point(580, 84);
             this.checkBoxPaymentImported.Name = "checkBoxPaymentImported";
             this.checkBoxPaymentImported.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentImported.TabIndex = 5;
-            this.checkBoxPaymentImported.Text = "Payment Imported";
+            this.checkBoxPaymentImported.Text = "Imported";
             this.checkBoxPaymentImported.AutoSize = true;
             // 
             // checkBoxPaymentDoNotAccount
             // 
-            this.checkBoxPaymentDoNotAccount.Location = new System.Drawing.Point(396, 124);
+            this.checkBoxPaymentDoNotAccount.Location = new System.Drawing.Point(580, 61);
             this.checkBoxPaymentDoNotAccount.Name = "checkBoxPaymentDoNotAccount";
             this.checkBoxPaymentDoNotAccount.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentDoNotAccount.TabIndex = 35;
-            this.checkBoxPaymentDoNotAccount.Text = "Payment Do Not Account";
+            this.checkBoxPaymentDoNotAccount.Text = "Do Not Account";
             this.checkBoxPaymentDoNotAccount.AutoSize = true;
             this.checkBoxPaymentDoNotAccount.EnabledChanged += new System.EventHandler(this.checkBoxPaymentDoNotAccount_EnabledChanged);
             // 
             // buttonBillCopyPost
             // 
             this.buttonBillCopyPost.Name = "buttonBillCopyPost";
-            this.buttonBillCopyPost.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillCopyPost.Size = new System.Drawing.Size(88, 23);
             this.buttonBillCopyPost.TabIndex = 59;
-            this.buttonBillCopyPost.Text = "Bill Copy Post";
+            this.buttonBillCopyPost.Text = "Copy Post";
             this.buttonBillCopyPost.EnabledChanged += new System.EventHandler(this.buttonBillCopyPost_EnabledChanged);
             this.buttonBillCopyPost.Click += new System.EventHandler(this.buttonBillCopyPost_Click);
             // 
             // buttonBillPostMove
             // 
             this.buttonBillPostMove.Name = "buttonBillPostMove";
-            this.buttonBillPostMove.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillPostMove.Size = new System.Drawing.Size(88, 23);
             this.buttonBillPostMove.TabIndex = 60;
-            this.buttonBillPostMove.Text = "Bill Post Move";
+            this.buttonBillPostMove.Text = "Move Post";
             this.buttonBillPostMove.EnabledChanged += new System.EventHandler(this.buttonBillPostMove_EnabledChanged);
             this.buttonBillPostMove.Click += new System.EventHandler(this.buttonBillPostMove_Click);
             // 
@@ -10639,10 +10988,11 @@ namespace Ekonomi
             // 
             // buttonOrderAgreementOffer
             // 
+            this.buttonOrderAgreementOffer.Location = new System.Drawing.Point(1125, 151);
             this.buttonOrderAgreementOffer.Name = "buttonOrderAgreementOffer";
-            this.buttonOrderAgreementOffer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementOffer.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementOffer.TabIndex = 13;
-            this.buttonOrderAgreementOffer.Text = "Order Agreement Offer";
+            this.buttonOrderAgreementOffer.Text = "Offer";
             this.buttonOrderAgreementOffer.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementOffer_EnabledChanged);
             this.buttonOrderAgreementOffer.Click += new System.EventHandler(this.buttonOrderOffer_Click);
             // 
@@ -10655,39 +11005,39 @@ namespace Ekonomi
             this.tabPageOffer.Controls.Add(this.buttonOfferSaveChanges);
             this.tabPageOffer.Controls.Add(this.buttonOfferSaveNew);
             this.tabPageOffer.Controls.Add(this.groupBoxOfferInformation);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferCurrency);
-            this.tabPageOffer.Controls.Add(this.labelOfferCurrency);
-            this.tabPageOffer.Controls.Add(this.textBoxOfferTitle);
-            this.tabPageOffer.Controls.Add(this.labelOfferTitle);
-            this.tabPageOffer.Controls.Add(this.textBoxOfferNumber);
-            this.tabPageOffer.Controls.Add(this.labelOfferNumber);
-            this.tabPageOffer.Controls.Add(this.checkBoxOfferTerminated);
-            this.tabPageOffer.Controls.Add(this.labelOfferOurReference);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferOurReference);
-            this.tabPageOffer.Controls.Add(this.checkBoxOfferFinalised);
-            this.tabPageOffer.Controls.Add(this.dateTimePickerOfferDate);
-            this.tabPageOffer.Controls.Add(this.labelOfferDate);
+            this.groupBoxOfferInformation.Controls.Add(this.comboBoxOfferCurrency);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferCurrency);
+            this.groupBoxOfferInformation.Controls.Add(this.textBoxOfferTitle);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferTitle);
+            this.groupBoxOfferInformation.Controls.Add(this.textBoxOfferNumber);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferNumber);
+            this.groupBoxOfferInformation.Controls.Add(this.checkBoxOfferTerminated);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferOurReference);
+            this.groupBoxOfferInformation.Controls.Add(this.comboBoxOfferOurReference);
+            this.groupBoxOfferInformation.Controls.Add(this.checkBoxOfferFinalised);
+            this.groupBoxOfferInformation.Controls.Add(this.dateTimePickerOfferDate);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferDate);
             this.tabPageOffer.Controls.Add(this.groupBoxOfferCustomer);
-            this.tabPageOffer.Controls.Add(this.labelOfferYourReference);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferYourReference);
-            this.tabPageOffer.Controls.Add(this.labelOfferOrganisationNumber);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferOrganisationNumber);
+            this.groupBoxOfferCustomer.Controls.Add(this.labelOfferYourReference);
+            this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferYourReference);
+            this.groupBoxOfferCustomer.Controls.Add(this.labelOfferOrganisationNumber);
+            this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferOrganisationNumber);
             this.tabPageOffer.Controls.Add(this.splitContainer1);
-            this.tabPageOffer.Controls.Add(this.labelOfferText);
-            this.tabPageOffer.Controls.Add(this.labelOfferPosts);
-            this.tabPageOffer.Controls.Add(this.groupBoxOfferSearch);
+            this.splitContainer2.Panel1.Controls.Add(this.labelOfferText);
+            this.splitContainer2.Panel2.Controls.Add(this.labelOfferPosts);
+            this.splitContainer1.Panel2.Controls.Add(this.groupBoxOfferSearch);
             this.tabPageOffer.Controls.Add(this.buttonOfferOrder);
             this.tabPageOffer.Controls.Add(this.buttonOfferBill);
-            this.tabPageOffer.Controls.Add(this.dateTimePickerOfferDueDate);
-            this.tabPageOffer.Controls.Add(this.labelOfferDueDate);
-            this.tabPageOffer.Controls.Add(this.labelOfferDeliveryTerms);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferDeliveryTerms);
-            this.tabPageOffer.Controls.Add(this.labelOfferTerms);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferTerms);
-            this.tabPageOffer.Controls.Add(this.labelOfferDelivery);
-            this.tabPageOffer.Controls.Add(this.comboBoxOfferDelivery);
-            this.tabPageOffer.Controls.Add(this.dateTimePickerOfferDeliveryDate);
-            this.tabPageOffer.Controls.Add(this.labelOfferDeliveryDate);
+            this.groupBoxOfferInformation.Controls.Add(this.dateTimePickerOfferDueDate);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferDueDate);
+            this.groupBoxOfferCustomer.Controls.Add(this.labelOfferDeliveryTerms);
+            this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferDeliveryTerms);
+            this.groupBoxOfferCustomer.Controls.Add(this.labelOfferTerms);
+            this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferTerms);
+            this.groupBoxOfferCustomer.Controls.Add(this.labelOfferDelivery);
+            this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferDelivery);
+            this.groupBoxOfferInformation.Controls.Add(this.dateTimePickerOfferDeliveryDate);
+            this.groupBoxOfferInformation.Controls.Add(this.labelOfferDeliveryDate);
             this.tabPageOffer.Controls.Add(this.buttonOfferBill2);
             this.tabPageOffer.Name = "tabPageOffer";
             this.tabPageOffer.TabIndex = 5;
@@ -10698,157 +11048,161 @@ namespace Ekonomi
             // buttonOfferNote
             // 
             this.buttonOfferNote.Name = "buttonOfferNote";
-            this.buttonOfferNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferNote.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferNote.TabIndex = 0;
-            this.buttonOfferNote.Text = "Offer Note";
+            this.buttonOfferNote.Text = "Note";
             this.buttonOfferNote.EnabledChanged += new System.EventHandler(this.buttonOfferNote_EnabledChanged);
             this.buttonOfferNote.Click += new System.EventHandler(this.buttonOfferNote_Click);
             // 
             // buttonOfferComment
             // 
             this.buttonOfferComment.Name = "buttonOfferComment";
-            this.buttonOfferComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferComment.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferComment.TabIndex = 1;
-            this.buttonOfferComment.Text = "Offer Comment";
+            this.buttonOfferComment.Text = "Comment";
             this.buttonOfferComment.EnabledChanged += new System.EventHandler(this.buttonOfferComment_EnabledChanged);
             this.buttonOfferComment.Click += new System.EventHandler(this.buttonOfferComment_Click);
             // 
             // buttonOfferClear
             // 
             this.buttonOfferClear.Name = "buttonOfferClear";
-            this.buttonOfferClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferClear.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferClear.TabIndex = 2;
-            this.buttonOfferClear.Text = "Offer Clear";
+            this.buttonOfferClear.Text = "Clear";
             this.buttonOfferClear.Click += new System.EventHandler(this.buttonOfferClear_Click);
             // 
             // buttonOfferDelete
             // 
             this.buttonOfferDelete.Name = "buttonOfferDelete";
-            this.buttonOfferDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferDelete.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferDelete.TabIndex = 3;
-            this.buttonOfferDelete.Text = "Offer Delete";
+            this.buttonOfferDelete.Text = "Delete";
             this.buttonOfferDelete.Click += new System.EventHandler(this.buttonOfferDelete_Click);
             this.buttonOfferDelete.EnabledChanged += new System.EventHandler(this.buttonOfferDelete_EnabledChanged);
             // 
             // buttonOfferSaveChanges
             // 
             this.buttonOfferSaveChanges.Name = "buttonOfferSaveChanges";
-            this.buttonOfferSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferSaveChanges.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferSaveChanges.TabIndex = 4;
-            this.buttonOfferSaveChanges.Text = "Offer Save Changes";
+            this.buttonOfferSaveChanges.Text = "Save Changes";
             this.buttonOfferSaveChanges.Click += new System.EventHandler(this.buttonOfferSaveChanges_Click);
             this.buttonOfferSaveChanges.EnabledChanged += new System.EventHandler(this.buttonOfferSaveChanges_EnabledChanged);
             // 
             // buttonOfferSaveNew
             // 
             this.buttonOfferSaveNew.Name = "buttonOfferSaveNew";
-            this.buttonOfferSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferSaveNew.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferSaveNew.TabIndex = 5;
-            this.buttonOfferSaveNew.Text = "Offer Save New";
+            this.buttonOfferSaveNew.Text = "Save New";
             this.buttonOfferSaveNew.Click += new System.EventHandler(this.buttonOfferSaveNew_Click);
             this.buttonOfferSaveNew.EnabledChanged += new System.EventHandler(this.buttonOfferSaveNew_EnabledChanged);
             // 
             // groupBoxOfferInformation
             // 
             this.groupBoxOfferInformation.Name = "groupBoxOfferInformation";
+            this.groupBoxOfferInformation.Size = new System.Drawing.Size(400, 197);
+            this.groupBoxOfferInformation.Location = new System.Drawing.Point(349, 3);
             this.groupBoxOfferInformation.TabIndex = 6;
-            this.groupBoxOfferInformation.Text = "Offer Information";
+            this.groupBoxOfferInformation.Text = "Offer";
             // 
             // comboBoxOfferCurrency
             // 
-            this.comboBoxOfferCurrency.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxOfferCurrency.Location = new System.Drawing.Point(94, 165);
             this.comboBoxOfferCurrency.Name = "comboBoxOfferCurrency";
-            this.comboBoxOfferCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOfferCurrency.Size = new System.Drawing.Size(80, 21);
             this.comboBoxOfferCurrency.TabIndex = 7;
             // 
             // labelOfferCurrency
             // 
-            this.labelOfferCurrency.Location = new System.Drawing.Point(136, 20);
+            this.labelOfferCurrency.Location = new System.Drawing.Point(6, 168);
             this.labelOfferCurrency.Name = "labelOfferCurrency";
             this.labelOfferCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelOfferCurrency.TabIndex = 8;
-            this.labelOfferCurrency.Text = "Offer Currency";
+            this.labelOfferCurrency.Text = "Currency";
             this.labelOfferCurrency.AutoSize = true;
             // 
             // textBoxOfferTitle
             // 
-            this.textBoxOfferTitle.Location = new System.Drawing.Point(266, 20);
+            this.textBoxOfferTitle.Location = new System.Drawing.Point(94, 21);
             this.textBoxOfferTitle.Name = "textBoxOfferTitle";
+            this.textBoxOfferTitle.Size = new System.Drawing.Size(300, 20);
             this.textBoxOfferTitle.TabIndex = 9;
             // 
             // labelOfferTitle
             // 
-            this.labelOfferTitle.Location = new System.Drawing.Point(396, 20);
+            this.labelOfferTitle.Location = new System.Drawing.Point(6, 24);
             this.labelOfferTitle.Name = "labelOfferTitle";
             this.labelOfferTitle.Size = new System.Drawing.Size(100, 13);
             this.labelOfferTitle.TabIndex = 10;
-            this.labelOfferTitle.Text = "Offer Title";
+            this.labelOfferTitle.Text = "Title";
             this.labelOfferTitle.AutoSize = true;
             // 
             // textBoxOfferNumber
             // 
-            this.textBoxOfferNumber.Location = new System.Drawing.Point(526, 20);
+            this.textBoxOfferNumber.Location = new System.Drawing.Point(94, 45);
             this.textBoxOfferNumber.Name = "textBoxOfferNumber";
-            this.textBoxOfferNumber.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOfferNumber.Size = new System.Drawing.Size(130, 20);
             this.textBoxOfferNumber.TabIndex = 11;
             // 
             // labelOfferNumber
             // 
-            this.labelOfferNumber.Location = new System.Drawing.Point(656, 20);
+            this.labelOfferNumber.Location = new System.Drawing.Point(6, 48);
             this.labelOfferNumber.Name = "labelOfferNumber";
             this.labelOfferNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOfferNumber.TabIndex = 12;
-            this.labelOfferNumber.Text = "Offer Number";
+            this.labelOfferNumber.Text = "Number";
             this.labelOfferNumber.AutoSize = true;
             // 
             // checkBoxOfferTerminated
             // 
-            this.checkBoxOfferTerminated.Location = new System.Drawing.Point(6, 46);
+            this.checkBoxOfferTerminated.Location = new System.Drawing.Point(240, 69);
             this.checkBoxOfferTerminated.Name = "checkBoxOfferTerminated";
             this.checkBoxOfferTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOfferTerminated.TabIndex = 13;
-            this.checkBoxOfferTerminated.Text = "Offer Terminated";
+            this.checkBoxOfferTerminated.Text = "Terminated";
             this.checkBoxOfferTerminated.AutoSize = true;
             // 
             // labelOfferOurReference
             // 
-            this.labelOfferOurReference.Location = new System.Drawing.Point(136, 46);
+            this.labelOfferOurReference.Location = new System.Drawing.Point(6, 144);
             this.labelOfferOurReference.Name = "labelOfferOurReference";
             this.labelOfferOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelOfferOurReference.TabIndex = 14;
-            this.labelOfferOurReference.Text = "Offer Our Reference";
+            this.labelOfferOurReference.Text = "Our Reference";
             this.labelOfferOurReference.AutoSize = true;
             // 
             // comboBoxOfferOurReference
             // 
-            this.comboBoxOfferOurReference.Location = new System.Drawing.Point(266, 46);
+            this.comboBoxOfferOurReference.Location = new System.Drawing.Point(94, 141);
             this.comboBoxOfferOurReference.Name = "comboBoxOfferOurReference";
-            this.comboBoxOfferOurReference.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOfferOurReference.Size = new System.Drawing.Size(214, 21);
             this.comboBoxOfferOurReference.TabIndex = 15;
             // 
             // checkBoxOfferFinalised
             // 
-            this.checkBoxOfferFinalised.Location = new System.Drawing.Point(396, 46);
+            this.checkBoxOfferFinalised.Location = new System.Drawing.Point(240, 45);
             this.checkBoxOfferFinalised.Name = "checkBoxOfferFinalised";
             this.checkBoxOfferFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOfferFinalised.TabIndex = 16;
-            this.checkBoxOfferFinalised.Text = "Offer Finalised";
+            this.checkBoxOfferFinalised.Text = "Finalised";
             this.checkBoxOfferFinalised.AutoSize = true;
             // 
             // dateTimePickerOfferDate
             // 
-            this.dateTimePickerOfferDate.Location = new System.Drawing.Point(526, 46);
+            this.dateTimePickerOfferDate.Location = new System.Drawing.Point(94, 69);
             this.dateTimePickerOfferDate.Name = "dateTimePickerOfferDate";
-            this.dateTimePickerOfferDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOfferDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerOfferDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerOfferDate.TabIndex = 17;
             // 
             // labelOfferDate
             // 
-            this.labelOfferDate.Location = new System.Drawing.Point(656, 46);
+            this.labelOfferDate.Location = new System.Drawing.Point(6, 72);
             this.labelOfferDate.Name = "labelOfferDate";
             this.labelOfferDate.Size = new System.Drawing.Size(100, 13);
             this.labelOfferDate.TabIndex = 18;
-            this.labelOfferDate.Text = "Offer Date";
+            this.labelOfferDate.Text = "Date";
             this.labelOfferDate.AutoSize = true;
             // 
             // groupBoxOfferCustomer
@@ -10857,79 +11211,85 @@ namespace Ekonomi
             this.groupBoxOfferCustomer.Controls.Add(this.labelOfferCustomerName);
             this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferCustomerNumber);
             this.groupBoxOfferCustomer.Controls.Add(this.comboBoxOfferCustomerName);
-            this.groupBoxOfferCustomer.Location = new System.Drawing.Point(6, 72);
+            this.groupBoxOfferCustomer.Location = new System.Drawing.Point(6, 3);
             this.groupBoxOfferCustomer.Name = "groupBoxOfferCustomer";
+            this.groupBoxOfferCustomer.Size = new System.Drawing.Size(340, 197);
             this.groupBoxOfferCustomer.TabIndex = 19;
-            this.groupBoxOfferCustomer.Text = "Offer Customer";
+            this.groupBoxOfferCustomer.Text = "Customer";
             // 
             // buttonOfferSearchCustomer
             // 
             this.buttonOfferSearchCustomer.Name = "buttonOfferSearchCustomer";
-            this.buttonOfferSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferSearchCustomer.Location = new System.Drawing.Point(268, 21);
+            this.buttonOfferSearchCustomer.Size = new System.Drawing.Size(66, 21);
             this.buttonOfferSearchCustomer.TabIndex = 0;
-            this.buttonOfferSearchCustomer.Text = "Offer Search Customer";
+            this.buttonOfferSearchCustomer.Text = "Search";
             this.buttonOfferSearchCustomer.Click += new System.EventHandler(this.buttonDocumentSearchCustomer_Click);
             // 
             // labelOfferYourReference
             // 
-            this.labelOfferYourReference.Location = new System.Drawing.Point(136, 72);
+            this.labelOfferYourReference.Location = new System.Drawing.Point(6, 96);
             this.labelOfferYourReference.Name = "labelOfferYourReference";
             this.labelOfferYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelOfferYourReference.TabIndex = 20;
-            this.labelOfferYourReference.Text = "Offer Your Reference";
+            this.labelOfferYourReference.Text = "Your Reference";
             this.labelOfferYourReference.AutoSize = true;
             // 
             // comboBoxOfferYourReference
             // 
-            this.comboBoxOfferYourReference.Location = new System.Drawing.Point(266, 72);
+            this.comboBoxOfferYourReference.Location = new System.Drawing.Point(120, 93);
             this.comboBoxOfferYourReference.Name = "comboBoxOfferYourReference";
+            this.comboBoxOfferYourReference.Size = new System.Drawing.Size(214, 21);
             this.comboBoxOfferYourReference.TabIndex = 21;
             // 
             // labelOfferCustomerNumber
             // 
-            this.labelOfferCustomerNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelOfferCustomerNumber.Location = new System.Drawing.Point(6, 24);
             this.labelOfferCustomerNumber.Name = "labelOfferCustomerNumber";
             this.labelOfferCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOfferCustomerNumber.TabIndex = 0;
-            this.labelOfferCustomerNumber.Text = "Offer Customer Number";
+            this.labelOfferCustomerNumber.Text = "Customer No.";
             this.labelOfferCustomerNumber.AutoSize = true;
             // 
             // labelOfferCustomerName
             // 
-            this.labelOfferCustomerName.Location = new System.Drawing.Point(136, 20);
+            this.labelOfferCustomerName.Location = new System.Drawing.Point(6, 72);
             this.labelOfferCustomerName.Name = "labelOfferCustomerName";
             this.labelOfferCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelOfferCustomerName.TabIndex = 1;
-            this.labelOfferCustomerName.Text = "Offer Customer Name";
+            this.labelOfferCustomerName.Text = "Customer Name";
             this.labelOfferCustomerName.AutoSize = true;
             // 
             // comboBoxOfferCustomerNumber
             // 
-            this.comboBoxOfferCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxOfferCustomerNumber.Location = new System.Drawing.Point(120, 21);
             this.comboBoxOfferCustomerNumber.Name = "comboBoxOfferCustomerNumber";
+            this.comboBoxOfferCustomerNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxOfferCustomerNumber.TabIndex = 2;
             this.comboBoxOfferCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelOfferOrganisationNumber
             // 
-            this.labelOfferOrganisationNumber.Location = new System.Drawing.Point(396, 72);
+            this.labelOfferOrganisationNumber.Location = new System.Drawing.Point(6, 48);
             this.labelOfferOrganisationNumber.Name = "labelOfferOrganisationNumber";
             this.labelOfferOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOfferOrganisationNumber.TabIndex = 22;
-            this.labelOfferOrganisationNumber.Text = "Offer Organisation Number";
+            this.labelOfferOrganisationNumber.Text = "Org. Number";
             this.labelOfferOrganisationNumber.AutoSize = true;
             // 
             // comboBoxOfferOrganisationNumber
             // 
-            this.comboBoxOfferOrganisationNumber.Location = new System.Drawing.Point(526, 72);
+            this.comboBoxOfferOrganisationNumber.Location = new System.Drawing.Point(120, 45);
             this.comboBoxOfferOrganisationNumber.Name = "comboBoxOfferOrganisationNumber";
+            this.comboBoxOfferOrganisationNumber.Size = new System.Drawing.Size(142, 21);
             this.comboBoxOfferOrganisationNumber.TabIndex = 23;
             this.comboBoxOfferOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxOfferCustomerName
             // 
-            this.comboBoxOfferCustomerName.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxOfferCustomerName.Location = new System.Drawing.Point(120, 69);
             this.comboBoxOfferCustomerName.Name = "comboBoxOfferCustomerName";
+            this.comboBoxOfferCustomerName.Size = new System.Drawing.Size(214, 21);
             this.comboBoxOfferCustomerName.TabIndex = 3;
             this.comboBoxOfferCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
@@ -10937,8 +11297,11 @@ namespace Ekonomi
             // 
             this.splitContainer1.Panel1.Controls.Add(this.splitContainer2);
             this.splitContainer1.Panel2.Controls.Add(this.listViewOffer);
-            this.splitContainer1.Location = new System.Drawing.Point(656, 72);
+            this.splitContainer1.Location = new System.Drawing.Point(6, 206);
             this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer1.Size = new System.Drawing.Size(944, 365);
+            this.splitContainer1.SplitterDistance = 150;
             this.splitContainer1.TabIndex = 24;
             this.splitContainer1.Panel1.SizeChanged += new System.EventHandler(this.splitContainer1_Panel1_SizeChanged);
             // 
@@ -10948,34 +11311,37 @@ namespace Ekonomi
             this.splitContainer2.Panel2.Controls.Add(this.listViewOfferPosts);
             this.splitContainer2.Location = new System.Drawing.Point(6, 20);
             this.splitContainer2.Name = "splitContainer2";
-            this.splitContainer2.Size = new System.Drawing.Size(400, 300);
+            this.splitContainer2.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer2.Size = new System.Drawing.Size(944, 150);
+            this.splitContainer2.SplitterDistance = 400;
             this.splitContainer2.TabIndex = 0;
             this.splitContainer2.Panel1.SizeChanged += new System.EventHandler(this.splitContainer2_Panel1_SizeChanged);
             this.splitContainer2.Panel2.SizeChanged += new System.EventHandler(this.splitContainer2_Panel2_SizeChanged);
             // 
             // textBoxOfferText
             // 
-            this.textBoxOfferText.Location = new System.Drawing.Point(6, 20);
+            this.textBoxOfferText.Location = new System.Drawing.Point(4, 18);
             this.textBoxOfferText.Name = "textBoxOfferText";
+            this.textBoxOfferText.Multiline = true;
             this.textBoxOfferText.Size = new System.Drawing.Size(100, 20);
             this.textBoxOfferText.TabIndex = 0;
             // 
             // labelOfferText
             // 
-            this.labelOfferText.Location = new System.Drawing.Point(6, 98);
+            this.labelOfferText.Location = new System.Drawing.Point(4, 3);
             this.labelOfferText.Name = "labelOfferText";
             this.labelOfferText.Size = new System.Drawing.Size(100, 13);
             this.labelOfferText.TabIndex = 25;
-            this.labelOfferText.Text = "Offer Text";
+            this.labelOfferText.Text = "Text";
             this.labelOfferText.AutoSize = true;
             // 
             // labelOfferPosts
             // 
-            this.labelOfferPosts.Location = new System.Drawing.Point(136, 98);
+            this.labelOfferPosts.Location = new System.Drawing.Point(4, 3);
             this.labelOfferPosts.Name = "labelOfferPosts";
             this.labelOfferPosts.Size = new System.Drawing.Size(100, 13);
             this.labelOfferPosts.TabIndex = 26;
-            this.labelOfferPosts.Text = "Offer Posts";
+            this.labelOfferPosts.Text = "Posts";
             this.labelOfferPosts.AutoSize = true;
             // 
             // listViewOfferPosts
@@ -10987,7 +11353,7 @@ namespace Ekonomi
             this.columnHeader126,
             this.columnHeader128,
             new System.Windows.Forms.ColumnHeader { Text = "Offer Posts Description" }});
-            this.listViewOfferPosts.Location = new System.Drawing.Point(6, 20);
+            this.listViewOfferPosts.Location = new System.Drawing.Point(4, 18);
             this.listViewOfferPosts.Name = "listViewOfferPosts";
             this.listViewOfferPosts.Size = new System.Drawing.Size(400, 150);
             this.listViewOfferPosts.TabIndex = 1;
@@ -11022,64 +11388,67 @@ namespace Ekonomi
             // 
             // groupBoxOfferSearch
             // 
-            this.groupBoxOfferSearch.Controls.Add(this.buttonOfferSearchCustomer);
+            this.groupBoxOfferCustomer.Controls.Add(this.buttonOfferSearchCustomer);
             this.groupBoxOfferSearch.Controls.Add(this.buttonOfferSearchAdvanced);
             this.groupBoxOfferSearch.Controls.Add(this.checkBoxOfferSearchDate);
             this.groupBoxOfferSearch.Controls.Add(this.dateTimePickerOfferSearchDateFrom);
             this.groupBoxOfferSearch.Controls.Add(this.buttonOfferSearch);
             this.groupBoxOfferSearch.Controls.Add(this.labelOfferSearch);
             this.groupBoxOfferSearch.Controls.Add(this.dateTimePickerOfferSearchDateTo);
-            this.groupBoxOfferSearch.Location = new System.Drawing.Point(266, 98);
+            this.groupBoxOfferSearch.Location = new System.Drawing.Point(4, 3);
             this.groupBoxOfferSearch.Name = "groupBoxOfferSearch";
+            this.groupBoxOfferSearch.Size = new System.Drawing.Size(934, 43);
             this.groupBoxOfferSearch.TabIndex = 27;
-            this.groupBoxOfferSearch.Text = "Offer Search";
+            this.groupBoxOfferSearch.Text = "Search";
             // 
             // buttonOfferSearchAdvanced
             // 
             this.buttonOfferSearchAdvanced.Name = "buttonOfferSearchAdvanced";
-            this.buttonOfferSearchAdvanced.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferSearchAdvanced.Size = new System.Drawing.Size(108, 23);
             this.buttonOfferSearchAdvanced.TabIndex = 1;
-            this.buttonOfferSearchAdvanced.Text = "Offer Search Advanced";
+            this.buttonOfferSearchAdvanced.Text = "Advanced Search";
             this.buttonOfferSearchAdvanced.Click += new System.EventHandler(this.buttonOfferSearchAdvanced_Click);
             // 
             // checkBoxOfferSearchDate
             // 
-            this.checkBoxOfferSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxOfferSearchDate.Location = new System.Drawing.Point(6, 18);
             this.checkBoxOfferSearchDate.Name = "checkBoxOfferSearchDate";
             this.checkBoxOfferSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOfferSearchDate.TabIndex = 2;
-            this.checkBoxOfferSearchDate.Text = "Offer Search Date";
+            this.checkBoxOfferSearchDate.Text = "Date";
             this.checkBoxOfferSearchDate.AutoSize = true;
             // 
             // dateTimePickerOfferSearchDateFrom
             // 
-            this.dateTimePickerOfferSearchDateFrom.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerOfferSearchDateFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerOfferSearchDateFrom.Name = "dateTimePickerOfferSearchDateFrom";
-            this.dateTimePickerOfferSearchDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOfferSearchDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerOfferSearchDateFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerOfferSearchDateFrom.TabIndex = 3;
             // 
             // buttonOfferSearch
             // 
             this.buttonOfferSearch.Name = "buttonOfferSearch";
-            this.buttonOfferSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferSearch.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferSearch.TabIndex = 4;
-            this.buttonOfferSearch.Text = "Offer Search";
+            this.buttonOfferSearch.Text = "Search";
             this.buttonOfferSearch.Click += new System.EventHandler(this.buttonOfferSearch_Click);
             // 
             // labelOfferSearch
             // 
-            this.labelOfferSearch.Location = new System.Drawing.Point(266, 20);
+            this.labelOfferSearch.Location = new System.Drawing.Point(184, 19);
             this.labelOfferSearch.Name = "labelOfferSearch";
             this.labelOfferSearch.Size = new System.Drawing.Size(100, 13);
             this.labelOfferSearch.TabIndex = 5;
-            this.labelOfferSearch.Text = "Offer Search";
+            this.labelOfferSearch.Text = "-";
             this.labelOfferSearch.AutoSize = true;
             // 
             // dateTimePickerOfferSearchDateTo
             // 
-            this.dateTimePickerOfferSearchDateTo.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerOfferSearchDateTo.Location = new System.Drawing.Point(200, 16);
             this.dateTimePickerOfferSearchDateTo.Name = "dateTimePickerOfferSearchDateTo";
-            this.dateTimePickerOfferSearchDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOfferSearchDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerOfferSearchDateTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerOfferSearchDateTo.TabIndex = 6;
             // 
             // listViewOffer
@@ -11091,7 +11460,7 @@ namespace Ekonomi
             this.columnHeader132,
             this.columnHeader133,
             this.columnHeader134});
-            this.listViewOffer.Location = new System.Drawing.Point(6, 20);
+            this.listViewOffer.Location = new System.Drawing.Point(4, 50);
             this.listViewOffer.Name = "listViewOffer";
             this.listViewOffer.Size = new System.Drawing.Size(400, 150);
             this.listViewOffer.TabIndex = 1;
@@ -11134,9 +11503,9 @@ namespace Ekonomi
             // buttonOfferOrder
             // 
             this.buttonOfferOrder.Name = "buttonOfferOrder";
-            this.buttonOfferOrder.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferOrder.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferOrder.TabIndex = 28;
-            this.buttonOfferOrder.Text = "Offer Order";
+            this.buttonOfferOrder.Text = "Order";
             this.buttonOfferOrder.Click += new System.EventHandler(this.buttonOfferOrder_Click);
             this.buttonOfferOrder.EnabledChanged += new System.EventHandler(this.buttonOfferOrder_EnabledChanged);
             // 
@@ -11148,27 +11517,28 @@ namespace Ekonomi
             // buttonOfferBill
             // 
             this.buttonOfferBill.Name = "buttonOfferBill";
-            this.buttonOfferBill.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferBill.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferBill.TabIndex = 29;
-            this.buttonOfferBill.Text = "Offer Bill";
+            this.buttonOfferBill.Text = "Bill";
             this.buttonOfferBill.Click += new System.EventHandler(this.buttonOfferBill_Click);
             this.buttonOfferBill.EnabledChanged += new System.EventHandler(this.buttonOfferBill_EnabledChanged);
             // 
             // dateTimePickerOfferDueDate
             // 
-            this.dateTimePickerOfferDueDate.Location = new System.Drawing.Point(396, 98);
+            this.dateTimePickerOfferDueDate.Location = new System.Drawing.Point(94, 93);
             this.dateTimePickerOfferDueDate.Name = "dateTimePickerOfferDueDate";
-            this.dateTimePickerOfferDueDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOfferDueDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerOfferDueDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerOfferDueDate.TabIndex = 30;
             this.dateTimePickerOfferDueDate.ValueChanged += new System.EventHandler(this.dateTimePickerOfferDueDate_ValueChanged);
             // 
             // labelOfferDueDate
             // 
-            this.labelOfferDueDate.Location = new System.Drawing.Point(526, 98);
+            this.labelOfferDueDate.Location = new System.Drawing.Point(6, 96);
             this.labelOfferDueDate.Name = "labelOfferDueDate";
             this.labelOfferDueDate.Size = new System.Drawing.Size(100, 13);
             this.labelOfferDueDate.TabIndex = 31;
-            this.labelOfferDueDate.Text = "Offer Due Date";
+            this.labelOfferDueDate.Text = "Due Date";
             this.labelOfferDueDate.AutoSize = true;
             // 
             // buttonTicketReferenceGoTo
@@ -11362,27 +11732,30 @@ namespace Ekonomi
             // 
             // buttonCustomerTemplate
             // 
+            this.buttonCustomerTemplate.Location = new System.Drawing.Point(757, 64);
             this.buttonCustomerTemplate.Name = "buttonCustomerTemplate";
             this.buttonCustomerTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
-            this.buttonCustomerTemplate.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerTemplate.Size = new System.Drawing.Size(85, 23);
             this.buttonCustomerTemplate.TabIndex = 4;
-            this.buttonCustomerTemplate.Text = "Customer Template";
+            this.buttonCustomerTemplate.Text = "Template";
             // 
             // buttonAgreementTemplate
             // 
+            this.buttonAgreementTemplate.Location = new System.Drawing.Point(757, 93);
             this.buttonAgreementTemplate.Name = "buttonAgreementTemplate";
             this.buttonAgreementTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
-            this.buttonAgreementTemplate.Size = new System.Drawing.Size(75, 23);
+            this.buttonAgreementTemplate.Size = new System.Drawing.Size(85, 23);
             this.buttonAgreementTemplate.TabIndex = 27;
-            this.buttonAgreementTemplate.Text = "Agreement Template";
+            this.buttonAgreementTemplate.Text = "Template";
             // 
             // buttonCancelConfirmTemplate
             // 
+            this.buttonCancelConfirmTemplate.Location = new System.Drawing.Point(757, 93);
             this.buttonCancelConfirmTemplate.Name = "buttonCancelConfirmTemplate";
             this.buttonCancelConfirmTemplate.Click += new System.EventHandler(this.buttonDocumentTemplate_Click);
-            this.buttonCancelConfirmTemplate.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancelConfirmTemplate.Size = new System.Drawing.Size(85, 23);
             this.buttonCancelConfirmTemplate.TabIndex = 25;
-            this.buttonCancelConfirmTemplate.Text = "Cancel Confirm Template";
+            this.buttonCancelConfirmTemplate.Text = "Template";
             // 
             // toolStripMenuItemDocumentTemplate
             // 
@@ -11436,28 +11809,31 @@ namespace Ekonomi
             // 
             // buttonOrderServiceCopy
             // 
+            this.buttonOrderServiceCopy.Location = new System.Drawing.Point(1125, 180);
             this.buttonOrderServiceCopy.Name = "buttonOrderServiceCopy";
-            this.buttonOrderServiceCopy.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceCopy.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceCopy.TabIndex = 7;
-            this.buttonOrderServiceCopy.Text = "Order Service Copy";
+            this.buttonOrderServiceCopy.Text = "Copy";
             this.buttonOrderServiceCopy.Click += new System.EventHandler(this.buttonOrderServiceCopy_Click);
             this.buttonOrderServiceCopy.EnabledChanged += new System.EventHandler(this.buttonOrderServiceCopy_EnabledChanged);
             // 
             // buttonOrderAgreementCopy
             // 
+            this.buttonOrderAgreementCopy.Location = new System.Drawing.Point(1125, 180);
             this.buttonOrderAgreementCopy.Name = "buttonOrderAgreementCopy";
-            this.buttonOrderAgreementCopy.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderAgreementCopy.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderAgreementCopy.TabIndex = 14;
-            this.buttonOrderAgreementCopy.Text = "Order Agreement Copy";
+            this.buttonOrderAgreementCopy.Text = "Copy";
             this.buttonOrderAgreementCopy.Click += new System.EventHandler(this.buttonOrderAgreementCopy_Click);
             this.buttonOrderAgreementCopy.EnabledChanged += new System.EventHandler(this.buttonOrderAgreementCopy_EnabledChanged);
             // 
             // buttonBillOCR
             // 
             this.buttonBillOCR.Name = "buttonBillOCR";
-            this.buttonBillOCR.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillOCR.Location = new System.Drawing.Point(213, 101);
+            this.buttonBillOCR.Size = new System.Drawing.Size(53, 21);
             this.buttonBillOCR.TabIndex = 61;
-            this.buttonBillOCR.Text = "Bill OCR";
+            this.buttonBillOCR.Text = "OCR";
             this.buttonBillOCR.Click += new System.EventHandler(this.buttonBillOCR_Click);
             this.buttonBillOCR.EnabledChanged += new System.EventHandler(this.buttonBillOCR_EnabledChanged);
             // 
@@ -11479,167 +11855,171 @@ namespace Ekonomi
             // 
             // comboBoxTemplateServiceAccountVat
             // 
-            this.comboBoxTemplateServiceAccountVat.Location = new System.Drawing.Point(6, 46);
+            this.comboBoxTemplateServiceAccountVat.Location = new System.Drawing.Point(300, 162);
             this.comboBoxTemplateServiceAccountVat.Name = "comboBoxTemplateServiceAccountVat";
-            this.comboBoxTemplateServiceAccountVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceAccountVat.Size = new System.Drawing.Size(100, 21);
             this.comboBoxTemplateServiceAccountVat.TabIndex = 6;
             this.comboBoxTemplateServiceAccountVat.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceAccountVat_TextChanged);
             // 
             // labelTemplateServiceAccountVat
             // 
-            this.labelTemplateServiceAccountVat.Location = new System.Drawing.Point(136, 46);
+            this.labelTemplateServiceAccountVat.Location = new System.Drawing.Point(220, 165);
             this.labelTemplateServiceAccountVat.Name = "labelTemplateServiceAccountVat";
             this.labelTemplateServiceAccountVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceAccountVat.TabIndex = 7;
-            this.labelTemplateServiceAccountVat.Text = "Template Service Account Vat";
+            this.labelTemplateServiceAccountVat.Text = "Account Vat";
             this.labelTemplateServiceAccountVat.AutoSize = true;
             // 
             // comboBoxTemplateServiceAccountPrice
             // 
-            this.comboBoxTemplateServiceAccountPrice.Location = new System.Drawing.Point(266, 46);
+            this.comboBoxTemplateServiceAccountPrice.Location = new System.Drawing.Point(110, 162);
             this.comboBoxTemplateServiceAccountPrice.Name = "comboBoxTemplateServiceAccountPrice";
-            this.comboBoxTemplateServiceAccountPrice.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceAccountPrice.Size = new System.Drawing.Size(100, 21);
             this.comboBoxTemplateServiceAccountPrice.TabIndex = 8;
             this.comboBoxTemplateServiceAccountPrice.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceAccountPrice_TextChanged);
             // 
             // labelTemplateServiceAccountPrice
             // 
-            this.labelTemplateServiceAccountPrice.Location = new System.Drawing.Point(396, 46);
+            this.labelTemplateServiceAccountPrice.Location = new System.Drawing.Point(6, 165);
             this.labelTemplateServiceAccountPrice.Name = "labelTemplateServiceAccountPrice";
             this.labelTemplateServiceAccountPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceAccountPrice.TabIndex = 9;
-            this.labelTemplateServiceAccountPrice.Text = "Template Service Account Price";
+            this.labelTemplateServiceAccountPrice.Text = "Account Price";
             this.labelTemplateServiceAccountPrice.AutoSize = true;
             // 
             // comboBoxTemplateAgreementAccountVat
             // 
-            this.comboBoxTemplateAgreementAccountVat.Location = new System.Drawing.Point(656, 46);
+            this.comboBoxTemplateAgreementAccountVat.Location = new System.Drawing.Point(290, 162);
             this.comboBoxTemplateAgreementAccountVat.Name = "comboBoxTemplateAgreementAccountVat";
-            this.comboBoxTemplateAgreementAccountVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementAccountVat.Size = new System.Drawing.Size(70, 21);
             this.comboBoxTemplateAgreementAccountVat.TabIndex = 24;
             this.comboBoxTemplateAgreementAccountVat.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementAccountVat_TextChanged);
             // 
             // labelTemplateAgreementAccountVat
             // 
-            this.labelTemplateAgreementAccountVat.Location = new System.Drawing.Point(6, 72);
+            this.labelTemplateAgreementAccountVat.Location = new System.Drawing.Point(220, 165);
             this.labelTemplateAgreementAccountVat.Name = "labelTemplateAgreementAccountVat";
             this.labelTemplateAgreementAccountVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementAccountVat.TabIndex = 25;
-            this.labelTemplateAgreementAccountVat.Text = "Template Agreement Account Vat";
+            this.labelTemplateAgreementAccountVat.Text = "Account Vat";
             this.labelTemplateAgreementAccountVat.AutoSize = true;
             // 
             // comboBoxTemplateAgreementAccountPrice
             // 
-            this.comboBoxTemplateAgreementAccountPrice.Location = new System.Drawing.Point(136, 72);
+            this.comboBoxTemplateAgreementAccountPrice.Location = new System.Drawing.Point(110, 162);
             this.comboBoxTemplateAgreementAccountPrice.Name = "comboBoxTemplateAgreementAccountPrice";
-            this.comboBoxTemplateAgreementAccountPrice.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementAccountPrice.Size = new System.Drawing.Size(100, 21);
             this.comboBoxTemplateAgreementAccountPrice.TabIndex = 26;
             this.comboBoxTemplateAgreementAccountPrice.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementAccountPrice_TextChanged);
             // 
             // labelTemplateAgreementAccountPrice
             // 
-            this.labelTemplateAgreementAccountPrice.Location = new System.Drawing.Point(266, 72);
+            this.labelTemplateAgreementAccountPrice.Location = new System.Drawing.Point(6, 165);
             this.labelTemplateAgreementAccountPrice.Name = "labelTemplateAgreementAccountPrice";
             this.labelTemplateAgreementAccountPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementAccountPrice.TabIndex = 27;
-            this.labelTemplateAgreementAccountPrice.Text = "Template Agreement Account Price";
+            this.labelTemplateAgreementAccountPrice.Text = "Account Price";
             this.labelTemplateAgreementAccountPrice.AutoSize = true;
             // 
             // comboBoxTemplateFeeAccountVat
             // 
-            this.comboBoxTemplateFeeAccountVat.Location = new System.Drawing.Point(6, 98);
+            this.comboBoxTemplateFeeAccountVat.Location = new System.Drawing.Point(300, 162);
             this.comboBoxTemplateFeeAccountVat.Name = "comboBoxTemplateFeeAccountVat";
-            this.comboBoxTemplateFeeAccountVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateFeeAccountVat.Size = new System.Drawing.Size(100, 21);
             this.comboBoxTemplateFeeAccountVat.TabIndex = 22;
             this.comboBoxTemplateFeeAccountVat.TextChanged += new System.EventHandler(this.comboBoxTemplateFeeAccountVat_TextChanged);
             // 
             // labelTemplateFeeAccountVat
             // 
-            this.labelTemplateFeeAccountVat.Location = new System.Drawing.Point(136, 98);
+            this.labelTemplateFeeAccountVat.Location = new System.Drawing.Point(220, 165);
             this.labelTemplateFeeAccountVat.Name = "labelTemplateFeeAccountVat";
             this.labelTemplateFeeAccountVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeAccountVat.TabIndex = 23;
-            this.labelTemplateFeeAccountVat.Text = "Template Fee Account Vat";
+            this.labelTemplateFeeAccountVat.Text = "Account Vat";
             this.labelTemplateFeeAccountVat.AutoSize = true;
             // 
             // comboBoxTemplateFeeAccountPrice
             // 
-            this.comboBoxTemplateFeeAccountPrice.Location = new System.Drawing.Point(266, 98);
+            this.comboBoxTemplateFeeAccountPrice.Location = new System.Drawing.Point(110, 162);
             this.comboBoxTemplateFeeAccountPrice.Name = "comboBoxTemplateFeeAccountPrice";
-            this.comboBoxTemplateFeeAccountPrice.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateFeeAccountPrice.Size = new System.Drawing.Size(100, 21);
             this.comboBoxTemplateFeeAccountPrice.TabIndex = 24;
             this.comboBoxTemplateFeeAccountPrice.TextChanged += new System.EventHandler(this.comboBoxTemplateFeeAccountPrice_TextChanged);
             // 
             // labelTemplateFeeAccountPrice
             // 
-            this.labelTemplateFeeAccountPrice.Location = new System.Drawing.Point(396, 98);
+            this.labelTemplateFeeAccountPrice.Location = new System.Drawing.Point(6, 165);
             this.labelTemplateFeeAccountPrice.Name = "labelTemplateFeeAccountPrice";
             this.labelTemplateFeeAccountPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateFeeAccountPrice.TabIndex = 25;
-            this.labelTemplateFeeAccountPrice.Text = "Template Fee Account Price";
+            this.labelTemplateFeeAccountPrice.Text = "Account Price";
             this.labelTemplateFeeAccountPrice.AutoSize = true;
             // 
             // labelOfferDeliveryTerms
             // 
-            this.labelOfferDeliveryTerms.Location = new System.Drawing.Point(656, 98);
+            this.labelOfferDeliveryTerms.Location = new System.Drawing.Point(6, 144);
             this.labelOfferDeliveryTerms.Name = "labelOfferDeliveryTerms";
             this.labelOfferDeliveryTerms.Size = new System.Drawing.Size(100, 13);
             this.labelOfferDeliveryTerms.TabIndex = 32;
-            this.labelOfferDeliveryTerms.Text = "Offer Delivery Terms";
+            this.labelOfferDeliveryTerms.Text = "Delivery Terms";
             this.labelOfferDeliveryTerms.AutoSize = true;
             // 
             // comboBoxOfferDeliveryTerms
             // 
-            this.comboBoxOfferDeliveryTerms.Location = new System.Drawing.Point(6, 124);
+            this.comboBoxOfferDeliveryTerms.Location = new System.Drawing.Point(120, 141);
             this.comboBoxOfferDeliveryTerms.Name = "comboBoxOfferDeliveryTerms";
+            this.comboBoxOfferDeliveryTerms.Size = new System.Drawing.Size(214, 21);
             this.comboBoxOfferDeliveryTerms.TabIndex = 33;
             this.comboBoxOfferDeliveryTerms.TextChanged += new System.EventHandler(this.comboBoxOfferDeliveryTerms_TextChanged);
             // 
             // labelOfferTerms
             // 
-            this.labelOfferTerms.Location = new System.Drawing.Point(136, 124);
+            this.labelOfferTerms.Location = new System.Drawing.Point(6, 120);
             this.labelOfferTerms.Name = "labelOfferTerms";
             this.labelOfferTerms.Size = new System.Drawing.Size(100, 13);
             this.labelOfferTerms.TabIndex = 34;
-            this.labelOfferTerms.Text = "Offer Terms";
+            this.labelOfferTerms.Text = "Terms";
             this.labelOfferTerms.AutoSize = true;
             // 
             // comboBoxOfferTerms
             // 
-            this.comboBoxOfferTerms.Location = new System.Drawing.Point(266, 124);
+            this.comboBoxOfferTerms.Location = new System.Drawing.Point(120, 117);
             this.comboBoxOfferTerms.Name = "comboBoxOfferTerms";
+            this.comboBoxOfferTerms.Size = new System.Drawing.Size(214, 21);
             this.comboBoxOfferTerms.TabIndex = 35;
             this.comboBoxOfferTerms.TextChanged += new System.EventHandler(this.comboBoxOfferTerms_TextChanged);
             // 
             // labelBillDeliveryTerms
             // 
-            this.labelBillDeliveryTerms.Location = new System.Drawing.Point(266, 72);
+            this.labelBillDeliveryTerms.Location = new System.Drawing.Point(6, 148);
             this.labelBillDeliveryTerms.Name = "labelBillDeliveryTerms";
             this.labelBillDeliveryTerms.Size = new System.Drawing.Size(100, 13);
             this.labelBillDeliveryTerms.TabIndex = 62;
-            this.labelBillDeliveryTerms.Text = "Bill Delivery Terms";
+            this.labelBillDeliveryTerms.Text = "Delivery Terms";
             this.labelBillDeliveryTerms.AutoSize = true;
             // 
             // comboBoxBillDeliveryTerms
             // 
-            this.comboBoxBillDeliveryTerms.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxBillDeliveryTerms.Location = new System.Drawing.Point(110, 145);
             this.comboBoxBillDeliveryTerms.Name = "comboBoxBillDeliveryTerms";
+            this.comboBoxBillDeliveryTerms.Size = new System.Drawing.Size(142, 21);
             this.comboBoxBillDeliveryTerms.TabIndex = 63;
             this.comboBoxBillDeliveryTerms.TextChanged += new System.EventHandler(this.comboBoxBillDeliveryTerms_TextChanged);
             // 
             // labelBillTerms
             // 
-            this.labelBillTerms.Location = new System.Drawing.Point(526, 72);
+            this.labelBillTerms.Location = new System.Drawing.Point(6, 126);
             this.labelBillTerms.Name = "labelBillTerms";
             this.labelBillTerms.Size = new System.Drawing.Size(100, 13);
             this.labelBillTerms.TabIndex = 64;
-            this.labelBillTerms.Text = "Bill Terms";
+            this.labelBillTerms.Text = "Terms";
             this.labelBillTerms.AutoSize = true;
             // 
             // comboBoxBillTerms
             // 
-            this.comboBoxBillTerms.Location = new System.Drawing.Point(656, 72);
+            this.comboBoxBillTerms.Location = new System.Drawing.Point(110, 123);
             this.comboBoxBillTerms.Name = "comboBoxBillTerms";
+            this.comboBoxBillTerms.Size = new System.Drawing.Size(142, 21);
             this.comboBoxBillTerms.TabIndex = 65;
             this.comboBoxBillTerms.TextChanged += new System.EventHandler(this.comboBoxBillTerms_TextChanged);
             // 
@@ -11651,36 +12031,37 @@ namespace Ekonomi
             // 
             // labelOfferDelivery
             // 
-            this.labelOfferDelivery.Location = new System.Drawing.Point(396, 124);
+            this.labelOfferDelivery.Location = new System.Drawing.Point(6, 168);
             this.labelOfferDelivery.Name = "labelOfferDelivery";
             this.labelOfferDelivery.Size = new System.Drawing.Size(100, 13);
             this.labelOfferDelivery.TabIndex = 36;
-            this.labelOfferDelivery.Text = "Offer Delivery";
+            this.labelOfferDelivery.Text = "Delivery";
             this.labelOfferDelivery.AutoSize = true;
             // 
             // comboBoxOfferDelivery
             // 
-            this.comboBoxOfferDelivery.Location = new System.Drawing.Point(526, 124);
+            this.comboBoxOfferDelivery.Location = new System.Drawing.Point(120, 165);
             this.comboBoxOfferDelivery.Name = "comboBoxOfferDelivery";
-            this.comboBoxOfferDelivery.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxOfferDelivery.Size = new System.Drawing.Size(142, 21);
             this.comboBoxOfferDelivery.TabIndex = 37;
             this.comboBoxOfferDelivery.TextChanged += new System.EventHandler(this.comboBoxOfferDelivery_TextChanged);
             // 
             // dateTimePickerOfferDeliveryDate
             // 
-            this.dateTimePickerOfferDeliveryDate.Location = new System.Drawing.Point(656, 124);
+            this.dateTimePickerOfferDeliveryDate.Location = new System.Drawing.Point(94, 117);
             this.dateTimePickerOfferDeliveryDate.Name = "dateTimePickerOfferDeliveryDate";
-            this.dateTimePickerOfferDeliveryDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerOfferDeliveryDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerOfferDeliveryDate.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerOfferDeliveryDate.TabIndex = 38;
             this.dateTimePickerOfferDeliveryDate.ValueChanged += new System.EventHandler(this.dateTimePickerOfferDeliveryDate_ValueChanged);
             // 
             // labelOfferDeliveryDate
             // 
-            this.labelOfferDeliveryDate.Location = new System.Drawing.Point(6, 150);
+            this.labelOfferDeliveryDate.Location = new System.Drawing.Point(6, 120);
             this.labelOfferDeliveryDate.Name = "labelOfferDeliveryDate";
             this.labelOfferDeliveryDate.Size = new System.Drawing.Size(100, 13);
             this.labelOfferDeliveryDate.TabIndex = 39;
-            this.labelOfferDeliveryDate.Text = "Offer Delivery Date";
+            this.labelOfferDeliveryDate.Text = "Delivery Date";
             this.labelOfferDeliveryDate.AutoSize = true;
             // 
             // toolStripMenuItemDeliveryMethod
@@ -11692,18 +12073,18 @@ namespace Ekonomi
             // buttonOfferBill2
             // 
             this.buttonOfferBill2.Name = "buttonOfferBill2";
-            this.buttonOfferBill2.Size = new System.Drawing.Size(75, 23);
+            this.buttonOfferBill2.Size = new System.Drawing.Size(88, 23);
             this.buttonOfferBill2.TabIndex = 40;
-            this.buttonOfferBill2.Text = "Offer Bill2";
+            this.buttonOfferBill2.Text = "Show Bill";
             this.buttonOfferBill2.Click += new System.EventHandler(this.buttonOfferBill2_Click);
             this.buttonOfferBill2.EnabledChanged += new System.EventHandler(this.buttonOfferBill2_EnabledChanged);
             // 
             // buttonBillOffer
             // 
             this.buttonBillOffer.Name = "buttonBillOffer";
-            this.buttonBillOffer.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillOffer.Size = new System.Drawing.Size(88, 23);
             this.buttonBillOffer.TabIndex = 66;
-            this.buttonBillOffer.Text = "Bill Offer";
+            this.buttonBillOffer.Text = "Offer";
             this.buttonBillOffer.Click += new System.EventHandler(this.buttonBillOffer_Click);
             this.buttonBillOffer.EnabledChanged += new System.EventHandler(this.buttonBillOffer_EnabledChanged);
             // 
@@ -11822,9 +12203,9 @@ namespace Ekonomi
             // buttonBillCopy
             // 
             this.buttonBillCopy.Name = "buttonBillCopy";
-            this.buttonBillCopy.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillCopy.Size = new System.Drawing.Size(88, 23);
             this.buttonBillCopy.TabIndex = 67;
-            this.buttonBillCopy.Text = "Bill Copy";
+            this.buttonBillCopy.Text = "Copy";
             this.buttonBillCopy.Click += new System.EventHandler(this.buttonBillCopy_Click);
             // 
             // columnHeader155
@@ -11835,9 +12216,9 @@ namespace Ekonomi
             // buttonBillRemindChangePost
             // 
             this.buttonBillRemindChangePost.Name = "buttonBillRemindChangePost";
-            this.buttonBillRemindChangePost.Size = new System.Drawing.Size(75, 23);
+            this.buttonBillRemindChangePost.Size = new System.Drawing.Size(88, 23);
             this.buttonBillRemindChangePost.TabIndex = 42;
-            this.buttonBillRemindChangePost.Text = "Bill Remind Change Post";
+            this.buttonBillRemindChangePost.Text = "Change Post";
             this.buttonBillRemindChangePost.Click += new System.EventHandler(this.buttonBillRemindChangePost_Click);
             this.buttonBillRemindChangePost.EnabledChanged += new System.EventHandler(this.buttonBillRemindChangePost_EnabledChanged);
             // 
@@ -11907,46 +12288,48 @@ namespace Ekonomi
             // 
             // textBoxOrderAgreementDaysBeforeBill
             // 
-            this.textBoxOrderAgreementDaysBeforeBill.Location = new System.Drawing.Point(266, 228);
+            this.textBoxOrderAgreementDaysBeforeBill.Location = new System.Drawing.Point(280, 40);
             this.textBoxOrderAgreementDaysBeforeBill.Name = "textBoxOrderAgreementDaysBeforeBill";
-            this.textBoxOrderAgreementDaysBeforeBill.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderAgreementDaysBeforeBill.Size = new System.Drawing.Size(40, 20);
             this.textBoxOrderAgreementDaysBeforeBill.TabIndex = 74;
             this.textBoxOrderAgreementDaysBeforeBill.Leave += new System.EventHandler(this.textBoxOrderAgreementDaysBeforeBill_Leave);
             this.textBoxOrderAgreementDaysBeforeBill.TextChanged += new System.EventHandler(this.textBoxOrderAgreementDaysBeforeBill_TextChanged);
             // 
             // labelOrderAgreementDaysBeforeBill
             // 
-            this.labelOrderAgreementDaysBeforeBill.Location = new System.Drawing.Point(396, 228);
+            this.labelOrderAgreementDaysBeforeBill.Location = new System.Drawing.Point(180, 43);
             this.labelOrderAgreementDaysBeforeBill.Name = "labelOrderAgreementDaysBeforeBill";
             this.labelOrderAgreementDaysBeforeBill.Size = new System.Drawing.Size(100, 13);
             this.labelOrderAgreementDaysBeforeBill.TabIndex = 75;
-            this.labelOrderAgreementDaysBeforeBill.Text = "Order Agreement Days Before Bill";
+            this.labelOrderAgreementDaysBeforeBill.Text = "Days Before Bill";
             this.labelOrderAgreementDaysBeforeBill.AutoSize = true;
             // 
             // buttonCreditBillDeletePost
             // 
             this.buttonCreditBillDeletePost.Name = "buttonCreditBillDeletePost";
-            this.buttonCreditBillDeletePost.Size = new System.Drawing.Size(75, 23);
+            this.buttonCreditBillDeletePost.Size = new System.Drawing.Size(88, 23);
             this.buttonCreditBillDeletePost.TabIndex = 29;
-            this.buttonCreditBillDeletePost.Text = "Credit Bill Delete Post";
+            this.buttonCreditBillDeletePost.Text = "Delete Post";
             this.buttonCreditBillDeletePost.Click += new System.EventHandler(this.buttonCreditBillDeletePost_Click);
             this.buttonCreditBillDeletePost.EnabledChanged += new System.EventHandler(this.buttonCreditBillDeletePost_EnabledChanged);
             // 
             // checkBoxCreditBillActualLoss
             // 
             this.checkBoxCreditBillActualLoss.Name = "checkBoxCreditBillActualLoss";
+            this.checkBoxCreditBillActualLoss.Location = new System.Drawing.Point(494, 130);
             this.checkBoxCreditBillActualLoss.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillActualLoss.TabIndex = 30;
-            this.checkBoxCreditBillActualLoss.Text = "Credit Bill Actual Loss";
+            this.checkBoxCreditBillActualLoss.Text = "Actual Loss";
             this.checkBoxCreditBillActualLoss.AutoSize = true;
             this.checkBoxCreditBillActualLoss.CheckedChanged += new System.EventHandler(this.checkBoxCreditBillActualLoss_CheckedChanged);
             // 
             // checkBoxCreditBillSuspectedLoss
             // 
             this.checkBoxCreditBillSuspectedLoss.Name = "checkBoxCreditBillSuspectedLoss";
+            this.checkBoxCreditBillSuspectedLoss.Location = new System.Drawing.Point(494, 107);
             this.checkBoxCreditBillSuspectedLoss.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCreditBillSuspectedLoss.TabIndex = 31;
-            this.checkBoxCreditBillSuspectedLoss.Text = "Credit Bill Suspected Loss";
+            this.checkBoxCreditBillSuspectedLoss.Text = "Suspected Loss";
             this.checkBoxCreditBillSuspectedLoss.AutoSize = true;
             this.checkBoxCreditBillSuspectedLoss.CheckedChanged += new System.EventHandler(this.checkBoxCreditBillSuspectedLoss_CheckedChanged);
             // 
@@ -11972,32 +12355,11 @@ namespace Ekonomi
             this.tabPageStock.Controls.Add(this.buttonStockNote);
             this.tabPageStock.Controls.Add(this.buttonStockComment);
             this.tabPageStock.Controls.Add(this.groupBoxStockTransaction);
-            this.tabPageStock.Controls.Add(this.labelStockQuantity);
-            this.tabPageStock.Controls.Add(this.comboBoxStockSupplier);
-            this.tabPageStock.Controls.Add(this.textBoxStockQuantity);
-            this.tabPageStock.Controls.Add(this.labelStockSupplier);
-            this.tabPageStock.Controls.Add(this.dateTimePickerStockDate);
-            this.tabPageStock.Controls.Add(this.labelStockDate);
-            this.tabPageStock.Controls.Add(this.comboBoxStockDescription);
-            this.tabPageStock.Controls.Add(this.labelStockDescription);
             this.tabPageStock.Controls.Add(this.groupBoxStockTemplate);
-            this.tabPageStock.Controls.Add(this.labelStockValue);
-            this.tabPageStock.Controls.Add(this.textBoxStockValue);
-            this.tabPageStock.Controls.Add(this.labelStockUnit);
-            this.tabPageStock.Controls.Add(this.textBoxStockUnit);
-            this.tabPageStock.Controls.Add(this.labelStockBalance);
-            this.tabPageStock.Controls.Add(this.textBoxStockBalance);
             this.tabPageStock.Controls.Add(this.buttonStockClear);
             this.tabPageStock.Controls.Add(this.buttonStockDelete);
             this.tabPageStock.Controls.Add(this.buttonStockSaveChanges);
             this.tabPageStock.Controls.Add(this.buttonStockSaveNew);
-            this.tabPageStock.Controls.Add(this.buttonStockOrder);
-            this.tabPageStock.Controls.Add(this.labelStockCurrency);
-            this.tabPageStock.Controls.Add(this.textBoxStockCurrency);
-            this.tabPageStock.Controls.Add(this.labelStockLocation);
-            this.tabPageStock.Controls.Add(this.textBoxStockLocation);
-            this.tabPageStock.Controls.Add(this.labelStockWarehouse);
-            this.tabPageStock.Controls.Add(this.textBoxStockWarehouse);
             this.tabPageStock.Name = "tabPageStock";
             this.tabPageStock.TabIndex = 6;
             this.tabPageStock.Text = "Stock";
@@ -12007,280 +12369,311 @@ namespace Ekonomi
             // 
             this.splitContainer16.Panel1.Controls.Add(this.listViewStockTransaction);
             this.splitContainer16.Panel2.Controls.Add(this.listViewStockTemplate);
-            this.splitContainer16.Location = new System.Drawing.Point(6, 20);
+            this.splitContainer16.Location = new System.Drawing.Point(6, 138);
             this.splitContainer16.Name = "splitContainer16";
+            this.splitContainer16.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer16.Size = new System.Drawing.Size(944, 433);
+            this.splitContainer16.SplitterDistance = 200;
             this.splitContainer16.TabIndex = 0;
             this.splitContainer16.Panel2.SizeChanged += new System.EventHandler(this.splitContainer16_Panel2_SizeChanged);
             // 
             // comboBoxTemplateServiceSupplier
             // 
-            this.comboBoxTemplateServiceSupplier.Location = new System.Drawing.Point(526, 46);
+            this.comboBoxTemplateServiceSupplier.Location = new System.Drawing.Point(110, 136);
             this.comboBoxTemplateServiceSupplier.Name = "comboBoxTemplateServiceSupplier";
-            this.comboBoxTemplateServiceSupplier.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceSupplier.Size = new System.Drawing.Size(250, 21);
             this.comboBoxTemplateServiceSupplier.TabIndex = 10;
             this.comboBoxTemplateServiceSupplier.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceSupplier_TextChanged);
             // 
             // labelTemplateServiceSupplier
             // 
-            this.labelTemplateServiceSupplier.Location = new System.Drawing.Point(656, 46);
+            this.labelTemplateServiceSupplier.Location = new System.Drawing.Point(6, 139);
             this.labelTemplateServiceSupplier.Name = "labelTemplateServiceSupplier";
             this.labelTemplateServiceSupplier.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceSupplier.TabIndex = 11;
-            this.labelTemplateServiceSupplier.Text = "Template Service Supplier";
+            this.labelTemplateServiceSupplier.Text = "Supplier";
             this.labelTemplateServiceSupplier.AutoSize = true;
             // 
             // comboBoxTemplateAgreementSupplier
             // 
-            this.comboBoxTemplateAgreementSupplier.Location = new System.Drawing.Point(396, 72);
+            this.comboBoxTemplateAgreementSupplier.Location = new System.Drawing.Point(110, 136);
             this.comboBoxTemplateAgreementSupplier.Name = "comboBoxTemplateAgreementSupplier";
-            this.comboBoxTemplateAgreementSupplier.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementSupplier.Size = new System.Drawing.Size(250, 21);
             this.comboBoxTemplateAgreementSupplier.TabIndex = 28;
             this.comboBoxTemplateAgreementSupplier.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementSupplier_TextChanged);
             // 
             // labelTemplateAgreementSupplier
             // 
-            this.labelTemplateAgreementSupplier.Location = new System.Drawing.Point(526, 72);
+            this.labelTemplateAgreementSupplier.Location = new System.Drawing.Point(6, 139);
             this.labelTemplateAgreementSupplier.Name = "labelTemplateAgreementSupplier";
             this.labelTemplateAgreementSupplier.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementSupplier.TabIndex = 29;
-            this.labelTemplateAgreementSupplier.Text = "Template Agreement Supplier";
+            this.labelTemplateAgreementSupplier.Text = "Supplier";
             this.labelTemplateAgreementSupplier.AutoSize = true;
             // 
             // buttonStockNote
             // 
+            this.buttonStockNote.Location = new System.Drawing.Point(775, 35);
             this.buttonStockNote.Name = "buttonStockNote";
-            this.buttonStockNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockNote.Size = new System.Drawing.Size(85, 23);
             this.buttonStockNote.TabIndex = 1;
-            this.buttonStockNote.Text = "Stock Note";
+            this.buttonStockNote.Text = "Note";
             this.buttonStockNote.Click += new System.EventHandler(this.buttonStockNote_Click);
             // 
             // buttonStockComment
             // 
+            this.buttonStockComment.Location = new System.Drawing.Point(775, 6);
             this.buttonStockComment.Name = "buttonStockComment";
-            this.buttonStockComment.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockComment.Size = new System.Drawing.Size(85, 23);
             this.buttonStockComment.TabIndex = 2;
-            this.buttonStockComment.Text = "Stock Comment";
+            this.buttonStockComment.Text = "Comment";
             this.buttonStockComment.Click += new System.EventHandler(this.buttonStockComment_Click);
             // 
             // groupBoxStockTransaction
             // 
-            this.groupBoxStockTransaction.Controls.Add(this.textBoxStockTransactionBalance);
+            this.groupBoxStockTransaction.Controls.Add(this.labelStockDate);
+            this.groupBoxStockTransaction.Controls.Add(this.dateTimePickerStockDate);
+            this.groupBoxStockTransaction.Controls.Add(this.labelStockQuantity);
+            this.groupBoxStockTransaction.Controls.Add(this.textBoxStockQuantity);
+            this.groupBoxStockTransaction.Controls.Add(this.labelStockSupplier);
+            this.groupBoxStockTransaction.Controls.Add(this.comboBoxStockSupplier);
+            this.groupBoxStockTransaction.Controls.Add(this.labelStockDescription);
+            this.groupBoxStockTransaction.Controls.Add(this.comboBoxStockDescription);
             this.groupBoxStockTransaction.Controls.Add(this.labelStockTransactionBalance);
-            this.groupBoxStockTransaction.Location = new System.Drawing.Point(136, 20);
+            this.groupBoxStockTransaction.Controls.Add(this.textBoxStockTransactionBalance);
+            this.groupBoxStockTransaction.Controls.Add(this.buttonStockOrder);
+            this.groupBoxStockTransaction.Location = new System.Drawing.Point(452, 6);
             this.groupBoxStockTransaction.Name = "groupBoxStockTransaction";
-            this.groupBoxStockTransaction.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxStockTransaction.Size = new System.Drawing.Size(440, 126);
             this.groupBoxStockTransaction.TabIndex = 3;
-            this.groupBoxStockTransaction.Text = "Stock Transaction";
+            this.groupBoxStockTransaction.Text = "Transaction";
             // 
             // textBoxStockTransactionBalance
             // 
-            this.textBoxStockTransactionBalance.Location = new System.Drawing.Point(6, 20);
+            this.textBoxStockTransactionBalance.Location = new System.Drawing.Point(80, 97);
             this.textBoxStockTransactionBalance.Name = "textBoxStockTransactionBalance";
-            this.textBoxStockTransactionBalance.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockTransactionBalance.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockTransactionBalance.TabIndex = 0;
             // 
             // labelStockTransactionBalance
             // 
-            this.labelStockTransactionBalance.Location = new System.Drawing.Point(136, 20);
+            this.labelStockTransactionBalance.Location = new System.Drawing.Point(6, 100);
             this.labelStockTransactionBalance.Name = "labelStockTransactionBalance";
             this.labelStockTransactionBalance.Size = new System.Drawing.Size(100, 13);
             this.labelStockTransactionBalance.TabIndex = 1;
-            this.labelStockTransactionBalance.Text = "Stock Transaction Balance";
+            this.labelStockTransactionBalance.Text = "Balance";
             this.labelStockTransactionBalance.AutoSize = true;
             // 
             // labelStockQuantity
             // 
-            this.labelStockQuantity.Location = new System.Drawing.Point(266, 20);
+            this.labelStockQuantity.Location = new System.Drawing.Point(220, 22);
             this.labelStockQuantity.Name = "labelStockQuantity";
             this.labelStockQuantity.Size = new System.Drawing.Size(100, 13);
             this.labelStockQuantity.TabIndex = 4;
-            this.labelStockQuantity.Text = "Stock Quantity";
+            this.labelStockQuantity.Text = "Quantity";
             this.labelStockQuantity.AutoSize = true;
             // 
             // comboBoxStockSupplier
             // 
-            this.comboBoxStockSupplier.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxStockSupplier.Location = new System.Drawing.Point(80, 45);
             this.comboBoxStockSupplier.Name = "comboBoxStockSupplier";
-            this.comboBoxStockSupplier.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxStockSupplier.Size = new System.Drawing.Size(344, 21);
             this.comboBoxStockSupplier.TabIndex = 5;
             this.comboBoxStockSupplier.TextChanged += new System.EventHandler(this.comboBoxStockSupplier_TextChanged);
             // 
             // textBoxStockQuantity
             // 
-            this.textBoxStockQuantity.Location = new System.Drawing.Point(526, 20);
+            this.textBoxStockQuantity.Location = new System.Drawing.Point(294, 19);
             this.textBoxStockQuantity.Name = "textBoxStockQuantity";
-            this.textBoxStockQuantity.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockQuantity.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockQuantity.TabIndex = 6;
             this.textBoxStockQuantity.Leave += new System.EventHandler(this.textBoxStockQuantity_Leave);
             this.textBoxStockQuantity.TextChanged += new System.EventHandler(this.textBoxStockQuantity_TextChanged);
             // 
             // labelStockSupplier
             // 
-            this.labelStockSupplier.Location = new System.Drawing.Point(656, 20);
+            this.labelStockSupplier.Location = new System.Drawing.Point(6, 48);
             this.labelStockSupplier.Name = "labelStockSupplier";
             this.labelStockSupplier.Size = new System.Drawing.Size(100, 13);
             this.labelStockSupplier.TabIndex = 7;
-            this.labelStockSupplier.Text = "Stock Supplier";
+            this.labelStockSupplier.Text = "Supplier";
             this.labelStockSupplier.AutoSize = true;
             // 
             // dateTimePickerStockDate
             // 
-            this.dateTimePickerStockDate.Location = new System.Drawing.Point(6, 46);
+            this.dateTimePickerStockDate.Location = new System.Drawing.Point(80, 19);
             this.dateTimePickerStockDate.Name = "dateTimePickerStockDate";
-            this.dateTimePickerStockDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerStockDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.dateTimePickerStockDate.Size = new System.Drawing.Size(130, 20);
             this.dateTimePickerStockDate.TabIndex = 8;
             this.dateTimePickerStockDate.ValueChanged += new System.EventHandler(this.dateTimePickerStockDate_ValueChanged);
             // 
             // labelStockDate
             // 
-            this.labelStockDate.Location = new System.Drawing.Point(136, 46);
+            this.labelStockDate.Location = new System.Drawing.Point(6, 22);
             this.labelStockDate.Name = "labelStockDate";
             this.labelStockDate.Size = new System.Drawing.Size(100, 13);
             this.labelStockDate.TabIndex = 9;
-            this.labelStockDate.Text = "Stock Date";
+            this.labelStockDate.Text = "Date";
             this.labelStockDate.AutoSize = true;
             // 
             // comboBoxStockDescription
             // 
-            this.comboBoxStockDescription.Location = new System.Drawing.Point(266, 46);
+            this.comboBoxStockDescription.Location = new System.Drawing.Point(80, 71);
             this.comboBoxStockDescription.Name = "comboBoxStockDescription";
-            this.comboBoxStockDescription.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxStockDescription.Size = new System.Drawing.Size(344, 21);
             this.comboBoxStockDescription.TabIndex = 10;
             this.comboBoxStockDescription.TextChanged += new System.EventHandler(this.comboBoxStockDescription_TextChanged);
             // 
             // labelStockDescription
             // 
-            this.labelStockDescription.Location = new System.Drawing.Point(396, 46);
+            this.labelStockDescription.Location = new System.Drawing.Point(6, 74);
             this.labelStockDescription.Name = "labelStockDescription";
             this.labelStockDescription.Size = new System.Drawing.Size(100, 13);
             this.labelStockDescription.TabIndex = 11;
-            this.labelStockDescription.Text = "Stock Description";
+            this.labelStockDescription.Text = "Description";
             this.labelStockDescription.AutoSize = true;
             // 
             // groupBoxStockTemplate
             // 
-            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockTemplateName);
             this.groupBoxStockTemplate.Controls.Add(this.labelStockTemplateNumber);
-            this.groupBoxStockTemplate.Controls.Add(this.labelStockTemplateName);
             this.groupBoxStockTemplate.Controls.Add(this.textBoxStockTemplateNumber);
-            this.groupBoxStockTemplate.Location = new System.Drawing.Point(526, 46);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockTemplateName);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockTemplateName);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockUnit);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockUnit);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockCurrency);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockCurrency);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockBalance);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockBalance);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockValue);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockValue);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockWarehouse);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockWarehouse);
+            this.groupBoxStockTemplate.Controls.Add(this.labelStockLocation);
+            this.groupBoxStockTemplate.Controls.Add(this.textBoxStockLocation);
+            this.groupBoxStockTemplate.Location = new System.Drawing.Point(6, 6);
             this.groupBoxStockTemplate.Name = "groupBoxStockTemplate";
-            this.groupBoxStockTemplate.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxStockTemplate.Size = new System.Drawing.Size(440, 126);
             this.groupBoxStockTemplate.TabIndex = 12;
-            this.groupBoxStockTemplate.Text = "Stock Template";
+            this.groupBoxStockTemplate.Text = "Product";
             // 
             // labelStockValue
             // 
-            this.labelStockValue.Location = new System.Drawing.Point(656, 46);
+            this.labelStockValue.Location = new System.Drawing.Point(220, 74);
             this.labelStockValue.Name = "labelStockValue";
             this.labelStockValue.Size = new System.Drawing.Size(100, 13);
             this.labelStockValue.TabIndex = 13;
-            this.labelStockValue.Text = "Stock Value";
+            this.labelStockValue.Text = "Value";
             this.labelStockValue.AutoSize = true;
             // 
             // textBoxStockValue
             // 
-            this.textBoxStockValue.Location = new System.Drawing.Point(6, 72);
+            this.textBoxStockValue.Location = new System.Drawing.Point(294, 71);
             this.textBoxStockValue.Name = "textBoxStockValue";
-            this.textBoxStockValue.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockValue.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockValue.TabIndex = 14;
             // 
             // labelStockUnit
             // 
-            this.labelStockUnit.Location = new System.Drawing.Point(136, 72);
+            this.labelStockUnit.Location = new System.Drawing.Point(6, 48);
             this.labelStockUnit.Name = "labelStockUnit";
             this.labelStockUnit.Size = new System.Drawing.Size(100, 13);
             this.labelStockUnit.TabIndex = 15;
-            this.labelStockUnit.Text = "Stock Unit";
+            this.labelStockUnit.Text = "Unit";
             this.labelStockUnit.AutoSize = true;
             // 
             // textBoxStockUnit
             // 
-            this.textBoxStockUnit.Location = new System.Drawing.Point(266, 72);
+            this.textBoxStockUnit.Location = new System.Drawing.Point(80, 45);
             this.textBoxStockUnit.Name = "textBoxStockUnit";
-            this.textBoxStockUnit.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockUnit.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockUnit.TabIndex = 16;
             // 
             // labelStockBalance
             // 
-            this.labelStockBalance.Location = new System.Drawing.Point(396, 72);
+            this.labelStockBalance.Location = new System.Drawing.Point(6, 74);
             this.labelStockBalance.Name = "labelStockBalance";
             this.labelStockBalance.Size = new System.Drawing.Size(100, 13);
             this.labelStockBalance.TabIndex = 17;
-            this.labelStockBalance.Text = "Stock Balance";
+            this.labelStockBalance.Text = "Balance";
             this.labelStockBalance.AutoSize = true;
             // 
             // textBoxStockBalance
             // 
-            this.textBoxStockBalance.Location = new System.Drawing.Point(526, 72);
+            this.textBoxStockBalance.Location = new System.Drawing.Point(80, 71);
             this.textBoxStockBalance.Name = "textBoxStockBalance";
-            this.textBoxStockBalance.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockBalance.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockBalance.TabIndex = 18;
             // 
             // textBoxStockTemplateName
             // 
-            this.textBoxStockTemplateName.Location = new System.Drawing.Point(6, 20);
+            this.textBoxStockTemplateName.Location = new System.Drawing.Point(294, 19);
             this.textBoxStockTemplateName.Name = "textBoxStockTemplateName";
-            this.textBoxStockTemplateName.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockTemplateName.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockTemplateName.TabIndex = 0;
             // 
             // labelStockTemplateNumber
             // 
-            this.labelStockTemplateNumber.Location = new System.Drawing.Point(136, 20);
+            this.labelStockTemplateNumber.Location = new System.Drawing.Point(6, 22);
             this.labelStockTemplateNumber.Name = "labelStockTemplateNumber";
             this.labelStockTemplateNumber.Size = new System.Drawing.Size(100, 13);
             this.labelStockTemplateNumber.TabIndex = 1;
-            this.labelStockTemplateNumber.Text = "Stock Template Number";
+            this.labelStockTemplateNumber.Text = "Number";
             this.labelStockTemplateNumber.AutoSize = true;
             // 
             // labelStockTemplateName
             // 
-            this.labelStockTemplateName.Location = new System.Drawing.Point(266, 20);
+            this.labelStockTemplateName.Location = new System.Drawing.Point(220, 22);
             this.labelStockTemplateName.Name = "labelStockTemplateName";
             this.labelStockTemplateName.Size = new System.Drawing.Size(100, 13);
             this.labelStockTemplateName.TabIndex = 2;
-            this.labelStockTemplateName.Text = "Stock Template Name";
+            this.labelStockTemplateName.Text = "Name";
             this.labelStockTemplateName.AutoSize = true;
             // 
             // textBoxStockTemplateNumber
             // 
-            this.textBoxStockTemplateNumber.Location = new System.Drawing.Point(396, 20);
+            this.textBoxStockTemplateNumber.Location = new System.Drawing.Point(80, 19);
             this.textBoxStockTemplateNumber.Name = "textBoxStockTemplateNumber";
-            this.textBoxStockTemplateNumber.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockTemplateNumber.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockTemplateNumber.TabIndex = 3;
             // 
             // buttonStockClear
             // 
+            this.buttonStockClear.Location = new System.Drawing.Point(866, 93);
             this.buttonStockClear.Name = "buttonStockClear";
-            this.buttonStockClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockClear.Size = new System.Drawing.Size(89, 23);
             this.buttonStockClear.TabIndex = 19;
-            this.buttonStockClear.Text = "Stock Clear";
+            this.buttonStockClear.Text = "Clear";
             this.buttonStockClear.Click += new System.EventHandler(this.buttonStockClear_Click);
             // 
             // buttonStockDelete
             // 
+            this.buttonStockDelete.Location = new System.Drawing.Point(866, 64);
             this.buttonStockDelete.Name = "buttonStockDelete";
-            this.buttonStockDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonStockDelete.TabIndex = 20;
-            this.buttonStockDelete.Text = "Stock Delete";
+            this.buttonStockDelete.Text = "Delete";
             this.buttonStockDelete.Click += new System.EventHandler(this.buttonStockDelete_Click);
             this.buttonStockDelete.EnabledChanged += new System.EventHandler(this.buttonStockDelete_EnabledChanged);
             // 
             // buttonStockSaveChanges
             // 
+            this.buttonStockSaveChanges.Location = new System.Drawing.Point(866, 35);
             this.buttonStockSaveChanges.Name = "buttonStockSaveChanges";
-            this.buttonStockSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonStockSaveChanges.TabIndex = 21;
-            this.buttonStockSaveChanges.Text = "Stock Save Changes";
+            this.buttonStockSaveChanges.Text = "Save Changes";
             this.buttonStockSaveChanges.Click += new System.EventHandler(this.buttonStockSaveChanges_Click);
             this.buttonStockSaveChanges.EnabledChanged += new System.EventHandler(this.buttonStockSaveChanges_EnabledChanged);
             // 
             // buttonStockSaveNew
             // 
+            this.buttonStockSaveNew.Location = new System.Drawing.Point(866, 6);
             this.buttonStockSaveNew.Name = "buttonStockSaveNew";
-            this.buttonStockSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonStockSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonStockSaveNew.TabIndex = 22;
-            this.buttonStockSaveNew.Text = "Stock Save New";
+            this.buttonStockSaveNew.Text = "Save New";
             this.buttonStockSaveNew.Click += new System.EventHandler(this.buttonStockSaveNew_Click);
             this.buttonStockSaveNew.EnabledChanged += new System.EventHandler(this.buttonStockSaveNew_EnabledChanged);
             // 
@@ -12293,9 +12686,9 @@ namespace Ekonomi
             this.columnHeader163,
             this.columnHeader164,
             new System.Windows.Forms.ColumnHeader { Text = "Stock Transaction Description" }});
-            this.listViewStockTransaction.Location = new System.Drawing.Point(6, 20);
+            this.listViewStockTransaction.Location = new System.Drawing.Point(4, 4);
             this.listViewStockTransaction.Name = "listViewStockTransaction";
-            this.listViewStockTransaction.Size = new System.Drawing.Size(400, 150);
+            this.listViewStockTransaction.Size = new System.Drawing.Size(936, 192);
             this.listViewStockTransaction.TabIndex = 0;
             this.listViewStockTransaction.View = System.Windows.Forms.View.Details;
             this.listViewStockTransaction.FullRowSelect = true;
@@ -12338,9 +12731,9 @@ namespace Ekonomi
             this.columnHeader165,
             this.columnHeader166,
             this.columnHeader167});
-            this.listViewStockTemplate.Location = new System.Drawing.Point(6, 20);
+            this.listViewStockTemplate.Location = new System.Drawing.Point(4, 4);
             this.listViewStockTemplate.Name = "listViewStockTemplate";
-            this.listViewStockTemplate.Size = new System.Drawing.Size(400, 150);
+            this.listViewStockTemplate.Size = new System.Drawing.Size(936, 221);
             this.listViewStockTemplate.TabIndex = 1;
             this.listViewStockTemplate.View = System.Windows.Forms.View.Details;
             this.listViewStockTemplate.FullRowSelect = true;
@@ -12365,27 +12758,27 @@ namespace Ekonomi
             // 
             // buttonStockOrder
             // 
-            this.buttonStockOrder.Location = new System.Drawing.Point(656, 72);
+            this.buttonStockOrder.Location = new System.Drawing.Point(294, 96);
             this.buttonStockOrder.Name = "buttonStockOrder";
             this.buttonStockOrder.Size = new System.Drawing.Size(75, 23);
             this.buttonStockOrder.TabIndex = 23;
-            this.buttonStockOrder.Text = "Stock Order";
+            this.buttonStockOrder.Text = "Order";
             this.buttonStockOrder.Click += new System.EventHandler(this.buttonStockOrder_Click);
             // 
             // labelStockCurrency
             // 
-            this.labelStockCurrency.Location = new System.Drawing.Point(6, 98);
+            this.labelStockCurrency.Location = new System.Drawing.Point(220, 48);
             this.labelStockCurrency.Name = "labelStockCurrency";
             this.labelStockCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelStockCurrency.TabIndex = 24;
-            this.labelStockCurrency.Text = "Stock Currency";
+            this.labelStockCurrency.Text = "Currency";
             this.labelStockCurrency.AutoSize = true;
             // 
             // textBoxStockCurrency
             // 
-            this.textBoxStockCurrency.Location = new System.Drawing.Point(136, 98);
+            this.textBoxStockCurrency.Location = new System.Drawing.Point(294, 45);
             this.textBoxStockCurrency.Name = "textBoxStockCurrency";
-            this.textBoxStockCurrency.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockCurrency.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockCurrency.TabIndex = 25;
             // 
             // toolStripMenuItemStockTransaction
@@ -12481,10 +12874,11 @@ namespace Ekonomi
             // 
             // buttonOrderServiceStock
             // 
+            this.buttonOrderServiceStock.Location = new System.Drawing.Point(1125, 122);
             this.buttonOrderServiceStock.Name = "buttonOrderServiceStock";
-            this.buttonOrderServiceStock.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceStock.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceStock.TabIndex = 12;
-            this.buttonOrderServiceStock.Text = "Order Service Stock";
+            this.buttonOrderServiceStock.Text = "Stock";
             this.buttonOrderServiceStock.Click += new System.EventHandler(this.buttonTemplateServiceStock_Click);
             // 
             // StripMenuItemOrder
@@ -12517,34 +12911,34 @@ namespace Ekonomi
             // 
             // labelStockLocation
             // 
-            this.labelStockLocation.Location = new System.Drawing.Point(266, 98);
+            this.labelStockLocation.Location = new System.Drawing.Point(220, 100);
             this.labelStockLocation.Name = "labelStockLocation";
             this.labelStockLocation.Size = new System.Drawing.Size(100, 13);
             this.labelStockLocation.TabIndex = 26;
-            this.labelStockLocation.Text = "Stock Location";
+            this.labelStockLocation.Text = "Location";
             this.labelStockLocation.AutoSize = true;
             // 
             // textBoxStockLocation
             // 
-            this.textBoxStockLocation.Location = new System.Drawing.Point(396, 98);
+            this.textBoxStockLocation.Location = new System.Drawing.Point(294, 97);
             this.textBoxStockLocation.Name = "textBoxStockLocation";
-            this.textBoxStockLocation.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockLocation.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockLocation.TabIndex = 27;
             // 
             // labelStockWarehouse
             // 
-            this.labelStockWarehouse.Location = new System.Drawing.Point(526, 98);
+            this.labelStockWarehouse.Location = new System.Drawing.Point(6, 100);
             this.labelStockWarehouse.Name = "labelStockWarehouse";
             this.labelStockWarehouse.Size = new System.Drawing.Size(100, 13);
             this.labelStockWarehouse.TabIndex = 28;
-            this.labelStockWarehouse.Text = "Stock Warehouse";
+            this.labelStockWarehouse.Text = "Warehouse";
             this.labelStockWarehouse.AutoSize = true;
             // 
             // textBoxStockWarehouse
             // 
-            this.textBoxStockWarehouse.Location = new System.Drawing.Point(656, 98);
+            this.textBoxStockWarehouse.Location = new System.Drawing.Point(80, 97);
             this.textBoxStockWarehouse.Name = "textBoxStockWarehouse";
-            this.textBoxStockWarehouse.Size = new System.Drawing.Size(100, 20);
+            this.textBoxStockWarehouse.Size = new System.Drawing.Size(130, 20);
             this.textBoxStockWarehouse.TabIndex = 29;
             // 
             // toolStripSeparator23
@@ -13974,7 +14368,6 @@ namespace Ekonomi
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceDescription);
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceVatPercent);
             this.tabPageTemplateService.Controls.Add(this.textBoxTemplateServiceVat);
-            this.tabPageTemplateService.Controls.Add(this.groupBoxTemplateServiceSearch);
             this.tabPageTemplateService.Controls.Add(this.buttonTemplateServiceSearch);
             this.tabPageTemplateService.Controls.Add(this.comboBoxTemplateServiceAccountVat);
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceAccountVat);
@@ -13989,11 +14382,6 @@ namespace Ekonomi
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceName);
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceNumber);
             this.tabPageTemplateService.Controls.Add(this.groupBoxTemplateServicePrice);
-            this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceNumber4);
-            this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceNumber3);
-            this.tabPageTemplateService.Controls.Add(this.labellabelTemplateServiceNumber2);
-            this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceNumber1);
-            this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceNumber5);
             this.tabPageTemplateService.Controls.Add(this.labelTemplateServiceUnit);
             this.tabPageTemplateService.Controls.Add(this.comboBoxTemplateServiceUnit);
             this.tabPageTemplateService.Controls.Add(this.comboBoxTemplateServiceVat);
@@ -14022,19 +14410,6 @@ namespace Ekonomi
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementCancelTime);
             this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementVat);
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementVatPercent);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice5);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice4);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice3);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice2);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice1);
-            this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementAnnualPrice);
-            this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementMonthlyPrice);
-            this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementPeriodPrice);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementPeriodPrice5);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementPeriodPrice4);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementPeriodPrice3);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementPeriodPrice2);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementPeriodPrice1);
             this.tabPageTemplateAgreement.Controls.Add(this.buttonTemplateAgreementSearch);
             this.tabPageTemplateAgreement.Controls.Add(this.comboBoxTemplateAgreementAccountVat);
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementAccountVat);
@@ -14042,11 +14417,6 @@ namespace Ekonomi
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementAccountPrice);
             this.tabPageTemplateAgreement.Controls.Add(this.comboBoxTemplateAgreementSupplier);
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementSupplier);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateServicePrice5);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateServicePrice4);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateServicePrice3);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateServicePrice2);
-            this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateServicePrice1);
             this.tabPageTemplateAgreement.Controls.Add(this.textBoxTemplateAgreementNumber);
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementNumber);
             this.tabPageTemplateAgreement.Controls.Add(this.listViewTemplateAgreement);
@@ -14059,7 +14429,6 @@ namespace Ekonomi
             this.tabPageTemplateAgreement.Controls.Add(this.comboBoxTemplateAgreementCurrency);
             this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementCurrency);
             this.tabPageTemplateAgreement.Controls.Add(this.groupBoxTemplateAgreementPrice);
-            this.tabPageTemplateAgreement.Controls.Add(this.labelTemplateAgreementNr);
             this.tabPageTemplateAgreement.Controls.Add(this.buttonTemplateAgreementClear);
             this.tabPageTemplateAgreement.Controls.Add(this.buttonTemplateAgreementDelete);
             this.tabPageTemplateAgreement.Controls.Add(this.buttonTemplateAgreementSaveChanges);
@@ -14077,8 +14446,9 @@ namespace Ekonomi
             this.columnHeaderTemplateService1,
             this.columnHeaderTemplateService2,
             this.columnHeaderTemplateService3});
-            this.listViewTemplateService.Location = new System.Drawing.Point(6, 72);
+            this.listViewTemplateService.Location = new System.Drawing.Point(6, 194);
             this.listViewTemplateService.Name = "listViewTemplateService";
+            this.listViewTemplateService.Size = new System.Drawing.Size(1203, 634);
             this.listViewTemplateService.TabIndex = 13;
             this.listViewTemplateService.View = System.Windows.Forms.View.Details;
             this.listViewTemplateService.FullRowSelect = true;
@@ -14088,15 +14458,15 @@ namespace Ekonomi
             // 
             // textBoxTemplateServiceName
             // 
-            this.textBoxTemplateServiceName.Location = new System.Drawing.Point(136, 72);
+            this.textBoxTemplateServiceName.Location = new System.Drawing.Point(110, 32);
             this.textBoxTemplateServiceName.Name = "textBoxTemplateServiceName";
-            this.textBoxTemplateServiceName.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServiceName.Size = new System.Drawing.Size(250, 20);
             this.textBoxTemplateServiceName.TabIndex = 14;
             this.textBoxTemplateServiceName.TextChanged += new System.EventHandler(this.textBoxTemplateServiceName_TextChanged);
             // 
             // textBoxTemplateServiceNumber
             // 
-            this.textBoxTemplateServiceNumber.Location = new System.Drawing.Point(266, 72);
+            this.textBoxTemplateServiceNumber.Location = new System.Drawing.Point(110, 6);
             this.textBoxTemplateServiceNumber.Name = "textBoxTemplateServiceNumber";
             this.textBoxTemplateServiceNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxTemplateServiceNumber.TabIndex = 15;
@@ -14104,20 +14474,20 @@ namespace Ekonomi
             // 
             // labelTemplateServiceName
             // 
-            this.labelTemplateServiceName.Location = new System.Drawing.Point(396, 72);
+            this.labelTemplateServiceName.Location = new System.Drawing.Point(6, 35);
             this.labelTemplateServiceName.Name = "labelTemplateServiceName";
             this.labelTemplateServiceName.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceName.TabIndex = 16;
-            this.labelTemplateServiceName.Text = "Template Service Name";
+            this.labelTemplateServiceName.Text = "Name";
             this.labelTemplateServiceName.AutoSize = true;
             // 
             // labelTemplateServiceNumber
             // 
-            this.labelTemplateServiceNumber.Location = new System.Drawing.Point(526, 72);
+            this.labelTemplateServiceNumber.Location = new System.Drawing.Point(6, 9);
             this.labelTemplateServiceNumber.Name = "labelTemplateServiceNumber";
             this.labelTemplateServiceNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceNumber.TabIndex = 17;
-            this.labelTemplateServiceNumber.Text = "Template Service Number";
+            this.labelTemplateServiceNumber.Text = "Number";
             this.labelTemplateServiceNumber.AutoSize = true;
             // 
             // groupBoxTemplateServicePrice
@@ -14130,248 +14500,262 @@ namespace Ekonomi
             this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePriceName1);
             this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServicePrice);
             this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServicePriceGroup);
-            this.groupBoxTemplateServicePrice.Location = new System.Drawing.Point(656, 72);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServiceNumber1);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.labellabelTemplateServiceNumber2);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServiceNumber3);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServiceNumber4);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.labelTemplateServiceNumber5);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePrice1);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePrice2);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePrice3);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePrice4);
+            this.groupBoxTemplateServicePrice.Controls.Add(this.textBoxTemplateServicePrice5);
+            this.groupBoxTemplateServicePrice.Location = new System.Drawing.Point(560, 6);
             this.groupBoxTemplateServicePrice.Name = "groupBoxTemplateServicePrice";
-            this.groupBoxTemplateServicePrice.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxTemplateServicePrice.Size = new System.Drawing.Size(270, 182);
             this.groupBoxTemplateServicePrice.TabIndex = 18;
-            this.groupBoxTemplateServicePrice.Text = "Template Service Price";
+            this.groupBoxTemplateServicePrice.Text = "Price";
             // 
             // labelTemplateServiceNumber4
             // 
-            this.labelTemplateServiceNumber4.Location = new System.Drawing.Point(6, 98);
+            this.labelTemplateServiceNumber4.Location = new System.Drawing.Point(6, 129);
             this.labelTemplateServiceNumber4.Name = "labelTemplateServiceNumber4";
             this.labelTemplateServiceNumber4.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceNumber4.TabIndex = 19;
-            this.labelTemplateServiceNumber4.Text = "Template Service Number4";
+            this.labelTemplateServiceNumber4.Text = "4";
             this.labelTemplateServiceNumber4.AutoSize = true;
             // 
             // labelTemplateServiceNumber3
             // 
-            this.labelTemplateServiceNumber3.Location = new System.Drawing.Point(136, 98);
+            this.labelTemplateServiceNumber3.Location = new System.Drawing.Point(6, 103);
             this.labelTemplateServiceNumber3.Name = "labelTemplateServiceNumber3";
             this.labelTemplateServiceNumber3.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceNumber3.TabIndex = 20;
-            this.labelTemplateServiceNumber3.Text = "Template Service Number3";
+            this.labelTemplateServiceNumber3.Text = "3";
             this.labelTemplateServiceNumber3.AutoSize = true;
             // 
             // labellabelTemplateServiceNumber2
             // 
-            this.labellabelTemplateServiceNumber2.Location = new System.Drawing.Point(266, 98);
+            this.labellabelTemplateServiceNumber2.Location = new System.Drawing.Point(6, 77);
             this.labellabelTemplateServiceNumber2.Name = "labellabelTemplateServiceNumber2";
             this.labellabelTemplateServiceNumber2.Size = new System.Drawing.Size(100, 13);
             this.labellabelTemplateServiceNumber2.TabIndex = 21;
-            this.labellabelTemplateServiceNumber2.Text = "Label Template Service Number2";
+            this.labellabelTemplateServiceNumber2.Text = "2";
             this.labellabelTemplateServiceNumber2.AutoSize = true;
             // 
             // labelTemplateServiceNumber1
             // 
-            this.labelTemplateServiceNumber1.Location = new System.Drawing.Point(396, 98);
+            this.labelTemplateServiceNumber1.Location = new System.Drawing.Point(6, 51);
             this.labelTemplateServiceNumber1.Name = "labelTemplateServiceNumber1";
             this.labelTemplateServiceNumber1.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceNumber1.TabIndex = 22;
-            this.labelTemplateServiceNumber1.Text = "Template Service Number1";
+            this.labelTemplateServiceNumber1.Text = "1";
             this.labelTemplateServiceNumber1.AutoSize = true;
             // 
             // labelTemplateServicePriceNumber
             // 
-            this.labelTemplateServicePriceNumber.Location = new System.Drawing.Point(6, 20);
+            this.labelTemplateServicePriceNumber.Location = new System.Drawing.Point(6, 32);
             this.labelTemplateServicePriceNumber.Name = "labelTemplateServicePriceNumber";
             this.labelTemplateServicePriceNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServicePriceNumber.TabIndex = 0;
-            this.labelTemplateServicePriceNumber.Text = "Template Service Price Number";
+            this.labelTemplateServicePriceNumber.Text = "Nr";
             this.labelTemplateServicePriceNumber.AutoSize = true;
             // 
             // labelTemplateServiceNumber5
             // 
-            this.labelTemplateServiceNumber5.Location = new System.Drawing.Point(526, 98);
+            this.labelTemplateServiceNumber5.Location = new System.Drawing.Point(6, 155);
             this.labelTemplateServiceNumber5.Name = "labelTemplateServiceNumber5";
             this.labelTemplateServiceNumber5.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceNumber5.TabIndex = 23;
-            this.labelTemplateServiceNumber5.Text = "Template Service Number5";
+            this.labelTemplateServiceNumber5.Text = "5";
             this.labelTemplateServiceNumber5.AutoSize = true;
             // 
             // textBoxTemplateServicePriceName5
             // 
-            this.textBoxTemplateServicePriceName5.Location = new System.Drawing.Point(136, 20);
+            this.textBoxTemplateServicePriceName5.Location = new System.Drawing.Point(26, 152);
             this.textBoxTemplateServicePriceName5.Name = "textBoxTemplateServicePriceName5";
-            this.textBoxTemplateServicePriceName5.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePriceName5.Size = new System.Drawing.Size(150, 20);
             this.textBoxTemplateServicePriceName5.TabIndex = 1;
             // 
             // textBoxTemplateServicePriceName4
             // 
-            this.textBoxTemplateServicePriceName4.Location = new System.Drawing.Point(266, 20);
+            this.textBoxTemplateServicePriceName4.Location = new System.Drawing.Point(26, 126);
             this.textBoxTemplateServicePriceName4.Name = "textBoxTemplateServicePriceName4";
-            this.textBoxTemplateServicePriceName4.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePriceName4.Size = new System.Drawing.Size(150, 20);
             this.textBoxTemplateServicePriceName4.TabIndex = 2;
             // 
             // textBoxTemplateServicePriceName3
             // 
-            this.textBoxTemplateServicePriceName3.Location = new System.Drawing.Point(396, 20);
+            this.textBoxTemplateServicePriceName3.Location = new System.Drawing.Point(26, 100);
             this.textBoxTemplateServicePriceName3.Name = "textBoxTemplateServicePriceName3";
-            this.textBoxTemplateServicePriceName3.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePriceName3.Size = new System.Drawing.Size(150, 20);
             this.textBoxTemplateServicePriceName3.TabIndex = 3;
             // 
             // textBoxTemplateServicePriceName2
             // 
-            this.textBoxTemplateServicePriceName2.Location = new System.Drawing.Point(526, 20);
+            this.textBoxTemplateServicePriceName2.Location = new System.Drawing.Point(26, 74);
             this.textBoxTemplateServicePriceName2.Name = "textBoxTemplateServicePriceName2";
-            this.textBoxTemplateServicePriceName2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePriceName2.Size = new System.Drawing.Size(150, 20);
             this.textBoxTemplateServicePriceName2.TabIndex = 4;
             // 
             // textBoxTemplateServicePriceName1
             // 
-            this.textBoxTemplateServicePriceName1.Location = new System.Drawing.Point(656, 20);
+            this.textBoxTemplateServicePriceName1.Location = new System.Drawing.Point(26, 48);
             this.textBoxTemplateServicePriceName1.Name = "textBoxTemplateServicePriceName1";
-            this.textBoxTemplateServicePriceName1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePriceName1.Size = new System.Drawing.Size(150, 20);
             this.textBoxTemplateServicePriceName1.TabIndex = 5;
             // 
             // labelTemplateServicePrice
             // 
-            this.labelTemplateServicePrice.Location = new System.Drawing.Point(6, 46);
+            this.labelTemplateServicePrice.Location = new System.Drawing.Point(182, 32);
             this.labelTemplateServicePrice.Name = "labelTemplateServicePrice";
             this.labelTemplateServicePrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServicePrice.TabIndex = 6;
-            this.labelTemplateServicePrice.Text = "Template Service Price";
+            this.labelTemplateServicePrice.Text = "Price";
             this.labelTemplateServicePrice.AutoSize = true;
             // 
             // labelTemplateServicePriceGroup
             // 
-            this.labelTemplateServicePriceGroup.Location = new System.Drawing.Point(136, 46);
+            this.labelTemplateServicePriceGroup.Location = new System.Drawing.Point(26, 32);
             this.labelTemplateServicePriceGroup.Name = "labelTemplateServicePriceGroup";
             this.labelTemplateServicePriceGroup.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServicePriceGroup.TabIndex = 7;
-            this.labelTemplateServicePriceGroup.Text = "Template Service Price Group";
+            this.labelTemplateServicePriceGroup.Text = "Price Group";
             this.labelTemplateServicePriceGroup.AutoSize = true;
             // 
             // textBoxTemplateServicePrice5
             // 
-            this.textBoxTemplateServicePrice5.Location = new System.Drawing.Point(656, 72);
+            this.textBoxTemplateServicePrice5.Location = new System.Drawing.Point(182, 152);
             this.textBoxTemplateServicePrice5.Name = "textBoxTemplateServicePrice5";
-            this.textBoxTemplateServicePrice5.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePrice5.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateServicePrice5.TabIndex = 30;
             this.textBoxTemplateServicePrice5.Leave += new System.EventHandler(this.textBoxTemplateServicePrice5_Leave);
             this.textBoxTemplateServicePrice5.TextChanged += new System.EventHandler(this.textBoxTemplateServicePrice5_TextChanged);
             // 
             // textBoxTemplateServicePrice4
             // 
-            this.textBoxTemplateServicePrice4.Location = new System.Drawing.Point(6, 98);
+            this.textBoxTemplateServicePrice4.Location = new System.Drawing.Point(182, 126);
             this.textBoxTemplateServicePrice4.Name = "textBoxTemplateServicePrice4";
-            this.textBoxTemplateServicePrice4.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePrice4.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateServicePrice4.TabIndex = 31;
             this.textBoxTemplateServicePrice4.Leave += new System.EventHandler(this.textBoxTemplateServicePrice4_Leave);
             this.textBoxTemplateServicePrice4.TextChanged += new System.EventHandler(this.textBoxTemplateServicePrice4_TextChanged);
             // 
             // textBoxTemplateServicePrice3
             // 
-            this.textBoxTemplateServicePrice3.Location = new System.Drawing.Point(136, 98);
+            this.textBoxTemplateServicePrice3.Location = new System.Drawing.Point(182, 100);
             this.textBoxTemplateServicePrice3.Name = "textBoxTemplateServicePrice3";
-            this.textBoxTemplateServicePrice3.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePrice3.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateServicePrice3.TabIndex = 32;
             this.textBoxTemplateServicePrice3.Leave += new System.EventHandler(this.textBoxTemplateServicePrice3_Leave);
             this.textBoxTemplateServicePrice3.TextChanged += new System.EventHandler(this.textBoxTemplateServicePrice3_TextChanged);
             // 
             // textBoxTemplateServicePrice2
             // 
-            this.textBoxTemplateServicePrice2.Location = new System.Drawing.Point(266, 98);
+            this.textBoxTemplateServicePrice2.Location = new System.Drawing.Point(182, 74);
             this.textBoxTemplateServicePrice2.Name = "textBoxTemplateServicePrice2";
-            this.textBoxTemplateServicePrice2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePrice2.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateServicePrice2.TabIndex = 33;
             this.textBoxTemplateServicePrice2.Leave += new System.EventHandler(this.textBoxTemplateServicePrice2_Leave);
             this.textBoxTemplateServicePrice2.TextChanged += new System.EventHandler(this.textBoxTemplateServicePrice2_TextChanged);
             // 
             // textBoxTemplateServicePrice1
             // 
-            this.textBoxTemplateServicePrice1.Location = new System.Drawing.Point(396, 98);
+            this.textBoxTemplateServicePrice1.Location = new System.Drawing.Point(182, 48);
             this.textBoxTemplateServicePrice1.Name = "textBoxTemplateServicePrice1";
-            this.textBoxTemplateServicePrice1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateServicePrice1.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateServicePrice1.TabIndex = 34;
             this.textBoxTemplateServicePrice1.Leave += new System.EventHandler(this.textBoxTemplateServicePrice1_Leave);
             this.textBoxTemplateServicePrice1.TextChanged += new System.EventHandler(this.textBoxTemplateServicePrice1_TextChanged);
             // 
             // labelTemplateServiceUnit
             // 
-            this.labelTemplateServiceUnit.Location = new System.Drawing.Point(656, 98);
+            this.labelTemplateServiceUnit.Location = new System.Drawing.Point(6, 87);
             this.labelTemplateServiceUnit.Name = "labelTemplateServiceUnit";
             this.labelTemplateServiceUnit.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceUnit.TabIndex = 24;
-            this.labelTemplateServiceUnit.Text = "Template Service Unit";
+            this.labelTemplateServiceUnit.Text = "Unit";
             this.labelTemplateServiceUnit.AutoSize = true;
             // 
             // comboBoxTemplateServiceUnit
             // 
-            this.comboBoxTemplateServiceUnit.Location = new System.Drawing.Point(6, 124);
+            this.comboBoxTemplateServiceUnit.Location = new System.Drawing.Point(110, 84);
             this.comboBoxTemplateServiceUnit.Name = "comboBoxTemplateServiceUnit";
-            this.comboBoxTemplateServiceUnit.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceUnit.Size = new System.Drawing.Size(80, 21);
             this.comboBoxTemplateServiceUnit.TabIndex = 25;
             this.comboBoxTemplateServiceUnit.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceUnit_TextChanged);
             // 
             // comboBoxTemplateServiceVat
             // 
-            this.comboBoxTemplateServiceVat.Location = new System.Drawing.Point(136, 124);
+            this.comboBoxTemplateServiceVat.Location = new System.Drawing.Point(110, 110);
             this.comboBoxTemplateServiceVat.Name = "comboBoxTemplateServiceVat";
-            this.comboBoxTemplateServiceVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceVat.Size = new System.Drawing.Size(60, 21);
             this.comboBoxTemplateServiceVat.TabIndex = 26;
             this.comboBoxTemplateServiceVat.DropDownClosed += new System.EventHandler(this.comboBoxTemplateServiceVat_DropDownClosed);
             this.comboBoxTemplateServiceVat.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceVat_TextChanged);
             // 
             // labelTemplateServiceVat
             // 
-            this.labelTemplateServiceVat.Location = new System.Drawing.Point(266, 124);
+            this.labelTemplateServiceVat.Location = new System.Drawing.Point(6, 113);
             this.labelTemplateServiceVat.Name = "labelTemplateServiceVat";
             this.labelTemplateServiceVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceVat.TabIndex = 27;
-            this.labelTemplateServiceVat.Text = "Template Service Vat";
+            this.labelTemplateServiceVat.Text = "Vat";
             this.labelTemplateServiceVat.AutoSize = true;
             // 
             // comboBoxTemplateServiceCurrency
             // 
-            this.comboBoxTemplateServiceCurrency.Location = new System.Drawing.Point(396, 124);
+            this.comboBoxTemplateServiceCurrency.Location = new System.Drawing.Point(260, 84);
             this.comboBoxTemplateServiceCurrency.Name = "comboBoxTemplateServiceCurrency";
-            this.comboBoxTemplateServiceCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateServiceCurrency.Size = new System.Drawing.Size(70, 21);
             this.comboBoxTemplateServiceCurrency.TabIndex = 28;
             this.comboBoxTemplateServiceCurrency.TextChanged += new System.EventHandler(this.comboBoxTemplateServiceCurrency_TextChanged);
             // 
             // labelTemplateServiceCurrency
             // 
-            this.labelTemplateServiceCurrency.Location = new System.Drawing.Point(526, 124);
+            this.labelTemplateServiceCurrency.Location = new System.Drawing.Point(200, 87);
             this.labelTemplateServiceCurrency.Name = "labelTemplateServiceCurrency";
             this.labelTemplateServiceCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateServiceCurrency.TabIndex = 29;
-            this.labelTemplateServiceCurrency.Text = "Template Service Currency";
+            this.labelTemplateServiceCurrency.Text = "Currency";
             this.labelTemplateServiceCurrency.AutoSize = true;
             // 
             // buttonTemplateServiceClear
             // 
+            this.buttonTemplateServiceClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonTemplateServiceClear.Name = "buttonTemplateServiceClear";
-            this.buttonTemplateServiceClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateServiceClear.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateServiceClear.TabIndex = 30;
-            this.buttonTemplateServiceClear.Text = "Template Service Clear";
+            this.buttonTemplateServiceClear.Text = "Clear";
             this.buttonTemplateServiceClear.Click += new System.EventHandler(this.buttonTemplateServiceClear_Click);
             // 
             // buttonTemplateServiceDelete
             // 
+            this.buttonTemplateServiceDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonTemplateServiceDelete.Name = "buttonTemplateServiceDelete";
-            this.buttonTemplateServiceDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateServiceDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateServiceDelete.TabIndex = 31;
-            this.buttonTemplateServiceDelete.Text = "Template Service Delete";
+            this.buttonTemplateServiceDelete.Text = "Delete";
             this.buttonTemplateServiceDelete.EnabledChanged += new System.EventHandler(this.buttonTemplateServiceDelete_EnabledChanged);
             this.buttonTemplateServiceDelete.Click += new System.EventHandler(this.buttonTemplateServiceDelete_Click);
             // 
             // buttonTemplateServiceSaveChanges
             // 
+            this.buttonTemplateServiceSaveChanges.Location = new System.Drawing.Point(1125, 35);
             this.buttonTemplateServiceSaveChanges.Name = "buttonTemplateServiceSaveChanges";
-            this.buttonTemplateServiceSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateServiceSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateServiceSaveChanges.TabIndex = 32;
-            this.buttonTemplateServiceSaveChanges.Text = "Template Service Save Changes";
+            this.buttonTemplateServiceSaveChanges.Text = "Save Changes";
             this.buttonTemplateServiceSaveChanges.EnabledChanged += new System.EventHandler(this.buttonTemplateServiceSaveChanges_EnabledChanged);
             this.buttonTemplateServiceSaveChanges.Click += new System.EventHandler(this.buttonTemplateServiceSaveChanges_Click);
             // 
             // buttonTemplateServiceSaveNew
             // 
+            this.buttonTemplateServiceSaveNew.Location = new System.Drawing.Point(1125, 6);
             this.buttonTemplateServiceSaveNew.Name = "buttonTemplateServiceSaveNew";
-            this.buttonTemplateServiceSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateServiceSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateServiceSaveNew.TabIndex = 33;
-            this.buttonTemplateServiceSaveNew.Text = "Template Service Save New";
+            this.buttonTemplateServiceSaveNew.Text = "Save New";
             this.buttonTemplateServiceSaveNew.EnabledChanged += new System.EventHandler(this.buttonTemplateServiceSaveNew_EnabledChanged);
             this.buttonTemplateServiceSaveNew.Click += new System.EventHandler(this.buttonTemplateServiceSaveNew_Click);
             // 
@@ -14392,7 +14776,7 @@ namespace Ekonomi
             // 
             // textBoxTemplateAgreementNumber
             // 
-            this.textBoxTemplateAgreementNumber.Location = new System.Drawing.Point(526, 98);
+            this.textBoxTemplateAgreementNumber.Location = new System.Drawing.Point(110, 6);
             this.textBoxTemplateAgreementNumber.Name = "textBoxTemplateAgreementNumber";
             this.textBoxTemplateAgreementNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxTemplateAgreementNumber.TabIndex = 35;
@@ -14400,11 +14784,11 @@ namespace Ekonomi
             // 
             // labelTemplateAgreementNumber
             // 
-            this.labelTemplateAgreementNumber.Location = new System.Drawing.Point(656, 98);
+            this.labelTemplateAgreementNumber.Location = new System.Drawing.Point(6, 9);
             this.labelTemplateAgreementNumber.Name = "labelTemplateAgreementNumber";
             this.labelTemplateAgreementNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementNumber.TabIndex = 36;
-            this.labelTemplateAgreementNumber.Text = "Template Agreement Number";
+            this.labelTemplateAgreementNumber.Text = "Number";
             this.labelTemplateAgreementNumber.AutoSize = true;
             // 
             // listViewTemplateAgreement
@@ -14415,8 +14799,9 @@ namespace Ekonomi
             this.columnHeaderTemplateAgreement3,
             this.columnHeaderTemplateAgreement4,
             this.columnHeaderTemplateAgreement5});
-            this.listViewTemplateAgreement.Location = new System.Drawing.Point(6, 124);
+            this.listViewTemplateAgreement.Location = new System.Drawing.Point(6, 194);
             this.listViewTemplateAgreement.Name = "listViewTemplateAgreement";
+            this.listViewTemplateAgreement.Size = new System.Drawing.Size(1203, 634);
             this.listViewTemplateAgreement.TabIndex = 37;
             this.listViewTemplateAgreement.View = System.Windows.Forms.View.Details;
             this.listViewTemplateAgreement.FullRowSelect = true;
@@ -14426,71 +14811,71 @@ namespace Ekonomi
             // 
             // textBoxTemplateAgreementName
             // 
-            this.textBoxTemplateAgreementName.Location = new System.Drawing.Point(136, 124);
+            this.textBoxTemplateAgreementName.Location = new System.Drawing.Point(110, 32);
             this.textBoxTemplateAgreementName.Name = "textBoxTemplateAgreementName";
-            this.textBoxTemplateAgreementName.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementName.Size = new System.Drawing.Size(250, 20);
             this.textBoxTemplateAgreementName.TabIndex = 38;
             this.textBoxTemplateAgreementName.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementName_TextChanged);
             // 
             // labelTemplateAgreementName
             // 
-            this.labelTemplateAgreementName.Location = new System.Drawing.Point(266, 124);
+            this.labelTemplateAgreementName.Location = new System.Drawing.Point(6, 35);
             this.labelTemplateAgreementName.Name = "labelTemplateAgreementName";
             this.labelTemplateAgreementName.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementName.TabIndex = 39;
-            this.labelTemplateAgreementName.Text = "Template Agreement Name";
+            this.labelTemplateAgreementName.Text = "Name";
             this.labelTemplateAgreementName.AutoSize = true;
             // 
             // comboBoxTemplateAgreementUnit
             // 
-            this.comboBoxTemplateAgreementUnit.Location = new System.Drawing.Point(396, 124);
+            this.comboBoxTemplateAgreementUnit.Location = new System.Drawing.Point(110, 84);
             this.comboBoxTemplateAgreementUnit.Name = "comboBoxTemplateAgreementUnit";
-            this.comboBoxTemplateAgreementUnit.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementUnit.Size = new System.Drawing.Size(80, 21);
             this.comboBoxTemplateAgreementUnit.TabIndex = 40;
             this.comboBoxTemplateAgreementUnit.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementUnit_TextChanged);
             // 
             // labelTemplateAgreementUnit
             // 
-            this.labelTemplateAgreementUnit.Location = new System.Drawing.Point(526, 124);
+            this.labelTemplateAgreementUnit.Location = new System.Drawing.Point(6, 87);
             this.labelTemplateAgreementUnit.Name = "labelTemplateAgreementUnit";
             this.labelTemplateAgreementUnit.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementUnit.TabIndex = 41;
-            this.labelTemplateAgreementUnit.Text = "Template Agreement Unit";
+            this.labelTemplateAgreementUnit.Text = "Unit";
             this.labelTemplateAgreementUnit.AutoSize = true;
             // 
             // comboBoxTemplateAgreementVat
             // 
-            this.comboBoxTemplateAgreementVat.Location = new System.Drawing.Point(656, 124);
+            this.comboBoxTemplateAgreementVat.Location = new System.Drawing.Point(110, 110);
             this.comboBoxTemplateAgreementVat.Name = "comboBoxTemplateAgreementVat";
-            this.comboBoxTemplateAgreementVat.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementVat.Size = new System.Drawing.Size(60, 21);
             this.comboBoxTemplateAgreementVat.TabIndex = 42;
             this.comboBoxTemplateAgreementVat.DropDownClosed += new System.EventHandler(this.comboBoxTemplateAgreementVat_DropDownClosed);
             this.comboBoxTemplateAgreementVat.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementVat_TextChanged);
             // 
             // labelTemplateAgreementVat
             // 
-            this.labelTemplateAgreementVat.Location = new System.Drawing.Point(6, 150);
+            this.labelTemplateAgreementVat.Location = new System.Drawing.Point(6, 113);
             this.labelTemplateAgreementVat.Name = "labelTemplateAgreementVat";
             this.labelTemplateAgreementVat.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementVat.TabIndex = 43;
-            this.labelTemplateAgreementVat.Text = "Template Agreement Vat";
+            this.labelTemplateAgreementVat.Text = "Vat";
             this.labelTemplateAgreementVat.AutoSize = true;
             // 
             // comboBoxTemplateAgreementCurrency
             // 
-            this.comboBoxTemplateAgreementCurrency.Location = new System.Drawing.Point(136, 150);
+            this.comboBoxTemplateAgreementCurrency.Location = new System.Drawing.Point(260, 84);
             this.comboBoxTemplateAgreementCurrency.Name = "comboBoxTemplateAgreementCurrency";
-            this.comboBoxTemplateAgreementCurrency.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementCurrency.Size = new System.Drawing.Size(70, 21);
             this.comboBoxTemplateAgreementCurrency.TabIndex = 44;
             this.comboBoxTemplateAgreementCurrency.TextChanged += new System.EventHandler(this.comboBoxTemplateAgreementCurrency_TextChanged);
             // 
             // labelTemplateAgreementCurrency
             // 
-            this.labelTemplateAgreementCurrency.Location = new System.Drawing.Point(266, 150);
+            this.labelTemplateAgreementCurrency.Location = new System.Drawing.Point(200, 87);
             this.labelTemplateAgreementCurrency.Name = "labelTemplateAgreementCurrency";
             this.labelTemplateAgreementCurrency.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementCurrency.TabIndex = 45;
-            this.labelTemplateAgreementCurrency.Text = "Template Agreement Currency";
+            this.labelTemplateAgreementCurrency.Text = "Currency";
             this.labelTemplateAgreementCurrency.AutoSize = true;
             // 
             // groupBoxTemplateAgreementPrice
@@ -14512,192 +14897,222 @@ namespace Ekonomi
             this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementPrice3);
             this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementPrice2);
             this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementPrice1);
-            this.groupBoxTemplateAgreementPrice.Location = new System.Drawing.Point(396, 150);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementNr);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementMonthlyPrice);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementPeriodPrice);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.labelTemplateAgreementAnnualPrice);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice1);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice2);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice3);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice4);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementMonthlyPrice5);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementPeriodPrice1);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementPeriodPrice2);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementPeriodPrice3);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementPeriodPrice4);
+            this.groupBoxTemplateAgreementPrice.Controls.Add(this.textBoxTemplateAgreementPeriodPrice5);
+            this.groupBoxTemplateAgreementPrice.Location = new System.Drawing.Point(560, 6);
             this.groupBoxTemplateAgreementPrice.Name = "groupBoxTemplateAgreementPrice";
+            this.groupBoxTemplateAgreementPrice.Size = new System.Drawing.Size(477, 182);
             this.groupBoxTemplateAgreementPrice.TabIndex = 46;
-            this.groupBoxTemplateAgreementPrice.Text = "Template Agreement Price";
+            this.groupBoxTemplateAgreementPrice.Text = "Price";
             // 
             // textBoxTemplateAgreementPrice5
             // 
+            this.textBoxTemplateAgreementPrice5.Location = new System.Drawing.Point(391, 152);
             this.textBoxTemplateAgreementPrice5.Name = "textBoxTemplateAgreementPrice5";
-            this.textBoxTemplateAgreementPrice5.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPrice5.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPrice5.TabIndex = 0;
             this.textBoxTemplateAgreementPrice5.Leave += new System.EventHandler(this.textBoxTemplateAgreementPrice5_Leave);
             this.textBoxTemplateAgreementPrice5.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPrice5_TextChanged);
             // 
             // textBoxTemplateAgreementPrice4
             // 
+            this.textBoxTemplateAgreementPrice4.Location = new System.Drawing.Point(391, 126);
             this.textBoxTemplateAgreementPrice4.Name = "textBoxTemplateAgreementPrice4";
-            this.textBoxTemplateAgreementPrice4.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPrice4.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPrice4.TabIndex = 1;
             this.textBoxTemplateAgreementPrice4.Leave += new System.EventHandler(this.textBoxTemplateAgreementPrice4_Leave);
             this.textBoxTemplateAgreementPrice4.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPrice4_TextChanged);
             // 
             // textBoxTemplateAgreementPrice3
             // 
+            this.textBoxTemplateAgreementPrice3.Location = new System.Drawing.Point(391, 100);
             this.textBoxTemplateAgreementPrice3.Name = "textBoxTemplateAgreementPrice3";
-            this.textBoxTemplateAgreementPrice3.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPrice3.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPrice3.TabIndex = 2;
             this.textBoxTemplateAgreementPrice3.Leave += new System.EventHandler(this.textBoxTemplateAgreementPrice3_Leave);
             this.textBoxTemplateAgreementPrice3.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPrice3_TextChanged);
             // 
             // textBoxTemplateAgreementPrice2
             // 
+            this.textBoxTemplateAgreementPrice2.Location = new System.Drawing.Point(391, 74);
             this.textBoxTemplateAgreementPrice2.Name = "textBoxTemplateAgreementPrice2";
-            this.textBoxTemplateAgreementPrice2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPrice2.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPrice2.TabIndex = 3;
             this.textBoxTemplateAgreementPrice2.Leave += new System.EventHandler(this.textBoxTemplateAgreementPrice2_Leave);
             this.textBoxTemplateAgreementPrice2.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPrice2_TextChanged);
             // 
             // textBoxTemplateAgreementPrice1
             // 
+            this.textBoxTemplateAgreementPrice1.Location = new System.Drawing.Point(391, 48);
             this.textBoxTemplateAgreementPrice1.Name = "textBoxTemplateAgreementPrice1";
-            this.textBoxTemplateAgreementPrice1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTemplateAgreementPrice1.Size = new System.Drawing.Size(80, 20);
             this.textBoxTemplateAgreementPrice1.TabIndex = 4;
             this.textBoxTemplateAgreementPrice1.Leave += new System.EventHandler(this.textBoxTemplateAgreementPrice1_Leave);
             this.textBoxTemplateAgreementPrice1.TextChanged += new System.EventHandler(this.textBoxTemplateAgreementPrice1_TextChanged);
             // 
             // textBoxTemplateAgreementPriceName5
             // 
-            this.textBoxTemplateAgreementPriceName5.Location = new System.Drawing.Point(6, 20);
+            this.textBoxTemplateAgreementPriceName5.Location = new System.Drawing.Point(26, 152);
             this.textBoxTemplateAgreementPriceName5.Name = "textBoxTemplateAgreementPriceName5";
+            this.textBoxTemplateAgreementPriceName5.Size = new System.Drawing.Size(187, 20);
             this.textBoxTemplateAgreementPriceName5.TabIndex = 5;
             // 
             // textBoxTemplateAgreementPriceName4
             // 
-            this.textBoxTemplateAgreementPriceName4.Location = new System.Drawing.Point(136, 20);
+            this.textBoxTemplateAgreementPriceName4.Location = new System.Drawing.Point(26, 126);
             this.textBoxTemplateAgreementPriceName4.Name = "textBoxTemplateAgreementPriceName4";
+            this.textBoxTemplateAgreementPriceName4.Size = new System.Drawing.Size(187, 20);
             this.textBoxTemplateAgreementPriceName4.TabIndex = 6;
             // 
             // textBoxTemplateAgreementPriceName3
             // 
-            this.textBoxTemplateAgreementPriceName3.Location = new System.Drawing.Point(266, 20);
+            this.textBoxTemplateAgreementPriceName3.Location = new System.Drawing.Point(26, 100);
             this.textBoxTemplateAgreementPriceName3.Name = "textBoxTemplateAgreementPriceName3";
+            this.textBoxTemplateAgreementPriceName3.Size = new System.Drawing.Size(187, 20);
             this.textBoxTemplateAgreementPriceName3.TabIndex = 7;
             // 
             // textBoxTemplateAgreementPriceName2
             // 
-            this.textBoxTemplateAgreementPriceName2.Location = new System.Drawing.Point(396, 20);
+            this.textBoxTemplateAgreementPriceName2.Location = new System.Drawing.Point(26, 74);
             this.textBoxTemplateAgreementPriceName2.Name = "textBoxTemplateAgreementPriceName2";
+            this.textBoxTemplateAgreementPriceName2.Size = new System.Drawing.Size(187, 20);
             this.textBoxTemplateAgreementPriceName2.TabIndex = 8;
             // 
             // textBoxTemplateAgreementPriceName1
             // 
-            this.textBoxTemplateAgreementPriceName1.Location = new System.Drawing.Point(526, 20);
+            this.textBoxTemplateAgreementPriceName1.Location = new System.Drawing.Point(26, 48);
             this.textBoxTemplateAgreementPriceName1.Name = "textBoxTemplateAgreementPriceName1";
+            this.textBoxTemplateAgreementPriceName1.Size = new System.Drawing.Size(187, 20);
             this.textBoxTemplateAgreementPriceName1.TabIndex = 9;
             // 
             // labelTemplateAgreementPrice
             // 
+            this.labelTemplateAgreementPrice.Location = new System.Drawing.Point(216, 16);
             this.labelTemplateAgreementPrice.Name = "labelTemplateAgreementPrice";
             this.labelTemplateAgreementPrice.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice.TabIndex = 10;
-            this.labelTemplateAgreementPrice.Text = "Template Agreement Price";
+            this.labelTemplateAgreementPrice.Text = "Price";
             this.labelTemplateAgreementPrice.AutoSize = true;
             // 
             // labelTemplateAgreementPriceGroup
             // 
-            this.labelTemplateAgreementPriceGroup.Location = new System.Drawing.Point(656, 20);
+            this.labelTemplateAgreementPriceGroup.Location = new System.Drawing.Point(26, 32);
             this.labelTemplateAgreementPriceGroup.Name = "labelTemplateAgreementPriceGroup";
             this.labelTemplateAgreementPriceGroup.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPriceGroup.TabIndex = 11;
-            this.labelTemplateAgreementPriceGroup.Text = "Template Agreement Price Group";
+            this.labelTemplateAgreementPriceGroup.Text = "Price Group";
             this.labelTemplateAgreementPriceGroup.AutoSize = true;
             // 
             // labelTemplateAgreementPrice5
             // 
-            this.labelTemplateAgreementPrice5.Location = new System.Drawing.Point(6, 46);
+            this.labelTemplateAgreementPrice5.Location = new System.Drawing.Point(6, 155);
             this.labelTemplateAgreementPrice5.Name = "labelTemplateAgreementPrice5";
             this.labelTemplateAgreementPrice5.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice5.TabIndex = 12;
-            this.labelTemplateAgreementPrice5.Text = "Template Agreement Price5";
+            this.labelTemplateAgreementPrice5.Text = "5";
             this.labelTemplateAgreementPrice5.AutoSize = true;
             // 
             // labelTemplateAgreementPrice4
             // 
-            this.labelTemplateAgreementPrice4.Location = new System.Drawing.Point(136, 46);
+            this.labelTemplateAgreementPrice4.Location = new System.Drawing.Point(6, 129);
             this.labelTemplateAgreementPrice4.Name = "labelTemplateAgreementPrice4";
             this.labelTemplateAgreementPrice4.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice4.TabIndex = 13;
-            this.labelTemplateAgreementPrice4.Text = "Template Agreement Price4";
+            this.labelTemplateAgreementPrice4.Text = "4";
             this.labelTemplateAgreementPrice4.AutoSize = true;
             // 
             // labelTemplateAgreementPrice3
             // 
-            this.labelTemplateAgreementPrice3.Location = new System.Drawing.Point(266, 46);
+            this.labelTemplateAgreementPrice3.Location = new System.Drawing.Point(6, 103);
             this.labelTemplateAgreementPrice3.Name = "labelTemplateAgreementPrice3";
             this.labelTemplateAgreementPrice3.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice3.TabIndex = 14;
-            this.labelTemplateAgreementPrice3.Text = "Template Agreement Price3";
+            this.labelTemplateAgreementPrice3.Text = "3";
             this.labelTemplateAgreementPrice3.AutoSize = true;
             // 
             // labelTemplateAgreementPrice2
             // 
-            this.labelTemplateAgreementPrice2.Location = new System.Drawing.Point(396, 46);
+            this.labelTemplateAgreementPrice2.Location = new System.Drawing.Point(6, 77);
             this.labelTemplateAgreementPrice2.Name = "labelTemplateAgreementPrice2";
             this.labelTemplateAgreementPrice2.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice2.TabIndex = 15;
-            this.labelTemplateAgreementPrice2.Text = "Template Agreement Price2";
+            this.labelTemplateAgreementPrice2.Text = "2";
             this.labelTemplateAgreementPrice2.AutoSize = true;
             // 
             // labelTemplateAgreementPrice1
             // 
-            this.labelTemplateAgreementPrice1.Location = new System.Drawing.Point(526, 46);
+            this.labelTemplateAgreementPrice1.Location = new System.Drawing.Point(6, 51);
             this.labelTemplateAgreementPrice1.Name = "labelTemplateAgreementPrice1";
             this.labelTemplateAgreementPrice1.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementPrice1.TabIndex = 16;
-            this.labelTemplateAgreementPrice1.Text = "Template Agreement Price1";
+            this.labelTemplateAgreementPrice1.Text = "1";
             this.labelTemplateAgreementPrice1.AutoSize = true;
             // 
             // labelTemplateAgreementNr
             // 
-            this.labelTemplateAgreementNr.Location = new System.Drawing.Point(526, 150);
+            this.labelTemplateAgreementNr.Location = new System.Drawing.Point(6, 32);
             this.labelTemplateAgreementNr.Name = "labelTemplateAgreementNr";
             this.labelTemplateAgreementNr.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementNr.TabIndex = 47;
-            this.labelTemplateAgreementNr.Text = "Template Agreement Nr";
+            this.labelTemplateAgreementNr.Text = "Nr";
             this.labelTemplateAgreementNr.AutoSize = true;
             // 
             // buttonTemplateAgreementClear
             // 
+            this.buttonTemplateAgreementClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonTemplateAgreementClear.Name = "buttonTemplateAgreementClear";
-            this.buttonTemplateAgreementClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateAgreementClear.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateAgreementClear.TabIndex = 48;
-            this.buttonTemplateAgreementClear.Text = "Template Agreement Clear";
+            this.buttonTemplateAgreementClear.Text = "Clear";
             this.buttonTemplateAgreementClear.Click += new System.EventHandler(this.buttonTemplateAgreementClear_Click);
             // 
             // buttonTemplateAgreementDelete
             // 
+            this.buttonTemplateAgreementDelete.Location = new System.Drawing.Point(1125, 64);
             this.buttonTemplateAgreementDelete.Name = "buttonTemplateAgreementDelete";
-            this.buttonTemplateAgreementDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateAgreementDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateAgreementDelete.TabIndex = 49;
-            this.buttonTemplateAgreementDelete.Text = "Template Agreement Delete";
+            this.buttonTemplateAgreementDelete.Text = "Delete";
             this.buttonTemplateAgreementDelete.Click += new System.EventHandler(this.buttonTemplateAgreementDelete_Click);
             this.buttonTemplateAgreementDelete.EnabledChanged += new System.EventHandler(this.buttonTemplateAgreementDelete_EnabledChanged);
             // 
             // buttonTemplateAgreementSaveChanges
             // 
+            this.buttonTemplateAgreementSaveChanges.Location = new System.Drawing.Point(1125, 35);
             this.buttonTemplateAgreementSaveChanges.Name = "buttonTemplateAgreementSaveChanges";
-            this.buttonTemplateAgreementSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateAgreementSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateAgreementSaveChanges.TabIndex = 50;
-            this.buttonTemplateAgreementSaveChanges.Text = "Template Agreement Save Changes";
+            this.buttonTemplateAgreementSaveChanges.Text = "Save Changes";
             this.buttonTemplateAgreementSaveChanges.Click += new System.EventHandler(this.buttonTemplateAgreementSaveChanges_Click);
             this.buttonTemplateAgreementSaveChanges.EnabledChanged += new System.EventHandler(this.buttonTemplateAgreementSaveChanges_EnabledChanged);
             // 
             // buttonTemplateAgreementSaveNew
             // 
+            this.buttonTemplateAgreementSaveNew.Location = new System.Drawing.Point(1125, 6);
             this.buttonTemplateAgreementSaveNew.Name = "buttonTemplateAgreementSaveNew";
-            this.buttonTemplateAgreementSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonTemplateAgreementSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonTemplateAgreementSaveNew.TabIndex = 51;
-            this.buttonTemplateAgreementSaveNew.Text = "Template Agreement Save New";
+            this.buttonTemplateAgreementSaveNew.Text = "Save New";
             this.buttonTemplateAgreementSaveNew.Click += new System.EventHandler(this.buttonTemplateAgreementSaveNew_Click);
             this.buttonTemplateAgreementSaveNew.EnabledChanged += new System.EventHandler(this.buttonTemplateAgreementSaveNew_EnabledChanged);
             // 
             // comboBoxTemplateAgreementLength
             // 
-            this.comboBoxTemplateAgreementLength.Location = new System.Drawing.Point(656, 150);
+            this.comboBoxTemplateAgreementLength.Location = new System.Drawing.Point(470, 6);
             this.comboBoxTemplateAgreementLength.Name = "comboBoxTemplateAgreementLength";
-            this.comboBoxTemplateAgreementLength.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTemplateAgreementLength.Size = new System.Drawing.Size(80, 21);
             this.comboBoxTemplateAgreementLength.TabIndex = 52;
             this.comboBoxTemplateAgreementLength.Enter += new System.EventHandler(this.comboBoxTemplateAgreementLength_Enter);
             this.comboBoxTemplateAgreementLength.Leave += new System.EventHandler(this.comboBoxTemplateAgreementLength_Leave);
@@ -14705,11 +15120,11 @@ namespace Ekonomi
             // 
             // labelTemplateAgreementLength
             // 
-            this.labelTemplateAgreementLength.Location = new System.Drawing.Point(6, 176);
+            this.labelTemplateAgreementLength.Location = new System.Drawing.Point(380, 9);
             this.labelTemplateAgreementLength.Name = "labelTemplateAgreementLength";
             this.labelTemplateAgreementLength.Size = new System.Drawing.Size(100, 13);
             this.labelTemplateAgreementLength.TabIndex = 53;
-            this.labelTemplateAgreementLength.Text = "Template Agreement Length";
+            this.labelTemplateAgreementLength.Text = "Length";
             this.labelTemplateAgreementLength.AutoSize = true;
             // 
             // tabPageOrder
@@ -14757,10 +15172,8 @@ namespace Ekonomi
             this.tabPageOrderAgreement.Controls.Add(this.label19);
             this.tabPageOrderAgreement.Controls.Add(this.groupBoxOrderAgreementOrder);
             this.tabPageOrderAgreement.Controls.Add(this.groupBoxOrderAgreement);
-            this.tabPageOrderAgreement.Controls.Add(this.labelPrice);
             this.tabPageOrderAgreement.Controls.Add(this.groupBoxOrderAgreementCustomer);
             this.tabPageOrderAgreement.Controls.Add(this.groupBoxOrderAgreementBill);
-            this.tabPageOrderAgreement.Controls.Add(this.groupBoxOrderAgreementSearch);
             this.tabPageOrderAgreement.Controls.Add(this.splitContainer8);
             this.tabPageOrderAgreement.Controls.Add(this.buttonOrderAgreementNote);
             this.tabPageOrderAgreement.Controls.Add(this.buttonOrderAgreementOffer);
@@ -14772,36 +15185,34 @@ namespace Ekonomi
             // 
             // labelOrderServiceCustomerName
             // 
-            this.labelOrderServiceCustomerName.Location = new System.Drawing.Point(266, 20);
+            this.labelOrderServiceCustomerName.Location = new System.Drawing.Point(6, 74);
             this.labelOrderServiceCustomerName.Name = "labelOrderServiceCustomerName";
             this.labelOrderServiceCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceCustomerName.TabIndex = 2;
-            this.labelOrderServiceCustomerName.Text = "Order Service Customer Name";
+            this.labelOrderServiceCustomerName.Text = "Customer Name";
             this.labelOrderServiceCustomerName.AutoSize = true;
             // 
             // labelOrderServiceOrganisationNumber
             // 
-            this.labelOrderServiceOrganisationNumber.Location = new System.Drawing.Point(266, 124);
+            this.labelOrderServiceOrganisationNumber.Location = new System.Drawing.Point(6, 48);
             this.labelOrderServiceOrganisationNumber.Name = "labelOrderServiceOrganisationNumber";
             this.labelOrderServiceOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceOrganisationNumber.TabIndex = 37;
-            this.labelOrderServiceOrganisationNumber.Text = "Order Service Organisation Number";
+            this.labelOrderServiceOrganisationNumber.Text = "Organisation Number";
             this.labelOrderServiceOrganisationNumber.AutoSize = true;
             // 
             // labelorderServiceCustomerNumber
             // 
-            this.labelorderServiceCustomerNumber.Location = new System.Drawing.Point(396, 20);
+            this.labelorderServiceCustomerNumber.Location = new System.Drawing.Point(6, 22);
             this.labelorderServiceCustomerNumber.Name = "labelorderServiceCustomerNumber";
             this.labelorderServiceCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelorderServiceCustomerNumber.TabIndex = 3;
-            this.labelorderServiceCustomerNumber.Text = "Order Service Customer Number";
+            this.labelorderServiceCustomerNumber.Text = "Customer Number";
             this.labelorderServiceCustomerNumber.AutoSize = true;
             // 
             // groupBoxOrderService
             // 
-            this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceYourReference);
-            this.groupBoxOrderService.Controls.Add(this.checkBoxOrderServiceTerminated);
-            this.groupBoxOrderService.Controls.Add(this.checkBoxOrderServiceBilled);
+            this.groupBoxOrderService.Location = new System.Drawing.Point(490, 55);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServiceUnit);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceOurReference);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServiceDescription);
@@ -14809,54 +15220,39 @@ namespace Ekonomi
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceCurrency);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServiceVat);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceVat);
-            this.groupBoxOrderService.Controls.Add(this.checkBoxOrderServiceSearchProduct);
-            this.groupBoxOrderService.Controls.Add(this.checkBoxOrderServiceSearchCustomer);
-            this.groupBoxOrderService.Controls.Add(this.checkBoxOrderServiceSearchDate);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServiceReference);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceSupplier);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceCampaign);
-            this.groupBoxOrderService.Controls.Add(this.buttonOrderServiceBill);
-            this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceOrganisationNumber);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceName);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceNumber);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceAmount);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServicePrice);
             this.groupBoxOrderService.Controls.Add(this.comboBoxOrderServiceDiscount);
-            this.groupBoxOrderService.Controls.Add(this.dateTimePickerOrderServiceDateTo);
-            this.groupBoxOrderService.Controls.Add(this.dateTimePickerOrderServiceDateFrom);
-            this.groupBoxOrderService.Controls.Add(this.dateTimePickerOrderServiceBillDate);
-            this.groupBoxOrderService.Controls.Add(this.labelOrderServiceBillDate);
-            this.groupBoxOrderService.Controls.Add(this.labelOrderServiceYourReference);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceOurReference);
-            this.groupBoxOrderService.Controls.Add(this.labelOrderServiceOther);
             this.groupBoxOrderService.Controls.Add(this.labeOrderServiceDescription);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceReference);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceSupplier);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceCampaign);
-            this.groupBoxOrderService.Controls.Add(this.buttonOrderServiceSearchCustomer);
             this.groupBoxOrderService.Controls.Add(this.buttonOrderServiceTemplateSearch);
-            this.groupBoxOrderService.Controls.Add(this.buttonOrderServiceAdvancedSearch);
-            this.groupBoxOrderService.Controls.Add(this.labelOrderServiceOrganisationNumber);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceNumber);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceName);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServicePrice);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceAmount);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceDiscount);
-            this.groupBoxOrderService.Controls.Add(this.labelOrderServiceDateTo);
             this.groupBoxOrderService.Controls.Add(this.textBoxOrderServiceTotalPrice);
             this.groupBoxOrderService.Controls.Add(this.labelOrderServiceToralPrice);
-            this.groupBoxOrderService.Controls.Add(this.buttonOrderServiceSearch);
             this.groupBoxOrderService.Name = "groupBoxOrderService";
+            this.groupBoxOrderService.Size = new System.Drawing.Size(628, 207);
             this.groupBoxOrderService.TabIndex = 8;
-            this.groupBoxOrderService.Text = "Order Service";
+            this.groupBoxOrderService.Text = "Service";
             // 
             // labelOrderServiceNumber
             // 
-            this.labelOrderServiceNumber.Location = new System.Drawing.Point(396, 124);
+            this.labelOrderServiceNumber.Location = new System.Drawing.Point(6, 21);
             this.labelOrderServiceNumber.Name = "labelOrderServiceNumber";
             this.labelOrderServiceNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceNumber.TabIndex = 38;
-            this.labelOrderServiceNumber.Text = "Order Service Number";
+            this.labelOrderServiceNumber.Text = "Number";
             this.labelOrderServiceNumber.AutoSize = true;
             // 
             // groupBoxOrderServiceCustomer
@@ -14865,43 +15261,51 @@ namespace Ekonomi
             this.groupBoxOrderServiceCustomer.Controls.Add(this.comboBoxOrderServiceCustomerNumber);
             this.groupBoxOrderServiceCustomer.Controls.Add(this.labelOrderServiceCustomerName);
             this.groupBoxOrderServiceCustomer.Controls.Add(this.labelorderServiceCustomerNumber);
-            this.groupBoxOrderServiceCustomer.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxOrderServiceCustomer.Controls.Add(this.buttonOrderServiceSearchCustomer);
+            this.groupBoxOrderServiceCustomer.Controls.Add(this.labelOrderServiceOrganisationNumber);
+            this.groupBoxOrderServiceCustomer.Controls.Add(this.comboBoxOrderServiceOrganisationNumber);
+            this.groupBoxOrderServiceCustomer.Controls.Add(this.labelOrderServiceYourReference);
+            this.groupBoxOrderServiceCustomer.Controls.Add(this.comboBoxOrderServiceYourReference);
+            this.groupBoxOrderServiceCustomer.Location = new System.Drawing.Point(6, 55);
             this.groupBoxOrderServiceCustomer.Name = "groupBoxOrderServiceCustomer";
+            this.groupBoxOrderServiceCustomer.Size = new System.Drawing.Size(478, 126);
             this.groupBoxOrderServiceCustomer.TabIndex = 9;
-            this.groupBoxOrderServiceCustomer.Text = "Order Service Customer";
+            this.groupBoxOrderServiceCustomer.Text = "Customer";
             // 
             // labelOrderServiceName
             // 
-            this.labelOrderServiceName.Location = new System.Drawing.Point(526, 124);
+            this.labelOrderServiceName.Location = new System.Drawing.Point(6, 48);
             this.labelOrderServiceName.Name = "labelOrderServiceName";
             this.labelOrderServiceName.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceName.TabIndex = 39;
-            this.labelOrderServiceName.Text = "Order Service Name";
+            this.labelOrderServiceName.Text = "Name";
             this.labelOrderServiceName.AutoSize = true;
             // 
             // labelOrderServicePrice
             // 
+            this.labelOrderServicePrice.Location = new System.Drawing.Point(451, 19);
             this.labelOrderServicePrice.Name = "labelOrderServicePrice";
             this.labelOrderServicePrice.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServicePrice.TabIndex = 40;
-            this.labelOrderServicePrice.Text = "Order Service Price";
+            this.labelOrderServicePrice.Text = "Price";
             this.labelOrderServicePrice.AutoSize = true;
             // 
             // labelOrderServiceAmount
             // 
-            this.labelOrderServiceAmount.Location = new System.Drawing.Point(656, 124);
+            this.labelOrderServiceAmount.Location = new System.Drawing.Point(6, 75);
             this.labelOrderServiceAmount.Name = "labelOrderServiceAmount";
             this.labelOrderServiceAmount.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceAmount.TabIndex = 41;
-            this.labelOrderServiceAmount.Text = "Order Service Amount";
+            this.labelOrderServiceAmount.Text = "Amount";
             this.labelOrderServiceAmount.AutoSize = true;
             // 
             // labelOrderServiceDiscount
             // 
+            this.labelOrderServiceDiscount.Location = new System.Drawing.Point(451, 65);
             this.labelOrderServiceDiscount.Name = "labelOrderServiceDiscount";
             this.labelOrderServiceDiscount.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceDiscount.TabIndex = 42;
-            this.labelOrderServiceDiscount.Text = "Order Service Discount";
+            this.labelOrderServiceDiscount.Text = "Discount";
             this.labelOrderServiceDiscount.AutoSize = true;
             // 
             // groupBoxOrderServiceOrder
@@ -14910,50 +15314,53 @@ namespace Ekonomi
             this.groupBoxOrderServiceOrder.Controls.Add(this.dateTimePickerOrderServiceOrderDate);
             this.groupBoxOrderServiceOrder.Controls.Add(this.textBoxOrderServiceOrderNumber);
             this.groupBoxOrderServiceOrder.Controls.Add(this.labelOrderServiceOrderNumber);
-            this.groupBoxOrderServiceOrder.Location = new System.Drawing.Point(396, 20);
+            this.groupBoxOrderServiceOrder.Location = new System.Drawing.Point(6, 3);
             this.groupBoxOrderServiceOrder.Name = "groupBoxOrderServiceOrder";
-            this.groupBoxOrderServiceOrder.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxOrderServiceOrder.Size = new System.Drawing.Size(1113, 46);
             this.groupBoxOrderServiceOrder.TabIndex = 10;
-            this.groupBoxOrderServiceOrder.Text = "Order Service Order";
+            this.groupBoxOrderServiceOrder.Text = "Order";
             // 
             // labelOrderServiceOrderNumber
             // 
-            this.labelOrderServiceOrderNumber.Location = new System.Drawing.Point(396, 20);
+            this.labelOrderServiceOrderNumber.Location = new System.Drawing.Point(6, 20);
             this.labelOrderServiceOrderNumber.Name = "labelOrderServiceOrderNumber";
             this.labelOrderServiceOrderNumber.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceOrderNumber.TabIndex = 3;
-            this.labelOrderServiceOrderNumber.Text = "Order Service Order Number";
+            this.labelOrderServiceOrderNumber.Text = "Order Number";
             this.labelOrderServiceOrderNumber.AutoSize = true;
             // 
             // labelOrderServiceDateTo
             // 
-            this.labelOrderServiceDateTo.Location = new System.Drawing.Point(6, 150);
+            this.labelOrderServiceDateTo.Location = new System.Drawing.Point(328, 17);
             this.labelOrderServiceDateTo.Name = "labelOrderServiceDateTo";
             this.labelOrderServiceDateTo.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceDateTo.TabIndex = 43;
-            this.labelOrderServiceDateTo.Text = "Order Service Date To";
+            this.labelOrderServiceDateTo.Text = "-";
             this.labelOrderServiceDateTo.AutoSize = true;
             // 
             // textBoxOrderServiceTotalPrice
             // 
+            this.textBoxOrderServiceTotalPrice.Location = new System.Drawing.Point(531, 39);
             this.textBoxOrderServiceTotalPrice.Name = "textBoxOrderServiceTotalPrice";
-            this.textBoxOrderServiceTotalPrice.Size = new System.Drawing.Size(100, 20);
+            this.textBoxOrderServiceTotalPrice.Size = new System.Drawing.Size(85, 20);
             this.textBoxOrderServiceTotalPrice.TabIndex = 44;
             // 
             // labelOrderServiceToralPrice
             // 
+            this.labelOrderServiceToralPrice.Location = new System.Drawing.Point(451, 39);
             this.labelOrderServiceToralPrice.Name = "labelOrderServiceToralPrice";
             this.labelOrderServiceToralPrice.Size = new System.Drawing.Size(100, 13);
             this.labelOrderServiceToralPrice.TabIndex = 45;
-            this.labelOrderServiceToralPrice.Text = "Order Service Toral Price";
+            this.labelOrderServiceToralPrice.Text = "Total Price";
             this.labelOrderServiceToralPrice.AutoSize = true;
             // 
             // buttonOrderServiceClear
             // 
+            this.buttonOrderServiceClear.Location = new System.Drawing.Point(1125, 93);
             this.buttonOrderServiceClear.Name = "buttonOrderServiceClear";
-            this.buttonOrderServiceClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceClear.Size = new System.Drawing.Size(89, 23);
             this.buttonOrderServiceClear.TabIndex = 11;
-            this.buttonOrderServiceClear.Text = "Order Service Clear";
+            this.buttonOrderServiceClear.Text = "Clear";
             this.buttonOrderServiceClear.Click += new System.EventHandler(this.buttonOrderServiceClear_Click);
             // 
             // columnHeaderOrderService1
@@ -15003,10 +15410,11 @@ namespace Ekonomi
             // 
             // buttonOrderServiceSearch
             // 
+            this.buttonOrderServiceSearch.Location = new System.Drawing.Point(1099, 14);
             this.buttonOrderServiceSearch.Name = "buttonOrderServiceSearch";
-            this.buttonOrderServiceSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonOrderServiceSearch.Size = new System.Drawing.Size(85, 23);
             this.buttonOrderServiceSearch.TabIndex = 46;
-            this.buttonOrderServiceSearch.Text = "Order Service Search";
+            this.buttonOrderServiceSearch.Text = "Search";
             this.buttonOrderServiceSearch.Click += new System.EventHandler(this.buttonOrderServiceUpdate_Click);
             // 
             // toolStripMenuItemTools
