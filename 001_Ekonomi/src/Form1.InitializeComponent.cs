@@ -8747,9 +8747,8 @@ namespace Ekonomi
             // 
             this.dateTimePickerCancelConfirm.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerCancelConfirm.Name = "dateTimePickerCancelConfirm";
-            this.dateTimePickerCancelConfirm.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerCancelConfirm.ValueChanged += new System.EventHandler(this.dateTimePickerCancelConfirmDate_ValueChanged);
-            this.dateTimePickerCancelConfirm.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerCancelConfirm.Size = new System.Drawing.Size(140, 20);
             this.dateTimePickerCancelConfirm.TabIndex = 11;
             // 
             // labelCancelConfirmDate
@@ -8828,8 +8827,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerCancelConfirmSearchDateFrom.Location = new System.Drawing.Point(70, 14);
             this.dateTimePickerCancelConfirmSearchDateFrom.Name = "dateTimePickerCancelConfirmSearchDateFrom";
-            this.dateTimePickerCancelConfirmSearchDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerCancelConfirmSearchDateFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCancelConfirmSearchDateFrom.Size = new System.Drawing.Size(200, 20);
             this.dateTimePickerCancelConfirmSearchDateFrom.TabIndex = 3;
             this.dateTimePickerCancelConfirmSearchDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerCancelConfirmSearchDateFrom_ValueChanged);
             // 
@@ -8844,7 +8842,7 @@ namespace Ekonomi
             // 
             // labelCancelConfirmSearchDate
             // 
-            this.labelCancelConfirmSearchDate.Location = new System.Drawing.Point(176, 17);
+            this.labelCancelConfirmSearchDate.Location = new System.Drawing.Point(276, 17);
             this.labelCancelConfirmSearchDate.Name = "labelCancelConfirmSearchDate";
             this.labelCancelConfirmSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelCancelConfirmSearchDate.TabIndex = 5;
@@ -8853,10 +8851,9 @@ namespace Ekonomi
             // 
             // dateTimePickerCancelConfirmSearchDateTo
             // 
-            this.dateTimePickerCancelConfirmSearchDateTo.Location = new System.Drawing.Point(190, 14);
+            this.dateTimePickerCancelConfirmSearchDateTo.Location = new System.Drawing.Point(290, 14);
             this.dateTimePickerCancelConfirmSearchDateTo.Name = "dateTimePickerCancelConfirmSearchDateTo";
-            this.dateTimePickerCancelConfirmSearchDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerCancelConfirmSearchDateTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCancelConfirmSearchDateTo.Size = new System.Drawing.Size(200, 20);
             this.dateTimePickerCancelConfirmSearchDateTo.TabIndex = 6;
             // 
             // checkBoxCancelConfirm
@@ -9164,8 +9161,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerDocumentSearchFrom.Location = new System.Drawing.Point(70, 14);
             this.dateTimePickerDocumentSearchFrom.Name = "dateTimePickerDocumentSearchFrom";
-            this.dateTimePickerDocumentSearchFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerDocumentSearchFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerDocumentSearchFrom.Size = new System.Drawing.Size(200, 20);
             this.dateTimePickerDocumentSearchFrom.TabIndex = 1;
             this.dateTimePickerDocumentSearchFrom.ValueChanged += new System.EventHandler(this.dateTimePickerDocumentSearchFrom_ValueChanged);
             // 
@@ -9180,7 +9176,7 @@ namespace Ekonomi
             // 
             // labelDocumentSearchDateTo
             // 
-            this.labelDocumentSearchDateTo.Location = new System.Drawing.Point(176, 17);
+            this.labelDocumentSearchDateTo.Location = new System.Drawing.Point(276, 17);
             this.labelDocumentSearchDateTo.Name = "labelDocumentSearchDateTo";
             this.labelDocumentSearchDateTo.Size = new System.Drawing.Size(100, 13);
             this.labelDocumentSearchDateTo.TabIndex = 3;
@@ -9189,10 +9185,9 @@ namespace Ekonomi
             // 
             // dateTimePickerDocumentSearchTo
             // 
-            this.dateTimePickerDocumentSearchTo.Location = new System.Drawing.Point(190, 14);
+            this.dateTimePickerDocumentSearchTo.Location = new System.Drawing.Point(290, 14);
             this.dateTimePickerDocumentSearchTo.Name = "dateTimePickerDocumentSearchTo";
-            this.dateTimePickerDocumentSearchTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerDocumentSearchTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerDocumentSearchTo.Size = new System.Drawing.Size(200, 20);
             this.dateTimePickerDocumentSearchTo.TabIndex = 4;
             // 
             // listViewDocument
@@ -9459,9 +9454,8 @@ namespace Ekonomi
             // 
             this.dateTimePickerDocument.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerDocument.Name = "dateTimePickerDocument";
-            this.dateTimePickerDocument.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerDocument.ValueChanged += new System.EventHandler(this.dateTimePickerDocumentDate_ValueChanged);
-            this.dateTimePickerDocument.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerDocument.Size = new System.Drawing.Size(140, 20);
             this.dateTimePickerDocument.TabIndex = 16;
             // 
             // labelDocumentDate
@@ -9750,9 +9744,8 @@ namespace Ekonomi
             // 
             this.dateTimePickerAgreement.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerAgreement.Name = "dateTimePickerAgreement";
-            this.dateTimePickerAgreement.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerAgreement.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementDate_ValueChanged);
-            this.dateTimePickerAgreement.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerAgreement.Size = new System.Drawing.Size(140, 20);
             this.dateTimePickerAgreement.TabIndex = 18;
             // 
             // labelAgreementDate
@@ -9935,9 +9928,8 @@ namespace Ekonomi
             // 
             this.dateTimePickerAgreementDocumentSearchFrom.Location = new System.Drawing.Point(70, 14);
             this.dateTimePickerAgreementDocumentSearchFrom.Name = "dateTimePickerAgreementDocumentSearchFrom";
-            this.dateTimePickerAgreementDocumentSearchFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerAgreementDocumentSearchFrom.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementSearchDateFrom_ValueChanged);
-            this.dateTimePickerAgreementDocumentSearchFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerAgreementDocumentSearchFrom.Size = new System.Drawing.Size(200, 20);
             this.dateTimePickerAgreementDocumentSearchFrom.TabIndex = 1;
             // 
             // buttonAgreementDocumentSearch
@@ -9951,7 +9943,7 @@ namespace Ekonomi
             // 
             // labelAgreementDocumentSearchDate
             // 
-            this.labelAgreementDocumentSearchDate.Location = new System.Drawing.Point(176, 17);
+            this.labelAgreementDocumentSearchDate.Location = new System.Drawing.Point(276, 17);
             this.labelAgreementDocumentSearchDate.Name = "labelAgreementDocumentSearchDate";
             this.labelAgreementDocumentSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelAgreementDocumentSearchDate.TabIndex = 3;
@@ -9960,10 +9952,9 @@ namespace Ekonomi
             // 
             // dateTimePickerAgreementDocumentSearchTo
             // 
-            this.dateTimePickerAgreementDocumentSearchTo.Location = new System.Drawing.Point(190, 14);
+            this.dateTimePickerAgreementDocumentSearchTo.Location = new System.Drawing.Point(290, 14);
             this.dateTimePickerAgreementDocumentSearchTo.Name = "dateTimePickerAgreementDocumentSearchTo";
-            this.dateTimePickerAgreementDocumentSearchTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerAgreementDocumentSearchTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerAgreementDocumentSearchTo.Size = new System.Drawing.Size(200, 20);
             this.dateTimePickerAgreementDocumentSearchTo.TabIndex = 4;
             // 
             // listViewAgreementDocument
@@ -12207,7 +12198,6 @@ namespace Ekonomi
             // 
             this.dateTimePickerStockDate.Location = new System.Drawing.Point(80, 19);
             this.dateTimePickerStockDate.Name = "dateTimePickerStockDate";
-            this.dateTimePickerStockDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerStockDate.Size = new System.Drawing.Size(130, 20);
             this.dateTimePickerStockDate.TabIndex = 8;
             this.dateTimePickerStockDate.ValueChanged += new System.EventHandler(this.dateTimePickerStockDate_ValueChanged);
