@@ -44,15 +44,17 @@ namespace Ekonomi
             this.SuspendLayout();
             // openFileDialog
             // listViewPosition
-            this.listViewPosition.Location = new System.Drawing.Point(12, 12);
-            this.listViewPosition.Size = new System.Drawing.Size(560, 300);
+            this.listViewPosition.Location = new System.Drawing.Point(0, 0);
+            this.listViewPosition.Size = new System.Drawing.Size(228, 179);
+            this.listViewPosition.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.columnHeader2, this.columnHeader3, this.columnHeader4, this.columnHeader7 });
             this.listViewPosition.View = System.Windows.Forms.View.Details;
             this.listViewPosition.FullRowSelect = true;
             this.listViewPosition.Name = "listViewPosition";
             this.listViewPosition.ColumnClick += this.listViewPosition_ColumnClick;
             // listViewFile
-            this.listViewFile.Location = new System.Drawing.Point(12, 318);
-            this.listViewFile.Size = new System.Drawing.Size(560, 300);
+            this.listViewFile.Location = new System.Drawing.Point(0, 0);
+            this.listViewFile.Size = new System.Drawing.Size(192, 179);
+            this.listViewFile.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.columnHeader1, this.columnHeader6, this.columnHeader5 });
             this.listViewFile.View = System.Windows.Forms.View.Details;
             this.listViewFile.FullRowSelect = true;
             this.listViewFile.Name = "listViewFile";
@@ -73,40 +75,42 @@ namespace Ekonomi
             // columnHeader7
             this.columnHeader7.Name = "columnHeader7";
             // splitContainer1
-            this.splitContainer1.Location = new System.Drawing.Point(12, 624);
-            this.splitContainer1.Size = new System.Drawing.Size(560, 200);
+            this.splitContainer1.Location = new System.Drawing.Point(12, 12);
+            this.splitContainer1.Size = new System.Drawing.Size(441, 187);
+            this.splitContainer1.SplitterDistance = 200;
             this.splitContainer1.Name = "splitContainer1";
             // timerWait
             // toolTipListView
             // buttonDelete
-            this.buttonDelete.Location = new System.Drawing.Point(12, 830);
+            this.buttonDelete.Location = new System.Drawing.Point(209, 210);
             this.buttonDelete.Size = new System.Drawing.Size(75, 23);
             this.buttonDelete.Name = "buttonDelete";
             this.buttonDelete.Click += this.buttonDelete_Click;
             // buttonRestore
-            this.buttonRestore.Location = new System.Drawing.Point(93, 830);
+            this.buttonRestore.Location = new System.Drawing.Point(12, 210);
             this.buttonRestore.Size = new System.Drawing.Size(75, 23);
             this.buttonRestore.Name = "buttonRestore";
             this.buttonRestore.Click += this.buttonRestore_Click;
             // buttonClose
-            this.buttonClose.Location = new System.Drawing.Point(174, 830);
+            this.buttonClose.Location = new System.Drawing.Point(378, 210);
             this.buttonClose.Size = new System.Drawing.Size(75, 23);
             this.buttonClose.Name = "buttonClose";
             this.buttonClose.Click += this.buttonClose_Click;
             // buttonRestoreFromFile
-            this.buttonRestoreFromFile.Location = new System.Drawing.Point(255, 830);
-            this.buttonRestoreFromFile.Size = new System.Drawing.Size(75, 23);
+            this.buttonRestoreFromFile.Location = new System.Drawing.Point(93, 210);
+            this.buttonRestoreFromFile.Size = new System.Drawing.Size(110, 23);
             this.buttonRestoreFromFile.Name = "buttonRestoreFromFile";
             this.buttonRestoreFromFile.Click += this.buttonRestoreFromFile_Click;
             // BackupFiles
-            this.ClientSize = new System.Drawing.Size(584, 865);
-            this.Controls.Add(this.listViewPosition);
-            this.Controls.Add(this.listViewFile);
+            this.ClientSize = new System.Drawing.Size(474, 256);
+            this.splitContainer1.Panel1.Controls.Add(this.listViewFile);
+            this.splitContainer1.Panel2.Controls.Add(this.listViewPosition);
             this.Controls.Add(this.splitContainer1);
             this.Controls.Add(this.buttonDelete);
             this.Controls.Add(this.buttonRestore);
             this.Controls.Add(this.buttonClose);
             this.Controls.Add(this.buttonRestoreFromFile);
+            this.MinimumSize = new System.Drawing.Size(482, 283);
             this.Name = "BackupFiles";
             this.Load += this.BackupFiles_Load;
             this.Activated += this.BackupFiles_Activated;

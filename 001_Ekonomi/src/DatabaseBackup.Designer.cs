@@ -50,54 +50,54 @@ namespace Ekonomi
             this.buttonBackup = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // labelFile
-            this.labelFile.Location = new System.Drawing.Point(12, 12);
-            this.labelFile.Size = new System.Drawing.Size(300, 23);
+            this.labelFile.Location = new System.Drawing.Point(6, 82);
+            this.labelFile.Size = new System.Drawing.Size(40, 13);
             this.labelFile.Name = "labelFile";
             // labelType
-            this.labelType.Location = new System.Drawing.Point(12, 41);
-            this.labelType.Size = new System.Drawing.Size(300, 23);
+            this.labelType.Location = new System.Drawing.Point(6, 51);
+            this.labelType.Size = new System.Drawing.Size(40, 13);
             this.labelType.Name = "labelType";
             // labelExpire
-            this.labelExpire.Location = new System.Drawing.Point(12, 70);
-            this.labelExpire.Size = new System.Drawing.Size(300, 23);
+            this.labelExpire.Location = new System.Drawing.Point(6, 109);
+            this.labelExpire.Size = new System.Drawing.Size(130, 13);
             this.labelExpire.Name = "labelExpire";
             // labelName
-            this.labelName.Location = new System.Drawing.Point(12, 99);
-            this.labelName.Size = new System.Drawing.Size(300, 23);
+            this.labelName.Location = new System.Drawing.Point(6, 22);
+            this.labelName.Size = new System.Drawing.Size(40, 13);
             this.labelName.Name = "labelName";
             // textBoxFile
-            this.textBoxFile.Location = new System.Drawing.Point(12, 128);
-            this.textBoxFile.Size = new System.Drawing.Size(300, 23);
+            this.textBoxFile.Location = new System.Drawing.Point(46, 79);
+            this.textBoxFile.Size = new System.Drawing.Size(144, 20);
             this.textBoxFile.Name = "textBoxFile";
             this.textBoxFile.TextChanged += this.textBoxFile_TextChanged;
             // textBoxName
-            this.textBoxName.Location = new System.Drawing.Point(12, 157);
-            this.textBoxName.Size = new System.Drawing.Size(300, 23);
+            this.textBoxName.Location = new System.Drawing.Point(46, 19);
+            this.textBoxName.Size = new System.Drawing.Size(170, 20);
             this.textBoxName.Name = "textBoxName";
             this.textBoxName.TextChanged += this.textBoxName_TextChanged;
             // checkBoxFormat
-            this.checkBoxFormat.Location = new System.Drawing.Point(12, 186);
-            this.checkBoxFormat.Size = new System.Drawing.Size(300, 23);
+            this.checkBoxFormat.Location = new System.Drawing.Point(9, 135);
+            this.checkBoxFormat.Size = new System.Drawing.Size(80, 17);
             this.checkBoxFormat.Name = "checkBoxFormat";
             this.checkBoxFormat.CheckedChanged += this.checkBoxFormat_CheckedChanged;
             // checkBoxCopyOnly
-            this.checkBoxCopyOnly.Location = new System.Drawing.Point(12, 215);
-            this.checkBoxCopyOnly.Size = new System.Drawing.Size(300, 23);
+            this.checkBoxCopyOnly.Location = new System.Drawing.Point(100, 135);
+            this.checkBoxCopyOnly.Size = new System.Drawing.Size(120, 17);
             this.checkBoxCopyOnly.Name = "checkBoxCopyOnly";
             this.checkBoxCopyOnly.CheckedChanged += this.checkBoxCopyOnly_CheckedChanged;
             // numericUpDownExpire
-            this.numericUpDownExpire.Location = new System.Drawing.Point(12, 244);
-            this.numericUpDownExpire.Size = new System.Drawing.Size(300, 23);
+            this.numericUpDownExpire.Location = new System.Drawing.Point(140, 107);
+            this.numericUpDownExpire.Size = new System.Drawing.Size(50, 20);
             this.numericUpDownExpire.Name = "numericUpDownExpire";
             this.numericUpDownExpire.ValueChanged += this.numericUpDownExpire_ValueChanged;
             // comboBoxType
-            this.comboBoxType.Location = new System.Drawing.Point(12, 273);
-            this.comboBoxType.Size = new System.Drawing.Size(300, 23);
+            this.comboBoxType.Location = new System.Drawing.Point(46, 48);
+            this.comboBoxType.Size = new System.Drawing.Size(100, 21);
             this.comboBoxType.Name = "comboBoxType";
             this.comboBoxType.SelectedIndexChanged += this.comboBoxType_SelectedIndexChanged;
             // listView
-            this.listView.Location = new System.Drawing.Point(12, 302);
-            this.listView.Size = new System.Drawing.Size(560, 300);
+            this.listView.Location = new System.Drawing.Point(12, 181);
+            this.listView.Size = new System.Drawing.Size(385, 61);
             this.listView.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.columnHeader1, this.columnHeader2, this.columnHeader3 });
             this.listView.View = System.Windows.Forms.View.Details;
             this.listView.FullRowSelect = true;
@@ -111,67 +111,68 @@ namespace Ekonomi
             // columnHeader3
             this.columnHeader3.Name = "columnHeader3";
             // groupBox
-            this.groupBox.Location = new System.Drawing.Point(12, 608);
-            this.groupBox.Size = new System.Drawing.Size(560, 100);
+            this.groupBox.Location = new System.Drawing.Point(12, 12);
+            this.groupBox.Size = new System.Drawing.Size(385, 163);
             this.groupBox.Name = "groupBox";
             // openFileDialog
             // toolTipListView
             // buttonSaveNew
-            this.buttonSaveNew.Location = new System.Drawing.Point(12, 714);
-            this.buttonSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonSaveNew.Location = new System.Drawing.Point(293, 19);
+            this.buttonSaveNew.Size = new System.Drawing.Size(85, 23);
             this.buttonSaveNew.Name = "buttonSaveNew";
             this.buttonSaveNew.Click += this.buttonSaveNew_Click;
             // buttonSaveChanges
-            this.buttonSaveChanges.Location = new System.Drawing.Point(93, 714);
-            this.buttonSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonSaveChanges.Location = new System.Drawing.Point(293, 48);
+            this.buttonSaveChanges.Size = new System.Drawing.Size(85, 23);
             this.buttonSaveChanges.Name = "buttonSaveChanges";
             this.buttonSaveChanges.Click += this.buttonSaveChanges_Click;
             // buttonDelete
-            this.buttonDelete.Location = new System.Drawing.Point(174, 714);
-            this.buttonDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonDelete.Location = new System.Drawing.Point(293, 77);
+            this.buttonDelete.Size = new System.Drawing.Size(85, 23);
             this.buttonDelete.Name = "buttonDelete";
             this.buttonDelete.Click += this.buttonDelete_Click;
             // buttonClear
-            this.buttonClear.Location = new System.Drawing.Point(255, 714);
-            this.buttonClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonClear.Location = new System.Drawing.Point(293, 106);
+            this.buttonClear.Size = new System.Drawing.Size(85, 23);
             this.buttonClear.Name = "buttonClear";
             this.buttonClear.Click += this.buttonClear_Click;
             // buttonBrowse
-            this.buttonBrowse.Location = new System.Drawing.Point(336, 714);
+            this.buttonBrowse.Location = new System.Drawing.Point(196, 79);
             this.buttonBrowse.Size = new System.Drawing.Size(75, 23);
             this.buttonBrowse.Name = "buttonBrowse";
             this.buttonBrowse.Click += this.buttonBrowse_Click;
             // buttonClose
-            this.buttonClose.Location = new System.Drawing.Point(417, 714);
+            this.buttonClose.Location = new System.Drawing.Point(323, 250);
             this.buttonClose.Size = new System.Drawing.Size(75, 23);
             this.buttonClose.Name = "buttonClose";
             this.buttonClose.Click += this.buttonClose_Click;
             // buttonBackup
-            this.buttonBackup.Location = new System.Drawing.Point(498, 714);
+            this.buttonBackup.Location = new System.Drawing.Point(12, 250);
             this.buttonBackup.Size = new System.Drawing.Size(75, 23);
             this.buttonBackup.Name = "buttonBackup";
             this.buttonBackup.Click += this.buttonBackup_Click;
             // DatabaseBackup
-            this.ClientSize = new System.Drawing.Size(591, 749);
-            this.Controls.Add(this.labelFile);
-            this.Controls.Add(this.labelType);
-            this.Controls.Add(this.labelExpire);
-            this.Controls.Add(this.labelName);
-            this.Controls.Add(this.textBoxFile);
-            this.Controls.Add(this.textBoxName);
-            this.Controls.Add(this.checkBoxFormat);
-            this.Controls.Add(this.checkBoxCopyOnly);
-            this.Controls.Add(this.numericUpDownExpire);
-            this.Controls.Add(this.comboBoxType);
-            this.Controls.Add(this.listView);
+            this.ClientSize = new System.Drawing.Size(418, 296);
+            this.groupBox.Controls.Add(this.labelName);
+            this.groupBox.Controls.Add(this.textBoxName);
+            this.groupBox.Controls.Add(this.labelType);
+            this.groupBox.Controls.Add(this.comboBoxType);
+            this.groupBox.Controls.Add(this.labelFile);
+            this.groupBox.Controls.Add(this.textBoxFile);
+            this.groupBox.Controls.Add(this.buttonBrowse);
+            this.groupBox.Controls.Add(this.labelExpire);
+            this.groupBox.Controls.Add(this.numericUpDownExpire);
+            this.groupBox.Controls.Add(this.checkBoxFormat);
+            this.groupBox.Controls.Add(this.checkBoxCopyOnly);
+            this.groupBox.Controls.Add(this.buttonSaveNew);
+            this.groupBox.Controls.Add(this.buttonSaveChanges);
+            this.groupBox.Controls.Add(this.buttonDelete);
+            this.groupBox.Controls.Add(this.buttonClear);
             this.Controls.Add(this.groupBox);
-            this.Controls.Add(this.buttonSaveNew);
-            this.Controls.Add(this.buttonSaveChanges);
-            this.Controls.Add(this.buttonDelete);
-            this.Controls.Add(this.buttonClear);
-            this.Controls.Add(this.buttonBrowse);
-            this.Controls.Add(this.buttonClose);
+            this.Controls.Add(this.listView);
             this.Controls.Add(this.buttonBackup);
+            this.Controls.Add(this.buttonClose);
+            this.MinimumSize = new System.Drawing.Size(426, 323);
             this.Name = "DatabaseBackup";
             this.Load += this.DatabaseBackup_Load;
             this.Activated += this.DatabaseBackup_Activated;

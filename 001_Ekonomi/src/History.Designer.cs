@@ -45,20 +45,20 @@ namespace Ekonomi
             this.buttonClose = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // labelColumn
-            this.labelColumn.Location = new System.Drawing.Point(12, 12);
-            this.labelColumn.Size = new System.Drawing.Size(300, 23);
+            this.labelColumn.Location = new System.Drawing.Point(6, 22);
+            this.labelColumn.Size = new System.Drawing.Size(50, 13);
             this.labelColumn.Name = "labelColumn";
             // labelDate
-            this.labelDate.Location = new System.Drawing.Point(12, 41);
-            this.labelDate.Size = new System.Drawing.Size(300, 23);
+            this.labelDate.Location = new System.Drawing.Point(6, 22);
+            this.labelDate.Size = new System.Drawing.Size(50, 13);
             this.labelDate.Name = "labelDate";
             // labelValue
-            this.labelValue.Location = new System.Drawing.Point(12, 70);
-            this.labelValue.Size = new System.Drawing.Size(300, 23);
+            this.labelValue.Location = new System.Drawing.Point(6, 48);
+            this.labelValue.Size = new System.Drawing.Size(50, 13);
             this.labelValue.Name = "labelValue";
             // groupBoxValue
-            this.groupBoxValue.Location = new System.Drawing.Point(12, 99);
-            this.groupBoxValue.Size = new System.Drawing.Size(560, 100);
+            this.groupBoxValue.Location = new System.Drawing.Point(605, 12);
+            this.groupBoxValue.Size = new System.Drawing.Size(300, 224);
             this.groupBoxValue.Name = "groupBoxValue";
             // columnHeader1
             this.columnHeader1.Name = "columnHeader1";
@@ -69,32 +69,33 @@ namespace Ekonomi
             // columnHeader4
             this.columnHeader4.Name = "columnHeader4";
             // groupBoxColumn
-            this.groupBoxColumn.Location = new System.Drawing.Point(12, 205);
-            this.groupBoxColumn.Size = new System.Drawing.Size(560, 100);
+            this.groupBoxColumn.Location = new System.Drawing.Point(243, 12);
+            this.groupBoxColumn.Size = new System.Drawing.Size(356, 224);
             this.groupBoxColumn.Name = "groupBoxColumn";
             // timerWait
             // listViewColumn
-            this.listViewColumn.Location = new System.Drawing.Point(12, 311);
-            this.listViewColumn.Size = new System.Drawing.Size(560, 300);
+            this.listViewColumn.Location = new System.Drawing.Point(6, 45);
+            this.listViewColumn.Size = new System.Drawing.Size(344, 175);
             this.listViewColumn.View = System.Windows.Forms.View.Details;
             this.listViewColumn.FullRowSelect = true;
             this.listViewColumn.Name = "listViewColumn";
             this.listViewColumn.ItemActivate += this.listViewColumn_ItemActivate;
             // textBoxDate
-            this.textBoxDate.Location = new System.Drawing.Point(12, 617);
-            this.textBoxDate.Size = new System.Drawing.Size(300, 23);
+            this.textBoxDate.Location = new System.Drawing.Point(59, 19);
+            this.textBoxDate.Size = new System.Drawing.Size(150, 20);
             this.textBoxDate.Name = "textBoxDate";
             // textBoxColumn
-            this.textBoxColumn.Location = new System.Drawing.Point(12, 646);
-            this.textBoxColumn.Size = new System.Drawing.Size(300, 23);
+            this.textBoxColumn.Location = new System.Drawing.Point(65, 19);
+            this.textBoxColumn.Size = new System.Drawing.Size(148, 20);
             this.textBoxColumn.Name = "textBoxColumn";
             // textBoxValue
-            this.textBoxValue.Location = new System.Drawing.Point(12, 675);
-            this.textBoxValue.Size = new System.Drawing.Size(300, 23);
+            this.textBoxValue.Location = new System.Drawing.Point(65, 45);
+            this.textBoxValue.Size = new System.Drawing.Size(229, 173);
+            this.textBoxValue.Multiline = true;
             this.textBoxValue.Name = "textBoxValue";
             // listViewTable
-            this.listViewTable.Location = new System.Drawing.Point(12, 704);
-            this.listViewTable.Size = new System.Drawing.Size(560, 300);
+            this.listViewTable.Location = new System.Drawing.Point(12, 12);
+            this.listViewTable.Size = new System.Drawing.Size(225, 224);
             this.listViewTable.View = System.Windows.Forms.View.Details;
             this.listViewTable.FullRowSelect = true;
             this.listViewTable.Name = "listViewTable";
@@ -103,29 +104,30 @@ namespace Ekonomi
             this.columnHeader5.Name = "columnHeader5";
             // toolTipListView
             // buttonRestore
-            this.buttonRestore.Location = new System.Drawing.Point(12, 1010);
+            this.buttonRestore.Location = new System.Drawing.Point(219, 17);
             this.buttonRestore.Size = new System.Drawing.Size(75, 23);
             this.buttonRestore.Name = "buttonRestore";
             this.buttonRestore.Click += this.buttonRestore_Click;
             // buttonClose
-            this.buttonClose.Location = new System.Drawing.Point(93, 1010);
+            this.buttonClose.Location = new System.Drawing.Point(819, 242);
             this.buttonClose.Size = new System.Drawing.Size(75, 23);
             this.buttonClose.Name = "buttonClose";
             this.buttonClose.Click += this.buttonClose_Click;
             // History
-            this.ClientSize = new System.Drawing.Size(584, 1045);
-            this.Controls.Add(this.labelColumn);
-            this.Controls.Add(this.labelDate);
-            this.Controls.Add(this.labelValue);
-            this.Controls.Add(this.groupBoxValue);
-            this.Controls.Add(this.groupBoxColumn);
-            this.Controls.Add(this.listViewColumn);
-            this.Controls.Add(this.textBoxDate);
-            this.Controls.Add(this.textBoxColumn);
-            this.Controls.Add(this.textBoxValue);
+            this.ClientSize = new System.Drawing.Size(925, 291);
+            this.groupBoxColumn.Controls.Add(this.labelDate);
+            this.groupBoxColumn.Controls.Add(this.textBoxDate);
+            this.groupBoxColumn.Controls.Add(this.listViewColumn);
+            this.groupBoxValue.Controls.Add(this.labelColumn);
+            this.groupBoxValue.Controls.Add(this.textBoxColumn);
+            this.groupBoxValue.Controls.Add(this.buttonRestore);
+            this.groupBoxValue.Controls.Add(this.labelValue);
+            this.groupBoxValue.Controls.Add(this.textBoxValue);
             this.Controls.Add(this.listViewTable);
-            this.Controls.Add(this.buttonRestore);
+            this.Controls.Add(this.groupBoxColumn);
+            this.Controls.Add(this.groupBoxValue);
             this.Controls.Add(this.buttonClose);
+            this.MinimumSize = new System.Drawing.Size(933, 318);
             this.Name = "History";
             this.Activated += this.History_Activated;
             this.FormClosing += this.History_FormClosing;

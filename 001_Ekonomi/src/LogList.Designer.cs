@@ -40,68 +40,71 @@ namespace Ekonomi
             this.buttonClose = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // labelLogDate
-            this.labelLogDate.Location = new System.Drawing.Point(12, 12);
-            this.labelLogDate.Size = new System.Drawing.Size(300, 23);
+            this.labelLogDate.Location = new System.Drawing.Point(12, 156);
+            this.labelLogDate.Size = new System.Drawing.Size(65, 13);
             this.labelLogDate.Name = "labelLogDate";
             // labelDate
-            this.labelDate.Location = new System.Drawing.Point(12, 41);
-            this.labelDate.Size = new System.Drawing.Size(300, 23);
+            this.labelDate.Location = new System.Drawing.Point(0, 6);
+            this.labelDate.Size = new System.Drawing.Size(50, 13);
             this.labelDate.Name = "labelDate";
             // labelTitle
-            this.labelTitle.Location = new System.Drawing.Point(12, 70);
-            this.labelTitle.Size = new System.Drawing.Size(300, 23);
+            this.labelTitle.Location = new System.Drawing.Point(0, 32);
+            this.labelTitle.Size = new System.Drawing.Size(50, 13);
             this.labelTitle.Name = "labelTitle";
             // columnHeader1
             this.columnHeader1.Name = "columnHeader1";
             // columnHeader2
             this.columnHeader2.Name = "columnHeader2";
             // dateTimePickerLog
-            this.dateTimePickerLog.Location = new System.Drawing.Point(12, 99);
-            this.dateTimePickerLog.Size = new System.Drawing.Size(300, 23);
+            this.dateTimePickerLog.Location = new System.Drawing.Point(83, 154);
+            this.dateTimePickerLog.Size = new System.Drawing.Size(250, 20);
             this.dateTimePickerLog.Name = "dateTimePickerLog";
             this.dateTimePickerLog.ValueChanged += this.dateTimePickerLog_ValueChanged;
             // splitContainer1
-            this.splitContainer1.Location = new System.Drawing.Point(12, 128);
-            this.splitContainer1.Size = new System.Drawing.Size(560, 200);
+            this.splitContainer1.Location = new System.Drawing.Point(12, 12);
+            this.splitContainer1.Size = new System.Drawing.Size(422, 133);
+            this.splitContainer1.SplitterDistance = 200;
             this.splitContainer1.Name = "splitContainer1";
             // listViewLogList
-            this.listViewLogList.Location = new System.Drawing.Point(12, 334);
-            this.listViewLogList.Size = new System.Drawing.Size(560, 300);
+            this.listViewLogList.Location = new System.Drawing.Point(0, 0);
+            this.listViewLogList.Size = new System.Drawing.Size(192, 125);
             this.listViewLogList.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.columnHeader1, this.columnHeader2 });
             this.listViewLogList.View = System.Windows.Forms.View.Details;
             this.listViewLogList.FullRowSelect = true;
             this.listViewLogList.Name = "listViewLogList";
             // textBoxDate
-            this.textBoxDate.Location = new System.Drawing.Point(12, 640);
-            this.textBoxDate.Size = new System.Drawing.Size(300, 23);
+            this.textBoxDate.Location = new System.Drawing.Point(55, 3);
+            this.textBoxDate.Size = new System.Drawing.Size(150, 20);
             this.textBoxDate.Name = "textBoxDate";
             // textBoxTitle
-            this.textBoxTitle.Location = new System.Drawing.Point(12, 669);
-            this.textBoxTitle.Size = new System.Drawing.Size(300, 23);
+            this.textBoxTitle.Location = new System.Drawing.Point(55, 29);
+            this.textBoxTitle.Size = new System.Drawing.Size(150, 20);
             this.textBoxTitle.Name = "textBoxTitle";
             // textBoxText
-            this.textBoxText.Location = new System.Drawing.Point(12, 698);
-            this.textBoxText.Size = new System.Drawing.Size(300, 23);
+            this.textBoxText.Location = new System.Drawing.Point(0, 54);
+            this.textBoxText.Size = new System.Drawing.Size(205, 71);
+            this.textBoxText.Multiline = true;
             this.textBoxText.Name = "textBoxText";
             // timerWait
             // toolTipListView
             // buttonClose
-            this.buttonClose.Location = new System.Drawing.Point(12, 727);
+            this.buttonClose.Location = new System.Drawing.Point(359, 151);
             this.buttonClose.Size = new System.Drawing.Size(75, 23);
             this.buttonClose.Name = "buttonClose";
             this.buttonClose.Click += this.buttonClose_Click;
             // LogList
-            this.ClientSize = new System.Drawing.Size(584, 762);
-            this.Controls.Add(this.labelLogDate);
-            this.Controls.Add(this.labelDate);
-            this.Controls.Add(this.labelTitle);
-            this.Controls.Add(this.dateTimePickerLog);
+            this.ClientSize = new System.Drawing.Size(454, 197);
+            this.splitContainer1.Panel1.Controls.Add(this.listViewLogList);
+            this.splitContainer1.Panel2.Controls.Add(this.labelDate);
+            this.splitContainer1.Panel2.Controls.Add(this.textBoxDate);
+            this.splitContainer1.Panel2.Controls.Add(this.labelTitle);
+            this.splitContainer1.Panel2.Controls.Add(this.textBoxTitle);
+            this.splitContainer1.Panel2.Controls.Add(this.textBoxText);
             this.Controls.Add(this.splitContainer1);
-            this.Controls.Add(this.listViewLogList);
-            this.Controls.Add(this.textBoxDate);
-            this.Controls.Add(this.textBoxTitle);
-            this.Controls.Add(this.textBoxText);
+            this.Controls.Add(this.labelLogDate);
+            this.Controls.Add(this.dateTimePickerLog);
             this.Controls.Add(this.buttonClose);
+            this.MinimumSize = new System.Drawing.Size(462, 224);
             this.Name = "LogList";
             this.Load += this.LogList_Load;
             this.Activated += this.LogList_Activated;
