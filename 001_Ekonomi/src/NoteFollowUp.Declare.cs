@@ -1283,8 +1283,10 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Creates the controls that the form's code and the main window use, one under the other,
-        /// and joins each to the handlers the form holds for it.
+        /// Creates the controls that the form's code and the main window use, where
+        /// NoteFollowUpResizeForm places them (its base size 390 by 243): the note list left of the
+        /// splitter, the follow-up date, its end button and the note's text right of it, the until
+        /// date and Close below; and joins each to the handlers the form holds for it.
         /// </summary>
         private void InitializeComponent()
         {
@@ -1306,37 +1308,41 @@ namespace Ekonomi
             this.toolTipListView = new ToolTip(this.components);
             this.SuspendLayout();
             this.listViewNote.Name = "listViewNote";
-            this.listViewNote.Location = new System.Drawing.Point(12, 12);
-            this.listViewNote.Size = new System.Drawing.Size(400, 150);
+            this.listViewNote.Location = new System.Drawing.Point(4, 4);
+            this.listViewNote.Size = new System.Drawing.Size(192, 144);
             this.listViewNote.View = View.Details;
-            this.Controls.Add(this.listViewNote);
+            this.splitContainer1.Panel1.Controls.Add(this.listViewNote);
             this.dateTimePickerFollowUp.Name = "dateTimePickerFollowUp";
-            this.dateTimePickerFollowUp.Location = new System.Drawing.Point(12, 168);
-            this.dateTimePickerFollowUp.Size = new System.Drawing.Size(400, 23);
-            this.Controls.Add(this.dateTimePickerFollowUp);
+            this.dateTimePickerFollowUp.Location = new System.Drawing.Point(4, 4);
+            this.dateTimePickerFollowUp.Size = new System.Drawing.Size(140, 20);
+            this.splitContainer1.Panel2.Controls.Add(this.dateTimePickerFollowUp);
             this.dateTimePicker.Name = "dateTimePicker";
-            this.dateTimePicker.Location = new System.Drawing.Point(12, 197);
-            this.dateTimePicker.Size = new System.Drawing.Size(400, 23);
+            this.dateTimePicker.Location = new System.Drawing.Point(106, 176);
+            this.dateTimePicker.Size = new System.Drawing.Size(150, 20);
             this.Controls.Add(this.dateTimePicker);
             this.buttonDontFollowUp.Name = "buttonDontFollowUp";
-            this.buttonDontFollowUp.Location = new System.Drawing.Point(12, 226);
-            this.buttonDontFollowUp.Size = new System.Drawing.Size(100, 23);
-            this.Controls.Add(this.buttonDontFollowUp);
+            this.buttonDontFollowUp.Location = new System.Drawing.Point(4, 29);
+            this.buttonDontFollowUp.Size = new System.Drawing.Size(140, 23);
+            this.splitContainer1.Panel2.Controls.Add(this.buttonDontFollowUp);
             this.splitContainer1.Name = "splitContainer1";
-            this.splitContainer1.Location = new System.Drawing.Point(12, 255);
-            this.splitContainer1.Size = new System.Drawing.Size(400, 150);
+            this.splitContainer1.Location = new System.Drawing.Point(12, 12);
+            this.splitContainer1.Size = new System.Drawing.Size(350, 152);
+            this.splitContainer1.SplitterDistance = 200;
+            this.splitContainer1.Panel2.SizeChanged += this.splitContainer1_Panel2_SizeChanged;
             this.Controls.Add(this.splitContainer1);
             this.buttonClose.Name = "buttonClose";
-            this.buttonClose.Location = new System.Drawing.Point(12, 411);
-            this.buttonClose.Size = new System.Drawing.Size(100, 23);
+            this.buttonClose.Location = new System.Drawing.Point(287, 170);
+            this.buttonClose.Size = new System.Drawing.Size(75, 23);
             this.Controls.Add(this.buttonClose);
             this.textBox.Name = "textBox";
-            this.textBox.Location = new System.Drawing.Point(12, 440);
-            this.textBox.Size = new System.Drawing.Size(400, 23);
-            this.Controls.Add(this.textBox);
+            this.textBox.Multiline = true;
+            this.textBox.ScrollBars = ScrollBars.Vertical;
+            this.textBox.Location = new System.Drawing.Point(4, 57);
+            this.textBox.Size = new System.Drawing.Size(133, 89);
+            this.splitContainer1.Panel2.Controls.Add(this.textBox);
             this.labelDate.Name = "labelDate";
-            this.labelDate.Location = new System.Drawing.Point(12, 469);
-            this.labelDate.Size = new System.Drawing.Size(150, 23);
+            this.labelDate.Location = new System.Drawing.Point(9, 180);
+            this.labelDate.Size = new System.Drawing.Size(95, 13);
             this.Controls.Add(this.labelDate);
             this.columnHeader1.Text = "";
             this.listViewNote.Columns.Add(this.columnHeader1);
@@ -1359,7 +1365,7 @@ namespace Ekonomi
             this.listViewNote.MouseDown += this.listViewNote_MouseDown;
             this.listViewNote.MouseUp += this.listViewNote_MouseUp;
             this.listViewNote.ColumnClick += this.listViewNote_ColumnClick;
-            this.ClientSize = new System.Drawing.Size(424, 510);
+            this.ClientSize = new System.Drawing.Size(374, 204);
             this.Name = "NoteFollowUp";
             this.Text = "NoteFollowUp";
             this.ResumeLayout(false);
