@@ -1286,8 +1286,10 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Creates the controls that the form's code and the main window use, one under the other,
-        /// and joins each to the handlers the form holds for it.
+        /// Creates the controls that the form's code and the main window use, where ResizeForm places
+        /// them (its base size 787 by 316, 80 wider here so the check boxes' texts fit beside the
+        /// customer group at its widest): search text and group above the list, Search and Cancel on
+        /// the right; and joins each to the handlers the form holds for it.
         /// </summary>
         private void InitializeComponent()
         {
@@ -1310,37 +1312,37 @@ namespace Ekonomi
             this.toolTipListView = new ToolTip(this.components);
             this.SuspendLayout();
             this.comboBoxSearch.Name = "comboBoxSearch";
-            this.comboBoxSearch.Location = new System.Drawing.Point(12, 12);
-            this.comboBoxSearch.Size = new System.Drawing.Size(400, 23);
+            this.comboBoxSearch.Location = new System.Drawing.Point(98, 10);
+            this.comboBoxSearch.Size = new System.Drawing.Size(580, 21);
             this.Controls.Add(this.comboBoxSearch);
             this.listViewSearchResult.Name = "listViewSearchResult";
-            this.listViewSearchResult.Location = new System.Drawing.Point(12, 41);
-            this.listViewSearchResult.Size = new System.Drawing.Size(400, 150);
+            this.listViewSearchResult.Location = new System.Drawing.Point(12, 67);
+            this.listViewSearchResult.Size = new System.Drawing.Size(747, 170);
             this.listViewSearchResult.View = View.Details;
             this.Controls.Add(this.listViewSearchResult);
             this.comboBoxCustomerGroup.Name = "comboBoxCustomerGroup";
-            this.comboBoxCustomerGroup.Location = new System.Drawing.Point(12, 197);
-            this.comboBoxCustomerGroup.Size = new System.Drawing.Size(400, 23);
+            this.comboBoxCustomerGroup.Location = new System.Drawing.Point(98, 39);
+            this.comboBoxCustomerGroup.Size = new System.Drawing.Size(186, 21);
             this.Controls.Add(this.comboBoxCustomerGroup);
             this.buttonSearch.Name = "buttonSearch";
-            this.buttonSearch.Location = new System.Drawing.Point(12, 226);
-            this.buttonSearch.Size = new System.Drawing.Size(100, 23);
+            this.buttonSearch.Location = new System.Drawing.Point(684, 10);
+            this.buttonSearch.Size = new System.Drawing.Size(75, 23);
             this.Controls.Add(this.buttonSearch);
             this.checkBoxOther.Name = "checkBoxOther";
-            this.checkBoxOther.Location = new System.Drawing.Point(12, 255);
-            this.checkBoxOther.Size = new System.Drawing.Size(200, 23);
+            this.checkBoxOther.Location = new System.Drawing.Point(482, 41);
+            this.checkBoxOther.Size = new System.Drawing.Size(142, 17);
             this.Controls.Add(this.checkBoxOther);
             this.checkBoxAddress.Name = "checkBoxAddress";
-            this.checkBoxAddress.Location = new System.Drawing.Point(12, 284);
-            this.checkBoxAddress.Size = new System.Drawing.Size(200, 23);
+            this.checkBoxAddress.Location = new System.Drawing.Point(360, 41);
+            this.checkBoxAddress.Size = new System.Drawing.Size(118, 17);
             this.Controls.Add(this.checkBoxAddress);
             this.checkBoxAll.Name = "checkBoxAll";
-            this.checkBoxAll.Location = new System.Drawing.Point(12, 313);
-            this.checkBoxAll.Size = new System.Drawing.Size(200, 23);
+            this.checkBoxAll.Location = new System.Drawing.Point(628, 41);
+            this.checkBoxAll.Size = new System.Drawing.Size(200, 17);
             this.Controls.Add(this.checkBoxAll);
             this.buttonCancel.Name = "buttonCancel";
-            this.buttonCancel.Location = new System.Drawing.Point(12, 342);
-            this.buttonCancel.Size = new System.Drawing.Size(100, 23);
+            this.buttonCancel.Location = new System.Drawing.Point(684, 243);
+            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
             this.Controls.Add(this.buttonCancel);
             this.columnHeader1.Text = "";
             this.listViewSearchResult.Columns.Add(this.columnHeader1);
@@ -1351,12 +1353,12 @@ namespace Ekonomi
             this.columnHeader4.Text = "";
             this.listViewSearchResult.Columns.Add(this.columnHeader4);
             this.labelSearch.Name = "labelSearch";
-            this.labelSearch.Location = new System.Drawing.Point(12, 371);
-            this.labelSearch.Size = new System.Drawing.Size(150, 23);
+            this.labelSearch.Location = new System.Drawing.Point(12, 13);
+            this.labelSearch.Size = new System.Drawing.Size(80, 13);
             this.Controls.Add(this.labelSearch);
             this.labelCustomerGroup.Name = "labelCustomerGroup";
-            this.labelCustomerGroup.Location = new System.Drawing.Point(12, 400);
-            this.labelCustomerGroup.Size = new System.Drawing.Size(150, 23);
+            this.labelCustomerGroup.Location = new System.Drawing.Point(12, 42);
+            this.labelCustomerGroup.Size = new System.Drawing.Size(80, 13);
             this.Controls.Add(this.labelCustomerGroup);
             this.Load += this.CustomerSearch_Load;
             this.Activated += this.CustomerSearch_Activated;
@@ -1369,7 +1371,7 @@ namespace Ekonomi
             this.comboBoxSearch.TextChanged += this.comboBoxSearch_TextChanged;
             this.comboBoxSearch.KeyPress += this.comboBoxSearch_KeyPress;
             this.comboBoxSearch.KeyDown += this.comboBoxSearch_KeyDown;
-            this.ClientSize = new System.Drawing.Size(424, 441);
+            this.ClientSize = new System.Drawing.Size(851, 277);
             this.Name = "CustomerSearch";
             this.Text = "CustomerSearch";
             this.ResumeLayout(false);

@@ -1275,8 +1275,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Creates the controls that the form's code and the main window use, one under the other,
-        /// and joins each to the handlers the form holds for it.
+        /// Creates the controls that the form's code and the main window use, where NoteResizeForm places
+        /// them (its base size 447 by 308): the note list on the left, the buttons on the right, the date,
+        /// follow-up and note text between them; and joins each to the handlers the form holds for it.
         /// </summary>
         private void InitializeComponent()
         {
@@ -1298,37 +1299,38 @@ namespace Ekonomi
             this.toolTipListView = new ToolTip();
             this.SuspendLayout();
             this.dateTimePicker.Name = "dateTimePicker";
-            this.dateTimePicker.Location = new System.Drawing.Point(12, 12);
-            this.dateTimePicker.Size = new System.Drawing.Size(400, 23);
+            this.dateTimePicker.Location = new System.Drawing.Point(233, 135);
+            this.dateTimePicker.Size = new System.Drawing.Size(186, 20);
             this.Controls.Add(this.dateTimePicker);
             this.textBoxOther.Name = "textBoxOther";
-            this.textBoxOther.Location = new System.Drawing.Point(12, 41);
-            this.textBoxOther.Size = new System.Drawing.Size(400, 23);
+            this.textBoxOther.Multiline = true;
+            this.textBoxOther.Location = new System.Drawing.Point(255, 187);
+            this.textBoxOther.Size = new System.Drawing.Size(164, 42);
             this.Controls.Add(this.textBoxOther);
             this.checkBoxFollowUp.Name = "checkBoxFollowUp";
-            this.checkBoxFollowUp.Location = new System.Drawing.Point(12, 70);
-            this.checkBoxFollowUp.Size = new System.Drawing.Size(200, 23);
+            this.checkBoxFollowUp.Location = new System.Drawing.Point(171, 163);
+            this.checkBoxFollowUp.Size = new System.Drawing.Size(60, 17);
             this.Controls.Add(this.checkBoxFollowUp);
             this.dateTimePickerFollowUp.Name = "dateTimePickerFollowUp";
-            this.dateTimePickerFollowUp.Location = new System.Drawing.Point(12, 99);
-            this.dateTimePickerFollowUp.Size = new System.Drawing.Size(400, 23);
+            this.dateTimePickerFollowUp.Location = new System.Drawing.Point(233, 161);
+            this.dateTimePickerFollowUp.Size = new System.Drawing.Size(186, 20);
             this.Controls.Add(this.dateTimePickerFollowUp);
             this.listViewNote.Name = "listViewNote";
-            this.listViewNote.Location = new System.Drawing.Point(12, 128);
-            this.listViewNote.Size = new System.Drawing.Size(400, 150);
+            this.listViewNote.Location = new System.Drawing.Point(12, 12);
+            this.listViewNote.Size = new System.Drawing.Size(150, 239);
             this.listViewNote.View = View.Details;
             this.Controls.Add(this.listViewNote);
             this.buttonSaveNew.Name = "buttonSaveNew";
-            this.buttonSaveNew.Location = new System.Drawing.Point(12, 284);
-            this.buttonSaveNew.Size = new System.Drawing.Size(100, 23);
+            this.buttonSaveNew.Location = new System.Drawing.Point(333, 12);
+            this.buttonSaveNew.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonSaveNew);
             this.buttonSaveChanges.Name = "buttonSaveChanges";
-            this.buttonSaveChanges.Location = new System.Drawing.Point(12, 313);
-            this.buttonSaveChanges.Size = new System.Drawing.Size(100, 23);
+            this.buttonSaveChanges.Location = new System.Drawing.Point(333, 41);
+            this.buttonSaveChanges.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonSaveChanges);
             this.buttonDelete.Name = "buttonDelete";
-            this.buttonDelete.Location = new System.Drawing.Point(12, 342);
-            this.buttonDelete.Size = new System.Drawing.Size(100, 23);
+            this.buttonDelete.Location = new System.Drawing.Point(333, 70);
+            this.buttonDelete.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonDelete);
             this.columnHeader1.Text = "";
             this.listViewNote.Columns.Add(this.columnHeader1);
@@ -1337,20 +1339,20 @@ namespace Ekonomi
             this.columnHeader3.Text = "";
             this.listViewNote.Columns.Add(this.columnHeader3);
             this.buttonClear.Name = "buttonClear";
-            this.buttonClear.Location = new System.Drawing.Point(12, 371);
-            this.buttonClear.Size = new System.Drawing.Size(100, 23);
+            this.buttonClear.Location = new System.Drawing.Point(333, 99);
+            this.buttonClear.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonClear);
             this.buttonClose.Name = "buttonClose";
-            this.buttonClose.Location = new System.Drawing.Point(12, 400);
-            this.buttonClose.Size = new System.Drawing.Size(100, 23);
+            this.buttonClose.Location = new System.Drawing.Point(333, 235);
+            this.buttonClose.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonClose);
             this.labelDate.Name = "labelDate";
-            this.labelDate.Location = new System.Drawing.Point(12, 429);
-            this.labelDate.Size = new System.Drawing.Size(150, 23);
+            this.labelDate.Location = new System.Drawing.Point(168, 137);
+            this.labelDate.Size = new System.Drawing.Size(62, 13);
             this.Controls.Add(this.labelDate);
             this.labelOther.Name = "labelOther";
-            this.labelOther.Location = new System.Drawing.Point(12, 458);
-            this.labelOther.Size = new System.Drawing.Size(150, 23);
+            this.labelOther.Location = new System.Drawing.Point(168, 190);
+            this.labelOther.Size = new System.Drawing.Size(84, 13);
             this.Controls.Add(this.labelOther);
             this.SizeChanged += this.Note_SizeChanged;
             this.dateTimePicker.ValueChanged += this.dateTimePicker_ValueChanged;
@@ -1370,7 +1372,7 @@ namespace Ekonomi
             this.listViewNote.ItemActivate += this.listViewNote_ItemActivate;
             this.listViewNote.ColumnClick += this.listViewNote_ColumnClick;
             this.textBoxOther.Leave += this.controlBox_Leave;
-            this.ClientSize = new System.Drawing.Size(424, 499);
+            this.ClientSize = new System.Drawing.Size(431, 269);
             this.Name = "Note";
             this.Text = "Note";
             this.ResumeLayout(false);

@@ -32,12 +32,16 @@ namespace Tests.Form1
         [InlineData("toolStripMenuItemVerify", "VerificationForm")]
         [InlineData("ToolStripMenuItemCustomerTransaction", "CustomerTransactionForm")]
         [InlineData("ToolStripMenuItemTableNoteFollowUp", "NoteFollowUpForm")]
+        [InlineData("buttonCustomerSearchCustomer", "CustomerSearchForm")]
+        [InlineData("buttonCustomerNote", "NoteForm")]
         public void DialogShowsEveryControlWithinReach(string item, string field)
         {
             using (var window = MainWindow.Start())
             {
                 window.Maximize();
-                MainWindow.Fire(window.Find<ToolStripItem>(item));
+                // The customer tab's buttons act on a loaded customer.
+                if (item.StartsWith("buttonCustomer")) CustomerTests.CreateCustomer(window, "Nils Holm");
+                MainWindow.Fire(window.Find<object>(item));
                 var form = window.Find<Form>(field);
                 window.Activate(form);
                 Assert.True(form.Visible, string.Join(" | ", MainWindow.Messages));
