@@ -325,14 +325,20 @@ namespace Ekonomi
         /// <summary>
         /// Hides the form; the main window keeps it for the next use.
         /// </summary>
-        public void CloseForm()
+        public new void Close()
         {
             this.Visible = false;
         }
 
         private void buttonCancel_Click(object sender, EventArgs e)
         {
-            CloseForm();
+            Close();
+        }
+
+        private void DocumentAdd_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            Close();
         }
 
         /// <summary>
@@ -546,6 +552,7 @@ namespace Ekonomi
             this.buttonCancel.Size = new System.Drawing.Size(100, 23);
             this.Controls.Add(this.buttonCancel);
             this.Load += this.DocumentAdd_Load;
+            this.FormClosing += this.DocumentAdd_FormClosing;
             this.buttonTemplate.Click += this.buttonTemplate_Click;
             this.buttonCancel.Click += this.buttonCancel_Click;
             this.DocumentTemplateForm.buttonOK.Click += this.DocumentTemplateForm_buttonOK_Click;
