@@ -404,12 +404,6 @@ namespace Ekonomi
 				//make sure the CustomerSearch form is focused
 				CustomerSearchForm.Focus();
 			} else {
-				//Se måste uppdatera aktuell kund om man har fönstret öppet medan man växlar till en annan kund i kundliste'ns lista i kundsök
-				if (Module1.g_int >= 0) {
-					long lngID = Module1.g_int;
-					LoadCustomer(lngID.ToString());
-					Module1.g_int = -1;
-				}
 				
 				
 				
@@ -434,6 +428,12 @@ namespace Ekonomi
 							UpdateCurrenciesFromDatabase();
 						}
 					}
+				}
+				//Se måste uppdatera aktuell kund om man har fönstret öppet medan man växlar till en annan kund i kundliste'ns lista i kundsök
+				if (Module1.g_int >= 0) {
+					long lngID = Module1.g_int;
+					LoadCustomer(lngID.ToString());
+					Module1.g_int = -1;
 				}
 			}
 		}
