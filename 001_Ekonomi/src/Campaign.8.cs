@@ -625,6 +625,7 @@ namespace Ekonomi
                             CloseForm();
                         }
                         // --------------------------------------------------
+                        UpdateCompanyList();
                         UpdateCampaignList();
                         CampaignClear();
                         ProcessStop();
