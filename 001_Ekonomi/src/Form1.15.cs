@@ -836,6 +836,7 @@ namespace Ekonomi
                     AddOrderForm.comboBoxService.Items.Add(textBoxTemplateServiceNumber.Text + " (" + textBoxTemplateServiceName.Text + ")");     //Add item to combobox in AddOrderForm
                     LoadTemplateServiceIntoComboBox();
 
+                    SaveTemplateVat("Service", currentTemplateService);
                     InsertLogEntry(SqlTransactionType.Insert, "TemplateService", currentTemplateService);
 
                     ProcessStop();

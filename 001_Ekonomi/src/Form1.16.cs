@@ -217,6 +217,7 @@ namespace Ekonomi {
                 if (currentTemplateService == currentStockTemplateService) {
                     UpdateCurrentStockTemplate(false);
                 }
+                SaveTemplateVat("Service", currentTemplateService);
                 InsertLogEntry(SqlTransactionType.Update, "TemplateService", currentTemplateService);
                 ProcessStop();
             }

@@ -229,6 +229,7 @@ namespace Ekonomi
                                   AddOrderForm.comboBoxAgreement.Items.Add (textBoxTemplateAgreementNumber.Text+" ("+textBoxTemplateAgreementName.Text+")");
                                   LoadTemplateAgreementIntoComboBox ();
 		                              TemplateAgreementSaved();
+                                  SaveTemplateVat("Agreement", currentTemplateAgreement);
                                   // The log uses the ID just returned by the insert.
                                   InsertLogEntry(SqlTransactionType.Insert, "TemplateAgreement", this.currentTemplateAgreement);
 
@@ -507,9 +508,33 @@ namespace Ekonomi
                                   // is skipped.
                                   HistoryInsertSqlQuery ();
                                   TemplateAgreementSaved ();
+                                  SaveTemplateVat("Agreement", currentTemplateAgreement);
                                   InsertLogEntry(SqlTransactionType.Update, "TemplateAgreement", this.currentTemplateAgreement);
               }
 		    }
+        /// <summary>
+        /// Sets the template's VatText and VatPercent, which the orders read, from the Vat row of
+        /// the VatID that its save stored (as the bills join Vat for them).
+        /// </summary>
+        private void SaveTemplateVat(string template, string id)
+        {
+            SqlConnection connection = ConnectToDatabase(databaseConnection2);
+            try
+            {
+                SqlCommand command = new SqlCommand("UPDATE Template" + template + " SET VatText = Vat.Text, VatPercent = Vat.Vat FROM Template" + template + ", Vat WHERE Vat.VatID = Template" + template + ".VatID AND Template" + template + ".Template" + template + "ID = @ID", connection);
+                command.Parameters.AddWithValue("@ID", id ?? "");
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+            catch (SqlException ex)
+            {
+                SqlExceptionError(ex);
+            }
+            finally
+            {
+                connection.Close();
+            }
+        }
         /// <summary>
         /// Loads the first selected item in the list view, matched by its number text. It does
         /// nothing when the list is empty or nothing is selected.
