@@ -211,7 +211,7 @@ namespace Ekonomi
 
                 string sqlString = "";
 
-                sqlString = "SELECT OrderAgreementID FROM OrderAgreement WHERE Active = 'True'" + strDynamicWhereSearchQuery;
+                sqlString = "SELECT OrderAgreement.OrderAgreementID FROM OrderAgreement, Customer, TemplateAgreement WHERE Customer.CustomerID = OrderAgreement.CustomerID AND TemplateAgreement.TemplateAgreementID = OrderAgreement.TemplateAgreementID AND OrderAgreement.Active = 'True'" + strDynamicWhereSearchQuery;
 
                 dataCommand.CommandText = String.Format(sqlString, Name);
 
