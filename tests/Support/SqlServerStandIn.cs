@@ -35,6 +35,18 @@ namespace Tests.Support
 
         static int Start()
         {
+            int free = Start("", out server);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Stop();
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => Stop();
+            return free;
+        }
+
+        /// <summary>
+        /// Starts a stand-in of its own on a free port, whose login with no AttachDbFilename opens
+        /// defaultDatabase (empty: none), and returns its port; the caller ends the process.
+        /// </summary>
+        public static int Start(string defaultDatabase, out Process process)
+        {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (dir != null && !Directory.Exists(Path.Combine(dir.FullName, "stubs", "SqlServer"))) dir = dir.Parent;
             if (dir == null) throw new InvalidOperationException("stubs/SqlServer not found above " + AppDomain.CurrentDomain.BaseDirectory);
@@ -43,13 +55,11 @@ namespace Tests.Support
             listener.Start();
             int free = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + free) { UseShellExecute = false });
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => Stop();
-            AppDomain.CurrentDomain.DomainUnload += (s, e) => Stop();
+            process = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + free + " \"" + defaultDatabase + "\"") { UseShellExecute = false });
             for (var until = DateTime.Now.AddSeconds(20); ; Thread.Sleep(100))
             {
                 try { using (var c = new TcpClient()) c.Connect(IPAddress.Loopback, free); return free; }
-                catch (SocketException) when (DateTime.Now < until && !server.HasExited) { }
+                catch (SocketException) when (DateTime.Now < until && !process.HasExited) { }
             }
         }
 
