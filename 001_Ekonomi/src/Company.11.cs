@@ -808,6 +808,8 @@ namespace Ekonomi
                 return;
             }
 
+            // LoadCompany below reads only some fields, so the last company's other fields are cleared first.
+            ClearFields();
             SqlConnection conn = new SqlConnection();
 
             try

@@ -780,6 +780,8 @@ namespace Ekonomi
         private void Company_FormClosing(object sender, FormClosingEventArgs e)
         {
             e.Cancel = true;
+            // The fields save when they are left, as a click on the close button leaves them.
+            buttonClose.Focus();
             CloseForm();
         }
 
