@@ -273,10 +273,12 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Hides the form; the main window keeps it for the next use.
+        /// Hides the form; the main window keeps it for the next use. Its result ends ShowDialog, under Mono too
+        /// (where hiding alone does not).
         /// </summary>
         public void CloseForm()
         {
+            this.DialogResult = DialogResult.OK;
             this.Visible = false;
         }
     }

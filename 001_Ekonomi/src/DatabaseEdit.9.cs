@@ -881,6 +881,9 @@ namespace Ekonomi
             table = new System.Data.DataTable();
             dataAdapter.Fill(table);
             bindingSource.DataSource = table;
+            // Bound again, as Mono's grid builds its columns only when it is bound, not when the source's data changes.
+            dataGridView.DataSource = null;
+            dataGridView.DataSource = bindingSource;
 
             // Resize the DataGridView columns to fit the newly loaded content.
             dataGridView.AutoResizeColumns(

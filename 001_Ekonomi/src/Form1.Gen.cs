@@ -403,11 +403,11 @@ namespace Ekonomi
 			}
 			string separator = "-";
 			// The company box is first set to the "all" entry, written between dashes. If the box
-			// does not accept that text and ends up empty, the first item is selected instead.
+			// does not accept that text and ends up empty, the first company after the blank entry is selected instead.
 			this.PrintBillForm.comboBoxCompany.Text = separator + this.strStandard_All + separator;
-			if (this.PrintBillForm.comboBoxCompany.Text == "" && this.PrintBillForm.comboBoxCompany.Items.Count > 0)
+			if (this.PrintBillForm.comboBoxCompany.Text == "" && this.PrintBillForm.comboBoxCompany.Items.Count > 1)
 			{
-				this.PrintBillForm.comboBoxCompany.SelectedItem = this.PrintBillForm.comboBoxCompany.Items[0];
+				this.PrintBillForm.comboBoxCompany.SelectedItem = this.PrintBillForm.comboBoxCompany.Items[1];
 			}
 			this.PrintBillForm.UpdateForm();
 			this.ProcessStop();

@@ -112,7 +112,7 @@ namespace Ekonomi {
 			this.groupBoxSearch.Controls.Add(this.labelNumberFrom);
 			this.groupBoxSearch.Controls.Add(this.labelCurrency);
 			this.groupBoxSearch.Controls.Add(this.comboBoxCurrency);
-			this.groupBoxSearch.Controls.Add(this.comboBoxCompany);
+			this.Controls.Add(this.comboBoxCompany);
 			this.groupBoxSearch.Controls.Add(this.dateTimePickerFrom);
 			this.groupBoxSearch.Controls.Add(this.dateTimePickerTo);
 			this.groupBoxSearch.Controls.Add(this.checkBoxExported);
