@@ -25,9 +25,20 @@ namespace Ekonomi
             {
                 form.WindowState = FormWindowState.Normal;
             }
+            // Windows activates a form within Show, so its Activated has run when the caller goes on to fill it; under
+            // Mono it comes with the window manager's answer, which is waited for here a short while.
+            bool activated = form.Visible;
+            EventHandler onActivated = (sender, e) => activated = true;
+            form.Activated += onActivated;
             form.Show();
             form.BringToFront();
             form.Focus();
+            for (int i = 0; i < 20 && !activated; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            form.Activated -= onActivated;
         }
 
         /// <summary>

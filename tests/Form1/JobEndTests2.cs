@@ -38,7 +38,8 @@ namespace Tests.Form1
             }
         }
 
-        // Print documents with one company: the company is chosen for the bill list given to printing, whose buttons then work.
+        // Print documents with one company, its window activated after Show as under Mono: the bills listed, the company chosen
+        // and the buttons working.
         [Fact]
         public void PrintDocumentsChoosesTheOnlyCompany()
         {
@@ -51,10 +52,11 @@ namespace Tests.Form1
                 w.Find<TabControl>("tabControlBill").SelectedTab = w.Find<TabPage>("tabPageBill");
                 w.Find<ListView>("listViewBill").Items.Add(new ListViewItem(new[] { "1001", "2024-01-01", "", "7", "Kund" }));
                 typeof(Ekonomi.Form1).GetMethod("PrintBillForm_UpdateCompanyLists", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(w.Form, null);
-                // Windows activates the form within Show, before the job fills it.
+                // The form is activated once Show has returned, as Mono's window manager answers.
                 var print = w.Find<Form>("PrintBillForm");
-                print.VisibleChanged += (s, e) => { if (print.Visible) w.Activate(print); };
+                print.VisibleChanged += (s, e) => { if (print.Visible) print.BeginInvoke(new Action(() => w.Activate(print))); };
                 w.Click("toolStripMenuItemPrintDocuments");
+                Assert.Equal("1001", Find<ListView>(print, "listViewPrint").Items.Cast<ListViewItem>().FirstOrDefault()?.Text);
                 Assert.Equal("Alfa", Find<ComboBox>(print, "comboBoxCompany").Text);
                 Assert.True(Find<Button>(print, "buttonSaveFile").Enabled, Said);
             }
