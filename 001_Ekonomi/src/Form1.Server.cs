@@ -110,6 +110,7 @@ namespace Ekonomi
             databaseConnection2.FileName = DeCryptString(values[1]);
             databaseConnection2.DataSource = DeCryptString(values[2]);
             databaseConnection2.IntegratedSecurity = DeCryptBool(values[3]);
+            databaseConnection2.WindowsAuthentication = databaseConnection2.IntegratedSecurity;
             databaseConnection2.UserInstance = DeCryptBool(values[4]);
             databaseConnection2.ConnectTimeOut = Convert.ToInt16(DeCryptString(values[5]));
             EksNet.databaseConnection = ConnectToDatabase(databaseConnection2);

@@ -446,17 +446,26 @@ namespace Tests.Form1
             }
         }
 
-        // Backup > Backup To File: the database is written to the file chosen in the save dialog.
+        // Backup > Backup To File on a connection that names no database file, as the shipped one (SQL authentication
+        // to the server's default database): the database is written to the file chosen in the save dialog.
         [Fact]
         public void BackupToFileWritesTheChosenFile()
         {
             using (var window = MainWindow.Start())
             {
-                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bak");
-                var save = window.Find<SaveFileDialog>("saveFileDialog");
-                using (MainWindow.Choose(save, file))
-                    window.Click("ToolStripMenuItemBackupToFile");
-                Assert.True(File.Exists(file), string.Join(" | ", MainWindow.Messages));
+                int port = SqlServerStandIn.Start(window.Database, out System.Diagnostics.Process server);
+                try
+                {
+                    object connection = window.Find<object>("databaseConnection2");
+                    connection.GetType().GetField("FileName").SetValue(connection, "");
+                    connection.GetType().GetField("DataSource").SetValue(connection, "127.0.0.1," + port);
+                    string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".bak");
+                    var save = window.Find<SaveFileDialog>("saveFileDialog");
+                    using (MainWindow.Choose(save, file))
+                        window.Click("ToolStripMenuItemBackupToFile");
+                    Assert.True(File.Exists(file), string.Join(" | ", MainWindow.Messages));
+                }
+                finally { server.Kill(); }
             }
         }
 
