@@ -3358,27 +3358,24 @@ namespace Ekonomi
             // 
             // dateTimePickerBillDateTo
             // 
-            this.dateTimePickerBillDateTo.Location = new System.Drawing.Point(200, 14);
+            this.dateTimePickerBillDateTo.Location = new System.Drawing.Point(264, 14);
             this.dateTimePickerBillDateTo.Name = "dateTimePickerBillDateTo";
-            this.dateTimePickerBillDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerBillDateTo.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerBillDateTo.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerBillDateTo.TabIndex = 10;
             // 
             // dateTimePickerBillDateFrom
             // 
             this.dateTimePickerBillDateFrom.Location = new System.Drawing.Point(66, 14);
             this.dateTimePickerBillDateFrom.Name = "dateTimePickerBillDateFrom";
-            this.dateTimePickerBillDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerBillDateFrom.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerBillDateFrom.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerBillDateFrom.TabIndex = 11;
             this.dateTimePickerBillDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerBillDateFrom_ValueChanged);
             // 
             // dateTimePickerBillDate
             // 
             this.dateTimePickerBillDate.Name = "dateTimePickerBillDate";
-            this.dateTimePickerBillDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerBillDate.Location = new System.Drawing.Point(571, 31);
-            this.dateTimePickerBillDate.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerBillDate.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerBillDate.TabIndex = 12;
             this.dateTimePickerBillDate.EnabledChanged += new System.EventHandler(this.dateTimePickerBillDate_EnabledChanged);
             this.dateTimePickerBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillDate_ValueChanged);
@@ -4110,7 +4107,7 @@ namespace Ekonomi
             // 
             // labelBillSearchDate
             // 
-            this.labelBillSearchDate.Location = new System.Drawing.Point(184, 17);
+            this.labelBillSearchDate.Location = new System.Drawing.Point(250, 17);
             this.labelBillSearchDate.Name = "labelBillSearchDate";
             this.labelBillSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillSearchDate.TabIndex = 0;
@@ -4222,7 +4219,7 @@ namespace Ekonomi
             // 
             // checkBoxBillSearchFinalised
             // 
-            this.checkBoxBillSearchFinalised.Location = new System.Drawing.Point(340, 16);
+            this.checkBoxBillSearchFinalised.Location = new System.Drawing.Point(460, 16);
             this.checkBoxBillSearchFinalised.Name = "checkBoxBillSearchFinalised";
             this.checkBoxBillSearchFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchFinalised.TabIndex = 1;
@@ -4268,7 +4265,7 @@ namespace Ekonomi
             // 
             // checkBoxBillSearchNotFinalised
             // 
-            this.checkBoxBillSearchNotFinalised.Location = new System.Drawing.Point(430, 16);
+            this.checkBoxBillSearchNotFinalised.Location = new System.Drawing.Point(550, 16);
             this.checkBoxBillSearchNotFinalised.Name = "checkBoxBillSearchNotFinalised";
             this.checkBoxBillSearchNotFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchNotFinalised.TabIndex = 4;
@@ -4320,9 +4317,8 @@ namespace Ekonomi
             // dateTimePickerBillPayDate
             // 
             this.dateTimePickerBillPayDate.Name = "dateTimePickerBillPayDate";
-            this.dateTimePickerBillPayDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerBillPayDate.Location = new System.Drawing.Point(571, 131);
-            this.dateTimePickerBillPayDate.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerBillPayDate.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerBillPayDate.TabIndex = 17;
             this.dateTimePickerBillPayDate.EnabledChanged += new System.EventHandler(this.dateTimePickerBillPayDate_EnabledChanged);
             this.dateTimePickerBillPayDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillPayDate_ValueChanged);
@@ -4643,8 +4639,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerPaymentDate.Location = new System.Drawing.Point(110, 15);
             this.dateTimePickerPaymentDate.Name = "dateTimePickerPaymentDate";
-            this.dateTimePickerPaymentDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerPaymentDate.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerPaymentDate.Size = new System.Drawing.Size(160, 20);
             this.dateTimePickerPaymentDate.TabIndex = 13;
             this.dateTimePickerPaymentDate.EnabledChanged += new System.EventHandler(this.dateTimePickerPaymentDate_EnabledChanged);
             this.dateTimePickerPaymentDate.ValueChanged += new System.EventHandler(this.dateTimePickerPaymentDate_ValueChanged);
@@ -4704,14 +4699,13 @@ namespace Ekonomi
             // 
             this.dateTimePickerPaymentDateFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerPaymentDateFrom.Name = "dateTimePickerPaymentDateFrom";
-            this.dateTimePickerPaymentDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerPaymentDateFrom.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerPaymentDateFrom.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerPaymentDateFrom.TabIndex = 17;
             this.dateTimePickerPaymentDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerPaymentDateFrom_ValueChanged);
             // 
             // checkBoxPaymentSearchFinalised
             // 
-            this.checkBoxPaymentSearchFinalised.Location = new System.Drawing.Point(340, 18);
+            this.checkBoxPaymentSearchFinalised.Location = new System.Drawing.Point(460, 18);
             this.checkBoxPaymentSearchFinalised.Name = "checkBoxPaymentSearchFinalised";
             this.checkBoxPaymentSearchFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentSearchFinalised.TabIndex = 2;
@@ -4721,7 +4715,7 @@ namespace Ekonomi
             // 
             // labelPaymentSearchDate
             // 
-            this.labelPaymentSearchDate.Location = new System.Drawing.Point(184, 19);
+            this.labelPaymentSearchDate.Location = new System.Drawing.Point(250, 19);
             this.labelPaymentSearchDate.Name = "labelPaymentSearchDate";
             this.labelPaymentSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelPaymentSearchDate.TabIndex = 3;
@@ -4730,7 +4724,7 @@ namespace Ekonomi
             // 
             // checkBoxPaymentSearchNotFinalised
             // 
-            this.checkBoxPaymentSearchNotFinalised.Location = new System.Drawing.Point(430, 18);
+            this.checkBoxPaymentSearchNotFinalised.Location = new System.Drawing.Point(550, 18);
             this.checkBoxPaymentSearchNotFinalised.Name = "checkBoxPaymentSearchNotFinalised";
             this.checkBoxPaymentSearchNotFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPaymentSearchNotFinalised.TabIndex = 4;
@@ -4740,10 +4734,9 @@ namespace Ekonomi
             // 
             // dateTimePickerPaymentDateTo
             // 
-            this.dateTimePickerPaymentDateTo.Location = new System.Drawing.Point(200, 16);
+            this.dateTimePickerPaymentDateTo.Location = new System.Drawing.Point(264, 16);
             this.dateTimePickerPaymentDateTo.Name = "dateTimePickerPaymentDateTo";
-            this.dateTimePickerPaymentDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerPaymentDateTo.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerPaymentDateTo.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerPaymentDateTo.TabIndex = 18;
             // 
             // labelPaymentToAccount
@@ -4901,7 +4894,7 @@ namespace Ekonomi
             // 
             // checkBoxBillSearchNotPaid
             // 
-            this.checkBoxBillSearchNotPaid.Location = new System.Drawing.Point(600, 16);
+            this.checkBoxBillSearchNotPaid.Location = new System.Drawing.Point(720, 16);
             this.checkBoxBillSearchNotPaid.Name = "checkBoxBillSearchNotPaid";
             this.checkBoxBillSearchNotPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchNotPaid.TabIndex = 5;
@@ -4911,7 +4904,7 @@ namespace Ekonomi
             // 
             // checkBoxBillSearchPaid
             // 
-            this.checkBoxBillSearchPaid.Location = new System.Drawing.Point(540, 16);
+            this.checkBoxBillSearchPaid.Location = new System.Drawing.Point(660, 16);
             this.checkBoxBillSearchPaid.Name = "checkBoxBillSearchPaid";
             this.checkBoxBillSearchPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillSearchPaid.TabIndex = 6;
@@ -6228,7 +6221,7 @@ namespace Ekonomi
             // 
             // checkBoxBillRemindSearchNotPaid
             // 
-            this.checkBoxBillRemindSearchNotPaid.Location = new System.Drawing.Point(400, 16);
+            this.checkBoxBillRemindSearchNotPaid.Location = new System.Drawing.Point(520, 16);
             this.checkBoxBillRemindSearchNotPaid.Name = "checkBoxBillRemindSearchNotPaid";
             this.checkBoxBillRemindSearchNotPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchNotPaid.TabIndex = 0;
@@ -6238,7 +6231,7 @@ namespace Ekonomi
             // 
             // checkBoxBillRemindSearchPaid
             // 
-            this.checkBoxBillRemindSearchPaid.Location = new System.Drawing.Point(340, 16);
+            this.checkBoxBillRemindSearchPaid.Location = new System.Drawing.Point(460, 16);
             this.checkBoxBillRemindSearchPaid.Name = "checkBoxBillRemindSearchPaid";
             this.checkBoxBillRemindSearchPaid.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchPaid.TabIndex = 1;
@@ -6259,14 +6252,13 @@ namespace Ekonomi
             // 
             this.dateTimePickerBillRemindDateFrom.Location = new System.Drawing.Point(66, 14);
             this.dateTimePickerBillRemindDateFrom.Name = "dateTimePickerBillRemindDateFrom";
-            this.dateTimePickerBillRemindDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerBillRemindDateFrom.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerBillRemindDateFrom.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerBillRemindDateFrom.TabIndex = 2;
             this.dateTimePickerBillRemindDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerBillRemindDateFrom_ValueChanged);
             // 
             // labelBillRemindSearchDate
             // 
-            this.labelBillRemindSearchDate.Location = new System.Drawing.Point(184, 17);
+            this.labelBillRemindSearchDate.Location = new System.Drawing.Point(250, 17);
             this.labelBillRemindSearchDate.Name = "labelBillRemindSearchDate";
             this.labelBillRemindSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelBillRemindSearchDate.TabIndex = 3;
@@ -6275,10 +6267,9 @@ namespace Ekonomi
             // 
             // dateTimePickerBillRemindDateTo
             // 
-            this.dateTimePickerBillRemindDateTo.Location = new System.Drawing.Point(200, 14);
+            this.dateTimePickerBillRemindDateTo.Location = new System.Drawing.Point(264, 14);
             this.dateTimePickerBillRemindDateTo.Name = "dateTimePickerBillRemindDateTo";
-            this.dateTimePickerBillRemindDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerBillRemindDateTo.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerBillRemindDateTo.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerBillRemindDateTo.TabIndex = 3;
             // 
             // buttonBillRemindCustomer
@@ -6329,8 +6320,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerBillRemindDate.Location = new System.Drawing.Point(100, 15);
             this.dateTimePickerBillRemindDate.Name = "dateTimePickerBillRemindDate";
-            this.dateTimePickerBillRemindDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerBillRemindDate.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerBillRemindDate.Size = new System.Drawing.Size(155, 20);
             this.dateTimePickerBillRemindDate.TabIndex = 9;
             this.dateTimePickerBillRemindDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillRemindDate_ValueChanged);
             // 
@@ -6467,8 +6457,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerBillRemindDueDate.Location = new System.Drawing.Point(100, 38);
             this.dateTimePickerBillRemindDueDate.Name = "dateTimePickerBillRemindDueDate";
-            this.dateTimePickerBillRemindDueDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerBillRemindDueDate.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerBillRemindDueDate.Size = new System.Drawing.Size(155, 20);
             this.dateTimePickerBillRemindDueDate.TabIndex = 22;
             this.dateTimePickerBillRemindDueDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillRemindDueDate_ValueChanged);
             // 
@@ -6562,7 +6551,7 @@ namespace Ekonomi
             // 
             // checkBoxBillRemindSearchNotBilled
             // 
-            this.checkBoxBillRemindSearchNotBilled.Location = new System.Drawing.Point(550, 16);
+            this.checkBoxBillRemindSearchNotBilled.Location = new System.Drawing.Point(670, 16);
             this.checkBoxBillRemindSearchNotBilled.Name = "checkBoxBillRemindSearchNotBilled";
             this.checkBoxBillRemindSearchNotBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchNotBilled.TabIndex = 5;
@@ -6572,7 +6561,7 @@ namespace Ekonomi
             // 
             // checkBoxBillRemindSearchBilled
             // 
-            this.checkBoxBillRemindSearchBilled.Location = new System.Drawing.Point(480, 16);
+            this.checkBoxBillRemindSearchBilled.Location = new System.Drawing.Point(600, 16);
             this.checkBoxBillRemindSearchBilled.Name = "checkBoxBillRemindSearchBilled";
             this.checkBoxBillRemindSearchBilled.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindSearchBilled.TabIndex = 6;
@@ -6775,9 +6764,8 @@ namespace Ekonomi
             // dateTimePickerCreditBillDate
             // 
             this.dateTimePickerCreditBillDate.Name = "dateTimePickerCreditBillDate";
-            this.dateTimePickerCreditBillDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerCreditBillDate.Location = new System.Drawing.Point(569, 35);
-            this.dateTimePickerCreditBillDate.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerCreditBillDate.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerCreditBillDate.TabIndex = 16;
             this.dateTimePickerCreditBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerCreditBillDate_ValueChanged);
             // 
@@ -6884,15 +6872,14 @@ namespace Ekonomi
             // 
             // dateTimePickerCreditBillDateTo
             // 
-            this.dateTimePickerCreditBillDateTo.Location = new System.Drawing.Point(200, 16);
+            this.dateTimePickerCreditBillDateTo.Location = new System.Drawing.Point(264, 16);
             this.dateTimePickerCreditBillDateTo.Name = "dateTimePickerCreditBillDateTo";
-            this.dateTimePickerCreditBillDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerCreditBillDateTo.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerCreditBillDateTo.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerCreditBillDateTo.TabIndex = 20;
             // 
             // labelCreditBillSearchDate
             // 
-            this.labelCreditBillSearchDate.Location = new System.Drawing.Point(184, 19);
+            this.labelCreditBillSearchDate.Location = new System.Drawing.Point(250, 19);
             this.labelCreditBillSearchDate.Name = "labelCreditBillSearchDate";
             this.labelCreditBillSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelCreditBillSearchDate.TabIndex = 1;
@@ -6903,8 +6890,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerCreditBillDateFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerCreditBillDateFrom.Name = "dateTimePickerCreditBillDateFrom";
-            this.dateTimePickerCreditBillDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerCreditBillDateFrom.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerCreditBillDateFrom.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerCreditBillDateFrom.TabIndex = 21;
             this.dateTimePickerCreditBillDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerCreditBillDateFrom_ValueChanged);
             // 
@@ -7576,15 +7562,14 @@ namespace Ekonomi
             // 
             // dateTimePickerImportTo
             // 
-            this.dateTimePickerImportTo.Location = new System.Drawing.Point(200, 16);
+            this.dateTimePickerImportTo.Location = new System.Drawing.Point(264, 16);
             this.dateTimePickerImportTo.Name = "dateTimePickerImportTo";
-            this.dateTimePickerImportTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerImportTo.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerImportTo.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerImportTo.TabIndex = 3;
             // 
             // labelImportSearchDate
             // 
-            this.labelImportSearchDate.Location = new System.Drawing.Point(184, 19);
+            this.labelImportSearchDate.Location = new System.Drawing.Point(250, 19);
             this.labelImportSearchDate.Name = "labelImportSearchDate";
             this.labelImportSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelImportSearchDate.TabIndex = 1;
@@ -7595,8 +7580,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerImportFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerImportFrom.Name = "dateTimePickerImportFrom";
-            this.dateTimePickerImportFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerImportFrom.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerImportFrom.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerImportFrom.TabIndex = 4;
             this.dateTimePickerImportFrom.ValueChanged += new System.EventHandler(this.dateTimePickerImportFrom_ValueChanged);
             // 
@@ -7868,9 +7852,8 @@ namespace Ekonomi
             // dateTimePickerBillDueDate
             // 
             this.dateTimePickerBillDueDate.Name = "dateTimePickerBillDueDate";
-            this.dateTimePickerBillDueDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dateTimePickerBillDueDate.Location = new System.Drawing.Point(571, 54);
-            this.dateTimePickerBillDueDate.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerBillDueDate.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerBillDueDate.TabIndex = 48;
             this.dateTimePickerBillDueDate.EnabledChanged += new System.EventHandler(this.dateTimePickerBillDueDate_EnabledChanged);
             this.dateTimePickerBillDueDate.ValueChanged += new System.EventHandler(this.dateTimePickerBillDueDate_ValueChanged);
@@ -10919,7 +10902,7 @@ namespace Ekonomi
             // 
             // checkBoxOfferTerminated
             // 
-            this.checkBoxOfferTerminated.Location = new System.Drawing.Point(240, 69);
+            this.checkBoxOfferTerminated.Location = new System.Drawing.Point(250, 69);
             this.checkBoxOfferTerminated.Name = "checkBoxOfferTerminated";
             this.checkBoxOfferTerminated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOfferTerminated.TabIndex = 13;
@@ -10944,7 +10927,7 @@ namespace Ekonomi
             // 
             // checkBoxOfferFinalised
             // 
-            this.checkBoxOfferFinalised.Location = new System.Drawing.Point(240, 45);
+            this.checkBoxOfferFinalised.Location = new System.Drawing.Point(250, 45);
             this.checkBoxOfferFinalised.Name = "checkBoxOfferFinalised";
             this.checkBoxOfferFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxOfferFinalised.TabIndex = 16;
@@ -10955,8 +10938,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerOfferDate.Location = new System.Drawing.Point(94, 69);
             this.dateTimePickerOfferDate.Name = "dateTimePickerOfferDate";
-            this.dateTimePickerOfferDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerOfferDate.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerOfferDate.Size = new System.Drawing.Size(150, 20);
             this.dateTimePickerOfferDate.TabIndex = 17;
             // 
             // labelOfferDate
@@ -11185,8 +11167,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerOfferSearchDateFrom.Location = new System.Drawing.Point(66, 16);
             this.dateTimePickerOfferSearchDateFrom.Name = "dateTimePickerOfferSearchDateFrom";
-            this.dateTimePickerOfferSearchDateFrom.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerOfferSearchDateFrom.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerOfferSearchDateFrom.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerOfferSearchDateFrom.TabIndex = 3;
             // 
             // buttonOfferSearch
@@ -11199,7 +11180,7 @@ namespace Ekonomi
             // 
             // labelOfferSearch
             // 
-            this.labelOfferSearch.Location = new System.Drawing.Point(184, 19);
+            this.labelOfferSearch.Location = new System.Drawing.Point(250, 19);
             this.labelOfferSearch.Name = "labelOfferSearch";
             this.labelOfferSearch.Size = new System.Drawing.Size(100, 13);
             this.labelOfferSearch.TabIndex = 5;
@@ -11208,10 +11189,9 @@ namespace Ekonomi
             // 
             // dateTimePickerOfferSearchDateTo
             // 
-            this.dateTimePickerOfferSearchDateTo.Location = new System.Drawing.Point(200, 16);
+            this.dateTimePickerOfferSearchDateTo.Location = new System.Drawing.Point(264, 16);
             this.dateTimePickerOfferSearchDateTo.Name = "dateTimePickerOfferSearchDateTo";
-            this.dateTimePickerOfferSearchDateTo.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerOfferSearchDateTo.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerOfferSearchDateTo.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerOfferSearchDateTo.TabIndex = 6;
             // 
             // listViewOffer
@@ -11290,8 +11270,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerOfferDueDate.Location = new System.Drawing.Point(94, 93);
             this.dateTimePickerOfferDueDate.Name = "dateTimePickerOfferDueDate";
-            this.dateTimePickerOfferDueDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerOfferDueDate.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerOfferDueDate.Size = new System.Drawing.Size(150, 20);
             this.dateTimePickerOfferDueDate.TabIndex = 30;
             this.dateTimePickerOfferDueDate.ValueChanged += new System.EventHandler(this.dateTimePickerOfferDueDate_ValueChanged);
             // 
@@ -11808,8 +11787,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerOfferDeliveryDate.Location = new System.Drawing.Point(94, 117);
             this.dateTimePickerOfferDeliveryDate.Name = "dateTimePickerOfferDeliveryDate";
-            this.dateTimePickerOfferDeliveryDate.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.dateTimePickerOfferDeliveryDate.Size = new System.Drawing.Size(110, 20);
+            this.dateTimePickerOfferDeliveryDate.Size = new System.Drawing.Size(150, 20);
             this.dateTimePickerOfferDeliveryDate.TabIndex = 38;
             this.dateTimePickerOfferDeliveryDate.ValueChanged += new System.EventHandler(this.dateTimePickerOfferDeliveryDate_ValueChanged);
             // 
