@@ -263,20 +263,14 @@ namespace Tests.Part5
             }
         }
 
-        // File > File Settings shows the application files window; Language, answered Yes, reports that its helper
-        // program is missing and the main window stays open.
+        // File > File Settings shows the application files window (Language: Form1.MenuJobTests).
         [Fact]
-        public void FileSettingsAndLanguageMenus()
+        public void FileSettingsMenu()
         {
             using (var window = MainWindow.Start())
             {
                 window.Click("toolStripMenuItemFileSettings");
                 Assert.True(window.Find<Form>("ApplicationFilesForm").Visible, Said);
-                int before = MainWindow.Messages.Count;
-                window.Answer = DialogResult.Yes;
-                window.Click("toolStripMenuItemLanguage");
-                Until(() => MainWindow.Messages.Count >= before + 2, 2000);
-                Assert.True(MainWindow.Messages.Count == before + 2 && window.Form.Visible && !window.Form.IsDisposed, Said);
             }
         }
 
