@@ -1416,6 +1416,9 @@ namespace Ekonomi
             comboBoxCustomerSearchNameTo.Items.Add("Ö");
             comboBoxCustomerSearchNameFrom.Items.Add("Ø");
             comboBoxCustomerSearchNameTo.Items.Add("Ø");
+            // The customer search modes that addtoquery compares against; "Exakt Fras" is its literal.
+            comboBoxCustomerSearch.Items.AddRange(new object[] { strSearchContainsAll, strSearchContainsPart, "Exakt Fras", strSearchStartsWith, strSearchEndsWith });
+            comboBoxCustomerSearch.SelectedIndex = 0;
             TempText("S6");
 
             // The customer search covers the last month. Its "to" minimums follow the "from"

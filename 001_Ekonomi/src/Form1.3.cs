@@ -236,6 +236,10 @@ namespace Ekonomi {
 			strStandard_StoredFileDirectory = "";
 			strStandard_CreatedFiles = "";
 			strStandard_None = "";
+			strSearchContainsAll = "";
+			strSearchContainsPart = "";
+			strSearchStartsWith = "";
+			strSearchEndsWith = "";
 
 			#region Language parameters
 			// Only "en", "no", "de" and "fi" are matched. Any other value, including an empty one,
@@ -309,6 +313,10 @@ namespace Ekonomi {
 				strStandard_StoredFileDirectory = "Stored file system";
 				strStandard_CreatedFiles = "Created files";
 				strStandard_None = "--None---";
+				strSearchContainsAll = "Contains all words";
+				strSearchContainsPart = "Contains any word";
+				strSearchStartsWith = "Starts with";
+				strSearchEndsWith = "Ends with";
 			} else if (selectedLanguage == "no") {
 				strStandard_CustomerName = "Kundenavn";
 				strStandard_CustomerNumber = "Kundenummer";
@@ -374,6 +382,10 @@ namespace Ekonomi {
 				strStandard_StoredFileDirectory = "Lagret i filsystem";
 				strStandard_CreatedFiles = "Opprettede filer";
 				strStandard_None = "---Ingen---";
+				strSearchContainsAll = "Inneholder alle ord";
+				strSearchContainsPart = "Inneholder noen av ordene";
+				strSearchStartsWith = "Starter med";
+				strSearchEndsWith = "Slutter med";
 			} else if (selectedLanguage == "de") {
 				strStandard_CustomerName = "Kundenavn";
 				strStandard_CustomerNumber = "Kundenummer";
@@ -439,6 +451,10 @@ namespace Ekonomi {
 				strStandard_StoredFileDirectory = "Gemt i filsystem";
 				strStandard_CreatedFiles = "Oprettede filer";
 				strStandard_None = "---Ingen---";
+				strSearchContainsAll = "Indeholder alle ord";
+				strSearchContainsPart = "Indeholder et af ordene";
+				strSearchStartsWith = "Starter med";
+				strSearchEndsWith = "Slutter med";
 			} else if (selectedLanguage == "fi") {
 				strStandard_CustomerName = "Asiakkaan nimi";
 				strStandard_CustomerNumber = "Asiakasnumero";
@@ -504,6 +520,10 @@ namespace Ekonomi {
 				strStandard_StoredFileDirectory = "Tallennettu tiedostojärjestelmä";
 				strStandard_CreatedFiles = "Luotu tiedosto";
 				strStandard_None = "---Ei mitään---";
+				strSearchContainsAll = "Sisältää kaikki sanat";
+				strSearchContainsPart = "Sisältää jonkin sanoista";
+				strSearchStartsWith = "Alkaa";
+				strSearchEndsWith = "Päättyy";
 			} else {
 				strStandard_CustomerName = "Kundnamn";
 				strStandard_CustomerNumber = "Kundnummer";
@@ -569,6 +589,10 @@ namespace Ekonomi {
 				strStandard_StoredFileDirectory = "Lagrad på filsystem";
 				strStandard_CreatedFiles = "Skapade filer";
 				strStandard_None = "--Ingen--";
+				strSearchContainsAll = "Innehåller alla ord";
+				strSearchContainsPart = "Innehåller något ord";
+				strSearchStartsWith = "Börjar med";
+				strSearchEndsWith = "Slutar med";
 			}
 			#endregion
 
