@@ -8139,6 +8139,7 @@ namespace Ekonomi
             this.ToolStripMenuItemListViewExport,
             this.ToolStripMenuItemShow,
             this.ToolStripMenuItemSum,
+            this.StripMenuItemOrder,
             this.toolStripComboBoxShowToolTipListView});
             this.contextMenuStripListView.Name = "contextMenuStripListView";
             this.contextMenuStripListView.Opening += new System.ComponentModel.CancelEventHandler(this.contextMenuStripListView_Opening);
@@ -12392,6 +12393,7 @@ namespace Ekonomi
             // 
             this.toolStripMenuItemStockTransaction.Name = "toolStripMenuItemStockTransaction";
             this.toolStripMenuItemStockTransaction.Text = "Stock Transaction";
+            this.toolStripMenuItemStockTransaction.Click += new System.EventHandler(this.toolStripMenuItemStockDescription_Click);
             // 
             // columnHeader165
             // 
@@ -12491,7 +12493,8 @@ namespace Ekonomi
             // 
             this.StripMenuItemOrder.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ToolStripMenuItemOrderAddToCustomer,
-            this.ToolStripMenuItemOrderAddToBill});
+            this.ToolStripMenuItemOrderAddToBill,
+            this.ToolStripMenuItemOrderAddToBillRemind});
             this.StripMenuItemOrder.Name = "StripMenuItemOrder";
             this.StripMenuItemOrder.Text = "Order";
             // 
@@ -12503,8 +12506,6 @@ namespace Ekonomi
             // 
             // ToolStripMenuItemOrderAddToBill
             // 
-            this.ToolStripMenuItemOrderAddToBill.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.ToolStripMenuItemOrderAddToBillRemind});
             this.ToolStripMenuItemOrderAddToBill.Name = "ToolStripMenuItemOrderAddToBill";
             this.ToolStripMenuItemOrderAddToBill.Text = "Order Add To Bill";
             this.ToolStripMenuItemOrderAddToBill.Click += new System.EventHandler(this.ToolStripMenuItemAddOrderToBill_Click);
@@ -15035,7 +15036,6 @@ namespace Ekonomi
             this.toolStripMenuItemImport,
             this.toolStripMenuItemStockTransaction,
             this.toolStripMenuItemProcessButtons,
-            this.StripMenuItemOrder,
             this.toolStripMenuItemRefresh,
             this.toolStripMenuItemCustomerList,
             this.toolStripMenuItemTextDocument,

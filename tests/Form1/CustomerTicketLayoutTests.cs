@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Form1
 {
-    /// <summary>The customer search modes.</summary>
+    /// <summary>The customer search modes, and the order list's and the Tools menu's items that open their forms.</summary>
     public class CustomerTicketLayoutTests
     {
         static string Said => string.Join(" | ", MainWindow.Messages);
@@ -36,6 +36,35 @@ namespace Tests.Form1
                     var list = window.Find<ListView>("listViewCustomerList");
                     Assert.True(found == string.Join(" ", list.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(n => n)), mode + " " + text + ": " + string.Join(" ", list.Items.Cast<ListViewItem>().Select(i => i.Text)) + "; " + Said);
                 }
+            }
+        }
+
+        // The order list's context menu holds the Order items: Add to customer opens the add order form. The Tools
+        // menu's stock item opens the stock descriptions' list.
+        [Fact]
+        public void MenuItemsOpenTheirForms()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageOrder");
+                var list = window.Find<ListView>("listViewOrderService");
+                list.Items.Add("1").Selected = true;
+                typeof(Ekonomi.Form1).GetMethod("listViewOrderService_MouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(window.Form, new object[] { list, new MouseEventArgs(MouseButtons.Right, 1, 1, 1, 0) });
+                var menu = window.Find<ContextMenuStrip>("contextMenuStripListView");
+                var order = window.Find<ToolStripMenuItem>("StripMenuItemOrder");
+                var add = window.Find<ToolStripMenuItem>("ToolStripMenuItemOrderAddToCustomer");
+                Assert.Same(menu, order.Owner);
+                Assert.True(order.Available && add.Available, order.Available + " " + add.Available + "; " + Said);
+                Assert.Contains(add, order.DropDownItems.Cast<ToolStripItem>());
+                menu.Close();
+                // The item is enabled under the licences that allow adding orders: its job runs behind that check.
+                typeof(Ekonomi.Form1).GetMethod("ToolStripMenuItemAddOrderToCustomer_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { add, EventArgs.Empty });
+                Assert.True(window.Find<Form>("AddOrderForm").Visible, "add order hidden; " + Said);
+                window.Find<Form>("AddOrderForm").Hide();
+                window.Activate(window.Form);
+                window.Click("toolStripMenuItemStockTransaction");
+                Assert.True(window.Find<Form>("StandardListForm").Visible, "list hidden; " + Said);
             }
         }
     }
