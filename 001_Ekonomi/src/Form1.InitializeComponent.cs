@@ -2092,19 +2092,19 @@ namespace Ekonomi
             // 
             // comboBoxCustomerCompany
             // 
-            this.comboBoxCustomerCompany.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxCustomerCompany.Location = new System.Drawing.Point(495, 6);
             this.comboBoxCustomerCompany.Name = "comboBoxCustomerCompany";
-            this.comboBoxCustomerCompany.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerCompany.Size = new System.Drawing.Size(264, 21);
             this.comboBoxCustomerCompany.TabIndex = 0;
             this.comboBoxCustomerCompany.TextChanged += new System.EventHandler(this.comboBoxCustomerCompany_TextChanged);
             // 
             // labelCustomerCompany
             // 
-            this.labelCustomerCompany.Location = new System.Drawing.Point(136, 20);
+            this.labelCustomerCompany.Location = new System.Drawing.Point(380, 9);
             this.labelCustomerCompany.Name = "labelCustomerCompany";
             this.labelCustomerCompany.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerCompany.TabIndex = 1;
-            this.labelCustomerCompany.Text = "Customer Company";
+            this.labelCustomerCompany.Text = "Company";
             this.labelCustomerCompany.AutoSize = true;
             // 
             // toolStripMenuItemSettings
@@ -2181,18 +2181,15 @@ namespace Ekonomi
             // 
             // groupBoxCustomerList
             // 
-            this.groupBoxCustomerList.Controls.Add(this.buttonCustomerListSearch);
             this.groupBoxCustomerList.Controls.Add(this.checkBoxCustomerListPriority);
             this.groupBoxCustomerList.Controls.Add(this.checkBoxCustomerListReturn);
             this.groupBoxCustomerList.Controls.Add(this.checkBoxCustomerListFinalised);
             this.groupBoxCustomerList.Controls.Add(this.checkBoxCustomerListIgnore);
-            this.groupBoxCustomerList.Controls.Add(this.buttonCustomerListGroups);
-            this.groupBoxCustomerList.Controls.Add(this.buttonCustomerListSearchClear);
             this.groupBoxCustomerList.Controls.Add(this.buttonCustomerListClear);
             this.groupBoxCustomerList.Controls.Add(this.buttonCustomerListSelect);
-            this.groupBoxCustomerList.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxCustomerList.Location = new System.Drawing.Point(6, 6);
             this.groupBoxCustomerList.Name = "groupBoxCustomerList";
-            this.groupBoxCustomerList.Size = new System.Drawing.Size(300, 200);
+            this.groupBoxCustomerList.Size = new System.Drawing.Size(300, 123);
             this.groupBoxCustomerList.TabIndex = 0;
             this.groupBoxCustomerList.Text = "Customer List";
             // 
@@ -2217,147 +2214,154 @@ namespace Ekonomi
             this.groupBoxCustomerSearch.Controls.Add(this.checkBoxCustomerSearchInactive);
             this.groupBoxCustomerSearch.Controls.Add(this.labelCustomerSearchGroup);
             this.groupBoxCustomerSearch.Controls.Add(this.labelCustomerSearchAssignedReference);
-            this.groupBoxCustomerSearch.Location = new System.Drawing.Point(266, 20);
+            this.groupBoxCustomerSearch.Controls.Add(this.comboBoxCustomerSearchGroup);
+            this.groupBoxCustomerSearch.Controls.Add(this.buttonCustomerListGroups);
+            this.groupBoxCustomerSearch.Controls.Add(this.comboBoxCustomerSearchAssignedReference);
+            this.groupBoxCustomerSearch.Controls.Add(this.buttonCustomerListSearchClear);
+            this.groupBoxCustomerSearch.Controls.Add(this.buttonCustomerListSearch);
+            this.groupBoxCustomerSearch.Location = new System.Drawing.Point(312, 6);
             this.groupBoxCustomerSearch.Name = "groupBoxCustomerSearch";
+            this.groupBoxCustomerSearch.Size = new System.Drawing.Size(898, 123);
             this.groupBoxCustomerSearch.TabIndex = 2;
             this.groupBoxCustomerSearch.Text = "Customer Search";
             // 
             // labelCustomerSearchModifiedTo
             // 
-            this.labelCustomerSearchModifiedTo.Location = new System.Drawing.Point(6, 20);
+            this.labelCustomerSearchModifiedTo.Location = new System.Drawing.Point(215, 97);
             this.labelCustomerSearchModifiedTo.Name = "labelCustomerSearchModifiedTo";
             this.labelCustomerSearchModifiedTo.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerSearchModifiedTo.TabIndex = 0;
-            this.labelCustomerSearchModifiedTo.Text = "Customer Search Modified To";
+            this.labelCustomerSearchModifiedTo.Text = "-";
             this.labelCustomerSearchModifiedTo.AutoSize = true;
             // 
             // dateTimePickerCustomerSearchModifiedTo
             // 
-            this.dateTimePickerCustomerSearchModifiedTo.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerCustomerSearchModifiedTo.Location = new System.Drawing.Point(230, 94);
             this.dateTimePickerCustomerSearchModifiedTo.Name = "dateTimePickerCustomerSearchModifiedTo";
-            this.dateTimePickerCustomerSearchModifiedTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCustomerSearchModifiedTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCustomerSearchModifiedTo.TabIndex = 1;
             // 
             // dateTimePickerCustomerSearchModifiedFrom
             // 
-            this.dateTimePickerCustomerSearchModifiedFrom.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerCustomerSearchModifiedFrom.Location = new System.Drawing.Point(100, 94);
             this.dateTimePickerCustomerSearchModifiedFrom.Name = "dateTimePickerCustomerSearchModifiedFrom";
-            this.dateTimePickerCustomerSearchModifiedFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCustomerSearchModifiedFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCustomerSearchModifiedFrom.TabIndex = 2;
             this.dateTimePickerCustomerSearchModifiedFrom.ValueChanged += new System.EventHandler(this.dateTimePickerCustomerSearchModifiedFrom_ValueChanged);
             // 
             // labelCustomerSearchCreatedTo
             // 
-            this.labelCustomerSearchCreatedTo.Location = new System.Drawing.Point(396, 20);
+            this.labelCustomerSearchCreatedTo.Location = new System.Drawing.Point(215, 71);
             this.labelCustomerSearchCreatedTo.Name = "labelCustomerSearchCreatedTo";
             this.labelCustomerSearchCreatedTo.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerSearchCreatedTo.TabIndex = 3;
-            this.labelCustomerSearchCreatedTo.Text = "Customer Search Created To";
+            this.labelCustomerSearchCreatedTo.Text = "-";
             this.labelCustomerSearchCreatedTo.AutoSize = true;
             // 
             // dateTimePickerCustomerSearchCreatedTo
             // 
-            this.dateTimePickerCustomerSearchCreatedTo.Location = new System.Drawing.Point(526, 20);
+            this.dateTimePickerCustomerSearchCreatedTo.Location = new System.Drawing.Point(230, 68);
             this.dateTimePickerCustomerSearchCreatedTo.Name = "dateTimePickerCustomerSearchCreatedTo";
-            this.dateTimePickerCustomerSearchCreatedTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCustomerSearchCreatedTo.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCustomerSearchCreatedTo.TabIndex = 4;
             // 
             // dateTimePickerCustomerSearchCreatedFrom
             // 
-            this.dateTimePickerCustomerSearchCreatedFrom.Location = new System.Drawing.Point(656, 20);
+            this.dateTimePickerCustomerSearchCreatedFrom.Location = new System.Drawing.Point(100, 68);
             this.dateTimePickerCustomerSearchCreatedFrom.Name = "dateTimePickerCustomerSearchCreatedFrom";
-            this.dateTimePickerCustomerSearchCreatedFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCustomerSearchCreatedFrom.Size = new System.Drawing.Size(110, 20);
             this.dateTimePickerCustomerSearchCreatedFrom.TabIndex = 5;
             this.dateTimePickerCustomerSearchCreatedFrom.ValueChanged += new System.EventHandler(this.dateTimePickerCustomerSearchCreatedFrom_ValueChanged);
             // 
             // textBoxCustomerSearchNumberFrom
             // 
-            this.textBoxCustomerSearchNumberFrom.Location = new System.Drawing.Point(6, 46);
+            this.textBoxCustomerSearchNumberFrom.Location = new System.Drawing.Point(100, 42);
             this.textBoxCustomerSearchNumberFrom.Name = "textBoxCustomerSearchNumberFrom";
-            this.textBoxCustomerSearchNumberFrom.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCustomerSearchNumberFrom.Size = new System.Drawing.Size(60, 20);
             this.textBoxCustomerSearchNumberFrom.TabIndex = 6;
             // 
             // checkBoxCustomerSearchNumber
             // 
-            this.checkBoxCustomerSearchNumber.Location = new System.Drawing.Point(136, 46);
+            this.checkBoxCustomerSearchNumber.Location = new System.Drawing.Point(6, 44);
             this.checkBoxCustomerSearchNumber.Name = "checkBoxCustomerSearchNumber";
             this.checkBoxCustomerSearchNumber.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerSearchNumber.TabIndex = 7;
-            this.checkBoxCustomerSearchNumber.Text = "Customer Search Number";
+            this.checkBoxCustomerSearchNumber.Text = "Number";
             this.checkBoxCustomerSearchNumber.AutoSize = true;
             // 
             // checkBoxCustomerSearchModified
             // 
-            this.checkBoxCustomerSearchModified.Location = new System.Drawing.Point(266, 46);
+            this.checkBoxCustomerSearchModified.Location = new System.Drawing.Point(6, 96);
             this.checkBoxCustomerSearchModified.Name = "checkBoxCustomerSearchModified";
             this.checkBoxCustomerSearchModified.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerSearchModified.TabIndex = 8;
-            this.checkBoxCustomerSearchModified.Text = "Customer Search Modified";
+            this.checkBoxCustomerSearchModified.Text = "Modified";
             this.checkBoxCustomerSearchModified.AutoSize = true;
             // 
             // checkBoxCustomerSearchCreated
             // 
-            this.checkBoxCustomerSearchCreated.Location = new System.Drawing.Point(396, 46);
+            this.checkBoxCustomerSearchCreated.Location = new System.Drawing.Point(6, 70);
             this.checkBoxCustomerSearchCreated.Name = "checkBoxCustomerSearchCreated";
             this.checkBoxCustomerSearchCreated.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerSearchCreated.TabIndex = 9;
-            this.checkBoxCustomerSearchCreated.Text = "Customer Search Created";
+            this.checkBoxCustomerSearchCreated.Text = "Created";
             this.checkBoxCustomerSearchCreated.AutoSize = true;
             // 
             // labelCustomerSearchNumber
             // 
-            this.labelCustomerSearchNumber.Location = new System.Drawing.Point(526, 46);
+            this.labelCustomerSearchNumber.Location = new System.Drawing.Point(165, 45);
             this.labelCustomerSearchNumber.Name = "labelCustomerSearchNumber";
             this.labelCustomerSearchNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerSearchNumber.TabIndex = 10;
-            this.labelCustomerSearchNumber.Text = "Customer Search Number";
+            this.labelCustomerSearchNumber.Text = "-";
             this.labelCustomerSearchNumber.AutoSize = true;
             // 
             // textBoxCustomerSearchNumberTo
             // 
-            this.textBoxCustomerSearchNumberTo.Location = new System.Drawing.Point(656, 46);
+            this.textBoxCustomerSearchNumberTo.Location = new System.Drawing.Point(180, 42);
             this.textBoxCustomerSearchNumberTo.Name = "textBoxCustomerSearchNumberTo";
-            this.textBoxCustomerSearchNumberTo.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCustomerSearchNumberTo.Size = new System.Drawing.Size(60, 20);
             this.textBoxCustomerSearchNumberTo.TabIndex = 11;
             // 
             // buttonCustomerListSearch
             // 
+            this.buttonCustomerListSearch.Location = new System.Drawing.Point(803, 94);
             this.buttonCustomerListSearch.Name = "buttonCustomerListSearch";
-            this.buttonCustomerListSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerListSearch.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerListSearch.TabIndex = 0;
-            this.buttonCustomerListSearch.Text = "Customer List Search";
+            this.buttonCustomerListSearch.Text = "Search";
             this.buttonCustomerListSearch.Click += new System.EventHandler(this.buttonCustomerListSearch_Click);
             // 
             // comboBoxCustomerSearchNameTo
             // 
-            this.comboBoxCustomerSearchNameTo.Location = new System.Drawing.Point(6, 72);
+            this.comboBoxCustomerSearchNameTo.Location = new System.Drawing.Point(180, 16);
             this.comboBoxCustomerSearchNameTo.Name = "comboBoxCustomerSearchNameTo";
-            this.comboBoxCustomerSearchNameTo.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerSearchNameTo.Size = new System.Drawing.Size(60, 21);
             this.comboBoxCustomerSearchNameTo.TabIndex = 12;
             // 
             // labelCustomerSearchName
             // 
-            this.labelCustomerSearchName.Location = new System.Drawing.Point(136, 72);
+            this.labelCustomerSearchName.Location = new System.Drawing.Point(165, 19);
             this.labelCustomerSearchName.Name = "labelCustomerSearchName";
             this.labelCustomerSearchName.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerSearchName.TabIndex = 13;
-            this.labelCustomerSearchName.Text = "Customer Search Name";
+            this.labelCustomerSearchName.Text = "-";
             this.labelCustomerSearchName.AutoSize = true;
             // 
             // comboBoxCustomerSearchNameFrom
             // 
-            this.comboBoxCustomerSearchNameFrom.Location = new System.Drawing.Point(266, 72);
+            this.comboBoxCustomerSearchNameFrom.Location = new System.Drawing.Point(100, 16);
             this.comboBoxCustomerSearchNameFrom.Name = "comboBoxCustomerSearchNameFrom";
-            this.comboBoxCustomerSearchNameFrom.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerSearchNameFrom.Size = new System.Drawing.Size(60, 21);
             this.comboBoxCustomerSearchNameFrom.TabIndex = 14;
             // 
             // checkBoxCustomerSearchName
             // 
-            this.checkBoxCustomerSearchName.Location = new System.Drawing.Point(396, 72);
+            this.checkBoxCustomerSearchName.Location = new System.Drawing.Point(6, 18);
             this.checkBoxCustomerSearchName.Name = "checkBoxCustomerSearchName";
             this.checkBoxCustomerSearchName.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerSearchName.TabIndex = 15;
-            this.checkBoxCustomerSearchName.Text = "Customer Search Name";
+            this.checkBoxCustomerSearchName.Text = "Name";
             this.checkBoxCustomerSearchName.AutoSize = true;
             // 
             // columnHeader4
@@ -3382,8 +3386,9 @@ namespace Ekonomi
             this.tabControlCustomerExpanded.Controls.Add(this.tabPageCustomerOverview);
             this.tabControlCustomerExpanded.Controls.Add(this.tabPageCustomerFiles);
             this.tabControlCustomerExpanded.Controls.Add(this.tabPageCustomerSale);
-            this.tabControlCustomerExpanded.Location = new System.Drawing.Point(396, 20);
+            this.tabControlCustomerExpanded.Location = new System.Drawing.Point(6, 390);
             this.tabControlCustomerExpanded.Name = "tabControlCustomerExpanded";
+            this.tabControlCustomerExpanded.Size = new System.Drawing.Size(1199, 438);
             this.tabControlCustomerExpanded.TabIndex = 3;
             this.tabControlCustomerExpanded.Selected += new System.Windows.Forms.TabControlEventHandler(this.tabControlCustomerOverview_Selected);
             // 
@@ -3404,8 +3409,6 @@ namespace Ekonomi
             this.tabPageCustomerYourReference.Controls.Add(this.labelYourReferenceName);
             this.tabPageCustomerYourReference.Controls.Add(this.listViewYourReference);
             this.tabPageCustomerYourReference.Controls.Add(this.textBoxYourReferenceName);
-            this.tabPageCustomerYourReference.Controls.Add(this.comboBoxCustomerYourReference);
-            this.tabPageCustomerYourReference.Controls.Add(this.labelCustomerYourReference);
             this.tabPageCustomerYourReference.Name = "tabPageCustomerYourReference";
             this.tabPageCustomerYourReference.TabIndex = 0;
             this.tabPageCustomerYourReference.Text = "Customer Your Reference";
@@ -3413,118 +3416,125 @@ namespace Ekonomi
             // 
             // comboBoxYourReferenceTitle
             // 
-            this.comboBoxYourReferenceTitle.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxYourReferenceTitle.Location = new System.Drawing.Point(420, 32);
             this.comboBoxYourReferenceTitle.Name = "comboBoxYourReferenceTitle";
-            this.comboBoxYourReferenceTitle.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxYourReferenceTitle.Size = new System.Drawing.Size(250, 20);
             this.comboBoxYourReferenceTitle.TabIndex = 0;
             this.comboBoxYourReferenceTitle.TextChanged += new System.EventHandler(this.comboBoxYourReferenceTitle_TextChanged);
             // 
             // labelYourReferenceTitle
             // 
-            this.labelYourReferenceTitle.Location = new System.Drawing.Point(136, 20);
+            this.labelYourReferenceTitle.Location = new System.Drawing.Point(325, 35);
             this.labelYourReferenceTitle.Name = "labelYourReferenceTitle";
             this.labelYourReferenceTitle.Size = new System.Drawing.Size(100, 13);
             this.labelYourReferenceTitle.TabIndex = 1;
-            this.labelYourReferenceTitle.Text = "Your Reference Title";
+            this.labelYourReferenceTitle.Text = "Title";
             this.labelYourReferenceTitle.AutoSize = true;
             // 
             // buttonYourReferenceDelete
             // 
+            this.buttonYourReferenceDelete.Location = new System.Drawing.Point(1101, 65);
             this.buttonYourReferenceDelete.Name = "buttonYourReferenceDelete";
-            this.buttonYourReferenceDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonYourReferenceDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonYourReferenceDelete.TabIndex = 2;
-            this.buttonYourReferenceDelete.Text = "Your Reference Delete";
+            this.buttonYourReferenceDelete.Text = "Delete";
             this.buttonYourReferenceDelete.Click += new System.EventHandler(this.buttonYourReferenceDelete_Click);
             // 
             // buttonYourReferenceClear
             // 
+            this.buttonYourReferenceClear.Location = new System.Drawing.Point(1101, 94);
             this.buttonYourReferenceClear.Name = "buttonYourReferenceClear";
-            this.buttonYourReferenceClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonYourReferenceClear.Size = new System.Drawing.Size(89, 23);
             this.buttonYourReferenceClear.TabIndex = 3;
-            this.buttonYourReferenceClear.Text = "Your Reference Clear";
+            this.buttonYourReferenceClear.Text = "Clear";
             this.buttonYourReferenceClear.Click += new System.EventHandler(this.buttonYourReferenceClear_Click);
             // 
             // buttonYourReferenceSaveChanges
             // 
+            this.buttonYourReferenceSaveChanges.Location = new System.Drawing.Point(1101, 36);
             this.buttonYourReferenceSaveChanges.Name = "buttonYourReferenceSaveChanges";
-            this.buttonYourReferenceSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonYourReferenceSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonYourReferenceSaveChanges.TabIndex = 4;
-            this.buttonYourReferenceSaveChanges.Text = "Your Reference Save Changes";
+            this.buttonYourReferenceSaveChanges.Text = "Save Changes";
             this.buttonYourReferenceSaveChanges.Click += new System.EventHandler(this.buttonYourReferenceSaveChanges_Click);
             // 
             // buttonYourReferenceSaveNew
             // 
+            this.buttonYourReferenceSaveNew.Location = new System.Drawing.Point(1101, 7);
             this.buttonYourReferenceSaveNew.Name = "buttonYourReferenceSaveNew";
-            this.buttonYourReferenceSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonYourReferenceSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonYourReferenceSaveNew.TabIndex = 5;
-            this.buttonYourReferenceSaveNew.Text = "Your Reference Save New";
+            this.buttonYourReferenceSaveNew.Text = "Save New";
             this.buttonYourReferenceSaveNew.Click += new System.EventHandler(this.buttonYourReferenceSaveNew_Click);
             // 
             // labelYourReferencePhone
             // 
-            this.labelYourReferencePhone.Location = new System.Drawing.Point(266, 20);
+            this.labelYourReferencePhone.Location = new System.Drawing.Point(325, 61);
             this.labelYourReferencePhone.Name = "labelYourReferencePhone";
             this.labelYourReferencePhone.Size = new System.Drawing.Size(100, 13);
             this.labelYourReferencePhone.TabIndex = 6;
-            this.labelYourReferencePhone.Text = "Your Reference Phone";
+            this.labelYourReferencePhone.Text = "Phone";
             this.labelYourReferencePhone.AutoSize = true;
             // 
             // textBoxYourReferencePhone
             // 
-            this.textBoxYourReferencePhone.Location = new System.Drawing.Point(396, 20);
+            this.textBoxYourReferencePhone.Location = new System.Drawing.Point(420, 58);
             this.textBoxYourReferencePhone.Name = "textBoxYourReferencePhone";
-            this.textBoxYourReferencePhone.Size = new System.Drawing.Size(100, 20);
+            this.textBoxYourReferencePhone.Size = new System.Drawing.Size(250, 20);
             this.textBoxYourReferencePhone.TabIndex = 7;
             this.textBoxYourReferencePhone.TextChanged += new System.EventHandler(this.textBoxYourReferencePhone_TextChanged);
             // 
             // labelYourReferenceEmail
             // 
-            this.labelYourReferenceEmail.Location = new System.Drawing.Point(526, 20);
+            this.labelYourReferenceEmail.Location = new System.Drawing.Point(680, 61);
             this.labelYourReferenceEmail.Name = "labelYourReferenceEmail";
             this.labelYourReferenceEmail.Size = new System.Drawing.Size(100, 13);
             this.labelYourReferenceEmail.TabIndex = 8;
-            this.labelYourReferenceEmail.Text = "Your Reference Email";
+            this.labelYourReferenceEmail.Text = "E-mail";
             this.labelYourReferenceEmail.AutoSize = true;
             // 
             // textBoxYourReferenceEmail
             // 
-            this.textBoxYourReferenceEmail.Location = new System.Drawing.Point(656, 20);
+            this.textBoxYourReferenceEmail.Location = new System.Drawing.Point(740, 58);
             this.textBoxYourReferenceEmail.Name = "textBoxYourReferenceEmail";
-            this.textBoxYourReferenceEmail.Size = new System.Drawing.Size(100, 20);
+            this.textBoxYourReferenceEmail.Size = new System.Drawing.Size(250, 20);
             this.textBoxYourReferenceEmail.TabIndex = 9;
             this.textBoxYourReferenceEmail.TextChanged += new System.EventHandler(this.textBoxYourReferenceEmail_TextChanged);
             // 
             // labelYourReferenceOther
             // 
-            this.labelYourReferenceOther.Location = new System.Drawing.Point(6, 46);
+            this.labelYourReferenceOther.Location = new System.Drawing.Point(325, 87);
             this.labelYourReferenceOther.Name = "labelYourReferenceOther";
             this.labelYourReferenceOther.Size = new System.Drawing.Size(100, 13);
             this.labelYourReferenceOther.TabIndex = 10;
-            this.labelYourReferenceOther.Text = "Your Reference Other";
+            this.labelYourReferenceOther.Text = "Other";
             this.labelYourReferenceOther.AutoSize = true;
             // 
             // textBoxYourReferenceOther
             // 
-            this.textBoxYourReferenceOther.Location = new System.Drawing.Point(136, 46);
+            this.textBoxYourReferenceOther.Location = new System.Drawing.Point(420, 84);
             this.textBoxYourReferenceOther.Name = "textBoxYourReferenceOther";
+            this.textBoxYourReferenceOther.Multiline = true;
+            this.textBoxYourReferenceOther.Size = new System.Drawing.Size(667, 313);
             this.textBoxYourReferenceOther.TabIndex = 11;
             this.textBoxYourReferenceOther.TextChanged += new System.EventHandler(this.textBoxYourReferenceOther_TextChanged);
             // 
             // labelYourReferenceName
             // 
-            this.labelYourReferenceName.Location = new System.Drawing.Point(266, 46);
+            this.labelYourReferenceName.Location = new System.Drawing.Point(325, 9);
             this.labelYourReferenceName.Name = "labelYourReferenceName";
             this.labelYourReferenceName.Size = new System.Drawing.Size(100, 13);
             this.labelYourReferenceName.TabIndex = 12;
-            this.labelYourReferenceName.Text = "Your Reference Name";
+            this.labelYourReferenceName.Text = "Name";
             this.labelYourReferenceName.AutoSize = true;
             // 
             // listViewYourReference
             // 
             this.listViewYourReference.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeaderYourReferenceName});
-            this.listViewYourReference.Location = new System.Drawing.Point(396, 46);
+            this.listViewYourReference.Location = new System.Drawing.Point(6, 6);
             this.listViewYourReference.Name = "listViewYourReference";
+            this.listViewYourReference.Size = new System.Drawing.Size(310, 406);
             this.listViewYourReference.TabIndex = 13;
             this.listViewYourReference.View = System.Windows.Forms.View.Details;
             this.listViewYourReference.FullRowSelect = true;
@@ -3537,14 +3547,15 @@ namespace Ekonomi
             // 
             // textBoxYourReferenceName
             // 
-            this.textBoxYourReferenceName.Location = new System.Drawing.Point(526, 46);
+            this.textBoxYourReferenceName.Location = new System.Drawing.Point(420, 6);
             this.textBoxYourReferenceName.Name = "textBoxYourReferenceName";
-            this.textBoxYourReferenceName.Size = new System.Drawing.Size(100, 20);
+            this.textBoxYourReferenceName.Size = new System.Drawing.Size(250, 20);
             this.textBoxYourReferenceName.TabIndex = 14;
             this.textBoxYourReferenceName.TextChanged += new System.EventHandler(this.textBoxYourReferenceName_TextChanged);
             // 
             // tabPageTicket
             // 
+            this.tabPageTicket.Controls.Add(this.buttonCustomerTicketNew);
             this.tabPageTicket.Controls.Add(this.buttonTicketDelete);
             this.tabPageTicket.Controls.Add(this.buttonTicketClear);
             this.tabPageTicket.Controls.Add(this.buttonTicketSaveChanges);
@@ -3558,12 +3569,8 @@ namespace Ekonomi
             this.tabPageTicket.Controls.Add(this.dateTimePickerTicketFinalised);
             this.tabPageTicket.Controls.Add(this.checkBoxTicketFinalised);
             this.tabPageTicket.Controls.Add(this.labelTicketDate);
-            this.tabPageTicket.Controls.Add(this.groupBoxTicketNote);
-            this.tabPageTicket.Controls.Add(this.labelTicketCustomerNumber);
-            this.tabPageTicket.Controls.Add(this.labelTicketCustomerName);
-            this.tabPageTicket.Controls.Add(this.labelTicketOrganisationNumber);
-            this.tabPageTicket.Controls.Add(this.groupBoxTicketSearch);
             this.tabPageTicket.Controls.Add(this.comboBoxTicketYourReference);
+            this.tabPageTicket.Controls.Add(this.listViewTicket);
             this.tabPageTicket.Name = "tabPageTicket";
             this.tabPageTicket.TabIndex = 1;
             this.tabPageTicket.Text = "Ticket";
@@ -3571,73 +3578,73 @@ namespace Ekonomi
             // 
             // buttonTicketDelete
             // 
-            this.buttonTicketDelete.Location = new System.Drawing.Point(6, 20);
+            this.buttonTicketDelete.Location = new System.Drawing.Point(1101, 123);
             this.buttonTicketDelete.Name = "buttonTicketDelete";
-            this.buttonTicketDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonTicketDelete.TabIndex = 0;
-            this.buttonTicketDelete.Text = "Ticket Delete";
+            this.buttonTicketDelete.Text = "Delete";
             this.buttonTicketDelete.Click += new System.EventHandler(this.buttonTicketDelete_Click);
             // 
             // buttonTicketClear
             // 
-            this.buttonTicketClear.Location = new System.Drawing.Point(136, 20);
+            this.buttonTicketClear.Location = new System.Drawing.Point(1101, 94);
             this.buttonTicketClear.Name = "buttonTicketClear";
-            this.buttonTicketClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketClear.Size = new System.Drawing.Size(89, 23);
             this.buttonTicketClear.TabIndex = 1;
-            this.buttonTicketClear.Text = "Ticket Clear";
+            this.buttonTicketClear.Text = "Clear";
             this.buttonTicketClear.Click += new System.EventHandler(this.buttonTicketClear_Click);
             // 
             // buttonTicketSaveChanges
             // 
-            this.buttonTicketSaveChanges.Location = new System.Drawing.Point(266, 20);
+            this.buttonTicketSaveChanges.Location = new System.Drawing.Point(1101, 65);
             this.buttonTicketSaveChanges.Name = "buttonTicketSaveChanges";
-            this.buttonTicketSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonTicketSaveChanges.TabIndex = 2;
-            this.buttonTicketSaveChanges.Text = "Ticket Save Changes";
+            this.buttonTicketSaveChanges.Text = "Save Changes";
             this.buttonTicketSaveChanges.Click += new System.EventHandler(this.buttonTicketSaveChanges_Click);
             // 
             // buttonTicketSaveNew
             // 
-            this.buttonTicketSaveNew.Location = new System.Drawing.Point(396, 20);
+            this.buttonTicketSaveNew.Location = new System.Drawing.Point(1101, 36);
             this.buttonTicketSaveNew.Name = "buttonTicketSaveNew";
-            this.buttonTicketSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonTicketSaveNew.TabIndex = 3;
-            this.buttonTicketSaveNew.Text = "Ticket Save New";
+            this.buttonTicketSaveNew.Text = "Save New";
             this.buttonTicketSaveNew.Click += new System.EventHandler(this.buttonTicketSaveNew_Click);
             // 
             // comboBoxTicketTitle
             // 
-            this.comboBoxTicketTitle.Location = new System.Drawing.Point(526, 20);
+            this.comboBoxTicketTitle.Location = new System.Drawing.Point(100, 32);
             this.comboBoxTicketTitle.Name = "comboBoxTicketTitle";
-            this.comboBoxTicketTitle.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTicketTitle.Size = new System.Drawing.Size(500, 21);
             this.comboBoxTicketTitle.TabIndex = 4;
             this.comboBoxTicketTitle.TextChanged += new System.EventHandler(this.comboBoxTicketTitle_TextChanged);
             // 
             // labelTicketTitle
             // 
-            this.labelTicketTitle.Location = new System.Drawing.Point(656, 20);
+            this.labelTicketTitle.Location = new System.Drawing.Point(6, 35);
             this.labelTicketTitle.Name = "labelTicketTitle";
             this.labelTicketTitle.Size = new System.Drawing.Size(100, 13);
             this.labelTicketTitle.TabIndex = 5;
-            this.labelTicketTitle.Text = "Ticket Title";
+            this.labelTicketTitle.Text = "Title";
             this.labelTicketTitle.AutoSize = true;
             // 
             // labelTicketYourReference
             // 
-            this.labelTicketYourReference.Location = new System.Drawing.Point(6, 46);
+            this.labelTicketYourReference.Location = new System.Drawing.Point(6, 61);
             this.labelTicketYourReference.Name = "labelTicketYourReference";
             this.labelTicketYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelTicketYourReference.TabIndex = 6;
-            this.labelTicketYourReference.Text = "Ticket Your Reference";
+            this.labelTicketYourReference.Text = "Your reference";
             this.labelTicketYourReference.AutoSize = true;
             // 
             // labelTicketNumber
             // 
-            this.labelTicketNumber.Location = new System.Drawing.Point(136, 46);
+            this.labelTicketNumber.Location = new System.Drawing.Point(6, 9);
             this.labelTicketNumber.Name = "labelTicketNumber";
             this.labelTicketNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTicketNumber.TabIndex = 7;
-            this.labelTicketNumber.Text = "Ticket Number";
+            this.labelTicketNumber.Text = "Number";
             this.labelTicketNumber.AutoSize = true;
             // 
             // listViewTicket
@@ -3646,8 +3653,9 @@ namespace Ekonomi
             this.columnHeaderTicketNumber,
             this.columnHeaderTicketDate,
             this.columnHeaderTicketTitle});
-            this.listViewTicket.Location = new System.Drawing.Point(526, 20);
+            this.listViewTicket.Location = new System.Drawing.Point(6, 116);
             this.listViewTicket.Name = "listViewTicket";
+            this.listViewTicket.Size = new System.Drawing.Size(1087, 406);
             this.listViewTicket.TabIndex = 4;
             this.listViewTicket.View = System.Windows.Forms.View.Details;
             this.listViewTicket.FullRowSelect = true;
@@ -3671,43 +3679,43 @@ namespace Ekonomi
             // 
             // textBoxTicketNumber
             // 
-            this.textBoxTicketNumber.Location = new System.Drawing.Point(266, 46);
+            this.textBoxTicketNumber.Location = new System.Drawing.Point(100, 6);
             this.textBoxTicketNumber.Name = "textBoxTicketNumber";
             this.textBoxTicketNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxTicketNumber.TabIndex = 8;
             // 
             // dateTimePickerTicketDate
             // 
-            this.dateTimePickerTicketDate.Location = new System.Drawing.Point(396, 46);
+            this.dateTimePickerTicketDate.Location = new System.Drawing.Point(270, 6);
             this.dateTimePickerTicketDate.Name = "dateTimePickerTicketDate";
-            this.dateTimePickerTicketDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerTicketDate.Size = new System.Drawing.Size(120, 20);
             this.dateTimePickerTicketDate.TabIndex = 9;
             // 
             // dateTimePickerTicketFinalised
             // 
-            this.dateTimePickerTicketFinalised.Location = new System.Drawing.Point(526, 46);
+            this.dateTimePickerTicketFinalised.Location = new System.Drawing.Point(100, 85);
             this.dateTimePickerTicketFinalised.Name = "dateTimePickerTicketFinalised";
             this.dateTimePickerTicketFinalised.ValueChanged += new System.EventHandler(this.dateTimePickerTicketSolved_ValueChanged);
-            this.dateTimePickerTicketFinalised.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerTicketFinalised.Size = new System.Drawing.Size(120, 20);
             this.dateTimePickerTicketFinalised.TabIndex = 10;
             // 
             // checkBoxTicketFinalised
             // 
-            this.checkBoxTicketFinalised.Location = new System.Drawing.Point(656, 46);
+            this.checkBoxTicketFinalised.Location = new System.Drawing.Point(6, 87);
             this.checkBoxTicketFinalised.Name = "checkBoxTicketFinalised";
             this.checkBoxTicketFinalised.CheckedChanged += new System.EventHandler(this.checkBoxTicketSolved_CheckedChanged);
             this.checkBoxTicketFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTicketFinalised.TabIndex = 11;
-            this.checkBoxTicketFinalised.Text = "Ticket Finalised";
+            this.checkBoxTicketFinalised.Text = "Finalised";
             this.checkBoxTicketFinalised.AutoSize = true;
             // 
             // labelTicketDate
             // 
-            this.labelTicketDate.Location = new System.Drawing.Point(6, 72);
+            this.labelTicketDate.Location = new System.Drawing.Point(220, 9);
             this.labelTicketDate.Name = "labelTicketDate";
             this.labelTicketDate.Size = new System.Drawing.Size(100, 13);
             this.labelTicketDate.TabIndex = 12;
-            this.labelTicketDate.Text = "Ticket Date";
+            this.labelTicketDate.Text = "Date";
             this.labelTicketDate.AutoSize = true;
             // 
             // groupBoxCustomerBill
@@ -3732,108 +3740,126 @@ namespace Ekonomi
             this.groupBoxCustomerBill.Controls.Add(this.comboBoxCustomerBillFee);
             this.groupBoxCustomerBill.Controls.Add(this.checkBoxCustomerBillFee);
             this.groupBoxCustomerBill.Controls.Add(this.comboBoxCustomerBillCity);
-            this.groupBoxCustomerBill.Location = new System.Drawing.Point(656, 20);
+            this.groupBoxCustomerBill.Controls.Add(this.labelCustomerTerms);
+            this.groupBoxCustomerBill.Controls.Add(this.comboBoxCustomerTerms);
+            this.groupBoxCustomerBill.Controls.Add(this.labelCustomerDeliveryTerms);
+            this.groupBoxCustomerBill.Controls.Add(this.comboBoxCustomerDeliveryTerms);
+            this.groupBoxCustomerBill.Controls.Add(this.labelCustomerPrice);
+            this.groupBoxCustomerBill.Controls.Add(this.comboBoxCustomerPrice);
+            this.groupBoxCustomerBill.Controls.Add(this.labelCustomerYourReference);
+            this.groupBoxCustomerBill.Controls.Add(this.comboBoxCustomerYourReference);
+            this.groupBoxCustomerBill.Controls.Add(this.labelCustomerOurReference);
+            this.groupBoxCustomerBill.Controls.Add(this.comboBoxCustomerOurReference);
+            this.groupBoxCustomerBill.Controls.Add(this.checkBoxCustomerFee);
+            this.groupBoxCustomerBill.Controls.Add(this.checkBoxCustomerLateFee);
+            this.groupBoxCustomerBill.Controls.Add(this.checkBoxCustomerNoVat);
+            this.groupBoxCustomerBill.Controls.Add(this.comboBoxCustomerFee);
+            this.groupBoxCustomerBill.Controls.Add(this.comboBoxCustomerLateFee);
+            this.groupBoxCustomerBill.Location = new System.Drawing.Point(6, 216);
             this.groupBoxCustomerBill.Name = "groupBoxCustomerBill";
+            this.groupBoxCustomerBill.Size = new System.Drawing.Size(1201, 168);
             this.groupBoxCustomerBill.TabIndex = 5;
             this.groupBoxCustomerBill.Text = "Customer Bill";
             // 
             // comboBoxCustomerBillCountry
             // 
-            this.comboBoxCustomerBillCountry.Location = new System.Drawing.Point(6, 20);
+            this.comboBoxCustomerBillCountry.Location = new System.Drawing.Point(95, 112);
             this.comboBoxCustomerBillCountry.Name = "comboBoxCustomerBillCountry";
-            this.comboBoxCustomerBillCountry.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerBillCountry.Size = new System.Drawing.Size(185, 21);
             this.comboBoxCustomerBillCountry.TabIndex = 0;
             this.comboBoxCustomerBillCountry.Leave += new System.EventHandler(this.comboBoxCustomerBillCountry_Leave);
             this.comboBoxCustomerBillCountry.TextChanged += new System.EventHandler(this.comboBoxCustomerBillCountry_TextChanged);
             // 
             // textBoxCustomerBillZipCode
             // 
-            this.textBoxCustomerBillZipCode.Location = new System.Drawing.Point(136, 20);
+            this.textBoxCustomerBillZipCode.Location = new System.Drawing.Point(95, 88);
             this.textBoxCustomerBillZipCode.Name = "textBoxCustomerBillZipCode";
-            this.textBoxCustomerBillZipCode.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCustomerBillZipCode.Size = new System.Drawing.Size(55, 20);
             this.textBoxCustomerBillZipCode.TabIndex = 1;
             this.textBoxCustomerBillZipCode.Leave += new System.EventHandler(this.textBoxCustomerBillZipCode_Leave);
             this.textBoxCustomerBillZipCode.TextChanged += new System.EventHandler(this.textBoxCustomerBillZipCode_TextChanged);
             // 
             // textBoxCustomerBillAddress2
             // 
-            this.textBoxCustomerBillAddress2.Location = new System.Drawing.Point(266, 20);
+            this.textBoxCustomerBillAddress2.Location = new System.Drawing.Point(95, 64);
             this.textBoxCustomerBillAddress2.Name = "textBoxCustomerBillAddress2";
-            this.textBoxCustomerBillAddress2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCustomerBillAddress2.Size = new System.Drawing.Size(185, 20);
             this.textBoxCustomerBillAddress2.TabIndex = 2;
             this.textBoxCustomerBillAddress2.TextChanged += new System.EventHandler(this.textBoxCustomerBillAddress2_TextChanged);
             // 
             // textBoxCustomerBillAddress1
             // 
-            this.textBoxCustomerBillAddress1.Location = new System.Drawing.Point(396, 20);
+            this.textBoxCustomerBillAddress1.Location = new System.Drawing.Point(95, 40);
             this.textBoxCustomerBillAddress1.Name = "textBoxCustomerBillAddress1";
-            this.textBoxCustomerBillAddress1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCustomerBillAddress1.Size = new System.Drawing.Size(185, 20);
             this.textBoxCustomerBillAddress1.TabIndex = 3;
             this.textBoxCustomerBillAddress1.TextChanged += new System.EventHandler(this.textBoxCustomerBillAddress1_TextChanged);
             // 
             // labelCustomerBillCountry
             // 
-            this.labelCustomerBillCountry.Location = new System.Drawing.Point(526, 20);
+            this.labelCustomerBillCountry.Location = new System.Drawing.Point(8, 115);
             this.labelCustomerBillCountry.Name = "labelCustomerBillCountry";
             this.labelCustomerBillCountry.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerBillCountry.TabIndex = 4;
-            this.labelCustomerBillCountry.Text = "Customer Bill Country";
+            this.labelCustomerBillCountry.Text = "Country";
             this.labelCustomerBillCountry.AutoSize = true;
             // 
             // label4
             // 
-            this.label4.Location = new System.Drawing.Point(656, 20);
+            this.label4.Location = new System.Drawing.Point(8, 43);
             this.label4.Name = "label4";
             this.label4.Size = new System.Drawing.Size(100, 13);
             this.label4.TabIndex = 5;
-            this.label4.Text = "Label4";
+            this.label4.Text = "Address 1";
             this.label4.AutoSize = true;
             // 
             // label5
             // 
-            this.label5.Location = new System.Drawing.Point(6, 46);
+            this.label5.Location = new System.Drawing.Point(8, 67);
             this.label5.Name = "label5";
             this.label5.Size = new System.Drawing.Size(100, 13);
             this.label5.TabIndex = 6;
-            this.label5.Text = "Label5";
+            this.label5.Text = "Address 2";
             this.label5.AutoSize = true;
             // 
             // label6
             // 
-            this.label6.Location = new System.Drawing.Point(136, 46);
+            this.label6.Location = new System.Drawing.Point(8, 91);
             this.label6.Name = "label6";
             this.label6.Size = new System.Drawing.Size(100, 13);
             this.label6.TabIndex = 7;
-            this.label6.Text = "Label6";
+            this.label6.Text = "Zip code";
             this.label6.AutoSize = true;
             // 
             // label8
             // 
-            this.label8.Location = new System.Drawing.Point(266, 46);
+            this.label8.Location = new System.Drawing.Point(155, 91);
             this.label8.Name = "label8";
             this.label8.Size = new System.Drawing.Size(100, 13);
             this.label8.TabIndex = 8;
-            this.label8.Text = "Label8";
+            this.label8.Text = "City";
             this.label8.AutoSize = true;
             // 
             // comboBoxCustomerYourReference
             // 
-            this.comboBoxCustomerYourReference.Location = new System.Drawing.Point(656, 46);
+            this.comboBoxCustomerYourReference.Location = new System.Drawing.Point(400, 88);
             this.comboBoxCustomerYourReference.Name = "comboBoxCustomerYourReference";
+            this.comboBoxCustomerYourReference.Size = new System.Drawing.Size(210, 21);
             this.comboBoxCustomerYourReference.TabIndex = 15;
             this.comboBoxCustomerYourReference.TextChanged += new System.EventHandler(this.comboBoxCustomerYourReference_TextChanged);
             // 
             // labelCustomerYourReference
             // 
-            this.labelCustomerYourReference.Location = new System.Drawing.Point(6, 72);
+            this.labelCustomerYourReference.Location = new System.Drawing.Point(290, 91);
             this.labelCustomerYourReference.Name = "labelCustomerYourReference";
             this.labelCustomerYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerYourReference.TabIndex = 16;
-            this.labelCustomerYourReference.Text = "Customer Your Reference";
+            this.labelCustomerYourReference.Text = "Your reference";
             this.labelCustomerYourReference.AutoSize = true;
             // 
             // checkBoxCustomerNoVat
             // 
+            this.checkBoxCustomerNoVat.Location = new System.Drawing.Point(725, 139);
             this.checkBoxCustomerNoVat.Name = "checkBoxCustomerNoVat";
             this.checkBoxCustomerNoVat.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerNoVat.TabIndex = 6;
@@ -3843,7 +3869,7 @@ namespace Ekonomi
             // 
             // checkBoxCustomerBillSameAddress
             // 
-            this.checkBoxCustomerBillSameAddress.Location = new System.Drawing.Point(396, 46);
+            this.checkBoxCustomerBillSameAddress.Location = new System.Drawing.Point(8, 139);
             this.checkBoxCustomerBillSameAddress.Name = "checkBoxCustomerBillSameAddress";
             this.checkBoxCustomerBillSameAddress.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerBillSameAddress.TabIndex = 9;
@@ -4062,12 +4088,15 @@ namespace Ekonomi
             // 
             // dateTimePickerCustomerBillDate
             // 
+            this.dateTimePickerCustomerBillDate.Location = new System.Drawing.Point(862, 41);
             this.dateTimePickerCustomerBillDate.Name = "dateTimePickerCustomerBillDate";
+            this.dateTimePickerCustomerBillDate.Size = new System.Drawing.Size(200, 20);
             this.dateTimePickerCustomerBillDate.TabIndex = 10;
             this.dateTimePickerCustomerBillDate.ValueChanged += new System.EventHandler(this.dateTimePickerCustomerBillDate_ValueChanged);
             // 
             // labelCustomerBillDate
             // 
+            this.labelCustomerBillDate.Location = new System.Drawing.Point(723, 45);
             this.labelCustomerBillDate.Name = "labelCustomerBillDate";
             this.labelCustomerBillDate.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerBillDate.TabIndex = 11;
@@ -4076,6 +4105,7 @@ namespace Ekonomi
             // 
             // labelCustomerBillIntervall
             // 
+            this.labelCustomerBillIntervall.Location = new System.Drawing.Point(971, 20);
             this.labelCustomerBillIntervall.Name = "labelCustomerBillIntervall";
             this.labelCustomerBillIntervall.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerBillIntervall.TabIndex = 12;
@@ -4084,7 +4114,9 @@ namespace Ekonomi
             // 
             // comboBoxCustomerBillIntervall
             // 
+            this.comboBoxCustomerBillIntervall.Location = new System.Drawing.Point(903, 17);
             this.comboBoxCustomerBillIntervall.Name = "comboBoxCustomerBillIntervall";
+            this.comboBoxCustomerBillIntervall.Size = new System.Drawing.Size(67, 21);
             this.comboBoxCustomerBillIntervall.TabIndex = 13;
             this.comboBoxCustomerBillIntervall.Enter += new System.EventHandler(this.comboBoxCustomerBillIntervall_Enter);
             this.comboBoxCustomerBillIntervall.Leave += new System.EventHandler(this.comboBoxCustomerBillIntervall_Leave);
@@ -4092,6 +4124,7 @@ namespace Ekonomi
             // 
             // checkBoxCustomerBillScheme
             // 
+            this.checkBoxCustomerBillScheme.Location = new System.Drawing.Point(725, 19);
             this.checkBoxCustomerBillScheme.Name = "checkBoxCustomerBillScheme";
             this.checkBoxCustomerBillScheme.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerBillScheme.TabIndex = 14;
@@ -4194,19 +4227,21 @@ namespace Ekonomi
             // 
             // buttonCustomerService
             // 
+            this.buttonCustomerService.Location = new System.Drawing.Point(1034, 64);
             this.buttonCustomerService.Name = "buttonCustomerService";
-            this.buttonCustomerService.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerService.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerService.TabIndex = 7;
-            this.buttonCustomerService.Text = "Customer Service";
+            this.buttonCustomerService.Text = "Orders";
             this.buttonCustomerService.Click += new System.EventHandler(this.buttonCustomerService_Click);
             this.buttonCustomerService.EnabledChanged += new System.EventHandler(this.buttonCustomerService_EnabledChanged);
             // 
             // buttonCustomerBill
             // 
+            this.buttonCustomerBill.Location = new System.Drawing.Point(1034, 35);
             this.buttonCustomerBill.Name = "buttonCustomerBill";
-            this.buttonCustomerBill.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerBill.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerBill.TabIndex = 8;
-            this.buttonCustomerBill.Text = "Customer Bill";
+            this.buttonCustomerBill.Text = "Bills";
             this.buttonCustomerBill.Click += new System.EventHandler(this.buttonCustomerBill_Click);
             this.buttonCustomerBill.EnabledChanged += new System.EventHandler(this.buttonCustomerBill_EnabledChanged);
             // 
@@ -4804,17 +4839,18 @@ namespace Ekonomi
             // 
             // labelCustomerOurReference
             // 
-            this.labelCustomerOurReference.Location = new System.Drawing.Point(6, 46);
+            this.labelCustomerOurReference.Location = new System.Drawing.Point(290, 115);
             this.labelCustomerOurReference.Name = "labelCustomerOurReference";
             this.labelCustomerOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerOurReference.TabIndex = 9;
-            this.labelCustomerOurReference.Text = "Customer Our Reference";
+            this.labelCustomerOurReference.Text = "Our reference";
             this.labelCustomerOurReference.AutoSize = true;
             // 
             // comboBoxCustomerOurReference
             // 
-            this.comboBoxCustomerOurReference.Location = new System.Drawing.Point(136, 46);
+            this.comboBoxCustomerOurReference.Location = new System.Drawing.Point(400, 112);
             this.comboBoxCustomerOurReference.Name = "comboBoxCustomerOurReference";
+            this.comboBoxCustomerOurReference.Size = new System.Drawing.Size(210, 21);
             this.comboBoxCustomerOurReference.TabIndex = 10;
             this.comboBoxCustomerOurReference.TextChanged += new System.EventHandler(this.comboBoxCustomerOurReference_TextChanged);
             // 
@@ -4897,32 +4933,8 @@ namespace Ekonomi
             // tabPageMainTicket
             // 
             this.tabPageMainTicket.Controls.Add(this.groupBoxMainTicket);
-            this.tabPageMainTicket.Controls.Add(this.labelTicketNoteText);
-            this.tabPageMainTicket.Controls.Add(this.textBoxTicketNoteText);
-            this.tabPageMainTicket.Controls.Add(this.labelTicketNoteTitle);
-            this.tabPageMainTicket.Controls.Add(this.labelTicketNoteDate);
-            this.tabPageMainTicket.Controls.Add(this.dateTimePickerTicketNoteDate);
-            this.tabPageMainTicket.Controls.Add(this.comboBoxTicketNoteTitle);
-            this.tabPageMainTicket.Controls.Add(this.buttonTicketNoteDelete);
-            this.tabPageMainTicket.Controls.Add(this.buttonTicketNoteClear);
-            this.tabPageMainTicket.Controls.Add(this.buttonTicketNoteSaveChanges);
-            this.tabPageMainTicket.Controls.Add(this.buttonTicketNoteSaveNew);
-            this.tabPageMainTicket.Controls.Add(this.listViewTicketNote);
-            this.tabPageMainTicket.Controls.Add(this.comboBoxTicketCustomerNumber);
-            this.tabPageMainTicket.Controls.Add(this.comboBoxTicketOrganisationNumber);
-            this.tabPageMainTicket.Controls.Add(this.comboBoxTicketCustomerName);
-            this.tabPageMainTicket.Controls.Add(this.buttonTicketSearch);
-            this.tabPageMainTicket.Controls.Add(this.textBoxTicketNoteNumber);
-            this.tabPageMainTicket.Controls.Add(this.labelNoteNumber);
-            this.tabPageMainTicket.Controls.Add(this.buttonTicketSearchCustomer);
-            this.tabPageMainTicket.Controls.Add(this.buttonTicketSearchAdvanced);
-            this.tabPageMainTicket.Controls.Add(this.buttonTicketSearchMine);
-            this.tabPageMainTicket.Controls.Add(this.buttonTicketReferenceGoTo);
-            this.tabPageMainTicket.Controls.Add(this.buttonTicketReferenceChange);
-            this.tabPageMainTicket.Controls.Add(this.textBoxTicketReferenceType);
-            this.tabPageMainTicket.Controls.Add(this.labelTicketReference);
-            this.tabPageMainTicket.Controls.Add(this.listViewTicketFiles);
-            this.tabPageMainTicket.Controls.Add(this.textBoxTicketReferenceNumber);
+            this.tabPageMainTicket.Controls.Add(this.groupBoxTicketSearch);
+            this.tabPageMainTicket.Controls.Add(this.listViewMainTicket);
             this.tabPageMainTicket.Name = "tabPageMainTicket";
             this.tabPageMainTicket.TabIndex = 3;
             this.tabPageMainTicket.Text = "Ticket";
@@ -4933,15 +4945,12 @@ namespace Ekonomi
             this.groupBoxMainTicket.Controls.Add(this.labelMainTicketTitle);
             this.groupBoxMainTicket.Controls.Add(this.labelMainTicketNumber);
             this.groupBoxMainTicket.Controls.Add(this.buttonMainTicketDelete);
-            this.groupBoxMainTicket.Controls.Add(this.labelMainTicketYourReference);
             this.groupBoxMainTicket.Controls.Add(this.buttonMainTicketClear);
-            this.groupBoxMainTicket.Controls.Add(this.comboBoxMainTicketYourReference);
             this.groupBoxMainTicket.Controls.Add(this.labelMainTicketDate);
             this.groupBoxMainTicket.Controls.Add(this.buttonMainTicketSaveNew);
             this.groupBoxMainTicket.Controls.Add(this.dateTimePickerMainTicketDate);
             this.groupBoxMainTicket.Controls.Add(this.comboBoxMainTicketTitle);
             this.groupBoxMainTicket.Controls.Add(this.textBoxMainTicketNumber);
-            this.groupBoxMainTicket.Controls.Add(this.listViewMainTicket);
             this.groupBoxMainTicket.Controls.Add(this.dateTimePickerMainTicketFinalised);
             this.groupBoxMainTicket.Controls.Add(this.checkBoxMainTicketFinalised);
             this.groupBoxMainTicket.Controls.Add(this.buttonMainTicketSaveChanges);
@@ -4949,92 +4958,136 @@ namespace Ekonomi
             this.groupBoxMainTicket.Controls.Add(this.checkBoxMainTicketFollowUp);
             this.groupBoxMainTicket.Controls.Add(this.comboBoxMainTicketOurReference);
             this.groupBoxMainTicket.Controls.Add(this.labelMainTicketOurReference);
-            this.groupBoxMainTicket.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxMainTicket.Controls.Add(this.labelTicketCustomerNumber);
+            this.groupBoxMainTicket.Controls.Add(this.comboBoxTicketCustomerNumber);
+            this.groupBoxMainTicket.Controls.Add(this.labelTicketOrganisationNumber);
+            this.groupBoxMainTicket.Controls.Add(this.comboBoxTicketOrganisationNumber);
+            this.groupBoxMainTicket.Controls.Add(this.labelTicketCustomerName);
+            this.groupBoxMainTicket.Controls.Add(this.comboBoxTicketCustomerName);
+            this.groupBoxMainTicket.Controls.Add(this.labelMainTicketYourReference);
+            this.groupBoxMainTicket.Controls.Add(this.comboBoxMainTicketYourReference);
+            this.groupBoxMainTicket.Controls.Add(this.buttonTicketSearchCustomer);
+            this.groupBoxMainTicket.Controls.Add(this.labelTicketReference);
+            this.groupBoxMainTicket.Controls.Add(this.textBoxTicketReferenceType);
+            this.groupBoxMainTicket.Controls.Add(this.textBoxTicketReferenceNumber);
+            this.groupBoxMainTicket.Controls.Add(this.buttonTicketReferenceChange);
+            this.groupBoxMainTicket.Controls.Add(this.buttonTicketReferenceGoTo);
+            this.groupBoxMainTicket.Controls.Add(this.groupBoxTicketNote);
+            this.groupBoxMainTicket.Location = new System.Drawing.Point(3, 3);
             this.groupBoxMainTicket.Name = "groupBoxMainTicket";
+            this.groupBoxMainTicket.Size = new System.Drawing.Size(1227, 400);
             this.groupBoxMainTicket.TabIndex = 0;
             this.groupBoxMainTicket.Text = "Main Ticket";
             // 
             // groupBoxTicketNote
             // 
-            this.groupBoxTicketNote.Location = new System.Drawing.Point(136, 72);
+            this.groupBoxTicketNote.Controls.Add(this.listViewTicketNote);
+            this.groupBoxTicketNote.Controls.Add(this.labelNoteNumber);
+            this.groupBoxTicketNote.Controls.Add(this.textBoxTicketNoteNumber);
+            this.groupBoxTicketNote.Controls.Add(this.labelTicketNoteDate);
+            this.groupBoxTicketNote.Controls.Add(this.dateTimePickerTicketNoteDate);
+            this.groupBoxTicketNote.Controls.Add(this.labelTicketNoteTitle);
+            this.groupBoxTicketNote.Controls.Add(this.comboBoxTicketNoteTitle);
+            this.groupBoxTicketNote.Controls.Add(this.labelTicketNoteText);
+            this.groupBoxTicketNote.Controls.Add(this.textBoxTicketNoteText);
+            this.groupBoxTicketNote.Controls.Add(this.listViewTicketFiles);
+            this.groupBoxTicketNote.Controls.Add(this.buttonTicketNoteSaveNew);
+            this.groupBoxTicketNote.Controls.Add(this.buttonTicketNoteSaveChanges);
+            this.groupBoxTicketNote.Controls.Add(this.buttonTicketNoteClear);
+            this.groupBoxTicketNote.Controls.Add(this.buttonTicketNoteDelete);
+            this.groupBoxTicketNote.Location = new System.Drawing.Point(6, 160);
             this.groupBoxTicketNote.Name = "groupBoxTicketNote";
+            this.groupBoxTicketNote.Size = new System.Drawing.Size(1215, 470);
             this.groupBoxTicketNote.TabIndex = 13;
             this.groupBoxTicketNote.Text = "Ticket Note";
             // 
             // labelTicketNoteText
             // 
+            this.labelTicketNoteText.Location = new System.Drawing.Point(415, 75);
             this.labelTicketNoteText.Name = "labelTicketNoteText";
             this.labelTicketNoteText.Size = new System.Drawing.Size(100, 13);
             this.labelTicketNoteText.TabIndex = 1;
-            this.labelTicketNoteText.Text = "Ticket Note Text";
+            this.labelTicketNoteText.Text = "Text";
             this.labelTicketNoteText.AutoSize = true;
             // 
             // textBoxTicketNoteText
             // 
+            this.textBoxTicketNoteText.Location = new System.Drawing.Point(490, 72);
             this.textBoxTicketNoteText.Name = "textBoxTicketNoteText";
+            this.textBoxTicketNoteText.Multiline = true;
+            this.textBoxTicketNoteText.Size = new System.Drawing.Size(293, 157);
             this.textBoxTicketNoteText.TabIndex = 2;
             this.textBoxTicketNoteText.TextChanged += new System.EventHandler(this.textBoxTicketNoteText_TextChanged);
             // 
             // labelTicketNoteTitle
             // 
+            this.labelTicketNoteTitle.Location = new System.Drawing.Point(415, 48);
             this.labelTicketNoteTitle.Name = "labelTicketNoteTitle";
             this.labelTicketNoteTitle.Size = new System.Drawing.Size(100, 13);
             this.labelTicketNoteTitle.TabIndex = 3;
-            this.labelTicketNoteTitle.Text = "Ticket Note Title";
+            this.labelTicketNoteTitle.Text = "Title";
             this.labelTicketNoteTitle.AutoSize = true;
             // 
             // labelTicketNoteDate
             // 
+            this.labelTicketNoteDate.Location = new System.Drawing.Point(581, 21);
             this.labelTicketNoteDate.Name = "labelTicketNoteDate";
             this.labelTicketNoteDate.Size = new System.Drawing.Size(100, 13);
             this.labelTicketNoteDate.TabIndex = 4;
-            this.labelTicketNoteDate.Text = "Ticket Note Date";
+            this.labelTicketNoteDate.Text = "Date";
             this.labelTicketNoteDate.AutoSize = true;
             // 
             // dateTimePickerTicketNoteDate
             // 
+            this.dateTimePickerTicketNoteDate.Location = new System.Drawing.Point(641, 19);
             this.dateTimePickerTicketNoteDate.Name = "dateTimePickerTicketNoteDate";
-            this.dateTimePickerTicketNoteDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerTicketNoteDate.Size = new System.Drawing.Size(120, 20);
             this.dateTimePickerTicketNoteDate.TabIndex = 5;
             this.dateTimePickerTicketNoteDate.ValueChanged += new System.EventHandler(this.dateTimePickerTicketNoteDate_ValueChanged);
             // 
             // comboBoxTicketNoteTitle
             // 
+            this.comboBoxTicketNoteTitle.Location = new System.Drawing.Point(490, 45);
             this.comboBoxTicketNoteTitle.Name = "comboBoxTicketNoteTitle";
+            this.comboBoxTicketNoteTitle.Size = new System.Drawing.Size(517, 21);
             this.comboBoxTicketNoteTitle.TabIndex = 6;
             this.comboBoxTicketNoteTitle.TextChanged += new System.EventHandler(this.comboBoxTicketNoteTitle_TextChanged);
             // 
             // buttonTicketNoteDelete
             // 
+            this.buttonTicketNoteDelete.Location = new System.Drawing.Point(1121, 99);
             this.buttonTicketNoteDelete.Name = "buttonTicketNoteDelete";
-            this.buttonTicketNoteDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketNoteDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonTicketNoteDelete.TabIndex = 7;
-            this.buttonTicketNoteDelete.Text = "Ticket Note Delete";
+            this.buttonTicketNoteDelete.Text = "Delete";
             this.buttonTicketNoteDelete.Click += new System.EventHandler(this.buttonTicketNoteDelete_Click);
             // 
             // buttonTicketNoteClear
             // 
+            this.buttonTicketNoteClear.Location = new System.Drawing.Point(1121, 70);
             this.buttonTicketNoteClear.Name = "buttonTicketNoteClear";
-            this.buttonTicketNoteClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketNoteClear.Size = new System.Drawing.Size(89, 23);
             this.buttonTicketNoteClear.TabIndex = 8;
-            this.buttonTicketNoteClear.Text = "Ticket Note Clear";
+            this.buttonTicketNoteClear.Text = "Clear";
             this.buttonTicketNoteClear.Click += new System.EventHandler(this.buttonTicketNoteClear_Click);
             // 
             // buttonTicketNoteSaveChanges
             // 
+            this.buttonTicketNoteSaveChanges.Location = new System.Drawing.Point(1121, 41);
             this.buttonTicketNoteSaveChanges.Name = "buttonTicketNoteSaveChanges";
-            this.buttonTicketNoteSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketNoteSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonTicketNoteSaveChanges.TabIndex = 9;
-            this.buttonTicketNoteSaveChanges.Text = "Ticket Note Save Changes";
+            this.buttonTicketNoteSaveChanges.Text = "Save Changes";
             this.buttonTicketNoteSaveChanges.Click += new System.EventHandler(this.buttonTicketNoteSaveChanges_Click);
             this.buttonTicketNoteSaveChanges.EnabledChanged += new System.EventHandler(this.buttonTicketNoteSaveChanges_EnabledChanged);
             // 
             // buttonTicketNoteSaveNew
             // 
+            this.buttonTicketNoteSaveNew.Location = new System.Drawing.Point(1121, 12);
             this.buttonTicketNoteSaveNew.Name = "buttonTicketNoteSaveNew";
-            this.buttonTicketNoteSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketNoteSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonTicketNoteSaveNew.TabIndex = 10;
-            this.buttonTicketNoteSaveNew.Text = "Ticket Note Save New";
+            this.buttonTicketNoteSaveNew.Text = "Save New";
             this.buttonTicketNoteSaveNew.Click += new System.EventHandler(this.buttonTicketNoteSaveNew_Click);
             this.buttonTicketNoteSaveNew.EnabledChanged += new System.EventHandler(this.buttonTicketNoteSaveNew_EnabledChanged);
             // 
@@ -5044,8 +5097,9 @@ namespace Ekonomi
             this.columnHeaderNoteNumber,
             this.columnHeaderTicketNoteDate,
             this.columnHeaderTicketNoteTitle});
-            this.listViewTicketNote.Location = new System.Drawing.Point(136, 20);
+            this.listViewTicketNote.Location = new System.Drawing.Point(6, 19);
             this.listViewTicketNote.Name = "listViewTicketNote";
+            this.listViewTicketNote.Size = new System.Drawing.Size(392, 210);
             this.listViewTicketNote.TabIndex = 11;
             this.listViewTicketNote.View = System.Windows.Forms.View.Details;
             this.listViewTicketNote.FullRowSelect = true;
@@ -5064,72 +5118,80 @@ namespace Ekonomi
             // 
             // labelMainTicketTitle
             // 
+            this.labelMainTicketTitle.Location = new System.Drawing.Point(436, 48);
             this.labelMainTicketTitle.Name = "labelMainTicketTitle";
             this.labelMainTicketTitle.Size = new System.Drawing.Size(100, 13);
             this.labelMainTicketTitle.TabIndex = 0;
-            this.labelMainTicketTitle.Text = "Main Ticket Title";
+            this.labelMainTicketTitle.Text = "Title";
             this.labelMainTicketTitle.AutoSize = true;
             // 
             // labelMainTicketNumber
             // 
+            this.labelMainTicketNumber.Location = new System.Drawing.Point(436, 22);
             this.labelMainTicketNumber.Name = "labelMainTicketNumber";
             this.labelMainTicketNumber.Size = new System.Drawing.Size(100, 13);
             this.labelMainTicketNumber.TabIndex = 1;
-            this.labelMainTicketNumber.Text = "Main Ticket Number";
+            this.labelMainTicketNumber.Text = "Number";
             this.labelMainTicketNumber.AutoSize = true;
             // 
             // buttonMainTicketDelete
             // 
+            this.buttonMainTicketDelete.Location = new System.Drawing.Point(1133, 99);
             this.buttonMainTicketDelete.Name = "buttonMainTicketDelete";
-            this.buttonMainTicketDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonMainTicketDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonMainTicketDelete.TabIndex = 2;
-            this.buttonMainTicketDelete.Text = "Main Ticket Delete";
+            this.buttonMainTicketDelete.Text = "Delete";
             this.buttonMainTicketDelete.Click += new System.EventHandler(this.buttonMainTicketDelete_Click);
             this.buttonMainTicketDelete.EnabledChanged += new System.EventHandler(this.buttonMainTicketDelete_EnabledChanged);
             // 
             // labelMainTicketYourReference
             // 
-            this.labelMainTicketYourReference.Location = new System.Drawing.Point(6, 20);
+            this.labelMainTicketYourReference.Location = new System.Drawing.Point(6, 108);
             this.labelMainTicketYourReference.Name = "labelMainTicketYourReference";
             this.labelMainTicketYourReference.Size = new System.Drawing.Size(100, 13);
             this.labelMainTicketYourReference.TabIndex = 3;
-            this.labelMainTicketYourReference.Text = "Main Ticket Your Reference";
+            this.labelMainTicketYourReference.Text = "Your reference";
             this.labelMainTicketYourReference.AutoSize = true;
             // 
             // buttonMainTicketClear
             // 
+            this.buttonMainTicketClear.Location = new System.Drawing.Point(1133, 70);
             this.buttonMainTicketClear.Name = "buttonMainTicketClear";
-            this.buttonMainTicketClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonMainTicketClear.Size = new System.Drawing.Size(89, 23);
             this.buttonMainTicketClear.TabIndex = 4;
-            this.buttonMainTicketClear.Text = "Main Ticket Clear";
+            this.buttonMainTicketClear.Text = "Clear";
             this.buttonMainTicketClear.Click += new System.EventHandler(this.buttonMainTicketClear_Click);
             // 
             // comboBoxMainTicketYourReference
             // 
-            this.comboBoxMainTicketYourReference.Location = new System.Drawing.Point(136, 20);
+            this.comboBoxMainTicketYourReference.Location = new System.Drawing.Point(125, 105);
             this.comboBoxMainTicketYourReference.Name = "comboBoxMainTicketYourReference";
+            this.comboBoxMainTicketYourReference.Size = new System.Drawing.Size(294, 21);
             this.comboBoxMainTicketYourReference.TabIndex = 5;
             this.comboBoxMainTicketYourReference.TextChanged += new System.EventHandler(this.comboBoxMainTicketYourReference_TextChanged);
             // 
             // labelMainTicketDate
             // 
+            this.labelMainTicketDate.Location = new System.Drawing.Point(619, 22);
             this.labelMainTicketDate.Name = "labelMainTicketDate";
             this.labelMainTicketDate.Size = new System.Drawing.Size(100, 13);
             this.labelMainTicketDate.TabIndex = 6;
-            this.labelMainTicketDate.Text = "Main Ticket Date";
+            this.labelMainTicketDate.Text = "Date";
             this.labelMainTicketDate.AutoSize = true;
             // 
             // buttonMainTicketSaveNew
             // 
+            this.buttonMainTicketSaveNew.Location = new System.Drawing.Point(1133, 12);
             this.buttonMainTicketSaveNew.Name = "buttonMainTicketSaveNew";
-            this.buttonMainTicketSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonMainTicketSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonMainTicketSaveNew.TabIndex = 7;
-            this.buttonMainTicketSaveNew.Text = "Main Ticket Save New";
+            this.buttonMainTicketSaveNew.Text = "Save New";
             this.buttonMainTicketSaveNew.Click += new System.EventHandler(this.buttonMainTicketSaceNew_Click);
             this.buttonMainTicketSaveNew.EnabledChanged += new System.EventHandler(this.buttonMainTicketSaveNew_EnabledChanged);
             // 
             // dateTimePickerMainTicketDate
             // 
+            this.dateTimePickerMainTicketDate.Location = new System.Drawing.Point(663, 18);
             this.dateTimePickerMainTicketDate.Name = "dateTimePickerMainTicketDate";
             this.dateTimePickerMainTicketDate.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerMainTicketDate.TabIndex = 8;
@@ -5137,30 +5199,33 @@ namespace Ekonomi
             // 
             // comboBoxMainTicketTitle
             // 
+            this.comboBoxMainTicketTitle.Location = new System.Drawing.Point(512, 45);
             this.comboBoxMainTicketTitle.Name = "comboBoxMainTicketTitle";
+            this.comboBoxMainTicketTitle.Size = new System.Drawing.Size(516, 21);
             this.comboBoxMainTicketTitle.TabIndex = 9;
             this.comboBoxMainTicketTitle.TextChanged += new System.EventHandler(this.comboBoxMainTicketTitle_TextChanged);
             // 
             // labelTicketCustomerNumber
             // 
-            this.labelTicketCustomerNumber.Location = new System.Drawing.Point(266, 72);
+            this.labelTicketCustomerNumber.Location = new System.Drawing.Point(6, 27);
             this.labelTicketCustomerNumber.Name = "labelTicketCustomerNumber";
             this.labelTicketCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTicketCustomerNumber.TabIndex = 14;
-            this.labelTicketCustomerNumber.Text = "Ticket Customer Number";
+            this.labelTicketCustomerNumber.Text = "Customer number";
             this.labelTicketCustomerNumber.AutoSize = true;
             // 
             // labelTicketCustomerName
             // 
-            this.labelTicketCustomerName.Location = new System.Drawing.Point(396, 72);
+            this.labelTicketCustomerName.Location = new System.Drawing.Point(6, 81);
             this.labelTicketCustomerName.Name = "labelTicketCustomerName";
             this.labelTicketCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelTicketCustomerName.TabIndex = 15;
-            this.labelTicketCustomerName.Text = "Ticket Customer Name";
+            this.labelTicketCustomerName.Text = "Name";
             this.labelTicketCustomerName.AutoSize = true;
             // 
             // textBoxMainTicketNumber
             // 
+            this.textBoxMainTicketNumber.Location = new System.Drawing.Point(512, 19);
             this.textBoxMainTicketNumber.Name = "textBoxMainTicketNumber";
             this.textBoxMainTicketNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxMainTicketNumber.TabIndex = 10;
@@ -5168,33 +5233,36 @@ namespace Ekonomi
             // 
             // comboBoxTicketCustomerNumber
             // 
-            this.comboBoxTicketCustomerNumber.Location = new System.Drawing.Point(266, 20);
+            this.comboBoxTicketCustomerNumber.Location = new System.Drawing.Point(125, 24);
             this.comboBoxTicketCustomerNumber.Name = "comboBoxTicketCustomerNumber";
+            this.comboBoxTicketCustomerNumber.Size = new System.Drawing.Size(222, 21);
             this.comboBoxTicketCustomerNumber.TabIndex = 12;
             this.comboBoxTicketCustomerNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTicketCustomerNumber_SelectionChangeCommitted);
             this.comboBoxTicketCustomerNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // labelTicketOrganisationNumber
             // 
-            this.labelTicketOrganisationNumber.Location = new System.Drawing.Point(526, 72);
+            this.labelTicketOrganisationNumber.Location = new System.Drawing.Point(6, 54);
             this.labelTicketOrganisationNumber.Name = "labelTicketOrganisationNumber";
             this.labelTicketOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelTicketOrganisationNumber.TabIndex = 16;
-            this.labelTicketOrganisationNumber.Text = "Ticket Organisation Number";
+            this.labelTicketOrganisationNumber.Text = "Org. number";
             this.labelTicketOrganisationNumber.AutoSize = true;
             // 
             // comboBoxTicketOrganisationNumber
             // 
-            this.comboBoxTicketOrganisationNumber.Location = new System.Drawing.Point(396, 20);
+            this.comboBoxTicketOrganisationNumber.Location = new System.Drawing.Point(125, 51);
             this.comboBoxTicketOrganisationNumber.Name = "comboBoxTicketOrganisationNumber";
+            this.comboBoxTicketOrganisationNumber.Size = new System.Drawing.Size(222, 21);
             this.comboBoxTicketOrganisationNumber.TabIndex = 13;
             this.comboBoxTicketOrganisationNumber.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTicketOrganisationNumber_SelectionChangeCommitted);
             this.comboBoxTicketOrganisationNumber.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
             // 
             // comboBoxTicketCustomerName
             // 
-            this.comboBoxTicketCustomerName.Location = new System.Drawing.Point(526, 20);
+            this.comboBoxTicketCustomerName.Location = new System.Drawing.Point(125, 78);
             this.comboBoxTicketCustomerName.Name = "comboBoxTicketCustomerName";
+            this.comboBoxTicketCustomerName.Size = new System.Drawing.Size(294, 21);
             this.comboBoxTicketCustomerName.TabIndex = 14;
             this.comboBoxTicketCustomerName.SelectionChangeCommitted += new System.EventHandler(this.comboBoxTicketCustomerName_SelectionChangeCommitted);
             this.comboBoxTicketCustomerName.MouseDown += new System.Windows.Forms.MouseEventHandler(this.comboBoxCustomerMenu_MouseDown);
@@ -5205,49 +5273,55 @@ namespace Ekonomi
             this.groupBoxTicketSearch.Controls.Add(this.dateTimePickerTicketSearchTo);
             this.groupBoxTicketSearch.Controls.Add(this.dateTimePickerTicketSearchFrom);
             this.groupBoxTicketSearch.Controls.Add(this.checkBoxTicketSearchDate);
+            this.groupBoxTicketSearch.Controls.Add(this.buttonTicketSearchMine);
+            this.groupBoxTicketSearch.Controls.Add(this.buttonTicketSearchAdvanced);
+            this.groupBoxTicketSearch.Controls.Add(this.buttonTicketSearch);
+            this.groupBoxTicketSearch.Location = new System.Drawing.Point(3, 409);
             this.groupBoxTicketSearch.Name = "groupBoxTicketSearch";
+            this.groupBoxTicketSearch.Size = new System.Drawing.Size(1227, 43);
             this.groupBoxTicketSearch.TabIndex = 17;
             this.groupBoxTicketSearch.Text = "Ticket Search";
             // 
             // buttonTicketSearch
             // 
+            this.buttonTicketSearch.Location = new System.Drawing.Point(1133, 14);
             this.buttonTicketSearch.Name = "buttonTicketSearch";
-            this.buttonTicketSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketSearch.Size = new System.Drawing.Size(89, 23);
             this.buttonTicketSearch.TabIndex = 15;
-            this.buttonTicketSearch.Text = "Ticket Search";
+            this.buttonTicketSearch.Text = "Search";
             this.buttonTicketSearch.Click += new System.EventHandler(this.buttonTicketSearch_Click);
             // 
             // labelTicketSearchDate
             // 
-            this.labelTicketSearchDate.Location = new System.Drawing.Point(6, 20);
+            this.labelTicketSearchDate.Location = new System.Drawing.Point(215, 17);
             this.labelTicketSearchDate.Name = "labelTicketSearchDate";
             this.labelTicketSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelTicketSearchDate.TabIndex = 0;
-            this.labelTicketSearchDate.Text = "Ticket Search Date";
+            this.labelTicketSearchDate.Text = "-";
             this.labelTicketSearchDate.AutoSize = true;
             // 
             // dateTimePickerTicketSearchTo
             // 
-            this.dateTimePickerTicketSearchTo.Location = new System.Drawing.Point(136, 20);
+            this.dateTimePickerTicketSearchTo.Location = new System.Drawing.Point(230, 14);
             this.dateTimePickerTicketSearchTo.Name = "dateTimePickerTicketSearchTo";
-            this.dateTimePickerTicketSearchTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerTicketSearchTo.Size = new System.Drawing.Size(130, 20);
             this.dateTimePickerTicketSearchTo.TabIndex = 1;
             // 
             // dateTimePickerTicketSearchFrom
             // 
-            this.dateTimePickerTicketSearchFrom.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerTicketSearchFrom.Location = new System.Drawing.Point(80, 14);
             this.dateTimePickerTicketSearchFrom.Name = "dateTimePickerTicketSearchFrom";
-            this.dateTimePickerTicketSearchFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerTicketSearchFrom.Size = new System.Drawing.Size(130, 20);
             this.dateTimePickerTicketSearchFrom.TabIndex = 2;
             this.dateTimePickerTicketSearchFrom.ValueChanged += new System.EventHandler(this.dateTimePickerTicketSearchFrom_ValueChanged);
             // 
             // checkBoxTicketSearchDate
             // 
-            this.checkBoxTicketSearchDate.Location = new System.Drawing.Point(396, 20);
+            this.checkBoxTicketSearchDate.Location = new System.Drawing.Point(6, 16);
             this.checkBoxTicketSearchDate.Name = "checkBoxTicketSearchDate";
             this.checkBoxTicketSearchDate.Size = new System.Drawing.Size(100, 17);
             this.checkBoxTicketSearchDate.TabIndex = 3;
-            this.checkBoxTicketSearchDate.Text = "Ticket Search Date";
+            this.checkBoxTicketSearchDate.Text = "Date";
             this.checkBoxTicketSearchDate.AutoSize = true;
             // 
             // listViewMainTicket
@@ -5261,7 +5335,9 @@ namespace Ekonomi
             new System.Windows.Forms.ColumnHeader { Text = "Main Ticket Name" },
             new System.Windows.Forms.ColumnHeader { Text = "Main Ticket Organisation" },
             this.columnHeaderMainTicketTitle});
+            this.listViewMainTicket.Location = new System.Drawing.Point(3, 458);
             this.listViewMainTicket.Name = "listViewMainTicket";
+            this.listViewMainTicket.Size = new System.Drawing.Size(1227, 408);
             this.listViewMainTicket.TabIndex = 11;
             this.listViewMainTicket.View = System.Windows.Forms.View.Details;
             this.listViewMainTicket.FullRowSelect = true;
@@ -5291,14 +5367,15 @@ namespace Ekonomi
             // 
             // comboBoxTicketYourReference
             // 
-            this.comboBoxTicketYourReference.Location = new System.Drawing.Point(656, 72);
+            this.comboBoxTicketYourReference.Location = new System.Drawing.Point(100, 58);
             this.comboBoxTicketYourReference.Name = "comboBoxTicketYourReference";
-            this.comboBoxTicketYourReference.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxTicketYourReference.Size = new System.Drawing.Size(250, 21);
             this.comboBoxTicketYourReference.TabIndex = 18;
             this.comboBoxTicketYourReference.TextChanged += new System.EventHandler(this.comboBoxTicketYourReference_TextChanged);
             // 
             // dateTimePickerMainTicketFinalised
             // 
+            this.dateTimePickerMainTicketFinalised.Location = new System.Drawing.Point(761, 99);
             this.dateTimePickerMainTicketFinalised.Name = "dateTimePickerMainTicketFinalised";
             this.dateTimePickerMainTicketFinalised.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerMainTicketFinalised.TabIndex = 12;
@@ -5306,10 +5383,11 @@ namespace Ekonomi
             // 
             // checkBoxMainTicketFinalised
             // 
+            this.checkBoxMainTicketFinalised.Location = new System.Drawing.Point(688, 101);
             this.checkBoxMainTicketFinalised.Name = "checkBoxMainTicketFinalised";
             this.checkBoxMainTicketFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxMainTicketFinalised.TabIndex = 13;
-            this.checkBoxMainTicketFinalised.Text = "Main Ticket Finalised";
+            this.checkBoxMainTicketFinalised.Text = "Finalised";
             this.checkBoxMainTicketFinalised.AutoSize = true;
             this.checkBoxMainTicketFinalised.CheckedChanged += new System.EventHandler(this.checkBoxMainTicketFinalised_CheckedChanged);
             // 
@@ -5325,16 +5403,18 @@ namespace Ekonomi
             // 
             // textBoxTicketNoteNumber
             // 
+            this.textBoxTicketNoteNumber.Location = new System.Drawing.Point(490, 19);
             this.textBoxTicketNoteNumber.Name = "textBoxTicketNoteNumber";
-            this.textBoxTicketNoteNumber.Size = new System.Drawing.Size(100, 20);
+            this.textBoxTicketNoteNumber.Size = new System.Drawing.Size(80, 20);
             this.textBoxTicketNoteNumber.TabIndex = 16;
             // 
             // labelNoteNumber
             // 
+            this.labelNoteNumber.Location = new System.Drawing.Point(415, 22);
             this.labelNoteNumber.Name = "labelNoteNumber";
             this.labelNoteNumber.Size = new System.Drawing.Size(100, 13);
             this.labelNoteNumber.TabIndex = 17;
-            this.labelNoteNumber.Text = "Note Number";
+            this.labelNoteNumber.Text = "Number";
             this.labelNoteNumber.AutoSize = true;
             // 
             // buttonOrderAgreementBills
@@ -6046,12 +6126,15 @@ namespace Ekonomi
             // 
             // comboBoxCustomerFee
             // 
+            this.comboBoxCustomerFee.Location = new System.Drawing.Point(886, 64);
             this.comboBoxCustomerFee.Name = "comboBoxCustomerFee";
+            this.comboBoxCustomerFee.Size = new System.Drawing.Size(176, 21);
             this.comboBoxCustomerFee.TabIndex = 11;
             this.comboBoxCustomerFee.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCustomerFee_SelectionChangeCommitted);
             // 
             // checkBoxCustomerFee
             // 
+            this.checkBoxCustomerFee.Location = new System.Drawing.Point(725, 66);
             this.checkBoxCustomerFee.Name = "checkBoxCustomerFee";
             this.checkBoxCustomerFee.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerFee.TabIndex = 12;
@@ -6885,7 +6968,7 @@ namespace Ekonomi
             // 
             // checkBoxCustomerInactive
             // 
-            this.checkBoxCustomerInactive.Location = new System.Drawing.Point(266, 46);
+            this.checkBoxCustomerInactive.Location = new System.Drawing.Point(6, 191);
             this.checkBoxCustomerInactive.Name = "checkBoxCustomerInactive";
             this.checkBoxCustomerInactive.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerInactive.TabIndex = 13;
@@ -6896,11 +6979,11 @@ namespace Ekonomi
             // 
             // checkBoxCustomerSearchInactive
             // 
-            this.checkBoxCustomerSearchInactive.Location = new System.Drawing.Point(526, 72);
+            this.checkBoxCustomerSearchInactive.Location = new System.Drawing.Point(400, 70);
             this.checkBoxCustomerSearchInactive.Name = "checkBoxCustomerSearchInactive";
             this.checkBoxCustomerSearchInactive.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerSearchInactive.TabIndex = 16;
-            this.checkBoxCustomerSearchInactive.Text = "Customer Search Inactive";
+            this.checkBoxCustomerSearchInactive.Text = "Inactive";
             this.checkBoxCustomerSearchInactive.AutoSize = true;
             // 
             // textBoxBillCurrency
@@ -7050,20 +7133,20 @@ namespace Ekonomi
             // 
             // textBoxCustomerBillName
             // 
-            this.textBoxCustomerBillName.Location = new System.Drawing.Point(526, 46);
+            this.textBoxCustomerBillName.Location = new System.Drawing.Point(95, 16);
             this.textBoxCustomerBillName.Name = "textBoxCustomerBillName";
-            this.textBoxCustomerBillName.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCustomerBillName.Size = new System.Drawing.Size(185, 20);
             this.textBoxCustomerBillName.TabIndex = 15;
             this.textBoxCustomerBillName.EnabledChanged += new System.EventHandler(this.textBoxCustomerBillName_EnabledChanged);
             this.textBoxCustomerBillName.TextChanged += new System.EventHandler(this.textBoxCustomerBillName_TextChanged);
             // 
             // labelCustomerBillName
             // 
-            this.labelCustomerBillName.Location = new System.Drawing.Point(656, 46);
+            this.labelCustomerBillName.Location = new System.Drawing.Point(8, 19);
             this.labelCustomerBillName.Name = "labelCustomerBillName";
             this.labelCustomerBillName.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerBillName.TabIndex = 16;
-            this.labelCustomerBillName.Text = "Customer Bill Name";
+            this.labelCustomerBillName.Text = "Name";
             this.labelCustomerBillName.AutoSize = true;
             // 
             // labelOrderAgreementMonths
@@ -7451,10 +7534,11 @@ namespace Ekonomi
             // 
             // buttonMainTicketSaveChanges
             // 
+            this.buttonMainTicketSaveChanges.Location = new System.Drawing.Point(1133, 41);
             this.buttonMainTicketSaveChanges.Name = "buttonMainTicketSaveChanges";
-            this.buttonMainTicketSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonMainTicketSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonMainTicketSaveChanges.TabIndex = 14;
-            this.buttonMainTicketSaveChanges.Text = "Main Ticket Save Changes";
+            this.buttonMainTicketSaveChanges.Text = "Save Changes";
             this.buttonMainTicketSaveChanges.Click += new System.EventHandler(this.buttonMainTicketSaveChanges_Click);
             this.buttonMainTicketSaveChanges.EnabledChanged += new System.EventHandler(this.buttonMainTicketSaveChanges_EnabledChanged);
             // 
@@ -7539,12 +7623,15 @@ namespace Ekonomi
             // 
             // comboBoxCustomerBillFee
             // 
+            this.comboBoxCustomerBillFee.Location = new System.Drawing.Point(886, 88);
             this.comboBoxCustomerBillFee.Name = "comboBoxCustomerBillFee";
+            this.comboBoxCustomerBillFee.Size = new System.Drawing.Size(176, 21);
             this.comboBoxCustomerBillFee.TabIndex = 17;
             this.comboBoxCustomerBillFee.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCustomerBillFee_SelectionChangeCommitted);
             // 
             // checkBoxCustomerBillFee
             // 
+            this.checkBoxCustomerBillFee.Location = new System.Drawing.Point(725, 90);
             this.checkBoxCustomerBillFee.Name = "checkBoxCustomerBillFee";
             this.checkBoxCustomerBillFee.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerBillFee.TabIndex = 18;
@@ -7868,12 +7955,15 @@ namespace Ekonomi
             // 
             // comboBoxCustomerLateFee
             // 
+            this.comboBoxCustomerLateFee.Location = new System.Drawing.Point(886, 112);
             this.comboBoxCustomerLateFee.Name = "comboBoxCustomerLateFee";
+            this.comboBoxCustomerLateFee.Size = new System.Drawing.Size(176, 21);
             this.comboBoxCustomerLateFee.TabIndex = 14;
             this.comboBoxCustomerLateFee.SelectionChangeCommitted += new System.EventHandler(this.comboBoxCustomerLateFee_SelectionChangeCommitted);
             // 
             // checkBoxCustomerLateFee
             // 
+            this.checkBoxCustomerLateFee.Location = new System.Drawing.Point(725, 115);
             this.checkBoxCustomerLateFee.Name = "checkBoxCustomerLateFee";
             this.checkBoxCustomerLateFee.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerLateFee.TabIndex = 15;
@@ -7883,16 +7973,16 @@ namespace Ekonomi
             // 
             // labelCustomerInterest
             // 
-            this.labelCustomerInterest.Location = new System.Drawing.Point(396, 46);
+            this.labelCustomerInterest.Location = new System.Drawing.Point(380, 61);
             this.labelCustomerInterest.Name = "labelCustomerInterest";
             this.labelCustomerInterest.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerInterest.TabIndex = 16;
-            this.labelCustomerInterest.Text = "Customer Interest";
+            this.labelCustomerInterest.Text = "Interest";
             this.labelCustomerInterest.AutoSize = true;
             // 
             // comboBoxCustomerInterest
             // 
-            this.comboBoxCustomerInterest.Location = new System.Drawing.Point(526, 46);
+            this.comboBoxCustomerInterest.Location = new System.Drawing.Point(495, 58);
             this.comboBoxCustomerInterest.Name = "comboBoxCustomerInterest";
             this.comboBoxCustomerInterest.Size = new System.Drawing.Size(121, 21);
             this.comboBoxCustomerInterest.TabIndex = 17;
@@ -7975,19 +8065,20 @@ namespace Ekonomi
             // 
             // buttonTicketSearchCustomer
             // 
+            this.buttonTicketSearchCustomer.Location = new System.Drawing.Point(354, 23);
             this.buttonTicketSearchCustomer.Name = "buttonTicketSearchCustomer";
             this.buttonTicketSearchCustomer.Size = new System.Drawing.Size(75, 23);
             this.buttonTicketSearchCustomer.TabIndex = 18;
-            this.buttonTicketSearchCustomer.Text = "Ticket Search Customer";
+            this.buttonTicketSearchCustomer.Text = "Find...";
             this.buttonTicketSearchCustomer.Click += new System.EventHandler(this.buttonTicketSearchCustomer_Click);
             // 
             // buttonCustomerSearchCustomer
             // 
-            this.buttonCustomerSearchCustomer.Location = new System.Drawing.Point(656, 46);
+            this.buttonCustomerSearchCustomer.Location = new System.Drawing.Point(275, 5);
             this.buttonCustomerSearchCustomer.Name = "buttonCustomerSearchCustomer";
-            this.buttonCustomerSearchCustomer.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerSearchCustomer.Size = new System.Drawing.Size(85, 23);
             this.buttonCustomerSearchCustomer.TabIndex = 18;
-            this.buttonCustomerSearchCustomer.Text = "Customer Search Customer";
+            this.buttonCustomerSearchCustomer.Text = "Find...";
             this.buttonCustomerSearchCustomer.Click += new System.EventHandler(this.buttonCustomerSearchCustomer_Click);
             // 
             // dateTimePickerOrderAgreementBillStartDate
@@ -8162,19 +8253,21 @@ namespace Ekonomi
             // 
             // buttonCustomerBillCreate
             // 
+            this.buttonCustomerBillCreate.Location = new System.Drawing.Point(1034, 6);
             this.buttonCustomerBillCreate.Name = "buttonCustomerBillCreate";
-            this.buttonCustomerBillCreate.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerBillCreate.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerBillCreate.TabIndex = 19;
-            this.buttonCustomerBillCreate.Text = "Customer Bill Create";
+            this.buttonCustomerBillCreate.Text = "New Bill";
             this.buttonCustomerBillCreate.Click += new System.EventHandler(this.buttonCustomerBillCreate_Click);
             this.buttonCustomerBillCreate.EnabledChanged += new System.EventHandler(this.buttonCustomerBillCreate_EnabledChanged);
             // 
             // buttonCustomerWeb
             // 
+            this.buttonCustomerWeb.Location = new System.Drawing.Point(765, 139);
             this.buttonCustomerWeb.Name = "buttonCustomerWeb";
             this.buttonCustomerWeb.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerWeb.TabIndex = 20;
-            this.buttonCustomerWeb.Text = "Customer Web";
+            this.buttonCustomerWeb.Text = "Web";
             this.buttonCustomerWeb.Click += new System.EventHandler(this.buttonCustomerWeb_Click);
             // 
             // ToolStripMenuItemServerSelect
@@ -8250,22 +8343,27 @@ namespace Ekonomi
             // 
             // groupBoxCustomerGroupsOther
             // 
+            this.groupBoxCustomerGroupsOther.Controls.Add(this.textBoxCustomerGroups);
+            this.groupBoxCustomerGroupsOther.Location = new System.Drawing.Point(576, 3);
             this.groupBoxCustomerGroupsOther.Name = "groupBoxCustomerGroupsOther";
+            this.groupBoxCustomerGroupsOther.Size = new System.Drawing.Size(514, 406);
             this.groupBoxCustomerGroupsOther.TabIndex = 0;
             this.groupBoxCustomerGroupsOther.Text = "Customer Groups Other";
             // 
             // textBoxCustomerGroups
             // 
-            this.textBoxCustomerGroups.Location = new System.Drawing.Point(6, 20);
+            this.textBoxCustomerGroups.Location = new System.Drawing.Point(6, 19);
             this.textBoxCustomerGroups.Name = "textBoxCustomerGroups";
+            this.textBoxCustomerGroups.Multiline = true;
+            this.textBoxCustomerGroups.Size = new System.Drawing.Size(502, 381);
             this.textBoxCustomerGroups.TabIndex = 0;
             // 
             // groupBoxCustomerGroups
             // 
-            this.groupBoxCustomerGroups.Controls.Add(this.textBoxCustomerGroups);
             this.groupBoxCustomerGroups.Controls.Add(this.listViewCustomerGroups);
-            this.groupBoxCustomerGroups.Location = new System.Drawing.Point(6, 20);
+            this.groupBoxCustomerGroups.Location = new System.Drawing.Point(6, 3);
             this.groupBoxCustomerGroups.Name = "groupBoxCustomerGroups";
+            this.groupBoxCustomerGroups.Size = new System.Drawing.Size(567, 406);
             this.groupBoxCustomerGroups.TabIndex = 1;
             this.groupBoxCustomerGroups.Text = "Customer Groups";
             // 
@@ -8273,18 +8371,20 @@ namespace Ekonomi
             // 
             this.listViewCustomerGroups.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeader97});
-            this.listViewCustomerGroups.Location = new System.Drawing.Point(136, 20);
+            this.listViewCustomerGroups.Location = new System.Drawing.Point(6, 19);
             this.listViewCustomerGroups.Name = "listViewCustomerGroups";
+            this.listViewCustomerGroups.Size = new System.Drawing.Size(555, 381);
             this.listViewCustomerGroups.TabIndex = 1;
             this.listViewCustomerGroups.View = System.Windows.Forms.View.Details;
             this.listViewCustomerGroups.FullRowSelect = true;
             // 
             // buttonCustomerGroupAdd
             // 
+            this.buttonCustomerGroupAdd.Location = new System.Drawing.Point(1101, 7);
             this.buttonCustomerGroupAdd.Name = "buttonCustomerGroupAdd";
-            this.buttonCustomerGroupAdd.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerGroupAdd.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerGroupAdd.TabIndex = 2;
-            this.buttonCustomerGroupAdd.Text = "Customer Group Add";
+            this.buttonCustomerGroupAdd.Text = "Add Group";
             this.buttonCustomerGroupAdd.Click += new System.EventHandler(this.buttonCustomerGroupAdd_Click);
             // 
             // columnHeader97
@@ -8383,17 +8483,18 @@ namespace Ekonomi
             // 
             // labelCustomerCampaign
             // 
-            this.labelCustomerCampaign.Location = new System.Drawing.Point(6, 72);
+            this.labelCustomerCampaign.Location = new System.Drawing.Point(380, 35);
             this.labelCustomerCampaign.Name = "labelCustomerCampaign";
             this.labelCustomerCampaign.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerCampaign.TabIndex = 21;
-            this.labelCustomerCampaign.Text = "Customer Campaign";
+            this.labelCustomerCampaign.Text = "Campaign";
             this.labelCustomerCampaign.AutoSize = true;
             // 
             // comboBoxCustomerCampaign
             // 
-            this.comboBoxCustomerCampaign.Location = new System.Drawing.Point(136, 72);
+            this.comboBoxCustomerCampaign.Location = new System.Drawing.Point(495, 32);
             this.comboBoxCustomerCampaign.Name = "comboBoxCustomerCampaign";
+            this.comboBoxCustomerCampaign.Size = new System.Drawing.Size(265, 21);
             this.comboBoxCustomerCampaign.TabIndex = 22;
             this.comboBoxCustomerCampaign.TextChanged += new System.EventHandler(this.comboBoxCustomerCampaign_TextChanged);
             // 
@@ -8407,7 +8508,7 @@ namespace Ekonomi
             // 
             // checkBoxCustomerIgnore
             // 
-            this.checkBoxCustomerIgnore.Location = new System.Drawing.Point(266, 72);
+            this.checkBoxCustomerIgnore.Location = new System.Drawing.Point(166, 191);
             this.checkBoxCustomerIgnore.Name = "checkBoxCustomerIgnore";
             this.checkBoxCustomerIgnore.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerIgnore.TabIndex = 23;
@@ -8971,10 +9072,11 @@ namespace Ekonomi
             // 
             // buttonCustomerNote
             // 
+            this.buttonCustomerNote.Location = new System.Drawing.Point(1034, 122);
             this.buttonCustomerNote.Name = "buttonCustomerNote";
-            this.buttonCustomerNote.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerNote.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerNote.TabIndex = 24;
-            this.buttonCustomerNote.Text = "Customer Note";
+            this.buttonCustomerNote.Text = "Note";
             this.buttonCustomerNote.Click += new System.EventHandler(this.buttonCustomerNote_Click);
             // 
             // toolStripSeparator13
@@ -10049,7 +10151,7 @@ namespace Ekonomi
             // 
             // checkBoxPrintFileIgnore
             // 
-            this.checkBoxPrintFileIgnore.Location = new System.Drawing.Point(396, 72);
+            this.checkBoxPrintFileIgnore.Location = new System.Drawing.Point(486, 191);
             this.checkBoxPrintFileIgnore.Name = "checkBoxPrintFileIgnore";
             this.checkBoxPrintFileIgnore.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPrintFileIgnore.TabIndex = 25;
@@ -10059,7 +10161,7 @@ namespace Ekonomi
             // 
             // checkBoxPrintIgnore
             // 
-            this.checkBoxPrintIgnore.Location = new System.Drawing.Point(526, 72);
+            this.checkBoxPrintIgnore.Location = new System.Drawing.Point(326, 191);
             this.checkBoxPrintIgnore.Name = "checkBoxPrintIgnore";
             this.checkBoxPrintIgnore.Size = new System.Drawing.Size(100, 17);
             this.checkBoxPrintIgnore.TabIndex = 26;
@@ -10069,7 +10171,7 @@ namespace Ekonomi
             // 
             // checkBoxBillRemindIgnore
             // 
-            this.checkBoxBillRemindIgnore.Location = new System.Drawing.Point(656, 72);
+            this.checkBoxBillRemindIgnore.Location = new System.Drawing.Point(646, 191);
             this.checkBoxBillRemindIgnore.Name = "checkBoxBillRemindIgnore";
             this.checkBoxBillRemindIgnore.Size = new System.Drawing.Size(100, 17);
             this.checkBoxBillRemindIgnore.TabIndex = 27;
@@ -10079,17 +10181,18 @@ namespace Ekonomi
             // 
             // comboBoxCustomerSearchGroup
             // 
-            this.comboBoxCustomerSearchGroup.Location = new System.Drawing.Point(136, 20);
+            this.comboBoxCustomerSearchGroup.Location = new System.Drawing.Point(520, 14);
             this.comboBoxCustomerSearchGroup.Name = "comboBoxCustomerSearchGroup";
+            this.comboBoxCustomerSearchGroup.Size = new System.Drawing.Size(246, 21);
             this.comboBoxCustomerSearchGroup.TabIndex = 1;
             // 
             // labelCustomerSearchGroup
             // 
-            this.labelCustomerSearchGroup.Location = new System.Drawing.Point(656, 72);
+            this.labelCustomerSearchGroup.Location = new System.Drawing.Point(400, 19);
             this.labelCustomerSearchGroup.Name = "labelCustomerSearchGroup";
             this.labelCustomerSearchGroup.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerSearchGroup.TabIndex = 17;
-            this.labelCustomerSearchGroup.Text = "Customer Search Group";
+            this.labelCustomerSearchGroup.Text = "Group";
             this.labelCustomerSearchGroup.AutoSize = true;
             // 
             // toolStripSeparator16
@@ -10345,6 +10448,7 @@ namespace Ekonomi
             // 
             // dateTimePickerMainTicketFollowUp
             // 
+            this.dateTimePickerMainTicketFollowUp.Location = new System.Drawing.Point(512, 99);
             this.dateTimePickerMainTicketFollowUp.Name = "dateTimePickerMainTicketFollowUp";
             this.dateTimePickerMainTicketFollowUp.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerMainTicketFollowUp.TabIndex = 15;
@@ -10352,15 +10456,17 @@ namespace Ekonomi
             // 
             // checkBoxMainTicketFollowUp
             // 
+            this.checkBoxMainTicketFollowUp.Location = new System.Drawing.Point(436, 101);
             this.checkBoxMainTicketFollowUp.Name = "checkBoxMainTicketFollowUp";
             this.checkBoxMainTicketFollowUp.Size = new System.Drawing.Size(100, 17);
             this.checkBoxMainTicketFollowUp.TabIndex = 16;
-            this.checkBoxMainTicketFollowUp.Text = "Main Ticket Follow Up";
+            this.checkBoxMainTicketFollowUp.Text = "Follow up";
             this.checkBoxMainTicketFollowUp.AutoSize = true;
             this.checkBoxMainTicketFollowUp.CheckedChanged += new System.EventHandler(this.checkBoxMainTicketFollowUp_CheckedChanged);
             // 
             // comboBoxMainTicketOurReference
             // 
+            this.comboBoxMainTicketOurReference.Location = new System.Drawing.Point(512, 71);
             this.comboBoxMainTicketOurReference.Name = "comboBoxMainTicketOurReference";
             this.comboBoxMainTicketOurReference.Size = new System.Drawing.Size(121, 21);
             this.comboBoxMainTicketOurReference.TabIndex = 17;
@@ -10368,10 +10474,11 @@ namespace Ekonomi
             // 
             // labelMainTicketOurReference
             // 
+            this.labelMainTicketOurReference.Location = new System.Drawing.Point(436, 77);
             this.labelMainTicketOurReference.Name = "labelMainTicketOurReference";
             this.labelMainTicketOurReference.Size = new System.Drawing.Size(100, 13);
             this.labelMainTicketOurReference.TabIndex = 18;
-            this.labelMainTicketOurReference.Text = "Main Ticket Our Reference";
+            this.labelMainTicketOurReference.Text = "Our ref.";
             this.labelMainTicketOurReference.AutoSize = true;
             // 
             // columnHeader62
@@ -10467,18 +10574,20 @@ namespace Ekonomi
             // 
             // buttonTicketSearchAdvanced
             // 
+            this.buttonTicketSearchAdvanced.Location = new System.Drawing.Point(1022, 14);
             this.buttonTicketSearchAdvanced.Name = "buttonTicketSearchAdvanced";
-            this.buttonTicketSearchAdvanced.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketSearchAdvanced.Size = new System.Drawing.Size(105, 23);
             this.buttonTicketSearchAdvanced.TabIndex = 19;
-            this.buttonTicketSearchAdvanced.Text = "Ticket Search Advanced";
+            this.buttonTicketSearchAdvanced.Text = "Advanced Search";
             this.buttonTicketSearchAdvanced.Click += new System.EventHandler(this.buttonTicketSearchAdvanced_Click);
             // 
             // buttonTicketSearchMine
             // 
+            this.buttonTicketSearchMine.Location = new System.Drawing.Point(911, 14);
             this.buttonTicketSearchMine.Name = "buttonTicketSearchMine";
-            this.buttonTicketSearchMine.Size = new System.Drawing.Size(75, 23);
+            this.buttonTicketSearchMine.Size = new System.Drawing.Size(105, 23);
             this.buttonTicketSearchMine.TabIndex = 20;
-            this.buttonTicketSearchMine.Text = "Ticket Search Mine";
+            this.buttonTicketSearchMine.Text = "Mine";
             this.buttonTicketSearchMine.Click += new System.EventHandler(this.buttonTicketSearchMine_Click);
             // 
             // buttonBillCredit
@@ -10632,10 +10741,11 @@ namespace Ekonomi
             // 
             // buttonCustomerTicketNew
             // 
+            this.buttonCustomerTicketNew.Location = new System.Drawing.Point(1101, 7);
             this.buttonCustomerTicketNew.Name = "buttonCustomerTicketNew";
-            this.buttonCustomerTicketNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerTicketNew.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerTicketNew.TabIndex = 28;
-            this.buttonCustomerTicketNew.Text = "Customer Ticket New";
+            this.buttonCustomerTicketNew.Text = "New Ticket";
             this.buttonCustomerTicketNew.Click += new System.EventHandler(this.buttonCustomerTicketNew_Click);
             // 
             // buttonOrderAgreementOffer
@@ -11174,41 +11284,47 @@ namespace Ekonomi
             // 
             // buttonTicketReferenceGoTo
             // 
+            this.buttonTicketReferenceGoTo.Location = new System.Drawing.Point(811, 130);
             this.buttonTicketReferenceGoTo.Name = "buttonTicketReferenceGoTo";
             this.buttonTicketReferenceGoTo.Size = new System.Drawing.Size(75, 23);
             this.buttonTicketReferenceGoTo.TabIndex = 21;
-            this.buttonTicketReferenceGoTo.Text = "Ticket Reference Go To";
+            this.buttonTicketReferenceGoTo.Text = "Go To";
             this.buttonTicketReferenceGoTo.Click += new System.EventHandler(this.buttonTicketReferenceGoTo_Click);
             this.buttonTicketReferenceGoTo.EnabledChanged += new System.EventHandler(this.buttonTicketReferenceGoTo_EnabledChanged);
             // 
             // buttonTicketReferenceChange
             // 
+            this.buttonTicketReferenceChange.Location = new System.Drawing.Point(730, 130);
             this.buttonTicketReferenceChange.Name = "buttonTicketReferenceChange";
             this.buttonTicketReferenceChange.Size = new System.Drawing.Size(75, 23);
             this.buttonTicketReferenceChange.TabIndex = 22;
-            this.buttonTicketReferenceChange.Text = "Ticket Reference Change";
+            this.buttonTicketReferenceChange.Text = "Change";
             this.buttonTicketReferenceChange.Click += new System.EventHandler(this.buttonTicketReferenceChange_Click);
             this.buttonTicketReferenceChange.EnabledChanged += new System.EventHandler(this.buttonTicketReferenceChange_EnabledChanged);
             // 
             // textBoxTicketReferenceType
             // 
+            this.textBoxTicketReferenceType.Location = new System.Drawing.Point(512, 132);
             this.textBoxTicketReferenceType.Name = "textBoxTicketReferenceType";
             this.textBoxTicketReferenceType.Size = new System.Drawing.Size(100, 20);
             this.textBoxTicketReferenceType.TabIndex = 23;
             // 
             // labelTicketReference
             // 
+            this.labelTicketReference.Location = new System.Drawing.Point(436, 135);
             this.labelTicketReference.Name = "labelTicketReference";
             this.labelTicketReference.Size = new System.Drawing.Size(100, 13);
             this.labelTicketReference.TabIndex = 24;
-            this.labelTicketReference.Text = "Ticket Reference";
+            this.labelTicketReference.Text = "Reference";
             this.labelTicketReference.AutoSize = true;
             // 
             // listViewTicketFiles
             // 
             this.listViewTicketFiles.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
             this.columnHeader136});
+            this.listViewTicketFiles.Location = new System.Drawing.Point(789, 72);
             this.listViewTicketFiles.Name = "listViewTicketFiles";
+            this.listViewTicketFiles.Size = new System.Drawing.Size(310, 157);
             this.listViewTicketFiles.TabIndex = 25;
             this.listViewTicketFiles.View = System.Windows.Forms.View.Details;
             this.listViewTicketFiles.FullRowSelect = true;
@@ -11226,6 +11342,7 @@ namespace Ekonomi
             // 
             // textBoxTicketReferenceNumber
             // 
+            this.textBoxTicketReferenceNumber.Location = new System.Drawing.Point(621, 132);
             this.textBoxTicketReferenceNumber.Name = "textBoxTicketReferenceNumber";
             this.textBoxTicketReferenceNumber.Size = new System.Drawing.Size(100, 20);
             this.textBoxTicketReferenceNumber.TabIndex = 26;
@@ -11413,19 +11530,21 @@ namespace Ekonomi
             // 
             // buttonCustomerTemplate2
             // 
+            this.buttonCustomerTemplate2.Location = new System.Drawing.Point(1125, 122);
             this.buttonCustomerTemplate2.Name = "buttonCustomerTemplate2";
-            this.buttonCustomerTemplate2.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerTemplate2.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerTemplate2.TabIndex = 29;
-            this.buttonCustomerTemplate2.Text = "Customer Template2";
+            this.buttonCustomerTemplate2.Text = "Template";
             this.buttonCustomerTemplate2.Click += new System.EventHandler(this.buttonCustomerTemplate2_Click);
             this.buttonCustomerTemplate2.EnabledChanged += new System.EventHandler(this.buttonCustomerTemplate2_EnabledChanged);
             // 
             // buttonCustomerDocument
             // 
+            this.buttonCustomerDocument.Location = new System.Drawing.Point(1034, 93);
             this.buttonCustomerDocument.Name = "buttonCustomerDocument";
-            this.buttonCustomerDocument.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerDocument.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerDocument.TabIndex = 30;
-            this.buttonCustomerDocument.Text = "Customer Document";
+            this.buttonCustomerDocument.Text = "Documents";
             this.buttonCustomerDocument.Click += new System.EventHandler(this.buttonCustomerDocument_Click);
             this.buttonCustomerDocument.EnabledChanged += new System.EventHandler(this.buttonCustomerDocument_EnabledChanged);
             // 
@@ -11464,17 +11583,18 @@ namespace Ekonomi
             // 
             // labelCustomerDeliveryTerms
             // 
-            this.labelCustomerDeliveryTerms.Location = new System.Drawing.Point(6, 98);
+            this.labelCustomerDeliveryTerms.Location = new System.Drawing.Point(290, 43);
             this.labelCustomerDeliveryTerms.Name = "labelCustomerDeliveryTerms";
             this.labelCustomerDeliveryTerms.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerDeliveryTerms.TabIndex = 31;
-            this.labelCustomerDeliveryTerms.Text = "Customer Delivery Terms";
+            this.labelCustomerDeliveryTerms.Text = "Delivery terms";
             this.labelCustomerDeliveryTerms.AutoSize = true;
             // 
             // comboBoxCustomerDeliveryTerms
             // 
-            this.comboBoxCustomerDeliveryTerms.Location = new System.Drawing.Point(136, 98);
+            this.comboBoxCustomerDeliveryTerms.Location = new System.Drawing.Point(400, 40);
             this.comboBoxCustomerDeliveryTerms.Name = "comboBoxCustomerDeliveryTerms";
+            this.comboBoxCustomerDeliveryTerms.Size = new System.Drawing.Size(210, 21);
             this.comboBoxCustomerDeliveryTerms.TabIndex = 32;
             this.comboBoxCustomerDeliveryTerms.TextChanged += new System.EventHandler(this.comboBoxCustomerDeliveryTerms_TextChanged);
             // 
@@ -11751,8 +11871,9 @@ namespace Ekonomi
             this.columnHeader152,
             this.columnHeader153,
             this.columnHeader154});
-            this.listViewCustomerOverview.Location = new System.Drawing.Point(6, 20);
+            this.listViewCustomerOverview.Location = new System.Drawing.Point(3, 3);
             this.listViewCustomerOverview.Name = "listViewCustomerOverview";
+            this.listViewCustomerOverview.Size = new System.Drawing.Size(1185, 406);
             this.listViewCustomerOverview.TabIndex = 0;
             this.listViewCustomerOverview.View = System.Windows.Forms.View.Details;
             this.listViewCustomerOverview.FullRowSelect = true;
@@ -12402,28 +12523,36 @@ namespace Ekonomi
             // 
             // buttonScript4
             // 
+            this.buttonScript4.Location = new System.Drawing.Point(923, 93);
             this.buttonScript4.Name = "buttonScript4";
+            this.buttonScript4.Size = new System.Drawing.Size(106, 23);
             this.buttonScript4.TabIndex = 33;
             this.buttonScript4.Text = "Script4";
             this.buttonScript4.Click += new System.EventHandler(this.buttonScript_Click);
             // 
             // buttonScript3
             // 
+            this.buttonScript3.Location = new System.Drawing.Point(923, 64);
             this.buttonScript3.Name = "buttonScript3";
+            this.buttonScript3.Size = new System.Drawing.Size(106, 23);
             this.buttonScript3.TabIndex = 34;
             this.buttonScript3.Text = "Script3";
             this.buttonScript3.Click += new System.EventHandler(this.buttonScript_Click);
             // 
             // buttonScript2
             // 
+            this.buttonScript2.Location = new System.Drawing.Point(923, 35);
             this.buttonScript2.Name = "buttonScript2";
+            this.buttonScript2.Size = new System.Drawing.Size(106, 23);
             this.buttonScript2.TabIndex = 35;
             this.buttonScript2.Text = "Script2";
             this.buttonScript2.Click += new System.EventHandler(this.buttonScript_Click);
             // 
             // buttonScript1
             // 
+            this.buttonScript1.Location = new System.Drawing.Point(923, 6);
             this.buttonScript1.Name = "buttonScript1";
+            this.buttonScript1.Size = new System.Drawing.Size(106, 23);
             this.buttonScript1.TabIndex = 36;
             this.buttonScript1.Text = "Script1";
             this.buttonScript1.Click += new System.EventHandler(this.buttonScript_Click);
@@ -12724,8 +12853,9 @@ namespace Ekonomi
             this.columnHeader180,
             this.columnHeader181,
             this.columnHeader182});
-            this.listViewCustomerFiles.Location = new System.Drawing.Point(6, 20);
+            this.listViewCustomerFiles.Location = new System.Drawing.Point(3, 3);
             this.listViewCustomerFiles.Name = "listViewCustomerFiles";
+            this.listViewCustomerFiles.Size = new System.Drawing.Size(1185, 406);
             this.listViewCustomerFiles.AllowDrop = true;
             this.listViewCustomerFiles.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewCustomerFile_ColumnClick);
             this.listViewCustomerFiles.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewCustomerFile_DragDrop);
@@ -12853,18 +12983,18 @@ namespace Ekonomi
             // 
             // comboBoxCustomerCity
             // 
-            this.comboBoxCustomerCity.Location = new System.Drawing.Point(266, 98);
+            this.comboBoxCustomerCity.Location = new System.Drawing.Point(215, 136);
             this.comboBoxCustomerCity.Name = "comboBoxCustomerCity";
-            this.comboBoxCustomerCity.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerCity.Size = new System.Drawing.Size(145, 21);
             this.comboBoxCustomerCity.TabIndex = 37;
             this.comboBoxCustomerCity.Leave += new System.EventHandler(this.comboBoxCustomerCity_Leave);
             this.comboBoxCustomerCity.TextChanged += new System.EventHandler(this.comboBoxCustomerCity_TextChanged);
             // 
             // comboBoxCustomerBillCity
             // 
-            this.comboBoxCustomerBillCity.Location = new System.Drawing.Point(6, 72);
+            this.comboBoxCustomerBillCity.Location = new System.Drawing.Point(190, 88);
             this.comboBoxCustomerBillCity.Name = "comboBoxCustomerBillCity";
-            this.comboBoxCustomerBillCity.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerBillCity.Size = new System.Drawing.Size(90, 21);
             this.comboBoxCustomerBillCity.TabIndex = 19;
             this.comboBoxCustomerBillCity.Leave += new System.EventHandler(this.comboBoxCustomerBillCity_Leave);
             this.comboBoxCustomerBillCity.TextChanged += new System.EventHandler(this.comboBoxCustomerBillCity_TextChanged);
@@ -12876,13 +13006,15 @@ namespace Ekonomi
             // 
             this.tabControlCustomerList.Controls.Add(this.tabPageCustomerListSimple);
             this.tabControlCustomerList.Controls.Add(this.tabPageCustomerListAdvanced);
-            this.tabControlCustomerList.Location = new System.Drawing.Point(266, 20);
+            this.tabControlCustomerList.Location = new System.Drawing.Point(6, 135);
             this.tabControlCustomerList.Name = "tabControlCustomerList";
+            this.tabControlCustomerList.Size = new System.Drawing.Size(1203, 693);
             this.tabControlCustomerList.TabIndex = 2;
             this.tabControlCustomerList.Selected += new System.Windows.Forms.TabControlEventHandler(this.tabControlCustomerList_Selected);
             // 
             // tabPageCustomerListSimple
             // 
+            this.tabPageCustomerListSimple.Controls.Add(this.listViewCustomerList);
             this.tabPageCustomerListSimple.Name = "tabPageCustomerListSimple";
             this.tabPageCustomerListSimple.TabIndex = 0;
             this.tabPageCustomerListSimple.Text = "Customer List Simple";
@@ -12890,6 +13022,7 @@ namespace Ekonomi
             // 
             // tabPageCustomerListAdvanced
             // 
+            this.tabPageCustomerListAdvanced.Controls.Add(this.dataGridViewCustomer);
             this.tabPageCustomerListAdvanced.Name = "tabPageCustomerListAdvanced";
             this.tabPageCustomerListAdvanced.TabIndex = 1;
             this.tabPageCustomerListAdvanced.Text = "Customer List Advanced";
@@ -12898,8 +13031,9 @@ namespace Ekonomi
             // dataGridViewCustomer
             // 
             this.dataGridViewCustomer.AllowUserToAddRows = false;
-            this.dataGridViewCustomer.Location = new System.Drawing.Point(396, 20);
+            this.dataGridViewCustomer.Location = new System.Drawing.Point(3, 3);
             this.dataGridViewCustomer.Name = "dataGridViewCustomer";
+            this.dataGridViewCustomer.Size = new System.Drawing.Size(1186, 661);
             this.dataGridViewCustomer.TabIndex = 3;
             this.dataGridViewCustomer.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewCustomer_CellClick);
             this.dataGridViewCustomer.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewCustomer_CellDoubleClick);
@@ -12983,10 +13117,11 @@ namespace Ekonomi
             // 
             // buttonCustomerEmail
             // 
+            this.buttonCustomerEmail.Location = new System.Drawing.Point(765, 165);
             this.buttonCustomerEmail.Name = "buttonCustomerEmail";
             this.buttonCustomerEmail.Size = new System.Drawing.Size(75, 23);
             this.buttonCustomerEmail.TabIndex = 38;
-            this.buttonCustomerEmail.Text = "Customer Email";
+            this.buttonCustomerEmail.Text = "E-mail";
             this.buttonCustomerEmail.Click += new System.EventHandler(this.buttonCustomerEmail_Click);
             // 
             // toolStripMenuItemCustomerListNumberOfRows
@@ -13020,13 +13155,10 @@ namespace Ekonomi
             // 
             // tabPageCustomerSale
             // 
-            this.tabPageCustomerSale.Controls.Add(this.textBoxCustomerListNote);
-            this.tabPageCustomerSale.Controls.Add(this.comboBoxCustomerColorCode);
-            this.tabPageCustomerSale.Controls.Add(this.dateTimePickerCustomerDateTimeTo);
-            this.tabPageCustomerSale.Controls.Add(this.dateTimePickerCustomerDateTo);
-            this.tabPageCustomerSale.Controls.Add(this.dateTimePickerCustomerDateTimeFrom);
-            this.tabPageCustomerSale.Controls.Add(this.dateTimePickerCustomerDateFrom);
-            this.tabPageCustomerSale.Controls.Add(this.comboBoxCustomerAssignedReference);
+            this.tabPageCustomerSale.Controls.Add(this.groupBoxCustomerMobile);
+            this.tabPageCustomerSale.Controls.Add(this.groupBoxCustomerCategory);
+            this.tabPageCustomerSale.Controls.Add(this.groupBoxCustomerDateTime);
+            this.tabPageCustomerSale.Controls.Add(this.groupBoxCustomerListNote);
             this.tabPageCustomerSale.Name = "tabPageCustomerSale";
             this.tabPageCustomerSale.TabIndex = 5;
             this.tabPageCustomerSale.Text = "Customer Sale";
@@ -13034,14 +13166,19 @@ namespace Ekonomi
             // 
             // groupBoxCustomerListNote
             // 
+            this.groupBoxCustomerListNote.Controls.Add(this.textBoxCustomerListNote);
+            this.groupBoxCustomerListNote.Location = new System.Drawing.Point(925, 3);
             this.groupBoxCustomerListNote.Name = "groupBoxCustomerListNote";
+            this.groupBoxCustomerListNote.Size = new System.Drawing.Size(262, 406);
             this.groupBoxCustomerListNote.TabIndex = 4;
             this.groupBoxCustomerListNote.Text = "Customer List Note";
             // 
             // textBoxCustomerListNote
             // 
-            this.textBoxCustomerListNote.Location = new System.Drawing.Point(6, 20);
+            this.textBoxCustomerListNote.Location = new System.Drawing.Point(6, 19);
             this.textBoxCustomerListNote.Name = "textBoxCustomerListNote";
+            this.textBoxCustomerListNote.Multiline = true;
+            this.textBoxCustomerListNote.Size = new System.Drawing.Size(250, 381);
             this.textBoxCustomerListNote.TabIndex = 0;
             this.textBoxCustomerListNote.TextChanged += new System.EventHandler(this.textBoxCustomerListNote_TextChanged);
             // 
@@ -13051,57 +13188,64 @@ namespace Ekonomi
             this.groupBoxCustomerMobile.Controls.Add(this.buttonCustomerMobileOpen);
             this.groupBoxCustomerMobile.Controls.Add(this.buttonCustomerMobileEmail);
             this.groupBoxCustomerMobile.Controls.Add(this.buttonCustomerMobileCall);
-            this.groupBoxCustomerMobile.Location = new System.Drawing.Point(396, 98);
+            this.groupBoxCustomerMobile.Location = new System.Drawing.Point(3, 3);
             this.groupBoxCustomerMobile.Name = "groupBoxCustomerMobile";
+            this.groupBoxCustomerMobile.Size = new System.Drawing.Size(168, 406);
             this.groupBoxCustomerMobile.TabIndex = 39;
             this.groupBoxCustomerMobile.Text = "Customer Mobile";
             // 
             // buttonCustomerMobileSms
             // 
-            this.buttonCustomerMobileSms.Location = new System.Drawing.Point(6, 20);
+            this.buttonCustomerMobileSms.Location = new System.Drawing.Point(6, 19);
             this.buttonCustomerMobileSms.Name = "buttonCustomerMobileSms";
-            this.buttonCustomerMobileSms.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerMobileSms.Size = new System.Drawing.Size(156, 23);
             this.buttonCustomerMobileSms.TabIndex = 0;
-            this.buttonCustomerMobileSms.Text = "Customer Mobile Sms";
+            this.buttonCustomerMobileSms.Text = "SMS";
             this.buttonCustomerMobileSms.Click += new System.EventHandler(this.buttonCustomerMobileSms_Click);
             // 
             // buttonCustomerMobileOpen
             // 
-            this.buttonCustomerMobileOpen.Location = new System.Drawing.Point(136, 20);
+            this.buttonCustomerMobileOpen.Location = new System.Drawing.Point(6, 48);
             this.buttonCustomerMobileOpen.Name = "buttonCustomerMobileOpen";
-            this.buttonCustomerMobileOpen.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerMobileOpen.Size = new System.Drawing.Size(156, 23);
             this.buttonCustomerMobileOpen.TabIndex = 1;
-            this.buttonCustomerMobileOpen.Text = "Customer Mobile Open";
+            this.buttonCustomerMobileOpen.Text = "Open";
             this.buttonCustomerMobileOpen.Click += new System.EventHandler(this.buttonCustomerMobileOpen_Click);
             // 
             // buttonCustomerMobileEmail
             // 
-            this.buttonCustomerMobileEmail.Location = new System.Drawing.Point(266, 20);
+            this.buttonCustomerMobileEmail.Location = new System.Drawing.Point(6, 77);
             this.buttonCustomerMobileEmail.Name = "buttonCustomerMobileEmail";
-            this.buttonCustomerMobileEmail.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerMobileEmail.Size = new System.Drawing.Size(156, 23);
             this.buttonCustomerMobileEmail.TabIndex = 2;
-            this.buttonCustomerMobileEmail.Text = "Customer Mobile Email";
+            this.buttonCustomerMobileEmail.Text = "E-mail";
             this.buttonCustomerMobileEmail.Click += new System.EventHandler(this.buttonCustomerMobileEmail_Click);
             // 
             // buttonCustomerMobileCall
             // 
-            this.buttonCustomerMobileCall.Location = new System.Drawing.Point(396, 20);
+            this.buttonCustomerMobileCall.Location = new System.Drawing.Point(6, 106);
             this.buttonCustomerMobileCall.Name = "buttonCustomerMobileCall";
-            this.buttonCustomerMobileCall.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerMobileCall.Size = new System.Drawing.Size(156, 23);
             this.buttonCustomerMobileCall.TabIndex = 3;
-            this.buttonCustomerMobileCall.Text = "Customer Mobile Call";
+            this.buttonCustomerMobileCall.Text = "Call";
             this.buttonCustomerMobileCall.Click += new System.EventHandler(this.buttonCustomerMobilePhone_Click);
             // 
             // groupBoxCustomerCategory
             // 
-            this.groupBoxCustomerCategory.Location = new System.Drawing.Point(526, 98);
+            this.groupBoxCustomerCategory.Controls.Add(this.labelCustomerColorCode);
+            this.groupBoxCustomerCategory.Controls.Add(this.comboBoxCustomerColorCode);
+            this.groupBoxCustomerCategory.Controls.Add(this.labelCustomerAssignedReference);
+            this.groupBoxCustomerCategory.Controls.Add(this.comboBoxCustomerAssignedReference);
+            this.groupBoxCustomerCategory.Controls.Add(this.labelCustomerAssignedReferenceDateTime);
+            this.groupBoxCustomerCategory.Location = new System.Drawing.Point(177, 3);
             this.groupBoxCustomerCategory.Name = "groupBoxCustomerCategory";
+            this.groupBoxCustomerCategory.Size = new System.Drawing.Size(329, 406);
             this.groupBoxCustomerCategory.TabIndex = 40;
             this.groupBoxCustomerCategory.Text = "Customer Category";
             // 
             // checkBoxCustomerListPriority
             // 
-            this.checkBoxCustomerListPriority.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxCustomerListPriority.Location = new System.Drawing.Point(6, 19);
             this.checkBoxCustomerListPriority.Name = "checkBoxCustomerListPriority";
             this.checkBoxCustomerListPriority.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerListPriority.TabIndex = 1;
@@ -13111,7 +13255,7 @@ namespace Ekonomi
             // 
             // checkBoxCustomerListReturn
             // 
-            this.checkBoxCustomerListReturn.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxCustomerListReturn.Location = new System.Drawing.Point(150, 19);
             this.checkBoxCustomerListReturn.Name = "checkBoxCustomerListReturn";
             this.checkBoxCustomerListReturn.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerListReturn.TabIndex = 2;
@@ -13121,7 +13265,7 @@ namespace Ekonomi
             // 
             // checkBoxCustomerListFinalised
             // 
-            this.checkBoxCustomerListFinalised.Location = new System.Drawing.Point(266, 20);
+            this.checkBoxCustomerListFinalised.Location = new System.Drawing.Point(6, 42);
             this.checkBoxCustomerListFinalised.Name = "checkBoxCustomerListFinalised";
             this.checkBoxCustomerListFinalised.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerListFinalised.TabIndex = 3;
@@ -13131,7 +13275,7 @@ namespace Ekonomi
             // 
             // checkBoxCustomerListIgnore
             // 
-            this.checkBoxCustomerListIgnore.Location = new System.Drawing.Point(396, 20);
+            this.checkBoxCustomerListIgnore.Location = new System.Drawing.Point(150, 42);
             this.checkBoxCustomerListIgnore.Name = "checkBoxCustomerListIgnore";
             this.checkBoxCustomerListIgnore.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerListIgnore.TabIndex = 4;
@@ -13141,17 +13285,18 @@ namespace Ekonomi
             // 
             // labelCustomerColorCode
             // 
-            this.labelCustomerColorCode.Location = new System.Drawing.Point(656, 98);
+            this.labelCustomerColorCode.Location = new System.Drawing.Point(6, 22);
             this.labelCustomerColorCode.Name = "labelCustomerColorCode";
             this.labelCustomerColorCode.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerColorCode.TabIndex = 41;
-            this.labelCustomerColorCode.Text = "Customer Color Code";
+            this.labelCustomerColorCode.Text = "Color code";
             this.labelCustomerColorCode.AutoSize = true;
             // 
             // comboBoxCustomerColorCode
             // 
-            this.comboBoxCustomerColorCode.Location = new System.Drawing.Point(136, 20);
+            this.comboBoxCustomerColorCode.Location = new System.Drawing.Point(84, 19);
             this.comboBoxCustomerColorCode.Name = "comboBoxCustomerColorCode";
+            this.comboBoxCustomerColorCode.Size = new System.Drawing.Size(239, 21);
             this.comboBoxCustomerColorCode.TabIndex = 1;
             this.comboBoxCustomerColorCode.SelectedIndexChanged += new System.EventHandler(this.comboBoxCustomerColorCode_SelectedIndexChanged);
             // 
@@ -13159,23 +13304,33 @@ namespace Ekonomi
             // 
             this.groupBoxCustomerDateTime.Controls.Add(this.checkBoxCustomerDateTimeTo);
             this.groupBoxCustomerDateTime.Controls.Add(this.checkBoxCustomerDateTimeFrom);
+            this.groupBoxCustomerDateTime.Controls.Add(this.dateTimePickerCustomerDateFrom);
+            this.groupBoxCustomerDateTime.Controls.Add(this.dateTimePickerCustomerDateTimeFrom);
+            this.groupBoxCustomerDateTime.Controls.Add(this.dateTimePickerCustomerDateTo);
+            this.groupBoxCustomerDateTime.Controls.Add(this.dateTimePickerCustomerDateTimeTo);
+            this.groupBoxCustomerDateTime.Controls.Add(this.checkBoxCustomerTimeFrom);
+            this.groupBoxCustomerDateTime.Controls.Add(this.dateTimePickerCustomerTimeFrom);
+            this.groupBoxCustomerDateTime.Controls.Add(this.checkBoxCustomerTimeTo);
+            this.groupBoxCustomerDateTime.Controls.Add(this.dateTimePickerCustomerTimeTo);
+            this.groupBoxCustomerDateTime.Location = new System.Drawing.Point(512, 3);
             this.groupBoxCustomerDateTime.Name = "groupBoxCustomerDateTime";
+            this.groupBoxCustomerDateTime.Size = new System.Drawing.Size(407, 406);
             this.groupBoxCustomerDateTime.TabIndex = 42;
             this.groupBoxCustomerDateTime.Text = "Customer Date Time";
             // 
             // checkBoxCustomerTimeTo
             // 
-            this.checkBoxCustomerTimeTo.Location = new System.Drawing.Point(6, 124);
+            this.checkBoxCustomerTimeTo.Location = new System.Drawing.Point(6, 96);
             this.checkBoxCustomerTimeTo.Name = "checkBoxCustomerTimeTo";
             this.checkBoxCustomerTimeTo.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerTimeTo.TabIndex = 43;
-            this.checkBoxCustomerTimeTo.Text = "Customer Time To";
+            this.checkBoxCustomerTimeTo.Text = "Time to";
             this.checkBoxCustomerTimeTo.AutoSize = true;
             this.checkBoxCustomerTimeTo.CheckedChanged += new System.EventHandler(this.checkBoxCustomerTimeTo_CheckedChanged);
             // 
             // dateTimePickerCustomerTimeTo
             // 
-            this.dateTimePickerCustomerTimeTo.Location = new System.Drawing.Point(136, 124);
+            this.dateTimePickerCustomerTimeTo.Location = new System.Drawing.Point(100, 94);
             this.dateTimePickerCustomerTimeTo.Name = "dateTimePickerCustomerTimeTo";
             this.dateTimePickerCustomerTimeTo.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerCustomerTimeTo.TabIndex = 44;
@@ -13183,7 +13338,7 @@ namespace Ekonomi
             // 
             // dateTimePickerCustomerTimeFrom
             // 
-            this.dateTimePickerCustomerTimeFrom.Location = new System.Drawing.Point(266, 124);
+            this.dateTimePickerCustomerTimeFrom.Location = new System.Drawing.Point(100, 68);
             this.dateTimePickerCustomerTimeFrom.Name = "dateTimePickerCustomerTimeFrom";
             this.dateTimePickerCustomerTimeFrom.Size = new System.Drawing.Size(100, 20);
             this.dateTimePickerCustomerTimeFrom.TabIndex = 45;
@@ -13191,96 +13346,102 @@ namespace Ekonomi
             // 
             // dateTimePickerCustomerDateTimeTo
             // 
+            this.dateTimePickerCustomerDateTimeTo.Location = new System.Drawing.Point(312, 42);
             this.dateTimePickerCustomerDateTimeTo.Name = "dateTimePickerCustomerDateTimeTo";
-            this.dateTimePickerCustomerDateTimeTo.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCustomerDateTimeTo.Size = new System.Drawing.Size(90, 20);
             this.dateTimePickerCustomerDateTimeTo.TabIndex = 2;
             this.dateTimePickerCustomerDateTimeTo.ValueChanged += new System.EventHandler(this.dateTimePickerCustomerDateTimeTo_ValueChanged);
             // 
             // dateTimePickerCustomerDateTo
             // 
-            this.dateTimePickerCustomerDateTo.Location = new System.Drawing.Point(266, 20);
+            this.dateTimePickerCustomerDateTo.Location = new System.Drawing.Point(100, 42);
             this.dateTimePickerCustomerDateTo.Name = "dateTimePickerCustomerDateTo";
+            this.dateTimePickerCustomerDateTo.Size = new System.Drawing.Size(205, 20);
             this.dateTimePickerCustomerDateTo.TabIndex = 3;
             this.dateTimePickerCustomerDateTo.ValueChanged += new System.EventHandler(this.dateTimePickerCustomerDateTo_ValueChanged);
             // 
             // checkBoxCustomerTimeFrom
             // 
-            this.checkBoxCustomerTimeFrom.Location = new System.Drawing.Point(396, 124);
+            this.checkBoxCustomerTimeFrom.Location = new System.Drawing.Point(6, 70);
             this.checkBoxCustomerTimeFrom.Name = "checkBoxCustomerTimeFrom";
             this.checkBoxCustomerTimeFrom.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerTimeFrom.TabIndex = 46;
-            this.checkBoxCustomerTimeFrom.Text = "Customer Time From";
+            this.checkBoxCustomerTimeFrom.Text = "Time from";
             this.checkBoxCustomerTimeFrom.AutoSize = true;
             this.checkBoxCustomerTimeFrom.CheckedChanged += new System.EventHandler(this.checkBoxCustomerTimeFrom_CheckedChanged);
             // 
             // checkBoxCustomerDateTimeTo
             // 
-            this.checkBoxCustomerDateTimeTo.Location = new System.Drawing.Point(6, 20);
+            this.checkBoxCustomerDateTimeTo.Location = new System.Drawing.Point(6, 44);
             this.checkBoxCustomerDateTimeTo.Name = "checkBoxCustomerDateTimeTo";
             this.checkBoxCustomerDateTimeTo.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerDateTimeTo.TabIndex = 0;
-            this.checkBoxCustomerDateTimeTo.Text = "Customer Date Time To";
+            this.checkBoxCustomerDateTimeTo.Text = "To";
             this.checkBoxCustomerDateTimeTo.AutoSize = true;
             this.checkBoxCustomerDateTimeTo.CheckedChanged += new System.EventHandler(this.checkBoxCustomerDateTimeTo_CheckedChanged);
             // 
             // dateTimePickerCustomerDateTimeFrom
             // 
+            this.dateTimePickerCustomerDateTimeFrom.Location = new System.Drawing.Point(312, 16);
             this.dateTimePickerCustomerDateTimeFrom.Name = "dateTimePickerCustomerDateTimeFrom";
-            this.dateTimePickerCustomerDateTimeFrom.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerCustomerDateTimeFrom.Size = new System.Drawing.Size(90, 20);
             this.dateTimePickerCustomerDateTimeFrom.TabIndex = 4;
             this.dateTimePickerCustomerDateTimeFrom.ValueChanged += new System.EventHandler(this.dateTimePickerCustomerDateTimeFrom_ValueChanged);
             // 
             // checkBoxCustomerDateTimeFrom
             // 
-            this.checkBoxCustomerDateTimeFrom.Location = new System.Drawing.Point(136, 20);
+            this.checkBoxCustomerDateTimeFrom.Location = new System.Drawing.Point(6, 18);
             this.checkBoxCustomerDateTimeFrom.Name = "checkBoxCustomerDateTimeFrom";
             this.checkBoxCustomerDateTimeFrom.Size = new System.Drawing.Size(100, 17);
             this.checkBoxCustomerDateTimeFrom.TabIndex = 1;
-            this.checkBoxCustomerDateTimeFrom.Text = "Customer Date Time From";
+            this.checkBoxCustomerDateTimeFrom.Text = "From";
             this.checkBoxCustomerDateTimeFrom.AutoSize = true;
             this.checkBoxCustomerDateTimeFrom.CheckedChanged += new System.EventHandler(this.checkBoxCustomerDateTimeFrom_CheckedChanged);
             // 
             // dateTimePickerCustomerDateFrom
             // 
-            this.dateTimePickerCustomerDateFrom.Location = new System.Drawing.Point(396, 20);
+            this.dateTimePickerCustomerDateFrom.Location = new System.Drawing.Point(100, 16);
             this.dateTimePickerCustomerDateFrom.Name = "dateTimePickerCustomerDateFrom";
+            this.dateTimePickerCustomerDateFrom.Size = new System.Drawing.Size(205, 20);
             this.dateTimePickerCustomerDateFrom.TabIndex = 5;
             this.dateTimePickerCustomerDateFrom.ValueChanged += new System.EventHandler(this.dateTimePickerCustomerDateFrom_ValueChanged);
             // 
             // labelCustomerAssignedReference
             // 
-            this.labelCustomerAssignedReference.Location = new System.Drawing.Point(526, 124);
+            this.labelCustomerAssignedReference.Location = new System.Drawing.Point(6, 48);
             this.labelCustomerAssignedReference.Name = "labelCustomerAssignedReference";
             this.labelCustomerAssignedReference.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerAssignedReference.TabIndex = 47;
-            this.labelCustomerAssignedReference.Text = "Customer Assigned Reference";
+            this.labelCustomerAssignedReference.Text = "Assigned";
             this.labelCustomerAssignedReference.AutoSize = true;
             // 
             // comboBoxCustomerAssignedReference
             // 
-            this.comboBoxCustomerAssignedReference.Location = new System.Drawing.Point(526, 20);
+            this.comboBoxCustomerAssignedReference.Location = new System.Drawing.Point(84, 45);
             this.comboBoxCustomerAssignedReference.Name = "comboBoxCustomerAssignedReference";
+            this.comboBoxCustomerAssignedReference.Size = new System.Drawing.Size(239, 21);
             this.comboBoxCustomerAssignedReference.TabIndex = 6;
             this.comboBoxCustomerAssignedReference.SelectedIndexChanged += new System.EventHandler(this.comboBoxCustomerAssignedReference_SelectedIndexChanged);
             // 
             // comboBoxCustomerSearchAssignedReference
             // 
-            this.comboBoxCustomerSearchAssignedReference.Location = new System.Drawing.Point(526, 20);
+            this.comboBoxCustomerSearchAssignedReference.Location = new System.Drawing.Point(520, 40);
             this.comboBoxCustomerSearchAssignedReference.Name = "comboBoxCustomerSearchAssignedReference";
+            this.comboBoxCustomerSearchAssignedReference.Size = new System.Drawing.Size(246, 21);
             this.comboBoxCustomerSearchAssignedReference.TabIndex = 5;
             // 
             // labelCustomerSearchAssignedReference
             // 
-            this.labelCustomerSearchAssignedReference.Location = new System.Drawing.Point(6, 98);
+            this.labelCustomerSearchAssignedReference.Location = new System.Drawing.Point(400, 45);
             this.labelCustomerSearchAssignedReference.Name = "labelCustomerSearchAssignedReference";
             this.labelCustomerSearchAssignedReference.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerSearchAssignedReference.TabIndex = 18;
-            this.labelCustomerSearchAssignedReference.Text = "Customer Search Assigned Reference";
+            this.labelCustomerSearchAssignedReference.Text = "Assigned reference";
             this.labelCustomerSearchAssignedReference.AutoSize = true;
             // 
             // labelCustomerAssignedReferenceDateTime
             // 
-            this.labelCustomerAssignedReferenceDateTime.Location = new System.Drawing.Point(656, 124);
+            this.labelCustomerAssignedReferenceDateTime.Location = new System.Drawing.Point(84, 71);
             this.labelCustomerAssignedReferenceDateTime.Name = "labelCustomerAssignedReferenceDateTime";
             this.labelCustomerAssignedReferenceDateTime.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerAssignedReferenceDateTime.TabIndex = 48;
@@ -13369,18 +13530,20 @@ namespace Ekonomi
             // 
             // buttonCustomerListGroups
             // 
+            this.buttonCustomerListGroups.Location = new System.Drawing.Point(784, 12);
             this.buttonCustomerListGroups.Name = "buttonCustomerListGroups";
-            this.buttonCustomerListGroups.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerListGroups.Size = new System.Drawing.Size(105, 23);
             this.buttonCustomerListGroups.TabIndex = 5;
-            this.buttonCustomerListGroups.Text = "Customer List Groups";
+            this.buttonCustomerListGroups.Text = "Groups...";
             this.buttonCustomerListGroups.Click += new System.EventHandler(this.buttonCustomerListGroups_Click);
             // 
             // buttonCustomerListSearchClear
             // 
+            this.buttonCustomerListSearchClear.Location = new System.Drawing.Point(712, 94);
             this.buttonCustomerListSearchClear.Name = "buttonCustomerListSearchClear";
-            this.buttonCustomerListSearchClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerListSearchClear.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerListSearchClear.TabIndex = 6;
-            this.buttonCustomerListSearchClear.Text = "Customer List Search Clear";
+            this.buttonCustomerListSearchClear.Text = "Clear";
             this.buttonCustomerListSearchClear.Click += new System.EventHandler(this.buttonCustomerListSearchClear_Click);
             // 
             // toolStripMenuItemCustomerGroups
@@ -13442,20 +13605,11 @@ namespace Ekonomi
             // 
             this.tabPageCustomer.Controls.Add(this.comboBoxCustomerCompany);
             this.tabPageCustomer.Controls.Add(this.labelCustomerCompany);
-            this.tabPageCustomer.Controls.Add(this.groupBoxCustomerSearch);
             this.tabPageCustomer.Controls.Add(this.tabControlCustomerExpanded);
-            this.tabPageCustomer.Controls.Add(this.listViewTicket);
             this.tabPageCustomer.Controls.Add(this.groupBoxCustomerBill);
-            this.tabPageCustomer.Controls.Add(this.checkBoxCustomerNoVat);
             this.tabPageCustomer.Controls.Add(this.buttonCustomerService);
             this.tabPageCustomer.Controls.Add(this.buttonCustomerBill);
-            this.tabPageCustomer.Controls.Add(this.labelCustomerOurReference);
-            this.tabPageCustomer.Controls.Add(this.comboBoxCustomerOurReference);
-            this.tabPageCustomer.Controls.Add(this.comboBoxCustomerFee);
-            this.tabPageCustomer.Controls.Add(this.checkBoxCustomerFee);
             this.tabPageCustomer.Controls.Add(this.checkBoxCustomerInactive);
-            this.tabPageCustomer.Controls.Add(this.comboBoxCustomerLateFee);
-            this.tabPageCustomer.Controls.Add(this.checkBoxCustomerLateFee);
             this.tabPageCustomer.Controls.Add(this.labelCustomerInterest);
             this.tabPageCustomer.Controls.Add(this.comboBoxCustomerInterest);
             this.tabPageCustomer.Controls.Add(this.buttonCustomerSearchCustomer);
@@ -13468,27 +13622,14 @@ namespace Ekonomi
             this.tabPageCustomer.Controls.Add(this.checkBoxPrintFileIgnore);
             this.tabPageCustomer.Controls.Add(this.checkBoxPrintIgnore);
             this.tabPageCustomer.Controls.Add(this.checkBoxBillRemindIgnore);
-            this.tabPageCustomer.Controls.Add(this.buttonCustomerTicketNew);
             this.tabPageCustomer.Controls.Add(this.buttonCustomerTemplate2);
             this.tabPageCustomer.Controls.Add(this.buttonCustomerDocument);
-            this.tabPageCustomer.Controls.Add(this.labelCustomerDeliveryTerms);
-            this.tabPageCustomer.Controls.Add(this.comboBoxCustomerDeliveryTerms);
             this.tabPageCustomer.Controls.Add(this.buttonScript4);
             this.tabPageCustomer.Controls.Add(this.buttonScript3);
             this.tabPageCustomer.Controls.Add(this.buttonScript2);
             this.tabPageCustomer.Controls.Add(this.buttonScript1);
             this.tabPageCustomer.Controls.Add(this.comboBoxCustomerCity);
             this.tabPageCustomer.Controls.Add(this.buttonCustomerEmail);
-            this.tabPageCustomer.Controls.Add(this.groupBoxCustomerMobile);
-            this.tabPageCustomer.Controls.Add(this.groupBoxCustomerCategory);
-            this.tabPageCustomer.Controls.Add(this.labelCustomerColorCode);
-            this.tabPageCustomer.Controls.Add(this.groupBoxCustomerDateTime);
-            this.tabPageCustomer.Controls.Add(this.checkBoxCustomerTimeTo);
-            this.tabPageCustomer.Controls.Add(this.dateTimePickerCustomerTimeTo);
-            this.tabPageCustomer.Controls.Add(this.dateTimePickerCustomerTimeFrom);
-            this.tabPageCustomer.Controls.Add(this.checkBoxCustomerTimeFrom);
-            this.tabPageCustomer.Controls.Add(this.labelCustomerAssignedReference);
-            this.tabPageCustomer.Controls.Add(this.labelCustomerAssignedReferenceDateTime);
             this.tabPageCustomer.Controls.Add(this.labelCustomerAddress1);
             this.tabPageCustomer.Controls.Add(this.labelCustomerName);
             this.tabPageCustomer.Controls.Add(this.labelCustomerOrganisationNumber);
@@ -13509,10 +13650,6 @@ namespace Ekonomi
             this.tabPageCustomer.Controls.Add(this.textBoxCustomerZipCode);
             this.tabPageCustomer.Controls.Add(this.textBoxCustomerAddress2);
             this.tabPageCustomer.Controls.Add(this.textBoxCustomerAddress1);
-            this.tabPageCustomer.Controls.Add(this.labelCustomerPrice);
-            this.tabPageCustomer.Controls.Add(this.labelCustomerTerms);
-            this.tabPageCustomer.Controls.Add(this.comboBoxCustomerPrice);
-            this.tabPageCustomer.Controls.Add(this.comboBoxCustomerTerms);
             this.tabPageCustomer.Controls.Add(this.buttonCustomerSearch);
             this.tabPageCustomer.Controls.Add(this.buttonCustomerClear);
             this.tabPageCustomer.Controls.Add(this.buttonCustomerSaveChanges);
@@ -13529,13 +13666,9 @@ namespace Ekonomi
             // 
             // tabPageCustomerList
             // 
+            this.tabPageCustomerList.Controls.Add(this.groupBoxCustomerSearch);
             this.tabPageCustomerList.Controls.Add(this.groupBoxCustomerList);
-            this.tabPageCustomerList.Controls.Add(this.comboBoxCustomerSearchGroup);
             this.tabPageCustomerList.Controls.Add(this.tabControlCustomerList);
-            this.tabPageCustomerList.Controls.Add(this.dataGridViewCustomer);
-            this.tabPageCustomerList.Controls.Add(this.groupBoxCustomerListNote);
-            this.tabPageCustomerList.Controls.Add(this.comboBoxCustomerSearchAssignedReference);
-            this.tabPageCustomerList.Controls.Add(this.listViewCustomerList);
             this.tabPageCustomerList.Name = "tabPageCustomerList";
             this.tabPageCustomerList.TabIndex = 1;
             this.tabPageCustomerList.Text = "Customer List";
@@ -13543,40 +13676,40 @@ namespace Ekonomi
             // 
             // labelCustomerAddress1
             // 
-            this.labelCustomerAddress1.Location = new System.Drawing.Point(6, 150);
+            this.labelCustomerAddress1.Location = new System.Drawing.Point(6, 87);
             this.labelCustomerAddress1.Name = "labelCustomerAddress1";
             this.labelCustomerAddress1.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerAddress1.TabIndex = 49;
-            this.labelCustomerAddress1.Text = "Customer Address1";
+            this.labelCustomerAddress1.Text = "Address 1";
             this.labelCustomerAddress1.AutoSize = true;
             // 
             // labelCustomerName
             // 
-            this.labelCustomerName.Location = new System.Drawing.Point(136, 150);
+            this.labelCustomerName.Location = new System.Drawing.Point(6, 61);
             this.labelCustomerName.Name = "labelCustomerName";
             this.labelCustomerName.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerName.TabIndex = 50;
-            this.labelCustomerName.Text = "Customer Name";
+            this.labelCustomerName.Text = "Name";
             this.labelCustomerName.AutoSize = true;
             this.labelCustomerName.Click += new System.EventHandler(this.labelCustomerName_Click);
             // 
             // labelCustomerOrganisationNumber
             // 
-            this.labelCustomerOrganisationNumber.Location = new System.Drawing.Point(266, 150);
+            this.labelCustomerOrganisationNumber.Location = new System.Drawing.Point(6, 35);
             this.labelCustomerOrganisationNumber.Name = "labelCustomerOrganisationNumber";
             this.labelCustomerOrganisationNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerOrganisationNumber.TabIndex = 51;
-            this.labelCustomerOrganisationNumber.Text = "Customer Organisation Number";
+            this.labelCustomerOrganisationNumber.Text = "Org. number";
             this.labelCustomerOrganisationNumber.AutoSize = true;
             this.labelCustomerOrganisationNumber.Click += new System.EventHandler(this.labelCustomerOrganisationNumber_Click);
             // 
             // labelCustomerNumber
             // 
-            this.labelCustomerNumber.Location = new System.Drawing.Point(396, 150);
+            this.labelCustomerNumber.Location = new System.Drawing.Point(6, 9);
             this.labelCustomerNumber.Name = "labelCustomerNumber";
             this.labelCustomerNumber.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerNumber.TabIndex = 52;
-            this.labelCustomerNumber.Text = "Customer Number";
+            this.labelCustomerNumber.Text = "Number";
             this.labelCustomerNumber.AutoSize = true;
             this.labelCustomerNumber.Click += new System.EventHandler(this.labelCustomerNumber_Click);
             // 
@@ -13604,212 +13737,224 @@ namespace Ekonomi
             // 
             // labelCustomerAddress2
             // 
-            this.labelCustomerAddress2.Location = new System.Drawing.Point(526, 150);
+            this.labelCustomerAddress2.Location = new System.Drawing.Point(6, 113);
             this.labelCustomerAddress2.Name = "labelCustomerAddress2";
             this.labelCustomerAddress2.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerAddress2.TabIndex = 53;
-            this.labelCustomerAddress2.Text = "Customer Address2";
+            this.labelCustomerAddress2.Text = "Address 2";
             this.labelCustomerAddress2.AutoSize = true;
             // 
             // labelCustomerZipCode
             // 
-            this.labelCustomerZipCode.Location = new System.Drawing.Point(656, 150);
+            this.labelCustomerZipCode.Location = new System.Drawing.Point(6, 139);
             this.labelCustomerZipCode.Name = "labelCustomerZipCode";
             this.labelCustomerZipCode.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerZipCode.TabIndex = 54;
-            this.labelCustomerZipCode.Text = "Customer Zip Code";
+            this.labelCustomerZipCode.Text = "Zip code";
             this.labelCustomerZipCode.AutoSize = true;
             // 
             // labelCustomerCountry
             // 
-            this.labelCustomerCountry.Location = new System.Drawing.Point(6, 176);
+            this.labelCustomerCountry.Location = new System.Drawing.Point(6, 165);
             this.labelCustomerCountry.Name = "labelCustomerCountry";
             this.labelCustomerCountry.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerCountry.TabIndex = 55;
-            this.labelCustomerCountry.Text = "Customer Country";
+            this.labelCustomerCountry.Text = "Country";
             this.labelCustomerCountry.AutoSize = true;
             // 
             // labelCustomerCity
             // 
-            this.labelCustomerCity.Location = new System.Drawing.Point(136, 176);
+            this.labelCustomerCity.Location = new System.Drawing.Point(178, 139);
             this.labelCustomerCity.Name = "labelCustomerCity";
             this.labelCustomerCity.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerCity.TabIndex = 56;
-            this.labelCustomerCity.Text = "Customer City";
+            this.labelCustomerCity.Text = "City";
             this.labelCustomerCity.AutoSize = true;
             // 
             // labelCustomerEmail
             // 
-            this.labelCustomerEmail.Location = new System.Drawing.Point(266, 176);
+            this.labelCustomerEmail.Location = new System.Drawing.Point(380, 165);
             this.labelCustomerEmail.Name = "labelCustomerEmail";
             this.labelCustomerEmail.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerEmail.TabIndex = 57;
-            this.labelCustomerEmail.Text = "Customer Email";
+            this.labelCustomerEmail.Text = "E-mail";
             this.labelCustomerEmail.AutoSize = true;
             // 
             // labelCustomerWeb
             // 
-            this.labelCustomerWeb.Location = new System.Drawing.Point(396, 176);
+            this.labelCustomerWeb.Location = new System.Drawing.Point(380, 139);
             this.labelCustomerWeb.Name = "labelCustomerWeb";
             this.labelCustomerWeb.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerWeb.TabIndex = 58;
-            this.labelCustomerWeb.Text = "Customer Web";
+            this.labelCustomerWeb.Text = "Web";
             this.labelCustomerWeb.AutoSize = true;
             // 
             // labelCustomerFax
             // 
-            this.labelCustomerFax.Location = new System.Drawing.Point(526, 176);
+            this.labelCustomerFax.Location = new System.Drawing.Point(380, 113);
             this.labelCustomerFax.Name = "labelCustomerFax";
             this.labelCustomerFax.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerFax.TabIndex = 59;
-            this.labelCustomerFax.Text = "Customer Fax";
+            this.labelCustomerFax.Text = "Fax";
             this.labelCustomerFax.AutoSize = true;
             // 
             // labelCustomerPhone
             // 
-            this.labelCustomerPhone.Location = new System.Drawing.Point(656, 176);
+            this.labelCustomerPhone.Location = new System.Drawing.Point(380, 87);
             this.labelCustomerPhone.Name = "labelCustomerPhone";
             this.labelCustomerPhone.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerPhone.TabIndex = 60;
-            this.labelCustomerPhone.Text = "Customer Phone";
+            this.labelCustomerPhone.Text = "Phone";
             this.labelCustomerPhone.AutoSize = true;
             // 
             // textBoxCustomerEmail
             // 
-            this.textBoxCustomerEmail.Location = new System.Drawing.Point(6, 202);
+            this.textBoxCustomerEmail.Location = new System.Drawing.Point(495, 162);
             this.textBoxCustomerEmail.Name = "textBoxCustomerEmail";
+            this.textBoxCustomerEmail.Size = new System.Drawing.Size(264, 20);
             this.textBoxCustomerEmail.TabIndex = 61;
             this.textBoxCustomerEmail.TextChanged += new System.EventHandler(this.textBoxCustomerEmail_TextChanged);
             // 
             // textBoxCustomerWeb
             // 
-            this.textBoxCustomerWeb.Location = new System.Drawing.Point(136, 202);
+            this.textBoxCustomerWeb.Location = new System.Drawing.Point(495, 136);
             this.textBoxCustomerWeb.Name = "textBoxCustomerWeb";
+            this.textBoxCustomerWeb.Size = new System.Drawing.Size(264, 20);
             this.textBoxCustomerWeb.TabIndex = 62;
             this.textBoxCustomerWeb.TextChanged += new System.EventHandler(this.textBoxCustomerWeb_TextChanged);
             // 
             // textBoxCustomerFax
             // 
-            this.textBoxCustomerFax.Location = new System.Drawing.Point(266, 202);
+            this.textBoxCustomerFax.Location = new System.Drawing.Point(495, 110);
             this.textBoxCustomerFax.Name = "textBoxCustomerFax";
+            this.textBoxCustomerFax.Size = new System.Drawing.Size(264, 20);
             this.textBoxCustomerFax.TabIndex = 63;
             this.textBoxCustomerFax.TextChanged += new System.EventHandler(this.textBoxCustomerFax_TextChanged);
             // 
             // textBoxCustomerPhone
             // 
-            this.textBoxCustomerPhone.Location = new System.Drawing.Point(396, 202);
+            this.textBoxCustomerPhone.Location = new System.Drawing.Point(495, 84);
             this.textBoxCustomerPhone.Name = "textBoxCustomerPhone";
+            this.textBoxCustomerPhone.Size = new System.Drawing.Size(264, 20);
             this.textBoxCustomerPhone.TabIndex = 64;
             this.textBoxCustomerPhone.TextChanged += new System.EventHandler(this.textBoxCustomerPhone_TextChanged);
             // 
             // comboBoxCustomerCountry
             // 
-            this.comboBoxCustomerCountry.Location = new System.Drawing.Point(526, 202);
+            this.comboBoxCustomerCountry.Location = new System.Drawing.Point(100, 162);
             this.comboBoxCustomerCountry.Name = "comboBoxCustomerCountry";
-            this.comboBoxCustomerCountry.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerCountry.Size = new System.Drawing.Size(260, 21);
             this.comboBoxCustomerCountry.TabIndex = 65;
             this.comboBoxCustomerCountry.Leave += new System.EventHandler(this.comboBoxCustomerCountry_Leave);
             this.comboBoxCustomerCountry.TextChanged += new System.EventHandler(this.comboBoxCustomerCountry_TextChanged);
             // 
             // textBoxCustomerZipCode
             // 
-            this.textBoxCustomerZipCode.Location = new System.Drawing.Point(656, 202);
+            this.textBoxCustomerZipCode.Location = new System.Drawing.Point(100, 136);
             this.textBoxCustomerZipCode.Name = "textBoxCustomerZipCode";
-            this.textBoxCustomerZipCode.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCustomerZipCode.Size = new System.Drawing.Size(70, 20);
             this.textBoxCustomerZipCode.TabIndex = 66;
             this.textBoxCustomerZipCode.Leave += new System.EventHandler(this.textBoxCustomerZipCode_Leave);
             this.textBoxCustomerZipCode.TextChanged += new System.EventHandler(this.textBoxCustomerZipCode_TextChanged);
             // 
             // textBoxCustomerAddress2
             // 
-            this.textBoxCustomerAddress2.Location = new System.Drawing.Point(6, 228);
+            this.textBoxCustomerAddress2.Location = new System.Drawing.Point(100, 110);
             this.textBoxCustomerAddress2.Name = "textBoxCustomerAddress2";
-            this.textBoxCustomerAddress2.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCustomerAddress2.Size = new System.Drawing.Size(260, 20);
             this.textBoxCustomerAddress2.TabIndex = 67;
             this.textBoxCustomerAddress2.Leave += new System.EventHandler(this.textBoxCustomerAddress2_Leave);
             this.textBoxCustomerAddress2.TextChanged += new System.EventHandler(this.textBoxCustomerAddress2_TextChanged);
             // 
             // textBoxCustomerAddress1
             // 
-            this.textBoxCustomerAddress1.Location = new System.Drawing.Point(136, 228);
+            this.textBoxCustomerAddress1.Location = new System.Drawing.Point(100, 84);
             this.textBoxCustomerAddress1.Name = "textBoxCustomerAddress1";
-            this.textBoxCustomerAddress1.Size = new System.Drawing.Size(100, 20);
+            this.textBoxCustomerAddress1.Size = new System.Drawing.Size(260, 20);
             this.textBoxCustomerAddress1.TabIndex = 68;
             this.textBoxCustomerAddress1.Leave += new System.EventHandler(this.textBoxCustomerAddress1_Leave);
             this.textBoxCustomerAddress1.TextChanged += new System.EventHandler(this.textBoxCustomerAddress1_TextChanged);
             // 
             // labelCustomerPrice
             // 
-            this.labelCustomerPrice.Location = new System.Drawing.Point(266, 228);
+            this.labelCustomerPrice.Location = new System.Drawing.Point(290, 67);
             this.labelCustomerPrice.Name = "labelCustomerPrice";
             this.labelCustomerPrice.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerPrice.TabIndex = 69;
-            this.labelCustomerPrice.Text = "Customer Price";
+            this.labelCustomerPrice.Text = "Price list";
             this.labelCustomerPrice.AutoSize = true;
             // 
             // labelCustomerTerms
             // 
-            this.labelCustomerTerms.Location = new System.Drawing.Point(396, 228);
+            this.labelCustomerTerms.Location = new System.Drawing.Point(290, 19);
             this.labelCustomerTerms.Name = "labelCustomerTerms";
             this.labelCustomerTerms.Size = new System.Drawing.Size(100, 13);
             this.labelCustomerTerms.TabIndex = 70;
-            this.labelCustomerTerms.Text = "Customer Terms";
+            this.labelCustomerTerms.Text = "Terms";
             this.labelCustomerTerms.AutoSize = true;
             // 
             // textBoxCustomerOther
             // 
-            this.textBoxCustomerOther.Location = new System.Drawing.Point(6, 20);
+            this.textBoxCustomerOther.Location = new System.Drawing.Point(3, 3);
             this.textBoxCustomerOther.Name = "textBoxCustomerOther";
+            this.textBoxCustomerOther.Multiline = true;
+            this.textBoxCustomerOther.Size = new System.Drawing.Size(1185, 406);
             this.textBoxCustomerOther.TabIndex = 0;
             this.textBoxCustomerOther.TextChanged += new System.EventHandler(this.textBoxCustomerOther_TextChanged);
             // 
             // comboBoxCustomerPrice
             // 
-            this.comboBoxCustomerPrice.Location = new System.Drawing.Point(526, 228);
+            this.comboBoxCustomerPrice.Location = new System.Drawing.Point(400, 64);
             this.comboBoxCustomerPrice.Name = "comboBoxCustomerPrice";
+            this.comboBoxCustomerPrice.Size = new System.Drawing.Size(210, 21);
             this.comboBoxCustomerPrice.TabIndex = 71;
             this.comboBoxCustomerPrice.TextChanged += new System.EventHandler(this.comboBoxCustomerPrice_TextChanged);
             // 
             // comboBoxCustomerTerms
             // 
-            this.comboBoxCustomerTerms.Location = new System.Drawing.Point(656, 228);
+            this.comboBoxCustomerTerms.Location = new System.Drawing.Point(400, 16);
             this.comboBoxCustomerTerms.Name = "comboBoxCustomerTerms";
+            this.comboBoxCustomerTerms.Size = new System.Drawing.Size(210, 21);
             this.comboBoxCustomerTerms.TabIndex = 72;
             this.comboBoxCustomerTerms.DropDownClosed += new System.EventHandler(this.comboBoxCustomerTerms_DropDownClosed);
             this.comboBoxCustomerTerms.TextChanged += new System.EventHandler(this.comboBoxCustomerTerms_TextChanged);
             // 
             // buttonCustomerSearch
             // 
+            this.buttonCustomerSearch.Location = new System.Drawing.Point(1125, 151);
             this.buttonCustomerSearch.Name = "buttonCustomerSearch";
-            this.buttonCustomerSearch.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerSearch.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerSearch.TabIndex = 73;
-            this.buttonCustomerSearch.Text = "Customer Search";
+            this.buttonCustomerSearch.Text = "Search";
             this.buttonCustomerSearch.Click += new System.EventHandler(this.buttonCustomerSearch_Click);
             this.buttonCustomerSearch.EnabledChanged += new System.EventHandler(this.buttonCustomerSearch_EnabledChanged);
             // 
             // buttonCustomerClear
             // 
+            this.buttonCustomerClear.Location = new System.Drawing.Point(1125, 64);
             this.buttonCustomerClear.Name = "buttonCustomerClear";
-            this.buttonCustomerClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerClear.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerClear.TabIndex = 74;
-            this.buttonCustomerClear.Text = "Customer Clear";
+            this.buttonCustomerClear.Text = "Clear";
             this.buttonCustomerClear.Click += new System.EventHandler(this.buttonCustomerClear_Click);
             // 
             // buttonCustomerSaveChanges
             // 
+            this.buttonCustomerSaveChanges.Location = new System.Drawing.Point(1125, 35);
             this.buttonCustomerSaveChanges.Name = "buttonCustomerSaveChanges";
-            this.buttonCustomerSaveChanges.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerSaveChanges.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerSaveChanges.TabIndex = 75;
-            this.buttonCustomerSaveChanges.Text = "Customer Save Changes";
+            this.buttonCustomerSaveChanges.Text = "Save Changes";
             this.buttonCustomerSaveChanges.EnabledChanged += new System.EventHandler(this.buttonCustomerSaveChanges_EnabledChanged);
             this.buttonCustomerSaveChanges.Click += new System.EventHandler(this.buttonCustomerSaveChange_Click);
             // 
             // buttonCustomerSaveNew
             // 
+            this.buttonCustomerSaveNew.Location = new System.Drawing.Point(1125, 6);
             this.buttonCustomerSaveNew.Name = "buttonCustomerSaveNew";
-            this.buttonCustomerSaveNew.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerSaveNew.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerSaveNew.TabIndex = 76;
-            this.buttonCustomerSaveNew.Text = "Customer Save New";
+            this.buttonCustomerSaveNew.Text = "Save New";
             this.buttonCustomerSaveNew.EnabledChanged += new System.EventHandler(this.buttonCustomerSaveNew_EnabledChanged);
             this.buttonCustomerSaveNew.Click += new System.EventHandler(this.buttonCustomerSaveNew_Click);
             // 
@@ -13826,8 +13971,9 @@ namespace Ekonomi
             new System.Windows.Forms.ColumnHeader { Text = "Customer List City" },
             new System.Windows.Forms.ColumnHeader { Text = "Customer List Country" },
             new System.Windows.Forms.ColumnHeader { Text = "Customer List Phone" }});
-            this.listViewCustomerList.Location = new System.Drawing.Point(656, 20);
+            this.listViewCustomerList.Location = new System.Drawing.Point(3, 3);
             this.listViewCustomerList.Name = "listViewCustomerList";
+            this.listViewCustomerList.Size = new System.Drawing.Size(1186, 661);
             this.listViewCustomerList.TabIndex = 6;
             this.listViewCustomerList.View = System.Windows.Forms.View.Details;
             this.listViewCustomerList.FullRowSelect = true;
@@ -13842,11 +13988,11 @@ namespace Ekonomi
             // 
             // buttonCustomerListClear
             // 
-            this.buttonCustomerListClear.Location = new System.Drawing.Point(526, 20);
+            this.buttonCustomerListClear.Location = new System.Drawing.Point(6, 94);
             this.buttonCustomerListClear.Name = "buttonCustomerListClear";
-            this.buttonCustomerListClear.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerListClear.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerListClear.TabIndex = 7;
-            this.buttonCustomerListClear.Text = "Customer List Clear";
+            this.buttonCustomerListClear.Text = "Clear";
             this.buttonCustomerListClear.Click += new System.EventHandler(this.buttonCustomerListClear_Click);
             // 
             // columnHeader2
@@ -13870,24 +14016,26 @@ namespace Ekonomi
             // 
             // comboBoxCustomerSearch
             // 
+            this.comboBoxCustomerSearch.Location = new System.Drawing.Point(1008, 152);
             this.comboBoxCustomerSearch.Name = "comboBoxCustomerSearch";
-            this.comboBoxCustomerSearch.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerSearch.Size = new System.Drawing.Size(112, 21);
             this.comboBoxCustomerSearch.TabIndex = 77;
             // 
             // buttonCustomerDelete
             // 
+            this.buttonCustomerDelete.Location = new System.Drawing.Point(1125, 93);
             this.buttonCustomerDelete.Name = "buttonCustomerDelete";
-            this.buttonCustomerDelete.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerDelete.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerDelete.TabIndex = 78;
-            this.buttonCustomerDelete.Text = "Customer Delete";
+            this.buttonCustomerDelete.Text = "Delete";
             this.buttonCustomerDelete.EnabledChanged += new System.EventHandler(this.buttonCustomerDelete_EnabledChanged);
             this.buttonCustomerDelete.Click += new System.EventHandler(this.buttonCustomerDelete_Click);
             // 
             // comboBoxCustomerName
             // 
-            this.comboBoxCustomerName.Location = new System.Drawing.Point(6, 254);
+            this.comboBoxCustomerName.Location = new System.Drawing.Point(100, 58);
             this.comboBoxCustomerName.Name = "comboBoxCustomerName";
-            this.comboBoxCustomerName.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerName.Size = new System.Drawing.Size(260, 21);
             this.comboBoxCustomerName.TabIndex = 79;
             this.comboBoxCustomerName.DropDownClosed += new System.EventHandler(this.comboBoxCustomerName_DropDownClosed);
             this.comboBoxCustomerName.Leave += new System.EventHandler(this.comboBoxCustomerName_Leave);
@@ -13897,9 +14045,9 @@ namespace Ekonomi
             // 
             // comboBoxCustomerOrganisationNumber
             // 
-            this.comboBoxCustomerOrganisationNumber.Location = new System.Drawing.Point(136, 254);
+            this.comboBoxCustomerOrganisationNumber.Location = new System.Drawing.Point(100, 32);
             this.comboBoxCustomerOrganisationNumber.Name = "comboBoxCustomerOrganisationNumber";
-            this.comboBoxCustomerOrganisationNumber.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerOrganisationNumber.Size = new System.Drawing.Size(170, 21);
             this.comboBoxCustomerOrganisationNumber.TabIndex = 80;
             this.comboBoxCustomerOrganisationNumber.DropDownClosed += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_DropDownClosed);
             this.comboBoxCustomerOrganisationNumber.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerOrganisationNumber_SelectedValueChanged);
@@ -13909,9 +14057,9 @@ namespace Ekonomi
             // 
             // comboBoxCustomerNumber
             // 
-            this.comboBoxCustomerNumber.Location = new System.Drawing.Point(266, 254);
+            this.comboBoxCustomerNumber.Location = new System.Drawing.Point(100, 6);
             this.comboBoxCustomerNumber.Name = "comboBoxCustomerNumber";
-            this.comboBoxCustomerNumber.Size = new System.Drawing.Size(121, 21);
+            this.comboBoxCustomerNumber.Size = new System.Drawing.Size(170, 21);
             this.comboBoxCustomerNumber.TabIndex = 81;
             this.comboBoxCustomerNumber.DropDownClosed += new System.EventHandler(this.comboBoxCustomerNumber_DropDownClosed);
             this.comboBoxCustomerNumber.SelectedValueChanged += new System.EventHandler(this.comboBoxCustomerNumber_SelectedValueChanged);
@@ -13944,11 +14092,11 @@ namespace Ekonomi
             // 
             // buttonCustomerListSelect
             // 
-            this.buttonCustomerListSelect.Location = new System.Drawing.Point(656, 20);
+            this.buttonCustomerListSelect.Location = new System.Drawing.Point(100, 94);
             this.buttonCustomerListSelect.Name = "buttonCustomerListSelect";
-            this.buttonCustomerListSelect.Size = new System.Drawing.Size(75, 23);
+            this.buttonCustomerListSelect.Size = new System.Drawing.Size(89, 23);
             this.buttonCustomerListSelect.TabIndex = 8;
-            this.buttonCustomerListSelect.Text = "Customer List Select";
+            this.buttonCustomerListSelect.Text = "Select";
             this.buttonCustomerListSelect.Click += new System.EventHandler(this.buttonCustomerListSelect_Click);
             // 
             // tabPageTemplate

@@ -57,7 +57,7 @@ namespace Tests.Form1
                 title.Text = "Fakturafråga";
                 MainWindow.Fire(window.Find<Button>("buttonTicketSaveNew"));
                 Assert.NotEqual("", window.Find<TextBox>("textBoxTicketNumber").Text);
-                Tab(window, "tabControlMain", "tabPageMainCustomer");
+                Tab(window, "tabControlMain", "tabPageTicket");
                 window.Click("buttonCustomerTicketNew");
                 Assert.Same(window.Find<TabPage>("tabPageTicket"), window.Find<TabControl>("tabControlMain").SelectedTab);
                 Is("", title.Text + window.Find<TextBox>("textBoxTicketNumber").Text + window.Find<string>("currentTicket"));

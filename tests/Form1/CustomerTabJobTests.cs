@@ -83,6 +83,9 @@ namespace Tests.Form1
                 window.Find<TextBox>("textBoxCustomerEmail").Text = "nils@example.com";
                 window.Find<TextBox>("textBoxCustomerPhone").Text = "0701234567";
                 window.Click("buttonCustomerSaveChanges");
+                // The sales tab holds these; unlicensed it is disabled, and the job runs behind that check.
+                window.Find<TabPage>("tabPageCustomerSale").Enabled = true;
+                window.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = window.Find<TabPage>("tabPageCustomerSale");
                 window.Click("buttonCustomerMobileEmail");
                 Assert.True("mailto:nils@example.com".Equals(window.Scalar("SELECT CommandString FROM Command WHERE Active = 'True'")), Said);
                 Consume(window);
@@ -240,6 +243,9 @@ namespace Tests.Form1
             using (var window = MainWindow.Start())
             {
                 CreateCustomer(window, "Nils Holm");
+                // The sales tab holds these; unlicensed it is disabled, and the job runs behind that check.
+                window.Find<TabPage>("tabPageCustomerSale").Enabled = true;
+                window.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = window.Find<TabPage>("tabPageCustomerSale");
                 foreach (var (picker, hour) in new[] { ("DateFrom", 0), ("DateTo", 0), ("DateTimeFrom", 14), ("DateTimeTo", 9) })
                     window.Find<DateTimePicker>("dateTimePickerCustomer" + picker).Value = DateTime.Today.AddHours(hour);
                 foreach (var box in new[] { "checkBoxCustomerDateTimeTo", "checkBoxCustomerDateTimeFrom", "checkBoxCustomerListPriority" })

@@ -205,6 +205,9 @@ namespace Tests.Form1
             {
                 CreateCustomer(w, "Nils Holm");
                 w.Find<TextBox>("textBoxCustomerPhone").Text = "0701234567";
+                // The sales tab holds these; unlicensed it is disabled, and the job runs behind that check.
+                w.Find<TabPage>("tabPageCustomerSale").Enabled = true;
+                w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerSale");
                 w.Click("buttonCustomerMobileCall");
                 Assert.True("tel:0701234567" == (string)w.Scalar("SELECT CommandString FROM Command"), string.Join(" | ", MainWindow.Messages));
             }

@@ -7,10 +7,36 @@ using Xunit;
 
 namespace Tests.Form1
 {
-    /// <summary>The customer search modes, and the order list's and the Tools menu's items that open their forms.</summary>
+    /// <summary>The customer, customer list and ticket tabs at 1280x1024 maximized, the customer search modes, and the
+    /// order list's and the Tools menu's items that open their forms.</summary>
     public class CustomerTicketLayoutTests
     {
         static string Said => string.Join(" | ", MainWindow.Messages);
+
+        // Every input, button and list of the page (each inner page in turn) can be reached with the mouse.
+        [Theory]
+        [InlineData("tabPageMainCustomer", "tabPageCustomer", "tabControlCustomerExpanded")]
+        [InlineData("tabPageMainCustomer", "tabPageCustomerList", "tabControlCustomerList")]
+        [InlineData("tabPageMainTicket", null, null)]
+        [InlineData("tabPageTicket", null, null)]
+        public void PageShowsEveryControl(string main, string page, string inner)
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Maximize();
+                TabPage root = window.Find<TabPage>(main);
+                window.Find<TabControl>("tabControlMain").SelectedTab = root;
+                if (page != null) window.Find<TabControl>("tabControlCustomer").SelectedTab = root = window.Find<TabPage>(page);
+                Application.DoEvents();
+                foreach (TabPage innerPage in inner == null ? new TabPage[] { null } : window.Find<TabControl>(inner).TabPages.Cast<TabPage>().ToArray())
+                {
+                    if (innerPage != null) window.Find<TabControl>(inner).SelectedTab = innerPage;
+                    Application.DoEvents();
+                    var hidden = MainWindow.Unreachable(root);
+                    Assert.True(hidden.Count == 0, innerPage?.Name + ": " + string.Join(", ", hidden));
+                }
+            }
+        }
 
         // The customer tab's search mode decides how the typed words match: all of them, any of them, the phrase, its
         // start or its end.

@@ -194,6 +194,9 @@ namespace Tests.Part5
             {
                 Tests.Form1.CustomerTests.CreateCustomer(window, "Nils Holm");
                 window.Find<TextBox>("textBoxCustomerPhone").Text = "0701234567;0709876543";
+                // The sales tab holds these; unlicensed it is disabled, and the job runs behind that check.
+                window.Find<TabPage>("tabPageCustomerSale").Enabled = true;
+                window.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = window.Find<TabPage>("tabPageCustomerSale");
                 window.Click("buttonCustomerMobileSms");
                 var picker = window.Find<Ekonomi.ListViewPicker>("ListViewPickerForm");
                 Assert.True(picker.Visible && picker.listView.Items.Count == 2, string.Join(" | ", MainWindow.Messages));

@@ -241,6 +241,9 @@ namespace Tests.Part5
                     window.Scalar("UPDATE Command SET Active = 'False'");
                     Assert.True(Until(() => !worker.IsBusy, 5000));
                 };
+                // The sales tab holds these; unlicensed it is disabled, and the job runs behind that check.
+                window.Find<TabPage>("tabPageCustomerSale").Enabled = true;
+                window.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = window.Find<TabPage>("tabPageCustomerSale");
                 window.Click("buttonCustomerMobileOpen");
                 Assert.True(pending.Visible && label.Text == "Väntar.", label.Text + Said);
                 Assert.True(Until(() => label.Text == "Väntar.." && pending.BackColor.B < 255, 2000), label.Text + " " + pending.BackColor);
