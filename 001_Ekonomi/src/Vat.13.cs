@@ -521,7 +521,7 @@ namespace Ekonomi
 			buttonDelete.Location = point;
 			point = new Point(Convert.ToInt32((double)(autoScaleRatioX * 382.0)) + num, Convert.ToInt32((double)(autoScaleRatioY * 99.0)));
 			buttonClear.Location = point;
-			point = new Point(Convert.ToInt32((double)(autoScaleRatioX * 382.0)) + num, Convert.ToInt32((double)(autoScaleRatioY * 347.0)) + num2);
+			point = new Point(Convert.ToInt32((double)(autoScaleRatioX * 382.0)) + num, Convert.ToInt32((double)(autoScaleRatioY * 397.0)) + num2);
 			buttonClose.Location = point;
 			point = new Point(Convert.ToInt32((double)(autoScaleRatioX * 131.0)) + num4, Convert.ToInt32((double)(autoScaleRatioY * 379.0)) + num2);
 			// The Point is only a carrier for width and height here; it becomes the list view's
