@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests.Part6
 {
     /// <summary>
-    /// The backup, log, history and accounts dialogs, opened from the main window's menus at 1280x1024 (on the chosen
+    /// The backup, log, history, accounts and VAT dialogs, opened from the main window's menus at 1280x1024 (on the chosen
     /// ticket, as History needs): every input, button and list they show is where a mouse reaches it.
     /// </summary>
     public class DialogReachTests
@@ -18,6 +18,7 @@ namespace Tests.Part6
         [InlineData("ToolStripMenuItemLogTransaction", "LogTransactionForm")]
         [InlineData("ToolStripMenuItemHistory", "HistoryForm")]
         [InlineData("ToolStripMenuItemAccounts", "AccountsForm")]
+        [InlineData("toolStripMenuItemVat", "VatForm")]
         public void DialogShowsEveryControlWithinReach(string menu, string field)
         {
             using (var window = MainWindow.Start())
