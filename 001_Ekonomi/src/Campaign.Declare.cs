@@ -1316,8 +1316,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Creates the controls that the form's code and the main window use, one under the other,
-        /// and joins each to the handlers the form holds for it.
+        /// Creates the controls that the form's code and the main window use, where CampaignResizeForm
+        /// places them (its base size 447 by 308): the campaign list on the left, the buttons on the right,
+        /// name, company and comment between them; and joins each to the handlers the form holds for it.
         /// </summary>
         private void InitializeComponent()
         {
@@ -1340,55 +1341,56 @@ namespace Ekonomi
             this.toolTipListView = new ToolTip(this.components);
             this.SuspendLayout();
             this.comboBoxCompany.Name = "comboBoxCompany";
-            this.comboBoxCompany.Location = new System.Drawing.Point(12, 12);
-            this.comboBoxCompany.Size = new System.Drawing.Size(400, 23);
+            this.comboBoxCompany.Location = new System.Drawing.Point(244, 160);
+            this.comboBoxCompany.Size = new System.Drawing.Size(175, 21);
             this.Controls.Add(this.comboBoxCompany);
             this.textBoxName.Name = "textBoxName";
-            this.textBoxName.Location = new System.Drawing.Point(12, 41);
-            this.textBoxName.Size = new System.Drawing.Size(400, 23);
+            this.textBoxName.Location = new System.Drawing.Point(244, 134);
+            this.textBoxName.Size = new System.Drawing.Size(175, 20);
             this.Controls.Add(this.textBoxName);
             this.textBoxOther.Name = "textBoxOther";
-            this.textBoxOther.Location = new System.Drawing.Point(12, 70);
-            this.textBoxOther.Size = new System.Drawing.Size(400, 23);
+            this.textBoxOther.Multiline = true;
+            this.textBoxOther.Location = new System.Drawing.Point(244, 187);
+            this.textBoxOther.Size = new System.Drawing.Size(175, 35);
             this.Controls.Add(this.textBoxOther);
             this.listViewCampaign.Name = "listViewCampaign";
-            this.listViewCampaign.Location = new System.Drawing.Point(12, 99);
-            this.listViewCampaign.Size = new System.Drawing.Size(400, 150);
+            this.listViewCampaign.Location = new System.Drawing.Point(12, 12);
+            this.listViewCampaign.Size = new System.Drawing.Size(150, 239);
             this.listViewCampaign.View = View.Details;
             this.Controls.Add(this.listViewCampaign);
             this.buttonSaveChanges.Name = "buttonSaveChanges";
-            this.buttonSaveChanges.Location = new System.Drawing.Point(12, 255);
-            this.buttonSaveChanges.Size = new System.Drawing.Size(100, 23);
+            this.buttonSaveChanges.Location = new System.Drawing.Point(333, 41);
+            this.buttonSaveChanges.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonSaveChanges);
             this.buttonSaveNew.Name = "buttonSaveNew";
-            this.buttonSaveNew.Location = new System.Drawing.Point(12, 284);
-            this.buttonSaveNew.Size = new System.Drawing.Size(100, 23);
+            this.buttonSaveNew.Location = new System.Drawing.Point(333, 12);
+            this.buttonSaveNew.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonSaveNew);
             this.buttonDelete.Name = "buttonDelete";
-            this.buttonDelete.Location = new System.Drawing.Point(12, 313);
-            this.buttonDelete.Size = new System.Drawing.Size(100, 23);
+            this.buttonDelete.Location = new System.Drawing.Point(333, 70);
+            this.buttonDelete.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonDelete);
             this.columnHeaderName.Text = "";
             this.listViewCampaign.Columns.Add(this.columnHeaderName);
             this.labelCompany.Name = "labelCompany";
-            this.labelCompany.Location = new System.Drawing.Point(12, 342);
-            this.labelCompany.Size = new System.Drawing.Size(150, 23);
+            this.labelCompany.Location = new System.Drawing.Point(168, 164);
+            this.labelCompany.Size = new System.Drawing.Size(72, 13);
             this.Controls.Add(this.labelCompany);
             this.buttonClose.Name = "buttonClose";
-            this.buttonClose.Location = new System.Drawing.Point(12, 371);
-            this.buttonClose.Size = new System.Drawing.Size(100, 23);
+            this.buttonClose.Location = new System.Drawing.Point(333, 235);
+            this.buttonClose.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonClose);
             this.labelName.Name = "labelName";
-            this.labelName.Location = new System.Drawing.Point(12, 400);
-            this.labelName.Size = new System.Drawing.Size(150, 23);
+            this.labelName.Location = new System.Drawing.Point(168, 137);
+            this.labelName.Size = new System.Drawing.Size(72, 13);
             this.Controls.Add(this.labelName);
             this.buttonClear.Name = "buttonClear";
-            this.buttonClear.Location = new System.Drawing.Point(12, 429);
-            this.buttonClear.Size = new System.Drawing.Size(100, 23);
+            this.buttonClear.Location = new System.Drawing.Point(333, 99);
+            this.buttonClear.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonClear);
             this.labelOther.Name = "labelOther";
-            this.labelOther.Location = new System.Drawing.Point(12, 458);
-            this.labelOther.Size = new System.Drawing.Size(150, 23);
+            this.labelOther.Location = new System.Drawing.Point(168, 190);
+            this.labelOther.Size = new System.Drawing.Size(72, 13);
             this.Controls.Add(this.labelOther);
             this.Load += this.Campaign_Load;
             this.Activated += this.Campaign_Activated;
@@ -1409,7 +1411,7 @@ namespace Ekonomi
             this.buttonDelete.EnabledChanged += this.buttonDelete_EnabledChanged;
             this.textBoxName.Leave += this.controlBox_Leave;
             this.textBoxOther.Leave += this.controlBox_Leave;
-            this.ClientSize = new System.Drawing.Size(424, 499);
+            this.ClientSize = new System.Drawing.Size(431, 269);
             this.Name = "Campaign";
             this.Text = "Campaign";
             this.ResumeLayout(false);

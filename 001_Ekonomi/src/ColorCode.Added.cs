@@ -722,7 +722,9 @@ namespace Ekonomi
 
         /// <summary>
         /// A colour code's name, comment and company, its fore and back colour shown on an
-        /// example, the buttons to save, change, delete and clear it, and the list of codes.
+        /// example, the buttons to save, change, delete and clear it, and the list of codes, where
+        /// ColorCodeResizeForm places them (its base size 447 by 387): the list on the left, the
+        /// buttons on the right, the fields and colours between them.
         /// </summary>
         private void InitializeComponent()
         {
@@ -750,10 +752,10 @@ namespace Ekonomi
             Control[] fields = { textBoxName, textBoxComment, comboBoxCompany };
             for (int i = 0; i < labels.Length; i++)
             {
-                labels[i].Location = new Point(12, 15 + i * 28);
-                labels[i].Size = new Size(90, 20);
-                fields[i].Location = new Point(108, 12 + i * 28);
-                fields[i].Size = new Size(220, 20);
+                labels[i].Location = new Point(168, new[] { 137, 274, 164 }[i]);
+                labels[i].Size = new Size(82, 20);
+                fields[i].Location = new Point(253, new[] { 134, 271, 160 }[i]);
+                fields[i].Size = new Size(166, i == 1 ? 36 : 20);
                 this.Controls.Add(labels[i]);
                 this.Controls.Add(fields[i]);
             }
@@ -763,23 +765,24 @@ namespace Ekonomi
             this.textBoxName.Name = "textBoxName";
             this.textBoxName.TextChanged += new EventHandler(this.textBoxName_TextChanged);
             this.textBoxComment.Name = "textBoxComment";
+            this.textBoxComment.Multiline = true;
             this.textBoxComment.TextChanged += new EventHandler(this.textBoxComment_TextChanged);
             this.comboBoxCompany.Name = "comboBoxCompany";
             this.comboBoxCompany.DropDownStyle = ComboBoxStyle.DropDownList;
             this.comboBoxCompany.SelectionChangeCommitted += new EventHandler(this.comboBoxCompany_SelectionChangeCommitted);
-            this.groupBoxColor.Location = new Point(12, 96);
-            this.groupBoxColor.Size = new Size(316, 80);
+            this.groupBoxColor.Location = new Point(171, 187);
+            this.groupBoxColor.Size = new Size(248, 78);
             this.groupBoxColor.Name = "groupBoxColor";
-            this.buttonForeColor.Location = new Point(8, 20);
-            this.buttonForeColor.Size = new Size(95, 23);
+            this.buttonForeColor.Location = new Point(156, 19);
+            this.buttonForeColor.Size = new Size(86, 23);
             this.buttonForeColor.Name = "buttonForeColor";
             this.buttonForeColor.Click += new EventHandler(this.buttonForeColor_Click);
-            this.buttonBackColor.Location = new Point(8, 49);
-            this.buttonBackColor.Size = new Size(95, 23);
+            this.buttonBackColor.Location = new Point(156, 48);
+            this.buttonBackColor.Size = new Size(86, 23);
             this.buttonBackColor.Name = "buttonBackColor";
             this.buttonBackColor.Click += new EventHandler(this.buttonBackColor_Click);
-            this.textBoxExample.Location = new Point(112, 34);
-            this.textBoxExample.Size = new Size(196, 20);
+            this.textBoxExample.Location = new Point(6, 34);
+            this.textBoxExample.Size = new Size(144, 20);
             this.textBoxExample.ReadOnly = true;
             this.textBoxExample.Name = "textBoxExample";
             this.groupBoxColor.Controls.Add(this.buttonForeColor);
@@ -790,8 +793,8 @@ namespace Ekonomi
             EventHandler[] clicks = { buttonSaveNew_Click, buttonSaveChanges_Click, buttonDelete_Click, buttonClear_Click, buttonClose_Click };
             for (int i = 0; i < buttons.Length; i++)
             {
-                buttons[i].Location = new Point(340, 12 + i * 29);
-                buttons[i].Size = new Size(95, 23);
+                buttons[i].Location = new Point(333, i < 4 ? 12 + i * 29 : 314);
+                buttons[i].Size = new Size(86, 23);
                 buttons[i].Name = names[i];
                 buttons[i].Click += clicks[i];
                 this.Controls.Add(buttons[i]);
@@ -799,10 +802,10 @@ namespace Ekonomi
             this.buttonSaveNew.EnabledChanged += new EventHandler(this.buttonSaveNew_EnabledChanged);
             this.buttonSaveChanges.EnabledChanged += new EventHandler(this.buttonSaveChanges_EnabledChanged);
             this.buttonDelete.EnabledChanged += new EventHandler(this.buttonDelete_EnabledChanged);
-            this.columnHeaderName.Width = 400;
+            this.columnHeaderName.Width = 140;
             this.listViewColorCode.Columns.Add(this.columnHeaderName);
-            this.listViewColorCode.Location = new Point(12, 186);
-            this.listViewColorCode.Size = new Size(423, 200);
+            this.listViewColorCode.Location = new Point(12, 12);
+            this.listViewColorCode.Size = new Size(150, 295);
             this.listViewColorCode.View = View.Details;
             this.listViewColorCode.FullRowSelect = true;
             this.listViewColorCode.HideSelection = false;
@@ -812,7 +815,7 @@ namespace Ekonomi
             this.listViewColorCode.ColumnClick += new ColumnClickEventHandler(this.listViewColorCode_ColumnClick);
             this.Controls.Add(this.groupBoxColor);
             this.Controls.Add(this.listViewColorCode);
-            this.ClientSize = new Size(447, 398);
+            this.ClientSize = new Size(431, 348);
             this.Name = "ColorCode";
             this.Load += new EventHandler(this.ColorCode_Load);
             this.Activated += new EventHandler(this.ColorCode_Activated);

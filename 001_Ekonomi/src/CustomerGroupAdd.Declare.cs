@@ -1268,8 +1268,10 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Creates the controls that the form's code and the main window use, one under the other,
-        /// and joins each to the handlers the form holds for it.
+        /// Creates the controls that the form's code and the main window use, where CustomerGroupResizeForm
+        /// places them (its base size 262 by 257): the group's information above, the customers not added
+        /// and added side by side in their group boxes, Close below; and joins each to the handlers the
+        /// form holds for it.
         /// </summary>
         private void InitializeComponent()
         {
@@ -1285,36 +1287,37 @@ namespace Ekonomi
             this.toolTipListView = new ToolTip();
             this.SuspendLayout();
             this.textBoxOther.Name = "textBoxOther";
-            this.textBoxOther.Location = new System.Drawing.Point(12, 12);
-            this.textBoxOther.Size = new System.Drawing.Size(400, 23);
-            this.Controls.Add(this.textBoxOther);
+            this.textBoxOther.Multiline = true;
+            this.textBoxOther.Location = new System.Drawing.Point(6, 19);
+            this.textBoxOther.Size = new System.Drawing.Size(210, 34);
+            this.groupBoxOther.Controls.Add(this.textBoxOther);
             this.listViewAdded.Name = "listViewAdded";
-            this.listViewAdded.Location = new System.Drawing.Point(12, 41);
-            this.listViewAdded.Size = new System.Drawing.Size(400, 150);
+            this.listViewAdded.Location = new System.Drawing.Point(6, 19);
+            this.listViewAdded.Size = new System.Drawing.Size(96, 76);
             this.listViewAdded.View = View.Details;
-            this.Controls.Add(this.listViewAdded);
+            this.groupBoxAdded.Controls.Add(this.listViewAdded);
             this.listViewAll.Name = "listViewAll";
-            this.listViewAll.Location = new System.Drawing.Point(12, 197);
-            this.listViewAll.Size = new System.Drawing.Size(400, 150);
+            this.listViewAll.Location = new System.Drawing.Point(6, 19);
+            this.listViewAll.Size = new System.Drawing.Size(96, 76);
             this.listViewAll.View = View.Details;
-            this.Controls.Add(this.listViewAll);
+            this.groupBoxAll.Controls.Add(this.listViewAll);
             this.columnHeader1.Text = "";
             this.groupBoxAll.Name = "groupBoxAll";
-            this.groupBoxAll.Location = new System.Drawing.Point(12, 353);
-            this.groupBoxAll.Size = new System.Drawing.Size(400, 100);
+            this.groupBoxAll.Location = new System.Drawing.Point(12, 77);
+            this.groupBoxAll.Size = new System.Drawing.Size(108, 101);
             this.Controls.Add(this.groupBoxAll);
             this.groupBoxAdded.Name = "groupBoxAdded";
-            this.groupBoxAdded.Location = new System.Drawing.Point(12, 459);
-            this.groupBoxAdded.Size = new System.Drawing.Size(400, 100);
+            this.groupBoxAdded.Location = new System.Drawing.Point(126, 77);
+            this.groupBoxAdded.Size = new System.Drawing.Size(108, 96);
             this.Controls.Add(this.groupBoxAdded);
             this.columnHeader2.Text = "";
             this.groupBoxOther.Name = "groupBoxOther";
-            this.groupBoxOther.Location = new System.Drawing.Point(12, 565);
-            this.groupBoxOther.Size = new System.Drawing.Size(400, 100);
+            this.groupBoxOther.Location = new System.Drawing.Point(12, 12);
+            this.groupBoxOther.Size = new System.Drawing.Size(222, 59);
             this.Controls.Add(this.groupBoxOther);
             this.buttonClose.Name = "buttonClose";
-            this.buttonClose.Location = new System.Drawing.Point(12, 671);
-            this.buttonClose.Size = new System.Drawing.Size(100, 23);
+            this.buttonClose.Location = new System.Drawing.Point(159, 184);
+            this.buttonClose.Size = new System.Drawing.Size(75, 23);
             this.Controls.Add(this.buttonClose);
             this.buttonClose.Click += this.buttonClose_Click;
             this.listViewAll.ItemSelectionChanged += this.listViewAll_ItemSelectionChanged;
@@ -1327,7 +1330,7 @@ namespace Ekonomi
             this.Activated += this.CustomerGroupAdd_Activated;
             this.FormClosing += this.CustomerGroupAdd_FormClosing;
             this.SizeChanged += this.CustomerGroupAdd_SizeChanged;
-            this.ClientSize = new System.Drawing.Size(424, 712);
+            this.ClientSize = new System.Drawing.Size(246, 218);
             this.Name = "CustomerGroupAdd";
             this.Text = "CustomerGroupAdd";
             this.ResumeLayout(false);

@@ -675,7 +675,7 @@ namespace Ekonomi
             buttonCancel.Location = new Point(Convert.ToInt32(autoScaleRatioX * 287) + panelWidth, Convert.ToInt32(autoScaleRatioY * 130) + panelHeight);
             // Below sorted right to left
             listView.Size = new Size(new Point(Convert.ToInt32(autoScaleRatioX * 150) + halfLabel, Convert.ToInt32(autoScaleRatioY * 111) + panelHeight));
-            labelName.Location = new Point(Convert.ToInt32(autoScaleRatioX * 168) + halfLabel, Convert.ToInt32(autoScaleRatioY * 156));
+            labelName.Location = new Point(Convert.ToInt32(autoScaleRatioX * 168) + halfLabel, Convert.ToInt32(autoScaleRatioY * 15));
 
             textBoxName.Location = new Point(Convert.ToInt32(autoScaleRatioX * 230) + halfLabel, Convert.ToInt32(autoScaleRatioY * 12));
             textBoxName.Size = new Size(new Point(Convert.ToInt32(autoScaleRatioX * 132) + halfTextBox, Convert.ToInt32(autoScaleRatioY * 20)));

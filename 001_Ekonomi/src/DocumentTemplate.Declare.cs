@@ -1336,8 +1336,10 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Creates the controls that the form's code and the main window use, one under the other,
-        /// and joins each to the handlers the form holds for it.
+        /// Creates the controls that the form's code and the main window use, where
+        /// DocumentTemplateResizeForm places them (its base size 390 by 203): the template list on the
+        /// left, name, title and text on the right, OK and Cancel below; and joins each to the handlers the
+        /// form holds for it.
         /// </summary>
         private void InitializeComponent()
         {
@@ -1355,40 +1357,41 @@ namespace Ekonomi
             this.listView.Columns.Add(this.columnHeaderName);
             this.listView.Name = "listView";
             this.listView.Location = new System.Drawing.Point(12, 12);
-            this.listView.Size = new System.Drawing.Size(400, 150);
+            this.listView.Size = new System.Drawing.Size(150, 111);
             this.listView.View = View.Details;
             this.Controls.Add(this.listView);
             this.labelName.Name = "labelName";
-            this.labelName.Location = new System.Drawing.Point(12, 168);
-            this.labelName.Size = new System.Drawing.Size(200, 23);
+            this.labelName.Location = new System.Drawing.Point(168, 15);
+            this.labelName.Size = new System.Drawing.Size(60, 13);
             this.Controls.Add(this.labelName);
             this.textBoxName.Name = "textBoxName";
-            this.textBoxName.Location = new System.Drawing.Point(12, 197);
-            this.textBoxName.Size = new System.Drawing.Size(400, 23);
+            this.textBoxName.Location = new System.Drawing.Point(230, 12);
+            this.textBoxName.Size = new System.Drawing.Size(132, 20);
             this.Controls.Add(this.textBoxName);
             this.labelTitle.Name = "labelTitle";
-            this.labelTitle.Location = new System.Drawing.Point(12, 226);
-            this.labelTitle.Size = new System.Drawing.Size(200, 23);
+            this.labelTitle.Location = new System.Drawing.Point(168, 41);
+            this.labelTitle.Size = new System.Drawing.Size(60, 13);
             this.Controls.Add(this.labelTitle);
             this.textBoxTitle.Name = "textBoxTitle";
-            this.textBoxTitle.Location = new System.Drawing.Point(12, 255);
-            this.textBoxTitle.Size = new System.Drawing.Size(400, 23);
+            this.textBoxTitle.Location = new System.Drawing.Point(230, 38);
+            this.textBoxTitle.Size = new System.Drawing.Size(132, 20);
             this.Controls.Add(this.textBoxTitle);
             this.labelText.Name = "labelText";
-            this.labelText.Location = new System.Drawing.Point(12, 284);
-            this.labelText.Size = new System.Drawing.Size(200, 23);
+            this.labelText.Location = new System.Drawing.Point(168, 67);
+            this.labelText.Size = new System.Drawing.Size(60, 13);
             this.Controls.Add(this.labelText);
             this.textBoxText.Name = "textBoxText";
-            this.textBoxText.Location = new System.Drawing.Point(12, 313);
-            this.textBoxText.Size = new System.Drawing.Size(400, 23);
+            this.textBoxText.Multiline = true;
+            this.textBoxText.Location = new System.Drawing.Point(230, 64);
+            this.textBoxText.Size = new System.Drawing.Size(132, 59);
             this.Controls.Add(this.textBoxText);
             this.buttonOK.Name = "buttonOK";
-            this.buttonOK.Location = new System.Drawing.Point(12, 342);
-            this.buttonOK.Size = new System.Drawing.Size(100, 23);
+            this.buttonOK.Location = new System.Drawing.Point(206, 130);
+            this.buttonOK.Size = new System.Drawing.Size(75, 23);
             this.Controls.Add(this.buttonOK);
             this.buttonCancel.Name = "buttonCancel";
-            this.buttonCancel.Location = new System.Drawing.Point(12, 371);
-            this.buttonCancel.Size = new System.Drawing.Size(100, 23);
+            this.buttonCancel.Location = new System.Drawing.Point(287, 130);
+            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
             this.Controls.Add(this.buttonCancel);
             this.Activated += this.DocumentTemplate_Activated;
             this.FormClosing += this.DocumentTemplate_FormClosing;
@@ -1397,7 +1400,7 @@ namespace Ekonomi
             this.buttonCancel.Click += this.buttonCancel_Click;
             this.listView.ColumnClick += this.listView_ColumnClick;
             this.listView.ItemActivate += this.listView_ItemActivate;
-            this.ClientSize = new System.Drawing.Size(424, 406);
+            this.ClientSize = new System.Drawing.Size(374, 164);
             this.Name = "DocumentTemplate";
             this.Text = "DocumentTemplate";
             this.ResumeLayout(false);

@@ -748,8 +748,10 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Creates the controls that the form's code and the main window use, one under the other,
-        /// and joins each to the handlers the form holds for it.
+        /// Creates the controls that the form's code and the main window use, where TicketTitleResizeForm
+        /// places them (its base size 447 by 335): the title list on the left, the buttons on the right,
+        /// title, company, ticket and note boxes and comment between them; and joins each to the handlers
+        /// the form holds for it.
         /// </summary>
         private void InitializeComponent()
         {
@@ -774,63 +776,64 @@ namespace Ekonomi
             this.toolTipListView = new ToolTip(this.components);
             this.SuspendLayout();
             this.comboBoxCompany.Name = "comboBoxCompany";
-            this.comboBoxCompany.Location = new System.Drawing.Point(12, 12);
-            this.comboBoxCompany.Size = new System.Drawing.Size(400, 23);
+            this.comboBoxCompany.Location = new System.Drawing.Point(233, 160);
+            this.comboBoxCompany.Size = new System.Drawing.Size(171, 21);
             this.Controls.Add(this.comboBoxCompany);
             this.textBoxName.Name = "textBoxName";
-            this.textBoxName.Location = new System.Drawing.Point(12, 41);
-            this.textBoxName.Size = new System.Drawing.Size(400, 23);
+            this.textBoxName.Location = new System.Drawing.Point(233, 134);
+            this.textBoxName.Size = new System.Drawing.Size(171, 20);
             this.Controls.Add(this.textBoxName);
             this.textBoxOther.Name = "textBoxOther";
-            this.textBoxOther.Location = new System.Drawing.Point(12, 70);
-            this.textBoxOther.Size = new System.Drawing.Size(400, 23);
+            this.textBoxOther.Multiline = true;
+            this.textBoxOther.Location = new System.Drawing.Point(233, 212);
+            this.textBoxOther.Size = new System.Drawing.Size(171, 37);
             this.Controls.Add(this.textBoxOther);
             this.listViewTicketTitle.Name = "listViewTicketTitle";
-            this.listViewTicketTitle.Location = new System.Drawing.Point(12, 99);
-            this.listViewTicketTitle.Size = new System.Drawing.Size(400, 150);
+            this.listViewTicketTitle.Location = new System.Drawing.Point(12, 12);
+            this.listViewTicketTitle.Size = new System.Drawing.Size(150, 273);
             this.listViewTicketTitle.View = View.Details;
             this.Controls.Add(this.listViewTicketTitle);
             this.buttonSaveChanges.Name = "buttonSaveChanges";
-            this.buttonSaveChanges.Location = new System.Drawing.Point(12, 255);
-            this.buttonSaveChanges.Size = new System.Drawing.Size(100, 23);
+            this.buttonSaveChanges.Location = new System.Drawing.Point(333, 41);
+            this.buttonSaveChanges.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonSaveChanges);
             this.buttonSaveNew.Name = "buttonSaveNew";
-            this.buttonSaveNew.Location = new System.Drawing.Point(12, 284);
-            this.buttonSaveNew.Size = new System.Drawing.Size(100, 23);
+            this.buttonSaveNew.Location = new System.Drawing.Point(333, 12);
+            this.buttonSaveNew.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonSaveNew);
             this.buttonDelete.Name = "buttonDelete";
-            this.buttonDelete.Location = new System.Drawing.Point(12, 313);
-            this.buttonDelete.Size = new System.Drawing.Size(100, 23);
+            this.buttonDelete.Location = new System.Drawing.Point(333, 70);
+            this.buttonDelete.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonDelete);
             this.columnHeaderName.Text = "";
             this.listViewTicketTitle.Columns.Add(this.columnHeaderName);
             this.labelCompany.Name = "labelCompany";
-            this.labelCompany.Location = new System.Drawing.Point(12, 342);
-            this.labelCompany.Size = new System.Drawing.Size(150, 23);
+            this.labelCompany.Location = new System.Drawing.Point(168, 164);
+            this.labelCompany.Size = new System.Drawing.Size(62, 13);
             this.Controls.Add(this.labelCompany);
             this.buttonClose.Name = "buttonClose";
-            this.buttonClose.Location = new System.Drawing.Point(12, 371);
-            this.buttonClose.Size = new System.Drawing.Size(100, 23);
+            this.buttonClose.Location = new System.Drawing.Point(333, 262);
+            this.buttonClose.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonClose);
             this.labelName.Name = "labelName";
-            this.labelName.Location = new System.Drawing.Point(12, 400);
-            this.labelName.Size = new System.Drawing.Size(150, 23);
+            this.labelName.Location = new System.Drawing.Point(168, 137);
+            this.labelName.Size = new System.Drawing.Size(62, 13);
             this.Controls.Add(this.labelName);
             this.buttonClear.Name = "buttonClear";
-            this.buttonClear.Location = new System.Drawing.Point(12, 429);
-            this.buttonClear.Size = new System.Drawing.Size(100, 23);
+            this.buttonClear.Location = new System.Drawing.Point(333, 99);
+            this.buttonClear.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonClear);
             this.labelOther.Name = "labelOther";
-            this.labelOther.Location = new System.Drawing.Point(12, 458);
-            this.labelOther.Size = new System.Drawing.Size(150, 23);
+            this.labelOther.Location = new System.Drawing.Point(168, 215);
+            this.labelOther.Size = new System.Drawing.Size(62, 13);
             this.Controls.Add(this.labelOther);
             this.checkBoxTicket.Name = "checkBoxTicket";
-            this.checkBoxTicket.Location = new System.Drawing.Point(12, 487);
-            this.checkBoxTicket.Size = new System.Drawing.Size(200, 23);
+            this.checkBoxTicket.Location = new System.Drawing.Point(248, 189);
+            this.checkBoxTicket.Size = new System.Drawing.Size(85, 17);
             this.Controls.Add(this.checkBoxTicket);
             this.checkBoxNote.Name = "checkBoxNote";
-            this.checkBoxNote.Location = new System.Drawing.Point(12, 516);
-            this.checkBoxNote.Size = new System.Drawing.Size(200, 23);
+            this.checkBoxNote.Location = new System.Drawing.Point(339, 189);
+            this.checkBoxNote.Size = new System.Drawing.Size(80, 17);
             this.Controls.Add(this.checkBoxNote);
             this.checkBoxTicket.CheckedChanged += this.checkBoxTicket_CheckedChanged;
             this.checkBoxNote.CheckedChanged += this.checkBoxNote_CheckedChanged;
@@ -853,7 +856,7 @@ namespace Ekonomi
             this.buttonSaveNew.EnabledChanged += this.buttonSaveNew_EnabledChanged;
             this.buttonSaveChanges.EnabledChanged += this.buttonSaveChanges_EnabledChanged;
             this.buttonDelete.EnabledChanged += this.buttonDelete_EnabledChanged;
-            this.ClientSize = new System.Drawing.Size(424, 551);
+            this.ClientSize = new System.Drawing.Size(431, 296);
             this.Name = "TicketTitle";
             this.Text = "TicketTitle";
             this.ResumeLayout(false);

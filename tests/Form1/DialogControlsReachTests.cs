@@ -9,10 +9,10 @@ namespace Tests.Form1
     // The dialogs whose designer this project wrote, opened from the maximized main window by their
     // menu item (raised behind the licence check that hides some of them) and activated: every input,
     // button and list that their jobs use lies inside the window, in front of the other controls,
-    // and a click in its middle lands on it.
+    // and a click in its middle or at a corner lands on it.
     public class DialogControlsReachTests
     {
-        // The inputs, buttons and lists whose middle point is taken by another control in front.
+        // The inputs, buttons and lists whose middle or a corner is taken by another control in front.
         static List<string> MiddleMissed(Form form)
         {
             IEnumerable<Control> own(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(own(x)));
@@ -22,7 +22,8 @@ namespace Tests.Form1
                 return child == null ? parent : hit(child, child.PointToClient(parent.PointToScreen(p)));
             }
             return own(form).Where(c => c.Visible && (c is TextBoxBase || c is ComboBox || c is ButtonBase || c is DateTimePicker || c is ListView))
-                .Where(c => hit(form, form.PointToClient(c.PointToScreen(new System.Drawing.Point(c.Width / 2, c.Height / 2)))) != c)
+                .Where(c => new[] { (2, 2), (c.Width / 2, c.Height / 2), (c.Width - 3, c.Height - 3) }
+                    .Any(p => hit(form, form.PointToClient(c.PointToScreen(new System.Drawing.Point(p.Item1, p.Item2)))) != c))
                 .Select(c => c.Name).ToList();
         }
 
@@ -34,13 +35,18 @@ namespace Tests.Form1
         [InlineData("ToolStripMenuItemTableNoteFollowUp", "NoteFollowUpForm")]
         [InlineData("buttonCustomerSearchCustomer", "CustomerSearchForm")]
         [InlineData("buttonCustomerNote", "NoteForm")]
-        public void DialogShowsEveryControlWithinReach(string item, string field)
+        [InlineData("buttonCustomerGroupAdd", "CustomerGroupAddForm")]
+        [InlineData("toolStripMenuItemTicketTitle", "TicketTitleForm")]
+        [InlineData("toolStripMenuItemSaleColor", "ColorCodeForm")]
+        [InlineData("buttonAgreementTemplate", "DocumentTemplateForm", "DocumentTemplate")]
+        public void DialogShowsEveryControlWithinReach(string item, string field, string table = null)
         {
             using (var window = MainWindow.Start())
             {
                 window.Maximize();
-                // The customer tab's buttons act on a loaded customer.
+                // The customer tab's buttons act on a loaded customer; a template picker opens on a table with a row.
                 if (item.StartsWith("buttonCustomer")) CustomerTests.CreateCustomer(window, "Nils Holm");
+                if (table != null) window.Seed(table, "Active", true);
                 MainWindow.Fire(window.Find<object>(item));
                 var form = window.Find<Form>(field);
                 window.Activate(form);
