@@ -705,8 +705,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Creates the controls that the form's code and the main window use, one under the other,
-        /// and joins each to the handlers the form holds for it.
+        /// Creates the controls that the form's code and the main window use, where CustomerGroupResizeForm
+        /// places them (its base size 447 by 308): the group list on the left, the buttons on the right,
+        /// name, company and comment between them; and joins each to the handlers the form holds for it.
         /// </summary>
         private void InitializeComponent()
         {
@@ -730,59 +731,60 @@ namespace Ekonomi
             this.toolTipListView = new ToolTip(this.components);
             this.SuspendLayout();
             this.textBoxName.Name = "textBoxName";
-            this.textBoxName.Location = new System.Drawing.Point(12, 12);
-            this.textBoxName.Size = new System.Drawing.Size(400, 23);
+            this.textBoxName.Location = new System.Drawing.Point(250, 134);
+            this.textBoxName.Size = new System.Drawing.Size(169, 20);
             this.Controls.Add(this.textBoxName);
             this.comboBoxCompany.Name = "comboBoxCompany";
-            this.comboBoxCompany.Location = new System.Drawing.Point(12, 41);
-            this.comboBoxCompany.Size = new System.Drawing.Size(400, 23);
+            this.comboBoxCompany.Location = new System.Drawing.Point(250, 160);
+            this.comboBoxCompany.Size = new System.Drawing.Size(169, 21);
             this.Controls.Add(this.comboBoxCompany);
             this.textBoxOther.Name = "textBoxOther";
-            this.textBoxOther.Location = new System.Drawing.Point(12, 70);
-            this.textBoxOther.Size = new System.Drawing.Size(400, 23);
+            this.textBoxOther.Multiline = true;
+            this.textBoxOther.Location = new System.Drawing.Point(250, 187);
+            this.textBoxOther.Size = new System.Drawing.Size(169, 35);
             this.Controls.Add(this.textBoxOther);
             this.listViewCustomerGroup.Name = "listViewCustomerGroup";
-            this.listViewCustomerGroup.Location = new System.Drawing.Point(12, 99);
-            this.listViewCustomerGroup.Size = new System.Drawing.Size(400, 150);
+            this.listViewCustomerGroup.Location = new System.Drawing.Point(12, 12);
+            this.listViewCustomerGroup.Size = new System.Drawing.Size(150, 239);
             this.listViewCustomerGroup.View = View.Details;
             this.Controls.Add(this.listViewCustomerGroup);
             this.buttonSaveNew.Name = "buttonSaveNew";
-            this.buttonSaveNew.Location = new System.Drawing.Point(12, 255);
-            this.buttonSaveNew.Size = new System.Drawing.Size(100, 23);
+            this.buttonSaveNew.Location = new System.Drawing.Point(333, 12);
+            this.buttonSaveNew.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonSaveNew);
             this.buttonSaveChanges.Name = "buttonSaveChanges";
-            this.buttonSaveChanges.Location = new System.Drawing.Point(12, 284);
-            this.buttonSaveChanges.Size = new System.Drawing.Size(100, 23);
+            this.buttonSaveChanges.Location = new System.Drawing.Point(333, 41);
+            this.buttonSaveChanges.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonSaveChanges);
             this.buttonDelete.Name = "buttonDelete";
-            this.buttonDelete.Location = new System.Drawing.Point(12, 313);
-            this.buttonDelete.Size = new System.Drawing.Size(100, 23);
+            this.buttonDelete.Location = new System.Drawing.Point(333, 70);
+            this.buttonDelete.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonDelete);
             this.buttonAdvanced.Name = "buttonAdvanced";
-            this.buttonAdvanced.Location = new System.Drawing.Point(12, 342);
-            this.buttonAdvanced.Size = new System.Drawing.Size(100, 23);
+            this.buttonAdvanced.Location = new System.Drawing.Point(233, 99);
+            this.buttonAdvanced.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonAdvanced);
             this.columnHeaderName.Text = "";
             this.listViewCustomerGroup.Columns.Add(this.columnHeaderName);
             this.buttonClear.Name = "buttonClear";
-            this.buttonClear.Location = new System.Drawing.Point(12, 371);
-            this.buttonClear.Size = new System.Drawing.Size(100, 23);
+            this.buttonClear.Location = new System.Drawing.Point(333, 99);
+            this.buttonClear.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonClear);
             this.buttonClose.Name = "buttonClose";
-            this.buttonClose.Location = new System.Drawing.Point(12, 400);
-            this.buttonClose.Size = new System.Drawing.Size(100, 23);
+            this.buttonClose.Location = new System.Drawing.Point(333, 235);
+            this.buttonClose.Size = new System.Drawing.Size(86, 23);
             this.Controls.Add(this.buttonClose);
             this.labelName.Name = "labelName";
-            this.labelName.Location = new System.Drawing.Point(12, 429);
-            this.labelName.Size = new System.Drawing.Size(150, 23);
+            this.labelName.Location = new System.Drawing.Point(168, 137);
+            this.labelName.Size = new System.Drawing.Size(78, 13);
             this.Controls.Add(this.labelName);
             this.labelOther.Name = "labelOther";
-            this.labelOther.Location = new System.Drawing.Point(12, 458);
-            this.labelOther.Size = new System.Drawing.Size(150, 23);
+            this.labelOther.Location = new System.Drawing.Point(168, 190);
+            this.labelOther.Size = new System.Drawing.Size(78, 13);
             this.Controls.Add(this.labelOther);
             this.labelCompany.Name = "labelCompany";
-            this.labelCompany.Location = new System.Drawing.Point(12, 487);
-            this.labelCompany.Size = new System.Drawing.Size(150, 23);
+            this.labelCompany.Location = new System.Drawing.Point(168, 164);
+            this.labelCompany.Size = new System.Drawing.Size(78, 13);
             this.Controls.Add(this.labelCompany);
             this.buttonAdvanced.Click += this.buttonAdvanced_Click;
             this.buttonSaveNew.EnabledChanged += this.buttonSaveNew_EnabledChanged;
@@ -804,7 +806,7 @@ namespace Ekonomi
             this.Load += this.CustomerGroup_Load;
             this.Activated += this.CustomerGroup_Activated;
             this.FormClosing += this.CustomerGroup_FormClosing;
-            this.ClientSize = new System.Drawing.Size(424, 528);
+            this.ClientSize = new System.Drawing.Size(431, 269);
             this.Name = "CustomerGroups";
             this.Text = "CustomerGroups";
             this.ResumeLayout(false);

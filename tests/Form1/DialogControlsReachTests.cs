@@ -38,6 +38,7 @@ namespace Tests.Form1
         [InlineData("buttonCustomerGroupAdd", "CustomerGroupAddForm")]
         [InlineData("toolStripMenuItemTicketTitle", "TicketTitleForm")]
         [InlineData("toolStripMenuItemSaleColor", "ColorCodeForm")]
+        [InlineData("ToolStripMenuItemCustomerGroup", "CustomerGroupForm")]
         [InlineData("buttonAgreementTemplate", "DocumentTemplateForm", "DocumentTemplate")]
         public void DialogShowsEveryControlWithinReach(string item, string field, string table = null)
         {
