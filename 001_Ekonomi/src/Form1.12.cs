@@ -270,7 +270,7 @@ namespace Ekonomi
                                 partsqlquery = partsqlquery + " OR ";
                             }
 
-                            partsqlquery = partsqlquery + DB_entry1 + " LIKE '%" + word + "%'";
+                            partsqlquery = partsqlquery + "(" + DB_entry1 + " LIKE '%" + word + "%'";
                             if (!string.IsNullOrEmpty(DB_entry2))
                             {
                                 partsqlquery = partsqlquery + " OR " + DB_entry2 + " LIKE '%" + word + "%'";
@@ -280,6 +280,7 @@ namespace Ekonomi
                             {
                                 partsqlquery = partsqlquery + " OR " + DB_entry3 + " LIKE '%" + word + "%'";
                             }
+                            partsqlquery = partsqlquery + ")";
                         }
                     }
                 }
@@ -311,7 +312,7 @@ namespace Ekonomi
                         partsqlquery = partsqlquery + " AND ";
                     }
 
-                    partsqlquery = partsqlquery + DB_entry1 + " LIKE '" + strClosing + textboxstring + strBegin + "'";
+                    partsqlquery = partsqlquery + "(" + DB_entry1 + " LIKE '" + strClosing + textboxstring + strBegin + "'";
                     if (!string.IsNullOrEmpty(DB_entry2))
                     {
                         partsqlquery = partsqlquery + " OR " + DB_entry2 + " LIKE '" + strClosing + textboxstring + strBegin + "'";
@@ -321,6 +322,7 @@ namespace Ekonomi
                     {
                         partsqlquery = partsqlquery + " OR " + DB_entry3 + " LIKE '" + strClosing + textboxstring + strBegin + "'";
                     }
+                    partsqlquery = partsqlquery + ")";
                 }
             }
 

@@ -514,14 +514,15 @@ namespace Ekonomi
 		    }
         /// <summary>
         /// Sets the template's VatText and VatPercent, which the orders read, from the Vat row of
-        /// the VatID that its save stored (as the bills join Vat for them).
+        /// the VatID that its save stored (as the bills join Vat for them); the fee template has
+        /// no VatText and takes the percent alone.
         /// </summary>
         private void SaveTemplateVat(string template, string id)
         {
             SqlConnection connection = ConnectToDatabase(databaseConnection2);
             try
             {
-                SqlCommand command = new SqlCommand("UPDATE Template" + template + " SET VatText = Vat.Text, VatPercent = Vat.Vat FROM Template" + template + ", Vat WHERE Vat.VatID = Template" + template + ".VatID AND Template" + template + ".Template" + template + "ID = @ID", connection);
+                SqlCommand command = new SqlCommand("UPDATE Template" + template + " SET " + (template == "Fee" ? "" : "VatText = Vat.Text, ") + "VatPercent = Vat.Vat FROM Template" + template + ", Vat WHERE Vat.VatID = Template" + template + ".VatID AND Template" + template + ".Template" + template + "ID = @ID", connection);
                 command.Parameters.AddWithValue("@ID", id ?? "");
                 connection.Open();
                 command.ExecuteNonQuery();

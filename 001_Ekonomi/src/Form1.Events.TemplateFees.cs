@@ -247,6 +247,7 @@ namespace Ekonomi
                     AddOrderForm.comboBoxFee.Items.Add(textBoxTemplateFeeNumber.Text + " (" + textBoxTemplateFeeName.Text + ")");
                     LoadTemplateFeeIntoComboBox();
 
+                    SaveTemplateVat("Fee", currentTemplateFee);
                     InsertLogEntry(SqlTransactionType.Insert, "TemplateFee", currentTemplateFee);
 
                     ProcessStop();
@@ -463,6 +464,7 @@ namespace Ekonomi
                 HistoryInsertSqlQuery();
                 TemplateFeeSaved();
 
+                SaveTemplateVat("Fee", currentTemplateFee);
                 InsertLogEntry(SqlTransactionType.Update, "TemplateFee", currentTemplateFee);
             }
         }

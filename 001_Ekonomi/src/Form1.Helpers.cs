@@ -387,11 +387,16 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Reads a price typed or stored with ',' or '.' as the decimal sign; anything that is not
-        /// a number gives 0.
+        /// Reads a price typed or stored with ',' or '.' as the decimal sign, with its exponent if
+        /// it has one (a double's text such as 1E-05); anything that is not a number gives 0.
         /// </summary>
         private double ConvertPriceFromStringToDouble(string price)
         {
+            double value;
+            if (double.TryParse((price ?? "").Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            {
+                return value;
+            }
             return Convert.ToDouble(GetDoubleFromString(price ?? "", true, double.MaxValue));
         }
 
