@@ -411,7 +411,7 @@ namespace Ekonomi
             ListView[] lists = { listViewOld, listViewNew };
             for (int i = 0; i < 2; i++)
             {
-                lists[i].Columns.AddRange(new ColumnHeader[] { headers[7 * i], headers[7 * i + 1], headers[7 * i + 2], headers[7 * i + 3], headers[7 * i + 4], headers[7 * i + 5], headers[7 * i + 6] });
+                lists[i].Columns.AddRange(new ColumnHeader[] { headers[5 * i], headers[12 + i], headers[10 + i], headers[5 * i + 1], headers[5 * i + 2], headers[5 * i + 3], headers[5 * i + 4] });
                 lists[i].FullRowSelect = true;
                 lists[i].HideSelection = false;
                 lists[i].Location = new Point(8, 130);

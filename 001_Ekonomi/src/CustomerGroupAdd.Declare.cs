@@ -1302,6 +1302,7 @@ namespace Ekonomi
             this.listViewAll.View = View.Details;
             this.groupBoxAll.Controls.Add(this.listViewAll);
             this.columnHeader1.Text = "";
+            this.listViewAll.Columns.Add(this.columnHeader1);
             this.groupBoxAll.Name = "groupBoxAll";
             this.groupBoxAll.Location = new System.Drawing.Point(12, 77);
             this.groupBoxAll.Size = new System.Drawing.Size(108, 101);
@@ -1311,6 +1312,7 @@ namespace Ekonomi
             this.groupBoxAdded.Size = new System.Drawing.Size(108, 96);
             this.Controls.Add(this.groupBoxAdded);
             this.columnHeader2.Text = "";
+            this.listViewAdded.Columns.Add(this.columnHeader2);
             this.groupBoxOther.Name = "groupBoxOther";
             this.groupBoxOther.Location = new System.Drawing.Point(12, 12);
             this.groupBoxOther.Size = new System.Drawing.Size(222, 59);

@@ -403,10 +403,10 @@ namespace Ekonomi
             this.listViewTransaction.Columns.Add(this.columnHeader1);
             this.columnHeader2.Text = "";
             this.listViewTransaction.Columns.Add(this.columnHeader2);
-            this.columnHeader3.Text = "";
-            this.listViewTransaction.Columns.Add(this.columnHeader3);
             this.columnHeader4.Text = "";
             this.listViewTransaction.Columns.Add(this.columnHeader4);
+            this.columnHeader3.Text = "";
+            this.listViewTransaction.Columns.Add(this.columnHeader3);
             this.columnHeader5.Text = "";
             this.listViewTransaction.Columns.Add(this.columnHeader5);
             this.columnHeader6.Text = "";

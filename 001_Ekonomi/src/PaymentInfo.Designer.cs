@@ -4,9 +4,10 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// Shows the details of one payment, as read from an OCR file, in read-only fields that
-    /// Form1 fills. The first commit declares the fields but holds no layout, constructor or the
-    /// members Form1 calls (CloseForm, SetSelectedLanguage); they are here.
+    /// Shows the details of one payment, which Form1 fills; the boxes whose typing Form1 follows and
+    /// saves with the payment are writable, those read from the OCR file alone are read-only. The
+    /// first commit declares the fields but holds no layout, constructor or the members Form1 calls
+    /// (CloseForm, SetSelectedLanguage); they are here.
     /// </summary>
     public partial class PaymentInfo
     {
@@ -57,7 +58,6 @@ namespace Ekonomi
             this.labelToBGAccount.Name = "labelToBGAccount";
             this.textBoxToBGAccount.Location = new System.Drawing.Point(150, 12);
             this.textBoxToBGAccount.Name = "textBoxToBGAccount";
-            this.textBoxToBGAccount.ReadOnly = true;
             this.textBoxToBGAccount.Size = new System.Drawing.Size(260, 20);
             this.textBoxToBGAccount.TabIndex = 0;
             this.Controls.Add(this.labelToBGAccount);
@@ -127,7 +127,6 @@ namespace Ekonomi
             this.labelName1.Name = "labelName1";
             this.textBoxName1.Location = new System.Drawing.Point(150, 194);
             this.textBoxName1.Name = "textBoxName1";
-            this.textBoxName1.ReadOnly = true;
             this.textBoxName1.Size = new System.Drawing.Size(260, 20);
             this.textBoxName1.TabIndex = 7;
             this.Controls.Add(this.labelName1);
@@ -137,7 +136,6 @@ namespace Ekonomi
             this.labelName2.Name = "labelName2";
             this.textBoxName2.Location = new System.Drawing.Point(150, 220);
             this.textBoxName2.Name = "textBoxName2";
-            this.textBoxName2.ReadOnly = true;
             this.textBoxName2.Size = new System.Drawing.Size(260, 20);
             this.textBoxName2.TabIndex = 8;
             this.Controls.Add(this.labelName2);
@@ -147,7 +145,6 @@ namespace Ekonomi
             this.labelAddress.Name = "labelAddress";
             this.textBoxAddress.Location = new System.Drawing.Point(150, 246);
             this.textBoxAddress.Name = "textBoxAddress";
-            this.textBoxAddress.ReadOnly = true;
             this.textBoxAddress.Size = new System.Drawing.Size(260, 20);
             this.textBoxAddress.TabIndex = 9;
             this.Controls.Add(this.labelAddress);
@@ -157,7 +154,6 @@ namespace Ekonomi
             this.labelZipCode.Name = "labelZipCode";
             this.textBoxZipCode.Location = new System.Drawing.Point(150, 272);
             this.textBoxZipCode.Name = "textBoxZipCode";
-            this.textBoxZipCode.ReadOnly = true;
             this.textBoxZipCode.Size = new System.Drawing.Size(260, 20);
             this.textBoxZipCode.TabIndex = 10;
             this.Controls.Add(this.labelZipCode);
@@ -167,7 +163,6 @@ namespace Ekonomi
             this.labelCity.Name = "labelCity";
             this.textBoxCity.Location = new System.Drawing.Point(150, 298);
             this.textBoxCity.Name = "textBoxCity";
-            this.textBoxCity.ReadOnly = true;
             this.textBoxCity.Size = new System.Drawing.Size(260, 20);
             this.textBoxCity.TabIndex = 11;
             this.Controls.Add(this.labelCity);
@@ -177,7 +172,6 @@ namespace Ekonomi
             this.labelCountry.Name = "labelCountry";
             this.textBoxCountry.Location = new System.Drawing.Point(150, 324);
             this.textBoxCountry.Name = "textBoxCountry";
-            this.textBoxCountry.ReadOnly = true;
             this.textBoxCountry.Size = new System.Drawing.Size(260, 20);
             this.textBoxCountry.TabIndex = 12;
             this.Controls.Add(this.labelCountry);
@@ -187,7 +181,6 @@ namespace Ekonomi
             this.labelOrganisationNumber.Name = "labelOrganisationNumber";
             this.textBoxOrganisationNumber.Location = new System.Drawing.Point(150, 350);
             this.textBoxOrganisationNumber.Name = "textBoxOrganisationNumber";
-            this.textBoxOrganisationNumber.ReadOnly = true;
             this.textBoxOrganisationNumber.Size = new System.Drawing.Size(260, 20);
             this.textBoxOrganisationNumber.TabIndex = 13;
             this.Controls.Add(this.labelOrganisationNumber);
@@ -197,7 +190,6 @@ namespace Ekonomi
             this.labelText.Name = "labelText";
             this.textBoxText.Location = new System.Drawing.Point(150, 376);
             this.textBoxText.Name = "textBoxText";
-            this.textBoxText.ReadOnly = true;
             this.textBoxText.Size = new System.Drawing.Size(260, 20);
             this.textBoxText.TabIndex = 14;
             this.Controls.Add(this.labelText);

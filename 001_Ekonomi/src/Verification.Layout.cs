@@ -38,7 +38,7 @@ namespace Ekonomi
             this.checkBoxMerge = new System.Windows.Forms.CheckBox();
             this.toolTipListView = new System.Windows.Forms.ToolTip(this.components);
             this.SuspendLayout();
-            this.listViewVerification.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.columnHeader7, this.columnHeader1, this.columnHeader2, this.columnHeader3, this.columnHeader4, this.columnHeader5, this.columnHeader6 });
+            this.listViewVerification.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.columnHeader1, this.columnHeader2, this.columnHeader3, this.columnHeader4, this.columnHeader5, this.columnHeader6, this.columnHeader7 });
             this.columnHeader7.Width = 120;
             this.columnHeader1.Width = 120;
             this.columnHeader2.Width = 120;

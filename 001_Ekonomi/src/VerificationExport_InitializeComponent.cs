@@ -50,7 +50,7 @@ namespace Ekonomi {
 			// 
 			// dateTimePickerFrom
 			// 
-			this.dateTimePickerFrom.Location = new System.Drawing.Point(510, 88);
+			this.dateTimePickerFrom.Location = new System.Drawing.Point(510, 48);
 			this.dateTimePickerFrom.Name = "dateTimePickerFrom";
 			this.dateTimePickerFrom.ValueChanged += new System.EventHandler(this.dateTimePickerFrom_ValueChanged);
 			this.dateTimePickerFrom.Size = new System.Drawing.Size(150, 20);
@@ -58,7 +58,7 @@ namespace Ekonomi {
 			// 
 			// dateTimePickerTo
 			// 
-			this.dateTimePickerTo.Location = new System.Drawing.Point(790, 88);
+			this.dateTimePickerTo.Location = new System.Drawing.Point(790, 48);
 			this.dateTimePickerTo.Name = "dateTimePickerTo";
 			this.dateTimePickerTo.Size = new System.Drawing.Size(151, 20);
 			this.dateTimePickerTo.TabIndex = 9;
@@ -74,27 +74,27 @@ namespace Ekonomi {
 			// 
 			// labelCompany
 			// 
-			this.labelCompany.Location = new System.Drawing.Point(40, 29);
+			this.labelCompany.Location = new System.Drawing.Point(5, 15);
 			this.labelCompany.Name = "labelCompany";
-			this.labelCompany.Size = new System.Drawing.Size(100, 20);
+			this.labelCompany.Size = new System.Drawing.Size(80, 20);
 			this.labelCompany.TabIndex = 0;
 			this.labelCompany.Text = "Company";
 			this.labelCompany.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			// 
 			// labelDate
 			// 
-			this.labelDate.Location = new System.Drawing.Point(400, 89);
+			this.labelDate.Location = new System.Drawing.Point(655, 49);
 			this.labelDate.Name = "labelDate";
-			this.labelDate.Size = new System.Drawing.Size(100, 20);
+			this.labelDate.Size = new System.Drawing.Size(130, 20);
 			this.labelDate.TabIndex = 5;
 			this.labelDate.Text = "Period";
-			this.labelDate.TextAlign = System.Drawing.ContentAlignment.TopRight;
+			this.labelDate.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
 			// checkBoxExported
 			// 
 			this.checkBoxExported.Checked = true;
 			this.checkBoxExported.CheckState = System.Windows.Forms.CheckState.Indeterminate;
-			this.checkBoxExported.Location = new System.Drawing.Point(250, 63);
+			this.checkBoxExported.Location = new System.Drawing.Point(510, 71);
 			this.checkBoxExported.Name = "checkBoxExported";
 			this.checkBoxExported.Size = new System.Drawing.Size(250, 20);
 			this.checkBoxExported.TabIndex = 3;
@@ -110,16 +110,18 @@ namespace Ekonomi {
 			this.groupBoxSearch.Controls.Add(this.textBoxNumberFrom);
 			this.groupBoxSearch.Controls.Add(this.labelNumberTo);
 			this.groupBoxSearch.Controls.Add(this.labelNumberFrom);
-			this.groupBoxSearch.Controls.Add(this.labelCurrency);
-			this.groupBoxSearch.Controls.Add(this.comboBoxCurrency);
+			this.Controls.Add(this.labelCurrency);
+			this.Controls.Add(this.comboBoxCurrency);
 			this.Controls.Add(this.comboBoxCompany);
 			this.groupBoxSearch.Controls.Add(this.dateTimePickerFrom);
 			this.groupBoxSearch.Controls.Add(this.dateTimePickerTo);
 			this.groupBoxSearch.Controls.Add(this.checkBoxExported);
 			this.groupBoxSearch.Controls.Add(this.labelDate);
-			this.groupBoxSearch.Controls.Add(this.labelCompany);
+			this.groupBoxSearch.Controls.Add(this.groupBoxDontExport);
+			this.groupBoxSearch.Controls.Add(this.groupBoxDoExport);
+			this.Controls.Add(this.labelCompany);
 			this.groupBoxSearch.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.groupBoxSearch.Location = new System.Drawing.Point(5, 5);
+			this.groupBoxSearch.Location = new System.Drawing.Point(12, 39);
 			this.groupBoxSearch.Name = "groupBoxSearch";
 			this.groupBoxSearch.Size = new System.Drawing.Size(970, 160);
 			this.groupBoxSearch.TabIndex = 0;
@@ -128,21 +130,21 @@ namespace Ekonomi {
 			// 
 			// checkBoxNotExported
 			// 
-			this.checkBoxNotExported.Location = new System.Drawing.Point(250, 116);
+			this.checkBoxNotExported.Location = new System.Drawing.Point(790, 71);
 			this.checkBoxNotExported.Name = "checkBoxNotExported";
-			this.checkBoxNotExported.Size = new System.Drawing.Size(250, 20);
+			this.checkBoxNotExported.Size = new System.Drawing.Size(150, 20);
 			this.checkBoxNotExported.TabIndex = 12;
 			this.checkBoxNotExported.Text = "Not Exported";
 			this.checkBoxNotExported.CheckedChanged += new System.EventHandler(this.checkBoxNotExported_CheckedChanged);
 			// 
 			// labelDateFrom
 			// 
-			this.labelDateFrom.Location = new System.Drawing.Point(700, 93);
+			this.labelDateFrom.Location = new System.Drawing.Point(375, 49);
 			this.labelDateFrom.Name = "labelDateFrom";
-			this.labelDateFrom.Size = new System.Drawing.Size(70, 20);
+			this.labelDateFrom.Size = new System.Drawing.Size(130, 20);
 			this.labelDateFrom.TabIndex = 8;
 			this.labelDateFrom.Text = "-";
-			this.labelDateFrom.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+			this.labelDateFrom.TextAlign = System.Drawing.ContentAlignment.TopRight;
 			// 
 			// textBoxNumberTo
 			// 
@@ -180,9 +182,9 @@ namespace Ekonomi {
 			// 
 			// labelCurrency
 			// 
-			this.labelCurrency.Location = new System.Drawing.Point(40, 111);
+			this.labelCurrency.Location = new System.Drawing.Point(630, 15);
 			this.labelCurrency.Name = "labelCurrency";
-			this.labelCurrency.Size = new System.Drawing.Size(100, 28);
+			this.labelCurrency.Size = new System.Drawing.Size(60, 20);
 			this.labelCurrency.TabIndex = 10;
 			this.labelCurrency.Text = "Currency";
 			this.labelCurrency.TextAlign = System.Drawing.ContentAlignment.TopRight;
@@ -192,7 +194,7 @@ namespace Ekonomi {
 			this.comboBoxCurrency.Items.AddRange(new object[] {
             "(AL)",
             "All Lek"});
-			this.comboBoxCurrency.Location = new System.Drawing.Point(150, 112);
+			this.comboBoxCurrency.Location = new System.Drawing.Point(690, 12);
 			this.comboBoxCurrency.Name = "comboBoxCurrency";
 			this.comboBoxCurrency.Size = new System.Drawing.Size(80, 21);
 			this.comboBoxCurrency.TabIndex = 11;
@@ -203,7 +205,7 @@ namespace Ekonomi {
 			this.comboBoxCompany.Items.AddRange(new object[] {
             "(EKA)",
             "Exempel Kundförening Ab"});
-			this.comboBoxCompany.Location = new System.Drawing.Point(150, 30);
+			this.comboBoxCompany.Location = new System.Drawing.Point(90, 12);
 			this.comboBoxCompany.Name = "comboBoxCompany";
 			this.comboBoxCompany.Size = new System.Drawing.Size(200, 21);
 			this.comboBoxCompany.TabIndex = 1;
@@ -215,8 +217,6 @@ namespace Ekonomi {
 			this.groupBoxExport.Controls.Add(this.textBoxSelectSerie);
 			this.groupBoxExport.Controls.Add(this.labelSerie);
 			this.groupBoxExport.Controls.Add(this.textBoxSerie);
-			this.groupBoxExport.Controls.Add(this.groupBoxDontExport);
-			this.groupBoxExport.Controls.Add(this.groupBoxDoExport);
 			this.groupBoxExport.Controls.Add(this.radioButtonKeepNumber);
 			this.groupBoxExport.Controls.Add(this.radioButtonNotKeepNumber);
 			this.groupBoxExport.Controls.Add(this.labelNumber);
@@ -234,7 +234,7 @@ namespace Ekonomi {
 			// 
 			this.groupBoxDontExport.Controls.Add(this.listViewDontExport);
 			this.groupBoxDontExport.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.groupBoxDontExport.Location = new System.Drawing.Point(551, 111);
+			this.groupBoxDontExport.Location = new System.Drawing.Point(6, 94);
 			this.groupBoxDontExport.Name = "groupBoxDontExport";
 			this.groupBoxDontExport.Size = new System.Drawing.Size(410, 420);
 			this.groupBoxDontExport.TabIndex = 23;
@@ -259,7 +259,7 @@ namespace Ekonomi {
 			// 
 			this.groupBoxDoExport.Controls.Add(this.listViewDoExport);
 			this.groupBoxDoExport.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-			this.groupBoxDoExport.Location = new System.Drawing.Point(10, 111);
+			this.groupBoxDoExport.Location = new System.Drawing.Point(477, 94);
 			this.groupBoxDoExport.Name = "groupBoxDoExport";
 			this.groupBoxDoExport.Size = new System.Drawing.Size(530, 420);
 			this.groupBoxDoExport.TabIndex = 22;
@@ -330,7 +330,7 @@ namespace Ekonomi {
 			// 
 			this.checkBoxMarkExported.Checked = true;
 			this.checkBoxMarkExported.CheckState = System.Windows.Forms.CheckState.Checked;
-			this.checkBoxMarkExported.Location = new System.Drawing.Point(16, 81);
+			this.checkBoxMarkExported.Location = new System.Drawing.Point(16, 94);
 			this.checkBoxMarkExported.Name = "checkBoxMarkExported";
 			this.checkBoxMarkExported.Size = new System.Drawing.Size(484, 20);
 			this.checkBoxMarkExported.TabIndex = 5;
@@ -370,7 +370,7 @@ namespace Ekonomi {
 			// 
 			this.labelSelectSerie.Location = new System.Drawing.Point(14, 71);
 			this.labelSelectSerie.Name = "labelSelectSerie";
-			this.labelSelectSerie.Size = new System.Drawing.Size(370, 20);
+			this.labelSelectSerie.Size = new System.Drawing.Size(130, 20);
 			this.labelSelectSerie.TabIndex = 10;
 			this.labelSelectSerie.Text = "Select Series";
 			// 
