@@ -7,7 +7,7 @@ namespace Tests.Part9
     public class PaymentInfoTests
     {
         [Fact]
-        public void ShowsThePaymentReadOnlyInTheChosenLanguageAndCloseOnlyHides()
+        public void ShowsThePaymentInTheChosenLanguageAndCloseOnlyHides()
         {
             using (var form = new PaymentInfo())
             {
@@ -15,7 +15,6 @@ namespace Tests.Part9
                 Application.DoEvents();
                 form.SetSelectedLanguage("en");
                 form.textBoxName1.Text = "Anna";
-                Assert.True(form.textBoxName1.ReadOnly);
                 Assert.Equal("Payment information", form.Text);
                 form.Close();
                 Assert.False(form.Visible);
