@@ -268,6 +268,12 @@ namespace Ekonomi
             this.Visible = false;
         }
 
+        private void CommentSingleLine_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            CloseForm();
+        }
+
         /// <summary>
         /// The title of a message box for the given text: a question (text ending in '?') gets the
         /// request title, any other text the message title.
@@ -390,6 +396,7 @@ namespace Ekonomi
             this.toolTipListView = new ToolTip();
             this.SuspendLayout();
             this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Text = "OK";
             this.buttonOK.Location = new System.Drawing.Point(12, 12);
             this.buttonOK.Size = new System.Drawing.Size(100, 23);
             this.Controls.Add(this.buttonOK);
@@ -398,9 +405,10 @@ namespace Ekonomi
             this.textBoxComment.Size = new System.Drawing.Size(400, 23);
             this.Controls.Add(this.textBoxComment);
             this.Load += this.CommentSingleLine_Load;
+            this.FormClosing += this.CommentSingleLine_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 100);
             this.Name = "CommentSingleLine";
-            this.Text = "CommentSingleLine";
+            this.Text = "Kommentar";
             this.ResumeLayout(false);
         }
     }

@@ -372,6 +372,12 @@ namespace Ekonomi
             }
         }
 
+        private void CustomerGroupMassAdd_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            this.Visible = false;
+        }
+
         /// <summary>
         /// Creates the controls that the form's code and the main window use, one under the other,
         /// and joins each to the handlers the form holds for it.
@@ -387,13 +393,15 @@ namespace Ekonomi
             this.comboBox.Size = new System.Drawing.Size(400, 23);
             this.Controls.Add(this.comboBox);
             this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Text = "OK";
             this.buttonOK.Location = new System.Drawing.Point(12, 41);
             this.buttonOK.Size = new System.Drawing.Size(100, 23);
             this.Controls.Add(this.buttonOK);
             this.Load += this.CustomerGroupMassAdd_Load;
+            this.FormClosing += this.CustomerGroupMassAdd_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 100);
             this.Name = "CustomerGroupMassAdd";
-            this.Text = "CustomerGroupMassAdd";
+            this.Text = "Kundgrupp";
             this.ResumeLayout(false);
         }
     }

@@ -296,6 +296,12 @@ namespace Ekonomi
             }
         }
 
+        private void CustomerGroupSearch_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            this.Visible = false;
+        }
+
         /// <summary>
         /// Creates the controls that the form's code and the main window use, one under the other,
         /// and joins each to the handlers the form holds for it.
@@ -314,6 +320,7 @@ namespace Ekonomi
             this.dataGridView.Size = new System.Drawing.Size(400, 150);
             this.Controls.Add(this.dataGridView);
             this.radioButtonOne.Name = "radioButtonOne";
+            this.radioButtonOne.Text = "Minst en av grupperna";
             this.radioButtonOne.Location = new System.Drawing.Point(12, 168);
             this.radioButtonOne.Size = new System.Drawing.Size(200, 23);
             this.Controls.Add(this.radioButtonOne);
@@ -323,9 +330,10 @@ namespace Ekonomi
             this.Controls.Add(this.textBoxSearch);
             this.textBoxSearch.Enter += this.textBoxSearch_Enter;
             this.Load += this.CustomerGroupSearch_Load;
+            this.FormClosing += this.CustomerGroupSearch_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 238);
             this.Name = "CustomerGroupSearch";
-            this.Text = "CustomerGroupSearch";
+            this.Text = "Kundgrupper";
             this.ResumeLayout(false);
         }
     }

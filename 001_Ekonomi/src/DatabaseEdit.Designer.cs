@@ -69,6 +69,7 @@ namespace Ekonomi
             this.button1.Location = new System.Drawing.Point(336, 347);
             this.button1.Size = new System.Drawing.Size(75, 23);
             this.button1.Name = "button1";
+            this.button1.Text = "Uppdatera";
             this.button1.Click += this.button1_Click;
             // DatabaseEdit
             this.ClientSize = new System.Drawing.Size(584, 382);

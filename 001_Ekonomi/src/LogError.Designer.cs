@@ -36,16 +36,16 @@ namespace Ekonomi
             this.buttonClear = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // labelDate
-            this.labelDate.Location = new System.Drawing.Point(12, 12);
-            this.labelDate.Size = new System.Drawing.Size(300, 23);
+            this.labelDate.Location = new System.Drawing.Point(12, 379);
+            this.labelDate.Size = new System.Drawing.Size(60, 23);
             this.labelDate.Name = "labelDate";
             // labelTitle
-            this.labelTitle.Location = new System.Drawing.Point(12, 41);
-            this.labelTitle.Size = new System.Drawing.Size(300, 23);
+            this.labelTitle.Location = new System.Drawing.Point(12, 408);
+            this.labelTitle.Size = new System.Drawing.Size(60, 23);
             this.labelTitle.Name = "labelTitle";
             // listViewLogList
-            this.listViewLogList.Location = new System.Drawing.Point(12, 70);
-            this.listViewLogList.Size = new System.Drawing.Size(560, 300);
+            this.listViewLogList.Location = new System.Drawing.Point(12, 12);
+            this.listViewLogList.Size = new System.Drawing.Size(560, 358);
             this.listViewLogList.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.columnHeader1, this.columnHeader2, this.columnHeader3 });
             this.listViewLogList.View = System.Windows.Forms.View.Details;
             this.listViewLogList.FullRowSelect = true;
@@ -59,11 +59,11 @@ namespace Ekonomi
             this.columnHeader3.Name = "columnHeader3";
             // toolTipListView
             // textBoxDate
-            this.textBoxDate.Location = new System.Drawing.Point(12, 376);
+            this.textBoxDate.Location = new System.Drawing.Point(78, 376);
             this.textBoxDate.Size = new System.Drawing.Size(300, 23);
             this.textBoxDate.Name = "textBoxDate";
             // textBoxTitle
-            this.textBoxTitle.Location = new System.Drawing.Point(12, 405);
+            this.textBoxTitle.Location = new System.Drawing.Point(78, 405);
             this.textBoxTitle.Size = new System.Drawing.Size(300, 23);
             this.textBoxTitle.Name = "textBoxTitle";
             // textBoxError

@@ -317,6 +317,12 @@ namespace Ekonomi
             this.Visible = false;
         }
 
+        private void TextEditor_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            CloseForm();
+        }
+
         // The selection of the text, kept while the format buttons select one character at a time
         // (as EmailView keeps it).
         private void GetSelectedText()
@@ -462,11 +468,12 @@ namespace Ekonomi
             this.ToolStripMenuItemSave.Click += this.ToolStripMenuItemSave_Click;
             this.ToolStripMenuItemSaveAs.Click += this.ToolStripMenuItemSaveAs_Click;
             this.ToolStripMenuItemClose.Click += this.ToolStripMenuItemClose_Click;
-            int x = 12;
+            int x = 12, i = 0;
+            int[] widths = { 120, 50, 75, 30, 30, 30, 65, 105, 65, 65, 65 };
             foreach (Control control in new Control[] { this.comboBoxFont, this.comboBoxSize, this.buttonFont, this.buttonBold, this.buttonItalic, this.buttonUnderline, this.buttonColor, this.buttonBackColor, this.buttonAlignLeft, this.buttonAlignCenter, this.buttonAlignRight })
             {
                 control.Location = new System.Drawing.Point(x, 30);
-                control.Size = new System.Drawing.Size(control is ComboBox ? 120 : 30, 23);
+                control.Size = new System.Drawing.Size(widths[i++], 23);
                 x += control.Width + 4;
                 this.Controls.Add(control);
             }
@@ -481,6 +488,9 @@ namespace Ekonomi
             this.buttonAlignLeft.Name = "buttonAlignLeft";
             this.buttonAlignCenter.Name = "buttonAlignCenter";
             this.buttonAlignRight.Name = "buttonAlignRight";
+            this.buttonAlignLeft.Text = "Vänster";
+            this.buttonAlignCenter.Text = "Centrera";
+            this.buttonAlignRight.Text = "Höger";
             this.comboBoxFont.Items.AddRange(new object[] { "Arial", "Courier New", "Microsoft Sans Serif", "Times New Roman", "Verdana" });
             this.comboBoxSize.Items.AddRange(new object[] { "8", "9", "10", "11", "12", "14", "16", "18", "20", "24", "28", "36", "48", "72" });
             this.comboBoxFont.SelectedIndexChanged += this.comboBoxFont_SelectedIndexChanged;
@@ -498,7 +508,7 @@ namespace Ekonomi
             this.buttonAlignRight.Click += this.buttonAlignRight_Click;
             this.richTextBox.Name = "richTextBox";
             this.richTextBox.Location = new System.Drawing.Point(12, 59);
-            this.richTextBox.Size = new System.Drawing.Size(600, 400);
+            this.richTextBox.Size = new System.Drawing.Size(740, 400);
             this.richTextBox.MouseUp += this.richTextBox_MouseUp;
             this.richTextBox.KeyDown += this.richTextBox_KeyDown;
             this.richTextBox.TextChanged += this.richTextBox_TextChanged;
@@ -509,7 +519,8 @@ namespace Ekonomi
             this.Controls.Add(this.menuStrip);
             this.MainMenuStrip = this.menuStrip;
             this.Load += this.TextEditor_Load;
-            this.ClientSize = new System.Drawing.Size(624, 471);
+            this.FormClosing += this.TextEditor_FormClosing;
+            this.ClientSize = new System.Drawing.Size(764, 471);
             this.Name = "TextEditor";
             this.Text = "TextEditor";
             this.ResumeLayout(false);

@@ -227,6 +227,12 @@ namespace Ekonomi
             this.Visible = false;
         }
 
+        private void TicketReference_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            CloseForm();
+        }
+
         public void ProcessStart()
         {
             this.Cursor = Cursors.WaitCursor;
@@ -331,9 +337,10 @@ namespace Ekonomi
             this.buttonOK.Size = new System.Drawing.Size(100, 23);
             this.Controls.Add(this.buttonOK);
             this.Load += this.TicketReference_Load;
+            this.FormClosing += this.TicketReference_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 261);
             this.Name = "TicketReference";
-            this.Text = "TicketReference";
+            this.Text = "Referens";
             this.ResumeLayout(false);
         }
     }
