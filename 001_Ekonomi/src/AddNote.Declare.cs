@@ -509,6 +509,12 @@ namespace Ekonomi
             }
         }
 
+        private void AddNote_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            CloseForm();
+        }
+
         /// <summary>
         /// Creates the controls that the form's code and the main window use, one under the other,
         /// and joins each to the handlers the form holds for it.
@@ -543,6 +549,7 @@ namespace Ekonomi
             this.dateTimePickerFollowUp.Size = new System.Drawing.Size(400, 23);
             this.Controls.Add(this.dateTimePickerFollowUp);
             this.Load += this.AddNote_Load;
+            this.FormClosing += this.AddNote_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 169);
             this.Name = "AddNote";
             this.Text = "AddNote";

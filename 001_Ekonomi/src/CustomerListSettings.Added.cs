@@ -315,6 +315,7 @@ namespace Ekonomi
             this.Controls.Add(this.buttonClose);
             this.Name = "CustomerListSettings";
             this.Load += new EventHandler(this.CustomerListSettings_Load);
+            this.FormClosing += new FormClosingEventHandler(this.CustomerListSettings_FormClosing);
             this.ResumeLayout(false);
         }
 
@@ -328,6 +329,12 @@ namespace Ekonomi
                 boolLoadFinished = true;
                 DeclareCommonParameters();
             }
+        }
+
+        private void CustomerListSettings_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            CloseForm();
         }
 
         /// <summary>

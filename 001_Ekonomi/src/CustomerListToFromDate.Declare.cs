@@ -249,6 +249,12 @@ namespace Ekonomi
             }
         }
 
+        private void CustomerListToFromDate_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            CloseForm();
+        }
+
         /// <summary>
         /// Each bound (from, to) is a check box that sets it, a date picker and a time picker. The
         /// main window hides the date pickers when only a time of day is edited.
@@ -302,6 +308,7 @@ namespace Ekonomi
             this.dateTimePickerDateTo.ValueChanged += this.controlDate_Changed;
             this.dateTimePickerTimeTo.ValueChanged += this.controlDate_Changed;
             this.Load += this.CustomerListToFromDate_Load;
+            this.FormClosing += this.CustomerListToFromDate_FormClosing;
             this.AcceptButton = this.buttonOK;
             this.ClientSize = new Size(336, 111);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -243,6 +243,12 @@ namespace Ekonomi
             }
         }
 
+        private void NoteFollowUpQuery_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            this.Visible = false;
+        }
+
         /// <summary>
         /// Asks whether the notes now due for follow-up are to be shown.
         /// </summary>
@@ -266,6 +272,7 @@ namespace Ekonomi
             this.buttonClose.Click += this.buttonClose_Click;
             this.Controls.AddRange(new Control[] { this.labelQuestion, this.buttonShow, this.buttonClose });
             this.Load += this.NoteFollowUpQuery_Load;
+            this.FormClosing += this.NoteFollowUpQuery_FormClosing;
             this.VisibleChanged += this.NoteFollowUpQuery_VisibleChanged;
             this.AcceptButton = this.buttonShow;
             this.CancelButton = this.buttonClose;

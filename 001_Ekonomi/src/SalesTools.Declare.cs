@@ -288,6 +288,12 @@ namespace Ekonomi
             }
         }
 
+        private void SalesTools_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            CloseForm();
+        }
+
         /// <summary>
         /// Creates the controls that the form's code and the main window use, one under the other,
         /// and joins each to the handlers the form holds for it.
@@ -349,6 +355,7 @@ namespace Ekonomi
             this.buttonClose.Size = new System.Drawing.Size(100, 23);
             this.Controls.Add(this.buttonClose);
             this.Load += this.SalesTools_Load;
+            this.FormClosing += this.SalesTools_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 391);
             this.Name = "SalesTools";
             this.Text = "SalesTools";

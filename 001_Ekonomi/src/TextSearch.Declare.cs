@@ -330,6 +330,12 @@ namespace Ekonomi
             }
         }
 
+        private void TextSearch_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = true;
+            this.Visible = false;
+        }
+
         /// <summary>
         /// Creates the controls that the form's code and the main window use, one beside the other,
         /// and joins the form's own handlers.
@@ -348,6 +354,7 @@ namespace Ekonomi
             this.buttonSearch.Size = new System.Drawing.Size(94, 23);
             this.Controls.Add(this.buttonSearch);
             this.Load += this.TextSearch_Load;
+            this.FormClosing += this.TextSearch_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 47);
             this.Name = "TextSearch";
             this.Text = "TextSearch";

@@ -112,6 +112,24 @@ namespace Tests.Form1
             }
         }
 
+        // Windows opened from their menu items and closed with their close box open again.
+        [Theory]
+        [InlineData("ToolStripMenuItemAddNote", "AddNoteForm")]
+        [InlineData("toolStripMenuItemCustomerListSearch", "TextSearchForm")]
+        [InlineData("toolStripMenuItemCustomerListSettings", "CustomerListSettingsForm")]
+        [InlineData("toolStripMenuItemSalesTools", "SalesToolsForm")]
+        public void WindowsOpenAgainAfterTheirCloseBox(string item, string name)
+        {
+            using (var w = MainWindow.Start())
+            {
+                var form = w.Find<Form>(name);
+                MainWindow.Fire(w.Find<ToolStripMenuItem>(item));
+                form.Close();
+                MainWindow.Fire(w.Find<ToolStripMenuItem>(item));
+                Assert.True(!form.IsDisposed && form.Visible, Said);
+            }
+        }
+
         // Database > Database Edit: the reload button, named, fills the table list again.
         [Fact]
         public void DatabaseEditReloadFillsTheTables()
