@@ -1576,6 +1576,7 @@ namespace Ekonomi
             this.columnHeaderOrderService2 = new System.Windows.Forms.ColumnHeader();
             this.buttonOrderServiceSearch = new System.Windows.Forms.Button();
             this.toolStripMenuItemTools = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolStripMenuItemMainPrinter = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItemPrinter = new System.Windows.Forms.ToolStripMenuItem();
             this.toolTipListView = new System.Windows.Forms.ToolTip(this.components);
             this.statusStrip.SuspendLayout();
@@ -3721,7 +3722,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerTicketDate.Location = new System.Drawing.Point(270, 6);
             this.dateTimePickerTicketDate.Name = "dateTimePickerTicketDate";
-            this.dateTimePickerTicketDate.Size = new System.Drawing.Size(120, 20);
+            this.dateTimePickerTicketDate.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerTicketDate.TabIndex = 9;
             // 
             // dateTimePickerTicketFinalised
@@ -3729,7 +3730,7 @@ namespace Ekonomi
             this.dateTimePickerTicketFinalised.Location = new System.Drawing.Point(100, 85);
             this.dateTimePickerTicketFinalised.Name = "dateTimePickerTicketFinalised";
             this.dateTimePickerTicketFinalised.ValueChanged += new System.EventHandler(this.dateTimePickerTicketSolved_ValueChanged);
-            this.dateTimePickerTicketFinalised.Size = new System.Drawing.Size(120, 20);
+            this.dateTimePickerTicketFinalised.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerTicketFinalised.TabIndex = 10;
             // 
             // checkBoxTicketFinalised
@@ -5144,7 +5145,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerTicketNoteDate.Location = new System.Drawing.Point(641, 19);
             this.dateTimePickerTicketNoteDate.Name = "dateTimePickerTicketNoteDate";
-            this.dateTimePickerTicketNoteDate.Size = new System.Drawing.Size(120, 20);
+            this.dateTimePickerTicketNoteDate.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerTicketNoteDate.TabIndex = 5;
             this.dateTimePickerTicketNoteDate.ValueChanged += new System.EventHandler(this.dateTimePickerTicketNoteDate_ValueChanged);
             // 
@@ -5296,7 +5297,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerMainTicketDate.Location = new System.Drawing.Point(663, 18);
             this.dateTimePickerMainTicketDate.Name = "dateTimePickerMainTicketDate";
-            this.dateTimePickerMainTicketDate.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerMainTicketDate.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerMainTicketDate.TabIndex = 8;
             this.dateTimePickerMainTicketDate.ValueChanged += new System.EventHandler(this.dateTimePickerMainTicketDate_ValueChanged);
             // 
@@ -5396,7 +5397,7 @@ namespace Ekonomi
             // 
             // labelTicketSearchDate
             // 
-            this.labelTicketSearchDate.Location = new System.Drawing.Point(215, 17);
+            this.labelTicketSearchDate.Location = new System.Drawing.Point(265, 17);
             this.labelTicketSearchDate.Name = "labelTicketSearchDate";
             this.labelTicketSearchDate.Size = new System.Drawing.Size(100, 13);
             this.labelTicketSearchDate.TabIndex = 0;
@@ -5405,16 +5406,16 @@ namespace Ekonomi
             // 
             // dateTimePickerTicketSearchTo
             // 
-            this.dateTimePickerTicketSearchTo.Location = new System.Drawing.Point(230, 14);
+            this.dateTimePickerTicketSearchTo.Location = new System.Drawing.Point(280, 14);
             this.dateTimePickerTicketSearchTo.Name = "dateTimePickerTicketSearchTo";
-            this.dateTimePickerTicketSearchTo.Size = new System.Drawing.Size(130, 20);
+            this.dateTimePickerTicketSearchTo.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerTicketSearchTo.TabIndex = 1;
             // 
             // dateTimePickerTicketSearchFrom
             // 
             this.dateTimePickerTicketSearchFrom.Location = new System.Drawing.Point(80, 14);
             this.dateTimePickerTicketSearchFrom.Name = "dateTimePickerTicketSearchFrom";
-            this.dateTimePickerTicketSearchFrom.Size = new System.Drawing.Size(130, 20);
+            this.dateTimePickerTicketSearchFrom.Size = new System.Drawing.Size(180, 20);
             this.dateTimePickerTicketSearchFrom.TabIndex = 2;
             this.dateTimePickerTicketSearchFrom.ValueChanged += new System.EventHandler(this.dateTimePickerTicketSearchFrom_ValueChanged);
             // 
@@ -5480,7 +5481,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerMainTicketFinalised.Location = new System.Drawing.Point(761, 99);
             this.dateTimePickerMainTicketFinalised.Name = "dateTimePickerMainTicketFinalised";
-            this.dateTimePickerMainTicketFinalised.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerMainTicketFinalised.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerMainTicketFinalised.TabIndex = 12;
             this.dateTimePickerMainTicketFinalised.ValueChanged += new System.EventHandler(this.dateTimePickerMainTicketFinalised_ValueChanged);
             // 
@@ -7132,6 +7133,7 @@ namespace Ekonomi
             this.checkBoxCustomerInactive.TabIndex = 13;
             this.checkBoxCustomerInactive.Text = "Customer Inactive";
             this.checkBoxCustomerInactive.AutoSize = true;
+            this.checkBoxCustomerInactive.AutoCheck = false;
             this.checkBoxCustomerInactive.EnabledChanged += new System.EventHandler(this.checkBoxCustomerInactive_EnabledChanged);
             this.checkBoxCustomerInactive.MouseClick += new System.Windows.Forms.MouseEventHandler(this.checkBoxCustomerInactive_MouseClick);
             // 
@@ -9091,7 +9093,7 @@ namespace Ekonomi
             this.dateTimePickerCancelConfirm.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerCancelConfirm.Name = "dateTimePickerCancelConfirm";
             this.dateTimePickerCancelConfirm.ValueChanged += new System.EventHandler(this.dateTimePickerCancelConfirmDate_ValueChanged);
-            this.dateTimePickerCancelConfirm.Size = new System.Drawing.Size(140, 20);
+            this.dateTimePickerCancelConfirm.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerCancelConfirm.TabIndex = 11;
             // 
             // labelCancelConfirmDate
@@ -9804,7 +9806,7 @@ namespace Ekonomi
             this.dateTimePickerDocument.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerDocument.Name = "dateTimePickerDocument";
             this.dateTimePickerDocument.ValueChanged += new System.EventHandler(this.dateTimePickerDocumentDate_ValueChanged);
-            this.dateTimePickerDocument.Size = new System.Drawing.Size(140, 20);
+            this.dateTimePickerDocument.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerDocument.TabIndex = 16;
             // 
             // labelDocumentDate
@@ -10094,7 +10096,7 @@ namespace Ekonomi
             this.dateTimePickerAgreement.Location = new System.Drawing.Point(254, 19);
             this.dateTimePickerAgreement.Name = "dateTimePickerAgreement";
             this.dateTimePickerAgreement.ValueChanged += new System.EventHandler(this.dateTimePickerAgreementDate_ValueChanged);
-            this.dateTimePickerAgreement.Size = new System.Drawing.Size(140, 20);
+            this.dateTimePickerAgreement.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerAgreement.TabIndex = 18;
             // 
             // labelAgreementDate
@@ -10773,7 +10775,7 @@ namespace Ekonomi
             // 
             this.dateTimePickerMainTicketFollowUp.Location = new System.Drawing.Point(512, 99);
             this.dateTimePickerMainTicketFollowUp.Name = "dateTimePickerMainTicketFollowUp";
-            this.dateTimePickerMainTicketFollowUp.Size = new System.Drawing.Size(100, 20);
+            this.dateTimePickerMainTicketFollowUp.Size = new System.Drawing.Size(165, 20);
             this.dateTimePickerMainTicketFollowUp.TabIndex = 15;
             this.dateTimePickerMainTicketFollowUp.ValueChanged += new System.EventHandler(this.dateTimePickerMainTicketFollowUp_ValueChanged);
             // 
@@ -14089,7 +14091,7 @@ namespace Ekonomi
             this.toolStripMenuItemLanguage,
             this.toolStripMenuItemFile,
             this.toolStripMenuItemTools,
-            this.toolStripMenuItemPrinter});
+            this.toolStripMenuItemMainPrinter});
             this.menuStrip.Location = new System.Drawing.Point(6, 46);
             this.menuStrip.Name = "menuStrip";
             this.menuStrip.TabIndex = 7;
@@ -15573,18 +15575,24 @@ namespace Ekonomi
             this.toolStripMenuItemTools.Name = "toolStripMenuItemTools";
             this.toolStripMenuItemTools.Text = "Tools";
             // 
-            // toolStripMenuItemPrinter
+            // toolStripMenuItemMainPrinter
             // 
-            this.toolStripMenuItemPrinter.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripMenuItemMainPrinter.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripMenuItemPrintDocuments,
             this.ToolStripMenuItemPrintCurrent,
             this.toolStripMenuItemPrintSetup,
             this.toolStripSeparator19,
             this.toolStripMenuItemPrintLabel,
             this.toolStripMenuItemPrintCustomerLabels,
-            this.toolStripSeparator26});
+            this.toolStripSeparator26,
+            this.toolStripMenuItemPrinter});
+            this.toolStripMenuItemMainPrinter.Name = "toolStripMenuItemMainPrinter";
+            this.toolStripMenuItemMainPrinter.Text = "Printer";
+            // 
+            // toolStripMenuItemPrinter
+            // 
             this.toolStripMenuItemPrinter.Name = "toolStripMenuItemPrinter";
-            this.toolStripMenuItemPrinter.Text = "Printer";
+            this.toolStripMenuItemPrinter.Text = "Print Templates";
             this.toolStripMenuItemPrinter.Click += new System.EventHandler(this.toolStripMenuItemPrinter_Click);
             // 
             // toolTipListView

@@ -1799,6 +1799,7 @@ namespace Ekonomi
         private Button buttonOrderServiceSearch;
         private ToolStripMenuItem toolStripMenuItemTools;
         private ToolStripMenuItem toolStripMenuItemPrinter;
+        private ToolStripMenuItem toolStripMenuItemMainPrinter;
         private IContainer components;
         public bool boolLoadFinished;
         public string strDecimal;

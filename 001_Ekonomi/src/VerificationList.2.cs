@@ -202,7 +202,7 @@ namespace Ekonomi
             // 
             dateTimePickerDate.Location = new Point(402, 19);
             dateTimePickerDate.Name = "dateTimePickerDate";
-            dateTimePickerDate.Size = new Size(156, 20);
+            dateTimePickerDate.Size = new Size(165, 20);
             dateTimePickerDate.TabIndex = 6;
             dateTimePickerDate.ValueChanged += new EventHandler(dateTimePickerDate_ValueChanged);
             // 
@@ -460,15 +460,15 @@ namespace Ekonomi
             // 
             // dateTimePickerSearchTo
             // 
-            dateTimePickerSearchTo.Location = new Point(291, 16);
+            dateTimePickerSearchTo.Location = new Point(314, 16);
             dateTimePickerSearchTo.Name = "dateTimePickerSearchTo";
-            dateTimePickerSearchTo.Size = new Size(157, 20);
+            dateTimePickerSearchTo.Size = new Size(180, 20);
             dateTimePickerSearchTo.TabIndex = 3;
             // 
             // labelSearchDate
             // 
             labelSearchDate.AutoSize = true;
-            labelSearchDate.Location = new Point(263, 20);
+            labelSearchDate.Location = new Point(286, 20);
             labelSearchDate.Name = "labelSearchDate";
             labelSearchDate.Size = new Size(16, 13);
             labelSearchDate.TabIndex = 2;
@@ -478,7 +478,7 @@ namespace Ekonomi
             // 
             dateTimePickerSearchFrom.Location = new Point(100, 16);
             dateTimePickerSearchFrom.Name = "dateTimePickerSearchFrom";
-            dateTimePickerSearchFrom.Size = new Size(157, 20);
+            dateTimePickerSearchFrom.Size = new Size(180, 20);
             dateTimePickerSearchFrom.TabIndex = 1;
             dateTimePickerSearchFrom.ValueChanged += new EventHandler(dateTimePickerSearchFrom_ValueChanged);
             // 

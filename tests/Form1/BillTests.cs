@@ -232,7 +232,7 @@ namespace Tests.Form1
             Open("listViewBill");
             // A click on the menu bar's Printer menu, which sets the menu items for what is loaded.
             var menu = window.Find<MenuStrip>("menuStrip");
-            typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { new ToolStripItemClickedEventArgs(window.Find<ToolStripItem>("toolStripMenuItemPrinter")) });
+            typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { new ToolStripItemClickedEventArgs(window.Find<ToolStripItem>("toolStripMenuItemMainPrinter")) });
             window.Click("ToolStripMenuItemPrintCurrent");
             var print = window.Find<Ekonomi.PrintBill>("PrintBillForm");
             Assert.True(print.Visible, string.Join(" | ", MainWindow.Messages));
