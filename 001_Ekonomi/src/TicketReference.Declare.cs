@@ -315,7 +315,9 @@ namespace Ekonomi
             this.listView.View = View.Details;
             this.listView.FullRowSelect = true;
             this.listView.MultiSelect = false;
+            this.columnHeaderDate.Text = "Datum";
             this.columnHeaderDate.Width = 150;
+            this.columnHeaderNumber.Text = "Nummer";
             this.columnHeaderNumber.Width = 150;
             this.listView.Columns.Add(this.columnHeaderDate);
             this.listView.Columns.Add(this.columnHeaderNumber);
