@@ -595,6 +595,7 @@ private void Activateform()
           case Action.StartUp:
           case Action.ApplicationFiles:
             TempText("Starting up7 " + currentAction);
+            bool startUp = currentAction == Action.StartUp;
             // The action is reset before the long load. This means a reactivation during the load,
             // for example after a message box, finds no pending action and only hides the wait
             // form.
@@ -783,7 +784,7 @@ private void Activateform()
               WaitFormUpdate(30, "");
               UpdateSleepMode();
               SetComboBoxMaxDropDown();
-              if (currentAction == Action.StartUp && boolAdvancedSearchAuto && SearchOrderAgreement() && boolAdvancedSearchOpen)
+              if (startUp && boolAdvancedSearchAuto && SearchOrderAgreement() && boolAdvancedSearchOpen)
               {
                 // g_int set to 1 marks that the order search has produced results. The search
                 // results dialog's close is then handled by the SearchOrderAgreement branch below,
@@ -1025,6 +1026,8 @@ private void Activateform()
               else if (StandardListForm.GetTableName() == "StockDescription")
                 UpdateStockDescriptionFromDatabase();
             }
+            if (currentAction == Action.Vat)
+              UpdateVatFromDatabase();
             if (currentAction == Action.Supplier)
               LoadAllSuppliers();
             if (currentAction == Action.CustomerGroup)
