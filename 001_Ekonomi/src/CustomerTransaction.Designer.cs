@@ -2,7 +2,7 @@ namespace Ekonomi
 {
     public partial class CustomerTransaction : System.Windows.Forms.Form
     {
-        private CustomerSearch CustomerSearchForm;
+        public CustomerSearch CustomerSearchForm;
         private bool formOpen;
         private string currentCustomerTransaction;
         private string currentCustomer;

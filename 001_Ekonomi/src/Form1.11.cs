@@ -834,6 +834,7 @@ namespace Ekonomi
             BillForm.MonthsForm.autoScaleRatioX = autoScaleRatioX; // # Scaling
             BillForm.BillExceptionForm.autoScaleRatioX = autoScaleRatioX; // # Scaling
             BillForm.CustomerSearchForm.autoScaleRatioX = autoScaleRatioX; // # Scaling
+            CustomerTransactionForm.CustomerSearchForm.autoScaleRatioX = autoScaleRatioX; // # Scaling
             CustomerGroupForm.CustomerGroupAdvancedForm.autoScaleRatioX = autoScaleRatioX; // # Scaling
             PrintForm.PrintTextForm.autoScaleRatioX = autoScaleRatioX; // # Scaling
             PrintForm.PrintPostForm.autoScaleRatioX = autoScaleRatioX; // # Scaling
@@ -857,6 +858,7 @@ namespace Ekonomi
             BillForm.MonthsForm.autoScaleRatioY = autoScaleRatioY; // # Scaling
             BillForm.BillExceptionForm.autoScaleRatioY = autoScaleRatioY; // # Scaling
             BillForm.CustomerSearchForm.autoScaleRatioY = autoScaleRatioY; // # Scaling
+            CustomerTransactionForm.CustomerSearchForm.autoScaleRatioY = autoScaleRatioY; // # Scaling
             CustomerGroupForm.CustomerGroupAdvancedForm.autoScaleRatioY = autoScaleRatioY; // # Scaling
             PrintForm.PrintTextForm.autoScaleRatioY = autoScaleRatioY; // # Scaling
             PrintForm.PrintPostForm.autoScaleRatioY = autoScaleRatioY; // # Scaling
@@ -880,6 +882,7 @@ namespace Ekonomi
             BillForm.MonthsForm.autoScaleExtraX = autoScaleExtraX; // # Scaling
             BillForm.BillExceptionForm.autoScaleExtraX = autoScaleExtraX; // # Scaling
             BillForm.CustomerSearchForm.autoScaleExtraX = autoScaleExtraX; // # Scaling
+            CustomerTransactionForm.CustomerSearchForm.autoScaleExtraX = autoScaleExtraX; // # Scaling
             CustomerGroupForm.CustomerGroupAdvancedForm.autoScaleExtraX = autoScaleExtraX; // # Scaling
             PrintForm.PrintTextForm.autoScaleExtraX = autoScaleExtraX; // # Scaling
             PrintForm.PrintPostForm.autoScaleExtraX = autoScaleExtraX; // # Scaling
@@ -903,6 +906,7 @@ namespace Ekonomi
             BillForm.MonthsForm.autoScaleExtraY = autoScaleExtraY; // # Scaling
             BillForm.BillExceptionForm.autoScaleExtraY = autoScaleExtraY; // # Scaling
             BillForm.CustomerSearchForm.autoScaleExtraY = autoScaleExtraY; // # Scaling
+            CustomerTransactionForm.CustomerSearchForm.autoScaleExtraY = autoScaleExtraY; // # Scaling
             CustomerGroupForm.CustomerGroupAdvancedForm.autoScaleExtraY = autoScaleExtraY; // # Scaling
             PrintForm.PrintTextForm.autoScaleExtraY = autoScaleExtraY; // # Scaling
             PrintForm.PrintPostForm.autoScaleExtraY = autoScaleExtraY; // # Scaling

@@ -302,7 +302,7 @@ namespace Tests.Part7
                 var form = w.Form.CustomerTransactionForm;
                 w.Activate(form);
                 MainWindow.Control<Button>(form, "buttonCustomer").PerformClick();
-                var search = (Form)form.GetType().GetField("CustomerSearchForm", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                var search = form.CustomerSearchForm;
                 w.Activate(search);
                 MainWindow.Control<ComboBox>(search, "comboBoxSearch").Text = "Nils";
                 MainWindow.Control<Button>(search, "buttonSearch").PerformClick();
