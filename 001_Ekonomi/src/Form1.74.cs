@@ -177,6 +177,7 @@ namespace Ekonomi
             // CustomerSearchForm field of this class, which was already updated above, so both
             // need their own call.
             BillForm.CustomerSearchForm.SetSelectedLanguage(selectedLanguage);
+            CustomerTransactionForm.CustomerSearchForm.SetSelectedLanguage(selectedLanguage);
             CustomerGroupForm.CustomerGroupAdvancedForm.SetSelectedLanguage(selectedLanguage);
             PrintForm.PrintTextForm.SetSelectedLanguage(selectedLanguage);
             PrintForm.PrintPostForm.SetSelectedLanguage(selectedLanguage);

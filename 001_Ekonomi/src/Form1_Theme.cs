@@ -306,6 +306,9 @@ namespace Ekonomi {
                 SetFormValues(BillForm.BillExceptionForm, themeSettings);
                 SetFormValues(BillForm.CustomerSearchForm, themeSettings);
 
+                //CustomerTransactionForm
+                SetFormValues(CustomerTransactionForm.CustomerSearchForm, themeSettings);
+
                 //CustomerGroupForm
                 SetFormValues(CustomerGroupForm.CustomerGroupAdvancedForm, themeSettings);
 

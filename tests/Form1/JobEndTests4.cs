@@ -63,8 +63,9 @@ namespace Tests.Form1
             }
         }
 
-        // Customer Transaction > customer: the customer search shows Search, Cancel and its group box in its window, and
-        // finds and hands on the customer picked.
+        // Customer Transaction > customer: the customer search shows Search, with its text, Cancel and its group box in its
+        // window, in the theme's font as the main window's customer search (its labels' texts fit), and finds and hands on
+        // the customer picked.
         [Fact]
         public void TransactionCustomerSearchIsReachedAndPicks()
         {
@@ -78,6 +79,8 @@ namespace Tests.Form1
                 var search = form.CustomerSearchForm;
                 w.Activate(search);
                 Assert.Empty(MainWindow.Unreachable(search));
+                Assert.NotEqual("", Find<Button>(search, "buttonSearch").Text);
+                Assert.Equal(Find<Label>(w.Form.CustomerSearchForm, "labelSearch").Font, Find<Label>(search, "labelSearch").Font);
                 Find<ComboBox>(search, "comboBoxSearch").Text = "Nils";
                 Find<Button>(search, "buttonSearch").PerformClick();
                 MainWindow.Activate(Find<ListView>(search, "listViewSearchResult"), 0);
