@@ -511,8 +511,11 @@ namespace Ekonomi
 
         private void AddNote_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            CloseForm();
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                CloseForm();
+            }
         }
 
         /// <summary>

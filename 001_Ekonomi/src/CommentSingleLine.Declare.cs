@@ -270,8 +270,11 @@ namespace Ekonomi
 
         private void CommentSingleLine_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            CloseForm();
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                CloseForm();
+            }
         }
 
         /// <summary>

@@ -374,8 +374,11 @@ namespace Ekonomi
 
         private void CustomerGroupMassAdd_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            this.Visible = false;
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                this.Visible = false;
+            }
         }
 
         /// <summary>

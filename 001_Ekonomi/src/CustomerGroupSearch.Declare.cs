@@ -298,8 +298,11 @@ namespace Ekonomi
 
         private void CustomerGroupSearch_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            this.Visible = false;
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                this.Visible = false;
+            }
         }
 
         /// <summary>

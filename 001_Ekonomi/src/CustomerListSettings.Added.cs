@@ -333,8 +333,11 @@ namespace Ekonomi
 
         private void CustomerListSettings_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            CloseForm();
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                CloseForm();
+            }
         }
 
         /// <summary>

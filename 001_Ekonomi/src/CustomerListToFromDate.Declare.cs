@@ -251,8 +251,11 @@ namespace Ekonomi
 
         private void CustomerListToFromDate_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            CloseForm();
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                CloseForm();
+            }
         }
 
         /// <summary>

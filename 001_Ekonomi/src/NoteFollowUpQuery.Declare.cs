@@ -245,8 +245,11 @@ namespace Ekonomi
 
         private void NoteFollowUpQuery_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            this.Visible = false;
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                this.Visible = false;
+            }
         }
 
         /// <summary>

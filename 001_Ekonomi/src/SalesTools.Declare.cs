@@ -290,8 +290,11 @@ namespace Ekonomi
 
         private void SalesTools_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            CloseForm();
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                CloseForm();
+            }
         }
 
         /// <summary>

@@ -319,8 +319,11 @@ namespace Ekonomi
 
         private void TextEditor_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            CloseForm();
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                CloseForm();
+            }
         }
 
         // The selection of the text, kept while the format buttons select one character at a time

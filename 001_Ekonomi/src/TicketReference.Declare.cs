@@ -229,8 +229,11 @@ namespace Ekonomi
 
         private void TicketReference_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
-            CloseForm();
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                CloseForm();
+            }
         }
 
         public void ProcessStart()
