@@ -739,9 +739,11 @@ namespace Ekonomi
 			groupBoxSearch.Size = new Size(Convert.ToInt32(autoScaleRatioX * 433.0) + num, Convert.ToInt32(autoScaleRatioY * 250.0) + num2);
 			groupBoxDontExport.Size = new Size(Convert.ToInt32(autoScaleRatioX * 207.0) + x, Convert.ToInt32(autoScaleRatioY * 150.0) + num2);
 			listViewDontExport.Size = new Size(Convert.ToInt32(autoScaleRatioX * 195.0) + x, Convert.ToInt32(autoScaleRatioY * 125.0) + num2);
+			columnHeaderDontExport.Width = listViewDontExport.ClientSize.Width;
 			groupBoxDoExport.Location = new Point(Convert.ToInt32(autoScaleRatioX * 219.0) + x, Convert.ToInt32(autoScaleRatioY * 94.0));
 			groupBoxDoExport.Size = new Size(Convert.ToInt32(autoScaleRatioX * 208.0) + x, Convert.ToInt32(autoScaleRatioY * 150.0) + num2);
 			listViewDoExport.Size = new Size(Convert.ToInt32(autoScaleRatioX * 196.0) + x, Convert.ToInt32(autoScaleRatioY * 125.0) + num2);
+			columnHeaderDoExport.Width = listViewDoExport.ClientSize.Width;
 			groupBoxExport.Location = new Point(Convert.ToInt32(autoScaleRatioX * 12.0), Convert.ToInt32(autoScaleRatioY * 295.0) + num2);
 			groupBoxExport.Size = new Size(Convert.ToInt32(autoScaleRatioX * 433.0) + num, Convert.ToInt32(autoScaleRatioY * 120.0));
 			buttonExport.Location = new Point(Convert.ToInt32(autoScaleRatioX * 12.0), Convert.ToInt32(autoScaleRatioY * 421.0) + num2);

@@ -449,8 +449,10 @@ namespace Ekonomi
 		private System.Windows.Forms.Label labelDateFrom;
 		private System.Windows.Forms.GroupBox groupBoxDoExport;
 		private System.Windows.Forms.ListView listViewDoExport;
+		private System.Windows.Forms.ColumnHeader columnHeaderDoExport;
 		private System.Windows.Forms.GroupBox groupBoxDontExport;
 		private System.Windows.Forms.ListView listViewDontExport;
+		private System.Windows.Forms.ColumnHeader columnHeaderDontExport;
         private Label labelSerie;
         private TextBox textBoxSerie;
         private Label labelSelectSerie;

@@ -28,8 +28,10 @@ namespace Ekonomi {
 			this.groupBoxExport = new System.Windows.Forms.GroupBox();
 			this.groupBoxDontExport = new System.Windows.Forms.GroupBox();
 			this.listViewDontExport = new System.Windows.Forms.ListView();
+			this.columnHeaderDontExport = new System.Windows.Forms.ColumnHeader();
 			this.groupBoxDoExport = new System.Windows.Forms.GroupBox();
 			this.listViewDoExport = new System.Windows.Forms.ListView();
+			this.columnHeaderDoExport = new System.Windows.Forms.ColumnHeader();
 			this.radioButtonKeepNumber = new System.Windows.Forms.RadioButton();
 			this.radioButtonNotKeepNumber = new System.Windows.Forms.RadioButton();
 			this.labelNumber = new System.Windows.Forms.Label();
@@ -243,6 +245,7 @@ namespace Ekonomi {
 			// 
 			// listViewDontExport
 			// 
+			this.listViewDontExport.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.columnHeaderDontExport });
 			this.listViewDontExport.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.listViewDontExport.FullRowSelect = true;
 			this.listViewDontExport.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Clickable;
@@ -254,6 +257,8 @@ namespace Ekonomi {
 			this.listViewDontExport.UseCompatibleStateImageBehavior = false;
 			this.listViewDontExport.View = System.Windows.Forms.View.Details;
 			this.listViewDontExport.ItemActivate += new System.EventHandler(this.listViewDontExport_ItemActivate);
+			this.columnHeaderDontExport.Text = "";
+			this.columnHeaderDontExport.Width = 395;
 			// 
 			// groupBoxDoExport
 			// 
@@ -268,6 +273,7 @@ namespace Ekonomi {
 			// 
 			// listViewDoExport
 			// 
+			this.listViewDoExport.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] { this.columnHeaderDoExport });
 			this.listViewDoExport.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.listViewDoExport.FullRowSelect = true;
 			this.listViewDoExport.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Clickable;
@@ -279,6 +285,8 @@ namespace Ekonomi {
 			this.listViewDoExport.UseCompatibleStateImageBehavior = false;
 			this.listViewDoExport.View = System.Windows.Forms.View.Details;
 			this.listViewDoExport.ItemActivate += new System.EventHandler(this.listViewDoExport_ItemActivate);
+			this.columnHeaderDoExport.Text = "";
+			this.columnHeaderDoExport.Width = 515;
 			// 
 			// radioButtonKeepNumber
 			// 

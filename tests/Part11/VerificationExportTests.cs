@@ -143,6 +143,18 @@ namespace Tests.Part11
             Assert.False(Exported(5));
         }
 
+        // Each list draws its kinds of transaction in its one column, which spans the list, so the
+        // mouse reaches a kind anywhere on its row.
+        [Fact]
+        public void EachListDrawsItsKindsInOneColumnAcrossTheList()
+        {
+            OpenWithVerifications();
+            var dontExport = Find<ListView>("listViewDontExport");
+            foreach (var list in new[] { dontExport, Find<ListView>("listViewDoExport") })
+                Assert.Equal(list.ClientSize.Width, ((ColumnHeader)Assert.Single(list.Columns)).Width);
+            Assert.Same(dontExport.Items[2], dontExport.GetItemAt(dontExport.ClientSize.Width - 1, dontExport.Items[2].Bounds.Top + 1));
+        }
+
         // Closing only hides the window, which Form1 shows again; the choices made are saved and come
         // back when the window is made the next time.
         [Fact]
