@@ -532,6 +532,7 @@ namespace Ekonomi
             this.toolTipListView = new ToolTip();
             this.SuspendLayout();
             this.buttonOk.Name = "buttonOk";
+            this.buttonOk.Text = "OK";
             this.buttonOk.Location = new System.Drawing.Point(12, 12);
             this.buttonOk.Size = new System.Drawing.Size(100, 23);
             this.Controls.Add(this.buttonOk);
@@ -544,6 +545,7 @@ namespace Ekonomi
             this.dateTimePicker.Size = new System.Drawing.Size(400, 23);
             this.Controls.Add(this.dateTimePicker);
             this.checkBoxFollowUp.Name = "checkBoxFollowUp";
+            this.checkBoxFollowUp.Text = "Följ upp";
             this.checkBoxFollowUp.Location = new System.Drawing.Point(12, 99);
             this.checkBoxFollowUp.Size = new System.Drawing.Size(200, 23);
             this.Controls.Add(this.checkBoxFollowUp);
@@ -555,7 +557,7 @@ namespace Ekonomi
             this.FormClosing += this.AddNote_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 169);
             this.Name = "AddNote";
-            this.Text = "AddNote";
+            this.Text = "Lägg till notering";
             this.ResumeLayout(false);
         }
     }

@@ -353,6 +353,7 @@ namespace Ekonomi
             this.comboBoxSearch.Size = new System.Drawing.Size(300, 23);
             this.Controls.Add(this.comboBoxSearch);
             this.buttonSearch.Name = "buttonSearch";
+            this.buttonSearch.Text = "Sök";
             this.buttonSearch.Location = new System.Drawing.Point(318, 12);
             this.buttonSearch.Size = new System.Drawing.Size(94, 23);
             this.Controls.Add(this.buttonSearch);
@@ -360,7 +361,7 @@ namespace Ekonomi
             this.FormClosing += this.TextSearch_FormClosing;
             this.ClientSize = new System.Drawing.Size(424, 47);
             this.Name = "TextSearch";
-            this.Text = "TextSearch";
+            this.Text = "Sök i kundlista";
             this.ResumeLayout(false);
         }
     }

@@ -112,7 +112,8 @@ namespace Tests.Form1
             }
         }
 
-        // Windows opened from their menu items and closed with their close box open again.
+        // Windows opened from their menu items show their titles and their buttons' and check boxes' texts (Add Note and
+        // the text search read their class names and nothing), and closed with their close box open again.
         [Theory]
         [InlineData("ToolStripMenuItemAddNote", "AddNoteForm")]
         [InlineData("toolStripMenuItemCustomerListSearch", "TextSearchForm")]
@@ -124,6 +125,8 @@ namespace Tests.Form1
             {
                 var form = w.Find<Form>(name);
                 MainWindow.Fire(w.Find<ToolStripMenuItem>(item));
+                var boxes = form.Controls.OfType<ButtonBase>().ToList();
+                Assert.True(form.Text != form.Name && boxes.All(b => Fits(b, b is CheckBox ? 20 : 6)), form.Text + ": " + string.Join(", ", boxes.Select(b => b.Name + " '" + b.Text + "'")));
                 form.Close();
                 MainWindow.Fire(w.Find<ToolStripMenuItem>(item));
                 Assert.True(!form.IsDisposed && form.Visible, Said);
