@@ -274,7 +274,7 @@ namespace Ekonomi
             this.toolTipListView = new ToolTip();
             this.SuspendLayout();
             this.checkBoxDateFrom.Name = "checkBoxDateFrom";
-            this.checkBoxDateFrom.Text = "From";
+            this.checkBoxDateFrom.Text = "Från";
             this.checkBoxDateFrom.Location = new Point(12, 12);
             this.checkBoxDateFrom.Size = new Size(80, 23);
             this.dateTimePickerDateFrom.Name = "dateTimePickerDateFrom";
@@ -287,7 +287,7 @@ namespace Ekonomi
             this.dateTimePickerTimeFrom.Location = new Point(224, 12);
             this.dateTimePickerTimeFrom.Size = new Size(100, 23);
             this.checkBoxDateTo.Name = "checkBoxDateTo";
-            this.checkBoxDateTo.Text = "To";
+            this.checkBoxDateTo.Text = "Till";
             this.checkBoxDateTo.Location = new Point(12, 41);
             this.checkBoxDateTo.Size = new Size(80, 23);
             this.dateTimePickerDateTo.Name = "dateTimePickerDateTo";
@@ -316,6 +316,7 @@ namespace Ekonomi
             this.ClientSize = new Size(336, 111);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.Name = "CustomerListToFromDate";
+            this.Text = "Datum och tid";
             this.ResumeLayout(false);
         }
 

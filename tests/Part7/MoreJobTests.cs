@@ -313,8 +313,8 @@ namespace Tests.Part7
             }
         }
 
-        // A double click on a list period cell of the customer grid opens the period dialog; its
-        // OK saves the period to that customer, an open end as 2100-01-01.
+        // A double click on a list period cell of the customer grid opens the period dialog, with its
+        // Swedish title and check boxes; its OK saves the period to that customer, an open end as 2100-01-01.
         [Fact]
         public void ListPeriodIsSavedFromTheCustomerGrid()
         {
@@ -326,6 +326,7 @@ namespace Tests.Part7
                 typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.CurrentCell.ColumnIndex, 0) });
                 var period = w.Form.CustomerListToFromDateForm;
                 Assert.True(period.Visible);
+                Assert.Equal("Datum och tid Från Till", period.Text + " " + period.checkBoxDateFrom.Text + " " + period.checkBoxDateTo.Text);
                 period.checkBoxDateFrom.Checked = true;
                 period.dateTimePickerDateFrom.Value = new DateTime(2026, 5, 1);
                 period.dateTimePickerTimeFrom.Value = new DateTime(2026, 5, 1, 8, 0, 0);
