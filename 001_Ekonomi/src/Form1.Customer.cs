@@ -779,7 +779,7 @@ namespace Ekonomi
             strSearch = addtoquery(comboBoxCustomerYourReference.Text, strSearch, "Customer.YourReference", "", "");
             strSearch = addtoquery(comboBoxCustomerOurReference.Text, strSearch, "Customer.OurReference", "", "");
 
-            strSearch = addtoquery(textBoxCustomerAddress1.Text, strSearch, "Customer.Name", "Customer.BillName", "");
+            strSearch = addtoquery(comboBoxCustomerName.Text, strSearch, "Customer.Name", "Customer.BillName", "");
             strSearch = addtoquery(textBoxCustomerAddress1.Text, strSearch, "Customer.BillAddress1", "Customer.BillAddress2", "");
             strSearch = addtoquery(textBoxCustomerAddress2.Text, strSearch, "Customer.BillAddress2", "Customer.BillAddress1", "");
             strSearch = addtoquery(textBoxCustomerZipCode.Text, strSearch, "Customer.BillZipCode", "", "");

@@ -464,6 +464,31 @@ namespace Tests.Form1
             }
         }
 
+        // A customer saved with its address as bill address is found by Address 1 alone in the
+        // "all words" and "exact phrase" modes.
+        [Fact]
+        public void FindCustomerByAddress()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Find<TextBox>("textBoxCustomerAddress1").Text = "Torget 5";
+                var same = w.Find<CheckBox>("checkBoxCustomerBillSameAddress");
+                same.Focus();
+                same.Checked = false;
+                same.Checked = true;
+                w.Click("buttonCustomerSaveChanges");
+                foreach (var mode in new[] { 0, 2 })
+                {
+                    w.Click("buttonCustomerClear");
+                    w.Find<ComboBox>("comboBoxCustomerSearch").SelectedIndex = mode;
+                    w.Find<TextBox>("textBoxCustomerAddress1").Text = "Torget 5";
+                    w.Click("buttonCustomerSearch");
+                    Assert.Equal("1001", w.Find<ListView>("listViewCustomerList").Items.Cast<ListViewItem>().Single().Text);
+                }
+            }
+        }
+
         // A note due for follow-up makes the start's check ask about it; Show opens the
         // follow-up list when the main window is active again.
         [Fact]
