@@ -300,7 +300,7 @@ namespace Ekonomi
 
                     // After three values fail to parse as numbers, numeric comparison is switched
                     // off for the rest of the sort. The same applies to dates below.
-                    if (tryDouble == true)
+                    if (tryDouble == true && string1 != emptyText)
                     {
                         try
                         {
@@ -323,7 +323,7 @@ namespace Ekonomi
                             tryDouble = tryDoubleErrors <= 2 ? tryDouble : false;
                         }
                     }
-                    if (tryDate == true)
+                    if (tryDate == true && string1 != emptyText)
                     {
                         try
                         {
@@ -884,7 +884,7 @@ namespace Ekonomi
 
                     tempString = tempItems[k].ToString();
 
-                    if (tryDouble == shift)
+                    if (tryDouble == shift && string1 != emptyText)
                     {
                         try
                         {
