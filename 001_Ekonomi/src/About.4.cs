@@ -103,7 +103,7 @@ namespace Ekonomi
 					{
 						index = form.MinimumSize.Width;
 					}
-					Size = new Size(new Point(index, form.Height));
+					form.Size = new Size(new Point(index, form.Height));
 				}
 				if (form.Height > height)
 				{
@@ -112,7 +112,7 @@ namespace Ekonomi
 					{
 						index = form.MinimumSize.Height;
 					}
-					Size = new Size(new Point(form.Width, index));
+					form.Size = new Size(new Point(form.Width, index));
 				}
 				// Only part of the extra scaling is applied. With autoScaleRatioX 1.5 and ratioX
 				// 0.25, scaleX = 0.5*0.25+1 = 1.125, so a 400 px minimum width becomes 450.
@@ -181,12 +181,12 @@ namespace Ekonomi
 					return "";
 				}
 				// The multiplier string is doubled until it is at least as long as the number, so
-				// Substring(index, 1) below stays in range. A single multiplier digit is not
-				// repeated.
-				if (multipliers.Length > 1)
+				// Substring(index, 1) below stays in range. A single multiplier digit is
+				// repeated too.
+				if (multipliers.Length > 0)
 				{
 					repeatCount = 0;
-					while (repeatCount < number.Length / multipliers.Length + 1)
+					while (multipliers.Length < number.Length)
 					{
 						multipliers = multipliers + multipliers;
 						repeatCount = repeatCount + 1;
@@ -566,7 +566,7 @@ namespace Ekonomi
 					lowMajorInt = (short)obj.Major;
 					lowMinorInt = (short)obj.Minor;
 					lowBuildInt = (short)obj.Build;
-					short lowRevInt = (short)Environment.Version.Revision;
+					int lowRevInt = obj.Revision;
 					string baseString = string1 + " " + lowMajorInt.ToString() + "." + lowMinorInt.ToString() + "." + lowRevInt.ToString() + "." + lowBuildInt.ToString();
 					string1 = baseString;
 					if (lowMajorInt == 4)
@@ -616,7 +616,7 @@ namespace Ekonomi
 						}
 						else if (lowMinorInt == 1)
 						{
-							if (lowRevInt >= 7600)
+							if (lowBuildInt >= 7600)
 							{
 								string1 = baseString + " (Windows 7 / Win2008Server R2)";
 							}
