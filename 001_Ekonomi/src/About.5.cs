@@ -355,7 +355,10 @@ namespace Ekonomi
             bool isTrue = true;
             // Started first so that the public IP and version lookups run while the local, WMI and
             // SQL values below are filled in.
-            backgroundWorker.RunWorkerAsync();
+            if (!backgroundWorker.IsBusy)
+            {
+                backgroundWorker.RunWorkerAsync();
+            }
 
             // Diverse stringupdateringar
             this.Text = thisProgramName;
