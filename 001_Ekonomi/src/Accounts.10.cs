@@ -181,7 +181,7 @@ namespace Ekonomi
                     "DateModified = '" + ConvertToSqlDateTime(dateTimeNow) + "', UserModified = @UserName " +
                     " FROM Stock, OrderService" +
                     " WHERE Stock.OrderServiceID = OrderService.OrderServiceID" +
-                    " AND Stock.Quantity != OrderService.Amount";
+                    " AND Stock.Quantity != - OrderService.Amount";
 
                 sqlCommand.CommandText = String.Format(mySqlCommand, this.Name);
                 sqlCommand.Parameters.AddWithValue("@UserName", loggedInUser.UserName ?? "");
@@ -345,10 +345,10 @@ namespace Ekonomi
 
                 //Write SQL data for new file
                 sqlString = "";
-                sqlString = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''")
-                    + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                sqlString = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
-                sqlCommand.CommandText = String.Format(sqlString, this.Name);
+                sqlCommand.CommandText = sqlString;
+                sqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 //Add connection for file
                 connection.Open();
