@@ -621,7 +621,16 @@ namespace Ekonomi
                 // The buffer is sized from the prefix alone, so the writer's framing must match
                 // exactly: two length bytes, then that many payload bytes.
                 var inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int total = 0;
+                while (total < len)
+                {
+                    int n = ioStream.Read(inBuffer, total, len - total);
+                    if (n <= 0)
+                    {
+                        break;
+                    }
+                    total += n;
+                }
 
                 // Decoding must use the same encoding as WriteString. With UnicodeEncoding each
                 // character takes two bytes, so a 300-byte payload is 150 characters.
