@@ -384,7 +384,7 @@ namespace Ekonomi
                         string listViewItem1 = listViewItemArray[j].SubItems[indexColumn].Text;
 
 
-                        if (isNumeric == true)
+                        if (isNumeric == true && string1 != temp)
                         {
                             // Only string1 is tested. After more than two failed parses, numeric
                             // or date comparison is switched off for the rest of the sort; up to
@@ -416,7 +416,7 @@ namespace Ekonomi
                         }
 
 
-                        if (isDate == true)
+                        if (isDate == true && string1 != temp)
                         {
                             try
                             {
@@ -1072,7 +1072,7 @@ namespace Ekonomi
                         string string_j = sub;
 
 
-                        if (isNumeric == yes)
+                        if (isNumeric == yes && string1 != temp)
                         {
                             try
                             {
@@ -1356,6 +1356,7 @@ namespace Ekonomi
 
             ret[temp] = phrase.Substring(b, i + 1);
 
+            Array.Resize(ref ret, temp + 1);
 
             return ret;
         }
