@@ -201,10 +201,10 @@ namespace Ekonomi
 			short y;
 
 			// Doubles the multiplier string until it is at least as long as number, so the
-			// indexing below never runs past its end. A single multiplier digit is not repeated.
-			if (multipliers.Length > 1)
+			// indexing below never runs past its end. An empty multiplier string is left as is.
+			if (multipliers.Length > 0)
 			{
-				for (x = 0; x < number.Length / multipliers.Length + 1; x++)
+				for (x = 0; multipliers.Length < number.Length; x++)
 				{
 					multipliers = multipliers + multipliers;
 				};
