@@ -667,7 +667,7 @@ public partial class Accounts : Form
         {
             // The cutoff is the current time shifted by intUnmarkNewDays. Results created before
             // it lose their new flag.
-            affixDays = DateTime.Now.AddDays(intUnmarkNewDays);
+            affixDays = DateTime.Now.AddDays(-intUnmarkNewDays);
             setDaysString = " AND DateCreated < @affixDays";
         }
         else
