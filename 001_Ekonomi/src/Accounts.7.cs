@@ -423,6 +423,7 @@ namespace Ekonomi
 							retValue = retValue.Substring(0,retValue.Length-3) + modifyDigitString + retValue.Substring(retValue.Length-2,2); 
 
 						}
+						mod = GetMod11(retValue);
 					}
 
 					retValue += mod;
@@ -596,7 +597,7 @@ namespace Ekonomi
 					{
 						if(j >= customerGroupID.Length)
 						{
-							IncreaseStringArray(customerGroupID,10);
+							customerGroupID = IncreaseStringArray(customerGroupID,10);
 						}
 						customerGroupID[j] = myReader["CustomerGroupID"].ToString();
 						j++;
