@@ -1050,6 +1050,11 @@ namespace Ekonomi
                 if (sqlDataReader.HasRows)
                 {
                     sqlDataReader.Read();
+                    if (sqlDataReader[columnName] is DBNull)
+                    {
+                        result = false;
+                        return result;
+                    }
                     dateTime2 = Convert.ToDateTime(sqlDataReader[columnName].ToString());
                 }
             }
@@ -1245,7 +1250,7 @@ namespace Ekonomi
             {
                 connection.Close();
             }
-            if (Convert.ToBoolean(text) == compareValue)
+            if (text == "" || Convert.ToBoolean(text) == compareValue)
             {
                 result = false;
                 return result;
