@@ -852,7 +852,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = System.Data.CommandType.Text;
 				
-				sqlQuery = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;	// Get all rows with bill ID
+				sqlQuery = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;	// Get all rows with bill ID
 				
 				sqlCommand.CommandText = String.Format(sqlQuery, this.Name);
 				
@@ -872,6 +872,7 @@ namespace Ekonomi
 					vatText = sqlReader["VatText"].ToString();
 					vatPercent = sqlReader["VatPercent"].ToString();
 					description = sqlReader["Description"].ToString();
+					billDate = sqlReader["BillDate"].ToString();
 				}
 				else
 				{
