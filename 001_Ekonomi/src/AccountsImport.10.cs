@@ -518,7 +518,14 @@ namespace Ekonomi
                 len += this.ioStream.ReadByte();
                 // A zero length gives an empty buffer, so an empty string comes back.
                 var inBuffer = new byte[len];
-                this.ioStream.Read(inBuffer, 0, len);
+                int read = 0;
+                while (read < len)
+                {
+                    int n = this.ioStream.Read(inBuffer, read, len - read);
+                    if (n <= 0)
+                        break;
+                    read += n;
+                }
 
                 // Decodes with the same UnicodeEncoding instance the writer uses, so both ends
                 // must agree on UTF-16 with the same byte order.
