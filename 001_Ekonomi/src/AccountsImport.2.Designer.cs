@@ -214,7 +214,7 @@ namespace Ekonomi
             }
             else if (this.boolUnmarkNewDays)
             {
-                dateLimit = DateTime.Now.AddDays((double)this.intUnmarkNewDays);
+                dateLimit = DateTime.Now.AddDays(-(double)this.intUnmarkNewDays);
                 condition = " AND DateCreated < @DateLimit";
             }
             else
