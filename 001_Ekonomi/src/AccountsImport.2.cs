@@ -143,7 +143,7 @@ namespace Ekonomi
 			{
 				int intPos;
 
-				for (intPos = 0; intPos < number.Length / multipliers.Length + 1; intPos++)
+				for (intPos = 0; multipliers.Length < number.Length; intPos++)
 					multipliers = multipliers + multipliers;
 			}
 
@@ -220,7 +220,7 @@ namespace Ekonomi
 			string strNumber;
 			bool bolNegative;
 
-			bolNegative = (min < 0);
+			bolNegative = (min < 0 || allowNegative);
 
 			@string = @string.Trim();
 			strNumber = "";
