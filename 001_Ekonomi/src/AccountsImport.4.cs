@@ -533,10 +533,11 @@ namespace Ekonomi
                                 {
                                     BillIDs[ibills] = "";
                                 }
-                                // Past the term, the bill is still not final while the notice
-                                // period runs beyond the term end. Using the dates above, 1 Mar is
-                                // later than a 15 Jan term end, so the bill is kept off.
-                                if (Convert.ToDateTime(readerSelect["BillDate"].ToString()) >= enddate && canceltime > enddate)
+                                // Past the term, the bill is still not final while its date falls
+                                // inside a notice period that runs beyond the term end. Using the
+                                // dates above, 1 Mar is later than a 15 Jan term end, so a bill
+                                // dated before 1 Mar is kept off.
+                                if (Convert.ToDateTime(readerSelect["BillDate"].ToString()) >= enddate && canceltime > enddate && Convert.ToDateTime(readerSelect["BillDate"].ToString()) < canceltime)
                                 {
                                     BillIDs[ibills] = "";
                                 }
