@@ -481,7 +481,7 @@ namespace Ekonomi
                     {
                         if (intCount >= customerGroupID.Length)
                         {
-                            IncreaseStringArray(customerGroupID, 10);
+                            customerGroupID = IncreaseStringArray(customerGroupID, 10);
                         }
 
                         customerGroupID[intCount] = dtr["CustomerGroupID"].ToString();
