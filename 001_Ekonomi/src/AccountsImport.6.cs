@@ -854,7 +854,11 @@ namespace Ekonomi
                     drd1.Read();
 
                     // The column is converted through its string form, so the parse follows the
-                    // current culture. A NULL column gives an empty string here.
+                    // current culture. A NULL column gives an empty string here: no old value.
+                    if (drd1[columnName].ToString() == "")
+                    {
+                        return false;
+                    }
                     strCompareValue = Convert.ToDateTime(drd1[columnName].ToString());
                 }
             }
@@ -1063,9 +1067,9 @@ namespace Ekonomi
             }
 
             // Comparison
-            if (Convert.ToBoolean(strCompareValue) == compareValue)
+            if (strCompareValue == "" || Convert.ToBoolean(strCompareValue) == compareValue)
             {
-                // No change, so nothing is queued.
+                // No old value or no change, so nothing is queued.
                 return false;
             }
 
@@ -1106,9 +1110,9 @@ namespace Ekonomi
                 cmd1 = new System.Data.SqlClient.SqlCommand();
                 cmd1.Connection = conn;
                 cmd1.CommandType = System.Data.CommandType.Text;
-                // The queued text goes through string.Format with the form name, so the batch runs
-                // as one command and any {0} in it is replaced by this.Name.
-                cmd1.CommandText = string.Format(strHistorySqlQuery, this.Name);
+                // The queued text is used as it is, so the batch runs as one command and its
+                // values are not altered.
+                cmd1.CommandText = strHistorySqlQuery;
 
                 conn.Open();
 
