@@ -596,7 +596,7 @@ namespace Ekonomi
                 cmdReadServicePost.Connection = sqlConnection1;
                 cmdReadServicePost.CommandType = CommandType.Text;
                 string SqlReadServicePost = "";
-                                                SqlReadServicePost = @"SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                                                SqlReadServicePost = @"SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 cmdReadServicePost.CommandText = string.Format(SqlReadServicePost, Name);
                 sqlConnection1.Open();
                 readServicePost = cmdReadServicePost.ExecuteReader();
@@ -611,6 +611,7 @@ namespace Ekonomi
                     temporaryServicePostText = readServicePost["VatText"].ToString();
                     temporaryServicePostVatPercent = readServicePost["VatPercent"].ToString();
                     temporaryServicePostDescription = readServicePost["Description"].ToString();
+                    temporaryServicePostDate = readServicePost["BillDate"].ToString();
                 }
                 else
                 {
