@@ -293,7 +293,7 @@ namespace Ekonomi
                 // because the path is spliced into the literal rather than passed as a parameter.
                 // The trailing select returns the new FileTableID in the same batch.
                 strTemp = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                sqlInsertCommand.CommandText = String.Format(strTemp, this.Name);
+                sqlInsertCommand.CommandText = strTemp;
                 // A timeout of 0 is set on the shared connection settings before opening, so the
                 // setting stays for every later connection made from them.
                 databaseConnection2.ConnectTimeOut = 0;
