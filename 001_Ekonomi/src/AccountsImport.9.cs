@@ -306,7 +306,7 @@ namespace Ekonomi
 					// that table rather than as UTF-8 or ANSI.
 					Encoding enc = Encoding.GetEncoding(437);
 					
-					r = new StreamReader(new FileStream(fileName, FileMode.Open), enc);
+					r = new StreamReader(new FileStream(fileName, FileMode.Open, FileAccess.Read), enc);
 
 					for (String lineString = null; (lineString = r.ReadLine()) != null; )
 					{
