@@ -259,7 +259,7 @@ namespace Ekonomi {
 					}
 					string3 = itemsSort[i].SubItems[indexColumn].Text;
 
-					if (trydouble==true) {
+					if (trydouble==true && string1 != stringEmpty) {
 						try {
 							if (strDecimal == ".") {
 								string1 = string1.Replace(",", ".");
@@ -280,7 +280,7 @@ namespace Ekonomi {
 						}
 					}
 
-					if (trydate==true) {
+					if (trydate==true && string1 != stringEmpty) {
 						try {
 							DateTime d = Convert.ToDateTime(string1);
 						} catch (Exception) {
@@ -667,7 +667,7 @@ namespace Ekonomi {
 						string1 = string2;
 					}
 
-					if (trydouble==true) {
+					if (trydouble==true && string1 != stringEmpty) {
 						try {
 							if (strDecimal == ".") {
 								string1 = string1.Replace(",", ".");
@@ -824,6 +824,7 @@ namespace Ekonomi {
 				}
 			}
 			strWordArray[arrayPosition] = phrase.Substring(lastPosition, intLength + 1);
+			Array.Resize(ref strWordArray, arrayPosition + 1);
 			return strWordArray;
 		}
 		// convert from a short to enum UserAccess
