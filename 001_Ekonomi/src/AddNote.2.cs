@@ -265,10 +265,10 @@ namespace Ekonomi
 
 			// Repeats the weight string until it is at least as long as the number, so every digit
 			// has a weight.
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				int num = 0;
-				while (num < number.Length / multipliers.Length + 1)
+				while (multipliers.Length < number.Length)
 				{
 					multipliers = string.Concat(multipliers, multipliers);
 					num++;
@@ -380,9 +380,9 @@ namespace Ekonomi
 		private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
 		{
 			bool flag = true;
-			// A minus sign is kept only when min is negative, and only as the first character
-			// after trimming. allowNegative itself is not read here.
-			bool allowMinus = min < 0L;
+			// A minus sign is kept only when negatives are allowed or min is negative, and only
+			// as the first character after trimming.
+			bool allowMinus = allowNegative || min < 0L;
 			@string = @string.Trim();
 			string text = "";
 			short num = 0;
