@@ -255,15 +255,17 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only digits, and a leading '-' when min is negative. When max &gt; 0 or min &lt; 0
-		/// the text is parsed and clamped to [min, max]. Text that does not parse becomes 0 before
-		/// clamping. Otherwise the filtered text is returned as is, possibly empty.
+		/// Keeps only digits, and a leading '-' when min is negative, or when allowNegative is set
+		/// and no range is given. When max &gt; 0 or min &lt; 0 the text is parsed and clamped to
+		/// [min, max]. Text that does not parse becomes 0 before clamping. Otherwise the filtered
+		/// text is returned as is, possibly empty.
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
 			bool flag = true;
-			// allowNegative is not read here. Only a negative min lets a leading '-' through.
-			bool negativeAllowed = min < 0L;
+			// allowNegative is read only when no range is given. Otherwise only a negative min lets
+			// a leading '-' through.
+			bool negativeAllowed = min < 0L || (allowNegative && max == 0L && min == 0L);
 			@string = @string.Trim();
 			string result = "";
 			checked
@@ -506,13 +508,11 @@ namespace Ekonomi
 				Version version = osVersion.Version;
 				if (version != null)
 				{
-					// The checked casts to short throw OverflowException if a part exceeds 32767.
-					short build = (short)version.Build;
-					short major = (short)version.Major;
-					short minor = (short)version.Minor;
-					// This is the runtime's revision, not the OS revision. The Windows 7 test
-					// below compares this value.
-					short revision = (short)Environment.Version.Revision;
+					// The parts are kept as int so large values fit.
+					int build = version.Build;
+					int major = version.Major;
+					int minor = version.Minor;
+					int revision = version.Revision;
 					result = result + " " + System.Convert.ToString(major) + "." + System.Convert.ToString(minor) + "." + System.Convert.ToString(revision) + "." + System.Convert.ToString(build);
 					if (major == 4)
 					{
@@ -558,7 +558,7 @@ namespace Ekonomi
 						}
 						else if (minor == 1)
 						{
-							if (revision >= 7600)
+							if (build >= 7600)
 							{
 								result += " (Windows 7 / Win2008Server R2)";
 							}
