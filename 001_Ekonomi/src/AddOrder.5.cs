@@ -397,6 +397,7 @@ namespace Ekonomi
 						
 							strGetOcrWoChecks = strGetOcrWoChecks.Substring(0,strGetOcrWoChecks.Length-3)+ iShort + strGetOcrWoChecks.Substring(strGetOcrWoChecks.Length-2,2);
 						}
+						modCheck = GetMod11(strGetOcrWoChecks);
 					}
 				strGetOcrWoChecks = strGetOcrWoChecks + modCheck;
 				}
@@ -567,7 +568,7 @@ namespace Ekonomi
 					{
 						if (num2 >= text.Length)
 						{
-							IncreaseStringArray(text, 10);
+							text = IncreaseStringArray(text, 10);
 						}
 						text[num2] = sqlDataReader["CustomerGroupID"].ToString();
 						num2++;
