@@ -480,6 +480,9 @@ namespace Ekonomi
 				SqlDataReader executeReader = command.ExecuteReader();
 				if(executeReader.HasRows){
 					executeReader.Read();
+					if(executeReader[columnName] == DBNull.Value){
+						return false;
+					}
 					oldValue = Convert.ToDateTime(executeReader[columnName].ToString());
 				}
 			}
@@ -613,7 +616,7 @@ namespace Ekonomi
 				connection.Close();
 			}
 						
-			if(Convert.ToBoolean(oldValue) == compareValue){
+			if(oldValue == "" || Convert.ToBoolean(oldValue) == compareValue){
 				return false;
 			}
 
@@ -644,7 +647,7 @@ namespace Ekonomi
 				SqlCommand command = new SqlCommand();
 				command.Connection  = connection;
 				command.CommandType = CommandType.Text;
-				command.CommandText = string.Format(strHistorySqlQuery, Name);
+				command.CommandText = strHistorySqlQuery;
 				
 				connection.Open();
 				int iRes = command.ExecuteNonQuery();
