@@ -208,6 +208,7 @@ namespace Ekonomi
 					//--- STEP 3.1 --------------------------------------------
 					//--- Get target information that will be needed later ----
 					string customerID = "";
+					string billID = ID;
 					try
 					{
 						SqlCommand myCommand = new SqlCommand();
@@ -226,7 +227,7 @@ namespace Ekonomi
                                 strExpression = "SELECT Customer.Price,Customer.CustomerID FROM Customer,Bill WHERE Bill.CustomerID = Customer.CustomerID AND Bill.BillID = @ID";
                                 break;
                             case TargetTable.BillRemind:
-                                strExpression = "SELECT Customer.Price,Customer.CustomerID FROM Customer,BillRemind,Bill WHERE BillRemind.BillRemindID = @ID AND BillRemind.BillID = Bill.BillID AND Bill.CustomerID = Customer.CustomerID";
+                                strExpression = "SELECT Customer.Price,Customer.CustomerID,Bill.BillID FROM Customer,BillRemind,Bill WHERE BillRemind.BillRemindID = @ID AND BillRemind.BillID = Bill.BillID AND Bill.CustomerID = Customer.CustomerID";
                                 break;
                             default:
                                 // The wait form is hidden before every early return, so it never
@@ -246,6 +247,10 @@ namespace Ekonomi
 						{
 							myReader.Read(); 
 							customerID = myReader["CustomerID"].ToString(); 
+							if(targetTable == TargetTable.BillRemind)
+							{
+								billID = myReader["BillID"].ToString();
+							}
 							if(radioButtonAgreement.Checked == true || radioButtonService.Checked == true)
 							{
 								// The customer's price group selects the template price column:
@@ -690,7 +695,7 @@ namespace Ekonomi
 					//--- Create service post ------------------------------
 					if(billNow == true)
 					{
-						// The service post attaches the new service order to the target ID as
+						// The service post attaches the new service order to the target's bill as
 						// BillID, with an amount of 1, no discount and the template VAT.
 						if(radioButtonService.Checked == true)
 						{
@@ -720,7 +725,7 @@ namespace Ekonomi
 									"@DateModified, " +
 									"@UserName, " +
 									"@UserName)";
-								myCommand1.Parameters.AddWithValue("@BillID", ID);
+								myCommand1.Parameters.AddWithValue("@BillID", billID);
 								myCommand1.Parameters.AddWithValue("@OrderServiceID", orderAgreementID);
 								myCommand1.Parameters.AddWithValue("@TemplateID", pTemplateID);
 								// A new post number is fetched for each post line as it is
