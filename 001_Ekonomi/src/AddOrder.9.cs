@@ -670,7 +670,16 @@ namespace Ekonomi
                 // num-1+1 is just num, so the buffer is exactly the announced length. A zero
                 // prefix gives an empty buffer and an empty string.
                 byte[] buffer = new byte[num-1 + 1];
-                this.ioStream.Read(buffer, 0, num);
+                int offset = 0;
+                while (offset < num)
+                {
+                    int read = this.ioStream.Read(buffer, offset, num - offset);
+                    if (read <= 0)
+                    {
+                        break;
+                    }
+                    offset += read;
+                }
                 return this.streamEncoding.GetString(buffer);
             }
 
