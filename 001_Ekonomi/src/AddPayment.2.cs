@@ -264,7 +264,7 @@ namespace Ekonomi
 					}
 					string stringInner = mirrorList[indexInner].SubItems[indexColumn].Text;
 					//Decimal/Round off decimal
-					if (tryDouble == true)
+					if (tryDouble == true && string1 != "%&")
 					{
 						try
 						{
@@ -285,7 +285,7 @@ namespace Ekonomi
 						}
 					}
 					//Date
-					if (tryDate == true)
+					if (tryDate == true && string1 != "%&")
 					{
 						try
 						{
@@ -740,7 +740,7 @@ namespace Ekonomi
 						string1 = stringInner;
 					}
 					//Decimal/Round off decimal
-					if (tryDouble == true)
+					if (tryDouble == true && string1 != "%&")
 					{
 						try
 						{
@@ -758,7 +758,7 @@ namespace Ekonomi
 						}
 					}
 					//Date
-					if (tryDate == true)
+					if (tryDate == true && string1 != "%&")
 					{
 						try
 						{
