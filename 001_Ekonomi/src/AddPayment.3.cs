@@ -152,12 +152,12 @@ namespace Ekonomi
             {
                 return "";
             }
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 // Doubles the multiplier string until it is at least as long as the number. Each
                 // digit then has a multiplier, with the pattern repeating from the rightmost
                 // digit.
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers += multipliers;
                 }
@@ -241,9 +241,9 @@ namespace Ekonomi
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
-            // The sign is allowed only when min is negative, not by allowNegative itself. Only a
+            // The sign is allowed when allowNegative is set or min is negative. Only a
             // '-' at the first trimmed position is kept.
-            bool flag = min < 0;
+            bool flag = allowNegative || min < 0;
             @string = @string.Trim();
             string text = "";
             for (short num = 0; num < @string.Length; num = (short)(num + 1))
