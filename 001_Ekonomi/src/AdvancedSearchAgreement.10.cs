@@ -556,7 +556,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				string text3 = "";
-				text3 = text3 + "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				text3 = text3 + "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				sqlCommand.CommandText = string.Format(text3, Name);
 				sqlConnection.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -573,6 +573,7 @@ namespace Ekonomi
 				vatText = sqlDataReader["VatText"].ToString();
 				vatPercent = sqlDataReader["VatPercent"].ToString();
 				description = sqlDataReader["Description"].ToString();
+				billDate = sqlDataReader["BillDate"].ToString();
 			}
 			catch (SqlException se)
 			{
