@@ -113,7 +113,7 @@ namespace Ekonomi
                 string stringCommand = "";
                 DateTime currentTime = DateTime.Now;
 
-                stringCommand = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified " + " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                stringCommand = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified " + " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 command.CommandText = String.Format(stringCommand, this.Name);
                 AddSqlTextParameter(command, "@DateModified", ConvertToSqlDateTime(currentTime));
                 AddSqlTextParameter(command, "@UserModified", loggedInUser.UserName);
@@ -247,7 +247,7 @@ namespace Ekonomi
                 string stringCommand2 = "";
 
                 stringCommand2 = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import " + "; select @@identity as IdentityNo";
-                command2.CommandText = String.Format(stringCommand2, this.Name);
+                command2.CommandText = stringCommand2;
 
                 databaseConnection.Open();
                 SqlDataReader dataReader2 = command2.ExecuteReader();
