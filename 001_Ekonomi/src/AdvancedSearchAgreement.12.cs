@@ -190,8 +190,8 @@ namespace Ekonomi
 
                 // Booleans joined into the text become the strings "True" or "False" through
                 // bool.ToString(). LastSearch is set twelve months back, e.g. a save on 15 March
-                // 2024 stores 15 March 2023, and ToShortDateString follows the current culture's
-                // date format.
+                // 2024 stores 15 March 2023, written through ConvertToSqlDate like the other
+                // dates.
                 string MyUpdate = "UPDATE SearchOrderAgreement SET Main = '" +
                                                 main + "', " +
                                                 "Name = @Name, " +
@@ -200,7 +200,7 @@ namespace Ekonomi
                                                 "UpdateDates = '" + updateDates + "', " +
                                                 "Inactive = '" + inactive + "', " +
                                                 "InactiveDays = '" + inactiveDays + "', " +
-                                                 "LastSearch = '" + today.AddMonths(-12).ToShortDateString() + "', " +
+                                                 "LastSearch = '" + ConvertToSqlDate(today.AddMonths(-12)) + "', " +
                                                 "RenewYes = '" + checkBoxRenewYes.Checked + "', " +
                                                 "RenewNo = '" + checkBoxRenewNo.Checked + "', " +
                                                 "UpdatePriceYes = '" + checkBoxUpdatePriceYes.Checked + "', " +
