@@ -352,7 +352,14 @@ namespace Ekonomi {
                 Length = ioStream.ReadByte() * 256;
                 Length = ioStream.ReadByte() + Length;
                 Buffer = new byte[Length];
-                ioStream.Read(Buffer, 0, Length);
+                int Offset = 0;
+                while (Offset < Length) {
+                    int Count = ioStream.Read(Buffer, Offset, Length - Offset);
+                    if (Count <= 0) {
+                        break;
+                    }
+                    Offset += Count;
+                }
                 // The default UnicodeEncoding decodes little-endian UTF-16, matching the bytes
                 // GetBytes produces in WriteString.
                 return streamEncoding.GetString(Buffer);
