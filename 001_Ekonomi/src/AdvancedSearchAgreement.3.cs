@@ -31,7 +31,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileIo = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fileIo = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read, FileShare.Read);
                     reader = new BinaryReader(fileIo);
                     // The header is "Settings" followed by the version digits. "Settings9" has 9
                     // characters and gives version 9, and "Settings20" has 10 and gives version
