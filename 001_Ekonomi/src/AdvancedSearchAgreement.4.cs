@@ -283,7 +283,7 @@ namespace Ekonomi
                         // a number. After that it stays off for the rest of the sort, and the same
                         // applies to dates below. The decimal sign in the value is first changed
                         // to strDecimal.
-                        if (flag2 == flag)
+                        if (flag2 == flag && text2 != text)
                         {
                             try
                             {
@@ -303,7 +303,7 @@ namespace Ekonomi
                                 flag2 = ((num4 <= 2) ? flag2 : false);
                             }
                         }
-                        if (flag3 == flag)
+                        if (flag3 == flag && text2 != text)
                         {
                             try
                             {
@@ -781,7 +781,7 @@ namespace Ekonomi
                             text2 = (text2 = array[k]);
                         }
                         string text4 = array[k];
-                        if (flag2 == flag)
+                        if (flag2 == flag && text2 != text)
                         {
                             try
                             {
@@ -936,7 +936,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                array[num4] = phrase.Substring(num3, num2 + 1);
+                array[num4] = phrase.Substring(num3, num2 + 1).Trim();
             }
             return array;
         }
@@ -976,6 +976,7 @@ namespace Ekonomi
                 while (i < phrase.Length);
             }
             array[num4] = phrase.Substring(num2, num + 1);
+            Array.Resize(ref array, num4 + 1);
             return array;
         }
         /// <summary>
@@ -1052,7 +1053,7 @@ namespace Ekonomi
                 }
                 while (i < phrase.Length);
             }
-            array[num4] = phrase.Substring(num3, num2 + 1);
+            array[num4] = phrase.Substring(num3, num2 + 1).Trim();
             return array;
         }
     }
