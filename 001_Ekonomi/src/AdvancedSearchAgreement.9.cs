@@ -534,6 +534,9 @@ namespace Ekonomi
                 {
                     reader.Read();
 
+                    if (reader[columnName] == DBNull.Value)
+                        return false;
+
                     databaseValue = Convert.ToDateTime(reader[columnName].ToString());
                 }
             }
@@ -637,7 +640,7 @@ namespace Ekonomi
                 + "True', '"
                 + historyID + "', '"
                 + columnName + "', '"
-                + databaseValue.Replace("'", "''") + "')";
+                + databaseValue.Replace("'", "''").Replace("{", "{{").Replace("}", "}}") + "')";
 
             return true;
         }
@@ -687,7 +690,7 @@ namespace Ekonomi
                 conn.Close();
             }
 
-            if (Convert.ToBoolean(databaseValue) == compareValue)
+            if (databaseValue == "" || Convert.ToBoolean(databaseValue) == compareValue)
                 return false;
 
             if (strHistorySqlQuery != "")
