@@ -497,6 +497,8 @@ namespace Ekonomi
 
                             inputValidateOcrResult = inputValidateOcrResult.Substring(0, inputValidateOcrResult.Length - 3) + intIndex + inputValidateOcrResult.Substring(inputValidateOcrResult.Length - 2, 2);
                         }
+
+                        strModResult = GetMod11(inputValidateOcrResult);
                     }
 
                     inputValidateOcrResult = inputValidateOcrResult + strModResult;
@@ -769,7 +771,7 @@ namespace Ekonomi
                     {
                         if (intCounterCompany >= stringArrayCompany.Length)
                         {
-                            IncreaseStringArray(stringArrayCompany, 10);
+                            stringArrayCompany = IncreaseStringArray(stringArrayCompany, 10);
                         }
 
                         stringArrayCompany[intCounterCompany] = sqlDataReader["CustomerGroupID"].ToString();
