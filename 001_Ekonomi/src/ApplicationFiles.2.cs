@@ -295,7 +295,7 @@ namespace Ekonomi
                         }
                         string sortString2 = listViewItems[j].SubItems[indexColumn].Text;
 
-                        if (tryDouble == true)
+                        if (tryDouble == true && string1 != sortString)
                         {
                             try
                             {
@@ -317,7 +317,7 @@ namespace Ekonomi
                                 tryDouble = doubleFailures <= 2 ? tryDouble : false;
                             }
                         }
-                        if (tryDate == true)
+                        if (tryDate == true && string1 != sortString)
                         {
                             try
                             {
@@ -730,7 +730,7 @@ namespace Ekonomi
                             string1 = sortString2;
                         }
                         string sortString3 = sortString2;
-                        if (tryDouble == true)
+                        if (tryDouble == true && string1 != sortString)
                         {
                             try
                             {
@@ -747,7 +747,7 @@ namespace Ekonomi
                                 tryDouble = doubleFailures <= 2 ? tryDouble : false;
                             }
                         }
-                        if (tryDate == true)
+                        if (tryDate == true && string1 != sortString)
                         {
                             try
                             {
