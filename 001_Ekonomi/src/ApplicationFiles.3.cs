@@ -69,15 +69,15 @@ namespace Ekonomi {
         if (intWidth < form.MinimumSize.Width) {
           intWidth = form.MinimumSize.Width;
         }
-        // This sets the size of the form that owns the method, not of the form passed in.
-        Size = new Size(new Point(intWidth, form.Height));
+        // This sets the size of the form passed in.
+        form.Size = new Size(new Point(intWidth, form.Height));
       }
       if (form.Height > intTotalScreenHeight) {
         int intHeight = intTotalScreenHeight - 6;
         if (intHeight < form.MinimumSize.Height) {
           intHeight = form.MinimumSize.Height;
         }
-        Size = new Size(new Point(form.Width, intHeight));
+        form.Size = new Size(new Point(form.Width, intHeight));
       }
 
       if (this.autoScaleRatioX > 1 || this.autoScaleRatioY > 1) {
@@ -205,12 +205,12 @@ namespace Ekonomi {
 
     private string GetIntFromString(string @string, bool allowNegative, long max, long min) {
 
-      // The sign of min alone decides whether a leading minus is kept; the allowNegative argument
-      // is overwritten here.
+      // When a limit is set, the sign of min decides whether a leading minus is kept; without a
+      // limit the allowNegative argument is used.
       if (min < 0) {
         allowNegative = true;
       }
-      else {
+      else if (max > 0) {
         allowNegative = false;
       }
 
