@@ -214,7 +214,7 @@ namespace Ekonomi {
                 strSQL = "";
                 strSQL = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
 
-                myCommand.CommandText = String.Format(strSQL, this.Name);
+                myCommand.CommandText = strSQL;
 
                 cn.Open();
 
@@ -397,7 +397,7 @@ namespace Ekonomi {
             text = text.Replace("%YEAR%", dateTime.Year.ToString());
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-            System.Globalization.DateTimeFormatInfo df = new System.Globalization.DateTimeFormatInfo();
+            System.Globalization.DateTimeFormatInfo df = System.Globalization.DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", df.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", df.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", df.GetAbbreviatedMonthName(dateTime.Month));
