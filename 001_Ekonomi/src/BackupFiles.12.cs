@@ -765,10 +765,22 @@ namespace Ekonomi {
 			public string ReadString() {
 				// The high byte comes first. For example, bytes 1 and 44 give 1 * 256 + 44 = 300
 				// bytes, which is 150 characters.
-				int length = ioStream.ReadByte() * 256;
-				length += ioStream.ReadByte();
+				int high = ioStream.ReadByte();
+				int low = ioStream.ReadByte();
+				if(high < 0 || low < 0) {
+					throw new System.IO.EndOfStreamException();
+				}
+				int length = high * 256;
+				length += low;
 				byte[] inBuffer = new byte[length];
-				ioStream.Read(inBuffer, 0, length);
+				int offset = 0;
+				while(offset < length) {
+					int read = ioStream.Read(inBuffer, offset, length - offset);
+					if(read <= 0) {
+						throw new System.IO.EndOfStreamException();
+					}
+					offset += read;
+				}
 				return streamEncoding.GetString(inBuffer);
 			}
 
