@@ -300,19 +300,21 @@ namespace Ekonomi
               string1 = listViewItems[i].SubItems[indexColumn].Text;
             }
             string3 = listViewItems[i].SubItems[indexColumn].Text;
-            if (isNumeric == true)
+            if (isNumeric == true && string1 != emptyString)
             {
               try
               {
-                // Decimal marks are turned into the current separator only for this parse test.
-                // The comparison later uses the text as it stands.
+                // Decimal marks on both sides are turned into the current separator, for the parse
+                // test and for the comparison.
                 if (strDecimal == ".")
                 {
                   string1 = string1.Replace(",", ".");
+                  string2 = string2.Replace(",", ".");
                 }
                 if (strDecimal == ",")
                 {
                   string1 = string1.Replace(".", ",");
+                  string2 = string2.Replace(".", ",");
                 }
                 Convert.ToDouble(string1);
               }
@@ -322,7 +324,7 @@ namespace Ekonomi
                 isNumeric = nNumeric <= 2 ? isNumeric : false;
               }
             }
-            if (isDate == true)
+            if (isDate == true && string1 != emptyString)
             {
               try
               {
@@ -863,17 +865,19 @@ namespace Ekonomi
               item1 = items[i];
             }
             item3 = items[i];
-            if (isNumeric == true)
+            if (isNumeric == true && item1 != emptyString)
             {
               try
               {
                 if (strDecimal == ".")
                 {
                   item1 = item1.Replace(",", ".");
+                  item2 = item2.Replace(",", ".");
                 }
                 if (strDecimal == ",")
                 {
                   item1 = item1.Replace(".", ",");
+                  item2 = item2.Replace(".", ",");
                 }
                 Convert.ToDouble(item1);
               }
