@@ -133,7 +133,7 @@ namespace Ekonomi
                     string scriptX44 = "";
                     // This matches through AgreementPost, so only agreements the bill is actually
                     // posted on count here.
-                    scriptX44 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    scriptX44 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
                     cmd5.CommandText = string.Format(scriptX44, this.Name);
                     cmd5.Parameters.AddWithValue("@BillID", updateLastBillIDs[l]);
@@ -149,8 +149,8 @@ namespace Ekonomi
                         {
                             returnOrderAgreementID = rdr5["OrderAgreementID"].ToString();
 
-                            // Any active agreement on this bill that is neither canceled nor
-                            // terminated keeps the bill out of the update.
+                            // Any active, renewing agreement on this bill that is neither
+                            // canceled nor terminated keeps the bill out of the update.
                             updateLastBillIDs[l] = "";
 
                         }
