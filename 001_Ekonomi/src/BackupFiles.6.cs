@@ -507,10 +507,9 @@ namespace Ekonomi
                 string sqlSearch;
                 DateTime newTime = System.DateTime.Now;
                 DateTime DateTimeDays;
-                // intUnmarkNewDays is added to the current time as it stands, so results are
-                // cleared if they were created before now plus that many days; a negative setting
-                // moves the cutoff into the past.
-                DateTimeDays = newTime.AddDays(intUnmarkNewDays);
+                // intUnmarkNewDays is counted back from the current time, so results are cleared
+                // if they were created more than that many days ago.
+                DateTimeDays = newTime.AddDays(-intUnmarkNewDays);
 
                 sqlSearch = " AND DateCreated < @DateCreated";
                 SqlConnection connection = new SqlConnection();
