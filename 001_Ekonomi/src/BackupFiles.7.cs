@@ -586,7 +586,7 @@ namespace Ekonomi
                     {
                         if (intCount >= strCustomerGroupID.Length)
                         {
-                            IncreaseStringArray(strCustomerGroupID, 10);
+                            strCustomerGroupID = IncreaseStringArray(strCustomerGroupID, 10);
                         }
                         strCustomerGroupID[intCount] = sqlReader["CustomerGroupID"].ToString();
                         intCount += 1;
