@@ -832,6 +832,10 @@ namespace Ekonomi
                     localDataReader.Read();
                     // The value goes through text and Convert.ToDateTime, so it is parsed with the
                     // current culture.
+                    if (localDataReader[columnName] is DBNull)
+                    {
+                        return false;
+                    }
                     columnValue = Convert.ToDateTime(localDataReader[columnName].ToString());
                 }
             }
@@ -1007,7 +1011,7 @@ namespace Ekonomi
                 localSQLConnection.Close();
             }
 
-            if (Convert.ToBoolean(columnValue) == compareValue)
+            if (columnValue == "" || Convert.ToBoolean(columnValue) == compareValue)
             {
                 return false;
             }
