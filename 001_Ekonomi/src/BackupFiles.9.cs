@@ -508,7 +508,7 @@ namespace Ekonomi {
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = System.Data.CommandType.Text;
 				string cmdText = "";
-				cmdText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				cmdText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				sqlCommand.CommandText = string.Format(cmdText, this.Name);
 				sqlConnection.Open();
 				System.Data.SqlClient.SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -522,6 +522,7 @@ namespace Ekonomi {
 					vatText = sqlDataReader["VatText"].ToString();
 					vatPercent = sqlDataReader["VatPercent"].ToString();
 					description = sqlDataReader["Description"].ToString();
+					billDate = sqlDataReader["BillDate"].ToString();
 				} else {
 					return;
 				}
