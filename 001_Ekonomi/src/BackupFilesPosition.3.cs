@@ -166,13 +166,11 @@ namespace Ekonomi
             }
 
             // Increase multytipliers to be equal to number length
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                // The string is doubled on each pass, so it quickly grows past number.length.
-                // Example: weights "21" with 5 digits become 32 characters after 4 passes. A
-                // single weight digit is never repeated, so numbers longer than one digit would
-                // run past its end.
-                for (int i = 0; i < (number.Length / multipliers.Length) + 1; i++)
+                // The string is doubled until it is at least as long as the number. Example:
+                // weights "21" with 5 digits become 8 characters after 2 passes.
+                while (multipliers.Length < number.Length)
                 {
                     multipliers = multipliers + multipliers;
                 }
