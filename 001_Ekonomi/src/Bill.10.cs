@@ -168,7 +168,7 @@ namespace Ekonomi
                 command = "SELECT FeePost.Price,FeePost.VatPercent";
                 if (creditBillID != "")
                 {
-                    command += " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+                    command += " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
                 }
                 else
                 {
