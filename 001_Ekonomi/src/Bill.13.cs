@@ -678,7 +678,7 @@ namespace Ekonomi
                     return arrayStrings;
                 }
             }
-            this.IncreaseStringArray(arrayStrings, 10);
+            arrayStrings = this.IncreaseStringArray(arrayStrings, 10);
             for (int index2 = 0; index2 < arrayStrings.Length; ++index2)
             {
                 if (arrayStrings[index2] == "")
