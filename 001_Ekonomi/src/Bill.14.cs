@@ -544,6 +544,7 @@ namespace Ekonomi
 						string ocr = "";
 						string createdDate2 = "";
 						string modDate = "";
+						bool founddNoVat = false;
 						try
 						{
 							SqlCommand myCommand4 = new SqlCommand();
@@ -566,7 +567,7 @@ namespace Ekonomi
 								ocr = mFeeReader["OCR"].ToString();
 								createdDate2 = Convert.ToDateTime(mFeeReader["BillDate"].ToString()).ToShortDateString();
 								modDate = Convert.ToDateTime(mFeeReader["DueDate"].ToString()).ToShortDateString();
-								bool founddNoVat = Convert.ToBoolean(mFeeReader["NoVat"].ToString());
+								founddNoVat = Convert.ToBoolean(mFeeReader["NoVat"].ToString());
 							}
 						}
 						catch (SqlException myException5)
@@ -617,6 +618,12 @@ namespace Ekonomi
 							finally
 							{
 								myConnection.Close();
+							}
+							// A customer without VAT gets the fee without it, as billing gives it.
+							if (founddNoVat)
+							{
+								vatText = "";
+								vatPercent = "0";
 							}
 							// Fills the template placeholders from the bill. Dates use the current
 							// culture's short date format.
@@ -673,8 +680,6 @@ namespace Ekonomi
 							{
 								myConnection.Close();
 							}
-							vatText = "";
-							vatPercent = "0";
 							try
 							{
 								SqlCommand myCommand7 = new SqlCommand();
