@@ -605,9 +605,9 @@ namespace Ekonomi
                 string str9 = "";
                 // A bill qualifies only when it is billed and paid, not sent to collection, not
                 // terminated and not already charged a fee, and its customer is active and set for
-                // late fees. The date test compares the pay date, shifted by the chosen number of
-                // months, against the due date.
-                sqlCommand.CommandText = string.Format(str9 + "SELECT Bill.BillID FROM Bill, Customer WHERE Bill.Active = 'True' AND Bill.Billed = 'True' AND Bill.Paid = 'True' AND Bill.Collect = 'False' AND Bill.Terminated = 'False' AND Bill.LateFee = 'False' AND DATEADD(month, @FeeDueMonths, Bill.PayDate) >= Bill.DueDate AND Bill.CustomerID = Customer.CustomerID AND Customer.LateFee = 'True' AND Customer.Active = 'True'" + str8 + sqlString, (object)this.Name);
+                // late fees. The date test compares the pay date against the due date, shifted by
+                // the chosen number of months.
+                sqlCommand.CommandText = string.Format(str9 + "SELECT Bill.BillID FROM Bill, Customer WHERE Bill.Active = 'True' AND Bill.Billed = 'True' AND Bill.Paid = 'True' AND Bill.Collect = 'False' AND Bill.Terminated = 'False' AND Bill.LateFee = 'False' AND Bill.PayDate > DATEADD(month, @FeeDueMonths, Bill.DueDate) AND Bill.CustomerID = Customer.CustomerID AND Customer.LateFee = 'True' AND Customer.Active = 'True'" + str8 + sqlString, (object)this.Name);
                 // The text of comboBoxFeeDueDays is used as the month count for DATEADD, so it has
                 // to hold a whole number.
                 sqlCommand.Parameters.AddWithValue("@FeeDueMonths", this.comboBoxFeeDueDays.Text);
