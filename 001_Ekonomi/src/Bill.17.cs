@@ -318,6 +318,8 @@ namespace Ekonomi
 
             	this.TemplateAgreementID = copy.TemplateAgreementID;
 
+                this.Amount = copy.Amount;
+
                 this.Price = copy.Price;
 
                 this.EachPriceExcl = copy.EachPriceExcl;
@@ -701,7 +703,16 @@ namespace Ekonomi
                 len = ioStream.ReadByte() * 256;
                 len += ioStream.ReadByte();
                 var inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0;
+                while (offset < len)
+                {
+                    int read = ioStream.Read(inBuffer, offset, len - offset);
+                    if (read <= 0)
+                    {
+                        break;
+                    }
+                    offset += read;
+                }
 
                 return streamEncoding.GetString(inBuffer);
             }
