@@ -280,7 +280,7 @@ namespace Ekonomi
 							str = array[num2].SubItems[indexColumn].Text;
 						}
 						string text = array[num2].SubItems[indexColumn].Text;
-						if (flag2 == flag)
+						if (flag2 == flag && str != value)
 						{
 							try
 							{
@@ -303,7 +303,7 @@ namespace Ekonomi
 								flag2 = (flag2 && num4 <= 2);
 							}
 						}
-						if (flag3 == flag)
+						if (flag3 == flag && str != value)
 						{
 							try
 							{
@@ -781,7 +781,7 @@ namespace Ekonomi
 							text = array[num2];
 						}
 						string text3 = array[num2];
-						if (flag2 == flag)
+						if (flag2 == flag && text != value)
 						{
 							try
 							{
@@ -935,7 +935,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Splits on single spaces. Returns an empty array for a blank phrase, and repeated spaces
-		/// give empty entries.
+		/// give no empty entries.
 		/// </summary>
 		private string[] GetWords(string phrase)
 		{
@@ -967,6 +967,7 @@ namespace Ekonomi
 				}
 			}
 			array[num3] = phrase.Substring(num2, num + 1);
+			Array.Resize(ref array, num3 + 1);
 			return array;
 		}
 
