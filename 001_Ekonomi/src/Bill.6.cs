@@ -657,9 +657,9 @@ namespace Ekonomi {
                                 }
                                 // Cleared when the bill date is before the agreement end, or when
                                 // it is on or after the end but the cancel notice period still
-                                // runs past the end; only bills past both dates survive to be
+                                // runs past the bill date; only bills past both dates survive to be
                                 // marked.
-                                if (Convert.ToDateTime(dataReader3["BillDate"].ToString()) >= end && cTime > end) {
+                                if (Convert.ToDateTime(dataReader3["BillDate"].ToString()) >= end && cTime > Convert.ToDateTime(dataReader3["BillDate"].ToString())) {
                                     billID[i] = "";
                                 }
                             }
