@@ -489,9 +489,9 @@ namespace Ekonomi
 					return;
 				}
 				DateTime now = DateTime.Now;
-				// The cutoff is now plus intUnmarkNewDays, so the sign of that setting decides
-				// whether the cutoff lies in the past or the future.
-				createdBefore = now.AddDays((double)this.intUnmarkNewDays);
+				// The cutoff is now minus intUnmarkNewDays, so only results older than that many
+				// days are cleared.
+				createdBefore = now.AddDays(-(double)this.intUnmarkNewDays);
 				filter = " AND DateCreated < @DateCreated";
 			}
 			SqlConnection sqlConnection = this.ConnectToDatabase(this.databaseConnection2);
