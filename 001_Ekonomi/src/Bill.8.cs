@@ -412,7 +412,7 @@ namespace Ekonomi
                     {
                         if (index >= strValues.Length)
                         {
-                            this.IncreaseStringArray(strValues, 10);
+                            strValues = this.IncreaseStringArray(strValues, 10);
                         }
                         strValues[index] = reader["CustomerGroupID"].ToString();
                         index++;
@@ -441,7 +441,7 @@ namespace Ekonomi
                 SqlCommand command = new SqlCommand {
                     Connection = conn,
                     CommandType = CommandType.Text,
-                    CommandText = "SELECT CompanyID FROM Company WHERE Name = @Name"
+                    CommandText = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name"
                 };
                 command.Parameters.AddWithValue("@Name", name ?? "");
                 conn.Open();
@@ -449,7 +449,7 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
-                    CustomerGroupID = reader["CompanyID"].ToString();
+                    CustomerGroupID = reader["CustomerGroupID"].ToString();
                 }
                 else
                 {
