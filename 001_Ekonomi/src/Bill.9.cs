@@ -764,6 +764,10 @@ namespace Ekonomi
 				{
 					objSqlDataReader.Read();
 
+					if (objSqlDataReader[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					dtmDate = Convert.ToDateTime(objSqlDataReader[columnName].ToString());
 				}
 			}
@@ -925,7 +929,7 @@ namespace Ekonomi
 			}
 
 			// We are not saving a change here
-			if ((Convert.ToBoolean(strValue) == compareValue))
+			if ((strValue == "") || (Convert.ToBoolean(strValue) == compareValue))
 			{
 				return false;
 			}
@@ -967,7 +971,7 @@ namespace Ekonomi
 
 				// The whole buffer is sent as one command, so all queued inserts run in a single
 				// round trip.
-				objSqlCommand.CommandText = String.Format(strSqlCommand, Name);
+				objSqlCommand.CommandText = strSqlCommand;
 				objSqlConnection.Open();
 				// The number of affected rows is not used. Success is judged only by the absence
 				// of a SqlException.
