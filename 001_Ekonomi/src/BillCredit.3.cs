@@ -287,7 +287,7 @@ namespace Ekonomi
 							left = array[j].SubItems[(int)indexColumn].Text;
 						}
 						string text2 = array[j].SubItems[(int)indexColumn].Text;
-						if (flag3 == flag)
+						if (flag3 == flag && left != text)
 						{
 							try
 							{
@@ -310,7 +310,7 @@ namespace Ekonomi
 								flag3 = ((num3 <= 2) ? flag3 : false);
 							}
 						}
-						if (flag2 == flag)
+						if (flag2 == flag && left != text)
 						{
 							try
 							{
@@ -773,7 +773,7 @@ namespace Ekonomi
 							left = array[j];
 						}
 						string text2 = array[j];
-						if (flag3 == flag)
+						if (flag3 == flag && left != text)
 						{
 							try
 							{
