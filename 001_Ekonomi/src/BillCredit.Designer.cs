@@ -283,7 +283,7 @@ namespace Ekonomi
 
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
-            bool negativeAllowed = min < 0L;
+            bool negativeAllowed = allowNegative || min < 0L;
 
             @string = @string.Trim();
             var text = "";
