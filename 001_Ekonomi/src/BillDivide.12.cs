@@ -621,6 +621,7 @@ namespace Ekonomi
                 TermDays = copy.TermDays;
                 BillID = copy.BillID;
                 TemplateServiceID = copy.TemplateServiceID;
+                Amount = copy.Amount;
                 Price = copy.Price;
                 EachPriceExcl = copy.EachPriceExcl;
                 EachPriceIncl = copy.EachPriceIncl;
