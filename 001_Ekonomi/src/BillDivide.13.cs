@@ -264,7 +264,16 @@ namespace Ekonomi
 				int num = this.ioStream.ReadByte() * 256;
 				num = this.ioStream.ReadByte() + num;
 				byte[] array = new byte[num];
-				this.ioStream.Read(array, 0, num);
+				int read = 0;
+				while (read < num)
+				{
+					int count = this.ioStream.Read(array, read, num - read);
+					if (count <= 0)
+					{
+						break;
+					}
+					read += count;
+				}
 				return this.streamEncoding.GetString(array);
 			}
 
