@@ -161,7 +161,7 @@ namespace Ekonomi
 				// Doubles the multiplier string until it is at least as long as the digit count,
 				// so the weighted loop below can take one weight per digit without running past
 				// the end.
-				for (int intMod11 = 0; intMod11 < number.Length / multipliers.Length + 1; intMod11++)
+				for (int intMod11 = 0; multipliers.Length < number.Length; intMod11++)
 				{
 					multipliers = multipliers + multipliers;
 				}
@@ -250,7 +250,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only digits, plus a leading minus when min is negative. The minus is accepted only
+		/// Keeps only digits, plus a leading minus when min is negative or allowNegative is true. The minus is accepted only
 		/// at position 0 of the trimmed text, so "-12" keeps it but " x-12" does not.
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
@@ -260,7 +260,7 @@ namespace Ekonomi
 			short n;
 			n = 0;
 			bool blnAllowNegative;
-			if (min < 0L)
+			if (min < 0L || allowNegative == true)
 			{
 				blnAllowNegative = true;
 			}
