@@ -506,7 +506,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Clears the New flag on active search results. Auto mode clears those already opened; day
-        /// mode clears those created before now plus intUnmarkNewDays; with neither mode set it
+        /// mode clears those created before now minus intUnmarkNewDays; with neither mode set it
         /// returns without touching the database. Auto mode wins when both flags are set.
         /// </summary>
         private void SearchResultUnmarkNew()
@@ -522,9 +522,9 @@ namespace Ekonomi
             else if (boolUnmarkNewDays == boolInput)
             {
                 DateTime localDate = DateTime.Now;
-                // A positive day count moves the cutoff into the future, so every existing result
-                // qualifies.
-                dateValue = localDate.AddDays(intUnmarkNewDays);
+                // The cutoff lies the set number of days in the past, so only older results
+                // qualify.
+                dateValue = localDate.AddDays(-intUnmarkNewDays);
 
                 strSQLDate = " AND DateCreated < @DateCreated";
             }
