@@ -460,7 +460,7 @@ namespace Ekonomi
 						{
 							if (searchKeyCounter >= customerGroupID.Length)
 							{
-								IncreaseStringArray(customerGroupID, 10);
+								customerGroupID = IncreaseStringArray(customerGroupID, 10);
 							}
 							customerGroupID[searchKeyCounter] = drCustomerGroup["CustomerGroupID"].ToString();
 							searchKeyCounter = searchKeyCounter + 1;
