@@ -745,6 +745,10 @@ namespace Ekonomi
                 if (myReader.HasRows)
                 {
                     myReader.Read();
+                    if (myReader[columnName] is DBNull)
+                    {
+                        return false;
+                    }
                     value = Convert.ToDateTime(myReader[columnName].ToString());
                 }
             }
@@ -895,9 +899,8 @@ namespace Ekonomi
             {
                 myConnection.Close();
             }
-            // If no row matched, value is empty and Convert.ToBoolean throws a FormatException.
-            // That exception is not caught here.
-            if (Convert.ToBoolean(value) == compareValue)
+            // If no row matched or the column is NULL, value is empty: there is no old value to keep.
+            if (value == "" || Convert.ToBoolean(value) == compareValue)
             {
                 return false;
             }
