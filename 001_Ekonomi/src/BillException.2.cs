@@ -482,7 +482,7 @@ namespace Ekonomi
                         strLastDate = item2[index1].SubItems[indexColumn].Text;
 
                         //
-                        if (tryDouble == doAscending)
+                        if (tryDouble == doAscending && str1 != "%&")
                         {
                             // This conversion is only a probe. After more than two failures (the
                             // third), number comparison is switched off for the rest of the sort,
@@ -513,7 +513,7 @@ namespace Ekonomi
                         } // End If
 
                         //
-                        if (tryDateTime == doAscending)
+                        if (tryDateTime == doAscending && str1 != "%&")
                         {
                             try
                             {
@@ -1229,7 +1229,7 @@ namespace Ekonomi
                         System.DateTime dateTimeCheck;
 
                         //
-                        if (tryDouble == doAscending)
+                        if (tryDouble == doAscending && str1 != "%&")
                         {
                             try
                             {
@@ -1251,7 +1251,7 @@ namespace Ekonomi
                             } // End try
                         } // End If
 
-                        if (tryDateTime == doAscending)
+                        if (tryDateTime == doAscending && str1 != "%&")
                         {
                             try
                             {
