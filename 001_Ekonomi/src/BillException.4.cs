@@ -492,16 +492,18 @@ namespace Ekonomi
                 LoadCurrentConnection();
                 LoadCurrentUser();
 
-                // If either check fails, formOpen stays false, so the next activation tries the
-                // whole load again.
+                // If either check fails, the form is hidden with formOpen still false, so the
+                // next showing tries the whole load again.
                 if (!GetDatabaseFromServer(currentConnectionName))
                 {
                     NoConnectionToServerMessage();
+                    Close();
                     return;
                 }
                 if (!LoadUserSettings(currentUserName, currentUserPassword))
                 {
                     NoConnectionToServerMessage();
+                    Close();
                     return;
                 }
 
@@ -573,6 +575,7 @@ namespace Ekonomi
             // name is selected for immediate typing.
             currentBillException = billException.Length - 1;
             UpdateBillException();
+            UpdateForm();
             textBoxName.Focus();
             textBoxName.SelectAll();
         }
