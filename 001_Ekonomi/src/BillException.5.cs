@@ -725,6 +725,7 @@ namespace Ekonomi
                 TermDays = copy.TermDays;
                 BillID = copy.BillID;
                 TemplateServiceID = copy.TemplateServiceID;
+                Amount = copy.Amount;
                 Price = copy.Price;
                 EachPriceExcl = copy.EachPriceExcl;
                 EachPriceIncl = copy.EachPriceIncl;
@@ -885,6 +886,7 @@ namespace Ekonomi
                 TermDays = copy.TermDays;
                 BillID = copy.BillID;
                 TemplateAgreementID = copy.TemplateAgreementID;
+                Amount = copy.Amount;
                 Price = copy.Price;
                 EachPriceExcl = copy.EachPriceExcl;
                 EachPriceIncl = copy.EachPriceIncl;
