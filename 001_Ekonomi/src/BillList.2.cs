@@ -473,7 +473,7 @@ namespace Ekonomi
                             s1 = items[k].SubItems[indexColumn].Text;
                         }
                         s2 = items[k].SubItems[indexColumn].Text;
-                        if (tryDouble == ascending2)
+                        if (tryDouble == ascending2 && s1 != dummyString)
                         {
                             try
                             {
@@ -504,7 +504,7 @@ namespace Ekonomi
                             }
                         }
                         DateTime d1;
-                        if (tryDate == ascending2)
+                        if (tryDate == ascending2 && s1 != dummyString)
                         {
                             try
                             {
@@ -1033,7 +1033,7 @@ namespace Ekonomi
                             s1 = items[l];
                         }
                         s2 = items[l];
-                        if (tryDouble == ascending2)
+                        if (tryDouble == ascending2 && s1 != dummyString)
                         {
                             try
                             {
@@ -1191,7 +1191,7 @@ namespace Ekonomi
             return words;
         }
         /// <summary>
-        /// Splits on single spaces. Two spaces in a row give an empty word.
+        /// Splits on single spaces. Two spaces in a row give no empty word.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -1225,6 +1225,7 @@ namespace Ekonomi
                 }
             }
             words[numberCurrentWord] = phrase.Substring(index, numberCurrentChar + 1);
+            Array.Resize(ref words, numberCurrentWord + 1);
             return words;
         }
 
