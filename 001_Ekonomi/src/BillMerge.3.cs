@@ -240,12 +240,12 @@ namespace Ekonomi
 			Resten etter divisjon med 11 gir kontrollsifferet.
 			*/
 
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 // The multiplier string is doubled repeatedly so it is at least as long as the
                 // number, letting each digit take the multiplier at its own position; the string
                 // grows exponentially with the loop count.
-                for (x = 0; x < ((number.Length / multipliers.Length) + 1); x++)
+                for (x = 0; multipliers.Length < number.Length; x++)
                 {
                     multipliers = multipliers + multipliers;
                 }
