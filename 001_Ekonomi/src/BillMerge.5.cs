@@ -438,9 +438,9 @@ namespace Ekonomi
         sqlExpression = " AND Opened = 'True'";
       else if (this.boolUnmarkNewDays)
       {
-        // The cutoff is now plus intUnmarkNewDays, so a positive setting also clears results
-        // created up to that many days ahead of now.
-        dateTime = dateTime.AddDays(this.intUnmarkNewDays);
+        // The cutoff is now minus intUnmarkNewDays, so only results created more than that many
+        // days ago are cleared.
+        dateTime = dateTime.AddDays(-this.intUnmarkNewDays);
         sqlExpression = " AND DateCreated < @DateCreated";
       }
       else
