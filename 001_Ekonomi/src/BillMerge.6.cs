@@ -559,7 +559,7 @@ namespace Ekonomi
 					{
 						if (count >= groupIDs.Length)
 						{
-							IncreaseStringArray(groupIDs, 10);
+							groupIDs = IncreaseStringArray(groupIDs, 10);
 						}
 						groupIDs[count] = reader["CustomerGroupID"].ToString();
 						count = count + 1;
