@@ -148,7 +148,7 @@ public partial class BillMerge: Form
 				commandText3 = string.Concat(new string[]
 				{
 					commandText3,
-					" FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID"
+					" FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID"
 				});
 			}
 			else
@@ -646,7 +646,7 @@ public partial class BillMerge: Form
 			sqlCommand.Connection = connection;
 			sqlCommand.CommandType = CommandType.Text;
 			string commandText = "";
-			commandText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+			commandText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 			sqlCommand.CommandText = string.Format(commandText, this.Name);
 			connection.Open();
 			SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -661,6 +661,7 @@ public partial class BillMerge: Form
 				vatText = sqlDataReader["VatText"].ToString();
 				vatPercent = sqlDataReader["VatPercent"].ToString();
 				description = sqlDataReader["Description"].ToString();
+				billDate = sqlDataReader["BillDate"].ToString();
 			}
 			else
 			{
