@@ -729,6 +729,10 @@ namespace Ekonomi
                 if (sqlReader.HasRows == true)
                 {
                     sqlReader.Read();
+                    if (sqlReader[columnName] == System.DBNull.Value)
+                    {
+                        return false;
+                    }
                     oldValue = System.Convert.ToDateTime(sqlReader[columnName].ToString());
                 }
             }
@@ -887,7 +891,7 @@ namespace Ekonomi
             }
 
             //if new value different from last value
-            if (System.Convert.ToBoolean(strOldValue) != compareValue)
+            if (strOldValue != "" && System.Convert.ToBoolean(strOldValue) != compareValue)
             {
                 if (strHistorySqlQuery != "")
                 {
