@@ -489,6 +489,8 @@ namespace Ekonomi
                 {
                     sqlDataReader1.Read();
 
+                    // A NULL holds no old value to record.
+                    if (sqlDataReader1[columnName] == DBNull.Value) { return false; }
                     originalValue = Convert.ToDateTime(sqlDataReader1[columnName].ToString());
                 }
             }
@@ -661,10 +663,9 @@ namespace Ekonomi
                 sqlConnection1.Close();
             }
 
-            // The row must exist and hold a boolean, because Convert.ToBoolean accepts only true
-            // or false text. An empty string throws a FormatException, which the SqlException
-            // handler does not catch.
-            if (Convert.ToBoolean(originalValueString) == compareValue)
+            // Convert.ToBoolean accepts only true or false text, so an empty string, from a
+            // missing row or a NULL, is not converted: there is no old value to record.
+            if (originalValueString == "" || Convert.ToBoolean(originalValueString) == compareValue)
             {
                 return false;
             }
