@@ -158,7 +158,7 @@ namespace Ekonomi
                 sqlStatement = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified ";
                 sqlStatement = sqlStatement + "FROM Stock, OrderService ";
                 sqlStatement = sqlStatement + "WHERE Stock.OrderServiceID = OrderService.OrderServiceID ";
-                sqlStatement = sqlStatement + "AND Stock.Quantity != OrderService.Amount";
+                sqlStatement = sqlStatement + "AND Stock.Quantity != - OrderService.Amount";
 
                 AddTextParameter(cmd, "@DateModified", ConvertToSqlDateTime(tmpToday));
                 AddTextParameter(cmd, "@UserModified", loggedInUser.UserName);
@@ -612,7 +612,7 @@ namespace Ekonomi
 			int dayOfYear = dateTime.DayOfYear; 
             text = text.Replace("%DAYOFYEAR%", dayOfYear.ToString());
 
-            DateTimeFormatInfo dateTimeInfo = new DateTimeFormatInfo();
+            DateTimeFormatInfo dateTimeInfo = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", dateTimeInfo.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dateTimeInfo.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", dateTimeInfo.GetAbbreviatedMonthName(dateTime.Month));
