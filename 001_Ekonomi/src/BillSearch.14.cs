@@ -178,7 +178,16 @@ namespace Ekonomi
                 int len = ioStream.ReadByte() * 256;
                 len += ioStream.ReadByte();
                 var inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0;
+                while (offset < len)
+                {
+                    int n = ioStream.Read(inBuffer, offset, len - offset);
+                    if (n <= 0)
+                    {
+                        break;
+                    }
+                    offset += n;
+                }
 
                 return streamEncoding.GetString(inBuffer);
             }
