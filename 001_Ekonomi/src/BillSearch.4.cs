@@ -290,7 +290,7 @@ namespace Ekonomi
                         // after that the sort falls back to date or text comparison for the rest.
                         // Only str1 is probed, and only str1 gets its decimal separator normalised
                         // to strDecimal.
-                        if (tryDouble == true)
+                        if (tryDouble == true && str1 != empty)
                         {
                             try
                             {
@@ -308,7 +308,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if (tryDate == true)
+                        if (tryDate == true && str1 != empty)
                         {
                             try
                             {
@@ -756,7 +756,7 @@ namespace Ekonomi
 
                         str3 = temp[intJ];
 
-                        if (tryDouble == true)
+                        if (tryDouble == true && str1 != empty)
                         {
                             try
                             {
