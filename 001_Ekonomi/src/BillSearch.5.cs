@@ -363,7 +363,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading '-' when min is negative. For example, " 12a3 " gives
+        /// Keeps only digits, plus a leading '-' when allowNegative is set or min is negative. For example, " 12a3 " gives
         /// "123".
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
@@ -372,7 +372,7 @@ namespace Ekonomi
             string text;
             long num;
             bool flag2;
-            if (min < 0L)
+            if (min < 0L || allowNegative)
             {
                 flag2 = true;
             }
