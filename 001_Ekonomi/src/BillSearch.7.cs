@@ -518,9 +518,9 @@ namespace Ekonomi
                                 }
                                 
                                 // The bill date falls on or after the agreement end, but the
-                                // notice period runs past that end, so the invoice is still
-                                // covered.
-                                if(Convert.ToDateTime(SqlReader2["BillDate"].ToString()) >= RighthandDate && newRighthandDate > RighthandDate)
+                                // notice period runs past that end and past the bill date, so
+                                // the invoice is still covered.
+                                if(Convert.ToDateTime(SqlReader2["BillDate"].ToString()) >= RighthandDate && newRighthandDate > RighthandDate && Convert.ToDateTime(SqlReader2["BillDate"].ToString()) < newRighthandDate)
                                 {
                                     billsToBeUpdated[i] = "";
                                     break;
