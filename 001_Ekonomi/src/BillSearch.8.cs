@@ -460,7 +460,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Exactly one mode applies, with the automatic one winning. In automatic mode, results the
-        /// user has opened lose the new flag. In day mode, results created before now plus
+        /// user has opened lose the new flag. In day mode, results created before now minus
         /// intUnmarkNewDays days lose it. If neither mode is set, nothing is changed.
         /// </summary>
         private void SearchResultUnmarkNew()
@@ -474,9 +474,9 @@ namespace Ekonomi
             }
             else if (this.boolUnmarkNewDays == flag)
             {
-                // The days are added, not subtracted, so the cutoff date lies in the future when
+                // The days are subtracted, so the cutoff date lies in the past when
                 // intUnmarkNewDays is positive.
-                time = DateTime.Now.AddDays(Convert.ToDouble(this.intUnmarkNewDays));
+                time = DateTime.Now.AddDays(-Convert.ToDouble(this.intUnmarkNewDays));
                 str = " AND DateCreated < @DateCreated";
             }
             else
