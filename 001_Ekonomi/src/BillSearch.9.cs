@@ -300,6 +300,7 @@ namespace Ekonomi
                             str2 = num.ToString();
                             text = text.Substring(0, text.Length - 3) + str2 + text.Substring(text.Length - 2, 2);
                         }
+                        mod11 = this.GetMod11(text);
                     }
                     text = text + mod11;
                 }
@@ -471,7 +472,7 @@ namespace Ekonomi
                     {
                         if (num >= textArray.Length)
                         {
-                            this.IncreaseStringArray(textArray, 10);
+                            textArray = this.IncreaseStringArray(textArray, 10);
                         }
                         textArray[num] = reader["CustomerGroupID"].ToString();
                         num++;
