@@ -456,10 +456,9 @@ namespace Ekonomi
                                 agreementPosts[agreementCount].OrganisationNumber = agreementReader["OrganisationNumber"].ToString();
                                 agreementPosts[agreementCount].TermDays = Convert.ToInt16(agreementReader["TermDays"].ToString());
                                 agreementPosts[agreementCount].TemplateAgreementID = agreementReader["TemplateAgreementID"].ToString();
-                                // The contract quantity is read through Int16 even though it is
-                                // stored as a double. A fractional or larger value fails to
-                                // convert.
-                                double amount = Convert.ToInt16(agreementReader["Amount"].ToString());
+                                // The contract quantity is read as a double, the same type it is
+                                // stored as.
+                                double amount = Convert.ToDouble(agreementReader["Amount"].ToString());
                                 agreementPosts[agreementCount].Amount = amount;
                                 agreementPosts[agreementCount].Price = Convert.ToDouble(agreementReader["Price"].ToString());
                                 agreementPosts[agreementCount].Discount = Convert.ToDouble(agreementReader["Discount"].ToString());
