@@ -248,10 +248,17 @@ namespace Ekonomi {
         len = ioStream.ReadByte() * 256;
         len += ioStream.ReadByte();
         byte[] inBuffer = new byte[len];
-        ioStream.Read(inBuffer, 0, len);
+        int offset = 0;
+        while (offset < len) {
+          int count = ioStream.Read(inBuffer, offset, len - offset);
+          if (count <= 0) {
+            break;
+          }
+          offset += count;
+        }
         // The text is read as UTF-16 little-endian with no byte order mark, the same encoding
         // WriteString uses, so both ends must use this class or match it.
-        return streamEncoding.GetString(inBuffer);
+        return streamEncoding.GetString(inBuffer, 0, offset);
       }
 
       /// <summary>
