@@ -336,7 +336,7 @@ private void SortListView(ListView listView, short indexColumn, bool ascending)
 	strTemp = itemTemp[k].SubItems[indexColumn].Text;
 	// Numeric comparison stays on only until more than two values fail to parse. After that the
 	// column is compared as dates or text. The same rule applies to dates through wordCount.
-	if (lDouble == true)
+	if (lDouble == true && thisValue != strTest1)
 	   {
 	try
 	{
@@ -355,7 +355,7 @@ private void SortListView(ListView listView, short indexColumn, bool ascending)
 	     lDouble = false;
 	}
 	   }
-	if (lDate == true)
+	if (lDate == true && thisValue != strTest1)
 	   {
 	DateTime dDate;
 
@@ -871,7 +871,7 @@ private void SortComboBox(ComboBox comboBox, [System.Runtime.InteropServices.Mar
 	strCompareTo = comboBox.Items[j].ToString();
 	thisValue = strTemp[k];
 	   }
-	if (lDouble == true)
+	if (lDouble == true && thisValue != strTest1)
 	   {
 	try
 	{
