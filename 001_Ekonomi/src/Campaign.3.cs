@@ -85,8 +85,8 @@ namespace Ekonomi {
         var w = screenWidth - 6;
         if (w < form.MinimumSize.Width)
           w = form.MinimumSize.Width;
-        // Size here is this form's own Size, not form.Size, so only this form gets resized.
-        Size = new System.Drawing.Size(new Point(w, form.Height));
+        // Size here is the passed form's Size, so the checked form gets resized.
+        form.Size = new System.Drawing.Size(new Point(w, form.Height));
       }
       
       if (form.Height > screenHeight)
@@ -94,7 +94,7 @@ namespace Ekonomi {
         var h = screenHeight - 6;
         if (h < form.MinimumSize.Height)
           h = form.MinimumSize.Height;
-        Size = new System.Drawing.Size(new Point(form.Width, h));
+        form.Size = new System.Drawing.Size(new Point(form.Width, h));
       }
 
       if (autoScaleRatioX > 1 || autoScaleRatioY > 1)
@@ -149,13 +149,11 @@ namespace Ekonomi {
         return "";
 
       // Each pass doubles the string, so it ends at least as long as number and Substring(i, 1)
-      // below stays in range. A one-digit string is never doubled, so any number longer than one
-      // digit runs past its end.
-      if (multipliers.Length > 1)
+      // below stays in range.
+      if (multipliers.Length > 0)
       {
-        // The bound is read again on every pass, but number.Length / multipliers.Length shrinks as
-        // multipliers grows, so the loop stops early.
-        for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+        // The length is checked again on every pass until multipliers covers every digit.
+        while (multipliers.Length < number.Length)
           multipliers = multipliers + multipliers;
       }
       
