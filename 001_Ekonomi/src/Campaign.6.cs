@@ -303,6 +303,7 @@ namespace Ekonomi
                             }
                             creditorCode = creditorCode.Substring(0, creditorCode.Length - 3) + tempCreditorCodeInt.ToString() + creditorCode.Substring(creditorCode.Length - 2, 2);
                         }
+                        tempCreditorCode = GetMod11(creditorCode);
                     }
                     creditorCode = creditorCode + tempCreditorCode;
                 }
@@ -431,7 +432,7 @@ namespace Ekonomi
                     {
                         if (x >= returnValue.Length)
                         {
-                            IncreaseStringArray(returnValue, 10);
+                            returnValue = IncreaseStringArray(returnValue, 10);
                         }
                         returnValue[x] = SqlReader["CustomerGroupID"].ToString();
                         x++;
