@@ -636,7 +636,7 @@ namespace Ekonomi
                 cmd.CommandType = CommandType.Text;
                 String cmdText = "";
                 cmdText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID," +
-                    "ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText" +
+                    "ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText,ServicePost.BillDate" +
                     " FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 cmd.CommandText = String.Format(cmdText, this.Name);
                 readerDatabaseConnection.Open();
@@ -652,6 +652,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else
                 {
