@@ -119,7 +119,7 @@ namespace Ekonomi
                 databaseString = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" +
                     ConvertToSqlDateTime(moment) + "', UserModified = '" +
                     loggedInUser.UserName + "'" +
-                    "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                    "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 command.CommandText = String.Format(databaseString, this.Name);
                 connect.Open();
                 rows = command.ExecuteNonQuery();
