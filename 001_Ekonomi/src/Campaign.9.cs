@@ -52,9 +52,8 @@ namespace Ekonomi
                 // The company ID is looked up before the Name check, so this database call runs
                 // even when the save is refused for an empty name.
                 string companyID = GetCompanyID(this.comboBoxCompany.Text);
-                // ProcessStart is called here, but ProcessStop is only reached after a successful
-                // update. The empty-name branch and the SqlException return both leave without
-                // calling ProcessStop.
+                // ProcessStart is called here, and ProcessStop is called on every path that leaves
+                // this branch (on a database error by SqlExceptionError).
                 ProcessStart();
 
                 if (!string.IsNullOrEmpty(textBoxName.Text.Trim())) //if field Name not empty, allow save
@@ -129,6 +128,7 @@ namespace Ekonomi
                     {
                         message = "Fältet 'Namn' måste ha ett värde.";
                     }
+                    ProcessStop();
                     MessageBox.Show(message, GetMessageTitle(message), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
@@ -280,7 +280,7 @@ namespace Ekonomi
 
                 string cmdString = "";
                 cmdString = "SELECT Campaign.CampaignID,Campaign.Name,Campaign.Other,Campaign.CompanyID FROM Campaign WHERE  Active = 'True' AND " + sqlString;
-                cmd.CommandText = string.Format(cmdString, this.Name);
+                cmd.CommandText = cmdString;
 
                 conn.Open();
                 SqlDataReader reader;
@@ -544,7 +544,7 @@ namespace Ekonomi
 
                 string cmdString = "";
                 cmdString = "SELECT Name FROM Campaign WHERE Active = 'True' AND " + sqlString;
-                cmd.CommandText = string.Format(cmdString, this.Name);
+                cmd.CommandText = cmdString;
 
                 conn.Open();
                 SqlDataReader reader;
