@@ -716,6 +716,11 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
+					if (sqlDataReader[columnName] == System.DBNull.Value)
+					{
+						result = false;
+						return result;
+					}
 					storedDate = System.Convert.ToDateTime(sqlDataReader[columnName].ToString());
 				}
 			}
@@ -878,7 +883,7 @@ namespace Ekonomi
 			{
 				sqlConnection.Close();
 			}
-			if (System.Convert.ToBoolean(value) == compareValue)
+			if (value == "" || System.Convert.ToBoolean(value) == compareValue)
 			{
 				result = false;
 			}
