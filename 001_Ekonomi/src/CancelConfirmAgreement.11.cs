@@ -610,7 +610,16 @@ namespace Ekonomi
         len += this.ioStream.ReadByte();
         
         byte[] inBuffer = new byte[len];
-        this.ioStream.Read(inBuffer, 0, len);
+        int offset = 0;
+        while (offset < len)
+        {
+            int read = this.ioStream.Read(inBuffer, offset, len - offset);
+            if (read <= 0)
+            {
+                break;
+            }
+            offset += read;
+        }
 
         return this.streamEncoding.GetString(inBuffer);
     }
