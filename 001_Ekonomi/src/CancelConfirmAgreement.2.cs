@@ -297,7 +297,7 @@ namespace Ekonomi
                         // The numeric mode is switched off for good after three failed parses,
                         // counted across all comparisons. A few non-numeric cells therefore still
                         // leave the column compared as numbers.
-                        if (flag)
+                        if (flag && (x != text1))
                         {
                             try
                             {
@@ -323,7 +323,7 @@ namespace Ekonomi
                                 }
                             }
                         }
-                        if (flag2)
+                        if (flag2 && (x != text1))
                         {
                             try
                             {
@@ -811,7 +811,7 @@ namespace Ekonomi
                             str3 = strArray[j];
                         }
                         string str2 = strArray[j];
-                        if (flag)
+                        if (flag && (str3 != text1))
                         {
                             try
                             {
@@ -1023,6 +1023,7 @@ namespace Ekonomi
                 num4++;
             }
             strArray[num2] = phrase.Substring(num3, num + 1);
+            Array.Resize(ref strArray, num2 + 1);
             return strArray;
         }
 
