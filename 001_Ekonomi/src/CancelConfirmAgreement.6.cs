@@ -343,6 +343,7 @@ namespace Ekonomi
 
                             ocrString = ocrString.Substring(0, ocrString.Length - 3) + returnString + ocrString.Substring(ocrString.Length - 2, 2);
                         }
+                        modNumber = GetMod11(ocrString);
                     }
                     ocrString = ocrString + modNumber;
                 }
@@ -521,7 +522,7 @@ namespace Ekonomi
                     {
                         if (intCount >= returnString.Length)
                         {
-                            IncreaseStringArray(returnString, 10);
+                            returnString = IncreaseStringArray(returnString, 10);
                         }
 
                         returnString[intCount] = sqlDataReader["CustomerGroupID"].ToString();
