@@ -503,6 +503,10 @@ namespace Ekonomi
                 if (dbReader.HasRows)
                 {
                     dbReader.Read();
+                    if (dbReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     databaseFieldValue = Convert.ToDateTime(dbReader[columnName].ToString());
                 }
             }
@@ -653,7 +657,7 @@ namespace Ekonomi
                 databaseConnection.Close();
             }
 
-            if (Convert.ToBoolean(databaseFieldValue) == compareValue)
+            if (databaseFieldValue == "" || Convert.ToBoolean(databaseFieldValue) == compareValue)
             {
                 return false;
             }
@@ -691,7 +695,7 @@ namespace Ekonomi
                 dbCommand.Connection = databaseConnection;
                 dbCommand.CommandType = CommandType.Text;
 
-                dbCommand.CommandText = String.Format(strHistorySqlQuery, Name);
+                dbCommand.CommandText = strHistorySqlQuery;
                 databaseConnection.Open();
                 int noOfRows = dbCommand.ExecuteNonQuery();
             }
