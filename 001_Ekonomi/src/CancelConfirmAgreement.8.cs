@@ -125,7 +125,7 @@ namespace Ekonomi
                 orderInformationString = "";
                 orderInformationString = "SELECT FeePost.Price,FeePost.VatPercent";
                 if (creditBillID != "")
-                    orderInformationString = orderInformationString + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @creditBillID";
+                    orderInformationString = orderInformationString + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @creditBillID";
                 else
                     orderInformationString = orderInformationString + " FROM FeePost, CreditFeePost, CreditBill WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.BillNumber = @number AND CreditBill.Active = 'True'" + currencyCondition;
                 orderInformationCommand.CommandText = string.Format(orderInformationString, Name);
@@ -619,7 +619,7 @@ namespace Ekonomi
                 orderInformationCommand.CommandType = CommandType.Text;
                 string orderInformationString;
                 orderInformationString = "";
-                orderInformationString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                orderInformationString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 orderInformationCommand.CommandText = string.Format(orderInformationString, Name);
 
                 orderInformationConnection.Open();
@@ -628,6 +628,7 @@ namespace Ekonomi
                 {
                     orderInformationReader.Read();
                     orderServiceID = orderInformationReader["OrderServiceID"].ToString();
+                    billDate = orderInformationReader["BillDate"].ToString();
                     templateServiceID = orderInformationReader["TemplateServiceID"].ToString();
                     amount = orderInformationReader["Amount"].ToString();
                     price = orderInformationReader["Price"].ToString();
