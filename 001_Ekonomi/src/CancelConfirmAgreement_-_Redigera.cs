@@ -492,7 +492,7 @@ namespace Ekonomi
                         DateTime date2 = DateTime.Now;
                         // The cutoff is now shifted by intUnmarkNewDays days. Only rows with
                         // DateCreated before that moment are unmarked.
-                        DateTime date = date2.AddDays(intUnmarkNewDays);
+                        DateTime date = date2.AddDays(-intUnmarkNewDays);
                         boolParameter = " AND DateCreated < @DateCreated";
                         sqlCommand.Parameters.AddWithValue("@DateCreated", date);
                     }
@@ -544,8 +544,9 @@ namespace Ekonomi
                     "AND SearchOrderAgreementResult.Finalised = 'True' " +
                     "AND SearchOrderAgreementResult.SearchOrderAgreementID = SearchOrderAgreement.SearchOrderAgreementID " +
                     "AND SearchOrderAgreement.Inactive = 'True' " +
-                    "AND DATEADD(day, SearchOrderAgreement.InactiveDays, SearchOrderAgreementResult.DateCreated) < '" + currentDateTime + "'";
+                    "AND DATEADD(day, SearchOrderAgreement.InactiveDays, SearchOrderAgreementResult.DateCreated) < @CurrentDateTime";
                 sqlCommand.CommandText = string.Format(sqlstring, Name);
+                sqlCommand.Parameters.AddWithValue("@CurrentDateTime", currentDateTime);
                 sqlConnection2.Open();
                 int result = sqlCommand.ExecuteNonQuery();
                 return;
