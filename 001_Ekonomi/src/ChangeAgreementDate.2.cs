@@ -313,7 +313,7 @@ namespace Ekonomi
                     }
                     buffer2 = buffer[index].SubItems[indexColumn].Text;
                     // Test for number
-                    if (isNumeric == always)
+                    if (isNumeric == always && listItem1 != buffer1)
                     {
                         try
                         {
@@ -343,7 +343,7 @@ namespace Ekonomi
                         }
                     }
                     // Test for date
-                    if (isDate == always)
+                    if (isDate == always && listItem1 != buffer1)
                     {
                         try
                         {
