@@ -125,7 +125,7 @@ namespace Ekonomi
             if (formOpen != true)
             {
                 formOpen = true;
-                valueChanged = true;
+                valueChanged = false;
                 // Setting the picker raises ValueChanged when the date differs, and that enables
                 // OK. OK is disabled only afterwards, so this order must be kept for the dialog to
                 // open with OK off.
