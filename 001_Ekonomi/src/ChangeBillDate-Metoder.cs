@@ -286,7 +286,7 @@ namespace Ekonomi
                     string helpHelpTeller = rowItems[teller2].SubItems[indexColumn].Text;
 
                     // Checks if strings are numbers /dates
-                    if (useDouble == true)
+                    if (useDouble == true && item != emptyItem)
                     {
                         try
                         {
@@ -314,7 +314,7 @@ namespace Ekonomi
                             }
                         }
                     }
-                    if (useDate == true)
+                    if (useDate == true && item != emptyItem)
                     {
                         try
                         {
