@@ -332,7 +332,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading minus sign when min is below zero. A minus sign counts
+        /// Keeps only digits, plus a leading minus sign when min is below zero or allowNegative is
+        /// true. A minus sign counts
         /// only as the very first character after trimming. Clamping is applied only when max &gt;
         /// 0 or min &lt; 0. With both at 0, the bare digit string comes back as-is, and empty input
         /// stays "".
@@ -351,7 +352,7 @@ namespace Ekonomi
 
             negativeAllowed = false;
 
-            if (min < 0)
+            if (min < 0 || allowNegative == true)
             {
                 negativeAllowed = true;
             }
