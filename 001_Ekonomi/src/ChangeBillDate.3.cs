@@ -806,7 +806,7 @@ namespace Ekonomi
             if (formOpen != true)
             {
                 formOpen = true;
-                valueChanged = true;
+                valueChanged = false;
                 DateTime minDate;
 
                 // The earliest pickable date is one billing interval before the agreement start.
