@@ -562,7 +562,7 @@ namespace Ekonomi
         /// <summary>
         /// Clears the New flag on active search results. The mode comes from the form's settings:
         /// the auto mode clears results that have been opened, and the days mode clears results
-        /// created before now plus intUnmarkNewDays. If neither mode is on, nothing runs.
+        /// created before now minus intUnmarkNewDays. If neither mode is on, nothing runs.
         /// </summary>
         private void SearchResultUnmarkNew()
         {
@@ -576,9 +576,9 @@ namespace Ekonomi
             else if (boolUnmarkNewDays == true)
             {
                 DateTime date = DateTime.Now;
-                // The offset is added to the current time, so a positive day count also covers
-                // results created in the coming days.
-                newDate = date.AddDays((double)intUnmarkNewDays);
+                // The offset is subtracted from the current time, so only results older than
+                // the given number of days are covered.
+                newDate = date.AddDays(-(double)intUnmarkNewDays);
                 addSql = " AND DateCreated < @newDate";
             }
             else
