@@ -487,7 +487,7 @@ namespace Ekonomi {
                 if (myReader.HasRows) {
                     while (myReader.Read()) {
                         if (intRow >= strTemp.Length) {
-                            IncreaseStringArray(strTemp, 10);
+                            strTemp = IncreaseStringArray(strTemp, 10);
                         }
 
                         strTemp[intRow] = myReader["CustomerGroupID"].ToString();
