@@ -780,7 +780,16 @@ namespace Ekonomi
 				int byte1 = this.ioStream.ReadByte() * 256;
 				byte1 = this.ioStream.ReadByte() + byte1;
 				byte[] numArray = new byte[byte1];
-				this.ioStream.Read(numArray, 0, byte1);
+				int offset = 0;
+				while (offset < byte1)
+				{
+					int read = this.ioStream.Read(numArray, offset, byte1 - offset);
+					if (read <= 0)
+					{
+						break;
+					}
+					offset += read;
+				}
 				return this.streamEncoding.GetString(numArray);
 			}
 
