@@ -249,7 +249,7 @@ namespace Ekonomi
                     // Numeric comparison stays on until the third value that fails to parse as a
                     // number. After that, all later comparisons fall back to date or text. Date
                     // detection follows the same rule.
-                    if (flag2 == flag1)
+                    if (flag2 == flag1 && Value2 != Value1)
                     {
                         try
                         {
@@ -268,7 +268,7 @@ namespace Ekonomi
                             flag2 = num2 <= 2 ? flag2 : false;
                         }
                     }
-                    if (flag3 == flag1)
+                    if (flag3 == flag1 && Value2 != Value1)
                     {
                         try
                         {
@@ -635,7 +635,7 @@ namespace Ekonomi
                         Value2 = strArray[index6];
                     }
                     string Value4 = strArray[index6];
-                    if (tryDouble == flag)
+                    if (tryDouble == flag && Value2 != Value1)
                     {
                         try
                         {
@@ -772,8 +772,8 @@ namespace Ekonomi
             for (; index3 < phrase.Length; ++index3)
             {
                 ++index1;
-                // Consecutive spaces produce empty words, and each of them takes a slot, as
-                // CountWords counted.
+                // Consecutive spaces produce no empty words; the slots CountWords counted for
+                // them are cut off at the end.
                 if (phrase.Substring(index3, 1).Contains(" "))
                 {
                     if (index1 != 0)
@@ -788,6 +788,7 @@ namespace Ekonomi
                 }
             }
             strArray[index2] = phrase.Substring(startIndex, index1 + 1);
+            Array.Resize(ref strArray, index2 + 1);
             return strArray;
         }
 
