@@ -289,7 +289,7 @@ namespace Ekonomi
         {
             bool minusSetAgreement;
 
-            if (min < 0)
+            if (min < 0 || (allowNegative == true && max <= 0))
             {
                 minusSetAgreement = true;
             }
