@@ -102,7 +102,7 @@ namespace Ekonomi
 				sqlCommand.CommandType = CommandType.Text;
 				string str = "";
 				DateTime now = DateTime.Now;
-				str = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" + "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+				str = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" + "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 				sqlCommand.CommandText = string.Format(str, this.Name);
 				sqlCommand.Parameters.AddWithValue("@DateModified", this.ConvertToSqlDateTime(now) ?? "");
 				sqlCommand.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName ?? "");
@@ -227,7 +227,7 @@ namespace Ekonomi
 					sqlCommand.CommandType = CommandType.Text;
 					string str2 = "";
 					str2 = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-					sqlCommand.CommandText = string.Format(str2, this.Name);
+					sqlCommand.CommandText = str2;
 					sqlConnection.Open();
 					SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 					string result = "";
