@@ -350,9 +350,9 @@ namespace Ekonomi
                 {
                     if (this.listViewColorCode.Items[i].Selected == true)
                     {
-                        // The query has no Active filter. If several rows share this name, only
-                        // the first row returned is loaded.
-                        this.LoadSelectedColorCode("ColorCode.Name = @Name", new SqlParameter("@Name", this.listViewColorCode.Items[i].Text));
+                        // Only active rows are matched. If several active rows share this name,
+                        // only the first row returned is loaded.
+                        this.LoadSelectedColorCode("ColorCode.Active = 'True' AND ColorCode.Name = @Name", new SqlParameter("@Name", this.listViewColorCode.Items[i].Text));
                         return;
                     }
                     i = (i + 1);
