@@ -277,19 +277,21 @@ namespace Ekonomi
                         string text4 = array[num11].SubItems[(int)indexColumn].Text;
                         // The column is treated as numeric until three values fail to parse, and
                         // the date check works the same way. The separator is swapped to
-                        // strDecimal only for this probe; CompareStrings gets the swapped text2
-                        // but the original text3.
-                        if (flag2 == flag)
+                        // strDecimal in both text2 and text3, which CompareStrings then gets.
+                        // Empty slots are not probed.
+                        if (flag2 == flag && text2 != text)
                         {
                             try
                             {
                                 if (strDecimal == ".")
                                 {
                                     text2 = text2.Replace(",", ".");
+                                    text3 = text3.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     text2 = text2.Replace(".", ",");
+                                    text3 = text3.Replace(".", ",");
                                 }
                                 double num12 = Convert.ToDouble(text2);
                             }
@@ -299,7 +301,7 @@ namespace Ekonomi
                                 flag2 = ((num7 <= 2) ? flag2 : false);
                             }
                         }
-                        if (flag5 == flag)
+                        if (flag5 == flag && text2 != text)
                         {
                             try
                             {
@@ -788,7 +790,7 @@ namespace Ekonomi
                             text2 = array[j];
                         }
                         string text4 = array[j];
-                        if (flag3 == flag)
+                        if (flag3 == flag && text2 != text)
                         {
                             try
                             {
@@ -1004,6 +1006,7 @@ namespace Ekonomi
             }
             // The last word runs from after the final space to the end of the phrase.
             array[num3] = phrase.Substring(num5, num + 1);
+            Array.Resize(ref array, num3 + 1);
             return array;
         }
         private UserAccess ConvertToUserAccess(short i)
