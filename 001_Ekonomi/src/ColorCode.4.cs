@@ -63,8 +63,8 @@ namespace Ekonomi
         }
         form.Location = new System.Drawing.Point(3, 3);
       }
-      // These checks run in order. Right and bottom overflow is fixed first, then negative
-      // coordinates, and every corrected edge keeps a 3-pixel margin.
+      // These checks run in order. Right and bottom overflow is fixed first, then coordinates left
+      // of or above all screens, and every corrected edge keeps a 3-pixel margin.
       if (form.Width + form.Location.X > maxWidth)
       {
         int location = maxWidth - form.Width;
@@ -83,11 +83,11 @@ namespace Ekonomi
         }
         form.Location = new System.Drawing.Point(form.Location.X, location);
       }
-      if (form.Location.X < 0)
+      if (form.Location.X < System.Windows.Forms.SystemInformation.VirtualScreen.Left)
       {
         form.Location = new System.Drawing.Point(3, form.Location.Y);
       }
-      if (form.Location.Y < 0)
+      if (form.Location.Y < System.Windows.Forms.SystemInformation.VirtualScreen.Top)
       {
         form.Location = new System.Drawing.Point(form.Location.X, 3);
       }
