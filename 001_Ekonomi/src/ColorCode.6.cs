@@ -444,9 +444,9 @@ namespace Ekonomi
                                     array[i1] = "";
                                 }
                                 // A bill on or after maturity is still not the last one if the
-                                // notice period ends later. For example, with maturity Jan 15 and
-                                // the notice ending Mar 1, the bill is cleared.
-                                if (Convert.ToDateTime(SqlDataReader3["BillDate"].ToString()) >= maturityDate && cancelDate > maturityDate)
+                                // notice period ends after the bill date. For example, with a bill
+                                // dated Feb 1 and the notice ending Mar 1, the bill is cleared.
+                                if (Convert.ToDateTime(SqlDataReader3["BillDate"].ToString()) >= maturityDate && cancelDate > Convert.ToDateTime(SqlDataReader3["BillDate"].ToString()))
                                 {
                                     array[i1] = "";
                                 }
