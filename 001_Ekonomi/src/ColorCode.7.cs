@@ -393,6 +393,7 @@ namespace Ekonomi
                             helpString68 = String.Concat(helpString68.Substring(0, (helpString68.Length - 3)), helpShort61.ToString(),
                                 helpString68.Substring(helpString68.Length - 2, 2));
                         }
+                        helpString69 = GetMod11(helpString68);
                     }
                     helpString68 = String.Concat(helpString68, helpString69);
                 }
@@ -574,7 +575,7 @@ namespace Ekonomi
                     {
                         if (stringArrayIdReturnCounter >= stringArrayIdReturn.Length)
                         {
-                            IncreaseStringArray(stringArrayIdReturn, 10);
+                            stringArrayIdReturn = IncreaseStringArray(stringArrayIdReturn, 10);
                         }
                         stringArrayIdReturn[stringArrayIdReturnCounter] = sqlDataReaderCustomerGroup["CustomerGroupID"].ToString();
                         stringArrayIdReturnCounter = stringArrayIdReturnCounter + 1;
