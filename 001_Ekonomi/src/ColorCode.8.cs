@@ -798,8 +798,11 @@ namespace Ekonomi
                 if (drSQL.HasRows == true)
                 {
                     drSQL.Read();
-                    // An empty or NULL stored value makes Convert.ToDateTime throw
-                    // FormatException, and the catch below handles only SqlException.
+                    // A NULL stored value holds no old value to queue.
+                    if (drSQL[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     tmpDateTime = Convert.ToDateTime(drSQL[columnName].ToString());
                 }
             }
@@ -990,7 +993,7 @@ namespace Ekonomi
             }
 
             // Kolla om värdet är samma
-            if (Convert.ToBoolean(strTemp) == compareValue)
+            if (strTemp == "" || Convert.ToBoolean(strTemp) == compareValue)
             {
                 return false;
             }
@@ -1037,10 +1040,8 @@ namespace Ekonomi
                     CommandType = CommandType.Text
                 };
 
-                // The queued text contains the logged values. A brace in any of them makes
-                // string.Format throw FormatException, which is not caught here. The finally block
-                // still clears the queue.
-                cmdSQL.CommandText = string.Format(this.strHistorySqlQuery, this.Name);
+                // The queued text contains the logged values and is used as it is.
+                cmdSQL.CommandText = this.strHistorySqlQuery;
                 sqlConnection2.Open();
 
                 // The row count is not checked. Success means only that no SqlException was
