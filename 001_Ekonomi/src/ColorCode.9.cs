@@ -788,7 +788,7 @@ namespace Ekonomi
 
 				string mySqlStatement = "";
 
-				mySqlStatement = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText" +
+				mySqlStatement = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText,ServicePost.BillDate" +
 					" FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
 				mySqlCommand.CommandText = String.Format(mySqlStatement, this.Name);
@@ -811,6 +811,7 @@ namespace Ekonomi
 
 				
 					itemDescription =  dataReader["Description"].ToString();
+					billDate =  dataReader["BillDate"].ToString();
 
 				}
 				else
