@@ -343,7 +343,7 @@ namespace Ekonomi
                     text_new = new_items[j].SubItems[indexColumn].Text;
 
                     // Attempt to convert to see if anything is not numeric
-                    if (is_text_double == true)
+                    if (is_text_double == true && text1 != "%&")
                     {
                         try
                         {
@@ -372,7 +372,7 @@ namespace Ekonomi
                         }
                     }
                     // Attempt to convert to see if anything is not a date
-                    if (is_text_date == true)
+                    if (is_text_date == true && text1 != "%&")
                     {
                         try
                         {
@@ -971,7 +971,7 @@ namespace Ekonomi
                     text_new = new_items[j];
 
                     // Attempt to convert to see if anything is not numeric
-                    if (is_text_double == true)
+                    if (is_text_double == true && text1 != "%&")
                     {
                         try
                         {
