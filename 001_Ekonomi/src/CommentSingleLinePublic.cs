@@ -170,9 +170,9 @@ namespace Ekonomi {
 			// The multiplier string is doubled until it is at least as long as the number, because
 			// each digit reads its multiplier at the same index.
 			if (multipliers.Length > 1) {
-				// Example: a 10 digit number with "21" loops 6 times, growing the multipliers to
-				// 128 characters.
-				for (int a = 0; a < ((number.Length / multipliers.Length) + 1); a++) {
+				// Example: a 10 digit number with "21" loops 3 times, growing the multipliers to
+				// 16 characters.
+				while (multipliers.Length < number.Length) {
 					multipliers = multipliers + multipliers;
 				}
 			}
@@ -257,7 +257,7 @@ namespace Ekonomi {
 			bool allowNegativeVar;
 
 			// Check if we allow negative numbers
-			if (min < 0) {
+			if (min < 0 || allowNegative) {
 				allowNegativeVar = true;
 			} else {
 				allowNegativeVar = false;
