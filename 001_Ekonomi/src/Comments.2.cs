@@ -94,7 +94,7 @@ namespace Ekonomi
                 {
                     intWidth = form.MinimumSize.Width;
                 }
-                Size = new Size(intWidth, form.Height);
+                form.Size = new Size(intWidth, form.Height);
             }
             if (form.Height > intScreenMaxHeight)
             {
@@ -103,7 +103,7 @@ namespace Ekonomi
                 {
                     intHeight = form.MinimumSize.Height;
                 }
-                Size = new Size(form.Width, intHeight);
+                form.Size = new Size(form.Width, intHeight);
             }
             // Raises the minimum size only when auto-scaling enlarged the layout. Forms with a
             // fixed size (minimum equals maximum) are skipped.
