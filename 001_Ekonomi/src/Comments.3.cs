@@ -165,7 +165,12 @@ namespace Ekonomi
 				DateTime timeNow = DateTime.Now;
 
 				// Get the Credit Bill Number
-				string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+				string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+				if (string.IsNullOrEmpty(latestBillNumber))
+				{
+					return "";
+				}
+				string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
 				
 				// The minimum only applies while the running number is below it. For example, with
 				// an empty table and a minimum of 1000, the result is 0 + increment, which is
