@@ -497,6 +497,8 @@ namespace Ekonomi
 				if (dataReader.HasRows)
 				{
 					dataReader.Read();
+					if (dataReader[columnName] == DBNull.Value)
+						return false;
 					value = Convert.ToDateTime(dataReader[columnName].ToString());
 				}
 			}
@@ -635,7 +637,7 @@ namespace Ekonomi
 				// Close Connection
 				myConnection.Close();
 			}
-			if (Convert.ToBoolean(value) == compareValue)
+			if (value == "" || Convert.ToBoolean(value) == compareValue)
 				return false;
 			if (this.strHistorySqlQuery != "")
 				this.strHistorySqlQuery = this.strHistorySqlQuery + " ; ";
