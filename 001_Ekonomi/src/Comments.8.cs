@@ -123,7 +123,7 @@ namespace Ekonomi
                 command1.CommandType = CommandType.Text;
                 strSql = "";
                 strSql = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified " + " FROM Stock, OrderService"
-                    + " WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                    + " WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 command1.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateTime1));
                 command1.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
                 command1.CommandText = String.Format(strSql, this.Name);
