@@ -855,10 +855,25 @@ namespace Ekonomi
 				checked
 				{
 					int len = 0;
-					len = ioStream.ReadByte() * 256;
-					len = ioStream.ReadByte() + len;
+					int highByte = ioStream.ReadByte();
+					int lowByte = ioStream.ReadByte();
+					if (highByte < 0 || lowByte < 0)
+					{
+						throw new EndOfStreamException();
+					}
+					len = highByte * 256;
+					len = lowByte + len;
 					byte[] inBuffer = new byte[len];
-					ioStream.Read(inBuffer, 0, len);
+					int offset = 0;
+					while (offset < len)
+					{
+						int bytesRead = ioStream.Read(inBuffer, offset, len - offset);
+						if (bytesRead <= 0)
+						{
+							throw new EndOfStreamException();
+						}
+						offset = offset + bytesRead;
+					}
 					return streamEncoding.GetString(inBuffer);
 				}
 			}
