@@ -558,7 +558,7 @@ namespace Ekonomi
                     {
                         if (fetchedIndex >= stringArray.Length)
                         {
-                            this.IncreaseStringArray(stringArray, 10);
+                            stringArray = this.IncreaseStringArray(stringArray, 10);
                         }
 
                         stringArray[fetchedIndex] = sqlDataReader1["CustomerGroupID"].ToString();
