@@ -697,7 +697,7 @@ namespace Ekonomi
 
                 // Get data from ServicePost
                 String sqlDateTimeQuery = "";
-                sqlDateTimeQuery = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                sqlDateTimeQuery = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 querySaveStaff.CommandText = String.Format(sqlDateTimeQuery, this.Name);
                 wrappedSqlConnection.Open();
                 SqlDataReader myReader = querySaveStaff.ExecuteReader();
@@ -713,6 +713,7 @@ namespace Ekonomi
                     vatText = myReader["VatText"].ToString();
                     vatPercent = myReader["VatPercent"].ToString();
                     description = myReader["Description"].ToString();
+                    billDate = myReader["BillDate"].ToString();
                 }
                 else
                 {
