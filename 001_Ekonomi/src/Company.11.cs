@@ -338,9 +338,8 @@ namespace Ekonomi
                 // doubled because the path is embedded as an N'' literal.
                 strCmd = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
 
-                // The command text has no placeholder. A brace in fullPath would make Format
-                // throw.
-                cmd.CommandText = String.Format(strCmd, this.Name);
+                // The command text has no placeholder, so it is used as it is.
+                cmd.CommandText = strCmd;
 
                 conn.Open();
                 SqlDataReader rdrNew = cmd.ExecuteReader();
@@ -605,7 +604,7 @@ namespace Ekonomi
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
             // Month and day names
-            DateTimeFormatInfo formatInfo = new DateTimeFormatInfo();
+            DateTimeFormatInfo formatInfo = CultureInfo.CurrentCulture.DateTimeFormat;
             text = text.Replace("%MONTHNAME%", formatInfo.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", formatInfo.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", formatInfo.GetAbbreviatedMonthName(dateTime.Month));
