@@ -62,7 +62,14 @@ namespace Ekonomi
                 // The prefix counts bytes, not characters. UnicodeEncoding uses two bytes per
                 // character here, so 300 bytes give 150 characters.
                 byte[] inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int total = 0;
+                while (total < len)
+                {
+                    int count = ioStream.Read(inBuffer, total, len - total);
+                    if (count <= 0)
+                        break;
+                    total += count;
+                }
 
                 return streamEncoding.GetString(inBuffer);
             }
