@@ -313,7 +313,7 @@ namespace Ekonomi
 						string current = sortedItems[target].SubItems[(int)indexColumn].Text;
 						// Only the probe value has its decimal separator normalised;
 						// CompareStrings receives the same left text.
-						if (tryDouble == trueValue)
+						if (tryDouble == trueValue && left != emptyMark)
 						{
 							try
 							{
@@ -335,7 +335,7 @@ namespace Ekonomi
 								tryDouble = ((doubleFailures > 2) ? false : tryDouble);
 							}
 						}
-						if (tryDate == trueValue)
+						if (tryDate == trueValue && left != emptyMark)
 						{
 							try
 							{
@@ -852,7 +852,7 @@ namespace Ekonomi
 						left = sortedItems[target];
 					}
 					string current = sortedItems[target];
-					if (tryDouble == trueValue)
+					if (tryDouble == trueValue && left != emptyMark)
 					{
 						try
 						{
