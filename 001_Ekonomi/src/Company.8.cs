@@ -642,7 +642,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Clears the New flag on active search results. If auto-unmark is on, only opened results
-        /// are cleared. Otherwise, if unmark-by-days is on, results created before now plus
+        /// are cleared. Otherwise, if unmark-by-days is on, results created before now minus
         /// intUnmarkNewDays are cleared. If neither setting is on, nothing runs.
         /// </summary>
         private void SearchResultUnmarkNew()
@@ -661,7 +661,7 @@ namespace Ekonomi
             else if (boolUnmarkNewDays == temp)
             {
                 tempDate = DateTime.Now;
-                tempDate = tempDate.AddDays(intUnmarkNewDays);
+                tempDate = tempDate.AddDays(-intUnmarkNewDays);
                 tempString = " AND DateCreated < @UnmarkDate";
             }
             else
