@@ -354,6 +354,7 @@ namespace Ekonomi
                             tmpInt = fi;
                             tmpstr = tmpstr.Substring(0, tmpstr.Length - 3) + tmpInt + tmpstr.Substring(tmpstr.Length - 2, 2);
                         }
+                        mod11 = GetMod11(tmpstr);
                     }
                     tmpstr = tmpstr + mod11;
                 }
@@ -522,7 +523,7 @@ namespace Ekonomi
                     {
                         if (index >= customerGroupID.Length)
                         {
-                            IncreaseStringArray(customerGroupID, 10);
+                            customerGroupID = IncreaseStringArray(customerGroupID, 10);
                         }
                         customerGroupID[index] = dr["CustomerGroupID"].ToString();
                         index = index + 1;
