@@ -519,6 +519,8 @@ namespace Ekonomi
                     if (dbReader1.HasRows)
                     {
                         dbReader1.Read();
+                        if (dbReader1[columnName] == DBNull.Value)
+                            return false;
                         currentValue = Convert.ToDateTime(dbReader1[columnName].ToString());
                     }
                 }
@@ -663,7 +665,7 @@ namespace Ekonomi
             }
             // The stored text is converted to bool so it can be compared with compareValue. The
             // old value is queued as the text read from the database.
-            if (Convert.ToBoolean(currentValue) == compareValue)
+            if (currentValue == "" || Convert.ToBoolean(currentValue) == compareValue)
                 return false;
             if (this.strHistorySqlQuery != "")
                 this.strHistorySqlQuery = this.strHistorySqlQuery + " ; ";
