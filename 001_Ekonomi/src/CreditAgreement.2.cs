@@ -372,7 +372,7 @@ namespace Ekonomi
               }
               str3 = items[i].SubItems[indexColumn].Text;
 
-              if (bNum == true)
+              if (bNum == true && str1 != strValue)
               {
                 try
                 {
@@ -405,7 +405,7 @@ namespace Ekonomi
                 }
               }
 
-              if (bAlpha == true)
+              if (bAlpha == true && str1 != strValue)
               {
                 try
                 {
@@ -972,7 +972,7 @@ namespace Ekonomi
 
               string str4 = str2;
 
-              if (bNum == true)
+              if (bNum == true && str1 != strValue)
               {
                 try
                 {
