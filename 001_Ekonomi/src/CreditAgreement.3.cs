@@ -234,7 +234,7 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading "-" when min is negative; any other character is
+        /// Keeps only digits, plus a leading "-" when min is negative or allowNegative is true; any other character is
         /// dropped, and a "-" anywhere after the first position is ignored. Limits are applied only
         /// when max &gt; 0 or min &lt; 0, so (0, 0) returns the digit string unclamped, and that
         /// result can be empty.
@@ -247,9 +247,8 @@ namespace Ekonomi {
             string string1 = "";
             bool useNegative;
 
-            // Whether a minus is accepted depends on min alone; the allowNegative argument plays
-            // no part in this overload.
-            if (min < 0) {
+            // A minus is accepted when min is negative or when allowNegative is true.
+            if (min < 0 || allowNegative) {
                 useNegative = true;
             } else {
                 useNegative = false;
