@@ -644,11 +644,11 @@ namespace Ekonomi {
                                 }
 
                                 // A bill dated on or after the agreement's end is still skipped
-                                // when the notice period runs past that end. For example,
+                                // when the notice period runs past that end and past the bill date. For example,
                                 // StartDate January with Length 12 gives a January end one year
                                 // later; a cancellation in December with CancelTime 3 ends in
-                                // March, which is later, so the bill stays open.
-                                if (Convert.ToDateTime(readerDatabase["BillDate"].ToString()) >= dateLimit && dateLimit2 > dateLimit) {
+                                // March, which is later, so a bill dated before March stays open.
+                                if (Convert.ToDateTime(readerDatabase["BillDate"].ToString()) >= dateLimit && dateLimit2 > dateLimit && Convert.ToDateTime(readerDatabase["BillDate"].ToString()) < dateLimit2) {
                                     unchargedBillIDs[i] = "";
                                 }
                             }
