@@ -319,6 +319,7 @@ namespace Ekonomi
                             digit = (digit <= 9) ? digit : ((short)0);
                             ocrWOModCheck = ocrWOModCheck.Substring(0, ocrWOModCheck.Length - 3) + digit.ToString() + ocrWOModCheck.Substring(ocrWOModCheck.Length - 2, 2);
                         }
+                        mod = this.GetMod11(ocrWOModCheck);
                     }
                     ocrWOModCheck = ocrWOModCheck + mod;
                 }
@@ -482,7 +483,7 @@ namespace Ekonomi
                     {
                         if (index >= textArray.Length)
                         {
-                            this.IncreaseStringArray(textArray, 10);
+                            textArray = this.IncreaseStringArray(textArray, 10);
                         }
                         textArray[index] = reader["CustomerGroupID"].ToString();
                         index++;
