@@ -786,6 +786,10 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
+					if (sqlDataReader[columnName] is DBNull)
+					{
+						return false;
+					}
 					dateTime2 = Convert.ToDateTime(sqlDataReader[columnName].ToString());
 				}
 			}
@@ -961,7 +965,7 @@ namespace Ekonomi
 			}
 			// The stored text is turned into a bool before comparing. The queued value is the
 			// original text, not the converted bool.
-			if (Convert.ToBoolean(text) == compareValue)
+			if (text == "" || Convert.ToBoolean(text) == compareValue)
 			{
 				return false;
 			}
