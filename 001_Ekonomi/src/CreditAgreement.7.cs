@@ -589,7 +589,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				string query = "";
-				query = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				query = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				sqlCommand.CommandText = string.Format(query, Name);
 				sqlConnection.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -606,6 +606,7 @@ namespace Ekonomi
 				vatText = sqlDataReader["VatText"].ToString();
 				vatPercent = sqlDataReader["VatPercent"].ToString();
 				description = sqlDataReader["Description"].ToString();
+				billDate = sqlDataReader["BillDate"].ToString();
 			}
 			catch (SqlException ex)
 			{
