@@ -317,7 +317,7 @@ namespace Ekonomi
             }
             else
             {
-                errorMessage = "En katalog för lagring av filer måste anges under databasinställningar.";
+                errorMessage = "Det går inte att ansluta till servern.";
             }
 
             MessageBox.Show(errorMessage, this.GetMessageTitle(errorMessage), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -665,9 +665,9 @@ namespace Ekonomi
 
         private void SelectItem(ListView listView)
         {
-            // SwitchItem removes the row at i, so the next row shifts into index i and the loop
-            // moves past it; with several rows selected, every other one is left in place.
-            for (int i = 0; i < listView.Items.Count; i++)
+            // SwitchItem removes the row at i, so the loop runs from the end and rows not yet
+            // visited keep their indexes.
+            for (int i = listView.Items.Count - 1; i >= 0; i--)
             {
                 if (listView.Items[i].Selected == true)
                 {
