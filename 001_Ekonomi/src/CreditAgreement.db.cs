@@ -372,9 +372,9 @@ namespace Ekonomi {
         strAddFrom = " AND Opened = 'True'";
       } else if (boolUnmarkNewDays == true) {
         DateTime dateTime = DateTime.Now;
-        // The cutoff is now plus intUnmarkNewDays, so results created before that moment lose
+        // The cutoff is now minus intUnmarkNewDays, so results created before that moment lose
         // their New flag.
-        dateTime1 = dateTime.AddDays(intUnmarkNewDays);
+        dateTime1 = dateTime.AddDays(-intUnmarkNewDays);
         strAddFrom = " AND DateCreated < @DateCreated";
       } else {
         return;
