@@ -641,6 +641,9 @@ namespace Ekonomi{
 					m_SQLReader.Read();
 					// The value goes through ToString and back through Convert.ToDateTime, so it
 					// is parsed with the current culture.
+					if(m_SQLReader[columnName]==DBNull.Value){
+						return false;
+					}
 					rtnValue=Convert.ToDateTime(m_SQLReader[columnName].ToString());
 				}
 			}
@@ -789,7 +792,7 @@ namespace Ekonomi{
 			}
 
 			//Samma värde finns - mata inte in
-			if(Convert.ToBoolean(rtnValue)==compareValue){
+			if(rtnValue=="" || Convert.ToBoolean(rtnValue)==compareValue){
 				return false;
 			}
 
@@ -824,7 +827,7 @@ namespace Ekonomi{
 				m_Command.CommandType=CommandType.Text;	
 
 				//Query
-				m_Command.CommandText=String.Format(strHistorySqlQuery, this.Name);
+				m_Command.CommandText=strHistorySqlQuery;
 				m_SQLConn.Open();
 
 				//Command
