@@ -279,9 +279,11 @@ namespace Ekonomi
 				insertNewSQLCommand.CommandType = CommandType.Text;
 
 				string strInsert = "";
-				strInsert = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+				strInsert = "INSERT INTO FileTable(FileBinary) VALUES(@FileBinary) ; select @@identity as IdentityNo";
 
-				insertNewSQLCommand.CommandText = String.Format(strInsert, this.Name);
+				insertNewSQLCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
+
+				insertNewSQLCommand.CommandText = strInsert;
 				databaseConnection.Open();
 
 				SqlDataReader dataReader = insertNewSQLCommand.ExecuteReader();
