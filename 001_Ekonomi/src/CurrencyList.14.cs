@@ -141,8 +141,8 @@ namespace Ekonomi
       if (selectedLanguage == "en")
       {
         this.checkBoxCurrencyDefault.Text = "Use as standard currency";
-        this.checkBoxCurrencyRoundDown.Text = "Allways up";
-        this.checkBoxCurrencyRoundUp.Text = "Allways down";
+        this.checkBoxCurrencyRoundDown.Text = "Allways down";
+        this.checkBoxCurrencyRoundUp.Text = "Allways up";
         this.groupBoxCurrencyBill.Text = "Invoice";
         this.labelCurrencyRedebit.Text = "Rebill amount";
         this.labelCurrencyIgnore.Text = "Ignore difference";
@@ -169,8 +169,8 @@ namespace Ekonomi
       else if (selectedLanguage == "no")
       {
         this.checkBoxCurrencyDefault.Text = "Bruk som standardvaluta";
-        this.checkBoxCurrencyRoundDown.Text = "Alltid opp";
-        this.checkBoxCurrencyRoundUp.Text = "Alltid ned";
+        this.checkBoxCurrencyRoundDown.Text = "Alltid ned";
+        this.checkBoxCurrencyRoundUp.Text = "Alltid opp";
         this.groupBoxCurrencyBill.Text = "Faktura";
         this.labelCurrencyRedebit.Text = "Omfakturere beløp under";
         this.labelCurrencyIgnore.Text = "Ignorer forskjell";
@@ -197,8 +197,8 @@ namespace Ekonomi
       else if (selectedLanguage == "de")
       {
         this.checkBoxCurrencyDefault.Text = "Brug som standardvaluta";
-        this.checkBoxCurrencyRoundDown.Text = "Altid upad";
-        this.checkBoxCurrencyRoundUp.Text = "Altid nedad";
+        this.checkBoxCurrencyRoundDown.Text = "Altid nedad";
+        this.checkBoxCurrencyRoundUp.Text = "Altid upad";
         this.groupBoxCurrencyBill.Text = "Faktura";
         this.labelCurrencyRedebit.Text = "Omfakturere beløb under";
         this.labelCurrencyIgnore.Text = "Ignorer forskel";
@@ -896,7 +896,14 @@ namespace Ekonomi
         int length = this.ioStream.ReadByte() * 256;
         length = this.ioStream.ReadByte() + length;
         byte[] bytes = new byte[length];
-        this.ioStream.Read(bytes, 0, length);
+        int offset = 0;
+        while (offset < length)
+        {
+          int read = this.ioStream.Read(bytes, offset, length - offset);
+          if (read <= 0)
+            break;
+          offset += read;
+        }
         return this.streamEncoding.GetString(bytes);
       }
 
