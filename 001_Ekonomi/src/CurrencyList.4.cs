@@ -293,7 +293,7 @@ namespace Ekonomi
               }
               string currentText = sortedItems[k].SubItems[(int)indexColumn].Text;
               bool keep;
-              if (tryDouble)
+              if (tryDouble && string1 != empty)
               {
                 try
                 {
@@ -325,7 +325,7 @@ namespace Ekonomi
                   tryDouble = keep;
                 }
               }
-              if (tryDate)
+              if (tryDate && string1 != empty)
               {
                 try
                 {
@@ -856,7 +856,7 @@ namespace Ekonomi
               }
               string currentText = sortedItems[j];
               bool keep;
-              if (tryDouble)
+              if (tryDouble && string1 != empty)
               {
                 try
                 {
