@@ -96,9 +96,9 @@ namespace Ekonomi
                 {
                     reduced = form.MinimumSize.Width;
                 }
-                // This sets the Size of this window rather than of form, and reduces to 6 px less
-                // than the desktop but not below the form's minimum size.
-                Size = new Size(new Point(reduced, form.Height));
+                // This sets the Size of form, and reduces to 6 px less than the desktop but not
+                // below the form's minimum size.
+                form.Size = new Size(new Point(reduced, form.Height));
             }
             if (form.Height > h)
             {
@@ -107,7 +107,7 @@ namespace Ekonomi
                 {
                     reduced = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width, reduced));
+                form.Size = new Size(new Point(form.Width, reduced));
             }
             // Minimum sizes are only enlarged when the display scales up. ratioX and ratioY set
             // how much of the extra scaling is applied. Example: autoScaleRatioX 1.5 and ratioX
