@@ -345,6 +345,7 @@ namespace Ekonomi
                             }
                             ocrString = ocrString.Substring(0, ocrString.Length - 3) + Convert.ToString(num) + ocrString.Substring(ocrString.Length - 2, 2);
                         }
+                        tempLastNumber = GetMod11(ocrString);
                     }
                     ocrString = ocrString + tempLastNumber;
                 }
@@ -512,7 +513,7 @@ namespace Ekonomi
                     {
                         if (i >= tempArr.Length)
                         {
-                            IncreaseStringArray(tempArr, 10);
+                            tempArr = IncreaseStringArray(tempArr, 10);
                         }
                         tempArr[i] = reader["CustomerGroupID"].ToString();
                         i = i + 1;
