@@ -189,7 +189,12 @@ namespace Ekonomi
 				int len = ioStream.ReadByte() * 256;
 				len = ioStream.ReadByte() + len;
 				byte[] inBuffer = new byte[len];
-				ioStream.Read(inBuffer, 0, len);
+				int offset = 0;
+				int read;
+				while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+				{
+					offset += read;
+				}
 				return streamEncoding.GetString(inBuffer);
 			}
 
