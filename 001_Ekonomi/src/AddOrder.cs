@@ -280,7 +280,7 @@ namespace Ekonomi
 					// parse. After that, the rest of the sort falls back to text comparison. Only
 					// firstText is tested, and it has the decimal separator normalised to
 					// strDecimal.
-					if (tryDouble)
+					if (tryDouble && firstText != placeholder)
 					{
 						try
 						{
@@ -309,7 +309,7 @@ namespace Ekonomi
 							tryDouble = keepDouble;
 						}
 					}
-					if (tryDate)
+					if (tryDate && firstText != placeholder)
 					{
 						try
 						{
@@ -793,7 +793,7 @@ namespace Ekonomi
 						slotText = sortedItems[slot];
 						firstText = slotText;
 					}
-					if (tryDouble)
+					if (tryDouble && firstText != placeholder)
 					{
 						try
 						{

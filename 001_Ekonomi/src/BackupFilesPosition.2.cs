@@ -298,7 +298,7 @@ namespace Ekonomi
                     // The numeric and date modes stay on until three values in total fail to
                     // convert. After that, CompareStrings compares them as plain text for the rest
                     // of the sort.
-                    if (boolDouble == boolAscending)
+                    if (boolDouble == boolAscending && str1 != dummyString)
                     {
                         //Check if we can convert to double...
                         try
@@ -318,7 +318,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if (boolDate == boolAscending)
+                    if (boolDate == boolAscending && str1 != dummyString)
                     {
                         //Check if we can convert to date...
                         try
@@ -733,7 +733,7 @@ namespace Ekonomi
 
                     string str3 = dummy[j];
 
-                    if (boolDouble == ascend)
+                    if (boolDouble == ascend && str1 != dummyString)
                     {
                         //Check if we can convert to double...
                         try

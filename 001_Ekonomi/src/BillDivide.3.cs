@@ -291,7 +291,7 @@ namespace Ekonomi
                         // sorting descending, so it cannot serve as the empty marker.
                         str_c = itemCopy[teller2].SubItems[indexColumn].Text;
 
-                        if (useNumbers == true)
+                        if (useNumbers == true && str_n != "%&")
                         {
                             try
                             {
@@ -310,14 +310,13 @@ namespace Ekonomi
                             {
                                 antNull1++;
                                 // Once more than two values fail to parse, numeric comparison is
-                                // switched off for the rest of the sort. This also counts the "%&"
-                                // placeholders, so it can switch off on nearly any list of three
-                                // or more rows.
+                                // switched off for the rest of the sort. The "%&" placeholders are
+                                // not parsed.
                                 if (antNull1 > 2) useNumbers = false;
                             }
                         }
 
-                        if (useDate == true)
+                        if (useDate == true && str_n != "%&")
                         {
                             //Try to see if the items in the lists are dates to get better sorting performance
                             try
@@ -841,7 +840,7 @@ namespace Ekonomi
                         }
                         str_c = itemCopy[int_k];
 
-                        if (useNumbers == true)
+                        if (useNumbers == true && str_n != "%&")
                         {
                             try
                             {
@@ -857,8 +856,8 @@ namespace Ekonomi
                             {
                                 antNull1++;
                                 // After more than two failed parses, numeric comparison is turned
-                                // off for the rest of the sort. The "%&" placeholders count as
-                                // failures too.
+                                // off for the rest of the sort. The "%&" placeholders are not
+                                // parsed.
                                 if (antNull1 > 2) useNumbers = false;
                             }
                         }

@@ -298,7 +298,7 @@ namespace Ekonomi
 						strA = array[num8].SubItems[(int)indexColumn].Text;
 					}
 					string text = array[num8].SubItems[(int)indexColumn].Text;
-					if (flag)
+					if (flag && strA != b)
 					{
 						try
 						{
@@ -321,7 +321,7 @@ namespace Ekonomi
 							flag = (flag && num5 <= 2);
 						}
 					}
-					if (flag2)
+					if (flag2 && strA != b)
 					{
 						try
 						{
@@ -793,7 +793,7 @@ namespace Ekonomi
 							strA = array[k];
 						}
 						string text2 = array[k];
-						if (flag)
+						if (flag && strA != text)
 						{
 							try
 							{

@@ -907,7 +907,7 @@ namespace Ekonomi
                     }
                     secondInBuffer = buffer[index];
                     // Test for number
-                    if (isNumeric == always)
+                    if (isNumeric == always && listItem1 != buffer1)
                     {
                         try
                         {

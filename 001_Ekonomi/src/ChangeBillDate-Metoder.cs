@@ -849,7 +849,7 @@ namespace Ekonomi
                     string helpHelpTeller = rowItems[teller2];
 
                     // Checks if the strings are numbers
-                    if (useDouble == true)
+                    if (useDouble == true && item != emptyItem)
                     {
                         try
                         {

@@ -401,7 +401,7 @@ namespace Ekonomi
                     // marker, the slot is free.
                     noSort=itemsClone[indexSecond].SubItems[indexColumn].Text;
 
-                    if(dialogTryShownDouble == yes)
+                    if(dialogTryShownDouble == yes && string1 != "%&")
                     {
                         // Try double (decimal) values
                         try
@@ -428,7 +428,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if(dialogTryShownDate == yes)
+                    if(dialogTryShownDate == yes && string1 != "%&")
                     {
                         // Try date (date + time) values
                         try
@@ -1048,7 +1048,7 @@ namespace Ekonomi
 
                     // Number parsing is switched off for the rest of the sort after the third
                     // failure, counted across all comparisons.
-                    if(dialogTryShownDouble == yes)
+                    if(dialogTryShownDouble == yes && string1 != "%&")
                     {
                         // Try double (decimal) values
                         try

@@ -336,7 +336,7 @@ namespace Ekonomi
                     // Parse failures are counted over all comparisons, not per cell. After the
                     // third failure, numeric comparison is turned off for the rest of the sort.
                     // The same rule applies to dates below.
-                    if (tryDouble == flag)
+                    if (tryDouble == flag && string1 != biggestString)
                     {
                         try
                         {
@@ -364,7 +364,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == flag)
+                    if (tryDate == flag && string1 != biggestString)
                     {
                         try
                         {
@@ -931,7 +931,7 @@ namespace Ekonomi
                     }
                     string s = sortedItems[k];
 
-                    if (tryDouble == flag)
+                    if (tryDouble == flag && string1 != biggestString)
                     {
                         try
                         {

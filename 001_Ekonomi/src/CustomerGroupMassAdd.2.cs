@@ -193,7 +193,7 @@ namespace Ekonomi
                         text1 = listViewItem[i2].SubItems[indexColumn].Text;
                     }
                     text3 = listViewItem[i2].SubItems[indexColumn].Text;
-                    if (tryDouble == true)
+                    if (tryDouble == true && text1 != newText)
                     {
 
                         // The decimal separator is changed only in the value used for parse
@@ -216,7 +216,7 @@ namespace Ekonomi
                             if (totalTriesDouble > 2) tryDouble = false;
                         }
                     }
-                    if (tryDate == true)
+                    if (tryDate == true && text1 != newText)
                     {
                         try
                         {
@@ -554,7 +554,7 @@ namespace Ekonomi
                         text1 = stringCombobox[i2];
                         text3 = text1;
                     }
-                    if (tryDouble == true)
+                    if (tryDouble == true && text1 != newText)
                     {
                         if (strDecimal == ".")
                         {

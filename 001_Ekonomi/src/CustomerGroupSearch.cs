@@ -289,7 +289,7 @@ namespace Ekonomi
                             str1 = listViewTemp[j2].SubItems[indexColumn].Text;
                         }
                         temp1 = listViewTemp[j2].SubItems[indexColumn].Text;
-                        if (boolPosibleDoubleSort == true)
+                        if (boolPosibleDoubleSort == true && str1 != OriginalItem)
                         {
                             // Try if we can succeffully sort this listview as double
                             try
@@ -323,7 +323,7 @@ namespace Ekonomi
                                 }
                             }
                         }
-                        if (boolPosibleDateSort == true)
+                        if (boolPosibleDateSort == true && str1 != OriginalItem)
                         {
                             // Try if we can successfully sort this listview as date
                             try
@@ -864,7 +864,7 @@ namespace Ekonomi
                             temp1 = comboBoxTemp[j2x];
                             str1 = temp1;
                         }
-                        if (boolPosibleDoubleSort == true)
+                        if (boolPosibleDoubleSort == true && str1 != s)
                         {
                             // Try if we can succeffully sort this combo box as double
                             try

@@ -274,7 +274,7 @@ namespace Ekonomi
 							value1 = sortedItems[position].SubItems[(int)indexColumn].Text;
 						}
 						string currentText = sortedItems[position].SubItems[(int)indexColumn].Text;
-						if (tryDouble)
+						if (tryDouble && value1 != emptyMark)
 						{
 							try
 							{
@@ -300,7 +300,7 @@ namespace Ekonomi
 								}
 							}
 						}
-						if (tryDate)
+						if (tryDate && value1 != emptyMark)
 						{
 							try
 							{
@@ -776,7 +776,7 @@ namespace Ekonomi
 							currentText = sortedItems[position];
 							value1 = currentText;
 						}
-						if (tryDouble)
+						if (tryDouble && value1 != emptyMark)
 						{
 							try
 							{

@@ -247,7 +247,7 @@ namespace Ekonomi {
                         }
                         key = tempItem[i2].SubItems[indexColumn].Text;
                         // Test if the column is a double (a number)
-                        if ((tryDouble == true)) {
+                        if ((tryDouble == true) && tempString1 != "%&") {
                             try {
                                 // Decimal separators are normalised to strDecimal only for this
                                 // probe. CompareStrings later parses the original text.
@@ -266,7 +266,7 @@ namespace Ekonomi {
                             }
                         }
                         // Test if the column is a date
-                        if ((tryDate == true)) {
+                        if ((tryDate == true) && tempString1 != "%&") {
                             try {
                                 DateTime tempDateTime = Convert.ToDateTime(tempString1);
                             }
@@ -700,7 +700,7 @@ namespace Ekonomi {
                         }
                         key = items[i2];
                         // Test if the column is a double (a number)
-                        if ((tryDouble == true)) {
+                        if ((tryDouble == true) && first != "%&") {
                             try {
                                 if ((strDecimal == ".")) {
                                     first = first.Replace(",", ".");

@@ -326,7 +326,7 @@ namespace Ekonomi
                     stringTarget = listItem[j].SubItems[indexColumn].Text;
 
                     // Проверим, можно ли сравнивать как числа.
-                    if (checkDouble == true)
+                    if (checkDouble == true && string1 != buffer)
                     {
                         try
                         {
@@ -351,7 +351,7 @@ namespace Ekonomi
                     }
 
                     // Проверим, можно ли сравнивать как даты.
-                    if (checkDate == true)
+                    if (checkDate == true && string1 != buffer)
                     {
                         try
                         {
@@ -889,7 +889,7 @@ namespace Ekonomi
                         stringTarget = temp[m];
 
                         // Проверим, можно ли сравнивать как числа.
-                        if (checkDouble == true)
+                        if (checkDouble == true && string1 != buffer)
                         {
                             try
                             {

@@ -315,7 +315,7 @@ namespace Ekonomi
                     }
                     string valueSpec = itemStore[intC].SubItems[indexColumn].Text;
 
-                    if (tryDouble == yes)
+                    if (tryDouble == yes && value1 != NullString)
                     {
                         try
                         {
@@ -336,15 +336,14 @@ namespace Ekonomi
                         {
                             countDouble = countDouble + 1;
                             // After three failed parses, numeric (or date) comparison stays off
-                            // for the rest of this sort. Placeholder texts count toward the
-                            // failures too.
+                            // for the rest of this sort. Placeholder texts are not parsed.
                             if (countDouble > 2)
                             {
                                 tryDouble = false;
                             }
                         }
                     }
-                    if (tryDate == yes)
+                    if (tryDate == yes && value1 != NullString)
                     {
                         try
                         {
@@ -896,7 +895,7 @@ namespace Ekonomi
                     }
                     string valueSpec = itemStore[intC];
 
-                    if (tryDouble == yes)
+                    if (tryDouble == yes && value1 != NullString)
                     {
                         try
                         {

@@ -300,7 +300,7 @@ namespace Ekonomi
                         markerString = items[j].SubItems[indexColumn].Text;
 
                         // ## Double ## //
-                        if (dblConvert == true)
+                        if (dblConvert == true && str1 != "%&")
                         {
                             try
                             {
@@ -321,7 +321,7 @@ namespace Ekonomi
                             }
                         }
                         // ## Date ## //
-                        if (dateConvert == true)
+                        if (dateConvert == true && str1 != "%&")
                         {
                             try
                             {
@@ -863,7 +863,7 @@ namespace Ekonomi
                         markerString = items[j];
 
                         // ## Double ## //
-                        if (dblConvert == true)
+                        if (dblConvert == true && str1 != "%&")
                         {
                             try
                             {

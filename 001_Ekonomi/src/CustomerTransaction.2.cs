@@ -293,7 +293,7 @@ namespace Ekonomi
 						// Numeric and date comparison stay on until more than two probed values
 						// fail to parse. After that the column is compared as text for the rest of
 						// the sort.
-						if (flag2 == flag)
+						if (flag2 == flag && text2 != text)
 						{
 							try
 							{
@@ -324,7 +324,7 @@ namespace Ekonomi
 								flag2 = flag4;
 							}
 						}
-						if (flag3 == flag)
+						if (flag3 == flag && text2 != text)
 						{
 							try
 							{
@@ -813,7 +813,7 @@ namespace Ekonomi
 							text2 = array[num7];
 						}
 						string text4 = array[num7];
-						if (flag2 == flag)
+						if (flag2 == flag && text2 != text)
 						{
 							try
 							{

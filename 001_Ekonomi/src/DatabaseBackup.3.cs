@@ -236,7 +236,7 @@ namespace Ekonomi
 						// Numeric comparison stays on until more than two values fail to parse as
 						// numbers. Date comparison follows the same rule. Both flags only ever
 						// turn off during a sort.
-						if (flag)
+						if (flag && text2 != text)
 						{
 							try
 							{
@@ -259,7 +259,7 @@ namespace Ekonomi
 								flag = ((num2 <= 2) ? flag : false);
 							}
 						}
-						if (flag2)
+						if (flag2 && text2 != text)
 						{
 							try
 							{
@@ -716,7 +716,7 @@ namespace Ekonomi
 							text2 = array[k];
 						}
 						string text4 = array[k];
-						if (flag)
+						if (flag && text2 != text)
 						{
 							try
 							{

@@ -309,7 +309,7 @@ namespace Ekonomi
                     string selectedItem3 = itemsArray[u].SubItems[indexColumn].Text;
 
                     // check if the values can be read as double
-                    if (doDouble == yes)
+                    if (doDouble == yes && selectedItem1 != secureString)
                     {
                         try
                         {
@@ -331,7 +331,7 @@ namespace Ekonomi
                     }
 
                     // check if the values can be read as date
-                    if (doDate == yes)
+                    if (doDate == yes && selectedItem1 != secureString)
                     {
                         try
                         {
@@ -791,7 +791,7 @@ namespace Ekonomi
                     string selectedItem3 = selectedItemArray[u];
 
                     // check if the values can be read as double
-                    if (doDouble == yes)
+                    if (doDouble == yes && selectedItem1 != secureString)
                     {
                         try
                         {

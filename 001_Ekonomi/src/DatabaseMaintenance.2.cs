@@ -287,7 +287,7 @@ using System.Windows.Forms;
             // The column is compared as numbers until more than two values fail to parse, meaning
             // on the third failure. It is the same for dates. After that the sort falls back to
             // the next comparison mode for the rest of the items.
-            if (flag1 == flag)
+            if (flag1 == flag && text1 != empty)
             {
               try
               {
@@ -304,7 +304,7 @@ using System.Windows.Forms;
                   flag1 = false;
               }
             }
-            if (flag2 == flag)
+            if (flag2 == flag && text1 != empty)
             {
               try
               {
@@ -694,7 +694,7 @@ using System.Windows.Forms;
               text2 = comboBox.Items[index3].ToString();
             }
             string key = strArray[index4];
-            if (flag1 == flag)
+            if (flag1 == flag && text1 != empty)
             {
               try
               {

@@ -312,7 +312,7 @@ namespace Ekonomi
                         s0 = listView.Items[k].SubItems[indexColumn].Text;
                     }
                     string s2 = listViewItem[k1].SubItems[indexColumn].Text;
-                    if (bTryDouble == bTrue)
+                    if (bTryDouble == bTrue && s1 != s)
                     {
                         try
                         {
@@ -329,7 +329,7 @@ namespace Ekonomi
                             bTryDouble = (iError <= 2 ? bTryDouble : false);
                         }
                     }
-                    if (bTryDate == bTrue)
+                    if (bTryDate == bTrue && s1 != s)
                     {
                         try
                         {
@@ -846,7 +846,7 @@ namespace Ekonomi
                         s1 = s0;
                     }
                     string s2 = s0;
-                    if (bTryDouble == bTrue)
+                    if (bTryDouble == bTrue && s1 != s)
                     {
                         try
                         {

@@ -375,7 +375,7 @@ namespace Ekonomi
                         // Numeric comparison stays on until the third value fails to parse as a
                         // double (swapCount2 > 2). From then on it stays off for the rest of the
                         // sort, even if later values are numeric.
-                        if (valid == valueTrue)
+                        if (valid == valueTrue && strFirst != strNull)
                         {
                             //Test for Double
 
@@ -414,7 +414,7 @@ namespace Ekonomi
 
                         // Date comparison uses the same rule: it is turned off for good after
                         // three failed date parses.
-                        if (valid2 == valueTrue)
+                        if (valid2 == valueTrue && strFirst != strNull)
                         {
                             //Test for Date()
 
@@ -1033,7 +1033,7 @@ namespace Ekonomi
 
                         strValue = myLVItem[i];
 
-                        if (valid == valueTrue)
+                        if (valid == valueTrue && strFirst != strNull)
                         {
 
                             //Test for Double

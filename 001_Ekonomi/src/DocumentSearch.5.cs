@@ -287,7 +287,7 @@ namespace Ekonomi
                         // parse. After that they stay off for the rest of the sort, so mixed
                         // columns fall back to text ordering. Only the first operand is normalised
                         // to the decimal separator in strDecimal.
-                        if (tryDouble == true)
+                        if (tryDouble == true && text != strTest)
                         {
                             try
                             {
@@ -310,7 +310,7 @@ namespace Ekonomi
                                 }
                             }
                         }
-                        if (tryDate == true)
+                        if (tryDate == true && text != strTest)
                         {
                             try
                             {
@@ -806,7 +806,7 @@ namespace Ekonomi
                             text = strTemp[i3];
                         }
                         string strText = strTemp[i3];
-                        if (tryDouble == true)
+                        if (tryDouble == true && text != str1)
                         {
                             try
                             {

@@ -277,7 +277,7 @@ namespace Ekonomi
 						// Numeric comparison stays on until more than two values fail to parse,
 						// and the same holds for dates below. The decision is made from the values
 						// seen so far.
-						if (tryDouble == trueValue)
+						if (tryDouble == trueValue && value1 != bigCharacter)
 						{
 							try
 							{
@@ -299,7 +299,7 @@ namespace Ekonomi
 								tryDouble = ((doubleFailures > 2) ? false : tryDouble);
 							}
 						}
-						if (tryDate)
+						if (tryDate && value1 != bigCharacter)
 						{
 							try
 							{
@@ -783,7 +783,7 @@ namespace Ekonomi
 							value2 = comboBox.Items[i].ToString();
 						}
 						string current = sorted[targetIndex];
-						if (tryDouble == trueValue)
+						if (tryDouble == trueValue && value1 != bigCharacter)
 						{
 							try
 							{

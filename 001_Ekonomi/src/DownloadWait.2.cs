@@ -332,7 +332,7 @@ namespace Ekonomi
                         // the third failed parse. The counters add up over all comparisons and are
                         // never reset, so a column with a few non-numeric cells can end up sorted
                         // as text partway through.
-                        if (tryDouble == yes)
+                        if (tryDouble == yes && tempString1 != tempString)
                         {
                             try
                             {
@@ -353,7 +353,7 @@ namespace Ekonomi
                                     tryDouble = false;
                             }
                         }
-                        if (tryDate == yes)
+                        if (tryDate == yes && tempString1 != tempString)
                         {
                             try
                             {
@@ -863,7 +863,7 @@ namespace Ekonomi
                         }
                         currentString = itemArr[i];
 
-                        if (tryDouble == yes)
+                        if (tryDouble == yes && tempString1 != tempString)
                         {
                             try
                             {

@@ -381,7 +381,7 @@ namespace Ekonomi
 					}
 					strCheckCurString = tempItem[k].SubItems[indexColumn].Text;
 
-					if (boolNumber == true)
+					if (boolNumber == true && strTempCompareString != strMaskItem)
 					{
 						//Number check.
 						try
@@ -411,7 +411,7 @@ namespace Ekonomi
 						}
 					}
 
-					if (boolDate == true)
+					if (boolDate == true && strTempCompareString != strMaskItem)
 					{
 						// Date check.
 						try
@@ -1047,7 +1047,7 @@ namespace Ekonomi
 					}
 					strCheckCurString = tempItem[k];
 
-					if (boolNumber == true)
+					if (boolNumber == true && strTempCompareString != strMaskItem)
 					{
 						//Number check.
 						try

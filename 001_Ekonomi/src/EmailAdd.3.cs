@@ -287,7 +287,7 @@ namespace Ekonomi
                             // Once more than two values fail to parse as numbers, numeric
                             // comparison is dropped for the rest of the sort; the same holds for
                             // dates below.
-                            if (tryDouble == flag)
+                            if (tryDouble == flag && value1 != emptyMarker)
                             {
                                 try
                                 {
@@ -313,7 +313,7 @@ namespace Ekonomi
                                     }
                                 }
                             }
-                            if (tryDate == flag)
+                            if (tryDate == flag && value1 != emptyMarker)
                             {
                                 try
                                 {
@@ -861,7 +861,7 @@ namespace Ekonomi
                             value1 = array[position];
                         }
                         string current = array[position];
-                        if (tryDouble == flag)
+                        if (tryDouble == flag && value1 != emptyMarker)
                         {
                             try
                             {

@@ -307,7 +307,7 @@ namespace Ekonomi
             // After more than two failed numeric or date parses, that comparison mode is dropped
             // for the rest of the sort. Earlier placements made under the old mode are not
             // revisited.
-            if (tryDouble == true)
+            if (tryDouble == true && string1 != tempText)
             {
               try
               {
@@ -332,7 +332,7 @@ namespace Ekonomi
                 }
               }
             }
-            if (tryDate == true)
+            if (tryDate == true && string1 != tempText)
             {
               try
               {
@@ -830,7 +830,7 @@ namespace Ekonomi
               string2 = comboBox.Items[i].ToString();
             }
             text2 = items[j];
-            if (tryDouble == true)
+            if (tryDouble == true && string1 != tempText)
             {
               try
               {

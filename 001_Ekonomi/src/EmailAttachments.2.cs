@@ -275,7 +275,7 @@ namespace Ekonomi
                         string strComapreItem = items[intCounter4].SubItems[indexColumn].Text;
 
                         // 2014-06-22 Check up to two times. If an error occurs it is probably not a valid double.
-                        if (useDouble == true)
+                        if (useDouble == true && strSortString != strComapreInBrackets)
                         {
                             try
                             {
@@ -297,7 +297,7 @@ namespace Ekonomi
                         }
 
                         // 2015-07-11 Check up to two times. If an error occurs it is probably not a valid date.
-                        if (useDate == true)
+                        if (useDate == true && strSortString != strComapreInBrackets)
                         {
                             try
                             {
@@ -741,7 +741,7 @@ namespace Ekonomi
 
                         string strComapreItem = arrStrings[intCounter3];
                         // 2014-06-22 Kolla upp till två gånger. Får vi ett fel är det förmodligen inget giltigt tal.
-                        if (useDouble == true)
+                        if (useDouble == true && strSortString != strComapreInBrackets)
                         {
                             try
                             {

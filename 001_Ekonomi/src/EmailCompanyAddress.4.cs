@@ -304,7 +304,7 @@ namespace Ekonomi
                     // Numeric and date comparison are both assumed at first. Each is given up
                     // after its third failed parse on a compared value, and from then on the whole
                     // sort uses the next comparison kind.
-                    if (tryDouble)
+                    if (tryDouble && left != tagValue)
                     {
                         try
                         {
@@ -326,7 +326,7 @@ namespace Ekonomi
                             tryDouble = ((doubleFailures <= 2) && tryDouble);
                         }
                     }
-                    if (tryDate)
+                    if (tryDate && left != tagValue)
                     {
                         try
                         {
@@ -887,7 +887,7 @@ namespace Ekonomi
                         left = strArray[target];
                     }
                     string current = strArray[target];
-                    if (tryDouble)
+                    if (tryDouble && left != tagValue)
                     {
                         try
                         {

@@ -328,7 +328,7 @@ namespace Ekonomi
             // This probe normalises the decimal sign of strUsedString, and that normalised text is
             // what gets compared below. After three failed parses the numeric comparison is
             // switched off for the rest of the sort.
-            if (bTryDouble == true)
+            if (bTryDouble == true && strUsedString != strEmpty)
             {
               try
               {
@@ -345,7 +345,7 @@ namespace Ekonomi
               }
             }
             // Dates get the same rule: three failed parses switch date comparison off.
-            if (bTryDate == true)
+            if (bTryDate == true && strUsedString != strEmpty)
             {
               try
               {
@@ -756,7 +756,7 @@ namespace Ekonomi
             }
 
             string strHold2 = temp[intHold2];
-            if (bTryDouble == true)
+            if (bTryDouble == true && strUsedString != strEmpty)
             {
               try
               {

@@ -325,7 +325,7 @@ namespace Ekonomi
 						
 						value2 = sortArray[j].SubItems[indexColumn].Text;
 						
-						if(tryDouble == true)
+						if(tryDouble == true && value1 != oneSpace)
 						{
 							try
 							{
@@ -342,12 +342,12 @@ namespace Ekonomi
 								count1 ++;
 								// After three parse failures across all comparisons, numeric
 								// comparison is abandoned for the rest of the sort; sentinel cells
-								// count as failures too.
+								// are not parsed.
 								if(count1 > 2) tryDouble = false;
 							}
 						}
 						
-						if(tryDate == true)
+						if(tryDate == true && value1 != oneSpace)
 						{
 							try
 							{
@@ -862,7 +862,7 @@ namespace Ekonomi
 						
 						value2 = sortArray[j];
 						
-						if(tryDouble == true)
+						if(tryDouble == true && value1 != oneSpace)
 						{
 							try
 							{

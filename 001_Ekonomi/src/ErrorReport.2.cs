@@ -318,7 +318,7 @@ namespace Ekonomi
 
                         String strEmptyTest = tempItems[j].SubItems[(int)indexColumn].Text;
 
-                        if (canSortDouble == true)
+                        if (canSortDouble == true && strText1 != strEmpty)
                         {
                             try
                             {
@@ -351,7 +351,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if (canSortDate == true)
+                        if (canSortDate == true && strText1 != strEmpty)
                         {
                             try
                             {
@@ -925,7 +925,7 @@ namespace Ekonomi
                         String strEmptyTest = tempItems[j];
 
 
-                        if (canSortDouble == true)
+                        if (canSortDouble == true && strText1 != strEmpty)
                         {
                             try
                             {

@@ -320,7 +320,7 @@ namespace Ekonomi
                         v = workItem[j].SubItems[indexColumn].Text;
 
                         //try double convert to see if the column only contains nummeric values
-                        if (useDouble == keepGoing)
+                        if (useDouble == keepGoing && s != "%&")
                         {
                             try
                             {
@@ -353,7 +353,7 @@ namespace Ekonomi
                         }
 
                         //try date convert to see if the column only contains dates
-                        if (useDate == keepGoing)
+                        if (useDate == keepGoing && s != "%&")
                         {
                             try
                             {
@@ -900,7 +900,7 @@ namespace Ekonomi
 	                    
 
                         //try double convert to see if the column only contains nummeric values
-                        if (useDouble == keepGoing)
+                        if (useDouble == keepGoing && s != "%&")
                         {
                             try
                             {

@@ -278,7 +278,7 @@ namespace Ekonomi
 					// Numeric comparison stays on until three values fail to parse as numbers.
 					// After that the column is compared as dates or text for the rest of the sort.
 					// Date detection works the same way.
-					if (tryDouble == true)
+					if (tryDouble == true && strTry1 != divider)
 					{
 						try
 						{
@@ -300,7 +300,7 @@ namespace Ekonomi
 							tryDouble = failedDouble <= 2 ? tryDouble : false;
 						}
 					}
-					if (tryDate == true)
+					if (tryDate == true && strTry1 != divider)
 					{
 						try
 						{
@@ -799,7 +799,7 @@ namespace Ekonomi
 						strTry1 = stringArray[i1];
 					}
 					strCurrent = stringArray[i1];
-					if (tryDouble == true)
+					if (tryDouble == true && strTry1 != divider)
 					{
 						try
 						{

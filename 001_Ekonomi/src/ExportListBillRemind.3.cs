@@ -327,7 +327,7 @@ namespace Ekonomi
 							string1 = sortedItems[j].SubItems[(int)indexColumn].Text;
 						}
 						string current = sortedItems[j].SubItems[(int)indexColumn].Text;
-						if (tryDouble == yes)
+						if (tryDouble == yes && string1 != placeholder)
 						{
 							try
 							{
@@ -359,7 +359,7 @@ namespace Ekonomi
 								tryDouble = keepDouble;
 							}
 						}
-						if (tryDate == yes)
+						if (tryDate == yes && string1 != placeholder)
 						{
 							try
 							{
@@ -877,7 +877,7 @@ namespace Ekonomi
 							string1 = sortedItems[j];
 						}
 						string current = sortedItems[j];
-						if (tryDouble == yes)
+						if (tryDouble == yes && string1 != placeholder)
 						{
 							try
 							{

@@ -255,7 +255,7 @@ namespace Ekonomi
                         // Numeric comparison stays on until more than two values fail to parse,
                         // and then stays off for the rest of the sort. Dates are tried only once
                         // numbers are off, because CompareStrings checks numbers first.
-                        if (tryDouble == true)
+                        if (tryDouble == true && firstValue != emptyMarker)
                         {
                             try
                             {
@@ -277,7 +277,7 @@ namespace Ekonomi
                                 tryDouble = ((doubleFailures > 2) ? false : tryDouble);
                             }
                         }
-                        if (tryDate == true)
+                        if (tryDate == true && firstValue != emptyMarker)
                         {
                             try
                             {
@@ -764,7 +764,7 @@ namespace Ekonomi
                             firstValue = sortedItems[target];
                         }
                         string targetText = sortedItems[target];
-                        if (tryDouble == true)
+                        if (tryDouble == true && firstValue != emptyMarker)
                         {
                             try
                             {

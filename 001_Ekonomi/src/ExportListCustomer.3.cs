@@ -297,7 +297,7 @@ namespace Ekonomi
 						}
 						string item2 = items[i].SubItems[indexColumn].Text;
 
-						if (isDouble == true)
+						if (isDouble == true && strCompare != None)
 						{
 							try
 							{
@@ -322,7 +322,7 @@ namespace Ekonomi
 								if (popError > 2) isDouble = false;
 							}
 						}
-						if (isDate == true)
+						if (isDate == true && strCompare != None)
 						{
 							try
 							{
@@ -702,7 +702,7 @@ namespace Ekonomi
 						}
 						string item2 = items[i];
 
-						if (isDouble == true)
+						if (isDouble == true && strCompare != None)
 						{
 							try
 							{

@@ -304,7 +304,7 @@ namespace Ekonomi
           s2 = itemsTemp[j].SubItems[indexColumn].Text;
           // Numeric comparison stays on until three values fail to parse as a number; after that
           // the whole rest of the sort compares as dates or text.
-          if (removeFDOEstimate == true)
+          if (removeFDOEstimate == true && s1 != stringTemp)
           {
             try
             {
@@ -334,7 +334,7 @@ namespace Ekonomi
               removeFDOEstimate = allowDouble;
             }
           }
-          if (removeSOEstimate == true)
+          if (removeSOEstimate == true && s1 != stringTemp)
           {
             try
             {
@@ -856,7 +856,7 @@ namespace Ekonomi
             s3 = itemsTemp[j];
             s1 = s3;
           }
-          if (removeFDOEstimate == true)
+          if (removeFDOEstimate == true && s1 != stringTemp)
           {
             try
             {

@@ -242,7 +242,7 @@ namespace Ekonomi
 						}
 						string comparedString = savedItem[temp].SubItems[indexColumn].Text;
 
-						if (canBeDouble == true)
+						if (canBeDouble == true && strI != savedStringItem)
 						{
 							try
 							{
@@ -271,7 +271,7 @@ namespace Ekonomi
 								}
 							}
 						}
-						if (canBeDate == true)
+						if (canBeDate == true && strI != savedStringItem)
 						{
 							try
 							{
@@ -789,7 +789,7 @@ namespace Ekonomi
 						}
 						string comparedString = savedItem[y];
 
-						if (canBeDouble == true)
+						if (canBeDouble == true && strI != savedStringItem)
 						{
 							try
 							{

@@ -296,7 +296,7 @@ namespace Ekonomi
 
                     tempItem3 = items[k].SubItems[indexColumn].Text;
 
-                    if (tryDouble == _true)
+                    if (tryDouble == _true && tempItem1 != emptyText)
                     {
                         try
                         {
@@ -330,7 +330,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == _true)
+                    if (tryDate == _true && tempItem1 != emptyText)
                     {
                         try
                         {
@@ -912,7 +912,7 @@ namespace Ekonomi
 
                     tempItem3 = items[k];
 
-                    if (tryDouble == _true)
+                    if (tryDouble == _true && tempItem1 != emptyText)
                     {
                         try
                         {

@@ -286,7 +286,7 @@ namespace Ekonomi
 						strString1 = objList[intMatch].SubItems[indexColumn].Text;
 					}
 					strTemp = objList[intMatch].SubItems[indexColumn].Text;
-					if (booDouble == true)
+					if (booDouble == true && strString1 != "%&")
 					{
 						try
 						{
@@ -313,7 +313,7 @@ namespace Ekonomi
 							}
 						}
 					}
-					if (booDate == true)
+					if (booDate == true && strString1 != "%&")
 					{
 						try
 						{
@@ -825,7 +825,7 @@ namespace Ekonomi
 						strString1 = items[intMatch];
 					}
 					strTemp = items[intMatch];
-					if (booDouble == true)
+					if (booDouble == true && strString1 != "%&")
 					{
 						try
 						{

@@ -297,7 +297,7 @@ namespace Ekonomi
                         }
                         string firstCharTempValue2 = tempListViewItem[j].SubItems[indexColumn].Text;
 
-                        if (tryDouble == true)
+                        if (tryDouble == true && tempValue != "%&")
                         {
                             try
                             {
@@ -326,7 +326,7 @@ namespace Ekonomi
                                 }
                             }
                         }
-                        if (tryDate == true)
+                        if (tryDate == true && tempValue != "%&")
                         {
 
                             try
@@ -432,7 +432,7 @@ namespace Ekonomi
                         }
                         string firstCharTempValue2 = tempComboBoxItem[j];
 
-                        if (tryDouble == true)
+                        if (tryDouble == true && tempValue != "%&")
                         {
                             try
                             {

@@ -285,7 +285,7 @@ namespace Ekonomi
 						// Numeric comparison stays on until more than 2 values fail to parse.
 						// After that, every later comparison in this sort uses dates or text. The
 						// same rule applies to tryDate.
-						if (tryDouble)
+						if (tryDouble && value1 != emptyMarker)
 						{
 							try
 							{
@@ -310,7 +310,7 @@ namespace Ekonomi
 								}
 							}
 						}
-						if (tryDate)
+						if (tryDate && value1 != emptyMarker)
 						{
 							try
 							{
@@ -771,7 +771,7 @@ namespace Ekonomi
 							value1 = sortedItems[target];
 						}
 						string current = sortedItems[target];
-						if (tryDouble)
+						if (tryDouble && value1 != emptyMarker)
 						{
 							try
 							{

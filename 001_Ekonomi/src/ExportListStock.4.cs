@@ -265,7 +265,7 @@ namespace Ekonomi
 						// After three values fail to parse as a number or a date, that kind of
 						// comparison is turned off for the rest of the sort. Earlier rows may
 						// already have been placed under numeric or date order.
-						if (tryDouble == trueValue)
+						if (tryDouble == trueValue && valueText != emptyText)
 						{
 							try
 							{
@@ -288,7 +288,7 @@ namespace Ekonomi
 								tryDouble = ((doubleFailures > 2) ? false : tryDouble);
 							}
 						}
-						if (tryDate == trueValue)
+						if (tryDate == trueValue && valueText != emptyText)
 						{
 							try
 							{
@@ -746,7 +746,7 @@ namespace Ekonomi
 							otherText = comboBox.Items[sourceIndex].ToString();
 						}
 						string targetText = sortedItems[targetIndex];
-						if (tryDouble == trueValue)
+						if (tryDouble == trueValue && valueText != emptyText)
 						{
 							try
 							{

@@ -289,7 +289,7 @@ namespace Ekonomi
 						// The column is treated as numeric, or as dates, until three values fail
 						// to parse. After that the test stops and the comparison falls back to
 						// plain text or dates.
-						if (tryDouble == true)
+						if (tryDouble == true && string1 != tempString)
 						{
 							try
 							{
@@ -312,7 +312,7 @@ namespace Ekonomi
 								}
 							}
 						}
-						if (tryDate == true)
+						if (tryDate == true && string1 != tempString)
 						{
 							try
 							{
@@ -806,7 +806,7 @@ namespace Ekonomi
 							string2 = comboBox.Items[x].ToString();
 							string1 = strArray[y];
 						}
-						if (tryDouble == true)
+						if (tryDouble == true && string1 != strTemp)
 						{
 							try
 							{

@@ -238,7 +238,7 @@ public partial class ExportListTemplateService : Form
 					value1 = sortedItems[targetIndex].SubItems[indexColumn].Text;
 				}
 				string currentSorted = sortedItems[targetIndex].SubItems[indexColumn].Text;
-				if (tryDouble == trueValue)
+				if (tryDouble == trueValue && value1 != emptyMarker)
 				{
 					try
 					{
@@ -260,7 +260,7 @@ public partial class ExportListTemplateService : Form
 						tryDouble = ((doubleFailures > 2) ? false : tryDouble);
 					}
 				}
-				if (tryDate == trueValue)
+				if (tryDate == trueValue && value1 != emptyMarker)
 				{
 					DateTime parsedDate;
 					try
@@ -656,7 +656,7 @@ public partial class ExportListTemplateService : Form
 					sortedValue = (value1 = sortedItems[j]);
 				}
 				string currentSorted = sortedValue;
-				if (tryDouble == trueValue)
+				if (tryDouble == trueValue && value1 != emptyMarker)
 				{
 					try
 					{

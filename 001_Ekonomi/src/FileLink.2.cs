@@ -283,7 +283,7 @@ namespace Ekonomi
 
                         // Number ordering stays on until the third value that does not parse, so
                         // up to two blank or odd cells do not push the column to text ordering.
-                        if (bolNumber == true)
+                        if (bolNumber == true && strText != strtempListViewItem)
                         {
                             try
                             {
@@ -315,7 +315,7 @@ namespace Ekonomi
 
                         // Date detection follows the same rule: it stays on until the third parse
                         // failure.
-                        if (bolDate == true)
+                        if (bolDate == true && strText != strtempListViewItem)
                         {
                             try
                             {
@@ -801,7 +801,7 @@ namespace Ekonomi
 
                         }
                         string strTemp = strCache[j];
-                        if (bolNumber == true)
+                        if (bolNumber == true && str1 != strtempListViewItem)
                         {
                             try
                             {

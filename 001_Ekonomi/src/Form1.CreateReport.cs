@@ -340,7 +340,7 @@ namespace Ekonomi
                     s4 = arrayListViewItem[k].SubItems[indexColumn].Text;
 
                     // *** if Items is convertable to a double, the list with be compare with double ***
-                    if (bolTryDouble == ADVANCED)
+                    if (bolTryDouble == ADVANCED && s1 != s2)
                     {
                         try
                         {
@@ -361,8 +361,8 @@ namespace Ekonomi
                         {
                             intCountDouble++;
                             // Up to two failed parses are tolerated. From the third, numeric
-                            // comparison is off for the rest of the sort. Placeholder slots count
-                            // as failures too.
+                            // comparison is off for the rest of the sort. Placeholder slots are
+                            // not parsed.
                             if (intCountDouble > 2)
                             {
                                 bolTryDouble = false;
@@ -370,7 +370,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if (bolTryDate == ADVANCED)
+                    if (bolTryDate == ADVANCED && s1 != s2)
                     {
                         try
                         {
@@ -896,7 +896,7 @@ namespace Ekonomi
                     s4 = arrayItem[k];
 
                     // *** if Items is convertable to a double, the list with be compare with double ***
-                    if (bolTryDouble == ADVANCED)
+                    if (bolTryDouble == ADVANCED && s1 != s2)
                     {
                         try
                         {

@@ -301,7 +301,7 @@ namespace Ekonomi
 						newString = newListViewItems[i].SubItems[indexColumn].Text;
 					}
 					string iStr = newListViewItems[i].SubItems[indexColumn].Text;
-					if (useDouble == true)
+					if (useDouble == true && newString != emptyString)
 					{
 						try
 						{
@@ -324,7 +324,7 @@ namespace Ekonomi
 							useDouble = errCounter <= 2 ? useDouble : false;
 						}
 					}
-					if (useDate == true)
+					if (useDate == true && newString != emptyString)
 					{
 						try
 						{
@@ -795,7 +795,7 @@ namespace Ekonomi
 						newString = comboItems[i];
 					}
 					string iStr = comboItems[i];
-					if (useDouble == true)
+					if (useDouble == true && newString != emptyString)
 					{
 						try
 						{

@@ -267,7 +267,7 @@ namespace Ekonomi {
                     // Failures are counted per comparison, not per row, so one non-numeric value
                     // tried three times turns numeric comparison off for the rest of the sort. The
                     // normalised value is also what gets compared.
-                    if (tryDouble == true) {
+                    if (tryDouble == true && itemValue != value) {
                         try {
                             if (strDecimal == ".")
                                 itemValue = itemValue.Replace(",", ".");
@@ -283,7 +283,7 @@ namespace Ekonomi {
                         }
                     }
 
-                    if (tryDate == true) {
+                    if (tryDate == true && itemValue != value) {
                         try {
                             DateTime dateTest = Convert.ToDateTime(itemValue);
                         }
@@ -677,7 +677,7 @@ namespace Ekonomi {
                         str1 = newItems[j];
                     }
 
-                    if (tryDouble==true) {
+                    if (tryDouble==true && str1 != value) {
                         try {
                             if (strDecimal == ".")
                                 str1 = str1.Replace(",", ".");

@@ -282,7 +282,7 @@ namespace Ekonomi
                         // counted across all comparisons, not per item. The decimal separator in
                         // strCheck1 is rewritten to strDecimal, and that rewritten text is what
                         // gets compared.
-                        if (tryDouble == true)
+                        if (tryDouble == true && strCheck1 != emptyString)
                         {
                             try
                             {
@@ -297,7 +297,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if (tryDate == true)
+                        if (tryDate == true && strCheck1 != emptyString)
                         {
                             try
                             {
@@ -702,7 +702,7 @@ namespace Ekonomi
 
                         string strCheckEmpty = arrayItems[n2];
 
-                        if (tryDouble == true)
+                        if (tryDouble == true && strCheck1 != emptyString)
                         {
                             try
                             {

@@ -283,7 +283,7 @@ namespace Ekonomi
                         string str1 = listViewTempItem[int1].SubItems[indexColumn].Text;
 
                         // Check Decimal
-                        if (tryDouble == boolTrue)
+                        if (tryDouble == boolTrue && strCompare != "%&")
                         {
                             // needed to know if it actually is a double.
                             // otherwise there will be excess loops
@@ -310,7 +310,7 @@ namespace Ekonomi
                         }
 
                         // Check DateTime
-                        if (tryDate == boolTrue)
+                        if (tryDate == boolTrue && strCompare != "%&")
                         {
                             // needed to know if it actually is a date.
                             // otherwise there will be excess loops
@@ -904,7 +904,7 @@ namespace Ekonomi
                         string str1 = dataArray[n2];
 
                         // Check Decimal
-                        if (tryDouble == boolTrue)
+                        if (tryDouble == boolTrue && strCompare != "%&")
                         {
                             // needed to know if it actually is a double.
                             // otherwise there will be excess loops

@@ -300,7 +300,7 @@ namespace Ekonomi
                         str3 = tmpItems[i2].SubItems[indexColumn].Text;
 
                         // testa om det är string, datetime eller double
-                        if (gonDouble == b1)
+                        if (gonDouble == b1 && str1 != strOrg)
                         {
                             try
                             {
@@ -324,7 +324,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if (gonDate == b1)
+                        if (gonDate == b1 && str1 != strOrg)
                         {
                             try
                             {
@@ -755,7 +755,7 @@ namespace Ekonomi
                         str4 = str3;
 
                         // testa om det är string, datetime eller double
-                        if (gonDouble == b1)
+                        if (gonDouble == b1 && str1 != strOrg)
                         {
                             try
                             {

@@ -325,9 +325,9 @@ namespace Ekonomi
                     // Numeric comparison stays on until more than two values fail to parse, and
                     // then it is off for the rest of the sort. A column can therefore be compared
                     // partly as numbers and partly as text. value1 has its decimal mark switched
-                    // to match strDecimal before it is compared. Placeholder slots also count as
-                    // failures.
-                    if (tryDouble == trueValue)
+                    // to match strDecimal before it is compared. Placeholder slots are not
+                    // parsed.
+                    if (tryDouble == trueValue && value1 != placeholder)
                     {
                         try
                         {
@@ -356,7 +356,7 @@ namespace Ekonomi
                             tryDouble = stillTry;
                         }
                     }
-                    if (tryDate == trueValue)
+                    if (tryDate == trueValue && value1 != placeholder)
                     {
                         try
                         {
@@ -889,7 +889,7 @@ namespace Ekonomi
                         value1 = sortedItems[i];
                     }
                     string current = sortedItems[i];
-                    if (tryDouble == trueValue)
+                    if (tryDouble == trueValue && value1 != placeholder)
                     {
                         try
                         {

@@ -354,7 +354,7 @@ namespace Ekonomi
                         // Numeric and date comparison each stay enabled until a third value fails
                         // to parse. After that they are off for the rest of the sort, so a few bad
                         // cells do not force text comparison.
-                        if (isDouble == true)
+                        if (isDouble == true && string1 != "%&")
                         {
                             try
                             {
@@ -382,7 +382,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if (isDate == true)
+                        if (isDate == true && string1 != "%&")
                         {
                             try
                             {
@@ -920,7 +920,7 @@ namespace Ekonomi
 
                         stringCompare = arrString[i2];
 
-                        if (isDouble == true)
+                        if (isDouble == true && string1 != "%&")
                         {
                             try
                             {

@@ -229,7 +229,7 @@ namespace Ekonomi {
                             text = listViewItems[i].SubItems[indexColumn].Text;
                         }
                         string text3 = listViewItems[i].SubItems[indexColumn].Text;
-                        if (validDouble == true) {
+                        if (validDouble == true && text != defaultString) {
                             try {
                                 // The decimal separator is changed to strDecimal only for the
                                 // parse test. The comparison below uses the changed text but the
@@ -242,7 +242,7 @@ namespace Ekonomi {
                                 validDouble = countAttempts <= 2 ? validDouble : false;
                             }
                         }
-                        if (validDate == true) {
+                        if (validDate == true && text != defaultString) {
                             try {
                                 DateTime date = Convert.ToDateTime(text);
                             } catch(System.Exception) {
@@ -605,7 +605,7 @@ namespace Ekonomi {
                             text = (items[i]).ToString();
                         }
                         string text3 = (items[i]).ToString();
-                        if (validDouble == true) {
+                        if (validDouble == true && text != defaultString) {
                             try {
                                 if (strDecimal == ".") text = text.Replace(",", ".");
                                 if (strDecimal == ",") text = text.Replace(".", ",");

@@ -273,7 +273,7 @@ namespace Ekonomi
 						}
 						currentValue = newList[i2].SubItems[indexColumn].Text;
 
-						if (checkDouble == true)
+						if (checkDouble == true && oldListValue != checkValue)
 						{
 							try
 							{
@@ -296,7 +296,7 @@ namespace Ekonomi
 								if (countOldDouble > 2) checkDouble = false;
 							}
 						}
-						if (checkDate == true)
+						if (checkDate == true && oldListValue != checkValue)
 						{
 							try
 							{
@@ -720,7 +720,7 @@ namespace Ekonomi
 						}
 						currentValue = newValueStrings[i2];
 
-						if (checkDouble == true)
+						if (checkDouble == true && oldValue != checkValue)
 						{
 							try
 							{

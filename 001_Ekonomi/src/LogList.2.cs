@@ -259,7 +259,7 @@ namespace Ekonomi
 
                     strCurrent = lItems[i].SubItems[indexColumn].Text;
 
-                    if (tryDouble == true)
+                    if (tryDouble == true && strOne != "%&")
                     {
                         try
                         {
@@ -277,7 +277,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == true)
+                    if (tryDate == true && strOne != "%&")
                     {
                         try
                         {
@@ -706,7 +706,7 @@ namespace Ekonomi
                         strOne = strClear[i];
                     }
 
-                    if (tryDouble == true)
+                    if (tryDouble == true && strOne != strClearString)
                     {
                         try
                         {

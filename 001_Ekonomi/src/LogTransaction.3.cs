@@ -293,7 +293,7 @@ namespace Ekonomi
                     // After three failed parses (the counter passes 2), numeric or date comparison
                     // is switched off for the rest of the sort. Earlier items may already have
                     // been placed by numeric order.
-                    if (isText == true)
+                    if (isText == true && str != repl)
                     {
                         try
                         {
@@ -313,7 +313,7 @@ namespace Ekonomi
                             isText = isTextCounter <= 2 ? isText : false;
                         }
                     }
-                    if (isDate == true)
+                    if (isDate == true && str != repl)
                     {
                         try
                         {
@@ -795,7 +795,7 @@ namespace Ekonomi
 
                     string strCheckEnd = tmpStr[i];
 
-                    if (boolIsText == true)
+                    if (boolIsText == true && str != repl)
                     {
                         try
                         {

@@ -273,7 +273,7 @@ namespace Ekonomi
 							string1 = tempListView[i].SubItems[(short)(indexColumn)].Text;
 						}
 						string string3 = tempListView[i].SubItems[(short)(indexColumn)].Text;
-						if (tryDouble == boolTrue)
+						if (tryDouble == boolTrue && string1 != TempString)
 						{
 							try
 							{
@@ -299,7 +299,7 @@ namespace Ekonomi
 							}
 						}
 							
-						if (tryDate == boolTrue)
+						if (tryDate == boolTrue && string1 != TempString)
 						{
 							try
 							{								
@@ -826,7 +826,7 @@ namespace Ekonomi
 							string1 = tempCombo[j];
 						}
 						string string3 = tempCombo[j];
-						if (tryDouble == boolTrue)
+						if (tryDouble == boolTrue && string1 != TempString)
 						{
 							try 
 							{

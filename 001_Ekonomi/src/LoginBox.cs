@@ -369,7 +369,7 @@ namespace Ekonomi
 
                     // Check for double numbers
 
-                    if (waitingForDouble == isLargest)
+                    if (waitingForDouble == isLargest && strCheck != strReplacement)
                     {
                         try
                         {
@@ -399,7 +399,7 @@ namespace Ekonomi
 
                     // Check for dates
 
-                    if (waitingForDate == isLargest)
+                    if (waitingForDate == isLargest && strCheck != strReplacement)
                     {
                         try
                         {
@@ -998,7 +998,7 @@ namespace Ekonomi
 
                     // Check for double numbers
 
-                    if (waitingForDouble == isLargest)
+                    if (waitingForDouble == isLargest && strCheck != strReplacement)
                     {
                         try
                         {

@@ -284,7 +284,7 @@ namespace Ekonomi
                     t = array[i].SubItems[indexColumn].Text;
 
 
-                    if (tryDouble == true)
+                    if (tryDouble == true && s != firstItem)
                     {
                         try
                         {
@@ -300,7 +300,7 @@ namespace Ekonomi
                         { ++countExceptionDouble; if (countExceptionDouble > 2) { tryDouble = false; } }
                     }
 
-                    if (tryDate == true)
+                    if (tryDate == true && s != firstItem)
                     {
                         try
                         {
@@ -716,7 +716,7 @@ namespace Ekonomi
                     }
                     string astClone = array[i];
 
-                    if (tryDouble == true)
+                    if (tryDouble == true && s != firstItem)
                     {
                         try
                         {

@@ -323,7 +323,7 @@ namespace Ekonomi
                             text1 = itemArray[num2].SubItems[(int)indexColumn].Text;
                         }
                         text5 = itemArray[num2].SubItems[(int)indexColumn].Text;
-                        if (flag3 == flag)
+                        if (flag3 == flag && text1 != text4)
                         {
                             try
                             {
@@ -348,7 +348,7 @@ namespace Ekonomi
                                 flag3 = (num6 <= 2) ? flag3 : false;
                             }
                         }
-                        if (flag2 == flag)
+                        if (flag2 == flag && text1 != text4)
                         {
                             try
                             {
@@ -858,7 +858,7 @@ namespace Ekonomi
                         }
                         string text6 = strArray[num1];
 
-                        if (flag3 == flag)
+                        if (flag3 == flag && text1 != text3)
                         {
                             try
                             {

@@ -318,7 +318,7 @@ namespace Ekonomi
 
                         // Get the previous item
                         string strTemp = itemTemp[j].SubItems[indexColumn].Text;
-                        if (tryDouble == correct)
+                        if (tryDouble == correct && p != stringStop)
                         {
                             try
                             {
@@ -339,7 +339,7 @@ namespace Ekonomi
                                 tryDouble = tryDouble && tryDoubleCount <= 2 ? tryDouble : false;
                             }
                         }
-                        if (tryDate == correct)
+                        if (tryDate == correct && p != stringStop)
                         {
                             try
                             {
@@ -797,7 +797,7 @@ namespace Ekonomi
 
                         // Get the previous item
 
-                        if (tryDouble == correct)
+                        if (tryDouble == correct && p != "%&")
                         {
                             try
                             {

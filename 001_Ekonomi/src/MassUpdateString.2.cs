@@ -286,7 +286,7 @@ namespace Ekonomi
 						}
 						string strOldItem = items[index2].SubItems[indexColumn].Text;
 
-						if (flag == success)
+						if (flag == success && phrase1 != olditem)
 						{
 							try
 							{
@@ -313,7 +313,7 @@ namespace Ekonomi
 							}
 						}
 
-						if (flag2 == success)
+						if (flag2 == success && phrase1 != olditem)
 						{
 							try
 							{
@@ -835,7 +835,7 @@ namespace Ekonomi
 						}
 						string strOldItem = items[num5]; 
 
-						if (flag == success)
+						if (flag == success && phrase1 != olditem)
 						{
 							try
 							{

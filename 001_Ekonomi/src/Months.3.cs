@@ -283,7 +283,7 @@ namespace Ekonomi
                             stringToCompare = sortArray[m].SubItems[(int)indexColumn].Text;
                         }
                         string text2 = sortArray[m].SubItems[(int)indexColumn].Text;
-                        if (flag2 == flag)
+                        if (flag2 == flag && stringToCompare != text)
                         {
                             try
                             {
@@ -305,7 +305,7 @@ namespace Ekonomi
                                 flag2 = num2 > 2 ? false : flag2;
                             }
                         }
-                        if (flag3 == flag)
+                        if (flag3 == flag && stringToCompare != text)
                         {
                             try
                             {
@@ -755,7 +755,7 @@ namespace Ekonomi
                         }
                         string text4 = sortArray[m];
 
-                        if (flag2 == flag)
+                        if (flag2 == flag && text2 != text)
                         {
                             try
                             {

@@ -372,7 +372,7 @@ namespace Ekonomi
                     string strIndexItem = listViewItemArray[integerSecondaryCounter].SubItems[indexColumn].Text;
 
                     // try to convert a value to a double to see if it's numeric
-                    if (boolTryDouble == boolTry)
+                    if (boolTryDouble == boolTry && string2 != strEmpty)
                     {
                         try
                         {
@@ -412,7 +412,7 @@ namespace Ekonomi
                     }
 
                     // try to convert a value to a date to see if it's a date
-                    if (boolTryDate == boolTry)
+                    if (boolTryDate == boolTry && string2 != strEmpty)
                     {
                         try
                         {
@@ -980,7 +980,7 @@ namespace Ekonomi
                     string strIndexItem = stringArray[integerSecondaryCounter];
 
                     // try to convert a value to a double to see if it's numeric
-                    if (boolTryDouble == boolTry)
+                    if (boolTryDouble == boolTry && strCombo2 != strEmpty)
                     {
                         try
                         {

@@ -150,7 +150,7 @@ namespace Ekonomi {
                         // the current decimal separator. After three failed parses, numeric
                         // comparison is turned off for the rest of the sort. The date probe below
                         // works the same way.
-                        if (flag3 == flag) {
+                        if (flag3 == flag && str4 != text1) {
                             try {
                                 if (strDecimal == ".") {
                                     str4 = str4.Replace(",", ".");
@@ -166,7 +166,7 @@ namespace Ekonomi {
                                 }
                             }
                         }
-                        if (flag4 == flag) {
+                        if (flag4 == flag && str4 != text1) {
                             try {
                                 var time = Convert.ToDateTime(str4);
                             } catch(Exception) {
@@ -523,7 +523,7 @@ namespace Ekonomi {
                             item = items[num];
                         }
                         var str2 = items[num];
-                        if (tryDouble == flag) {
+                        if (tryDouble == flag && item != text1) {
                             try {
                                 if (this.strDecimal == ".") {
                                     item = item.Replace(",", ".");

@@ -304,7 +304,7 @@ namespace Ekonomi
                         //item for the new list and the last one in the original list
                         strString2 = listViewItem[intLoop].SubItems[indexColumn].Text;
                         //Try to convert to double for validation
-                        if (blnTryDouble == true)
+                        if (blnTryDouble == true && strString1 != "%&")
                         {
                             try
                             {
@@ -324,7 +324,7 @@ namespace Ekonomi
                             }
                         }
                         //Try to convert to date for validation
-                        if (blnTryDate == true)
+                        if (blnTryDate == true && strString1 != "%&")
                         {
                             try
                             {
@@ -894,7 +894,7 @@ namespace Ekonomi
                         //item for the new list and the last one in the original list
                         strString2 = strStings[intLoop];
                         //Try to convert to double for validation
-                        if (blnTryDouble == true)
+                        if (blnTryDouble == true && strString1 != "%&")
                         {
                             try
                             {

@@ -317,7 +317,7 @@ namespace Ekonomi
 
                     string strString3 = viewItem[i].SubItems[indexColumn].Text;
 
-                    if (shortCheckNumbers == true)
+                    if (shortCheckNumbers == true && strString1 != strNothing)
                     {
                         try
                         {
@@ -345,7 +345,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if (shortCheckDates == true)
+                    if (shortCheckDates == true && strString1 != strNothing)
                     {
                         try
                         {
@@ -912,7 +912,7 @@ namespace Ekonomi
 
                     string strString3 = strItem[i];
 
-                    if (shortCheckNumbers == true)
+                    if (shortCheckNumbers == true && strString1 != strNothing)
                     {
                         try
                         {

@@ -312,7 +312,7 @@ namespace Ekonomi
 
                         string strC = item[i].SubItems[indexColumn].Text;
 
-                        if (boolDouble == true)
+                        if (boolDouble == true && strA != strBlanc)
                         {
                             try
                             {
@@ -871,7 +871,7 @@ namespace Ekonomi
 
                         string strC = strArray[i];
 
-                        if (boolDouble == true)
+                        if (boolDouble == true && strA != strBlanc)
                         {
                             try
                             {

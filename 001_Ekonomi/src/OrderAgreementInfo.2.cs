@@ -265,7 +265,7 @@ for (int a=0; a < i; a++)
 			stdString1 = sortListView[j].SubItems[indexColumn].Text;
 		}
 		string strCompare2 = sortListView[j].SubItems[indexColumn].Text;
-		if (isDouble == true)
+		if (isDouble == true && stdString1 != strTemp)
 		{
 			try
 			{
@@ -292,7 +292,7 @@ for (int a=0; a < i; a++)
 				}
 			}
 		}
-		if (isDate == true)
+		if (isDate == true && stdString1 != strTemp)
 		{
 			try
 			{
@@ -756,7 +756,7 @@ for (int a=0; a < i; a++)
 						}
 
 						string strCompare2 = sortComboBox[j].ToString();
-						if (isDouble == true)
+						if (isDouble == true && stdString1 != strTemp)
 						{
 							try
 							{

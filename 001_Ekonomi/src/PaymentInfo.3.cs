@@ -330,7 +330,7 @@ namespace Ekonomi
 						string strTempMain;
 						strTempMain = listTemp[i].SubItems[indexColumn].Text;
 						
-						if(tryDoubleConvert == true)
+						if(tryDoubleConvert == true && strMain != key)
 						{
 							try
 							{
@@ -351,7 +351,7 @@ double doubleTry = Convert.ToDouble(strMain);
 							}
 						}
 						
-						if(tryDateConvert == true)
+						if(tryDateConvert == true && strMain != key)
 						{
 							try
 							{
@@ -844,7 +844,7 @@ double doubleTry = Convert.ToDouble(strMain);
 							strMain = strTempMain;
 						}
 						
-						if(tryDoubleConvert == true)
+						if(tryDoubleConvert == true && strMain != key)
 						{
 							try
 							{

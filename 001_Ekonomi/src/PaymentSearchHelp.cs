@@ -242,7 +242,7 @@ namespace Ekonomi {
                         currentText = sortedItems[targetIndex].SubItems[indexColumn].Text;
                         // Numeric comparison stays on until three values fail to parse. After
                         // that, the whole rest of the sort compares these values as text or dates.
-                        if (tryDouble == flag) {
+                        if (tryDouble == flag && value != strEmpty) {
                             try {
                                 // The decimal separator is changed to strDecimal. The changed text
                                 // is also the value passed to CompareStrings.
@@ -259,7 +259,7 @@ namespace Ekonomi {
                                 tryDouble = doubleErrors <= 2 ? tryDouble : false;
                             }
                         }
-                        if (tryDate == flag) {
+                        if (tryDate == flag && value != strEmpty) {
                             try {
                                 Convert.ToDateTime(value);
                             }
@@ -668,7 +668,7 @@ namespace Ekonomi {
                             value = sortedItems[targetIndex];
                         }
                         currentText = sortedItems[targetIndex];
-                        if (tryDouble == flag) {
+                        if (tryDouble == flag && value != strEmpty) {
                             try {
                                 if (strDecimal == ".") {
                                     value = value.Replace(",", ".");

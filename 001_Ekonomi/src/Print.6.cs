@@ -309,7 +309,7 @@ namespace Ekonomi
                             textString = temp[j].SubItems[indexColumn].Text;
                         }
                         string textStringTemp = temp[j].SubItems[indexColumn].Text;
-                        if (tryDouble == true)
+                        if (tryDouble == true && textString != startXX)
                         {
                             try
                             {
@@ -337,7 +337,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if (tryDate == true)
+                        if (tryDate == true && textString != startXX)
                         {
                             try
                             {
@@ -836,7 +836,7 @@ namespace Ekonomi
                             textString = temp[j];
                         }
                         string textStringTemp = temp[j];
-                        if (tryDouble == true)
+                        if (tryDouble == true && textString != startXX)
                         {
                             try
                             {

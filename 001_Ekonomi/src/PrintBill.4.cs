@@ -301,7 +301,7 @@ namespace Ekonomi
                     // that every comparison falls back to date or text. The same applies to dates
                     // below. Because the count is never reset, three bad values anywhere turn the
                     // mode off for the rest of the sort.
-                    if (flag2 == flag1)
+                    if (flag2 == flag1 && str2 != str1)
                     {
                         try
                         {
@@ -324,7 +324,7 @@ namespace Ekonomi
                             flag2 = flag4;
                         }
                     }
-                    if (flag3 == flag1)
+                    if (flag3 == flag1 && str2 != str1)
                     {
                         try
                         {
@@ -755,7 +755,7 @@ namespace Ekonomi
                         strB = comboBox.Items[index1].ToString();
                     }
                     string str1 = strArray[index2];
-                    if (flag2 == flag1)
+                    if (flag2 == flag1 && strA != str)
                     {
                         try
                         {

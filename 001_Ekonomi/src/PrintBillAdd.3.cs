@@ -266,7 +266,7 @@ namespace Ekonomi
 							text1 = array[j].SubItems[indexColumn].Text;
 						}
 						string sortedText = array[j].SubItems[indexColumn].Text;
-						if (tryDouble)
+						if (tryDouble && text1 != placeholder)
 						{
 							try
 							{
@@ -291,7 +291,7 @@ namespace Ekonomi
 								tryDouble = (doubleFailures <= 2) ? tryDouble : false;
 							}
 						}
-						if (tryDate)
+						if (tryDate && text1 != placeholder)
 						{
 							try
 							{
@@ -770,7 +770,7 @@ namespace Ekonomi
 							text1 = array[j];
 						}
 						string sortedText = array[j];
-						if (tryDouble)
+						if (tryDouble && text1 != placeholder)
 						{
 							try
 							{

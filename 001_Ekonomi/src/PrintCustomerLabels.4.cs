@@ -367,7 +367,7 @@ namespace Ekonomi
                         // Only the first few parse failures are tolerated. After three, numeric
                         // comparison is turned off for the rest of the sort, so a mostly text
                         // column falls back to text order.
-                        if (tryDouble == Ok)
+                        if (tryDouble == Ok && a != str)
                         {
                             try
                             {
@@ -388,7 +388,7 @@ namespace Ekonomi
                             catch (Exception) { wordCountDouble++; if (wordCountDouble > 2) { tryDouble = false; } }
                         }
 
-                        if (tryDate == Ok)
+                        if (tryDate == Ok && a != str)
                         {
                             try
                             {
@@ -998,7 +998,7 @@ namespace Ekonomi
 
                         #region Check if tryDouble and tryDate is still true
 
-                        if (tryDouble == Ok)
+                        if (tryDouble == Ok && a != str)
                         {
                             try
                             {

@@ -359,7 +359,7 @@ namespace Ekonomi
 					// Numeric and date comparison stay on until more than two cells fail to parse,
 					// counted across all comparisons. A column with a few stray texts is therefore
 					// still compared as numbers.
-					if (tryDouble == true)
+					if (tryDouble == true && itemToCompare != dummy)
 					{
 						try
 						{
@@ -387,7 +387,7 @@ namespace Ekonomi
 							
 						}
 					}
-					if (tryDate == true)
+					if (tryDate == true && itemToCompare != dummy)
 					{
 						try
 						{
@@ -922,7 +922,7 @@ namespace Ekonomi
 					
 					string strTempString = tempList[i];
 					
-					if (tryDouble == true)
+					if (tryDouble == true && itemToCompare != dummy)
 					{
 						try
 						{

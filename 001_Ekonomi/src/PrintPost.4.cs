@@ -334,7 +334,7 @@ namespace Ekonomi
                         // numbers. The decimal separator is normalised to strDecimal first. The
                         // result only switches the comparison mode; the value being compared is
                         // the normalised value1.
-                        if(tryDouble)
+                        if(tryDouble && value1 != emptyText)
                         {
                             try
                             {
@@ -355,7 +355,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if(tryDate)
+                        if(tryDate && value1 != emptyText)
                         {
                             try
                             {
@@ -876,7 +876,7 @@ namespace Ekonomi
                         
                         slotText = slotValue;
                         
-                        if(tryDouble)
+                        if(tryDouble && value1 != emptyText)
                         {
                             try
                             {

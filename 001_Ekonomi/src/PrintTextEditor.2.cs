@@ -284,7 +284,7 @@ namespace Ekonomi
                     // Numeric comparison stays on until the third failed parse. Failures are
                     // counted over all comparisons, not rows, and once off it stays off for the
                     // rest of the sort. The date check below works the same way.
-                    if (flag1 == true)
+                    if (flag1 == true && str3 != str2)
                     {
                         try
                         {
@@ -300,7 +300,7 @@ namespace Ekonomi
                             flag1 = num3 > 2 ? false : flag1;
                         }
                     }
-                    if (flag2 == true)
+                    if (flag2 == true && str3 != str2)
                     {
                         try
                         {
@@ -700,7 +700,7 @@ namespace Ekonomi
                                 str2 = items[index4];
                             }
                             string str4 = items[index4];
-                            if (flag1 == true)
+                            if (flag1 == true && str2 != str1)
                             {
                                 try
                                 {

@@ -317,7 +317,7 @@ namespace Ekonomi
 						// turned off for the rest of the sort. Dates get the same treatment below.
 						// The decimal separator in string1 is switched to strDecimal before the
 						// parse attempt.
-						if (tryDouble == true)
+						if (tryDouble == true && string1 != compareString)
 							{
 							try
 								{
@@ -344,7 +344,7 @@ namespace Ekonomi
 								}
 							}
 
-						if (tryDate == true)
+						if (tryDate == true && string1 != compareString)
 							{
 							try
 								{
@@ -921,7 +921,7 @@ namespace Ekonomi
 
 						var thisString = arrOwnerList[j];
 
-						if (tryDouble == true)
+						if (tryDouble == true && string1 != compareString)
 							{
 							try
 								{

@@ -279,7 +279,7 @@ namespace Ekonomi
 					string divider2 = tempItems[j].SubItems[indexColumn].Text;
 
 					// Check for "-"
-					if( doubleContinue == true )
+					if( doubleContinue == true  && string1 != divider)
 					{
 						try
 						{
@@ -304,7 +304,7 @@ namespace Ekonomi
 						}
 
 					}
-					if( dateContinue == true )
+					if( dateContinue == true  && string1 != divider)
 					{
 						try
 						{
@@ -760,7 +760,7 @@ namespace Ekonomi
 					string strString2Org = arrHelp[j];
 
 					// Check for "-"
-					if( boolContinue == true )
+					if( boolContinue == true  && string1 != strTrigger)
 					{
 						try
 						{

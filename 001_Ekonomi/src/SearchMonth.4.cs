@@ -249,8 +249,9 @@ public partial class SearchMonth : Form
                     string currentText = sortedItems[j].SubItems[(int)indexColumn].Text;
                     // Number and date detection stay on until parsing value1 has failed three
                     // times across all comparisons; after that the column compares as text. In
-                    // descending order value1 is the slot text, which can be the placeholder.
-                    if (tryDouble == true)
+                    // descending order value1 is the slot text, which is not parsed while it is
+                    // the placeholder.
+                    if (tryDouble == true && value1 != placeholder)
                     {
                         try
                         {
@@ -272,7 +273,7 @@ public partial class SearchMonth : Form
                             tryDouble = ((doubleFailures > 2) ? false : tryDouble);
                         }
                     }
-                    if (tryDate == true)
+                    if (tryDate == true && value1 != placeholder)
                     {
                         try
                         {
@@ -729,7 +730,7 @@ public partial class SearchMonth : Form
                         value2 = comboBox.Items[i].ToString();
                         value1 = sortedItems[j];
                     }
-                    if (tryDouble == true)
+                    if (tryDouble == true && value1 != placeholder)
                     {
                         try
                         {

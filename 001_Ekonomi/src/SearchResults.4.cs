@@ -297,7 +297,7 @@ namespace Ekonomi
                         // Number mode stays on until more than two parse attempts fail. A few bad
                         // cells keep it on, and CompareStrings then falls back to text for those
                         // pairs.
-                        if (tryDouble == true)
+                        if (tryDouble == true && strFirst != strFinal)
                         {
                             try
                             {
@@ -325,7 +325,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if (tryDate == true)
+                        if (tryDate == true && strFirst != strFinal)
                         {
                             try
                             {
@@ -863,7 +863,7 @@ namespace Ekonomi
                         }
                         strCompSecond = comboBoxFinal[k];
 
-                        if (tryDouble == true)
+                        if (tryDouble == true && strFirst != strFinal)
                         {
                             try
                             {

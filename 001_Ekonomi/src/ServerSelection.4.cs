@@ -279,10 +279,10 @@ namespace Ekonomi
 
                         string checkString = listViewItemSort[j].SubItems[(int)indexColumn].Text;
                         // A column is treated as numeric until more than two conversion failures
-                        // have been seen. Every comparison in the inner loop counts, including the
-                        // comparison against a placeholder, so a few failures are tolerated before
-                        // falling back to dates or text.
-                        if (firstRowIsDouble == true)
+                        // have been seen. Every comparison in the inner loop counts, but a
+                        // placeholder itself is never parsed, so a few failures are tolerated
+                        // before falling back to dates or text.
+                        if (firstRowIsDouble == true && string1 != strSpecial)
                         {
                             // Test if the column is Double
                             try
@@ -309,7 +309,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if (firstRowIsDate == true)
+                        if (firstRowIsDate == true && string1 != strSpecial)
                         {
                             // Test if the column is Date
                             try
@@ -781,7 +781,7 @@ namespace Ekonomi
                         }
 
                         string checkString = comboBoxItemSort[j];
-                        if (firstRowIsDouble == true)
+                        if (firstRowIsDouble == true && string1 != strSpecial)
                         {
                             // Test if the column is Double
                             try

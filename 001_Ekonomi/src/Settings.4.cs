@@ -305,7 +305,7 @@ namespace Ekonomi
 
 						// After three failed numeric parses, comparison stops treating values as
 						// numbers for the rest of the sort. Dates work the same way below.
-						if(tryDouble == true)
+						if(tryDouble == true && string1 != dummyString)
 						{
 							try
 							{
@@ -329,7 +329,7 @@ namespace Ekonomi
 							}
 						}
 						
-						if(tryDate == true)
+						if(tryDate == true && string1 != dummyString)
 						{
 							try
 							{
@@ -876,7 +876,7 @@ namespace Ekonomi
 						
 						string stringCompare = tempItems[i2];  // Get second string
 						
-						if(tryDouble == true)
+						if(tryDouble == true && string1 != dummyString)
 						{
 							try
 							{

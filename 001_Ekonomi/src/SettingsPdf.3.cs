@@ -263,7 +263,7 @@ namespace Ekonomi
                         // have failed to parse. After that the column compares as text. The
                         // decision is made while sorting, so rows already placed may have been
                         // ordered by a different rule.
-                        if (trydouble == true)
+                        if (trydouble == true && string1 != quest2)
                         {
                             try
                             {
@@ -286,7 +286,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if (trydate == true)
+                        if (trydate == true && string1 != quest2)
                         {
                             try
                             {
@@ -734,7 +734,7 @@ namespace Ekonomi
 
                         string compareString2 = Temp1[j];
 
-                        if (trydouble == true)
+                        if (trydouble == true && string1 != quest2)
                         {
                             try
                             {

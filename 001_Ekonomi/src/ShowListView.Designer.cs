@@ -217,7 +217,7 @@ namespace Ekonomi
                         str1 = items[counter2].SubItems[indexColumn].Text;
                     }
                     string str4 = items[counter2].SubItems[indexColumn].Text;
-                    if (bo2 == o)
+                    if (bo2 == o && str1 != str3)
                     {
                         try
                         {
@@ -231,7 +231,7 @@ namespace Ekonomi
                             bo2 = int1 <= 2 ? bo2 : false;
                         }
                     }
-                    if (bo3 == o)
+                    if (bo3 == o && str1 != str3)
                     {
                         try
                         {
@@ -559,7 +559,7 @@ namespace Ekonomi
                         str4 = items[counter2];
                         str2 = str4;
                     }
-                    if (bo2 == o)
+                    if (bo2 == o && str2 != str1)
                     {
                         try
                         {

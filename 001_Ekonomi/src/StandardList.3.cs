@@ -298,7 +298,7 @@ namespace Ekonomi
                     string txtEmpty = items2[j].SubItems[indexColumn].Text;
                     // Numeric comparison stays enabled until the third value fails to parse. After
                     // that, comparison falls back to dates or text for the rest of the sort.
-                    if (tryDouble2 == true)
+                    if (tryDouble2 == true && txt1 != txt)
                     {
                         try
                         {
@@ -321,7 +321,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == true)
+                    if (tryDate == true && txt1 != txt)
                     {
                         try
                         {
@@ -862,7 +862,7 @@ namespace Ekonomi
                         txt1 = txt2;
                     }
                     string txtEmpty = txt2;
-                    if (tryDouble2 == true)
+                    if (tryDouble2 == true && txt1 != txt)
                     {
                         try
                         {

@@ -429,7 +429,7 @@ namespace Ekonomi {
                     // Numeric comparison stays on until the third cell that fails to parse as a
                     // number. After that the rest of the sort compares those cells as text or
                     // dates.
-                    if (tryDouble == true) {  // Kollar om cellerna innehåller tal.
+                    if (tryDouble == true && string1 != dummyString) {  // Kollar om cellerna innehåller tal.
                         try {
                             // Only string1 is rewritten to the decimal separator in strDecimal.
                             // string4 goes to CompareStrings unchanged.
@@ -453,7 +453,7 @@ namespace Ekonomi {
 
                     // Date detection follows the same rule and is turned off after three cells
                     // that fail to parse as a date.
-                    if (tryDate == true) {  // Kollar om cellerna innehåller ett datum.
+                    if (tryDate == true && string1 != dummyString) {  // Kollar om cellerna innehåller ett datum.
                         try {
                             DateTime dateValue = Convert.ToDateTime(string1);
                         }
@@ -1028,7 +1028,7 @@ namespace Ekonomi {
 
                     string3 = tempArray[n2];
 
-                    if (tryDouble == true) {  // Kollar om cellerna innehåller tal.
+                    if (tryDouble == true && string1 != dummyString) {  // Kollar om cellerna innehåller tal.
                         try {
                             if (strDecimal == ".") {
                                 string1 = string1.Replace(",", ".");

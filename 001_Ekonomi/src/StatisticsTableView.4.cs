@@ -216,7 +216,7 @@ namespace Ekonomi
 						// A parse is attempted on every comparison. After the third failure,
 						// numeric (or date) comparison is switched off for the rest of this sort,
 						// and the remaining rows compare as text.
-						if(tryDouble == trueValue) {
+						if(tryDouble == trueValue && value1 != emptyMarker) {
 							try{
 								// Only value1 has its decimal separator normalised to strDecimal.
 								// value2 is passed to CompareStrings unchanged.
@@ -234,7 +234,7 @@ namespace Ekonomi
 								}
 							}
 						}
-						if(tryDate == trueValue) {
+						if(tryDate == trueValue && value1 != emptyMarker) {
 							try{
 								System.DateTime date = System.Convert.ToDateTime(value1);
 							}catch(System.Exception) {
@@ -604,7 +604,7 @@ namespace Ekonomi
 							currentSlot = sortedItems[target];
 							value1 = currentSlot;
 						}
-						if(tryDouble == trueValue) {
+						if(tryDouble == trueValue && value1 != emptyMarker) {
 							try{
 								if(this.strDecimal == ".") {
 									value1 = value1.Replace(",", ".");

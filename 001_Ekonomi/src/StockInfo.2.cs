@@ -307,7 +307,7 @@ namespace Ekonomi
 						// Numeric comparison stays on until three values fail to parse as numbers.
 						// The date check below works the same way. Only string1 has its decimal
 						// mark normalised to strDecimal.
-						if (tryNumDouble == true)
+						if (tryNumDouble == true && string1 != temp)
 						{
 							try
 							{
@@ -322,7 +322,7 @@ namespace Ekonomi
 							}
 						}
 
-						if (tryDateDouble == true)
+						if (tryDateDouble == true && string1 != temp)
 						{
 							try
 							{
@@ -780,7 +780,7 @@ namespace Ekonomi
 
                         string3 = arrItems[k];
 
-                        if (tryNumDouble == true)
+                        if (tryNumDouble == true && string1 != temp)
                         {
                             try
                             {

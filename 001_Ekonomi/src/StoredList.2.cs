@@ -347,7 +347,7 @@ namespace Ekonomi
                         // Number comparison stays on until three values fail to parse as numbers,
                         // and date comparison works the same way. After that, later rows are
                         // compared as text.
-                        if (tryDouble == true)
+                        if (tryDouble == true && strA != strForMax)
                         {
                             try
                             {
@@ -372,7 +372,7 @@ namespace Ekonomi
                             }
                         }
 
-                        if (tryDate == true)
+                        if (tryDate == true && strA != strForMax)
                         {
                             try
                             {
@@ -923,7 +923,7 @@ namespace Ekonomi
                         //Compare the current string to the ordered list it might be in.
                         compCheck = arrOrderedCbItems[j];
 
-                        if (tryDouble == true)
+                        if (tryDouble == true && strA != strForMax)
                         {
                             try
                             {

@@ -307,7 +307,7 @@ namespace Ekonomi
 						tempValue2 = tempList[counter2].SubItems[indexColumn].Text;
 
 						// Sista försök, konvertera till flyttal
-						if (bTryDouble == doIt)
+						if (bTryDouble == doIt && tempValue != "%&")
 						{
 							try
 							{
@@ -333,7 +333,7 @@ namespace Ekonomi
 						}
 
 						// Datum?
-						if (bTryDateTime == doIt)
+						if (bTryDateTime == doIt && tempValue != "%&")
 						{
 							try
 							{
@@ -850,7 +850,7 @@ namespace Ekonomi
 						tempValue2 = tempList[counter2];
 
 						// Sista försök, konvertera till flyttal
-						if (bTryDouble == doIt)
+						if (bTryDouble == doIt && tempValue != "%&")
 						{
 							try
 							{

@@ -308,7 +308,7 @@ namespace Ekonomi
                     // This probe only decides the comparison mode. The third value that fails to
                     // parse as a number switches numeric comparison off for the rest of the sort,
                     // so up to two odd cells are tolerated.
-                    if (useDouble == true)
+                    if (useDouble == true && str1 != strLVDescription)
                     {
                         try
                         {
@@ -325,7 +325,7 @@ namespace Ekonomi
                         }
                     }
 
-					if (useDate == true)
+					if (useDate == true && str1 != strLVDescription)
 					{
   						try
 						{
@@ -747,7 +747,7 @@ namespace Ekonomi
 
 					strComp = newItems[j];
 					
-					if (useDouble == true)
+					if (useDouble == true && str1 != strLVDescription)
 					{
 						try
 						{

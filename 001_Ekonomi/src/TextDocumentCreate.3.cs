@@ -313,7 +313,7 @@ namespace Ekonomi
                         // Numeric parsing is tried on each probed cell. After the third failure
                         // numeric comparison is switched off for the rest of the sort. Only
                         // strSpaces has its decimal separator adjusted to strDecimal.
-                        if (bTryDouble2 == true)
+                        if (bTryDouble2 == true && strSpaces != strSortSame)
                         {
                             try
                             {
@@ -335,7 +335,7 @@ namespace Ekonomi
                                 // If more than two tries to convert to double failed, than stop trying
                             }
                         }
-                        if (bTryDate2 == true)
+                        if (bTryDate2 == true && strSpaces != strSortSame)
                         {
                             try
                             {
@@ -855,7 +855,7 @@ namespace Ekonomi
                             strSpaces = strSortArrayItem;
                         }
 
-                        if (bTryDouble2 == true)
+                        if (bTryDouble2 == true && strSpaces != strSortSame)
                         {
                             try
                             {

@@ -306,7 +306,7 @@ namespace Ekonomi
 
                     // If all symbols had number format, we try to use doubles instead.
                     // If could not convert, we don't use double anymore.
-                    if (tryDouble == true) {
+                    if (tryDouble == true && firstItem != defaultItem) {
                         try
                         {
                             if (strDecimal == ".") {
@@ -324,7 +324,7 @@ namespace Ekonomi
                             tryDouble = checkNumberFormat > 2 ? false : tryDouble;
                             }
                         }
-                    if (tryDateTime == true)
+                    if (tryDateTime == true && firstItem != defaultItem)
                     {
                         try
                         {
@@ -738,7 +738,7 @@ namespace Ekonomi
 
                     // If all symbols had number format, we try to use doubles instead.
                     // If could not convert, we don't use double anymore.
-                    if (tryDouble == true) {
+                    if (tryDouble == true && firstItem != defaultItem) {
                         try
                         {
                             if (strDecimal == ".") {

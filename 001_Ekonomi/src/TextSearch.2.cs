@@ -277,7 +277,7 @@ namespace Ekonomi
                     }
                     string strDummyTest = itemArray[j].SubItems[indexColumn].Text;
 
-                    if (tryDouble == true)
+                    if (tryDouble == true && strTest != dummyTest)
                     {
                         // Only strTest is changed to the current decimal separator, and this
                         // changed text is also what gets compared. strArrayTest is left as it is,
@@ -311,7 +311,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == true)
+                    if (tryDate == true && strTest != dummyTest)
                     {
                         try
                         {
@@ -770,7 +770,7 @@ namespace Ekonomi
                     }
                     string strDummyTest = itemArray[j];
 
-                    if (tryDouble == true)
+                    if (tryDouble == true && strTest != dummyTest)
                     {
                         try
                         {

@@ -358,7 +358,7 @@ namespace Ekonomi
                     // Numeric comparison stays on until more than two values fail to parse, after
                     // which the whole sort falls back to text or date. The decision depends on the
                     // first rows seen.
-                    if (TryDouble == true)
+                    if (TryDouble == true && strFirst != strUncountable)
                     {
                         try
                         {
@@ -385,7 +385,7 @@ namespace Ekonomi
                     }
 
                     // Check if it's a date
-                    if (TryDate == true)
+                    if (TryDate == true && strFirst != strUncountable)
                     {
                         try
                         {
@@ -1017,7 +1017,7 @@ namespace Ekonomi
                     double TestDouble;
                     DateTime TestDate;
 
-                    if (checkTryDouble == true)
+                    if (checkTryDouble == true && strFirst != strUncountable)
                     {
                         try
                         {

@@ -338,7 +338,7 @@ namespace Ekonomi
             // Numeric comparison stays on until more than two values fail to parse, and the same
             // holds for dates below. A column with a few blanks or headers can still sort as
             // numbers.
-            if (isDouble == boolReturnValue)
+            if (isDouble == boolReturnValue && tempString != "%&")
             {
               try
               {
@@ -361,7 +361,7 @@ namespace Ekonomi
               }
             }
 
-            if (isDate == boolReturnValue)
+            if (isDate == boolReturnValue && tempString != "%&")
             {
               try
               {
@@ -863,7 +863,7 @@ namespace Ekonomi
 
             currentValue = comboBoxStrings[i2];
 
-            if (isDouble == boolReturnValue)
+            if (isDouble == boolReturnValue && tempString != emptyValue)
             {
               try
               {

@@ -367,7 +367,7 @@ namespace Ekonomi
                                                 // The decimal separator is normalised in str1 only,
                                                 // so the compare below sees the rewritten str1 and
                                                 // the raw str3.
-                                                if (tryDouble1 == bAscending)
+                                                if (tryDouble1 == bAscending && str1 != strReserved)
                                                 {
                                                         try
                                                         {
@@ -389,7 +389,7 @@ namespace Ekonomi
                                                         }
                                                 }
 
-                                                if (tryDate1 == bAscending)
+                                                if (tryDate1 == bAscending && str1 != strReserved)
                                                 {
                                                         try
                                                         {
@@ -935,7 +935,7 @@ namespace Ekonomi
 
                                                 str2 = lsvResult[loop2];
 
-                                                if (tryDouble1 == bAscending)
+                                                if (tryDouble1 == bAscending && str1 != strReserved)
                                                 {
                                                         try
                                                         {

@@ -339,7 +339,7 @@ namespace Ekonomi
                     // Numeric comparison stays on until more than two values fail to convert. Up
                     // to two non-numeric cells are tolerated, and CompareStrings falls back to
                     // text comparison for those.
-                    if (convertOK == true)
+                    if (convertOK == true && strToCheck != strCompare)
                     {
                         try
                         {
@@ -362,7 +362,7 @@ namespace Ekonomi
                             }
                         }
                     }
-                    if (convertOKdate == true)
+                    if (convertOKdate == true && strToCheck != strCompare)
                     {
                         try
                         {
@@ -946,7 +946,7 @@ namespace Ekonomi
                         strToCheck = comboBoxArray[j];
                     }
                     string strCheckedValue = comboBoxArray[j];
-                    if (convertOK == true)
+                    if (convertOK == true && strToCheck != strCompare)
                     {
                         try
                         {

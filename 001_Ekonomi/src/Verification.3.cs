@@ -320,7 +320,7 @@ namespace Ekonomi
 						// These parse attempts only probe the column type. After three failures
 						// numeric comparison is switched off for the rest of the sort, and date
 						// comparison likewise. Rows already placed keep their earlier ordering.
-						if (tryDouble == true)
+						if (tryDouble == true && strTmp != charSort)
 						{
 							try
 							{
@@ -341,7 +341,7 @@ namespace Ekonomi
 							}
 						}
 
-						if (tryDate == true)
+						if (tryDate == true && strTmp != charSort)
 						{
 							try
 							{
@@ -753,7 +753,7 @@ namespace Ekonomi
 							text = strTmp2;
 						}
 
-						if (tryDouble == true)
+						if (tryDouble == true && text != charSort)
 						{
 							try
 							{

@@ -299,7 +299,7 @@ namespace Ekonomi
                         }
                         string ifEmpty = tempArray[i2].SubItems[indexColumn].Text;
 
-                        if (tryDouble == true)
+                        if (tryDouble == true && string1 != decimalString)
                         {
                             try
                             {
@@ -324,7 +324,7 @@ namespace Ekonomi
                                 tryDouble = (counterDouble <= 2 ? tryDouble : false);
                             }
                         }
-                        if (tryDate == true)
+                        if (tryDate == true && string1 != decimalString)
                         {
                             try
                             {
@@ -856,7 +856,7 @@ namespace Ekonomi
                         }
                         string ifEmpty = tempArray[i2];
 
-                        if (tryDouble == true)
+                        if (tryDouble == true && string1 != decimalString)
                         {
                             try
                             {

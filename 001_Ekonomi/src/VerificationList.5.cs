@@ -333,7 +333,7 @@ namespace Ekonomi
 
                     // Number comparison is abandoned for the rest of the sort after three strings
                     // fail to parse; until then a failed pair falls back to string comparison.
-                    if (tryDouble == true)
+                    if (tryDouble == true && string1 != tempString)
                     {
                         try
                         {
@@ -361,7 +361,7 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == true)
+                    if (tryDate == true && string1 != tempString)
                     {
                         try
                         {
@@ -916,7 +916,7 @@ namespace Ekonomi
                     currentString = tempStrings[b];
 
 
-                    if (tryDouble == true)
+                    if (tryDouble == true && string1 != tempString)
                     {
                         try
                         {

@@ -252,7 +252,7 @@ namespace Ekonomi
                     // Numeric comparison stays on until the third value that fails to convert.
                     // From then on it stays off for the rest of the sort, so a few stray texts do
                     // not force a text sort on a numeric column.
-                    if (CompareAsDouble == true)
+                    if (CompareAsDouble == true && string1 != descendingCheck)
                     {
                         try
                         {
@@ -274,7 +274,7 @@ namespace Ekonomi
                             CompareAsDouble = ascendingForDoubleCounter <= 2 ? CompareAsDouble : false;
                         }
                     }
-                    if (CompareAsDate == true)
+                    if (CompareAsDate == true && string1 != descendingCheck)
                     {
                         try
                         {
@@ -709,7 +709,7 @@ namespace Ekonomi
                         string1 = items[j];
                     }
                     string string3 = items[j];
-                    if (CompareAsDouble == true)
+                    if (CompareAsDouble == true && string1 != descendingCheck)
                     {
                         try
                         {

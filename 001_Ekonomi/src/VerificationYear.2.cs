@@ -314,7 +314,7 @@ namespace Ekonomi
                         // third failed parse. The failures are counted across all comparisons, not
                         // per row. Before that point, text values may still be passed to
                         // CompareStrings with tryDouble set.
-                        if (tryDouble == true)
+                        if (tryDouble == true && intWinner != stringRemove)
                         {
                             try
                             {
@@ -337,7 +337,7 @@ namespace Ekonomi
                                 }
                             }
                         }
-                        if (tryDate == true)
+                        if (tryDate == true && intWinner != stringRemove)
                         {
                             try
                             {
@@ -906,7 +906,7 @@ namespace Ekonomi
                             intWinner = tempArray[i];
                         }
                         intCheck = tempArray[i];
-                        if (tryDouble == true)
+                        if (tryDouble == true && intWinner != stringRemove)
                         {
                             try
                             {

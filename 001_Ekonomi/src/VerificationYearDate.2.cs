@@ -329,7 +329,7 @@ namespace Ekonomi
 						// treated as numeric for the rest of the sort, and likewise for dates; the
 						// tests run on every comparison, so a few bad values early can switch the
 						// mode off.
-						if (tryDouble == true)
+						if (tryDouble == true && stringItem1 != "%&")
 						{                      
 							try 
 							{
@@ -357,7 +357,7 @@ namespace Ekonomi
 							}
 						}
 
-						if (tryDate == true)
+						if (tryDate == true && stringItem1 != "%&")
 						{
 							try
 							{
@@ -908,7 +908,7 @@ namespace Ekonomi
 						// Make substring
 						stringEmpty = strComboBoxItems[iIndex2];
 												
-						if (tryDouble == true)
+						if (tryDouble == true && stringItem1 != "%&")
 						{
 							try 
 							{
