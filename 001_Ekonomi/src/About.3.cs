@@ -304,16 +304,17 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // Only string1 is rewritten to the current decimal separator, and only
-                            // for this parse test. The compare below gets the rewritten string1
-                            // but an untouched string2.
+                            // Both string1 and string2 are rewritten to the current decimal separator,
+                            // for this parse test and for the compare below.
                             if (strDecimal == ".")
                             {
                                 string1 = string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 string1 = string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
                             }
                             double dTi = Convert.ToDouble(string1);
                         }
@@ -891,10 +892,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 string1 = string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 string1 = string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
                             }
                             double dTi = Convert.ToDouble(string1);
                         }

@@ -397,11 +397,13 @@ namespace Ekonomi
                                 if (this.strDecimal == ".")
                                 {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
                                 }
 
                                 if (this.strDecimal == ",")
                                 {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
                                 }
 
                                 double address = Convert.ToDouble(string1);
@@ -1080,11 +1082,13 @@ namespace Ekonomi
                                 if (this.strDecimal == ".")
                                 {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
                                 }
 
                                 if (this.strDecimal == ",")
                                 {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
                                 }
 
                                 double address = Convert.ToDouble(string1);

@@ -263,9 +263,11 @@ namespace Ekonomi {
 						try {
 							if (strDecimal == ".") {
 								string1 = string1.Replace(",", ".");
+								string2 = string2.Replace(",", ".");
 							}
 							if (strDecimal == ",") {
 								string1 = string1.Replace(".", ",");
+								string2 = string2.Replace(".", ",");
 							}
 							double d = Convert.ToDouble(string1);
 						} catch (Exception) {
@@ -671,9 +673,11 @@ namespace Ekonomi {
 						try {
 							if (strDecimal == ".") {
 								string1 = string1.Replace(",", ".");
+								string3 = string3.Replace(",", ".");
 							}
 							if (strDecimal == ",") {
 								string1 = string1.Replace(".", ",");
+								string3 = string3.Replace(".", ",");
 							}
 							double d = Convert.ToDouble(string1);
 						} catch (Exception) {

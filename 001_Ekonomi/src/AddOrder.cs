@@ -278,8 +278,8 @@ namespace Ekonomi
 					string slotText = sortedItems[k].SubItems[indexColumn].Text;
 					// Numeric and date comparison stay on until more than two values fail to
 					// parse. After that, the rest of the sort falls back to text comparison. Only
-					// firstText is tested, and it has the decimal separator normalised to
-					// strDecimal.
+					// firstText is tested; it and secondText have the decimal separator
+					// normalised to strDecimal.
 					if (tryDouble && firstText != placeholder)
 					{
 						try
@@ -287,10 +287,12 @@ namespace Ekonomi
 							if (this.strDecimal == ".")
 							{
 								firstText = firstText.Replace(",", ".");
+								secondText = secondText.Replace(",", ".");
 							}
 							if (this.strDecimal == ",")
 							{
 								firstText = firstText.Replace(".", ",");
+								secondText = secondText.Replace(".", ",");
 							}
 							Convert.ToDouble(firstText);
 						}
@@ -800,10 +802,12 @@ namespace Ekonomi
 							if (this.strDecimal == ".")
 							{
 								firstText = firstText.Replace(",", ".");
+								secondText = secondText.Replace(",", ".");
 							}
 							if (this.strDecimal == ",")
 							{
 								firstText = firstText.Replace(".", ",");
+								secondText = secondText.Replace(".", ",");
 							}
 							Convert.ToDouble(firstText);
 						}

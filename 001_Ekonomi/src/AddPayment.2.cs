@@ -269,9 +269,15 @@ namespace Ekonomi
 						try
 						{
 							if (strDecimal == ".")
+							{
 								string1 = string1.Replace(",", ".");
+								string2 = string2.Replace(",", ".");
+							}
 							if (strDecimal == ",")
+							{
 								string1 = string1.Replace(".", ",");
+								string2 = string2.Replace(".", ",");
+							}
 							Convert.ToDouble(string1);
 						}
 						catch (Exception)
@@ -745,9 +751,15 @@ namespace Ekonomi
 						try
 						{
 							if (strDecimal == ".")
+							{
 								string1 = string1.Replace(",", ".");
+								string2 = string2.Replace(",", ".");
+							}
 							if (strDecimal == ",")
+							{
 								string1 = string1.Replace(".", ",");
+								string2 = string2.Replace(".", ",");
+							}
 							Convert.ToDouble(string1);
 						}
 						catch (Exception)

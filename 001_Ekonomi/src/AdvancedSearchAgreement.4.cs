@@ -281,7 +281,7 @@ namespace Ekonomi
                         string text4 = array[k].SubItems[(int)indexColumn].Text;
                         // Numeric comparison is tried until more than two values fail to parse as
                         // a number. After that it stays off for the rest of the sort, and the same
-                        // applies to dates below. The decimal sign in the value is first changed
+                        // applies to dates below. The decimal sign in both values is first changed
                         // to strDecimal.
                         if (flag2 == flag && text2 != text)
                         {
@@ -290,10 +290,12 @@ namespace Ekonomi
                                 if (this.strDecimal == ".")
                                 {
                                     text2 = text2.Replace(",", ".");
+                                    text3 = text3.Replace(",", ".");
                                 }
                                 if (this.strDecimal == ",")
                                 {
                                     text2 = text2.Replace(".", ",");
+                                    text3 = text3.Replace(".", ",");
                                 }
                                 double num6 = Convert.ToDouble(text2);
                             }
@@ -788,10 +790,12 @@ namespace Ekonomi
                                 if (this.strDecimal == ".")
                                 {
                                     text2 = text2.Replace(",", ".");
+                                    text3 = text3.Replace(",", ".");
                                 }
                                 if (this.strDecimal == ",")
                                 {
                                     text2 = text2.Replace(".", ",");
+                                    text3 = text3.Replace(".", ",");
                                 }
                                 double num4 = Convert.ToDouble(text2);
                             }

@@ -300,12 +300,18 @@ namespace Ekonomi
                             try
                             {
                                 // The decimal separator is rewritten to match strDecimal before
-                                // parsing, so "1,5" and "1.5" parse alike. Only string1 is
-                                // rewritten, while string2 is compared as it stands.
+                                // parsing, so "1,5" and "1.5" parse alike, in string1 and in
+                                // string2, which the compare below gets.
                                 if (this.strDecimal == ".")
+                                {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
+                                }
                                 if (this.strDecimal == ",")
+                                {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
+                                }
                                 double a = Convert.ToDouble(string1);
                             }
                             catch (Exception)
@@ -722,9 +728,7 @@ namespace Ekonomi
                         }
                         else
                         {
-                            // For a descending sort the placed value becomes string1, so the
-                            // decimal separator rewrite below applies to it and not to the new
-                            // item.
+                            // For a descending sort the placed value becomes string1.
                             string2 = comboBox.Items[i].ToString();
                             sortString2 = comboItems[j];
                             string1 = sortString2;
@@ -735,9 +739,15 @@ namespace Ekonomi
                             try
                             {
                                 if (this.strDecimal == ".")
+                                {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
+                                }
                                 if (this.strDecimal == ",")
+                                {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
+                                }
 
                                 double a = Convert.ToDouble(string1);
                             }

@@ -303,10 +303,10 @@ namespace Ekonomi
                         //Check if we can convert to double...
                         try
                         {
-                            // Both separators are mapped to strDecimal only for this probe. The
-                            // values passed to CompareStrings keep their original text.
-                            if (strDecimal == ".") { str1 = str1.Replace(",", "."); }
-                            if (strDecimal == ",") { str1 = str1.Replace(".", ","); }
+                            // Both separators are mapped to strDecimal in str1 and str2, for this
+                            // probe and for CompareStrings.
+                            if (strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
+                            if (strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
 
                             double d = Convert.ToDouble(str1);
                         }
@@ -738,8 +738,8 @@ namespace Ekonomi
                         //Check if we can convert to double...
                         try
                         {
-                            if (strDecimal == ".") { str1 = str1.Replace(",", "."); }
-                            if (strDecimal == ",") { str1 = str1.Replace(".", ","); }
+                            if (strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
+                            if (strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
 
                             double d = Convert.ToDouble(str1);
                         }

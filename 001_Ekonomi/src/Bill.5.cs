@@ -287,10 +287,12 @@ namespace Ekonomi
 								if (this.strDecimal == ".")
 								{
 									str = str.Replace(",", ".");
+									value2 = value2.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									str = str.Replace(".", ",");
+									value2 = value2.Replace(".", ",");
 								}
 								double num6 = Convert.ToDouble(str);
 							}
@@ -788,10 +790,12 @@ namespace Ekonomi
 								if (this.strDecimal == ".")
 								{
 									text = text.Replace(",", ".");
+									text2 = text2.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									text = text.Replace(".", ",");
+									text2 = text2.Replace(".", ",");
 								}
 								double number = Convert.ToDouble(text);
 							}

@@ -291,16 +291,17 @@ namespace Ekonomi
 						{
 							try
 							{
-								// Only the current row's value is normalised to the configured
-								// decimal separator; the buffered value is passed to the
-								// comparison as it stands.
+								// The current row's value and the buffered value are both normalised
+								// to the configured decimal separator before the comparison.
 								if (this.strDecimal == ".")
 								{
 									left = left.Replace(",", ".");
+									right = right.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									left = left.Replace(".", ",");
+									right = right.Replace(".", ",");
 								}
 								double num7 = Convert.ToDouble(left);
 							}
@@ -780,10 +781,12 @@ namespace Ekonomi
 								if (this.strDecimal == ".")
 								{
 									left = left.Replace(",", ".");
+									right = right.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									left = left.Replace(".", ",");
+									right = right.Replace(".", ",");
 								}
 								double num7 = Convert.ToDouble(left);
 							}

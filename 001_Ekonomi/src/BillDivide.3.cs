@@ -295,14 +295,15 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // The decimal separator is normalised only for this parse check.
-                                // CompareStrings later gets str_n and str_o as they came, so the
-                                // separators can differ between the check and the comparison.
+                                // The decimal separator is normalised in str_n and str_o, for this
+                                // parse check and for CompareStrings.
                                 if(strDecimal == ".") {
                                     str_n = str_n.Replace(",", ".");
+                                    str_o = str_o.Replace(",", ".");
                                 }
                                 if(strDecimal == ",") {
                                     str_n = str_n.Replace(".", ",");
+                                    str_o = str_o.Replace(".", ",");
                                 }
                                 double double_n = Convert.ToDouble(str_n);
                             }
@@ -846,9 +847,11 @@ namespace Ekonomi
                             {
                                 if(strDecimal == ".") {
                                     str_n = str_n.Replace(",", ".");
+                                    str_o = str_o.Replace(",", ".");
                                 }
                                 if(strDecimal == ",") {
                                     str_n = str_n.Replace(".", ",");
+                                    str_o = str_o.Replace(".", ",");
                                 }
                                 double double_n = Convert.ToDouble(str_n);
                             }

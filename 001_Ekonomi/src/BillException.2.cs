@@ -489,16 +489,17 @@ namespace Ekonomi
                             // so mixed columns fall back to dates or text.
                             try
                             {
-                                // The separator is normalised to strDecimal, and the normalised
-                                // str1 is what CompareStrings receives below. str2 is not
-                                // normalised.
+                                // The separator is normalised to strDecimal in str1 and str2, which
+                                // CompareStrings receives below.
                                 if (strDecimal == ".")
                                 {
                                     str1 = str1.Replace(",", ".");
+                                    str2 = str2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     str1 = str1.Replace(".", ",");
+                                    str2 = str2.Replace(".", ",");
                                 } // End If
 
                                 doubleCheck = System.Convert.ToDouble(str1);
@@ -1236,10 +1237,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     str1 = str1.Replace(",", ".");
+                                    str2 = str2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     str1 = str1.Replace(".", ",");
+                                    str2 = str2.Replace(".", ",");
                                 } // End If
 
                                 doubleCheck = System.Convert.ToDouble(str1);

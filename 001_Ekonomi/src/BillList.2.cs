@@ -483,11 +483,13 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     s1 = s1.Replace(",", ".");
+                                    s3 = s3.Replace(",", ".");
                                 }
 
                                 if (strDecimal == ",")
                                 {
                                     s1 = s1.Replace(".", ",");
+                                    s3 = s3.Replace(".", ",");
                                 }
                                 double dd = Convert.ToDouble(s1);
                             }
@@ -1040,11 +1042,13 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     s1 = s1.Replace(",", ".");
+                                    s3 = s3.Replace(",", ".");
                                 }
 
                                 if (strDecimal == ",")
                                 {
                                     s1 = s1.Replace(".", ",");
+                                    s3 = s3.Replace(".", ",");
                                 }
                                 double dd = Convert.ToDouble(s1);
                             }

@@ -305,10 +305,12 @@ namespace Ekonomi
 							if (this.strDecimal == ".")
 							{
 								strA = strA.Replace(",", ".");
+								strB = strB.Replace(",", ".");
 							}
 							if (this.strDecimal == ",")
 							{
 								strA = strA.Replace(".", ",");
+								strB = strB.Replace(".", ",");
 							}
 							double num9 = Convert.ToDouble(strA);
 						}
@@ -800,10 +802,12 @@ namespace Ekonomi
 								if (this.strDecimal == ".")
 								{
 									strA = strA.Replace(",", ".");
+									strB = strB.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									strA = strA.Replace(".", ",");
+									strB = strB.Replace(".", ",");
 								}
 								double num4 = Convert.ToDouble(strA);
 							}

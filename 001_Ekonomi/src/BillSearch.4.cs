@@ -288,16 +288,22 @@ namespace Ekonomi
 
                         // Numeric comparison stays on until a third value fails to parse, and
                         // after that the sort falls back to date or text comparison for the rest.
-                        // Only str1 is probed, and only str1 gets its decimal separator normalised
-                        // to strDecimal.
+                        // Only str1 is probed; str1 and str2 get their decimal separator
+                        // normalised to strDecimal.
                         if (tryDouble == true && str1 != empty)
                         {
                             try
                             {
                                 if (strDecimal == ".")
+                                {
                                     str1 = str1.Replace(",", ".");
+                                    str2 = str2.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     str1 = str1.Replace(".", ",");
+                                    str2 = str2.Replace(".", ",");
+                                }
                                 double i = Convert.ToDouble(str1);
                             }
                             catch (Exception)
@@ -761,9 +767,15 @@ namespace Ekonomi
                             try
                             {
                                 if (strDecimal == ".")
+                                {
                                     str1 = str1.Replace(",", ".");
+                                    str2 = str2.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     str1 = str1.Replace(".", ",");
+                                    str2 = str2.Replace(".", ",");
+                                }
                                 double i = Convert.ToDouble(str1);
                             }
                             catch (Exception)

@@ -341,11 +341,17 @@ private void SortListView(ListView listView, short indexColumn, bool ascending)
 	try
 	{
 	  // The other separator is converted to strDecimal so that both "1,5" and "1.5" parse as
-	  // numbers. This rewritten value is also the one passed to CompareStrings.
+	  // numbers. The rewritten values are the ones passed to CompareStrings.
 	  if (strDecimal == ".")
+	  {
 	     thisValue = thisValue.Replace(",", ".");
+	     strCompareTo = strCompareTo.Replace(",", ".");
+	  }
 	  if (strDecimal == ",")
+	  {
 	     thisValue = thisValue.Replace(".", ",");
+	     strCompareTo = strCompareTo.Replace(".", ",");
+	  }
 	  System.Convert.ToDouble(thisValue);
 	}
 	catch (System.Exception err)
@@ -876,9 +882,15 @@ private void SortComboBox(ComboBox comboBox, [System.Runtime.InteropServices.Mar
 	try
 	{
 	  if (strDecimal == ".")
+	  {
 	     thisValue = thisValue.Replace(",", ".");
+	     strCompareTo = strCompareTo.Replace(",", ".");
+	  }
 	  if (strDecimal == ",")
+	  {
 	     thisValue = thisValue.Replace(".", ",");
+	     strCompareTo = strCompareTo.Replace(".", ",");
+	  }
 	  System.Convert.ToDouble(thisValue);
 	}
 	catch (System.Exception err)

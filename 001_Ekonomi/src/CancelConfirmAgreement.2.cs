@@ -301,16 +301,18 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // Normalises the value to the local decimal separator before
-                                // parsing, so "1.5" and "1,5" both parse. Only x is normalised,
-                                // and the actual comparison below uses the unnormalised strings.
+                                // Normalises both values to the local decimal separator before
+                                // parsing, so "1.5" and "1,5" both parse, and the comparison
+                                // below uses the normalised strings.
                                 if (strDecimal == ".")
                                 {
                                     x = x.Replace(",", ".");
+                                    y = y.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     x = x.Replace(".", ",");
+                                    y = y.Replace(".", ",");
                                 }
                                 double.Parse(x);
                             }
@@ -818,10 +820,12 @@ namespace Ekonomi
                                 if (this.strDecimal == ".")
                                 {
                                     str3 = str3.Replace(",", ".");
+                                    str4 = str4.Replace(",", ".");
                                 }
                                 if (this.strDecimal == ",")
                                 {
                                     str3 = str3.Replace(".", ",");
+                                    str4 = str4.Replace(".", ",");
                                 }
                                 double.Parse(str3);
                             }

@@ -317,15 +317,17 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // Only the value being tested is normalized to the current decimal
-                            // separator. The compared strings themselves are passed as they are.
+                            // Both compared strings are normalized to the current decimal
+                            // separator.
                             if (strDecimal == ".")
                             {
                                 listItem1 = listItem1.Replace(",", ".");
+                                listItem2 = listItem2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 listItem1 = listItem1.Replace(".", ",");
+                                listItem2 = listItem2.Replace(".", ",");
                             }
                             double number = Convert.ToDouble(listItem1);
                         }
@@ -914,10 +916,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 listItem1 = listItem1.Replace(",", ".");
+                                listItem2 = listItem2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 listItem1 = listItem1.Replace(".", ",");
+                                listItem2 = listItem2.Replace(".", ",");
                             }
                             double number = Convert.ToDouble(listItem1);
                         }

@@ -295,10 +295,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 item = item.Replace(",", ".");
+                                compareItem = compareItem.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 item = item.Replace(".", ",");
+                                compareItem = compareItem.Replace(".", ",");
                             }
                             double amount1 = Convert.ToDouble(item);
                         }
@@ -856,10 +858,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 item = item.Replace(",", ".");
+                                compareItem = compareItem.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 item = item.Replace(".", ",");
+                                compareItem = compareItem.Replace(".", ",");
                             }
                             double amount1 = Convert.ToDouble(item);
                         }

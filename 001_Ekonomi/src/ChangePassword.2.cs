@@ -253,13 +253,19 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // Decimal separators are made to match strDecimal before parsing. Only
-                            // Value2 is normalized, and CompareStrings is handed the normalized
-                            // Value2 together with the raw Value3.
+                            // Decimal separators are made to match strDecimal before parsing.
+                            // Value2 and Value3 are both normalized before CompareStrings gets
+                            // them.
                             if (strDecimal == ".")
+                            {
                                 Value2 = Value2.Replace(",", ".");
+                                Value3 = Value3.Replace(",", ".");
+                            }
                             if (strDecimal == ",")
+                            {
                                 Value2 = Value2.Replace(".", ",");
+                                Value3 = Value3.Replace(".", ",");
+                            }
                             double num4 = Convert.ToDouble(Value2);
                         }
                         catch (Exception ex)
@@ -640,9 +646,15 @@ namespace Ekonomi
                         try
                         {
                             if (this.strDecimal == ".")
+                            {
                                 Value2 = Value2.Replace(",", ".");
+                                Value3 = Value3.Replace(",", ".");
+                            }
                             if (this.strDecimal == ",")
+                            {
                                 Value2 = Value2.Replace(".", ",");
+                                Value3 = Value3.Replace(".", ",");
+                            }
                             double num2 = Convert.ToDouble(Value2);
                         }
                         catch (Exception ex)

@@ -797,10 +797,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     text2 = text2.Replace(",", ".");
+                                    text3 = text3.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     text2 = text2.Replace(".", ",");
+                                    text3 = text3.Replace(".", ",");
                                 }
                                 double num10 = Convert.ToDouble(text2);
                             }

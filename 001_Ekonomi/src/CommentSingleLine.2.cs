@@ -348,15 +348,17 @@ namespace Ekonomi
                         try
                         {
                             // Both '.' and ',' are changed to the decimal separator set in
-                            // strDecimal before parsing. Only text1 is changed this way, and the
-                            // changed text is also what gets compared below.
+                            // strDecimal before parsing, in text1 and text2, and the changed
+                            // texts are what gets compared below.
                             if (strDecimal == ".")
                             {
                                 text1 = text1.Replace(",", ".");
+                                text2 = text2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 text1 = text1.Replace(".", ",");
+                                text2 = text2.Replace(".", ",");
                             }
                             double doubleValue = Convert.ToDouble(text1);
                         }
@@ -978,10 +980,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 text1 = text1.Replace(",", ".");
+                                text2 = text2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 text1 = text1.Replace(".", ",");
+                                text2 = text2.Replace(".", ",");
                             }
                             double doubleValue = Convert.ToDouble(text1);
                         }

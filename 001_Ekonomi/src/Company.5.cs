@@ -311,8 +311,8 @@ namespace Ekonomi
 							left = sortedItems[target].SubItems[(int)indexColumn].Text;
 						}
 						string current = sortedItems[target].SubItems[(int)indexColumn].Text;
-						// Only the probe value has its decimal separator normalised;
-						// CompareStrings receives the same left text.
+						// The left and the right text have their decimal separator
+						// normalised; CompareStrings receives both.
 						if (tryDouble == trueValue && left != emptyMark)
 						{
 							try
@@ -320,10 +320,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									left = left.Replace(",", ".");
+									right = right.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									left = left.Replace(".", ",");
+									right = right.Replace(".", ",");
 								}
 								System.Convert.ToDouble(left);
 							}
@@ -859,10 +861,12 @@ namespace Ekonomi
 							if (strDecimal == ".")
 							{
 								left = left.Replace(",", ".");
+								right = right.Replace(",", ".");
 							}
 							if (strDecimal == ",")
 							{
 								left = left.Replace(".", ",");
+								right = right.Replace(".", ",");
 							}
 							System.Convert.ToDouble(left);
 						}

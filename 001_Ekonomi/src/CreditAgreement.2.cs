@@ -376,15 +376,17 @@ namespace Ekonomi
               {
                 try
                 {
-                  // The separator is normalized to strDecimal before the parse probe. The copy
-                  // passed to CompareStrings keeps this normalization.
+                  // The separator is normalized to strDecimal before the parse probe. The copies
+                  // passed to CompareStrings keep this normalization.
                   if (strDecimal == ".")
                   {
                     str1 = str1.Replace(",", ".");
+                    str2 = str2.Replace(",", ".");
                   }
                   if (strDecimal == ",")
                   {
                     str1 = str1.Replace(".", ",");
+                    str2 = str2.Replace(".", ",");
                   }
                   double dummy1 = Convert.ToDouble(str1);
                 }
@@ -979,10 +981,12 @@ namespace Ekonomi
                   if (strDecimal == ".")
                   {
                     str1 = str1.Replace(",", ".");
+                    str3 = str3.Replace(",", ".");
                   }
                   if (strDecimal == ",")
                   {
                     str1 = str1.Replace(".", ",");
+                    str3 = str3.Replace(".", ",");
                   }
                   double dummy1 = Convert.ToDouble(str1);
                 }

@@ -297,15 +297,17 @@ namespace Ekonomi
               {
                 try
                 {
-                  // The decimal separator is normalised only in string1 and only for this parse
-                  // test. string2 and the later comparison use the text as it stands.
+                  // The decimal separator is normalised in string1 and string2, for this parse
+                  // test and for the later comparison.
                   if (strDecimal == ".")
                   {
                     string1 = string1.Replace(",", ".");
+                    string2 = string2.Replace(",", ".");
                   }
                   if (strDecimal == ",")
                   {
                     string1 = string1.Replace(".", ",");
+                    string2 = string2.Replace(".", ",");
                   }
                   double value = System.Convert.ToDouble(string1);
                 }
@@ -863,10 +865,12 @@ namespace Ekonomi
                   if (strDecimal == ".")
                   {
                     string1 = string1.Replace(",", ".");
+                    string2 = string2.Replace(",", ".");
                   }
                   if (strDecimal == ",")
                   {
                     string1 = string1.Replace(".", ",");
+                    string2 = string2.Replace(".", ",");
                   }
                   double value = System.Convert.ToDouble(string1);
                 }

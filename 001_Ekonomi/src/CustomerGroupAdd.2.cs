@@ -410,10 +410,12 @@ namespace Ekonomi
                             if(strDecimal == ".")
                             {
                                 string1=string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
                             }
                             if(strDecimal == ",")
                             {
                                 string1=string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
                             }
 
                             System.Convert.ToDouble(string1);
@@ -1057,10 +1059,12 @@ namespace Ekonomi
                             if(strDecimal == ".")
                             {
                                 string1=string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
                             }
                             if(strDecimal == ",")
                             {
                                 string1=string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
                             }
                             System.Convert.ToDouble(string1);
                         }

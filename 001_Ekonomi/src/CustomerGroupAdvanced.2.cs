@@ -340,16 +340,18 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // Only string1 has its decimal separator changed to match strDecimal
-                            // before parsing.
+                            // string1 and string2 have their decimal separator changed to match
+                            // strDecimal before parsing.
                             if (strDecimal == ".")
                             {
                                 string1 = string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
                             }
 
                             if (strDecimal == ",")
                             {
                                 string1 = string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
                             }
 
                             double number = Convert.ToDouble(string1);
@@ -938,11 +940,13 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 string1 = string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
                             }
 
                             if (strDecimal == ",")
                             {
                                 string1 = string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
                             }
 
                             double number = Convert.ToDouble(string1);

@@ -196,15 +196,17 @@ namespace Ekonomi
                     if (tryDouble == true && text1 != newText)
                     {
 
-                        // The decimal separator is changed only in the value used for parse
+                        // The decimal separator is changed only in the values used for parse
                         // testing and comparison; the row is copied with its own text.
                         if (strDecimal == ".")
                         {
                             text1 = text1.Replace(",", ".");
+                            text2 = text2.Replace(",", ".");
                         }
                         if (strDecimal == ",")
                         {
                             text1 = text1.Replace(".", ",");
+                            text2 = text2.Replace(".", ",");
                         }
                         try
                         {
@@ -559,10 +561,12 @@ namespace Ekonomi
                         if (strDecimal == ".")
                         {
                             text1 = text1.Replace(",", ".");
+                            text2 = text2.Replace(",", ".");
                         }
                         if (strDecimal == ",")
                         {
                             text1 = text1.Replace(".", ",");
+                            text2 = text2.Replace(".", ",");
                         }
                         try
                         {

@@ -298,10 +298,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     str1 = str1.Replace(",", ".");
+                                    temp2 = temp2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     str1 = str1.Replace(".", ",");
+                                    temp2 = temp2.Replace(".", ",");
                                 }
                                 double replaceValue = Convert.ToDouble(str1);
                             }
@@ -873,10 +875,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     str1 = str1.Replace(",", ".");
+                                    temp2 = temp2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     str1 = str1.Replace(".", ",");
+                                    temp2 = temp2.Replace(".", ",");
                                 }
                                 double replaceValue = Convert.ToDouble(str1);
                             }

@@ -278,16 +278,17 @@ namespace Ekonomi
 						{
 							try
 							{
-								// Decimal separators are changed to match strDecimal only for this
-								// parse test. CompareStrings later receives the unconverted
-								// values.
+								// Decimal separators are changed to match strDecimal in both values,
+								// for this parse test and for CompareStrings.
 								if (strDecimal == ".")
 								{
 									value1 = value1.Replace(",", ".");
+									value2 = value2.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									value1 = value1.Replace(".", ",");
+									value2 = value2.Replace(".", ",");
 								}
 								Convert.ToDouble(value1);
 							}
@@ -783,10 +784,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									value1 = value1.Replace(",", ".");
+									value2 = value2.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									value1 = value1.Replace(".", ",");
+									value2 = value2.Replace(".", ",");
 								}
 								Convert.ToDouble(value1);
 							}

@@ -249,13 +249,15 @@ namespace Ekonomi {
                         // Test if the column is a double (a number)
                         if ((tryDouble == true) && tempString1 != "%&") {
                             try {
-                                // Decimal separators are normalised to strDecimal only for this
-                                // probe. CompareStrings later parses the original text.
+                                // Decimal separators are normalised to strDecimal in both values, for
+                                // this probe and for CompareStrings.
                                 if ((strDecimal == ".")) {
                                     tempString1 = tempString1.Replace(",", ".");
+                                    tempString2 = tempString2.Replace(",", ".");
                                 }
                                 if ((strDecimal == ",")) {
                                     tempString1 = tempString1.Replace(".", ",");
+                                    tempString2 = tempString2.Replace(".", ",");
                                 }
                                 double tempDouble = Convert.ToDouble(tempString1);
                             }
@@ -704,9 +706,11 @@ namespace Ekonomi {
                             try {
                                 if ((strDecimal == ".")) {
                                     first = first.Replace(",", ".");
+                                    second = second.Replace(",", ".");
                                 }
                                 if ((strDecimal == ",")) {
                                     first = first.Replace(".", ",");
+                                    second = second.Replace(".", ",");
                                 }
                                 double tempDouble = Convert.ToDouble(first);
                             }

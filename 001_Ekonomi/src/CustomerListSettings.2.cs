@@ -330,12 +330,17 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // Only string1 is normalised to the current decimal separator. string2
-                            // comes from the already placed copies as they were stored.
+                            // string1 and string2 are normalised to the current decimal separator.
                             if (strDecimal == ".")
+                            {
                                 string1 = string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
+                            }
                             if (strDecimal == ",")
+                            {
                                 string1 = string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
+                            }
 
                             Convert.ToDouble(string1);
                         }
@@ -894,9 +899,15 @@ namespace Ekonomi
                             try
                             {
                                 if (strDecimal == ".")
+                                {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
+                                }
 
                                 Convert.ToDouble(string1);
                             }

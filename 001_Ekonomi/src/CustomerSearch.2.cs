@@ -320,15 +320,17 @@ namespace Ekonomi
                         try
                         {
                             // Before the numeric trial parse, the separator is made to match
-                            // strDecimal. Only value1 is changed, and only for that trial;
-                            // CompareStrings still gets the changed value1 but the raw value2.
+                            // strDecimal, in value1 and value2; CompareStrings gets both
+                            // changed.
                             if (this.strDecimal == ".")
                             {
                                 value1 = value1.Replace(",", ".");
+                                value2 = value2.Replace(",", ".");
                             }
                             if (this.strDecimal == ",")
                             {
                                 value1 = value1.Replace(".", ",");
+                                value2 = value2.Replace(".", ",");
                             }
                             double dblTmp = System.Convert.ToDouble(value1);
                         }
@@ -902,10 +904,12 @@ namespace Ekonomi
                             if (this.strDecimal == ".")
                             {
                                 value1 = value1.Replace(",", ".");
+                                value2 = value2.Replace(",", ".");
                             }
                             if (this.strDecimal == ",")
                             {
                                 value1 = value1.Replace(".", ",");
+                                value2 = value2.Replace(".", ",");
                             }
                             double dblTmp = System.Convert.ToDouble(value1);
                         }

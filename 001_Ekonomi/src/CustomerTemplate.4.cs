@@ -304,11 +304,10 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // Only str1 is normalised to the current decimal separator before
-                                // the trial parse. This trial does not change str1 for the compare
-                                // below.
-                                if (strDecimal == ".") { str1 = str1.Replace(",", "."); }
-                                if (strDecimal == ",") { str1 = str1.Replace(".", ","); }
+                                // str1 and str2 are normalised to the current decimal separator before
+                                // the trial parse and the compare below.
+                                if (strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
+                                if (strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
                                 double val = Convert.ToDouble(str1);
                             }
                             catch (Exception)
@@ -867,8 +866,8 @@ namespace Ekonomi
                         {
                             try
                             {
-                                if (strDecimal == ".") { str1 = str1.Replace(",", "."); }
-                                if (strDecimal == ",") { str1 = str1.Replace(".", ","); }
+                                if (strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
+                                if (strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
                                 double val = Convert.ToDouble(str1);
                             }
                             catch (Exception)

@@ -298,14 +298,16 @@ namespace Ekonomi
 							try
 							{
 								// The probe swaps the decimal separator to match strDecimal.
-								// CompareStrings gets the swapped text2 but the unswapped text3.
+								// CompareStrings gets text2 and text3 both swapped.
 								if (strDecimal == ".")
 								{
 									text2 = text2.Replace(",", ".");
+									text3 = text3.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									text2 = text2.Replace(".", ",");
+									text3 = text3.Replace(".", ",");
 								}
 								double num10 = Convert.ToDouble(text2);
 							}
@@ -820,10 +822,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									text2 = text2.Replace(",", ".");
+									text3 = text3.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									text2 = text2.Replace(".", ",");
+									text3 = text3.Replace(".", ",");
 								}
 								double num8 = Convert.ToDouble(text2);
 							}

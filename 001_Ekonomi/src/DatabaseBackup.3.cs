@@ -240,16 +240,17 @@ namespace Ekonomi
 						{
 							try
 							{
-								// A value is normalised to the current decimal separator only for
-								// this parse test. The unaltered text is the one that gets
-								// compared.
+								// Both values are normalised to the current decimal separator, for
+								// this parse test and for the comparison.
 								if (this.strDecimal == ".")
 								{
 									text2 = text2.Replace(",", ".");
+									text3 = text3.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									text2 = text2.Replace(".", ",");
+									text3 = text3.Replace(".", ",");
 								}
 								double.Parse(text2);
 							}
@@ -723,10 +724,12 @@ namespace Ekonomi
 								if (this.strDecimal == ".")
 								{
 									text2 = text2.Replace(",", ".");
+									text3 = text3.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									text2 = text2.Replace(".", ",");
+									text3 = text3.Replace(".", ",");
 								}
 								double.Parse(text2);
 							}

@@ -313,11 +313,11 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // The normalised text stays in selectedItem1 and is passed on to
-                            // CompareStrings, so "1,5" and "1.5" compare alike under the current
-                            // decimal separator.
-                            if (strDecimal == ".") selectedItem1 = selectedItem1.Replace(",", ".");
-                            if (strDecimal == ",") selectedItem1 = selectedItem1.Replace(".", ",");
+                            // The normalised texts stay in selectedItem1 and selectedItem2 and are
+                            // passed on to CompareStrings, so "1,5" and "1.5" compare alike under the
+                            // current decimal separator.
+                            if (strDecimal == ".") { selectedItem1 = selectedItem1.Replace(",", "."); selectedItem2 = selectedItem2.Replace(",", "."); }
+                            if (strDecimal == ",") { selectedItem1 = selectedItem1.Replace(".", ","); selectedItem2 = selectedItem2.Replace(".", ","); }
                             double doubleValue = Convert.ToDouble(selectedItem1);
                         }
                         catch (Exception)
@@ -796,8 +796,8 @@ namespace Ekonomi
                         try
                         {
                             // two different double representations
-                            if (strDecimal == ".") selectedItem1 = selectedItem1.Replace(",", ".");
-                            if (strDecimal == ",") selectedItem1 = selectedItem1.Replace(".", ",");
+                            if (strDecimal == ".") { selectedItem1 = selectedItem1.Replace(",", "."); selectedItem2 = selectedItem2.Replace(",", "."); }
+                            if (strDecimal == ",") { selectedItem1 = selectedItem1.Replace(".", ","); selectedItem2 = selectedItem2.Replace(".", ","); }
                             double doubleValue = Convert.ToDouble(selectedItem1);
                         }
                         catch (Exception)

@@ -292,9 +292,15 @@ using System.Windows.Forms;
               try
               {
                 if (this.strDecimal == ".")
+                {
                   text1 = text1.Replace(",", ".");
+                  text2 = text2.Replace(",", ".");
+                }
                 if (this.strDecimal == ",")
+                {
                   text1 = text1.Replace(".", ",");
+                  text2 = text2.Replace(".", ",");
+                }
                 double number = Convert.ToDouble(text1);
               }
               catch (System.Exception)
@@ -699,9 +705,15 @@ using System.Windows.Forms;
               try
               {
                 if (this.strDecimal == ".")
+                {
                   text1 = text1.Replace(",", ".");
+                  text2 = text2.Replace(",", ".");
+                }
                 if (this.strDecimal == ",")
+                {
                   text1 = text1.Replace(".", ",");
+                  text2 = text2.Replace(".", ",");
+                }
                 double number = Convert.ToDouble(text1);
               }
               catch (System.Exception)

@@ -316,11 +316,11 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // Only the copy used for the parse test and the compare is normalized
-                            // to the current decimal separator. The stored cell text keeps its
-                            // original form.
-                            if (strDecimal == ".") s1 = s1.Replace(",", ".");
-                            if (strDecimal == ",") s1 = s1.Replace(".", ",");
+                            // Only the copies used for the parse test and the compare are
+                            // normalized to the current decimal separator. The stored cell text
+                            // keeps its original form.
+                            if (strDecimal == ".") { s1 = s1.Replace(",", "."); s0 = s0.Replace(",", "."); }
+                            if (strDecimal == ",") { s1 = s1.Replace(".", ","); s0 = s0.Replace(".", ","); }
                             double d = System.Convert.ToDouble(s1);
                         }
                         catch
@@ -850,8 +850,8 @@ namespace Ekonomi
                     {
                         try
                         {
-                            if (strDecimal == ".") s1 = s1.Replace(",", ".");
-                            if (strDecimal == ",") s1 = s1.Replace(".", ",");
+                            if (strDecimal == ".") { s1 = s1.Replace(",", "."); s00 = s00.Replace(",", "."); }
+                            if (strDecimal == ",") { s1 = s1.Replace(".", ","); s00 = s00.Replace(".", ","); }
                             double d = System.Convert.ToDouble(s1);
                         }
                         catch

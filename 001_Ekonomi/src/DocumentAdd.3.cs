@@ -381,16 +381,18 @@ namespace Ekonomi
 
                             try
                             {
-                                // Only strFirst is normalised to the current decimal separator.
-                                // strSecond is passed to CompareStrings unchanged.
+                                // strFirst and strSecond are normalised to the current decimal
+                                // separator.
                                 if (this.strDecimal == ".")
                                 {
                                     strFirst = strFirst.Replace(",", ".");
+                                    strSecond = strSecond.Replace(",", ".");
                                 }
 
                                 if (this.strDecimal == ",")
                                 {
                                     strFirst = strFirst.Replace(".", ",");
+                                    strSecond = strSecond.Replace(".", ",");
                                 }
 
                                 double strTest = System.Convert.ToDouble(strFirst);
@@ -1042,11 +1044,13 @@ namespace Ekonomi
                                 if (this.strDecimal == ".")
                                 {
                                     strFirst = strFirst.Replace(",", ".");
+                                    strSecond = strSecond.Replace(",", ".");
                                 }
 
                                 if (this.strDecimal == ",")
                                 {
                                     strFirst = strFirst.Replace(".", ",");
+                                    strSecond = strSecond.Replace(".", ",");
                                 }
 
                                 double strTest = Convert.ToDouble(strFirst);

@@ -285,8 +285,8 @@ namespace Ekonomi
                         string text3 = listTemp[num4].SubItems[(int)indexColumn].Text;
                         // Numeric and date comparison stay on until more than two values fail to
                         // parse. After that they stay off for the rest of the sort, so mixed
-                        // columns fall back to text ordering. Only the first operand is normalised
-                        // to the decimal separator in strDecimal.
+                        // columns fall back to text ordering. Both operands are normalised to the
+                        // decimal separator in strDecimal.
                         if (tryDouble == true && text != strTest)
                         {
                             try
@@ -294,10 +294,12 @@ namespace Ekonomi
                                 if (this.strDecimal == ".")
                                 {
                                     text = text.Replace(",", ".");
+                                    text2 = text2.Replace(",", ".");
                                 }
                                 if (this.strDecimal == ",")
                                 {
                                     text = text.Replace(".", ",");
+                                    text2 = text2.Replace(".", ",");
                                 }
                                 double tryTest = Convert.ToDouble(text);
                             }
@@ -813,10 +815,12 @@ namespace Ekonomi
                                 if (this.strDecimal == ".")
                                 {
                                     text = text.Replace(",", ".");
+                                    value = value.Replace(",", ".");
                                 }
                                 if (this.strDecimal == ",")
                                 {
                                     text = text.Replace(".", ",");
+                                    value = value.Replace(".", ",");
                                 }
                                 Convert.ToDouble(text);
                             }

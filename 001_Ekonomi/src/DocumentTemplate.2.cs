@@ -281,15 +281,17 @@ namespace Ekonomi
 						{
 							try
 							{
-								// Only value1 has its decimal separator normalised to the setting
-								// in strDecimal.
+								// value1 and value2 have their decimal separator normalised to the
+								// setting in strDecimal.
 								if (strDecimal == ".")
 								{
 									value1 = value1.Replace(",", ".");
+									value2 = value2.Replace(",", ".");
 								}
 								else if (strDecimal == ",")
 								{
 									value1 = value1.Replace(".", ",");
+									value2 = value2.Replace(".", ",");
 								}
 								Convert.ToDouble(value1);
 							}
@@ -790,10 +792,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									value1 = value1.Replace(",", ".");
+									value2 = value2.Replace(",", ".");
 								}
 								else if (strDecimal == ",")
 								{
 									value1 = value1.Replace(".", ",");
+									value2 = value2.Replace(".", ",");
 								}
 								Convert.ToDouble(value1);
 							}

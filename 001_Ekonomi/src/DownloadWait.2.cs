@@ -338,11 +338,17 @@ namespace Ekonomi
                             {
                                 // The decimal separator is brought in line with strDecimal before
                                 // parsing, so that "1,5" and "1.5" both parse under the current
-                                // setting. This is done only for the first operand.
+                                // setting. This is done for both operands.
                                 if (strDecimal == ".")
+                                {
                                     tempString1 = tempString1.Replace(",", ".");
+                                    tempString2 = tempString2.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     tempString1 = tempString1.Replace(".", ",");
+                                    tempString2 = tempString2.Replace(".", ",");
+                                }
 
                                 double doubleTest = Convert.ToDouble(tempString1);
                             }
@@ -868,9 +874,15 @@ namespace Ekonomi
                             try
                             {
                                 if (strDecimal == ".")
+                                {
                                     tempString1 = tempString1.Replace(",", ".");
+                                    tempString2 = tempString2.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     tempString1 = tempString1.Replace(".", ",");
+                                    tempString2 = tempString2.Replace(".", ",");
+                                }
 
                                 double testDouble = Convert.ToDouble(tempString1);
                             }

@@ -386,12 +386,18 @@ namespace Ekonomi
 						//Number check.
 						try
 						{
-							// Only the value being compared gets its decimal separator changed to
+							// Both values being compared get their decimal separator changed to
 							// strDecimal. The parse result itself is not kept.
 							if (strDecimal == ".")
+							{
 								strTempCompareString = strTempCompareString.Replace(",", ".");
+								strTempCurString = strTempCurString.Replace(",", ".");
+							}
 							if (strDecimal == ",")
+							{
 								strTempCompareString = strTempCompareString.Replace(".", ",");
+								strTempCurString = strTempCurString.Replace(".", ",");
+							}
 							dblTempCompare = Convert.ToDouble(strTempCompareString);
 						}
 						catch (Exception ex)
@@ -1053,9 +1059,15 @@ namespace Ekonomi
 						try
 						{
 							if (strDecimal == ".")
+							{
 								strTempCompareString = strTempCompareString.Replace(",", ".");
+								strTempCurString = strTempCurString.Replace(",", ".");
+							}
 							if (strDecimal == ",")
+							{
 								strTempCompareString = strTempCompareString.Replace(".", ",");
+								strTempCurString = strTempCurString.Replace(".", ",");
+							}
 							dblTempCompare = Convert.ToDouble(strTempCompareString);
 						}
 						catch (Exception ex)

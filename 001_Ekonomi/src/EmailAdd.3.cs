@@ -292,15 +292,17 @@ namespace Ekonomi
                                 try
                                 {
                                     // Both separators are mapped to the current decimal character
-                                    // so that "1,5" and "1.5" parse the same, but only the probed
-                                    // value is rewritten.
+                                    // so that "1,5" and "1.5" parse the same, in both compared
+                                    // values.
                                     if (strDecimal == ".")
                                     {
                                         value1 = value1.Replace(",", ".");
+                                        value2 = value2.Replace(",", ".");
                                     }
                                     if (strDecimal == ",")
                                     {
                                         value1 = value1.Replace(".", ",");
+                                        value2 = value2.Replace(".", ",");
                                     }
                                     Convert.ToDouble(value1);
                                 }
@@ -868,10 +870,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     value1 = value1.Replace(",", ".");
+                                    value2 = value2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     value1 = value1.Replace(".", ",");
+                                    value2 = value2.Replace(".", ",");
                                 }
                                 Convert.ToDouble(value1);
                             }

@@ -311,15 +311,17 @@ namespace Ekonomi
             {
               try
               {
-                // Only string1 is normalised to the current decimal separator; string2 reaches
-                // CompareStrings unchanged.
+                // string1 and string2 are normalised to the current decimal separator before
+                // CompareStrings gets them.
                 if (this.strDecimal == ".")
                 {
                   string1 = string1.Replace(",", ".");
+                  string2 = string2.Replace(",", ".");
                 }
                 if (this.strDecimal == ",")
                 {
                   string1 = string1.Replace(".", ",");
+                  string2 = string2.Replace(".", ",");
                 }
                 double d = Convert.ToDouble(string1);
               }
@@ -837,10 +839,12 @@ namespace Ekonomi
                 if (this.strDecimal == ".")
                 {
                   string1 = string1.Replace(",", ".");
+                  string2 = string2.Replace(",", ".");
                 }
                 if (this.strDecimal == ",")
                 {
                   string1 = string1.Replace(".", ",");
+                  string2 = string2.Replace(".", ",");
                 }
                 double d = Convert.ToDouble(string1);
               }

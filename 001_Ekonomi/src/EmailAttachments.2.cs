@@ -279,12 +279,18 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // Only the value being sorted is adjusted to the current decimal
-                                // separator. The value it is compared with is taken as it stands.
+                                // The value being sorted and the value it is compared with are both
+                                // adjusted to the current decimal separator.
                                 if (strDecimal == ".")
+                                {
                                     strSortString = strSortString.Replace(",", ".");
+                                    strComapreString = strComapreString.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     strSortString = strSortString.Replace(".", ",");
+                                    strComapreString = strComapreString.Replace(".", ",");
+                                }
 
                                 double dblConvert = Convert.ToDouble(strSortString);
                             }
@@ -746,9 +752,15 @@ namespace Ekonomi
                             try
                             {
                                 if (strDecimal == ".")
+                                {
                                     strSortString = strSortString.Replace(",", ".");
+                                    strComapreString = strComapreString.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     strSortString = strSortString.Replace(".", ",");
+                                    strComapreString = strComapreString.Replace(".", ",");
+                                }
 
                                 double dblConvert = Convert.ToDouble(strSortString);
                             }

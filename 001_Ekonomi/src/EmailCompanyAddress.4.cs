@@ -308,15 +308,17 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // Only the left value is changed to the current decimal separator. The
-                            // right value goes to CompareStrings unchanged.
+                            // The left and the right value are changed to the current decimal
+                            // separator before CompareStrings gets them.
                             if (strDecimal == ".")
                             {
                                 left = left.Replace(",", ".");
+                                right = right.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 left = left.Replace(".", ",");
+                                right = right.Replace(".", ",");
                             }
                             Convert.ToDouble(left);
                         }
@@ -894,10 +896,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 left = left.Replace(",", ".");
+                                right = right.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 left = left.Replace(".", ",");
+                                right = right.Replace(".", ",");
                             }
                             Convert.ToDouble(left);
                         }

@@ -325,17 +325,23 @@ namespace Ekonomi
               strUsedString = listViewItemTemp[intHold2].SubItems[indexColumn].Text;
             }
             string strHold2 = listViewItemTemp[intHold2].SubItems[indexColumn].Text;
-            // This probe normalises the decimal sign of strUsedString, and that normalised text is
-            // what gets compared below. After three failed parses the numeric comparison is
-            // switched off for the rest of the sort.
+            // This probe normalises the decimal sign of strUsedString and strHold1, and those
+            // normalised texts are what gets compared below. After three failed parses the
+            // numeric comparison is switched off for the rest of the sort.
             if (bTryDouble == true && strUsedString != strEmpty)
             {
               try
               {
                 if (strDecimal == ".")
+                {
                   strUsedString = strUsedString.Replace(",", ".");
+                  strHold1 = strHold1.Replace(",", ".");
+                }
                 if (strDecimal == ",") 
+                {
                   strUsedString = strUsedString.Replace(".", ",");
+                  strHold1 = strHold1.Replace(".", ",");
+                }
                 double d1 = Convert.ToDouble(strUsedString);
               }
               catch (Exception)
@@ -761,9 +767,15 @@ namespace Ekonomi
               try
               {
                 if (strDecimal == ".")
+                {
                   strUsedString = strUsedString.Replace(",", ".");
+                  strHold1 = strHold1.Replace(",", ".");
+                }
                 if (strDecimal == ",")
+                {
                   strUsedString = strUsedString.Replace(".", ",");
+                  strHold1 = strHold1.Replace(".", ",");
+                }
                 double d1 = Convert.ToDouble(strUsedString);
               }
               catch (Exception)

@@ -329,11 +329,10 @@ namespace Ekonomi
 						{
 							try
 							{
-								// Normalises the decimal separator only for this probe; value1 is
-								// then passed on in normalised form to CompareStrings while
-								// value2Temp is not.
-								if(strDecimal == ".") value1 = value1.Replace(",", ".");
-								if(strDecimal == ",") value1 = value1.Replace(".", ",");
+								// Normalises the decimal separator of value1 and value2Temp, which
+								// are then passed on in normalised form to CompareStrings.
+								if(strDecimal == ".") { value1 = value1.Replace(",", "."); value2Temp = value2Temp.Replace(",", "."); }
+								if(strDecimal == ",") { value1 = value1.Replace(".", ","); value2Temp = value2Temp.Replace(".", ","); }
 								
 								double doubleValue = double.Parse(value1);
 							}
@@ -866,8 +865,8 @@ namespace Ekonomi
 						{
 							try
 							{
-								if(this.strDecimal == ".") value1 = value1.Replace(",", ".");
-								if(this.strDecimal == ",") value1 = value1.Replace(".", ",");
+								if(this.strDecimal == ".") { value1 = value1.Replace(",", "."); value2Temp = value2Temp.Replace(",", "."); }
+								if(this.strDecimal == ",") { value1 = value1.Replace(".", ","); value2Temp = value2Temp.Replace(".", ","); }
 								
 								double doubleValue = double.Parse(value1);
 							}

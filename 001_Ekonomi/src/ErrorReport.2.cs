@@ -322,16 +322,17 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // Only strText1 gets the separator normalised to strDecimal.
-                                // strText2 is compared as it stands.
+                                // strText1 and strText2 get the separator normalised to strDecimal.
                                 if (strDecimal == ".")
                                 {
                                     strText1 = strText1.Replace(",", ".");
+                                    strText2 = strText2.Replace(",", ".");
                                 }
 
                                 if (strDecimal == ",")
                                 {
                                     strText1 = strText1.Replace(".", ",");
+                                    strText2 = strText2.Replace(".", ",");
                                 }
 
 
@@ -932,11 +933,13 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     strText1 = strText1.Replace(",", ".");
+                                    strText2 = strText2.Replace(",", ".");
                                 }
 
                                 if (strDecimal == ",")
                                 {
                                     strText1 = strText1.Replace(".", ",");
+                                    strText2 = strText2.Replace(".", ",");
                                 }
 
 

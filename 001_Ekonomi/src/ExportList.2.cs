@@ -324,16 +324,18 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // The decimal separator in s is rewritten to match strDecimal
-                                // before parsing. Only s is rewritten, so the value actually
-                                // compared keeps this change.
+                                // The decimal separator in s and t is rewritten to match strDecimal
+                                // before parsing, so the values actually compared keep this
+                                // change.
                                 if (strDecimal == ".")
                                 {
                                     s = s.Replace(",", ".");
+                                    t = t.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     s = s.Replace(".", ",");
+                                    t = t.Replace(".", ",");
                                 }
                                 double testDouble = Convert.ToDouble(s);
                             }
@@ -907,10 +909,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     s = s.Replace(",", ".");
+                                    t = t.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     s = s.Replace(".", ",");
+                                    t = t.Replace(".", ",");
                                 }
                                 double testDouble = Convert.ToDouble(s);
                             }

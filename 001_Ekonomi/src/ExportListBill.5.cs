@@ -282,15 +282,17 @@ namespace Ekonomi
 					{
 						try
 						{
-							// Only the probe value is normalized to the current decimal separator,
-							// and only to decide whether the column is numeric.
+							// Both values are normalized to the current decimal separator, for
+							// the probe and for the comparison.
 							if (strDecimal == ".")
 							{
 								strTry1 = strTry1.Replace(",", ".");
+								strTry2 = strTry2.Replace(",", ".");
 							}
 							if (strDecimal == ",")
 							{
 								strTry1 = strTry1.Replace(".", ",");
+								strTry2 = strTry2.Replace(".", ",");
 							}
 							double tempVar = Convert.ToDouble(strTry1);
 						}
@@ -806,10 +808,12 @@ namespace Ekonomi
 							if (strDecimal == ".")
 							{
 								strTry1 = strTry1.Replace(",", ".");
+								strTry2 = strTry2.Replace(",", ".");
 							}
 							if (strDecimal == ",")
 							{
 								strTry1 = strTry1.Replace(".", ",");
+								strTry2 = strTry2.Replace(".", ",");
 							}
 							double tempVar = Convert.ToDouble(strTry1);
 						}

@@ -332,15 +332,17 @@ namespace Ekonomi
 							try
 							{
 								// Both separators are mapped to the decimal character held in
-								// strDecimal before the parse test. The adjusted string1 is also
-								// what gets compared below.
+								// strDecimal before the parse test. The adjusted string1 and string2
+								// are what gets compared below.
 								if (strDecimal == ".")
 								{
 									string1 = string1.Replace(",", ".");
+									string2 = string2.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									string1 = string1.Replace(".", ",");
+									string2 = string2.Replace(".", ",");
 								}
 								double value = Convert.ToDouble(string1);
 							}
@@ -884,10 +886,12 @@ namespace Ekonomi
 								if (this.strDecimal == ".")
 								{
 									string1 = string1.Replace(",", ".");
+									string2 = string2.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									string1 = string1.Replace(".", ",");
+									string2 = string2.Replace(".", ",");
 								}
 								double value = Convert.ToDouble(string1);
 							}

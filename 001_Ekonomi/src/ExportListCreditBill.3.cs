@@ -259,15 +259,17 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // Only firstValue is normalised to the current decimal separator.
-                                // secondValue is passed to CompareStrings as it stands.
+                                // firstValue and secondValue are normalised to the current decimal
+                                // separator.
                                 if (this.strDecimal == ".")
                                 {
                                     firstValue = firstValue.Replace(",", ".");
+                                    secondValue = secondValue.Replace(",", ".");
                                 }
                                 if (this.strDecimal == ",")
                                 {
                                     firstValue = firstValue.Replace(".", ",");
+                                    secondValue = secondValue.Replace(".", ",");
                                 }
                                 Convert.ToDouble(firstValue);
                             }
@@ -771,10 +773,12 @@ namespace Ekonomi
                                 if (this.strDecimal == ".")
                                 {
                                     firstValue = firstValue.Replace(",", ".");
+                                    secondValue = secondValue.Replace(",", ".");
                                 }
                                 if (this.strDecimal == ",")
                                 {
                                     firstValue = firstValue.Replace(".", ",");
+                                    secondValue = secondValue.Replace(".", ",");
                                 }
                                 Convert.ToDouble(firstValue);
                             }

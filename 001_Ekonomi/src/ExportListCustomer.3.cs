@@ -301,15 +301,16 @@ namespace Ekonomi
 						{
 							try
 							{
-								// Only strCompare is normalised to the current decimal separator;
-								// lv2 is passed to CompareStrings as it stands.
+								// strCompare and lv2 are normalised to the current decimal separator.
 								if (strDecimal == ".")
 								{
 									strCompare = strCompare.Replace(",", ".");
+									lv2 = lv2.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									strCompare = strCompare.Replace(".", ",");
+									lv2 = lv2.Replace(".", ",");
 								}
 								double tmp = Convert.ToDouble(strCompare);
 							}
@@ -709,10 +710,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									strCompare = strCompare.Replace(",", ".");
+									lv2 = lv2.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									strCompare = strCompare.Replace(".", ",");
+									lv2 = lv2.Replace(".", ",");
 								}
 								double tmp = Convert.ToDouble(strCompare);
 							}

@@ -308,15 +308,17 @@ namespace Ekonomi
           {
             try
             {
-              // Only s1 is converted to the local decimal sign, so the value compared may differ
-              // from the raw cell text in the separator.
+              // Both compared values are converted to the local decimal sign, so they may
+              // differ from the raw cell text in the separator.
               if (strDecimal == ".")
               {
                 s1 = s1.Replace(",", ".");
+                s3 = s3.Replace(",", ".");
               }
               if (strDecimal == ",")
               {
                 s1 = s1.Replace(".", ",");
+                s3 = s3.Replace(".", ",");
               }
               double dobbel = Convert.ToDouble(s1);
             }
@@ -863,10 +865,12 @@ namespace Ekonomi
               if (strDecimal == ".")
               {
                 s1 = s1.Replace(",", ".");
+                s2 = s2.Replace(",", ".");
               }
               if (strDecimal == ",")
               {
                 s1 = s1.Replace(".", ",");
+                s2 = s2.Replace(".", ",");
               }
               double dobbel = Convert.ToDouble(s1);
             }

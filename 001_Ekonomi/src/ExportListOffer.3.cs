@@ -248,14 +248,15 @@ namespace Ekonomi
 							{
 								if (strDecimal == ".")
 								{
-									// Only the first operand has its decimal separator normalised
-									// here; CompareStrings parses the other string unchanged, and
-									// on a parse failure it falls back to text comparison.
+									// Both operands have their decimal separator normalised here,
+									// for the parse test and for CompareStrings.
 									strI = strI.Replace(",", ".");
+									strY = strY.Replace(",", ".");
 								}
                                                                 if (strDecimal == ",")
                                                                 {
                                                                     strI = strI.Replace(".", ",");
+                                                                    strY = strY.Replace(".", ",");
                                                                 }
 								double pointyDouble = Convert.ToDouble(strI);
 							}
@@ -796,10 +797,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									strI = strI.Replace(",", ".");
+									strY = strY.Replace(",", ".");
 								}
                                                                 if (strDecimal == ",")
                                                                 {
                                                                     strI = strI.Replace(".", ",");
+                                                                    strY = strY.Replace(".", ",");
                                                                 }
 								double pointyDouble = Convert.ToDouble(strI);
 							}

@@ -303,16 +303,18 @@ namespace Ekonomi
                             double d;
 
                             // The decimal separator is made to match strDecimal before parsing.
-                            // The converted text stays in tempItem1 and is the text passed to the
-                            // comparison.
+                            // The converted texts stay in tempItem1 and tempItem2 and are the
+                            // texts passed to the comparison.
                             if (strDecimal == ".")
                             {
                                 tempItem1 = tempItem1.Replace(",", ".");
+                                tempItem2 = tempItem2.Replace(",", ".");
                             }
 
                             if (strDecimal == ",")
                             {
                                 tempItem1 = tempItem1.Replace(".", ",");
+                                tempItem2 = tempItem2.Replace(".", ",");
                             }
 
                             d = Convert.ToDouble(tempItem1);
@@ -921,11 +923,13 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 tempItem1 = tempItem1.Replace(",", ".");
+                                tempItem2 = tempItem2.Replace(",", ".");
                             }
 
                             if (strDecimal == ",")
                             {
                                 tempItem1 = tempItem1.Replace(".", ",");
+                                tempItem2 = tempItem2.Replace(".", ",");
                             }
 
                             d = Convert.ToDouble(tempItem1);

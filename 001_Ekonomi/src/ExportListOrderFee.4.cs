@@ -293,10 +293,12 @@ namespace Ekonomi
 							if (strDecimal == ".")
 							{
 								strString1 = strString1.Replace(",", ".");
+								strString2 = strString2.Replace(",", ".");
 							}
 							if (strDecimal == ",")
 							{
 								strString1 = strString1.Replace(".", ",");
+								strString2 = strString2.Replace(".", ",");
 							}
 							double number = System.Convert.ToDouble(strString1);
 						}
@@ -832,10 +834,12 @@ namespace Ekonomi
 							if (strDecimal == ".")
 							{
 								strString1 = strString1.Replace(",", ".");
+								strString2 = strString2.Replace(",", ".");
 							}
 							if (strDecimal == ",")
 							{
 								strString1 = strString1.Replace(".", ",");
+								strString2 = strString2.Replace(".", ",");
 							}
 							double number = System.Convert.ToDouble(strString1);
 						}

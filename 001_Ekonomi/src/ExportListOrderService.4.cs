@@ -302,15 +302,17 @@ namespace Ekonomi
                             try
                             {
                                 // Decimal separators are normalized to strDecimal only in the
-                                // working copy, and only while numeric sorting is still being
-                                // tried. The changed value is also what CompareStrings receives.
+                                // working copies, and only while numeric sorting is still being
+                                // tried. The changed values are also what CompareStrings receives.
                                 if (strDecimal == ".")
                                 {
                                     tempValue = tempValue.Replace(",", ".");
+                                    tempValue2 = tempValue2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     tempValue = tempValue.Replace(".", ",");
+                                    tempValue2 = tempValue2.Replace(".", ",");
                                 }
                                 double dTempvalue = Convert.ToDouble(tempValue);
                             }
@@ -439,10 +441,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     tempValue = tempValue.Replace(",", ".");
+                                    tempValue2 = tempValue2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     tempValue = tempValue.Replace(".", ",");
+                                    tempValue2 = tempValue2.Replace(".", ",");
                                 }
                                 double dTempValue = Convert.ToDouble(tempValue);
                             }

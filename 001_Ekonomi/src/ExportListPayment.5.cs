@@ -289,15 +289,17 @@ namespace Ekonomi
 						{
 							try
 							{
-								// The separator is normalised only for this parse test.
-								// CompareStrings still receives the original text.
+								// The separator is normalised in both values, for this parse test
+								// and for CompareStrings.
 								if (this.strDecimal == ".")
 								{
 									value1 = value1.Replace(",", ".");
+									value2 = value2.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									value1 = value1.Replace(".", ",");
+									value2 = value2.Replace(".", ",");
 								}
 								Convert.ToDouble(value1);
 							}
@@ -778,10 +780,12 @@ namespace Ekonomi
 								if (this.strDecimal == ".")
 								{
 									value1 = value1.Replace(",", ".");
+									value2 = value2.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									value1 = value1.Replace(".", ",");
+									value2 = value2.Replace(".", ",");
 								}
 								Convert.ToDouble(value1);
 							}

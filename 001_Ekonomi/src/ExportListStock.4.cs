@@ -270,15 +270,17 @@ namespace Ekonomi
 							try
 							{
 								// Decimal separators are swapped to match strDecimal before
-								// parsing. Only valueText is rewritten, and that rewritten text is
-								// what gets compared.
+								// parsing. valueText and otherText are rewritten, and the
+								// rewritten texts are what gets compared.
 								if (strDecimal == ".")
 								{
 									valueText = valueText.Replace(",", ".");
+									otherText = otherText.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									valueText = valueText.Replace(".", ",");
+									otherText = otherText.Replace(".", ",");
 								}
 								Convert.ToDouble(valueText);
 							}
@@ -753,10 +755,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									valueText = valueText.Replace(",", ".");
+									otherText = otherText.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									valueText = valueText.Replace(".", ",");
+									otherText = otherText.Replace(".", ",");
 								}
 								Convert.ToDouble(valueText);
 							}

@@ -296,10 +296,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									string1 = string1.Replace(",",".");
+									string3 = string3.Replace(",",".");
 								}
 								if (strDecimal == ",")
 								{
 									string1 = string1.Replace(".",",");
+									string3 = string3.Replace(".",",");
 								}
 								Convert.ToDouble(string1);
 							}
@@ -813,10 +815,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									string1 = string1.Replace(",",".");
+									string2 = string2.Replace(",",".");
 								}
 								if (strDecimal == ",")
 								{
 									string1 = string1.Replace(".",",");
+									string2 = string2.Replace(".",",");
 								}
 								Convert.ToDouble(string1);
 							}

@@ -245,10 +245,12 @@ public partial class ExportListTemplateService : Form
 						if (strDecimal == ".")
 						{
 							value1 = value1.Replace(",", ".");
+							value2 = value2.Replace(",", ".");
 						}
 						if (strDecimal == ",")
 						{
 							value1 = value1.Replace(".", ",");
+							value2 = value2.Replace(".", ",");
 						}
 						double parsedValue = Convert.ToDouble(value1);
 					}
@@ -663,10 +665,12 @@ public partial class ExportListTemplateService : Form
 						if (strDecimal == ".")
 						{
 							value1 = value1.Replace(",", ".");
+							value2 = value2.Replace(",", ".");
 						}
 						if (strDecimal == ",")
 						{
 							value1 = value1.Replace(".", ",");
+							value2 = value2.Replace(".", ",");
 						}
 						double parsedValue = Convert.ToDouble(value1);
 					}

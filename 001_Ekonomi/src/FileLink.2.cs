@@ -292,10 +292,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     strText = strText.Replace(",", ".");
+                                    strListViewText = strListViewText.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     strText = strText.Replace(".", ",");
+                                    strListViewText = strListViewText.Replace(".", ",");
                                 }
                                 double d = Convert.ToDouble(strText);
                             }
@@ -808,10 +810,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     str1 = str1.Replace(",", ".");
+                                    str2 = str2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     str1 = str1.Replace(".", ",");
+                                    str2 = str2.Replace(".", ",");
 
                                 }
                                 double d = Convert.ToDouble(str1);

@@ -349,10 +349,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 s1 = s1.Replace(",", ".");
+                                s3 = s3.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 s1 = s1.Replace(".", ",");
+                                s3 = s3.Replace(".", ",");
                             }
 
                             double dbl = Convert.ToDouble(s1);
@@ -903,10 +905,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 s1 = s1.Replace(",", ".");
+                                s3 = s3.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 s1 = s1.Replace(".", ",");
+                                s3 = s3.Replace(".", ",");
                             }
 
                             double dbl = Convert.ToDouble(s1);

@@ -308,10 +308,12 @@ namespace Ekonomi
 							if (strDecimal == ".")
 							{
 								newString = newString.Replace(",", ".");
+								checkString = checkString.Replace(",", ".");
 							}
 							if (strDecimal == ",")
 							{
 								newString = newString.Replace(".", ",");
+								checkString = checkString.Replace(".", ",");
 							}
 							double doubleValue = Convert.ToDouble(newString);
 						}
@@ -802,10 +804,12 @@ namespace Ekonomi
 							if (strDecimal == ".")
 							{
 								newString = newString.Replace(",", ".");
+								checkString = checkString.Replace(",", ".");
 							}
 							if (strDecimal == ",")
 							{
 								newString = newString.Replace(".", ",");
+								checkString = checkString.Replace(".", ",");
 							}
 							double doubleValue = Convert.ToDouble(newString);
 						}

@@ -266,14 +266,18 @@ namespace Ekonomi {
 
                     // Failures are counted per comparison, not per row, so one non-numeric value
                     // tried three times turns numeric comparison off for the rest of the sort. The
-                    // normalised value is also what gets compared.
+                    // normalised values are also what gets compared.
                     if (tryDouble == true && itemValue != value) {
                         try {
-                            if (strDecimal == ".")
+                            if (strDecimal == ".") {
                                 itemValue = itemValue.Replace(",", ".");
+                                str2 = str2.Replace(",", ".");
+                            }
 
-                            if (strDecimal == ",")
+                            if (strDecimal == ",") {
                                 itemValue = itemValue.Replace(".", ",");
+                                str2 = str2.Replace(".", ",");
+                            }
 
                             double x = Convert.ToDouble(itemValue);
                         } catch (Exception ex) {
@@ -679,10 +683,14 @@ namespace Ekonomi {
 
                     if (tryDouble==true && str1 != value) {
                         try {
-                            if (strDecimal == ".")
+                            if (strDecimal == ".") {
                                 str1 = str1.Replace(",", ".");
-                            if (strDecimal == ",")
+                                str2 = str2.Replace(",", ".");
+                            }
+                            if (strDecimal == ",") {
                                 str1 = str1.Replace(".", ",");
+                                str2 = str2.Replace(".", ",");
+                            }
 
                             double x = Convert.ToDouble(str1);
                         } catch (Exception ex) {

@@ -280,14 +280,14 @@ namespace Ekonomi
                         // Three failed number conversions switch numeric comparison off for every
                         // later comparison in this sort, and dates work the same way. Failures are
                         // counted across all comparisons, not per item. The decimal separator in
-                        // strCheck1 is rewritten to strDecimal, and that rewritten text is what
-                        // gets compared.
+                        // strCheck1 and strCheck2 is rewritten to strDecimal, and the rewritten
+                        // texts are what gets compared.
                         if (tryDouble == true && strCheck1 != emptyString)
                         {
                             try
                             {
-                                if (strDecimal == ".") { strCheck1 = strCheck1.Replace(",", "."); }
-                                if (strDecimal == ",") { strCheck1 = strCheck1.Replace(".", ","); }
+                                if (strDecimal == ".") { strCheck1 = strCheck1.Replace(",", "."); strCheck2 = strCheck2.Replace(",", "."); }
+                                if (strDecimal == ",") { strCheck1 = strCheck1.Replace(".", ","); strCheck2 = strCheck2.Replace(".", ","); }
                                 double dVariable1 = System.Convert.ToDouble(strCheck1);
                             }
                             catch (Exception)
@@ -706,8 +706,8 @@ namespace Ekonomi
                         {
                             try
                             {
-                                if (strDecimal == ".") { strCheck1 = strCheck1.Replace(",", "."); }
-                                if (strDecimal == ",") { strCheck1 = strCheck1.Replace(".", ","); }
+                                if (strDecimal == ".") { strCheck1 = strCheck1.Replace(",", "."); strCheck2 = strCheck2.Replace(",", "."); }
+                                if (strDecimal == ",") { strCheck1 = strCheck1.Replace(".", ","); strCheck2 = strCheck2.Replace(".", ","); }
                                 double dVariable1 = System.Convert.ToDouble(strCheck1);
                             }
                             catch (Exception)

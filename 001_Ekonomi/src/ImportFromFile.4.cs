@@ -292,10 +292,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     strCompare = strCompare.Replace(",", ".");
+                                    sortDummyText = sortDummyText.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     strCompare = strCompare.Replace(".", ",");
+                                    sortDummyText = sortDummyText.Replace(".", ",");
                                 }
                                 double dd = Convert.ToDouble(strCompare);
                             }
@@ -913,10 +915,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     strCompare = strCompare.Replace(",", ".");
+                                    sortDummyText = sortDummyText.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     strCompare = strCompare.Replace(".", ",");
+                                    sortDummyText = sortDummyText.Replace(".", ",");
                                 }
                                 double dd = Convert.ToDouble(strCompare);
                             }

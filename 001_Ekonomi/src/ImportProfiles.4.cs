@@ -307,10 +307,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     str1 = str1.Replace(",", ".");
+                                    str4 = str4.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     str1 = str1.Replace(".", ",");
+                                    str4 = str4.Replace(".", ",");
                                 }
                                 Double.Parse(str1);
                             }
@@ -762,10 +764,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     str1 = str1.Replace(",", ".");
+                                    str2 = str2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     str1 = str1.Replace(".", ",");
+                                    str2 = str2.Replace(".", ",");
                                 }
                                 double.Parse(str1);
                             }

@@ -324,9 +324,9 @@ namespace Ekonomi
                     string current = sortedItems[i].SubItems[indexColumn].Text;
                     // Numeric comparison stays on until more than two values fail to parse, and
                     // then it is off for the rest of the sort. A column can therefore be compared
-                    // partly as numbers and partly as text. value1 has its decimal mark switched
-                    // to match strDecimal before it is compared. Placeholder slots are not
-                    // parsed.
+                    // partly as numbers and partly as text. value1 and value2 have their decimal
+                    // mark switched to match strDecimal before they are compared. Placeholder
+                    // slots are not parsed.
                     if (tryDouble == trueValue && value1 != placeholder)
                     {
                         try
@@ -334,10 +334,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 value1 = value1.Replace(",", ".");
+                                value2 = value2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 value1 = value1.Replace(".", ",");
+                                value2 = value2.Replace(".", ",");
                             }
                             Convert.ToDouble(value1);
                         }
@@ -896,10 +898,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 value1 = value1.Replace(",", ".");
+                                value2 = value2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 value1 = value1.Replace(".", ",");
+                                value2 = value2.Replace(".", ",");
                             }
                             Convert.ToDouble(value1);
                         }

@@ -360,15 +360,17 @@ namespace Ekonomi
                             {
                                 // The other decimal separator is swapped to the one in strDecimal
                                 // before parsing, so both "1.5" and "1,5" are read as numbers. The
-                                // converted string1 is also the one compared below.
+                                // converted string1 and string2 are compared below.
                                 if (this.strDecimal == ".")
                                 {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
                                 }
 
                                 if (this.strDecimal == ",")
                                 {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
                                 }
 
                                 double test = Convert.ToDouble(string1);
@@ -927,11 +929,13 @@ namespace Ekonomi
                                 if (this.strDecimal == ".")
                                 {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
                                 }
 
                                 if (this.strDecimal == ",")
                                 {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
                                 }
 
                                 double test = Convert.ToDouble(string1);

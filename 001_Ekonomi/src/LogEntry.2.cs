@@ -231,11 +231,10 @@ namespace Ekonomi {
                         string text3 = listViewItems[i].SubItems[indexColumn].Text;
                         if (validDouble == true && text != defaultString) {
                             try {
-                                // The decimal separator is changed to strDecimal only for the
-                                // parse test. The comparison below uses the changed text but the
-                                // other text as it was.
-                                if (strDecimal == ".") text = text.Replace(",", ".");
-                                if (strDecimal == ",") text = text.Replace(".", ",");
+                                // The decimal separator is changed to strDecimal in both texts,
+                                // which the comparison below uses.
+                                if (strDecimal == ".") { text = text.Replace(",", "."); text2 = text2.Replace(",", "."); }
+                                if (strDecimal == ",") { text = text.Replace(".", ","); text2 = text2.Replace(".", ","); }
                                 double result = Convert.ToDouble(text);
                             } catch(System.Exception) {
                                 countAttempts = (short)(countAttempts + 1);
@@ -607,8 +606,8 @@ namespace Ekonomi {
                         string text3 = (items[i]).ToString();
                         if (validDouble == true && text != defaultString) {
                             try {
-                                if (strDecimal == ".") text = text.Replace(",", ".");
-                                if (strDecimal == ",") text = text.Replace(".", ",");
+                                if (strDecimal == ".") { text = text.Replace(",", "."); text2 = text2.Replace(",", "."); }
+                                if (strDecimal == ",") { text = text.Replace(".", ","); text2 = text2.Replace(".", ","); }
                                 double result = Convert.ToDouble(text);
                             }
                             catch (System.Exception) {

@@ -278,15 +278,17 @@ namespace Ekonomi
 							try
 							{
 								// Commas and points are changed to the decimal sign the user has
-								// set before parsing. Only this check value is changed;
-								// CompareStrings later parses the original text.
+								// set before parsing, in both values; CompareStrings parses the
+								// changed texts.
 								if (strDecimal == ".")
                                 {
 									oldListValue = oldListValue.Replace(",", ".");
+									newListValue = newListValue.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									oldListValue = oldListValue.Replace(".", ",");
+									newListValue = newListValue.Replace(".", ",");
 								}
 								double.Parse(oldListValue);
 							}
@@ -727,10 +729,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									oldValue = oldValue.Replace(",", ".");
+									newValue = newValue.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									oldValue = oldValue.Replace(".", ",");
+									newValue = newValue.Replace(".", ",");
 								}
 								double.Parse(oldValue);
 							}

@@ -264,9 +264,15 @@ namespace Ekonomi
                         try
                         {
                             if (strDecimal == ".")
+                            {
                                 strOne = strOne.Replace(",", ".");
+                                strTemp = strTemp.Replace(",", ".");
+                            }
                             if (strDecimal == ",")
+                            {
                                 strOne = strOne.Replace(".", ",");
+                                strTemp = strTemp.Replace(".", ",");
+                            }
 
                             double vDouble = Convert.ToDouble(strOne);
                         }
@@ -711,9 +717,15 @@ namespace Ekonomi
                         try
                         {
                             if (strDecimal == ".")
+                            {
                                 strOne = strOne.Replace(",", ".");
+                                strTemp = strTemp.Replace(",", ".");
+                            }
                             if (strDecimal == ",")
+                            {
                                 strOne = strOne.Replace(".", ",");
+                                strTemp = strTemp.Replace(".", ",");
+                            }
 
                             double vDouble = Convert.ToDouble(strOne);
                         }

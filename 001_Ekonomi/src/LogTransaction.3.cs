@@ -297,13 +297,19 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // Both separators are mapped to strDecimal only for the parse test;
-                            // CompareStrings later gets this normalized str but the raw str2.
+                            // Both separators are mapped to strDecimal in str and str2, which
+                            // CompareStrings later gets.
                             if (strDecimal == ".")
+                            {
                                 str = str.Replace(",", ".");
+                                str2 = str2.Replace(",", ".");
+                            }
 
                             if (strDecimal == ",")
+                            {
                                 str = str.Replace(".", ",");
+                                str2 = str2.Replace(".", ",");
+                            }
 
                             double tryDouble = Convert.ToDouble(str);
                         }
@@ -800,10 +806,16 @@ namespace Ekonomi
                         try
                         {
                             if (strDecimal == ".")
+                            {
                                 str = str.Replace(",", ".");
+                                str2 = str2.Replace(",", ".");
+                            }
 
                             if (strDecimal == ",")
+                            {
                                 str = str.Replace(".", ",");
+                                str2 = str2.Replace(".", ",");
+                            }
 
                             double tryDouble = Convert.ToDouble(str);
                         }

@@ -280,10 +280,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									string1 = string1.Replace(",",".");
+									string2 = string2.Replace(",",".");
 								}
 								if (strDecimal == ",")
 								{
 									string1 = string1.Replace(".",",");
+									string2 = string2.Replace(".",",");
 								}
 								double tryDouble1 = System.Convert.ToDouble(string1);
 							}
@@ -833,10 +835,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									string1 = string1.Replace(",",".");
+									string2Err = string2Err.Replace(",",".");
 								}
 								if (strDecimal == ",")
 								{
 									string1 = string1.Replace(".",",");
+									string2Err = string2Err.Replace(".",",");
 								}
 								double tryDouble1 = System.Convert.ToDouble(string1);
 							}

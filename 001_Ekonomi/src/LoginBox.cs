@@ -374,14 +374,16 @@ namespace Ekonomi
                         try
                         {
                             // The decimal separator is normalised to strDecimal before parsing.
-                            // The normalised strCheck is also what CompareStrings receives.
+                            // The normalised strCheck and strCheck2 are what CompareStrings receives.
                             if (strDecimal == ".")
                             {
                                 strCheck = strCheck.Replace(",", ".");
+                                strCheck2 = strCheck2.Replace(",", ".");
                             }
                             else if (strDecimal == ",")
                             {
                                 strCheck = strCheck.Replace(".", ",");
+                                strCheck2 = strCheck2.Replace(".", ",");
                             }
 
                             Double testIfDouble = Convert.ToDouble(strCheck);
@@ -1005,10 +1007,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 strCheck = strCheck.Replace(",", ".");
+                                strCheck2 = strCheck2.Replace(",", ".");
                             }
                             else if (strDecimal == ",")
                             {
                                 strCheck = strCheck.Replace(".", ",");
+                                strCheck2 = strCheck2.Replace(".", ",");
                             }
 
                             Double testIfDouble = Convert.ToDouble(strCheck);

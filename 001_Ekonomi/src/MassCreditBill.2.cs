@@ -289,10 +289,9 @@ namespace Ekonomi
                         try
                         {
                             // The decimal separator is normalized to strDecimal before the parse
-                            // test. The comparison itself still receives s unchanged, apart from
-                            // this replacement.
-                            if (strDecimal == ".") { s = s.Replace(",", "."); }
-                            if (strDecimal == ",") { s = s.Replace(".", ","); }
+                            // test, in both values that the comparison receives.
+                            if (strDecimal == ".") { s = s.Replace(",", "."); astClone = astClone.Replace(",", "."); }
+                            if (strDecimal == ",") { s = s.Replace(".", ","); astClone = astClone.Replace(".", ","); }
 
                             double sortNumber = System.Convert.ToDouble(s);
                         }
@@ -720,8 +719,8 @@ namespace Ekonomi
                     {
                         try
                         {
-                            if (strDecimal == ".") { s = s.Replace(",", "."); }
-                            if (strDecimal == ",") { s = s.Replace(".", ","); }
+                            if (strDecimal == ".") { s = s.Replace(",", "."); t = t.Replace(",", "."); }
+                            if (strDecimal == ",") { s = s.Replace(".", ","); t = t.Replace(".", ","); }
 
                             double sortNumber = Convert.ToDouble(s);
                         }

@@ -328,15 +328,17 @@ namespace Ekonomi
                             try
                             {
                                 // Both separators are turned into the current strDecimal, so "1,5"
-                                // and "1.5" parse alike. This changes only the probe value text1,
-                                // not the cell.
+                                // and "1.5" parse alike. This changes only the compared values text1
+                                // and text2, not the cell.
                                 if (strDecimal == ".")
                                 {
                                     text1 = text1.Replace(",", ".");
+                                    text6 = text6.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     text1 = text1.Replace(".", ",");
+                                    text6 = text6.Replace(".", ",");
                                 }
                                 double num12 = Convert.ToDouble(text1);
                             }
@@ -865,10 +867,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     text1 = text1.Replace(",", ".");
+                                    text2 = text2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     text1 = text1.Replace(".", ",");
+                                    text2 = text2.Replace(".", ",");
                                 }
                                 double num9 = Convert.ToDouble(text1);
                             }

@@ -323,11 +323,17 @@ namespace Ekonomi
                             try
                             {
                                 // Normalises the decimal separator to strDecimal before the
-                                // numeric test. Only p is changed here, not p2.
+                                // numeric test, in p and p2.
                                 if (strDecimal == ".")
+                                {
                                     p = p.Replace(",", ".");
+                                    p2 = p2.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     p = p.Replace(".", ",");
+                                    p2 = p2.Replace(".", ",");
+                                }
                                 double p3 = System.Convert.ToDouble(p);
                             }
                             catch (Exception generatedExceptionName)
@@ -802,9 +808,15 @@ namespace Ekonomi
                             try
                             {
                                 if (strDecimal == ".")
+                                {
                                     p = p.Replace(",", ".");
+                                    p2 = p2.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     p = p.Replace(".", ",");
+                                    p2 = p2.Replace(".", ",");
+                                }
                                 double p3 = System.Convert.ToDouble(p);
                             }
                             catch (Exception generatedExceptionName)

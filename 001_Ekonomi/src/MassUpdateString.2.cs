@@ -290,16 +290,17 @@ namespace Ekonomi
 						{
 							try
 							{
-								// Decimal separators are normalised to strDecimal only for this
-								// parse probe. The normalised phrase1 is then also passed on to
-								// CompareStrings.
+								// Decimal separators are normalised to strDecimal in phrase1 and
+								// phrase2, which are then passed on to CompareStrings.
 								if (strDecimal == ".")
 								{
 									phrase1 = phrase1.Replace(",", ".");
+									phrase2 = phrase2.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									phrase1 = phrase1.Replace(".", ",");
+									phrase2 = phrase2.Replace(".", ",");
 								}
 								double d2 = Convert.ToDouble(phrase1);
 							}
@@ -842,10 +843,12 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									phrase1 = phrase1.Replace(",", ".");
+									phrase2 = phrase2.Replace(",", ".");
 								}
 								else if (strDecimal == ",")
 								{
 									phrase1 = phrase1.Replace(".", ",");
+									phrase2 = phrase2.Replace(".", ",");
 								}
 								double num8 = Convert.ToDouble(phrase1);
 							}

@@ -287,15 +287,17 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // Only the value being compared is normalized to the current
+                                // Both values being compared are normalized to the current
                                 // decimal separator, before the number test.
                                 if (strDecimal == ".")
                                 {
                                     stringToCompare = stringToCompare.Replace(",", ".");
+                                    stringToRefer = stringToRefer.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     stringToCompare = stringToCompare.Replace(".", ",");
+                                    stringToRefer = stringToRefer.Replace(".", ",");
                                 }
                                 double num4 = Convert.ToDouble(stringToCompare);
                             }
@@ -762,10 +764,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     text2 = text2.Replace(",", ".");
+                                    text3 = text3.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     text2 = text2.Replace(".", ",");
+                                    text3 = text3.Replace(".", ",");
                                 }
                                 double num3 = Convert.ToDouble(text2);
                             }

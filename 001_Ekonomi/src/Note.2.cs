@@ -376,17 +376,17 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // The decimal separator is normalised only in this probe copy of
-                            // string2. That changed string2 is what gets compared below, while
-                            // string1 is not normalised, so mixed separators can still compare as
-                            // text.
+                            // The decimal separator is normalised in string2 and string1, which
+                            // are compared below.
                             if (this.strDecimal == ".")
                             {
                                 string2 = string2.Replace(",", ".");
+                                string1 = string1.Replace(",", ".");
                             }
                             if (this.strDecimal == ",")
                             {
                                 string2 = string2.Replace(".", ",");
+                                string1 = string1.Replace(".", ",");
                             }
 
                             double doubleTest = Convert.ToDouble(string2);
@@ -987,10 +987,12 @@ namespace Ekonomi
                             if (this.strDecimal == ".")
                             {
                                 strCombo2 = strCombo2.Replace(",", ".");
+                                strCombo1 = strCombo1.Replace(",", ".");
                             }
                             if (this.strDecimal == ",")
                             {
                                 strCombo2 = strCombo2.Replace(".", ",");
+                                strCombo1 = strCombo1.Replace(".", ",");
                             }
 
                             double doubleTest = Convert.ToDouble(strCombo2);

@@ -154,9 +154,11 @@ namespace Ekonomi {
                             try {
                                 if (strDecimal == ".") {
                                     str4 = str4.Replace(",", ".");
+                                    otherString = otherString.Replace(",", ".");
                                 }
                                 if (strDecimal == ",") {
                                     str4 = str4.Replace(".", ",");
+                                    otherString = otherString.Replace(".", ",");
                                 }
                                 var num2 = Convert.ToDouble(str4);
                             } catch(Exception) {
@@ -527,9 +529,11 @@ namespace Ekonomi {
                             try {
                                 if (this.strDecimal == ".") {
                                     item = item.Replace(",", ".");
+                                    str3 = str3.Replace(",", ".");
                                 }
                                 if (this.strDecimal == ",") {
                                     item = item.Replace(".", ",");
+                                    str3 = str3.Replace(".", ",");
                                 }
                                 var num2 = Convert.ToDouble(item);
                             } catch(Exception) {

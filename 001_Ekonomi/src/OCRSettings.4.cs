@@ -310,9 +310,15 @@ namespace Ekonomi
                             {
                                 //Check if decimal point is used and change it so convert is working as it should
                                 if (strDecimal == ".")
+                                {
                                     strString1 = strString1.Replace(",", ".");
+                                    strString3 = strString3.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     strString1 = strString1.Replace(".", ",");
+                                    strString3 = strString3.Replace(".", ",");
+                                }
                                 double dblTemp = Convert.ToDouble(strString1);
                             }
                             catch (Exception)
@@ -900,9 +906,15 @@ namespace Ekonomi
                             {
                                 //Check if decimal point is used and change it so convert is working as it should
                                 if (strDecimal == ".")
+                                {
                                     strString1 = strString1.Replace(",", ".");
+                                    strString3 = strString3.Replace(",", ".");
+                                }
                                 if (strDecimal == ",")
+                                {
                                     strString1 = strString1.Replace(".", ",");
+                                    strString3 = strString3.Replace(".", ",");
+                                }
                                 double dblTemp = Convert.ToDouble(strString1);
                             }
                             catch (Exception)

@@ -321,16 +321,18 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // Decimal separators are swapped to the configured one only for this
-                            // probe; the compare below still sees the original text.
+                            // Decimal separators are swapped to the configured one in both values,
+                            // which the compare below sees.
                             if (strDecimal == ".")
                             {
                                 strString1 = strString1.Replace(",", ".");
+                                strString2 = strString2.Replace(",", ".");
                             }
 
                             if (strDecimal == ",")
                             {
                                 strString1 = strString1.Replace(".", ",");
+                                strString2 = strString2.Replace(".", ",");
                             }
 
                             double x = Convert.ToDouble(strString1);
@@ -919,11 +921,13 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 strString1 = strString1.Replace(",", ".");
+                                strString2 = strString2.Replace(",", ".");
                             }
 
                             if (strDecimal == ",")
                             {
                                 strString1 = strString1.Replace(".", ",");
+                                strString2 = strString2.Replace(".", ",");
                             }
 
                             double x = Convert.ToDouble(strString1);

@@ -319,10 +319,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     strA = strA.Replace(",", ".");
+                                    strB = strB.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     strA = strA.Replace(".", ",");
+                                    strB = strB.Replace(".", ",");
                                 }
 
                                 double doublA = Convert.ToDouble(strA);
@@ -878,10 +880,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     strA = strA.Replace(",", ".");
+                                    strB = strB.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     strA = strA.Replace(".", ",");
+                                    strB = strB.Replace(".", ",");
                                 }
 
                                 double doubleSorter = Convert.ToDouble(strA);

@@ -269,15 +269,16 @@ for (int a=0; a < i; a++)
 		{
 			try
 			{
-				// Only the left operand has its decimal separator normalised, so the right one is
-				// parsed with the current culture as it stands.
+				// Both operands have their decimal separator normalised before the compare.
 				if (strDecimal == ".")
 				{
 					stdString1 = stdString1.Replace (",", ".");
+					stdString2 = stdString2.Replace(",", ".");
 				}
 				if (strDecimal == ",")
 				{
 					stdString1 = stdString1.Replace (".", ",");
+					stdString2 = stdString2.Replace(".", ",");
 				}
 				double testDouble = Convert.ToDouble(stdString1);
 			}
@@ -763,10 +764,12 @@ for (int a=0; a < i; a++)
 								if (strDecimal == ".")
 								{
 									stdString1 = stdString1.Replace (",", ".");
+									stdString2 = stdString2.Replace(",", ".");
 								}
 								if (strDecimal == ",")
 								{
 									stdString1 = stdString1.Replace (".", ",");
+									stdString2 = stdString2.Replace(".", ",");
 								}
 								double testDouble = Convert.ToDouble(stdString1);
 							}

@@ -334,10 +334,10 @@ namespace Ekonomi
 						{
 							try
 							{
-// The separator is normalised to strDecimal before parsing. Because strMain itself is changed, the
-// comparison below also sees the normalised text.
-if(strDecimal == ".") strMain = strMain.Replace(",", ".");
-if(strDecimal == ",") strMain = strMain.Replace(".", ",");
+// The separator is normalised to strDecimal before parsing. Because strMain and strComp are changed, the
+// comparison below sees the normalised texts.
+if(strDecimal == ".") { strMain = strMain.Replace(",", "."); strComp = strComp.Replace(",", "."); }
+if(strDecimal == ",") { strMain = strMain.Replace(".", ","); strComp = strComp.Replace(".", ","); }
 double doubleTry = Convert.ToDouble(strMain);
 							}
 							catch(Exception)
@@ -848,8 +848,8 @@ double doubleTry = Convert.ToDouble(strMain);
 						{
 							try
 							{
-if(strDecimal == ".") strMain = strMain.Replace(",", ".");
-if(strDecimal == ",") strMain = strMain.Replace(".", ",");
+if(strDecimal == ".") { strMain = strMain.Replace(",", "."); strComp = strComp.Replace(",", "."); }
+if(strDecimal == ",") { strMain = strMain.Replace(".", ","); strComp = strComp.Replace(".", ","); }
 double doubleTry = Convert.ToDouble(strMain);
 							}
 							catch(Exception)

@@ -244,13 +244,15 @@ namespace Ekonomi {
                         // that, the whole rest of the sort compares these values as text or dates.
                         if (tryDouble == flag && value != strEmpty) {
                             try {
-                                // The decimal separator is changed to strDecimal. The changed text
-                                // is also the value passed to CompareStrings.
+                                // The decimal separator is changed to strDecimal. The changed texts
+                                // are the values passed to CompareStrings.
                                 if (strDecimal == ".") {
                                     value = value.Replace(",", ".");
+                                    compareValue = compareValue.Replace(",", ".");
                                 }
                                 if (strDecimal == ",") {
                                     value = value.Replace(".", ",");
+                                    compareValue = compareValue.Replace(".", ",");
                                 }
                                 Convert.ToDouble(value);
                             }
@@ -672,9 +674,11 @@ namespace Ekonomi {
                             try {
                                 if (strDecimal == ".") {
                                     value = value.Replace(",", ".");
+                                    compareValue = compareValue.Replace(",", ".");
                                 }
                                 if (strDecimal == ",") {
                                     value = value.Replace(".", ",");
+                                    compareValue = compareValue.Replace(".", ",");
                                 }
                                 Convert.ToDouble(value);
                             }

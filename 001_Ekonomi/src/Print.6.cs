@@ -319,10 +319,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     textString = textString.Replace(",", ".");
+                                    textString2 = textString2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     textString = textString.Replace(".", ",");
+                                    textString2 = textString2.Replace(".", ",");
                                 }
                                 double testd = Convert.ToDouble(textString);
                             }
@@ -843,10 +845,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     textString = textString.Replace(",", ".");
+                                    textString2 = textString2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     textString = textString.Replace(".", ",");
+                                    textString2 = textString2.Replace(".", ",");
                                 }
                                 double testd = Convert.ToDouble(textString);
                             }

@@ -308,9 +308,15 @@ namespace Ekonomi
                             // The other decimal separator is converted to the current one so that
                             // "1,5" and "1.5" both parse.
                             if (this.strDecimal == ".")
+                            {
                                 str2 = str2.Replace(",", ".");
+                                str3 = str3.Replace(",", ".");
+                            }
                             if (this.strDecimal == ",")
+                            {
                                 str2 = str2.Replace(".", ",");
+                                str3 = str3.Replace(".", ",");
+                            }
                             double num3 = Convert.ToDouble(str2);
                         }
                         catch (System.Exception)
@@ -760,9 +766,15 @@ namespace Ekonomi
                         try
                         {
                             if (this.strDecimal == ".")
+                            {
                                 strA = strA.Replace(",", ".");
+                                strB = strB.Replace(",", ".");
+                            }
                             if (this.strDecimal == ",")
+                            {
                                 strA = strA.Replace(".", ",");
+                                strB = strB.Replace(".", ",");
+                            }
                             double num2 = Convert.ToDouble(strA);
                         }
                         catch (System.Exception)

@@ -270,15 +270,17 @@ namespace Ekonomi
 						{
 							try
 							{
-								// Only text1 is rewritten to the local decimal separator; text2
-								// comes from the buffer and is compared as it stands.
+								// text1 and text2 are rewritten to the local decimal separator before
+								// they are compared.
 								if (this.strDecimal == ".")
 								{
 									text1 = text1.Replace(",", ".");
+									text2 = text2.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									text1 = text1.Replace(".", ",");
+									text2 = text2.Replace(".", ",");
 								}
 								Convert.ToDouble(text1);
 							}
@@ -777,10 +779,12 @@ namespace Ekonomi
 								if (this.strDecimal == ".")
 								{
 									text1 = text1.Replace(",", ".");
+									text2 = text2.Replace(",", ".");
 								}
 								if (this.strDecimal == ",")
 								{
 									text1 = text1.Replace(".", ",");
+									text2 = text2.Replace(".", ",");
 								}
 								Convert.ToDouble(text1);
 							}

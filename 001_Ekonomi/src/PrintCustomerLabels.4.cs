@@ -372,15 +372,16 @@ namespace Ekonomi
                             try
                             {
                                 // Turns either decimal mark into the one in strDecimal before the
-                                // trial parse. CompareStrings itself parses the raw text, not this
-                                // converted copy.
+                                // trial parse, in a and b, which CompareStrings gets converted.
                                 if (strDecimal == ".")
                                 {
                                     a = a.Replace(",", ".");
+                                    b = b.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     a = a.Replace(".", ",");
+                                    b = b.Replace(".", ",");
                                 }
 
                                 double number = Convert.ToDouble(a);
@@ -1005,10 +1006,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     a = a.Replace(",", ".");
+                                    b = b.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     a = a.Replace(".", ",");
+                                    b = b.Replace(".", ",");
                                 }
 
                                 double number = Convert.ToDouble(a);

@@ -364,16 +364,17 @@ namespace Ekonomi
 						try
 						{
 							
-							// Normalises the decimal separator to strDecimal. The normalised text
-							// is also what gets compared, but only in ascending mode, because
-							// otherwise the scratch value is the one being normalised.
+							// Normalises the decimal separator to strDecimal in both values,
+							// which are then compared.
 							if (strDecimal == ".")
 							{
 								itemToCompare = itemToCompare.Replace(",", ".");
+								otherItem = otherItem.Replace(",", ".");
 							}
 							if (strDecimal == ",")
 							{
 								itemToCompare = itemToCompare.Replace(".", ",");
+								otherItem = otherItem.Replace(".", ",");
 							}
 							double temp = Convert.ToDouble(itemToCompare);
 						}
@@ -930,10 +931,12 @@ namespace Ekonomi
 							if (strDecimal == ".")
 							{
 								itemToCompare = itemToCompare.Replace(",", ".");
+								otherItem = otherItem.Replace(",", ".");
 							}
 							if (strDecimal == ",")
 							{
 								itemToCompare = itemToCompare.Replace(".", ",");
+								otherItem = otherItem.Replace(".", ",");
 							}
 							double temp = Convert.ToDouble(itemToCompare);
 						}

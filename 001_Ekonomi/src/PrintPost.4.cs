@@ -332,17 +332,23 @@ namespace Ekonomi
 
                         // Numeric comparison stays on until more than two values fail to parse as
                         // numbers. The decimal separator is normalised to strDecimal first. The
-                        // result only switches the comparison mode; the value being compared is
-                        // the normalised value1.
+                        // result only switches the comparison mode; the values being compared are
+                        // the normalised value1 and value2.
                         if(tryDouble && value1 != emptyText)
                         {
                             try
                             {
                                 if(strDecimal == ".")
+                                {
                                     value1 = value1.Replace(",", ".");
+                                    value2 = value2.Replace(",", ".");
+                                }
 
                                 if(strDecimal == ",")
+                                {
                                     value1 = value1.Replace(".", ",");
+                                    value2 = value2.Replace(".", ",");
+                                }
 
                                 Convert.ToDouble(value1);
                             }
@@ -881,10 +887,16 @@ namespace Ekonomi
                             try
                             {
                                 if(strDecimal == ".")
+                                {
                                     value1 = value1.Replace(",", ".");
+                                    value2 = value2.Replace(",", ".");
+                                }
                                     
                                 if(strDecimal == ",")
+                                {
                                     value1 = value1.Replace(".", ",");
+                                    value2 = value2.Replace(".", ",");
+                                }
                                 
                                 Convert.ToDouble(value1);
                             }

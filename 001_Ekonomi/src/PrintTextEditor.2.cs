@@ -289,9 +289,15 @@ namespace Ekonomi
                         try
                         {
                             if (strDecimal == ".")
+                            {
                                 str3 = str3.Replace(",", ".");
+                                str4 = str4.Replace(",", ".");
+                            }
                             if (strDecimal == ",")
+                            {
                                 str3 = str3.Replace(".", ",");
+                                str4 = str4.Replace(".", ",");
+                            }
                             double num5 = Convert.ToDouble(str3);
                         }
                         catch (Exception)
@@ -705,9 +711,15 @@ namespace Ekonomi
                                 try
                                 {
                                     if (strDecimal == ".")
+                                    {
                                         str2 = str2.Replace(",", ".");
+                                        str3 = str3.Replace(",", ".");
+                                    }
                                     if (strDecimal == ",")
+                                    {
                                         str2 = str2.Replace(".", ",");
+                                        str3 = str3.Replace(".", ",");
+                                    }
                                     double value = Convert.ToDouble(str2);
                                 }
                                 catch (Exception)

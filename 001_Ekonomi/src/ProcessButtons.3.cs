@@ -315,8 +315,8 @@ namespace Ekonomi
 
 						// After three values fail to parse as a number, numeric comparison is
 						// turned off for the rest of the sort. Dates get the same treatment below.
-						// The decimal separator in string1 is switched to strDecimal before the
-						// parse attempt.
+						// The decimal separator in string1 and string2 is switched to strDecimal
+						// before the parse attempt.
 						if (tryDouble == true && string1 != compareString)
 							{
 							try
@@ -324,11 +324,13 @@ namespace Ekonomi
 								if (strDecimal == ".")
 									{
 									string1 = string1.Replace(",", ".");
+									string2 = string2.Replace(",", ".");
 									}
 
 								if (strDecimal == ",")
 									{
 									string1 = string1.Replace(".", ",");
+									string2 = string2.Replace(".", ",");
 									}
 
 								double tryDoubleParse = Convert.ToDouble(string1);
@@ -928,11 +930,13 @@ namespace Ekonomi
 								if (strDecimal == ".")
 									{
 									string1 = string1.Replace(",", ".");
+									string2 = string2.Replace(",", ".");
 									}
 
 								if (strDecimal == ",")
 									{
 									string1 = string1.Replace(".", ",");
+									string2 = string2.Replace(".", ",");
 									}
 
 								var tryDoubleParse = Convert.ToDouble(string1);

@@ -283,11 +283,10 @@ namespace Ekonomi
 					{
 						try
 						{
-							// Only string1 is normalised to the current decimal separator, so
-							// string2 may still fail to parse in CompareStrings, which then falls
-							// back to plain string comparison.
-							if(strDecimal == ".") { string1 = string1.Replace(",", "."); }
-							if(strDecimal == ",") { string1 = string1.Replace(".", ","); }
+							// string1 and string2 are normalised to the current decimal separator
+							// before CompareStrings gets them.
+							if(strDecimal == ".") { string1 = string1.Replace(",", "."); string2 = string2.Replace(",", "."); }
+							if(strDecimal == ",") { string1 = string1.Replace(".", ","); string2 = string2.Replace(".", ","); }
 
 							double doubleTest = Convert.ToDouble(string1);
 						}
@@ -764,8 +763,8 @@ namespace Ekonomi
 					{
 						try
 						{
-							if(strDecimal == ".") { string1 = string1.Replace(",", "."); }
-							if(strDecimal == ",") { string1 = string1.Replace(".", ","); }
+							if(strDecimal == ".") { string1 = string1.Replace(",", "."); string2 = string2.Replace(",", "."); }
+							if(strDecimal == ",") { string1 = string1.Replace(".", ","); string2 = string2.Replace(".", ","); }
 
 							double doubleTest = Convert.ToDouble(string1);
 						}

@@ -255,15 +255,17 @@ public partial class SearchMonth : Form
                     {
                         try
                         {
-                            // Only value1 gets its separator changed to strDecimal; value2 reaches
-                            // CompareStrings as it is.
+                            // value1 and value2 get their separator changed to strDecimal before
+                            // CompareStrings gets them.
                             if (this.strDecimal == ".")
                             {
                                 value1 = value1.Replace(",", ".");
+                                value2 = value2.Replace(",", ".");
                             }
                             if (this.strDecimal == ",")
                             {
                                 value1 = value1.Replace(".", ",");
+                                value2 = value2.Replace(".", ",");
                             }
                             Convert.ToDouble(value1);
                         }
@@ -737,10 +739,12 @@ public partial class SearchMonth : Form
                             if (this.strDecimal == ".")
                             {
                                 value1 = value1.Replace(",", ".");
+                                value2 = value2.Replace(",", ".");
                             }
                             if (this.strDecimal == ",")
                             {
                                 value1 = value1.Replace(".", ",");
+                                value2 = value2.Replace(".", ",");
                             }
                             Convert.ToDouble(value1);
                         }

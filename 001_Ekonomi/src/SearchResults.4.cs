@@ -301,16 +301,17 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // Harmonises the decimal separator only for the parse test.
-                                // CompareStrings still receives strFirst as changed, but
-                                // strCompFirst is not changed.
+                                // Harmonises the decimal separator of strFirst and strCompFirst,
+                                // which CompareStrings receives.
                                 if (strDecimal == ".")
                                 {
                                     strFirst = strFirst.Replace(",", ".");
+                                    strCompFirst = strCompFirst.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     strFirst = strFirst.Replace(".", ",");
+                                    strCompFirst = strCompFirst.Replace(".", ",");
                                 }
 
                                 double value = Convert.ToDouble(strFirst);
@@ -870,10 +871,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     strFirst = strFirst.Replace(",", ".");
+                                    strCompFirst = strCompFirst.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     strFirst = strFirst.Replace(".", ",");
+                                    strCompFirst = strCompFirst.Replace(".", ",");
                                 }
 
                                 double value = Convert.ToDouble(strFirst);

@@ -288,16 +288,18 @@ namespace Ekonomi
                             try
                             {
                                 // The separator the source cell uses is swapped for strDecimal
-                                // before parsing, so "1,5" and "1.5" both parse. Only string1 is
-                                // rewritten, and the compare below uses that rewritten text.
+                                // before parsing, so "1,5" and "1.5" both parse. string1 and
+                                // string2 are rewritten, and the compare below uses the rewritten texts.
                                 if (strDecimal == ".")
                                 {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
                                 }
 
                                 if (strDecimal == ",")
                                 {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
                                 }
 
                                 double varTest = Convert.ToDouble(string1);
@@ -789,11 +791,13 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
                                 }
 
                                 if (strDecimal == ",")
                                 {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
                                 }
 
                                 double varTest = Convert.ToDouble(string1);

@@ -314,10 +314,12 @@ namespace Ekonomi
 								if(strDecimal == ".")
 								{
 									string1 = string1.Replace(",", ".");
+									string2 = string2.Replace(",", ".");
 								}
 								if(strDecimal == ",")
 								{
 									string1 = string1.Replace(".", ",");
+									string2 = string2.Replace(".", ",");
 								}
 								
 								Convert.ToDouble(string1);
@@ -884,10 +886,12 @@ namespace Ekonomi
 								if(strDecimal == ".")
 								{
 									string1 = string1.Replace(",", ".");
+									string2 = string2.Replace(",", ".");
 								}
 								if(strDecimal == ",")
 								{
 									string1 = string1.Replace(".", ",");
+									string2 = string2.Replace(".", ",");
 								}
 								
 								Convert.ToDouble(string1);

@@ -267,14 +267,20 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // Swaps the separator to match strDecimal for the parse test. Only
-                                // string1 is normalised, and CompareStrings later parses string2
-                                // unchanged.
+                                // Swaps the separator to match strDecimal for the parse test.
+                                // string1 and string2 are normalised, and CompareStrings parses
+                                // them so.
                                 if (strDecimal == ".")
+                                {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
+                                }
 
                                 if (strDecimal == ",")
+                                {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
+                                }
 
                                 double tempDouble = Convert.ToDouble(string1);
                             }
@@ -739,10 +745,16 @@ namespace Ekonomi
                             try
                             {
                                 if (strDecimal == ".")
+                                {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
+                                }
 
                                 if (strDecimal == ",")
+                                {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
+                                }
 
                                 double tempDouble = Convert.ToDouble(string1);
                             }

@@ -221,8 +221,8 @@ namespace Ekonomi
                     {
                         try
                         {
-                            if (strDecimal == ".") str1 = str1.Replace(",", ".");
-                            if (strDecimal == ",") str1 = str1.Replace(".", ",");
+                            if (strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
+                            if (strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
                             double number = Convert.ToDouble(str1);
                         }
                         catch (System.Exception)
@@ -563,8 +563,8 @@ namespace Ekonomi
                     {
                         try
                         {
-                            if (strDecimal == ".") str2 = str2.Replace(",", ".");
-                            if (strDecimal == ",") str2 = str2.Replace(".", ",");
+                            if (strDecimal == ".") { str2 = str2.Replace(",", "."); str3 = str3.Replace(",", "."); }
+                            if (strDecimal == ",") { str2 = str2.Replace(".", ","); str3 = str3.Replace(".", ","); }
                             double number = Convert.ToDouble(str2);
                         }
                         catch (System.Exception)

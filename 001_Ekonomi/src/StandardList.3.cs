@@ -307,10 +307,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 txt1 = txt1.Replace(",", ".");
+                                txt2 = txt2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 txt1 = txt1.Replace(".", ",");
+                                txt2 = txt2.Replace(".", ",");
                             }
                             double d = Convert.ToDouble(txt1);
                         }
@@ -869,10 +871,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 txt1 = txt1.Replace(",", ".");
+                                txt3 = txt3.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 txt1 = txt1.Replace(".", ",");
+                                txt3 = txt3.Replace(".", ",");
                             }
                             double d = Convert.ToDouble(txt1);
                         }

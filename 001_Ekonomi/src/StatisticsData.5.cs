@@ -431,14 +431,15 @@ namespace Ekonomi {
                     // dates.
                     if (tryDouble == true && string1 != dummyString) {  // Kollar om cellerna innehåller tal.
                         try {
-                            // Only string1 is rewritten to the decimal separator in strDecimal.
-                            // string4 goes to CompareStrings unchanged.
+                            // string1 and string4 are rewritten to the decimal separator in strDecimal.
                             if (strDecimal == ".") {
                                 string1 = string1.Replace(",", ".");
+                                string4 = string4.Replace(",", ".");
                             }
 
                             if (strDecimal == ",") {
                                 string1 = string1.Replace(".", ",");
+                                string4 = string4.Replace(".", ",");
                             }
 
                             double number = Convert.ToDouble(string1);
@@ -1032,10 +1033,12 @@ namespace Ekonomi {
                         try {
                             if (strDecimal == ".") {
                                 string1 = string1.Replace(",", ".");
+                                string4 = string4.Replace(",", ".");
                             }
 
                             if (strDecimal == ",") {
                                 string1 = string1.Replace(".", ",");
+                                string4 = string4.Replace(".", ",");
                             }
 
                             double number = Convert.ToDouble(string1);

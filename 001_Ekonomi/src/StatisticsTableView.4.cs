@@ -218,13 +218,14 @@ namespace Ekonomi
 						// and the remaining rows compare as text.
 						if(tryDouble == trueValue && value1 != emptyMarker) {
 							try{
-								// Only value1 has its decimal separator normalised to strDecimal.
-								// value2 is passed to CompareStrings unchanged.
+								// value1 and value2 have their decimal separator normalised to strDecimal.
 								if(this.strDecimal == ".") {
 									value1 = value1.Replace(",", ".");
+									value2 = value2.Replace(",", ".");
 								}
 								if(this.strDecimal == ",") {
 									value1 = value1.Replace(".", ",");
+									value2 = value2.Replace(".", ",");
 								}
 								double number = System.Convert.ToDouble(value1);
 							}catch(System.Exception) {
@@ -608,9 +609,11 @@ namespace Ekonomi
 							try{
 								if(this.strDecimal == ".") {
 									value1 = value1.Replace(",", ".");
+									value2 = value2.Replace(",", ".");
 								}
 								if(this.strDecimal == ",") {
 									value1 = value1.Replace(".", ",");
+									value2 = value2.Replace(".", ",");
 								}
 								double number = System.Convert.ToDouble(value1);
 							}catch(System.Exception) {

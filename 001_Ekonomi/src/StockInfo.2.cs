@@ -305,14 +305,14 @@ namespace Ekonomi
 						string3 = arrItems[k].SubItems[indexColumn].Text;
 
 						// Numeric comparison stays on until three values fail to parse as numbers.
-						// The date check below works the same way. Only string1 has its decimal
-						// mark normalised to strDecimal.
+						// The date check below works the same way. string1 and string2 have their
+						// decimal mark normalised to strDecimal.
 						if (tryNumDouble == true && string1 != temp)
 						{
 							try
 							{
-								if (strDecimal == ".") string1 = string1.Replace(",", ".");
-								if (strDecimal == ",") string1 = string1.Replace(".", ",");
+								if (strDecimal == ".") { string1 = string1.Replace(",", "."); string2 = string2.Replace(",", "."); }
+								if (strDecimal == ",") { string1 = string1.Replace(".", ","); string2 = string2.Replace(".", ","); }
 								double Num = Convert.ToDouble(string1);
 							}
 							catch (Exception ex)
@@ -784,8 +784,8 @@ namespace Ekonomi
                         {
                             try
                             {
-                                if (strDecimal == ".") string1 = string1.Replace(",", ".");
-                                if (strDecimal == ",") string1 = string1.Replace(".", ",");
+                                if (strDecimal == ".") { string1 = string1.Replace(",", "."); string2 = string2.Replace(",", "."); }
+                                if (strDecimal == ",") { string1 = string1.Replace(".", ","); string2 = string2.Replace(".", ","); }
                                 double Num = Convert.ToDouble(string1);
                             }
                             catch (Exception ex)

@@ -351,16 +351,18 @@ namespace Ekonomi
                         {
                             try
                             {
-                                // The value is written with the decimal sign in strDecimal before
-                                // the parse test, and this rewritten value is what gets compared.
+                                // The values are written with the decimal sign in strDecimal before
+                                // the parse test, and the rewritten values are what gets compared.
                                 if (strDecimal == ".")
                                 {
                                     strA = strA.Replace(",", ".");
+                                    compString = compString.Replace(",", ".");
                                 }
 
                                 if (strDecimal == ",")
                                 {
                                     strA = strA.Replace(".", ",");
+                                    compString = compString.Replace(".", ",");
                                 }
 
                                 double testA = System.Convert.ToDouble(strA);
@@ -930,11 +932,13 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     strA = strA.Replace(",", ".");
+                                    compString = compString.Replace(",", ".");
                                 }
 
                                 if (strDecimal == ",")
                                 {
                                     strA = strA.Replace(".", ",");
+                                    compString = compString.Replace(".", ",");
                                 }
 
                                 double testA = System.Convert.ToDouble(strA);

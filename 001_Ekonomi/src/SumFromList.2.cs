@@ -311,17 +311,18 @@ namespace Ekonomi
 						{
 							try
 							{
-								// The decimal separator is normalized only on the copy that is
-								// probed. CompareStrings still receives the separator-adjusted
-								// value only for the inserted side.
+								// The decimal separator is normalized on both compared values,
+								// which CompareStrings receives.
 								if (strDecimal == ".")
 								{
 									tempValue = tempValue.Replace(",", ".");
+									tempValue3 = tempValue3.Replace(",", ".");
 								}
 
 								if (strDecimal == ",")
 								{
 									tempValue = tempValue.Replace(".", ",");
+									tempValue3 = tempValue3.Replace(".", ",");
 								}
 								double temp = Convert.ToDouble(tempValue);
 							}
@@ -857,11 +858,13 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									tempValue = tempValue.Replace(",", ".");
+									tempValue3 = tempValue3.Replace(",", ".");
 								}
 
 								if (strDecimal == ",")
 								{
 									tempValue = tempValue.Replace(".", ",");
+									tempValue3 = tempValue3.Replace(".", ",");
 								}
 								
 								double temp = Convert.ToDouble(tempValue);

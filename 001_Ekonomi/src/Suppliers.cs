@@ -312,10 +312,10 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // The separator is normalised to strDecimal only for the probe and for
-                            // str1. str2 is compared as it stands.
-                            if(strDecimal == ".") str1 = str1.Replace(",", ".");
-                            if(strDecimal == ",") str1 = str1.Replace(".", ",");
+                            // The separator is normalised to strDecimal in str1 and str2, for the
+                            // probe and for the comparison.
+                            if(strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
+                            if(strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
                             dblCompare = Convert.ToDouble(str1);
                         }
                         catch (Exception fail)
@@ -751,8 +751,8 @@ namespace Ekonomi
 					{
 						try
 						{
-							if(strDecimal == ".") str1 = str1.Replace(",", ".");
-							if(strDecimal == ",") str1 = str1.Replace(".", ",");
+							if(strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
+							if(strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
 							dblCompare = Convert.ToDouble(str1);
 						}
 						catch (Exception fail)

@@ -311,8 +311,9 @@ namespace Ekonomi
                         strSortArray = arrSortArray[k].SubItems[indexColumn].Text;
 
                         // Numeric parsing is tried on each probed cell. After the third failure
-                        // numeric comparison is switched off for the rest of the sort. Only
-                        // strSpaces has its decimal separator adjusted to strDecimal.
+                        // numeric comparison is switched off for the rest of the sort. strSpaces
+                        // and strSortArrayItemReference have their decimal separator adjusted to
+                        // strDecimal.
                         if (bTryDouble2 == true && strSpaces != strSortSame)
                         {
                             try
@@ -320,10 +321,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     strSpaces = strSpaces.Replace(",", "."); // In some systems they are replaced with the decimal.ToString()...
+                                    strSortArrayItemReference = strSortArrayItemReference.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     strSpaces = strSpaces.Replace(".", ",");
+                                    strSortArrayItemReference = strSortArrayItemReference.Replace(".", ",");
                                 }
 
                                 double dSpaces = Convert.ToDouble(strSpaces);
@@ -862,10 +865,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     strSpaces = strSpaces.Replace(",", "."); // In some systems they are replaced with the decimal.ToString()...
+                                    strSortArrayItemReference = strSortArrayItemReference.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     strSpaces = strSpaces.Replace(".", ",");
+                                    strSortArrayItemReference = strSortArrayItemReference.Replace(".", ",");
                                 }
 
                                 double dSpaces = Convert.ToDouble(strSpaces);

@@ -311,10 +311,12 @@ namespace Ekonomi
                         {
                             if (strDecimal == ".") {
                                 firstItem = firstItem.Replace(",", ".");
+                                secondItem = secondItem.Replace(",", ".");
                                 }
                             if (strDecimal == ",")
                                 {
                                 firstItem = firstItem.Replace(".", ",");
+                                secondItem = secondItem.Replace(".", ",");
                                 }
                             Double testDouble = Convert.ToDouble(firstItem);
                             }
@@ -743,10 +745,12 @@ namespace Ekonomi
                         {
                             if (strDecimal == ".") {
                                 firstItem = firstItem.Replace(",", ".");
+                                secondItem = secondItem.Replace(",", ".");
                                 }
                             if (strDecimal == ",")
                                 {
                                 firstItem = firstItem.Replace(".", ",");
+                                secondItem = secondItem.Replace(".", ",");
                                 }
                             Double testDouble = Convert.ToDouble(firstItem);
                         }

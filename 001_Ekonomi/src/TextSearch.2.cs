@@ -279,18 +279,19 @@ namespace Ekonomi
 
                     if (tryDouble == true && strTest != dummyTest)
                     {
-                        // Only strTest is changed to the current decimal separator, and this
-                        // changed text is also what gets compared. strArrayTest is left as it is,
-                        // so CompareStrings may fall back to string comparison.
+                        // strTest and strArrayTest are changed to the current decimal separator,
+                        // and these changed texts are what gets compared.
                         try
                         {
                             if (strDecimal == ".")
                             {
                                 strTest = strTest.Replace(",", ".");
+                                strArrayTest = strArrayTest.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 strTest = strTest.Replace(".", ",");
+                                strArrayTest = strArrayTest.Replace(".", ",");
                             }
                             double dTest = Convert.ToDouble(strTest);
                         }
@@ -777,10 +778,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 strTest = strTest.Replace(",", ".");
+                                strArrayTest = strArrayTest.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 strTest = strTest.Replace(".", ",");
+                                strArrayTest = strArrayTest.Replace(".", ",");
                             }
                             double dTest = Convert.ToDouble(strTest);
                         }

@@ -365,11 +365,13 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 strFirst = strFirst.Replace(",", ".");
+                                strSecond = strSecond.Replace(",", ".");
                             }
 
                             if (strDecimal == ",")
                             {
                                 strFirst = strFirst.Replace(".", ",");
+                                strSecond = strSecond.Replace(".", ",");
                             }
 
                             TestDouble = Convert.ToDouble(strFirst);
@@ -1024,11 +1026,13 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 strFirst = strFirst.Replace(",", ".");
+                                strSecond = strSecond.Replace(",", ".");
                             }
 
                             if (strDecimal == ",")
                             {
                                 strFirst = strFirst.Replace(".", ",");
+                                strSecond = strSecond.Replace(".", ",");
                             }
 
                             TestDouble = Convert.ToDouble(strFirst);

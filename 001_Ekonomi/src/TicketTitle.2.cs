@@ -342,13 +342,19 @@ namespace Ekonomi
             {
               try
               {
-                // Only the incoming value is converted to the local decimal separator, so "1,5"
+                // Both compared values are converted to the local decimal separator, so "1,5"
                 // and "1.5" are both read as one and a half.
                 if (strDecimal == ".")
+                {
                   tempString = tempString.Replace(",", ".");
+                  tempString2 = tempString2.Replace(",", ".");
+                }
 
                 if (strDecimal == ",")
+                {
                   tempString = tempString.Replace(".", ",");
+                  tempString2 = tempString2.Replace(".", ",");
+                }
 
                 double tempDouble = Convert.ToDouble(tempString);
               }
@@ -868,10 +874,16 @@ namespace Ekonomi
               try
               {
                 if (strDecimal == ".")
+                {
                   tempString = tempString.Replace(",", ".");
+                  tempString2 = tempString2.Replace(",", ".");
+                }
 
                 if (strDecimal == ",")
+                {
                   tempString = tempString.Replace(".", ",");
+                  tempString2 = tempString2.Replace(".", ",");
+                }
 
                 double tempDouble = Convert.ToDouble(tempString);
               }

@@ -364,18 +364,23 @@ namespace Ekonomi
                                                 // from a filled one.
                                                 str2 = lsvResult[loop2].SubItems[indexColumn].Text;
 
-                                                // The decimal separator is normalised in str1 only,
-                                                // so the compare below sees the rewritten str1 and
-                                                // the raw str3.
+                                                // The decimal separator is normalised in str1 and str3,
+                                                // which the compare below sees.
                                                 if (tryDouble1 == bAscending && str1 != strReserved)
                                                 {
                                                         try
                                                         {
                                                                 if (strDecimal == ".")
+                                                                {
                                                                         str1 = str1.Replace(",", ".");
+                                                                        str3 = str3.Replace(",", ".");
+                                                                }
 
                                                                 if (strDecimal == ",")
+                                                                {
                                                                         str1 = str1.Replace(".", ",");
+                                                                        str3 = str3.Replace(".", ",");
+                                                                }
 
                                                                 double test1 = Convert.ToDouble(str1);
                                                         }
@@ -940,10 +945,16 @@ namespace Ekonomi
                                                         try
                                                         {
                                                                 if (strDecimal == ".")
+                                                                {
                                                                         str1 = str1.Replace(",", ".");
+                                                                        str3 = str3.Replace(",", ".");
+                                                                }
 
                                                                 if (strDecimal == ",")
+                                                                {
                                                                         str1 = str1.Replace(".", ",");
+                                                                        str3 = str3.Replace(".", ",");
+                                                                }
 
                                                                 double test1 = Convert.ToDouble(str1);
                                                         }

@@ -346,10 +346,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 strToCheck = strToCheck.Replace(",", ".");
+                                strChecked = strChecked.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 strToCheck = strToCheck.Replace(".", ",");
+                                strChecked = strChecked.Replace(".", ",");
                             }
                             double doubleSample = Convert.ToDouble(strToCheck);     // Try to convert to double
                         }
@@ -953,10 +955,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 strToCheck = strToCheck.Replace(",", ".");
+                                strChecked = strChecked.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 strToCheck = strToCheck.Replace(".", ",");
+                                strChecked = strChecked.Replace(".", ",");
                             }
                             double doubleSample = Convert.ToDouble(strToCheck);     // Try to convert to double
                         }

@@ -325,10 +325,10 @@ namespace Ekonomi
 							try
 							{
                                 // Both separators are mapped to the configured decimal sign so
-                                // "1,5" and "1.5" parse alike. Only the probed value is rewritten,
-                                // and the values compared against are not.
-                                if (strDecimal == ".") strTmp = strTmp.Replace(",", ".");
-                                if (strDecimal == ",") strTmp = strTmp.Replace(".", ",");
+                                // "1,5" and "1.5" parse alike. The probed value and the value
+                                // compared against are both rewritten.
+                                if (strDecimal == ".") { strTmp = strTmp.Replace(",", "."); strTmp3 = strTmp3.Replace(",", "."); }
+                                if (strDecimal == ",") { strTmp = strTmp.Replace(".", ","); strTmp3 = strTmp3.Replace(".", ","); }
 
                                 double d = Convert.ToDouble(strTmp);
 							}
@@ -757,8 +757,8 @@ namespace Ekonomi
 						{
 							try
 							{
-                                if (strDecimal == ".") text = text.Replace(",", ".");
-                                if (strDecimal == ",") text = text.Replace(".", ",");
+                                if (strDecimal == ".") { text = text.Replace(",", "."); strTmp3 = strTmp3.Replace(",", "."); }
+                                if (strDecimal == ",") { text = text.Replace(".", ","); strTmp3 = strTmp3.Replace(".", ","); }
 
                                 double d = Convert.ToDouble(text);
                             }

@@ -307,10 +307,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
                                 }
                                 //Test:
                                 double dbNumberTest = Convert.ToDouble(string1);
@@ -864,10 +866,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     string1 = string1.Replace(",", ".");
+                                    string2 = string2.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     string1 = string1.Replace(".", ",");
+                                    string2 = string2.Replace(".", ",");
                                 }
                                 //Test:
                                 double dbNumberTest = Convert.ToDouble(string1);

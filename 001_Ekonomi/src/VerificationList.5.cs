@@ -342,11 +342,13 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 string1 = string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
                             }
 
                             if (strDecimal == ",")
                             {
                                 string1 = string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
                             }
 
                             double d1 = System.Convert.ToDouble(string1);
@@ -923,11 +925,13 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 string1 = string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
                             }
 
                             if (strDecimal == ",")
                             {
                                 string1 = string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
                             }
 
                             double d1 = System.Convert.ToDouble(string1);

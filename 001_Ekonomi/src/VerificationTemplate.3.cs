@@ -256,15 +256,17 @@ namespace Ekonomi
                     {
                         try
                         {
-                            // Only string1 has its decimal separator changed to match strDecimal.
-                            // string2 goes to CompareStrings as it is.
+                            // string1 and string2 have their decimal separator changed to match
+                            // strDecimal.
                             if (strDecimal == ".")
                             {
                                 string1 = string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 string1 = string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
                             }
                             double convertCheck = Convert.ToDouble(string1);
                         }
@@ -716,10 +718,12 @@ namespace Ekonomi
                             if (strDecimal == ".")
                             {
                                 string1 = string1.Replace(",", ".");
+                                string2 = string2.Replace(",", ".");
                             }
                             if (strDecimal == ",")
                             {
                                 string1 = string1.Replace(".", ",");
+                                string2 = string2.Replace(".", ",");
                             }
                             double convertCheck = Convert.ToDouble(string1);
                         }

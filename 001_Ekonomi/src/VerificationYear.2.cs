@@ -321,10 +321,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     intWinner = intWinner.Replace(",", ".");
+                                    intTemp = intTemp.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     intWinner = intWinner.Replace(".", ",");
+                                    intTemp = intTemp.Replace(".", ",");
                                 }
                                 double testDouble = Convert.ToDouble(intWinner);
                             }
@@ -913,10 +915,12 @@ namespace Ekonomi
                                 if (strDecimal == ".")
                                 {
                                     intWinner = intWinner.Replace(",", ".");
+                                    intTemp = intTemp.Replace(",", ".");
                                 }
                                 if (strDecimal == ",")
                                 {
                                     intWinner = intWinner.Replace(".", ",");
+                                    intTemp = intTemp.Replace(".", ",");
                                 }
                                 double testDouble = Convert.ToDouble(intWinner);
                             }

@@ -333,16 +333,18 @@ namespace Ekonomi
 						{                      
 							try 
 							{
-								// The decimal separator is normalised only for this trial
-								// conversion; CompareStrings later receives the original text.
+								// The decimal separator is normalised in both values, for this trial
+								// conversion and for CompareStrings.
 								if (strDecimal == ".")
 								{
 									stringItem1 = stringItem1.Replace(",", ".");
+									stringItem2 = stringItem2.Replace(",", ".");
 								}
 
 								if (strDecimal == ",")
 								{
 									stringItem1 = stringItem1.Replace(".", ",");
+									stringItem2 = stringItem2.Replace(".", ",");
 								}
 
 								double doubleString1 = System.Convert.ToDouble(stringItem1);
@@ -915,11 +917,13 @@ namespace Ekonomi
 								if (strDecimal == ".")
 								{
 									stringItem1 = stringItem1.Replace(",", ".");
+									stringItem2 = stringItem2.Replace(",", ".");
 								}
 
 								if (strDecimal == ",")
 								{
 									stringItem1 = stringItem1.Replace(".", ",");
+									stringItem2 = stringItem2.Replace(".", ",");
 								}
 
 								double doubleString1 = System.Convert.ToDouble(stringItem1);
