@@ -1091,6 +1091,7 @@ namespace Ekonomi
                 }
             }
             strArray[m] = phrase.Substring(l, length + 1);
+            Array.Resize(ref strArray, m + 1);
 
             return strArray;
         }

@@ -405,8 +405,8 @@ namespace Ekonomi
                 counter = counter + 1;
                 if (phrase.Substring(j, 1).Contains(" "))
                 {
-                    // Empty words between repeated spaces are not stored, but the array is sized
-                    // by the space count, so its trailing slots stay null.
+                    // Empty words between repeated spaces are not stored; the array, sized by the
+                    // space count, is cut to the words stored at the end.
                     if (counter != 0)
                     {
                         splitPhrase[writeWord] = phrase.Substring(startChar, counter);
@@ -423,6 +423,7 @@ namespace Ekonomi
             if (phrase.Length > 0)
             {
                 splitPhrase[writeWord] = phrase.Substring(startChar, counter + 1);
+                Array.Resize(ref splitPhrase, writeWord + 1);
             }
             return splitPhrase;
         }

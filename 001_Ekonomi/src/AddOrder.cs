@@ -1011,7 +1011,7 @@ namespace Ekonomi
 					if (phrase.Substring(position, 1).Contains(" "))
 					{
 						// Consecutive spaces give a word of zero length that is skipped. The count
-						// still included it, though, so the array can end with null entries.
+						// still included it, so the array is cut to the words stored at the end.
 						if (wordLength != 0)
 						{
 							words[wordIndex] = phrase.Substring(start, wordLength);
@@ -1029,6 +1029,7 @@ namespace Ekonomi
 				while (position < phrase.Length);
 			}
 			words[wordIndex] = phrase.Substring(start, wordLength + 1);
+			Array.Resize(ref words, wordIndex + 1);
 			return words;
 		}
 		private AddOrder.UserAccess ConvertToUserAccess(short i)

@@ -902,7 +902,7 @@ namespace Ekonomi
 				if (phrase.Substring(i, 1).Contains(" "))
 				{
 					// Two spaces in a row produce no word here, but CountWords still counted both,
-					// so the array can end with null entries.
+					// so the array is cut to the words stored at the end.
 					if (iChar != 0)
 					{
 						words[iWord] = phrase.Substring(startOfWord, iChar);
@@ -914,6 +914,7 @@ namespace Ekonomi
 				}
 			}
 			words[iWord] = phrase.Substring(startOfWord, iChar + 1);
+			Array.Resize(ref words, iWord + 1);
 			return words;
 		}
 

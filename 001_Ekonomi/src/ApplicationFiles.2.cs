@@ -883,7 +883,7 @@ namespace Ekonomi
                 if (phrase.Substring(i, 1).Contains(" "))
                 {
                     // Adjacent spaces produce no element here, yet CountWords counted them, so
-                    // trailing slots in the array stay null.
+                    // the array is cut to the elements stored at the end.
                     if (stringSize != 0)
                     {
                         strings[words] = phrase.Substring(stringSizeBefore, stringSize);
@@ -898,6 +898,7 @@ namespace Ekonomi
                 }
             }
             strings[words] = phrase.Substring(stringSizeBefore, stringSize + 1);
+            Array.Resize(ref strings, words + 1);
             return strings;
         }
         /// <summary>

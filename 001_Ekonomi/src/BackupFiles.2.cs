@@ -1071,6 +1071,7 @@ namespace Ekonomi
         }
       }
       words[k] = phrase.Substring(j, i + 1);
+      Array.Resize(ref words, k + 1);
       return words;
     }
 

@@ -944,6 +944,7 @@ namespace Ekonomi
             }
 
             wordArray[arrayPos] = phrase.Substring(last, charsPerWord + 1);
+            Array.Resize(ref wordArray, arrayPos + 1);
 
             return wordArray;
 

@@ -951,6 +951,7 @@ namespace Ekonomi
 				}
 			}
 			array[(int)num3] = phrase.Substring(num2, num + 1);
+			Array.Resize(ref array, (int)num3 + 1);
 			return array;
 		}
 		/// <summary>

@@ -1045,6 +1045,7 @@ namespace Ekonomi
                 }
             }
             phraseWords[int_i] = phrase.Substring(short_k, int_si + 1);
+            Array.Resize(ref phraseWords, int_i + 1);
 			return phraseWords;
 		}
 		#endregion

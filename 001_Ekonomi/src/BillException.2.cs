@@ -1523,6 +1523,7 @@ namespace Ekonomi
 
             // Do the last word
             words[whiteSpace] = phrase.Substring(stringLength, charIndex + 1);
+            Array.Resize(ref words, whiteSpace + 1);
 
             // Return the array
             return words;

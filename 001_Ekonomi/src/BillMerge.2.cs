@@ -984,6 +984,7 @@ namespace Ekonomi
 				}
 			}
 			array[num3] = phrase.Substring(num2, num + 1);
+			Array.Resize(ref array, num3 + 1);
 			return array;
 		}
 

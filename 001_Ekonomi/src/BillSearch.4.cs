@@ -961,8 +961,9 @@ namespace Ekonomi
                 intK++;
             }
             // The tail after the last space becomes the final word. Consecutive spaces produce
-            // empty entries, because CountWords counts each space.
+            // no entries; the array is cut to the words stored.
             str1[intM] = phrase.Substring(hString, intL + 1);
+            Array.Resize(ref str1, intM + 1);
 
             return str1;
         }

@@ -1104,6 +1104,7 @@ private string[] GetWords(string phrase)
 	}
 
 	words[i1] = phrase.Substring(tempP, (j + 1));
+	Array.Resize(ref words, i1 + 1);
 
 	return words;
 }

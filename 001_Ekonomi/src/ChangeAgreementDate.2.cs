@@ -1161,6 +1161,7 @@ namespace Ekonomi
                 while (index0 < phrase.Length);
             }
             words[count1] = phrase.Substring(start, index + 1);
+            Array.Resize(ref words, count1 + 1);
             return words;
         }
 

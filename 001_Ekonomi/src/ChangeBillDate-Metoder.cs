@@ -1055,6 +1055,7 @@ namespace Ekonomi
             }
             // The last word runs from after the final space to the end of the phrase.
             array[arrayPos] = phrase.Substring(firstPos, i + 1);
+            Array.Resize(ref array, arrayPos + 1);
             return array;
         }
 

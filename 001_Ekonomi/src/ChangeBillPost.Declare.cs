@@ -1525,6 +1525,7 @@ namespace Ekonomi
                 }
             }
             strArray[m] = phrase.Substring(l, length + 1);
+            Array.Resize(ref strArray, m + 1);
 
             return strArray;
         }

@@ -1225,6 +1225,7 @@ namespace Ekonomi
                 }
             }
             words[word_num] = phrase.Substring(num_words, num_chars + 1);
+            Array.Resize(ref words, word_num + 1);
             return words;
         }
 

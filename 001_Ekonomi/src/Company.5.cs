@@ -1068,6 +1068,7 @@ namespace Ekonomi
 					} while (position < phrase.Length);
 				}
 				words[wordIndex] = phrase.Substring(start, wordLength + 1);
+				Array.Resize(ref words, wordIndex + 1);
 				return words;
 			}
 		}

@@ -1248,6 +1248,7 @@ namespace Ekonomi
         }
 
         words[j] = phrase.Substring(counter, spaceCount + 1);
+        Array.Resize(ref words, j + 1);
 
         return words;
       }

@@ -1060,8 +1060,8 @@ namespace Ekonomi
           wordLength++;
           if (phrase.Substring(i, 1).Contains(" "))
           {
-            // Empty words between repeated spaces are skipped, so the array keeps trailing null
-            // slots for them.
+            // Empty words between repeated spaces are skipped, and the array is cut to the
+            // words stored.
             if (wordLength != 0)
             {
               words[wordIndex] = phrase.Substring(wordStart, wordLength);
@@ -1076,6 +1076,7 @@ namespace Ekonomi
           }
         }
         words[wordIndex] = phrase.Substring(wordStart, wordLength + 1);
+        Array.Resize(ref words, wordIndex + 1);
         return words;
       }
     }

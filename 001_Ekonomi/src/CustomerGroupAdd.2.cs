@@ -1301,6 +1301,7 @@ namespace Ekonomi
             // The final word is always taken from the tail, because a trimmed phrase cannot end
             // with a space.
             words[indexDivider]=phrase.Substring(startIndex, counterWords+1);
+            System.Array.Resize(ref words, indexDivider + 1);
 
             return words;
         }

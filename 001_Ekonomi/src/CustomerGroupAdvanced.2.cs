@@ -1158,6 +1158,7 @@ namespace Ekonomi
             }
 
             stringArray[wordIndex] = phrase.Substring(count, position1 + 1);
+            Array.Resize(ref stringArray, wordIndex + 1);
 
             return stringArray;
         }

@@ -706,7 +706,7 @@ namespace Ekonomi
                 if (phrase.Substring(i, 1).Contains(" "))
                 {
                     // Two spaces in a row give charNumber 0 here, so no word is stored; the array
-                    // then ends with null entries.
+                    // is cut to the words stored at the end.
                     if (charNumber != 0)
                     {
                         strValue[arrayNumber] = phrase.Substring(lastChar, charNumber);
@@ -718,6 +718,7 @@ namespace Ekonomi
                 }
             }
             strValue[arrayNumber] = phrase.Substring(lastChar, charNumber + 1);
+            Array.Resize(ref strValue, arrayNumber + 1);
             return strValue;
         }
 

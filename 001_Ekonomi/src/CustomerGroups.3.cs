@@ -958,6 +958,7 @@ namespace Ekonomi
 				position++;
 			}
 			words[wordIndex] = phrase.Substring(wordStart, wordLength + 1);
+			Array.Resize(ref words, wordIndex + 1);
 			return words;
 		}
 

@@ -859,8 +859,8 @@ namespace Ekonomi {
                         < phrase.Length); x += 1) {
                 j = ((short)((j + 1)));
                 if (phrase.Substring(x, 1).Contains(" ")) {
-                    // Zero-length words between spaces are skipped, so the remaining slots in the
-                    // array stay null.
+                    // Zero-length words between spaces are skipped; the remaining slots in the
+                    // array are cut off at the end.
                     if ((j != 0)) {
                         words[i] = phrase.Substring(xPos, j);
                         i = ((short)((i + 1)));
@@ -874,6 +874,7 @@ namespace Ekonomi {
                 }
             }
             words[i] = phrase.Substring(xPos, (j + 1));
+            Array.Resize(ref words, i + 1);
             return words;
         }
         

@@ -1115,7 +1115,7 @@ namespace Ekonomi
                 if (phrase.Substring(s, 1).Contains(" "))
                 {
                     // Leading spaces are already trimmed away, so x is 0 only between two adjacent
-                    // spaces. That case leaves a word slot empty.
+                    // spaces. That case stores no word, and the unused slot is cut off at the end.
                     if (x != 0)
                     {
                         words[n] = phrase.Substring(nFirst, x);
@@ -1134,6 +1134,7 @@ namespace Ekonomi
             }
 
             words[n] = phrase.Substring(nFirst, x + 1);
+            Array.Resize(ref words, n + 1);
             return words;
         }
 

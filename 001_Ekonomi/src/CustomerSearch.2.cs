@@ -1137,6 +1137,7 @@ namespace Ekonomi
             }
 
             words[currentWord] = phrase.Substring(start, fLength + 1);
+            Array.Resize(ref words, currentWord + 1);
 
             return words;
         }

@@ -1050,7 +1050,7 @@ namespace Ekonomi
                 if (phrase.Substring(j, 1).Contains(" "))
                 {
                     // The scan starts at 1 and resets to -1 after a space, so wordLength is at
-                    // least 0 here. Consecutive spaces store an empty word.
+                    // least 0 here. Consecutive spaces store no word.
                     if (wordLength != 0)
                     {
                         wordArr[position] = phrase.Substring(start, wordLength);
@@ -1065,6 +1065,7 @@ namespace Ekonomi
                 }
             }
             wordArr[position] = phrase.Substring(start, wordLength + 1);
+            Array.Resize(ref wordArr, position + 1);
             return wordArr;
         }
 

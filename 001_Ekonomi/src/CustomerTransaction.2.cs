@@ -1021,6 +1021,7 @@ namespace Ekonomi
 				}
 			}
 			array[num4] = phrase.Substring(num3, num2 + 1);
+			Array.Resize(ref array, num4 + 1);
 			return array;
 		}
 

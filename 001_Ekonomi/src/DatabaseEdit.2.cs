@@ -972,7 +972,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Splits at single spaces without trimming the words. An empty phrase gives a zero-length
-        /// array, and the slot for an empty word between two spaces stays null.
+        /// array, and an empty word between two spaces is not stored.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -1019,6 +1019,7 @@ namespace Ekonomi
 
             // save the last word in the string
             retrunString[iWordRead] = phrase.Substring(iWordCount, iAntPos + 1);
+            Array.Resize(ref retrunString, iWordRead + 1);
 
             return retrunString;
         }

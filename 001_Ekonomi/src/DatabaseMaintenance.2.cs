@@ -871,6 +871,7 @@ using System.Windows.Forms;
         ++index3;
       }
       strArray[index2] = phrase.Substring(index1, num2 + 1);
+      Array.Resize(ref strArray, index2 + 1);
       return strArray;
     }
 

@@ -1011,8 +1011,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on single spaces. Extra spaces between words produce empty entries, because the
-        /// array size includes them.
+        /// Splits on single spaces. Extra spaces between words produce no entries.
         /// </summary>
         string[] GetWords(string phrase)
         {
@@ -1045,6 +1044,7 @@ namespace Ekonomi
                 }
             }
             strings[h1] = phrase.Substring(l, i + 1);
+            Array.Resize(ref strings, h1 + 1);
             return strings;
         }
 

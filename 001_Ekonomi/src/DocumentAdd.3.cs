@@ -1296,6 +1296,7 @@ namespace Ekonomi
             }
 
             strArray[k] = phrase.Substring(m, i + 1);
+            Array.Resize(ref strArray, k + 1);
 
             return strArray;
         }

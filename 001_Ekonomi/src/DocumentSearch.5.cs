@@ -992,6 +992,7 @@ namespace Ekonomi
                 }
             }
             words[counter] = phrase.Substring(startPos, length + 1);
+            Array.Resize(ref words, counter + 1);
             return words;
         }
 

@@ -962,6 +962,7 @@ namespace Ekonomi
 				}
 			}
 			words[index] = phrase.Substring(start, length + 1);
+			Array.Resize(ref words, index + 1);
 			return words;
 		}
 

@@ -1082,6 +1082,7 @@ namespace Ekonomi
             }
 
             arrWords[i] = phrase.Substring(arrCount, length + 1);
+            Array.Resize(ref arrWords, i + 1);
 
             return arrWords;
         }

@@ -1283,8 +1283,8 @@ namespace Ekonomi
 
 				if (phrase.Substring(j, 1).Contains(" "))
 				{
-					// Consecutive spaces give zero-length runs, which are skipped, so the array
-					// can end with null entries.
+					// Consecutive spaces give zero-length runs, which are skipped; the array is
+					// cut to the words stored at the end.
 					if (intNumHolder != 0)
 					{
 						arrWords[intI] = phrase.Substring(intIntHolder, intNumHolder);
@@ -1302,6 +1302,7 @@ namespace Ekonomi
 			}
 
 			arrWords[intI] = phrase.Substring(intIntHolder, intNumHolder + 1);
+			Array.Resize(ref arrWords, intI + 1);
 			return arrWords;
 		}
 

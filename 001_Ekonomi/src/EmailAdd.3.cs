@@ -1068,8 +1068,8 @@ namespace Ekonomi
                         wordLength++;
                         if (phrase.Substring(position, 1).Contains(" "))
                         {
-                            // Zero-length words between two spaces are skipped, so later slots may
-                            // stay null.
+                            // Zero-length words between two spaces are skipped; the unused slots are
+                            // cut off at the end.
                             if (wordLength != 0)
                             {
                                 array[wordIndex] = phrase.Substring(wordStart, wordLength);
@@ -1086,6 +1086,7 @@ namespace Ekonomi
                         position++;
                     }
                     array[wordIndex] = phrase.Substring(wordStart, wordLength + 1);
+                    Array.Resize(ref array, wordIndex + 1);
                     result = array;
                 }
             }

@@ -999,8 +999,8 @@ namespace Ekonomi
       return words;
     }
     /// <summary>
-    /// Splits on single spaces. With consecutive spaces the count exceeds the words found and the
-    /// trailing array slots stay null.
+    /// Splits on single spaces. With consecutive spaces the count exceeds the words found, and the
+    /// array is cut to the words found.
     /// </summary>
     private string[] GetWords(string phrase)
     {
@@ -1036,6 +1036,7 @@ namespace Ekonomi
       }
 
       returnItems[start] = phrase.Substring(stringStart, charsCount + 1);
+      Array.Resize(ref returnItems, start + 1);
       return returnItems;
     }
 

@@ -1096,7 +1096,7 @@ namespace Ekonomi
                 {
                     length++;
                     // A space right after another space gives a zero-length word, which is not
-                    // stored. Its slot is left null at the end of the array.
+                    // stored. Its slot is cut off at the end of the array.
                     if (phrase.Substring(position, 1).Contains(" "))
                     {
                         if (length != 0)
@@ -1115,6 +1115,7 @@ namespace Ekonomi
                 } while (position < phrase.Length);
             }
             strArray[index] = phrase.Substring(start, length + 1);
+            Array.Resize(ref strArray, index + 1);
             return strArray;
         }
 

@@ -914,8 +914,7 @@ namespace Ekonomi
       return words;
     }
     /// <summary>
-    /// Splits on single spaces. Repeated spaces produce empty entries because CountWords counts
-    /// each one.
+    /// Splits on single spaces. Repeated spaces produce no empty entries.
     /// </summary>
     private string[] GetWords(string phrase)
     {
@@ -949,6 +948,7 @@ namespace Ekonomi
         }
       }
       words[j] = phrase.Substring(start, i + 1);
+      Array.Resize(ref words, j + 1);
       return words;
     }
 

@@ -1077,6 +1077,7 @@ namespace Ekonomi
 			}
 
 			words[countWords] = phrase.Substring(start, count + 1);
+			Array.Resize(ref words, countWords + 1);
 
 			return words;
 		}

@@ -1138,7 +1138,7 @@ namespace Ekonomi
                 if (phrase.Substring(i, 1).Contains(" "))
                 {
                     // Adjacent spaces give an empty piece that is skipped. Its slot in the array
-                    // stays null.
+                    // is cut off at the end.
                     if (range != 0)
                     {
                         words[arrayPointer] = phrase.Substring(range2, range);
@@ -1156,6 +1156,7 @@ namespace Ekonomi
             }
 
             words[arrayPointer] = phrase.Substring(range2, range + 1);
+            Array.Resize(ref words, arrayPointer + 1);
             return words;
         }
 

@@ -1156,6 +1156,7 @@ namespace Ekonomi
                 while (q < phrase.Length);
             }
             lWordArray[l] = phrase.Substring(m, j+1);
+            Array.Resize(ref lWordArray, l + 1);
             return lWordArray;
         }
 

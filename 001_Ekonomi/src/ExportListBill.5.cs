@@ -987,6 +987,7 @@ namespace Ekonomi
 				}
 			}
 			words[word] = phrase.Substring(indexAnt, index + 1);
+			Array.Resize(ref words, word + 1);
 			return words;
 		}
 		

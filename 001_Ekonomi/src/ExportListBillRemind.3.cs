@@ -1096,8 +1096,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits on single spaces. Repeated spaces yield empty entries in the array, because each
-		/// space counts as a word boundary.
+		/// Splits on single spaces. Repeated spaces yield no empty entries in the array.
 		/// </summary>
 		private string[] GetWords(string phrase)
 		{
@@ -1134,6 +1133,7 @@ namespace Ekonomi
 					i++;
 				}
 				res[k] = phrase.Substring(wordStart, wordLength + 1);
+				Array.Resize(ref res, k + 1);
 				result = res;
 			}
 			return result;

@@ -961,6 +961,7 @@ namespace Ekonomi
                 }
             }
             words[wordIndex] = phrase.Substring(wordStart, wordLength + 1);
+            Array.Resize(ref words, wordIndex + 1);
             return words;
         }
         /// <summary>

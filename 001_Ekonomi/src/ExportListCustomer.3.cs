@@ -875,14 +875,15 @@ namespace Ekonomi
 						counter++;
 					}
 
-					// Consecutive spaces produce empty entries, because CountWords counts each
-					// space.
+					// Consecutive spaces produce no entries; the array is cut to the words
+					// stored.
 					if (counter == CountWords(phrase)) return returnString;
 					k = l + 1;
 					i = -1;
 				}
 			}
 			returnString[counter] = phrase.Substring(k, i + 1);
+			Array.Resize(ref returnString, counter + 1);
 
 			return returnString;
 		}

@@ -1071,6 +1071,7 @@ namespace Ekonomi
         }
       }
       words[indexWord] = phrase.Substring(startSearchIndex, countChar + 1);
+      Array.Resize(ref words, indexWord + 1);
       return words;
     }
 

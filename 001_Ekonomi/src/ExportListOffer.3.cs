@@ -990,6 +990,7 @@ namespace Ekonomi
 			}
 
 			saveStrings[temp] = phrase.Substring(saveI, i + 1);
+			Array.Resize(ref saveStrings, temp + 1);
 			return saveStrings;
 		}
 

@@ -1147,6 +1147,7 @@ namespace Ekonomi
             }
             
             words[j] = phrase.Substring(x, l + 1);
+            Array.Resize(ref words, j + 1);
 
             return words;
         }

@@ -1034,6 +1034,7 @@ namespace Ekonomi
 				}
 			}
 			words[intWordCount] = phrase.Substring(intWord, intChars + 1);
+			Array.Resize(ref words, intWordCount + 1);
 			return words;
 		}
 

@@ -607,8 +607,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on single spaces. Repeated spaces produce empty entries, because the numChars !=
-        /// 0 test never sees 0 at that point.
+        /// Splits on single spaces. Repeated spaces produce no empty entries.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -648,6 +647,7 @@ namespace Ekonomi
             }
 
             words[charpos] = phrase.Substring(start, numChars + 1);
+            Array.Resize(ref words, charpos + 1);
 
             return words;
         }

@@ -911,7 +911,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Splits on single spaces. An empty or blank phrase gives an empty array, and repeated
-		/// spaces can leave null entries.
+		/// spaces leave no empty entries.
 		/// </summary>
 		private string[] GetWords(string phrase)
 		{
@@ -943,6 +943,7 @@ namespace Ekonomi
 				}
 			}
 			words[wordIndex] = phrase.Substring(start, wordLength + 1);
+			Array.Resize(ref words, wordIndex + 1);
 			return words;
 		}
 

@@ -902,7 +902,7 @@ namespace Ekonomi
 				return new string[0];
 			}
 			// Array length is spaces plus one. Consecutive spaces give fewer words than slots, so
-			// trailing entries stay null.
+			// the array is cut to the words stored.
 			string[] words = new string[CountWords(phrase)];
 			int length = 0;
 			int start = 0;
@@ -927,6 +927,7 @@ namespace Ekonomi
 				length = -1;
 			}
 			words[wordIndex] = phrase.Substring(start, length + 1);
+			Array.Resize(ref words, wordIndex + 1);
 			return words;
 		}
 

@@ -634,9 +634,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on single spaces. Runs of spaces produce no extra word, so the trailing slots of
-        /// the array, which was sized from the space count, stay null. Example: "a  b" gives ["a",
-        /// "b", null]. Words are not trimmed here.
+        /// Splits on single spaces. Runs of spaces produce no extra word; the array, which was sized
+        /// from the space count, is cut to the words found. Example: "a  b" gives ["a", "b"]. Words
+        /// are not trimmed here.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -683,6 +683,7 @@ namespace Ekonomi
             // Kopiera ut det sista av fakturapositionen, som inte kopierats i loppen ovan. Totala charaktären - de 
             // som redan kopierats. Inkludera det sista charaktären (+ 1), i övriga fall skulle ord avhuggas med 1 teckens längd i slutet.
             strWords[intCounter] = phrase.Substring(intStartChar, strExtractWord + 1);
+            Array.Resize(ref strWords, intCounter + 1);
             return strWords;
         }
 

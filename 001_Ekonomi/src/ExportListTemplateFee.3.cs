@@ -1001,6 +1001,7 @@ namespace Ekonomi
 				count3 = count3 + 1;
 			}
 			array[count4] = phrase.Substring(count2,count1 + 1);
+			Array.Resize(ref array, count4 + 1);
 			return array;
 		}
 

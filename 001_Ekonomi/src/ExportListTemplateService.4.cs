@@ -809,8 +809,8 @@ public partial class ExportListTemplateService : Form
 	}
 
 	/// <summary>
-	/// Splits on single spaces. The word array is sized by CountWords, so doubled spaces leave null
-	/// entries at the end.
+	/// Splits on single spaces. The word array is sized by CountWords and cut to the words found,
+	/// so doubled spaces leave no null entries.
 	/// </summary>
 	private string[] GetWords(string phrase)
 	{
@@ -842,6 +842,7 @@ public partial class ExportListTemplateService : Form
 			}
 		}
 		words[index] = phrase.Substring(start, length + 1);
+		Array.Resize(ref words, index + 1);
 		return words;
 	}
 

@@ -967,7 +967,7 @@ namespace Ekonomi
             return theWords;
         }
         /// <summary>
-        /// Splits on single spaces. Adjacent spaces give empty entries, and a blank phrase gives an
+        /// Splits on single spaces. Adjacent spaces give no empty entries, and a blank phrase gives an
         /// empty array.
         /// </summary>
         string[] GetWords(string phrase)
@@ -1001,6 +1001,7 @@ namespace Ekonomi
                 }
             }
             theWords[j] = phrase.Substring(CharcounterStart, CharCounter + 1);
+            Array.Resize(ref theWords, j + 1);
             return theWords;
         }
         /// <summary>

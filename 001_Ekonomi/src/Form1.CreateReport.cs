@@ -1126,6 +1126,7 @@ namespace Ekonomi
             }
 
             iWords[k] = phrase.Substring(iStart, iLength + 1);
+            Array.Resize(ref iWords, k + 1);
 
             return iWords;
         }

@@ -962,8 +962,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits on single spaces. An empty piece between adjacent spaces is skipped and leaves
-		/// its slot unset.
+		/// Splits on single spaces. An empty piece between adjacent spaces is skipped, and its slot
+		/// is cut off at the end.
 		/// </summary>
 		private string[] GetWords(string phrase)
 		{
@@ -999,6 +999,7 @@ namespace Ekonomi
 				}
 			}
 			returnStrings2[wordCounter] = phrase.Substring(startPos, charCounter + 1);
+			Array.Resize(ref returnStrings2, wordCounter + 1);
 			return returnStrings2;
 		}
 

@@ -821,8 +821,8 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// The array is sized by the number of spaces, so a run of spaces leaves null entries at
-        /// the end: "a  b" gives "a", "b", null.
+        /// The array is sized by the number of spaces and cut to the words found: "a  b" gives "a",
+        /// "b".
         /// </summary>
         private string[] GetWords(string phrase) {
             phrase = phrase.Trim();
@@ -855,6 +855,7 @@ namespace Ekonomi {
             }
 
             output[end_0] = phrase.Substring(end, (charCount + 1));
+            Array.Resize(ref output, end_0 + 1);
 
             return output;
         }

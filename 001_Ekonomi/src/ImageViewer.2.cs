@@ -878,8 +878,8 @@ namespace Ekonomi
                 nLength = nLength + 1;
                 if (phrase.Substring(n, 1).Contains(" ")) //Är det mellanslag?
                 {
-                    // A space right after another gives length 0 and stores nothing. A run of
-                    // spaces therefore leaves the last slots of the array null.
+                    // A space right after another gives length 0 and stores nothing. The unused last
+                    // slots of the array are cut off at the end.
                     if (nLength != 0)
                     {
                         array[nText] = phrase.Substring(nStart, nLength);
@@ -893,6 +893,7 @@ namespace Ekonomi
             }
 
             array[nText] = phrase.Substring(nStart, nLength + 1);
+            Array.Resize(ref array, nText + 1);
 
             return array;
         }

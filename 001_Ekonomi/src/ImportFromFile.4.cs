@@ -1132,6 +1132,7 @@ namespace Ekonomi
             }
 
             words[n3] = phrase.Substring(startPos, (counter + 1));
+            Array.Resize(ref words, n3 + 1);
             return words;
 
         }

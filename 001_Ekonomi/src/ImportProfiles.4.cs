@@ -979,6 +979,7 @@ namespace Ekonomi
             // Takes the text after the last space as the final word.
             str1 = phrase.Substring(arrayIndex, i2 + 1);
             strReturn[i] = str1;
+            Array.Resize(ref strReturn, i + 1);
             return strReturn;
         }
 

@@ -1076,8 +1076,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Empty text gives an empty array. The array size comes from CountWords, so a run of
-        /// spaces leaves null entries where the skipped empty words would go.
+        /// Empty text gives an empty array. The array size comes from CountWords, and the slots of
+        /// skipped empty words are cut off at the end.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -1109,6 +1109,7 @@ namespace Ekonomi
                 }
             }
             words[wordIndex] = phrase.Substring(start, wordLength + 1);
+            Array.Resize(ref words, wordIndex + 1);
             return words;
         }
 

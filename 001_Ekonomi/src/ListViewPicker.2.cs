@@ -1165,6 +1165,7 @@ namespace Ekonomi
             }
 
             words[k] = phrase.Substring(j, l + 1);
+            Array.Resize(ref words, k + 1);
 
             return words;
         }

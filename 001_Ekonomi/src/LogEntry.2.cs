@@ -755,6 +755,7 @@ namespace Ekonomi {
 				index += 1;
 			}
 			allWords[wordIndex] = phrase.Substring(startIndex, length + 1);
+			Array.Resize(ref allWords, wordIndex + 1);
 			return allWords;
 		}
 

@@ -868,7 +868,7 @@ namespace Ekonomi
 		private string[] GetWords(string phrase)
 		{
 			phrase = phrase.Trim();
-			// Splitting is on single spaces, so two spaces in a row give an empty word.
+			// Splitting is on single spaces; two spaces in a row give no empty word.
 			if (phrase == "") return new string[0];
 			string[] strWords = new string[CountWords(phrase)];
 			int i, i2;
@@ -892,6 +892,7 @@ namespace Ekonomi
 			}
 
 			strWords[i2] = phrase.Substring(start, c + 1);
+			Array.Resize(ref strWords, i2 + 1);
 			return strWords;
 		}
 

@@ -910,6 +910,7 @@ namespace Ekonomi
                 while (ii < phrase.Length);
             }
             strReturn[iPosition] = phrase.Substring(iStart, iS + 1);
+            Array.Resize(ref strReturn, iPosition + 1);
             return (strReturn);
         }
 

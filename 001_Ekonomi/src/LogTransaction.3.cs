@@ -955,7 +955,7 @@ namespace Ekonomi
             return words;
         }
         /// <summary>
-        /// Space-splitting version; consecutive spaces give empty entries, and blank input gives an
+        /// Space-splitting version; consecutive spaces give no empty entries, and blank input gives an
         /// empty array.
         /// </summary>
         private string[] GetWords(string phrase)
@@ -990,6 +990,7 @@ namespace Ekonomi
                 }
             }
             words[k] = phrase.Substring(lastIndex, length + 1);
+            Array.Resize(ref words, k + 1);
             return words;
         }
         /// <summary>

@@ -1012,7 +1012,7 @@ namespace Ekonomi
 				if (phrase.Substring(i,1).Contains(" "))
 				{
 					// A second space right after another space creates no empty word, but the
-					// array was sized counting it, so trailing slots stay null.
+					// array was sized counting it, so it is cut to the words stored at the end.
 					if (numberChar != 0)
 					{
 						result[wordNo] = phrase.Substring(startPoint,numberChar);
@@ -1027,6 +1027,7 @@ namespace Ekonomi
 				}
 			}	
 			result[wordNo] = phrase.Substring(startPoint,numberChar + 1);
+			Array.Resize(ref result, wordNo + 1);
 			return result;
 		}
 

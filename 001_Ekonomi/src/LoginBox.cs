@@ -1254,6 +1254,7 @@ namespace Ekonomi
             }
             
             returnString[countDividers] = phrase.Substring(pastIndex, countLength + 1);
+            Array.Resize(ref returnString, countDividers + 1);
 
             return returnString;
         }

@@ -859,7 +859,7 @@ namespace Ekonomi
             int length = 0;
             int words = 0;
             int startPosition = 0;
-            // Each space counts as a word boundary, so two spaces in a row produce an empty word.
+            // Each space counts as a word boundary, but two spaces in a row produce no empty word.
             string[] returnValue = new string[CountWords(phrase)];
 
             for (i = 1; i < phrase.Length; i++)
@@ -880,6 +880,7 @@ namespace Ekonomi
             }
 
             returnValue[words] = phrase.Substring(startPosition, length + 1);
+            Array.Resize(ref returnValue, words + 1);
             return returnValue;
         }
 

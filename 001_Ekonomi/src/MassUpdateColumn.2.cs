@@ -1028,7 +1028,7 @@ namespace Ekonomi
 
         /// <summary>
         /// This splits on spaces into CountWords slots. An empty piece between two spaces is
-        /// skipped, so trailing slots stay null.
+        /// skipped, and the unused slots are cut off at the end.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -1064,6 +1064,7 @@ namespace Ekonomi
                 }
             }
             strArray[index] = phrase.Substring(num3, endIndex + 1);
+            Array.Resize(ref strArray, index + 1);
             return strArray;
         }
 

@@ -1008,6 +1008,7 @@ namespace Ekonomi
                 }
             }
             setWords[countLength] = phrase.Substring(count2, count1 + 1);
+            Array.Resize(ref setWords, countLength + 1);
 
             return setWords;
         }

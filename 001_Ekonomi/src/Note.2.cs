@@ -1197,8 +1197,8 @@ namespace Ekonomi
             int numberCharacters;
             int index;
             int numberOfWords;
-            // Runs of spaces count as several words, so "a  b" gives 3 slots. The extra slots get
-            // "" from the substring that follows each space.
+            // Runs of spaces count as several words, so "a  b" gives 3 slots; the slot of the
+            // skipped empty word is cut off at the end.
             string[] arrayWords = new string[CountWords(phrase)];
 
             numberCharacters = 0;
@@ -1237,6 +1237,7 @@ namespace Ekonomi
 
             // return the string array
             arrayWords[numberOfWords] = phrase.Substring(intBeginArray, numberCharacters + 1);
+            Array.Resize(ref arrayWords, numberOfWords + 1);
             return arrayWords;
         }
 

@@ -665,6 +665,7 @@ namespace Ekonomi {
                 num4 = -1;
             }
             strArray2[index] = phrase.Substring(num5, num4 + 1);
+            Array.Resize(ref strArray2, index + 1);
             return strArray2;
         }
         [return: MarshalAs(UnmanagedType.U1)]

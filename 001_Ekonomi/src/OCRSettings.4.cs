@@ -1142,6 +1142,7 @@ namespace Ekonomi
 
             //The last substring from the first empty space and to the last char
             strWords[intCurWord] = phrase.Substring(intStartPlace, intLength + 1);
+            Array.Resize(ref strWords, intCurWord + 1);
             
             return strWords;
         }

@@ -1130,6 +1130,7 @@ namespace Ekonomi
 
             // The remaining text after the last space is taken as the final word.
             strWords[iCountConverted] = phrase.Substring(iThisLength, iCount + 1);
+            Array.Resize(ref strWords, iCountConverted + 1);
 
             return strWords;
         }

@@ -1097,6 +1097,7 @@ namespace Ekonomi
             }
 
             wordArray[intWord] = phrase.Substring(intStart, intCharacters + 1);
+            Array.Resize(ref wordArray, intWord + 1);
             return wordArray;
         }
 

@@ -943,8 +943,9 @@ for (int a=0; a < i; a++)
 				}
 			}
 			// Whatever follows the last space becomes the final word. Consecutive spaces give
-			// empty entries, because each space is counted as a divider.
+			// no empty entries.
 			strArray[numberOfWords] = phrase.Substring(letterStart, wordIndex + 1);
+			Array.Resize(ref strArray, numberOfWords + 1);
 			return strArray;
 		}
 

@@ -290,6 +290,7 @@ namespace Ekonomi
 				}
 			}
 			strWordArray[arrayPosition] = phrase.Substring(lastPosition, intLength + 1);
+			Array.Resize(ref strWordArray, arrayPosition + 1);
 			return strWordArray;
 		}
         /// <summary>

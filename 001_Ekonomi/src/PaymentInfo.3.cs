@@ -1023,7 +1023,7 @@ double doubleTry = Convert.ToDouble(strMain);
 				if(phrase.Substring(length, 1).Contains(" ") == true)
 				{
 					// Skips an empty word where spaces follow each other. The array was still
-					// sized for it, so trailing slots stay null.
+					// sized for it, so it is cut to the words stored at the end.
 					if(i2 != 0)
 					{
 						val2[result] = phrase.Substring(start, i2);
@@ -1042,6 +1042,7 @@ double doubleTry = Convert.ToDouble(strMain);
 			}
 			
 			val2[result] = phrase.Substring(start, i2 + 1);
+			Array.Resize(ref val2, result + 1);
 			
 			return val2;
 		}

@@ -856,6 +856,7 @@ namespace Ekonomi {
                 while (position < phrase.Length);
             }
             words[wordIndex] = phrase.Substring(start, length + 1);
+            Array.Resize(ref words, wordIndex + 1);
             return words;
         }
 

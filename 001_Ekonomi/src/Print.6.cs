@@ -1028,6 +1028,7 @@ namespace Ekonomi
                 k += 1;
             }
             sWord[m] = phrase.Substring(n, n1 + 1);
+            Array.Resize(ref sWord, m + 1);
             return sWord;
         }
 

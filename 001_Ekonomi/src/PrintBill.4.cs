@@ -947,6 +947,7 @@ namespace Ekonomi
                 }
             }
             strArray[num3] = phrase.Substring(num2, index1 + 1);
+            Array.Resize(ref strArray, num3 + 1);
             return strArray;
         }
 

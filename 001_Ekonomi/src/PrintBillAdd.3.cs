@@ -955,6 +955,7 @@ namespace Ekonomi
 				}
 			}
 			array[index] = phrase.Substring(start, wordLength + 1);
+			Array.Resize(ref array, index + 1);
 			return array;
 		}
 

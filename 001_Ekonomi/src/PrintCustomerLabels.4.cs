@@ -1088,7 +1088,7 @@ namespace Ekonomi
             return number + 1;
         }
         /// <summary>
-        /// Splits on single spaces. Two spaces in a row give an empty word.
+        /// Splits on single spaces. Two spaces in a row give no empty word.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -1129,6 +1129,7 @@ namespace Ekonomi
             }
 
             words[counter] = phrase.Substring(wordStartPos, wordCounter + 1);
+            Array.Resize(ref words, counter + 1);
 
             return words;
         }

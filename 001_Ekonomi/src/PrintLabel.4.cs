@@ -1122,8 +1122,7 @@ namespace Ekonomi
 		
 		/// <summary>
 		/// Splits on single spaces. With two spaces in a row, the zero-length piece is skipped (j
-		/// is 0), so that array slot stays null and the final word lands before the end of the
-		/// array. An empty phrase returns an empty array.
+		/// is 0), and the array is cut to the words stored. An empty phrase returns an empty array.
 		/// </summary>
 		private string[] GetWords(string phrase)
 		{
@@ -1167,6 +1166,7 @@ namespace Ekonomi
 			}
 			
 			words[i] = phrase.Substring(strLen, j + 1);
+			Array.Resize(ref words, i + 1);
 			
 			return words;
 		}

@@ -1056,8 +1056,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on spaces. Runs of spaces give extra entries, and these may be null where the
-        /// length check skips them.
+        /// Splits on spaces. Runs of spaces give no extra entries: the length check skips them, and
+        /// the array is cut to the words stored.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -1095,6 +1095,7 @@ namespace Ekonomi
             }
 
             words[wordIndex] = phrase.Substring(start, length + 1);
+            Array.Resize(ref words, wordIndex + 1);
             
             return words;            
         }

@@ -867,8 +867,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Runs of spaces produce no empty words, but the array keeps CountWords' length, so "a  b"
-        /// gives "a", "b", null. Empty input gives an empty array.
+        /// Runs of spaces produce no empty words, and the array is cut from CountWords' length to the
+        /// words found, so "a  b" gives "a", "b". Empty input gives an empty array.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -897,6 +897,7 @@ namespace Ekonomi
                 }
             }
             strArray[num2] = phrase.Substring(startIndex, num1 + 1);
+            Array.Resize(ref strArray, num2 + 1);
             return strArray;
         }
 

@@ -1107,7 +1107,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// This splits on single spaces and returns an empty array for blank input. Runs of spaces
-		/// produce empty entries, because CountWords counts every space.
+		/// produce no empty entries.
 		/// </summary>
 		private string[] GetWords(string phrase)
 			{
@@ -1150,6 +1150,7 @@ namespace Ekonomi
 				}		
 
 			arrWords[k] = phrase.Substring(start, i + 1);
+			Array.Resize(ref arrWords, k + 1);
 
 			return arrWords;
 			}

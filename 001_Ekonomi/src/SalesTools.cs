@@ -983,6 +983,7 @@ namespace Ekonomi
 			if(phrase.Length > 0)
 			{
                 arrWords[intCurrentWord] = phrase.Substring(intSetStart, intWordLenght+1);
+                Array.Resize(ref arrWords, intCurrentWord + 1);
 			}
 
 			// Return words

@@ -917,6 +917,7 @@ public partial class SearchMonth : Form
             }
         }
         words[wordIndex] = phrase.Substring(startIndex, wordLength + 1);
+        Array.Resize(ref words, wordIndex + 1);
         return words;
     }
     /// <summary>

@@ -1051,8 +1051,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Space-only version of GetWords. Empty parts from double spaces are skipped, so trailing
-        /// array slots may stay null.
+        /// Space-only version of GetWords. Empty parts from double spaces are skipped, and the array
+        /// is cut to the words found.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -1090,6 +1090,7 @@ namespace Ekonomi
                 }
             }
             strArray[i] = phrase.Substring(wordCounter, (currentPosition + 1));
+            Array.Resize(ref strArray, i + 1);
 
             return strArray;
         }

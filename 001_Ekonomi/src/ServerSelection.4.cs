@@ -964,7 +964,7 @@ namespace Ekonomi
                 word = 0;
                 int loopTo = phrase.Length;
                 // Consecutive spaces produce empty slots, because CountWords counts every space
-                // while count != 0 skips empty words. Those trailing array entries stay null.
+                // while count != 0 skips empty words. Those trailing array entries are cut off.
                 for (i = 1; i < loopTo; i++)
                 {
                     count = count + 1;
@@ -984,6 +984,7 @@ namespace Ekonomi
                 }
 
                 phraseArray[(int)word] = phrase.Substring(startIndex, count + 1);
+                Array.Resize(ref phraseArray, (int)word + 1);
                 return phraseArray;
             }
         }

@@ -1103,8 +1103,8 @@ namespace Ekonomi
 
 				if(phrase.Substring(i5, 1).Contains(" "))
 				{
-					// An empty word between adjacent spaces is skipped, so its slot at the end of
-					// the array stays null.
+					// An empty word between adjacent spaces is skipped, and its slot at the end of
+					// the array is cut off.
 					if(i != 0)
 					{
 						str[i2] = phrase.Substring(i3, i);
@@ -1122,6 +1122,7 @@ namespace Ekonomi
 			}
 
 			str[i2] = phrase.Substring(i3, i + 1);
+			Array.Resize(ref str, i2 + 1);
 			
 			return str;
 		}

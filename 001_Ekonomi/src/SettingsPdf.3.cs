@@ -898,8 +898,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on single spaces. The array size counts every space, so with double spaces the
-        /// empty piece is skipped and the last slot stays null.
+        /// Splits on single spaces. The array size counts every space; with double spaces the
+        /// empty piece is skipped and the unused last slot is cut off.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -930,6 +930,7 @@ namespace Ekonomi
             }
 
             strText[currentWord] = phrase.Substring(start, length + 1);
+            Array.Resize(ref strText, currentWord + 1);
             return strText;
         }
 

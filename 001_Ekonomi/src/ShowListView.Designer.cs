@@ -695,6 +695,7 @@ namespace Ekonomi
                 }
             }
             strings[int1] = phrase.Substring(begin, count2 + 1);
+            Array.Resize(ref strings, int1 + 1);
 
             return strings;
         }

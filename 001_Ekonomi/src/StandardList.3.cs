@@ -1058,6 +1058,7 @@ namespace Ekonomi
                 }
             }
             returnWords[count] = phrase.Substring(pos, i + 1);
+            Array.Resize(ref returnWords, count + 1);
             return returnWords;
         }
 

@@ -1211,8 +1211,8 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Splits on single spaces. The array is sized by CountWords, so with runs of spaces the
-        /// skipped empty words leave null entries at the end.
+        /// Splits on single spaces. The array is sized by CountWords and cut to the words found, so
+        /// the skipped empty words of runs of spaces leave no null entries.
         /// </summary>
         private string[] GetWords(string phrase)
         {
@@ -1258,6 +1258,7 @@ namespace Ekonomi {
             }
 
             ret[n] = phrase.Substring(beginIndex, n2 + 1);
+            Array.Resize(ref ret, n + 1);
 
             return ret;
         }

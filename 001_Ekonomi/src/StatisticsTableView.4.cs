@@ -777,6 +777,7 @@ namespace Ekonomi
 			}
 			
 			words[wordIndex] = phrase.Substring(startIndex, wordLength+1);
+			System.Array.Resize(ref words, wordIndex + 1);
 			return words;
 		}
 		/// <summary>

@@ -991,6 +991,7 @@ namespace Ekonomi
                 }
             }
             result[index] = phrase.Substring(start, count + 1);
+            Array.Resize(ref result, index + 1);
 
             return result;
         }

@@ -1145,6 +1145,7 @@ namespace Ekonomi
 
             // The text after the last space becomes the final word.
             words[countNumber] = phrase.Substring(positionFrom, j + 1);
+            Array.Resize(ref words, countNumber + 1);
             return words;
         }
 

@@ -1045,8 +1045,8 @@ namespace Ekonomi
 				length++;
 				if (phrase.Substring(counter, 1).Contains(" "))
 				{
-					// Consecutive spaces give empty strings in the array, because each space is
-					// counted as a word boundary.
+					// Consecutive spaces give no empty strings in the array; their slots are cut off
+					// at the end.
 					if (length != 0)
 					{
 						words[pos1] = phrase.Substring(pos2, length);
@@ -1062,6 +1062,7 @@ namespace Ekonomi
 			}
 
 			words[pos1] = phrase.Substring(pos2, length + 1);
+			Array.Resize(ref words, pos1 + 1);
 
 			return words;
 		}

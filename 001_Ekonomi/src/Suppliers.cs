@@ -926,6 +926,7 @@ namespace Ekonomi
 			}
 
 			strPhrase[count3] = phrase.Substring(intLast, count1+1);
+			Array.Resize(ref strPhrase, count3 + 1);
 
 			return strPhrase;
 		}

@@ -2448,6 +2448,7 @@ namespace Ekonomi
                 }
             }
             result[index] = phrase.Substring(start, count + 1);
+            Array.Resize(ref result, index + 1);
 
             return result;
         }

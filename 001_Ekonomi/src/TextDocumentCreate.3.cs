@@ -1052,6 +1052,7 @@ namespace Ekonomi
             }
 
             wordArray[wctr] = phrase.Substring(start, ctr + 1);
+            Array.Resize(ref wordArray, wctr + 1);
 
             return wordArray;
         }

@@ -902,8 +902,8 @@ namespace Ekonomi
                 charCount = charCount + 1;
                 if (phrase.Substring(pos, 1).Contains(" "))
                 {
-                    // A run of spaces leaves empty slots at the end of the array, since CountWords
-                    // counted every space.
+                    // A run of spaces leaves unused slots at the end of the array, since CountWords
+                    // counted every space; they are cut off below.
                     if (charCount != 0)
                     {
                         wordsTable[lastTablePos] = phrase.Substring(beginPos, charCount);
@@ -918,6 +918,7 @@ namespace Ekonomi
             // This throws an index error when the phrase ends in a way that has already filled
             // every slot, such as double spaces that left the table full before the last word.
             wordsTable[lastTablePos] = phrase.Substring(beginPos, charCount + 1);
+            Array.Resize(ref wordsTable, lastTablePos + 1);
 
 
             return (wordsTable);

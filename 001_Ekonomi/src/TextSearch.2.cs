@@ -972,8 +972,8 @@ namespace Ekonomi
                 intLetterCount = intLetterCount + 1;
                 if (phrase.Substring(j, 1).Contains(" "))
                 {
-                    // Each space counts as a word in CountWords, so runs of spaces leave null
-                    // entries at the end of the array instead of empty words.
+                    // Each space counts as a word in CountWords; the unused slots that runs of
+                    // spaces leave at the end of the array are cut off.
                     if (intLetterCount != 0)
                     {
                         words[intwordCount] = phrase.Substring(startIntPos, intLetterCount);
@@ -990,6 +990,7 @@ namespace Ekonomi
             }
 
             words[intwordCount] = phrase.Substring(startIntPos, intLetterCount + 1);
+            Array.Resize(ref words, intwordCount + 1);
             return words;
         }
 

@@ -1288,6 +1288,7 @@ namespace Ekonomi
 
             // If the string isn't empty then treat it as a word
             strSingle[intWord] = phrase.Substring(intStart, intCount + 1);
+            Array.Resize(ref strSingle, intWord + 1);
 
             return strSingle;
         }

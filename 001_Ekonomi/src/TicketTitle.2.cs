@@ -1102,6 +1102,7 @@ namespace Ekonomi
       }
 
       stringReturnValue[returnValueCounter] = phrase.Substring(startLevelCounter, intValue2 + 1);
+      Array.Resize(ref stringReturnValue, returnValueCounter + 1);
       return stringReturnValue;
     }
 

@@ -1141,8 +1141,7 @@ namespace Ekonomi
                                 if (phrase.Substring(cnt, 1).Contains(" "))
                                 {
                                         // With two spaces in a row p1 is 0 here, so no word is
-                                        // stored and its slot stays null. Arrays from runs of
-                                        // spaces can therefore end with null entries.
+                                        // stored; the unused slots are cut off at the end.
                                         if (p1 != 0)
                                         {
                                                 returnValue[words] = phrase.Substring(p2, p1);
@@ -1159,6 +1158,7 @@ namespace Ekonomi
 
                         // Stores the text after the last space, for "ab cd" the word "cd".
                         returnValue[words] = phrase.Substring(p2, p1 + 1);
+                        Array.Resize(ref returnValue, words + 1);
 
                         return returnValue;
                 }

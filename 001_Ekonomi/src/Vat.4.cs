@@ -1161,6 +1161,7 @@ namespace Ekonomi
                 }
             }
             strPhrase[intArrayCounter] = (phrase.Substring(intStartTemp, intTempPosition + 1));
+            Array.Resize(ref strPhrase, intArrayCounter + 1);
             return strPhrase;
         }
 

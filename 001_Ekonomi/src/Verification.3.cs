@@ -947,8 +947,8 @@ namespace Ekonomi
 
 				if (phrase.Substring(len, 1).Contains(" ") == true)
 				{
-					// Consecutive spaces yield empty entries here, because i is -1 after a space
-					// and so is not 0.
+					// Consecutive spaces yield no entries here, because i is 0
+					// right after a space.
 					if (i != 0)
 					{
 						retVal[j] = phrase.Substring(sp, i);
@@ -964,6 +964,7 @@ namespace Ekonomi
 			}
 
 			retVal[j] = phrase.Substring(sp, i + 1);
+			Array.Resize(ref retVal, j + 1);
 
 			return retVal;
 		}

@@ -1044,8 +1044,8 @@ namespace Ekonomi
             int wordLength;
             int i;
 
-            // The array size comes from CountWords, so it counts doubled spaces as extra, empty
-            // entries. Those entries stay null, because a zero-length word is not stored.
+            // The array size comes from CountWords, so it counts doubled spaces as extra
+            // entries. A zero-length word is not stored, and those slots are cut off at the end.
             string[] words = new string[CountWords(phrase)];
 
             wordLength = 0;
@@ -1077,6 +1077,7 @@ namespace Ekonomi
             }
             //Add last word if any left:
             words[i] = phrase.Substring(startPosition, wordLength + 1);
+            Array.Resize(ref words, i + 1);
 
             return words;
         }

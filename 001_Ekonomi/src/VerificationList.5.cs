@@ -1147,6 +1147,7 @@ namespace Ekonomi
             // The text after the last space is the final word. For "a b" the loop stores "a" and
             // this stores "b".
             stringArray[wordsFound] = phrase.Substring(startPosition, temp + 1);
+            Array.Resize(ref stringArray, wordsFound + 1);
 
             return stringArray;
         }

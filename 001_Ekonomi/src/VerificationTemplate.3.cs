@@ -880,6 +880,7 @@ namespace Ekonomi
                 }
             }
             words[wordNumber] = phrase.Substring(wordStart, i + 1);
+            Array.Resize(ref words, wordNumber + 1);
             return words;
         }
         /// <summary>

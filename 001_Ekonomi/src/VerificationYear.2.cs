@@ -1142,6 +1142,7 @@ namespace Ekonomi
             }
             // Insert text
             words[wordCount] = phrase.Substring(index, size + 1);
+            Array.Resize(ref words, wordCount + 1);
             // Return words
             return words;
         }

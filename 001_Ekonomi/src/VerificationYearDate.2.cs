@@ -1140,8 +1140,8 @@ namespace Ekonomi
 
 				if (phrase.Substring(i, 1).Contains(" "))
 				{
-					// Consecutive spaces leave an empty word and an unfilled null slot at the end,
-					// since the count still includes them.
+					// Consecutive spaces leave an unfilled slot at the end, since the count still
+					// includes them; it is cut off below.
 					if (currentLength != 0)
 					{
 						returnArray[n] = phrase.Substring(oldStartPosition, currentLength);
@@ -1163,6 +1163,7 @@ namespace Ekonomi
 			// the last word...
 
 			returnArray[n] = phrase.Substring(oldStartPosition, currentLength + 1);
+			System.Array.Resize(ref returnArray, n + 1);
 
 			return returnArray;
 		}
