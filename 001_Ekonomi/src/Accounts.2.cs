@@ -1293,8 +1293,8 @@ namespace Ekonomi
 
                 if (phrase.Length > 0)
                 {
-                    // The last word is not trimmed, unlike the words before it.
-                    array[len] = phrase.Substring(b, i + 1);
+                    // The last word is trimmed like the words before it.
+                    array[len] = phrase.Substring(b, i + 1).Trim();
                 }
 
 

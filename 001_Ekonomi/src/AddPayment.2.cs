@@ -882,7 +882,7 @@ namespace Ekonomi
 				}
 			}
 			if (phrase.Length > 0)
-				words[iWord] = phrase.Substring(startOfWord, iChar + 1);
+				words[iWord] = phrase.Substring(startOfWord, iChar + 1).Trim();
 			return words;
 		}
 

@@ -859,10 +859,10 @@ namespace Ekonomi
                     stringSize = -1;
                 }
             }
-            // A trimmed phrase is never empty at this point, so the last part is always taken, but
-            // it is not trimmed like the others.
+            // A trimmed phrase is never empty at this point, so the last part is always taken, and
+            // it is trimmed like the others.
             if (phrase.Length > 0)
-                strings[words] = phrase.Substring(stringSizeBefore, stringSize + 1);
+                strings[words] = phrase.Substring(stringSizeBefore, stringSize + 1).Trim();
             return strings;
         }
         private string[] GetWords(string phrase)

@@ -1026,10 +1026,10 @@ namespace Ekonomi
         }
       }
 
-      // Takes the text after the last divider as the final word. This one is not trimmed.
+      // Takes the text after the last divider as the final word, trimmed like the others.
       if (phrase.Length > 0)
       {
-        words[j] = phrase.Substring(m, k + 1);
+        words[j] = phrase.Substring(m, k + 1).Trim();
       }
       return words;
     }

@@ -896,7 +896,7 @@ namespace Ekonomi
             
             if (phrase.Length > 0)
             {
-                wordArray[arrayPos] = phrase.Substring(last, charsPerWord + 1);
+                wordArray[arrayPos] = phrase.Substring(last, charsPerWord + 1).Trim();
             }
 
             return wordArray;

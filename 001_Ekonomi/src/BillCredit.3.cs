@@ -916,8 +916,8 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				// Unlike earlier entries, the last word is not trimmed.
-				array[(int)num4] = phrase.Substring(num3, num2 + 1);
+				// Like earlier entries, the last word is trimmed.
+				array[(int)num4] = phrase.Substring(num3, num2 + 1).Trim();
 			}
 			return array;
 		}

@@ -999,9 +999,9 @@ namespace Ekonomi
                 }
             }
 			if(phrase.Length > 0) {
-                // Whatever follows the last divider goes into the final slot. This last word is
-                // not trimmed, unlike the others.
-                phraseWords[int_k] = phrase.Substring(short_k, int_i + 1);
+                // Whatever follows the last divider goes into the final slot, trimmed like the
+                // others.
+                phraseWords[int_k] = phrase.Substring(short_k, int_i + 1).Trim();
 			}
 			return phraseWords;
 		}

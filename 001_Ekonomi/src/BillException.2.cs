@@ -1371,7 +1371,7 @@ namespace Ekonomi
         } // End CountWords
 
         /// <summary>
-        /// Splits phrase on a one-character divider and trims each piece except the last. Example:
+        /// Splits phrase on a one-character divider and trims each piece. Example:
         /// "a,b" gives {"a","b"}. An empty phrase gives one empty word, because CountWords returns
         /// 1 for it.
         /// </summary>
@@ -1457,7 +1457,7 @@ namespace Ekonomi
             if (phrase.Length > 0)
             {
                 // The final piece runs from stringLength to the end.
-                words[whiteSpace] = phrase.Substring(stringLength, charIndex + 1);
+                words[whiteSpace] = phrase.Substring(stringLength, charIndex + 1).Trim();
             } // End If
 
             // Return the array

@@ -1190,7 +1190,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                words[numberCurrentWord] = phrase.Substring(index, i + 1);
+                words[numberCurrentWord] = phrase.Substring(index, i + 1).Trim();
             }
             return words;
         }

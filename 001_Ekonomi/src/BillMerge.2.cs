@@ -945,7 +945,7 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				array[num4] = phrase.Substring(num3, num2 + 1);
+				array[num4] = phrase.Substring(num3, num2 + 1).Trim();
 			}
 			return array;
 		}

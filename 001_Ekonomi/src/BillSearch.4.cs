@@ -917,9 +917,9 @@ namespace Ekonomi
                 }
                 intK++;
             }
-            // Unlike the words taken inside the loop, the last word is not trimmed.
+            // Like the words taken inside the loop, the last word is trimmed.
             if (phrase.Length > 0)
-                str1[noOfWord] = phrase.Substring(hString, intL + 1);
+                str1[noOfWord] = phrase.Substring(hString, intL + 1).Trim();
 
             return str1;
         }

@@ -1051,10 +1051,10 @@ if (count == 0)
 	    }
 	}
 
-	// Whatever follows the last divider fills the final slot. Unlike the earlier entries, it is
-	// not trimmed.
+	// Whatever follows the last divider fills the final slot. Like the earlier entries, it is
+	// trimmed.
 	if (phrase.Length > 0)
-	   words[i1] = phrase.Substring(tempP, j + 1);
+	   words[i1] = phrase.Substring(tempP, j + 1).Trim();
 	
 	return words;
 }

@@ -984,9 +984,9 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                // The text after the last divider becomes the final word. Unlike the earlier
-                // words, it is not trimmed.
-                strArray[num6] = phrase.Substring(num5, num4 + 1);
+                // The text after the last divider becomes the final word. Like the earlier
+                // words, it is trimmed.
+                strArray[num6] = phrase.Substring(num5, num4 + 1).Trim();
             }
             return strArray;
         }

@@ -1114,7 +1114,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                words[count] = phrase.Substring(index1, index + 1);
+                words[count] = phrase.Substring(index1, index + 1).Trim();
             }
             return words;
         }

@@ -1016,9 +1016,9 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                // Takes the text after the last divider as the final word; unlike earlier words it
-                // is not trimmed.
-                arrayWords[arrayPos] = phrase.Substring(secPos, firstPos + 1);
+                // Takes the text after the last divider as the final word; like earlier words it
+                // is trimmed.
+                arrayWords[arrayPos] = phrase.Substring(secPos, firstPos + 1).Trim();
             }
             return arrayWords;
         }

@@ -1481,7 +1481,7 @@ namespace Ekonomi
             if (phrase.Length > 0)
             {
                 // The remaining text after the last divider becomes the last word.
-                strArray[m] = phrase.Substring(l, length + 1);
+                strArray[m] = phrase.Substring(l, length + 1).Trim();
             }
             return strArray;
         }

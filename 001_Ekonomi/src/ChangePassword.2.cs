@@ -767,7 +767,7 @@ namespace Ekonomi
                 }
             }
             if (phrase.Length > 0)
-                strArray[index2] = phrase.Substring(startIndex, length1 + 1);
+                strArray[index2] = phrase.Substring(startIndex, length1 + 1).Trim();
             return strArray;
         }
 

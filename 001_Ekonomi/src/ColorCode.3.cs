@@ -965,7 +965,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                array[(int)num5] = phrase.Substring(num4, num3 + 1);
+                array[(int)num5] = phrase.Substring(num4, num3 + 1).Trim();
             }
             return array;
         }

@@ -1101,7 +1101,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The split happens on each divider, and each part before the last is trimmed. The scan
+        /// The split happens on each divider, and each part is trimmed. The scan
         /// starts at index 1, so a divider in the first position is not treated as one.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
@@ -1170,9 +1170,9 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                // The rest after the last divider becomes the final word, and unlike the earlier
-                // words it is not trimmed.
-                words[word_num] = phrase.Substring(num_words, (int)(num_chars + 1));
+                // The rest after the last divider becomes the final word, and like the earlier
+                // words it is trimmed.
+                words[word_num] = phrase.Substring(num_words, (int)(num_chars + 1)).Trim();
             }
 
             return words;

@@ -1187,8 +1187,8 @@ namespace Ekonomi
 
         if (phrase.Length > 0)
         {
-          // The segment after the last divider is stored untrimmed.
-          words[j] = phrase.Substring(counter, k + 1);
+          // The segment after the last divider is stored trimmed.
+          words[j] = phrase.Substring(counter, k + 1).Trim();
         }
         return words;
       }

@@ -1035,8 +1035,8 @@ namespace Ekonomi
         }
         if (phrase.Length > 0)
         {
-          // The last segment is not trimmed, unlike the segments before it.
-          words[wordIndex] = phrase.Substring(wordStart, wordLength + 1);
+          // The last segment is trimmed like the segments before it.
+          words[wordIndex] = phrase.Substring(wordStart, wordLength + 1).Trim();
         }
         return words;
       }

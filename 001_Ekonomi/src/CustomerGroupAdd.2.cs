@@ -1245,9 +1245,9 @@ namespace Ekonomi
 
             if(phrase.Length > 0)
             {
-                // The text after the last divider becomes the final word. Unlike the others, it is
-                // not trimmed.
-                words[indexDivider]=phrase.Substring(startIndex, counterWords+1);
+                // The text after the last divider becomes the final word. Like the others, it is
+                // trimmed.
+                words[indexDivider]=phrase.Substring(startIndex, counterWords+1).Trim();
             }
 
             return words;

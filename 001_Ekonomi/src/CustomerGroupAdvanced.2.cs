@@ -1115,7 +1115,7 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                stringArray[count] = phrase.Substring(start, position1 + 1);
+                stringArray[count] = phrase.Substring(start, position1 + 1).Trim();
             }
 
             return stringArray;

@@ -686,7 +686,7 @@ namespace Ekonomi
                 }
             }
             if (phrase.Length > 0)
-                strValue[arrayNumber] = phrase.Substring(lastChar, charNumber + 1);
+                strValue[arrayNumber] = phrase.Substring(lastChar, charNumber + 1).Trim();
             return strValue;
         }
 

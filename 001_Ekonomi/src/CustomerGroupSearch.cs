@@ -1043,8 +1043,8 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                // The last word is not trimmed individually, unlike the earlier ones.
-                splitPhrase[writeWord] = phrase.Substring(startChar, counter + 1);
+                // The last word is trimmed like the earlier ones.
+                splitPhrase[writeWord] = phrase.Substring(startChar, counter + 1).Trim();
             }
             return splitPhrase;
         }

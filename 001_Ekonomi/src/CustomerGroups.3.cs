@@ -918,9 +918,9 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				// The last word, after the final divider, is not trimmed, unlike the words before
+				// The last word, after the final divider, is trimmed like the words before
 				// it.
-				words[wordIndex] = phrase.Substring(wordStart, wordLength + 1);
+				words[wordIndex] = phrase.Substring(wordStart, wordLength + 1).Trim();
 			}
 			return words;
 		}

@@ -838,7 +838,7 @@ namespace Ekonomi {
             }
             // Takes the last part, which has no divider after it.
             if ((phrase.Length > 0)) {
-                words[k] = phrase.Substring(xPos, (j + 1));
+                words[k] = phrase.Substring(xPos, (j + 1)).Trim();
             }
             return words;
         }

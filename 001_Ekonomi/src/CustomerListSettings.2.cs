@@ -1087,7 +1087,7 @@ namespace Ekonomi
             }
             // The last word runs from the character after the final divider to the end of the
             // phrase.
-            words[m] = phrase.Substring(n, x + 1);
+            words[m] = phrase.Substring(n, x + 1).Trim();
             return words;
         }
 

@@ -1090,8 +1090,8 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                // Unlike the earlier words, the last word is not trimmed.
-                words[currentWord] = phrase.Substring(start, fLength + 1);
+                // Like the earlier words, the last word is trimmed.
+                words[currentWord] = phrase.Substring(start, fLength + 1).Trim();
             }
 
             return words;

@@ -1020,11 +1020,11 @@ namespace Ekonomi
                 }
             }
 
-            // The text after the last divider becomes the final word. Unlike the earlier words it
-            // is not trimmed.
+            // The text after the last divider becomes the final word. Like the earlier words it
+            // is trimmed.
             if (phrase.Length > 0)
             {
-                retValue[position] = phrase.Substring(start, wordLength + 1);
+                retValue[position] = phrase.Substring(start, wordLength + 1).Trim();
             }
             return retValue;
         }

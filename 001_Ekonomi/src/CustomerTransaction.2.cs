@@ -985,7 +985,7 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				array[num5] = phrase.Substring(num7, num4 + 1);
+				array[num5] = phrase.Substring(num7, num4 + 1).Trim();
 			}
 			return array;
 		}

@@ -869,7 +869,7 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				words[wordIndex] = phrase.Substring(wordStart, wordLength + 1);
+				words[wordIndex] = phrase.Substring(wordStart, wordLength + 1).Trim();
 			}
 			return words;
 		}

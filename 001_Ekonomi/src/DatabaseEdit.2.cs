@@ -964,7 +964,7 @@ namespace Ekonomi
             if (phrase.Length > 0)
             {
                 // save the last word in the string
-                retrunString[iWordRead] = phrase.Substring(lastPos, iWordCount + 1);
+                retrunString[iWordRead] = phrase.Substring(lastPos, iWordCount + 1).Trim();
             }
 
             return retrunString;

@@ -836,7 +836,7 @@ using System.Windows.Forms;
         ++index5;
       }
       if (phrase.Length > 0)
-        strArray[index4] = phrase.Substring(index3, num3 + 1);
+        strArray[index4] = phrase.Substring(index3, num3 + 1).Trim();
       return strArray;
     }
 

@@ -952,8 +952,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Splits on a single-character divider and trims each piece. The word count from
-        /// CountWords sizes the array, so consecutive dividers give empty entries. The last piece
-        /// is not trimmed.
+        /// CountWords sizes the array, so consecutive dividers give empty entries.
         /// </summary>
         string[] GetWords(string phrase, string divider)
         {
@@ -1005,7 +1004,7 @@ namespace Ekonomi
             // length, because i was reset to -1 after each divider.
             if (phrase.Length > 0)
             {
-                strings[nn] = phrase.Substring(j1, i + 1);
+                strings[nn] = phrase.Substring(j1, i + 1).Trim();
             }
             return strings;
         }

@@ -1246,7 +1246,7 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                strArray[intWord] = phrase.Substring(m, k + 1);
+                strArray[intWord] = phrase.Substring(m, k + 1).Trim();
             }
 
             return strArray;

@@ -954,7 +954,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                words[counter] = phrase.Substring(startPos, length + 1);
+                words[counter] = phrase.Substring(startPos, length + 1).Trim();
             }
             return words;
         }

@@ -1037,8 +1037,8 @@ namespace Ekonomi
             // Legger til det siste ordet i setningen.
             if (phrase.Length > 0)
             {
-                // The last word is not trimmed, unlike the words before it.
-                arrWords[n] = phrase.Substring(arrCount, i + 1);
+                // The last word is trimmed like the words before it.
+                arrWords[n] = phrase.Substring(arrCount, i + 1).Trim();
             }
 
             return arrWords;

@@ -1246,7 +1246,7 @@ namespace Ekonomi
 
 			if (phrase.Length > 0)
 			{
-				arrWords[intI] = phrase.Substring(intIntHolder, intNumHolder + 1);
+				arrWords[intI] = phrase.Substring(intIntHolder, intNumHolder + 1).Trim();
 			}
 
 			return arrWords;

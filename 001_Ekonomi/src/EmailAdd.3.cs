@@ -1037,9 +1037,9 @@ namespace Ekonomi
                 }
                 if (phrase.Length > 0)
                 {
-                    // The tail after the last divider becomes the final word; it is not trimmed
+                    // The tail after the last divider becomes the final word; it is trimmed
                     // like the others.
-                    array[wordIndex] = phrase.Substring(wordStart, wordLength + 1);
+                    array[wordIndex] = phrase.Substring(wordStart, wordLength + 1).Trim();
                 }
                 return array;
             }

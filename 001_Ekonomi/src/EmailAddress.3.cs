@@ -943,7 +943,7 @@ namespace Ekonomi
       return (counter + 1);
     }
     /// <summary>
-    /// Splits on divider and trims each word except the last. The scan starts at index 1, so a
+    /// Splits on divider and trims each word. The scan starts at index 1, so a
     /// divider at position 0 is not split on.
     /// </summary>
     private string[] GetWords(string phrase, string divider)
@@ -993,7 +993,7 @@ namespace Ekonomi
 
       if (phrase.Length > 0)
       {
-        words[start] = phrase.Substring(stringStart, charsCount + 1);
+        words[start] = phrase.Substring(stringStart, charsCount + 1).Trim();
       }
       
       return words;

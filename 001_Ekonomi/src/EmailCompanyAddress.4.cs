@@ -1072,7 +1072,7 @@ namespace Ekonomi
             // The remaining text after the last divider becomes the last word.
             if (phrase.Length > 0)
             {
-                strArray[index] = phrase.Substring(start, length + 1);
+                strArray[index] = phrase.Substring(start, length + 1).Trim();
             }
             return strArray;
         }

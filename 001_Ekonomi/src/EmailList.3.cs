@@ -910,7 +910,7 @@ namespace Ekonomi
         }
       }
       if (phrase.Length > 0)
-        words[i] = phrase.Substring(start, j + 1);
+        words[i] = phrase.Substring(start, j + 1).Trim();
       return words;
     }
     /// <summary>

@@ -1030,9 +1030,9 @@ namespace Ekonomi
 			
 			if(phrase.Length > 0)
 			{
-				// The final segment runs from the last divider to the end of the phrase and is not
+				// The final segment runs from the last divider to the end of the phrase and is
 				// trimmed.
-				words[countWords] = phrase.Substring(start, count + 1);
+				words[countWords] = phrase.Substring(start, count + 1).Trim();
 			}
 
 			return words;

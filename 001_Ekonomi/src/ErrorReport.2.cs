@@ -1058,7 +1058,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits the phrase at a single-character divider, trimming each piece except the last.
+        /// Splits the phrase at a single-character divider, trimming each piece.
         /// The array is sized by CountWords, so it has one entry per separator plus one.
         /// </summary>
         private String[] GetWords(String phrase, String divider)
@@ -1111,7 +1111,7 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                words[arrayPointer] = phrase.Substring(range2, range + 1);
+                words[arrayPointer] = phrase.Substring(range2, range + 1).Trim();
             }
             return words;
         }

@@ -1109,7 +1109,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                lWordArray[j] = phrase.Substring(m, l+1);
+                lWordArray[j] = phrase.Substring(m, l+1).Trim();
             }
             return lWordArray;
         }

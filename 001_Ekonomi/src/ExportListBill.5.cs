@@ -950,7 +950,7 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				words[word] = phrase.Substring(indexAnt, index + 1);
+				words[word] = phrase.Substring(indexAnt, index + 1).Trim();
 			}
 			return words;
 		}

@@ -1031,7 +1031,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Splits on a single-character divider into CountWords(phrase, divider) entries, trimming
-		/// every entry but the last.
+		/// every entry.
 		/// </summary>
 		private string[] GetWords(string phrase, string divider)
 		{
@@ -1088,7 +1088,7 @@ namespace Ekonomi
 				}
 				if (phrase.Length > 0)
 				{
-					res[j] = phrase.Substring(wordStart, wordLength + 1);
+					res[j] = phrase.Substring(wordStart, wordLength + 1).Trim();
 				}
 				result = res;
 			}

@@ -880,7 +880,7 @@ namespace Ekonomi
         }
         /// <summary>
         /// Splits on a single-character divider. The scan starts at position 1, so a divider in the
-        /// first character is not treated as a split. Every word is trimmed except the last.
+        /// first character is not treated as a split. Every word is trimmed.
         /// Example: "a,b" with "," gives "a" and "b".
         /// </summary>
         private string[] GetWords(string phrase, string divider)
@@ -923,7 +923,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                words[wordIndex] = phrase.Substring(wordStart, wordLength + 1);
+                words[wordIndex] = phrase.Substring(wordStart, wordLength + 1).Trim();
             }
             return words;
         }

@@ -828,7 +828,7 @@ namespace Ekonomi
 
 			int j = 0, k = 0, counter = 0;
 			// The scan starts at index 1, so a divider in the first position does not split. The
-			// last word is not trimmed, unlike the earlier ones.
+			// last word is trimmed like the earlier ones.
 			for (int i = 1; i < phrase.Length; i++)
 			{
 				j++;
@@ -847,7 +847,7 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				returnString[counter] = phrase.Substring(k, j + 1);
+				returnString[counter] = phrase.Substring(k, j + 1).Trim();
 			}
 
 			return returnString;

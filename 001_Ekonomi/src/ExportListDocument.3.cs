@@ -1029,9 +1029,9 @@ namespace Ekonomi
       }
       if (phrase.Length > 0)
       {  
-        // After the loop the remaining characters form the last word, which is not trimmed unlike
+        // After the loop the remaining characters form the last word, which is trimmed like
         // the earlier ones.
-        words[indexWord] = phrase.Substring(startSearchIndex, countChar + 1);
+        words[indexWord] = phrase.Substring(startSearchIndex, countChar + 1).Trim();
       }
       return words;
     }

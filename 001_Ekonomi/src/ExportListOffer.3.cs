@@ -949,7 +949,7 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				words[k] = phrase.Substring(j, i + 1);
+				words[k] = phrase.Substring(j, i + 1).Trim();
 			}
 			return words;
 		}

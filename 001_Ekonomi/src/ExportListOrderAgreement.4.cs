@@ -1041,7 +1041,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on a one-character divider. Every word except the last is trimmed. Example: "a;
+        /// Splits on a one-character divider. Every word is trimmed. Example: "a;
         /// b;c" gives "a", "b", "c".
         /// </summary>
         private string[] GetWords(string phrase, string divider)
@@ -1097,7 +1097,7 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                words[y] = phrase.Substring(x, l + 1);
+                words[y] = phrase.Substring(x, l + 1).Trim();
             }
 
             return words;

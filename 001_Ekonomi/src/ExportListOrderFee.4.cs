@@ -991,7 +991,7 @@ namespace Ekonomi
 			if (phrase.Length > 0)
 			{
 				// Stores the final word, which follows the last divider.
-				words[intWordCount] = phrase.Substring(intWord, intChars + 1);
+				words[intWordCount] = phrase.Substring(intWord, intChars + 1).Trim();
 			}
 			return words;
 		}

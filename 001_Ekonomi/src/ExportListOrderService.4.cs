@@ -553,7 +553,7 @@ namespace Ekonomi
             return counter + 1;
         }
         /// <summary>
-        /// Splits on a single-character divider and trims each word except the last. The numWords
+        /// Splits on a single-character divider and trims each word. The numWords
         /// == 0 branch is never taken, because CountWords returns at least 1.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
@@ -601,7 +601,7 @@ namespace Ekonomi
             if (phrase.Length > 0)
             {
                 // Writes the last word. The early return above prevents indexing past the array.
-                words[length] = phrase.Substring(start, charpos + 1);
+                words[length] = phrase.Substring(start, charpos + 1).Trim();
             }
             return words;
         }

@@ -846,7 +846,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits on divider with each piece trimmed, except the last, which is kept as it is.
+		/// Splits on divider with each piece trimmed.
 		/// CountWords never returns 0, so the empty branch is not reached by a normal call.
 		/// </summary>
 		private string[] GetWords(string phrase, string divider)
@@ -889,7 +889,7 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				words[wordIndex] = phrase.Substring(start, length + 1);
+				words[wordIndex] = phrase.Substring(start, length + 1).Trim();
 			}
 			return words;
 		}

@@ -628,7 +628,7 @@ namespace Ekonomi
             // Kopiera ut det sista av fakturapositionen, som inte kopierats i loppen ovan. Totala charaktären - de 
             // som redan kopierats. Inkludera det sista charaktären (+ 1), i övriga fall skulle ord avhuggas med 1 teckens längd i slutet.
             if (phrase.Length > 0)
-                arrWords[intArrayPos] = phrase.Substring(intStartChar, intExtractWord + 1);
+                arrWords[intArrayPos] = phrase.Substring(intStartChar, intExtractWord + 1).Trim();
 
             return arrWords;
         }

@@ -963,7 +963,7 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				array[count1] = phrase.Substring(count4,count2 + 1);
+				array[count1] = phrase.Substring(count4,count2 + 1).Trim();
 			}
 			return array;
 		}

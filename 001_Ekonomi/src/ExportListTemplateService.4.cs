@@ -802,8 +802,8 @@ public partial class ExportListTemplateService : Form
 		}
 		if (phrase.Length > 0)
 		{
-			// The word after the last divider is not trimmed.
-			words[index] = phrase.Substring(start, length + 1);
+			// The word after the last divider is trimmed too.
+			words[index] = phrase.Substring(start, length + 1).Trim();
 		}
 		return words;
 	}

@@ -919,8 +919,7 @@ namespace Ekonomi
             return numberOfWords + 1;
         }
         /// <summary>
-        /// Splits the trimmed phrase on a one-character divider and trims every part except the
-        /// last.
+        /// Splits the trimmed phrase on a one-character divider and trims every part.
         /// </summary>
         string[] GetWords(string phrase, string divider)
         {
@@ -962,7 +961,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                theWords[j] = phrase.Substring(CharcounterStart, CharCounter + 1);
+                theWords[j] = phrase.Substring(CharcounterStart, CharCounter + 1).Trim();
             }
             return theWords;
         }

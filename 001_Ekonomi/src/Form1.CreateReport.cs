@@ -1019,7 +1019,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Splits phrase at each divider into CountWords(phrase, divider) pieces. Every piece
-        /// except the last is trimmed. For example "a, b,c" with "," gives "a", "b", "c".
+        /// is trimmed. For example "a, b,c" with "," gives "a", "b", "c".
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -1076,7 +1076,7 @@ namespace Ekonomi
             // The text after the last divider becomes the final piece.
             if (phrase.Length > 0)
             {
-                words[k] = phrase.Substring(iStart, iLength + 1);
+                words[k] = phrase.Substring(iStart, iLength + 1).Trim();
             }
 
 

@@ -911,8 +911,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Returns one trimmed entry per divider-separated piece, except the final piece, which is
-		/// taken untrimmed from the last divider to the end.
+		/// Returns one trimmed entry per divider-separated piece; the final piece is taken from the
+		/// last divider to the end.
 		/// </summary>
 		private string[] GetWords(string phrase, string divider)
 		{
@@ -957,7 +957,7 @@ namespace Ekonomi
 				}
 			}
 			if (phrase.Length > 0)
-				returnStrings[wordCounter] = phrase.Substring(startPos, (charCounter + 1));
+				returnStrings[wordCounter] = phrase.Substring(startPos, (charCounter + 1)).Trim();
 			return returnStrings;
 		}
 

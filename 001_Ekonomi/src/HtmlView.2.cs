@@ -771,8 +771,7 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Parts are trimmed except the last, which keeps any space after the divider. "a; b;c"
-        /// gives "a", "b", "c", but "a; c" gives "a" and " c".
+        /// Parts are trimmed. "a; b;c" gives "a", "b", "c", and "a; c" gives "a" and "c".
         /// </summary>
         private string[] GetWords(string phrase, string divider) {
             phrase = phrase.Trim();
@@ -815,7 +814,7 @@ namespace Ekonomi {
             }
 
             if (phrase.Length > 0)
-                output[end_0] = phrase.Substring(end, charCount + 1);
+                output[end_0] = phrase.Substring(end, charCount + 1).Trim();
 
             return output;
         }

@@ -853,7 +853,7 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                array[nText] = phrase.Substring(nStart, nLength + 1);
+                array[nText] = phrase.Substring(nStart, nLength + 1).Trim();
             }
 
             return array;

@@ -1083,10 +1083,10 @@ namespace Ekonomi
                 }
             }
 
-            // The text after the last divider becomes the final part and is not trimmed.
+            // The text after the last divider becomes the final part and is trimmed too.
             if (phrase.Length > 0)
             {
-                words[n4] = phrase.Substring(n5, (n + 1));
+                words[n4] = phrase.Substring(n5, (n + 1)).Trim();
             }
 
             return words;

@@ -933,7 +933,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                strReturn[i] = phrase.Substring(arrayIndex, i2 + 1);
+                strReturn[i] = phrase.Substring(arrayIndex, i2 + 1).Trim();
             }
             return strReturn;
         }

@@ -1070,7 +1070,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                words[wordIndex] = phrase.Substring(start, wordLength + 1);
+                words[wordIndex] = phrase.Substring(start, wordLength + 1).Trim();
             }
             return words;
         }

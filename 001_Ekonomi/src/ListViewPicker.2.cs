@@ -1116,8 +1116,8 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                // The last word is added without the Trim the other words get.
-                words[wordNumber] = phrase.Substring(j, sum + 1);
+                // The last word gets the Trim the other words get.
+                words[wordNumber] = phrase.Substring(j, sum + 1).Trim();
             }
 
             return words;

@@ -718,7 +718,7 @@ namespace Ekonomi {
 				index2 += 1;
 			}
 			if (phrase.Length > 0) {
-				allWords[wordIndex] = phrase.Substring(startIndex, length + 1);
+				allWords[wordIndex] = phrase.Substring(startIndex, length + 1).Trim();
 			}
 			return allWords;
 		}

@@ -861,7 +861,7 @@ namespace Ekonomi
 				}
 			}
 
-			if (phrase.Length > 0) strWords[i2] = phrase.Substring(start, i + 1);
+			if (phrase.Length > 0) strWords[i2] = phrase.Substring(start, i + 1).Trim();
 			return strWords;
 		}
 

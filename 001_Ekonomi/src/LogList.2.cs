@@ -863,7 +863,7 @@ namespace Ekonomi
             }
 
             if (phrase.Length > 0)
-                strReturn[x] = phrase.Substring(strstart, strend + 1);
+                strReturn[x] = phrase.Substring(strstart, strend + 1).Trim();
 
             return (strReturn);
         }

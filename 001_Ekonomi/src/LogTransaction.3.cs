@@ -948,9 +948,9 @@ namespace Ekonomi
                     length = -1;
                 }
             }
-            // The remainder after the last divider becomes the final word, untrimmed.
+            // The remainder after the last divider becomes the final word, trimmed.
             if(phrase.Length>0)
-            words[k] = phrase.Substring(lastIndex, length + 1);
+            words[k] = phrase.Substring(lastIndex, length + 1).Trim();
 
             return words;
         }

@@ -985,7 +985,7 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				result[wordNo] = phrase.Substring(startPoint,numberChar + 1);
+				result[wordNo] = phrase.Substring(startPoint,numberChar + 1).Trim();
 			}
 			return result;
 		}

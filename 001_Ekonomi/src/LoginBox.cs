@@ -1206,10 +1206,10 @@ namespace Ekonomi
                 }
             }
 
-            // The final piece after the last divider is stored untrimmed, unlike the earlier
+            // The final piece after the last divider is stored trimmed, like the earlier
             // pieces.
             if (phrase.Length > 0)
-                returnString[countDividers] = phrase.Substring(pastIndex, countLength + 1);
+                returnString[countDividers] = phrase.Substring(pastIndex, countLength + 1).Trim();
 
             return returnString;
         }

@@ -844,7 +844,7 @@ namespace Ekonomi
             }
 
             if (phrase.Length > 0)
-            { returnValue[words] = phrase.Substring(startPosition, length + 1); }
+            { returnValue[words] = phrase.Substring(startPosition, length + 1).Trim(); }
             return returnValue;
         }
 

@@ -970,8 +970,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// This splits on a one-character divider into CountWords pieces. Each piece except the
-        /// last is trimmed. The loop starts at index 1, so a leading divider stays in the first
+        /// This splits on a one-character divider into CountWords pieces. Each piece is
+        /// trimmed. The loop starts at index 1, so a leading divider stays in the first
         /// word.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
@@ -1021,7 +1021,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                strArray[index] = phrase.Substring(startIndex, endIndex + 1);
+                strArray[index] = phrase.Substring(startIndex, endIndex + 1).Trim();
             }
             return strArray;
         }

@@ -964,7 +964,7 @@ namespace Ekonomi
                 }
             }
             if (phrase.Length > 0)
-                setWords[countLength] = phrase.Substring(k, count1 + 1);
+                setWords[countLength] = phrase.Substring(k, count1 + 1).Trim();
 
             return setWords;
         }

@@ -1005,7 +1005,7 @@ namespace Ekonomi
 
 			if (phrase.Length > 0)
 			{
-				array[num] = phrase.Substring(num2, num3 + 1);
+				array[num] = phrase.Substring(num2, num3 + 1).Trim();
 			}
 
 			return array;

@@ -862,7 +862,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Splits the trimmed phrase on divider into CountWords(phrase, divider) parts, each
-        /// trimmed except the last. For example "a; b;c" gives "a", "b", "c".
+        /// trimmed. For example "a; b;c" gives "a", "b", "c".
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -905,7 +905,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                words[wordIndex] = phrase.Substring(wordStart, wordLength + 1);
+                words[wordIndex] = phrase.Substring(wordStart, wordLength + 1).Trim();
             }
             return words;
         }

@@ -1151,7 +1151,7 @@ namespace Ekonomi
                     {
                         // insert the new word in the array
                         stringArrayWords[indexWords] = phrase.Substring(startIndex, indexCharacter);
-                        // Words found before a divider are trimmed, but the last word is not.
+                        // Words found before a divider are trimmed, and so is the last word.
                         stringArrayWords[indexWords] = stringArrayWords[indexWords].Trim();
 
                         indexWords = indexWords + 1;
@@ -1175,7 +1175,7 @@ namespace Ekonomi
             if (phrase.Length > 0)
             {
                 // get last word
-                stringArrayWords[indexWords] = phrase.Substring(startIndex, indexCharacter + 1);
+                stringArrayWords[indexWords] = phrase.Substring(startIndex, indexCharacter + 1).Trim();
             }
             return stringArrayWords;
         }

@@ -596,8 +596,8 @@ namespace Ekonomi {
             return (num2 + 1);
         }
         /// <summary>
-        /// Splits the trimmed phrase on divider into CountWords pieces, each trimmed except the
-        /// last. An empty phrase yields one empty string.
+        /// Splits the trimmed phrase on divider into CountWords pieces, each trimmed. An
+        /// empty phrase yields one empty string.
         /// </summary>
         private string[] GetWords(string phrase, string divider) {
             phrase = phrase.Trim();
@@ -632,7 +632,7 @@ namespace Ekonomi {
                 num4 = -1;
             }
             if (phrase.Length > 0) {
-                strArray2[index] = phrase.Substring(num5, num4 + 1);
+                strArray2[index] = phrase.Substring(num5, num4 + 1).Trim();
             }
             return strArray2;
         }

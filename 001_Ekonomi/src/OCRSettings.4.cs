@@ -1082,7 +1082,7 @@ namespace Ekonomi
             if (phrase.Length > 0)
             {
                 //The last substring from the first device and to the last char
-                strWords[intCurWord] = phrase.Substring(intStartPlace, intLength + 1);
+                strWords[intCurWord] = phrase.Substring(intStartPlace, intLength + 1).Trim();
             }
 
             return strWords;

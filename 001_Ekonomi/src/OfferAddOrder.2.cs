@@ -1082,9 +1082,9 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                // Whatever follows the last divider becomes the final word, untrimmed unlike the
+                // Whatever follows the last divider becomes the final word, trimmed like the
                 // others.
-                strWords[iCountConverted] = phrase.Substring(iPrevLength, iThisLength + 1);
+                strWords[iCountConverted] = phrase.Substring(iPrevLength, iThisLength + 1).Trim();
             }
 
             return strWords;

@@ -1050,7 +1050,7 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                wordArray[intWord] = phrase.Substring(intStart, intCharacters + 1);
+                wordArray[intWord] = phrase.Substring(intStart, intCharacters + 1).Trim();
             }
 
             return wordArray;

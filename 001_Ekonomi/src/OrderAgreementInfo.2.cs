@@ -906,7 +906,7 @@ for (int a=0; a < i; a++)
 			}
 			if (phrase.Length > 0)
 			{
-				strArray[numberOfWords] = phrase.Substring(letterStart, wordIndex + 1);
+				strArray[numberOfWords] = phrase.Substring(letterStart, wordIndex + 1).Trim();
 			}
 			return strArray;
 		}

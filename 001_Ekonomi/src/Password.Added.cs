@@ -1412,7 +1412,7 @@ namespace Ekonomi
 				}
 			}
 			if (phrase.Length > 0) {
-				strWordArray[arrayPosition] = phrase.Substring(lastPosition, intLength + 1);
+				strWordArray[arrayPosition] = phrase.Substring(lastPosition, intLength + 1).Trim();
 			}
 			return strWordArray;
 		}

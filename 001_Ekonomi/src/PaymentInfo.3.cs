@@ -998,7 +998,7 @@ double doubleTry = Convert.ToDouble(strMain);
 			}
 			
 			if(phrase.Length > 0)
-				val2[result] = phrase.Substring(start, (i2 + 1));
+				val2[result] = phrase.Substring(start, (i2 + 1)).Trim();
 			
 			return val2;
 		}

@@ -773,7 +773,7 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Splits on a single-character divider. Each word is trimmed except the last one. The
+        /// Splits on a single-character divider. Each word is trimmed. The
         /// first character is never tested as a divider.
         /// </summary>
         private string[] GetWords(string phrase, string divider) {
@@ -818,7 +818,7 @@ namespace Ekonomi {
                 while (position < phrase.Length);
             }
             if (phrase.Length > 0) {
-                words[wordIndex] = phrase.Substring(start, length + 1);
+                words[wordIndex] = phrase.Substring(start, length + 1).Trim();
             }
             return words;
         }

@@ -988,7 +988,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                sWord[m] = phrase.Substring(n, n1 + 1);
+                sWord[m] = phrase.Substring(n, n1 + 1).Trim();
             }
             return sWord;
         }

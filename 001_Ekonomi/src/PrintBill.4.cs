@@ -912,7 +912,7 @@ namespace Ekonomi
                 }
             }
             if (phrase.Length > 0)
-                list[num3] = phrase.Substring(num2, num1 + 1);
+                list[num3] = phrase.Substring(num2, num1 + 1).Trim();
             return list;
         }
 

@@ -917,10 +917,10 @@ namespace Ekonomi
 					wordLength = -1;
 				}
 			}
-			// The last word is not trimmed, unlike the words found inside the loop.
+			// The last word is trimmed like the words found inside the loop.
 			if (phrase.Length > 0)
 			{
-				array[index] = phrase.Substring(start, wordLength + 1);
+				array[index] = phrase.Substring(start, wordLength + 1).Trim();
 			}
 			return array;
 		}

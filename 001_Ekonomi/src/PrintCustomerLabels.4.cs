@@ -1201,7 +1201,7 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                words[counter] = phrase.Substring(wordStartPos, wordCounter + 1);
+                words[counter] = phrase.Substring(wordStartPos, wordCounter + 1).Trim();
             }
 
             return words;

@@ -1114,7 +1114,7 @@ namespace Ekonomi
 			}
 			if (phrase.Length > 0)
 			{
-				words[i] = phrase.Substring(strLen, j + 1);
+				words[i] = phrase.Substring(strLen, j + 1).Trim();
 			}
 			
 			return words;

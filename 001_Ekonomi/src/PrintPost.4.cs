@@ -1047,10 +1047,10 @@ namespace Ekonomi
                 }
             }
             
-            // The remainder after the last divider becomes the final word; this one is not
-            // trimmed.
+            // The remainder after the last divider becomes the final word; this one is
+            // trimmed too.
             if(phrase.Length > 0)
-              words[wordIndex] = phrase.Substring(start, length + 1);
+              words[wordIndex] = phrase.Substring(start, length + 1).Trim();
             
             return words;            
         }

@@ -862,7 +862,7 @@ namespace Ekonomi
                 }
             }
             if (phrase.Length > 0)
-                strArray[index2] = phrase.Substring(startIndex, num2 + 1);
+                strArray[index2] = phrase.Substring(startIndex, num2 + 1).Trim();
             return strArray;
         }
 

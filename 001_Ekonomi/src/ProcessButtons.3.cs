@@ -1099,7 +1099,7 @@ namespace Ekonomi
 
 			if (phrase.Length > 0)
 				{
-				arrWords[intNumber] = phrase.Substring(intStart, i + 1);
+				arrWords[intNumber] = phrase.Substring(intStart, i + 1).Trim();
 				}
 
 			return arrWords;

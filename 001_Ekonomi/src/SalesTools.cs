@@ -930,7 +930,7 @@ namespace Ekonomi
 			if(phrase.Length > 0)
 			{
                 // The tail after the last divider becomes the final word.
-                arrWords[intCurrentWord] = phrase.Substring(intSetStart, intWordLenght+1);
+                arrWords[intCurrentWord] = phrase.Substring(intSetStart, intWordLenght+1).Trim();
 			}
 
 			// Return words

@@ -879,7 +879,7 @@ public partial class SearchMonth : Form
         }
         if (phrase.Length > 0)
         {
-            words[wordIndex] = phrase.Substring(startIndex, wordLength + 1);
+            words[wordIndex] = phrase.Substring(startIndex, wordLength + 1).Trim();
         }
         return words;
     }

@@ -1044,7 +1044,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                strArray[word] = phrase.Substring(wordCounter, (currentPosition + 1));
+                strArray[word] = phrase.Substring(wordCounter, (currentPosition + 1)).Trim();
             }
 
             return strArray;

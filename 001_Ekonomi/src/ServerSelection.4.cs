@@ -936,10 +936,10 @@ namespace Ekonomi
                 }
             }
 
-            // Here the last word is not trimmed, unlike the words stored inside the loop.
+            // Here the last word is trimmed like the words stored inside the loop.
             if (phrase.Length > 0)
             {
-                phraseArray[word] = phrase.Substring(startIndex, count + 1);
+                phraseArray[word] = phrase.Substring(startIndex, count + 1).Trim();
             }
 
             return phraseArray;

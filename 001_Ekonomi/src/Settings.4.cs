@@ -1071,7 +1071,7 @@ namespace Ekonomi
 
 			if(phrase.Length > 0)
 			{
-				str[i4] = phrase.Substring(i3, i2 + 1);
+				str[i4] = phrase.Substring(i3, i2 + 1).Trim();
 			}
 			
 			return str;

@@ -892,7 +892,7 @@ namespace Ekonomi
             }
 
             if (phrase.Length > 0) 
-                strText[currentWord] = phrase.Substring(start, length + 1);
+                strText[currentWord] = phrase.Substring(start, length + 1).Trim();
 
             return strText;
         }

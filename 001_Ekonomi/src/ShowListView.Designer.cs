@@ -662,7 +662,7 @@ namespace Ekonomi
                     count2 = -1;
                 }
             }
-            if (phrase.Length > 0) strings[int1] = phrase.Substring(begin, count2 + 1);
+            if (phrase.Length > 0) strings[int1] = phrase.Substring(begin, count2 + 1).Trim();
 
             return strings;
         }

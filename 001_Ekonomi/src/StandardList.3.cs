@@ -970,7 +970,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits the trimmed phrase at the divider and trims each part except the last. Example:
+        /// Splits the trimmed phrase at the divider and trims each part. Example:
         /// "a; b;c" with ";" gives "a", "b", "c".
         /// </summary>
         private string[] GetWords(string phrase, string divider)
@@ -1018,7 +1018,7 @@ namespace Ekonomi
 
             if (phrase.Length > 0)
             {
-                returnWords2[count] = phrase.Substring(spaceCount, i + 1);
+                returnWords2[count] = phrase.Substring(spaceCount, i + 1).Trim();
             }
             return returnWords2;
         }

@@ -1202,9 +1202,9 @@ namespace Ekonomi {
             }
 
             if (phrase.Length > 0) {
-                // The last word runs to the end of the phrase. Unlike the earlier words, it is not
+                // The last word runs to the end of the phrase. Like the earlier words, it is
                 // trimmed.
-                ret[n] = phrase.Substring(beginIndex, n2 + 1);
+                ret[n] = phrase.Substring(beginIndex, n2 + 1).Trim();
             }
 
             return ret;

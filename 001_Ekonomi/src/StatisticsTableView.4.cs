@@ -739,7 +739,7 @@ namespace Ekonomi
 			}
 			
 			if(phrase.Length > 0) {
-				words[wordIndex] = phrase.Substring(startIndex, wordLength+1);
+				words[wordIndex] = phrase.Substring(startIndex, wordLength+1).Trim();
 			}
 			return words;
 		}

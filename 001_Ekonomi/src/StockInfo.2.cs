@@ -894,8 +894,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The result length always equals CountWords for the same divider. Entries are trimmed,
-        /// except the last.
+        /// The result length always equals CountWords for the same divider. Entries are
+        /// trimmed.
         /// </summary>
         string[] GetWords(string phrase, string divider)
         {
@@ -949,7 +949,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                result[index] = phrase.Substring(start, count + 1);
+                result[index] = phrase.Substring(start, count + 1).Trim();
             }
 
             return result;

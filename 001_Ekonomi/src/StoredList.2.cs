@@ -1056,8 +1056,7 @@ namespace Ekonomi
         /// </summary>
         string[] GetWords(string phrase, string divider)
         {
-            // Each divider splits off one word, and inner words are trimmed. The last word is kept
-            // as it is after the phrase has been trimmed.
+            // Each divider splits off one word, and every word, the last too, is trimmed.
             phrase = phrase.Trim();
             short noOfWords = (short)CountWords(phrase, divider);
             if (noOfWords == 0)
@@ -1090,7 +1089,7 @@ namespace Ekonomi
                 }
                 else
                 {
-                    words[j] = room;
+                    words[j] = room.Trim();
                     room = "";
                     j = (short)(j + 1);
                 }

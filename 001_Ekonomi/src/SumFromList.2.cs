@@ -1014,8 +1014,8 @@ namespace Ekonomi
 
 			if (phrase.Length > 0)
 			{
-				// The last word is not trimmed, unlike the earlier ones.
-				words[pos1] = phrase.Substring(pos2, length + 1);
+				// The last word is trimmed like the earlier ones.
+				words[pos1] = phrase.Substring(pos2, length + 1).Trim();
 			}
 
 			return words;

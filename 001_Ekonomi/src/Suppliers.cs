@@ -884,9 +884,9 @@ namespace Ekonomi
 				}
 			}
 
-			// The text after the last divider becomes the final word and, unlike the others, is
-			// not trimmed.
-			if (phrase.Length > 0) strPhrase[k] = phrase.Substring(intLast, j+1);
+			// The text after the last divider becomes the final word and, like the others, is
+			// trimmed.
+			if (phrase.Length > 0) strPhrase[k] = phrase.Substring(intLast, j+1).Trim();
 
 			return strPhrase;
 		}

@@ -2350,8 +2350,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The result length always equals CountWords for the same divider. Entries are trimmed,
-        /// except the last.
+        /// The result length always equals CountWords for the same divider. Entries are
+        /// trimmed.
         /// </summary>
         string[] GetWords(string phrase, string divider)
         {
@@ -2405,7 +2405,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                result[index] = phrase.Substring(start, count + 1);
+                result[index] = phrase.Substring(start, count + 1).Trim();
             }
 
             return result;

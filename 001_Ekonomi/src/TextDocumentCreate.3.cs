@@ -1007,11 +1007,11 @@ namespace Ekonomi
                 }
             }
 
-            // The text after the last divider is stored here. Unlike the earlier parts, it is not
+            // The text after the last divider is stored here. Like the earlier parts, it is
             // trimmed.
             if (phrase.Length > 0)
             {
-                wordArray[wctr] = phrase.Substring(start, ctr + 1);
+                wordArray[wctr] = phrase.Substring(start, ctr + 1).Trim();
             }
 
             return wordArray;

@@ -878,7 +878,7 @@ namespace Ekonomi
             }
 
             if (phrase.Length > 0)
-                wordsTable[lastTablePos] = phrase.Substring(beginPos, charCount + 1);
+                wordsTable[lastTablePos] = phrase.Substring(beginPos, charCount + 1).Trim();
 
             return wordsTable;
         }

@@ -945,8 +945,8 @@ namespace Ekonomi
             if (phrase.Length > 0)
             {
                 // The final word is taken from the last divider to the end of the phrase, and
-                // unlike the other words it is not trimmed.
-                words[intwordCount] = phrase.Substring(startIntPos, intLetterCount + 1);
+                // like the other words it is trimmed.
+                words[intwordCount] = phrase.Substring(startIntPos, intLetterCount + 1).Trim();
             }
 
             return words;

@@ -1230,8 +1230,8 @@ namespace Ekonomi
             if (phrase.Length > 0)
             {
                 // The final word runs from intStart to the end of the text. The divider overload
-                // trims each word, and this tail word is not trimmed.
-                strSingle[intWord] = phrase.Substring(intStart, intCount + 1);
+                // trims each word, this tail word too.
+                strSingle[intWord] = phrase.Substring(intStart, intCount + 1).Trim();
             }
 
             return strSingle;

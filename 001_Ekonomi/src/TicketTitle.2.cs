@@ -1058,7 +1058,7 @@ namespace Ekonomi
       }
 
       if (phrase.Length > 0)
-        stringReturnValue[returnValueCounter] = phrase.Substring(startLevelCounter, intValue2 + 1);
+        stringReturnValue[returnValueCounter] = phrase.Substring(startLevelCounter, intValue2 + 1).Trim();
       return stringReturnValue;
     }
 

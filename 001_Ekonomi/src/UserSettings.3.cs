@@ -1111,7 +1111,7 @@ namespace Ekonomi
                         }
 
                         if (phrase.Length > 0)
-                                returnValue[words] = phrase.Substring(p2, p1 + 1);
+                                returnValue[words] = phrase.Substring(p2, p1 + 1).Trim();
 
                         return returnValue;
                 }

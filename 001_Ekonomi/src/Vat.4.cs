@@ -1072,7 +1072,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on divider into CountWords pieces. Every piece except the last is trimmed. For
+        /// Splits on divider into CountWords pieces. Every piece is trimmed. For
         /// example, "a; b;c" gives {"a", "b", "c"}.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
@@ -1119,7 +1119,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                strPhrase[intArrayCounter] = (phrase.Substring(intStartTemp, intTempPosition + 1));
+                strPhrase[intArrayCounter] = (phrase.Substring(intStartTemp, intTempPosition + 1).Trim());
             }
             return strPhrase;
         }

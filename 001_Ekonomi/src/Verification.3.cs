@@ -921,8 +921,8 @@ namespace Ekonomi
 			}
 
 			// The last word is taken from after the final divider to the end of the phrase and,
-			// unlike the others, is not trimmed.
-			if (phrase.Length > 0) retVal[_i] = phrase.Substring(sp, i + 1);
+			// like the others, is trimmed.
+			if (phrase.Length > 0) retVal[_i] = phrase.Substring(sp, i + 1).Trim();
 
 			return retVal;
 		}

@@ -1026,7 +1026,7 @@ namespace Ekonomi
             //Add last word if any left:
             if (phrase.Length > 0)
             {
-                words[currentWord] = phrase.Substring(startPosition, wordLength + 1);
+                words[currentWord] = phrase.Substring(startPosition, wordLength + 1).Trim();
             }
 
             return words;

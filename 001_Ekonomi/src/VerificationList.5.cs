@@ -1093,11 +1093,11 @@ namespace Ekonomi
                 }
             }
 
-            // The last word runs from the last divider to the end and is not trimmed, unlike the
+            // The last word runs from the last divider to the end and is trimmed like the
             // others.
             if ((foundDividers >= 1 && phrase.Length > 0) || phrase.Length >= 1)
             {
-                stringArray[foundDividers] = phrase.Substring(startPosition, temp + 1);
+                stringArray[foundDividers] = phrase.Substring(startPosition, temp + 1).Trim();
             }
 
             return stringArray;

@@ -800,7 +800,7 @@ namespace Ekonomi
         }
         /// <summary>
         /// Splits on a single-character divider. Example: "a;b;c" gives {"a","b","c"}. Two dividers
-        /// in a row give an empty entry. Every piece except the last is trimmed.
+        /// in a row give an empty entry. Every piece is trimmed.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -844,7 +844,7 @@ namespace Ekonomi
             }
             if (phrase.Length > 0)
             {
-                folderPath[(Int16)wordNumber] = phrase.Substring(w, j + 1);
+                folderPath[(Int16)wordNumber] = phrase.Substring(w, j + 1).Trim();
             }
             return folderPath;
         }

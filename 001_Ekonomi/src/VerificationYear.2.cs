@@ -1089,9 +1089,9 @@ namespace Ekonomi
             // Insert text
             if (phrase.Length > 0)
             {
-                // The text after the last divider becomes the final word, which is not trimmed,
-                // unlike the words above.
-                words[wordCount] = phrase.Substring(index, size + 1);
+                // The text after the last divider becomes the final word, which is trimmed like
+                // the words above.
+                words[wordCount] = phrase.Substring(index, size + 1).Trim();
             }
             // Return words
             return words;

@@ -1106,8 +1106,8 @@ namespace Ekonomi
 
 			if (phrase.Length > 0)
 			{
-				// The final word is written untrimmed, unlike the earlier words.
-				returnArray[n] = phrase.Substring(oldStartPosition, currentLength + 1);
+				// The final word is written trimmed, like the earlier words.
+				returnArray[n] = phrase.Substring(oldStartPosition, currentLength + 1).Trim();
 			}
 
 			return returnArray;
