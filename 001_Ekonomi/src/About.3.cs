@@ -1144,8 +1144,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on ';' and trims each entry except the last one. An empty phrase gives an empty
-        /// array.
+        /// Splits on ';' and trims each entry. An empty phrase gives an empty array.
         /// </summary>
         private String[] GetServerStringArray(String phrase)
         {
@@ -1183,7 +1182,7 @@ namespace Ekonomi
                 }
 
             }
-            serverString[index] = phrase.Substring(l, length + 1);
+            serverString[index] = phrase.Substring(l, length + 1).Trim();
 
             return serverString;
         }

@@ -1431,8 +1431,7 @@ namespace Ekonomi
         string[] GetServerStringArray(string phrase)
         {
             
-            // Splits on ";". Entries before the last are trimmed, and the last one is taken as it
-            // stands.
+            // Splits on ";". Every entry, the last one too, is trimmed.
             phrase = phrase.Trim();
 
             if (phrase.Trim() == "")
@@ -1480,7 +1479,7 @@ namespace Ekonomi
                 start = start + 1;
             }
 
-            ret[temp] = phrase.Substring(b, i + 1);
+            ret[temp] = phrase.Substring(b, i + 1).Trim();
 
 
             return ret;

@@ -891,7 +891,7 @@ namespace Ekonomi {
 
 				}
 			}
-			strWordArray[arrayPosition] = phrase.Substring(lastPosition, intLength + 1);
+			strWordArray[arrayPosition] = phrase.Substring(lastPosition, intLength + 1).Trim();
 			return strWordArray;
 		}
 	}

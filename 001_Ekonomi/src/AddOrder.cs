@@ -1088,7 +1088,7 @@ namespace Ekonomi
 				{
 					partLength++;
 					// This splits on ";" the same way as GetWords with a divider; each part is
-					// trimmed except the last one.
+					// trimmed.
 					if (phrase.Substring(position, 1).Contains(";"))
 					{
 						if (partLength >= 0)
@@ -1108,7 +1108,7 @@ namespace Ekonomi
 				}
 				while (position < phrase.Length);
 			}
-			parts[partIndex] = phrase.Substring(start, partLength + 1);
+			parts[partIndex] = phrase.Substring(start, partLength + 1).Trim();
 			return parts;
 		}
 	}

@@ -972,7 +972,7 @@ namespace Ekonomi
 					iChar = -1;
 				}
 			}
-			words[iWord] = phrase.Substring(startOfWord, iChar + 1);
+			words[iWord] = phrase.Substring(startOfWord, iChar + 1).Trim();
 			return words;
 		}
 	}

@@ -932,7 +932,7 @@ namespace Ekonomi
         }
         /// <summary>
         /// Splits a ";" separated list into trimmed entries, and a blank list gives an empty array.
-        /// As in GetWords the last entry is not trimmed.
+        /// As in GetWords the last entry is trimmed too.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -960,7 +960,7 @@ namespace Ekonomi
                     stringSize = -1;
                 }
             }
-            strings[words] = phrase.Substring(stringSizeBefore, stringSize + 1);
+            strings[words] = phrase.Substring(stringSizeBefore, stringSize + 1).Trim();
             return strings;
         }
         #endregion      

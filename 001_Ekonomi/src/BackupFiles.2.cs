@@ -1115,7 +1115,7 @@ namespace Ekonomi
 
     /// <summary>
     /// Splits on ';' into trimmed entries. A blank phrase gives an empty array, and the last entry
-    /// is not trimmed.
+    /// is trimmed too.
     /// </summary>
     private string[] GetServerStringArray(string phrase)
     {
@@ -1154,7 +1154,7 @@ namespace Ekonomi
           j = -1;
         }
       }
-      words[m] = phrase.Substring(k, j + 1);
+      words[m] = phrase.Substring(k, j + 1).Trim();
       return words;
     }
 	}

@@ -993,7 +993,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a ";"-separated list and trims every entry except the last.
+        /// Splits a ";"-separated list and trims every entry.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1032,7 +1032,7 @@ namespace Ekonomi
 
             }
 
-            wordArray[arrayPos] = phrase.Substring(last, charsPerWord + 1);
+            wordArray[arrayPos] = phrase.Substring(last, charsPerWord + 1).Trim();
 
             return wordArray;
 

@@ -1012,8 +1012,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits a ';'-separated list. Parts before the last are trimmed, and the last part is
-		/// kept as it is.
+		/// Splits a ';'-separated list. Every part, the last one too, is trimmed.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
 		{
@@ -1045,7 +1044,7 @@ namespace Ekonomi
 					num = -1;
 				}
 			}
-			array[num3] = phrase.Substring(num2, num + 1);
+			array[num3] = phrase.Substring(num2, num + 1).Trim();
 			return array;
 		}
 	}

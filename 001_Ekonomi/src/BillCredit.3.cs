@@ -987,8 +987,8 @@ namespace Ekonomi
 			return num + 1;
 		}
 		/// <summary>
-		/// Splits on ";" with trimmed entries except the last. A trailing ";" fills all slots
-		/// inside the loop and returns early.
+		/// Splits on ";" with trimmed entries. A trailing ";" fills all slots inside the loop
+		/// and returns early.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
 		{
@@ -1020,7 +1020,7 @@ namespace Ekonomi
 					num = -1;
 				}
 			}
-			array[num3] = phrase.Substring(num2, num + 1);
+			array[num3] = phrase.Substring(num2, num + 1).Trim();
 			return array;
 		}
 	}

@@ -1136,9 +1136,9 @@ namespace Ekonomi
                     int_si = -1;
                 }
             }
-            // The text after the last semicolon is stored untrimmed. An entry that is empty in the
+            // The text after the last semicolon is stored trimmed. An entry that is empty in the
             // middle is still stored as "".
-            phraseWords[short_k] = phrase.Substring(int_i, int_si + 1);
+            phraseWords[short_k] = phrase.Substring(int_i, int_si + 1).Trim();
 			return phraseWords;
 		}
 		#endregion

@@ -1584,8 +1584,8 @@ namespace Ekonomi
         }  // End CountServerStrings
 
         /// <summary>
-        /// Splits a ';'-separated server list into trimmed entries, except the last, which is left
-        /// as it is. For example, "a; b" gives {"a","b"}. Empty input gives an empty array.
+        /// Splits a ';'-separated server list into trimmed entries. For example, "a; b" gives
+        /// {"a","b"}. Empty input gives an empty array.
         /// </summary>
         string[] GetServerStringArray(string phrase)
         {
@@ -1641,7 +1641,7 @@ namespace Ekonomi
             } // End if
 
             // Do the last word
-            serverStringArray[phraseIndex] = phrase.Substring(stringLength, charIndex + 1);
+            serverStringArray[phraseIndex] = phrase.Substring(stringLength, charIndex + 1).Trim();
 
             // Return the array
             return serverStringArray;

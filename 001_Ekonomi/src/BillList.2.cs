@@ -1284,7 +1284,7 @@ namespace Ekonomi
             return count + 1;
         }
         /// <summary>
-        /// Splits on ";" and trims each part except the last. Blank text gives an empty array.
+        /// Splits on ";" and trims each part. Blank text gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1318,7 +1318,7 @@ namespace Ekonomi
                     numberCurrentChar = -1;
                 }
             }
-            words[numberCurrentWord] = phrase.Substring(index, numberCurrentChar + 1);
+            words[numberCurrentWord] = phrase.Substring(index, numberCurrentChar + 1).Trim();
             return words;
         }
     }

@@ -1060,8 +1060,8 @@ namespace Ekonomi
 					num = -1;
 				}
 			}
-			// The last entry is taken without trimming.
-			array[num3] = phrase.Substring(num2, num + 1);
+			// The last entry is trimmed too.
+			array[num3] = phrase.Substring(num2, num + 1).Trim();
 			return array;
 		}
 	}

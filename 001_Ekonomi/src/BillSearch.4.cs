@@ -1045,7 +1045,7 @@ namespace Ekonomi
                 }
                 intK++;
             }
-            str1[intM] = phrase.Substring(hString, intL + 1);
+            str1[intM] = phrase.Substring(hString, intL + 1).Trim();
 
             return str1;
         }

@@ -1208,7 +1208,7 @@ private string[] GetServerStringArray(string phrase)
 	    }
 	}
 	
-	words[k] = phrase.Substring(tempP, (j + 1));
+	words[k] = phrase.Substring(tempP, (j + 1)).Trim();
 	
     return words;
 }

@@ -1077,7 +1077,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Splits a ";"-separated list into trimmed entries and returns an empty array for blank
-        /// input. The same scan rules as GetWords apply, so the last entry is not trimmed.
+        /// input. The same scan rules as GetWords apply, so the last entry is trimmed too.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1111,7 +1111,7 @@ namespace Ekonomi
                 }
                 num4++;
             }
-            strArray[num3] = phrase.Substring(num2, num + 1);
+            strArray[num3] = phrase.Substring(num2, num + 1).Trim();
             return strArray;
         }
     }

@@ -1216,7 +1216,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Splits on ';' and trims each entry. A blank phrase gives an empty array. The last entry
-        /// is stored without trimming.
+        /// is trimmed too.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1257,7 +1257,7 @@ namespace Ekonomi
                 }
                 while (index0 < phrase.Length);
             }
-            words[index] = phrase.Substring(index1, count + 1);
+            words[index] = phrase.Substring(index1, count + 1).Trim();
             return words;
         }
     }

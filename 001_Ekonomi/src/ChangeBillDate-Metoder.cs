@@ -1139,8 +1139,8 @@ namespace Ekonomi
                     firstPos = -1;
                 }
             }
-            // Takes the part after the last ";" as the final entry, untrimmed.
-            arrayWords[arrayPos] = phrase.Substring(secPos, firstPos + 1);
+            // Takes the part after the last ";" as the final entry, trimmed.
+            arrayWords[arrayPos] = phrase.Substring(secPos, firstPos + 1).Trim();
             return arrayWords;
         }
 

@@ -859,8 +859,8 @@ namespace Ekonomi
                     length = -1;
                 }
             }
-            // The text after the last ';' becomes the final entry, and it is not trimmed.
-            strArray[index] = phrase.Substring(startIndex, length + 1);
+            // The text after the last ';' becomes the final entry, and it is trimmed too.
+            strArray[index] = phrase.Substring(startIndex, length + 1).Trim();
             return strArray;
         }
     }

@@ -1091,7 +1091,7 @@ namespace Ekonomi
                 }
                 while (num4 < phrase.Length);
             }
-            array[num2] = phrase.Substring(num3, num + 1);
+            array[num2] = phrase.Substring(num3, num + 1).Trim();
             return array;
         }
     }

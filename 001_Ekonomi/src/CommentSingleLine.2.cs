@@ -1281,8 +1281,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on ';' and trims each part except the last. A blank phrase returns an empty
-        /// array.
+        /// Splits on ';' and trims each part. A blank phrase returns an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1329,7 +1328,7 @@ namespace Ekonomi
                     num_chars = -1;
                 }
             }
-            words[word_num] = phrase.Substring(num_words, num_chars + 1);
+            words[word_num] = phrase.Substring(num_words, num_chars + 1).Trim();
             return words;
         }
     }

@@ -1163,7 +1163,7 @@ namespace Ekonomi
 						position++;
 					} while (position < phrase.Length);
 				}
-				serverStrings[partIndex] = phrase.Substring(start, partLength + 1);
+				serverStrings[partIndex] = phrase.Substring(start, partLength + 1).Trim();
 				return serverStrings;
 			}
 		}

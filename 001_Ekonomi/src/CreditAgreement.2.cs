@@ -1356,7 +1356,7 @@ namespace Ekonomi
           } while (i < phrase.Length);
         }
 
-        words[j] = phrase.Substring(counter, spaceCount + 1);
+        words[j] = phrase.Substring(counter, spaceCount + 1).Trim();
         return words;
       }
     }

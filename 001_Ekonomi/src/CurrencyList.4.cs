@@ -1122,8 +1122,8 @@ namespace Ekonomi
     }
 
     /// <summary>
-    /// Splits the phrase on ';' in the same way as GetWords with a divider. Every part except the
-    /// last is trimmed.
+    /// Splits the phrase on ';' in the same way as GetWords with a divider. Every part is
+    /// trimmed.
     /// </summary>
     private string[] GetServerStringArray(string phrase)
     {
@@ -1157,7 +1157,7 @@ namespace Ekonomi
             partLength = -1;
           }
         }
-        serverStrings[partIndex] = phrase.Substring(partStart, partLength + 1);
+        serverStrings[partIndex] = phrase.Substring(partStart, partLength + 1).Trim();
         return serverStrings;
       }
         }

@@ -1396,7 +1396,7 @@ namespace Ekonomi
             }
 
             // The part after the last ';' is taken as the final entry.
-            words[indexDivider]=phrase.Substring(startIndex, counterWords+1);
+            words[indexDivider]=phrase.Substring(startIndex, counterWords+1).Trim();
 
             return words;
         }

@@ -1213,8 +1213,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a ";" separated server list and trims each entry except the last one. A blank
-        /// list gives an empty array.
+        /// Splits a ";" separated server list and trims each entry. A blank list gives an empty
+        /// array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1254,7 +1254,7 @@ namespace Ekonomi
                 index += 1;
             }
 
-            stringArray[count] = phrase.Substring(start, wordLength + 1);
+            stringArray[count] = phrase.Substring(start, wordLength + 1).Trim();
 
             return stringArray;
         }

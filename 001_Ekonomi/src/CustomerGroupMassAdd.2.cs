@@ -750,7 +750,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a ";" list, trimming each entry except the last one.
+        /// Splits a ";" list, trimming each entry.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -778,7 +778,7 @@ namespace Ekonomi
                     charNumber = -1;
                 }
             }
-            strValue[arrayNumber] = phrase.Substring(lastChar, charNumber + 1);
+            strValue[arrayNumber] = phrase.Substring(lastChar, charNumber + 1).Trim();
             return strValue;
         }
     }

@@ -1139,8 +1139,8 @@ namespace Ekonomi
             {
                 return new string[0];
             }
-            // Server strings are split on ";" the same way as GetWords, with each but the last
-            // trimmed; the array always has one slot more than the number of semicolons.
+            // Server strings are split on ";" the same way as GetWords, with each trimmed; the
+            // array always has one slot more than the number of semicolons.
             string[] splitStrings = new string[CountServerStrings(phrase)];
             int counter = 0;
             int startString = 0;
@@ -1164,7 +1164,7 @@ namespace Ekonomi
                     counter = -1;
                 }
             }
-            splitStrings[writeString] = phrase.Substring(startString, counter + 1);
+            splitStrings[writeString] = phrase.Substring(startString, counter + 1).Trim();
             return splitStrings;
         }
     }

@@ -1006,8 +1006,8 @@ namespace Ekonomi
 
 
         /// <summary>
-        /// Splits a ';'-separated list into trimmed entries, except the last, which is left
-        /// untrimmed. Returns an empty array for blank input.
+        /// Splits a ';'-separated list into trimmed entries. Returns an empty array for
+        /// blank input.
         /// </summary>
         private string[] GetServerStringArray(string phrase )
 		{
@@ -1041,7 +1041,7 @@ namespace Ekonomi
 				}
 				position++;
 			}
-			serverStrings[stringIndex] = phrase.Substring(stringStart, stringLength + 1);
+			serverStrings[stringIndex] = phrase.Substring(stringStart, stringLength + 1).Trim();
 			return serverStrings;
 		}
 

@@ -909,7 +909,7 @@ namespace Ekonomi {
         }
         
         /// <summary>
-        /// Same splitting as GetWords with a ';' divider. The final part is not trimmed.
+        /// Same splitting as GetWords with a ';' divider. The final part is trimmed too.
         /// </summary>
         private string[] GetServerStringArray(string phrase) {
             int i;
@@ -941,7 +941,7 @@ namespace Ekonomi {
                     j = -1;
                 }
             }
-            words[i] = phrase.Substring(xPos, (j + 1));
+            words[i] = phrase.Substring(xPos, (j + 1)).Trim();
             return words;
         }
     }

@@ -1194,7 +1194,7 @@ namespace Ekonomi
             int nFirst = 0;
 
             // Each entry is trimmed, so "a; b;c" gives "a", "b" and "c". The final entry after the
-            // last ";" is taken untrimmed.
+            // last ";" is trimmed too.
             for (s = 1; s < phrase.Length; s++)
             {
                 x = x + 1;
@@ -1220,7 +1220,7 @@ namespace Ekonomi
 
             }
 
-            words[m] = phrase.Substring(nFirst, x + 1);
+            words[m] = phrase.Substring(nFirst, x + 1).Trim();
             return words;
         }
 

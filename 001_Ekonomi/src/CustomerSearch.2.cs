@@ -1222,7 +1222,7 @@ namespace Ekonomi
                     fLength = -1;
                 }
             }
-            words[currentWord] = phrase.Substring(start, fLength + 1);
+            words[currentWord] = phrase.Substring(start, fLength + 1).Trim();
 
             return words;
         }

@@ -1109,8 +1109,8 @@ namespace Ekonomi
             return wordCount + 1;
         }
         /// <summary>
-        /// Splits a ';'-separated list into trimmed entries except the last, which is not trimmed.
-        /// An empty or blank input gives an empty array.
+        /// Splits a ';'-separated list into trimmed entries. An empty or blank input gives an
+        /// empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1143,7 +1143,7 @@ namespace Ekonomi
                     wordLength = -1;
                 }
             }
-            wordArr[position] = phrase.Substring(start, wordLength + 1);
+            wordArr[position] = phrase.Substring(start, wordLength + 1).Trim();
             return wordArr;
         }
     }

@@ -1064,7 +1064,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Splits on ";" into trimmed entries. A blank input gives an empty array, and the last
-		/// entry is not trimmed.
+		/// entry is trimmed too.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
 		{
@@ -1097,7 +1097,7 @@ namespace Ekonomi
 					num2 = -1;
 				}
 			}
-			array[num3] = phrase.Substring(num5, num2 + 1);
+			array[num3] = phrase.Substring(num5, num2 + 1).Trim();
 			return array;
 		}
 	}

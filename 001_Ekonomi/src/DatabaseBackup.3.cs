@@ -989,7 +989,7 @@ namespace Ekonomi
 				}
 				while (num4 < phrase.Length);
 			}
-			array[num3] = phrase.Substring(num2, num + 1);
+			array[num3] = phrase.Substring(num2, num + 1).Trim();
 			return array;
 		}
 	}

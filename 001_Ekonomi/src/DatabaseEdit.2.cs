@@ -1067,7 +1067,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a server list at ';' and trims every piece except the last one.
+        /// Splits a server list at ';' and trims every piece.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1108,7 +1108,7 @@ namespace Ekonomi
             }
  
             // save the last word in the string
-            retrunString[iWordRead] = phrase.Substring(iWordCount, iAntPos + 1);
+            retrunString[iWordRead] = phrase.Substring(iWordCount, iAntPos + 1).Trim();
 
             return retrunString;
         }

@@ -916,7 +916,7 @@ using System.Windows.Forms;
     }
 
     /// <summary>
-    /// Splits a ';'-separated server list. Parts are trimmed except the last one.
+    /// Splits a ';'-separated server list. Parts are trimmed.
     /// </summary>
     private string[] GetServerStringArray(string phrase)
     {
@@ -945,7 +945,7 @@ using System.Windows.Forms;
         }
         ++index3;
       }
-      strArray[index2] = phrase.Substring(index1, num2 + 1);
+      strArray[index2] = phrase.Substring(index1, num2 + 1).Trim();
       return strArray;
     }
   }

@@ -1084,8 +1084,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a server list on ';' and trims each entry except the last one. Returns an empty
-        /// array for blank input.
+        /// Splits a server list on ';' and trims each entry. Returns an empty array for blank
+        /// input.
         /// </summary>
         string[] GetServerStringArray(string phrase)
         {
@@ -1118,7 +1118,7 @@ namespace Ekonomi
                     j = -1;
                 }
             }
-            strings[h1] = phrase.Substring(j1, j + 1);
+            strings[h1] = phrase.Substring(j1, j + 1).Trim();
             return strings;
         }
     }

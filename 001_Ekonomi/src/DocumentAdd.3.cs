@@ -1394,7 +1394,7 @@ namespace Ekonomi
                 }
             }
 
-            strArray[intCount] = phrase.Substring(intStart, k + 1);
+            strArray[intCount] = phrase.Substring(intStart, k + 1).Trim();
 
             return strArray;
         }

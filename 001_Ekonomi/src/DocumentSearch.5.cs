@@ -1040,7 +1040,7 @@ namespace Ekonomi
                 return new string[0];
             }
             // The phrase is split on ';' into trimmed entries. The final entry is taken after the
-            // loop and is not trimmed. A blank phrase gives an empty array.
+            // loop and is trimmed too. A blank phrase gives an empty array.
             string[] words = new string[this.CountServerStrings(phrase)];
             int length = 0;
             int counter = 0;
@@ -1064,7 +1064,7 @@ namespace Ekonomi
                     length = -1;
                 }
             }
-            words[counter] = phrase.Substring(startPos, length + 1);
+            words[counter] = phrase.Substring(startPos, length + 1).Trim();
             return words;
         }
     }

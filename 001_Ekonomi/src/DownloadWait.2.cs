@@ -1125,7 +1125,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a ";"-separated server list and trims every entry except the last.
+        /// Splits a ";"-separated server list and trims every entry.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         { // Denne tar ut ordet i ordrekken hvis dette er større en 0 tegn.
@@ -1162,7 +1162,7 @@ namespace Ekonomi
                 }
             }
 
-            arrWords[i] = phrase.Substring(arrCount, length + 1);
+            arrWords[i] = phrase.Substring(arrCount, length + 1).Trim();
 
             return arrWords;
         }

@@ -1395,7 +1395,7 @@ namespace Ekonomi
 
 			}
 
-			arrWords[intI] = phrase.Substring(intIntHolder, intNumHolder + 1);
+			arrWords[intI] = phrase.Substring(intIntHolder, intNumHolder + 1).Trim();
 
 			return arrWords;
 		}

@@ -1158,7 +1158,7 @@ namespace Ekonomi
                     {
                         partLength++;
                         // Each part between semicolons is trimmed; the last part after the loop is
-                        // not.
+                        // too.
                         if (phrase.Substring(position, 1).Contains(";"))
                         {
                             if (partLength >= 0)
@@ -1177,7 +1177,7 @@ namespace Ekonomi
                         }
                         position++;
                     }
-                    array[partIndex] = phrase.Substring(partStart, partLength + 1);
+                    array[partIndex] = phrase.Substring(partStart, partLength + 1).Trim();
                     result = array;
                 }
             }

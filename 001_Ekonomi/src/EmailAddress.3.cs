@@ -1074,8 +1074,7 @@ namespace Ekonomi
       return (counter + 1);
     }
     /// <summary>
-    /// Splits a ';'-separated list, trimming each entry except the last. A blank phrase gives an
-    /// empty array.
+    /// Splits a ';'-separated list, trimming each entry. A blank phrase gives an empty array.
     /// </summary>
     private string[] GetServerStringArray(string phrase)
     {
@@ -1114,7 +1113,7 @@ namespace Ekonomi
         }
       }
 
-      words[start] = phrase.Substring(stringStart, charsCount + 1);
+      words[start] = phrase.Substring(stringStart, charsCount + 1).Trim();
 
       return words;
     }

@@ -1017,9 +1017,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on ';' and trims the entries taken in the loop, though not the last one. An empty
-        /// or whitespace phrase gives an empty array. Example: "srv1; srv2" gives ["srv1", " srv2"]
-        /// before trimming, and the first entry is trimmed to "srv1".
+        /// Splits on ';' and trims the entries, the last one too. An empty or whitespace phrase
+        /// gives an empty array. Example: "srv1; srv2" gives ["srv1", "srv2"].
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1069,7 +1068,7 @@ namespace Ekonomi
 
             // Kopiera ut det sista av fakturapositionen, som inte kopierats i loppen ovan. Totala charaktären - de 
             // som redan kopierats. Inkludera det sista charaktären (+ 1), i övriga fall skulle ord avhuggas med 1 teckens längd i slutet.
-            arrWords[intArrayPos] = phrase.Substring(intStartChar, intCounter + 1);
+            arrWords[intArrayPos] = phrase.Substring(intStartChar, intCounter + 1).Trim();
             return arrWords;
         }
     }

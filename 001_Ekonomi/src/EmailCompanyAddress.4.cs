@@ -1165,8 +1165,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Entries are split on ';' and each is trimmed except the last, which is taken as it is. A
-        /// blank phrase gives an empty array.
+        /// Entries are split on ';' and each is trimmed. A blank phrase gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1206,7 +1205,7 @@ namespace Ekonomi
                 }
                 while (position < phrase.Length);
             }
-            strArray[index] = phrase.Substring(start, length + 1);
+            strArray[index] = phrase.Substring(start, length + 1).Trim();
             return strArray;
         }
     }

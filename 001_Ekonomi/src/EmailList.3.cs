@@ -981,8 +981,7 @@ namespace Ekonomi
       return (countWords + 1);
     }
     /// <summary>
-    /// Splits a ';'-separated list; each entry except the last is trimmed. A blank phrase gives an
-    /// empty array.
+    /// Splits a ';'-separated list; each entry is trimmed. A blank phrase gives an empty array.
     /// </summary>
     private string[] GetServerStringArray(string phrase)
     {
@@ -1017,7 +1016,7 @@ namespace Ekonomi
         }
       }
 
-      strings[j] = phrase.Substring(start, i + 1);
+      strings[j] = phrase.Substring(start, i + 1).Trim();
       return strings;
     }
   }

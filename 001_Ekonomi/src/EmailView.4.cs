@@ -1128,8 +1128,8 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// Splits a ';' separated list such as a server string. Segments before the last are
-		/// trimmed, but the final one is not.
+		/// Splits a ';' separated list such as a server string. All segments, the final one
+		/// too, are trimmed.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
 		{
@@ -1170,7 +1170,7 @@ namespace Ekonomi
 				}
 			}
 			
-			words[countWords] = phrase.Substring(start, count + 1);
+			words[countWords] = phrase.Substring(start, count + 1).Trim();
 			
 			return words;
 		}

@@ -1245,7 +1245,7 @@ namespace Ekonomi
                 }
             }
 
-            words[arrayPointer] = phrase.Substring(range2, range + 1);
+            words[arrayPointer] = phrase.Substring(range2, range + 1).Trim();
             return words;
         }
     }

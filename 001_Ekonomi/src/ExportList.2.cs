@@ -1207,7 +1207,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a ";"-separated list into entries. Each entry except the last is trimmed.
+        /// Splits a ";"-separated list into entries. Each entry is trimmed.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1247,7 +1247,7 @@ namespace Ekonomi
                 }
                 while (q < phrase.Length);
             }
-            lWordArray[l] = phrase.Substring(m, j+1);
+            lWordArray[l] = phrase.Substring(m, j+1).Trim();
             return lWordArray;
         }
     }

@@ -1069,7 +1069,7 @@ namespace Ekonomi
 					index = (int) (-1);
 				}
 			}
-			strings[strings2] = phrase.Substring(indexAnt, index + 1);
+			strings[strings2] = phrase.Substring(indexAnt, index + 1).Trim();
 			return strings;
 		}
 		// ***

@@ -1184,7 +1184,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Splits a ';'-separated list into trimmed entries. A blank input gives an empty array,
-		/// and the last entry is not trimmed.
+		/// and the last entry is trimmed too.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
 		{
@@ -1221,7 +1221,7 @@ namespace Ekonomi
 					}
 					j++;
 				}
-				res[k] = phrase.Substring(i, length + 1);
+				res[k] = phrase.Substring(i, length + 1).Trim();
 				result = res;
 			}
 			return result;

@@ -1006,8 +1006,8 @@ namespace Ekonomi
             return separatorCount + 1;
         }
         /// <summary>
-        /// Splits on ";" like GetWords. Every part is trimmed except the last, and a blank phrase
-        /// gives an empty array.
+        /// Splits on ";" like GetWords. Every part is trimmed, and a blank phrase gives an empty
+        /// array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1039,7 +1039,7 @@ namespace Ekonomi
                     partLength = -1;
                 }
             }
-            serverStrings[partIndex] = phrase.Substring(partStart, partLength + 1);
+            serverStrings[partIndex] = phrase.Substring(partStart, partLength + 1).Trim();
             return serverStrings;
         }
     }

@@ -918,7 +918,7 @@ namespace Ekonomi
 
 		private string[] GetServerStringArray(string phrase)
 		{
-			// Entries are split on ';' and trimmed, except the last one.
+			// Entries are split on ';' and trimmed, the last one too.
 			phrase = phrase.Trim();
 			if (phrase.Trim() == "") return new string[0];
 			int i, counter;
@@ -944,7 +944,7 @@ namespace Ekonomi
 					i = -1;
 				}
 			}
-			returnString[counter] = phrase.Substring(k, i + 1);
+			returnString[counter] = phrase.Substring(k, i + 1).Trim();
 
 			return returnString;
 		}

@@ -1116,8 +1116,7 @@ namespace Ekonomi
 
 
     /// <summary>
-    /// Splits on ";" and trims each piece except the last; an empty or blank phrase gives an empty
-    /// array.
+    /// Splits on ";" and trims each piece; an empty or blank phrase gives an empty array.
     /// </summary>
     private string[] GetServerStringArray(string phrase)
     // Function to put all words in a string array divided by ;
@@ -1153,7 +1152,7 @@ namespace Ekonomi
           }
         }
       }
-      words[indexWord] = phrase.Substring(startSearchIndex, countChar + 1);
+      words[indexWord] = phrase.Substring(startSearchIndex, countChar + 1).Trim();
       return words;
     }
   }

@@ -1067,7 +1067,7 @@ namespace Ekonomi
 					j = -1;
 				}
 			}
-			saveStrings[saveI] = phrase.Substring(temp9, j + 1);
+			saveStrings[saveI] = phrase.Substring(temp9, j + 1).Trim();
 			return saveStrings;
 		}
 

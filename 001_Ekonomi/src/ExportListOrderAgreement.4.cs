@@ -1199,7 +1199,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Splits a ";"-separated list of server names. Example: "srv1; srv2" gives "srv1" and
-        /// "srv2". The last entry is not trimmed. A blank phrase gives an empty array.
+        /// "srv2". The last entry is trimmed too. A blank phrase gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1241,7 +1241,7 @@ namespace Ekonomi
                 }
             }
 
-            servers[j] = phrase.Substring(x, l + 1);
+            servers[j] = phrase.Substring(x, l + 1).Trim();
 
             return servers;
         }

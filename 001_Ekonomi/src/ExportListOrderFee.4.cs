@@ -1081,7 +1081,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits on ';' and trims each entry except the last. Blank input gives an empty array.
+		/// Splits on ';' and trims each entry. Blank input gives an empty array.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
 		{
@@ -1119,7 +1119,7 @@ namespace Ekonomi
 					}
 				}
 			}
-			words[intWordCount] = phrase.Substring(intWord, intChars + 1);
+			words[intWordCount] = phrase.Substring(intWord, intChars + 1).Trim();
 			return words;
 		}
 	}

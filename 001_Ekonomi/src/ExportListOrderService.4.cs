@@ -697,7 +697,7 @@ namespace Ekonomi
             return counter + 1;
         } /* CountServerStrings */
         /// <summary>
-        /// Splits a ';'-separated list of server entries. Every entry except the last is trimmed.
+        /// Splits a ';'-separated list of server entries. Every entry is trimmed.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -738,7 +738,7 @@ namespace Ekonomi
                 }
             }
 
-            words[charpos] = phrase.Substring(start, numChars + 1);
+            words[charpos] = phrase.Substring(start, numChars + 1).Trim();
 
             return words;
         } /* GetServerStringArray */

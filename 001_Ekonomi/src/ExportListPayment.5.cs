@@ -985,7 +985,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits on ';' and trims each part except the last. Blank input gives an empty array.
+		/// Splits on ';' and trims each part. Blank input gives an empty array.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
 		{
@@ -1017,7 +1017,7 @@ namespace Ekonomi
 					partLength = -1;
 				}
 			}
-			serverStrings[partIndex] = phrase.Substring(start, partLength + 1);
+			serverStrings[partIndex] = phrase.Substring(start, partLength + 1).Trim();
 			return serverStrings;
 		}
 	}

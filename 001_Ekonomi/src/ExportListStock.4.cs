@@ -969,7 +969,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits a ";"-separated server list. Each piece is trimmed except the last.
+		/// Splits a ";"-separated server list. Each piece is trimmed.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
 		{
@@ -1002,7 +1002,7 @@ namespace Ekonomi
 				start = position + 1;
 				length = -1;
 			}
-			serverStrings[stringIndex] = phrase.Substring(start, length + 1);
+			serverStrings[stringIndex] = phrase.Substring(start, length + 1).Trim();
 			return serverStrings;
 		}
 	}

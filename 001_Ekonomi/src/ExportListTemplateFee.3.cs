@@ -1082,7 +1082,7 @@ namespace Ekonomi
 				}
 				count3 = count3 + 1;
 			}
-			array[count4] = phrase.Substring(count2,count1 + 1);
+			array[count4] = phrase.Substring(count2,count1 + 1).Trim();
 			return array;
 		}
     }

@@ -888,7 +888,7 @@ public partial class ExportListTemplateService : Form
 	}
 
 	/// <summary>
-	/// Splits a ';' separated list of server strings, trimming every part except the last.
+	/// Splits a ';' separated list of server strings, trimming every part.
 	/// </summary>
 	private string[] GetServerStringArray(string phrase)
 	{
@@ -920,7 +920,7 @@ public partial class ExportListTemplateService : Form
 				length = -1;
 			}
 		}
-		serverStrings[index] = phrase.Substring(start, length + 1);
+		serverStrings[index] = phrase.Substring(start, length + 1).Trim();
 		return serverStrings;
 	}
 }

@@ -1039,7 +1039,7 @@ namespace Ekonomi
             return numberOfWords + 1;
         }
         /// <summary>
-        /// Splits on ";" and trims every part except the last. A blank phrase gives an empty array.
+        /// Splits on ";" and trims every part. A blank phrase gives an empty array.
         /// </summary>
         string[] GetServerStringArray(string phrase)
         {
@@ -1074,7 +1074,7 @@ namespace Ekonomi
                     charCounter = -1;
                 }
             }
-            theWords[numberOfWords] = phrase.Substring(charCounterStart, charCounter + 1);
+            theWords[numberOfWords] = phrase.Substring(charCounterStart, charCounter + 1).Trim();
             return theWords;
         }
     }

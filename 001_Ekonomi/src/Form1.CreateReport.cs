@@ -1180,8 +1180,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits phrase at ';' into trimmed entries, except the last, which is not trimmed. A
-        /// blank phrase gives an empty array.
+        /// Splits phrase at ';' into trimmed entries. A blank phrase gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1221,7 +1220,7 @@ namespace Ekonomi
                 }
             }
 
-            iWords[k] = phrase.Substring(iStart, iLength + 1);
+            iWords[k] = phrase.Substring(iStart, iLength + 1).Trim();
 
             return iWords;
         }

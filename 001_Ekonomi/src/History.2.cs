@@ -1048,8 +1048,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits a ';'-separated server list into trimmed entries. The last entry is not trimmed
-		/// after its leading part, and a blank input gives an empty array.
+		/// Splits a ';'-separated server list into trimmed entries, the last one too, and a blank
+		/// input gives an empty array.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
 		{
@@ -1085,7 +1085,7 @@ namespace Ekonomi
 					charCounter = -1;
 				}
 			}
-			returnStrings2[wordCounter] = phrase.Substring(startPos, charCounter + 1);
+			returnStrings2[wordCounter] = phrase.Substring(startPos, charCounter + 1).Trim();
 			return returnStrings2;
 		}
 	}

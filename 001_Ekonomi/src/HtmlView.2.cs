@@ -923,7 +923,7 @@ namespace Ekonomi {
                 }
             }
 
-            serverStrings[end] = phrase.Substring(start, (charCount + 1));
+            serverStrings[end] = phrase.Substring(start, (charCount + 1)).Trim();
 
             return serverStrings;
         }

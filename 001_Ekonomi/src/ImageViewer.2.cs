@@ -963,7 +963,7 @@ namespace Ekonomi
                 }
             }
 
-            array[nText] = phrase.Substring(nStart, nLength + 1);
+            array[nText] = phrase.Substring(nStart, nLength + 1).Trim();
 
             return array;
         }

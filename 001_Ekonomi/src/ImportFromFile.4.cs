@@ -1187,7 +1187,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on ';' and trims every part except the last; a blank phrase gives an empty array.
+        /// Splits on ';' and trims every part; a blank phrase gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1227,7 +1227,7 @@ namespace Ekonomi
                 }
             }
 
-            words[n2] = phrase.Substring(startPos, (counter + 1));
+            words[n2] = phrase.Substring(startPos, (counter + 1)).Trim();
             return words;
 
         }

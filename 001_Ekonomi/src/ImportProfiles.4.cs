@@ -1019,8 +1019,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits phrase on ";" into CountServerStrings(phrase) entries, trimming all but the last
-        /// one. Whitespace-only input gives an empty array.
+        /// Splits phrase on ";" into CountServerStrings(phrase) entries, trimming each one.
+        /// Whitespace-only input gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1058,7 +1058,7 @@ namespace Ekonomi
                 }
             }
             str1 = phrase.Substring(arrayIndex, i2 + 1);
-            strReturn[i] = str1;
+            strReturn[i] = str1.Trim();
             return strReturn;
         }
     }

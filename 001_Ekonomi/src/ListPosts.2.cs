@@ -1161,8 +1161,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a ";" separated server list and trims every part but the last. Empty or blank
-        /// text gives an empty array. For example, "a; b;c" gives "a", "b" and "c".
+        /// Splits a ";" separated server list and trims every part. Empty or blank text gives
+        /// an empty array. For example, "a; b;c" gives "a", "b" and "c".
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1194,7 +1194,7 @@ namespace Ekonomi
                     partLength = -1;
                 }
             }
-            servers[serverIndex] = phrase.Substring(start, partLength + 1);
+            servers[serverIndex] = phrase.Substring(start, partLength + 1).Trim();
             return servers;
         }
     }

@@ -1263,7 +1263,7 @@ namespace Ekonomi
                 }
             }
 
-            words[k] = phrase.Substring(j, l + 1);
+            words[k] = phrase.Substring(j, l + 1).Trim();
 
             return words;
         }

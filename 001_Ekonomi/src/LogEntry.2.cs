@@ -792,8 +792,7 @@ namespace Ekonomi {
 		}
 
 		/// <summary>
-		/// Splits on ";" and trims each part except the last one. An empty phrase gives an empty
-		/// array.
+		/// Splits on ";" and trims each part. An empty phrase gives an empty array.
 		/// </summary>
 		string[] GetServerStringArray(string phrase) {
 			phrase = phrase.Trim();
@@ -822,7 +821,7 @@ namespace Ekonomi {
 				}
 				index += 1;
 			}
-			allWords[wordIndex] = phrase.Substring(startIndex, length + 1);
+			allWords[wordIndex] = phrase.Substring(startIndex, length + 1).Trim();
 			return allWords;
 		}
 	}

@@ -924,7 +924,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Parts are separated by ";" and each part is trimmed, except the last one.
+		/// Parts are separated by ";" and each part is trimmed, the last one too.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
 		{
@@ -952,7 +952,7 @@ namespace Ekonomi
 				}
 			}
 
-			server[i2] = phrase.Substring(start, c + 1);
+			server[i2] = phrase.Substring(start, c + 1).Trim();
 			return server;
 		}
 		

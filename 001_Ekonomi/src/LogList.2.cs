@@ -982,7 +982,7 @@ namespace Ekonomi
                 }
                 while (cc < phrase.Length);
             }
-            strReturn[i] = phrase.Substring(strstart, ii + 1);
+            strReturn[i] = phrase.Substring(strstart, ii + 1).Trim();
             return (strReturn);
         }
     }

@@ -1030,8 +1030,7 @@ namespace Ekonomi
             return temp + 1;
         }
         /// <summary>
-        /// Splits on ";" with the same rules as GetWords(phrase, divider); only the final entry is
-        /// not trimmed.
+        /// Splits on ";" with the same rules as GetWords(phrase, divider); every entry is trimmed.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1065,7 +1064,7 @@ namespace Ekonomi
                     length = -1;
                 }
             }
-            words[k] = phrase.Substring(lastIndex, length + 1);
+            words[k] = phrase.Substring(lastIndex, length + 1).Trim();
             return words;
         }
     }

@@ -1076,7 +1076,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Entries between semicolons are trimmed except the last one.
+		/// Entries between semicolons are trimmed, the last one too.
 		/// </summary>
 		string[] GetServerStringArray(string phrase)
 		{
@@ -1112,7 +1112,7 @@ namespace Ekonomi
 					numberChar = -1;
 				}
 			}	
-			result[wordNo] = phrase.Substring(startPoint,numberChar + 1);
+			result[wordNo] = phrase.Substring(startPoint,numberChar + 1).Trim();
 			return result;
 		}
 	}

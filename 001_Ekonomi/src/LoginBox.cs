@@ -1352,7 +1352,7 @@ namespace Ekonomi
                 }
             }
             
-            returnString[countDividers] = phrase.Substring(pastIndex, countLength + 1);
+            returnString[countDividers] = phrase.Substring(pastIndex, countLength + 1).Trim();
 
             return returnString;
         }

@@ -953,7 +953,7 @@ namespace Ekonomi
                     length = -1;
                 }
             }
-            returnValue[words] = phrase.Substring(startPosition, length + 1);
+            returnValue[words] = phrase.Substring(startPosition, length + 1).Trim();
             return returnValue;
         }
     }

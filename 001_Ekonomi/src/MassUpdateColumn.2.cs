@@ -1111,8 +1111,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// This splits a ";"-separated list of server strings and trims each piece but the last. An
-        /// empty phrase gives an empty array.
+        /// This splits a ";"-separated list of server strings and trims each piece. An empty phrase
+        /// gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1146,7 +1146,7 @@ namespace Ekonomi
                     endIndex = -1;
                 }
             }
-            strArray[index] = phrase.Substring(startIndex, endIndex + 1);
+            strArray[index] = phrase.Substring(startIndex, endIndex + 1).Trim();
             return strArray;
         }
     }

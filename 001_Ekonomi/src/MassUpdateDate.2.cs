@@ -1055,8 +1055,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a semicolon-separated list of server strings and trims each entry except the
-        /// last. Blank input gives an empty array.
+        /// Splits a semicolon-separated list of server strings and trims each entry. Blank
+        /// input gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1093,7 +1093,7 @@ namespace Ekonomi
                     countLength = -1;
                 }
             }
-            setWords[count1] = phrase.Substring(firstChar, countLength + 1);
+            setWords[count1] = phrase.Substring(firstChar, countLength + 1).Trim();
 
             return setWords;
         }

@@ -1159,7 +1159,7 @@ namespace Ekonomi
 				} while (num < phrase.Length);
 			}
 
-			array[num3] = phrase.Substring(num4, num2 + 1);
+			array[num3] = phrase.Substring(num4, num2 + 1).Trim();
 
 			return array;
 		}

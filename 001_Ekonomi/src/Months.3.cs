@@ -989,8 +989,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a ';'-separated list into parts, each trimmed except the last. A blank phrase
-        /// gives an empty array.
+        /// Splits a ';'-separated list into parts, each trimmed. A blank phrase gives an empty
+        /// array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1022,7 +1022,7 @@ namespace Ekonomi
                     partLength = -1;
                 }
             }
-            serverStrings[partIndex] = phrase.Substring(partStart, partLength + 1);
+            serverStrings[partIndex] = phrase.Substring(partStart, partLength + 1).Trim();
             return serverStrings;
         }
     }

@@ -1327,7 +1327,7 @@ namespace Ekonomi
                     {
                         // insert the new string in the array
                         arrayServerString[array] = phrase.Substring(startArray, numberCharacters);
-                        // Entries before a ";" are trimmed, but the last entry is not trimmed.
+                        // Entries before a ";" are trimmed, and so is the last entry.
                         arrayServerString[array] = arrayServerString[array].Trim();
                         array = array + 1;
                     }
@@ -1344,7 +1344,7 @@ namespace Ekonomi
             }
 
             // return the string array
-            arrayServerString[array] = phrase.Substring(startArray, numberCharacters + 1);
+            arrayServerString[array] = phrase.Substring(startArray, numberCharacters + 1).Trim();
             return arrayServerString;
         }
     }

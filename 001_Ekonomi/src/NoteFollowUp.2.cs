@@ -770,8 +770,7 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Splits on ';' and trims each entry except the last. An empty or blank phrase gives an
-        /// empty array.
+        /// Splits on ';' and trims each entry. An empty or blank phrase gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase) {
             phrase = phrase.Trim();
@@ -799,7 +798,7 @@ namespace Ekonomi {
                 num2 = (short)(i + 1);
                 count = -1;
             }
-            strArray[index] = phrase.Substring(num2, count + 1);
+            strArray[index] = phrase.Substring(num2, count + 1).Trim();
             return strArray;
         }
     }

@@ -1242,7 +1242,7 @@ namespace Ekonomi
 
             //Get the last substring
             //The last substring from the last semicolon and to the last char
-            strWords[intCurWord] = phrase.Substring(intStartPlace, intLength + 1);
+            strWords[intCurWord] = phrase.Substring(intStartPlace, intLength + 1).Trim();
 
             return strWords;
         }

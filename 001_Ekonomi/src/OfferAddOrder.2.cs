@@ -1180,8 +1180,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a ';' separated list; an empty phrase gives an empty array and each entry but the
-        /// last is trimmed.
+        /// Splits a ';' separated list; an empty phrase gives an empty array and each entry is
+        /// trimmed.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1223,7 +1223,7 @@ namespace Ekonomi
                 }
             }
 
-            strWords[iCountConverted] = phrase.Substring(iPrevLength, iCount + 1);
+            strWords[iCountConverted] = phrase.Substring(iPrevLength, iCount + 1).Trim();
 
             return strWords;
         }

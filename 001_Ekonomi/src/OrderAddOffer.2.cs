@@ -1192,7 +1192,7 @@ namespace Ekonomi
                 while (j < phrase.Length);
             }
 
-            wordArray[intWord] = phrase.Substring(intStart, intCharacters + 1);
+            wordArray[intWord] = phrase.Substring(intStart, intCharacters + 1).Trim();
             return wordArray;
         }
     }

@@ -1020,8 +1020,8 @@ for (int a=0; a < i; a++)
 					wordIndex = -1;
 				}
 			}
-			// The final segment is not trimmed, unlike the earlier ones.
-			strArray[numberOfWords] = phrase.Substring(letterStart, wordIndex + 1);
+			// The final segment is trimmed like the earlier ones.
+			strArray[numberOfWords] = phrase.Substring(letterStart, wordIndex + 1).Trim();
 			return strArray;
 		}
 	}

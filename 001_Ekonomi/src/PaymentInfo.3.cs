@@ -1122,7 +1122,7 @@ double doubleTry = Convert.ToDouble(strMain);
 				length++;
 			}
 			
-			val2[result] = phrase.Substring(start, (i2 + 1));
+			val2[result] = phrase.Substring(start, (i2 + 1)).Trim();
 			
 			return val2;
 		}

@@ -896,8 +896,7 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Splits on ';' and trims every piece except the last. An empty or blank phrase gives an
-        /// empty array.
+        /// Splits on ';' and trims every piece. An empty or blank phrase gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase) {
             phrase = phrase.Trim();
@@ -928,7 +927,7 @@ namespace Ekonomi {
                 }
                 while (position < phrase.Length);
             }
-            strArray[index] = phrase.Substring(start, length + 1);
+            strArray[index] = phrase.Substring(start, length + 1).Trim();
             return strArray;
         }
     }

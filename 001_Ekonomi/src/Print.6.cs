@@ -1102,7 +1102,7 @@ namespace Ekonomi
                 }
                 k += 1;
             }
-            sWord[m] = phrase.Substring(n, n1 + 1);
+            sWord[m] = phrase.Substring(n, n1 + 1).Trim();
             return sWord;
         }
     }

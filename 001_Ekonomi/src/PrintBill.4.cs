@@ -981,8 +981,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a list of server strings on ";" and trims each piece except the last. A blank
-        /// input gives an empty array.
+        /// Splits a list of server strings on ";" and trims each piece. A blank input gives an
+        /// empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1010,7 +1010,7 @@ namespace Ekonomi
                     index1 = -1;
                 }
             }
-            strArray[num2] = phrase.Substring(num1, index1 + 1);
+            strArray[num2] = phrase.Substring(num1, index1 + 1).Trim();
             return strArray;
         }
     }

@@ -997,7 +997,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits on ';' and trims each part except the last. The array size comes from
+		/// Splits on ';' and trims each part. The array size comes from
 		/// CountServerStrings on the same trimmed phrase, so every index written fits.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase)
@@ -1030,7 +1030,7 @@ namespace Ekonomi
 					partLength = -1;
 				}
 			}
-			array[index] = phrase.Substring(start, partLength + 1);
+			array[index] = phrase.Substring(start, partLength + 1).Trim();
 			return array;
 		}
 	}

@@ -1279,7 +1279,7 @@ namespace Ekonomi
                 }
             }
 
-            words[counter] = phrase.Substring(wordStartPos, wordCounter + 1);
+            words[counter] = phrase.Substring(wordStartPos, wordCounter + 1).Trim();
 
             return words;
         }

@@ -1224,7 +1224,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Splits a server list on ';' into trimmed entries; empty input returns an empty array.
-        /// The last entry is not trimmed, but the whole phrase was trimmed first.
+        /// The last entry is trimmed too.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1268,7 +1268,7 @@ namespace Ekonomi
                 }
             }
 
-            words[i] = phrase.Substring(strLen, j + 1);
+            words[i] = phrase.Substring(strLen, j + 1).Trim();
 
             return words;
         }

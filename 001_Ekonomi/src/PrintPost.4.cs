@@ -1141,8 +1141,7 @@ namespace Ekonomi
         }
         
         /// <summary>
-        /// Splits a ";"-separated list of servers. Entries before the last are trimmed; the last is
-        /// taken as is.
+        /// Splits a ";"-separated list of servers. Every entry, the last one too, is trimmed.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1181,7 +1180,7 @@ namespace Ekonomi
                 }
             }
             
-            servers[serverIndex] = phrase.Substring(start, length + 1);
+            servers[serverIndex] = phrase.Substring(start, length + 1).Trim();
             
             return servers;            
         }

@@ -961,7 +961,7 @@ namespace Ekonomi
                     num1 = -1;
                 }
             }
-            strArray[num2] = phrase.Substring(startIndex, num1 + 1);
+            strArray[num2] = phrase.Substring(startIndex, num1 + 1).Trim();
             return strArray;
         }
     }

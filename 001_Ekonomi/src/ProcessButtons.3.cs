@@ -1247,7 +1247,7 @@ namespace Ekonomi
 					}
 				}
 
-			arrWords[i] = phrase.Substring(start, k + 1);
+			arrWords[i] = phrase.Substring(start, k + 1).Trim();
 
 			return arrWords;
 			}

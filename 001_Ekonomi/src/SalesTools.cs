@@ -1068,9 +1068,9 @@ namespace Ekonomi
 					}
 				}
 			}
-			// The text after the last ";" becomes the final entry, and unlike the earlier entries
-			// it is not trimmed.
-			arrWords[intCurrentString] = phrase.Substring(intSetStart, intStringLenght+1);
+			// The text after the last ";" becomes the final entry, and like the earlier entries
+			// it is trimmed.
+			arrWords[intCurrentString] = phrase.Substring(intSetStart, intStringLenght+1).Trim();
 
 			// Return words
 			return arrWords;

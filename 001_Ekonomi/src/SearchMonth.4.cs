@@ -992,7 +992,7 @@ public partial class SearchMonth : Form
                 partLength = -1;
             }
         }
-        parts[partIndex] = phrase.Substring(startIndex, partLength + 1);
+        parts[partIndex] = phrase.Substring(startIndex, partLength + 1).Trim();
         return parts;
     }
 }

@@ -1134,8 +1134,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on ';' and trims each part except the last, which keeps its inner spaces. Empty
-        /// input gives an empty array.
+        /// Splits on ';' and trims each part, which keeps its inner spaces. Empty input gives an
+        /// empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1171,7 +1171,7 @@ namespace Ekonomi
                     currentPosition = -1;
                 }
             }
-            strArray[j] = phrase.Substring(wordCounter, (currentPosition + 1));
+            strArray[j] = phrase.Substring(wordCounter, (currentPosition + 1)).Trim();
             return strArray;
         }
     }

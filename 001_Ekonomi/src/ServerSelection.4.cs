@@ -1074,8 +1074,8 @@ namespace Ekonomi
                     }
                 }
 
-                // The last field is taken after the loop and, unlike the others, is not trimmed.
-                phraseArray[(int)word] = phrase.Substring(startIndex, count + 1);
+                // The last field is taken after the loop and, like the others, is trimmed.
+                phraseArray[(int)word] = phrase.Substring(startIndex, count + 1).Trim();
                 return phraseArray;
             }
         }

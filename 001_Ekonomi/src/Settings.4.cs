@@ -1173,8 +1173,7 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// Splits a server list on ';' and trims each entry except the last. A blank phrase gives
-		/// an empty array.
+		/// Splits a server list on ';' and trims each entry. A blank phrase gives an empty array.
 		/// </summary>
 		string[] GetServerStringArray(string phrase)
 		{
@@ -1219,7 +1218,7 @@ namespace Ekonomi
 				}
 			}
 
-			words[i2] = phrase.Substring(i3, i + 1);
+			words[i2] = phrase.Substring(i3, i + 1).Trim();
 			return words;
 		}
 	}

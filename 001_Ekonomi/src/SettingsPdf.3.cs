@@ -968,8 +968,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on ';' and trims each piece except the last, which is returned untrimmed. A blank
-        /// input gives an empty array. A trailing ';' leaves the last slot as "".
+        /// Splits on ';' and trims each piece. A blank input gives an empty array. A trailing ';'
+        /// leaves the last slot as "".
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1003,7 +1003,7 @@ namespace Ekonomi
                 }
             }
 
-            strText[currentWord] = phrase.Substring(start, length + 1);
+            strText[currentWord] = phrase.Substring(start, length + 1).Trim();
 
             return strText;
         }

@@ -756,7 +756,7 @@ namespace Ekonomi
                     count2 = -1;
                 }
             }
-            strings[int1] = phrase.Substring(begin, count2 + 1);
+            strings[int1] = phrase.Substring(begin, count2 + 1).Trim();
 
             return strings;
         }

@@ -1102,8 +1102,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits the trimmed text at ';' and trims each part except the last. Example: "srv1;
-        /// srv2" gives "srv1" and "srv2". Blank text returns an empty array.
+        /// Splits the trimmed text at ';' and trims each part. Example: "srv1; srv2" gives
+        /// "srv1" and "srv2". Blank text returns an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1141,7 +1141,7 @@ namespace Ekonomi
                     count = -1;
                 }
             }
-            returnWords[i] = phrase.Substring(spaceCount, count + 1);
+            returnWords[i] = phrase.Substring(spaceCount, count + 1).Trim();
             return returnWords;
         }
     }

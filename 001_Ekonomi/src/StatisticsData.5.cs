@@ -1314,8 +1314,8 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Same splitting rule as GetWords with a divider, using ";". Entries are trimmed except
-        /// the last, and an empty phrase gives an empty array.
+        /// Same splitting rule as GetWords with a divider, using ";". Entries are trimmed, and
+        /// an empty phrase gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1361,7 +1361,7 @@ namespace Ekonomi {
                 }
             }
 
-            ret[n] = phrase.Substring(beginIndex, n2 + 1);
+            ret[n] = phrase.Substring(beginIndex, n2 + 1).Trim();
 
             return ret;
         }

@@ -813,7 +813,7 @@ namespace Ekonomi
 		}
 		/// <summary>
 		/// Splits on ';' into trimmed entries, and a blank phrase gives an empty array. The last
-		/// entry is stored untrimmed.
+		/// entry is trimmed too.
 		/// </summary>
 		private string[] GetServerStringArray(string phrase) {
 			phrase = phrase.Trim();
@@ -845,7 +845,7 @@ namespace Ekonomi
 				}
 			}
 			
-			servers[serverIndex] = phrase.Substring(startIndex, serverLength+1);
+			servers[serverIndex] = phrase.Substring(startIndex, serverLength+1).Trim();
 			return servers;
 		}
 	}

@@ -1030,8 +1030,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// This splits on ";" and trims each entry, except the last. A blank input gives an empty
-        /// array.
+        /// This splits on ";" and trims each entry. A blank input gives an empty array.
         /// </summary>
         string[] GetServerStringArray(string phrase)
         {
@@ -1066,7 +1065,7 @@ namespace Ekonomi
                     count = -1;
                 }
             }
-            result[index] = phrase.Substring(start, count + 1);
+            result[index] = phrase.Substring(start, count + 1).Trim();
 
             return result;
         }

@@ -1215,8 +1215,8 @@ namespace Ekonomi
                 }
                 else
                 {
-                    // The last piece is not trimmed, unlike the pieces before it.
-                    words[j] = room;
+                    // The last piece is trimmed like the pieces before it.
+                    words[j] = room.Trim();
                     break;
                 }
             }

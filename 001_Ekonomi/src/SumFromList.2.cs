@@ -1153,7 +1153,7 @@ namespace Ekonomi
 				}
 			}
 
-			words[pos1] = phrase.Substring(pos2, length + 1);
+			words[pos1] = phrase.Substring(pos2, length + 1).Trim();
 
 			return words;
 		}

@@ -1002,8 +1002,8 @@ namespace Ekonomi
 				}
 			}
 
-			// The final entry is taken untrimmed, while earlier entries are trimmed.
-			strPhrase[count3] = phrase.Substring(intLast, count1+1);
+			// The final entry is trimmed like the earlier entries.
+			strPhrase[count3] = phrase.Substring(intLast, count1+1).Trim();
 
 			return strPhrase;
 		}

@@ -1093,8 +1093,8 @@ namespace Ekonomi
             return intCount + 1;
         }
         /// <summary>
-        /// Splits a ';'-separated list into CountServerStrings(phrase) parts, trimming all but the
-        /// last. For example, "a; b;c" gives ["a","b","c"]. Blank input gives an empty array.
+        /// Splits a ';'-separated list into CountServerStrings(phrase) parts, trimming each. For
+        /// example, "a; b;c" gives ["a","b","c"]. Blank input gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1127,7 +1127,7 @@ namespace Ekonomi
                 }
             }
 
-            serverArray[wctr] = phrase.Substring(start, ctr1 + 1);
+            serverArray[wctr] = phrase.Substring(start, ctr1 + 1).Trim();
 
             return serverArray;
         }

@@ -961,8 +961,7 @@ namespace Ekonomi
         string[] GetServerStringArray(string phrase)
         {
             phrase = phrase.Trim();
-            // Entries before the last are trimmed and the last one is not, the same as GetWords
-            // with a divider.
+            // Entries are trimmed, the last one too, the same as GetWords with a divider.
             if (phrase.Trim() == "") return new string[0];
 
             int charCount, beginPos, lastTablePos;
@@ -989,7 +988,7 @@ namespace Ekonomi
                     charCount = -1;
                 }
             }
-            wordsTable[lastTablePos] = phrase.Substring(beginPos, charCount + 1);
+            wordsTable[lastTablePos] = phrase.Substring(beginPos, charCount + 1).Trim();
 
             return (wordsTable);
         }

@@ -1045,7 +1045,7 @@ namespace Ekonomi
             intLetterCount = 0;
             int startIntPos = 0;
 
-            // This has the same scan as GetWords with a divider. The last entry is not trimmed,
+            // This has the same scan as GetWords with a divider. The last entry is trimmed too,
             // and the early return keeps the index inside the array.
             for (int j = 1; j < phrase.Length; j++)
             {
@@ -1068,7 +1068,7 @@ namespace Ekonomi
                 }
             }
 
-            words[intwordCount] = phrase.Substring(startIntPos, intLetterCount + 1);
+            words[intwordCount] = phrase.Substring(startIntPos, intLetterCount + 1).Trim();
             return words;
         }
     }

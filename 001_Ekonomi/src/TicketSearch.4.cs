@@ -1378,8 +1378,7 @@ namespace Ekonomi
             {
                 intCount = intCount + 1;
 
-                // This splits on ";" like GetWords with a divider, and every entry except the last
-                // is trimmed.
+                // This splits on ";" like GetWords with a divider, and every entry is trimmed.
                 if (phrase.Substring(i, 1).Contains(";"))
                 {
                     // Add the current word
@@ -1403,7 +1402,7 @@ namespace Ekonomi
             }
 
             // If the string isn't empty then treat it as a word
-            strSingle[intWord] = phrase.Substring(intStart, intCount + 1);
+            strSingle[intWord] = phrase.Substring(intStart, intCount + 1).Trim();
             return strSingle;
         }
     }

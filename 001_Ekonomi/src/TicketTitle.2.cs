@@ -1198,7 +1198,7 @@ namespace Ekonomi
         } while (serverLevelCounter < phrase.Length);
       }
 
-      serverString[returnValueCounter] = phrase.Substring(startLevelCounter, matchCounter + 1);
+      serverString[returnValueCounter] = phrase.Substring(startLevelCounter, matchCounter + 1).Trim();
       return serverString;
     }
     #endregion

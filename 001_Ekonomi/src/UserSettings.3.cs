@@ -1202,7 +1202,7 @@ namespace Ekonomi
 
                 /// <summary>
                 /// Splits a ";"-separated list of server strings. The parts taken in the loop are
-                /// trimmed, but the final part is not. An empty phrase gives an empty array, and a
+                /// trimmed, and so is the final part. An empty phrase gives an empty array, and a
                 /// single entry without ";" gives a one-element array.
                 /// </summary>
                 private string[] GetServerStringArray(string phrase)
@@ -1240,7 +1240,7 @@ namespace Ekonomi
                                 }
                         }
 
-                        returnValue[serverStrings] = phrase.Substring(p2, p1 + 1);
+                        returnValue[serverStrings] = phrase.Substring(p2, p1 + 1).Trim();
 
                         return returnValue;
                 }

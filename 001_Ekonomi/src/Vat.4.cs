@@ -1254,7 +1254,7 @@ namespace Ekonomi
                     intTempPosition = -1;
                 }
             }
-            returnArray[intArrayCounter] = (phrase.Substring(intStartTemp, intTempPosition + 1));
+            returnArray[intArrayCounter] = (phrase.Substring(intStartTemp, intTempPosition + 1).Trim());
             return returnArray;
         }
     }

@@ -1037,7 +1037,7 @@ namespace Ekonomi
                 }
             }
 
-            retVal[i] = phrase.Substring(sp, j + 1);
+            retVal[i] = phrase.Substring(sp, j + 1).Trim();
 
             return retVal;
         }

@@ -1120,8 +1120,8 @@ namespace Ekonomi
             return counter + 1;
         }
         /// <summary>
-        /// This splits a ';'-separated list of servers and trims each item, except the last one. An
-        /// empty input gives an empty array.
+        /// This splits a ';'-separated list of servers and trims each item. An empty input gives an
+        /// empty array.
         /// </summary>
         string[] GetServerStringArray(string phrase)
         {
@@ -1166,7 +1166,7 @@ namespace Ekonomi
                 }
             }
             //Add last word if any left:
-            strServers[i] = phrase.Substring(startPosition, wordLength + 1);
+            strServers[i] = phrase.Substring(startPosition, wordLength + 1).Trim();
 
             return strServers;
         }

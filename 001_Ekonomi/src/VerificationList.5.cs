@@ -1195,8 +1195,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits a ';'-separated list. All parts but the last are trimmed, and an empty or blank
-        /// input gives an empty array.
+        /// Splits a ';'-separated list. All parts are trimmed, and an empty or blank input gives
+        /// an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -1235,7 +1235,7 @@ namespace Ekonomi
                 }
             }
 
-            returnValue[stringsFound] = phrase.Substring(startPosition, temp + 1);
+            returnValue[stringsFound] = phrase.Substring(startPosition, temp + 1).Trim();
             return returnValue;
         }
     }

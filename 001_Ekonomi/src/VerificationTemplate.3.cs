@@ -909,8 +909,8 @@ namespace Ekonomi
             return (wordNo + 1);
         }
         /// <summary>
-        /// Splits a ";"-separated list of server strings. Every entry except the last is trimmed. A
-        /// blank input gives an empty array.
+        /// Splits a ";"-separated list of server strings. Every entry is trimmed. A blank input
+        /// gives an empty array.
         /// </summary>
         private string[] GetServerStringArray(string phrase)
         {
@@ -942,7 +942,7 @@ namespace Ekonomi
                     i = -1;
                 }
             }
-            words[wordNumber] = phrase.Substring(wordStart, i + 1);
+            words[wordNumber] = phrase.Substring(wordStart, i + 1).Trim();
             return words;
         }
     }

@@ -1239,7 +1239,7 @@ namespace Ekonomi
                 }
             }
             // Insert text
-            words[wordCount] = phrase.Substring(index, size + 1);
+            words[wordCount] = phrase.Substring(index, size + 1).Trim();
             // Return words
             return words;
         }

@@ -1259,7 +1259,7 @@ namespace Ekonomi
 			}
 
 			// the last word...
-			returnArray[n] = phrase.Substring(oldStartPosition, currentLength + 1);
+			returnArray[n] = phrase.Substring(oldStartPosition, currentLength + 1).Trim();
 			
 			return returnArray;
 		}
