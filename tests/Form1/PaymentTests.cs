@@ -457,16 +457,17 @@ namespace Tests.Form1
             Assert.Equal("501 502", string.Join(" ", rows.Items.Cast<ListViewItem>().Select(i => i.Text)));
         }
 
-        // A click on a column of the file's rows sorts them by its numbers, a second click the other way round.
+        // A click on a column of the file's rows sorts them by its numbers, a second click the other way round, also
+        // where a number repeats or is written with the other decimal mark.
         [Fact]
         public void ImportRowsAreSortedByColumn()
         {
             var form = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
-            File.WriteAllLines(file, new[] { "b;20", "a;3", "c;100" });
+            File.WriteAllLines(file, new[] { "b;20,5", "a;3", "c;100", "d;3", "e;3" });
             form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file, true });
             var rows = Control<ListView>(form, "listView");
-            foreach (var order in new[] { "a b c", "c b a" })
+            foreach (var order in new[] { "a d e b c", "c b a d e" })
             {
                 typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { new ColumnClickEventArgs(1) });
                 Assert.Equal(order, string.Join(" ", rows.Items.Cast<ListViewItem>().Select(i => i.Text)));
