@@ -355,6 +355,7 @@ namespace Ekonomi
                             short intTemp5 = intTemp3;
                             strReturnString = strReturnString.Substring(0, strReturnString.Length - 3) + intTemp5 + strReturnString.Substring(strReturnString.Length - 2, 2);
                         }
+                        ocrTemp = GetMod11(strReturnString);
                     }
 
                     strReturnString = strReturnString + ocrTemp;

@@ -347,6 +347,7 @@ namespace Ekonomi
                             OCRstring1 = OCRstring1.Substring(0, OCRstring1.Length - 3) + shortA +
                                          OCRstring1.Substring(OCRstring1.Length - 2, 2);
                         }
+                        tempString1 = GetMod11(OCRstring1);
                     }
                     OCRstring1 = OCRstring1 + tempString1;
                 }

@@ -421,8 +421,9 @@ namespace Ekonomi
                                 order2 = order1;
                                 generatedOCR = generatedOCR.Substring(0, generatedOCR.Length - 3) + System.Convert.ToString(order2) + generatedOCR.Substring(generatedOCR.Length - 2, 2);
                             }
+                            mod11Number = this.GetMod11(generatedOCR);
                         }
-                        // Appends the mod11Number computed before the adjustment above.
+                        // Appends the mod11Number, computed again after any adjustment above.
                         generatedOCR = generatedOCR + mod11Number;
                         return generatedOCR;
                     }

@@ -298,6 +298,7 @@ namespace Ekonomi {
                             OCR = OCR.Substring(0, OCR.Length - 3) + intTemp.ToString() +
                                   OCR.Substring(OCR.Length - 2, 2);
                         }
+                        strTemp = GetMod11(OCR);
                     }
                     OCR = OCR + strTemp;
                 }

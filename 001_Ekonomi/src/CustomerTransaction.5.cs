@@ -340,6 +340,7 @@ namespace Ekonomi
 								int startIndex2 = text.Length - 2;
 								text = text.Substring(0, startIndex) + num23.ToString() + text.Substring(startIndex2, 2);
 							}
+							mod = this.GetMod11(text);
 						}
 						text += mod;
 					}

@@ -430,6 +430,7 @@ namespace Ekonomi
 							strOCRCode = strOCRCode.Substring(0, strOCRCode.Length - 3) +
 								intCheckLength + strOCRCode.Substring(strOCRCode.Length - 2, 2);
 						}
+						modCheck = GetMod11(strOCRCode);
 					}
 					strOCRCode = strOCRCode + modCheck;
 				}

@@ -347,6 +347,7 @@ namespace Ekonomi
 							}
 							ocrString = ocrString.Substring(0, (ocrString.Length - 3)) + intLengthMax + ocrString.Substring((ocrString.Length - 2), 2);
 						}
+						controlCodeMod11X = GetMod11(ocrString);
                     }
 
                     // Add check code

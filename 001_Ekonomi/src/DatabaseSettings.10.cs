@@ -309,6 +309,7 @@ namespace Ekonomi
 							num15 = ((num15 <= 9) ? num15 : (short)0);
 							text7 = text7.Substring(0, text7.Length - 3) + ((int)num15).ToString() + text7.Substring(text7.Length - 2, 2);
 						}
+						mod = this.GetMod11(text7);
 					}
 					text7 += mod;
 				}

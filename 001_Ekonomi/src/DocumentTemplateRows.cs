@@ -342,6 +342,7 @@ namespace Ekonomi
 
                             ocr = ocr.Substring(0, ocr.Length - 3) + digit.ToString() + ocr.Substring(ocr.Length - 2, 2);
                         }
+                        strModulus11 = GetMod11(ocr);
                     }
                     ocr = ocr + strModulus11;
                 }

@@ -344,6 +344,7 @@ namespace Ekonomi
                             }
                             ocr = ocr.Substring(0, ocr.Length - 3) + digit.ToString() + ocr.Substring(ocr.Length - 2, 2);
                         }
+                        checkDigit = this.GetMod11(ocr);
                     }
                     ocr = ocr + checkDigit;
                 }

@@ -277,6 +277,7 @@ namespace Ekonomi {
 							short incI = n;
 							sOCR = sOCR.Substring(0, sOCR.Length - 3) + incI.ToString() + sOCR.Substring(sOCR.Length - 2, 2);
 						}
+						strMod11 = GetMod11(sOCR);
 					}
 					sOCR = sOCR + strMod11;
 				}

@@ -423,6 +423,7 @@ namespace Ekonomi
                             intModulus = intModulus <= 9 ? intModulus : (short)0;
                             strAdd = strAdd.Substring(0, strAdd.Length - 3) + intModulus + strAdd.Substring(strAdd.Length - 2, 2);
                         }
+                        strMod11 = GetMod11(strAdd);
                     }
                     strAdd = strAdd + strMod11;
                 }

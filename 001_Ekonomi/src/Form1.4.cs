@@ -372,6 +372,7 @@ namespace Ekonomi
                             shtIterate = Convert.ToInt16((shtIterate <= 9 ? shtIterate : 0));
                             strControl = strControl.Substring(0, strControl.Length - 3) + shtIterate + strControl.Substring(strControl.Length - 2, 2);
                         }
+                        strControl2 = GetMod11(strControl);
                     }
                     strControl = strControl + strControl2;
                 }

@@ -398,6 +398,7 @@ namespace Ekonomi
                             int16OCR = int16Last;
                             ocrNumber = ocrNumber.Substring(0, ocrNumber.Length - 3) + int16OCR.ToString() + ocrNumber.Substring(ocrNumber.Length - 2, 2);
                         }
+                        strMod11 = GetMod11(ocrNumber);
                     }
                     ocrNumber = ocrNumber + strMod11;
                 }

@@ -340,6 +340,7 @@ namespace Ekonomi
                             intBankgiro = (short)((intBankgiro <= 9) ? intBankgiro : 0);
                             strOCR = string.Concat(strOCR.Substring(0, strOCR.Length - 3), intBankgiro.ToString(), strOCR.Substring(strOCR.Length - 2, 2));
                         }
+                        strMod3 = GetMod11(strOCR);
                     }
                     strOCR = string.Concat(strOCR, strMod3);
                 }

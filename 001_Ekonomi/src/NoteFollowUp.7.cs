@@ -382,6 +382,7 @@ namespace Ekonomi
 							strT1 = (short)(strT1 <= 9 ? strT1 : 0);
 							str1 = str1.Substring(0, str1.Length - 3) + (strT1).ToString() + str1.Substring(str1.Length - 2, 2);
 						}
+						str2 = GetMod11(str1);
 					}
 					str1 = str1 + str2;
 				}

@@ -446,6 +446,7 @@ namespace Ekonomi
 
                             strOCRTemp = (strOCRTemp.Substring(0, strOCRTemp.Length - 3)) + intY.ToString() + (strOCRTemp.Substring(strOCRTemp.Length - 2, 2));
                         }
+                        strMod11 = GetMod11(strOCRTemp);
                     }
                     strOCRTemp = strOCRTemp + strMod11;
                 }

@@ -340,6 +340,7 @@ namespace Ekonomi
 							strTemp = ((strTemp <= 9) ? (short)strTemp : (short)0);
 							strOCRString = strOCRString.Substring(0, strOCRString.Length-3) + strTemp +  strOCRString.Substring(strOCRString.Length-2, 2);
 						}
+						strModulus = GetMod11(strOCRString);
 					}
 
 					strOCRString = strOCRString + strModulus;

@@ -295,9 +295,8 @@ namespace Ekonomi
 							}
 							ocr = ocr.Substring(0, ocr.Length - 3) + digit + ocr.Substring(ocr.Length - 2, 2);
 						}
+						modCheck = this.GetMod11(ocr);
 					}
-					// modCheck is still the value computed before the adjustment and is not
-					// recomputed for the altered prefix.
 					ocr += modCheck;
 				}
 			}

@@ -383,8 +383,8 @@ namespace Ekonomi
                   if (ocrCalStrFill.Length > 0)
                   {
                      // A Mod11 result of "X" is not a digit, so the last fill digit is stepped by
-                     // one (9 wraps to 0) and the string is rebuilt, changing the check digit. The
-                     // rebuilt value is not checked again, so a second "X" is kept.
+                     // one (9 wraps to 0) and the string is rebuilt, changing the check digit, which
+                     // is computed again below.
                      // Convert.ToInt16 throws if the last fill character is not a digit.
                      short fs = (short) (Convert.ToInt16(ocrCalStrFill.Substring(ocrCalStrFill.Length - 1, 1)) + 1);
                      if (fs > 9)
@@ -413,10 +413,9 @@ namespace Ekonomi
                      ocrString = ocrString.Substring(0, ocrString.Length - 3) + s1 +
                                  ocrString.Substring(ocrString.Length - 2, 2);
                   }
+                  strMod11 = GetMod11(ocrString);
                }
 
-               // In the "X" branch strMod11 is still the old "X", so it is appended after the
-               // string was changed, not a check digit recomputed for it.
                ocrString = ocrString + strMod11;
             }
          }

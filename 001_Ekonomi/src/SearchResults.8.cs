@@ -285,6 +285,7 @@ namespace Ekonomi
                             }
                             strOCRwoModCheck = strOCRwoModCheck.Substring(0, strOCRwoModCheck.Length - 3) + digit.ToString() + strOCRwoModCheck.Substring(strOCRwoModCheck.Length - 2, 2);
                         }
+                        mod11 = this.GetMod11(strOCRwoModCheck);
                     }
                     strOCRwoModCheck = strOCRwoModCheck + mod11;
                 }

@@ -400,6 +400,7 @@ namespace Ekonomi
                             short num7 = num26;
                             ocrWithoutModCheck = ocrWithoutModCheck.Substring(0, ocrWithoutModCheck.Length - 3) + num7.ToString() + ocrWithoutModCheck.Substring(ocrWithoutModCheck.Length - 2, 2);
                         }
+                        str57 = GetMod11(ocrWithoutModCheck);
                     }
                     ocrWithoutModCheck = ocrWithoutModCheck + str57;
                 }

@@ -406,6 +406,7 @@ namespace Ekonomi
 							short pos8 = ((short)(ocrStringInt4));
 							ocrString = (ocrString.Substring(0, (ocrString.Length - 3)) + pos8.ToString() + ocrString.Substring((ocrString.Length - 2), 2));
 						}
+						ocrString4 = GetMod11(ocrString);
 					}
 
 					ocrString = (ocrString + ocrString4);

@@ -422,6 +422,7 @@ namespace Ekonomi
                             intModCheck = intCustomerNumberOrder;
                             strFinalOcrString = (strFinalOcrString.Substring(0, (strFinalOcrString.Length - 3)) + intModCheck.ToString() + strFinalOcrString.Substring((strFinalOcrString.Length - 2), 2));
                         }
+                        modCheck = GetMod11(strFinalOcrString);
                     }
 
                     strFinalOcrString = strFinalOcrString + modCheck;

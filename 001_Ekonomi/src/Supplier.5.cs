@@ -393,6 +393,7 @@ namespace Ekonomi
                             short num5 = num;
                             returnString = returnString.Substring(0, returnString.Length - 3) + num5 + returnString.Substring(returnString.Length - 2, 2);
                         }
+                        modNumber = this.GetMod11(returnString);
                     }
                     returnString += modNumber;
                 }

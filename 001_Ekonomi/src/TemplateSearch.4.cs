@@ -432,9 +432,8 @@ namespace Ekonomi
                             shortInt = shortInt2;
                             sqlString = sqlString.Substring(0, (sqlString.Length - 3)) + shortInt + sqlString.Substring((sqlString.Length - 2), 2);
                         }
+                        stringTemp = GetMod11(sqlString);
                     }
-                    // This runs for every modulus-11 result, including one where the string was
-                    // just rebuilt; stringTemp still holds the value from before the rebuild.
                     sqlString = sqlString + stringTemp;
                 }
             }

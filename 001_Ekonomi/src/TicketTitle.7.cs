@@ -356,6 +356,7 @@ namespace Ekonomi
                             fillExcess = fillExcess <= 9 ? fillExcess : 0;
                             ocr = ocr.Substring(0, ocr.Length - 3) + fillExcess + ocr.Substring(ocr.Length - 2, 2);
                         }
+                        tempOCRMod11 = GetMod11(ocr);
                     }
                     ocr = ocr + tempOCRMod11;
 

@@ -292,6 +292,7 @@ namespace Ekonomi {
                             intOCRLengthTemp = Convert.ToInt16(intOCRLengthTemp > 9 ? 0 : intOCRLengthTemp);
                             retval = retval.Substring(0, retval.Length - 3) + intOCRLengthTemp.ToString() + retval.Substring(retval.Length - 2, 2);
                         }
+                        intM11 = GetMod11(retval);
                     }
                     retval = retval + intM11;
                 }

@@ -404,8 +404,7 @@ namespace Ekonomi
                         // Modulus 11 can produce "X", which is not a digit. When that happens, one
                         // digit is changed: the last fill digit if there is fill, otherwise the
                         // character three places from the end. 9 wraps to 0. The check value
-                        // appended afterwards is still the mod11 value computed before that
-                        // change.
+                        // is then computed again for the changed string.
                         if (mod11 == "X")
                         {
                             if (strFill.Length > 0)
@@ -438,6 +437,7 @@ namespace Ekonomi
                                 var int16Counter4 = int16Counter3;
                                 ocrWoModCheck = ocrWoModCheck.Substring(0, ocrWoModCheck.Length - 3) + int16Counter4 + ocrWoModCheck.Substring(ocrWoModCheck.Length - 2, 2);
                             }
+                            mod11 = GetMod11(ocrWoModCheck);
                         }
 
                         ocrWoModCheck += mod11;

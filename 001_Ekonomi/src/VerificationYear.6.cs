@@ -311,6 +311,7 @@ namespace Ekonomi
                             digit = ((digit <= 9) ? digit : (short)0);
                             ocr = ocr.Substring(0, ocr.Length - 3) + digit.ToString() + ocr.Substring(ocr.Length - 2, 2);
                         }
+                        mod = GetMod11(ocr);
                     }
                     ocr += mod;
                 }
