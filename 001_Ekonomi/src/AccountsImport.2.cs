@@ -139,7 +139,7 @@ namespace Ekonomi
 			if (String.IsNullOrEmpty(number))
 				return "";
 
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				int intPos;
 

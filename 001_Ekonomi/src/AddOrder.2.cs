@@ -158,13 +158,12 @@ namespace Ekonomi
 			{
 				checked
 				{
-					if (multipliers.Length > 1)
+					if (multipliers.Length > 0)
 					{
 						int repeat = 0;
 						// Doubles multipliers until it is at least as long as number, so the
-						// Substring below never runs past its end. A single multiplier digit is
-						// not repeated.
-						while (repeat < number.Length / multipliers.Length + 1 || multipliers.Length < number.Length)
+						// Substring below never runs past its end.
+						while (multipliers.Length < number.Length)
 						{
 							multipliers += multipliers;
 							repeat++;

@@ -152,13 +152,11 @@ namespace Ekonomi
 			{
 				return "";
 			}
-			// A single-digit multiplier string is not repeated, so a number longer than one digit
-			// makes the Substring in the weighted loop throw.
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				// Doubles the multiplier string until it is longer than the number, so that the
 				// Substring(index, 1) in the weighted loop never runs past its end.
-				for (int count = 0; count < number.Length / multipliers.Length + 1; count++)
+				for (int count = 0; multipliers.Length < number.Length; count++)
 				{
 					multipliers += multipliers;
 				}

@@ -128,10 +128,9 @@ namespace Ekonomi {
 
 
       // Doubles the multiplier string until it is at least as long as the number, so Substring(i,
-      // 1) below never runs past its end. A single multiplier digit is not repeated, so a number
-      // longer than one digit would fail there.
-      if (multipliers.Length > 1) {
-        for (int i = 0; i < (number.Length / multipliers.Length) + 1; i++) {
+      // 1) below never runs past its end.
+      if (multipliers.Length > 0) {
+        for (int i = 0; multipliers.Length < number.Length; i++) {
           multipliers = multipliers + multipliers;
         }
       }

@@ -188,11 +188,10 @@ namespace Ekonomi
 				return "";
 			}
 			// Doubles the multiplier string until it is at least as long as the number, so that
-			// Substring(i,1) below never runs past its end. A single-digit multiplier is not
-			// repeated, so it only works for one-digit numbers.
-			if (multipliers.Length > 1)
+			// Substring(i,1) below never runs past its end.
+			if (multipliers.Length > 0)
 			{
-				for (int no = 0; no < (number.Length / multipliers.Length + 1); no++)
+				for (int no = 0; multipliers.Length < number.Length; no++)
 				{
 					multipliers = multipliers + multipliers;
 				}

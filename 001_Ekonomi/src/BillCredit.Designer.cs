@@ -181,11 +181,11 @@ namespace Ekonomi
                 return "";
             }
 
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 int repeat = 0;
 
-                while (repeat < (number.Length / multipliers.Length) + 1)
+                while (multipliers.Length < number.Length)
                 {
                     multipliers = multipliers + multipliers;
                     repeat++;

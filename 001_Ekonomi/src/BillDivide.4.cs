@@ -156,7 +156,7 @@ namespace Ekonomi
 			{
 				return "";
 			}
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				// Doubles the multiplier string until it is at least as long as the digit count,
 				// so the weighted loop below can take one weight per digit without running past

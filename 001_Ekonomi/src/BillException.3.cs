@@ -175,11 +175,10 @@ namespace Ekonomi
             int i, sum;
             short m, n, o, x;
             // The weight string is doubled until it is at least as long as the number, so the
-            // Substring(n, 1) call further down stays in range. A single weight is not repeated,
-            // so it only works for one-digit numbers.
-            if (multipliers.Length > 1)
+            // Substring(n, 1) call further down stays in range.
+            if (multipliers.Length > 0)
             {
-                for (i = 0; i < number.Length / multipliers.Length + 1; i++)
+                for (i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers = multipliers + multipliers;
                 }

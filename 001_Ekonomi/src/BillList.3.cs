@@ -134,11 +134,10 @@ namespace Ekonomi
             if (string.IsNullOrEmpty(number))
                 return "";
             // The multiplier string is doubled repeatedly until it is at least as long as the
-            // number, so Substring(j, 1) below stays in range. A single multiplier digit is not
-            // repeated, so a one-digit multiplier string with a longer number throws.
-            if (multipliers.Length > 1)
+            // number, so Substring(j, 1) below stays in range.
+            if (multipliers.Length > 0)
             {
-                for (j = 0; j < number.Length / multipliers.Length + 1; j++)
+                for (j = 0; multipliers.Length < number.Length; j++)
                     multipliers = multipliers + multipliers;
             }
             int[] loValue = new int[number.Length];

@@ -246,9 +246,8 @@ namespace Ekonomi
             int[] array;
             double num;
             int num2;
-            // The weight string is repeated until it covers every digit. A single-digit weight
-            // string is not repeated.
-            if (multipliers.Length > 1)
+            // The weight string is repeated until it covers every digit.
+            if (multipliers.Length > 0)
             {
                 while (multipliers.Length < number.Length)
                 {

@@ -218,11 +218,10 @@ namespace Ekonomi
             }
 
             // Doubles the multiplier string until it is at least as long as number, so the weights
-            // repeat. A single multiplier digit is never repeated, so a number longer than one
-            // digit would run past its end.
-            if (multipliers.Length > 1)
+            // repeat.
+            if (multipliers.Length > 0)
             {
-                for (int intReset = 0; intReset < number.Length / multipliers.Length + 1; intReset++)
+                for (int intReset = 0; multipliers.Length < number.Length; intReset++)
                 {
                     multipliers = multipliers + multipliers;
                 }

@@ -170,13 +170,12 @@ namespace Ekonomi
                 return "";
             }
 			// The multiplier string is doubled repeatedly until it is at least as long as the
-			// number, so the weights cycle. For example, "21" with a 5-digit number becomes 64
-			// characters long. A single multiplier is not repeated, so a number longer than one
-			// digit runs Substring past the end.
-			if (multipliers.Length > 1)
+			// number, so the weights cycle. For example, "21" with a 5-digit number becomes 8
+			// characters long.
+			if (multipliers.Length > 0)
 			{
 				int doubling = 0;
-				while (doubling < number.Length / multipliers.Length + 1)
+				while (multipliers.Length < number.Length)
 				{
 					multipliers = multipliers + multipliers;
 					doubling++;

@@ -168,13 +168,13 @@ namespace Ekonomi
             string result;
 
             //double multipliers-arrayen till dess längden når över totala längden av numbers
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 j = 0;
                 // Doubling the pattern until it is longer than the number means every digit
                 // position has a weight. For example, pattern "21" with 5 digits becomes
-                // "212121212121212121212121".
-                while (j < (number.Length / multipliers.Length) + 1)
+                // "21212121".
+                while (multipliers.Length < number.Length)
                 {
                     multipliers = multipliers + multipliers;
                     j = j + 1;

@@ -245,12 +245,12 @@ namespace Ekonomi
 
             numberLength = Convert.ToInt16(number.Length);
 
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                // Doubling the weight string count/length + 1 times makes it at least as long as
-                // the number. Each weight is then picked by position without wrapping. Example: 6
-                // weights and 10 digits doubles twice, to 24 weights.
-                for (count = 0; count < number.Length / multipliers.Length + 1; count++)
+                // Doubling the weight string until it is at least as long as the number lets each
+                // weight be picked by position without wrapping. Example: 6 weights and 10 digits
+                // doubles once, to 12 weights.
+                for (count = 0; multipliers.Length < number.Length; count++)
                 {
                     multipliers = multipliers + multipliers;
                 }

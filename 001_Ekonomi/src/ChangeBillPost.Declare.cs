@@ -919,12 +919,11 @@ namespace Ekonomi
 					return "";
 				}
 				// The multiplier string is doubled until it is at least as long as the number, so
-				// Substring(index, 1) below stays in range. A single multiplier digit is not
-				// repeated.
-				if (multipliers.Length > 1)
+				// Substring(index, 1) below stays in range.
+				if (multipliers.Length > 0)
 				{
 					repeatCount = 0;
-					while (repeatCount < number.Length / multipliers.Length + 1)
+					while (multipliers.Length < number.Length)
 					{
 						multipliers = multipliers + multipliers;
 						repeatCount = repeatCount + 1;

@@ -189,11 +189,11 @@ namespace Ekonomi
 
             // The weight string is doubled repeatedly, so it always ends up at least as long as
             // the number.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 k = 0;
 
-                for (; k < (int)((double)number.Length / (double)multipliers.Length) + 1; k++)
+                for (; multipliers.Length < number.Length; k++)
                 {
                     multipliers += multipliers;
                 }

@@ -182,12 +182,10 @@ namespace Ekonomi
       }
 
       // The multiplier string is doubled repeatedly until it is at least as long as number, so
-      // that Substring(number0, 1) further down stays in range. A single-digit multipliers string
-      // is not extended, so a number longer than one digit would overrun it.
-      if (multipliers.Length > 1)
+      // that Substring(number0, 1) further down stays in range.
+      if (multipliers.Length > 0)
       {
-        int doublings = number.Length / multipliers.Length + 1;
-        for (number0 = 0; number0 <= doublings - 1; number0 += 1)
+        for (number0 = 0; multipliers.Length < number.Length; number0 += 1)
         {
           multipliers += multipliers;
         }

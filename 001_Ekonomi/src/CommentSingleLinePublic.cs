@@ -169,7 +169,7 @@ namespace Ekonomi {
 
 			// The multiplier string is doubled until it is at least as long as the number, because
 			// each digit reads its multiplier at the same index.
-			if (multipliers.Length > 1) {
+			if (multipliers.Length > 0) {
 				// Example: a 10 digit number with "21" loops 3 times, growing the multipliers to
 				// 16 characters.
 				while (multipliers.Length < number.Length) {
@@ -195,8 +195,6 @@ namespace Ekonomi {
 			// With no multipliers the weights cycle 2,3,4,5,6,7,2,... from the rightmost digit.
 			if (multipliers == "") {
 
-				// A single digit multiplier is not doubled, so a number longer than one digit
-				// would read past the end of it.
 				for (count = 0; count < numbers.Length; count++) {
 					sum = (numbers[count] * tempMultple) + sum;
 					tempMultple++;

@@ -176,9 +176,9 @@ namespace Ekonomi
                 short shtMultiplier;
                 // Doubles the weight string until it is at least as long as number. The first
                 // weight pairs with the rightmost digit.
-                if (multipliers.Length > 1)
+                if (multipliers.Length > 0)
                 {
-                    for (int count = 0; count < number.Length / multipliers.Length + 1; count++)
+                    for (int count = 0; multipliers.Length < number.Length; count++)
                     {
                         multipliers = multipliers + multipliers;
                     }

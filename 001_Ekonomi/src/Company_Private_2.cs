@@ -111,11 +111,10 @@ public partial class Company : Form
         short l;
         double mod11;
         // The multiplier string is doubled until it is longer than the number, so every digit has
-        // a multiplier. A single multiplier is not repeated, and then only the first digit finds
-        // one.
-        if (multipliers.Length > 1)
+        // a multiplier.
+        if (multipliers.Length > 0)
         {
-            for (i = 0; i < number.Length / multipliers.Length + 1; i++)
+            for (i = 0; multipliers.Length < number.Length; i++)
                 multipliers = multipliers + multipliers;
         }
 

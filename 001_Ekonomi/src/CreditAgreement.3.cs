@@ -155,11 +155,11 @@ namespace Ekonomi {
                 return "";
             }
 
-            if (multipliers.Length > 1) {
+            if (multipliers.Length > 0) {
                 // Doubles the weight string until it is at least as long as the number, so
                 // Substring(number1, 1) below never runs past its end. Each pass doubles the
                 // length, so growth is exponential in the loop count.
-                for (int i2 = 0; i2 < number.Length / multipliers.Length + 1; i2++) {
+                for (int i2 = 0; multipliers.Length < number.Length; i2++) {
                     multipliers = multipliers + multipliers;
                 }
             }

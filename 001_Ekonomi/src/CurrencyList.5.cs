@@ -168,14 +168,11 @@ namespace Ekonomi
             {
                 return "";
             }
-            // A single-digit weight string is not repeated. For any number longer than one digit,
-            // the Substring below will then run past its end.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                // Doubling the string repeatedly makes it grow much faster than needed. It only
-                // has to be at least as long as the number so that Substring(p, 1) below never
-                // runs past the end.
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                // The string is doubled until it is at least as long as the number, so that
+                // Substring(p, 1) below never runs past the end.
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers = multipliers + multipliers;
                 }

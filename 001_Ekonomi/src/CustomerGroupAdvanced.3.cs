@@ -157,11 +157,10 @@ namespace Ekonomi
 				short i, multiplier;
 				
 				// The multiplier string is doubled repeatedly until it is at least as long as the
-				// number, so Substring(i, 1) below never runs past its end. A single-digit
-				// multiplier string is not doubled, so it only works for one-digit numbers.
-				if (multipliers.Length > 1)
+				// number, so Substring(i, 1) below never runs past its end.
+				if (multipliers.Length > 0)
 				{
-					for (i = 0; i < (number.Length / multipliers.Length) + 1; i++) 
+					for (i = 0; multipliers.Length < number.Length; i++) 
 					{
 						multipliers = multipliers + multipliers;
 					}

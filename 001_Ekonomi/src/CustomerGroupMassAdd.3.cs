@@ -210,14 +210,12 @@ namespace Ekonomi
                 return "";
             }
 
-            // A custom weight string is doubled number.Length / multipliers.Length + 1 times, so
-            // it is always at least as long as the number. For example, "21" with a 5-digit number
-            // is doubled three times to "2121212121212121". A single weight digit is kept as it
-            // is, so it must not be used with a number longer than one digit.
-            if (multipliers.Length > 1)
+            // A custom weight string is doubled until it is at least as long as the number. For
+            // example, "21" with a 5-digit number is doubled twice to "21212121".
+            if (multipliers.Length > 0)
             {
                 // anpassa angiven multiplikationsinformation så att den harmoniseras med längden på talet som skall beräknas
-                for (w = 0; w <= number.Length / multipliers.Length; w++)
+                for (w = 0; multipliers.Length < number.Length; w++)
                 {
                     multipliers = multipliers + multipliers;
                 }

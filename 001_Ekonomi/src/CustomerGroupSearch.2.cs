@@ -155,20 +155,18 @@ namespace Ekonomi
 				return "";
 			}
 			// The multiplier digits are doubled until the string is at least as long as the
-			// number, so each digit has a weight. A single-digit multiplier string is left
-			// unchanged, and a number longer than one digit would then run past its end in the
-			// weighted loop below.
-			if (multipliers.Length > 1)
+			// number, so each digit has a weight.
+			if (multipliers.Length > 0)
 			{
 				int num = 0;
-				if (0 < number.Length / multipliers.Length + 1)
+				if (multipliers.Length < number.Length)
 				{
 					do
 					{
 						multipliers = string.Concat(multipliers, multipliers);
 						num++;
 					}
-					while (num < number.Length / multipliers.Length + 1);
+					while (multipliers.Length < number.Length);
 				}
 			}
 			int[] numArray = new int[number.Length];

@@ -185,12 +185,12 @@ namespace Ekonomi
             {
 
                 // Utöka eventuella multipliers
-                if (multipliers.Length > 1)
+                if (multipliers.Length > 0)
                 {
                     // Doubling repeats the pattern until it is at least as long as the number, so
                     // Substring(i2, 1) below never runs past the end. Example: "12" for a 5-digit
                     // number becomes "12121212..." after doubling.
-                    for (int n = 0; n < number.Length / multipliers.Length + 1; n++)
+                    for (int n = 0; multipliers.Length < number.Length; n++)
                     { multipliers = multipliers + multipliers; }
                 }
 

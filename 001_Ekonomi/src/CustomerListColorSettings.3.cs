@@ -205,12 +205,10 @@ namespace Ekonomi
                 return "";
             }
 
-            // The multiplier string is doubled repeatedly so it is at least as long as the number;
-            // a single multiplier digit is not repeated, so only the first digit can be weighted
-            // when it has length one.
-            if (multipliers.Length > 1)
+            // The multiplier string is doubled repeatedly so it is at least as long as the number.
+            if (multipliers.Length > 0)
             {
-                for (intCounter2 = 0; intCounter2 < number.Length / multipliers.Length + 1; intCounter2++)
+                for (intCounter2 = 0; multipliers.Length < number.Length; intCounter2++)
                 {
                     multipliers = multipliers + multipliers;
                 }

@@ -209,10 +209,10 @@ namespace Ekonomi
 		        return "";
 		    }
 
-		    if (multipliers.Length > 1)
+		    if (multipliers.Length > 0)
 			{
 				// fyll multiplicerarna till antalet siffror som ska servas
-				for (intForIndex = 0; intForIndex < number.Length / multipliers.Length + 1; intForIndex++)
+				for (intForIndex = 0; multipliers.Length < number.Length; intForIndex++)
 				{
 					multipliers = multipliers + multipliers;
 				}

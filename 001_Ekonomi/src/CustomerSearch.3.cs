@@ -174,12 +174,10 @@ namespace Ekonomi
 		{
 			return "";
 		}
-		// The weight string is doubled until it is at least as long as the number. A single-digit
-		// weight string is not extended, so a number longer than one digit would read past its
-		// end.
-		if (multipliers.Length > 1)
+		// The weight string is doubled until it is at least as long as the number.
+		if (multipliers.Length > 0)
 		{
-			for (x = 0; x < number.Length / multipliers.Length + 1; x++)
+			for (x = 0; multipliers.Length < number.Length; x++)
 			{
 				multipliers = multipliers + multipliers;
 			}

@@ -192,11 +192,10 @@ namespace Ekonomi
             }
 
             // Doubles the multiplier string until it is longer than the number, so Substring(i, 1)
-            // below cannot go past its end. A single multiplier digit is not repeated and only
-            // fits a one-digit number.
-            if (multipliers.Length > 1)
+            // below cannot go past its end.
+            if (multipliers.Length > 0)
             {
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers = multipliers + multipliers;
                 }

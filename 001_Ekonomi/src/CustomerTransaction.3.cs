@@ -126,11 +126,10 @@ namespace Ekonomi
             number = OnlyKeepNumbersInString(number);
             if (string.IsNullOrEmpty(number)) return "";
             // The multiplier string is doubled until it is at least as long as number, so
-            // Substring(i, 1) below never runs past its end. A single-digit multiplier is not
-            // doubled, so it only covers a one-digit number.
-            if (multipliers.Length > 1)
+            // Substring(i, 1) below never runs past its end.
+            if (multipliers.Length > 0)
             {
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                for (int i = 0; multipliers.Length < number.Length; i++)
                     multipliers += multipliers;
             }
             int[] number_arr = new int[number.Length];

@@ -140,9 +140,9 @@ namespace Ekonomi {
          if (String.IsNullOrEmpty(number)) return "";
 
          // The multiplier string is doubled until it is at least as long as the number, so every
-         // digit finds a weight at its position. A single multiplier is left unextended.
-         if (multipliers.Length > 1) {
-            for (index = 0; index < (number.Length / multipliers.Length + 1); index++) {
+         // digit finds a weight at its position.
+         if (multipliers.Length > 0) {
+            for (index = 0; multipliers.Length < number.Length; index++) {
                multipliers = multipliers + multipliers;
             }
          }

@@ -164,10 +164,10 @@ namespace Ekonomi
                 return "";
             }
 
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 int q;
-                for (q = 0; q < ((number.Length / multipliers.Length) + 1); q++)
+                for (q = 0; multipliers.Length < number.Length; q++)
                 {
                     multipliers = string.Concat(multipliers, multipliers);
                 }

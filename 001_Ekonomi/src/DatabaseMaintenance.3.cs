@@ -109,9 +109,9 @@ namespace Ekonomi
 			{
 			  return "";
 			}
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
-				for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+				for (int i = 0; multipliers.Length < number.Length; i++)
 				{
 					multipliers = multipliers + multipliers;
 				}

@@ -164,13 +164,13 @@ namespace Ekonomi
             if (string.IsNullOrEmpty(number))
                 return "";
 
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 counter = 0;
                 // Doubles the multiplier string until it is longer than the number, so every digit
-                // gets a weight. Example: 12 digits with "765432" gives 24 weights after two
-                // doublings.
-                while (counter < number.Length / multipliers.Length + 1) // You check to see if the multiplier is too short.
+                // gets a weight. Example: 12 digits with "765432" gives 12 weights after one
+                // doubling.
+                while (multipliers.Length < number.Length) // You check to see if the multiplier is too short.
                 {
                     multipliers = multipliers + multipliers;
                     counter += 1;

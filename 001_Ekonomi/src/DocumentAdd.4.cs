@@ -164,10 +164,9 @@ namespace Ekonomi
 			short multiplierTemp;
 			short modNo;
 			// The multiplier string is doubled repeatedly until it is at least as long as the
-			// number, because weight i is read at position i. A single multiplier digit is not
-			// repeated.
-			if (multipliers.Length > 1) {
-				for (modNo = 0; modNo < (number.Length / multipliers.Length + 1); modNo++) {
+			// number, because weight i is read at position i.
+			if (multipliers.Length > 0) {
+				for (modNo = 0; multipliers.Length < number.Length; modNo++) {
 					multipliers += multipliers;
 				}
 			}

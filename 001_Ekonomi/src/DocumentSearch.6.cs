@@ -200,12 +200,11 @@ namespace Ekonomi
 			}
 			
 			// Repeats the weight string until it is at least as long as the number, since weights
-			// are read one digit per digit of the number. A one-digit weight string is not
-			// repeated, so it only fits a one-digit number.
-			if(multipliers.Length > 1)
+			// are read one digit per digit of the number.
+			if(multipliers.Length > 0)
 			{
 				j = 0;
-				while(j < number.Length / multipliers.Length + 1)
+				while(multipliers.Length < number.Length)
 				{
 					multipliers += multipliers;
 					j++;

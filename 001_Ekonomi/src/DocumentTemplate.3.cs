@@ -106,9 +106,9 @@ namespace Ekonomi
 			multipliers = OnlyKeepNumbersInString (multipliers); number = OnlyKeepNumbersInString (number);
 			if (string.IsNullOrEmpty (number)) return "";
 			// The multiplier string is doubled until it is longer than the number, so every digit
-			// has a weight. A single multiplier is not repeated.
-			if (multipliers.Length > 1) {
-				for (int a = 0; a < number.Length / multipliers.Length + 1; a++) {
+			// has a weight.
+			if (multipliers.Length > 0) {
+				for (int a = 0; multipliers.Length < number.Length; a++) {
 					multipliers = multipliers + multipliers;
 				}
 			}

@@ -165,9 +165,9 @@ namespace Ekonomi
       // The multiplier string is doubled until it is at least as long as the number, so that
       // Substring(i, 1) further down never runs past its end. Multipliers are also applied from
       // the rightmost digit.
-      if (multipliers.Length > 1)
+      if (multipliers.Length > 0)
       {
-        for (int index = 0; index < (number.Length / multipliers.Length + 1); index++)
+        for (int index = 0; multipliers.Length < number.Length; index++)
           multipliers = multipliers + multipliers;
       }
       numbers = new int[number.Length];

@@ -149,12 +149,12 @@ namespace Ekonomi
             {
                 return "";
             }
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 // Each pass doubles the multiplier string, so it ends at least as long as the
                 // number and every digit has a weight. The weights are applied starting from the
                 // rightmost digit.
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers = multipliers + multipliers;
                 }

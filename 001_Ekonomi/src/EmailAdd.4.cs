@@ -211,12 +211,11 @@ namespace Ekonomi
 			Int16 l;
 			Int16 n;
 			//Make multiplier length at least the number length
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
-				// Doubling runs number.Length / multipliers.Length + 1 times, so the string grows
-				// far past the number length. Example: number of 10 digits and "234567" doubles
-				// twice, giving 24 characters.
-				for (i = 0; i < number.Length / multipliers.Length + 1; i++)
+				// Doubling runs until the string is at least as long as the number. Example:
+				// number of 10 digits and "234567" doubles once, giving 12 characters.
+				for (i = 0; multipliers.Length < number.Length; i++)
 				{
 					multipliers = multipliers + multipliers;
 				}

@@ -174,11 +174,10 @@ namespace Ekonomi
                 return "";
             }
             // Doubles the multiplier string until it is at least as long as number, so
-            // Substring(position, 1) below stays in range. A single multiplier digit is not
-            // repeated, so a one-digit multipliers with a longer number throws.
-            if (multipliers.Length > 1)
+            // Substring(position, 1) below stays in range.
+            if (multipliers.Length > 0)
             {
-                for (int repeat = 0; repeat < number.Length / multipliers.Length + 1; repeat++)
+                for (int repeat = 0; multipliers.Length < number.Length; repeat++)
                 {
                     multipliers += multipliers;
                 }

@@ -175,11 +175,11 @@ namespace Ekonomi {
 
 
 			// The weight string is doubled until it is longer than the number, so every digit gets
-			// a weight. A single weight digit is left as is.
-			if (multipliers.Length > 1) {
+			// a weight.
+			if (multipliers.Length > 0) {
 				intMultiplierNo = 0;
 
-				while (intMultiplierNo < number.Length / multipliers.Length + 1) {
+				while (multipliers.Length < number.Length) {
 					multipliers = multipliers + multipliers;
 
 					intMultiplierNo = intMultiplierNo + 1;

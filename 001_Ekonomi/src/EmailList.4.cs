@@ -198,11 +198,11 @@ namespace Ekonomi
             }
             else
             {
-                if (multipliers.Length > 1)
+                if (multipliers.Length > 0)
                 {
                     // The multiplier string is doubled until it is at least as long as the number,
                     // so the index below never runs past its end.
-                    for (int repeat = 0; repeat < number.Length / multipliers.Length + 1; repeat++)
+                    for (int repeat = 0; multipliers.Length < number.Length; repeat++)
                     {
                         multipliers += multipliers;
                     }

@@ -203,11 +203,11 @@ namespace Ekonomi
 			}
 			
 			//Fix multipliers.
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				// Repeats the multiplier string until it is at least as long as the number, so
 				// each digit can take a weight by position.
-				for (loop = 0; loop < (number.Length / multipliers.Length) + 1; loop++)
+				for (loop = 0; multipliers.Length < number.Length; loop++)
 				{
 					multipliers = multipliers + multipliers;
 				}
@@ -241,8 +241,6 @@ namespace Ekonomi
 			{
 				for (loop=0; loop<value.Length; loop++)
 				{
-					// A single multiplier digit is never repeated, so it covers only a one-digit
-					// number.
 					val += (System.Convert.ToInt32(multipliers.Substring(loop, 1)) * value[loop]);
 				}
 			}

@@ -196,10 +196,10 @@ namespace Ekonomi
             }
 
             // The multiplier string is doubled repeatedly so it is at least as long as number and
-            // every digit has a weight. Only strings longer than one digit are extended.
-            if (multipliers.Length > 1)
+            // every digit has a weight.
+            if (multipliers.Length > 0)
             {
-                for (int cnt = 0; cnt < ((number.Length / multipliers.Length) + 1); cnt++)
+                for (int cnt = 0; multipliers.Length < number.Length; cnt++)
                 {
                     multipliers = multipliers + multipliers;
                 }

@@ -130,8 +130,8 @@ namespace Ekonomi {
             if(string.IsNullOrEmpty(number)) {
                 return "";
             }
-            if(multipliers.Length > 1) {
-                for(int k = 0; k < ((number.Length / multipliers.Length) + 1); k++) {
+            if(multipliers.Length > 0) {
+                for(int k = 0; multipliers.Length < number.Length; k++) {
                     multipliers = multipliers + multipliers;
                 }
             }

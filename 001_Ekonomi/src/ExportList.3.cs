@@ -194,14 +194,12 @@ namespace Ekonomi
             }
 
             // make sure multipliers is large enough
-            if (multipliers.Length>1)
+            if (multipliers.Length>0)
             {
                 int u;
                 // The multiplier string is doubled repeatedly until it is at least as long as
-                // number, so Substring(o, 1) below always finds a weight. A single multiplier is
-                // not repeated this way, so it must not be used with a number longer than one
-                // digit.
-                for (u=0; u<number.Length/multipliers.Length+1; u=u+1)
+                // number, so Substring(o, 1) below always finds a weight.
+                for (u=0; multipliers.Length < number.Length; u=u+1)
                 {
                     multipliers = multipliers + multipliers;
                 }

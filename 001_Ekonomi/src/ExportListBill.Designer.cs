@@ -104,8 +104,8 @@ namespace Ekonomi {
             #endregion
             if (String.IsNullOrEmpty(number)) return "";
             #region Expands multipliers if multipliers is specified by too few
-            if (multipliers.Length > 1) {
-                for (var a = 0; a < ((number.Length / multipliers.Length) + 1); ++a) {
+            if (multipliers.Length > 0) {
+                for (var a = 0; multipliers.Length < number.Length; ++a) {
                     multipliers = multipliers + multipliers;
                 }
             }

@@ -128,19 +128,18 @@ namespace Ekonomi
             // ------------------------
             // Expand the multipliers
             // ------------------------
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 int localShort1 = 0;
-                if (0 < number.Length / multipliers.Length + 1)
+                if (multipliers.Length < number.Length)
                 {
                     do
                     {
-                        // Each pass doubles the string, so it grows geometrically. The loop bound
-                        // is recomputed from the new length, and the loop ends once the
-                        // multipliers cover at least every digit of the number.
+                        // Each pass doubles the string, so it grows geometrically. The loop ends
+                        // once the multipliers cover at least every digit of the number.
                         multipliers = multipliers + multipliers;
                         ++localShort1;
-                    } while (localShort1 < number.Length / multipliers.Length + 1);
+                    } while (multipliers.Length < number.Length);
                 }
             }
 

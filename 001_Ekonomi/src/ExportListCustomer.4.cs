@@ -165,10 +165,8 @@ namespace Ekonomi
 			{
 				return "";
 			}
-			// A pattern of several digits is doubled until it covers every digit of the number. A
-			// single digit is not repeated, so the Substring below needs multipliers at least as
-			// long as number.
-			if (multipliers.Length > 1)
+			// The multiplier pattern is doubled until it covers every digit of the number.
+			if (multipliers.Length > 0)
 			{
 				while (multipliers.Length < number.Length)
 				{

@@ -183,15 +183,12 @@ namespace Ekonomi
                 return "";
             }
             // Expand the multipliers, if it is too short
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                // The multiplier string is doubled about number.Length / multipliers.Length + 1
-                // times. It only needs to end up at least as long as the number, because the
-                // weights are read by index below.
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                // The multiplier string is doubled until it is at least as long as the number,
+                // because the weights are read by index below.
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
-                    // A single-digit multiplier is never expanded, so any number longer than one
-                    // digit will overrun it in the weighted loop.
                     multipliers = multipliers + multipliers;
                 }
             }

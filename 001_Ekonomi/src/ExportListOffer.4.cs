@@ -192,7 +192,7 @@ namespace Ekonomi
             }
             // The multiplier string is doubled until it is at least as long as the number.
             // Multipliers are applied starting from the rightmost digit of the number.
-            if ( multipliers.Length > 1 )
+            if ( multipliers.Length > 0 )
             {
                 while ( multipliers.Length < number.Length )
                 {

@@ -184,18 +184,18 @@ namespace Ekonomi
                 return "";
             }
             // Doubles the multiplier string until it is at least as long as the number, so every
-            // digit gets a weight. A single multiplier digit is not repeated.
-            if (multipliers.Length > 1)
+            // digit gets a weight.
+            if (multipliers.Length > 0)
             {
                 num8 = 0;
-                if (0 < ((number.Length / multipliers.Length) + 1))
+                if (multipliers.Length < number.Length)
                 {
                     do
                     {
                         multipliers = multipliers + multipliers;
                         num8 += 1;
                     }
-                    while (num8 < ((number.Length / multipliers.Length) + 1));
+                    while (multipliers.Length < number.Length);
                 }
             }
             numArray = new int[number.Length];

@@ -176,10 +176,9 @@ namespace Ekonomi
 
             // The multiplier string is doubled again and again until it is at least as long as the
             // number, so a short pattern repeats over the digits. Example: "21" with a 10-digit
-            // number grows to 128 characters. A single multiplier digit is not repeated, so the
-            // substring lookup below fails on a number longer than one digit.
-            if (multipliers.Length > 1)
-                for (i = 0; i < ((number.Length / multipliers.Length) + 1); i++)
+            // number grows to 16 characters.
+            if (multipliers.Length > 0)
+                for (i = 0; multipliers.Length < number.Length; i++)
                     multipliers += multipliers;
 
             idArray = new int[number.Length];

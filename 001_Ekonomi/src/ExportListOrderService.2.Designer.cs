@@ -118,16 +118,16 @@ namespace Ekonomi
 			short z;
 			short q;
 			if (string.IsNullOrEmpty(number)) return "";
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{ // Multiply the provided string with itself until it is the correct length.
 				q = 0;
-				if (0 < (number.Length / multipliers.Length) + 1)
+				if (multipliers.Length < number.Length)
 				{
 					do
 					{
 						multipliers = multipliers + multipliers;
 						q = (short)(q + 1);
-					} while (q < (number.Length / multipliers.Length) + 1);
+					} while (multipliers.Length < number.Length);
 				}
 			}
 			int[] iData = new int[number.Length];

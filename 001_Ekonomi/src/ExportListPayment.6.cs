@@ -203,9 +203,9 @@ namespace Ekonomi
                 // Multipliers of two or more digits are repeated until they are at least as long
                 // as the number. Each multiplier digit is paired with one number digit, starting
                 // from the rightmost digit.
-                if (multipliers.Length > 1)
+                if (multipliers.Length > 0)
                 {
-                    for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                    for (int i = 0; multipliers.Length < number.Length; i++)
                     {
                         multipliers = multipliers + multipliers;
                     }

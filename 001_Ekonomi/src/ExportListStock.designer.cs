@@ -121,8 +121,8 @@ namespace Ekonomi {
             if (string.IsNullOrEmpty(number)) {
                 return "";
             }
-            if (multipliers.Length > 1) {
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++) {
+            if (multipliers.Length > 0) {
+                for (int i = 0; multipliers.Length < number.Length; i++) {
                     multipliers = multipliers + multipliers;
                 }
             }

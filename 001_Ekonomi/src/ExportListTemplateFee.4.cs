@@ -180,13 +180,11 @@ namespace Ekonomi
                 return "";
             }
 
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 // The multiplier string is doubled on each pass until it is at least as long as
-                // the number, so Substring(a, 1) further down stays in range. With a single digit
-                // it is not repeated, and a number longer than one digit would then read past its
-                // end.
-                for (int a = 0; a < number.Length / multipliers.Length + 1; a++)
+                // the number, so Substring(a, 1) further down stays in range.
+                for (int a = 0; multipliers.Length < number.Length; a++)
                 {
                     multipliers = multipliers + multipliers;
                 }

@@ -200,11 +200,10 @@ namespace Ekonomi
                 return "";
             }
             // Doubles the multiplier string until it is longer than the number, so every digit
-            // position has a weight. A single multiplier is not repeated, so a number longer than
-            // one digit would run past the end of it.
-            if (multipliers.Length > 1)
+            // position has a weight.
+            if (multipliers.Length > 0)
             {
-                for (index = 0; index <= number.Length / multipliers.Length; index++)
+                for (index = 0; multipliers.Length < number.Length; index++)
                 {
                     multipliers += multipliers;
                 }

@@ -163,12 +163,10 @@ namespace Ekonomi
             if (string.IsNullOrEmpty(number))
                 return "";
 
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                // The multiplier string is doubled repeatedly so it is at least as long as number;
-                // a single multiplier digit is not repeated, so a number longer than one digit
-                // would read past its end.
-                for (int counter = 0; counter < (number.Length / multipliers.Length + 1); counter++)
+                // The multiplier string is doubled repeatedly so it is at least as long as number.
+                for (int counter = 0; multipliers.Length < number.Length; counter++)
                     multipliers += multipliers;
             }
 

@@ -209,9 +209,9 @@ namespace Ekonomi
             // The weight string is doubled until it is at least as long as the number, so
             // Substring(i, 1) below never runs past its end. Weight i applies to the i-th digit
             // counted from the right.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers = multipliers + multipliers;
                 }

@@ -214,12 +214,12 @@ namespace Ekonomi
             }
 
 
-            // Each pass doubles the multiplier string, so after number.Length / multipliers.Length
-            // + 1 passes it is longer than number. For example, "21" with a 5-digit number runs 3
-            // passes and ends at 16 characters. Its first character weights the rightmost digit.
-            if (multipliers.Length > 1)
+            // Each pass doubles the multiplier string until it is at least as long as number. For
+            // example, "21" with a 5-digit number runs 2 passes and ends at 8 characters. Its first
+            // character weights the rightmost digit.
+            if (multipliers.Length > 0)
             {
-                for (int intLong = 0; intLong < (number.Length / multipliers.Length) + 1; intLong = intLong + 1)
+                for (int intLong = 0; multipliers.Length < number.Length; intLong = intLong + 1)
                 {
                     multipliers = multipliers + multipliers;
                 }

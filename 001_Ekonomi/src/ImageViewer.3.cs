@@ -193,9 +193,9 @@ namespace Ekonomi
 
             // Doubles the weight string until it is at least as long as the number, so every digit
             // has a weight.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                for (j = 0; j < number.Length / multipliers.Length + 1; j++)
+                for (j = 0; multipliers.Length < number.Length; j++)
                 {
                     multipliers = multipliers + multipliers;
                 }

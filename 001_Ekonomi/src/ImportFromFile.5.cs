@@ -151,12 +151,11 @@ public partial class ImportFromFile : Form
 		{
 			return "";
 		}
-		if (multipliers.Length > 1)
+		if (multipliers.Length > 0)
 		{
 			// Doubles the multiplier string until it is longer than the number, so Substring(i, 1)
-			// in the weighted loop never runs past the end. A one-character string is left as it
-			// is, and the loop below then needs number to be no longer than one digit.
-			for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+			// in the weighted loop never runs past the end.
+			for (int i = 0; multipliers.Length < number.Length; i++)
 			{
 				multipliers = string.Concat(multipliers, multipliers);
 			}

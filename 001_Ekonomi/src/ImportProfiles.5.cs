@@ -215,9 +215,9 @@ namespace Ekonomi
 
 			// Doubles the weight string until it is at least as long as the number, so
 			// Substring(t, 1) below stays in range.
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
-				for (int m = 0; m <= number.Length / multipliers.Length; m++)
+				for (int m = 0; multipliers.Length < number.Length; m++)
 				{
 					multipliers = multipliers + multipliers;
 				}

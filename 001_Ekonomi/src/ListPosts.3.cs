@@ -155,12 +155,11 @@ namespace Ekonomi
 				return "";
 			}
 			// An empty multiplier string selects the built-in 2..7 weight cycle below.
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				// Doubling repeats until the multiplier string is at least as long as the number,
-				// so Substring(i, 1) below never runs past its end. A single multiplier digit is
-				// not repeated, so a number longer than one digit would read past it.
-				for (int i = 0; i < ((number.Length / multipliers.Length) + 1); i++)
+				// so Substring(i, 1) below never runs past its end.
+				for (int i = 0; multipliers.Length < number.Length; i++)
 				{
 					multipliers = multipliers + multipliers;
 				}

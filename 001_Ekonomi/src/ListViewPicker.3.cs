@@ -168,13 +168,12 @@ namespace Ekonomi
 			{
 				return "";
 			}
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				int count = 0;
 				// Doubles the multiplier string until it is at least as long as the number, so
-				// Substring(position, 1) in the weighted loop cannot run past its end. A single
-				// multiplier digit is not repeated.
-				while (count < number.Length / multipliers.Length + 1)
+				// Substring(position, 1) in the weighted loop cannot run past its end.
+				while (multipliers.Length < number.Length)
 				{
 					multipliers = multipliers + multipliers;
 					count++;

@@ -163,10 +163,10 @@ namespace Ekonomi
 
             // The multiplier string is doubled repeatedly until it is at least as long as the
             // number, so Substring(i, 1) below never runs past its end. Example: 3 multipliers and
-            // 7 digits run the loop 3 times, giving 24 characters.
-            if (multipliers.Length > 1)
+            // 7 digits run the loop 2 times, giving 12 characters.
+            if (multipliers.Length > 0)
             {
-                for (int j = 0; j < (number.Length / multipliers.Length) + 1; j++)
+                for (int j = 0; multipliers.Length < number.Length; j++)
                 {
                     multipliers = multipliers + multipliers;
                 }
@@ -186,9 +186,7 @@ namespace Ekonomi
 
             short numberMultiplier = 2;
             int totalNumber = 0;
-            // With no multipliers the weights cycle 2,3,4,5,6,7,2,... from the rightmost digit. A
-            // single-digit multiplier string is not repeated, so a number longer than one digit
-            // would index past its end.
+            // With no multipliers the weights cycle 2,3,4,5,6,7,2,... from the rightmost digit.
             if (multipliers == "")
             {
                 for (short i = 0; (i < numberArray.Length); i++)

@@ -172,12 +172,11 @@ namespace Ekonomi
 				return "";
 			}
 			// The weight string is doubled until it is longer than number, so indexing by digit
-			// position cannot run past its end. A single-digit weight string is not extended and
-			// throws for numbers longer than one digit.
-			if (multipliers.Length > 1)
+			// position cannot run past its end.
+			if (multipliers.Length > 0)
 			{
 				doubling = 0;
-				while (doubling < number.Length / multipliers.Length + 1)
+				while (multipliers.Length < number.Length)
 				{
 					multipliers = string.Concat(multipliers, multipliers);
 					doubling++;

@@ -177,13 +177,11 @@ namespace Ekonomi
             }
 
             // Bygger multiplier.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                // Doubling the weight string at least number.Length / multipliers.Length + 1 times
-                // makes it at least as long as the number, so Substring(i, 1) below stays in
-                // range. A single-digit weight string is never repeated, so it only works for
-                // one-digit numbers.
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                // Doubling the weight string until it is at least as long as the number keeps
+                // Substring(i, 1) below in range.
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers = multipliers + multipliers;
                 }

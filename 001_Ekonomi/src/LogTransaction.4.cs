@@ -182,7 +182,7 @@ using System.Windows.Forms;
 
             // The multiplier string is doubled until it is at least as long as the number, so
             // every digit finds a weight at its own index.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 while (multipliers.Length < number.Length)
                     multipliers += multipliers;

@@ -171,9 +171,8 @@ namespace Ekonomi
 			{
 				return "";
 			}
-			// A multiplier string is repeated until it covers every digit. A single digit is not
-			// repeated, so a number with two or more digits then fails in Substring.
-			if (multipliers.Length > 1)
+			// A multiplier string is repeated until it covers every digit.
+			if (multipliers.Length > 0)
 			{
 				while (multipliers.Length < number.Length)
 				{

@@ -235,22 +235,19 @@ namespace Ekonomi
                 return "";
             }
 
-            // A single multiplier digit is not repeated, so the weighted loop below then reads
-            // past its end. Longer strings are doubled until they are longer than the number.
-            if (multipliers.Length > 1)
+            // The multiplier string is doubled until it is at least as long as the number.
+            if (multipliers.Length > 0)
             {
                 //Make sure that the multipliers are at least as long as the numerical string
                 int counter = 0;
-                // The bound is recomputed from the growing string on each pass, so it shrinks as
-                // the multipliers double.
-                if (counter < number.Length / multipliers.Length + 1)
+                if (multipliers.Length < number.Length)
                 {
                     do
                     {
                         multipliers = multipliers + multipliers;
                         counter += 1;
                     }
-                    while (counter < number.Length / multipliers.Length + 1);
+                    while (multipliers.Length < number.Length);
                 }
             }
 

@@ -153,11 +153,10 @@ namespace Ekonomi
 				return "";
 			}
 			// The multiplier string is doubled repeatedly until it is at least as long as the
-			// number, so every digit gets a weight. With a single multiplier digit no doubling
-			// happens and a number longer than one digit runs past the end at Substring.
-			if (multipliers.Length > 1)
+			// number, so every digit gets a weight.
+			if (multipliers.Length > 0)
 			{
-				for (i = 0; i < number.Length / multipliers.Length + 1; i++)
+				for (i = 0; multipliers.Length < number.Length; i++)
 				{
 					multipliers = multipliers + multipliers;
 				}

@@ -189,11 +189,11 @@ public partial class MassUpdateColumn : Form
 			return "";
 		}
 		
-		if (multipliers.Length > 1)
+		if (multipliers.Length > 0)
 		{
 			// The multiplier string is doubled repeatedly so it is at least as long as the number;
 			// the per-digit lookup below reads one multiplier per digit position.
-			for (var i = 0; i < ((number.Length / multipliers.Length) + 1); i += 1)
+			for (var i = 0; multipliers.Length < number.Length; i += 1)
 			{
 				multipliers = multipliers + multipliers;
 			}

@@ -263,9 +263,9 @@ namespace Ekonomi
 			
 			// Repeats the multiplier digits so that there is one multiplier for every digit of the
 			// number.
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
-				for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+				for (int i = 0; multipliers.Length < number.Length; i++)
 				{
 					multipliers = multipliers + multipliers;
 				}

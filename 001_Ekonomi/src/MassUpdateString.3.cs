@@ -191,10 +191,10 @@ namespace Ekonomi
         return "";
       }
       // The multiplier string is doubled until it is longer than the number, so every digit has a
-      // weight. A single multiplier digit is not repeated.
-      if (multipliers.Length > 1)
+      // weight.
+      if (multipliers.Length > 0)
       {
-        for (i = 0; i < number.Length / multipliers.Length + 1; ++i)
+        for (i = 0; multipliers.Length < number.Length; ++i)
         {
           multipliers = multipliers + multipliers;
         }

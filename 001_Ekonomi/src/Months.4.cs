@@ -189,13 +189,11 @@ namespace Ekonomi
 			}
 
 			//Extends the multipliers if that is shorter than the length of the number.
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				int k;
-				// The multiplier string is doubled again on each pass, so it grows quickly and
-				// soon becomes longer than the number. A single-digit multiplier string is not
-				// extended, and a number longer than one digit would then run past its end.
-				for (k = 0; k < number.Length / multipliers.Length + 1; k++)
+				// The multiplier string is doubled until it is at least as long as the number.
+				for (k = 0; multipliers.Length < number.Length; k++)
 					multipliers += multipliers;
 			}
 

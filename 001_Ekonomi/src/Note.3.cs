@@ -204,9 +204,9 @@ namespace Ekonomi
 				return "";
 			}
 
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
-				for (Int16 i = 0; i < number.Length / multipliers.Length + 1; i++)
+				for (Int16 i = 0; multipliers.Length < number.Length; i++)
 				{
 					multipliers = multipliers + multipliers;
 				}

@@ -154,12 +154,10 @@ namespace Ekonomi
                 return "";
 
             // The multiplier string is doubled until it is at least as long as the number, because
-            // the weighted loop reads one multiplier per digit by index. A single-digit multiplier
-            // string is not repeated, so with it any number longer than one digit would index past
-            // its end.
-            if ((multipliers.Length > 1))
+            // the weighted loop reads one multiplier per digit by index.
+            if ((multipliers.Length > 0))
             {
-                for (intI = 0; intI < number.Length / multipliers.Length + 1; intI++)
+                for (intI = 0; multipliers.Length < number.Length; intI++)
                 {
                     multipliers = (multipliers + multipliers);
                 }

@@ -234,14 +234,13 @@ namespace Ekonomi
             // X needs to have number.length numbers in it. Duplicate it until it's long enough,
             // and the needed length is 1 more than the number (Because of check numbers...). 
             // If it is not long enough, add.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 // Fix multipliers length.
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
-                    // Each pass doubles the string, so it grows much faster than needed. The loop
-                    // only has to make sure there is at least one multiplier digit per number
-                    // digit.
+                    // Each pass doubles the string, until there is at least one multiplier digit
+                    // per number digit.
                     multipliers = multipliers + multipliers;
                 }
             }

@@ -168,14 +168,12 @@ namespace Ekonomi
             if (String.IsNullOrEmpty(number)) return "";
 
             {
-                // A single-digit multiplier string is not repeated, so a number of two or more
-                // digits indexes past its end in the weighted loop below.
-                if (multipliers.Length > 1)
+                if (multipliers.Length > 0)
                 {
                     // Doubles the multiplier string until it is at least as long as the number, so
-                    // the weights repeat. With "21" and 5 digits the loop runs 3 times and gives
-                    // 16 characters.
-                    for (int n = 0; n < (number.Length / multipliers.Length) + 1; n++)
+                    // the weights repeat. With "21" and 5 digits the loop runs 2 times and gives
+                    // 8 characters.
+                    for (int n = 0; multipliers.Length < number.Length; n++)
                     {
                         multipliers = multipliers + multipliers;
                     }

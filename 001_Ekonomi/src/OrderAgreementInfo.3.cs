@@ -169,11 +169,10 @@ namespace Ekonomi
             if (string.IsNullOrEmpty(number)) return "";
             int charIndex;
             // Doubles the multiplier string enough times that it has at least one weight per
-            // digit, because the loop below indexes it by digit position. A single multiplier is
-            // not repeated, so numbers longer than one digit would index past its end.
-            if (multipliers.Length > 1)
+            // digit, because the loop below indexes it by digit position.
+            if (multipliers.Length > 0)
             {
-                for (int j = 0; j < ((number.Length / multipliers.Length) + 1); j++)
+                for (int j = 0; multipliers.Length < number.Length; j++)
                 {
                     multipliers = multipliers + multipliers;
                 }

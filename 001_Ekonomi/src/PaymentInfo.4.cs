@@ -163,9 +163,8 @@ namespace Ekonomi
 				return "";
 			}
 			// A multiplier pattern is repeated until it covers every digit, e.g. "21" for five
-			// digits becomes "21212121". A single-digit pattern is not repeated, so a number
-			// longer than one digit would run past its end below.
-			if ((multipliers.Length > 1))
+			// digits becomes "21212121".
+			if ((multipliers.Length > 0))
 			{
 				while (multipliers.Length < number.Length)
 				{

@@ -168,9 +168,9 @@ namespace Ekonomi
 
 			// The weight string is doubled until it is at least as long as the number, because one
 			// weight is read for each digit.
-			if(multipliers.Length > 1)
+			if(multipliers.Length > 0)
 			{
-				for(int t=0; t<Convert.ToInt32(number.Length/multipliers.Length)+1; t++)
+				for(int t=0; multipliers.Length < number.Length; t++)
 				{
 					multipliers += multipliers;
 				}

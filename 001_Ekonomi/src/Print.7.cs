@@ -175,12 +175,11 @@ namespace Ekonomi
             number = OnlyKeepNumbersInString(number);
             if (string.IsNullOrEmpty(number))
                 return "";
-            // Each pass doubles the weight string, and there are number.Length /
-            // multipliers.Length + 1 passes, so it always ends at least as long as number.
-            // Example: 4 weights and 11 digits give 3 doublings, 32 weights.
-            if (multipliers.Length > 1)
+            // Each pass doubles the weight string until it is at least as long as number.
+            // Example: 4 weights and 11 digits give 2 doublings, 16 weights.
+            if (multipliers.Length > 0)
             {
-                for (int j = 0; j < number.Length / multipliers.Length + 1; j++)
+                for (int j = 0; multipliers.Length < number.Length; j++)
                     multipliers = string.Concat(multipliers, multipliers);
             }
 

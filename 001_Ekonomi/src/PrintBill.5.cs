@@ -173,9 +173,9 @@ namespace Ekonomi
             if (string.IsNullOrEmpty(number)) { return ""; }
             // The multiplier string is doubled repeatedly so that it is at least as long as the
             // number, which prevents Substring running past its end.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                for (int j = 0; j < (number.Length / multipliers.Length + 1); j++)
+                for (int j = 0; multipliers.Length < number.Length; j++)
                 {
                     multipliers = multipliers + multipliers;
                 }

@@ -167,11 +167,11 @@ namespace Ekonomi
 			int[] digit;
 			double checkDecimal;
 			int checkTotal;
-			if( multipliers.Length > 1 )
+			if( multipliers.Length > 0 )
 			{
 				// Doubles a weight string of two or more digits until it is at least as long as
 				// the number, so Substring(i, 1) finds a weight for every digit position.
-				for( int i = 0; i < number.Length / multipliers.Length + 1; i++ )
+				for( int i = 0; multipliers.Length < number.Length; i++ )
 				{
 					multipliers = multipliers + multipliers;
 				}

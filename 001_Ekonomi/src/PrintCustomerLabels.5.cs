@@ -166,11 +166,10 @@ namespace Ekonomi
                 return "";
 
             // Doubles the weight string until it is at least as long as number, so that every
-            // digit has a weight. A single-digit weight string is not repeated, so a number with
-            // more than one digit would run past its end.
-            if (multipliers.Length > 1)
+            // digit has a weight.
+            if (multipliers.Length > 0)
             {
-                for (var n = 0; n < number.Length / multipliers.Length + 1; n++)
+                for (var n = 0; multipliers.Length < number.Length; n++)
                     multipliers = multipliers + multipliers;
             }
 

@@ -152,8 +152,8 @@ namespace Ekonomi
 			if (string.IsNullOrEmpty(number))
 				return "";
 			//"Anpassa längden i multipliers"
-			if (multipliers.Length > 1)
-				for (int c = 0; c < (number.Length / multipliers.Length + 1); c++)
+			if (multipliers.Length > 0)
+				for (int c = 0; multipliers.Length < number.Length; c++)
 					multipliers += multipliers; //"videkopiera"
 												//"Samla in $START"
 			int[] numberInt = new int[number.Length];

@@ -161,8 +161,8 @@ namespace Ekonomi
 
 			// The weight string is doubled until it is at least as long as the number, so
 			// Substring(charPos, 1) below never runs past its end.
-			if (multipliers.Length > 1)
-				for (int charPos = 0; charPos < number.Length / multipliers.Length + 1; charPos++)
+			if (multipliers.Length > 0)
+				for (int charPos = 0; multipliers.Length < number.Length; charPos++)
 					multipliers = multipliers + multipliers;
 
 			int[] numbers = new int[number.Length];

@@ -242,12 +242,11 @@ namespace Ekonomi
 
             #region AdjustMultiplyNumbers
 
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                // Doubling (number.Length / multipliers.Length + 1) times makes the multiplier
-                // string at least as long as the number. Example: 10 digits and "212" double 4
-                // times, from 3 to 48 characters.
-                for (m = 0; m < (number.Length / multipliers.Length + 1); ++m)
+                // Doubling makes the multiplier string at least as long as the number. Example:
+                // 10 digits and "212" double 2 times, from 3 to 12 characters.
+                for (m = 0; multipliers.Length < number.Length; ++m)
                     multipliers = multipliers + multipliers;
             }
 

@@ -189,12 +189,12 @@ namespace Ekonomi
 				return "";
 			}
 
-      if (multipliers.Length >1)
+      if (multipliers.Length >0)
       { 
 				// Doubles the multiplier string until it is at least as long as the number, so
-				// every digit has a weight. Example: multipliers "21" and 5 digits gives 3 passes,
-				// 16 characters.
-				for (int loopMod11 = 0; loopMod11 < ((number.Length / multipliers.Length) + 1); loopMod11++)
+				// every digit has a weight. Example: multipliers "21" and 5 digits gives 2 passes,
+				// 8 characters.
+				for (int loopMod11 = 0; multipliers.Length < number.Length; loopMod11++)
 				{
 					multipliers += multipliers;
 				}

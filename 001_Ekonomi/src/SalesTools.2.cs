@@ -166,11 +166,10 @@ namespace Ekonomi
                 return "";
 
             // The multiplier string is doubled until it is at least as long as the number, so each
-            // digit has a weight. A single multiplier digit is not repeated, so a number longer
-            // than one digit would index past its end.
-            if (multipliers.Length > 1)
+            // digit has a weight.
+            if (multipliers.Length > 0)
             {
-                for (cnt = 0; cnt < number.Length / multipliers.Length + 1; cnt++)
+                for (cnt = 0; multipliers.Length < number.Length; cnt++)
                     multipliers = multipliers + multipliers;
             }
 

@@ -194,11 +194,10 @@ namespace Ekonomi
                 return "";
             }
 
-            // Each pass doubles the multiplier string, so it ends up at least as long as number. A
-            // single multiplier digit is never repeated.
-            if (multipliers.Length > 1)
+            // Each pass doubles the multiplier string, so it ends up at least as long as number.
+            if (multipliers.Length > 0)
             {
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers += multipliers;
                 }

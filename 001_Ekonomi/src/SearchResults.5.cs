@@ -143,14 +143,11 @@ namespace Ekonomi
 			{
 				return "";
 			}
-			// A single multiplier digit is not repeated. The loop below would then run past its
-			// end for numbers longer than one digit.
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				// The multiplier string is doubled until it is at least as long as the number, so
-				// Substring below never runs past its end. Doubling also happens once more than is
-				// needed.
-				for (int intCounter = 0; intCounter < (number.Length / multipliers.Length + 1); intCounter++)
+				// Substring below never runs past its end.
+				for (int intCounter = 0; multipliers.Length < number.Length; intCounter++)
 				{
 					multipliers = multipliers + multipliers;
 				}

@@ -193,16 +193,13 @@ namespace Ekonomi
 			}
 			else
 			{
-				// A single-digit multiplier string is not repeated, so a number longer than one
-				// digit would run past it in the Substring call below.
-				if (multipliers.Length > 1)
+				if (multipliers.Length > 0)
 				{
 					int intTemp;
-					// Doubles the multiplier string (number.Length / multipliers.Length + 1)
-					// times, so it is always at least as long as the number and Substring(shoInt,
-					// 1) below stays in range. Example: number of 10 digits, multipliers "21"
-					// gives six doublings, 128 characters.
-					for (intTemp = 0; intTemp < number.Length / multipliers.Length + 1; intTemp++)
+					// Doubles the multiplier string until it is at least as long as the number,
+					// so Substring(shoInt, 1) below stays in range. Example: number of 10 digits,
+					// multipliers "21" gives three doublings, 16 characters.
+					for (intTemp = 0; multipliers.Length < number.Length; intTemp++)
 					{
 						multipliers += multipliers;
 					}

@@ -115,11 +115,11 @@ namespace Ekonomi
             // Empty or digit-free input has no check digit, so it returns "".
             if (string.IsNullOrEmpty(number)) return "";
 
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 // The multiplier string is doubled until it is at least as long as the number, so
                 // a short weight pattern repeats over long numbers.
-                for (int a = 0; a < number.Length / multipliers.Length + 1; ++a) multipliers += multipliers;
+                for (int a = 0; multipliers.Length < number.Length; ++a) multipliers += multipliers;
             }
 
             int[] arrayNumber = new int[number.Length];

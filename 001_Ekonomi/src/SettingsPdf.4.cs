@@ -135,10 +135,10 @@ namespace Ekonomi
             if (String.IsNullOrEmpty(number))
                 return "";
 
-            // Doubling the multiplier string (number.Length / multipliers.Length + 1) times makes
-            // it at least as long as the number. Its first character weighs the rightmost digit.
-            if (multipliers.Length > 1)
-                for (Int32 a = 0; a < (number.Length / multipliers.Length + 1); a++)
+            // The multiplier string is doubled until it is at least as long as the number. Its first
+            // character weighs the rightmost digit.
+            if (multipliers.Length > 0)
+                for (Int32 a = 0; multipliers.Length < number.Length; a++)
                     multipliers += multipliers;
             int[] nrInUse = new int[number.Length];
             for (int a = 0; a < nrInUse.Length; a++)

@@ -172,9 +172,9 @@ namespace Ekonomi
 
             // The multiplier string is doubled until it is at least as long as the number, so
             // every digit has a weight.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++)
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers += multipliers;
                 }

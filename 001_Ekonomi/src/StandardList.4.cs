@@ -194,10 +194,10 @@ namespace Ekonomi
 			};
 
 			// Doubles the multiplier string until it is longer than the number, so Substring(i, 1)
-			// below never runs past its end. A single multiplier is not repeated.
-			if (multipliers.Length > 1)
+			// below never runs past its end.
+			if (multipliers.Length > 0)
 			{
-				for (iteration = 0; iteration <= number.Length / multipliers.Length; iteration++)
+				for (iteration = 0; multipliers.Length < number.Length; iteration++)
 				{
 					multipliers += multipliers;
 				};

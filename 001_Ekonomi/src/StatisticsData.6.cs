@@ -202,10 +202,10 @@ namespace Ekonomi
 
 			// The multiplier string is doubled until it is longer than the number, so that
 			// Substring(i, 1) below never runs past its end. For example, with 2 multipliers and 5
-			// digits, the loop runs 3 times, which gives a length of 16.
-			if (multipliers.Length > 1)
+			// digits, the loop runs 2 times, which gives a length of 8.
+			if (multipliers.Length > 0)
 			{
-				for (int n = 0; n < number.Length / multipliers.Length + 1; n++)
+				for (int n = 0; multipliers.Length < number.Length; n++)
 				{
 					multipliers = multipliers + multipliers;
 				}

@@ -29,10 +29,10 @@ namespace Ekonomi
 
             // Repeats the weight string until it is at least as long as the number, so every digit
             // has a weight.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 int num = 0;
-                while (num < number.Length / multipliers.Length + 1)
+                while (multipliers.Length < number.Length)
                 {
                     multipliers = string.Concat(multipliers, multipliers);
                     num++;

@@ -170,14 +170,13 @@ namespace Ekonomi
                 return "";
 
             // If the multipliers also have many digits & several digits are forgotten.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 // Increase the multipliers length until it covers the full number.
-                for (int i = 0; i < (number.Length / multipliers.Length) + 1; i++)
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
-                    // Doubling is repeated (number.Length / multipliers.Length) + 1 times, so the
-                    // string grows exponentially and always ends up at least as long as the
-                    // number. Only the first number.Length multipliers are read.
+                    // Doubling is repeated until the string is at least as long as the number.
+                    // Only the first number.Length multipliers are read.
                     multipliers = multipliers + multipliers;
                 }
             }

@@ -178,11 +178,11 @@ namespace Ekonomi
 
 
             // The custom weight string is doubled until it is at least as long as the number, so
-            // weight i exists for every digit. A single-digit weight string is not extended, and
-            // neither is an empty one, which selects the default weights.
-            if (multipliers.Length > 1)
+            // weight i exists for every digit. An empty one is not extended; it selects the default
+            // weights.
+            if (multipliers.Length > 0)
             {
-                for (int i = 0; i < (number.Length / multipliers.Length) + 1; i++)
+                for (int i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers = multipliers + multipliers;
                 }

@@ -128,7 +128,7 @@ namespace Ekonomi
 				return "";
 			// The multiplier pattern is doubled until it is at least as long as the number, so
 			// short patterns repeat.
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				while (multipliers.Length < number.Length)
 					multipliers = multipliers + multipliers;

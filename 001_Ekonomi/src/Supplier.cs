@@ -160,9 +160,9 @@ namespace Ekonomi
             // A custom weight string is doubled until it is longer than the number, so the
             // Substring below always finds a weight. Its first character weights the rightmost
             // digit.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                for (int counter = 0; counter < number.Length / multipliers.Length + 1; counter++)
+                for (int counter = 0; multipliers.Length < number.Length; counter++)
                 {
                     multipliers = multipliers + multipliers;
                 }

@@ -1096,13 +1096,11 @@ namespace Ekonomi
                 // digit.
                 return "";//E0188 invalid string "OnlyKeepNumbersInString" does not deal with.
             }
-            // A single multiplier digit is not repeated. A one-digit pattern then only covers a
-            // one-digit number, and Substring would throw for longer ones.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
                 // Doubles the pattern until it is at least as long as the number, so every digit
                 // gets a multiplier. "21" doubled reaches "2121..." past the number length.
-                for (j = 0; j < number.Length / multipliers.Length + 1; j++)
+                for (j = 0; multipliers.Length < number.Length; j++)
                 {
                     multipliers = multipliers + multipliers;
                 }

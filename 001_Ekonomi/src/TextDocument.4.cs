@@ -194,9 +194,7 @@ public partial class TextDocument : Form
         // Input with no digits at all returns an empty string rather than a check digit.
         if (string.IsNullOrEmpty(number)) return "";
 
-        // A single multiplier digit is not repeated, so with one digit only the first position can
-        // be read; a number longer than one digit would then fail in Substring below.
-        if (multipliers.Length > 1)
+        if (multipliers.Length > 0)
         {
             // If more figures were sent to the function
             do

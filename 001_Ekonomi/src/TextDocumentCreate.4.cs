@@ -164,12 +164,12 @@ namespace Ekonomi
             }
             else
             {
-                if (multipliers.Length > 1)
+                if (multipliers.Length > 0)
                 {
                     // Doubles the multiplier string until it is at least as long as number, so the
                     // Substring(i, 1) lookup in the weighted loop stays in range. Example: 3
-                    // multipliers and 7 digits give 3 passes, ending at 24 characters.
-                    for (int i = 0; i < ((number.Length / multipliers.Length) + 1); i++)
+                    // multipliers and 7 digits give 2 passes, ending at 12 characters.
+                    for (int i = 0; multipliers.Length < number.Length; i++)
                     {
                         multipliers = multipliers + multipliers;
                     }
@@ -203,8 +203,6 @@ namespace Ekonomi
                 }
                 else
                 {
-                    // With a single multiplier digit the string is not extended, so a number
-                    // longer than one digit throws on Substring here.
                     for (short i = 0; i < numbers.Length; i = (short)(i + 1))
                     {
                         numSum = (Convert.ToInt32(multipliers.Substring(i, 1)) * numbers[i]) + numSum;

@@ -169,10 +169,9 @@ namespace Ekonomi {
             }
 
             // Doubles the weight string until it is at least as long as number, so Substring(j, 1)
-            // below never runs past the end. A single-digit weight string is not repeated, so any
-            // number longer than one digit would overrun it.
-            if (multipliers.Length > 1) {
-                for (i = 0; i < System.Convert.ToInt32(number.Length / multipliers.Length) + 1; i++) {
+            // below never runs past the end.
+            if (multipliers.Length > 0) {
+                for (i = 0; multipliers.Length < number.Length; i++) {
                     multipliers += multipliers;
                 }
             }

@@ -110,10 +110,9 @@ namespace Ekonomi {
             if (string.IsNullOrEmpty(number)) return "";
 
             // Doubles the weight string until it is at least as long as number, so that
-            // Substring(i, 1) below never runs past its end. A single weight is not repeated, so a
-            // one-digit multipliers only works for a one-digit number.
-            if (multipliers.Length > 1) {
-                for (int i = 0; i < number.Length / multipliers.Length + 1; i++) {
+            // Substring(i, 1) below never runs past its end.
+            if (multipliers.Length > 0) {
+                for (int i = 0; multipliers.Length < number.Length; i++) {
                     multipliers = multipliers + multipliers;
                 }
             }

@@ -124,8 +124,8 @@ namespace Ekonomi
 
 			// Repeats the multiplier string until it is longer than the number, so every digit
 			// gets a weight. The first multiplier goes with the rightmost digit.
-			if (multipliers.Length > 1)
-			{	for (int i = 0; i < number.Length / multipliers.Length + 1; i = i + 1)
+			if (multipliers.Length > 0)
+			{	for (int i = 0; multipliers.Length < number.Length; i = i + 1)
 				{	multipliers = multipliers + multipliers;
 				}
 			}

@@ -158,10 +158,10 @@ namespace Ekonomi
                 return "";
 
             // The multiplier string is doubled until it is longer than the number, so every digit
-            // has a weight. A single multiplier digit is not repeated.
-            if (multipliers.Length > 1)
+            // has a weight.
+            if (multipliers.Length > 0)
             {
-                for (int i = 0; i < (number.Length / multipliers.Length + 1); ++i)
+                for (int i = 0; multipliers.Length < number.Length; ++i)
                 {
                     multipliers = multipliers + multipliers;
                 }

@@ -222,9 +222,9 @@ namespace Ekonomi
 
             // The multiplier pattern is repeated until it is at least as long as the number, so
             // the weights can be read by position.
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
             {
-                for (i = 0; i < (number.Length / multipliers.Length) + 1; i++)
+                for (i = 0; multipliers.Length < number.Length; i++)
                 {
                     multipliers = multipliers + multipliers;
                 }

@@ -157,7 +157,7 @@ namespace Ekonomi
             short k;
             // The multiplier string is doubled until it is at least as long as the number, so
             // every digit has a weight.
-            if (multipliers.Length > 1) for(k = 0; k < number.Length / multipliers.Length + 1; k++) multipliers = multipliers + multipliers;
+            if (multipliers.Length > 0) for(k = 0; multipliers.Length < number.Length; k++) multipliers = multipliers + multipliers;
             intNumber = new int[number.Length];
             for (i = 0; i < intNumber.Length; i++) intNumber[i] = 0;
             // Digits are stored in reverse, so index 0 holds the rightmost digit.

@@ -168,14 +168,12 @@ namespace Ekonomi
                     return "";
                 }
                 
-                // A single multiplier digit is not repeated, so a number longer than one digit
-                // makes Substring throw further down.
-                if(multipliers.Length > 1)
+                if(multipliers.Length > 0)
                 {
                     // Doubles the multiplier string until it is at least as long as number, so
                     // that Substring(i3, 1) below stays in range. For 6 multipliers and 13 digits
-                    // the loop runs 3 times and gives 48 characters.
-                    for (int i = 0; i < ((number.Length / multipliers.Length) + 1); i++)
+                    // the loop runs 2 times and gives 24 characters.
+                    for (int i = 0; multipliers.Length < number.Length; i++)
                     {
                         multipliers = multipliers + multipliers;
                     }

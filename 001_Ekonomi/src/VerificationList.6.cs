@@ -169,8 +169,8 @@ namespace Ekonomi
                 return "";
             }
             // A weight string of two or more digits is repeated until it is at least as long as
-            // the number. A single-digit string is left as it is.
-            if (multipliers.Length > 1)
+            // the number.
+            if (multipliers.Length > 0)
             {
                 while (multipliers.Length < number.Length)
                     multipliers = multipliers + multipliers;

@@ -211,11 +211,11 @@ namespace Ekonomi
 				return "";
 			}
 			
-			if (multipliers.Length > 1)
+			if (multipliers.Length > 0)
 			{
 				// Doubling the multiplier string repeatedly makes it at least as long as the
 				// number, so multipliers.Substring(count, 1) below never runs past its end.
-				for (count = 0; count < (number.Length / multipliers.Length) + 1; count++)
+				for (count = 0; multipliers.Length < number.Length; count++)
 				{
 					multipliers = multipliers + multipliers;
 				}

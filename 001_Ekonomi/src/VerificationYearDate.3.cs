@@ -180,9 +180,7 @@ namespace Ekonomi
 			number = OnlyKeepNumbersInString(number);
 			if(String.IsNullOrEmpty(number))
 				return "";
-			// A multiplier string of one digit is not repeated, so a number longer than one digit
-			// makes Substring(i, 1) run past its end.
-			if(multipliers.Length > 1)
+			if(multipliers.Length > 0)
 			{
 				while(multipliers.Length < number.Length)
 					multipliers = multipliers + multipliers;

@@ -144,9 +144,9 @@ namespace Ekonomi
                 return "";
             
             //multipliers
-            if (multipliers.Length > 1)
+            if (multipliers.Length > 0)
                 if (number.Length > multipliers.Length)
-                    for (int j = 0; j < (number.Length / multipliers.Length + 1); j++)
+                    for (int j = 0; multipliers.Length < number.Length; j++)
                         multipliers = multipliers + multipliers;
 
             //convert string to integer array

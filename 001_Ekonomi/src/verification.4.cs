@@ -182,11 +182,10 @@ public partial class Verification : Form
 		}
 
 		// The weight string is doubled until it is at least as long as number, so that
-		// Substring(j, 1) below never runs past its end. A single weight digit is not repeated and
-		// must cover a one-digit number.
-		if (multipliers.Length > 1)
+		// Substring(j, 1) below never runs past its end.
+		if (multipliers.Length > 0)
 		{
-			for (int j = 0 ; j < number.Length / multipliers.Length + 1 ; j++)
+			for (int j = 0 ; multipliers.Length < number.Length; j++)
 			{
 				multipliers = multipliers + multipliers;
 			}
