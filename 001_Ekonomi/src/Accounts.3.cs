@@ -295,7 +295,6 @@ namespace Ekonomi
 		}
 		/// <summary>
 		/// Returns the digits of the input as a string, optionally clamped to [min, max].
-		/// allowNegative is not read here; only min decides whether '-' is kept.
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
@@ -305,7 +304,7 @@ namespace Ekonomi
 			short counter;
 			string numberString;
 			bool negAllowed;
-			if (min < 0)
+			if (min < 0 || allowNegative)
 			{
 				negAllowed = true;
 			}
@@ -321,8 +320,9 @@ namespace Ekonomi
 			{
 				character = @string.Substring(counter, 1);
 
-				// Keeps digits, plus a leading '-' only when min is negative and '-' is the first
-				// character after trimming. All other characters are dropped, not rejected.
+				// Keeps digits, plus a leading '-' only when allowNegative is set or min is
+				// negative and '-' is the first character after trimming. All other characters
+				// are dropped, not rejected.
 				if (character == "0" || character == "1" || character == "2" | character == "3" || character == "4" || character == "5" || character == "6" || character == "7" || character == "8" || character == "9" ||
 					(character == "-" && negAllowed == positive && counter == 0))
 				{

@@ -237,14 +237,14 @@ namespace Ekonomi
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
 			bool defaultAllowNegative = true;
-			bool negativeAllowed = min < 0L;
+			bool negativeAllowed = min < 0L || allowNegative;
 			@string = @string.Trim();
 			string text = "";
 			for (int index = 0; index < @string.Length; index++)
 			{
 				string character = @string.Substring(index, 1);
 				// A minus sign is kept only as the first character after trimming, and only when
-				// min is negative. The allowNegative argument does not take part here.
+				// allowNegative is set or min is negative.
 				if (string.Equals(character, "0") || string.Equals(character, "1") || string.Equals(character, "2") || string.Equals(character, "3") || string.Equals(character, "4") || string.Equals(character, "5") || string.Equals(character, "6") || string.Equals(character, "7") || string.Equals(character, "8") || string.Equals(character, "9") || (string.Equals(character, "-") && negativeAllowed == defaultAllowNegative && index == 0))
 				{
 					text += character;

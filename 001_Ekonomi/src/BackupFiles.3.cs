@@ -272,10 +272,10 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only the digits, plus a leading '-' when min is negative. allowNegative is not
-		/// read here; the sign follows min. The result is clamped to [min,max] only when max &gt; 0
-		/// or min &lt; 0, otherwise the digit string is returned as it is. Unparsable text such as
-		/// "" or "-" becomes 0 before clamping.
+		/// Keeps only the digits, plus a leading '-' when allowNegative is set or min is negative.
+		/// The result is clamped to [min,max] only when max &gt; 0 or min &lt; 0, otherwise the
+		/// digit string is returned as it is. Unparsable text such as "" or "-" becomes 0 before
+		/// clamping.
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
@@ -283,7 +283,7 @@ namespace Ekonomi
 			string oneChar;
 			string newText = "";
 			bool negativeIsUsed;
-			if (min < 0) { negativeIsUsed = true; } else { negativeIsUsed = false; }
+			if (min < 0 || allowNegative) { negativeIsUsed = true; } else { negativeIsUsed = false; }
 			for (short i = 0; i < @string.Length; i++)
 			{
 				oneChar = @string.Substring(i, 1);

@@ -253,16 +253,16 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading "-" when min is negative, then clamps the result to
-        /// min..max. The range is only enforced when max &gt; 0 or min &lt; 0. Text that cannot be
-        /// converted, including empty text, becomes 0 inside a range. Outside a range it is
-        /// returned as "". The dash is only kept at index 0 after trimming, so "-" placed elsewhere
-        /// is dropped.
+        /// Keeps only digits, plus a leading "-" when allowNegative is set or min is negative, then
+        /// clamps the result to min..max. The range is only enforced when max &gt; 0 or min &lt; 0.
+        /// Text that cannot be converted, including empty text, becomes 0 inside a range. Outside a
+        /// range it is returned as "". The dash is only kept at index 0 after trimming, so "-"
+        /// placed elsewhere is dropped.
         /// </summary>
         string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
             bool negativeAllowed = true;
-            bool minNegative = min < 0;
+            bool minNegative = min < 0 || allowNegative;
 
             @string = @string.Trim();
             string newString = "";

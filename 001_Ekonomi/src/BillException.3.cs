@@ -240,10 +240,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The sign and the clamping depend on min, not on allowNegative: a minus is kept only when
-        /// min is negative and only as the first character after trimming. When max is 0 and min is
-        /// not negative, the digits are returned unparsed, so the result can be empty or have
-        /// leading zeros.
+        /// A minus is kept only when allowNegative is set or min is negative, and only as the
+        /// first character after trimming. When max is 0 and min is not negative, the digits are
+        /// returned unparsed, so the result can be empty or have leading zeros.
         /// </summary>
         private String GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -251,7 +250,7 @@ namespace Ekonomi
             String chr, res;
             long resOut;
             Boolean isNegativeAllowed;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 isNegativeAllowed = true;
             }

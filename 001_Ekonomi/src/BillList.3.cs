@@ -208,9 +208,9 @@ namespace Ekonomi
             short j;
             string loTxt;
             bool blAllowNegativeMinus;
-            // A minus sign is kept only when a negative minimum is allowed, and only as the first
-            // character after trimming.
-            if (min < 0)
+            // A minus sign is kept only when negatives are allowed or the minimum is negative,
+            // and only as the first character after trimming.
+            if (min < 0 || allowNegative)
                 blAllowNegativeMinus = true;
             else
                 blAllowNegativeMinus = false;

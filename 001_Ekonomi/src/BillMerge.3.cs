@@ -355,7 +355,7 @@ namespace Ekonomi
             string c;
 
             bool acceptMinus;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 acceptMinus = true;
             }
@@ -375,8 +375,7 @@ namespace Ekonomi
             {
                 c = @string.Substring(i, 1);
 
-                // A leading minus is kept only when min is negative; the allowNegative flag is not
-                // consulted here.
+                // A leading minus is kept only when allowNegative is set or min is negative.
                 if (c == "0" || c == "1" || c == "2" || c == "3" || c == "4" || c == "5" || c == "6" || c == "7" || c == "8" || c == "9" || (c == "-" && acceptMinus == negativeAllowed && i == 0))
                 { temp = temp + c; }
             }

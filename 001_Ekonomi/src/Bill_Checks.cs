@@ -312,8 +312,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only the digits, plus a leading "-" when min is below zero. allowNegative is
-        /// ignored here; min alone decides whether a minus sign is kept.
+        /// Keeps only the digits, plus a leading "-" when allowNegative is set or min is
+        /// below zero.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -322,7 +322,7 @@ namespace Ekonomi
             string strFinal, strTest;
             short shoReset;
 
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 boolNet = true;
             }

@@ -220,7 +220,7 @@ namespace Ekonomi {
     string GetIntFromString(String @string, bool allowNegative, long max, long min) {
       const bool negativeMin = true;
       bool negative = false;
-      if (min < 0)
+      if (min < 0 || allowNegative)
         negative = true;
       @string = @string.Trim();
       String c;
@@ -232,8 +232,8 @@ namespace Ekonomi {
         {
           c = @string.Substring(i, 1);
           // The && binds tighter than ||, so '-' is kept only as the first character and only when
-          // min is below zero; allowNegative is not used. i counts characters of the trimmed
-          // input, so skipped characters still count, and "x-5" drops its '-'.
+          // min is below zero or allowNegative is set. i counts characters of the trimmed input,
+          // so skipped characters still count, and "x-5" drops its '-'.
           if (c == "0" || c == "1" || c == "2" || c == "3" || c == "4" || c == "5" || c == "6" || c == "7" || c == "8" || c == "9" || c == "-" && negative == negativeMin && i == 0)
             s = s + c;
           i++;

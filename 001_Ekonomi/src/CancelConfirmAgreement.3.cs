@@ -275,10 +275,10 @@ namespace Ekonomi
         }
         
         /// <summary>
-        /// Keeps only the digits, plus a leading '-' when min is negative; allowNegative itself is
-        /// not read here. If a limit is set (max &gt; 0 or min &lt; 0), the result is parsed and
-        /// clamped, and an empty or overflowing string becomes "0". With no limit, the filtered
-        /// string is returned raw and may be empty.
+        /// Keeps only the digits, plus a leading '-' when allowNegative is set or min is negative.
+        /// If a limit is set (max &gt; 0 or min &lt; 0), the result is parsed and clamped, and an
+        /// empty or overflowing string becomes "0". With no limit, the filtered string is returned
+        /// raw and may be empty.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
@@ -286,7 +286,7 @@ namespace Ekonomi
 			string text;
 			long num;
             bool flag;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 flag = true;
             }

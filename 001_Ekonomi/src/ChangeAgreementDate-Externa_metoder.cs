@@ -273,9 +273,9 @@ namespace Ekonomi
             string character;
             string result;
             long workvalue;
-            // A negative min is what allows a leading minus. It is accepted only as the very first
-            // character after trimming.
-            if (min < 0) { negativ = true; } else { negativ = false; }
+            // A negative min, or allowNegative, is what allows a leading minus. It is accepted
+            // only as the very first character after trimming.
+            if (min < 0 || allowNegative) { negativ = true; } else { negativ = false; }
             @string = @string.Trim();
             result = "";
             for (i = 0; i < @string.Length; i++)

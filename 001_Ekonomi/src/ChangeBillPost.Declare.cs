@@ -1000,9 +1000,9 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only digits, plus a leading '-' when min is negative and it is the first character
-		/// after trimming. Clamping to [min, max] happens only when max &gt; 0 or min &lt; 0. Text
-		/// that does not parse clamps as 0.
+		/// Keeps only digits, plus a leading '-' when allowNegative is set or min is negative and
+		/// it is the first character after trimming. Clamping to [min, max] happens only when max
+		/// &gt; 0 or min &lt; 0. Text that does not parse clamps as 0.
 		/// </summary>
 		private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
 		{
@@ -1012,7 +1012,7 @@ namespace Ekonomi
 			short index;
 			string return_string;
 			bool check_allowNeg;
-			if (min >= 0)
+			if (min >= 0 && !allowNegative)
 			{
 				check_allowNeg = false;
 			}

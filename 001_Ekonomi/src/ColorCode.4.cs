@@ -267,10 +267,10 @@ namespace Ekonomi
     }
 
     /// <summary>
-    /// Keeps only the digits, plus a leading '-' when min is negative, then clamps the value to
-    /// [min, max]. allowNegative is not read in this overload. When max &lt;= 0 and min &gt;= 0,
-    /// the filtered string is returned without conversion or clamping. Unparsable text, such as an
-    /// empty string or a lone "-", becomes 0 before clamping.
+    /// Keeps only the digits, plus a leading '-' when allowNegative is set or min is negative,
+    /// then clamps the value to [min, max]. When max &lt;= 0 and min &gt;= 0, the filtered string
+    /// is returned without conversion or clamping. Unparsable text, such as an empty string or a
+    /// lone "-", becomes 0 before clamping.
     /// </summary>
     private string GetIntFromString(string @string, bool allowNegative, long max, long min)
     {
@@ -279,7 +279,7 @@ namespace Ekonomi
       long finalValue;
       short number;
       string result;
-      if (min < 0L)
+      if (min < 0L || allowNegative)
       {
         minimumIsNegative = true;
       }

@@ -256,8 +256,9 @@ namespace Ekonomi
             return GetIntFromString(@string, false, 0);
         }
         /// <summary>
-        /// Keeps only digits, plus a leading '-' when min &lt; 0. The '-' counts only as the first
-        /// character after trimming. Example: "12a3" gives "123", or "100" with max 100.
+        /// Keeps only digits, plus a leading '-' when allowNegative is set or min &lt; 0. The '-'
+        /// counts only as the first character after trimming. Example: "12a3" gives "123", or
+        /// "100" with max 100.
         /// </summary>
         string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -267,7 +268,7 @@ namespace Ekonomi
             short shtCount;
             string strIntString;
             bool bolNotNegativeAllowed;
-            if(min < 0)
+            if(min < 0 || allowNegative)
             {
                 bolNotNegativeAllowed = true;
             }

@@ -179,7 +179,7 @@ public partial class Company : Form
         {
             l = @string.Substring(i, 1);
             if (l == "0" || l == "1" || l == "2" || l == "3" || l == "4" || l == "5" || l == "6" || l == "7" || l == "8" || l == "9" ||
-                (l == "-" && min < 0 && i == 0))
+                (l == "-" && (min < 0 || allowNegative) && i == 0))
                 str = str + l;
         }
         // With max 0 and min 0 the digits are returned uncapped and can be longer than Int64.

@@ -257,9 +257,8 @@ namespace Ekonomi
             short p;
             string adding;
             bool acceptMinus;
-            // A minus sign is accepted only when min is negative. The allowNegative flag itself is
-            // not consulted here.
-            if (min < 0)
+            // A minus sign is accepted only when allowNegative is set or min is negative.
+            if (min < 0 || allowNegative)
             {
                 acceptMinus = first;
             }

@@ -232,7 +232,7 @@ namespace Ekonomi
 		{
 			bool flag = true;
 			bool flag2;
-			if (min < 0L)
+			if (min < 0L || allowNegative)
 			{
 				flag2 = true;
 			}

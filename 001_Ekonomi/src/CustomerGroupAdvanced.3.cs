@@ -263,9 +263,8 @@ namespace Ekonomi
             bool negativeBoolean;
             short sequence;
 
-            // A leading '-' is kept only when min is negative. The allowNegative argument itself
-            // is not read here.
-            if (min < 0)
+            // A leading '-' is kept only when allowNegative is set or min is negative.
+            if (min < 0 || allowNegative)
                 negativeBoolean = true;
             else
                 negativeBoolean = false;

@@ -323,7 +323,7 @@ namespace Ekonomi
             bool haveMin;
 
             // först avgörs om ett negativt minimum är angivet
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 haveMin = true;
             }
@@ -357,8 +357,8 @@ namespace Ekonomi
 
                     case "-":
                         // unsignedInteger is always true, so a '-' is kept only when it is the
-                        // very first character after trimming and min is negative. The
-                        // allowNegative parameter plays no part in this overload.
+                        // very first character after trimming and allowNegative is set
+                        // or min is negative.
                         if (haveMin == unsignedInteger && n == 0)
                         {
                             // om - är första tecknet och negativa tal är tillåtna ska minustecknet läggas till

@@ -263,15 +263,15 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only digits, plus a leading '-' when min is negative and the '-' is the first
-		/// character after trimming. allowNegative is not read here; the sign depends only on min.
+		/// Keeps only digits, plus a leading '-' when allowNegative is set or min is negative and
+		/// the '-' is the first character after trimming.
 		/// The result is clamped only when max &gt; 0 or min &lt; 0. If it cannot be parsed, such
 		/// as an empty string or a lone "-", it becomes 0 before clamping.
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
 			string str;
-			bool flag = min < (long)0;
+			bool flag = min < (long)0 || allowNegative;
 			@string = @string.Trim();
 			string str1 = "";
 			short num = 0;

@@ -292,8 +292,8 @@ namespace Ekonomi
             return GetIntFromString(@string, false, 0);
         }
         /// <summary>
-        /// Keeps digits (and a leading minus if min is negative) and clamps to [min, max] when
-        /// either bound is set.
+        /// Keeps digits (and a leading minus if allowNegative is set or min is negative) and
+        /// clamps to [min, max] when either bound is set.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -305,7 +305,7 @@ namespace Ekonomi
             long value;
             bool allowMinus;
 
-            if (min < 0)
+            if (min < 0 || allowNegative)
             { allowMinus = TRUE; }
             else
             { allowMinus = false; }
@@ -315,8 +315,8 @@ namespace Ekonomi
             for (i = 0; i < @string.Length; i++)
             {
                 ch = @string.Substring(i, 1);
-                // Only digits pass, plus a leading minus when min is negative; allowNegative
-                // itself is not read here.
+                // Only digits pass, plus a leading minus when allowNegative is set or min is
+                // negative.
                 if (ch == "0" || ch == "1" || ch == "2" || ch == "3" || ch == "4" || ch == "5" ||
                 ch == "6" || ch == "7" || ch == "8" || ch == "9" ||
                 (ch == "-" && allowMinus == TRUE && i == 0))

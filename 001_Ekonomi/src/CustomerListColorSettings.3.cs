@@ -305,9 +305,8 @@ namespace Ekonomi
 
             bool negative;
 
-            // A negative minimum is what permits a leading minus sign; the allowNegative parameter
-            // is not read here.
-            if (min < 0) { negative = true; }
+            // allowNegative or a negative minimum permits a leading minus sign.
+            if (min < 0 || allowNegative) { negative = true; }
             else { negative = false; }
 
             strReturn = "";

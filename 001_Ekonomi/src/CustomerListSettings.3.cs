@@ -293,9 +293,9 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only the digits and a leading minus, then clamps to [min, max]. Whether a minus is
-		/// accepted depends on min being negative. Example: " -12a3" with min -100 and max 100
-		/// gives "-123", which is clamped to "-100".
+		/// Keeps only the digits and a leading minus, then clamps to [min, max]. A minus is
+		/// accepted when allowNegative is set or min is negative. Example: " -12a3" with min -100
+		/// and max 100 gives "-123", which is clamped to "-100".
 		/// </summary>
 		private string GetIntFromString(string @string, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool allowNegative, long max, long min)
 		{
@@ -303,7 +303,7 @@ namespace Ekonomi
 		    string intString;
 
 		    short intIndex;
-		    bool boolNegative = min < 0;
+		    bool boolNegative = min < 0 || allowNegative;
 
 			const bool boolTrue = true;
 
@@ -317,7 +317,8 @@ namespace Ekonomi
 				stringChar = @string.Substring(intIndex, 1);
 
 				// Because & binds tighter than |, the minus sign is accepted only at position 0 of
-				// the trimmed text and only when min is negative. Digits are accepted anywhere.
+				// the trimmed text and only when allowNegative is set or min is negative.
+				// Digits are accepted anywhere.
 				if (stringChar == "0" | stringChar == "1" | stringChar == "2" | stringChar == "3" | stringChar == "4" | stringChar == "5" | stringChar == "6" | stringChar == "7" | stringChar == "8" | stringChar == "9" | stringChar == "-" & boolNegative == boolTrue & intIndex == 0)
 				{
 					intString = intString + stringChar;

@@ -249,16 +249,16 @@ namespace Ekonomi
 		return GetIntFromString(@string, false, 0);
 	}
 	/// <summary>
-	/// Keeps only digits, and a leading "-" when min is below zero; the minus is dropped anywhere
-	/// else. When max &gt; 0 or min &lt; 0 the value is clamped into [min, max]. Unparsable text,
-	/// such as "" or a lone "-", becomes 0 before clamping. With max 0 and min 0 the raw digit
-	/// string is returned unclamped and may be empty.
+	/// Keeps only digits, and a leading "-" when allowNegative is set or min is below zero; the
+	/// minus is dropped anywhere else. When max &gt; 0 or min &lt; 0 the value is clamped into
+	/// [min, max]. Unparsable text, such as "" or a lone "-", becomes 0 before clamping. With max
+	/// 0 and min 0 the raw digit string is returned unclamped and may be empty.
 	/// </summary>
 	private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 	{
 
 		bool negative;
-		if (min < 0)
+		if (min < 0 || allowNegative)
 		{
 			 negative = true;
 		}

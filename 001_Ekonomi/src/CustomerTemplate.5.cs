@@ -280,13 +280,13 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a minus sign only when it is the first character and min is
-        /// below 0. allowNegative is not read here; min alone decides. With max = 0 and min = 0 no
-        /// clamping is done and an empty result stays "".
+        /// Keeps only digits, plus a minus sign only when it is the first character and
+        /// allowNegative is set or min is below 0. With max = 0 and min = 0 no clamping is done
+        /// and an empty result stays "".
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
-            bool allowMinus = min < 0;
+            bool allowMinus = min < 0 || allowNegative;
 
             @string = @string.Trim();
             string retval = "";

@@ -191,9 +191,9 @@ namespace Ekonomi
             return GetIntFromString(@string, false, 0);
         }
         /// <summary>
-        /// Keeps only the digits, plus a leading '-' when min is negative. The result is clamped to
-        /// [min, max] only when max &gt; 0 or min &lt; 0. With max 0 and min 0 the digit string is
-        /// returned unclamped, and it may be empty.
+        /// Keeps only the digits, plus a leading '-' when allowNegative is set or min is negative.
+        /// The result is clamped to [min, max] only when max &gt; 0 or min &lt; 0. With max 0 and
+        /// min 0 the digit string is returned unclamped, and it may be empty.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -204,9 +204,9 @@ namespace Ekonomi
             string tempStr;
             bool canBeNeg;
 
-            // A minus sign is kept only at index 0 of the trimmed input, and only when min allows
-            // negatives. allowNegative is not read here, only min.
-            canBeNeg = (min < 0) ? true : false;
+            // A minus sign is kept only at index 0 of the trimmed input, and only when
+            // allowNegative is set or min allows negatives.
+            canBeNeg = (min < 0 || allowNegative) ? true : false;
 
             @string = @string.Trim();
             tempStr = "";

@@ -210,9 +210,9 @@ namespace Ekonomi {
          string @char;
          long sum;
          short index;
-         bool useNegative = (min < 0 ? true : false);
-         // The input must not be null. A minus sign is kept only when min is negative and it is
-         // the first character after trimming; allowNegative is not read here.
+         bool useNegative = (min < 0 || allowNegative ? true : false);
+         // The input must not be null. A minus sign is kept only when allowNegative is set or
+         // min is negative, and it is the first character after trimming.
          @string = @string.Trim();
          stringArray[0] = "";
 

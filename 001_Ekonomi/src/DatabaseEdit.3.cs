@@ -249,7 +249,7 @@ namespace Ekonomi
         {
             bool allow = true;
             bool neg;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 neg = true;
             }

@@ -168,7 +168,7 @@ namespace Ekonomi
 			Int16 intPos;
 			string strInt = "";
 			bool boolNegativeAvalible;
-			if (min < 0) { boolNegativeAvalible = true; } else { boolNegativeAvalible = false; }
+			if (min < 0 || allowNegative) { boolNegativeAvalible = true; } else { boolNegativeAvalible = false; }
 			@string = @string.Trim();
 			intPos = 0;
 			while (intPos < @string.Length)

@@ -295,8 +295,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading minus sign when min is below zero. allowNegative is not
-        /// read here. The minus sign counts only at position 0 after trimming.
+        /// Keeps only digits, plus a leading minus sign when allowNegative is set or min is below
+        /// zero. The minus sign counts only at position 0 after trimming.
         /// </summary>
         string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -305,7 +305,7 @@ namespace Ekonomi
           string onePart, strInt;
           bool negative;
 
-          if (min < 0)
+          if (min < 0 || allowNegative)
           {
             negative = true;
           }

@@ -278,7 +278,7 @@ namespace Ekonomi
             short count;
             string resultString;
             bool boolNegative;
-            if (min < 0)
+            if (min < 0 || allowNegative)
                 boolNegative = true;
             else
                 boolNegative = false;

@@ -240,8 +240,9 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// Keeps digits, plus a leading '-' only when min is below 0. Clamping happens only if max
-		/// &gt; 0 or min &lt; 0. Otherwise the raw digit string is returned, and it may be "".
+		/// Keeps digits, plus a leading '-' only when allowNegative is set or min is below 0.
+		/// Clamping happens only if max &gt; 0 or min &lt; 0. Otherwise the raw digit string is
+		/// returned, and it may be "".
 		/// </summary>
 		private string GetIntFromString (string @string, [MarshalAs (UnmanagedType.U1)] bool allowNegative, long max, long min)
 		
@@ -254,7 +255,7 @@ namespace Ekonomi
 			string integer;
 			bool minusIsNegSign;
         
-			if (min < 0) {
+			if (min < 0 || allowNegative) {
 				minusIsNegSign = YES;
 			} else {
 				minusIsNegSign = false;

@@ -300,9 +300,8 @@ namespace Ekonomi
 
             minus = true;
 
-            // The allowNegative argument is overridden here: a minus sign is allowed exactly when
-            // min is below zero.
-            if (min < 0)
+            // A minus sign is allowed when allowNegative is set or min is below zero.
+            if (min < 0 || allowNegative)
             {
                 allowNegative = minus;
             }

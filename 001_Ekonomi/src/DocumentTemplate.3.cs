@@ -163,13 +163,13 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps the digits, plus a leading '-' when min is negative and it is the first character
-		/// after trimming. For "12a3" it returns "123". Clamping happens only when max &gt; 0 or
-		/// min &lt; 0, and text that cannot be parsed then becomes "0".
+		/// Keeps the digits, plus a leading '-' when allowNegative is set or min is negative and
+		/// it is the first character after trimming. For "12a3" it returns "123". Clamping happens
+		/// only when max &gt; 0 or min &lt; 0, and text that cannot be parsed then becomes "0".
 		/// </summary>
 		string GetIntFromString (string @string, bool allowNegative, long max, long min) {
 			bool thisAllowNegative = true;
-			bool minIsNegative = min < 0;
+			bool minIsNegative = min < 0 || allowNegative;
 			@string = @string.Trim ();
 			string newString = "";
 			string getCharacter1;

@@ -215,7 +215,8 @@ namespace Ekonomi
     private string GetIntFromString(string @string)
     { return GetIntFromString(@string, false, 0); }
     /// <summary>
-    /// Keeps only digits. A '-' is kept only as the first character and only when min &lt; 0.
+    /// Keeps only digits. A '-' is kept only as the first character and only when
+    /// allowNegative is set or min &lt; 0.
     /// Clamping happens only when max &gt; 0 or min &lt; 0. Text that cannot be parsed, including
     /// an empty result, becomes 0 and is then clamped. Example: "12a3" with max 100 gives "100".
     /// </summary>
@@ -223,7 +224,7 @@ namespace Ekonomi
     {
       Boolean checkMin;
       bool showMessage = true;
-      if (min < 0) checkMin = showMessage;
+      if (min < 0 || allowNegative) checkMin = showMessage;
       else checkMin = false;
       string changedChar, changedString = "";
       @string = @string.Trim();

@@ -212,14 +212,14 @@ namespace Ekonomi
             return GetMod11(number, "", "X");
         }
         /// <summary>
-        /// Keeps only digits, plus a leading minus when min is below zero. The minus is kept only
-        /// when it is the first character after trimming. The result is clamped to [min, max] only
-        /// when max &gt; 0 or min &lt; 0. Otherwise the bare digit string is returned, and it may
-        /// be empty. Example: " 12a3 " with max 100 gives "100".
+        /// Keeps only digits, plus a leading minus when allowNegative is set or min is below zero.
+        /// The minus is kept only when it is the first character after trimming. The result is
+        /// clamped to [min, max] only when max &gt; 0 or min &lt; 0. Otherwise the bare digit
+        /// string is returned, and it may be empty. Example: " 12a3 " with max 100 gives "100".
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
-            bool flag = min < 0L;
+            bool flag = min < 0L || allowNegative;
             @string = @string.Trim();
             string text = "";
             for (short n = 0; n < @string.Length; n = (short)((int)n + 1))

@@ -309,9 +309,8 @@ namespace Ekonomi
 			Int64 temp;
 			Int16 i;
 			string strNew;
-			// The allowNegative parameter is never read here. Only a negative min lets a leading
-			// minus through.
-			Boolean allowNeg = min < 0 ? true : false;
+			// Only allowNegative or a negative min lets a leading minus through.
+			Boolean allowNeg = min < 0 || allowNegative ? true : false;
 
 			//Removes all unwanted letter from input-string (value)
 			@string = @string.Trim();

@@ -258,9 +258,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading '-' when min is negative; the allowNegative parameter
-        /// is not consulted here. The '-' counts only at position 0 of the trimmed input. When a
-        /// max or negative min is given, the digits are parsed and clamped into [min, max].
+        /// Keeps only digits, plus a leading '-' when allowNegative is set or min is negative. The
+        /// '-' counts only at position 0 of the trimmed input. When a max or negative min is
+        /// given, the digits are parsed and clamped into [min, max].
         /// Unparsable or empty text becomes 0 before clamping.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
@@ -270,7 +270,7 @@ namespace Ekonomi
             short position;
             string result;
             bool allowMinus;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 allowMinus = true;
             }

@@ -248,10 +248,10 @@ namespace Ekonomi {
 			return GetIntFromString(@string, false, 0);
 		}
 		/// <summary>
-		/// Keeps only digits, plus a leading "-" when min is negative; the sign is kept only if it
-		/// is the first character after trimming. The result is clamped to [min, max] only when max
-		/// &gt; 0 or min &lt; 0. Otherwise the bare digit string is returned, which may be "" or
-		/// too long for a long.
+		/// Keeps only digits, plus a leading "-" when allowNegative is set or min is negative; the
+		/// sign is kept only if it is the first character after trimming. The result is clamped to
+		/// [min, max] only when max &gt; 0 or min &lt; 0. Otherwise the bare digit string is
+		/// returned, which may be "" or too long for a long.
 		/// </summary>
 		private string GetIntFromString(string @string, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool allowNegative, long max, long min) {
 			const bool blnListSorted = true;
@@ -261,7 +261,7 @@ namespace Ekonomi {
 			string strReturns;
 			bool blnAnyMin;
 
-			if (min < 0)
+			if (min < 0 || allowNegative)
 				blnAnyMin = true;
 			else
 				blnAnyMin = false;

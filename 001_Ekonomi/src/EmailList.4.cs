@@ -287,8 +287,8 @@ namespace Ekonomi
             return this.GetIntFromString(@string, false, 0L);
         }
         /// <summary>
-        /// Keeps only digits, plus a leading '-' at position 0 when min is negative, and returns
-        /// them as a string.
+        /// Keeps only digits, plus a leading '-' at position 0 when allowNegative is set or min
+        /// is negative, and returns them as a string.
         /// </summary>
         private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
         {
@@ -301,7 +301,7 @@ namespace Ekonomi
             while ((int)index < @string.Length)
             {
                 string character = @string.Substring((int)index, 1);
-                if (character == "0" || character == "1" || character == "2" || character == "3" || character == "4" || character == "5" || character == "6" || character == "7" || character == "8" || character == "9" || (character == "-" && min < 0L == flag && index == 0))
+                if (character == "0" || character == "1" || character == "2" || character == "3" || character == "4" || character == "5" || character == "6" || character == "7" || character == "8" || character == "9" || (character == "-" && (min < 0L || allowNegative) == flag && index == 0))
                 {
                     text += character;
                 }

@@ -295,9 +295,9 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// Keeps only the digits, plus a leading '-' when min is negative. A '-' is kept only as
-		/// the first character after trimming. Whether a minus is accepted depends on min, not on
-		/// allowNegative. A null string throws.
+		/// Keeps only the digits, plus a leading '-' when allowNegative is set or min is
+		/// negative. A '-' is kept only as the first character after trimming. A null string
+		/// throws.
 		/// </summary>
 		private System.String GetIntFromString(System.String @string, System.Boolean allowNegative, System.Int64 max, System.Int64 min)
 		{
@@ -312,7 +312,7 @@ namespace Ekonomi
 			
 			
 			
-			if (min<0)
+			if (min<0 || allowNegative)
 			{
 				getNegativ = true;
 			}

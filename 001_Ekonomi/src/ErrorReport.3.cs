@@ -188,7 +188,7 @@ namespace Ekonomi {
             short index;
             string numbers;
             bool negativeOK;
-            if(min < 0) {
+            if(min < 0 || allowNegative) {
                 negativeOK = true;
             } else {
                 negativeOK = false;

@@ -284,15 +284,14 @@ namespace Ekonomi
             return GetIntFromString(@string, false, 0);
         }
         /// <summary>
-        /// Keeps only the digits, plus a leading "-" when min is negative, then clamps the value to
-        /// [min, max] whenever a limit is set. With max = 0 and min = 0 the digits are returned
-        /// without being parsed. allowNegative is not read in this overload; only min decides
-        /// whether "-" is kept.
+        /// Keeps only the digits, plus a leading "-" when allowNegative is set or min is negative,
+        /// then clamps the value to [min, max] whenever a limit is set. With max = 0 and min = 0
+        /// the digits are returned without being parsed.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
             bool allowNegative2;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 allowNegative2 = true;
             }
@@ -322,8 +321,7 @@ namespace Ekonomi
                 // finNumber at 0, which is then clamped.
                 try {finNumber = Convert.ToInt64(stringNew);}
                 catch (Exception) {}
-                // With min = 0 and max set, a value is only capped from above; negatives cannot
-                // reach here because "-" was dropped.
+                // With min = 0 and max set, a value is only capped from above.
                 if (finNumber > max)
                 {
                     finNumber = max;

@@ -159,7 +159,7 @@ namespace Ekonomi {
         private String GetIntFromString(String @string, Boolean allowNegative, Int64 max, Int64 min) {
             const Boolean allowNegative2 = true;
             Boolean checkMinimum;
-            if (min < 0) checkMinimum = true;
+            if (min < 0 || allowNegative) checkMinimum = true;
             else checkMinimum = false;
             @string = @string.Trim();
             String returnValue = "";

@@ -281,10 +281,10 @@ namespace Ekonomi
 		
 		/// <summary>
 		/// Keeps only the digits of the text. A minus sign is kept only as the very first character
-		/// and only when min is negative. Clamping to [min, max] happens only when max &gt; 0 or
-		/// min &lt; 0. Then text that does not parse, including empty text or values beyond Int64,
-		/// counts as 0 before clamping. For example, "12a3" gives "123", and with max 100 it gives
-		/// "100".
+		/// and only when allowNegative is set or min is negative. Clamping to [min, max] happens
+		/// only when max &gt; 0 or min &lt; 0. Then text that does not parse, including empty text
+		/// or values beyond Int64, counts as 0 before clamping. For example, "12a3" gives "123",
+		/// and with max 100 it gives "100".
 		/// </summary>
 		private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)]bool allowNegative, long max, long min)
 		{
@@ -296,7 +296,7 @@ namespace Ekonomi
 			strReturnString = "";
 			
 			bool getNegatives;
-			if (min < 0L)
+			if (min < 0L || allowNegative)
 			{
 				getNegatives = true;
 			}

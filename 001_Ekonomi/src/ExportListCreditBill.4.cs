@@ -252,7 +252,7 @@ namespace Ekonomi
             short localShort1;
             string returnString;
             bool localBoolean;
-            if (min < 0)
+            if (min < 0 || allowNegative)
                 localBoolean = (true);
             else
                 localBoolean = (false);
@@ -265,8 +265,8 @@ namespace Ekonomi
                 do
                 {
                     contentString = @string.Substring((int)localShort1, 1);
-                    // A minus sign is kept only as the first character and only when min is
-                    // negative; the allowNegative argument itself is not consulted here.
+                    // A minus sign is kept only as the first character and only when
+                    // allowNegative is set or min is negative.
                     if (contentString == "0" || contentString == "1" || contentString == "2" || contentString == "3" || contentString == "4" || contentString == "5" || contentString == "6" || contentString == "7" || contentString == "8" || contentString == "9" || (contentString == "-" && localBoolean == @true && (localShort1 == 0)))
                         returnString = returnString + contentString;
 

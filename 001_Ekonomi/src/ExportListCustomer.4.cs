@@ -248,9 +248,9 @@ namespace Ekonomi
             short count;
             string result;
             bool allow;
-			// A minus sign is kept only when min is negative, and only as the first character
-			// after trimming.
-			if (min < 0)
+			// A minus sign is kept only when allowNegative is set or min is negative, and
+			// only as the first character after trimming.
+			if (min < 0 || allowNegative)
 			{
 				allow = signAllowed;
 			}

@@ -269,8 +269,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Only digits survive, plus a leading '-' when min is negative. The allowNegative argument
-        /// itself is not read here; only min decides whether a minus sign is kept.
+        /// Only digits survive, plus a leading '-' when allowNegative is set or min is negative.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -279,7 +278,7 @@ namespace Ekonomi
             string strNewString = "";
             string strChar;
             bool allowNeaativeTemp;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 allowNeaativeTemp = true;
             }

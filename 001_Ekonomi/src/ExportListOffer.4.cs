@@ -284,7 +284,7 @@ namespace Ekonomi
         /// <summary>
         /// Keeps only the digits, plus a leading minus sign, and then clamps the value to the range
         /// min..max. A minus sign is kept only when it is the first character after trimming and
-        /// min is below 0.
+        /// allowNegative is set or min is below 0.
         /// </summary>
         private string GetIntFromString( string @string, bool allowNegative, long max, long min )
         {
@@ -293,7 +293,7 @@ namespace Ekonomi
             string @char;
             string returnString = "";
             bool negativeIsUsed;
-            if ( min < 0 )
+            if ( min < 0 || allowNegative )
             {
                 negativeIsUsed = true;
             }

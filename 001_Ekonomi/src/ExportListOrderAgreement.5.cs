@@ -292,15 +292,15 @@ namespace Ekonomi
 
         /// <summary>
         /// Keeps only digits, plus a minus sign when it is the first character after trimming and
-        /// min is negative. allowNegative itself is not read here. Clamping only happens when max
-        /// &gt; 0 or min &lt; 0. Then an unparsable or empty result becomes 0 and the value is
-        /// forced into [min, max]. Otherwise the raw digit string is returned, which may be empty.
+        /// allowNegative is set or min is negative. Clamping only happens when max &gt; 0 or min
+        /// &lt; 0. Then an unparsable or empty result becomes 0 and the value is forced into [min,
+        /// max]. Otherwise the raw digit string is returned, which may be empty.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
             string str;
             long num2;
-            bool flag = (min < 0L) ? true : false;
+            bool flag = (min < 0L || allowNegative) ? true : false;
             @string = @string.Trim();
             string str3 = "";
             short num = 0;

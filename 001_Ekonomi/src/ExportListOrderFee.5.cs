@@ -264,10 +264,9 @@ namespace Ekonomi
         // Ta bort icke-heltalstecken från strängar och ev. förkorta långa tal för att förhindra haveri
         private string GetIntFromString(string pString, Boolean allowNegative, long max, long min)
         {
-            // Whether "-" is kept depends only on min being negative. The allowNegative argument
-            // is not read here.
+            // "-" is kept when allowNegative is set or min is negative.
             bool isNegativeAllowed;
-            if (min < 0)
+            if (min < 0 || allowNegative)
                 isNegativeAllowed = true;
             else
                 isNegativeAllowed = false;

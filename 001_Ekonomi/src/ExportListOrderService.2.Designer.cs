@@ -216,7 +216,7 @@ namespace Ekonomi
 			short z;
 			string s2;
 			bool negativeAlowed;
-			if (min < 0) negativeAlowed = true;
+			if (min < 0 || allowNegative) negativeAlowed = true;
 			else negativeAlowed = false;
 
 			@string = @string.Trim();

@@ -304,11 +304,11 @@ namespace Ekonomi
             long getIntSizeBefore;
             string returnValue;
 
-            // A minus sign is kept only when min is below zero, and only when it is the first
-            // character after trimming. For example, "a-12" gives "12", because the minus sign is
-            // not at position 0.
+            // A minus sign is kept only when allowNegative is set or min is below zero, and only
+            // when it is the first character after trimming. For example, "a-12" gives "12",
+            // because the minus sign is not at position 0.
             bool blnMinZero;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 blnMinZero = true;
             }

@@ -198,7 +198,7 @@ namespace Ekonomi {
         
         private string GetIntFromString(string str, bool allowNegative, long max, long min) {
             bool negativeAllowed;
-            if (min < 0) {
+            if (min < 0 || allowNegative) {
                 negativeAllowed = true;
             } else {
                 negativeAllowed = false;

@@ -276,9 +276,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only the digits, plus a leading "-" when min is negative. Clamping to [min, max]
-        /// happens only when max &gt; 0 or min &lt; 0. Otherwise the filtered string is returned
-        /// without clamping, and it may be empty.
+        /// Keeps only the digits, plus a leading "-" when allowNegative is set or min is
+        /// negative. Clamping to [min, max] happens only when max &gt; 0 or min &lt; 0. Otherwise
+        /// the filtered string is returned without clamping, and it may be empty.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -287,7 +287,7 @@ namespace Ekonomi
             string correctString = "";
             bool checkMinimum;
 
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 checkMinimum = true;
             }

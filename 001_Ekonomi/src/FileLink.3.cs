@@ -283,8 +283,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only the digits of the trimmed input, plus a leading '-' when min is negative. The
-        /// allowNegative argument is not read here; only min decides whether a minus sign is kept.
+        /// Keeps only the digits of the trimmed input, plus a leading '-' when allowNegative is set
+        /// or min is negative.
         /// </summary>
         string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -292,7 +292,7 @@ namespace Ekonomi
             long value;
             string result = "";
             bool negativeAllowed;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 negativeAllowed = true;
             }

@@ -251,9 +251,8 @@ namespace Ekonomi
             long newValue;
 
             bool allowMinus;
-            // The minus sign is allowed only when min is negative; allowNegative itself is never
-            // read in this overload.
-            if (min < 0)
+            // The minus sign is allowed only when allowNegative is set or min is negative.
+            if (min < 0 || allowNegative)
                 allowMinus = true;
             else
                 allowMinus = false;

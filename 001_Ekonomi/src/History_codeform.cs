@@ -304,8 +304,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only the digits, plus a '-' when it is the first character after trimming and min
-        /// is negative. allowNegative has no effect here; the sign depends on min.
+        /// Keeps only the digits, plus a '-' when it is the first character after trimming and
+        /// allowNegative is set or min is negative.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -317,7 +317,7 @@ namespace Ekonomi
             for (i = 0; i < @string.Length; i++)
             {
                 stringChar = @string.Substring(i, 1);
-                if (stringChar == "0" || stringChar == "1" || stringChar == "2" || stringChar == "3" || stringChar == "4" || stringChar == "5" || stringChar == "6" || stringChar == "7" || stringChar == "8" || stringChar == "9" || (stringChar == "-" && min < 0 && i == 0))
+                if (stringChar == "0" || stringChar == "1" || stringChar == "2" || stringChar == "3" || stringChar == "4" || stringChar == "5" || stringChar == "6" || stringChar == "7" || stringChar == "8" || stringChar == "9" || (stringChar == "-" && (min < 0 || allowNegative) && i == 0))
                 {
                     stringChange = stringChange + stringChar;
                 }

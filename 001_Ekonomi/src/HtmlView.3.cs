@@ -314,9 +314,9 @@ namespace Ekonomi
 
         /// <summary>
         /// Keeps only digits, plus a "-" that is the first character of the trimmed text. The sign
-        /// is decided by min, not by allowNegative. A null string throws at Trim. Clamping happens
-        /// only when max &gt; 0 or min &lt; 0, and unparsable text such as "" or "-" then counts as
-        /// 0. Example: "12a3" with max 100 gives "123" and then "100".
+        /// is kept when allowNegative is set or min is negative. A null string throws at Trim.
+        /// Clamping happens only when max &gt; 0 or min &lt; 0, and unparsable text such as "" or
+        /// "-" then counts as 0. Example: "12a3" with max 100 gives "123" and then "100".
         /// </summary>
         private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
         {
@@ -328,7 +328,7 @@ namespace Ekonomi
 
 
             bool bolMin;
-            if (min < 0L) { bolMin = true; } else { bolMin = false; }
+            if (min < 0L || allowNegative) { bolMin = true; } else { bolMin = false; }
 
             short shoInt;
             for (shoInt = 0; shoInt < @string.Length; shoInt++)

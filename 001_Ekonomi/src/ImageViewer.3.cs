@@ -279,10 +279,10 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a minus sign that survives only when min is below zero and the
-        /// minus is the first character after trimming. Clamping happens only when max &gt; 0 or
-        /// min &lt; 0; otherwise the digits are returned as they are and can be "". For example, "
-        /// 1a2-3 " with max 100 keeps "123" and returns "100".
+        /// Keeps only digits, plus a minus sign that survives only when allowNegative is set or
+        /// min is below zero, and the minus is the first character after trimming. Clamping
+        /// happens only when max &gt; 0 or min &lt; 0; otherwise the digits are returned as they
+        /// are and can be "". For example, " 1a2-3 " with max 100 keeps "123" and returns "100".
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -292,7 +292,7 @@ namespace Ekonomi
             short i;
             string strNewString;
             bool boMin;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 boMin = true;
             }

@@ -231,8 +231,8 @@ public partial class ImportFromFile : Form
 
 	private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 	{
-		// Only min decides whether a leading '-' is kept; allowNegative is not read here.
-		bool negativeAllowed = min < 0L;
+		// A leading '-' is kept when allowNegative is set or min is negative.
+		bool negativeAllowed = min < 0L || allowNegative;
 		@string = @string.Trim();
 		string result = "";
 		for (int i = 0; i < @string.Length; i++)

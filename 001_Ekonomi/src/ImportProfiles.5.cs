@@ -314,8 +314,8 @@ namespace Ekonomi
 
 
 		/// <summary>
-		/// Keeps only digits, plus a leading "-" when min &lt; 0. Here allowNegative plays no part:
-		/// min alone decides the sign. For example, " 1 2a3" becomes "123".
+		/// Keeps only digits, plus a leading "-" when allowNegative is set or min &lt; 0. For
+		/// example, " 1 2a3" becomes "123".
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
@@ -327,7 +327,7 @@ namespace Ekonomi
 			short s;
 			string strReturn;
 
-			if (min < 0)
+			if (min < 0 || allowNegative)
 			{
 				canContainNegativeSign = true;
 			}

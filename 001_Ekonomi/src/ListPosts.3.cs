@@ -233,15 +233,15 @@ namespace Ekonomi
 			return GetIntFromString(@string, false, 0);
 		}
 		/// <summary>
-		/// Keeps only the digits, plus a leading '-' when min &lt; 0. The allowNegative flag itself
-		/// is not read here. Clamping to [min, max] happens only when max &gt; 0 or min &lt; 0;
-		/// otherwise the filtered text is returned unparsed.
+		/// Keeps only the digits, plus a leading '-' when allowNegative is set or min &lt; 0.
+		/// Clamping to [min, max] happens only when max &gt; 0 or min &lt; 0; otherwise the
+		/// filtered text is returned unparsed.
 		/// </summary>
 		private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
 		{
 			bool valid = true;
             bool boolMin;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 boolMin = true;
             }

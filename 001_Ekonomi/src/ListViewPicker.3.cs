@@ -247,13 +247,13 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// Keeps only digits, plus a leading "-" when min is negative; allowNegative itself is not
-		/// read here. When max or min limits are set the result is parsed and clamped to them, and
-		/// text that does not parse becomes 0 before clamping.
+		/// Keeps only digits, plus a leading "-" when allowNegative is set or min is negative.
+		/// When max or min limits are set the result is parsed and clamped to them, and text that
+		/// does not parse becomes 0 before clamping.
 		/// </summary>
 		private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
 		{
-			bool negativeAllowed = min < 0L;
+			bool negativeAllowed = min < 0L || allowNegative;
 			@string = @string.Trim();
 			string result = "";
 			for (short index = 0; index < @string.Length; index++)

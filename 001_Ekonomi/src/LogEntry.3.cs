@@ -255,9 +255,8 @@ namespace Ekonomi
             short i;
             bool lessThanZero;
 
-            // Only a negative minimum permits a leading minus sign; the allowNegative argument
-            // itself is not read here.
-            if (min < 0) lessThanZero = true;
+            // Only allowNegative or a negative minimum permits a leading minus sign.
+            if (min < 0 || allowNegative) lessThanZero = true;
             else lessThanZero = false;
 
             @string = @string.Trim();

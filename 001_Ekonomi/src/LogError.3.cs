@@ -257,9 +257,8 @@ namespace Ekonomi
 		{
 			long value;
 
-			// A leading minus is kept only when min is negative, not merely when allowNegative is
-			// set. The three-argument overload passes -max for that reason.
-			bool allowMinus = min < (long)0;
+			// A leading minus is kept when allowNegative is set or min is negative.
+			bool allowMinus = min < (long)0 || allowNegative;
 
 			string result;
 

@@ -264,9 +264,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading '-' when min is negative. The allowNegative argument
-        /// itself is not read here. Clamping runs only when max &gt; 0 or min &lt; 0, so with max 0
-        /// and min 0 the digit string comes back unbounded, and possibly empty.
+        /// Keeps only digits, plus a leading '-' when allowNegative is set or min is negative.
+        /// Clamping runs only when max &gt; 0 or min &lt; 0, so with max 0 and min 0 the digit
+        /// string comes back unbounded, and possibly empty.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -274,7 +274,7 @@ namespace Ekonomi
             string returnString;
 
             bool minIsNegative;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 minIsNegative = true;
             }

@@ -256,16 +256,16 @@ using System.Windows.Forms;
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading '-' when min is negative. A '-' is accepted only as
-        /// the very first character after trimming. The result is clamped only when max &gt; 0 or
-        /// min &lt; 0; otherwise the bare digits come back, possibly empty, and leading zeros are
-        /// kept.
+        /// Keeps only digits, plus a leading '-' when allowNegative is set or min is negative. A
+        /// '-' is accepted only as the very first character after trimming. The result is clamped
+        /// only when max &gt; 0 or min &lt; 0; otherwise the bare digits come back, possibly
+        /// empty, and leading zeros are kept.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
             bool @true = true;
             bool allowZeroAsFirstCharacter;
-            if (min < 0L)
+            if (min < 0L || allowNegative)
             {
                 allowZeroAsFirstCharacter = true;
             }

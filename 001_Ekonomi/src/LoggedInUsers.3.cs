@@ -261,16 +261,16 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only digits, plus a leading '-' when min is negative. If max is positive or min is
-		/// negative, the result is parsed and clamped into [min, max]. Unparsable text becomes 0,
-		/// and then is raised to min when min is positive.
+		/// Keeps only digits, plus a leading '-' when allowNegative is set or min is negative. If
+		/// max is positive or min is negative, the result is parsed and clamped into [min, max].
+		/// Unparsable text becomes 0, and then is raised to min when min is positive.
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
 			const bool Login = true;
 			bool allowMinus;
-			// allowNegative is ignored here; a minus sign is allowed only when min < 0.
-			if (min < 0L)
+			// A minus sign is allowed only when allowNegative is set or min < 0.
+			if (min < 0L || allowNegative)
 			{
 				allowMinus = true;
 			}

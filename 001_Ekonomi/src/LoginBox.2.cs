@@ -374,9 +374,10 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits from the text, plus a leading "-" when min is negative. When max &gt;
-        /// 0 or min &lt; 0, the result is clamped to [min, max]. When max is 0 and min is 0, no
-        /// clamping is done and the digit string is returned as it is, leading zeros included.
+        /// Keeps only digits from the text, plus a leading "-" when allowNegative is set or min is
+        /// negative. When max &gt; 0 or min &lt; 0, the result is clamped to [min, max]. When max
+        /// is 0 and min is 0, no clamping is done and the digit string is returned as it is,
+        /// leading zeros included.
         /// </summary>
         private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
         {
@@ -384,8 +385,9 @@ namespace Ekonomi
             long convertedInt;
             short counter;
             string stringFinal;
-            // A minus sign is accepted only when negative values can survive the clamp.
-            bool minimumZero = min < 0;
+            // A minus sign is accepted only when negatives are allowed or can survive
+            // the clamp.
+            bool minimumZero = min < 0 || allowNegative;
 
             @string = @string.Trim();
             stringFinal = "";

@@ -238,10 +238,9 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only digits, plus a leading "-" when min is negative and it is the first character
-		/// after trimming. Clamping to [min, max] is applied only when max &gt; 0 or min &lt; 0;
-		/// otherwise the raw digit string is returned, possibly "". allowNegative is not read here;
-		/// the sign depends on min alone.
+		/// Keeps only digits, plus a leading "-" when allowNegative is set or min is negative and
+		/// it is the first character after trimming. Clamping to [min, max] is applied only when
+		/// max &gt; 0 or min &lt; 0; otherwise the raw digit string is returned, possibly "".
 		/// </summary>
 		private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
 		{
@@ -250,7 +249,7 @@ namespace Ekonomi
 			long total;
 			short i;
 			bool allowMinus;
-			allowMinus = min < 0;
+			allowMinus = min < 0 || allowNegative;
 			@string = @string.Trim();
 			string workString = "";
 			for (i = 0; i < @string.Length; i = (short)(i + 1))

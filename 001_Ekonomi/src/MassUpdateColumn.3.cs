@@ -279,15 +279,16 @@ public partial class MassUpdateColumn : Form
 	}
 	
 	/// <summary>
-	/// Keeps only digits, plus a leading minus when min is negative; when max or min is set the
-	/// result is clamped to [min, max], and text that does not parse counts as 0.
+	/// Keeps only digits, plus a leading minus when allowNegative is set or min is negative;
+	/// when max or min is set the result is clamped to [min, max], and text that does not parse
+	/// counts as 0.
 	/// </summary>
 	string GetIntFromString(string @string, bool allowNegative, long max, long min)
 	{
 		bool priority = true;
 		
 		// Should a negative value be accepted.
-		bool negativeAccepted = min < 0;
+		bool negativeAccepted = min < 0 || allowNegative;
 		@string = @string.Trim();
 		string sign;
 		

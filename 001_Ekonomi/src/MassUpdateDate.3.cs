@@ -355,9 +355,8 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// Keeps only the digits, plus a leading minus sign when min is below zero. The
-		/// allowNegative argument has no effect here; only min decides about the sign. Clamping
-		/// happens only when max &gt; 0 or min &lt; 0.
+		/// Keeps only the digits, plus a leading minus sign when allowNegative is set or min is
+		/// below zero. Clamping happens only when max &gt; 0 or min &lt; 0.
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
@@ -368,7 +367,7 @@ namespace Ekonomi
 			bool boolTrue = true;
 			
 			
-			if (min < 0)
+			if (min < 0 || allowNegative)
 			{
 				boolHasMinMax = true;
 			}

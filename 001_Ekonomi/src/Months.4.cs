@@ -295,9 +295,8 @@ namespace Ekonomi
 
 			bool b;
 
-			// A leading minus sign is only kept when min is negative. The allowNegative parameter
-			// itself is not read in this overload.
-			if (min < 0L)
+			// A leading minus sign is only kept when allowNegative is set or min is negative.
+			if (min < 0L || allowNegative)
 				b = true;
 			else
 				b = false;

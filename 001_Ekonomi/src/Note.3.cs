@@ -299,7 +299,7 @@ namespace Ekonomi
 			Int16 i;
 			string returnValue;
 			bool hasMinimum;
-			if(min < 0)
+			if(min < 0 || allowNegative)
 			{
 				hasMinimum = true;
 			}
@@ -316,7 +316,7 @@ namespace Ekonomi
 			{
 				character = @string.Substring(i, 1);
 				// A minus sign is kept only as the first character after trimming, and only when
-				// min is negative.
+				// allowNegative is set or min is negative.
 				if (character == "0" || character == "1" || character == "2" || character == "3" || character == "4" || character == "5" || character == "6" || character == "7" || character == "8" || character == "9" || (character == "-" && hasMinimum == true && i == 0))
 				{
 					returnValue = returnValue + character;

@@ -242,10 +242,9 @@ namespace Ekonomi
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
             bool blnPositive;
-            // A leading '-' is accepted only when the lower bound is negative. The allowNegative
-            // flag itself is not read in this overload. The 2- and 3-argument overloads pass max 0
-            // and min 0, so they never keep a minus sign.
-            if (min < 0)
+            // A leading '-' is accepted only when allowNegative is set or the lower bound is
+            // negative.
+            if (min < 0 || allowNegative)
                 blnPositive = true;
             else
                 blnPositive = false;

@@ -342,8 +342,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Keeps the digits of the text and, when max &gt; 0 or min &lt; 0, clamps the value into
-        /// [min, max]. The allowNegative flag is not read here; min decides whether a sign is
-        /// allowed.
+        /// [min, max]. A sign is allowed when allowNegative is set or min is negative.
         /// </summary>
         private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
         {
@@ -355,7 +354,7 @@ namespace Ekonomi
             string str_Integer;
             bool bln_min;
 
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 bln_min = true;
             }

@@ -261,7 +261,7 @@ namespace Ekonomi
             string character;
             bool allowNegativeCounter;
             {
-                if (min < 0) allowNegativeCounter = true;
+                if (min < 0 || allowNegative) allowNegativeCounter = true;
                 else allowNegativeCounter = false;
 
                 if (@string.Length > 0)
@@ -270,8 +270,8 @@ namespace Ekonomi
                     while (x < @string.Length)
                     {
                         character = @string.Substring(x, 1);
-                        // A minus sign is accepted only at index 0 and only when min is negative.
-                        // The allowNegative argument of this overload is not consulted.
+                        // A minus sign is accepted only at index 0 and only when allowNegative is
+                        // set or min is negative.
                         if (character == "0" || character == "1" || character == "2" || character == "3" || character == "4" || character == "5" || character == "6" || character == "7" || character == "8" || character == "9"
                             || (character == "-" && allowNegativeCounter == allow1 && x == 0))
                             newString = newString + character;

@@ -235,14 +235,14 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading minus sign when min is negative; the allowNegative
-        /// argument is not consulted here. When max is positive or min is negative the result is
-        /// clamped to [min, max], and input that does not parse is treated as 0.
+        /// Keeps only digits, plus a leading minus sign when allowNegative is set or min is
+        /// negative. When max is positive or min is negative the result is clamped to [min,
+        /// max], and input that does not parse is treated as 0.
         /// </summary>
         string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
             bool allowNegativeBool = true;
-            if (min < 0)
+            if (min < 0 || allowNegative)
             {
                 allowNegativeBool = true;
             }

@@ -264,14 +264,14 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only digits, and a leading '-' only when min &lt; 0. The minus must be the first
-		/// character after trimming: "ab-12" gives "12".
+		/// Keeps only digits, and a leading '-' only when allowNegative is set or min &lt; 0. The
+		/// minus must be the first character after trimming: "ab-12" gives "12".
 		/// </summary>
 		string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
 			bool active_us_1 = true;
 			var allowedNegative = false;
-			if (min < 0)
+			if (min < 0 || allowNegative)
 			{
 				allowedNegative = true;
 			}

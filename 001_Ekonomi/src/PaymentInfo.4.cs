@@ -255,9 +255,8 @@ namespace Ekonomi
 			long value;
 			string result;
 			bool negativeAllowed;
-			// Whether a minus sign is kept depends only on min being negative; the allowNegative
-			// parameter does not affect it.
-			if ((min < 0L))
+			// A minus sign is kept when allowNegative is set or min is negative.
+			if ((min < 0L || allowNegative))
 			{
 				negativeAllowed = true;
 			}

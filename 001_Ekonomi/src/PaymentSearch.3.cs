@@ -250,7 +250,8 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Keeps only the digits. A minus sign is kept only as the first character after trimming,
-		/// and only when min is negative. Clamping is applied only when max &gt; 0 or min &lt; 0.
+		/// and only when allowNegative is set or min is negative. Clamping is applied only when
+		/// max &gt; 0 or min &lt; 0.
 		/// Text that cannot be parsed then counts as 0. For example, " -1234" with max 1000 and min
 		/// -1000 gives "-1000".
 		/// </summary>
@@ -262,7 +263,7 @@ namespace Ekonomi
 			Int16 t;
 			string result;
 			bool allowNegativeMinimum;
-			if (min < 0) allowNegativeMinimum = true; else allowNegativeMinimum = false;
+			if (min < 0 || allowNegative) allowNegativeMinimum = true; else allowNegativeMinimum = false;
 
 			@string = @string.Trim();
 			result = "";

@@ -247,10 +247,10 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only the digits of the trimmed input, plus a leading minus sign when min is
-        /// negative. Whether a minus is kept depends on min, not on allowNegative. Clamping to
-        /// [min, max] happens only when max &gt; 0 or min &lt; 0. Otherwise the filtered digits are
-        /// returned as they are, and empty input stays "".
+        /// Keeps only the digits of the trimmed input, plus a leading minus sign when allowNegative
+        /// is set or min is negative. Clamping to [min, max] happens only when max &gt; 0 or min
+        /// &lt; 0. Otherwise the filtered digits are returned as they are, and empty input stays
+        /// "".
         /// </summary>
         private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
         {
@@ -258,7 +258,7 @@ namespace Ekonomi
             string charString;
             long newInt;
             bool useMin;
-            if (min < 0L)
+            if (min < 0L || allowNegative)
                 useMin = true;
             else
                 useMin = false;

@@ -235,17 +235,18 @@ namespace Ekonomi
         }
         /// <summary>
         /// Keeps only the digits of the input. A minus sign is kept only as the very first
-        /// character and only when min is negative. Clamping happens only when max is positive or
-        /// min is negative. Text that cannot be parsed, including "" and a lone "-", is then
-        /// treated as 0. For example, "a-12" with min −100 gives "12", because the minus is not at
-        /// index 0. Without limits the digit string is returned unparsed and may be "".
+        /// character and only when allowNegative is set or min is negative. Clamping happens only
+        /// when max is positive or min is negative. Text that cannot be parsed, including "" and a
+        /// lone "-", is then treated as 0. For example, "a-12" with min −100 gives "12", because
+        /// the minus is not at index 0. Without limits the digit string is returned unparsed and
+        /// may be "".
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
             string @char, @return = "";
             long iValue;
             short i;
-            bool checkMin = (min < 0);
+            bool checkMin = (min < 0 || allowNegative);
             @string = @string.Trim();
             for (i = 0; i < @string.Length; i++)
             {

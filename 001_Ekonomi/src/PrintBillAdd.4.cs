@@ -254,7 +254,7 @@ namespace Ekonomi
 		{
 			string acceptedChar, returnString;
 			bool numberLess;
-			if( min < 0 )
+			if( min < 0 || allowNegative )
 			{
 				numberLess = true;
 			}

@@ -237,10 +237,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only the digits, plus a leading '-' when min is negative; allowNegative itself is
-        /// not read here. When a max or a negative min is given, the result is parsed and clamped
-        /// to min..max. Text that cannot be parsed, such as an empty string, becomes 0 and is then
-        /// clamped.
+        /// Keeps only the digits, plus a leading '-' when allowNegative is set or min is negative.
+        /// When a max or a negative min is given, the result is parsed and clamped to min..max.
+        /// Text that cannot be parsed, such as an empty string, becomes 0 and is then clamped.
         /// </summary>
         private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
         {
@@ -248,7 +247,7 @@ namespace Ekonomi
 
             string character;
             bool saveIsNegative;
-            if (min < 0L)
+            if (min < 0L || allowNegative)
                 saveIsNegative = true;
             else
                 saveIsNegative = false;

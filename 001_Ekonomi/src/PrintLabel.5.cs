@@ -219,17 +219,17 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only digits, plus a leading minus when min is negative; the minus counts only when
-		/// it is the first character after trimming. Clamping happens only when max is positive or
-		/// min is negative, and a value that cannot be parsed, such as an empty string or "-", is
-		/// clamped as 0.
+		/// Keeps only digits, plus a leading minus when allowNegative is set or min is negative;
+		/// the minus counts only when it is the first character after trimming. Clamping happens
+		/// only when max is positive or min is negative, and a value that cannot be parsed, such as
+		/// an empty string or "-", is clamped as 0.
 		/// </summary>
 		private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
 		{
 			//"Rensar från: ekonomisk och matematisk symbol (som bokstaven K för tusen)"
 			bool x = true;
 			bool allowNeg;
-			if (min < 0)
+			if (min < 0 || allowNegative)
 				allowNeg = true;
 			else
 				allowNeg = false;

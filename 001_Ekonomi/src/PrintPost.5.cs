@@ -225,14 +225,14 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// A minus sign is kept only when min is below zero and only as the first character after
-		/// trimming; allowNegative does not affect this overload.
+		/// A minus sign is kept only when allowNegative is set or min is below zero, and only as
+		/// the first character after trimming.
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
 			bool _allowNegative = true;
 
-			if (min < 0)
+			if (min < 0 || allowNegative)
 				_allowNegative = true;
 			else
 				_allowNegative = false;

@@ -394,9 +394,9 @@ namespace Ekonomi
 
             bool allowNegativeSign;
 
-            // In this overload the minus sign is admitted by min < 0, not by allowNegative. It is
-            // kept only as the first character after trimming.
-            if (min < 0)
+            // The minus sign is admitted by allowNegative or by min < 0. It is kept only as the
+            // first character after trimming.
+            if (min < 0 || allowNegative)
                 allowNegativeSign = true;
             else
                 allowNegativeSign = false;

@@ -306,9 +306,9 @@ namespace Ekonomi
 			short i;
 			string result;
 			bool booAllowNegative = false;
-			// Whether a minus sign is kept depends on min, not on allowNegative. A minus is kept
+			// A minus sign is kept when allowNegative is set or min is negative. A minus is kept
 			// only as the first character of the trimmed text.
-			if(min < 0)
+			if(min < 0 || allowNegative)
 			{
 				booAllowNegative = booTrue;
 			}

@@ -253,10 +253,8 @@ namespace Ekonomi
             bool blnNegative;
             string strText;
 
-            // Whether a leading minus is kept depends only on min being negative, not on
-            // allowNegative. allowNegative only matters through the overload that sets min to
-            // -max.
-            if (min < 0L)
+            // A leading minus is kept when allowNegative is set or min is negative.
+            if (min < 0L || allowNegative)
                 blnNegative = true;
             else
                 blnNegative = false;

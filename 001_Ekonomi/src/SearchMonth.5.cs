@@ -289,8 +289,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps the digits. A minus sign is kept only when min is negative and it is the first
-        /// character after trimming. Without clamping the result can be "".
+        /// Keeps the digits. A minus sign is kept only when allowNegative is set or min is
+        /// negative, and it is the first character after trimming. Without clamping the result
+        /// can be "".
         /// </summary>
         private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
         {
@@ -300,7 +301,7 @@ namespace Ekonomi
             @string = @string.Trim();
             string stringFinal = "";
             bool allowNegative2;
-            if (min < 0L)
+            if (min < 0L || allowNegative)
             {
                 allowNegative2 = true;
             }

@@ -235,8 +235,8 @@ namespace Ekonomi
 			string strInt32;
 			bool boolAcceptMinus;
 			// A minus sign is accepted only as the first character after trimming, and only when
-			// min is negative.
-			if (min < 0) boolAcceptMinus = true;
+			// allowNegative is set or min is negative.
+			if (min < 0 || allowNegative) boolAcceptMinus = true;
 			else boolAcceptMinus = false;
 			//Trim
 			@string = @string.Trim();

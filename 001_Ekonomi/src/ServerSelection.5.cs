@@ -305,9 +305,9 @@ namespace Ekonomi
 			string strCharacter, strReturn;
 			long lngTemp;
 			short shoTemp;
-			// A minus sign is kept only when min is negative and the sign is the first character
-			// after Trim; allowNegative itself is not read here.
-			bool booMin = min < 0
+			// A minus sign is kept only when allowNegative is set or min is negative, and the
+			// sign is the first character after Trim.
+			bool booMin = (min < 0 || allowNegative)
 				? true
 				: false;
 			@string = @string.Trim();

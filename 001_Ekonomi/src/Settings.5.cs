@@ -171,15 +171,16 @@ namespace Ekonomi
         private string GetIntFromString(string @string) { return GetIntFromString(@string, false, 0L); }
 
         /// <summary>
-        /// Keeps only digits, plus a leading '-' if min is negative, so "a1-2b3" gives "123".
+        /// Keeps only digits, plus a leading '-' if allowNegative is set or min is negative,
+        /// so "a1-2b3" gives "123".
         /// Clamping happens only when max is positive or min is negative. Text that cannot be
         /// parsed then becomes 0 and is clamped like any other number.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
-            // Whether a minus sign is allowed depends on min, not on allowNegative. The overload
+            // A minus sign is allowed when allowNegative is set or min is negative. The overload
             // below passes -max to min when allowNegative is true.
-            bool checkMinus = false; if (min < 0) checkMinus = true;
+            bool checkMinus = false; if (min < 0 || allowNegative) checkMinus = true;
             @string = @string.Trim();
             string character; string temp;
             temp = "";

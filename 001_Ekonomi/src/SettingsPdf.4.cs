@@ -207,15 +207,15 @@ namespace Ekonomi
 
         /// <summary>
         /// Keeps only ASCII digits, plus a minus sign at the first position after trimming, and
-        /// only when min is negative. allowNegative is not read here. Clamping happens only when
-        /// max is positive or min negative. Text that does not parse, including empty or
-        /// overflowing text, then becomes 0 before clamping. With min negative and max 0, any
-        /// positive value becomes 0. Example: "-12b" with max 100 and min -100 gives "-12".
+        /// only when allowNegative is set or min is negative. Clamping happens only when max is
+        /// positive or min negative. Text that does not parse, including empty or overflowing
+        /// text, then becomes 0 before clamping. With min negative and max 0, any positive value
+        /// becomes 0. Example: "-12b" with max 100 and min -100 gives "-12".
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, Int64 max, Int64 min)
         {
             bool minUsed;
-            if (min < 0)
+            if (min < 0 || allowNegative)
                 minUsed = true;
             else
                 minUsed = false;

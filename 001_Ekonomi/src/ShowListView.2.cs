@@ -248,15 +248,15 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only the digits, plus a leading minus when min is negative. The minus counts only
-        /// as the first character after trimming. When a bound is given (max &gt; 0 or min &lt; 0)
-        /// the result is clamped to [min, max]. Text with no digits then parses as 0, so "abc"
-        /// gives "0". Without bounds it gives "".
+        /// Keeps only the digits, plus a leading minus when allowNegative is set or min is
+        /// negative. The minus counts only as the first character after trimming. When a bound is
+        /// given (max &gt; 0 or min &lt; 0) the result is clamped to [min, max]. Text with no
+        /// digits then parses as 0, so "abc" gives "0". Without bounds it gives "".
         /// </summary>
         string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
             const bool activate = true;
-            bool negativeAllowed = min < 0;
+            bool negativeAllowed = min < 0 || allowNegative;
             @string = @string.Trim();
             string strOneChar = "";
             string strReturn = "";

@@ -288,9 +288,9 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only digits, plus a leading "-" when min is negative. Clamping happens only when
-		/// max &gt; 0 or min &lt; 0. In that case a string that cannot be parsed, including an
-		/// empty one, becomes 0 before clamping.
+		/// Keeps only digits, plus a leading "-" when allowNegative is set or min is negative.
+		/// Clamping happens only when max &gt; 0 or min &lt; 0. In that case a string that cannot
+		/// be parsed, including an empty one, becomes 0 before clamping.
 		/// </summary>
 		private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
 		{
@@ -301,9 +301,9 @@ namespace Ekonomi
 			bool notNumber;
 			short i;
 
-			// A minus sign is accepted only as the first trimmed character and only when min is
-			// negative.
-			notNumber = (min < 0);
+			// A minus sign is accepted only as the first trimmed character and only when
+			// allowNegative is set or min is negative.
+			notNumber = (min < 0 || allowNegative);
 
 			@string = @string.Trim();
 			resultString = "";

@@ -321,9 +321,9 @@ namespace Ekonomi
 			string resultString;
 			bool specifyMin;
 
-			// The minus sign is only kept when min is negative. allowNegative is not read in this
-			// overload; the wrapper below turns it into min = -max.
-			if (min < 0)
+			// The minus sign is only kept when allowNegative is set or min is negative; the
+			// wrapper below turns a max into min = -max.
+			if (min < 0 || allowNegative)
 			{
 				specifyMin = true;
 			}

@@ -143,9 +143,9 @@ namespace Ekonomi
         private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
         {
             bool flag = true;
-            // A minus sign is kept only when min is negative, and only as the first character
-            // after trimming. allowNegative itself is not read here.
-            bool allowMinus = min < 0L;
+            // A minus sign is kept only when allowNegative is set or min is negative, and
+            // only as the first character after trimming.
+            bool allowMinus = min < 0L || allowNegative;
             @string = @string.Trim();
             string text = "";
             short num = 0;

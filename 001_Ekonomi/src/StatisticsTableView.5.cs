@@ -259,9 +259,9 @@ namespace Ekonomi
             @string = @string.Trim();
             string r = "";
             bool negativeAllowed;
-            // Whether a minus sign is kept depends on min being negative, not on allowNegative.
-            // The overload that takes a max sets min to -max to enable negatives.
-            if (min < 0)
+            // A minus sign is kept when allowNegative is set or min is negative. The overload
+            // that takes a max sets min to -max to enable negatives.
+            if (min < 0 || allowNegative)
                 negativeAllowed = active;
             else
                 negativeAllowed = false;

@@ -256,9 +256,9 @@ namespace Ekonomi
             return GetIntFromString(@string, false, 0);
         }
         /// <summary>
-        /// Keeps only digits, plus a leading '-' when min &lt; 0. The '-' must be the first
-        /// character after trimming. Clamping happens only when max &gt; 0 or min &lt; 0; otherwise
-        /// the digit string is returned as filtered, and may be empty.
+        /// Keeps only digits, plus a leading '-' when allowNegative is set or min &lt; 0. The '-'
+        /// must be the first character after trimming. Clamping happens only when max &gt; 0 or min
+        /// &lt; 0; otherwise the digit string is returned as filtered, and may be empty.
         /// </summary>
         string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -268,9 +268,8 @@ namespace Ekonomi
             string sChar, tmpString = "";
 
             bool negativeNumbers;
-            // allowNegative itself is not consulted here. Only the sign of min decides whether a
-            // minus sign is kept.
-            if (min < 0)
+            // A minus sign is kept when allowNegative is set or min is negative.
+            if (min < 0 || allowNegative)
             {
                 negativeNumbers = allowNegativeBool;
             }

@@ -206,15 +206,15 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps digits, plus a minus sign only when it is the first character and min is negative.
-		/// When max &gt; 0 or min &lt; 0 the result is parsed and clamped. For "-12a3" with max 100
-		/// and min -100: "-123" is clamped to "-100". Text that does not parse becomes 0 before
-		/// clamping.
+		/// Keeps digits, plus a minus sign only when it is the first character and allowNegative is
+		/// set or min is negative. When max &gt; 0 or min &lt; 0 the result is parsed and clamped.
+		/// For "-12a3" with max 100 and min -100: "-123" is clamped to "-100". Text that does not
+		/// parse becomes 0 before clamping.
 		/// </summary>
 		private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
 		{
 			bool flag1 = true;
-			bool allowMinus = min < 0L;
+			bool allowMinus = min < 0L || allowNegative;
 			@string = @string.Trim();
 			string str2 = "";
 			short index = 0;

@@ -241,11 +241,10 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading minus sign when min is negative. The allowNegative
-        /// argument is not read here; min alone decides. Clamping happens only when max &gt; 0 or
-        /// min &lt; 0. Text that does not parse then becomes 0 before clamping. With max 100 and
-        /// min -100, "-250kr" gives "-100". With max 0 and min 0 the digits come back unclamped,
-        /// possibly as "".
+        /// Keeps only digits, plus a leading minus sign when allowNegative is set or min is
+        /// negative. Clamping happens only when max &gt; 0 or min &lt; 0. Text that does not
+        /// parse then becomes 0 before clamping. With max 100 and min -100, "-250kr" gives
+        /// "-100". With max 0 and min 0 the digits come back unclamped, possibly as "".
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -256,7 +255,7 @@ namespace Ekonomi
             long value;
             short counter;
             bool useNegative;
-            if (min < 0) { useNegative = trueValue; } else { useNegative = false; }
+            if (min < 0 || allowNegative) { useNegative = trueValue; } else { useNegative = false; }
 
             for (counter = 0; counter < @string.Length; counter++)
             {

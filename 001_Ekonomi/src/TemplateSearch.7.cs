@@ -666,9 +666,9 @@ namespace Ekonomi
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)////E0241
         {
             bool VERTRUE = true; string strCheckChar; long longVal;
-            // A minus sign is accepted only when min is negative, whatever allowNegative says. It
-            // must also be the first character after trimming.
-            bool allowEqualNegative; if (min < 0) { allowEqualNegative = VERTRUE; } else { allowEqualNegative = false; }
+            // A minus sign is accepted only when allowNegative is set or min is negative. It must
+            // also be the first character after trimming.
+            bool allowEqualNegative; if (min < 0 || allowNegative) { allowEqualNegative = VERTRUE; } else { allowEqualNegative = false; }
             @string = @string.Trim(); string strNumbers = ""; short i;
             for (i = 0; i < @string.Length; i++)
             {

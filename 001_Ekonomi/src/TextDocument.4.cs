@@ -308,7 +308,7 @@ public partial class TextDocument : Form
         short i;
         string strReply;
         // Detect if min is set to something else than zero
-        bool minNotZero = min < 0;
+        bool minNotZero = min < 0 || allowNegative;
 
         // Remove spaces at the beginning and ending of the text
         strInput = strInput.Trim();

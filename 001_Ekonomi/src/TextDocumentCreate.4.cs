@@ -253,9 +253,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading '-' when min is negative. The allowNegative argument
-        /// is not read here, only min is. Clamping to [min, max] happens only when max &gt; 0 or
-        /// min &lt; 0. Otherwise the raw digit string is returned, and it may be empty.
+        /// Keeps only digits, plus a leading '-' when allowNegative is set or min is negative.
+        /// Clamping to [min, max] happens only when max &gt; 0 or min &lt; 0. Otherwise the raw
+        /// digit string is returned, and it may be empty.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -264,7 +264,7 @@ namespace Ekonomi
             long lngReturn;
             short intChar;
             bool boolAllowNegative;
-            if (min < 0) boolAllowNegative = true; else boolAllowNegative = false;
+            if (min < 0 || allowNegative) boolAllowNegative = true; else boolAllowNegative = false;
             // A null string throws here.
             @string = @string.Trim();
             strReturn = "";

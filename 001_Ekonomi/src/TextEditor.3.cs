@@ -243,14 +243,14 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Keeps only digits, plus a leading '-' when min is negative; the allowNegative argument
-        /// is not read here. Clamping happens only when max &gt; 0 or min &lt; 0, so with max 0 and
-        /// min 0 the raw digit string is returned, possibly empty.
+        /// Keeps only digits, plus a leading '-' when allowNegative is set or min is negative.
+        /// Clamping happens only when max &gt; 0 or min &lt; 0, so with max 0 and min 0 the raw
+        /// digit string is returned, possibly empty.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min) {
             bool includeNegative;
 
-            if (min < 0) {
+            if (min < 0 || allowNegative) {
                 includeNegative = true;
             } else {
                 includeNegative = false;

@@ -170,14 +170,14 @@ namespace Ekonomi {
             return this.GetIntFromString(@string, false, 0);
         }
         /// <summary>
-        /// Keeps only digits, plus a leading '-' when min is below zero. The allowNegative argument
-        /// is not read here; only min decides whether a sign is kept. When max &gt; 0 or min &lt;
-        /// 0, the text is clamped to [min, max], and text that does not parse counts as 0.
+        /// Keeps only digits, plus a leading '-' when allowNegative is set or min is below zero.
+        /// When max &gt; 0 or min &lt; 0, the text is clamped to [min, max], and text that does not
+        /// parse counts as 0.
         /// Otherwise the filtered digits are returned unclamped, possibly as "".
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max, long min) {
             bool negativeIsNegative = true;
-            if (min < 0) negativeIsNegative = true; else negativeIsNegative = false;
+            if (min < 0 || allowNegative) negativeIsNegative = true; else negativeIsNegative = false;
 
             // Trimming comes first so that a '-' after leading spaces still sits at index 0.
             @string = @string.Trim();

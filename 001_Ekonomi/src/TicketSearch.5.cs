@@ -173,9 +173,9 @@ namespace Ekonomi
 		{	return GetIntFromString(@string, false, 0);
 		}
 		/// <summary>
-		/// Keeps only digits, plus a leading '-' when min is below zero. The '-' counts only as the
-		/// first character after trimming. For example, "-12ab" with min -100 and max 100 gives
-		/// "-12".
+		/// Keeps only digits, plus a leading '-' when allowNegative is set or min is below zero.
+		/// The '-' counts only as the first character after trimming. For example, "-12ab" with min
+		/// -100 and max 100 gives "-12".
 		/// </summary>
 		string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{	const bool negativeAllowed = true;
@@ -184,7 +184,7 @@ namespace Ekonomi
 			string letter = "";
 
 			bool negativeUnallowed;
-			if (min < 0) {negativeUnallowed = true;} else {negativeUnallowed = false;}
+			if (min < 0 || allowNegative) {negativeUnallowed = true;} else {negativeUnallowed = false;}
 			for (short charNr = 0; charNr < @string.Length; charNr = (short) (charNr + 1))
 			{	character = @string.Substring(charNr, 1);
 				if (character == "0" || character == "1" || character == "2" || character == "3" || character == "4" || character == "5"

@@ -245,11 +245,10 @@ namespace Ekonomi
            when any of them is stated. */
         private string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
-            // This is only a constant for comparisons. allowNegative is not read here; min alone
-            // decides whether a minus sign may stay.
+            // This is only a constant for comparisons.
             bool blnNegative = true;
 
-            bool blnMinNegative = min < 0;
+            bool blnMinNegative = min < 0 || allowNegative;
 
             string w, str = "";
 
@@ -258,7 +257,8 @@ namespace Ekonomi
             {
                 w = @string.Substring(shoLoop, 1);
                 // A minus sign survives only as the first character after trimming and only when
-                // min is negative. All other non-digits are dropped, so "-12a5" becomes "-125".
+                // allowNegative is set or min is negative. All other non-digits are dropped, so
+                // "-12a5" becomes "-125".
                 if (w == "0" || w == "1" || w == "2" || w == "3" || w == "4" || w == "5" || w == "6" || w == "7" || w == "8" || w == "9" || (w == "-" && blnMinNegative == blnNegative && shoLoop == 0))
                 {
                     str = str + w;

@@ -349,9 +349,9 @@ namespace Ekonomi
             Int16 i;
             bool boolDash;
 
-            // A leading minus sign is kept only when min is below zero, that is, only when the
-            // range allows negative values.
-            if (min < 0)
+            // A leading minus sign is kept only when allowNegative is set or min is below
+            // zero.
+            if (min < 0 || allowNegative)
             {
                 boolDash = boolAllowNegative;
             }

@@ -199,8 +199,9 @@ namespace Ekonomi
             return GetIntFromString(@string, false, 0);
         }
         /// <summary>
-        /// Keeps only the digits, plus a leading minus when min is negative. It clamps to max and
-        /// min only when max &gt; 0 or min &lt; 0. Example: "abc250" with max 100 gives "100".
+        /// Keeps only the digits, plus a leading minus when allowNegative is set or min is
+        /// negative. It clamps to max and min only when max &gt; 0 or min &lt; 0. Example:
+        /// "abc250" with max 100 gives "100".
         /// </summary>
         string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
@@ -208,7 +209,7 @@ namespace Ekonomi
             string chr;
             short k;
             string retString;
-            if (min < 0) submin = true; else submin = false;
+            if (min < 0 || allowNegative) submin = true; else submin = false;
             @string = @string.Trim();
             retString = "";
             for (k = 0; k < @string.Length; k++)

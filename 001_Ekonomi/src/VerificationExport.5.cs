@@ -263,10 +263,10 @@ namespace Ekonomi
             }
 
             /// <summary>
-            /// Keeps only the digits, plus a leading '-' when min is negative, and clamps the
-            /// result to [min, max]. Clamping happens only when max &gt; 0 or min &lt; 0. With both
-            /// at zero, the digit string is returned as it is and may be empty. allowNegative is
-            /// not read here; only min decides whether a minus sign is kept.
+            /// Keeps only the digits, plus a leading '-' when allowNegative is set or min is
+            /// negative, and clamps the result to [min, max]. Clamping happens only when max &gt; 0
+            /// or min &lt; 0. With both at zero, the digit string is returned as it is and may be
+            /// empty.
             /// </summary>
             private string GetIntFromString(string @string, bool allowNegative, Int64 max, Int64 min)
             {
@@ -276,7 +276,7 @@ namespace Ekonomi
                 bool negIf0 = false;
                 Int64 number;
 
-                if (min < 0)
+                if (min < 0 || allowNegative)
                 {
                     negIf0 = true;
                 }

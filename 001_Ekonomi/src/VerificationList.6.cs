@@ -235,13 +235,14 @@ namespace Ekonomi
             return GetMod11(number, "", "X");
         }
         /// <summary>
-        /// Keeps digits, plus a leading '-' only when min is negative and the '-' is the first
-        /// character after trimming. A '-' anywhere else is dropped, so "5-3" becomes "53".
+        /// Keeps digits, plus a leading '-' only when allowNegative is set or min is negative,
+        /// and the '-' is the first character after trimming. A '-' anywhere else is dropped,
+        /// so "5-3" becomes "53".
         /// </summary>
         private string GetIntFromString(string stringIn, bool allowNegative, long max, long min)
         {
             bool allowMinus = true;
-            if (min < 0L)
+            if (min < 0L || allowNegative)
             {
                 allowMinus = true;
             }

@@ -310,14 +310,14 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// Keeps digits only, plus a leading "-" when min is negative. Clamping happens only when
-		/// max &gt; 0 or min &lt; 0, so with max 0 and min 0 the raw digit string, possibly empty,
-		/// is returned.
+		/// Keeps digits only, plus a leading "-" when allowNegative is set or min is negative.
+		/// Clamping happens only when max &gt; 0 or min &lt; 0, so with max 0 and min 0 the raw
+		/// digit string, possibly empty, is returned.
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
 			bool minusAllowed;
-			if (min < 0L)
+			if (min < 0L || allowNegative)
 			{
 				minusAllowed = true;
 			}

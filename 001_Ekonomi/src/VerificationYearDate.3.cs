@@ -249,8 +249,9 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Keeps only the digits, plus a leading minus when min is negative and the minus is the
-		/// first character after trimming. Clamping runs only when max &gt; 0 or min &lt; 0.
+		/// Keeps only the digits, plus a leading minus when allowNegative is set or min is
+		/// negative, and the minus is the first character after trimming. Clamping runs only
+		/// when max &gt; 0 or min &lt; 0.
 		/// Otherwise the digit string comes back as is, and may be empty. When clamping runs,
 		/// unparsable or empty input becomes 0 and is then held in [min, max].
 		/// </summary>
@@ -260,7 +261,7 @@ namespace Ekonomi
 
 			string pString = "";
 			bool AllowMinus = false;
-			if(min < 0)
+			if(min < 0 || allowNegative)
 			{
 				AllowMinus = true;
 			}

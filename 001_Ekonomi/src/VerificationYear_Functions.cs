@@ -208,9 +208,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Keeps only digits and, when min is negative, a minus sign in the first position after
-        /// trimming. With both max ≤ 0 and min ≥ 0 the digits are returned unclamped, even an empty
-        /// string.
+        /// Keeps only digits and, when allowNegative is set or min is negative, a minus sign in the
+        /// first position after trimming. With both max ≤ 0 and min ≥ 0 the digits are returned
+        /// unclamped, even an empty string.
         /// </summary>
         private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max, long min)
         {
@@ -218,7 +218,7 @@ namespace Ekonomi
             short i;
             bool tempAllowThisNegative;
 
-            if (min < 0)
+            if (min < 0 || allowNegative)
                 tempAllowThisNegative = true;
             else
                 tempAllowThisNegative = false;

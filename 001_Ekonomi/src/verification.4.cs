@@ -264,17 +264,16 @@ public partial class Verification : Form
 	}
 
 	/// <summary>
-	/// Keeps the digits of the text, plus a leading minus sign only when min is below 0. When max
-	/// &gt; 0 or min &lt; 0, the digits are parsed and clamped to [min, max]. Text that does not
-	/// parse as a long becomes 0 before clamping. The allowNegative argument is not read in this
-	/// overload.
+	/// Keeps the digits of the text, plus a leading minus sign only when allowNegative is set or
+	/// min is below 0. When max &gt; 0 or min &lt; 0, the digits are parsed and clamped to [min,
+	/// max]. Text that does not parse as a long becomes 0 before clamping.
 	/// </summary>
 	private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 	{
 		const bool TRUE_VALUE = true;
 
 		bool checkNegative;
-		if (min < 0)
+		if (min < 0 || allowNegative)
 		{
 			checkNegative = true;
 		}
