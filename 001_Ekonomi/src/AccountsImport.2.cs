@@ -71,7 +71,7 @@ namespace Ekonomi
 				intWidth = intMaxWidth - 6;
 				if (intWidth < form.MinimumSize.Width)
 					intWidth = form.MinimumSize.Width;
-				Size = new System.Drawing.Size(new System.Drawing.Point(intWidth, form.Height));
+				form.Size = new System.Drawing.Size(new System.Drawing.Point(intWidth, form.Height));
 			}
 
 			if (form.Height > intMaxHeight)
@@ -79,7 +79,7 @@ namespace Ekonomi
 				intHeight = intMaxHeight - 6;
 				if (intHeight < form.MinimumSize.Height)
 					intHeight = form.MinimumSize.Height;
-				Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, intHeight));
+				form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, intHeight));
 			}
 
 			if (autoScaleRatioX > 1 || autoScaleRatioY > 1)

@@ -92,7 +92,7 @@ namespace Ekonomi
 					{
 						newWidth = form.MinimumSize.Width;
 					}
-					Size = new Size(new Point(newWidth, form.Height));
+					form.Size = new Size(new Point(newWidth, form.Height));
 				}
 				if (form.Height > primaryHeight)
 				{
@@ -101,7 +101,7 @@ namespace Ekonomi
 					{
 						newHeight = form.MinimumSize.Height;
 					}
-					Size = new Size(new Point(form.Width, newHeight));
+					form.Size = new Size(new Point(form.Width, newHeight));
 				}
 				if (this.autoScaleRatioX > 1.0 || this.autoScaleRatioY > 1.0)
 				{

@@ -88,9 +88,7 @@ namespace Ekonomi
                 {
                     num5 = form.MinimumSize.Width;
                 }
-                // Sets this form's Size, not the Size of the form passed in. Both are the same
-                // only when form is this.
-                Size = new Size(new Point(num5, form.Height));
+                form.Size = new Size(new Point(num5, form.Height));
             }
             if (form.Height > num)
             {
@@ -99,7 +97,7 @@ namespace Ekonomi
                 {
                     num6 = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width, num6));
+                form.Size = new Size(new Point(form.Width, num6));
             }
             // Scales up only forms that can resize. The factor blends the auto-scale ratio by
             // ratioX/ratioY. Example: autoScaleRatioX 1.5 with ratioX 0.25 gives 1.125.

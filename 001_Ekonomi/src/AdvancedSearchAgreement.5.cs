@@ -91,9 +91,7 @@ namespace Ekonomi
 				{
 					width = form.MinimumSize.Width;
 				}
-				// This resizes the current window (this.Size), not form, so it matters only when
-				// form is this window.
-				Size = new Size(width, form.Height);
+				form.Size = new Size(width, form.Height);
 			}
 			if (form.Height > maxHeight)
 			{
@@ -102,7 +100,7 @@ namespace Ekonomi
 				{
 					height = form.MinimumSize.Height;
 				}
-				Size = new Size(form.Width, height);
+				form.Size = new Size(form.Width, height);
 			}
 			if (autoScaleRatioX > 1.0 || autoScaleRatioY > 1.0)
 			{

@@ -110,9 +110,7 @@ namespace Ekonomi
 				{
 					newWidth = form.MinimumSize.Width;
 				}
-				// This sets Size on this window, not on the form passed in, so the checks below
-				// still read the old form.Height and form.Width.
-				Size = new Size(new Point(newWidth, form.Height));
+				form.Size = new Size(new Point(newWidth, form.Height));
 			}
 			if (form.Height > heightOfPrimaryScreen)
 			{
@@ -121,7 +119,7 @@ namespace Ekonomi
 				{
 					newHeight = form.MinimumSize.Height;
 				}
-				Size = new Size(new Point(form.Width, newHeight));
+				form.Size = new Size(new Point(form.Width, newHeight));
 			}
 			// Raises MinimumSize only when auto-scaling enlarged the UI. ratioX and ratioY decide
 			// how much of that growth is applied. Example: autoScaleRatioX 1.5 and ratioX 0.25

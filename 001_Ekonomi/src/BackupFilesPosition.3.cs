@@ -89,10 +89,9 @@ namespace Ekonomi
 
                 tmpWidth = screenWidth - 6;
                 if (tmpWidth < form.MinimumSize.Width) tmpWidth = form.MinimumSize.Width;
-                // This assigns this form's own Size, not the passed form's, although the checks
-                // use the passed form. It leaves a 3-pixel margin on each side, but never goes
-                // below the form's MinimumSize.
-                Size = new Size(new Point(tmpWidth, form.Height));
+                // It leaves a 3-pixel margin on each side, but never goes below the form's
+                // MinimumSize.
+                form.Size = new Size(new Point(tmpWidth, form.Height));
             }
 
             if (form.Height > screenHeight)
@@ -101,7 +100,7 @@ namespace Ekonomi
 
                 tmpHeight = screenHeight - 6;
                 if (tmpHeight < form.MinimumSize.Height) tmpHeight = form.MinimumSize.Height;
-                Size = new Size(new Point(form.Width, tmpHeight));
+                form.Size = new Size(new Point(form.Width, tmpHeight));
             }
 
             // Scaling only happens when the display is scaled up. ratioX and ratioY set how much

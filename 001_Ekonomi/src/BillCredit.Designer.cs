@@ -109,7 +109,7 @@ namespace Ekonomi
                     newWidth = form.MinimumSize.Width;
                 }
 
-                Size = new Size(new Point(newWidth, form.Height));
+                form.Size = new Size(new Point(newWidth, form.Height));
             }
 
             if (form.Height > primaryHeight)
@@ -121,7 +121,7 @@ namespace Ekonomi
                     newHeight = form.MinimumSize.Height;
                 }
 
-                Size = new Size(new Point(form.Width, newHeight));
+                form.Size = new Size(new Point(form.Width, newHeight));
             }
 
             if (((autoScaleRatioX > 1.0 || autoScaleRatioY > 1.0))

@@ -98,7 +98,7 @@ namespace Ekonomi
                 {
                     x = form.MinimumSize.Width;
                 }
-                this.Size = new Size(x, form.Height);
+                form.Size = new Size(x, form.Height);
             }
             if (form.Height > height)
             {
@@ -107,7 +107,7 @@ namespace Ekonomi
                 {
                     y = form.MinimumSize.Height;
                 }
-                this.Size = new Size(form.Width, y);
+                form.Size = new Size(form.Width, y);
             }
             // Only part of the extra scale is applied. With autoScaleRatioX 1.5 and ratioX 0.25
             // the factor is (1.5 - 1) * 0.25 + 1 = 1.125, so a minimum width of 800 becomes 900.

@@ -71,15 +71,14 @@ namespace Ekonomi
                 i = wwWidth - 6;
                 if (i < form.MinimumSize.Width)
                     i = form.MinimumSize.Width;
-                // This sets the size of this window, not of the form passed in.
-                Size = new System.Drawing.Size(new System.Drawing.Point(i, form.Height));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(i, form.Height));
             }
             if (form.Height > screenX)
             {
                 i = screenX - 6;
                 if (i < form.MinimumSize.Height)
                     i = form.MinimumSize.Height;
-                Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, i));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, i));
             }
 
             // Minimum sizes grow only on displays scaled above 100%. Only part of the extra

@@ -145,7 +145,7 @@ namespace Ekonomi
                     Size minimumSize2 = form.MinimumSize;
                     num7 = minimumSize2.Width;
                 }
-                this.Size = new Size(new Point(num7, form.Height));
+                form.Size = new Size(new Point(num7, form.Height));
             }
             if (form.Height > num2)
             {
@@ -156,7 +156,7 @@ namespace Ekonomi
                     Size minimumSize4 = form.MinimumSize;
                     num8 = minimumSize4.Height;
                 }
-                this.Size = new Size(new Point(form.Width, num8));
+                form.Size = new Size(new Point(form.Width, num8));
             }
             // Minimum sizes grow only when the auto-scale ratio is above 1. A form whose minimum
             // and maximum are equal in both directions is left alone.

@@ -114,8 +114,7 @@ namespace Ekonomi
                 form.Location = new Point (form.Location.X, 3);
             }
 
-            // These two blocks set Size on this window, not on the form that was passed in. The
-            // new size is never smaller than the form's MinimumSize.
+            // The new size is never smaller than the form's MinimumSize.
             if (form.Width > intWorkAreaWidth)
             {
                 intTest = intWorkAreaWidth - 6;
@@ -125,7 +124,7 @@ namespace Ekonomi
                     intTest = form.MinimumSize.Width;
                 }
 
-                Size = new Size (intTest, form.Height);
+                form.Size = new Size (intTest, form.Height);
             }
 
             if (form.Height > intWorkAreaHeight)
@@ -137,7 +136,7 @@ namespace Ekonomi
                     intTest = form.MinimumSize.Height;
                 }
 
-                Size = new Size (form.Width, intTest);
+                form.Size = new Size (form.Width, intTest);
             }
 
             // Only runs when the display is scaled up and the form can be resized in at least one

@@ -93,8 +93,7 @@ namespace Ekonomi
                 form.Location = new Point(form.Location.X, 3);
 			}
 
-			// These resize this form (Size), not the form argument, to the usable area minus 6 px,
-			// never below form's minimum size.
+			// These resize the form to the usable area minus 6 px, never below its minimum size.
 			if (form.Width > num)
 			{
                 num = num - 6;
@@ -104,7 +103,7 @@ namespace Ekonomi
                     num3 = form.MinimumSize.Width;
 					num = num3;
 				}
-                Size = new Size(num, form.Height);
+                form.Size = new Size(num, form.Height);
 			}
 			if (form.Height > i)
 			{
@@ -115,7 +114,7 @@ namespace Ekonomi
                     num3 = form.MinimumSize.Height;
 					i = num3;
 				}
-                Size = new Size(form.Width, i);
+                form.Size = new Size(form.Width, i);
 			}
 			// Only resizable forms are affected, and only when the display scale is above 1. Only
 			// a fraction of the extra scale is applied: for example, autoScaleRatioX 1.5 with

@@ -101,13 +101,13 @@ namespace Ekonomi
             {
                 tempValue = totalWidth - 6;
                 if (tempValue < form.MinimumSize.Width) { tempValue = form.MinimumSize.Width; }
-                this.Size = new Size(tempValue, form.Height);
+                form.Size = new Size(tempValue, form.Height);
             }
             if (form.Height > totalHeight)
             {
                 tempValue = totalHeight - 6;
                 if (tempValue < form.MinimumSize.Height) { tempValue = form.MinimumSize.Height; }
-                this.Size = new Size(form.Width, tempValue);
+                form.Size = new Size(form.Width, tempValue);
             }
 
             //							******************************************

@@ -138,7 +138,7 @@ namespace Ekonomi
                     reduceInt = form.MinimumSize.Width;
                 }
 
-                Size = new Size(reduceInt, form.Height);
+                form.Size = new Size(reduceInt, form.Height);
             }
 
             if (form.Height > workingAreaHeight)
@@ -150,7 +150,7 @@ namespace Ekonomi
                     reduceInt = form.MinimumSize.Height;
                 }
 
-                Size = new Size(form.Width, reduceInt);
+                form.Size = new Size(form.Width, reduceInt);
             }
 
             // Scales MinimumSize up on high-DPI screens, only for resizable dimensions. Only the

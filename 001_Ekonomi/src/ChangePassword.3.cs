@@ -110,7 +110,7 @@ namespace Ekonomi
                     x = form.MinimumSize.Width;
                 }
 
-                this.Size = new System.Drawing.Size(new System.Drawing.Point(x, form.Height));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(x, form.Height));
             }
             if (form.Height > totalHeight)
             {
@@ -120,7 +120,7 @@ namespace Ekonomi
                 {
                     y = form.MinimumSize.Height;
                 }
-                this.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, y));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, y));
             }
             // Only a scale ratio above 1 grows the minimum size, and only for a resizable window,
             // where minimum and maximum differ.

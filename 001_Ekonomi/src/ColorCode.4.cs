@@ -91,8 +91,8 @@ namespace Ekonomi
       {
         form.Location = new System.Drawing.Point(form.Location.X, 3);
       }
-      // This resize is applied to this form, not to the form passed in. The size is the working
-      // area minus a 3-pixel margin on each side, and never below the MinimumSize.
+      // The size is the working area minus a 3-pixel margin on each side, and never below the
+      // MinimumSize.
       if (form.Width > maxWidth)
       {
         int width = maxWidth - 6;
@@ -100,7 +100,7 @@ namespace Ekonomi
         {
           width = form.MinimumSize.Width;
         }
-        Size = new System.Drawing.Size(width, form.Height);
+        form.Size = new System.Drawing.Size(width, form.Height);
       }
       if (form.Height > maxHeight)
       {
@@ -109,7 +109,7 @@ namespace Ekonomi
         {
           height = form.MinimumSize.Height;
         }
-        Size = new System.Drawing.Size(form.Width, height);
+        form.Size = new System.Drawing.Size(form.Width, height);
       }
       // autoScaleRatioX and autoScaleRatioY are class fields. Scaling only happens when either one
       // is above 1.

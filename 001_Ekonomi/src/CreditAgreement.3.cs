@@ -86,16 +86,15 @@ namespace Ekonomi {
                 if (newWidth < form.MinimumSize.Width) {
                     newWidth = form.MinimumSize.Width;
                 }
-                // This sets the size of this window, not the passed form, and only the form's
-                // MinimumSize limits the new width.
-                Size = new System.Drawing.Size(new System.Drawing.Point(newWidth, form.Height));
+                // Only the form's MinimumSize limits the new width.
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(newWidth, form.Height));
             }
             if (form.Height > screenHeight) {
                 int newHeight = screenHeight - 6;
                 if (newHeight < form.MinimumSize.Height) {
                     newHeight = form.MinimumSize.Height;
                 }
-                Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, newHeight));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, newHeight));
             }
 
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1) {

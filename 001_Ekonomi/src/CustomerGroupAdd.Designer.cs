@@ -100,7 +100,7 @@ namespace Ekonomi
 				{
 					num2 = form.MinimumSize.Width;
 				}
-				Size = new Size(new Point(num2, form.Height));
+				form.Size = new Size(new Point(num2, form.Height));
 			}
 			if (form.Height > num)
 			{
@@ -109,7 +109,7 @@ namespace Ekonomi
 				{
 					num2 = form.MinimumSize.Height;
 				}
-				Size = new Size(new Point(form.Width, num2));
+				form.Size = new Size(new Point(form.Width, num2));
 			}
 			if (this.autoScaleRatioX > 1.0 || this.autoScaleRatioY > 1.0)
 			{

@@ -83,14 +83,14 @@ namespace Ekonomi
                 int width = screenWidth - 6;
                 if (width < form.MinimumSize.Width)
                     width = form.MinimumSize.Width;
-                Size = new Size(new Point(width, form.Height));
+                form.Size = new Size(new Point(width, form.Height));
             }
             if (form.Height > screenHeight)
             {
                 int height = screenHeight - 6;
                 if (height < form.MinimumSize.Height)
                     height = form.MinimumSize.Height;
-                Size = new Size(new Point(form.Width, height));
+                form.Size = new Size(new Point(form.Width, height));
             }
 
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1)

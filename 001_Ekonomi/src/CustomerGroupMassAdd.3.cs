@@ -106,9 +106,7 @@ namespace Ekonomi
                 {
                     newProgramWidth = form.MinimumSize.Width;
                 }
-                // This sets the size of the form running this method, not the form parameter. The
-                // two differ unless the caller passes this.
-                Size = new Size(newProgramWidth, form.Height);
+                form.Size = new Size(newProgramWidth, form.Height);
             }
             if (form.Height > desktopHigh)
             {
@@ -118,7 +116,7 @@ namespace Ekonomi
                 {
                     newProgramHeight = form.MinimumSize.Height;
                 }
-                Size = new Size(form.Width, newProgramHeight);
+                form.Size = new Size(form.Width, newProgramHeight);
             }
 
             // öka minimistorlek om upplösningen ökar

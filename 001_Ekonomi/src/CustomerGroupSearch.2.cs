@@ -91,7 +91,7 @@ namespace Ekonomi
 				{
 					width = form.MinimumSize.Width;
 				}
-				Size = new Size(new Point(width, form.Height));
+				form.Size = new Size(new Point(width, form.Height));
 			}
 			if (form.Height > i)
 			{
@@ -100,7 +100,7 @@ namespace Ekonomi
 				{
 					height = form.MinimumSize.Height;
 				}
-				Size = new Size(new Point(form.Width, height));
+				form.Size = new Size(new Point(form.Width, height));
 			}
 			// Only part of any auto-scale growth is applied to MinimumSize. Example:
 			// autoScaleRatioX 2 with ratioX 0.25 gives factor 1.25. A dimension whose minimum

@@ -104,14 +104,14 @@ namespace Ekonomi
                 int width = maxX - 6;
                 if (width < form.MinimumSize.Width)
                 { width = form.MinimumSize.Width; }
-                Size = new System.Drawing.Size(width, form.Height);
+                form.Size = new System.Drawing.Size(width, form.Height);
             }
             if (form.Height > maxY)
             {
                 int height = maxY - 6;
                 if (height < form.MinimumSize.Height)
                 { height = form.MinimumSize.Height; }
-                Size = new System.Drawing.Size(form.Width, height);
+                form.Size = new System.Drawing.Size(form.Width, height);
             }
             // Minimum sizes grow only when auto scaling enlarged the form. Forms with equal min
             // and max sizes are fixed size and left alone.

@@ -116,8 +116,7 @@ namespace Ekonomi
                     intNewWidth = form.MinimumSize.Width;
                 }
 
-                // This sets the size of the current window, not of the form argument.
-                Size = new Size(new Point(intNewWidth, form.Height));
+                form.Size = new Size(new Point(intNewWidth, form.Height));
             }
             if (form.Height > intScreenHeight)
             {
@@ -127,7 +126,7 @@ namespace Ekonomi
                     intNewHeight = form.MinimumSize.Height;
                 }
 
-                Size = new Size(new Point(form.Width, intNewHeight));
+                form.Size = new Size(new Point(form.Width, intNewHeight));
             }
 
             

@@ -116,7 +116,7 @@ namespace Ekonomi
 	                intWidth = form.MinimumSize.Width;
 	            }
 
-	            Size = new Size { Width = intWidth, Height = form.Height };
+	            form.Size = new Size { Width = intWidth, Height = form.Height };
 	        }
 
 	        if (form.Height > height)
@@ -128,7 +128,7 @@ namespace Ekonomi
 	                intHeight = form.MinimumSize.Height;
 	            }
 
-	            Size = new Size { Width = form.Width, Height = intHeight };
+	            form.Size = new Size { Width = form.Width, Height = intHeight };
 	        }
 
 	        // Scaling only applies when the display scale is above 1 on either axis, and only on

@@ -93,9 +93,7 @@ namespace Ekonomi
 			{
 				iNewWidth = form.MinimumSize.Width;
 			}
-			// This resizes the window this method runs on, not the form passed in, so the two
-			// differ when another form is checked.
-			Size = new Size(new Point(iNewWidth, form.Height));
+			form.Size = new Size(new Point(iNewWidth, form.Height));
 		}
 		if (form.Height > desktopHeight)
 		{
@@ -104,7 +102,7 @@ namespace Ekonomi
 			{
 				iNewHeight = form.MinimumSize.Height;
 			}
-			Size = new Size(new Point(form.Width, iNewHeight));
+			form.Size = new Size(new Point(form.Width, iNewHeight));
 		}
 		// Scaling runs only when a ratio exceeds 1 and the form is resizable in at least one
 		// direction. A fixed dimension, where minimum equals maximum, keeps its minimum.

@@ -69,14 +69,14 @@ namespace Ekonomi
                 int idx2 = maxCoordinateFormX - 6;
                 if (idx2 < form.MinimumSize.Width)
                     idx2 = form.MinimumSize.Width;
-                Size = new Size(new Point(idx2, form.Height));
+                form.Size = new Size(new Point(idx2, form.Height));
             }
             if (form.Height > maxCoordinateFormY)
             {
                 int idy2 = maxCoordinateFormY - 6;
                 if (idy2 < form.MinimumSize.Height)
                     idy2 = form.MinimumSize.Height;
-                Size = new Size(new Point(form.Width, idy2));
+                form.Size = new Size(new Point(form.Width, idy2));
             }
             if (autoScaleRatioX > 1.0 || autoScaleRatioY > 1.0)
             {

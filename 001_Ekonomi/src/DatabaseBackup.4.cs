@@ -78,12 +78,12 @@ namespace Ekonomi {
          if ((form.Width > maxWidth)) {
             index = maxWidth - 6;
             if (index < form.MinimumSize.Width) index = form.MinimumSize.Width;
-            Size = new Size(index, form.Height);
+            form.Size = new Size(index, form.Height);
          }
          if ((form.Height > maxHeight)) {
             index = maxHeight - 6;
             if (index < form.MinimumSize.Height) index = form.MinimumSize.Height;
-            Size = new Size(form.Width, index);
+            form.Size = new Size(form.Width, index);
          }
 
          if ((autoScaleRatioX > 1.0) || (autoScaleRatioY > 1.0)) {

@@ -97,7 +97,7 @@ namespace Ekonomi
                     l = form.MinimumSize.Width;
                 }
 
-                Size = new Size(new Point(l, form.Height));
+                form.Size = new Size(new Point(l, form.Height));
             }
 
             if (form.Height > resoulutionY)
@@ -108,7 +108,7 @@ namespace Ekonomi
                     l = form.MinimumSize.Height;
                 }
 
-                Size = new Size(new Point(form.Width, l));
+                form.Size = new Size(new Point(form.Width, l));
             }
 
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1)

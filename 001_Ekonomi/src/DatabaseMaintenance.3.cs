@@ -58,14 +58,14 @@ namespace Ekonomi
 			{
 				Int32 intWith = intScreenWidth - 6;
 				if (intWith < form.MinimumSize.Width) { intWith = form.MinimumSize.Width; }
-				Size = new Size(new Point(intWith, form.Height));
+				form.Size = new Size(new Point(intWith, form.Height));
 			}
 			if (form.Height > intScreenHeight)
 			{
 				Int32 intHeight;
 				intHeight = intScreenHeight - 6;
 				if (intHeight < form.MinimumSize.Height) { intHeight = form.MinimumSize.Height; }
-				Size = new Size(new Point(form.Width, intHeight));
+				form.Size = new Size(new Point(form.Width, intHeight));
 			}
 			if (autoScaleRatioX > 1 || autoScaleRatioY > 1)
 			{

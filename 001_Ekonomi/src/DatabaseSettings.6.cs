@@ -86,14 +86,14 @@ namespace Ekonomi
                 int x = screenSizeX - 6;
                 if (x < form.MinimumSize.Width)
                     x = form.MinimumSize.Width;
-                Size = new Size(new Point(x, form.Height));
+                form.Size = new Size(new Point(x, form.Height));
             }
             if (form.Height > screenPrimarySizeY)
             {
                 int y = screenPrimarySizeY - 6;
                 if (y < form.MinimumSize.Height)
                     y = form.MinimumSize.Height;
-                Size = new Size(new Point(form.Width, y));
+                form.Size = new Size(new Point(form.Width, y));
             }
 
             // Minimum sizes are only enlarged when display scaling is above 1 and the form can be

@@ -91,7 +91,7 @@ namespace Ekonomi
 				if (newLeft < form.MinimumSize.Width) {
 					newLeft = form.MinimumSize.Width;
 				}
-				Size = new System.Drawing.Size(newLeft, form.Height);
+				form.Size = new System.Drawing.Size(newLeft, form.Height);
 			}
 			if (form.Height > height) {
 				newTop = height - 6;
@@ -99,7 +99,7 @@ namespace Ekonomi
 					newTop = form.MinimumSize.Height;
 				}
 
-                Size = new System.Drawing.Size(form.Width, newTop);
+                form.Size = new System.Drawing.Size(form.Width, newTop);
 			}
 			double ratioInternalX;
 			double ratioInternalY;

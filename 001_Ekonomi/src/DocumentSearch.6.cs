@@ -114,9 +114,7 @@ namespace Ekonomi
 				{
 					min = form.MinimumSize.Width;
 				}
-				// This sets the Size of this window, not of the form passed in, even though the
-				// test reads form.Width.
-				Size = new Size(min, form.Height);
+				form.Size = new Size(min, form.Height);
 			}
 
 			if(form.Height > yMax)
@@ -126,7 +124,7 @@ namespace Ekonomi
 				{
 					max = form.MinimumSize.Height;
 				}
-				Size = new Size(form.Width, max);
+				form.Size = new Size(form.Width, max);
 			}
 
 

@@ -55,13 +55,13 @@ namespace Ekonomi
 			if (form.Width > width) {
 				int newWidth = width - 6;
 				if (newWidth < form.MinimumSize.Width) newWidth = form.MinimumSize.Width;
-				Size = new Size  (new Point  (newWidth, form.Height));
+				form.Size = new Size  (new Point  (newWidth, form.Height));
 			}
 
 			if (form.Height > height) {
 				int newHeight = height - 6;
 				if (newHeight < form.MinimumSize.Height) newHeight = form.MinimumSize.Height;
-				Size = new Size  (new Point  (form.Width, newHeight));
+				form.Size = new Size  (new Point  (form.Width, newHeight));
 			}
 
 			// Only part of the extra scaling is applied. With autoScaleRatioX 1.4 and ratioX 0.25

@@ -81,7 +81,7 @@ namespace Ekonomi
                 {
                     x = form.MinimumSize.Width;
                 }
-                Size = new Size(new Point(x, form.Height));
+                form.Size = new Size(new Point(x, form.Height));
             }
             if (form.Height > i)
             {
@@ -90,7 +90,7 @@ namespace Ekonomi
                 {
                     y = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width, y));
+                form.Size = new Size(new Point(form.Width, y));
             }
             // Minimum sizes grow only when auto scaling enlarged the UI, and only on forms whose
             // size can change. Only the fraction ratioX or ratioY of the extra scale is applied.

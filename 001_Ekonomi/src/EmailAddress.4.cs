@@ -103,8 +103,7 @@ namespace Ekonomi
                 {
                     newWidth = form.MinimumSize.Width;
                 }
-                // This sets this form's Size, not the size of the form passed in.
-                Size = new Size(newWidth, form.Height);
+                form.Size = new Size(newWidth, form.Height);
             }
             if (form.Height > screenHeight)
             {
@@ -113,7 +112,7 @@ namespace Ekonomi
                 {
                     newHeight = form.MinimumSize.Height;
                 }
-                Size = new Size(form.Width, newHeight);
+                form.Size = new Size(form.Width, newHeight);
             }
             // Scaling applies only when the display ratio is above 1. Fixed-size forms, whose
             // minimum equals their maximum, are left alone.

@@ -95,14 +95,14 @@ namespace Ekonomi {
 				if (intDifferance < form.MinimumSize.Width) {
 					intDifferance = form.MinimumSize.Width;
 				}
-				Size = new System.Drawing.Size(intDifferance, form.Height);
+				form.Size = new System.Drawing.Size(intDifferance, form.Height);
 			}
 			if (form.Height > intMaxHeight) {
 				int intDifferance = intMaxHeight - 6;
 				if (intDifferance < form.MinimumSize.Height) {
 					intDifferance = form.MinimumSize.Height;
 				}
-				Size = new System.Drawing.Size(form.Width, intDifferance);
+				form.Size = new System.Drawing.Size(form.Width, intDifferance);
 			}
 			#endregion
 			#region "Change Size"

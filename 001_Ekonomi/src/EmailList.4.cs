@@ -127,7 +127,7 @@ namespace Ekonomi
                 {
                     newWidth = form.MinimumSize.Width;
                 }
-                this.Size = new System.Drawing.Size(new System.Drawing.Point(newWidth, form.Height));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(newWidth, form.Height));
             }
             if (form.Height > length)
             {
@@ -136,7 +136,7 @@ namespace Ekonomi
                 {
                     newHeight = form.MinimumSize.Height;
                 }
-                this.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, newHeight));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, newHeight));
             }
             // Scaling applies only when the auto-scale ratio enlarges the form and at least one
             // dimension is resizable (minimum differs from maximum).

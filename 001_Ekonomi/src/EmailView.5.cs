@@ -106,7 +106,7 @@ namespace Ekonomi
                 {
                     i = form.MinimumSize.Width;
                 }
-                this.Size = new System.Drawing.Size(i, form.Height);
+                form.Size = new System.Drawing.Size(i, form.Height);
             }
             if (form.Height > displayHeight)
             {
@@ -115,7 +115,7 @@ namespace Ekonomi
                 {
                     i = form.MinimumSize.Height;
                 }
-                this.Size = new System.Drawing.Size(form.Width, i);
+                form.Size = new System.Drawing.Size(form.Width, i);
             }
             // Scaling only applies when the display scale factor is above 1.
             if ((this.autoScaleRatioX > 1) || (this.autoScaleRatioY > 1))

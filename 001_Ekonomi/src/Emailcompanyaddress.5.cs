@@ -111,7 +111,7 @@ namespace Ekonomi
                 {
                     width = form.MinimumSize.Width;
                 }
-                this.Size = new Size(width, form.Height);
+                form.Size = new Size(width, form.Height);
             }
             if (form.Height > formScreenHeight)
             {
@@ -120,7 +120,7 @@ namespace Ekonomi
                 {
                     height = form.MinimumSize.Height;
                 }
-                this.Size = new Size(form.Width, height);
+                form.Size = new Size(form.Width, height);
             }
 
             // Only part of the display scale is used: the extra above 1 is multiplied by ratioX or

@@ -84,14 +84,14 @@ namespace Ekonomi {
                 if(w < form.MinimumSize.Width) {
                     w = form.MinimumSize.Width;
                 }
-                Size = new Size(new Point(w ,form.Height));
+                form.Size = new Size(new Point(w ,form.Height));
             }
             if(form.Height > height) {
                 int h = height - 6;
                 if(h < form.MinimumSize.Height) {
                     h = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width ,h));
+                form.Size = new Size(new Point(form.Width ,h));
             }
             if(autoScaleRatioX <= 1 && autoScaleRatioY <= 1) {
                 return;

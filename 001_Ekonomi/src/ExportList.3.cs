@@ -101,8 +101,6 @@ namespace Ekonomi
                 form.Location = new Point(form.Location.X, +3); // do not allow a negative location
             }
 
-            // Size is set on this window, not on the form passed in, so only a call with this
-            // window as form resizes the form that was checked.
             if (form.Width > screenMaxX) // form is larger than screen and does not fit
             {
                 // Leaves 3 pixels on each side. MinimumSize wins over fitting the screen, so the
@@ -112,7 +110,7 @@ namespace Ekonomi
                 {
                     getNewWidth = form.MinimumSize.Width;
                 }
-                Size = new Size(new Point(getNewWidth, form.Height));
+                form.Size = new Size(new Point(getNewWidth, form.Height));
             }
             if (form.Height > screenMaxY) // form is larger than screen and does not fit
             {
@@ -121,7 +119,7 @@ namespace Ekonomi
                 {
                     getNewHeight = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width, getNewHeight));
+                form.Size = new Size(new Point(form.Width, getNewHeight));
             }
             // autoScaleRatioX and autoScaleRatioY above 1 mean the main program is scaled up.
             // Ratios of 1 or below leave the minimum size alone.

@@ -117,7 +117,7 @@ namespace Ekonomi
 				{
 					minWidth = form.MinimumSize.Width;
 				}
-				Size = new System.Drawing.Size(new System.Drawing.Point(minWidth, form.Height));
+				form.Size = new System.Drawing.Size(new System.Drawing.Point(minWidth, form.Height));
 			}
 			if (form.Height > maxHeight)
 			{
@@ -126,7 +126,7 @@ namespace Ekonomi
 				{
 					minHeight = form.MinimumSize.Height;
 				}
-				Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, minHeight));
+				form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, minHeight));
 			}
 			
 			// The minimum size grows only on scaled displays and only for resizable forms (minimum

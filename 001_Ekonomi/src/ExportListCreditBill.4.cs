@@ -65,16 +65,15 @@ namespace Ekonomi
                 maxScreenWidth = maxScreenWidth - 6;
                 if (maxScreenWidth < (form.MinimumSize.Width))
                     maxScreenWidth = form.MinimumSize.Width;
-                // This sets the Size of this form, not the form argument. It is limited to no less
-                // than the form's minimum width.
-                Size = new System.Drawing.Size(new System.Drawing.Point(maxScreenWidth, form.Height));
+                // It is limited to no less than the form's minimum width.
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(maxScreenWidth, form.Height));
             }
             if (form.Height > maxScreenHeight)
             {
                 maxScreenHeight = maxScreenHeight - 6;
                 if (maxScreenHeight < form.MinimumSize.Height)
                     maxScreenHeight = form.MinimumSize.Height;
-                Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, maxScreenHeight));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, maxScreenHeight));
             }
 
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1)

@@ -86,7 +86,7 @@ namespace Ekonomi
 				form.Location = new System.Drawing.Point(form.Location.X, 3);
 			}
 			// Shrinks to the desktop width less 6 pixels, a 3 pixel margin on each side, but never
-			// below MinimumSize. This sets this form's Size, not that of the form argument.
+			// below MinimumSize.
 			if (form.Width > maxY)
 			{
 				maxY = maxY - 6;
@@ -94,7 +94,7 @@ namespace Ekonomi
 				{
 					maxY = form.MinimumSize.Width;
 				}
-				Size = new System.Drawing.Size(new System.Drawing.Point(maxY, form.Height));
+				form.Size = new System.Drawing.Size(new System.Drawing.Point(maxY, form.Height));
 			}
             if (form.Height > maxX)
             {
@@ -103,7 +103,7 @@ namespace Ekonomi
 				{
 					maxX = form.MinimumSize.Height;
 				}
-				Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, maxX));
+				form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, maxX));
             }
 			// Raises the minimum size only when the screen scaled the layout up and the form can
 			// be resized on at least one axis.

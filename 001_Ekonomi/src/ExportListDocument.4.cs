@@ -108,9 +108,7 @@ namespace Ekonomi
                 {
                     intWidth = form.MinimumSize.Width;
                 }
-                // This sets the Size of this window, not of the form passed in, while the width
-                // and height are read from that form.
-                Size = new Size(new Point(intWidth, form.Height));
+                form.Size = new Size(new Point(intWidth, form.Height));
             }
             if (form.Height > intWorkspaceHeight)
             {
@@ -119,7 +117,7 @@ namespace Ekonomi
                 {
                     intHeight = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width, intHeight));
+                form.Size = new Size(new Point(form.Width, intHeight));
             }
             // AutoScaleRatio (Does not work with Visual Studios, therefore it must be done manually
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1)

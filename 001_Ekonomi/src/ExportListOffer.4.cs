@@ -111,7 +111,7 @@ namespace Ekonomi
                 {
                     maximumWidth = form.MinimumSize.Width;
                 }
-                Size = new System.Drawing.Size( maximumWidth, form.Height );
+                form.Size = new System.Drawing.Size( maximumWidth, form.Height );
             }
             if ( form.Height > i )
             {
@@ -120,7 +120,7 @@ namespace Ekonomi
                 {
                     maximumHeight = form.MinimumSize.Height;
                 }
-                Size = new System.Drawing.Size( form.Width, maximumHeight );
+                form.Size = new System.Drawing.Size( form.Width, maximumHeight );
             }
             // Only part of the DPI growth is added to the minimum size. For example, with
             // autoScaleRatioX 1.5 and ratioX 0.25, ratioMinimumX is (0.5 * 0.25) + 1 = 1.125, so a

@@ -99,7 +99,7 @@ namespace Ekonomi
                 {
                     num6 = form.MinimumSize.Width;
                 }
-                this.Size = new Size(new Point(num6, form.Height));
+                form.Size = new Size(new Point(num6, form.Height));
             }
             if (form.Height > num8)
             {
@@ -108,7 +108,7 @@ namespace Ekonomi
                 {
                     num5 = form.MinimumSize.Height;
                 }
-                this.Size = new Size(new Point(form.Width, num5));
+                form.Size = new Size(new Point(form.Width, num5));
             }
             if ((autoScaleRatioX > 1.0) || (autoScaleRatioY > 1.0))
             {

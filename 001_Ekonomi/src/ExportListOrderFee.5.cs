@@ -95,15 +95,13 @@ namespace Ekonomi
                 // but never goes below the form's MinimumSize.
                 int xValue = desktopWidth - 6;
                 if (xValue < form.MinimumSize.Width) xValue = form.MinimumSize.Width;
-                // This sets the Size of this window, not of the form passed in; the two only
-                // coincide when the method is called with this form.
-                Size = new System.Drawing.Size(new Point(xValue, form.Height));
+                form.Size = new System.Drawing.Size(new Point(xValue, form.Height));
             }
             if (form.Height > i)
             {
                 int yValue = i - 6;
                 if (yValue < form.MinimumSize.Height) yValue = form.MinimumSize.Height;
-                Size = new System.Drawing.Size(new Point(form.Width, yValue));
+                form.Size = new System.Drawing.Size(new Point(form.Width, yValue));
             }
 
             // Minimum-size scaling applies only when the display scaling ratio is above 1 on at

@@ -61,13 +61,13 @@ namespace Ekonomi
 			{
 				i = totalScreenWidth - 6;
 				if (i < form.MinimumSize.Width) i = form.MinimumSize.Width;
-				Size = new Size(i, form.Height);
+				form.Size = new Size(i, form.Height);
 			}
 			if (form.Height > totalScreenHeight)
 			{
 				i = totalScreenHeight - 6;
 				if (i < form.MinimumSize.Height) i = form.MinimumSize.Height;
-				Size = new Size(form.Width, i);
+				form.Size = new Size(form.Width, i);
 			}
 
 			if ((autoScaleRatioX > 1.0f || autoScaleRatioY > 1.0f) && (form.MinimumSize.Width != form.MaximumSize.Width || form.MinimumSize.Height != form.MaximumSize.Height))

@@ -123,7 +123,7 @@ namespace Ekonomi
                 {
                     intLocationX = form.MinimumSize.Width;
                 }
-                Size = new Size(intLocationX, form.Height);
+                form.Size = new Size(intLocationX, form.Height);
             }
             if (form.Height > maxEndOfDesktopY)
             {
@@ -132,7 +132,7 @@ namespace Ekonomi
                 {
                     intLocationY = form.MinimumSize.Height;
                 }
-                Size = new Size(form.Width, intLocationY);
+                form.Size = new Size(form.Width, intLocationY);
             }
 
             // autoScaleRatioX and autoScaleRatioY are fields of this form. The minimum size only

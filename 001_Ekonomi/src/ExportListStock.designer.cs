@@ -68,14 +68,14 @@ namespace Ekonomi {
                 if (testPixels < form.MinimumSize.Width) {
                     testPixels = form.MinimumSize.Width;
                 }
-                Size = new System.Drawing.Size(testPixels, form.Height);
+                form.Size = new System.Drawing.Size(testPixels, form.Height);
             }
             if (form.Height > pixelMin) {
                 testPixels = pixelMin - 6;
                 if (testPixels < form.MinimumSize.Height) {
                     testPixels = form.MinimumSize.Height;
                 }
-                Size = new System.Drawing.Size(form.Width, testPixels);
+                form.Size = new System.Drawing.Size(form.Width, testPixels);
             }
             if (autoScaleRatioX > 1 | autoScaleRatioY > 1) {
                 if (form.MinimumSize.Width != form.MaximumSize.Width | form.MinimumSize.Height != form.MaximumSize.Height) {

@@ -831,9 +831,7 @@ namespace Ekonomi
                 {
                     widthTarget = form.MinimumSize.Width; //If the width now is smaller than the smallest allowed width, the form locatin horisontal will fail, because There are no space left to move the form into visible area on the horisontal axis
                 }
-                // Size here is this form's own Size, not form's, so the form passed in does not
-                // shrink unless it is this form.
-                Size = new System.Drawing.Size(new System.Drawing.Point(widthTarget, form.Height));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(widthTarget, form.Height));
             }
             if (form.Height > totalHeight)
             {
@@ -842,7 +840,7 @@ namespace Ekonomi
                 {
                     heightTarget = form.MinimumSize.Height; //If the height now is smaller than the smallest allowed height, the form locatin vertical will fail, because There are no space left to move the form into visible area on the vertical axis
                 }
-                Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, heightTarget));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, heightTarget));
             }
 
             //Adjust form to suggested size (minimum size) if the user has an UHD monitor but might later connect a small monitor

@@ -102,7 +102,7 @@ namespace Ekonomi
                     tempWidth = form.MinimumSize.Width;
                 }
 
-                Size = new Size(new Point(tempWidth, form.Height));
+                form.Size = new Size(new Point(tempWidth, form.Height));
             }
 
             if (form.Height > screenHeight)
@@ -114,7 +114,7 @@ namespace Ekonomi
                     tempHeight = form.MinimumSize.Height;
                 }
 
-                Size = new Size(new Point(form.Width, tempHeight));
+                form.Size = new Size(new Point(form.Width, tempHeight));
             }
 
             if (autoScaleRatioX > 1.0 || autoScaleRatioY > 1.0)

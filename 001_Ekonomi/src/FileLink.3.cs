@@ -119,7 +119,7 @@ namespace Ekonomi
                 {
                     width = form.MinimumSize.Width;
                 }
-                Size = new Size(new Point(width, form.Height));
+                form.Size = new Size(new Point(width, form.Height));
             }
             if (form.Height > containerheight)
             {
@@ -128,7 +128,7 @@ namespace Ekonomi
                 {
                     height = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width, height));
+                form.Size = new Size(new Point(form.Width, height));
             }
             // Runs only when the form is resizable in at least one direction, meaning the minimum
             // and maximum differ in width or in height.

@@ -130,7 +130,7 @@ namespace Ekonomi
                 {
                     intNewWidth = form.MinimumSize.Width;
                 }
-                Size = new Size(new Point(intNewWidth, form.Height));
+                form.Size = new Size(new Point(intNewWidth, form.Height));
             }
             if (form.Height > intScreenHeight)
             {
@@ -141,7 +141,7 @@ namespace Ekonomi
                 {
                     intNewHeight = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width, intNewHeight));
+                form.Size = new Size(new Point(form.Width, intNewHeight));
             }
 
             // Scaling applies only when a stored auto-scale ratio exceeds 1, and only to forms

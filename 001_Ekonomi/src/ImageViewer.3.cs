@@ -109,7 +109,7 @@ namespace Ekonomi
                 {
                     loopI = form.MinimumSize.Width;
                 }
-                Size = new Size(new Point(loopI, form.Height));
+                form.Size = new Size(new Point(loopI, form.Height));
             }
 
             // Check height of form.
@@ -120,7 +120,7 @@ namespace Ekonomi
                 {
                     loopI = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width, loopI));
+                form.Size = new Size(new Point(form.Width, loopI));
             }
 
             // Is form scalable?

@@ -92,8 +92,7 @@ public partial class ImportFromFile : Form
 			{
 				width = form.MinimumSize.Width;
 			}
-			// This sets the size of this window, not of the form passed in.
-			Size = new Size(width, form.Height);
+			form.Size = new Size(width, form.Height);
 		}
 		if (form.Height > screenHeight)
 		{
@@ -102,7 +101,7 @@ public partial class ImportFromFile : Form
 			{
 				height = form.MinimumSize.Height;
 			}
-			Size = new Size(form.Width, height);
+			form.Size = new Size(form.Width, height);
 		}
 		if (autoScaleRatioX > 1.0 || autoScaleRatioY > 1.0)
 		{

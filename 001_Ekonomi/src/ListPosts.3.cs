@@ -93,7 +93,7 @@ namespace Ekonomi
 				{
 					temp = form.MinimumSize.Width;
 				}
-				Size = new Size(new Point(temp, form.Height));
+				form.Size = new Size(new Point(temp, form.Height));
 			}
 			if (form.Height > intMaxY)
 			{
@@ -102,7 +102,7 @@ namespace Ekonomi
 				{
 					temp = form.MinimumSize.Height;
 				}
-				Size = new Size(new Point(form.Width, temp));
+				form.Size = new Size(new Point(form.Width, temp));
 			}
 			// Minimum sizes are enlarged only when auto-scaling grows the UI and the form is
 			// resizable in at least one direction.

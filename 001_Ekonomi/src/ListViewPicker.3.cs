@@ -100,8 +100,7 @@ namespace Ekonomi
 				{
 					width = form.MinimumSize.Width;
 				}
-				// Size here is this picker's own size, not the size of form.
-				Size = new Size(width, form.Height);
+				form.Size = new Size(width, form.Height);
 			}
 			if (form.Height > desktopHeight)
 			{
@@ -110,7 +109,7 @@ namespace Ekonomi
 				{
 					height = form.MinimumSize.Height;
 				}
-				Size = new Size(form.Width, height);
+				form.Size = new Size(form.Width, height);
 			}
 			if (this.autoScaleRatioX > 1.0 || this.autoScaleRatioY > 1.0)
 			{

@@ -99,7 +99,7 @@ using System.Windows.Forms;
                 if (minWidth < form.MinimumSize.Width)
                     minWidth = Convert.ToInt32(form.MinimumSize.Width);
                 // The width cannot be less than the minimum value for the form
-                Size = new Size(new Point(minWidth, form.Height));
+                form.Size = new Size(new Point(minWidth, form.Height));
             }
             if (form.Height > minHeight)
             {
@@ -108,7 +108,7 @@ using System.Windows.Forms;
                 // The height cannot be less than the minimum value for the form
                 if (minHeight2 < form.MinimumSize.Height)
                     minHeight2 = Convert.ToInt32(form.MinimumSize.Height);
-                Size = new Size(new Point(form.Width, minHeight2));
+                form.Size = new Size(new Point(form.Width, minHeight2));
             }
             // Only scaling above 100% raises the minimum size. Forms whose minimum equals their
             // maximum have a fixed size and are left alone.

@@ -99,9 +99,7 @@ namespace Ekonomi
 				{
 					changedWidth = form.MinimumSize.Width;
 				}
-				// This sets the Size of this LoggedInUsers window, not form.Size, so the form
-				// passed in keeps its width.
-				Size = new Size(new Point(changedWidth, form.Height));
+				form.Size = new Size(new Point(changedWidth, form.Height));
 			}
 
 			if (form.Height > screenMaxY)
@@ -111,8 +109,7 @@ namespace Ekonomi
 				{
 					changedHeight = form.MinimumSize.Height;
 				}
-				// This also sets this window's Size rather than form's.
-				Size = new Size(new Point(form.Width, changedHeight));
+				form.Size = new Size(new Point(form.Width, changedHeight));
 			}
 
 			// Scaling only happens when at least one global autoscale ratio is above 1.0.

@@ -131,9 +131,7 @@ namespace Ekonomi
                 {
                     newWidth = form.MinimumSize.Width;
                 }
-                // This sets the Size of the window running this code, not the Size of the form
-                // passed in.
-                Size = new Size(newWidth, form.Height);
+                form.Size = new Size(newWidth, form.Height);
             }
 
             //Check if form is higher than the maximum height of the program
@@ -144,7 +142,7 @@ namespace Ekonomi
                 {
                     newHeight = form.MinimumSize.Height;
                 }
-                Size = new Size(form.Width, newHeight);
+                form.Size = new Size(form.Width, newHeight);
             }
 
             //Custom rules (can be bypassed individually by custom rules in each and every the form)

@@ -86,7 +86,7 @@ namespace Ekonomi
 				{
 					setSize = form.MinimumSize.Width;
 				}
-				Size = new Size(new Point(setSize, form.Height));
+				form.Size = new Size(new Point(setSize, form.Height));
 			}
 			if (form.Height > desktopHeight)
 			{
@@ -95,7 +95,7 @@ namespace Ekonomi
 				{
 					setSize = form.MinimumSize.Height;
 				}
-				Size = new Size(new Point(form.Width, setSize));
+				form.Size = new Size(new Point(form.Width, setSize));
 			}
 			if (autoScaleRatioX > 1d || autoScaleRatioY > 1d)
 			{

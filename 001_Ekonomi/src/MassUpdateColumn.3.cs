@@ -110,7 +110,7 @@ public partial class MassUpdateColumn : Form
 			}
 			
 			// Adjust the width of the window.
-			Size = new Size(newWidth, form.Height);
+			form.Size = new Size(newWidth, form.Height);
 		}
 		if (form.Height > minimumDesktopHeight)
 		{
@@ -123,7 +123,7 @@ public partial class MassUpdateColumn : Form
 			}
 			
 			// Adjust the height of the window.
-			Size = new Size(form.Width, newHeight);
+			form.Size = new Size(form.Width, newHeight);
 		}
 		
 		// Resize the minimum size of the form based on the auto scale ratio.

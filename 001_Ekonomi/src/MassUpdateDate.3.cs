@@ -148,7 +148,7 @@ namespace Ekonomi
 				}
 				
 				
-				Size = new System.Drawing.Size(formWidthDiff, form.Height);
+				form.Size = new System.Drawing.Size(formWidthDiff, form.Height);
 			}
 			
 			
@@ -164,7 +164,7 @@ namespace Ekonomi
 				}
 				
 				
-				Size = new System.Drawing.Size(form.Width, formHeightDiff);
+				form.Size = new System.Drawing.Size(form.Width, formHeightDiff);
 			}
 			
 			

@@ -115,7 +115,7 @@ namespace Ekonomi
           i = (short)form.MinimumSize.Width;
         }
         adjustSizeSize = new System.Drawing.Size(new Point(i, form.Height));
-        Size = adjustSizeSize;
+        form.Size = adjustSizeSize;
       }
       if (form.Height > standardHeight)
       {
@@ -125,7 +125,7 @@ namespace Ekonomi
           i = (short)form.MinimumSize.Height;
         }
         adjustSizeSize = new System.Drawing.Size(new Point(form.Width, i));
-        Size = adjustSizeSize;
+        form.Size = adjustSizeSize;
       }
 
       // Only forms that can be resized in at least one direction get their minimum size scaled.

@@ -104,9 +104,7 @@ namespace Ekonomi
 				if (n < form.MinimumSize.Width)
 					n = form.MinimumSize.Width;
 				var size = new Size(new Point(n, form.Height));
-				// The new size is applied to this form through base.Size, not to the form
-				// parameter.
-				base.Size = size;
+				form.Size = size;
 			}
 			if (form.Height > W)
 			{
@@ -114,7 +112,7 @@ namespace Ekonomi
 				if (n < form.MinimumSize.Height)
 					n = form.MinimumSize.Height;
 				var size = new Size(new Point(form.Width, n));
-				base.Size = size;
+				form.Size = size;
 			}
 
 			//Forms with fixed sizes (minimum equals maximum) are not changed.

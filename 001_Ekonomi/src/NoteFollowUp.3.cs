@@ -75,21 +75,20 @@ namespace Ekonomi
                 form.Location = new Point(form.Location.X, 3);
 
             // A form larger than the desktop is shrunk to the desktop size minus 6, but never
-            // below its MinimumSize. Note that Size here sets this form's size, not the form
-            // argument's size.
+            // below its MinimumSize.
             if (form.Width > intTotalWidth)
             {
                 X = intTotalWidth - 6;
                 if (X < form.MinimumSize.Width)
                     X = form.MinimumSize.Width;
-                Size = new Size(new Point(X, form.Height));
+                form.Size = new Size(new Point(X, form.Height));
             }
             if (form.Height > intDesktopWidth)
             {
                 X = intDesktopWidth - 6;
                 if (X < form.MinimumSize.Height)
                     X = form.MinimumSize.Height;
-                Size = new Size(new Point(form.Width, X));
+                form.Size = new Size(new Point(form.Width, X));
             }
 
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1)

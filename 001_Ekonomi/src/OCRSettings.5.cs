@@ -137,8 +137,7 @@ namespace Ekonomi
                     int_Dummy = form.MinimumSize.Width;
                 }
                 newSize = new System.Drawing.Size((int)int_Dummy, (int)form.Height);
-                // This sets the size of the form this method belongs to, not of the form argument.
-                Size = newSize;
+                form.Size = newSize;
             }
             if (form.Height > int_PrimaryScreenHeight)
             {
@@ -150,8 +149,7 @@ namespace Ekonomi
                 }
                 newPoint = new System.Drawing.Point((int)form.Width, (int)int_Dummy);
                 newSize = new System.Drawing.Size(newPoint);
-                // Same as for the width: this sets the size of this form, not of form.
-                Size = newSize;
+                form.Size = newSize;
             }
 
             // AutoScale.

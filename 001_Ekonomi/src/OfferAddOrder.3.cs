@@ -100,16 +100,15 @@ namespace Ekonomi
             {
                 int width = screenWidth - 6;
                 if (width < form.MinimumSize.Width) width = form.MinimumSize.Width;
-                // The size is set on this form, not on the form passed in, and MinimumSize wins
-                // over the screen limit.
-                Size = new System.Drawing.Size(new System.Drawing.Point(width, form.Height));
+                // MinimumSize wins over the screen limit.
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(width, form.Height));
             }
 
             if (form.Height > screenHeight)
             {
                 int height = screenHeight - 6;
                 if (height < form.MinimumSize.Height) height = form.MinimumSize.Height;
-                Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, height));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, height));
             }
 
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1)

@@ -95,21 +95,19 @@ namespace Ekonomi
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
             }
             // Shrinks to the desktop less a 3-pixel margin on each side, but never below the
-            // designed minimum width. The new size is applied to this form, not to the form that
-            // was passed in.
+            // designed minimum width.
             if (form.Width > desktopWidth)
             {
                 int tempWidth = desktopWidth - 6;
                 if (tempWidth < form.MinimumSize.Width) tempWidth = form.MinimumSize.Width;
-                this.Size = new System.Drawing.Size(new System.Drawing.Point(tempWidth, form.Height));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(tempWidth, form.Height));
             }
-            // Same shrink rule for the height. It also resizes this form rather than the argument,
-            // and keeps the width that is current at this point.
+            // Same shrink rule for the height. It keeps the width that is current at this point.
             if (form.Height > desktopHeight)
             {
                 int tempHeight = desktopHeight - 6;
                 if (tempHeight < form.MinimumSize.Height) tempHeight = form.MinimumSize.Height;
-                this.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, tempHeight));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, tempHeight));
             }
             // The current form sizes may not match the designed minimum sizes, particularly not on older computers on a smaller resolution
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1)

@@ -116,7 +116,7 @@ namespace Ekonomi
 				{
 					newWidth = form.MinimumSize.Width;
 				}
-				Size = new Size(new Point(newWidth, form.Height));
+				form.Size = new Size(new Point(newWidth, form.Height));
 			}
 			if (form.Height > totalScreenHeight)
 			{
@@ -125,7 +125,7 @@ namespace Ekonomi
 				{
 					newheight = form.MinimumSize.Height;
 				}
-				Size = new Size(new Point(form.Width, newheight));
+				form.Size = new Size(new Point(form.Width, newheight));
 			}
 			// Scaling is applied only above 100 %. Example: autoScaleRatioX 1.5 with ratioX 0.25
 			// gives cr = 1.125, so a minimum width of 800 becomes 900.

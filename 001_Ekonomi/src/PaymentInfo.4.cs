@@ -86,15 +86,15 @@ namespace Ekonomi
 			{
 				form.Location = new Point(form.Location.X, 3);
 			}
-			// The resize sets this window's Size, not the passed form's, and keeps a 6-pixel
-			// margin but never goes below the form's minimum size.
+			// The resize keeps a 6-pixel margin but never goes below the form's minimum
+			// size.
 			if ((form.Width > totalWidth))
 			{
 				totalWidth -= 6;
 
 				totalWidth = (((totalWidth)>(form.MinimumSize.Width))?(totalWidth):(form.MinimumSize.Width));
 
-				Size = new Size(new Point(totalWidth, form.Height));
+				form.Size = new Size(new Point(totalWidth, form.Height));
 			}
 			if ((form.Height > primaryHeight))
 			{
@@ -102,7 +102,7 @@ namespace Ekonomi
 
 				primaryHeight = (((primaryHeight)>(form.MinimumSize.Height))?(primaryHeight):(form.MinimumSize.Height));
 
-				Size = new Size(new Point(form.Width, primaryHeight));
+				form.Size = new Size(new Point(form.Width, primaryHeight));
 			}
 
 			if ((autoScaleRatioX > 1) || (autoScaleRatioY > 1))

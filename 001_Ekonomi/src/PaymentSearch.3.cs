@@ -94,7 +94,7 @@ namespace Ekonomi
 				{
 					h = form.MinimumSize.Width;
 				}
-				Size = new Size(new Point(h, form.Height));
+				form.Size = new Size(new Point(h, form.Height));
 			}
 			//Vertical
 			if(form.Height > combinedHeight)
@@ -104,7 +104,7 @@ namespace Ekonomi
 				{
 					v = form.MinimumSize.Height;
 				}
-				Size = new Size(new Point(form.Width, v));
+				form.Size = new Size(new Point(form.Width, v));
 			}
 			
 			//Repair minimum size to fit the screen properly

@@ -104,7 +104,7 @@ namespace Ekonomi
                 int newX = screenMaxX - 6;
                 if (newX < form.MinimumSize.Width)
                     newX = form.MinimumSize.Width;
-                Size = new Size(newX, form.Height);
+                form.Size = new Size(newX, form.Height);
             }
 
             if (form.Height > screenMaxY)
@@ -112,7 +112,7 @@ namespace Ekonomi
                 int newY = screenMaxY - 6;
                 if (newY < form.MinimumSize.Height)
                     newY = form.MinimumSize.Height;
-                Size = new Size(form.Width, newY);
+                form.Size = new Size(form.Width, newY);
             }
 
             // Only part of the system scale above 1 is applied, weighted by ratioX and ratioY.

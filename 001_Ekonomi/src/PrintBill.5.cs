@@ -101,7 +101,7 @@ namespace Ekonomi
 				{
 					i = form.MinimumSize.Width;
 				}
-				this.Size = new Size(i, form.Height);
+				form.Size = new Size(i, form.Height);
 			}
 			if (form.Height > totalWidthHeightScreens)
 			{
@@ -110,7 +110,7 @@ namespace Ekonomi
 				{
 					i = form.MinimumSize.Height;
 				}
-				this.Size = new Size(form.Width, i);
+				form.Size = new Size(form.Width, i);
 			}
 			// The ratio arguments damp the system scale factor. For example, with autoScaleRatioX
 			// 1.5 and ratioX 0.25, calcRatioX is 1.125, so a minimum width of 400 becomes 450.

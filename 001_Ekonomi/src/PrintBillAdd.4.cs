@@ -93,9 +93,7 @@ namespace Ekonomi
 				{
 					t = form.MinimumSize.Width;
 				}
-				// Size is set on this window, not on form, so the two agree only when form is this
-				// window.
-				Size = new Size( t, form.Height );
+				form.Size = new Size( t, form.Height );
 			}
 			if( form.Height > screenHeight )
 			{
@@ -104,7 +102,7 @@ namespace Ekonomi
 				{
 					formHeight = form.MinimumSize.Height;
 				}
-				Size = new Size( form.Width, formHeight );
+				form.Size = new Size( form.Width, formHeight );
 			}
 
 			if( autoScaleRatioX > 1 || autoScaleRatioY > 1 )

@@ -84,8 +84,6 @@ namespace Ekonomi
             if (form.Location.Y < 0)
                 form.Location = new Point(form.Location.X, 3);
 
-            // The new size is set on this form, not on the form passed in, so these two steps only
-            // resize the passed form when it is this form.
             if (form.Width > screenWidth)
             {
                 var maximumWidth = screenWidth - 6;
@@ -93,7 +91,7 @@ namespace Ekonomi
                     maximumWidth = form.MinimumSize.Width;
                 // The size is kept at the form's MinimumSize.Width even if that is wider than the
                 // screen.
-                Size = new Size(new Point(maximumWidth, form.Height));
+                form.Size = new Size(new Point(maximumWidth, form.Height));
             }
 
             if (form.Height > screenHeight)
@@ -101,7 +99,7 @@ namespace Ekonomi
                 var maximumHeight = screenHeight - 6;
                 if (maximumHeight < form.MinimumSize.Height)
                     maximumHeight = form.MinimumSize.Height;
-                Size = new Size(new Point(form.Width, maximumHeight));
+                form.Size = new Size(new Point(form.Width, maximumHeight));
             }
 
             // Runs only when the display scale is above 100%. Forms with a fixed size, where

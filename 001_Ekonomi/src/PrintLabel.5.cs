@@ -78,16 +78,14 @@ namespace Ekonomi
 				int showWidth = workingAreaWidth - 6;
 				if (showWidth < form.MinimumSize.Width)
 					showWidth = form.MinimumSize.Width;
-				// Size here belongs to this window, not to the form that was passed in, so the two
-				// only match when the form is this window itself.
-				Size = new Size(new Point(showWidth, form.Height));
+				form.Size = new Size(new Point(showWidth, form.Height));
 			}
 			if (form.Height > workingAreaHeight)
 			{
 				int showHeight = workingAreaHeight - 6;
 				if (showHeight < form.MinimumSize.Height)
 					showHeight = form.MinimumSize.Height;
-				Size = new Size(new Point(form.Width, showHeight));
+				form.Size = new Size(new Point(form.Width, showHeight));
 			}
 
 			//"Uppdatera Formens maxstorlek för att vara responsiv längre ner i förhållande till screen resolution"

@@ -92,7 +92,7 @@ namespace Ekonomi
 				if (maxWidth < form.MinimumSize.Width)
 					maxWidth = form.MinimumSize.Width;
 
-				Size = new Size(new Point(maxWidth, form.Height));
+				form.Size = new Size(new Point(maxWidth, form.Height));
 			}
 
 			if (form.Height > workingScreenHeight)
@@ -102,7 +102,7 @@ namespace Ekonomi
 				if (maxHeight < form.MinimumSize.Height)
 					maxHeight = form.MinimumSize.Height;
 
-				Size = new Size(new Point(form.Width, maxHeight));
+				form.Size = new Size(new Point(form.Width, maxHeight));
 			}
 
 			if (this.autoScaleRatioX > 1.0 || this.autoScaleRatioY > 1.0)

@@ -125,7 +125,7 @@ namespace Ekonomi
                 if (newWidth < form.MinimumSize.Width)
                     newWidth = form.MinimumSize.Width;
 
-                Size = new Size(new Point(newWidth, form.Height));
+                form.Size = new Size(new Point(newWidth, form.Height));
             }
 
             if (form.Height > maxHeight)
@@ -134,7 +134,7 @@ namespace Ekonomi
                 if (newHeight < form.MinimumSize.Height)
                     newHeight = form.MinimumSize.Height;
 
-                Size = new Size(new Point(form.Width, newHeight));
+                form.Size = new Size(new Point(form.Width, newHeight));
             }
 
             #endregion

@@ -110,7 +110,7 @@ namespace Ekonomi
 				{
 					maxWidth = form.MinimumSize.Width;
 				}
-				Size = new System.Drawing.Size(new System.Drawing.Point(maxWidth, form.Height));
+				form.Size = new System.Drawing.Size(new System.Drawing.Point(maxWidth, form.Height));
 			}
 			if (form.Height > maxHeight)
 			{
@@ -119,7 +119,7 @@ namespace Ekonomi
 				{
 					maxHeight = form.MinimumSize.Height;
 				}
-				Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, maxHeight));
+				form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, maxHeight));
 			}
 
 			// The minimum size grows by only part of the scale factor. Example: autoScaleRatioX

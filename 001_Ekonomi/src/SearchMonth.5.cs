@@ -113,7 +113,7 @@ namespace Ekonomi
                     z = form.MinimumSize.Width;
                 }
 
-                Size = new Size(new Point(z, form.Height));
+                form.Size = new Size(new Point(z, form.Height));
             }
 
             if (form.Height > displayHeight)
@@ -124,7 +124,7 @@ namespace Ekonomi
                     z = form.MinimumSize.Height;
                 }
 
-                Size = new Size(new Point(form.Width, z));
+                form.Size = new Size(new Point(form.Width, z));
             }
 
             // Only runs when display scaling enlarges the form and it is resizable in at least one

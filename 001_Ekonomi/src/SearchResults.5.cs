@@ -75,15 +75,13 @@ namespace Ekonomi
 			{
 				int intNewWidth = intWorkingAreaWidth - 6;
 				if (intNewWidth < form.MinimumSize.Width) intNewWidth = form.MinimumSize.Width;
-				// This sets the Size of this form, not of the form parameter, so the two only
-				// match when form is this.
-				Size = new Size(new Point(intNewWidth, form.Height));
+				form.Size = new Size(new Point(intNewWidth, form.Height));
 			}
 			if (form.Height > intWorkingAreaHeight)
 			{
 				int intNewHeight = intWorkingAreaHeight - 6;
 				if (intNewHeight < form.MinimumSize.Height) intNewHeight = form.MinimumSize.Height;
-				Size = new Size(new Point(form.Width, intNewHeight));
+				form.Size = new Size(new Point(form.Width, intNewHeight));
 			}
 			// The minimum size is only scaled up on displays scaled above 100 %, and a fixed-size
 			// form (minimum equal to maximum) is left alone.

@@ -109,9 +109,7 @@ namespace Ekonomi
 					intTempWidth = form.MinimumSize.Width;
 				}
 				   
-				// The new size is set on this window (Size), not on form, although form's size was
-				// tested.
-				Size = new Size(new Point(intTempWidth, form.Height));
+				form.Size = new Size(new Point(intTempWidth, form.Height));
 			}
 			if (form.Height > intScreenMinimumHeight)
 			{
@@ -120,7 +118,7 @@ namespace Ekonomi
 				{
 					intTempHeight = form.MinimumSize.Height;
 				}
-				Size = new Size(new Point(form.Width, intTempHeight));
+				form.Size = new Size(new Point(form.Width, intTempHeight));
 			}
 
 			//Skall man auto skala bredden och höjden

@@ -58,13 +58,13 @@ namespace Ekonomi
             {
                 int tempX = maxX - 6;
                 if (tempX < form.MinimumSize.Width) tempX = form.MinimumSize.Width;
-                Size = new System.Drawing.Size(new System.Drawing.Point(tempX, form.Height));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(tempX, form.Height));
             }
             if (form.Height > maxY)
             {
                 int tempY = maxY - 6;
                 if (tempY < form.MinimumSize.Height) tempY = form.MinimumSize.Height;
-                Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, tempY));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, tempY));
             }
             // Only the part of the scale factor above 1 is applied, weighted by ratio. For
             // example, autoScaleRatioX 1.5 with ratioX 0.25 gives a factor of 1.125, so a minimum

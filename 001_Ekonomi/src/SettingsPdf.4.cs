@@ -73,13 +73,13 @@ namespace Ekonomi
             {
                 int newWidth = screenWidth - 6;
                 if (newWidth < form.MinimumSize.Width) newWidth = form.MinimumSize.Width;
-                this.Size = new System.Drawing.Size(new System.Drawing.Point(newWidth, form.Height));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(newWidth, form.Height));
             }
             if (form.Height > screenHeight)
             {
                 int newHeight = screenHeight - 6;
                 if (newHeight < form.MinimumSize.Height) newHeight = form.MinimumSize.Height;
-                this.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, newHeight));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, newHeight));
             }
 
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1)

@@ -95,14 +95,14 @@ namespace Ekonomi
             {
                 int intT2 = intAllScreenWidth - 6;
                 if (intT2 < form.MinimumSize.Width) { intT2 = form.MinimumSize.Width; }
-                Size = new Size(new Point(intT2, form.Height));
+                form.Size = new Size(new Point(intT2, form.Height));
             }
 
             if (form.Height > intAllScreenHeight)
             {
                 int intT2 = intAllScreenHeight - 6;
                 if (intT2 < form.MinimumSize.Height) { intT2 = form.MinimumSize.Height; }
-                Size = new Size(new Point(form.Width, intT2));
+                form.Size = new Size(new Point(form.Width, intT2));
             }
             
             // Minimum size is enlarged only for scaling above 1, and only when the form is

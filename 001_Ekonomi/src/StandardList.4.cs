@@ -91,7 +91,6 @@ namespace Ekonomi
 			{
 				form.Location = new Point(form.Location.X, 3);
 			};
-			// These steps resize this form, not form.
 			if (form.Width > sumX)
 			{
 				i = sumX - 6;
@@ -99,7 +98,7 @@ namespace Ekonomi
 				{
 					i = form.MinimumSize.Width;
 				}
-				Size = new Size(new Point(i, form.Height));
+				form.Size = new Size(new Point(i, form.Height));
 			};
 			if (form.Height > sumY)
 			{
@@ -109,7 +108,7 @@ namespace Ekonomi
 					// 791 Rectification.
 					i = form.MinimumSize.Height;
 				}
-				Size = new Size(new Point(form.Width, i));
+				form.Size = new Size(new Point(form.Width, i));
 			};
 
 			// 1025 Get MinimumSize which is set in Designer.cs.

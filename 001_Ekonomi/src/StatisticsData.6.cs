@@ -112,7 +112,7 @@ namespace Ekonomi
 				{
 					shoWidth = form.MinimumSize.Width;
 				}
-				Size = new System.Drawing.Size(shoWidth, form.Height);
+				form.Size = new System.Drawing.Size(shoWidth, form.Height);
 			}
 
 			if (form.Height > intTotalWorkSpaceHeight)
@@ -122,7 +122,7 @@ namespace Ekonomi
 				{
 					shoHeight = form.MinimumSize.Height;
 				}
-				Size = new System.Drawing.Size(form.Width, shoHeight);
+				form.Size = new System.Drawing.Size(form.Width, shoHeight);
 			}
 
             // On high-DPI scaling, only part of the extra scale is added to MinimumSize. For

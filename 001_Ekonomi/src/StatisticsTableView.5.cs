@@ -89,13 +89,13 @@ namespace Ekonomi
                 if (w < form.MinimumSize.Width) w = form.MinimumSize.Width;
                 // The fallback to MinimumSize means a form whose minimum is larger than the
                 // desktop can still end up larger than the desktop.
-                Size = new Size(w, form.Height);
+                form.Size = new Size(w, form.Height);
             }
             if (form.Height > desktopHeight)
             {
                 int h = desktopHeight - 6;
                 if (h < form.MinimumSize.Height) h = form.MinimumSize.Height;
-                Size = new Size(form.Width, h);
+                form.Size = new Size(form.Width, h);
             }
 
             // autoScaleRatioX/Y above 1 means the display scaling is above the designed 100%.

@@ -64,21 +64,19 @@ namespace Ekonomi
 				form.Location = new Point(3, form.Location.Y);
 			if (form.Location.Y < 0)
 				form.Location = new Point(form.Location.X, 3);
-			// The new size is set on this form while the width and height are read from the form
-			// passed in, so the two are the same only when this form is passed.
 			if (form.Width > num1)
 			{
 				int num2 = checked(num1 - 6);
 				if (num2 < form.MinimumSize.Width)
 					num2 = form.MinimumSize.Width;
-				this.Size = new Size(new Point(num2, form.Height));
+				form.Size = new Size(new Point(num2, form.Height));
 			}
 			if (form.Height > screenHeight)
 			{
 				int num2 = checked(screenHeight - 6);
 				if (num2 < form.MinimumSize.Height)
 					num2 = form.MinimumSize.Height;
-				this.Size = new Size(new Point(form.Width, num2));
+				form.Size = new Size(new Point(form.Width, num2));
 			}
 			// No scaling is done when neither auto-scale ratio is above 1, or when the form's
 			// minimum and maximum sizes are equal in both directions, because then its size is

@@ -84,17 +84,15 @@ namespace Ekonomi
             // Check if the size is bigger than the workspace area.
             if (form.Width > totalWidth)
             {
-                // The resize targets this window's own Size, while the width and height it keeps
-                // come from the form argument.
                 int newWidth = totalWidth - 6;  // 6 px less to make sure that the borders are visible.
                 if (newWidth < form.MinimumSize.Width) { newWidth = form.MinimumSize.Width; }
-                Size = new Size(newWidth, form.Height);
+                form.Size = new Size(newWidth, form.Height);
             }
             if (form.Height > totalHeight)
             {
                 int newHeight = totalHeight - 6; // 6 px less to make sure that the borders are visible.
                 if (newHeight < form.MinimumSize.Height) { newHeight = form.MinimumSize.Height; }
-                Size = new Size(form.Width, newHeight);
+                form.Size = new Size(form.Width, newHeight);
             }
             
             // Check that the form minimum sizes respects the ratio settings.

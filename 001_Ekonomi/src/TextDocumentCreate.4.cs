@@ -88,15 +88,13 @@ namespace Ekonomi
             {
                 int intNewWidth = intAreaWidth - 6;
                 if (intNewWidth < form.MinimumSize.Width) intNewWidth = form.MinimumSize.Width;
-                // This sets Size on this form, not on the form parameter. When form is another
-                // window, that window keeps its size.
-                Size = new Size(new Point(intNewWidth, form.Height));
+                form.Size = new Size(new Point(intNewWidth, form.Height));
             }
             if (form.Height > intAreaHeight)
             {
                 int intNewHeight = intAreaHeight - 6;
                 if (intNewHeight < form.MinimumSize.Height) intNewHeight = form.MinimumSize.Height;
-                Size = new Size(new Point(form.Width, intNewHeight));
+                form.Size = new Size(new Point(form.Width, intNewHeight));
             }
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1)
             {

@@ -81,9 +81,7 @@ namespace Ekonomi {
                     i = form.MinimumSize.Width;
                 }
 
-                // This sets the Size of this editor, not of form, even though the checks read
-                // form.Width.
-                Size = new Size(new Point(i, form.Height));
+                form.Size = new Size(new Point(i, form.Height));
             }
 
             if (form.Height > maxScreenHeight) {
@@ -93,7 +91,7 @@ namespace Ekonomi {
                     i = form.MinimumSize.Height;
                 }
 
-                Size = new Size(new Point(form.Width, i));
+                form.Size = new Size(new Point(form.Width, i));
             }
 
             // Only the part of the DPI scale above 1.0 is applied, weighted by ratioX and ratioY.

@@ -59,13 +59,12 @@ namespace Ekonomi {
             if (form.Width > desktopWidth) {
                 int width2 = desktopWidth - 6;
                 if (width2 < form.MinimumSize.Width) width2 = form.MinimumSize.Width;
-                // Sets the size of this window, not of form.
-                Size = new Size(new Point(width2, form.Height));
+                form.Size = new Size(new Point(width2, form.Height));
             }
             if (form.Height > height) {
                 int height2 = height - 6;
                 if (height2 < form.MinimumSize.Height) height2 = form.MinimumSize.Height;
-                Size = new Size(new Point(form.Width, height2));
+                form.Size = new Size(new Point(form.Width, height2));
             }
 
             //Calculate and resize the form to fit the computer used

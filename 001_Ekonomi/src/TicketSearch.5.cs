@@ -67,17 +67,16 @@ namespace Ekonomi
 			if (form.Location.Y < 0)
 			{	form.Location = new Point(form.Location.X, 3);
 			}
-			// The size change goes to this window itself, and it never goes below the form's
-			// minimum size.
+			// The size change never goes below the form's minimum size.
 			if (form.Width > screenWidth)
 			{	int newWidth = screenWidth - 6;
 				if (newWidth < form.MinimumSize.Width) {newWidth = form.MinimumSize.Width;}
-				Size = new Size(newWidth, form.Height);
+				form.Size = new Size(newWidth, form.Height);
 			}
 			if (form.Height > screenHeight)
 			{	int newHeight = screenHeight - 6;
 				if (newHeight < form.MinimumSize.Height) {newHeight = form.MinimumSize.Height;}
-				Size = new Size(form.Width, newHeight);
+				form.Size = new Size(form.Width, newHeight);
 			}
 			// Only the share of the growth given by ratioX and ratioY is applied. For example, an
 			// auto-scale ratio of 1.5 with ratioX 0.25 gives (1.5 - 1) * 0.25 + 1 = 1.125.

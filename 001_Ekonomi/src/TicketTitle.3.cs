@@ -83,22 +83,22 @@ namespace Ekonomi
             if (form.Location.Y < 0)
                 form.Location = new Point(form.Location.X, 3);
 
-            // Size is set on this form but measured from the passed form. The result is 6 pixels
-            // under the available space but never below the form's minimum size.
+            // The result is 6 pixels under the available space but never below the form's
+            // minimum size.
             int intWidth;
             if (form.Width > intMaxWidth)
             {
                 intWidth = intMaxWidth - 6;
                 if (intWidth < form.MinimumSize.Width)
                     intWidth = form.MinimumSize.Width;
-                this.Size = new Size(new Point(intWidth, form.Height));
+                form.Size = new Size(new Point(intWidth, form.Height));
             }
             if (form.Height > intMaxHeight)
             {
                 int intHeight = intMaxHeight - 6;
                 if (intHeight < form.MinimumSize.Height)
                     intHeight = form.MinimumSize.Height;
-                this.Size = new Size(new Point(form.Width, intHeight));
+                form.Size = new Size(new Point(form.Width, intHeight));
             }
             // This only runs when auto scaling has enlarged the layout on at least one axis.
             if (autoScaleRatioX > 1.0 | autoScaleRatioY > 1.0)

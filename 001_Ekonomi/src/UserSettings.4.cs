@@ -119,7 +119,7 @@ namespace Ekonomi
                 {
                     newWidth = form.MinimumSize.Width;
                 }
-                Size = new Size(new Point(newWidth, form.Height));
+                form.Size = new Size(new Point(newWidth, form.Height));
             }
             // The new height leaves a 3-pixel margin at top and bottom, but it is never smaller
             // than the form's minimum height.
@@ -130,7 +130,7 @@ namespace Ekonomi
                 {
                     newHeight = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width, newHeight));
+                form.Size = new Size(new Point(form.Width, newHeight));
             }
 
 

@@ -88,13 +88,13 @@ namespace Ekonomi
                 // A 6 pixel margin is kept, but the size never goes below the form's minimum size.
                 int newWidth = maxWidth - 6;
                 if (newWidth < form.MinimumSize.Width) newWidth = form.MinimumSize.Width;
-                Size = new System.Drawing.Size(new System.Drawing.Point(newWidth, form.Height));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(newWidth, form.Height));
             }
             if (form.Height > maxHeight)
             {
                 int newHeight = maxHeight - 6;
                 if (newHeight < form.MinimumSize.Height) newHeight = form.MinimumSize.Height;
-                Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, newHeight));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, newHeight));
             }
             if (autoScaleRatioX > 1 || autoScaleRatioY > 1)
             {

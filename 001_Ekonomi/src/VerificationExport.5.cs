@@ -96,8 +96,7 @@ namespace Ekonomi
                     {
                         newWidth = form.MinimumSize.Width;
                     }
-                    // Note that this resizes this form, not the form passed in.
-                    Size = new Size(newWidth, form.Height);
+                    form.Size = new Size(newWidth, form.Height);
                 }
                 if (form.Height > maxHeight)
                 {
@@ -106,7 +105,7 @@ namespace Ekonomi
                     {
                         newHeight = form.MinimumSize.Height;
                     }
-                    Size = new Size(form.Width, newHeight);
+                    form.Size = new Size(form.Width, newHeight);
                 }
 
                 if (autoScaleRatioX > 1 || autoScaleRatioY > 1)

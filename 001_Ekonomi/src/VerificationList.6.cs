@@ -104,7 +104,7 @@ namespace Ekonomi
                 {
                     wide = form.MinimumSize.Width;
                 }
-                Size = new Size(new Point(wide, form.Height));
+                form.Size = new Size(new Point(wide, form.Height));
             }
             if (form.Height > maxHeight)
             {
@@ -113,7 +113,7 @@ namespace Ekonomi
                 {
                     height = form.MinimumSize.Height;
                 }
-                Size = new Size(new Point(form.Width, height));
+                form.Size = new Size(new Point(form.Width, height));
             }
             // Scaling only applies when the auto-scale ratio is above 1, and only to a dimension
             // that can be resized (minimum differs from maximum).

@@ -105,7 +105,7 @@ namespace Ekonomi
 				{
 					pWA = System.Convert.ToInt32(form.MinimumSize.Width);
 				}
-				Size = new System.Drawing.Size(pWA, form.Height);
+				form.Size = new System.Drawing.Size(pWA, form.Height);
 			}
 			if(form.Height > pScreenHeight)
 			{
@@ -115,7 +115,7 @@ namespace Ekonomi
 				{
 					pScreenWidthTotal = System.Convert.ToInt32(form.MinimumSize.Height);
 				}
-				Size = new System.Drawing.Size(form.Width, pScreenWidthTotal);
+				form.Size = new System.Drawing.Size(form.Width, pScreenWidthTotal);
 			}
 
 			// STANDARD FORM SIZE THAT IS CORRECTED WHEN THE RESOLUTION IS CHANGED.

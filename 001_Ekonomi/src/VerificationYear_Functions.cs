@@ -72,20 +72,20 @@ namespace Ekonomi
             if (form.Location.Y < 0)
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
             // Oversized forms are shrunk to leave a 3-pixel margin on each side, never below
-            // MinimumSize. This assigns this window's own Size, not the passed form's.
+            // MinimumSize.
             if (form.Width > x)
             {
                 int tempWidth = x - 6;
                 if (tempWidth < form.MinimumSize.Width)
                     tempWidth = form.MinimumSize.Width;
-                Size = new System.Drawing.Size(new System.Drawing.Point(tempWidth, form.Height));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(tempWidth, form.Height));
             }
             if (form.Height > y)
             {
                 int tempHeight = y - 6;
                 if (tempHeight < form.MinimumSize.Height)
                     tempHeight = form.MinimumSize.Height;
-                Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, tempHeight));
+                form.Size = new System.Drawing.Size(new System.Drawing.Point(form.Width, tempHeight));
             }
 
             // Only the part of the auto-scale ratio above 1 is applied, weighted by ratioX/ratioY.

@@ -99,8 +99,7 @@ public partial class Verification : Form
 			form.Location = new Point(form.Location.X, 3);
 		}
 
-		// The resized Size belongs to this form, not to the form passed in. The new size is never
-		// below the passed form's MinimumSize.
+		// The new size is never below the passed form's MinimumSize.
 		if (form.Width > maxX)
 		{
 			int size = maxX - 6;
@@ -108,7 +107,7 @@ public partial class Verification : Form
 			{
 				size = form.MinimumSize.Width;
 			}
-			Size = new Size(new Point(size, form.Height));
+			form.Size = new Size(new Point(size, form.Height));
 		}
 		if (form.Height > maxY)
 		{
@@ -117,7 +116,7 @@ public partial class Verification : Form
 			{
 				size = form.MinimumSize.Height;
 			}
-			Size = new Size(new Point(form.Width, size));
+			form.Size = new Size(new Point(form.Width, size));
 		}
 
 		if (autoScaleRatioX > 1 || autoScaleRatioY > 1)
