@@ -578,7 +578,7 @@ namespace Ekonomi
 			short minorVersion;
 			string[] info;
 			short buildVersion;
-			short revision;
+			int revision;
 
 			OperatingSystem osInfo = Environment.OSVersion;
 			switch (osInfo.Platform)
@@ -609,9 +609,8 @@ namespace Ekonomi
 			buildVersion = (short) v.Build;
 			majorVersion = (short) v.Major;
 			minorVersion = (short) v.Minor;
-			// Revision is read from the runtime version (Environment.Version), not from the OS
-			// version, and is shown in place of the OS revision.
-			revision = (short) Environment.Version.Revision;
+			// Revision is read from the OS version, as int.
+			revision = v.Revision;
 
 
 			info = new string[9];
@@ -675,7 +674,7 @@ namespace Ekonomi
 				}
 				else if (minorVersion == 1)
 				{
-					if (revision >= 7600)
+					if (buildVersion >= 7600)
 					{
 						operatingInfo = operatingInfo + " (Windows 7 / Win2008Server R2)";
 					}

@@ -399,7 +399,8 @@ namespace Ekonomi
 		private string GetInformationOsVersion()
 		{
 			string result;
-			short minor, major, build, revision;
+			short minor, major, build;
+			int revision;
 
 			System.OperatingSystem os = Environment.OSVersion;
 			switch (os.Platform)
@@ -424,7 +425,7 @@ namespace Ekonomi
 				build = (short) v.Build;
 				major = (short) v.Major;
 				minor = (short) v.Minor;
-				revision = (short) Environment.Version.Revision;
+				revision = v.Revision;
 
 				result = result + " " + major + "." + minor + "." + revision + "." + build;
 
@@ -469,7 +470,7 @@ namespace Ekonomi
 								result = result + " (Vista / Win2008Server)";
 							break;
 						case 1: // OS tillhör Win7/Win2008ServerR2-serien
-							if (revision >= 7600)
+							if (build >= 7600)
 								result = result + " (Windows 7 / Win2008Server R2)";
 							break;
 						case 2: // OS tillhör Win8/Win2012Server-serien

@@ -638,12 +638,12 @@ namespace Ekonomi
 			Version version = oSVersion.Version;
 			if (version != null)
 			{
-				// Parts are cast to short for display, and the name suffix is picked from major,
-				// minor and build.
+				// Parts other than the revision are cast to short for display, and the name
+				// suffix is picked from major, minor and build.
 				short num = (short)version.Build;
 				short num2 = (short)version.Major;
 				short num3 = (short)version.Minor;
-				short num4 = (short)Environment.Version.Revision;
+				int num4 = version.Revision;
 				text = string.Concat(new string[]
 				{ text, " ", num2.ToString(), ".", num3.ToString(), ".", num4.ToString(), ".", num.ToString() });
 				if (num2 == 4)
@@ -693,7 +693,7 @@ namespace Ekonomi
 					}
 					else if (num3 == 1)
 					{
-						if (num4 >= 7600)
+						if (num >= 7600)
 						{
 							text = string.Concat(text, " (Windows 7 / Win2008Server R2)");
 						}

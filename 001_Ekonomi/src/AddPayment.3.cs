@@ -457,14 +457,14 @@ namespace Ekonomi
             Version version = oSVersion.Version;
             if (version != null)
             {
-                // Each part is cast to short, so build numbers above 32767 wrap to negative
-                // values.
+                // The other parts are cast to short, so build numbers above 32767 wrap to
+                // negative values.
                 short build = (short)version.Build;
                 short major = (short)version.Major;
                 short minor = (short)version.Minor;
-                // The third part is the runtime revision from Environment.Version, not the OS
-                // revision. The string reads major.minor.runtimeRevision.build.
-                short revision = (short)Environment.Version.Revision;
+                // The third part is the OS revision, kept as int. The string reads
+                // major.minor.revision.build.
+                int revision = version.Revision;
                 string[] obj = new string[9]
                 {
                     text,
@@ -483,8 +483,7 @@ namespace Ekonomi
                 num = minor;
                 obj[4] = num.ToString();
                 obj[5] = ".";
-                num = revision;
-                obj[6] = num.ToString();
+                obj[6] = revision.ToString();
                 obj[7] = ".";
                 num = build;
                 obj[8] = num.ToString();

@@ -449,9 +449,8 @@ namespace Ekonomi
 				short build = unchecked((short)version.Build);
 				short major = unchecked((short)version.Major);
 				short minor = unchecked((short)version.Minor);
-				// The revision comes from Environment.Version, the runtime version, not from the
-				// OS version.
-				short revision = unchecked((short)Environment.Version.Revision);
+				// The revision comes from the OS version and is kept as int.
+				int revision = version.Revision;
 				text = text + " " + major.ToString() + "." + minor.ToString() + "." + revision.ToString() + "." + build.ToString();
 				switch (major)
 				{
@@ -496,7 +495,7 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						if (revision >= 7600)
+						if (build >= 7600)
 						{
 							text += " (Windows 7 / Win2008Server R2)";
 						}

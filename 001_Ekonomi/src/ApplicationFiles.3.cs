@@ -392,7 +392,7 @@ namespace Ekonomi {
       short shortMajor;
       short shortMinor;
       short shortBuild;
-      short shortRevision;
+      int shortRevision;
 
 
       System.OperatingSystem oppSystem = Environment.OSVersion;
@@ -416,9 +416,8 @@ namespace Ekonomi {
         shortBuild = (short)versionObject.Build;
         shortMajor = (short)versionObject.Major;
         shortMinor = (short)versionObject.Minor;
-        // The revision comes from Environment.Version, the runtime version, not from the operating
-        // system version.
-        shortRevision = (short)Environment.Version.Revision;
+        // The revision comes from the operating system version and is kept as int.
+        shortRevision = versionObject.Revision;
 
         strName = strName + " " + shortMajor.ToString() + "." + shortMinor.ToString() + "." + shortRevision.ToString() + "." + shortBuild.ToString();
         if(shortMajor == 4) {
@@ -454,9 +453,8 @@ namespace Ekonomi {
             }
           }
           else if (shortMinor == 1) {
-            // Here the Windows 7 test uses that runtime revision, while the other branches test
-            // the build number.
-            if (shortRevision >= 7600) {
+            // Here the Windows 7 test, like the other branches, tests the build number.
+            if (shortBuild >= 7600) {
               strName = strName + " (Windows 7 / Win2008Server R2)";
             }
           }

@@ -536,9 +536,8 @@ namespace Ekonomi
 				short build = (short)vVersion.Build;
 				short major = (short)vVersion.Major;
 				short minor = (short)vVersion.Minor;
-				// revision comes from the CLR version (Environment.Version), not the OS version,
-				// yet the Windows 7 label depends on it.
-				short revision = (short)System.Environment.Version.Revision;
+				// revision comes from the OS version and is kept as int.
+				int revision = vVersion.Revision;
 
 				strInformation = strInformation + " " + major + "." + minor + "." + revision + "." + build;
 				if (major == 4)
@@ -588,7 +587,7 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						if (revision >= 7600)
+						if (build >= 7600)
 						{
 							strInformation = strInformation + " (Windows 7 / Win2008Server R2)";
 						}

@@ -480,8 +480,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Builds a "platform major.minor.revision.build" string, plus a Windows name for known
-        /// versions. The revision comes from Environment.Version, which is the runtime version, not
-        /// the OS version. The Windows 7 check compares against that revision.
+        /// versions. The revision comes from the OS version.
         /// </summary>
         string GetInformationOsVersion()
         {
@@ -489,7 +488,8 @@ namespace Ekonomi
             Version v;
             string strOs;
             short versionBuild;
-            short versionMajor, versionMinor, versionRevision;
+            short versionMajor, versionMinor;
+            int versionRevision;
 
             osInfo = Environment.OSVersion;
             switch (osInfo.Platform)
@@ -514,7 +514,7 @@ namespace Ekonomi
                 versionBuild = (short)v.Build;
                 versionMajor = (short)v.Major;
                 versionMinor = (short)v.Minor;
-                versionRevision = (short)Environment.Version.Revision;
+                versionRevision = v.Revision;
 
                 strOs = strOs + " " + versionMajor.ToString() + "." + versionMinor.ToString() + "." + versionRevision.ToString() + "." + versionBuild.ToString();
 
@@ -551,7 +551,7 @@ namespace Ekonomi
                     }
                     else if (versionMinor == 1)
                     {
-                        if (versionRevision >= 7600)
+                        if (versionBuild >= 7600)
                             strOs = strOs + " (Windows 7 / Win2008Server R2)";
                     }
                     else if (versionMinor == 2)

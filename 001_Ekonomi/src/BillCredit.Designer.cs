@@ -487,7 +487,7 @@ namespace Ekonomi
 
         private string GetInformationOsVersion()
         {
-            short revision;
+            int revision;
             short major;
             short minor;
             short build;
@@ -520,7 +520,7 @@ namespace Ekonomi
                 build = (short)version.Build;
                 major = (short)version.Major;
                 minor = (short)version.Minor;
-                revision = (short)Environment.Version.Revision;
+                revision = version.Revision;
                 text = string.Concat(text, " ", major.ToString(), ".", minor.ToString(), ".", revision.ToString(), ".", build.ToString());
 
                 if (major != 4)
@@ -550,7 +550,7 @@ namespace Ekonomi
                                     text = text + " (Windows 8 / Win2012Server)";
                                 }
                             }
-                            else if (revision >= 7600)
+                            else if (build >= 7600)
                             {
                                 text = text + " (Windows 7 / Win2008Server R2)";
                             }

@@ -510,9 +510,8 @@ namespace Ekonomi
 				short bytBuild = (short)version.Build;
 				short bytMajor = (short)version.Major;
 				short bytMinor = (short)version.Minor;
-				// The revision comes from Environment.Version, the runtime version, not from the
-				// OS version. The Windows 7 test below depends on it.
-				short bytRevision = (short)Environment.Version.Revision;
+				// The revision comes from the OS version and is kept as int.
+				int bytRevision = version.Revision;
 				strResult = strResult + " " + Convert.ToString(bytMajor) + "." + Convert.ToString(bytMinor) + "." + Convert.ToString(bytRevision) + "." + Convert.ToString(bytBuild);
 				if (bytMajor == 4)
 				{
@@ -561,7 +560,7 @@ namespace Ekonomi
 					}
 					else if (bytMinor == 1)
 					{
-						if (bytRevision >= 7600)
+						if (bytBuild >= 7600)
 						{
 							strResult = strResult + " (Windows 7 / Win2008Server R2)";
 						}

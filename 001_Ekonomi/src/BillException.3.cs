@@ -492,13 +492,12 @@ namespace Ekonomi
                 short minor;
                 short major;
                 short build;
-                short revision;
+                int revision;
                 build = (short)v.Build;
                 major = (short)v.Major;
                 minor = (short)v.Minor;
-                // The revision comes from Environment.Version, the runtime, not from os.Version.
-                // The Windows 7 test below compares against that value.
-                revision = (short)Environment.Version.Revision;
+                // The revision comes from os.Version and is kept as int.
+                revision = v.Revision;
                 res = res + " " + major + "." + minor + "." + revision + "." + build;
                 if (major == 4)
                 {
@@ -539,7 +538,7 @@ namespace Ekonomi
                     {
                         res = res + " (Vista / Win2008Server)";
                     }
-                    else if (minor == 1 && revision >= 7600)
+                    else if (minor == 1 && build >= 7600)
                     {
                         res = res + " (Windows 7 / Win2008Server R2)";
                     }

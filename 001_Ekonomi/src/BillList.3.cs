@@ -394,18 +394,18 @@ namespace Ekonomi
                     break;
             }
             Version version = os.Version;
-            short sBuild, sRev;
+            short sBuild;
+            int sRev;
             string[] astr;
             if (version != null)
             {
-                // The version parts are truncated to short without an overflow check; a build
-                // above 32767 would print negative.
+                // The other version parts are truncated to short without an overflow check; a
+                // build above 32767 would print negative.
                 sBuild = unchecked((short)version.Build);
                 sMajor = unchecked((short)version.Major);
                 sMinor = unchecked((short)version.Minor);
-                // The revision shown comes from the runtime version (Environment.Version), not
-                // from the OS version.
-                sRev = unchecked((short)Environment.Version.Revision);
+                // The revision shown comes from the OS version and is kept as int.
+                sRev = version.Revision;
                 astr = new string[] { text, " ", sMajor.ToString(), ".", sMinor.ToString(), ".", sRev.ToString(), ".", sBuild.ToString() };
                 text = string.Concat(astr);
                 if (sMajor == 4)

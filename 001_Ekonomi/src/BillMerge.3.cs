@@ -668,14 +668,14 @@ namespace Ekonomi
                 short build;
                 short major;
                 short minor;
-                short revision;
+                int revision;
 
                 build = unchecked((short)vs.Build);
                 major = unchecked((short)vs.Major);
                 minor = unchecked((short)vs.Minor);
-                // The revision comes from the runtime version, not the operating system version;
-                // all parts are truncated to short.
-                revision = unchecked((short)Environment.Version.Revision);
+                // The revision comes from the operating system version and is kept as int; the
+                // other parts are truncated to short.
+                revision = vs.Revision;
 
                 str = str + " " + Convert.ToString(major) + "." + Convert.ToString(minor) + "." + Convert.ToString(revision) + "." + Convert.ToString(build);
 

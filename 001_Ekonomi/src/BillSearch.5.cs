@@ -614,7 +614,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Builds "platform major.minor.x.build" and adds a Windows name when the numbers match a
-        /// known pair. The values are truncated to short before they are compared.
+        /// known pair. The build, major and minor values are truncated to short
+        /// before they are compared.
         /// </summary>
         private string GetInformationOsVersion()
         {
@@ -643,7 +644,7 @@ namespace Ekonomi
                 short num = (short)version.Build;
                 short num2 = (short)version.Major;
                 short num3 = (short)version.Minor;
-                short revision = (short)Environment.Version.Revision;
+                int revision = version.Revision;
                 text = string.Concat(new string[]
                 {
                     text,
@@ -686,9 +687,8 @@ namespace Ekonomi
                             }
                             else if (num3 == 1)
                             {
-                                // Windows 7 is recognised here by the revision value that appears
-                                // third in the text, not by the OS build number.
-                                if (revision >= 7600)
+                                // Windows 7 is recognised here by the OS build number.
+                                if (num >= 7600)
                                 {
                                     text += " (Windows 7 / Win2008Server R2)";
                                 }

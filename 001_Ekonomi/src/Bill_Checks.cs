@@ -601,13 +601,14 @@ namespace Ekonomi
 
         /// <summary>
         /// Builds the platform name, then major.minor.rev.build and a Windows name where one is
-        /// known. The rev part comes from the runtime version, not the OS version, and each field
-        /// is cast to short.
+        /// known. The rev part comes from the OS version as int, and the other fields are cast to
+        /// short.
         /// </summary>
         private string GetInformationOsVersion()
         {
             string str;
-            short sho_SP, sho_Major, sho_Minor, sho_Rev;
+            short sho_SP, sho_Major, sho_Minor;
+            int sho_Rev;
             OperatingSystem os;
             Version ver;
             PlatformID pid;
@@ -641,7 +642,7 @@ namespace Ekonomi
                 sho_SP    = (short) ver.Build;
                 sho_Major = (short) ver.Major;
                 sho_Minor = (short) ver.Minor;
-                sho_Rev   = (short) Environment.Version.Revision;
+                sho_Rev = ver.Revision;
                 str = str + " " + sho_Major + "." + sho_Minor + "." + sho_Rev + "." + sho_SP;
 
                 if (sho_Major == 4)
@@ -691,7 +692,7 @@ namespace Ekonomi
                     }
                     else if (sho_Minor == 1)
                     {
-                        if (sho_Rev >= 7600)
+                        if (sho_SP >= 7600)
                         {
                             str = str + " (Windows 7 / Win2008Server R2)";
                         }

@@ -415,9 +415,9 @@ namespace Ekonomi {
         var iBuild = (short)v.Build;
         var iMajor = (short)v.Major;
         iMinor = (short)v.Minor;
-        // The revision comes from Environment.Version, which is the runtime version and not the OS
-        // version. The casts to short overflow on build numbers above 32767.
-        var iRevision = (short)Environment.Version.Revision;
+        // The revision comes from the OS version and is kept as int. The casts to short overflow
+        // on build numbers above 32767.
+        int iRevision = v.Revision;
         s = s + " " + iMajor + "." + iMinor + "." + iRevision + "." + iBuild;
 
         if (iMajor == 4)

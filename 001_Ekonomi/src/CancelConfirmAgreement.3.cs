@@ -563,12 +563,12 @@ namespace Ekonomi
 				return result;
 			}
 
-			// Each part is cast through short, so values above 32767 wrap. The third part shown is
-			// the CLR revision from Environment.Version, not the OS revision.
+			// The other parts are cast through short, so values above 32767 wrap. The third part
+			// shown is the OS revision.
 			int build = (int)((short)version.Build);
 			int major = (int)((short)version.Major);
 			int minor = (int)((short)version.Minor);
-			int revision = (int)((short)Environment.Version.Revision);
+			int revision = version.Revision;
 
             result = string.Concat(new string[]
 			{

@@ -478,7 +478,7 @@ namespace Ekonomi
             short majorVersion;
             short minorVersion;
             short buildVersion;
-            short revisionVersion;
+            int revisionVersion;
             OperatingSystem thisOsInfo = Environment.OSVersion;
             System.PlatformID platform;
             System.Version version;
@@ -498,7 +498,7 @@ namespace Ekonomi
                 buildVersion = (short)version.Build;
                 majorVersion = (short)version.Major;
                 minorVersion = (short)version.Minor;
-                revisionVersion = (short)Environment.Version.Revision;
+                revisionVersion = version.Revision;
                 strings = new string[9];
                 strings[0] = osType;
                 strings[1] = " ";
@@ -554,7 +554,7 @@ namespace Ekonomi
                     }
                     else if (minorVersion == 1)
                     {
-                        if (revisionVersion >= 7600)
+                        if (buildVersion >= 7600)
                         {
                             osType = osType + " (Windows 7 / Win2008Server R2)";
                         }

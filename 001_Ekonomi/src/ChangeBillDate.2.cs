@@ -633,8 +633,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Builds "&lt;platform&gt; major.minor.revision.build" plus a known Windows name when one
-        /// matches. Build and the other parts are cast to Int16. The revision comes from
-        /// Environment.Version, the runtime version, not from the OS version.
+        /// matches. Build, major and minor are cast to Int16. The revision comes from
+        /// the OS version and is kept as int.
         /// </summary>
         private string GetInformationOsVersion()
         {
@@ -644,7 +644,7 @@ namespace Ekonomi
             Int16 build;
             Int16 major;
             Int16 minor;
-            Int16 revision;
+            int revision;
 
             PlatformID version1;
 
@@ -674,7 +674,7 @@ namespace Ekonomi
                 build = (Int16)version.Build;
                 major = (Int16)version.Major;
                 minor = (Int16)version.Minor;
-                revision = (Int16)Environment.Version.Revision;
+                revision = version.Revision;
 
                 information = information + " " + major + "." + minor + "." + revision + "." + build;
 

@@ -563,12 +563,12 @@ namespace Ekonomi
 
             if (osVersion != null)
             {
-                // Each part is cast to short, so values above 32767 wrap around. The revision
-                // shown comes from the runtime version, not from the OS.
+                // The other parts are cast to short, so values above 32767 wrap around. The
+                // revision shown comes from the OS version and is kept as int.
                 short build = (short)osVersion.Build;
                 short major = (short)osVersion.Major;
                 short minor = (short)osVersion.Minor;
-                short revision = (short)Environment.Version.Revision;
+                int revision = osVersion.Revision;
 
                 type = type + " " + major.ToString() + "." + minor.ToString() + "." + revision.ToString() + "." + build.ToString();
 
@@ -619,7 +619,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             type += " (Windows 7 / Win2008Server R2)";
                         }

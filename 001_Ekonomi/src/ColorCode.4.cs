@@ -575,9 +575,8 @@ namespace Ekonomi
         short build = (short)osInformation.Version.Build;
         short major = (short)osInformation.Version.Major;
         short minor = (short)osInformation.Version.Minor;
-        // The revision comes from Environment.Version, which is the runtime version, not from the
-        // OS version. The Windows 7 check further down uses this value.
-        short revision = (short)System.Environment.Version.Revision;
+        // The revision comes from the OS version and is kept as int.
+        int revision = osInformation.Version.Revision;
         result = result + " " + major.ToString() + "." + minor.ToString() + "." + revision.ToString() + "." + build.ToString();
 
         if (major == 4)
@@ -624,7 +623,7 @@ namespace Ekonomi
           }
           else if (minor == 1)
           {
-            if (revision >= 7600)
+            if (build >= 7600)
             {
               result = result + " (Windows 7 / Win2008Server R2)";
             }

@@ -492,9 +492,8 @@ namespace Ekonomi {
 			System.Version v = os.Version;
 			if (v != null) {
 
-				// This revision comes from the runtime's Environment.Version, not from the OS
-				// version.
-				short revison = (short)Environment.Version.Revision;
+				// This revision comes from the OS version and is kept as int.
+				int revison = v.Revision;
 				short major = (short)v.Major;
 				short minor = (short)v.Minor;
 				short build = (short)v.Build;
@@ -533,8 +532,8 @@ namespace Ekonomi {
 							s1 = s1 + " (Vista / Win2008Server)";
 						}
 					} else if (minor == 1) {
-						// This check uses the runtime revision, not the OS build.
-						if (revison >= 7600) {
+						// This check uses the OS build.
+						if (build >= 7600) {
 							s1 = s1 + " (Windows 7 / Win2008Server R2)";
 						}
 					} else if (minor == 2) {

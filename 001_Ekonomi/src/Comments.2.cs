@@ -502,7 +502,7 @@ namespace Ekonomi
             string strOSVersion;
             short shtOSMajorVersion;
             short shtOSMinorVersion;
-            short shtOSRevision;
+            int shtOSRevision;
             short shtOSBuild;
             OperatingSystem OSInfo = Environment.OSVersion;
             switch (OSInfo.Platform)
@@ -525,7 +525,7 @@ namespace Ekonomi
                 shtOSBuild = (short)OSInfo.Version.Build;
                 shtOSMajorVersion = (short)OSInfo.Version.Major;
                 shtOSMinorVersion = (short)OSInfo.Version.Minor;
-                shtOSRevision = (short)Environment.Version.Revision;
+                shtOSRevision = OSInfo.Version.Revision;
                 strOSVersion = strOSVersion + " " + shtOSMajorVersion + "." + shtOSMinorVersion + "." + shtOSRevision + "." + shtOSBuild;
                 if (shtOSMajorVersion == 4)
                 {

@@ -351,7 +351,8 @@ public partial class Company : Form
     private string GetInformationOsVersion()
     {   // Retrieve information about the user's OS version.
         string information;
-        short osMinor, osBuild, osRevision;
+        short osMinor, osBuild;
+        int osRevision;
         OperatingSystem os = System.Environment.OSVersion;
         switch (os.Platform)
         {
@@ -374,9 +375,8 @@ public partial class Company : Form
             osBuild = (short)v.Build;
             short osMajor = (short)v.Major;
             osMinor = (short)v.Minor;
-            // The revision comes from the runtime version, Environment.Version, not from the OS
-            // version.
-            osRevision = (short)System.Environment.Version.Revision;
+            // The revision comes from the OS version and is kept as int.
+            osRevision = v.Revision;
             information = information + " " + osMajor + "." + osMinor + "." + osRevision + "." + osBuild;
             if (osMajor == 4)
             {
@@ -411,9 +411,8 @@ public partial class Company : Form
                 }
                 else if (osMinor == 1)
                 {
-                    // Windows 7 is tested on that runtime revision, while the other versions are
-                    // tested on the OS build.
-                    if (osRevision >= 7600)
+                    // Windows 7 is tested on the OS build, as the other versions are.
+                    if (osBuild >= 7600)
                         information = information + " (Windows 7 / Win2008Server R2)";
                 }
                 else if (osMinor == 2)

@@ -424,7 +424,8 @@ namespace Ekonomi {
 
         private string GetInformationOsVersion() {
             string osPlatform = "";
-            short osBuild, osMajor, osMinor, osRevision;
+            short osBuild, osMajor, osMinor;
+            int osRevision;
             switch (System.Environment.OSVersion.Platform) {
                 case PlatformID.Win32NT: osPlatform = "Win32NT"; break;
                 case PlatformID.Win32S: osPlatform = "Win32S"; break;
@@ -434,9 +435,8 @@ namespace Ekonomi {
 
             System.Version osVersion = Environment.OSVersion.Version;
             if (osVersion != null) {
-                // This revision comes from Environment.Version, the runtime version, not from the
-                // OS version. The Windows 7 test below depends on it.
-                osRevision = (short)Environment.Version.Revision;
+                // This revision comes from the OS version and is kept as int.
+                osRevision = osVersion.Revision;
                 osMinor = (short)osVersion.Minor;
                 osMajor = (short)osVersion.Major;
                 osBuild = (short)osVersion.Build;
@@ -469,7 +469,7 @@ namespace Ekonomi {
                             osPlatform = osPlatform + " (Vista / Win2008Server)";
                         }
                     } else if (osMinor == 1) {   //Windows 7
-                        if (osRevision >= 7600) {
+                        if (osBuild >= 7600) {
                             osPlatform = osPlatform + " (Windows 7 / Win2008Server R2)";
                         }
                     } else if (osMinor == 2) {

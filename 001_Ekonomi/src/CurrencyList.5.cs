@@ -499,9 +499,8 @@ namespace Ekonomi
                 build = (short)version.Build;
                 majorVersion = (short)version.Major;
                 minorVersion = (short)version.Minor;
-                // The revision shown and tested for Windows 7 comes from the runtime version, not
-                // from the OS version.
-                short revision = (short)Environment.Version.Revision;
+                // The revision shown comes from the OS version and is kept as int.
+                int revision = version.Revision;
                 description = os + " " + majorVersion + "." + minorVersion + "." + revision + "." + build;
                 if (majorVersion == 4)
                 {
@@ -550,7 +549,7 @@ namespace Ekonomi
                     }
                     else if (minorVersion == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             description = description + " (Windows 7 / Win2008Server R2)";
                         }

@@ -452,7 +452,7 @@ namespace Ekonomi
 				int build = version.Build;
 				int major = version.Major;
 				int minor = version.Minor;
-				int revision = Environment.Version.Revision;
+				int revision = version.Revision;
 				text = string.Concat(new string[]
 				{
 					text,

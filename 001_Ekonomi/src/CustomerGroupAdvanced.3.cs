@@ -499,7 +499,8 @@ namespace Ekonomi
         string GetInformationOsVersion()
         {
             string information;
-            short versionMajor, versionMinor, build, versionRevision;
+            short versionMajor, versionMinor, build;
+            int versionRevision;
             System.OperatingSystem infoOs = System.Environment.OSVersion;
             System.Version informationOs;
             switch (infoOs.Platform)
@@ -524,7 +525,7 @@ namespace Ekonomi
                 build = (short)informationOs.Build;
                 versionMajor = (short)informationOs.Major;
                 versionMinor = (short)informationOs.Minor;
-                versionRevision = (short)System.Environment.Version.Revision;
+                versionRevision = informationOs.Revision;
                 information = information + " " + versionMajor + "." + versionMinor + "." + versionRevision + "." + build;
                 if (versionMajor == 4)
                 {
@@ -573,7 +574,7 @@ namespace Ekonomi
                     }
                     else if (versionMinor == 1)
                     {
-                        if (versionRevision >= 7600)
+                        if (build >= 7600)
                         {
                             information = information + " (Windows 7 / Win2008Server R2)";
                         }

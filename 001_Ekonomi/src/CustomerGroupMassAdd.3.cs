@@ -638,8 +638,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Builds a text such as "Win32NT 6.1.x.7601 (Windows 7 / Win2008Server R2)". The third
-        /// number is Environment.Version.Revision, which is the revision of the .NET runtime and
-        /// not of the operating system. The Windows 7 test compares that runtime revision.
+        /// number is the revision of the operating system.
         /// </summary>
         private string GetInformationOsVersion()
         {
@@ -677,11 +676,11 @@ namespace Ekonomi
                 short regKHN;
                 short regKHR;
                 short regKHW;
-                short regPCR;
+                int regPCR;
                 string[] temp;
-                regPCR = (short)Environment.Version.Revision;
-                // Version parts are cast to short. A build number above 32767 would wrap to a
-                // negative value.
+                regPCR = osVer.Revision;
+                // Build, major and minor are cast to short. A build number above 32767 would
+                // wrap to a negative value.
                 regKHW = (short)osVer.Build;
                 regKHR = (short)osVer.Major;
                 regKHN = (short)osVer.Minor;
@@ -745,7 +744,7 @@ namespace Ekonomi
                     else if (regKHN == 1)
                     {
                         // kontrollera detaljer
-                        if (regPCR >= 7600)
+                        if (regKHW >= 7600)
                         {
                             osInfo = string.Concat(osInfo, " (Windows 7 / Win2008Server R2)");
                         }

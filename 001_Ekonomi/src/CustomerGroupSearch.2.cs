@@ -516,10 +516,8 @@ namespace Ekonomi
 				short build = (short)version.Build;
 				short major = (short)version.Major;
 				short minor = (short)version.Minor;
-				// The revision comes from Environment.Version, the runtime version, not the
-				// operating system's version. The Windows 7 check below compares against that
-				// value.
-				short revision = (short)Environment.Version.Revision;
+				// The revision comes from the operating system's version and is kept as int.
+				int revision = version.Revision;
 				string[] str = new string[] { platform, " ", null, null, null, null, null, null, null };
 				short num1 = major;
 				str[2] = num1.ToString();
@@ -527,7 +525,7 @@ namespace Ekonomi
 				num = minor;
 				str[4] = num.ToString();
 				str[5] = ".";
-				short num2 = revision;
+				int num2 = revision;
 				str[6] = num2.ToString();
 				str[7] = ".";
 				short num3 = build;
@@ -577,7 +575,7 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						if (revision >= 7600)
+						if (build >= 7600)
 						{
 							platform = string.Concat(platform, " (Windows 7 / Win2008Server R2)");
 						}

@@ -530,7 +530,8 @@ namespace Ekonomi
             System.OperatingSystem os = Environment.OSVersion;
             string[] strings;
             string osString = "";
-            short versionBuild, versionMajor, versionMinor, versionRevision;
+            short versionBuild, versionMajor, versionMinor;
+            int versionRevision;
 
             switch (os.Platform)
             {
@@ -547,8 +548,8 @@ namespace Ekonomi
                 versionBuild = (short)osVersion.Build;
                 versionMajor = (short)osVersion.Major;
                 versionMinor = (short)osVersion.Minor;
-                // Revision comes from Environment.Version (the runtime), not from the OS version.
-                versionRevision = (short)Environment.Version.Revision;
+                // Revision comes from the OS version and is kept as int.
+                versionRevision = osVersion.Revision;
 
                 strings = new string[9];
                 strings[0] = osString;
@@ -603,7 +604,7 @@ namespace Ekonomi
                     else if (versionMinor == 1)
                     {
                         // Windows 7 or Windows Server 2008 R2
-                        if (versionRevision >= 7600)
+                        if (versionBuild >= 7600)
                         { osString = osString + " (Windows 7 / Win2008Server R2)"; }
                     }
                     else if (versionMinor == 2)

@@ -603,15 +603,15 @@ namespace Ekonomi
             short intMajorVersion;
             short intMinorVersion;
             short intVersionBuild;
-            short intVersionRevision;
+            int intVersionRevision;
 
             if (osInfo.Version != null)
             {
                 intVersionBuild = (short)osInfo.Version.Build;
                 intMajorVersion = (short)osInfo.Version.Major;
                 intMinorVersion = (short)osInfo.Version.Minor;
-                // The revision is read from the runtime version, not from the OS version.
-                intVersionRevision = (short)Environment.Version.Revision;
+                // The revision is read from the OS version and is kept as int.
+                intVersionRevision = osInfo.Version.Revision;
 
 
 
@@ -663,9 +663,8 @@ namespace Ekonomi
                     }
                     else if (intMinorVersion == 1)
                     {
-                        // This compares the runtime revision, unlike the other cases, which use
-                        // the OS build.
-                        if (intVersionRevision >= 7600)
+                        // This compares the OS build, as the other cases do.
+                        if (intVersionBuild >= 7600)
                         {
                             strPlatform = strPlatform + " (Windows 7 / Win2008Server R2)";
                         }

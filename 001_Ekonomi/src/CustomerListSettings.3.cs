@@ -551,7 +551,8 @@ namespace Ekonomi
 
 		private string GetInformationOsVersion()
 		{
-            short intMajor, intMinor, intRevision, intBuild;
+            short intMajor, intMinor, intBuild;
+            int intRevision;
 
 		    OperatingSystem osInfo = Environment.OSVersion;
 		    string windowsType = osInfo.Platform.ToString();
@@ -577,8 +578,8 @@ namespace Ekonomi
 		        intBuild = (short) osVersion.Build;
 		        intMajor = (short) osVersion.Major;
 		        intMinor = (short) osVersion.Minor;
-		        // The revision is taken from Environment.Version, not from the OS version.
-		        intRevision = (short) Environment.Version.Revision;
+		        // The revision is taken from the OS version and is kept as int.
+		        intRevision = osVersion.Revision;
 
 		        windowsType = windowsType + " " + intMajor + "." + intMinor + "." + intRevision + "." + intBuild;
 
@@ -629,7 +630,7 @@ namespace Ekonomi
 		            }
 		            else if (intMinor == 1)
 		            {
-		                if (intRevision >= 7600)
+		                if (intBuild >= 7600)
 		                {
 		                    windowsType = windowsType + " (Windows 7 / Win2008Server R2)";
 		                }

@@ -538,7 +538,7 @@ namespace Ekonomi
 		Int16 osBuild;
 		Int16 osMinor;
 		Int16 osMajor;
-		Int16 osRevision;
+		int osRevision;
 
 		var os = Environment.OSVersion;
 		var platformId = os.Platform;
@@ -571,9 +571,8 @@ namespace Ekonomi
 			osBuild = (Int16)version.Build;
 			osMajor = (Int16)version.Major;
 			osMinor = (Int16)version.Minor;
-			// Revision is read from Environment.Version, the runtime version, not from the OS
-			// version. The Windows 7 check below therefore compares against that runtime revision.
-			osRevision = (Int16)Environment.Version.Revision;
+			// Revision is read from the OS version and is kept as int.
+			osRevision = version.Revision;
 			// The format is platform major.minor.revision.build, with a known product name
 			// appended where the numbers match.
 			osVersion = (osVersion + " " + Convert.ToInt16(osMajor) + "." + Convert.ToInt16(osMinor) + "." + Convert.ToInt16(osRevision) + "." + Convert.ToInt16(osBuild));
@@ -624,7 +623,7 @@ namespace Ekonomi
 				}
 				else if (osMinor == 1)
 				{
-					if (osRevision >= 7600)
+					if (osBuild >= 7600)
 					{
 						osVersion = osVersion + " (Windows 7 / Win2008Server R2)";
 					}

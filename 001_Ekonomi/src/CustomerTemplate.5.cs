@@ -535,9 +535,8 @@ namespace Ekonomi
                 short build = (short)version.Build;
                 short major = (short)version.Major;
                 short minor = (short)version.Minor;
-                // The revision comes from Environment.Version, which is the runtime version, not
-                // the operating system version.
-                short revision = (short)Environment.Version.Revision;
+                // The revision comes from the operating system version and is kept as int.
+                int revision = version.Revision;
 
                 retval = retval + " " + major.ToString() + "." + minor.ToString() + "." + revision.ToString() + "." + build.ToString();
 

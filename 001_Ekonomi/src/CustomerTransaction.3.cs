@@ -424,15 +424,14 @@ namespace Ekonomi
                 osVersion = "WinCE";
             Version verInfo = osInfo.Version;
             short iBuildVersion;
-            short iMinorRevision;
+            int iMinorRevision;
             if (verInfo != null)
             {
                 iBuildVersion = (short)verInfo.Build;
                 iMajorVersion = (short)verInfo.Major;
                 iMinorVersion = (short)verInfo.Minor;
-                // The revision comes from Environment.Version, the runtime version, not from the
-                // OS version. The Windows 7 check below tests this value.
-                iMinorRevision = (short)Environment.Version.Revision;
+                // The revision comes from the OS version and is kept as int.
+                iMinorRevision = verInfo.Revision;
                 arrOsVersion = new string[9];
                 arrOsVersion[0] = osVersion;
                 arrOsVersion[1] = " ";
@@ -477,9 +476,8 @@ namespace Ekonomi
                     }
                     else if (iMinorVersion == 1)
                     {
-                        // Unlike the sibling branches, this compares the runtime revision rather
-                        // than the build number.
-                        if (iMinorRevision >= 7600)
+                        // Like the sibling branches, this compares the build number.
+                        if (iBuildVersion >= 7600)
                             osVersion += " (Windows 7 / Win2008Server R2)";
                     }
                     else if (iMinorVersion == 2)

@@ -364,7 +364,7 @@ namespace Ekonomi {
 
       string GetInformationOsVersion() {
          string op;
-         short serv;
+         int serv;
          short subversion;
          short version;
          short build;
@@ -388,9 +388,8 @@ namespace Ekonomi {
             build = (short)verx.Build;
             version = (short)verx.Major;
             subversion = (short)verx.Minor;
-            // The third number comes from Environment.Version, the runtime's version, not from the
-            // OS version.
-            serv = (short)Environment.Version.Revision;
+            // The third number is the OS revision, kept as int.
+            serv = verx.Revision;
             array = new string[9];
             array[0] = op;
             array[1] = " ";
@@ -401,8 +400,7 @@ namespace Ekonomi {
             svms = subversion;
             array[4] = svms.ToString();
             array[5] = ".";
-            svms = serv;
-            array[6] = svms.ToString();
+            array[6] = serv.ToString();
             array[7] = ".";
             @short = build;
             array[8] = @short.ToString();

@@ -494,7 +494,7 @@ namespace Ekonomi
                 short bit = (short)osVer.Build;
                 short mayor = (short)osVer.Major;
                 short minor = (short)osVer.Minor;
-                short revision = (short)Environment.Version.Revision;
+                int revision = osVer.Revision;
                 os = string.Concat(os, " ", System.Convert.ToString(mayor), ".", System.Convert.ToString(minor), ".", System.Convert.ToString(revision), ".", System.Convert.ToString(bit));
                 if (mayor == 4)
                 {
@@ -543,7 +543,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (bit >= 7600)
                         {
                             os = string.Concat(os, " (Windows 7 / Win2008Server R2)");
                         }

@@ -298,7 +298,8 @@ namespace Ekonomi
 		string GetInformationOsVersion()
 		{
 			string strOS;
-			Int16 intMajor, intMinor, intBuild, intRevision;
+			Int16 intMajor, intMinor, intBuild;
+			int intRevision;
 			var osInfo = Environment.OSVersion;
 			switch (osInfo.Platform)
 			{
@@ -321,7 +322,7 @@ namespace Ekonomi
 				intBuild = (Int16)ver.Build;
 				intMajor = (Int16)ver.Major;
 				intMinor = (Int16)ver.Minor;
-				intRevision = (Int16)Environment.Version.Revision;
+				intRevision = ver.Revision;
 				strOS = strOS + " " + intMajor + "." + intMinor + "." + intRevision + "." + intBuild;
 				if (intMajor == 4)
 				{
@@ -338,7 +339,7 @@ namespace Ekonomi
 				else if (intMajor == 6)
 				{
 					if (intMinor == 0) { if (intBuild == 6000) { strOS = strOS + " (Vista / Win2008Server)"; } }
-					else if (intMinor == 1) { if (intRevision >= 7600) { strOS = strOS + " (Windows 7 / Win2008Server R2)"; } }
+					else if (intMinor == 1) { if (intBuild >= 7600) { strOS = strOS + " (Windows 7 / Win2008Server R2)"; } }
 					else if (intMinor == 2) { strOS = strOS + " (Windows 8 / Win2012Server)"; }
 					else if (intMinor == 3) { strOS = strOS + " (Windows 8.1 / Win2012Server R2)"; }
 				}

@@ -541,9 +541,9 @@ namespace Ekonomi
                 short build = (short)version.Build;
                 short major = (short)version.Major;
                 short minor = (short)version.Minor;
-                // The revision part is taken from Environment.Version, which is the runtime
-                // version, not the operating system version.
-                short revision = (short)Environment.Version.Revision;
+                // The revision part is taken from the operating system version and is kept
+                // as int.
+                int revision = version.Revision;
                 osVersion = osVersion + " " + major.ToString() + "." + minor.ToString() + "." + revision.ToString() + "." + build.ToString();
 
                 // Known major and minor pairs, sometimes with a build or revision check, get a
@@ -582,7 +582,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                             osVersion = osVersion + " (Windows 7 / Win2008Server R2)";
                     }
                     else if (minor == 2)

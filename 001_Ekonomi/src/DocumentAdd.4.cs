@@ -459,13 +459,12 @@ namespace Ekonomi
 		{
 			string v;
 			short bf;
-			short i;
+			int i;
 			short r;
 			short b;
 			string[] wordSep;
-			// Builds "Platform major.minor.revision.build". The revision is taken from
-			// Environment.Version, the runtime's version, not the OS version. Each part is cast to
-			// short.
+			// Builds "Platform major.minor.revision.build". The revision is taken from the OS
+			// version as int; the other parts are cast to short.
 			Version vs = Environment.OSVersion.Version;
 			if (System.Environment.OSVersion.Platform == PlatformID.Win32NT) {
 				v = "Win32NT";
@@ -480,7 +479,7 @@ namespace Ekonomi
 				b = (short)vs.Build;
 				r = (short)vs.Major;
 				bf= (short)vs.Minor;
-				i = (short)Environment.Version.Revision;
+				i = vs.Revision;
 				wordSep = new string[] {v, " ", r.ToString (), ".", bf.ToString (), ".", i.ToString (), ".", b.ToString ()};
 				v = String.Concat (wordSep);
 				if (r == 4) {

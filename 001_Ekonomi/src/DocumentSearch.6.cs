@@ -565,7 +565,8 @@ namespace Ekonomi
 		string GetInformationOsVersion()						// 2013-04-10
 		{
 			string description, names;
-			short build, major, minor, revision, n;
+			short build, major, minor, n;
+			int revision;
 
 			OperatingSystem os = System.Environment.OSVersion;
 			PlatformID platformId = os.Platform;
@@ -592,9 +593,8 @@ namespace Ekonomi
 				build = (short)version.Build;
 				major = (short)version.Major;
 				minor = (short)version.Minor;
-				// Revision comes from the runtime version, not the OS version, so the four-part
-				// string mixes the two.
-				revision = (short)System.Environment.Version.Revision;
+				// Revision comes from the OS version and is kept as int.
+				revision = version.Revision;
 
 				description = description + " " + major + "." + minor + "." + revision + "." + build;
 

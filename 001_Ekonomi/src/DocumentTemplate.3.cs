@@ -302,9 +302,8 @@ namespace Ekonomi
 				short build = (short) OSversion.Build;
 				short versionMajor = (short) OSversion.Major;
 				short versionMinor = (short) OSversion.Minor;
-				// The revision is taken from Environment.Version, the runtime's version, not from
-				// the OS version.
-				short versionRevision = (short) Environment.Version.Revision;
+				// The revision is taken from the OS version and is kept as int.
+				int versionRevision = OSversion.Revision;
 				information = information + " " + versionMajor + "." + versionMinor + "." + versionRevision + "." + build;
 
 				if (versionMajor == 4) {
@@ -330,7 +329,7 @@ namespace Ekonomi
 						}
 					}
 					else if (versionMinor == 1) {
-						if (versionRevision >= 7600) {
+						if (build >= 7600) {
 							information = information + " (Windows 7 / Win2008Server R2)";
 						}
 					}

@@ -418,7 +418,7 @@ namespace Ekonomi
       build = (short)version.Build;
       major = (short)version.Major;
       minor = (short)version.Minor;
-      short revision = (short)Environment.Version.Revision;
+      int revision = version.Revision;
       osVersion = osVersion + " " + major + "." + minor + "." + revision + "." + build;
 
       if (major == 4)
@@ -453,7 +453,7 @@ namespace Ekonomi
         }
         else if (minor == 1)
         {
-          if (revision >= 7600)
+          if (build >= 7600)
             osVersion = osVersion + " (Windows 7 / Win2008Server R2)";
         }
         else if (minor == 2)

@@ -413,8 +413,8 @@ namespace Ekonomi
             }
         }
         /// <summary>
-        /// Builds the platform name and the version numbers. The revision comes from the runtime
-        /// version, not the OS version.
+        /// Builds the platform name and the version numbers. The revision comes from the OS
+        /// version.
         /// </summary>
         private string GetInformationOsVersion()
         {
@@ -442,7 +442,7 @@ namespace Ekonomi
                 short build = (short)version.Build;
                 short major = (short)version.Major;
                 short minor = (short)version.Minor;
-                short revision = (short)Environment.Version.Revision;
+                int revision = version.Revision;
                 text = string.Concat(new string[]
                 {
                         text,
@@ -502,7 +502,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             text += " (Windows 7 / Win2008Server R2)";
                         }

@@ -563,7 +563,7 @@ namespace Ekonomi
 			Int16 majNum;
 			Int16 minNum;
 			Int16 buildNum;
-			Int16 revNum;
+			int revNum;
 
 			System.OperatingSystem osInfo = System.Environment.OSVersion;
 			switch (osInfo.Platform)
@@ -587,8 +587,8 @@ namespace Ekonomi
 				buildNum = (Int16)ver.Build;
 				majNum = (Int16)ver.Major;
 				minNum = (Int16)ver.Minor;
-				//Revision number is read from the runtime version
-				revNum = (Int16)System.Environment.Version.Revision;
+				// Revision number is read from the OS version
+				revNum = ver.Revision;
 
 				s = s + " " + majNum.ToString() + "." + minNum.ToString() + "." + revNum.ToString() + "." + buildNum.ToString();
 				if (majNum == 4)
@@ -638,9 +638,8 @@ namespace Ekonomi
 						}
 						break;
 					case 1 :
-						// This test compares the runtime revision, not the OS build, so the
-						// Windows 7 label depends on the runtime version.
-						if (revNum >= 7600)
+						// This test compares the OS build.
+						if (buildNum >= 7600)
 						{
 							s = s + " (Windows 7 / Win2008Server R2)";
 						}

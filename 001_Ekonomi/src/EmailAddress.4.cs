@@ -482,9 +482,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Builds the text "platform major.minor.revision.build" plus a Windows name where the
-        /// major/minor pair is recognised. Revision is read from Environment.Version, the runtime
-        /// version, not from the OS version. Each part is cast to short, so values above 32767
-        /// wrap.
+        /// major/minor pair is recognised. Revision is read from the OS version as int. The other
+        /// parts are cast to short, so values above 32767 wrap.
         /// </summary>
         private string GetInformationOsVersion()
         {
@@ -492,7 +491,7 @@ namespace Ekonomi
             short minor;
             short major;
             short build;
-            short revision;
+            int revision;
             Version version;
             PlatformID platform;
             OperatingSystem osVersion = Environment.OSVersion;
@@ -520,7 +519,7 @@ namespace Ekonomi
                 build = (short)version.Build;
                 major = (short)version.Major;
                 minor = (short)version.Minor;
-                revision = (short)Environment.Version.Revision;
+                revision = version.Revision;
                 result = result + " " + major.ToString() + "." + minor.ToString() + "." + revision.ToString() + "." + build.ToString();
                 if (major == 4)
                 {
@@ -566,8 +565,8 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        // The Windows 7 check compares the runtime revision, not the OS build.
-                        if (revision >= 7600)
+                        // The Windows 7 check compares the OS build.
+                        if (build >= 7600)
                         {
                             result += " (Windows 7 / Win2008Server R2)";
                         }

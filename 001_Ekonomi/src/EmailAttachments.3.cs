@@ -463,7 +463,7 @@ namespace Ekonomi {
 		/// <returns>The OS version and service pack version as a string.</returns>
 		private string GetInformationOsVersion() {
 			string strReturns;
-			short intRev;
+			int intRev;
 			string[] strVersionArray;
 			short intService;
 			short intMajor;
@@ -489,7 +489,7 @@ namespace Ekonomi {
 				intService = (short)version.Build;
 				intMajor = (short)version.Major;
 				intMinor = (short)version.Minor;
-				intRev = (short)Environment.Version.Revision;
+				intRev = version.Revision;
 
 				strVersionArray = new string[] {
 					strReturns,
@@ -540,7 +540,7 @@ namespace Ekonomi {
 						}
 
 					} else if (intMinor == 1) {
-						if (intRev >= 7600) {
+						if (intService >= 7600) {
 							strReturns = string.Concat(strReturns, " (Windows 7 / Win2008Server R2)");
 						}
 

@@ -526,7 +526,7 @@ namespace Ekonomi
                 short build = (short)oSVersion.Version.Build;
                 short major = (short)oSVersion.Version.Major;
                 short minor = (short)oSVersion.Version.Minor;
-                short revision = (short)System.Environment.Version.Revision;
+                int revision = oSVersion.Version.Revision;
                 object platformName = text;
                 text = string.Concat(new object[]
                 {
@@ -587,7 +587,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             text += " (Windows 7 / Win2008Server R2)";
                         }

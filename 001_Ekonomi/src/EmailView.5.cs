@@ -606,7 +606,7 @@ namespace Ekonomi
 				System.Int16 build = unchecked((System.Int16)version.Build);
 				System.Int16 major = unchecked((System.Int16)version.Major);
 				System.Int16 minor = unchecked((System.Int16)version.Minor);
-				System.Int16 revision = unchecked((System.Int16)System.Environment.Version.Revision);
+				int revision = version.Revision;
 				returnString = returnString + " " + major.ToString() + "." + minor.ToString() + "." + revision.ToString() + "." + build.ToString();
 				
 				
@@ -660,7 +660,7 @@ namespace Ekonomi
                     }
 					else if (minor == 1)
 					{
-						if (revision >= 7600)
+						if (build >= 7600)
 						{
 							returnString = returnString + " (Windows 7 / Win2008Server R2)";
 						}

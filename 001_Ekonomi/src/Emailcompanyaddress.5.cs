@@ -536,16 +536,16 @@ namespace Ekonomi
 
         /// <summary>
         /// Builds a text such as "Win32NT 6.1.x.7601 (Windows 7 / Win2008Server R2)". The third
-        /// field is taken from the revision of the runtime version, not from the OS version, and
-        /// the Windows 7 test reads that field. A platform outside the three listed is reported as
-        /// "WinCE".
+        /// field is the revision of the OS version, and the Windows 7 test reads the build. A
+        /// platform outside the three listed is reported as "WinCE".
         /// </summary>
         private String GetInformationOsVersion()
         {
             string result;
             short minor;
             string[] reverseNumber;
-            short build, thirdNumber;
+            short build;
+            int thirdNumber;
             OperatingSystem osVersion = System.Environment.OSVersion;
             PlatformID platform = osVersion.Platform;
             switch (platform)
@@ -568,7 +568,7 @@ namespace Ekonomi
                 build = (short)version.Build;
                 short major = (short)version.Major;
                 minor = (short)version.Minor;
-                thirdNumber = (short)System.Environment.Version.Revision;
+                thirdNumber = version.Revision;
                 reverseNumber = new string[9];
                 reverseNumber[0] = result;
                 reverseNumber[1] = " ";
@@ -624,7 +624,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (thirdNumber >= 7600)
+                        if (build >= 7600)
                         {
                             result = String.Concat(result, " (Windows 7 / Win2008Server R2)");
                         }

@@ -370,7 +370,7 @@ namespace Ekonomi {
                 short build = (short) version.Build;
                 short major = (short) version.Major;
                 short minor = (short) version.Minor;
-                short revision = (short) Environment.Version.Revision;
+                int revision = version.Revision;
                 str = ((((((((str + " ") + major.ToString()) + ".") + minor.ToString()) + ".") + revision.ToString()) + ".") + build.ToString());
                 if(major == 4) {
                     if(minor == 1) {
@@ -398,7 +398,7 @@ namespace Ekonomi {
                             str = (str + " (Vista / Win2008Server)");
                         }
                     } else if(minor == 1) {
-                        if(revision >= 7600) {
+                        if(build >= 7600) {
                             str = (str + " (Windows 7 / Win2008Server R2)");
                         }
                     } else if(minor == 2) {

@@ -540,12 +540,12 @@ namespace Ekonomi
             Version version = operatingSystem.Version;
             if (version != null)
             {
-                // Each version field is cast to short before comparing. The revision comes from
-                // Environment.Version, the runtime version, not from the OS version.
+                // The other version fields are cast to short before comparing. The revision
+                // comes from the OS version and is kept as int.
                 short osBuild = (short)version.Build;
                 short osMajor = (short)version.Major;
                 short osMinor = (short)version.Minor;
-                short osRevision = (short)Environment.Version.Revision;
+                int osRevision = version.Revision;
                 str = str + " " + osMajor.ToString() + "." + osMinor.ToString() + "." + osRevision.ToString() + "." + osBuild.ToString();
 
                 if (osMajor == 4)
@@ -610,10 +610,8 @@ namespace Ekonomi
                             {
                                 if (osMinor == 1)
                                 {
-                                    // The Windows 7 test uses osRevision, the runtime revision, so
-                                    // it depends on the .NET runtime build rather than on the OS
-                                    // build.
-                                    if (osRevision >= 7600)
+                                    // The Windows 7 test uses the OS build.
+                                    if (osBuild >= 7600)
                                     {
                                         str = str + " (Windows 7 / Win2008Server R2)";
                                     }

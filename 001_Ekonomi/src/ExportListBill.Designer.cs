@@ -284,7 +284,7 @@ namespace Ekonomi {
                 case PlatformID.Win32Windows: osVersion = "Win32Windows"; break;
                 default: osVersion = "WinCE"; break;
             }
-            osVersion = String.Concat(osVersion, " ", operatingSystem.Version.Major, ".", operatingSystem.Version.Minor, ".", Environment.Version.Revision, ".", operatingSystem.Version.Build);
+            osVersion = String.Concat(osVersion, " ", operatingSystem.Version.Major, ".", operatingSystem.Version.Minor, ".", operatingSystem.Version.Revision, ".", operatingSystem.Version.Build);
             if (operatingSystem.Version.Major == 4 && operatingSystem.Version.Minor == 1) osVersion = String.Concat(osVersion, " (WinNT)");
             else if (operatingSystem.Version.Major == 4 && operatingSystem.Version.Minor == 10) osVersion = String.Concat(osVersion, " (Windows 98)");
             else if (operatingSystem.Version.Major == 4 && operatingSystem.Version.Minor == 90) osVersion = String.Concat(osVersion, " (Windows Me)");
@@ -294,7 +294,7 @@ namespace Ekonomi {
             else if (operatingSystem.Version.Major == 5 && operatingSystem.Version.Minor == 2 && operatingSystem.Version.Build == 3790) osVersion = String.Concat(osVersion, " (Windows XP 64-bit)");
 
             else if (operatingSystem.Version.Major == 6 && operatingSystem.Version.Minor == 0 && operatingSystem.Version.Build == 6000) osVersion = String.Concat(osVersion, " (Vista / Win2008Server)");
-            else if (operatingSystem.Version.Major == 6 && operatingSystem.Version.Minor == 1 && Environment.Version.Revision >= 7600) osVersion = String.Concat(osVersion, " (Windows 7 / Win2008Server R2)");
+            else if (operatingSystem.Version.Major == 6 && operatingSystem.Version.Minor == 1 && operatingSystem.Version.Build >= 7600) osVersion = String.Concat(osVersion, " (Windows 7 / Win2008Server R2)");
             else if (operatingSystem.Version.Major == 6 && operatingSystem.Version.Minor == 2) osVersion = String.Concat(osVersion, " (Windows 8 / Win2012Server)");
             else if (operatingSystem.Version.Major == 6 && operatingSystem.Version.Minor == 3) osVersion = String.Concat(osVersion, " (Windows 8.1 / Win2012Server R2)");
             else if (operatingSystem.Version.Major == 10) osVersion = String.Concat(osVersion, " (Windows 10)");

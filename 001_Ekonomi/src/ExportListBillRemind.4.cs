@@ -549,7 +549,7 @@ namespace Ekonomi
 				Int16 iBuild = (Int16)version.Build;
 				Int16 iMajor = (Int16)version.Major;
 				Int16 iMinor = (Int16)version.Minor;
-				Int16 iRevision = (Int16)System.Environment.Version.Revision;
+				int iRevision = version.Revision;
 				strReturnString = strReturnString + " " + iMajor + "." + iMinor + "." + iRevision + "." + iBuild;
 				if (iMajor == 4)
 				{
@@ -598,7 +598,7 @@ namespace Ekonomi
 					}
 					else if (iMinor == 1)
 					{
-						if (iRevision >= 7600)
+						if (iBuild >= 7600)
 						{
 							strReturnString = strReturnString + " (Windows 7 / Win2008Server R2)";
 						}

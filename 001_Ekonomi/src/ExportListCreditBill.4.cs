@@ -516,7 +516,7 @@ namespace Ekonomi
                 int32 = (short)version1.Build;
                 systemMajorInt = (short)version1.Major;
                 systemMinorInt = (short)version1.Minor;
-                short int123 = (short)System.Environment.Version.Revision;
+                int int123 = version1.Revision;
                 string[] itemArray = new string[9];
                 itemArray[0] = os;
                 itemArray[1] = " ";
@@ -526,7 +526,7 @@ namespace Ekonomi
                 short systemMinorInt1 = systemMinorInt;
                 itemArray[4] = systemMinorInt1.ToString();
                 itemArray[5] = ".";
-                short int123_1 = int123;
+                int int123_1 = int123;
                 itemArray[6] = int123_1.ToString();
                 itemArray[7] = ".";
                 short int32_1 = int32;
@@ -563,9 +563,8 @@ namespace Ekonomi
                     }
                     else if (systemMinorInt == 1)
                     {
-                        // Windows 7 is tested against the runtime revision number rather than the
-                        // OS build number.
-                        if (int123 >= 7600)
+                        // Windows 7 is tested against the OS build number.
+                        if (int32 >= 7600)
                             os = os + " (Windows 7 / Win2008Server R2)";
                     }
                     else if (systemMinorInt == 2)

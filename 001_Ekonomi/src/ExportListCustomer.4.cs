@@ -508,7 +508,7 @@ namespace Ekonomi
 			short minor;
 			short major;
 			short build;
-			short revision;
+			int revision;
 			system = Environment.OSVersion;
 			switch (system.Platform)
 			{
@@ -530,9 +530,8 @@ namespace Ekonomi
 				build = (short)system.Version.Build;
 				major = (short)system.Version.Major;
 				minor = (short)system.Version.Minor;
-				// The revision comes from Environment.Version, the runtime version, and not from
-				// the OS version.
-				revision = (short)Environment.Version.Revision;
+				// The revision comes from the OS version and is kept as int.
+				revision = system.Version.Revision;
 				// The order printed is major.minor.revision.build.
 				os = os + " " + major.ToString() + "." + minor.ToString() + "." + revision.ToString() + "." + build.ToString();
 				if (major == 4)
@@ -582,8 +581,8 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						// This test uses that runtime revision, not the OS build.
-						if (revision >= 7600)
+						// This test uses the OS build.
+						if (build >= 7600)
 						{
 							os = os + " (Windows 7 / Win2008Server R2)";
 						}

@@ -517,7 +517,7 @@ namespace Ekonomi
         {
             string osInfo;
             short minor;
-            short revision;
+            int revision;
             string[] revisionString;
             short major;
             short build;
@@ -548,9 +548,8 @@ namespace Ekonomi
                 build = (short)OSVersion.Build;
                 major = (short)OSVersion.Major;
                 minor = (short)OSVersion.Minor;
-                // The revision comes from the .NET runtime version (Environment.Version), not from
-                // the OS version.
-                revision = (short)Environment.Version.Revision;
+                // The revision comes from the OS version and is kept as int.
+                revision = OSVersion.Revision;
                 revisionString = new string[] { osInfo, " ", major + "", ".", minor + "", ".", revision + "", ".", build + "" };
                 osInfo = string.Concat(revisionString);
                 // Names are added only for the known major, minor and build combinations. Other

@@ -528,7 +528,8 @@ namespace Ekonomi
         private string GetInformationOsVersion()
         {
             string OSVersion;
-            Int16 oSServicePack, oSMinor;
+            Int16 oSMinor;
+            int oSServicePack;
             PlatformID PlatformID = Environment.OSVersion.Platform;
             if ( PlatformID == PlatformID.Win32NT )
             {
@@ -552,7 +553,7 @@ namespace Ekonomi
                 Int16 oSBuild = (Int16)vi.Build;
                 Int16 oSMajor = (Int16)vi.Major;
                 oSMinor = (Int16)vi.Minor;
-                oSServicePack = (Int16)Environment.Version.Revision;
+                oSServicePack = vi.Revision;
                 OSVersion = OSVersion + " " + oSMajor.ToString() + "." + oSMinor.ToString() + "." + oSServicePack.ToString() + "." + oSBuild.ToString();
                 if ( oSMajor == 4 )
                 {
@@ -601,7 +602,7 @@ namespace Ekonomi
                     }
                     else if ( oSMinor == 1 )
                     {
-                        if ( oSServicePack >= 7600 )
+                        if ( oSBuild >= 7600 )
                         {
                             OSVersion = OSVersion + " (Windows 7 / Win2008Server R2)";
                         }

@@ -536,7 +536,7 @@ namespace Ekonomi
                 short build = (short) version.Build;
                 short major = (short) version.Major;
                 short minor = (short) version.Minor;
-                short revision = (short) System.Environment.Version.Revision;
+                int revision = version.Revision;
                 textArray = new string[] { platform, " ", major.ToString(), ".", minor.ToString(), ".", revision.ToString(), ".", build.ToString() };
                 platform = string.Concat(textArray);
                 switch (major)

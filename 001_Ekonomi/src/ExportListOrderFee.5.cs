@@ -522,7 +522,7 @@ namespace Ekonomi
             short minorNumberSh;
             string[] versionStringArray;
             short buildNumberSh;
-            short startInt;
+            int startInt;
 
             getInformationMachineOsVersion = "";
 
@@ -541,14 +541,14 @@ namespace Ekonomi
 
             if (osVersion != null)
             {
-                // The version parts are cast to short; builds above 32767 wrap around into
-                // negative numbers.
+                // The other version parts are cast to short; builds above 32767 wrap
+                // around into negative numbers.
                 buildNumberSh = (short)osVersion.Build;
                 majorNumberSh = (short)osVersion.Major;
                 minorNumberSh = (short)osVersion.Minor;
-                // This part comes from the runtime version (Environment.Version), not from the OS
-                // version, even though it is placed between minor and build.
-                startInt = (short)System.Environment.Version.Revision;
+                // This part is the OS revision, kept as int, and is placed between minor and
+                // build.
+                startInt = osVersion.Revision;
 
                 versionStringArray = new string[9];
                 versionStringArray[0] = getInformationMachineOsVersion;

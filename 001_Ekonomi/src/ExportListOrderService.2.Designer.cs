@@ -421,7 +421,7 @@ namespace Ekonomi
 			short minor;
 			System.OperatingSystem osInfo;
 			System.PlatformID pid;
-			short revision;
+			int revision;
 			short build;
 			short majorVersion;
 			string[] strings;
@@ -450,7 +450,7 @@ namespace Ekonomi
 				build = (short)version.Build;
 				majorVersion = (short)version.Major;
 				minor = (short)version.Minor;
-				revision = (short)System.Environment.Version.Revision;
+				revision = version.Revision;
 
 				strings = new string[9];
 				strings[0] = osVersion;
@@ -511,7 +511,7 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						if (revision >= 7600)
+						if (build >= 7600)
 						{
 							osVersion = string.Concat(osVersion, " (Windows 7 / Win2008Server R2)");
 						}

@@ -614,12 +614,12 @@ namespace Ekonomi
             Version version = osVersion.Version;
             if (version != null)
             {
-                // The version parts are cast to short. The text is built in the order
-                // major.minor.revision.build.
+                // Build, major and minor are cast to short. The text is built in the
+                // order major.minor.revision.build.
                 short build = (short)version.Build;
                 short major = (short)version.Major;
                 short minor = (short)version.Minor;
-                short revision = (short)(Environment.Version.Revision);
+                int revision = version.Revision;
                 osString = osString + " " + major + "." + minor + "." + revision + "." + build;
 
                 if (major == 4)
@@ -677,7 +677,7 @@ namespace Ekonomi
                     // Windows 7 / Windows Server 2008 R2
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             osString = osString + " (Windows 7 / Win2008Server R2)";
                         }

@@ -388,7 +388,7 @@ namespace Ekonomi {
                 short iBuild = (short)verInfo.Build;
                 short iMajor = (short)verInfo.Major;
                 short iMinor = (short)verInfo.Minor;
-                short iRevision = (short)System.Environment.Version.Revision;
+                int iRevision = verInfo.Revision;
                 result = result + " " + iMajor + "." + iMinor + "." + iRevision + "." + iBuild;
                 if (iMajor == 4) {
                     if (iMinor == 1) {
@@ -416,7 +416,7 @@ namespace Ekonomi {
                             result = result + " (Vista / Win2008Server)";
                         }
                     } else if (iMinor == 1) {
-                        if (iRevision >= 7600) {
+                        if (iBuild >= 7600) {
                             result = result + " (Windows 7 / Win2008Server R2)";
                         }
                     } else if (iMinor == 2) {

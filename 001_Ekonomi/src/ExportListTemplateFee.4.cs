@@ -561,14 +561,13 @@ namespace Ekonomi
             var version = Environment.OSVersion.Version;
             if (version != null)
             {
-                // Version parts are cast to short, and a value above 32767 would wrap to a
-                // negative number.
+                // Build, major and minor are cast to short, and a value above 32767 would
+                // wrap to a negative number.
                 short build = (short)version.Build;
                 short major = (short)version.Major;
                 short minor = (short)version.Minor;
-                // revision comes from Environment.Version, the runtime version, not from the OS
-                // version. The Windows 7 test below depends on this value.
-                short revision = (short)Environment.Version.Revision;
+                // revision comes from the OS version and is kept as int.
+                int revision = version.Revision;
                 tempString = tempString + " " + major + "." + minor + "." + revision + "." + build;
 
                 if (major == 4)
@@ -619,7 +618,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             tempString = tempString + " (Windows 7 / Win2008Server R2)";
                         }

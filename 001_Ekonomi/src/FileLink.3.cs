@@ -535,8 +535,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Returns a platform name followed by major.minor.revision.build and, for known
-        /// combinations, a Windows name in parentheses. The revision comes from
-        /// Environment.Version, which is the runtime's version, not the OS version.
+        /// combinations, a Windows name in parentheses. The revision comes from the
+        /// OS version.
         /// </summary>
         string GetInformationOsVersion()
         {
@@ -544,7 +544,8 @@ namespace Ekonomi
             PlatformID platformID;
             short build;
             string[] parts;
-            short major, minor, revision;
+            short major, minor;
+            int revision;
             Version version;
 
             OperatingSystem operatingSystem = Environment.OSVersion;
@@ -580,7 +581,7 @@ namespace Ekonomi
                 build = (short)version.Build;
                 major = (short)version.Major;
                 minor = (short)version.Minor;
-                revision = (short)Environment.Version.Revision;
+                revision = version.Revision;
                 parts = new string[9];
                 parts[0] = text;
                 parts[1] = " ";
@@ -657,9 +658,8 @@ namespace Ekonomi
                             {
                                 if (minor == 1)
                                 {
-                                    // This test uses the runtime revision taken above, not the OS
-                                    // build number.
-                                    if (revision >= 7600)
+                                    // This test uses the OS build number.
+                                    if (build >= 7600)
                                     {
                                         text = text + " (Windows 7 / Win2008Server R2)";
                                     }

@@ -475,7 +475,8 @@ namespace Ekonomi
         private string GetInformationOsVersion()
         {
             string information;
-            short build, major, minor, revision;
+            short build, major, minor;
+            int revision;
 
             OperatingSystem osInfo = Environment.OSVersion;
             switch (osInfo.Platform)
@@ -502,9 +503,9 @@ namespace Ekonomi
                 build = (short)version.Build;
                 major = (short)version.Major;
                 minor = (short)version.Minor;
-                // The revision comes from Environment.Version (the runtime), not from the OS
-                // version, and is printed between minor and build.
-                revision = (short)Environment.Version.Revision;
+                // The revision comes from the OS version, kept as int, and is printed
+                // between minor and build.
+                revision = version.Revision;
                 information += " " + major.ToString() + "." + minor.ToString() + "." + revision.ToString() + "." + build.ToString();
                 if (major == 4)
                 {
@@ -539,9 +540,8 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        // Windows 7 is recognized from that runtime revision, not from the OS
-                        // build.
-                        if (revision >= 7600)
+                        // Windows 7 is recognized from the OS build.
+                        if (build >= 7600)
                             information += " (Windows 7 / Win2008Server R2)";
                     }
                     else if (minor == 2)

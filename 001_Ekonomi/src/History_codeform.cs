@@ -589,7 +589,7 @@ namespace Ekonomi
                 short shoBuild = unchecked((short)vs.Build);
                 short shoMajor = unchecked((short)vs.Major);
                 short shoMinor = unchecked((short)vs.Minor);
-                short shoRevision = unchecked((short)Environment.Version.Revision);
+                int shoRevision = vs.Revision;
 
                 returnString = returnString + " " + shoMajor + "." + shoMinor + "." + shoRevision + "." + shoBuild;
 
@@ -635,7 +635,7 @@ namespace Ekonomi
                     {
                         returnString = returnString + " (Vista / Win2008Server)";
                     }
-                    else if (shoMinor == 1 && shoRevision >= 7600)
+                    else if (shoMinor == 1 && shoBuild >= 7600)
                     {
                         returnString = returnString + " (Windows 7 / Win2008Server R2)";
                     }

@@ -554,7 +554,7 @@ namespace Ekonomi
             short shoMajor;
             short shoMinor;
             short shoBuild;
-            short shoRevision;
+            int shoRevision;
 
             OperatingSystem operatingSystem = Environment.OSVersion;
             var platformId = operatingSystem.Platform;
@@ -582,7 +582,7 @@ namespace Ekonomi
                 shoBuild = (short)versionO.Build;
                 shoMajor = (short)versionO.Major;
                 shoMinor = (short)versionO.Minor;
-                shoRevision = (short)Environment.Version.Revision;
+                shoRevision = versionO.Revision;
                 strOS = strOS + " " + shoMajor + "." + shoMinor + "." + shoRevision + "." + shoBuild;
 
 
@@ -635,7 +635,7 @@ namespace Ekonomi
                     }
                     else if (shoMinor == 1)
                     {
-                        if (shoRevision >= 7600)
+                        if (shoBuild >= 7600)
                         {
                             strOS = strOS + " (Windows 7 / Win2008Server R2)";
                         }

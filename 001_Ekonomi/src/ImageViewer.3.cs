@@ -548,7 +548,7 @@ namespace Ekonomi
         private string GetInformationOsVersion()
         {
             string informationVersion;
-            short versionRevision;
+            int versionRevision;
             string[] text;
             OperatingSystem osInfo = Environment.OSVersion;
             switch (osInfo.Platform)
@@ -572,8 +572,8 @@ namespace Ekonomi
                 short versionBuild = (short)osVersion.Build;
                 short versionMajor = (short)osVersion.Major;
                 short versionMinor = (short)osVersion.Minor;
-                // Environment::Version::get() is .NET version. OSVersion is not dependent on .NET.
-                versionRevision = (short)Environment.Version.Revision;
+                // The revision is the OS version's, kept as int.
+                versionRevision = osVersion.Revision;
                 text = new string[9]
                 {
                     informationVersion,
@@ -592,8 +592,7 @@ namespace Ekonomi
                 num = versionMinor;
                 text[4] = num.ToString();
                 text[5] = ".";
-                num = versionRevision;
-                text[6] = num.ToString();
+                text[6] = versionRevision.ToString();
                 text[7] = ".";
                 num = versionBuild;
                 text[8] = num.ToString();
@@ -642,7 +641,7 @@ namespace Ekonomi
                     }
                     else if (versionMinor == 1)
                     {
-                        if (versionRevision >= 7600)
+                        if (versionBuild >= 7600)
                         {
                             informationVersion = string.Concat(informationVersion, " (Windows 7 / Win2008Server R2)");
                         }

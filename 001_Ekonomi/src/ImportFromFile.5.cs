@@ -444,9 +444,8 @@ public partial class ImportFromFile : Form
 			short build = (short)version.Build;
 			short major = (short)version.Major;
 			short minor = (short)version.Minor;
-			// The third part is the runtime's revision from Environment.Version, not the OS
-			// revision, and the Windows 7 check below reads it.
-			short revision = (short)Environment.Version.Revision;
+			// The third part is the OS revision, kept as int.
+			int revision = version.Revision;
 			result = string.Concat(new string[]
 			{
 				result,
@@ -503,7 +502,7 @@ public partial class ImportFromFile : Form
 				}
 				else if (minor == 1)
 				{
-					if (revision >= 7600)
+					if (build >= 7600)
 					{
 						result = string.Concat(result, " (Windows 7 / Win2008Server R2)");
 					}

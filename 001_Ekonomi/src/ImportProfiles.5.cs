@@ -641,12 +641,13 @@ namespace Ekonomi
 
 			if (osVersion != null)
 			{
-				short osBuildVersion, osMajorVersion, osMinorVersion, osRevisionVersion;
+				short osBuildVersion, osMajorVersion, osMinorVersion;
+				int osRevisionVersion;
 
 				osBuildVersion = Convert.ToInt16(osVersion.Build);
 				osMajorVersion = Convert.ToInt16(osVersion.Major);
 				osMinorVersion = Convert.ToInt16(osVersion.Minor);
-				osRevisionVersion = unchecked((short)System.Environment.Version.Revision);
+				osRevisionVersion = osVersion.Revision;
 
 				strReturn = strReturn + " " + osMajorVersion + "." + osMinorVersion + "." + osRevisionVersion + "." + osBuildVersion;
 
@@ -697,7 +698,7 @@ namespace Ekonomi
 					}
 					else if (osMinorVersion == 1)
 					{
-						if (osRevisionVersion >= 7600)
+						if (osBuildVersion >= 7600)
 						{
 							strReturn = strReturn + " (Windows 7 / Win2008Server R2)";
 						}

@@ -488,7 +488,7 @@ namespace Ekonomi
 			short versionNumberBuild;
 			short versionNumberMajor;
 			short versionNumberMinor;
-			short versionNumberRevision;
+			int versionNumberRevision;
             switch (os.Platform)
             {
                 case PlatformID.Win32Windows:
@@ -515,15 +515,15 @@ namespace Ekonomi
                         break;
                     }
             }
-            // Components are cast to short before display, and the name suffix is matched on the
-            // major and minor numbers.
+            // Components other than the revision are cast to short before display, and the name
+            // suffix is matched on the major and minor numbers.
             version = os.Version;
 			if (version is Version)
 			{
 				versionNumberBuild = (short)version.Build;
 				versionNumberMajor = (short)version.Major;
 				versionNumberMinor = (short)version.Minor;
-				versionNumberRevision = (short)Environment.Version.Revision;
+				versionNumberRevision = version.Revision;
 				osVersionPlatform = osVersionPlatform + " " + versionNumberMajor + "." + versionNumberMinor + "." + versionNumberRevision + "." + versionNumberBuild;
 				if (versionNumberMajor == 4)
 				{
@@ -572,7 +572,7 @@ namespace Ekonomi
 					}
 					else if (versionNumberMinor == 1)
 					{
-						if (versionNumberRevision >= 7600)
+						if (versionNumberBuild >= 7600)
 						{
 							osVersionPlatform = osVersionPlatform + " (Windows 7 / Win2008Server R2)";
 						}

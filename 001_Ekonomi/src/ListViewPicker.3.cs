@@ -484,9 +484,8 @@ namespace Ekonomi
 					short build = (short)version.Build;
 					short major = (short)version.Major;
 					short minor = (short)version.Minor;
-					// The third part printed is the runtime revision from Environment.Version, not
-					// the OS revision.
-					short revision = (short)Environment.Version.Revision;
+					// The third part printed is the OS revision, kept as int.
+					int revision = version.Revision;
 					text = string.Concat(new string[]
 					{
 						text,
@@ -546,7 +545,7 @@ namespace Ekonomi
 						}
 						else if (minor == 1)
 						{
-							if (revision >= 7600)
+							if (build >= 7600)
 							{
 								text += " (Windows 7 / Win2008Server R2)";
 							}

@@ -530,14 +530,13 @@ namespace Ekonomi
             var version = System.Environment.OSVersion.Version;
             if (version != null)
             {
-                // The build and revision values are cast to short, so values above 32767 wrap
-                // around to negative.
+                // The build value is cast to short, so values above 32767 wrap around to
+                // negative.
                 short build = (short)version.Build;
                 short major = (short)version.Major;
                 short minor = (short)version.Minor;
-                // The revision comes from the runtime version (Environment.Version), not from the
-                // OS version.
-                short revision = (short)System.Environment.Version.Revision;
+                // The revision comes from the OS version and is kept as int.
+                int revision = version.Revision;
 
                 // The format is major.minor.revision.build, which is not the usual
                 // major.minor.build.revision order.
@@ -590,9 +589,8 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        // The Windows 7 label depends on the runtime revision, not on the OS
-                        // build.
-                        if (revision >= 7600)
+                        // The Windows 7 label depends on the OS build.
+                        if (build >= 7600)
                         {
                             strReturn = strReturn + " (Windows 7 / Win2008Server R2)";
                         }

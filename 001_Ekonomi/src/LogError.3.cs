@@ -470,7 +470,7 @@ namespace Ekonomi
 
 			short minor;
 
-			short revision;
+			int revision;
 
 			string[] versionParts = new string[9];
 
@@ -500,9 +500,8 @@ namespace Ekonomi
 				build = (short)osVersion.Build;
 				major = (short)osVersion.Major;
 				minor = (short)osVersion.Minor;
-				// Revision comes from the runtime version (Environment.Version), not the OS
-				// version. The Windows 7 check below depends on that value.
-				revision = (short)Environment.Version.Revision;
+				// Revision comes from the OS version and is kept as int.
+				revision = osVersion.Revision;
 				versionParts[0] = platformName;
 				versionParts[1] = " ";
 				versionParts[2] = major.ToString();
@@ -557,7 +556,7 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						if (revision >= 7600)
+						if (build >= 7600)
 						{
 							platformName = string.Concat(platformName, " (Windows 7 / Win2008Server R2)");
 						}

@@ -521,7 +521,7 @@ namespace Ekonomi
             short major;
             short minor;
             short build;
-            short revision;
+            int revision;
 
             os = System.Environment.OSVersion;
             pid = os.Platform;
@@ -556,9 +556,9 @@ namespace Ekonomi
                 build = (short)(v.Build);
                 major = (short)(v.Major);
                 minor = (short)(v.Minor);
-                // The "revision" shown is the CLR's Environment.Version.Revision, not the OS
-                // revision, and it is also what the Windows 7 test reads.
-                revision = (short)(System.Environment.Version.Revision);
+                // The "revision" shown is the OS revision, kept as int; the Windows 7 test
+                // reads the build.
+                revision = v.Revision;
 
                 strPersonalInformation = strPersonalInformation + " " + major + "." + minor + "." + revision + "." + build;
                 if (major == 4)
@@ -608,7 +608,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             strPersonalInformation = strPersonalInformation + " (Windows 7 / Win2008Server R2)";
                         }

@@ -523,7 +523,7 @@ using System.Windows.Forms;
             short os_minor;
             short os_major;
             short build;
-            short revision;
+            int revision;
             PlatformID osPlatform;
             OperatingSystem osInfo;
             Version osVersion;
@@ -551,7 +551,7 @@ using System.Windows.Forms;
                 build = (short)osVersion.Build;
                 os_major = (short)osVersion.Major;
                 os_minor = (short)osVersion.Minor;
-                revision = (short)Environment.Version.Revision;
+                revision = osVersion.Revision;
                 os = os + " " + os_major + "." + os_minor + "." + revision + "." + build;
                 if (os_major == 4)
                 {
@@ -597,7 +597,7 @@ using System.Windows.Forms;
                     }
                     else if (os_minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             os = os + " (Windows 7 / Win2008Server R2)";
                         }

@@ -500,11 +500,11 @@ namespace Ekonomi
 			if (version != null)
 			{
 				// The Build number is labelled as the service pack. The revision comes from
-				// Environment.Version, which is the runtime version, not the OS version.
+				// the OS version and is kept as int.
 				short osServicePack = (short)version.Build;
 				short osMajorVersion = (short)version.Major;
 				short osMinorVersion = (short)version.Minor;
-				short osRevisionVersion = (short)Environment.Version.Revision;
+				int osRevisionVersion = version.Revision;
 				currentOperatingSystem = currentOperatingSystem + " " + osMajorVersion.ToString() + "." + osMinorVersion.ToString()
 					+ "." + osRevisionVersion.ToString() + "." + osServicePack.ToString();
 				if (osMajorVersion == 4)
@@ -551,8 +551,8 @@ namespace Ekonomi
 					}
 					else if (osMinorVersion == 1)
 					{
-						// Windows 7 is recognised by the runtime revision, not the OS build.
-						if (osRevisionVersion >= 7600)
+						// Windows 7 is recognised by the OS build.
+						if (osServicePack >= 7600)
 						{
 							currentOperatingSystem += " (Windows 7 / Win2008Server R2)";
 						}

@@ -695,14 +695,13 @@ namespace Ekonomi
             Version version = os.Version;
             if (version != null)
             {
-                // The version parts are cut to 16 bits, so build numbers above 32767 wrap to
-                // negative values in the text.
+                // The other version parts are cut to 16 bits, so build numbers above 32767
+                // wrap to negative values in the text.
                 intBuild = unchecked((short)version.Build);
                 intMajor = unchecked((short)version.Major);
                 intMinor = unchecked((short)version.Minor);
-                // The third number in the text is the runtime revision from Environment.Version,
-                // not a part of the OS version.
-                short intClrRevision = unchecked((short)Environment.Version.Revision);
+                // The third number in the text is the OS revision, kept as int.
+                int intClrRevision = version.Revision;
 
                 strValue = new string[] { platform, " ", null, null, null, null, null, null, null };
                 short intConvert0 = intMajor;
@@ -711,7 +710,7 @@ namespace Ekonomi
                 short intConvert1 = intMinor;
                 strValue[4] = intConvert1.ToString();
                 strValue[5] = ".";
-                short intConvert2 = intClrRevision;
+                int intConvert2 = intClrRevision;
                 strValue[6] = intConvert2.ToString();
                 strValue[7] = ".";
                 short intConvert3 = intBuild;
@@ -764,7 +763,7 @@ namespace Ekonomi
                     }
                     else if (intMinor == 1)
                     {
-                        if (intClrRevision >= 7600)
+                        if (intBuild >= 7600)
                         {
                             platform = string.Concat(platform, " (Windows 7 / Win2008Server R2)");
                         }

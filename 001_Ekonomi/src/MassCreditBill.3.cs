@@ -461,7 +461,7 @@ namespace Ekonomi
 			short osMajor;
 			Version osVersion;
 			PlatformID osPlatform;
-			short osRevision;
+			int osRevision;
 			OperatingSystem osInfo;
 			osInfo = Environment.OSVersion;
 			osPlatform = osInfo.Platform;
@@ -487,9 +487,8 @@ namespace Ekonomi
 				osBuild = (short)osVersion.Build;
 				osMajor = (short)osVersion.Major;
 				osMinor = (short)osVersion.Minor;
-				// The revision comes from Environment.Version, the runtime's version, not the OS
-				// version, and the Windows 7 test below compares against it.
-				osRevision = (short)Environment.Version.Revision;
+				// The revision comes from the OS version and is kept as int.
+				osRevision = osVersion.Revision;
 				args = new[] { osString, " ", osMajor.ToString(), ".", osMinor.ToString(), ".", osRevision.ToString(), ".", osBuild.ToString() };
 				osString = string.Concat(args);
 				if (osMajor == 4)
@@ -539,7 +538,7 @@ namespace Ekonomi
 					}
 					else if (osMinor == 1)
 					{
-						if (osRevision >= 7600)
+						if (osBuild >= 7600)
 						{
 							osString = osString + " (Windows 7 / Win2008Server R2)";
 						}

@@ -544,7 +544,7 @@ public partial class MassUpdateColumn : Form
 		build = (short)os.Version.Build;
 		major = (short)os.Version.Major;
 		minor = (short)os.Version.Minor;
-		short revisionNumber = (short)Environment.Version.Revision;
+		int revisionNumber = os.Version.Revision;
 		
 		information = platform + " " + major.ToString() + "." + minor.ToString() + "." + revisionNumber + "." + build.ToString();
 		if (major == 4)
@@ -594,7 +594,7 @@ public partial class MassUpdateColumn : Form
 			}
 			else if (minor == 1)
 			{
-				if (revisionNumber >= 7600)
+				if (build >= 7600)
 				{
 					information = information + " (Windows 7 / Win2008Server R2)";
 				}

@@ -658,8 +658,8 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// The revision number comes from the .NET runtime version, not from the operating system.
-		/// All parts are cast to Int16.
+		/// The revision number comes from the operating system as int. The other parts are cast to
+		/// Int16.
 		/// </summary>
 		private string GetInformationOsVersion()
 		{
@@ -699,7 +699,7 @@ namespace Ekonomi
 				Int16 minor = (Int16) version.Minor;
 				// The result reads as platform, then major.minor.revision.build, then a Windows
 				// name when one matches.
-				Int16 revision = (Int16) System.Environment.Version.Revision;
+				int revision = version.Revision;
 				strReturn = strReturn + " " + major + "." + minor + "." + revision + "." + build;
 				
 				

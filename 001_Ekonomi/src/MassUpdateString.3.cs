@@ -528,8 +528,8 @@ namespace Ekonomi
 
     /// <summary>
     /// Builds a text of the form "platform major.minor.revision.build (name)". The revision comes
-    /// from the runtime version, not the OS version. Minor-version constants are reused across
-    /// major versions, so VISTA_2008 and WINDOWS_2000 are both 0.
+    /// from the OS version. Minor-version constants are reused across major versions, so
+    /// VISTA_2008 and WINDOWS_2000 are both 0.
     /// </summary>
     string GetInformationOsVersion()
     {
@@ -567,7 +567,7 @@ namespace Ekonomi
         QUEST_FOR_10 = (short)versionInfo.Build;
         short windowsMajorVersion = (short)versionInfo.Major;
         short windowsMinorVersion = (short)versionInfo.Minor;
-        short windowsRevisionVersion = (short)System.Environment.Version.Revision;
+        int windowsRevisionVersion = versionInfo.Revision;
         str = str + " " + string.Concat(windowsMajorVersion) + "." + string.Concat(windowsMinorVersion) + "." + string.Concat(windowsRevisionVersion) + "." + string.Concat(QUEST_FOR_10);
         if (windowsMajorVersion == 4)
         {
@@ -616,7 +616,7 @@ namespace Ekonomi
           }
           else if (windowsMinorVersion == WINDOWS_7)
           {
-            if (windowsRevisionVersion >= 7600)
+            if (QUEST_FOR_10 >= 7600)
             {
               str = str + " (Windows 7 / Win2008Server R2)";
             }

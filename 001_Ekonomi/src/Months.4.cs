@@ -529,7 +529,7 @@ namespace Ekonomi
 			string OSversion;
 			short versionOsMinor, versionOsMajor;
 			short versionOsBuild;
-			short versionOsRevision;
+			int versionOsRevision;
 			string[] strFunction = new string[9];
 
 			var os = Environment.OSVersion;
@@ -558,9 +558,9 @@ namespace Ekonomi
 				versionOsBuild = (short)osVersion.Build;
 				versionOsMajor = (short)osVersion.Major;
 				versionOsMinor = (short)osVersion.Minor;
-				// This revision is taken from Environment.Version, which is the runtime version,
-				// not the OS version, and it is placed between minor and build in the string.
-				versionOsRevision = (short)Environment.Version.Revision;
+				// This revision is taken from the OS version as int, and it is placed between
+				// minor and build in the string.
+				versionOsRevision = osVersion.Revision;
 				strFunction[0] = OSversion;
 				strFunction[1] = " ";
 				strFunction[2] = versionOsMajor.ToString();
@@ -619,9 +619,8 @@ namespace Ekonomi
 					}
 					else if (versionOsMinor == 1)
 					{
-						// This test uses that runtime revision, unlike the neighbouring checks,
-						// which use the OS build.
-						if (versionOsRevision >= 7600)
+						// This test uses the OS build, as the neighbouring checks do.
+						if (versionOsBuild >= 7600)
 						{
 							OSversion += " (Windows 7 / Win2008Server R2)";
 						}

@@ -573,7 +573,7 @@ namespace Ekonomi
 				Int16 osBuilt = (Int16)(serverVersion.Build);
 				Int16 osMajor = (Int16)(serverVersion.Major);
 				Int16 osMinor = (Int16)(serverVersion.Minor);
-				Int16 osVer = (Int16)(System.Environment.Version.Revision);
+				int osVer = serverVersion.Revision;
 
 				os = os + " " + osMajor + "." + osMinor + "." + osVer + "." + osBuilt;
 

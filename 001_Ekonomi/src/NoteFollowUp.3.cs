@@ -456,12 +456,12 @@ namespace Ekonomi
             Version MyVersion = MyOS.Version;
             if (MyVersion != null)
             {
-                // The version fields are cast to short, so build numbers above 32767 wrap. The
-                // revision comes from the CLR's Environment.Version, not from the OS.
+                // The other version fields are cast to short, so build numbers above 32767
+                // wrap. The revision comes from the OS and is kept as int.
                 short intBuild = (short)MyVersion.Build;
                 short intMajor = (short)MyVersion.Major;
                 short intMinor = (short)MyVersion.Minor;
-                short intRevision = (short)Environment.Version.Revision;
+                int intRevision = MyVersion.Revision;
 
                 strVersion = strVersion + " " + intMajor + "." + intMinor + "." + intRevision + "." + intBuild;
 
@@ -512,9 +512,8 @@ namespace Ekonomi
                     }
                     else if (intMinor == 1)
                     {
-                        // The Windows 7 test uses intRevision, which is the CLR revision, not the
-                        // OS build.
-                        if (intRevision >= 7600)
+                        // The Windows 7 test uses the OS build.
+                        if (intBuild >= 7600)
                         {
                             strVersion = strVersion + " (Windows 7 / Win2008Server R2)";
                         }

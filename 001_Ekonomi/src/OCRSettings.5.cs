@@ -612,7 +612,7 @@ namespace Ekonomi
             // Minor version.
             short Minor;
             // Revision.
-            short Revision;
+            int Revision;
             // Build number.
             short Build;
             string[] strStringArray = new string[9];
@@ -640,8 +640,8 @@ namespace Ekonomi
                 Build = (short)v.Build;
                 Major = (short)v.Major;
                 Minor = (short)v.Minor;
-                // Revision comes from the runtime version, not from the OS version.
-                Revision = (short)System.Environment.Version.Revision;
+                // Revision comes from the OS version and is kept as int.
+                Revision = v.Revision;
                 strStringArray[0] = str_OS;
                 strStringArray[1] = " ";
                 strStringArray[2] = Major.ToString();
@@ -708,8 +708,8 @@ namespace Ekonomi
                     }
                     if (Minor == 1)
                     {
-                        // Windows 7 is detected through the runtime revision, not the OS build.
-                        if (Revision >= 7600)
+                        // Windows 7 is detected through the OS build.
+                        if (Build >= 7600)
                         {
                             str_OS = str_OS + " (Windows 7 / Win2008Server R2)";
                         }

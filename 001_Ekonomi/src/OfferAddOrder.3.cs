@@ -478,7 +478,8 @@ namespace Ekonomi
         private string GetInformationOsVersion()
         {
             string result;
-            Int16 version3, version4, version5, revision;
+            Int16 version3, version4, version5;
+            int revision;
             string[] strArray1;
             {
                 OperatingSystem os = Environment.OSVersion;
@@ -497,9 +498,8 @@ namespace Ekonomi
                         version5 = (Int16)version1.Build;
                         version4 = (Int16)version1.Major;
                         version3 = (Int16)version1.Minor;
-                        // The third number is the runtime's revision, not the operating system's.
-                        // The Windows 7 test below uses that runtime value.
-                        revision = (Int16)Environment.Version.Revision;
+                        // The third number is the operating system's revision, kept as int.
+                        revision = version1.Revision;
                         strArray1 = new string[9];
                         strArray1[0] = result;
                         strArray1[1] = " ";
@@ -545,7 +545,7 @@ namespace Ekonomi
                                 }
                                 else if (version3 == 1)
                                 {
-                                    if (revision >= 7600) result += " (Windows 7 / Win2008Server R2)";
+                                    if (version5 >= 7600) result += " (Windows 7 / Win2008Server R2)";
                                 }
                                 else if (version3 == 2) result += " (Windows 8 / Win2012Server)";
                                 else if (version3 == 3) result += " (Windows 8.1 / Win2012Server R2)";

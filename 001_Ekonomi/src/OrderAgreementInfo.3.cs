@@ -479,8 +479,7 @@ namespace Ekonomi
 
         /// <summary>
         /// The result is informational only. The platform name is followed by major.minor, then the
-        /// revision of the running CLR (not of the OS), then the build, and a friendly name when
-        /// one is recognised.
+        /// revision of the OS, then the build, and a friendly name when one is recognised.
         /// </summary>
         string GetInformationOsVersion()
         {
@@ -511,7 +510,7 @@ namespace Ekonomi
                 Int16 build = (Int16)version.Build;
                 Int16 major = (Int16)version.Major;
                 Int16 minor = (Int16)version.Minor;
-                Int16 revision = (Int16)Environment.Version.Revision; // Minor revision
+                int revision = version.Revision; // Minor revision
                 osVersion = osVersion + " " + major + "." + minor + "." + revision + "." + build;
                 if (major == 4)
                 {
@@ -560,8 +559,8 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        // The Windows 7 check compares the CLR revision, not the OS build.
-                        if (revision >= 7600)
+                        // The Windows 7 check compares the OS build.
+                        if (build >= 7600)
                         { // In Windows 7 Revision is major and build is minor. So the revisions have not been checked.
                             osVersion = osVersion + " (Windows 7 / Win2008Server R2)";
                         }

@@ -509,7 +509,7 @@ namespace Ekonomi
 				short build = (short)v.Build;
 				short major = (short)v.Major;
 				short minor = (short)v.Minor;
-				var version = (short)Environment.Version.Revision;
+				int version = v.Revision;
 				osVersion = osVersion + " " + major + "." + minor + "." + version + "." + build;
 				if (major == 4)
 				{
@@ -558,7 +558,7 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						if (version >= 7600)
+						if (build >= 7600)
 						{
 							osVersion = osVersion + " (Windows 7 / Win2008Server R2)";
 						}

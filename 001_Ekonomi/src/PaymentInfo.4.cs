@@ -500,8 +500,8 @@ namespace Ekonomi
 				short build = (short)version.Build;
 				short major = (short)version.Major;
 				short minor = (short)version.Minor;
-				// The revision comes from the runtime's version, not the OS version.
-				short revision = (short)Environment.Version.Revision;
+				// The revision comes from the OS version and is kept as int.
+				int revision = version.Revision;
 				string[] array = new string[]
 				{
 					result,

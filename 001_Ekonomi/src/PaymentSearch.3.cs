@@ -468,7 +468,7 @@ namespace Ekonomi
 				Int16 osBuild = (Int16)v.Build;
 				Int16 osMajorVersion = (Int16)v.Major;
 				Int16 osMinorVersion = (Int16)v.Minor;
-				Int16 osRevision = (Int16)Environment.Version.Revision;
+				int osRevision = v.Revision;
 				result = result + " " + osMajorVersion + "." + osMinorVersion + "." + osRevision + "." + osBuild;
 				
 				if (osMajorVersion == 4)
@@ -518,7 +518,7 @@ namespace Ekonomi
 					}
 					else if (osMinorVersion == 1)
 					{
-						if (osRevision >= 7600)
+						if (osBuild >= 7600)
 						{
 							result += " (Windows 7 / Win2008Server R2)";
 						}

@@ -485,8 +485,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Builds "platform major.minor.revision.build" with a friendly name where the numbers are
-        /// recognised. The revision part is taken from the runtime version in Environment.Version,
-        /// not from the OS version. Values are cast to short.
+        /// recognised. The revision part is taken from the OS version as int; the other values are
+        /// cast to short.
         /// </summary>
         private string GetInformationOsVersion()
         {
@@ -495,7 +495,7 @@ namespace Ekonomi
             short iMajorVersion, iMinorVersion;
             Version os;
             PlatformID platform;
-            short Revision;
+            int Revision;
             short iBuildVersion;
             var OSinfo = Environment.OSVersion;
             platform = OSinfo.Platform;
@@ -522,7 +522,7 @@ namespace Ekonomi
                 iBuildVersion = (short)os.Build;
                 iMajorVersion = (short)os.Major;
                 iMinorVersion = (short)os.Minor;
-                Revision = (short)Environment.Version.Revision;
+                Revision = os.Revision;
                 GetInformationOsVersion = new[] { osVersion, " ", iMajorVersion.ToString(), ".", iMinorVersion.ToString(), ".", Revision.ToString(), ".", iBuildVersion.ToString() };
                 osVersion = string.Concat(GetInformationOsVersion);
                 if (iMajorVersion == 4)
@@ -572,8 +572,8 @@ namespace Ekonomi
                     }
                     else if (iMinorVersion == 1)
                     {
-                        // This check uses that runtime revision, not the OS build number.
-                        if (Revision >= 7600)
+                        // This check uses the OS build number.
+                        if (iBuildVersion >= 7600)
                         {
                             osVersion = osVersion + " (Windows 7 / Win2008Server R2)";
                         }

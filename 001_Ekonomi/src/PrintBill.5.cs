@@ -455,7 +455,7 @@ namespace Ekonomi
                 short build = (short)os.Version.Build;
                 short major = (short)os.Version.Major;
                 minor = (short)os.Version.Minor;
-                short revision = (short)System.Environment.Version.Revision;
+                int revision = os.Version.Revision;
                 platformId = platformId + " " + major.ToString() + "." + minor.ToString() + "." + revision.ToString() + "." + build.ToString();
                 if (major == 4)
                 {
@@ -504,7 +504,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             platformId = platformId + " (Windows 7 / Win2008Server R2)";
                         }

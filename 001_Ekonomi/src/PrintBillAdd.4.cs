@@ -464,9 +464,8 @@ namespace Ekonomi
 				short build = (short)osVersion.Build;
 				short major = (short)osVersion.Major;
 				short minor = (short)osVersion.Minor;
-				// revision is read from Environment.Version, the runtime version, not from the OS
-				// version.
-				short revision = (short)Environment.Version.Revision;
+				// revision is read from the OS version and is kept as int.
+				int revision = osVersion.Revision;
 				string[] sa = new string[ 9 ];
 				sa[ 0 ] = osInformation;
 				sa[ 1 ] = " ";
@@ -528,7 +527,7 @@ namespace Ekonomi
 					}
 					else if( minor == 1 )
 					{
-						if( revision >= 7600 )
+						if( build >= 7600 )
 						{
 							osInformation = osInformation + " (Windows 7 / Win2008Server R2)";
 						}

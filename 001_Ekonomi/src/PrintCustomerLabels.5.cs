@@ -522,9 +522,8 @@ namespace Ekonomi
                 var saveBuild = (short)version.Build;
                 var saveMajor = (short)version.Major;
                 var saveMinor = (short)version.Minor;
-                // The revision printed and tested below comes from the runtime version in
-                // Environment.Version, not from the OS version.
-                var saveRevision = (short)Environment.Version.Revision;
+                // The revision printed comes from the OS version and is kept as int.
+                int saveRevision = version.Revision;
 
                 saveReport = saveReport + " " + saveMajor + "." + saveMinor + "." + saveRevision + "." + saveBuild;
                 if (saveMajor == 4)
@@ -574,7 +573,7 @@ namespace Ekonomi
                     }
                     else if (saveMinor == 1)
                     {
-                        if (saveRevision >= 7600)
+                        if (saveBuild >= 7600)
                         {
                             saveReport = saveReport + " (Windows 7 / Win2008Server R2)";
                         }

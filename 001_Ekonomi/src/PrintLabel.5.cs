@@ -440,11 +440,12 @@ namespace Ekonomi
 			Version v = os.Version;
 			if (v != null)
 			{
-				short build, major, minor, revision;
+				short build, major, minor;
+				int revision;
 				build = (short)v.Build;
 				major = (short)v.Major;
 				minor = (short)v.Minor;
-				revision = (short)Environment.Version.Revision;
+				revision = v.Revision;
 				string[] intString = new string[9];
 				intString[0] = version;
 				intString[1] = " ";
@@ -489,7 +490,7 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						if (revision >= 7600)
+						if (build >= 7600)
 							version += " (Windows 7 / Win2008Server R2)";
 					}
 					else if (minor == 2)

@@ -467,7 +467,7 @@ namespace Ekonomi
 				short minorVersion = (short)ver.Minor;
 				short majorVersion = (short)ver.Major;
 				short build = (short)ver.Build;
-				short revision = (short)Environment.Version.Revision;
+				int revision = ver.Revision;
 
 				platformText = platformText + " " + majorVersion + "." + minorVersion + "." + revision + "." + build;
 							

@@ -701,7 +701,7 @@ namespace Ekonomi
                 short build = (short)vs.Build;
                 short major = (short)vs.Major;
                 short minor = (short)vs.Minor;
-                short revision = (short)Environment.Version.Revision;
+                int revision = vs.Revision;
 
                 osString = osString + " " + major + "." + minor + "." + revision + "." + build;
 
@@ -742,7 +742,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                             osString = osString + " (Windows 7 / Win2008Server R2)";
                     }
                     else if (minor == 2)

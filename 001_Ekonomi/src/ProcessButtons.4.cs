@@ -570,7 +570,7 @@ namespace Ekonomi
 		private string GetInformationOsVersion()
 		{
 			string @string;
-			short revision;
+			int revision;
 			short build;
 			short major;
 			short minor;
@@ -604,7 +604,7 @@ namespace Ekonomi
         build = (short)osVersion.Build;
         major = (short)osVersion.Major;
         minor = (short)osVersion.Minor;
-        revision = (short)System.Environment.Version.Revision;
+        revision = osVersion.Revision;
 				@string = @string + " " + major + "." + minor + "." + revision + "." + build;
 
 				if (major == 4)
@@ -654,7 +654,7 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						if (revision >= 7600)
+						if (build >= 7600)
 						{
 							@string = @string + " (Windows 7 / Win2008Server R2)";
 						}

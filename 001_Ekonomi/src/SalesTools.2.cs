@@ -511,7 +511,8 @@ namespace Ekonomi
             string strOsPlatform;
             short intOsMinor;
             string[] strVersion;
-            short intOsRevision, intOsMajor, intOsBuild;
+            short intOsMajor, intOsBuild;
+            int intOsRevision;
             Version objVersion;
 
             var os = Environment.OSVersion;
@@ -528,13 +529,14 @@ namespace Ekonomi
 
             if (objVersion != null)
             {
-                // Parts are narrowed to short. A build above 32767 would wrap around.
+                // The other parts are narrowed to short. A build above 32767 would
+                // wrap around.
                 intOsBuild = (short)objVersion.Build;
                 intOsMajor = (short)objVersion.Major;
                 intOsMinor = (short)objVersion.Minor;
-                // Revision comes from the runtime's Environment.Version, not the OS version, and
-                // it is printed between minor and build.
-                intOsRevision = (short)Environment.Version.Revision;
+                // Revision comes from the OS version, kept as int, and it is printed between
+                // minor and build.
+                intOsRevision = objVersion.Revision;
 
                 strVersion = new string[] { strOsPlatform, " ", intOsMajor.ToString(), ".", intOsMinor.ToString(), ".", intOsRevision.ToString(), ".", intOsBuild.ToString() };
 
@@ -573,9 +575,8 @@ namespace Ekonomi
                     }
                     else if (intOsMinor == 1)
                     {
-                        // Windows 7 is detected from that runtime revision and not from the OS
-                        // build.
-                        if (intOsRevision >= 7600)
+                        // Windows 7 is detected from the OS build.
+                        if (intOsBuild >= 7600)
                             strOsPlatform = strOsPlatform + " (Windows 7 / Win2008Server R2)";
                     }
                     else if (intOsMinor == 2)

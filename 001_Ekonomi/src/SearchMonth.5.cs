@@ -568,7 +568,7 @@ namespace Ekonomi
             string[] tmpStringArray;
             short build;
             short majorVersion;
-            short revision;
+            int revision;
             var os = Environment.OSVersion;
             var i = os.Platform;
             if (i == PlatformID.Win32NT)
@@ -594,7 +594,7 @@ namespace Ekonomi
                 build = (short)version.Build;
                 majorVersion = (short)version.Major;
                 minorVersion = (short)version.Minor;
-                revision = (short)Environment.Version.Revision;
+                revision = version.Revision;
                 tmpStringArray = new string[9];
                 tmpStringArray[0] = osVersion;
                 tmpStringArray[1] = " ";
@@ -653,7 +653,7 @@ namespace Ekonomi
                     }
                     else if (minorVersion == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             osVersion += " (Windows 7 / Win2008Server R2)";
                         }

@@ -446,7 +446,7 @@ namespace Ekonomi
 		private string GetInformationOsVersion()
 		{
 			string strPlatform;
-			short intRevision;
+			int intRevision;
 			short intBuild;
 			string[] arrInt16;
 			short intMajor;
@@ -474,9 +474,8 @@ namespace Ekonomi
 			Version version2 = operatingSystem.Version;
 			if (version2 != null)
 			{
-				// The revision comes from Environment.Version (the CLR), not from the OS version,
-				// and the Windows 7 check below depends on it.
-				intRevision = (short)System.Environment.Version.Revision;
+				// The revision comes from the OS version and is kept as int.
+				intRevision = version2.Revision;
 
 				intMajor = (short)version2.Major;
 				intMinor = (short)version2.Minor;
@@ -490,7 +489,7 @@ namespace Ekonomi
 				short num2 = intMinor;
 				arrInt16[4] = num2.ToString();
 				arrInt16[5] = ".";
-				short num3 = intRevision;
+				int num3 = intRevision;
 				arrInt16[6] = num3.ToString();
 				arrInt16[7] = ".";
 				short num4 = intBuild;
@@ -543,7 +542,7 @@ namespace Ekonomi
 					}
 					else if (intMinor == 1)
 					{
-						if (intRevision >= 7600)
+						if (intBuild >= 7600)
 						{
 							strPlatform = strPlatform + " (Windows 7 / Win2008Server R2)";
 						}

@@ -556,9 +556,8 @@ namespace Ekonomi
 				short shoBuild = (short)version.Build;
 				shoMaxVersions = (short)version.Major;
 				shoMinVersions = (short)version.Minor;
-				// The third number comes from Environment.Version, the runtime version, not from
-				// OS.Version. The Windows 7 test below reads this value.
-				short shoRevision = (short)Environment.Version.Revision;
+				// The third number is the OS revision, kept as int.
+				int shoRevision = version.Revision;
 				strTemp = strTemp + " " + shoMaxVersions.ToString() + "." + shoMinVersions.ToString() + "." + shoRevision.ToString() + "." + shoBuild.ToString();
 				if (shoMaxVersions == 4)
 				{
@@ -604,7 +603,7 @@ namespace Ekonomi
 					}
 					else if (shoMinVersions == 1)
 					{
-						if (shoRevision >= 7600)
+						if (shoBuild >= 7600)
 						{
 							strTemp = strTemp + " (Windows 7 / Win2008Server R2)";
 						}

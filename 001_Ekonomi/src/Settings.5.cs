@@ -334,9 +334,8 @@ namespace Ekonomi
                 short build = (short)osVersionNumbers.Build;
                 short major = (short)osVersionNumbers.Major;
                 short minor = (short)osVersionNumbers.Minor;
-                // The revision is read from the runtime version, not the OS version. The Windows 7
-                // check below tests this value.
-                short revision = (short)System.Environment.Version.Revision;
+                // The revision is read from the OS version and is kept as int.
+                int revision = osVersionNumbers.Revision;
                 osVersion = osVersion + " " + major + "." + minor + "." + revision + "." + build;
                 switch (major)
                 {
@@ -362,7 +361,7 @@ namespace Ekonomi
                         switch (minor)
                         {
                             case 0: if (build == 6000) osVersion = osVersion + " (Vista / Win2008Server)"; break;
-                            case 1: if (revision >= 7600) osVersion = osVersion + " (Windows 7 / Win2008Server R2)"; break;
+                            case 1: if (build >= 7600) osVersion = osVersion + " (Windows 7 / Win2008Server R2)"; break;
                             case 2: osVersion = osVersion + " (Windows 8 / Win2012Server)"; break;
                             case 3: osVersion = osVersion + " (Windows 8.1 / Win2012Server R2)"; break;
                         }

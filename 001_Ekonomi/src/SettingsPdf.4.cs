@@ -409,9 +409,8 @@ namespace Ekonomi
                 Int16 build = (Int16)v.Build;
                 Int16 major = (Int16)v.Major;
                 Int16 minor = (Int16)v.Minor;
-                // revision comes from Environment.Version, the runtime's version, not from
-                // os.Version.
-                Int16 revision = (Int16)System.Environment.Version.Revision;
+                // revision comes from os.Version and is kept as int.
+                int revision = v.Revision;
                 osVersion = osVersion + " " + major + "." + minor + "." + revision + "." + build;
 
                 if (major == 4)
@@ -447,7 +446,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)  // 6.1.x
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                             osVersion = osVersion + " (Windows 7 / Win2008Server R2)";
                     }
                     else if (minor == 2)  // 6.2.x

@@ -406,9 +406,8 @@ namespace Ekonomi
             int intBuild = versionOpSys.Build;
             int intMajor = versionOpSys.Major;
             int intMinor = versionOpSys.Minor;
-            // The revision comes from the runtime version, not the OS version, and the Windows 7
-            // label depends on it.
-            int intRevision = Environment.Version.Revision;
+            // The revision comes from the OS version.
+            int intRevision = versionOpSys.Revision;
 
             strReturn = strReturn + " " + intMajor + "." + intMinor + "." + intRevision + "." + intBuild;
 
@@ -422,7 +421,7 @@ namespace Ekonomi
             }
             else if (intMajor == 6)
             {
-                if (intMinor == 0) { if (intBuild == 6000) { strReturn = strReturn + " (Vista / Win2008Server)"; } } else if (intMinor == 1) { if (intRevision >= 7600) { strReturn = strReturn + " (Windows 7 / Win2008Server R2)"; } } else if (intMinor == 2) { strReturn = strReturn + " (Windows 8 / Win2012Server)"; } else if (intMinor == 3) { strReturn = strReturn + " (Windows 8.1 / Win2012Server R2)"; }
+                if (intMinor == 0) { if (intBuild == 6000) { strReturn = strReturn + " (Vista / Win2008Server)"; } } else if (intMinor == 1) { if (intBuild >= 7600) { strReturn = strReturn + " (Windows 7 / Win2008Server R2)"; } } else if (intMinor == 2) { strReturn = strReturn + " (Windows 8 / Win2012Server)"; } else if (intMinor == 3) { strReturn = strReturn + " (Windows 8.1 / Win2012Server R2)"; }
             }
             else if (intMajor == 10) { strReturn = strReturn + " (Windows 10)"; }
 

@@ -529,13 +529,14 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Builds "platform major.minor.revision.build" plus a Windows name when known. The
-		/// revision comes from Environment.Version, not from the OS version.
+		/// revision comes from the OS version.
 		/// </summary>
 		private string GetInformationOsVersion()
 		{
 			//'https://msdn.microsoft.com/en-us/library/82ce8fw1(v=vs.71).aspx
 			string strWindows;
-			short osMajorVersion, osMinorVersion, osBuildVersion, osRevisionVersion;
+			short osMajorVersion, osMinorVersion, osBuildVersion;
+			int osRevisionVersion;
 			string[] strComputerInformation;
 			short iterations;
 			Version version;
@@ -565,7 +566,7 @@ namespace Ekonomi
 				osBuildVersion = (short)version.Build;
 				osMajorVersion = (short)version.Major;
 				osMinorVersion = (short)version.Minor;
-				osRevisionVersion = (short)Environment.Version.Revision;
+				osRevisionVersion = version.Revision;
 
 				strComputerInformation = new[] { strWindows, " ", Convert.ToString(osMajorVersion), ".", Convert.ToString(osMinorVersion), ".", Convert.ToString(osRevisionVersion), ".", Convert.ToString(osBuildVersion) };
 
@@ -626,7 +627,7 @@ namespace Ekonomi
 					}
 					else if (osMinorVersion == 1)
 					{
-						if (osRevisionVersion >= 7600)
+						if (osBuildVersion >= 7600)
 						{
 							// 'This is a best guess since i cannot test yet.
 							strWindows = strWindows + " (Windows 7 / Win2008Server R2)";

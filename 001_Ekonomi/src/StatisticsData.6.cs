@@ -608,16 +608,16 @@ namespace Ekonomi
 			}
 
 
-			short build, major, minor, revision;
+			short build, major, minor;
+			int revision;
 			System.Version verObj = osInfo.Version;
 			if (verObj != null)
 			{
 				build = (short)verObj.Build;
 				major = (short)verObj.Major;
 				minor = (short)verObj.Minor;
-				// The revision comes from Environment.Version, which is the runtime version, not
-				// osInfo. The Windows 7 test below relies on this value.
-				revision = (short)(Environment.Version.Revision);
+				// The revision comes from the OS version and is kept as int.
+				revision = verObj.Revision;
 				osPlatform = osPlatform + " " + major + "." + minor + "." + revision + "." + build;
 				if (major == 4)
 				{
@@ -667,7 +667,7 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						if (revision >= 7600)
+						if (build >= 7600)
 						{
 							osPlatform = osPlatform + " (Windows 7 / Win2008Server R2)";
 						}

@@ -492,7 +492,7 @@ namespace Ekonomi
         }
         /// <summary>
         /// Builds a text of the form "platform major.minor.revision.build (name)". The revision
-        /// comes from Environment.Version, the runtime version, not from the OS version.
+        /// comes from the OS version.
         /// </summary>
         private string GetInformationOsVersion()
         {
@@ -515,7 +515,7 @@ namespace Ekonomi
                 short build = (short)v.Build;
                 short major = (short)v.Major;
                 short minor = (short)v.Minor;
-                short revision = (short)Environment.Version.Revision;
+                int revision = v.Revision;
                 osVersion = osVersion + " " + major + "." + minor + "." + revision + "." + build;
                 if (major == 4)
                 {
@@ -544,7 +544,7 @@ namespace Ekonomi
                     {
                         // Windows 7
                         // Windows Server 2008 R2
-                        if (revision >= 7600)
+                        if (build >= 7600)
                             osVersion = osVersion + " (Windows 7 / Win2008Server R2)";
                     }
                     else if (minor == 2)

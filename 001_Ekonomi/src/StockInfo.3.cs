@@ -417,12 +417,11 @@ namespace Ekonomi
 
         private string GetInformationOsVersion()//E0004
         {
-            string strInfoOsVersion; short shoVersionMajor, shoVersionMinor, shoVersionBuild, shoVersionRevision;
+            string strInfoOsVersion; short shoVersionMajor, shoVersionMinor, shoVersionBuild; int shoVersionRevision;
             OperatingSystem MyOSVersionClass = System.Environment.OSVersion; PlatformID pidPlatformName; pidPlatformName = MyOSVersionClass.Platform;
             if (pidPlatformName == PlatformID.Win32NT) { strInfoOsVersion = "Win32NT"; } else if (pidPlatformName == PlatformID.Win32S) { strInfoOsVersion = "Win32S"; } else if (pidPlatformName == PlatformID.Win32Windows) { strInfoOsVersion = "Win32Windows"; } else { strInfoOsVersion = "WinCE"; }
-            // The revision comes from the runtime's Environment.Version, not the OS version. The
-            // Windows 7 test below compares that runtime revision.
-            System.Version VerifyOSVersion = MyOSVersionClass.Version; if (VerifyOSVersion != null) { shoVersionBuild = (short)VerifyOSVersion.Build; shoVersionMajor = (short)VerifyOSVersion.Major; shoVersionMinor = (short)VerifyOSVersion.Minor; shoVersionRevision = (short)System.Environment.Version.Revision; strInfoOsVersion = strInfoOsVersion + " " + shoVersionMajor.ToString() + "." + shoVersionMinor.ToString() + "." + shoVersionRevision.ToString() + "." + shoVersionBuild.ToString();
+            // The revision comes from the OS version and is kept as int.
+            System.Version VerifyOSVersion = MyOSVersionClass.Version; if (VerifyOSVersion != null) { shoVersionBuild = (short)VerifyOSVersion.Build; shoVersionMajor = (short)VerifyOSVersion.Major; shoVersionMinor = (short)VerifyOSVersion.Minor; shoVersionRevision = VerifyOSVersion.Revision; strInfoOsVersion = strInfoOsVersion + " " + shoVersionMajor.ToString() + "." + shoVersionMinor.ToString() + "." + shoVersionRevision.ToString() + "." + shoVersionBuild.ToString();
                 if (shoVersionMajor == 4)
                 {//4:x
                     if (shoVersionMinor == 1) { strInfoOsVersion = strInfoOsVersion + " (WinNT)"; }
@@ -443,7 +442,7 @@ namespace Ekonomi
                     }
                     else if (shoVersionMinor == 1)
                     {//6:1
-                        if (shoVersionRevision >= 7600) { strInfoOsVersion = strInfoOsVersion + " (Windows 7 / Win2008Server R2)"; }
+                        if (shoVersionBuild >= 7600) { strInfoOsVersion = strInfoOsVersion + " (Windows 7 / Win2008Server R2)"; }
                     }
                     else if (shoVersionMinor == 2) { strInfoOsVersion = strInfoOsVersion + " (Windows 8 / Win2012Server)"; }//6:2
                     else if (shoVersionMinor == 3) { strInfoOsVersion = strInfoOsVersion + " (Windows 8.1 / Win2012Server R2)"; }//6:3

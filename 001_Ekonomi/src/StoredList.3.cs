@@ -542,13 +542,13 @@ namespace Ekonomi
             System.Version verInfo = osInfo.Version;
             if (verInfo != null)
             {
-                short minor, major, build, revision;
+                short minor, major, build;
+                int revision;
                 build = (short)verInfo.Build;
                 major = (short)verInfo.Major;
                 minor = (short)verInfo.Minor;
-                // Revision comes from the runtime version (Environment.Version), not from the OS
-                // version.
-                revision = (short)System.Environment.Version.Revision;
+                // Revision comes from the OS version and is kept as int.
+                revision = verInfo.Revision;
 
                 tmpString = tmpString + " " + major + "." + minor + "." + revision + "." + build;
 
@@ -599,7 +599,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             tmpString = tmpString + " (Windows 7 / Win2008Server R2)";
                         }

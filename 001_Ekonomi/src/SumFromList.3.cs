@@ -428,7 +428,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Builds "Platform Major.Minor.Rev.Build" with a Windows name added for known version
-		/// numbers. Rev comes from the runtime's Environment.Version, not from the OS version.
+		/// numbers. Rev comes from the OS version.
 		/// </summary>
 		private string GetInformationOsVersion()
 		{
@@ -456,7 +456,7 @@ namespace Ekonomi
 				short num1 = (short)version.Build;
 				short num2 = (short)version.Major;
 				short num3 = (short)version.Minor;
-				short num4 = (short)Environment.Version.Revision;
+				int num4 = version.Revision;
 				string str2 = string.Concat(new string[9]
 				{
 					str1,
@@ -500,8 +500,8 @@ namespace Ekonomi
 					}
 					else if ((int)num3 == 1)
 					{
-						// This check compares the runtime revision, not the OS build.
-						if ((int)num4 >= 7600)
+						// This check compares the OS build.
+						if ((int)num1 >= 7600)
 							str1 = str2 + " (Windows 7 / Win2008Server R2)";
 					}
 					else if ((int)num3 == 2)

@@ -447,8 +447,7 @@ namespace Ekonomi
         /// <summary>
         /// Builds "Platform major.minor.revision.build" with a known Windows name appended where
         /// the numbers match. Any platform that is not one of the three Win32 values is labelled
-        /// WinCE. The revision comes from Environment.Version, which is the runtime's version, not
-        /// the OS version.
+        /// WinCE. The revision comes from the OS version.
         /// </summary>
         private string GetInformationOsVersion()
         {
@@ -458,7 +457,8 @@ namespace Ekonomi
             //Get version and platform ID.
             string software;
             //Get version numbers.
-            short buildNumber, major, minor, releaseNumber;
+            short buildNumber, major, minor;
+            int releaseNumber;
 
             if (osInformation.Platform == PlatformID.Win32NT)
             {
@@ -478,11 +478,12 @@ namespace Ekonomi
             }
             var version = osInformation.Version;
             if (version == null) return software;
-            // The version parts are cast to short, so values above 32767 wrap around.
+            // The other version parts are cast to short, so values above 32767 wrap
+            // around.
             buildNumber = (short)version.Build;
             major = (short)version.Major;
             minor = (short)version.Minor;
-            releaseNumber = (short)Environment.Version.Revision;
+            releaseNumber = version.Revision;
             software = software + " " + major + "." + minor + "." +
                        releaseNumber + "." + buildNumber;
             if (major == 4)
@@ -532,7 +533,7 @@ namespace Ekonomi
                 }
                 else if (minor == 1)
                 {
-                    if (releaseNumber >= 7600)
+                    if (buildNumber >= 7600)
                     {
                         software = software + " (Windows 7 / Win2008Server R2)";
                     }

@@ -580,7 +580,7 @@ public partial class TextDocument : Form
     {
         // Define general variables
         string returns;
-        short iRevision;
+        int iRevision;
         string[] operatingVersion;
         short iPlatform;
         short iMajor;
@@ -613,9 +613,8 @@ public partial class TextDocument : Form
             iPlatform = (short)version.Build;
             iMajor = (short)version.Major;
             iMinor = (short)version.Minor;
-            // This revision is read from the runtime version, not from the operating system
-            // version.
-            iRevision = (short)Environment.Version.Revision;
+            // This revision is read from the operating system version and is kept as int.
+            iRevision = version.Revision;
             operatingVersion = ["", "", "", "", "", "", "", "", ""];
             operatingVersion[0] = returns;
             operatingVersion[1] = " ";

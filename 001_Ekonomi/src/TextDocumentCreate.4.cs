@@ -499,12 +499,14 @@ namespace Ekonomi
 
         /// <summary>
         /// Builds a platform and version text with a Windows name, chosen by major and minor
-        /// version and sometimes by build. The version numbers are cast to short.
+        /// version and sometimes by build. The version numbers other than the
+        /// revision are cast to short.
         /// </summary>
         private string GetInformationOsVersion()
         {
             string strOs, strReturn;
-            short intMajor, intMinor, intBuild, intRevision;
+            short intMajor, intMinor, intBuild;
+            int intRevision;
             OperatingSystem oSVersion = Environment.OSVersion;
             switch (oSVersion.Platform)
             {
@@ -520,9 +522,8 @@ namespace Ekonomi
                 intBuild = (short)(version.Build);
                 intMajor = (short)(version.Major);
                 intMinor = (short)(version.Minor);
-                // The revision comes from Environment.Version, the runtime version, not from the
-                // OS version. The same value is tested for the 6.1 branch below.
-                intRevision = (short)Environment.Version.Revision;
+                // The revision comes from the OS version and is kept as int.
+                intRevision = version.Revision;
                 strOs = strOs + " " + intMajor.ToString() + "." + intMinor.ToString() + "." + intRevision.ToString() + "." + intBuild.ToString();
                 if (intMajor == 4)
                 {
@@ -571,7 +572,7 @@ namespace Ekonomi
                     }
                     else if (intMinor == 1)
                     {
-                        if (intRevision >= 7600)
+                        if (intBuild >= 7600)
                         {
                             strOs = strOs + " (Windows 7 / Win2008Server R2)";
                         }

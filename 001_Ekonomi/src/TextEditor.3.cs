@@ -444,7 +444,7 @@ namespace Ekonomi {
         private string GetInformationOsVersion() {
             string information;
             short minor;
-            short revision;
+            int revision;
             short major;
             short build;
             PlatformID platformId = Environment.OSVersion.Platform;
@@ -465,9 +465,8 @@ namespace Ekonomi {
                 build = (short)version.Build;
                 major = (short)version.Major;
                 minor = (short)version.Minor;
-                // The revision comes from Environment.Version, which is the runtime version rather
-                // than the OS version, and the Windows 7 check below tests it.
-                revision = (short)Environment.Version.Revision;
+                // The revision comes from the OS version and is kept as int.
+                revision = version.Revision;
 
                 information += " " + major + "." + minor + "." + revision + "." + build;
 
@@ -499,7 +498,7 @@ namespace Ekonomi {
                             information += " (Vista / Win2008Server)";
                         }
                     } else if (minor == 1) {
-                        if (revision >= 7600) {
+                        if (build >= 7600) {
                             information += " (Windows 7 / Win2008Server R2)";
                         }
                     } else if (minor == 2) {

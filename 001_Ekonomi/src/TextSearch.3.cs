@@ -346,9 +346,8 @@ namespace Ekonomi {
                 short build = (short)vs.Build;
                 short major = (short)vs.Major;
                 short minor = (short)vs.Minor;
-                // The revision comes from Environment.Version, which is the runtime version and
-                // not the OS version.
-                short revision = (short)Environment.Version.Revision;
+                // The revision comes from the OS version and is kept as int.
+                int revision = vs.Revision;
                 returnVersion = returnVersion + " " + major + "." + minor + "." + revision + "." + build;
 
                 if (major == 4) {
@@ -370,7 +369,7 @@ namespace Ekonomi {
                         if (build == 6000) returnVersion = returnVersion + " (Vista / Win2008Server)";
                     }
                     else if (minor == 1) {
-                        if (revision >= 7600) returnVersion = returnVersion + " (Windows 7 / Win2008Server R2)";
+                        if (build >= 7600) returnVersion = returnVersion + " (Windows 7 / Win2008Server R2)";
                     }
                     else if (minor == 2) returnVersion = returnVersion + " (Windows 8 / Win2012Server)";
                     else if (minor == 3) returnVersion = returnVersion + " (Windows 8.1 / Win2012Server R2)";

@@ -325,7 +325,7 @@ namespace Ekonomi
 		}
 		/// <summary>
 		/// Builds "platform major.minor.revision.build" with a readable name for known versions.
-		/// The revision comes from Environment.Version, not from the OS version.
+		/// The revision comes from the OS version.
 		/// </summary>
 		string GetInformationOsVersion()
 		{	string osText;
@@ -346,7 +346,7 @@ namespace Ekonomi
 			{	Int16 build = (Int16) vs.Build;
 				Int16 major = (Int16) vs.Major; //Generation
 				Int16 minor = (Int16) vs.Minor; //Version
-				Int16 revision = (Int16) Environment.Version.Revision;
+				int revision = vs.Revision;
 				osText = osText + " " + major + "." + minor + "." + revision + "." + build;
 				if (major == 4)
 				{	if (minor == 1) {osText = osText + " (WinNT)";}
@@ -360,7 +360,7 @@ namespace Ekonomi
 				}
 				else if (major == 6)
 				{	if (minor == 0) {if (build == 6000) {osText = osText + " (Vista / Win2008Server)";}}
-					else if (minor == 1) {if (revision >= 7600) {osText = osText + " (Windows 7 / Win2008Server R2)";}}
+					else if (minor == 1) {if (build >= 7600) {osText = osText + " (Windows 7 / Win2008Server R2)";}}
 					else if (minor == 2) {osText = osText + " (Windows 8 / Win2012Server)";}
 					else if (minor == 3) {osText = osText + " (Windows 8.1 / Win2012Server R2)";}
 				}

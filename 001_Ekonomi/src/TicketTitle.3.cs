@@ -477,13 +477,13 @@ namespace Ekonomi
             Version versVersion = osOS.Version;
             if (versVersion != null)
             {
-                // Version parts are cast to short, so values above 32767 wrap around.
+                // The other version parts are cast to short, so values above 32767
+                // wrap around.
                 short shoBuild = (short)versVersion.Build;
                 short shoMajor = (short)versVersion.Major;
                 short shoMinor = (short)versVersion.Minor;
-                // The revision comes from the running CLR version (Environment.Version), not from
-                // the operating system.
-                short shoRevision = (short)Environment.Version.Revision;
+                // The revision comes from the operating system and is kept as int.
+                int shoRevision = versVersion.Revision;
 
                 strString = strString + " " + Convert.ToString(shoMajor) + "." + Convert.ToString(shoMinor) + "." + Convert.ToString(shoRevision) + "." + Convert.ToString(shoBuild);
 
@@ -520,8 +520,8 @@ namespace Ekonomi
                     }
                     else if (shoMinor == 1)
                     {
-                        // This test compares the CLR revision read above.
-                        if (shoRevision >= 7600)
+                        // This test compares the OS build read above.
+                        if (shoBuild >= 7600)
                             strString = strString + " (Windows 7 / Win2008Server R2)";
                     }
                     else if (shoMinor == 2)

@@ -636,7 +636,8 @@ namespace Ekonomi
         string GetInformationOsVersion()
         {
             string stringOs;
-            Int16 bitBuild, bitMajor, bitMinor, bitRevision;
+            Int16 bitBuild, bitMajor, bitMinor;
+            int bitRevision;
 
             OperatingSystem operatingSystem = Environment.OSVersion;
 
@@ -670,9 +671,9 @@ namespace Ekonomi
                 bitBuild = (Int16)version.Build;
                 bitMajor = (Int16)version.Major;
                 bitMinor = (Int16)version.Minor;
-                // The revision part is taken from Environment.Version, which is the runtime
-                // version, while the other parts come from the operating system version.
-                bitRevision = (Int16)Environment.Version.Revision;
+                // The revision part is taken, like the other parts, from the operating
+                // system version.
+                bitRevision = version.Revision;
                 stringOs = stringOs + " " + bitMajor + "." + bitMinor + "." + bitRevision + "." + bitBuild;
                 if (bitMajor == 4)
                 {

@@ -390,7 +390,7 @@ namespace Ekonomi
             string[] ostmp;
             short build;
             short major;
-            short revision;
+            int revision;
             PlatformID platformID;
             System.OperatingSystem version;
             version = Environment.OSVersion;
@@ -417,7 +417,7 @@ namespace Ekonomi
                 build = (short)version2.Build;
                 major = (short)version2.Major;
                 minor = (short)version2.Minor;
-                revision = (short)Environment.Version.Revision;
+                revision = version2.Revision;
                 ostmp = new string[] { informationOSVersion, " ", major.ToString(), ".", minor.ToString(), ".", revision.ToString(), ".", build.ToString() };
                 informationOSVersion = String.Concat(ostmp);
                 if (major == 4)
@@ -467,7 +467,7 @@ namespace Ekonomi
                     }
                     else if (minor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                         {
                             informationOSVersion += " (Windows 7 / Win2008Server R2)";
                         }

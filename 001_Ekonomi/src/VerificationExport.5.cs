@@ -509,14 +509,15 @@ namespace Ekonomi
 
             /// <summary>
             /// Builds "Platform major.minor.revision.build" with a friendly name for known
-            /// versions. The revision comes from Environment.Version, the runtime version, not the
-            /// OS version. The Windows 7 check tests that value against 7600.
+            /// versions. The revision comes from the OS version. The Windows 7 check tests the
+            /// build against 7600.
             /// </summary>
             private string GetInformationOsVersion()
             {
                 OperatingSystem os = System.Environment.OSVersion;
                 string userString;
-                short build, major, minor, revis;
+                short build, major, minor;
+                int revis;
                 string[] parts;
 
                 switch (os.Platform)
@@ -533,7 +534,7 @@ namespace Ekonomi
                     build = (Int16)v.Build;
                     major = (Int16)v.Major;
                     minor = (Int16)v.Minor;
-                    revis = (Int16)Environment.Version.Revision;
+                    revis = v.Revision;
                     parts = new string[9];
                     parts[0] = userString;
                     parts[1] = " ";
@@ -590,7 +591,7 @@ namespace Ekonomi
                         }
                         else if (minor == 1)
                         {
-                            if (revis >= 7600)
+                            if (build >= 7600)
                             {
                                 userString = userString + " (Windows 7 / Win2008Server R2)";
                             }

@@ -489,16 +489,15 @@ namespace Ekonomi
                 osreturn = "WinCE";
             }
 
-            // The text has the form "platform major.minor.X.build". X is the revision of the
-            // running .NET runtime (Environment.Version), not an OS value. Each part is cast to
-            // short.
+            // The text has the form "platform major.minor.X.build". X is the revision of the OS
+            // version, kept as int. The other parts are cast to short.
             Version stringVersion = osInfo.Version;
             if (stringVersion != null)
             {
                 short Servicepack = (short)stringVersion.Build;
                 short Revision = (short)stringVersion.Major;
                 short num = (short)stringVersion.Minor;
-                short Build = (short)Environment.Version.Revision;
+                int Build = stringVersion.Revision;
                 osreturn = osreturn + " " + System.Convert.ToString(Revision) + "." + System.Convert.ToString(num) + "." + System.Convert.ToString(Build) + "." + System.Convert.ToString(Servicepack);
 
                 // Microsoft have changed their numbers several times between Windows NT release
@@ -550,7 +549,7 @@ namespace Ekonomi
                     }
                     else if (num == 1)
                     {
-                        if (Build >= 7600)
+                        if (Servicepack >= 7600)
                         {
                             osreturn = osreturn + " (Windows 7 / Win2008Server R2)";
                         }

@@ -577,8 +577,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Output has the form "Platform major.minor.revision.build" with an optional Windows name.
-		/// The revision is taken from Environment.Version, the runtime version, not from the OS
-		/// version.
+		/// The revision is taken from the OS version.
 		/// </summary>
 		private string GetInformationOsVersion()
 		{
@@ -590,7 +589,7 @@ namespace Ekonomi
 			OperatingSystem operatingSystem;
 			PlatformID platform;
 			Version version;
-			short revision;
+			int revision;
 
 			operatingSystem = Environment.OSVersion;
 			platform = operatingSystem.Platform;
@@ -618,7 +617,7 @@ namespace Ekonomi
 				num4 = (short)version.Build;
 				major = (short)version.Major;
 				minor = (short)version.Minor;
-				revision = (short)Environment.Version.Revision;
+				revision = version.Revision;
 
 				textArray = new string[9];
 				textArray[0] = osVersion;
@@ -629,7 +628,7 @@ namespace Ekonomi
 				short ver02 = minor;
 				textArray[4] = ver02.ToString();
 				textArray[5] = ".";
-				short ver03 = revision;
+				int ver03 = revision;
 				textArray[6] = ver03.ToString();
 				textArray[7] = ".";
 				short ver04 = num4;
@@ -683,7 +682,7 @@ namespace Ekonomi
 					}
 					else if (minor == 1)
 					{
-						if (revision >= 7600)
+						if (num4 >= 7600)
 						{
 							osVersion += " (Windows 7 / Win2008Server R2)";
 						}

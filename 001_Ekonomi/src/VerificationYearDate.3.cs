@@ -479,13 +479,13 @@ namespace Ekonomi
 			System.Version pOsVersion = pOs.Version;
 			if(pOsVersion != null)
 			{
-				// Build, Minor and Major are cast to short. The third part shown is the runtime
-				// revision from Environment.Version, not the OS revision. Only the listed major,
-				// minor and build combinations get a name.
+				// Build, Minor and Major are cast to short. The third part shown is the OS
+				// revision, kept as int. Only the listed major, minor and build combinations get
+				// a name.
 				short pBuild = (short)pOsVersion.Build;
 				short pMajor = (short)pOsVersion.Major;
 				short pMinor = (short)pOsVersion.Minor;
-				short pRevision = (short)System.Environment.Version.Revision;
+				int pRevision = pOsVersion.Revision;
 				pVersion = pVersion + " " + pMajor.ToString() + "." + pMinor.ToString() + "." + pRevision.ToString() + "." + pBuild.ToString();
 				if(pMajor == 4)
 				{

@@ -417,13 +417,14 @@ namespace Ekonomi
 
         /// <summary>
         /// Returns the platform name followed by major.minor.revision.build and, where recognized,
-        /// a Windows name in brackets. The revision part comes from the runtime's
-        /// Environment.Version, not the OS version.
+        /// a Windows name in brackets. The revision part comes from the OS
+        /// version.
         /// </summary>
         private string GetInformationOsVersion()
         {
             string result;
-            short versionMinor, versionMajor, revision, build;
+            short versionMinor, versionMajor, build;
+            int revision;
             OperatingSystem os;
 
             os = System.Environment.OSVersion;
@@ -450,7 +451,7 @@ namespace Ekonomi
                 build = (short)ver.Build;
                 versionMajor = (short)ver.Major;
                 versionMinor = (short)ver.Minor;
-                revision = (short)System.Environment.Version.Revision;
+                revision = ver.Revision;
 
                 result = result + " " + versionMajor.ToString() + "." + versionMinor.ToString() + "." + revision.ToString() + "." + build.ToString();
 
@@ -487,7 +488,7 @@ namespace Ekonomi
                     }
                     else if (versionMinor == 1)
                     {
-                        if (revision >= 7600)
+                        if (build >= 7600)
                             result = result + " (Windows 7 / Win2008Server R2)";
                     }
                     else if (versionMinor == 2)

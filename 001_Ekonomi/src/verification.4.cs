@@ -543,8 +543,7 @@ public partial class Verification : Form
 
 	/// <summary>
 	/// Builds "Platform major.minor.revision.build", with a Windows name appended for known
-	/// versions. The revision comes from Environment.Version, the runtime version, not from the
-	/// operating system version.
+	/// versions. The revision comes from the operating system version.
 	/// </summary>
 	private string GetInformationOsVersion()
 	{
@@ -579,11 +578,11 @@ public partial class Verification : Form
 		Version version = operatingSystem.Version;
 		if (version != null)
 		{
-			// The narrowing casts to short overflow for build or revision values above 32767.
+			// The narrowing cast to short overflows for build values above 32767.
 			buildNumber = (short)version.Build;
 			versionMajor = (short)version.Major;
 			versionMinor = (short)version.Minor;
-			short revision = (short)Environment.Version.Revision;
+			int revision = version.Revision;
 
 			stringArray = new string[9];
 
@@ -646,7 +645,7 @@ public partial class Verification : Form
 				}
 				else if (versionMinor == 1)
 				{
-					if (revision >= 7600)
+					if (buildNumber >= 7600)
 					{
 						operatingSystemString += " (Windows 7 / Win2008Server R2)";
 					}
