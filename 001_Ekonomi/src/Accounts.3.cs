@@ -84,12 +84,12 @@ namespace Ekonomi
 				int top = System.Convert.ToInt32(Math.Max(3, workspaceHeight - form.Height));
 				form.Location = new Point(form.Location.X, top);
 			}
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
 				form.Location = new Point(3, form.Location.Y);
 			}
 
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
 				form.Location = new Point(form.Location.X, 3);
 			}

@@ -60,10 +60,10 @@ namespace Ekonomi
 				form.Location = new System.Drawing.Point(form.Location.X, intHeight);
 			}
 
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 				form.Location = new System.Drawing.Point(3, form.Location.Y);
 
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 				form.Location = new System.Drawing.Point(form.Location.X, 3);
 
 			if (form.Width > intMaxWidth)

@@ -114,13 +114,13 @@ namespace Ekonomi
 				form.Location = point;
 			}
 
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
 				Point point = new Point(3, form.Location.Y);
 				form.Location = point;
 			}
 
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
 				Point point = new Point(form.Location.X, 3);
 				form.Location = point;

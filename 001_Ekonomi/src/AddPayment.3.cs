@@ -73,11 +73,11 @@ namespace Ekonomi
                 }
                 form.Location = new Point(form.Location.X, num4);
             }
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

@@ -59,8 +59,8 @@ namespace Ekonomi {
         form.Location = new Point(form.Location.X, intY >= 3 ? intY : 3);
       }
 
-      if (form.Location.X < 0) { form.Location = new Point(3, form.Location.Y); }
-      if (form.Location.Y < 0) { form.Location = new Point(form.Location.X, 3); }
+      if (form.Location.X < SystemInformation.VirtualScreen.Left) { form.Location = new Point(3, form.Location.Y); }
+      if (form.Location.Y < SystemInformation.VirtualScreen.Top) { form.Location = new Point(form.Location.X, 3); }
 
       if (form.Width > intTotalScreenWidth) {
         // Leaves three pixels on each side; the minimum size still wins when it is larger than the

@@ -79,9 +79,10 @@ namespace Ekonomi
                 form.Location = new Point(form.Location.X, newY);
             }
 
-            // A negative position is reset to 3 so the title bar can be reached.
-            if (form.Location.X < 0) form.Location = new Point(3, form.Location.Y);
-            if (form.Location.Y < 0) form.Location = new Point(form.Location.X, 3);
+            // A position left of or above all screens is reset to 3 so the title
+            // bar can be reached.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left) form.Location = new Point(3, form.Location.Y);
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top) form.Location = new Point(form.Location.X, 3);
 
             if (form.Width > screenWidth)
             {

@@ -118,13 +118,13 @@ namespace Ekonomi
             }
 
             // Justerer X-verdien til skjemaet
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
 
             // Justerer Y-verdien til skjemaet
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

@@ -122,14 +122,15 @@ namespace Ekonomi
                 form.Location = new Point(location6.X, num5);
             }
             Point location7 = form.Location;
-            // A negative position left over from the earlier steps is reset to the 3-pixel margin.
-            if (location7.X < 0)
+            // A position left of or above all screens, left over from the earlier steps, is reset
+            // to the 3-pixel margin.
+            if (location7.X < System.Windows.Forms.SystemInformation.VirtualScreen.Left)
             {
                 Point location8 = form.Location;
                 form.Location = new Point(3, location8.Y);
             }
             Point location9 = form.Location;
-            if (location9.Y < 0)
+            if (location9.Y < System.Windows.Forms.SystemInformation.VirtualScreen.Top)
             {
                 Point location10 = form.Location;
                 form.Location = new Point(location10.X, 3);

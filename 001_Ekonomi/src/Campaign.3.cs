@@ -58,8 +58,8 @@ namespace Ekonomi {
         form.Location = new System.Drawing.Point(3, 3);
       }
       
-      // The right and bottom edges are pulled back on screen first; the negative checks after this
-      // catch a position that went below zero, with 3 as the smallest margin.
+      // The right and bottom edges are pulled back on screen first; the left and top checks after
+      // this catch a position left of or above all screens, with 3 as the smallest margin.
       if (form.Width + form.Location.X > screenWidth)
       {
         var x = screenWidth - form.Width;
@@ -75,9 +75,9 @@ namespace Ekonomi {
         form.Location = new Point(form.Location.X, y);
       }
       
-      if (form.Location.X < 0)
+      if (form.Location.X < SystemInformation.VirtualScreen.Left)
         form.Location = new System.Drawing.Point(3, form.Location.Y);
-      if (form.Location.Y < 0)
+      if (form.Location.Y < SystemInformation.VirtualScreen.Top)
         form.Location = new System.Drawing.Point(form.Location.X, 3);
       
       if (form.Width > screenWidth)

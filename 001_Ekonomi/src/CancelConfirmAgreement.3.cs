@@ -84,11 +84,11 @@ namespace Ekonomi
 				num3 = ((num3 >= 3) ? num3 : 3);
                 form.Location = new Point(form.Location.X, num3);
 			}
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
                 form.Location = new Point(3, form.Location.Y);
 			}
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
                 form.Location = new Point(form.Location.X, 3);
 			}

@@ -93,8 +93,8 @@ namespace Ekonomi
                 if (tempValue < 3) { tempValue = 3; }
                 form.Location = new Point(form.Location.X, tempValue);
             }
-            if (form.Location.X < 0) { form.Location = new Point(3, form.Location.Y); }
-            if (form.Location.Y < 0) { form.Location = new Point(form.Location.X, 3); }
+            if (form.Location.X < SystemInformation.VirtualScreen.Left) { form.Location = new Point(3, form.Location.Y); }
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top) { form.Location = new Point(form.Location.X, 3); }
             // These size checks compare the size of form but set this.Size. The new size is the
             // usable area minus 6 pixels, but not below MinimumSize.
             if (form.Width > totalWidth)

@@ -105,7 +105,7 @@ namespace Ekonomi
 
                 form.Location = new Point(widthInt, form.Location.Y);
             }
-            else if (form.Location.X < 0)
+            else if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
@@ -120,7 +120,7 @@ namespace Ekonomi
 
                 form.Location = new Point(form.Location.X, heightInt);
             }
-            else if (form.Location.Y < 0)
+            else if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

@@ -72,12 +72,12 @@ namespace Ekonomi {
 			}
 
 			// Check if the Form is programmed to show along the left border
-			if (form.Location.X < 0) {
+			if (form.Location.X < SystemInformation.VirtualScreen.Left) {
 				form.Location = new Point(3, form.Location.Y);
 			}
 
 			// Check if the Form is programmed to show along the top border
-			if (form.Location.Y < 0) {
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top) {
 				form.Location = new Point(form.Location.X, 3);
 			}
 

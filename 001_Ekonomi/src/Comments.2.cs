@@ -77,13 +77,13 @@ namespace Ekonomi
                 }
                 form.Location = new Point(form.Location.X, intY);
             }
-            // Negative coordinates are checked after the right and bottom clamps, so the left and
-            // top edges win when both cannot fit.
-            if (form.Location.X < 0)
+            // Coordinates left of or above all screens are checked after the right and bottom
+            // clamps, so the left and top edges win when both cannot fit.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

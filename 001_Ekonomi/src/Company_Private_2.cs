@@ -53,9 +53,9 @@ public partial class Company : Form
             form.Location = new Point(Math.Max(i - form.Width, 3), form.Location.Y);
         if (form.Location.Y + form.Height > maximumHeight)
             form.Location = new Point(form.Location.X, Math.Max(maximumHeight - form.Height, 3));
-        if (form.Location.X < 0)
+        if (form.Location.X < SystemInformation.VirtualScreen.Left)
             form.Location = new Point(3, form.Location.Y);
-        if (form.Location.Y < 0)
+        if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             form.Location = new Point(form.Location.X, 3);
 
         if (form.Width > i)

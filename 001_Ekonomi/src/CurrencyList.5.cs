@@ -81,11 +81,11 @@ namespace Ekonomi
                 int y = h - form.Height;
                 form.Location = new Point(form.Location.X, ((y >= 3) ? y : 3));
             }
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

@@ -88,12 +88,12 @@ namespace Ekonomi
                 form.Location = new System.Drawing.Point(form.Location.X, yStart);
             }
             // Om formuläret hamnar utanför arbetsområdet - flytta fram den
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 xStart = 3;
                 form.Location = new System.Drawing.Point(xStart, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 yStart = 3;
                 form.Location = new System.Drawing.Point(form.Location.X, yStart);

@@ -78,9 +78,9 @@ namespace Ekonomi
 	            }
 	        }
 
-	        // The right and bottom edges are pulled back first. The negative checks after them
-	        // then catch windows larger than the desktop, whose corrected corner would otherwise
-	        // be clamped to 3 anyway.
+	        // The right and bottom edges are pulled back first. The left and top checks after
+	        // them then catch windows larger than the desktop, whose corrected corner would
+	        // otherwise be clamped to 3 anyway.
 	        if (form.Location.X + form.Width > width)
 	        {
                 int intX = width - form.Width;
@@ -95,12 +95,12 @@ namespace Ekonomi
 	            form.Location = new Point { X = form.Location.X, Y = intY };
 	        }
 
-	        if (form.Location.X < 0)
+	        if (form.Location.X < SystemInformation.VirtualScreen.Left)
 	        {
 	            form.Location = new Point { X = 3, Y = form.Location.Y };
 	        }
 
-	        if (form.Location.Y < 0)
+	        if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 	        {
 	            form.Location = new Point { X = form.Location.X, Y = 3 };
 	        }

@@ -90,14 +90,14 @@ namespace Ekonomi
                 form.Location = new Point(form.Location.X, y);
             }
 
-            // Negative coordinates, such as from a screen left of the primary, are moved to 3 and
-            // not kept.
-            if (form.Location.X < 0)
+            // Coordinates left of or above all screens are moved to 3; those of a screen left of
+            // or above the primary are kept.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
 
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

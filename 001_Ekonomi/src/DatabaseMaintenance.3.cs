@@ -52,8 +52,8 @@ namespace Ekonomi
 				Int32 intY = intScreenHeight - form.Height;
 				if (intY >= 3) { form.Location = new Point(form.Location.X, intY); } else { form.Location = new Point(form.Location.X, 3); }
 			}
-			if (form.Location.X < 0) { form.Location = new Point(3, form.Location.Y); }
-			if (form.Location.Y < 0) { form.Location = new Point(form.Location.X, 3); }
+			if (form.Location.X < SystemInformation.VirtualScreen.Left) { form.Location = new Point(3, form.Location.Y); }
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top) { form.Location = new Point(form.Location.X, 3); }
 			if (form.Width > intScreenWidth)
 			{
 				Int32 intWith = intScreenWidth - 6;

@@ -78,12 +78,12 @@ namespace Ekonomi
 				}
 				form.Location = new System.Drawing.Point(form.Location.X, newTop);
 			}
-			// A negative position can come from a monitor placed left of or above the primary one.
-			// It is reset to the 3-pixel margin.
-			if (form.Location.X < 0) {
+			// A negative position can come from a monitor placed left of or above the primary one;
+			// only a position left of or above all screens is reset to the 3-pixel margin.
+			if (form.Location.X < SystemInformation.VirtualScreen.Left) {
 				form.Location = new System.Drawing.Point(3, form.Location.Y);
 			}
-			if (form.Location.Y < 0) {
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top) {
 				form.Location = new System.Drawing.Point(form.Location.X, 3);
 			}
 			if (form.Width > width) {

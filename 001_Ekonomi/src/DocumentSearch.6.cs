@@ -97,12 +97,12 @@ namespace Ekonomi
 
 			// Runs after the right and bottom clamps, so a negative position left by them ends up
 			// at 3.
-			if(form.Location.X < 0)
+			if(form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
 				form.Location = new Point(3, form.Location.Y);
 			}
 
-			if(form.Location.Y < 0)
+			if(form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
 				form.Location = new Point(form.Location.X, 3);
 			}

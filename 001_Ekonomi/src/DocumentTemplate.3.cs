@@ -49,8 +49,8 @@ namespace Ekonomi
 				form.Location = new Point  (form.Location.X, y);
 			}
 
-			if (form.Location.X < 0) form.Location = new Point  (3, form.Location.Y);
-			if (form.Location.Y < 0) form.Location = new Point  (form.Location.X, 3);
+			if (form.Location.X < SystemInformation.VirtualScreen.Left) form.Location = new Point  (3, form.Location.Y);
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top) form.Location = new Point  (form.Location.X, 3);
 
 			if (form.Width > width) {
 				int newWidth = width - 6;

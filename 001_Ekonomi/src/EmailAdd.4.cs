@@ -107,12 +107,12 @@ namespace Ekonomi
 			}
 
 			//Keep form visible on left-hand width
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
 				form.Location = new System.Drawing.Point(3, form.Location.Y);
 			}
 			//Keep form visible on left-hand height
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
 				form.Location = new System.Drawing.Point(form.Location.X, 3);
 			}

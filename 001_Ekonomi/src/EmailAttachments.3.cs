@@ -82,12 +82,12 @@ namespace Ekonomi {
 				}
 				form.Location = new System.Drawing.Point(form.Location.X, intDifferance);
 			}
-			// Negative coordinates, such as a position on a screen left of or above the primary
-			// one, are snapped to 3.
-			if (form.Location.X < 0) {
+			// Coordinates left of or above all screens are snapped to 3; a screen left of or
+			// above the primary one keeps its negative coordinates.
+			if (form.Location.X < SystemInformation.VirtualScreen.Left) {
 				form.Location = new System.Drawing.Point(3, form.Location.Y);
 			}
-			if (form.Location.Y < 0) {
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top) {
 				form.Location = new System.Drawing.Point(form.Location.X, 3);
 			}
 			if (form.Width > intWidthTotal) {

@@ -92,13 +92,13 @@ namespace Ekonomi
                 form.Location = new System.Drawing.Point(form.Location.X, top);
             }
 
-            // Negative coordinates can remain after the checks above, for example on a screen left
-            // of the primary, so they are raised to 3.
-            if (form.Location.X < 0)
+            // Coordinates left of or above all screens can remain after the checks above, so they
+            // are raised to 3. A screen left of the primary keeps its negative ones.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new System.Drawing.Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
             }

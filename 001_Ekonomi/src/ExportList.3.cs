@@ -69,9 +69,9 @@ namespace Ekonomi
                 // screen edge.
                 form.Location = new Point(+3, +3); // position the form on the desktop
             }
-            // The checks run in this order: right edge, bottom edge, then negative coordinates. If
-            // a form is wider than the screen, the right-edge step clamps it at 3 and the negative
-            // check never fires.
+            // The checks run in this order: right edge, bottom edge, then coordinates left of or
+            // above all screens. If a form is wider than the screen, the right-edge step clamps it
+            // at 3 and the left check never fires.
             if (form.Location.X + form.Width > screenMaxX) // form is located outside of screenMaxX
             {
                 int newX = screenMaxX - form.Width; // position where the right side of the form meets screenMaxX
@@ -92,11 +92,11 @@ namespace Ekonomi
                 }
                 form.Location = new Point(form.Location.X, newY); // move the form inside the bottom border
             }
-            if (form.Location.X < 0) // form is located outside of screenZeroX
+            if (form.Location.X < SystemInformation.VirtualScreen.Left) // form is located outside of screenZeroX
             {
                 form.Location = new Point(+3, form.Location.Y); // do not allow a negative location
             }
-            if (form.Location.Y < 0) // form is located outside of screenZeroY
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top) // form is located outside of screenZeroY
             {
                 form.Location = new Point(form.Location.X, +3); // do not allow a negative location
             }

@@ -49,12 +49,12 @@ namespace Ekonomi {
             }
             #endregion
             #region Corrects the X location if the left side of the form is outisde the workspace of the desktop
-            if (form.Location.X < 0) {
+            if (form.Location.X < System.Windows.Forms.SystemInformation.VirtualScreen.Left) {
                 form.Location = new System.Drawing.Point(3, form.Location.Y);
             }
             #endregion
             #region Corrects the Y location if the upper side of the form is outisde the workspace of the desktop
-            if (form.Location.Y < 0) {
+            if (form.Location.Y < System.Windows.Forms.SystemInformation.VirtualScreen.Top) {
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
             }
             #endregion

@@ -100,13 +100,13 @@ namespace Ekonomi
 				form.Location = new System.Drawing.Point(form.Location.X, minHeight);
 			}
 			
-			// Negative coordinates, for example from a screen left of the primary, are pulled back
-			// to the 3-pixel margin.
-			if (form.Location.X < 0)
+			// Coordinates left of or above all screens are pulled back to the 3-pixel margin;
+			// those of a screen left of the primary are kept.
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
 				form.Location = new System.Drawing.Point(3, form.Location.Y);
 			}
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
 				form.Location = new System.Drawing.Point(form.Location.X, 3);
 			}

@@ -53,10 +53,10 @@ namespace Ekonomi
             if ((form.Height + form.Location.Y) > maxScreenHeight)
                 form.Location = new System.Drawing.Point(form.Location.X, System.Math.Max(maxScreenHeight - form.Height, 3));
 
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
                 form.Location = new System.Drawing.Point(3, form.Location.Y);
 
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
 
 

@@ -91,11 +91,11 @@ namespace Ekonomi
             }
             // These checks run after the right and bottom clamps, so a negative position left by
             // an earlier step still ends up at 3.
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

@@ -81,11 +81,11 @@ namespace Ekonomi
             }
 
             // Flytta programmeringsformuläret höger om det hamnar utanför skrivbordets arbetsyta
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
                 form.Location = new Point(3, form.Location.Y);
 
             // Flytta programmeringsformuläret nedåt om det hamnar utanför skrivbordets arbetsyta
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
                 form.Location = new Point(form.Location.X, 3);
 
             // Krymp formuläret om det är större än skrivbordets arbetsyta

@@ -85,7 +85,8 @@ namespace Ekonomi
                 form.Location = new Point(3, 3);
             }
             // The steps below run in order. First the form is pushed back from the right and
-            // bottom edges, then it is pushed off negative coordinates, and finally it is shrunk.
+            // bottom edges, then it is pushed back from left of or above all screens, and finally
+            // it is shrunk.
             // A form wider than the desktop therefore ends up at X = 3.
             if (form.Width + form.Location.X > maxEndOfDesktopX)
             {
@@ -106,11 +107,11 @@ namespace Ekonomi
                 }
                 form.Location = new Point(form.Location.X, intLocationY);
             }
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

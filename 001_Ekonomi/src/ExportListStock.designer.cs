@@ -57,10 +57,10 @@ namespace Ekonomi {
                 }
                 form.Location = new System.Drawing.Point(form.Location.X, testPixels);
             }
-            if (form.Location.X < 0) {
+            if (form.Location.X < System.Windows.Forms.SystemInformation.VirtualScreen.Left) {
                 form.Location = new System.Drawing.Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0) {
+            if (form.Location.Y < System.Windows.Forms.SystemInformation.VirtualScreen.Top) {
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
             }
             if (form.Width > pixelTotal) {

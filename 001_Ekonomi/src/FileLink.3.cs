@@ -99,13 +99,14 @@ namespace Ekonomi
                 }
                 form.Location = new Point(form.Location.X, newY);
             }
-            // Negative coordinates, as on a screen placed left of or above the primary one, are
-            // snapped back to 3, because the area computed above starts at 0.
-            if (form.Location.X < 0)
+            // Coordinates left of or above all screens are snapped back to 3. Those of a screen
+            // placed left of or above the primary one are kept, although the area computed
+            // above starts at 0.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

@@ -57,8 +57,8 @@ namespace Ekonomi
                 form.Location = new System.Drawing.Point(3, 3);
             }
 
-            // Fitting the right and bottom edges runs before the negative checks, so a form wider
-            // than the desktop first goes to x = 3 and is then shrunk below.
+            // Fitting the right and bottom edges runs before the left and top checks, so a form
+            // wider than the desktop first goes to x = 3 and is then shrunk below.
             if ((form.Width + form.Location.X) > maxWidth)
             {
                 int xPosition = maxWidth - form.Width;
@@ -77,10 +77,10 @@ namespace Ekonomi
                 form.Location = new System.Drawing.Point(form.Location.X, yPosition);
             }
 
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
                 form.Location = new System.Drawing.Point(3, form.Location.Y);
 
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
 
             if (form.Width > maxWidth)

@@ -84,9 +84,9 @@ namespace Ekonomi
                 #endregion
             }
 
-            // These steps run in order: shift left or up to fit, then pull negative coordinates
-            // back to 3, then shrink the size. A form larger than the area therefore ends up at
-            // 3,3.
+            // These steps run in order: shift left or up to fit, then pull coordinates left of
+            // or above all screens back to 3, then shrink the size. A form larger than the area
+            // therefore ends up at 3,3.
             if (form.Location.X + form.Width > intWidth)
             //Hamnat över skârmens högra kant
             {
@@ -108,12 +108,12 @@ namespace Ekonomi
                 form.Location = new Point(form.Location.X, tempY);
             }
 
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
 
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

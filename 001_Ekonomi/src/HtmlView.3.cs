@@ -87,8 +87,8 @@ namespace Ekonomi
             }
 
 
-            // The position is pulled back before the negative checks below run. A form wider than
-            // the desktop therefore ends at x = 3 rather than at a negative x.
+            // The position is pulled back before the left and top checks below run. A form wider
+            // than the desktop therefore ends at x = 3 rather than at a negative x.
             if (form.Location.X + form.Width > intScreenWidth)
             {
                 int intLeft;
@@ -112,11 +112,11 @@ namespace Ekonomi
                 form.Location = new Point(form.Location.X, intBottom);
             }
             
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

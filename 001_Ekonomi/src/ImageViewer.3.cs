@@ -90,12 +90,12 @@ namespace Ekonomi
                 form.Location = new Point(form.Location.X, loopI);
             }
 
-            // Check negative location.
-            if (form.Location.X < 0)
+            // Check a location left of or above all screens.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

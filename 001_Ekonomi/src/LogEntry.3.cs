@@ -74,7 +74,7 @@ namespace Ekonomi
                     return;
                 }
             }
-            // The clamps keep a 3-pixel margin and run in this order, so the later non-negative
+            // The clamps keep a 3-pixel margin and run in this order, so the later left and top
             // checks fix any position that the earlier ones pushed off.
             if ((form.Width + form.Location.X) > screenX)
             {
@@ -88,11 +88,11 @@ namespace Ekonomi
                 if (y < 3) y = 3;
                 form.Location = new System.Drawing.Point(form.Location.X, y);
             }
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new System.Drawing.Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
             }

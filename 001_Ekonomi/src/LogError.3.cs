@@ -76,11 +76,11 @@ namespace Ekonomi
 				int locationY = screenHeight - form.Height;
 				form.Location = new Point(form.Location.X, Math.Max(locationY, 3));
 			}
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
 				form.Location = new Point(3, form.Location.Y);
 			}
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
 				form.Location = new Point(form.Location.X, 3);
 			}

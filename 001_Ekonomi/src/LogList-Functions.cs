@@ -63,8 +63,9 @@ namespace Ekonomi
             }
 
             // The clamping order matters. Right and bottom overflow are pulled back first, then
-            // negative coordinates are pushed to 3, and size is shrunk last, to the workspace
-            // minus 6 (a 3-pixel margin on each side), but never below MinimumSize.
+            // coordinates left of or above all screens are pushed to 3, and size is shrunk
+            // last, to the workspace minus 6 (a 3-pixel margin on each side), but never below
+            // MinimumSize.
             if (form.Width + form.Location.X > screenWidth)
             {
                 int tempWidth = screenWidth - form.Width;
@@ -85,12 +86,12 @@ namespace Ekonomi
                 form.Location = new System.Drawing.Point(form.Location.X, tempHeight);
             }
 
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new System.Drawing.Point(3, form.Location.Y);
             }
 
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
             }

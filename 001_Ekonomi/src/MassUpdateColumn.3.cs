@@ -86,12 +86,12 @@ public partial class MassUpdateColumn : Form
 		}
 		
 		// If the window is positioned outside the desktop's workspace to the left or above.
-		if (form.Location.X < 0)
+		if (form.Location.X < SystemInformation.VirtualScreen.Left)
 		{
 			// Reset the position of the program.
 			form.Location = new Point(3, form.Location.Y);
 		}
-		if (form.Location.Y < 0)
+		if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 		{
 			// Reset the position of the program.
 			form.Location = new Point(form.Location.X, 3);

@@ -120,15 +120,15 @@ namespace Ekonomi
 			}
 			
 			
-			// A negative position left over from the corrections above is pulled in to 3 pixels
-			// from the edge.
-			if (form.Location.X < 0)
+			// A position left of or above all screens, left over from the corrections above, is
+			// pulled in to 3 pixels from the edge.
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
 				form.Location = new System.Drawing.Point(3, form.Location.Y);
 			}
 			
 			
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
 				form.Location = new System.Drawing.Point(form.Location.X, 3);
 			}

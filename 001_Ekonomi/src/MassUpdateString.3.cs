@@ -95,13 +95,13 @@ namespace Ekonomi
         i = lif;
         form.Location = new Point(form.Location.X, i);
       }
-      // Negative coordinates are reset to the 3-pixel margin after the far-edge clamps, so a form
-      // larger than the area ends up at the near edge.
-      if (form.Location.X < 0)
+      // Coordinates left of or above all screens are reset to the 3-pixel margin after the
+      // far-edge clamps, so a form larger than the area ends up at the near edge.
+      if (form.Location.X < SystemInformation.VirtualScreen.Left)
       {
         form.Location = new Point(3, form.Location.Y);
       }
-      if (form.Location.Y < 0)
+      if (form.Location.Y < SystemInformation.VirtualScreen.Top)
       {
         form.Location = new Point(form.Location.X, 3);
       }

@@ -88,11 +88,11 @@ namespace Ekonomi
 				dlp = me;
 				form.Location = new Point(form.Location.X, dlp);
 			}
-			// This catches negative positions that the checks above do not, such as a form dragged
-			// off the left or top edge.
-			if (form.Location.X < 0)
+			// This catches positions left of or above all screens that the checks above do not,
+			// such as a form dragged off the left or top edge.
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 				form.Location = new Point(3, form.Location.Y);
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 				form.Location = new Point(form.Location.X, 3);
 
 			//Program size shall not be larger than the size of the work space of the desktop.

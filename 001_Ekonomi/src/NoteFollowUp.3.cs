@@ -69,9 +69,9 @@ namespace Ekonomi
                     X = 3;
                 form.Location = new Point(form.Location.X, X);
             }
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
                 form.Location = new Point(3, form.Location.Y);
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
                 form.Location = new Point(form.Location.X, 3);
 
             // A form larger than the desktop is shrunk to the desktop size minus 6, but never

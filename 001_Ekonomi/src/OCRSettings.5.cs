@@ -118,11 +118,11 @@ namespace Ekonomi
 
             // Check if the top left position of the form is outside the desktop area. 
             // If so, correct it.
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new System.Drawing.Point(3, (int)form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new System.Drawing.Point((int)form.Location.X, 3);
             }

@@ -77,11 +77,12 @@ namespace Ekonomi
             }
 
             // A negative X can come from a window placed on a monitor to the left of the primary
-            // one, but such a position is still moved to X = 3 here.
-            if (form.Location.X < 0)
+            // one, and is kept; only a position left of all screens is moved to
+            // X = 3 here.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
                 form.Location = new Point(3, form.Location.Y);
 
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
                 form.Location = new Point(form.Location.X, 3);
 
             if (form.Width > screenWidth)

@@ -68,9 +68,9 @@ namespace Ekonomi
 				showHeight = showHeight >= 3 ? showHeight : 3;
 				form.Location = new Point(form.Location.X, showHeight);
 			}
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 				form.Location = new Point(3, form.Location.Y);
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 				form.Location = new Point(form.Location.X, 3);
 			//"Formens storlek jämförs med workingArea"
 			if (form.Width > workingAreaWidth)

@@ -105,12 +105,12 @@ namespace Ekonomi
                 form.Location = new Point(form.Location.X, (int)((newHeight < 3) ? 3 : newHeight));
             }
 
-            // Negative coordinates are reset to 3 after the right and bottom moves, so the
-            // top-left corner always ends up on screen.
-            if (form.Location.X < 0)
+            // Coordinates left of or above all screens are reset to 3 after the right and
+            // bottom moves, so the top-left corner always ends up on screen.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
                 form.Location = new Point(3, form.Location.Y);
 
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
                 form.Location = new Point(form.Location.X, 3);
 
             #endregion

@@ -92,13 +92,13 @@ namespace Ekonomi
             }
 
             // The edge clamps above never produce negative values. This catches forms placed left
-            // of or above the origin.
-            if (form.Location.X < 0)
+            // of or above all screens.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
 
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

@@ -91,11 +91,11 @@ namespace Ekonomi
 					: 3;
 				form.Location = new Point(form.Location.X, intHeight);
 			}
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
 				form.Location = new Point(3, form.Location.Y);
 			}
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
 				form.Location = new Point(form.Location.X, 3);
 			}

@@ -51,8 +51,8 @@ namespace Ekonomi
                 int tempY = maxY - form.Height; if (tempY < 3) tempY = 3;
                 form.Location = new System.Drawing.Point(form.Location.X, tempY);
             }
-            if (form.Location.X < 0) form.Location = new System.Drawing.Point(3, form.Location.Y);
-            if (form.Location.Y < 0) form.Location = new System.Drawing.Point(form.Location.X, 3);
+            if (form.Location.X < System.Windows.Forms.SystemInformation.VirtualScreen.Left) form.Location = new System.Drawing.Point(3, form.Location.Y);
+            if (form.Location.Y < System.Windows.Forms.SystemInformation.VirtualScreen.Top) form.Location = new System.Drawing.Point(form.Location.X, 3);
 
             if (form.Width > maxX)
             {

@@ -62,10 +62,10 @@ namespace Ekonomi
                 int newY = screenHeight - form.Height; if (newY < 3) newY = 3;
                 form.Location = new System.Drawing.Point(form.Location.X, newY);
             }
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
                 form.Location = new System.Drawing.Point(3, form.Location.Y);
 
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
 
             // The new width is 6 less than the screen width, but never below MinimumSize.

@@ -93,11 +93,11 @@ namespace Ekonomi
 			}
 			// A form sitting left of or above the origin is placed at 3, which matches the margin
 			// used above.
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
 				form.Location = new System.Drawing.Point(3, form.Location.Y);
 			}
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
 				form.Location = new System.Drawing.Point(form.Location.X, 3);
 			}

@@ -59,8 +59,8 @@ namespace Ekonomi
                 // A 3 pixel margin is kept from the desktop edge here and in every clamp below.
                 form.Location = new Point(3, 3);
             }
-            // The right and bottom edges are clamped before the negative checks. A form wider than
-            // the desktop is therefore pinned at 3, not at a negative position.
+            // The right and bottom edges are clamped before the left and top checks. A form wider
+            // than the desktop is therefore pinned at 3, not at a negative position.
             if (form.Location.X + form.Width > desktopWidth)  // If the form is located outside the desktop's footprint.
             {
                 int position = desktopWidth - form.Width;             // Try to shift the position to the left.
@@ -73,11 +73,11 @@ namespace Ekonomi
                 position = position >= 3 ? position : 3;     // + Can not be negative.
                 form.Location = new Point(form.Location.X, position);
             }
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
 

@@ -81,8 +81,8 @@ namespace Ekonomi
             // the form is wider than the desktop.
             if (form.Location.X + form.Width > intDesktopWidth) { int intMax; intMax = intDesktopWidth - form.Width; if (intMax < 3) { intMax = 3; } form.Location = new Point(intMax, form.Location.Y); }
             if (form.Location.Y + form.Height > intDesktopHeight) { int intMax; intMax = intDesktopHeight - form.Height; if (intMax < 3) { intMax = 3; } form.Location = new Point(form.Location.X, intMax); }
-            if (form.Location.X < 0) { form.Location = new Point(3, form.Location.Y); }
-            if (form.Location.Y < 0) { form.Location = new Point(form.Location.X, 3); }
+            if (form.Location.X < SystemInformation.VirtualScreen.Left) { form.Location = new Point(3, form.Location.Y); }
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top) { form.Location = new Point(form.Location.X, 3); }
             // Shrinks to the desktop less a 6-pixel margin, but never below MinimumSize. A form
             // with a large minimum can therefore still overflow.
             if (form.Width > intDesktopWidth) { int x = intDesktopWidth - 6; if (x < form.MinimumSize.Width) { x = form.MinimumSize.Width; } form.Size = new Size(x, form.Height); }//E0172

@@ -63,8 +63,9 @@ namespace Ekonomi
                 form.Location = new System.Drawing.Point((int)3, (int)3);
             }
 
-            // The clamps run in order: right and bottom edges first, then negative coordinates,
-            // then size. A form wider than the desktop ends up at X = 3 before its width is cut.
+            // The clamps run in order: right and bottom edges first, then coordinates left of or
+            // above all screens, then size. A form wider than the desktop ends up at X = 3
+            // before its width is cut.
             if (form.Location.X + form.Width > screenArea)
             {
                 int tmpX = screenArea - form.Width;
@@ -78,11 +79,11 @@ namespace Ekonomi
                 form.Location = new System.Drawing.Point(form.Location.X, (int)(tmpY < 3 ? 3 : tmpY));
             }
 
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new System.Drawing.Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
             }

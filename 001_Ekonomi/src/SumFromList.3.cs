@@ -60,9 +60,9 @@ namespace Ekonomi
 			}
 			// Negative coordinates can remain after the shifts above when the form is larger than
 			// the desktop.
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 				form.Location = new Point(3, form.Location.Y);
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 				form.Location = new Point(form.Location.X, 3);
 			if (form.Width > num1)
 			{

@@ -78,8 +78,8 @@ namespace Ekonomi
                 if (newPoint < 3) { newPoint = 3; }
                 form.Location = new Point(form.Location.X, newPoint);
             }
-            if (form.Location.X < 0) { form.Location = new Point(3, form.Location.Y); }
-            if (form.Location.Y < 0) { form.Location = new Point(form.Location.X, 3); }
+            if (form.Location.X < SystemInformation.VirtualScreen.Left) { form.Location = new Point(3, form.Location.Y); }
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top) { form.Location = new Point(form.Location.X, 3); }
             
             // Check if the size is bigger than the workspace area.
             if (form.Width > totalWidth)

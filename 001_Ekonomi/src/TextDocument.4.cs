@@ -97,13 +97,13 @@ public partial class TextDocument : Form
         }
 
         // Validate that the left position is greater than zero
-        if (form.Location.X < 0)
+        if (form.Location.X < SystemInformation.VirtualScreen.Left)
         {
             form.Location = new Point(3, form.Location.Y);
         }
 
         // Validate that the top position is greater than zero
-        if (form.Location.Y < 0)
+        if (form.Location.Y < SystemInformation.VirtualScreen.Top)
         {
             form.Location = new Point(form.Location.X, 3);
         }

@@ -54,8 +54,8 @@ namespace Ekonomi {
                 if (top < 3) top = 3;
                 form.Location = new Point(form.Location.X, top);
             }
-            if (form.Location.X < 0) form.Location = new Point(3, form.Location.Y);
-            if (form.Location.Y < 0) form.Location = new Point(form.Location.X, 3);
+            if (form.Location.X < SystemInformation.VirtualScreen.Left) form.Location = new Point(3, form.Location.Y);
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top) form.Location = new Point(form.Location.X, 3);
             if (form.Width > desktopWidth) {
                 int width2 = desktopWidth - 6;
                 if (width2 < form.MinimumSize.Width) width2 = form.MinimumSize.Width;

@@ -61,10 +61,10 @@ namespace Ekonomi
 			{	int newLocationY = screenHeight - form.Height; if (newLocationY < 3) {newLocationY = 3;}
 				form.Location = new Point(form.Location.X, newLocationY);
 			}
-			if (form.Location.X < 0)
+			if (form.Location.X < SystemInformation.VirtualScreen.Left)
 			{	form.Location = new Point(3, form.Location.Y);
 			}
-			if (form.Location.Y < 0)
+			if (form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{	form.Location = new Point(form.Location.X, 3);
 			}
 			// The size change never goes below the form's minimum size.

@@ -78,9 +78,9 @@ namespace Ekonomi
                     intY = 3;
                 form.Location = new Point(form.Location.X, intY);
             }
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
                 form.Location = new Point(3, form.Location.Y);
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
                 form.Location = new Point(form.Location.X, 3);
 
             // The result is 6 pixels under the available space but never below the form's

@@ -79,10 +79,9 @@ namespace Ekonomi
                 if (newPositionY > 2) newPositionY = newPositionY; else newPositionY = 3;
                 form.Location = new System.Drawing.Point(form.Location.X, newPositionY);
             }
-            // Negative positions, for example on a screen left of the primary, are reset to 3
-            // pixels from the edge.
-            if (form.Location.X < 0) form.Location = new System.Drawing.Point(3, form.Location.Y);
-            if (form.Location.Y < 0) form.Location = new System.Drawing.Point(form.Location.X, 3);
+            // Positions left of or above all screens are reset to 3 pixels from the edge.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left) form.Location = new System.Drawing.Point(3, form.Location.Y);
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top) form.Location = new System.Drawing.Point(form.Location.X, 3);
             if (form.Width > maxWidth)
             {
                 // A 6 pixel margin is kept, but the size never goes below the form's minimum size.

@@ -86,13 +86,13 @@ namespace Ekonomi
                 }
                 form.Location = new Point(form.Location.X, maxTop);
             }
-            // Negative coordinates can remain after the clamps above, for example from a monitor
-            // to the left of the primary one. They are reset to the 3-pixel margin.
-            if (form.Location.X < 0)
+            // Coordinates left of or above all screens can remain after the clamps above. They
+            // are reset to the 3-pixel margin.
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
             {
                 form.Location = new Point(3, form.Location.Y);
             }
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
             {
                 form.Location = new Point(form.Location.X, 3);
             }

@@ -71,8 +71,9 @@ namespace Ekonomi
 				form.Location = new System.Drawing.Point(3, 3);
 			}
 			// The following steps run in this order. First the form is pulled back left or up so
-			// it ends inside the area, then negative coordinates are reset to 3, and then the size
-			// is reduced. Each step reads the Location set by the step before it.
+			// it ends inside the area, then coordinates left of or above all screens are reset to
+			// 3, and then the size is reduced. Each step reads the Location set by the step before
+			// it.
 			if(form.Location.X + form.Width > pScreenWidthTotal)
 			{
 				pWA = pScreenWidthTotal - form.Width;
@@ -87,11 +88,11 @@ namespace Ekonomi
 					pMinWidth = 3;
 				form.Location = new System.Drawing.Point(form.Location.X, pMinWidth);
 			}
-			if(form.Location.X < 0)
+			if(form.Location.X < SystemInformation.VirtualScreen.Left)
 			{
 				form.Location = new System.Drawing.Point(3, form.Location.Y);
 			}
-			if(form.Location.Y < 0)
+			if(form.Location.Y < SystemInformation.VirtualScreen.Top)
 			{
 				form.Location = new System.Drawing.Point(form.Location.X, 3);
 			}

@@ -67,9 +67,9 @@ namespace Ekonomi
                 tempY = tempY < 3 ? 3 : tempY;
                 form.Location = new System.Drawing.Point(form.Location.X, tempY);
             }
-            if (form.Location.X < 0)
+            if (form.Location.X < SystemInformation.VirtualScreen.Left)
                 form.Location = new System.Drawing.Point(3, form.Location.Y);
-            if (form.Location.Y < 0)
+            if (form.Location.Y < SystemInformation.VirtualScreen.Top)
                 form.Location = new System.Drawing.Point(form.Location.X, 3);
             // Oversized forms are shrunk to leave a 3-pixel margin on each side, never below
             // MinimumSize.
