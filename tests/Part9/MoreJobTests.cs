@@ -243,6 +243,22 @@ namespace Tests.Part9
             Is("10025", NewOcrOfLoadedBill());
         }
 
+        // With a modulus 11 profile, a number whose check digit would be X gets its third digit from the end raised and the check digit of the new number.
+        [Fact]
+        public void LoadedBillGetsModulus11OcrWithoutX()
+        {
+            OverdueBill();
+            window.Scalar("UPDATE Customer SET CustomerNumber = 1009");
+            OcrProfile(form =>
+            {
+                Control<CheckBox>(form, "checkBoxCustomerNumber").Checked = true;
+                Control<CheckBox>(form, "checkBoxCheckModulus").Checked = true;
+                Control<ComboBox>(form, "comboBoxModulus").Text = "Modulus 11";
+            });
+            // 1009: 9·2 + 1·5 = 23, 11 - 23 mod 11 = 10, so X; 1109: 9·2 + 1·4 + 1·5 = 27, 11 - 27 mod 11 = 6.
+            Is("11096", NewOcrOfLoadedBill());
+        }
+
         // A profile of the organisation number cut to its last four digits (and an OCR of at least four) gives those four digits.
         [Fact]
         public void OcrOfOrganisationNumberIsCutToItsLength()
