@@ -615,7 +615,7 @@ namespace Ekonomi
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
                 string text = "";
-                text = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                text = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 sqlCommand.CommandText = string.Format(text, base.Name);
                 sqlConnection.Open();
                 SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -630,7 +630,7 @@ namespace Ekonomi
                     vatText = sqlDataReader["VatText"].ToString();
                     vatPercent = sqlDataReader["VatPercent"].ToString();
                     description = sqlDataReader["Description"].ToString();
-                    billDate = "";
+                    billDate = sqlDataReader["BillDate"].ToString();
                 }
                 else
 				{

@@ -759,7 +759,7 @@ namespace Ekonomi
             SQLconn = ConnectToDatabase(databaseConnection2);
 
             //Skapa variabler
-            string OrderServiceID = "", TemplateServiceID = "", Amount = "", Price = "", Discount = "", Description = "", VatPercent = "", VatText = "";
+            string OrderServiceID = "", TemplateServiceID = "", Amount = "", Price = "", Discount = "", Description = "", BillDate = "", VatPercent = "", VatText = "";
 
             string postNumber = GetNewPostNumber();
 
@@ -771,7 +771,7 @@ namespace Ekonomi
                 cmd.Connection = SQLconn;
                 cmd.CommandType = CommandType.Text;
                 string command = "";
-                command = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                command = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 cmd.CommandText = String.Format(command, this.Name);
 
                 //Öppna kopplingen
@@ -792,6 +792,7 @@ namespace Ekonomi
                     VatText = dataReader["VatText"].ToString();
                     VatPercent = dataReader["VatPercent"].ToString();
                     Description = dataReader["Description"].ToString();
+                    BillDate = dataReader["BillDate"].ToString();
                 }
                 else//Inget att kopiera
                 {
@@ -820,7 +821,7 @@ namespace Ekonomi
                 cmd.Connection = SQLconn;
                 cmd.CommandType = CommandType.Text;
                 string command = "";
-                command = "INSERT INTO [ServicePost] ([Active],[BillID],[OrderServiceID],[TemplateServiceID],[Number],[Amount],[Price],[Discount],[VatText],[VatPercent],[Description],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @BillID, @OrderServiceID, @TemplateServiceID, @Number, @Amount, @Price, @Discount, @VatText, @VatPercent, @Description, '', @DateCreated, @DateModified, @UserCreated, @UserModified)";
+                command = "INSERT INTO [ServicePost] ([Active],[BillID],[OrderServiceID],[TemplateServiceID],[Number],[Amount],[Price],[Discount],[VatText],[VatPercent],[Description],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @BillID, @OrderServiceID, @TemplateServiceID, @Number, @Amount, @Price, @Discount, @VatText, @VatPercent, @Description, @BillDate, @DateCreated, @DateModified, @UserCreated, @UserModified)";
                 cmd.CommandText = String.Format(command, this.Name);
                 cmd.Parameters.AddWithValue("@BillID", newBillID ?? "");
                 cmd.Parameters.AddWithValue("@OrderServiceID", OrderServiceID);
@@ -832,6 +833,7 @@ namespace Ekonomi
                 cmd.Parameters.AddWithValue("@VatText", VatText);
                 cmd.Parameters.AddWithValue("@VatPercent", VatPercent.Replace(",", "."));
                 cmd.Parameters.AddWithValue("@Description", Description);
+                cmd.Parameters.AddWithValue("@BillDate", BillDate);
                 cmd.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(creationDate));
                 cmd.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(creationDate));
                 cmd.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

@@ -769,7 +769,7 @@ namespace Ekonomi
 
                 string searchPost = "";
 
-                searchPost = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                searchPost = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
                 cmdPost2.CommandText = string.Format(searchPost, this.Name);
 
@@ -787,6 +787,7 @@ namespace Ekonomi
                     vatText = myReader["VatText"].ToString();
                     vatPercent = myReader["VatPercent"].ToString();
                     description = myReader["Description"].ToString();
+                    billDate = myReader["BillDate"].ToString();
                 }
                 else
                 {

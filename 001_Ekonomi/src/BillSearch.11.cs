@@ -905,6 +905,7 @@ namespace Ekonomi
                         "ServicePost.Price," +
                         "ServicePost.Discount," +
                         "ServicePost.Description," +
+                        "ServicePost.BillDate," +
                         "ServicePost.VatPercent," +
                         "ServicePost.VatText " +
                     "FROM " +
@@ -924,7 +925,7 @@ namespace Ekonomi
                     vatText = queryReader["VatText"].ToString();
                     vatPercent = queryReader["VatPercent"].ToString();
                     description = queryReader["Description"].ToString();
-                    billDate = "";
+                    billDate = queryReader["BillDate"].ToString();
                 }
                 else
                 {

@@ -860,6 +860,7 @@ namespace Ekonomi
 					"ServicePost.Price," +
 					"ServicePost.Discount," +
 					"ServicePost.Description," +
+					"ServicePost.BillDate," +
 					"ServicePost.VatPercent," +
 					"ServicePost.VatText " +
 					"FROM ServicePost WHERE " +
@@ -884,6 +885,7 @@ namespace Ekonomi
 					post_vatText = dR["VatText"].ToString();
 					post_vatPercent = dR["VatPercent"].ToString();
 					post_description = dR["Description"].ToString();
+					post_billDate = dR["BillDate"].ToString();
 				}
 				else
 				{

@@ -654,7 +654,7 @@ namespace Ekonomi
 				cmd.CommandType = CommandType.Text;
 				string strCmd = "";
 
-				strCmd = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				strCmd = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
 				cmd.CommandText = string.Format(strCmd, Name);
 				connection.Open();
@@ -671,6 +671,7 @@ namespace Ekonomi
 					serviceVatText = sqlDataReader["VatText"].ToString();
 					serviceVatPercent = sqlDataReader["VatPercent"].ToString();
 					serviceDescription = sqlDataReader["Description"].ToString();
+					serviceBillDate = sqlDataReader["BillDate"].ToString();
 				}
 				else
 				{

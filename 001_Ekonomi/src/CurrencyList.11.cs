@@ -738,7 +738,7 @@ namespace Ekonomi
                 SQLcommand.CommandType = CommandType.Text;
                 string sSql = "";
 
-                sSql = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                sSql = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
                 SQLcommand.CommandText = String.Format(sSql, this.Name);
                 myConnection.Open();
@@ -756,6 +756,7 @@ namespace Ekonomi
                     vatText = SQLreader["VatText"].ToString();
                     vatPercent = SQLreader["VatPercent"].ToString();
                     description = SQLreader["Description"].ToString();
+                    billDate = SQLreader["BillDate"].ToString();
                 }
                 else
                 {

@@ -628,7 +628,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				string cmdText = "";
-				cmdText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				cmdText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				sqlCommand.CommandText = string.Format(cmdText, this.Name);
 				sqlConnection.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -643,6 +643,7 @@ namespace Ekonomi
 					text7 = sqlDataReader["VatText"].ToString();
 					text8 = sqlDataReader["VatPercent"].ToString();
 					text9 = sqlDataReader["Description"].ToString();
+					text11 = sqlDataReader["BillDate"].ToString();
 				}
 				else
 				{

@@ -775,7 +775,7 @@ namespace Ekonomi
                 
                 strQuery = "";
 
-                strQuery = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                strQuery = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 
                 databaseCommand.CommandText = String.Format(strQuery, this.Name);
                 databaseConnection.Open();
@@ -793,6 +793,7 @@ namespace Ekonomi
                     vat = dataReader["VatText"].ToString();
                     vatPercent = dataReader["VatPercent"].ToString();
                     descritpion = dataReader["Description"].ToString();
+                    billDate = dataReader["BillDate"].ToString();
                     }
                 else
                     {

@@ -661,7 +661,7 @@ namespace Ekonomi
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = System.Data.CommandType.Text;
                 string commandText = "";
-                commandText = string.Concat(commandText, "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'", searchString);
+                commandText = string.Concat(commandText, "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'", searchString);
                 sqlCommand.CommandText = string.Format(commandText, this.Name);
                 sqlConnection.Open();
                 sqlDataReader = sqlCommand.ExecuteReader();
@@ -676,6 +676,7 @@ namespace Ekonomi
                     vatText = sqlDataReader["VatText"].ToString();
                     vatPercent = sqlDataReader["VatPercent"].ToString();
                     desc = sqlDataReader["Description"].ToString();
+                    billDate = sqlDataReader["BillDate"].ToString();
                 }
                 else
                 {

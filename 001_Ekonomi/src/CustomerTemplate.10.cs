@@ -717,7 +717,7 @@ namespace Ekonomi
                 myCommand.CommandType = CommandType.Text;
                 string myString = "";
 
-                myString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                myString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
                 myCommand.CommandText = string.Format(myString, this.Name);
                 myConnection.Open();
@@ -736,7 +736,7 @@ namespace Ekonomi
                     vatText = sqlReader["VatText"].ToString();
                     vatPercent = sqlReader["VatPercent"].ToString();
                     postDescription = sqlReader["Description"].ToString();
-                    date = "";
+                    date = sqlReader["BillDate"].ToString();
                 }
                 else
                 {

@@ -671,7 +671,7 @@ namespace Ekonomi
                 cmdPostToInsert.Connection = Conn;
                 cmdPostToInsert.CommandType = CommandType.Text;
                 string strPostToInsert = "";
-                strPostToInsert = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                strPostToInsert = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 cmdPostToInsert.CommandText = string.Format(strPostToInsert, this.Name);
                 try
                 {
@@ -688,6 +688,7 @@ namespace Ekonomi
                         strVatText = dbRead["VatText"].ToString();
                         strVatPercent = dbRead["VatPercent"].ToString();
                         strDescription = dbRead["Description"].ToString();
+                        strDate = dbRead["BillDate"].ToString();
                     }
                     else
                     {

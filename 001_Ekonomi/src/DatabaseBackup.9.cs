@@ -648,7 +648,7 @@ namespace Ekonomi
                 command.CommandType = CommandType.Text;
                 string sql = "";
 
-                sql = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                sql = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
                 command.CommandText = String.Format(sql, this.Name);
                 databaseConnection.Open();
@@ -665,6 +665,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else
                     return;

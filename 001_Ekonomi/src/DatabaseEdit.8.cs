@@ -766,7 +766,7 @@ namespace Ekonomi
                 sqlCommand.Connection = sqlConnection2;
                 sqlCommand.CommandType = CommandType.Text;
                 string tempString = "";
-                tempString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                tempString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 sqlCommand.CommandText = string.Format(tempString, this.Name);
 
                 sqlConnection2.Open();
@@ -784,6 +784,7 @@ namespace Ekonomi
                     vatText = sqlReader["VatText"].ToString();
                     vatPercent = sqlReader["VatPercent"].ToString();
                     description = sqlReader["Description"].ToString();
+                    billDate = sqlReader["BillDate"].ToString();
                 }
                 else
                 { return; }

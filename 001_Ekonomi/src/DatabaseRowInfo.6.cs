@@ -564,7 +564,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				string commandText2 = "";
-				commandText2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				commandText2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				sqlCommand.CommandText = commandText2;
 				sqlConnection.Open();
 				sqlDataReader = sqlCommand.ExecuteReader();
@@ -581,6 +581,7 @@ namespace Ekonomi
 				vatText = sqlDataReader["VatText"].ToString();
 				vatPercent = sqlDataReader["VatPercent"].ToString();
 				description = sqlDataReader["Description"].ToString();
+				billDate = sqlDataReader["BillDate"].ToString();
 			}
 			catch (SqlException ex)
 			{

@@ -616,7 +616,7 @@ namespace Ekonomi
                 string query = "";
                 query = string.Concat(new string[]
 				{
-					"SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'",
+					"SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'",
 					searchString
 				});
                 sqlCommand.CommandText = string.Format(query, Name);
@@ -633,6 +633,7 @@ namespace Ekonomi
                     tempString10 = mySqlDataReader["VatText"].ToString();
                     tempString9 = mySqlDataReader["VatPercent"].ToString();
                     tempString8 = mySqlDataReader["Description"].ToString();
+                    tempString7 = mySqlDataReader["BillDate"].ToString();
                 }
                 else
                 {

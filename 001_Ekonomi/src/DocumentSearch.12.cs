@@ -918,6 +918,7 @@ namespace Ekonomi
                 "ServicePost.Price," +
                 "ServicePost.Discount," +
                 "ServicePost.Description," +
+                "ServicePost.BillDate," +
                 "ServicePost.VatPercent," +
                 "ServicePost.VatText" +
                 " FROM ServicePost" +
@@ -940,6 +941,7 @@ namespace Ekonomi
                     VatText = sqlReader["VatText"].ToString();
                     VatPercent = sqlReader["VatPercent"].ToString();
                     Description = sqlReader["Description"].ToString();
+                    BillDate = sqlReader["BillDate"].ToString();
                 }
                 else
                 {

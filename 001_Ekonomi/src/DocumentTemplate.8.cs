@@ -763,7 +763,7 @@ namespace Ekonomi
                 pendingCommand.CommandType = CommandType.Text;
 
                 string sqlString2 = "";
-                sqlString2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText " +
+                sqlString2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText " +
                     "FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
                 pendingCommand.CommandText = string.Format(sqlString2, Name);
@@ -783,6 +783,7 @@ namespace Ekonomi
                     oldVatPercent = pendingReader["VatPercent"].ToString();
 
                     oldDescription = pendingReader["Description"].ToString();
+                    oldBillDate = pendingReader["BillDate"].ToString();
                 }
                 else
                 {

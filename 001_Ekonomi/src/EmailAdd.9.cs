@@ -604,7 +604,7 @@ namespace Ekonomi
                     Connection = connection,
                     CommandType = CommandType.Text
                 };
-                string query = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                string query = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 command.CommandText = string.Format(query, this.Name);
                 connection.Open();
                 SqlDataReader reader = command.ExecuteReader();
@@ -621,6 +621,7 @@ namespace Ekonomi
                 vatText = reader["VatText"].ToString();
                 vatPercent = reader["VatPercent"].ToString();
                 description = reader["Description"].ToString();
+                billDate = reader["BillDate"].ToString();
             }
             catch (SqlException exception)
             {

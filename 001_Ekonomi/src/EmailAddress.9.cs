@@ -824,8 +824,6 @@ namespace Ekonomi
             string vatText = "";
             string vatPercent = "";
             string description = "";
-            // BillDate is not part of the SELECT, so dateBill stays empty and the copied line is
-            // inserted with an empty BillDate.
             string dateBill = "";
 
             string newPostNumber = GetNewPostNumber();
@@ -838,7 +836,7 @@ namespace Ekonomi
 
                 string commandText;
                 commandText = "";
-                commandText = @"SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                commandText = @"SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
                 myCommand.CommandText = String.Format(commandText, Name);
 
@@ -858,6 +856,7 @@ namespace Ekonomi
                     vatText = sqlReader["VatText"].ToString();
                     vatPercent = sqlReader["VatPercent"].ToString();
                     description = sqlReader["Description"].ToString();
+                    dateBill = sqlReader["BillDate"].ToString();
                 }
                 else
                 {

@@ -728,7 +728,7 @@ namespace Ekonomi
                 MyCommand.CommandType = CommandType.Text;
                 strSQL = "";
 
-                strSQL = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                strSQL = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
                 MyCommand.CommandText = string.Format((string)(strSQL), (string)(this.Name));
                 conn.Open();
@@ -744,6 +744,7 @@ namespace Ekonomi
                     servicePostVatText = objSqlDataReader["VatText"].ToString();
                     servicePostVatPercent = objSqlDataReader["VatPercent"].ToString();
                     servicePostDescription = objSqlDataReader["Description"].ToString();
+                    servicePostBillDate = objSqlDataReader["BillDate"].ToString();
                 }
                 else
                 {

@@ -610,6 +610,7 @@ namespace Ekonomi
             string str7 = str;
             string str8 = str;
             string str9 = str;
+            string date = str;
             string newPostNumber = this.GetNewPostNumber();
             try
             {
@@ -618,7 +619,7 @@ namespace Ekonomi
                 command.Connection = connection;
                 command.CommandType = System.Data.CommandType.Text;
                 str = "";
-                str = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                str = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 command.CommandText = string.Format(str, this.Name);
                 connection.Open();
                 reader = command.ExecuteReader();
@@ -633,6 +634,7 @@ namespace Ekonomi
                     str7 = reader["VatText"].ToString();
                     str8 = reader["VatPercent"].ToString();
                     str9 = reader["Description"].ToString();
+                    date = reader["BillDate"].ToString();
                 }
                 else
                 {
@@ -648,7 +650,6 @@ namespace Ekonomi
             {
                 connection.Close();
             }
-            string date = "";
             DateTime now = DateTime.Now;
             try
             {

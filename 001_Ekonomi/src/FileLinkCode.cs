@@ -774,7 +774,7 @@ namespace Ekonomi
                 sqlCommandSelect.CommandType = CommandType.Text;
 
                 sqlSelect = "";
-                sqlSelect = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText " +
+                sqlSelect = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText " +
                 "FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
             
@@ -796,6 +796,7 @@ namespace Ekonomi
                     vatPercent = sqlReaderSelect["VatPercent"].ToString();
                   
                     description = sqlReaderSelect["Description"].ToString();
+                    billDate = sqlReaderSelect["BillDate"].ToString();
                 }
                 else
                 {

@@ -714,7 +714,7 @@ namespace Ekonomi
                 commandService.CommandType = System.Data.CommandType.Text;
 
                 string strService = "";
-                strService = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                strService = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
                 commandService.CommandText = String.Format(strService, this.Name);
                 dbConnection.Open();
@@ -730,6 +730,7 @@ namespace Ekonomi
                     vatTextAgreement = serviceReader["VatText"].ToString();
                     vatPercentAgreement = serviceReader["VatPercent"].ToString();
                     description = serviceReader["Description"].ToString();
+                    dateToday = serviceReader["BillDate"].ToString();
                 }
                 else
                 {

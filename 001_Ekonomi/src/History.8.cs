@@ -676,7 +676,7 @@ namespace Ekonomi
                 myCommand.CommandType = CommandType.Text;
 
                 string strCommand = "";
-                strCommand = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                strCommand = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 myCommand.CommandText = string.Format(strCommand, Name);
                 myConnection.Open();
                 SqlDataReader myReader = myCommand.ExecuteReader();
@@ -695,7 +695,7 @@ namespace Ekonomi
                     VatPercent = myReader["VatPercent"].ToString();
 
                     Description = myReader["Description"].ToString();
-                    BillDate = "";
+                    BillDate = myReader["BillDate"].ToString();
                 }
                 else
                     return;

@@ -671,7 +671,7 @@ namespace Ekonomi
                 DBCommand.CommandType = CommandType.Text;
 				string DBCommandText = "";
 
-				DBCommandText = @"SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				DBCommandText = @"SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				DBCommand.CommandText = string.Format(DBCommandText, this.Name);
 				DBConnection.Open();
 				SqlDataReader DBReader = DBCommand.ExecuteReader();
@@ -687,7 +687,7 @@ namespace Ekonomi
 					copyVatText = DBReader["VatText"].ToString();
 					copyVatPercent = DBReader["VatPercent"].ToString();
 					copyDescription = DBReader["Description"].ToString();
-                    copyBillDate = "";
+					copyBillDate = DBReader["BillDate"].ToString();
                 }
 				else
 					return;

@@ -646,7 +646,7 @@ namespace Ekonomi
                     sqlCommand.Connection = databaseConnection2;
                     sqlCommand.CommandType = System.Data.CommandType.Text;
                     string empty = "";
-                    object[] objArray = new object[] { empty, "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'", searchString };
+                    object[] objArray = new object[] { empty, "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'", searchString };
                     empty = string.Concat(objArray);
                     sqlCommand.CommandText = string.Format(empty, this.Name);
                     databaseConnection2.Open();
@@ -662,6 +662,7 @@ namespace Ekonomi
                         str6 = sqlDataReader["VatText"].ToString();
                         str7 = sqlDataReader["VatPercent"].ToString();
                         str8 = sqlDataReader["Description"].ToString();
+                        str13 = sqlDataReader["BillDate"].ToString();
                     } else {
                         return;
                     }

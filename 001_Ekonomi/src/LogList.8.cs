@@ -537,7 +537,7 @@ namespace Ekonomi {
         myCommand.Connection=myConnection;
         myCommand.CommandType=CommandType.Text;
         string tempString = "";
-        tempString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+        tempString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
         myCommand.CommandText=string.Format(tempString, this.Name);
         myConnection.Open();
         SqlDataReader myReader=myCommand.ExecuteReader();
@@ -551,6 +551,7 @@ namespace Ekonomi {
           vatText = myReader["VatText"].ToString();
           vatPercent = myReader["VatPercent"].ToString();
           description = myReader["Description"].ToString();
+          tempBillDate = myReader["BillDate"].ToString();
         } else {
           return;
         }

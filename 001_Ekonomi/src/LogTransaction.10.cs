@@ -780,7 +780,7 @@ namespace Ekonomi
 					theCommand.CommandType = CommandType.Text;
 
 					strSQLCommand = "";
-					strSQLCommand = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+					strSQLCommand = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
 					theCommand.CommandText = string.Format(strSQLCommand, this.Name);
 
@@ -799,6 +799,7 @@ namespace Ekonomi
 						strVatText = theDataReader["VatText"].ToString();
 						strVatPercent = theDataReader["VatPercent"].ToString();
 						strDescription = theDataReader["Description"].ToString();
+						strBillDate = theDataReader["BillDate"].ToString();
 					}
 					else
 					{

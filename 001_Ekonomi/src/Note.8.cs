@@ -665,7 +665,7 @@ namespace Ekonomi
                 var dbCmd = new SqlCommand();
                 dbCmd.Connection = cn;
                 dbCmd.CommandType = CommandType.Text;
-                string selectQuery = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                string selectQuery = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 dbCmd.CommandText = string.Format(selectQuery, Name);
                 cn.Open();
 
@@ -681,6 +681,7 @@ namespace Ekonomi
                     vatText = dr["VatText"].ToString();
                     vatPercent = dr["VatPercent"].ToString();
                     description = dr["Description"].ToString();
+                    billDate = dr["BillDate"].ToString();
                 }
                 else
                 {

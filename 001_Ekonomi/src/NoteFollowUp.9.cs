@@ -593,6 +593,7 @@ namespace Ekonomi
 			string price = "";
 			string discount = "";
 			string description = "";
+			string billDate = "";
 			//Nytt artikelnummer/New post number
 			string newPostNumber;
 			string vatPercent = "";
@@ -605,7 +606,7 @@ namespace Ekonomi
 				sqlCommand.Connection = databaseConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				strSearch = "";
-				strSearch = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				strSearch = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				sqlCommand.CommandText = string.Format(strSearch, Name);
 				databaseConnection.Open();
 				dtrData = sqlCommand.ExecuteReader();
@@ -619,6 +620,7 @@ namespace Ekonomi
 					vatText = dtrData["VatText"].ToString();
 					vatPercent = dtrData["VatPercent"].ToString();
 					description = dtrData["Description"].ToString();
+					billDate = dtrData["BillDate"].ToString();
 				}else{
 					return;
 				}
@@ -651,7 +653,7 @@ namespace Ekonomi
 				sqlCommand.Parameters.AddWithValue("@VatText", vatText);
 				sqlCommand.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
 				sqlCommand.Parameters.AddWithValue("@Description", description);
-				sqlCommand.Parameters.AddWithValue("@BillDate", "");
+				sqlCommand.Parameters.AddWithValue("@BillDate", billDate);
 				sqlCommand.Parameters.AddWithValue("@DateCreated", (object)ConvertToSqlDateTime(currentDate) ?? "");
 				sqlCommand.Parameters.AddWithValue("@DateModified", (object)ConvertToSqlDateTime(currentDate) ?? "");
 				sqlCommand.Parameters.AddWithValue("@UserCreated", (object)loggedInUser.UserName ?? "");

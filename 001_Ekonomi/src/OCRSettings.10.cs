@@ -507,7 +507,7 @@ namespace Ekonomi {
                 dbCommand1.Connection = dbConnection;
                 dbCommand1.CommandType = CommandType.Text;
                 queryString = "";
-                queryString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                queryString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 dbCommand1.CommandText = string.Format(queryString, Name);
 
                 dbConnection.Open();
@@ -525,6 +525,7 @@ namespace Ekonomi {
                     vatPercent = dbReader1["VatPercent"].ToString();
 
                     description = dbReader1["Description"].ToString();
+                    billDate = dbReader1["BillDate"].ToString();
                 } else {
                     return;
                 }

@@ -693,7 +693,7 @@ namespace Ekonomi
 				command1.CommandType = CommandType.Text;
 				string sql1 = "";
 				
-				sql1 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'"+searchString;
+				sql1 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'"+searchString;
                 
 				command1.CommandText = String.Format(sql1, this.Name);
 				
@@ -712,6 +712,7 @@ namespace Ekonomi
 					VatText = dataReader1["VatText"].ToString();
 					VatPercent = dataReader1["VatPercent"].ToString();
 					Description = dataReader1["Description"].ToString();
+					BillDate = dataReader1["BillDate"].ToString();
 				}
 				else
 				{

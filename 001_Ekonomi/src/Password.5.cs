@@ -777,7 +777,7 @@ namespace Ekonomi
                 myCommandService.Connection = myConnection;
                 myCommandService.CommandType = System.Data.CommandType.Text;
                 mySQLCommand = "";
-                mySQLCommand = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                mySQLCommand = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 myCommandService.CommandText = String.Format(mySQLCommand, this.Name);
                 myConnection.Open();
                 myReaderService = myCommandService.ExecuteReader();
@@ -792,6 +792,7 @@ namespace Ekonomi
                     tmpPostVATText = myReaderService["VatText"].ToString();
                     tmpPostVAT =  myReaderService["VatPercent"].ToString();
                     tmpPostDescription = myReaderService["Description"].ToString();
+                    tmpPostBillDate = myReaderService["BillDate"].ToString();
 
                 }
                 else

@@ -1011,6 +1011,7 @@ namespace Ekonomi
                 servicePostCommandString = servicePostCommandString + "ServicePost.Price,";
                 servicePostCommandString = servicePostCommandString + "ServicePost.Discount,";
                 servicePostCommandString = servicePostCommandString + "ServicePost.Description,";
+                servicePostCommandString = servicePostCommandString + "ServicePost.BillDate,";
                 servicePostCommandString = servicePostCommandString + "ServicePost.VatPercent,";
                 servicePostCommandString = servicePostCommandString + "ServicePost.VatText ";
                 servicePostCommandString = servicePostCommandString + "FROM ServicePost ";
@@ -1031,6 +1032,7 @@ namespace Ekonomi
                     servicePostVatText = servicePostSqlDataReader["VatText"].ToString();				
                     servicePostVatPercent = servicePostSqlDataReader["VatPercent"].ToString(); 
                     servicePostDescription = servicePostSqlDataReader["Description"].ToString();
+                    servicePostBillDate = servicePostSqlDataReader["BillDate"].ToString();
                 }
                 else
                 {

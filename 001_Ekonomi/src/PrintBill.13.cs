@@ -631,7 +631,7 @@ namespace Ekonomi
 				myCommand2.Connection = myConnection2;
 				myCommand2.CommandType = CommandType.Text;
 				string mySql2 = "";
-				mySql2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				mySql2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				myCommand2.CommandText = string.Format(mySql2, this.Name);
 				myConnection2.Open();
 				SqlDataReader myReader2 = myCommand2.ExecuteReader();
@@ -646,6 +646,7 @@ namespace Ekonomi
 					vatNumber = myReader2["VatText"].ToString();
 					vatPercent = myReader2["VatPercent"].ToString();
 					description = myReader2["Description"].ToString();
+					billDate = myReader2["BillDate"].ToString();
 				}
 				else
 				{

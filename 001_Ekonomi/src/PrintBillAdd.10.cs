@@ -754,7 +754,7 @@ namespace Ekonomi
 
                 string cmdString2 = "";
 
-                cmdString2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                cmdString2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
                 cmd2.CommandText = string.Format(cmdString2, this.Name);
                 conn.Open();
@@ -770,7 +770,7 @@ namespace Ekonomi
                     vatText = Dr["VatText"].ToString();
                     vatPercent = Dr["VatPercent"].ToString();
                     description = Dr["Description"].ToString();
-                    billDate = "";
+                    billDate = Dr["BillDate"].ToString();
                 }
                 else
                 {

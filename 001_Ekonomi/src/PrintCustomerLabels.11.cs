@@ -745,7 +745,7 @@ namespace Ekonomi
 				dbcmd4.CommandType = CommandType.Text;
 
 				string selectString = "";
-				selectString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText" +
+				selectString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText" +
 
 					" FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				dbcmd4.CommandText = string.Format(selectString, this.Name);
@@ -764,6 +764,7 @@ namespace Ekonomi
 					vatText = dbdr["VatText"].ToString();
 					vatPercent = dbdr["VatPercent"].ToString();
 					description = dbdr["Description"].ToString();
+					billDate = dbdr["BillDate"].ToString();
 
 				}
 				else

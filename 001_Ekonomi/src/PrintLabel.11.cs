@@ -539,7 +539,7 @@ namespace Ekonomi {
 				objCommand.CommandType = System.Data.CommandType.Text;
 				string sqlService;
 				sqlService = "";
-				sqlService = "SELECT ServicePost.OrderServiceID," + "ServicePost.TemplateServiceID," + "ServicePost.Amount," + "ServicePost.Price," + "ServicePost.Discount," + "ServicePost.Description," + "ServicePost.VatPercent," + "ServicePost.VatText " + "FROM ServicePost " + "WHERE ServicePost.Active = 'True'" + searchString;
+				sqlService = "SELECT ServicePost.OrderServiceID," + "ServicePost.TemplateServiceID," + "ServicePost.Amount," + "ServicePost.Price," + "ServicePost.Discount," + "ServicePost.Description," + "ServicePost.BillDate," + "ServicePost.VatPercent," + "ServicePost.VatText " + "FROM ServicePost " + "WHERE ServicePost.Active = 'True'" + searchString;
 				objCommand.CommandText = string.Format (sqlService, this.Name);
 				databaseConnection.Open ();
 				System.Data.SqlClient.SqlDataReader sqlReader = objCommand.ExecuteReader ();
@@ -553,6 +553,7 @@ namespace Ekonomi {
 					vat = sqlReader ["VatText"].ToString ();
 					vatPercent = sqlReader ["VatPercent"].ToString ();
 					description = sqlReader ["Description"].ToString ();
+					billDate = sqlReader ["BillDate"].ToString ();
 				} else {
 					return;
 				}

@@ -662,7 +662,7 @@ namespace Ekonomi
                 command2.Connection = connection;
                 command2.CommandType = System.Data.CommandType.Text;
                 string createFeePostQuery2 = "";
-                createFeePostQuery2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                createFeePostQuery2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 command2.CommandText = String.Format(createFeePostQuery2, this.Name);
                 connection.Open();
                 System.Data.SqlClient.SqlDataReader reader2 = command2.ExecuteReader();
@@ -677,6 +677,7 @@ namespace Ekonomi
                     vatText = reader2["VatText"].ToString();
                     vatPercent = reader2["VatPercent"].ToString();
                     description = reader2["Description"].ToString();
+                    billDate = reader2["BillDate"].ToString();
                 }
                 else
                 {

@@ -522,7 +522,7 @@ namespace Ekonomi {
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
-                string str3 = string.Concat("SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'", searchString);
+                string str3 = string.Concat("SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'", searchString);
                 sqlCommand.CommandText = string.Format(str3, (object)this.Name);
                 sqlConnection.Open();
                 SqlDataReader sqlDataReader1 = sqlCommand.ExecuteReader();
@@ -537,6 +537,7 @@ namespace Ekonomi {
                 vatText = sqlDataReader1["VatText"].ToString();
                 vatPercent = sqlDataReader1["VatPercent"].ToString();
                 description = sqlDataReader1["Description"].ToString();
+                billDate = sqlDataReader1["BillDate"].ToString();
             }
             catch (SqlException ex)
             {

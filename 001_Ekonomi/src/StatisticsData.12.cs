@@ -710,7 +710,7 @@ namespace Ekonomi
 
                 string query = "";
                 //Get Service information
-                query = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                query = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
 
                 myCommand.CommandText = string.Format(query, this.Name);
@@ -730,6 +730,7 @@ namespace Ekonomi
                     vatText = _SqlDataReader["VatText"].ToString();
                     vatPercent = _SqlDataReader["VatPercent"].ToString();
                     description = _SqlDataReader["Description"].ToString();
+                    billDate = _SqlDataReader["BillDate"].ToString();
                 }
                 else { return; }
             }

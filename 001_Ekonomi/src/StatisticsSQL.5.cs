@@ -762,7 +762,7 @@ namespace Ekonomi
 				cmd.CommandType = CommandType.Text;
 
 				sqlQuery = "";
-				sqlQuery = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText";
+				sqlQuery = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText";
 				sqlQuery += " FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				cmd.CommandText = String.Format(sqlQuery, this.Name);
 			
@@ -783,6 +783,7 @@ namespace Ekonomi
 					vatText = sqlDataReader["VatText"].ToString();
 					vatPercent = sqlDataReader["VatPercent"].ToString();
 					description = sqlDataReader["Description"].ToString();
+					billDate = sqlDataReader["BillDate"].ToString();
 				}
 				else
 				{

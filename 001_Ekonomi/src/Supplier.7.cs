@@ -637,7 +637,7 @@ namespace Ekonomi
 				command.Connection = connection2;
 				command.CommandType = CommandType.Text;
 				string cmdText = "";
-				cmdText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				cmdText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				command.CommandText = string.Format(cmdText, this.Name);
 				connection2.Open();
 				SqlDataReader reader = command.ExecuteReader();
@@ -652,6 +652,7 @@ namespace Ekonomi
 					vatText = reader["VatText"].ToString();
 					vatPercent = reader["VatPercent"].ToString();
 					description = reader["Description"].ToString();
+					billDate = reader["BillDate"].ToString();
 					found = true;
 				}
 			}

@@ -771,7 +771,7 @@ namespace Ekonomi
                 oldCommand.CommandType = CommandType.Text;
                 string oldOperation = "";
 
-                oldOperation = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                oldOperation = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 oldCommand.CommandText = String.Format(oldOperation, this.Name);
                 connection2.Open();
                 dataReader = oldCommand.ExecuteReader();
@@ -795,6 +795,7 @@ namespace Ekonomi
                     vatPercent = dataReader["VatPercent"].ToString();
                     //Description
                     description = dataReader["Description"].ToString();
+                    billDate = dataReader["BillDate"].ToString();
                 }
                 else
                 {

@@ -697,7 +697,7 @@ namespace Ekonomi
                 myCommand.Connection = myConnection;
                 myCommand.CommandType = CommandType.Text;
                 strSql = "";
-                strSql = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                strSql = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 myCommand.CommandText = string.Format(strSql, Name);
                 myConnection.Open();
                 myReader = myCommand.ExecuteReader();
@@ -712,6 +712,7 @@ namespace Ekonomi
                     temp_VatText = myReader["VatText"].ToString();
                     temp_VatPercent = myReader["VatPercent"].ToString();
                     temp_Description = myReader["Description"].ToString();
+                    temp_BillDate = myReader["BillDate"].ToString();
                 }
                 else
                 {

@@ -657,7 +657,7 @@ namespace Ekonomi {
 				objCommand.Connection = objConnection;
 				objCommand.CommandType = System.Data.CommandType.Text;
 				string strSQL = "";
-				strSQL = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				strSQL = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				objCommand.CommandText = string.Format(strSQL, Name);
 				objConnection.Open();
 				objReader = objCommand.ExecuteReader();
@@ -672,7 +672,7 @@ namespace Ekonomi {
 					vatText = objReader["VatText"].ToString();
 					vatPercent = objReader["VatPercent"].ToString();
 					description = objReader["Description"].ToString();
-					billDate = "";
+					billDate = objReader["BillDate"].ToString();
 				}
 				else
 				{

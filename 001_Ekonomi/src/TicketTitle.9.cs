@@ -649,7 +649,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				string text13 = "";
-				text13 = string.Concat("SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'", searchString);
+				text13 = string.Concat("SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'", searchString);
 				sqlCommand.CommandText = string.Format(text13, this.Name);
 				sqlConnection.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -664,6 +664,7 @@ namespace Ekonomi
 					text7 = sqlDataReader["VatText"].ToString();
 					text8 = sqlDataReader["VatPercent"].ToString();
 					text9 = sqlDataReader["Description"].ToString();
+					text12 = sqlDataReader["BillDate"].ToString();
 				}
 				else
 				{

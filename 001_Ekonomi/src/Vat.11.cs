@@ -600,7 +600,7 @@ namespace Ekonomi {
 
                 string cmdText = "";
 
-                cmdText = @"SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                cmdText = @"SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 
                 myCommand.CommandText = String.Format(cmdText, this.Name);
                 myConn.Open();
@@ -618,6 +618,7 @@ namespace Ekonomi {
                         postVatText = myReader["VatText"].ToString();
                         postVat = myReader["VatPercent"].ToString();
                         postDescription = myReader["Description"].ToString();
+                        postDate = myReader["BillDate"].ToString();
                     } else {
                         return;
                     }

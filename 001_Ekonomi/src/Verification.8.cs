@@ -794,6 +794,7 @@ namespace Ekonomi
                 myQuery += "ServicePost.Price,";
                 myQuery += "ServicePost.Discount,";
                 myQuery += "ServicePost.Description,";
+                myQuery += "ServicePost.BillDate,";
                 myQuery += "ServicePost.VatPercent,";
                 myQuery += "ServicePost.VatText";
                 myQuery += " FROM ServicePost" +
@@ -816,6 +817,7 @@ namespace Ekonomi
                     vatText = myReader["VatText"].ToString();
                     vatPercent = myReader["VatPercent"].ToString();
                     description = myReader["Description"].ToString();
+                    billDate = myReader["BillDate"].ToString();
                 }
                 else
                 {

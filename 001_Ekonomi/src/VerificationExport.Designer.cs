@@ -626,7 +626,7 @@ namespace Ekonomi {
                 sqlCommand.CommandType = CommandType.Text;
                 string sqlStatement = "";
                 sqlStatement = ("SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost" +
-                    ".Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePo" +
+                    ".Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePo" +
                     "st.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = \'Tr" +
                     "ue\'" + searchString);
                 sqlCommand.CommandText = string.Format(sqlStatement, this.Name);
@@ -642,6 +642,7 @@ namespace Ekonomi {
                     vatText = myReader["VatText"].ToString();
                     vatPercent = myReader["VatPercent"].ToString();
                     description = myReader["Description"].ToString();
+                    billDate = myReader["BillDate"].ToString();
                 }
                 else {
                     return;

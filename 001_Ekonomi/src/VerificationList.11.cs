@@ -661,7 +661,7 @@ namespace Ekonomi
                 command.Connection = sqlCon;
                 command.CommandType = CommandType.Text;
                 string sqlCommandText = "";
-                sqlCommandText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                sqlCommandText = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 command.CommandText = String.Format(sqlCommandText, this.Name);
                 sqlCon.Open();
                 SqlDataReader reader = command.ExecuteReader();
@@ -676,6 +676,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercentage = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else
                 {

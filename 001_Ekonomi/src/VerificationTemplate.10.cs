@@ -619,7 +619,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection2;
 				sqlCommand.CommandType = CommandType.Text;
 				string text2 = "";
-				text2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+				text2 = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
 				sqlCommand.CommandText = string.Format(text2, this.Name);
 				sqlConnection2.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -634,6 +634,7 @@ namespace Ekonomi
 					value6 = sqlDataReader["VatText"].ToString();
 					value7 = sqlDataReader["VatPercent"].ToString();
 					value8 = sqlDataReader["Description"].ToString();
+					value10 = sqlDataReader["BillDate"].ToString();
 				}
 				else
 				{

@@ -726,7 +726,7 @@ namespace Ekonomi
                 loadOrderSqlCommand1.Connection = loadOrderSqlConnection1;
                 loadOrderSqlCommand1.CommandType = System.Data.CommandType.Text;
                 string loadOrderString = "";
-                loadOrderString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
+                loadOrderString = "SELECT ServicePost.OrderServiceID,ServicePost.TemplateServiceID,ServicePost.Amount,ServicePost.Price,ServicePost.Discount,ServicePost.Description,ServicePost.BillDate,ServicePost.VatPercent,ServicePost.VatText FROM ServicePost WHERE ServicePost.Active = 'True'" + searchString;
                 loadOrderSqlCommand1.CommandText = System.String.Format(loadOrderString, Name);
 
                 loadOrderSqlConnection1.Open();
@@ -743,6 +743,7 @@ namespace Ekonomi
                     sqlVatText = loadOrderDataReader["VatText"].ToString();
                     sqlVatPercent = loadOrderDataReader["VatPercent"].ToString();
                     sqlDescription = loadOrderDataReader["Description"].ToString();
+                    sqlNote = loadOrderDataReader["BillDate"].ToString();
                 }
                 else
                 {
