@@ -54,6 +54,7 @@ namespace Ekonomi
                 this.BillID = copy.BillID;
 
             	this.TemplateServiceID = copy.TemplateServiceID;
+                this.Amount = copy.Amount;
                 this.Price = copy.Price;
 
                 this.EachPriceExcl = copy.EachPriceExcl;

@@ -35,6 +35,7 @@ namespace Ekonomi
 				this.TermDays = copy.TermDays;
 				this.BillID = copy.BillID;
 				this.TemplateAgreementID = copy.TemplateAgreementID;
+				this.Amount = copy.Amount;
 				this.Price = copy.Price;
 				this.EachPriceExcl = copy.EachPriceExcl;
 				this.EachPriceIncl = copy.EachPriceIncl;

@@ -584,6 +584,7 @@ namespace Ekonomi
 				this.TermDays = copy.TermDays;
 				this.BillID = copy.BillID;
 				this.TemplateServiceID = copy.TemplateServiceID;
+				this.Amount = copy.Amount;
 				this.Price = copy.Price;
 				this.EachPriceExcl = copy.EachPriceExcl;
 				this.EachPriceIncl = copy.EachPriceIncl;
@@ -748,6 +749,7 @@ namespace Ekonomi
 				this.TermDays = copy.TermDays;
 				this.BillID = copy.BillID;
 				this.TemplateAgreementID = copy.TemplateAgreementID;
+				this.Amount = copy.Amount;
 				this.Price = copy.Price;
 				this.EachPriceExcl = copy.EachPriceExcl;
 				this.EachPriceIncl = copy.EachPriceIncl;
@@ -869,9 +871,6 @@ namespace Ekonomi
 				this.OrderNumber = text;
 				this.OrderDate = DateTime.Now;
 			}
-			/// <summary>
-			/// Unlike the service and agreement copies, this one also copies Amount.
-			/// </summary>
 			public void Copy(FeePosts copy)
 			{
 				this.HasBeenMerged = copy.HasBeenMerged;

@@ -813,6 +813,7 @@ namespace Ekonomi
                 this.TermDays = copy.TermDays;
                 this.BillID = copy.BillID;
                 this.TemplateServiceID = copy.TemplateServiceID;
+                this.Amount = copy.Amount;
                 this.Price = copy.Price;
                 this.EachPriceExcl = copy.EachPriceExcl;
                 this.EachPriceIncl = copy.EachPriceIncl;
@@ -991,6 +992,7 @@ namespace Ekonomi
                 this.TermDays = copy.TermDays;
                 this.BillID = copy.BillID;
                 this.TemplateAgreementID = copy.TemplateAgreementID;
+                this.Amount = copy.Amount;
                 this.Price = copy.Price;
                 this.EachPriceExcl = copy.EachPriceExcl;
                 this.EachPriceIncl = copy.EachPriceIncl;
