@@ -475,13 +475,13 @@ namespace Ekonomi
                                 {
                                     billID[i] = "";
                                 }
-                                // The term has ended, but the notice period runs past it. The
-                                // notice period ends CancelTime months after CancelDate. For
-                                // example, a CancelDate of 2020-12-01 plus 3 months gives
-                                // 2021-03-01. That is later than a term end of 2021-01-15, so
+                                // The term has ended, but the notice period runs past the bill
+                                // date. The notice period ends CancelTime months after CancelDate.
+                                // For example, a CancelDate of 2020-12-01 plus 3 months gives
+                                // 2021-03-01. That is later than a bill date of 2021-02-01, so
                                 // billing continues. A CancelDate of 2020-10-01 gives 2021-01-01
                                 // and the bill is kept.
-                                if (Convert.ToDateTime(reader["BillDate"].ToString()) >= priceDate && cancelCalcalation > priceDate)
+                                if (Convert.ToDateTime(reader["BillDate"].ToString()) >= priceDate && cancelCalcalation > Convert.ToDateTime(reader["BillDate"].ToString()))
                                 {
                                     billID[i] = "";
                                 }

@@ -433,9 +433,9 @@ namespace Ekonomi
                   billIds[index4] = "";
                 }
                 // A bill dated at or after the agreement end is still dropped when the
-                // cancellation takes effect after that end. Only bills past both points stay
+                // cancellation takes effect after its bill date. Only bills past both points stay
                 // marked.
-                if (Convert.ToDateTime(dataReader["BillDate"].ToString()) >= dateTime3 && dateTime4 > dateTime3)
+                if (Convert.ToDateTime(dataReader["BillDate"].ToString()) >= dateTime3 && dateTime4 > Convert.ToDateTime(dataReader["BillDate"].ToString()))
                 {
                   billIds[index4] = "";
                 }

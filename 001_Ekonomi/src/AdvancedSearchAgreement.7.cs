@@ -508,10 +508,10 @@ namespace Ekonomi
                                     sBillIDs[iBillID] = "";
                                 }
                                 // If billing has reached the agreement's end but the cancellation
-                                // period runs past it, the bill is also kept back. For example, an
-                                // end in month 13 with CancelDate in month 12 and CancelTime 3
-                                // gives month 15, which is later than 13.
-                                if ((Convert.ToDateTime(DataSqlCustomerID["BillDate"].ToString()) >= dtNew) && (dtNew2 > dtNew))
+                                // period runs past the bill date, the bill is also kept back. For
+                                // example, an end in month 13 with CancelDate in month 12 and
+                                // CancelTime 3 gives month 15, which is later than a bill in month 14.
+                                if ((Convert.ToDateTime(DataSqlCustomerID["BillDate"].ToString()) >= dtNew) && (dtNew2 > Convert.ToDateTime(DataSqlCustomerID["BillDate"].ToString())))
                                 {
                                     sBillIDs[iBillID] = "";
                                 }

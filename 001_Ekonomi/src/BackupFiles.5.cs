@@ -531,10 +531,10 @@ namespace Ekonomi
                                 }
 
                                 // A bill dated at or after the term end is still kept out while
-                                // the notice period runs past the term end. With a term ending
-                                // 2021-01-01 and notice ending 2021-02-01, the bill is skipped.
-                                // With notice ending 2020-12-01, it stays a candidate.
-                                if (Convert.ToDateTime(rdr3["BillDate"].ToString()) >= billableYearDate && currentYearDate > newBillableYearDate)
+                                // the notice period runs past its bill date. With a term ending
+                                // 2021-01-01 and notice ending 2021-02-01, a bill dated 2021-01-15
+                                // is skipped; one dated 2021-02-01 stays a candidate.
+                                if (Convert.ToDateTime(rdr3["BillDate"].ToString()) >= billableYearDate && currentYearDate > Convert.ToDateTime(rdr3["BillDate"].ToString()))
                                 {
                                     updateLastBillIDs[l] = "";
                                 }

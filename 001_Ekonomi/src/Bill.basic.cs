@@ -529,9 +529,9 @@ namespace Ekonomi
                                     billID[reader] = "";
                                 }
                                 // A bill dated at or after the term end is still dropped when the
-                                // cancellation period runs past the term end. It only stays when
-                                // the cancellation ends by EndDate.
-                                if (Convert.ToDateTime(myReader["BillDate"].ToString()) >= EndDate && cancelEndDate > EndDate)
+                                // cancellation period runs past its bill date. It only stays when
+                                // the cancellation ends by the bill date.
+                                if (Convert.ToDateTime(myReader["BillDate"].ToString()) >= EndDate && cancelEndDate > Convert.ToDateTime(myReader["BillDate"].ToString()))
                                 {
                                     billID[reader] = "";
                                 }

@@ -760,7 +760,7 @@ namespace Ekonomi
                                     lastBills[i] = "";
                                 }
                                 //If duplicate Bill
-                                if (Convert.ToDateTime(reader2["BillDate"].ToString()) >= calcDate && calcDate2 > calcDate)
+                                if (Convert.ToDateTime(reader2["BillDate"].ToString()) >= calcDate && calcDate2 > Convert.ToDateTime(reader2["BillDate"].ToString()))
                                 {
                                     lastBills[i] = "";
                                 }

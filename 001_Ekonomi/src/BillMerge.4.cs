@@ -920,9 +920,9 @@ namespace Ekonomi
                                     bill[i1] = "";
                                 }
                                 // A bill past the agreement end is still kept while the notice
-                                // period runs beyond that end. Only bills past both dates are
+                                // period runs beyond the bill date. Only bills past both dates are
                                 // flagged.
-                                if (Convert.ToDateTime(sqlReader["BillDate"].ToString() + "") >= endDate && cancelEndDate > endDate)
+                                if (Convert.ToDateTime(sqlReader["BillDate"].ToString() + "") >= endDate && cancelEndDate > Convert.ToDateTime(sqlReader["BillDate"].ToString() + ""))
                                 {
                                     bill[i1] = "";
                                 }

@@ -542,12 +542,12 @@ namespace Ekonomi {
 
                                 // This check is reached only when BillDate is on or after the
                                 // period end. The bill is also dropped when the cancellation takes
-                                // effect after the period ends. For example, with Length 12 and
+                                // effect after its bill date. For example, with Length 12 and
                                 // CancelTime 3, a cancellation made in month 10 takes effect in
-                                // month 13, which is after the end in month 12, so the bill is
+                                // month 13, which is after a bill in month 12, so the bill is
                                 // dropped. A cancellation made in month 8 takes effect in month
                                 // 11, so the bill is kept.
-                                if ((Convert.ToDateTime(readSeveralRows2["BillDate"].ToString()) >= myDate && cancelDate > myDate)) {
+                                if ((Convert.ToDateTime(readSeveralRows2["BillDate"].ToString()) >= myDate && cancelDate > Convert.ToDateTime(readSeveralRows2["BillDate"].ToString()))) {
                                     mydataBills[c2] = "";
                                 }
 

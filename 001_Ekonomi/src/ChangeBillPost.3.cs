@@ -689,8 +689,8 @@ public partial class ChangeBillPost : Form
                             {
                                 arrayWithBillsToUpdate[y] = "";
                             }
-                            // If the cancel period ends after the contract end date the bill is not a Last Bill either.
-                            if (Convert.ToDateTime(readerSql["BillDate"].ToString()) >= currentDate && tmpCurrentDate > currentDate)
+                            // If the cancel period ends after the bill date the bill is not a Last Bill either.
+                            if (Convert.ToDateTime(readerSql["BillDate"].ToString()) >= currentDate && tmpCurrentDate > Convert.ToDateTime(readerSql["BillDate"].ToString()))
                             {
                                 arrayWithBillsToUpdate[y] = "";
                             }

@@ -510,7 +510,7 @@ namespace Ekonomi
                                     billArray[i] = "";
                                 }
                                 else
-                                if (Convert.ToDateTime(reader5["BillDate"].ToString()) >= finalEndDate && cancelEndDate > finalEndDate)
+                                if (Convert.ToDateTime(reader5["BillDate"].ToString()) >= finalEndDate && cancelEndDate > Convert.ToDateTime(reader5["BillDate"].ToString()))
                                 {
                                     billArray[i] = "";
                                 }

@@ -627,10 +627,10 @@ namespace Ekonomi
 									array[i] = "";
 								}
 								// A bill dated on or after the contract end is still not final
-								// when the notice period runs past that end. The notice end is
+								// when the notice period runs past its bill date. The notice end is
 								// CancelDate plus CancelTime months, so a 3-month notice given one
-								// month before the end keeps the bill open.
-								if (Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()) >= dateTime4 && dateTime5 > dateTime4)
+								// month before the end keeps a bill dated at the end open.
+								if (Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()) >= dateTime4 && dateTime5 > Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()))
 								{
 									array[i] = "";
 								}

@@ -422,9 +422,9 @@ namespace Ekonomi
                                     array[k] = "";
                                 }
                                 // If the agreement has ended by the bill date but the notice
-                                // period runs past the agreement end, billing continues, so the
+                                // period runs past the bill date, billing continues, so the
                                 // bill is not final.
-                                if (Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()) >= dateTime && dateTime4 > dateTime)
+                                if (Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()) >= dateTime && dateTime4 > Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()))
                                 {
                                     array[k] = "";
                                 }

@@ -425,15 +425,15 @@ namespace Ekonomi
 								DateTime dateTime3 = Convert.ToDateTime(sqlread4["CancelDate"].ToString());
 								DateTime dateTime4 = dateTime3.AddMonths((int)Convert.ToInt16(sqlread4["CancelTime"].ToString()));
 								// The bill is kept only if BillDate has reached the end of the
-								// agreement term and the cancel period does not run past that end.
+								// agreement term and the cancel period does not run past BillDate.
 								// For example, a term ending 2021-01-15 with CancelDate 2020-12-01
-								// and CancelTime 3 gives 2021-03-01, which is later, so the bill
-								// is dropped.
+								// and CancelTime 3 gives 2021-03-01, which is later than a BillDate
+								// of 2021-02-01, so the bill is dropped.
 								if (Convert.ToDateTime(sqlread4["BillDate"].ToString()) < dateTime)
 								{
 									array[num4] = "";
 								}
-								if (Convert.ToDateTime(sqlread4["BillDate"].ToString()) >= dateTime && dateTime4 > dateTime)
+								if (Convert.ToDateTime(sqlread4["BillDate"].ToString()) >= dateTime && dateTime4 > Convert.ToDateTime(sqlread4["BillDate"].ToString()))
 								{
 									array[num4] = "";
 								}

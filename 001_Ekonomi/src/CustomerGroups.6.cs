@@ -537,8 +537,8 @@ namespace Ekonomi
                                         arrBillIDs[i] = ""; // Mark for remove.
                                     }
                                     // After the term ends, a notice period that reaches past the
-                                    // term end keeps billing going, so the bill is also removed.
-                                    if (Convert.ToDateTime(DataReader["BillDate"].ToString()) >= agreementEndDate && newEndDate > agreementEndDate)
+                                    // bill date keeps billing going, so the bill is also removed.
+                                    if (Convert.ToDateTime(DataReader["BillDate"].ToString()) >= agreementEndDate && newEndDate > Convert.ToDateTime(DataReader["BillDate"].ToString()))
                                         {
                                             arrBillIDs[i] = ""; // Mark for remove.
                                         }

@@ -527,11 +527,11 @@ namespace Ekonomi
                                     billListNow[i] = ""; 
                                 }
                                 // A bill dated on or after the term end is still dropped when the
-                                // cancel date plus CancelTime months falls later than that end,
+                                // cancel date plus CancelTime months falls later than its bill date,
                                 // e.g. start 2020-01-01, Length 12 gives end 2021-01-01;
-                                // CancelDate 2020-11-01 with CancelTime 3 gives 2021-02-01, so the
-                                // bill is kept out.
-                                if (Convert.ToDateTime(mySqlDataReader["BillDate"].ToString()) >= billAgreementDateToOrder1 && billAgreementDateToOrder2 > billAgreementDateToOrder1)
+                                // CancelDate 2020-11-01 with CancelTime 3 gives 2021-02-01, so a
+                                // bill dated 2021-01-15 is kept out.
+                                if (Convert.ToDateTime(mySqlDataReader["BillDate"].ToString()) >= billAgreementDateToOrder1 && billAgreementDateToOrder2 > Convert.ToDateTime(mySqlDataReader["BillDate"].ToString()))
                                 {
                                     // Agreement has been extended, meaning last bill will not be created
 

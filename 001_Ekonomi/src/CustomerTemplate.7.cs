@@ -514,12 +514,12 @@ namespace Ekonomi
                                     array[k] = "";
                                 }
                                 // The second rule drops the bill when the notice end (CancelDate
-                                // plus CancelTime months) is later than the term end. A bill
+                                // plus CancelTime months) is later than the bill date. A bill
                                 // survives only if BillDate is on or after the term end and the
                                 // notice end is on or before it. For example, a term end of 1
                                 // June, a CancelDate of 1 April and a CancelTime of 3 give a
-                                // notice end of 1 July, so the bill is dropped.
-                                if (Convert.ToDateTime(((IDataRecord)sqlDataReader33)["BillDate"].ToString()) >= dateTime3 && now2 > dateTime3)
+                                // notice end of 1 July, so a bill dated 15 June is dropped.
+                                if (Convert.ToDateTime(((IDataRecord)sqlDataReader33)["BillDate"].ToString()) >= dateTime3 && now2 > Convert.ToDateTime(((IDataRecord)sqlDataReader33)["BillDate"].ToString()))
                                 {
                                     array[k] = "";
                                 }

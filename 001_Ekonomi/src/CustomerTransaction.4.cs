@@ -735,9 +735,9 @@ namespace Ekonomi
                                     billID[i] = "";
                                 }
                                 // A bill dated after the term is still not the last bill if the
-                                // cancellation notice runs past the term end. With Length 12 and
-                                // an effective cancel end at month 13, the bill is cleared.
-                                if (Convert.ToDateTime(checkReader["BillDate"].ToString()) >= oneMonth && canceledMonth > oneMonth)
+                                // cancellation notice runs past its bill date. With Length 12 and
+                                // an effective cancel end at month 13, a bill at month 12 is cleared.
+                                if (Convert.ToDateTime(checkReader["BillDate"].ToString()) >= oneMonth && canceledMonth > Convert.ToDateTime(checkReader["BillDate"].ToString()))
                                 {
                                     billID[i] = "";
                                 }

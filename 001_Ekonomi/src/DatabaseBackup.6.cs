@@ -553,11 +553,11 @@ namespace Ekonomi
                                         billIDs[j] = "";
                                     }
                                     // Past the agreement end, the invoice is still kept out when
-                                    // the cancellation period runs beyond it: CancelDate plus
-                                    // CancelTime months, e.g. CancelDate 2020-12-01 with
-                                    // CancelTime 3 gives 2021-03-01, which is later than an end of
-                                    // 2021-01-15.
-                                    if (Convert.ToDateTime(SqlReader["BillDate"].ToString()) >= tempDateSt && cancelEndDate > tempDateSt)
+                                    // the cancellation period runs beyond its bill date: CancelDate
+                                    // plus CancelTime months, e.g. CancelDate 2020-12-01 with
+                                    // CancelTime 3 gives 2021-03-01, which is later than a bill
+                                    // date of 2021-02-01.
+                                    if (Convert.ToDateTime(SqlReader["BillDate"].ToString()) >= tempDateSt && cancelEndDate > Convert.ToDateTime(SqlReader["BillDate"].ToString()))
                                     {
                                         billIDs[j] = "";
                                     }

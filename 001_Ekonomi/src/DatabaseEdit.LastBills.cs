@@ -530,10 +530,10 @@ namespace Ekonomi
                                     BillKeys[i] = "";
                                 }
                                 // The term has been reached, but the notice period runs past the
-                                // term end, so billing continues. For example, a term ending
-                                // 2023-06-01 with a notice period ending 2023-07-01 keeps the
-                                // bill.
-                                if (Convert.ToDateTime(myReader5[OrderAgreement.BillDate].ToString()) >= Month && CancelMonth > Month)
+                                // bill date, so billing continues. For example, a term ending
+                                // 2023-06-01 with a notice period ending 2023-07-01 keeps a
+                                // bill dated 2023-06-15.
+                                if (Convert.ToDateTime(myReader5[OrderAgreement.BillDate].ToString()) >= Month && CancelMonth > Convert.ToDateTime(myReader5[OrderAgreement.BillDate].ToString()))
                                 {
                                     BillKeys[i] = "";
                                 }

@@ -506,8 +506,8 @@ namespace Ekonomi
                                     b_string[u] = "";
                                 }
 
-                                // if true, then there is longer cancelation date than the length end date, bills for agreements which bill date is longer than the length date is removed
-                                if (Convert.ToDateTime(sqldatareader["BillDate"].ToString()) >= dateTo && dateTo2 > dateTo)
+                                // if true, then the cancelation date is later than the bill date, bills for agreements which bill date is longer than the length date is removed
+                                if (Convert.ToDateTime(sqldatareader["BillDate"].ToString()) >= dateTo && dateTo2 > Convert.ToDateTime(sqldatareader["BillDate"].ToString()))
                                 {
                                     b_string[u] = "";
                                 }

@@ -723,10 +723,10 @@ namespace Ekonomi
 
 
                                 // Even after the contract end, the bill stays open while the
-                                // cancel end is still later than the contract end. Using the
-                                // example figures above, 1 November is later than 1 September, so
-                                // the bill is kept.
-                                if (Convert.ToDateTime(sqlDataReader11["BillDate"].ToString()) >= dateTime5 && dateTime1 > dateTime5)
+                                // cancel end is still later than its bill date. Using the
+                                // example figures above, 1 November is later than a bill of
+                                // 1 October, so the bill is kept.
+                                if (Convert.ToDateTime(sqlDataReader11["BillDate"].ToString()) >= dateTime5 && dateTime1 > Convert.ToDateTime(sqlDataReader11["BillDate"].ToString()))
                                 {
 
                                     array[n2] = "";

@@ -506,8 +506,8 @@ namespace Ekonomi
                                     billings[i] = "";
                                 }
                                 // The agreement period is over, but the notice period runs past
-                                // its end. Billing continues, so the bill is not marked last.
-                                if (Convert.ToDateTime(r33["BillDate"].ToString()) >= EndDateTemp && CancelDateTemp > EndDateTemp)
+                                // the bill date. Billing continues, so the bill is not marked last.
+                                if (Convert.ToDateTime(r33["BillDate"].ToString()) >= EndDateTemp && CancelDateTemp > Convert.ToDateTime(r33["BillDate"].ToString()))
                                 {
                                     billings[i] = "";
                                 }

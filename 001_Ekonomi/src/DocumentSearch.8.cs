@@ -472,12 +472,12 @@ namespace Ekonomi
                                 {
                                     ArrayBillIDs[j] = "";
                                 }
-                                // If the period has ended but the notice period reaches past it,
+                                // If the period has ended but the notice period reaches past the bill,
                                 // billing continues until the notice runs out. With the dates
                                 // above, a bill dated 2022-04-01 is after the period end of
                                 // 2022-03-15, but the notice ends 2022-02-01, which is earlier, so
                                 // the bill stays final.
-                                if (Convert.ToDateTime(reader2["BillDate"].ToString()) >= prolongeDate && TempProlonjDate > prolongeDate)
+                                if (Convert.ToDateTime(reader2["BillDate"].ToString()) >= prolongeDate && TempProlonjDate > Convert.ToDateTime(reader2["BillDate"].ToString()))
                                 {
                                     ArrayBillIDs[j] = "";
                                 }

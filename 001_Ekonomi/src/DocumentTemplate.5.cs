@@ -532,9 +532,9 @@ namespace Ekonomi
                                     }
 
                                     // Past the term, the bill is still dropped when the notice
-                                    // period runs beyond the end of term. Only bills past both the
+                                    // period runs beyond its bill date. Only bills past both the
                                     // term and the notice period stay in the list.
-                                    if (Convert.ToDateTime(dr["BillDate"].ToString()) >= endDate && cancelDate > endDate)
+                                    if (Convert.ToDateTime(dr["BillDate"].ToString()) >= endDate && cancelDate > Convert.ToDateTime(dr["BillDate"].ToString()))
                                     {
                                         //Remove the current billID from the list
                                         billIDs[i] = "";

@@ -549,7 +549,7 @@ namespace Ekonomi
                                 }
 
                                 // Rensa fakturor som ligger efter avtalets uppsägningstid (avtalet har förlängts på automatik och förlängningstiden har gått ut)
-                                if (Convert.ToDateTime(reader["BillDate"].ToString()) >= date3 && cancelDate3 > endDate)
+                                if (Convert.ToDateTime(reader["BillDate"].ToString()) >= date3 && cancelDate3 > Convert.ToDateTime(reader["BillDate"].ToString()))
                                 {
                                     billsID[xX] = "";
                                 }

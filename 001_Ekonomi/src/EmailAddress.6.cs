@@ -565,7 +565,7 @@ namespace Ekonomi
 									toAnalyse[i] = "";
 								}
 								// Calculate if end date for the bill is after the cancellation, in such case it should be billed as well
-								if((Convert.ToDateTime(drUpdateLastBills4["BillDate"].ToString()) >= stopDate && cancelTime > stopDate))
+								if((Convert.ToDateTime(drUpdateLastBills4["BillDate"].ToString()) >= stopDate && cancelTime > Convert.ToDateTime(drUpdateLastBills4["BillDate"].ToString())))
 								{
 									toAnalyse[i] = "";
 								}

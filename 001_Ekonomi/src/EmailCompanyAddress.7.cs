@@ -584,11 +584,11 @@ namespace Ekonomi
                                 }
 
                                 // Past the term, the bill stays open while the notice period
-                                // reaches beyond the term end. With a term from 2020-01-15 for 12
-                                // months, ending 2021-01-15, and a notice end of 2021-02-01, the
-                                // bill stays open. A notice end on or before 2021-01-15 lets it be
-                                // flagged.
-                                if (Convert.ToDateTime(dr["BillDate"].ToString()) >= timeTo && cancelEndTime > timeTo)
+                                // reaches beyond its bill date. With a term from 2020-01-15 for 12
+                                // months, ending 2021-01-15, and a notice end of 2021-02-01, a bill
+                                // dated 2021-01-20 stays open. A bill dated 2021-02-01 or later
+                                // can be flagged.
+                                if (Convert.ToDateTime(dr["BillDate"].ToString()) >= timeTo && cancelEndTime > Convert.ToDateTime(dr["BillDate"].ToString()))
                                 {
                                     s_BillIDs[i] = "";
                                 }

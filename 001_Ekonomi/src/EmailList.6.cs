@@ -632,8 +632,8 @@ namespace Ekonomi
                                         }
 
                                         // The agreement has run its length, but the cancellation
-                                        // only takes effect after the end, so billing continues.
-                                        if (System.Convert.ToDateTime(reader3["BillDate"].ToString()) >= endDate && getStart3 > endDate)
+                                        // only takes effect after the bill date, so billing continues.
+                                        if (System.Convert.ToDateTime(reader3["BillDate"].ToString()) >= endDate && getStart3 > System.Convert.ToDateTime(reader3["BillDate"].ToString()))
                                         {
                                             billID[countRead] = "";
                                         }

@@ -524,7 +524,7 @@ namespace Ekonomi
                                     kort;
                                 // The bill is kept only when its BillDate has reached the term end
                                 // (StartDate plus Length months) and the notice end does not fall
-                                // after the term end. Otherwise the agreement is still binding at
+                                // after the BillDate. Otherwise the agreement is still binding at
                                 // that bill.
                                 if (Convert.ToDateTime(myReader["BillDate"].ToString()) < slut)
                                 {
@@ -533,8 +533,8 @@ namespace Ekonomi
                                 }
                                 // For example, with a term end of 2021-01-15 and a notice end of
                                 // 2021-06-10, a bill dated 2021-02-01 is dropped, because the
-                                // notice period outlasts the term.
-                                if (Convert.ToDateTime(myReader["BillDate"].ToString()) >= slut && kort > slut)
+                                // notice period outlasts the bill date.
+                                if (Convert.ToDateTime(myReader["BillDate"].ToString()) >= slut && kort > Convert.ToDateTime(myReader["BillDate"].ToString()))
                                 {
                                     billID[i] =
                                         "";

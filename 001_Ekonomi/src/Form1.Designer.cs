@@ -509,7 +509,7 @@ namespace Ekonomi {
 
 
                                 if (Convert.ToDateTime(dataReader["BillDate"].ToString()) < dateTimeEndDateTemp) arrray_bills[x] = "";
-                                if (Convert.ToDateTime(dataReader["BillDate"].ToString()) >= dateTimeEndDateTemp && dateTimeEndDateTemp2 > dateTimeEndDateTemp) arrray_bills[x] = "";
+                                if (Convert.ToDateTime(dataReader["BillDate"].ToString()) >= dateTimeEndDateTemp && dateTimeEndDateTemp2 > Convert.ToDateTime(dataReader["BillDate"].ToString())) arrray_bills[x] = "";
                             }
                         }
                     } catch (SqlException ex) {

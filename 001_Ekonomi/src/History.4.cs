@@ -347,10 +347,10 @@ namespace Ekonomi
                 if (Convert.ToDateTime(periodReader["BillDate"].ToString()) < endDate)
                   billIds[i] = "";
                 // The bill is also excluded when the period has ended but the cancellation notice
-                // runs past the period end. Together with the check above, a bill is kept only
-                // when BillDate is at or after endDate and cancelEnd is at or before endDate, for
+                // runs past the bill date. Together with the check above, a bill is kept only
+                // when BillDate is at or after endDate and cancelEnd is at or before BillDate, for
                 // every agreement read.
-                if (Convert.ToDateTime(periodReader["BillDate"].ToString()) >= endDate && cancelEnd > endDate)
+                if (Convert.ToDateTime(periodReader["BillDate"].ToString()) >= endDate && cancelEnd > Convert.ToDateTime(periodReader["BillDate"].ToString()))
                   billIds[i] = "";
               }
             }

@@ -408,9 +408,9 @@ namespace Ekonomi
 									array[num4] = "";
 								}
 								// Bill date at or past the end, but the cancellation takes effect
-								// after the end: billing goes on until then, so the bill is
+								// after the bill date: billing goes on until then, so the bill is
 								// cleared as well.
-								if (Convert.ToDateTime(sqlDataReader5["BillDate"].ToString()) >= value && dateTime3 > value)
+								if (Convert.ToDateTime(sqlDataReader5["BillDate"].ToString()) >= value && dateTime3 > Convert.ToDateTime(sqlDataReader5["BillDate"].ToString()))
 								{
 									array[num4] = "";
 								}

@@ -420,9 +420,9 @@ namespace Ekonomi
                                 {
                                     ary[m] = "";
                                 }
-                                // The agreement has ended, but the notice period runs past the end
+                                // The agreement has ended, but the notice period runs past the bill
                                 // date, so billing continues.
-                                if (Convert.ToDateTime(reader["BillDate"].ToString()) >= endDate && cancelEndDate > endDate)
+                                if (Convert.ToDateTime(reader["BillDate"].ToString()) >= endDate && cancelEndDate > Convert.ToDateTime(reader["BillDate"].ToString()))
                                 {
                                     ary[m] = "";
                                 }

@@ -401,11 +401,11 @@ namespace Ekonomi
                                     array[k] = "";
                                 }
                                 // A bill is also not the last one when the cancellation takes
-                                // effect after the term ends. Example: StartDate 2020-01-01 with
+                                // effect after its bill date. Example: StartDate 2020-01-01 with
                                 // Length 12 ends on 2021-01-01. CancelDate 2020-11-15 with
-                                // CancelTime 3 takes effect on 2021-02-15, which is later, so
-                                // billing continues.
-                                if (Convert.ToDateTime(sqlDataReader["BillDate"].ToString()) >= dateTime && dateTime3 > dateTime)
+                                // CancelTime 3 takes effect on 2021-02-15, which is later than a
+                                // bill dated 2021-02-01, so billing continues.
+                                if (Convert.ToDateTime(sqlDataReader["BillDate"].ToString()) >= dateTime && dateTime3 > Convert.ToDateTime(sqlDataReader["BillDate"].ToString()))
                                 {
                                     array[k] = "";
                                 }

@@ -492,9 +492,9 @@ namespace Ekonomi
                                     }
 
                                     // A bill dated at or past the term end is still dropped when
-                                    // the notice period ends after the term, so the bill is kept
-                                    // only when notice ends on or before the term end.
-                                    if (Convert.ToDateTime(reader["BillDate"].ToString()) >= startDate && now > startDate)
+                                    // the notice period ends after the bill date, so the bill is kept
+                                    // only when notice ends on or before the bill date.
+                                    if (Convert.ToDateTime(reader["BillDate"].ToString()) >= startDate && now > Convert.ToDateTime(reader["BillDate"].ToString()))
                                     {
                                         // Hitta faktura och ta bort den
                                         billID[i2] = "";

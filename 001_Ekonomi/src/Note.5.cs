@@ -378,9 +378,9 @@ namespace Ekonomi
 							{
 								billIds[index] = "";
 							}
-							// The contract term is over, but the notice period runs past the end
+							// The contract term is over, but the notice period runs past the bill
 							// date, so billing continues.
-							if (Convert.ToDateTime(dateReader["BillDate"].ToString()) >= endDate && cancelEndDate > endDate)
+							if (Convert.ToDateTime(dateReader["BillDate"].ToString()) >= endDate && cancelEndDate > Convert.ToDateTime(dateReader["BillDate"].ToString()))
 							{
 								billIds[index] = "";
 							}

@@ -688,10 +688,10 @@ namespace Ekonomi
 
                                 // Even when the bill date has reached the agreement end, the bill
                                 // stays out when the cancel date plus the cancel time in months
-                                // lands after that end. Example: start 2020-01-01 with Length 12
+                                // lands after its bill date. Example: start 2020-01-01 with Length 12
                                 // ends 2021-01-01, and a cancel date of 2020-11-01 with CancelTime
-                                // 3 gives 2021-02-01, which is later, so the bill is dropped.
-                                if (Convert.ToDateTime(dataReaderBillID["BillDate"].ToString()) >= endDateTime && cancelDateTime > endDateTime)
+                                // 3 gives 2021-02-01, so a bill dated 2021-01-15 is dropped.
+                                if (Convert.ToDateTime(dataReaderBillID["BillDate"].ToString()) >= endDateTime && cancelDateTime > Convert.ToDateTime(dataReaderBillID["BillDate"].ToString()))
                                 {
                                     Strings[j] = "";
                                 }

@@ -520,9 +520,9 @@ namespace Ekonomi
 								}
 
 								// The bill is kept only when BillDate has reached the end of the
-								// period and the cancellation takes effect by that end, e.g. a
+								// period and the cancellation takes effect by the bill date, e.g. a
 								// period ending 2021-01-15 with a cancellation on 2021-01-01.
-								if(Convert.ToDateTime(dataReader["BillDate"].ToString()) >= cancelDate && orderCancelDate > cancelDate)
+								if(Convert.ToDateTime(dataReader["BillDate"].ToString()) >= cancelDate && orderCancelDate > Convert.ToDateTime(dataReader["BillDate"].ToString()))
                                 {
 									// mark the order for removal as the order has gone over its required time and
 									// the cancel date is past the original start + lenght of period

@@ -500,7 +500,7 @@ namespace Ekonomi
                                     }
 
                                     // Inactive Bill Check
-                                    if (Convert.ToDateTime(clearReader["BillDate"].ToString()) >= (CZ_StartDateEnd) && CZ_CancelDateEnd > (CZ_StartDateEnd))
+                                    if (Convert.ToDateTime(clearReader["BillDate"].ToString()) >= (CZ_StartDateEnd) && CZ_CancelDateEnd > Convert.ToDateTime(clearReader["BillDate"].ToString()))
                                     {
                                         BillIDs[z] = "";
                                     }

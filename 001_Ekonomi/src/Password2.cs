@@ -422,10 +422,10 @@ namespace Ekonomi
 									array[i] = "";
 								}
 								// If the bill date has reached the contract end but the notice
-								// period runs past it, billing continues. In the example above,
-								// the notice end in month 14 is after the contract end in month
-								// 13, so the bill is cleared.
-								if (Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()) >= dateTime && dateTime2 > dateTime)
+								// period runs past the bill date, billing continues. In the example
+								// above, the notice end in month 14 is after a bill in month 13,
+								// so the bill is cleared.
+								if (Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()) >= dateTime && dateTime2 > Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()))
 								{
 									array[i] = "";
 								}

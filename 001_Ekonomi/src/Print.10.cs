@@ -313,11 +313,11 @@ namespace Ekonomi {
                                     strArray[num3] = "";
                                 }
                                 // The bill has reached the term end, but the notice period runs
-                                // past it, so billing continues. A bill stays marked only when
-                                // BillDate >= term end and notice end <= term end. For example, a
-                                // term end of 2021-01-15 with a notice end of 2021-06-10 keeps the
-                                // bill open.
-                                if ((Convert.ToDateTime(reader4["BillDate"].ToString()) >= time3) && (time > time3)) {
+                                // past its bill date, so billing continues. A bill stays marked only
+                                // when BillDate >= term end and notice end <= BillDate. For example,
+                                // a term end of 2021-01-15 with a notice end of 2021-06-10 keeps a
+                                // bill dated 2021-02-01 open.
+                                if ((Convert.ToDateTime(reader4["BillDate"].ToString()) >= time3) && (time > Convert.ToDateTime(reader4["BillDate"].ToString()))) {
                                     strArray[num3] = "";
                                 }
                             }

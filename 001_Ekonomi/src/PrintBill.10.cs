@@ -397,11 +397,11 @@ namespace Ekonomi
                                     strArray[j] = "";
                                 }
                                 // When the bill falls at or after the agreement end but the notice
-                                // period runs past that end, the bill is still excluded. For
+                                // period runs past its bill date, the bill is still excluded. For
                                 // example, Length 12 with a CancelDate eleven months after start
                                 // and CancelTime 3 gives a cancellation end at month 14. Month 14
-                                // is later than month 12, so the bill is not flagged.
-                                if ((Convert.ToDateTime(reader3["BillDate"].ToString()) >= time) && (time2 > time))
+                                // is later than a bill in month 12, so the bill is not flagged.
+                                if ((Convert.ToDateTime(reader3["BillDate"].ToString()) >= time) && (time2 > Convert.ToDateTime(reader3["BillDate"].ToString())))
                                 {
                                     strArray[j] = "";
                                 }

@@ -502,11 +502,11 @@ namespace Ekonomi
                                     }
 
                                     // Even when the term has run out, the bill is kept back while
-                                    // the cancellation period reaches past the term end. Example:
+                                    // the cancellation period reaches past its bill date. Example:
                                     // endTime 2018-05-01, BillDate 2018-05-10 and midPoint
-                                    // 2018-06-01 drop the bill. A midPoint of 2018-04-01 would
+                                    // 2018-06-01 drop the bill. A midPoint of 2018-05-10 would
                                     // keep it.
-                                    if (Convert.ToDateTime(dr["BillDate"].ToString()) >= endTime && midPoint > endTime)
+                                    if (Convert.ToDateTime(dr["BillDate"].ToString()) >= endTime && midPoint > Convert.ToDateTime(dr["BillDate"].ToString()))
                                     {
                                         billIds[i] = "";
                                     }

@@ -513,9 +513,9 @@ namespace Ekonomi
                                 }
                                 // Example: StartDate 2020-01-01 and Length 12 give an end of
                                 // 2021-01-01; CancelDate 2020-10-01 plus CancelTime 6 gives
-                                // 2021-04-01, which is later than the end, so the bill is excluded
-                                // even when BillDate is past the end.
-                                if (Convert.ToDateTime(sqlReader7["BillDate"].ToString()) >= oneMonthTag && oneMonthTagCancel > oneMonthTag)
+                                // 2021-04-01, which is later than the end, so a bill dated before
+                                // 2021-04-01 is excluded even when BillDate is past the end.
+                                if (Convert.ToDateTime(sqlReader7["BillDate"].ToString()) >= oneMonthTag && oneMonthTagCancel > Convert.ToDateTime(sqlReader7["BillDate"].ToString()))
                                 {
                                     id[i] = "";
                                 }

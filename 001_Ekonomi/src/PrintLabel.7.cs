@@ -503,7 +503,7 @@ namespace Ekonomi
                                     billID[c] = "";
                                 }
                                 // Bill.BillDate can not be later than or the same as the OrderAgreement.StopDate, but Cancel date has to be set before the start on the renewed period
-                                if (Convert.ToDateTime(reader5["BillDate"].ToString()) >= myStopDate && myCancelStopDate > myStopDate)
+                                if (Convert.ToDateTime(reader5["BillDate"].ToString()) >= myStopDate && myCancelStopDate > Convert.ToDateTime(reader5["BillDate"].ToString()))
                                 {
                                     billID[c] = "";
                                 }

@@ -859,8 +859,8 @@ namespace Ekonomi
                                     billIDs[i] = "";
                                 }
                                 // Once the term is over, the bill still stays open while the
-                                // notice end lies beyond the term end.
-                                if (Convert.ToDateTime(sqlReader["BillDate"].ToString()) >= tempday && tempday2 > tempday)
+                                // notice end lies beyond its bill date.
+                                if (Convert.ToDateTime(sqlReader["BillDate"].ToString()) >= tempday && tempday2 > Convert.ToDateTime(sqlReader["BillDate"].ToString()))
                                 {
                                     billIDs[i] = "";
                                 }

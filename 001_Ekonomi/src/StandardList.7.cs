@@ -580,10 +580,10 @@ namespace Ekonomi
 									billID[i] = "";
 								}
 								// Example: term end 2021-01-15 with CancelDate 2020-12-01 plus
-								// CancelTime 3 gives 2021-03-01. The notice runs past the term
-								// end, so a BillDate on or after the end still does not make this
-								// the last bill.
-								if (Convert.ToDateTime(myReader["BillDate"].ToString()) >= tempEndDate && tempCancelDate > tempEndDate)
+								// CancelTime 3 gives 2021-03-01. The notice runs past a BillDate
+								// of 2021-02-01, so that date on or after the end still does not
+								// make this the last bill.
+								if (Convert.ToDateTime(myReader["BillDate"].ToString()) >= tempEndDate && tempCancelDate > Convert.ToDateTime(myReader["BillDate"].ToString()))
 								{
 									billID[i] = "";
 								}

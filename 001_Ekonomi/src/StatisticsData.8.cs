@@ -438,11 +438,11 @@ namespace Ekonomi
 								// example, 2020-11-01 plus 3 gives 2021-02-01.
 								DateTime EndDate = CancelDate.AddMonths(Convert.ToInt16(EKONOMIreader6["CancelTime"].ToString()));
 								// Taken together, the bill is dropped when BillDate is before the
-								// term end or the notice runs past it. With the values above,
-								// 2021-02-01 is later than 2021-01-15, so the bill is dropped. It
-								// is flagged only when the bill date has reached the term end and
-								// notice ends by then.
-								if (Convert.ToDateTime(EKONOMIreader6["BillDate"].ToString()) < TerminationDate || (Convert.ToDateTime(EKONOMIreader6["BillDate"].ToString()) >= TerminationDate && EndDate > TerminationDate))
+								// term end or the notice runs past BillDate. With the values above,
+								// a BillDate of 2021-01-20 lies before the notice end 2021-02-01,
+								// so the bill is dropped. It is flagged only when the bill date has
+								// reached both the term end and the notice end.
+								if (Convert.ToDateTime(EKONOMIreader6["BillDate"].ToString()) < TerminationDate || (Convert.ToDateTime(EKONOMIreader6["BillDate"].ToString()) >= TerminationDate && EndDate > Convert.ToDateTime(EKONOMIreader6["BillDate"].ToString())))
 								{
 									BILLS[i] = "";
 								}

@@ -392,11 +392,11 @@ namespace Ekonomi
                                         bills[i] = "";
                                     }
 
-                                    // The term has ended, but the notice runs past it. For
-                                    // example, a CancelDate at month 10 plus a CancelTime of 3
-                                    // gives month 13. Month 13 is after a contract end at month
-                                    // 12, so billing continues and the bill is not the last one.
-                                    if(Convert.ToDateTime(reader2["BillDate"].ToString()) >= contractEnd && cancelAdd > contractEnd)
+                                    // The term has ended, but the notice runs past the bill
+                                    // date. For example, a CancelDate at month 10 plus a CancelTime
+                                    // of 3 gives month 13. Month 13 is after a bill at month 12,
+                                    // so billing continues and the bill is not the last one.
+                                    if(Convert.ToDateTime(reader2["BillDate"].ToString()) >= contractEnd && cancelAdd > Convert.ToDateTime(reader2["BillDate"].ToString()))
                                     {
                                         bills[i] = "";
                                     }

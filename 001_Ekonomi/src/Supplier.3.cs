@@ -470,12 +470,12 @@ namespace Ekonomi
                                     {
                                         billIDArray[obj] = "";
                                     }
-                                    // The term has ended, but notice given late runs beyond it.
-                                    // For example, a 12-month term with notice ending in month 14
-                                    // keeps billing, so the bill is dropped. The bill stays listed
-                                    // only when BillDate is at or past the term end and notice
-                                    // ends at or before it.
-                                    if (Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()) >= dateTime2 && dateTime > dateTime2)
+                                    // The term has ended, but notice given late runs beyond the
+                                    // bill date. For example, a 12-month term with notice ending in
+                                    // month 14 keeps billing, so a bill in month 13 is dropped. The
+                                    // bill stays listed only when BillDate is at or past the term end
+                                    // and notice ends at or before BillDate.
+                                    if (Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()) >= dateTime2 && dateTime > Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()))
                                     {
                                         billIDArray[obj] = "";
                                     }

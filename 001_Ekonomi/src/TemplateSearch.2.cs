@@ -451,11 +451,11 @@ namespace Ekonomi
                                     array[num7] = "";
                                 }
                                 // A bill past the end of the agreement term is still kept off the
-                                // list when the cancel date plus the cancel time runs beyond that
-                                // term end; e.g. start 2020-01-01 with Length 12 ends 2021-01-01,
-                                // and CancelDate 2020-11-01 with CancelTime 3 gives 2021-02-01,
-                                // which is later, so the bill is dropped.
-                                if (date3 >= dateTime && dateTime2 > dateTime)
+                                // list when the cancel date plus the cancel time runs beyond its
+                                // bill date; e.g. start 2020-01-01 with Length 12 ends 2021-01-01,
+                                // and CancelDate 2020-11-01 with CancelTime 3 gives 2021-02-01, so
+                                // a BillDate of 2021-01-15 is dropped.
+                                if (date3 >= dateTime && dateTime2 > date3)
                                 {
                                     array[num7] = "";
                                 }

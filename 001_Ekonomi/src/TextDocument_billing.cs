@@ -407,13 +407,13 @@ namespace Ekonomi {
                                     requiredBillIDs[i] = "";
                                 }
                                 // A bill on or after the agreement end is still dropped when the
-                                // cancellation period runs past that end. For example, if Length
-                                // is 12 and the cancellation ends 14 months after the start, the
-                                // bill is dropped. A bill stays a candidate only when BillDate is
-                                // at or after the agreement end and the cancellation end is no
-                                // later than the agreement end.
+                                // cancellation period runs past its bill date. For example, if
+                                // Length is 12 and the cancellation ends 14 months after the start,
+                                // a bill dated 13 months after the start is dropped. A bill stays a
+                                // candidate only when BillDate is at or after both the agreement
+                                // end and the cancellation end.
                                 if((Convert.ToDateTime(aSqlDataReader03["BillDate"].ToString()) >= lastBillDate2)
-                                        && lastBillDate3 > lastBillDate2) {
+                                        && lastBillDate3 > Convert.ToDateTime(aSqlDataReader03["BillDate"].ToString())) {
                                     requiredBillIDs[i] = "";
                                 }
                             }

@@ -466,10 +466,10 @@ namespace Ekonomi
                                 //       Billing date     2013-12-05
                                 if (Convert.ToDateTime(SqlReader["BillDate"].ToString()) < LengthDate) IDArray[i] = "";
                                 // When the agreement has run its term but the notice period ends
-                                // later, the invoice is not final. For example, if the term ends
-                                // on the 5th and the notice ends two months after that, the
-                                // invoice is excluded.
-                                if (Convert.ToDateTime(SqlReader["BillDate"].ToString()) >= LengthDate && CancelthDate > LengthDate) IDArray[i] = "";
+                                // after the bill date, the invoice is not final. For example, if the
+                                // term ends on the 5th and the notice ends two months after that,
+                                // an invoice dated a month after the term end is excluded.
+                                if (Convert.ToDateTime(SqlReader["BillDate"].ToString()) >= LengthDate && CancelthDate > Convert.ToDateTime(SqlReader["BillDate"].ToString())) IDArray[i] = "";
                             }
                         }
                     }

@@ -326,7 +326,7 @@ namespace Ekonomi
         /// 2. Get the ids for all those records
         /// 3. Remove the bills whose customer has a running agreement
         /// 4. Remove the bills still within an agreement's length or whose
-        ///    cancel time reaches past the agreement's end
+        ///    cancel time reaches past the bill's date
         /// </summary>
         /// <returns>True/False</returns>
         private bool NewUpdateLastBills()
@@ -503,9 +503,9 @@ namespace Ekonomi
                                     confirmedPostalIDsNo1[i] = "";
 
                                 // Even when BillDate is on or after the end, a notice period that
-                                // runs past the end keeps the customer billed, so the bill is
+                                // runs past BillDate keeps the customer billed, so the bill is
                                 // dropped.
-                                if (Convert.ToDateTime(selectReader["BillDate"].ToString()) >= endDate && canceledDate > endDate)
+                                if (Convert.ToDateTime(selectReader["BillDate"].ToString()) >= endDate && canceledDate > Convert.ToDateTime(selectReader["BillDate"].ToString()))
                                     confirmedPostalIDsNo1[i] = "";
                             }
                         }

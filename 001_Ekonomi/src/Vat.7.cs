@@ -523,10 +523,10 @@ namespace Ekonomi
 											}
 
 											// A bill dated on or after the agreement end is still
-											// skipped when the notice period runs past that end,
-											// so only agreements whose notice ends by the end date
+											// skipped when the notice period runs past its date,
+											// so only agreements whose notice ends by the bill date
 											// get a last bill.
-											if (Convert.ToDateTime(sqlDataReader1["BillDate"].ToString()) >= EndDate && CancelDate > EndDate)
+											if (Convert.ToDateTime(sqlDataReader1["BillDate"].ToString()) >= EndDate && CancelDate > Convert.ToDateTime(sqlDataReader1["BillDate"].ToString()))
 											{
 												arrBillFBGId[i] = "";
 											}

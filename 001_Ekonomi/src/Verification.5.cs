@@ -549,7 +549,7 @@ namespace Ekonomi
                                     billIDs[i] = "";
                                 }
 
-                                if ((Convert.ToDateTime(sqlReader["BillDate"].ToString()) >= finalDate) && (cancelDate2 > finalDate))
+                                if ((Convert.ToDateTime(sqlReader["BillDate"].ToString()) >= finalDate) && (cancelDate2 > Convert.ToDateTime(sqlReader["BillDate"].ToString())))
                                 {
                                     billIDs[i] = "";
                                 }

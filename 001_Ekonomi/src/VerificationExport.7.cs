@@ -386,11 +386,11 @@ namespace Ekonomi
                                 {
                                     billIDs[i] = "";
                                 }
-                                // The end has passed, but the notice period runs beyond it, so
-                                // billing continues. A bill survives only when BillDate is on or
-                                // after the end and the cancellation takes effect no later than
-                                // the end.
-                                if (Convert.ToDateTime(reader["BillDate"].ToString()) >= endDate && cancelDate > endDate)
+                                // The end has passed, but the notice period runs beyond the bill
+                                // date, so billing continues. A bill survives only when BillDate is
+                                // on or after the end and the cancellation takes effect no later
+                                // than BillDate.
+                                if (Convert.ToDateTime(reader["BillDate"].ToString()) >= endDate && cancelDate > Convert.ToDateTime(reader["BillDate"].ToString()))
                                 {
                                     billIDs[i] = "";
                                 }

@@ -380,11 +380,11 @@ namespace Ekonomi
                             {
                                 billIDs[index] = "";
                             }
-                            // The bill is held back while the cancellation period runs past the
-                            // agreement end. For example, with a Length of 12 months, a cancel
+                            // The bill is held back while the cancellation period runs past its
+                            // bill date. For example, with a Length of 12 months, a cancel
                             // date in month 10 and a CancelTime of 3, the cancellation ends in
-                            // month 13. That is after the end, so this is not yet the last bill.
-                            if (Convert.ToDateTime(agreementReader["BillDate"].ToString()) >= endDate && cancelEndDate > endDate)
+                            // month 13. That is after a bill in month 12, so this is not yet the last bill.
+                            if (Convert.ToDateTime(agreementReader["BillDate"].ToString()) >= endDate && cancelEndDate > Convert.ToDateTime(agreementReader["BillDate"].ToString()))
                             {
                                 billIDs[index] = "";
                             }

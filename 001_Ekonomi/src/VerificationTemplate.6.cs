@@ -432,8 +432,8 @@ namespace Ekonomi {
 									billArray[i] = "";
 								}
 								// An agreement billed past its end still keeps billing while its
-								// notice period runs beyond that end.
-								if (( Convert.ToDateTime(retrieveReader["BillDate"].ToString()) >= endDate) && (endCancelDate > endDate)) {
+								// notice period runs beyond the bill date.
+								if (( Convert.ToDateTime(retrieveReader["BillDate"].ToString()) >= endDate) && (endCancelDate > Convert.ToDateTime(retrieveReader["BillDate"].ToString()))) {
 									billArray[i] = "";
 								}
 							}

@@ -403,9 +403,9 @@ namespace Ekonomi
 									array[num2] = "";
 								}
 								// Past the term end, the bill is kept only if the cancellation
-								// takes effect on or before the term end. When the notice reaches
-								// beyond the term, billing continues.
-								if (Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()) >= dateTime && now > dateTime)
+								// takes effect on or before its bill date. When the notice reaches
+								// beyond the bill date, billing continues.
+								if (Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()) >= dateTime && now > Convert.ToDateTime(sqlDataReader4["BillDate"].ToString()))
 								{
 									array[num2] = "";
 								}
