@@ -108,7 +108,7 @@ namespace Ekonomi
                 databaseConnection.Close();
             }
 
-            // A bill is dropped when it is also linked to any agreement that is active, not
+            // A bill is dropped when it is also linked to any agreement that is active, renewing, not
             // cancelled and not terminated. The loop clears the entry on the first such row, so
             // later rows change nothing.
             for (int i = 0, loopTo1 = billID.Length - 1; i <= loopTo1; i++)
@@ -123,7 +123,7 @@ namespace Ekonomi
                     command.CommandType = CommandType.Text;
 
                     string commandText = "";
-                    commandText = "SELECT OrderAgreement.OrderAgreementID " + "FROM Bill, OrderAgreement, AgreementPost " + "WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    commandText = "SELECT OrderAgreement.OrderAgreementID " + "FROM Bill, OrderAgreement, AgreementPost " + "WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     command.CommandText = String.Format(commandText, this.Name);
                     command.Parameters.AddWithValue("@BillID", billID[i] ?? "");
                     databaseConnection.Open();

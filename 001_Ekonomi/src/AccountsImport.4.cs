@@ -134,7 +134,7 @@ namespace Ekonomi
 
                     sqlString = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost " +
                         "WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID " +
-                        "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                        "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
                     command.CommandText = string.Format(sqlString, this.Name);
                     command.Parameters.AddWithValue("@BillID", BillIDs[ibills]);
@@ -149,7 +149,7 @@ namespace Ekonomi
                         while (reader.Read())
                         {
                             iOrderAgreements = reader["OrderAgreementID"].ToString();
-                            // Any active, uncancelled, unterminated agreement posted to the bill
+                            // Any active, renewing, uncancelled, unterminated agreement posted to the bill
                             // removes the bill from the list.
                             BillIDs[ibills] = "";
                         }

@@ -109,7 +109,7 @@ namespace Ekonomi
           sqlCommand.Connection = sqlConnection;
           sqlCommand.CommandType = CommandType.Text;
           string str = "";
-          string str2 = str + "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+          string str2 = str + "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
           sqlCommand.CommandText = string.Format(str2, this.Name);
           sqlCommand.Parameters.AddWithValue("@BillID", billIds[index2]);
@@ -119,7 +119,7 @@ namespace Ekonomi
           {
             while (dataReader.Read())
             {
-              // Any active, non-cancelled, non-terminated agreement tied to this bill means it is
+              // Any active, renewing, non-cancelled, non-terminated agreement tied to this bill means it is
               // still running, so the bill stops being a candidate. The ID value itself is not
               // needed.
               dataReader["OrderAgreementID"].ToString();

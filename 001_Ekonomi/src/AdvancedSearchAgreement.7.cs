@@ -119,7 +119,7 @@ namespace Ekonomi
                 sqlConnection1.Close();
             }
 
-            // delete those bills with active orderagreements (not Canceled and not Terminated)
+            // delete those bills with active orderagreements (renewed, not Canceled and not Terminated)
             // they aint ready to be LastBills
             for (int iBillID = 0; iBillID < sBillIDs.Length; iBillID++)
             {
@@ -134,7 +134,7 @@ namespace Ekonomi
                     sqlCommand31 += "AND Bill.BillID = AgreementPost.BillID ";
                     sqlCommand31 += "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID ";
                     sqlCommand31 += "AND OrderAgreement.Active = 'True' ";
-                    sqlCommand31 += "AND OrderAgreement.Canceled = 'False' ";
+                    sqlCommand31 += "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' ";
                     sqlCommand31 += "AND OrderAgreement.Terminated = 'False'";
                     sqlCommand3.CommandText = String.Format(sqlCommand31, Name);
                     sqlCommand3.Parameters.AddWithValue("@BillID", sBillIDs[iBillID]);

@@ -361,7 +361,7 @@ namespace Ekonomi {
                     selectCommand2.Connection = databaseConnection;
                     selectCommand2.CommandType = System.Data.CommandType.Text;
                     String SQL = "";
-                    SQL = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @billID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    SQL = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @billID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
                     selectCommand2.CommandText = String.Format(SQL, this.Name);
                     selectCommand2.Parameters.AddWithValue("@billID", Cuid[w] ?? "");
@@ -372,7 +372,7 @@ namespace Ekonomi {
                    {
                         while (dataReader2.Read()) {
                             string id = dataReader2["OrderAgreementID"].ToString();
-                            // Any uncancelled active agreement linked through the bill's posts
+                            // Any uncancelled, renewing active agreement linked through the bill's posts
                             // keeps the bill out of the update.
                             Cuid[w] = "";
                         }

@@ -131,9 +131,9 @@ namespace Ekonomi
 
 
                     string strSQLStatement = "";
-                    // Any active agreement on the bill that is neither cancelled nor terminated
+                    // Any active, renewing agreement on the bill that is neither cancelled nor terminated
                     // keeps the bill from being a last bill. Clearing the slot drops it.
-                    strSQLStatement = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    strSQLStatement = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     myCommand.CommandText = String.Format(strSQLStatement, Name);
                     myCommand.Parameters.AddWithValue("@BillID", billID[i]);
                     //Open the connection to the SQL database

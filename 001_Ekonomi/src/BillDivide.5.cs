@@ -413,7 +413,7 @@ namespace Ekonomi
                     string insertCommand2 = "";
                     // This check only looks at agreements linked to the bill through
                     // AgreementPost, not at every agreement the customer has.
-                    insertCommand2 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    insertCommand2 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     cmd2.CommandText = String.Format(insertCommand2, this.Name);
                     cmd2.Parameters.AddWithValue("@BillID", lastBills[i] ?? "");
                     connection2.Open();

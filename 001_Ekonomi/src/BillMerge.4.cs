@@ -531,9 +531,9 @@ namespace Ekonomi
                     sqlCommand.CommandType = CommandType.Text;
 
                     sqlCommandText[0] = "";
-                    // Any active agreement that is not canceled or terminated and is linked to the
+                    // Any active, renewing agreement that is not canceled or terminated and is linked to the
                     // bill through an agreement item removes the bill from the list.
-                    sqlCommandText[0] = "SELECT OrderAgreement.OrderAgreementID" + " FROM Bill, OrderAgreement, AgreementPost" + " WHERE Bill.BillID = @BillID" + " AND Bill.BillID = AgreementPost.BillID" + " AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID" + " AND OrderAgreement.Active = 'True'" + " AND OrderAgreement.Canceled = 'False'" + " AND OrderAgreement.Terminated = 'False'";
+                    sqlCommandText[0] = "SELECT OrderAgreement.OrderAgreementID" + " FROM Bill, OrderAgreement, AgreementPost" + " WHERE Bill.BillID = @BillID" + " AND Bill.BillID = AgreementPost.BillID" + " AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID" + " AND OrderAgreement.Active = 'True'" + " AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True'" + " AND OrderAgreement.Terminated = 'False'";
                     sqlCommand.CommandText = string.Format(sqlCommandText[0], this.Name);
                     sqlCommand.Parameters.AddWithValue("@BillID", bill[i5]);
                     sqlConnection.Open();

@@ -135,7 +135,7 @@ namespace Ekonomi
                     SqlCommand3.Connection = databaseConnection;
                     SqlCommand3.CommandType = CommandType.Text;
                     string sqlCommandText3 = "";
-                    // An active, uncanceled, unterminated agreement linked to the invoice through
+                    // An active, renewing, uncanceled, unterminated agreement linked to the invoice through
                     // AgreementPost removes the invoice from the candidates.
                     sqlCommandText3 += "SELECT OrderAgreement.OrderAgreementID ";
                     sqlCommandText3 += "FROM Bill, OrderAgreement, AgreementPost ";
@@ -143,7 +143,7 @@ namespace Ekonomi
                     sqlCommandText3 += "AND Bill.BillID = AgreementPost.BillID ";
                     sqlCommandText3 += "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID ";
                     sqlCommandText3 += "AND OrderAgreement.Active = 'True' ";
-                    sqlCommandText3 += "AND OrderAgreement.Canceled = 'False' ";
+                    sqlCommandText3 += "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' ";
                     sqlCommandText3 += "AND OrderAgreement.Terminated = 'False'";
 
                     SqlCommand3.CommandText = String.Format(sqlCommandText3, this.Name);

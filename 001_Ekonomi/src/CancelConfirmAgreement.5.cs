@@ -145,7 +145,7 @@ namespace Ekonomi {
                         "AND Bill.BillID = AgreementPost.BillID " +
                         "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " +
                         "AND OrderAgreement.Active = 'True' " +
-                        "AND OrderAgreement.Canceled = 'False' " +
+                        "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' " +
                         "AND OrderAgreement.Terminated = 'False'";
                     comm2.CommandText = String.Format(sqlQuery2, this.Name);
                     // Every candidate is checked here, and each check opens its own connection, so
@@ -156,7 +156,7 @@ namespace Ekonomi {
 
                     SqlDataReader readSingleRow2 = comm2.ExecuteReader();
 
-                    // If an active, uncanceled agreement is found for the bill,
+                    // If an active, renewing, uncanceled agreement is found for the bill,
                     // remove the bill from the list.
                     if (readSingleRow2.HasRows) {
 

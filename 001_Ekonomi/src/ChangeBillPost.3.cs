@@ -190,14 +190,14 @@ public partial class ChangeBillPost : Form
 
                 // Query
                 queryStringSql = null;
-                // A bill is dropped if any agreement posted to it is still active, not cancelled
+                // A bill is dropped if any agreement posted to it is still active, renewing, not cancelled
                 // and not terminated. An empty string in the array marks a dropped bill.
                 queryStringSql += @"SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost
                    WHERE Bill.BillID = @BillID
                    AND Bill.BillID = AgreementPost.BillID 
                    AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID 
                    AND OrderAgreement.Active = 'True' 
-                   AND OrderAgreement.Canceled = 'False' 
+                   AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' 
                    AND OrderAgreement.Terminated = 'False'";
 
                 // Query. 

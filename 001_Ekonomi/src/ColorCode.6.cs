@@ -129,9 +129,9 @@ namespace Ekonomi
                     SqlCommand3 = new SqlCommand();
                     SqlCommand3.Connection = SqlConnection;
                     SqlCommand3.CommandType = CommandType.Text;
-                    // If any active, non-cancelled, non-terminated agreement is linked to the bill
+                    // If any active, renewing, non-cancelled, non-terminated agreement is linked to the bill
                     // through AgreementPost, the bill is excluded. One matching row is enough.
-                    CommandText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    CommandText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     SqlCommand3.CommandText = string.Format(CommandText, this.Name);
                     SqlCommand3.Parameters.AddWithValue("@BillID", array[l]);
                     SqlConnection.Open();

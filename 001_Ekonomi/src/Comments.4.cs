@@ -115,8 +115,8 @@ namespace Ekonomi
             }
 
             int i;
-            // A bill is dropped as soon as its agreement has any active, uncancelled, unterminated
-            // row, whatever the renewal flag says.
+            // A bill is dropped as soon as its agreement has any active, renewing, uncancelled, unterminated
+            // row.
             for (i = 0; i <= billIDArray.Length - 1; i++)
             {
 
@@ -126,7 +126,7 @@ namespace Ekonomi
                     command2.Connection = connection;
                     command2.CommandType = CommandType.Text;
                     string commandString2 = "";
-                    commandString2 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    commandString2 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     command2.CommandText = string.Format(commandString2, Name);
                     command2.Parameters.AddWithValue("@BillID", billIDArray[i]);
                     connection.Open();

@@ -280,6 +280,10 @@ namespace Ekonomi
 						" = 'False' AND ",
 						"OrderAgreement",
 						".",
+						"Renew",
+						" = 'True' AND ",
+						"OrderAgreement",
+						".",
 						"Terminated",
 						" = 'False'"
 					});
@@ -293,7 +297,7 @@ namespace Ekonomi
 						while (sqlDataReader3.Read())
 						{
 							text3 = sqlDataReader3["OrderAgreementID"].ToString();
-							// Each bill is covered by at least one active agreement that is
+							// Each bill is covered by at least one active, renewing agreement that is
 							// neither cancelled nor terminated. An empty entry marks the bill as
 							// no longer a candidate, and every later pass skips empty entries.
 							array[num3] = "";

@@ -360,7 +360,7 @@ namespace Ekonomi {
 
                     // Through AgreementPost, only agreements linked to this specific bill are
                     // checked, not every agreement the customer has.
-                    sqlCommand = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    sqlCommand = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
                     firstCommand.CommandText = string.Format(sqlCommand, this.Name);
                     firstCommand.Parameters.AddWithValue("@BillID", unchargedBillIDs[i] ?? "");

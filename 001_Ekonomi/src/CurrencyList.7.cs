@@ -108,7 +108,7 @@ namespace Ekonomi
                     sqlCommand3.Connection = sqlConnection;
                     sqlCommand3.CommandType = CommandType.Text;
                     var text3 = "";
-                    text3 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    text3 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     sqlCommand3.CommandText = string.Format(text3, Name);
                     sqlCommand3.Parameters.AddWithValue("@BillID", array[j]);
                     sqlConnection.Open();

@@ -106,7 +106,7 @@ namespace Ekonomi
 			{
 				sqlcon.Close();
 			}
-			// A bill that still has any active, uncancelled, unterminated agreement through
+			// A bill that still has any active, renewing, uncancelled, unterminated agreement through
 			// AgreementPost is dropped, because another agreement keeps it billing.
 			int num5 = 0;
 			int num6 = array.Length - 1;
@@ -118,7 +118,7 @@ namespace Ekonomi
 					sqlcom3.Connection = sqlcon;
 					sqlcom3.CommandType = CommandType.Text;
 					string query = "";
-					query = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+					query = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 					sqlcom3.CommandText = string.Format(query, Name);
 					sqlcom3.Parameters.AddWithValue("@BillID", array[num4]);
 					sqlcon.Open();

@@ -156,7 +156,7 @@ namespace Ekonomi
                                  "AND Bill.BillID = AgreementPost.BillID " +
                                  "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " +
                                  "AND OrderAgreement.Active = 'True' " +
-                                 "AND OrderAgreement.Canceled = 'False' " +
+                                 "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' " +
                                  "AND OrderAgreement.Terminated = 'False'   ");
                         Command.CommandText = String.Format(SQLString, Name);
                         Command.Parameters.AddWithValue("@BillID", arrBills[i]);
@@ -168,7 +168,7 @@ namespace Ekonomi
                             while (DataReader.Read())
                             {
                                 agreementID = DataReader["OrderAgreementID"].ToString();
-                                // The bill is dropped if it is linked to any active agreement that
+                                // The bill is dropped if it is linked to any active, renewing agreement that
                                 // is neither cancelled nor terminated. Any one such row is enough.
                                 arrBills[i] = "";
                             }

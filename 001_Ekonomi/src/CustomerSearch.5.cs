@@ -118,9 +118,9 @@ namespace Ekonomi
 
                     string cmdText = "";
 
-                    // Any active, uncancelled, unterminated agreement linked to this bill through
+                    // Any active, renewing, uncancelled, unterminated agreement linked to this bill through
                     // AgreementPost clears the bill.
-                    cmdText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    cmdText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
                     mySqlCommand.CommandText = String.Format(cmdText, this.Name);
                     mySqlCommand.Parameters.AddWithValue("@BillID", billListNow[i]);

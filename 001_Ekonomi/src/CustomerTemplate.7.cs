@@ -142,7 +142,7 @@ namespace Ekonomi
                         " AND Bill.BillID = AgreementPost.BillID" +
                         " AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID" +
                         " AND OrderAgreement.Active = 'True'" +
-                        " AND OrderAgreement.Canceled = 'False'" +
+                        " AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True'" +
                         " AND OrderAgreement.Terminated = 'False'";
 
                     sqlCommand5.CommandText = string.Format(stt, this.Name);
@@ -157,10 +157,9 @@ namespace Ekonomi
                         while (sqlDataReader31.Read())
                         {
                             sqlDataReader31["OrderAgreementID"].ToString();
-                            // A single linked agreement that is active, not canceled and not
+                            // A single linked agreement that is active, renewing, not canceled and not
                             // terminated is enough to clear the entry. Only bills whose linked
-                            // agreements are all canceled go on to step 4, so Renew = 'False'
-                            // alone does not qualify a bill.
+                            // agreements are all canceled or not renewed go on to step 4.
                             array[j] = "";
                         }
                     }

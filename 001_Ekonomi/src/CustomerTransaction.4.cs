@@ -411,7 +411,7 @@ namespace Ekonomi
             }
 
             // Clears a bill when any of its agreement posts still points to an active,
-            // uncancelled, unterminated agreement. Such a bill is not a last bill.
+            // renewing, uncancelled, unterminated agreement. Such a bill is not a last bill.
             for (int i = 0; i < billID.Length; i++)
             {
                 try
@@ -420,7 +420,7 @@ namespace Ekonomi
                     secondControlCommand.Connection = con;
                     secondControlCommand.CommandType = CommandType.Text;
                     string querySecondControlCommand = "";
-                    querySecondControlCommand = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @billID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    querySecondControlCommand = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @billID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     secondControlCommand.CommandText = String.Format(querySecondControlCommand, this.Name);
                     secondControlCommand.Parameters.AddWithValue("@billID", billID[i] ?? "");
                     con.Open();

@@ -165,7 +165,7 @@ namespace Ekonomi
                             "AND Bill.BillID = AgreementPost.BillID " +
                             "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID "+
                             "AND OrderAgreement.Active = 'True' "+
-                            "AND OrderAgreement.Canceled = 'False' "+
+                            "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' "+
                             "AND OrderAgreement.Terminated = 'False'";
                     SqlCmd.CommandText = String.Format(tempQuery, this.Name);
                     SqlCmd.Parameters.AddWithValue("@BillID", billIDs[j]);

@@ -134,7 +134,7 @@ namespace Ekonomi
             {
                 myConn.Close();
             }
-            // Clears any bill that still has an active agreement which is neither cancelled nor
+            // Clears any bill that still has an active, renewing agreement which is neither cancelled nor
             // terminated through its posts, because such a bill is not ending.
             for (int i = 0; i < BillKeys.Length; ++i)
             {
@@ -148,7 +148,7 @@ namespace Ekonomi
                         + " WHERE " + Tables.Bill.Name + "." + Bill.BillID
                              + " = @BillID" + " AND " + Tables.Bill.Name + "." + Bill.BillID + " = " + Tables.AgreementPost.Name + "." + Bill.BillID
                              + " AND " + Tables.AgreementPost.Name + "." + AgreementPost.OrderAgreementID + " = " + Tables.OrderAgreement.Name + "." + OrderAgreement.OrderAgreementID + " AND " + Tables.OrderAgreement.Name + "." + OrderAgreement.Active
-                             + " = 'True'" + " AND " + Tables.OrderAgreement.Name + "." + OrderAgreement.Canceled + " = 'False'" + " AND " + Tables.OrderAgreement.Name + "." + OrderAgreement.Terminated + " = 'False'";
+                             + " = 'True'" + " AND " + Tables.OrderAgreement.Name + "." + OrderAgreement.Canceled + " = 'False'" + " AND " + Tables.OrderAgreement.Name + "." + OrderAgreement.Renew + " = 'True'" + " AND " + Tables.OrderAgreement.Name + "." + OrderAgreement.Terminated + " = 'False'";
                     myCmd3.CommandText = string.Format(sqlQuery3, this.Name);
                     myCmd3.Parameters.AddWithValue("@BillID", BillKeys[i] ?? "");
                     myConn.Open();

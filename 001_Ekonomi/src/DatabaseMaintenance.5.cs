@@ -132,7 +132,7 @@ namespace Ekonomi
                     sql = "SELECT OrderAgreement.OrderAgreementID" +
                                         " FROM Bill, OrderAgreement, AgreementPost WHERE" +
                                         " Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND" +
-                                        " OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                                        " OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     sqlcommand.CommandText = String.Format(sql, this.Name);
                     sqlcommand.Parameters.AddWithValue("@BillID", b_string[u]);
 
@@ -144,7 +144,7 @@ namespace Ekonomi
                         while (sqldatareader.Read())
                         {
                             string orderAgreementID = sqldatareader["OrderAgreementID"].ToString();
-                            // Any active, uncancelled, unterminated agreement on the bill removes
+                            // Any active, renewing, uncancelled, unterminated agreement on the bill removes
                             // it, however many rows come back.
                             b_string[u] = "";
                         }

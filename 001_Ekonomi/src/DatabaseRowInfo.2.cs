@@ -180,7 +180,7 @@ namespace Ekonomi
             }
 
 
-            // A bill that is still tied to an agreement that is active, not cancelled and not
+            // A bill that is still tied to an agreement that is active, renewing, not cancelled and not
             // terminated has its slot cleared, so a single such agreement is enough to keep the
             // bill open.
             for (n = 0; n < array.Length; n++)
@@ -207,7 +207,7 @@ namespace Ekonomi
 
                     str17 += "AND OrderAgreement.Active = 'True' ";
 
-                    str17 += "AND OrderAgreement.Canceled = 'False' ";
+                    str17 += "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' ";
 
                     str17 += "AND OrderAgreement.Terminated = 'False'";
 

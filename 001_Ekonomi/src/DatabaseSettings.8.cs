@@ -122,7 +122,7 @@ namespace Ekonomi
                 con.Close();
             }
 
-            // Any active, uncancelled, unterminated agreement linked to the bill through
+            // Any active, renewing, uncancelled, unterminated agreement linked to the bill through
             // AgreementPost means the customer is still under contract. In that case the bill is
             // dropped.
             for (int i = 0; i < billings.Length; i++)
@@ -139,7 +139,7 @@ namespace Ekonomi
                     query = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID ";
                     query = query + "AND Bill.BillID = AgreementPost.BillID ";
                     query = query + "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID ";
-                    query = query + "AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    query = query + "AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
                     com.CommandText = String.Format(query, (this.Name));
                     com.Parameters.AddWithValue("@BillID", billings[i]);

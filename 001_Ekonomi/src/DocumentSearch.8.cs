@@ -132,7 +132,7 @@ namespace Ekonomi
                     + "AND Bill.BillID = AgreementPost.BillID "
                     + "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID "
                     + "AND OrderAgreement.Active = 'True' "
-                    + "AND OrderAgreement.Canceled = 'False' "
+                    + "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' "
                     + "AND OrderAgreement.Terminated = 'False'";
 
                     command3.CommandText = String.Format(queryString3, Name);

@@ -149,7 +149,7 @@ namespace Ekonomi
                     myCommand3.CommandType = CommandType.Text;
 
                     string commandString = null;
-                    // Any active, non-cancelled, non-terminated agreement on the same agreement
+                    // Any active, renewing, non-cancelled, non-terminated agreement on the same agreement
                     // post counts as a restart. The bill is then dropped, however many such
                     // agreements match.
                     commandString = @"SELECT OrderAgreement.OrderAgreementID
@@ -157,7 +157,7 @@ namespace Ekonomi
                                     WHERE Bill.BillID = @BillID AND
 	                                    Bill.BillID = AgreementPost.BillID AND
 	                                    AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND
-	                                    OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+	                                    OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
                     myCommand3.CommandText = String.Format(commandString, this.Name);
                     // An ID already cleared is sent as an empty string. It matches no bill, so the

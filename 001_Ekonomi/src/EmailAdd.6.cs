@@ -182,7 +182,7 @@ namespace Ekonomi
             }
             finally { SqlCon.Close(); }
 
-            // Rensa alla fakturor som eventuell har löpande avtalsposter med OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'
+            // Rensa alla fakturor som eventuell har löpande avtalsposter med OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'
             int arrayLenght = billsID.Length;
             int position = 0;
             // Each bill gets its own query, and the connection is reopened per bill. N candidates
@@ -200,7 +200,7 @@ namespace Ekonomi
                         "AND Bill.BillID = AgreementPost.BillID " +
                         "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " +
                         "AND OrderAgreement.Active = 'True' " +
-                        "AND OrderAgreement.Canceled = 'False' " +
+                        "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' " +
                         "AND OrderAgreement.Terminated = 'False'";
                     SqlCom.CommandText = String.Format(strQry, this.Name);
                     SqlCom.Parameters.AddWithValue("@BillID", billsID[position]);

@@ -186,7 +186,7 @@ namespace Ekonomi
 				ecUpdateLastBills.Close();
 			}
 			
-			// Bills linked through AgreementPost to an active, uncancelled, unterminated agreement
+			// Bills linked through AgreementPost to an active, renewing, uncancelled, unterminated agreement
 			// are removed from the candidates.
 			for (int i=0; i < toAnalyse.Length; i++)
 			{
@@ -204,7 +204,7 @@ namespace Ekonomi
 					             "AND Bill.BillID = AgreementPost.BillID "+
 					             "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID "+
 					             "AND OrderAgreement.Active = 'True' "+
-					             "AND OrderAgreement.Canceled = 'False' "+
+					             "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' "+
 					             "AND OrderAgreement.Terminated = 'False'";
 					
 					ccUpdateLastBills.CommandText = string.Format(sqlCommand, this.Name);

@@ -188,7 +188,7 @@ namespace Ekonomi
                 SQLconn.Close();
             }
 
-            // Any linked agreement that is active, not canceled and not terminated keeps the bill
+            // Any linked agreement that is active, renewing, not canceled and not terminated keeps the bill
             // open, so its slot is cleared.
             for (int i = 0; i < s_BillIDs.Length; i++)
             {
@@ -200,7 +200,7 @@ namespace Ekonomi
 
                     string SQLquery = "";
 
-                    SQLquery = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    SQLquery = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
                     SQLcmd.CommandText = string.Format(SQLquery, this.Name);
                     SQLcmd.Parameters.AddWithValue("@BillID", s_BillIDs[i]);

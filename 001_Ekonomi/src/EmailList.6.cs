@@ -226,7 +226,7 @@ namespace Ekonomi
                 #endregion
 
                 #region Check for other bills
-                // One query per bill. Any agreement on the bill that is still active and not
+                // One query per bill. Any agreement on the bill that is still active, renewing and not
                 // cancelled rules the bill out.
                 for (position = 0; position < billID.Length; position++)
                 {
@@ -241,7 +241,7 @@ namespace Ekonomi
                         query = @"SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost " +
                             "WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID " +
                             "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " +
-                            "AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' " +
+                            "AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' " +
                             "AND OrderAgreement.Terminated = 'False'";
 
                         readCmd2.CommandText = string.Format(query, Name);

@@ -119,7 +119,7 @@ namespace Ekonomi
             {
                 databaseConnection.Close();
             }
-            // A bill that is still linked to any active, non-canceled, unterminated agreement is
+            // A bill that is still linked to any active, renewing, non-canceled, unterminated agreement is
             // dropped. Its agreement is still running, so this is not a final bill.
             for (i = 0; i < billID.Length; i++)
             {
@@ -132,7 +132,7 @@ namespace Ekonomi
                     cmd.CommandType =
                         CommandType.Text;
                     string
-                        ColdQuery = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                        ColdQuery = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     cmd.CommandText =
                         string.Format(ColdQuery, this.Name);
                     cmd.Parameters.AddWithValue("@BillID", billID[i]);

@@ -84,10 +84,10 @@ namespace Ekonomi
           SqlCommand agreementCommand = new SqlCommand();
           agreementCommand.Connection = connection;
           agreementCommand.CommandType = CommandType.Text;
-          // The bill is kept off the list if any active, uncancelled, unterminated agreement is
+          // The bill is kept off the list if any active, renewing, uncancelled, unterminated agreement is
           // still linked to it through AgreementPost, since billing continues under that
           // agreement.
-          string agreementText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE " + "Bill.BillID = @BillID " + "AND Bill.BillID = AgreementPost.BillID " + "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " + "AND OrderAgreement.Active = 'True' " + "AND OrderAgreement.Canceled = 'False' " + "AND OrderAgreement.Terminated = 'False'";
+          string agreementText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE " + "Bill.BillID = @BillID " + "AND Bill.BillID = AgreementPost.BillID " + "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " + "AND OrderAgreement.Active = 'True' " + "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' " + "AND OrderAgreement.Terminated = 'False'";
           agreementCommand.CommandText = string.Format(agreementText, (object) this.Name);
           agreementCommand.Parameters.AddWithValue("@BillID", billIds[i]);
           connection.Open();

@@ -95,7 +95,7 @@ namespace Ekonomi
 				sqlConnection.Close();
 			}
 
-			// Clears any bill still linked through its agreement posts to an active, uncancelled,
+			// Clears any bill still linked through its agreement posts to an active, renewing, uncancelled,
 			// unterminated agreement, because that agreement keeps it from being a last bill.
 			int num3 = 0;
 			while (num3 < array.Length)
@@ -106,7 +106,7 @@ namespace Ekonomi
 					sqlCommand3.Connection = sqlConnection;
 					sqlCommand3.CommandType = CommandType.Text;
 					str = "";
-					str = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+					str = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 					sqlCommand3.CommandText = string.Format(str, this.Name);
 					sqlCommand3.Parameters.AddWithValue("@BillID", array[num3]);
 					sqlConnection.Open();

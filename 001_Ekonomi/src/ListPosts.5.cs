@@ -101,7 +101,7 @@ namespace Ekonomi
                 connection.Close();
             }
             // Drops any bill whose agreement post links to an agreement that is still active,
-            // uncancelled and not terminated. One such row is enough.
+            // renewing, uncancelled and not terminated. One such row is enough.
             for (int l = 0; l < ary.Length; l++)
             {
                 try
@@ -110,7 +110,7 @@ namespace Ekonomi
                     agreementCommand.Connection = connection;
                     agreementCommand.CommandType = System.Data.CommandType.Text;
                     text = "";
-                    text = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    text = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     agreementCommand.CommandText = string.Format(text, this.Name);
                     agreementCommand.Parameters.AddWithValue("@BillID", ary[l]);
                     connection.Open();

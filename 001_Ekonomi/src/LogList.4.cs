@@ -103,10 +103,10 @@ namespace Ekonomi
                     sqlCommand2.Connection = sqlConnection2;
                     sqlCommand2.CommandType = CommandType.Text;
                     string text3 = "";
-                    // Any active, non-cancelled, non-terminated agreement linked to the bill
+                    // Any active, renewing, non-cancelled, non-terminated agreement linked to the bill
                     // through AgreementPost removes the bill. The ID that is read is discarded;
                     // only the existence of a row matters.
-                    text3 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    text3 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     sqlCommand2.CommandText = string.Format(text3, this.Name);
                     sqlCommand2.Parameters.AddWithValue("@BillID", array[j]);
                     sqlConnection2.Open();

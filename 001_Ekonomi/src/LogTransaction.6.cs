@@ -114,9 +114,9 @@ namespace Ekonomi
                     command.CommandType = CommandType.Text;
                     string sqlExpression = "";
 
-                    // Any active, uncancelled, unterminated agreement linked to this bill means
+                    // Any active, renewing, uncancelled, unterminated agreement linked to this bill means
                     // the customer continues, so the bill is cleared and never marked as last.
-                    sqlExpression = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    sqlExpression = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
                     command.CommandText = string.Format(sqlExpression, Name);
                     command.Parameters.AddWithValue("@BillID", billID[i2]);

@@ -85,7 +85,7 @@ namespace Ekonomi
 				connection.Close();
 			}
 
-			// A bill is dropped if any of its posts links to an active agreement that is neither
+			// A bill is dropped if any of its posts links to an active, renewing agreement that is neither
 			// cancelled nor terminated.
 			for (int index = 0; index < billIds.Length; index++)
 			{
@@ -94,7 +94,7 @@ namespace Ekonomi
 					SqlCommand agreementCommand = new SqlCommand();
 					agreementCommand.Connection = connection;
 					agreementCommand.CommandType = CommandType.Text;
-					cmdText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+					cmdText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 					agreementCommand.CommandText = string.Format(cmdText, Name);
 					agreementCommand.Parameters.AddWithValue("@BillID", billIds[index]);
 					connection.Open();

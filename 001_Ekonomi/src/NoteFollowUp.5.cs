@@ -156,7 +156,7 @@ namespace Ekonomi
 
 
             // Metode 2
-            // For each bill found above, drop it when it still belongs to an active order agreement that is neither canceled nor terminated.
+            // For each bill found above, drop it when it still belongs to an active, renewing order agreement that is neither canceled nor terminated.
 
             for (int l = 0; l < Strings.Length; l++)
             {
@@ -181,7 +181,7 @@ namespace Ekonomi
                     "AND Bill.BillID = AgreementPost.BillID " +
                     "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " +
                     "AND OrderAgreement.Active = 'True' " +
-                    "AND OrderAgreement.Canceled = 'False' " +
+                    "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' " +
                     "AND OrderAgreement.Terminated = 'False'";
 
                     // The bill ID is sent as a string parameter, so the server converts it when it

@@ -135,7 +135,7 @@ namespace Ekonomi
 				dataConnection.Close();
 			}
 
-			// A bill that still has any active, non-cancelled, non-terminated agreement through
+			// A bill that still has any active, renewing, non-cancelled, non-terminated agreement through
 			// its AgreementPost links is dropped, because that customer is still being billed.
 			for (int x = 0; x < orderAgreementArray.Length; x++)
 			{
@@ -153,6 +153,7 @@ namespace Ekonomi
 								"AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " +
 								"AND OrderAgreement.Active = '" + true + "' " +
 								"AND OrderAgreement.Canceled = '" + false + "' " +
+								"AND OrderAgreement.Renew = '" + true + "' " +
 								"AND OrderAgreement.Terminated = '" + false + "' ";
 
 					dataCommand.CommandText = string.Format(queryString, this.Name);

@@ -129,7 +129,7 @@ namespace Ekonomi
                                  @"AND Bill.BillID = AgreementPost.BillID " +
                                  @"AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " +
                                  @"AND OrderAgreement.Active = 'True' " +
-                                 @"AND OrderAgreement.Canceled = 'False' " +
+                                 @"AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' " +
                                  @"AND OrderAgreement.Terminated = 'False'";
 
                     clearSelect.CommandText = string.Format(sqlCommand, this.Name);
@@ -146,7 +146,7 @@ namespace Ekonomi
                         {
                             CZ_OrderAgreementID = clearReader["OrderAgreementID"].ToString();
 
-                            // A bill linked to any active, uncancelled, unterminated agreement is
+                            // A bill linked to any active, renewing, uncancelled, unterminated agreement is
                             // dropped from the candidates.
                             BillIDs[w] = "";
                         }

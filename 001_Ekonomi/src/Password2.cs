@@ -100,7 +100,7 @@ namespace Ekonomi
 			}
 			int num4 = 0;
 			int num5 = array.Length - 1;
-			// Drops any bill that is still linked to an agreement that is active, not cancelled
+			// Drops any bill that is still linked to an agreement that is active, renewing, not cancelled
 			// and not terminated. Such a bill will be billed again, so it is not a last bill.
 			for (int i = num4; i <= num5; i++)
 			{
@@ -110,7 +110,7 @@ namespace Ekonomi
 					sqlCommand.Connection = sqlConnection2;
 					sqlCommand.CommandType = CommandType.Text;
 					string value3 = "";
-					value3 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+					value3 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 					sqlCommand.CommandText = string.Format(value3, this.Name);
 					sqlCommand.Parameters.AddWithValue("@BillID", array[i] ?? "");
 					sqlConnection2.Open();

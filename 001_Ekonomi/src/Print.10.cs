@@ -80,9 +80,9 @@ namespace Ekonomi {
                     command3.Connection = connection;
                     command3.CommandType = CommandType.Text;
                     string str3 = "";
-                    // If the bill's agreements include any that are still active, not canceled and
+                    // If the bill's agreements include any that are still active, renewing, not canceled and
                     // not terminated, the bill is not a last bill and is cleared.
-                    str3 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    str3 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     command3.CommandText = string.Format(str3, base.Name);
                     command3.Parameters.AddWithValue("@BillID", strArray[j]);
                     connection.Open();

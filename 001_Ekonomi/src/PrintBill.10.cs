@@ -100,9 +100,9 @@ namespace Ekonomi
                     command.CommandType = CommandType.Text;
                     string str5 = "";
                     // A bill is dropped when any agreement linked to it through AgreementPost is
-                    // still running: active, not canceled and not terminated. Each row read clears
+                    // still running: active, renewing, not canceled and not terminated. Each row read clears
                     // the same slot, so one row is enough.
-                    str5 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    str5 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     command.CommandText = string.Format(str5, this.Name);
                     command.Parameters.AddWithValue("@BillID", strArray[num2]);
                     connection.Open();

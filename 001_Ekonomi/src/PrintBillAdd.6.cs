@@ -116,10 +116,10 @@ namespace Ekonomi
             {
                 try
                 {
-                    // A bill is dropped if any active, non-canceled, non-terminated agreement is
+                    // A bill is dropped if any active, renewing, non-canceled, non-terminated agreement is
                     // linked to it through AgreementPost. An empty string in billIds marks a
                     // dropped bill, and every later pass skips empty entries.
-                    sqlComm.CommandText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    sqlComm.CommandText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     // The command object is shared across all queries, so parameters from the
                     // previous bill have to be cleared before adding new ones.
                     sqlComm.Parameters.Clear();

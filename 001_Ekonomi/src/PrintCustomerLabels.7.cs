@@ -140,7 +140,7 @@ namespace Ekonomi
                                  "AND Bill.BillID = AgreementPost.BillID " +
                                  "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " +
                                  "AND OrderAgreement.Active = 'True' " +
-                                 "AND OrderAgreement.Canceled = 'False' " +
+                                 "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' " +
                                  "AND OrderAgreement.Terminated = 'False'";
 
                     sqlCommand5.CommandText = string.Format(sqlString5, Name);
@@ -155,7 +155,7 @@ namespace Ekonomi
                     {
                         while(sqlReader5.Read())
                         {
-                            // Any active, uncancelled agreement linked to the bill through
+                            // Any active, renewing, uncancelled agreement linked to the bill through
                             // AgreementPost drops the bill from the candidates.
                             orderAgreement = sqlReader5["OrderAgreementID"].ToString();
                             id[i] = "";

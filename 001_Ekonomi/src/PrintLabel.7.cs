@@ -144,7 +144,7 @@ namespace Ekonomi
                             + " WHERE Bill.BillID = @BillID"
                             + " AND Bill.BillID = AgreementPost.BillID"
                             + " AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID"
-                            + " AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                            + " AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     cmd3.CommandText = string.Format(cmdText3, this.Name);
                     cmd3.Parameters.AddWithValue("@BillID", billID[b]);
 
@@ -152,7 +152,7 @@ namespace Ekonomi
                     cn.Open();
                     SqlDataReader reader2 = cmd3.ExecuteReader();
 
-                    // Any row returned here means the bill has an active agreement that is neither
+                    // Any row returned here means the bill has an active, renewing agreement that is neither
                     // cancelled nor terminated; the entry is then blanked so the later steps skip
                     // it. The value read into testUpdate is never used.
                     if (reader2.HasRows)

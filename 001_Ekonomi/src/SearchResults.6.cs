@@ -486,7 +486,7 @@ namespace Ekonomi
                     string SQLString = "";
 
 
-                    // If any active, non-cancelled, non-terminated agreement is linked to this
+                    // If any active, renewing, non-cancelled, non-terminated agreement is linked to this
                     // bill through its agreement posts, the bill is cleared from the list.
                     SQLString = "SELECT OrderAgreement.OrderAgreementID " +
                                 "FROM Bill, OrderAgreement, AgreementPost " +
@@ -494,7 +494,7 @@ namespace Ekonomi
                                 "AND Bill.BillID = AgreementPost.BillID " +
                                 "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " +
                                 "AND OrderAgreement.Active = 'True' " +
-                                "AND OrderAgreement.Canceled = 'False' " +
+                                "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' " +
                                 "AND OrderAgreement.Terminated = 'False'";
 
                     sqlCommand.CommandText = String.Format(SQLString, this.Name);

@@ -245,7 +245,7 @@ namespace Ekonomi
 				myConnection.Close();
 			}
 			
-			// Any active, uncancelled, unterminated agreement linked to the bill clears its slot,
+			// Any active, renewing, uncancelled, unterminated agreement linked to the bill clears its slot,
 			// which means the bill is not a last bill.
 			for (int i = 0; i < billID.Length; i++)
 			{
@@ -255,7 +255,7 @@ namespace Ekonomi
 					myCommand.Connection = myConnection;
 					myCommand.CommandType = CommandType.Text;
 					string query = "";
-					query = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+					query = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 					myCommand.CommandText = string.Format(query, this.Name);
 					myCommand.Parameters.AddWithValue("@BillID", billID[i]);
 					myConnection.Open();

@@ -113,9 +113,9 @@ namespace Ekonomi
 
 					string commandString7 = "";
 					// This only looks at agreements linked to this bill through AgreementPost. Any
-					// active agreement that is not canceled or terminated drops the bill, however
+					// active, renewing agreement that is not canceled or terminated drops the bill, however
 					// many such rows there are.
-					commandString7 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+					commandString7 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 					SQLcommand7.CommandText = String.Format(commandString7, this.Name);
 					SQLcommand7.Parameters.AddWithValue("@BillID", BILLS[i]);
 

@@ -81,7 +81,7 @@ namespace Ekonomi
                 {
                     connection2.Close();
                 }
-                // Any active, non-canceled, non-terminated agreement linked to the bill clears it
+                // Any active, renewing, non-canceled, non-terminated agreement linked to the bill clears it
                 // from the list.
                 for (int j = 0; j < strArray.Length; j++)
                 {
@@ -90,7 +90,7 @@ namespace Ekonomi
                         SqlCommand command3 = new SqlCommand();
                         command3.Connection = connection2;
                         command3.CommandType = CommandType.Text;
-                        str = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                        str = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                         command3.CommandText = string.Format(str, this.Name);
                         command3.Parameters.AddWithValue("@BillID", strArray[j]);
                         connection2.Open();

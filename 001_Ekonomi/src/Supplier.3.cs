@@ -104,7 +104,7 @@ namespace Ekonomi
             }
             
             // A bill is dropped if any of its agreements, reached through AgreementPost, is still
-            // active, not cancelled and not terminated. One such agreement is enough to mean
+            // active, renewing, not cancelled and not terminated. One such agreement is enough to mean
             // billing goes on.
             for (int i = 0; i < billIDArray.Length; i++)
             {
@@ -116,7 +116,7 @@ namespace Ekonomi
                         sqlCommand.Connection = sqlConnection;
                         sqlCommand.CommandType = CommandType.Text;
                         string text = "";
-                        text = text + "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, " + "AgreementPost " + "WHERE Bill.BillID = " + "@BillID" + " AND " + "Bill.BillID" + " = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " + "AND OrderAgreement.Active = " + "'True'" + " AND OrderAgreement.Canceled = " + "'False'" + " AND OrderAgreement.Terminated = " + "'False'";
+                        text = text + "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, " + "AgreementPost " + "WHERE Bill.BillID = " + "@BillID" + " AND " + "Bill.BillID" + " = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " + "AND OrderAgreement.Active = " + "'True'" + " AND OrderAgreement.Canceled = " + "'False'" + " AND OrderAgreement.Renew = " + "'True'" + " AND OrderAgreement.Terminated = " + "'False'";
                         sqlCommand.CommandText = string.Format(text, this.Name);
                         sqlCommand.Parameters.AddWithValue("@BillID", billIDArray[i]);
                         sqlConnection.Open();

@@ -100,7 +100,7 @@ namespace Ekonomi
                     sqlCommand3.Connection = sqlConnection2;
                     sqlCommand3.CommandType = CommandType.Text;
                     string str3 = "";
-                    str3 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    str3 = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     sqlCommand3.CommandText = string.Format(str3, this.Name);
                     sqlCommand3.Parameters.AddWithValue("@BillID", array[i]);
                     sqlConnection2.Open();

@@ -112,7 +112,7 @@ namespace Ekonomi {
                              "WHERE Bill.BillID = @BillID AND " +
                              "Bill.BillID = AgreementPost.BillID AND " +
                              "AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND " +
-                             "OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND " +
+                             "OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND " +
                              "OrderAgreement.Terminated = 'False'";
                     sqlCommand020.CommandText = string.Format(str004, this.Name);
                     sqlCommand020.Parameters.AddWithValue("@BillID", tempBillIDs[numerator]);
@@ -124,7 +124,7 @@ namespace Ekonomi {
                     if(sqlDataReader027.HasRows) {
                         while(sqlDataReader027.Read()) {
                             str005 = sqlDataReader027["OrderAgreementID"].ToString();
-                            // Any row here means the bill still has an active, uncancelled,
+                            // Any row here means the bill still has an active, renewing, uncancelled,
                             // unterminated agreement, so the bill is not a last bill. The ID read
                             // into str005 is not used afterwards.
                             tempBillIDs[numerator] = "";

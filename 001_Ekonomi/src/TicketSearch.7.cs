@@ -107,14 +107,14 @@ namespace Ekonomi
             for (j = 0; j < IDArray.Length; j++)
             {
                 // Excludes an invoice whose own agreement (through AgreementPost) is still active,
-                // not canceled and not terminated.
+                // renewing, not canceled and not terminated.
                 try
                 {
                     var _with3 = new System.Data.SqlClient.SqlCommand();
                     _with3.Connection = SqlConnection;
                     _with3.CommandType = System.Data.CommandType.Text;
                     string queryString = "";
-                    queryString = "SELECT OrderAgreement.OrderAgreementID " + "FROM Bill, OrderAgreement, AgreementPost " + "WHERE Bill.BillID = @BillID " + "AND Bill.BillID = AgreementPost.BillID " + "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " + "AND OrderAgreement.Active = 'True' " + "AND OrderAgreement.Canceled = 'False' " + "AND OrderAgreement.Terminated = 'False'";
+                    queryString = "SELECT OrderAgreement.OrderAgreementID " + "FROM Bill, OrderAgreement, AgreementPost " + "WHERE Bill.BillID = @BillID " + "AND Bill.BillID = AgreementPost.BillID " + "AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " + "AND OrderAgreement.Active = 'True' " + "AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' " + "AND OrderAgreement.Terminated = 'False'";
                     _with3.CommandText = string.Format(queryString, Name);
                     _with3.Parameters.AddWithValue("@BillID", IDArray[j] ?? "");
 

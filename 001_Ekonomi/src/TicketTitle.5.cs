@@ -133,7 +133,7 @@ namespace Ekonomi
                         "Bill.BillID = AgreementPost.BillID AND " +
                         "AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND " +
                         "OrderAgreement.Active = 'True' AND " +
-                        "OrderAgreement.Canceled = 'False' AND " +
+                        "OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND " +
                         "OrderAgreement.Terminated = 'False'";
                     selectCommand.CommandText = string.Format(selectCommand.CommandText, Name);
                     selectCommand.Parameters.AddWithValue("@BillID", confirmedPostalIDsNo1[i]);
@@ -149,7 +149,7 @@ namespace Ekonomi
                         while (selectReader.Read())
                         {
                             ordAgrID = selectReader["OrderAgreementID"].ToString();
-                            // Any row at all means the bill is tied to an agreement that is not
+                            // Any row at all means the bill is tied to a renewing agreement that is not
                             // cancelled or terminated, so the slot is emptied. An empty string
                             // marks a bill as dropped, and every later loop skips empty slots.
                             confirmedPostalIDsNo1[i] = "";

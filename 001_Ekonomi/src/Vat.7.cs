@@ -133,7 +133,7 @@ namespace Ekonomi
 						mySqlStrings="SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE " +
 							"Bill.BillID = @BillID " +
 							"AND Bill.BillID = AgreementPost.BillID " +
-							"AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+							"AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 
 						acCommand1.CommandText = string.Format(mySqlStrings, this.Name);
 						acCommand1.Parameters.AddWithValue("@BillID", arrBillFBGId[i]);
@@ -142,7 +142,7 @@ namespace Ekonomi
 						SqlDataReader sqlDataReader1 = acCommand1.ExecuteReader();
 						if (sqlDataReader1.HasRows == true)
 						{
-							// Any row here means the bill still has an active, uncancelled
+							// Any row here means the bill still has an active, renewing, uncancelled
 							// agreement, so it is cleared and will not be marked as a last bill.
 							while (sqlDataReader1.Read())
 							{

@@ -223,7 +223,7 @@ namespace Ekonomi
 
             for (int i = 0; i < billIDs.Length; i++)
             {
-                //Skip bills that belong to an active agreement that is not canceled
+                //Skip bills that belong to an active, renewing agreement that is not canceled
                 try
                 {
                     SqlCommand sqlCommand = new SqlCommand();
@@ -231,7 +231,7 @@ namespace Ekonomi
                     sqlCommand.CommandType = CommandType.Text;
 
                     string sqlQuery = "";
-                    sqlQuery = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    sqlQuery = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     sqlCommand.CommandText = String.Format(sqlQuery, this.Name);
                     sqlCommand.Parameters.AddWithValue("@BillID", billIDs[i]);
 

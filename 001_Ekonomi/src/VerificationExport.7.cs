@@ -87,7 +87,7 @@ namespace Ekonomi
                 sqlConnection.Close();
             }
             // A bill stays a candidate only if none of its linked agreements is active,
-            // uncancelled and not terminated. One such row is enough to rule it out. The value
+            // renewing, uncancelled and not terminated. One such row is enough to rule it out. The value
             // read from the row is not used.
             for (int index = 0; index < strArray.Length; ++index)
             {
@@ -97,7 +97,7 @@ namespace Ekonomi
                     sqlCommand.Connection = sqlConnection;
                     sqlCommand.CommandType = CommandType.Text;
                     string str2 = "";
-                    string format2 = str2 + "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    string format2 = str2 + "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     sqlCommand.CommandText = string.Format(format2, Name);
                     sqlCommand.Parameters.AddWithValue("@BillID", strArray[index]);
                     sqlConnection.Open();

@@ -98,9 +98,9 @@ namespace Ekonomi
                     SqlCommand agreementCommand = new SqlCommand();
                     agreementCommand.Connection = connection;
                     agreementCommand.CommandType = CommandType.Text;
-                    // Unlike the candidate query, this matches agreements that are not canceled.
+                    // Unlike the candidate query, this matches renewing agreements that are not canceled.
                     // Finding such an agreement means the bill is not a last bill.
-                    agreementCommand.CommandText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+                    agreementCommand.CommandText = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
                     agreementCommand.Parameters.AddWithValue("@BillID", billIDs[index]);
                     connection.Open();
                     SqlDataReader agreementReader = agreementCommand.ExecuteReader();
@@ -108,7 +108,7 @@ namespace Ekonomi
                     {
                         while (agreementReader.Read())
                         {
-                            // Any active, uncanceled, unterminated agreement linked to the bill
+                            // Any active, renewing, uncanceled, unterminated agreement linked to the bill
                             // excludes it. The loop only writes the same empty value on each row.
                             billIDs[index] = "";
                         }

@@ -178,7 +178,7 @@ namespace Ekonomi {
 				myConnection.Close();
 			}
 
-			// A bill still tied through its agreement post to an active agreement that is not
+			// A bill still tied through its agreement post to an active, renewing agreement that is not
 			// cancelled and not terminated is dropped.
 			for ( int i = 0; i < billArray.Length; i++) {
 				try {
@@ -189,7 +189,7 @@ namespace Ekonomi {
 					sqlQuery = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost " +
 						"WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID " +
 						"AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID " +
-						"AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+						"AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 					myCommand.CommandText = string.Format(sqlQuery, Name);
 					myCommand.Parameters.AddWithValue("@BillID", billArray[i]);
 					myConnection.Open();

@@ -101,9 +101,9 @@ namespace Ekonomi
 					sqlCommand3.Connection = sqlConnection;
 					sqlCommand3.CommandType = CommandType.Text;
 					string text = "";
-					// The bill is still linked to an agreement that is neither cancelled nor
+					// The bill is still linked to a renewing agreement that is neither cancelled nor
 					// terminated, so it keeps billing and is dropped.
-					text = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Terminated = 'False'";
+					text = "SELECT OrderAgreement.OrderAgreementID FROM Bill, OrderAgreement, AgreementPost WHERE Bill.BillID = @BillID AND Bill.BillID = AgreementPost.BillID AND AgreementPost.OrderAgreementID = OrderAgreement.OrderAgreementID AND OrderAgreement.Active = 'True' AND OrderAgreement.Canceled = 'False' AND OrderAgreement.Renew = 'True' AND OrderAgreement.Terminated = 'False'";
 					sqlCommand3.CommandText = string.Format(text, this.Name);
 					sqlCommand3.Parameters.AddWithValue("@BillID", array[num4] ?? "");
 					sqlConnection.Open();
