@@ -134,7 +134,7 @@ namespace Ekonomi
 				cmdText3 = "SELECT FeePost.Price,FeePost.VatPercent";
 				if (creditBillID != "")
 				{
-					cmdText3 = cmdText3 + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+					cmdText3 = cmdText3 + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
 					sqlCommand3.Parameters.AddWithValue("@CreditBillID", creditBillID);
 				}
 				else

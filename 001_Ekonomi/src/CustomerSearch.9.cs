@@ -140,7 +140,7 @@ namespace Ekonomi
                     commandText = commandText + "SELECT FeePost.Price,FeePost.VatPercent";
                     if (creditBillID != "")
                     {
-                        commandText = commandText + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @creditBillID";
+                        commandText = commandText + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @creditBillID";
                         sqlCommand3.Parameters.AddWithValue("@creditBillID", creditBillID);
                     }
                     else

@@ -126,7 +126,7 @@ namespace Ekonomi
                 string feeQuery = "SELECT FeePost.Price,FeePost.VatPercent";
                 if (creditBillID != "")
                 {
-                    feeQuery = feeQuery + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+                    feeQuery = feeQuery + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
                     feeCommand.Parameters.AddWithValue("@CreditBillID", creditBillID);
                 }
                 else

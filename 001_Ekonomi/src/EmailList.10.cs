@@ -131,7 +131,7 @@ namespace Ekonomi
                 str = "SELECT FeePost.Price,FeePost.VatPercent";
                 if (creditBillID != "")
                 {
-                    str = str + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+                    str = str + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
                 }
                 else
                 {

@@ -157,7 +157,7 @@ namespace Ekonomi
                 strSQLCommandFee = "SELECT FeePost.Price,FeePost.VatPercent";
                 if (creditBillID != "")
                 {
-                    strSQLCommandFee += " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+                    strSQLCommandFee += " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
                 }
                 else
                 {

@@ -128,7 +128,7 @@ namespace Ekonomi
             const string feeSelect = "SELECT FeePost.Price,FeePost.VatPercent";
             if (creditBillID != "")
             {
-                cmdText2 = " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+                cmdText2 = " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
             }
             else
             {

@@ -123,7 +123,7 @@ namespace Ekonomi
 				strSearch = "";
 				strSearch = "SELECT FeePost.Price,FeePost.VatPercent";
 				if (creditBillID != ""){
-					strSearch = strSearch + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+					strSearch = strSearch + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
 					sqlCommand.Parameters.AddWithValue("@CreditBillID", creditBillID);
 				}else{
 					strSearch = strSearch + " FROM FeePost, CreditFeePost, CreditBill WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.BillNumber = @BillNumber AND CreditBill.Active = 'True'" + currencyCondition;

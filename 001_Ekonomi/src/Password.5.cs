@@ -182,7 +182,7 @@ namespace Ekonomi
 
                 if (creditBillID != "")
                 {
-                    mySQLCommandFeePost = mySQLCommandFeePost + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+                    mySQLCommandFeePost = mySQLCommandFeePost + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
                 }
                 else
                 {

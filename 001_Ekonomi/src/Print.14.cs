@@ -259,7 +259,7 @@ namespace Ekonomi
                 feePostMySqlCommandString = feePostMySqlCommandString + "WHERE ";
                 feePostMySqlCommandString = feePostMySqlCommandString + "FeePost.Active = 'True' AND ";
                 feePostMySqlCommandString = feePostMySqlCommandString + "CreditFeePost.Active = 'True' AND ";
-                feePostMySqlCommandString = feePostMySqlCommandString + "CreditFeePost.ServicePostID = FeePost.FeePostID AND ";
+                feePostMySqlCommandString = feePostMySqlCommandString + "CreditFeePost.FeePostID = FeePost.FeePostID AND ";
                 feePostMySqlCommandString = feePostMySqlCommandString + "CreditFeePost.CreditBillID = @CreditBillID";
                 feePostMySqlCommand.Parameters.AddWithValue("@CreditBillID", creditBillID);
             }

@@ -131,7 +131,7 @@ namespace Ekonomi
 				mySql2 = "SELECT FeePost.Price,FeePost.VatPercent";
 				if (creditBillID != "")
 				{
-					mySql2 = mySql2 + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @creditBillID";
+					mySql2 = mySql2 + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @creditBillID";
 				}
 				else
 				{

@@ -136,7 +136,7 @@ namespace Ekonomi
                 sqlQuery3 = @"SELECT FeePost.Price,FeePost.VatPercent";
                 if (creditBillID != "")
                 {
-                    sqlQuery3 = sqlQuery3 + @" FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @creditBillID";
+                    sqlQuery3 = sqlQuery3 + @" FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @creditBillID";
                 }
                 else
                 {

@@ -166,7 +166,7 @@ namespace Ekonomi
 				sqlExpressionFeePost = "SELECT FeePost.Price,FeePost.VatPercent";
 
 				if(creditBillID != "")
-					sqlExpressionFeePost += " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @creditBillID";
+					sqlExpressionFeePost += " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @creditBillID";
 				else
 					// Underkännande sätts i CreditBillNumber_ när faktura hämtas
 					// Alla "utkastfakturor" ska INTE räknas med i statistiken och öppen fakturajournal!!

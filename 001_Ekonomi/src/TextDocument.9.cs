@@ -158,7 +158,7 @@ namespace Ekonomi
                 strSql = @"SELECT FeePost.Price,FeePost.VatPercent";
                 if (creditBillID != "")
                 {
-                    strSql = strSql + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+                    strSql = strSql + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
                     myCommand.Parameters.AddWithValue("@CreditBillID", creditBillID);
                 }
                 else

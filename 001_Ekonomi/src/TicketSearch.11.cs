@@ -124,7 +124,7 @@ namespace Ekonomi {
 				strSQL = "SELECT FeePost.Price,FeePost.VatPercent";
 				if ((creditBillID != ""))
 				{
-					strSQL = strSQL + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+					strSQL = strSQL + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
 				}
 				else
 				{

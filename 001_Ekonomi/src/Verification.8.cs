@@ -170,7 +170,7 @@ namespace Ekonomi
 
                     if (creditBillID != string.Empty)
                     {
-                        myQuery += " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+                        myQuery += " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
                         myCommand.Parameters.AddWithValue("@CreditBillID", creditBillID);
                     }
                     else

@@ -137,7 +137,7 @@ namespace Ekonomi
                 string sqlCommandText = "";
                 sqlCommandText = "SELECT FeePost.Price,FeePost.VatPercent";
                 if (creditBillID != "")
-                    sqlCommandText = sqlCommandText + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.ServicePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
+                    sqlCommandText = sqlCommandText + " FROM FeePost,CreditFeePost WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = @CreditBillID";
                 else
                     sqlCommandText = sqlCommandText + " FROM FeePost, CreditFeePost, CreditBill WHERE FeePost.Active = 'True' AND CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.BillNumber = @Number" +
                     " AND CreditBill.Active = 'True'" + currencyCondition;
