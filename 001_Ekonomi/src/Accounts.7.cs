@@ -633,7 +633,7 @@ namespace Ekonomi
 				myCommand.Connection = myConnection;
 				myCommand.CommandType = CommandType.Text;
 				sqlSelect = "";
-				sqlSelect = "SELECT CompanyID FROM Company " +
+				sqlSelect = "SELECT CustomerGroupID FROM CustomerGroup " +
 							"WHERE Name = @Name";
             	myCommand.CommandText = string.Format(sqlSelect, this.Name);
 				myCommand.Parameters.AddWithValue("@Name", name ?? "");
@@ -643,7 +643,7 @@ namespace Ekonomi
 				if(myReader.HasRows)
 				{
 					myReader.Read();
-					customerGroupID = myReader["CompanyID"].ToString();
+					customerGroupID = myReader["CustomerGroupID"].ToString();
 				}
 				else
 				{

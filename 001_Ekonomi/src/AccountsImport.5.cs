@@ -524,7 +524,7 @@ namespace Ekonomi
 
                 string insertCmd = "";
 
-                insertCmd = "SELECT CompanyID FROM Company WHERE Name = @name";
+                insertCmd = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
 
                 cmd.CommandText = string.Format(insertCmd, this.Name);
                 cmd.Parameters.AddWithValue("@name", name ?? "");
@@ -535,7 +535,7 @@ namespace Ekonomi
                 {
                     dtr.Read();
 
-                    value = dtr["CompanyID"].ToString();
+                    value = dtr["CustomerGroupID"].ToString();
                 }
                 else
                 {

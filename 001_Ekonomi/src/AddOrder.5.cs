@@ -586,7 +586,7 @@ namespace Ekonomi
 				connection.Close();
 			}
 		}
-		//	Here we are retrieving the id of a company from its name
+		//	Here we are retrieving the id of a customer group from its name
 		private string GetCustomerGroupID(string name)
 		{
 			System.Data.SqlClient.SqlConnection connection = ConnectToDatabase(databaseConnection2);
@@ -598,7 +598,7 @@ namespace Ekonomi
 				sqlCommand.Connection = connection;
 				sqlCommand.CommandType = CommandType.Text;
 				string query = "";
-				query = "SELECT CompanyID FROM Company WHERE Name = @Name";
+				query = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 				sqlCommand.CommandText = String.Format(query, Name);
 				sqlCommand.Parameters.AddWithValue("@Name", name);
 
@@ -607,7 +607,7 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
-						text = sqlDataReader["CompanyID"].ToString();
+						text = sqlDataReader["CustomerGroupID"].ToString();
 				}
                 else
 				{

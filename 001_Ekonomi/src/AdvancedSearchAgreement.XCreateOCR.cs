@@ -797,7 +797,7 @@ namespace Ekonomi
             #endregion GetCustomerGroup
         }
         /// <summary>
-        /// Returns the CompanyID of the first Company row whose Name matches. Returns "-1" when
+        /// Returns the CustomerGroupID of the first CustomerGroup row whose Name matches. Returns "-1" when
         /// none matches, and "" on a SqlException, so callers must tell these two cases apart.
         /// </summary>
         private string GetCustomerGroupID(string name)
@@ -814,7 +814,7 @@ namespace Ekonomi
             sqlConnectionSqlCE = ConnectToDatabase(databaseConnection2);
             reValue = "";
 
-            #region CompanyID
+            #region CustomerGroupID
 
             try
             {
@@ -823,7 +823,7 @@ namespace Ekonomi
                 sqlCommandToSqlServerApplication3.CommandType = CommandType.Text;
 
                 sqlSearchString = "";
-                sqlSearchString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sqlSearchString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 
                 sqlCommandToSqlServerApplication3.CommandText = string.Format(sqlSearchString, this.Name);
                 sqlCommandToSqlServerApplication3.Parameters.AddWithValue("@Name", name ?? "");
@@ -834,7 +834,7 @@ namespace Ekonomi
                 if (sqlDataReader.HasRows)
                 {
                     sqlDataReader.Read();
-                    reValue = sqlDataReader["CompanyID"].ToString();
+                    reValue = sqlDataReader["CustomerGroupID"].ToString();
                 }
                 else
                 {
@@ -854,7 +854,7 @@ namespace Ekonomi
             }
             return reValue;
 
-            #endregion CompanyID
+            #endregion CustomerGroupID
 
             #endregion GetCustomerGroupID
         }

@@ -628,7 +628,7 @@ namespace Ekonomi
 
                 string sqlString = "";
 
-                sqlString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sqlString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 sqlCommand.CommandText = String.Format(sqlString, this.Name);
                 sqlCommand.Parameters.AddWithValue("@Name", name ?? "");
                 sqlConnection1.Open();
@@ -638,7 +638,7 @@ namespace Ekonomi
                 {
                     sqlReader.Read();
 
-                    strCompanyID = sqlReader["CompanyID"].ToString();
+                    strCompanyID = sqlReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -491,7 +491,7 @@ namespace Ekonomi
 					cmdGroup.Connection = myConnection;
 					cmdGroup.CommandType = CommandType.Text;
 					string sqlGroup = "";
-					sqlGroup = "SELECT CompanyID FROM Company WHERE Name = @Name";
+					sqlGroup = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 					cmdGroup.CommandText = string.Format(sqlGroup, this.Name);
 					cmdGroup.Parameters.AddWithValue("@Name", name ?? "");
 					myConnection.Open();
@@ -499,7 +499,7 @@ namespace Ekonomi
 					if ((drGroup.HasRows))
 					{
 						drGroup.Read();
-						ID = drGroup["CompanyID"].ToString();
+						ID = drGroup["CustomerGroupID"].ToString();
 					}
 					else
 					{

@@ -593,7 +593,7 @@ namespace Ekonomi
 				command.Connection = connection;
 				command.CommandType = System.Data.CommandType.Text;
 				sqlString = "";
-				sqlString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+				sqlString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 				command.CommandText = string.Format(sqlString, Name);
 				command.Parameters.AddWithValue("@Name", name ?? "");
 				connection.Open();
@@ -601,7 +601,7 @@ namespace Ekonomi
 				if (reader.HasRows)
 				{
 					reader.Read();
-					companyID = reader["CompanyID"].ToString();
+					companyID = reader["CustomerGroupID"].ToString();
 				}
 				else
 				{

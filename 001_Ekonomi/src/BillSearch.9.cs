@@ -505,7 +505,7 @@ namespace Ekonomi
                 command.Connection = sqlConnection;
                 command.CommandType = CommandType.Text;
                 string text1 = "";
-                text1 = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                text1 = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 command.CommandText = string.Format(text1, this.Name);
                 command.Parameters.AddWithValue("@Name", name ?? "");
                 sqlConnection.Open();
@@ -513,7 +513,7 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
-                    companyID = reader["CompanyID"].ToString();
+                    companyID = reader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -451,7 +451,7 @@ namespace Ekonomi
             return returnValue;
         }
         /// <summary>
-        /// ואחזר מחרוזת CompanyID
+        /// ואחזר מחרוזת CustomerGroupID
         /// </summary>
         private string GetCustomerGroupID(String name)
         {
@@ -468,7 +468,7 @@ namespace Ekonomi
                 cmd.Connection = connection;
                 cmd.CommandType = CommandType.Text;
                 strQuery = "";
-                strQuery = "SELECT CompanyID FROM Company WHERE Name = @name";
+                strQuery = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
                 cmd.CommandText = String.Format(strQuery, Name);
                 cmd.Parameters.AddWithValue("@name", name);
                 connection.Open();
@@ -476,7 +476,7 @@ namespace Ekonomi
                 if (SqlReader.HasRows)
                 {
                     SqlReader.Read();
-                    companyID = SqlReader["CompanyID"].ToString();
+                    companyID = SqlReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

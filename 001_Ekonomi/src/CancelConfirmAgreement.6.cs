@@ -559,7 +559,7 @@ namespace Ekonomi
 
                 string query = "";
 
-                query = "SELECT CompanyID FROM Company WHERE Name = @name";
+                query = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
                 tempSqlCommand.Parameters.AddWithValue("@name", name ?? "");
 
                 tempSqlCommand.CommandText = String.Format(query, this.Name);
@@ -571,7 +571,7 @@ namespace Ekonomi
                 {
                     sqlDataReader.Read();
 
-                    returnValue = sqlDataReader["CompanyID"].ToString();
+                    returnValue = sqlDataReader["CustomerGroupID"].ToString();
                 }
                 else { returnValue = "-1"; }
             }

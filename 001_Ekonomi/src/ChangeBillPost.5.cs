@@ -522,7 +522,7 @@ namespace Ekonomi {
 
                 string strSql = "";
 
-                strSql = @"SELECT CompanyID FROM Company WHERE Name = @Name";
+                strSql = @"SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 
                 cmd.CommandText = string.Format(strSql, Name);
                 cmd.Parameters.AddWithValue("@Name", name ?? "");
@@ -534,7 +534,7 @@ namespace Ekonomi {
 
                 if (myReader.HasRows) {
                     myReader.Read();
-                    strCompanyID = myReader["CompanyID"].ToString();
+                    strCompanyID = myReader["CustomerGroupID"].ToString();
                 } else {
                     strCompanyID = "-1";
                 }

@@ -610,7 +610,7 @@ namespace Ekonomi
                 sqlCommandCustomerGroupId.Connection = connectionCustomerGroupId1;
                 sqlCommandCustomerGroupId.CommandType = CommandType.Text;
                 helpStringCustomerGroup = "";
-                helpStringCustomerGroup = "SELECT CompanyID FROM Company WHERE Name = @name";
+                helpStringCustomerGroup = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
                 sqlCommandCustomerGroupId.CommandText = String.Format(helpStringCustomerGroup, Name);
                 sqlCommandCustomerGroupId.Parameters.AddWithValue("@name", name ?? "");
                 connectionCustomerGroupId1.Open();
@@ -618,7 +618,7 @@ namespace Ekonomi
                 if (sqlDataReaderGroupId.HasRows)
                 {
                     sqlDataReaderGroupId.Read();
-                    returnStringGroupId = sqlDataReaderGroupId["CompanyID"].ToString();
+                    returnStringGroupId = sqlDataReaderGroupId["CustomerGroupID"].ToString();
                 }
                 else
                 {

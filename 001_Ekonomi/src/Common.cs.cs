@@ -595,7 +595,7 @@ namespace Ekonomi
                 sqlCommand1.Connection = sqlConnection2;
                 sqlCommand1.CommandType = CommandType.Text;
                 str = "";
-                str = "SELECT CompanyID FROM Company WHERE Name = @name";
+                str = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
                 sqlCommand1.CommandText = string.Format(str, this.Name);
                 sqlCommand1.Parameters.AddWithValue("@name", name ?? "");
                 sqlConnection2.Open();
@@ -603,7 +603,7 @@ namespace Ekonomi
                 if (sqlDataReader1.HasRows)
                 {
                     sqlDataReader1.Read();
-                    id = sqlDataReader1["CompanyID"].ToString();
+                    id = sqlDataReader1["CustomerGroupID"].ToString();
                 }
                 else
                 {

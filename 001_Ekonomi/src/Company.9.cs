@@ -552,7 +552,7 @@ namespace Ekonomi
                 dbcmd.CommandType = System.Data.CommandType.Text;
 
                 string SqlString = "";
-                SqlString = "SELECT CompanyID FROM Company" +
+                SqlString = "SELECT CustomerGroupID FROM CustomerGroup" +
                             " WHERE Name = @Name";
 
                 dbcmd.CommandText = string.Format(SqlString, this.Name);
@@ -565,7 +565,7 @@ namespace Ekonomi
                 if (dr.HasRows)
                 {
                     dr.Read();
-                    tmp = dr["CompanyID"].ToString();
+                    tmp = dr["CustomerGroupID"].ToString();
                 }
                 else
                 {

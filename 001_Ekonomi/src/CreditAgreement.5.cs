@@ -515,7 +515,7 @@ namespace Ekonomi
                     CommandType = CommandType.Text
                 };
                 string sqlSelect = "";
-                sqlSelect = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sqlSelect = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 command.CommandText = string.Format(sqlSelect, this.Name);
                 command.Parameters.AddWithValue("@Name", name ?? "");
                 sqlConn.Open();
@@ -523,7 +523,7 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
-                    customerGroupID = reader["CompanyID"].ToString();
+                    customerGroupID = reader["CustomerGroupID"].ToString();
                 }
                 else
                 {

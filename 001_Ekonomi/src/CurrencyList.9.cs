@@ -546,7 +546,7 @@ namespace Ekonomi
 
                 command.CommandType = CommandType.Text;
                 string sqlString = "";
-                sqlString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sqlString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 
                 command.CommandText = string.Format(sqlString, this.Name);
                 command.Parameters.AddWithValue("@Name", name ?? "");
@@ -555,7 +555,7 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
-                    tempName = reader["CompanyID"].ToString();
+                    tempName = reader["CustomerGroupID"].ToString();
                 }
                 else
                 {

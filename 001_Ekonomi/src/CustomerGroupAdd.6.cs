@@ -547,7 +547,7 @@ namespace Ekonomi
                 sqlCom1.Connection = sqlCon;
                 sqlCom1.CommandType = System.Data.CommandType.Text;
                 string strSQL = "";
-                strSQL = "SELECT CompanyID FROM Company WHERE Name = @name";
+                strSQL = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
                 sqlCom1.CommandText = string.Format(strSQL, Name);
                 sqlCom1.Parameters.AddWithValue("@name", name ?? "");
                 sqlCon.Open();
@@ -555,7 +555,7 @@ namespace Ekonomi
                 if (sqlDataR.HasRows)
                 {
                     sqlDataR.Read();
-                    strReturn = sqlDataR["CompanyID"].ToString();
+                    strReturn = sqlDataR["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -577,7 +577,7 @@ namespace Ekonomi
                 cmd.CommandType = CommandType.Text;
                 string sql;
                 sql = "";
-                sql = "SELECT CompanyID FROM Company WHERE Name = @name";
+                sql = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
                 cmd.Parameters.AddWithValue("@name", name);
                 cmd.CommandText = string.Format(sql, Name);
                 cnn2.Open();
@@ -585,7 +585,7 @@ namespace Ekonomi
                 if (dr.HasRows)
                 {
                     dr.Read();
-                    companyID = dr["CompanyID"].ToString();
+                    companyID = dr["CustomerGroupID"].ToString();
                 }
                 else
                 {

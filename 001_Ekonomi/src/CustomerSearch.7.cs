@@ -654,8 +654,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Looks up a company by name and returns its CompanyID, not a customer group. Returns "-1"
-        /// when no company matches and "" on a SqlException, so callers can tell the two apart.
+        /// Looks up a customer group by name and returns its CustomerGroupID. Returns "-1"
+        /// when no customer group matches and "" on a SqlException, so callers can tell the two apart.
         /// </summary>
         private string GetCustomerGroupID(string name)
         {
@@ -670,7 +670,7 @@ namespace Ekonomi
                 command4.CommandType = System.Data.CommandType.Text;
 
                 string sqlString2 = "";
-                sqlString2 = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sqlString2 = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 
                 command4.CommandText = string.Format(sqlString2, this.Name);
                 command4.Parameters.AddWithValue("@Name", name ?? "");
@@ -680,7 +680,7 @@ namespace Ekonomi
                 if (readerp.HasRows)
                 {
                     readerp.Read();
-                    resultsString = readerp["CompanyID"].ToString();
+                    resultsString = readerp["CustomerGroupID"].ToString();
                 }
                 else
                 {

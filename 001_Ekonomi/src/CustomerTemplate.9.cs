@@ -464,14 +464,14 @@ namespace Ekonomi {
                 sqlCommand.Connection = sqlConnection2;
                 sqlCommand.CommandType = CommandType.Text;
                 query = "";
-                query = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                query = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 sqlCommand.CommandText = string.Format(query, Name);
                 sqlCommand.Parameters.AddWithValue("@Name", name ?? "");
                 sqlConnection2.Open();
                 sqlReader = sqlCommand.ExecuteReader();
                 if (sqlReader.HasRows) {
                     sqlReader.Read();
-                    value = sqlReader["CompanyID"].ToString();
+                    value = sqlReader["CustomerGroupID"].ToString();
                     return value;
                 }
                 return "-1";

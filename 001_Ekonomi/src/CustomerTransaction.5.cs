@@ -581,7 +581,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				string commandText = "";
-				commandText = "SELECT CompanyID FROM Company WHERE Name = @name";
+				commandText = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
 				sqlCommand.CommandText = string.Format(commandText, this.Name);
 				sqlCommand.Parameters.AddWithValue("@name", name ?? "");
 				sqlConnection.Open();
@@ -589,7 +589,7 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
-					result = sqlDataReader["CompanyID"].ToString();
+					result = sqlDataReader["CustomerGroupID"].ToString();
 				}
 				else
 				{

@@ -674,8 +674,8 @@ namespace Ekonomi
 
 				strSQL4 = "";
 				strSQL4 =
-					"SELECT CompanyID" +
-					" FROM Company" +
+					"SELECT CustomerGroupID" +
+					" FROM CustomerGroup" +
 					" WHERE Name = @Name";
 				cmdDatabaseCommand4.CommandText = string.Format(strSQL4, Name);
 				cmdDatabaseCommand4.Parameters.AddWithValue("@Name", name ?? "");
@@ -686,7 +686,7 @@ namespace Ekonomi
 				if (dbdrDatabaseReader4.HasRows)
 				{
 					dbdrDatabaseReader4.Read();
-					strReturnValue = dbdrDatabaseReader4["CompanyID"].ToString();
+					strReturnValue = dbdrDatabaseReader4["CustomerGroupID"].ToString();
 				}
 				else
 				{

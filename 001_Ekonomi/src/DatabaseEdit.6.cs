@@ -578,7 +578,7 @@ namespace Ekonomi
 				command1.Connection = connection;
 				command1.CommandType = CommandType.Text;
 				string tempSql = "";
-				tempSql = "SELECT CompanyID FROM Company WHERE Name = @Name";
+				tempSql = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 				command1.CommandText = String.Format(tempSql, this.Name);
 				command1.Parameters.AddWithValue("@Name", name ?? "");
 				
@@ -587,7 +587,7 @@ namespace Ekonomi
 				if (reader.HasRows == true)
 				{
 					reader.Read();
-					ID = reader["CompanyID"].ToString();
+					ID = reader["CustomerGroupID"].ToString();
 				}
 				else
 				{

@@ -611,7 +611,7 @@ namespace Ekonomi
                 sqlCommand1.Connection = sqlCon;
                 sqlCommand1.CommandType = CommandType.Text;
                 string sqlString1 = "";
-                sqlString1 = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sqlString1 = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 sqlCommand1.CommandText = String.Format(sqlString1, Name);
                 sqlCommand1.Parameters.AddWithValue("@Name", name ?? "");
                 sqlCon.Open();
@@ -620,7 +620,7 @@ namespace Ekonomi
                 if (sqlReader.HasRows == true)
                 {
                     sqlReader.Read();
-                    id = sqlReader["CompanyID"].ToString();
+                    id = sqlReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -497,7 +497,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				string sql = "";
-				sql = "SELECT CompanyID FROM Company WHERE Name = @Name";
+				sql = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 				sqlCommand.CommandText = string.Format(sql, base.Name);
 				sqlCommand.Parameters.AddWithValue("@Name", name ?? "");
 				sqlConnection.Open();
@@ -505,7 +505,7 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
-					companyID = sqlDataReader["CompanyID"].ToString();
+					companyID = sqlDataReader["CustomerGroupID"].ToString();
 				}
 				else
 				{

@@ -514,7 +514,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection2;
 				sqlCommand.CommandType = CommandType.Text;
 				string sql = "";
-				sql = "SELECT CompanyID FROM Company WHERE Name = @name";
+				sql = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
 				sqlCommand.CommandText = string.Format(sql, this.Name);
 				sqlCommand.Parameters.AddWithValue("@name", name ?? "");
 				sqlConnection2.Open();
@@ -522,7 +522,7 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
-					result = sqlDataReader["CompanyID"].ToString();
+					result = sqlDataReader["CustomerGroupID"].ToString();
 				}
 				else
 				{

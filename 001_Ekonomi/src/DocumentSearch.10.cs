@@ -697,8 +697,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Despite the name, this returns the CompanyID of the company with this name. It returns
-        /// "-1" when no company matches and "" on a database error.
+        /// Returns the CustomerGroupID of the customer group with this name. It returns
+        /// "-1" when no customer group matches and "" on a database error.
         /// </summary>
         private string GetCustomerGroupID(string name)
         {
@@ -714,7 +714,7 @@ namespace Ekonomi
                 sqlCommand.Connection = sqlConnection1;
                 sqlCommand.CommandType = System.Data.CommandType.Text;
 
-                string stringTemp = "SELECT CompanyID FROM Company WHERE Name = @name";
+                string stringTemp = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
 
                 sqlCommand.CommandText = string.Format(stringTemp, this.Name);
                 sqlCommand.Parameters.AddWithValue("@name", name ?? "");
@@ -726,7 +726,7 @@ namespace Ekonomi
                 {
                     sqlDataReader.Read();
 
-                    stringCustomerID = sqlDataReader["CompanyID"].ToString();
+                    stringCustomerID = sqlDataReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -576,7 +576,7 @@ namespace Ekonomi
                 command.CommandType = System.Data.CommandType.Text;
 
                 string strSql = "";
-                strSql = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                strSql = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 command.Parameters.AddWithValue("@Name", name ?? "");
                 command.CommandText = string.Format(strSql, this.Name);
 
@@ -585,7 +585,7 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
-                    strCompanyID = reader["CompanyID"].ToString();
+                    strCompanyID = reader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -537,7 +537,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Looks up a CompanyID by company name. Returns "-1" when no company matches and "" on a
+        /// Looks up a CustomerGroupID by customer group name. Returns "-1" when no customer group matches and "" on a
         /// SQL error, so callers can tell the two cases apart.
         /// </summary>
         private string GetCustomerGroupID(string name)
@@ -552,7 +552,7 @@ namespace Ekonomi
                     CommandType = CommandType.Text
                 };
                 string commandText = "";
-                commandText = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                commandText = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 command3.CommandText = string.Format(commandText, this.Name);
                 command3.Parameters.AddWithValue("@Name", name ?? "");
                 connection.Open();
@@ -560,7 +560,7 @@ namespace Ekonomi
                 if (reader2.HasRows)
                 {
                     reader2.Read();
-                    str = reader2["CompanyID"].ToString();
+                    str = reader2["CustomerGroupID"].ToString();
                 }
                 else
                 {

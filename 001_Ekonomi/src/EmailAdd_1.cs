@@ -430,14 +430,14 @@ namespace Ekonomi {
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				string strSQL = "";
-				strSQL = "SELECT CompanyID FROM Company WHERE Name = @Name";
+				strSQL = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 				sqlCommand.Parameters.AddWithValue("@Name", name ?? "");
 				sqlCommand.CommandText = String.Format(strSQL, this.Name);
 				sqlConnection.Open();
 				sqlDataReader = sqlCommand.ExecuteReader();
 				if(sqlDataReader.HasRows == true) {
 					sqlDataReader.Read();
-					returnString = sqlDataReader["CompanyID"].ToString();
+					returnString = sqlDataReader["CustomerGroupID"].ToString();
 				} else {
 					returnString = "-1";
 				}

@@ -498,7 +498,7 @@ namespace Ekonomi
                 command.Connection = connection2;
                 command.CommandType = System.Data.CommandType.Text;
                 string sqlSelect = "";
-                sqlSelect = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sqlSelect = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 command.Parameters.AddWithValue("@Name", name ?? "");
                 command.CommandText = string.Format(sqlSelect, this.Name);
                 connection2.Open();
@@ -506,7 +506,7 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
-                    companyID = reader["CompanyID"].ToString();
+                    companyID = reader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -641,7 +641,7 @@ namespace Ekonomi
                 foereCmd22.CommandType = CommandType.Text;
                 string strSelect;
                 strSelect = "";
-                strSelect = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                strSelect = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 foereCmd22.CommandText = string.Format(strSelect, this.Name);
                 foereCmd22.Parameters.AddWithValue("@Name", name ?? "");
                 thisConnection.Open();
@@ -649,7 +649,7 @@ namespace Ekonomi
                 if (rdr22.HasRows)
                 {
                     rdr22.Read();
-                    strCompanyID = (rdr22["CompanyID"].ToString());
+                    strCompanyID = (rdr22["CustomerGroupID"].ToString());
                 }
                 else
                 {

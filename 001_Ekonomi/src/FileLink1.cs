@@ -442,7 +442,7 @@ namespace Ekonomi
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
-                string cmdText = "SELECT CompanyID FROM Company WHERE Name = @name";
+                string cmdText = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
                 sqlCommand.CommandText = string.Format(cmdText, Name);
                 sqlCommand.Parameters.AddWithValue("@name", name ?? "");
                 sqlConnection.Open();
@@ -450,7 +450,7 @@ namespace Ekonomi
                 if (sqlDataReader.HasRows)
                 {
                     sqlDataReader.Read();
-                    companyID = sqlDataReader["CompanyID"].ToString();
+                    companyID = sqlDataReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

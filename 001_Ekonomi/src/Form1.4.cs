@@ -579,7 +579,7 @@ namespace Ekonomi
                     cmd.CommandType = CommandType.Text;
                     string tempString;
                     tempString = "";
-                    tempString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                    tempString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                     cmd.CommandText = string.Format(tempString, this.Name);
                     cmd.Parameters.AddWithValue("@Name", name ?? "");
                     cnn.Open();
@@ -587,7 +587,7 @@ namespace Ekonomi
                     if (dtrReader.HasRows)
                     {
                         dtrReader.Read();
-                        retVal = dtrReader["CompanyID"].ToString();
+                        retVal = dtrReader["CustomerGroupID"].ToString();
                     }
                     else
                     {

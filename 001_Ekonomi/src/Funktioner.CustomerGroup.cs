@@ -59,7 +59,7 @@ namespace Ekonomi
                 command.Connection = connection;
                 command.CommandType = System.Data.CommandType.Text;
                 string sql = "";
-                sql = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sql = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 command.CommandText = string.Format(sql, Name);
                 command.Parameters.AddWithValue("@Name", name ?? "");
                 connection.Open();
@@ -67,7 +67,7 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
-                    companyID = reader["CompanyID"].ToString();
+                    companyID = reader["CustomerGroupID"].ToString();
                 }
                 else
                 {

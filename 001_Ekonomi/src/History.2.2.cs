@@ -152,8 +152,8 @@ namespace Ekonomi
         /// <summary>
         /// Bring over the customer group ID values.
         /// </summary>
-        /// <param name="name">Company name.</param>
-        /// <returns>Company ID, "-1" if not found.</returns>
+        /// <param name="name">Customer group name.</param>
+        /// <returns>Customer group ID, "-1" if not found.</returns>
         private string GetCustomerGroupID(string name)
         {
             SqlConnection sqlConnection = new SqlConnection();
@@ -169,7 +169,7 @@ namespace Ekonomi
                 sqlCommand.CommandType = CommandType.Text;
 
                 string str = "";
-                str = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                str = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 sqlCommand.CommandText = String.Format(str, this.Name);
                 sqlCommand.Parameters.AddWithValue("@Name", (object)name ?? "");
                 sqlConnection.Open();
@@ -179,7 +179,7 @@ namespace Ekonomi
                 {
                     sqlDataReader.Read();
 
-                    customerGroupID = sqlDataReader["CompanyID"].ToString();
+                    customerGroupID = sqlDataReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -405,14 +405,14 @@ namespace Ekonomi
         SqlCommand sqlCommand = new SqlCommand();
         sqlCommand.Connection = connection;
         sqlCommand.CommandType = CommandType.Text;
-        sqlCommand.CommandText = string.Format("SELECT CompanyID" + " FROM Company" + " WHERE Name = @Name", (object)this.Name);
+        sqlCommand.CommandText = string.Format("SELECT CustomerGroupID" + " FROM CustomerGroup" + " WHERE Name = @Name", (object)this.Name);
         sqlCommand.Parameters.AddWithValue("@Name", (object)name ?? "");
         connection.Open();
         SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
         if (sqlDataReader.HasRows)
         {
           sqlDataReader.Read();
-          str = sqlDataReader["CompanyID"].ToString();
+          str = sqlDataReader["CustomerGroupID"].ToString();
         }
         else
           str = "-1";

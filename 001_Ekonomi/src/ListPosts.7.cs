@@ -633,7 +633,7 @@ namespace Ekonomi
         }
 
         //***********************************************************************
-        // Gets CompanyID from company name
+        // Gets CustomerGroupID from customer group name
         //***********************************************************************
         private string GetCustomerGroupID(string name)
         {
@@ -647,7 +647,7 @@ namespace Ekonomi
                 cmdSql2.Connection = conn;
                 cmdSql2.CommandType = CommandType.Text;
                 string strSql2 = "";
-                strSql2 = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                strSql2 = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 cmdSql2.CommandText = String.Format(strSql2, Name);
                 cmdSql2.Parameters.AddWithValue("@Name", name ?? "");
                 conn.Open();
@@ -655,7 +655,7 @@ namespace Ekonomi
                 if (reader2.HasRows == true)
                 {
                     reader2.Read();
-                    companyID = reader2["CompanyID"].ToString();
+                    companyID = reader2["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -439,7 +439,7 @@ namespace Ekonomi
 				sqlCom.Connection = sqlCon;
 				sqlCom.CommandType = System.Data.CommandType.Text;
 				string sql = "";
-				sql = "SELECT CompanyID FROM Company WHERE Name = @name";
+				sql = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
 				sqlCom.CommandText = String.Format(sql, this.Name);
 				sqlCom.Parameters.AddWithValue("@name", name ?? "");
 				sqlCon.Open();
@@ -447,7 +447,7 @@ namespace Ekonomi
 				if (sqlRea.HasRows)
 				{
 					sqlRea.Read();
-					returnValue = sqlRea["CompanyID"].ToString();
+					returnValue = sqlRea["CustomerGroupID"].ToString();
 				}
 				else { returnValue = "-1"; }
 				return returnValue;

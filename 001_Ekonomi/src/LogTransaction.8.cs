@@ -572,7 +572,7 @@ namespace Ekonomi
 
         #region GetCustomerGroupID
         /// <summary>
-        /// Get the customerGroupID by entering the companies name.
+        /// Get the customerGroupID by entering the customer group's name.
         /// </summary>
         private string GetCustomerGroupID(string name)
         {
@@ -587,7 +587,7 @@ namespace Ekonomi
                 sqlCommand1.Connection = sqlConnection2;
                 sqlCommand1.CommandType = CommandType.Text;
                 sqlString2 = "";
-                sqlString2 = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sqlString2 = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 sqlCommand1.CommandText = string.Format(sqlString2, this.Name);
                 sqlCommand1.Parameters.AddWithValue("@Name", name ?? "");
                 sqlConnection2.Open();
@@ -595,7 +595,7 @@ namespace Ekonomi
                 if (sqlDataReader1.HasRows == true)
                 {
                     sqlDataReader1.Read();
-                    customerGroupID = sqlDataReader1["CompanyID"].ToString();
+                    customerGroupID = sqlDataReader1["CustomerGroupID"].ToString();
                 }
                 else
                 {

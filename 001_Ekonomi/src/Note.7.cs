@@ -486,7 +486,7 @@ command = new System . Data . SqlClient . SqlCommand ( ) ;
 command . Connection = sqlConnection1 ;
 command . CommandType = System . Data . CommandType . Text ;
 commandString = "" ;
-commandString = String . Concat ( "SELECT CompanyID " , "FROM Company WHERE Name = @name" ) ;
+commandString = String . Concat ( "SELECT CustomerGroupID " , "FROM CustomerGroup WHERE Name = @name" ) ;
 command . Parameters . AddWithValue ( "@name" , name ?? "" ) ;
 command . CommandText = String . Format ( commandString , this . Name ) ;
 sqlConnection1 . Open ( ) ;
@@ -494,7 +494,7 @@ reader = command . ExecuteReader ( ) ;
 if ( reader . HasRows )
 {
 reader . Read ( ) ;
-companyID = reader [ "CompanyID" ] . ToString ( ) ;
+companyID = reader [ "CustomerGroupID" ] . ToString ( ) ;
 }
 else
 {

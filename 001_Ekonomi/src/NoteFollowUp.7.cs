@@ -593,7 +593,7 @@ namespace Ekonomi
 					cmd1.Connection = sqlConnection1;
 					cmd1.CommandType = CommandType.Text;
 					string sqlString2 = "";
-					sqlString2 = "SELECT CompanyID FROM Company WHERE Name = @name";
+					sqlString2 = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
 
 					cmd1.CommandText = string.Format(sqlString2, Name);
 					cmd1.Parameters.AddWithValue("@name", name ?? "");
@@ -603,7 +603,7 @@ namespace Ekonomi
 					if ((reader.HasRows))
 					{
 						reader.Read();
-						tmpCompanyID = reader["CompanyID"].ToString();
+						tmpCompanyID = reader["CustomerGroupID"].ToString();
 					}
 					else
 					{

@@ -661,7 +661,7 @@ namespace Ekonomi
                 objCmd.CommandType = System.Data.CommandType.Text;
                 String strCmdText;
                 strCmdText = "";
-                strCmdText = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                strCmdText = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 objCmd.CommandText = String.Format(strCmdText, this.Name);
                 objCmd.Parameters.AddWithValue("@Name", name ?? "");
                 objCon.Open();
@@ -669,7 +669,7 @@ namespace Ekonomi
                 if (objRed.HasRows == true)
                 {
                     objRed.Read();
-                    Value = objRed["CompanyID"].ToString();
+                    Value = objRed["CustomerGroupID"].ToString();
                 }
                 else
                 {

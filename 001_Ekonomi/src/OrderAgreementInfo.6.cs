@@ -546,7 +546,7 @@ namespace Ekonomi
 			string strReturnValue;
 			
 			strReturnValue = "";
-			strSqlString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+			strSqlString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 
 			try
 			{
@@ -561,7 +561,7 @@ namespace Ekonomi
 				if (sdrReader.HasRows == true)
 				{
 					sdrReader.Read();
-					strReturnValue = (string)sdrReader["CompanyID"].ToString();
+					strReturnValue = (string)sdrReader["CustomerGroupID"].ToString();
 				}
 				else
 				{

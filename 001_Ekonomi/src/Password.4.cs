@@ -509,7 +509,7 @@ namespace Ekonomi
 					Connection = sqlConnection,
 					CommandType = CommandType.Text
 				};
-				string sql = "SELECT CompanyID FROM Company WHERE Name = @Name";
+				string sql = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 				sqlCommand.CommandText = string.Format(sql, this.Name);
 				sqlCommand.Parameters.AddWithValue("@Name", name ?? "");
 				sqlConnection.Open();
@@ -517,7 +517,7 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
-					companyID = sqlDataReader["CompanyID"].ToString();
+					companyID = sqlDataReader["CustomerGroupID"].ToString();
 				}
 				else
 				{

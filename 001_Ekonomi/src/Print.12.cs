@@ -485,7 +485,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Looks up a CompanyID by company name; "-1" means no company matched and "" means a
+		/// Looks up a CustomerGroupID by customer group name; "-1" means no customer group matched and "" means a
 		/// database error.
 		/// </summary>
 		private string GetCustomerGroupID(string name)
@@ -498,7 +498,7 @@ namespace Ekonomi
 				sqlCommand.Connection = connection;
 				sqlCommand.CommandType = CommandType.Text;
 				string sqlText = "";
-				sqlText = "SELECT CompanyID FROM Company WHERE Name = @name";
+				sqlText = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
 				sqlCommand.CommandText = string.Format(sqlText, this.Name);
 				sqlCommand.Parameters.AddWithValue("@name", name ?? "");
 				connection.Open();
@@ -506,7 +506,7 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
-					text = sqlDataReader["CompanyID"].ToString();
+					text = sqlDataReader["CustomerGroupID"].ToString();
 				}
 				else
 				{

@@ -367,7 +367,7 @@ namespace Ekonomi {
                 sqlCommandCustomerGroup.Connection = sqlConnectionCustomerGroup2;
                 sqlCommandCustomerGroup.CommandType = CommandType.Text;
                 string temp = "";
-                temp = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                temp = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 sqlCommandCustomerGroup.CommandText = string.Format(temp, this.Name);
                 sqlCommandCustomerGroup.Parameters.AddWithValue("@Name", name ?? "");
                 sqlConnectionCustomerGroup2.Open();
@@ -375,7 +375,7 @@ namespace Ekonomi {
 
                 if (sqlDataReaderCustomerGroup.HasRows) {
                     sqlDataReaderCustomerGroup.Read();
-                    value = sqlDataReaderCustomerGroup["CompanyID"].ToString();
+                    value = sqlDataReaderCustomerGroup["CustomerGroupID"].ToString();
                 } else {
                     value = "-1";
                 }

@@ -680,8 +680,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Despite the method name, this returns the CompanyID of the company with this exact name.
-        /// Returns "-1" when no company matches and "" on a SqlException. With several matches, the
+        /// Returns the CustomerGroupID of the customer group with this exact name.
+        /// Returns "-1" when no customer group matches and "" on a SqlException. With several matches, the
         /// first row read wins.
         /// </summary>
         private string GetCustomerGroupID(string name)
@@ -707,7 +707,7 @@ namespace Ekonomi
 
 
                 strSqlString = "";
-                strSqlString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                strSqlString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 
                 objSqlCommand.CommandText = string.Format(strSqlString, Name);
                 objSqlCommand.Parameters.AddWithValue("@Name", name ?? "");
@@ -719,7 +719,7 @@ namespace Ekonomi
                 if (objSqlDataReader.HasRows)
                 {
                     objSqlDataReader.Read();
-                    intNewId = objSqlDataReader["CompanyID"].ToString();
+                    intNewId = objSqlDataReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -632,7 +632,7 @@ namespace Ekonomi
       }
 
       /// <summary>
-      /// Despite its name, it looks up a CompanyID by company name. It returns "-1" when no company
+      /// Looks up a CustomerGroupID by customer group name. It returns "-1" when no customer group
       /// matches and "" on a database error, so callers can tell the two apart.
       /// </summary>
       string GetCustomerGroupID(string name)
@@ -648,7 +648,7 @@ namespace Ekonomi
             myCommand.CommandType = CommandType.Text;
 
             string sqlString0 = "";
-            sqlString0 = "SELECT CompanyID FROM Company WHERE Name = @name";
+            sqlString0 = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
             myCommand.CommandText = string.Format(sqlString0, this.Name);
             myCommand.Parameters.AddWithValue("@name", name ?? "");
             sqlControl.Open();
@@ -656,7 +656,7 @@ namespace Ekonomi
             if (myReader.HasRows)
             {
                myReader.Read();
-               strReturn = myReader["CompanyID"].ToString();
+               strReturn = myReader["CustomerGroupID"].ToString();
             }
             else
             {

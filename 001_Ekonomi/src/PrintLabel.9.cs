@@ -693,8 +693,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Looks up the CompanyID for a company name, despite the method and variable names.
-        /// Returns "-1" when no company has that name and "" after a database error. Callers must
+        /// Looks up the CustomerGroupID for a customer group name.
+        /// Returns "-1" when no customer group has that name and "" after a database error. Callers must
         /// tell these two results apart.
         /// </summary>
         private string GetCustomerGroupID(string name)
@@ -711,7 +711,7 @@ namespace Ekonomi
                 sqlCommand1.Connection = connection;
                 sqlCommand1.CommandType = CommandType.Text;
                 sqlString = "";
-                sqlString = "SELECT CompanyID FROM Company WHERE Name = @name";
+                sqlString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
                 sqlCommand1.CommandText = String.Format(sqlString, this.Name);
                 sqlCommand1.Parameters.AddWithValue("@name", name ?? "");
                 connection.Open();
@@ -719,7 +719,7 @@ namespace Ekonomi
                 if (sqldataReader.HasRows == true)
                 {
                     sqldataReader.Read();
-                    CustomerGroupID = sqldataReader["CompanyID"].ToString();
+                    CustomerGroupID = sqldataReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -613,7 +613,7 @@ namespace Ekonomi
                     command.CommandType = CommandType.Text;
                 }
                 string value = "";
-                value = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                value = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 
                 command.CommandText = string.Format(value, this.Name);
                 command.Parameters.AddWithValue("@Name", name ?? "");
@@ -623,7 +623,7 @@ namespace Ekonomi
                 if (dr.HasRows)
                 {
                     dr.Read();
-                    return dr["CompanyID"].ToString();
+                    return dr["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -640,12 +640,12 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Despite its name, this looks up a company id by company name. It returns "-1" when there
+		/// Looks up a customer group id by customer group name. It returns "-1" when there
 		/// is no match and "" on a database error.
 		/// </summary>
 		private string GetCustomerGroupID(string name)
 		{
-			// Get the id of the company with the given name
+			// Get the id of the customer group with the given name
 			SqlConnection sqlConnection = ConnectToDatabase(databaseConnection2);
 			SqlDataReader sqlDataReader;
 			string sqlString = "";
@@ -657,7 +657,7 @@ namespace Ekonomi
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				sqlString = "";
-				sqlString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+				sqlString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 				sqlCommand.CommandText = string.Format(sqlString, this.Name);
 				sqlCommand.Parameters.AddWithValue("@Name", name ?? "");
 				sqlConnection.Open();
@@ -665,7 +665,7 @@ namespace Ekonomi
 				if(sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
-					id = sqlDataReader["CompanyID"].ToString();
+					id = sqlDataReader["CustomerGroupID"].ToString();
 				}
 				else
 				{

@@ -687,7 +687,7 @@ namespace Ekonomi
                 command.Connection = connection1;
                 command.CommandType = CommandType.Text;
                 strCommandText = "";
-                strCommandText = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                strCommandText = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 command.Parameters.AddWithValue("@Name", name);
                 command.CommandText = string.Format(strCommandText, this.Name);
                 connection1.Open();
@@ -695,7 +695,7 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
-                    strReturn = reader["CompanyID"].ToString();
+                    strReturn = reader["CustomerGroupID"].ToString();
                 }
 
                 else

@@ -604,8 +604,8 @@ namespace Ekonomi
             return arrResult;
         }
         /// <summary>
-        /// Looks up a company by name and returns its CompanyID, not a customer group ID. Returns
-        /// "-1" when no company has that name, and "" on a database error, so callers must check
+        /// Looks up a customer group by name and returns its CustomerGroupID. Returns
+        /// "-1" when no customer group has that name, and "" on a database error, so callers must check
         /// for both.
         /// </summary>
         private string GetCustomerGroupID(string name)
@@ -618,7 +618,7 @@ namespace Ekonomi
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
                 string strSQL = "";
-                strSQL = "SELECT CompanyID FROM Company WHERE Name = @name";
+                strSQL = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
                 sqlCommand.CommandText = string.Format(strSQL, new object[]
                 {
                     base.Name
@@ -629,7 +629,7 @@ namespace Ekonomi
                 if (sqlDataReader.HasRows)
                 {
                     sqlDataReader.Read();
-                    result = sqlDataReader["CompanyID"].ToString();
+                    result = sqlDataReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -652,7 +652,7 @@ namespace Ekonomi
         }
         
         /// <summary>
-        /// Despite its name, this returns the CompanyID for a company name: "-1" when no row
+        /// Returns the CustomerGroupID for a customer group name: "-1" when no row
         /// matches and "" on a database error.
         /// </summary>
         private string GetCustomerGroupID(string name)
@@ -664,7 +664,7 @@ namespace Ekonomi
                 command.Connection = sqlConnection;
                 command.CommandType = CommandType.Text;
                 string sqlString = "";
-                sqlString = "SELECT CompanyID FROM Company WHERE Name = @name";
+                sqlString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @name";
                 command.CommandText = String.Format(sqlString, this.Name);
                 command.Parameters.AddWithValue("@name", name ?? "");
 
@@ -674,7 +674,7 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
-                    return reader["CompanyID"].ToString();
+                    return reader["CustomerGroupID"].ToString();
                 }
                 else
                 {

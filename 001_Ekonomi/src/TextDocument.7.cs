@@ -585,7 +585,7 @@ namespace Ekonomi
                 myCommand.Connection = myConnection;
                 myCommand.CommandType = CommandType.Text;
                 strSQL = "";
-                strSQL = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                strSQL = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 myCommand.CommandText = string.Format(strSQL, this.Name);
                 myCommand.Parameters.AddWithValue("@Name", name ?? "");
                 myConnection.Open();
@@ -593,7 +593,7 @@ namespace Ekonomi
                 if (myReader.HasRows)
                 {
                     myReader.Read();
-                    stringResult = myReader["CompanyID"].ToString();
+                    stringResult = myReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

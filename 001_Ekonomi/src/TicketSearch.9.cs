@@ -538,7 +538,7 @@ namespace Ekonomi
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
                 text = "";
-                text = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                text = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 sqlCommand.Parameters.AddWithValue("@Name", name ?? "");
                 sqlCommand.CommandText = string.Format(text, Name);
                 sqlConnection.Open();
@@ -546,7 +546,7 @@ namespace Ekonomi
                 if (sqlDataReader.HasRows)
                 {
                     sqlDataReader.Read();
-                    sqlString = sqlDataReader["CompanyID"].ToString();
+                    sqlString = sqlDataReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -544,7 +544,7 @@ namespace Ekonomi
                     SqlCommand1.Connection = SqlConnection1;
                     SqlCommand1.CommandType = CommandType.Text;
                     sqlString = "";
-                    sqlString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                    sqlString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                     SqlCommand1.CommandText = string.Format(sqlString, this.Name);
                     SqlCommand1.Parameters.AddWithValue("@Name", name ?? "");
 
@@ -553,7 +553,7 @@ namespace Ekonomi
                     if (SqlDataReader1.HasRows)
                     {
                         SqlDataReader1.Read();
-                        result = SqlDataReader1["CompanyID"].ToString();
+                        result = SqlDataReader1["CustomerGroupID"].ToString();
                     }
                     else
                     {

@@ -648,8 +648,8 @@ namespace Ekonomi
 
 
         /// <summary>
-        /// Looks up a CompanyID by company name, not a customer group id. It returns "-1" when no
-        /// company matches and "" when the query raises a SqlException, so callers must tell these
+        /// Looks up a CustomerGroupID by customer group name. It returns "-1" when no
+        /// customer group matches and "" when the query raises a SqlException, so callers must tell these
         /// two apart.
         /// </summary>
         private string GetCustomerGroupID(string name)
@@ -667,7 +667,7 @@ namespace Ekonomi
                 myCommand.CommandType = CommandType.Text;
 
                 sqlString = "";
-                sqlString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sqlString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
 
                 myCommand.CommandText = String.Format(sqlString, this.Name);
                 myCommand.Parameters.AddWithValue("@Name", name ?? "");
@@ -677,7 +677,7 @@ namespace Ekonomi
                 if (myReader.HasRows)
                 {
                     myReader.Read();
-                    result = myReader["CompanyID"].ToString();
+                    result = myReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

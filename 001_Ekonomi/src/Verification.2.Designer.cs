@@ -447,7 +447,7 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Returnerar CompanyID från namnet, returnerar "-1" om namnet inte finns
+        /// Returnerar CustomerGroupID från namnet, returnerar "-1" om namnet inte finns
         /// </summary>
         /// <param name="name"></param>
         /// <returns></returns>
@@ -460,14 +460,14 @@ namespace Ekonomi {
                 SqlCommand1.Connection = SqlConnection1;
                 SqlCommand1.CommandType = CommandType.Text;
                 string strSQLString = "";
-                strSQLString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                strSQLString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 SqlCommand1.CommandText = string.Format(strSQLString, this.Name);
                 SqlCommand1.Parameters.AddWithValue("@Name", name ?? "");
                 SqlConnection1.Open();
                 SqlDataReader reader1 = SqlCommand1.ExecuteReader();
                 if (reader1.HasRows) {
                     reader1.Read();
-                    retval = reader1["CompanyID"].ToString();
+                    retval = reader1["CustomerGroupID"].ToString();
                 } else {
                     retval = "-1";
                 }

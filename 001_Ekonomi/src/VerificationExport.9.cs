@@ -663,8 +663,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Looks up a CompanyID by company name and returns the first match. It returns "-1" when
-        /// no company has that name and "" when a SqlException is thrown.
+        /// Looks up a CustomerGroupID by customer group name and returns the first match. It returns "-1" when
+        /// no customer group has that name and "" when a SqlException is thrown.
         /// </summary>
         private string GetCustomerGroupID(string name)
         {
@@ -677,8 +677,8 @@ namespace Ekonomi
                 var sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection1;
                 sqlCommand.CommandType = CommandType.Text;
-                const string cstrSql2 = "SELECT CompanyID " +
-                                            "FROM Company " +
+                const string cstrSql2 = "SELECT CustomerGroupID " +
+                                            "FROM CustomerGroup " +
                                             "WHERE Name = @Name";
                 var strSql1 = cstrSql2;
 
@@ -689,7 +689,7 @@ namespace Ekonomi
                 if (dataReader.HasRows)
                 {
                     dataReader.Read();
-                    projectID = dataReader["CompanyID"].ToString();
+                    projectID = dataReader["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -666,7 +666,7 @@ namespace Ekonomi
                 cmdTable.Connection = adoConnection;
                 cmdTable.CommandType = CommandType.Text;
                 sqlConString = "";
-                sqlConString = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                sqlConString = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 cmdTable.CommandText = string.Format(sqlConString, Name);
                 cmdTable.Parameters.AddWithValue("@Name", name ?? "");
                 adoConnection.Open();
@@ -674,7 +674,7 @@ namespace Ekonomi
                 if (dtrTable.HasRows)
                 {
                     dtrTable.Read();
-                    strCompanyID = dtrTable["CompanyID"].ToString();
+                    strCompanyID = dtrTable["CustomerGroupID"].ToString();
                 }
                 else
                 {

@@ -503,7 +503,7 @@ namespace Ekonomi
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection2;
                 sqlCommand.CommandType = CommandType.Text;
-                string text = "SELECT CompanyID FROM Company WHERE Name = @Name";
+                string text = "SELECT CustomerGroupID FROM CustomerGroup WHERE Name = @Name";
                 sqlCommand.CommandText = string.Format(text, base.Name);
                 sqlCommand.Parameters.AddWithValue("@Name", name ?? "");
                 sqlConnection2.Open();
@@ -511,7 +511,7 @@ namespace Ekonomi
                 if (sqlDataReader.HasRows)
                 {
                     sqlDataReader.Read();
-                    result = sqlDataReader["CompanyID"].ToString();
+                    result = sqlDataReader["CustomerGroupID"].ToString();
                 }
                 else
                 {
