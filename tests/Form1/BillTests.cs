@@ -137,6 +137,56 @@ namespace Tests.Form1
             Assert.Single(window.Find<ListView>("listViewBillRemind").Items);
         }
 
+        // A reminder's fee carries its fee template's VAT (it was stored without any), and none for a customer without VAT.
+        [Fact]
+        public void ReminderFeeCarriesItsTemplatesVat()
+        {
+            long vat = window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+            long fee = window.Seed("TemplateFee", "Active", true, "Number", 20, "Name", "Påminnelseavgift", "Price", 50.0, "Currency", "SEK", "VatID", vat);
+            long bill = OverdueBill();
+            window.Scalar("UPDATE Customer SET Fee = 1, FeeID = @fee", "@fee", fee);
+            long noVat = window.Seed("Customer", "Active", true, "CustomerNumber", 1003, "Name", "Cesar AB", "Fee", true, "FeeID", fee, "NoVat", true);
+            long other = window.Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", noVat, "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"),
+                "Billed", true, "Currency", "SEK", "BillDate", DateTime.Today.AddDays(-40), "DueDate", DateTime.Today.AddDays(-30));
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBill");
+            var form = window.Find<Ekonomi.Bill>("BillForm");
+            window.Activate(form);
+            Control<ComboBox>(form, "comboBoxRemindDueDays").Text = "5";
+            Control<CheckBox>(form, "checkBoxRemind").Checked = true;
+            Control<CheckBox>(form, "checkBoxRemindFee").Checked = true;
+            Press(form, "buttonCreateBill");
+            object feeOf(long id, string column) => window.Scalar("SELECT FeePost." + column + " FROM FeePost, BillRemind WHERE FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = " + id);
+            Assert.True(25.0 == Convert.ToDouble(feeOf(bill, "VatPercent")), feeOf(bill, "VatPercent") + "; " + string.Join(" | ", MainWindow.Messages));
+            Assert.Equal("Moms 25%", feeOf(bill, "VatText"));
+            Assert.Equal(0.0, Convert.ToDouble(feeOf(other, "VatPercent")));
+            Assert.Equal("", feeOf(other, "VatText"));
+        }
+
+        // Late fees go to a paid bill paid later than its due date and the grace months, not to one paid on time (the
+        // grace was added to the pay date, so every paid bill got one).
+        [Fact]
+        public void LateFeeIsMadeOnlyForBillPaidLate()
+        {
+            long fee = window.Seed("TemplateFee", "Active", true, "Number", 21, "Name", "Förseningsavgift", "Price", 60.0, "Currency", "SEK", "VatID", window.Seed("Vat", "Active", true, "Text", "Momsfri", "Vat", 0.0));
+            long late = OverdueBill();
+            window.Scalar("UPDATE Customer SET LateFee = 1, LateFeeID = @fee", "@fee", fee);
+            window.Scalar("UPDATE Bill SET Paid = 1, DueDate = @due, PayDate = @paid", "@due", DateTime.Today.AddDays(-100), "@paid", DateTime.Today.AddDays(-10));
+            long onTime = window.Seed("Bill", "Active", true, "BillNumber", 1002, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"),
+                "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"), "Billed", true, "Paid", true, "Currency", "SEK",
+                "BillDate", DateTime.Today.AddDays(-40), "DueDate", DateTime.Today.AddDays(-30), "PayDate", DateTime.Today.AddDays(-31));
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBill");
+            var form = window.Find<Ekonomi.Bill>("BillForm");
+            window.Activate(form);
+            Control<ComboBox>(form, "comboBoxFeeDueDays").Text = "1";
+            Control<CheckBox>(form, "checkBoxFee").Checked = true;
+            Press(form, "buttonCreateBill");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM OrderFee"), Count("SELECT COUNT(*) FROM OrderFee") + " fees; " + string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(1, Count("SELECT LateFee FROM Bill WHERE BillID = " + late));
+            Assert.Equal(0, Count("SELECT LateFee FROM Bill WHERE BillID = " + onTime));
+        }
+
         [Fact]
         public void BillIsFoundAndCredited()
         {

@@ -69,6 +69,16 @@ namespace Tests.Part9
             Assert.Equal("Hyra", window.Scalar("SELECT Description FROM AgreementPost WHERE Number = 3 AND BillID = " + bills[1]));
         });
 
+        // A service post copied to the chosen bill keeps its bill date (the copy was dated 1900-01-01).
+        [Fact]
+        public void ServicePostIsCopiedWithItsBillDate() => MainWindow.Run(window =>
+        {
+            long[] bills = TwoBills(window);
+            window.Scalar("UPDATE ServicePost SET BillDate = @date", "@date", new DateTime(2024, 3, 15));
+            ToOtherBill(window, "buttonBillCopyPost", "2");
+            Assert.Equal(new DateTime(2024, 3, 15), Convert.ToDateTime(window.Scalar("SELECT BillDate FROM ServicePost WHERE BillID = " + bills[1])));
+        });
+
         // A billed bill's posts may still be copied but no longer moved.
         [Fact]
         public void BilledBillsPostsAreCopiedNotMoved() => MainWindow.Run(window =>
