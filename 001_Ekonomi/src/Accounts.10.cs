@@ -614,7 +614,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
             //Names
-            DateTimeFormatInfo dtfi = new DateTimeFormatInfo();
+            DateTimeFormatInfo dtfi = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", dtfi.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dtfi.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", dtfi.GetAbbreviatedMonthName(dateTime.Month));

@@ -548,9 +548,8 @@ namespace Ekonomi
             text = text.Replace("%YEAR%", dateTime.Year.ToString());
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-            // A new DateTimeFormatInfo is culture-invariant, so month and day names come out in
-            // English whatever the UI language is.
-            DateTimeFormatInfo dateInfo = new DateTimeFormatInfo();
+            // Month and day names follow the current culture, as the dates above do.
+            DateTimeFormatInfo dateInfo = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", dateInfo.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dateInfo.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", dateInfo.GetAbbreviatedMonthName(dateTime.Month));

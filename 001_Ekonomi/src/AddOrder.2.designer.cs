@@ -397,7 +397,7 @@ namespace Ekonomi
 			text = text.Replace("%MONTH%", month2.ToString());
 			int dayOfYear = dateTime.DayOfYear;
 			text = text.Replace("%DAYOFYEAR%", dayOfYear.ToString());
-			DateTimeFormatInfo dateTimeFormatInfo = new DateTimeFormatInfo();
+			DateTimeFormatInfo dateTimeFormatInfo = DateTimeFormatInfo.CurrentInfo;
 			text = text.Replace("%MONTHNAME%", dateTimeFormatInfo.GetMonthName(dateTime.Month));
 			text = text.Replace("%DAYNAME%", dateTimeFormatInfo.GetDayName(dateTime.DayOfWeek));
 			text = text.Replace("%ABBREVIATEDMONTHNAME%", dateTimeFormatInfo.GetAbbreviatedMonthName(dateTime.Month));

@@ -470,7 +470,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-            System.Globalization.DateTimeFormatInfo formatinfo = new System.Globalization.DateTimeFormatInfo();
+            System.Globalization.DateTimeFormatInfo formatinfo = System.Globalization.DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", formatinfo.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", formatinfo.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", formatinfo.GetAbbreviatedMonthName(dateTime.Month));

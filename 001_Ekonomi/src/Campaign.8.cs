@@ -455,7 +455,7 @@ namespace Ekonomi
             text = text.Replace("%YEAR%", dateTime.Year.ToString());
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-            DateTimeFormatInfo dayMonthInfo = new DateTimeFormatInfo();
+            DateTimeFormatInfo dayMonthInfo = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", dayMonthInfo.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dayMonthInfo.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", dayMonthInfo.GetAbbreviatedMonthName(dateTime.Month));

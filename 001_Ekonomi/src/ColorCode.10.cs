@@ -438,7 +438,7 @@ namespace Ekonomi
 			text = text.Replace("%MONTH%", month2.ToString());
 			int dayOfYear = dateTime.DayOfYear;
 			text = text.Replace("%DAYOFYEAR%", dayOfYear.ToString());
-			DateTimeFormatInfo format = new DateTimeFormatInfo();
+			DateTimeFormatInfo format = DateTimeFormatInfo.CurrentInfo;
 			text = text.Replace("%MONTHNAME%", format.GetMonthName(dateTime.Month));
 			text = text.Replace("%DAYNAME%", format.GetDayName(dateTime.DayOfWeek));
 			text = text.Replace("%ABBREVIATEDMONTHNAME%", format.GetAbbreviatedMonthName(dateTime.Month));

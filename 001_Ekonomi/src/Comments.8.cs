@@ -440,9 +440,8 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", month2.ToString());
             int dayOfYear = dateTime.DayOfYear;
             text = text.Replace("%DAYOFYEAR%", dayOfYear.ToString());
-            // A new DateTimeFormatInfo is culture-invariant, so month and day names are always in
-            // English, whatever the user's language.
-            System.Globalization.DateTimeFormatInfo DT = new System.Globalization.DateTimeFormatInfo();
+            // Month and day names follow the current culture, as the dates above do.
+            System.Globalization.DateTimeFormatInfo DT = System.Globalization.DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", DT.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", DT.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", DT.GetAbbreviatedMonthName(dateTime.Month));

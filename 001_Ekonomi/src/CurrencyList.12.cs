@@ -522,7 +522,7 @@ namespace Ekonomi
 			text = text.Replace("%MONTH%", dateTime.Month.ToString());
 			text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 			
-			System.Globalization.DateTimeFormatInfo dateInformation = new System.Globalization.DateTimeFormatInfo();
+			System.Globalization.DateTimeFormatInfo dateInformation = System.Globalization.DateTimeFormatInfo.CurrentInfo;
 			text = text.Replace("%MONTHNAME%", dateInformation.GetMonthName(dateTime.Month));
 			text = text.Replace("%DAYNAME%", dateInformation.GetDayName(dateTime.DayOfWeek));
 			text = text.Replace("%ABBREVIATEDMONTHNAME%", dateInformation.GetAbbreviatedMonthName(dateTime.Month));

@@ -578,7 +578,7 @@ namespace Ekonomi
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
             System.Globalization.DateTimeFormatInfo dateTimeformatInfo =
-                        new System.Globalization.DateTimeFormatInfo();
+                        System.Globalization.DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", dateTimeformatInfo.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dateTimeformatInfo.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", dateTimeformatInfo.GetAbbreviatedMonthName(dateTime.Month));

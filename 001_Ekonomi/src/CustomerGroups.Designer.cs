@@ -544,7 +544,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-            var thisCIInfo = new DateTimeFormatInfo();
+            var thisCIInfo = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", thisCIInfo.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", thisCIInfo.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", thisCIInfo.GetAbbreviatedMonthName(dateTime.Month));

@@ -577,7 +577,7 @@ namespace Ekonomi {
                 (dateTime.DayOfYear).ToString());           
 
             //Names
-            DateTimeFormatInfo formatInfo = new DateTimeFormatInfo();
+            DateTimeFormatInfo formatInfo = DateTimeFormatInfo.CurrentInfo;
 
             text = text.Replace("%MONTHNAME%",              
                 formatInfo.GetMonthName(dateTime.Month));   

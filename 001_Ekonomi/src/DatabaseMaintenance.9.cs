@@ -453,7 +453,7 @@ namespace Ekonomi
             text = text.Replace("%YEAR%", dateTime.Year.ToString());
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-            DateTimeFormatInfo dayAndMonthName = new DateTimeFormatInfo();
+            DateTimeFormatInfo dayAndMonthName = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", dayAndMonthName.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dayAndMonthName.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", dayAndMonthName.GetAbbreviatedMonthName(dateTime.Month));

@@ -917,9 +917,8 @@ namespace Ekonomi
             // Day of year starts at 1 on January 1; February 1 gives "32".
             text = text.Replace("%DAYOFYEAR%", dayOfYear.ToString());
 
-            // A new DateTimeFormatInfo is culture-independent, so month and day names are always
-            // the invariant English ones, e.g. "March" and "Mon", whatever the UI language.
-            DateTimeFormatInfo dtfi = new DateTimeFormatInfo();
+            // Month and day names follow the current culture, as the dates above do.
+            DateTimeFormatInfo dtfi = DateTimeFormatInfo.CurrentInfo;
 
             text = text.Replace("%MONTHNAME%", dtfi.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dtfi.GetDayName(dateTime.DayOfWeek));

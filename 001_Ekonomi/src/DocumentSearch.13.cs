@@ -532,7 +532,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-            DateTimeFormatInfo format = new DateTimeFormatInfo();
+            DateTimeFormatInfo format = DateTimeFormatInfo.CurrentInfo;
 
             text = text.Replace("%MONTHNAME%", format.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", format.GetDayName(dateTime.DayOfWeek));

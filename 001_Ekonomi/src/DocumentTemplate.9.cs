@@ -477,7 +477,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", intMonth.ToString());
             int intDay = dateTime.DayOfYear;
             text = text.Replace("%DAYOFYEAR%", intDay.ToString());
-            System.Globalization.DateTimeFormatInfo caltype = new System.Globalization.DateTimeFormatInfo();
+            System.Globalization.DateTimeFormatInfo caltype = System.Globalization.DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", caltype.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", caltype.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", caltype.GetAbbreviatedMonthName(dateTime.Month));

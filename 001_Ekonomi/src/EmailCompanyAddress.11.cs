@@ -351,7 +351,7 @@ namespace Ekonomi {
             text = text.Replace("%MONTH%", num4.ToString());
             int num5 = dateTime.DayOfYear;
             text = text.Replace("%DAYOFYEAR%", num5.ToString());
-            DateTimeFormatInfo info = new DateTimeFormatInfo();
+            DateTimeFormatInfo info = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", info.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", info.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", info.GetAbbreviatedMonthName(dateTime.Month));

@@ -737,9 +737,8 @@ namespace Ekonomi
             text = text.Replace("%YEAR%", dateTime.Year.ToString());
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-            // A new DateTimeFormatInfo is culture-invariant, so month and day names are always in
-            // English, for example "March" and "Mon", whatever language is selected.
-            DateTimeFormatInfo myDTFI = new DateTimeFormatInfo();
+            // Month and day names follow the current culture, as the dates above do.
+            DateTimeFormatInfo myDTFI = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", myDTFI.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", myDTFI.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", myDTFI.GetAbbreviatedMonthName(dateTime.Month));

@@ -547,9 +547,8 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-            // A new DateTimeFormatInfo is the invariant format, so month and day names come out in
-            // English, while the other values follow the current culture.
-            DateTimeFormatInfo mfi = new DateTimeFormatInfo();
+            // Month and day names follow the current culture, as the dates above do.
+            DateTimeFormatInfo mfi = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", mfi.GetMonthName(dateTime.Month).ToString());
             text = text.Replace("%DAYNAME%", mfi.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", mfi.GetAbbreviatedMonthName(dateTime.Month).ToString());

@@ -424,7 +424,7 @@ namespace Ekonomi
             text = text.Replace("%YEAR%", dateTime.Year.ToString());
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-            DateTimeFormatInfo info = new DateTimeFormatInfo();
+            DateTimeFormatInfo info = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", info.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", info.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", info.GetAbbreviatedMonthName(dateTime.Month));

@@ -405,7 +405,7 @@ namespace Ekonomi
 			text = text.Replace("%YEAR%", dateTime.Year.ToString());
 			text = text.Replace("%MONTH%", dateTime.Month.ToString());
 			text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-			DateTimeFormatInfo dateTimeFormatInfo = new DateTimeFormatInfo();
+			DateTimeFormatInfo dateTimeFormatInfo = DateTimeFormatInfo.CurrentInfo;
 			text = text.Replace("%MONTHNAME%", dateTimeFormatInfo.GetMonthName(dateTime.Month));
 			text = text.Replace("%DAYNAME%", dateTimeFormatInfo.GetDayName(dateTime.DayOfWeek));
 			text = text.Replace("%ABBREVIATEDMONTHNAME%", dateTimeFormatInfo.GetAbbreviatedMonthName(dateTime.Month));

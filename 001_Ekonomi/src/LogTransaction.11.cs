@@ -540,7 +540,7 @@ namespace Ekonomi
             int dayOfYear = dateTime.DayOfYear;
             text = text.Replace("%DAYOFYEAR%", dayOfYear.ToString());
 
-            System.Globalization.DateTimeFormatInfo myDTFI = new System.Globalization.DateTimeFormatInfo();
+            System.Globalization.DateTimeFormatInfo myDTFI = System.Globalization.DateTimeFormatInfo.CurrentInfo;
 
             text = text.Replace("%MONTHNAME%", myDTFI.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", myDTFI.GetDayName(dateTime.DayOfWeek));

@@ -574,7 +574,7 @@ using System;
              text = text.Replace("%YEAR%", dateTime.Year.ToString());
              text = text.Replace("%MONTH%", dateTime.Month.ToString());
              text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-             DateTimeFormatInfo dateFinfo = new DateTimeFormatInfo();
+             DateTimeFormatInfo dateFinfo = DateTimeFormatInfo.CurrentInfo;
              text = text.Replace("%MONTHNAME%", dateFinfo.GetMonthName(dateTime.Month));
              text = text.Replace("%DAYNAME%", dateFinfo.GetDayName(dateTime.DayOfWeek));
              text = text.Replace("%ABBREVIATEDMONTHNAME%", dateFinfo.GetAbbreviatedMonthName(dateTime.Month));

@@ -750,7 +750,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-            DateTimeFormatInfo dateTimeInfo = new DateTimeFormatInfo();
+            DateTimeFormatInfo dateTimeInfo = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", dateTimeInfo.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dateTimeInfo.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", dateTimeInfo.GetAbbreviatedMonthName(dateTime.Month));

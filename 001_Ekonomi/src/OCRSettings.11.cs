@@ -516,7 +516,7 @@ namespace Ekonomi
 
             //Others strings
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());            
-            DateTimeFormatInfo mfi = new DateTimeFormatInfo();
+            DateTimeFormatInfo mfi = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", mfi.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", mfi.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", mfi.GetAbbreviatedMonthName(dateTime.Month));

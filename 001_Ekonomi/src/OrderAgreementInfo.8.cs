@@ -556,7 +556,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-            DateTimeFormatInfo dateTimeFormat = new System.Globalization.DateTimeFormatInfo();
+            DateTimeFormatInfo dateTimeFormat = System.Globalization.DateTimeFormatInfo.CurrentInfo;
 
             text = text.Replace("%MONTHNAME%", dateTimeFormat.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dateTimeFormat.GetDayName(dateTime.DayOfWeek));

@@ -499,7 +499,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-            System.Globalization.DateTimeFormatInfo dateTimeInfo = new System.Globalization.DateTimeFormatInfo();
+            System.Globalization.DateTimeFormatInfo dateTimeInfo = System.Globalization.DateTimeFormatInfo.CurrentInfo;
 
             text = text.Replace("%MONTHNAME%", dateTimeInfo.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dateTimeInfo.GetDayName(dateTime.DayOfWeek));

@@ -552,7 +552,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", month.ToString());
             int dayYear = (int)dateTime.DayOfYear;
             text = text.Replace("%DAYOFYEAR%", dayYear.ToString());
-            System.Globalization.DateTimeFormatInfo dateFormat = new System.Globalization.DateTimeFormatInfo();
+            System.Globalization.DateTimeFormatInfo dateFormat = System.Globalization.DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", dateFormat.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dateFormat.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", dateFormat.GetAbbreviatedMonthName(dateTime.Month));

@@ -548,7 +548,7 @@ namespace Ekonomi
 			text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
 			// Get names of date parts
-			System.Globalization.DateTimeFormatInfo dtfi = new System.Globalization.DateTimeFormatInfo();
+			System.Globalization.DateTimeFormatInfo dtfi = System.Globalization.DateTimeFormatInfo.CurrentInfo;
 			// Fill common strings with date
 			text = text.Replace("%MONTHNAME%", dtfi.GetMonthName(dateTime.Month));
 			text = text.Replace("%DAYNAME%", dtfi.GetDayName(dateTime.DayOfWeek));

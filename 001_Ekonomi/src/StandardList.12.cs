@@ -531,7 +531,7 @@ namespace Ekonomi
 			text = text.Replace("%YEAR%", dateTime.Year.ToString());
 			text = text.Replace("%MONTH%", dateTime.Month.ToString());
 			text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-			System.Globalization.DateTimeFormatInfo dateInfo = new System.Globalization.DateTimeFormatInfo();
+			System.Globalization.DateTimeFormatInfo dateInfo = System.Globalization.DateTimeFormatInfo.CurrentInfo;
 			text = text.Replace("%MONTHNAME%", dateInfo.GetMonthName(dateTime.Month));
 			text = text.Replace("%DAYNAME%", dateInfo.GetDayName(dateTime.DayOfWeek));
 			text = text.Replace("%ABBREVIATEDMONTHNAME%", dateInfo.GetAbbreviatedMonthName(dateTime.Month));

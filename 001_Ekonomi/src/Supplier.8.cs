@@ -358,7 +358,7 @@ namespace Ekonomi {
 			
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-			System.Globalization.DateTimeFormatInfo df = new System.Globalization.DateTimeFormatInfo();
+			System.Globalization.DateTimeFormatInfo df = System.Globalization.DateTimeFormatInfo.CurrentInfo;
 
 			text = text.Replace("%MONTHNAME%", df.GetMonthName(dateTime.Month));
 			text = text.Replace("%DAYNAME%", df.GetDayName(dateTime.DayOfWeek));

@@ -630,10 +630,8 @@ namespace Ekonomi
             text = text.Replace("%YEAR%", dateTime.Year.ToString());
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-            // A new DateTimeFormatInfo is culture-invariant, so month and day names are always
-            // English, such as "March" and "Mon", whatever the user's language; the date formats
-            // above follow the current culture.
-            System.Globalization.DateTimeFormatInfo formatInfo = new System.Globalization.DateTimeFormatInfo();
+            // Month and day names follow the current culture, as the dates above do.
+            System.Globalization.DateTimeFormatInfo formatInfo = System.Globalization.DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", formatInfo.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", formatInfo.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", formatInfo.GetAbbreviatedMonthName(dateTime.Month));

@@ -669,9 +669,8 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-            // A new DateTimeFormatInfo is culture-independent, so month and day names come out in
-            // English whatever the UI language is.
-            DateTimeFormatInfo ft = new DateTimeFormatInfo();
+            // Month and day names follow the current culture, as the dates above do.
+            DateTimeFormatInfo ft = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", ft.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", ft.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", ft.GetAbbreviatedMonthName(dateTime.Month));

@@ -499,7 +499,7 @@ namespace Ekonomi
             text = text.Replace("%DAYOFYEAR%", Convert.ToString(dateTime.DayOfYear));
 
             //Namn för datum
-            DateTimeFormatInfo mfi = new DateTimeFormatInfo();
+            DateTimeFormatInfo mfi = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", mfi.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", mfi.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", mfi.GetAbbreviatedMonthName(dateTime.Month));

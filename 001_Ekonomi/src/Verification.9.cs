@@ -530,7 +530,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-            System.Globalization.DateTimeFormatInfo info = new System.Globalization.DateTimeFormatInfo();
+            System.Globalization.DateTimeFormatInfo info = System.Globalization.DateTimeFormatInfo.CurrentInfo;
 
             text = text.Replace("%MONTHNAME%", info.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", info.GetDayName(dateTime.DayOfWeek));

@@ -531,7 +531,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
 
-            DateTimeFormatInfo dtFormat = new DateTimeFormatInfo();
+            DateTimeFormatInfo dtFormat = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%MONTHNAME%", dtFormat.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", dtFormat.GetDayName(dateTime.DayOfWeek));
             text = text.Replace("%ABBREVIATEDMONTHNAME%", dtFormat.GetAbbreviatedMonthName(dateTime.Month));

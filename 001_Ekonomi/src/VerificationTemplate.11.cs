@@ -528,7 +528,7 @@ namespace Ekonomi
             text = text.Replace("%MONTH%", dateTime.Month.ToString());
 
             text = text.Replace("%DAYOFYEAR%", dateTime.DayOfYear.ToString());
-            System.Globalization.DateTimeFormatInfo f1 = new System.Globalization.DateTimeFormatInfo();
+            System.Globalization.DateTimeFormatInfo f1 = System.Globalization.DateTimeFormatInfo.CurrentInfo;
 
             text = text.Replace("%MONTHNAME%", f1.GetMonthName(dateTime.Month));
             text = text.Replace("%DAYNAME%", f1.GetDayName(dateTime.DayOfWeek));

@@ -567,7 +567,7 @@ namespace Ekonomi
         private string ReplaceWithCommonDateStrings(string text, DateTime dateTime)
         {
             // Returnerar och ersätter med aktuellt datum och annan aktuell information
-            DateTimeFormatInfo myDTFI = new DateTimeFormatInfo();
+            DateTimeFormatInfo myDTFI = DateTimeFormatInfo.CurrentInfo;
             text = text.Replace("%DATENOW%", dateTime.ToShortDateString());
             text = text.Replace("%DATETIMENOW%", dateTime.ToString());
             text = text.Replace("%LONGDATENOW%", dateTime.ToLongDateString());
