@@ -525,7 +525,7 @@ namespace Ekonomi
             }
             else
             {
-                messageBoxText = "En katalog f\x00f6r lagring av filer m\x00e5ste anges under databasinst\x00e4llningar.";
+                messageBoxText = "Det g\x00e5r inte att ansluta till servern.";
             }
             MessageBox.Show(messageBoxText, this.GetMessageTitle(messageBoxText), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }

@@ -426,7 +426,7 @@ namespace Ekonomi
             }
             else if (this.selectedLanguage != "fi")
             {
-                str = "En katalog f\u00f6r lagring av filer m\u00e5ste anges under databasinst\u00e4llningar.";
+                str = "Det g\u00e5r inte att ansluta till servern.";
             }
             else
             {
