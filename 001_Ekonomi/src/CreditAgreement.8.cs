@@ -433,12 +433,14 @@ namespace Ekonomi
                 if (!(GetDatabaseFromServer(currentConnectionName)))
                 {
                     NoConnectionToServerMessage();
+                    CloseForm();
                     return;
                 }
 
                 if (!(LoadUserSettings(currentUserName, currentUserPassword)))
                 {
                     NoConnectionToServerMessage();
+                    CloseForm();
                     return;
                 }
 

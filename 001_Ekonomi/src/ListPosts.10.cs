@@ -559,11 +559,13 @@ namespace Ekonomi
                     else
                     {
                         NoConnectionToServerMessage();
+                        CloseListPostForm();
                     }
                 }
                 else
                 {
                     NoConnectionToServerMessage();
+                    CloseListPostForm();
                 }
             }
         }

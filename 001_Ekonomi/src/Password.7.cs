@@ -713,17 +713,19 @@ namespace Ekonomi
 
                 LoadCurrentUser();
 
-                // If either the database or the user settings fail, formOpen stays false, so the
-                // next activation repeats the whole load.
+                // If either the database or the user settings fail, the form is hidden with
+                // formOpen still false, so the next showing repeats the whole load.
                 if (!GetDatabaseFromServer(currentConnectionName))
                 {
                     NoConnectionToServerMessage();
+                    CloseForm();
                 }
                 else
                 {
                     if (!LoadUserSettings(currentUserName, currentUserPassword))
                     {
                         NoConnectionToServerMessage();
+                        CloseForm();
                     }
                     else
                     {
