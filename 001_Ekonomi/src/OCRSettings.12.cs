@@ -629,7 +629,7 @@ namespace Ekonomi
                 {
                     // The profile is looked up by its displayed name, so names of active profiles
                     // are expected to be unique.
-                    LoadProfile("Name = @Name", new[] { new SqlParameter("@Name", listViewOcr.Items[i].Text ?? "") });
+                    LoadProfile("Active = 'True' AND Name = @Name", new[] { new SqlParameter("@Name", listViewOcr.Items[i].Text ?? "") });
                 }
             }
         }

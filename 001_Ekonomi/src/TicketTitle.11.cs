@@ -345,10 +345,9 @@ namespace Ekonomi
 			{
 				if (this.listViewTicketTitle.Items[num].Selected == flag)
 				{
-					// The title is looked up by its shown name, and only the first selected item
-					// is used. The lookup does not filter on Active, so when several rows share
-					// the name, only the first row returned is loaded.
-					this.LoadSelectedTicketTitle("TicketTitle.Name = '" + this.listViewTicketTitle.Items[num].Text.Replace("'", "''") + "'");
+					// The title is looked up by its shown name among the active rows, and only
+					// the first selected item is used.
+					this.LoadSelectedTicketTitle("TicketTitle.Active = 'True' AND TicketTitle.Name = '" + this.listViewTicketTitle.Items[num].Text.Replace("'", "''") + "'");
 					break;
 				}
 				num++;
