@@ -229,6 +229,7 @@ namespace Ekonomi
                 {
                     strMessage = "Fältet 'Namn' måste ha ett värde.";
                 }
+                this.ProcessStop();
                 System.Windows.Forms.MessageBox.Show(strMessage, this.GetMessageTitle(strMessage), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }

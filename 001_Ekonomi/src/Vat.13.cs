@@ -81,6 +81,7 @@ namespace Ekonomi
 				else
 				{
 					text2 = selectedLanguage == "en" ? "The 'Designation' field must have a value." : (selectedLanguage == "no" ? "Feltet 'Betegnelse' må ha en verdi." : (selectedLanguage == "de" ? "Feltet 'Betegnelse' skal have en værdi." : (selectedLanguage == "fi" ? "Kenttään 'Nimitys' on oltava arvo." : "Fältet 'Benämning' måste ha ett värde.")));
+					ProcessStop();
 					MessageBox.Show(text2, GetMessageTitle(text2), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				}
 			}
