@@ -322,6 +322,63 @@ namespace Tests.Part8
             });
         }
 
+        // Several bills selected together all move to the credit list at once and are all credited.
+        [Fact]
+        public void SeveralBillsSelectedTogetherAreAllCredited()
+        {
+            Run(() =>
+            {
+                long agreement = Agreement();
+                foreach (int number in new[] { 500, 501, 502 })
+                {
+                    long bill = window.Seed("Bill", "Active", true, "Billed", true, "BillNumber", number, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"), "BillDate", DateTime.Today);
+                    window.Seed("AgreementPost", "Active", true, "BillID", bill, "OrderAgreementID", agreement, "Length", 12, "BillIntervall", 1.0);
+                }
+                Open("OrderAgreement");
+                Call("buttonOrderAgreementBillDateChange_Click");
+                var dates = window.Find<Form>("ChangeBillDateForm");
+                window.Activate(dates);
+                MainWindow.Control<DateTimePicker>(dates, "dateTimePickerDate").Value = DateTime.Today.AddMonths(1);
+                MainWindow.Control<Button>(dates, "buttonOK").PerformClick();
+                window.Activate(window.Form);
+                Control<CheckBox>("checkBoxOrderAgreementTerminated").Checked = true;
+                window.Answer = DialogResult.Yes;
+                Call("buttonOrderAgreementSaveChange_Click");
+                var form = window.Find<Form>("CreditAgreementForm");
+                window.Activate(form);
+                foreach (ListViewItem item in MainWindow.Control<ListView>(form, "listViewDebit").Items)
+                    item.Selected = true;
+                MainWindow.Control<Button>(form, "buttonAdd").PerformClick();
+                Assert.Empty(MainWindow.Control<ListView>(form, "listViewDebit").Items);
+                Assert.Equal(3, MainWindow.Control<ListView>(form, "listViewCredit").Items.Count);
+                Call("buttonOk_Click", form);
+                Assert.True(3 == Count("SELECT COUNT(*) FROM CreditAgreementPost"), Messages);
+            });
+        }
+
+        // The bill and agreement date dialogs closed by their close box change neither date of the agreement.
+        [Fact]
+        public void DateDialogsClosedByTheirCloseBoxChangeNoDate()
+        {
+            Run(() =>
+            {
+                Agreement();
+                window.Scalar("UPDATE OrderAgreement SET StartDate = @Date, FirstStartDate = @Date, BillDate = @Date", "@Date", new DateTime(2024, 1, 1));
+                Open("OrderAgreement");
+                foreach (var (button, dialog, box) in new[] { ("buttonOrderAgreementBillDateChange_Click", "ChangeBillDateForm", "textBoxOrderAgreementBillStart"),
+                    ("buttonOrderAgreementDateChange_Click", "ChangeAgreementDateForm", "textBoxOrderAgreementStart") })
+                {
+                    string date = Control<TextBox>(box).Text;
+                    Call(button);
+                    var form = window.Find<Form>(dialog);
+                    window.Activate(form);
+                    form.Close();
+                    window.Activate(window.Form);
+                    Assert.True(date == Control<TextBox>(box).Text, dialog + ": " + date + " became " + Control<TextBox>(box).Text);
+                }
+            });
+        }
+
         // The list menus add orders of each kind: a service order and an agreement to the customers of the agreement rows
         // chosen, and a service and a fee order to the bills chosen, billed at once with their posts on the bill.
         [Fact]
