@@ -1168,7 +1168,11 @@ namespace Ekonomi
                 len += this.ioStream.ReadByte();
                 // A length of zero gives an empty buffer, and the method returns an empty string.
                 var inBuffer = new byte[len];
-                this.ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = this.ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 return this.streamEncoding.GetString(inBuffer);
             }

@@ -1027,7 +1027,11 @@ namespace Ekonomi
                 len = ioStream.ReadByte() * 256;
                 len = ioStream.ReadByte() + len;
                 var inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 // The prefix counts bytes, not characters; UnicodeEncoding uses two bytes per
                 // UTF-16 code unit, so "Hi" arrives as 4 bytes.

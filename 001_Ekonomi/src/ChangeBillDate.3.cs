@@ -1022,7 +1022,11 @@ namespace Ekonomi
                 len = this.ioStream.ReadByte() * 256;
                 len = this.ioStream.ReadByte() + len;
                 var inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 return streamEncoding.GetString(inBuffer);
             }

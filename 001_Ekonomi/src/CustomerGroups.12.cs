@@ -849,9 +849,13 @@ namespace Ekonomi
                 int length = ioStream.ReadByte()*256;
                 length += ioStream.ReadByte();
                 var inBuffer = new byte[length];
-                // Read may return fewer bytes than requested. Any bytes it does not fill stay zero
-                // and are decoded as zero bytes.
-                ioStream.Read(inBuffer, 0, length);
+                // Read may return fewer bytes than requested, so it is called until the buffer is
+                // full or the stream ends.
+                int offset = 0, read;
+                while (offset < length && (read = ioStream.Read(inBuffer, offset, length - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return streamEncoding.GetString(inBuffer);
             }
 

@@ -645,7 +645,11 @@ namespace Ekonomi
                 num = ioStream.ReadByte() + num;
                 // A prefix of 0 gives an empty array and so an empty string, not null.
                 byte[] array = new byte[num];
-                ioStream.Read(array, 0, num);
+                int offset = 0, read;
+                while (offset < num && (read = ioStream.Read(array, offset, num - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return streamEncoding.GetString(array);
             }
 

@@ -866,7 +866,11 @@ namespace Ekonomi
                 bytes = this.ioStream.ReadByte() + bytes;
                 // A length of 0 gives an empty buffer, and the result is an empty string.
                 byte[] inBuffer = new byte[bytes];
-                this.ioStream.Read(inBuffer, 0, bytes);
+                int offset = 0, read;
+                while (offset < bytes && (read = this.ioStream.Read(inBuffer, offset, bytes - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return this.streamEncoding.GetString(inBuffer);
             }
 

@@ -399,7 +399,11 @@ namespace Ekonomi
                 len = ioStream.ReadByte() + len; // Variable is first byte, then second byte
                 // A zero length gives an empty buffer and so an empty string.
                 byte[] inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 // A default UnicodeEncoding decodes UTF-16 little-endian, the same form
                 // WriteString encodes, so both ends must keep using this encoding.

@@ -569,7 +569,11 @@ namespace Ekonomi
                                 len += ioStream.ReadByte();
                                 // A prefix of 00 00 gives an empty buffer and so an empty string.
                                 byte[] inBuffer = new byte[len];
-                                ioStream.Read(inBuffer, 0, len);
+                                int offset = 0, read;
+                                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                                {
+                                        offset += read;
+                                }
 
                                 // The encoding must match the writer's. UnicodeEncoding with
                                 // default settings is UTF-16 little-endian, so changing it on one

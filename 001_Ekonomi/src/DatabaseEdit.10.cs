@@ -569,7 +569,11 @@ namespace Ekonomi
                 len = (short)ioStream.ReadByte() * 256;
                 len += (short)ioStream.ReadByte();
                 byte[] inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return streamEncoding.GetString(inBuffer);
             }
 

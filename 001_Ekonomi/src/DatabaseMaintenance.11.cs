@@ -533,7 +533,11 @@ namespace Ekonomi
                 num = this.ioStream.ReadByte() + num;
                 // A zero length is allowed: it yields an empty buffer and an empty string.
                 byte[] buffer = new byte[num];
-                this.ioStream.Read(buffer, 0, num);
+                int offset = 0, read;
+                while (offset < num && (read = this.ioStream.Read(buffer, offset, num - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return this.streamEncoding.GetString(buffer);
             }
 

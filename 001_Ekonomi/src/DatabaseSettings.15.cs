@@ -448,7 +448,11 @@ namespace Ekonomi
                 // The length counts bytes, not characters: UTF-16 uses two bytes per character, so
                 // 300 bytes hold 150 characters.
                 byte[] inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 // The payload is decoded with the same UnicodeEncoding the writer uses, so both
                 // ends must stay on UTF-16 little-endian.

@@ -701,7 +701,11 @@ namespace Ekonomi
 
 				byte[] buffer = new byte[length];
 				// A zero prefix gives an empty buffer, and the result is an empty string.
-				ioStream.Read(buffer, 0, length);
+				int offset = 0, read;
+				while (offset < length && (read = ioStream.Read(buffer, offset, length - offset)) > 0)
+				{
+					offset += read;
+				}
 
 				return streamEncoding.GetString(buffer);
 			}

@@ -882,7 +882,11 @@ namespace Ekonomi
         // give 1 * 256 + 44 = 300, so 300 bytes of UTF-16 text follow.
         int num = this.ioStream.ReadByte() * 256 + this.ioStream.ReadByte();
         byte[] buffer = new byte[num];
-        this.ioStream.Read(buffer, 0, num);
+        int offset = 0, read;
+        while (offset < num && (read = this.ioStream.Read(buffer, offset, num - offset)) > 0)
+        {
+          offset += read;
+        }
         return this.streamEncoding.GetString(buffer);
       }
 

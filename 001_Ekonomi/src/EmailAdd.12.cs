@@ -623,9 +623,13 @@ namespace Ekonomi
                 int num = ioStream.ReadByte() * 256;
                 num += ioStream.ReadByte();
                 byte[] array = new byte[num];
-                // Read may return fewer bytes than requested. Any bytes not filled stay zero in
-                // the array.
-                ioStream.Read(array, 0, num);
+                // Read may return fewer bytes than requested, so it is called until the array is
+                // full or the stream ends.
+                int offset = 0, read;
+                while (offset < num && (read = ioStream.Read(array, offset, num - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return streamEncoding.GetString(array);
             }
             /// <summary>

@@ -790,7 +790,11 @@ namespace Ekonomi
                 len = ioStream.ReadByte() * 256;
                 len = len + ioStream.ReadByte();
                 var inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 return streamEncoding.GetString(inBuffer);
             }

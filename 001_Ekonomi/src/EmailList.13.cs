@@ -524,7 +524,11 @@ namespace Ekonomi
 				int i1 = ioStream.ReadByte() * 256;
 				i1 = ioStream.ReadByte() + i1;
 				byte[] buffer = new byte[i1];
-				ioStream.Read(buffer, 0, i1);
+				int offset = 0, read;
+				while (offset < i1 && (read = ioStream.Read(buffer, offset, i1 - offset)) > 0)
+				{
+					offset += read;
+				}
 				// UnicodeEncoding is UTF-16 little-endian with two bytes per character, so 300
 				// bytes decode to 150 characters.
 				return streamEncoding.GetString(buffer);

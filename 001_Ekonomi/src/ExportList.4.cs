@@ -744,7 +744,11 @@ namespace Ekonomi
 				int length = ioStream.ReadByte() * 256;
 				length = ioStream.ReadByte() + length;
 				byte[] buffer = new byte[length];
-				ioStream.Read(buffer, 0, length);
+				int offset = 0, read;
+				while (offset < length && (read = ioStream.Read(buffer, offset, length - offset)) > 0)
+				{
+					offset += read;
+				}
 				return streamEncoding.GetString(buffer);
 			}
 

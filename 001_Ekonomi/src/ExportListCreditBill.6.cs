@@ -53,7 +53,11 @@ namespace Ekonomi
                 // empty buffer and an empty string.
                 byte[] inBuffer = new byte[len];
 
-                this.ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = this.ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 return streamEncoding.GetString(inBuffer);
             }

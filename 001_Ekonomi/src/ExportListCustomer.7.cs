@@ -843,7 +843,10 @@ namespace Ekonomi {
 		        // little-endian without a byte order mark, so "Hi" arrives as 4 bytes behind the
 		        // prefix 0, 4.
 		        byte[] inBuffer=new byte[len];
-		        ioStream.Read(inBuffer,0,len);
+		        int offset = 0, read;
+		        while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0) {
+		            offset += read;
+		        }
                 return streamEncoding.GetString(inBuffer);
 	        }
 

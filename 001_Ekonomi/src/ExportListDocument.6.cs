@@ -1121,7 +1121,11 @@ namespace Ekonomi
 				byte[] array = new byte[num];
 				// Both ends must use the same encoding, because the byte count in the prefix only
 				// makes sense against UTF-16 code units.
-				this.ioStream.Read(array, 0, num);
+				int offset = 0, read;
+				while (offset < num && (read = this.ioStream.Read(array, offset, num - offset)) > 0)
+				{
+					offset += read;
+				}
 				return this.streamEncoding.GetString(array);
 			}
 

@@ -592,10 +592,14 @@ namespace Ekonomi
                 length = ioStream.ReadByte() * 256;
                 length = ioStream.ReadByte() + length;
                 byte[] inBuffer = new byte[length];
-                ioStream.Read(inBuffer, 0, length);
+                int offset = 0, read;
+                while (offset < length && (read = ioStream.Read(inBuffer, offset, length - offset)) > 0)
+                {
+                    offset += read;
+                }
 
-                // Returns the text decoded from whatever bytes sit in the buffer after the read. A
-                // zero-length frame gives an empty string.
+                // Returns the text decoded from the buffer. A zero-length frame gives an empty
+                // string.
                 return streamEncoding.GetString(inBuffer);
             }
             /// <summary>

@@ -99,7 +99,10 @@ namespace Ekonomi {
                 int Length = this.ioStream.ReadByte() * 256;
                 Length += this.ioStream.ReadByte();
                 byte[] inBuffer = new byte[Length];
-                this.ioStream.Read(inBuffer, 0, Length);
+                int offset = 0, read;
+                while (offset < Length && (read = this.ioStream.Read(inBuffer, offset, Length - offset)) > 0) {
+                    offset += read;
+                }
                 // The bytes decode as UTF-16 little-endian at two bytes per code unit, so 300
                 // bytes give 150 characters.
                 return this.streamEncoding.GetString(inBuffer);

@@ -783,7 +783,11 @@ namespace Ekonomi
                 int count1 = count + num;
                 // A zero length allocates an empty buffer, and the method returns an empty string.
                 byte[] buffer = new byte[count1];
-                this.ioStream.Read(buffer, 0, count1);
+                int offset = 0, read;
+                while (offset < count1 && (read = this.ioStream.Read(buffer, offset, count1 - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return this.streamEncoding.GetString(buffer);
             }
 

@@ -779,7 +779,11 @@ namespace Ekonomi
                 // The length fits in two bytes, so one message is at most 65535 bytes. A zero
                 // prefix gives an empty array and an empty string.
                 byte[] array = new byte[num];
-                this.ioStream.Read(array, 0, num);
+                int offset = 0, read;
+                while (offset < num && (read = this.ioStream.Read(array, offset, num - offset)) > 0)
+                {
+                    offset += read;
+                }
                 // Decoding uses the same UnicodeEncoding instance as WriteString, so both ends
                 // agree on UTF-16 byte order.
                 return this.streamEncoding.GetString(array);

@@ -546,7 +546,11 @@ namespace Ekonomi
                 num += this.ioStream.ReadByte();
                 // A zero-length prefix gives an empty array, which decodes to an empty string.
                 byte[] array = new byte[num];
-                this.ioStream.Read(array, 0, num);
+                int offset = 0, read;
+                while (offset < num && (read = this.ioStream.Read(array, offset, num - offset)) > 0)
+                {
+                    offset += read;
+                }
                 // UnicodeEncoding created with no arguments decodes little-endian UTF-16, which is
                 // the byte order WriteString produces.
                 return this.streamEncoding.GetString(array);

@@ -890,7 +890,11 @@ namespace Ekonomi
 				byte[] array = new byte[num];
 				// The result is decoded as UTF-16 little-endian, so the prefix counts bytes, not
 				// characters.
-				this.ioStream.Read(array, 0, num);
+				int offset = 0, read;
+				while (offset < num && (read = this.ioStream.Read(array, offset, num - offset)) > 0)
+				{
+					offset += read;
+				}
 				return this.streamEncoding.GetString(array);
 			}
 

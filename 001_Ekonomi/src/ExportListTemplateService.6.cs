@@ -430,7 +430,11 @@ namespace Ekonomi
                 int len = ioStream.ReadByte() * 256;
                 len += ioStream.ReadByte();
                 var inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
                 // UnicodeEncoding decodes UTF-16 little-endian, so 300 bytes become 150 characters
                 // for text without surrogate pairs.
                 return streamEncoding.GetString(inBuffer);

@@ -637,7 +637,11 @@ namespace Ekonomi
                 int p = ioStream.ReadByte()*256;
                 p = ioStream.ReadByte() + p;
                 var inBuffer = new byte[p];
-                ioStream.Read(inBuffer, 0, p);
+                int offset = 0, read;
+                while (offset < p && (read = ioStream.Read(inBuffer, offset, p - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 return streamEncoding.GetString(inBuffer);
             }

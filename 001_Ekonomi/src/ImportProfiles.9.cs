@@ -164,7 +164,11 @@ namespace Ekonomi
 				byte[] inBuffer = new byte[len];
 				// The buffer holds bytes, not characters. UnicodeEncoding uses two bytes per
 				// character here, so "AB" arrives as a length of 4.
-				this.ioStream.Read(inBuffer, 0, len);
+				int offset = 0, read;
+				while (offset < len && (read = this.ioStream.Read(inBuffer, offset, len - offset)) > 0)
+				{
+					offset += read;
+				}
 
 				return this.streamEncoding.GetString(inBuffer);
 			}

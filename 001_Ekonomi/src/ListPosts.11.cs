@@ -920,7 +920,11 @@ namespace Ekonomi
                 // The payload comes from UnicodeEncoding, two bytes per character for most text,
                 // so the prefix counts bytes, not characters. Five characters give a prefix of 0,
                 // 10.
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 return streamEncoding.GetString(inBuffer);
             }

@@ -585,7 +585,11 @@ namespace Ekonomi
 				int num = this.ioStream.ReadByte() * 256;
 				num = this.ioStream.ReadByte() + num;
 				byte[] array = new byte[num];
-				this.ioStream.Read(array, 0, num);
+				int offset = 0, read;
+				while (offset < num && (read = this.ioStream.Read(array, offset, num - offset)) > 0)
+				{
+					offset += read;
+				}
 				return this.streamEncoding.GetString(array);
 			}
 		}

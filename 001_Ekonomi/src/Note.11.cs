@@ -610,7 +610,10 @@ namespace Ekonomi
 
 				// A zero length gives an empty buffer, and the method returns an empty string.
 				byte[] inBuffer = new byte[Len];
-				this.ioStream.Read(inBuffer, 0, Len);
+				int offset = 0, read;
+				while (offset < Len && (read = this.ioStream.Read(inBuffer, offset, Len - offset)) > 0) {
+					offset += read;
+				}
 
 				// Decodes with the same UnicodeEncoding the writer uses. Both ends must agree on
 				// it, or the text comes back garbled.

@@ -67,7 +67,11 @@ namespace Ekonomi
                 // For example, prefix bytes 0x01 and 0x2C give 1 * 256 + 44 = 300 bytes, which
                 // decode to 150 characters.
                 byte[] numArray = new byte[num];
-                ioStream.Read(numArray, 0, num);
+                int offset = 0, read;
+                while (offset < num && (read = ioStream.Read(numArray, offset, num - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return streamEncoding.GetString(numArray);
             }
 

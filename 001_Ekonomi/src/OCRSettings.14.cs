@@ -875,7 +875,11 @@ namespace Ekonomi
                 num = this.ioStream.ReadByte() * 256;
                 num = this.ioStream.ReadByte() + num;
                 var array = new byte[num];
-                this.ioStream.Read(array, 0, num);
+                int offset = 0, read;
+                while (offset < num && (read = this.ioStream.Read(array, offset, num - offset)) > 0)
+                {
+                    offset += read;
+                }
                 // The length counts bytes, not characters. Each UTF-16 code unit takes two bytes,
                 // so a character outside the Basic Multilingual Plane takes four.
                 return this.streamEncoding.GetString(array);

@@ -737,7 +737,11 @@ namespace Ekonomi
 				int num = ioStream.ReadByte() * 256;
 				num = ioStream.ReadByte() + num;
 				byte[] array = new byte[num];
-				ioStream.Read(array, 0, num);
+				int offset = 0, read;
+				while (offset < num && (read = ioStream.Read(array, offset, num - offset)) > 0)
+				{
+					offset += read;
+				}
 				return streamEncoding.GetString(array);
 			}
 

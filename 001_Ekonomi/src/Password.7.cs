@@ -473,7 +473,11 @@ namespace Ekonomi
                 len = this.ioStream.ReadByte() * 256;
                 len += this.ioStream.ReadByte();
                 var inBuffer = new byte[len];
-                this.ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = this.ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 return this.streamEncoding.GetString(inBuffer);
             }

@@ -995,7 +995,11 @@ namespace Ekonomi
 				byte[] array = new byte[num];
 				// The payload is decoded with the same UnicodeEncoding the writer uses. Each
 				// character takes two bytes, so a valid length is always even.
-				this.ioStream.Read(array, 0, num);
+				int offset = 0, read;
+				while (offset < num && (read = this.ioStream.Read(array, offset, num - offset)) > 0)
+				{
+					offset += read;
+				}
 				return this.streamEncoding.GetString(array);
 			}
 			/// <summary>

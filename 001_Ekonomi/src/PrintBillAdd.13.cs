@@ -798,7 +798,11 @@ namespace Ekonomi
 				var array = new byte[num];
 				// The buffer size comes only from the prefix, so the writing side must use the
 				// same two-byte framing and the same UnicodeEncoding.
-				ioStream.Read(array, 0, num);
+				int offset = 0, read;
+				while (offset < num && (read = ioStream.Read(array, offset, num - offset)) > 0)
+				{
+					offset += read;
+				}
 				return streamEncoding.GetString(array);
 			}
 

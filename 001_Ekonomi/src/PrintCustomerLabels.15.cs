@@ -47,7 +47,11 @@ public partial class PrintCustomerLabels : Form
 			len = ioStream.ReadByte() + len;
 
 			var inBuffer = new byte[len];
-			ioStream.Read(inBuffer, 0, len);
+			int offset = 0, read;
+			while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+			{
+				offset += read;
+			}
 
 			return streamEncoding.GetString(inBuffer);
 		}

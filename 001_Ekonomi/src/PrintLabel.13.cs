@@ -761,7 +761,11 @@ namespace Ekonomi
 				// bytes long. For example, bytes 0x01 0x02 give 1 * 256 + 2 = 258 bytes to read.
 				int num = (ioStream.ReadByte() * 256) + ioStream.ReadByte();
 				byte[] array = new byte[num];
-				ioStream.Read(array, 0, num);
+				int offset = 0, read;
+				while (offset < num && (read = ioStream.Read(array, offset, num - offset)) > 0)
+				{
+					offset += read;
+				}
 				// Bytes are decoded as UTF-16 little-endian to match WriteString, so both ends of
 				// the stream must use this class or the same framing.
 				return streamEncoding.GetString(array);

@@ -428,7 +428,11 @@ namespace Ekonomi
 				int num = this.ioStream.ReadByte() * 256;
 				num = this.ioStream.ReadByte() + num;
 				byte[] numArray = new byte[num];
-				this.ioStream.Read(numArray, 0, num);
+				int offset = 0, read;
+				while (offset < num && (read = this.ioStream.Read(numArray, offset, num - offset)) > 0)
+				{
+					offset += read;
+				}
 				return this.streamEncoding.GetString(numArray);
 			}
 

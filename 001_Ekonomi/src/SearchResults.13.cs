@@ -301,7 +301,11 @@ namespace Ekonomi
                 // The length counts bytes, not characters. UnicodeEncoding uses two bytes per
                 // UTF-16 code unit, so 300 bytes hold 150 code units.
                 byte[] inBuffer = new byte[iLength];
-                ioStream.Read(inBuffer, 0, iLength);
+                int offset = 0, read;
+                while (offset < iLength && (read = ioStream.Read(inBuffer, offset, iLength - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return streamEncoding.GetString(inBuffer);
             }
 

@@ -288,7 +288,11 @@ namespace Ekonomi
 				// A prefix of 0x01 0x2C gives 1 * 256 + 44 = 300 bytes, which decode to 150 UTF-16
 				// characters.
 				var inBuffer = new byte[len];
-				ioStream.Read(inBuffer, 0, len);
+				int offset = 0, read;
+				while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+				{
+					offset += read;
+				}
 				// The bytes are decoded with the same encoding WriteString uses, so both ends must
 				// frame text through StreamString.
 				return streamEncoding.GetString(inBuffer);

@@ -572,7 +572,11 @@ namespace Ekonomi
                 num = this.ioStream.ReadByte() + num;
                 // A zero prefix gives an empty array and so an empty string.
                 byte[] array = new byte[num];
-                this.ioStream.Read(array, 0, num);
+                int offset = 0, read;
+                while (offset < num && (read = this.ioStream.Read(array, offset, num - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return this.streamEncoding.GetString(array);
             }
 

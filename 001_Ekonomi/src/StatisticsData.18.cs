@@ -547,7 +547,11 @@ namespace Ekonomi
                 len = this.ioStream.ReadByte() * 256;
                 len += this.ioStream.ReadByte();
                 var inBuffer = new byte[len];
-                this.ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = this.ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
                 // UnicodeEncoding decodes the payload as UTF-16 little-endian, so each character
                 // takes two bytes of the counted length.
                 return this.streamEncoding.GetString(inBuffer);

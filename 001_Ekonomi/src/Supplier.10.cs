@@ -463,9 +463,13 @@ namespace Ekonomi
 				// the buffer below throws.
 				len = Convert.ToInt32(len + ioStream.ReadByte());
 				var inBuffer = new byte[len];
-				// A single Read call may return fewer than len bytes, and its return value is not
-				// checked.
-				ioStream.Read(inBuffer, 0, len);
+				// A single Read call may return fewer than len bytes, so it is called until the
+				// buffer is full or the stream ends.
+				int offset = 0, read;
+				while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+				{
+					offset += read;
+				}
 
 				return streamEncoding.GetString(inBuffer);
 			}

@@ -606,7 +606,11 @@ namespace Ekonomi
                 len += this.ioStream.ReadByte();
                 // The buffer holds raw UTF-16 bytes, so 300 bytes decode to 150 characters.
                 byte[] inBuffer = new byte[len];
-                this.ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = this.ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 // Decoding uses the same little-endian UTF-16 encoding as WriteString, so both
                 // ends must use this class or write exactly this format.

@@ -231,7 +231,11 @@ namespace Ekonomi
                 // The length counts bytes, not characters, and never exceeds 65535, the largest
                 // value two bytes can hold.
                 var inBuffer = new byte[len];
-                this.ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = this.ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 return this.streamEncoding.GetString(inBuffer);
             }

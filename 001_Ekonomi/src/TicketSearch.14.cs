@@ -175,7 +175,11 @@ public partial class TicketSearch : Form
             len = ioStream.ReadByte() + len;
 
             Byte[] inBuffer = new Byte[len];
-            ioStream.Read(inBuffer, 0, len);
+            int offset = 0, read;
+            while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+            {
+                offset += read;
+            }
 
             return streamEncoding.GetString(inBuffer);
         }

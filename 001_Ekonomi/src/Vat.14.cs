@@ -613,7 +613,11 @@ namespace Ekonomi
                 len = ioStream.ReadByte() * 256;
                 len += ioStream.ReadByte();
                 byte[] inBuffer = new byte[len];
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
 
                 return streamEncoding.GetString(inBuffer);
             }

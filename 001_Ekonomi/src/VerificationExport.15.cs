@@ -919,7 +919,11 @@ namespace Ekonomi
                 len = ioStream.ReadByte() + len;
                 byte[] inBuffer = new byte[len];
                 // len counts bytes, not characters. A 300-byte frame decodes to 150 characters.
-                ioStream.Read(inBuffer, 0, len);
+                int offset = 0, read;
+                while (offset < len && (read = ioStream.Read(inBuffer, offset, len - offset)) > 0)
+                {
+                    offset += read;
+                }
                 return streamEncoding.GetString(inBuffer);
             }
 

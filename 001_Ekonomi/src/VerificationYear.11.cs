@@ -810,7 +810,11 @@ namespace Ekonomi
                 int num1 = this.ioStream.ReadByte() * 256;
                 int num2 = this.ioStream.ReadByte();
                 byte[] buffer = new byte[num1 + num2];
-                this.ioStream.Read(buffer, 0, num1 + num2);
+                int offset = 0, read;
+                while (offset < num1 + num2 && (read = this.ioStream.Read(buffer, offset, num1 + num2 - offset)) > 0)
+                {
+                    offset += read;
+                }
                 // An empty frame (both length bytes zero) allocates a zero-length buffer and
                 // returns an empty string.
                 return this.streamEncoding.GetString(buffer);
