@@ -287,7 +287,7 @@ namespace Ekonomi
                                                             skipAgreement = true;
                                                             if (lastBillException.IgnoreCustomer)
                                                             {
-                                                                AddStringToArray(agreementReader["CustomerID"].ToString(), ignoredCustomers);
+                                                                ignoredCustomers = AddStringToArray(agreementReader["CustomerID"].ToString(), ignoredCustomers);
                                                             }
                                                         }
                                                     }
@@ -313,7 +313,7 @@ namespace Ekonomi
                                                             skipAgreement = true;
                                                             if (startBillException.IgnoreCustomer)
                                                             {
-                                                                AddStringToArray(agreementReader["CustomerID"].ToString(), ignoredCustomers);
+                                                                ignoredCustomers = AddStringToArray(agreementReader["CustomerID"].ToString(), ignoredCustomers);
                                                             }
                                                         }
                                                     }
@@ -341,7 +341,7 @@ namespace Ekonomi
                                                             skipAgreement = true;
                                                             if (firstBillException.IgnoreCustomer)
                                                             {
-                                                                AddStringToArray(agreementReader["CustomerID"].ToString(), ignoredCustomers);
+                                                                ignoredCustomers = AddStringToArray(agreementReader["CustomerID"].ToString(), ignoredCustomers);
                                                             }
                                                         }
                                                     }

@@ -518,7 +518,7 @@ namespace Ekonomi
                     {
                         if (counter >= strReturn.Length)
                         {
-                            IncreaseStringArray(strReturn, 10);
+                            strReturn = IncreaseStringArray(strReturn, 10);
                         }
                         strReturn[counter] = sqlDataR["CustomerGroupID"].ToString();
                         counter = counter + 1;

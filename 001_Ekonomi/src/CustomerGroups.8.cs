@@ -544,7 +544,7 @@ namespace Ekonomi
                     {
                         if (counterTemp1 >= customerGroups.Length)
                         {
-                            IncreaseStringArray(customerGroups, 10);
+                            customerGroups = IncreaseStringArray(customerGroups, 10);
                         }
                         customerGroups[counterTemp1] = dataReader["CustomerGroupID"].ToString();
                         counterTemp1++;

@@ -633,7 +633,7 @@ namespace Ekonomi
                     {
                         if (j >= customerGroupID.Length)
                         {
-                            IncreaseStringArray(customerGroupID, 10);
+                            customerGroupID = IncreaseStringArray(customerGroupID, 10);
                         }
 
                         customerGroupID[j] = readers["CustomerGroupID"].ToString();

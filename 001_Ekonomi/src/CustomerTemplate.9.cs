@@ -436,7 +436,7 @@ namespace Ekonomi {
                 if (sqlDataReader.HasRows) {
                     while (sqlDataReader.Read()) {
                         if (count >= value.Length) {
-                            IncreaseStringArray(value, 10);
+                            value = IncreaseStringArray(value, 10);
                         }
                         value[count] = sqlDataReader["CustomerGroupID"].ToString();
                         count = count + 1;

@@ -638,7 +638,7 @@ namespace Ekonomi
 					{
 						if (i >= strCustomerGroupIDs.Length)
 						{
-							IncreaseStringArray(strCustomerGroupIDs, 10);
+							strCustomerGroupIDs = IncreaseStringArray(strCustomerGroupIDs, 10);
 						}
 						strCustomerGroupIDs[i] = dbdrDatabaseReader2["CustomerGroupID"].ToString();
 						i++;

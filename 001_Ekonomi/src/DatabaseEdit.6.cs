@@ -546,7 +546,7 @@ namespace Ekonomi
 					{
 						if (count >= customerGroupIDStrings.Length)
 						{
-							this.IncreaseStringArray(customerGroupIDStrings, 10);
+							customerGroupIDStrings = this.IncreaseStringArray(customerGroupIDStrings, 10);
 						}
 						customerGroupIDStrings[count] = reader["CustomerGroupID"].ToString();
 						count = count + 1;

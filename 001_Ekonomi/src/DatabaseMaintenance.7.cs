@@ -569,7 +569,7 @@ namespace Ekonomi
                     {
                         if (svar8 >= customerGroupIDs.Length)
                         {
-                            IncreaseStringArray(customerGroupIDs, 10);
+                            customerGroupIDs = IncreaseStringArray(customerGroupIDs, 10);
                         }
 
                         customerGroupIDs[svar8] = sqlReader["CustomerGroupID"].ToString();

@@ -468,7 +468,7 @@ namespace Ekonomi
 					{
 						if (count >= groupIDs.Length)
 						{
-							this.IncreaseStringArray(groupIDs, 10);
+							groupIDs = this.IncreaseStringArray(groupIDs, 10);
 						}
 						groupIDs[count] = sqlDataReader["CustomerGroupID"].ToString();
 						count++;

@@ -485,7 +485,7 @@ namespace Ekonomi
 					{
 						if (num2 >= array.Length)
 						{
-							this.IncreaseStringArray(array, 10);
+							array = this.IncreaseStringArray(array, 10);
 						}
 						array[num2] = sqlDataReader["CustomerGroupID"].ToString();
 						num2++;

@@ -675,7 +675,7 @@ namespace Ekonomi
                         // ten slots.
                         if (sqlTemp >= returnArray.Length)
                         {
-                            IncreaseStringArray(returnArray, 10);
+                            returnArray = IncreaseStringArray(returnArray, 10);
                         }
 
                         returnArray[sqlTemp] = sqlDataReader["CustomerGroupID"].ToString();

@@ -543,7 +543,7 @@ namespace Ekonomi
                     {
                         if (intIndex >= strGroup.Length)
                         {
-                            IncreaseStringArray(strGroup, 10);
+                            strGroup = IncreaseStringArray(strGroup, 10);
                         }
                         strGroup[intIndex] = reader["CustomerGroupID"].ToString();
                         intIndex = intIndex + 1;

@@ -517,7 +517,7 @@ namespace Ekonomi
                     {
                         if (num2 >= strArray.Length)
                         {
-                            this.IncreaseStringArray(strArray, 10);
+                            strArray = this.IncreaseStringArray(strArray, 10);
                         }
                         strArray[num2] = reader["CustomerGroupID"].ToString();
                         num2++;

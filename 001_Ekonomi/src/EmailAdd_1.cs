@@ -404,7 +404,7 @@ namespace Ekonomi {
 				if(sqlDataReader.HasRows) {
 					while(sqlDataReader.Read()) {
 						if(i >= strCustomerNumbers.Length) {
-							IncreaseStringArray(strCustomerNumbers, 10);
+							strCustomerNumbers = IncreaseStringArray(strCustomerNumbers, 10);
 						}
 						strCustomerNumbers[i] = sqlDataReader["CustomerGroupID"].ToString();
 						i++;

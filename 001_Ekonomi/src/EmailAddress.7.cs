@@ -468,7 +468,7 @@ namespace Ekonomi
                     {
                         if (count >= customerGroups.Length)
                         {
-                            IncreaseStringArray(customerGroups, 10);
+                            customerGroups = IncreaseStringArray(customerGroups, 10);
                         }
                         customerGroups[count] = reader["CustomerGroupID"].ToString();
                         count = System.Convert.ToInt32(count + 1);

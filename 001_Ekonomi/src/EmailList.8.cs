@@ -607,7 +607,7 @@ namespace Ekonomi
                     {
                         if (i >= strStringArr1.Length)
                         {
-                            IncreaseStringArray(strStringArr1, 10);
+                            strStringArr1 = IncreaseStringArray(strStringArr1, 10);
                         }
                         strStringArr1[i] = (rdr23["CustomerGroupID"].ToString());
                         i++;

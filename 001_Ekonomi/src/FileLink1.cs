@@ -415,7 +415,7 @@ namespace Ekonomi
                     {
                         if (index >= customerGroupIDs.Length)
                         {
-                            IncreaseStringArray(customerGroupIDs, 10);
+                            customerGroupIDs = IncreaseStringArray(customerGroupIDs, 10);
                         }
                         customerGroupIDs[index] = sqlDataReader["CustomerGroupID"].ToString();
                         index++;

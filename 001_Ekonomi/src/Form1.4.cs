@@ -543,7 +543,7 @@ namespace Ekonomi
                         {
                             if (intAdd >= retVal.Length)
                             {
-                                IncreaseStringArray(retVal, 10);
+                                retVal = IncreaseStringArray(retVal, 10);
                             }
                             retVal[intAdd] = dtrDataReader["CustomerGroupID"].ToString();
                             intAdd++;

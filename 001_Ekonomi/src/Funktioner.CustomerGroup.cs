@@ -30,7 +30,7 @@ namespace Ekonomi
                     {
                         if (index >= groups.Length)
                         {
-                            IncreaseStringArray(groups, 10);
+                            groups = IncreaseStringArray(groups, 10);
                         }
                         groups[index] = reader["CustomerGroupID"].ToString();
                         index = index + 1;

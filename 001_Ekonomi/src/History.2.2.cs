@@ -128,7 +128,7 @@ namespace Ekonomi
                     {
                         if (num2 >= str.Length)
                         {
-                            IncreaseStringArray(str, 10);
+                            str = IncreaseStringArray(str, 10);
                         }
 
                         str[num2] = sqlDataReader["CustomerGroupID"].ToString();

@@ -378,7 +378,7 @@ namespace Ekonomi
           while (sqlDataReader.Read())
           {
             if (index >= strArray.Length)
-              this.IncreaseStringArray(strArray, (short)10);
+              strArray = this.IncreaseStringArray(strArray, (short)10);
             strArray[index] = sqlDataReader["CustomerGroupID"].ToString();
             ++index;
           }

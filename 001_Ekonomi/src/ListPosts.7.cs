@@ -613,7 +613,7 @@ namespace Ekonomi
                     {
                         if (counter >= groupArray.Length)
                         {
-                            IncreaseStringArray(groupArray, 10);
+                            groupArray = IncreaseStringArray(groupArray, 10);
                         }
                         groupArray[counter] = reader2["CustomerGroupID"].ToString();
                         counter=counter+1 ;

@@ -410,7 +410,7 @@ namespace Ekonomi
 					{
 						if (intTemp >= returnValue.Length)
 						{
-							IncreaseStringArray(returnValue, 10);
+							returnValue = IncreaseStringArray(returnValue, 10);
 						}
 						returnValue[intTemp] = sqlRea["CustomerGroupID"].ToString();
 						intTemp += 1;

@@ -549,7 +549,7 @@ namespace Ekonomi
                     {
                         if (j >= customergroupIDArray.Length)
                         {
-                            IncreaseStringArray(customergroupIDArray, 10);
+                            customergroupIDArray = IncreaseStringArray(customergroupIDArray, 10);
                         }
                         customergroupIDArray[j] = sqlDataReader1["CustomerGroupID"].ToString();
                         ++j;

@@ -454,7 +454,7 @@ while ( reader . Read ( ) )
 {
 if ( count >= list . Length )
 {
-IncreaseStringArray ( list , 10 ) ;
+list = IncreaseStringArray ( list , 10 ) ;
 }
 list [ count ] = reader [ "CustomerGroupID" ] . ToString ( ) ;
 count = count + 1;

@@ -559,7 +559,7 @@ namespace Ekonomi
 						{
 							if (count1 >= customerGroupID.Length)
 							{
-								IncreaseStringArray(customerGroupID, 10);
+								customerGroupID = IncreaseStringArray(customerGroupID, 10);
 							}
 							customerGroupID[count1] = reader["CustomerGroupID"].ToString();
 							count1 = count1 + 1;

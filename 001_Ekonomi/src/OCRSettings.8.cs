@@ -625,7 +625,7 @@ namespace Ekonomi
                     {
                         if (intValue >= (customerGroup.Length))
                         {
-                            IncreaseStringArray(customerGroup, 10);
+                            customerGroup = IncreaseStringArray(customerGroup, 10);
                         }
                         customerGroup[intValue] = objRed["CustomerGroupID"].ToString();
                         intValue = intValue + 1;

@@ -514,7 +514,7 @@ namespace Ekonomi
 					{
 						if (intArrayCount >= returnArray.Length) 
 						{
-							IncreaseStringArray(returnArray, 10);
+							returnArray = IncreaseStringArray(returnArray, 10);
 						}
 						returnArray[intArrayCount] = (string)sdrReader["CustomerGroupID"].ToString();
 						intArrayCount++;

@@ -479,7 +479,7 @@ namespace Ekonomi
 					{
 						if (count >= groupIDs.Length)
 						{
-							this.IncreaseStringArray(groupIDs, 10);
+							groupIDs = this.IncreaseStringArray(groupIDs, 10);
 						}
 						groupIDs[count] = sqlDataReader["CustomerGroupID"].ToString();
 						count++;

@@ -465,7 +465,7 @@ namespace Ekonomi
 						// not replace the local reference.
 						if (count >= array.Length)
 						{
-							this.IncreaseStringArray(array, 10);
+							array = this.IncreaseStringArray(array, 10);
 						}
 						array[count] = sqlDataReader["CustomerGroupID"].ToString();
 						count++;

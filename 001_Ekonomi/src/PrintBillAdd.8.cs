@@ -345,7 +345,7 @@ namespace Ekonomi {
                 int temp2 = 0;
                 if (sqlDataReaderCustomerGroup.HasRows) {
                     while (sqlDataReaderCustomerGroup.Read()) {
-                        if (temp2 >= value.Length) { IncreaseStringArray(value, 10); }
+                        if (temp2 >= value.Length) { value = IncreaseStringArray(value, 10); }
                         value[temp2] = sqlDataReaderCustomerGroup["CustomerGroupID"].ToString(); ;
                         ++temp2;
                     }

@@ -658,7 +658,7 @@ namespace Ekonomi
                     {
                         if (intCounter >= customerGroup.Length)
                         {
-                            this.IncreaseStringArray(customerGroup, 10);
+                            customerGroup = this.IncreaseStringArray(customerGroup, 10);
                         }
 
                         customerGroup[intCounter] = objSqlDataReader["CustomerGroupID"].ToString();

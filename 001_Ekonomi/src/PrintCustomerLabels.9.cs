@@ -608,9 +608,7 @@ namespace Ekonomi
                {
                   if (i1 >= strReturn.Length)
                   {
-                     // The array returned by IncreaseStringArray is not assigned, so strReturn
-                     // keeps its 10 slots and an 11th row would index past the end.
-                     IncreaseStringArray(strReturn, 10);
+                     strReturn = IncreaseStringArray(strReturn, 10);
                   }
 
                   strReturn[i1] = myReader["CustomerGroupID"].ToString();

@@ -668,7 +668,7 @@ namespace Ekonomi
                     {
                         if ((i >= ids.Length))
                         {
-                            IncreaseStringArray(ids, 10);
+                            ids = IncreaseStringArray(ids, 10);
                         }
 
                         ids[i] = sqldataReader["CustomerGroupID"].ToString();

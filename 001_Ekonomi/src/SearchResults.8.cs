@@ -426,7 +426,7 @@ namespace Ekonomi
                     {
                         if (count >= strArray.Length)
                         {
-                            this.IncreaseStringArray(strArray, 10);
+                            strArray = this.IncreaseStringArray(strArray, 10);
                         }
                         strArray[count] = reader["CustomerGroupID"].ToString();
                         count++;

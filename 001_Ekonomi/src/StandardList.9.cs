@@ -583,7 +583,7 @@ namespace Ekonomi
                     {
                         if (num >= str.Length)
                         {
-                            this.IncreaseStringArray(str, 10);
+                            str = this.IncreaseStringArray(str, 10);
                         }
                         str[num] = dr["CustomerGroupID"].ToString();
                         num++;

@@ -619,7 +619,7 @@ namespace Ekonomi
 					{
 						if(pos2 >= customerGroupID.Length)
 						{
-							IncreaseStringArray(customerGroupID, 10);
+							customerGroupID = IncreaseStringArray(customerGroupID, 10);
 						}
 						customerGroupID[pos2] = sqlDataReader["CustomerGroupID"].ToString();
 						pos2 = (pos2 + 1);

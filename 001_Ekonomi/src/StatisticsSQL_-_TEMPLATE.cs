@@ -649,7 +649,7 @@ namespace Ekonomi
                     {
                         if ((index >= returnValue.Length))
                         {
-                            IncreaseStringArray(returnValue, 10);
+                            returnValue = IncreaseStringArray(returnValue, 10);
                         }
 
                         returnValue[index] = reader["CustomerGroupID"].ToString();

@@ -584,7 +584,7 @@ namespace Ekonomi
                     {
                         if (i >= arrResult.Length)
                         {
-                            this.IncreaseStringArray(arrResult, 10);
+                            arrResult = this.IncreaseStringArray(arrResult, 10);
                         }
                         arrResult[i] = sqlDataReader["CustomerGroupID"].ToString();
                         i++;

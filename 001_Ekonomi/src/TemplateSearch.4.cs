@@ -628,9 +628,7 @@ namespace Ekonomi
                         //kolla array inte ska överträdas, ifall ska utökas
                         if (myInt >= arrCustomerGroup.Length)
                         {
-                            // The return value is discarded and arrCustomerGroup stays at 10
-                            // slots, so an eleventh row indexes past the end and throws.
-                            IncreaseStringArray(arrCustomerGroup, 10);
+                            arrCustomerGroup = IncreaseStringArray(arrCustomerGroup, 10);
                         }
                         arrCustomerGroup[myInt] = reader["CustomerGroupID"].ToString();
                         myInt = myInt + 1;

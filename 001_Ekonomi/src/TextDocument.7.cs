@@ -551,7 +551,7 @@ namespace Ekonomi
                     {
                         if (i2 >= strResult.Length)
                         {
-                            IncreaseStringArray(strResult, 10);
+                            strResult = IncreaseStringArray(strResult, 10);
                         }
                         strResult[i2] = myReader["CustomerGroupID"].ToString();
                         i2++;

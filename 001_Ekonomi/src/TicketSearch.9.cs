@@ -505,7 +505,7 @@ namespace Ekonomi
                     {
                         if (index >= strArray.Length)
                         {
-                            IncreaseStringArray(strArray, 10);
+                            strArray = IncreaseStringArray(strArray, 10);
                         }
                         strArray[index] = sqlDataReader["CustomerGroupID"].ToString();
                         index++;

@@ -509,7 +509,7 @@ namespace Ekonomi
                         {
                             if (i >= customerGroupID.Length)
                             {
-                                IncreaseStringArray(customerGroupID, 10);
+                                customerGroupID = IncreaseStringArray(customerGroupID, 10);
                             }
                             customerGroupID[i] = SqlDataReader1["CustomerGroupID"].ToString();
                             i++;

@@ -627,7 +627,7 @@ namespace Ekonomi
                         // result[f] on that same array variable.
                         if (f >= result.Length)
                         {
-                            IncreaseStringArray(result, 10);
+                            result = IncreaseStringArray(result, 10);
                         }
                         result[f] = myReader["CustomerGroupID"].ToString();
                         f = f + 1;

@@ -431,7 +431,7 @@ namespace Ekonomi {
                     while (reader1.Read()) {
                         //Kolla om arrayen behöver utökas
                         if (counter >= retval.Length) {
-                            IncreaseStringArray(retval, 10);
+                            retval = IncreaseStringArray(retval, 10);
                         }
                         retval[counter] = reader1["CustomerGroupID"].ToString();
                         counter++;

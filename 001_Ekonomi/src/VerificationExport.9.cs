@@ -641,7 +641,7 @@ namespace Ekonomi
                     {
                         if (intCounter >= customerGroupID.Length)
                         {
-                            IncreaseStringArray(customerGroupID, 10);
+                            customerGroupID = IncreaseStringArray(customerGroupID, 10);
                         }
                         customerGroupID[intCounter] = dataReader["CustomerGroupID"].ToString();
                         intCounter++;

@@ -630,7 +630,7 @@ namespace Ekonomi
                     {
                         if (i >= strCustomerGroupID.Length)
                         {
-                            IncreaseStringArray(strCustomerGroupID, 10);
+                            strCustomerGroupID = IncreaseStringArray(strCustomerGroupID, 10);
                         }
                         strCustomerGroupID[i] = dtrTable["CustomerGroupID"].ToString();
                         i++;

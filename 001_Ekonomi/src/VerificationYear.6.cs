@@ -475,7 +475,7 @@ namespace Ekonomi
                     {
                         if (index >= result.Length)
                         {
-                            IncreaseStringArray(result, 10);
+                            result = IncreaseStringArray(result, 10);
                         }
                         result[index] = sqlDataReader["CustomerGroupID"].ToString();
                         index++;
