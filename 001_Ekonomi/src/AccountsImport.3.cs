@@ -175,7 +175,12 @@ namespace Ekonomi
                 // plus increamentCreditBillNumber. GetLatestValue returns "0" for an empty table,
                 // so with an increment of 1 the first bill gets number 1 unless the minimum below
                 // raises it.
-                var billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", False)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", False);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                var billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 
                 //
                 // Validate

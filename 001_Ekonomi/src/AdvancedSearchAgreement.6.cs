@@ -143,7 +143,12 @@ namespace Ekonomi
             if(string.IsNullOrEmpty(result))
 			{
                 //retrieve a bill number number for the user
-				var selectedBillNo = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill","BillNumber","CreditBillID",false)) + increamentCreditBillNumber);
+				string latestBillNumber = GetLatestValue("CreditBill","BillNumber","CreditBillID",false);
+				if (string.IsNullOrEmpty(latestBillNumber))
+				{
+					return "";
+				}
+				var selectedBillNo = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // The number never falls below minimumCreditBillNumber. For example, a computed
                 // 1042 against a minimum of 5000 becomes 5000, and later notes continue from 5001
                 // when the increment is 1.

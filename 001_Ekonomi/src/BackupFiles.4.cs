@@ -133,9 +133,14 @@ namespace Ekonomi
                 // The next number is the highest existing BillNumber over all credit bills, active
                 // or not, plus increamentCreditBillNumber. GetLatestValue returns "0" for an empty
                 // table or a null MAX, so with an increment of 1 the first bill would get 1 and is
-                // then raised below. If GetLatestValue hits a SqlException it returns "", and
-                // Convert.ToInt32("") throws a FormatException here rather than a SqlException.
-                string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                // then raised below. If GetLatestValue hits a SqlException it returns "", and so
+                // does this method.
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // The floor applies to the computed number, not to the stored maximum. Example:
                 // with a max of 41, an increment of 1 and minimumCreditBillNumber 1000, the
                 // computed 42 is lifted to 1000; once 1000 exists the next bill becomes 1001.

@@ -128,7 +128,12 @@ namespace Ekonomi
 				// configured increment, with inactive bills included. For example, a highest
 				// number of 1041 and an increment of 1 give "1042". An empty table makes
 				// GetLatestValue return "0", so the first bill would get just the increment.
-				string billNumber = Convert.ToString(Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+				string latestBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+				if (string.IsNullOrEmpty(latestBillNumber))
+				{
+					return "";
+				}
+				string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
 				// This is a floor for the numbering. If the computed number is below
 				// minimumCreditBillNumber, the minimum is used instead. For example, a computed 1
 				// with a minimum of 5000 gives 5000. Numbers above the minimum are never lowered.

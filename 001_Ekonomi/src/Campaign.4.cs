@@ -175,7 +175,12 @@ namespace Ekonomi
                 // "0", so the first number is the increment itself. If the stored maximum is not
                 // numeric, Convert.ToInt32 throws a FormatException, and nothing in this method
                 // catches it.
-                billNumber = System.Convert.ToString(System.Convert.ToInt32(GetLatestValue("CreditBill","BillNumber","CreditBillID",false)) +increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill","BillNumber","CreditBillID",false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                billNumber = System.Convert.ToString(System.Convert.ToInt32(latestBillNumber) +increamentCreditBillNumber);
                 // The minimum is a floor for the bill number. If the highest number is 12, the
                 // increment is 1 and minimumCreditBillNumber is 5000, the new bill gets 5000 and
                 // later bills continue from there.

@@ -141,7 +141,12 @@ namespace Ekonomi
                     // active or not, plus the increment. For example, with a highest number of
                     // 1041 and an increment of 1, the result is 1042. If the table is empty,
                     // GetLatestValue returns "0", so the result is just the increment.
-                    string sqlBillNumber1 = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                    string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                    if (string.IsNullOrEmpty(latestBillNumber))
+                    {
+                        return "";
+                    }
+                    string sqlBillNumber1 = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                     // The result is raised to the minimum when it falls below it. For example,
                     // 1042 with a minimum of 5000 becomes 5000.
                     if ((Convert.ToInt32(sqlBillNumber1) < minimumCreditBillNumber))

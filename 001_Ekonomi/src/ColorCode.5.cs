@@ -159,8 +159,13 @@ namespace Ekonomi
                 // The next number is the highest BillNumber plus the increment, e.g. a maximum of
                 // 1041 with an increment of 1 gives 1042. On an empty table GetLatestValue returns
                 // "0", giving 0 plus the increment.
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
                 billNumber = Convert.ToString(
-                    Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) +
+                    Convert.ToInt32(latestBillNumber) +
                     increamentCreditBillNumber);
 
                 billNumberI = Convert.ToInt32(billNumber);

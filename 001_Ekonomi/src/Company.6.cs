@@ -173,7 +173,12 @@ namespace Ekonomi
 				DateTime now = DateTime.Now;
 				
 				//Find latest Bill NUMBER in CreditBill return it as BillNumber
-				string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false))+ increamentCreditBillNumber);
+				string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+				if (string.IsNullOrEmpty(latestBillNumber))
+				{
+					return "";
+				}
+				string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber)+ increamentCreditBillNumber);
 				
 				//Keep the bill numbering at or above the configured minimum
 				if (Convert.ToInt32(billNumber) < minimumCreditBillNumber)

@@ -132,7 +132,12 @@ namespace Ekonomi
                 // plus increamentCreditBillNumber. For example, a maximum of 4711 and a step of 1
                 // give 4712. GetLatestValue returns "0" for an empty table, so the first note gets
                 // the step value, and then the minimum check below applies.
-                string billNumber = Convert.ToString(Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
                 // This lifts the computed number to minimumCreditBillNumber when the table is
                 // empty or the stored numbers are below the configured start. The minimum itself
                 // is used as is, not the minimum plus the step.

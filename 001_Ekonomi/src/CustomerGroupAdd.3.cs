@@ -131,7 +131,12 @@ namespace Ekonomi
             if (String.IsNullOrEmpty(sqlTempCreditBillID))
             {
                 DateTime tempDate = DateTime.Now;
-                string tempBillNo = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string tempBillNo = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
 
                 if (Convert.ToInt32(tempBillNo) < this.minimumCreditBillNumber)
                 {

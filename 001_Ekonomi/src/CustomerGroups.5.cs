@@ -157,7 +157,12 @@ namespace Ekonomi
                 // the first number is just the increment. Convert.ToInt32 throws a
                 // FormatException, which the SqlException handlers do not catch, if the stored
                 // maximum is not an integer.
-                string billNumber = System.Convert.ToString(System.Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = System.Convert.ToString(System.Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
 
                 // This sets a floor on numbering. For example, with a minimum of 10000 and a
                 // computed 1, the bill gets 10000, and later bills continue from the maximum that

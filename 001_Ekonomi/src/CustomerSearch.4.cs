@@ -146,7 +146,12 @@ namespace Ekonomi
                 // increamentCreditBillNumber. The search is not limited to active rows, so numbers
                 // from inactive bills are never reused. For example, a highest number of 1041 and
                 // an increment of 1 gives 1042.
-                string CBillNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string CBillNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // The number is raised to minimumCreditBillNumber when the table is empty (the
                 // highest value reads as "0") or when existing numbers are still below that floor.
                 if (Convert.ToInt32(CBillNumber) < minimumCreditBillNumber) CBillNumber = minimumCreditBillNumber.ToString();

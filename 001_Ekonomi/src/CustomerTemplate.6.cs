@@ -163,7 +163,12 @@ namespace Ekonomi
                 // new bill gets 1042; with no bills yet, GetLatestValue returns "0" and the result
                 // is the step alone. Convert.ToInt32 throws an OverflowException once the stored
                 // maximum is past Int32 range.
-                Int64 maxBillNumber = Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber;
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                Int64 maxBillNumber = Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber;
                 creditBillNumber = Convert.ToString(maxBillNumber);
 
                 // Check that the max bill number isn't less than minimum

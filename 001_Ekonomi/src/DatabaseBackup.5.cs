@@ -151,7 +151,12 @@ namespace Ekonomi
                 // The new number is the highest existing BillNumber plus the step. GetLatestValue
                 // returns "0" for an empty table, so the first bill gets the step itself. For
                 // example, a max of 1041 and a step of 1 gives 1042.
-                billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // Raises the number to the configured floor. With a floor of 5000, a computed 1042
                 // becomes 5000, and the next call continues from 5000 plus the step.
                 if (Convert.ToInt32(billNumber) < minimumCreditBillNumber) billNumber = minimumCreditBillNumber.ToString();

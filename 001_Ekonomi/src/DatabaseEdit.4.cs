@@ -145,10 +145,12 @@ namespace Ekonomi
                 // step, read without a lock or transaction. Two users creating a credit invoice at
                 // the same time can read the same maximum and store the same number.
                 TEMPValue = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (String.IsNullOrEmpty(TEMPValue) == true)
+                {
+                    return "";
+                }
                 int TEMPValue2 = increamentCreditBillNumber;
-                // Example: a stored maximum of 5040 and a step of 1 give 5041. If GetLatestValue
-                // failed and returned "", Convert.ToInt32 throws a FormatException here, which is
-                // not a SqlException and is not caught in this method.
+                // Example: a stored maximum of 5040 and a step of 1 give 5041.
                 string BillNumber = Convert.ToString(Convert.ToInt32(TEMPValue) + TEMPValue2);
 
                 // The minimum only matters while the stored numbers are low. Example: with an

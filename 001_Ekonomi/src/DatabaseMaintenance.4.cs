@@ -152,9 +152,14 @@ namespace Ekonomi
 
                 // The new number is the highest BillNumber over all credit notes, active or not,
                 // plus increamentCreditBillNumber. Example: highest 1041 and increment 1 gives
-                // 1042. Convert.ToInt32 throws if the stored maximum is not an integer, and
-                // GetLatestValue returns "" after a SQL error, which also makes it throw.
-                string newBillNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                // 1042. Convert.ToInt32 throws if the stored maximum is not an integer.
+                // GetLatestValue returns "" after a SQL error, and so does this method.
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string newBillNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
 
                 // The floor applies when the table is empty or its numbers are low. Example: no
                 // credit notes gives a maximum of "0", so 0 plus the increment, if that is below

@@ -158,7 +158,12 @@ namespace Ekonomi
                 // included, plus increamentCreditBillNumber. GetLatestValue returns "0" for an
                 // empty table, so with a maximum of 1041 and an increment of 1 the bill gets 1042,
                 // and with an empty table it gets just the increment.
-                string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
                 // The minimum is a floor. With an empty table, an increment of 1 and a minimum of
                 // 1000, the sum 1 is raised to 1000. Numbers above the minimum are left as they
                 // are.

@@ -151,7 +151,12 @@ namespace Ekonomi
                 // plus increamentCreditBillNumber. With a highest number of 1041 and an increment
                 // of 1 this gives 1042. An empty table reads as 0, so the first note gets just the
                 // increment.
-                billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
 
                 // This enforces a floor on the sequence. If the computed number is below
                 // minimumCreditBillNumber, numbering starts at that minimum, so with a minimum of

@@ -163,7 +163,12 @@ namespace Ekonomi
                 // increment, active or not. For example, a stored maximum of 1041 with an
                 // increment of 1 gives 1042. On an empty table GetLatestValue returns "0", so the
                 // first note gets the increment itself, unless the minimum below lifts it.
-                string bn = Convert.ToString((Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber));
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string bn = Convert.ToString((Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber));
                 // Convert.ToInt32 here means a number that no longer fits in an int throws
                 // OverflowException even though the target is a long, and this method catches only
                 // SqlException, so the overflow reaches the caller.

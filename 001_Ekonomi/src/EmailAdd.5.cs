@@ -468,7 +468,12 @@ namespace Ekonomi
                 // New number = latest bill number + increment, raised to the minimum if lower. For
                 // example, latest 1005 with increment 1 gives 1006; with a minimum of 2000 it
                 // becomes 2000.
-                string billNumberString = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false))+ increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumberString = Convert.ToString(Convert.ToInt32(latestBillNumber)+ increamentCreditBillNumber);
                 if (Convert.ToInt32(billNumberString) < minimumCreditBillNumber)
                 {
                     Int64 billNumber = minimumCreditBillNumber;

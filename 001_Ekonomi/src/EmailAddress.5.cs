@@ -436,7 +436,12 @@ namespace Ekonomi
                 // The next bill number is the number on the most recently inserted credit bill
                 // plus the increment. For example, 1041 + 1 gives 1042. When no bill exists,
                 // GetLatestValue yields "0", so the first number equals the increment.
-                string billNumber = Convert.ToString(Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestCreditBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestCreditBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestCreditBillNumber) + this.increamentCreditBillNumber);
                 long latestBillNumber = Convert.ToInt32(billNumber);
                 // The number is raised to the configured minimum. With a latest value of 12 and a
                 // minimum of 5000, the new bill gets 5000.

@@ -467,7 +467,12 @@ namespace Ekonomi
                 // The new bill number is the latest stored number plus increamentCreditBillNumber.
                 // For example, latest 1050 plus increment 1 gives 1051. Convert.ToInt32 throws if
                 // the latest value is not numeric or exceeds the int range.
-                string str3 = Convert.ToString(Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string str3 = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
 
                 // The number is raised to the configured minimum when it falls below it. For
                 // example, 1051 with a minimum of 2000 becomes 2000, and 2100 stays 2100.

@@ -451,7 +451,12 @@ namespace Ekonomi
                 // (searchOnlyActive is false), plus increamentCreditBillNumber. For example,
                 // latest 1040 and increment 10 gives 1050. Convert.ToInt32 throws if the lookup
                 // returns text that is not a number.
-                string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber); // Make sure there is a gap in a running settlement sequence
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber); // Make sure there is a gap in a running settlement sequence
                 // Numbers below the configured minimum are raised to it. For example, 1050 with a
                 // minimum of 5000 becomes 5000.
                 if (Convert.ToInt32(billNumber) < minimumCreditBillNumber)

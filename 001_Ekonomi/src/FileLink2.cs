@@ -142,7 +142,12 @@ namespace Ekonomi
                 // number of 1005 and an increment of 1 give 1006; with a minimum of 2000 the
                 // result is 2000. An empty table reads as 0, so the first bill gets the increment,
                 // or the minimum if that is larger.
-                var billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                var billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // The minimum is a long, so the parsed int is widened for this comparison.
                 if (Convert.ToInt32(billNumber) < minimumCreditBillNumber)
                 {

@@ -584,7 +584,12 @@ namespace Ekonomi
                 // empty table gives "0", so the first number is just the increment. A value that
                 // is not numeric makes Convert.ToInt32 throw, and that exception is not caught
                 // here.
-                string billNumber = Convert.ToString(Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // Numbers below the minimum are raised to it. For example, with a minimum of 5000
                 // and a computed 1006, the bill gets 5000.
                 if (Convert.ToInt32(billNumber) < minimumCreditBillNumber)

@@ -173,7 +173,12 @@ namespace Ekonomi
                 // callers running at the same time can get the same number. An empty table counts
                 // as 0; for example with a highest number of 1041 and a step of 1 the new bill
                 // gets 1042.
-                string latestCreditBillNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string latestCreditBillNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // The number is raised to minimumCreditBillNumber when it falls below it, so with
                 // a minimum of 5000 an empty table gives 5000 instead of the step value.
                 if (Convert.ToInt32(latestCreditBillNumber) < minimumCreditBillNumber)

@@ -164,7 +164,12 @@ namespace Ekonomi
                 // increamentCreditBillNumber, e.g. 0 + 1 = 1, and the check below then raises it
                 // to minimumCreditBillNumber. Both the read and the insert run outside any
                 // transaction.
-                string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // Never go below the lowest allowed bill number
                 if (Convert.ToInt32(billNumber) < minimumCreditBillNumber)
                 {

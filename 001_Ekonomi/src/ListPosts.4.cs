@@ -164,7 +164,12 @@ namespace Ekonomi
                 // increamentCreditBillNumber. Inactive rows are included because the last argument
                 // is false. For example, a maximum of 1041 with an increment of 1 gives 1042. An
                 // empty table yields "0", so the first number becomes the increment itself.
-                string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // This enforces a floor on the number. If the maximum plus the increment is below
                 // minimumCreditBillNumber, the minimum is used instead.
                 if ((Convert.ToInt32(billNumber)) < minimumCreditBillNumber) { billNumber = minimumCreditBillNumber.ToString(); }

@@ -152,7 +152,12 @@ namespace Ekonomi
                 // an increment of 1 give 1042. On an empty table GetLatestValue returns "0", so
                 // the first bill gets the increment alone, and the check below then raises it to
                 // the minimum.
-                string billNumber = Convert.ToString((Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber));
+                string latestBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString((Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber));
                 
                 // This is a lower bound so that numbering starts at minimumCreditBillNumber. For
                 // example, with a minimum of 5000 and a computed 1042, the bill gets 5000. After

@@ -181,9 +181,13 @@ namespace Ekonomi
                 // not, plus the configured increment, e.g. max 1041 with increment 1 gives 1042.
                 // On an empty table GetLatestValue returns "0", so the first bill gets the
                 // increment, which the minimum check below then raises. If GetLatestValue hit a
-                // database error it returns empty, and Convert.ToInt32 of an empty string throws
-                // FormatException, which no catch here handles.
-                var newBillNumber = Convert.ToString(Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                // database error it returns empty, and so does this method.
+                string latestBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                var newBillNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
                 // Keeps numbering from starting below the configured floor, e.g. max 0 plus
                 // increment 1 gives 1, and a minimum of 10000 turns that into 10000. Once real
                 // numbers pass the floor this check no longer changes anything.

@@ -151,7 +151,12 @@ namespace Ekonomi
 				// plus increamentCreditBillNumber; GetLatestValue returns "0" for an empty table,
 				// so with an increment of 1 the first bill gets 1 unless the minimum raises it.
 				// Convert.ToInt32 throws if the column holds a non-numeric value.
-				string BillNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+				string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+				if (string.IsNullOrEmpty(latestBillNumber))
+				{
+					return "";
+				}
+				string BillNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
 				// Raise the number to the configured floor, e.g. a maximum of 40 plus 1 gives 41,
 				// which becomes 1000 when minimumCreditBillNumber is 1000.
 				if (Convert.ToInt32(BillNumber) < minimumCreditBillNumber)

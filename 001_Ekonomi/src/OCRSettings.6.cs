@@ -148,7 +148,12 @@ namespace Ekonomi
                 // not, plus increamentCreditBillNumber. For example, a highest value of 1042 with
                 // an increment of 1 gives 1043. An empty table makes GetLatestValue return "0", so
                 // the first bill gets the increment alone unless the minimum below lifts it.
-                string newBillNumber = Convert.ToString(Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string newBillNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // Numbers below minimumCreditBillNumber are raised to it. With a minimum of 5000
                 // and a computed 1043, the new bill gets 5000. Later bills then continue from 5000
                 // plus the increment.

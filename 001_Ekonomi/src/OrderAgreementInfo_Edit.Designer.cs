@@ -121,7 +121,11 @@ namespace Ekonomi {
                 // No existing credit bill, create one
                 System.DateTime systemToday = System.DateTime.Now;
                 // Create bill number
-                billNumber = ((System.Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber)).ToString();
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber)) {
+                    return "";
+                }
+                billNumber = ((System.Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber)).ToString();
                 // Ensure the bill number is not below the minimum
                 if (System.Convert.ToInt32(billNumber) < this.minimumCreditBillNumber) {
                     long minimumBillNumberTemp = this.minimumCreditBillNumber;

@@ -160,7 +160,12 @@ namespace Ekonomi
                 DateTime dateNow = DateTime.Now;
 
                 // Get invoice number from database
-                string CreditBillNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string CreditBillNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // The result is raised to the configured floor. For example, 1 with a minimum of
                 // 1000 becomes 1000.
                 if (Convert.ToInt32(CreditBillNumber) < minimumCreditBillNumber)

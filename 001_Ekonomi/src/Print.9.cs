@@ -526,7 +526,12 @@ namespace Ekonomi
                 // The next number is the highest existing BillNumber over all bills, active or
                 // not, plus increamentCreditBillNumber. GetLatestValue gives "0" for an empty
                 // table, so with an increment of 1 the first bill would get number 1.
-                billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // Raises the number to minimumCreditBillNumber when it falls below it. For
                 // example, a computed 1 with a minimum of 1000 becomes 1000.
                 if (Convert.ToInt32(billNumber) < minimumCreditBillNumber)

@@ -147,7 +147,12 @@ namespace Ekonomi
                 // lower. With a maximum of 1041 and an increment of 1 this gives 1042. With a
                 // minimum of 5000 it gives 5000 instead. An empty table reads as 0, so the first
                 // bill gets the increment or the minimum, whichever is larger.
-                String venueBillNumber = Convert.ToString((Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber));
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                String venueBillNumber = Convert.ToString((Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber));
 
                 if (Convert.ToInt32(venueBillNumber) < minimumCreditBillNumber)
                 { venueBillNumber = minimumCreditBillNumber.ToString(); }

@@ -147,7 +147,12 @@ namespace Ekonomi
                 DateTime todaysDate = DateTime.Now;
 
                 //GET MAX BILLNUMBER
-                string maxBillNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string maxBillNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 //VALIDATE AGAINST MINIMAMLBILL NUMBER
                 if (Convert.ToInt32(maxBillNumber) < minimumCreditBillNumber)
                 {

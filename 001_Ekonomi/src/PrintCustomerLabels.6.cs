@@ -135,7 +135,12 @@ namespace Ekonomi
 				// The new number is the highest BillNumber across all credit bills, including
 				// inactive ones, plus the increment. For example, a highest number of 1041 and an
 				// increment of 1 give 1042. An empty table reads as 0, giving just the increment.
-				string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+				string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+				if (string.IsNullOrEmpty(latestBillNumber))
+				{
+					return "";
+				}
+				string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
 				// Numbers below the configured minimum are lifted to it. For example, 1042 with a
 				// minimum of 5000 becomes 5000, and later bills continue from 5000 plus the
 				// increment.

@@ -132,7 +132,12 @@ namespace Ekonomi
                 // increment of 1 gives 1042. An empty table reads as "0", so the first number is
                 // just the increment. A non-numeric stored value makes Convert.ToInt32 throw here,
                 // outside any catch.
-                string billNumber = Convert.ToString(Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
                 // The floor applies only when the computed number is lower. With
                 // minimumCreditBillNumber 5000 and a computed 1042, the note gets 5000; a computed
                 // 5001 is kept.

@@ -156,10 +156,15 @@ namespace Ekonomi
                 #region Get latest bill number
                 // The next number is the highest BillNumber over all CreditBill rows (inactive
                 // ones too, since searchOnlyActive is false) plus increamentCreditBillNumber. An
-                // empty table or a failed lookup gives "0" from GetLatestValue, so with an
+                // empty table gives "0" from GetLatestValue (a failed lookup ""), so with an
                 // increment of 1 the first candidate is 1. Convert.ToInt32 throws FormatException
                 // if BillNumber holds a non-numeric value, and the sum must fit in an int.
-                string billNo = Convert.ToString(Convert.ToInt32 (GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNo = Convert.ToString(Convert.ToInt32 (latestBillNumber) + increamentCreditBillNumber);
                 long billMinNumber = Convert.ToInt32(billNo);
                 // The configured minimum is a floor: if MAX is 40, the increment 1 and
                 // minimumCreditBillNumber 1000, the new bill gets number 1000 rather than 41; once

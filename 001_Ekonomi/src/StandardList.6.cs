@@ -593,7 +593,12 @@ namespace Ekonomi
                 // Create a new bill if no credit bill has been found
                 System.DateTime myDateAndTime = DateTime.Now;
                 // Get the max bill number + specified incrementation number if BillNumber or IDs has been changed
-                string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
                 // Make sure that the BillNumber is larger than minimum number to avoid doubble numbering
                 if (Convert.ToInt32(billNumber) < this.minimumCreditBillNumber)
                 {

@@ -151,7 +151,12 @@ namespace Ekonomi
                 // plus the increment. For example, a highest number of 1005 with an increment of 1
                 // gives 1006. With no credit bills at all, GetLatestValue returns "0", so the
                 // first number equals the increment.
-                string BillNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string BillNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
 
                 // The computed number is raised to at least the minimum. For example, with a
                 // minimum of 5000, an empty table and an increment of 1, the result is 5000

@@ -157,9 +157,14 @@ namespace Ekonomi
                 // inactive ones included, plus increamentCreditBillNumber. If the table is empty
                 // GetLatestValue returns "0", so with an increment of 1 the first number is 1,
                 // which is then raised to minimumCreditBillNumber if that is higher.
-                // Convert.ToInt32 throws when the stored maximum is not an integer string, and
-                // also when the lookup failed and returned "" instead of "0".
-                string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                // Convert.ToInt32 throws when the stored maximum is not an integer string. A
+                // failed lookup returns "", and so does this method.
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
 
                 // The floor is applied after the increment. With a highest number of 41, an
                 // increment of 1 and a minimum of 1000, the result is 1000, not 42.

@@ -144,7 +144,12 @@ namespace Ekonomi
                 // increment of 1 the first bill gets 1 unless the minimum below is larger. The
                 // number is read and the insert made on separate connections with no lock, so two
                 // users creating bills at once can both read the same maximum.
-                string str15 = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string str15 = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 // Raises the number to minimumCreditBillNumber when the stored maximum is lower,
                 // e.g. a maximum of 0 plus 1 with a minimum of 1000 gives 1000. Convert.ToInt32
                 // throws if BillNumber holds a value that does not fit an int.

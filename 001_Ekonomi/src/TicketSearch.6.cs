@@ -141,9 +141,14 @@ namespace Ekonomi
                 var dateCreated = DateTime.Now;
                 // The next number is the highest BillNumber over all credit invoices, including
                 // inactive ones, plus increamentCreditBillNumber. Example: a maximum of 1041 with
-                // an increment of 1 gives 1042. If the lookup fails it returns "", and
-                // Convert.ToInt32 then throws a FormatException rather than an SqlException.
-                billNumber = System.Convert.ToString(System.Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                // an increment of 1 gives 1042. If the lookup fails it returns "", and so does
+                // this method.
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                billNumber = System.Convert.ToString(System.Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
                 //Validerar minimumnumret i databasen jämfört med minimumvärdet i programmet.
                 if (System.Convert.ToInt32(billNumber) < minimumCreditBillNumber)
                 {

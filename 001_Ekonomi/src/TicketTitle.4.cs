@@ -144,7 +144,12 @@ namespace Ekonomi
                 // 1 gives 5001. The number is read here and written by a later INSERT on another
                 // connection, so two clients running this at the same moment can compute the same
                 // number.
-                String billID = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                String billID = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
                 // The result is never below minimumCreditBillNumber. An empty table reports "0",
                 // so with a minimum of 1000 the first credit bill gets 1000 instead of the
                 // increment alone.

@@ -158,7 +158,12 @@ namespace Ekonomi
 
                 // steg 2
                 // ta reda på maximala billnumret och räkna upp det med ett
-                string billNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
                 // The new number is the highest BillNumber over all credit bills plus the
                 // configured increment, raised to the configured minimum when lower. For example,
                 // a highest number of 1041 with an increment of 1 gives 1042. With a minimum of

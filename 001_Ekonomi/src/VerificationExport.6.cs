@@ -136,7 +136,12 @@ namespace Ekonomi
                 // GetLatestValue turns an empty table or NULL maximum into "0", so the first note
                 // gets 0 plus the increment. For example, a highest BillNumber of 1005 and an
                 // increment of 1 give 1006.
-                string latestBillNumber = Convert.ToString(Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestCreditBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestCreditBillNumber))
+                {
+                    return "";
+                }
+                string latestBillNumber = Convert.ToString(Convert.ToInt32(latestCreditBillNumber) + this.increamentCreditBillNumber);
                 long minimumBillNumber = this.minimumCreditBillNumber;
                 // The configured minimum is a floor for the number. For example, 1006 against a
                 // minimum of 2000 becomes 2000, while 2500 is kept as it is.

@@ -159,7 +159,12 @@ namespace Ekonomi
                     // increamentCreditBillNumber. For example, with a highest number of 1005 and
                     // an increment of 1 the new number is 1006. An empty table reads as 0, so the
                     // first number equals the increment before the minimum below is applied.
-                    string strCreditBillNumber = Convert.ToString(Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber);
+                    string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                    if (string.IsNullOrEmpty(latestBillNumber))
+                    {
+                        return "";
+                    }
+                    string strCreditBillNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber);
 
                     // This applies a floor. For example, with a computed number of 1 and a minimum
                     // of 5000, the bill gets number 5000.

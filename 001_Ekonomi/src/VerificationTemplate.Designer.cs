@@ -410,7 +410,12 @@ namespace Ekonomi
             if (string.IsNullOrEmpty(str1))
             {
                 System.DateTime now = System.DateTime.Now;
-                string str2 = System.Convert.ToString(System.Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+                string latestBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber))
+                {
+                    return "";
+                }
+                string str2 = System.Convert.ToString(System.Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
                 if (System.Convert.ToInt32(str2) < this.minimumCreditBillNumber)
                     str2 = this.minimumCreditBillNumber.ToString();
                 string str3 = "";

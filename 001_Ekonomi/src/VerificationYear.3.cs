@@ -157,9 +157,14 @@ namespace Ekonomi
             // The next number is the largest BillNumber across all CreditBill rows, inactive ones
             // included, plus increamentCreditBillNumber. GetLatestValue returns "0" for an empty
             // table, so the first bill gets 0 plus the increment. A non-numeric or out-of-range
-            // BillNumber, or an empty string from a failed query, makes Convert.ToInt32 throw
-            // here, outside any try block.
-            string billNumber = Convert.ToString(Convert.ToInt32(this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + this.increamentCreditBillNumber);
+            // BillNumber makes Convert.ToInt32 throw here, outside any try block; after a failed
+            // query ("") the method returns "".
+            string latestBillNumber = this.GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+            if (string.IsNullOrEmpty(latestBillNumber))
+            {
+                return "";
+            }
+            string billNumber = Convert.ToString(Convert.ToInt32(latestBillNumber) + this.increamentCreditBillNumber);
             long num = (long)Convert.ToInt32(billNumber);
             // A computed number below minimumCreditBillNumber is raised to that minimum. For
             // example, with MAX = 0, an increment of 1 and a minimum of 1000, the new bill gets

@@ -423,7 +423,11 @@ namespace Ekonomi {
 
             if (String.IsNullOrEmpty(createCreditBillID)) {
                 DateTime dateAndTimeToday = DateTime.Now;
-                string creditBillNumber = Convert.ToString((Convert.ToInt32(GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false)) + increamentCreditBillNumber));
+                string latestBillNumber = GetLatestValue("CreditBill", "BillNumber", "CreditBillID", false);
+                if (string.IsNullOrEmpty(latestBillNumber)) {
+                    return "";
+                }
+                string creditBillNumber = Convert.ToString((Convert.ToInt32(latestBillNumber) + increamentCreditBillNumber));
                 if (Convert.ToInt32(creditBillNumber) < minimumCreditBillNumber) {
                     creditBillNumber = minimumCreditBillNumber.ToString();
                 }
