@@ -17,7 +17,7 @@ namespace Ekonomi
 
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fs);
 
                 // The first stored string must be exactly "Users".
@@ -49,7 +49,7 @@ namespace Ekonomi
 
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fs);
 
                 // The first stored string must begin with "Settings". A shorter string throws, and

@@ -856,7 +856,7 @@ namespace Ekonomi
 				try
 				{
 					// Open file and read it as binary
-					fsFormSettings = new FileStream(formDirectory + "Accounts.frm", FileMode.Open);
+					fsFormSettings = new FileStream(formDirectory + "Accounts.frm", FileMode.Open, FileAccess.Read);
 					binReader = new BinaryReader(fsFormSettings);
 					// Read the form name
 					binReader.ReadString();

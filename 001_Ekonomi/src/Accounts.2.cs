@@ -22,7 +22,7 @@ namespace Ekonomi
 
                 // Only the header is checked; the rest of the file is not read. A missing or
                 // locked file ends up in the catch and gives false.
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 BinaryReader sr = new BinaryReader(fileStream);
 
@@ -70,7 +70,7 @@ namespace Ekonomi
             try
             {
 
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 BinaryReader sr = new BinaryReader(fileStream);
 

@@ -798,7 +798,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(formDirectory + "AccountImport.frm", FileMode.Open);
+                    fileStream = new FileStream(formDirectory + "AccountImport.frm", FileMode.Open, FileAccess.Read);
                     var binaryReader = new System.IO.BinaryReader(fileStream);
 
                     binaryReader.ReadString();

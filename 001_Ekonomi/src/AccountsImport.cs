@@ -24,7 +24,7 @@ namespace Ekonomi {
 		private bool LoadUsersTest(string fileName) {
 			System.IO.FileStream inStream = null;
 			try {
-				inStream = new System.IO.FileStream(fileName,System.IO.FileMode.Open);
+				inStream = new System.IO.FileStream(fileName,System.IO.FileMode.Open, System.IO.FileAccess.Read);
 				System.IO.BinaryReader rw = new System.IO.BinaryReader(inStream);
 				// The file must start with the length-prefixed string that BinaryWriter writes. A
 				// missing, locked or short file returns false.
@@ -47,7 +47,7 @@ namespace Ekonomi {
 		private bool LoadSettingsTest(string fileName) {
 			System.IO.FileStream inStream = null;
 			try {
-				inStream = new System.IO.FileStream(fileName,System.IO.FileMode.Open);
+				inStream = new System.IO.FileStream(fileName,System.IO.FileMode.Open, System.IO.FileAccess.Read);
 				System.IO.BinaryReader rw = new System.IO.BinaryReader(inStream);
 				string strSettings = rw.ReadString();
 				// Substring throws on a header shorter than 8 characters, and that is reported as

@@ -11,7 +11,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 				// The file must start with a length-prefixed string that equals "Users". Any read
 				// error, including a missing file, returns false.
@@ -41,7 +41,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				// The file counts as valid only when the first string starts with "Settings". A
 				// shorter first string throws, and the catch turns that into false.
 				if (new BinaryReader(fileStream).ReadString().Substring(0, 8) != "Settings")

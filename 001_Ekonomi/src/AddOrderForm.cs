@@ -66,7 +66,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(formDirectory + "AddOrder.frm", FileMode.Open);
+                    fileStream = new FileStream(formDirectory + "AddOrder.frm", FileMode.Open, FileAccess.Read);
                     binReader = new BinaryReader(fileStream);
                     binReader.ReadString();
 

@@ -15,7 +15,7 @@ namespace Ekonomi
 			FileStream testFile = null;
 			try
 			{
-				testFile = new FileStream(fileName, FileMode.Open);
+				testFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				// The first BinaryWriter string must be exactly "Users". A missing file, an empty
 				// file or a read error is caught and reported as false.
 				if (new BinaryReader(testFile).ReadString() != "Users")
@@ -46,7 +46,7 @@ namespace Ekonomi
 			FileStream testFile = null;
 			try
 			{
-				testFile = new FileStream(fileName, FileMode.Open);
+				testFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				// Substring(0, 8) throws when the first stored string is shorter than 8
 				// characters; the catch turns that into false. Longer strings pass as long as they
 				// begin with "Settings".

@@ -462,7 +462,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.formDirectory + "OrdSrch.frm", FileMode.Open);
+                    fileStream = new FileStream(this.formDirectory + "OrdSrch.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     binaryReader.ReadString();
                     Point point = new Point(Convert.ToInt16(binaryReader.ReadString()), Convert.ToInt16(binaryReader.ReadString()));

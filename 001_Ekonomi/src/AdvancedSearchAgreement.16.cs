@@ -687,7 +687,7 @@ namespace Ekonomi {
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open))
+                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         // Two encrypted strings are read in a fixed order: the user name, then the
@@ -753,7 +753,7 @@ namespace Ekonomi {
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open))
+                    using (fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         // The fields are read in exactly the order SaveCurrentServer writes them.
@@ -831,7 +831,7 @@ namespace Ekonomi {
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open))
+                    using (fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         this.currentConnectionName = DeCryptString(br.ReadString());

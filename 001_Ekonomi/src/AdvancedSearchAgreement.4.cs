@@ -15,7 +15,7 @@ namespace Ekonomi
             bool result;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 if (binaryReader.ReadString() != "Users")
                 {
@@ -48,7 +48,7 @@ namespace Ekonomi
             bool result;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 if (binaryReader.ReadString().Substring(0, 8) != "Settings")
                 {

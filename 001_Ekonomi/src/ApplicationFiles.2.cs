@@ -16,7 +16,7 @@ namespace Ekonomi
             try
             {
                 //Open file
-                fin = new FileStream(fileName, FileMode.Open);
+                fin = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 //Initialise a BinaryReader
                 BinaryReader binRead = new BinaryReader(fin);
@@ -51,7 +51,7 @@ namespace Ekonomi
             try
             {
                 //Open file
-                fin = new FileStream(fileName, FileMode.Open);
+                fin = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 //Initialise a BinaryReader
                 BinaryReader binRead = new BinaryReader(fin);

@@ -666,7 +666,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(formDirectory + "BackupF.frm", FileMode.Open);
+                    fileStream = new FileStream(formDirectory + "BackupF.frm", FileMode.Open, FileAccess.Read);
                     reader = new BinaryReader(fileStream);
                     reader.ReadString();
                     Point newPoint;

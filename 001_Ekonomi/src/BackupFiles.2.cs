@@ -19,7 +19,7 @@ namespace Ekonomi
 
 			try
 			{
-				_fileStream = new FileStream(fileName, FileMode.Open);
+				_fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				_binaryReader = new BinaryReader(_fileStream);
         if (_binaryReader.ReadString() != "Users")
 				{
@@ -49,7 +49,7 @@ namespace Ekonomi
       FileStream _fileStream = null;
 			try
 			{
-				_fileStream = new FileStream(fileName, FileMode.Open);
+				_fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				_binaryReader = new BinaryReader(_fileStream);
         // Only the first eight characters are compared. A shorter string throws and counts as not
         // a settings file.

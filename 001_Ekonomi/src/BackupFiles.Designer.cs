@@ -353,7 +353,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open);
+                    fileStream = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     this.currentConnectionName = this.DeCryptString(new BinaryReader(fileStream).ReadString());
                     fileStream.Close();
                     return true;
@@ -404,7 +404,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open);
+                    fileStream = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The fields are read in the same order SaveCurrentServer writes them: local
                     // flag, server name, time-out, key, TCP flag, address, port, TCP time-out, TCP
@@ -479,7 +479,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The name must be read before the password, because the two strings are
                     // stored one after the other in that order.
@@ -540,7 +540,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileIo = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fileIo = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     reader = new BinaryReader(fileIo);
                     // The header is "Settings" followed by the version digits. "Settings9" has 9
                     // characters and gives version 9, and "Settings20" has 10 and gives version

@@ -25,7 +25,7 @@ namespace Ekonomi
 
             try 
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader r = new BinaryReader(fs);
                 string strLine = r.ReadString();
                 
@@ -63,7 +63,7 @@ namespace Ekonomi
 
             try 
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader r = new BinaryReader(fs);
                 // A header shorter than eight characters makes Substring throw, which the catch
                 // turns into false.

@@ -762,7 +762,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    FileStream_label = new System.IO.FileStream(formDirectory + "BillException.frm", System.IO.FileMode.Open);
+                    FileStream_label = new System.IO.FileStream(formDirectory + "BillException.frm", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     binaryReader = new BinaryReader(FileStream_label);
 
                     string text = binaryReader.ReadString();

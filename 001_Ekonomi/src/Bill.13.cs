@@ -34,7 +34,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.formDirectory + "Bill.frm", FileMode.Open);
+                    fileStream = new FileStream(this.formDirectory + "Bill.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The first stored string is read and discarded so that the values after it
                     // line up.

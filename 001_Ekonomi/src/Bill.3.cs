@@ -38,7 +38,7 @@ namespace Ekonomi
                 try
                 {
                     // Försök öppna en ström till inställningsfilen
-                    FileObj = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open);
+                    FileObj = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                     // Skapa en binärläsare
                     BinObj = new System.IO.BinaryReader(FileObj);

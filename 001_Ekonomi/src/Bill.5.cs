@@ -16,7 +16,7 @@ namespace Ekonomi
 			BinaryReader binaryReader;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				binaryReader = new BinaryReader(fileStream);
 				if (binaryReader.ReadString() != "Users")
 				{
@@ -45,7 +45,7 @@ namespace Ekonomi
 			BinaryReader binaryReader;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				binaryReader = new BinaryReader(fileStream);
 				// Accepts any header string that starts with "Settings". A header shorter than 8
 				// characters throws, which returns false.

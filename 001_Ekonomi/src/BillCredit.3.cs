@@ -20,7 +20,7 @@ namespace Ekonomi
 			bool result;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 				if (binaryReader.ReadString() != "Users")
 				{
@@ -56,7 +56,7 @@ namespace Ekonomi
 			bool result;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 				// A leading string shorter than eight characters makes Substring throw, which the
 				// catch turns into false.

@@ -26,7 +26,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(formDirectory + "BillCrdt.frm", FileMode.Open);
+					fileStream = new FileStream(formDirectory + "BillCrdt.frm", FileMode.Open, FileAccess.Read);
 					binaryReader = new BinaryReader(fileStream);
 					// The first string in the file is read and discarded. After it come X, Y,
 					// width, height and then columnHeader1 to columnHeader26, so the reads must

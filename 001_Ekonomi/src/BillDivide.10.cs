@@ -30,7 +30,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     currentConnectionName = DeCryptString(binaryReader.ReadString());
                     fileStream.Close();
@@ -154,7 +154,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     binaryReader = new BinaryReader(fileStream);
                     boolLocalServer = DeCryptBool(binaryReader.ReadString());
 

@@ -568,7 +568,7 @@ namespace Ekonomi
                 {
                     // A file that is locked or only partly written throws here or while reading,
                     // which leads to a retry.
-                    input = new FileStream(formDirectory + "BillDiv.frm", FileMode.Open);
+                    input = new FileStream(formDirectory + "BillDiv.frm", FileMode.Open, FileAccess.Read);
                     br = new BinaryReader(input);
                     br.ReadString();
                     // Values are parsed as Int16, so a stored value outside -32768..32767 throws

@@ -12,7 +12,7 @@ namespace Ekonomi
         {
             FileStream fStream = null;
             try {
-                fStream = new FileStream(fileName, FileMode.Open);
+                fStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader bReader = new BinaryReader(fStream);
                 // The header is the first length-prefixed BinaryWriter string in the file and must
                 // equal "Users" exactly. An unreadable or missing file also gives false.
@@ -45,7 +45,7 @@ namespace Ekonomi
         {
             FileStream fStream = null;
             try {
-                fStream = new FileStream(fileName, FileMode.Open);
+                fStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader bReader = new BinaryReader(fStream);
                 // Only the first 8 characters of the header are compared, so a header that has
                 // text after "Settings" is accepted. A header shorter than 8 characters throws and

@@ -27,7 +27,7 @@ namespace Ekonomi
                     try
                     {
                         // Move
-                        file = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                        file = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                         BinaryReader loadFile = new BinaryReader(file);
 
                         // Version

@@ -22,7 +22,7 @@ namespace Ekonomi
             try
             {
                 // Open the user database file
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 // BinaryReader.ReadString reads a length-prefixed string, so this matches the
                 // first value written by BinaryWriter.Write(string). The file counts as a users
@@ -79,7 +79,7 @@ namespace Ekonomi
             try
             {
                 // Open the settings file
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 // Only the first 8 characters are compared, so any first string that begins with
                 // "Settings" is accepted. A first string shorter than 8 characters throws in

@@ -106,7 +106,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    FileObject = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                    FileObject = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader BinReader = new BinaryReader(FileObject);
                     currentConnectionName = DeCryptString(BinReader.ReadString());
                     FileObject.Close();
@@ -217,7 +217,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    FileObject = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                    FileObject = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader BinReader = new BinaryReader(FileObject);
                     boolLocalServer = DeCryptBool(BinReader.ReadString());
                     if (licenseType == 11)

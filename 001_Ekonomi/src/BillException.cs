@@ -25,7 +25,7 @@ namespace Ekonomi
 				{
 					// Opened with FileMode.Open, so a missing file throws FileNotFoundException,
 					// which the catch turns into an immediate false with no retry.
-					fileInStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					fileInStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					BinaryReader loadSettingFile = new BinaryReader(fileInStream);
 
 					// Läser av vilken version som skapat UPPGÖRELSE

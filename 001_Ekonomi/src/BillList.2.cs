@@ -195,7 +195,7 @@ namespace Ekonomi
             FileStream binFIle = null;
             try
             {
-                binFIle = new FileStream(fileName, FileMode.Open);
+                binFIle = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 var r = new BinaryReader(binFIle);
                 if (r.ReadString() != "Users") //check that it is a user system fil1e
                 {
@@ -230,7 +230,7 @@ namespace Ekonomi
             FileStream binFIle = null;
             try
             {
-                binFIle = new FileStream(fileName, FileMode.Open);
+                binFIle = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 var r = new BinaryReader(binFIle);
                 if (r.ReadString().Substring(0, 8) != "Settings") //check that it is a settings fil1e
                 {

@@ -27,7 +27,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 				// The file counts as a user file only when its first length-prefixed string is
 				// exactly "Users".
@@ -58,7 +58,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 				// The header string must be at least eight characters. A shorter one throws, and
 				// the catch turns that into false.

@@ -235,7 +235,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    input = new FileStream(this.formDirectory + "BillMer.frm", FileMode.Open);
+                    input = new FileStream(this.formDirectory + "BillMer.frm", FileMode.Open, FileAccess.Read);
                     reader = new BinaryReader(input);
                     reader.ReadString();
                     // Values are parsed as Int16, so a coordinate beyond 32767 throws and is
@@ -282,7 +282,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    input = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                    input = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader reader = new BinaryReader(input);
                     this.currentConnectionName = this.DeCryptString(reader.ReadString());
                     input.Close();
@@ -385,7 +385,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    input = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                    input = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     reader = new BinaryReader(input);
                     this.boolLocalServer = this.DeCryptBool(reader.ReadString());
                     if (this.licenseType == 11)

@@ -583,7 +583,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The name must be read before the password, because the two strings are
                     // stored one after the other in that order.
@@ -798,7 +798,7 @@ namespace Ekonomi
                     try
                     {
                         // Skapa en filström.
-                        sF = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open);
+                        sF = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                         // Laddar upp informationen i binärfilen.
                         s = new System.IO.BinaryReader(sF);

@@ -920,7 +920,7 @@ namespace Ekonomi
                 try
                 {
                     // Open the file.
-                    myFileStream = new FileStream(formDirectory + "BillSrch.frm", FileMode.Open);
+                    myFileStream = new FileStream(formDirectory + "BillSrch.frm", FileMode.Open, FileAccess.Read);
 
                     // Create a BinaryReader to read binary data.
                     BinaryReader reader = new BinaryReader(myFileStream);

@@ -48,7 +48,7 @@ namespace Ekonomi
                     try
                     {
                         // Open file for reading
-                        fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                        fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                         binaryReader = new BinaryReader(fileStream);
                         // The header is "Settings" followed by the format version, for example
                         // "Settings9" or "Settings20". The digits begin at index 8.

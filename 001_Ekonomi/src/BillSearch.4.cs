@@ -22,7 +22,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 binaryReader = new BinaryReader(fileStream);
 
                 if (binaryReader.ReadString() != "Users")
@@ -52,7 +52,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 binaryReader = new BinaryReader(fileStream);
 
                 // The file only needs to begin with a string that starts with "Settings". A

@@ -22,7 +22,7 @@ private bool LoadUsersTest(string fileName)
     System.IO.FileStream fileKundeRegister = null;
     try
     {
-        fileKundeRegister = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+        fileKundeRegister = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
         // ReadString reads one length-prefixed string, so the file counts as a user file only if
         // its first string is exactly "Users". A missing, locked, empty or short file throws and
         // ends up returning false.
@@ -56,7 +56,7 @@ private bool LoadSettingsTest(string fileName)
     System.IO.FileStream fileSettings = null;
     try
     {
-        fileSettings = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+        fileSettings = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
         // Only the first 8 characters of the first string are compared, so any header that starts
         // with "Settings" passes. A first string shorter than 8 characters makes Substring throw,
         // and that also returns false.

@@ -653,7 +653,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(formDirectory + @"Campaign.frm", FileMode.Open);
+                    fileStream = new FileStream(formDirectory + @"Campaign.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader r = new BinaryReader(fileStream);
 
                     // The tag string is read and not checked.

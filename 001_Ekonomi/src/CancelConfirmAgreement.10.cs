@@ -238,7 +238,7 @@ namespace Ekonomi
                     // The layout file holds strings in a fixed order: one leading value that is
                     // skipped, then X, Y, width, height and eight column widths. Each value is
                     // parsed as Int16, so the writer must keep exactly this order and count.
-                    stream = new FileStream(formDirectory + "CnclConfAgr.frm", FileMode.Open);
+                    stream = new FileStream(formDirectory + "CnclConfAgr.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader reader = new BinaryReader(stream);
                     reader.ReadString();
 

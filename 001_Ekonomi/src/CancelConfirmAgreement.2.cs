@@ -15,7 +15,7 @@ namespace Ekonomi
             System.IO.FileStream fileStream = null;
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 if (new System.IO.BinaryReader(fileStream).ReadString() != "Users")
                 {
                     fileStream.Close();
@@ -49,7 +49,7 @@ namespace Ekonomi
             System.IO.FileStream fileStream = null;
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 // Substring(0, 8) throws when the stored string is shorter than eight characters,
                 // and the catch below turns that into false.
                 if (new System.IO.BinaryReader(fileStream).ReadString().Substring(0, 8) != "Settings")

@@ -17,7 +17,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 if (new System.IO.BinaryReader(fileStream).ReadString() != "Users")
                 {
                     fileStream.Close();
@@ -49,7 +49,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 // Only the first 8 characters are compared, so any first string beginning with
                 // "Settings" is accepted. A shorter first string throws and gives false.
                 if (new System.IO.BinaryReader(fileStream).ReadString().Substring(0, 8) != "Settings")

@@ -268,7 +268,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileIn = new FileStream(formDirectory + "ChangeAgrDate.frm", FileMode.Open);
+                    fileIn = new FileStream(formDirectory + "ChangeAgrDate.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryFormSettings = new BinaryReader(fileIn);
                     binaryFormSettings.ReadString();
                     // The first string is the identification and is skipped without being checked.

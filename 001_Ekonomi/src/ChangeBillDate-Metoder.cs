@@ -18,7 +18,7 @@ namespace Ekonomi
             try
             {
                 // Laser filen
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs);
 
                 // Tester om det er riktig opplastet
@@ -47,7 +47,7 @@ namespace Ekonomi
             try
             {
                 // Laser filen
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs);
 
                 // Tester om det er riktig opplastet

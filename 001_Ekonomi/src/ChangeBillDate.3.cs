@@ -915,7 +915,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    ioStream = new FileStream(formDirectory + "ChangeBillDate.frm", System.IO.FileMode.Open);
+                    ioStream = new FileStream(formDirectory + "ChangeBillDate.frm", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     binReader = new BinaryReader(ioStream);
                     // This skips the form name that SaveForm writes first; only X and Y are used.
                     binReader.ReadString();

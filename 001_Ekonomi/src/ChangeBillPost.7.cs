@@ -285,7 +285,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open throws FileNotFoundException when no placement has been saved
                     // yet. That case is handled below without retrying.
-                    fs = new FileStream(formDirectory + "ChangeBillDate.frm", FileMode.Open);
+                    fs = new FileStream(formDirectory + "ChangeBillDate.frm", FileMode.Open, FileAccess.Read);
                     br = new BinaryReader(fs);
                     // Firsttime just read to check version
                     br.ReadString();

@@ -562,7 +562,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open);
+                    fileStream = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     this.currentConnectionName = this.DeCryptString(new BinaryReader(fileStream).ReadString());
                     fileStream.Close();
                     return true;
@@ -1560,7 +1560,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The name must be read before the password, because the two strings are
                     // stored one after the other in that order.

@@ -69,7 +69,7 @@ namespace Ekonomi
                     try
                     {
                         // Skapa en filström.
-                        sF = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open);
+                        sF = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                         // Laddar upp informationen i binärfilen.
                         s = new System.IO.BinaryReader(sF);

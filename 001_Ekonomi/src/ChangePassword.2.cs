@@ -11,7 +11,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 // BinaryReader.ReadString reads a length-prefixed string. A valid users file must
                 // begin with exactly "Users".
@@ -43,7 +43,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 // A header shorter than 8 characters makes Substring throw, and the file is then
                 // reported as not being a settings file.

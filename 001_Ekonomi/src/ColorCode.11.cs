@@ -674,7 +674,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open throws FileNotFoundException when the layout was never saved.
                     // That case returns false at once, without retrying.
-                    fileStream = new FileStream((this.formDirectory + "ColorCode.frm"), FileMode.Open);
+                    fileStream = new FileStream((this.formDirectory + "ColorCode.frm"), FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The leading tag is read and discarded; it is not checked.
                     binaryReader.ReadString();

@@ -15,7 +15,7 @@ namespace Ekonomi
             bool result;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 // The file must begin with a length-prefixed string exactly equal to "Users". A
                 // missing file, an unreadable stream or any other first value returns false.
@@ -48,7 +48,7 @@ namespace Ekonomi
             bool result;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 // The value read must start with the eight characters "Settings"; anything after
                 // them is allowed. A stored string shorter than eight characters makes Substring

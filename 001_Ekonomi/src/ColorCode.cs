@@ -38,7 +38,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open throws FileNotFoundException when the file is absent, and the
                     // catch turns that into an immediate false instead of a retry.
-                    FS = new FileStream(binDirectory + @"EEset.bin", FileMode.Open);
+                    FS = new FileStream(binDirectory + @"EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader BR;
                     // Varibeln används för att avgöra vilken typ av inladdning som ska göras
                     short versionCounter;

@@ -21,7 +21,7 @@ namespace Ekonomi
             // Try to read file
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 isUsersFile = new BinaryReader(fileStream).ReadString() == "Users";
                 fileStream.Close();
                 if (isUsersFile == false)
@@ -55,7 +55,7 @@ namespace Ekonomi
             // Try to read file
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 isSettingsFile = new BinaryReader(fileStream).ReadString().Substring(0, 8) == "Settings";
                 fileStream.Close();
                 if (isSettingsFile == false)

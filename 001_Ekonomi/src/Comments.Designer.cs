@@ -75,7 +75,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(this.formDirectory + "Comments.frm", FileMode.Open);
+					fileStream = new FileStream(this.formDirectory + "Comments.frm", FileMode.Open, FileAccess.Read);
 					binaryReader = new BinaryReader(fileStream);
 					binaryReader.ReadString();
 					this.Location = new Point((int)Convert.ToInt16(binaryReader.ReadString()), (int)Convert.ToInt16(binaryReader.ReadString()));

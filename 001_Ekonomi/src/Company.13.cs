@@ -490,7 +490,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    using (FileStream fs = new FileStream(openFileDialog.FileName, FileMode.Open))
+                    using (FileStream fs = new FileStream(openFileDialog.FileName, FileMode.Open, FileAccess.Read))
                     using (BinaryReader br = new BinaryReader(fs))
                     {
                         string str;

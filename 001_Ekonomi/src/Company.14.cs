@@ -364,7 +364,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.formDirectory + "Company.frm", FileMode.Open);
+                    fileStream = new FileStream(this.formDirectory + "Company.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     binaryReader.ReadString();
                     // The first string is the "Company" marker written by SaveForm; it is read

@@ -38,7 +38,7 @@ namespace Ekonomi
                 try
                 {
                     //Öppnar binär fil
-                    binFile = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open);
+                    binFile = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                     //Öppnar tillhörande läsare med ström
                     System.IO.BinaryReader sr = new System.IO.BinaryReader(binFile);

@@ -22,7 +22,7 @@ namespace Ekonomi
 			bool result;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 				if ((binaryReader).ReadString() != "Users")
 				{
@@ -54,7 +54,7 @@ namespace Ekonomi
 			bool result;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 				// The first string only has to start with "Settings". A string shorter than 8
 				// characters throws and so returns false.

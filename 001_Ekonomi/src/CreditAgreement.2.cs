@@ -21,7 +21,7 @@ namespace Ekonomi
         {
           // FileMode.Open throws when the file is absent, so a missing file ends up as false
           // rather than an exception.
-          fStream = new FileStream(fileName, FileMode.Open);
+          fStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
           // Read file header
           if (new BinaryReader(fStream).ReadString() != "Users")
@@ -61,7 +61,7 @@ namespace Ekonomi
         // Just tests if the file is a recognized Ekonomi file type.
         try
         {
-          fStream = new FileStream(fileName, FileMode.Open);
+          fStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
           // Check header
           if (new BinaryReader(fStream).ReadString().Substring(0, 8) != "Settings")

@@ -25,7 +25,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStreamRead = new FileStream((tempDirectory + "CI.tmp"), FileMode.Open);
+                    fileStreamRead = new FileStream((tempDirectory + "CI.tmp"), FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReaderFile = new BinaryReader(fileStreamRead);
 
                     this.currentConnectionName = this.DeCryptString(binaryReaderFile.ReadString());
@@ -142,7 +142,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStreamRead = new FileStream((this.serverDirectory + "SI.bin"), FileMode.Open);
+                    fileStreamRead = new FileStream((this.serverDirectory + "SI.bin"), FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReaderFile = new BinaryReader(fileStreamRead);
 
                     this.boolLocalServer = DeCryptBool(binaryReaderFile.ReadString());

@@ -979,7 +979,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(this.formDirectory + "CreditAgr.frm", FileMode.Open);
+					fileStream = new FileStream(this.formDirectory + "CreditAgr.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(fileStream);
 					// The marker string is read and discarded without being compared.
 					binaryReader.ReadString();
@@ -1556,7 +1556,7 @@ namespace Ekonomi
 			FileStream file = null;
 			for (int i = 0; i < maxLoadAttempts; i++) {
 				try {
-					file = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					file = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					stream = new BinaryReader(file);
 					string text = stream.ReadString();
 					version = 0;
@@ -1979,7 +1979,7 @@ namespace Ekonomi
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open))
+                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         // Two encrypted strings are read in a fixed order: the user name, then the

@@ -864,7 +864,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    myFileStream = new FileStream(formDirectory + "Currency.frm", FileMode.Open);
+                    myFileStream = new FileStream(formDirectory + "Currency.frm", FileMode.Open, FileAccess.Read);
                     myBinaryReader = new BinaryReader(myFileStream);
 
                     // Skips the "Currency" tag without checking it.

@@ -19,7 +19,7 @@ namespace Ekonomi
       bool result;
       try
       {
-        fileStream = new FileStream(fileName, FileMode.Open);
+        fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         if (new BinaryReader(fileStream).ReadString() != "Users")
         {
           fileStream.Close();
@@ -50,7 +50,7 @@ namespace Ekonomi
       bool result;
       try
       {
-        fileStream = new FileStream(fileName, FileMode.Open);
+        fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         // Only the first eight characters are compared, so any header that starts with "Settings"
         // passes; a header shorter than eight characters throws in Substring and ends up as false.
         if (new BinaryReader(fileStream).ReadString().Substring(0, 8) != "Settings")

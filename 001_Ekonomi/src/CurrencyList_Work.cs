@@ -43,7 +43,7 @@ namespace Ekonomi
 					// *** Kopplar upp ***
 
 					// Skapa stream mot EE\bin\EEset.bin
-					fileHandle = new FileStream(binDirectory + @"EEset.bin", FileMode.Open);
+					fileHandle = new FileStream(binDirectory + @"EEset.bin", FileMode.Open, FileAccess.Read);
 
 					// Skapa en binär läsare
 					BinaryReader binaryReader = new BinaryReader(fileHandle);

@@ -16,7 +16,7 @@ namespace Ekonomi
             {
                 // FileMode.Open throws when the file is missing. The outer catch then turns that
                 // into false.
-                streamLoad=new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                streamLoad=new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader binaryRead = new System.IO.BinaryReader(streamLoad);
                 try
                 {
@@ -64,7 +64,7 @@ namespace Ekonomi
 
             try
             {
-                streamLoad=new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                streamLoad=new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader binaryRead = new System.IO.BinaryReader(streamLoad);
                 try
                 {

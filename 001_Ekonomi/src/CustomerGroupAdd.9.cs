@@ -906,7 +906,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    myFile = new FileStream(formDirectory + "CustomerGroupAdd.frm", FileMode.Open);
+                    myFile = new FileStream(formDirectory + "CustomerGroupAdd.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader br = new BinaryReader(myFile);
 
                     br.ReadString(); //Form name

@@ -20,7 +20,7 @@ namespace Ekonomi
             bool result;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 if (binaryReader.ReadString() != "Users")
                 {
@@ -57,7 +57,7 @@ namespace Ekonomi
             bool result;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 if (binaryReader.ReadString().Substring(0, 8) != "Settings")
                 {

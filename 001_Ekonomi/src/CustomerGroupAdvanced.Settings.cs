@@ -34,7 +34,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open throws FileNotFoundException when there is no settings file.
                     // The catch block turns that into an immediate false instead of a retry.
-                    binEEset = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    binEEset = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     var binRead = new BinaryReader(binEEset);
                     // The first string is a version mark. It is "Settings" followed by the version
                     // number, e.g. "Settings9" (length 9) gives version 9 and "Settings20" (length

@@ -10,7 +10,7 @@ namespace Ekonomi
             System.IO.FileStream fileStream = null;
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 // The file counts as a users file only if its first length-prefixed string is
                 // exactly "Users".
                 if (new System.IO.BinaryReader(fileStream).ReadString() != "Users")
@@ -27,7 +27,7 @@ namespace Ekonomi
             System.IO.FileStream fileStream = null;
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 // A first string shorter than 8 characters throws here and is reported as false.
                 if (new System.IO.BinaryReader(fileStream).ReadString().Substring(0, 8) != "Settings")
                 { fileStream.Close(); return false; }

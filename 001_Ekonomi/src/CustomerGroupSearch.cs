@@ -16,7 +16,7 @@ namespace Ekonomi
             try
             {
                 // Validate that this file holds the right table ("Users")
-                fileStreamUsers = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStreamUsers = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 // BinaryReader.ReadString reads a length-prefixed string, so the file must have
                 // been written with BinaryWriter and begin with the table name.
                 BinaryReader binaryReader = new BinaryReader(fileStreamUsers);
@@ -55,7 +55,7 @@ namespace Ekonomi
             try
             {
                 // Validate that this file holds the right table ("Settings")
-                fileStreamSettings = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStreamSettings = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStreamSettings);
                 // Successfully open would mean database correct
                 string str = binaryReader.ReadString();

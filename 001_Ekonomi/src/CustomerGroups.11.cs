@@ -586,7 +586,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					oFileStream = new FileStream(formDirectory + "CustomerGroup.frm", FileMode.Open);
+					oFileStream = new FileStream(formDirectory + "CustomerGroup.frm", FileMode.Open, FileAccess.Read);
 					oBinaryReader = new BinaryReader(oFileStream);
 				
 					// The tag string is read and discarded only to move past it.

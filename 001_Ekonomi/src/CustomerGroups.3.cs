@@ -15,7 +15,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				// The file is accepted only if its first length-prefixed BinaryWriter string is
 				// exactly "Users".
 				if (new BinaryReader(fileStream).ReadString() != "Users")
@@ -45,7 +45,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				// Only the first 8 characters are compared. A shorter first string makes Substring
 				// throw and the method returns false.
 				if (new BinaryReader(fileStream).ReadString().Substring(0, 8) != "Settings")

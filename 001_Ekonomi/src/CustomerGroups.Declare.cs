@@ -472,7 +472,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     binaryReader = new BinaryReader(fileStream);
                     boolLocalServer = DeCryptBool(binaryReader.ReadString());
 
@@ -540,7 +540,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     currentConnectionName = DeCryptString(binaryReader.ReadString());
                     fileStream.Close();
@@ -588,7 +588,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The name must be read before the password, because the two strings are
                     // stored one after the other in that order.

@@ -36,7 +36,7 @@ namespace Ekonomi
 				{
 					try
 					{
-						input = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open);
+						input = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 						BinaryReader binaryReader = new BinaryReader((Stream) input);
 						// The header is "Settings" followed by the version number. For example,
 						// "Settings9" has length 9 and gives version 9, and "Settings20" has

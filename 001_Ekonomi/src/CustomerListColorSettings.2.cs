@@ -15,7 +15,7 @@ namespace Ekonomi {
             FileStream fileStream = null;
             
             try {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 if ((binaryReader.ReadString() != "Users")) {
                     fileStream.Close();
@@ -38,7 +38,7 @@ namespace Ekonomi {
             FileStream fileStream = null;
             
             try {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 // Substring throws when the first string is shorter than 8 characters. That
                 // exception is caught and gives false.

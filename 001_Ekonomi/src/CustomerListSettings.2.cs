@@ -20,7 +20,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader fileReader = new BinaryReader(fileStream);
                 // BinaryReader.ReadString reads a length-prefixed string, so this only matches a
                 // file whose first value was written with BinaryWriter.Write("Users"). A file that
@@ -51,7 +51,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader fileReader = new BinaryReader(fileStream);
                 string tempString = fileReader.ReadString();
                 // Only the first eight characters are compared, so any leading string that starts

@@ -599,7 +599,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(string.Concat(this.formDirectory, "CustomerSearch.frm"), FileMode.Open);
+					fileStream = new FileStream(string.Concat(this.formDirectory, "CustomerSearch.frm"), FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(fileStream);
 					binaryReader.ReadString();
 					// Every value is stored as a string and parsed as Int16. A value outside the

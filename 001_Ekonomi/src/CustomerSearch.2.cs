@@ -17,7 +17,7 @@ namespace Ekonomi
             System.IO.FileStream fileReadUsers = null;
             try
             {
-                fileReadUsers = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileReadUsers = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 var binaryReaderUsers = new System.IO.BinaryReader(fileReadUsers);
                 if (binaryReaderUsers.ReadString() != "Users")
                 {
@@ -47,7 +47,7 @@ namespace Ekonomi
             System.IO.FileStream fileReadSettings = null;
             try
             {
-                fileReadSettings = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileReadSettings = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 var binaryReaderSettings = new System.IO.BinaryReader(fileReadSettings);
                 // Only the first 8 characters are checked. A leading string shorter than 8 throws,
                 // and that is reported as false.

@@ -347,7 +347,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(string.Concat(this.formDirectory, "CustTemp.frm"), FileMode.Open);
+					fileStream = new FileStream(string.Concat(this.formDirectory, "CustTemp.frm"), FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(fileStream);
 					binaryReader.ReadString();
 					this.Location = new Point(Convert.ToInt16(binaryReader.ReadString()), Convert.ToInt16(binaryReader.ReadString()));

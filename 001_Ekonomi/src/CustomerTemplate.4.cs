@@ -16,7 +16,7 @@ namespace Ekonomi
             FileStream fs = null;
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fs);
                 if (reader.ReadString() != "Users")
                 {
@@ -50,7 +50,7 @@ namespace Ekonomi
             FileStream fs = null;
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fs);
                 if (reader.ReadString().Substring(0, 8) != "Settings")
                 {

@@ -24,7 +24,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    mcFile = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    mcFile = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader mcFrom = new BinaryReader(mcFile);
                     string version = mcFrom.ReadString();
 

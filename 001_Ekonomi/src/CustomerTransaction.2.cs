@@ -17,7 +17,7 @@ namespace Ekonomi
 			bool LoadUsersTest;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
 				string text = new BinaryReader(fileStream).ReadString();
 				if (text != "Users")
@@ -51,7 +51,7 @@ namespace Ekonomi
 			bool LoadSettingsTest;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
 				// Only the first 8 characters must be "Settings". A shorter header throws and is
 				// reported as false.

@@ -25,7 +25,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					MyFileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+					MyFileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
 					BinaryReader r1 = new BinaryReader(MyFileStream);
 					
 					currentConnectionName = DeCryptString(r1.ReadString());
@@ -120,7 +120,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					myFileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+					myFileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
 					myBinaryReader = new BinaryReader(myFileStream);
 					
 					boolLocalServer = DeCryptBool(myBinaryReader.ReadString());

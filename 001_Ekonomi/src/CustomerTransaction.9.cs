@@ -540,7 +540,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fs = new FileStream(formDirectory + "CustomerTransaction.frm", FileMode.Open);
+                    fs = new FileStream(formDirectory + "CustomerTransaction.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader m_BinaryReader = new BinaryReader(fs);
                     // This is read only to move past the form name written first by
                     // SaveCustomerTransactionForm.

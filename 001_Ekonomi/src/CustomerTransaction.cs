@@ -28,7 +28,7 @@ namespace Ekonomi
 				{
 					try
 					{
-						fileStream = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open);
+						fileStream = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 						BinaryReader binaryReader = new BinaryReader(fileStream);
 						// The first string is a header such as "Settings20" that SaveSettings
 						// writes. The version is the digits after the eighth character.

@@ -770,7 +770,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new System.IO.FileStream(formDirectory + "Backup.frm", FileMode.Open);
+					fileStream = new System.IO.FileStream(formDirectory + "Backup.frm", FileMode.Open, FileAccess.Read);
 					fileReader = new BinaryReader(fileStream);
 					// The leading tag string is read and discarded. Each value must parse as
 					// Int16, or the try fails and is retried.

@@ -12,7 +12,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 				string a = binaryReader.ReadString();
 				if (a != "Users")
@@ -41,7 +41,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 				string a = binaryReader.ReadString();
 				if (a.Substring(0, 8) != "Settings")

@@ -39,7 +39,7 @@ namespace Ekonomi
                 {
                     // Each attempt reopens the file from the start, so a retry after a partial
                     // read begins again at the version string.
-                    load = new FileStream(binDirectory + @"EEset.bin", FileMode.Open);
+                    load = new FileStream(binDirectory + @"EEset.bin", FileMode.Open, FileAccess.Read);
                     br = new BinaryReader(load);
                     // The first string is the version tag, e.g. "Settings20". Every later read
                     // must follow the exact order and types that SaveSettings writes for that

@@ -24,7 +24,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader fileRead = new System.IO.BinaryReader(fileStream);
 
                 // ReadString expects the length-prefixed form that BinaryWriter.Write(string)
@@ -58,7 +58,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader fileRead = new System.IO.BinaryReader(fileStream);
                 // A header shorter than 8 characters makes Substring throw, which the catch turns
                 // into false.

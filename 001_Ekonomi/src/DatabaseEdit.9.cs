@@ -946,7 +946,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    myStream = new FileStream(formDirectory + "DbEd" + ".frm", FileMode.Open);
+                    myStream = new FileStream(formDirectory + "DbEd" + ".frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binReader = new BinaryReader(myStream);
 
                     binReader.ReadString();

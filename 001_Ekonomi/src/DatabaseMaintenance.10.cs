@@ -24,7 +24,7 @@ namespace Ekonomi {
 					// The file name is fixed; a missing file ends the method at once through the
 					// FileNotFoundException check below, while any other failure, such as a locked
 					// file or bad content, is retried.
-					fileStream = new FileStream(this.formDirectory + "DBMntn.frm", FileMode.Open);
+					fileStream = new FileStream(this.formDirectory + "DBMntn.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader((Stream)fileStream);
 					// The first string in the file is read and discarded. The read order must
 					// match the order the writer uses: this skipped string, X, Y, seven check box

@@ -19,7 +19,7 @@ using System.Windows.Forms;
       FileStream fileStream1 = null;
       try
       {
-        fileStream1 = new FileStream(fileName, FileMode.Open);
+        fileStream1 = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         BinaryReader binaryReader1 = new BinaryReader((Stream) fileStream1);
         bool flag;
         if (binaryReader1.ReadString() != "Users")
@@ -57,7 +57,7 @@ using System.Windows.Forms;
       FileStream fileStream1 = null;
       try
       {
-        fileStream1 = new FileStream(fileName, FileMode.Open);
+        fileStream1 = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         BinaryReader binaryReader1 = new BinaryReader((Stream) fileStream1);
         bool flag;
         if (binaryReader1.ReadString().Substring(0, 8) != "Settings")

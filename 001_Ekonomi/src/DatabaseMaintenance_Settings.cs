@@ -17,7 +17,7 @@ namespace Ekonomi {
                     try {
                         // Each attempt reopens the file from the start, so a retry re-reads every
                         // field rather than resuming where a failed read stopped.
-                        file = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                        file = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                         BinaryReader reader = new BinaryReader(file);
 
                         // The first string is the format tag, "Settings" followed by the version

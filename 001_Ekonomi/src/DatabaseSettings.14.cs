@@ -272,7 +272,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new System.IO.FileStream(formDirectory + "DbdSet.frm", System.IO.FileMode.Open);
+                    fileStream = new System.IO.FileStream(formDirectory + "DbdSet.frm", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     System.IO.BinaryReader binaryReader = new System.IO.BinaryReader(fileStream);
                     // The tag string is read and thrown away without being checked. It only moves
                     // the reader past the first field.

@@ -34,7 +34,7 @@ public partial class DatabaseSettings : Form {
                     {
                     // FileMode.Open throws FileNotFoundException when the file is absent. The
                     // catch for that case ends loading with no retry.
-                    tempFileStream = new FileStream(binDirectory + "EEset.bin",FileMode.Open);
+                    tempFileStream = new FileStream(binDirectory + "EEset.bin",FileMode.Open, FileAccess.Read);
                     BinaryReader myBinaryReader = new BinaryReader(tempFileStream);
                     // The first string is the format tag, "Settings" followed by the version
                     // number. For example, "Settings20" has 10 characters, so the two characters

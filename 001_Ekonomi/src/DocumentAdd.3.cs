@@ -23,7 +23,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader binaryReader = new System.IO.BinaryReader(fileStream);
 
                 string strReadFile = binaryReader.ReadString();
@@ -64,7 +64,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader binaryReader = new System.IO.BinaryReader(fileStream);
 
                 // BinaryReader.ReadString reads a length-prefixed string, so the check matches

@@ -27,7 +27,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(fileStream);
 					string result = binaryReader.ReadString();
 					short settingsVersion = 0;

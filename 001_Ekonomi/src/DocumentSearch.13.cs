@@ -775,7 +775,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    stream = new FileStream(formDirectory + "DocSrch.frm", FileMode.Open);
+                    stream = new FileStream(formDirectory + "DocSrch.frm", FileMode.Open, FileAccess.Read);
 
                     BinaryReader reader = new BinaryReader(stream);
 

@@ -32,7 +32,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     string headerVersion = binaryReader.ReadString();
                     Int16 headerNumber = 0;

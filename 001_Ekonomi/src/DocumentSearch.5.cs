@@ -13,7 +13,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 // BinaryReader.ReadString reads a length-prefixed string. The file counts as a
                 // users file only if its first string is exactly "Users". Any read error,
@@ -47,7 +47,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 string stringTest = binaryReader.ReadString();
                 // Only the first 8 characters are compared, so text after "Settings" is allowed. A

@@ -136,7 +136,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fs = new FileStream(this.formDirectory + "DocTmpl.frm", FileMode.Open);
+                    fs = new FileStream(this.formDirectory + "DocTmpl.frm", FileMode.Open, FileAccess.Read);
                     binaryReader = new BinaryReader((Stream)fs);
                     // The leading "DocTmpl" tag is read only to move past it. Its value is not
                     // checked.

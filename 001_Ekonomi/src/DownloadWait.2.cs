@@ -20,7 +20,7 @@ namespace Ekonomi
             FileStream inStream = null;
             try
             {
-                inStream = new FileStream(fileName, FileMode.Open);
+                inStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader d = new BinaryReader(inStream);
 
                 if (d.ReadString() != "Users")
@@ -59,7 +59,7 @@ namespace Ekonomi
             FileStream inStream = null;
             try
             {
-                inStream = new FileStream(fileName, FileMode.Open);
+                inStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader d = new BinaryReader(inStream);
 
                 if (d.ReadString().Substring(0, 8) != "Settings")

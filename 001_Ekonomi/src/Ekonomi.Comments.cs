@@ -36,7 +36,7 @@ namespace Ekonomi
 
 			try
 			{
-				fs = new FileStream(fileName, FileMode.Open);
+				fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				br = new BinaryReader(fs);
 				currentString = br.ReadString();
 
@@ -78,7 +78,7 @@ namespace Ekonomi
 
 			try
 			{
-				fs = new FileStream(fileName, FileMode.Open);
+				fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				br = new BinaryReader(fs);
 
 				// A first string shorter than 8 characters throws here and counts as corrupt. Any

@@ -652,7 +652,7 @@ namespace Ekonomi {
             FileStream stream = null;
             for (int i = 0; i < maxLoadAttempts; i++) {
                 try {
-                    stream = new FileStream(formDirectory + "EmailAdd.frm", FileMode.Open);
+                    stream = new FileStream(formDirectory + "EmailAdd.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(stream);
 
                     binaryReader.ReadString();

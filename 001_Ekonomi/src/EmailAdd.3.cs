@@ -23,7 +23,7 @@ namespace Ekonomi
             bool result;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // The file is read as a length-prefixed string written by BinaryWriter; a file
                 // without that header fails to parse and gives false.
                 string version = new BinaryReader(fileStream).ReadString();
@@ -59,7 +59,7 @@ namespace Ekonomi
             bool result;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // Only the first eight characters are compared, so the header may carry more after
                 // "Settings"; a shorter header throws and gives false.
                 string version = new BinaryReader(fileStream).ReadString().Substring(0, 8);

@@ -32,7 +32,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        fs = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                        fs = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                         binaryReader = new BinaryReader(fs);
                         currentConnectionName = DeCryptString(binaryReader.ReadString());
                         fs.Close();
@@ -156,7 +156,7 @@ namespace Ekonomi
                     {
                         // Values are read in exactly the order SaveCurrentServer writes them.
                         // Adding, removing or reordering a field in one method breaks the other.
-                        fs = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                        fs = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                         binaryReader = new BinaryReader(fs);
                         boolLocalServer = DeCryptBool(binaryReader.ReadString());
                         if (licenseType == 11)

@@ -57,7 +57,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The name must be read before the password, because the two strings are
                     // stored one after the other in that order.
@@ -450,7 +450,7 @@ namespace Ekonomi
                 try {
                     // Open fails if the file is absent, which the catch below treats as a final
                     // false rather than a retry.
-                    settingsStream = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open);
+                    settingsStream = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     binaryReader = new System.IO.BinaryReader(settingsStream);
                     productVersion = binaryReader.ReadString();
                     productMajorPart = 0;

@@ -148,7 +148,7 @@ namespace Ekonomi {
             // the form keeps its designer size and column widths.
             for (int intAttempts = 0; intAttempts < this.maxLoadAttempts; intAttempts++) {
                 try {
-                    fs = new FileStream(this.formDirectory + "EmailAddr.frm", FileMode.Open);
+                    fs = new FileStream(this.formDirectory + "EmailAddr.frm", FileMode.Open, FileAccess.Read);
                     reader = new BinaryReader(fs);
                     reader.ReadString();
                     // Fields are read in the exact order SaveEmailAddressForm writes them, after

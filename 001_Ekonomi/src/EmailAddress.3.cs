@@ -16,7 +16,7 @@ namespace Ekonomi
 
       try
       {
-        fileStream = new FileStream(fileName, FileMode.Open);
+        fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         BinaryReader binaryReader = new BinaryReader(fileStream);
         string text = binaryReader.ReadString();
         if (text != "Users")
@@ -49,7 +49,7 @@ namespace Ekonomi
 
       try
       {
-        fileStream = new FileStream(fileName, FileMode.Open);
+        fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         BinaryReader binaryReader = new BinaryReader(fileStream);
         string text = binaryReader.ReadString();
         // Only the first 8 characters of the stored string are compared, so a header such as

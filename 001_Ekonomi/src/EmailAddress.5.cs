@@ -27,7 +27,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    input = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open);
+                    input = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader reader = new BinaryReader(input);
                     this.currentConnectionName = DeCryptString(reader.ReadString());
                     input.Close();
@@ -148,7 +148,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    input = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open);
+                    input = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     reader = new BinaryReader(input);
                     // The fields must be read in exactly the order SaveCurrentServer writes them.
                     // Each value is a length-prefixed encrypted string, so one missing or extra

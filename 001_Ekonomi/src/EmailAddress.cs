@@ -29,7 +29,7 @@ namespace Ekonomi {
                 try {
                     // Open fails if the file is absent, which the catch below treats as a final
                     // false rather than a retry.
-                    settingsStream = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open);
+                    settingsStream = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     binaryReader = new System.IO.BinaryReader(settingsStream);
                     productVersion = binaryReader.ReadString();
                     productMajorPart = 0;

@@ -13,7 +13,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);   // Open the file.
                 string strTest = binaryReader.ReadString();
                 if (strTest != "Users")     // Förmodligen inte en korrekt fil att ladda!
@@ -43,7 +43,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);   // Open the file.
                 // Only the first eight characters are compared, so anything may follow "Settings".
                 // A shorter string makes Substring throw, and the method then returns false.

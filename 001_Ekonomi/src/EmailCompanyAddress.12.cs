@@ -22,7 +22,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(formDirectory + "EmailCompAddr.frm", FileMode.Open);
+					fileStream = new FileStream(formDirectory + "EmailCompAddr.frm", FileMode.Open, FileAccess.Read);
 					var reader = new BinaryReader(fileStream);
 					// The first stored string is read and discarded so the values after it line
 					// up.

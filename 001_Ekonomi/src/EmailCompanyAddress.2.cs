@@ -31,7 +31,7 @@ namespace Ekonomi
                 {
                     // Opens the existing file only; a missing file raises FileNotFoundException,
                     // which the catch below turns into an immediate false instead of a retry.
-                    fs = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open);
+                    fs = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader l = new BinaryReader(fs);
                     // The first string is the header, such as "Settings20". Every later read
                     // depends on the version taken from it, so it must be read first.

@@ -15,7 +15,7 @@ namespace Ekonomi
             FileStream fst = null;
             try
             {
-                fst = new FileStream(fileName, FileMode.Open);
+                fst = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // The file counts as a users file only if its first length-prefixed string is
                 // exactly "Users". An empty, truncated or non-BinaryWriter file throws inside
                 // ReadString, and the catch turns that into false.
@@ -50,7 +50,7 @@ namespace Ekonomi
             FileStream fst = null;
             try
             {
-                fst = new FileStream(fileName, FileMode.Open);
+                fst = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // The first length-prefixed string only has to begin with "Settings", so
                 // "Settings2" also passes. A first string shorter than 8 characters makes
                 // Substring throw, and the catch below turns that into false.

@@ -33,7 +33,7 @@ namespace Ekonomi
                     {
                         // FileMode.Open never creates the file. Its absence is how "no saved
                         // connection" is detected.
-                        stream = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open);
+                        stream = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                         this.currentConnectionName = this.DeCryptString(new BinaryReader(stream).ReadString());
                         stream.Close();
                         return true;
@@ -158,7 +158,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        stream = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open);
+                        stream = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                         reader = new BinaryReader(stream);
                         // Fields must be read in the exact order SaveCurrentServer wrote them. A
                         // short or older file throws EndOfStreamException and goes to the retry

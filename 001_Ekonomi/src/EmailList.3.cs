@@ -45,7 +45,7 @@ namespace Ekonomi
 
       try
       {
-                fileStreamLoad = new FileStream(fileName, FileMode.Open);
+                fileStreamLoad = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         binaryReaderLoad = new BinaryReader(fileStreamLoad);
 
         strText = binaryReaderLoad.ReadString();
@@ -86,7 +86,7 @@ namespace Ekonomi
 
       try
       {        
-        fileStreamLoad = new FileStream(fileName, FileMode.Open);
+        fileStreamLoad = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         binaryReaderLoad = new BinaryReader(fileStreamLoad);
 
         strText = binaryReaderLoad.ReadString();

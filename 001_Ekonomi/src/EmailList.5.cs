@@ -40,7 +40,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        fileOutputStream2 = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                        fileOutputStream2 = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                         BinaryReader binReader = new BinaryReader(fileOutputStream2);
                         currentConnectionName = DeCryptString(binReader.ReadString());
                         fileOutputStream2.Close();
@@ -167,7 +167,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        fileOutputStream2 = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                        fileOutputStream2 = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                         binReader = new BinaryReader(fileOutputStream2);
                         boolLocalServer = DeCryptBool(binReader.ReadString());
                         if (licenseType == 11)

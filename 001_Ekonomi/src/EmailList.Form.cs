@@ -151,7 +151,7 @@ namespace Ekonomi
 			{
 				try 
 				{						
-					f = new FileStream(formDirectory + "EmailList.frm",FileMode.Open);
+					f = new FileStream(formDirectory + "EmailList.frm",FileMode.Open, FileAccess.Read);
 					BinaryReader br = new BinaryReader(f);
 
 					br.ReadString();

@@ -30,7 +30,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					loadFile = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					loadFile = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 
 					BinaryReader br = new BinaryReader(loadFile);
 

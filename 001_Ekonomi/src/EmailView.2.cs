@@ -23,7 +23,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fLoad = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fLoad = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     var r = new BinaryReader(fLoad);
                     // The first string is a version tag whose trailing digits are the format
                     // number. "Settings20" has 10 characters, so Substring(8, 2) gives "20". A

@@ -17,7 +17,7 @@ namespace Ekonomi
 			
 			try
 			{
-				file = new FileStream(fileName, FileMode.Open);
+				file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				
 				reader = new BinaryReader(file);
 				
@@ -60,7 +60,7 @@ namespace Ekonomi
 			
 			try
 			{
-				file = new FileStream(fileName, FileMode.Open);
+				file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				
 				reader = new BinaryReader(file);
 				

@@ -16,7 +16,7 @@ namespace Ekonomi
 
             try
             {
-                fileTest = new FileStream(fileName, FileMode.Open);
+                fileTest = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader readerTest = new BinaryReader(fileTest);
                 teststring = readerTest.ReadString();
                 if (teststring != "Users")
@@ -46,7 +46,7 @@ namespace Ekonomi
 
             try
             {
-                fileTest = new FileStream(fileName, FileMode.Open);
+                fileTest = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 readerTest = new BinaryReader(fileTest);
                 teststring = readerTest.ReadString();
                 // A first string shorter than 8 characters makes Substring throw, and the catch

@@ -20,7 +20,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 string str = new BinaryReader(fileStream).ReadString();
                 if (str != "Users")
                 {
@@ -49,7 +49,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // A first string shorter than 8 characters makes Substring throw, and that is
                 // caught as a failed test.
                 string str = new BinaryReader(fileStream).ReadString().Substring(0, 8);

@@ -1059,7 +1059,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					stream = new FileStream(formDirectory + "ExpLst.frm", FileMode.Open);
+					stream = new FileStream(formDirectory + "ExpLst.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(stream);
 					// The marker string is read and ignored.
 					binaryReader.ReadString();

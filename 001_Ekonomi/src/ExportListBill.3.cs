@@ -25,7 +25,7 @@ namespace Ekonomi
                 try
                 {
                     int count0;
-                    file = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    file = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader Reader = new BinaryReader(file);
                     string setting = Reader.ReadString();
                     short version = 0;

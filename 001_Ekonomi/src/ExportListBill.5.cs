@@ -16,7 +16,7 @@ namespace Ekonomi
 			BinaryReader binReader;
 			try
 			{
-				fileStreamHandler = new FileStream(fileName, FileMode.Open);
+				fileStreamHandler = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				binReader = new BinaryReader(fileStreamHandler);
 				// BinaryReader reads a length-prefixed string, so the file must start with exactly
 				// "Users" written by BinaryWriter.
@@ -50,7 +50,7 @@ namespace Ekonomi
 			string checkString;
 			try
 			{
-				fileStreamHandler = new FileStream(fileName, FileMode.Open);
+				fileStreamHandler = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				binReader = new BinaryReader(fileStreamHandler);
 				checkString = binReader.ReadString();
 				// The header must begin with "Settings". A header shorter than 8 characters throws

@@ -521,7 +521,7 @@ namespace Ekonomi {
             FileStream fileStream = null;
             for(int i = 0; i < this.maxLoadAttempts; i++) {
                 try {
-                    fileStream = new FileStream(this.formDirectory + "ExpListBill.frm", FileMode.Open);
+                    fileStream = new FileStream(this.formDirectory + "ExpListBill.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader((Stream)fileStream);
 
                     // The identifier is read to advance the stream but is not compared with
@@ -614,7 +614,7 @@ namespace Ekonomi {
             FileStream fileStream = null;
             for(int i = 0; i < this.maxLoadAttempts; i++) {
                 try {
-                    fileStream = new FileStream(this.formDirectory + "ExpListCom.frm", FileMode.Open);
+                    fileStream = new FileStream(this.formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader((Stream)fileStream);
 
                     binaryReader.ReadString();//identifier

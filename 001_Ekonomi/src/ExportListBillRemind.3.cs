@@ -17,7 +17,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				if (new BinaryReader(fileStream).ReadString() != "Users")
 				{
 					fileStream.Close();
@@ -50,7 +50,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				// A leading string shorter than 8 characters makes Substring throw, which the
 				// catch turns into false.
 				if (new BinaryReader(fileStream).ReadString().Substring(0, 8) != "Settings")

@@ -663,7 +663,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fs = new FileStream(formDirectory + "ExpListBillRem.frm", FileMode.Open);
+                    fs = new FileStream(formDirectory + "ExpListBillRem.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader r = new BinaryReader(fs);
 
                     // Skips the header string written by SaveExportListBillForm.
@@ -785,7 +785,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fs = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open);
+                    fs = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader r = new BinaryReader(fs);
 
                     r.ReadString();

@@ -253,7 +253,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open);
+                    fileStream = new FileStream(this.tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     this.currentConnectionName = this.DeCryptString(new BinaryReader(fileStream).ReadString());
                     fileStream.Close();
                     return true;
@@ -304,7 +304,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open);
+                    fileStream = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The fields are read in the same order SaveCurrentServer writes them: local
                     // flag, server name, time-out, key, TCP flag, address, port, TCP time-out, TCP
@@ -379,7 +379,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The name must be read before the password, because the two strings are
                     // stored one after the other in that order.

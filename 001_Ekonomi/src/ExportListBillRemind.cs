@@ -26,7 +26,7 @@ namespace Ekonomi {
 			// values.
 			while(contador<this.maxLoadAttempts) {
 				try {
-					fs = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open);
+					fs = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					BinaryReader br = new BinaryReader(fs);
 					
 					// The first string is a version tag. Its digits from index 8 onward give the

@@ -17,7 +17,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // The file is taken as a users file only when its first length-prefixed string is
                 // exactly "Users". Any read error, including a missing file, gives false.
                 if (new BinaryReader(fileStream).ReadString() != "Users")
@@ -48,7 +48,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // Only the first eight characters are checked, so longer headers that start with
                 // "Settings" pass. A shorter first string throws and gives false.
                 if (new BinaryReader(fileStream).ReadString().Substring(0, 8) != "Settings")

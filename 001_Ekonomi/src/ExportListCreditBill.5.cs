@@ -493,7 +493,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fsForm = new FileStream(formDirectory + "ExpListCrBill.frm", FileMode.Open);
+					fsForm = new FileStream(formDirectory + "ExpListCrBill.frm", FileMode.Open, FileAccess.Read);
 					brdForm = new BinaryReader(fsForm);
 					brdForm.ReadString();
 					// Coordinates are parsed as Int16, so a saved position outside -32768 to 32767
@@ -566,7 +566,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fsForm = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open);
+					fsForm = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
 					brdForm = new BinaryReader(fsForm);
 					brdForm.ReadString();
 					intDataType = Convert.ToInt16(brdForm.ReadString());

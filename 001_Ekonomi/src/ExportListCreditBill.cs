@@ -41,7 +41,7 @@ namespace Ekonomi
 			{
                 try
                 {
-                    stream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    stream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader reader = new BinaryReader(stream);
 
                     // The header is "Settings" followed by the format number. For example,

@@ -24,7 +24,7 @@ namespace Ekonomi
 			FileStream inFile = null;
 			try
 			{
-				inFile = new FileStream(fileName, FileMode.Open);
+				inFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
 				BinaryReader inStream = new BinaryReader(inFile);
 				string s = inStream.ReadString();
@@ -55,7 +55,7 @@ namespace Ekonomi
 			FileStream inFile = null;
 			try
 			{
-				inFile = new FileStream(fileName, FileMode.Open);
+				inFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
 				BinaryReader inStream = new BinaryReader(inFile);
 

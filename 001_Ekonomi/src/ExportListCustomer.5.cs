@@ -517,7 +517,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.formDirectory + "ExpListCust.frm", FileMode.Open);
+                    fileStream = new FileStream(this.formDirectory + "ExpListCust.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader((Stream)fileStream);
                     binaryReader.ReadString();
                     // Both coordinate strings are read in order X, then Y, because C# evaluates
@@ -612,7 +612,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.formDirectory + "ExpListCom.frm", FileMode.Open);
+                    fileStream = new FileStream(this.formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader((Stream)fileStream);
                     binaryReader.ReadString();
                     // The indices are parsed as Int16. No range check is made here, so

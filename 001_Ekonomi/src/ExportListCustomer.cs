@@ -22,7 +22,7 @@ namespace Ekonomi
                 {
                     // Each attempt opens the file anew, so a read that fails partway starts again
                     // from the header on the next pass.
-                    input = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    input = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader reader = new BinaryReader(input);
                     // The header is "Settings" followed by a version number. "Settings9" is 9
                     // characters and yields version 9 from index 8; "Settings20" is 10 characters

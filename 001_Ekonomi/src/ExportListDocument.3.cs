@@ -15,7 +15,7 @@ namespace Ekonomi
       FileStream usersFile = null;
       try
       {
-        usersFile = new FileStream(fileName, FileMode.Open);
+        usersFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         BinaryReader usersFileReader = new BinaryReader(usersFile); 
         // Only the first length-prefixed string is read; the file counts as a users file when it
         // is exactly "Users".
@@ -47,7 +47,7 @@ namespace Ekonomi
       FileStream settingsFile = null;
       try
       {
-        settingsFile = new FileStream(fileName, FileMode.Open);
+        settingsFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         BinaryReader settingsFileReader = new BinaryReader(settingsFile); 
         // A header shorter than 8 characters makes Substring throw, which the catch turns into
         // false.

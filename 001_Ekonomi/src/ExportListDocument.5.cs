@@ -539,7 +539,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					objStream = new FileStream(formDirectory + "ExpListDc.frm", FileMode.Open);
+					objStream = new FileStream(formDirectory + "ExpListDc.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader objReader = new BinaryReader(objStream);
 					objReader.ReadString();
 					// X and Y were saved as decimal text and are read back as Int16. A value
@@ -628,7 +628,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					objStream = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open);
+					objStream = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader objReader = new BinaryReader(objStream);
 					objReader.ReadString();
 					intDataType = Convert.ToInt16(objReader.ReadString());

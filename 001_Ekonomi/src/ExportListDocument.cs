@@ -34,7 +34,7 @@ namespace Ekonomi
                 {
                     // Opened with FileMode.Open, so a missing file throws FileNotFoundException,
                     // which the catch turns into an immediate false with no retry.
-                    fs = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fs = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader br = new BinaryReader(fs);
                     // The header is the string the save methods write first, e.g. "Settings20".
                     // The version number is the text after the eighth character.

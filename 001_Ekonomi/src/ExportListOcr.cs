@@ -26,7 +26,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    filestreamEESET = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open);
+                    filestreamEESET = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     settingsReader = new BinaryReader(filestreamEESET);
                     string loadedsettings = settingsReader.ReadString();
                     settingsFormat = 0;

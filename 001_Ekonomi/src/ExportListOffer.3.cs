@@ -13,7 +13,7 @@ namespace Ekonomi
 			FileStream stream = null;
 			try
 			{
-				stream = new FileStream(fileName, FileMode.Open);
+				stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader br = new BinaryReader(stream);
 				// The file must begin with the length-prefixed string "Users" that
 				// BinaryWriter.Write(string) produces.
@@ -39,7 +39,7 @@ namespace Ekonomi
 			string str;
 			try
 			{
-				stream = new FileStream(fileName, FileMode.Open);
+				stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader br = new BinaryReader(stream);
 				str = br.ReadString();
 				// Only the first eight characters must read "Settings"; a shorter string throws

@@ -462,7 +462,7 @@ namespace Ekonomi
 			int loadAttempts = 0;
 			while (loadAttempts < maxLoadAttempts) {
 				try {
-					read = new FileStream((formDirectory + "ExpListOf.frm"), FileMode.Open);
+					read = new FileStream((formDirectory + "ExpListOf.frm"), FileMode.Open, FileAccess.Read);
 					BinaryReader reader = new BinaryReader(read);
 					reader.ReadString();
 					
@@ -535,7 +535,7 @@ namespace Ekonomi
 			int loadAttempts = 0;
 			while (loadAttempts < maxLoadAttempts) {
 				try {
-					read = new FileStream((formDirectory + "ExpListCom.frm"), FileMode.Open);
+					read = new FileStream((formDirectory + "ExpListCom.frm"), FileMode.Open, FileAccess.Read);
 					BinaryReader reader = new BinaryReader(read);
 					reader.ReadString();
 					

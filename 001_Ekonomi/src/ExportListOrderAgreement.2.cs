@@ -42,7 +42,7 @@ namespace Ekonomi
                     try
                     {
                         // Öppnar filen med inställningarna.
-                        bS = new System.IO.FileStream("" + binDirectory + "EEset.bin", System.IO.FileMode.Open);
+                        bS = new System.IO.FileStream("" + binDirectory + "EEset.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                         // Skapar Reader för att läsa från filen
                         System.IO.BinaryReader BR = new System.IO.BinaryReader(bS);

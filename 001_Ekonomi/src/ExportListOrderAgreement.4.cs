@@ -15,7 +15,7 @@ namespace Ekonomi
 
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fs);
 
                 if (reader.ReadString() != "Users")
@@ -41,7 +41,7 @@ namespace Ekonomi
 
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fs);
 
                 // Only the first 8 characters are compared. A shorter string makes Substring

@@ -542,7 +542,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    objFilestream = new FileStream(formDirectory + "ExpListOrdAgr.frm", FileMode.Open);
+                    objFilestream = new FileStream(formDirectory + "ExpListOrdAgr.frm", FileMode.Open, FileAccess.Read);
                     objBinaryReader = new BinaryReader(objFilestream);
 
                     // Skips the "ExpListOrdAgr" tag without checking it.
@@ -646,7 +646,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    objFilestream = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open);
+                    objFilestream = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
                     objBinaryReader = new BinaryReader(objFilestream);
 
                     objBinaryReader.ReadString();

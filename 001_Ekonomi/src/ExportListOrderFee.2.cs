@@ -28,7 +28,7 @@ namespace Ekonomi {
                 try {
                     // FileMode.Open throws FileNotFoundException when there is no settings file.
                     // The catch below turns that into an immediate false instead of a retry.
-                    fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryStream = new BinaryReader(fileStream);
                     string strVersion = binaryStream.ReadString();
                     int intVersion = 0;

@@ -16,7 +16,7 @@ namespace Ekonomi
 			FileStream file = null;
 			try
 			{
-				file = new FileStream(fileName, FileMode.Open);
+				file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				if (new BinaryReader(file).ReadString() != "Users")
 				{
 					file.Close();
@@ -43,7 +43,7 @@ namespace Ekonomi
 			FileStream file = null;
 			try
 			{
-				file = new FileStream(fileName, FileMode.Open);
+				file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				// A header shorter than 8 characters makes Substring throw, so the method returns
 				// false.
 				if (new BinaryReader(file).ReadString().Substring(0, 8) != "Settings")

@@ -482,7 +482,7 @@ namespace Ekonomi
 				{
 					// FileMode.Open throws FileNotFoundException when the file does not exist yet,
 					// for example on the first run.
-					fileStream = new FileStream(string.Concat(this.formDirectory, "ExpListOrdFee.frm"), FileMode.Open);					
+					fileStream = new FileStream(string.Concat(this.formDirectory, "ExpListOrdFee.frm"), FileMode.Open, FileAccess.Read);					
 					binaryReader = new BinaryReader(fileStream);
 					binaryReader.ReadString();
 					// The header string is skipped. X and Y are read in the same order they were
@@ -544,7 +544,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(string.Concat(this.formDirectory, "ExpListCom.frm"), FileMode.Open);
+					fileStream = new FileStream(string.Concat(this.formDirectory, "ExpListCom.frm"), FileMode.Open, FileAccess.Read);
 					binaryReader = new BinaryReader(fileStream);
 					// The header is skipped. The three indices follow in the order data type, file
 					// type, text type.

@@ -108,7 +108,7 @@ namespace Ekonomi
                 {
                     // Open File
 
-                    fileStreamLoad = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fileStreamLoad = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     r = new System.IO.BinaryReader(fileStreamLoad);
                     // The first string is the header SaveSettings writes, for example
                     // "Settings20".

@@ -20,7 +20,7 @@ namespace Ekonomi
 
             try
             {
-                file = new FileStream(fileName, FileMode.Open);
+                file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(file);
                 if (reader.ReadString() != "Users")
                 {
@@ -53,7 +53,7 @@ namespace Ekonomi
 
             try
             {
-                file = new FileStream(fileName, FileMode.Open);
+                file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(file);
                 if (reader.ReadString().Substring(0, 8) != "Settings")
                 {

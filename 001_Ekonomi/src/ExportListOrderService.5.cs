@@ -408,7 +408,7 @@ namespace Ekonomi
 			int counter = 0;
 			while (counter < maxLoadAttempts) {
 				try {
-					fileStream = new FileStream(formDirectory + "ExpListOrdSer.frm", FileMode.Open);
+					fileStream = new FileStream(formDirectory + "ExpListOrdSer.frm", FileMode.Open, FileAccess.Read);
 					var binaryReader = new BinaryReader(fileStream);
 
 					binaryReader.ReadString();
@@ -478,7 +478,7 @@ namespace Ekonomi
 			int counter = 0;
 			while (counter < maxLoadAttempts) {
 				try {
-					fileStream = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open);
+					fileStream = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
 					var binaryReader = new BinaryReader(fileStream);
 
 					binaryReader.ReadString();

@@ -41,7 +41,7 @@ namespace Ekonomi
 
                     // FileMode.Open throws FileNotFoundException when the file is absent, and the
                     // catch block turns that into an immediate false with no retry.
-                    oFileStream = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open);
+                    oFileStream = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     System.IO.BinaryReader oBinaryReader = new System.IO.BinaryReader(oFileStream);
 
                     // The first string is a header such as "Settings20", and its trailing digits

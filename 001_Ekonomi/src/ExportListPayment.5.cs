@@ -22,7 +22,7 @@ namespace Ekonomi
 			bool result;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				if (new BinaryReader(fileStream).ReadString() != "Users")
 				{
 					fileStream.Close();
@@ -52,7 +52,7 @@ namespace Ekonomi
 			bool result;
 			try
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				// ReadString reads a length-prefixed string. A string shorter than 8 characters
 				// makes Substring throw, and the catch returns false.
 				if (new BinaryReader(fileStream).ReadString().Substring(0, 8) != "Settings")

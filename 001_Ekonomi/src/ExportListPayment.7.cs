@@ -407,7 +407,7 @@ public partial class ExportListPayment : Form
 		BinaryReader binReader = default(BinaryReader);
 		while (intCounter < maxLoadAttempts) {
 			try {
-				fileStreamLoad = new FileStream(formDirectory + "ExpListPmnt.frm", FileMode.Open);
+				fileStreamLoad = new FileStream(formDirectory + "ExpListPmnt.frm", FileMode.Open, FileAccess.Read);
 				binReader = new BinaryReader(fileStreamLoad);
 				// Skip the name tag, which is written but never checked.
 				binReader.ReadString();
@@ -471,7 +471,7 @@ public partial class ExportListPayment : Form
 		BinaryReader binReader = default(BinaryReader);
 		while (intCounter < maxLoadAttempts) {
 			try {
-				fileStreamLoad = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open);
+				fileStreamLoad = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
 				binReader = new BinaryReader(fileStreamLoad);
 				// The layout is a tag, then the delimiter, file and text indexes, matching the
 				// write order in SaveExportListCommonForm.

@@ -39,7 +39,7 @@ namespace Ekonomi
                 try
                 {
                     // Starta läsningen
-                    fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader binReader = new BinaryReader(fileStream);
 
                     // Först kontrolleras vilka inställningar som är sparade

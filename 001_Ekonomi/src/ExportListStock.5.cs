@@ -487,7 +487,7 @@ namespace Ekonomi {
             int attempt = 0;
             while (attempt < maxLoadAttempts){
                 try {
-                    fs = new FileStream(formDirectory + "ExpListStck.frm", FileMode.Open);
+                    fs = new FileStream(formDirectory + "ExpListStck.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader r = new BinaryReader(fs);
 
                     r.ReadString();
@@ -538,7 +538,7 @@ namespace Ekonomi {
             int attempt = 0;
             while (attempt < maxLoadAttempts){
                 try {
-                    fs = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open);
+                    fs = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader r = new BinaryReader(fs);
 
                     r.ReadString();

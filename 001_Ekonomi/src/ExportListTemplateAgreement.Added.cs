@@ -203,7 +203,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    using (BinaryReader binReader = new BinaryReader(new FileStream(formDirectory + "ExpListTemAgr.frm", FileMode.Open)))
+                    using (BinaryReader binReader = new BinaryReader(new FileStream(formDirectory + "ExpListTemAgr.frm", FileMode.Open, FileAccess.Read)))
                     {
                         binReader.ReadString();
                         Location = new Point(Convert.ToInt16(binReader.ReadString()), Convert.ToInt16(binReader.ReadString()));
@@ -541,7 +541,7 @@ namespace Ekonomi
                 try
                 {
 
-                    fileStreamLoad = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open);
+                    fileStreamLoad = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binReader = new BinaryReader(fileStreamLoad);
 
                     stringBuffer = binReader.ReadString();

@@ -27,7 +27,7 @@ namespace Ekonomi
 			FileStream f = null;
 			try
 			{
-				f = new FileStream(fileName,FileMode.Open);
+				f = new FileStream(fileName,FileMode.Open, FileAccess.Read);
 				BinaryReader reader = new BinaryReader(f);
 				// BinaryReader.ReadString reads a length-prefixed string, so the file must start
 				// with one written by BinaryWriter.Write(string).
@@ -59,7 +59,7 @@ namespace Ekonomi
 			FileStream f = null;
 			try
 			{
-				f = new FileStream(fileName,FileMode.Open);
+				f = new FileStream(fileName,FileMode.Open, FileAccess.Read);
 				string temp = new BinaryReader(f).ReadString();
 				// If the first string is shorter than 8 characters, Substring throws, and the
 				// catch below returns false.

@@ -11,7 +11,7 @@ public partial class ExportListTemplateService : Form
 		FileStream fileStream = null;
 		try
 		{
-			fileStream = new FileStream(fileName, FileMode.Open);
+			fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 			BinaryReader binaryReader = new BinaryReader(fileStream);
 			if (binaryReader.ReadString() != "Users")
 			{
@@ -39,7 +39,7 @@ public partial class ExportListTemplateService : Form
 		FileStream fileStream = null;
 		try
 		{
-			fileStream = new FileStream(fileName, FileMode.Open);
+			fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 			BinaryReader binaryReader = new BinaryReader(fileStream);
 			if (binaryReader.ReadString().Substring(0, 8) != "Settings")
 			{

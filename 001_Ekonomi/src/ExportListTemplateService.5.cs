@@ -498,7 +498,7 @@ namespace Ekonomi
                 try
                 {
 
-                    fileStreamLoad = new FileStream(formDirectory + "ExpListTemSer.frm", FileMode.Open);
+                    fileStreamLoad = new FileStream(formDirectory + "ExpListTemSer.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binReader = new BinaryReader(fileStreamLoad);
 
                     stringBuffer = binReader.ReadString();
@@ -589,7 +589,7 @@ namespace Ekonomi
                 try
                 {
 
-                    fileStreamLoad = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open);
+                    fileStreamLoad = new FileStream(formDirectory + "ExpListCom.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binReader = new BinaryReader(fileStreamLoad);
 
                     stringBuffer = binReader.ReadString();

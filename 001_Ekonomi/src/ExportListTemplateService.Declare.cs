@@ -432,7 +432,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        fstream     = new FileStream(tempDirectory+"CI.tmp", FileMode.Open);
+                        fstream     = new FileStream(tempDirectory+"CI.tmp", FileMode.Open, FileAccess.Read);
                         BinaryReader    binReader       = new BinaryReader(fstream);
                         // The file holds one encrypted string written with BinaryWriter, so it
                         // must be read back with ReadString.
@@ -502,7 +502,7 @@ namespace Ekonomi
                     {
                         // Values are read in exactly the order SaveCurrentServer writes them.
                         // Adding, removing or reordering a field in one method breaks the other.
-                        fs = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                        fs = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                         binaryReader = new BinaryReader(fs);
                         boolLocalServer = DeCryptBool(binaryReader.ReadString());
                         if (licenseType == 11)
@@ -581,7 +581,7 @@ namespace Ekonomi
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open))
+                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         // Two encrypted strings are read in a fixed order: the user name, then the

@@ -59,7 +59,7 @@ namespace Ekonomi
 				{
 					// FileMode.Open throws FileNotFoundException when the file is absent. The
 					// catch block treats that as final and does not retry it.
-					fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					reader = new BinaryReader(fileStream);
 				    
 				    // Fix Compatibility for Settings Problems during different versions

@@ -17,7 +17,7 @@ namespace Ekonomi
             string strTest;
             try
             {
-                Filestream = new FileStream(fileName, FileMode.Open);
+                Filestream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 Reader = new BinaryReader(Filestream);
                 strTest = Reader.ReadString();
                 if (strTest != "Users")
@@ -50,7 +50,7 @@ namespace Ekonomi
             string strTest;
             try
             {
-                Filestream = new FileStream(fileName, FileMode.Open);
+                Filestream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 Reader = new BinaryReader(Filestream);
                 strTest = Reader.ReadString();
                 // Only the first 8 characters are compared, so text after "Settings" is allowed. A

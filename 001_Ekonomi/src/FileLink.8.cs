@@ -36,7 +36,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open throws FileNotFoundException when the file is absent, which
                     // ends the loop at once instead of retrying.
-                    saveStream = new FileStream(formDirectory + "FileLink.frm", FileMode.Open);
+                    saveStream = new FileStream(formDirectory + "FileLink.frm", FileMode.Open, FileAccess.Read);
                     readStream = new BinaryReader(saveStream);
                     // Every value is stored as a length-prefixed string in a fixed order: one
                     // leading string, then X, Y, width, height and four column widths. Changing

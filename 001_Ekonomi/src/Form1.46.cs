@@ -33,7 +33,7 @@ namespace Ekonomi {
 			// their new values.
 			for (i = 0; i < 2; i++) {
 				try {
-					FS = new FileStream(formDirectory + "Main.frm", FileMode.Open);
+					FS = new FileStream(formDirectory + "Main.frm", FileMode.Open, FileAccess.Read);
                     BR = new BinaryReader(FS);
                     string strVersion = BR.ReadString();
                     versionNumber = 0;

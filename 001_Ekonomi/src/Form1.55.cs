@@ -32,7 +32,7 @@ namespace Ekonomi
 			int retries = 0;
 			while (retries < maxLoadAttempts) {
 				try {
-					fileStream = new FileStream(formDirectory + "NoteFwUpQry.frm", FileMode.Open);
+					fileStream = new FileStream(formDirectory + "NoteFwUpQry.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader r = new BinaryReader(fileStream);
 					r.ReadString();
 					followUpDate = Convert.ToDateTime(r.ReadString());

@@ -34,7 +34,7 @@ namespace Ekonomi
 			while (i < 5) {
 				try {
 					try {
-						fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+						fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
 						BinaryReader binaryReader = new BinaryReader(fileStream);
 						currentConnectionName = DeCryptString(binaryReader.ReadString());
 						fileStream.Close();
@@ -120,7 +120,7 @@ namespace Ekonomi
 			while (i < 5) {
 				try {
 					try {
-						fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+						fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
 						binaryReader = new BinaryReader(fileStream);
 						boolLocalServer = DeCryptBool(binaryReader.ReadString());
 						if (licenseType == 11) {

@@ -369,7 +369,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fs = new FileStream(binDirectory + "PR_BU.bin", FileMode.Open);
+                    fs = new FileStream(binDirectory + "PR_BU.bin", FileMode.Open, FileAccess.Read);
                     br = new BinaryReader(fs);
                     br.ReadString();
                     br.ReadString();
@@ -651,7 +651,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fs = new FileStream(binDirectory + "PR_BU.bin", FileMode.Open);
+                    fs = new FileStream(binDirectory + "PR_BU.bin", FileMode.Open, FileAccess.Read);
                     br = new BinaryReader(fs);
                     br.ReadString();
                     buttonScript1.Visible = Convert.ToBoolean(br.ReadString()); //script1 enabled

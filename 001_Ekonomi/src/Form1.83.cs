@@ -207,7 +207,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(binDirectory + "CLS.bin", FileMode.Open);
+                    fileStream = new FileStream(binDirectory + "CLS.bin", FileMode.Open, FileAccess.Read);
 
                     BinaryReader br = new BinaryReader(fileStream);
 

@@ -27,7 +27,7 @@ namespace Ekonomi
                 try
                 {
                     /*The reader*/
-                    readStream = new System.IO.FileStream(this.formDirectory + "Main2.frm", System.IO.FileMode.Open);
+                    readStream = new System.IO.FileStream(this.formDirectory + "Main2.frm", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     System.IO.BinaryReader reader = new System.IO.BinaryReader(readStream);
 
                     // The first string in the file is read and discarded. After it come one width

@@ -453,7 +453,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					streamReader = new FileStream(formDirectory + "Main3.frm", FileMode.Open);
+					streamReader = new FileStream(formDirectory + "Main3.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader reader = new BinaryReader(streamReader);
 
 					reader.ReadString();

@@ -31,7 +31,7 @@ namespace Ekonomi
 
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 BinaryReader binReader = new BinaryReader(fs);
                 if (binReader.ReadString() != "Users")
@@ -61,7 +61,7 @@ namespace Ekonomi
 
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 BinaryReader binReader = new BinaryReader(fs);
                 // The first string must start with "Settings". A string shorter than 8 characters

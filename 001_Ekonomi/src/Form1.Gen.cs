@@ -876,7 +876,7 @@ namespace Ekonomi
 			string content = "";
 			try
 			{
-				fileStream = new FileStream(this.binDirectory + "SU_DB.bin", FileMode.Open);
+				fileStream = new FileStream(this.binDirectory + "SU_DB.bin", FileMode.Open, FileAccess.Read);
 				// BinaryReader.ReadString reads one length-prefixed string, so the file must have
 				// been written with BinaryWriter.Write(string).
 				content = new BinaryReader(fileStream).ReadString();

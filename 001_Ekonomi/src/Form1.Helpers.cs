@@ -592,7 +592,7 @@ namespace Ekonomi
             System.Text.Encoding enc = System.Text.Encoding.GetEncoding(1252); //Windows-encoding för svenska
 
             try {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
             } catch (Exception) {
             }
@@ -745,7 +745,7 @@ namespace Ekonomi
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open))
+                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         // Two encrypted strings are read in a fixed order: the user name, then the

@@ -673,7 +673,7 @@ namespace Ekonomi
                 FileStream fileStream = null;
                 try
                 {
-                    fileStream = new FileStream(fileName, FileMode.Open);
+                    fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 }
                 catch (Exception _exception)
                 {

@@ -21,7 +21,7 @@ namespace Ekonomi {
             FileStream stream = null;
             for (int attempt = 0; attempt < maxLoadAttempts; attempt++) {
                 try {
-                    stream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    stream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader readStream = new BinaryReader(stream);
                     // The first string is the header "Settings" followed by the format version,
                     // for example "Settings4" or "Settings20". Each block below is read only when

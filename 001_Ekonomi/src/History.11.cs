@@ -376,7 +376,7 @@ namespace Ekonomi
 					// A missing file returns false at once with no retry. Any other error,
 					// including a value outside the Int16 range of -32768 to 32767, waits and
 					// tries again.
-					Settings = new FileStream(formDirectory + @"Hist.frm", FileMode.Open);
+					Settings = new FileStream(formDirectory + @"Hist.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader Reader = new BinaryReader(Settings);
 
 					// Read first item

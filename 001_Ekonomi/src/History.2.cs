@@ -25,7 +25,7 @@ namespace Ekonomi
 			System.IO.BinaryReader myReader;
 			try
 			{
-				myFileStream = new FileStream(fileName, FileMode.Open);
+				myFileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				myReader = new BinaryReader(myFileStream);
 				// A users file must start with the length-prefixed string "Users". Any read or
 				// open failure also counts as "not a users file".
@@ -57,7 +57,7 @@ namespace Ekonomi
 			System.IO.BinaryReader myReader;
 			try
 			{
-				myFileStream = new FileStream(fileName, FileMode.Open);
+				myFileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				myReader = new BinaryReader((Stream)(myFileStream));
 				// Only the first eight characters are compared, so a header that merely starts
 				// with "Settings" is accepted. A shorter first string makes Substring throw, which

@@ -13,7 +13,7 @@ namespace Ekonomi {
         private bool LoadUsersTest(string fileName) {
             FileStream fStream = null;
             try {
-                fStream = new FileStream(fileName, FileMode.Open);
+                fStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader bReader = new BinaryReader(fStream);
 
                 if (bReader.ReadString() != "Users") {
@@ -39,7 +39,7 @@ namespace Ekonomi {
             FileStream fStream = null;
 
             try {
-                fStream = new FileStream(fileName, FileMode.Open);
+                fStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader bReader = new BinaryReader(fStream);
                 // A first string shorter than eight characters throws in Substring and gives
                 // false.

@@ -33,7 +33,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 br = new BinaryReader(fileStream);
 
                 if (br.ReadString() != "Users") { fileStream.Close(); return false; }
@@ -56,7 +56,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 br = new BinaryReader(fileStream);
                 // Only the first eight characters of the first string must be "Settings", so a
                 // longer header passes. A shorter string fails through the caught exception.

@@ -103,7 +103,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    strmFile = new FileStream(binDirectory + GetListViewFileName(type) + "_ImportPrfl.bin", FileMode.Open);
+                    strmFile = new FileStream(binDirectory + GetListViewFileName(type) + "_ImportPrfl.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader reader = new BinaryReader(strmFile);
                     string txt = reader.ReadString();
                     short version = 0;

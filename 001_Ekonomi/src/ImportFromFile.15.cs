@@ -340,7 +340,7 @@ namespace Ekonomi
 				{
 					// A missing file ends loading at once with false, so the first run keeps the
 					// designer layout. Any other failure is retried up to maxLoadAttempts times.
-					fStream = new FileStream(formDirectory + "Import.frm", FileMode.Open);
+					fStream = new FileStream(formDirectory + "Import.frm", FileMode.Open, FileAccess.Read);
 
 					reader = new BinaryReader(fStream);
 
@@ -439,7 +439,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fStream = new FileStream(formDirectory + "ImportCBox.frm", FileMode.Open);
+					fStream = new FileStream(formDirectory + "ImportCBox.frm", FileMode.Open, FileAccess.Read);
 
 					reader = new BinaryReader(fStream);
 

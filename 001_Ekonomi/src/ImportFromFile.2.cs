@@ -37,7 +37,7 @@ namespace Ekonomi
 			while (nr < maxLoadAttempts) {
 				try {
 					
-					fileStream = new System.IO.FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					fileStream = new System.IO.FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					binaryReader = new System.IO.BinaryReader(fileStream);
 					text = binaryReader.ReadString();
 					

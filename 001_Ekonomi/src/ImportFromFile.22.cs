@@ -144,7 +144,7 @@ namespace Ekonomi
 					
 					// Read stored file
 					
-					inputStream = new FileStream(binDirectory + "Import_" + GetListViewFileName(importType) + ".bin", FileMode.Open);
+					inputStream = new FileStream(binDirectory + "Import_" + GetListViewFileName(importType) + ".bin", FileMode.Open, FileAccess.Read);
 					BinaryReader br = new BinaryReader(inputStream);
 					
 					// Read the signature.

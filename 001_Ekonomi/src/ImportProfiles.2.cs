@@ -31,7 +31,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					StreamF = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					StreamF = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					StreamR = new BinaryReader(StreamF);
 					
 					// Version Check

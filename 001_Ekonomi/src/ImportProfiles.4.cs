@@ -20,7 +20,7 @@ namespace Ekonomi
 
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs);
                 String strTest = br.ReadString();
                 if (strTest != "Users")
@@ -53,7 +53,7 @@ namespace Ekonomi
 
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs);
                 // Only the first 8 characters must be "Settings". A shorter first string makes
                 // Substring throw, which returns false.

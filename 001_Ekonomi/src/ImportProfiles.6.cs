@@ -223,7 +223,7 @@ namespace Ekonomi
                     // The reader must mirror the writer field for field; binFileNumber gates the
                     // fields that older files lack, so a new field needs a new version number here
                     // and in the writer's header.
-                    _FileStream = new FileStream(binDirectory + GetListViewFileName(type) + "_ImportPrfl.bin", FileMode.Open);
+                    _FileStream = new FileStream(binDirectory + GetListViewFileName(type) + "_ImportPrfl.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader _BinaryReader = new BinaryReader(_FileStream);
 
                     string binFileVersionString = _BinaryReader.ReadString();

@@ -170,7 +170,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open throws FileNotFoundException on first use; that case returns
                     // at once instead of retrying.
-                    input = new FileStream(formDirectory + @"ImportPrfl.frm", FileMode.Open);
+                    input = new FileStream(formDirectory + @"ImportPrfl.frm", FileMode.Open, FileAccess.Read);
                     var reader = new BinaryReader(input);
                     // The tag string is skipped.
                     reader.ReadString();

@@ -45,7 +45,7 @@ namespace Ekonomi {
             while (attempt < maxLoadAttempts) {
                 try {
                     try {
-                        str = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                        str = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                         reader = new BinaryReader(str);
                         // Every value in the file is a length-prefixed string, including numbers
                         // and booleans. Fields are read strictly in the order they were written,

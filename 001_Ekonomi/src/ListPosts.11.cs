@@ -84,7 +84,7 @@ namespace Ekonomi
                     // Only FileNotFoundException ends the attempts early. A missing directory
                     // raises DirectoryNotFoundException, which is a different IOException, so it
                     // is retried with a sleep each time until maxLoadAttempts is used up.
-                    formFile = new FileStream(formDirectory + "ListPosts.frm", FileMode.Open);
+                    formFile = new FileStream(formDirectory + "ListPosts.frm", FileMode.Open, FileAccess.Read);
                     formReader = new BinaryReader(formFile);
                     // The read order must mirror SaveListPostForm exactly: type tag, X, Y, width,
                     // height, then the four column widths. The tag is read only to move past it
@@ -1388,7 +1388,7 @@ namespace Ekonomi
 			FileStream file = null;
 			for (int i = 0; i < maxLoadAttempts; i++) {
 				try {
-					file = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					file = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					stream = new BinaryReader(file);
 					string text = stream.ReadString();
 					version = 0;
@@ -1811,7 +1811,7 @@ namespace Ekonomi
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open))
+                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         // Two encrypted strings are read in a fixed order: the user name, then the
@@ -1877,7 +1877,7 @@ namespace Ekonomi
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open))
+                    using (fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         // The fields are read in exactly the order SaveCurrentServer writes them.
@@ -1955,7 +1955,7 @@ namespace Ekonomi
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open))
+                    using (fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         this.currentConnectionName = DeCryptString(br.ReadString());

@@ -21,7 +21,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader binaryReader = new System.IO.BinaryReader(fileStream);
 
                 // The marker is read as a BinaryReader length-prefixed string, so the file must
@@ -67,7 +67,7 @@ namespace Ekonomi
             {
                 string readString;
 
-                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                 readString = (new System.IO.BinaryReader(fileStream)).ReadString();
 

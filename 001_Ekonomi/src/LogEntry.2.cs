@@ -11,7 +11,7 @@ namespace Ekonomi {
 		private bool LoadUsersTest(string fileName) {
             FileStream fileStream = null;
             try {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(fileStream);
                 string text = "";
                 text = binaryReader.ReadString();
@@ -39,7 +39,7 @@ namespace Ekonomi {
 		bool LoadSettingsTest(string fileName) {
 			FileStream fileStream = null;
 			try {
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 				string text = "";
 				text = binaryReader.ReadString();

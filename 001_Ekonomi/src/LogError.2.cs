@@ -26,7 +26,7 @@ namespace Ekonomi
 			FileStream file = null;
 			try
 			{
-				file = new FileStream(fileName, FileMode.Open);
+				file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader reader = new BinaryReader(file);
 				if (reader.ReadString() != "Users")
 				{
@@ -55,7 +55,7 @@ namespace Ekonomi
 			FileStream file = null;
 			try
 			{
-				file = new FileStream(fileName, FileMode.Open);
+				file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader reader = new BinaryReader(file);
 				// Only the first 8 characters are checked, so any header that starts with
 				// "Settings" is accepted. A header shorter than 8 characters throws, which counts

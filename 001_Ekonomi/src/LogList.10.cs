@@ -682,7 +682,7 @@ namespace Ekonomi
                     // FileMode.Open alone asks for read/write access and shares only reading, so
                     // opening fails while another handle is writing the file. That IOException
                     // lands in the catch below and is retried after a pause.
-                    s = new FileStream(formDirectory + "LogList.frm", FileMode.Open);
+                    s = new FileStream(formDirectory + "LogList.frm", FileMode.Open, FileAccess.Read);
                     r = new BinaryReader(s);
                     // The first string is read only to move past it; its value is discarded.
                     r.ReadString();

@@ -13,7 +13,7 @@ namespace Ekonomi
 
             try
             {
-                streamReader = new FileStream(fileName, FileMode.Open);
+                streamReader = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(streamReader);
                 if (reader.ReadString() != "Users")
                 {
@@ -41,7 +41,7 @@ namespace Ekonomi
 
             try
             {
-                reader = new FileStream(fileName, FileMode.Open);
+                reader = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(reader);
                 if (binaryReader.ReadString().Substring(0, 8) != "Settings")
                 {

@@ -170,7 +170,7 @@ private bool LoadLogTransactionForm() {
             // A missing file returns false at once with no retry. Other errors, such as a locked
             // or short file or an unparsable value, are retried up to maxLoadAttempts. Values read
             // before a failure stay applied.
-            formFile = new FileStream(formDirectory + "LogTrns.frm", FileMode.Open);
+            formFile = new FileStream(formDirectory + "LogTrns.frm", FileMode.Open, FileAccess.Read);
             binaryReader = new BinaryReader(formFile);
             // The leading "LogTrns" tag is read past and not checked.
             binaryReader.ReadString();

@@ -17,7 +17,7 @@ namespace Ekonomi
 
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 string str = new BinaryReader(fs).ReadString();
 
@@ -49,7 +49,7 @@ namespace Ekonomi
 
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 string str = new BinaryReader(fs).ReadString();
                 // Files whose first string is shorter than 8 characters throw on Substring and so

@@ -29,7 +29,7 @@ namespace Ekonomi {
 			for (int loadAttempt = 0; loadAttempt < maxLoadAttempts; loadAttempt++) {
 				try {
 					// Öppna filen.
-					settingsFile = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					settingsFile = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					BinaryReader reader = new BinaryReader(settingsFile);
 					// Läs av version.
 					// Bakåtkompatibilitet.

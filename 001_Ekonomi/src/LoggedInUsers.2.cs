@@ -15,7 +15,7 @@ namespace Ekonomi
 			FileStream stmTest = null;
 			try 
 			{
-				stmTest = new FileStream(fileName,FileMode.Open);							
+				stmTest = new FileStream(fileName,FileMode.Open, FileAccess.Read);							
 				BinaryReader binReader = new BinaryReader(stmTest);
 				string str = binReader.ReadString();
 				if (str != "Users") 
@@ -44,7 +44,7 @@ namespace Ekonomi
 			FileStream stmTest = null;
 			try 
 			{
-				stmTest = new FileStream(fileName,FileMode.Open);							
+				stmTest = new FileStream(fileName,FileMode.Open, FileAccess.Read);							
 				BinaryReader binReader = new BinaryReader(stmTest);
 				string str = binReader.ReadString();
 				// The first string must begin with "Settings"; a shorter string throws and is

@@ -908,7 +908,7 @@ namespace Ekonomi
 				}
 				try
 				{
-					fileStream = new FileStream(string.Concat(this.formDirectory, "LoginB.frm"), FileMode.Open);
+					fileStream = new FileStream(string.Concat(this.formDirectory, "LoginB.frm"), FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(fileStream);
 					// The tag is read only to move past it; its value is not checked.
 					string text = binaryReader.ReadString();
@@ -1004,7 +1004,7 @@ namespace Ekonomi
 				}
 				try
 				{
-					fileStream = new FileStream(string.Concat(this.binDirectory, "LB_UI.frm"), FileMode.Open);
+					fileStream = new FileStream(string.Concat(this.binDirectory, "LB_UI.frm"), FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(fileStream);
 					string a = binaryReader.ReadString();
 					// The user name goes straight into the text box, while the database name is

@@ -18,7 +18,7 @@ namespace Ekonomi
 			
 			try
 			{
-                fileStr = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStr = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                 BinaryReader binReader = new System.IO.BinaryReader(fileStr);
 
@@ -61,7 +61,7 @@ namespace Ekonomi
 			
 			try
 			{
-                fileStr = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileStr = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                 BinaryReader binReader = new System.IO.BinaryReader(fileStr);
 

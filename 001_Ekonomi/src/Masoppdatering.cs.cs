@@ -127,7 +127,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new System.IO.FileStream(this.formDirectory + "MsUpdColumn.frm", System.IO.FileMode.Open);
+                    fileStream = new System.IO.FileStream(this.formDirectory + "MsUpdColumn.frm", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     // The check string is read only to move past it; its content is never
                     // compared. X and Y are parsed with ToInt16, so a value that is not a number,
                     // or lies outside -32768..32767, throws and is handled like any other read

@@ -22,7 +22,7 @@ namespace Ekonomi
 
             try
             {
-                strmIn = new FileStream(fileName, FileMode.Open);
+                strmIn = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 binIn = new BinaryReader(strmIn);
 
                 str = binIn.ReadString();
@@ -50,7 +50,7 @@ namespace Ekonomi
 
             try
             {
-                strmIn = new FileStream(fileName, FileMode.Open);
+                strmIn = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 binIn = new BinaryReader(strmIn);
 
                 str = binIn.ReadString();

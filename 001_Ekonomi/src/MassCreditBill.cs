@@ -27,7 +27,7 @@ namespace Ekonomi
 				{
 					// FileMode.Open throws FileNotFoundException when no settings file exists. The
 					// catch below turns that into an immediate false instead of a retry.
-					fileS = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					fileS = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					var binaryReader = new BinaryReader(fileS);
 					var header = binaryReader.ReadString();
 					short nr = 0;

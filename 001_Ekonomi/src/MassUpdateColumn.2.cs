@@ -19,7 +19,7 @@ namespace Ekonomi
             FileStream stream = null;
             try
             {
-                stream = new FileStream(fileName, FileMode.Open);
+                stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 string str = new BinaryReader(stream).ReadString();
                 if (str != "Users")
                 {
@@ -52,7 +52,7 @@ namespace Ekonomi
             FileStream stream = null;
             try
             {
-                stream = new FileStream(fileName, FileMode.Open);
+                stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 string str = new BinaryReader(stream).ReadString();
                 // A header shorter than eight characters makes Substring throw, and the catch then
                 // returns false.

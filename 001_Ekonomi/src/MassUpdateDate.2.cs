@@ -15,7 +15,7 @@ namespace Ekonomi
         {
             FileStream readStream = null; 
             try{
-                readStream = new FileStream(fileName, FileMode.Open);
+                readStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 string type_r = new BinaryReader(readStream).ReadString();
                 if (type_r != "Users" ){
                     readStream.Close();
@@ -45,7 +45,7 @@ namespace Ekonomi
             FileStream readStream = null;
             try
             {
-                readStream = new FileStream(fileName, FileMode.Open);
+                readStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 string type_r = new BinaryReader(readStream).ReadString();
                 if (type_r.Substring(0, 8)!= "Settings")
                 {

@@ -19,7 +19,7 @@ namespace Ekonomi
 
 			try
 			{
-				fileStreamUsers = new FileStream(fileName, FileMode.Open);
+				fileStreamUsers = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReaderUsers = new BinaryReader(fileStreamUsers);
 				if (binaryReaderUsers.ReadString() != "Users")
 				{
@@ -48,7 +48,7 @@ namespace Ekonomi
 
 			try
 			{
-				fileStreamSettings = new FileStream(fileName, FileMode.Open);
+				fileStreamSettings = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReaderSettings = new BinaryReader(fileStreamSettings);
 				if (binaryReaderSettings.ReadString().Substring(0, 8) != "Settings")
 				{

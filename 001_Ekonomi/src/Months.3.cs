@@ -19,7 +19,7 @@ namespace Ekonomi
             
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // The file must begin with a length-prefixed string as written by
                 // BinaryWriter.Write(string), and that string must be exactly "Users". Any read or
                 // open failure counts as "not a users file".
@@ -53,7 +53,7 @@ namespace Ekonomi
             
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // Only the first 8 characters must be "Settings", so longer headers also pass. A
                 // header shorter than 8 characters makes Substring throw, and the catch below
                 // turns that into false.

@@ -33,7 +33,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        fileStream = new FileStream(string.Concat(Months.binDirectory, "EEset.bin"), FileMode.Open);
+                        fileStream = new FileStream(string.Concat(Months.binDirectory, "EEset.bin"), FileMode.Open, FileAccess.Read);
                         BinaryReader binaryReader = new BinaryReader((Stream) fileStream);
                         // The first string is the format tag. SaveSettings writes "Settings20",
                         // which is 10 characters long, so Substring(8, 2) gives "20". A

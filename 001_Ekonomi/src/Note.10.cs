@@ -511,7 +511,7 @@ namespace Ekonomi
 						
 			for(int i=0;i < maxLoadAttempts;i++) {
 				try {
-					fileRead = new FileStream(formDirectory + "TableNote.frm", FileMode.Open);
+					fileRead = new FileStream(formDirectory + "TableNote.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader reader = new BinaryReader(fileRead);
 					reader.ReadString();
 					// Values are parsed as Int16, so anything above 32767 throws and triggers a

@@ -18,7 +18,7 @@ namespace Ekonomi
 
             try
             {
-                fileUser = new FileStream(fileName, FileMode.Open);
+                fileUser = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 binaryReader = new BinaryReader(fileUser);
 
                 // BinaryReader.ReadString reads a length-prefixed string, so the file must have
@@ -59,7 +59,7 @@ namespace Ekonomi
 
             try
             {
-                fileSettings = new FileStream(fileName, FileMode.Open);
+                fileSettings = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 binaryReader = new BinaryReader(fileSettings);
 
                 // Only the first eight characters are compared, so any header that begins with

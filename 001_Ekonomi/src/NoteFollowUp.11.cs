@@ -753,7 +753,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    input = new FileStream(formDirectory + "NoteFwUp.frm", FileMode.Open);
+                    input = new FileStream(formDirectory + "NoteFwUp.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(input);
                     // The tag is read only to move past it; its content is not checked.
                     binaryReader.ReadString();

@@ -672,7 +672,7 @@ namespace Ekonomi {
         private bool LoadUsersTest(string fileName) {
             FileStream input = null;
             try {
-                input = new FileStream(fileName, FileMode.Open);
+                input = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // BinaryReader.ReadString reads a length-prefixed string. A file not written by
                 // BinaryWriter usually fails here or yields another value, and the method returns
                 // false either way.
@@ -696,7 +696,7 @@ namespace Ekonomi {
         private bool LoadSettingsTest(string fileName) {
             FileStream input = null;
             try {
-                input = new FileStream(fileName, FileMode.Open);
+                input = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 // The first string must be at least 8 characters. A shorter one makes Substring
                 // throw, which lands in the catch and gives false. Longer strings pass when they
                 // start with "Settings".

@@ -875,7 +875,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new System.IO.FileStream(formDirectory + "OCRSet.frm", System.IO.FileMode.Open);
+                    fileStream = new System.IO.FileStream(formDirectory + "OCRSet.frm", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     System.IO.BinaryReader reader = new System.IO.BinaryReader(fileStream);
 
                     string toString = reader.ReadString();

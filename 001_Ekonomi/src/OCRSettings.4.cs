@@ -16,7 +16,7 @@ namespace Ekonomi
             //Open file
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 binaryReader = new BinaryReader(fileStream);
                 // The file counts as a users file only if its first BinaryWriter string is exactly
                 // "Users". Any read error, including a missing file, returns false.
@@ -50,7 +50,7 @@ namespace Ekonomi
             //Open file
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 binaryReader = new BinaryReader(fileStream);
                 // Only the first eight characters must be "Settings". A shorter first string
                 // throws in Substring and ends as false through the catch.

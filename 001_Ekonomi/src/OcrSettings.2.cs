@@ -28,7 +28,7 @@ namespace Ekonomi
             for (attempts = 0; attempts < maxLoadAttempts; attempts++) {
                 try
                 {
-                    bfIn = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open);
+                    bfIn = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     brIn = new BinaryReader(bfIn);
                     //Version (längden är 9 eller 10, versionsnumret står från och med tecken 8)
                     strVersion = brIn.ReadString();

@@ -16,7 +16,7 @@ namespace Ekonomi
 
             try
             {
-                fileReader = new FileStream(fileName, FileMode.Open);
+                fileReader = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 BinaryReader binaryFileReader = new BinaryReader(fileReader);
 
@@ -51,7 +51,7 @@ namespace Ekonomi
 
             try
             {
-                fileReader = new FileStream(fileName, FileMode.Open);
+                fileReader = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 BinaryReader binaryFileReader = new BinaryReader(fileReader);
 

@@ -17,7 +17,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binReader = new BinaryReader(fileStream);
                 if (binReader.ReadString() == "Users")
                 {
@@ -50,7 +50,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binReader = new BinaryReader(fileStream);
                 // Settings files may carry text after "Settings". A string shorter than 8
                 // characters throws and gives false.

@@ -11,7 +11,7 @@ namespace Ekonomi
 			FileStream settingsFileStream = null;
 			try
 			{
-				settingsFileStream = new FileStream(fileName, FileMode.Open);
+				settingsFileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader settingsReader = new BinaryReader(settingsFileStream);
 				// The file counts as a users file only if its first BinaryWriter string is exactly
 				// "Users". Any read failure returns false.
@@ -39,7 +39,7 @@ namespace Ekonomi
 			FileStream settingsFileStream = null;
 			try
 			{
-				settingsFileStream = new FileStream(fileName, FileMode.Open);
+				settingsFileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader settingsReader = new BinaryReader(settingsFileStream);
 				// Only the first eight characters are compared. A first string shorter than eight
 				// characters throws, which makes the check return false.

@@ -860,7 +860,7 @@ namespace Ekonomi
 				{
 					// FileMode.Open throws FileNotFoundException when no saved layout exists yet.
 					// That case is handled below without a retry.
-					stream = new FileStream(formDirectory + "OrderAgrInfo.frm", FileMode.Open);
+					stream = new FileStream(formDirectory + "OrderAgrInfo.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader reader = new BinaryReader(stream);
 					// This skips the tag string that SaveOrderAgreementInfoForm writes first. The
 					// reads below must stay in the same order as the writes: X, Y, width, height,
@@ -1473,7 +1473,7 @@ namespace Ekonomi
 			FileStream file = null;
 			for (int i = 0; i < maxLoadAttempts; i++) {
 				try {
-					file = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					file = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					stream = new BinaryReader(file);
 					string text = stream.ReadString();
 					version = 0;
@@ -1896,7 +1896,7 @@ namespace Ekonomi
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open))
+                    using (fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         // Two encrypted strings are read in a fixed order: the user name, then the
@@ -1962,7 +1962,7 @@ namespace Ekonomi
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open))
+                    using (fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         // The fields are read in exactly the order SaveCurrentServer writes them.
@@ -2040,7 +2040,7 @@ namespace Ekonomi
                 FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open))
+                    using (fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read))
                     {
                         BinaryReader br = new BinaryReader(fileStream);
                         this.currentConnectionName = DeCryptString(br.ReadString());

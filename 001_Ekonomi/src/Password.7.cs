@@ -837,7 +837,7 @@ namespace Ekonomi
                     // FileMode.Open requires the file to exist. A missing file returns false at
                     // once without waiting, while any other error, such as a missing directory, is
                     // retried.
-                    myStream = new System.IO.FileStream(formDirectory + "Password.frm", System.IO.FileMode.Open);
+                    myStream = new System.IO.FileStream(formDirectory + "Password.frm", System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                     myBinaryReader = new System.IO.BinaryReader(myStream);
                     // The tag string is read and discarded, only to move past it.

@@ -24,7 +24,7 @@ namespace Ekonomi
 			
 			try 
 			{
-				streamTest = new FileStream(fileName, FileMode.Open);
+				streamTest = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				
 				if(new BinaryReader(streamTest).ReadString() != "Users" )
 				{
@@ -58,7 +58,7 @@ namespace Ekonomi
 			
 			try 
 			{	
-				streamTest = new FileStream(fileName, FileMode.Open);
+				streamTest = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				
 				// Only the first eight characters are compared, so anything may follow "Settings".
 				// A stored string shorter than eight characters makes Substring throw, which ends

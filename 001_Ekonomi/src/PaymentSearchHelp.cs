@@ -12,7 +12,7 @@ namespace Ekonomi {
         private bool LoadUsersTest(string fileName) {
             System.IO.FileStream stream = null;
             try {
-                stream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                stream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 if (new System.IO.BinaryReader(stream).ReadString() != "Users") {
                     stream.Close();
                     return false;
@@ -36,7 +36,7 @@ namespace Ekonomi {
         private bool LoadSettingsTest(string fileName) {
             System.IO.FileStream stream = null;
             try {
-                stream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                stream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 // Only the first eight characters are compared, so a header such as "Settings2"
                 // also passes. A shorter header throws and returns false.
                 if (new System.IO.BinaryReader(stream).ReadString().Substring(0, 8) != "Settings") {

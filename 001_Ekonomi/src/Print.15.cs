@@ -42,7 +42,7 @@ namespace Ekonomi
 				{
 					try
 					{
-						fstream		= new FileStream(tempDirectory+"CI.tmp", FileMode.Open);
+						fstream		= new FileStream(tempDirectory+"CI.tmp", FileMode.Open, FileAccess.Read);
 						BinaryReader	binReader		= new BinaryReader(fstream);
 						// The file holds one encrypted string written with BinaryWriter, so it
 						// must be read back with ReadString.
@@ -183,7 +183,7 @@ namespace Ekonomi
 				{
 					try
 					{
-						fstream				= new FileStream(serverDirectory+"SI.bin", FileMode.Open);
+						fstream				= new FileStream(serverDirectory+"SI.bin", FileMode.Open, FileAccess.Read);
 						binReader			= new BinaryReader(fstream);
 
 						boolLocalServer = DeCryptBool(binReader.ReadString());

@@ -28,7 +28,7 @@ namespace Ekonomi
 				{
 					try
 					{
-						fs = new FileStream(fileName, FileMode.Open);
+						fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 						BinaryReader binaryReader1 = new BinaryReader(fs);
 						this.ClearObjects();
 						strVersion = binaryReader1.ReadString();

@@ -843,7 +843,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileIn = new FileStream(formDirectory + "Print.frm", FileMode.Open);
+					fileIn = new FileStream(formDirectory + "Print.frm", FileMode.Open, FileAccess.Read);
 					binReader = new BinaryReader(fileIn);
 					// The first string is the form name and is skipped.
 					binReader.ReadString();

@@ -18,7 +18,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fs = new FileStream(binDirectory + @"EEset.bin", FileMode.Open);
+                    fs = new FileStream(binDirectory + @"EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader mReader = new BinaryReader(fs);
                     string strFileVersion = mReader.ReadString();
                     Int16 versionNumber = 0;

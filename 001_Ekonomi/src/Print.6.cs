@@ -20,7 +20,7 @@ namespace Ekonomi
             string str;
             try
             {
-                fstream = new FileStream(fileName, FileMode.Open);
+                fstream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fstream);
 
                 str = reader.ReadString();
@@ -61,7 +61,7 @@ namespace Ekonomi
             string str;
             try
             {
-                fstream = new FileStream(fileName, FileMode.Open);
+                fstream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fstream);
 
                 str = reader.ReadString();

@@ -46,7 +46,7 @@ namespace Ekonomi
 				{
 					// FileMode.Open throws FileNotFoundException when there is no settings file
 					// yet. The catch turns that into an immediate false instead of a retry.
-					fs = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+					fs = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 					binaryReader = new BinaryReader(fs);
 					
 					// Check Version

@@ -724,7 +724,7 @@ namespace Ekonomi
             FileStream fileStream;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader r = new BinaryReader(fileStream);
                 string strCheck =  r.ReadString();
                 fileStream.Close();

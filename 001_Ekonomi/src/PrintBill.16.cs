@@ -438,7 +438,7 @@ namespace Ekonomi
                 try
                 {
 
-                    printBillFile = new FileStream(formDirectory + "PrintBill.frm", FileMode.Open);
+                    printBillFile = new FileStream(formDirectory + "PrintBill.frm", FileMode.Open, FileAccess.Read);
 
                     BinaryReader printBillBinary = new BinaryReader(printBillFile);
 

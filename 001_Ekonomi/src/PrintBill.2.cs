@@ -43,7 +43,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open throws FileNotFoundException when no settings file exists. The
                     // catch below returns false for that case at once instead of retrying.
-                    fs = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fs = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     reader = new BinaryReader(fs);
 
                     // Versionen av filen för att ladda rätt fält

@@ -36,7 +36,7 @@ namespace Ekonomi
             FileStream fs = null;
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 if (new BinaryReader(fs).ReadString() != "Users")
                 {
                     fs.Close();
@@ -63,7 +63,7 @@ namespace Ekonomi
             string temp;
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 temp = new BinaryReader(fs).ReadString();
                 // A first string shorter than 8 characters throws here and is reported as false
                 // through the catch.

@@ -663,7 +663,7 @@ namespace Ekonomi
       {
         try
         {
-          using (FileStream fileStream = new FileStream(this.formDirectory + "PrintBillAdd.frm", FileMode.Open))
+          using (FileStream fileStream = new FileStream(this.formDirectory + "PrintBillAdd.frm", FileMode.Open, FileAccess.Read))
           {
             BinaryReader binaryReader = new BinaryReader((Stream) fileStream);
             binaryReader.ReadString();

@@ -79,7 +79,7 @@ namespace Ekonomi
 
             while (loop < maxLoadAttempts) {
                 try {
-                    fileStream = new FileStream(formDirectory + "PrintCustLabels.frm", FileMode.Open);
+                    fileStream = new FileStream(formDirectory + "PrintCustLabels.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader r = new BinaryReader(fileStream);
                     r.ReadString();
 

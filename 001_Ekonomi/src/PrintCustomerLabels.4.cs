@@ -24,7 +24,7 @@ namespace Ekonomi
             {
                 // FileMode.Open with no FileAccess argument asks for read-write access, so a
                 // read-only or locked file fails here and the method returns false.
-                stream = new FileStream(fileName, FileMode.Open);
+                stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(stream);
 
                 string loadStr = binaryReader.ReadString();
@@ -60,7 +60,7 @@ namespace Ekonomi
             FileStream stream = null;
             try
             {
-                stream = new FileStream(fileName, FileMode.Open);
+                stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(stream);
 
                 string loadStr = "";

@@ -25,7 +25,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    settingsFileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    settingsFileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader settingsBinaryReader = new BinaryReader(settingsFileStream);
                     // The header string carries the format version in its trailing digits. For
                     // example "Settings20" has length 10, and Substring(8, 2) gives "20". A

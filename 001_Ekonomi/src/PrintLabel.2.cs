@@ -33,7 +33,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fs = new FileStream(binDirectory + @"EEset.bin", FileMode.Open);
+                    fs = new FileStream(binDirectory + @"EEset.bin", FileMode.Open, FileAccess.Read);
                     br = new BinaryReader(fs);
 
                     // The first string is the format header, such as "Settings20". The digits from

@@ -26,7 +26,7 @@ namespace Ekonomi
 			
 			try
 			{
-				stream = new FileStream(fileName, FileMode.Open);
+				stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				if (new BinaryReader(stream).ReadString() != "Users")
 				{
 					stream.Close();
@@ -66,7 +66,7 @@ namespace Ekonomi
 			
 			try
 			{
-				stream = new FileStream(fileName, FileMode.Open);
+				stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				if (new BinaryReader(stream).ReadString().Substring(0, 8) != "Settings")
 				{
 					stream.Close();

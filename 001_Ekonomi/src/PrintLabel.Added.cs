@@ -496,7 +496,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    using (BinaryReader r = new BinaryReader(new FileStream(formDirectory + "PrintLabel.frm", FileMode.Open)))
+                    using (BinaryReader r = new BinaryReader(new FileStream(formDirectory + "PrintLabel.frm", FileMode.Open, FileAccess.Read)))
                     {
                         r.ReadString();
                         Location = new Point(Convert.ToInt32(r.ReadString()), Convert.ToInt32(r.ReadString()));

@@ -29,7 +29,7 @@ namespace Ekonomi
                     {
                         // FileMode.Open throws FileNotFoundException when the file is absent; the
                         // catch turns that into an immediate false instead of retrying.
-                        fs = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                        fs = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                         BinaryReader r = new BinaryReader(fs);
                         // The header is a string such as "Settings20", whose digits from index 8
                         // on are the version. Every later read depends on this version, because

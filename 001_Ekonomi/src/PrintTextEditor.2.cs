@@ -17,7 +17,7 @@ namespace Ekonomi
             FileStream input = null;
             try
             {
-                input = new FileStream(fileName, FileMode.Open);
+                input = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 if (new BinaryReader(input).ReadString() != "Users")
                 {
                     input.Close();
@@ -48,7 +48,7 @@ namespace Ekonomi
             FileStream input = null;
             try
             {
-                input = new FileStream(fileName, FileMode.Open);
+                input = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 if (new BinaryReader(input).ReadString().Substring(0, 8) != "Settings")
                 {
                     input.Close();

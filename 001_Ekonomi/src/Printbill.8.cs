@@ -23,7 +23,7 @@ namespace Ekonomi {
                     // This FileStream constructor asks for read and write access and shares for
                     // reading only. The open therefore fails while another handle has the file
                     // open for writing, which is what the retry loop waits out.
-                    StreamFile = new FileStream(fileName, FileMode.Open);
+                    StreamFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                     BinaryReader BReader = new BinaryReader(StreamFile);
                     
                     //Clear current Print Objects

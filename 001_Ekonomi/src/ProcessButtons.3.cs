@@ -16,7 +16,7 @@ namespace Ekonomi
 			
 			try
 				{
-				fStream = new FileStream(fileName, FileMode.Open);
+				fStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader reader = new BinaryReader(fStream);
 
 				if (reader.ReadString() != "Users")
@@ -54,7 +54,7 @@ namespace Ekonomi
 			
 			try
 				{
-				fStream = new FileStream(fileName, FileMode.Open);
+				fStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader reader = new BinaryReader(fStream);
 
 				if (reader.ReadString().Substring(0, 8) != "Settings")

@@ -227,7 +227,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(formDirectory + "ProcessB.frm", FileMode.Open);
+                    fileStream = new FileStream(formDirectory + "ProcessB.frm", FileMode.Open, FileAccess.Read);
                     bFormat = new BinaryReader(fileStream);
 
                     // The header string is read and discarded without checking it. The four
@@ -333,7 +333,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(binDirectory + "PR_BU.bin", FileMode.Open);
+                    fileStream = new FileStream(binDirectory + "PR_BU.bin", FileMode.Open, FileAccess.Read);
                     bFormat = new BinaryReader(fileStream);
 
                     bFormat.ReadString();

@@ -25,7 +25,7 @@ public partial class ProcessButtons : System.Windows.Forms.Form
                 {
                     // Each load attempt reopens the file from the start, so a partly read earlier
                     // attempt leaves nothing behind.
-                    binFile = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    binFile = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 
                     BinaryReader binReader = new BinaryReader(binFile);
 

@@ -36,7 +36,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open throws FileNotFoundException when no settings file exists yet;
                     // the catch below turns that into an immediate false with no retries.
-                    fsm = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fsm = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 
                     BinaryReader r = new BinaryReader(fsm);
 

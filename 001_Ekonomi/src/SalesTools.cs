@@ -13,7 +13,7 @@ namespace Ekonomi
 			
 			try
 			{
-				fs = new FileStream(fileName, FileMode.Open);
+				fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				// The file counts as a users file only if its first length-prefixed string, in
 				// BinaryWriter format, is exactly "Users".
 				if( new BinaryReader(fs).ReadString() != "Users" ) { fs.Close(); return false; }
@@ -34,7 +34,7 @@ namespace Ekonomi
 
 			try
 			{
-				fs = new FileStream(fileName, FileMode.Open);
+				fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				// Only the first eight characters are compared, so a header may carry more text
 				// after "Settings". A string shorter than 8 characters throws, and the catch turns
 				// that into false.

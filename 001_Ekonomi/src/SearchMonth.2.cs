@@ -24,7 +24,7 @@ namespace Ekonomi {
             for (int attempt = 0; attempt < maxLoadAttempts; attempt++) {
                 try {
                     // Load settings file
-                    inputStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    inputStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader reader = new BinaryReader(inputStream);
 
                     // Check which version

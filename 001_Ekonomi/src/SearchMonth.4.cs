@@ -14,7 +14,7 @@ public partial class SearchMonth : Form
         FileStream fs = null;
         try
         {
-            fs = new FileStream(fileName, FileMode.Open);
+            fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
             BinaryReader reader = new BinaryReader(fs);
             if (reader.ReadString() != "Users")
             {
@@ -43,7 +43,7 @@ public partial class SearchMonth : Form
         FileStream fs = null;
         try
         {
-            fs = new FileStream(fileName, FileMode.Open);
+            fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
             BinaryReader reader = new BinaryReader(fs);
             // Only the first eight characters must read "Settings". A shorter string makes
             // Substring throw, which returns false.

@@ -31,7 +31,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader r = new BinaryReader(fileStream);
                     currentConnectionName = DeCryptString(r.ReadString());
                     fileStream.Close();
@@ -142,7 +142,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     r = new BinaryReader(fileStream);
                     boolLocalServer = DeCryptBool(r.ReadString());
                     // The licence check repeats after reading so a stored value cannot switch this

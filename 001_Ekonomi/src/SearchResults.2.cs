@@ -38,7 +38,7 @@ namespace Ekonomi
                         // FileMode.Open never creates the file. A missing file throws
                         // FileNotFoundException, and the catch block turns that into an immediate
                         // false with no retry.
-                        fileIn = new System.IO.FileStream(binDirectory + @"EEset.bin", System.IO.FileMode.Open);
+                        fileIn = new System.IO.FileStream(binDirectory + @"EEset.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                         System.IO.BinaryReader fileReader = new System.IO.BinaryReader(fileIn);
 
 

@@ -18,7 +18,7 @@ namespace Ekonomi
 
             try
             {
-                inFile = new FileStream(fileName, FileMode.Open);
+                inFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(inFile);
                 if (reader.ReadString() != "Users")
                 {
@@ -48,7 +48,7 @@ namespace Ekonomi
 
             try
             {
-                inFile = new FileStream(fileName, FileMode.Open);
+                inFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(inFile);
 
                 // Needs a first string of at least 8 characters; a shorter one throws, which is

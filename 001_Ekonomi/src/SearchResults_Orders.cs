@@ -786,7 +786,7 @@ namespace Ekonomi {
                 try {
 
                     // Open File
-                    fs                    = new FileStream(this.formDirectory + "SearchRes.frm", System.IO.FileMode.Open);
+                    fs                    = new FileStream(this.formDirectory + "SearchRes.frm", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     fsRead                = new BinaryReader(fs);
 
                     // Read File

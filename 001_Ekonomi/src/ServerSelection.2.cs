@@ -27,7 +27,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    loadStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    loadStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     loadReader = new BinaryReader(loadStream);
                     string strDescription = loadReader.ReadString();
                     short intVersion = 0;

@@ -117,7 +117,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open);
+                    fileStream = new FileStream(this.serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The fields are read in the same order SaveCurrentServer writes them: local
                     // flag, server name, time-out, key, TCP flag, address, port, TCP time-out, TCP

@@ -30,7 +30,7 @@ namespace Ekonomi
                 try
                 {
                     // Kontrollerar att program-filen finns
-                    FS = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    FS = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader BR = new BinaryReader(FS);
                     // The header string ends in the format version after an eight-character
                     // prefix. A nine-character header carries one digit and a ten-character header

@@ -20,7 +20,7 @@ namespace Ekonomi
 			try
 			{
 				// open file for reading
-				fs = new FileStream(fileName, FileMode.Open);
+				fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				
 				BinaryReader reader = new BinaryReader(fs);
 				
@@ -57,7 +57,7 @@ namespace Ekonomi
 			try
 			{
 				// open file for reading
-				fs = new FileStream(fileName, FileMode.Open);
+				fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				
 				BinaryReader reader = new BinaryReader(fs);
 				

@@ -85,7 +85,7 @@ namespace Ekonomi
 					// FileMode.Open throws FileNotFoundException when no layout has been saved
 					// yet. The catch below ends at once in that case, so the form keeps its
 					// designer position.
-					fs = new FileStream(this.formDirectory + "Settings.frm", FileMode.Open);
+					fs = new FileStream(this.formDirectory + "Settings.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader br = new BinaryReader(fs);
 					// Skips the "Settings" marker without checking it.
 					br.ReadString();

@@ -14,7 +14,7 @@ namespace Ekonomi
 
             try
             {
-                fileReader = new FileStream(fileName, FileMode.Open);
+                fileReader = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader sr = new BinaryReader(fileReader);
 
                 if (sr.ReadString() != "Users")
@@ -47,7 +47,7 @@ namespace Ekonomi
 
             try
             {
-                fileReader = new FileStream(fileName, FileMode.Open);
+                fileReader = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader sr = new BinaryReader(fileReader);
 
                 if (sr.ReadString().Substring(0, 8) != "Settings")

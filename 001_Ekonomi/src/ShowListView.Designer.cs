@@ -11,7 +11,7 @@ namespace Ekonomi
 
             try
             {
-                fileReader = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileReader = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader reader = new System.IO.BinaryReader(fileReader);
                 if (reader.ReadString() != "Users")
                 {
@@ -41,7 +41,7 @@ namespace Ekonomi
 
             try
             {
-                fileReader = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fileReader = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader reader = new System.IO.BinaryReader(fileReader);
                 if (reader.ReadString().Substring(0, 8) != "Settings")
                 {

@@ -568,7 +568,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(formDirectory + "StndLst.frm", FileMode.Open);
+                    fileStream = new FileStream(formDirectory + "StndLst.frm", FileMode.Open, FileAccess.Read);
                     binReader = new BinaryReader(fileStream);
 
                     // The marker string is read and thrown away, not compared, so any file with

@@ -20,7 +20,7 @@ namespace Ekonomi
             FileStream filInn = null;
             try
             {
-                filInn = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                filInn = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 BinaryReader inStream = new BinaryReader(filInn);
                 if (inStream.ReadString() != "Users")
                 {
@@ -54,7 +54,7 @@ namespace Ekonomi
             FileStream filInn = null;
             try
             {
-                filInn = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                filInn = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 BinaryReader inStream = new BinaryReader(filInn);
                 if (inStream.ReadString().Substring(0, 8) != "Settings")
                 {

@@ -27,7 +27,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new FileStream(string.Concat(this.formDirectory, "StatData.frm"), FileMode.Open);
+					fileStream = new FileStream(string.Concat(this.formDirectory, "StatData.frm"), FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(fileStream);
 					string header = binaryReader.ReadString();
 					fileVersion = 0;

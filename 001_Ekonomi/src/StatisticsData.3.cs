@@ -31,7 +31,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open throws FileNotFoundException when the file does not exist.
                     // That exception is caught separately below and ends the load without retries.
-                    fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The header is "Settings" followed by the format version. Characters from
                     // index 8 onward are the version number, so "Settings20" gives version 20 and

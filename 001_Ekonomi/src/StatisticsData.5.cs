@@ -37,7 +37,7 @@ namespace Ekonomi {
 
                 // FileMode.Open throws if the file is missing, and the catch turns that into
                 // false.
-                objFS = new FileStream(fileName, FileMode.Open);
+                objFS = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader objBR = new BinaryReader(objFS);
 
                 // A Users file starts with the length-prefixed string "Users" written by
@@ -88,7 +88,7 @@ namespace Ekonomi {
             {
                 string str;
 
-                objFS = new FileStream(fileName, FileMode.Open);
+                objFS = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader objBR = new BinaryReader(objFS);
 
                 // Only the first 8 characters are compared, so the header may carry more text

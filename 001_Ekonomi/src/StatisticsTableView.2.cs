@@ -24,7 +24,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    FS = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    FS = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 
                     BinaryReader BR = new BinaryReader(FS);
                     string StrLoad = BR.ReadString();

@@ -7,7 +7,7 @@ namespace Ekonomi
 		private bool LoadUsersTest(string fileName) {
 			System.IO.FileStream fileStream = null;
 			try {
-				fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+				fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 				// The file counts as a users file only when its first length-prefixed BinaryWriter
 				// string is exactly "Users". Any read or open error also returns false.
 				if((new System.IO.BinaryReader(fileStream)).ReadString() != "Users") {
@@ -31,7 +31,7 @@ namespace Ekonomi
 		private bool LoadSettingsTest(string fileName) {
 			System.IO.FileStream fileStream = null;
 			try {
-				fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+				fileStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 				// The first string must begin with "Settings", so text after those eight
 				// characters is accepted. A shorter string makes Substring throw, and the catch
 				// turns that into false.

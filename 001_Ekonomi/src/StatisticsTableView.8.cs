@@ -30,7 +30,7 @@ namespace Ekonomi
                 {
                     // If opening throws, fileStream stays null. The Close calls in the catch and
                     // finally blocks then throw, and their empty handlers absorb that.
-                    fileStream = new FileStream(fileName, FileMode.Open);
+                    fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     string strValue = "";
                     // The header string must come first. A wrong header returns false at once,

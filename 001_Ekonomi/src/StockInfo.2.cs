@@ -16,7 +16,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, System.IO.FileMode.Open);
+				fileStream = new FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 				if (new System.IO.BinaryReader(fileStream).ReadString() != "Users")
 				{
 					fileStream.Close();
@@ -47,7 +47,7 @@ namespace Ekonomi
 			FileStream fileStream = null;
 			try
 			{
-				fileStream = new FileStream(fileName, System.IO.FileMode.Open);
+				fileStream = new FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 				if (new System.IO.BinaryReader(fileStream).ReadString().Substring(0, 8) != "Settings")
 				{
 					fileStream.Close();

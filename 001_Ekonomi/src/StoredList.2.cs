@@ -19,7 +19,7 @@ namespace Ekonomi
             {
                 // The file counts as a users file only when its first length-prefixed string is
                 // exactly "Users". Any read or open error counts as false.
-                binFile = new FileStream(fileName, FileMode.Open);
+                binFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader fileData = new BinaryReader(binFile);
 
                 if (fileData.ReadString() != "Users") {
@@ -47,7 +47,7 @@ namespace Ekonomi
             FileStream binFile = null;
             try
             {
-                binFile = new FileStream(fileName, FileMode.Open);
+                binFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader fileData = new BinaryReader(binFile);
 
                 // Only the first 8 characters have to be "Settings". A shorter first string throws

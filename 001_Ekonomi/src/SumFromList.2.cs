@@ -16,7 +16,7 @@ namespace Ekonomi
 
 			try
 			{
-				file = new FileStream(fileName, FileMode.Open);
+				file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader reader = new BinaryReader(file);
 				string readans2;
 				readans2 = reader.ReadString();
@@ -49,7 +49,7 @@ namespace Ekonomi
 
 			try
 			{
-				file = new FileStream(fileName, FileMode.Open);
+				file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader reader = new BinaryReader(file);
 				string readans2;
 				// Substring(0, 8) throws for a first string shorter than 8 characters, and the

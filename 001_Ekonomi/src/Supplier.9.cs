@@ -744,7 +744,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fileStream = new System.IO.FileStream(this.formDirectory + "Supplier.frm", System.IO.FileMode.Open);
+					fileStream = new System.IO.FileStream(this.formDirectory + "Supplier.frm", System.IO.FileMode.Open, System.IO.FileAccess.Read);
 					binaryReader = new System.IO.BinaryReader(fileStream);
 					// The leading tag is read and discarded, not checked.
 					binaryReader.ReadString();

@@ -352,7 +352,7 @@ namespace Ekonomi
                     try
                     {
                         // Move
-                        file = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                        file = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                         BinaryReader loadFile = new BinaryReader(file);
 
                         // Version
@@ -958,7 +958,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     binaryReader = new BinaryReader(fileStream);
                     boolLocalServer = DeCryptBool(binaryReader.ReadString());
 
@@ -1026,7 +1026,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     currentConnectionName = DeCryptString(binaryReader.ReadString());
                     fileStream.Close();
@@ -1074,7 +1074,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open);
+                    fileStream = new FileStream(this.tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The name must be read before the password, because the two strings are
                     // stored one after the other in that order.

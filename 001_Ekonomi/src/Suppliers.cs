@@ -18,7 +18,7 @@ namespace Ekonomi
             FileStream file = null;
             try
             {
-                file = new FileStream(fileName, FileMode.Open);
+                file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 string textRead = new BinaryReader(file).ReadString();
 
                 // The file is accepted only if its first length-prefixed string is exactly
@@ -45,7 +45,7 @@ namespace Ekonomi
             FileStream file = null;
             try
             {
-                file = new FileStream(fileName, FileMode.Open);
+                file = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 
                 string textRead = new BinaryReader(file).ReadString();
                 // The first eight characters of the leading length-prefixed string must be

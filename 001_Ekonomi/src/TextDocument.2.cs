@@ -35,7 +35,7 @@ namespace Ekonomi
 				{
 					// The file is reopened on every attempt, so a failed partial read never
 					// carries over into the next try.
-					BufferLoad = new FileStream( binDirectory + "EEset.bin", FileMode.Open );
+					BufferLoad = new FileStream( binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read );
 					BinaryReader Read = new BinaryReader( BufferLoad );
 					
 					/* INSTÄLLNINGAR */

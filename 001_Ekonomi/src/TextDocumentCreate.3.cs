@@ -23,7 +23,7 @@ namespace Ekonomi
             FileStream myInStream = null;
             try
             {
-                myInStream = new FileStream(fileName, FileMode.Open);
+                myInStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 if (new BinaryReader(myInStream).ReadString() != ("Users"))
                 {
                     myInStream.Close();
@@ -55,7 +55,7 @@ namespace Ekonomi
             FileStream myInStream = null;
             try
             {
-                myInStream = new FileStream(fileName, FileMode.Open);
+                myInStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 if (new BinaryReader(myInStream).ReadString().Substring(0, 8) != ("Settings"))
                 {
                     myInStream.Close();

@@ -241,7 +241,7 @@ namespace Ekonomi
                 try
                 {
                     // Open binary file
-                    reader = new BinaryReader(new FileStream(formDirectory + "TextDocumentCrt.frm", FileMode.Open));
+                    reader = new BinaryReader(new FileStream(formDirectory + "TextDocumentCrt.frm", FileMode.Open, FileAccess.Read));
 
                     // Read file version
                     reader.ReadString();

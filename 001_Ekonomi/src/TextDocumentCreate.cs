@@ -33,7 +33,7 @@ namespace Ekonomi
                     // the version, e.g. "Settings20" (10 chars) gives 20 and a 9-char header gives
                     // its single last digit. Any other length leaves version 0, so only the oldest
                     // fields are read.
-                    fs = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fs = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader b = new BinaryReader(fs);
                     tmp = b.ReadString();
                     version = 0;

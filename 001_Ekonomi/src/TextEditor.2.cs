@@ -25,7 +25,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fileStream);
 
                 string loadString = reader.ReadString();
@@ -58,7 +58,7 @@ namespace Ekonomi
 
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader reader = new BinaryReader(fileStream);
 
                 // This throws when the stored string is shorter than 8 characters; the catch turns

@@ -519,7 +519,7 @@ namespace Ekonomi
                 try
                 {
                     // Open file
-                    myFile = new System.IO.StreamReader(new System.IO.FileStream(fileName, System.IO.FileMode.Open));
+                    myFile = new System.IO.StreamReader(new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read));
 
                     // Read all lines in file and write to text buffer
                     while ((strNextLine = myFile.ReadLine()) != null)

@@ -34,7 +34,7 @@ namespace Ekonomi
                     ////////////////////////////////////////////////////////////////////////////////////////////
                     // Tillåter programmet att läsa in ifrån inställningarna från den binära filen EEset.bin  //
                     ////////////////////////////////////////////////////////////////////////////////////////////
-                    fs = (FileStream)System.IO.File.Open(binDirectory + "EEset.bin", FileMode.Open);
+                    fs = (FileStream)System.IO.File.Open(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 
                     BinaryReader br = new BinaryReader(fs);
 

@@ -11,7 +11,7 @@ namespace Ekonomi
             FileStream fs = null;
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs);
                 // A file counts as valid only when its first length-prefixed string is exactly
                 // "Users". A missing file or a read error gives false.
@@ -40,7 +40,7 @@ namespace Ekonomi
             FileStream fs = null;
             try
             {
-                fs = new FileStream(fileName, FileMode.Open);
+                fs = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs);
                 // Substring throws on a header shorter than 8 characters, and the catch turns that
                 // into false.

@@ -934,7 +934,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					input = new FileStream(this.formDirectory + "TktSrch.frm", FileMode.Open);
+					input = new FileStream(this.formDirectory + "TktSrch.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(input);
 					binaryReader.ReadString();
 					base.Location = new Point((int)Convert.ToInt16(binaryReader.ReadString()), (int)Convert.ToInt16(binaryReader.ReadString()));

@@ -37,7 +37,7 @@ namespace Ekonomi {
                 try {
 
                     // Öppna fil i FileStream
-                    fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    fileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 
                     // Öppna en BinaryReader mha FileStreamen
                     BinaryReader reader = new BinaryReader(fileStream);

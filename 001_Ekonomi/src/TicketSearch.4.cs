@@ -18,7 +18,7 @@ namespace Ekonomi
 
             try
             {
-                fileStreamUsers = new FileStream(fileName, FileMode.Open);
+                fileStreamUsers = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 BinaryReader binaryReaderUsers = new BinaryReader(fileStreamUsers);
                 string strTemp = binaryReaderUsers.ReadString();
@@ -56,7 +56,7 @@ namespace Ekonomi
 
             try
             {
-                fileStreamSettings = new FileStream(fileName, FileMode.Open);
+                fileStreamSettings = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 BinaryReader binaryReaderSettings = new BinaryReader(fileStreamSettings);
                 // Only the first 8 characters are compared. A first string shorter than 8 makes

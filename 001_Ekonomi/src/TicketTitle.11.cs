@@ -676,7 +676,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fs = new FileStream(this.formDirectory + "TicketTitle.frm", FileMode.Open);
+					fs = new FileStream(this.formDirectory + "TicketTitle.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(fs);
 					binaryReader.ReadString();
 					// Convert.ToInt16 accepts only -32768 to 32767. A larger value throws, and

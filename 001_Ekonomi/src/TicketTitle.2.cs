@@ -30,7 +30,7 @@ namespace Ekonomi
 
       try
       {
-        fileStream = new FileStream(fileName, FileMode.Open);
+        fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         BinaryReader binReader = new BinaryReader(fileStream);
         // The first string in the file must be exactly "Users". A missing, locked or unreadable
         // file ends in the catch and gives false instead of throwing.
@@ -62,7 +62,7 @@ namespace Ekonomi
 
       try
       {
-        fileStream = new FileStream(fileName, FileMode.Open);
+        fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
         BinaryReader binReader = new BinaryReader(fileStream);
         // A settings file only has to begin with "Settings", so headers that carry more text after
         // it are accepted. A header shorter than 8 characters throws and gives false.

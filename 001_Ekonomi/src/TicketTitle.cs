@@ -27,7 +27,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open fails with FileNotFoundException when the settings file is
                     // absent; the catch below turns that into an immediate false, with no retry.
-                    fileStream = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open);
+                    fileStream = new FileStream(this.binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
                     // The first string is the version header, e.g. "Settings20". Its trailing
                     // digits pick which sections follow, so every read below must stay in the same

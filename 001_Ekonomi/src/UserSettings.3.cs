@@ -46,7 +46,7 @@ namespace Ekonomi
 
                         try
                         {
-                                filStr = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                                filStr = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                                 binRead = new System.IO.BinaryReader(filStr);
 
                                 // BinaryReader.ReadString reads a length-prefixed string, so this
@@ -88,7 +88,7 @@ namespace Ekonomi
 
                         try
                         {
-                                filStr = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                                filStr = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                                 binRead = new System.IO.BinaryReader(filStr);
 
                                 string strCheck = binRead.ReadString();

@@ -434,7 +434,7 @@ namespace Ekonomi
         private bool LoadUsers2()
         {
             string formText = Text;
-            FileStream fs = new FileStream(GetUsersFileName(),FileMode.Open);
+            FileStream fs = new FileStream(GetUsersFileName(),FileMode.Open, FileAccess.Read);
             BinaryReader br = new BinaryReader(fs);
             br.ReadString();
             short length = Convert.ToInt16(br.ReadString());

@@ -32,7 +32,7 @@ namespace Ekonomi
             {
                 try {
                     // Load the settings
-                    FS = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    FS = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader BR = new BinaryReader(FS);
                     // Every value in the file is a length-prefixed string from
                     // BinaryWriter.Write(string), including numbers and booleans. Each one is

@@ -463,7 +463,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					input = new FileStream(formDirectory + @"Vat.frm", FileMode.Open);
+					input = new FileStream(formDirectory + @"Vat.frm", FileMode.Open, FileAccess.Read);
 					reader = new BinaryReader(input);
 					// The leading "Vat" tag is read and discarded without being checked.
 					reader.ReadString();

@@ -41,7 +41,7 @@ namespace Ekonomi
                 try
                 {
                     //Öppna filen
-                    SettingFileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    SettingFileStream = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     BinaryReader SettingBinary = new BinaryReader(SettingFileStream);
 
                     //Läs EE version kod för att avgöra om inställningsfilens innehåll

@@ -16,7 +16,7 @@ namespace Ekonomi
 
 			try 
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 
 				// BinaryReader.ReadString expects a length-prefixed string. A file written by
@@ -53,7 +53,7 @@ namespace Ekonomi
 
 			try 
 			{
-				fileStream = new FileStream(fileName, FileMode.Open);
+				fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 				BinaryReader binaryReader = new BinaryReader(fileStream);
 
 				// A first string shorter than eight characters makes Substring throw. The catch

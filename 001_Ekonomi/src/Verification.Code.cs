@@ -271,7 +271,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    fs = new FileStream(formDirectory + @"Verification.frm", FileMode.Open);
+                    fs = new FileStream(formDirectory + @"Verification.frm", FileMode.Open, FileAccess.Read);
                     bin = new BinaryReader(fs);
                     // The leading "Verification" tag is read and discarded without being compared.
                     bin.ReadString();

@@ -371,7 +371,7 @@ namespace Ekonomi
 				}
 				try
 				{
-					fileStream = new FileStream(formDirectory + "VerificationExp.frm", FileMode.Open);
+					fileStream = new FileStream(formDirectory + "VerificationExp.frm", FileMode.Open, FileAccess.Read);
 					BinaryReader binaryReader = new BinaryReader(fileStream);
 					// Skips the "VerificationExp" header string.
 					binaryReader.ReadString();

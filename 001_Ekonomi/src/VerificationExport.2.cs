@@ -28,7 +28,7 @@ namespace Ekonomi
                 try
                 {
                     // Öppna filen med inställningarna
-                    myStream = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open);
+                    myStream = new System.IO.FileStream(binDirectory + "EEset.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                     // Skapa en variabel som gör det lättare att läsa inställningarna
                     System.IO.BinaryReader dataFromStream = new System.IO.BinaryReader(myStream);

@@ -15,7 +15,7 @@ namespace Ekonomi
             FileStream myFile = null;
             try
             {
-                myFile = new FileStream(fileName, FileMode.Open);
+                myFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader myBw = new BinaryReader(myFile);
                 if (myBw.ReadString() != "Users") //Check correct file.
                 {
@@ -46,7 +46,7 @@ namespace Ekonomi
             FileStream myFile = null;
             try
             {
-                myFile = new FileStream(fileName, FileMode.Open);
+                myFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader myBw = new BinaryReader(myFile);
                 if (myBw.ReadString().Substring(0, 8) != "Settings") //Check correct file.
                 {

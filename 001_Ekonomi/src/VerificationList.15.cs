@@ -47,7 +47,7 @@ namespace Ekonomi
                 try
                 {
                     //Läs filen
-                    formFile = new FileStream(formDirectory + "VerificationList.frm", FileMode.Open);
+                    formFile = new FileStream(formDirectory + "VerificationList.frm", FileMode.Open, FileAccess.Read);
                     // The strings are read strictly in the order the settings file was written, so
                     // adding, removing or reordering a value here must match the code that saves
                     // the file, or every later value shifts.

@@ -35,7 +35,7 @@ namespace Ekonomi
                     // A missing file raises FileNotFoundException and ends loading at once with
                     // false. Other failures, such as the file being held by another process, are
                     // retried up to maxLoadAttempts times with a pause between tries.
-                    openSettings = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    openSettings = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
 
                     BinaryReader openSettingsReader = new BinaryReader(openSettings);
 

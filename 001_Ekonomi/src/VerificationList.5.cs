@@ -17,7 +17,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 BinaryReader br = new BinaryReader(fileStream);
                 // ReadString reads a length-prefixed string, so the file must start with the one
@@ -54,7 +54,7 @@ namespace Ekonomi
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
                 BinaryReader br = new BinaryReader(fileStream);
                 // Substring throws if the header is shorter than 8 characters. The catch then

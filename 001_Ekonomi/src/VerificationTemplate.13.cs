@@ -133,7 +133,7 @@ namespace Ekonomi
             while (loadAttempts < maxLoadAttempts) {
                 try {
                     // Same file name and same separator rule as in the save.
-                    fileStream = new FileStream(formDirectory + "VerificationTemp.frm", FileMode.Open);
+                    fileStream = new FileStream(formDirectory + "VerificationTemp.frm", FileMode.Open, FileAccess.Read);
                     binaryReader = new BinaryReader(fileStream);
                     // The leading "VerificationTemp" tag is read and discarded without being
                     // checked.

@@ -19,7 +19,7 @@ namespace Ekonomi
             FileStream fstream = null;
             try
             {
-                fstream = new FileStream(fileName, FileMode.Open);
+                fstream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fstream);
                 if (br.ReadString() != "Users")
                 {
@@ -45,7 +45,7 @@ namespace Ekonomi
             FileStream fstream = null;
             try
             {
-                fstream = new FileStream(fileName, FileMode.Open);
+                fstream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fstream);
                 // A first string shorter than 8 characters makes Substring throw, and the catch
                 // then returns false.

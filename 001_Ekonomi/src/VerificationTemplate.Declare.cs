@@ -137,7 +137,7 @@ namespace Ekonomi
             FileStream file = null;
             for (int i = 0; i < maxLoadAttempts; i++) {
                 try {
-                    file = new FileStream(binDirectory + "EEset.bin", FileMode.Open);
+                    file = new FileStream(binDirectory + "EEset.bin", FileMode.Open, FileAccess.Read);
                     stream = new BinaryReader(file);
                     string text = stream.ReadString();
                     version = 0;

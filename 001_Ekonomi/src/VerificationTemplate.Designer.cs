@@ -13,7 +13,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        fileStream = new System.IO.FileStream(this.tempDirectory + "UI.tmp", System.IO.FileMode.Open);
+                        fileStream = new System.IO.FileStream(this.tempDirectory + "UI.tmp", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                         System.IO.BinaryReader binaryReader = new System.IO.BinaryReader((System.IO.Stream)fileStream);
                         this.currentUserName = VerificationTemplate.DeCryptString(binaryReader.ReadString());
                         this.currentUserPassword = VerificationTemplate.DeCryptString(binaryReader.ReadString());
@@ -92,7 +92,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        fileStream = new System.IO.FileStream(this.tempDirectory + "CI.tmp", System.IO.FileMode.Open);
+                        fileStream = new System.IO.FileStream(this.tempDirectory + "CI.tmp", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                         this.currentConnectionName = VerificationTemplate.DeCryptString(new System.IO.BinaryReader((System.IO.Stream)fileStream).ReadString());
                         fileStream.Close();
                         return true;
@@ -196,7 +196,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        fileStream = new System.IO.FileStream(this.serverDirectory + "SI.bin", System.IO.FileMode.Open);
+                        fileStream = new System.IO.FileStream(this.serverDirectory + "SI.bin", System.IO.FileMode.Open, System.IO.FileAccess.Read);
                         System.IO.BinaryReader binaryReader = new System.IO.BinaryReader((System.IO.Stream)fileStream);
                         this.boolLocalServer = VerificationTemplate.DeCryptBool(binaryReader.ReadString());
                         if (this.licenseType == (short)11)

@@ -16,7 +16,7 @@ namespace Ekonomi
             FileStream fs = null;
             try
             {
-                fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                 BinaryReader r = new System.IO.BinaryReader(fs);
                 string checkString = r.ReadString();
@@ -50,7 +50,7 @@ namespace Ekonomi
             FileStream fs = null;
             try
             {
-                fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+                fs = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 
                 BinaryReader r = new System.IO.BinaryReader(fs);
                 string checkString = r.ReadString();

@@ -855,7 +855,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    myFileStream = new FileStream(formDirectory + "VerificationYear.frm", FileMode.Open);
+                    myFileStream = new FileStream(formDirectory + "VerificationYear.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader reader = new BinaryReader(myFileStream);
                     // Skips the marker string without checking it.
                     reader.ReadString();

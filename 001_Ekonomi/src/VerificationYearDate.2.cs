@@ -15,7 +15,7 @@ namespace Ekonomi
 			
 			try
 			{
-				BinMyStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+				BinMyStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 				System.IO.BinaryReader BinReader = new System.IO.BinaryReader(BinMyStream);
 
 				// Try to read the identifier...
@@ -58,7 +58,7 @@ namespace Ekonomi
 			
 			try
 			{
-				BinMyStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open);
+				BinMyStream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 				System.IO.BinaryReader BinReader = new System.IO.BinaryReader(BinMyStream);
 
 				// Try to read the identifier...

@@ -26,7 +26,7 @@ namespace Ekonomi {
             // Try to load the user file. Retry 5 times
             for (int attempts = 0; attempts <= 4; attempts++) {
                 try {
-                    fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open);
+                    fileStream = new FileStream(tempDirectory + "UI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
 
                     currentUserName = DeCryptString(binaryReader.ReadString());
@@ -91,7 +91,7 @@ namespace Ekonomi {
             // Try to load the connection file. Retry 5 times
             for (int attempts = 0; attempts <= 4; attempts++) {
                 try {
-                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open);
+                    fileStream = new FileStream(tempDirectory + "CI.tmp", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
 
                     currentConnectionName = DeCryptString(binaryReader.ReadString());
@@ -177,7 +177,7 @@ namespace Ekonomi {
             // Try to load the server file. Retry 5 times
             for (int attempts = 0; attempts <= 4; attempts++) {
                 try {
-                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open);
+                    fileStream = new FileStream(serverDirectory + "SI.bin", FileMode.Open, FileAccess.Read);
                     binaryReader = new BinaryReader(fileStream);
 
                     boolLocalServer = DeCryptBool(binaryReader.ReadString());

@@ -2087,7 +2087,7 @@ namespace EkonomiReg {
                 string decryptedString;
                 FileStream fileStream = null;
                 try {
-                    fileStream = new FileStream(currentDirectory + @"Form\CalraTra.frm", FileMode.Open);
+                    fileStream = new FileStream(currentDirectory + @"Form\CalraTra.frm", FileMode.Open, FileAccess.Read);
                     BinaryReader binaryReader = new BinaryReader(fileStream);
 
                     binaryReader.ReadString();
@@ -2455,7 +2455,7 @@ namespace EkonomiReg {
             System.Text.Encoding enc = System.Text.Encoding.GetEncoding(1252); //Windows-encoding för svenska
 
             try {
-                fileStream = new FileStream(fileName, FileMode.Open);
+                fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
 
             } catch (Exception) {
             }
