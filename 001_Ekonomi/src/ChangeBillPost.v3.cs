@@ -979,9 +979,7 @@ namespace Ekonomi
                 SqlCommand cmd = new SqlCommand();
                 cmd.Connection = connection;
                 cmd.CommandType = CommandType.Text;
-                // The queued text carries no {0} placeholder, so Format passes it through
-                // unchanged.
-                cmd.CommandText = string.Format(strHistorySqlQuery, this.Name);
+                cmd.CommandText = strHistorySqlQuery;
                 connection.Open();
                 int i = cmd.ExecuteNonQuery();
             }

@@ -787,7 +787,7 @@ namespace Ekonomi
                 cmd.Connection = myConnection;
                 cmd.CommandType = CommandType.Text;
 
-                cmd.CommandText = string.Format(strHistorySqlQuery, this.Name);
+                cmd.CommandText = strHistorySqlQuery;
 
                 myConnection.Open();
                 myInt = cmd.ExecuteNonQuery();

@@ -1063,7 +1063,7 @@ namespace Ekonomi
                 sqlCommand1 = new SqlCommand();
                 sqlCommand1.Connection = connection;
                 sqlCommand1.CommandType = CommandType.Text;
-                sqlCommand1.CommandText = string.Format(strHistorySqlQuery, this.Name);
+                sqlCommand1.CommandText = strHistorySqlQuery;
                 connection.Open();
                 int records = sqlCommand1.ExecuteNonQuery();
                 return true;

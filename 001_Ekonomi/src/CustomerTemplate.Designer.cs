@@ -542,7 +542,7 @@ namespace Ekonomi {
                 SqlCommand cmd = new SqlCommand();
                 cmd.Connection = conn;
                 cmd.CommandType = CommandType.Text;
-                cmd.CommandText = String.Format(strHistorySqlQuery, Name);
+                cmd.CommandText = strHistorySqlQuery;
                 conn.Open();
                 Int32 z = cmd.ExecuteNonQuery();
             } catch (SqlException sqlExc) {

@@ -851,7 +851,7 @@ namespace Ekonomi
                 command = new System.Data.SqlClient.SqlCommand();
                 command.Connection = connection;
                 command.CommandType = CommandType.Text;
-                command.CommandText = string.Format(strHistorySqlQuery, this.Name);
+                command.CommandText = strHistorySqlQuery;
                 connection.Open();
                 int noOfRowsAffected = command.ExecuteNonQuery();
             }

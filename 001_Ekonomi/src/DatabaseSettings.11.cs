@@ -447,7 +447,7 @@ namespace Ekonomi {
                 SqlCommand myCommand = new SqlCommand();
                 myCommand.Connection = conn;
                 myCommand.CommandType = CommandType.Text;
-                myCommand.CommandText = string.Format(this.strHistorySqlQuery, this.Name);
+                myCommand.CommandText = this.strHistorySqlQuery;
                 conn.Open();
                 int count = myCommand.ExecuteNonQuery(); }
             catch(SqlException e) {

@@ -647,9 +647,8 @@ namespace Ekonomi
 				mySqlCommand.Connection = mySqlConnection;
 				mySqlCommand.CommandType = CommandType.Text;
 
-				// The whole queued batch runs as one command. Any brace in the queued values
-				// reaches String.Format here, and only SqlException is caught.
-				mySqlCommand.CommandText = String.Format(strHistorySqlQuery, this.Name);
+				// The whole queued batch runs as one command, as it is.
+				mySqlCommand.CommandText = strHistorySqlQuery;
 
 				mySqlConnection.Open();
 				Int32 queryReturnValue = mySqlCommand.ExecuteNonQuery();

@@ -909,7 +909,7 @@ namespace Ekonomi {
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = sqlConnection1;
             cmd.CommandType = System.Data.CommandType.Text;
-            cmd.CommandText = string.Format(strHistorySqlQuery, this.Name);
+            cmd.CommandText = strHistorySqlQuery;
             
             try {
                 sqlConnection1.Open();

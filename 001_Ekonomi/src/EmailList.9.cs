@@ -705,7 +705,7 @@ namespace Ekonomi
                 SqlCommand dbCommand = new SqlCommand();
                 dbCommand.Connection = db;
                 dbCommand.CommandType = CommandType.Text;
-                dbCommand.CommandText = string.Format(strHistorySqlQuery, this.Name);
+                dbCommand.CommandText = strHistorySqlQuery;
                 db.Open();
                 int dbInsertReturnInt = dbCommand.ExecuteNonQuery();
             }

@@ -401,9 +401,7 @@ namespace Ekonomi
                 SqlCommand sqlCommand2 = new SqlCommand();
                 sqlCommand2.Connection = historyConnection;
                 sqlCommand2.CommandType = CommandType.Text;
-                // The queued text also goes through string.Format with Name, so a brace inside a
-                // queued old value is read as a format item.
-                sqlCommand2.CommandText = string.Format(strHistorySqlQuery, Name);
+                sqlCommand2.CommandText = strHistorySqlQuery;
                 historyConnection.Open();
                 int num = sqlCommand2.ExecuteNonQuery();
             }

@@ -640,7 +640,7 @@ namespace Ekonomi
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
-                sqlCommand.CommandText = string.Format(strHistorySqlQuery, Name);
+                sqlCommand.CommandText = strHistorySqlQuery;
 
                 sqlConnection.Open();
                 int sqlInsertHistory = sqlCommand.ExecuteNonQuery();

@@ -941,9 +941,7 @@ namespace Ekonomi
                 SqlCommand sqlCommand_ = new SqlCommand();
                 sqlCommand_.Connection = sqlConnection1;
                 sqlCommand_.CommandType = CommandType.Text;
-                // The batch holds stored text values. Any "{" or "}" in them is read by
-                // string.Format as a format item.
-                sqlCommand_.CommandText = string.Format(strHistorySqlQuery, this.Name);
+                sqlCommand_.CommandText = strHistorySqlQuery;
                 sqlConnection1.Open();
                 int i = sqlCommand_.ExecuteNonQuery();
             }

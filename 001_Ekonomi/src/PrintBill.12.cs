@@ -884,7 +884,7 @@ namespace Ekonomi
                 SqlCommand cmd = new SqlCommand();
                 cmd.Connection = conn;
                 cmd.CommandType = CommandType.Text;
-                cmd.CommandText = string.Format(strHistorySqlQuery, Name);
+                cmd.CommandText = strHistorySqlQuery;
                 conn.Open();
                 int result = cmd.ExecuteNonQuery();
                 return true;

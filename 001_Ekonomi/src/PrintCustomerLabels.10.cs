@@ -820,7 +820,7 @@ namespace Ekonomi
                     Connection = connection,
                     CommandType = CommandType.Text
                 };
-                command.CommandText = string.Format(this.strHistorySqlQuery, base.Name);
+                command.CommandText = this.strHistorySqlQuery;
                 connection.Open();
                 command.ExecuteNonQuery();
             }

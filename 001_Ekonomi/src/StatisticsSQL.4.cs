@@ -652,7 +652,7 @@ namespace Ekonomi
 
 				// This runs every queued INSERT in one ExecuteNonQuery. If one statement fails,
 				// any statements that ran before it stay written, because no transaction is used.
-				sqlCmd.CommandText = String.Format(strHistorySqlQuery, this.Name);
+				sqlCmd.CommandText = strHistorySqlQuery;
 				sqlConn.Open();
 				int intResult = sqlCmd.ExecuteNonQuery();
 			} catch (System.Data.SqlClient.SqlException ex) {

@@ -845,7 +845,7 @@ namespace Ekonomi
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection1;
                 sqlCommand.CommandType = CommandType.Text;
-                sqlCommand.CommandText = string.Format(this.strHistorySqlQuery, this.Name);
+                sqlCommand.CommandText = this.strHistorySqlQuery;
                 sqlConnection1.Open();
                 int num = sqlCommand.ExecuteNonQuery();
             }

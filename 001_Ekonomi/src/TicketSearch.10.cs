@@ -1031,9 +1031,7 @@ namespace Ekonomi
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
-                // The batch passes through string.Format, so any brace inside a queued value is
-                // read as a format item.
-                sqlCommand.CommandText = string.Format(this.strHistorySqlQuery, this.Name);
+                sqlCommand.CommandText = this.strHistorySqlQuery;
                 sqlConnection.Open();
                 int num = sqlCommand.ExecuteNonQuery();
             }

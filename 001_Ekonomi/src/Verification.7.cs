@@ -771,7 +771,7 @@ namespace Ekonomi
                     cmd.Connection = sqlConnection1;
 
                     cmd.CommandType = CommandType.Text;
-                    cmd.CommandText = String.Format(strHistorySqlQuery, this.Name);
+                    cmd.CommandText = strHistorySqlQuery;
                     
                     sqlConnection1.Open();
                     Int32 RecordsAffected = cmd.ExecuteNonQuery();

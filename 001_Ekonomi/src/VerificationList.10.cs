@@ -666,9 +666,7 @@ namespace Ekonomi
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
-                // string.Format reads curly braces in the batch as format placeholders, so any {
-                // or } inside a queued text value breaks Format or changes the value.
-                sqlCommand.CommandText = string.Format(strHistorySqlQuery, this.Name);
+                sqlCommand.CommandText = strHistorySqlQuery;
                 sqlConnection.Open();
                 int sqlResult = sqlCommand.ExecuteNonQuery();
             }
