@@ -288,12 +288,12 @@ namespace Ekonomi
                 string strTemp;
 
                 strTemp = "";
-                // OPENROWSET BULK reads the path on the database server, not on this machine, so
-                // fullPath must be reachable by the server process. Single quotes are doubled
-                // because the path is spliced into the literal rather than passed as a parameter.
-                // The trailing select returns the new FileTableID in the same batch.
-                strTemp = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                // The file is read on this machine and its bytes are passed as a parameter, so the
+                // database server need not reach fullPath. The trailing select returns the new
+                // FileTableID in the same batch.
+                strTemp = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
                 sqlInsertCommand.CommandText = strTemp;
+                sqlInsertCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 // A timeout of 0 is set on the shared connection settings before opening, so the
                 // setting stays for every later connection made from them.
                 databaseConnection2.ConnectTimeOut = 0;

@@ -206,8 +206,9 @@ namespace Ekonomi
 					sqlCommand1.Connection = sqlConnection2;
 					sqlCommand1.CommandType = CommandType.Text;
 					string str2 = "";
-					string str3 = str2 + "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-					sqlCommand1.CommandText = string.Format(str3, (object)this.Name);
+					string str3 = str2 + "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+					sqlCommand1.CommandText = str3;
+					sqlCommand1.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 					sqlConnection2.Open();
 					SqlDataReader sqlDataReader = sqlCommand1.ExecuteReader();
 					if (sqlDataReader.HasRows)

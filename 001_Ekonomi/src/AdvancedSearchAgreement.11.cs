@@ -246,8 +246,9 @@ namespace Ekonomi
                 command2.CommandType = CommandType.Text;
                 string stringCommand2 = "";
 
-                stringCommand2 = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import " + "; select @@identity as IdentityNo";
+                stringCommand2 = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
                 command2.CommandText = stringCommand2;
+                command2.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 databaseConnection.Open();
                 SqlDataReader dataReader2 = command2.ExecuteReader();

@@ -212,9 +212,10 @@ namespace Ekonomi {
                 myCommand.CommandType = System.Data.CommandType.Text;
 
                 strSQL = "";
-                strSQL = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                strSQL = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
                 myCommand.CommandText = strSQL;
+                myCommand.Parameters.Add("@FileBinary", System.Data.SqlDbType.VarBinary, -1).Value = System.IO.File.ReadAllBytes(fullPath);
 
                 cn.Open();
 

@@ -226,9 +226,10 @@ namespace Ekonomi
 
                 string sqlStatement = "";
 
-                sqlStatement = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                sqlStatement = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
-                sqlCommandInsertValues.CommandText = String.Format(sqlStatement, this.Name);
+                sqlCommandInsertValues.CommandText = sqlStatement;
+                sqlCommandInsertValues.Parameters.Add("@FileBinary", System.Data.SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 connection.Open();
 
                 SqlDataReader sqlDataReaderRowsInsert = sqlCommandInsertValues.ExecuteReader();

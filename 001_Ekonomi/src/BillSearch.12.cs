@@ -301,9 +301,10 @@ namespace Ekonomi
                 cmd.CommandType = CommandType.Text;
 
                 string sqlStatement = "";
-                sqlStatement = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                sqlStatement = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
-                cmd.CommandText = String.Format(sqlStatement, this.Name);
+                cmd.CommandText = sqlStatement;
+                cmd.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 cmd.Connection.Open();
 
                 // Execute SQL statement

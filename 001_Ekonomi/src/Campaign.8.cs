@@ -247,8 +247,9 @@ namespace Ekonomi
                 command.Connection = sqlConnection;
                 command.CommandType = CommandType.Text;
                 string databaseString = "";
-                databaseString = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                command.CommandText = String.Format(databaseString, this.Name);
+                databaseString = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                command.CommandText = databaseString;
+                command.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 sqlConnection.Open();
                 SqlDataReader reader = command.ExecuteReader();
                 if (reader.HasRows)

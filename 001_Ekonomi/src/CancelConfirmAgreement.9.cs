@@ -283,10 +283,9 @@ namespace Ekonomi
                 sqlCommand.CommandType = CommandType.Text;
 
                 strSQL = "";
-                strSQL = "INSERT INTO FileTable(FileBinary) " + "SELECT * " + "FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") +
-                         "', SINGLE_BLOB) AS import " +
-                         "; select @@identity as IdentityNo";
-                sqlCommand.CommandText = string.Format(strSQL, Name);
+                strSQL = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                sqlCommand.CommandText = strSQL;
+                sqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 sqlConnection.Open();
                 myReader = sqlCommand.ExecuteReader();

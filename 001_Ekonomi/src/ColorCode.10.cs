@@ -226,8 +226,9 @@ namespace Ekonomi
 					sqlCommand.Connection = sqlConnection;
 					sqlCommand.CommandType = CommandType.Text;
 					string str2 = "";
-					str2 = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+					str2 = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 					sqlCommand.CommandText = str2;
+					sqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 					sqlConnection.Open();
 					SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 					string result = "";

@@ -219,11 +219,11 @@ namespace Ekonomi
                 commandInsert1.Connection = connection;
                 commandInsert1.CommandType = CommandType.Text;
                 strSql = "";
-                // OPENROWSET BULK is run by SQL Server, so fullPath is read on the server machine,
-                // not on the client. Single quotes are doubled because the path sits inside a SQL
-                // string literal. @@identity returns the id of the row just inserted.
-                strSql = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                commandInsert1.CommandText = String.Format(strSql, this.Name);
+                // fullPath is read on the client and its bytes are passed as a parameter.
+                // @@identity returns the id of the row just inserted.
+                strSql = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                commandInsert1.CommandText = strSql;
+                commandInsert1.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 connection.Open();
                 SqlDataReader rdr3 = commandInsert1.ExecuteReader(); // Execute the INSERT
                 if (rdr3.HasRows == true)

@@ -333,13 +333,13 @@ namespace Ekonomi
                 cmd.Connection = conn;
                 cmd.CommandType = CommandType.Text;
 
-                // OPENROWSET BULK opens the path on the SQL Server side. fullPath must therefore
-                // be reachable from the server, not only from this client. Single quotes are
-                // doubled because the path is embedded as an N'' literal.
-                strCmd = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                // The file is read on this client and its bytes are passed as a parameter, so the
+                // SQL Server need not reach fullPath.
+                strCmd = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
                 // The command text has no placeholder, so it is used as it is.
                 cmd.CommandText = strCmd;
+                cmd.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 conn.Open();
                 SqlDataReader rdrNew = cmd.ExecuteReader();

@@ -304,8 +304,9 @@ namespace Ekonomi
                 myCommand.Connection = myConnection;
                 myCommand.CommandType = CommandType.Text;
                 string selectSQL = "";
-                selectSQL = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                myCommand.CommandText = String.Format(selectSQL, Name);
+                selectSQL = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                myCommand.CommandText = selectSQL;
+                myCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 myConnection.Open();
 

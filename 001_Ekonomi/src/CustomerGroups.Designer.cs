@@ -292,8 +292,9 @@ namespace Ekonomi
         try
             {
             stringQuery = "";
-            stringQuery = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-            command.CommandText = string.Format(stringQuery, Name);
+            stringQuery = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+            command.CommandText = stringQuery;
+            command.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
             // Connect to database
             connection.Open();

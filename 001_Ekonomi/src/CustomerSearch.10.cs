@@ -248,8 +248,9 @@ namespace Ekonomi
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection2;
                 sqlCommand.CommandType = CommandType.Text;
-                string str3 = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                sqlCommand.CommandText = string.Format(str3, this.Name);
+                string str3 = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                sqlCommand.CommandText = str3;
+                sqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 sqlConnection2.Open();
                 SqlDataReader sqlReader = sqlCommand.ExecuteReader();
                 if (sqlReader.HasRows)

@@ -311,11 +311,9 @@ namespace Ekonomi
 				sqlCommand.CommandType = System.Data.CommandType.Text;
 
                 string sqlSelectQuery = "";
-                sqlSelectQuery =
-                    "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" +
-                    fullPath.Replace("'", "''") +
-                    "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-				sqlCommand.CommandText = String.Format(sqlSelectQuery, Name);
+                sqlSelectQuery = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+				sqlCommand.CommandText = sqlSelectQuery;
+				sqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = System.IO.File.ReadAllBytes(fullPath);
 				SQLconnection.Open();
 
                 SqlDataReader readerHasRows = sqlCommand.ExecuteReader();

@@ -279,8 +279,9 @@ namespace Ekonomi {
                 string sqlStatement = "";
 
                 //Saving values to database
-                sqlStatement = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                sqlCommand.CommandText = String.Format(sqlStatement, this.Name);
+                sqlStatement = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                sqlCommand.CommandText = sqlStatement;
+                sqlCommand.Parameters.Add("@FileBinary", System.Data.SqlDbType.VarBinary, -1).Value = System.IO.File.ReadAllBytes(fullPath);
 
                 nonActivatedSqlConnection.Open();
 

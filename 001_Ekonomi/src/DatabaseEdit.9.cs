@@ -328,8 +328,9 @@ namespace Ekonomi
                 cmd.CommandType = System.Data.CommandType.Text;
 
                 string commandText = "";
-                commandText = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                cmd.CommandText = String.Format(commandText, this.Name);
+                commandText = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                cmd.CommandText = commandText;
+                cmd.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 cn.Open();
                 dataReader2 = cmd.ExecuteReader();

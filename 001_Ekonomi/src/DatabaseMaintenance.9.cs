@@ -245,8 +245,9 @@ namespace Ekonomi
                 sqlCommand.CommandType = CommandType.Text;
 
                 string queryProperty = "";
-                queryProperty = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                sqlCommand.CommandText = String.Format(queryProperty, Name);
+                queryProperty = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                sqlCommand.CommandText = queryProperty;
+                sqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 sqlConnection.Open();
                 SqlDataReader rdr2 = sqlCommand.ExecuteReader();
                 if (rdr2.HasRows)

@@ -107,9 +107,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Stores a file's bytes in FileTable in two steps: a bulk read creates the row, then an
-        /// update fills in the owner, name and audit columns. Returns the new FileTableID, or "" on
-        /// any failure.
+        /// Stores a file's bytes in FileTable in two steps: an insert of the bytes creates the row,
+        /// then an update fills in the owner, name and audit columns. Returns the new FileTableID,
+        /// or "" on any failure.
         /// </summary>
         private string InsertFileIntoDatabase(string customerID, string tableName, string tableId, string fullPath, string fileNameOnly)
         {
@@ -117,8 +117,7 @@ namespace Ekonomi
             // "C:\Docs\report.pdf" gives "report.pdf".
             if (fileNameOnly.Trim() == "") { fileNameOnly = Path.GetFileName(fullPath); }
 
-            // The existence check runs on this machine, while the bulk read below is resolved by
-            // SQL Server, so both must be able to reach the same path.
+            // The existence check and the read of the file below both run on this machine.
             if (!File.Exists(fullPath))
             {
                 // A directory gets its own warning text; any other missing path is reported as an
@@ -183,14 +182,11 @@ namespace Ekonomi
                 databaseCommand.CommandType = CommandType.Text;
 
                 queryString = "";
-                // OPENROWSET BULK takes the path as a literal, not as a parameter, so single
-                // quotes in it are doubled to keep it inside the N'...' string. SINGLE_BLOB
-                // returns the whole file as one varbinary value.
-                queryString = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'"
-                    + fullPath.Replace("'", "''")
-                    + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                // The whole file is read on this client and passed as one varbinary parameter.
+                queryString = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
-                databaseCommand.CommandText = string.Format(queryString, Name);
+                databaseCommand.CommandText = queryString;
+                databaseCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 databaseConnection.Open();
 

@@ -234,8 +234,9 @@ namespace Ekonomi {
                 cmd.CommandType = CommandType.Text;
 
                 sqlQuery = "";
-                sqlQuery = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                cmd.CommandText = string.Format(sqlQuery, Name);
+                sqlQuery = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                cmd.CommandText = sqlQuery;
+                cmd.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 cn.Open();
                 SqlDataReader insertedOrderDataReader = cmd.ExecuteReader();
                 if (insertedOrderDataReader.HasRows) {

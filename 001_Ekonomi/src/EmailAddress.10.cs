@@ -253,8 +253,9 @@ namespace Ekonomi
 						CommandType = System.Data.CommandType.Text
 					};
 					string str1 = "";
-					str1 = string.Concat("INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'", fullPath.Replace("'", "''"), "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo");
-					sqlCommand.CommandText = string.Format(str1, base.Name);
+					str1 = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+					sqlCommand.CommandText = str1;
+					sqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 					sqlConnection1.Open();
 					SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 					if (sqlDataReader.HasRows)

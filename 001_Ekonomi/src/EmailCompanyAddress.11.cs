@@ -181,8 +181,9 @@ namespace Ekonomi {
                 command.Connection = connection2;
                 command.CommandType = CommandType.Text;
                 string str4 = "";
-                str4 = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                command.CommandText = string.Format(str4, this.Name);
+                str4 = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                command.CommandText = str4;
+                command.Parameters.Add("@FileBinary", System.Data.SqlDbType.VarBinary, -1).Value = System.IO.File.ReadAllBytes(fullPath);
                 connection2.Open();
                 SqlDataReader reader = command.ExecuteReader();
                 if (reader.HasRows) {

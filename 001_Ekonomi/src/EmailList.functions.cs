@@ -406,23 +406,19 @@ namespace Ekonomi
                 command.Connection = connection;
                 command.CommandType = CommandType.Text;
                 queryString = "";
-                // OPENROWSET BULK reads the file on the database server, so fullPath has to be
-                // reachable from the server under that path, not only from this client. Quotes are
-                // doubled because the path is part of a string literal.
+                // The file is read on this client and its bytes are sent as a parameter, so the
+                // database server need not reach fullPath.
                 queryString = "" +
                     "INSERT INTO " +
                     "FileTable" +
                     "(" +
                     "FileBinary" +
                     ") " +
-                    "SELECT * FROM OPENROWSET(BULK N'" +
-                    fullPath.Replace("'", "''") +
-                    "', SINGLE_BLOB) AS import " +
+                    "VALUES (@FileBinary) " +
                     "; select @@identity as IdentityNo";
 
-                command.CommandText = String.Format(
-                    queryString,
-                    Name);
+                command.CommandText = queryString;
+                command.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 connection.Open();
 

@@ -284,12 +284,12 @@ namespace Ekonomi
                 cmd.CommandType = CommandType.Text;
                 string strSQL = "";
 
-                // SQL Server reads the file itself through OPENROWSET BULK, so fullPath must be
-                // reachable from the database server, not only from this machine. Single quotes
-                // are doubled because the path is written straight into the statement text.
-                strSQL = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                // The file is read on this machine and its bytes are passed as a parameter, so the
+                // database server need not reach fullPath.
+                strSQL = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
                 cmd.CommandText = strSQL;
+                cmd.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 conn.Open();
                 SqlDataReader dr1 = cmd.ExecuteReader();
 

@@ -175,8 +175,9 @@ namespace Ekonomi
                 insertCommand.Connection = conn;
                 insertCommand.CommandType = System.Data.CommandType.Text;
 
-                sqlQuery = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N" + "'" + fullPath.Replace("'", "''") + "'" + ", SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                insertCommand.CommandText = String.Format(sqlQuery, this.Name);
+                sqlQuery = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                insertCommand.CommandText = sqlQuery;
+                insertCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 conn.Open();
                 SqlDataReader reader = insertCommand.ExecuteReader();
                 if (reader.HasRows == true)

@@ -222,8 +222,9 @@ namespace Ekonomi
                     CommandType = CommandType.Text
                 };
                 string text = "";
-                text = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                command.CommandText = string.Format(text, this.Name);
+                text = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                command.CommandText = text;
+                command.Parameters.Add("@FileBinary", System.Data.SqlDbType.VarBinary, -1).Value = System.IO.File.ReadAllBytes(fullPath);
                 connection2.Open();
                 SqlDataReader reader = command.ExecuteReader();
                 string unused = "";

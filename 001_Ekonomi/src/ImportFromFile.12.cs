@@ -323,9 +323,10 @@ namespace Ekonomi
                     command2.Connection = connection;
                     command2.CommandType = CommandType.Text;
 
-                    SQLCommandString = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                    SQLCommandString = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
-                    command2.CommandText = String.Format( SQLCommandString, this.Name );
+                    command2.CommandText = SQLCommandString;
+                    command2.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                     connection.Open();
                     reader2 = command2.ExecuteReader();
 

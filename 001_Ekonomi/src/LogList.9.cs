@@ -232,8 +232,9 @@ namespace Ekonomi
 				
 				string sql="";
 				
-				sql="INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-				cmd.CommandText= String.Format(sql, this.Name);
+				sql= "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+				cmd.CommandText= sql;
+				cmd.Parameters.Add("@FileBinary", System.Data.SqlDbType.VarBinary, -1).Value = System.IO.File.ReadAllBytes(fullPath);
 				conn.Open();
 				
 				SqlDataReader dataReader;

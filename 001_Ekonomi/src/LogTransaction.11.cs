@@ -273,10 +273,9 @@ namespace Ekonomi
                 cmd.CommandType = CommandType.Text;
 
                 sqlText = "";
-                sqlText += "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'";
-                sqlText += fullPath.Replace("'", "''");
-                sqlText += "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                cmd.CommandText = string.Format(sqlText, Name);
+                sqlText += "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                cmd.CommandText = sqlText;
+                cmd.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 cnn2.Open();
                 SqlDataReader dr = cmd.ExecuteReader();

@@ -315,9 +315,10 @@ using System;
                  sqlComInsert.Connection = sqlCon;
                  sqlComInsert.CommandType = CommandType.Text;
                  sqlText = "";
-                 sqlText = "INSERT INTO FileTable(FileBinary) " + "SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                 sqlText = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
  
-                 sqlComInsert.CommandText = String.Format(sqlText, this.Name);
+                 sqlComInsert.CommandText = sqlText;
+                 sqlComInsert.Parameters.Add("@FileBinary", System.Data.SqlDbType.VarBinary, -1).Value = System.IO.File.ReadAllBytes(fullPath);
  
                  sqlCon.Open();
                  SqlDataReader sqlReader = sqlComInsert.ExecuteReader();

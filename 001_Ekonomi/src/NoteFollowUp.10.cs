@@ -396,9 +396,10 @@ namespace Ekonomi
 
                 string commandString = "";
 
-                commandString = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                commandString = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
-                command.CommandText = String.Format(commandString, this.Name);
+                command.CommandText = commandString;
+                command.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 databaseConnection.Open();
 

@@ -288,8 +288,9 @@ namespace Ekonomi
                 myCommand.Connection = myConnection;
                 myCommand.CommandType = System.Data.CommandType.Text;
                 string sql = "";
-                sql = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                myCommand.CommandText = string.Format(sql, this.Name);
+                sql = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                myCommand.CommandText = sql;
+                myCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 myConnection.Open();
                 SqlDataReader myReader = myCommand.ExecuteReader();

@@ -280,10 +280,10 @@ namespace Ekonomi
                 // Insert the file from the hard drive into the database
 
                 temp = "";
-                temp = "INSERT INTO FileTable(FileBinary) "
-                    + "SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                temp = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
-                comm.CommandText = String.Format(temp, Name);
+                comm.CommandText = temp;
+                comm.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 conn.Open();
 

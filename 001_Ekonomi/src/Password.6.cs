@@ -240,9 +240,10 @@ namespace Ekonomi
                 command.Connection = connection;
                 command.CommandType = System.Data.CommandType.Text;
                 string strSQL = "";
-                strSQL = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                strSQL = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
-                command.CommandText = String.Format(strSQL, this.Name);
+                command.CommandText = strSQL;
+                command.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 connection.Open();
                 SqlDataReader dataReader = command.ExecuteReader();
                 if (dataReader.HasRows)

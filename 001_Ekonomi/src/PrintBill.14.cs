@@ -256,12 +256,9 @@ namespace Ekonomi
                 mySqlCommand.CommandType = CommandType.Text;
 
                 mySqlText = "";
-                mySqlText = "INSERT INTO FileTable(FileBinary) " +
-                            "SELECT * FROM OPENROWSET(BULK N'" +
-                            fullPath.Replace("'", "''") +
-                            "', SINGLE_BLOB) AS import " +
-                            " ; select @@identity as IdentityNo";
-                mySqlCommand.CommandText = string.Format(mySqlText, Name);
+                mySqlText = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                mySqlCommand.CommandText = mySqlText;
+                mySqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 myConnection.Open();
                 SqlDataReader reader = mySqlCommand.ExecuteReader();

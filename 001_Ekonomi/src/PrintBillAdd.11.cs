@@ -205,8 +205,9 @@ namespace Ekonomi
         SqlCommand sqlCommand1 = new SqlCommand();
         sqlCommand1.Connection = sqlConnection;
         sqlCommand1.CommandType = CommandType.Text;
-        string str1 = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-        sqlCommand1.CommandText = string.Format(str1, (object) this.Name);
+        string str1 = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+        sqlCommand1.CommandText = str1;
+        sqlCommand1.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
         sqlConnection.Open();
         SqlDataReader sqlDataReader = sqlCommand1.ExecuteReader();
         if (sqlDataReader.HasRows)

@@ -289,8 +289,9 @@ namespace Ekonomi
                 sqlCommand.Connection = databaseConnection;
                 sqlCommand.CommandType = CommandType.Text;
                 sqlQuery = "";
-                sqlQuery = @"INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                sqlCommand.CommandText = String.Format(sqlQuery, Name);
+                sqlQuery = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                sqlCommand.CommandText = sqlQuery;
+                sqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 databaseConnection.Open();
                 SqlDataReader readerData = sqlCommand.ExecuteReader();

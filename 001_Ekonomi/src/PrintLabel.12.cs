@@ -291,11 +291,10 @@ namespace Ekonomi
 				mySqlCommand.CommandType = CommandType.Text;
 				strQuery = "";
 				strQuery += "INSERT INTO FileTable(FileBinary) ";
-				strQuery += "SELECT * FROM OPENROWSET(BULK N'";
-				strQuery += fullPath.Replace("'", "''");
-				strQuery += "', SINGLE_BLOB) AS import ; ";
+				strQuery += "VALUES (@FileBinary) ; ";
 				strQuery += "select @@identity as IdentityNo";
-				mySqlCommand.CommandText = string.Format(strQuery, Name);
+				mySqlCommand.CommandText = strQuery;
+				mySqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 				mySqlConnection.Open();
 				SqlDataReader mySqlDataReader = mySqlCommand.ExecuteReader();
 				if (mySqlDataReader.HasRows == true)

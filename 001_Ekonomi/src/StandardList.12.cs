@@ -282,11 +282,9 @@ namespace Ekonomi
 				myCommand.Connection = connection;
 				myCommand.CommandType = CommandType.Text;
 				String cmdTxt = "";
-				cmdTxt =
-					"INSERT INTO FileTable(FileBinary) "
-					+ "SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; "
-					+ "select @@identity as IdentityNo";
-				myCommand.CommandText = string.Format(cmdTxt, Name);
+				cmdTxt = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+				myCommand.CommandText = cmdTxt;
+				myCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 				connection.Open();
 				SqlDataReader reader = myCommand.ExecuteReader();
 				if (reader.HasRows)

@@ -260,13 +260,9 @@ namespace Ekonomi
                 sqlCommand.Connection = sqlConnection2;
                 sqlCommand.CommandType = System.Data.CommandType.Text;
                 string commandText = "";
-                commandText = string.Concat(new string[]
-				{
-					"INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'",
-					fullPath.Replace("'", "''"),
-					"', SINGLE_BLOB) AS import ; select @@identity as IdentityNo"
-				});
+                commandText = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
                 sqlCommand.CommandText = commandText;
+                sqlCommand.Parameters.Add("@FileBinary", System.Data.SqlDbType.VarBinary, -1).Value = System.IO.File.ReadAllBytes(fullPath);
                 sqlConnection2.Open();
                 System.Data.SqlClient.SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
                 if (sqlDataReader.HasRows)

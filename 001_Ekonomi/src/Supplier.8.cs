@@ -184,8 +184,9 @@ namespace Ekonomi {
 				cmd.Connection = sqlConnection2;
 				cmd.CommandType = CommandType.Text;
 				string strSQL = "";
-                strSQL = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";                
-				cmd.CommandText = String.Format(strSQL, this.Name);
+                strSQL = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+				cmd.CommandText = strSQL;
+				cmd.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 		
 
 				sqlConnection2.Open();

@@ -339,14 +339,11 @@ namespace Ekonomi
                 sqlCommand.Connection = connection;
                 sqlCommand.CommandType = CommandType.Text;
 
-                //Activate OPENROWSET bullk writing
+                //Insert the file's bytes, read on this client
                 string activateOpenRowSetBulk = "";
-                // OPENROWSET(BULK ...) reads fullPath on the SQL Server machine, not on this
-                // client, so the file must be reachable from the server under the same path.
-                // Single quotes are doubled because the path is spliced into the literal and
-                // cannot be a parameter here.
-                activateOpenRowSetBulk = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                sqlCommand.CommandText = string.Format(activateOpenRowSetBulk, this.Name);
+                activateOpenRowSetBulk = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                sqlCommand.CommandText = activateOpenRowSetBulk;
+                sqlCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 connection.Open();
 
                 SqlDataReader readerOpenRowSet = sqlCommand.ExecuteReader();

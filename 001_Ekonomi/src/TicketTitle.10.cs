@@ -361,12 +361,11 @@ namespace Ekonomi
             {
                 String strCom = "";
 
-                // OPENROWSET BULK reads the file on the database server's side, so fullPath must
-                // also be reachable from there. Single quotes are doubled because the path sits
-                // inside a SQL string literal.
-                strCom = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'"
-                    + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                command.CommandText = string.Format(strCom, this.Name);
+                // The file is read on this client and its bytes are passed as a parameter, so the
+                // database server need not reach fullPath.
+                strCom = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                command.CommandText = strCom;
+                command.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 SqlDataReader dr;
                 String sourceFileTableID = "";

@@ -256,9 +256,10 @@ namespace Ekonomi
                 cmdInsertFile.CommandType = CommandType.Text;
 
                 commandText = "";
-                commandText = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                commandText = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
-                cmdInsertFile.CommandText = string.Format(commandText, this.Name);
+                cmdInsertFile.CommandText = commandText;
+                cmdInsertFile.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 conInsertFile.Open();
                 SqlDataReader readerInsertFile = cmdInsertFile.ExecuteReader();
                 string identityNo = "";

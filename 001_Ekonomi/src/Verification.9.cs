@@ -279,10 +279,11 @@ namespace Ekonomi
                 command.CommandType = CommandType.Text;
 
                 string SQLcommand = "";
-                SQLcommand = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                SQLcommand = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
 
-                command.CommandText = string.Format(SQLcommand, this.Name);
+                command.CommandText = SQLcommand;
+                command.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
 
                 connection.Open();
                 SqlDataReader readerInsert = command.ExecuteReader();

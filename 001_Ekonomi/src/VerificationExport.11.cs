@@ -346,11 +346,11 @@ namespace Ekonomi
 
                 sqlCommand = "";
 
-                sqlCommand =
-                    "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
+                sqlCommand = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
 
                 // Replace one tag with something else.
-                myCommand.CommandText = String.Format(sqlCommand, this.Name);
+                myCommand.CommandText = sqlCommand;
+                myCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 myConnection.Open();
                 myReader = myCommand.ExecuteReader();
 

@@ -285,8 +285,9 @@ namespace Ekonomi
                 command.CommandType = System.Data.CommandType.Text;
 
                 string sqlString = "";
-                sqlString = "INSERT INTO FileTable(FileBinary) SELECT * FROM OPENROWSET(BULK N'" + fullPath.Replace("'", "''") + "', SINGLE_BLOB) AS import ; select @@identity as IdentityNo";
-                command.CommandText = string.Format(sqlString, this.Name);
+                sqlString = "INSERT INTO FileTable(FileBinary) VALUES (@FileBinary) ; select @@identity as IdentityNo";
+                command.CommandText = sqlString;
+                command.Parameters.Add("@FileBinary", System.Data.SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 databaseConnection.Open();
 
                 SqlDataReader dataReader = command.ExecuteReader();

@@ -324,17 +324,14 @@ namespace Ekonomi
                 myCommand.CommandType = CommandType.Text;
                 sqlString = "";
                 sqlString = "INSERT INTO FileTable(FileBinary) ";
-                // OPENROWSET BULK reads the file on the SQL Server machine, so fullPath must be
-                // reachable from the server as well as from this client.
-                sqlString += "SELECT * FROM OPENROWSET";
-                sqlString += "(BULK N'";
-                // Single quotes are doubled because the path sits inside an N'...' literal.
-                sqlString += fullPath.Replace("'", "''");
-                sqlString += "', SINGLE_BLOB) AS import ; ";
+                // The file is read on this client and its bytes are sent as a parameter, so the
+                // SQL Server machine need not reach fullPath.
+                sqlString += "VALUES (@FileBinary) ; ";
                 // The new identity is read in the same batch and on the same connection as the
                 // insert.
                 sqlString += "select @@identity as IdentityNo";
-                myCommand.CommandText = string.Format(sqlString, this.Name);
+                myCommand.CommandText = sqlString;
+                myCommand.Parameters.Add("@FileBinary", SqlDbType.VarBinary, -1).Value = File.ReadAllBytes(fullPath);
                 myConnection.Open();
                 SqlDataReader myReader = myCommand.ExecuteReader();
                 string newID = "";
