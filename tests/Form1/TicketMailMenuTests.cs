@@ -323,7 +323,8 @@ namespace Tests.Form1
         }
 
         // Files stored in the database (the database settings' customer file option): files dropped on the customer's file
-        // list, an empty one too, are stored in FileTable and saved back from the list with the same bytes.
+        // list, an empty one too and one in a folder whose name holds braces, are stored in FileTable and saved back from
+        // the list with the same bytes.
         [Fact]
         public void CustomerFilesStoredInTheDatabaseAreSavedBack()
         {
@@ -337,12 +338,16 @@ namespace Tests.Form1
                 ((Button)settings.Controls.Find("buttonOK", true)[0]).PerformClick();
                 window.Activate(window.Form);
                 Customer(window);
-                var dropped = new[] { new byte[] { 37, 80, 68, 70, 0, 255 }, new byte[0] }.ToDictionary(b => Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf"));
-                foreach (var file in dropped) File.WriteAllBytes(file.Key, file.Value);
+                var dropped = new[] { new byte[] { 37, 80, 68, 70, 0, 255 }, new byte[0], new byte[] { 80, 75 } }.ToDictionary(b => Path.Combine(Path.GetTempPath(), b.Length == 2 ? "{" + Guid.NewGuid().ToString("N") + "}" : "", Guid.NewGuid().ToString("N") + ".pdf"));
+                foreach (var file in dropped)
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(file.Key));
+                    File.WriteAllBytes(file.Key, file.Value);
+                }
                 var files = window.Find<ListView>("listViewCustomerFiles");
                 var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, dropped.Keys.ToArray()), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
                 typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, new object[] { drop });
-                Assert.True(files.Items.Count == 2, Faults + string.Join(" | ", MainWindow.Messages));
+                Assert.True(files.Items.Count == 3, Faults + string.Join(" | ", MainWindow.Messages));
                 foreach (ListViewItem item in files.Items) item.Selected = true;
                 string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"))).FullName;
                 typeof(Ekonomi.Form1).GetMethod("SaveCustomerFiles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, new object[] { folder });

@@ -144,12 +144,14 @@ namespace Tests.Part12
         // Print: the listed bill goes through its company's template (one page of 800 x 1100) to the
         // printer; Mono has none here, which the job tells, so the page is drawn as PrintPage draws it.
         // E-mail: without an e-mail template it only tells so; with one the e-mail form opens, taking the
-        // bills without asking for sender or receiver. E-mail XML opens it the same way.
+        // bills without asking for sender or receiver. E-mail XML opens it the same way. Eleven customer
+        // groups are marked for bill printing, more than the ten slots the dialog's group lists start with.
         [Fact]
         public void PrintSendsTheBillToThePrinterAndEmailOpensTheEmailForm()
         {
             using (var window = MainWindow.Start())
             {
+                for (int i = 0; i < 11; i++) window.Seed("CustomerGroup", "Active", true, "CompanyID", -1, "Name", "Grupp " + i, "NextBillPrint", true);
                 var bills = OpenBills(window);
                 int shown = MainWindow.Messages.Count;
                 MainWindow.Control<Button>(bills, "buttonPrint").PerformClick();
