@@ -802,6 +802,10 @@ namespace Ekonomi
                 if (reader.HasRows == true)
                 {
                     reader.Read();
+                    if (reader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     // The value goes through ToString and back through Convert.ToDateTime, so both
                     // conversions use the current culture.
                     oldValue = Convert.ToDateTime(reader[columnName].ToString());
@@ -949,7 +953,7 @@ namespace Ekonomi
             }
             // The stored value is read as the text the reader gives for a bit ("True" or "False")
             // and converted before comparing. That same text is what is saved as the old value.
-            if (Convert.ToBoolean(oldValue) == compareValue)
+            if (oldValue == "" || Convert.ToBoolean(oldValue) == compareValue)
             {
                 return false;
             }

@@ -580,6 +580,10 @@ namespace Ekonomi
                 if (myReader.HasRows)
                 {
                     myReader.Read();
+                    if (myReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     tmpValue = Convert.ToDateTime(myReader[columnName].ToString());
                 }
             }
@@ -748,7 +752,7 @@ namespace Ekonomi
                 myConnection.Close();
             }
 
-            if (Convert.ToBoolean(tmpValue) == compareValue)
+            if (tmpValue == "" || Convert.ToBoolean(tmpValue) == compareValue)
                 return false;
 
             // Lägg in i listan

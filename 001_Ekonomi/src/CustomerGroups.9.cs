@@ -810,6 +810,10 @@ namespace Ekonomi
                 if (searchDataReader1.HasRows == true)
                 {
                     searchDataReader1.Read();
+                    if (searchDataReader1[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     value1 = Convert.ToDateTime(searchDataReader1[columnName].ToString());
                 }
                 
@@ -1023,7 +1027,7 @@ namespace Ekonomi
                 connection.Close();
             }
 
-            if (Convert.ToBoolean(value1) == compareValue)
+            if (value1 == "" || Convert.ToBoolean(value1) == compareValue)
             {
                 return false;
             }

@@ -795,6 +795,10 @@ namespace Ekonomi
                 if (sqlDataReader1.HasRows)
                 {
                     sqlDataReader1.Read();
+                    if (sqlDataReader1[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     value = Convert.ToDateTime(sqlDataReader1[columnName].ToString());
                 }
             }
@@ -964,7 +968,7 @@ namespace Ekonomi
                 sqlConnection.Close();
             }
 
-            if (Convert.ToBoolean(value) == compareValue)
+            if (value == "" || Convert.ToBoolean(value) == compareValue)
             {
                 return false;
             }

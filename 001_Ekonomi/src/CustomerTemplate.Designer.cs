@@ -429,6 +429,9 @@ namespace Ekonomi {
                 SqlDataReader sqlDataReader = cmd.ExecuteReader();
                 if (sqlDataReader.HasRows) {
                     sqlDataReader.Read();
+                    if (sqlDataReader[columnName] == DBNull.Value) {
+                        return false;
+                    }
                     valueAtDatabase = Convert.ToDateTime(sqlDataReader[columnName].ToString());
                 }
             } catch (SqlException sqlExc) {
@@ -522,7 +525,7 @@ namespace Ekonomi {
             } finally {
                 conn.Close();
             }
-            if (Convert.ToBoolean(valueAtDatabase) == compareValue) {
+            if (valueAtDatabase == "" || Convert.ToBoolean(valueAtDatabase) == compareValue) {
                 return false;
             }
             if (strHistorySqlQuery != "") {

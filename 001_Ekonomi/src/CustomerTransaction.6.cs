@@ -686,6 +686,10 @@ namespace Ekonomi
 				if(dataReader.HasRows)
 				{
 					dataReader.Read();
+					if(dataReader[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					newValue = Convert.ToDateTime(dataReader[columnName].ToString());
 				}
 			}
@@ -834,7 +838,7 @@ namespace Ekonomi
 				myConn.Close();
 			}
 			
-			if(Convert.ToBoolean(strNewValue) == compareValue)
+			if(strNewValue == "" || Convert.ToBoolean(strNewValue) == compareValue)
 			{
 				return false;
 			}

@@ -661,6 +661,10 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
+					if (sqlDataReader[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					value = Convert.ToDateTime(sqlDataReader[columnName].ToString());
 				}
 			}
@@ -788,7 +792,7 @@ namespace Ekonomi
 			{
 				sqlConnection.Close();
 			}
-			if (Convert.ToBoolean(value) == compareValue)
+			if (value == "" || Convert.ToBoolean(value) == compareValue)
 			{
 				return false;
 			}

@@ -866,6 +866,10 @@ namespace Ekonomi
                 {
                     drHistoryAddDate.Read();
 
+                    if (drHistoryAddDate[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     // When no row is found, oldValue keeps the current time from above and is
                     // compared with compareValue as if it had been stored.
                     oldValue = System.Convert.ToDateTime(drHistoryAddDate[columnName].ToString());
@@ -1082,10 +1086,9 @@ namespace Ekonomi
                 connectionHistoryAddBoolean.Close();
             }
 
-            // Convert.ToBoolean throws a FormatException on an empty string, so a row that was not
-            // found or a NULL column is not handled here. That exception is not a SqlException and
-            // is not caught in this method.
-            if (System.Convert.ToBoolean(oldValue) == compareValue)
+            // Convert.ToBoolean throws a FormatException on an empty string, so an empty value, from
+            // a row that was not found or a NULL column, holds no old value and nothing is recorded.
+            if (oldValue == "" || System.Convert.ToBoolean(oldValue) == compareValue)
             {
                 return false;
             }

@@ -466,9 +466,11 @@ namespace Ekonomi {
                 SqlDataReader reader = command.ExecuteReader();
                 if (reader.HasRows) {
                     reader.Read();
-                    // Goes through ToString and Convert.ToDateTime, so a NULL column gives "", and
-                    // Convert.ToDateTime throws FormatException. That exception is not caught
-                    // here. The column must hold a date.
+                    // Goes through ToString and Convert.ToDateTime. A NULL column holds no old value,
+                    // so nothing is queued.
+                    if (reader[columnName] == DBNull.Value) {
+                        return false;
+                    }
                     time = Convert.ToDateTime(reader[columnName].ToString());
                 }
             } catch (SqlException exception) {
@@ -578,8 +580,8 @@ namespace Ekonomi {
                 connection.Close();
             }
             // Convert.ToBoolean accepts only "True" or "False" here. An empty str3, from no row or
-            // a NULL column, throws FormatException, and that exception is not caught.
-            if (Convert.ToBoolean(str3) == compareValue) {
+            // a NULL column, holds no old value, so nothing is queued.
+            if (str3 == "" || Convert.ToBoolean(str3) == compareValue) {
                 return false;
             }
             if (this.strHistorySqlQuery != "") {

@@ -678,6 +678,10 @@ namespace Ekonomi
                 if (sqlReader.HasRows)
                 {
                     sqlReader.Read();
+                    if (sqlReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     dtCurrentValue = Convert.ToDateTime(sqlReader[columnName].ToString());
                 }
             }
@@ -820,7 +824,7 @@ namespace Ekonomi
                 connection.Close();
             }
 
-            if (Convert.ToBoolean(strCurrentValue) != compareValue)
+            if (strCurrentValue != "" && Convert.ToBoolean(strCurrentValue) != compareValue)
             {
                 if (strHistorySqlQuery != "")
                 {

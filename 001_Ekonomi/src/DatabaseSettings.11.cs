@@ -359,6 +359,8 @@ namespace Ekonomi {
                 SqlDataReader myReader = myCommand.ExecuteReader();
                 if (myReader.HasRows) {
                     myReader.Read();
+                    if (myReader[columnName] == DBNull.Value) {
+                        return false; }
                     currentValue = Convert.ToDateTime(myReader[columnName].ToString()); }}
             catch(SqlException e) {
                 this.SqlExceptionError(e);
@@ -431,7 +433,7 @@ namespace Ekonomi {
                 return false; }
             finally {
                 conn.Close(); }
-            if (Convert.ToBoolean(currentValue) == compareValue) {
+            if (currentValue == "" || Convert.ToBoolean(currentValue) == compareValue) {
                 return false; }
             if (this.strHistorySqlQuery!="") {
                 this.strHistorySqlQuery += " ; "; }

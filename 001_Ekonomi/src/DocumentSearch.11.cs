@@ -372,6 +372,10 @@ namespace Ekonomi
                 if (sqlReader.HasRows == true)
                 {
                     sqlReader.Read();
+                    if (sqlReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     strValue = Convert.ToDateTime(sqlReader[columnName].ToString());
                 }
             }
@@ -549,7 +553,7 @@ namespace Ekonomi
             }
 
             // Är aktuellt informationsvärde identisk med det värde användaren önskar sätta nu?
-            if (System.Convert.ToBoolean(strValue) == compareValue)
+            if (strValue == "" || System.Convert.ToBoolean(strValue) == compareValue)
             {
                 // Ändra inte informationsvärdet
                 return false;

@@ -472,8 +472,11 @@ namespace Ekonomi
 					{
 					sqlDataReader.Read();
 					// The value makes a round trip through a string parsed with the current
-					// culture. A NULL column gives "", and Convert.ToDateTime throws
-					// FormatException, which the catch below does not handle.
+					// culture. A NULL column holds no old value, so nothing is queued.
+					if(sqlDataReader[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					databaseValue = Convert.ToDateTime(sqlDataReader[columnName].ToString());
 					}
 				}
@@ -619,8 +622,8 @@ namespace Ekonomi
 				}
 
 			// Convert.ToBoolean accepts "True" or "False". An empty value, from a missing row or
-			// NULL, throws FormatException, which is not caught here.
-			if(Convert.ToBoolean(databaseValue) == compareValue)
+			// NULL, holds no old value, so nothing is queued.
+			if(databaseValue == "" || Convert.ToBoolean(databaseValue) == compareValue)
 				return false;
 			else
 				{

@@ -737,6 +737,11 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
+					if (sqlDataReader[columnName] == DBNull.Value)
+					{
+						result = false;
+						return result;
+					}
 					dateTime2 = Convert.ToDateTime(sqlDataReader[columnName].ToString());
 				}
 			}
@@ -897,7 +902,7 @@ namespace Ekonomi
 			}
 			// The stored text must parse as a boolean for Convert.ToBoolean, such as "True" or
 			// "False" as SqlDataReader returns a bit column.
-			if (Convert.ToBoolean(text) != compareValue)
+			if (text != "" && Convert.ToBoolean(text) != compareValue)
 			{
 				if (this.strHistorySqlQuery != "")
 				{

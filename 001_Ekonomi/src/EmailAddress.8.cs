@@ -769,6 +769,10 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
+					if (sqlDataReader[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					// The database value goes through ToString and back through
 					// Convert.ToDateTime, so it is parsed with the current culture.
 					dateTime2 = Convert.ToDateTime(sqlDataReader[columnName].ToString());
@@ -940,9 +944,8 @@ namespace Ekonomi
 				connection.Close();
 			}
 			// The stored value must convert to a boolean. A missing row or a NULL column leaves
-			// text as "", and Convert.ToBoolean throws on "". That exception is not a
-			// SqlException, so it is not caught here.
-			if (Convert.ToBoolean(text) == compareValue)
+			// text as "", which holds no old value, so nothing is queued.
+			if (text == "" || Convert.ToBoolean(text) == compareValue)
 			{
 				return false;
 			}

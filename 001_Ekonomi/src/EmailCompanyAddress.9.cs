@@ -730,6 +730,9 @@ namespace Ekonomi {
                 SqlDataReader myReader = cmd.ExecuteReader();
                 if (myReader.HasRows) {
                     myReader.Read();
+                    if (myReader[columnName] == DBNull.Value) {
+                        return false;
+                    }
                     dtOldValue = Convert.ToDateTime(myReader[columnName].ToString());
                 }
 
@@ -880,7 +883,7 @@ namespace Ekonomi {
                 sqlConnection1.Close();
             }
 
-            if ((Convert.ToBoolean(strOldValue) != compareValue)) {
+            if ((strOldValue != "" && Convert.ToBoolean(strOldValue) != compareValue)) {
                 if ((strHistorySqlQuery != "")) {
                     strHistorySqlQuery = (strHistorySqlQuery + " ; ");
                 }

@@ -546,6 +546,10 @@ namespace Ekonomi
                 if (dataReader.HasRows == true)
                 {
                     dataReader.Read();
+                    if (dataReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     checkValue = Convert.ToDateTime(dataReader[columnName].ToString());
                 }
 
@@ -683,7 +687,7 @@ namespace Ekonomi
                 db.Close();
             }
 
-            if (Convert.ToBoolean(checkValue) != compareValue)
+            if (checkValue != "" && Convert.ToBoolean(checkValue) != compareValue)
             {
                 if (strHistorySqlQuery != "")
                     strHistorySqlQuery += " ; ";

@@ -745,6 +745,10 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows == true)
 				{
 					sqlDataReader.Read();
+					if (sqlDataReader[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					valueCurrent = Convert.ToDateTime(sqlDataReader[columnName].ToString());
 				}
 				else
@@ -916,10 +920,9 @@ namespace Ekonomi
 			{
 				sqlConnection.Close();
 			}
-			// Convert.ToBoolean accepts "True" and "False" in any case. An empty value (no row) or
-			// one with any other text throws FormatException, and only SqlException is caught
-			// above.
-			if (Convert.ToBoolean(valueCurrent) == compareValue)
+			// Convert.ToBoolean accepts "True" and "False" in any case. An empty value (no row or
+			// NULL) holds no old value, so nothing is queued.
+			if (valueCurrent == "" || Convert.ToBoolean(valueCurrent) == compareValue)
 			{
 				return false;
 			}

@@ -208,6 +208,10 @@ namespace Ekonomi
                 if (sqlDataReader1.HasRows)
                 {
                     sqlDataReader1.Read();
+                    if (sqlDataReader1[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     // The column value goes through its string form before being parsed back into
                     // a DateTime.
                     compareDateTime = Convert.ToDateTime(sqlDataReader1[columnName].ToString());
@@ -365,7 +369,7 @@ namespace Ekonomi
                 compareConnection.Close();
             }
             // The stored text has to parse as a boolean ("True" or "False") for this comparison.
-            if (Convert.ToBoolean(compareText) == compareValue)
+            if (compareText == "" || Convert.ToBoolean(compareText) == compareValue)
             {
                 return false;
             }

@@ -499,6 +499,9 @@ namespace Ekonomi {
             SqlDataReader myReader = sqlCommand2.ExecuteReader();
             if (myReader.HasRows) {
                myReader.Read();
+               if (myReader[columnName] == DBNull.Value) {
+                  return false;
+               }
                valueFromDatabase = Convert.ToDateTime(myReader[columnName].ToString());
             }
          }
@@ -607,7 +610,7 @@ namespace Ekonomi {
             cnn.Close();
          }
          // Kolla om värdena är olika
-         if (Convert.ToBoolean(valueFromDatabase) == compareValue) { return false; }
+         if (valueFromDatabase == "" || Convert.ToBoolean(valueFromDatabase) == compareValue) { return false; }
          if (strHistorySqlQuery != "") { strHistorySqlQuery = strHistorySqlQuery + " ; "; }
          strHistorySqlQuery =
             strHistorySqlQuery +

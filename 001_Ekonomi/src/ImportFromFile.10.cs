@@ -759,6 +759,10 @@ namespace Ekonomi
 				if (sqlDataReader.HasRows)
 				{
 					sqlDataReader.Read();
+					if (sqlDataReader[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					storedValue = Convert.ToDateTime(sqlDataReader[columnName].ToString());
 				}
 			}
@@ -922,7 +926,7 @@ namespace Ekonomi
 			{
 				sqlConnection.Close();
 			}
-			if (Convert.ToBoolean(value) == compareValue)
+			if (value == "" || Convert.ToBoolean(value) == compareValue)
 			{
 				return false;
 			}

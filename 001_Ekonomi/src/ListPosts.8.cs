@@ -1226,6 +1226,10 @@ namespace Ekonomi
                 {
 
                     readerReadRecords.Read();
+                    if (readerReadRecords[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     dateTime2 = Convert.ToDateTime(readerReadRecords[columnName].ToString());
                 }
 
@@ -1413,7 +1417,7 @@ namespace Ekonomi
                 connectionDb.Close();
             }
 
-            if (Convert.ToBoolean(value) == compareValue)
+            if (value == "" || Convert.ToBoolean(value) == compareValue)
             {
 
                 return false;

@@ -749,6 +749,11 @@ namespace Ekonomi
 					if (sqlDataReader.HasRows)
 					{
 						sqlDataReader.Read();
+						if (sqlDataReader[columnName] == DBNull.Value)
+						{
+							result = false;
+							return result;
+						}
 						dtValue = Convert.ToDateTime(sqlDataReader[columnName].ToString());
 					}
 				}
@@ -943,7 +948,7 @@ namespace Ekonomi
 			{
 				sqlConnection.Close();
 			}
-			if (Convert.ToBoolean(value) == compareValue)
+			if (value == "" || Convert.ToBoolean(value) == compareValue)
 			{
 				result = false;
 			}

@@ -491,6 +491,10 @@ namespace Ekonomi
                 if (dataReader3.HasRows == true)
                 {
                     dataReader3.Read();
+                    if (dataReader3[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     currentValue = Convert.ToDateTime(dataReader3[columnName].ToString());
                 }
             }
@@ -616,7 +620,7 @@ namespace Ekonomi
                 sqlConnection.Close();
             }
 
-            if (Convert.ToBoolean(currentValue) == compareValue)
+            if (currentValue == "" || Convert.ToBoolean(currentValue) == compareValue)
                 return false;
             else
             {

@@ -802,6 +802,10 @@ namespace Ekonomi
                 if (myReader.HasRows)
                 {
                     myReader.Read();
+                    if (myReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     dateTimeFromDatabase = Convert.ToDateTime(myReader[columnName].ToString());
                 }
             }
@@ -976,7 +980,7 @@ namespace Ekonomi
 
             // Convert.ToBoolean expects "True" or "False", which is what ToString() gives for a
             // bit column that was read.
-            if (Convert.ToBoolean(fromDatabase) == compareValue)
+            if (fromDatabase == "" || Convert.ToBoolean(fromDatabase) == compareValue)
             {
                 return false;
             }

@@ -708,6 +708,10 @@ namespace Ekonomi
                     if (nullable.HasRows)
                     {
                         nullable.Read();
+                        if (nullable[columnName] == DBNull.Value)
+                        {
+                            return false;
+                        }
                         now = Convert.ToDateTime(nullable[columnName].ToString());
                     }
                 }
@@ -871,7 +875,7 @@ namespace Ekonomi
 			{
 				sqlConnection1.Close();
 			}
-			if (Convert.ToBoolean(str) != compareValue)
+			if (str != "" && Convert.ToBoolean(str) != compareValue)
 			{
 				if (this.strHistorySqlQuery != "")
 				{

@@ -743,6 +743,10 @@ namespace Ekonomi
                 if (sqlDataReader.HasRows)
                 {
                     sqlDataReader.Read();
+                    if (sqlDataReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     // The value goes through text and back with the current culture before the
                     // comparison.
                     dateTimeValueFromDatabase = Convert.ToDateTime(sqlDataReader[columnName].ToString());
@@ -895,9 +899,9 @@ namespace Ekonomi
                 sqlConnection1.Close();
             }
             // Convert.ToBoolean accepts only "True" or "False", in any case, with surrounding
-            // spaces allowed. An empty value, from a missing row or a database NULL, throws
-            // FormatException, and the catch above does not handle it.
-            if (Convert.ToBoolean(strValueFromDatabase) == compareValue)
+            // spaces allowed. An empty value, from a missing row or a database NULL, holds no old
+            // value, so nothing is queued.
+            if (strValueFromDatabase == "" || Convert.ToBoolean(strValueFromDatabase) == compareValue)
             {
                 return false;
             }

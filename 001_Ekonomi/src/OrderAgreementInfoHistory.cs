@@ -760,6 +760,10 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
+                    if (reader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     // Parsing the text form of the value uses the current culture's date rules.
                     dt = Convert.ToDateTime(reader[columnName].ToString());
                 }
@@ -918,7 +922,7 @@ namespace Ekonomi
             {
                 connection.Close();
             }
-            if (Convert.ToBoolean(result) == compareValue)
+            if (result == "" || Convert.ToBoolean(result) == compareValue)
             {
                 flag = false;
             }

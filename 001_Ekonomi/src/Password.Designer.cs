@@ -688,6 +688,10 @@ namespace Ekonomi
                 if (sqlDataReader.HasRows)
                 {
                     sqlDataReader.Read();
+                    if (sqlDataReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     value = Convert.ToDateTime(sqlDataReader[columnName].ToString());
                 }
             }
@@ -851,7 +855,7 @@ namespace Ekonomi
             {
                 sqlConnection.Close();
             }
-            if (Convert.ToBoolean(text) == compareValue)
+            if (text == "" || Convert.ToBoolean(text) == compareValue)
             {
                 return false;
             }

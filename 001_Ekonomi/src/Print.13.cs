@@ -464,6 +464,10 @@ namespace Ekonomi
 				if(myReader.HasRows)
 				{
 					myReader.Read();
+					if(myReader[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					dbValue = Convert.ToDateTime(myReader[columnName].ToString());
 				}
 			}
@@ -591,7 +595,7 @@ namespace Ekonomi
 			}
 			// dbValue is the reader's text of the column, such as "True" or "False", and it is
 			// parsed back to bool before comparing.
-			if(Convert.ToBoolean(dbValue) == compareValue)
+			if(dbValue == "" || Convert.ToBoolean(dbValue) == compareValue)
 			{
 				return false;
 			}

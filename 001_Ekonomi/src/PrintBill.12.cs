@@ -703,6 +703,10 @@ namespace Ekonomi
                 if (rdr.HasRows == true)
                 {
                     rdr.Read();
+                    if (rdr[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     value = Convert.ToDateTime(rdr[columnName].ToString());
                 }
             }
@@ -853,7 +857,7 @@ namespace Ekonomi
                 conn.Close();
             }
 
-            if (Convert.ToBoolean(value) == compareValue)
+            if (value == "" || Convert.ToBoolean(value) == compareValue)
             {
                 return false;
             }

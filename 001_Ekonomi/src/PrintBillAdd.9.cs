@@ -810,8 +810,12 @@ namespace Ekonomi
                 {
                     dbDataReader.Read();
                     // The value goes through ToString and back to DateTime, so the result depends
-                    // on the current culture's date format. A database NULL becomes an empty
-                    // string and makes Convert.ToDateTime throw, which this catch does not handle.
+                    // on the current culture's date format. A database NULL holds no old value, so
+                    // nothing is queued.
+                    if (dbDataReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     originalDatabaseValue = Convert.ToDateTime(dbDataReader[columnName].ToString());
                 }
             }
@@ -987,9 +991,8 @@ namespace Ekonomi
             }
 
             // Convert.ToBoolean accepts only "True" or "False" (case-insensitive) here. An empty
-            // string, such as from a missing row or a NULL, throws a FormatException that the
-            // SqlException catch does not handle.
-            if (Convert.ToBoolean(originalDatabaseValue) == compareValue)
+            // string, such as from a missing row or a NULL, holds no old value, so nothing is queued.
+            if (originalDatabaseValue == "" || Convert.ToBoolean(originalDatabaseValue) == compareValue)
             {
                 return false;
             }

@@ -663,6 +663,10 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
+                    if (reader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     time2 = Convert.ToDateTime(reader[columnName].ToString());
                 }
             }
@@ -794,7 +798,7 @@ namespace Ekonomi
             {
                 connection.Close();
             }
-            if (Convert.ToBoolean(str) == compareValue)
+            if (str == "" || Convert.ToBoolean(str) == compareValue)
             {
                 return false;
             }

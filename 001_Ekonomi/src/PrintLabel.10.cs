@@ -435,6 +435,9 @@ namespace Ekonomi {
 				sqlReader1 = sqlCommand1.ExecuteReader();
 				if(sqlReader1.HasRows) {
 					sqlReader1.Read();
+					if(sqlReader1[columnName] == DBNull.Value) {
+						return false;
+					}
 					getDateTime1 = Convert.ToDateTime(sqlReader1[columnName].ToString());
 				}
 			} catch(SqlException sqlError1) {
@@ -543,7 +546,7 @@ namespace Ekonomi {
 			} finally {
 				sqlConnection1.Close();
 			}
-			if(Convert.ToBoolean(value) == compareValue) {
+			if(value == "" || Convert.ToBoolean(value) == compareValue) {
 				return false;
 			}
 			if(strHistorySqlQuery != "") { strHistorySqlQuery += " ; "; }

@@ -685,6 +685,10 @@ namespace Ekonomi
                 {
                     sqldr.Read();
                     {
+                        if (sqldr[columnName] == DBNull.Value)
+                        {
+                            return false;
+                        }
                         strValue = Convert.ToDateTime(sqldr[columnName].ToString());
                     }
                 }
@@ -833,7 +837,7 @@ namespace Ekonomi
                 cnn.Close();
             }
 
-            if (Convert.ToBoolean(strValue) == compareValue)
+            if (strValue == "" || Convert.ToBoolean(strValue) == compareValue)
             {
                 return false;
             }

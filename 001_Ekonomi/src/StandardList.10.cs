@@ -642,10 +642,9 @@ namespace Ekonomi
 			{
 				sqlConnection.Close();
 			}
-			// Convert.ToBoolean on an empty string throws FormatException, which the SqlException
-			// handler does not catch. That happens when no row matched or the column is NULL, so a
-			// missing row reaches the caller as an exception.
-			if (Convert.ToBoolean(str1) == compareValue)
+			// An empty string, when no row matched or the column is NULL, holds no old value,
+			// so nothing is queued; Convert.ToBoolean would throw FormatException on it.
+			if (str1 == "" || Convert.ToBoolean(str1) == compareValue)
 			{
 				return false;
 			}
@@ -685,6 +684,10 @@ namespace Ekonomi
 					if (sqlDataReader.HasRows)
 					{
 						sqlDataReader.Read();
+						if (sqlDataReader[columnName] == DBNull.Value)
+						{
+							return false;
+						}
 						// If no row is found, now keeps DateTime.Now from above. That almost never
 						// equals compareValue, so a missing row is logged as a change with the
 						// current time as its value.

@@ -743,6 +743,10 @@ namespace Ekonomi
 				if (sqlDataReader1.HasRows)
 				{
 					sqlDataReader1.Read();
+					if (sqlDataReader1[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					// If the row is missing, tempDate1 keeps DateTime.Now, which will almost never
 					// equal compareValue, so a history row holding the current time is queued.
 					tempDate1 = Convert.ToDateTime(sqlDataReader1[columnName].ToString());
@@ -894,8 +898,8 @@ namespace Ekonomi
 				sqlConnection1.Close();
 			}
 			// Convert.ToBoolean accepts only "True" or "False" text, in any case. An empty string,
-			// from a missing row or a DBNull, throws FormatException, which is not caught here.
-			if (Convert.ToBoolean(tempValue1) == compareValue)
+			// from a missing row or a DBNull, holds no old value, so nothing is queued.
+			if (tempValue1 == "" || Convert.ToBoolean(tempValue1) == compareValue)
 			{
 				return false;
 			}

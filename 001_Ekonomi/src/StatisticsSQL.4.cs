@@ -445,9 +445,10 @@ namespace Ekonomi
 					
 				if (objDataReader.HasRows) {
 					objDataReader.Read();
+					if (objDataReader[columnName] == DBNull.Value) {
+						return false;
+					}
 					// Converts the value through its string form, which uses the current culture.
-					// A DBNull column gives "", and Convert.ToDateTime throws a FormatException on
-					// that, which the SqlException catch does not handle.
 					compareValueDatabase = Convert.ToDateTime(objDataReader[columnName].ToString());
 				}
 			} catch (System.Data.SqlClient.SqlException ex) {
@@ -610,7 +611,7 @@ namespace Ekonomi
 			}
 
 			// Check if the value has changed in database
-			if (Convert.ToBoolean(compareValueDatabase) == compareValue) {
+			if (compareValueDatabase == "" || Convert.ToBoolean(compareValueDatabase) == compareValue) {
 				return false;
 			}
 

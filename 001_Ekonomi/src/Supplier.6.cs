@@ -660,6 +660,10 @@ namespace Ekonomi
         if (reader.HasRows)
         {
           reader.Read();
+          if (reader[columnName] == DBNull.Value)
+          {
+            return false;
+          }
           // The value goes through ToString and back through Convert.ToDateTime, which both follow
           // the current culture.
           time = Convert.ToDateTime(reader[columnName].ToString());
@@ -845,9 +849,9 @@ namespace Ekonomi
         conn.Close();
       }
       // Convert.ToBoolean throws FormatException for any text other than "True" or "False", and an
-      // empty string counts. So a missing row or a NULL column throws here, and the catch above
-      // does not handle it.
-      if (Convert.ToBoolean(str) == compareValue)
+      // empty string counts. So an empty value, from a missing row or a NULL column, holds no old
+      // value and nothing is queued.
+      if (str == "" || Convert.ToBoolean(str) == compareValue)
       {
         return false;
       }

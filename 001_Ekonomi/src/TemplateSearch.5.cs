@@ -863,6 +863,10 @@ namespace Ekonomi
 				if (myReader9.HasRows)
 				{
 					myReader9.Read();
+					if (myReader9[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					dt = Convert.ToDateTime(myReader9[columnName].ToString());
 				}
 			}
@@ -1032,7 +1036,7 @@ namespace Ekonomi
 				myConnection.Close();
 			}
 
-			if (Convert.ToBoolean(strSql2) == compareValue)
+			if (strSql2 == "" || Convert.ToBoolean(strSql2) == compareValue)
 			{
 				return false;
 			}

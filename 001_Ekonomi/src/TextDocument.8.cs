@@ -670,6 +670,10 @@ namespace Ekonomi
                 if (sqlDataReader.HasRows)
                 {
                     sqlDataReader.Read();
+                    if (sqlDataReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     dateTime1 = Convert.ToDateTime(sqlDataReader[columnName].ToString());
                 }
             }
@@ -818,7 +822,7 @@ namespace Ekonomi
                 sqlConnection1.Close();
             }
 
-            if (Convert.ToBoolean(valueFromSqlQuery) == compareValue)
+            if (valueFromSqlQuery == "" || Convert.ToBoolean(valueFromSqlQuery) == compareValue)
             {
                 return false;
             }

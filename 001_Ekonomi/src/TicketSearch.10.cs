@@ -822,6 +822,10 @@ namespace Ekonomi
                 if (sqlDataReader.HasRows)
                 {
                     sqlDataReader.Read();
+                    if (sqlDataReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     // The value goes through ToString and back with Convert.ToDateTime, so the
                     // round trip uses the current culture's date format.
                     dateTime2 = System.Convert.ToDateTime(sqlDataReader[columnName].ToString());
@@ -994,8 +998,8 @@ namespace Ekonomi
                 sqlConnection.Close();
             }
             // Convert.ToBoolean accepts only "True" or "False" (ignoring case and surrounding
-            // spaces), so this relies on the row existing and the column being non-null.
-            if (System.Convert.ToBoolean(text) == compareValue)
+            // spaces). An empty value, from a missing row or a NULL column, holds no old value.
+            if (text == "" || System.Convert.ToBoolean(text) == compareValue)
             {
                 return false;
             }

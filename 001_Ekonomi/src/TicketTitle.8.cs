@@ -715,6 +715,10 @@ namespace Ekonomi
                 if (HistorySqlReader.HasRows)
                 {
                     HistorySqlReader.Read();
+                    if (HistorySqlReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     // The value makes a round trip through its string form, so parsing depends on
                     // the current culture matching the one ToString used.
                     sqlValue = Convert.ToDateTime(HistorySqlReader[columnName].ToString());
@@ -907,7 +911,7 @@ namespace Ekonomi
 
             // FIX COMPARE VALUE
 
-            if (Convert.ToBoolean(sqlValue) == compareValue)
+            if (sqlValue == "" || Convert.ToBoolean(sqlValue) == compareValue)
                 return false;
 
             // INSERT INTO HISTORY SQL QUERY

@@ -419,6 +419,10 @@ namespace Ekonomi
                 {
                     {
                         readerSql2.Read();
+                        if (readerSql2[columnName] == DBNull.Value)
+                        {
+                                return false;
+                        }
                         // The column value is turned into text and parsed back, so parsing follows
                         // the current culture's date format.
                         dateTimeFromTable = Convert.ToDateTime(readerSql2[columnName].ToString());
@@ -567,7 +571,7 @@ namespace Ekonomi
             }
             // The stored text, for example "True" or "False", is parsed before comparing it with
             // the form value.
-            if (Convert.ToBoolean(strFromTable) == compareValue)
+            if (strFromTable == "" || Convert.ToBoolean(strFromTable) == compareValue)
             {
                 return false;
             }

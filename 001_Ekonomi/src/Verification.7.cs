@@ -569,6 +569,10 @@ namespace Ekonomi
                 if (reader.HasRows)
                 {
                     reader.Read();
+                    if (reader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     currentValue = Convert.ToDateTime(reader[columnName].ToString());
                 }
             }
@@ -729,7 +733,7 @@ namespace Ekonomi
 
             // The stored bit value is read as text such as "True" or "False" and turned back into
             // a bool before the comparison.
-            if (Convert.ToBoolean(currentValue) == compareValue)
+            if (currentValue == "" || Convert.ToBoolean(currentValue) == compareValue)
             {
                 return false;
             }

@@ -407,6 +407,9 @@ namespace Ekonomi
 
 	            if (dataReader.HasRows==true) {
 	                dataReader.Read();
+					if (dataReader[columnName] == DBNull.Value) {
+						return false;
+					}
 					tmpvalue=Convert.ToDateTime(dataReader[columnName].ToString());
 	                }
 
@@ -574,7 +577,7 @@ namespace Ekonomi
 				sqlConnection1.Close();
 				}
 
-			if (Convert.ToBoolean(tmpvalue)==compareValue)
+			if (tmpvalue=="" || Convert.ToBoolean(tmpvalue)==compareValue)
 				return false;
 
 

@@ -460,9 +460,12 @@ namespace Ekonomi
                 if (sqlReader.HasRows == true)
                 {
                     sqlReader.Read();
+                    if (sqlReader[columnName] == DBNull.Value)
+                    {
+                        return false;
+                    }
                     // The value is turned into text and parsed back with Convert.ToDateTime, so
-                    // the current culture decides how it is read. A DBNull column gives "" and
-                    // throws FormatException, which is not caught here.
+                    // the current culture decides how it is read.
                     result = Convert.ToDateTime(sqlReader[columnName].ToString());
                 }
             }
@@ -632,7 +635,7 @@ namespace Ekonomi
             }
 
             //	om värdet i databasen inte stämmer med värdet i försmuläret
-            if (Convert.ToBoolean(result) == compareValue)
+            if (result == "" || Convert.ToBoolean(result) == compareValue)
             {
                 return false;
             }

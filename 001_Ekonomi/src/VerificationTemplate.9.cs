@@ -308,6 +308,10 @@ namespace Ekonomi
 				if (reader.HasRows)
 				{
 					reader.Read();
+					if (reader[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					currentValue = Convert.ToDateTime(reader[columnName].ToString());
 				}
 			}
@@ -433,7 +437,7 @@ namespace Ekonomi
 			{
 				sqlConnection2.Close();
 			}
-			if (Convert.ToBoolean(currentValue) == compareValue)
+			if (currentValue == "" || Convert.ToBoolean(currentValue) == compareValue)
 			{
 				return false;
 			}

@@ -686,6 +686,10 @@ namespace Ekonomi
 				if(sqlReader.HasRows == true)
 				{
 					sqlReader.Read();
+					if(sqlReader[columnName] == DBNull.Value)
+					{
+						return false;
+					}
 					currentValue = Convert.ToDateTime(sqlReader[columnName].ToString());
 				}
             }
@@ -835,7 +839,7 @@ namespace Ekonomi
                 conn.Close();
 			}
 			
-			if(Convert.ToBoolean(currentValue) == compareValue)
+			if(currentValue == "" || Convert.ToBoolean(currentValue) == compareValue)
 			{
 				return false;
 			}
