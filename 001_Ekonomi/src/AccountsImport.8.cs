@@ -126,11 +126,10 @@ namespace Ekonomi
                 sqlCommand.CommandType = CommandType.Text;
                 string strTemp = "";
                 // Stock quantity is set to the negative of the order amount for every linked row
-                // whose Quantity differs from Amount. A row already holding the negated amount
-                // still differs unless the amount is 0, so it is rewritten on each run and counted
-                // again.
+                // whose Quantity differs from it. A row already holding the negated amount is left
+                // as it is and not counted.
                 strTemp = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" +
-                    "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                    "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 sqlCommand.CommandText = String.Format(strTemp, this.Name);
                 sqlCommand.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(DateTime.Now));
                 sqlCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");

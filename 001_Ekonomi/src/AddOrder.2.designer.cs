@@ -104,7 +104,7 @@ namespace Ekonomi
 				sqlCommand.CommandType = CommandType.Text;
 				string s = "";
 				DateTime now = DateTime.Now;
-				string str1 = s + "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" + "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+				string str1 = s + "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" + "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 				sqlCommand.CommandText = string.Format(str1, (object)this.Name);
 				sqlCommand.Parameters.AddWithValue("@DateModified", this.ConvertToSqlDateTime(now));
 				sqlCommand.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName);

@@ -110,7 +110,7 @@ namespace Ekonomi {
                 myCommand.CommandType = System.Data.CommandType.Text;
 
                 string strSQL = "";
-                strSQL = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(DateTime.Now) + "', UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                strSQL = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(DateTime.Now) + "', UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 myCommand.CommandText = String.Format(strSQL, this.Name);
                 myCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
 

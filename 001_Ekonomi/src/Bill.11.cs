@@ -117,7 +117,7 @@ namespace Ekonomi
 
                 string sqlStatement = "";
 
-                sqlStatement = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(timeNow) + "', UserModified = @UserModified " + " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                sqlStatement = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(timeNow) + "', UserModified = @UserModified " + " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 sqlCommandInsertValues.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
                 sqlCommandInsertValues.CommandText = String.Format(sqlStatement, this.Name);
                 connection.Open();

@@ -133,7 +133,7 @@ namespace Ekonomi
                 strSQL = "";
                 strSQL = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(DateTime.Now) +
                          "', UserModified = @UserModified " +
-                         " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                         " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 sqlCommand.CommandText = string.Format(strSQL, Name);
                 sqlCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
 

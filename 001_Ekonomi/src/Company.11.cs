@@ -156,9 +156,9 @@ namespace Ekonomi
 
                 // Each matched stock row is set to the negated order amount, so an order amount of
                 // 5 gives a quantity of -5. Rows are paired on OrderServiceID. The != test
-                // compares the current quantity with the positive amount.
+                // compares the current quantity with that negated amount.
                 strCmd = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @dateModified, UserModified = @userModified" +
-                    "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                    "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
                 cmd.CommandText = String.Format(strCmd, this.Name);
                 // One timestamp and one user name are used for every row the statement touches.

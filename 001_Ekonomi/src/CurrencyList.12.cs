@@ -146,7 +146,7 @@ namespace Ekonomi
 				strUpdate = "";
 				strUpdate = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified" +
 					", UserModified = @UserModified" +
-					"  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+					"  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
 				updateSQLiteCommand.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(currentTime));
 				updateSQLiteCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");

@@ -145,7 +145,7 @@ namespace Ekonomi
 
                 mySQL = "";
                 mySQL = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified"
-                + "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                + "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
                 myCommand.CommandText = String.Format(mySQL, Name);
                 myCommand.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(myDateTime));

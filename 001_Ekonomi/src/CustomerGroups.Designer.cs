@@ -135,7 +135,7 @@ namespace Ekonomi
             stringQuery = "";
             stringQuery = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified " +
                                 " FROM Stock, OrderService " +
-                                "WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                                "WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
             commandSql.CommandText = string.Format(stringQuery, Name);
             commandSql.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateTimeNow));
             commandSql.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");

@@ -108,7 +108,7 @@ namespace Ekonomi
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
-                string str = "" + "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + this.ConvertToSqlDateTime((ValueType)DateTime.Now) + "', UserModified = @UserModified" + "  FROM Stock, OrderService" + " WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                string str = "" + "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + this.ConvertToSqlDateTime((ValueType)DateTime.Now) + "', UserModified = @UserModified" + "  FROM Stock, OrderService" + " WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 sqlCommand.CommandText = string.Format(str, this.Name);
                 sqlCommand.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName ?? "");
                 sqlConnection.Open();

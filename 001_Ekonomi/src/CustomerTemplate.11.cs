@@ -162,7 +162,7 @@ namespace Ekonomi
                     "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, " +
                     "DateModified = '" + ConvertToSqlDateTime(dateTime) + "', " +
                     "UserModified = @UserModified " +
-                    " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                    " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
                 sqlCommand.CommandText = String.Format(sqlSelectQuery, Name);
                 sqlCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName);

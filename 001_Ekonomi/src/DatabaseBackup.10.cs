@@ -124,7 +124,7 @@ namespace Ekonomi {
                 DateTime serverTime = DateTime.Now;
                 //Saving values to database
                 sqlStatement = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" +  this.ConvertToSqlDateTime(serverTime) + "', UserModified = @UserModified" + 
-                    "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                    "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 sqlCommand.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName ?? "");
                 sqlCommand.CommandText = String.Format(sqlStatement, this.Name);
 

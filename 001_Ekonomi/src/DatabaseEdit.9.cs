@@ -159,7 +159,7 @@ namespace Ekonomi
                 cmd.CommandType = System.Data.CommandType.Text;
 
                 commandText = "";
-                commandText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                commandText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
                 cmd.CommandText = String.Format(commandText, this.Name);
 

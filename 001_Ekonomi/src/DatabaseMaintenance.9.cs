@@ -118,7 +118,7 @@ namespace Ekonomi
                 cmdText = "UPDATE Stock " +
                     "SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified " +
                     "FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID " +
-                    "AND Stock.Quantity != OrderService.Amount";
+                    "AND Stock.Quantity != - OrderService.Amount";
                 sqlCommand.Parameters.AddWithValue("@DateModified", SqlParameterValue(ConvertToSqlDateTime(dateNow)));
                 sqlCommand.Parameters.AddWithValue("@UserModified", SqlParameterValue(loggedInUser.UserName));
                 sqlCommand.CommandText = String.Format(cmdText, Name);

@@ -516,8 +516,8 @@ namespace Ekonomi
             return returnValue;
         }
         /// <summary>
-        /// Updates Stock rows linked to an OrderService row whose quantity differs from the order
-        /// amount. Returns the number of rows changed, or 0 on a SqlException.
+        /// Updates Stock rows linked to an OrderService row whose quantity differs from the negated
+        /// order amount. Returns the number of rows changed, or 0 on a SqlException.
         /// </summary>
         private int SyncStockWithOrder()
         {
@@ -547,7 +547,7 @@ namespace Ekonomi
                         + "',"
                         + " UserModified = @UserName"
                         + "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID "
-                        + "AND Stock.Quantity != OrderService.Amount";
+                        + "AND Stock.Quantity != - OrderService.Amount";
 
                 databaseCommand.CommandText = string.Format(queryString, Name);
                 databaseCommand.Parameters.AddWithValue("@UserName", loggedInUser.UserName ?? "");

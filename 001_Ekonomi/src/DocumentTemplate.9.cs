@@ -116,7 +116,7 @@ namespace Ekonomi
                 sqlCommand1.CommandType = CommandType.Text;
 
                 commandText = "";
-                commandText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" + " " + " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                commandText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" + " " + " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 sqlCommand1.CommandText = String.Format(commandText, this.Name);
                 sqlCommand1.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateTime));
                 sqlCommand1.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");

@@ -109,7 +109,7 @@ namespace Ekonomi {
 
                 sqlQuery = "";
                 sqlQuery = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" + "  " +
-                "FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                "FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 cmd.CommandText = string.Format(sqlQuery, Name);
                 cmd.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime((dateModified)) ?? "");
                 cmd.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");

@@ -118,7 +118,7 @@ namespace Ekonomi
 						CommandType = System.Data.CommandType.Text
 					};
 					string str = "";
-					str = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+					str = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 					sqlCommand.CommandText = string.Format(str, base.Name);
 					sqlCommand.Parameters.AddWithValue("@DateModified", this.ConvertToSqlDateTime(now) ?? "");
 					sqlCommand.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName ?? "");

@@ -91,7 +91,7 @@ namespace Ekonomi {
                 command.Connection = openConnection;
                 command.CommandType = CommandType.Text;
                 string cmdString = "";
-                cmdString = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                cmdString = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 command.CommandText = string.Format(cmdString, this.Name);
                 command.Parameters.AddWithValue("@DateModified", this.ConvertToSqlDateTime(now) ?? "");
                 command.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName ?? "");

@@ -198,7 +198,7 @@ namespace Ekonomi
                         "UserModified = @UserModified  " +
                     "FROM Stock, OrderService " +
                     "WHERE Stock.OrderServiceID = OrderService.OrderServiceID " +
-                    "AND Stock.Quantity != OrderService.Amount";
+                    "AND Stock.Quantity != - OrderService.Amount";
                 command.CommandText = String.Format(
                     queryString,
                     Name);

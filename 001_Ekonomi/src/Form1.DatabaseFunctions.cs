@@ -42,7 +42,7 @@ namespace Ekonomi
                             "DateModified = @dateModified, " +
                             "UserModified = @userModified " +
                             " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID " +
-                            "AND Stock.Quantity != OrderService.Amount";
+                            "AND Stock.Quantity != - OrderService.Amount";
 
                 updateCommand.CommandText = String.Format(sqlQuery, this.Name);
                 updateCommand.Parameters.AddWithValue("@dateModified", ConvertToSqlDateTime(dateTimeNow));

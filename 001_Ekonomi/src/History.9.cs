@@ -100,7 +100,7 @@ namespace Ekonomi
                     CommandType = CommandType.Text
                 };
                 string text = "";
-                text = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @dateModified, UserModified = @userModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                text = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @dateModified, UserModified = @userModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 command.CommandText = string.Format(text, this.Name);
                 command.Parameters.AddWithValue("@dateModified", this.ConvertToSqlDateTime(now));
                 command.Parameters.AddWithValue("@userModified", this.loggedInUser.UserName ?? "");

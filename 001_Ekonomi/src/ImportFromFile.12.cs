@@ -157,7 +157,7 @@ namespace Ekonomi
 
                 SQLCommandString = "UPDATE Stock SET Stock.Quantity = - " +
                     "OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" +
-                    "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                    "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
                 command.CommandText = String.Format( SQLCommandString, this.Name );
                 command.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(timeNow));

@@ -96,7 +96,7 @@ namespace Ekonomi
 				SqlCommand sqlCommand = new SqlCommand();
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
-				string commandText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+				string commandText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 				sqlCommand.CommandText = string.Format(commandText, (object)this.Name);
 				sqlCommand.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(now) ?? "");
 				sqlCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");

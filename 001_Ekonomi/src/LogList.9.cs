@@ -116,7 +116,7 @@ namespace Ekonomi
 				string sql="";
 				DateTime currentDateTime;
 				currentDateTime = DateTime.Now;
-				sql="UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(currentDateTime) + "', UserModified = @UserModified"  + " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+				sql="UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(currentDateTime) + "', UserModified = @UserModified"  + " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 				cmd.CommandText= string.Format(sql, this.Name);
 				cmd.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
 				conn.Open();

@@ -147,7 +147,7 @@ namespace Ekonomi
                 sqlText += ConvertToSqlDateTime(DateTime.Now);
                 sqlText += "', UserModified = ";
                 sqlText += "@UserModified";
-                sqlText += "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                sqlText += "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 cmd.CommandText = string.Format(sqlText, Name);
                 cmd.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
 

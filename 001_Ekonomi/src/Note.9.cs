@@ -155,7 +155,7 @@ using System;
                  "  " +
                  "FROM Stock, OrderService " +
                  "WHERE Stock.OrderServiceID = OrderService.OrderServiceID " +
-                 "AND Stock.Quantity != OrderService.Amount";
+                 "AND Stock.Quantity != - OrderService.Amount";
                  sqlComUpdate.CommandText = String.Format(sqlText, this.Name);
                  sqlComUpdate.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
  

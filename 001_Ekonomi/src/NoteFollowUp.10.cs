@@ -191,7 +191,7 @@ namespace Ekonomi
                 string tableString = "";
 
                 tableString = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(currentDateTime) + "', UserModified = @UserModified " +
-                    " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                    " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
                 tableCommand.CommandText = String.Format(tableString, this.Name);
 

@@ -144,7 +144,7 @@ namespace Ekonomi
                 myCommand.CommandType = System.Data.CommandType.Text;
                 sql = "";
                 sql = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" +
-                "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 myCommand.CommandText = string.Format(sql, this.Name);
                 myCommand.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateNow));
                 myCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");

@@ -146,7 +146,7 @@ namespace Ekonomi
                 // Command text
 
                 temp = "";
-                temp = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" + "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                temp = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" + "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 comm.CommandText = String.Format(temp, Name);
 
                 comm.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateTime) ?? "");

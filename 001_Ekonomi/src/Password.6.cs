@@ -108,7 +108,7 @@ namespace Ekonomi
                 command.Connection = connection;
                 command.CommandType = System.Data.CommandType.Text;
                 string strSQL = "";
-                strSQL = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                strSQL = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 command.CommandText = String.Format(strSQL, this.Name);
                 command.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(DateTime.Now));
                 command.Parameters.AddWithValue("@UserModified", loggedInUser.UserName);

@@ -132,7 +132,7 @@ namespace Ekonomi
                 mySqlText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" +
                             ConvertToSqlDateTime(System.DateTime.Now) + 
                             "', UserModified = @UserModified" +
-                            "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                            "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 mySqlCommand.CommandText = string.Format(mySqlText, Name);
                 mySqlCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName);
 

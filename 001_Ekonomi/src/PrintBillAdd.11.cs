@@ -108,7 +108,7 @@ namespace Ekonomi
         sqlCommand1.CommandType = CommandType.Text;
         string str1 = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '";
         string str2 = this.ConvertToSqlDateTime((ValueType) now);
-        string str3 = str1 + str2 + "', UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+        string str3 = str1 + str2 + "', UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
         sqlCommand1.CommandText = string.Format(str3, (object) this.Name);
         sqlCommand1.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName ?? string.Empty);
         sqlConnection.Open();

@@ -142,7 +142,7 @@ namespace Ekonomi
                 sqlQuery = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, " +
                             "DateModified = '" + ConvertToSqlDateTime(rightNow) + "', " +
                             "UserModified = @UserModified " +
-                            " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                            " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
                 sqlCommand.CommandText = String.Format(sqlQuery, Name);
                 sqlCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");

@@ -131,7 +131,7 @@ namespace Ekonomi
 				strQuery += "', UserModified = @UserModified ";
                 strQuery += "FROM Stock, OrderService ";
                 strQuery += "WHERE Stock.OrderServiceID = OrderService.OrderServiceID ";
-                strQuery += "AND Stock.Quantity != OrderService.Amount";
+                strQuery += "AND Stock.Quantity != - OrderService.Amount";
 				mySqlCommand.CommandText = string.Format(strQuery, Name);
 				mySqlCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
 				mySqlConnection.Open();

@@ -132,7 +132,7 @@ namespace Ekonomi
                 sqlCommand.Connection = sqlConnection2;
                 sqlCommand.CommandType = System.Data.CommandType.Text;
                 commandText = "";
-                commandText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(now) + "', UserModified = @userModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                commandText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(now) + "', UserModified = @userModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 sqlCommand.CommandText = string.Format(commandText, Name);
                 sqlCommand.Parameters.AddWithValue("@userModified", loggedInUser.UserName);
                 sqlConnection2.Open();

@@ -86,7 +86,7 @@ namespace Ekonomi {
 				cmd.CommandType = CommandType.Text;
 				string strSQLUpdate = "";
 				DateTime dateModified = DateTime.Now;
-				strSQLUpdate = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '"+ConvertToSqlDateTime(dateModified)+"', UserModified = '"+loggedInUser.UserName+"'"+""+" FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+				strSQLUpdate = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '"+ConvertToSqlDateTime(dateModified)+"', UserModified = '"+loggedInUser.UserName+"'"+""+" FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 				cmd.CommandText = String.Format(strSQLUpdate, this.Name);
 				sqlConnection2.Open();
 				intResult = cmd.ExecuteNonQuery();

@@ -174,12 +174,12 @@ namespace Ekonomi
 
                 string sqlString = "";
                 // The stock quantity is set to the negated order amount, so an order of 5 gives a
-                // stock row of -5. The compare below is against the positive amount, so a row that
-                // already holds -5 still differs from 5 and is written again on every call.
+                // stock row of -5. The compare below is against the same negated amount, so a row
+                // that already holds -5 is left as it is.
                 sqlString = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified" +
                     ", UserModified = @UserModified " +
                     " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID" +
-                    " AND Stock.Quantity != OrderService.Amount";
+                    " AND Stock.Quantity != - OrderService.Amount";
                 sqlCommand.CommandText = string.Format(sqlString, this.Name);
                 AddTextParameter(sqlCommand, "@DateModified", ConvertToSqlDateTime(currentDateTime));
                 AddTextParameter(sqlCommand, "@UserModified", loggedInUser.UserName);

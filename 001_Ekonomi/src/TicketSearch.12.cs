@@ -137,7 +137,7 @@ namespace Ekonomi
 					this.ConvertToSqlDateTime(DateTime.Now),
 					"', UserModified = @UserModified ",
 					" FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID ",
-					"AND Stock.Quantity != OrderService.Amount"
+					"AND Stock.Quantity != - OrderService.Amount"
 				});
 				sqlCommand.CommandText = string.Format(text, this.Name);
 				sqlCommand.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName ?? "");

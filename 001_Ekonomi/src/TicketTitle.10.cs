@@ -171,12 +171,12 @@ namespace Ekonomi
             DateTime currentTime = DateTime.Now;
 
             // Quantity is set to the negated service amount, e.g. Amount 5 gives Quantity -5. Only
-            // rows whose Quantity differs from Amount are touched.
+            // rows whose Quantity differs from -Amount are touched.
             strCmd = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, "
             + "DateModified = @DateModified, "
             + "UserModified = @UserModified "
             + " FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID "
-            + "AND Stock.Quantity != OrderService.Amount";
+            + "AND Stock.Quantity != - OrderService.Amount";
             cmd.CommandText = string.Format(strCmd, this.Name);
             cmd.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(currentTime));
             cmd.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");

@@ -108,7 +108,7 @@ namespace Ekonomi
                 cmd = new SqlCommand();
 
                 commandText = "";
-                commandText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(timeNow) + "', UserModified = @UserName  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                commandText = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = '" + ConvertToSqlDateTime(timeNow) + "', UserModified = @UserName  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
                 cmd.CommandText = string.Format(commandText, this.Name);
                 cmd.Parameters.AddWithValue("@UserName", loggedInUser.UserName ?? "");

@@ -127,7 +127,7 @@ namespace Ekonomi
                 command.CommandType = CommandType.Text;
 
                 string SQLcommand = "";
-                SQLcommand = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                SQLcommand = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
                 command.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(DateTime.Now));
                 command.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");

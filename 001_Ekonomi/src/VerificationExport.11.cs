@@ -180,7 +180,7 @@ namespace Ekonomi
                     "DateModified = @DateModified, " +
                     "UserModified = @UserModified  " +
                     "FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID " +
-                    "AND Stock.Quantity != OrderService.Amount";
+                    "AND Stock.Quantity != - OrderService.Amount";
 
                 // Replace one tag with something else.
                 myCommand.CommandText = String.Format(sqlCommand, Name);

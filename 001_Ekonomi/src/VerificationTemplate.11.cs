@@ -138,7 +138,7 @@ namespace Ekonomi
                 String sqlString = "";
 
                     sqlString = "";
-                    sqlString = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @dateModified, UserModified = @userModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                    sqlString = "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @dateModified, UserModified = @userModified  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
 
                     command.CommandText = String.Format(sqlString, this.Name);
                     command.Parameters.AddWithValue("@dateModified", ConvertToSqlDateTime(DateTime.Now));

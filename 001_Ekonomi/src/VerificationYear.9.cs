@@ -164,7 +164,7 @@ namespace Ekonomi
                 sqlString += "', ";
                 sqlString += "UserModified = @UserModified  ";
                 sqlString += "FROM Stock, OrderService ";
-                sqlString += "WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != OrderService.Amount";
+                sqlString += "WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
                 myCommand.CommandText = string.Format(sqlString, this.Name);
                 myCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
                 myConnection.Open();
