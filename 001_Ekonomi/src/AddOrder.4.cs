@@ -524,9 +524,9 @@ namespace Ekonomi
                 sqlExtra = " AND Opened = 'True'";
             else if (boolUnmarkNewDays == true)
             {
-                // The cut-off is now plus intUnmarkNewDays, so that setting must be negative to
-                // reach back in time. For example -7 clears results more than a week old.
-                tempDate = DateTime.Now.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                tempDate = DateTime.Now.AddDays(-intUnmarkNewDays);
                 sqlExtra = " AND DateCreated < @DateCreated";
             }
             else

@@ -428,9 +428,9 @@ namespace Ekonomi {
 			}
 			else if (boolUnmarkNewDays == boolUnmarkNew) {
 				DateTime tempDate = DateTime.Now;
-				// The cutoff is now plus intUnmarkNewDays. Example: -30 clears results created
-				// more than 30 days ago, while a positive value also clears recent ones.
-				date = tempDate.AddDays(intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				date = tempDate.AddDays(-intUnmarkNewDays);
 				strAddOn = " AND DateCreated < @Date";
 			}
 			else {

@@ -464,7 +464,7 @@ namespace Ekonomi
         /// <summary>
         /// This clears the New flag on active search results in one of two modes. Auto mode clears
         /// it on results that have been opened. Days mode clears it on results created before now
-        /// plus intUnmarkNewDays. When neither flag is set, nothing is changed.
+        /// minus intUnmarkNewDays. When neither flag is set, nothing is changed.
         /// </summary>
         private void SearchResultUnmarkNew()
         {
@@ -482,9 +482,9 @@ namespace Ekonomi
                     return;
                 }
                 DateTime dateNewUnmarkDate = DateTime.Now;
-                // AddDays takes intUnmarkNewDays as given. For example, -7 selects results created
-                // more than seven days ago.
-                dateNewUnmark = dateNewUnmarkDate.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dateNewUnmark = dateNewUnmarkDate.AddDays(-intUnmarkNewDays);
                 boolCall = " AND DateCreated < @DateCreated";
             }
             SqlConnection sqlConnect = ConnectToDatabase(databaseConnection2);

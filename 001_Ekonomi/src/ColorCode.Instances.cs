@@ -502,9 +502,9 @@ namespace Ekonomi
             else if (boolUnmarkNewDays == true)
             {
                 DateTime dateNow = DateTime.Now;
-                // The cutoff is now plus intUnmarkNewDays days, so a value of -7 means results
-                // created more than a week ago.
-                dateUnmark = dateNow.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dateUnmark = dateNow.AddDays(-intUnmarkNewDays);
                 searchOrderAgreementString = " AND DateCreated < @DateUnmark";
             }
             else

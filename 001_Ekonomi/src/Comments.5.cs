@@ -562,9 +562,9 @@ namespace Ekonomi
 			}
 			else if (boolUnmarkNewDays == started)
 			{
-				// The limit is now plus intUnmarkNewDays, so the setting has to be zero or
-				// negative to reach back into the past.
-				dateCreated = DateTime.Now.AddDays(intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				dateCreated = DateTime.Now.AddDays(-intUnmarkNewDays);
 				// The date is written into the SQL as text in the local culture's format, so SQL
 				// Server has to read that format the same way for the comparison to hold.
 				unmarkNew = " AND DateCreated < '" + dateCreated + "'";

@@ -475,9 +475,9 @@ namespace Ekonomi
 			else if (boolUnmarkNewDays == boolTemp)
 			{
 				System.DateTime dateTemp = DateTime.Now;
-				// The cut-off is now plus intUnmarkNewDays, so rows created before it are
-				// unmarked; a negative setting is what limits this to older rows.
-				tempDate = dateTemp.AddDays(intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				tempDate = dateTemp.AddDays(-intUnmarkNewDays);
 				strTempWhere = " AND DateCreated < @DateCreated";
 			}
 			else

@@ -505,9 +505,9 @@ namespace Ekonomi
 					return;
 				}
 				dateTime = DateTime.Now;
-				// intUnmarkNewDays is added as given, so it has to be negative to select results
-				// older than now. For example, −7 clears results created more than seven days ago.
-				dateTime = dateTime.AddDays((double)this.intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				dateTime = dateTime.AddDays(-(double)this.intUnmarkNewDays);
 				str = " AND DateCreated < @DateCreated";
 			}
 			SqlConnection sqlConnection1 = this.ConnectToDatabase(this.databaseConnection2);

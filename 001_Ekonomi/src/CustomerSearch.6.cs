@@ -441,9 +441,9 @@ namespace Ekonomi
 				{
 					return;
 				}
-				// The limit is the current time plus intUnmarkNewDays days. Results created before
-				// it are unmarked.
-				dateLimit = DateTime.Now.AddDays(Convert.ToDouble(intUnmarkNewDays));
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				dateLimit = DateTime.Now.AddDays(-Convert.ToDouble(intUnmarkNewDays));
 				filter = " AND DateCreated < @DateLimit";
 				useDateLimit = true;
 			}

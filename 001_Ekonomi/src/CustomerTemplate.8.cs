@@ -562,10 +562,9 @@ namespace Ekonomi
 			{
 				string whereString;
 				DateTime newDate =  System.DateTime.Now;
-				// The cutoff is now plus intUnmarkNewDays, so a negative setting is needed to
-				// clear results older than that many days. A positive value moves the cutoff into
-				// the future and clears every active result.
-				newDate = newDate.AddDays(intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				newDate = newDate.AddDays(-intUnmarkNewDays);
 				whereString = " AND DateCreated < @NewDate";
 
 				System.Data.SqlClient.SqlCommand myCacheCommand;

@@ -502,7 +502,7 @@ namespace Ekonomi
 			else if (boolUnmarkNewDays == true)
 			{
                 searchTime = DateTime.Now;
-                tempTime = searchTime.AddDays(intUnmarkNewDays);
+                tempTime = searchTime.AddDays(-intUnmarkNewDays);
 				dbWhereString = " AND DateCreated < @DateCreated";
 			}
 			else

@@ -720,10 +720,9 @@ namespace Ekonomi
             else if(boolUnmarkNewDays == checkdays)
             {
                DateTime currdate = DateTime.Now;
-               // The cutoff is now plus intUnmarkNewDays, so the value has to be negative to reach
-               // back in time. For example, -7 clears results created more than seven days ago,
-               // while 0 or a positive value clears every active result.
-               newdate = currdate.AddDays(intUnmarkNewDays);
+               // The cutoff is intUnmarkNewDays days before now, so only results created
+               // before that moment are cleared.
+               newdate = currdate.AddDays(-intUnmarkNewDays);
                sqlStatementAdd = " AND DateCreated < @DateCreated";
             }
             else

@@ -591,10 +591,9 @@ namespace Ekonomi
             }
             else if (boolUnmarkNewDays == boolTrue)
             {
-                // The cutoff is now plus intUnmarkNewDays. Results created before that point are
-                // unmarked, so the sign of the setting decides whether the cutoff lies in the
-                // past.
-                datePoint = System.DateTime.Now.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                datePoint = System.DateTime.Now.AddDays(-intUnmarkNewDays);
                 myWhere = " AND DateCreated < @DatePoint";
             }
             else return;

@@ -498,9 +498,9 @@ namespace Ekonomi
             }
             else if (boolUnmarkNewDays == boolOption)
             {
-                // The days are added to now, so intUnmarkNewDays must be negative to select
-                // results older than a given number of days.
-                OpenDate = OpenDate.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                OpenDate = OpenDate.AddDays(-intUnmarkNewDays);
                 strNewAditional = " AND DateCreated < @OpenDate";
             }
             else

@@ -481,9 +481,9 @@ namespace Ekonomi
 			else if(boolUnmarkNewDays == true)
 			{
 				DateTime dateNow = DateTime.Now;
-				// The cutoff is now plus the setting, so a rule such as "older than 7 days" needs
-				// a negative day count; a positive one moves the cutoff into the future.
-				dateCutOff = dateNow.AddDays(intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				dateCutOff = dateNow.AddDays(-intUnmarkNewDays);
 				sqlQuery = " AND DateCreated < @DateCutOff";
 			}
 			else return;

@@ -884,9 +884,9 @@ namespace Ekonomi
 
                 #endregion Variables
 
-                // The limit is now plus intUnmarkNewDays, and results created before it lose the
-                // New mark.
-                dateTime2 = dateTimeSet.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dateTime2 = dateTimeSet.AddDays(-intUnmarkNewDays);
 
                 dateCreatedLimit = dateTime2;
                 extraSelectionString = " AND DateCreated < @DateCreated";

@@ -441,7 +441,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Clears the New flag on active search results in one of two modes. The automatic mode
-		/// clears only opened results. The day mode clears results created before now plus
+		/// clears only opened results. The day mode clears results created before now minus
 		/// intUnmarkNewDays. If neither setting is on, nothing is updated.
 		/// </summary>
 		private void SearchResultUnmarkNew()
@@ -460,10 +460,9 @@ namespace Ekonomi
 					return;
 				}
 				DateTime d = DateTime.Now;
-				// The day count is added, not subtracted. With 7 the limit lies a week ahead, so
-				// every result created before then is cleared. To reach back in time,
-				// intUnmarkNewDays must be negative.
-				dateLimit = d.AddDays((double)this.intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				dateLimit = d.AddDays(-(double)this.intUnmarkNewDays);
 				useDateLimit = true;
 				text = " AND DateCreated < @DateLimit";
 			}

@@ -509,9 +509,9 @@ namespace Ekonomi
             }
             else if (boolUnmarkNewDays == true)
             {
-                // The cutoff is now plus intUnmarkNewDays days; rows created before that moment
-                // are cleared.
-                searchDate = DateTime.Now.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                searchDate = DateTime.Now.AddDays(-intUnmarkNewDays);
                 sqlPart = " AND DateCreated < @SearchDate";
             }
             else

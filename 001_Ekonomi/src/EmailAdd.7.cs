@@ -458,9 +458,9 @@ namespace Ekonomi
                 {
                     return;
                 }
-                // intUnmarkNewDays is added to now, so results older than the cutoff are cleared
-                // only when it is negative, e.g. -30 clears rows created over 30 days ago.
-                dateCreated = DateTime.Now.AddDays(this.intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dateCreated = DateTime.Now.AddDays(-this.intUnmarkNewDays);
                 str = " AND DateCreated < @DateCreated";
             }
             sqlConnection = this.ConnectToDatabase(this.databaseConnection2);

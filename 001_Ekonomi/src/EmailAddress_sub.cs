@@ -595,9 +595,9 @@ namespace Ekonomi
             else if (boolUnmarkNewDays == active)
             {
                 DateTime date = DateTime.Now;
-                // In the days mode, results created before now plus intUnmarkNewDays lose the
-                // flag.
-                newDate = date.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                newDate = date.AddDays(-intUnmarkNewDays);
                 string paid = " AND DateCreated < @DateCreated";
                 strSql = paid;
             }

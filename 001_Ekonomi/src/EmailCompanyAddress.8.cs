@@ -528,9 +528,9 @@ namespace Ekonomi
             }
             else if (boolUnmarkNewDays == true)
             {
-                // The day count is added to today, so a positive setting moves the cutoff into the
-                // future; to clear results older than N days the setting must be negative.
-                dateDaysBack = DateTime.Now.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dateDaysBack = DateTime.Now.AddDays(-intUnmarkNewDays);
                 statementSuffix = " AND DateCreated < @DateCreated";
             }
             else

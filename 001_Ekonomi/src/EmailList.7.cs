@@ -462,7 +462,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Sets New to false on active search results. With automatic mode on, only opened results
-		/// are affected. With the days option on, results created before now plus intUnmarkNewDays
+		/// are affected. With the days option on, results created before now minus intUnmarkNewDays
 		/// are affected. With neither on, the method does nothing.
 		/// </summary>
 		private void SearchResultUnmarkNew()
@@ -479,9 +479,9 @@ namespace Ekonomi
 				{
 					return;
 				}
-				// AddDays adds the stored day count to the current time. A negative count gives a
-				// cut-off in the past.
-				time = DateTime.Now.AddDays((double)this.intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				time = DateTime.Now.AddDays(-(double)this.intUnmarkNewDays);
 				str = " AND DateCreated < @DateCreated";
 			}
 			SqlConnection conn = new SqlConnection();

@@ -518,7 +518,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Clears the New flag on active search results. Automatic mode clears only opened results;
-        /// otherwise, when the day option is on, it clears results created before now plus
+        /// otherwise, when the day option is on, it clears results created before now minus
         /// intUnmarkNewDays. With neither option set it returns without touching the database.
         /// </summary>
         private void SearchResultUnmarkNew()
@@ -536,9 +536,9 @@ namespace Ekonomi
                     return;
                 }
                 now = DateTime.Now;
-                // The day count is added, not subtracted, so the cutoff lies that many days after
-                // now when the value is positive.
-                dateCreatedLimit = now.AddDays((double)this.intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dateCreatedLimit = now.AddDays(-(double)this.intUnmarkNewDays);
                 str1 = " AND DateCreated < @DateCreated";
             }
             else

@@ -487,7 +487,7 @@ namespace Ekonomi
 			}
 			else if(boolUnmarkNewDays == true)
 			{
-				dateNow = DateTime.Now.AddDays(intUnmarkNewDays);
+				dateNow = DateTime.Now.AddDays(-intUnmarkNewDays);
 				strSqlPart = " AND DateCreated < @DateCreated";
 			}
 			//New mark will not be removed

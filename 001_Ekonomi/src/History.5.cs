@@ -266,9 +266,9 @@ namespace Ekonomi
 					return;
 				}
 				DateTime now = DateTime.Now;
-				// The limit is now plus intUnmarkNewDays. Results created before that limit lose
-				// the New mark.
-				dateLimit = now.AddDays((double)intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				dateLimit = now.AddDays(-(double)intUnmarkNewDays);
 				condition = " AND DateCreated < @DateCreated";
 			}
 			SqlConnection connection = ConnectToDatabase(databaseConnection2);

@@ -459,9 +459,9 @@ namespace Ekonomi
             else if (this.boolUnmarkNewDays)
             {
                 DateTime now = DateTime.Now;
-                // The limit is now plus the set number of days. A result counts when it was
-                // created before that point.
-                limit = now.AddDays((double) this.intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                limit = now.AddDays(-(double) this.intUnmarkNewDays);
                 condition = " AND DateCreated < @DateCreated";
                 byDays = true;
             }

@@ -536,10 +536,9 @@ namespace Ekonomi
             else if (boolUnmarkNewDays == flag)
             {
                 DateTime now = DateTime.Now;
-                // The days are added to the current time, so the cutoff is intDays from now;
-                // results created before it are unmarked. A positive setting reaches into the
-                // future and unmarks nearly all rows.
-                DateTime dateTime = now.AddDays((double)intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                DateTime dateTime = now.AddDays(-(double)intUnmarkNewDays);
                 createdBefore = dateTime;
                 str = " AND DateCreated < @DateCreated";
             }

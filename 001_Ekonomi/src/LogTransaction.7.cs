@@ -523,7 +523,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Clears the New flag on active search results. With the auto option only opened results
-        /// are cleared. With the days option results created before now plus intUnmarkNewDays are
+        /// are cleared. With the days option results created before now minus intUnmarkNewDays are
         /// cleared. With neither set nothing runs.
         /// </summary>
         private void SearchResultUnmarkNew()
@@ -544,9 +544,9 @@ namespace Ekonomi
             else if (this.boolUnmarkNewDays == autoChecked)
             {
                 DateTime dt = System.DateTime.Now;
-                // The date is now plus the configured days, so the day count's sign decides
-                // whether it lies before or after now.
-                tempDate = dt.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                tempDate = dt.AddDays(-intUnmarkNewDays);
                 strWhere = " AND DateCreated < @DateCreated";
             }
             else

@@ -491,9 +491,9 @@ namespace Ekonomi
 					return;
 				}
 				DateTime now = DateTime.Now;
-				// The cut-off is now plus intUnmarkNewDays, so the sign of that setting decides
-				// whether it lies in the past or the future.
-				dateTime = now.AddDays((double)intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				dateTime = now.AddDays(-(double)intUnmarkNewDays);
 				text = " AND DateCreated < @DateCreated";
 			}
 			sqlConnection = new SqlConnection();

@@ -510,9 +510,9 @@ namespace Ekonomi
           if (boolUnmarkNewDays == true)
           {
             System.DateTime dateTime = DateTime.Now;
-            // The cutoff is now plus intUnmarkNewDays. A negative setting points into the past, so
-            // -7 clears rows older than a week.
-            dateTime = dateTime.AddDays((double)intUnmarkNewDays);
+            // The cutoff is intUnmarkNewDays days before now, so only results created
+            // before that moment are cleared.
+            dateTime = dateTime.AddDays(-(double)intUnmarkNewDays);
             queryWithDays = " AND DateCreated < @DateCreated";
             s2.Parameters.AddWithValue("@DateCreated", dateTime);
           }

@@ -407,7 +407,7 @@ namespace Ekonomi
 			else if (boolUnmarkNewDays == intTypeWeb)
 			{
 				DateTime dateTimeSE = DateTime.Now;
-				DateTime dateTimeSEDate = dateTimeSE.AddDays(intUnmarkNewDays);
+				DateTime dateTimeSEDate = dateTimeSE.AddDays(-intUnmarkNewDays);
 				dateUnmarkBefore = dateTimeSEDate;
 				strUnmarkNewWhere = " AND DateCreated < @DateCreated";
 			}

@@ -465,9 +465,9 @@ namespace Ekonomi
             else if (this.boolUnmarkNewDays == flag)
             {
                 time = DateTime.Now;
-                // The cutoff is the current time shifted by intUnmarkNewDays days. The sign of
-                // that setting decides whether the cutoff falls before or after now.
-                time = time.AddDays(this.intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                time = time.AddDays(-this.intUnmarkNewDays);
                 condition = " AND DateCreated < @DateCreated";
                 useDateLimit = true;
             }

@@ -440,7 +440,7 @@ namespace Ekonomi{
 		
 		/// <summary>
 		/// Clears the New flag on active search results. In auto mode it clears only opened
-		/// results. In days mode it clears results created before now plus intUnmarkNewDays. With
+		/// results. In days mode it clears results created before now minus intUnmarkNewDays. With
 		/// neither setting on it returns without touching the database.
 		/// </summary>
 		private void SearchResultUnmarkNew(){
@@ -452,9 +452,9 @@ namespace Ekonomi{
 				strDaysQuery = " AND Opened = 'True'";
 			}
 			else if (boolUnmarkNewDays == true){
-				// AddDays with a negative intUnmarkNewDays gives a cutoff in the past. A positive
-				// value moves the cutoff into the future, so every active result is cleared.
-				dateFilter = dateFilter.AddDays(intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				dateFilter = dateFilter.AddDays(-intUnmarkNewDays);
 				strDaysQuery = " AND DateCreated < @DateFilter";
 			}
 			else{

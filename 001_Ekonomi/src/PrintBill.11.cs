@@ -622,10 +622,9 @@ namespace Ekonomi {
 			else if (boolUnmarkNewDays == true)
 			{
 				datToday = DateTime.Now;
-				// The border is now plus intUnmarkNewDays days, and rows created before it are
-				// unmarked. The sign of the setting decides whether that reaches back or forward
-				// in time.
-				datBorder = datToday.AddDays(intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				datBorder = datToday.AddDays(-intUnmarkNewDays);
 				andActive = " AND DateCreated < @DateBorder";
 			}
 			else

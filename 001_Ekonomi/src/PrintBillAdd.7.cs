@@ -575,10 +575,9 @@ namespace Ekonomi
             }
             else if (boolUnmarkNewDays == boolAuto)
             {
-                // The cutoff is now plus intUnmarkNewDays days. Results created before that moment
-                // lose their "new" flag. For example, with now at day 10 and a value of -3, rows
-                // created before day 7 are cleared.
-                date1 = date1.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                date1 = date1.AddDays(-intUnmarkNewDays);
                 sqlStr = " AND DateCreated < @DateCreated";
             }
             else

@@ -30,9 +30,9 @@ namespace Ekonomi
                 {
                     return;
                 }
-                // The cutoff is now plus intUnmarkNewDays. Rows created before that moment are
-                // cleared. With a value of 0 the cutoff is the current time.
-                time = DateTime.Now.AddDays((double)this.intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                time = DateTime.Now.AddDays(-(double)this.intUnmarkNewDays);
                 filter = " AND DateCreated < @DateCreated";
             }
             new SqlConnection();

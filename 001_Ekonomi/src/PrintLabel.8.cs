@@ -446,10 +446,9 @@ namespace Ekonomi {
                 strSQLCondition = " AND Opened = 'True'";
             } else if (boolUnmarkNewDays == id) {
                 DateTime intincrement = DateTime.Now;
-                // In days mode the cutoff is now plus intUnmarkNewDays, so results created before
-                // that moment are cleared; the sign of the setting decides whether the cutoff lies
-                // in the past or the future.
-                dt = intincrement.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dt = intincrement.AddDays(-intUnmarkNewDays);
                 strSQLCondition = " AND DateCreated < @DateCreated";
             } else {
                 // We actually should not be able to come here

@@ -456,9 +456,9 @@ namespace Ekonomi
                     return;
                 }
                 DateTime now = DateTime.Now;
-                // The cutoff is now plus intUnmarkNewDays, so the sign of that setting decides
-                // whether the cutoff lies in the past or the future.
-                dateLimit = now.AddDays((double)this.intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dateLimit = now.AddDays(-(double)this.intUnmarkNewDays);
                 condition = " AND DateCreated < @DateCreated";
                 useDateCondition = true;
             }

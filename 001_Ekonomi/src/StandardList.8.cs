@@ -675,9 +675,9 @@ namespace Ekonomi
             else if (boolUnmarkNewDays == Auto)
             {
                 DateTime dt = DateTime.Now;
-                // The cutoff is now plus intUnmarkNewDays. For example, -7 selects rows created
-                // more than 7 days ago.
-                checkDate = dt.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                checkDate = dt.AddDays(-intUnmarkNewDays);
                 options = " AND DateCreated < @CheckDate";
             }
             else

@@ -602,7 +602,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Clears the New flag on active search results. In automatic mode it touches only opened
-        /// results; in day mode it touches results created before now plus the set number of days;
+        /// results; in day mode it touches results created before now minus the set number of days;
         /// with neither mode set it does nothing.
         /// </summary>
         private void SearchResultUnmarkNew()
@@ -619,9 +619,9 @@ namespace Ekonomi
                 if (boolUnmarkNewDays == true)
                 {
                     DateTime fromDate = DateTime.Now;
-                    // A positive day count puts the cutoff in the future, so every result made so
-                    // far is unmarked; a negative one reaches back in time.
-                    toDate = fromDate.AddDays(intUnmarkNewDays);
+                    // The cutoff is intUnmarkNewDays days before now, so only results created
+                    // before that moment are cleared.
+                    toDate = fromDate.AddDays(-intUnmarkNewDays);
 
                     SQLWhere = " AND DateCreated < @ToDate";
                 }

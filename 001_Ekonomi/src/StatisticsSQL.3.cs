@@ -432,7 +432,7 @@ namespace Ekonomi
 		/// <summary>
 		/// Clears the New flag on saved search results. Automatic mode takes precedence and clears
 		/// results already opened. Otherwise, if the days option is set, results created before now
-		/// plus intUnmarkNewDays days are cleared. If neither option is set, nothing changes.
+		/// minus intUnmarkNewDays days are cleared. If neither option is set, nothing changes.
 		/// </summary>
 		private void SearchResultUnmarkNew()
 		{
@@ -452,9 +452,9 @@ namespace Ekonomi
 					return;
 				}
 				DateTime now = DateTime.Now;
-				// intUnmarkNewDays is added to the current time as given, so its sign decides
-				// whether the cutoff lies before or after now.
-				dateTime = now.AddDays((double)this.intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				dateTime = now.AddDays(-(double)this.intUnmarkNewDays);
 				text = " AND DateCreated < @DateCreated";
 				byDate = true;
 			}

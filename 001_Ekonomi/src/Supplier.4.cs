@@ -503,7 +503,7 @@ namespace Ekonomi
 
     /// <summary>
     /// Clears the New flag on active search results. Auto mode takes precedence and clears only
-    /// results already opened. Days mode clears results created before now plus intUnmarkNewDays.
+    /// results already opened. Days mode clears results created before now minus intUnmarkNewDays.
     /// With both modes off, nothing is changed.
     /// </summary>
     private void SearchResultUnmarkNew()
@@ -517,8 +517,9 @@ namespace Ekonomi
       else if (boolUnmarkNewDays == true)
       {
         DateTime now = DateTime.Now;
-        // Example: with intUnmarkNewDays set to 7, the cutoff lies seven days ahead of now.
-        unmarkDate = now.AddDays(intUnmarkNewDays);
+        // The cutoff is intUnmarkNewDays days before now, so only results created
+        // before that moment are cleared.
+        unmarkDate = now.AddDays(-intUnmarkNewDays);
         selectCmd = " AND DateCreated < @UnmarkDate";
       }
       else

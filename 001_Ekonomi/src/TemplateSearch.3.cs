@@ -425,9 +425,9 @@ namespace Ekonomi
 					return;
 				}
 				DateTime now = DateTime.Now;
-				// The cutoff is now plus intUnmarkNewDays days. A negative setting such as -30
-				// gives a cutoff 30 days in the past.
-				createdBefore = now.AddDays((double)this.intUnmarkNewDays);
+				// The cutoff is intUnmarkNewDays days before now, so only results created
+				// before that moment are cleared.
+				createdBefore = now.AddDays(-(double)this.intUnmarkNewDays);
 				condition = " AND DateCreated < @DateCreated";
 			}
 			SqlConnection sqlConnection;

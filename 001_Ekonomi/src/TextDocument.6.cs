@@ -455,9 +455,9 @@ namespace Ekonomi
                 {
                     return;
                 }
-                // The cutoff is now plus intUnmarkNewDays, so rows are unmarked only if created
-                // before that moment; a negative value reaches back into the past.
-                time = time.AddDays(this.intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                time = time.AddDays(-this.intUnmarkNewDays);
                 str = " AND DateCreated < @DateCreated";
             }
             SqlConnection connection = new SqlConnection();

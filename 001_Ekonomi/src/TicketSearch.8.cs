@@ -837,9 +837,9 @@ namespace Ekonomi
 
                 DateTime dateTime = DateTime.Now;
 
-                // The cutoff is now plus intUnmarkNewDays days. Negative values look back, so −7
-                // clears rows created more than 7 days ago.
-                dateTime = dateTime.AddDays((double)this.intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dateTime = dateTime.AddDays(-(double)this.intUnmarkNewDays);
 
                 string str = " AND DateCreated < @DateCreated";
 

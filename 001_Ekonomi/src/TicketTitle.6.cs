@@ -456,9 +456,9 @@ namespace Ekonomi
             {
                 // Mark all which are old than the set days
                 dateSearchDate = DateTime.Now;
-                // The cutoff is now plus intUnmarkNewDays days. A value of -30 unmarks rows
-                // created more than 30 days ago.
-                dateSearchDate = dateSearchDate.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dateSearchDate = dateSearchDate.AddDays(-intUnmarkNewDays);
                 searchDate = " AND DateCreated < @DateCreated";
             }
             else

@@ -545,9 +545,9 @@ namespace Ekonomi
             else if ((boolUnmarkNewDays == boolReturnCode))
             {
                 thisDate = DateTime.Now;
-                // The cutoff is now plus intUnmarkNewDays. Results created before that cutoff lose
-                // their flag.
-                thisDate = thisDate.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                thisDate = thisDate.AddDays(-intUnmarkNewDays);
                 sqlWhere = " AND DateCreated < @thisDate";
             }
             else

@@ -525,10 +525,9 @@ namespace Ekonomi
             }
             else if (boolUnmarkNewDays == value)
             {
-                // The cutoff is now plus intUnmarkNewDays, and results created before it are
-                // cleared. For example, -7 clears results older than a week. A positive value
-                // moves the cutoff into the future and clears all active results.
-                dateInactive = dateInactive.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dateInactive = dateInactive.AddDays(-intUnmarkNewDays);
                 temp = " AND DateCreated < @DateCreated";
             }
             else

@@ -537,9 +537,9 @@ namespace Ekonomi
             }
             else if (this.boolUnmarkNewDays)
             {
-                // The cutoff is now plus intUnmarkNewDays, so the sign of that setting decides
-                // whether the cutoff lies in the past or the future.
-                now = now.AddDays((double) this.intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                now = now.AddDays(-(double) this.intUnmarkNewDays);
                 whereConditions = " AND DateCreated < @DateCreated";
             }
             else

@@ -425,10 +425,9 @@ namespace Ekonomi
         if (this.boolUnmarkNewDays != flag)
           return;
         DateTime now = DateTime.Now;
-        // The cutoff is now plus intUnmarkNewDays. Results created before that moment are
-        // unmarked, so the sign of the setting decides whether the cutoff lies in the past or the
-        // future.
-        dateTime = now.AddDays((double) this.intUnmarkNewDays);
+        // The cutoff is intUnmarkNewDays days before now, so only results created
+        // before that moment are cleared.
+        dateTime = now.AddDays(-(double) this.intUnmarkNewDays);
         str = " AND DateCreated < @DateCreated";
         byDate = true;
       }

@@ -554,7 +554,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Clears the New flag on active search results. In automatic mode only opened results are
-        /// cleared. In days mode only results created before now plus the configured day count are
+        /// cleared. In days mode only results created before now minus the configured day count are
         /// cleared. If neither mode is on, nothing runs.
         /// </summary>
         void SearchResultUnmarkNew()
@@ -572,10 +572,9 @@ namespace Ekonomi
             {
                 DateTime dateNow = DateTime.Now;
 
-                // AddDays with a negative setting moves the cutoff into the past. With a positive
-                // setting, everything created up to that many days ahead is cleared, which means
-                // all current results.
-                searchDate = dateNow.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                searchDate = dateNow.AddDays(-intUnmarkNewDays);
                 whereString = " AND DateCreated < @SearchDate";
             }
             else return;

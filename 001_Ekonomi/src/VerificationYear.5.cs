@@ -729,9 +729,9 @@ namespace Ekonomi
                 //get datetime less the amount of days
                 DateTime dtmNow = System.DateTime.Now;
 
-                // The cutoff is now shifted by intUnmarkNewDays. Results created before it are
-                // cleared, so with -7 anything older than a week loses New.
-                dtmDateCreated = dtmNow.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                dtmDateCreated = dtmNow.AddDays(-intUnmarkNewDays);
 
                 strDaysSQL = " AND DateCreated < @DateCreated";
             }

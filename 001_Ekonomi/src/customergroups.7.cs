@@ -430,10 +430,9 @@ namespace Ekonomi
             {
                 string mySQLSub;
                 DateTime today1 = DateTime.Now;
-                // The cutoff is now plus intUnmarkNewDays. A negative setting such as -7 clears
-                // results created more than seven days ago, while a positive one also covers
-                // results created up to that many days ahead.
-                DateTime PeriodeBegin = today1.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                DateTime PeriodeBegin = today1.AddDays(-intUnmarkNewDays);
 
                 mySQLSub = " AND DateCreated < @PeriodeBegin";
 

@@ -499,9 +499,9 @@ namespace Ekonomi
             }
             else if (boolUnmarkNewDays == boolYes)
             {
-                // Selects rows created before now plus intUnmarkNewDays. A negative setting
-                // selects rows older than that many days.
-                newTimestamp = DateTime.Now.AddDays(intUnmarkNewDays);
+                // The cutoff is intUnmarkNewDays days before now, so only results created
+                // before that moment are cleared.
+                newTimestamp = DateTime.Now.AddDays(-intUnmarkNewDays);
                 sqlStringAuto = " AND DateCreated < @NewTimestamp";
             }
             else
