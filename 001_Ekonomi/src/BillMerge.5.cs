@@ -481,10 +481,9 @@ namespace Ekonomi
         sqlCommand.Connection = connection;
         sqlCommand.CommandType = CommandType.Text;
         DateTime now = DateTime.Now;
-        // The current time goes into the SQL as text in the local culture's format, so the server
-        // must be able to parse that format.
-        string commandText = "UPDATE SearchOrderAgreementResult SET SearchOrderAgreementResult.Inactive = 'True'  FROM SearchOrderAgreementResult, SearchOrderAgreement WHERE SearchOrderAgreementResult.Active = 'True' AND SearchOrderAgreementResult.Finalised = 'True' AND SearchOrderAgreementResult.SearchOrderAgreementID = SearchOrderAgreement.SearchOrderAgreementID AND SearchOrderAgreement.Inactive = 'True' AND DATEADD(day, SearchOrderAgreement.InactiveDays, SearchOrderAgreementResult.DateCreated) < '" + now + "'";
+        string commandText = "UPDATE SearchOrderAgreementResult SET SearchOrderAgreementResult.Inactive = 'True'  FROM SearchOrderAgreementResult, SearchOrderAgreement WHERE SearchOrderAgreementResult.Active = 'True' AND SearchOrderAgreementResult.Finalised = 'True' AND SearchOrderAgreementResult.SearchOrderAgreementID = SearchOrderAgreement.SearchOrderAgreementID AND SearchOrderAgreement.Inactive = 'True' AND DATEADD(day, SearchOrderAgreement.InactiveDays, SearchOrderAgreementResult.DateCreated) < @Now";
         sqlCommand.CommandText = string.Format(commandText, this.Name);
+        sqlCommand.Parameters.AddWithValue("@Now", now);
         connection.Open();
         sqlCommand.ExecuteNonQuery();
       }

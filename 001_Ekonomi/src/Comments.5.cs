@@ -623,8 +623,9 @@ namespace Ekonomi
 				"AND SearchOrderAgreementResult.Finalised = 'True' "+
 				"AND SearchOrderAgreementResult.SearchOrderAgreementID = SearchOrderAgreement.SearchOrderAgreementID "+
 				"AND SearchOrderAgreement.Inactive = 'True' "+
-				"AND DATEADD(day, SearchOrderAgreement.InactiveDays, SearchOrderAgreementResult.DateCreated) < '"+inactiveCheck+"'";
+				"AND DATEADD(day, SearchOrderAgreement.InactiveDays, SearchOrderAgreementResult.DateCreated) < @InactiveCheck";
 				sqlCommand1.CommandText = string.Format(sqlString1, this.Name);
+				sqlCommand1.Parameters.AddWithValue("@InactiveCheck", inactiveCheck);
 				sqlConnection1.Open();
 				sqlRead1 = sqlCommand1.ExecuteNonQuery();
 			}

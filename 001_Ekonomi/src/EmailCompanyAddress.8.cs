@@ -583,13 +583,12 @@ namespace Ekonomi
                 dataCommand.CommandType = CommandType.Text;
                 statement = "";
                 DateTime dateToday = DateTime.Now;
-                // Today's date is written into the SQL as text using the local culture's format,
-                // so the comparison depends on the server being able to parse that format.
                 statement = "UPDATE SearchOrderAgreementResult "
                 +"SET SearchOrderAgreementResult.Inactive = 'True' " 
                 +" FROM SearchOrderAgreementResult, SearchOrderAgreement "
-                +"WHERE SearchOrderAgreementResult.Active = 'True' AND SearchOrderAgreementResult.Finalised = 'True' AND SearchOrderAgreementResult.SearchOrderAgreementID = SearchOrderAgreement.SearchOrderAgreementID AND SearchOrderAgreement.Inactive = 'True' AND DATEADD(day, SearchOrderAgreement.InactiveDays, SearchOrderAgreementResult.DateCreated) < '" + dateToday + "'";
+                +"WHERE SearchOrderAgreementResult.Active = 'True' AND SearchOrderAgreementResult.Finalised = 'True' AND SearchOrderAgreementResult.SearchOrderAgreementID = SearchOrderAgreement.SearchOrderAgreementID AND SearchOrderAgreement.Inactive = 'True' AND DATEADD(day, SearchOrderAgreement.InactiveDays, SearchOrderAgreementResult.DateCreated) < @DateToday";
                 dataCommand.CommandText = String.Format(statement, Name);
+                dataCommand.Parameters.AddWithValue("@DateToday", dateToday);
                 sqlCon.Open();
                 intDeleteStatement = dataCommand.ExecuteNonQuery();
             }
