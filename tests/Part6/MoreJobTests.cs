@@ -101,6 +101,25 @@ namespace Tests.Part6
             }
         }
 
+        // Database > Perform Maintenance (removing deleted objects) also corrects the stock of order lines: a stock row
+        // that holds its line's amount (typed in on the stock tab) takes the amount out again; a row in step stays as it is.
+        [Fact]
+        public void MaintenanceCorrectsTheStockOfOrders()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long typed = window.Seed("OrderService", "Active", true, "Amount", 2.0), inStep = window.Seed("OrderService", "Active", true, "Amount", 3.0);
+                window.Seed("Stock", "Active", true, "OrderServiceID", typed, "Quantity", 2.0, "UserModified", "eva");
+                window.Seed("Stock", "Active", true, "OrderServiceID", inStep, "Quantity", -3.0, "UserModified", "eva");
+                var form = Open(window, "ToolStripMenuItemPerformMaintenance", "DatabaseMaintenanceForm");
+                MainWindow.Control<CheckBox>(form, "checkBoxDeleteNonActive").Checked = true;
+                window.Answer = DialogResult.OK;
+                MainWindow.Control<Button>(form, "buttonOK").PerformClick();
+                Assert.True(-2.0 == Convert.ToDouble(window.Scalar("SELECT Quantity FROM Stock WHERE OrderServiceID = @id", "@id", typed)), Log);
+                Assert.Equal("eva", window.Scalar("SELECT UserModified FROM Stock WHERE OrderServiceID = @id", "@id", inStep));
+            }
+        }
+
         // Log > Log Transaction: the user, table and type filters narrow the search; an entry
         // opened shows its row.
         [Fact]

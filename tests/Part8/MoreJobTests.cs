@@ -520,6 +520,27 @@ namespace Tests.Part8
             });
         }
 
+        // With results unmarked as new after 30 days (Settings), closing the list unmarks an older result and keeps today's new.
+        [Fact]
+        public void ClosedSearchResultsLoseTheirNewMarkAfterTheSetDays()
+        {
+            Run(() =>
+            {
+                long agreement = Agreement();
+                long search = window.Seed("SearchOrderAgreement", "Active", true, "Main", false, "Name", "Förnyas");
+                window.Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", search, "OrderAgreementID", agreement, "Number", 1, "New", true);
+                window.Seed("SearchOrderAgreementResult", "Active", true, "SearchOrderAgreementID", search, "OrderAgreementID", agreement, "Number", 2, "New", true, "DateCreated", DateTime.Today.AddDays(-40));
+                window.Click("toolStripMenuItemAgreementList");
+                var form = window.Find<Form>("SearchResultsForm");
+                window.Activate(form);
+                var fields = new object[] { "boolUnmarkNewAuto", false, "boolUnmarkNewDays", true, "intUnmarkNewDays", (short)30 };
+                for (int i = 0; i < fields.Length; i += 2) form.GetType().GetField((string)fields[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, fields[i + 1]);
+                MainWindow.Control<Button>(form, "buttonClose").PerformClick();
+                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Number = 1 AND New = 'True'"), Messages);
+                Assert.True(1 == Count("SELECT COUNT(*) FROM SearchOrderAgreementResult WHERE Number = 2 AND New = 'False'"), Messages);
+            });
+        }
+
         // The agreement info's periods sort by a column's numbers, up on the first click and down on the next.
         [Fact]
         public void AgreementInfoPeriodsSortByNumberBothWays()
