@@ -43,7 +43,6 @@ partial class Engine : IDisposable
     {
         var c = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = path, Pooling = false, DefaultTimeout = 30 }.ToString());
         c.Open();
-        c.CreateFunction("readfile", (string p) => File.ReadAllBytes(LocalPath(p)));
         // Text compares without regard to case in every language (Å = å), as the server's collation does,
         // and LIKE reads T-SQL's patterns: % _ and [sets].
         c.CreateCollation("NOCASE", (x, y) => string.Compare(x, y, StringComparison.OrdinalIgnoreCase));

@@ -1,7 +1,7 @@
 // Stand-in for SQL Server: reading T-SQL into tokens and writing the SQLite form of the T-SQL
 // that the program sends (TOP, UPDATE/DELETE TOP, GETDATE, ISNULL, LEN, SCOPE_IDENTITY/@@IDENTITY,
 // IDENTITY(1,1), CAST, CONVERT, DATEADD, DATEDIFF, YEAR/MONTH/DAY, COL_LENGTH, SERVERPROPERTY,
-// text given to bit, datetime and number columns, + on strings, UPDATE ... FROM, OPENROWSET(BULK),
+// text given to bit, datetime and number columns, + on strings, UPDATE ... FROM,
 // INFORMATION_SCHEMA and sys. views, CREATE TABLE and INDEX), and the SQL types of result columns.
 using System.Text;
 using System.Text.RegularExpressions;
@@ -331,12 +331,6 @@ partial class Engine
             }
             case "CONVERT":
                 return args.Count < 2 ? null : Cast(t, args[1].Item1, args[1].Item2, t[args[0].Item1].Name);
-            case "OPENROWSET":
-            {
-                var file = t.Skip(from).Take(to - from).FirstOrDefault(x => x.Kind == TokKind.String);
-                // An empty file is an empty blob, not NULL (SQLite makes an empty function result NULL).
-                return file == null ? null : "(SELECT coalesce(readfile(" + file.Text + "), zeroblob(0)) AS BulkColumn)";
-            }
         }
         return null;
     }
