@@ -237,7 +237,7 @@ namespace Ekonomi
 
 				string sqlStringString = "";
 				sqlStringString = "SELECT CustomerGroup.CustomerGroupID,CustomerGroup.Name,CustomerGroup.Other,CustomerGroup.CompanyID FROM CustomerGroup WHERE  Active = 'True' AND " + sqlString;
-				databaseCommand.CommandText = string.Format(sqlStringString, Name);
+				databaseCommand.CommandText = sqlStringString;
 				databaseConnection.Open();
 				SqlDataReader databaseReader = databaseCommand.ExecuteReader();
 
@@ -484,7 +484,7 @@ namespace Ekonomi
 
 				string sqlStringString = "";
 				sqlStringString = "SELECT Name FROM CustomerGroup WHERE Active = 'True' AND " + sqlString;
-				databaseCommand.CommandText = string.Format(sqlStringString, Name);
+				databaseCommand.CommandText = sqlStringString;
 				databaseConnection.Open();
 				SqlDataReader databaseReader = databaseCommand.ExecuteReader();
 
