@@ -326,7 +326,7 @@ namespace Ekonomi
                     stringTarget = listItem[j].SubItems[indexColumn].Text;
 
                     // Проверим, можно ли сравнивать как числа.
-                    if (checkDouble == true && string1 != buffer)
+                    if (checkDouble == true)
                     {
                         try
                         {
@@ -342,7 +342,15 @@ namespace Ekonomi
                                 string2 = string2.Replace(".", ",");
                             }
 
-                            Convert.ToDouble(string1);
+                            if (j == 0)
+                            {
+                                string checkString = listView.Items[i].SubItems[indexColumn].Text;
+                                if (strDecimal == ".")
+                                    checkString = checkString.Replace(",", ".");
+                                if (strDecimal == ",")
+                                    checkString = checkString.Replace(".", ",");
+                                Convert.ToDouble(checkString);
+                            }
                         }
                         catch
                         {
@@ -356,11 +364,11 @@ namespace Ekonomi
                     }
 
                     // Проверим, можно ли сравнивать как даты.
-                    if (checkDate == true && string1 != buffer)
+                    if (checkDate == true && j == 0)
                     {
                         try
                         {
-                            Convert.ToDateTime(string1);
+                            Convert.ToDateTime(ascending ? string1 : string2);
                         }
                         catch
                         {
@@ -894,7 +902,7 @@ namespace Ekonomi
                         stringTarget = temp[m];
 
                         // Проверим, можно ли сравнивать как числа.
-                        if (checkDouble == true && string1 != buffer)
+                        if (checkDouble == true)
                         {
                             try
                             {
@@ -909,7 +917,15 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
 
-                                Convert.ToDouble(string1);
+                                if (m == 0)
+                                {
+                                    string checkString = comboBox.Items[n].ToString();
+                                    if (strDecimal == ".")
+                                        checkString = checkString.Replace(",", ".");
+                                    if (strDecimal == ",")
+                                        checkString = checkString.Replace(".", ",");
+                                    Convert.ToDouble(checkString);
+                                }
                             }
                             catch
                             {
