@@ -789,7 +789,6 @@ namespace Ekonomi
                         " WHERE CustomerTemplateID = @CustomerTemplateID";
                     objSqlCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName);
                     objSqlCommand.Parameters.AddWithValue("@CustomerTemplateID", currentCustomerTemplate);
-                    System.Windows.Forms.MessageBox.Show(sqlQuery, "sqlquery", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
 
                     //Execute the sql statement
                     objSqlCommand.CommandText = string.Format(sqlQuery, Name);
@@ -797,7 +796,6 @@ namespace Ekonomi
                     conn.Open();
 
                     int rowsAffected = objSqlCommand.ExecuteNonQuery();
-                    System.Windows.Forms.MessageBox.Show(rowsAffected.ToString(), "i", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 }
                 catch (SqlException sqlException)
                 {
