@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -36,8 +37,8 @@ namespace Ekonomi
                     if (version.Length == 9)
                     {
                         // Numbers and booleans in this file are stored as text, and Convert parses
-                        // them with the current culture. A float saved under one culture may not
-                        // parse the same way after the culture changes.
+                        // them with the current culture. The pixel density and document sizes are
+                        // parsed accepting either a decimal comma or a decimal point.
                         x = Convert.ToInt16(version.Substring(8, 1));
                     }
                     else if (version.Length == 10)
@@ -69,7 +70,7 @@ namespace Ekonomi
                     // The count is read before floatPixelPerCm and before the sizes themselves,
                     // the same order SaveSettings uses.
                     short xx = Convert.ToInt16(mcFrom.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(mcFrom.ReadString());
+                    floatPixelPerCm = ParseStoredSingle(mcFrom.ReadString());
                     try
                     {
                         documentSize = null;
@@ -84,8 +85,8 @@ namespace Ekonomi
                     }
                     for (int i = 0; i < xx; i++)
                     {
-                        documentSize[i].X = Convert.ToSingle(mcFrom.ReadString());
-                        documentSize[i].Y = Convert.ToSingle(mcFrom.ReadString());
+                        documentSize[i].X = ParseStoredSingle(mcFrom.ReadString());
+                        documentSize[i].Y = ParseStoredSingle(mcFrom.ReadString());
                         documentSize[i].Name = mcFrom.ReadString();
                         // Each size is clamped to 1..99 after reading. For example, a stored X of
                         // 0.5 becomes 1, and a stored X of 150 becomes 99.
@@ -526,6 +527,10 @@ namespace Ekonomi
             }
             Text = lblText;
             return false;
+        }
+        private static float ParseStoredSingle(string value)
+        {
+            return Convert.ToSingle(value.Replace(',', '.'), CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Writes a separate small file holding only the culture name and the encoding code page.
