@@ -176,6 +176,8 @@ namespace Ekonomi
 				}
 				catch(SqlException er)
 				{
+					_with1.Close();
+					ResetMultiUser(databaseConnection, quotedDatabase);
 					SqlExceptionError(er);
 					return false; ;
 				}
@@ -202,6 +204,8 @@ namespace Ekonomi
 				}
 				catch(SqlException er)
 				{
+					_with1.Close();
+					ResetMultiUser(databaseConnection, quotedDatabase);
 					SqlExceptionError(er);
 					return false; ;
 				}
@@ -246,15 +250,18 @@ namespace Ekonomi
 				_with6.Connection = databaseConnection;
 				_with6.CommandType = CommandType.Text;
 				sqlStatement8 = "";
-				// One batch holds one INSERT per array slot, and each text value has its quotes
+				// One batch holds one INSERT per row read, and each text value has its quotes
 				// doubled.
-				for(i2 = 0; i2 < array1.Length; i2++)
+				for(i2 = 0; i2 < i3; i2++)
 				{
 					sqlStatement8 = sqlStatement8 + " INSERT INTO [BackupLog] " + " ([Active],[FileName],[Position],[Type],[Name],[Deactivated]," + " [DateCreated],[UserCreated])" + " VALUES(" + "'True', " + "'" + array1[i2].Replace("'", "''") + "', " + "'" + array2[i2].Replace("'", "''") + "', " + "'" + array3[i2].Replace("'", "''") + "', " + "'" + array4[i2].Replace("'", "''") + "', " + "'" + array5[i2].Replace("'", "''") + "', " + "'" + ConvertToSqlDateTime(array6[i2]) + "', " + "'" + array7[i2].Replace("'", "''") + "') ;";
 				}
-				_with6.CommandText = string.Format(sqlStatement8, array4);
-				_with1.Open();
-				i3 = _with6.ExecuteNonQuery();
+				_with6.CommandText = sqlStatement8;
+				if(sqlStatement8 != "")
+				{
+					_with1.Open();
+					i3 = _with6.ExecuteNonQuery();
+				}
 			}
 			catch(SqlException er)
 			{
@@ -297,6 +304,23 @@ namespace Ekonomi
 			// from its catch block.
 			ProcessStop();
 			return true;
+		}
+
+		private void ResetMultiUser(SqlConnection connection, string quotedDatabase)
+		{
+			try
+			{
+				connection.Open();
+				SqlCommand command = new SqlCommand("USE master ALTER DATABASE \"" + quotedDatabase + "\" SET MULTI_USER", connection);
+				command.ExecuteNonQuery();
+			}
+			catch(SqlException)
+			{
+			}
+			finally
+			{
+				connection.Close();
+			}
 		}
 
 		/// <summary>
