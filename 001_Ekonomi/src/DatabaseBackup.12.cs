@@ -551,6 +551,7 @@ namespace Ekonomi
                 catch (System.Data.SqlClient.SqlException sqlException)
                 {
                     SqlExceptionError(sqlException);
+                    ProcessStop();
                     return;
                 }
                 finally
