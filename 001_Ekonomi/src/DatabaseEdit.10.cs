@@ -635,10 +635,10 @@ namespace Ekonomi
             if (!string.IsNullOrEmpty(comboBoxTables.Text) && comboBoxTables.FindStringExact(comboBoxTables.Text) >= 0)
             {
                 // The bool fields are concatenated as "True" or "False", which SqlClient accepts.
-                // Username and Password are not part of this string, so the login depends on
-                // Integrated Security.
+                // Username and Password are added only when Integrated Security is off.
                 string connectionString = "Data Source=" + databaseConnection2.DataSource + ";AttachDbFilename=" + databaseConnection2.FileName + ";Integrated Security=" + databaseConnection2.IntegratedSecurity +
-                ";Connect Timeout=" + databaseConnection2.ConnectTimeOut + ";User Instance=" + databaseConnection2.UserInstance + "";
+                ";Connect Timeout=" + databaseConnection2.ConnectTimeOut + ";User Instance=" + databaseConnection2.UserInstance + "" +
+                (databaseConnection2.IntegratedSecurity ? "" : ";User ID=" + databaseConnection2.Username + ";Password=" + databaseConnection2.Password);
 
                 // The grid is bound to bindingSource before GetData runs, so it shows whatever
                 // GetData leaves there.
