@@ -483,6 +483,7 @@ namespace Ekonomi
             // 
             numericUpDownCreditBillNumberIncreament.Location = new System.Drawing.Point(176, 48);
             numericUpDownCreditBillNumberIncreament.Maximum = new decimal(new int[] { 9999, 0, 0, 0 });
+            numericUpDownCreditBillNumberIncreament.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             numericUpDownCreditBillNumberIncreament.Name = "numericUpDownCreditBillNumberIncreament";
             numericUpDownCreditBillNumberIncreament.Size = new System.Drawing.Size(54, 20);
             numericUpDownCreditBillNumberIncreament.TabIndex = 3;
@@ -812,6 +813,7 @@ namespace Ekonomi
             numericUpDownOfferNumberIncrement.Size = new System.Drawing.Size(54, 20);
             numericUpDownOfferNumberIncrement.TabIndex = 3;
             numericUpDownOfferNumberIncrement.Value = new decimal(new int[] { 1, 0, 0, 0 });
+            numericUpDownOfferNumberIncrement.ValueChanged += new EventHandler(numericUpDown_ValueChanged);
             // 
             // textBoxOfferNumberMin
             // 
@@ -821,6 +823,8 @@ namespace Ekonomi
             textBoxOfferNumberMin.Size = new System.Drawing.Size(94, 20);
             textBoxOfferNumberMin.TabIndex = 1;
             textBoxOfferNumberMin.Text = "1";
+            textBoxOfferNumberMin.TextChanged += new EventHandler(textBox_TextChanged);
+            textBoxOfferNumberMin.Leave += new EventHandler(controlBoxInt_Leave);
             // 
             // labelOfferNumberMin
             // 
