@@ -840,7 +840,7 @@ namespace Ekonomi
       for (int i = startIndex; i < count; i++)
       {
         @byte = bytes[i];
-        if (@byte != 46 && (@byte <= 64 || @byte >= 91) && (@byte <= 96 || @byte >= 123) && (@byte <= 47 || @byte >= 58) && @byte != 33 && (@byte <= 34 || @byte >= 40) && @byte != 42 && @byte != 43 && @byte != 45 && @byte != 47 && @byte != 61 && @byte != 63 && (@byte != 64 | email == showMessage) && (@byte <= 93 || @byte >= 97) && (@byte <= 122 || @byte >= 127) && @byte != 140 && @byte != 142 && @byte != 156 && @byte != 158 && @byte != 159 && @byte < 192)
+        if (@byte != 46 && (@byte <= 64 || @byte >= 91) && (@byte <= 96 || @byte >= 123) && (@byte <= 47 || @byte >= 58) && @byte != 33 && (@byte <= 34 || @byte >= 40) && @byte != 42 && @byte != 43 && @byte != 45 && @byte != 47 && @byte != 61 && @byte != 63 && (@byte != 64 | email != showMessage) && (@byte <= 93 || @byte >= 97) && (@byte <= 122 || @byte >= 127) && @byte != 140 && @byte != 142 && @byte != 156 && @byte != 158 && @byte != 159 && @byte < 192)
         {
           return false;
         }
