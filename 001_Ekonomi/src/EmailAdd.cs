@@ -378,7 +378,7 @@ namespace Ekonomi
         bool emailSsl = false;
 
         string cultureName = null;
-        public int encodingCodePage = 85001;
+        public int encodingCodePage = 65001;
         public int intUpdateCurrentListMax = 3402;
 
         public int noteFileOption = 0;
