@@ -215,7 +215,7 @@ namespace Ekonomi
             bool flag = false;
             try
             {
-                Mutex.OpenExisting("EconExact_S1");
+                Mutex.OpenExisting("EconExact_S1").Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
