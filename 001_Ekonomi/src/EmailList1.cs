@@ -2,6 +2,7 @@ using Microsoft.Win32;
 using System;
 using System.Data.SqlClient;
 using System.Drawing.Printing;
+using System.Globalization;
 using System.IO;
 using System.Management;
 using System.Windows.Forms;
@@ -10,6 +11,12 @@ namespace Ekonomi
 {
 	public partial class EmailList : Form
 	{
+		private static float ParseStoredSingle(string value)
+		{
+			// The file holds the decimal mark of the culture it was written under.
+			return Convert.ToSingle(value.Replace(',', '.'), CultureInfo.InvariantCulture);
+		}
+
 		private bool LoadSettings()
 		{
 			// Runs before the file is opened, so it happens even when the settings file is
@@ -79,7 +86,7 @@ namespace Ekonomi
 					// name for each size. This matches the order SaveSettings writes them in.
 					short documentSizeMax = Convert.ToInt16(br.ReadString());
 
-					floatPixelPerCm = Convert.ToSingle(br.ReadString());
+					floatPixelPerCm = ParseStoredSingle(br.ReadString());
 
 					try
 					{
@@ -100,10 +107,10 @@ namespace Ekonomi
 					{
 						// The values are parsed as float and widened to double, so doubles written
 						// by SaveSettings lose precision beyond float range.
-						double documentSizeMaxX = Convert.ToSingle(br.ReadString());
+						double documentSizeMaxX = ParseStoredSingle(br.ReadString());
 						documentSize[l].X = documentSizeMaxX;
 
-						double documentSizeMaxY = Convert.ToSingle(br.ReadString());
+						double documentSizeMaxY = ParseStoredSingle(br.ReadString());
 						documentSize[l].Y = documentSizeMaxY;
 
 						documentSize[l].Name = br.ReadString();
@@ -774,8 +781,7 @@ namespace Ekonomi
 
 					// Sidstorlekar
 					float documentPixelPerCm = floatPixelPerCm;
-					// ToString uses the current culture, and LoadSettings parses with Convert
-					// under the same culture.
+					// ToString uses the current culture; LoadSettings reads either decimal mark.
 					br.Write(documentPixelPerCm.ToString());
 
 					// Sidstorlekar
