@@ -986,7 +986,7 @@ namespace Ekonomi
 			{
 				if (tempCancelDate > returnDate)
 				{
-					returnDate = returnDate.AddMonths(length);
+					returnDate = agreementStart.AddMonths(length * (looping + 2));
 				}
 			}
 			
