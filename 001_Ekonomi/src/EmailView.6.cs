@@ -318,8 +318,8 @@ namespace Ekonomi
 
         private void UnmarkSelectedText()
         {
-            // This replaces the whole body with the copy saved when the highlight was set, so any
-            // edit made to the text after MarkSelectedText is lost as well.
+            // This replaces the whole body with the last saved copy, so any edit made to the text
+            // after that copy was taken is lost as well.
             richTextBox.Rtf = tempRtf;
         }
 
@@ -428,6 +428,8 @@ namespace Ekonomi
             {
                 comboBoxFont.Text = "";
             }
+
+            tempRtf = richTextBox.Rtf;
 
             SetSelectedText();
         }
