@@ -363,8 +363,8 @@ namespace Ekonomi {
         /// </summary>
         private void ExportListBill_FormClosing(object sender, FormClosingEventArgs e) {
             // Without this cancel the form would be disposed, and the next Show on the same
-            // instance would fail.
-            e.Cancel = true;
+            // instance would fail. Application exit and system shutdown are allowed to close it.
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
 
             this.Export = false;
             CloseForm();
