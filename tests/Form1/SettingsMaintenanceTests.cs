@@ -105,6 +105,22 @@ namespace Tests.Form1
             }
         }
 
+        // File > Database Settings: the credit bill increment stepped down from 1 stays 1, as the other increments do.
+        [Fact]
+        public void CreditBillIncrementStaysAboveZero()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemDatabaseSettings");
+                var settings = window.Find<Form>("DatabaseSettingsForm");
+                window.Activate(settings);
+                Control<NumericUpDown>(settings, "numericUpDownCreditBillNumberIncreament").DownButton();
+                Control<TextBox>(settings, "textBoxPriceGroup2").Text = "Members";
+                Control<Button>(settings, "buttonOK").PerformClick();
+                Assert.Equal("1", window.Scalar("SELECT CreditBillNumberIncrement FROM Settings WHERE Active = 'True'").ToString());
+            }
+        }
+
         // Backup > Database Backup: each active backup profile is written to its file.
         [Fact]
         public void BackupProfileWritesItsFile()
