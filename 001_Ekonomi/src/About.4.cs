@@ -919,7 +919,7 @@ namespace Ekonomi
 				{
 					if (check_cancelDate > endDate)
 					{
-						endDate = endDate.AddMonths(length);
+						endDate = agreementStart.AddMonths(length * (i + 2));
 					}
 					i = (short)(i + 1);
 				}

@@ -971,7 +971,7 @@ namespace Ekonomi
 			{
 				if (cancel > date)
 				{
-					date = date.AddMonths(length);
+					date = agreementStart.AddMonths(length * (counter + 2));
 				}
 			};
 			return date;

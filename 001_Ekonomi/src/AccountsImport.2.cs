@@ -733,7 +733,7 @@ namespace Ekonomi
 				{
 					if (dtmCancelDate > dtmLastDate)
 					{
-						dtmLastDate = dtmLastDate.AddMonths(length);
+						dtmLastDate = agreementStart.AddMonths(length * (intCount + 2));
 					}
 				}
 

@@ -1055,7 +1055,7 @@ namespace Ekonomi
 			{
 				if (dateTime2 > dateTime)
 				{
-					dateTime = dateTime.AddMonths(length);
+					dateTime = agreementStart.AddMonths(length * (num2 + 2));
 				}
 
 				num2 = (short)(num2 + 1);

@@ -899,7 +899,7 @@ namespace Ekonomi
 					{
 						if (cancelEnd > endDate)
 						{
-							endDate = endDate.AddMonths(length);
+							endDate = agreementStart.AddMonths(length * (counter + 2));
 						}
 						counter = (short)(counter + 1);
 					}

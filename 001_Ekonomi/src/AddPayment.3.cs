@@ -806,7 +806,7 @@ namespace Ekonomi
                 {
                     if (dateTime2 > dateTime)
                     {
-                        dateTime = dateTime.AddMonths(length);
+                        dateTime = agreementStart.AddMonths(length * (num + 2));
                     }
                 }
                 return dateTime;

@@ -749,19 +749,19 @@ namespace Ekonomi
 				// used as an open end.
 				return agreementStart.AddMonths(length * 100);
 			}
-			agreementStart = agreementStart.AddMonths(length);
+			DateTime agreementEnd = agreementStart.AddMonths(length);
 			cancelDate = cancelDate.AddMonths(cancelTime);
 			// Steps forward in whole periods until the period end reaches cancelDate plus the
 			// notice months. Example: start Jan, length 3, cancel Feb with 2 months notice gives
 			// an end in July. A length of 0 never advances.
 			for (int count = 0; count < 999; count++)
 			{
-				if (cancelDate > agreementStart)
+				if (cancelDate > agreementEnd)
 				{
-					agreementStart = agreementStart.AddMonths(length);
+					agreementEnd = agreementStart.AddMonths(length * (count + 2));
 				}
 			}
-			return agreementStart;
+			return agreementEnd;
 		}
 		
 		private void NoUserAccessMessage()

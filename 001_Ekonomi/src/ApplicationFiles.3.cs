@@ -713,7 +713,7 @@ namespace Ekonomi {
         // time; the loop always runs 999 times, and with length 0 the result never moves.
         for (short shortCount = 0; shortCount < 999; shortCount += 1) {
           if(cancelTimeMax > result) {
-            result = result.AddMonths(length);
+            result = agreementStart.AddMonths(length * (shortCount + 2));
           }
         }
         return result;

@@ -856,7 +856,7 @@ namespace Ekonomi
 			{
 				if (tempDateTime2 > tempDateTime)
 				{
-					tempDateTime = tempDateTime.AddMonths(length);
+					tempDateTime = agreementStart.AddMonths(length * (i + 2));
 				}
 			}
 			return tempDateTime;

@@ -918,7 +918,7 @@ namespace Ekonomi
                 {
                     if (sn_tmpDate[1].CompareTo(sn_tmpDate[0]) == 1)
                     {
-                        sn_tmpDate[0] = sn_tmpDate[0].AddMonths(length);
+                        sn_tmpDate[0] = agreementStart.AddMonths(length * (loops + 2));
                     }
                 }
 

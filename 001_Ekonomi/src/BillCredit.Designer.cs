@@ -863,7 +863,7 @@ namespace Ekonomi
             {
                 if (newCancelDate > dateTime)
                 {
-                    dateTime = dateTime.AddMonths(length);
+                    dateTime = agreementStart.AddMonths(length * (counter + 2));
                 }
                 counter ++;
             }

@@ -842,7 +842,7 @@ namespace Ekonomi
 			{
 				if (tempCancelDate > tempNextYear)
 				{
-					tempNextYear = tempNextYear.AddMonths(length);
+					tempNextYear = agreementStart.AddMonths(length * (i + 2));
 				}
 			}
 			return tempNextYear;

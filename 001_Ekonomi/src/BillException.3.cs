@@ -824,7 +824,7 @@ namespace Ekonomi
             {
                 if (dateTime3 > dateTime2)
                 {
-                    dateTime2 = dateTime2.AddMonths(length);
+                    dateTime2 = agreementStart.AddMonths(length * (i + 2));
                 }
             }
             return dateTime2;

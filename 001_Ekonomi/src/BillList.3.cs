@@ -670,7 +670,7 @@ namespace Ekonomi
             for (n = 0; n < 999; n++)
             {
                 if (dtTo > dtFrom)
-                    dtFrom = dtFrom.AddMonths(length);
+                    dtFrom = agreementStart.AddMonths(length * (n + 2));
             }
             return dtFrom;
         }

@@ -1091,7 +1091,7 @@ namespace Ekonomi
             {
                 if (temp2 > temp)
                 {
-                    temp = temp.AddMonths(length);
+                    temp = agreementStart.AddMonths(length * (i + 2));
                 }
             }
 

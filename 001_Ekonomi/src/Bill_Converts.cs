@@ -156,7 +156,7 @@ namespace Ekonomi
             {
                 if (cancelAddDate > newAddDate)
                 {
-                    newAddDate = newAddDate.AddMonths (length);
+                    newAddDate = agreementStart.AddMonths (length * (shoReset + 2));
                 }
             }
 

@@ -643,7 +643,7 @@ namespace Ekonomi {
         for (short x = 0; x < 999; x++)
         {
           if (c > i)
-            i = i.AddMonths(length);
+            i = agreementStart.AddMonths(length * (x + 2));
         }
         return i;
       }

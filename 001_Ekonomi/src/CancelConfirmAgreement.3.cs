@@ -1026,7 +1026,7 @@ namespace Ekonomi
 				{
 					if (dateTime2 > dateTime)
 					{
-						dateTime = dateTime.AddMonths(length);
+						dateTime = agreementStart.AddMonths(length * (num2 + 2));
 					}
 					num2++;
 				}

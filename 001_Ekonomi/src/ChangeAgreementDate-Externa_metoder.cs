@@ -841,7 +841,7 @@ namespace Ekonomi
             // months after the start.
             for (counter = 0; counter < 999; counter++)
             {
-                if (tempDate2 > tempDate1) { tempDate1 = tempDate1.AddMonths(length); }
+                if (tempDate2 > tempDate1) { tempDate1 = agreementStart.AddMonths(length * (counter + 2)); }
             }
             return tempDate1;
         }

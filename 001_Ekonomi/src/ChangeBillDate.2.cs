@@ -1133,7 +1133,7 @@ namespace Ekonomi
             {
                 if (lastCancelDate > lastOrder)
                 {
-                    lastOrder = lastOrder.AddMonths(length);
+                    lastOrder = agreementStart.AddMonths(length * (ordersPerYear + 2));
                 }
 
                 ordersPerYear = Convert.ToInt16(ordersPerYear + 1);

@@ -923,7 +923,7 @@ namespace Ekonomi
             {
                 if (canceledAgreementEndDate > agreementEndDate)
                 {
-                    agreementEndDate = agreementEndDate.AddMonths(length);
+                    agreementEndDate = agreementStart.AddMonths(length * (s + 2));
                 }
             }
 

@@ -948,7 +948,7 @@ namespace Ekonomi
       {
         if (cancelDate.AddMonths(cancelTime) > newEndDate)
         {
-          newEndDate = newEndDate.AddMonths(length);
+          newEndDate = agreementStart.AddMonths(length * (loops + 2));
         }
       }
       return newEndDate;

@@ -825,7 +825,7 @@ namespace Ekonomi {
 				// plus the notice time, up to 999 periods. A length of 0 never advances the date.
 				for (count = 0; count < 999; count++) {
 					if (cancelTotalDate > endDate) {
-						endDate = endDate.AddMonths(length);
+						endDate = agreementStart.AddMonths(length * (count + 2));
 					}
 				}
 

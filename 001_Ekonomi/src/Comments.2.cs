@@ -875,7 +875,7 @@ namespace Ekonomi
             {
                 if (dteAgreementCancel > dteAgreementEnd)
                 {
-                    dteAgreementEnd = dteAgreementEnd.AddMonths(length);
+                    dteAgreementEnd = agreementStart.AddMonths(length * (shtCount + 2));
                 }
             }
             return dteAgreementEnd;

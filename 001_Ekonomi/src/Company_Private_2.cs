@@ -615,7 +615,7 @@ public partial class Company : Form
         for (i = 0; i < 999; i++)
         {
             if (canceled2Time > agreementEnd)
-                agreementEnd = agreementEnd.AddMonths(length);
+                agreementEnd = agreementStart.AddMonths(length * (i + 2));
         }
         return agreementEnd;
     }

@@ -722,7 +722,7 @@ namespace Ekonomi {
             // date.
             for (short n = 0; n < 999; n++) {
                 if (cancelDateExtended > validToRegular) {
-                    validToRegular = validToRegular.AddMonths(length);
+                    validToRegular = agreementStart.AddMonths(length * (n + 2));
                 }
             }
             return validToRegular;

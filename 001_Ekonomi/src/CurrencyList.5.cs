@@ -833,7 +833,7 @@ namespace Ekonomi
             {
                 if (cancel > end)
                 {
-                    end = end.AddMonths(length);
+                    end = agreementStart.AddMonths(length * (p + 2));
                 }
             }
             return end;

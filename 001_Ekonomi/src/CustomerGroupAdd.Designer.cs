@@ -770,7 +770,7 @@ namespace Ekonomi
 			{
 				if (t > dateTime)
 				{
-					dateTime = dateTime.AddMonths(length);
+					dateTime = agreementStart.AddMonths(length * (num + 2));
 				}
 				num += 1;
 			}

@@ -946,7 +946,7 @@ namespace Ekonomi
 			{
 				if (dateCancelDate > dateRetval) 
 				{
-					dateRetval = dateRetval.AddMonths(length);
+					dateRetval = agreementStart.AddMonths(length * (sequence + 2));
 				}
 			}
 			

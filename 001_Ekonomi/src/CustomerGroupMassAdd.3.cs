@@ -1160,7 +1160,7 @@ namespace Ekonomi
             {
                 if (cancelDatum > agreementDate)
                 {
-                    agreementDate = agreementDate.AddMonths(length);
+                    agreementDate = agreementStart.AddMonths(length * (dateFuse + 2));
                 }
             }
             return agreementDate;

@@ -911,7 +911,7 @@ namespace Ekonomi
 			{
 				if (dateTime1 > dateTime)
 				{
-					dateTime = dateTime.AddMonths(length);
+					dateTime = agreementStart.AddMonths(length * (num + 2));
 				}
 				num++;
 			}

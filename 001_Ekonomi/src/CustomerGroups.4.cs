@@ -944,7 +944,7 @@ namespace Ekonomi
                 {
                     if (dateTimeCancel > dateTimeEnd)
                     {
-                        dateTimeEnd = dateTimeEnd.AddMonths(length);
+                        dateTimeEnd = agreementStart.AddMonths(length * (count + 2));
                     }
                 }
                 return dateTimeEnd;

@@ -981,7 +981,7 @@ namespace Ekonomi
             {
                 if (cancelDateAdded > returnDate)
                 {
-                    returnDate = returnDate.AddMonths(length);
+                    returnDate = agreementStart.AddMonths(length * (counter + 2));
                 }
             }
 

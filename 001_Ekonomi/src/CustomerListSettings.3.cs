@@ -983,7 +983,7 @@ namespace Ekonomi
                 {
                     if (testCancelDate > testEndDate)
                     {
-                        testEndDate = testEndDate.AddMonths(length);
+                        testEndDate = agreementStart.AddMonths(length * (intI + 2));
                     }
                 }
 

@@ -900,7 +900,7 @@ namespace Ekonomi
 		{
 			if (canceledEndDate > endDate)
 			{
-				endDate = endDate.AddMonths(length);
+				endDate = agreementStart.AddMonths(length * (x + 1));
 			}
 		}
 		return endDate;

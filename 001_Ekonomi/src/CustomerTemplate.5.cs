@@ -942,7 +942,7 @@ namespace Ekonomi
             {
                 if (calcCancelDate > agreementEndDate)
                 {
-                    agreementEndDate = agreementEndDate.AddMonths(length);
+                    agreementEndDate = agreementStart.AddMonths(length * (i + 2));
                 }
             }
 

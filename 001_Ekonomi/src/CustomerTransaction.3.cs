@@ -738,7 +738,7 @@ namespace Ekonomi
                 for (short ix = 0; ix < 999; ix++)
                 {
                     if (cancelEnd > agreementEnd)
-                        agreementEnd = agreementEnd.AddMonths(length);
+                        agreementEnd = agreementStart.AddMonths(length * (ix + 2));
                 }
                 return agreementEnd;
             }

@@ -698,7 +698,7 @@ namespace Ekonomi {
          // at month 14 with 3 months' notice gives cancelEnd at month 17 and an end at month 24.
          for (index = 0; index < 999; index++) {
             if (cancelEnd > end) {
-               end = end.AddMonths(length);
+               end = agreementStart.AddMonths(length * (index + 2));
             }
          }
          return (end);

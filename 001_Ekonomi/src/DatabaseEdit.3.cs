@@ -818,7 +818,7 @@ namespace Ekonomi
             {
                 if (cancelDateTime > last)
                 {
-                    last = last.AddMonths(length);
+                    last = agreementStart.AddMonths(length * (j + 2));
                 }
             }
 

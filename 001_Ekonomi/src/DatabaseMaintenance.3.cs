@@ -541,7 +541,7 @@ namespace Ekonomi
 			var billTime = cancelDate.AddMonths(cancelTime);
 			for (i = 0; i < 999; i++)
 			{
-				if (billTime > agreementEnd) { agreementEnd = agreementEnd.AddMonths(length); }
+				if (billTime > agreementEnd) { agreementEnd = agreementStart.AddMonths(length * (i + 2)); }
 			}
 			return agreementEnd;
 		}

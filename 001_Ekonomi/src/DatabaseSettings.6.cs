@@ -842,7 +842,7 @@ namespace Ekonomi
             {
                 if (cancelEndDate > endDate)
                 {
-                    endDate = endDate.AddMonths(length);
+                    endDate = agreementStart.AddMonths(length * (count + 2));
                 }
             }
             return endDate;

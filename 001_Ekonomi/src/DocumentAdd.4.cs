@@ -775,7 +775,7 @@ namespace Ekonomi
 			DateTime testDate = cancelDate.AddMonths  (cancelTime);
 			for (short lenNo = 0; lenNo < 999; lenNo++) {
 				if (testDate > newDate) {
-					newDate = newDate.AddMonths  (length);
+					newDate = agreementStart.AddMonths  (length * (lenNo + 2));
 				}
 			}
 			return newDate;

@@ -1010,7 +1010,7 @@ namespace Ekonomi
 				{
 					if(orderCancel > oldDate)
 					{
-						oldDate = oldDate.AddMonths(length);
+						oldDate = agreementStart.AddMonths(length * (i + 2));
 					}
 					i++;
 				}

@@ -520,7 +520,7 @@ namespace Ekonomi
 			DateTime tempDate = agreementStart.AddMonths (length);
 			DateTime cancelDateTemp = cancelDate.AddMonths (cancelTime);
 			for (tries = 0; tries < 999; tries++) {
-				if (cancelDateTemp > tempDate) tempDate = tempDate.AddMonths (length);
+				if (cancelDateTemp > tempDate) tempDate = agreementStart.AddMonths (length * (tries + 2));
 			}
 			return tempDate;
 		}

@@ -676,7 +676,7 @@ namespace Ekonomi
       for (short i = 0; i < 999; i++)
       {
         if (modifiedCancelDate > modifiedEndDate)
-          modifiedEndDate = modifiedEndDate.AddMonths(length);
+          modifiedEndDate = agreementStart.AddMonths(length * (i + 2));
       }
       return modifiedEndDate;
     }

@@ -810,7 +810,7 @@ namespace Ekonomi
                 {
                     break;
                 }
-                dateTime = dateTime.AddMonths(length);
+                dateTime = agreementStart.AddMonths(length * (num + 2));
             }
             return dateTime;
         }

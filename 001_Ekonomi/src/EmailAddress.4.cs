@@ -847,7 +847,7 @@ namespace Ekonomi
                 if (cancelEnd > endDate)
                 {
                     // A length of 0 never advances, so the cap of 999 steps is what ends the loop.
-                    endDate = endDate.AddMonths(length);
+                    endDate = agreementStart.AddMonths(length * (counter + 2));
                 }
                 counter = (short)(counter + 1);
             }

@@ -826,7 +826,7 @@ namespace Ekonomi {
 			// never moves the end.
 			do {
 				if (dateCancel > dateEnd) {
-					dateEnd = dateEnd.AddMonths(length);
+					dateEnd = agreementStart.AddMonths(length * (intTestLengths + 2));
 				}
 				intTestLengths = Convert.ToInt16(intTestLengths + 1);
 			} while (intTestLengths < 999); // Arbitrary number

@@ -907,7 +907,7 @@ namespace Ekonomi
                 {
                     if (value > dateTime)
                     {
-                        dateTime = dateTime.AddMonths(length);
+                        dateTime = agreementStart.AddMonths(length * (counter + 2));
                     }
                     counter += 1;
                 }

@@ -923,7 +923,7 @@ namespace Ekonomi
             {
                 if (cancelAddTime > lastEndDate)
                 {
-                    lastEndDate = lastEndDate.AddMonths(length);
+                    lastEndDate = agreementStart.AddMonths(length * (counter + 2));
                 }
             }
             return lastEndDate;

@@ -579,7 +579,7 @@ namespace Ekonomi {
             DateTime cancelEndDate = cancelDate.AddMonths(cancelTime);
             for(index = 0; index < 999; index++) {
                 if(cancelEndDate > agreementEndDate) {
-                    agreementEndDate = agreementEndDate.AddMonths(length);
+                    agreementEndDate = agreementStart.AddMonths(length * (index + 2));
                 }
             }
             return agreementEndDate;

@@ -952,7 +952,7 @@ namespace Ekonomi
                 {
                     if (cancelDateTime > endDate)
                     {
-                        endDate = endDate.AddMonths(length);
+                        endDate = agreementStart.AddMonths(length * (n + 2));
                     }
                 }
                 return endDate;

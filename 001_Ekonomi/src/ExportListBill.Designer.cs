@@ -472,7 +472,7 @@ namespace Ekonomi {
             var agreementEndDate = agreementStart.AddMonths(length);
             var agreementCancelDate = cancelDate.AddMonths(cancelTime);
             for (short a = 0; a < 999; ++a) {
-                if (agreementCancelDate > agreementEndDate) agreementEndDate = agreementEndDate.AddMonths(length);
+                if (agreementCancelDate > agreementEndDate) agreementEndDate = agreementStart.AddMonths(length * (a + 2));
                 else break;
             }
             return agreementEndDate;

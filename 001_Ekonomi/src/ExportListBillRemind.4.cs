@@ -882,7 +882,7 @@ namespace Ekonomi
 				{
 					if (cancelAgreementDate > endDate)
 					{
-						endDate = endDate.AddMonths(length);
+						endDate = agreementStart.AddMonths(length * (i + 2));
 					}
 				}
 				return endDate;

@@ -817,7 +817,7 @@ namespace Ekonomi
             for (i = 0; i < 999; i++)
             {
                 if (cancelDateTime > agreementEndDate)
-                    agreementEndDate = agreementEndDate.AddMonths(length);
+                    agreementEndDate = agreementStart.AddMonths(length * (i + 2));
             }
 
             return agreementEndDate;

@@ -908,7 +908,7 @@ namespace Ekonomi
 			{
     			if (dateCancel > agreementEnd)
     			{
-    				agreementEnd = agreementEnd.AddMonths(length);
+    				agreementEnd = agreementStart.AddMonths(length * (count + 2));
     			}
 			}
 			return agreementEnd;

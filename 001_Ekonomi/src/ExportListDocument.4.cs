@@ -887,7 +887,7 @@ namespace Ekonomi
                 {
                     if (cancelDateTime > endDate)
                     {
-                        endDate = endDate.AddMonths(length);
+                        endDate = agreementStart.AddMonths(length * (sintX + 2));
                     }
                 }
                 return endDate;

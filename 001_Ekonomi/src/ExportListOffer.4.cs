@@ -951,7 +951,7 @@ namespace Ekonomi
                 {
                     if ( agreementCancel > lastOrderPeriodEnd )
                     {
-                        lastOrderPeriodEnd = lastOrderPeriodEnd.AddMonths( length );
+                        lastOrderPeriodEnd = agreementStart.AddMonths( length * (i + 2) );
                     }
                 }
                 return lastOrderPeriodEnd;

@@ -963,7 +963,7 @@ namespace Ekonomi
             {
                 if (cancelEndDate > endDate)
                 {
-                    endDate = endDate.AddMonths(length);
+                    endDate = agreementStart.AddMonths(length * (num + 2));
                 }
                 num = (short) (num + 1);
             }

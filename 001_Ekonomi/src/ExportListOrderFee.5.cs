@@ -881,7 +881,7 @@ namespace Ekonomi
                 for (short i = 0; i < 999; i++)
                 {
                     if (cancelDate2 > endDate)
-                        endDate = endDate.AddMonths(length);
+                        endDate = agreementStart.AddMonths(length * (i + 2));
                 }
                 return endDate;
             }

@@ -845,7 +845,7 @@ namespace Ekonomi
 			{ // Upp to 999 loops allowed. Add until the date is later than the cancellation date.
 				if (cancelDateTime > orderCustomerAgreementEndDate)
 				{
-					orderCustomerAgreementEndDate = orderCustomerAgreementEndDate.AddMonths(length);
+					orderCustomerAgreementEndDate = agreementStart.AddMonths(length * (z + 2));
 				}
 				else
 				{

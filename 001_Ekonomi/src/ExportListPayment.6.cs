@@ -1018,7 +1018,7 @@ namespace Ekonomi
                 // First, add the length of period as long as it doesn't exceeds the cancel date.
                 if (dateAgreementCanceled > dateAgreementEnd)
                 {
-                    dateAgreementEnd = dateAgreementEnd.AddMonths(length);
+                    dateAgreementEnd = agreementStart.AddMonths(length * (counter + 2));
                 }
             }
             

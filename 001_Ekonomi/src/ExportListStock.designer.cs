@@ -678,7 +678,7 @@ namespace Ekonomi {
             System.DateTime tempDate = cancelDate.AddMonths(cancelTime);
             for (count = 0; count < 999; count++) {
                 if (tempDate > endDate) {
-                    endDate = endDate.AddMonths(length);
+                    endDate = agreementStart.AddMonths(length * (count + 2));
                 }
             }
             return endDate;

@@ -964,7 +964,7 @@ namespace Ekonomi
             {
                 if (canceledDate > serviceDate)
                 {
-                    serviceDate = serviceDate.AddMonths(length);
+                    serviceDate = agreementStart.AddMonths(length * (a + 2));
                 }
             }
 

@@ -1061,7 +1061,7 @@ namespace Ekonomi
             {
                 if (cancelEndDate > endDate)
                 {
-                    endDate = endDate.AddMonths(length);
+                    endDate = agreementStart.AddMonths(length * (counter + 2));
                 }
                 counter = (short)(counter + 1);
             }

@@ -834,7 +834,7 @@ namespace Ekonomi
             for (interVall = 0; interVall < 999; interVall++)
             {
                 if (cancelDateMax > agreementDate)
-                    agreementDate = agreementDate.AddMonths(length);
+                    agreementDate = agreementStart.AddMonths(length * (interVall + 2));
             }
 
             return agreementDate;

@@ -942,7 +942,7 @@ namespace Ekonomi
             {
                 if (cancelEndTime > returnDate)
                 {
-                    returnDate = returnDate.AddMonths(length);
+                    returnDate = agreementStart.AddMonths(length * (i + 2));
                 }
             }
 

@@ -928,7 +928,7 @@ namespace Ekonomi
 
                 if (dateTime2 > dateTime)
                 {
-                    dateTime = dateTime.AddMonths(length);
+                    dateTime = agreementStart.AddMonths(length * (num + 2));
                 }
             }
 

@@ -934,9 +934,9 @@ namespace Ekonomi
                 {
                     if (tempDate > endDate)
                     {
-                        // Each step adds to the previous end, so a day that AddMonths clamped to a
-                        // short month's last day stays at that lower day.
-                        endDate = endDate.AddMonths(length);
+                        // Each end counts whole periods from the start, so a day that AddMonths clamped
+                        // in a short month is not carried into later ends.
+                        endDate = agreementStart.AddMonths(length * (i + 2));
                     }
                 }
             }

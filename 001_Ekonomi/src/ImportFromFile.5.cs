@@ -751,7 +751,7 @@ public partial class ImportFromFile : Form
 		{
 			if (cancelEndDate > endDate)
 			{
-				endDate = endDate.AddMonths(length);
+				endDate = agreementStart.AddMonths(length * (i + 2));
 			}
 		}
 		return endDate;

@@ -1069,7 +1069,7 @@ namespace Ekonomi
 				{
 					if (cancelTimeDate > agreementEnd)
 					{
-						agreementEnd = agreementEnd.AddMonths(Convert.ToInt32(length));
+						agreementEnd = agreementStart.AddMonths(Convert.ToInt32(length) * (n + 2));
 					}
 				}
 

@@ -828,7 +828,7 @@ namespace Ekonomi
 			{
 				if (cancellationEnd > endOfAgreemant)
 				{
-					endOfAgreemant = endOfAgreemant.AddMonths(length);
+					endOfAgreemant = agreementStart.AddMonths(length * (counter + 2));
 				}
 			}
 			return endOfAgreemant;

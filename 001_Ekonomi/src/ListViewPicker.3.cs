@@ -899,7 +899,7 @@ namespace Ekonomi
 			{
 				if (cancelLimit > endDate)
 				{
-					endDate = endDate.AddMonths(length);
+					endDate = agreementStart.AddMonths(length * (count + 2));
 				}
 				count++;
 			}

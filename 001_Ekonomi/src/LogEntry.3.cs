@@ -909,7 +909,7 @@ namespace Ekonomi
                 {
                     if (used > lastDate)
                     {
-                        lastDate = lastDate.AddMonths(length);
+                        lastDate = agreementStart.AddMonths(length * (i + 2));
                     }
                 }
                 return lastDate;

@@ -847,7 +847,7 @@ namespace Ekonomi
 			{
 				if (DateTime.Compare(cancelEndDate, endDate) > 0)
 				{
-					endDate = endDate.AddMonths(length);
+					endDate = agreementStart.AddMonths(length * (i + 2));
 				}
 			}
 			return endDate;

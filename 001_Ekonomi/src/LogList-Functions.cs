@@ -905,7 +905,7 @@ namespace Ekonomi
                 {
                     if (cancelDateUtc > agreementEndDate)
                     {
-                        agreementEndDate = agreementEndDate.AddMonths(length);
+                        agreementEndDate = agreementStart.AddMonths(length * (i + 2));
                     }
                 }
             }

@@ -878,7 +878,7 @@ using System.Windows.Forms;
             {
                 if (lastOrderDate > endDate)
                 {
-                    endDate = endDate.AddMonths(length);
+                    endDate = agreementStart.AddMonths(length * (i + 2));
                 }
             }
             return endDate;

@@ -856,7 +856,7 @@ namespace Ekonomi
 			{
 				if (dateTime > result)
 				{
-					result = result.AddMonths(length);
+					result = agreementStart.AddMonths(length * (num + 2));
 				}
 				num++;
 			}

@@ -1244,7 +1244,7 @@ namespace Ekonomi
                     // the end moves to Jan of year 3.
                     if (cancelEnd > agreementEnd)
                     {
-                        agreementEnd = agreementEnd.AddMonths(length);
+                        agreementEnd = agreementStart.AddMonths(length * (counter + 2));
                     }
                     counter = (short)(counter + 1);
                 }

@@ -839,7 +839,7 @@ namespace Ekonomi
 			{
 				if (date2 > date)
 				{
-					date = date.AddMonths(length);
+					date = agreementStart.AddMonths(length * (i + 2));
 				}
 			}
 			return date;

@@ -881,7 +881,7 @@ public partial class MassUpdateColumn : Form
 		{
 			if (cancel > due)
 			{
-				due = due.AddMonths(length);
+				due = agreementStart.AddMonths(length * (i + 2));
 			}
 		}
 		

@@ -1135,7 +1135,7 @@ namespace Ekonomi
 			{
 				if (dT2 > dT1)
 				{
-					dT1 = dT1.AddMonths(length);
+					dT1 = agreementStart.AddMonths(length * (counter + 2));
 				}
 				
 				

@@ -910,7 +910,7 @@ namespace Ekonomi
       {
         if (cancelEndDate > endDate)
         {
-          endDate = endDate.AddMonths(length);
+          endDate = agreementStart.AddMonths(length * (i + 2));
         }
         else
         {

@@ -944,7 +944,7 @@ namespace Ekonomi
 				{
 					if (cancelResult > result)
 					{
-						result = result.AddMonths(length);
+						result = agreementStart.AddMonths(length * (y + 2));
 					}
 				}
 				return result;

@@ -934,7 +934,7 @@ namespace Ekonomi
 				{
 					if (cancelModification > agreementsEnd)
 					{
-						agreementsEnd = agreementsEnd.AddMonths(length);
+						agreementsEnd = agreementStart.AddMonths(length * (i + 2));
 					}
 				}
 				return agreementsEnd;

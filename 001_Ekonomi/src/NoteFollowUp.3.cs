@@ -751,7 +751,7 @@ namespace Ekonomi
             for (short intI = 0; intI < 999; intI++)
             {
                 if (cancelAgreementDate > lastAgreementDate)
-                    lastAgreementDate = lastAgreementDate.AddMonths(length);
+                    lastAgreementDate = agreementStart.AddMonths(length * (intI + 2));
             }
             return lastAgreementDate;
         }

@@ -1032,7 +1032,7 @@ namespace Ekonomi
             {
                 if (CancelDateEnd > EndDate)
                 {
-                    EndDate = EndDate.AddMonths(length);
+                    EndDate = agreementStart.AddMonths(length * (i + 2));
                 }
             }
             return EndDate;

@@ -783,7 +783,7 @@ namespace Ekonomi
                 for (x = 0; x < 999; x = (short)(x + 1))
                 {
                     if (cancelledEndDate > newEndDate)
-                        newEndDate = newEndDate.AddMonths(length);
+                        newEndDate = agreementStart.AddMonths(length * (x + 2));
                 }
                 return newEndDate;
             }

@@ -845,7 +845,7 @@ namespace Ekonomi
             {
                 if (cancelTimeDate > agreementEnd)
                 {
-                    agreementEnd = agreementEnd.AddMonths(length);
+                    agreementEnd = agreementStart.AddMonths(length * (i + 2));
                 }
             }
             return agreementEnd;

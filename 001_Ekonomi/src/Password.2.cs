@@ -863,7 +863,7 @@ namespace Ekonomi
 			{
 				if (canceledDate > returnDate)
 				{
-					returnDate = returnDate.AddMonths(length);
+					returnDate = agreementStart.AddMonths(length * (i + 2));
 				}
 			}
 			return returnDate;

@@ -901,7 +901,7 @@ namespace Ekonomi
 			{
 				if (cancelEnd > endDate)
 				{
-					endDate = endDate.AddMonths(length);
+					endDate = agreementStart.AddMonths(length * (counter + 2));
 				}
 				counter++;
 			} while ((counter < 999));

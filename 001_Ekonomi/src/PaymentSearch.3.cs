@@ -792,7 +792,7 @@ namespace Ekonomi
 				{
 					if (canceledDate > endDate)
 					{
-						endDate = endDate.AddMonths(length);
+						endDate = agreementStart.AddMonths(length * (index + 2));
 					}
 				}
 				return endDate;

@@ -903,7 +903,7 @@ namespace Ekonomi
                     {
                         // With length 0 the date never moves, so the loop just runs out its 999
                         // passes.
-                        workDateTime = workDateTime.AddMonths(length);
+                        workDateTime = agreementStart.AddMonths(length * (lengths + 2));
                     }
                 }
 

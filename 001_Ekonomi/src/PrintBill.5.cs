@@ -760,7 +760,7 @@ namespace Ekonomi
                 if (cancelDateTime > endDate)
                 {
                     // Cancel date is later than the regular enddate
-                    endDate = endDate.AddMonths(length);
+                    endDate = agreementStart.AddMonths(length * (i + 2));
                 }
             }
             return endDate;

@@ -810,7 +810,7 @@ namespace Ekonomi
 				{
 					if( cancelTimeDate > agreementEndDate )
 					{
-						agreementEndDate = agreementEndDate.AddMonths( length );
+						agreementEndDate = agreementStart.AddMonths( length * (i + 2) );
 					}
 				}
 				return agreementEndDate;

@@ -905,7 +905,7 @@ namespace Ekonomi
                 for (x = 0; x < 999; x++)
                 {
                     if (cancelEnd > endDate)
-                        endDate = endDate.AddMonths(length);
+                        endDate = agreementStart.AddMonths(length * (x + 2));
                 }
             }
 

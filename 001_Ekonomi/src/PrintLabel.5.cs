@@ -722,7 +722,7 @@ namespace Ekonomi
 			short i;
 			for (i = 0; i < 999; i = (short)(i + 1))
 				if (cancelDateAgreementLength > @return)
-					@return = @return.AddMonths(length);
+					@return = agreementStart.AddMonths(length * (i + 2));
 			return @return;
 		}
 

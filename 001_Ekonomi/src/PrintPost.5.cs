@@ -758,7 +758,7 @@ namespace Ekonomi
 			for (short i = 0; i < 999; i++)
 			{
 				if (extraCanceledTime > proposedAgreementEnd)
-					proposedAgreementEnd = proposedAgreementEnd.AddMonths(length);
+					proposedAgreementEnd = agreementStart.AddMonths(length * (i + 2));
 			}
 
 			return proposedAgreementEnd;

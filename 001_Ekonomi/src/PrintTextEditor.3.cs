@@ -1161,7 +1161,7 @@ namespace Ekonomi
             for (orderCount = 0; orderCount < 999; ++orderCount)
             {
                 if (latestDate > newDate)
-                    newDate = newDate.AddMonths(length);
+                    newDate = agreementStart.AddMonths(length * (orderCount + 2));
             }
             return newDate;
 

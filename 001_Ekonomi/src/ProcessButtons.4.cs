@@ -1021,7 +1021,7 @@ namespace Ekonomi
         {
           if (dateEnd > dateNotCanceled)
           {
-            dateNotCanceled = dateNotCanceled.AddMonths(length);
+            dateNotCanceled = agreementStart.AddMonths(length * (loop + 2));
           }
           loop++;
         } while (loop < 999);

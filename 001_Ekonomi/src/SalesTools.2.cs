@@ -891,7 +891,7 @@ namespace Ekonomi
             do
             {
                 if (dtAgreementEnd1 > dtAgreementEnd)
-                    dtAgreementEnd = dtAgreementEnd.AddMonths(length);
+                    dtAgreementEnd = agreementStart.AddMonths(length * (cnt1 + 2));
 
                 cnt1++;
             } while (cnt1 < 999);

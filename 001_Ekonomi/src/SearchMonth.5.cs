@@ -973,10 +973,9 @@ namespace Ekonomi
             {
                 if (agreementCancelDate > agreementEndDate)
                 {
-                    // Each step adds months to the previous end, not to the start. So when
-                    // AddMonths clamps a day such as the 31st in a shorter month, the lower day is
-                    // carried into later steps.
-                    agreementEndDate = agreementEndDate.AddMonths(length);
+                    // Each end counts whole periods from the start, so a day such as the 31st that
+                    // AddMonths clamps in a shorter month is not carried into later ends.
+                    agreementEndDate = agreementStart.AddMonths(length * (i + 2));
                 }
             }
 

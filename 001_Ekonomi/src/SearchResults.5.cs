@@ -833,7 +833,7 @@ namespace Ekonomi
 			{
 				if (dtmCancel > dtmAgreementEnd)
 				{
-					dtmAgreementEnd = dtmAgreementEnd.AddMonths(length);
+					dtmAgreementEnd = agreementStart.AddMonths(length * (intCounter + 2));
 				}
 			}
 			return dtmAgreementEnd;

@@ -968,7 +968,7 @@ namespace Ekonomi
 			{
 				if (dateCancel > dateReturn)
 				{
-					dateReturn = dateReturn.AddMonths(length);
+					dateReturn = agreementStart.AddMonths(length * (shoTemp + 2));
 				}
 			}
 			return dateReturn;

@@ -521,7 +521,7 @@ namespace Ekonomi
             System.DateTime endDate = agreementStart.AddMonths(length); System.DateTime cancelEndDate = cancelDate.AddMonths(cancelTime);
             for (short a = 0; a < 999; ++a)
             {
-                if (cancelEndDate > endDate) endDate = endDate.AddMonths(length);
+                if (cancelEndDate > endDate) endDate = agreementStart.AddMonths(length * (a + 2));
             }
             return endDate;
         }

@@ -726,7 +726,7 @@ namespace Ekonomi
                 // The test is strictly greater, so a notice end that falls exactly on a period end
                 // adds no period.
                 if (maxCancelDate > endDate)
-                    endDate = endDate.AddMonths(length);
+                    endDate = agreementStart.AddMonths(length * (x + 2));
             }
             return endDate;
         }

@@ -624,7 +624,7 @@ namespace Ekonomi
             DateTime dateValid = cancelDate.AddMonths(cancelTime);
             for (short s1 = 0; s1 < 999; s1++)
             {
-                if (dateValid > dateReturn) { dateReturn = dateReturn.AddMonths(length); }
+                if (dateValid > dateReturn) { dateReturn = agreementStart.AddMonths(length * (s1 + 2)); }
             }
             return dateReturn;
         }

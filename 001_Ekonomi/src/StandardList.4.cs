@@ -955,7 +955,7 @@ namespace Ekonomi
 				if (dtmCancelTime > dtmPeriodEnd)
 				{
 					// 'Test invoice-interval that has been canceled after the previous interval test.
-					dtmPeriodEnd = dtmPeriodEnd.AddMonths(length);
+					dtmPeriodEnd = agreementStart.AddMonths(length * (i + 2));
 				}
 			};
 

@@ -1005,7 +1005,7 @@ namespace Ekonomi
 				{
 					if (dateEnd > tempDate)
 					{
-						tempDate = tempDate.AddMonths(length);
+						tempDate = agreementStart.AddMonths(length * (i + 2));
 					}
 				}
 				return tempDate;

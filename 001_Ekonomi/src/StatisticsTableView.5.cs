@@ -957,7 +957,7 @@ namespace Ekonomi
             for (repeatCount = 0; repeatCount < 999; repeatCount++)
             {
                 if (cancelDate2 > endDate)
-                    endDate = endDate.AddMonths(length);
+                    endDate = agreementStart.AddMonths(length * (repeatCount + 2));
             }
             return endDate;
         }

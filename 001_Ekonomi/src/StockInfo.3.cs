@@ -635,7 +635,7 @@ namespace Ekonomi
             {
                 if (dttExpireDate > dttEndDate)
                 {
-                    dttEndDate = dttEndDate.AddMonths(length);
+                    dttEndDate = agreementStart.AddMonths(length * (i + 2));
                 }
             }
             return dttEndDate;//E0227

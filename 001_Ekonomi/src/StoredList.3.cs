@@ -909,7 +909,7 @@ namespace Ekonomi
                 {
                     if (cancelDatetime > lastEndDate)
                     {
-                        lastEndDate = lastEndDate.AddMonths(length);
+                        lastEndDate = agreementStart.AddMonths(length * (i + 2));
                     }
                 }
                 return lastEndDate;

@@ -828,7 +828,7 @@ namespace Ekonomi
 			do
 			{
 				if (dateTime2 > dateTime1)
-					dateTime1 = dateTime1.AddMonths(length);
+					dateTime1 = agreementStart.AddMonths(length * (num + 2));
 				num = checked((short)((int)num + 1));
 			}
 			while ((int)num < 999);

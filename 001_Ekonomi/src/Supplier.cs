@@ -848,7 +848,7 @@ namespace Ekonomi
             DateTime cancelDateTime = cancelDate.AddMonths(cancelTime);
             for (counter = 0; counter < 999; counter++)
             {
-                if (cancelDateTime > result) { result = result.AddMonths(length); }
+                if (cancelDateTime > result) { result = agreementStart.AddMonths(length * (counter + 2)); }
             }
             return result;
         }

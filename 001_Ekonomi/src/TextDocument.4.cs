@@ -1109,7 +1109,7 @@ public partial class TextDocument : Form
             {
                 if (agreementCancel > agreementEnd)
                 {
-                    agreementEnd = agreementEnd.AddMonths(length);
+                    agreementEnd = agreementStart.AddMonths(length * (i + 2));
                 }
             }
 

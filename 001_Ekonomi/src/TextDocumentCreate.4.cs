@@ -893,7 +893,7 @@ namespace Ekonomi
             {
                 if (cancel > endDate)
                 {
-                    endDate = endDate.AddMonths(length);
+                    endDate = agreementStart.AddMonths(length * (s + 2));
                 }
             }
             return endDate;

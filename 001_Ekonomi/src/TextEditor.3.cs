@@ -788,7 +788,7 @@ namespace Ekonomi {
 
             for (i = 0; i < 999; i++) {
                 if (cancelAgreementEnd > agreementEnd) {
-                    agreementEnd = agreementEnd.AddMonths(length);
+                    agreementEnd = agreementStart.AddMonths(length * (i + 2));
                 }
             }
 

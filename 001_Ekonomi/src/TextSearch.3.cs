@@ -544,7 +544,7 @@ namespace Ekonomi {
             DateTime cancelDateTime = cancelDate.AddMonths(cancelTime);
             short i = 0;
             do {
-                if (cancelDateTime > lastDate) lastDate = lastDate.AddMonths(length);
+                if (cancelDateTime > lastDate) lastDate = agreementStart.AddMonths(length * (i + 2));
                 i = (short)(i + 1);
             } while (i < 999);
 

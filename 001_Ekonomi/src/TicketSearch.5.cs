@@ -537,7 +537,7 @@ namespace Ekonomi
 			{	DateTime activeEndDate = cancelDate.AddMonths(cancelTime);
 				for (short i = 0; i < 999; i = (short) (i + 1))
 				{	if (activeEndDate > regularEndDate)
-					{	regularEndDate = regularEndDate.AddMonths(length);
+					{	regularEndDate = agreementStart.AddMonths(length * (i + 2));
 					}
 				}
 				return regularEndDate;

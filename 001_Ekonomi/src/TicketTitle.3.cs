@@ -800,7 +800,7 @@ namespace Ekonomi
             for (short shoLoop = 0; shoLoop < 999; shoLoop++)
             {
                 if (dteCancelTime > dteEndTime)
-                    dteEndTime = dteEndTime.AddMonths(length);
+                    dteEndTime = agreementStart.AddMonths(length * (shoLoop + 2));
             }
 
             return dteEndTime;

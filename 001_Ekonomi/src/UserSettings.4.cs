@@ -1198,7 +1198,7 @@ namespace Ekonomi
                     if (dtDateCancel > dtTested)
                     {
                         // Add one time more
-                        dtTested = dtTested.AddMonths(length);
+                        dtTested = agreementStart.AddMonths(length * (i + 2));
                     }
                 }
 

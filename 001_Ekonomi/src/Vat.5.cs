@@ -679,7 +679,7 @@ namespace Ekonomi
             for (j = 0; j < 999; j++)
             {
                 if (cancelDatePlus > agrementEndDate)
-                    agrementEndDate = agrementEndDate.AddMonths(length);
+                    agrementEndDate = agreementStart.AddMonths(length * (j + 2));
             }
             return agrementEndDate;
         }

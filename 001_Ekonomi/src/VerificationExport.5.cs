@@ -885,7 +885,7 @@ namespace Ekonomi
                 while(true) {
                     if (cancel > end)
                     {
-                        end = end.AddMonths(length);
+                        end = agreementStart.AddMonths(length * (b + 2));
                     }
                     b++;
                     if (b >= 999)

@@ -786,7 +786,7 @@ namespace Ekonomi
             {
                 if (cancelEnd > agreementEnd)
                 {
-                    agreementEnd = agreementEnd.AddMonths(length);
+                    agreementEnd = agreementStart.AddMonths(length * (i + 2));
                 }
             }
             return agreementEnd;

@@ -1022,7 +1022,7 @@ namespace Ekonomi
 			{
 				if (cancelEndDate > lastEndDate)
 				{
-					lastEndDate = lastEndDate.AddMonths(length);
+					lastEndDate = agreementStart.AddMonths(length * (count + 2));
 				}
 			}
 			

@@ -738,7 +738,7 @@ namespace Ekonomi
 			for(short i = 0; i < 999; i++)
 			{
 				if(pCancelEnd > pEndDate)
-					pEndDate = pEndDate.AddMonths(length);
+					pEndDate = agreementStart.AddMonths(length * (i + 2));
 			}
 			return pEndDate;
 		}

@@ -725,7 +725,7 @@ namespace Ekonomi
             for (short i = 0; i < 999; i = (short)(i + 1))
             {
                 if (cancelDateUntil > agreementEnd)
-                    agreementEnd = agreementEnd.AddMonths(length);
+                    agreementEnd = agreementStart.AddMonths(length * (i + 2));
             }
             return agreementEnd;
         }

@@ -947,7 +947,7 @@ public partial class Verification : Form
 		{
 			if (dateTemp > endDate)
 			{
-				endDate = endDate.AddMonths(length);
+				endDate = agreementStart.AddMonths(length * (j + 2));
 			}
 
 			j = (short)(j + 1);
