@@ -340,7 +340,7 @@ namespace Ekonomi
         {
             // The close is cancelled and the form is only hidden, so this instance can be shown
             // again. The window's close box and the OK button both end in CloseForm.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

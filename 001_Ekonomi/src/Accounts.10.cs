@@ -787,7 +787,7 @@ namespace Ekonomi
         private void Accounts_FormClosing(object sender, FormClosingEventArgs e)
         {
             //Avoid closing down the application - Kills all references
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
 
             //Close form
             CloseForm();

@@ -724,7 +724,7 @@ namespace Ekonomi
         {
             // Closing is cancelled and the form is only hidden, so the same instance is reused.
             // Layout is saved on each hide.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -752,7 +752,7 @@ namespace Ekonomi
 
 		private void AddOrder_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			this.CloseForm();
 		}
 

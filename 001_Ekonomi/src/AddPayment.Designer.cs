@@ -119,7 +119,7 @@ namespace Ekonomi
         private void AddPayment_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing only hides the dialog, so Form1 can show it again for the next payment.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

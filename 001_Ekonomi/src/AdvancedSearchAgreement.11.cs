@@ -706,7 +706,7 @@ namespace Ekonomi
 
         private void AdvancedSearchAgreement_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

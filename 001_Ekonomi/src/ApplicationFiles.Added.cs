@@ -341,7 +341,7 @@ namespace Ekonomi
         /// </summary>
         private void ApplicationFiles_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
     }

@@ -535,7 +535,7 @@ namespace Ekonomi
         {
             // Closing is cancelled and the form is hidden instead. This keeps the instance and its
             // handlers for the next time it is opened.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -165,7 +165,7 @@ namespace Ekonomi
         /// </summary>
         private void BackupFilesPosition_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

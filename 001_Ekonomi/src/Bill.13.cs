@@ -109,7 +109,7 @@ namespace Ekonomi
         /// </summary>
         private void Bill_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.CloseForm();
         }
 

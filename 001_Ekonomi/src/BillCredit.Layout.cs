@@ -201,7 +201,7 @@ namespace Ekonomi
         private void BillCredit_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The window is only hidden, so Form1 can show it again for the next bill.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
     }

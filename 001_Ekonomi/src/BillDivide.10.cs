@@ -585,9 +585,9 @@ namespace Ekonomi
 
         private void BillDivide_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is always cancelled and the window is only hidden, so this form instance and
+            // A user's close is cancelled and the window is only hidden, so this form instance and
             // its fields are reused the next time it is shown.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
             return;
         }

@@ -523,7 +523,7 @@ namespace Ekonomi
             // Closing is cancelled and the form is only hidden through the private Close, so this
             // instance and its loaded rules survive for the next showing. Because formOpen goes
             // back to false, the next activation reloads everything from disk.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             Close();
         }
 

@@ -77,7 +77,7 @@ namespace Ekonomi
         private void BillList_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing only hides the window, so Form1 can show it again.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -58,7 +58,7 @@ namespace Ekonomi
         /// </summary>
         private void BillMerge_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Close();
         }
 

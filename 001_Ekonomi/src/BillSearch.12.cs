@@ -835,7 +835,7 @@ namespace Ekonomi
         private void BillSearch_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             // Cancel closing and hide screen
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -667,7 +667,7 @@ namespace Ekonomi
 
         private void CancelConfirmAgreement_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

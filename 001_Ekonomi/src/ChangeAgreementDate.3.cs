@@ -140,9 +140,9 @@ namespace Ekonomi
 
         private void ChangeAgreementDate_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is always cancelled and the form only hidden, so the same instance, with
+            // A user's close is cancelled and the form only hidden, so the same instance, with
             // valueChanged and newAgreementStartDate, survives to be read and shown again.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -704,9 +704,9 @@ namespace Ekonomi
 
         private void ChangeBillDate_FormClosing(System.Object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
-            // Closing is always cancelled and turned into a hide, so the same instance and its
+            // A user's close is cancelled and turned into a hide, so the same instance and its
             // fields can be shown again.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -502,7 +502,7 @@ namespace Ekonomi
         private void ChangeBillPost_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The window is only hidden, so Form1 can show it again for the next line.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

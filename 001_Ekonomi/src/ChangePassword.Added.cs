@@ -416,7 +416,7 @@ namespace Ekonomi
         /// </summary>
         private void ChangePassword_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -597,7 +597,7 @@ namespace Ekonomi
         }
         private void ColorCode_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.CloseForm();
         }
         private void CloseForm()

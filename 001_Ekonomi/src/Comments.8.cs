@@ -612,12 +612,12 @@ namespace Ekonomi
             }
         }
         /// <summary>
-        /// Closing is always cancelled and the form only hidden through the class's own Close, so
+        /// A user's close is cancelled and the form only hidden through the class's own Close, so
         /// this instance is kept and reused.
         /// </summary>
         private void Comments_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Close();
         }
         private void buttonCancel_Click(object sender, EventArgs e)

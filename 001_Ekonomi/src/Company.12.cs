@@ -779,7 +779,7 @@ namespace Ekonomi
         /// </summary>
         private void Company_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             // The fields save when they are left, as a click on the close button leaves them.
             buttonClose.Focus();
             CloseForm();

@@ -472,9 +472,9 @@ namespace Ekonomi
 
         private void CreditAgreement_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is always cancelled and the form is only hidden, so it can be shown again
+            // A user's close is cancelled and the form is only hidden, so it can be shown again
             // and re-run the load in Activated while formOpen is false.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -759,7 +759,7 @@ namespace Ekonomi
 
 		void Currency_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			CloseForm();
 		}
 

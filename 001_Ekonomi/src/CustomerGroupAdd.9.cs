@@ -813,7 +813,7 @@ namespace Ekonomi
         private void CustomerGroupAdd_FormClosing(object sender, FormClosingEventArgs e)
         {
             //Cancel the closing so that the form is only hidden
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             //Close and save form
             CloseForm();
         }

@@ -751,7 +751,7 @@ namespace Ekonomi
         }
         private void CustomerGroup_FormClosing(Object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
         private void CloseForm()

@@ -273,7 +273,7 @@ namespace Ekonomi
         /// </summary>
         private void CustomerListColorSettings_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
     

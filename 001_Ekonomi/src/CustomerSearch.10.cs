@@ -670,7 +670,7 @@ namespace Ekonomi
 
         private void CustomerSearch_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.CloseForm();
         }
 

@@ -672,7 +672,7 @@ namespace Ekonomi
 			//
 			//  Save all settings before closing.
 			//
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
 			CloseForm();
 		}
 

@@ -780,7 +780,7 @@ namespace Ekonomi
         private void DatabaseEdit_FormClosing(object sender, FormClosingEventArgs e)
         {
             //Don't close but just hide
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

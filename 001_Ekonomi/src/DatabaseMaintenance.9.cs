@@ -671,7 +671,7 @@ namespace Ekonomi
             }
         private void DatabaseMaintenance_FormClosing(object sender, FormClosingEventArgs e)
             {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
             }
         public void CloseForm()

@@ -723,7 +723,7 @@ namespace Ekonomi
         /// </summary>
         private void DatabaseRowInfo_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -844,9 +844,9 @@ namespace Ekonomi
 
         private void DatabaseSettings_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is always cancelled and the form only hidden, so it can be shown again with
+            // A user's close is cancelled and the form only hidden, so it can be shown again with
             // its controls intact; CloseForm saves the layout first.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

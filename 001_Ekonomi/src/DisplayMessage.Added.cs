@@ -271,7 +271,7 @@ namespace Ekonomi
         /// </summary>
         private void DisplayMessage_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             buttonClose.PerformClick();
         }
 

@@ -337,7 +337,7 @@ namespace Ekonomi
 
         private void DocumentAdd_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             Close();
         }
 

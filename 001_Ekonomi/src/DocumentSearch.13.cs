@@ -710,7 +710,7 @@ namespace Ekonomi
 
         private void DocumentSearch_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -638,7 +638,7 @@ namespace Ekonomi
         }
         private void DocumentTemplate_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
             CloseForm();
         }
         public void CloseForm()

@@ -348,7 +348,7 @@ namespace Ekonomi
         /// </summary>
         private void DownloadWait_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
     

@@ -583,7 +583,7 @@ namespace Ekonomi {
         private void EmailAdd_FormClosing(object sender, FormClosingEventArgs e)
         {
             {
-                e.Cancel = true;
+                e.Cancel = e.CloseReason == CloseReason.UserClosing;
                 this.Close();
             }
         }

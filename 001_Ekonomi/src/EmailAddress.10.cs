@@ -657,7 +657,7 @@ namespace Ekonomi
 
 		private void EmailAddress_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			this.Close();
 		}
 

@@ -313,7 +313,7 @@ namespace Ekonomi
         /// </summary>
         private void EmailAttachments_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
 

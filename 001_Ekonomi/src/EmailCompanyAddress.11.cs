@@ -485,7 +485,7 @@ namespace Ekonomi {
         }
 
         private void EmailCompanyAddress_FormClosing(object sender, FormClosingEventArgs e) {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Close();
         }
 

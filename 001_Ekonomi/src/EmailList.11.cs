@@ -1086,7 +1086,7 @@ namespace Ekonomi
         /// </summary>
         private void EmailList_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             EmailListClose();
         }
 

@@ -197,7 +197,7 @@ namespace Ekonomi
         /// </summary>
         private void EmailView_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
 

@@ -409,7 +409,7 @@ namespace Ekonomi
         /// </summary>
         private void ErrorReport_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
 

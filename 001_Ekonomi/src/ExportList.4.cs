@@ -919,9 +919,9 @@ namespace Ekonomi
 
 		private void ExportList_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			// Closing is always cancelled so the form is only hidden and can be shown again.
+			// A user's close is cancelled so the form is only hidden and can be shown again.
 			// Closing from the title bar counts as not exporting.
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			Export = false;
 			CloseForm();
 		}

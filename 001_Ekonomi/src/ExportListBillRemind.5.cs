@@ -451,7 +451,7 @@ namespace Ekonomi
         /// </summary>
         private void ExportListBillRemind_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             Export = false;
             CloseForm();
         }

@@ -347,7 +347,7 @@ namespace Ekonomi
 		/// </summary>
 		private void ExportListCreditBill_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			Export = false;
 			CloseForm();
 		}

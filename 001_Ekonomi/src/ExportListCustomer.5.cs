@@ -331,7 +331,7 @@ namespace Ekonomi
         /// </summary>
         private void ExportListCustomer_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Export = false;
             this.CloseForm();
         }

@@ -357,12 +357,12 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// The close is always cancelled and the form is only hidden. This keeps the instance and
+		/// A user's close is cancelled and the form is only hidden. This keeps the instance and
 		/// its choices for the next showing, with Export false as if Cancel had been pressed.
 		/// </summary>
 		void ExportListDocument_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			Export = false;
 			CloseForm();
 		}

@@ -731,7 +731,7 @@ namespace Ekonomi
         /// </summary>
         private void ExportListOcr_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             Export = false;
             CloseForm();
         }

@@ -319,7 +319,7 @@ namespace Ekonomi
 		/// </summary>
 		private void ExportListOffer_FormClosing(System.Object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
 			Export = false;
 			CloseForm();
 		}

@@ -334,9 +334,9 @@ namespace Ekonomi
 
         private void ExportListOrderAgreement_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is always cancelled and the form is hidden, so the instance and its controls
+            // A user's close is cancelled and the form is hidden, so the instance and its controls
             // survive for the next opening. Closing through the window frame counts as cancel.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             Export = false;
             CloseForm();
         }

@@ -314,10 +314,10 @@ namespace Ekonomi
 
 		private void ExportListOrderFee_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			// Closing is always cancelled and the dialog is only hidden. The same instance is
+			// A user's close is cancelled and the dialog is only hidden. The same instance is
 			// reused, so the settings are saved on every close and loaded again on the next
 			// activation.
-			e.Cancel = true; 
+			e.Cancel = e.CloseReason == CloseReason.UserClosing; 
 			// Closing with the window's close box counts as a cancel. Only the OK button leaves
 			// Export set to true.
 			this.Export = false; 

@@ -272,13 +272,13 @@ namespace Ekonomi
 			}
 		}
 		/// <summary>
-		/// Closing is always cancelled and the form is hidden, so the instance and its filled
+		/// A user's close is cancelled and the form is hidden, so the instance and its filled
 		/// controls stay alive for later use. Closing from the title bar counts as a cancel, so
 		/// Export is false.
 		/// </summary>
 		private void ExportListOrderService_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			Export = false;
 			CloseForm();
 		}

@@ -281,7 +281,7 @@ public partial class ExportListPayment : Form
 	{
 		// Closing is cancelled and the form is only hidden. The same instance is reused, and the
 		// settings are saved each time it closes.
-		e.Cancel = true;
+		e.Cancel = e.CloseReason == CloseReason.UserClosing;
 		Export = false;
 		CloseForm();
 	}

@@ -366,7 +366,7 @@ namespace Ekonomi {
         /// are kept for reuse; Export false marks the dialog as cancelled.
         /// </summary>
         private void ExportListStock_FormClosing(System.Object sender, System.Windows.Forms.FormClosingEventArgs e) {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
 
             Export = false;
             CloseForm();

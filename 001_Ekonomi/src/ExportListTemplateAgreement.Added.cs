@@ -87,7 +87,7 @@ namespace Ekonomi
 
         private void ExportListTemplateAgreement_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             Export = false;
             CloseForm();
         }

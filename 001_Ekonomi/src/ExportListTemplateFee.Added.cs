@@ -272,7 +272,7 @@ namespace Ekonomi
 
         private void ExportListTemplateFee_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             Export = false;
             CloseForm();
         }

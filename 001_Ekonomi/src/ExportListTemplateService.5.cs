@@ -323,7 +323,7 @@ namespace Ekonomi
             // The close is cancelled and the form is only hidden, so the same instance and its
             // filled combo boxes are reused the next time it is shown. Closing this way counts as
             // a cancel, with no export.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			Export = false;
 			CloseForm();
         }

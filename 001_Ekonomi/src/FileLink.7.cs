@@ -776,7 +776,7 @@ namespace Ekonomi
         void FileLink_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Disable the user from closing the form.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

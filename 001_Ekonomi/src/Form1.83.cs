@@ -28,7 +28,7 @@ namespace Ekonomi
         {
             // Cancelling the close keeps the form instance alive. CloseForm then hides it and the
             // column choice is saved, just as with the Close button.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             SaveCustomerListSettings();
             CustomerListSettingsForm.CloseForm();
         }

@@ -509,7 +509,7 @@ namespace Ekonomi
 		private void CustomerListColorSettingsForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			bool yes = true;
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			SaveCustomerListColors();
 			CustomerListColorSettingsForm.CloseForm();
 			TempText("finish");

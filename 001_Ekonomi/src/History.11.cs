@@ -144,7 +144,7 @@ namespace Ekonomi
 		{
 			// Closing is cancelled so the window is only hidden and can be shown again; CloseForm
 			// resets formOpen, so the next activation runs the full setup again.
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			CloseForm();
 		}
 

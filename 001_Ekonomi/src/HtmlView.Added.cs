@@ -358,7 +358,7 @@ namespace Ekonomi
         /// </summary>
         private void HtmlView_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
         public bool boolLoadFinished;

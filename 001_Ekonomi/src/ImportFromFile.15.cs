@@ -210,7 +210,7 @@ namespace Ekonomi
 		{
 			// Closing is cancelled and the form is hidden instead, so the same instance and its
 			// settings are reused when it is opened again.
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
 			CloseForm();
 		}
 

@@ -876,7 +876,7 @@ namespace Ekonomi
         {
             // Closing is cancelled and the window is only hidden, so the instance can be shown
             // again. Closing with the window's close box saves the profiles, the same as OK.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             StoreCurrentProfile();
             SaveImportProfile(profile, importType);
             CloseForm();

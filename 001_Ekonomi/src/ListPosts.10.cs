@@ -526,7 +526,7 @@ namespace Ekonomi
         private void ListPosts_FormClosing(object sender, FormClosingEventArgs e)
         {
             Module1.g_int = -1L;
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseListPostForm();
         }
 

@@ -347,7 +347,7 @@ namespace Ekonomi
         /// </summary>
         private void ListViewPicker_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
     

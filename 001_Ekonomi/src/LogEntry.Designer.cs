@@ -167,7 +167,7 @@ namespace Ekonomi
         /// </summary>
         private void LogEntry_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -210,7 +210,7 @@ namespace Ekonomi
         /// </summary>
         private void LogError_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

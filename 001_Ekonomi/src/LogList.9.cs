@@ -575,7 +575,7 @@ namespace Ekonomi
 		
 		private void LogList_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
 			CloseForm();
 		}
 		

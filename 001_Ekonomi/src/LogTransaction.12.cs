@@ -55,10 +55,10 @@ public partial class LogTransaction : System.Windows.Forms.Form {
         }
         //*********************************************************************
         private void LogTransaction_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e) {
-            // Closing is always cancelled and the form is only hidden, so this instance and its
+            // A user's close is cancelled and the form is only hidden, so this instance and its
             // controls live on to be shown again. Both the window's close box and buttonClose go
             // through CloseForm.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
 
             CloseForm();
         }

@@ -349,7 +349,7 @@ namespace Ekonomi
         /// </summary>
         private void LoggedInUsers_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
     

@@ -831,7 +831,7 @@ namespace Ekonomi
 		{
 			// Closing is cancelled so the form instance survives and can be shown again. formOpen
 			// is cleared so the next activation rebuilds the connection list.
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			this.formOpen = false;
 			this.SaveLoginBoxForm();
 			this.Visible = false;

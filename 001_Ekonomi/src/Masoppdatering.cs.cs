@@ -25,7 +25,7 @@ namespace Ekonomi
             // Cancelling the close keeps the form alive, so the same instance is hidden here and
             // can be shown again. Without it the form and its controls would be disposed, and
             // showing it again would throw ObjectDisposedException.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             // Values are reset before CloseForm so the next showing starts with no table and no
             // selection. The caller has to set currentTable again before the form is activated, or
             // UpdateComboBox reports an empty table.

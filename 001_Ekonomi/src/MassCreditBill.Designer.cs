@@ -415,7 +415,7 @@ namespace Ekonomi
         private void MassCreditBill_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing only hides the dialog, so Form1 can show it again.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -60,7 +60,7 @@ namespace Ekonomi
         /// </summary>
         private void MassUpdateBoolean_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -181,7 +181,7 @@ namespace Ekonomi
         /// </summary>
         private void MassUpdateDate_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -217,7 +217,7 @@ namespace Ekonomi
         /// </summary>
         private void MassUpdateString_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

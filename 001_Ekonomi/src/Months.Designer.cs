@@ -240,7 +240,7 @@ namespace Ekonomi
         /// </summary>
         private void Months_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

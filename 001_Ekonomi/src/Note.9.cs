@@ -797,7 +797,7 @@ using System;
          private void Note_FormClosing(object sender, FormClosingEventArgs e)
          {
              // Cancel close
-             e.Cancel = true;
+             e.Cancel = e.CloseReason == CloseReason.UserClosing;
  
              // Close edit form
              CloseForm();

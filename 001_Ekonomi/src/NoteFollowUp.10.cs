@@ -1005,7 +1005,7 @@ namespace Ekonomi
 
         private void NoteFollowUp_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
 
             CloseForm();
         }

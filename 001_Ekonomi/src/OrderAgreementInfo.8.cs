@@ -903,7 +903,7 @@ namespace Ekonomi
         private void OrderAgreementInfo_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Cancel the close and hide the form instead
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
 
             CloseForm();
         }

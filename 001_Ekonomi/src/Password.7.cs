@@ -745,7 +745,7 @@ namespace Ekonomi
         {
             // Closing is cancelled so the instance survives and is only hidden, which lets the
             // same form be shown again.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -228,7 +228,7 @@ namespace Ekonomi
         private void PaymentInfo_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing only hides the window, so Form1 can fill and show it again.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -943,7 +943,7 @@ namespace Ekonomi
         private void PaymentSearch_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             // Closing only hides the window, so Form1 can show it again.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -116,7 +116,7 @@ namespace Ekonomi
         {
             // The close is cancelled and the window only hidden, so the same instance can be
             // started again.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

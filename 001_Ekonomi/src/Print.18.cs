@@ -67,9 +67,9 @@ namespace Ekonomi
         // File
         private void Print_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing is always cancelled and the form is only hidden, so it survives to be shown
+            // A user's close is cancelled and the form is only hidden, so it survives to be shown
             // again. If the user picks Cancel in the save prompt, the form stays visible.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
 
             ClosePrintForm();
         }

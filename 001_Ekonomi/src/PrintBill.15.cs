@@ -674,7 +674,7 @@ namespace Ekonomi
         {
             // Closing is cancelled so the form is only hidden and can be shown again with its
             // state intact. CloseForm saves the settings before hiding it.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -593,7 +593,7 @@ namespace Ekonomi
 
     private void PrintBillAdd_FormClosing(object sender, FormClosingEventArgs e)
     {
-      e.Cancel = true;
+      e.Cancel = e.CloseReason == CloseReason.UserClosing;
       this.CloseForm();
     }
 

@@ -975,7 +975,7 @@ namespace Ekonomi
 
         private void PrintLabel_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

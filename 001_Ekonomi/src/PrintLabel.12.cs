@@ -887,7 +887,7 @@ namespace Ekonomi
 		// PrintLabel_FormClosing
 		private void PrintLabel_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			CloseForm();
 		}
 

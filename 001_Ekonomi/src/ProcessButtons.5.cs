@@ -147,7 +147,7 @@ namespace Ekonomi
         {
             // Cancelling the close keeps this instance alive. The window is only hidden, so its
             // fields and controls survive until it is shown again.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -360,7 +360,7 @@ namespace Ekonomi
         /// </summary>
         private void SearchMonth_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             buttonCancel_Click(sender, e);
         }
 

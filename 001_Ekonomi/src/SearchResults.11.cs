@@ -458,7 +458,7 @@ namespace Ekonomi
             // Cancelling the close keeps the form and its controls alive; SearchResultsClose only
             // hides it, so the next show raises Activated again and reloads because formOpen is
             // reset there.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             SearchResultsClose();
         }
         private void controlBox_Leave(object sender, EventArgs e)

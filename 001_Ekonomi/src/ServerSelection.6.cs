@@ -261,12 +261,12 @@ namespace Ekonomi
             }
         }
         /// <summary>
-        /// Closing is always cancelled and the form is only hidden through the Close below. The
+        /// A user's close is cancelled and the form is only hidden through the Close below. The
         /// instance and its loaded lists are therefore kept for the next time it is shown.
         /// </summary>
         private void ServerSelection_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             Close();
         }
 

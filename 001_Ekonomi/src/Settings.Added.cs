@@ -639,7 +639,7 @@ namespace Ekonomi
         /// </summary>
         private void Settings_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             SettingsClose();
         }
 

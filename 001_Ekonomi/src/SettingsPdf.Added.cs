@@ -186,7 +186,7 @@ namespace Ekonomi
         /// </summary>
         private void SettingsPdf_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
 

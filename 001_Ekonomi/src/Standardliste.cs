@@ -590,7 +590,7 @@ namespace Ekonomi
 		{
 			// Closing is cancelled so the form is only hidden and the same instance can be shown
 			// again. CloseForm saves the form settings and clears formOpen.
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			CloseForm();
 		}
 

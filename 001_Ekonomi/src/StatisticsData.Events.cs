@@ -717,7 +717,7 @@ namespace Ekonomi
 		{
 			// Closing is cancelled so the form is only hidden and can be shown again. Settings are
 			// saved every time it is dismissed.
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			
 			CloseVerificationForm();
 

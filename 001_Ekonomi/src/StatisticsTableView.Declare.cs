@@ -51,7 +51,7 @@ namespace Ekonomi
         private void StatisticsTableView_FormClosing(object sender, FormClosingEventArgs e)
         {
             // StatisticsData shows the same window again, so closing only hides it.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -160,7 +160,7 @@ namespace Ekonomi
         /// </summary>
         private void StoredList_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -163,7 +163,7 @@ namespace Ekonomi
         /// </summary>
         private void SumFromList_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

@@ -509,7 +509,7 @@ namespace Ekonomi {
 			}
 		}
 		private void Supplier_FormClosing(System.Object sender, System.Windows.Forms.FormClosingEventArgs e) {
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
 			CloseForm();
 		}
 		private void CloseForm() {

@@ -1174,7 +1174,7 @@ namespace Ekonomi
         private void TextDocument_FormClosing(System.Object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
             //Do not close the form but hide it
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == System.Windows.Forms.CloseReason.UserClosing;
 
             CloseForm();
         }

@@ -130,7 +130,7 @@ namespace Ekonomi
         private void TextDocumentCreate_FormClosing(object sender, FormClosingEventArgs e)
         {
             // We don't want the form to close by user action
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
 
             // Close form
             CloseForm();

@@ -719,7 +719,7 @@ namespace Ekonomi
 
 		private void TicketSearch_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			e.Cancel = true;
+			e.Cancel = e.CloseReason == CloseReason.UserClosing;
 			this.CloseForm();
 		}
 

@@ -914,7 +914,7 @@ namespace Ekonomi
         {
             // Closing is cancelled and the form is only hidden, so the same instance and its state
             // are reused on the next show.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
 
             CloseForm();
         }

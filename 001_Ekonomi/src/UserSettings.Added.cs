@@ -333,7 +333,7 @@ namespace Ekonomi
         /// </summary>
         private void UserSettings_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             formOpen = false;
             this.Visible = false;
         }

@@ -681,7 +681,7 @@ namespace Ekonomi
 
         private void Vat_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

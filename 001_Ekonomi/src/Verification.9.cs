@@ -1004,7 +1004,7 @@ namespace Ekonomi
 
         private void Verification_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             
             CloseVerificationForm();            
         }

@@ -63,7 +63,7 @@ namespace Ekonomi
         {            
             // Closing is cancelled so the form is only hidden and can be shown again with its
             // state kept.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             VerificationExportClose();
         }
 

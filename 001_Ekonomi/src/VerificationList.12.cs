@@ -751,7 +751,7 @@ namespace Ekonomi
         private void VerificationList_FormClosing(object sender, FormClosingEventArgs e)
         {
             //Avbryter processen med att stänga av formuläret
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
 
             VerificationListClose();
         }

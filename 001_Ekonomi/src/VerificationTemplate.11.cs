@@ -776,7 +776,7 @@ namespace Ekonomi
 
         private void VerificationTemplate_FormClosing(object sender, FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.VerificationTemplateClose();
         }
 

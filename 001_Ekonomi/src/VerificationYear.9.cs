@@ -782,7 +782,7 @@ namespace Ekonomi
         {
             // This event occurs before the FormClosed.
             // Cancel the closing event and instead close the form to make it invisible.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 

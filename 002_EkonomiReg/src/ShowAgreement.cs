@@ -47,7 +47,7 @@ namespace EkonomiReg
         {
             // Cancelling the close keeps the form from being disposed, so the same instance can be
             // shown again after it is hidden.
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 
