@@ -296,7 +296,7 @@ namespace Ekonomi
             // started a second time.
             try
             {
-                Mutex.OpenExisting(str);
+                Mutex.OpenExisting(str).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -341,7 +341,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    Mutex.OpenExisting(str);
+                    Mutex.OpenExisting(str).Close();
                     this.HideServer();
                     ProcessStop();
                     return true;

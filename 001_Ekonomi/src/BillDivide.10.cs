@@ -223,7 +223,7 @@ namespace Ekonomi
                 // The server counts as running if its named mutex can be opened. If access to the
                 // mutex is denied, the mutex exists, so the server is taken as running and it is
                 // not started again.
-                Mutex.OpenExisting(mutexName);
+                Mutex.OpenExisting(mutexName).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -268,7 +268,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    Mutex.OpenExisting(mutexName);
+                    Mutex.OpenExisting(mutexName).Close();
                     HideServer();
                     ProcessStop();
                     return true;

@@ -281,7 +281,7 @@ namespace Ekonomi
             serverOpen = false;
             try
             {
-                Mutex.OpenExisting(mutexName);
+                Mutex.OpenExisting(mutexName).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -326,7 +326,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    Mutex.OpenExisting(mutexName);
+                    Mutex.OpenExisting(mutexName).Close();
                     // Once the mutex is seen, the server is running and its window can be hidden.
                     HideServer();
                     ProcessStop();

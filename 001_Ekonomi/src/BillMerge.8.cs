@@ -543,7 +543,7 @@ namespace Ekonomi
             string name = "EconExact_S1";
             try
             {
-                Mutex.OpenExisting(name);
+                Mutex.OpenExisting(name).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -581,7 +581,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        Mutex.OpenExisting(name);
+                        Mutex.OpenExisting(name).Close();
                         this.HideServer();
                         this.ProcessStop();
                         return true;

@@ -210,7 +210,7 @@ namespace Ekonomi
             {
                 // The server process owns the named mutex; if it can be opened, the server is
                 // already running and nothing is started.
-                Mutex.OpenExisting(syncEventName);
+                Mutex.OpenExisting(syncEventName).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -266,7 +266,7 @@ namespace Ekonomi
                 try
                 {
                     // attempt to find the named mutex
-                    Mutex.OpenExisting(syncEventName);
+                    Mutex.OpenExisting(syncEventName).Close();
 
                     HideServer();
 

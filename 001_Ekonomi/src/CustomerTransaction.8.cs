@@ -184,7 +184,7 @@ namespace Ekonomi
 			bool createdNew = false;
 			
 			try {
-				Mutex m = Mutex.OpenExisting(MutexName);
+				Mutex.OpenExisting(MutexName).Close();
 			} catch (System.Threading.WaitHandleCannotBeOpenedException ex) {
 				createdNew = true;
 			} catch (System.UnauthorizedAccessException ex) {
@@ -217,7 +217,7 @@ namespace Ekonomi
 			for (int x = 0; x <= 5; x++)
 			{
 				try {
-					Mutex.OpenExisting(MutexName);
+					Mutex.OpenExisting(MutexName).Close();
 					HideServer();
 					ProcessStop();
 					return true;

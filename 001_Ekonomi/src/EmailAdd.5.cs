@@ -233,7 +233,7 @@ namespace Ekonomi
             // running.
             try
             {
-                Mutex.OpenExisting(mutexName);
+                Mutex.OpenExisting(mutexName).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -288,7 +288,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    Mutex.OpenExisting(mutexName);
+                    Mutex.OpenExisting(mutexName).Close();
                     HideServer();
                     ProcessStop();
                     return true;

@@ -266,7 +266,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    Mutex.OpenExisting("EconExact_S1");
+                    Mutex.OpenExisting("EconExact_S1").Close();
                     // The server window is hidden only once its mutex is seen.
                     this.HideServer();
                     this.ProcessStop();

@@ -236,7 +236,7 @@ namespace Ekonomi
             try
             {
                 // Only existence is tested; the mutex is never waited on or acquired.
-                Mutex.OpenExisting(mutex);
+                Mutex.OpenExisting(mutex).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -284,7 +284,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    Mutex.OpenExisting(mutex);
+                    Mutex.OpenExisting(mutex).Close();
                     this.HideServer();
                     this.ProcessStop();
                     return true;

@@ -239,7 +239,7 @@ namespace Ekonomi
             bool blnStartServerLocally = false;
             try
             {
-                Mutex.OpenExisting(serverMutex);
+                Mutex.OpenExisting(serverMutex).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -280,7 +280,7 @@ namespace Ekonomi
                 {
                     try
                     {
-                        Mutex.OpenExisting(serverMutex); //  If this throws an exception then the server has not started yet
+                        Mutex.OpenExisting(serverMutex).Close(); //  If this throws an exception then the server has not started yet
                         HideServer();
                         ProcessStop();
                         return true;

@@ -173,7 +173,7 @@ namespace Ekonomi
 			const string mutexName = "EconExact_S1";
 			bool flag = false;
 			try {
-				Mutex.OpenExisting(mutexName);
+				Mutex.OpenExisting(mutexName).Close();
 			} catch (WaitHandleCannotBeOpenedException) {
 				flag = true;
 			} catch (UnauthorizedAccessException ex2) {
@@ -199,7 +199,7 @@ namespace Ekonomi
 			Thread.Sleep(500);
 			for (i = 0; i < 6; i++) {
 				try {
-					Mutex.OpenExisting(mutexName);
+					Mutex.OpenExisting(mutexName).Close();
 					HideServer();
 					ProcessStop();
 					return true;

@@ -269,7 +269,7 @@ namespace Ekonomi
             try
             {
                 // The named mutex existing is the sign that the server process is already running.
-                Mutex.OpenExisting(strFilename);
+                Mutex.OpenExisting(strFilename).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -319,7 +319,7 @@ namespace Ekonomi
 				try
 				{
                     //Try if mutex is opened - server is loaded
-                    Mutex.OpenExisting(strFilename);
+                    Mutex.OpenExisting(strFilename).Close();
                     // Called only once the mutex is seen, so the server process exists by then.
                     HideServer();
                     ProcessStop(); //Stop to check CPU load

@@ -212,7 +212,7 @@ namespace Ekonomi
             {
                 // A named mutex that exists shows the server process is already running; no wait
                 // is done on it, only its existence is tested.
-                Mutex.OpenExisting(strMutex);
+                Mutex.OpenExisting(strMutex).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -252,7 +252,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    Mutex.OpenExisting(strMutex);
+                    Mutex.OpenExisting(strMutex).Close();
                     // The server is hidden only once its mutex shows it has started.
                     HideServer();
                     ProcessStop();

@@ -186,7 +186,7 @@ namespace Ekonomi
             // started a second time.
             try
             {
-                Mutex.OpenExisting(str);
+                Mutex.OpenExisting(str).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -231,7 +231,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    Mutex.OpenExisting(str);
+                    Mutex.OpenExisting(str).Close();
                     this.HideServer();
                     ProcessStop();
                     return true;

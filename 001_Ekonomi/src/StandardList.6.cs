@@ -350,7 +350,7 @@ namespace Ekonomi
             Boolean mutexExist = false;
             try
             {
-                Mutex.OpenExisting(mutexName);
+                Mutex.OpenExisting(mutexName).Close();
             }
             catch (WaitHandleCannotBeOpenedException)
             {
@@ -405,7 +405,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    Mutex.OpenExisting(mutexName);
+                    Mutex.OpenExisting(mutexName).Close();
                     // HideServer is only called once the mutex is seen, meaning the server process
                     // is up.
                     HideServer();

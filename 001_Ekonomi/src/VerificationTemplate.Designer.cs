@@ -246,7 +246,7 @@ namespace Ekonomi
             bool flag = false;
             try
             {
-                System.Threading.Mutex.OpenExisting(text);
+                System.Threading.Mutex.OpenExisting(text).Close();
             }
             catch (System.Threading.WaitHandleCannotBeOpenedException)
             {
@@ -282,7 +282,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    System.Threading.Mutex.OpenExisting(text);
+                    System.Threading.Mutex.OpenExisting(text).Close();
                     this.HideServer();
                     this.ProcessStop();
                     return true;

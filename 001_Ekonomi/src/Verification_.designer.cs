@@ -235,7 +235,7 @@ namespace Ekonomi {
 
             try {
                 // Check whether the server has been opened
-                Mutex m = Mutex.OpenExisting(mutexName);
+                Mutex.OpenExisting(mutexName).Close();
             }
             catch (WaitHandleCannotBeOpenedException) {
                 serverIsNotOpen = true;
@@ -274,7 +274,7 @@ namespace Ekonomi {
             // The server might open slowly, make sure the server is opened
             for (i = 0; i <= 5; i++) {
                 try {
-                    Mutex m = Mutex.OpenExisting(mutexName);
+                    Mutex.OpenExisting(mutexName).Close();
                     HideServer();
                     ProcessStop();
                     return true;
