@@ -325,6 +325,22 @@ namespace Tests.Form1
             });
         }
 
+        // A cancelled agreement that starts on the 31st ends on the last day of its term's month (30 April), not on a day carried from February.
+        [Fact]
+        public void AgreementInfoEndsTheTermOnTheMonthsLastDay()
+        {
+            Run(() =>
+            {
+                Agreement();
+                window.Scalar("UPDATE OrderAgreement SET Canceled = 1, Length = 1, CancelTime = 1, StartDate = @start, CanceledDate = @canceled", "@start", new DateTime(2024, 1, 31), "@canceled", new DateTime(2024, 3, 15));
+                Open("OrderAgreement");
+                window.Click("buttonOrderAgreementInfo");
+                var form = window.Find<Form>("OrderAgreementInfoForm");
+                window.Activate(form);
+                Assert.Equal(new DateTime(2024, 4, 30).ToShortDateString(), In<TextBox>(form, "textBoxEndDate").Text);
+            });
+        }
+
         // The agreement's bills button lists the bills it stands on; the one chosen opens on the bill tab.
         [Fact]
         public void AgreementBillIsListedAndOpened()

@@ -144,6 +144,22 @@ namespace Tests.Form1
             }
         }
 
+        // The bill export dialog that the main window keeps lets a shutdown close it; the user's close box only hides it.
+        [Fact]
+        public void BillExportDialogLetsAShutdownCloseIt()
+        {
+            using (var window = Start())
+            {
+                var export = window.Find<Form>("ExportListBillForm");
+                var shutdown = new FormClosingEventArgs(CloseReason.WindowsShutDown, false);
+                Call(export, "ExportListBill_FormClosing", export, shutdown);
+                Assert.False(shutdown.Cancel);
+                var user = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                Call(export, "ExportListBill_FormClosing", export, user);
+                Assert.True(user.Cancel);
+            }
+        }
+
         /// <summary>The export dialog's OK, then the main window's return, whose save dialog is answered with a new file; its text.</summary>
         static string Export(MainWindow window, Form export)
         {
