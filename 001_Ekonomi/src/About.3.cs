@@ -387,9 +387,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns a negative, zero or positive result. Numbers are tried first, and if either side
-        /// fails to parse the text compare is used at once, without trying dates. Dates are tried
-        /// only when numeric comparison is off.
+        /// Returns a negative, zero or positive result. If a number parse fails, dates are tried
+        /// next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(String string1, String string2, bool tryDouble, bool tryDate)
         {
@@ -417,8 +416,6 @@ namespace Ekonomi
                 }
                 catch (System.Exception)
                 {
-                    // String.Compare here is culture-sensitive text ordering.
-                    return (short)String.Compare(string1, string2);
                 }
             }
 

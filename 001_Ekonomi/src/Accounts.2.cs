@@ -530,9 +530,7 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    // If numeric parsing fails, the strings are compared as text and date
-                    // comparison is not tried.
-                    return (short)string.Compare(string1, string2);
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
 
             }

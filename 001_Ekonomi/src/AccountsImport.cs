@@ -346,9 +346,7 @@ namespace Ekonomi {
 						}
 					}
 				} catch (Exception) {
-					// If either value fails to parse as a number, a culture-aware string
-					// comparison decides.
-					return (Int16) string.Compare(string1, string2);
+					// If a number parse fails, dates are tried next when tryDate is set, then text.
 				}
 			}
 			if (tryDate==true) {

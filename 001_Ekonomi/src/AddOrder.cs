@@ -407,9 +407,7 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					// A parse failure while numeric mode is on returns an ordinal-culture string
-					// comparison at once, and date comparison is never tried.
-					return (short)string.Compare(string1, string2);
+					// If a number parse fails, dates are tried next when tryDate is set, then text.
 				}
 			}
 			if (tryDate)

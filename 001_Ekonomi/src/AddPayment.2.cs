@@ -365,9 +365,7 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					// If either value is not numeric, plain text order is used and the date
-					// comparison is not tried.
-					return (short)(string.Compare(string1, string2)); //ABC order
+					// If a number parse fails, dates are tried next when tryDate is set, then text.
 				}
 			}
 			if (tryDate == true)

@@ -362,8 +362,8 @@ namespace Ekonomi
             }
         }
         /// <summary>
-        /// Returns -1, 0 or 1 for numbers or dates, and otherwise string.Compare. When tryDouble is
-        /// set and either value is not a number, dates are not tried at all.
+        /// Returns -1, 0 or 1 for numbers or dates, and otherwise string.Compare. If a number parse
+        /// fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -390,7 +390,6 @@ namespace Ekonomi
                 }
                 catch (Exception ex)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == flag)

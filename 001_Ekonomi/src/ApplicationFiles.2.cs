@@ -381,9 +381,8 @@ namespace Ekonomi
             catch (Exception) { }
         }
         /// <summary>
-        /// Returns a negative, zero or positive value. When number parsing is enabled and either
-        /// value fails to parse, the result falls back to ordinal-culture string comparison and the
-        /// date check is skipped.
+        /// Returns a negative, zero or positive value. If a number parse fails, dates are tried
+        /// next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -401,9 +400,7 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    // With tryDouble still true, the date branch below is never reached for this
-                    // pair.
-                    return (short)(string.Compare(string1, string2));
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
             }
             if (tryDate == true)

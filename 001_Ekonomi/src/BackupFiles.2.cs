@@ -386,8 +386,8 @@ namespace Ekonomi
 
     /// <summary>
     /// Returns -1, 0 or 1 by number when tryDouble is set, otherwise by date when tryDate is set.
-    /// If the values fail to parse, it falls back to culture-aware string order. A failed number
-    /// parse goes straight to string order and never tries dates.
+    /// If the values fail to parse, it falls back to culture-aware string order. If a number parse
+    /// fails, dates are tried next when tryDate is set, then text.
     /// </summary>
     private Int16 CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
     {
@@ -414,7 +414,6 @@ namespace Ekonomi
         }
         catch (Exception ex)
         {
-          return (Int16)string.Compare(string1, string2);
         }
       }
 

@@ -386,9 +386,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Tries numeric order, then date order, and falls back to ordinal-insensitive
-        /// String.Compare when a value does not convert. A failed numeric parse returns the text
-        /// comparison at once without trying dates.
+        /// If a number parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -406,7 +404,7 @@ namespace Ekonomi
 
                     return 0;
                 }
-                catch (Exception) { return (short)String.Compare(string1, string2); }
+                catch (Exception) {}
             }
 
             if (tryDate == true)

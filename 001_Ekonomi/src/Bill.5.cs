@@ -371,8 +371,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Returns -1, 0 or 1. If number parsing fails it falls straight back to text comparison
-		/// and never tries dates. Dates are only tried when tryDouble is false.
+		/// Returns -1, 0 or 1. If a number parse fails, dates are tried next when tryDate is set, then
+		/// text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 		{
@@ -395,7 +395,6 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate == flag)

@@ -369,8 +369,8 @@ namespace Ekonomi
 			}
 		}
 		/// <summary>
-		/// Returns -1, 0 or 1 for numeric and date comparisons. If numeric parsing fails, falls
-		/// back to string comparison without trying dates.
+		/// Returns -1, 0 or 1 for numeric and date comparisons. If a number parse fails, dates are tried
+		/// next when tryDate is set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
 		{
@@ -393,7 +393,6 @@ namespace Ekonomi
 				}
 				catch (Exception ex)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate == flag)

@@ -408,9 +408,6 @@ namespace Ekonomi
                 }
                 catch (Exception ex)
                 {
-                    // string.Compare follows the current culture. Casting to short keeps only the
-                    // sign the caller uses.
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if(tryDate == true)

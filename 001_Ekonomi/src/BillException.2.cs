@@ -622,12 +622,9 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    // Not numbers, compare them as strings
-                    return (short) string.Compare(string1, string2);
                 } // End Try
             } // End If
 
-            // Reached only when tryDouble is false.
             if (tryDate == doTryDouble)
             {
                 try

@@ -573,9 +573,8 @@ namespace Ekonomi
             }
         }
         /// <summary>
-        /// Returns a negative, zero or positive value. The numeric attempt comes first and falls
-        /// back to string.Compare, which is culture-sensitive, as soon as either side does not
-        /// parse. Dates are tried only when numbers are off.
+        /// Returns a negative, zero or positive value. If a number parse fails, dates are tried
+        /// next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -597,7 +596,6 @@ namespace Ekonomi
                 catch (Exception ex)
                 {
                     //Continue with normal string compare
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == tryDate2)

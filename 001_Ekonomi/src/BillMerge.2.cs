@@ -385,8 +385,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Returns -1, 0 or 1. If a number does not parse, it falls back to plain string comparison
-		/// instead of trying dates.
+		/// Returns -1, 0 or 1. If a number parse fails, dates are tried next when tryDate is set, then
+		/// text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
 		{
@@ -408,7 +408,6 @@ namespace Ekonomi
 				}
 				catch (Exception ex)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate)

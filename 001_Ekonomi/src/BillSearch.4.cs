@@ -394,9 +394,7 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    // When numeric parsing fails, the result is an ordinal-culture text compare.
-                    // The date comparison is not tried in that case.
-                    return (short)string.Compare(string1, string2);
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
             }
 

@@ -449,9 +449,7 @@ if (tryDouble == true)
   } 
   catch (System.Exception err)
   {
-	// When numeric parsing fails, this falls straight to a culture-aware text comparison and the
-	// date test is skipped.
-	return (short)string.Compare(string1, string2);
+	// If a number parse fails, dates are tried next when tryDate is set, then text.
   }
 }
 

@@ -417,9 +417,7 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    // When tryDouble is set and either value fails to convert, the fallback goes
-                    // straight to text comparison and the date comparison is skipped.
-                    return (short)string.Compare(string1, string2);
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
             }
             if (tryDate)

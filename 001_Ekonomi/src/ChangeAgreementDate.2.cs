@@ -432,8 +432,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Returns -1, 0 or 1 when the requested numeric or date parse works. If a number parse
-        /// fails, the culture-dependent string.Compare result is returned and dates are not tried.
-        /// Numbers are checked before dates.
+        /// fails, dates are tried next when tryDate is set, then text. Numbers are checked before
+        /// dates.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -460,7 +460,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)(string.Compare(string1, string2));
                 }
             }
             if (tryDate == always)

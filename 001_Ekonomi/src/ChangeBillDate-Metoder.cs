@@ -386,8 +386,7 @@ namespace Ekonomi
             catch (Exception) { }
         }
         /// <summary>
-        /// Tries numeric order first, then date order, and falls back to ordinal-culture string
-        /// comparison when parsing fails.
+        /// If a number parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -412,9 +411,7 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    // A failed numeric parse returns the text comparison directly and never tries
-                    // dates.
-                    return (short)string.Compare(string1, string2);
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
             }
             if (tryDate == true)

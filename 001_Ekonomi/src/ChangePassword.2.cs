@@ -338,8 +338,7 @@ namespace Ekonomi
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
             bool flag = true;
-            // When numeric comparison is requested, a parse failure falls straight to
-            // ordinal-culture string comparison, and the date attempt is skipped.
+            // If a number parse fails, dates are tried next when tryDate is set, then text.
             if (tryDouble == flag)
             {
                 try
@@ -350,7 +349,6 @@ namespace Ekonomi
                 }
                 catch (Exception ex)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == flag)

@@ -373,8 +373,7 @@ namespace Ekonomi
         {
             bool flag = true;
             short result;
-            // Numbers take precedence: if either string fails to parse as a double, the result is
-            // the culture-aware string comparison, and dates are not tried.
+            // If a number parse fails, dates are tried next when tryDate is set, then text.
             if (tryDouble == flag)
             {
                 try
@@ -396,11 +395,10 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
-            // Dates are tried only when numbers were not requested. Any parse failure falls
-            // through to the plain string comparison.
+            // If a number parse fails, dates are tried next when tryDate is set, then text. Any
+            // parse failure falls through to the plain string comparison.
             if (tryDate == flag)
             {
                 try

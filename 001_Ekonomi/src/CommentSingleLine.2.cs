@@ -446,8 +446,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Numbers are tried first, then dates, then text. If the number parse fails while
-        /// tryDouble is set, the result is a text compare at once and dates are never tried.
+        /// Numbers are tried first, then dates, then text. If a number parse fails, dates are tried
+        /// next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -483,8 +483,6 @@ namespace Ekonomi
                 }
                 catch (System.Exception excep)
                 {
-                    // Not both can be converted to numerical values, compare as text
-                    return (short)(string.Compare(string1, string2));
                 }
             }
 

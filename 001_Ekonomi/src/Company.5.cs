@@ -404,9 +404,9 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Returns -1, 0 or 1 for typed values. When tryDouble is set and a value does not parse,
-		/// the method goes straight to text comparison and skips dates. The text comparison uses
-		/// string.Compare, which is culture-sensitive.
+		/// Returns -1, 0 or 1 for typed values. If a number parse fails, dates are tried next when
+		/// tryDate is set, then text. The text comparison uses string.Compare, which is
+		/// culture-sensitive.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
 		{
@@ -433,8 +433,6 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					result = (short)string.Compare(string1, string2);
-					return result;
 				}
 			}
 			if (tryDate == trueValue)

@@ -487,8 +487,7 @@ namespace Ekonomi
 
       /// <summary>
       /// Returns -1, 0 or 1, or the sign from string.Compare. The parses follow the current
-      /// culture. A failed numeric parse falls straight back to a string comparison and never tries
-      /// dates.
+      /// culture. If a number parse fails, dates are tried next when tryDate is set, then text.
       /// </summary>
       private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.I1)] bool tryDouble, [MarshalAs(UnmanagedType.I1)] bool tryDate)
       {
@@ -510,7 +509,6 @@ namespace Ekonomi
           }
           catch
           {
-            return (short)string.Compare(string1, string2);
           }
         }
         if (tryDate == true)

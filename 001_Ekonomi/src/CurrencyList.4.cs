@@ -401,8 +401,7 @@ namespace Ekonomi
 
     /// <summary>
     /// Tries a numeric comparison first, then a date comparison, then an ordinal culture string
-    /// compare. A numeric parse failure goes straight to a string compare and skips the date
-    /// attempt.
+    /// compare. If a number parse fails, dates are tried next when tryDate is set, then text.
     /// </summary>
     private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
     {
@@ -424,7 +423,6 @@ namespace Ekonomi
         }
         catch (Exception)
         {
-          return (short)string.Compare(string1, string2);
         }
       }
       if (tryDate)

@@ -529,8 +529,7 @@ namespace Ekonomi
         {
             const bool yes=true;
 
-            // When tryDouble is set, dates are never tried. A failed number parse falls straight
-            // back to culture-aware string comparison.
+            // If a number parse fails, dates are tried next when tryDate is set, then text.
             if(tryDouble == yes)
             {
                 // Try double (decimal) values
@@ -552,9 +551,6 @@ namespace Ekonomi
                 }
                 catch(System.Exception)
                 {
-                    // String.Compare can return values other than -1/0/1. Callers only test the
-                    // sign.
-                    return (short)System.String.Compare(string1, string2);
                 }
             }
 

@@ -444,9 +444,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns -1, 0 or 1 from a numeric comparison when tryDouble is set. If either value does
-        /// not parse, it falls back to an ordinal-culture string comparison and never tries dates.
-        /// Dates are compared only when tryDouble is false.
+        /// Returns -1, 0 or 1 from a numeric comparison when tryDouble is set. If a number parse
+        /// fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private Int16 CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -469,9 +468,6 @@ namespace Ekonomi
                 }
                 catch (Exception ex)
                 {
-                    // string.Compare can return magnitudes other than 1. Only the sign is relied
-                    // on here.
-                    return (Int16)string.Compare(string1, string2);
                 }
             }
 

@@ -272,9 +272,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns a negative value, zero or a positive value, like String.Compare. If tryDouble is
-        /// set and the number parse fails, ordinal culture text comparison is used and dates are
-        /// not tried.
+        /// Returns a negative value, zero or a positive value, like String.Compare. If a number
+        /// parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2,
             bool tryDouble, bool tryDate)
@@ -291,7 +290,7 @@ namespace Ekonomi
                     //If the two numbers are equal, return 0
                     return 0;
                 }
-                catch (Exception) { return ((short)String.Compare(string1, string2)); }
+                catch (Exception) {}
             }
             if (tryDate == retBool)
             {

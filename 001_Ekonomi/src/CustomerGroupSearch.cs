@@ -426,9 +426,7 @@ namespace Ekonomi
                 }
                 catch (System.Exception)
                 {
-                    // When numeric comparison is requested but a value does not parse, plain
-                    // string comparison is used and the date rule is skipped.
-                    return (Int16)String.Compare(string1, string2);
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
             }
             if (tryDate == true)

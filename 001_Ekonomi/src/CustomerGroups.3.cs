@@ -369,8 +369,7 @@ namespace Ekonomi
 
 
         /// <summary>
-        /// When tryDouble is set and either value fails to parse, this falls back to ordinal string
-        /// comparison without trying dates.
+        /// If a number parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate )
 		{
@@ -392,7 +391,6 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate)

@@ -322,9 +322,8 @@ namespace Ekonomi {
         }
         
         /// <summary>
-        /// Returns -1, 0 or 1 for numbers and dates. If number parsing fails it falls back to an
-        /// ordinal-culture string compare and does not try dates. The date path is reached only
-        /// when tryDouble is false.
+        /// Returns -1, 0 or 1 for numbers and dates. If a number parse fails, dates are tried next
+        /// when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate) {
             if ((tryDouble == true)) {
@@ -340,9 +339,7 @@ namespace Ekonomi {
                     return 0;
                 }
                 catch (Exception ex) {
-                    // When tryDouble is set, a failed number parse goes straight to text
-                    // comparison and the date comparison is never tried.
-                    return ((short)(string.Compare(string1, string2)));
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
             }
             if ((tryDate == true)) {

@@ -453,8 +453,8 @@ namespace Ekonomi
             double d1, d2;
             DateTime date1, date2;
 
-            // Numbers are tried before dates. If either string fails to parse as a number, the
-            // comparison goes straight to text and dates are not tried.
+            // Numbers are tried before dates. If a number parse fails, dates are tried next when
+            // tryDate is set, then text.
             if (tryDouble == true)
             {
                 try
@@ -470,7 +470,6 @@ namespace Ekonomi
                 }
                 catch
                 {
-                    return (short) String.Compare(string1, string2);
                 }
             }
 

@@ -432,9 +432,8 @@ namespace Ekonomi
             const bool yes = true;
             short cmpValue;
 
-            // Numeric comparison wins over date comparison. If either string fails to parse, the
-            // comparison falls through to the culture-aware string comparison rather than trying
-            // dates.
+            // Numeric comparison wins over date comparison. If a number parse fails, dates are
+            // tried next when tryDate is set, then text.
             if (tryDouble == yes)
             {
                 try
@@ -459,7 +458,7 @@ namespace Ekonomi
                 {
                 }
             }
-            else if (tryDate == yes)
+            if (tryDate == yes)
             {
                 try
                 {

@@ -389,8 +389,8 @@ namespace Ekonomi
         }
         /// <summary>
         /// Returns -1, 0 or 1 for numbers and dates, or the String.Compare result otherwise.
-        /// Numeric comparison takes priority. If it fails, the method goes straight to a string
-        /// compare without trying dates.
+        /// Numeric comparison takes priority. If a number parse fails, dates are tried next when
+        /// tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -418,7 +418,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)String.Compare(string1, string2);
                 }
             }
 

@@ -405,8 +405,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Numbers are compared first, then dates, then culture-aware text. When tryDouble is set
-		/// and parsing fails, it drops straight to text without trying dates.
+		/// Numbers are compared first, then dates, then culture-aware text. If a number parse fails,
+		/// dates are tried next when tryDate is set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 		{
@@ -432,7 +432,6 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate == flag)

@@ -326,8 +326,8 @@ namespace Ekonomi
 
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 		{
-			// Numbers are tried first, then dates, then ordinal text order. If number parsing
-			// fails, the method falls back straight to text comparison and skips the date attempt.
+			// Numbers are tried first, then dates, then ordinal text order. If a number parse fails, dates
+			// are tried next when tryDate is set, then text.
 			if (tryDouble)
 			{
 				try
@@ -346,7 +346,6 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate)

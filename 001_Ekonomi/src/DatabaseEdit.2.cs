@@ -395,9 +395,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns -1, 0 or 1. Numeric comparison is tried first. If either value fails to parse as
-        /// a number, culture-aware text comparison is used directly and the date comparison is
-        /// skipped.
+        /// Returns -1, 0 or 1. Numeric comparison is tried first. If a number parse fails, dates
+        /// are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -420,7 +419,7 @@ namespace Ekonomi
                     else
                         return 0;
                 }
-                catch (Exception) { return Convert.ToInt16(string.Compare(string1, string2)); }
+                catch (Exception) {}
             }
 
             // try date compare

@@ -370,8 +370,8 @@ using System.Windows.Forms;
     }
 
     /// <summary>
-    /// Returns -1, 0 or 1. When tryDouble is set and either value is not a number, the comparison
-    /// goes straight to ordinal-culture string comparison. Dates are then never tried.
+    /// Returns -1, 0 or 1. If a number parse fails, dates are tried next when tryDate is set, then
+    /// text.
     /// </summary>
     private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
     {
@@ -386,7 +386,6 @@ using System.Windows.Forms;
         }
         catch (System.Exception)
         {
-          return (short) string.Compare(string1, string2);
         }
       }
       if (tryDate == flag)

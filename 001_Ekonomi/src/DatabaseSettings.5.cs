@@ -387,9 +387,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns -1, 0 or 1 by numeric order when tryDouble is set. If either value fails to
-        /// parse as a number, it falls back to culture-aware text order and does not try dates.
-        /// Dates are tried only when tryDouble is false.
+        /// Returns -1, 0 or 1 by numeric order when tryDouble is set. If a number parse fails,
+        /// dates are tried next when tryDate is set, then text.
         /// </summary>
         short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -414,9 +413,6 @@ namespace Ekonomi
                 }
                 catch
                 {
-                    // string.Compare can return any sign-carrying int. The cast to short keeps the
-                    // sign for callers that test only < 0.
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == BtryDouble)

@@ -505,9 +505,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns a negative, zero or positive value. When tryDouble is set, a parse failure falls
-        /// straight back to string comparison and dates are never tried; dates are tried only when
-        /// tryDouble is false.
+        /// Returns a negative, zero or positive value. If a number parse fails, dates are tried
+        /// next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -538,9 +537,6 @@ namespace Ekonomi
                 catch (Exception ex)
                 {
 
-                    // string.Compare uses the current culture, so the text order can differ
-                    // between user languages.
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

@@ -381,9 +381,8 @@ namespace Ekonomi
         {
             bool ok = true;
             short CompareStrings;
-            // Numbers are tried first, then dates, then a culture-sensitive string comparison. A
-            // failed number parse also disables the date attempt for this call, so with tryDouble
-            // on, non-numeric values are compared as text even if they look like dates.
+            // Numbers are tried first, then dates, then a culture-sensitive string comparison. If a
+            // number parse fails, dates are tried next when tryDate is set, then text.
             if (tryDouble == ok)
             {
                 try
@@ -405,7 +404,6 @@ namespace Ekonomi
                 }
                 catch (Exception ex)
                 {
-                    tryDate = false;
                 }
             }
             if (tryDate == ok)

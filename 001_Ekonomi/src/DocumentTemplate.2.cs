@@ -360,8 +360,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Tries to compare as numbers, then as dates, then as plain text. If number parsing fails
-		/// it falls straight back to text and does not try dates.
+		/// Tries to compare as numbers, then as dates, then as plain text. If a number parse fails, dates
+		/// are tried next when tryDate is set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 		{
@@ -385,7 +385,6 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate == trueValue)

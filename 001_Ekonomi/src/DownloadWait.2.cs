@@ -430,9 +430,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns a negative value, zero or a positive value, like string.Compare. When tryDouble
-        /// is set, a failed numeric parse falls straight back to text order and dates are never
-        /// tried. Text order uses the current culture.
+        /// Returns a negative value, zero or a positive value, like string.Compare. If a number
+        /// parse fails, dates are tried next when tryDate is set, then text. Text order uses the
+        /// current culture.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -455,7 +455,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

@@ -496,8 +496,7 @@ namespace Ekonomi
 			double dblString1, dblString2;
 			DateTime datString1, datString2;
 
-			// If number parsing is asked for and fails, the strings are compared as text and dates
-			// are not tried.
+			// If a number parse fails, dates are tried next when tryDate is set, then text.
 			if (tryDouble == boolTrue)
 			{
 				try
@@ -520,7 +519,6 @@ namespace Ekonomi
 				}
 				catch (Exception ex)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 

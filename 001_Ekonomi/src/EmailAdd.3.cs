@@ -389,8 +389,7 @@ namespace Ekonomi
             short result;
             checked
             {
-                // With numbers enabled, a failed parse falls straight back to string comparison
-                // and dates are never tried.
+                // If a number parse fails, dates are tried next when tryDate is set, then text.
                 if (tryDouble == flag)
                 {
                     try
@@ -412,9 +411,6 @@ namespace Ekonomi
                     }
                     catch (Exception)
                     {
-                        // The comparison result is truncated to short; string.Compare only
-                        // promises a sign, not a value in range.
-                        return (short)string.Compare(string1, string2);
                     }
                 }
                 if (tryDate == flag)

@@ -394,8 +394,7 @@ namespace Ekonomi
       }
     }
     /// <summary>
-    /// Compares as numbers when tryDouble is set, falling back to ordinal-less string.Compare on
-    /// any parse failure; the date mode is only reached when tryDouble is false. The
+    /// If a number parse fails, dates are tried next when tryDate is set, then text. The
     /// culture-sensitive string result is cast to short.
     /// </summary>
     private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
@@ -423,7 +422,6 @@ namespace Ekonomi
         }
         catch (Exception)
         {
-          return (short)string.Compare(string1, string2);
         }
       }
       if (tryDate == true)

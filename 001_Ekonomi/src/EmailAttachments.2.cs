@@ -368,9 +368,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns -1, 0 or 1. When tryDouble is set and either value fails to parse, text
-        /// comparison is returned at once and dates are not tried. Number and date parsing follow
-        /// the current culture.
+        /// Returns -1, 0 or 1. If a number parse fails, dates are tried next when tryDate is set,
+        /// then text. Number and date parsing follow the current culture.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -390,7 +389,6 @@ namespace Ekonomi
                 }
                 catch (System.Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

@@ -405,9 +405,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The order of tries is number, then date, then text. When a number parse fails in the
-        /// numeric branch, the strings are compared as text straight away, and a date comparison is
-        /// not attempted.
+        /// The order of tries is number, then date, then text. If a number parse fails, dates are
+        /// tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -429,7 +428,6 @@ namespace Ekonomi
                 }
                 catch (Exception ex)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate)

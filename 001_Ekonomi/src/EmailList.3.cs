@@ -412,8 +412,8 @@ namespace Ekonomi
       }
     }
     /// <summary>
-    /// Returns a negative, zero or positive value. When tryDouble is set and either value fails to
-    /// parse as a number, the comparison falls straight back to text and dates are not tried.
+    /// Returns a negative, zero or positive value. If a number parse fails, dates are tried next
+    /// when tryDate is set, then text.
     /// </summary>
     private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
     {
@@ -432,7 +432,6 @@ namespace Ekonomi
         }
         catch(Exception)
         {
-          return (short) (string.Compare(string1, string2));
         }
       }
       if (tryDate == true)

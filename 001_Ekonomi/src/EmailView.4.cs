@@ -415,9 +415,8 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// Returns -1, 0 or 1 for numbers and dates; the string fallback returns string.Compare's
-		/// sign. When tryDouble is set and parsing fails it goes straight to text order without
-		/// trying dates.
+		/// Returns -1, 0 or 1 for numbers and dates; the string fallback returns string.Compare's sign.
+		/// If a number parse fails, dates are tried next when tryDate is set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 		{
@@ -442,7 +441,6 @@ namespace Ekonomi
 				catch (Exception)
 				{
 					//Nevermind, not a double then
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			

@@ -437,9 +437,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Returns -1, 0 or 1 for number or date values, and String.Compare's sign for text.
-        /// Numbers are tried first. If number parsing is on but fails, the strings are compared as
-        /// text without trying dates, so dates are compared only when tryDouble is false. The
-        /// parsing and text comparison follow the current culture.
+        /// Numbers are tried first. If a number parse fails, dates are tried next when tryDate is
+        /// set, then text. The parsing and text comparison follow the current culture.
         /// </summary>
         short CompareStrings(String string1, String string2, bool tryDouble, bool tryDate)
         {
@@ -465,7 +464,6 @@ namespace Ekonomi
                 }
                 catch
                 {
-                    return (short)String.Compare(string1, string2);
                 }
             }
 

@@ -462,8 +462,6 @@ namespace Ekonomi
                 }
                 catch
                 {
-                    //use string compare
-                    return (short)String.Compare(string1, string2);
                 }
             }
 

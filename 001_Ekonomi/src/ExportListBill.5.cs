@@ -368,9 +368,8 @@ namespace Ekonomi
 		
 		private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
 		{
-			// Numbers are tried first. If either value fails to parse, the result is an ordinal
-			// text comparison, and dates are not tried. Dates are used only when tryDouble is
-			// false.
+			// Numbers are tried first. If a number parse fails, dates are tried next when tryDate is set,
+			// then text.
 			if (tryDouble == true)
 			{
 				try
@@ -392,7 +391,6 @@ namespace Ekonomi
 				}
 				catch (Exception e)
 				{
-					return (short) string.Compare(string1, string2);
 				}
 			}
 			if (tryDate == true)

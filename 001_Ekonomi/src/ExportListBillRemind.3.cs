@@ -450,9 +450,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Returns -1, 0 or 1 by number or by date, or falls back to a culture-sensitive string
-		/// compare (sign only) when parsing fails. When tryDouble is set, a failed number parse
-		/// goes straight to the string compare and dates are never tried.
+		/// If a number parse fails, dates are tried next when tryDate is set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 		{
@@ -480,8 +478,6 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					result = (short)string.Compare(string1, string2);
-					return result;
 				}
 			}
 			if (tryDate == yes)

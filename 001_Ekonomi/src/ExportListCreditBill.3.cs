@@ -344,9 +344,8 @@ namespace Ekonomi
             }
         }
         /// <summary>
-        /// Returns -1, 0 or 1. When tryDouble is set and either value is not a number, the result
-        /// is an ordinal-culture string comparison and dates are not tried. Dates are used only
-        /// when tryDouble is false.
+        /// Returns -1, 0 or 1. If a number parse fails, dates are tried next when tryDate is set,
+        /// then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -368,7 +367,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == true)

@@ -397,9 +397,7 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					// When parsing fails inside the numeric branch, the date branch is skipped and
-					// an ordinal-culture string comparison is used instead.
-					return (short)String.Compare(string1, string2);
+					// If a number parse fails, dates are tried next when tryDate is set, then text.
 				}
 			}
 			if (tryDate == true)

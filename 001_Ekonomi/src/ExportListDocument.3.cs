@@ -403,8 +403,7 @@ namespace Ekonomi
     // Function to compare strings. returns 0 if strings equal,
     // returns 1 if string1 > string2, returns -1 if string1 < string2
     {
-      // A number comparison is tried first; if it fails and tryDouble was set, dates are not tried
-      // and the plain text comparison is used.
+      // If a number parse fails, dates are tried next when tryDate is set, then text.
       if (tryDouble == true)
       {
         try
@@ -423,7 +422,7 @@ namespace Ekonomi
         }
         catch (Exception ex) {}
       }
-      else if (tryDate == true)
+      if (tryDate == true)
       {
         try
         {

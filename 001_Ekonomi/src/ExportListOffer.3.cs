@@ -371,9 +371,7 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					// When numbers fail to parse, text comparison is used directly and date
-					// comparison is never tried, even if tryDate is set.
-					return (short)(string.Compare(string1, string2));
+					// If a number parse fails, dates are tried next when tryDate is set, then text.
 				}
 			}
 			if (tryDate == true)

@@ -408,9 +408,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Compares as numbers, otherwise as dates, otherwise as text. When number parsing is
-        /// enabled but fails, the text comparison (culture-sensitive String.Compare) is returned
-        /// and dates are not tried.
+        /// Compares as numbers, otherwise as dates, otherwise as text. If a number parse fails,
+        /// dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, Boolean tryDouble, Boolean tryDate)
         {
@@ -441,7 +440,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)String.Compare(string1, string2);
                 }
             }
 

@@ -381,9 +381,9 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Returns -1, 0 or 1 for numbers and dates. Otherwise it returns the sign from
-		/// culture-aware String.Compare. If a parse fails, it falls through to the text compare.
-		/// When tryDouble is set, dates are never tried.
+		/// Returns -1, 0 or 1 for numbers and dates. Otherwise it returns the sign from culture-aware
+		/// String.Compare. If a parse fails, it falls through to the text compare. If a number parse
+		/// fails, dates are tried next when tryDate is set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 		{
@@ -412,7 +412,7 @@ namespace Ekonomi
 				{
 				}
 			}
-			else if (tryDate == true)
+			if (tryDate == true)
 			{
 				try
 				{

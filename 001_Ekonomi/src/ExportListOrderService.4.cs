@@ -743,9 +743,9 @@ namespace Ekonomi
             return words;
         } /* GetServerStringArray */
         /// <summary>
-        /// Compares as numbers when tryDouble is set. If parsing fails, it falls back straight to
-        /// text comparison and skips the date attempt. The result is -1/0/1 for numbers and dates,
-        /// and the sign of String.Compare for text.
+        /// Compares as numbers when tryDouble is set. If a number parse fails, dates are tried next
+        /// when tryDate is set, then text. The result is -1/0/1 for numbers and dates, and the sign
+        /// of String.Compare for text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -773,9 +773,7 @@ namespace Ekonomi
                 }
                 catch (Exception e)
                 {
-                    // The date check is skipped whenever tryDouble is true, even if numeric
-                    // parsing fails.
-                    return (short)(String.Compare(string1, string2));
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
             }
 

@@ -403,7 +403,7 @@ namespace Ekonomi
 				{
 				}
 			}
-			else if (tryDate)
+			if (tryDate)
 			{
 				try
 				{

@@ -350,8 +350,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Compares as numbers first, then as dates, then as ordinal-culture strings. A failed
-		/// numeric parse falls straight back to string comparison without trying dates.
+		/// Compares as numbers first, then as dates, then as ordinal-culture strings. If a number parse
+		/// fails, dates are tried next when tryDate is set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 		{
@@ -374,7 +374,6 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate == trueValue)

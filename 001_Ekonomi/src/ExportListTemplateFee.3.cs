@@ -382,8 +382,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Numbers are tried first. A numeric test that fails returns a plain text comparison
-		/// straight away, so dates are tried only when tryDouble is false.
+		/// Numbers are tried first. If a number parse fails, dates are tried next when tryDate is set,
+		/// then text.
 		/// </summary>
 		private short CompareStrings(string string1,string string2,bool tryDouble,bool tryDate)
 		{
@@ -408,7 +408,6 @@ namespace Ekonomi
 				}
 				catch (Exception ex)
 				{
-					return (short)System.String.Compare(string1,string2);
 				}
 			}
 			if (tryDate == true)

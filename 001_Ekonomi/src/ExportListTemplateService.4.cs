@@ -322,8 +322,8 @@ public partial class ExportListTemplateService : Form
 
 	/// <summary>
 	/// Returns -1, 0 or 1 when both values parse as numbers (or dates), otherwise falls back to
-	/// culture-aware string comparison. When number comparison is on and parsing fails, dates are
-	/// not tried.
+	/// culture-aware string comparison. If a number parse fails, dates are tried next when tryDate is
+	/// set, then text.
 	/// </summary>
 	private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 	{
@@ -345,7 +345,6 @@ public partial class ExportListTemplateService : Form
 			}
 			catch (Exception)
 			{
-				return (short)string.Compare(string1, string2);
 			}
 		}
 		if (tryDate)

@@ -389,10 +389,9 @@ namespace Ekonomi
             }
         }
         /// <summary>
-        /// Numeric comparison is tried first. The date comparison runs only when tryDouble is
-        /// false, and the text comparison is the fallback when parsing fails. Returns -1, 0 or 1
-        /// for numbers and dates; for text it returns the sign from string.Compare, which depends
-        /// on the current culture.
+        /// Numeric comparison is tried first. If a number parse fails, dates are tried next when
+        /// tryDate is set, then text. Returns -1, 0 or 1 for numbers and dates; for text it returns
+        /// the sign from string.Compare, which depends on the current culture.
         /// </summary>
         short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -416,7 +415,7 @@ namespace Ekonomi
                 {
                 }
             }
-            else if (tryDate == true)
+            if (tryDate == true)
             {
                 try
                 {

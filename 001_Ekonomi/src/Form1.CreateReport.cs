@@ -440,8 +440,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Returns a negative, zero or positive value, like String.Compare. Numbers are tried
-        /// first. If numeric comparison is on but either value does not parse, the result is plain
-        /// text comparison and dates are not tried.
+        /// first. If a number parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -463,7 +462,7 @@ namespace Ekonomi
 
                 }
                 catch (Exception)
-                { return (short)(String.Compare(string1, string2)); }
+                {}
 
             }
             if (tryDate == ADVANCED)

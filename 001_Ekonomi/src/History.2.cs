@@ -386,9 +386,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// When tryDouble is set and either value fails to parse as a number, the result is a
-		/// culture-aware string comparison and dates are not tried. Dates are only compared when
-		/// tryDouble is false.
+		/// If a number parse fails, dates are tried next when tryDate is set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
 		{
@@ -414,7 +412,6 @@ namespace Ekonomi
 				}
 				catch (Exception ex)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate == useDate)

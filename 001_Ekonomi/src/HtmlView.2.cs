@@ -342,8 +342,8 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// A failed number parse falls back to text comparison without trying dates, so dates are
-        /// compared only when tryDouble is false. Text comparison follows the current culture.
+        /// If a number parse fails, dates are tried next when tryDate is set, then text. Text
+        /// comparison follows the current culture.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate) {
             if (tryDouble == true) {
@@ -358,7 +358,6 @@ namespace Ekonomi {
                     else
                         return 0;
                 } catch (Exception ex) {
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

@@ -362,9 +362,9 @@ namespace Ekonomi
             }
         }
         /// <summary>
-        /// Numbers are tried first. If either string is not a number, the result falls straight
-        /// back to text comparison and dates are not tried. Conversions and text comparison follow
-        /// the current culture, and only the sign of the text result is meaningful.
+        /// Numbers are tried first. If a number parse fails, dates are tried next when tryDate is
+        /// set, then text. Conversions and text comparison follow the current culture, and only the
+        /// sign of the text result is meaningful.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -382,7 +382,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

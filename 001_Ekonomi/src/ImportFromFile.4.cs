@@ -388,9 +388,8 @@ namespace Ekonomi
             catch (Exception) { }
         }
         /// <summary>
-        /// Returns -1, 0 or 1 from a numeric, then date, then plain string comparison. If numeric
-        /// comparison is on and either text fails to parse, the string comparison is used at once
-        /// and the date check is skipped.
+        /// Returns -1, 0 or 1 from a numeric, then date, then plain string comparison. If a number
+        /// parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -420,7 +419,7 @@ namespace Ekonomi
 
                     return shortDummy;
                 }
-                catch (Exception) { return (short)(string.Compare(string1, string2)); }
+                catch (Exception) {}
             }
 
             if (tryDate == boolTrue)

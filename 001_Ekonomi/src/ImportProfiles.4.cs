@@ -410,8 +410,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Returns -1, 0 or 1 for numbers and dates. Text falls back to String.Compare, which uses
-        /// the current culture. When tryDouble is set, dates are never tried: a failed number
-        /// conversion goes straight to text.
+        /// the current culture. If a number parse fails, dates are tried next when tryDate is set,
+        /// then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -428,7 +428,6 @@ namespace Ekonomi
                 catch (Exception ex)
                 {
                     // ta det som normalt
-                    return (short)(String.Compare(string1, string2));
                 }
             }
             if (tryDate == true)

@@ -428,9 +428,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Numbers are tried first, then dates, then ordinal text. If numeric parsing fails, the
-        /// strings are compared as text at once and dates are never tried. The text comparison's
-        /// sign is returned as a short.
+        /// Numbers are tried first, then dates, then ordinal text. If a number parse fails, dates
+        /// are tried next when tryDate is set, then text. The text comparison's sign is returned as
+        /// a short.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -453,7 +453,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == trueValue)

@@ -490,9 +490,7 @@ namespace Ekonomi
                 }
                 catch
                 {
-                    // If either value is not a number, text comparison is used directly and the
-                    // date comparison is skipped.
-                    return (short)string.Compare(string1, string2);
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
             }
 

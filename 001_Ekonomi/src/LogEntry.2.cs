@@ -288,8 +288,8 @@ namespace Ekonomi {
 		}
 
 		/// <summary>
-		/// Returns -1, 0 or 1 for numbers or dates. If tryDouble is set and either string fails to
-		/// parse, the result is a text comparison and the date comparison is never tried.
+		/// Returns -1, 0 or 1 for numbers or dates. If a number parse fails, dates are tried next when
+		/// tryDate is set, then text.
 		/// </summary>
 		short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate) {
 			if (tryDouble == true) {
@@ -300,7 +300,6 @@ namespace Ekonomi {
 					else if (double1 > double2) return 1;
 					else return 0;
 				} catch (System.Exception) {
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if(tryDate == true) {

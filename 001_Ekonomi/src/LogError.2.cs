@@ -360,8 +360,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Returns −1, 0 or 1. Numbers are tried first; if tryDouble is set and either value fails
-		/// to parse, the result is a plain string comparison and dates are not tried.
+		/// Returns −1, 0 or 1. If a number parse fails, dates are tried next when tryDate is set, then
+		/// text.
 		/// </summary>
 		private Int16 CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
 		{
@@ -391,7 +391,6 @@ namespace Ekonomi
 				}
 				catch (Exception exception)
 				{
-					return (Int16)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate == true)

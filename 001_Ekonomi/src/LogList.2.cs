@@ -360,7 +360,7 @@ namespace Ekonomi
                 catch (Exception)
                 { }
             }
-            else if (tryDate == true)
+            if (tryDate == true)
             {
                 try
                 {

@@ -379,7 +379,7 @@ namespace Ekonomi
         /// <summary>
         /// Returns -1, 0 or 1 for numeric or date order. When parsing fails, it falls back to
         /// string.Compare. That fallback is culture-sensitive and can return values other than -1,
-        /// 0 or 1. A failed numeric parse never reaches the date test.
+        /// 0 or 1. If a number parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate = false)
         {
@@ -404,7 +404,6 @@ namespace Ekonomi
                 }
                 catch (Exception ex)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

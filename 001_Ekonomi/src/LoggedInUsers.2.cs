@@ -389,9 +389,7 @@ namespace Ekonomi
 				}
 				catch (Exception ex)
 				{
-					// If either value fails to convert to a number, that pair falls back to plain
-					// string order, never to date order.
-					return (short) string.Compare(string1, string2);
+					// If a number parse fails, dates are tried next when tryDate is set, then text.
 				}
 			}
 			if (tryDate == boolTrue)

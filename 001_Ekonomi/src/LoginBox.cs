@@ -486,8 +486,7 @@ namespace Ekonomi
         {
             bool isBigger = true;
 
-            // When numeric comparison is requested but either value fails to parse, ordinal
-            // culture comparison is used and the date check is skipped.
+            // If a number parse fails, dates are tried next when tryDate is set, then text.
             if (tryDouble == isBigger)
             {
                 try
@@ -510,7 +509,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

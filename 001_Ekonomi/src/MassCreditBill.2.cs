@@ -375,7 +375,7 @@ namespace Ekonomi
                 }
                 catch (Exception e) { }
             }
-            else if (tryDate == true)
+            if (tryDate == true)
             {
                 try
                 {

@@ -426,8 +426,8 @@ namespace Ekonomi
 
         /// <summary>
         /// This returns -1, 0 or 1 for numbers and dates. For text it returns the string.Compare
-        /// result cast to short, so callers test only the sign. If a number parse fails it goes
-        /// straight to text order, and it only tries dates when tryDouble is false.
+        /// result cast to short, so callers test only the sign. If a number parse fails, dates are
+        /// tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -451,7 +451,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == flag)

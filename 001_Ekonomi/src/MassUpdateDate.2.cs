@@ -414,7 +414,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Returns -1, 0 or 1 for numbers or dates. If parsing fails, it falls back to
-        /// culture-sensitive String.Compare. Dates are only tried when tryDouble is false.
+        /// culture-sensitive String.Compare. If a number parse fails, dates are tried next when
+        /// tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -436,7 +437,7 @@ namespace Ekonomi
                 {
                 }
             }
-            else if (tryDate == true)
+            if (tryDate == true)
             {
                 try
                 {

@@ -378,9 +378,9 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Comparison order: numeric if tryDouble is set, otherwise date if tryDate is set,
-		/// otherwise ordinal-culture string compare. When tryDouble is set and parsing fails, the
-		/// fallback is string compare and dates are never tried.
+		/// Comparison order: numeric if tryDouble is set, otherwise date if tryDate is set, otherwise
+		/// ordinal-culture string compare. If a number parse fails, dates are tried next when tryDate is
+		/// set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 		{
@@ -411,7 +411,6 @@ namespace Ekonomi
 				}
 				catch (Exception ex)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 

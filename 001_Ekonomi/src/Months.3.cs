@@ -371,10 +371,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns -1, 0 or 1. When tryDouble is set, both values are compared as numbers if they
-        /// parse; otherwise it falls straight back to string.Compare, and the date test is then
-        /// skipped. Dates are compared only when tryDouble is false. string.Compare here uses the
-        /// current culture.
+        /// Returns -1, 0 or 1. If a number parse fails, dates are tried next when tryDate is set,
+        /// then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -397,7 +395,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == flag)

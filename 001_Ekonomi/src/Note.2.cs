@@ -520,9 +520,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    // string.Compare returns an int; casting to short keeps its sign for the
-                    // values it gives.
-                    return (short) string.Compare(string1, string2);
                 }
             }
 

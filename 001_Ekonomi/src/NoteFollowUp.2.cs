@@ -215,9 +215,8 @@ namespace Ekonomi {
             }
         }
         /// <summary>
-        /// Numbers are compared first. If parsing fails while tryDouble is set, the result is a
-        /// culture-aware string comparison and dates are not tried. Dates are used only when
-        /// tryDouble is false.
+        /// Numbers are compared first. If a number parse fails, dates are tried next when tryDate
+        /// is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate) {
             var flag = true;
@@ -233,7 +232,6 @@ namespace Ekonomi {
                     }
                     return 0;
                 } catch(Exception) {
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == flag) {

@@ -409,8 +409,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns -1, 0 or 1 for the numeric and date cases. If tryDouble is set and parsing
-        /// fails, it falls back to a string compare and skips the date test.
+        /// Returns -1, 0 or 1 for the numeric and date cases. If a number parse fails, dates are
+        /// tried next when tryDate is set, then text.
         /// </summary>
         private Int16 CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -433,7 +433,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (Int16)string.Compare(string1, string2);
                 }
             }
 

@@ -444,9 +444,7 @@ namespace Ekonomi
                 }
                 catch (Exception exc)
                 {
-                    // If either value is not a number the text compare is used straight away and
-                    // the date check is skipped.
-                    return (short)string.Compare(string1, string2);
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
             }
 

@@ -405,9 +405,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Numbers are compared first. If either value does not parse, the result is an
-        /// ordinal-culture string compare and dates are not tried. Dates are only tried when
-        /// tryDouble is false.
+        /// Numbers are compared first. If a number parse fails, dates are tried next when tryDate
+        /// is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -435,7 +434,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)String.Compare(string1, string2);
                 }
             }
 

@@ -415,9 +415,8 @@ double doubleTry = Convert.ToDouble(strMain);
 		}
 
 		/// <summary>
-		/// Returns &lt;0, 0 or &gt;0. Number comparison is tried first. If either value fails to
-		/// parse as a number, a culture-aware text comparison is returned straight away and the
-		/// date comparison is never tried.
+		/// Returns &lt;0, 0 or &gt;0. Number comparison is tried first. If a number parse fails, dates
+		/// are tried next when tryDate is set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.I1)] bool tryDouble, [MarshalAs(UnmanagedType.I1)] bool tryDate)
 		{
@@ -444,7 +443,6 @@ double doubleTry = Convert.ToDouble(strMain);
 				}
 				catch(Exception)
 				{
-					return (short)(string.Compare(string1, string2));
 				}
 			}
 			

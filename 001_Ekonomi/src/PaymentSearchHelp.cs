@@ -324,8 +324,8 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Compares as numbers first, then as dates, then as culture-sensitive text. A failed
-        /// number parse goes straight to text comparison and skips dates.
+        /// Compares as numbers first, then as dates, then as culture-sensitive text. If a number
+        /// parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate) {
             var flag = true;
@@ -343,7 +343,6 @@ namespace Ekonomi {
                     return 0;
                 }
                 catch (Exception) {
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == flag) {

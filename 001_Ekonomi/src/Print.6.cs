@@ -436,7 +436,7 @@ namespace Ekonomi
                 {
                 }
             }
-            else if (tryDate == true)
+            if (tryDate == true)
             {
                 try
                 {

@@ -388,9 +388,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns -1, 0 or 1. Numeric comparison is tried first when enabled. If either value
-        /// fails to parse, the result is a plain string comparison and dates are not tried. Date
-        /// comparison is used only when numbers are not being tried.
+        /// Returns -1, 0 or 1. Numeric comparison is tried first when enabled. If a number parse
+        /// fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -412,9 +411,6 @@ namespace Ekonomi
                 }
                 catch (System.Exception)
                 {
-                    // string.Compare compares using the current culture, so text order follows the
-                    // user's locale.
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == flag)

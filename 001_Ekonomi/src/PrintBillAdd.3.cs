@@ -355,8 +355,8 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// On a number parse failure this falls straight to an ordinal-culture string compare and
-		/// never tries dates. The result is clamped into a short.
+		/// If a number parse fails, dates are tried next when tryDate is set, then text. The result is
+		/// clamped into a short.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
 		{
@@ -378,7 +378,6 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if (tryDate)

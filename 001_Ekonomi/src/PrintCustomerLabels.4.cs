@@ -493,7 +493,7 @@ namespace Ekonomi
                         return 0;
                     }
                 }
-                catch (Exception) { return (short)string.Compare(string1, string2); }
+                catch (Exception) {}
             }
 
             if (tryDate == Ok)

@@ -458,10 +458,9 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// Compares as doubles when tryDouble is set and both parse. If either fails, it falls back
-		/// to ordinal-culture string comparison without trying dates. Dates are tried only when
-		/// numbers are off. The result is -1/0/1 for numbers and dates, and the sign of
-		/// string.Compare otherwise.
+		/// Compares as doubles when tryDouble is set and both parse. If a number parse fails, dates are
+		/// tried next when tryDate is set, then text. The result is -1/0/1 for numbers and dates, and the
+		/// sign of string.Compare otherwise.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 		{
@@ -487,7 +486,6 @@ namespace Ekonomi
 				}
 				catch (Exception ex)
 				{
-					return (short) string.Compare(string1, string2);
 				}
 			}
 			

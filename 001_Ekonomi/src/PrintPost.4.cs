@@ -433,8 +433,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Compares two strings as numbers, then as dates, then as text. The result is negative,
-        /// zero or positive. If numbers are tried and parsing fails, the text comparison is
-        /// returned directly and dates are not tried.
+        /// zero or positive. If a number parse fails, dates are tried next when tryDate is set,
+        /// then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -455,7 +455,6 @@ namespace Ekonomi
                 }
                 catch(Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

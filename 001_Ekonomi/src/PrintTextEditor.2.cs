@@ -377,9 +377,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Numbers take priority: when tryDouble is set and either side fails to parse, the strings
-        /// are compared as text and dates are not tried. Dates are compared only when tryDouble is
-        /// false. Parsing and text comparison use the current culture.
+        /// If a number parse fails, dates are tried next when tryDate is set, then text. Parsing
+        /// and text comparison use the current culture.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -395,7 +394,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
             if (tryDate == true)

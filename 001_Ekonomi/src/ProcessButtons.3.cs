@@ -413,9 +413,8 @@ namespace Ekonomi
 			}
 
 		/// <summary>
-		/// Numbers are compared first, then dates, then ordinal text. When tryDouble is set and
-		/// either value fails to parse as a number, plain text comparison is used and the date
-		/// comparison is skipped.
+		/// Numbers are compared first, then dates, then ordinal text. If a number parse fails, dates are
+		/// tried next when tryDate is set, then text.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
 			{
@@ -441,7 +440,6 @@ namespace Ekonomi
 					}
 				catch(Exception)
 					{
-					return (short)String.Compare(string1, string2);
 					}
 				}
 

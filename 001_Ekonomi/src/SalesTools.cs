@@ -392,9 +392,7 @@ namespace Ekonomi
 				}
 				catch (Exception)
 				{
-					// Once numbers fail to parse, dates are not tried and comparison falls back to
-					// text.
-					return (short) String.Compare(string1, string2);
+					// If a number parse fails, dates are tried next when tryDate is set, then text.
 				}
 			}
 			if(tryDate == true)

@@ -335,8 +335,8 @@ public partial class SearchMonth : Form
     }
     private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
     {
-        // With tryDouble on, a failed parse falls straight to text order, so dates are tried only
-        // once tryDouble is off. Text order is the culture-sensitive string.Compare.
+        // If a number parse fails, dates are tried next when tryDate is set, then text. Text order
+        // is the culture-sensitive string.Compare.
         if (tryDouble == true)
         {
             try
@@ -355,7 +355,6 @@ public partial class SearchMonth : Form
             }
             catch (System.Exception)
             {
-                return (short)string.Compare(string1, string2);
             }
         }
         if (tryDate == true)

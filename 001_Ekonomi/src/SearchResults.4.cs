@@ -393,7 +393,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Compares as doubles when tryDouble is set, else as dates when tryDate is set, else as
-        /// text. In number mode a parse failure falls back to text directly and never tries dates.
+        /// text. If a number parse fails, dates are tried next when tryDate is set, then text.
         /// Returns -1, 0 or 1 for parsed values; the text result is passed on as string.Compare
         /// gives it.
         /// </summary>
@@ -420,7 +420,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)(string.Compare(string1, string2));
                 }
 
             }

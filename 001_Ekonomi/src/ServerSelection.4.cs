@@ -376,8 +376,7 @@ namespace Ekonomi
 
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
-            // When tryDouble is set and either value fails to parse, the result is an
-            // ordinal-culture text comparison at once, and the date test is never tried.
+            // If a number parse fails, dates are tried next when tryDate is set, then text.
             if (tryDouble == true)
             {
                 try
@@ -397,9 +396,6 @@ namespace Ekonomi
                 }
                 catch (Exception ex)
                 {
-                    // string.Compare can return any sign-carrying int, so it is cast to short.
-                    // Only its sign is used by the callers shown here.
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

@@ -414,9 +414,9 @@ namespace Ekonomi
 		}
 		
 		/// <summary>
-		/// Returns -1, 0 or 1 from a numeric or date comparison, when that is enabled and both
-		/// strings parse. Otherwise it falls back to a culture-aware string comparison. When
-		/// tryDouble is set and parsing fails, dates are never tried.
+		/// Returns -1, 0 or 1 from a numeric or date comparison, when that is enabled and both strings
+		/// parse. Otherwise it falls back to a culture-aware string comparison. If a number parse fails,
+		/// dates are tried next when tryDate is set, then text.
 		/// </summary>
 		short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
 		{
@@ -442,8 +442,6 @@ namespace Ekonomi
 				}
 				catch(Exception e)
 				{
-					// Fall back to string comparison
-					return (short) string.Compare(string1, string2);
 				}
 			}
 			

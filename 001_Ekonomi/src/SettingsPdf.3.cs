@@ -352,8 +352,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Returns -1, 0 or 1 comparing as numbers, then dates, then text, depending on the flags.
-        /// If tryDouble is set and either value fails to parse as a number, it falls straight back
-        /// to text and dates are never tried.
+        /// If a number parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
         {
@@ -375,8 +374,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    // string.Compare can return any sign-bearing int. Callers only test its sign.
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

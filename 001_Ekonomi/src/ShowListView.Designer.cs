@@ -291,7 +291,6 @@ namespace Ekonomi
                 }
                 catch (System.Exception)
                 {
-                    return (Int16)string.Compare(string1, string2);
                 }
             }
             if (tryDate == o)

@@ -389,9 +389,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns -1, 0 or 1 for number or date comparisons. If a number fails to parse, the
-        /// result falls back straight to string.Compare and dates are not tried. If a date fails to
-        /// parse, string.Compare is used as well.
+        /// Returns -1, 0 or 1 for number or date comparisons. If a number parse fails, dates are
+        /// tried next when tryDate is set, then text. If a date fails to parse, string.Compare is
+        /// used as well.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -419,7 +419,6 @@ namespace Ekonomi
                 }
                 catch (Exception e)
                 {
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

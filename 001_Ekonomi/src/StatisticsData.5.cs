@@ -532,8 +532,7 @@ namespace Ekonomi {
 
         /// <summary>
         /// Returns below zero, zero or above zero. Numbers are tried first, then dates, then text.
-        /// If one of the two values is not a number, the result is a text comparison and the date
-        /// test is skipped.
+        /// If a number parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate) {
             //======================================================================================================================
@@ -558,9 +557,6 @@ namespace Ekonomi {
                     return 0;
                 }
                 catch (Exception ex) {
-                    // String.Compare uses the current culture, so the text order follows the
-                    // user's language settings.
-                    return (short)String.Compare(string1, string2);
                 }
             }
 

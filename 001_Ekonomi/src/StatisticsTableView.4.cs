@@ -290,9 +290,8 @@ namespace Ekonomi
 			}
 		}
 		/// <summary>
-		/// Numbers are tried first. When tryDouble is set and either value fails to parse, the
-		/// result is an ordinal-culture string comparison and dates are not tried. Returns -1, 0 or
-		/// 1 for numbers and dates.
+		/// Numbers are tried first. If a number parse fails, dates are tried next when tryDate is set,
+		/// then text. Returns -1, 0 or 1 for numbers and dates.
 		/// </summary>
 		private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate) {
 			short result;
@@ -312,7 +311,6 @@ namespace Ekonomi
 						return result;
 					}
 				}catch(System.Exception) {
-					return (short)string.Compare(string1, string2);
 				}
 			}
 			if(tryDate == true) {

@@ -390,9 +390,8 @@ namespace Ekonomi
 
         }
         /// <summary>
-        /// Numbers are compared first. If either value fails to parse as a number, the values are
-        /// compared as text and dates are not tried. Dates are tried only when the numeric flag is
-        /// off.
+        /// Numbers are compared first. If a number parse fails, dates are tried next when tryDate
+        /// is set, then text.
         /// </summary>
         short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -411,7 +410,6 @@ namespace Ekonomi
                 }
                 catch (Exception ex)
                 {
-                    return (short)String.Compare(string1, string2);
                 }
             }
 

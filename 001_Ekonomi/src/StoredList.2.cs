@@ -468,7 +468,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)System.String.Compare(string1, string2);
                 }
             }
 

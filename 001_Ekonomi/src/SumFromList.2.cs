@@ -425,9 +425,7 @@ namespace Ekonomi
 				}
 				catch
 				{
-					// If either string is not a number, plain string order is used, and date
-					// parsing is never tried when tryDouble is set.
-					return ( (short) String.Compare( string1, string2 ) );
+					// If a number parse fails, dates are tried next when tryDate is set, then text.
 				}
 			}
 

@@ -386,8 +386,7 @@ namespace Ekonomi
 		{
 			bool solution = true;
 
-			// Once numeric comparison is requested, a parse failure falls back to ordinal-culture
-			// string comparison and the date comparison is never tried.
+			// If a number parse fails, dates are tried next when tryDate is set, then text.
 			if (tryDouble == solution)
 			{
 				try
@@ -400,7 +399,6 @@ namespace Ekonomi
 				}
 				catch (Exception ex)
 				{
-					return (short)String.Compare(string1, string2);
 				}
 			}
 

@@ -399,8 +399,8 @@ namespace Ekonomi
         }
         /// <summary>
         /// Returns -1, 0 or 1 when both values parse as numbers or dates, and otherwise the sign
-        /// from String.Compare (culture-sensitive). When tryDouble is set and parsing fails, it
-        /// falls straight to text comparison without trying dates.
+        /// from String.Compare (culture-sensitive). If a number parse fails, dates are tried next
+        /// when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -425,7 +425,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)String.Compare(string1, string2);
                 }
             }
             if (tryDate == true)

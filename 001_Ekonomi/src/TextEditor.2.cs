@@ -383,9 +383,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Numbers are compared before dates, and a number parse failure falls straight back to an
-        /// ordinal string comparison without trying dates. String.Compare returns any sign-correct
-        /// int, which is cast to short here.
+        /// If a number parse fails, dates are tried next when tryDate is set, then text.
+        /// String.Compare returns any sign-correct int, which is cast to short here.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -409,7 +408,6 @@ namespace Ekonomi
                 }
                 catch (Exception ex)
                 {
-                    return (short) String.Compare(string1, string2);
                 }
             }
 

@@ -385,8 +385,8 @@ namespace Ekonomi
         {
             bool YES = true;
 
-            // Numbers take priority over dates. A failed numeric parse goes straight to string
-            // comparison, even when tryDate is set.
+            // Numbers take priority over dates. If a number parse fails, dates are tried next when
+            // tryDate is set, then text.
             if (tryDouble == YES)
             {
                 try
@@ -399,9 +399,7 @@ namespace Ekonomi
                 }
                 catch (System.Exception)
                 {
-                    // When numeric parsing fails, the result is the culture-aware string
-                    // comparison. Date parsing is not tried.
-                    return (short)String.Compare(string1, string2);
+                    // If a number parse fails, dates are tried next when tryDate is set, then text.
                 }
             }
 

@@ -481,8 +481,7 @@ namespace Ekonomi
         /// <returns></returns>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
-            // When tryDouble is set, a parse failure falls straight back to text comparison, and
-            // the date comparison is never tried.
+            // If a number parse fails, dates are tried next when tryDate is set, then text.
             if (tryDouble == true)
             {
                 try
@@ -505,9 +504,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    // string.Compare uses the current culture. Only its sign is used by the
-                    // callers.
-                    return (short)string.Compare(string1, string2);
                 }
             }
 

@@ -471,7 +471,6 @@ namespace Ekonomi
         }
         catch (Exception ex)
         {
-          return (Int16)String.Compare(string1, string2);
         }
       }
 

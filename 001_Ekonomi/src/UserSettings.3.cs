@@ -470,8 +470,8 @@ namespace Ekonomi
 
                 /// <summary>
                 /// Returns -1, 0 or 1. It compares as doubles when tryDouble is set and both parse,
-                /// otherwise as dates when tryDate is set and both parse, otherwise as text. When
-                /// tryDouble is set, dates are not tried.
+                /// otherwise as dates when tryDate is set and both parse, otherwise as text. If a
+                /// number parse fails, dates are tried next when tryDate is set, then text.
                 /// </summary>
                 private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)] bool tryDouble, [MarshalAs(UnmanagedType.U1)] bool tryDate)
                 {
@@ -498,29 +498,26 @@ namespace Ekonomi
                                 }
                                 catch { }
                         }
-                        else
+                        if (tryDate == bIntOk)
                         {
-                                if (tryDate == bIntOk)
+                                try
                                 {
-                                        try
-                                        {
-                                                DateTime date1 = Convert.ToDateTime(string1);
-                                                DateTime date2 = Convert.ToDateTime(string2);
+                                        DateTime date1 = Convert.ToDateTime(string1);
+                                        DateTime date2 = Convert.ToDateTime(string2);
 
-                                                if (date1 < date2)
-                                                {
-                                                        return -1;
-                                                }
-                                                else
-                                                {
-                                                        if (date1 > date2)
-                                                                return 1;
-                                                        else
-                                                                return 0;
-                                                }
+                                        if (date1 < date2)
+                                        {
+                                                return -1;
                                         }
-                                        catch { }
+                                        else
+                                        {
+                                                if (date1 > date2)
+                                                        return 1;
+                                                else
+                                                        return 0;
+                                        }
                                 }
+                                catch { }
                         }
 
                         // string.Compare uses the current culture and is case-sensitive. Its

@@ -435,9 +435,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns -1, 0 or 1 for numbers and dates, and the sign of String.Compare for text. Dates
-        /// are only tried when tryDouble is false. A failed conversion falls through to a
-        /// culture-aware text comparison.
+        /// Returns -1, 0 or 1 for numbers and dates, and the sign of String.Compare for text. If a
+        /// number parse fails, dates are tried next when tryDate is set, then text. A failed
+        /// conversion falls through to a culture-aware text comparison.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -465,7 +465,7 @@ namespace Ekonomi
                     // Continue...
                 }
             }
-            else if (tryDate == true)
+            if (tryDate == true)
             {
                 try
                 {

@@ -404,8 +404,8 @@ namespace Ekonomi
 		//---------------------------------------------------------------------------------------------------
 		private short CompareStrings(string string1, string string2, [MarshalAs(UnmanagedType.U1)]bool tryDouble, [MarshalAs(UnmanagedType.U1)]bool tryDate)
 		{
-			// Date comparison is only tried when numeric comparison is off. Values that fail to
-			// parse fall back to the culture-aware string comparison below.
+			// If a number parse fails, dates are tried next when tryDate is set, then text. Values that fail
+			// to parse fall back to the culture-aware string comparison below.
 			if (tryDouble == true)
 			{
 				try
@@ -423,7 +423,7 @@ namespace Ekonomi
 				}
 				catch (Exception) {}
 			}
-			else if (tryDate == true)
+			if (tryDate == true)
 			{
 				try
 				{

@@ -396,8 +396,8 @@ namespace Ekonomi
             }
         }
         /// <summary>
-        /// The result is negative, zero or positive, like String.Compare. A parse failure in the
-        /// number branch falls back to text comparison and never tries dates.
+        /// The result is negative, zero or positive, like String.Compare. If a number parse fails,
+        /// dates are tried next when tryDate is set, then text.
         /// </summary>
         short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -425,7 +425,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)String.Compare(string1, string2);
                 }
             }
 

@@ -438,7 +438,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Returns -1, 0 or 1 for numbers and dates, otherwise the culture-aware String.Compare
-        /// result. When numbers are tried and fail, dates are not tried.
+        /// result. If a number parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private short CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -464,7 +464,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    return (short)System.String.Compare(string1, string2);
                 }
             }
 

@@ -329,9 +329,7 @@ namespace Ekonomi
             { }
         }
         /// <summary>
-        /// When tryDouble is set and either string fails to convert, the result falls back to
-        /// String.Compare and no date comparison is attempted. Dates are compared only when
-        /// tryDouble is false.
+        /// If a number parse fails, dates are tried next when tryDate is set, then text.
         /// </summary>
         private Int16 CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
@@ -347,9 +345,6 @@ namespace Ekonomi
                 }
                 catch (Exception)
                 {
-                    // String.Compare uses the current culture, so text order follows the user's
-                    // locale.
-                    return (Int16)String.Compare(string1, string2);
                 }
             }
             if (tryDate == true)

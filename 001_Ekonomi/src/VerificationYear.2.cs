@@ -439,9 +439,6 @@ namespace Ekonomi
                 }
                 catch (Exception exc)
                 {
-                    // string.Compare can return values other than -1, 0 and 1, so callers test
-                    // only the sign.
-                    return (short)(string.Compare(string1, string2));
                 }
             }
             // Check if tryDate is true

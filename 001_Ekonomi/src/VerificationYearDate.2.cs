@@ -465,9 +465,7 @@ namespace Ekonomi
 				}
 				catch (System.Exception) 
 				{
-					// When numeric parsing fails for either value, this falls back to plain text
-					// comparison and never tries dates.
-					return (short)string.Compare(string1, string2);
+					// If a number parse fails, dates are tried next when tryDate is set, then text.
 				}
 			}
 
