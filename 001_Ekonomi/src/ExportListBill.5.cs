@@ -146,6 +146,7 @@ namespace Ekonomi
 			short value = 0;
 			strValue = strValue.Replace("-", "");
 			strValue = strValue.Replace(" ", "");
+			vLenth = strValue.Length;
 			// Digits are weighted 1, 2, 1, 2 from the rightmost digit, because here the last digit
 			// is the check digit itself.
 			for (i = vLenth; i >= 1; i+= -1)
@@ -188,6 +189,7 @@ namespace Ekonomi
 			int i;
 			strValue = strValue.Replace("-", "");
 			strValue = strValue.Replace(" ", "");
+			vLenth = strValue.Length;
 			for (i = vLenth; i >= 1; i+= -1)
 			{
 				try
