@@ -169,6 +169,30 @@ namespace Tests.Part7
             }
         }
 
+        // The transactions sort by date, also in a culture whose short dates do not sort as text.
+        [Fact]
+        public void CustomerTransactionsSortByDate()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            try
+            {
+                // The form is hidden, not disposed: its Dispose throws on the timer it never creates.
+                var form = new Ekonomi.CustomerTransaction();
+                form.Show();
+                var list = MainWindow.Control<ListView>(form, "listViewTransaction");
+                foreach (var date in new[] { "1/3/2026", "12/5/2025", "6/1/2025" })
+                    list.Items.Add(new ListViewItem(new[] { "1", date, "", "", "", "", "" }));
+                typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+                form.Hide();
+                Assert.Equal("6/1/2025 12/5/2025 1/3/2026", string.Join(" ", list.Items.Cast<ListViewItem>().Select(item => item.SubItems[1].Text)));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         // Activating a group of the customer's added ones takes the customer out of that group.
         [Fact]
         public void CustomerIsRemovedFromAGroup()
