@@ -73,7 +73,7 @@ namespace Ekonomi
                 {
                     // FileMode.Open makes a missing file raise FileNotFoundException. The catch
                     // below treats that case as final and does not retry.
-                    input = new IO.FileStream(this.binDirectory + "EEset.bin", IO.FileMode.Open);
+                    input = new IO.FileStream(this.binDirectory + "EEset.bin", IO.FileMode.Open, IO.FileAccess.Read);
                     binaryReader = new IO.BinaryReader(input);
                     // The file starts with a length-prefixed header string, such as "Settings20"
                     // written by SaveSettings. Everything after it is also written as strings and

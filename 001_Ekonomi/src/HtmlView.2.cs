@@ -7,8 +7,7 @@ namespace Ekonomi {
     public partial class HtmlView : System.Windows.Forms.Form {
         /// <summary>
         /// True only if the file opens and its first length-prefixed string, in the form
-        /// BinaryWriter writes, is "Users". FileMode.Open asks for read and write access, so a
-        /// read-only or locked file also gives false.
+        /// BinaryWriter writes, is "Users". A locked file also gives false.
         /// </summary>
         private bool LoadUsersTest(string fileName) {
             FileStream fStream = null;

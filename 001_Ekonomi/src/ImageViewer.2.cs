@@ -23,8 +23,7 @@ namespace Ekonomi
     {
         /// <summary>
         /// True only if the file opens and its first length-prefixed string is exactly "Users". A
-        /// missing or empty file returns false. The stream asks for read and write access, so a
-        /// read-only file also returns false.
+        /// missing or empty file returns false.
         /// </summary>
         private bool LoadUsersTest(string fileName)
         {

@@ -679,7 +679,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    // FileMode.Open alone asks for read/write access and shares only reading, so
+                    // The file is opened for reading and shared for reading only, so
                     // opening fails while another handle is writing the file. That IOException
                     // lands in the catch below and is retried after a pause.
                     s = new FileStream(formDirectory + "LogList.frm", FileMode.Open, FileAccess.Read);

@@ -22,8 +22,7 @@ namespace Ekonomi
             FileStream stream = null;
             try
             {
-                // FileMode.Open with no FileAccess argument asks for read-write access, so a
-                // read-only or locked file fails here and the method returns false.
+                // A locked file fails here and the method returns false.
                 stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                 BinaryReader binaryReader = new BinaryReader(stream);
 

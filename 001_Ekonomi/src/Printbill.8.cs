@@ -20,9 +20,9 @@ namespace Ekonomi {
             for (int intTries = 0; (intTries < 5); intTries = (intTries + 1)) {
                 FileStream StreamFile = null;
                 try {
-                    // This FileStream constructor asks for read and write access and shares for
-                    // reading only. The open therefore fails while another handle has the file
-                    // open for writing, which is what the retry loop waits out.
+                    // The file is opened for reading and shared for reading only. The open
+                    // therefore fails while another handle has the file open for writing, which
+                    // is what the retry loop waits out.
                     StreamFile = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                     BinaryReader BReader = new BinaryReader(StreamFile);
                     
