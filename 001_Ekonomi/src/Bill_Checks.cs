@@ -386,7 +386,7 @@ namespace Ekonomi
             if (allowNegative == boolTest)
             {
                 // Allowing negatives makes the range symmetric. With max 0, min is also 0, so no
-                // clamping happens and a minus sign is dropped.
+                // clamping happens and a minus sign is kept.
                 return GetIntFromString (@string, boolTest, max, -max);
             }
             else

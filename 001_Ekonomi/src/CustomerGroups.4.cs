@@ -284,7 +284,7 @@ namespace Ekonomi
 
         private string GetIntFromString(string @string, bool allowNegative)
         {
-            // max 0 means no clamping and no minus sign, whatever allowNegative says.
+            // max 0 means no clamping; a minus sign is kept when allowNegative is set.
             return GetIntFromString(@string, allowNegative, 0);
         }
         private string GetIntFromString(string @string)

@@ -322,7 +322,7 @@ namespace Ekonomi
 
 	/// <summary>
 	/// When negatives are allowed the range is symmetric, from -max to max. With max 0 this means
-	/// no clamping and no minus sign is kept.
+	/// no clamping, and a minus sign is kept.
 	/// </summary>
 	private string GetIntFromString(string @string, bool allowNegative, long max)
 	{

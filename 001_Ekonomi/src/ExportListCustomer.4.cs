@@ -310,7 +310,7 @@ namespace Ekonomi
 			if (allowNegative == signAllowed)
 			{
 				// The allowed range is symmetric, from -max to max. With max 0 the range check is
-				// skipped, and minus signs are then dropped as well.
+				// skipped.
 				return GetIntFromString(@string, signAllowed, max, -max);
 			}
 			else

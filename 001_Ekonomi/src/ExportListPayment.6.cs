@@ -393,7 +393,7 @@ namespace Ekonomi
             const bool TRUE = true;
 
             // With allowNegative and max 0, min becomes 0 as well, so no clamping is done and the
-            // minus sign is not kept.
+            // minus sign is kept.
             if (allowNegative == TRUE)
             {
                 return GetIntFromString(@string, true, max, -max);

@@ -346,7 +346,7 @@ namespace Ekonomi
 
         /// <summary>
         /// When negatives are allowed the range is symmetric, -max to max. A max of 0 with
-        /// allowNegative still gives min = 0, so no sign is kept and no clamping happens.
+        /// allowNegative still gives min = 0, so the sign is kept and no clamping happens.
         /// </summary>
         string GetIntFromString(string @string, bool allowNegative, long max)
         {

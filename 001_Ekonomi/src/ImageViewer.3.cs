@@ -342,7 +342,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Negative input needs a positive max, since the range is then [-max, max]. With max 0
-        /// both bounds are 0 and the minus sign is dropped.
+        /// both bounds are 0, so no clamping happens and the minus sign is kept.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max)
         {

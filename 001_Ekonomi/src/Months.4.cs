@@ -279,8 +279,8 @@ namespace Ekonomi
 
 		private string GetIntFromString(string @string, bool allowNegative)
 		{
-			// With max = 0, no clamping happens, so only digits are kept. A minus sign is not kept
-			// either, because min ends up as 0.
+			// With max = 0, no clamping happens, so only digits are kept, and a leading minus sign
+			// when allowNegative is set.
 			return GetIntFromString(@string, allowNegative, 0L);
 		}
 		private string GetIntFromString(string @string)

@@ -304,7 +304,7 @@ namespace Ekonomi
         {
             bool allow1 = true;
             // A negative range is made symmetric. With max 0 this gives min 0 too, so no clamping
-            // takes place and the minus sign is dropped.
+            // takes place and the minus sign is kept.
             if (allowNegative == allow1) return GetIntFromString(@string, true, max, -max);
             return GetIntFromString(@string, allowNegative, max, 0);
         }

@@ -303,7 +303,7 @@ namespace Ekonomi
 
         /// <summary>
         /// With allowNegative the range is symmetric, [-max, max]. Passing max = 0 with
-        /// allowNegative gives min = 0, so neither clamping nor a minus sign applies.
+        /// allowNegative gives min = 0, so no clamping happens and a minus sign is kept.
         /// </summary>
         private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max)
         {

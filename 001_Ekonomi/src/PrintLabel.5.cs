@@ -265,7 +265,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// With allowNegative the range is symmetric, from -max to max. A max of 0 with
-		/// allowNegative makes min 0 as well, so no clamping happens and the minus sign is dropped.
+		/// allowNegative makes min 0 as well, so no clamping happens and the minus sign is kept.
 		/// </summary>
 		private string GetIntFromString(string @string, [MarshalAs(UnmanagedType.U1)] bool allowNegative, long max)
 		{

@@ -459,7 +459,7 @@ namespace Ekonomi
         private string GetIntFromString(string @string, bool allowNegative, long max)
         {
             // allowNegative becomes the symmetric range -max..max. With max 0 the minimum is also
-            // 0, so no sign is kept and no clamping happens.
+            // 0, so no clamping happens and a minus sign is kept.
             if (allowNegative == true)
                 return GetIntFromString(@string, true, max, -max);
             return GetIntFromString(@string, allowNegative, max, (long)0);

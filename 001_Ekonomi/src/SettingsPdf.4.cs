@@ -192,8 +192,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// max 0 leaves min 0, so no sign is kept and no clamping is done. The result is the digit
-        /// string, possibly empty.
+        /// max 0 leaves min 0, so no clamping is done; a minus sign is kept when allowNegative is
+        /// set. The result is the digit string, possibly empty.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative)
         {

@@ -309,7 +309,7 @@ namespace Ekonomi
             bool active = true;
 
             // With negatives allowed the range is symmetric, -max to max. A max of 0 then gives
-            // min 0, so no clamping happens and the minus sign is dropped.
+            // min 0, so no clamping happens and the minus sign is kept.
             if (allowNegative == active)
                 return GetIntFromString(@string, active, max, -max);
             else

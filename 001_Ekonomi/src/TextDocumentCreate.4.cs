@@ -302,7 +302,7 @@ namespace Ekonomi
 
         /// <summary>
         /// A negative range is symmetric: max 100 allows -100..100. With max 0 and negatives
-        /// allowed, min is 0, so no clamping happens and '-' is dropped.
+        /// allowed, min is 0, so no clamping happens and '-' is kept.
         /// </summary>
         private string GetIntFromString(string @string, bool allowNegative, long max)
         {
