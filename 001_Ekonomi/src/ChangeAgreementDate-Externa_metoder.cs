@@ -95,7 +95,7 @@ namespace Ekonomi
             }
             if (form.Location.X < SystemInformation.VirtualScreen.Left) { form.Location = new Point(3, form.Location.Y); }
             if (form.Location.Y < SystemInformation.VirtualScreen.Top) { form.Location = new Point(form.Location.X, 3); }
-            // These size checks compare the size of form but set this.Size. The new size is the
+            // These size checks compare and set the size of form. The new size is the
             // usable area minus 6 pixels, but not below MinimumSize.
             if (form.Width > totalWidth)
             {

@@ -14,8 +14,8 @@ namespace Ekonomi
 		/// Uses the primary screen's working-area height, or 700 when no screen is marked primary,
 		/// and the sum of all screen widths as the desktop limits. If the form starts outside them,
 		/// the user is asked before it moves to (3,3). It is then pulled inside with a 3-pixel
-		/// margin and shrunk, but not below MinimumSize. The shrink steps set this dialog's Size,
-		/// not the form passed in.
+		/// margin and shrunk, but not below MinimumSize. The shrink steps set the Size of the
+		/// form passed in.
 		/// </summary>
 		private void CheckFormValues(Form form, double ratioX, double ratioY)
 		{
