@@ -461,8 +461,6 @@ namespace Ekonomi
 				{
 					while (sqlDataReader.Read())
 					{
-						// The array is handed over without using a return value, so this step does
-						// not replace the local reference.
 						if (count >= array.Length)
 						{
 							array = this.IncreaseStringArray(array, 10);

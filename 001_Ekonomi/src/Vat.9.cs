@@ -623,8 +623,6 @@ namespace Ekonomi
                 {
                     while (myReader.Read())
                     {
-                        // IncreaseStringArray receives the array, and the next write uses
-                        // result[f] on that same array variable.
                         if (f >= result.Length)
                         {
                             result = IncreaseStringArray(result, 10);
