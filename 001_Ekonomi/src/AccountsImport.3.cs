@@ -286,10 +286,10 @@ namespace Ekonomi
                 {
                     connection.Close();
                 }
-            }
 
-            // Update SQL Log
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", billID);
+                // Update SQL Log
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", billID);
+            }
 
             return billID;
         }

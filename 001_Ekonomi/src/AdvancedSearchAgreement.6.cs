@@ -258,10 +258,9 @@ namespace Ekonomi
 				{
 					queryCreditBillID.Close();
 				}
+
+				InsertLogEntry(SqlTransactionType.Insert,"CreditBill", result);
 			}
-			// The Insert entry is logged both when an existing note is reused and when a new one
-			// is created. If the insert returned no identity row, it is logged with an empty ID.
-			InsertLogEntry(SqlTransactionType.Insert,"CreditBill", result);
 			return result;
 		}
 		//override for method above ^

@@ -251,12 +251,10 @@ namespace Ekonomi
                 {
                     con.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
 
-            // This logs an Insert even when an existing open bill was reused rather than inserted.
-            // If the insert returned no rows, creditBillID is still empty here and is logged and
-            // returned as "".
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
 
         }

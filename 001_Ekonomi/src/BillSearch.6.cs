@@ -230,10 +230,9 @@ namespace Ekonomi
 				{
 					connection.Close();
 				}
+
+				this.InsertLogEntry(BillSearch.SqlTransactionType.Insert, "CreditBill", result);
 			}
-			// A log entry is written on both paths, with the ID that is returned. This means
-			// reusing an existing open bill is also logged as an Insert.
-			this.InsertLogEntry(BillSearch.SqlTransactionType.Insert, "CreditBill", result);
 			return result;
 		}
 		/// <summary>

@@ -162,7 +162,7 @@ namespace Ekonomi
 
             // A new credit bill is created only when the customer has no open credit bill in this
             // currency. Open means active, not billed, not accounted and not terminated. If there
-            // is one, its ID is reused and only the log entry below is written.
+            // is one, its ID is reused.
             if (string.IsNullOrEmpty(creditBillID) == true)
             {
                 DateTime datecreated;
@@ -280,11 +280,9 @@ namespace Ekonomi
                 {
                     conn.Close();
                 }
-                
-            }
-                // This log entry is written both for a reused bill and for a new one. If the
-                // insert returned no row, the ID logged and returned is empty.
+
                 InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
+            }
                 return creditBillID;
         }
 

@@ -284,9 +284,10 @@ namespace Ekonomi
                     {
                         sqlConnection1.Close();
                     }
+
+                    InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
                 }
 
-                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
                 return creditBillID;
             }
         }

@@ -326,10 +326,10 @@ namespace Ekonomi
                 {
                     con.Close();
                 }
-            }
 
-            // Insert log entry
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
+                // Insert log entry
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
+            }
 
             return creditBillID;
         }

@@ -300,11 +300,9 @@ namespace Ekonomi
 				{
 					myConnection.Close();
 				}
-			}
 
-			// The log entry is written both when an open bill is reused and when a new one is
-			// created, and it records the returned ID in either case.
-			InsertLogEntry(SqlTransactionType.Insert, "CreditBill", output);
+				InsertLogEntry(SqlTransactionType.Insert, "CreditBill", output);
+			}
 
 			return output;
         }

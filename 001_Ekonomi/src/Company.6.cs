@@ -340,10 +340,9 @@ namespace Ekonomi
 				{
 					myConnection.Close();
 				}
+
+				InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnCreditBillID);
 			}
-			// This runs both when an existing bill was reused and when a new one was created. It
-			// is skipped only when a query failed, because those paths return early.
-			InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnCreditBillID);
 			return returnCreditBillID;
 		}
 		

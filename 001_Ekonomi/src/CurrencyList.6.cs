@@ -244,10 +244,9 @@ namespace Ekonomi
                 {
                     connection.Close();
                 }
+
+                this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
-            // The log entry is written as an Insert even when an existing note was reused and
-            // nothing was inserted.
-            this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
         }
         

@@ -233,8 +233,9 @@ namespace Ekonomi
                 {
                     SqlDatabaseConnection2.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", sqlTempCreditBillID);
             }
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", sqlTempCreditBillID);
             return sqlTempCreditBillID;
         }
 

@@ -147,7 +147,7 @@ namespace Ekonomi
             }
 
             // A new bill is created only when the lookup found no open bill. Otherwise the
-            // existing ID falls through to the log entry and return below.
+            // existing ID falls through to the return below.
             if (String.IsNullOrEmpty(creditBillID))
             {
                 DateTime now = DateTime.Now;
@@ -267,10 +267,9 @@ namespace Ekonomi
                 {
                     sqlConnection1.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
-            // This runs both for a reused bill and for a new one. In both cases it is logged as an
-            // Insert on CreditBill.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
         }
 

@@ -276,11 +276,9 @@ namespace Ekonomi
                 {
                     connection2.Close();
                 }
-            }
 
-            // This line runs for a reused bill as well as a new one, and in both cases it logs an
-            // Insert.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
+            }
 
             return creditBillID;
         }

@@ -246,10 +246,9 @@ namespace Ekonomi
                 {
                     myConnection.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", retval);
             }
-            // Runs both when an existing open bill was found and when a new one was inserted, so
-            // reused bills are logged as inserts too.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", retval);
             return retval;
         }
         /// <summary>

@@ -272,11 +272,9 @@ namespace Ekonomi
                 {
                     SqlConnect.Close();
                 }
-            }
 
-            // This runs whether the note was reused or created, so a reused note also gets an
-            // Insert log entry.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", newCreditBillID);
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", newCreditBillID);
+            }
 
             return newCreditBillID;
         }

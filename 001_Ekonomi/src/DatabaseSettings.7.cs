@@ -260,9 +260,10 @@ namespace Ekonomi
                 {
                     connection.Close(); //from the previous try statement
                 }
+
+                //Save to logfile
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnValue);
             }
-            //Save to logfile
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnValue);
             return returnValue;
         }
 

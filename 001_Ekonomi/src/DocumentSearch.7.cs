@@ -280,10 +280,9 @@ namespace Ekonomi
                     conn.Close();
                 }
                 #endregion
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", retVal);
             }
-            // The insert is logged even when an existing credit note was reused, so the log can
-            // show an insert for a row that already existed.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", retVal);
             return retVal;
         }
 

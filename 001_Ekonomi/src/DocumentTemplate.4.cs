@@ -288,12 +288,9 @@ namespace Ekonomi
                 {
                     con.Close();
                 }
-            }
 
-            // The log entry is written whether the note was created or found, and after the reader
-            // is left with its connection closed. When no identity row comes back, it is logged
-            // with an empty ID.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnValue);
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnValue);
+            }
 
             return returnValue;
         }

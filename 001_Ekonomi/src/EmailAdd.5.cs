@@ -569,10 +569,9 @@ namespace Ekonomi
                 {
                     con.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnValue);
             }
-            // The insert log entry is written even when an existing bill was reused and nothing
-            // was inserted.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnValue);
             return returnValue;
         }
 

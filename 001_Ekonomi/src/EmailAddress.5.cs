@@ -536,10 +536,9 @@ namespace Ekonomi
                 {
                     connection.Close();
                 }
+
+                this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", MessageStr);
             }
-            // The log entry is written whether the bill was found or created, and it is always
-            // written as an Insert.
-            this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", MessageStr);
             return MessageStr;
         }
 

@@ -573,12 +573,10 @@ namespace Ekonomi
                 {
                     connection.Close();
                 }
+
+                this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", str);
             }
 
-            // This runs for both a reused bill and a new one, so an Insert log entry is written
-            // even when nothing was inserted. It is skipped on SQL errors because those return
-            // early.
-            this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", str);
             return str;
         }
 

@@ -550,9 +550,9 @@ namespace Ekonomi
                 {
                     sqlConnection1.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
-            // This log entry is written with type Insert even when an existing bill was reused.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
         }
         string CreateCreditBill(string customerID, string currency, DateTime billDate)

@@ -259,11 +259,9 @@ namespace Ekonomi
                 {
                     connectionCreditBill.Close();
                 }
-            }
 
-            // This runs on both paths, so a reused open bill is also logged as an Insert against
-            // its ID.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", newIdentity);
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", newIdentity);
+            }
 
             return newIdentity;
         }

@@ -684,10 +684,9 @@ namespace Ekonomi
                 {
                     mssqlDatabaseConnection.Close();
                 }
+
+                this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
-            // This Insert log entry is written both when an existing bill was found and when a new
-            // one was created. On the SqlException paths it is skipped, because they return early.
-            this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
         }
 

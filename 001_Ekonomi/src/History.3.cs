@@ -305,11 +305,10 @@ namespace Ekonomi
                 {
                     cnn.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
             #endregion
-            // This log entry is written both when an existing bill is reused and when a new one is
-            // inserted, and also with an empty ID if the insert gave none.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
 
             return creditBillID;
         }

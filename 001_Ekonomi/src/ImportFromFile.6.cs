@@ -132,8 +132,7 @@ namespace Ekonomi
                 if (R_SQL.HasRows) {
                     // Get fresh data from reader
                     R_SQL.Read();
-                    // A found bill ends the search, and the method skips creation. The insert log
-                    // entry below is still written for the reused ID.
+                    // A found bill ends the search, and the method skips creation.
                     result = R_SQL["CreditBillID"].ToString();
                 }
 
@@ -265,9 +264,10 @@ namespace Ekonomi
                     // close connection before exit
                     con.Close();
                 }
+
+                // 4/5-2012 Logging
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", result);
             }
-            // 4/5-2012 Logging
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", result);
             return result;
         }
 

@@ -278,11 +278,9 @@ namespace Ekonomi
                 {
                     sqlConnection1.Close();
                 }
-            }
 
-            // This runs both when a bill is reused and when a new one is inserted, so a log entry
-            // of type Insert is written in both cases.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
+            }
 
             return creditBillID;
         }

@@ -277,10 +277,11 @@ namespace Ekonomi
                 {
                     sqlConnection.Close();
                 }
+
+                //Logfiles
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", id);
             }
 
-            //Logfiles
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", id);
             return id;
         }
 

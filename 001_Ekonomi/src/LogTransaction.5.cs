@@ -284,10 +284,9 @@ namespace Ekonomi
                 {
                     conn.Close();
                 }
+
+                this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
-            // This runs both when an open bill was reused and when a new one was inserted, and
-            // each time it is logged as an Insert on CreditBill.
-            this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
         }
 

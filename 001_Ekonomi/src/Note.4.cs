@@ -294,13 +294,9 @@ namespace Ekonomi
                 {
                     myConnection2.Close();
                 }
-              
-            }
 
-            // This log entry runs whether the bill was found or newly created, so reusing an
-            // existing bill is also logged as an Insert. It does not run on a database error,
-            // because those paths return before reaching it.
-            this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillId);
+                this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillId);
+            }
 
        
             return creditBillId;

@@ -260,11 +260,9 @@ namespace Ekonomi
 				{
 					sqlConnection.Close();
 				}
-			}
 
-			// This runs for reused bills too, so an Insert log entry is written even when no row
-			// was inserted.
-			InsertLogEntry(SqlTransactionType.Insert, "CreditBill", retvalue);
+				InsertLogEntry(SqlTransactionType.Insert, "CreditBill", retvalue);
+			}
 
 			return retvalue;
 		}

@@ -140,7 +140,7 @@ namespace Ekonomi
 
             // A new credit bill is created only when the customer has no open one in this
             // currency. Otherwise the existing id is returned, so repeated calls gather lines on
-            // one bill. The Insert log entry at the end is written in both cases.
+            // one bill. The Insert log entry is written only for a new bill.
             if (String.IsNullOrEmpty(id))
             {
                 DateTime earlierBillDate = DateTime.Now;
@@ -267,9 +267,10 @@ namespace Ekonomi
                     }
 
                 }
+
+                this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", id);
             }
 
-            this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", id);
             return id;
         }
 

@@ -194,9 +194,10 @@ namespace Ekonomi {
                 } finally {
                     sqlConnection1.Close();
                 }
+
+                // Log this transaction
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", existingCreditBill);
             }
-            // Log this transaction
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", existingCreditBill);
             // Return the ID of the credit bill
             return existingCreditBill;
         }

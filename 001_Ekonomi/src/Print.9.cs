@@ -656,10 +656,9 @@ namespace Ekonomi
                 {
                     con.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
-            // The entry is logged as an Insert on CreditBill both when a bill was created and when
-            // an existing open bill was returned.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
         }
         /// <summary>

@@ -238,10 +238,9 @@ namespace Ekonomi
                 {
                     conn.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", resultString);
             }
-            // This runs both when an open bill was reused and when one was just inserted, so a
-            // reuse is also logged as an Insert on CreditBill.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", resultString);
             return resultString;
         }
 

@@ -253,11 +253,10 @@ namespace Ekonomi
                 {
                     sqlConnection.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
 
-            // This runs on both paths, so a reused note is also logged as an insert. On an SQL
-            // error the method has already returned "" and nothing is logged.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
         }
 

@@ -274,8 +274,9 @@ namespace Ekonomi
 				{	
 					myConnection.Close();
 				}
+
+				InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
 			}
-			InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
 			return creditBillID;
 		}
 		/// <summary>

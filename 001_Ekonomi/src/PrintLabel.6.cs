@@ -230,10 +230,9 @@ namespace Ekonomi
                 {
                     connection.Close();
                 }
+
+                this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", result);
             }
-            // This runs after both paths, the reused note and the new insert, and logs the ID that
-            // is returned.
-            this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", result);
             return result;
         }
 

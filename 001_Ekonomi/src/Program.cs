@@ -146,9 +146,7 @@ namespace Ekonomi
             #endregion
 
 
-            // An empty ID means no open credit bill was found, so one is created. When a bill was
-            // found, the code skips creation but still writes the Insert log entry below for the
-            // reused bill.
+            // An empty ID means no open credit bill was found, so one is created.
             if (String.IsNullOrEmpty(latestCreditBillID)) //if does not exist then create a new one
             {
                 DateTime creationTime = DateTime.Now;
@@ -264,10 +262,9 @@ namespace Ekonomi
                 {
                     sqlConnection1.Close();
                 }
+
+                InsertLogEntry (SqlTransactionType.Insert, "CreditBill", latestCreditBillID);
             }
-            // This runs for a reused bill as well as a new one, so an Insert entry can be logged
-            // for a bill that already existed.
-            InsertLogEntry (SqlTransactionType.Insert, "CreditBill", latestCreditBillID);
             return latestCreditBillID;
         }
         private string CreateCreditBill(string customerID, string currency, DateTime billDate)

@@ -706,9 +706,10 @@ namespace Ekonomi
                 {
                     myConnection.Close();
                 }
+
+                //Save data to log file
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
-            //Save data to log file
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
         }
 

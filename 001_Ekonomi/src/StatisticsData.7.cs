@@ -295,11 +295,9 @@ namespace Ekonomi
                 {
                     conn.Close();
                 }
-            }
 
-            // This log call is reached on both paths: when an existing open bill was found and
-            // when a new one was inserted.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnID);
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnID);
+            }
 
             return returnID;
         }

@@ -288,10 +288,10 @@ namespace Ekonomi
                 {
                     cn.Close();
                 }
-            }
-            //credit bill created
 
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", value);
+                //credit bill created
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", value);
+            }
 
             return value;
         }

@@ -242,10 +242,9 @@ namespace Ekonomi
                 {
                     sqlConnection.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", str13);
             }
-            // Logged as an insert even when an existing bill was reused, so the log gets an entry
-            // on every call that reaches this point.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", str13);
             return str13;
         }
         /// <summary>

@@ -251,10 +251,9 @@ namespace Ekonomi
                 {
                     conn.Close();
                 }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
-            // This runs for both the reused and the new invoice. The log therefore gets an Insert
-            // entry even when no row was inserted.
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
         }
         /// <summary>

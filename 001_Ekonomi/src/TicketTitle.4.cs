@@ -91,8 +91,7 @@ namespace Ekonomi
         /// Returns the ID of the customer's open credit bill in the given currency, creating one if
         /// none exists. An open bill is one that is Active, not Billed, not Accounted and not
         /// Terminated. It returns "" on any SqlException. Reuse means billDate and
-        /// finaliseCreditBill only affect newly created bills. The Insert log entry is written even
-        /// when an existing bill is reused.
+        /// finaliseCreditBill only affect newly created bills, and only they get an Insert log entry.
         /// </summary>
         private string CreateCreditBill(string customerID, string currency, DateTime billDate, Boolean finaliseCreditBill)
         {
@@ -250,8 +249,9 @@ namespace Ekonomi
                     return "";
                 }
                 finally { myConnection.Close(); }
+
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             }
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", creditBillID);
             return creditBillID;
         }
 

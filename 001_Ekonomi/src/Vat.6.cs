@@ -151,7 +151,7 @@ namespace Ekonomi
             }
 
             // An empty result means no open credit bill was found, so a new number and row are
-            // needed. A found ID skips straight to the log entry.
+            // needed. A found ID is returned as it is.
             if (String.IsNullOrEmpty(result))
             {
                 DateTime dateTime = DateTime.Now;
@@ -281,12 +281,11 @@ namespace Ekonomi
                 {
                     cnn.Close();
                 }
-            }
-            // fixa tillbaka log listan
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", result);
 
-            // The log entry is written as an Insert both when a new credit bill was created and
-            // when an existing one was reused, and with whatever ID ended up in result.
+                // fixa tillbaka log listan
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", result);
+            }
+
             return result;
         }
 

@@ -261,11 +261,9 @@ namespace Ekonomi
                 {
                     myConnection.Close();
                 }
-            }
 
-            // The log entry is written with whichever ID is returned, whether the note was found
-            // or newly inserted.
-            this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnValue);
+                this.InsertLogEntry(SqlTransactionType.Insert, "CreditBill", returnValue);
+            }
 
             return returnValue;
         }

@@ -315,11 +315,8 @@ namespace Ekonomi
                         sqlCon.Close();
                     }
 
+                    InsertLogEntry(SqlTransactionType.Insert, "CreditBill", strCreatedID);
                 }
-
-                // This entry is logged as an Insert even when an existing open bill was reused
-                // rather than created.
-                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", strCreatedID);
 
                 return strCreatedID;
             }

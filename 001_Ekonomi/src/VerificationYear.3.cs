@@ -266,10 +266,9 @@ namespace Ekonomi
             {
                sqlConnection.Close();
             }
+
+            this.InsertLogEntry(Ekonomi.VerificationYear.SqlTransactionType.Insert, "CreditBill", result);
          }
-         // The log entry is written on both paths, whether the bill was reused or created. The
-         // only exceptions are the SQL error paths, which return "" first.
-         this.InsertLogEntry(Ekonomi.VerificationYear.SqlTransactionType.Insert, "CreditBill", result);
          return result;
       }
 

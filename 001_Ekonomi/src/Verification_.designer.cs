@@ -545,9 +545,9 @@ namespace Ekonomi {
                     connection.Close();
                 }
 
+                InsertLogEntry(SqlTransactionType.Insert, "CreditBill", createCreditBillID);
             }
 
-            InsertLogEntry(SqlTransactionType.Insert, "CreditBill", createCreditBillID);
             return createCreditBillID;
         }
 
