@@ -87,7 +87,7 @@ namespace Ekonomi
                     short shortPaperSize = Convert.ToInt16(BinObj.ReadString());
 
                     // Antal pixlar per centimeter
-                    floatPixelPerCm = Convert.ToSingle(BinObj.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(BinObj.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     // "never mind" minnesallokering
                     try
@@ -114,10 +114,10 @@ namespace Ekonomi
                     for (int intLoop = 0; intLoop < shortPaperSize; intLoop++)
                     {
                         // X, läs värden
-                        documentSize[intLoop].X = Convert.ToSingle(BinObj.ReadString());
+                        documentSize[intLoop].X = Convert.ToSingle(BinObj.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                         // Y, läs värden
-                        documentSize[intLoop].Y = Convert.ToSingle(BinObj.ReadString());
+                        documentSize[intLoop].Y = Convert.ToSingle(BinObj.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                         // Namn, läs värden
                         documentSize[intLoop].Name = BinObj.ReadString();

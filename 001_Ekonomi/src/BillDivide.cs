@@ -70,7 +70,7 @@ namespace Ekonomi
                         short rows = Convert.ToInt16(loadFile.ReadString());
 
                         // An A5 cm is
-                        floatPixelPerCm = Convert.ToSingle(loadFile.ReadString());
+                        floatPixelPerCm = Convert.ToSingle(loadFile.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                         // Document sizes
                         try
@@ -90,8 +90,8 @@ namespace Ekonomi
                         }
                         for (int counter2 = 0; counter2 < rows; counter2 += 1)
                         {
-                            double x = Convert.ToSingle(loadFile.ReadString()); documentSize[counter2].X = x;
-                            double y = Convert.ToSingle(loadFile.ReadString()); documentSize[counter2].Y = y;
+                            double x = Convert.ToSingle(loadFile.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); documentSize[counter2].X = x;
+                            double y = Convert.ToSingle(loadFile.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); documentSize[counter2].Y = y;
                             documentSize[counter2].Name = loadFile.ReadString();
 
                             // Range
@@ -678,10 +678,9 @@ namespace Ekonomi
                     saveFile.Write(floatPixelPerCm.ToString());
                     for (int counter2 = 0; counter2 < documentSize.Length; counter2 += 1)
                     {
-                        // These numbers are written with ToString in the current culture, and
-                        // LoadSettings parses them with Convert under the current culture. A
-                        // change of culture between saving and loading can therefore break the
-                        // parse, for example with a comma decimal separator.
+                        // These numbers are written with ToString in the current culture; LoadSettings
+                        // reads them with either a decimal comma or a decimal point, so a change of
+                        // culture between saving and loading reads them the same.
                         saveFile.Write(documentSize[counter2].X.ToString());
                         saveFile.Write(documentSize[counter2].Y.ToString());
                         saveFile.Write(documentSize[counter2].Name);

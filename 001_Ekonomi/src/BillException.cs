@@ -58,7 +58,7 @@ namespace Ekonomi
 
 					// Läser av PixelPerCm/DokumentStorlekar
 					int documentSizeLoad = Convert.ToInt16(loadSettingFile.ReadString());
-					floatPixelPerCm = Convert.ToSingle(loadSettingFile.ReadString());
+					floatPixelPerCm = Convert.ToSingle(loadSettingFile.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
 					try {documentSize = null;} catch {}
 					// The array is sized from the file's count, so it always matches the number of
@@ -72,8 +72,8 @@ namespace Ekonomi
 					for(int i = 0; i < documentSizeLoad; i++)
 					{
 						// La till dokumentstorlekar
-						double x = Convert.ToSingle(loadSettingFile.ReadString());
-						double y = Convert.ToSingle(loadSettingFile.ReadString());
+						double x = Convert.ToSingle(loadSettingFile.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+						double y = Convert.ToSingle(loadSettingFile.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[i].X = x;
 						documentSize[i].Y = y;
 						documentSize[i].Name = loadSettingFile.ReadString();

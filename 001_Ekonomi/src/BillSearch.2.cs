@@ -95,7 +95,7 @@ namespace Ekonomi
                         // Read document size, page size
                         short shrSetDocumentSize = Convert.ToInt16(binaryReader.ReadString());
                         // Read float pixelPerCm
-                        floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString());
+                        floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         // Read page size
                         try
                         {
@@ -117,12 +117,12 @@ namespace Ekonomi
                         }
                         for (int p = 0; p < shrSetDocumentSize; p++)
                         {
-                            // Floats are stored as text and parsed with the current culture. A
-                            // file written under one decimal separator and read under another can
-                            // fail to parse or produce different values.
-                            float setX = Convert.ToSingle(binaryReader.ReadString());
+                            // Floats are stored as text; they are read with either a decimal comma or a
+                            // decimal point, so a file written under one culture reads the same under
+                            // another.
+                            float setX = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[p].X = setX;
-                            float setY = Convert.ToSingle(binaryReader.ReadString());
+                            float setY = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[p].Y = setY;
                             documentSize[p].Name = binaryReader.ReadString();
                             // Both dimensions are clamped to the range 1 to 99. For example, a
@@ -768,8 +768,8 @@ namespace Ekonomi
 
                     // Write pixelPerCm
                     float setPixelPerCm = floatPixelPerCm;
-                    // Stored in current-culture text. LoadSettings parses it back with the current
-                    // culture.
+                    // Stored in current-culture text. LoadSettings reads it back with either a
+                    // decimal comma or a decimal point.
                     binaryWriter.Write(setPixelPerCm.ToString());
 
                     // Loop through all retrieved page sizes

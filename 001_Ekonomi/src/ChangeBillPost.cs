@@ -118,7 +118,7 @@ namespace Ekonomi
                         // Nuvarande version
                         // Läs storlek, pixelPerCm, documentSize(j).X, documentSize(j).Y och documentSize(j).Name.
                         j = Convert.ToInt16(s.ReadString());
-                        floatPixelPerCm = Convert.ToSingle(s.ReadString());
+                        floatPixelPerCm = Convert.ToSingle(s.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         try
                         {
                             documentSize = null;
@@ -138,9 +138,9 @@ namespace Ekonomi
                         {
                             // The value is parsed as a float and then widened to double, so a
                             // stored "21.0" loads as 21.
-                            double dbl_X = Convert.ToSingle(s.ReadString()); ;
+                            double dbl_X = Convert.ToSingle(s.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); ;
                             documentSize[k].X = dbl_X;
-                            double dbl_Y = Convert.ToSingle(s.ReadString());
+                            double dbl_Y = Convert.ToSingle(s.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[k].Y = dbl_Y;
                             documentSize[k].Name = s.ReadString();
                             objDocumentSize = documentSize[k];

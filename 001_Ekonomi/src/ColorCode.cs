@@ -89,10 +89,10 @@ namespace Ekonomi
                     {
                         // Läs in Antal Formatstorlekar
                         Int16 counter = Convert.ToInt16(BR.ReadString());
-                        // The count and floatPixelPerCm are parsed with Convert, using the current
-                        // culture. A decimal separator written under another culture can fail here
-                        // or give a different value.
-                        floatPixelPerCm = Convert.ToSingle(BR.ReadString());
+                        // The count and floatPixelPerCm are parsed with Convert; floatPixelPerCm and the
+                        // sizes take either a decimal comma or a decimal point, whichever culture wrote
+                        // them.
+                        floatPixelPerCm = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         try
                         {
                             documentSize = null;
@@ -105,11 +105,11 @@ namespace Ekonomi
                         for (int i = 0; i < counter; i++)
                         {
                             // Läs in Formatstorleksspecifikationer
-                            double x = Convert.ToSingle(BR.ReadString());
+                            double x = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             // Each value is parsed as a float and then widened to double, so
                             // precision beyond float is lost on every load.
                             documentSize[i].X = x;
-                            double y = Convert.ToSingle(BR.ReadString());
+                            double y = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[i].Y = y;
                             documentSize[i].Name = BR.ReadString();
 

@@ -89,7 +89,7 @@ namespace Ekonomi
                     short siDS = Convert.ToInt16(sr.ReadString());
 
                     //Avstånd i cm per pixel
-                    floatPixelPerCm = Convert.ToSingle(sr.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(sr.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     // The earlier array is dropped before a new one is built, so a reload replaces
                     // the page sizes rather than adding to them.
@@ -111,13 +111,13 @@ namespace Ekonomi
                     for (int i = 0; i < siDS; i++)
                     {
                         //Bredd som flyttal
-                        double dtW = Convert.ToSingle(sr.ReadString());
+                        double dtW = Convert.ToSingle(sr.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         // Width and height are parsed as float and then widened to double, so
                         // stored text with more precision than float holds is rounded on load.
                         documentSize[i].X = dtW;
 
                         //Höjd som flyttal
-                        double dtH = Convert.ToSingle(sr.ReadString());
+                        double dtH = Convert.ToSingle(sr.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].Y = dtH;
 
                         //Namn på sidstorlek

@@ -91,7 +91,7 @@ namespace Ekonomi
 					short count = Convert.ToInt16(binaryReader.ReadString());
 
 					// Aktuellt antal pixlar per cm
-					floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString());
+					floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
 					// Skapa minne av rätt storlek
 					try
@@ -113,8 +113,8 @@ namespace Ekonomi
 					for (int i = 0; i < count; i++)
 					{
 						// Läs in värdena
-						documentSize[i].X = Convert.ToSingle(binaryReader.ReadString());
-						documentSize[i].Y = Convert.ToSingle(binaryReader.ReadString());
+						documentSize[i].X = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+						documentSize[i].Y = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[i].Name = binaryReader.ReadString();
 
 						// Korrigera felaktiga värden

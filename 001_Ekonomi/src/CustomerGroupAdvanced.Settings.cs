@@ -79,10 +79,10 @@ namespace Ekonomi
                     }
 
                     // Every number in this file is stored as a string and parsed back with
-                    // Convert. The text must therefore parse in the current culture, or the
-                    // attempt throws and is retried.
+                    // Convert; the pixel density and the sizes take either a decimal comma or a
+                    // point. A value that does not parse throws and the attempt is retried.
                     short intDocumentSize = Convert.ToInt16(binRead.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(binRead.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(binRead.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         documentSize = null;
@@ -104,9 +104,9 @@ namespace Ekonomi
                     {
                         // The value is parsed as Single and then widened to double, so precision
                         // beyond float is lost on load.
-                        double doubleX = Convert.ToSingle(binRead.ReadString());
+                        double doubleX = Convert.ToSingle(binRead.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i3].X = doubleX;
-                        double doubleY = Convert.ToSingle(binRead.ReadString());
+                        double doubleY = Convert.ToSingle(binRead.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i3].Y = doubleY;
                         documentSize[i3].Name = binRead.ReadString();
                         {
@@ -739,8 +739,8 @@ namespace Ekonomi
                     // terms, VAT and numbering are not written, which matches LoadSettings
                     // skipping them for versions above 14.
                     binRead.Write(documentSize.Length.ToString());
-                    // Values are written with the current culture's ToString. LoadSettings parses
-                    // them with Convert under the culture current at that time.
+                    // Values are written with the current culture's ToString. LoadSettings reads
+                    // the decimal values with either a decimal comma or a decimal point.
                     binRead.Write(floatPixelPerCm.ToString());
                     for (int i2 = 0; i2 <= documentSize.Length - 1; i2++)
                     {

@@ -78,7 +78,7 @@ namespace Ekonomi
 						// The document-size count comes before the pixel-per-cm value, in the same
 						// order as the writer.
 						short num3 = Convert.ToInt16(binaryReader.ReadString());
-						this.floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString());
+						this.floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						try
 						{
 							this.documentSize = (CustomerGroups.DocumentSize[]) null;
@@ -99,9 +99,9 @@ namespace Ekonomi
 						{
 							// The value is parsed as a float and then widened to double, so it
 							// keeps only float precision.
-							double num4 = Convert.ToSingle(binaryReader.ReadString());
+							double num4 = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 							this.documentSize[index2].X = num4;
-							double num5 = Convert.ToSingle(binaryReader.ReadString());
+							double num5 = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 							this.documentSize[index2].Y = num5;
 							this.documentSize[index2].Name = binaryReader.ReadString();
 							// Sizes are clamped to 1..99. For example, a stored 120 loads as 99
@@ -605,9 +605,9 @@ namespace Ekonomi
 					// Raising this version means adding matching ">= n" reads in LoadSettings. The
 					// header must stay 9 or 10 characters long to be parsed there.
 					binaryWriter.Write("Settings20");
-					// Numbers are written with ToString and read back with Convert using the
-					// current culture. A culture change between save and load can therefore change
-					// how decimal values such as floatPixelPerCm parse.
+					// Numbers are written with ToString in the current culture. LoadSettings reads
+					// decimal values such as floatPixelPerCm with either a decimal comma or a
+					// point, so a culture change between save and load reads them the same.
 					binaryWriter.Write(documentSize.Length.ToString());
 					binaryWriter.Write(floatPixelPerCm.ToString());
 					int num9;

@@ -68,7 +68,7 @@ namespace Ekonomi
 						// The count is stored as text. Convert.ToInt16 throws if it is not
 						// numeric, and the attempt is then retried.
 						short documentSizeCount = Convert.ToInt16(binaryReader.ReadString());
-						this.floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString());
+						this.floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						try
 						{
 							this.documentSize = null;
@@ -85,9 +85,9 @@ namespace Ekonomi
 						}
 						for (int l = 0; l < (int)documentSizeCount; l++)
 						{
-							double x = (double)Convert.ToSingle(binaryReader.ReadString());
+							double x = (double)Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 							this.documentSize[l].X = x;
-							double y = (double)Convert.ToSingle(binaryReader.ReadString());
+							double y = (double)Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 							this.documentSize[l].Y = y;
 							this.documentSize[l].Name = binaryReader.ReadString();
 							// Each dimension is clamped to the range 1..99, whatever the file

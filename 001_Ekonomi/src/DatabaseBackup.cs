@@ -83,7 +83,7 @@ namespace Ekonomi
 // ======================= Settings.DocumentSize ========================
                     short documentSizeCount = Convert.ToInt16(br.ReadString());
 
-                    floatPixelPerCm = Convert.ToSingle(br.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try { documentSize = null; }
                     catch (Exception) { }
@@ -101,10 +101,10 @@ namespace Ekonomi
                         {
                             // The value is parsed as a single and then widened to double, so it
                             // carries single precision even though the field is a double.
-                            double X = Convert.ToSingle(br.ReadString());
+                            double X = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[i].X = X;
 
-                            double Y = Convert.ToSingle(br.ReadString());
+                            double Y = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[i].Y = Y;
 
                             documentSize[i].Name = br.ReadString();

@@ -56,9 +56,9 @@ namespace Ekonomi {
                         // restore document
                         Int16 max = Convert.ToInt16(reader.ReadString());
                         // Every number is stored as text written by ToString and parsed back with
-                        // Convert, so both sides use the current culture's number and boolean
-                        // formats.
-                        floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+                        // Convert; the pixel density and the sizes take either a decimal comma or a
+                        // decimal point, whichever culture wrote them.
+                        floatPixelPerCm = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         try { documentSize = null; }
                         catch { }
                         // The count read just above sizes the array. A count of zero gives an
@@ -68,9 +68,9 @@ namespace Ekonomi {
                         for (int j = 0; j < max; ++j) {
                             // Width and height are parsed as single precision and then widened to
                             // double, so the stored text keeps only float precision.
-                            double width = Convert.ToSingle(reader.ReadString());
+                            double width = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[j].X = width;
-                            double height = Convert.ToSingle(reader.ReadString());
+                            double height = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[j].Y = height;
                             documentSize[j].Name = reader.ReadString();
                             // Sizes are clamped to the range 1 to 99 after reading. For example, a

@@ -74,7 +74,7 @@ public partial class DatabaseSettings : Form {
                     // The count of document sizes comes before the pixels-per-cm value.
                     // SaveSettings writes them in this same order.
                     short readSize = Convert.ToInt16(myBinaryReader.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(myBinaryReader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(myBinaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                         {
                         documentSize = null;
@@ -93,9 +93,9 @@ public partial class DatabaseSettings : Form {
                         {
                         // Each value is parsed as a float and then widened to double. A value that
                         // needs more precision than a float can hold comes back slightly changed.
-                        double doubleX = Convert.ToSingle(myBinaryReader.ReadString());
+                        double doubleX = Convert.ToSingle(myBinaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[intCounter].X = doubleX;
-                        double doubleY = Convert.ToSingle(myBinaryReader.ReadString());
+                        double doubleY = Convert.ToSingle(myBinaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[intCounter].Y = doubleY;
                         documentSize[intCounter].Name = myBinaryReader.ReadString();
                         // Width and height are limited to the range 1 to 99, so a damaged or
@@ -639,7 +639,7 @@ public partial class DatabaseSettings : Form {
                     for(int j = 0;j < documentSize.Length;j++)
                             {
                         // Numbers and booleans are written with ToString and read back with
-                        // Convert, so both sides use the current culture's format.
+                        // Convert; the pixel density and the sizes with either decimal separator.
                         string toSave = this.documentSize[j].X.ToString();
                         myBinaryWriter.Write(toSave);
                         toSave = this.documentSize[j].Y.ToString();

@@ -65,7 +65,7 @@ namespace Ekonomi
 					// The size count and the pixel-per-centimetre value come before the sizes
 					// themselves, in every version. SaveSettings writes them in the same order.
 					short documentSize_length = Convert.ToInt16(binaryReader.ReadString());
-					floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString());
+					floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 					try
 					{
 						documentSize = null;
@@ -84,9 +84,9 @@ namespace Ekonomi
 					// 1.
 					for (short a = 0; a < documentSize_length; a++)
 					{
-						double x = Convert.ToSingle(binaryReader.ReadString());
+						double x = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[a].X = x;
-						double y = Convert.ToSingle(binaryReader.ReadString());
+						double y = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[a].Y = y;
 						documentSize[a].Name = binaryReader.ReadString();
 						if (documentSize[a].X > 99)
@@ -599,7 +599,7 @@ namespace Ekonomi
 					// version 20 file carries none of it.
 					binaryWriter.Write("Settings20");
 					// Every value is written as a string. The loader converts each one back with
-					// Convert, using the current culture.
+					// Convert, the decimal values with either a decimal comma or a point.
 					binaryWriter.Write(documentSize.Length.ToString());
 					binaryWriter.Write(floatPixelPerCm.ToString());
 					for (short a = 0; a < documentSize.Length; a++)

@@ -60,10 +60,10 @@ namespace Ekonomi
                     // SaveSettings. Fields are read by position, not by name, so a reordered or
                     // missing read corrupts everything after it.
                     Int16 numberOfDocumentSizes = Convert.ToInt16(binaryReader.ReadString());
-                    // Numbers are written with ToString and read back with Convert, and both use
-                    // the current culture. A file saved under one decimal separator and loaded
-                    // under another can misparse or throw, and a throw leads to a retry.
-                    floatPixelPerCm = (float)Convert.ToSingle(binaryReader.ReadString());
+                    // Numbers are written with ToString in the current culture. The pixel density
+                    // and the sizes are read with either a decimal comma or a point, so a file
+                    // saved under another culture reads the same; a throw leads to a retry.
+                    floatPixelPerCm = (float)Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try { documentSize = null; } catch (Exception) { }
                     // A negative count throws when the array is created. That exception is caught
                     // below and the load is retried like any other read failure.
@@ -71,9 +71,9 @@ namespace Ekonomi
                     for (int n = 0; n < documentSize.Length; n++) documentSize[n] = new DocumentSize();
                     for (int n = 0; n < numberOfDocumentSizes; n++)
                     {
-                        double fX = (double)Convert.ToSingle(binaryReader.ReadString());
+                        double fX = (double)Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[n].X = fX;
-                        double fY = (double)Convert.ToSingle(binaryReader.ReadString());
+                        double fY = (double)Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[n].Y = fY;
                         documentSize[n].Name = binaryReader.ReadString();
                         // X and Y are clamped to 1..99 after reading. For example, a stored 0.5

@@ -783,7 +783,7 @@ namespace Ekonomi
                         short rows = Convert.ToInt16(loadFile.ReadString());
 
                         // An A5 cm is
-                        floatPixelPerCm = Convert.ToSingle(loadFile.ReadString());
+                        floatPixelPerCm = Convert.ToSingle(loadFile.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
 
                         // Document sizes
                         try
@@ -803,8 +803,8 @@ namespace Ekonomi
                         }
                         for (int counter2 = 0; counter2 < rows; counter2 += 1)
                         {
-                            double x = Convert.ToSingle(loadFile.ReadString()); documentSize[counter2].X = x;
-                            double y = Convert.ToSingle(loadFile.ReadString()); documentSize[counter2].Y = y;
+                            double x = Convert.ToSingle(loadFile.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture); documentSize[counter2].X = x;
+                            double y = Convert.ToSingle(loadFile.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture); documentSize[counter2].Y = y;
                             documentSize[counter2].Name = loadFile.ReadString();
 
                             // Range

@@ -480,7 +480,7 @@ namespace Ekonomi
                     // here. Text that does not parse throws, which counts as a failed attempt and
                     // leads to a retry after the pause.
                     LabelCount = System.Convert.ToInt16(binaryReader.ReadString());
-                    floatPixelPerCm = System.Convert.ToSingle(binaryReader.ReadString());
+                    floatPixelPerCm = System.Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
                     try {
                         documentSize = null;
                     } catch {
@@ -494,9 +494,9 @@ namespace Ekonomi
                     for(i = 0; i < LabelCount; i++) {
                         // Each size is parsed as a float and then widened to double, so the stored
                         // text is read with float precision.
-                        double oldX = System.Convert.ToSingle(binaryReader.ReadString());
+                        double oldX = System.Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
                         this.documentSize[i].X = oldX;
-                        double oldY = System.Convert.ToSingle(binaryReader.ReadString());
+                        double oldY = System.Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
                         this.documentSize[i].Y = oldY;
                         this.documentSize[i].Name = binaryReader.ReadString();
                         // The bounds compared here are 1 and 99 for both X and Y.

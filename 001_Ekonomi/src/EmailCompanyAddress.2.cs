@@ -73,7 +73,7 @@ namespace Ekonomi
                     short pDocumentSize = Convert.ToInt16(l.ReadString());
                     // The pixels-per-cm value sits between the size count and the size entries,
                     // matching the order written in SaveSettings.
-                    floatPixelPerCm = Convert.ToSingle(l.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(l.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         documentSize = null;
@@ -94,9 +94,9 @@ namespace Ekonomi
                     }
                     for (int i = 0; (i < pDocumentSize); i++)
                     {
-                        double tempDocumentSizeX = Convert.ToSingle(l.ReadString());
+                        double tempDocumentSizeX = Convert.ToSingle(l.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].X = tempDocumentSizeX;
-                        double tempDocumentSizeY = Convert.ToSingle(l.ReadString());
+                        double tempDocumentSizeY = Convert.ToSingle(l.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].Y = tempDocumentSizeY;
                         documentSize[i].Name = l.ReadString();
                         // Each paper dimension is clamped to the range 1 to 99. For example, 150

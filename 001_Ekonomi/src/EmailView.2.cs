@@ -59,12 +59,12 @@ namespace Ekonomi
                         }
                     }
 
-                    // Counts and numbers are stored as strings and parsed back with the current
-                    // culture. If the culture changes between save and load, a decimal separator
-                    // in the pixel-per-cm value or the sizes may parse differently or throw, which
-                    // triggers the retry path.
+                    // Counts and numbers are stored as strings. The pixel-per-cm value and the
+                    // sizes are read with either a decimal comma or a point, so a change of culture
+                    // between save and load reads them the same; a parse that throws triggers the
+                    // retry path.
                     var documentSizeLength = Convert.ToInt16(r.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(r.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         documentSize = null;
@@ -81,9 +81,9 @@ namespace Ekonomi
                     {
                         // Each size record is X, Y and name, in that order, matching the loop in
                         // SaveSettings.
-                        double docSizeX = Convert.ToSingle(r.ReadString());
+                        double docSizeX = Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[j].X = docSizeX;
-                        double docSizeY = Convert.ToSingle(r.ReadString());
+                        double docSizeY = Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[j].Y = docSizeY;
                         documentSize[j].Name = r.ReadString();
                         // Sizes are clamped to 1..99 after reading, so a stored 150 loads as 99
@@ -590,7 +590,7 @@ namespace Ekonomi
                     wr.Write(documentSizeLength.ToString());
                     float tmpFlPixelPerCm = floatPixelPerCm;
                     // Numbers are written with the current culture's formatting. LoadSettings
-                    // parses them with the same culture.
+                    // reads the decimal values with either a decimal comma or a point.
                     wr.Write(tmpFlPixelPerCm.ToString());
                     for (int j = 0; j < documentSize.Length; j++)
                     {

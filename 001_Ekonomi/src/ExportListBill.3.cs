@@ -52,12 +52,11 @@ namespace Ekonomi
                             priceGroup[a].Name = Reader.ReadString();
                         }
                     }
-                    // Every value is stored as text, so Convert parses it with the current
-                    // culture. Numbers written under one culture, such as "29,7", may fail to
-                    // parse or parse differently under another. A failed parse counts as a
-                    // retryable error.
+                    // Every value is stored as text. The pixel density and the sizes, written
+                    // as "29,7" or "29.7" depending on the culture, are read with either
+                    // separator. A failed parse counts as a retryable error.
                     short dSize = Convert.ToInt16(Reader.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(Reader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(Reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try { documentSize = null; }
                     catch (Exception) { }
                     documentSize = new DocumentSize[dSize];
@@ -66,8 +65,8 @@ namespace Ekonomi
                     {
                         // The value is parsed as a float before it is stored in a double. So a
                         // size keeps only single precision, for example 21.0 or 29.7.
-                        double x = Convert.ToSingle(Reader.ReadString()); documentSize[count0].X = x;
-                        double y = Convert.ToSingle(Reader.ReadString()); documentSize[count0].Y = y;
+                        double x = Convert.ToSingle(Reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); documentSize[count0].X = x;
+                        double y = Convert.ToSingle(Reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); documentSize[count0].Y = y;
                         documentSize[count0].Name = Reader.ReadString();
                         // Each dimension is clamped to the range 1 to 99. A stored 150 loads as
                         // 99, and a stored 0 loads as 1.

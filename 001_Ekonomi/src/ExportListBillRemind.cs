@@ -66,7 +66,7 @@ namespace Ekonomi {
                     // Files of every version have the document size count and the pixel-per-cm
                     // value at this point.
                     short documentSizeLength = Convert.ToInt16(br.ReadString());
-	                this.floatPixelPerCm     = Convert.ToSingle(br.ReadString());
+	                this.floatPixelPerCm     = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 					
                     try {
                         this.documentSize = null;
@@ -81,9 +81,9 @@ namespace Ekonomi {
 					// The sizes are written as float-compatible strings but parsed through
 					// Convert.ToSingle, so a stored double loses precision on the way back in.
 					for(int i=0; i<documentSizeLength; i++) {
-                       double width  = Convert.ToSingle(br.ReadString());
+                       double width  = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[i].X    = width;
-                       double height = Convert.ToSingle(br.ReadString());
+                       double height = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[i].Y    = height;
                         this.documentSize[i].Name = br.ReadString();
 						
@@ -570,9 +570,9 @@ namespace Ekonomi {
 					int documentSizeLength = this.documentSize.Length;
 					bw.Write(documentSizeLength.ToString());
 					float pixelsPerCm = this.floatPixelPerCm;
-					// Numbers go through ToString in the current culture, and LoadSettings parses
-					// them the same way. A file written under one decimal separator may fail to
-					// load under another.
+					// Numbers go through ToString in the current culture. LoadSettings reads
+					// the decimal values with either a decimal comma or a point, so a file
+					// written under one decimal separator loads under another.
 					bw.Write(pixelsPerCm.ToString());
 					for(int i=0; i<this.documentSize.Length; i++) {
 						double width  = this.documentSize[i].X;

@@ -83,7 +83,7 @@ namespace Ekonomi
                     // loop below uses that count, so the two reads must stay in this order to
                     // match SaveSettings.
                     short shortDocumentSize = Convert.ToInt16(reader.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try
                     {
@@ -102,8 +102,8 @@ namespace Ekonomi
 
                     for (int i1 = 0; i1 < shortDocumentSize; i1++)
                     {
-                        documentSize[i1].X = (double)Convert.ToSingle(reader.ReadString());
-                        documentSize[i1].Y = (double)Convert.ToSingle(reader.ReadString());
+                        documentSize[i1].X = (double)Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                        documentSize[i1].Y = (double)Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i1].Name = reader.ReadString();
 
                         // Width and height are clamped to the range 1 to 99 after reading. For
@@ -669,8 +669,8 @@ namespace Ekonomi
                     // The count is written before the pixels-per-centimetre value. The load loop
                     // relies on this order to know how many sizes follow.
                     writer.Write(documentSize.Length.ToString());
-                    // Numbers are written with ToString and read back with Convert, and both use
-                    // the current culture's formatting.
+                    // Numbers are written with ToString in the current culture's formatting;
+                    // the decimal values are read back with either a decimal comma or a point.
                     writer.Write(floatPixelPerCm.ToString());
 
                     for (int i8 = 0; i8 < documentSize.Length; i8++)

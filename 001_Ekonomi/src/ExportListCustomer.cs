@@ -61,11 +61,11 @@ namespace Ekonomi
                             priceGroup[num3].Name = reader.ReadString();
                         }
                     }
-                    // Counts and numbers are stored as strings and parsed with Convert under the
-                    // current culture. Writer and reader must therefore share a number format, or
-                    // parsing throws and the load retries.
+                    // Counts and numbers are stored as strings and parsed with Convert; the
+                    // pixel density and the sizes take either a decimal comma or a point. A value
+                    // that does not parse throws and the load retries.
                     short num9 = Convert.ToInt16(reader.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         documentSize = null;
@@ -82,9 +82,9 @@ namespace Ekonomi
                     }
                     for (int i = 0; i < num9; i++)
                     {
-                        double num7 = Convert.ToSingle(reader.ReadString());
+                        double num7 = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].X = num7;
-                        double num4 = Convert.ToSingle(reader.ReadString());
+                        double num4 = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].Y = num4;
                         documentSize[i].Name = reader.ReadString();
                         DocumentSize size = documentSize[i];

@@ -72,10 +72,10 @@ namespace Ekonomi
                     // Every count in this file is stored as text and parsed back. A negative count
                     // makes the array allocation throw, and the whole load attempt is retried.
                     int documentSizesCount = Convert.ToInt16(br.ReadString());
-                    // Numbers are written with ToString and read with Convert, both using the
-                    // current culture. A file is only read back correctly when the decimal
-                    // separator matches the one used when it was saved.
-                    floatPixelPerCm = Convert.ToSingle(br.ReadString());
+                    // Numbers are written with ToString in the current culture. The pixel
+                    // density and the sizes are read with either a decimal comma or a point,
+                    // whichever culture saved them.
+                    floatPixelPerCm = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         documentSize = null;
@@ -95,9 +95,9 @@ namespace Ekonomi
                     {
                         // Each value is parsed as float and then widened to double. Values saved
                         // as double text can lose precision here.
-                        double x = Convert.ToSingle(br.ReadString());
+                        double x = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[j].X = x;
-                        double y = Convert.ToSingle(br.ReadString());
+                        double y = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[j].Y = y;
                         documentSize[j].Name = br.ReadString();
                         // Dimensions are clamped to the range 1..99 in each axis, e.g. a stored

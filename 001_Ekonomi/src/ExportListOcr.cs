@@ -65,7 +65,7 @@ namespace Ekonomi
                     // in every format, so this order must not move.
                     Int16 documentsizeLoop = Convert.ToInt16(settingsReader.ReadString());
 
-                    floatPixelPerCm = System.Convert.ToSingle(settingsReader.ReadString());
+                    floatPixelPerCm = System.Convert.ToSingle(settingsReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
 
                     try { documentSize = null; }
@@ -82,10 +82,10 @@ namespace Ekonomi
                     // and then widened to double, so they keep only single precision.
                     for (numDocumentsize = 0; numDocumentsize < documentsizeLoop; numDocumentsize++)
                     {
-                        double doubleX = System.Convert.ToSingle(settingsReader.ReadString());
+                        double doubleX = System.Convert.ToSingle(settingsReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[numDocumentsize].X = doubleX;
 
-                        double doubleY = System.Convert.ToSingle(settingsReader.ReadString());                     
+                        double doubleY = System.Convert.ToSingle(settingsReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);                     
                         documentSize[numDocumentsize].Y = doubleY;
 
 

@@ -94,7 +94,7 @@ namespace Ekonomi
                         // The pixels-per-cm value sits between the paper count and the paper list.
                         // SaveSettings writes it in the same place, so the two methods must keep
                         // this order.
-                        floatPixelPerCm = Convert.ToSingle(BR.ReadString());
+                        floatPixelPerCm = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                         // Nollställ alla pappersformat.
                         try { documentSize = null; }
@@ -118,10 +118,10 @@ namespace Ekonomi
                         {
                             // The size is parsed as a float and then widened to double, so values
                             // read back only keep float precision.
-                            double d = Convert.ToSingle(BR.ReadString());
+                            double d = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[ij].X = d;
 
-                            double d8 = Convert.ToSingle(BR.ReadString());
+                            double d8 = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[ij].Y = d8;
 
                             // Namn

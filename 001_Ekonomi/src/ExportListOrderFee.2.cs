@@ -68,11 +68,10 @@ namespace Ekonomi {
                         for(int intCount2 = 0; intCount2 < 5; intCount2++) priceGroup[intCount2].Name = binaryStream.ReadString();
                     }
 
-                    // Counts and numbers are stored as strings, so Convert parses them with the
-                    // current culture. A float written as "2,5" under one culture may parse
-                    // differently under another.
+                    // Counts and numbers are stored as strings. A float written as "2,5" or
+                    // "2.5" depending on the culture is read with either separator.
                     Int16 intDocumentSizes = Convert.ToInt16(binaryStream.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(binaryStream.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(binaryStream.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try {
                         documentSize = null;
@@ -85,8 +84,8 @@ namespace Ekonomi {
                     for(int intCount2 = 0; intCount2 < documentSize.Length; intCount2++) documentSize[intCount2] = new DocumentSize();
 
                     for(int intCount2 = 0; intCount2 < intDocumentSizes; intCount2++) {
-                        documentSize[intCount2].X = Convert.ToSingle(binaryStream.ReadString());
-                        documentSize[intCount2].Y = Convert.ToSingle(binaryStream.ReadString());
+                        documentSize[intCount2].X = Convert.ToSingle(binaryStream.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                        documentSize[intCount2].Y = Convert.ToSingle(binaryStream.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[intCount2].Name = binaryStream.ReadString();
 
                         // X and Y are clamped to the range 1 to 99. For example, 120 becomes 99

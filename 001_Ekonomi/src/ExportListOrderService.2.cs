@@ -159,7 +159,7 @@ namespace Ekonomi
                     // The count is stored as text and parsed into a short. Zero gives an empty
                     // documentSize array.
                     n3 = Convert.ToInt16(r.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(r.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try
                     {
@@ -179,9 +179,9 @@ namespace Ekonomi
 
                     for (j = 0; j < n3; j++)
                     {
-                        ftmp = Convert.ToSingle(r.ReadString());
+                        ftmp = Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[j].X = ftmp;
-                        ftmp = Convert.ToSingle(r.ReadString());
+                        ftmp = Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[j].Y = ftmp;
                         documentSize[j].Name = r.ReadString();
 

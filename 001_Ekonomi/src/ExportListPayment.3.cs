@@ -97,7 +97,7 @@ namespace Ekonomi
                     // empty array, and a non-numeric value throws and causes a retry.
                     short intMaxDocumentSize = Convert.ToInt16(oBinaryReader.ReadString());
 
-                    floatPixelPerCm = Convert.ToSingle(oBinaryReader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(oBinaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try
                     {
@@ -117,11 +117,11 @@ namespace Ekonomi
 
                         // The value goes through Convert.ToSingle before widening to double, so it
                         // keeps only float precision.
-                        double dblWidth = Convert.ToSingle(oBinaryReader.ReadString());
+                        double dblWidth = Convert.ToSingle(oBinaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                         documentSize[i].X = dblWidth;
 
-                        double dblHeight = Convert.ToSingle(oBinaryReader.ReadString());
+                        double dblHeight = Convert.ToSingle(oBinaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                         documentSize[i].Y = dblHeight;
 

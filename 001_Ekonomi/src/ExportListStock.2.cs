@@ -75,7 +75,7 @@ namespace Ekonomi
 
                     //Fortsätt med pappersstorlekar
                     short loopdocumentSize = System.Convert.ToInt16(binReader.ReadString());
-                    floatPixelPerCm = System.Convert.ToSingle(binReader.ReadString());
+                    floatPixelPerCm = System.Convert.ToSingle(binReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try { documentSize = null; }
                     catch (Exception) { }
                     // A count of zero gives an empty array and reads no entries. A negative count
@@ -85,8 +85,8 @@ namespace Ekonomi
                     for (int i1 = 0; i1 < documentSize.Length; ++i1) documentSize[i1] = new DocumentSize();
                     for (int i1 = 0; i1 < loopdocumentSize; ++i1)
                     {
-                        documentSize[i1].X = System.Convert.ToSingle(binReader.ReadString());
-                        documentSize[i1].Y = System.Convert.ToSingle(binReader.ReadString());
+                        documentSize[i1].X = System.Convert.ToSingle(binReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                        documentSize[i1].Y = System.Convert.ToSingle(binReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i1].Name = binReader.ReadString();
 
                         // Säkerhetsvalidering

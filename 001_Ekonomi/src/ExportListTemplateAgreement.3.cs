@@ -121,9 +121,9 @@ namespace Ekonomi
                     // SaveSettings writes them in that same order. A negative count makes the
                     // array allocation throw, and the attempt is retried.
                     num13 = SYS.Convert.ToInt16(binaryReader.ReadString());
-                    // Convert.ToSingle uses the current culture. A value written under a culture
-                    // with a different decimal separator can fail to parse or be misread.
-                    this.floatPixelPerCm = SYS.Convert.ToSingle(binaryReader.ReadString());
+                    // The pixel density and the sizes are read with either a decimal comma or
+                    // a decimal point, whichever culture wrote them.
+                    this.floatPixelPerCm = SYS.Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         this.documentSize = null;
@@ -140,9 +140,9 @@ namespace Ekonomi
                     // Each size is stored as three strings in the order X, Y, Name.
                     for (i = 0; i < num13; i++)
                     {
-                        double num14 = (double)SYS.Convert.ToSingle(binaryReader.ReadString());
+                        double num14 = (double)SYS.Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[i].X = num14;
-                        double num15 = (double)SYS.Convert.ToSingle(binaryReader.ReadString());
+                        double num15 = (double)SYS.Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[i].Y = num15;
                         this.documentSize[i].Name = binaryReader.ReadString();
                         documentSize = this.documentSize[i];

@@ -101,7 +101,7 @@ namespace Ekonomi
                     // The document size count is written before floatPixelPerCm, so it must be
                     // read first.
                     n = Convert.ToInt16(reader.ReadString());
-					floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+					floatPixelPerCm = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 					
 					try
 					{
@@ -119,8 +119,8 @@ namespace Ekonomi
 					
 					for (r = 0; r < n; r += 1)
 					{
-						documentSize[r].X = (double) Convert.ToSingle(reader.ReadString());
-						documentSize[r].Y = (double) Convert.ToSingle(reader.ReadString());
+						documentSize[r].X = (double) Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+						documentSize[r].Y = (double) Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[r].Name = reader.ReadString();
 						
 						documentSize5 = documentSize[r];

@@ -58,7 +58,7 @@ namespace Ekonomi {
                     
                     // documentSize
                     short documentSizes = System.Convert.ToInt16(readStream.ReadString());
-                    floatPixelPerCm = System.Convert.ToSingle(readStream.ReadString());
+                    floatPixelPerCm = System.Convert.ToSingle(readStream.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     // documentSize Memory cleanup
                     try {
                         documentSize = null;
@@ -75,8 +75,8 @@ namespace Ekonomi {
                     for (int i = 0; i < documentSizes; i++)
                     {
                         // ReadString
-                        documentSize[i].X = System.Convert.ToSingle(readStream.ReadString());
-                        documentSize[i].Y = System.Convert.ToSingle(readStream.ReadString());
+                        documentSize[i].X = System.Convert.ToSingle(readStream.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                        documentSize[i].Y = System.Convert.ToSingle(readStream.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].Name = readStream.ReadString();
                         // Test Max Min x
                         if (documentSize[i].X > 99d) { documentSize[i].X = 99d; }

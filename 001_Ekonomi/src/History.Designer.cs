@@ -603,7 +603,7 @@ namespace Ekonomi
                     // sends the load into the retry path.
                     int iDocumentSize = Convert.ToInt16(reader.ReadString());
 
-                    floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(reader.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
 
                     try
                     {
@@ -615,8 +615,8 @@ namespace Ekonomi
                     for (int i4 = 0; i4 < documentSize.Length; i4++) documentSize[i4] = new DocumentSize();
                     for (loop3 = 0; loop3 < iDocumentSize; loop3++)
                     {
-                        documentSize[loop3].X = Convert.ToSingle(reader.ReadString());
-                        documentSize[loop3].Y = Convert.ToSingle(reader.ReadString());
+                        documentSize[loop3].X = Convert.ToSingle(reader.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
+                        documentSize[loop3].Y = Convert.ToSingle(reader.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
                         documentSize[loop3].Name = reader.ReadString();
 
                         // Each dimension is clamped to 1..99. For example, a stored X of 150

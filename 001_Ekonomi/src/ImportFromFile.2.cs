@@ -77,7 +77,7 @@ namespace Ekonomi
 					// Each section here must match SaveSettings item for item, or every later
 					// field is read from the wrong place.
 					short str2 = System.Convert.ToInt16(binaryReader.ReadString());
-					floatPixelPerCm = System.Convert.ToSingle(binaryReader.ReadString());
+					floatPixelPerCm = System.Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 					try {
                         documentSize = null;
 					}
@@ -96,12 +96,12 @@ namespace Ekonomi
 					double value2;
 					s = 0;
 					while (s < str2) {
-						// Numbers are converted with the current culture, the same culture
-						// ToString uses when saving. A file written under a culture with a
-						// different decimal separator can fail to parse here.
-						value = System.Convert.ToSingle(binaryReader.ReadString());
+						// Numbers are written by ToString in the current culture; the sizes are
+						// read with either a decimal comma or a decimal point, whichever culture
+						// wrote them.
+						value = System.Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[s].X = value;
-						value2 = System.Convert.ToSingle(binaryReader.ReadString());
+						value2 = System.Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[s].Y = value2;
 						
 						documentSize[s].Name = binaryReader.ReadString();

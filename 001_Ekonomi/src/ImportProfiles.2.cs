@@ -78,10 +78,9 @@ namespace Ekonomi
 
 					// Document Size
 					short DocSizeNum = Convert.ToInt16(StreamR.ReadString());
-					// Parsed with the current culture, the same culture ToString used when saving.
-					// A file written under a culture with a different decimal separator can fail
-					// here, and that failure is retried like a busy file.
-					floatPixelPerCm = Convert.ToSingle(StreamR.ReadString());
+					// Read with either a decimal comma or a point, whichever culture ToString used
+					// when saving. A value that does not parse is retried like a busy file.
+					floatPixelPerCm = Convert.ToSingle(StreamR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 					try
 					{
 						documentSize = null;
@@ -101,9 +100,9 @@ namespace Ekonomi
 					int DtaI3 = 0;
 					while (DtaI3 < DocSizeNum)
 					{
-						double DocValueX = (double)Convert.ToSingle(StreamR.ReadString());
+						double DocValueX = (double)Convert.ToSingle(StreamR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[DtaI3].X = DocValueX;
-						double DocValueY = (double)Convert.ToSingle(StreamR.ReadString());
+						double DocValueY = (double)Convert.ToSingle(StreamR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[DtaI3].Y = DocValueY;
 						documentSize[DtaI3].Name = StreamR.ReadString();
 

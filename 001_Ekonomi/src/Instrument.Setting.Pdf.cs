@@ -80,7 +80,7 @@ namespace Ekonomi {
                         // The count comes before the pixel-per-cm value, and each entry holds X, Y
                         // and then Name. This matches the order in SaveSettings.
                         num3 = Convert.ToInt16(reader.ReadString());
-                        floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+                        floatPixelPerCm = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         try {
                             documentSize = null;
                         } catch (Exception) {
@@ -93,9 +93,9 @@ namespace Ekonomi {
                         while (num2 < num3) {
                             // X and Y are parsed as float and then widened to double, so values
                             // keep only float precision.
-                            double x = Convert.ToSingle(reader.ReadString());
+                            double x = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[num2].X = x;
-                            double y = Convert.ToSingle(reader.ReadString());
+                            double y = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[num2].Y = y;
                             documentSize[num2].Name = reader.ReadString();
                             SettingsPdf.DocumentSize documentSize6 = documentSize[num2];

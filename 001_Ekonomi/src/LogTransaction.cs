@@ -62,10 +62,10 @@ namespace Ekonomi {
 					}
 					// Pappersutskrifter.
 					short numDocumentSizes = Convert.ToInt16(reader.ReadString());
-					// The value is written with ToString and read back with Convert under the
-					// current culture. It only parses again if the decimal separator is the same
-					// when the file is read as when it was written.
-					floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+					// The value is written with ToString in the current culture and read back
+					// with either a decimal comma or a decimal point, so it parses whichever
+					// culture wrote it.
+					floatPixelPerCm = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 					// Hämta lagrade pappersutskrifter.
 					try {
 						documentSize = null;
@@ -77,9 +77,9 @@ namespace Ekonomi {
 					}
 					for (int i = 0; i < numDocumentSizes; i++) {
 						// Ladda pappersutskrifter.
-						double xValue = Convert.ToSingle(reader.ReadString());
+						double xValue = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[i].X = xValue;
-						double yValue = Convert.ToSingle(reader.ReadString());
+						double yValue = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[i].Y = yValue;
 						documentSize[i].Name = reader.ReadString();
 						// Kontrollera X-värde.

@@ -62,12 +62,12 @@ namespace Ekonomi
 							priceGroup[i].Name = binaryReader.ReadString();
 						}
 					}
-					// Numbers and booleans are stored as text and parsed with Convert, which uses
-					// the current culture. A float saved under one decimal separator, such as
-					// "2,5", may fail to parse or parse differently under another. That failure is
-					// retried like a locked file.
+					// Numbers and booleans are stored as text and parsed with Convert. The pixel
+					// density and the sizes, saved as "2,5" or "2.5" depending on the culture,
+					// are read with either separator. A value that does not parse is retried like
+					// a locked file.
 					var sizeCount = Convert.ToInt16(binaryReader.ReadString());
-					floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString());
+					floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 					try
 					{
 						documentSize = null;
@@ -84,9 +84,9 @@ namespace Ekonomi
 					// 0.5 becomes 1. The value passes through float before it is stored as double.
 					for (int k = 0; k < sizeCount; k++)
 					{
-						double x = Convert.ToSingle(binaryReader.ReadString());
+						double x = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[k].X = x;
-						double y = Convert.ToSingle(binaryReader.ReadString());
+						double y = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[k].Y = y;
 						documentSize[k].Name = binaryReader.ReadString();
 						var size = documentSize[k];

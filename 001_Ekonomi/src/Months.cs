@@ -78,7 +78,7 @@ namespace Ekonomi
                         // SaveSettings writes them. Swapping these two reads would take the scale
                         // as the count.
                         short num2 = Convert.ToInt16(binaryReader.ReadString());
-                        Months.floatPixelPerCm = (float) Convert.ToSingle(binaryReader.ReadString());
+                        Months.floatPixelPerCm = (float) Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         try
                         {
                             Months.documentSize = (Months.DocumentSize[]) null;
@@ -94,12 +94,11 @@ namespace Ekonomi
                             Months.documentSize[index2] = new Months.DocumentSize();
                         for (int index2 = 0; index2 < (int) num2; ++index2)
                         {
-                            // The values are stored as text and parsed with Convert using the
-                            // current culture. A file written under a culture with a different
-                            // decimal separator can fail here or read the wrong value.
-                            double num3 = (double) Convert.ToSingle(binaryReader.ReadString());
+                            // The values are stored as text; they are read with either a decimal comma
+                            // or a decimal point, whichever culture wrote them.
+                            double num3 = (double) Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             Months.documentSize[index2].X = num3;
-                            double num4 = (double) Convert.ToSingle(binaryReader.ReadString());
+                            double num4 = (double) Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             Months.documentSize[index2].Y = num4;
                             Months.documentSize[index2].Name = binaryReader.ReadString();
                             // Each dimension is clamped to the range 1 to 99 after reading. For

@@ -69,10 +69,10 @@ namespace Ekonomi
                     // end-of-stream exception; either way the attempt is retried. The local v is
                     // reused here as a count after serving as the price group index above.
                     v = System.Convert.ToInt16(brIn.ReadString());
-                    // Numbers are stored as text made by ToString and parsed with Convert, both
-                    // using the current culture. A file written under a culture with a different
-                    // decimal separator can fail to parse or give a different value.
-                    this.floatPixelPerCm = System.Convert.ToSingle(brIn.ReadString());
+                    // Numbers are stored as text made by ToString in the current culture. The
+                    // pixel density and the sizes are read with either a decimal comma or a point,
+                    // whichever culture wrote them.
+                    this.floatPixelPerCm = System.Convert.ToSingle(brIn.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try {
                         this.documentSize = null;
@@ -88,9 +88,9 @@ namespace Ekonomi
                     for (i = 0; i < v; i++)
                     {
                         Double floatX, floatY;
-                        floatX = System.Convert.ToSingle(brIn.ReadString());
+                        floatX = System.Convert.ToSingle(brIn.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[i].X = floatX;
-                        floatY = System.Convert.ToSingle(brIn.ReadString());
+                        floatY = System.Convert.ToSingle(brIn.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[i].Y = floatY;
                         this.documentSize[i].Name = brIn.ReadString();
 

@@ -48,11 +48,11 @@ namespace Ekonomi
                             priceGroup[intI].Name = mReader.ReadString();
                         }
                     }
-                    // Numbers are stored as strings and parsed with Convert, which uses the
-                    // current culture. A file written under one decimal separator therefore reads
-                    // back correctly only under the same one.
+                    // Numbers are stored as strings and parsed with Convert. The pixel density
+                    // and the sizes are read with either a decimal comma or a point, whichever
+                    // culture wrote them.
                     System.Int16 documentSizeLength = Convert.ToInt16(mReader.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(mReader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(mReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     documentSize = null;
                     // Every element is created before the fill loop, so an entry left unread by a
                     // failed attempt is still a usable object rather than null.
@@ -61,9 +61,9 @@ namespace Ekonomi
                         documentSize[i] = new DocumentSize();
                     for (Int16 intI = 0; intI < documentSizeLength; intI++)
                     {
-                        double X = (double)(Convert.ToSingle(mReader.ReadString()));
+                        double X = (double)(Convert.ToSingle(mReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture));
                         documentSize[intI].X = X;
-                        double Y = (double)(Convert.ToSingle(mReader.ReadString()));
+                        double Y = (double)(Convert.ToSingle(mReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture));
                         documentSize[intI].Y = Y;
                         documentSize[intI].Name = mReader.ReadString();
                         // Page width and height are clamped to the range 1 to 99 after reading. A

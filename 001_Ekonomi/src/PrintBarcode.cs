@@ -83,7 +83,7 @@ namespace Ekonomi
 					
 					// Documents
 					short shortDocumentSize = Convert.ToInt16(binaryReader.ReadString());
-					floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString());
+					floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 					try
 					{
 						documentSize = null;
@@ -100,8 +100,8 @@ namespace Ekonomi
 					}					
 					for(int i = 0; i < shortDocumentSize; i++)
 					{
-						documentSize[i].X = Convert.ToSingle(binaryReader.ReadString());
-						documentSize[i].Y = Convert.ToSingle(binaryReader.ReadString());
+						documentSize[i].X = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+						documentSize[i].Y = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 						documentSize[i].Name = binaryReader.ReadString();
 						
 						// X and Y are clamped to the range 1 to 99. For example, a stored 0.5
@@ -663,9 +663,9 @@ namespace Ekonomi
 					// Documents
 					binaryWriter.Write("Settings20");
 					binaryWriter.Write(documentSize.Length.ToString());
-					// Numbers are written with ToString() in the current culture and read back
-					// with Convert in the current culture. A file is read correctly only under a
-					// culture with the same decimal separator.
+					// Numbers are written with ToString() in the current culture. The decimal
+					// values are read back with either a decimal comma or a point, so a file
+					// reads the same under a culture with the other decimal separator.
 					binaryWriter.Write(floatPixelPerCm.ToString());
 					for(int i = 0; i < documentSize.Length; i++)
 					{

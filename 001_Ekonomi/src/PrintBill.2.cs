@@ -98,7 +98,7 @@ namespace Ekonomi
                     // Lästa in dokumentformat
                     Int16 countDocumentSize = Convert.ToInt16(reader.ReadString());
 
-                    floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try
                     {
@@ -119,9 +119,9 @@ namespace Ekonomi
                     {
                         // Each size is parsed through Convert.ToSingle and only then widened to
                         // Double. The stored text is therefore read with float precision.
-                        Double localX = Convert.ToSingle(reader.ReadString());
+                        Double localX = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[p].X = localX;
-                        Double localY = Convert.ToSingle(reader.ReadString());
+                        Double localY = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[p].Y = localY;
                         documentSize[p].Name = reader.ReadString();
 

@@ -66,7 +66,7 @@ namespace Ekonomi
                     // every value in this file. Convert.ToInt16 throws on text that is not a
                     // number, and the attempt is then retried.
                     Int16 documentSizeLength = Convert.ToInt16(settingsBinaryReader.ReadString());
-                    this.floatPixelPerCm = Convert.ToSingle(settingsBinaryReader.ReadString());
+                    this.floatPixelPerCm = Convert.ToSingle(settingsBinaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         this.documentSize = null;
@@ -83,8 +83,8 @@ namespace Ekonomi
                     }
                     for (int i = 0; i < documentSizeLength; i++)
                     {
-                        this.documentSize[i].X = Convert.ToSingle(settingsBinaryReader.ReadString());
-                        this.documentSize[i].Y = Convert.ToSingle(settingsBinaryReader.ReadString());
+                        this.documentSize[i].X = Convert.ToSingle(settingsBinaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                        this.documentSize[i].Y = Convert.ToSingle(settingsBinaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[i].Name = (string)settingsBinaryReader.ReadString();
                         // X and Y are clamped to the range 1 to 99 after reading. Any later code
                         // can therefore rely on sizes within that range, whatever the file holds.
@@ -601,9 +601,9 @@ namespace Ekonomi
                     // The count is written before the values it describes. LoadSettings needs it
                     // to size the array before reading the entries.
                     settingsBinaryWriter.Write(documentSize.Length.ToString());
-                    // Numbers are written with ToString and read back with Convert. Both use the
-                    // current culture, so a decimal separator written under one culture may not
-                    // parse under another.
+                    // Numbers are written with ToString in the current culture. The decimal
+                    // values are read back with either a decimal comma or a point, so a file
+                    // written under one culture reads the same under another.
                     settingsBinaryWriter.Write(floatPixelPerCm.ToString());
                     for (int i = 0; i < documentSize.Length; i++)
                     {

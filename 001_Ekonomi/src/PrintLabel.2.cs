@@ -93,7 +93,7 @@ namespace Ekonomi
                     // pixel-per-cm factor and then count triples of X, Y and Name.
                     short intMax = Convert.ToInt16(br.ReadString());
 
-                    floatPixelPerCm = Convert.ToSingle(br.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
 
                     try
@@ -111,8 +111,8 @@ namespace Ekonomi
 
                     for (i = 0; i < intMax; i++)
                     {
-                        documentSize[i].X = Convert.ToSingle(br.ReadString());
-                        documentSize[i].Y = Convert.ToSingle(br.ReadString());
+                        documentSize[i].X = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                        documentSize[i].Y = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].Name = br.ReadString();
 
                         // Each stored dimension is clamped to the range 1 to 99. For example, X =

@@ -83,10 +83,9 @@ namespace Ekonomi
                         // Every number is stored as text and parsed with Convert, so a value that
                         // does not parse throws and sends the pass to the retry catch.
                         short maxMeasurements = System.Convert.ToInt16(r.ReadString());
-                        // The single is parsed under the current culture, the same culture
-                        // ToString used when writing it; a file written under a culture with
-                        // another decimal separator may fail to parse.
-                        floatPixelPerCm = System.Convert.ToSingle(r.ReadString());
+                        // The single is written by ToString in the current culture and read with
+                        // either a decimal comma or a decimal point, whichever culture wrote it.
+                        floatPixelPerCm = System.Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                         try
                         {
@@ -108,9 +107,9 @@ namespace Ekonomi
                         {
                             // The value is parsed as float and then widened to double, so it keeps
                             // only single precision even though X is a double.
-                            double floatDocumentSizeX = System.Convert.ToSingle(r.ReadString());
+                            double floatDocumentSizeX = System.Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[m].X = floatDocumentSizeX;
-                            double floatDocumentSizeY = System.Convert.ToSingle(r.ReadString());
+                            double floatDocumentSizeY = System.Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[m].Y = floatDocumentSizeY;
                             documentSize[m].Name = r.ReadString();
 

@@ -84,7 +84,7 @@ public partial class ProcessButtons : System.Windows.Forms.Form
                     }
                     // The pixels-per-centimetre value comes between the count and the entries,
                     // matching the order in SaveSettings.
-                    floatPixelPerCm = Convert.ToSingle(binReader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(binReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     documentSize = new ProcessButtons.DocumentSize[docSize];
                     for (jx = 0; jx < documentSize.Length; jx++)
                     {
@@ -94,9 +94,9 @@ public partial class ProcessButtons : System.Windows.Forms.Form
                     {
                         // X and Y are written with double.ToString but parsed through
                         // Convert.ToSingle, so they are read back at float precision.
-                        double dblVal = Convert.ToSingle(binReader.ReadString());
+                        double dblVal = Convert.ToSingle(binReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[ix].X = dblVal;
-                        dblVal = Convert.ToSingle(binReader.ReadString());
+                        dblVal = Convert.ToSingle(binReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[ix].Y = dblVal;
                         documentSize[ix].Name = binReader.ReadString();
                         docSizeTp = documentSize[ix];
@@ -687,8 +687,8 @@ public partial class ProcessButtons : System.Windows.Forms.Form
                 // there.
                 binwrite.Write("Settings20");
 
-                // Values are written as text with ToString and read back with Convert. Numbers and
-                // booleans therefore round-trip only under the same culture formatting.
+                // Values are written as text with ToString and read back with Convert; the
+                // decimal values with either a decimal comma or a point.
                 binwrite.Write(documentSize.Length.ToString());
                 binwrite.Write(floatPixelPerCm.ToString());
                 for (i = 0; i < documentSize.Length; i++)

@@ -67,12 +67,12 @@ namespace Ekonomi
                         }
                     }
 
-                    // Sizes, counts and flags are stored as text and parsed with Convert, which
-                    // follows the current culture. A file written under one decimal separator may
-                    // not parse under another.
+                    // Sizes, counts and flags are stored as text and parsed with Convert; the
+                    // pixel density and the sizes take either a decimal comma or a decimal point,
+                    // whichever culture wrote them.
                     Int16 lengthResolution = Convert.ToInt16(r.ReadString());
 
-                    floatPixelPerCm = Convert.ToSingle(r.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try { documentSize = null; }
                     catch (Exception) { }
@@ -88,10 +88,10 @@ namespace Ekonomi
 
                     for (Int32 i = 0; i < lengthResolution; i++)
                     {
-                        Double sizeX = Convert.ToSingle(r.ReadString());
+                        Double sizeX = Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].X = sizeX;
 
-                        Double y = Convert.ToSingle(r.ReadString());
+                        Double y = Convert.ToSingle(r.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].Y = y;
 
                         documentSize[i].Name = r.ReadString();

@@ -64,7 +64,7 @@ namespace Ekonomi {
                     short documentSizeMax = Convert.ToInt16(reader.ReadString());
 
                     // Read Pixel per cm
-                    floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     // Save default settings if the DocumentSize structure has been changed
                     try {
@@ -83,13 +83,13 @@ namespace Ekonomi {
 
                     for (int i = 0; i < documentSizeMax; i++) {
                         // Each value is parsed as float before it is widened to double, so stored
-                        // sizes carry only float precision. Parsing uses the current culture, as
-                        // does ToString in SaveSettings. The file therefore reads back unchanged
-                        // only when the decimal separator is the same on both sides.
-                        double X = Convert.ToSingle(reader.ReadString());
+                        // sizes carry only float precision. ToString in SaveSettings uses the current
+                        // culture; the value is read with either a decimal comma or a point, so the
+                        // file reads back the same under another culture.
+                        double X = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].X = X;
 
-                        double Y = Convert.ToSingle(reader.ReadString());
+                        double Y = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].Y = Y;
 
                         documentSize[i].Name = reader.ReadString();
@@ -606,8 +606,8 @@ namespace Ekonomi {
                     // reads this count as Int16, so more than 32767 sizes would make loading fail.
                     writer.Write(maxDocumentSize.ToString());
                     float pixelPerCm = floatPixelPerCm;
-                    // Written with the current culture's number format, which LoadSettings parses
-                    // with the same culture.
+                    // Written with the current culture's number format; LoadSettings reads it
+                    // with either a decimal comma or a decimal point.
                     writer.Write(pixelPerCm.ToString());
                     for (int i = 0; i < documentSize.Length; i++) {
                         // Despite the local names, X is written first and Y second. That is the

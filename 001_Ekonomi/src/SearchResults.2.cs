@@ -91,11 +91,11 @@ namespace Ekonomi
                         // after it. SaveSettings writes them in the same order, so the two must be
                         // changed together.
                         Int16 documentSizeLength = Convert.ToInt16(fileReader.ReadString());
-                        // Every number in this file is stored as text with ToString and parsed
-                        // back with Convert. Both use the current culture, so the decimal
-                        // separator in the stored text follows the culture in effect when the file
+                        // Every number in this file is stored as text with ToString in the current
+                        // culture. The pixel density and the sizes are read with either a decimal
+                        // comma or a decimal point, whichever culture was in effect when the file
                         // was written.
-                        floatPixelPerCm = Convert.ToSingle(fileReader.ReadString());
+                        floatPixelPerCm = Convert.ToSingle(fileReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         try
                         {
                             documentSize = null;
@@ -120,9 +120,9 @@ namespace Ekonomi
                             // The value is parsed as Single and widened to double, so X and Y keep
                             // only single precision. For example, a saved "21.3" comes back as
                             // roughly 21.2999992.
-                            double documentSizeValue = Convert.ToSingle(fileReader.ReadString());
+                            double documentSizeValue = Convert.ToSingle(fileReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[i].X = documentSizeValue;
-                            documentSizeValue = Convert.ToSingle(fileReader.ReadString());
+                            documentSizeValue = Convert.ToSingle(fileReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                             documentSize[i].Y = documentSizeValue;
                             documentSize[i].Name = fileReader.ReadString();
 

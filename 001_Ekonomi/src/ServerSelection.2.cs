@@ -67,11 +67,11 @@ namespace Ekonomi
                         }
                     }
 
-                    // Every value in the file is stored as a string and parsed with Convert, which
-                    // uses the current culture. A number written under one culture, such as a
-                    // decimal comma, may not parse under another.
+                    // Every value in the file is stored as a string and parsed with Convert. The
+                    // pixel density and the sizes take a decimal comma or a decimal point, whichever
+                    // culture wrote them.
                     short max2 = Convert.ToInt16(loadReader.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(loadReader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(loadReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try
                     {
@@ -93,9 +93,9 @@ namespace Ekonomi
                     // in SaveSettings.
                     for (int j = 0; j <= max2 - 1; j++)
                     {
-                        double data2 = Convert.ToSingle(loadReader.ReadString());
+                        double data2 = Convert.ToSingle(loadReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[j].X = data2;
-                        data2 = Convert.ToSingle(loadReader.ReadString());
+                        data2 = Convert.ToSingle(loadReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[j].Y = data2;
                         documentSize[j].Name = loadReader.ReadString();
 

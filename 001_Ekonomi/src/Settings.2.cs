@@ -60,7 +60,7 @@ namespace Ekonomi
                     // order. A negative count makes the array allocation throw, which falls into
                     // the retry path.
                     short ShortArrayLength = Convert.ToInt16(BR.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(BR.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try { documentSize = null; }
                     catch (Exception) { }
                     documentSize = new DocumentSize[ShortArrayLength];
@@ -68,8 +68,8 @@ namespace Ekonomi
                         documentSize[Y] = new DocumentSize();
                     for (int Y = 0; Y < ShortArrayLength; Y++)
                     {
-                        documentSize[Y].X = Convert.ToSingle(BR.ReadString());
-                        documentSize[Y].Y = Convert.ToSingle(BR.ReadString());
+                        documentSize[Y].X = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                        documentSize[Y].Y = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[Y].Name = BR.ReadString();
                         // Page widths and heights are clamped to 1..99 so a damaged or hand-edited
                         // value cannot produce an unusable page size. For example, 150 becomes 99

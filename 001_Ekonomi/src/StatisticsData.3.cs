@@ -76,7 +76,7 @@ namespace Ekonomi
                     // each entry. Every value is written as a string, so each numeric field goes
                     // through Convert on the way back.
                     int num12 = (int)Convert.ToInt16(binaryReader.ReadString());
-                    floatPixelPerCm = (float)Convert.ToSingle(binaryReader.ReadString());
+                    floatPixelPerCm = (float)Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         documentSize = (DocumentSize[])null;
@@ -97,13 +97,12 @@ namespace Ekonomi
                     int num14 = 0;
                     while (num14 < num12)
                     {
-                        // The sizes are parsed with Convert.ToSingle under the current culture,
-                        // while SaveSettings writes them with ToString under the current culture.
-                        // A file therefore reads back correctly only under a culture with the same
-                        // decimal separator.
-                        double num15 = (double)Convert.ToSingle(binaryReader.ReadString());
+                        // SaveSettings writes the sizes with ToString under the current culture;
+                        // they are read with either a decimal comma or a decimal point, so a file
+                        // reads back the same under a culture with the other separator.
+                        double num15 = (double)Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[num14].X = num15;
-                        double num16 = (double)Convert.ToSingle(binaryReader.ReadString());
+                        double num16 = (double)Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[num14].Y = num16;
                         documentSize[num14].Name = binaryReader.ReadString();
                         // Each dimension is clamped into 1..99. For example, a stored X of 150
@@ -662,8 +661,8 @@ namespace Ekonomi
                     // The document-size count goes first and the pixel-per-cm value second, which
                     // is the order LoadSettings reads them in.
                     binaryWriter.Write(documentSize.Length.ToString());
-                    // Numbers are written with culture-dependent ToString, so the matching Convert
-                    // calls in LoadSettings must run under a culture with the same number format.
+                    // Numbers are written with culture-dependent ToString; LoadSettings reads the
+                    // decimal values with either a decimal comma or a decimal point.
                     binaryWriter.Write(floatPixelPerCm.ToString());
                     for (int i = 0; i < documentSize.Length; i++)
                     {

@@ -65,11 +65,11 @@ namespace Ekonomi
                             J++;
                         }
                     }
-                    // Every value is stored as a string and parsed with Convert, which uses the
-                    // current culture. A file written as "37,8" under one culture may fail to
-                    // parse, or parse differently, under another culture.
+                    // Every value is stored as a string and parsed with Convert. The pixel
+                    // density and the sizes, written as "37,8" or "37.8" depending on the
+                    // culture, are read with either separator.
                     Int16 NumberDocumentSize = Convert.ToInt16(BR.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(BR.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         documentSize = null;
@@ -91,8 +91,8 @@ namespace Ekonomi
                     int A = 0;
                     while (A < NumberDocumentSize)
                     {
-                        documentSize[A].X = (double)Convert.ToSingle(BR.ReadString());
-                        documentSize[A].Y = (double)Convert.ToSingle(BR.ReadString());
+                        documentSize[A].X = (double)Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                        documentSize[A].Y = (double)Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[A].Name = BR.ReadString();
 
                         // Both dimensions are clamped to 1..99 so that a corrupt or hand-edited

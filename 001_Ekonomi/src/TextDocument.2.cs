@@ -75,7 +75,7 @@ namespace Ekonomi
 					
 					// The count comes before the pixel-per-cm value, matching the write order.
 					Int16 DocumentSizeNumber = Convert.ToInt16( Read.ReadString() );
-					floatPixelPerCm = Convert.ToSingle( Read.ReadString() );
+					floatPixelPerCm = Convert.ToSingle( Read.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture );
 					
 					try {documentSize = null;} catch (Exception) {}
 					
@@ -88,10 +88,10 @@ namespace Ekonomi
 					// Each size is stored as X, Y, then Name.
 					for ( int i2 = 0; i2 < DocumentSizeNumber; i2++ )
 					{
-						double doubleBuffer = Convert.ToSingle( Read.ReadString() );
+						double doubleBuffer = Convert.ToSingle( Read.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture );
 						documentSize[i2].X = doubleBuffer;
 						
-						doubleBuffer = Convert.ToSingle( Read.ReadString() );
+						doubleBuffer = Convert.ToSingle( Read.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture );
 						documentSize[i2].Y = doubleBuffer;
 						
 						documentSize[i2].Name = Read.ReadString();

@@ -68,7 +68,7 @@ namespace Ekonomi
                     // or extra read shifts every later field and usually throws, which leads to a
                     // retry.
                     length = Convert.ToInt16(b.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(b.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(b.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try { documentSize = null; } catch (Exception) { }
                     // A stored count of 0 gives an empty array. A negative count throws here,
@@ -82,11 +82,11 @@ namespace Ekonomi
                     {
                         double d;
                         // The value is parsed as a float and widened to double, so it carries only
-                        // float precision. Parsing uses the current culture, so the decimal
-                        // separator must match the culture active when the file was written.
-                        d = Convert.ToSingle(b.ReadString());
+                        // float precision. It is read with either a decimal comma or a decimal point,
+                        // whichever culture was active when the file was written.
+                        d = Convert.ToSingle(b.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i2].X = d;
-                        d = Convert.ToSingle(b.ReadString());
+                        d = Convert.ToSingle(b.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i2].Y = d;
                         documentSize[i2].Name = b.ReadString();
 

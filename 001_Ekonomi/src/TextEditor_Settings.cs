@@ -86,7 +86,7 @@ namespace Ekonomi
                     ////////////////////////////////////////////////////////////////////////////////////////////
                     Int16 documentSizeLength = Convert.ToInt16(br.ReadString());
 
-                    floatPixelPerCm = Convert.ToSingle(br.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try
                     {
@@ -106,10 +106,10 @@ namespace Ekonomi
 
                     for (int counter = 0; counter < documentSizeLength; counter++)
                     {
-                        double loadDocumentSizeX = Convert.ToSingle(br.ReadString());
+                        double loadDocumentSizeX = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[counter].X = loadDocumentSizeX;
 
-                        double loadDocumentSizeY = Convert.ToSingle(br.ReadString());
+                        double loadDocumentSizeY = Convert.ToSingle(br.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[counter].Y = loadDocumentSizeY;
 
                         documentSize[counter].Name = br.ReadString();

@@ -78,7 +78,7 @@ namespace Ekonomi {
                     Int16 counter = Convert.ToInt16(reader.ReadString());
 
                     // Hämta PixelPerCm
-                    floatPixelPerCm = Convert.ToSingle(reader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     // Hämta storleksförval
                     try { documentSize = null; }
@@ -89,11 +89,11 @@ namespace Ekonomi {
                     documentSize = new DocumentSize[counter];
                     for (int i = 0; i < documentSize.Length; i++) { documentSize[i] = new DocumentSize(); }
                     for (int i = 0; i < counter; i++) {
-                        // Sizes are stored as text, so parsing follows the current culture. A
-                        // value written under a culture that uses a decimal comma can fail or
-                        // misparse under one that uses a point.
-                        documentSize[i].X = Convert.ToSingle(reader.ReadString()); ;
-                        documentSize[i].Y = Convert.ToSingle(reader.ReadString()); ;
+                        // Sizes are stored as text, written in the current culture; they are read
+                        // with either a decimal comma or a decimal point, whichever culture wrote
+                        // them.
+                        documentSize[i].X = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); ;
+                        documentSize[i].Y = Convert.ToSingle(reader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture); ;
                         documentSize[i].Name = reader.ReadString();
                         // Each dimension is clamped to the range 1 to 99 after reading. For
                         // example, a stored X of 150 becomes 99 and a stored Y of 0.5 becomes 1.

@@ -71,7 +71,7 @@ namespace Ekonomi
                     // matches the order SaveSettings writes: count, pixel ratio, then X, Y and
                     // Name for each record.
                     short num2 = Convert.ToInt16(binaryReader.ReadString());
-                    this.floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString());
+                    this.floatPixelPerCm = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try
                     {
                         this.documentSize = null;
@@ -91,9 +91,9 @@ namespace Ekonomi
                     {
                         // Each value is parsed as a float and then widened to double, so the
                         // stored text is limited to float precision.
-                        double num3 = Convert.ToSingle(binaryReader.ReadString());
+                        double num3 = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[j].X = num3;
-                        double num4 = Convert.ToSingle(binaryReader.ReadString());
+                        double num4 = Convert.ToSingle(binaryReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[j].Y = num4;
                         this.documentSize[j].Name = binaryReader.ReadString();
                         // X and Y are clamped to the range 1..99. A stored 0.5 becomes 1.0 and a
@@ -635,9 +635,9 @@ namespace Ekonomi
                     // The count is written before floatPixelPerCm, matching the read order in
                     // LoadSettings.
                     binaryWriter.Write(this.documentSize.Length.ToString());
-                    // Values are stored with ToString and parsed back with Convert. Both use the
-                    // current culture, so a file written under one decimal separator may not parse
-                    // under another.
+                    // Values are stored with ToString in the current culture. The decimal values
+                    // are read back with either a decimal comma or a point, so a file written
+                    // under one decimal separator reads the same under another.
                     binaryWriter.Write(this.floatPixelPerCm.ToString());
                     for (int j = 0; j < this.documentSize.Length; j++)
                     {

@@ -69,9 +69,9 @@ namespace Ekonomi
 
                     // Document size
                     short dSize = Convert.ToInt16(BR.ReadString());
-                    // Floats are written with ToString() and read with Convert, and both use the
-                    // current culture's number format.
-                    this.floatPixelPerCm = Convert.ToSingle(BR.ReadString());
+                    // Floats are written with ToString() in the current culture's number format
+                    // and read with either a decimal comma or a decimal point.
+                    this.floatPixelPerCm = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     try {
                         this.documentSize = null;
                     } catch(Exception ex1) {}
@@ -83,9 +83,9 @@ namespace Ekonomi
                     {
                         // The value is parsed as a float and then widened to double, so it carries
                         // only float precision.
-                        double X = Convert.ToSingle(BR.ReadString());
+                        double X = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[j].X = X;
-                        double Y = Convert.ToSingle(BR.ReadString());
+                        double Y = Convert.ToSingle(BR.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         this.documentSize[j].Y = Y;
                         this.documentSize[j].Name = BR.ReadString();
 

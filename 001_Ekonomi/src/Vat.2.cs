@@ -90,10 +90,10 @@ namespace Ekonomi
                     // FormatException. A negative count makes the array allocation throw. In both
                     // cases the attempt ends up in the catch and is retried.
                     Int16 documentSizeCount = Convert.ToInt16(SettingBinary.ReadString());
-                    // Convert.ToSingle parses with the current culture, just as ToString wrote it
-                    // with the current culture. If the decimal separator differs between the save
-                    // and the load, the value is misread or the parse fails.
-                    floatPixelPerCm = Convert.ToSingle(SettingBinary.ReadString());
+                    // ToString writes the value with the current culture. It is read with either
+                    // a decimal comma or a decimal point, so a change of separator between the
+                    // save and the load reads it the same.
+                    floatPixelPerCm = Convert.ToSingle(SettingBinary.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     try
                     {
@@ -112,8 +112,8 @@ namespace Ekonomi
                     {
                         // X and Y are read before Name because SaveSettings writes them in that
                         // order, X, Y, Name, for each entry.
-                        double X = Convert.ToSingle(SettingBinary.ReadString());
-                        double Y = Convert.ToSingle(SettingBinary.ReadString());
+                        double X = Convert.ToSingle(SettingBinary.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                        double Y = Convert.ToSingle(SettingBinary.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].Name = SettingBinary.ReadString();
 
                         documentSize[i].X = X;

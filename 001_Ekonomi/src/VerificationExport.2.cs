@@ -65,15 +65,15 @@ namespace Ekonomi
                     // string that does not parse throws and leads to another attempt. A count of
                     // zero gives an empty array and no further reads for that list.
                     Int16 intDocumentSizes = Convert.ToInt16(dataFromStream.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(dataFromStream.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(dataFromStream.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                     documentSize = null;
                     documentSize = new DocumentSize[intDocumentSizes];
                     for (int z = 0; z < documentSize.Length; z++)
                     { documentSize[z] = new DocumentSize(); }
                     for (int z = 0; z <= intDocumentSizes - 1; z++)
                     {
-                        documentSize[z].X = Convert.ToSingle(dataFromStream.ReadString());
-                        documentSize[z].Y = Convert.ToSingle(dataFromStream.ReadString());
+                        documentSize[z].X = Convert.ToSingle(dataFromStream.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+                        documentSize[z].Y = Convert.ToSingle(dataFromStream.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[z].Name = dataFromStream.ReadString();
                         // Width and height are clamped to the range 1 to 99 after reading. For
                         // example, a stored X of 150 becomes 99 and a stored Y of 0 becomes 1.

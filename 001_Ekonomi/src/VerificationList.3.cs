@@ -81,7 +81,7 @@ namespace Ekonomi
                     Int16 documentSizeRead = Convert.ToInt16(openSettingsReader.ReadString());
 
                     // Lasta pixelPerCm
-                    floatPixelPerCm = Convert.ToSingle(openSettingsReader.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(openSettingsReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 
                     // Inlasta dokumentstorlekar
                     try
@@ -103,12 +103,12 @@ namespace Ekonomi
                         double x;
                         // Values go through float precision before being stored as double. A
                         // stored "2.1" comes back as about 2.0999999.
-                        x = Convert.ToSingle(openSettingsReader.ReadString());
+                        x = Convert.ToSingle(openSettingsReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].X = x;
 
                         // Lasta Y
                         double y;
-                        y = Convert.ToSingle(openSettingsReader.ReadString());
+                        y = Convert.ToSingle(openSettingsReader.ReadString().Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
                         documentSize[i].Y = y;
 
                         // Lasta Name

@@ -396,7 +396,7 @@ namespace Ekonomi
                     // matches the write order in SaveSettings, and every read here must follow
                     // that order or all later fields shift.
                     short numberOfSizes = Convert.ToInt16(stream.ReadString());
-                    floatPixelPerCm = Convert.ToSingle(stream.ReadString());
+                    floatPixelPerCm = Convert.ToSingle(stream.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
                     // Dokumentstorlekar
                     try { documentSize = null; } catch (Exception) { }
                     // The array is rebuilt at the size stored in the file. A stored count of 0
@@ -406,8 +406,8 @@ namespace Ekonomi
                         documentSize[ii] = new DocumentSize();
                     }
                     for (int i2 = 0; i2 < numberOfSizes; i2++) {
-                        documentSize[i2].X = Convert.ToSingle(stream.ReadString());
-                        documentSize[i2].Y = Convert.ToSingle(stream.ReadString());
+                        documentSize[i2].X = Convert.ToSingle(stream.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
+                        documentSize[i2].Y = Convert.ToSingle(stream.ReadString().Replace(',', '.'), CultureInfo.InvariantCulture);
                         documentSize[i2].Name = stream.ReadString();
                         // Both dimensions are clamped to the range 1 to 99. A stored 150 becomes
                         // 99, and a stored 0.5 becomes 1.
