@@ -90,6 +90,33 @@ namespace Tests.Form1
             }
         }
 
+        // The settings file written under a culture with a decimal comma (the program's own culture) is read back
+        // under one with a decimal point (the system's at the next start): the pixel density keeps its value, in
+        // the main window and in a form that reads the file itself.
+        [Fact]
+        public void SettingsWrittenWithADecimalCommaAreReadWithAPoint()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            using (var window = MainWindow.Start())
+                try
+                {
+                    var flags = BindingFlags.NonPublic | BindingFlags.Instance;
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("sv-SE");
+                    typeof(Ekonomi.Form1).GetField("floatPixelPerCm", flags).SetValue(window.Form, 37.8f);
+                    Assert.True((bool)typeof(Ekonomi.Form1).GetMethod("SaveSettings", flags).Invoke(window.Form, null));
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+                    Assert.True((bool)typeof(Ekonomi.Form1).GetMethod("LoadSettings", flags).Invoke(window.Form, null));
+                    Assert.Equal(37.8f, window.Find<object>("floatPixelPerCm"));
+                    window.Click("toolStripMenuItemCustomerTemplate");
+                    window.Activate(window.Form.CustomerTemplateForm);
+                    Assert.Equal(37.8f, typeof(Ekonomi.CustomerTemplate).GetField("floatPixelPerCm", flags).GetValue(window.Form.CustomerTemplateForm));
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+        }
+
         // File > Database Settings: a price group's name is stored in the database's Settings.
         [Fact]
         public void DatabaseSettingsAreStored()
