@@ -228,6 +228,8 @@ namespace Ekonomi
                 }
                 catch (SqlException error)
                 {
+                    connection.Close();
+                    ResetMultiUser(connection, quotedDatabaseName);
                     SqlExceptionError(error);
                     return false;
                 }
@@ -263,6 +265,8 @@ namespace Ekonomi
                 }
                 catch (SqlException error)
                 {
+                    connection.Close();
+                    ResetMultiUser(connection, quotedDatabaseName);
                     SqlExceptionError(error);
                     return false;
                 }
@@ -387,6 +391,23 @@ namespace Ekonomi
             ProcessStop();
 
             return true;
+        }
+
+        private void ResetMultiUser(SqlConnection connection, string quotedDatabaseName)
+        {
+            try
+            {
+                connection.Open();
+                SqlCommand sqlCommand = new SqlCommand("USE master ALTER DATABASE \"" + quotedDatabaseName + "\" SET MULTI_USER", connection);
+                sqlCommand.ExecuteNonQuery();
+            }
+            catch (SqlException)
+            {
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         #endregion

@@ -440,6 +440,8 @@ namespace Ekonomi
 				}
 				catch (System.Data.SqlClient.SqlException sqlex1)
 				{
+					connection.Close();
+					ResetMultiUser(connection, defaultDatabase);
 					SqlExceptionError(sqlex1);
 					return false;
 				}
@@ -467,6 +469,8 @@ namespace Ekonomi
 				}
 				catch (System.Data.SqlClient.SqlException sqlex1)
 				{
+					connection.Close();
+					ResetMultiUser(connection, defaultDatabase);
 					SqlExceptionError(sqlex1);
 					return false;
 				}
@@ -576,6 +580,23 @@ namespace Ekonomi
             ProcessStop();
 
             return true;
+		}
+
+		private void ResetMultiUser(SqlConnection connection, string database)
+		{
+			try
+			{
+				connection.Open();
+				SqlCommand command = new SqlCommand("USE master ALTER DATABASE \"" + database.Replace("\"", "\"\"") + "\" SET MULTI_USER", connection);
+				command.ExecuteNonQuery();
+			}
+			catch (System.Data.SqlClient.SqlException)
+			{
+			}
+			finally
+			{
+				connection.Close();
+			}
 		}
     }
 }
