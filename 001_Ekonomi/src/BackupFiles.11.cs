@@ -87,7 +87,7 @@ namespace Ekonomi
             string[] savedBackupFileName = new string[2], savedBackupPosition = new string[2], savedBackupType = new string[2], savedBackupName = new string[2];
             string[] savedBackupDeactivated = new string[2], savedBackupUserCreated = new string[2];
             DateTime[] savedBackupDateCreated = new DateTime[2];
-            Int16 counter;
+            Int16 counter, counterBackup = 0;
 
             counter = 0;
 
@@ -124,11 +124,8 @@ namespace Ekonomi
                 SqlDataReader dataReader;
                 dataReader = sqlCommand.ExecuteReader();
 
-                Int16 counterBackup;
                 counterBackup = 0;
 
-                // With no active rows, both slots keep their empty defaults and are still written
-                // back as two blank rows.
                 if (dataReader.HasRows)
                 {
                     while (dataReader.Read())
@@ -145,8 +142,8 @@ namespace Ekonomi
                         counterBackup++;
 
                         // This check keeps the arrays one slot longer than the row count. After
-                        // three rows, for example, the length is four, so one blank row is always
-                        // written back after the real ones.
+                        // three rows, for example, the length is four; only the rows read are
+                        // written back.
                         if (counterBackup + 2 > savedBackupFileName.Length)
                         {
                             savedBackupFileName = IncreaseStringArray(savedBackupFileName, 1);
@@ -319,9 +316,9 @@ namespace Ekonomi
                 string storedProcedure = "";
 
                 Int16 counter1;
-                // All the INSERT statements are joined into one batch, including the blank
-                // trailing slot, and sent in a single call.
-                for (counter1 = 0; counter1 < savedBackupFileName.Length; ++counter1)
+                // All the INSERT statements, one for each row read, are joined into one batch
+                // and sent in a single call.
+                for (counter1 = 0; counter1 < counterBackup; ++counter1)
                 {
                     storedProcedure = storedProcedure + " INSERT INTO [BackupLog] ([Active],[FileName],[Position],[Type],[Name],[Deactivated],[DateCreated],[UserCreated]) " + "VALUES(\'" +
                     "True', \'" +
@@ -336,10 +333,13 @@ namespace Ekonomi
 
                 sqlCommand.CommandText = string.Format(storedProcedure, savedBackupName);
 
-                connection.Open();
+                if (storedProcedure != "")
+                {
+                    connection.Open();
 
-                int result;
-                result = sqlCommand.ExecuteNonQuery();
+                    int result;
+                    result = sqlCommand.ExecuteNonQuery();
+                }
             }
             catch (SqlException error)
             {

@@ -326,8 +326,7 @@ namespace Ekonomi
 
             //Create arrays for storing backuplog parameters
             var filename = new string[2];
-            // The arrays start with two empty slots, and those slots are written back as log rows
-            // even when fewer active rows exist.
+            // The arrays start with two empty slots; only the rows read are written back.
             var pos = new string[2];
             var type = new string[2];
             var name = new string[2];
@@ -346,6 +345,7 @@ namespace Ekonomi
                 userCreated[i] = "";
             }
 
+            int copyCount = 0;
             SqlCommand command, command2, command3, command4, command5, command6;
 			string sql, sql2, sql3, sql4, sql5, sql6;
             SqlDataReader reader;
@@ -362,7 +362,6 @@ namespace Ekonomi
 				command6.CommandText = string.Format(sql6, name);
 				connection.Open();
 				reader = command6.ExecuteReader();
-				int copyCount = 0;
 				if (reader.HasRows)
 				{
 					while (reader.Read())
@@ -516,9 +515,9 @@ namespace Ekonomi
 				command2.CommandType = CommandType.Text;
 
 				sql2 = "";
-				// The rows read before the restore are written back, including any unused empty
-				// slots; the log is built from the saved arrays, not from the restored database.
-				for (int i = 0; i < filename.Length; i++)
+				// The rows read before the restore are written back; the log is built from the
+				// saved arrays, not from the restored database.
+				for (int i = 0; i < copyCount; i++)
 				{
 					// The numbered parameter names allow every row to be inserted in one batch.
 					sql2 = sql2 + " INSERT INTO [BackupLog] ([Active],[FileName],[Position],[Type],[Name],[Deactivated],[DateCreated],[UserCreated]) VALUES('True', @FileName"
@@ -532,8 +531,11 @@ namespace Ekonomi
 					command2.Parameters.AddWithValue("@UserCreated" + i, userCreated[i] ?? "");
 				}
 				command2.CommandText = string.Format(sql2, name);
-				connection.Open();
-				int sqlResult2 = (Int32)command2.ExecuteNonQuery();
+				if (sql2 != "")
+				{
+					connection.Open();
+					int sqlResult2 = (Int32)command2.ExecuteNonQuery();
+				}
 			}
 			catch (System.Data.SqlClient.SqlException sqlex3)
 			{
