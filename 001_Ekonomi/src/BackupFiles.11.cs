@@ -216,7 +216,7 @@ namespace Ekonomi
                     " FROM DISK = \'" + quotedBackupFile + "\'" +
                     " WITH FILE = " + positionNumber + ", RECOVERY;";
 
-                    sqlCommand.CommandText = string.Format(storedProcedure, savedBackupName);
+                    sqlCommand.CommandText = storedProcedure;
 
                     connection.Open();
 
@@ -253,7 +253,7 @@ namespace Ekonomi
                     " RESTORE DATABASE \"" + quotedDatabaseName + "\"" +
                     " FROM DISK = \'" + quotedBackupFile + "\'";
 
-                    sqlCommand.CommandText = string.Format(storedProcedure, savedBackupName);
+                    sqlCommand.CommandText = storedProcedure;
 
                     connection.Open();
 
@@ -331,7 +331,7 @@ namespace Ekonomi
                     savedBackupUserCreated[counter1].Replace("'", "''") + "\') ;";
                 }
 
-                sqlCommand.CommandText = string.Format(storedProcedure, savedBackupName);
+                sqlCommand.CommandText = storedProcedure;
 
                 if (storedProcedure != "")
                 {

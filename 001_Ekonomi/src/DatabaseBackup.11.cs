@@ -170,7 +170,7 @@ namespace Ekonomi
 					// sessions, since RESTORE needs exclusive use of the database. USE master
 					// moves this session off the database being replaced.
 					sqlStatement0 = "Alter Database \"" + quotedDatabase + "\"SET SINGLE_USER With ROLLBACK IMMEDIATE ; " + " USE master RESTORE DATABASE \"" + quotedDatabase + "\"" + " FROM DISK = '" + quotedBackupFile + "' WITH FILE = " + filePosition + ", RECOVERY;";
-					_with3.CommandText = string.Format(sqlStatement0, array4);
+					_with3.CommandText = sqlStatement0;
 					_with1.Open();
 					i1 = _with3.ExecuteNonQuery();
 				}
@@ -198,7 +198,7 @@ namespace Ekonomi
 					_with4.CommandType = CommandType.Text;
 					sqlStatement00 = "";
 					sqlStatement00 = "Alter Database \"" + quotedDatabase + "\"SET SINGLE_USER With ROLLBACK IMMEDIATE ; " + " USE master RESTORE DATABASE \"" + quotedDatabase + "\"" + " FROM DISK = '" + quotedBackupFile + "'";
-					_with4.CommandText = string.Format(sqlStatement00, array4);
+					_with4.CommandText = sqlStatement00;
 					_with1.Open();
 					i = _with4.ExecuteNonQuery();
 				}

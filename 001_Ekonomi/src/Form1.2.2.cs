@@ -430,7 +430,7 @@ namespace Ekonomi
 					sql5 = "DECLARE @FilePosition int = @Position; " +
 						"Alter Database \"" + defaultDatabase.Replace("\"", "\"\"") + "\"" + "SET SINGLE_USER With ROLLBACK IMMEDIATE ; " +
 						" USE master RESTORE DATABASE @DatabaseName FROM DISK = @BackupFile WITH FILE = @FilePosition, RECOVERY;";
-					command5.CommandText = string.Format(sql5, name);
+					command5.CommandText = sql5;
 					command5.Parameters.AddWithValue("@Position", position ?? "");
 					command5.Parameters.AddWithValue("@DatabaseName", defaultDatabase);
 					command5.Parameters.AddWithValue("@BackupFile", backupFile ?? "");
@@ -460,7 +460,7 @@ namespace Ekonomi
 					sql4 = "";
 					sql4 = "Alter Database \"" + defaultDatabase.Replace("\"", "\"\"") + "\"" + "SET SINGLE_USER With ROLLBACK IMMEDIATE ; " +
 						" USE master RESTORE DATABASE @DatabaseName FROM DISK = @BackupFile";
-					command4.CommandText = string.Format(sql4, name);
+					command4.CommandText = sql4;
 					command4.Parameters.AddWithValue("@DatabaseName", defaultDatabase);
 					command4.Parameters.AddWithValue("@BackupFile", backupFile ?? "");
 					connection.Open();

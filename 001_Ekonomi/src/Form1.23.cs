@@ -288,7 +288,7 @@ namespace Ekonomi
                 sqlName = "SELECT DISTINCT " + strSqlRowMaxCustomer + " Customer.CustomerID,Customer.CustomerNumber,Customer.OrganisationNumber,Customer.Name AS 'CustomerName',Customer.ZipCode,Customer.City,Customer.Country,Customer.Phone,Customer.DateCreated,Customer.DateModified,Company.Name AS 'CompanyName'";
                 sqlSearchCommand = " FROM Customer, Company " + sqlTablesInQuery + sqlQuery;
                 sqlName = sqlName + sqlSearchCommand;
-                databaseCommand.CommandText = string.Format(sqlName, this.Name);
+                databaseCommand.CommandText = sqlName;
                 databaseConnection.Open();
                 dataReader = databaseCommand.ExecuteReader();
                 TempText(sqlName);
