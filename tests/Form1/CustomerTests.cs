@@ -372,6 +372,37 @@ namespace Tests.Form1
             }
         }
 
+        // A group whose name holds curly braces is saved from the group window and loaded again from its list;
+        // the customer list's search by that group finds its customer.
+        [Fact]
+        public void GroupNamedWithBracesIsSavedLoadedAndSearched()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Click("ToolStripMenuItemCustomerGroup");
+                var form = w.Form.CustomerGroupForm;
+                w.Activate(form);
+                var name = (TextBox)form.Controls.Find("textBoxName", true)[0];
+                name.Text = "Gold {1}";
+                ((Button)form.Controls.Find("buttonSaveNew", true)[0]).PerformClick();
+                Assert.Equal(1L, Convert.ToInt64(w.Scalar("SELECT COUNT(*) FROM CustomerGroup WHERE Name = 'Gold {1}'")));
+                name.Text = "";
+                var groups = (ListView)form.Controls.Find("listViewCustomerGroup", true)[0];
+                groups.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(groups, new object[] { EventArgs.Empty });
+                Assert.Equal("Gold {1}", name.Text);
+                w.Insert("CustomerGroupPost", "Active", true, "CustomerGroupID", w.Scalar("SELECT CustomerGroupID FROM CustomerGroup"), "CustomerID", w.Scalar("SELECT CustomerID FROM Customer"));
+                form.Hide();
+                w.Activate(w.Form);
+                w.Find<TabControl>("tabControlCustomer").SelectedTab = w.Find<TabPage>("tabPageCustomerList");
+                w.Click("buttonCustomerListGroups");
+                w.Form.CustomerGroupSearchForm.dataGridView.Rows[0].Cells[0].Value = true;
+                w.Click("buttonCustomerListSearch");
+                Assert.Equal("Nils Holm", w.Find<ListView>("listViewCustomerList").Items.Cast<ListViewItem>().Single().SubItems[2].Text);
+            }
+        }
+
         // The customer tab's search button opens the customer search; the customer found and
         // chosen there is loaded when the main window is active again.
         [Fact]

@@ -223,6 +223,8 @@ namespace Tests.Form1
                 window.Insert("Country", "Country", "After");
                 window.Click("toolStripMenuItemFastBackupRestore");
                 Assert.True(1L == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM Country")), string.Join(" | ", MainWindow.Messages));
+                // The backup log is written back with the rows it held, and no blank ones.
+                Assert.Equal(0L, Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM BackupLog WHERE Active = 'True' AND FileName = ''")));
             }
         }
     

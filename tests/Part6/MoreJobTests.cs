@@ -280,10 +280,11 @@ namespace Tests.Part6
                 using (MainWindow.Choose(open, file))
                     MainWindow.Control<Button>(form, "buttonRestoreFromFile").PerformClick();
                 Assert.True(0L == Count(window, "Country"), Log);
+                // The log is written back with the rows it held, and no blank ones.
+                Assert.Equal(0L, Count(window, "BackupLog WHERE Active = 'True' AND FileName = ''"));
                 MainWindow.Activate(MainWindow.Control<ListView>(form, "listViewFile"), 0);
                 Click(form, "buttonDelete");
                 Assert.False(File.Exists(file), Log);
-                // The restore writes the log back with blank rows after the real ones; the list leaves those out.
                 Assert.Equal(0L, Count(window, "BackupLog WHERE Active = 'True' AND FileName = @f", "@f", file));
                 Assert.Empty(MainWindow.Control<ListView>(form, "listViewFile").Items);
             }

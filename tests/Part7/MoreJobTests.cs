@@ -310,8 +310,11 @@ namespace Tests.Part7
                 w.Activate(form);
                 MainWindow.Activate(MainWindow.Control<ListView>(form, "listView"), 0);
                 w.Answer = DialogResult.Yes;
+                MainWindow.Messages.Clear();
                 MainWindow.Control<Button>(form, "buttonDelete").PerformClick();
                 Assert.Equal(false, w.Scalar("SELECT Active FROM CustomerTemplate"));
+                // The confirmation is the only message the delete shows.
+                Assert.Single(MainWindow.Messages);
             }
         }
         // The transaction window's customer button opens its customer search; the customer chosen
