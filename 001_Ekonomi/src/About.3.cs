@@ -300,7 +300,7 @@ namespace Ekonomi
 
                     // After three values fail to parse as numbers, numeric comparison is switched
                     // off for the rest of the sort. The same applies to dates below.
-                    if (tryDouble == true && string1 != emptyText)
+                    if (tryDouble == true)
                     {
                         try
                         {
@@ -316,7 +316,8 @@ namespace Ekonomi
                                 string1 = string1.Replace(".", ",");
                                 string2 = string2.Replace(".", ",");
                             }
-                            double dTi = Convert.ToDouble(string1);
+                            if (k == 0)
+                                Convert.ToDouble(ascending ? string1 : string2);
                         }
                         catch (System.Exception)
                         {
@@ -324,11 +325,11 @@ namespace Ekonomi
                             tryDouble = tryDoubleErrors <= 2 ? tryDouble : false;
                         }
                     }
-                    if (tryDate == true && string1 != emptyText)
+                    if (tryDate == true && k == 0)
                     {
                         try
                         {
-                            DateTime kd = Convert.ToDateTime(string1);
+                            DateTime kd = Convert.ToDateTime(ascending ? string1 : string2);
                         }
                         catch (System.Exception)
                         {
@@ -882,7 +883,7 @@ namespace Ekonomi
 
                     tempString = tempItems[k].ToString();
 
-                    if (tryDouble == shift && string1 != emptyText)
+                    if (tryDouble == shift)
                     {
                         try
                         {
@@ -896,7 +897,8 @@ namespace Ekonomi
                                 string1 = string1.Replace(".", ",");
                                 string2 = string2.Replace(".", ",");
                             }
-                            double dTi = Convert.ToDouble(string1);
+                            if (k == 0)
+                                Convert.ToDouble(ascending ? string1 : string2);
                         }
                         catch (System.Exception)
                         {

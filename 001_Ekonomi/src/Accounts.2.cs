@@ -384,9 +384,9 @@ namespace Ekonomi
                         string listViewItem1 = listViewItemArray[j].SubItems[indexColumn].Text;
 
 
-                        if (isNumeric == true && string1 != temp)
+                        if (isNumeric == true)
                         {
-                            // Only string1 is tested. After more than two failed parses, numeric
+                            // Each row's own value is tested once. After more than two failed parses, numeric
                             // or date comparison is switched off for the rest of the sort; up to
                             // two failures still allow numeric comparison.
                             try
@@ -406,7 +406,8 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
 
-                                double address = Convert.ToDouble(string1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
 
                             }
                             catch (Exception)
@@ -418,11 +419,11 @@ namespace Ekonomi
                         }
 
 
-                        if (isDate == true && string1 != temp)
+                        if (isDate == true && j == 0)
                         {
                             try
                             {
-                                DateTime address = Convert.ToDateTime(string1);
+                                DateTime address = Convert.ToDateTime(ascending ? string1 : string2);
                             }
                             catch (Exception)
                             {
@@ -1072,7 +1073,7 @@ namespace Ekonomi
                         string string_j = sub;
 
 
-                        if (isNumeric == yes && string1 != temp)
+                        if (isNumeric == yes)
                         {
                             try
                             {
@@ -1089,7 +1090,8 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
 
-                                double address = Convert.ToDouble(string1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
 
                             }
                             catch (Exception)

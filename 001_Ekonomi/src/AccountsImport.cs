@@ -259,7 +259,7 @@ namespace Ekonomi {
 					}
 					string3 = itemsSort[i].SubItems[indexColumn].Text;
 
-					if (trydouble==true && string1 != stringEmpty) {
+					if (trydouble==true) {
 						try {
 							if (strDecimal == ".") {
 								string1 = string1.Replace(",", ".");
@@ -269,7 +269,8 @@ namespace Ekonomi {
 								string1 = string1.Replace(".", ",");
 								string2 = string2.Replace(".", ",");
 							}
-							double d = Convert.ToDouble(string1);
+							if (i == 0)
+								Convert.ToDouble(ascending ? string1 : string2);
 						} catch (Exception) {
 							// not a valid double
 							numberNotDouble++;
@@ -282,9 +283,9 @@ namespace Ekonomi {
 						}
 					}
 
-					if (trydate==true && string1 != stringEmpty) {
+					if (trydate==true && i == 0) {
 						try {
-							DateTime d = Convert.ToDateTime(string1);
+							DateTime d = Convert.ToDateTime(ascending ? string1 : string2);
 						} catch (Exception) {
 							// not a valid datetime
 							numberNotDate++;
@@ -667,7 +668,7 @@ namespace Ekonomi {
 						string1 = string2;
 					}
 
-					if (trydouble==true && string1 != stringEmpty) {
+					if (trydouble==true) {
 						try {
 							if (strDecimal == ".") {
 								string1 = string1.Replace(",", ".");
@@ -677,7 +678,8 @@ namespace Ekonomi {
 								string1 = string1.Replace(".", ",");
 								string3 = string3.Replace(".", ",");
 							}
-							double d = Convert.ToDouble(string1);
+							if (i == 0)
+								Convert.ToDouble(ascending ? string1 : string3);
 						} catch (Exception) {
 							// not a valid double
 							numberNotDouble++;

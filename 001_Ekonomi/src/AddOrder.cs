@@ -280,7 +280,7 @@ namespace Ekonomi
 					// parse. After that, the rest of the sort falls back to text comparison. Only
 					// firstText is tested; it and secondText have the decimal separator
 					// normalised to strDecimal.
-					if (tryDouble && firstText != placeholder)
+					if (tryDouble)
 					{
 						try
 						{
@@ -294,7 +294,8 @@ namespace Ekonomi
 								firstText = firstText.Replace(".", ",");
 								secondText = secondText.Replace(".", ",");
 							}
-							Convert.ToDouble(firstText);
+							if (k == 0)
+								Convert.ToDouble(ascending ? firstText : secondText);
 						}
 						catch (Exception)
 						{
@@ -311,11 +312,11 @@ namespace Ekonomi
 							tryDouble = keepDouble;
 						}
 					}
-					if (tryDate && firstText != placeholder)
+					if (tryDate && k == 0)
 					{
 						try
 						{
-							Convert.ToDateTime(firstText);
+							Convert.ToDateTime(ascending ? firstText : secondText);
 						}
 						catch (Exception)
 						{
@@ -793,7 +794,7 @@ namespace Ekonomi
 						slotText = sortedItems[slot];
 						firstText = slotText;
 					}
-					if (tryDouble && firstText != placeholder)
+					if (tryDouble)
 					{
 						try
 						{
@@ -807,7 +808,8 @@ namespace Ekonomi
 								firstText = firstText.Replace(".", ",");
 								secondText = secondText.Replace(".", ",");
 							}
-							Convert.ToDouble(firstText);
+							if (slot == 0)
+								Convert.ToDouble(ascending ? firstText : secondText);
 						}
 						catch (Exception)
 						{

@@ -264,7 +264,7 @@ namespace Ekonomi
 					}
 					string stringInner = mirrorList[indexInner].SubItems[indexColumn].Text;
 					//Decimal/Round off decimal
-					if (tryDouble == true && string1 != "%&")
+					if (tryDouble == true)
 					{
 						try
 						{
@@ -278,7 +278,8 @@ namespace Ekonomi
 								string1 = string1.Replace(".", ",");
 								string2 = string2.Replace(".", ",");
 							}
-							Convert.ToDouble(string1);
+							if (indexInner == 0)
+								Convert.ToDouble(ascending ? string1 : string2);
 						}
 						catch (Exception)
 						{
@@ -291,11 +292,11 @@ namespace Ekonomi
 						}
 					}
 					//Date
-					if (tryDate == true && string1 != "%&")
+					if (tryDate == true && indexInner == 0)
 					{
 						try
 						{
-							Convert.ToDateTime(string1);
+							Convert.ToDateTime(ascending ? string1 : string2);
 						}
 						catch (Exception)
 						{
@@ -744,7 +745,7 @@ namespace Ekonomi
 						string1 = stringInner;
 					}
 					//Decimal/Round off decimal
-					if (tryDouble == true && string1 != "%&")
+					if (tryDouble == true)
 					{
 						try
 						{
@@ -758,7 +759,8 @@ namespace Ekonomi
 								string1 = string1.Replace(".", ",");
 								string2 = string2.Replace(".", ",");
 							}
-							Convert.ToDouble(string1);
+							if (indexInner == 0)
+								Convert.ToDouble(ascending ? string1 : string2);
 						}
 						catch (Exception)
 						{

@@ -283,7 +283,7 @@ namespace Ekonomi
                         // a number. After that it stays off for the rest of the sort, and the same
                         // applies to dates below. The decimal sign in both values is first changed
                         // to strDecimal.
-                        if (flag2 == flag && text2 != text)
+                        if (flag2 == flag)
                         {
                             try
                             {
@@ -297,7 +297,8 @@ namespace Ekonomi
                                     text2 = text2.Replace(".", ",");
                                     text3 = text3.Replace(".", ",");
                                 }
-                                double num6 = Convert.ToDouble(text2);
+                                if (k == 0)
+                                    Convert.ToDouble(ascending ? text2 : text3);
                             }
                             catch (Exception ex)
                             {
@@ -305,11 +306,11 @@ namespace Ekonomi
                                 flag2 = ((num4 <= 2) ? flag2 : false);
                             }
                         }
-                        if (flag3 == flag && text2 != text)
+                        if (flag3 == flag && k == 0)
                         {
                             try
                             {
-                                DateTime dateTime = Convert.ToDateTime(text2);
+                                DateTime dateTime = Convert.ToDateTime(ascending ? text2 : text3);
                             }
                             catch (Exception ex2)
                             {
@@ -782,7 +783,7 @@ namespace Ekonomi
                             text2 = (text2 = array[k]);
                         }
                         string text4 = array[k];
-                        if (flag2 == flag && text2 != text)
+                        if (flag2 == flag)
                         {
                             try
                             {
@@ -796,7 +797,8 @@ namespace Ekonomi
                                     text2 = text2.Replace(".", ",");
                                     text3 = text3.Replace(".", ",");
                                 }
-                                double num4 = Convert.ToDouble(text2);
+                                if (k == 0)
+                                    Convert.ToDouble(ascending ? text2 : text3);
                             }
                             catch (Exception ex)
                             {

@@ -295,7 +295,7 @@ namespace Ekonomi
                         }
                         string sortString2 = listViewItems[j].SubItems[indexColumn].Text;
 
-                        if (tryDouble == true && string1 != sortString)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -312,7 +312,8 @@ namespace Ekonomi
                                     string1 = string1.Replace(".", ",");
                                     string2 = string2.Replace(".", ",");
                                 }
-                                double a = Convert.ToDouble(string1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch (Exception)
                             {
@@ -323,11 +324,11 @@ namespace Ekonomi
                                 tryDouble = doubleFailures <= 2 ? tryDouble : false;
                             }
                         }
-                        if (tryDate == true && string1 != sortString)
+                        if (tryDate == true && j == 0)
                         {
                             try
                             {
-                                DateTime dateTest = Convert.ToDateTime(string1);
+                                DateTime dateTest = Convert.ToDateTime(ascending ? string1 : string2);
                             }
                             catch (Exception)
                             {
@@ -731,7 +732,7 @@ namespace Ekonomi
                             string1 = sortString2;
                         }
                         string sortString3 = sortString2;
-                        if (tryDouble == true && string1 != sortString)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -746,7 +747,8 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
 
-                                double a = Convert.ToDouble(string1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch (Exception)
                             {

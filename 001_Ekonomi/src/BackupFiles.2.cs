@@ -300,7 +300,7 @@ namespace Ekonomi
               string1 = listViewItems[i].SubItems[indexColumn].Text;
             }
             string3 = listViewItems[i].SubItems[indexColumn].Text;
-            if (isNumeric == true && string1 != emptyString)
+            if (isNumeric == true)
             {
               try
               {
@@ -316,7 +316,8 @@ namespace Ekonomi
                   string1 = string1.Replace(".", ",");
                   string2 = string2.Replace(".", ",");
                 }
-                Convert.ToDouble(string1);
+                if (i == 0)
+                  Convert.ToDouble(ascending ? string1 : string2);
               }
               catch (Exception ex)
               {
@@ -324,11 +325,11 @@ namespace Ekonomi
                 isNumeric = nNumeric <= 2 ? isNumeric : false;
               }
             }
-            if (isDate == true && string1 != emptyString)
+            if (isDate == true && i == 0)
             {
               try
               {
-                Convert.ToDateTime(string1);
+                Convert.ToDateTime(ascending ? string1 : string2);
               }
               catch (Exception ex)
               {
@@ -864,7 +865,7 @@ namespace Ekonomi
               item1 = items[i];
             }
             item3 = items[i];
-            if (isNumeric == true && item1 != emptyString)
+            if (isNumeric == true)
             {
               try
               {
@@ -878,7 +879,8 @@ namespace Ekonomi
                   item1 = item1.Replace(".", ",");
                   item2 = item2.Replace(".", ",");
                 }
-                Convert.ToDouble(item1);
+                if (i == 0)
+                  Convert.ToDouble(ascending ? item1 : item2);
               }
               catch (Exception ex)
               {

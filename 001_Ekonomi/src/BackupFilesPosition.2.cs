@@ -298,7 +298,7 @@ namespace Ekonomi
                     // The numeric and date modes stay on until three values in total fail to
                     // convert. After that, CompareStrings compares them as plain text for the rest
                     // of the sort.
-                    if (boolDouble == boolAscending && str1 != dummyString)
+                    if (boolDouble == boolAscending)
                     {
                         //Check if we can convert to double...
                         try
@@ -308,7 +308,8 @@ namespace Ekonomi
                             if (strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
                             if (strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
 
-                            double d = Convert.ToDouble(str1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? str1 : str2);
                         }
                         catch (Exception)
                         {
@@ -318,12 +319,12 @@ namespace Ekonomi
                         }
                     }
 
-                    if (boolDate == boolAscending && str1 != dummyString)
+                    if (boolDate == boolAscending && j == 0)
                     {
                         //Check if we can convert to date...
                         try
                         {
-                            DateTime d = Convert.ToDateTime(str1);
+                            DateTime d = Convert.ToDateTime(ascending ? str1 : str2);
                         }
                         catch (Exception)
                         {
@@ -731,7 +732,7 @@ namespace Ekonomi
 
                     string str3 = dummy[j];
 
-                    if (boolDouble == ascend && str1 != dummyString)
+                    if (boolDouble == ascend)
                     {
                         //Check if we can convert to double...
                         try
@@ -739,7 +740,8 @@ namespace Ekonomi
                             if (strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
                             if (strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
 
-                            double d = Convert.ToDouble(str1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? str1 : str2);
                         }
                         catch (Exception)
                         {

@@ -280,7 +280,7 @@ namespace Ekonomi
 							str = array[num2].SubItems[indexColumn].Text;
 						}
 						string text = array[num2].SubItems[indexColumn].Text;
-						if (flag2 == flag && str != value)
+						if (flag2 == flag)
 						{
 							try
 							{
@@ -294,22 +294,23 @@ namespace Ekonomi
 									str = str.Replace(".", ",");
 									value2 = value2.Replace(".", ",");
 								}
-								double num6 = Convert.ToDouble(str);
+								if (num2 == 0)
+									Convert.ToDouble(ascending ? str : value2);
 							}
 							catch (Exception)
 							{
-								// Failures are counted per comparison, not per row. After the
+								// Failures are counted once per row, at its first comparison. After the
 								// third failed parse, number comparison is switched off for the
 								// rest of the sort.
 								num4++;
 								flag2 = (flag2 && num4 <= 2);
 							}
 						}
-						if (flag3 == flag && str != value)
+						if (flag3 == flag && num2 == 0)
 						{
 							try
 							{
-								DateTime dateTime = Convert.ToDateTime(str);
+								DateTime dateTime = Convert.ToDateTime(ascending ? str : value2);
 							}
 							catch (Exception)
 							{
@@ -782,7 +783,7 @@ namespace Ekonomi
 							text = array[num2];
 						}
 						string text3 = array[num2];
-						if (flag2 == flag && text != value)
+						if (flag2 == flag)
 						{
 							try
 							{
@@ -796,7 +797,8 @@ namespace Ekonomi
 									text = text.Replace(".", ",");
 									text2 = text2.Replace(".", ",");
 								}
-								double number = Convert.ToDouble(text);
+								if (num2 == 0)
+									Convert.ToDouble(ascending ? text : text2);
 							}
 							catch (Exception)
 							{

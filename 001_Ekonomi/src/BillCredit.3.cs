@@ -236,7 +236,7 @@ namespace Ekonomi
 		/// <summary>
 		/// Insertion sort that fills a buffer of placeholder items and rebuilds the list. Numeric
 		/// comparison stays on until more than two cells in the column fail to parse as numbers,
-		/// and date comparison likewise; parsing is tried per comparison, so the mode can change
+		/// and date comparison likewise; each row's value is tried once, so the mode can change
 		/// during the sort.
 		/// </summary>
 		private void SortListView(ListView listView, short indexColumn, [MarshalAs(UnmanagedType.U1)] bool ascending)
@@ -287,7 +287,7 @@ namespace Ekonomi
 							left = array[j].SubItems[(int)indexColumn].Text;
 						}
 						string text2 = array[j].SubItems[(int)indexColumn].Text;
-						if (flag3 == flag && left != text)
+						if (flag3 == flag)
 						{
 							try
 							{
@@ -303,7 +303,8 @@ namespace Ekonomi
 									left = left.Replace(".", ",");
 									right = right.Replace(".", ",");
 								}
-								double num7 = Convert.ToDouble(left);
+								if (j == 0)
+									Convert.ToDouble(ascending ? left : right);
 							}
 							catch (Exception ex)
 							{
@@ -311,11 +312,11 @@ namespace Ekonomi
 								flag3 = ((num3 <= 2) ? flag3 : false);
 							}
 						}
-						if (flag2 == flag && left != text)
+						if (flag2 == flag && j == 0)
 						{
 							try
 							{
-								DateTime dateTime = Convert.ToDateTime(left);
+								DateTime dateTime = Convert.ToDateTime(ascending ? left : right);
 							}
 							catch (Exception ex2)
 							{
@@ -773,7 +774,7 @@ namespace Ekonomi
 							left = array[j];
 						}
 						string text2 = array[j];
-						if (flag3 == flag && left != text)
+						if (flag3 == flag)
 						{
 							try
 							{
@@ -787,7 +788,8 @@ namespace Ekonomi
 									left = left.Replace(".", ",");
 									right = right.Replace(".", ",");
 								}
-								double num7 = Convert.ToDouble(left);
+								if (j == 0)
+									Convert.ToDouble(ascending ? left : right);
 							}
 							catch (Exception ex)
 							{

@@ -273,7 +273,7 @@ namespace Ekonomi
 
                 // This is an insertion sort into itemCopy. Each source row goes before the first
                 // used slot it compares lower than, or into the first empty slot. It is O(n²) and
-                // also makes a number and date parse attempt on every comparison.
+                // also makes a number and date parse attempt once for each row.
                 for (teller1 = 0; teller1 < int_i; teller1++) {
                     for (teller2 = 0; teller2 < int_i; teller2++) {
                         //Be sure the strings are correct before trying to convert
@@ -291,7 +291,7 @@ namespace Ekonomi
                         // sorting descending, so it cannot serve as the empty marker.
                         str_c = itemCopy[teller2].SubItems[indexColumn].Text;
 
-                        if (useNumbers == true && str_n != "%&")
+                        if (useNumbers == true)
                         {
                             try
                             {
@@ -305,7 +305,8 @@ namespace Ekonomi
                                     str_n = str_n.Replace(".", ",");
                                     str_o = str_o.Replace(".", ",");
                                 }
-                                double double_n = Convert.ToDouble(str_n);
+                                if (teller2 == 0)
+                                    Convert.ToDouble(ascending ? str_n : str_o);
                             }
                             catch (Exception ex)
                             {
@@ -317,12 +318,12 @@ namespace Ekonomi
                             }
                         }
 
-                        if (useDate == true && str_n != "%&")
+                        if (useDate == true && teller2 == 0)
                         {
                             //Try to see if the items in the lists are dates to get better sorting performance
                             try
                             {
-                                DateTime dateV = Convert.ToDateTime(str_n);
+                                DateTime dateV = Convert.ToDateTime(ascending ? str_n : str_o);
                             }
                             catch (Exception ex)
                             {
@@ -838,7 +839,7 @@ namespace Ekonomi
                         }
                         str_c = itemCopy[int_k];
 
-                        if (useNumbers == true && str_n != "%&")
+                        if (useNumbers == true)
                         {
                             try
                             {
@@ -850,7 +851,8 @@ namespace Ekonomi
                                     str_n = str_n.Replace(".", ",");
                                     str_o = str_o.Replace(".", ",");
                                 }
-                                double double_n = Convert.ToDouble(str_n);
+                                if (int_k == 0)
+                                    Convert.ToDouble(ascending ? str_n : str_o);
                             }
                             catch (Exception ex)
                             {

@@ -482,7 +482,7 @@ namespace Ekonomi
                         strLastDate = item2[index1].SubItems[indexColumn].Text;
 
                         //
-                        if (tryDouble == doAscending && str1 != "%&")
+                        if (tryDouble == doAscending)
                         {
                             // This conversion is only a probe. After more than two failures (the
                             // third), number comparison is switched off for the rest of the sort,
@@ -502,7 +502,8 @@ namespace Ekonomi
                                     str2 = str2.Replace(".", ",");
                                 } // End If
 
-                                doubleCheck = System.Convert.ToDouble(str1);
+                                if (index1 == 0)
+                                    System.Convert.ToDouble(ascending ? str1 : str2);
                             }
                             catch (Exception)
                             {
@@ -514,11 +515,11 @@ namespace Ekonomi
                         } // End If
 
                         //
-                        if (tryDateTime == doAscending && str1 != "%&")
+                        if (tryDateTime == doAscending && index1 == 0)
                         {
                             try
                             {
-                                dateTimeCheck = System.Convert.ToDateTime(str1);
+                                dateTimeCheck = System.Convert.ToDateTime(ascending ? str1 : str2);
                             }
                             catch (Exception)
                             {
@@ -1227,7 +1228,7 @@ namespace Ekonomi
                         System.DateTime dateTimeCheck;
 
                         //
-                        if (tryDouble == doAscending && str1 != "%&")
+                        if (tryDouble == doAscending)
                         {
                             try
                             {
@@ -1242,7 +1243,8 @@ namespace Ekonomi
                                     str2 = str2.Replace(".", ",");
                                 } // End If
 
-                                doubleCheck = System.Convert.ToDouble(str1);
+                                if (index1 == 0)
+                                    System.Convert.ToDouble(ascending ? str1 : str2);
                             }
                             catch (Exception)
                             {

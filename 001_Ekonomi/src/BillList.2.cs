@@ -473,7 +473,7 @@ namespace Ekonomi
                             s1 = items[k].SubItems[indexColumn].Text;
                         }
                         s2 = items[k].SubItems[indexColumn].Text;
-                        if (tryDouble == ascending2 && s1 != dummyString)
+                        if (tryDouble == ascending2)
                         {
                             try
                             {
@@ -491,7 +491,8 @@ namespace Ekonomi
                                     s1 = s1.Replace(".", ",");
                                     s3 = s3.Replace(".", ",");
                                 }
-                                double dd = Convert.ToDouble(s1);
+                                if (k == 0)
+                                    Convert.ToDouble(ascending ? s1 : s3);
                             }
                             catch (Exception ex)
                             {
@@ -506,11 +507,11 @@ namespace Ekonomi
                             }
                         }
                         DateTime d1;
-                        if (tryDate == ascending2 && s1 != dummyString)
+                        if (tryDate == ascending2 && k == 0)
                         {
                             try
                             {
-                                d1 = Convert.ToDateTime(s1);
+                                d1 = Convert.ToDateTime(ascending ? s1 : s3);
                             }
                             catch (Exception ex)
                             {
@@ -1033,7 +1034,7 @@ namespace Ekonomi
                             s1 = items[l];
                         }
                         s2 = items[l];
-                        if (tryDouble == ascending2 && s1 != dummyString)
+                        if (tryDouble == ascending2)
                         {
                             try
                             {
@@ -1048,7 +1049,8 @@ namespace Ekonomi
                                     s1 = s1.Replace(".", ",");
                                     s3 = s3.Replace(".", ",");
                                 }
-                                double dd = Convert.ToDouble(s1);
+                                if (l == 0)
+                                    Convert.ToDouble(ascending ? s1 : s3);
                             }
                             catch (Exception ex)
                             {

@@ -298,7 +298,7 @@ namespace Ekonomi
 						strA = array[num8].SubItems[(int)indexColumn].Text;
 					}
 					string text = array[num8].SubItems[(int)indexColumn].Text;
-					if (flag && strA != b)
+					if (flag)
 					{
 						try
 						{
@@ -312,7 +312,8 @@ namespace Ekonomi
 								strA = strA.Replace(".", ",");
 								strB = strB.Replace(".", ",");
 							}
-							double num9 = Convert.ToDouble(strA);
+							if (num8 == 0)
+								Convert.ToDouble(ascending ? strA : strB);
 						}
 						catch (Exception ex)
 						{
@@ -323,11 +324,11 @@ namespace Ekonomi
 							flag = (flag && num5 <= 2);
 						}
 					}
-					if (flag2 && strA != b)
+					if (flag2 && num8 == 0)
 					{
 						try
 						{
-							DateTime dateTime = Convert.ToDateTime(strA);
+							DateTime dateTime = Convert.ToDateTime(ascending ? strA : strB);
 						}
 						catch (Exception ex2)
 						{
@@ -794,7 +795,7 @@ namespace Ekonomi
 							strA = array[k];
 						}
 						string text2 = array[k];
-						if (flag && strA != text)
+						if (flag)
 						{
 							try
 							{
@@ -808,7 +809,8 @@ namespace Ekonomi
 									strA = strA.Replace(".", ",");
 									strB = strB.Replace(".", ",");
 								}
-								double num4 = Convert.ToDouble(strA);
+								if (k == 0)
+									Convert.ToDouble(ascending ? strA : strB);
 							}
 							catch (Exception ex)
 							{

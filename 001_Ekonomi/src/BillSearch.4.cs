@@ -290,7 +290,7 @@ namespace Ekonomi
                         // after that the sort falls back to date or text comparison for the rest.
                         // Only str1 is probed; str1 and str2 get their decimal separator
                         // normalised to strDecimal.
-                        if (tryDouble == true && str1 != empty)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -304,7 +304,8 @@ namespace Ekonomi
                                     str1 = str1.Replace(".", ",");
                                     str2 = str2.Replace(".", ",");
                                 }
-                                double i = Convert.ToDouble(str1);
+                                if (intJ == 0)
+                                    Convert.ToDouble(ascending ? str1 : str2);
                             }
                             catch (Exception)
                             {
@@ -314,11 +315,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if (tryDate == true && str1 != empty)
+                        if (tryDate == true && intJ == 0)
                         {
                             try
                             {
-                                DateTime i = Convert.ToDateTime(str1);
+                                DateTime i = Convert.ToDateTime(ascending ? str1 : str2);
                             }
                             catch (Exception)
                             {
@@ -760,7 +761,7 @@ namespace Ekonomi
 
                         str3 = temp[intJ];
 
-                        if (tryDouble == true && str1 != empty)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -774,7 +775,8 @@ namespace Ekonomi
                                     str1 = str1.Replace(".", ",");
                                     str2 = str2.Replace(".", ",");
                                 }
-                                double i = Convert.ToDouble(str1);
+                                if (intJ == 0)
+                                    Convert.ToDouble(ascending ? str1 : str2);
                             }
                             catch (Exception)
                             {

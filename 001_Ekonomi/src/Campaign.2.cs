@@ -336,7 +336,7 @@ private void SortListView(ListView listView, short indexColumn, bool ascending)
 	strTemp = itemTemp[k].SubItems[indexColumn].Text;
 	// Numeric comparison stays on only until more than two values fail to parse. After that the
 	// column is compared as dates or text. The same rule applies to dates through wordCount.
-	if (lDouble == true && thisValue != strTest1)
+	if (lDouble == true)
 	   {
 	try
 	{
@@ -352,7 +352,8 @@ private void SortListView(ListView listView, short indexColumn, bool ascending)
 	     thisValue = thisValue.Replace(".", ",");
 	     strCompareTo = strCompareTo.Replace(".", ",");
 	  }
-	  System.Convert.ToDouble(thisValue);
+	  if (k == 0)
+	    System.Convert.ToDouble(ascending ? thisValue : strCompareTo);
 	}
 	catch (System.Exception err)
 	{
@@ -361,13 +362,13 @@ private void SortListView(ListView listView, short indexColumn, bool ascending)
 	     lDouble = false;
 	}
 	   }
-	if (lDate == true && thisValue != strTest1)
+	if (lDate == true && k == 0)
 	   {
 	DateTime dDate;
 
 	try
 	{
-	dDate = System.Convert.ToDateTime(thisValue);
+	dDate = System.Convert.ToDateTime(ascending ? thisValue : strCompareTo);
 	}
 	catch (System.Exception err)
 	{
@@ -875,7 +876,7 @@ private void SortComboBox(ComboBox comboBox, [System.Runtime.InteropServices.Mar
 	strCompareTo = comboBox.Items[j].ToString();
 	thisValue = strTemp[k];
 	   }
-	if (lDouble == true && thisValue != strTest1)
+	if (lDouble == true)
 	   {
 	try
 	{
@@ -889,7 +890,8 @@ private void SortComboBox(ComboBox comboBox, [System.Runtime.InteropServices.Mar
 	     thisValue = thisValue.Replace(".", ",");
 	     strCompareTo = strCompareTo.Replace(".", ",");
 	  }
-	  System.Convert.ToDouble(thisValue);
+	  if (k == 0)
+	    System.Convert.ToDouble(ascending ? thisValue : strCompareTo);
 	}
 	catch (System.Exception err)
 	{

@@ -295,9 +295,9 @@ namespace Ekonomi
                         }
                         string text6 = itemArray[k].SubItems[indexColumn].Text;
                         // The numeric mode is switched off for good after three failed parses,
-                        // counted across all comparisons. A few non-numeric cells therefore still
-                        // leave the column compared as numbers.
-                        if (flag && (x != text1))
+                        // each row's own value parsed once, at its first comparison. A few
+                        // non-numeric cells therefore still leave the column compared as numbers.
+                        if (flag)
                         {
                             try
                             {
@@ -314,7 +314,8 @@ namespace Ekonomi
                                     x = x.Replace(".", ",");
                                     y = y.Replace(".", ",");
                                 }
-                                double.Parse(x);
+                                if (k == 0)
+                                    double.Parse(ascending ? x : y);
                             }
                             catch (Exception)
                             {
@@ -325,11 +326,11 @@ namespace Ekonomi
                                 }
                             }
                         }
-                        if (flag2 && (x != text1))
+                        if (flag2 && k == 0)
                         {
                             try
                             {
-                                DateTime.Parse(x);
+                                DateTime.Parse(ascending ? x : y);
                             }
                             catch (Exception)
                             {
@@ -811,7 +812,7 @@ namespace Ekonomi
                             str3 = strArray[j];
                         }
                         string str2 = strArray[j];
-                        if (flag && (str3 != text1))
+                        if (flag)
                         {
                             try
                             {
@@ -825,7 +826,8 @@ namespace Ekonomi
                                     str3 = str3.Replace(".", ",");
                                     str4 = str4.Replace(".", ",");
                                 }
-                                double.Parse(str3);
+                                if (j == 0)
+                                    double.Parse(ascending ? str3 : str4);
                             }
                             catch (Exception)
                             {

@@ -313,7 +313,7 @@ namespace Ekonomi
                     }
                     buffer2 = buffer[index].SubItems[indexColumn].Text;
                     // Test for number
-                    if (isNumeric == always && listItem1 != buffer1)
+                    if (isNumeric == always)
                     {
                         try
                         {
@@ -329,7 +329,8 @@ namespace Ekonomi
                                 listItem1 = listItem1.Replace(".", ",");
                                 listItem2 = listItem2.Replace(".", ",");
                             }
-                            double number = Convert.ToDouble(listItem1);
+                            if (index == 0)
+                                Convert.ToDouble(ascending ? listItem1 : listItem2);
                         }
                         catch (Exception)
                         {
@@ -345,11 +346,11 @@ namespace Ekonomi
                         }
                     }
                     // Test for date
-                    if (isDate == always && listItem1 != buffer1)
+                    if (isDate == always && index == 0)
                     {
                         try
                         {
-                            var date = Convert.ToDateTime(listItem1);
+                            var date = Convert.ToDateTime(ascending ? listItem1 : listItem2);
                         }
                         catch (Exception)
                         {
@@ -908,7 +909,7 @@ namespace Ekonomi
                     }
                     secondInBuffer = buffer[index];
                     // Test for number
-                    if (isNumeric == always && listItem1 != buffer1)
+                    if (isNumeric == always)
                     {
                         try
                         {
@@ -922,7 +923,8 @@ namespace Ekonomi
                                 listItem1 = listItem1.Replace(".", ",");
                                 listItem2 = listItem2.Replace(".", ",");
                             }
-                            double number = Convert.ToDouble(listItem1);
+                            if (index == 0)
+                                Convert.ToDouble(ascending ? listItem1 : listItem2);
                         }
                         catch (Exception)
                         {

@@ -286,7 +286,7 @@ namespace Ekonomi
                     string helpHelpTeller = rowItems[teller2].SubItems[indexColumn].Text;
 
                     // Checks if strings are numbers /dates
-                    if (useDouble == true && item != emptyItem)
+                    if (useDouble == true)
                     {
                         try
                         {
@@ -302,7 +302,8 @@ namespace Ekonomi
                                 item = item.Replace(".", ",");
                                 compareItem = compareItem.Replace(".", ",");
                             }
-                            double amount1 = Convert.ToDouble(item);
+                            if (teller2 == 0)
+                                Convert.ToDouble(ascending ? item : compareItem);
                         }
                         catch (Exception)
                         {
@@ -316,11 +317,11 @@ namespace Ekonomi
                             }
                         }
                     }
-                    if (useDate == true && item != emptyItem)
+                    if (useDate == true && teller2 == 0)
                     {
                         try
                         {
-                            DateTime dateTime1 = Convert.ToDateTime(item);
+                            DateTime dateTime1 = Convert.ToDateTime(ascending ? item : compareItem);
                         }
                         catch (Exception)
                         {
@@ -848,7 +849,7 @@ namespace Ekonomi
                     string helpHelpTeller = rowItems[teller2];
 
                     // Checks if the strings are numbers
-                    if (useDouble == true && item != emptyItem)
+                    if (useDouble == true)
                     {
                         try
                         {
@@ -862,7 +863,8 @@ namespace Ekonomi
                                 item = item.Replace(".", ",");
                                 compareItem = compareItem.Replace(".", ",");
                             }
-                            double amount1 = Convert.ToDouble(item);
+                            if (teller2 == 0)
+                                Convert.ToDouble(ascending ? item : compareItem);
                         }
                         catch (Exception)
                         {

@@ -249,7 +249,7 @@ namespace Ekonomi
                     // Numeric comparison stays on until the third value that fails to parse as a
                     // number. After that, all later comparisons fall back to date or text. Date
                     // detection follows the same rule.
-                    if (flag2 == flag1 && Value2 != Value1)
+                    if (flag2 == flag1)
                     {
                         try
                         {
@@ -266,7 +266,8 @@ namespace Ekonomi
                                 Value2 = Value2.Replace(".", ",");
                                 Value3 = Value3.Replace(".", ",");
                             }
-                            double num4 = Convert.ToDouble(Value2);
+                            if (index2 == 0)
+                                Convert.ToDouble(ascending ? Value2 : Value3);
                         }
                         catch (Exception ex)
                         {
@@ -274,11 +275,11 @@ namespace Ekonomi
                             flag2 = num2 <= 2 ? flag2 : false;
                         }
                     }
-                    if (flag3 == flag1 && Value2 != Value1)
+                    if (flag3 == flag1 && index2 == 0)
                     {
                         try
                         {
-                            DateTime dateTime = Convert.ToDateTime(Value2);
+                            DateTime dateTime = Convert.ToDateTime(ascending ? Value2 : Value3);
                         }
                         catch (Exception ex)
                         {
@@ -639,7 +640,7 @@ namespace Ekonomi
                         Value2 = strArray[index6];
                     }
                     string Value4 = strArray[index6];
-                    if (tryDouble == flag && Value2 != Value1)
+                    if (tryDouble == flag)
                     {
                         try
                         {
@@ -653,7 +654,8 @@ namespace Ekonomi
                                 Value2 = Value2.Replace(".", ",");
                                 Value3 = Value3.Replace(".", ",");
                             }
-                            double num2 = Convert.ToDouble(Value2);
+                            if (index6 == 0)
+                                Convert.ToDouble(ascending ? Value2 : Value3);
                         }
                         catch (Exception ex)
                         {

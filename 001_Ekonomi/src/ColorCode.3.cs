@@ -279,7 +279,7 @@ namespace Ekonomi
                         // the date check works the same way. The separator is swapped to
                         // strDecimal in both text2 and text3, which CompareStrings then gets.
                         // Empty slots are not probed.
-                        if (flag2 == flag && text2 != text)
+                        if (flag2 == flag)
                         {
                             try
                             {
@@ -293,7 +293,8 @@ namespace Ekonomi
                                     text2 = text2.Replace(".", ",");
                                     text3 = text3.Replace(".", ",");
                                 }
-                                double num12 = Convert.ToDouble(text2);
+                                if (num11 == 0)
+                                    Convert.ToDouble(ascending ? text2 : text3);
                             }
                             catch (Exception)
                             {
@@ -301,11 +302,11 @@ namespace Ekonomi
                                 flag2 = ((num7 <= 2) ? flag2 : false);
                             }
                         }
-                        if (flag5 == flag && text2 != text)
+                        if (flag5 == flag && num11 == 0)
                         {
                             try
                             {
-                                DateTime dateTime = Convert.ToDateTime(text2);
+                                DateTime dateTime = Convert.ToDateTime(ascending ? text2 : text3);
                             }
                             catch (Exception)
                             {
@@ -788,7 +789,7 @@ namespace Ekonomi
                             text2 = array[j];
                         }
                         string text4 = array[j];
-                        if (flag3 == flag && text2 != text)
+                        if (flag3 == flag)
                         {
                             try
                             {
@@ -802,7 +803,8 @@ namespace Ekonomi
                                     text2 = text2.Replace(".", ",");
                                     text3 = text3.Replace(".", ",");
                                 }
-                                double num10 = Convert.ToDouble(text2);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? text2 : text3);
                             }
                             catch (Exception)
                             {

@@ -343,7 +343,7 @@ namespace Ekonomi
                     text_new = new_items[j].SubItems[indexColumn].Text;
 
                     // Attempt to convert to see if anything is not numeric
-                    if (is_text_double == true && text1 != "%&")
+                    if (is_text_double == true)
                     {
                         try
                         {
@@ -360,7 +360,8 @@ namespace Ekonomi
                                 text1 = text1.Replace(".", ",");
                                 text2 = text2.Replace(".", ",");
                             }
-                            double doubleValue = Convert.ToDouble(text1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? text1 : text2);
                         }
                         catch (System.Exception excep)
                         {
@@ -374,11 +375,11 @@ namespace Ekonomi
                         }
                     }
                     // Attempt to convert to see if anything is not a date
-                    if (is_text_date == true && text1 != "%&")
+                    if (is_text_date == true && j == 0)
                     {
                         try
                         {
-                            System.DateTime dateValue = Convert.ToDateTime(text1);
+                            System.DateTime dateValue = Convert.ToDateTime(ascending ? text1 : text2);
                         }
                         catch (System.Exception excep)
                         {
@@ -971,7 +972,7 @@ namespace Ekonomi
                     text_new = new_items[j];
 
                     // Attempt to convert to see if anything is not numeric
-                    if (is_text_double == true && text1 != "%&")
+                    if (is_text_double == true)
                     {
                         try
                         {
@@ -985,7 +986,8 @@ namespace Ekonomi
                                 text1 = text1.Replace(".", ",");
                                 text2 = text2.Replace(".", ",");
                             }
-                            double doubleValue = Convert.ToDouble(text1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? text1 : text2);
                         }
                         catch (System.Exception excep)
                         {

@@ -313,7 +313,7 @@ namespace Ekonomi
 						string current = sortedItems[target].SubItems[(int)indexColumn].Text;
 						// The left and the right text have their decimal separator
 						// normalised; CompareStrings receives both.
-						if (tryDouble == trueValue && left != emptyMark)
+						if (tryDouble == trueValue)
 						{
 							try
 							{
@@ -327,7 +327,8 @@ namespace Ekonomi
 									left = left.Replace(".", ",");
 									right = right.Replace(".", ",");
 								}
-								System.Convert.ToDouble(left);
+								if (target == 0)
+									System.Convert.ToDouble(ascending ? left : right);
 							}
 							catch (Exception)
 							{
@@ -337,11 +338,11 @@ namespace Ekonomi
 								tryDouble = ((doubleFailures > 2) ? false : tryDouble);
 							}
 						}
-						if (tryDate == trueValue && left != emptyMark)
+						if (tryDate == trueValue && target == 0)
 						{
 							try
 							{
-								System.Convert.ToDateTime(left);
+								System.Convert.ToDateTime(ascending ? left : right);
 							}
 							catch (Exception)
 							{
@@ -852,7 +853,7 @@ namespace Ekonomi
 						left = sortedItems[target];
 					}
 					string current = sortedItems[target];
-					if (tryDouble == trueValue && left != emptyMark)
+					if (tryDouble == trueValue)
 					{
 						try
 						{
@@ -866,7 +867,8 @@ namespace Ekonomi
 								left = left.Replace(".", ",");
 								right = right.Replace(".", ",");
 							}
-							System.Convert.ToDouble(left);
+							if (target == 0)
+								System.Convert.ToDouble(ascending ? left : right);
 						}
 						catch (Exception)
 						{

@@ -372,7 +372,7 @@ namespace Ekonomi
               }
               str3 = items[i].SubItems[indexColumn].Text;
 
-              if (bNum == true && str1 != strValue)
+              if (bNum == true)
               {
                 try
                 {
@@ -388,7 +388,8 @@ namespace Ekonomi
                     str1 = str1.Replace(".", ",");
                     str2 = str2.Replace(".", ",");
                   }
-                  double dummy1 = Convert.ToDouble(str1);
+                  if (i == 0)
+                    Convert.ToDouble(ascending ? str1 : str2);
                 }
                 catch
                 {
@@ -407,11 +408,11 @@ namespace Ekonomi
                 }
               }
 
-              if (bAlpha == true && str1 != strValue)
+              if (bAlpha == true && i == 0)
               {
                 try
                 {
-                  System.DateTime date = Convert.ToDateTime(str1);
+                  System.DateTime date = Convert.ToDateTime(ascending ? str1 : str2);
                 }
                 catch
                 {
@@ -972,7 +973,7 @@ namespace Ekonomi
 
               string str4 = str2;
 
-              if (bNum == true && str1 != strValue)
+              if (bNum == true)
               {
                 try
                 {
@@ -986,7 +987,8 @@ namespace Ekonomi
                     str1 = str1.Replace(".", ",");
                     str3 = str3.Replace(".", ",");
                   }
-                  double dummy1 = Convert.ToDouble(str1);
+                  if (i == 0)
+                    Convert.ToDouble(ascending ? str1 : str3);
                 }
                 catch
                 {

@@ -293,7 +293,7 @@ namespace Ekonomi
               }
               string currentText = sortedItems[k].SubItems[(int)indexColumn].Text;
               bool keep;
-              if (tryDouble && string1 != empty)
+              if (tryDouble)
               {
                 try
                 {
@@ -309,7 +309,8 @@ namespace Ekonomi
                     string1 = string1.Replace(".", ",");
                     string2 = string2.Replace(".", ",");
                   }
-                  double value = System.Convert.ToDouble(string1);
+                  if (k == 0)
+                    System.Convert.ToDouble(ascending ? string1 : string2);
                 }
                 catch (Exception)
                 {
@@ -327,11 +328,11 @@ namespace Ekonomi
                   tryDouble = keep;
                 }
               }
-              if (tryDate && string1 != empty)
+              if (tryDate && k == 0)
               {
                 try
                 {
-                  DateTime dateTime = System.Convert.ToDateTime(string1);
+                  DateTime dateTime = System.Convert.ToDateTime(ascending ? string1 : string2);
                 }
                 catch (Exception)
                 {
@@ -856,7 +857,7 @@ namespace Ekonomi
               }
               string currentText = sortedItems[j];
               bool keep;
-              if (tryDouble && string1 != empty)
+              if (tryDouble)
               {
                 try
                 {
@@ -870,7 +871,8 @@ namespace Ekonomi
                     string1 = string1.Replace(".", ",");
                     string2 = string2.Replace(".", ",");
                   }
-                  double value = System.Convert.ToDouble(string1);
+                  if (j == 0)
+                    System.Convert.ToDouble(ascending ? string1 : string2);
                 }
                 catch (Exception)
                 {

@@ -401,7 +401,7 @@ namespace Ekonomi
                     // marker, the slot is free.
                     noSort=itemsClone[indexSecond].SubItems[indexColumn].Text;
 
-                    if(dialogTryShownDouble == yes && string1 != "%&")
+                    if(dialogTryShownDouble == yes)
                     {
                         // Try double (decimal) values
                         try
@@ -418,24 +418,25 @@ namespace Ekonomi
                                 string2 = string2.Replace(".", ",");
                             }
 
-                            System.Convert.ToDouble(string1);
+                            if (indexSecond == 0)
+                                System.Convert.ToDouble(ascending ? string1 : string2);
                         }
                         catch(System.Exception)
                         {
-                            // The failure counter is shared across all comparisons, not counted
-                            // per row. After the third failed parse, number comparison is switched
+                            // The failure counter is shared across all rows, each row counted once,
+                            // not reset per row. After the third failed parse, number comparison is switched
                             // off for the rest of the sort.
                             failedString=(short)(failedString+1);
                             dialogTryShownDouble=failedString > 2?false:dialogTryShownDouble;
                         }
                     }
 
-                    if(dialogTryShownDate == yes && string1 != "%&")
+                    if(dialogTryShownDate == yes && indexSecond == 0)
                     {
                         // Try date (date + time) values
                         try
                         {
-                            System.DateTime dateTime=System.Convert.ToDateTime(string1);
+                            System.DateTime dateTime=System.Convert.ToDateTime(ascending ? string1 : string2);
                         }
                         catch(System.Exception)
                         {
@@ -1045,8 +1046,8 @@ namespace Ekonomi
                     noSort=itemsClone[indexSecond];
 
                     // Number parsing is switched off for the rest of the sort after the third
-                    // failure, counted across all comparisons.
-                    if(dialogTryShownDouble == yes && string1 != "%&")
+                    // failure, each row's value counted once.
+                    if(dialogTryShownDouble == yes)
                     {
                         // Try double (decimal) values
                         try
@@ -1062,7 +1063,8 @@ namespace Ekonomi
                                 string1=string1.Replace(".", ",");
                                 string2 = string2.Replace(".", ",");
                             }
-                            System.Convert.ToDouble(string1);
+                            if (indexSecond == 0)
+                                System.Convert.ToDouble(ascending ? string1 : string2);
                         }
                         catch(System.Exception)
                         {

@@ -333,10 +333,10 @@ namespace Ekonomi
 
                     string s3 = temporaryItem[temporaryItems].SubItems[indexColumn].Text;
 
-                    // Parse failures are counted over all comparisons, not per cell. After the
+                    // Parse failures are counted once per cell, at its first comparison. After the
                     // third failure, numeric comparison is turned off for the rest of the sort.
                     // The same rule applies to dates below.
-                    if (tryDouble == flag && string1 != biggestString)
+                    if (tryDouble == flag)
                     {
                         try
                         {
@@ -354,7 +354,8 @@ namespace Ekonomi
                                 string2 = string2.Replace(".", ",");
                             }
 
-                            double number = Convert.ToDouble(string1);
+                            if (temporaryItems == 0)
+                                Convert.ToDouble(ascending ? string1 : string2);
                         }
                         catch (Exception)
                         {
@@ -366,11 +367,11 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == flag && string1 != biggestString)
+                    if (tryDate == flag && temporaryItems == 0)
                     {
                         try
                         {
-                            DateTime dateTime = Convert.ToDateTime(string1);
+                            DateTime dateTime = Convert.ToDateTime(ascending ? string1 : string2);
                         }
                         catch (Exception)
                         {
@@ -929,7 +930,7 @@ namespace Ekonomi
                     }
                     string s = sortedItems[k];
 
-                    if (tryDouble == flag && string1 != biggestString)
+                    if (tryDouble == flag)
                     {
                         try
                         {
@@ -945,7 +946,8 @@ namespace Ekonomi
                                 string2 = string2.Replace(".", ",");
                             }
 
-                            double number = Convert.ToDouble(string1);
+                            if (k == 0)
+                                Convert.ToDouble(ascending ? string1 : string2);
                         }
                         catch (Exception ex)
                         {

@@ -193,7 +193,7 @@ namespace Ekonomi
                         text1 = listViewItem[i2].SubItems[indexColumn].Text;
                     }
                     text3 = listViewItem[i2].SubItems[indexColumn].Text;
-                    if (tryDouble == true && text1 != newText)
+                    if (tryDouble == true)
                     {
 
                         // The decimal separator is changed only in the values used for parse
@@ -210,7 +210,8 @@ namespace Ekonomi
                         }
                         try
                         {
-                            Double i3 = Convert.ToDouble(text1);
+                            if (i2 == 0)
+                                Convert.ToDouble(ascending ? text1 : text2);
                         }
                         catch (Exception)
                         {
@@ -218,11 +219,11 @@ namespace Ekonomi
                             if (totalTriesDouble > 2) tryDouble = false;
                         }
                     }
-                    if (tryDate == true && text1 != newText)
+                    if (tryDate == true && i2 == 0)
                     {
                         try
                         {
-                            DateTime dateTime = Convert.ToDateTime(text1);
+                            DateTime dateTime = Convert.ToDateTime(ascending ? text1 : text2);
                         }
                         catch (Exception)
                         {
@@ -555,7 +556,7 @@ namespace Ekonomi
                         text1 = stringCombobox[i2];
                         text3 = text1;
                     }
-                    if (tryDouble == true && text1 != newText)
+                    if (tryDouble == true)
                     {
                         if (strDecimal == ".")
                         {
@@ -569,7 +570,8 @@ namespace Ekonomi
                         }
                         try
                         {
-                            Double i3 = Convert.ToDouble(text1);
+                            if (i2 == 0)
+                                Convert.ToDouble(ascending ? text1 : text2);
                         }
                         catch (Exception)
                         {

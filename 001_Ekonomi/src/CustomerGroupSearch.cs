@@ -289,7 +289,7 @@ namespace Ekonomi
                             str1 = listViewTemp[j2].SubItems[indexColumn].Text;
                         }
                         temp1 = listViewTemp[j2].SubItems[indexColumn].Text;
-                        if (boolPosibleDoubleSort == true && str1 != OriginalItem)
+                        if (boolPosibleDoubleSort == true)
                         {
                             // Try if we can succeffully sort this listview as double
                             try
@@ -305,7 +305,8 @@ namespace Ekonomi
                                     str1 = str1.Replace(".", ",");
                                     temp2 = temp2.Replace(".", ",");
                                 }
-                                double replaceValue = Convert.ToDouble(str1);
+                                if (j2 == 0)
+                                    Convert.ToDouble(ascending ? str1 : temp2);
                             }
                             catch (System.Exception)
                             {
@@ -325,12 +326,12 @@ namespace Ekonomi
                                 }
                             }
                         }
-                        if (boolPosibleDateSort == true && str1 != OriginalItem)
+                        if (boolPosibleDateSort == true && j2 == 0)
                         {
                             // Try if we can successfully sort this listview as date
                             try
                             {
-                                DateTime replaceTime = Convert.ToDateTime(str1);
+                                DateTime replaceTime = Convert.ToDateTime(ascending ? str1 : temp2);
                             }
                             catch (System.Exception)
                             {
@@ -864,7 +865,7 @@ namespace Ekonomi
                             temp1 = comboBoxTemp[j2x];
                             str1 = temp1;
                         }
-                        if (boolPosibleDoubleSort == true && str1 != s)
+                        if (boolPosibleDoubleSort == true)
                         {
                             // Try if we can succeffully sort this combo box as double
                             try
@@ -880,7 +881,8 @@ namespace Ekonomi
                                     str1 = str1.Replace(".", ",");
                                     temp2 = temp2.Replace(".", ",");
                                 }
-                                double replaceValue = Convert.ToDouble(str1);
+                                if (j2x == 0)
+                                    Convert.ToDouble(ascending ? str1 : temp2);
                             }
                             catch (System.Exception)
                             {

@@ -274,7 +274,7 @@ namespace Ekonomi
 							value1 = sortedItems[position].SubItems[(int)indexColumn].Text;
 						}
 						string currentText = sortedItems[position].SubItems[(int)indexColumn].Text;
-						if (tryDouble && value1 != emptyMark)
+						if (tryDouble)
 						{
 							try
 							{
@@ -290,7 +290,8 @@ namespace Ekonomi
 									value1 = value1.Replace(".", ",");
 									value2 = value2.Replace(".", ",");
 								}
-								Convert.ToDouble(value1);
+								if (position == 0)
+									Convert.ToDouble(ascending ? value1 : value2);
 							}
 							catch (Exception)
 							{
@@ -301,11 +302,11 @@ namespace Ekonomi
 								}
 							}
 						}
-						if (tryDate && value1 != emptyMark)
+						if (tryDate && position == 0)
 						{
 							try
 							{
-								Convert.ToDateTime(value1);
+								Convert.ToDateTime(ascending ? value1 : value2);
 							}
 							catch (Exception)
 							{
@@ -775,7 +776,7 @@ namespace Ekonomi
 							currentText = sortedItems[position];
 							value1 = currentText;
 						}
-						if (tryDouble && value1 != emptyMark)
+						if (tryDouble)
 						{
 							try
 							{
@@ -789,7 +790,8 @@ namespace Ekonomi
 									value1 = value1.Replace(".", ",");
 									value2 = value2.Replace(".", ",");
 								}
-								Convert.ToDouble(value1);
+								if (position == 0)
+									Convert.ToDouble(ascending ? value1 : value2);
 							}
 							catch (Exception)
 							{

@@ -247,7 +247,7 @@ namespace Ekonomi {
                         }
                         key = tempItem[i2].SubItems[indexColumn].Text;
                         // Test if the column is a double (a number)
-                        if ((tryDouble == true) && tempString1 != "%&") {
+                        if ((tryDouble == true)) {
                             try {
                                 // Decimal separators are normalised to strDecimal in both values, for
                                 // this probe and for CompareStrings.
@@ -259,7 +259,8 @@ namespace Ekonomi {
                                     tempString1 = tempString1.Replace(".", ",");
                                     tempString2 = tempString2.Replace(".", ",");
                                 }
-                                double tempDouble = Convert.ToDouble(tempString1);
+                                if (i2 == 0)
+                                    Convert.ToDouble(ascending ? tempString1 : tempString2);
                             }
                             catch (Exception ex) {
                                 // more than 2 errors are needed before the sort as doubles is given up (the key character may cause some)
@@ -268,9 +269,9 @@ namespace Ekonomi {
                             }
                         }
                         // Test if the column is a date
-                        if ((tryDate == true) && tempString1 != "%&") {
+                        if ((tryDate == true) && i2 == 0) {
                             try {
-                                DateTime tempDateTime = Convert.ToDateTime(tempString1);
+                                DateTime tempDateTime = Convert.ToDateTime(ascending ? tempString1 : tempString2);
                             }
                             catch (Exception ex) {
                                 // more than 2 errors are needed before the sort as dates is given up (the key character may cause some)
@@ -699,7 +700,7 @@ namespace Ekonomi {
                         }
                         key = items[i2];
                         // Test if the column is a double (a number)
-                        if ((tryDouble == true) && first != "%&") {
+                        if ((tryDouble == true)) {
                             try {
                                 if ((strDecimal == ".")) {
                                     first = first.Replace(",", ".");
@@ -709,7 +710,8 @@ namespace Ekonomi {
                                     first = first.Replace(".", ",");
                                     second = second.Replace(".", ",");
                                 }
-                                double tempDouble = Convert.ToDouble(first);
+                                if (i2 == 0)
+                                    Convert.ToDouble(ascending ? first : second);
                             }
                             catch (Exception ex) {
                                 // More than 2 errors are needed before the sort as doubles is given up (the key character may cause some)
@@ -718,9 +720,9 @@ namespace Ekonomi {
                             }
                         }
                         // Test if the column is a date
-                        if ((tryDate == true)) {
+                        if ((tryDate == true) && i2 == 0) {
                             try {
-                                DateTime tempDateTime = Convert.ToDateTime(first);
+                                DateTime tempDateTime = Convert.ToDateTime(ascending ? first : second);
                             }
                             catch (Exception ex) {
                                 // More than 2 errors are needed before the sort as dates is given up (the key character may cause some)

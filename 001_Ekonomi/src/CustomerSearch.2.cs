@@ -315,7 +315,7 @@ namespace Ekonomi
                     }
                     string valueSpec = itemStore[intC].SubItems[indexColumn].Text;
 
-                    if (tryDouble == yes && value1 != NullString)
+                    if (tryDouble == yes)
                     {
                         try
                         {
@@ -332,7 +332,8 @@ namespace Ekonomi
                                 value1 = value1.Replace(".", ",");
                                 value2 = value2.Replace(".", ",");
                             }
-                            double dblTmp = System.Convert.ToDouble(value1);
+                            if (intC == 0)
+                                System.Convert.ToDouble(ascending ? value1 : value2);
                         }
                         catch (Exception ex)
                         {
@@ -345,11 +346,11 @@ namespace Ekonomi
                             }
                         }
                     }
-                    if (tryDate == yes && value1 != NullString)
+                    if (tryDate == yes && intC == 0)
                     {
                         try
                         {
-                            DateTime colDate = System.Convert.ToDateTime(value1);
+                            DateTime colDate = System.Convert.ToDateTime(ascending ? value1 : value2);
                         }
                         catch (Exception ex)
                         {
@@ -896,7 +897,7 @@ namespace Ekonomi
                     }
                     string valueSpec = itemStore[intC];
 
-                    if (tryDouble == yes && value1 != NullString)
+                    if (tryDouble == yes)
                     {
                         try
                         {
@@ -910,7 +911,8 @@ namespace Ekonomi
                                 value1 = value1.Replace(".", ",");
                                 value2 = value2.Replace(".", ",");
                             }
-                            double dblTmp = System.Convert.ToDouble(value1);
+                            if (intC == 0)
+                                System.Convert.ToDouble(ascending ? value1 : value2);
                         }
                         catch (Exception ex)
                         {

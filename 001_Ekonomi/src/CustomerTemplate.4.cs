@@ -300,7 +300,7 @@ namespace Ekonomi
                         markerString = items[j].SubItems[indexColumn].Text;
 
                         // ## Double ## //
-                        if (dblConvert == true && str1 != "%&")
+                        if (dblConvert == true)
                         {
                             try
                             {
@@ -308,7 +308,8 @@ namespace Ekonomi
                                 // the trial parse and the compare below.
                                 if (strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
                                 if (strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
-                                double val = Convert.ToDouble(str1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? str1 : str2);
                             }
                             catch (Exception)
                             {
@@ -320,12 +321,12 @@ namespace Ekonomi
                             }
                         }
                         // ## Date ## //
-                        if (dateConvert == true && str1 != "%&")
+                        if (dateConvert == true && j == 0)
                         {
                             try
                             {
                                 DateTime val;
-                                val = Convert.ToDateTime(str1);
+                                val = Convert.ToDateTime(ascending ? str1 : str2);
                             }
                             catch (Exception)
                             {
@@ -861,13 +862,14 @@ namespace Ekonomi
                         markerString = items[j];
 
                         // ## Double ## //
-                        if (dblConvert == true && str1 != "%&")
+                        if (dblConvert == true)
                         {
                             try
                             {
                                 if (strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
                                 if (strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
-                                double val = Convert.ToDouble(str1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? str1 : str2);
                             }
                             catch (Exception)
                             {

@@ -293,7 +293,7 @@ namespace Ekonomi
 						// Numeric and date comparison stay on until more than two probed values
 						// fail to parse. After that the column is compared as text for the rest of
 						// the sort.
-						if (flag2 == flag && text2 != text)
+						if (flag2 == flag)
 						{
 							try
 							{
@@ -309,7 +309,8 @@ namespace Ekonomi
 									text2 = text2.Replace(".", ",");
 									text3 = text3.Replace(".", ",");
 								}
-								double num10 = Convert.ToDouble(text2);
+								if (num9 == 0)
+									Convert.ToDouble(ascending ? text2 : text3);
 							}
 							catch (Exception)
 							{
@@ -326,11 +327,11 @@ namespace Ekonomi
 								flag2 = flag4;
 							}
 						}
-						if (flag3 == flag && text2 != text)
+						if (flag3 == flag && num9 == 0)
 						{
 							try
 							{
-								DateTime dateTime = Convert.ToDateTime(text2);
+								DateTime dateTime = Convert.ToDateTime(ascending ? text2 : text3);
 							}
 							catch (Exception)
 							{
@@ -814,7 +815,7 @@ namespace Ekonomi
 							text2 = array[num7];
 						}
 						string text4 = array[num7];
-						if (flag2 == flag && text2 != text)
+						if (flag2 == flag)
 						{
 							try
 							{
@@ -828,7 +829,8 @@ namespace Ekonomi
 									text2 = text2.Replace(".", ",");
 									text3 = text3.Replace(".", ",");
 								}
-								double num8 = Convert.ToDouble(text2);
+								if (num7 == 0)
+									Convert.ToDouble(ascending ? text2 : text3);
 							}
 							catch (Exception)
 							{

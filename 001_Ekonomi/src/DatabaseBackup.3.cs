@@ -236,7 +236,7 @@ namespace Ekonomi
 						// Numeric comparison stays on until more than two values fail to parse as
 						// numbers. Date comparison follows the same rule. Both flags only ever
 						// turn off during a sort.
-						if (flag && text2 != text)
+						if (flag)
 						{
 							try
 							{
@@ -252,7 +252,8 @@ namespace Ekonomi
 									text2 = text2.Replace(".", ",");
 									text3 = text3.Replace(".", ",");
 								}
-								double.Parse(text2);
+								if (j == 0)
+									double.Parse(ascending ? text2 : text3);
 							}
 							catch (Exception)
 							{
@@ -260,11 +261,11 @@ namespace Ekonomi
 								flag = ((num2 <= 2) ? flag : false);
 							}
 						}
-						if (flag2 && text2 != text)
+						if (flag2 && j == 0)
 						{
 							try
 							{
-								DateTime.Parse(text2);
+								DateTime.Parse(ascending ? text2 : text3);
 							}
 							catch (Exception)
 							{
@@ -716,7 +717,7 @@ namespace Ekonomi
 							text2 = array[k];
 						}
 						string text4 = array[k];
-						if (flag && text2 != text)
+						if (flag)
 						{
 							try
 							{
@@ -730,7 +731,8 @@ namespace Ekonomi
 									text2 = text2.Replace(".", ",");
 									text3 = text3.Replace(".", ",");
 								}
-								double.Parse(text2);
+								if (k == 0)
+									double.Parse(ascending ? text2 : text3);
 							}
 							catch (Exception)
 							{

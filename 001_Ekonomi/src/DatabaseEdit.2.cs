@@ -309,7 +309,7 @@ namespace Ekonomi
                     string selectedItem3 = itemsArray[u].SubItems[indexColumn].Text;
 
                     // check if the values can be read as double
-                    if (doDouble == yes && selectedItem1 != secureString)
+                    if (doDouble == yes)
                     {
                         try
                         {
@@ -318,7 +318,8 @@ namespace Ekonomi
                             // current decimal separator.
                             if (strDecimal == ".") { selectedItem1 = selectedItem1.Replace(",", "."); selectedItem2 = selectedItem2.Replace(",", "."); }
                             if (strDecimal == ",") { selectedItem1 = selectedItem1.Replace(".", ","); selectedItem2 = selectedItem2.Replace(".", ","); }
-                            double doubleValue = Convert.ToDouble(selectedItem1);
+                            if (u == 0)
+                                Convert.ToDouble(ascending ? selectedItem1 : selectedItem2);
                         }
                         catch (Exception)
                         {
@@ -331,11 +332,11 @@ namespace Ekonomi
                     }
 
                     // check if the values can be read as date
-                    if (doDate == yes && selectedItem1 != secureString)
+                    if (doDate == yes && u == 0)
                     {
                         try
                         {
-                            DateTime date = Convert.ToDateTime(selectedItem1);
+                            DateTime date = Convert.ToDateTime(ascending ? selectedItem1 : selectedItem2);
                         }
                         catch (Exception)
                         {
@@ -790,14 +791,15 @@ namespace Ekonomi
                     string selectedItem3 = selectedItemArray[u];
 
                     // check if the values can be read as double
-                    if (doDouble == yes && selectedItem1 != secureString)
+                    if (doDouble == yes)
                     {
                         try
                         {
                             // two different double representations
                             if (strDecimal == ".") { selectedItem1 = selectedItem1.Replace(",", "."); selectedItem2 = selectedItem2.Replace(",", "."); }
                             if (strDecimal == ",") { selectedItem1 = selectedItem1.Replace(".", ","); selectedItem2 = selectedItem2.Replace(".", ","); }
-                            double doubleValue = Convert.ToDouble(selectedItem1);
+                            if (u == 0)
+                                Convert.ToDouble(ascending ? selectedItem1 : selectedItem2);
                         }
                         catch (Exception)
                         {

@@ -287,7 +287,7 @@ using System.Windows.Forms;
             // The column is compared as numbers until more than two values fail to parse, meaning
             // on the third failure. It is the same for dates. After that the sort falls back to
             // the next comparison mode for the rest of the items.
-            if (flag1 == flag && text1 != empty)
+            if (flag1 == flag)
             {
               try
               {
@@ -301,7 +301,8 @@ using System.Windows.Forms;
                   text1 = text1.Replace(".", ",");
                   text2 = text2.Replace(".", ",");
                 }
-                double number = Convert.ToDouble(text1);
+                if (index6 == 0)
+                  Convert.ToDouble(ascending ? text1 : text2);
               }
               catch (System.Exception)
               {
@@ -310,11 +311,11 @@ using System.Windows.Forms;
                   flag1 = false;
               }
             }
-            if (flag2 == flag && text1 != empty)
+            if (flag2 == flag && index6 == 0)
             {
               try
               {
-                DateTime dateTime = Convert.ToDateTime(text1);
+                DateTime dateTime = Convert.ToDateTime(ascending ? text1 : text2);
               }
               catch (System.Exception)
               {
@@ -699,7 +700,7 @@ using System.Windows.Forms;
               text2 = comboBox.Items[index3].ToString();
             }
             string key = strArray[index4];
-            if (flag1 == flag && text1 != empty)
+            if (flag1 == flag)
             {
               try
               {
@@ -713,7 +714,8 @@ using System.Windows.Forms;
                   text1 = text1.Replace(".", ",");
                   text2 = text2.Replace(".", ",");
                 }
-                double number = Convert.ToDouble(text1);
+                if (index4 == 0)
+                  Convert.ToDouble(ascending ? text1 : text2);
               }
               catch (System.Exception)
               {

@@ -312,7 +312,7 @@ namespace Ekonomi
                         s0 = listView.Items[k].SubItems[indexColumn].Text;
                     }
                     string s2 = listViewItem[k1].SubItems[indexColumn].Text;
-                    if (bTryDouble == bTrue && s1 != s)
+                    if (bTryDouble == bTrue)
                     {
                         try
                         {
@@ -321,7 +321,8 @@ namespace Ekonomi
                             // keeps its original form.
                             if (strDecimal == ".") { s1 = s1.Replace(",", "."); s0 = s0.Replace(",", "."); }
                             if (strDecimal == ",") { s1 = s1.Replace(".", ","); s0 = s0.Replace(".", ","); }
-                            double d = System.Convert.ToDouble(s1);
+                            if (k1 == 0)
+                                System.Convert.ToDouble(ascending ? s1 : s0);
                         }
                         catch
                         {
@@ -329,11 +330,11 @@ namespace Ekonomi
                             bTryDouble = (iError <= 2 ? bTryDouble : false);
                         }
                     }
-                    if (bTryDate == bTrue && s1 != s)
+                    if (bTryDate == bTrue && k1 == 0)
                     {
                         try
                         {
-                            DateTime d = System.Convert.ToDateTime(s1);
+                            DateTime d = System.Convert.ToDateTime(ascending ? s1 : s0);
                         }
                         catch
                         {
@@ -842,13 +843,14 @@ namespace Ekonomi
                         s1 = s0;
                     }
                     string s2 = s0;
-                    if (bTryDouble == bTrue && s1 != s)
+                    if (bTryDouble == bTrue)
                     {
                         try
                         {
                             if (strDecimal == ".") { s1 = s1.Replace(",", "."); s00 = s00.Replace(",", "."); }
                             if (strDecimal == ",") { s1 = s1.Replace(".", ","); s00 = s00.Replace(".", ","); }
-                            double d = System.Convert.ToDouble(s1);
+                            if (k1 == 0)
+                                System.Convert.ToDouble(ascending ? s1 : s00);
                         }
                         catch
                         {

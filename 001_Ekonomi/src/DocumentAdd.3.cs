@@ -375,7 +375,7 @@ namespace Ekonomi
                         // Numeric comparison stays on until the third value fails to parse as a
                         // double (swapCount2 > 2). From then on it stays off for the rest of the
                         // sort, even if later values are numeric.
-                        if (valid == valueTrue && strFirst != strNull)
+                        if (valid == valueTrue)
                         {
                             //Test for Double
 
@@ -395,7 +395,8 @@ namespace Ekonomi
                                     strSecond = strSecond.Replace(".", ",");
                                 }
 
-                                double strTest = System.Convert.ToDouble(strFirst);
+                                if (i == 0)
+                                    System.Convert.ToDouble(ascending ? strFirst : strSecond);
                             }
                             catch (System.Exception ex)
                             {
@@ -416,13 +417,13 @@ namespace Ekonomi
 
                         // Date comparison uses the same rule: it is turned off for good after
                         // three failed date parses.
-                        if (valid2 == valueTrue && strFirst != strNull)
+                        if (valid2 == valueTrue && i == 0)
                         {
                             //Test for Date()
 
                             try
                             {
-                                System.DateTime DateTest = Convert.ToDateTime(strFirst);
+                                System.DateTime DateTest = Convert.ToDateTime(ascending ? strFirst : strSecond);
                             }
                             catch (System.Exception ex)
                             {
@@ -1031,7 +1032,7 @@ namespace Ekonomi
 
                         strValue = myLVItem[i];
 
-                        if (valid == valueTrue && strFirst != strNull)
+                        if (valid == valueTrue)
                         {
 
                             //Test for Double
@@ -1049,7 +1050,8 @@ namespace Ekonomi
                                     strSecond = strSecond.Replace(".", ",");
                                 }
 
-                                double strTest = Convert.ToDouble(strFirst);
+                                if (i == 0)
+                                    Convert.ToDouble(ascending ? strFirst : strSecond);
                             }
                             catch (Exception ex)
                             {

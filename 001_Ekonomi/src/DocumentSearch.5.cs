@@ -287,7 +287,7 @@ namespace Ekonomi
                         // parse. After that they stay off for the rest of the sort, so mixed
                         // columns fall back to text ordering. Both operands are normalised to the
                         // decimal separator in strDecimal.
-                        if (tryDouble == true && text != strTest)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -301,7 +301,8 @@ namespace Ekonomi
                                     text = text.Replace(".", ",");
                                     text2 = text2.Replace(".", ",");
                                 }
-                                double tryTest = Convert.ToDouble(text);
+                                if (num4 == 0)
+                                    Convert.ToDouble(ascending ? text : text2);
                             }
                             catch (Exception ex)
                             {
@@ -312,11 +313,11 @@ namespace Ekonomi
                                 }
                             }
                         }
-                        if (tryDate == true && text != strTest)
+                        if (tryDate == true && num4 == 0)
                         {
                             try
                             {
-                                DateTime tryTestDate = Convert.ToDateTime(text);
+                                DateTime tryTestDate = Convert.ToDateTime(ascending ? text : text2);
                             }
                             catch (Exception ex)
                             {
@@ -806,7 +807,7 @@ namespace Ekonomi
                             text = strTemp[i3];
                         }
                         string strText = strTemp[i3];
-                        if (tryDouble == true && text != str1)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -820,7 +821,8 @@ namespace Ekonomi
                                     text = text.Replace(".", ",");
                                     value = value.Replace(".", ",");
                                 }
-                                Convert.ToDouble(text);
+                                if (i3 == 0)
+                                    Convert.ToDouble(ascending ? text : value);
                             }
                             catch (Exception ex)
                             {

@@ -277,7 +277,7 @@ namespace Ekonomi
 						// Numeric comparison stays on until more than two values fail to parse,
 						// and the same holds for dates below. The decision is made from the values
 						// seen so far.
-						if (tryDouble == trueValue && value1 != bigCharacter)
+						if (tryDouble == trueValue)
 						{
 							try
 							{
@@ -293,7 +293,8 @@ namespace Ekonomi
 									value1 = value1.Replace(".", ",");
 									value2 = value2.Replace(".", ",");
 								}
-								Convert.ToDouble(value1);
+								if (targetIndex == 0)
+									Convert.ToDouble(ascending ? value1 : value2);
 							}
 							catch (Exception)
 							{
@@ -301,11 +302,11 @@ namespace Ekonomi
 								tryDouble = ((doubleFailures > 2) ? false : tryDouble);
 							}
 						}
-						if (tryDate && value1 != bigCharacter)
+						if (tryDate && targetIndex == 0)
 						{
 							try
 							{
-								Convert.ToDateTime(value1);
+								Convert.ToDateTime(ascending ? value1 : value2);
 							}
 							catch (Exception)
 							{
@@ -784,7 +785,7 @@ namespace Ekonomi
 							value2 = comboBox.Items[i].ToString();
 						}
 						string current = sorted[targetIndex];
-						if (tryDouble == trueValue && value1 != bigCharacter)
+						if (tryDouble == trueValue)
 						{
 							try
 							{
@@ -798,7 +799,8 @@ namespace Ekonomi
 									value1 = value1.Replace(".", ",");
 									value2 = value2.Replace(".", ",");
 								}
-								Convert.ToDouble(value1);
+								if (targetIndex == 0)
+									Convert.ToDouble(ascending ? value1 : value2);
 							}
 							catch (Exception)
 							{

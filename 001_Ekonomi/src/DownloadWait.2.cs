@@ -329,10 +329,10 @@ namespace Ekonomi
                         }
                         currentString = itemsArr[i].SubItems[indexColumn].Text;
                         // Numeric and date comparison switch off for the rest of the sort after
-                        // the third failed parse. The counters add up over all comparisons and are
+                        // the third failed parse. The counters add up over all rows, once each, and are
                         // never reset, so a column with a few non-numeric cells can end up sorted
                         // as text partway through.
-                        if (tryDouble == yes && tempString1 != tempString)
+                        if (tryDouble == yes)
                         {
                             try
                             {
@@ -350,7 +350,8 @@ namespace Ekonomi
                                     tempString2 = tempString2.Replace(".", ",");
                                 }
 
-                                double doubleTest = Convert.ToDouble(tempString1);
+                                if (i == 0)
+                                    Convert.ToDouble(ascending ? tempString1 : tempString2);
                             }
                             catch (Exception)
                             {
@@ -359,11 +360,11 @@ namespace Ekonomi
                                     tryDouble = false;
                             }
                         }
-                        if (tryDate == yes && tempString1 != tempString)
+                        if (tryDate == yes && i == 0)
                         {
                             try
                             {
-                                tempDate = Convert.ToDateTime(tempString1);
+                                tempDate = Convert.ToDateTime(ascending ? tempString1 : tempString2);
                             }
                             catch (Exception)
                             {
@@ -868,7 +869,7 @@ namespace Ekonomi
                         }
                         currentString = itemArr[i];
 
-                        if (tryDouble == yes && tempString1 != tempString)
+                        if (tryDouble == yes)
                         {
                             try
                             {
@@ -883,7 +884,8 @@ namespace Ekonomi
                                     tempString2 = tempString2.Replace(".", ",");
                                 }
 
-                                double testDouble = Convert.ToDouble(tempString1);
+                                if (i == 0)
+                                    Convert.ToDouble(ascending ? tempString1 : tempString2);
                             }
                             catch (Exception)
                             {

@@ -381,7 +381,7 @@ namespace Ekonomi
 					}
 					strCheckCurString = tempItem[k].SubItems[indexColumn].Text;
 
-					if (boolNumber == true && strTempCompareString != strMaskItem)
+					if (boolNumber == true)
 					{
 						//Number check.
 						try
@@ -398,7 +398,8 @@ namespace Ekonomi
 								strTempCompareString = strTempCompareString.Replace(".", ",");
 								strTempCurString = strTempCurString.Replace(".", ",");
 							}
-							dblTempCompare = Convert.ToDouble(strTempCompareString);
+							if (k == 0)
+								Convert.ToDouble(ascending ? strTempCompareString : strTempCurString);
 						}
 						catch (Exception ex)
 						{
@@ -417,12 +418,12 @@ namespace Ekonomi
 						}
 					}
 
-					if (boolDate == true && strTempCompareString != strMaskItem)
+					if (boolDate == true && k == 0)
 					{
 						// Date check.
 						try
 						{
-							datTempCompare = Convert.ToDateTime(strTempCompareString);
+							datTempCompare = Convert.ToDateTime(ascending ? strTempCompareString : strTempCurString);
 						}
 						catch (Exception ex)
 						{
@@ -1051,7 +1052,7 @@ namespace Ekonomi
 					}
 					strCheckCurString = tempItem[k];
 
-					if (boolNumber == true && strTempCompareString != strMaskItem)
+					if (boolNumber == true)
 					{
 						//Number check.
 						try
@@ -1066,7 +1067,8 @@ namespace Ekonomi
 								strTempCompareString = strTempCompareString.Replace(".", ",");
 								strTempCurString = strTempCurString.Replace(".", ",");
 							}
-							dblTempCompare = Convert.ToDouble(strTempCompareString);
+							if (k == 0)
+								Convert.ToDouble(ascending ? strTempCompareString : strTempCurString);
 						}
 						catch (Exception ex)
 						{

@@ -287,7 +287,7 @@ namespace Ekonomi
                             // Once more than two values fail to parse as numbers, numeric
                             // comparison is dropped for the rest of the sort; the same holds for
                             // dates below.
-                            if (tryDouble == flag && value1 != emptyMarker)
+                            if (tryDouble == flag)
                             {
                                 try
                                 {
@@ -304,7 +304,8 @@ namespace Ekonomi
                                         value1 = value1.Replace(".", ",");
                                         value2 = value2.Replace(".", ",");
                                     }
-                                    Convert.ToDouble(value1);
+                                    if (k == 0)
+                                        Convert.ToDouble(ascending ? value1 : value2);
                                 }
                                 catch (Exception)
                                 {
@@ -315,11 +316,11 @@ namespace Ekonomi
                                     }
                                 }
                             }
-                            if (tryDate == flag && value1 != emptyMarker)
+                            if (tryDate == flag && k == 0)
                             {
                                 try
                                 {
-                                    Convert.ToDateTime(value1);
+                                    Convert.ToDateTime(ascending ? value1 : value2);
                                 }
                                 catch (Exception)
                                 {
@@ -859,7 +860,7 @@ namespace Ekonomi
                             value1 = array[position];
                         }
                         string current = array[position];
-                        if (tryDouble == flag && value1 != emptyMarker)
+                        if (tryDouble == flag)
                         {
                             try
                             {
@@ -873,7 +874,8 @@ namespace Ekonomi
                                     value1 = value1.Replace(".", ",");
                                     value2 = value2.Replace(".", ",");
                                 }
-                                Convert.ToDouble(value1);
+                                if (position == 0)
+                                    Convert.ToDouble(ascending ? value1 : value2);
                             }
                             catch (Exception)
                             {

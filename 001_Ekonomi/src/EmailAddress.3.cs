@@ -307,7 +307,7 @@ namespace Ekonomi
             // After more than two failed numeric or date parses, that comparison mode is dropped
             // for the rest of the sort. Earlier placements made under the old mode are not
             // revisited.
-            if (tryDouble == true && string1 != tempText)
+            if (tryDouble == true)
             {
               try
               {
@@ -323,7 +323,8 @@ namespace Ekonomi
                   string1 = string1.Replace(".", ",");
                   string2 = string2.Replace(".", ",");
                 }
-                double d = Convert.ToDouble(string1);
+                if (l == 0)
+                  Convert.ToDouble(ascending ? string1 : string2);
               }
               catch (Exception)
               {
@@ -334,11 +335,11 @@ namespace Ekonomi
                 }
               }
             }
-            if (tryDate == true && string1 != tempText)
+            if (tryDate == true && l == 0)
             {
               try
               {
-                DateTime d2 = Convert.ToDateTime(string1);
+                DateTime d2 = Convert.ToDateTime(ascending ? string1 : string2);
               }
               catch (Exception)
               {
@@ -830,7 +831,7 @@ namespace Ekonomi
               string2 = comboBox.Items[i].ToString();
             }
             text2 = items[j];
-            if (tryDouble == true && string1 != tempText)
+            if (tryDouble == true)
             {
               try
               {
@@ -844,7 +845,8 @@ namespace Ekonomi
                   string1 = string1.Replace(".", ",");
                   string2 = string2.Replace(".", ",");
                 }
-                double d = Convert.ToDouble(string1);
+                if (j == 0)
+                  Convert.ToDouble(ascending ? string1 : string2);
               }
               catch (Exception)
               {

@@ -275,7 +275,7 @@ namespace Ekonomi
                         string strComapreItem = items[intCounter4].SubItems[indexColumn].Text;
 
                         // 2014-06-22 Check up to two times. If an error occurs it is probably not a valid double.
-                        if (useDouble == true && strSortString != strComapreInBrackets)
+                        if (useDouble == true)
                         {
                             try
                             {
@@ -292,7 +292,8 @@ namespace Ekonomi
                                     strComapreString = strComapreString.Replace(".", ",");
                                 }
 
-                                double dblConvert = Convert.ToDouble(strSortString);
+                                if (intCounter4 == 0)
+                                    Convert.ToDouble(ascending ? strSortString : strComapreString);
                             }
                             catch (System.Exception)
                             {
@@ -303,11 +304,11 @@ namespace Ekonomi
                         }
 
                         // 2015-07-11 Check up to two times. If an error occurs it is probably not a valid date.
-                        if (useDate == true && strSortString != strComapreInBrackets)
+                        if (useDate == true && intCounter4 == 0)
                         {
                             try
                             {
-                                DateTime ftDate = Convert.ToDateTime(strSortString);
+                                DateTime ftDate = Convert.ToDateTime(ascending ? strSortString : strComapreString);
                             }
                             catch (System.Exception)
                             {
@@ -745,7 +746,7 @@ namespace Ekonomi
 
                         string strComapreItem = arrStrings[intCounter3];
                         // 2014-06-22 Kolla upp till två gånger. Får vi ett fel är det förmodligen inget giltigt tal.
-                        if (useDouble == true && strSortString != strComapreInBrackets)
+                        if (useDouble == true)
                         {
                             try
                             {
@@ -760,7 +761,8 @@ namespace Ekonomi
                                     strComapreString = strComapreString.Replace(".", ",");
                                 }
 
-                                double dblConvert = Convert.ToDouble(strSortString);
+                                if (intCounter3 == 0)
+                                    Convert.ToDouble(ascending ? strSortString : strComapreString);
                             }
                             catch (System.Exception)
                             {

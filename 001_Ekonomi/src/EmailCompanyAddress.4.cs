@@ -304,7 +304,7 @@ namespace Ekonomi
                     // Numeric and date comparison are both assumed at first. Each is given up
                     // after its third failed parse on a compared value, and from then on the whole
                     // sort uses the next comparison kind.
-                    if (tryDouble && left != tagValue)
+                    if (tryDouble)
                     {
                         try
                         {
@@ -320,7 +320,8 @@ namespace Ekonomi
                                 left = left.Replace(".", ",");
                                 right = right.Replace(".", ",");
                             }
-                            Convert.ToDouble(left);
+                            if (target == 0)
+                                Convert.ToDouble(ascending ? left : right);
                         }
                         catch (Exception ex)
                         {
@@ -328,11 +329,11 @@ namespace Ekonomi
                             tryDouble = ((doubleFailures <= 2) && tryDouble);
                         }
                     }
-                    if (tryDate && left != tagValue)
+                    if (tryDate && target == 0)
                     {
                         try
                         {
-                            Convert.ToDateTime(left);
+                            Convert.ToDateTime(ascending ? left : right);
                         }
                         catch (Exception ex)
                         {
@@ -887,7 +888,7 @@ namespace Ekonomi
                         left = strArray[target];
                     }
                     string current = strArray[target];
-                    if (tryDouble && left != tagValue)
+                    if (tryDouble)
                     {
                         try
                         {
@@ -901,7 +902,8 @@ namespace Ekonomi
                                 left = left.Replace(".", ",");
                                 right = right.Replace(".", ",");
                             }
-                            Convert.ToDouble(left);
+                            if (target == 0)
+                                Convert.ToDouble(ascending ? left : right);
                         }
                         catch (Exception ex)
                         {

@@ -328,7 +328,7 @@ namespace Ekonomi
             // This probe normalises the decimal sign of strUsedString and strHold1, and those
             // normalised texts are what gets compared below. After three failed parses the
             // numeric comparison is switched off for the rest of the sort.
-            if (bTryDouble == true && strUsedString != strEmpty)
+            if (bTryDouble == true)
             {
               try
               {
@@ -342,7 +342,8 @@ namespace Ekonomi
                   strUsedString = strUsedString.Replace(".", ",");
                   strHold1 = strHold1.Replace(".", ",");
                 }
-                double d1 = Convert.ToDouble(strUsedString);
+                if (intHold2 == 0)
+                  Convert.ToDouble(ascending ? strUsedString : strHold1);
               }
               catch (Exception)
               {
@@ -351,11 +352,11 @@ namespace Ekonomi
               }
             }
             // Dates get the same rule: three failed parses switch date comparison off.
-            if (bTryDate == true && strUsedString != strEmpty)
+            if (bTryDate == true && intHold2 == 0)
             {
               try
               {
-                date = Convert.ToDateTime(strUsedString);
+                date = Convert.ToDateTime(ascending ? strUsedString : strHold1);
               }
               catch (Exception)
               {
@@ -761,7 +762,7 @@ namespace Ekonomi
             }
 
             string strHold2 = temp[intHold2];
-            if (bTryDouble == true && strUsedString != strEmpty)
+            if (bTryDouble == true)
             {
               try
               {
@@ -775,7 +776,8 @@ namespace Ekonomi
                   strUsedString = strUsedString.Replace(".", ",");
                   strHold1 = strHold1.Replace(".", ",");
                 }
-                double d1 = Convert.ToDouble(strUsedString);
+                if (intHold2 == 0)
+                  Convert.ToDouble(ascending ? strUsedString : strHold1);
               }
               catch (Exception)
               {

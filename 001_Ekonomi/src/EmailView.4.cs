@@ -325,7 +325,7 @@ namespace Ekonomi
 						
 						value2 = sortArray[j].SubItems[indexColumn].Text;
 						
-						if(tryDouble == true && value1 != oneSpace)
+						if(tryDouble == true)
 						{
 							try
 							{
@@ -334,23 +334,24 @@ namespace Ekonomi
 								if(strDecimal == ".") { value1 = value1.Replace(",", "."); value2Temp = value2Temp.Replace(",", "."); }
 								if(strDecimal == ",") { value1 = value1.Replace(".", ","); value2Temp = value2Temp.Replace(".", ","); }
 								
-								double doubleValue = double.Parse(value1);
+								if(j == 0)
+									double.Parse(ascending ? value1 : value2Temp);
 							}
 							catch (Exception)
 							{
 								count1 ++;
-								// After three parse failures across all comparisons, numeric
-								// comparison is abandoned for the rest of the sort; sentinel cells
-								// are not parsed.
+								// After three values fail to parse, each row's own value parsed
+								// once at its first comparison, numeric comparison is abandoned
+								// for the rest of the sort; sentinel cells are not parsed.
 								if(count1 > 2) tryDouble = false;
 							}
 						}
 						
-						if(tryDate == true && value1 != oneSpace)
+						if(tryDate == true && j == 0)
 						{
 							try
 							{
-								DateTime test = System.DateTime.Parse(value1);
+								DateTime test = System.DateTime.Parse(ascending ? value1 : value2Temp);
 							}
 							catch (Exception)
 							{
@@ -859,14 +860,15 @@ namespace Ekonomi
 						
 						value2 = sortArray[j];
 						
-						if(tryDouble == true && value1 != oneSpace)
+						if(tryDouble == true)
 						{
 							try
 							{
 								if(this.strDecimal == ".") { value1 = value1.Replace(",", "."); value2Temp = value2Temp.Replace(",", "."); }
 								if(this.strDecimal == ",") { value1 = value1.Replace(".", ","); value2Temp = value2Temp.Replace(".", ","); }
 								
-								double doubleValue = double.Parse(value1);
+								if(j == 0)
+									double.Parse(ascending ? value1 : value2Temp);
 							}
 							catch (Exception)
 							{

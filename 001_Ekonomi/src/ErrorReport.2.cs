@@ -318,7 +318,7 @@ namespace Ekonomi
 
                         String strEmptyTest = tempItems[j].SubItems[(int)indexColumn].Text;
 
-                        if (canSortDouble == true && strText1 != strEmpty)
+                        if (canSortDouble == true)
                         {
                             try
                             {
@@ -336,7 +336,8 @@ namespace Ekonomi
                                 }
 
 
-                                double number = Convert.ToDouble(strText1); // Exception if not possible
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? strText1 : strText2); // Exception if not possible
 
                             }
                             catch (Exception)
@@ -352,11 +353,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if (canSortDate == true && strText1 != strEmpty)
+                        if (canSortDate == true && j == 0)
                         {
                             try
                             {
-                                DateTime number = Convert.ToDateTime(strText1); // Exception if not possible
+                                DateTime number = Convert.ToDateTime(ascending ? strText1 : strText2); // Exception if not possible
 
                             }
                             catch (Exception)
@@ -924,7 +925,7 @@ namespace Ekonomi
                         String strEmptyTest = tempItems[j];
 
 
-                        if (canSortDouble == true && strText1 != strEmpty)
+                        if (canSortDouble == true)
                         {
                             try
                             {
@@ -941,7 +942,8 @@ namespace Ekonomi
                                 }
 
 
-                                double number = Convert.ToDouble(strText1); // Exception if not possible
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? strText1 : strText2); // Exception if not possible
 
                             }
                             catch (Exception)

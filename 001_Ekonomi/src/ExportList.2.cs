@@ -320,7 +320,7 @@ namespace Ekonomi
                         v = workItem[j].SubItems[indexColumn].Text;
 
                         //try double convert to see if the column only contains nummeric values
-                        if (useDouble == keepGoing && s != "%&")
+                        if (useDouble == keepGoing)
                         {
                             try
                             {
@@ -337,7 +337,8 @@ namespace Ekonomi
                                     s = s.Replace(".", ",");
                                     t = t.Replace(".", ",");
                                 }
-                                double testDouble = Convert.ToDouble(s);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? s : t);
                             }
                             catch
                             {
@@ -355,11 +356,11 @@ namespace Ekonomi
                         }
 
                         //try date convert to see if the column only contains dates
-                        if (useDate == keepGoing && s != "%&")
+                        if (useDate == keepGoing && j == 0)
                         {
                             try
                             {
-                                testDateTime = Convert.ToDateTime(s);
+                                testDateTime = Convert.ToDateTime(ascending ? s : t);
                             }
                             catch
                             {
@@ -900,7 +901,7 @@ namespace Ekonomi
 	                    
 
                         //try double convert to see if the column only contains nummeric values
-                        if (useDouble == keepGoing && s != "%&")
+                        if (useDouble == keepGoing)
                         {
                             try
                             {
@@ -914,7 +915,8 @@ namespace Ekonomi
                                     s = s.Replace(".", ",");
                                     t = t.Replace(".", ",");
                                 }
-                                double testDouble = Convert.ToDouble(s);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? s : t);
                             }
                             catch
                             {

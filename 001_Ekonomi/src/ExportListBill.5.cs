@@ -280,7 +280,7 @@ namespace Ekonomi
 					// Numeric comparison stays on until three values fail to parse as numbers.
 					// After that the column is compared as dates or text for the rest of the sort.
 					// Date detection works the same way.
-					if (tryDouble == true && strTry1 != divider)
+					if (tryDouble == true)
 					{
 						try
 						{
@@ -296,7 +296,8 @@ namespace Ekonomi
 								strTry1 = strTry1.Replace(".", ",");
 								strTry2 = strTry2.Replace(".", ",");
 							}
-							double tempVar = Convert.ToDouble(strTry1);
+							if (i2 == 0)
+								Convert.ToDouble(ascending ? strTry1 : strTry2);
 						}
 						catch (Exception e)
 						{
@@ -304,11 +305,11 @@ namespace Ekonomi
 							tryDouble = failedDouble <= 2 ? tryDouble : false;
 						}
 					}
-					if (tryDate == true && strTry1 != divider)
+					if (tryDate == true && i2 == 0)
 					{
 						try
 						{
-							DateTime tempVar2 = Convert.ToDateTime(strTry1);
+							DateTime tempVar2 = Convert.ToDateTime(ascending ? strTry1 : strTry2);
 						}
 						catch (Exception e)
 						{
@@ -801,7 +802,7 @@ namespace Ekonomi
 						strTry1 = stringArray[i1];
 					}
 					strCurrent = stringArray[i1];
-					if (tryDouble == true && strTry1 != divider)
+					if (tryDouble == true)
 					{
 						try
 						{
@@ -815,7 +816,8 @@ namespace Ekonomi
 								strTry1 = strTry1.Replace(".", ",");
 								strTry2 = strTry2.Replace(".", ",");
 							}
-							double tempVar = Convert.ToDouble(strTry1);
+							if (i1 == 0)
+								Convert.ToDouble(ascending ? strTry1 : strTry2);
 						}
 						catch (Exception e)
 						{

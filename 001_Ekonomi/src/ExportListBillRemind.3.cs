@@ -327,7 +327,7 @@ namespace Ekonomi
 							string1 = sortedItems[j].SubItems[(int)indexColumn].Text;
 						}
 						string current = sortedItems[j].SubItems[(int)indexColumn].Text;
-						if (tryDouble == yes && string1 != placeholder)
+						if (tryDouble == yes)
 						{
 							try
 							{
@@ -344,7 +344,8 @@ namespace Ekonomi
 									string1 = string1.Replace(".", ",");
 									string2 = string2.Replace(".", ",");
 								}
-								double value = Convert.ToDouble(string1);
+								if (j == 0)
+									Convert.ToDouble(ascending ? string1 : string2);
 							}
 							catch (Exception)
 							{
@@ -361,11 +362,11 @@ namespace Ekonomi
 								tryDouble = keepDouble;
 							}
 						}
-						if (tryDate == yes && string1 != placeholder)
+						if (tryDate == yes && j == 0)
 						{
 							try
 							{
-								DateTime date = Convert.ToDateTime(string1);
+								DateTime date = Convert.ToDateTime(ascending ? string1 : string2);
 							}
 							catch (Exception)
 							{
@@ -875,7 +876,7 @@ namespace Ekonomi
 							string1 = sortedItems[j];
 						}
 						string current = sortedItems[j];
-						if (tryDouble == yes && string1 != placeholder)
+						if (tryDouble == yes)
 						{
 							try
 							{
@@ -889,7 +890,8 @@ namespace Ekonomi
 									string1 = string1.Replace(".", ",");
 									string2 = string2.Replace(".", ",");
 								}
-								double value = Convert.ToDouble(string1);
+								if (j == 0)
+									Convert.ToDouble(ascending ? string1 : string2);
 							}
 							catch (Exception)
 							{

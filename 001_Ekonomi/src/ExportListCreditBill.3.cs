@@ -255,7 +255,7 @@ namespace Ekonomi
                         // Numeric comparison stays on until more than two values fail to parse,
                         // and then stays off for the rest of the sort. Dates are tried only once
                         // numbers are off, because CompareStrings checks numbers first.
-                        if (tryDouble == true && firstValue != emptyMarker)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -271,7 +271,8 @@ namespace Ekonomi
                                     firstValue = firstValue.Replace(".", ",");
                                     secondValue = secondValue.Replace(".", ",");
                                 }
-                                Convert.ToDouble(firstValue);
+                                if (target == 0)
+                                    Convert.ToDouble(ascending ? firstValue : secondValue);
                             }
                             catch (Exception)
                             {
@@ -279,11 +280,11 @@ namespace Ekonomi
                                 tryDouble = ((doubleFailures > 2) ? false : tryDouble);
                             }
                         }
-                        if (tryDate == true && firstValue != emptyMarker)
+                        if (tryDate == true && target == 0)
                         {
                             try
                             {
-                                Convert.ToDateTime(firstValue);
+                                Convert.ToDateTime(ascending ? firstValue : secondValue);
                             }
                             catch (Exception)
                             {
@@ -764,7 +765,7 @@ namespace Ekonomi
                             firstValue = sortedItems[target];
                         }
                         string targetText = sortedItems[target];
-                        if (tryDouble == true && firstValue != emptyMarker)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -778,7 +779,8 @@ namespace Ekonomi
                                     firstValue = firstValue.Replace(".", ",");
                                     secondValue = secondValue.Replace(".", ",");
                                 }
-                                Convert.ToDouble(firstValue);
+                                if (target == 0)
+                                    Convert.ToDouble(ascending ? firstValue : secondValue);
                             }
                             catch (Exception)
                             {

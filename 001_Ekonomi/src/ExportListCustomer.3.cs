@@ -297,7 +297,7 @@ namespace Ekonomi
 						}
 						string item2 = items[i].SubItems[indexColumn].Text;
 
-						if (isDouble == true && strCompare != None)
+						if (isDouble == true)
 						{
 							try
 							{
@@ -312,7 +312,8 @@ namespace Ekonomi
 									strCompare = strCompare.Replace(".", ",");
 									lv2 = lv2.Replace(".", ",");
 								}
-								double tmp = Convert.ToDouble(strCompare);
+								if (i == 0)
+									Convert.ToDouble(ascending ? strCompare : lv2);
 							}
 							catch (Exception)
 							{
@@ -323,11 +324,11 @@ namespace Ekonomi
 								if (popError > 2) isDouble = false;
 							}
 						}
-						if (isDate == true && strCompare != None)
+						if (isDate == true && i == 0)
 						{
 							try
 							{
-								DateTime tmp = Convert.ToDateTime(strCompare);
+								DateTime tmp = Convert.ToDateTime(ascending ? strCompare : lv2);
 							}
 							catch (Exception)
 							{
@@ -701,7 +702,7 @@ namespace Ekonomi
 						}
 						string item2 = items[i];
 
-						if (isDouble == true && strCompare != None)
+						if (isDouble == true)
 						{
 							try
 							{
@@ -715,7 +716,8 @@ namespace Ekonomi
 									strCompare = strCompare.Replace(".", ",");
 									lv2 = lv2.Replace(".", ",");
 								}
-								double tmp = Convert.ToDouble(strCompare);
+								if (i == 0)
+									Convert.ToDouble(ascending ? strCompare : lv2);
 							}
 							catch (Exception)
 							{

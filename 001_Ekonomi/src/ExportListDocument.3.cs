@@ -304,7 +304,7 @@ namespace Ekonomi
           s2 = itemsTemp[j].SubItems[indexColumn].Text;
           // Numeric comparison stays on until three values fail to parse as a number; after that
           // the whole rest of the sort compares as dates or text.
-          if (removeFDOEstimate == true && s1 != stringTemp)
+          if (removeFDOEstimate == true)
           {
             try
             {
@@ -320,7 +320,8 @@ namespace Ekonomi
                 s1 = s1.Replace(".", ",");
                 s3 = s3.Replace(".", ",");
               }
-              double dobbel = Convert.ToDouble(s1);
+              if (j == 0)
+                Convert.ToDouble(ascending ? s1 : s3);
             }
             catch (Exception ex)
             {
@@ -336,11 +337,11 @@ namespace Ekonomi
               removeFDOEstimate = allowDouble;
             }
           }
-          if (removeSOEstimate == true && s1 != stringTemp)
+          if (removeSOEstimate == true && j == 0)
           {
             try
             {
-              DateTime dat = Convert.ToDateTime(s1);
+              DateTime dat = Convert.ToDateTime(ascending ? s1 : s3);
             }
             catch (Exception ex)
             {
@@ -857,7 +858,7 @@ namespace Ekonomi
             s3 = itemsTemp[j];
             s1 = s3;
           }
-          if (removeFDOEstimate == true && s1 != stringTemp)
+          if (removeFDOEstimate == true)
           {
             try
             {
@@ -871,7 +872,8 @@ namespace Ekonomi
                 s1 = s1.Replace(".", ",");
                 s2 = s2.Replace(".", ",");
               }
-              double dobbel = Convert.ToDouble(s1);
+              if (j == 0)
+                Convert.ToDouble(ascending ? s1 : s2);
             }
             catch (Exception ex)
             {

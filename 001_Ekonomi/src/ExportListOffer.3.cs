@@ -242,7 +242,7 @@ namespace Ekonomi
 						}
 						string comparedString = savedItem[temp].SubItems[indexColumn].Text;
 
-						if (canBeDouble == true && strI != savedStringItem)
+						if (canBeDouble == true)
 						{
 							try
 							{
@@ -258,7 +258,8 @@ namespace Ekonomi
                                                                     strI = strI.Replace(".", ",");
                                                                     strY = strY.Replace(".", ",");
                                                                 }
-								double pointyDouble = Convert.ToDouble(strI);
+								if (temp == 0)
+									Convert.ToDouble(ascending ? strI : strY);
 							}
 							catch (Exception)
 							{
@@ -272,12 +273,12 @@ namespace Ekonomi
 								}
 							}
 						}
-						if (canBeDate == true && strI != savedStringItem)
+						if (canBeDate == true && temp == 0)
 						{
 							try
 							{
                                                                 System.DateTime pointyTime;
-								pointyTime = Convert.ToDateTime(strI);
+								pointyTime = Convert.ToDateTime(ascending ? strI : strY);
 							}
 							catch (Exception)
 							{
@@ -788,7 +789,7 @@ namespace Ekonomi
 						}
 						string comparedString = savedItem[y];
 
-						if (canBeDouble == true && strI != savedStringItem)
+						if (canBeDouble == true)
 						{
 							try
 							{
@@ -802,7 +803,8 @@ namespace Ekonomi
                                                                     strI = strI.Replace(".", ",");
                                                                     strY = strY.Replace(".", ",");
                                                                 }
-								double pointyDouble = Convert.ToDouble(strI);
+								if (y == 0)
+									Convert.ToDouble(ascending ? strI : strY);
 							}
 							catch (Exception)
 							{

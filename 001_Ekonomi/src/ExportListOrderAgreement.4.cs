@@ -296,7 +296,7 @@ namespace Ekonomi
 
                     tempItem3 = items[k].SubItems[indexColumn].Text;
 
-                    if (tryDouble == _true && tempItem1 != emptyText)
+                    if (tryDouble == _true)
                     {
                         try
                         {
@@ -317,7 +317,8 @@ namespace Ekonomi
                                 tempItem2 = tempItem2.Replace(".", ",");
                             }
 
-                            d = Convert.ToDouble(tempItem1);
+                            if (k == 0)
+                                Convert.ToDouble(ascending ? tempItem1 : tempItem2);
                         }
                         catch (Exception)
                         {
@@ -332,11 +333,11 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == _true && tempItem1 != emptyText)
+                    if (tryDate == _true && k == 0)
                     {
                         try
                         {
-                            DateTime d = Convert.ToDateTime(tempItem1);
+                            DateTime d = Convert.ToDateTime(ascending ? tempItem1 : tempItem2);
                         }
                         catch (Exception)
                         {
@@ -912,7 +913,7 @@ namespace Ekonomi
 
                     tempItem3 = items[k];
 
-                    if (tryDouble == _true && tempItem1 != emptyText)
+                    if (tryDouble == _true)
                     {
                         try
                         {
@@ -930,7 +931,8 @@ namespace Ekonomi
                                 tempItem2 = tempItem2.Replace(".", ",");
                             }
 
-                            d = Convert.ToDouble(tempItem1);
+                            if (k == 0)
+                                Convert.ToDouble(ascending ? tempItem1 : tempItem2);
                         }
                         catch (Exception)
                         {

@@ -286,7 +286,7 @@ namespace Ekonomi
 						strString1 = objList[intMatch].SubItems[indexColumn].Text;
 					}
 					strTemp = objList[intMatch].SubItems[indexColumn].Text;
-					if (booDouble == true && strString1 != "%&")
+					if (booDouble == true)
 					{
 						try
 						{
@@ -300,7 +300,8 @@ namespace Ekonomi
 								strString1 = strString1.Replace(".", ",");
 								strString2 = strString2.Replace(".", ",");
 							}
-							double number = System.Convert.ToDouble(strString1);
+							if (intMatch == 0)
+								System.Convert.ToDouble(ascending ? strString1 : strString2);
 						}
 						catch (Exception)
 						{
@@ -315,11 +316,11 @@ namespace Ekonomi
 							}
 						}
 					}
-					if (booDate == true && strString1 != "%&")
+					if (booDate == true && intMatch == 0)
 					{
 						try
 						{
-							DateTime dateTime = System.Convert.ToDateTime(strString1);
+							DateTime dateTime = System.Convert.ToDateTime(ascending ? strString1 : strString2);
 						}
 						catch (Exception)
 						{
@@ -827,7 +828,7 @@ namespace Ekonomi
 						strString1 = items[intMatch];
 					}
 					strTemp = items[intMatch];
-					if (booDouble == true && strString1 != "%&")
+					if (booDouble == true)
 					{
 						try
 						{
@@ -841,7 +842,8 @@ namespace Ekonomi
 								strString1 = strString1.Replace(".", ",");
 								strString2 = strString2.Replace(".", ",");
 							}
-							double number = System.Convert.ToDouble(strString1);
+							if (intMatch == 0)
+								System.Convert.ToDouble(ascending ? strString1 : strString2);
 						}
 						catch (Exception)
 						{

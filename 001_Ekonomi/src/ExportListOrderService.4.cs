@@ -297,7 +297,7 @@ namespace Ekonomi
                         }
                         string firstCharTempValue2 = tempListViewItem[j].SubItems[indexColumn].Text;
 
-                        if (tryDouble == true && tempValue != "%&")
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -314,7 +314,8 @@ namespace Ekonomi
                                     tempValue = tempValue.Replace(".", ",");
                                     tempValue2 = tempValue2.Replace(".", ",");
                                 }
-                                double dTempvalue = Convert.ToDouble(tempValue);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? tempValue : tempValue2);
                             }
                             catch (Exception EX2)
                             {
@@ -328,12 +329,12 @@ namespace Ekonomi
                                 }
                             }
                         }
-                        if (tryDate == true && tempValue != "%&")
+                        if (tryDate == true && j == 0)
                         {
 
                             try
                             {
-                                DateTime dDateValue = Convert.ToDateTime(tempValue);
+                                DateTime dDateValue = Convert.ToDateTime(ascending ? tempValue : tempValue2);
                             }
                             catch (Exception e)
                             {
@@ -434,7 +435,7 @@ namespace Ekonomi
                         }
                         string firstCharTempValue2 = tempComboBoxItem[j];
 
-                        if (tryDouble == true && tempValue != "%&")
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -448,7 +449,8 @@ namespace Ekonomi
                                     tempValue = tempValue.Replace(".", ",");
                                     tempValue2 = tempValue2.Replace(".", ",");
                                 }
-                                double dTempValue = Convert.ToDouble(tempValue);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? tempValue : tempValue2);
                             }
                             catch (Exception e)
                             {

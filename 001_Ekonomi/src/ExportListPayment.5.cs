@@ -285,7 +285,7 @@ namespace Ekonomi
 						// Numeric comparison stays on until more than 2 values fail to parse.
 						// After that, every later comparison in this sort uses dates or text. The
 						// same rule applies to tryDate.
-						if (tryDouble && value1 != emptyMarker)
+						if (tryDouble)
 						{
 							try
 							{
@@ -301,7 +301,8 @@ namespace Ekonomi
 									value1 = value1.Replace(".", ",");
 									value2 = value2.Replace(".", ",");
 								}
-								Convert.ToDouble(value1);
+								if (target == 0)
+									Convert.ToDouble(ascending ? value1 : value2);
 							}
 							catch (Exception)
 							{
@@ -312,11 +313,11 @@ namespace Ekonomi
 								}
 							}
 						}
-						if (tryDate && value1 != emptyMarker)
+						if (tryDate && target == 0)
 						{
 							try
 							{
-								Convert.ToDateTime(value1);
+								Convert.ToDateTime(ascending ? value1 : value2);
 							}
 							catch (Exception)
 							{
@@ -773,7 +774,7 @@ namespace Ekonomi
 							value1 = sortedItems[target];
 						}
 						string current = sortedItems[target];
-						if (tryDouble && value1 != emptyMarker)
+						if (tryDouble)
 						{
 							try
 							{
@@ -787,7 +788,8 @@ namespace Ekonomi
 									value1 = value1.Replace(".", ",");
 									value2 = value2.Replace(".", ",");
 								}
-								Convert.ToDouble(value1);
+								if (target == 0)
+									Convert.ToDouble(ascending ? value1 : value2);
 							}
 							catch (Exception)
 							{

@@ -265,7 +265,7 @@ namespace Ekonomi
 						// After three values fail to parse as a number or a date, that kind of
 						// comparison is turned off for the rest of the sort. Earlier rows may
 						// already have been placed under numeric or date order.
-						if (tryDouble == trueValue && valueText != emptyText)
+						if (tryDouble == trueValue)
 						{
 							try
 							{
@@ -282,7 +282,8 @@ namespace Ekonomi
 									valueText = valueText.Replace(".", ",");
 									otherText = otherText.Replace(".", ",");
 								}
-								Convert.ToDouble(valueText);
+								if (targetIndex == 0)
+									Convert.ToDouble(ascending ? valueText : otherText);
 							}
 							catch (Exception)
 							{
@@ -290,11 +291,11 @@ namespace Ekonomi
 								tryDouble = ((doubleFailures > 2) ? false : tryDouble);
 							}
 						}
-						if (tryDate == trueValue && valueText != emptyText)
+						if (tryDate == trueValue && targetIndex == 0)
 						{
 							try
 							{
-								Convert.ToDateTime(valueText);
+								Convert.ToDateTime(ascending ? valueText : otherText);
 							}
 							catch (Exception)
 							{
@@ -747,7 +748,7 @@ namespace Ekonomi
 							otherText = comboBox.Items[sourceIndex].ToString();
 						}
 						string targetText = sortedItems[targetIndex];
-						if (tryDouble == trueValue && valueText != emptyText)
+						if (tryDouble == trueValue)
 						{
 							try
 							{
@@ -761,7 +762,8 @@ namespace Ekonomi
 									valueText = valueText.Replace(".", ",");
 									otherText = otherText.Replace(".", ",");
 								}
-								Convert.ToDouble(valueText);
+								if (targetIndex == 0)
+									Convert.ToDouble(ascending ? valueText : otherText);
 							}
 							catch (Exception)
 							{

@@ -289,7 +289,7 @@ namespace Ekonomi
 						// The column is treated as numeric, or as dates, until three values fail
 						// to parse. After that the test stops and the comparison falls back to
 						// plain text or dates.
-						if (tryDouble == true && string1 != tempString)
+						if (tryDouble == true)
 						{
 							try
 							{
@@ -303,7 +303,8 @@ namespace Ekonomi
 									string1 = string1.Replace(".",",");
 									string3 = string3.Replace(".",",");
 								}
-								Convert.ToDouble(string1);
+								if (x == 0)
+									Convert.ToDouble(ascending ? string1 : string3);
 							}
 							catch (Exception ex)
 							{
@@ -314,11 +315,11 @@ namespace Ekonomi
 								}
 							}
 						}
-						if (tryDate == true && string1 != tempString)
+						if (tryDate == true && x == 0)
 						{
 							try
 							{
-								DateTime dateTest = Convert.ToDateTime(string1);
+								DateTime dateTest = Convert.ToDateTime(ascending ? string1 : string3);
 							}
 							catch (Exception ex)
 							{
@@ -807,7 +808,7 @@ namespace Ekonomi
 							string2 = comboBox.Items[x].ToString();
 							string1 = strArray[y];
 						}
-						if (tryDouble == true && string1 != strTemp)
+						if (tryDouble == true)
 						{
 							try
 							{
@@ -821,7 +822,8 @@ namespace Ekonomi
 									string1 = string1.Replace(".",",");
 									string2 = string2.Replace(".",",");
 								}
-								Convert.ToDouble(string1);
+								if (y == 0)
+									Convert.ToDouble(ascending ? string1 : string2);
 							}
 							catch (Exception ex)
 							{

@@ -238,7 +238,7 @@ public partial class ExportListTemplateService : Form
 					value1 = sortedItems[targetIndex].SubItems[indexColumn].Text;
 				}
 				string currentSorted = sortedItems[targetIndex].SubItems[indexColumn].Text;
-				if (tryDouble == trueValue && value1 != emptyMarker)
+				if (tryDouble == trueValue)
 				{
 					try
 					{
@@ -252,7 +252,8 @@ public partial class ExportListTemplateService : Form
 							value1 = value1.Replace(".", ",");
 							value2 = value2.Replace(".", ",");
 						}
-						double parsedValue = Convert.ToDouble(value1);
+						if (targetIndex == 0)
+							Convert.ToDouble(ascending ? value1 : value2);
 					}
 					catch (Exception)
 					{
@@ -262,12 +263,12 @@ public partial class ExportListTemplateService : Form
 						tryDouble = ((doubleFailures > 2) ? false : tryDouble);
 					}
 				}
-				if (tryDate == trueValue && value1 != emptyMarker)
+				if (tryDate == trueValue && targetIndex == 0)
 				{
 					DateTime parsedDate;
 					try
 					{
-						parsedDate = Convert.ToDateTime(value1);
+						parsedDate = Convert.ToDateTime(ascending ? value1 : value2);
 					}
 					catch (Exception)
 					{
@@ -657,7 +658,7 @@ public partial class ExportListTemplateService : Form
 					sortedValue = (value1 = sortedItems[j]);
 				}
 				string currentSorted = sortedValue;
-				if (tryDouble == trueValue && value1 != emptyMarker)
+				if (tryDouble == trueValue)
 				{
 					try
 					{
@@ -671,7 +672,8 @@ public partial class ExportListTemplateService : Form
 							value1 = value1.Replace(".", ",");
 							value2 = value2.Replace(".", ",");
 						}
-						double parsedValue = Convert.ToDouble(value1);
+						if (j == 0)
+							Convert.ToDouble(ascending ? value1 : value2);
 					}
 					catch (Exception)
 					{

@@ -283,7 +283,7 @@ namespace Ekonomi
 
                         // Number ordering stays on until the third value that does not parse, so
                         // up to two blank or odd cells do not push the column to text ordering.
-                        if (bolNumber == true && strText != strtempListViewItem)
+                        if (bolNumber == true)
                         {
                             try
                             {
@@ -299,7 +299,8 @@ namespace Ekonomi
                                     strText = strText.Replace(".", ",");
                                     strListViewText = strListViewText.Replace(".", ",");
                                 }
-                                double d = Convert.ToDouble(strText);
+                                if (y == 0)
+                                    Convert.ToDouble(ascending ? strText : strListViewText);
                             }
                             catch (Exception)
                             {
@@ -317,11 +318,11 @@ namespace Ekonomi
 
                         // Date detection follows the same rule: it stays on until the third parse
                         // failure.
-                        if (bolDate == true && strText != strtempListViewItem)
+                        if (bolDate == true && y == 0)
                         {
                             try
                             {
-                                dateTemp = Convert.ToDateTime(strText);
+                                dateTemp = Convert.ToDateTime(ascending ? strText : strListViewText);
                             }
                             catch (Exception)
                             {
@@ -802,7 +803,7 @@ namespace Ekonomi
 
                         }
                         string strTemp = strCache[j];
-                        if (bolNumber == true && str1 != strtempListViewItem)
+                        if (bolNumber == true)
                         {
                             try
                             {
@@ -817,7 +818,8 @@ namespace Ekonomi
                                     str2 = str2.Replace(".", ",");
 
                                 }
-                                double d = Convert.ToDouble(str1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? str1 : str2);
                             }
                             catch (Exception)
                             {

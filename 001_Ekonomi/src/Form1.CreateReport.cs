@@ -340,7 +340,7 @@ namespace Ekonomi
                     s4 = arrayListViewItem[k].SubItems[indexColumn].Text;
 
                     // *** if Items is convertable to a double, the list with be compare with double ***
-                    if (bolTryDouble == ADVANCED && s1 != s2)
+                    if (bolTryDouble == ADVANCED)
                     {
                         try
                         {
@@ -357,7 +357,8 @@ namespace Ekonomi
                                 s3 = s3.Replace(".", ",");
                             }
 
-                            double dbl = Convert.ToDouble(s1);
+                            if (k == 0)
+                                Convert.ToDouble(ascending ? s1 : s3);
                         }
                         catch (Exception)
                         {
@@ -372,11 +373,11 @@ namespace Ekonomi
                         }
                     }
 
-                    if (bolTryDate == ADVANCED && s1 != s2)
+                    if (bolTryDate == ADVANCED && k == 0)
                     {
                         try
                         {
-                            DateTime date = Convert.ToDateTime(s1);
+                            DateTime date = Convert.ToDateTime(ascending ? s1 : s3);
                         }
                         catch (Exception)
                         {
@@ -897,7 +898,7 @@ namespace Ekonomi
                     s4 = arrayItem[k];
 
                     // *** if Items is convertable to a double, the list with be compare with double ***
-                    if (bolTryDouble == ADVANCED && s1 != s2)
+                    if (bolTryDouble == ADVANCED)
                     {
                         try
                         {
@@ -912,7 +913,8 @@ namespace Ekonomi
                                 s3 = s3.Replace(".", ",");
                             }
 
-                            double dbl = Convert.ToDouble(s1);
+                            if (k == 0)
+                                Convert.ToDouble(ascending ? s1 : s3);
                         }
                         catch (Exception)
                         {

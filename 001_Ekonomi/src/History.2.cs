@@ -301,7 +301,7 @@ namespace Ekonomi
 						newString = newListViewItems[i].SubItems[indexColumn].Text;
 					}
 					string iStr = newListViewItems[i].SubItems[indexColumn].Text;
-					if (useDouble == true && newString != emptyString)
+					if (useDouble == true)
 					{
 						try
 						{
@@ -315,7 +315,8 @@ namespace Ekonomi
 								newString = newString.Replace(".", ",");
 								checkString = checkString.Replace(".", ",");
 							}
-							double doubleValue = Convert.ToDouble(newString);
+							if (i == 0)
+								Convert.ToDouble(ascending ? newString : checkString);
 						}
 						catch (Exception ex)
 						{
@@ -326,11 +327,11 @@ namespace Ekonomi
 							useDouble = errCounter <= 2 ? useDouble : false;
 						}
 					}
-					if (useDate == true && newString != emptyString)
+					if (useDate == true && i == 0)
 					{
 						try
 						{
-							System.DateTime dateValue = Convert.ToDateTime(newString);
+							System.DateTime dateValue = Convert.ToDateTime(ascending ? newString : checkString);
 						}
 						catch (Exception ex)
 						{
@@ -794,7 +795,7 @@ namespace Ekonomi
 						newString = comboItems[i];
 					}
 					string iStr = comboItems[i];
-					if (useDouble == true && newString != emptyString)
+					if (useDouble == true)
 					{
 						try
 						{
@@ -808,7 +809,8 @@ namespace Ekonomi
 								newString = newString.Replace(".", ",");
 								checkString = checkString.Replace(".", ",");
 							}
-							double doubleValue = Convert.ToDouble(newString);
+							if (i == 0)
+								Convert.ToDouble(ascending ? newString : checkString);
 						}
 						catch (Exception ex)
 						{

@@ -263,10 +263,10 @@ namespace Ekonomi {
 
                     str1 = newItems[j].SubItems[indexColumn].Text;
 
-                    // Failures are counted per comparison, not per row, so one non-numeric value
-                    // tried three times turns numeric comparison off for the rest of the sort. The
+                    // Failures are counted once per row, at its first comparison; after three
+                    // numeric comparison is off for the rest of the sort. The
                     // normalised values are also what gets compared.
-                    if (tryDouble == true && itemValue != value) {
+                    if (tryDouble == true) {
                         try {
                             if (strDecimal == ".") {
                                 itemValue = itemValue.Replace(",", ".");
@@ -278,7 +278,8 @@ namespace Ekonomi {
                                 str2 = str2.Replace(".", ",");
                             }
 
-                            double x = Convert.ToDouble(itemValue);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? itemValue : str2);
                         } catch (Exception ex) {
                             count1++;
                             if (count1 == 3)
@@ -286,9 +287,9 @@ namespace Ekonomi {
                         }
                     }
 
-                    if (tryDate == true && itemValue != value) {
+                    if (tryDate == true && j == 0) {
                         try {
-                            DateTime dateTest = Convert.ToDateTime(itemValue);
+                            DateTime dateTest = Convert.ToDateTime(ascending ? itemValue : str2);
                         }
                         catch (Exception ex) {
                             count2++;
@@ -679,7 +680,7 @@ namespace Ekonomi {
                         str1 = newItems[j];
                     }
 
-                    if (tryDouble==true && str1 != value) {
+                    if (tryDouble==true) {
                         try {
                             if (strDecimal == ".") {
                                 str1 = str1.Replace(",", ".");
@@ -690,7 +691,8 @@ namespace Ekonomi {
                                 str2 = str2.Replace(".", ",");
                             }
 
-                            double x = Convert.ToDouble(str1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? str1 : str2);
                         } catch (Exception ex) {
                             count1++;
                             if (count1 == 3)

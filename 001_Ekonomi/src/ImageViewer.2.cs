@@ -278,16 +278,17 @@ namespace Ekonomi
 
                         // Three failed number conversions switch numeric comparison off for every
                         // later comparison in this sort, and dates work the same way. Failures are
-                        // counted across all comparisons, not per item. The decimal separator in
+                        // counted once per item, at its first comparison. The decimal separator in
                         // strCheck1 and strCheck2 is rewritten to strDecimal, and the rewritten
                         // texts are what gets compared.
-                        if (tryDouble == true && strCheck1 != emptyString)
+                        if (tryDouble == true)
                         {
                             try
                             {
                                 if (strDecimal == ".") { strCheck1 = strCheck1.Replace(",", "."); strCheck2 = strCheck2.Replace(",", "."); }
                                 if (strDecimal == ",") { strCheck1 = strCheck1.Replace(".", ","); strCheck2 = strCheck2.Replace(".", ","); }
-                                double dVariable1 = System.Convert.ToDouble(strCheck1);
+                                if (n2 == 0)
+                                    System.Convert.ToDouble(ascending ? strCheck1 : strCheck2);
                             }
                             catch (Exception)
                             {
@@ -296,11 +297,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if (tryDate == true && strCheck1 != emptyString)
+                        if (tryDate == true && n2 == 0)
                         {
                             try
                             {
-                                DateTime dtVariable1 = System.Convert.ToDateTime(strCheck1);
+                                DateTime dtVariable1 = System.Convert.ToDateTime(ascending ? strCheck1 : strCheck2);
                             }
                             catch (Exception)
                             {
@@ -700,13 +701,14 @@ namespace Ekonomi
 
                         string strCheckEmpty = arrayItems[n2];
 
-                        if (tryDouble == true && strCheck1 != emptyString)
+                        if (tryDouble == true)
                         {
                             try
                             {
                                 if (strDecimal == ".") { strCheck1 = strCheck1.Replace(",", "."); strCheck2 = strCheck2.Replace(",", "."); }
                                 if (strDecimal == ",") { strCheck1 = strCheck1.Replace(".", ","); strCheck2 = strCheck2.Replace(".", ","); }
-                                double dVariable1 = System.Convert.ToDouble(strCheck1);
+                                if (n2 == 0)
+                                    System.Convert.ToDouble(ascending ? strCheck1 : strCheck2);
                             }
                             catch (Exception)
                             {

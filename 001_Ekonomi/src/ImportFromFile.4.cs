@@ -283,7 +283,7 @@ namespace Ekonomi
                         string str1 = listViewTempItem[int1].SubItems[indexColumn].Text;
 
                         // Check Decimal
-                        if (tryDouble == boolTrue && strCompare != "%&")
+                        if (tryDouble == boolTrue)
                         {
                             // needed to know if it actually is a double.
                             // otherwise there will be excess loops
@@ -299,7 +299,8 @@ namespace Ekonomi
                                     strCompare = strCompare.Replace(".", ",");
                                     sortDummyText = sortDummyText.Replace(".", ",");
                                 }
-                                double dd = Convert.ToDouble(strCompare);
+                                if (int1 == 0)
+                                    Convert.ToDouble(ascending ? strCompare : sortDummyText);
                             }
                             catch (Exception)
                             {
@@ -312,13 +313,13 @@ namespace Ekonomi
                         }
 
                         // Check DateTime
-                        if (tryDate == boolTrue && strCompare != "%&")
+                        if (tryDate == boolTrue && int1 == 0)
                         {
                             // needed to know if it actually is a date.
                             // otherwise there will be excess loops
                             try
                             {
-                                DateTime dd = Convert.ToDateTime(strCompare);
+                                DateTime dd = Convert.ToDateTime(ascending ? strCompare : sortDummyText);
                             }
                             catch (Exception)
                             {
@@ -905,7 +906,7 @@ namespace Ekonomi
                         string str1 = dataArray[n2];
 
                         // Check Decimal
-                        if (tryDouble == boolTrue && strCompare != "%&")
+                        if (tryDouble == boolTrue)
                         {
                             // needed to know if it actually is a double.
                             // otherwise there will be excess loops
@@ -921,7 +922,8 @@ namespace Ekonomi
                                     strCompare = strCompare.Replace(".", ",");
                                     sortDummyText = sortDummyText.Replace(".", ",");
                                 }
-                                double dd = Convert.ToDouble(strCompare);
+                                if (n2 == 0)
+                                    Convert.ToDouble(ascending ? strCompare : sortDummyText);
                             }
                             catch (Exception)
                             {

@@ -300,7 +300,7 @@ namespace Ekonomi
                         str3 = tmpItems[i2].SubItems[indexColumn].Text;
 
                         // testa om det är string, datetime eller double
-                        if (gonDouble == b1 && str1 != strOrg)
+                        if (gonDouble == b1)
                         {
                             try
                             {
@@ -314,7 +314,8 @@ namespace Ekonomi
                                     str1 = str1.Replace(".", ",");
                                     str4 = str4.Replace(".", ",");
                                 }
-                                Double.Parse(str1);
+                                if (i2 == 0)
+                                    Double.Parse(ascending ? str1 : str4);
                             }
                             catch (Exception ex)
                             {
@@ -326,11 +327,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if (gonDate == b1 && str1 != strOrg)
+                        if (gonDate == b1 && i2 == 0)
                         {
                             try
                             {
-                                DateTime.Parse(str1);
+                                DateTime.Parse(ascending ? str1 : str4);
                             }
                             catch (Exception ex)
                             {
@@ -756,7 +757,7 @@ namespace Ekonomi
                         str4 = str3;
 
                         // testa om det är string, datetime eller double
-                        if (gonDouble == b1 && str1 != strOrg)
+                        if (gonDouble == b1)
                         {
                             try
                             {
@@ -770,7 +771,8 @@ namespace Ekonomi
                                     str1 = str1.Replace(".", ",");
                                     str2 = str2.Replace(".", ",");
                                 }
-                                double.Parse(str1);
+                                if (i == 0)
+                                    double.Parse(ascending ? str1 : str2);
                             }
                             catch (Exception ex)
                             {

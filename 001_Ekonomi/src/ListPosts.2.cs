@@ -327,7 +327,7 @@ namespace Ekonomi
                     // partly as numbers and partly as text. value1 and value2 have their decimal
                     // mark switched to match strDecimal before they are compared. Placeholder
                     // slots are not parsed.
-                    if (tryDouble == trueValue && value1 != placeholder)
+                    if (tryDouble == trueValue)
                     {
                         try
                         {
@@ -341,7 +341,8 @@ namespace Ekonomi
                                 value1 = value1.Replace(".", ",");
                                 value2 = value2.Replace(".", ",");
                             }
-                            Convert.ToDouble(value1);
+                            if (i == 0)
+                                Convert.ToDouble(ascending ? value1 : value2);
                         }
                         catch (Exception)
                         {
@@ -358,11 +359,11 @@ namespace Ekonomi
                             tryDouble = stillTry;
                         }
                     }
-                    if (tryDate == trueValue && value1 != placeholder)
+                    if (tryDate == trueValue && i == 0)
                     {
                         try
                         {
-                            Convert.ToDateTime(value1);
+                            Convert.ToDateTime(ascending ? value1 : value2);
                         }
                         catch (Exception)
                         {
@@ -890,7 +891,7 @@ namespace Ekonomi
                         value1 = sortedItems[i];
                     }
                     string current = sortedItems[i];
-                    if (tryDouble == trueValue && value1 != placeholder)
+                    if (tryDouble == trueValue)
                     {
                         try
                         {
@@ -904,7 +905,8 @@ namespace Ekonomi
                                 value1 = value1.Replace(".", ",");
                                 value2 = value2.Replace(".", ",");
                             }
-                            Convert.ToDouble(value1);
+                            if (i == 0)
+                                Convert.ToDouble(ascending ? value1 : value2);
                         }
                         catch (Exception)
                         {

@@ -354,7 +354,7 @@ namespace Ekonomi
                         // Numeric and date comparison each stay enabled until a third value fails
                         // to parse. After that they are off for the rest of the sort, so a few bad
                         // cells do not force text comparison.
-                        if (isDouble == true && string1 != "%&")
+                        if (isDouble == true)
                         {
                             try
                             {
@@ -373,7 +373,8 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
 
-                                double test = Convert.ToDouble(string1);
+                                if (i2 == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch
                             {
@@ -384,11 +385,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if (isDate == true && string1 != "%&")
+                        if (isDate == true && i2 == 0)
                         {
                             try
                             {
-                                DateTime test = Convert.ToDateTime(string1);
+                                DateTime test = Convert.ToDateTime(ascending ? string1 : string2);
                             }
                             catch
                             {
@@ -920,7 +921,7 @@ namespace Ekonomi
 
                         stringCompare = arrString[i2];
 
-                        if (isDouble == true && string1 != "%&")
+                        if (isDouble == true)
                         {
                             try
                             {
@@ -936,7 +937,8 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
 
-                                double test = Convert.ToDouble(string1);
+                                if (i2 == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch
                             {

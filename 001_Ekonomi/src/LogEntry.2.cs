@@ -229,21 +229,22 @@ namespace Ekonomi {
                             text = listViewItems[i].SubItems[indexColumn].Text;
                         }
                         string text3 = listViewItems[i].SubItems[indexColumn].Text;
-                        if (validDouble == true && text != defaultString) {
+                        if (validDouble == true) {
                             try {
                                 // The decimal separator is changed to strDecimal in both texts,
                                 // which the comparison below uses.
                                 if (strDecimal == ".") { text = text.Replace(",", "."); text2 = text2.Replace(",", "."); }
                                 if (strDecimal == ",") { text = text.Replace(".", ","); text2 = text2.Replace(".", ","); }
-                                double result = Convert.ToDouble(text);
+                                if (i == 0)
+                                    Convert.ToDouble(ascending ? text : text2);
                             } catch(System.Exception) {
                                 countAttempts = (short)(countAttempts + 1);
                                 validDouble = countAttempts <= 2 ? validDouble : false;
                             }
                         }
-                        if (validDate == true && text != defaultString) {
+                        if (validDate == true && i == 0) {
                             try {
-                                DateTime date = Convert.ToDateTime(text);
+                                DateTime date = Convert.ToDateTime(ascending ? text : text2);
                             } catch(System.Exception) {
                                 countAttempts2 = (short)(countAttempts2 + 1);
                                 validDate = countAttempts2 <= 2 ? validDate : false;
@@ -603,11 +604,12 @@ namespace Ekonomi {
                             text = (items[i]).ToString();
                         }
                         string text3 = (items[i]).ToString();
-                        if (validDouble == true && text != defaultString) {
+                        if (validDouble == true) {
                             try {
                                 if (strDecimal == ".") { text = text.Replace(",", "."); text2 = text2.Replace(",", "."); }
                                 if (strDecimal == ",") { text = text.Replace(".", ","); text2 = text2.Replace(".", ","); }
-                                double result = Convert.ToDouble(text);
+                                if (i == 0)
+                                    Convert.ToDouble(ascending ? text : text2);
                             }
                             catch (System.Exception) {
                                 countAttempts = (short)(countAttempts + 1);

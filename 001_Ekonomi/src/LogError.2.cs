@@ -273,7 +273,7 @@ namespace Ekonomi
 						}
 						currentValue = newList[i2].SubItems[indexColumn].Text;
 
-						if (checkDouble == true && oldListValue != checkValue)
+						if (checkDouble == true)
 						{
 							try
 							{
@@ -290,7 +290,8 @@ namespace Ekonomi
 									oldListValue = oldListValue.Replace(".", ",");
 									newListValue = newListValue.Replace(".", ",");
 								}
-								double.Parse(oldListValue);
+								if (i2 == 0)
+									double.Parse(ascending ? oldListValue : newListValue);
 							}
 							catch (Exception exception)
 							{
@@ -298,11 +299,11 @@ namespace Ekonomi
 								if (countOldDouble > 2) checkDouble = false;
 							}
 						}
-						if (checkDate == true && oldListValue != checkValue)
+						if (checkDate == true && i2 == 0)
 						{
 							try
 							{
-								DateTime dateTime = DateTime.Parse(oldListValue);
+								DateTime dateTime = DateTime.Parse(ascending ? oldListValue : newListValue);
 							}
 							catch (Exception exception)
 							{
@@ -721,7 +722,7 @@ namespace Ekonomi
 						}
 						currentValue = newValueStrings[i2];
 
-						if (checkDouble == true && oldValue != checkValue)
+						if (checkDouble == true)
 						{
 							try
 							{
@@ -735,7 +736,8 @@ namespace Ekonomi
 									oldValue = oldValue.Replace(".", ",");
 									newValue = newValue.Replace(".", ",");
 								}
-								double.Parse(oldValue);
+								if (i2 == 0)
+									double.Parse(ascending ? oldValue : newValue);
 							}
 							catch (Exception exception)
 							{

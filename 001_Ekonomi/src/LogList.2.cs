@@ -259,7 +259,7 @@ namespace Ekonomi
 
                     strCurrent = lItems[i].SubItems[indexColumn].Text;
 
-                    if (tryDouble == true && strOne != "%&")
+                    if (tryDouble == true)
                     {
                         try
                         {
@@ -274,7 +274,8 @@ namespace Ekonomi
                                 strTemp = strTemp.Replace(".", ",");
                             }
 
-                            double vDouble = Convert.ToDouble(strOne);
+                            if (i == 0)
+                                Convert.ToDouble(ascending ? strOne : strTemp);
                         }
                         catch (Exception)
                         {
@@ -283,11 +284,11 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == true && strOne != "%&")
+                    if (tryDate == true && i == 0)
                     {
                         try
                         {
-                            DateCheck = Convert.ToDateTime(strOne);
+                            DateCheck = Convert.ToDateTime(ascending ? strOne : strTemp);
                         }
                         catch (Exception)
                         {
@@ -712,7 +713,7 @@ namespace Ekonomi
                         strOne = strClear[i];
                     }
 
-                    if (tryDouble == true && strOne != strClearString)
+                    if (tryDouble == true)
                     {
                         try
                         {
@@ -727,7 +728,8 @@ namespace Ekonomi
                                 strTemp = strTemp.Replace(".", ",");
                             }
 
-                            double vDouble = Convert.ToDouble(strOne);
+                            if (i == 0)
+                                Convert.ToDouble(ascending ? strOne : strTemp);
                         }
                         catch (Exception)
                         {

@@ -293,7 +293,7 @@ namespace Ekonomi
                     // After three failed parses (the counter passes 2), numeric or date comparison
                     // is switched off for the rest of the sort. Earlier items may already have
                     // been placed by numeric order.
-                    if (isText == true && str != repl)
+                    if (isText == true)
                     {
                         try
                         {
@@ -311,7 +311,8 @@ namespace Ekonomi
                                 str2 = str2.Replace(".", ",");
                             }
 
-                            double tryDouble = Convert.ToDouble(str);
+                            if (i == 0)
+                                Convert.ToDouble(ascending ? str : str2);
                         }
                         catch (Exception ex)
                         {
@@ -319,11 +320,11 @@ namespace Ekonomi
                             isText = isTextCounter <= 2 ? isText : false;
                         }
                     }
-                    if (isDate == true && str != repl)
+                    if (isDate == true && i == 0)
                     {
                         try
                         {
-                            DateTime dateTime1 = Convert.ToDateTime(str);
+                            DateTime dateTime1 = Convert.ToDateTime(ascending ? str : str2);
                         }
                         catch (Exception ex)
                         {
@@ -800,7 +801,7 @@ namespace Ekonomi
 
                     string strCheckEnd = tmpStr[i];
 
-                    if (boolIsText == true && str != repl)
+                    if (boolIsText == true)
                     {
                         try
                         {
@@ -816,7 +817,8 @@ namespace Ekonomi
                                 str2 = str2.Replace(".", ",");
                             }
 
-                            double tryDouble = Convert.ToDouble(str);
+                            if (i == 0)
+                                Convert.ToDouble(ascending ? str : str2);
                         }
                         catch (Exception ex)
                         {

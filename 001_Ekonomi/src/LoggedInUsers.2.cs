@@ -273,7 +273,7 @@ namespace Ekonomi
 							string1 = tempListView[i].SubItems[(short)(indexColumn)].Text;
 						}
 						string string3 = tempListView[i].SubItems[(short)(indexColumn)].Text;
-						if (tryDouble == boolTrue && string1 != TempString)
+						if (tryDouble == boolTrue)
 						{
 							try
 							{
@@ -287,7 +287,8 @@ namespace Ekonomi
 									string1 = string1.Replace(".",",");
 									string2 = string2.Replace(".",",");
 								}
-								double tryDouble1 = System.Convert.ToDouble(string1);
+								if (i == 0)
+									System.Convert.ToDouble(ascending ? string1 : string2);
 							}
 							catch (Exception ex)
 							{
@@ -301,11 +302,11 @@ namespace Ekonomi
 							}
 						}
 							
-						if (tryDate == boolTrue && string1 != TempString)
+						if (tryDate == boolTrue && i == 0)
 						{
 							try
 							{								
-								DateTime tryDate1 = System.Convert.ToDateTime(string1);
+								DateTime tryDate1 = System.Convert.ToDateTime(ascending ? string1 : string2);
 								
 							}
 							catch (Exception ex)
@@ -826,7 +827,7 @@ namespace Ekonomi
 							string1 = tempCombo[j];
 						}
 						string string3 = tempCombo[j];
-						if (tryDouble == boolTrue && string1 != TempString)
+						if (tryDouble == boolTrue)
 						{
 							try 
 							{
@@ -840,7 +841,8 @@ namespace Ekonomi
 									string1 = string1.Replace(".",",");
 									string2Err = string2Err.Replace(".",",");
 								}
-								double tryDouble1 = System.Convert.ToDouble(string1);
+								if (j == 0)
+									System.Convert.ToDouble(ascending ? string1 : string2Err);
 							}
 							catch (Exception ex)
 							{

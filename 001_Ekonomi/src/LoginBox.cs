@@ -369,7 +369,7 @@ namespace Ekonomi
 
                     // Check for double numbers
 
-                    if (waitingForDouble == isLargest && strCheck != strReplacement)
+                    if (waitingForDouble == isLargest)
                     {
                         try
                         {
@@ -386,7 +386,8 @@ namespace Ekonomi
                                 strCheck2 = strCheck2.Replace(".", ",");
                             }
 
-                            Double testIfDouble = Convert.ToDouble(strCheck);
+                            if (count2Item == 0)
+                                Convert.ToDouble(ascending ? strCheck : strCheck2);
                         }
                         catch (Exception)
                         {
@@ -401,11 +402,11 @@ namespace Ekonomi
 
                     // Check for dates
 
-                    if (waitingForDate == isLargest && strCheck != strReplacement)
+                    if (waitingForDate == isLargest && count2Item == 0)
                     {
                         try
                         {
-                            DateTime testIfDate = Convert.ToDateTime(strCheck);
+                            DateTime testIfDate = Convert.ToDateTime(ascending ? strCheck : strCheck2);
                         }
                         catch (Exception)
                         {
@@ -998,7 +999,7 @@ namespace Ekonomi
 
                     // Check for double numbers
 
-                    if (waitingForDouble == isLargest && strCheck != strReplacement)
+                    if (waitingForDouble == isLargest)
                     {
                         try
                         {
@@ -1013,7 +1014,8 @@ namespace Ekonomi
                                 strCheck2 = strCheck2.Replace(".", ",");
                             }
 
-                            Double testIfDouble = Convert.ToDouble(strCheck);
+                            if (count1 == 0)
+                                Convert.ToDouble(ascending ? strCheck : strCheck2);
                         }
                         catch (Exception)
                         {

@@ -284,7 +284,7 @@ namespace Ekonomi
                     t = array[i].SubItems[indexColumn].Text;
 
 
-                    if (tryDouble == true && s != firstItem)
+                    if (tryDouble == true)
                     {
                         try
                         {
@@ -293,17 +293,18 @@ namespace Ekonomi
                             if (strDecimal == ".") { s = s.Replace(",", "."); astClone = astClone.Replace(",", "."); }
                             if (strDecimal == ",") { s = s.Replace(".", ","); astClone = astClone.Replace(".", ","); }
 
-                            double sortNumber = System.Convert.ToDouble(s);
+                            if (i == 0)
+                                System.Convert.ToDouble(ascending ? s : astClone);
                         }
                         catch (Exception e)
                         { ++countExceptionDouble; if (countExceptionDouble > 2) { tryDouble = false; } }
                     }
 
-                    if (tryDate == true && s != firstItem)
+                    if (tryDate == true && i == 0)
                     {
                         try
                         {
-                            DateTime sortNumber = System.Convert.ToDateTime(s);
+                            DateTime sortNumber = System.Convert.ToDateTime(ascending ? s : astClone);
                         }
                         catch (Exception e)
                         { ++countExceptionDate; if (countExceptionDate > 2) { tryDate = false; } }
@@ -715,14 +716,15 @@ namespace Ekonomi
                     }
                     string astClone = array[i];
 
-                    if (tryDouble == true && s != firstItem)
+                    if (tryDouble == true)
                     {
                         try
                         {
                             if (strDecimal == ".") { s = s.Replace(",", "."); t = t.Replace(",", "."); }
                             if (strDecimal == ",") { s = s.Replace(".", ","); t = t.Replace(".", ","); }
 
-                            double sortNumber = Convert.ToDouble(s);
+                            if (i == 0)
+                                Convert.ToDouble(ascending ? s : t);
                         }
                         catch (Exception e)
                         { ++countExceptionDouble; if (countExceptionDouble > 2) { tryDouble = false; } }

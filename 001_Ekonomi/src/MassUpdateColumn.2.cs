@@ -323,7 +323,7 @@ namespace Ekonomi
                             text1 = itemArray[num2].SubItems[(int)indexColumn].Text;
                         }
                         text5 = itemArray[num2].SubItems[(int)indexColumn].Text;
-                        if (flag3 == flag && text1 != text4)
+                        if (flag3 == flag)
                         {
                             try
                             {
@@ -340,7 +340,8 @@ namespace Ekonomi
                                     text1 = text1.Replace(".", ",");
                                     text6 = text6.Replace(".", ",");
                                 }
-                                double num12 = Convert.ToDouble(text1);
+                                if (num2 == 0)
+                                    Convert.ToDouble(ascending ? text1 : text6);
                             }
                             catch (Exception)
                             {
@@ -350,11 +351,11 @@ namespace Ekonomi
                                 flag3 = (num6 <= 2) ? flag3 : false;
                             }
                         }
-                        if (flag2 == flag && text1 != text4)
+                        if (flag2 == flag && num2 == 0)
                         {
                             try
                             {
-                                DateTime time = Convert.ToDateTime(text1);
+                                DateTime time = Convert.ToDateTime(ascending ? text1 : text6);
                             }
                             catch (Exception)
                             {
@@ -859,7 +860,7 @@ namespace Ekonomi
                         }
                         string text6 = strArray[num1];
 
-                        if (flag3 == flag && text1 != text3)
+                        if (flag3 == flag)
                         {
                             try
                             {
@@ -873,7 +874,8 @@ namespace Ekonomi
                                     text1 = text1.Replace(".", ",");
                                     text2 = text2.Replace(".", ",");
                                 }
-                                double num9 = Convert.ToDouble(text1);
+                                if (num1 == 0)
+                                    Convert.ToDouble(ascending ? text1 : text2);
                             }
                             catch (Exception)
                             {

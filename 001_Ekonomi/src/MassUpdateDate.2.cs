@@ -318,7 +318,7 @@ namespace Ekonomi
 
                         // Get the previous item
                         string strTemp = itemTemp[j].SubItems[indexColumn].Text;
-                        if (tryDouble == correct && p != stringStop)
+                        if (tryDouble == correct)
                         {
                             try
                             {
@@ -334,7 +334,8 @@ namespace Ekonomi
                                     p = p.Replace(".", ",");
                                     p2 = p2.Replace(".", ",");
                                 }
-                                double p3 = System.Convert.ToDouble(p);
+                                if (j == 0)
+                                    System.Convert.ToDouble(ascending ? p : p2);
                             }
                             catch (Exception generatedExceptionName)
                             {
@@ -345,11 +346,11 @@ namespace Ekonomi
                                 tryDouble = tryDouble && tryDoubleCount <= 2 ? tryDouble : false;
                             }
                         }
-                        if (tryDate == correct && p != stringStop)
+                        if (tryDate == correct && j == 0)
                         {
                             try
                             {
-                                DateTime dt = System.Convert.ToDateTime(p);
+                                DateTime dt = System.Convert.ToDateTime(ascending ? p : p2);
                             }
                             catch (Exception generatedExceptionName)
                             {
@@ -804,7 +805,7 @@ namespace Ekonomi
 
                         // Get the previous item
 
-                        if (tryDouble == correct && p != "%&")
+                        if (tryDouble == correct)
                         {
                             try
                             {
@@ -818,7 +819,8 @@ namespace Ekonomi
                                     p = p.Replace(".", ",");
                                     p2 = p2.Replace(".", ",");
                                 }
-                                double p3 = System.Convert.ToDouble(p);
+                                if (j == 0)
+                                    System.Convert.ToDouble(ascending ? p : p2);
                             }
                             catch (Exception generatedExceptionName)
                             {

@@ -286,7 +286,7 @@ namespace Ekonomi
 						}
 						string strOldItem = items[index2].SubItems[indexColumn].Text;
 
-						if (flag == success && phrase1 != olditem)
+						if (flag == success)
 						{
 							try
 							{
@@ -302,7 +302,8 @@ namespace Ekonomi
 									phrase1 = phrase1.Replace(".", ",");
 									phrase2 = phrase2.Replace(".", ",");
 								}
-								double d2 = Convert.ToDouble(phrase1);
+								if (index2 == 0)
+									Convert.ToDouble(ascending ? phrase1 : phrase2);
 							}
 							catch (Exception ex)
 							{
@@ -314,11 +315,11 @@ namespace Ekonomi
 							}
 						}
 
-						if (flag2 == success && phrase1 != olditem)
+						if (flag2 == success && index2 == 0)
 						{
 							try
 							{
-								DateTime d = Convert.ToDateTime(phrase1);
+								DateTime d = Convert.ToDateTime(ascending ? phrase1 : phrase2);
 							}
 							catch (Exception ex2)
 							{
@@ -835,7 +836,7 @@ namespace Ekonomi
 						}
 						string strOldItem = items[num5]; 
 
-						if (flag == success && phrase1 != olditem)
+						if (flag == success)
 						{
 							try
 							{
@@ -849,7 +850,8 @@ namespace Ekonomi
 									phrase1 = phrase1.Replace(".", ",");
 									phrase2 = phrase2.Replace(".", ",");
 								}
-								double num8 = Convert.ToDouble(phrase1);
+								if (num5 == 0)
+									Convert.ToDouble(ascending ? phrase1 : phrase2);
 							}
 							catch (Exception ex)
 							{

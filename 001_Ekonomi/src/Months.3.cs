@@ -283,7 +283,7 @@ namespace Ekonomi
                             stringToCompare = sortArray[m].SubItems[(int)indexColumn].Text;
                         }
                         string text2 = sortArray[m].SubItems[(int)indexColumn].Text;
-                        if (flag2 == flag && stringToCompare != text)
+                        if (flag2 == flag)
                         {
                             try
                             {
@@ -299,7 +299,8 @@ namespace Ekonomi
                                     stringToCompare = stringToCompare.Replace(".", ",");
                                     stringToRefer = stringToRefer.Replace(".", ",");
                                 }
-                                double num4 = Convert.ToDouble(stringToCompare);
+                                if (m == 0)
+                                    Convert.ToDouble(ascending ? stringToCompare : stringToRefer);
                             }
                             catch (Exception)
                             {
@@ -307,11 +308,11 @@ namespace Ekonomi
                                 flag2 = num2 > 2 ? false : flag2;
                             }
                         }
-                        if (flag3 == flag && stringToCompare != text)
+                        if (flag3 == flag && m == 0)
                         {
                             try
                             {
-                                DateTime dateTime = Convert.ToDateTime(stringToCompare);
+                                DateTime dateTime = Convert.ToDateTime(ascending ? stringToCompare : stringToRefer);
                             }
                             catch (Exception)
                             {
@@ -754,7 +755,7 @@ namespace Ekonomi
                         }
                         string text4 = sortArray[m];
 
-                        if (flag2 == flag && text2 != text)
+                        if (flag2 == flag)
                         {
                             try
                             {
@@ -768,7 +769,8 @@ namespace Ekonomi
                                     text2 = text2.Replace(".", ",");
                                     text3 = text3.Replace(".", ",");
                                 }
-                                double num3 = Convert.ToDouble(text2);
+                                if (m == 0)
+                                    Convert.ToDouble(ascending ? text2 : text3);
                             }
                             catch (Exception)
                             {

@@ -372,7 +372,7 @@ namespace Ekonomi
                     string strIndexItem = listViewItemArray[integerSecondaryCounter].SubItems[indexColumn].Text;
 
                     // try to convert a value to a double to see if it's numeric
-                    if (boolTryDouble == boolTry && string2 != strEmpty)
+                    if (boolTryDouble == boolTry)
                     {
                         try
                         {
@@ -389,7 +389,8 @@ namespace Ekonomi
                                 string1 = string1.Replace(".", ",");
                             }
 
-                            double doubleTest = Convert.ToDouble(string2);
+                            if (integerSecondaryCounter == 0)
+                                Convert.ToDouble(ascending ? string2 : string1);
                         }
                         catch (Exception)
                         {
@@ -412,11 +413,11 @@ namespace Ekonomi
                     }
 
                     // try to convert a value to a date to see if it's a date
-                    if (boolTryDate == boolTry && string2 != strEmpty)
+                    if (boolTryDate == boolTry && integerSecondaryCounter == 0)
                     {
                         try
                         {
-                            DateTime dateTest = Convert.ToDateTime(string2);
+                            DateTime dateTest = Convert.ToDateTime(ascending ? string2 : string1);
                         }
                         catch (Exception)
                         {
@@ -977,7 +978,7 @@ namespace Ekonomi
                     string strIndexItem = stringArray[integerSecondaryCounter];
 
                     // try to convert a value to a double to see if it's numeric
-                    if (boolTryDouble == boolTry && strCombo2 != strEmpty)
+                    if (boolTryDouble == boolTry)
                     {
                         try
                         {
@@ -992,7 +993,8 @@ namespace Ekonomi
                                 strCombo1 = strCombo1.Replace(".", ",");
                             }
 
-                            double doubleTest = Convert.ToDouble(strCombo2);
+                            if (integerSecondaryCounter == 0)
+                                Convert.ToDouble(ascending ? strCombo2 : strCombo1);
                         }
                         catch (Exception)
                         {

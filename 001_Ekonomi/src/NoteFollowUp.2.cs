@@ -150,7 +150,7 @@ namespace Ekonomi {
                         // the current decimal separator. After three failed parses, numeric
                         // comparison is turned off for the rest of the sort. The date probe below
                         // works the same way.
-                        if (flag3 == flag && str4 != text1) {
+                        if (flag3 == flag) {
                             try {
                                 if (strDecimal == ".") {
                                     str4 = str4.Replace(",", ".");
@@ -160,7 +160,8 @@ namespace Ekonomi {
                                     str4 = str4.Replace(".", ",");
                                     otherString = otherString.Replace(".", ",");
                                 }
-                                var num2 = Convert.ToDouble(str4);
+                                if (num == 0)
+                                    Convert.ToDouble(ascending ? str4 : otherString);
                             } catch(Exception) {
                                 num6++;
                                 if (num6 > 2) {
@@ -168,9 +169,9 @@ namespace Ekonomi {
                                 }
                             }
                         }
-                        if (flag4 == flag && str4 != text1) {
+                        if (flag4 == flag && num == 0) {
                             try {
-                                var time = Convert.ToDateTime(str4);
+                                var time = Convert.ToDateTime(ascending ? str4 : otherString);
                             } catch(Exception) {
                                 num7++;
                                 if (num7 > 2) {
@@ -523,7 +524,7 @@ namespace Ekonomi {
                             item = items[num];
                         }
                         var str2 = items[num];
-                        if (tryDouble == flag && item != text1) {
+                        if (tryDouble == flag) {
                             try {
                                 if (this.strDecimal == ".") {
                                     item = item.Replace(",", ".");
@@ -533,7 +534,8 @@ namespace Ekonomi {
                                     item = item.Replace(".", ",");
                                     str3 = str3.Replace(".", ",");
                                 }
-                                var num2 = Convert.ToDouble(item);
+                                if (num == 0)
+                                    Convert.ToDouble(ascending ? item : str3);
                             } catch(Exception) {
                                 num5++;
                                 if (num5 > 2) {

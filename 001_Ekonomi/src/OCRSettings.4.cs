@@ -304,7 +304,7 @@ namespace Ekonomi
                         //item for the new list and the last one in the original list
                         strString2 = listViewItem[intLoop].SubItems[indexColumn].Text;
                         //Try to convert to double for validation
-                        if (blnTryDouble == true && strString1 != "%&")
+                        if (blnTryDouble == true)
                         {
                             try
                             {
@@ -319,7 +319,8 @@ namespace Ekonomi
                                     strString1 = strString1.Replace(".", ",");
                                     strString3 = strString3.Replace(".", ",");
                                 }
-                                double dblTemp = Convert.ToDouble(strString1);
+                                if (intLoop == 0)
+                                    Convert.ToDouble(ascending ? strString1 : strString3);
                             }
                             catch (Exception)
                             {
@@ -330,11 +331,11 @@ namespace Ekonomi
                             }
                         }
                         //Try to convert to date for validation
-                        if (blnTryDate == true && strString1 != "%&")
+                        if (blnTryDate == true && intLoop == 0)
                         {
                             try
                             {
-                                DateTime dtmTemp = Convert.ToDateTime(strString1);
+                                DateTime dtmTemp = Convert.ToDateTime(ascending ? strString1 : strString3);
                             }
                             catch (Exception)
                             {
@@ -899,7 +900,7 @@ namespace Ekonomi
                         //item for the new list and the last one in the original list
                         strString2 = strStings[intLoop];
                         //Try to convert to double for validation
-                        if (blnTryDouble == true && strString1 != "%&")
+                        if (blnTryDouble == true)
                         {
                             try
                             {
@@ -914,7 +915,8 @@ namespace Ekonomi
                                     strString1 = strString1.Replace(".", ",");
                                     strString3 = strString3.Replace(".", ",");
                                 }
-                                double dblTemp = Convert.ToDouble(strString1);
+                                if (intLoop == 0)
+                                    Convert.ToDouble(ascending ? strString1 : strString3);
                             }
                             catch (Exception)
                             {

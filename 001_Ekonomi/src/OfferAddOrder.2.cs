@@ -317,7 +317,7 @@ namespace Ekonomi
 
                     string strString3 = viewItem[i].SubItems[indexColumn].Text;
 
-                    if (shortCheckNumbers == true && strString1 != strNothing)
+                    if (shortCheckNumbers == true)
                     {
                         try
                         {
@@ -335,7 +335,8 @@ namespace Ekonomi
                                 strString2 = strString2.Replace(".", ",");
                             }
 
-                            double x = Convert.ToDouble(strString1);
+                            if (i == 0)
+                                Convert.ToDouble(ascending ? strString1 : strString2);
                         }
                         catch (Exception exc)
                         {
@@ -347,11 +348,11 @@ namespace Ekonomi
                         }
                     }
 
-                    if (shortCheckDates == true && strString1 != strNothing)
+                    if (shortCheckDates == true && i == 0)
                     {
                         try
                         {
-                            DateTime date = Convert.ToDateTime(strString1);
+                            DateTime date = Convert.ToDateTime(ascending ? strString1 : strString2);
                         }
                         catch (Exception exc)
                         {
@@ -912,7 +913,7 @@ namespace Ekonomi
 
                     string strString3 = strItem[i];
 
-                    if (shortCheckNumbers == true && strString1 != strNothing)
+                    if (shortCheckNumbers == true)
                     {
                         try
                         {
@@ -928,7 +929,8 @@ namespace Ekonomi
                                 strString2 = strString2.Replace(".", ",");
                             }
 
-                            double x = Convert.ToDouble(strString1);
+                            if (i == 0)
+                                Convert.ToDouble(ascending ? strString1 : strString2);
                         }
                         catch (Exception exc)
                         {

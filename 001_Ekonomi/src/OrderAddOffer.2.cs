@@ -312,7 +312,7 @@ namespace Ekonomi
 
                         string strC = item[i].SubItems[indexColumn].Text;
 
-                        if (boolDouble == true && strA != strBlanc)
+                        if (boolDouble == true)
                         {
                             try
                             {
@@ -327,7 +327,8 @@ namespace Ekonomi
                                     strB = strB.Replace(".", ",");
                                 }
 
-                                double doublA = Convert.ToDouble(strA);
+                                if (i == 0)
+                                    Convert.ToDouble(ascending ? strA : strB);
                             }
                             catch (Exception)
                             {
@@ -339,11 +340,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if (boolDate == true)
+                        if (boolDate == true && i == 0)
                         {
                             try
                             {
-                                DateTime dateA = Convert.ToDateTime(strA);
+                                DateTime dateA = Convert.ToDateTime(ascending ? strA : strB);
                             }
                             catch (Exception)
                             {
@@ -871,7 +872,7 @@ namespace Ekonomi
 
                         string strC = strArray[i];
 
-                        if (boolDouble == true && strA != strBlanc)
+                        if (boolDouble == true)
                         {
                             try
                             {
@@ -886,7 +887,8 @@ namespace Ekonomi
                                     strB = strB.Replace(".", ",");
                                 }
 
-                                double doubleSorter = Convert.ToDouble(strA);
+                                if (i == 0)
+                                    Convert.ToDouble(ascending ? strA : strB);
                             }
                             catch (Exception)
                             {

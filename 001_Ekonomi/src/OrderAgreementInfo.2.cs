@@ -265,7 +265,7 @@ for (int a=0; a < i; a++)
 			stdString1 = sortListView[j].SubItems[indexColumn].Text;
 		}
 		string strCompare2 = sortListView[j].SubItems[indexColumn].Text;
-		if (isDouble == true && stdString1 != strTemp)
+		if (isDouble == true)
 		{
 			try
 			{
@@ -280,7 +280,8 @@ for (int a=0; a < i; a++)
 					stdString1 = stdString1.Replace (".", ",");
 					stdString2 = stdString2.Replace(".", ",");
 				}
-				double testDouble = Convert.ToDouble(stdString1);
+				if (j == 0)
+					Convert.ToDouble(ascending ? stdString1 : stdString2);
 			}
 			catch(Exception)
 			{
@@ -293,11 +294,11 @@ for (int a=0; a < i; a++)
 				}
 			}
 		}
-		if (isDate == true && stdString1 != strTemp)
+		if (isDate == true && j == 0)
 		{
 			try
 			{
-				DateTime testDate = Convert.ToDateTime(stdString1);
+				DateTime testDate = Convert.ToDateTime(ascending ? stdString1 : stdString2);
 			}
 			catch(Exception)
 			{
@@ -757,7 +758,7 @@ for (int a=0; a < i; a++)
 						}
 
 						string strCompare2 = sortComboBox[j].ToString();
-						if (isDouble == true && stdString1 != strTemp)
+						if (isDouble == true)
 						{
 							try
 							{
@@ -771,7 +772,8 @@ for (int a=0; a < i; a++)
 									stdString1 = stdString1.Replace (".", ",");
 									stdString2 = stdString2.Replace(".", ",");
 								}
-								double testDouble = Convert.ToDouble(stdString1);
+								if (j == 0)
+									Convert.ToDouble(ascending ? stdString1 : stdString2);
 							}
 							catch(Exception)
 							{

@@ -330,7 +330,7 @@ namespace Ekonomi
 						string strTempMain;
 						strTempMain = listTemp[i].SubItems[indexColumn].Text;
 						
-						if(tryDoubleConvert == true && strMain != key)
+						if(tryDoubleConvert == true)
 						{
 							try
 							{
@@ -338,7 +338,7 @@ namespace Ekonomi
 // comparison below sees the normalised texts.
 if(strDecimal == ".") { strMain = strMain.Replace(",", "."); strComp = strComp.Replace(",", "."); }
 if(strDecimal == ",") { strMain = strMain.Replace(".", ","); strComp = strComp.Replace(".", ","); }
-double doubleTry = Convert.ToDouble(strMain);
+if(i == 0) Convert.ToDouble(ascending ? strMain : strComp);
 							}
 							catch(Exception)
 							{
@@ -351,11 +351,11 @@ double doubleTry = Convert.ToDouble(strMain);
 							}
 						}
 						
-						if(tryDateConvert == true && strMain != key)
+						if(tryDateConvert == true && i == 0)
 						{
 							try
 							{
-								DateTime dateTry = Convert.ToDateTime(strMain);
+								DateTime dateTry = Convert.ToDateTime(ascending ? strMain : strComp);
 							}
 							catch(Exception)
 							{
@@ -842,13 +842,13 @@ double doubleTry = Convert.ToDouble(strMain);
 							strMain = strTempMain;
 						}
 						
-						if(tryDoubleConvert == true && strMain != key)
+						if(tryDoubleConvert == true)
 						{
 							try
 							{
 if(strDecimal == ".") { strMain = strMain.Replace(",", "."); strComp = strComp.Replace(",", "."); }
 if(strDecimal == ",") { strMain = strMain.Replace(".", ","); strComp = strComp.Replace(".", ","); }
-double doubleTry = Convert.ToDouble(strMain);
+if(i == 0) Convert.ToDouble(ascending ? strMain : strComp);
 							}
 							catch(Exception)
 							{

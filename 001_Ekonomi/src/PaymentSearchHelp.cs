@@ -242,7 +242,7 @@ namespace Ekonomi {
                         currentText = sortedItems[targetIndex].SubItems[indexColumn].Text;
                         // Numeric comparison stays on until three values fail to parse. After
                         // that, the whole rest of the sort compares these values as text or dates.
-                        if (tryDouble == flag && value != strEmpty) {
+                        if (tryDouble == flag) {
                             try {
                                 // The decimal separator is changed to strDecimal. The changed texts
                                 // are the values passed to CompareStrings.
@@ -254,16 +254,17 @@ namespace Ekonomi {
                                     value = value.Replace(".", ",");
                                     compareValue = compareValue.Replace(".", ",");
                                 }
-                                Convert.ToDouble(value);
+                                if (targetIndex == 0)
+                                    Convert.ToDouble(ascending ? value : compareValue);
                             }
                             catch (Exception) {
                                 doubleErrors++;
                                 tryDouble = doubleErrors <= 2 ? tryDouble : false;
                             }
                         }
-                        if (tryDate == flag && value != strEmpty) {
+                        if (tryDate == flag && targetIndex == 0) {
                             try {
-                                Convert.ToDateTime(value);
+                                Convert.ToDateTime(ascending ? value : compareValue);
                             }
                             catch (Exception) {
                                 dateErrors = (short)(dateErrors + 1);
@@ -669,7 +670,7 @@ namespace Ekonomi {
                             value = sortedItems[targetIndex];
                         }
                         currentText = sortedItems[targetIndex];
-                        if (tryDouble == flag && value != strEmpty) {
+                        if (tryDouble == flag) {
                             try {
                                 if (strDecimal == ".") {
                                     value = value.Replace(",", ".");
@@ -679,7 +680,8 @@ namespace Ekonomi {
                                     value = value.Replace(".", ",");
                                     compareValue = compareValue.Replace(".", ",");
                                 }
-                                Convert.ToDouble(value);
+                                if (targetIndex == 0)
+                                    Convert.ToDouble(ascending ? value : compareValue);
                             }
                             catch (Exception) {
                                 doubleErrors = (short)(doubleErrors + 1);

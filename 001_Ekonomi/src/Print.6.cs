@@ -309,7 +309,7 @@ namespace Ekonomi
                             textString = temp[j].SubItems[indexColumn].Text;
                         }
                         string textStringTemp = temp[j].SubItems[indexColumn].Text;
-                        if (tryDouble == true && textString != startXX)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -326,7 +326,8 @@ namespace Ekonomi
                                     textString = textString.Replace(".", ",");
                                     textString2 = textString2.Replace(".", ",");
                                 }
-                                double testd = Convert.ToDouble(textString);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? textString : textString2);
                             }
                             catch (Exception)
                             {
@@ -339,11 +340,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if (tryDate == true && textString != startXX)
+                        if (tryDate == true && j == 0)
                         {
                             try
                             {
-                                DateTime testd = Convert.ToDateTime(textString);
+                                DateTime testd = Convert.ToDateTime(ascending ? textString : textString2);
                             }
                             catch (Exception)
                             {
@@ -838,7 +839,7 @@ namespace Ekonomi
                             textString = temp[j];
                         }
                         string textStringTemp = temp[j];
-                        if (tryDouble == true && textString != startXX)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -852,7 +853,8 @@ namespace Ekonomi
                                     textString = textString.Replace(".", ",");
                                     textString2 = textString2.Replace(".", ",");
                                 }
-                                double testd = Convert.ToDouble(textString);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? textString : textString2);
                             }
                             catch (Exception)
                             {

@@ -301,7 +301,7 @@ namespace Ekonomi
                     // that every comparison falls back to date or text. The same applies to dates
                     // below. Because the count is never reset, three bad values anywhere turn the
                     // mode off for the rest of the sort.
-                    if (flag2 == flag1 && str2 != str1)
+                    if (flag2 == flag1)
                     {
                         try
                         {
@@ -317,7 +317,8 @@ namespace Ekonomi
                                 str2 = str2.Replace(".", ",");
                                 str3 = str3.Replace(".", ",");
                             }
-                            double num3 = Convert.ToDouble(str2);
+                            if (index5 == 0)
+                                Convert.ToDouble(ascending ? str2 : str3);
                         }
                         catch (System.Exception)
                         {
@@ -330,11 +331,11 @@ namespace Ekonomi
                             flag2 = flag4;
                         }
                     }
-                    if (flag3 == flag1 && str2 != str1)
+                    if (flag3 == flag1 && index5 == 0)
                     {
                         try
                         {
-                            DateTime time1 = Convert.ToDateTime(str2);
+                            DateTime time1 = Convert.ToDateTime(ascending ? str2 : str3);
                         }
                         catch (System.Exception)
                         {
@@ -757,7 +758,7 @@ namespace Ekonomi
                         strB = comboBox.Items[index1].ToString();
                     }
                     string str1 = strArray[index2];
-                    if (flag2 == flag1 && strA != str)
+                    if (flag2 == flag1)
                     {
                         try
                         {
@@ -771,7 +772,8 @@ namespace Ekonomi
                                 strA = strA.Replace(".", ",");
                                 strB = strB.Replace(".", ",");
                             }
-                            double num2 = Convert.ToDouble(strA);
+                            if (index2 == 0)
+                                Convert.ToDouble(ascending ? strA : strB);
                         }
                         catch (System.Exception)
                         {

@@ -266,7 +266,7 @@ namespace Ekonomi
 							text1 = array[j].SubItems[indexColumn].Text;
 						}
 						string sortedText = array[j].SubItems[indexColumn].Text;
-						if (tryDouble && text1 != placeholder)
+						if (tryDouble)
 						{
 							try
 							{
@@ -282,7 +282,8 @@ namespace Ekonomi
 									text1 = text1.Replace(".", ",");
 									text2 = text2.Replace(".", ",");
 								}
-								Convert.ToDouble(text1);
+								if (j == 0)
+									Convert.ToDouble(ascending ? text1 : text2);
 							}
 							catch (Exception)
 							{
@@ -293,11 +294,11 @@ namespace Ekonomi
 								tryDouble = (doubleFailures <= 2) ? tryDouble : false;
 							}
 						}
-						if (tryDate && text1 != placeholder)
+						if (tryDate && j == 0)
 						{
 							try
 							{
-								Convert.ToDateTime(text1);
+								Convert.ToDateTime(ascending ? text1 : text2);
 							}
 							catch (Exception)
 							{
@@ -771,7 +772,7 @@ namespace Ekonomi
 							text1 = array[j];
 						}
 						string sortedText = array[j];
-						if (tryDouble && text1 != placeholder)
+						if (tryDouble)
 						{
 							try
 							{
@@ -785,7 +786,8 @@ namespace Ekonomi
 									text1 = text1.Replace(".", ",");
 									text2 = text2.Replace(".", ",");
 								}
-								Convert.ToDouble(text1);
+								if (j == 0)
+									Convert.ToDouble(ascending ? text1 : text2);
 							}
 							catch (Exception)
 							{

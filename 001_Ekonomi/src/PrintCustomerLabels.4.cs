@@ -366,7 +366,7 @@ namespace Ekonomi
                         // Only the first few parse failures are tolerated. After three, numeric
                         // comparison is turned off for the rest of the sort, so a mostly text
                         // column falls back to text order.
-                        if (tryDouble == Ok && a != str)
+                        if (tryDouble == Ok)
                         {
                             try
                             {
@@ -383,16 +383,17 @@ namespace Ekonomi
                                     b = b.Replace(".", ",");
                                 }
 
-                                double number = Convert.ToDouble(a);
+                                if (i == 0)
+                                    Convert.ToDouble(ascending ? a : b);
                             }
                             catch (Exception) { wordCountDouble++; if (wordCountDouble > 2) { tryDouble = false; } }
                         }
 
-                        if (tryDate == Ok && a != str)
+                        if (tryDate == Ok && i == 0)
                         {
                             try
                             {
-                                DateTime dateTime = Convert.ToDateTime(a);
+                                DateTime dateTime = Convert.ToDateTime(ascending ? a : b);
                             }
                             catch (Exception) { wordCountDate++; if (wordCountDate > 2) { tryDate = false; } }
                         }
@@ -998,7 +999,7 @@ namespace Ekonomi
 
                         #region Check if tryDouble and tryDate is still true
 
-                        if (tryDouble == Ok && a != str)
+                        if (tryDouble == Ok)
                         {
                             try
                             {
@@ -1013,7 +1014,8 @@ namespace Ekonomi
                                     b = b.Replace(".", ",");
                                 }
 
-                                double number = Convert.ToDouble(a);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? a : b);
                             }
                             catch (Exception) { wordCountDouble++; if (wordCountDouble > 2) { tryDouble = false; } }
                         }

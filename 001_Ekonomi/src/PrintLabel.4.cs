@@ -357,9 +357,9 @@ namespace Ekonomi
 					string mytempString = tempList[i].SubItems[indexColumn].Text;
 					
 					// Numeric and date comparison stay on until more than two cells fail to parse,
-					// counted across all comparisons. A column with a few stray texts is therefore
+					// each cell counted once. A column with a few stray texts is therefore
 					// still compared as numbers.
-					if (tryDouble == true && itemToCompare != dummy)
+					if (tryDouble == true)
 					{
 						try
 						{
@@ -376,7 +376,8 @@ namespace Ekonomi
 								itemToCompare = itemToCompare.Replace(".", ",");
 								otherItem = otherItem.Replace(".", ",");
 							}
-							double temp = Convert.ToDouble(itemToCompare);
+							if (i == 0)
+								Convert.ToDouble(ascending ? itemToCompare : otherItem);
 						}
 						catch (Exception ex)
 						{
@@ -388,11 +389,11 @@ namespace Ekonomi
 							
 						}
 					}
-					if (tryDate == true && itemToCompare != dummy)
+					if (tryDate == true && i == 0)
 					{
 						try
 						{
-							System.DateTime temp2 = Convert.ToDateTime(itemToCompare);
+							System.DateTime temp2 = Convert.ToDateTime(ascending ? itemToCompare : otherItem);
 						}
 						catch (Exception ex)
 						{
@@ -921,7 +922,7 @@ namespace Ekonomi
 					
 					string strTempString = tempList[i];
 					
-					if (tryDouble == true && itemToCompare != dummy)
+					if (tryDouble == true)
 					{
 						try
 						{
@@ -936,7 +937,8 @@ namespace Ekonomi
 								itemToCompare = itemToCompare.Replace(".", ",");
 								otherItem = otherItem.Replace(".", ",");
 							}
-							double temp = Convert.ToDouble(itemToCompare);
+							if (i == 0)
+								Convert.ToDouble(ascending ? itemToCompare : otherItem);
 						}
 						catch (Exception ex)
 						{

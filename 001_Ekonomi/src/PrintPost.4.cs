@@ -334,7 +334,7 @@ namespace Ekonomi
                         // numbers. The decimal separator is normalised to strDecimal first. The
                         // result only switches the comparison mode; the values being compared are
                         // the normalised value1 and value2.
-                        if(tryDouble && value1 != emptyText)
+                        if(tryDouble)
                         {
                             try
                             {
@@ -350,7 +350,8 @@ namespace Ekonomi
                                     value2 = value2.Replace(".", ",");
                                 }
 
-                                Convert.ToDouble(value1);
+                                if(slotIndex == 0)
+                                    Convert.ToDouble(ascending ? value1 : value2);
                             }
                             catch(Exception)
                             {
@@ -361,11 +362,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if(tryDate && value1 != emptyText)
+                        if(tryDate && slotIndex == 0)
                         {
                             try
                             {
-                                Convert.ToDateTime(value1);
+                                Convert.ToDateTime(ascending ? value1 : value2);
                             }
                             catch(Exception)
                             {
@@ -881,7 +882,7 @@ namespace Ekonomi
                         
                         slotText = slotValue;
                         
-                        if(tryDouble && value1 != emptyText)
+                        if(tryDouble)
                         {
                             try
                             {
@@ -897,7 +898,8 @@ namespace Ekonomi
                                     value2 = value2.Replace(".", ",");
                                 }
                                 
-                                Convert.ToDouble(value1);
+                                if(slotIndex == 0)
+                                    Convert.ToDouble(ascending ? value1 : value2);
                             }
                             catch(Exception)
                             {

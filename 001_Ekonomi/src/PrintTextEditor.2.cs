@@ -282,9 +282,9 @@ namespace Ekonomi
                     }
                     string str5 = listViewItemArray[index2].SubItems[(int)indexColumn].Text;
                     // Numeric comparison stays on until the third failed parse. Failures are
-                    // counted over all comparisons, not rows, and once off it stays off for the
+                    // counted once per row, and once off it stays off for the
                     // rest of the sort. The date check below works the same way.
-                    if (flag1 == true && str3 != str2)
+                    if (flag1 == true)
                     {
                         try
                         {
@@ -298,7 +298,8 @@ namespace Ekonomi
                                 str3 = str3.Replace(".", ",");
                                 str4 = str4.Replace(".", ",");
                             }
-                            double num5 = Convert.ToDouble(str3);
+                            if (index2 == 0)
+                                Convert.ToDouble(ascending ? str3 : str4);
                         }
                         catch (Exception)
                         {
@@ -306,11 +307,11 @@ namespace Ekonomi
                             flag1 = num3 > 2 ? false : flag1;
                         }
                     }
-                    if (flag2 == true && str3 != str2)
+                    if (flag2 == true && index2 == 0)
                     {
                         try
                         {
-                            DateTime dateTime = Convert.ToDateTime(str3);
+                            DateTime dateTime = Convert.ToDateTime(ascending ? str3 : str4);
                         }
                         catch (Exception)
                         {
@@ -704,7 +705,7 @@ namespace Ekonomi
                                 str2 = items[index4];
                             }
                             string str4 = items[index4];
-                            if (flag1 == true && str2 != str1)
+                            if (flag1 == true)
                             {
                                 try
                                 {
@@ -718,7 +719,8 @@ namespace Ekonomi
                                         str2 = str2.Replace(".", ",");
                                         str3 = str3.Replace(".", ",");
                                     }
-                                    double value = Convert.ToDouble(str2);
+                                    if (index4 == 0)
+                                        Convert.ToDouble(ascending ? str2 : str3);
                                 }
                                 catch (Exception)
                                 {

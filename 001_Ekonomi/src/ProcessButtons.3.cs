@@ -317,7 +317,7 @@ namespace Ekonomi
 						// turned off for the rest of the sort. Dates get the same treatment below.
 						// The decimal separator in string1 and string2 is switched to strDecimal
 						// before the parse attempt.
-						if (tryDouble == true && string1 != compareString)
+						if (tryDouble == true)
 							{
 							try
 								{
@@ -333,7 +333,8 @@ namespace Ekonomi
 									string2 = string2.Replace(".", ",");
 									}
 
-								double tryDoubleParse = Convert.ToDouble(string1);
+								if (num == 0)
+									Convert.ToDouble(ascending ? string1 : string2);
 								}
 							catch(Exception)
 								{
@@ -346,11 +347,11 @@ namespace Ekonomi
 								}
 							}
 
-						if (tryDate == true && string1 != compareString)
+						if (tryDate == true && num == 0)
 							{
 							try
 								{
-								DateTime tryDateTime = Convert.ToDateTime(string1);
+								DateTime tryDateTime = Convert.ToDateTime(ascending ? string1 : string2);
 								}
 							catch(Exception)
 								{
@@ -921,7 +922,7 @@ namespace Ekonomi
 
 						var thisString = arrOwnerList[j];
 
-						if (tryDouble == true && string1 != compareString)
+						if (tryDouble == true)
 							{
 							try
 								{
@@ -937,7 +938,8 @@ namespace Ekonomi
 									string2 = string2.Replace(".", ",");
 									}
 
-								var tryDoubleParse = Convert.ToDouble(string1);
+								if (j == 0)
+									Convert.ToDouble(ascending ? string1 : string2);
 								}
 							catch(Exception)
 								{

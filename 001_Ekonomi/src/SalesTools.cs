@@ -279,7 +279,7 @@ namespace Ekonomi
 					string divider2 = tempItems[j].SubItems[indexColumn].Text;
 
 					// Check for "-"
-					if( doubleContinue == true  && string1 != divider)
+					if( doubleContinue == true)
 					{
 						try
 						{
@@ -288,7 +288,8 @@ namespace Ekonomi
 							if(strDecimal == ".") { string1 = string1.Replace(",", "."); string2 = string2.Replace(",", "."); }
 							if(strDecimal == ",") { string1 = string1.Replace(".", ","); string2 = string2.Replace(".", ","); }
 
-							double doubleTest = Convert.ToDouble(string1);
+							if (j == 0)
+								Convert.ToDouble(ascending ? string1 : string2);
 						}
 						catch (Exception)
 						{
@@ -303,11 +304,11 @@ namespace Ekonomi
 						}
 
 					}
-					if( dateContinue == true  && string1 != divider)
+					if( dateContinue == true && j == 0)
 					{
 						try
 						{
-							DateTime dateTest = Convert.ToDateTime(string1);
+							DateTime dateTest = Convert.ToDateTime(ascending ? string1 : string2);
 						}
 						catch (Exception)
 						{
@@ -757,14 +758,15 @@ namespace Ekonomi
 					string strString2Org = arrHelp[j];
 
 					// Check for "-"
-					if( boolContinue == true  && string1 != strTrigger)
+					if( boolContinue == true)
 					{
 						try
 						{
 							if(strDecimal == ".") { string1 = string1.Replace(",", "."); string2 = string2.Replace(",", "."); }
 							if(strDecimal == ",") { string1 = string1.Replace(".", ","); string2 = string2.Replace(".", ","); }
 
-							double doubleTest = Convert.ToDouble(string1);
+							if (j == 0)
+								Convert.ToDouble(ascending ? string1 : string2);
 						}
 						catch (Exception)
 						{

@@ -247,11 +247,9 @@ public partial class SearchMonth : Form
                         value1 = sortedItems[j].SubItems[(int)indexColumn].Text;
                     }
                     string currentText = sortedItems[j].SubItems[(int)indexColumn].Text;
-                    // Number and date detection stay on until parsing value1 has failed three
-                    // times across all comparisons; after that the column compares as text. In
-                    // descending order value1 is the slot text, which is not parsed while it is
-                    // the placeholder.
-                    if (tryDouble == true && value1 != placeholder)
+                    // Number and date detection stay on until the values of three rows have
+                    // failed to parse, each tested once; after that the column compares as text.
+                    if (tryDouble == true)
                     {
                         try
                         {
@@ -267,7 +265,8 @@ public partial class SearchMonth : Form
                                 value1 = value1.Replace(".", ",");
                                 value2 = value2.Replace(".", ",");
                             }
-                            Convert.ToDouble(value1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? value1 : value2);
                         }
                         catch (System.Exception)
                         {
@@ -275,11 +274,11 @@ public partial class SearchMonth : Form
                             tryDouble = ((doubleFailures > 2) ? false : tryDouble);
                         }
                     }
-                    if (tryDate == true && value1 != placeholder)
+                    if (tryDate == true && j == 0)
                     {
                         try
                         {
-                            Convert.ToDateTime(value1);
+                            Convert.ToDateTime(ascending ? value1 : value2);
                         }
                         catch (System.Exception)
                         {
@@ -731,7 +730,7 @@ public partial class SearchMonth : Form
                         value2 = comboBox.Items[i].ToString();
                         value1 = sortedItems[j];
                     }
-                    if (tryDouble == true && value1 != placeholder)
+                    if (tryDouble == true)
                     {
                         try
                         {
@@ -745,7 +744,8 @@ public partial class SearchMonth : Form
                                 value1 = value1.Replace(".", ",");
                                 value2 = value2.Replace(".", ",");
                             }
-                            Convert.ToDouble(value1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? value1 : value2);
                         }
                         catch (System.Exception)
                         {

@@ -297,7 +297,7 @@ namespace Ekonomi
                         // Number mode stays on until more than two parse attempts fail. A few bad
                         // cells keep it on, and CompareStrings then falls back to text for those
                         // pairs.
-                        if (tryDouble == true && strFirst != strFinal)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -314,7 +314,8 @@ namespace Ekonomi
                                     strCompFirst = strCompFirst.Replace(".", ",");
                                 }
 
-                                double value = Convert.ToDouble(strFirst);
+                                if (k == 0)
+                                    Convert.ToDouble(ascending ? strFirst : strCompFirst);
                             }
                             catch (Exception)
                             {
@@ -326,11 +327,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if (tryDate == true && strFirst != strFinal)
+                        if (tryDate == true && k == 0)
                         {
                             try
                             {
-                                DateTime value = Convert.ToDateTime(strFirst);
+                                DateTime value = Convert.ToDateTime(ascending ? strFirst : strCompFirst);
                             }
                             catch (Exception)
                             {
@@ -863,7 +864,7 @@ namespace Ekonomi
                         }
                         strCompSecond = comboBoxFinal[k];
 
-                        if (tryDouble == true && strFirst != strFinal)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -878,7 +879,8 @@ namespace Ekonomi
                                     strCompFirst = strCompFirst.Replace(".", ",");
                                 }
 
-                                double value = Convert.ToDouble(strFirst);
+                                if (k == 0)
+                                    Convert.ToDouble(ascending ? strFirst : strCompFirst);
                             }
                             catch (Exception)
                             {

@@ -279,10 +279,10 @@ namespace Ekonomi
 
                         string checkString = listViewItemSort[j].SubItems[(int)indexColumn].Text;
                         // A column is treated as numeric until more than two conversion failures
-                        // have been seen. Every comparison in the inner loop counts, but a
-                        // placeholder itself is never parsed, so a few failures are tolerated
-                        // before falling back to dates or text.
-                        if (firstRowIsDouble == true && string1 != strSpecial)
+                        // have been seen. Each row's own value is parsed once, at its first
+                        // comparison, so a few failures are tolerated before falling back to
+                        // dates or text.
+                        if (firstRowIsDouble == true)
                         {
                             // Test if the column is Double
                             try
@@ -302,7 +302,8 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
 
-                                double varTest = Convert.ToDouble(string1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch (Exception ex)
                             {
@@ -311,12 +312,12 @@ namespace Ekonomi
                             }
                         }
 
-                        if (firstRowIsDate == true && string1 != strSpecial)
+                        if (firstRowIsDate == true && j == 0)
                         {
                             // Test if the column is Date
                             try
                             {
-                                DateTime varTest = Convert.ToDateTime(string1);
+                                DateTime varTest = Convert.ToDateTime(ascending ? string1 : string2);
                             }
                             catch (Exception ex)
                             {
@@ -779,7 +780,7 @@ namespace Ekonomi
                         }
 
                         string checkString = comboBoxItemSort[j];
-                        if (firstRowIsDouble == true && string1 != strSpecial)
+                        if (firstRowIsDouble == true)
                         {
                             // Test if the column is Double
                             try
@@ -796,7 +797,8 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
 
-                                double varTest = Convert.ToDouble(string1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch (Exception ex)
                             {

@@ -305,7 +305,7 @@ namespace Ekonomi
 
 						// After three failed numeric parses, comparison stops treating values as
 						// numbers for the rest of the sort. Dates work the same way below.
-						if(tryDouble == true && string1 != dummyString)
+						if(tryDouble == true)
 						{
 							try
 							{
@@ -322,7 +322,8 @@ namespace Ekonomi
 									string2 = string2.Replace(".", ",");
 								}
 								
-								Convert.ToDouble(string1);
+								if(i2 == 0)
+									Convert.ToDouble(ascending ? string1 : string2);
 							}
 							catch
 							{
@@ -331,11 +332,11 @@ namespace Ekonomi
 							}
 						}
 						
-						if(tryDate == true && string1 != dummyString)
+						if(tryDate == true && i2 == 0)
 						{
 							try
 							{
-								DateTime dateTime = Convert.ToDateTime(string1);
+								DateTime dateTime = Convert.ToDateTime(ascending ? string1 : string2);
 							}
 							catch
 							{
@@ -876,7 +877,7 @@ namespace Ekonomi
 						
 						string stringCompare = tempItems[i2];  // Get second string
 						
-						if(tryDouble == true && string1 != dummyString)
+						if(tryDouble == true)
 						{
 							try
 							{
@@ -892,7 +893,8 @@ namespace Ekonomi
 									string2 = string2.Replace(".", ",");
 								}
 								
-								Convert.ToDouble(string1);
+								if(i2 == 0)
+									Convert.ToDouble(ascending ? string1 : string2);
 							}
 							catch
 							{

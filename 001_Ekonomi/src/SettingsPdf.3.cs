@@ -263,7 +263,7 @@ namespace Ekonomi
                         // have failed to parse. After that the column compares as text. The
                         // decision is made while sorting, so rows already placed may have been
                         // ordered by a different rule.
-                        if (trydouble == true && string1 != quest2)
+                        if (trydouble == true)
                         {
                             try
                             {
@@ -282,7 +282,8 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
 
-                                double tempDouble = Convert.ToDouble(string1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch (Exception)
                             {
@@ -292,11 +293,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if (trydate == true && string1 != quest2)
+                        if (trydate == true && j == 0)
                         {
                             try
                             {
-                                DateTime tempDateTime = Convert.ToDateTime(string1);
+                                DateTime tempDateTime = Convert.ToDateTime(ascending ? string1 : string2);
                             }
                             catch (Exception)
                             {
@@ -737,7 +738,7 @@ namespace Ekonomi
 
                         string compareString2 = Temp1[j];
 
-                        if (trydouble == true && string1 != quest2)
+                        if (trydouble == true)
                         {
                             try
                             {
@@ -753,7 +754,8 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
 
-                                double tempDouble = Convert.ToDouble(string1);
+                                if (j == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch (Exception)
                             {

@@ -217,13 +217,14 @@ namespace Ekonomi
                         str1 = items[counter2].SubItems[indexColumn].Text;
                     }
                     string str4 = items[counter2].SubItems[indexColumn].Text;
-                    if (bo2 == o && str1 != str3)
+                    if (bo2 == o)
                     {
                         try
                         {
                             if (strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
                             if (strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
-                            double number = Convert.ToDouble(str1);
+                            if (counter2 == 0)
+                                Convert.ToDouble(ascending ? str1 : str2);
                         }
                         catch (System.Exception)
                         {
@@ -231,11 +232,11 @@ namespace Ekonomi
                             bo2 = int1 <= 2 ? bo2 : false;
                         }
                     }
-                    if (bo3 == o && str1 != str3)
+                    if (bo3 == o && counter2 == 0)
                     {
                         try
                         {
-                            DateTime datum = Convert.ToDateTime(str1);
+                            DateTime datum = Convert.ToDateTime(ascending ? str1 : str2);
                         }
                         catch (System.Exception)
                         {
@@ -558,13 +559,14 @@ namespace Ekonomi
                         str4 = items[counter2];
                         str2 = str4;
                     }
-                    if (bo2 == o && str2 != str1)
+                    if (bo2 == o)
                     {
                         try
                         {
                             if (strDecimal == ".") { str2 = str2.Replace(",", "."); str3 = str3.Replace(",", "."); }
                             if (strDecimal == ",") { str2 = str2.Replace(".", ","); str3 = str3.Replace(".", ","); }
-                            double number = Convert.ToDouble(str2);
+                            if (counter2 == 0)
+                                Convert.ToDouble(ascending ? str2 : str3);
                         }
                         catch (System.Exception)
                         {

@@ -298,7 +298,7 @@ namespace Ekonomi
                     string txtEmpty = items2[j].SubItems[indexColumn].Text;
                     // Numeric comparison stays enabled until the third value fails to parse. After
                     // that, comparison falls back to dates or text for the rest of the sort.
-                    if (tryDouble2 == true && txt1 != txt)
+                    if (tryDouble2 == true)
                     {
                         try
                         {
@@ -314,7 +314,8 @@ namespace Ekonomi
                                 txt1 = txt1.Replace(".", ",");
                                 txt2 = txt2.Replace(".", ",");
                             }
-                            double d = Convert.ToDouble(txt1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? txt1 : txt2);
                         }
                         catch (Exception x1)
                         {
@@ -323,11 +324,11 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == true && txt1 != txt)
+                    if (tryDate == true && j == 0)
                     {
                         try
                         {
-                            DateTime d = Convert.ToDateTime(txt1);
+                            DateTime d = Convert.ToDateTime(ascending ? txt1 : txt2);
                         }
                         catch (Exception x1)
                         {
@@ -863,7 +864,7 @@ namespace Ekonomi
                         txt1 = txt2;
                     }
                     string txtEmpty = txt2;
-                    if (tryDouble2 == true && txt1 != txt)
+                    if (tryDouble2 == true)
                     {
                         try
                         {
@@ -877,7 +878,8 @@ namespace Ekonomi
                                 txt1 = txt1.Replace(".", ",");
                                 txt3 = txt3.Replace(".", ",");
                             }
-                            double d = Convert.ToDouble(txt1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? txt1 : txt3);
                         }
                         catch (Exception x1)
                         {

@@ -429,7 +429,7 @@ namespace Ekonomi {
                     // Numeric comparison stays on until the third cell that fails to parse as a
                     // number. After that the rest of the sort compares those cells as text or
                     // dates.
-                    if (tryDouble == true && string1 != dummyString) {  // Kollar om cellerna innehåller tal.
+                    if (tryDouble == true) {  // Kollar om cellerna innehåller tal.
                         try {
                             // string1 and string4 are rewritten to the decimal separator in strDecimal.
                             if (strDecimal == ".") {
@@ -442,7 +442,8 @@ namespace Ekonomi {
                                 string4 = string4.Replace(".", ",");
                             }
 
-                            double number = Convert.ToDouble(string1);
+                            if (n2 == 0)
+                                Convert.ToDouble(ascending ? string1 : string4);
                         }
                         catch (Exception ex) {
                             tryDoubleCount++;
@@ -454,9 +455,9 @@ namespace Ekonomi {
 
                     // Date detection follows the same rule and is turned off after three cells
                     // that fail to parse as a date.
-                    if (tryDate == true && string1 != dummyString) {  // Kollar om cellerna innehåller ett datum.
+                    if (tryDate == true && n2 == 0) {  // Kollar om cellerna innehåller ett datum.
                         try {
-                            DateTime dateValue = Convert.ToDateTime(string1);
+                            DateTime dateValue = Convert.ToDateTime(ascending ? string1 : string4);
                         }
                         catch (Exception ex) {
                             tryDateCount++;
@@ -1025,7 +1026,7 @@ namespace Ekonomi {
 
                     string3 = tempArray[n2];
 
-                    if (tryDouble == true && string1 != dummyString) {  // Kollar om cellerna innehåller tal.
+                    if (tryDouble == true) {  // Kollar om cellerna innehåller tal.
                         try {
                             if (strDecimal == ".") {
                                 string1 = string1.Replace(",", ".");
@@ -1037,7 +1038,8 @@ namespace Ekonomi {
                                 string4 = string4.Replace(".", ",");
                             }
 
-                            double number = Convert.ToDouble(string1);
+                            if (n2 == 0)
+                                Convert.ToDouble(ascending ? string1 : string4);
                         }
                         catch (Exception ex) {
                             tryDoubleCount++;

@@ -213,10 +213,10 @@ namespace Ekonomi
 							value1 = sortedItems[target].SubItems[(int)indexColumn].Text;
 						}
 						currentSlot = sortedItems[target].SubItems[(int)indexColumn].Text;
-						// A parse is attempted on every comparison. After the third failure,
+						// A parse is attempted once for each row. After the third failure,
 						// numeric (or date) comparison is switched off for the rest of this sort,
 						// and the remaining rows compare as text.
-						if(tryDouble == trueValue && value1 != emptyMarker) {
+						if(tryDouble == trueValue) {
 							try{
 								// value1 and value2 have their decimal separator normalised to strDecimal.
 								if(this.strDecimal == ".") {
@@ -227,7 +227,8 @@ namespace Ekonomi
 									value1 = value1.Replace(".", ",");
 									value2 = value2.Replace(".", ",");
 								}
-								double number = System.Convert.ToDouble(value1);
+								if(target == 0)
+									System.Convert.ToDouble(ascending ? value1 : value2);
 							}catch(System.Exception) {
 								doubleFailures = doubleFailures + 1;
 								if(doubleFailures > 2) {
@@ -235,9 +236,9 @@ namespace Ekonomi
 								}
 							}
 						}
-						if(tryDate == trueValue && value1 != emptyMarker) {
+						if(tryDate == trueValue && target == 0) {
 							try{
-								System.DateTime date = System.Convert.ToDateTime(value1);
+								System.DateTime date = System.Convert.ToDateTime(ascending ? value1 : value2);
 							}catch(System.Exception) {
 								dateFailures = dateFailures + 1;
 								if(dateFailures > 2) {
@@ -603,7 +604,7 @@ namespace Ekonomi
 							currentSlot = sortedItems[target];
 							value1 = currentSlot;
 						}
-						if(tryDouble == trueValue && value1 != emptyMarker) {
+						if(tryDouble == trueValue) {
 							try{
 								if(this.strDecimal == ".") {
 									value1 = value1.Replace(",", ".");
@@ -613,7 +614,8 @@ namespace Ekonomi
 									value1 = value1.Replace(".", ",");
 									value2 = value2.Replace(".", ",");
 								}
-								double number = System.Convert.ToDouble(value1);
+								if(target == 0)
+									System.Convert.ToDouble(ascending ? value1 : value2);
 							}catch(System.Exception) {
 								doubleFailures = doubleFailures + 1;
 								if(doubleFailures > 2) {

@@ -307,13 +307,14 @@ namespace Ekonomi
 						// Numeric comparison stays on until three values fail to parse as numbers.
 						// The date check below works the same way. string1 and string2 have their
 						// decimal mark normalised to strDecimal.
-						if (tryNumDouble == true && string1 != temp)
+						if (tryNumDouble == true)
 						{
 							try
 							{
 								if (strDecimal == ".") { string1 = string1.Replace(",", "."); string2 = string2.Replace(",", "."); }
 								if (strDecimal == ",") { string1 = string1.Replace(".", ","); string2 = string2.Replace(".", ","); }
-								double Num = Convert.ToDouble(string1);
+								if (k == 0)
+									Convert.ToDouble(ascending ? string1 : string2);
 							}
 							catch (Exception ex)
 							{
@@ -322,11 +323,11 @@ namespace Ekonomi
 							}
 						}
 
-						if (tryDateDouble == true && string1 != temp)
+						if (tryDateDouble == true && k == 0)
 						{
 							try
 							{
-								DateTime tempDateTime = Convert.ToDateTime(string1);
+								DateTime tempDateTime = Convert.ToDateTime(ascending ? string1 : string2);
 							}
 							catch (Exception ex)
 							{
@@ -778,13 +779,14 @@ namespace Ekonomi
 
                         string3 = arrItems[k];
 
-                        if (tryNumDouble == true && string1 != temp)
+                        if (tryNumDouble == true)
                         {
                             try
                             {
                                 if (strDecimal == ".") { string1 = string1.Replace(",", "."); string2 = string2.Replace(",", "."); }
                                 if (strDecimal == ",") { string1 = string1.Replace(".", ","); string2 = string2.Replace(".", ","); }
-                                double Num = Convert.ToDouble(string1);
+                                if (k == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch (Exception ex)
                             {

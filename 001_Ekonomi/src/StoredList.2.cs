@@ -347,7 +347,7 @@ namespace Ekonomi
                         // Number comparison stays on until three values fail to parse as numbers,
                         // and date comparison works the same way. After that, later rows are
                         // compared as text.
-                        if (tryDouble == true && strA != strForMax)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -365,7 +365,8 @@ namespace Ekonomi
                                     compString = compString.Replace(".", ",");
                                 }
 
-                                double testA = System.Convert.ToDouble(strA);
+                                if (j == 0)
+                                    System.Convert.ToDouble(ascending ? strA : compString);
                             }
                             catch (Exception)
                             {
@@ -374,11 +375,11 @@ namespace Ekonomi
                             }
                         }
 
-                        if (tryDate == true && strA != strForMax)
+                        if (tryDate == true && j == 0)
                         {
                             try
                             {
-                                DateTime testDateA = System.Convert.ToDateTime(strA);
+                                DateTime testDateA = System.Convert.ToDateTime(ascending ? strA : compString);
                             }
                             catch (Exception)
                             {
@@ -924,7 +925,7 @@ namespace Ekonomi
                         //Compare the current string to the ordered list it might be in.
                         compCheck = arrOrderedCbItems[j];
 
-                        if (tryDouble == true && strA != strForMax)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -940,7 +941,8 @@ namespace Ekonomi
                                     compString = compString.Replace(".", ",");
                                 }
 
-                                double testA = System.Convert.ToDouble(strA);
+                                if (j == 0)
+                                    System.Convert.ToDouble(ascending ? strA : compString);
                             }
                             catch (Exception)
                             {

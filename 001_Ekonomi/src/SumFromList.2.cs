@@ -307,7 +307,7 @@ namespace Ekonomi
 						tempValue2 = tempList[counter2].SubItems[indexColumn].Text;
 
 						// Sista försök, konvertera till flyttal
-						if (bTryDouble == doIt && tempValue != "%&")
+						if (bTryDouble == doIt)
 						{
 							try
 							{
@@ -324,7 +324,8 @@ namespace Ekonomi
 									tempValue = tempValue.Replace(".", ",");
 									tempValue3 = tempValue3.Replace(".", ",");
 								}
-								double temp = Convert.ToDouble(tempValue);
+								if (counter2 == 0)
+									Convert.ToDouble(ascending ? tempValue : tempValue3);
 							}
 							catch
 							{
@@ -334,11 +335,11 @@ namespace Ekonomi
 						}
 
 						// Datum?
-						if (bTryDateTime == doIt && tempValue != "%&")
+						if (bTryDateTime == doIt && counter2 == 0)
 						{
 							try
 							{
-								DateTime temp = Convert.ToDateTime(tempValue);
+								DateTime temp = Convert.ToDateTime(ascending ? tempValue : tempValue3);
 							}
 							catch
 							{
@@ -849,7 +850,7 @@ namespace Ekonomi
 						tempValue2 = tempList[counter2];
 
 						// Sista försök, konvertera till flyttal
-						if (bTryDouble == doIt && tempValue != "%&")
+						if (bTryDouble == doIt)
 						{
 							try
 							{
@@ -865,7 +866,8 @@ namespace Ekonomi
 									tempValue3 = tempValue3.Replace(".", ",");
 								}
 								
-								double temp = Convert.ToDouble(tempValue);
+								if (counter2 == 0)
+									Convert.ToDouble(ascending ? tempValue : tempValue3);
 							}
 							catch
 							{

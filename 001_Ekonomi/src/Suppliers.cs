@@ -308,7 +308,7 @@ namespace Ekonomi
                     // This probe only decides the comparison mode. The third value that fails to
                     // parse as a number switches numeric comparison off for the rest of the sort,
                     // so up to two odd cells are tolerated.
-                    if (useDouble == true && str1 != strLVDescription)
+                    if (useDouble == true)
                     {
                         try
                         {
@@ -316,7 +316,8 @@ namespace Ekonomi
                             // probe and for the comparison.
                             if(strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
                             if(strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
-                            dblCompare = Convert.ToDouble(str1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? str1 : str2);
                         }
                         catch (Exception fail)
                         {
@@ -325,11 +326,11 @@ namespace Ekonomi
                         }
                     }
 
-					if (useDate == true && str1 != strLVDescription)
+					if (useDate == true && j == 0)
 					{
   						try
 						{
-							datetimeCompare = Convert.ToDateTime(str1);
+							datetimeCompare = Convert.ToDateTime(ascending ? str1 : str2);
 						}
 						catch (Exception fail)
 						{
@@ -745,13 +746,14 @@ namespace Ekonomi
 
 					strComp = newItems[j];
 					
-					if (useDouble == true && str1 != strLVDescription)
+					if (useDouble == true)
 					{
 						try
 						{
 							if(strDecimal == ".") { str1 = str1.Replace(",", "."); str2 = str2.Replace(",", "."); }
 							if(strDecimal == ",") { str1 = str1.Replace(".", ","); str2 = str2.Replace(".", ","); }
-							dblCompare = Convert.ToDouble(str1);
+							if (j == 0)
+								Convert.ToDouble(ascending ? str1 : str2);
 						}
 						catch (Exception fail)
 						{

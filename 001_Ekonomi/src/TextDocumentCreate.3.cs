@@ -314,7 +314,7 @@ namespace Ekonomi
                         // numeric comparison is switched off for the rest of the sort. strSpaces
                         // and strSortArrayItemReference have their decimal separator adjusted to
                         // strDecimal.
-                        if (bTryDouble2 == true && strSpaces != strSortSame)
+                        if (bTryDouble2 == true)
                         {
                             try
                             {
@@ -329,7 +329,8 @@ namespace Ekonomi
                                     strSortArrayItemReference = strSortArrayItemReference.Replace(".", ",");
                                 }
 
-                                double dSpaces = Convert.ToDouble(strSpaces);
+                                if (k == 0)
+                                    Convert.ToDouble(ascending ? strSpaces : strSortArrayItemReference);
                             }
                             catch (Exception)
                             {
@@ -338,11 +339,11 @@ namespace Ekonomi
                                 // If more than two tries to convert to double failed, than stop trying
                             }
                         }
-                        if (bTryDate2 == true && strSpaces != strSortSame)
+                        if (bTryDate2 == true && k == 0)
                         {
                             try
                             {
-                                Convert.ToDateTime(strSpaces);
+                                Convert.ToDateTime(ascending ? strSpaces : strSortArrayItemReference);
                             }
                             catch (Exception)
                             {
@@ -857,7 +858,7 @@ namespace Ekonomi
                             strSpaces = strSortArrayItem;
                         }
 
-                        if (bTryDouble2 == true && strSpaces != strSortSame)
+                        if (bTryDouble2 == true)
                         {
                             try
                             {
@@ -872,7 +873,8 @@ namespace Ekonomi
                                     strSortArrayItemReference = strSortArrayItemReference.Replace(".", ",");
                                 }
 
-                                double dSpaces = Convert.ToDouble(strSpaces);
+                                if (k == 0)
+                                    Convert.ToDouble(ascending ? strSpaces : strSortArrayItemReference);
                             }
                             catch (Exception)
                             {

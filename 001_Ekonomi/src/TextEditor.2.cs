@@ -306,7 +306,7 @@ namespace Ekonomi
 
                     // If all symbols had number format, we try to use doubles instead.
                     // If could not convert, we don't use double anymore.
-                    if (tryDouble == true && firstItem != defaultItem) {
+                    if (tryDouble == true) {
                         try
                         {
                             if (strDecimal == ".") {
@@ -318,7 +318,8 @@ namespace Ekonomi
                                 firstItem = firstItem.Replace(".", ",");
                                 secondItem = secondItem.Replace(".", ",");
                                 }
-                            Double testDouble = Convert.ToDouble(firstItem);
+                            if (ii == 0)
+                                Convert.ToDouble(ascending ? firstItem : secondItem);
                             }
                         catch (Exception ex)
                             {
@@ -326,11 +327,11 @@ namespace Ekonomi
                             tryDouble = checkNumberFormat > 2 ? false : tryDouble;
                             }
                         }
-                    if (tryDateTime == true && firstItem != defaultItem)
+                    if (tryDateTime == true && ii == 0)
                     {
                         try
                         {
-                            DateTime checkDateTime = Convert.ToDateTime(firstItem);
+                            DateTime checkDateTime = Convert.ToDateTime(ascending ? firstItem : secondItem);
                         }
                         catch (Exception ex)
                         {
@@ -738,7 +739,7 @@ namespace Ekonomi
 
                     // If all symbols had number format, we try to use doubles instead.
                     // If could not convert, we don't use double anymore.
-                    if (tryDouble == true && firstItem != defaultItem) {
+                    if (tryDouble == true) {
                         try
                         {
                             if (strDecimal == ".") {
@@ -750,7 +751,8 @@ namespace Ekonomi
                                 firstItem = firstItem.Replace(".", ",");
                                 secondItem = secondItem.Replace(".", ",");
                                 }
-                            Double testDouble = Convert.ToDouble(firstItem);
+                            if (ii == 0)
+                                Convert.ToDouble(ascending ? firstItem : secondItem);
                         }
                         catch (Exception ex)
                             {

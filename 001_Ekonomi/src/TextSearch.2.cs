@@ -277,7 +277,7 @@ namespace Ekonomi
                     }
                     string strDummyTest = itemArray[j].SubItems[indexColumn].Text;
 
-                    if (tryDouble == true && strTest != dummyTest)
+                    if (tryDouble == true)
                     {
                         // strTest and strArrayTest are changed to the current decimal separator,
                         // and these changed texts are what gets compared.
@@ -293,7 +293,8 @@ namespace Ekonomi
                                 strTest = strTest.Replace(".", ",");
                                 strArrayTest = strArrayTest.Replace(".", ",");
                             }
-                            double dTest = Convert.ToDouble(strTest);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? strTest : strArrayTest);
                         }
                         catch (System.Exception)
                         {
@@ -312,11 +313,11 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == true && strTest != dummyTest)
+                    if (tryDate == true && j == 0)
                     {
                         try
                         {
-                            DateTime dtTest = Convert.ToDateTime(strTest);
+                            DateTime dtTest = Convert.ToDateTime(ascending ? strTest : strArrayTest);
                         }
                         catch (System.Exception)
                         {
@@ -769,7 +770,7 @@ namespace Ekonomi
                     }
                     string strDummyTest = itemArray[j];
 
-                    if (tryDouble == true && strTest != dummyTest)
+                    if (tryDouble == true)
                     {
                         try
                         {
@@ -783,7 +784,8 @@ namespace Ekonomi
                                 strTest = strTest.Replace(".", ",");
                                 strArrayTest = strArrayTest.Replace(".", ",");
                             }
-                            double dTest = Convert.ToDouble(strTest);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? strTest : strArrayTest);
                         }
                         catch (System.Exception)
                         {

@@ -358,7 +358,7 @@ namespace Ekonomi
                     // Numeric comparison stays on until more than two values fail to parse, after
                     // which the whole sort falls back to text or date. The decision depends on the
                     // first rows seen.
-                    if (TryDouble == true && strFirst != strUncountable)
+                    if (TryDouble == true)
                     {
                         try
                         {
@@ -374,7 +374,8 @@ namespace Ekonomi
                                 strSecond = strSecond.Replace(".", ",");
                             }
 
-                            TestDouble = Convert.ToDouble(strFirst);
+                            if (i == 0)
+                                Convert.ToDouble(ascending ? strFirst : strSecond);
                         }
                         catch (Exception)
                         {
@@ -387,11 +388,11 @@ namespace Ekonomi
                     }
 
                     // Check if it's a date
-                    if (TryDate == true && strFirst != strUncountable)
+                    if (TryDate == true && i == 0)
                     {
                         try
                         {
-                            TestDate = Convert.ToDateTime(strFirst);
+                            TestDate = Convert.ToDateTime(ascending ? strFirst : strSecond);
                         }
                         catch (Exception)
                         {
@@ -1015,7 +1016,7 @@ namespace Ekonomi
                     double TestDouble;
                     DateTime TestDate;
 
-                    if (checkTryDouble == true && strFirst != strUncountable)
+                    if (checkTryDouble == true)
                     {
                         try
                         {
@@ -1031,7 +1032,8 @@ namespace Ekonomi
                                 strSecond = strSecond.Replace(".", ",");
                             }
 
-                            TestDouble = Convert.ToDouble(strFirst);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? strFirst : strSecond);
                         }
                         catch (Exception)
                         {

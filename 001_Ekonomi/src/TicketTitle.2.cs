@@ -338,7 +338,7 @@ namespace Ekonomi
             // Numeric comparison stays on until more than two values fail to parse, and the same
             // holds for dates below. A column with a few blanks or headers can still sort as
             // numbers.
-            if (isDouble == boolReturnValue && tempString != "%&")
+            if (isDouble == boolReturnValue)
             {
               try
               {
@@ -356,7 +356,8 @@ namespace Ekonomi
                   tempString2 = tempString2.Replace(".", ",");
                 }
 
-                double tempDouble = Convert.ToDouble(tempString);
+                if (i2 == 0)
+                  Convert.ToDouble(ascending ? tempString : tempString2);
               }
               catch (Exception ex)
               {
@@ -367,11 +368,11 @@ namespace Ekonomi
               }
             }
 
-            if (isDate == boolReturnValue && tempString != "%&")
+            if (isDate == boolReturnValue && i2 == 0)
             {
               try
               {
-                DateTime tempDouble = Convert.ToDateTime(tempString);
+                DateTime tempDouble = Convert.ToDateTime(ascending ? tempString : tempString2);
               }
               catch (Exception ex)
               {
@@ -868,7 +869,7 @@ namespace Ekonomi
 
             currentValue = comboBoxStrings[i2];
 
-            if (isDouble == boolReturnValue && tempString != emptyValue)
+            if (isDouble == boolReturnValue)
             {
               try
               {
@@ -884,7 +885,8 @@ namespace Ekonomi
                   tempString2 = tempString2.Replace(".", ",");
                 }
 
-                double tempDouble = Convert.ToDouble(tempString);
+                if (i2 == 0)
+                  Convert.ToDouble(ascending ? tempString : tempString2);
               }
               catch (Exception ex)
               {

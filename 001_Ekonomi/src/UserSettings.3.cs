@@ -366,7 +366,7 @@ namespace Ekonomi
 
                                                 // The decimal separator is normalised in str1 and str3,
                                                 // which the compare below sees.
-                                                if (tryDouble1 == bAscending && str1 != strReserved)
+                                                if (tryDouble1 == bAscending)
                                                 {
                                                         try
                                                         {
@@ -382,7 +382,8 @@ namespace Ekonomi
                                                                         str3 = str3.Replace(".", ",");
                                                                 }
 
-                                                                double test1 = Convert.ToDouble(str1);
+                                                                if (loop2 == 0)
+                                                                        Convert.ToDouble(ascending ? str1 : str3);
                                                         }
                                                         catch
                                                         {
@@ -394,14 +395,14 @@ namespace Ekonomi
                                                         }
                                                 }
 
-                                                if (tryDate1 == bAscending && str1 != strReserved)
+                                                if (tryDate1 == bAscending && loop2 == 0)
                                                 {
                                                         try
                                                         {
                                                                 // Convert.ToDateTime uses the current culture, so
                                                                 // date detection depends on the machine's regional
                                                                 // settings.
-                                                                DateTime date1 = Convert.ToDateTime(str1);
+                                                                DateTime date1 = Convert.ToDateTime(ascending ? str1 : str3);
                                                         }
                                                         catch
                                                         {
@@ -937,7 +938,7 @@ namespace Ekonomi
 
                                                 str2 = lsvResult[loop2];
 
-                                                if (tryDouble1 == bAscending && str1 != strReserved)
+                                                if (tryDouble1 == bAscending)
                                                 {
                                                         try
                                                         {
@@ -953,7 +954,8 @@ namespace Ekonomi
                                                                         str3 = str3.Replace(".", ",");
                                                                 }
 
-                                                                double test1 = Convert.ToDouble(str1);
+                                                                if (loop2 == 0)
+                                                                        Convert.ToDouble(ascending ? str1 : str3);
                                                         }
                                                         catch
                                                         {

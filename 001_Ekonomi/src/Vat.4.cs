@@ -339,7 +339,7 @@ namespace Ekonomi
                     // Numeric comparison stays on until more than two values fail to convert. Up
                     // to two non-numeric cells are tolerated, and CompareStrings falls back to
                     // text comparison for those.
-                    if (convertOK == true && strToCheck != strCompare)
+                    if (convertOK == true)
                     {
                         try
                         {
@@ -353,7 +353,8 @@ namespace Ekonomi
                                 strToCheck = strToCheck.Replace(".", ",");
                                 strChecked = strChecked.Replace(".", ",");
                             }
-                            double doubleSample = Convert.ToDouble(strToCheck);     // Try to convert to double
+                            if (intInner == 0)
+                                Convert.ToDouble(ascending ? strToCheck : strChecked); // Try to convert to double
                         }
                         catch (Exception)
                         {
@@ -364,11 +365,11 @@ namespace Ekonomi
                             }
                         }
                     }
-                    if (convertOKdate == true && strToCheck != strCompare)
+                    if (convertOKdate == true && intInner == 0)
                     {
                         try
                         {
-                            DateTime dateTimeSample = Convert.ToDateTime(strToCheck);   // Try to convert to date
+                            DateTime dateTimeSample = Convert.ToDateTime(ascending ? strToCheck : strChecked);   // Try to convert to date
                         }
                         catch (Exception)
                         {
@@ -948,7 +949,7 @@ namespace Ekonomi
                         strToCheck = comboBoxArray[j];
                     }
                     string strCheckedValue = comboBoxArray[j];
-                    if (convertOK == true && strToCheck != strCompare)
+                    if (convertOK == true)
                     {
                         try
                         {
@@ -962,7 +963,8 @@ namespace Ekonomi
                                 strToCheck = strToCheck.Replace(".", ",");
                                 strChecked = strChecked.Replace(".", ",");
                             }
-                            double doubleSample = Convert.ToDouble(strToCheck);     // Try to convert to double
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? strToCheck : strChecked); // Try to convert to double
                         }
                         catch (Exception)
                         {

@@ -320,7 +320,7 @@ namespace Ekonomi
 						// These parse attempts only probe the column type. After three failures
 						// numeric comparison is switched off for the rest of the sort, and date
 						// comparison likewise. Rows already placed keep their earlier ordering.
-						if (tryDouble == true && strTmp != charSort)
+						if (tryDouble == true)
 						{
 							try
 							{
@@ -330,7 +330,8 @@ namespace Ekonomi
                                 if (strDecimal == ".") { strTmp = strTmp.Replace(",", "."); strTmp3 = strTmp3.Replace(",", "."); }
                                 if (strDecimal == ",") { strTmp = strTmp.Replace(".", ","); strTmp3 = strTmp3.Replace(".", ","); }
 
-                                double d = Convert.ToDouble(strTmp);
+                                if (_j == 0)
+                                    Convert.ToDouble(ascending ? strTmp : strTmp3);
 							}
 							catch (Exception)
 							{
@@ -341,11 +342,11 @@ namespace Ekonomi
 							}
 						}
 
-						if (tryDate == true && strTmp != charSort)
+						if (tryDate == true && _j == 0)
 						{
 							try
 							{
-								DateTime d = Convert.ToDateTime(strTmp);
+								DateTime d = Convert.ToDateTime(ascending ? strTmp : strTmp3);
 							}
 							catch (Exception)
 							{
@@ -753,14 +754,15 @@ namespace Ekonomi
 							text = strTmp2;
 						}
 
-						if (tryDouble == true && text != charSort)
+						if (tryDouble == true)
 						{
 							try
 							{
                                 if (strDecimal == ".") { text = text.Replace(",", "."); strTmp3 = strTmp3.Replace(",", "."); }
                                 if (strDecimal == ",") { text = text.Replace(".", ","); strTmp3 = strTmp3.Replace(".", ","); }
 
-                                double d = Convert.ToDouble(text);
+                                if (_j == 0)
+                                    Convert.ToDouble(ascending ? text : strTmp3);
                             }
 							catch (Exception)
 							{

@@ -299,7 +299,7 @@ namespace Ekonomi
                         }
                         string ifEmpty = tempArray[i2].SubItems[indexColumn].Text;
 
-                        if (tryDouble == true && string1 != decimalString)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -315,22 +315,23 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
                                 //Test:
-                                double dbNumberTest = Convert.ToDouble(string1);
+                                if (i2 == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch (Exception)
                             {
                                 //Do not keep trying if it's not working:
                                 counterDouble = counterDouble + 1;
                                 // Numeric comparison is given up after the third failed parse.
-                                // Failures are counted across all comparisons, not per row.
+                                // Failures are counted once per row, at its first comparison.
                                 tryDouble = (counterDouble <= 2 ? tryDouble : false);
                             }
                         }
-                        if (tryDate == true && string1 != decimalString)
+                        if (tryDate == true && i2 == 0)
                         {
                             try
                             {
-                                DateTime dateTest = Convert.ToDateTime(string1);
+                                DateTime dateTest = Convert.ToDateTime(ascending ? string1 : string2);
                             }
                             catch (Exception)
                             {
@@ -857,7 +858,7 @@ namespace Ekonomi
                         }
                         string ifEmpty = tempArray[i2];
 
-                        if (tryDouble == true && string1 != decimalString)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -873,7 +874,8 @@ namespace Ekonomi
                                     string2 = string2.Replace(".", ",");
                                 }
                                 //Test:
-                                double dbNumberTest = Convert.ToDouble(string1);
+                                if (i2 == 0)
+                                    Convert.ToDouble(ascending ? string1 : string2);
                             }
                             catch (Exception)
                             {

@@ -333,7 +333,7 @@ namespace Ekonomi
 
                     // Number comparison is abandoned for the rest of the sort after three strings
                     // fail to parse; until then a failed pair falls back to string comparison.
-                    if (tryDouble == true && string1 != tempString)
+                    if (tryDouble == true)
                     {
                         try
                         {
@@ -351,7 +351,8 @@ namespace Ekonomi
                                 string2 = string2.Replace(".", ",");
                             }
 
-                            double d1 = System.Convert.ToDouble(string1);
+                            if (b == 0)
+                                System.Convert.ToDouble(ascending ? string1 : string2);
                         }
                         catch (Exception)
                         {
@@ -363,11 +364,11 @@ namespace Ekonomi
                         }
                     }
 
-                    if (tryDate == true && string1 != tempString)
+                    if (tryDate == true && b == 0)
                     {
                         try
                         {
-                            DateTime dt1 = System.Convert.ToDateTime(string1);
+                            DateTime dt1 = System.Convert.ToDateTime(ascending ? string1 : string2);
                         }
                         catch (Exception)
                         {
@@ -917,7 +918,7 @@ namespace Ekonomi
                     currentString = tempStrings[b];
 
 
-                    if (tryDouble == true && string1 != tempString)
+                    if (tryDouble == true)
                     {
                         try
                         {
@@ -933,7 +934,8 @@ namespace Ekonomi
                                 string2 = string2.Replace(".", ",");
                             }
 
-                            double d1 = System.Convert.ToDouble(string1);
+                            if (b == 0)
+                                System.Convert.ToDouble(ascending ? string1 : string2);
                         }
                         catch (Exception)
                         {

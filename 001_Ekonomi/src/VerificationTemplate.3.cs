@@ -252,7 +252,7 @@ namespace Ekonomi
                     // Numeric comparison stays on until the third value that fails to convert.
                     // From then on it stays off for the rest of the sort, so a few stray texts do
                     // not force a text sort on a numeric column.
-                    if (CompareAsDouble == true && string1 != descendingCheck)
+                    if (CompareAsDouble == true)
                     {
                         try
                         {
@@ -268,7 +268,8 @@ namespace Ekonomi
                                 string1 = string1.Replace(".", ",");
                                 string2 = string2.Replace(".", ",");
                             }
-                            double convertCheck = Convert.ToDouble(string1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? string1 : string2);
                         }
                         catch (Exception)
                         {
@@ -276,11 +277,11 @@ namespace Ekonomi
                             CompareAsDouble = ascendingForDoubleCounter <= 2 ? CompareAsDouble : false;
                         }
                     }
-                    if (CompareAsDate == true && string1 != descendingCheck)
+                    if (CompareAsDate == true && j == 0)
                     {
                         try
                         {
-                            DateTime date1 = Convert.ToDateTime(string1);
+                            DateTime date1 = Convert.ToDateTime(ascending ? string1 : string2);
                         }
                         catch (Exception)
                         {
@@ -706,7 +707,7 @@ namespace Ekonomi
                         string1 = items[j];
                     }
                     string string3 = items[j];
-                    if (CompareAsDouble == true && string1 != descendingCheck)
+                    if (CompareAsDouble == true)
                     {
                         try
                         {
@@ -720,7 +721,8 @@ namespace Ekonomi
                                 string1 = string1.Replace(".", ",");
                                 string2 = string2.Replace(".", ",");
                             }
-                            double convertCheck = Convert.ToDouble(string1);
+                            if (j == 0)
+                                Convert.ToDouble(ascending ? string1 : string2);
                         }
                         catch (Exception)
                         {

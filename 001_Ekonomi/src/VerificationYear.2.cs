@@ -311,10 +311,10 @@ namespace Ekonomi
                         }
                         intCheck = item1[i].SubItems[indexColumn].Text;
                         // Numeric comparison is switched off for the rest of the sort after the
-                        // third failed parse. The failures are counted across all comparisons, not
-                        // per row. Before that point, text values may still be passed to
+                        // third failed parse. The failures are counted once per row, at its first
+                        // comparison. Before that point, text values may still be passed to
                         // CompareStrings with tryDouble set.
-                        if (tryDouble == true && intWinner != stringRemove)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -328,7 +328,8 @@ namespace Ekonomi
                                     intWinner = intWinner.Replace(".", ",");
                                     intTemp = intTemp.Replace(".", ",");
                                 }
-                                double testDouble = Convert.ToDouble(intWinner);
+                                if (i == 0)
+                                    Convert.ToDouble(ascending ? intWinner : intTemp);
                             }
                             catch (Exception exc)
                             {
@@ -339,11 +340,11 @@ namespace Ekonomi
                                 }
                             }
                         }
-                        if (tryDate == true && intWinner != stringRemove)
+                        if (tryDate == true && i == 0)
                         {
                             try
                             {
-                                DateTime conDate = Convert.ToDateTime(intWinner);
+                                DateTime conDate = Convert.ToDateTime(ascending ? intWinner : intTemp);
                             }
                             catch (Exception exc)
                             {
@@ -905,7 +906,7 @@ namespace Ekonomi
                             intWinner = tempArray[i];
                         }
                         intCheck = tempArray[i];
-                        if (tryDouble == true && intWinner != stringRemove)
+                        if (tryDouble == true)
                         {
                             try
                             {
@@ -919,7 +920,8 @@ namespace Ekonomi
                                     intWinner = intWinner.Replace(".", ",");
                                     intTemp = intTemp.Replace(".", ",");
                                 }
-                                double testDouble = Convert.ToDouble(intWinner);
+                                if (i == 0)
+                                    Convert.ToDouble(ascending ? intWinner : intTemp);
                             }
                             catch (Exception exc)
                             {

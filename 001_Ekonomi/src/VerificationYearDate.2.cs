@@ -327,9 +327,9 @@ namespace Ekonomi
 																
 						// After more than two failed number conversions the column is no longer
 						// treated as numeric for the rest of the sort, and likewise for dates; the
-						// tests run on every comparison, so a few bad values early can switch the
+						// tests run once for each row, so a few bad values early can switch the
 						// mode off.
-						if (tryDouble == true && stringItem1 != "%&")
+						if (tryDouble == true)
 						{                      
 							try 
 							{
@@ -347,7 +347,8 @@ namespace Ekonomi
 									stringItem2 = stringItem2.Replace(".", ",");
 								}
 
-								double doubleString1 = System.Convert.ToDouble(stringItem1);
+								if (iIndex2 == 0)
+									System.Convert.ToDouble(ascending ? stringItem1 : stringItem2);
 							}
 							catch (System.Exception)
 							{
@@ -359,11 +360,11 @@ namespace Ekonomi
 							}
 						}
 
-						if (tryDate == true && stringItem1 != "%&")
+						if (tryDate == true && iIndex2 == 0)
 						{
 							try
 							{
-								System.DateTime dateTime1 = System.Convert.ToDateTime(stringItem1);
+								System.DateTime dateTime1 = System.Convert.ToDateTime(ascending ? stringItem1 : stringItem2);
 							}
 							catch (System.Exception)
 							{
@@ -908,7 +909,7 @@ namespace Ekonomi
 						// Make substring
 						stringEmpty = strComboBoxItems[iIndex2];
 												
-						if (tryDouble == true && stringItem1 != "%&")
+						if (tryDouble == true)
 						{
 							try 
 							{
@@ -924,7 +925,8 @@ namespace Ekonomi
 									stringItem2 = stringItem2.Replace(".", ",");
 								}
 
-								double doubleString1 = System.Convert.ToDouble(stringItem1);
+								if (iIndex2 == 0)
+									System.Convert.ToDouble(ascending ? stringItem1 : stringItem2);
 							}
 							catch (System.Exception)
 							{
