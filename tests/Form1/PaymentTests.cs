@@ -474,6 +474,23 @@ namespace Tests.Form1
             }
         }
 
+        // A number column with one blank cell sorts by its numbers both ways (the file read again before the second
+        // click): the blank cell is one value that is no number, however often the sort compares it.
+        [Fact]
+        public void ImportRowsWithABlankCellAreSortedByNumber()
+        {
+            var form = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "a;100", "b;", "c;50", "d;10", "e;9", "f;5" });
+            var rows = Control<ListView>(form, "listView");
+            foreach (var order in new[] { "b f e d c a", "a c d e f b" })
+            {
+                form.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { file, true });
+                typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rows, new object[] { new ColumnClickEventArgs(1) });
+                Assert.Equal(order, string.Join(" ", rows.Items.Cast<ListViewItem>().Select(i => i.Text)));
+            }
+        }
+
         // The columns' fields of an import are kept, and the next file read takes them again, in the order of the columns.
         [Fact]
         public void ImportColumnsAreKeptForNextFile()
