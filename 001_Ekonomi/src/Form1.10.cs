@@ -31,13 +31,13 @@ namespace Ekonomi
             vatNumber = vatNumber.Trim().Replace(" ", empty).Replace("-", empty);
             if (vatNumber.Length > 4)
             {
-                if (vatNumber.Substring(0, 2) == "SE" && vatNumber.Length == 14 && this.RemoveAllNumbers(vatNumber) == "SE")
+                if (vatNumber.Substring(0, 2) == "SE")
                 {
-                    return true;
+                    return vatNumber.Length == 14 && this.RemoveAllNumbers(vatNumber) == "SE";
                 }
-                if (vatNumber.Substring(0, 2) == "DK" && vatNumber.Length == 10 && this.RemoveAllNumbers(vatNumber) == "DK")
+                if (vatNumber.Substring(0, 2) == "DK")
                 {
-                    return true;
+                    return vatNumber.Length == 10 && this.RemoveAllNumbers(vatNumber) == "DK";
                 }
                 // The prefix is not uppercased here, so "se..." passes only if the table holds a
                 // lowercase code.
