@@ -42,10 +42,10 @@ namespace Ekonomi
             // the test text box and both test buttons stay hidden.
             releaseVersion = true;
 
-            // The path of the running program comes from the first command-line argument. It
+            // The path of the running program is the directory of its executable. It
             // always ends in a backslash, because the form, temp and server paths below are built
             // by appending to it.
-            mainDirectory = Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]) + @"\";
+            mainDirectory = Application.StartupPath.TrimEnd('\\') + @"\";
             // Common parameters and language strings must be set before the verification
             // transaction names are built below, because those names are read from strStandard_
             // and strCommon_ strings.
