@@ -208,7 +208,7 @@ namespace Ekonomi
                         else { msg = "Detta kommer att ta bort all information relaterad till denna kund såsom ordrar, fakturor etc. Vill du ta bort denna Kund?"; }
                         // Answering No leaves every table untouched, because all deactivation
                         // happens after this point.
-                        if (System.Windows.Forms.MessageBox.Show(this, msg, GetMessageTitle(msg), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) { return; }
+                        if (System.Windows.Forms.MessageBox.Show(this, msg, GetMessageTitle(msg), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No) { return; }
                     }
                     else
                     {
@@ -219,7 +219,7 @@ namespace Ekonomi
                         else if (selectedLanguage == "de") { msg = "Vil du fjerne denne kunde?"; }
                         else if (selectedLanguage == "fi") { msg = "Haluatko poistaa tämän asiakkaan?"; }
                         else { msg = "Vill du ta bort denna Kund?"; }
-                        if (System.Windows.Forms.MessageBox.Show(this, msg, GetMessageTitle(msg), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) { return; };
+                        if (System.Windows.Forms.MessageBox.Show(this, msg, GetMessageTitle(msg), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No) { return; };
                     }
                 }
 
