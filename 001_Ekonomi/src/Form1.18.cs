@@ -755,11 +755,8 @@ namespace Ekonomi
         {
             if (ActiveTab == TabPage.Service)
             {
-                // The Service tab reads comboBoxCustomerNumber, not
-                // comboBoxOrderServiceCustomerNumber, so the customer number is taken from that
-                // combobox.
-                LoadCampaigns(comboBoxCustomerNumber.Text, comboBoxCustomerCampaign);
-                LoadOurReferenceIntoComboBoxes(comboBoxCustomerNumber.Text, comboBoxCustomerOurReference);
+                LoadCampaigns(comboBoxOrderServiceCustomerNumber.Text, comboBoxOrderServiceCampaign);
+                LoadOurReferenceIntoComboBoxes(comboBoxOrderServiceCustomerNumber.Text, comboBoxOrderServiceOurReference);
             }
             else if (ActiveTab == TabPage.Agreement)
             {
