@@ -214,7 +214,7 @@ namespace Ekonomi
                 for (i = 0; i < CustomerGroupSearchForm.dataGridView.Rows.Count; i++)
                 {
                     // Add this only if at least one value is to be added to the group search query
-                    if (sqlTablesInQuery == "")
+                    if (sqlTablesInQuery == "" && Convert.ToBoolean(CustomerGroupSearchForm.dataGridView.Rows[i].Cells[0].Value) == true)
                     {
                         sqlTablesInQuery = ", CustomerGroup, CustomerGroupPost ";
                     }
@@ -247,7 +247,7 @@ namespace Ekonomi
                     }
                 }
 
-                if (CustomerGroupSearchForm.radioButtonOne.Checked == true)
+                if (CustomerGroupSearchForm.radioButtonOne.Checked == true && sqlTempGroup != "")
                 {
                     // Add this string to the existing query string
                     sqlQuery = sqlQuery + " AND ( " + sqlTempGroup + " ) ";
