@@ -636,6 +636,10 @@ namespace Ekonomi
 				    // Reached when no active row matches, including when the template's VatID has
 				    // no row in the Vat table.
 				    MessageBox.Show("Could not find the selected Customer","Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
+				    buttonTemplateAgreementDelete.Enabled=false;
+				    currentTemplateAgreement="";
+				    boolChangeText=true;
+				    return;
 			    }
        		}catch(SqlException ex){
 				    SqlExceptionError (ex);
