@@ -166,6 +166,10 @@ namespace Ekonomi
 						
 					} else {
 						MessageBox.Show("Could not find the selected Agreement", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						buttonOrderAgreementDelete.Enabled = false;
+						currentOrderAgreement = "";
+						boolChangeText = true;
+						return;
 					}
 				} catch (SqlException message) {
 					SqlExceptionError(message);
