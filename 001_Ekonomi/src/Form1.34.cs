@@ -36,6 +36,7 @@ namespace Ekonomi
             int count;
 			int paidCount = 0;
 			int collectCount = 0;
+			bool stepFailed = false;
 			string paymentIDFilter = "";
 			
 			if (specificPaymentID != "") {
@@ -303,7 +304,8 @@ namespace Ekonomi
 						catch (SqlException SQLex)
 						{
 							SqlExceptionError(SQLex);
-							return true;
+							stepFailed = true;
+							continue;
 						}
 						finally
 						{
@@ -578,6 +580,10 @@ namespace Ekonomi
 				{
 					connection.Close();
 				}
+			}
+
+			if (paidCount == 0 && stepFailed) {
+				return true;
 			}
 
 			if (paidCount > 0) {
