@@ -217,7 +217,7 @@ namespace Ekonomi
 
             // The user sees this message when no creditable post was counted, and nothing is
             // changed.
-            if (numberOfServicePosts == 0)
+            if (numberOfServicePosts <= 1)
             {
                 string returnValue = "";
                 if (selectedLanguage == "en")
@@ -360,7 +360,7 @@ namespace Ekonomi
                     cmd2.Connection = this_connection;
                     cmd2.CommandType = CommandType.Text;
                     sqlCommand2 = "";
-                    sqlCommand2 = "UPDATE OrderService SET Terminated = 'True'," + "DateModified = '" + ConvertToSqlDateTime(DateTime.Now) + "'," + "UserModified = @UserName " + "From ServicePost, OrderService WHERE " + "ServicePost.OrderServiceID = OrderService.OrderServiceID AND " + "OrderService.OrderServiceID = @OrderServiceID";
+                    sqlCommand2 = "UPDATE OrderService SET Terminated = 'True'," + "DateModified = '" + ConvertToSqlDateTime(DateTime.Now) + "'," + "UserModified = @UserName " + "From ServicePost, OrderService WHERE " + "ServicePost.OrderServiceID = OrderService.OrderServiceID AND " + "ServicePost.ServicePostID = @OrderServiceID";
                     cmd2.CommandText = string.Format(sqlCommand2, Name);
                     cmd2.Parameters.AddWithValue("@UserName", loggedInUser.UserName ?? "");
                     cmd2.Parameters.AddWithValue("@OrderServiceID", productArray[y]);
@@ -506,7 +506,7 @@ namespace Ekonomi
                     cmd2.Connection = this_connection;
                     cmd2.CommandType = CommandType.Text;
                     sqlCommand2 = "";
-                    sqlCommand2 = "UPDATE OrderFee SET Terminated = 'True'," + "DateModified = '" + ConvertToSqlDateTime(DateTime.Now) + "'," + "UserModified = @UserName " + "From FeePost, OrderFee WHERE " + "FeePost.OrderFeeID = OrderFee.OrderFeeID AND " + "OrderFee.OrderFeeID = @OrderFeeID";
+                    sqlCommand2 = "UPDATE OrderFee SET Terminated = 'True'," + "DateModified = '" + ConvertToSqlDateTime(DateTime.Now) + "'," + "UserModified = @UserName " + "From FeePost, OrderFee WHERE " + "FeePost.OrderFeeID = OrderFee.OrderFeeID AND " + "FeePost.FeePostID = @OrderFeeID";
                     cmd2.CommandText = string.Format(sqlCommand2, Name);
                     cmd2.Parameters.AddWithValue("@UserName", loggedInUser.UserName ?? "");
                     cmd2.Parameters.AddWithValue("@OrderFeeID", productArray[x]);
@@ -588,7 +588,7 @@ namespace Ekonomi
                     cmd2.Connection = this_connection;
                     cmd2.CommandType = CommandType.Text;
                     sqlCommand2 = "";
-                    sqlCommand2 = "UPDATE OrderFee SET Terminated = 'True'," + "DateModified = '" + ConvertToSqlDateTime(DateTime.Now) + "'," + "UserModified = @UserName " + "From FeePost, OrderFee WHERE " + "FeePost.OrderFeeID = OrderFee.OrderFeeID AND " + "OrderFee.OrderFeeID = @OrderFeeID";
+                    sqlCommand2 = "UPDATE OrderFee SET Terminated = 'True'," + "DateModified = '" + ConvertToSqlDateTime(DateTime.Now) + "'," + "UserModified = @UserName " + "From FeePost, OrderFee WHERE " + "FeePost.OrderFeeID = OrderFee.OrderFeeID AND " + "FeePost.FeePostID = @OrderFeeID";
                     cmd2.CommandText = string.Format(sqlCommand2, Name);
                     cmd2.Parameters.AddWithValue("@UserName", loggedInUser.UserName ?? "");
                     cmd2.Parameters.AddWithValue("@OrderFeeID", productArray[y]);
@@ -740,9 +740,11 @@ namespace Ekonomi
             double remAmount = amountArray[1];
             double grandTotalBill = amountArray[7];
             // This gives the net share of the remaining amount. For example, with remAmount 800
-            // and remVatAmount 200 it is 0.8. A zero total divides 0 by 0, which yields NaN for
-            // both values below.
+            // and remVatAmount 200 it is 0.8. A zero total divides 0 by 0, which yields NaN, and
+            // then nothing is credited.
             double vatPercent = remAmount / (remAmount + remVatAmount);
+            if (double.IsNaN(vatPercent))
+                return "";
             // Continuing that example with grandTotalBill 1000, ignoreAfs is 1000 - 0.8 * 1000 =
             // 200 and valueNok is 800.
             double ignoreAfs = grandTotalBill - vatPercent * grandTotalBill;

@@ -392,7 +392,9 @@ namespace Tests.Form1
             using (var window = MainWindow.Start())
             {
                 long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1002, "Name", "Bertil AB");
-                window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", customer, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0);
+                long bill = window.Seed("Bill", "Active", true, "BillNumber", 1001, "CustomerID", customer, "Billed", true, "Currency", "SEK", "TotalAmount", 250.0);
+                // A bill with no active post gets no credit bill, so the bill has one.
+                window.Seed("ServicePost", "Active", true, "BillID", bill, "Number", 1, "Amount", 1.0, "Price", 200.0, "VatPercent", 25.0, "Description", "Skruv");
                 window.Find<TabControl>("tabControlMain").SelectedTab = window.Find<TabPage>("tabPageMainBill");
                 window.Find<ListView>("listViewBill").Items.Add("1001");
                 window.Answer = DialogResult.Yes;
