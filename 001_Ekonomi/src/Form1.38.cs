@@ -790,11 +790,30 @@ namespace Ekonomi
 
                 System.String customerID;
                 customerID = "";
-                // customerID stays "" when the customer number is blank. When a number is given
-                // but not found, GetCustomerID's result is written as it is.
+                // customerID stays "" when the customer number is blank or not found, and the
+                // method then stops before anything is written.
                 if (comboBoxTicketCustomerNumber.Text.Trim() != customerID)
                 {
                     customerID = GetCustomerID("CustomerNumber = '" + EscapeSqlStringLiteral(comboBoxTicketCustomerNumber.Text.Trim()) + "'");
+                }
+
+                if (customerID == "")
+                {
+                    String s;
+                    if (selectedLanguage == "en")
+                        s = "The customer number specified is incorrect.";
+                    else if (selectedLanguage == "no")
+                        s = "Det oppgitte kundenummeret er feil.";
+                    else if (selectedLanguage == "de")
+                        s = "Det angivne kundenummer er forkert.";
+                    else if (selectedLanguage == "fi")
+                        s = "Määritetty asiakasnumero on virheellinen.";
+                    else
+                        s = "Kundnumret som angetts är inte korrekt.";
+
+                    ProcessStop();
+                    System.Windows.Forms.MessageBox.Show(s, GetMessageTitle(s), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return;
                 }
 
                 System.Data.SqlClient.SqlConnection sqlConnection1;
