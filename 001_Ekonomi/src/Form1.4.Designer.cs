@@ -271,16 +271,24 @@ namespace Ekonomi
         {
             DateTime dateBillStart;
             
-            DateTime dateAgreementStart = System.Convert.ToDateTime(textBoxOrderAgreementStart.Text);
-            ChangeBillDateForm.dateAgreementStart = dateAgreementStart;
-            
-            DateTime dateAgreementEnd = System.Convert.ToDateTime(textBoxOrderAgreementEnd.Text);
-            ChangeBillDateForm.dateAgreementEnd = dateAgreementEnd;
-            
-            ChangeBillDateForm.intBillIntervall = System.Convert.ToInt32(comboBoxOrderAgreementBillIntervall.Text);
-            
-            dateBillStart = System.Convert.ToDateTime(textBoxOrderAgreementBillStart.Text);
-            ChangeBillDateForm.dateBillStart = dateBillStart;
+            try
+            {
+                DateTime dateAgreementStart = System.Convert.ToDateTime(textBoxOrderAgreementStart.Text);
+                ChangeBillDateForm.dateAgreementStart = dateAgreementStart;
+                
+                DateTime dateAgreementEnd = System.Convert.ToDateTime(textBoxOrderAgreementEnd.Text);
+                ChangeBillDateForm.dateAgreementEnd = dateAgreementEnd;
+                
+                ChangeBillDateForm.intBillIntervall = System.Convert.ToInt32(comboBoxOrderAgreementBillIntervall.Text);
+                
+                dateBillStart = System.Convert.ToDateTime(textBoxOrderAgreementBillStart.Text);
+                ChangeBillDateForm.dateBillStart = dateBillStart;
+            }
+            catch (FormatException ex)
+            {
+                System.Windows.Forms.MessageBox.Show(ex.Message, strStandard_ErrorMessage, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                return;
+            }
             
             currentAction = Action.ChangeBillDate;
             MakeDialogFormVisible(ChangeBillDateForm);
@@ -288,10 +296,18 @@ namespace Ekonomi
         
         private void buttonOrderAgreementDateChange_Click(object sender, System.EventArgs e)
         {
-            DateTime dateAgreementStart = System.Convert.ToDateTime(textBoxOrderAgreementStart.Text);
-            ChangeAgreementDateForm.dateAgreementStart = dateAgreementStart;
-            
-            ChangeAgreementDateForm.intLength = System.Convert.ToInt32(comboBoxOrderAgreementLength.Text);
+            try
+            {
+                DateTime dateAgreementStart = System.Convert.ToDateTime(textBoxOrderAgreementStart.Text);
+                ChangeAgreementDateForm.dateAgreementStart = dateAgreementStart;
+                
+                ChangeAgreementDateForm.intLength = System.Convert.ToInt32(comboBoxOrderAgreementLength.Text);
+            }
+            catch (FormatException ex)
+            {
+                System.Windows.Forms.MessageBox.Show(ex.Message, strStandard_ErrorMessage, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                return;
+            }
             
             currentAction = Action.ChangeAgreementDate;
             MakeDialogFormVisible(ChangeAgreementDateForm);
