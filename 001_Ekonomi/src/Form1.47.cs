@@ -506,7 +506,7 @@ namespace Ekonomi
 
 							if (Convert.ToBoolean(sqlReaderSearch["Price"].ToString()) == boolIncludeIfNull)
 							{
-								strSQLCommand				+= " AND " + strColumn2 + ".Price >= '" + EscapeSqlLiteral(sqlReaderSearch["PriceFrom"].ToString()) + "'" + " AND " + strColumn2 + ".Price <= '" + EscapeSqlLiteral(sqlReaderSearch["PriceTo"].ToString()) + "'";
+								strSQLCommand				+= " AND " + strColumn2 + ".Price >= '" + EscapeSqlLiteral(sqlReaderSearch["PriceFrom"].ToString().Replace(",", ".")) + "'" + " AND " + strColumn2 + ".Price <= '" + EscapeSqlLiteral(sqlReaderSearch["PriceTo"].ToString().Replace(",", ".")) + "'";
 							}
 
 							//Price per month
