@@ -1111,6 +1111,7 @@ namespace Ekonomi
                 checkBoxPaymentImported.Enabled = false;
                 checkBoxPaymentFinalised.Enabled = false;
                 comboBoxPaymentCurrency.Enabled = false;
+                buttonPaymentVerify.Enabled = false;
                 // Suggesting a match needs read access to bills in addition to payment save
                 // rights. This check is repeated in the Full branch.
                 if (loggedInUser.BillRead != UserAccess.None)
