@@ -748,6 +748,10 @@ namespace Ekonomi
             }
             else if (action == 1 || action == 2) // 1 New date, 2 Close
             {
+                if (table == "" || column == "")
+                {
+                    return;
+                }
                 SqlConnection connection = new SqlConnection();
                 SqlConnection databaseConnection = ConnectToDatabase(databaseConnection2);
 
