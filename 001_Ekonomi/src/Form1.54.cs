@@ -220,6 +220,11 @@ namespace Ekonomi
             SqlConnection sqlConnection1 = ConnectToDatabase(databaseConnection2);
             // CreateDocument returns an empty string when the insert fails or returns no row.
             currentDocument = CreateDocument(str, comboBoxDocumentYourReference.Text, dateTimePickerDocument.Value, comboBoxDocumentOurReference.Text, comboBoxDocumentCurrency.Text, textBoxDocumentTitle.Text, textBoxDocumentDescription.Text, checkBoxDocumentFinalised.Checked, checkBoxDocumentTerminated.Checked);
+            if (string.IsNullOrEmpty(currentDocument))
+            {
+                ProcessStop();
+                return;
+            }
             // Marks the form as saved now that the row exists. Because currentDocument is now set,
             // this also enables delete, comment and note.
             DocumentSaved();
