@@ -82,6 +82,8 @@ namespace Ekonomi
 				} finally {
 					sqlConnectionLUND.Close();
 				}
+			} else {
+				ProcessStop();
 			}
 		}
 
