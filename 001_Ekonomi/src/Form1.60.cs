@@ -391,7 +391,7 @@ namespace Ekonomi
                                             command.Connection = connection;
                                             command.CommandType = CommandType.Text;
                                             commandText = "";
-                                            commandText = "alter login [" + loggedInUser.UserName.Replace("]", "]]") + "] with password = '" + ChangePasswordForm.textBoxNew1.Text.Replace("'", "''") + "' old_password='" + loggedInUser.Password.Replace("'", "''") + "'";
+                                            commandText = "alter login [" + loggedInUser.UserName.Replace("]", "]]") + "] with password = '" + ChangePasswordForm.textBoxNew1.Text.Trim().Replace("'", "''") + "' old_password='" + loggedInUser.Password.Replace("'", "''") + "'";
                                             command.CommandText = commandText;
                                             connection.Open();
                                             int rowsAffected = command.ExecuteNonQuery();
