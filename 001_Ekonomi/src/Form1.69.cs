@@ -312,6 +312,10 @@ namespace Ekonomi
                 ProcessStop();
                 TicketReferenceForm.CloseForm();
             }
+            else
+            {
+                ProcessStop();
+            }
         }
 
         /// <summary>
