@@ -92,8 +92,8 @@ namespace Ekonomi
 
         /// <summary>
         /// Adds a column, fills existing rows with a default, then optionally forbids NULL. Returns
-        /// false at the first SqlException, which has already been reported through
-        /// SqlExceptionError; earlier steps stay applied.
+        /// false at the first SqlException other than an existing column, which has already been
+        /// reported through SqlExceptionError; earlier steps stay applied.
         /// </summary>
         private bool AddColumnToDatabase(string table, string columnName, string dataType, string defaultValue, bool allowNull)
         {
@@ -113,8 +113,13 @@ namespace Ekonomi
             }
             catch (SqlException sqlException)
             {
-                SqlExceptionError(sqlException);
-                return false;
+                // 2705: the column was added by an earlier run that stopped before its version was
+                // recorded, so only the default and NOT NULL steps below are run again.
+                if (sqlException.Number != 2705)
+                {
+                    SqlExceptionError(sqlException);
+                    return false;
+                }
             }
             finally
             {
@@ -186,7 +191,7 @@ namespace Ekonomi
         /// <summary>
         /// Creates a table with an identity key named after the table plus "ID" and a NOT NULL
         /// Active bit ahead of the given columns. Returns false if the arrays differ in length or
-        /// are empty.
+        /// are empty, or on an SqlException other than an existing table.
         /// </summary>
         private bool AddTableToDatabase(string table, string[] columnName, string[] dataType)
         {
@@ -223,8 +228,13 @@ namespace Ekonomi
             }
             catch (SqlException sqlException)
             {
-                SqlExceptionError(sqlException);
-                return false;
+                // 2714: the table was made by an earlier run that stopped before its version was
+                // recorded.
+                if (sqlException.Number != 2714)
+                {
+                    SqlExceptionError(sqlException);
+                    return false;
+                }
             }
             finally
             {
@@ -236,7 +246,7 @@ namespace Ekonomi
         /// <summary>
         /// Returns "OK" when the schema is current, "OUTDATED" when the database is newer than this
         /// program knows, "UPDATED" after running the upgrade steps, or an "ERROR" code when a step
-        /// that returns early fails.
+        /// fails.
         /// </summary>
         private string CheckDatabaseVersion()
         {
@@ -299,50 +309,50 @@ namespace Ekonomi
             // steps may depend on columns or tables made by earlier ones.
             if (databaseVersion < 100)
             {
-                AddColumnToDatabase("OCRFile", "Type", "[nvarchar](3)", "BG");
+                if (!AddColumnToDatabase("OCRFile", "Type", "[nvarchar](3)", "BG")) return "ERROR100";
             }
 
             if (databaseVersion < 101)
             {
-                AddColumnToDatabase("Company", "VatNumber", "[nvarchar](100)", "");
-                AddColumnToDatabase("Company", "Domicile", "[nvarchar](100)", "");
+                if (!AddColumnToDatabase("Company", "VatNumber", "[nvarchar](100)", "")) return "ERROR101";
+                if (!AddColumnToDatabase("Company", "Domicile", "[nvarchar](100)", "")) return "ERROR101";
             }
 
             if (databaseVersion < 102)
             {
-                AddColumnToDatabase("Vat", "AccountID_Sale", "[bigint]", "-1");
-                AddColumnToDatabase("Vat", "AccountID_Vat", "[bigint]", "-1");
-                AddColumnToDatabase("Vat", "AccountID_SaleVatFree", "[bigint]", "-1");
-                AddColumnToDatabase("Vat", "ROT", "[bit]", "");
-                AddColumnToDatabase("Vat", "RUT", "[bit]", "");
+                if (!AddColumnToDatabase("Vat", "AccountID_Sale", "[bigint]", "-1")) return "ERROR102";
+                if (!AddColumnToDatabase("Vat", "AccountID_Vat", "[bigint]", "-1")) return "ERROR102";
+                if (!AddColumnToDatabase("Vat", "AccountID_SaleVatFree", "[bigint]", "-1")) return "ERROR102";
+                if (!AddColumnToDatabase("Vat", "ROT", "[bit]", "")) return "ERROR102";
+                if (!AddColumnToDatabase("Vat", "RUT", "[bit]", "")) return "ERROR102";
             }
 
             if (databaseVersion < 103)
             {
-                AddColumnToDatabase("Vat", "AccountID_SaleVatFreeEU", "[bigint]", "-1");
-                AddColumnToDatabase("Vat", "AccountID_SaleVatFreeNotEU", "[bigint]", "-1");
+                if (!AddColumnToDatabase("Vat", "AccountID_SaleVatFreeEU", "[bigint]", "-1")) return "ERROR103";
+                if (!AddColumnToDatabase("Vat", "AccountID_SaleVatFreeNotEU", "[bigint]", "-1")) return "ERROR103";
 
-                AddColumnToDatabase("Country", "EU", "[bit]", "");
-                AddColumnToDatabase("Country", "Domicile", "[bit]", "");
+                if (!AddColumnToDatabase("Country", "EU", "[bit]", "")) return "ERROR103";
+                if (!AddColumnToDatabase("Country", "Domicile", "[bit]", "")) return "ERROR103";
             }
 
             if (databaseVersion < 104)
             {
-                AddColumnToDatabase("OrderAgreement", "DaysBeforeBill", "[smallint]", "0");
+                if (!AddColumnToDatabase("OrderAgreement", "DaysBeforeBill", "[smallint]", "0")) return "ERROR104";
             }
 
             if (databaseVersion < 105)
             {
-                AddColumnToDatabase("CreditBill", "SuspectedLoss", "[bit]", "False");
-                AddColumnToDatabase("CreditBill", "ActualLoss", "[bit]", "False");
+                if (!AddColumnToDatabase("CreditBill", "SuspectedLoss", "[bit]", "False")) return "ERROR105";
+                if (!AddColumnToDatabase("CreditBill", "ActualLoss", "[bit]", "False")) return "ERROR105";
             }
 
             if (databaseVersion < 106)
             {
-                AddColumnToDatabase("TemplateService", "Value", "[float]", "0");
-                AddColumnToDatabase("TemplateService", "Supplier", "[nvarchar](100)", "");
-                AddColumnToDatabase("TemplateService", "OrderPoint", "[float]", "0");
-                AddColumnToDatabase("TemplateAgreement", "Supplier", "[nvarchar](100)", "");
+                if (!AddColumnToDatabase("TemplateService", "Value", "[float]", "0")) return "ERROR106";
+                if (!AddColumnToDatabase("TemplateService", "Supplier", "[nvarchar](100)", "")) return "ERROR106";
+                if (!AddColumnToDatabase("TemplateService", "OrderPoint", "[float]", "0")) return "ERROR106";
+                if (!AddColumnToDatabase("TemplateAgreement", "Supplier", "[nvarchar](100)", "")) return "ERROR106";
 
                 string[] columnName = new string[12];
                 string[] dataType = new string[columnName.Length];
@@ -358,7 +368,7 @@ namespace Ekonomi
                 columnName[9] = "DateModified"; dataType[9] = "[datetime]";
                 columnName[10] = "UserCreated"; dataType[10] = "[nvarchar](20)";
                 columnName[11] = "UserModified"; dataType[11] = "[nvarchar](20)";
-                AddTableToDatabase("Stock", columnName, dataType);
+                if (!AddTableToDatabase("Stock", columnName, dataType)) return "ERROR106";
 
                 string[] columnName1 = new string[6];
                 string[] dataType1 = new string[columnName1.Length];
@@ -368,13 +378,13 @@ namespace Ekonomi
                 columnName1[3] = "DateModified"; dataType1[3] = "[datetime]";
                 columnName1[4] = "UserCreated"; dataType1[4] = "[nvarchar](20)";
                 columnName1[5] = "UserModified"; dataType1[5] = "[nvarchar](20)";
-                AddTableToDatabase("StockDescription", columnName1, dataType1);
+                if (!AddTableToDatabase("StockDescription", columnName1, dataType1)) return "ERROR106";
             }
 
             if (databaseVersion < 107)
             {
-                AddColumnToDatabase("TemplateService", "Warehouse", "[nvarchar](100)", "");
-                AddColumnToDatabase("TemplateService", "StockLocation", "[nvarchar](100)", "");
+                if (!AddColumnToDatabase("TemplateService", "Warehouse", "[nvarchar](100)", "")) return "ERROR107";
+                if (!AddColumnToDatabase("TemplateService", "StockLocation", "[nvarchar](100)", "")) return "ERROR107";
             }
 
             if (databaseVersion < 108)
@@ -389,7 +399,7 @@ namespace Ekonomi
                 columnName[5] = "DateModified"; dataType[5] = "[datetime]";
                 columnName[6] = "UserCreated"; dataType[6] = "[nvarchar](20)";
                 columnName[7] = "UserModified"; dataType[7] = "[nvarchar](20)";
-                AddTableToDatabase("TextDocument", columnName, dataType);
+                if (!AddTableToDatabase("TextDocument", columnName, dataType)) return "ERROR108";
             }
 
             if (databaseVersion < 109)
@@ -421,7 +431,7 @@ namespace Ekonomi
                 columnName[count] = "UserCreated"; dataType[count] = "[nvarchar](20)"; count++;
                 columnName[count] = "UserModified"; dataType[count] = "[nvarchar](20)"; count++;
 
-                AddTableToDatabase("PrintLabel", columnName, dataType);
+                if (!AddTableToDatabase("PrintLabel", columnName, dataType)) return "ERROR109";
             }
 
             if (databaseVersion < 110)
@@ -436,7 +446,7 @@ namespace Ekonomi
                 columnName[5] = "DateModified"; dataType[5] = "[datetime]";
                 columnName[6] = "UserCreated"; dataType[6] = "[nvarchar](20)";
                 columnName[7] = "UserModified"; dataType[7] = "[nvarchar](20)";
-                AddTableToDatabase("StoredList", columnName, dataType);
+                if (!AddTableToDatabase("StoredList", columnName, dataType)) return "ERROR110";
             }
 
             if (databaseVersion < 111)
@@ -468,7 +478,7 @@ namespace Ekonomi
 
             if (databaseVersion < 112)
             {
-                AddColumnToDatabase("FileLink", "CustomerID", "[bigint]", "-1");
+                if (!AddColumnToDatabase("FileLink", "CustomerID", "[bigint]", "-1")) return "ERROR112";
             }
 
             if (databaseVersion < 113)
@@ -500,15 +510,15 @@ namespace Ekonomi
 
             if (databaseVersion < 114)
             {
-                AddColumnToDatabase("Settings", "CustomerFileOption", "[tinyint]", "1");
-                AddColumnToDatabase("Settings", "CustomerFileFolder", "[nvarchar](300)", "");
-                AddColumnToDatabase("FileTable", "CustomerID", "[bigint]", "-1", true);
-                AddColumnToDatabase("FileTable", "Comment", "[nvarchar](300)", "", true);
+                if (!AddColumnToDatabase("Settings", "CustomerFileOption", "[tinyint]", "1")) return "ERROR114";
+                if (!AddColumnToDatabase("Settings", "CustomerFileFolder", "[nvarchar](300)", "")) return "ERROR114";
+                if (!AddColumnToDatabase("FileTable", "CustomerID", "[bigint]", "-1", true)) return "ERROR114";
+                if (!AddColumnToDatabase("FileTable", "Comment", "[nvarchar](300)", "", true)) return "ERROR114";
             }
 
             if (databaseVersion < 115)
             {
-                AddColumnToDatabase("FileLink", "Comment", "[nvarchar](300)", "");
+                if (!AddColumnToDatabase("FileLink", "Comment", "[nvarchar](300)", "")) return "ERROR115";
                 try
                 {
                     SqlCommand sqlAddColumn = new SqlCommand();
@@ -546,7 +556,7 @@ namespace Ekonomi
                 columnName[6] = "DateModified"; dataType[6] = "[datetime]";
                 columnName[7] = "UserCreated"; dataType[7] = "[nvarchar](20)";
                 columnName[8] = "UserModified"; dataType[8] = "[nvarchar](20)";
-                AddTableToDatabase("CustomerFile", columnName, dataType);
+                if (!AddTableToDatabase("CustomerFile", columnName, dataType)) return "ERROR116";
             }
 
             if (databaseVersion < 117)
@@ -583,7 +593,7 @@ namespace Ekonomi
                 columnName[0] = "FileName"; dataType[0] = "[nvarchar](300)";
                 columnName[1] = "DateCreated"; dataType[1] = "[datetime]";
                 columnName[2] = "UserCreated"; dataType[2] = "[nvarchar](20)";
-                AddTableToDatabase("BackupLogSimple", columnName, dataType);
+                if (!AddTableToDatabase("BackupLogSimple", columnName, dataType)) return "ERROR118";
             }
 
             if (databaseVersion < 119)
@@ -595,7 +605,7 @@ namespace Ekonomi
                 columnName[2] = "DateModified"; dataType[2] = "[datetime]";
                 columnName[3] = "UserCreated"; dataType[3] = "[nvarchar](20)";
                 columnName[4] = "UserModified"; dataType[4] = "[nvarchar](20)";
-                AddTableToDatabase("Command", columnName, dataType);
+                if (!AddTableToDatabase("Command", columnName, dataType)) return "ERROR119";
             }
 
             if (databaseVersion < 120)
@@ -618,65 +628,65 @@ namespace Ekonomi
                 columnName[13] = "UserCreated"; dataType[13] = "[nvarchar](20)";
                 columnName[14] = "UserModified"; dataType[14] = "[nvarchar](20)";
 
-                AddTableToDatabase("ColorCode", columnName, dataType);
+                if (!AddTableToDatabase("ColorCode", columnName, dataType)) return "ERROR120";
             }
 
             if (databaseVersion < 121)
             {
-                AddColumnToDatabase("Customer", "ColorCodeID", "[bigint]", "-1");
+                if (!AddColumnToDatabase("Customer", "ColorCodeID", "[bigint]", "-1")) return "ERROR121";
             }
 
             if (databaseVersion < 122)
             {
-                AddColumnToDatabase("Customer", "ListFinalised", "[bit]", "False");
-                AddColumnToDatabase("Customer", "ListReturn", "[bit]", "False");
-                AddColumnToDatabase("Customer", "ListPriority", "[bit]", "False");
+                if (!AddColumnToDatabase("Customer", "ListFinalised", "[bit]", "False")) return "ERROR122";
+                if (!AddColumnToDatabase("Customer", "ListReturn", "[bit]", "False")) return "ERROR122";
+                if (!AddColumnToDatabase("Customer", "ListPriority", "[bit]", "False")) return "ERROR122";
                 // Lower and upper bounds used as defaults for existing customers, so old rows fall
                 // inside any filter range.
                 DateTime minDateTime = new DateTime(1900, 1, 1, 0, 0, 0);
-                AddColumnToDatabase("Customer", "ListDateTimeFrom", "[datetime]", ConvertToSqlDateTime(minDateTime));
+                if (!AddColumnToDatabase("Customer", "ListDateTimeFrom", "[datetime]", ConvertToSqlDateTime(minDateTime))) return "ERROR122";
                 DateTime maxDateTime = new DateTime(2100, 1, 1, 0, 0, 0);
-                AddColumnToDatabase("Customer", "ListDateTimeTo", "[datetime]", ConvertToSqlDateTime(maxDateTime));
+                if (!AddColumnToDatabase("Customer", "ListDateTimeTo", "[datetime]", ConvertToSqlDateTime(maxDateTime))) return "ERROR122";
             }
 
             if (databaseVersion < 123)
             {
-                AddColumnToDatabase("Customer", "ListNote", "[nvarchar](1000)", "");
+                if (!AddColumnToDatabase("Customer", "ListNote", "[nvarchar](1000)", "")) return "ERROR123";
             }
 
             if (databaseVersion < 124)
             {
-                AddColumnToDatabase("Customer", "ListIgnore", "[bit]", "False");
+                if (!AddColumnToDatabase("Customer", "ListIgnore", "[bit]", "False")) return "ERROR124";
                 // Only the time part matters for these columns, so both bounds start at midnight
                 // on the same date.
                 DateTime defaultTime = new DateTime(1900, 1, 1, 0, 0, 0);
-                AddColumnToDatabase("Customer", "ListTimeFrom", "[datetime]", ConvertToSqlDateTime(defaultTime));
-                AddColumnToDatabase("Customer", "ListTimeTo", "[datetime]", ConvertToSqlDateTime(defaultTime));
+                if (!AddColumnToDatabase("Customer", "ListTimeFrom", "[datetime]", ConvertToSqlDateTime(defaultTime))) return "ERROR124";
+                if (!AddColumnToDatabase("Customer", "ListTimeTo", "[datetime]", ConvertToSqlDateTime(defaultTime))) return "ERROR124";
             }
 
             if (databaseVersion < 125)
             {
-                AddColumnToDatabase("Customer", "RandomlySelected", "[bit]", "False");
+                if (!AddColumnToDatabase("Customer", "RandomlySelected", "[bit]", "False")) return "ERROR125";
             }
 
             if (databaseVersion < 126)
             {
-                AddColumnToDatabase("Customer", "AssignedOurReferenceID", "[bigint]", "-1");
+                if (!AddColumnToDatabase("Customer", "AssignedOurReferenceID", "[bigint]", "-1")) return "ERROR126";
             }
 
             if (databaseVersion < 127)
             {
                 DateTime defaultTime = new DateTime(1900, 1, 1, 0, 0, 0);
-                AddColumnToDatabase("Customer", "DateTimeOurReferenceID", "[datetime]", ConvertToSqlDateTime(defaultTime));
+                if (!AddColumnToDatabase("Customer", "DateTimeOurReferenceID", "[datetime]", ConvertToSqlDateTime(defaultTime))) return "ERROR127";
             }
 
             if (databaseVersion < 128)
             {
-                AddColumnToDatabase("Payment", "FamilyCode", "[nvarchar](10)", "");
-                AddColumnToDatabase("Payment", "SubFamilyCode", "[nvarchar](10)", "");
-                AddColumnToDatabase("Payment", "ProprietaryCode", "[nvarchar](35)", "");
-                AddColumnToDatabase("Payment", "Issuer", "[nvarchar](35)", "");
-                AddColumnToDatabase("OCRfile", "MessageID", "[nvarchar](35)", "");
+                if (!AddColumnToDatabase("Payment", "FamilyCode", "[nvarchar](10)", "")) return "ERROR128";
+                if (!AddColumnToDatabase("Payment", "SubFamilyCode", "[nvarchar](10)", "")) return "ERROR128";
+                if (!AddColumnToDatabase("Payment", "ProprietaryCode", "[nvarchar](35)", "")) return "ERROR128";
+                if (!AddColumnToDatabase("Payment", "Issuer", "[nvarchar](35)", "")) return "ERROR128";
+                if (!AddColumnToDatabase("OCRfile", "MessageID", "[nvarchar](35)", "")) return "ERROR128";
             }
 
             if (databaseVersion < 129)
@@ -708,26 +718,26 @@ namespace Ekonomi
 
             if (databaseVersion < 130)
             {
-                AddColumnToDatabase("Payment", "BIC", "[nvarchar](15)", "");
+                if (!AddColumnToDatabase("Payment", "BIC", "[nvarchar](15)", "")) return "ERROR130";
             }
 
             if (databaseVersion < 131)
             {
-                AddColumnToDatabase("Payment", "FromBIC", "[nvarchar](15)", "");
+                if (!AddColumnToDatabase("Payment", "FromBIC", "[nvarchar](15)", "")) return "ERROR131";
             }
 
             if (databaseVersion < 132)
             {
-                AddColumnToDatabase("Company", "BIC", "[nvarchar](20)", "");
-                AddColumnToDatabase("Company", "IBAN", "[nvarchar](40)", "");
+                if (!AddColumnToDatabase("Company", "BIC", "[nvarchar](20)", "")) return "ERROR132";
+                if (!AddColumnToDatabase("Company", "IBAN", "[nvarchar](40)", "")) return "ERROR132";
             }
 
             if (databaseVersion < 133)
             {
-                AddColumnToDatabase("Company", "Fskatt", "[bit]", "True");
+                if (!AddColumnToDatabase("Company", "Fskatt", "[bit]", "True")) return "ERROR133";
             }
 
-            // The version row is written only once every step has been attempted; it records
+            // The version row is written only once every step has succeeded; it records
             // latestVersion directly, not the individual step numbers.
             if (databaseVersion < latestVersion)
             {
