@@ -285,7 +285,7 @@ namespace Ekonomi
 
                 tmp_commandText="SELECT DocumentAgreementPost.DocumentAgreementPostID FROM DocumentAgreementPost, DocumentAgreement"+
                     " WHERE DocumentAgreementPost.Active = \'True\' AND DocumentAgreement.Active = \'True\' AND DocumentAgreement.Terminated = \'False\'"+
-                    " AND DocumentAgreementPost.DocumentCancelID = DocumentAgreement.DocumentAgreementID AND DocumentAgreementPost.OrderAgreementID = @orderAgreementID";
+                    " AND DocumentAgreementPost.DocumentAgreementID = DocumentAgreement.DocumentAgreementID AND DocumentAgreementPost.OrderAgreementID = @orderAgreementID";
 
                 mySqlCommand.CommandText = string.Format(tmp_commandText, this.Name);
                 mySqlCommand.Parameters.AddWithValue("@orderAgreementID", orderAgreementID ?? "");
