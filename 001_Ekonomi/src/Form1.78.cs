@@ -596,6 +596,24 @@ namespace Ekonomi
                 tableName = "Offer";
                 tableID = currentOffer;
             }
+            else if (tabControlMain.SelectedTab == tabPageDocument)
+            {
+                if (tabControlDocument.SelectedTab == tabPageCustomerDocument)
+                {
+                    tableName = "DocumentCustomer";
+                    tableID = currentDocument;
+                }
+                else if (tabControlDocument.SelectedTab == tabPageAgreementDocument)
+                {
+                    tableName = "DocumentAgreement";
+                    tableID = currentAgreement;
+                }
+                else if (tabControlDocument.SelectedTab == tabPageCancelConfirm)
+                {
+                    tableName = "DocumentCancel";
+                    tableID = currentCancelConfirm;
+                }
+            }
             else if (tabControlMain.SelectedTab == tabPageMainBill)
             {
                 if (tabControlBill.SelectedTab == tabPageBill)
