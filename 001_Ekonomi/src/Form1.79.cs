@@ -88,7 +88,7 @@ namespace Ekonomi
                         {
                             // Only stored entries (database or directory) count as duplicates.
                             // Printed file links with the same name never block a drop.
-                            if (listViewCustomerFiles.Items[index].SubItems[3].Text == strFileName
+                            if (listViewCustomerFiles.Items[index].SubItems[4].Text == strFileName
                                 && (listViewCustomerFiles.Items[index].SubItems[1].Text == strStandard_StoredFileDatabase
                                 || listViewCustomerFiles.Items[index].SubItems[1].Text == strStandard_StoredFileDirectory))
                             {
