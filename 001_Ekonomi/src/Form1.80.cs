@@ -469,8 +469,8 @@ namespace Ekonomi
 			try
 			{
 				// If the file cannot be read, the error is logged and addressInformation keeps its
-				// previous value, which may be null. AddCitiesToComboBoxes checks for null; the
-				// lookup methods here index it directly.
+				// previous value, which may be null. AddCitiesToComboBoxes, the zip lookup and
+				// SetCountryFromAddressInformation check for null.
 				fileContents = System.IO.File.ReadAllLines(this.resourcesDirectory + "ADDRESSINFO.txt", encoding);
 			}
 			catch (Exception exc)
@@ -577,6 +577,8 @@ namespace Ekonomi
 		{
 			string country = "";
 
+			if (this.addressInformation == null) { return; }
+
 			// find the country of the selected city
 			int i;
 			for (i = 0; i < this.addressInformation.Length; i++)
@@ -679,6 +681,7 @@ namespace Ekonomi
 
 			// ignore no zip at all
 			if (zip == "") { return ""; }
+			if (this.addressInformation == null) { return ""; }
 
 			loopFailsafe = 0;
 			// Removes leading zeros one at a time. If the zip does not start with "0", nothing
