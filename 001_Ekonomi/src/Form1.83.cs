@@ -283,6 +283,8 @@ namespace Ekonomi
 
         private void dataGridViewCustomer_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            if (e.RowIndex < 0 || dataGridViewCustomer.CurrentCell == null)
+                return;
             string temp = dataGridViewCustomer.Columns[dataGridViewCustomer.CurrentCell.ColumnIndex].Name.ToString();
             // Only the four from/to date and time columns open the range editor. A double click on
             // any other cell does nothing.
