@@ -409,7 +409,7 @@ namespace Ekonomi
                             // rather than through an order and a template. Only the creation date,
                             // the description and the bill number and date take part. Columns 3 to
                             // 6 and 8 are ignored.
-                            SQLQuery = "SELECT CreditFeePostID FROM CreditFeePost, FeePost, OrderFee, TemplateFee, Bill WHERE CreditFeePost.Active =";
+                            SQLQuery = "SELECT CreditFeePostID FROM CreditFeePost, Bill WHERE CreditFeePost.Active =";
                             SQLQuery += " 'True' AND CreditFeePost.CreditBillID = @CreditBillID";
                             SQLQuery += " AND CreditFeePost.DateCreated >= @DateFrom";
                             SQLQuery += " AND CreditFeePost.DateCreated < @DateTo";
