@@ -149,19 +149,30 @@ namespace Ekonomi
 
                                 // Text holds UTF-8 bytes of a Base64 string, and that string
                                 // decodes to UTF-8 text in RTF. A null column makes this cast
-                                // throw an exception that is not a SqlException, so it is not
-                                // caught here.
-                                byte[] sBytesText = (byte[])myReader["Text"];
-                                Encoding enc = System.Text.Encoding.UTF8;
-                                sText = enc.GetString(sBytesText);
-                                byte[] outputb = Convert.FromBase64String(sText);
-                                string orgStr = enc.GetString(outputb);
-                                sTitle = orgStr;
+                                // throw an exception that is not a SqlException; it is caught
+                                // below and the row is marked ErrorOnSend without sending.
+                                try
+                                {
+                                    byte[] sBytesText = (byte[])myReader["Text"];
+                                    Encoding enc = System.Text.Encoding.UTF8;
+                                    sText = enc.GetString(sBytesText);
+                                    byte[] outputb = Convert.FromBase64String(sText);
+                                    string orgStr = enc.GetString(outputb);
+                                    sTitle = orgStr;
 
-                                sAttachments = myReader["Attachments"].ToString();
-                                // Priority is read as text and must parse as "True" or "False";
-                                // any other value throws.
-                                sPriority = Convert.ToBoolean(myReader["Priority"].ToString());
+                                    sAttachments = myReader["Attachments"].ToString();
+                                    // Priority is read as text and must parse as "True" or "False";
+                                    // any other value throws.
+                                    sPriority = Convert.ToBoolean(myReader["Priority"].ToString());
+                                }
+                                catch (Exception ex)
+                                {
+                                    now = DateTime.Now;
+                                    SaveErrorLogEntry(now, "Could not read email with ID " + Name + ".", ex.Message);
+                                    sReply = "ERROR";
+                                    sErrorText = ex.Message;
+                                    goto MarkRow;
+                                }
 
                                 // "SELECT" contains neither "ERROR" nor "SENT", so a message that
                                 // fails both delivery paths and raises no error updates no row.
@@ -617,9 +628,9 @@ namespace Ekonomi
                         }
                     }
 
-                    // The same client is switched to write the message as a file. Because sReply
-                    // is overwritten here, a successful copy marks the row sent even when the SMTP
-                    // send failed.
+                    // The same client is switched to write the message as a file. A failed SMTP
+                    // send is restored after the copy, so the row is still marked failed.
+                    bool smtpFailed = sReply == "SMPTERROR";
                     if (emailSpecifiedPickupDirectory == truefalse)
                     {
                         client7.DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory;
@@ -847,6 +858,11 @@ namespace Ekonomi
                             }
                         }
                     }
+                    if (smtpFailed)
+                    {
+                        sReply = "SMPTERROR";
+                    }
+                MarkRow:
                     // Any text containing "ERROR" (ERROR, SQLERROR, SMPTERROR) marks the row
                     // ErrorOnSend so the query above skips it from now on.
                     if (sReply.Contains("ERROR"))
