@@ -490,8 +490,8 @@ namespace Ekonomi
 
             // These texts are saved first because clearing the Items may reset the shown text;
             // they are put back at the end.
-            currentNumber = comboBoxOrderAgreementNumber.Text;
-            currentName = comboBoxOrderAgreementName.Text;
+            currentNumber = comboBoxOrderFeeNumber.Text;
+            currentName = comboBoxOrderFeeName.Text;
             currentValue1 = comboBoxCustomerFee.Text;
             currentValue2 = comboBoxCustomerBillFee.Text;
             currentValue3 = comboBoxCustomerLateFee.Text;
@@ -572,8 +572,8 @@ namespace Ekonomi
             comboBoxOrderFeeNumber.Sorted = true;
             comboBoxOrderFeeName.Sorted = true;
 
-            comboBoxOrderAgreementNumber.Text = currentNumber;
-            comboBoxOrderAgreementName.Text = currentName;
+            comboBoxOrderFeeNumber.Text = currentNumber;
+            comboBoxOrderFeeName.Text = currentName;
             comboBoxCustomerFee.Text = currentValue1;
             comboBoxCustomerBillFee.Text = currentValue2;
             comboBoxCustomerLateFee.Text = currentValue3;
