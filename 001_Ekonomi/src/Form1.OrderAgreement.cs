@@ -279,7 +279,7 @@ namespace Ekonomi
         // Save new
         private void PaymentSaveNew()
         {
-            if (Convert.ToDouble(textBoxPaymentAmount.Text) != 0 && comboBoxPaymentCurrency.Text != "")
+            if (ConvertPriceFromStringToDouble(textBoxPaymentAmount.Text) != 0 && comboBoxPaymentCurrency.Text != "")
             {
                 SqlConnection MyConnection = new SqlConnection();
                 MyConnection = ConnectToDatabase(databaseConnection2);
