@@ -2264,8 +2264,11 @@ namespace Ekonomi
                         // Copy runs before Delete so a failed copy leaves the source in place.
                         // Overwrite is true, so an existing file with the converted name is
                         // replaced.
-                        File.Copy(foundFileName, destFile, true);
-                        File.Delete(foundFileName);
+                        if (string.Equals(destFile, foundFileName, StringComparison.OrdinalIgnoreCase) == false)
+                        {
+                            File.Copy(foundFileName, destFile, true);
+                            File.Delete(foundFileName);
+                        }
                     }
                     LogComment("Copied " + fileName.Length.ToString("D") + " files to the secondary server...");
                 }
@@ -2356,6 +2359,7 @@ namespace Ekonomi
                         string destFile = System.IO.Path.Combine(serverPaymentDownloadDirectory, convertFileName);
                         destFile = serverPaymentDownloadDirectory + localMachineName + @"\" + convertFileName;
                         LogComment("destFile=" + destFile);
+                        Directory.CreateDirectory(serverPaymentDownloadDirectory + localMachineName);
                         // Overwrite is true, so a file with the same name from an earlier run is
                         // replaced. The client copy is removed only after the copy succeeded, and
                         // no import check is made on this path.
