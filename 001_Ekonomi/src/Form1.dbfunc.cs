@@ -15,7 +15,7 @@ namespace Ekonomi
 
         private void PaymentSaveChanges()
         {
-            if (Convert.ToDouble(textBoxPaymentAmount.Text) != 0 && comboBoxPaymentCurrency.Text != "")
+            if (ConvertPriceFromStringToDouble(textBoxPaymentAmount.Text) != 0 && comboBoxPaymentCurrency.Text != "")
             {
                 // One timestamp is shared by the history header, every field row and DateModified,
                 // so the history entries and the saved row carry the same time.
