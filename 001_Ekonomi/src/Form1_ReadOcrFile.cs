@@ -1487,7 +1487,7 @@ namespace Ekonomi
                     SqlCommand cmd = new SqlCommand();
                     cmd.Connection = sqlConnection;
                     cmd.CommandType = CommandType.Text;
-                    cmd.CommandText = String.Format(strInsertCommand2, this.Name);
+                    cmd.CommandText = strInsertCommand2;
                     sqlConnection.Open();
                     SqlDataReader sqlReader = cmd.ExecuteReader();
                     sqlConnection.Close();
@@ -1496,6 +1496,7 @@ namespace Ekonomi
                 catch (SqlException _exception)
                 {
                     SqlExceptionError(_exception);
+                    RemoveOcrFileImport(sqlConnection, OCRfileID);
                     return "";
                 }
                 finally
@@ -1523,5 +1524,29 @@ namespace Ekonomi
             // not the number of Payment rows written.
             return dateOCR + ": " + OCRTotalTransactions + textTransactions;
             }
+
+        private void RemoveOcrFileImport(SqlConnection sqlConnection, String OCRfileID)
+        {
+            try
+            {
+                sqlConnection.Close();
+                SqlCommand cmd = new SqlCommand();
+                cmd.Connection = sqlConnection;
+                cmd.CommandType = CommandType.Text;
+                cmd.CommandText = "DELETE FROM [Payment] WHERE OCRfileID = @OCRfileID ; " +
+                    "DELETE FROM [OCRfile] WHERE OCRfileID = @OCRfileID";
+                cmd.Parameters.AddWithValue("@OCRfileID", OCRfileID);
+                sqlConnection.Open();
+                cmd.ExecuteNonQuery();
+            }
+            catch (SqlException _exception)
+            {
+                SqlExceptionError(_exception);
+            }
+            finally
+            {
+                sqlConnection.Close();
+            }
+        }
     }
 }
