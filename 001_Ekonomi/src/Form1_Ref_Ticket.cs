@@ -141,6 +141,7 @@ namespace Ekonomi
                 else if (!string.IsNullOrEmpty(textBoxYourReferenceName.Text))
                 {
                     SqlConnection myConnection = new SqlConnection();
+                    String strOldName = "";
                     SqlCommand myCommand;
                     SqlConnection sqlConnection1 = ConnectToDatabase(databaseConnection2);
                     ProcessStart();
@@ -172,6 +173,9 @@ namespace Ekonomi
 
                         myCommand.CommandText = String.Format(myCommandText, this.Name);
                         sqlConnection1.Open();
+                        SqlCommand nameCommand = new SqlCommand("SELECT Name FROM YourReference WHERE YourReferenceID = @YourReferenceID", sqlConnection1);
+                        nameCommand.Parameters.AddWithValue("@YourReferenceID", currentYourReference ?? "");
+                        strOldName = Convert.ToString(nameCommand.ExecuteScalar());
                         int result = myCommand.ExecuteNonQuery();
 
                         YourReferenceSaved();
@@ -186,6 +190,14 @@ namespace Ekonomi
                         sqlConnection1.Close();
                     }
                     
+                    foreach (ListViewItem listViewItemRename in listViewYourReference.Items)
+                    {
+                        if (listViewItemRename.Text == strOldName)
+                        {
+                            listViewItemRename.Text = textBoxYourReferenceName.Text;
+                            break;
+                        }
+                    }
                     // The reference combo box is reloaded so that it shows the changed name.
                     LoadYourReferenceIntoComboBox();
 
