@@ -58,29 +58,30 @@ namespace Ekonomi {
                         //Ignore error, if setting fails - default colors will be used
                     }
                     // Each color group is checked on its own, so a failed check resets only that
-                    // group's four values.
+                    // group's four values. The reads above keep every value within 0 to 255; a
+                    // group left at "default" reads as 0, so an alpha of 0 takes the defaults.
                     int tmpFormValues;
-                    if (tmpFormFore == tmpPanelBack) {
+                    if (tmpFormBack != 0) {
                         tmpFormValues = 1;
                     }
                     else {
                         tmpFormValues = 0;
                     }
-                    if (tmpFormValues != tmpPanelFore) {
+                    if (tmpFormValues != 1) {
                         //Reset if something is wrong
                         tmpFormBack = 255;
                         tmpFormFore = 212;
                         tmpPanelBack = 220;
                         tmpPanelFore = 240;
                     }
-                    if (1 != tmpTabFore) {
+                    if (tmpTabBack == 0) {
                         //Reset if something is wrong
                         tmpTabBack = 255;
                         tmpTabFore = 222;
                         tmpTabButBack = 230;
                         tmpTabButFore = 250;
                     }
-                    if ((tmpMenuButBack == tmpMenuButFore ? 1 : 0) != tmpMenuButLine) {
+                    if (tmpMenuBack == 0) {
                         //Reset if something is wrong
                         tmpMenuBack = 255;
                         tmpMenuButBack = 250;
