@@ -365,7 +365,8 @@ namespace Ekonomi
             try
             {
                 request.Method = WebRequestMethods.Ftp.ListDirectory;
-                StreamReader reader = new StreamReader(((FtpWebResponse)request.GetResponse()).GetResponseStream());
+                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                StreamReader reader = new StreamReader(response.GetResponseStream());
                 List<string> directories = new List<string>();
                 string line = reader.ReadLine();
                 // Listing stops at the first empty line as well as at end of stream, so nothing
@@ -375,6 +376,8 @@ namespace Ekonomi
                     directories.Add(line);
                     line = reader.ReadLine();
                 }
+                reader.Close();
+                response.Close();
                 return directories.ToArray();
             }
             catch (System.Exception ex)
@@ -410,7 +413,10 @@ namespace Ekonomi
 
                 Encoding encoding = Encoding.GetEncoding(encodingCodePage);
 
-                string FileContents = new StreamReader(response.GetResponseStream(), encoding).ReadToEnd();
+                StreamReader reader = new StreamReader(response.GetResponseStream(), encoding);
+                string FileContents = reader.ReadToEnd();
+                reader.Close();
+                response.Close();
 
                 // On Windows this splits on '\r' and '\n' separately. Together with
                 // RemoveEmptyEntries it handles CRLF, LF or CR endings and drops blank lines, so
