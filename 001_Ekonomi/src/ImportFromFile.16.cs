@@ -208,7 +208,7 @@ namespace Ekonomi
 				}
 			}
 			// Later checks override earlier ones. Tab replaces semicolon only if it gives more
-			// fields, colon is compared only against tab, and pipe only against colon. The order
+			// fields; colon and pipe are compared against the separator chosen so far. The order
 			// of these blocks therefore decides ties.
 			if ((countMin1 == countMax1) || (countMin1 + 1 == countMax1))
 			{
@@ -219,14 +219,14 @@ namespace Ekonomi
 			}
 			if ((countMin2 == countMax2) || (countMin2 + 1 == countMax2))
 			{
-				if (countMax2 > countMax1)
+				if (countMax2 > (delimiterChar == ';' ? countMax3 : countMax1))
 				{
 					delimiterChar = ':';
 				}
 			}
 			if ((countMin4 == countMax4) || (countMin4 + 1 == countMax4))
 			{
-				if (countMax4 > countMax2)
+				if (countMax4 > (delimiterChar == ';' ? countMax3 : delimiterChar == '\t' ? countMax1 : countMax2))
 				{
 					delimiterChar = '|';
 				}
@@ -755,6 +755,7 @@ namespace Ekonomi
 
 						// Integer division truncates toward zero, so weak signals vanish. For
 						// example, -250 / 101 = -2 and 50 / 101 = 0.
+						if (count == 0) count = 1;
 						emailScore = emailScore / count;
 						webScore = webScore / count;
 						orgNumberScore = orgNumberScore / count;
