@@ -472,7 +472,8 @@ namespace Ekonomi
             {
                 request.Method = WebRequestMethods.Ftp.ListDirectory;
 
-                StreamReader sourceStream = new StreamReader(((FtpWebResponse)request.GetResponse()).GetResponseStream());
+                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                StreamReader sourceStream = new StreamReader(response.GetResponseStream());
                 List<string> directories = new List<string>();
 
                 string line = sourceStream.ReadLine();
@@ -482,6 +483,8 @@ namespace Ekonomi
                     directories.Add(line);
                     line = sourceStream.ReadLine();
                 }
+                sourceStream.Close();
+                response.Close();
                 // Take the results and convert them to an array.
                 return directories.ToArray();
             }
@@ -523,6 +526,8 @@ namespace Ekonomi
                 // Splitting on both CR and LF with RemoveEmptyEntries handles CRLF and LF files
                 // alike, but it also drops blank lines in the file.
                 string[] result = sourceStream.ReadToEnd().Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                sourceStream.Close();
+                response.Close();
                 return result;
             }
             catch (Exception err)
