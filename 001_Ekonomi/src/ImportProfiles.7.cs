@@ -548,7 +548,10 @@ namespace Ekonomi
                 var time3 = dateTimePickerScheduled.Value;
                 var num = dateTimeValue.Hour*60;
                 var second = (value.Minute + num)*60 + time3.Second;
-                profile[currentProfile].Name = textBoxName.Text;
+                if (!NameTakenByOther(textBoxName.Text))
+                {
+                    profile[currentProfile].Name = textBoxName.Text;
+                }
                 profile[currentProfile].Interval = second;
                 profile[currentProfile].SaveLog = checkBoxLog.Checked;
                 profile[currentProfile].LogFolder = textBoxLog.Text;
@@ -627,6 +630,18 @@ namespace Ekonomi
                     } while (count < listViewData.Items.Count);
                 }
             }
+        }
+
+        private bool NameTakenByOther(string name)
+        {
+            for (var i = 0; i < profile.Length; i++)
+            {
+                if ((i != currentProfile) && (profile[i].Name == name))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private void buttonAdd_Click(object sender, EventArgs e)
@@ -867,9 +882,11 @@ namespace Ekonomi
         private void button1_Click(object sender, EventArgs e)
         {
             // Throws away all edits that have not been saved and reloads the profiles from
-            // storage. The current index is not reset.
+            // storage. The selection is cleared.
             profile = LoadImportProfile(importType);
+            currentProfile = -1;
             UpdateProfiles();
+            UpdateCurrentProfile();
         }
 
         private void ImportProfiles_FormClosing(object sender, FormClosingEventArgs e)
