@@ -391,6 +391,11 @@ private bool LoadLogTransactionForm() {
             for (short i = 0; i < table.Length; i++) {
                 selectedTable = (table[i].Name == tableName) ? i:selectedTable;
             }
+            if (selectedTable == -1) {
+                ProcessStop();
+                textBoxInfo.Text = "";
+                return;
+            }
 
             string text = "";
             try {
