@@ -729,8 +729,8 @@ namespace Ekonomi
 
 			table[29].Name = "Email";
 			table[29].ShowName = strStandard_Email;
-			table[29].Column1 = "From";
-			table[29].Column2 = "To";
+			table[29].Column1 = "AddressFrom";
+			table[29].Column2 = "AddressTo";
 			table[29].Column3 = "Subject";
 			table[29].Column4 = "";
 			table[29].Column5 = "";
