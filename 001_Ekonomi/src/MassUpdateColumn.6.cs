@@ -477,7 +477,7 @@ namespace Ekonomi
 			Selection[47].Column = "Paid";
 			Selection[47].Text = strCommon_Paid;
 			Selection[47].IDString = "Number";
-			Selection[47].Condition = " AND Bill.Accounted = 'False' ";
+			Selection[47].Condition = " AND BillRemind.Accounted = 'False' ";
 			Selection[47].DataType = DataTypes.Boolean;
 			Selection[47].MinValue = 0;
 			Selection[47].MaxValue = 0;
@@ -797,7 +797,7 @@ namespace Ekonomi
 			Selection[82].Table = "Customer";
 			Selection[82].Column = "Ignore";
 			Selection[82].Text = "Undanta fakturering";
-			Selection[82].IDString = "";
+			Selection[82].IDString = "CustomerNumber";
 			Selection[82].Condition = "";
 			Selection[82].DataType = DataTypes.Boolean;
 			Selection[82].MinValue = 0;
