@@ -145,27 +145,6 @@ namespace Ekonomi
             // Compacting runs after the clash fix, so a value moved there is packed as well.
             // Without this, gaps could leave a box at 3 while no box is at 1 or 2. Example: 3,2,0
             // becomes 2,1,0.
-            if (primIndex != 1 && sec1Index != 1 && sec2Index != 1)
-            {
-                //No index is 1, therefore move all indexes down by one
-                if (primIndex > 1)
-                {
-                    primIndex--;
-                }
-
-                if (sec1Index > 1)
-                {
-                    sec1Index--;
-                }
-
-                if (sec2Index > 1)
-                {
-                    sec2Index--;
-                }
-            }
-
-            // This step runs after the one above, so gaps at both 1 and 2 collapse in turn.
-            // Example: 3,0,0 becomes 2,0,0 above and 1,0,0 here.
             if (primIndex != 2 && sec1Index != 2 && sec2Index != 2)
             {
                 //No index is 2, move the higher indexes down by one
@@ -180,6 +159,27 @@ namespace Ekonomi
                 }
 
                 if (sec2Index > 2)
+                {
+                    sec2Index--;
+                }
+            }
+
+            // This step runs after the one above, so gaps at both 1 and 2 collapse in turn.
+            // Example: 3,0,0 becomes 2,0,0 above and 1,0,0 here.
+            if (primIndex != 1 && sec1Index != 1 && sec2Index != 1)
+            {
+                //No index is 1, therefore move all indexes down by one
+                if (primIndex > 1)
+                {
+                    primIndex--;
+                }
+
+                if (sec1Index > 1)
+                {
+                    sec1Index--;
+                }
+
+                if (sec2Index > 1)
                 {
                     sec2Index--;
                 }
