@@ -621,18 +621,14 @@ namespace Ekonomi
 
             if (vatNumber.Length > 4)
             {
-                if (vatNumber.Substring(0, 2) == "SE" && vatNumber.Length == 14)
+                if (vatNumber.Substring(0, 2) == "SE")
                 {
-                    if (RemoveAllNumbers(vatNumber) == "SE")
-                        return true;
+                    return vatNumber.Length == 14 && RemoveAllNumbers(vatNumber) == "SE";
                 }
-                if (vatNumber.Substring(0, 2) == "DK" && vatNumber.Length == 10)
+                if (vatNumber.Substring(0, 2) == "DK")
                 {
-                    if (RemoveAllNumbers(vatNumber) == "DK")
-                    {
-                        // Danish company
-                        return true;
-                    }
+                    // Danish company
+                    return vatNumber.Length == 10 && RemoveAllNumbers(vatNumber) == "DK";
                 }
                 
                 string myNewText = GetDataFromXmlDocument(xmlDocumentData, "node1 CountryInfo; node2 Country;Alpha2 =" + vatNumber.Substring(0, 2) + ";return Alpha2");
