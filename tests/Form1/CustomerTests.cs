@@ -372,6 +372,27 @@ namespace Tests.Form1
             }
         }
 
+        // With the group search open in its "at least one of the groups" mode and no group ticked, the list search
+        // finds the customers as it does without groups.
+        [Fact]
+        public void ListSearchInAnyModeWithNoGroupTickedFindsTheCustomers()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                CreateGroup(w, "Gold");
+                w.Click("ToolStripMenuItemCustomerGroup");
+                w.Form.CustomerGroupForm.Hide();
+                w.Activate(w.Form);
+                w.Find<TabControl>("tabControlCustomer").SelectedTab = w.Find<TabPage>("tabPageCustomerList");
+                w.Click("buttonCustomerListGroups");
+                w.Form.CustomerGroupSearchForm.radioButtonOne.Checked = true;
+                w.Click("buttonCustomerListSearch");
+                var list = w.Find<ListView>("listViewCustomerList");
+                Assert.True(list.Items.Count == 1 && list.Items[0].SubItems[2].Text == "Nils Holm", string.Join(" | ", MainWindow.Messages));
+            }
+        }
+
         // A group whose name holds curly braces is saved from the group window and loaded again from its list;
         // the customer list's search by that group finds its customer.
         [Fact]

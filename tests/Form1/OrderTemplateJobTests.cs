@@ -168,6 +168,40 @@ namespace Tests.Form1
             });
         }
 
+        // An agreement template or agreement order that is not found when it is opened (its template's VAT row is gone)
+        // leaves Delete off: Delete no longer removes the template or order opened before it.
+        [Theory]
+        [InlineData("tabPageTemplate", "tabControlTemplate", "TemplateAgreement", "22", "21", "SELECT Active FROM TemplateAgreement WHERE Number = 22")]
+        [InlineData("tabPageOrder", "tabControlOrder", "OrderAgreement", "7", "8", "SELECT Active FROM OrderAgreement WHERE OrderNumber = 7")]
+        public void RecordNotFoundLeavesTheOneOpenedBeforeUndeleted(string main, string control, string kind, string first, string second, string kept)
+        {
+            Run(() =>
+            {
+                long customer = Customer();
+                Agreement(customer, Vat());
+                long template = window.Seed("TemplateAgreement", "Active", true, "Number", 21, "Name", "Drift", "Length", 12, "BillIntervall", 1, "Currency", "SEK", "VatID", Vat());
+                window.Seed("OrderAgreement", "Active", true, "CustomerID", customer, "TemplateAgreementID", template, "OrderNumber", 8, "OfferID", -1, "Length", 12, "BillIntervall", 1, "BillJan", true);
+                // A template no order uses, which its Delete may remove.
+                window.Seed("TemplateAgreement", "Active", true, "Number", 22, "Name", "Reserv", "Length", 12, "BillIntervall", 1, "Currency", "SEK", "VatID", Vat());
+                Tab(main, control, "tabPage" + kind);
+                // The template list is filled at the start and after each save; the order list by its search.
+                if (kind == "TemplateAgreement")
+                    window.Form.GetType().GetMethod("TemplateAgreementListUpdate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                else
+                    window.Click("button" + kind + "Search");
+                var list = Control<ListView>("listView" + kind);
+                foreach (string number in new[] { first, second })
+                {
+                    if (number == second) window.Scalar("UPDATE TemplateAgreement SET VatID = 0 WHERE TemplateAgreementID = " + template);
+                    foreach (ListViewItem item in list.Items) item.Selected = item.Text == number;
+                    Call("listView" + kind + "_ItemActivate");
+                }
+                window.Answer = DialogResult.Yes;
+                window.Click("button" + kind + "Delete");
+                Assert.True(Equals(true, window.Scalar(kept)), Messages);
+            });
+        }
+
         // A bill made from an offer opens that offer on the offer tab.
         [Fact]
         public void BillsOfferOpensOnTheOfferTab()

@@ -70,6 +70,18 @@ namespace Tests.Part12
             });
         }
 
+        // A Swedish VAT number two digits short is refused too, though its prefix is a known country code.
+        [Fact]
+        public void XmlOfABillWithAShortSwedishVatNumberTellsAndWritesNothing()
+        {
+            Run("SE5566778899", (window, folder) =>
+            {
+                Assert.Empty(Directory.GetFiles(folder));
+                Assert.NotEmpty(MainWindow.Messages);
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Billed FROM Bill WHERE BillNumber = 1001")));
+            });
+        }
+
         // Send e-invoice: the e-mail from the template chosen in the e-mail form goes to the customer with the bill's page
         // and its e-invoice, Bill_1001.xml, written beside the page in the temporary folder.
         [Fact]
