@@ -477,6 +477,10 @@ partial class Engine : IDisposable
             return new TsqlException(208, 16, "Invalid object name '" + x.Groups[1].Value + "'.");
         if ((x = Regex.Match(m, @"(?:no such column|has no column named): ([\w\.]+)")).Success)
             return new TsqlException(207, 16, "Invalid column name '" + x.Groups[1].Value + "'.");
+        if ((x = Regex.Match(m, @"duplicate column name: (\w+)")).Success)
+            return new TsqlException(2705, 16, "Column names in each table must be unique. Column name '" + x.Groups[1].Value + "' is specified more than once.");
+        if ((x = Regex.Match(m, @"table ""?\[?(\w+)\]?""? already exists")).Success)
+            return new TsqlException(2714, 16, "There is already an object named '" + x.Groups[1].Value + "' in the database.");
         if ((x = Regex.Match(m, @"Must add values for the following parameters: (@\w+)")).Success)
             return new TsqlException(137, 15, "Must declare the scalar variable \"" + x.Groups[1].Value + "\".");
         if (m.Contains("Conversion failed when converting date"))
