@@ -511,9 +511,14 @@ namespace Ekonomi
 				ProcessStart();
 				
 				DateTime tempDateTime = dateTimePickerCancelConfirm.Value;
-				// CreateCancelConfirm returns an empty string on an SQL error. CancelConfirmSaved
-				// then leaves the delete, comment, agreement and note buttons disabled.
+				// CreateCancelConfirm returns an empty string on an SQL error; then nothing is
+				// saved or listed.
 				currentCancelConfirm = CreateCancelConfirm(customerID, Convert.ToString(comboBoxCancelConfirmYourReference.Text), tempDateTime, Convert.ToString(comboBoxCancelConfirmOurReference.Text), Convert.ToString(comboBoxCancelConfirmCurrency.Text), Convert.ToString(textBoxCancelConfirmTitle.Text), Convert.ToString(textBoxCancelConfirmDescription.Text), checkBoxCancelConfirm.Checked, Convert.ToBoolean(checkBoxCancelConfirmTerminated.Checked));
+				if (string.IsNullOrEmpty(currentCancelConfirm))
+				{
+					ProcessStop();
+					return;
+				}
 				// Resets every field to the saved colour so the next edit starts a fresh change
 				// set.
 				CancelConfirmSaved();

@@ -164,6 +164,10 @@ namespace Ekonomi
 				ProcessStart();
 
 				currentAgreement = CreateAgreement(customerID, comboBoxAgreementYourReference.Text, dateTimePickerAgreement.Value, comboBoxAgreementOurReference.Text, comboBoxAgreementCurrency.Text, textBoxAgreementTitle.Text, textBoxAgreementDescription.Text, checkBoxAgreementFinalised.Checked, checkBoxAgreementTerminated.Checked);
+				if (string.IsNullOrEmpty(currentAgreement)) {
+					ProcessStop();
+					return;
+				}
 				AgreementSaved();
 
 				try {
