@@ -311,6 +311,27 @@ namespace Tests.Form1
             }
         }
 
+        // Moving the follow-up date while no row of the follow-up list is chosen shows no database error and changes
+        // no note (the move was sent with an empty table name).
+        [Fact]
+        public void FollowUpDateWithNoRowChosenChangesNothing()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils Holm");
+                w.Insert("TableNote", "Active", true, "TableName", "Customer", "TableID", w.Scalar("SELECT CustomerID FROM Customer"), "Date", DateTime.Today, "Comment", "Ring", "FollowUp", true,
+                    "FollowUpDate", DateTime.Today, "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+                w.Click("ToolStripMenuItemTableNoteFollowUp");
+                w.Activate(w.Form.NoteFollowUpForm);
+                Assert.Single(w.Form.NoteFollowUpForm.listViewNote.Items);
+                MainWindow.Messages.Clear();
+                w.Form.NoteFollowUpForm.dateTimePickerFollowUp.Value = DateTime.Today.AddDays(-3);
+                Application.DoEvents();
+                Assert.True(MainWindow.Messages.Count == 0, string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(DateTime.Today, Convert.ToDateTime(w.Scalar("SELECT FollowUpDate FROM TableNote")));
+            }
+        }
+
         // A customer template saved from its menu item is chosen with the customer tab's
         // template button, and its terms fill the customer form.
         [Fact]

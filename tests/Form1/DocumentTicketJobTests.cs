@@ -70,6 +70,27 @@ namespace Tests.Form1
             }
         }
 
+        // On the customer document tab, the Current menu's Tickets lists the tickets linked to the loaded document (it
+        // listed none).
+        [Fact]
+        public void CurrentTicketsListsTheDocumentsTickets()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1001, "Name", "Anna");
+                long document = window.Seed("DocumentCustomer", "Active", true, "CustomerID", customer, "Number", 1, "Title", "Avtal");
+                window.Seed("Ticket", "Active", true, "CustomerID", customer, "Number", 5, "Title", "Fråga", "TableName", "DocumentCustomer", "TableID", document);
+                window.Seed("Ticket", "Active", true, "CustomerID", customer, "Number", 6, "Title", "Annat");
+                Tab(window, "tabControlMain", "tabPageDocument");
+                Tab(window, "tabControlDocument", "tabPageCustomerDocument");
+                MainWindow.Fire(window.Find<Button>("buttonDocumentSearch"));
+                MainWindow.Activate(window.Find<ListView>("listViewDocument"), 0);
+                Assert.True("Avtal" == window.Find<TextBox>("textBoxDocumentTitle").Text, Said);
+                MainWindow.Fire(window.Find<ToolStripMenuItem>("toolStripMenuItemCurrentTicket"));
+                Assert.Equal(new[] { "5" }, window.Find<ListView>("listViewMainTicket").Items.Cast<ListViewItem>().Select(i => i.Text));
+            }
+        }
+
         // The ticket tab: a ticket saved new, its note saved, cleared, chosen in the note list, changed and deleted; the
         // ticket finalised (which takes its follow-up away), given another reference, changed, cleared, found by the ticket search and deleted.
         [Fact]

@@ -39,6 +39,20 @@ namespace Tests.Form1
             Application.DoEvents();
         }
 
+        // A database whose upgrade from version 119 ran but was not recorded (the start stopped before the version row)
+        // is brought to the current version by the next start's check: the tables and columns made before are kept.
+        [Fact]
+        public void UnrecordedUpgradeIsRecordedAtTheNextStart()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Scalar("UPDATE DatabaseVersion SET Version = 119");
+                object result = typeof(Ekonomi.Form1).GetMethod("CheckDatabaseVersion", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                Assert.True("UPDATED".Equals(result), result + "; " + string.Join(" | ", MainWindow.Messages));
+                Assert.Equal(133, Convert.ToInt32(window.Scalar("SELECT MAX(Version) FROM DatabaseVersion")));
+            }
+        }
+
         // Server > Open: a new user is added and saved to Server\Users.bin; after logging out,
         // the log-in accepts the new user.
         [Fact]
