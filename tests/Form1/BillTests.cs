@@ -233,6 +233,40 @@ namespace Tests.Form1
         }
     
 
+        // Under a Swedish culture (decimal comma) a payment amount typed with a point is saved as new and, loaded
+        // again, changed: the amount check reads it as the Save buttons do.
+        [Fact]
+        public void PaymentAmountWithAPointIsSavedUnderADecimalComma()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                long bill = OverdueBill();
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("sv-SE");
+                Tab("tabControlMain", "tabPagePayment", "tabControlPayment", "tabPagePaymentIn");
+                window.Find<ComboBox>("comboBoxPaymentCurrency").Text = "SEK";
+                window.Find<TextBox>("textBoxPaymentReference").Text = "10016";
+                window.Click("buttonPaymentSuggest");
+                Open("listViewPaymentBill");
+                window.Find<TextBox>("textBoxPaymentAmount").Text = "250.50";
+                window.Click("buttonPaymentSaveNew");
+                Assert.True(250.5 == Convert.ToDouble(window.Scalar("SELECT SUM(Amount) FROM Payment WHERE BillID = " + bill)), string.Join(" | ", MainWindow.Messages));
+                window.Find<ListView>("listViewPayment").Items.Clear();
+                window.Click("buttonPaymentSearch");
+                Open("listViewPayment");
+                var amount = window.Find<TextBox>("textBoxPaymentAmount");
+                amount.Focus();
+                amount.Text = "300.25";
+                Application.DoEvents();
+                window.Click("buttonPaymentSaveChanges");
+                Assert.True(300.25 == Convert.ToDouble(window.Scalar("SELECT SUM(Amount) FROM Payment WHERE BillID = " + bill)), string.Join(" | ", MainWindow.Messages));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         // Return in the payment's reference box suggests the bill of that OCR.
         [Fact]
         public void ReturnInThePaymentReferenceSuggestsItsBill()

@@ -54,6 +54,43 @@ namespace Tests.Part13
             }
         }
 
+        // Send now: a queued e-mail whose text is no Base64 is marked failed, and the e-mail queued after it still
+        // goes to the SMTP server.
+        [Fact]
+        public void SendNowMarksAnUnreadableEmailFailedAndSendsTheNext()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-u -m aiosmtpd -n -l 127.0.0.1:" + port) { UseShellExecute = false, RedirectStandardOutput = true });
+            var received = new StringBuilder();
+            smtp.OutputDataReceived += (s, e) => { lock (received) received.AppendLine(e.Data); };
+            smtp.BeginOutputReadLine();
+            try
+            {
+                using (var window = MainWindow.Start())
+                {
+                    window.Seed("Email", "Active", true, "Priority", true, "AddressFrom", "office@example.com", "AddressTo", "anna@example.com",
+                        "Subject", "Broken", "Text", Encoding.UTF8.GetBytes("{not base64}"));
+                    window.Seed("Email", "Active", true, "AddressFrom", "office@example.com", "AddressTo", "anna@example.com",
+                        "Subject", "Fine", "Text", Text(@"{\rtf1\ansi Hello}"));
+                    typeof(Ekonomi.Form1).GetField("emailSmptServer", Any).SetValue(window.Form, "127.0.0.1");
+                    typeof(Ekonomi.Form1).GetField("emailPort", Any).SetValue(window.Form, port.ToString());
+                    window.Click("toolStripMenuItemEmailSendNow");
+                    Assert.True((bool)window.Scalar("SELECT ErrorOnSend FROM Email WHERE Subject = 'Broken'"), string.Join(" | ", MainWindow.Messages));
+                    Assert.False((bool)window.Scalar("SELECT Sent FROM Email WHERE Subject = 'Broken'"));
+                    Assert.True((bool)window.Scalar("SELECT Sent FROM Email WHERE Subject = 'Fine'"), string.Join(" | ", MainWindow.Messages));
+                }
+                for (int i = 0; i < 50 && !received.ToString().Contains("Subject: Fine"); i++) System.Threading.Thread.Sleep(100);
+                Assert.Contains("Subject: Fine", received.ToString());
+            }
+            finally
+            {
+                if (!smtp.HasExited) smtp.Kill();
+            }
+        }
+
         // A bill e-mailed from bill printing keeps its page after Form1 empties the temporary folder, as it does
         // when the program closes: the queued e-mail still has its attachment to send at the next start.
         [Fact]
