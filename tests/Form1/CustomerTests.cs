@@ -562,6 +562,41 @@ namespace Tests.Form1
             }
         }
 
+        // Without the address file (ADDRESSINFO.txt) the city and the zip code are left with the country and
+        // city suggestions on: the customer keeps what was typed.
+        [Fact]
+        public void CityAndZipAreLeftWithoutTheAddressFile()
+        {
+            string file = MainWindow.Directory + "Resources/ADDRESSINFO.txt";
+            System.IO.File.Move(file, file + ".away");
+            try
+            {
+                using (var w = MainWindow.Start())
+                {
+                    var flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+                    typeof(Ekonomi.Form1).GetField("customerSuggestCity", flags).SetValue(w.Form, true);
+                    typeof(Ekonomi.Form1).GetField("customerSuggestCountry", flags).SetValue(w.Form, true);
+                    var leave = typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
+                    w.Find<TabControl>("tabControlCustomer").SelectedTab = w.Find<TabPage>("tabPageCustomer");
+                    var city = w.Find<ComboBox>("comboBoxCustomerCity");
+                    city.Text = "Uppsala";
+                    leave.Invoke(city, new object[] { EventArgs.Empty });
+                    var zip = w.Find<TextBox>("textBoxCustomerZipCode");
+                    zip.Focus();
+                    zip.Text = "75320";
+                    Assert.True(zip.Focused);
+                    leave.Invoke(zip, new object[] { EventArgs.Empty });
+                    Assert.Equal("Uppsala", city.Text);
+                    Assert.Equal("75320", zip.Text);
+                }
+            }
+            finally
+            {
+                System.IO.File.Move(file + ".away", file);
+            }
+        }
+
         // A note due for follow-up makes the start's check ask about it; Show opens the
         // follow-up list when the main window is active again.
         [Fact]
