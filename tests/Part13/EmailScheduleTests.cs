@@ -91,6 +91,39 @@ namespace Tests.Part13
             }
         }
 
+        // Send now with the SMTP server unreachable and the pickup folder on: the copy is saved there, but the
+        // e-mail, which no recipient got, is marked failed, not sent.
+        [Fact]
+        public void SendNowMarksAnEmailFailedWhenOnlyThePickupCopyIsSaved()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string pickup = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(pickup);
+            try
+            {
+                using (var window = MainWindow.Start())
+                {
+                    window.Seed("Email", "Active", true, "AddressFrom", "office@example.com", "AddressTo", "anna@example.com",
+                        "Subject", "Copy", "Text", Text(@"{\rtf1\ansi Hello}"));
+                    typeof(Ekonomi.Form1).GetField("emailSmptServer", Any).SetValue(window.Form, "127.0.0.1");
+                    typeof(Ekonomi.Form1).GetField("emailPort", Any).SetValue(window.Form, port.ToString());
+                    typeof(Ekonomi.Form1).GetField("emailSpecifiedPickupDirectory", Any).SetValue(window.Form, true);
+                    typeof(Ekonomi.Form1).GetField("emailPickupDirectoryLocation", Any).SetValue(window.Form, pickup);
+                    window.Click("toolStripMenuItemEmailSendNow");
+                    Assert.Single(Directory.GetFiles(pickup));
+                    Assert.False((bool)window.Scalar("SELECT Sent FROM Email"), string.Join(" | ", MainWindow.Messages));
+                    Assert.True((bool)window.Scalar("SELECT ErrorOnSend FROM Email"));
+                }
+            }
+            finally
+            {
+                Directory.Delete(pickup, true);
+            }
+        }
+
         // A bill e-mailed from bill printing keeps its page after Form1 empties the temporary folder, as it does
         // when the program closes: the queued e-mail still has its attachment to send at the next start.
         [Fact]
