@@ -111,8 +111,8 @@ namespace Ekonomi
                 form.Location = new Point(form.Location.X, 3);
             }
             // The 6 pixels leave the 3-pixel margin on both sides, and the result never drops
-            // below the form's own minimum size. This assigns the Size of this FileLink form, not
-            // of the form that was passed in.
+            // below the form's own minimum size. This assigns the Size of the form that was passed
+            // in.
             if (form.Width > containerWidth)
             {
                 width = containerWidth - 6;
