@@ -332,7 +332,7 @@ namespace Ekonomi
                             {
                                 fill = fill + "0";
                                 intStart = Convert.ToInt16(intStart + 1);
-                            } while (intStart < (int16StrLength - fill.Length));
+                            } while (fill.Length < int16StrLength);
                         }
                     }
                     else
