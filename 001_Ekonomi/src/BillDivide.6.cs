@@ -513,7 +513,7 @@ namespace Ekonomi
         {
             bool boolInput = true;
             string strSQLDate;
-            DateTime dateValue = DateTime.MinValue;
+            DateTime dateValue = DateTime.Now;
 
             if (boolUnmarkNewAuto == boolInput)
             {

@@ -470,7 +470,7 @@ namespace Ekonomi
         {
             string boolCall;
             SqlCommand sqlComm = new SqlCommand();
-            DateTime dateNewUnmark = new DateTime();
+            DateTime dateNewUnmark = DateTime.Now;
             if (boolUnmarkNewAuto == true)
             {
                 boolCall = " AND Opened = 'True'";

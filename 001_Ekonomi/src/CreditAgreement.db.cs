@@ -366,7 +366,7 @@ namespace Ekonomi {
     }
     private void SearchResultUnmarkNew() {
       string strAddFrom;
-      DateTime dateTime1 = new DateTime();
+      DateTime dateTime1 = DateTime.Now;
       // Automatic mode wins if both flags are set. If neither is set, nothing is updated.
       if (boolUnmarkNewAuto == true) {
         strAddFrom = " AND Opened = 'True'";

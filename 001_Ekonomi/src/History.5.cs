@@ -254,7 +254,7 @@ namespace Ekonomi
 		{
 			bool flag = true;
 			string condition;
-			DateTime dateLimit = DateTime.MinValue;
+			DateTime dateLimit = DateTime.Now;
 			if (boolUnmarkNewAuto == flag)
 			{
 				condition = " AND Opened = 'True'";

@@ -610,7 +610,7 @@ namespace Ekonomi {
 			System.Data.SqlClient.SqlCommand sqlCommand0;
 			System.Data.SqlClient.SqlConnection sqlConnection0 = new System.Data.SqlClient.SqlConnection();
 			DateTime datToday;
-			DateTime datBorder = DateTime.MinValue;
+			DateTime datBorder = DateTime.Now;
 			
 			sqlConnection0 = ConnectToDatabase(databaseConnection2);
 			string andActive;
@@ -645,7 +645,7 @@ namespace Ekonomi {
 			
 				sqlCommand0.CommandText = string.Format(cSQL, Name);
 				// The parameter is added in both modes. With the Opened rule the text has no
-				// @DateBorder, and datBorder keeps DateTime.MinValue.
+				// @DateBorder, and datBorder keeps the current time.
 				sqlCommand0.Parameters.AddWithValue("@DateBorder", datBorder);
 				sqlConnection0.Open();
 				intRows = sqlCommand0.ExecuteNonQuery();

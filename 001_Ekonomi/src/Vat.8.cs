@@ -532,7 +532,7 @@ namespace Ekonomi
             SqlCommand databaseCommand;
             string stringSQL;
             string sqlWhere = "";
-            DateTime thisDate = DateTime.MinValue;
+            DateTime thisDate = DateTime.Now;
             int int_records_affected;
             SqlConnection databaseConnection = new SqlConnection();
 

@@ -716,7 +716,7 @@ namespace Ekonomi
             SqlConnection cnn;
             string strSQL;
             string strDaysSQL = "";
-            DateTime dtmDateCreated = DateTime.MinValue;
+            DateTime dtmDateCreated = DateTime.Now;
             int intRecordsAffected;
 
             if (boolUnmarkNewAuto == boolLogToDB)
