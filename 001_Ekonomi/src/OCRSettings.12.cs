@@ -748,7 +748,7 @@ namespace Ekonomi
 
         private void textBoxName_Enter(object sender, EventArgs e)
         {
-            // The text on entry is kept so it can be restored if the name is left blank.
+            // The text on entry is kept so it can be restored if the name is left blank or taken.
             enterString = textBoxName.Text;
         }
 
@@ -795,8 +795,10 @@ namespace Ekonomi
                         strQuestion = "En profil med samma namn existerar redan.";
                     }
                     MessageBox.Show(strQuestion, GetMessageTitle(strMessage = strQuestion), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    textBoxName.Text = enterString;
                     textBoxName.Focus();
                     textBoxName.SelectAll();
+                    return;
                 }
                 SaveProfile();
                 UpdateList();
