@@ -147,7 +147,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Hides the window so that Print can show the same one again; closing it does the same.
+        /// Hides the window so that Print can show the same one again; a user's close does the same.
         /// </summary>
         public void CloseForm()
         {
@@ -156,7 +156,7 @@ namespace Ekonomi
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            e.Cancel = true;
+            e.Cancel = e.CloseReason == CloseReason.UserClosing;
             CloseForm();
         }
 
