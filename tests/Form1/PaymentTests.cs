@@ -176,6 +176,25 @@ namespace Tests.Form1
             Assert.Equal(1, Count("SELECT COUNT(*) FROM OCRProfile WHERE BillNumber = 1 AND CustomerNumber = 0"));
         }
 
+        // A profile renamed to the name of another profile keeps its own name, in the box and in the database.
+        [Fact]
+        public void OcrProfileIsNotRenamedToATakenName()
+        {
+            var form = Show("ToolStripMenuItemOcr", "OCRSettingsForm");
+            var name = Control<TextBox>(form, "textBoxName");
+            Press(form, "buttonNew");
+            name.Text = "Kund";
+            typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { EventArgs.Empty });
+            Press(form, "buttonNew");
+            string given = name.Text;
+            typeof(Control).GetMethod("OnEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { EventArgs.Empty });
+            name.Text = "Kund";
+            typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { EventArgs.Empty });
+            Press(form, "buttonClose");
+            Assert.True(1 == Count("SELECT COUNT(*) FROM OCRProfile WHERE Active = 'True' AND Name = 'Kund'"), string.Join(" | ", MainWindow.Messages));
+            Assert.Equal(given, name.Text);
+        }
+
         // A company and a currency added to a profile are removed again, by the Delete key and by the remove button.
         [Fact]
         public void OcrProfileCompanyAndCurrencyAreRemoved()
