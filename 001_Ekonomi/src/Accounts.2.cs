@@ -1228,8 +1228,7 @@ namespace Ekonomi
         string[] GetWords(string phrase, string divider)
         {
 
-            // The phrase is trimmed of spaces only. Character 0 is never tested as a divider,
-            // because start begins at 1; b is the start and i the length of the current word.
+            // The phrase is trimmed of spaces only.
             phrase = phrase.Trim();
             string[] array;
             int len, i, start, b;
@@ -1255,12 +1254,12 @@ namespace Ekonomi
                 }
 
 
-                i = 0;
+                i = -1;
                 b = 0;
                 len = 0;
-                start = 1;
+                start = 0;
 
-                for (j = 1; j < phrase.Length; j++)
+                for (j = 0; j < phrase.Length; j++)
                 {
                     i = i + 1;
 

@@ -771,13 +771,12 @@ namespace Ekonomi {
 				strWordArray[i] = "";
 			}
 
-			int intLength = 0;
+			int intLength = -1;
 			int lastPosition = 0;
 			int arrayPosition = 0;
 
-			// Scanning starts at 1 because the first character always begins a word. intLength is
-			// reset to -1 so the next step makes it 0 at the word's first character.
-			for (int j=1;j<phrase.Length;++j) {
+			// intLength is reset to -1 so the next step makes it 0 at the word's first character.
+			for (int j=0;j<phrase.Length;++j) {
 				intLength = intLength + 1;
 				if (phrase.Substring(j, 1).Contains(divider)) {
 					if (intLength >= 0) {

@@ -952,17 +952,16 @@ namespace Ekonomi
 				}
 				while (index < words.Length);
 			}
-			int wordLength = 0;
+			int wordLength = -1;
 			int start = 0;
 			int wordIndex = 0;
-			int position = 1;
-			if (1 < phrase.Length)
+			int position = 0;
+			if (0 < phrase.Length)
 			{
 				do
 				{
 					wordLength++;
-					// Divider positions are checked from index 1, so a divider as the first
-					// character is never seen. Each word is trimmed.
+					// Each word is trimmed.
 					if (phrase.Substring(position, 1).Contains(divider))
 					{
 						if (wordLength >= 0)

@@ -848,7 +848,7 @@ namespace Ekonomi
 		private string[] GetWords(string phrase, string divider)
 		{
 			phrase = phrase.Trim();
-			int iChar = 0;
+			int iChar = -1;
 			int iWord = 0;
 			int startOfWord = 0;
 
@@ -861,9 +861,7 @@ namespace Ekonomi
 				words[i] = "";
 			}
 
-			// Scanning starts at index 1, so a divider as the first character is not treated as a
-			// split.
-			for (int i = 1; i < phrase.Length; i++)
+			for (int i = 0; i < phrase.Length; i++)
 			{
 				iChar++;
 				if (phrase.Substring(i, 1).Contains(divider))

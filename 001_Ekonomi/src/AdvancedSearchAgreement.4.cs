@@ -909,13 +909,11 @@ namespace Ekonomi
             {
                 array[i] = "";
             }
-            int num2 = 0;
+            int num2 = -1;
             int num3 = 0;
             int num4 = 0;
-            int j = 1;
-            // Scanning starts at index 1, so a divider as the first character does not split
-            // there.
-            if (1 < phrase.Length)
+            int j = 0;
+            if (0 < phrase.Length)
             {
                 do
                 {

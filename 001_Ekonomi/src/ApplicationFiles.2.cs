@@ -817,8 +817,7 @@ namespace Ekonomi
             return words + 1;
         }
         /// <summary>
-        /// Splits on a single-character divider and trims each part. The scan starts at index 1, so
-        /// a divider in the first character position is not treated as a split point.
+        /// Splits on a single-character divider and trims each part.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -832,10 +831,10 @@ namespace Ekonomi
             string[] strings = new string[wordCount];
             for (int i = 0; i < strings.Length; i++)
                 strings[i] = "";
-            int stringSize = 0;
+            int stringSize = -1;
             int stringSizeBefore = 0;
             int words = 0;
-            for (int i = 1; i < phrase.Length; i++)
+            for (int i = 0; i < phrase.Length; i++)
             {
                 stringSize++;
                 if (phrase.Substring(i, 1).Contains(divider))

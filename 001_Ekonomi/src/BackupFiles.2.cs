@@ -976,7 +976,7 @@ namespace Ekonomi
 
     /// <summary>
     /// Splits on a one-character divider into trimmed words, including empty ones between adjacent
-    /// dividers. The scan starts at index 1, so a divider in the first place is not split on.
+    /// dividers.
     /// </summary>
     private string[] GetWords(string phrase, string divider)
     {
@@ -1004,10 +1004,10 @@ namespace Ekonomi
         words[n] = "";
       }
 
-      k = 0;
+      k = -1;
       m = 0;
       j = 0;
-      for (l = 1; l < phrase.Length; l = l + 1)
+      for (l = 0; l < phrase.Length; l = l + 1)
       {
         k = k + 1;
         if (phrase.Substring(l, 1).Contains(divider))

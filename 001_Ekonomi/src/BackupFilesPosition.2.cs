@@ -844,8 +844,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on a one-character divider into CountWords slots. Scanning starts at index 1
-        /// after trimming, and the final word is taken after the loop.
+        /// Splits on a one-character divider into CountWords slots.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -869,11 +868,11 @@ namespace Ekonomi
                 wordArray[arrayPos] = "";
             }
 
-            charsPerWord = 0;
+            charsPerWord = -1;
             last = 0;
             arrayPos = 0;
 
-            for (position = 1; position < phrase.Length; position++)
+            for (position = 0; position < phrase.Length; position++)
             {
                 charsPerWord = charsPerWord + 1;
                 if (phrase.Substring(position, 1).Contains(divider))

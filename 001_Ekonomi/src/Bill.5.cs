@@ -890,8 +890,7 @@ namespace Ekonomi
 
 		/// <summary>
 		/// Splits on a single-character divider. The number of parts is the divider count plus one,
-		/// so adjacent dividers give empty parts. "a,b" gives ["a","b"]. The first character is
-		/// never treated as a divider.
+		/// so adjacent dividers give empty parts. "a,b" gives ["a","b"].
 		/// </summary>
 		private string[] GetWords(string phrase, string divider)
 		{
@@ -909,10 +908,10 @@ namespace Ekonomi
 			{
 				array[i] = "";
 			}
-			int num2 = 0;
+			int num2 = -1;
 			int num3 = 0;
 			int num4 = 0;
-			for (int i = 1; i < phrase.Length; i++)
+			for (int i = 0; i < phrase.Length; i++)
 			{
 				num2++;
 				if (phrase.Substring(i, 1).Contains(divider))

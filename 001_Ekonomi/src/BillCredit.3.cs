@@ -874,8 +874,7 @@ namespace Ekonomi
 			return num + 1;
 		}
 		/// <summary>
-		/// The scan starts at index 1, so a divider at position 0 is never seen as a separator. The
-		/// loop returns once all counted slots are filled, before the tail is written.
+		/// The loop returns once all counted slots are filled, before the tail is written.
 		/// </summary>
 		private string[] GetWords(string phrase, string divider)
 		{
@@ -893,10 +892,10 @@ namespace Ekonomi
 			{
 				array[i] = "";
 			}
-			int num2 = 0;
+			int num2 = -1;
 			int num3 = 0;
 			short num4 = 0;
-			for (int j = 1; j < phrase.Length; j++)
+			for (int j = 0; j < phrase.Length; j++)
 			{
 				num2++;
 				if (phrase.Substring(j, 1).Contains(divider))

@@ -969,13 +969,12 @@ namespace Ekonomi
 
             //Get the first word
             //Then get the other words
-            int_i = 0;
+            int_i = -1;
             short short_k = 0;
             int_k = 0;
             int_l = 1;
-            // The scan starts at index 1, so a divider in the first character is not treated as a
-            // split. int_i counts the characters of the current word since short_k.
-            for (int_l = 1; int_l < phrase.Length; int_l++)
+            // int_i counts the characters of the current word since short_k.
+            for (int_l = 0; int_l < phrase.Length; int_l++)
             {
                 int_i++;
                 if (phrase.Substring(int_l, 1).Contains(divider) == true)

@@ -1408,12 +1408,10 @@ namespace Ekonomi
             int whiteSpace;
             int phraseIndex;
 
-            charIndex = 0;
+            charIndex = -1;
             stringLength = 0;
             whiteSpace = 0;
-            // Scanning starts at position 1, so a divider in the first position is taken as part
-            // of the first word.
-            phraseIndex = 1;
+            phraseIndex = 0;
 
             // Always add 1 for the last character
             if (phraseIndex < phrase.Length)

@@ -1145,8 +1145,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// For example, "a;b;c" gives {"a","b","c"}. Scanning starts at the second character, which
-        /// is possible because the text has been trimmed and the first word cannot be empty.
+        /// For example, "a;b;c" gives {"a","b","c"}.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -1160,12 +1159,12 @@ namespace Ekonomi
             int j;
             for (j = 0; j < words.Length; j++)
                 words[j] = "";
-            int i = 0;
+            int i = -1;
             Int16 numberCurrentWord = 0;
             int index = 0;
             int start = 1;
             tempLength = phrase.Length;
-            for (start = 1; start < tempLength; start++)
+            for (start = 0; start < tempLength; start++)
             {
                 i = i + 1;
                 if ((phrase.Substring(start, 1).Contains(divider)))

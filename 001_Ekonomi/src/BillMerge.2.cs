@@ -902,8 +902,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits on a single-character divider and trims each piece. Scanning starts at index 1,
-		/// so a divider in the first position does not split.
+		/// Splits on a single-character divider and trims each piece.
 		/// </summary>
 		private string[] GetWords(string phrase, string divider)
 		{
@@ -921,11 +920,11 @@ namespace Ekonomi
 			{
 				array[i] = "";
 			}
-			int num2 = 0;
+			int num2 = -1;
 			int num3 = 0;
 			int num4 = 0;
 			int j;
-			for (j = 1; j < phrase.Length; j++)
+			for (j = 0; j < phrase.Length; j++)
 			{
 				num2++;
 				if (phrase.Substring(j, 1).Contains(divider))

@@ -888,14 +888,13 @@ namespace Ekonomi
             }
 
 
-            intL = 0;
+            intL = -1;
             int hString = 0;
             noOfWord = 0;
-            intK = 1;
+            intK = 0;
             int intJ = phrase.Length;
-            // Scanning starts at index 1, so a divider at index 0 is never treated as a split
-            // point. intL is set to -1 after a split, so the next increment lines it up with the
-            // start of the following word.
+            // intL is set to -1 after a split, so the next increment lines it up with the start
+            // of the following word.
             while (intK < intJ)
             {
                 intL++;

@@ -1026,13 +1026,12 @@ if (count == 0)
 	for (n = 0; n <= words.Length - 1; n++)
 	    words[n] = "";
 
-	j = 0; 
+	j = -1; 
 	tempP = 0;
 	i1 = 0;
 
-	// Scanning starts at 1 because the trimmed text cannot begin with the divider. For example
-	// "a;b" yields ["a", "b"].
-	for (n = 1; n <= phrase.Length - 1; n++)
+	// For example "a;b" yields ["a", "b"].
+	for (n = 0; n <= phrase.Length - 1; n++)
 	{
 	j = j + 1;
 	if (phrase.Substring(n, 1).Contains(divider))

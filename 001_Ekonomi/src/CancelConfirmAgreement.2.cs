@@ -934,8 +934,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits the trimmed phrase on a single-character divider. The scan starts at index 1, so
-        /// a leading divider is taken into the first word rather than producing an empty one.
+        /// Splits the trimmed phrase on a single-character divider.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -956,10 +955,10 @@ namespace Ekonomi
                 strArray[num2] = "";
                 num2 += 1;
             }
-            int num4 = 0;
+            int num4 = -1;
             int num5 = 0;
             short num6 = 0;
-            short num7 = 1;
+            short num7 = 0;
             while (num7 < phrase.Length)
             {
                 num4++;

@@ -1083,11 +1083,11 @@ namespace Ekonomi
                 }
                 while (index0 < words.Length);
             }
-            index = 0;
+            index = -1;
             index1 = 0;
             count = 0;
-            index0 = 1;
-            if (1 < phrase.Length)
+            index0 = 0;
+            if (0 < phrase.Length)
             {
                 do
                 {

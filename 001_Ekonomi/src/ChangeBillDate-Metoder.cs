@@ -988,11 +988,10 @@ namespace Ekonomi
             {
                 arrayWords[teller] = "";
             }
-            firstPos = 0;
+            firstPos = -1;
             secPos = 0;
             arrayPos = 0;
-            // Starts at index 1, so a divider as the very first character is not split on.
-            for (teller = 1; teller < phrase.Length; teller++)
+            for (teller = 0; teller < phrase.Length; teller++)
             {
                 firstPos = firstPos + 1;
                 if (phrase.Substring(teller, 1).Contains(divider))

@@ -1424,8 +1424,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on a single-character divider and trims each word. Scanning starts at index 1, so
-        /// a divider at the very start is not treated as a split.
+        /// Splits on a single-character divider and trims each word.
         /// </summary>
         private String[] GetWords(String phrase, String divider)
         {
@@ -1433,7 +1432,7 @@ namespace Ekonomi
             int i;
 
 
-            int length = 0;
+            int length = -1;
 
             String[] strArray;
 
@@ -1456,7 +1455,7 @@ namespace Ekonomi
 
             int l = 0;
             int m = 0;
-            for (i = 1; i < phrase.Length; i++)
+            for (i = 0; i < phrase.Length; i++)
             {
                 length = length + 1;
                 if (phrase.Substring(i, 1).Contains(divider) == true)

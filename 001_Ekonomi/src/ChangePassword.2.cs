@@ -740,13 +740,12 @@ namespace Ekonomi
             int index1;
             for (index1 = 0; index1 < strArray.Length; ++index1)
                 strArray[index1] = "";
-            int length1 = 0;
+            int length1 = -1;
             int startIndex = 0;
             int index2 = 0;
-            int index3 = 1;
-            // Scanning starts at index 1, so a divider at the first character is not treated as a
-            // split. After a split, length is set to -1 so that the next increment starts the new
-            // word at length 0.
+            int index3 = 0;
+            // After a split, length is set to -1 so that the next increment starts the new word
+            // at length 0.
             for (; index3 < phrase.Length; ++index3)
             {
                 ++length1;

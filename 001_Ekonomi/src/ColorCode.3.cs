@@ -913,7 +913,6 @@ namespace Ekonomi
         private string[] GetWords(string phrase, string divider)
         {
             phrase = phrase.Trim();
-            // Scanning starts at index 1, so a divider in the first character does not end a word.
             short num = (short)this.CountWords(phrase, divider);
             if (num == 0)
             {
@@ -933,11 +932,11 @@ namespace Ekonomi
                 }
                 while ((int)num2 < array.Length);
             }
-            int num3 = 0;
+            int num3 = -1;
             int num4 = 0;
             short num5 = 0;
-            int num6 = 1;
-            if (1 < phrase.Length)
+            int num6 = 0;
+            if (0 < phrase.Length)
             {
                 do
                 {

@@ -1101,8 +1101,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The split happens on each divider, and each part is trimmed. The scan
-        /// starts at index 1, so a divider in the first position is not treated as one.
+        /// The split happens on each divider, and each part is trimmed.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -1136,10 +1135,10 @@ namespace Ekonomi
             }
 
             // Extract the words
-            num_chars = 0;
+            num_chars = -1;
             word_num = 0;
             num_words = 0;
-            for (i = 1; i < phrase.Length; i++)
+            for (i = 0; i < phrase.Length; i++)
             {
                 num_chars = num_chars + 1;
                 if (phrase.Substring(i, 1).Contains(divider))

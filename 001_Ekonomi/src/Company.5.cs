@@ -991,11 +991,11 @@ namespace Ekonomi
 				{
 					words[i] = "";
 				}
-				int wordLength = 0;
+				int wordLength = -1;
 				int start = 0;
 				int wordIndex = 0;
-				int position = 1;
-				if (1 < phrase.Length)
+				int position = 0;
+				if (0 < phrase.Length)
 				{
 					do
 					{

@@ -1151,11 +1151,11 @@ namespace Ekonomi
           i0 += 1;
         }
 
-        k = 0;
+        k = -1;
         int counter = 0;
         j = 0;
-        i = 1;
-        if (1 < phrase.Length)
+        i = 0;
+        if (0 < phrase.Length)
         {
           do
           {

@@ -1007,12 +1007,10 @@ namespace Ekonomi
         {
           words[i] = "";
         }
-        int wordLength = 0;
+        int wordLength = -1;
         int wordStart = 0;
         int wordIndex = 0;
-        // Starting at index 1 means a divider in the first position is not treated as a split
-        // point.
-        for (int i = 1; i < phrase.Length; i++)
+        for (int i = 0; i < phrase.Length; i++)
         {
           wordLength++;
           if (phrase.Substring(i, 1).Contains(divider))

@@ -1210,13 +1210,11 @@ namespace Ekonomi
                 words[count]="";
             }
 
-            counterWords=0;
+            counterWords=-1;
             startIndex=0;
             indexDivider=0;
 
-            // Scanning starts at index 1 because the first character of a trimmed phrase begins
-            // the first word.
-            for(length=1;length < phrase.Length;length++)
+            for(length=0;length < phrase.Length;length++)
             {
                 // counterWords counts characters since startIndex. Resetting it to -1 after a
                 // divider makes it 0 on the divider's next character.

@@ -1055,8 +1055,7 @@ namespace Ekonomi
 
         /// <summary>
         /// The array length comes from CountWords, so it has room for the empty entries caused by
-        /// repeated dividers. The first character is never treated as a divider because scanning
-        /// starts at index 1.
+        /// repeated dividers.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -1083,10 +1082,10 @@ namespace Ekonomi
                 stringArray[i] = "";
             }
 
-            position1 = 0;
+            position1 = -1;
             start = 0;
             count = 0;
-            index = 1;
+            index = 0;
 
             while (index < phrase.Length)
             {

@@ -649,8 +649,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on the divider and trims each part. The scan starts at index 1, so a divider in
-        /// the first position is not treated as a split.
+        /// Splits on the divider and trims each part.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -663,12 +662,12 @@ namespace Ekonomi
                 return zero;
             }
             string[] strValue = new string[i];
-            short charNumber = 0;
+            short charNumber = -1;
             int arrayNumber = 0;
             short lastChar = 0;
             for (i = 0; i < strValue.Length; i++)
                 strValue[i] = "";
-            for (i = 1; i < phrase.Length; i++)
+            for (i = 0; i < phrase.Length; i++)
             {
                 charNumber++;
                 if (phrase.Substring(i, 1).Contains(divider))

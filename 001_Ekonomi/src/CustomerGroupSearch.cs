@@ -1015,12 +1015,12 @@ namespace Ekonomi
             {
                 splitPhrase[i] = "";
             }
-            int counter = 0;
+            int counter = -1;
             int startChar = 0;
             int writeWord = 0;
-            // The scan starts at the second character. counter is set to -1 after a divider so the
-            // next step brings it to 0 at the new start. Example: "a;b;c" gives "a", "b", "c".
-            for (int j = 1; j < phrase.Length; j++)
+            // counter is set to -1 after a divider so the next step brings it to 0 at the new
+            // start. Example: "a;b;c" gives "a", "b", "c".
+            for (int j = 0; j < phrase.Length; j++)
             {
                 counter = counter + 1;
                 if (phrase.Substring(j, 1).Contains(divider))

@@ -890,12 +890,10 @@ namespace Ekonomi
 			{
 				words[index] = "";
 			}
-			int wordLength = 0;
+			int wordLength = -1;
 			int wordStart = 0;
 			int wordIndex = 0;
-			// The scan starts at index 1, so a divider at the first character of the trimmed
-			// phrase is not treated as a split point.
-			int position = 1;
+			int position = 0;
 			while (position < phrase.Length)
 			{
 				wordLength++;

@@ -792,8 +792,7 @@ namespace Ekonomi {
         
         /// <summary>
         /// Splits on a one-character divider and trims each part. Two adjacent dividers give an
-        /// empty part. Because the loop starts at 1, a divider in the first position after trimming
-        /// is not treated as a split.
+        /// empty part.
         /// </summary>
         private string[] GetWords(string phrase, string divider) {
             int k;
@@ -813,10 +812,10 @@ namespace Ekonomi {
             for (i = 0; (i < words.Length); i += 1) {
                 words[i] = "";
             }
-            j = 0;
+            j = -1;
             xPos = 0;
             k = 0;
-            for (x = 1; (x 
+            for (x = 0; (x 
                         < phrase.Length); x += 1) {
                 j = (j + 1);
                 // j is the length of the current part. It is reset to -1 so that the increment at

@@ -1064,7 +1064,7 @@ namespace Ekonomi
                 words[n] = "";
             }
 
-            x = 0;
+            x = -1;
             m = 0;
             n = 0;
 
@@ -1074,7 +1074,7 @@ namespace Ekonomi
             // x counts characters since the last divider. Resetting it to -1 makes it 0 at the
             // character after the divider, so the next Substring starts there. With "a,b" and ","
             // the words become "a" and "b".
-            for (s = 1; s < phrase.Length; s++)
+            for (s = 0; s < phrase.Length; s++)
             {
                 x = x + 1;
 

@@ -1056,13 +1056,12 @@ namespace Ekonomi
                 words[i] = "";
             }
 
-            fLength = 0;
+            fLength = -1;
             start = 0;
             currentWord = 0;
 
-            // Scanning starts at index 1, so a divider at index 0 is not seen as a split point.
-            // The first word's length is tracked in fLength, starting from 0.
-            for (int i = 1; i < phrase.Length; i++)
+            // The current word's length is tracked in fLength, starting from -1.
+            for (int i = 0; i < phrase.Length; i++)
             {
                 fLength = fLength + 1;
 

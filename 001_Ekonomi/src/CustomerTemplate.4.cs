@@ -966,8 +966,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on a one-character divider, trimming each word. Scanning starts at index 1, so a
-        /// divider in the first position does not split.
+        /// Splits on a one-character divider, trimming each word.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -995,12 +994,12 @@ namespace Ekonomi
                 retValue[i] = "";
             }
 
-            wordLength = 0;
+            wordLength = -1;
             start = 0;
             position = 0;
             j = 1;
 
-            for (j = 1; j < phrase.Length; j++)
+            for (j = 0; j < phrase.Length; j++)
             {
                 wordLength = wordLength + 1;
                 if (phrase.Substring(j, 1).Contains(divider))

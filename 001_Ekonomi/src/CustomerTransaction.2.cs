@@ -960,12 +960,12 @@ namespace Ekonomi
 			{
 				array[i] = "";
 			}
-			int num4 = 0;
+			int num4 = -1;
 			int num5 = 0;
 			int num7 = 0;
-			// The scan starts at index 1, so a divider in the first character never splits. Words
-			// are cut at each later divider, and the rest after the last one fills the final slot.
-			for (int num10 = 1; num10 < phrase.Length; num10++)
+			// Words are cut at each later divider, and the rest after the last one fills the final
+			// slot.
+			for (int num10 = 0; num10 < phrase.Length; num10++)
 			{
 				num4++;
 				if (phrase.Substring(num10, 1).Contains(divider))

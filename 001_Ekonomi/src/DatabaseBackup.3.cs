@@ -842,13 +842,12 @@ namespace Ekonomi
 			{
 				words[i] = "";
 			}
-			int wordLength = 0;
+			int wordLength = -1;
 			int wordStart = 0;
 			int wordIndex = 0;
-			// The scan starts at position 1, so a divider in the first character never splits.
 			// Each piece is the text between dividers, and the last piece runs to the end of the
 			// phrase.
-			for (int position = 1; position < phrase.Length; position++)
+			for (int position = 0; position < phrase.Length; position++)
 			{
 				wordLength++;
 				if (phrase.Substring(position, 1).Contains(divider))

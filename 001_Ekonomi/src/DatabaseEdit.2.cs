@@ -914,7 +914,7 @@ namespace Ekonomi
             int iPos = 0;
             int iAntPos;
             int iLen = phrase.Length;
-            int iWordCount = 0;
+            int iWordCount = -1;
             int iWordRead = 0;
             string[] nResult;
             short iTotalWords = (short)CountWords(phrase, divider);
@@ -937,7 +937,7 @@ namespace Ekonomi
             int lastPos = 0;
 
             // get all words
-            for (iPos = 1; iPos < phrase.Length; iPos++)
+            for (iPos = 0; iPos < phrase.Length; iPos++)
             {
                 // iWordCount is the length of the current word. Its reset to -1 balances the
                 // increment on the next character.

@@ -802,9 +802,8 @@ using System.Windows.Forms;
     }
 
     /// <summary>
-    /// Splits on a single-character divider and trims each part. Scanning starts at index 1, so a
-    /// divider in the first position does not start a new part. Once every counted part is filled,
-    /// it returns early.
+    /// Splits on a single-character divider and trims each part. Once every counted part is
+    /// filled, it returns early.
     /// </summary>
     private string[] GetWords(string phrase, string divider)
     {
@@ -815,10 +814,10 @@ using System.Windows.Forms;
       string[] strArray = new string[num];
       for (int index1 = 0; index1 < strArray.Length; ++index1)
         strArray[index1] = "";
-      int num3 = 0;
+      int num3 = -1;
       int index3 = 0;
       int index4 = 0;
-      int index5 = 1;
+      int index5 = 0;
       while (index5 < phrase.Length)
       {
         ++num3;

@@ -974,12 +974,10 @@ namespace Ekonomi
             {
                 strings[y] = "";
             }
-            i = 0;
+            i = -1;
             j1 = 0;
             nn = 0;
-            // The scan starts at index 1, so a divider in the first character does not split. It
-            // cannot occur after Trim unless the divider is not whitespace.
-            for (j = 1; j < phrase.Length; j++)
+            for (j = 0; j < phrase.Length; j++)
             {
                 i = i + 1;
                 if (phrase.Substring(j, 1).Contains(divider) == true)

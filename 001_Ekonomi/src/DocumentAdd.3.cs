@@ -1211,13 +1211,11 @@ namespace Ekonomi
                 strArray[l] = "";
             }
 
-            k = 0;
+            k = -1;
             m = 0;
             intWord = 0;
 
-            // The scan starts at index 1, so a divider in the first position is not treated as a
-            // split point.
-            for (j = 1; j < phrase.Length; j++)
+            for (j = 0; j < phrase.Length; j++)
             {
                 k = k + 1;
 

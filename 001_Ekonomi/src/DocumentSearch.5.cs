@@ -928,12 +928,11 @@ namespace Ekonomi
             {
                 words[i] = "";
             }
-            int length = 0;
+            int length = -1;
             int startPos = 0;
             int counter = 0;
-            // The scan starts at index 1, so a divider in the first character is not treated as a
-            // split. Pieces are trimmed, and the last piece is taken after the loop.
-            for (int j2 = 1; j2 < phrase.Length; j2++)
+            // Pieces are trimmed, and the last piece is taken after the loop.
+            for (int j2 = 0; j2 < phrase.Length; j2++)
             {
                 length++;
                 if (phrase.Substring(j2, 1).Contains(divider) == true)

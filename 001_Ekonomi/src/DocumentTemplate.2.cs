@@ -889,8 +889,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Splits on a single-character divider and trims each part. Scanning starts at index 1, so
-		/// a divider at the very start is not treated as a split.
+		/// Splits on a single-character divider and trims each part.
 		/// </summary>
 		private string[] GetWords(string phrase, string divider)
 		{
@@ -907,10 +906,10 @@ namespace Ekonomi
 			{
 				words[i] = "";
 			}
-			int length = 0;
+			int length = -1;
 			int start = 0;
 			int index = 0;
-			for (int position = 1; position < phrase.Length; position++)
+			for (int position = 0; position < phrase.Length; position++)
 			{
 				length++;
 				if (phrase.Substring(position, 1).Contains(divider))

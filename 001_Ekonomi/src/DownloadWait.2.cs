@@ -1010,12 +1010,10 @@ namespace Ekonomi
                 arrWords[i] = "";
             }
 
-            i = 0;
+            i = -1;
             arrCount = 0;
             n = 0;
-            // The scan starts at index 1, so a divider in the first position is never treated as a
-            // split. After Trim that can only be a divider that is not whitespace.
-            for (charCount = 1; charCount < phrase.Length; charCount++)
+            for (charCount = 0; charCount < phrase.Length; charCount++)
             {
                 i++;
 

@@ -1213,13 +1213,12 @@ namespace Ekonomi
 				arrWords[intTempWordNumber] = "";
 			}
 
-			intNumHolder = 0;
+			intNumHolder = -1;
 			intIntHolder = 0;
 			intI = 0;
 
-			// Scanning starts at index 1, so a divider in the first character does not split.
 			// After each divider, intNumHolder is set to -1 so the next word starts just past it.
-			for (int j = 1; j <= phrase.Length - 1; j++)
+			for (int j = 0; j <= phrase.Length - 1; j++)
 			{
 				intNumHolder = intNumHolder + 1;
 

@@ -1002,14 +1002,12 @@ namespace Ekonomi
                 {
                     array[i] = "";
                 }
-                int wordLength = 0;
+                int wordLength = -1;
                 int wordStart = 0;
                 int wordIndex = 0;
-                // Scanning starts at the second character, so a divider in the first position is
-                // treated as part of the first word.
-                int position = 1;
+                int position = 0;
                 int lastPosition = phrase.Length - 1;
-                for (int j = 1; j <= lastPosition; j++)
+                for (int j = 0; j <= lastPosition; j++)
                 {
                     wordLength++;
                     if (phrase.Substring(position, 1).Contains(divider))

@@ -943,8 +943,7 @@ namespace Ekonomi
       return (counter + 1);
     }
     /// <summary>
-    /// Splits on divider and trims each word. The scan starts at index 1, so a
-    /// divider at position 0 is not split on.
+    /// Splits on divider and trims each word.
     /// </summary>
     private string[] GetWords(string phrase, string divider)
     {
@@ -967,10 +966,10 @@ namespace Ekonomi
         words[i] = "";
       }
 
-      charsCount = 0;
+      charsCount = -1;
       stringStart = 0;
       start = 0;
-      for (j = 1; j < phrase.Length; j++)
+      for (j = 0; j < phrase.Length; j++)
       {
         charsCount++;
 

@@ -862,8 +862,7 @@ namespace Ekonomi
         /// <summary>
         /// Example: "ab;cd" with ";" gives ["ab", "cd"]. intExtractWord counts the characters since
         /// intStartChar and is reset to -1 at a divider, so the character after the divider starts
-        /// the count at 0. Scanning starts at index 1, so a divider in the first position is not
-        /// treated as a split.
+        /// the count at 0.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -887,8 +886,8 @@ namespace Ekonomi
             int intCounter;
             int intStartChar = 0;
             int intArrayPos = 0;
-            int intExtractWord = 0;
-            for (intCounter = 1; intCounter < phrase.Length; intCounter++)
+            int intExtractWord = -1;
+            for (intCounter = 0; intCounter < phrase.Length; intCounter++)
             {
                 intExtractWord++;
 

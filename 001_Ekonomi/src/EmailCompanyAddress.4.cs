@@ -1040,11 +1040,11 @@ namespace Ekonomi
                     k++;
                 } while (k < strArray.Length);
             }
-            int length = 0;
+            int length = -1;
             int start = 0;
             int index = 0;
-            int position = 1;
-            if (1 < phrase.Length)
+            int position = 0;
+            if (0 < phrase.Length)
             {
                 do
                 {

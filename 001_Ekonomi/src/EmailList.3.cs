@@ -886,10 +886,10 @@ namespace Ekonomi
       for (k = 0; k < words.Length; k++)
         words[k] = "";
 
-      j = 0;
+      j = -1;
       start = 0;
       i = 0;
-      for (k = 1; k < phrase.Length; k++)
+      for (k = 0; k < phrase.Length; k++)
       {
         j = j + 1;
         if (phrase.Substring(k, 1).Contains(divider))

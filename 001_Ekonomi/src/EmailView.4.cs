@@ -995,13 +995,11 @@ namespace Ekonomi
 			
 			// Save all words into array:
 			
-			int count = 0; //Count the length
+			int count = -1; //Count the length
 			int countWords = 0; //Count number of words
 			int start = 0; //Start value for substring
 			
-			// A divider at index 0 is never seen as a split point because the leading trim happens
-			// first only for whitespace.
-			for(int i = 1; i < phrase.Length; i ++) //Start at 1, single chars can not be divider
+			for(int i = 0; i < phrase.Length; i ++)
 			{
 				count ++; //All words have at least 1 long lenght
 				

@@ -1070,7 +1070,7 @@ namespace Ekonomi
                 return new String[] { "" };
             }
             String[] words = new String[wordCount];
-            int range = 0;
+            int range = -1;
             int j;
             for (j = 0; j < words.Length; j++)
             {
@@ -1082,9 +1082,7 @@ namespace Ekonomi
             int arrayPointer = 0;
 
             int i = 0;
-            // Starting at 1 means a piece always holds at least its first character before a
-            // divider is looked for.
-            for (i = 1; i < phrase.Length; i++)
+            for (i = 0; i < phrase.Length; i++)
             {
                 range = range + 1;
                 if (phrase.Substring(i, 1).Contains(divider))

@@ -1077,11 +1077,11 @@ namespace Ekonomi
 	            while(n < lWordArray.Length);
             }
 
-            l = 0;
+            l = -1;
             m = 0;
             j = 0;
-            q = 1;
-            if (1 < phrase.Length) 
+            q = 0;
+            if (0 < phrase.Length) 
             {
 				do 
 				{

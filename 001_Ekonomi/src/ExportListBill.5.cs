@@ -926,11 +926,10 @@ namespace Ekonomi
 			{
 				words[j] = "";
 			}
-			index = (int) (0);
+			index = (int) (-1);
 			indexAnt = (int) (0);
 			word = (int) (0);
-			// The scan starts at 1 because the trimmed phrase cannot begin with the divider.
-			for (j = (int) (1); j <= phrase.Length - 1; j++)
+			for (j = (int) (0); j <= phrase.Length - 1; j++)
 			{
 				index = (int) (index + 1);
 				if (phrase.Substring(j, 1).Contains(divider))

@@ -1056,12 +1056,12 @@ namespace Ekonomi
 					}
 					while (k < res.Length);
 				}
-				int wordLength = 0;
+				int wordLength = -1;
 				int wordStart = 0;
 				int j = 0;
-				// Scanning starts at index 1, and wordLength is reset to -1 after each divider so
-				// the increment at the top of the loop brings it back to 0 for the next word.
-				int i = 1;
+				// wordLength is reset to -1 after each divider so the increment at the top of the
+				// loop brings it back to 0 for the next word.
+				int i = 0;
 				while (i < phrase.Length)
 				{
 					wordLength++;

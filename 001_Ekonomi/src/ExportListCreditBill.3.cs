@@ -879,9 +879,8 @@ namespace Ekonomi
             return spaceCount + 1;
         }
         /// <summary>
-        /// Splits on a single-character divider. The scan starts at position 1, so a divider in the
-        /// first character is not treated as a split. Every word is trimmed.
-        /// Example: "a,b" with "," gives "a" and "b".
+        /// Splits on a single-character divider. Every word is trimmed. Example: "a,b" with ","
+        /// gives "a" and "b".
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -899,10 +898,10 @@ namespace Ekonomi
             {
                 words[index] = "";
             }
-            int wordLength = 0;
+            int wordLength = -1;
             int wordStart = 0;
             int wordIndex = 0;
-            for (int position = 1; position < phrase.Length; position++)
+            for (int position = 0; position < phrase.Length; position++)
             {
                 wordLength++;
                 if (phrase.Substring(position, 1).Contains(divider))

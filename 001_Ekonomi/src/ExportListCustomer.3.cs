@@ -826,10 +826,9 @@ namespace Ekonomi
 				returnString[i] = "";
 			}
 
-			int j = 0, k = 0, counter = 0;
-			// The scan starts at index 1, so a divider in the first position does not split. The
-			// last word is trimmed like the earlier ones.
-			for (int i = 1; i < phrase.Length; i++)
+			int j = -1, k = 0, counter = 0;
+			// The last word is trimmed like the earlier ones.
+			for (int i = 0; i < phrase.Length; i++)
 			{
 				j++;
 				if (phrase.Substring(i, 1).Contains(divider))

@@ -1001,12 +1001,10 @@ namespace Ekonomi
       {
         words[i] = "";
       }
-      int countChar = 0;
+      int countChar = -1;
       int startSearchIndex =0;
       short indexWord = 0;
-      // The scan starts at index 1, so a divider at the very first character is not treated as a
-      // split.
-      for (int j = 1; j < phrase.Length; j++)
+      for (int j = 0; j < phrase.Length; j++)
       {
         countChar = countChar + 1;
         if (phrase.Substring(j, 1).Contains(divider))

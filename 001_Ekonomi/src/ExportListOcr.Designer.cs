@@ -192,8 +192,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on a one-character divider and trims each part. Scanning starts at index 1, so a
-        /// divider at index 0 is not treated as a split point.
+        /// Splits on a one-character divider and trims each part.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -218,12 +217,12 @@ namespace Ekonomi
                 array[num] = "";
             }
 
-            int num3 = 0;
+            int num3 = -1;
             num2 = 0;
             num = 0;
-            int num4 = 1;
+            int num4 = 0;
 
-            if (phrase.Length > 1)
+            if (phrase.Length > 0)
             {
                 do
                 {

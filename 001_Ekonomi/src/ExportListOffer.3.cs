@@ -922,11 +922,10 @@ namespace Ekonomi
 			}
 			// Fill 'words' with the words in 'phrase':
 			int i, j, k, l;
-			i = 0;
+			i = -1;
 			j = 0;
 			k = 0;
-			// Scanning starts at index 1, so a divider in the first character is not split on.
-			for (l = 1; l < phrase.Length; l++)
+			for (l = 0; l < phrase.Length; l++)
 			{
 				i = i + 1;
 				if (phrase.Substring(l, 1).Contains(divider))

@@ -1066,11 +1066,11 @@ namespace Ekonomi
                 words[l] = "";
             }
 
-            l = 0;
+            l = -1;
             x = 0;
             y = 0;
 
-            for (i = 1; i < phrase.Length; i++)
+            for (i = 0; i < phrase.Length; i++)
             {
                 l++;
 

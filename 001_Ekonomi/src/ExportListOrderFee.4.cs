@@ -962,13 +962,12 @@ namespace Ekonomi
 			{
 				words[intLoop] = "";
 			}
-			int intChars = 0;
+			int intChars = -1;
 			int intWord = 0;
 			int intWordCount = 0;
-			// Index 0 is skipped, so a phrase starting with the divider keeps that divider in its
-			// first word. intChars is set to -1 after a divider so that the next increment counts
-			// the next word from zero.
-			for (intLoop = 1; intLoop < phrase.Length; intLoop++)
+			// intChars is set to -1 after a divider so that the next increment counts the next word
+			// from zero.
+			for (intLoop = 0; intLoop < phrase.Length; intLoop++)
 			{
 				intChars = intChars + 1;
 				if (phrase.Substring(intLoop, 1).Contains(divider))

@@ -576,10 +576,10 @@ namespace Ekonomi
                 words[i] = "";
             }
             int length = 0;
-            charpos = 0;
+            charpos = -1;
             start = 0;
             int counter = default(int);
-            for (counter = 1; counter < phrase.Length; counter++)
+            for (counter = 0; counter < phrase.Length; counter++)
             {
                 charpos = charpos + 1;
                 if (phrase.Substring(counter, 1).Contains(divider) == true)

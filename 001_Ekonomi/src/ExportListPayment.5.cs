@@ -877,13 +877,12 @@ namespace Ekonomi
 			{
 				words[index] = "";
 			}
-			int wordLength = 0;
+			int wordLength = -1;
 			int start = 0;
 			int wordIndex = 0;
-			// The word length is reset to -1, so the increment at the next character makes it 0
-			// for the character after the divider. The loop starts at 1, so a divider at position
-			// 0 is never seen.
-			for (int position = 1; position < phrase.Length; position++)
+			// The word length is reset to -1, so the increment at the next character makes it 0 for
+			// the character after the divider.
+			for (int position = 0; position < phrase.Length; position++)
 			{
 				wordLength++;
 				if (phrase.Substring(position, 1).Contains(divider))

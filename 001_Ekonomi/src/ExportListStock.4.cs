@@ -865,10 +865,10 @@ namespace Ekonomi
 			{
 				words[index] = "";
 			}
-			int length = 0;
+			int length = -1;
 			int start = 0;
 			int wordIndex = 0;
-			for (int position = 1; position < phrase.Length; position++)
+			for (int position = 0; position < phrase.Length; position++)
 			{
 				length++;
 				if (!phrase.Substring(position, 1).Contains(divider))

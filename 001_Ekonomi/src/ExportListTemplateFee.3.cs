@@ -935,11 +935,10 @@ namespace Ekonomi
 			{
 				array[count4] = "";
 			}
-			count2 = 0;
+			count2 = -1;
 			count4 = 0;
 			count1 = 0;
-			count3 = 1;
-			// The scan starts at index 1, so the first character is never treated as a divider.
+			count3 = 0;
 			// Once the expected number of parts is found, the method returns. Otherwise the text
 			// after the last divider is stored after the loop.
 			while (count3 < phrase.Length)

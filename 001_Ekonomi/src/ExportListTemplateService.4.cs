@@ -763,8 +763,7 @@ public partial class ExportListTemplateService : Form
 	}
 
 	/// <summary>
-	/// Splits on a one-character divider and trims each word. The scan starts at index 1, so a
-	/// divider as the first character is not treated as a split.
+	/// Splits on a one-character divider and trims each word.
 	/// </summary>
 	private string[] GetWords(string phrase, string divider)
 	{
@@ -779,10 +778,10 @@ public partial class ExportListTemplateService : Form
 		{
 			words[i] = "";
 		}
-		int length = 0;
+		int length = -1;
 		int start = 0;
 		int index = 0;
-		for (int j = 1; j < phrase.Length; j++)
+		for (int j = 0; j < phrase.Length; j++)
 		{
 			length++;
 			if (phrase.Substring(j, 1).Contains(divider))

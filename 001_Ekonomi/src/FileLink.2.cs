@@ -938,10 +938,9 @@ namespace Ekonomi
                 theWords[i] = "";
             }
             int CharcounterStart = 0;
-            int CharCounter = 0;
+            int CharCounter = -1;
             int j = 0;
-            // Scanning starts at index 1, so the first character is always part of the first word.
-            for (int i = 1; i < phrase.Length; ++i)
+            for (int i = 0; i < phrase.Length; ++i)
             {
                 CharCounter = CharCounter + 1;
                 if (phrase.Substring(i, 1).Contains(divider))

@@ -1047,13 +1047,12 @@ namespace Ekonomi
             }
 
 
-            iLength = 0;
+            iLength = -1;
             iStart = 0;
             k = 0;
-            // The scan starts at index 1 because the first character begins the first word.
             // Setting iLength to -1 makes the next pass's increment start the new word at length
             // 0.
-            for (j = 1; j < phrase.Length; j++)
+            for (j = 0; j < phrase.Length; j++)
             {
                 iLength++;
 

@@ -933,10 +933,10 @@ namespace Ekonomi
 			{
 				returnStrings[row] = "";
 			}
-			charCounter = 0;
+			charCounter = -1;
 			startPos = 0;
 			wordCounter = 0;
-			for (charCounter2 = 1; charCounter2 < phrase.Length; charCounter2++)
+			for (charCounter2 = 0; charCounter2 < phrase.Length; charCounter2++)
 			{
 				charCounter = charCounter + 1;
 				if (phrase.Substring(charCounter2, 1).Contains(divider))

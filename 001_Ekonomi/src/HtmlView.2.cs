@@ -792,11 +792,11 @@ namespace Ekonomi {
                 output[p] = "";
 
             int end = 0;
-            int charCount = 0;
+            int charCount = -1;
             int end_0 = 0;
 
             int k;
-            for (k = 1; k < phrase.Length; k++) {
+            for (k = 0; k < phrase.Length; k++) {
                 charCount++;
 
                 if (phrase.Substring(k, 1).Contains(divider)) {

@@ -826,11 +826,11 @@ namespace Ekonomi
                 array[n] = "";
             }
 
-            int nLength = 0;
+            int nLength = -1;
             int nStart = 0;
             int nText = 0;
 
-            for (int n = 1; n < phrase.Length; n++)
+            for (int n = 0; n < phrase.Length; n++)
             {
                 nLength = nLength + 1;
                 if (phrase.Substring(n, 1).Contains(divider))

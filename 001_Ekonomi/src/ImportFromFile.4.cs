@@ -1060,8 +1060,8 @@ namespace Ekonomi
             int n3;
             int n4 = 0;
             int n5 = 0;
-            int n = 0;
-            for (int n6 = 1; n6 < phrase.Length; ++n6)
+            int n = -1;
+            for (int n6 = 0; n6 < phrase.Length; ++n6)
             {
                 n = n + 1;
                 if (phrase.Substring(n6, 1).Contains(divider) == true)

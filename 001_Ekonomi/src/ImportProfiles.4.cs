@@ -902,13 +902,11 @@ namespace Ekonomi
             Int32 PhraseLength = phrase.Length;
 
             string str1;
-            int i2 = 0;
+            int i2 = -1;
             int arrayIndex = 0;
             i = 0;
             int i6;
-            // The scan starts at index 1, so a divider as the very first character is not treated
-            // as a separator.
-            for (i6 = 1; i6 < PhraseLength; i6++)
+            for (i6 = 0; i6 < PhraseLength; i6++)
             {
                 i2 = i2 + 1;
                 if (phrase.Substring(i6, 1).Contains(divider))

@@ -1024,10 +1024,9 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on a one-character divider and trims each piece. A scan from index 1 means a
-        /// divider at index 0 is not seen as a split. The last piece is taken after the loop, using
-        /// wordLength + 1 because wordLength lags one behind the index. For example, "a,b,c" gives
-        /// "a", "b" and "c".
+        /// Splits on a one-character divider and trims each piece. The last piece is taken after
+        /// the loop, using wordLength + 1 because wordLength lags one behind the index. For
+        /// example, "a,b,c" gives "a", "b" and "c".
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -1045,10 +1044,10 @@ namespace Ekonomi
             {
                 words[n] = "";
             }
-            int wordLength = 0;
+            int wordLength = -1;
             int start = 0;
             int wordIndex = 0;
-            for (int i = 1; i < phrase.Length; i++)
+            for (int i = 0; i < phrase.Length; i++)
             {
                 wordLength++;
                 if (phrase.Substring(i, 1).Contains(divider))

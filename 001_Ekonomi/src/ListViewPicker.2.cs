@@ -1083,12 +1083,10 @@ namespace Ekonomi
             }
 
 
-            sum = 0;
+            sum = -1;
             j = 0;
             wordNumber = 0;
-            // Scanning starts at index 1, so a divider in the first character is not treated as a
-            // split point.
-            for (i = 1; i < phrase.Length; i++)
+            for (i = 0; i < phrase.Length; i++)
             {
                 sum++;
 

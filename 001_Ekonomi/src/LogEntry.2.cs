@@ -694,12 +694,11 @@ namespace Ekonomi {
 			for (int index = 0; index < allWords.Length; index++) {
 				allWords[index] = "";
 			}
-			int length = 0;
+			int length = -1;
 			int startIndex = 0;
 			int wordIndex = 0;
-			int index2 = 1;
+			int index2 = 0;
 			int phraseLength = phrase.Length;
-			// The scan starts at index 1, so a divider at position 0 never ends a word.
 			while (index2 < phraseLength) {
 				length += 1;
 				if (phrase.Substring(index2, 1).Contains(divider) == true) {

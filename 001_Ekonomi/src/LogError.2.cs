@@ -840,12 +840,10 @@ namespace Ekonomi
 				strWords[j] = "";
 			}
 
-			i = 0;
+			i = -1;
 			start = 0;
 			i2 = 0;
-			// Starts from the second character, so a divider at position 0 is not treated as a
-			// split point.
-			for (int x = 1; x < phrase.Length; x++)
+			for (int x = 0; x < phrase.Length; x++)
 			{
 				i++;
 				if (phrase.Substring(x, 1).Contains(divider))

@@ -834,12 +834,12 @@ namespace Ekonomi
             int strstart;
             int y;
             strstart = 0;
-            strend = 0;
+            strend = -1;
             x = 0;
 
-            y = 1;
+            y = 0;
 
-            if (phrase.Length>1)
+            if (phrase.Length>0)
             {
                 do
                 {

@@ -905,8 +905,7 @@ namespace Ekonomi
             return temp + 1;
         }
         /// <summary>
-        /// Splits on a single-character divider and trims each word. The scan starts at index 1, so
-        /// a leading divider is kept inside the first word.
+        /// Splits on a single-character divider and trims each word.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -923,10 +922,10 @@ namespace Ekonomi
 
             string[] words = new string[numberOfWords];
             int i;
-            int length = 0;
+            int length = -1;
             int j;
             int lastIndex = 0;
-            int z = 1;
+            int z = 0;
             int k = 0;
 
             for (i = 0; i < words.Length; i++)

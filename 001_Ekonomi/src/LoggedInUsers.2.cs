@@ -958,11 +958,9 @@ namespace Ekonomi
 			{
 				result[i] = "";
 			}                  
-			numberChar = 0;                  
+			numberChar = -1;                  
 			wordNo = 0;
-			// Scanning starts at index 1, so a divider at the very start of the trimmed phrase is
-			// not seen as a divider.
-			for (i = 1;i < phrase.Length;i++)
+			for (i = 0;i < phrase.Length;i++)
 			{
 				numberChar = numberChar + 1;
 				if (phrase.Substring(i,1).Contains(divider))

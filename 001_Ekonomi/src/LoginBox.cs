@@ -1176,12 +1176,11 @@ namespace Ekonomi
                 returnString[count] = "";
             }
 
-            countLength = 0;
+            countLength = -1;
             pastIndex = 0;
             countDividers = 0;
 
-            // Scanning starts at index 1, so a divider at index 0 is not treated as a split.
-            for (int n = 1; n < phrase.Length; n++)
+            for (int n = 0; n < phrase.Length; n++)
             {
                 countLength++;
 

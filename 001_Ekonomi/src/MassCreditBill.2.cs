@@ -808,7 +808,7 @@ namespace Ekonomi
             phrase = phrase.Trim();
 
             int i;
-            int length = 0;
+            int length = -1;
             int words = 0;
             int startPosition = 0;
 
@@ -826,9 +826,7 @@ namespace Ekonomi
             for (i = 0; i < returnValue.Length; i++) { returnValue[i] = ""; }
 
 
-            // The scan starts at index 1, so a separator at index 0 is never split on. Trimming
-            // removes only leading spaces, so this matters for any other divider.
-            for (i = 1; i < phrase.Length; i++)
+            for (i = 0; i < phrase.Length; i++)
             {
                 ++length;
                 if (phrase.Substring(i, 1).Contains(divider))

@@ -972,8 +972,7 @@ namespace Ekonomi
 
         /// <summary>
         /// This splits on a one-character divider into CountWords pieces. Each piece is
-        /// trimmed. The loop starts at index 1, so a leading divider stays in the first
-        /// word.
+        /// trimmed.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -997,10 +996,10 @@ namespace Ekonomi
             {
                 strArray[num3] = "";
             }
-            endIndex = 0;
+            endIndex = -1;
             startIndex = 0;
             index = 0;
-            for (num6 = 1; num6 < phrase.Length; num6++)
+            for (num6 = 0; num6 < phrase.Length; num6++)
             {
                 endIndex++;
                 if (phrase.Substring(num6, 1).Contains(divider))

@@ -941,16 +941,14 @@ namespace Ekonomi
                 setWords[i] = "";
             }
 
-            count1 = 0;
+            count1 = -1;
             countLength = 0;
             k = 0;
-            j = 1;
+            j = 0;
 
             for (i = j; i < phrase.Length; i++)
             {
                 count1 = count1 + 1;
-                // The loop starts at index 1, so a leading divider is not treated as a split
-                // point.
                 if (phrase.Substring(i, 1).Contains(divider))
                 {
                     if (count1 >= 0)

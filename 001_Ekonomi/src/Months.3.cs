@@ -878,12 +878,11 @@ namespace Ekonomi
             {
                 words[j] = "";
             }
-            int wordLength = 0;
+            int wordLength = -1;
             int wordStart = 0;
             int wordIndex = 0;
-            // Scanning starts at index 1 because after Trim a word starts at 0. wordLength
-            // restarts at -1 after a divider, so it is 0 at the next character.
-            for (int i = 1; i < phrase.Length; i++)
+            // wordLength restarts at -1 after a divider, so it is 0 at the next character.
+            for (int i = 0; i < phrase.Length; i++)
             {
                 wordLength++;
                 if (phrase.Substring(i, 1).Contains(divider))

@@ -1132,13 +1132,13 @@ namespace Ekonomi
                 stringArrayWords[i] = "";
             }
 
-            indexCharacter = 0;
+            indexCharacter = -1;
             int startIndex = 0;
             indexWords = 0;
             phraseLength = phrase.Length;
 
             // examine the entire text
-            for (index = 1; index < phraseLength; index++)
+            for (index = 0; index < phraseLength; index++)
             {
                 // a new character found
                 indexCharacter = indexCharacter + 1;

@@ -612,10 +612,10 @@ namespace Ekonomi {
             for (var i = 0; i < strArray2.Length; i++) {
                 strArray2[i] = "";
             }
-            short num4 = 0;
+            short num4 = -1;
             short num5 = 0;
             short index = 0;
-            for (var j = 1; j < phrase.Length; j++) {
+            for (var j = 0; j < phrase.Length; j++) {
                 num4 = (short)(num4 + 1);
                 if (!phrase.Substring(j, 1).Contains(divider)) {
                     continue;

@@ -1046,12 +1046,12 @@ namespace Ekonomi
                 strWords[intIndex] = "";
             }
 
-            int intLength = 0; //Number of cars in the word
+            int intLength = -1; //Number of cars in the word
             int intStartPlace = 0; //Where does the word start
             short intCurPlace = 0; //The place of the current word
             
             //Loop through the current phrase, check each position in the string if the current char is the divider
-            for (intCurPlace = 1; intCurPlace < phrase.Length; intCurPlace++)
+            for (intCurPlace = 0; intCurPlace < phrase.Length; intCurPlace++)
             {
                 intLength++;
 

@@ -1051,12 +1051,11 @@ namespace Ekonomi
                 strWords[i] = "";
             }
 
-            int iThisLength = 0;
+            int iThisLength = -1;
             int iPrevLength = 0;
             int iCountConverted = 0;
 
-            // The scan starts at index 1, so a divider as the first character is not split on.
-            for (int i = 1; i < phrase.Length; i++)
+            for (int i = 0; i < phrase.Length; i++)
             {
                 iThisLength += 1;
 

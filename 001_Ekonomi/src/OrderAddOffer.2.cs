@@ -1012,13 +1012,11 @@ namespace Ekonomi
                 wordArray[i] = "";
             }
 
-            int intCharacters = 0;
+            int intCharacters = -1;
             int intStart = 0;
             int intWord = 0;
-            int j = 1;
-            // The scan starts at index 1, so a divider as the very first character is not treated
-            // as a split point.
-            if (1 < phrase.Length)
+            int j = 0;
+            if (0 < phrase.Length)
             {
                 do
                 {

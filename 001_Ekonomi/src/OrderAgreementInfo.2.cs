@@ -882,10 +882,10 @@ for (int a=0; a < i; a++)
 				strArray[i] = "";
 			}
 
-			int wordIndex = 0;
+			int wordIndex = -1;
 			int letterStart = 0;
 			int numberOfWords = 0;
-			for (int i=1; i<phrase.Length; i++)
+			for (int i=0; i<phrase.Length; i++)
 			{
 				wordIndex = wordIndex + 1;
 				if ((phrase.Substring(i, 1)).Contains(divider) == true)

@@ -964,10 +964,10 @@ if(i == 0) Convert.ToDouble(ascending ? strMain : strComp);
 			
 			for(int k = 0; k < val2.Length; k++) { val2[k] = ""; }
 			
-			int i2 = 0;
+			int i2 = -1;
 			int start = 0;
 			int result = 0;
-			int length = 1;
+			int length = 0;
 			
 			while(length < phrase.Length)
 			{

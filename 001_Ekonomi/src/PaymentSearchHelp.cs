@@ -774,8 +774,7 @@ namespace Ekonomi {
         }
 
         /// <summary>
-        /// Splits on a single-character divider. Each word is trimmed. The
-        /// first character is never tested as a divider.
+        /// Splits on a single-character divider. Each word is trimmed.
         /// </summary>
         private string[] GetWords(string phrase, string divider) {
             phrase = phrase.Trim();
@@ -792,16 +791,15 @@ namespace Ekonomi {
                 }
                 while (index < words.Length);
             }
-            int length = 0;
+            int length = -1;
             int start = 0;
             int wordIndex = 0;
-            int position = 1;
-            if (1 < phrase.Length) {
+            int position = 0;
+            if (0 < phrase.Length) {
                 do {
                     length++;
-                    // The scan starts at the second character, and length counts the characters
-                    // since the last divider. It is reset to -1 so the increment brings it back to
-                    // 0.
+                    // length counts the characters since the last divider. It is reset to -1 so the
+                    // increment brings it back to 0.
                     if (phrase.Substring(position, 1).Contains(divider)) {
                         if (length >= 0) {
                             words[wordIndex] = phrase.Substring(start, length);

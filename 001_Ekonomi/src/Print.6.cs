@@ -964,11 +964,10 @@ namespace Ekonomi
             {
                 sWord[i] = "";
             }
-            int n1 = 0;
+            int n1 = -1;
             int n = 0;
-            int k = 1;
+            int k = 0;
             short m = 0;
-            // Scanning starts at index 1, so a divider in the first position does not end a word.
             while (k < phrase.Length)
             {
                 n1 += 1;

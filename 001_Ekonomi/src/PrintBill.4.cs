@@ -872,8 +872,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on the divider and trims each piece. The scan starts at index 1, so a divider in
-        /// the first character does not split. Example: "a;b" gives "a" and "b".
+        /// Splits on the divider and trims each piece. Example: "a;b" gives "a" and "b".
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
@@ -887,10 +886,10 @@ namespace Ekonomi
             for (int i = 0; i < list.Length; ++i)
                 list[i] = "";
 
-            int num1 = 0;
+            int num1 = -1;
             int num2 = 0;
             int num3 = 0;
-            for (int index = 1; index < phrase.Length; ++index)
+            for (int index = 0; index < phrase.Length; ++index)
             {
                 ++num1;
                 if (phrase.Substring(index, 1).Contains(divider))

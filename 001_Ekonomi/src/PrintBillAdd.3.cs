@@ -892,12 +892,10 @@ namespace Ekonomi
 			{
 				array[i] = "";
 			}
-			int wordLength = 0;
+			int wordLength = -1;
 			int start = 0;
 			int index = 0;
-			// The scan starts at index 1, so a divider in the first position is not treated as a
-			// split point.
-			for (int i = 1; i < phrase.Length; i++)
+			for (int i = 0; i < phrase.Length; i++)
 			{
 				wordLength++;
 				if (phrase.Substring(i, 1).Contains(divider))

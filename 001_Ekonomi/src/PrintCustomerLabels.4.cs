@@ -1176,9 +1176,9 @@ namespace Ekonomi
             int counter = 0;
             int wordStartPos = 0;
 
-            wordCounter = 0;
+            wordCounter = -1;
 
-            for (int i = 1; i < phrase.Length; i++)
+            for (int i = 0; i < phrase.Length; i++)
             {
                 wordCounter++;
 

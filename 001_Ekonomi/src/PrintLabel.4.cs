@@ -1054,8 +1054,7 @@ namespace Ekonomi
 		
 		/// <summary>
 		/// Splits a trimmed phrase on a single-character divider into CountWords pieces, trimming
-		/// each one. A divider in the first position is not detected, because the scan starts at
-		/// index 1. The empty case for wordCount is never reached, since CountWords returns at
+		/// each one. The empty case for wordCount is never reached, since CountWords returns at
 		/// least 1.
 		/// </summary>
 		private string[] GetWords(string phrase, string divider)
@@ -1084,12 +1083,12 @@ namespace Ekonomi
 				words[i] = "";
 			}
 			
-			j = 0;
+			j = -1;
 			strLen = 0;
 			
 			i = 0;
 			int k = 1;
-			for (k = 1; k <= phrase.Length - 1; k++)
+			for (k = 0; k <= phrase.Length - 1; k++)
 			{
 				j = j + 1;
 				

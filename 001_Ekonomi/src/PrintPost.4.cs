@@ -1001,14 +1001,13 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on a single-character divider and trims each part. The scan starts at index 1, so
-        /// a divider at the very start of the phrase is not treated as a separator.
+        /// Splits on a single-character divider and trims each part.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
             phrase = phrase.Trim();
 
-            int position, length = 0;
+            int position, length = -1;
             int start = 0, wordIndex = 0;
 
             short wordCount = (short)CountWords(phrase, divider);
@@ -1026,7 +1025,7 @@ namespace Ekonomi
             for(int initIndex = 0; initIndex <= words.Length - 1; ++initIndex)
                 words[initIndex] = "";
             
-            for(position = 1; position <= phrase.Length - 1; ++position)
+            for(position = 0; position <= phrase.Length - 1; ++position)
             {
                 ++length;
                 

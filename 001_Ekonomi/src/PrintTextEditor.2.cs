@@ -816,8 +816,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Empty parts are kept as "", e.g. "a,,b" gives "a", "", "b". Scanning starts at index 1,
-        /// so a divider as the first character stays in the first part. Empty input gives one empty
+        /// Empty parts are kept as "", e.g. "a,,b" gives "a", "", "b". Empty input gives one empty
         /// word.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
@@ -840,11 +839,11 @@ namespace Ekonomi
                 }
                 while (index1 < strArray.Length);
             }
-            int num2 = 0;
+            int num2 = -1;
             int startIndex = 0;
             int index2 = 0;
             int index3;
-            for (index3 = 1; index3 < phrase.Length; ++index3)
+            for (index3 = 0; index3 < phrase.Length; ++index3)
             {
                 ++num2;
                 if (phrase.Substring(index3, 1).Contains(divider))

@@ -1069,11 +1069,11 @@ namespace Ekonomi
 				arrWords[j] = "";
 				}
 
-			int i = 0;
+			int i = -1;
 			int intStart = 0;
 			int intNumber = 0;
 
-			for (int k = 1; k < phrase.Length; k++)
+			for (int k = 0; k < phrase.Length; k++)
 				{
 				i = i + 1;
 

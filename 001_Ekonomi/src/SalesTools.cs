@@ -895,13 +895,12 @@ namespace Ekonomi
 			}
 
 			// Gå igenom alla bokstäver och plocka ord
-			int intWordLenght = 0;
+			int intWordLenght = -1;
 			int intSetStart = 0;
 			int intCurrentWord = 0;
-			// The scan starts at index 1, so a divider in the first character does not split the
-			// phrase. After a split, the length resets to -1 so the divider itself is skipped when
-			// the next character is counted.
-			for (intCounter=1; intCounter < phrase.Length; intCounter++)
+			// After a split, the length resets to -1 so the divider itself is skipped when the next
+			// character is counted.
+			for (intCounter=0; intCounter < phrase.Length; intCounter++)
 			{
 				// Öka ordets längd
 				intWordLenght = intWordLenght + 1;

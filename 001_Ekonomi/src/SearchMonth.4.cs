@@ -852,10 +852,10 @@ public partial class SearchMonth : Form
         {
             words[i] = "";
         }
-        int wordLength = 0;
+        int wordLength = -1;
         int startIndex = 0;
         int wordIndex = 0;
-        for (int i = 1; i < phrase.Length; i++)
+        for (int i = 0; i < phrase.Length; i++)
         {
             wordLength++;
             if (phrase.Substring(i, 1).Contains(divider))

@@ -1017,13 +1017,12 @@ namespace Ekonomi
             }
 
 
-            currentPosition = 0;
+            currentPosition = -1;
             wordCounter = 0;
             word = 0;
 
-            // Starts at 1, so a divider in the first character is not found; currentPosition
-            // counts the characters in the current part.
-            for (int i = 1; i < phrase.Length; i++)
+            // currentPosition counts the characters in the current part.
+            for (int i = 0; i < phrase.Length; i++)
             {
                 currentPosition++;
                 if (phrase.Substring(i, 1).Contains(divider))

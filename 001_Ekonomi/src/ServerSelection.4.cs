@@ -907,13 +907,12 @@ namespace Ekonomi
             int loopTo = phraseArray.Length - 1;
             for (count = 0; count <= loopTo; count++)
                 phraseArray[count] = "";
-            count = 0;
+            count = -1;
             startIndex = 0;
             word = 0;
             int loopTo1 = phrase.Length;
-            // Scanning starts at index 1, so a divider as the first character is not treated as a
-            // split. count tracks the length of the current word.
-            for (i = 1; i < loopTo1; i++)
+            // count tracks the length of the current word.
+            for (i = 0; i < loopTo1; i++)
             {
                 count = count + 1;
                 if (phrase.Substring(i, 1).Contains(divider))

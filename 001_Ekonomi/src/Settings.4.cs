@@ -1039,13 +1039,13 @@ namespace Ekonomi
 				str[i] = "";
 			}
 
-			int i2 = 0;
+			int i2 = -1;
 			int i3 = 0;
 			int i4 = 0;
 
 			int i5 = 1;
 
-			for(i5 = 1; i5 < phrase.Length; i5++)
+			for(i5 = 0; i5 < phrase.Length; i5++)
 			{
 				i2++;
 

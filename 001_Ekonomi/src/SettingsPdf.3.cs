@@ -841,15 +841,15 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Splits on a single-character divider and trims each piece. A leading divider is not
-        /// seen, because the scan starts at index 1. Two dividers in a row give an empty piece.
+        /// Splits on a single-character divider and trims each piece. Two dividers in a row
+        /// give an empty piece.
         /// </summary>
         private string[] GetWords(string phrase, string divider)
         {
             phrase = phrase.Trim();
 
             string[] strText;
-            int length = 0, currentWord = 0, start = 0;  
+            int length = -1, currentWord = 0, start = 0;  
 
             short numberOfWords = (short)CountWords(phrase, divider);
 
@@ -867,7 +867,7 @@ namespace Ekonomi
             for (int i = 0; i < strText.Length; i++)
                 strText[i] = "";
 
-            for (int i = 1; i < phrase.Length; i++)
+            for (int i = 0; i < phrase.Length; i++)
             {
                 length++;
 

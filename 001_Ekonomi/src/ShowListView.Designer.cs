@@ -644,10 +644,10 @@ namespace Ekonomi
             string[] strings = new string[wordCount];
             for (count1 = 0; count1 < strings.Length; count1++) strings[count1] = "";
 
-            count2 = 0;
+            count2 = -1;
             int1 = 0;
             Int32 begin = 0;
-            for (count1 = 1; count1 < phrase.Length; count1++)
+            for (count1 = 0; count1 < phrase.Length; count1++)
             {
                 count2++;
                 if (phrase.Substring(count1, 1).Contains(divider) == true)

@@ -990,10 +990,10 @@ namespace Ekonomi
             {
                 returnWords2[k] = "";
             }
-            int i = 0;
+            int i = -1;
             int spaceCount = 0;
             int count = 0;
-            for (int j = 1; j < phrase.Length; j++)
+            for (int j = 0; j < phrase.Length; j++)
             {
                 i += 1;
                 if (phrase.Substring(j, 1).Contains(divider))

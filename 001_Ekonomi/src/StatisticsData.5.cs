@@ -1169,13 +1169,12 @@ namespace Ekonomi {
                 ret[nuCount] = "";
             }
 
-            n2 = 0;
+            n2 = -1;
             beginIndex = 0;
             n = 0;
 
-            // n2 counts the characters of the current word. Starting at index 1 works because the
-            // trimmed phrase cannot begin with a space.
-            for (nuCount = 1; nuCount < phrase.Length; nuCount++) {
+            // n2 counts the characters of the current word.
+            for (nuCount = 0; nuCount < phrase.Length; nuCount++) {
                 n2++;
 
                 if (phrase.Substring(nuCount, 1).Contains(divider)) {

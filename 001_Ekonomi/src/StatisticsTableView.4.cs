@@ -717,10 +717,10 @@ namespace Ekonomi
 				words[i] = "";
 			}
 			
-			wordLength = 0;
+			wordLength = -1;
 			wordIndex = 0;
 			startIndex = 0;
-			for(index = 1;  index < phrase.Length; index = index + 1) {
+			for(index = 0;  index < phrase.Length; index = index + 1) {
 				wordLength = wordLength + 1;
 				if(phrase.Substring(index, 1).Contains(divider) == true) {
 					if(wordLength >= 0) {

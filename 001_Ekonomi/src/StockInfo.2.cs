@@ -925,10 +925,10 @@ namespace Ekonomi
                 result[j] = "";
             }
 
-            count = 0;
+            count = -1;
             start = 0;
             index = 0;
-            for (i = 1; i < phrase.Length; i++)
+            for (i = 0; i < phrase.Length; i++)
             {
                 count++;
 

@@ -989,10 +989,8 @@ namespace Ekonomi
 			int pos2 = 0;
 
 			pos1 = 0;
-			length = 0;
-			// The scan starts at index 1, so a divider as the first character is not seen as a
-			// split.
-			for (counter = 1; counter < phrase.Length; counter++)
+			length = -1;
+			for (counter = 0; counter < phrase.Length; counter++)
 			{
 				length = length + 1;
 				if (phrase.Substring(counter, 1).Contains(divider))

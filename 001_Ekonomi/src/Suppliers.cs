@@ -861,13 +861,12 @@ namespace Ekonomi
 				strPhrase[i] = "";
 			}
 
-			j = 0;
+			j = -1;
 			intLast = 0;
 			k = 0;
 			// j counts characters since the last divider; it is reset to -1 so the next increment
-			// starts it at 0. The scan starts at index 1, so a leading divider is not treated as a
-			// split.
-			for (intThis=1; intThis<phrase.Length; intThis++)
+			// starts it at 0.
+			for (intThis=0; intThis<phrase.Length; intThis++)
 			{
 				j++;
 				if (phrase.Substring(intThis, 1).Contains(divider))

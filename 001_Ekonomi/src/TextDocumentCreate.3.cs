@@ -986,8 +986,8 @@ namespace Ekonomi
                 wordArray[i] = "";
             }
 
-            int ctr = 0, start = 0, wctr = 0;
-            for (int i = 1; i < phrase.Length; ++i)
+            int ctr = -1, start = 0, wctr = 0;
+            for (int i = 0; i < phrase.Length; ++i)
             {
                 ctr = ctr + 1;
                 if (phrase.Substring(i, 1).Contains(divider))

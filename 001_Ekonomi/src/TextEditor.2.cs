@@ -849,15 +849,14 @@ namespace Ekonomi
             for (int i = 0; i < wordsTable.Length; i++)
                 wordsTable[i] = "";
 
-            charCount = 0;
+            charCount = -1;
             beginPos = 0;
             lastTablePos = 0;
             numberLength = phrase.Length;
 
-            // The scan starts at index 1, so a divider in the very first character does not end a
-            // word. charCount is set to -1 after a divider so the next character brings it back to
-            // 0 as the count of the new word.
-            for (int pos = 1; pos < phrase.Length; pos++)
+            // charCount is set to -1 after a divider so the next character brings it back to 0 as
+            // the count of the new word.
+            for (int pos = 0; pos < phrase.Length; pos++)
             {
                 charCount = charCount + 1;
                 if (phrase.Substring(pos, 1).Contains(divider))

@@ -896,7 +896,7 @@ namespace Ekonomi
         {
             phrase = phrase.Trim();
 
-            int intLetterCount = 0;
+            int intLetterCount = -1;
             int intwordCount = 0;
             short wordCount = (short)CountWords(phrase, divider);
 
@@ -917,9 +917,8 @@ namespace Ekonomi
                 words[i] = "";
             }
 
-            // Scanning starts at index 1, so a divider in the first character does not split.
             // intLetterCount set to −1 makes the next word start right after the divider.
-            for (int j2 = 1; j2 < phrase.Length; j2++)
+            for (int j2 = 0; j2 < phrase.Length; j2++)
             {
                 intLetterCount = intLetterCount + 1;
                 if (phrase.Substring(j2, 1).Contains(divider))

@@ -1189,16 +1189,16 @@ namespace Ekonomi
             }
 
             // The character count within a word
-            int intCount = 0;
+            int intCount = -1;
 
             // The current word
             int intWord = 0;
             int i;
             int intStart = 0;
 
-            // The scan starts at 1 and intCount trails by one. After a divider it is set to -1, so
-            // the next character brings it back to 0, which matches the length of the word so far.
-            for (i = 1; i < phrase.Length; i++)
+            // intCount trails by one. After a divider it is set to -1, so the next character brings
+            // it back to 0, which matches the length of the word so far.
+            for (i = 0; i < phrase.Length; i++)
             {
                 intCount = intCount + 1;
 

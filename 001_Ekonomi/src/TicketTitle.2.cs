@@ -997,9 +997,8 @@ namespace Ekonomi
     }
 
     /// <summary>
-    /// Pieces are trimmed. Scanning starts at the second character, so a divider in first position
-    /// does not produce a leading empty piece. The method returns as soon as the expected number of
-    /// pieces has been found.
+    /// Pieces are trimmed. The method returns as soon as the expected number of pieces has been
+    /// found.
     /// </summary>
     private string[] GetWords(string phrase, string divider)
     {
@@ -1026,12 +1025,12 @@ namespace Ekonomi
         } while (index < stringReturnValue.Length);
       }
 
-      int intValue2 = 0;
+      int intValue2 = -1;
       int startLevelCounter = 0;
       int returnValueCounter = 0;
-      int stringLevelCounter = 1;
+      int stringLevelCounter = 0;
 
-      if (1 < phrase.Length)
+      if (0 < phrase.Length)
       {
         do
         {

@@ -1079,14 +1079,12 @@ namespace Ekonomi
                         for (c1 = 0; c1 < returnValue.Length; c1++)
                                 returnValue[c1] = "";
 
-                        int p1 = 0;
+                        int p1 = -1;
                         int p2 = 0;
                         int words = 0;
                         int cnt;
 
-                        // The scan starts at index 1, so a divider in the first position is not
-                        // seen as a separator.
-                        for (cnt = 1; cnt < phrase.Length; cnt++)
+                        for (cnt = 0; cnt < phrase.Length; cnt++)
                         {
                                 // p1 counts the characters since the last divider, and p2 is where
                                 // the current word starts. After a divider p1 is set to -1, so the

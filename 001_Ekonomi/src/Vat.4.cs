@@ -1092,13 +1092,11 @@ namespace Ekonomi
                 strPhrase[i] = "";
             }
 
-            short intTempPosition = 0;
+            short intTempPosition = -1;
             short intStartTemp = 0;
             short intArrayCounter = 0;
 
-            // The scan starts at index 1, so a divider as the first character is not treated as a
-            // split point.
-            for (int i = 1; i < phrase.Length; i++)
+            for (int i = 0; i < phrase.Length; i++)
             {
                 intTempPosition = (short)(intTempPosition + 1);
                 strTemp = phrase.Substring(i, 1);

@@ -892,14 +892,12 @@ namespace Ekonomi
 			{
 				retVal[j] = "";
 			}
-			i		= 0;
+			i		= -1;
 			sp		= 0;
 			_i		= 0;
 
-			// Scanning starts at index 1, so a divider in the first position is taken as part of
-			// the first word. The first word keeps its length from i, and later words start at -1
-			// so the divider itself is skipped.
-			for (j = 1; j < phrase.Length; j++)
+			// Each word's length starts at -1 in i, so the divider itself is skipped.
+			for (j = 0; j < phrase.Length; j++)
 			{
 				i++;
 

@@ -992,13 +992,12 @@ namespace Ekonomi
                 words[i] = "";
             }
 
-            int wordLength = 0;
+            int wordLength = -1;
             int startPosition = 0;
             int currentWord = 0;
 
-            // The loop starts at 1, so a divider as the first character never splits. The last
-            // word is added after the loop.
-            for (int i = 1; i < phrase.Length; i++)
+            // The last word is added after the loop.
+            for (int i = 0; i < phrase.Length; i++)
             {
                 wordLength = wordLength + 1;
 

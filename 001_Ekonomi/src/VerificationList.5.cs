@@ -1067,12 +1067,12 @@ namespace Ekonomi
             short temp;
             short startPosition;
             foundDividers = 0;
-            temp = 0;
+            temp = -1;
             startPosition = 0;
 
-            // Scanning starts at index 1, so a divider at index 0 does not split. temp is the
-            // length of the current word and is reset to -1 so the next step makes it 0.
-            for (int a = 1; a < phrase.Length; a++)
+            // temp is the length of the current word and is reset to -1 so the next step
+            // makes it 0.
+            for (int a = 0; a < phrase.Length; a++)
             {
                 temp = (short)(temp + 1);
                 if (phrase.Substring(a, 1).Contains(divider))

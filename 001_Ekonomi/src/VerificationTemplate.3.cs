@@ -819,10 +819,9 @@ namespace Ekonomi
             {
                 folderPath[k] = "";
             }
-            j = 0;
+            j = -1;
             w = 0;
-            // Starts at 1, so a divider in the first position is never treated as a split point.
-            for (i = 1; i < phrase.Length; i++)
+            for (i = 0; i < phrase.Length; i++)
             {
                 j = j + 1;
                 if (phrase.Substring(i, 1).Contains(divider))

@@ -1054,11 +1054,11 @@ namespace Ekonomi
             index = 0;
             // Start loop at an empty space
             // Start counter again
-            size = 0;
+            size = -1;
             // Pointer
             wordCount = 0;
             // Start hte for) loop
-            for (x = 1; x < phrase.Length; x++)
+            for (x = 0; x < phrase.Length; x++)
             {
                 // Increase character counter
                 size = size + 1;

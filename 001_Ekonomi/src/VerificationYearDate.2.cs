@@ -1069,16 +1069,14 @@ namespace Ekonomi
 			int oldStartPosition;
 			int n;
 
-			currentLength = 0;
+			currentLength = -1;
 			oldStartPosition = 0;
 			n = 0;
 
-			for (int i = 1; i < phrase.Length; i++)
+			for (int i = 0; i < phrase.Length; i++)
 			{
 				currentLength = currentLength + 1;
 
-				// Scanning starts at index 1, so a divider in the first position is never seen as
-				// a boundary.
 				if (phrase.Substring(i, 1).Contains(divider))
 				{
 					if (currentLength >= 0)
