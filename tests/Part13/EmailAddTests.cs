@@ -98,6 +98,37 @@ namespace Tests.Part13
             }
         }
 
+        // A customer's address field left with a divider in front of its only address (the
+        // first of two deleted) still gives the e-mail its recipient.
+        [Fact]
+        public void AddEmailTakesTheCustomersAddressAfterALeadingDivider()
+        {
+            string file = SqlServerStandIn.NewDatabaseFile();
+            using (var connection = new SqlConnection(SqlServerStandIn.ConnectionString(file)))
+            {
+                connection.Open();
+                Insert(connection, "Company", "Name", "Shop AB");
+                Insert(connection, "Customer", "Email", ";anna@example.com");
+            }
+            using (var form = new global::Ekonomi.EmailAdd())
+            {
+                object settings = Field(form, "databaseConnection2");
+                foreach (var value in new (string, object)[] { ("DataSource", SqlServerStandIn.DataSource), ("FileName", file), ("WindowsAuthentication", false),
+                    ("IntegratedSecurity", false), ("UserInstance", false), ("Username", "test"), ("Password", "test") })
+                {
+                    settings.GetType().GetField(value.Item1).SetValue(settings, value.Item2);
+                }
+                form.radioButtonFromTemplate.Checked = true;
+                form.checkBoxToCustomer.Checked = true;
+                form.AddEmail("1", "shop@example.com", "", "", "", "Hello", "Dear customer", "", false);
+            }
+            using (var connection = new SqlConnection(SqlServerStandIn.ConnectionString(file)))
+            {
+                connection.Open();
+                Assert.Equal("anna@example.com", new SqlCommand("SELECT AddressTo FROM Email", connection).ExecuteScalar()?.ToString());
+            }
+        }
+
         static object Field(object target, string name)
         {
             return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
