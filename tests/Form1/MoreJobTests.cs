@@ -199,6 +199,33 @@ namespace Tests.Form1
             }
         }
 
+        // The custom theme with SetColors in EEsettings.txt: a colour group given there is used, and a group left at
+        // "default", as the program writes it, keeps the built-in colours.
+        [Fact]
+        public void ThemeTakesTheColoursOfTheSettingsFile()
+        {
+            using (var window = MainWindow.Start())
+            {
+                string file = MainWindow.Directory + "EEsettings.txt";
+                string kept = System.IO.File.Exists(file) ? System.IO.File.ReadAllText(file) : null;
+                try
+                {
+                    System.IO.File.WriteAllText(file, "SetColors = true\r\nFormBackColorA = 255\r\nFormBackColorR = 200\r\nFormBackColorG = 210\r\nFormBackColorB = 220\r\n" +
+                        "TabPageBackColorA = default\r\nTabPageBackColorR = default\r\nTabPageBackColorG = default\r\nTabPageBackColorB = default\r\n");
+                    window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeWindows").Checked = false;
+                    typeof(Ekonomi.Form1).GetMethod("ResetTheme", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(bool) }, null).Invoke(window.Form, new object[] { true });
+                    object theme = typeof(Ekonomi.Form1).GetField("themeSettings").GetValue(window.Form);
+                    Func<string, int> colour = f => ((System.Drawing.Color)theme.GetType().GetField(f).GetValue(theme)).ToArgb();
+                    Assert.Equal(System.Drawing.Color.FromArgb(255, 200, 210, 220).ToArgb(), colour("FormBackColor"));
+                    Assert.Equal(System.Drawing.Color.FromArgb(255, 222, 230, 250).ToArgb(), colour("TabPageBackColor"));
+                }
+                finally
+                {
+                    if (kept == null) System.IO.File.Delete(file); else System.IO.File.WriteAllText(file, kept);
+                }
+            }
+        }
+
         // The current menu counts the tickets of the bill on screen, and lists them on the ticket tab.
         [Fact]
         public void CurrentMenuListsTheTicketsOfTheBill()

@@ -256,6 +256,18 @@ namespace Tests.Form1
             Assert.Equal("9" + number + new string('0', 6 - number.Length) + "8", window.Scalar("SELECT OCR FROM Bill"));
         }
 
+        // A semicolon file whose rows each hold a time of day is split on the semicolons, not on the colon.
+        [Fact]
+        public void SemicolonFileWithTimesIsSplitOnSemicolons()
+        {
+            var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(file, new[] { "701;Skruv;12:30", "702;Mutter;13:45" });
+            import.GetType().GetMethod("ReadFileIntoListView", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(import, new object[] { file, true });
+            var list = Control<ListView>(import, "listView");
+            Assert.Equal(new[] { "701", "Skruv", "12:30" }, list.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text).Take(3).ToArray());
+        }
+
         // An import profile made in the profile form of the template import is deleted once asked.
         [Fact]
         public void ImportProfileIsDeleted()

@@ -149,6 +149,30 @@ namespace Tests.Part6
             }
         }
 
+        // Log > Log Transaction: an e-mail entry opened shows its sender and recipient; an entry of a table the log
+        // does not know opens with an empty text.
+        [Fact]
+        public void TransactionLogOpensEmailAndUnknownEntries()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long email = window.Seed("Email", "Active", true, "AddressFrom", "anna@example.se", "AddressTo", "bertil@example.se", "Subject", "Faktura", "Text", new byte[0]);
+                window.Insert("SqlTransactionLog", "DateTime", DateTime.Now, "SqlTransactionType", (short)3, "TableID", email, "TableName", "Email", "UserName", "admin");
+                window.Insert("SqlTransactionLog", "DateTime", DateTime.Now, "SqlTransactionType", (short)3, "TableID", 5L, "TableName", "Removed", "UserName", "eva");
+                var form = Open(window, "ToolStripMenuItemLogTransaction", "LogTransactionForm");
+                var list = MainWindow.Control<ListView>(form, "listView");
+                var info = MainWindow.Control<TextBox>(form, "textBoxInfo");
+                MainWindow.Control<TextBox>(form, "textBoxUser").Text = "admin";
+                MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
+                MainWindow.Activate(list, 0);
+                Assert.True(info.Text.Contains("anna@example.se") && info.Text.Contains("bertil@example.se"), Log);
+                MainWindow.Control<TextBox>(form, "textBoxUser").Text = "eva";
+                MainWindow.Control<Button>(form, "buttonSearch").PerformClick();
+                MainWindow.Activate(list, 0);
+                Assert.Equal("", info.Text);
+            }
+        }
+
         // Tools > History on the chosen ticket: a saved value is opened and restored to the ticket.
         [Fact]
         public void HistoryRestoresTheChosenValue()
@@ -259,6 +283,34 @@ namespace Tests.Part6
                 Assert.True(15L == Convert.ToInt64(window.Scalar("SELECT DaysBeforeBill FROM OrderAgreement WHERE OrderNumber = 17")), Log);
                 // The column's limit (999) holds: 998 + 5 is left as it was.
                 Assert.True(998L == Convert.ToInt64(window.Scalar("SELECT DaysBeforeBill FROM OrderAgreement WHERE OrderNumber = 18")), Log);
+            }
+        }
+
+        // Tools > Mass Update on the reminder list sets Paid on an unaccounted reminder; on the customer list it sets
+        // the customer's exemption from billing.
+        [Fact]
+        public void MassUpdateSetsReminderPaidAndCustomerIgnore()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long remind = window.Seed("BillRemind", "Active", true, "Number", 3L, "Accounted", false, "Paid", false);
+                window.Find<ListView>("listViewBillRemind").Items.Add("3");
+                MouseDown(window, "listViewBillRemind");
+                window.Answer = DialogResult.OK;
+                var column = Open(window, "ToolStripMenuItemMassUpdate", "MassUpdateColumnForm");
+                var paid = (Ekonomi.MassUpdateBoolean)Choose(window, column, 47, "MassUpdateBooleanForm");
+                paid.checkBox.Checked = true;
+                paid.buttonOK.PerformClick();
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT Paid FROM BillRemind WHERE BillRemindID = " + remind)), Log);
+
+                long customer = window.Seed("Customer", "Active", true, "CustomerNumber", 1004L, "Name", "Cecilia AB", "Ignore", false);
+                window.Find<ListView>("listViewCustomerList").Items.Add("1004");
+                MouseDown(window, "listViewCustomerList");
+                window.Click("ToolStripMenuItemMassUpdate");
+                var ignore = (Ekonomi.MassUpdateBoolean)Choose(window, column, 82, "MassUpdateBooleanForm");
+                ignore.checkBox.Checked = true;
+                ignore.buttonOK.PerformClick();
+                Assert.True(Convert.ToBoolean(window.Scalar("SELECT [Ignore] FROM Customer WHERE CustomerID = " + customer)), Log);
             }
         }
 
