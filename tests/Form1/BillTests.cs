@@ -209,6 +209,25 @@ namespace Tests.Form1
             Assert.Single(window.Find<ListView>("listViewCreditBill").Items);
         }
 
+        // Crediting a bill terminates the order of its service post, also when the post's ID is not the order's.
+        [Fact]
+        public void CreditTerminatesTheOrderOfItsServicePost()
+        {
+            window.Seed("ServicePost", "Active", false);
+            long order = ServiceOrder();
+            MakeBills().Hide();
+            window.Scalar("UPDATE Bill SET Billed = 1");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Click("buttonBillCredit");
+            var credit = window.Find<Ekonomi.BillCredit>("BillCreditForm");
+            credit.radioButtonAll.Focus();
+            credit.radioButtonAll.Checked = true;
+            credit.buttonOK.PerformClick();
+            Application.DoEvents();
+            Assert.True(1 == Count("SELECT COUNT(*) FROM OrderService WHERE Terminated = 1 AND OrderServiceID = " + order), string.Join(" | ", MainWindow.Messages));
+        }
+
         [Fact]
         public void PaymentIsRegisteredByHandAndVerified()
         {
