@@ -54,12 +54,8 @@ string strDescriptionText = "";
 
 ProcessStart();
 
-DateTime billStartDate = dateTimePickerOrderAgreementBillStartDate.Value;
-// The stored status is read only when the bill start picker differs from the text box as a short
-// date string. When they match, boolActiveChanged and boolInActiveChanged stay false and
-// strCustomerID stays empty, so the invoice item step is skipped and the customer is looked up
-// again further down.
-if (billStartDate.ToShortDateString() != textBoxOrderAgreementBillStart.Text)
+// The stored status is read on every save, so boolActiveChanged, boolInActiveChanged, the
+// cancelled state and strCustomerID reflect the stored row.
 {
 try
 {
@@ -143,7 +139,7 @@ answer = DialogResult.No;
 
 if (answer == DialogResult.Yes)
 {
-// strCustomerID is empty here when the status read above was skipped or found no row.
+// strCustomerID is empty here when the status read above found no row.
 if (strCustomerID == "")
 {
 try
@@ -625,9 +621,9 @@ HistoryAddBoolean(strHistoryUniqueIDCurrent, HistoryDateTimeCurrent, "OrderAgree
 
 string additionalSQLQuery = "";
 DateTime HistoryStartDate = dateTimePickerOrderAgreementStartDate.Value;
-// FirstStartDate is also set when the start picker matches the start text box. This line throws on
-// an empty start text, unlike the guarded history check above.
-if (System.Convert.ToDateTime(textBoxOrderAgreementStart.Text) == HistoryStartDate)
+// FirstStartDate is also set when the start picker matches the start text box. An empty start text
+// skips this check, like the guarded history check above.
+if (textBoxOrderAgreementStart.Text != "" && System.Convert.ToDateTime(textBoxOrderAgreementStart.Text) == HistoryStartDate)
 {
 additionalSQLQuery += "FirstStartDate = @FirstStartDate, ";
 }
@@ -710,7 +706,7 @@ cmmdDatabase.Parameters.AddWithValue("@AgreementReference", textBoxOrderAgreemen
 cmmdDatabase.Parameters.AddWithValue("@Other", textBoxOrderAgreementOther.Text);
 cmmdDatabase.Parameters.AddWithValue("@OrderDate", ConvertToSqlDate(dateTimePickerOrderAgreementOrderDate.Value));
 if (additionalSQLQuery != "")
-cmmdDatabase.Parameters.AddWithValue("@FirstStartDate", dateTimePickerOrderAgreementStartDate.Value.ToString());
+cmmdDatabase.Parameters.AddWithValue("@FirstStartDate", ConvertToSqlDate(dateTimePickerOrderAgreementStartDate.Value));
 cmmdDatabase.Parameters.AddWithValue("@StartDate", ConvertToSqlDate(System.Convert.ToDateTime(textBoxOrderAgreementStart.Text)));
 cmmdDatabase.Parameters.AddWithValue("@BillDate", ConvertToSqlDate(System.Convert.ToDateTime(textBoxOrderAgreementBillStart.Text)));
 cmmdDatabase.Parameters.AddWithValue("@BillJan", checkBoxOrderAgreementJan.Checked);

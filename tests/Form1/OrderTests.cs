@@ -341,6 +341,24 @@ namespace Tests.Form1
             });
         }
 
+        // Unticking Canceled on a cancelled agreement, its bill start left as it is, offers to remove its termination confirmation.
+        [Fact]
+        public void UncancelledAgreementsConfirmationIsRemoved()
+        {
+            Run(() =>
+            {
+                long agreement = Agreement();
+                window.Scalar("UPDATE OrderAgreement SET Canceled = 1");
+                long document = window.Seed("DocumentCancel", "Active", true, "Number", 3, "CustomerID", window.Scalar("SELECT CustomerID FROM OrderAgreement"));
+                window.Seed("DocumentCancelPost", "Active", true, "DocumentCancelID", document, "OrderAgreementID", agreement);
+                Open("OrderAgreement");
+                Control<CheckBox>("checkBoxOrderAgreementCanceled").Checked = false;
+                window.Answer = DialogResult.Yes;
+                Call("buttonOrderAgreementSaveChange_Click");
+                Assert.Equal(0, Count("SELECT COUNT(*) FROM DocumentCancelPost WHERE Active = 'True'"));
+            });
+        }
+
         // The agreement's bills button lists the bills it stands on; the one chosen opens on the bill tab.
         [Fact]
         public void AgreementBillIsListedAndOpened()
