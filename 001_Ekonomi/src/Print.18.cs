@@ -203,8 +203,9 @@ namespace Ekonomi
                             // The Adjust modes copy one value from the clicked object onto the
                             // selected one, then leave the mode. MouseMove resets
                             // HoveredObject.ArrayNumber to 0 on every move, so a click on empty
-                            // space copies from slot 0.
-                            printObject[SelectedObject.ArrayNumber].X = printObject[HoveredObject.ArrayNumber].X;
+                            // space copies nothing.
+                            if(HoveredObject.Type == ObjectTypes.Object)
+                                printObject[SelectedObject.ArrayNumber].X = printObject[HoveredObject.ArrayNumber].X;
 
                             DrawingMode = DrawingModes.None;
                             UpdateProperties(true);
@@ -212,7 +213,8 @@ namespace Ekonomi
                             templateChanged = true;
                             return;
                         case DrawingModes.AdjustY:
-                            printObject[SelectedObject.ArrayNumber].Y = printObject[HoveredObject.ArrayNumber].Y;
+                            if(HoveredObject.Type == ObjectTypes.Object)
+                                printObject[SelectedObject.ArrayNumber].Y = printObject[HoveredObject.ArrayNumber].Y;
 
                             DrawingMode = DrawingModes.None;
                             UpdateProperties(true);
@@ -220,7 +222,8 @@ namespace Ekonomi
                             templateChanged = true;
                             return;
                         case DrawingModes.AdjustWidth:
-                            printObject[SelectedObject.ArrayNumber].Width = printObject[HoveredObject.ArrayNumber].Width;
+                            if(HoveredObject.Type == ObjectTypes.Object)
+                                printObject[SelectedObject.ArrayNumber].Width = printObject[HoveredObject.ArrayNumber].Width;
 
                             DrawingMode = DrawingModes.None;
                             UpdateProperties(true);
@@ -228,7 +231,8 @@ namespace Ekonomi
                             templateChanged = true;
                             return;
                         case DrawingModes.AdjustHeight:
-                            printObject[SelectedObject.ArrayNumber].Height = printObject[HoveredObject.ArrayNumber].Height;
+                            if(HoveredObject.Type == ObjectTypes.Object)
+                                printObject[SelectedObject.ArrayNumber].Height = printObject[HoveredObject.ArrayNumber].Height;
 
                             DrawingMode = DrawingModes.None;
                             UpdateProperties(true);
