@@ -156,6 +156,7 @@ namespace Ekonomi {
 						// the other box is emptied.
 						if(comboBoxIDNotVisible.Text == comboBoxIDVisible.Text) {
 							comboBoxIDNotVisible.Text = "";
+							pob.IDNotVisible = -1;
 						}
 					}
 					catch(Exception) {
@@ -183,6 +184,7 @@ namespace Ekonomi {
 						}
 						if(comboBoxIDNotVisible.Text == comboBoxIDVisible.Text) {
 							comboBoxIDVisible.Text = "";
+							pob.IDVisible = -1;
 						}
 					}
 					catch(Exception) {
