@@ -237,14 +237,14 @@ namespace Ekonomi {
                 Height = @object.Height;
                 Active = @object.Active;
                 HasImage = @object.HasImage;
-                Image = @object.Image;
+                Image = @object.HasImage && @object.Image != null ? (Image)@object.Image.Clone() : null;
                 TextRtf = @object.TextRtf;
                 Text = @object.Text;
                 TextIndex = @object.TextIndex;
                 TextStringFormat = new StringFormat(@object.TextStringFormat);
                 TextVertical = @object.TextVertical;
                 Type = @object.Type;
-                Font = @object.Font;
+                Font = @object.Font != null ? (Font)@object.Font.Clone() : null;
                 Rectangle = @object.Rectangle;
                 Circle = @object.Circle;
                 RectangleSmoothing = @object.RectangleSmoothing;
