@@ -284,10 +284,11 @@ namespace Ekonomi
             int j;
             byte[] bytArray;
 
-            System.IO.FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Create);
-            bw = new System.IO.BinaryWriter(fs);
+            System.IO.FileStream fs = null;
             try
             {
+                fs = new System.IO.FileStream(fileName, System.IO.FileMode.Create);
+                bw = new System.IO.BinaryWriter(fs);
                 bw.Write("PrintTemplate011");
                 int intBarcodePosition1, intBarcodePosition2;
                 bool _BarcodeErrorEmpty, _BarcodeErrorGeneric, _BarcodeErrorMessage;
@@ -611,11 +612,11 @@ namespace Ekonomi
                     strErrorMessage = "Filen kunde inte sparas. Kontrollera att filen inte används av ett annat program och försök igen. Mer information:" + "\r\n\r\n" + saveError.Message;
                 }
                 MessageBox.Show(strErrorMessage, strStandard_ErrorMessage, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                fs.Close();
+                fs?.Close();
             }
             finally
             {
-                fs.Close();
+                fs?.Close();
             }
         }
 
@@ -694,6 +695,11 @@ namespace Ekonomi
             PrintObject temp = new PrintObject();
             temp.Copy(printObject[SelectedObject.ArrayNumber]);
             t = SelectedObject.ArrayNumber;
+            bool[] wasSelected = new bool[undoArrayNumber.Length];
+            for (i = 0; i < undoArrayNumber.Length; i++)
+            {
+                wasSelected[i] = undoArrayNumber[i] == SelectedObject.ArrayNumber;
+            }
             if (t > 0)
             {
                 k = Convert.ToInt16(t - 1);
@@ -714,7 +720,7 @@ namespace Ekonomi
             printObject[0].Copy(temp);
             for (i = 0; i < undoArrayNumber.Length; i++)
             {
-                if (undoArrayNumber[i] == SelectedObject.ArrayNumber)
+                if (wasSelected[i])
                 {
                     undoArrayNumber[i] = 0;
                 }
@@ -736,6 +742,11 @@ namespace Ekonomi
             PrintObject temp = new PrintObject();
             temp.Copy(printObject[SelectedObject.ArrayNumber]);
             k = SelectedObject.ArrayNumber;
+            bool[] wasSelected = new bool[undoArrayNumber.Length];
+            for (j = 0; j < undoArrayNumber.Length; j++)
+            {
+                wasSelected[j] = undoArrayNumber[j] == SelectedObject.ArrayNumber;
+            }
             if (k < printObject.Length)
             {
                 l = Convert.ToInt16(k + 1);
@@ -764,7 +775,7 @@ namespace Ekonomi
                     printObject[i].Copy(temp);
                     for (j = 0; j < undoArrayNumber.Length; j++)
                     {
-                        if (undoArrayNumber[j] == SelectedObject.ArrayNumber)
+                        if (wasSelected[j])
                         {
                             undoArrayNumber[j] = Convert.ToInt16(i);
                         }
