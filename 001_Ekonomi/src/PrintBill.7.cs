@@ -177,19 +177,26 @@ namespace Ekonomi
                                         catch (Exception errorGenerateZxingBarcode)
                                         {
                                             p = printObject[count];
-                                            if ((p.BarcodeErrorGeneric == true))
+                                            try
                                             {
-                                                imgB = b2.Write("EconExact");
+                                                if ((p.BarcodeErrorGeneric == true))
+                                                {
+                                                    imgB = b2.Write("EconExact");
+                                                }
+                                                else if ((p.BarcodeErrorMessage == true))
+                                                {
+                                                    imgB = b2.Write(errorGenerateZxingBarcode.Message);
+                                                }
+                                                else
+                                                {
+                                                    // An empty bitmap keeps imgB non-null, so the draw
+                                                    // step below still runs and leaves the area
+                                                    // transparent.
+                                                    imgB = new Bitmap(intWidth, barcodeHeight);
+                                                }
                                             }
-                                            else if ((p.BarcodeErrorMessage == true))
+                                            catch (Exception)
                                             {
-                                                imgB = b2.Write(errorGenerateZxingBarcode.Message);
-                                            }
-                                            else
-                                            {
-                                                // An empty bitmap keeps imgB non-null, so the draw
-                                                // step below still runs and leaves the area
-                                                // transparent.
                                                 imgB = new Bitmap(intWidth, barcodeHeight);
                                             }
                                         }
