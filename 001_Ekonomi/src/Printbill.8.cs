@@ -305,6 +305,8 @@ namespace Ekonomi {
 								byte[] abyte = null;
 								abyte = BReader.ReadBytes(bytes);
 								bw.Write(abyte);
+								bw.Flush();
+								mStream.Position = 0;
 								this.printObject[i].Image = Image.FromStream(mStream);
 							} catch (Exception) {
 								// Ignore error at this time that occurs when 
