@@ -681,7 +681,7 @@ namespace Ekonomi
                     ResizeBillSplitContainer();
                 }
                 // tabPageMainBill reminders
-                if (tabControlBill.SelectedTab == tabPageBill || allTabs == doTabs)
+                if (tabControlBill.SelectedTab == tabPageBillRemind || allTabs == doTabs)
                 {
                     // The reminder controls get half of the extra width, capped at 90 scaled
                     // pixels. The second reminder group box is moved by the same amount, so it
