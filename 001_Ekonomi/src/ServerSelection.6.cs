@@ -759,6 +759,8 @@ namespace Ekonomi
         {
             if (backgroundWorker.IsBusy == false && backgroundWorkerIP.IsBusy == false && backgroundWorkerName.IsBusy == false)
             {
+                AddServerNamesFromArray();
+                AddIPsFromArray();
                 timer.Stop();
                 StopProgressBar();
             }
