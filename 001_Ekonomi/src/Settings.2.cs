@@ -469,10 +469,9 @@ namespace Ekonomi
             {
                 try
                 {
-                    // Create truncates the file before writing. A failure partway through can
-                    // leave a truncated file, which a later load would fail to parse until a retry
-                    // rewrites it.
-                    FS = new FileStream(binDirectory + "EEset.bin", FileMode.Create);
+                    // The settings are written to a temporary file first and only replace the
+                    // existing file once every write has succeeded.
+                    FS = new FileStream(binDirectory + "EEset.bin.tmp", FileMode.Create);
                     BinaryWriter BW = new BinaryWriter(FS);
                     // This header must match the newest version LoadSettings understands. If a
                     // field is added, the number must be raised and a matching version check added
@@ -597,6 +596,10 @@ namespace Ekonomi
                     BW.Write(customerSuggestCountry.ToString());
 
                     FS.Close();
+                    if (File.Exists(binDirectory + "EEset.bin"))
+                        File.Replace(binDirectory + "EEset.bin.tmp", binDirectory + "EEset.bin", null);
+                    else
+                        File.Move(binDirectory + "EEset.bin.tmp", binDirectory + "EEset.bin");
                     this.Text = StrOrginalText;
                     return true;
                 }
@@ -617,7 +620,7 @@ namespace Ekonomi
             }
             catch (Exception) { }
             // All attempts failed. The original title is put back and false is returned, and the
-            // file on disk may be truncated or incomplete.
+            // existing settings file is left as it was.
             this.Text = StrOrginalText;
             return false;
         }
