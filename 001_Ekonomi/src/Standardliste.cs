@@ -711,7 +711,7 @@ namespace Ekonomi
 			{
 				// Duplicates are checked on column 1 only. Single quotes are doubled so the value
 				// stays one SQL literal, e.g. O'Neil becomes O''Neil.
-				if (CheckIfExistStandardList(columnName1 + " = '" + (textBoxColumn1.Text.Trim().Replace("'", "''")) + "'") == yes)
+				if (CheckIfExistStandardList(columnName1 + " = '" + ((columnType1 == DataType.Double ? textBoxColumn1.Text.Trim().Replace(",", ".") : textBoxColumn1.Text.Trim()).Replace("'", "''")) + "'") == yes)
 				{
 					string messageExist;
 
@@ -894,7 +894,7 @@ namespace Ekonomi
 				// The duplicate check leaves out the row being edited, so saving an entry without
 				// changing its column 1 value is not reported as a duplicate.
 				if (CheckIfExistStandardList(
-						columnName1 + " = '" + textBoxColumn1.Text.Trim().Replace("'", "''") + "' AND " +
+						columnName1 + " = '" + (columnType1 == DataType.Double ? textBoxColumn1.Text.Trim().Replace(",", ".") : textBoxColumn1.Text.Trim()).Replace("'", "''") + "' AND " +
 						tableNameID + " != '" + (currentID ?? "").Replace("'", "''") + "'") == yes)
 				{
 					string messageExist;

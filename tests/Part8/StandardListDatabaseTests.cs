@@ -55,7 +55,7 @@ namespace Tests.Part8
             var closer = new Timer { Interval = 200 };
             closer.Tick += (sender, e) =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("MessageBox"));
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && (f.GetType().Name.Contains("MessageBox") || f is SQLError));
                 if (box != null)
                 {
                     message = box.Text;
@@ -96,6 +96,21 @@ namespace Tests.Part8
             {
                 connection.Open();
                 Assert.Equal(1, Convert.ToInt32(new SqlCommand("SELECT COUNT(*) FROM Unit", connection).ExecuteScalar()));
+            }
+        }
+
+        // A discount typed with a decimal comma is stored with a point; typing it again is refused as the same value.
+        [Fact]
+        public void SaveNewRefusesADiscountThatExistsTypedWithAComma()
+        {
+            Open("Discount");
+            Assert.Null(SaveNew("2,5", ""));
+            Get<Button>("buttonClear").PerformClick();
+            Assert.NotNull(SaveNew("2,5", ""));
+            using (var connection = new SqlConnection(SqlServerStandIn.ConnectionString(databaseFile)))
+            {
+                connection.Open();
+                Assert.Equal(1, Convert.ToInt32(new SqlCommand("SELECT COUNT(*) FROM Discount", connection).ExecuteScalar()));
             }
         }
     }
