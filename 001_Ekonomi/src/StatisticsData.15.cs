@@ -19,8 +19,8 @@ namespace Ekonomi
             bool trueValue = true;
             if (this.comboBoxPeriod.Text != "")
             {
-                // The array holds at most 1000 periods. Slots after the last built period stay
-                // null, and every later loop stops at the first null slot.
+                // The array starts with room for 1000 periods and grows when full. Slots after the
+                // last built period stay null, and every later loop stops at the first null slot.
                 this.dataCollection = new DataCollection[0x3e8];
                 DateTime start = this.monthCalendarFrom.SelectionRange.Start;
 
@@ -60,12 +60,11 @@ namespace Ekonomi
                         short extraPeriods = (short)(Convert.ToInt16(this.numericUpDownPeriod.Value) - 1);
                         if (this.comboBoxPeriod.Text == this.strPeriod[2])
                         {
-                            // Runs from the month's last day, then adds whole months. Starting 15
-                            // March with a length of 2 gives an end of 30 April. AddMonths clamps
-                            // to the last valid day, so the end stays on a month end for 30-day
-                            // months but can fall short for 31-day ones.
-                            DateTime lastDayOfMonth = new DateTime(this.dataCollection[0].Start.Year, this.dataCollection[0].Start.Month, DateTime.DaysInMonth(this.dataCollection[0].Start.Year, this.dataCollection[0].Start.Month));
-                            this.dataCollection[0].End = lastDayOfMonth.AddMonths(extraPeriods);
+                            // Runs from the month's first day, adds whole months and steps back
+                            // one day. Starting 15 March with a length of 2 gives an end of 30
+                            // April, so the end always falls on a month end.
+                            DateTime firstDayOfMonth = new DateTime(this.dataCollection[0].Start.Year, this.dataCollection[0].Start.Month, 1);
+                            this.dataCollection[0].End = firstDayOfMonth.AddMonths(extraPeriods + 1).AddDays(-1.0);
                         }
                         else if (this.comboBoxPeriod.Text == this.strPeriod[3])
                         {
@@ -87,6 +86,12 @@ namespace Ekonomi
                         break;
                     }
                     periodIndex++;
+                    if (periodIndex == this.dataCollection.Length)
+                    {
+                        DataCollection[] largerCollection = new DataCollection[this.dataCollection.Length * 2];
+                        Array.Copy(this.dataCollection, largerCollection, this.dataCollection.Length);
+                        this.dataCollection = largerCollection;
+                    }
                 }
                 // One connection serves every query. Each block opens it and closes it in its
                 // finally, so only one reader is ever live.
@@ -760,8 +765,9 @@ namespace Ekonomi
                 }
 
                 // Picks the first hidden view and sets it up fresh. If every view is visible,
-                // formIndex ends one past the last view, and the index below throws.
+                // nothing is shown.
                 short formIndex = 0;
+                bool viewFound = false;
                 foreach (StatisticsTableView view in this.StatisticsTableViewForm)
                 {
                     if (view.Visible)
@@ -786,8 +792,14 @@ namespace Ekonomi
                             this.StatisticsTableViewForm[formIndex].toolStripTextBoxTitle.Text = "";
                         }
                         this.StatisticsTableViewForm[formIndex].mainDirectory = this.mainDirectory;
+                        viewFound = true;
                         break;
                     }
+                }
+                if (!viewFound)
+                {
+                    this.ProcessStop();
+                    return;
                 }
                 // The first four columns are fixed: chart, chart type, hidden data type and text.
                 // Period columns start at index 4, and the fill loop relies on this.
