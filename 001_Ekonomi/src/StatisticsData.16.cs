@@ -72,7 +72,7 @@ namespace Ekonomi
 				strFebruary = "Helmikuu";
 				strMars = "Maaliskuu";
 				strApril = "Huhtikuu";
-				strMay = "Saattaa";
+				strMay = "Toukokuu";
 				strJune = "Kesäkuu";
 				strJuly = "Heinäkuu";
 				strAugust = "Elokuu";
