@@ -35,6 +35,8 @@ namespace Ekonomi
                     reader3.Read();
                     num2 = Convert.ToInt32(reader3["COUNT"].ToString());
                 }
+                reader3.Close();
+                connection2.Close();
                 if (num2 == 0)
                 {
                     return false;
@@ -266,6 +268,8 @@ namespace Ekonomi
                     reader3.Read();
                     length = Convert.ToInt32(reader3["COUNT"].ToString());
                 }
+                reader3.Close();
+                connection2.Close();
                 if (length == 0)
                 {
                     // When no open bill matches, the result is false, which is the same result as
