@@ -85,7 +85,7 @@ namespace Ekonomi
                     count = 0;
                     if (sqlDataReader2.HasRows)
                     {
-                        while (sqlDataReader2.Read())
+                        while (count < billIDArray.Length && sqlDataReader2.Read())
                         {
                             billIDArray[count] = sqlDataReader2["BillID"].ToString();
                             count++;
@@ -368,7 +368,7 @@ namespace Ekonomi
                     num = 0;
                     if (sqlDataReader2.HasRows)
                     {
-                        while (sqlDataReader2.Read())
+                        while (num < billIDArray.Length && sqlDataReader2.Read())
                         {
                             billIDArray[num] = sqlDataReader2["BillID"].ToString();
                             num++;
