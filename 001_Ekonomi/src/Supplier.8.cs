@@ -246,7 +246,8 @@ namespace Ekonomi {
 					strSQLAddJoin = " AND TableName = '"+tableName+"' AND TableID = '"+tableID+"'";
 				}
 
-				strSQL = "SELECT FileBinary FROM FileTable WHERE Active = 'True'"+strAddSQL+strSQLAddJoin+" AND FileName = '"+Path.GetFileName(fileName)+"'";
+				strSQL = "SELECT FileBinary FROM FileTable WHERE Active = 'True'"+strAddSQL+strSQLAddJoin+" AND FileName = @FileName";
+				cmd.Parameters.AddWithValue("@FileName", Path.GetFileName(fileName));
 				
 				cmd.CommandText = String.Format(strSQL, this.Name);
 
