@@ -654,7 +654,7 @@ namespace Ekonomi
             // 
             // richTextBoxText
             // 
-            this.richTextBoxText.Location = new System.Drawing.Point(265, 265);
+            this.richTextBoxText.Location = new System.Drawing.Point(233, 262);
             this.richTextBoxText.Name = "richTextBoxText";
             this.richTextBoxText.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.ForcedVertical;
             this.richTextBoxText.Size = new System.Drawing.Size(270, 35);
