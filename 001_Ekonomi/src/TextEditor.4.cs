@@ -40,7 +40,7 @@ namespace Ekonomi
             try
             {
                 // om text är understruken
-                if (richTextBox.SelectionFont.Style == FontStyle.Underline)
+                if (richTextBox.SelectionFont.Underline)
                     fStyle = FontStyle.Regular;
 
                 // om text ska understrykas
@@ -64,7 +64,7 @@ namespace Ekonomi
                 Font tmpFont = richTextBox.SelectionFont;
 
                 // skapa ny font med ny stil
-                tmpFont = new Font(tmpFont.Name, tmpFont.Size, fStyle);
+                tmpFont = new Font(tmpFont.Name, tmpFont.Size, (tmpFont.Style & ~FontStyle.Underline) | fStyle);
 
                 // sätt ny font till richtextbox
                 richTextBox.SelectionFont = tmpFont;
@@ -538,6 +538,7 @@ namespace Ekonomi
 
                     // Reset variables
                     textChanged = false;
+                    currentDocumentFile = "";
 
                     // Return true
                     return true;
@@ -610,7 +611,23 @@ namespace Ekonomi
             // An empty currentDocumentFile means no path is known yet, so Save falls back to Save
             // as to ask for one.
             if (currentDocumentFile != "")
-                SaveFileRtf(currentDocumentFile);
+            {
+                if (SaveFileRtf(currentDocumentFile) != true)
+                {
+                    string strFileCouldNotBeSaved;
+                    if (selectedLanguage == "en")
+                        strFileCouldNotBeSaved = "The file could not be saved.";
+                    else if (selectedLanguage == "no")
+                        strFileCouldNotBeSaved = "Filen kunne ikke lagres.";
+                    else if (selectedLanguage == "de")
+                        strFileCouldNotBeSaved = "Filen kunne ikke gemmes.";
+                    else if (selectedLanguage == "fi")
+                        strFileCouldNotBeSaved = "Tiedostoa ei voitu tallentaa.";
+                    else
+                        strFileCouldNotBeSaved = "Filen kunde inte sparas.";
+                    MessageBox.Show(strFileCouldNotBeSaved, strStandard_ErrorMessage, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                }
+            }
             else
                 SaveFileAs();
         }
