@@ -809,8 +809,8 @@ namespace Ekonomi
                         }
 
 
-                        // This matches SortListView but works on the item strings, so any
-                        // non-string combo items come back as their ToString text.
+                        // This matches SortListView without the date compare, and works on the item
+                        // strings, so any non-string combo items come back as their ToString text.
                         if (CompareStrings(string1, string2, tryNumDouble) < 0 && string3 != temp)
                         {
                             a = i - 1;
