@@ -208,6 +208,7 @@ namespace Ekonomi
 								byte[] buffer = null;
 								buffer = binaryReader1.ReadBytes(num22);
 								binaryWriter.Write(buffer);
+								memoryStream.Position = 0;
 								memoryStream1 = memoryStream;
 								printObject[intCounter1].Image = Bitmap.FromStream(memoryStream1);
 							}
