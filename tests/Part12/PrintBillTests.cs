@@ -140,6 +140,26 @@ namespace Tests.Part12
             File.Delete(template);
         }
 
+        // A 2D barcode whose text its format refuses, set to print the generic sample instead: the
+        // sample is refused too (no writer for RSS-14), and the page prints with the area left blank.
+        [Fact]
+        public void RefusedBarcodeWithARefusedSampleLeavesThePagePrinting()
+        {
+            using (var printBill = new PrintBill())
+            {
+                typeof(PrintBill).GetMethod("NewArrayPrintObjects", Any).Invoke(printBill, new object[] { 10 });
+                object barcode = ((Array)typeof(PrintBill).GetField("printObject", Any).GetValue(printBill)).GetValue(0);
+                object[] fields = { "Active", true, "Visible", true, "Barcode", true, "BarcodeText", "ABC", "BarcodeErrorGeneric", true, "Width", (short)150, "Height", (short)50,
+                    "BarcodeType", Enum.Parse(typeof(PrintBill).GetNestedType("BarcodeTypes", BindingFlags.NonPublic), "RSS_14") };
+                for (int i = 0; i < fields.Length; i += 2)
+                    barcode.GetType().GetField((string)fields[i], Any).SetValue(barcode, fields[i + 1]);
+                using (var page = new System.Drawing.Bitmap(850, 1100))
+                using (var g = System.Drawing.Graphics.FromImage(page))
+                    typeof(PrintBill).GetMethod("CreateGraphics", Any, null, new[] { typeof(System.Drawing.Graphics), typeof(bool), typeof(bool), typeof(short), typeof(bool) }, null)
+                        .Invoke(printBill, new object[] { g, true, true, (short)0, false });
+            }
+        }
+
         /// <summary>
         /// Inserts a row whose columns not given get 0, '' or a date, as the schema's types say.
         /// </summary>

@@ -112,6 +112,63 @@ namespace Tests.Part12
                 Assert.True((bool)Call(FirstObject(form), "GetActive"));
                 Assert.Equal((short)140, Get(FirstObject(form), "X"));
                 Assert.True((bool)Get(FirstObject(form), "Rectangle"));
+                // A file that can't be made: the editor tells so and goes on.
+                int told = 0;
+                using (var closer = new Timer { Interval = 200 })
+                {
+                    closer.Tick += (s, e) =>
+                    {
+                        foreach (Form box in Application.OpenForms)
+                            if (box.Visible && box.GetType().Name.Contains("MessageBox")) { told++; box.Close(); break; }
+                    };
+                    closer.Start();
+                    Call(form, "SaveTemplate", form.mainDirectory + "Missing/layout.eet");
+                }
+                Assert.Equal(1, told);
+            }
+        }
+
+        // Adjust X takes the clicked object's X; a click on empty space leaves the selected one as it is.
+        // Back after a change of the object behind it: Undo gives that object its old place, not the moved one.
+        [Fact]
+        public void AdjustOnEmptySpaceAndUndoAfterBackKeepTheirObjects()
+        {
+            using (var form = Open())
+            {
+                Place(form, "buttonRectangle", 100, 100);
+                var box = Find<MaskedTextBox>(form, "maskedTextBoxPositionX");
+                box.Text = "150";
+                Call(form, "maskedTextBoxPositionX_Leave", box, EventArgs.Empty);
+                Place(form, "buttonLineHorizontal", 300, 400);
+                var panel = Find<Panel>(form, "panelGraphics");
+                ((ToolStripMenuItem)Get(form, "toolStripMenuItemAdjustX")).PerformClick();
+                Call(form, "panelGraphics_MouseMove", panel, new MouseEventArgs(MouseButtons.None, 0, 600, 600, 0));
+                Call(form, "panelGraphics_MouseDown", panel, new MouseEventArgs(MouseButtons.Left, 1, 600, 600, 0));
+                var objects = (Array)Get(form, "printObject");
+                Assert.Equal((short)300, Get(objects.GetValue(1), "X"));
+                ((ToolStripMenuItem)Get(form, "toolStripMenuItemMoveBack")).PerformClick();
+                Call(form, "Undo");
+                Assert.Equal(new object[] { (short)400, (short)100 }, new[] { Get(objects.GetValue(0), "Y"), Get(objects.GetValue(1), "X") });
+            }
+        }
+
+        // A copied text pasted after New still prints with its font.
+        [Fact]
+        public void CopiedTextPastedAfterNewPrints()
+        {
+            using (var form = Open())
+            {
+                Place(form, "buttonAdd", 100, 100);
+                ((ToolStripMenuItem)Get(form, "toolStripMenuItemCopy")).PerformClick();
+                Call(form, "ClearAll");
+                ((ToolStripMenuItem)Get(form, "toolStripMenuItemPaste")).PerformClick();
+                Assert.True((bool)Call(FirstObject(form), "GetActive"));
+                using (var page = new Bitmap(850, 1100))
+                using (var g = Graphics.FromImage(page))
+                {
+                    var bounds = new Rectangle(0, 0, 850, 1100);
+                    Call(form, "printDocument_PrintPage", Get(form, "printDocument"), new PrintPageEventArgs(g, bounds, bounds, new PageSettings()));
+                }
             }
         }
 
