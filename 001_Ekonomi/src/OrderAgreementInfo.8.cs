@@ -828,6 +828,8 @@ namespace Ekonomi
                                 priceWithOutVat = agreementPrice;
 
                                 PostAddItem(startPeriod.ToShortDateString() + " - " + lastPeriodEnd.ToShortDateString(), ConvertToPrice(currency, priceWithOutVat.ToString(), false, false), ConvertToPrice(currency, priceWithVat.ToString(), false, false));
+                                sumPrice = agreementPrice + sumPrice;
+                                sumIncl = includedVat + sumIncl;
                                 break;
                             }
                             else

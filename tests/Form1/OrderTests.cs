@@ -341,6 +341,23 @@ namespace Tests.Form1
             });
         }
 
+        // A cancelled agreement billed from partway into its last period: that shorter period is listed and counted in the totals.
+        [Fact]
+        public void AgreementInfoTotalsCountTheShorterLastPeriod()
+        {
+            Run(() =>
+            {
+                Agreement();
+                window.Scalar("UPDATE OrderAgreement SET Canceled = 1, Length = 1, CancelTime = 1, Price = 120, Amount = 1, StartDate = @start, CanceledDate = @canceled, BillDate = @bill", "@start", new DateTime(2024, 1, 31), "@canceled", new DateTime(2024, 3, 15), "@bill", new DateTime(2024, 4, 15));
+                Open("OrderAgreement");
+                window.Click("buttonOrderAgreementInfo");
+                var form = window.Find<Form>("OrderAgreementInfoForm");
+                window.Activate(form);
+                var row = (ListViewItem)Assert.Single(In<ListView>(form, "listViewPost").Items);
+                Assert.Equal(row.SubItems[1].Text, In<TextBox>(form, "textBoxExcl").Text);
+            });
+        }
+
         // Unticking Canceled on a cancelled agreement, its bill start left as it is, offers to remove its termination confirmation.
         [Fact]
         public void UncancelledAgreementsConfirmationIsRemoved()
