@@ -679,9 +679,9 @@ namespace Ekonomi
             this.columnHeader7.Width = (int) Convert.ToInt16(binaryReader.ReadString());
             this.columnHeader8.Width = (int) Convert.ToInt16(binaryReader.ReadString());
             DateTime dateTime1 = Convert.ToDateTime(binaryReader.ReadString());
-            this.dateTimePickerBillDateTo.Value = dateTime1;
             DateTime dateTime2 = Convert.ToDateTime(binaryReader.ReadString());
             this.dateTimePickerBillDateFrom.Value = dateTime2;
+            this.dateTimePickerBillDateTo.Value = dateTime1;
             fileStream.Close();
             return true;
           }

@@ -41,6 +41,25 @@ namespace Tests.Part12
             Directory.Delete(dir, true);
         }
 
+        // The search dates saved at the last close come back at the next start, also when they lie before today.
+        [Fact]
+        public void SavedBillDatesBeforeTodayAreRestored()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir + "Form");
+            using (var writer = new BinaryWriter(File.Create(dir + "Form/PrintBillAdd.frm")))
+                foreach (string value in new[] { "PrintBillAdd", "0", "0", "600", "400", "50", "50", "50", "50", "50", "50", "50", "50", new DateTime(2024, 2, 1).ToShortDateString(), new DateTime(2024, 1, 1).ToShortDateString() })
+                    writer.Write(value);
+            using (var add = new PrintBillAdd())
+            {
+                add.mainDirectory = dir;
+                typeof(PrintBillAdd).GetMethod("LoadAtFirstRun", Any).Invoke(add, null);
+                Assert.Equal(new DateTime(2024, 1, 1), ((DateTimePicker)add.Controls.Find("dateTimePickerBillDateFrom", true)[0]).Value.Date);
+                Assert.Equal(new DateTime(2024, 2, 1), ((DateTimePicker)add.Controls.Find("dateTimePickerBillDateTo", true)[0]).Value.Date);
+            }
+            Directory.Delete(dir, true);
+        }
+
         /// <summary>
         /// A bill of 2 x 100 at 25 % VAT with 50 paid: a type of the first stage (total before VAT,
         /// with VAT) stops before payments are read; the amount still owed counts them.
