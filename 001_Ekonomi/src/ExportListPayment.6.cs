@@ -201,7 +201,7 @@ namespace Ekonomi
                 int[] intArray;
                 double intQuotient;
 
-                // Multipliers of two or more digits are repeated until they are at least as long
+                // The multipliers are repeated until they are at least as long
                 // as the number. Each multiplier digit is paired with one number digit, starting
                 // from the rightmost digit.
                 if (multipliers.Length > 0)

@@ -167,7 +167,7 @@ namespace Ekonomi
 			int checkTotal;
 			if( multipliers.Length > 0 )
 			{
-				// Doubles a weight string of two or more digits until it is at least as long as
+				// Doubles the weight string until it is at least as long as
 				// the number, so Substring(i, 1) finds a weight for every digit position.
 				for( int i = 0; multipliers.Length < number.Length; i++ )
 				{

@@ -168,7 +168,7 @@ namespace Ekonomi
             {
                 return "";
             }
-            // A weight string of two or more digits is repeated until it is at least as long as
+            // The weight string is repeated until it is at least as long as
             // the number.
             if (multipliers.Length > 0)
             {
