@@ -42,7 +42,7 @@ namespace Ekonomi
                 sqlCommand2.CommandType = CommandType.Text;
 
                 string mySqlCommand2 = "";
-                mySqlCommand2 = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                mySqlCommand2 = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
 
                 sqlCommand2.CommandText = System.String.Format(mySqlCommand2, this.Name);
 
@@ -59,6 +59,7 @@ namespace Ekonomi
                     StrVatText = readerFeePost["VatText"].ToString();
                     StrVatPercent = readerFeePost["VatPercent"].ToString();
                     StrDescription = readerFeePost["Description"].ToString();
+                    StrBillFee = readerFeePost["BillDate"].ToString();
                 }
                 else
                 {
@@ -120,7 +121,7 @@ namespace Ekonomi
                     "@VatPercent, " +
                     "@Description, " +
                     "'" + "False" + "', " +
-                    "'" + StrBillFee + "', " +
+                    "@BillDate, " +
                     "'" + ConvertToSqlDateTime(dateTimeNow) + "', " +
                     "'" + ConvertToSqlDateTime(dateTimeNow) + "', " +
                     "@UserName, " +
@@ -136,6 +137,7 @@ namespace Ekonomi
                 sqlCommand.Parameters.AddWithValue("@VatText", StrVatText);
                 sqlCommand.Parameters.AddWithValue("@VatPercent", StrVatPercent.Replace(",", "."));
                 sqlCommand.Parameters.AddWithValue("@Description", StrDescription);
+                sqlCommand.Parameters.AddWithValue("@BillDate", StrBillFee);
                 sqlCommand.Parameters.AddWithValue("@UserName", loggedInUser.UserName ?? "");
 
                 //Add connection for fee post

@@ -37,7 +37,7 @@ namespace Ekonomi
                 string strTemp = "";
                 // searchString is appended raw after the Active filter, so it must start with "
                 // AND ..." and is not parameterised. Only the first matching row is copied.
-                strTemp = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText " +
+                strTemp = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText " +
                     "FROM FeePost " +
                     "WHERE FeePost.Active = 'True'" + searchString;
                 sqlInsertCommand.CommandText = String.Format(strTemp, this.Name);
@@ -52,6 +52,7 @@ namespace Ekonomi
                     strVatText = sqlDataReader["VatText"].ToString();
                     strVatPercent = sqlDataReader["VatPercent"].ToString();
                     strDescription = sqlDataReader["Description"].ToString();
+                    strBillFee = sqlDataReader["BillDate"].ToString();
                 }
                 else
                 {

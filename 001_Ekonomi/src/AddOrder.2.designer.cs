@@ -25,13 +25,14 @@ namespace Ekonomi
 			string str7 = s1;
 			string str9 = s1;
 			string newPostNumber = this.GetNewPostNumber();
+			string billDate = "";
 			try
 			{
 				SqlCommand sqlCommand = new SqlCommand();
 				sqlCommand.Connection = sqlConnection2;
 				sqlCommand.CommandType = CommandType.Text;
 				string s2 = "";
-				string str1 = s2 + "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+				string str1 = s2 + "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
 				sqlCommand.CommandText = string.Format(str1, (object)this.Name);
 				sqlConnection2.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -44,6 +45,7 @@ namespace Ekonomi
 					str5 = sqlDataReader["VatText"].ToString();
 					str6 = sqlDataReader["VatPercent"].ToString();
 					str7 = sqlDataReader["Description"].ToString();
+					billDate = sqlDataReader["BillDate"].ToString();
 				}
 				else
 					return;
@@ -74,7 +76,7 @@ namespace Ekonomi
 				sqlCommand2.Parameters.AddWithValue("@VatText", str5);
 				sqlCommand2.Parameters.AddWithValue("@VatPercent", str6.Replace(",", "."));
 				sqlCommand2.Parameters.AddWithValue("@Description", str7);
-				sqlCommand2.Parameters.AddWithValue("@BillDate", str9);
+				sqlCommand2.Parameters.AddWithValue("@BillDate", billDate);
 				sqlCommand2.Parameters.AddWithValue("@DateCreated", this.ConvertToSqlDateTime(now));
 				sqlCommand2.Parameters.AddWithValue("@DateModified", this.ConvertToSqlDateTime(now));
 				sqlCommand2.Parameters.AddWithValue("@UserCreated", this.loggedInUser.UserName);

@@ -33,7 +33,7 @@ namespace Ekonomi
                 command.Connection = databaseConnection;
                 command.CommandType = CommandType.Text;
 
-                stringCommand = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                stringCommand = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 command.CommandText = String.Format(stringCommand, this.Name);
 
                 databaseConnection.Open();
@@ -48,6 +48,7 @@ namespace Ekonomi
                     vatText = dataReader["VatText"].ToString();
                     vatPercent = dataReader["VatPercent"].ToString();
                     description = dataReader["Description"].ToString();
+                    billFee = dataReader["BillDate"].ToString();
                 }
                 else
                 {

@@ -31,13 +31,14 @@ namespace Ekonomi {
 
             string strNewInvoicePostNumber = GetNewPostNumber();
 
+            string billDate = "";
             try {
                 SqlCommand myCommand = new SqlCommand();
                 myCommand.Connection = cn;
                 myCommand.CommandType = System.Data.CommandType.Text;
 
                 strSQL = "";
-                strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 myCommand.CommandText = String.Format(strSQL, this.Name);
                 cn.Open();
                 myReader = myCommand.ExecuteReader();
@@ -49,6 +50,7 @@ namespace Ekonomi {
                     strInvoiceVatText = myReader["VatText"].ToString();
                     strInvoiceVatPercent = myReader["VatPercent"].ToString();
                     strInvoiceDescription = myReader["Description"].ToString();
+                    billDate = myReader["BillDate"].ToString();
                 } else
                     return;
             } catch (SqlException se) {
@@ -71,8 +73,8 @@ namespace Ekonomi {
                      "@BillID, '" +
                      "-1" + "', " +
                      "@OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" +
-                     "False" + "', '" +
-                     "" + "', '" +
+                     "False" + "', " +
+                     "@BillDate, '" +
                      ConvertToSqlDateTime(dateTimeNow) + "', '" +
                      ConvertToSqlDateTime(dateTimeNow) + "', " +
                      "@UserCreated, @UserModified)";
@@ -86,6 +88,7 @@ namespace Ekonomi {
                 myCommand.Parameters.AddWithValue("@VatText", strInvoiceVatText);
                 myCommand.Parameters.AddWithValue("@VatPercent", strInvoiceVatPercent.Replace(",", "."));
                 myCommand.Parameters.AddWithValue("@Description", strInvoiceDescription);
+                myCommand.Parameters.AddWithValue("@BillDate", billDate);
                 myCommand.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");
                 myCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
 

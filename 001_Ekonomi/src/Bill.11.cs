@@ -26,6 +26,7 @@ namespace Ekonomi
             string description = "";
             string newPostNumber = GetNewPostNumber();
 
+            string billDate = "";
             try
             {
                 SqlCommand sqlCommandSelect = new SqlCommand();
@@ -34,7 +35,7 @@ namespace Ekonomi
 
                 string sqlStatement = "";
 
-                sqlStatement = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                sqlStatement = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
 
                 sqlCommandSelect.CommandText = String.Format(sqlStatement, this.Name);
                 connection.Open();
@@ -49,6 +50,7 @@ namespace Ekonomi
                     vatText = sqlDataReaderRowsSelect["VatText"].ToString();
                     vatPercent = sqlDataReaderRowsSelect["VatPercent"].ToString();
                     description = sqlDataReaderRowsSelect["Description"].ToString();
+                    billDate = sqlDataReaderRowsSelect["BillDate"].ToString();
                 }
                 else
                 {
@@ -75,7 +77,7 @@ namespace Ekonomi
 
                 string sqlStatement = "";
 
-                sqlStatement = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', '" + "" + "', '" + ConvertToSqlDateTime(timeNow) + "', '" + ConvertToSqlDateTime(timeNow) + "', @UserCreated, @UserModified)";
+                sqlStatement = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', @BillDate, '" + ConvertToSqlDateTime(timeNow) + "', '" + ConvertToSqlDateTime(timeNow) + "', @UserCreated, @UserModified)";
                 sqlCommandInsertValues.Parameters.AddWithValue("@BillID", newBillID ?? "");
                 sqlCommandInsertValues.Parameters.AddWithValue("@OrderFeeID", orderFeeID);
                 sqlCommandInsertValues.Parameters.AddWithValue("@TemplateFeeID", templateFeeID);
@@ -84,6 +86,7 @@ namespace Ekonomi
                 sqlCommandInsertValues.Parameters.AddWithValue("@VatText", vatText);
                 sqlCommandInsertValues.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 sqlCommandInsertValues.Parameters.AddWithValue("@Description", description);
+                sqlCommandInsertValues.Parameters.AddWithValue("@BillDate", billDate);
                 sqlCommandInsertValues.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");
                 sqlCommandInsertValues.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
 

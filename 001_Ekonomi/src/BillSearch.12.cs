@@ -39,6 +39,7 @@ namespace Ekonomi
             string insertedFeePostNumber = GetNewPostNumber();
 
             // GET THE FEE POST TO COPY
+            string billDate = "";
             try
             {
                 SqlCommand cmd = new SqlCommand();
@@ -46,7 +47,7 @@ namespace Ekonomi
                 cmd.CommandType = CommandType.Text;
 
                 string sqlStatement = "";
-                sqlStatement = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                sqlStatement = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
 
                 cmd.CommandText = String.Format(sqlStatement, this.Name);
                 cmd.Connection.Open();
@@ -68,6 +69,7 @@ namespace Ekonomi
                 insertedFeePostVatText = dr["VatText"].ToString();
                 insertedFeePostVatPercent = dr["VatPercent"].ToString();
                 insertedFeePostDescription = dr["Description"].ToString();
+                billDate = dr["BillDate"].ToString();
             }
             catch (SqlException ex)
             {
@@ -93,7 +95,7 @@ namespace Ekonomi
                 string sqlStatement = "";
 
                 sqlStatement = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES(" +
-                    "'True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', '', " +
+                    "'True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', @BillDate, " +
                     "@DateCreated, @DateModified, @UserCreated, @UserModified)";
 
                 AddTextParameter(cmd, "@BillID", newBillID);
@@ -104,6 +106,7 @@ namespace Ekonomi
                 AddTextParameter(cmd, "@VatText", insertedFeePostVatText);
                 AddTextParameter(cmd, "@VatPercent", insertedFeePostVatPercent.Replace(",", "."));
                 AddTextParameter(cmd, "@Description", insertedFeePostDescription);
+                AddTextParameter(cmd, "@BillDate", billDate);
                 AddTextParameter(cmd, "@DateCreated", ConvertToSqlDateTime(tmpToday));
                 AddTextParameter(cmd, "@DateModified", ConvertToSqlDateTime(tmpToday));
                 AddTextParameter(cmd, "@UserCreated", loggedInUser.UserName);

@@ -23,6 +23,7 @@ namespace Ekonomi
             string getVatText = "";
             string getVatPercent = "";
             string getDescription = "";
+            string getBillDate = "";
             string newPostNumber = GetNewPostNumber();
             try
             {
@@ -30,7 +31,7 @@ namespace Ekonomi
                 command.Connection = connect;
                 command.CommandType = CommandType.Text;
                 string databaseString = "";
-                databaseString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                databaseString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 command.CommandText = String.Format(databaseString, this.Name);
                 connect.Open();
                 SqlDataReader reader = command.ExecuteReader();
@@ -43,6 +44,7 @@ namespace Ekonomi
                     getVatText = reader["VatText"].ToString();
                     getVatPercent = reader["VatPercent"].ToString();
                     getDescription = reader["Description"].ToString();
+                    getBillDate = reader["BillDate"].ToString();
                 }
                 else
                 {
@@ -80,13 +82,14 @@ namespace Ekonomi
                     getVatText + "', '" +
                     getVatPercent.Replace(",", ".") + "', '" +
                     getDescription + "', '" +
-                    "False" + "', '" +
-                    "" + "', '" +
+                    "False" + "', " +
+                    "@BillDate, '" +
                     ConvertToSqlDateTime(moment) + "', '" +
                     ConvertToSqlDateTime(moment) + "', '" +
                     loggedInUser.UserName + "', '" +
                     loggedInUser.UserName + "')";
                 command.CommandText = String.Format(databaseString, this.Name);
+                command.Parameters.AddWithValue("@BillDate", getBillDate);
                 connect.Open();
                 SqlDataReader reader = command.ExecuteReader();
             }

@@ -33,6 +33,7 @@ namespace Ekonomi
             string strNumber;
 
             strNumber = GetNewPostNumber();
+            string billDate = "";
             try
             {
                 string strSQL;
@@ -44,7 +45,7 @@ namespace Ekonomi
                 sqlCommand.CommandType = CommandType.Text;
 
                 strSQL = "";
-                strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText " +
+                strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText " +
                          "FROM FeePost WHERE FeePost.Active = 'True'" + searchString + "";
                 sqlCommand.CommandText = string.Format(strSQL, Name);
 
@@ -59,6 +60,7 @@ namespace Ekonomi
                     strVatText = myReader["VatText"].ToString();
                     strVatPercent = myReader["VatPercent"].ToString();
                     strDescription = myReader["Description"].ToString();
+                    billDate = myReader["BillDate"].ToString();
                 }
                 else
                 {
@@ -89,7 +91,7 @@ namespace Ekonomi
                          "([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price]," +
                          "[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) " +
                          "VALUES('" + "True', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, " +
-                         "@Description, '" + "False" + "', '" + "" + "', '" + ConvertToSqlDateTime(dateTime) + "', '" + ConvertToSqlDateTime(dateTime) +
+                         "@Description, '" + "False" + "', @BillDate, '" + ConvertToSqlDateTime(dateTime) + "', '" + ConvertToSqlDateTime(dateTime) +
                          "', @UserCreated, @UserModified)";
                 sqlCommand.CommandText = string.Format(strSQL, Name);
                 sqlCommand.Parameters.AddWithValue("@BillID", newBillID ?? "");
@@ -100,6 +102,7 @@ namespace Ekonomi
                 sqlCommand.Parameters.AddWithValue("@VatText", strVatText);
                 sqlCommand.Parameters.AddWithValue("@VatPercent", strVatPercent.Replace(",", "."));
                 sqlCommand.Parameters.AddWithValue("@Description", strDescription);
+                sqlCommand.Parameters.AddWithValue("@BillDate", billDate);
                 sqlCommand.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");
                 sqlCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
 

@@ -22,13 +22,14 @@ namespace Ekonomi
 			string str = text;
 			string value = text;
 			string text3 = this.GetNewPostNumber();
+			string billDate = "";
 			try
 			{
                 SqlCommand sqlCommand= new SqlCommand();
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
 				string str2 = "";
-				str2 = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+				str2 = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
 				sqlCommand.CommandText = string.Format(str2, this.Name);
 				sqlConnection.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -41,6 +42,7 @@ namespace Ekonomi
 					text5 = sqlDataReader["VatText"].ToString();
 					text6 = sqlDataReader["VatPercent"].ToString();
 					str = sqlDataReader["Description"].ToString();
+					billDate = sqlDataReader["BillDate"].ToString();
 				}
 				else
 				{
@@ -73,7 +75,7 @@ namespace Ekonomi
 				sqlCommand2.Parameters.AddWithValue("@VatText", text5);
 				sqlCommand2.Parameters.AddWithValue("@VatPercent", text6.Replace(",", "."));
 				sqlCommand2.Parameters.AddWithValue("@Description", str);
-				sqlCommand2.Parameters.AddWithValue("@BillDate", value);
+				sqlCommand2.Parameters.AddWithValue("@BillDate", billDate);
 				sqlCommand2.Parameters.AddWithValue("@DateCreated", this.ConvertToSqlDateTime(now) ?? "");
 				sqlCommand2.Parameters.AddWithValue("@DateModified", this.ConvertToSqlDateTime(now) ?? "");
 				sqlCommand2.Parameters.AddWithValue("@UserCreated", this.loggedInUser.UserName ?? "");

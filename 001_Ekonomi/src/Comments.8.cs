@@ -24,13 +24,14 @@ namespace Ekonomi
             // matches.
             String strNumber = GetNewPostNumber();
             // Find all information about the FeePost
+            string billDate = "";
             try
             {
                 SqlCommand command2 = new SqlCommand();
                 command2.Connection = connection;
                 command2.CommandType = CommandType.Text;
                 strSql = "";
-                strSql = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText"
+                strSql = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText"
                         + " FROM FeePost WHERE FeePost.Active = 'True'" + searchString; // All values
                 // String.Format puts the form name in place of {0}. Any other curly braces in the
                 // SQL would be read as format items.
@@ -47,6 +48,7 @@ namespace Ekonomi
                     strVatText = rdr3["VatText"].ToString();
                     strVatPercent = rdr3["VatPercent"].ToString();
                     strDescription = rdr3["Description"].ToString();
+                    billDate = rdr3["BillDate"].ToString();
                 }
                 else
                 {
@@ -72,11 +74,11 @@ namespace Ekonomi
                 commandInsert.CommandType = CommandType.Text;
                 strSql = "";
                 // The copy is tied to the bill only: BillRemindID is '-1', BillFee is 'False' and
-                // BillDate is empty. The other fee values are copied as read.
+                // the BillDate and other fee values are copied as read.
                 strSql = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description]"
                     + ",[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified])"
                     + " VALUES('True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description"
-                        + ", 'False', '', @DateCreated, @DateModified, @UserCreated, @UserModified)";
+                        + ", 'False', @BillDate, @DateCreated, @DateModified, @UserCreated, @UserModified)";
                 commandInsert.Parameters.AddWithValue("@BillID", newBillID ?? "");
                 commandInsert.Parameters.AddWithValue("@OrderFeeID", strOrderFeeID);
                 commandInsert.Parameters.AddWithValue("@TemplateFeeID", strTemplateFeeID);
@@ -87,6 +89,7 @@ namespace Ekonomi
                 commandInsert.Parameters.AddWithValue("@VatText", strVatText);
                 commandInsert.Parameters.AddWithValue("@VatPercent", strVatPercent.Replace(",", "."));
                 commandInsert.Parameters.AddWithValue("@Description", strDescription);
+                commandInsert.Parameters.AddWithValue("@BillDate", billDate);
                 commandInsert.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(dateTime1));
                 commandInsert.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateTime1));
                 commandInsert.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

@@ -34,6 +34,7 @@ namespace Ekonomi
             // post is found.
             String postNumber = GetNewPostNumber();
 
+            string billDate = "";
             try
             {
                 string strCmd = "";
@@ -45,7 +46,7 @@ namespace Ekonomi
                 strCmd = "";
 
                     //----------------- Read the values by which to find the Fee post -----------
-                    strCmd = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                    strCmd = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                     // The command text has no {0} placeholder, so Format leaves it unchanged. A
                     // '{' or '}' inside searchString would make Format throw a FormatException,
                     // which the SqlException handler does not catch.
@@ -67,6 +68,7 @@ namespace Ekonomi
                         vatText = rdr["VatText"].ToString();
                         vatPercent = rdr["VatPercent"].ToString();
                         description = rdr["Description"].ToString();
+                        billDate = rdr["BillDate"].ToString();
                     }
                     else
                         return;
@@ -96,7 +98,7 @@ namespace Ekonomi
 
                     strCommand = "INSERT INTO [FeePost]" +
                                 " ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified])" +
-                                " VALUES('True', @billID, '-1', @orderFeeID, @templateFeeID, @number, @price, @vatText, @vatPercent, @description, 'False', '', @dateCreated, @dateModified, @userCreated, @userModified)";
+                                " VALUES('True', @billID, '-1', @orderFeeID, @templateFeeID, @number, @price, @vatText, @vatPercent, @description, 'False', @billDate, @dateCreated, @dateModified, @userCreated, @userModified)";
 
                     cmd.CommandText = String.Format(strCommand, this.Name);
                     cmd.Parameters.AddWithValue("@billID", newBillID ?? "");
@@ -109,6 +111,7 @@ namespace Ekonomi
                     cmd.Parameters.AddWithValue("@vatText", vatText);
                     cmd.Parameters.AddWithValue("@vatPercent", vatPercent.Replace(",", "."));
                     cmd.Parameters.AddWithValue("@description", description);
+                    cmd.Parameters.AddWithValue("@billDate", billDate);
                     cmd.Parameters.AddWithValue("@dateCreated", ConvertToSqlDateTime(now));
                     cmd.Parameters.AddWithValue("@dateModified", ConvertToSqlDateTime(now));
                     cmd.Parameters.AddWithValue("@userCreated", loggedInUser.UserName);

@@ -36,8 +36,9 @@ namespace Ekonomi
 			string strNumber = GetNewPostNumber();
 
 			string strSql = "";
-			strSql = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+			strSql = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
 
+			string billDate = "";
 			try
 			{
 				SqlCommand resultCommand = new SqlCommand();
@@ -57,6 +58,7 @@ namespace Ekonomi
 					strVat = dataReader["VatText"].ToString();
 					strVatPercent = dataReader["VatPercent"].ToString();
 					strInfo = dataReader["Description"].ToString();
+					billDate = dataReader["BillDate"].ToString();
 				}
 				else
 				{
@@ -94,7 +96,7 @@ namespace Ekonomi
 					"@VatPercent, " +
 					"@Description, " +
 					"'False', " + //strBillFee
-					"'', " + //strBillDate
+					"@BillDate, " + //strBillDate
 					"@DateCreated, " +
 					"@DateModified, " +
 					"@UserCreated, " +
@@ -108,6 +110,7 @@ namespace Ekonomi
 				insertNewSQLCommand.Parameters.AddWithValue("@VatText", strVat);
 				insertNewSQLCommand.Parameters.AddWithValue("@VatPercent", strVatPercent.Replace(",", "."));
 				insertNewSQLCommand.Parameters.AddWithValue("@Description", strInfo);
+				insertNewSQLCommand.Parameters.AddWithValue("@BillDate", billDate);
 				insertNewSQLCommand.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(currentTime));
 				insertNewSQLCommand.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(currentTime));
 				insertNewSQLCommand.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

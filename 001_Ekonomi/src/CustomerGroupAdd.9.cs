@@ -42,13 +42,14 @@ namespace Ekonomi
             string kundrabatt = mySQL;
             newNr = GetNewPostNumber();
 
+            string billDate = "";
             try
             {
                 SqlCommand myCommand = new SqlCommand();
                 myCommand.Connection = myConnection;
                 myCommand.CommandType = CommandType.Text;
                 mySQL = "";
-                mySQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                mySQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 myCommand.CommandText = String.Format(mySQL, Name);
 
                 myConnection.Open();
@@ -66,6 +67,7 @@ namespace Ekonomi
                     vatText = myReader["VatText"].ToString();
                     vatPercent = myReader["VatPercent"].ToString();
                     beskrivning = myReader["Description"].ToString();
+                    billDate = myReader["BillDate"].ToString();
                 }
                 else
                 {
@@ -103,7 +105,7 @@ namespace Ekonomi
                 myCommand.Parameters.AddWithValue("@VatText", vatText);
                 myCommand.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 myCommand.Parameters.AddWithValue("@Description", beskrivning);
-                myCommand.Parameters.AddWithValue("@BillDate", kundrabatt);
+                myCommand.Parameters.AddWithValue("@BillDate", billDate);
                 myCommand.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(myDateTime));
                 myCommand.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(myDateTime));
                 myCommand.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

@@ -38,7 +38,7 @@ namespace Ekonomi
                 var stringQuery = "";
 
                 stringQuery = "";
-                stringQuery = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                stringQuery = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 commandSql.CommandText = string.Format(stringQuery, Name);
                 connection.Open();
                 SqlDataReader sqlReadFeePost = commandSql.ExecuteReader();
@@ -52,6 +52,7 @@ namespace Ekonomi
                     vatText = sqlReadFeePost["VatText"].ToString();
                     vatPercent = sqlReadFeePost["VatPercent"].ToString();
                     description = sqlReadFeePost["Description"].ToString();
+                    billDate = sqlReadFeePost["BillDate"].ToString();
                 }
                 else
                 {

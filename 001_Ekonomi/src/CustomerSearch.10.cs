@@ -24,12 +24,13 @@ namespace Ekonomi
             string VatPercent = "";
             string Description = "";
             string Number = this.GetNewPostNumber();
+            string billDate = "";
             try
             {
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
-                string str2 = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                string str2 = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 sqlCommand.CommandText = string.Format(str2, this.Name);
                 sqlConnection.Open();
                 SqlDataReader sqlReader = sqlCommand.ExecuteReader();
@@ -42,6 +43,7 @@ namespace Ekonomi
                     VatText = sqlReader["VatText"].ToString();
                     VatPercent = sqlReader["VatPercent"].ToString();
                     Description = sqlReader["Description"].ToString();
+                    billDate = sqlReader["BillDate"].ToString();
                 }
                 else
                 {
@@ -64,7 +66,7 @@ namespace Ekonomi
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
-                string str = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', '" + "" + "', '" + this.ConvertToSqlDateTime((ValueType)now) + "', '" + this.ConvertToSqlDateTime((ValueType)now) + "', @UserCreated, @UserModified)";
+                string str = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', @BillDate, '" + this.ConvertToSqlDateTime((ValueType)now) + "', '" + this.ConvertToSqlDateTime((ValueType)now) + "', @UserCreated, @UserModified)";
                 sqlCommand.CommandText = string.Format(str, this.Name);
                 sqlCommand.Parameters.AddWithValue("@BillID", newBillID ?? "");
                 sqlCommand.Parameters.AddWithValue("@OrderFeeID", OrderFeeID);
@@ -74,6 +76,7 @@ namespace Ekonomi
                 sqlCommand.Parameters.AddWithValue("@VatText", VatText);
                 sqlCommand.Parameters.AddWithValue("@VatPercent", VatPercent.Replace(",", "."));
                 sqlCommand.Parameters.AddWithValue("@Description", Description);
+                sqlCommand.Parameters.AddWithValue("@BillDate", billDate);
                 sqlCommand.Parameters.AddWithValue("@UserCreated", this.loggedInUser.UserName ?? "");
                 sqlCommand.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName ?? "");
                 sqlConnection.Open();

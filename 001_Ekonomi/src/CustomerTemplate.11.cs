@@ -24,6 +24,7 @@ namespace Ekonomi
             string text             = "";
 
             // Select Fee post that should be copied
+            string billDate = "";
             try
             {
                 SqlCommand sqlCommandGetLink = new SqlCommand();
@@ -35,7 +36,7 @@ namespace Ekonomi
                     "SELECT FeePost.OrderFeeID," +
                     "FeePost.TemplateFeeID," +
                     "FeePost.Price," +
-                    "FeePost.Description," +
+                    "FeePost.Description,FeePost.BillDate," +
                     "FeePost.VatPercent," +
                     "FeePost.VatText " +
                     "FROM FeePost WHERE " +
@@ -53,6 +54,7 @@ namespace Ekonomi
                     templateFeeID   = readerGetLinkRow["TemplateFeeID"].ToString();
                     price           = readerGetLinkRow["Price"].ToString();
                     description     = readerGetLinkRow["Description"].ToString();
+                    billDate = readerGetLinkRow["BillDate"].ToString();
                     vatPercent      = readerGetLinkRow["VatPercent"].ToString();
                     vatText         = readerGetLinkRow["VatText"].ToString();
                 }
@@ -125,7 +127,7 @@ namespace Ekonomi
                 sqlCommandInsertLink.Parameters.AddWithValue("@VatText", vatText);
                 sqlCommandInsertLink.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 sqlCommandInsertLink.Parameters.AddWithValue("@Description", description);
-                sqlCommandInsertLink.Parameters.AddWithValue("@BillDate", text);
+                sqlCommandInsertLink.Parameters.AddWithValue("@BillDate", billDate);
                 sqlCommandInsertLink.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName);
                 sqlCommandInsertLink.Parameters.AddWithValue("@UserModified", loggedInUser.UserName);
                 sqlConnection.Open();

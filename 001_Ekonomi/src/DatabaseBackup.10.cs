@@ -22,6 +22,7 @@ namespace Ekonomi {
 
             string noPostNumber = this.GetNewPostNumber();
 
+            string billDate = "";
             try
             {
                 SqlCommand sqlCommand = new SqlCommand();
@@ -29,7 +30,7 @@ namespace Ekonomi {
                 sqlCommand.CommandType = CommandType.Text;
 
                 string sqlStatement = "";
-                sqlStatement = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText " +
+                sqlStatement = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText " +
                     "FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 sqlCommand.CommandText = String.Format(sqlStatement, this.Name);
 
@@ -46,6 +47,7 @@ namespace Ekonomi {
                     vtField = sqlDataReader["VatText"].ToString();
                     vpField = sqlDataReader["VatPercent"].ToString();
                     dsField = sqlDataReader["Description"].ToString();
+                    billDate = sqlDataReader["BillDate"].ToString();
                 }
                 else
                 {
@@ -76,7 +78,7 @@ namespace Ekonomi {
                     "[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) " +
                     "VALUES('" +
                     "True', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, " +
-                    "@Price, @VatText, @VatPercent, @Description, '" + "False" + "', '" + noConnection + "', '" +
+                    "@Price, @VatText, @VatPercent, @Description, '" + "False" + "', @BillDate, '" +
                     this.ConvertToSqlDateTime(serverTime) + "', '" + this.ConvertToSqlDateTime(serverTime) + "', " +
                     "@UserCreated, @UserModified)";
                 sqlCommand.Parameters.AddWithValue("@BillID", newBillID ?? "");
@@ -87,6 +89,7 @@ namespace Ekonomi {
                 sqlCommand.Parameters.AddWithValue("@VatText", vtField);
                 sqlCommand.Parameters.AddWithValue("@VatPercent", vpField.Replace(",", "."));
                 sqlCommand.Parameters.AddWithValue("@Description", dsField);
+                sqlCommand.Parameters.AddWithValue("@BillDate", billDate);
                 sqlCommand.Parameters.AddWithValue("@UserCreated", this.loggedInUser.UserName ?? "");
                 sqlCommand.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName ?? "");
 

@@ -46,6 +46,7 @@ namespace Ekonomi
             string newPostNumber = GetNewPostNumber();
 
             //First search for similar transaction in the database
+            string billDate = "";
             try
             {
                 cmd = new SqlCommand();
@@ -58,7 +59,7 @@ namespace Ekonomi
                     "FeePost.OrderFeeID," +
                     "FeePost.TemplateFeeID," +
                     "FeePost.Price," +
-                    "FeePost.Description," +
+                    "FeePost.Description,FeePost.BillDate," +
                     "FeePost.VatPercent," +
                     "FeePost.VatText" +
                     " FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
@@ -79,6 +80,7 @@ namespace Ekonomi
                         sqlVatText = dataReader["VatText"].ToString();
                         sqlVatPercent = dataReader["VatPercent"].ToString();
                         text = dataReader["Description"].ToString();
+                        billDate = dataReader["BillDate"].ToString();
                     }
                 }
                 else
@@ -116,7 +118,7 @@ namespace Ekonomi
                 cmd.Parameters.AddWithValue("@VatText", sqlVatText);
                 cmd.Parameters.AddWithValue("@VatPercent", sqlVatPercent.Replace(",", "."));
                 cmd.Parameters.AddWithValue("@Description", text);
-                cmd.Parameters.AddWithValue("@BillDate", "");
+                cmd.Parameters.AddWithValue("@BillDate", billDate);
                 cmd.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(dateTime1));
                 cmd.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateTime1));
                 cmd.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

@@ -31,13 +31,14 @@ namespace Ekonomi
             string vatMoms = "";
             string newPostNumber = GetNewPostNumber();
             bool postFound = false;
+            string billDate = "";
             try
                 {
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
                 result = "";
-                result = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText "
+                result = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText "
                     + "FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 sqlCommand.CommandText = String.Format(result, Name);
                 sqlConnection.Open();
@@ -51,6 +52,7 @@ namespace Ekonomi
                     vatText = rdr["VatText"].ToString();
                     vatPercent = rdr["VatPercent"].ToString();
                     description = rdr["Description"].ToString();
+                    billDate = rdr["BillDate"].ToString();
                     postFound = true;
                     }
                 }
@@ -85,7 +87,7 @@ namespace Ekonomi
                 sqlCommand2.Parameters.AddWithValue("@VatText", vatText);
                 sqlCommand2.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 sqlCommand2.Parameters.AddWithValue("@Description", description);
-                sqlCommand2.Parameters.AddWithValue("@BillDate", vatMoms);
+                sqlCommand2.Parameters.AddWithValue("@BillDate", billDate);
                 sqlCommand2.Parameters.AddWithValue("@DateCreated", SqlParameterValue(ConvertToSqlDateTime(dateNow)));
                 sqlCommand2.Parameters.AddWithValue("@DateModified", SqlParameterValue(ConvertToSqlDateTime(dateNow)));
                 sqlCommand2.Parameters.AddWithValue("@UserCreated", SqlParameterValue(loggedInUser.UserName));

@@ -597,6 +597,7 @@ namespace Ekonomi
             // matching row is found.
             string newPostNumber = GetNewPostNumber();
 
+            string billDate = "";
             try
             {
                 databaseCommand = new SqlCommand();
@@ -605,7 +606,7 @@ namespace Ekonomi
 
                 queryString = "";
                 queryString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,"
-                            + "FeePost.Description,FeePost.VatPercent,FeePost.VatText "
+                            + "FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText "
                             + "FROM FeePost"
                             + " WHERE FeePost.Active = 'True'"
                             + searchString;
@@ -625,6 +626,7 @@ namespace Ekonomi
                     vatText = databaseReader["VatText"].ToString();
                     vatPercent = databaseReader["VatPercent"].ToString();
                     description = databaseReader["Description"].ToString();
+                    billDate = databaseReader["BillDate"].ToString();
                 }
                 else
                 {
@@ -669,7 +671,7 @@ namespace Ekonomi
                         + "@VatPercent, "
                         + "@Description, "
                         + "'False', "
-                        + "'', "
+                        + "@BillDate, "
                         + "'" + ConvertToSqlDateTime(dateTime) + "', "
                         + "'" + ConvertToSqlDateTime(dateTime) + "', "
                         + "@UserName, "
@@ -686,6 +688,7 @@ namespace Ekonomi
                 databaseCommand2.Parameters.AddWithValue("@VatText", vatText);
                 databaseCommand2.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 databaseCommand2.Parameters.AddWithValue("@Description", description);
+                databaseCommand2.Parameters.AddWithValue("@BillDate", billDate);
                 databaseCommand2.Parameters.AddWithValue("@UserName", loggedInUser.UserName ?? "");
 
                 databaseConnection.Open();

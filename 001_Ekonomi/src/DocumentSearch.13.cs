@@ -41,13 +41,14 @@ namespace Ekonomi
 
             newPostNumber = GetNewPostNumber();
 
+            string billDate = "";
             try
             {
                 SqlCommand searchCommand = new SqlCommand();
                 searchCommand.Connection = conn;
                 searchCommand.CommandType = CommandType.Text;
                 sqlQuery = "";
-                sqlQuery = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost " +
+                sqlQuery = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost " +
                             "WHERE FeePost.Active = 'True'" + searchString;
                 searchCommand.CommandText = String.Format(sqlQuery, this.Name);
 
@@ -62,6 +63,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else
                 {
@@ -113,7 +115,7 @@ namespace Ekonomi
                 insertCommand.Parameters.AddWithValue("@vatText", vatText);
                 insertCommand.Parameters.AddWithValue("@vatPercent", vatPercent.Replace(",", "."));
                 insertCommand.Parameters.AddWithValue("@description", description);
-                insertCommand.Parameters.AddWithValue("@billDate", comment);
+                insertCommand.Parameters.AddWithValue("@billDate", billDate);
                 insertCommand.Parameters.AddWithValue("@dateCreated", ConvertToSqlDateTime(dateTimeNow));
                 insertCommand.Parameters.AddWithValue("@dateModified", ConvertToSqlDateTime(dateTimeNow));
                 insertCommand.Parameters.AddWithValue("@userCreated", loggedInUser.UserName ?? "");

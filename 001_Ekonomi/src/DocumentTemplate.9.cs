@@ -28,6 +28,7 @@ namespace Ekonomi
             //get number
             string newPostNumber = GetNewPostNumber();
             //get fee data           
+            string billDate = "";
             try
             {
                 SqlCommand sqlCommand1 = new SqlCommand();
@@ -35,7 +36,7 @@ namespace Ekonomi
                 sqlCommand1.CommandType = CommandType.Text;
 
                 commandText = "";
-                commandText = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                commandText = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 sqlCommand1.CommandText = String.Format(commandText, this.Name);
 
                 sqlConnection.Open();
@@ -49,6 +50,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else
                 {
@@ -74,7 +76,7 @@ namespace Ekonomi
                 sqlCommand1.CommandType = CommandType.Text;
 
                 commandText = "";
-                commandText = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', '" + "" + "', @DateCreated, @DateModified, @UserCreated, @UserModified)";
+                commandText = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', @BillDate, @DateCreated, @DateModified, @UserCreated, @UserModified)";
                 sqlCommand1.CommandText = String.Format(commandText, this.Name);
                 sqlCommand1.Parameters.AddWithValue("@BillID", newBillID ?? "");
                 sqlCommand1.Parameters.AddWithValue("@OrderFeeID", orderFeeID);
@@ -84,6 +86,7 @@ namespace Ekonomi
                 sqlCommand1.Parameters.AddWithValue("@VatText", vatText);
                 sqlCommand1.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 sqlCommand1.Parameters.AddWithValue("@Description", description);
+                sqlCommand1.Parameters.AddWithValue("@BillDate", billDate);
                 sqlCommand1.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(dateTime));
                 sqlCommand1.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateTime));
                 sqlCommand1.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

@@ -24,6 +24,7 @@ namespace Ekonomi {
             string vatText = "";
             string vatPercent = "";
             string description = "";
+            string feeDate = "";
 
             string newFeeNumber = GetNewPostNumber();
 
@@ -33,7 +34,7 @@ namespace Ekonomi {
                 cmd.CommandType = CommandType.Text;
 
                 sqlQuery = "";
-                sqlQuery = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                sqlQuery = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 cmd.CommandText = string.Format(sqlQuery, Name);
                 cn.Open();
                 SqlDataReader dr = cmd.ExecuteReader();
@@ -45,6 +46,7 @@ namespace Ekonomi {
                     vatText = dr["VatText"].ToString();
                     vatPercent = dr["VatPercent"].ToString();
                     description = dr["Description"].ToString();
+                    feeDate = dr["BillDate"].ToString();
                 }
                 else {
                     return;
@@ -58,7 +60,6 @@ namespace Ekonomi {
                 cn.Close();
             }
 
-            string feeDate = "";
             DateTime dt = DateTime.Now;
 
             try {

@@ -33,7 +33,7 @@ namespace Ekonomi
 						CommandType = System.Data.CommandType.Text
 					};
 					string str3 = "";
-					str3 = string.Concat("SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'", searchString);
+					str3 = string.Concat("SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'", searchString);
 					sqlCommand.CommandText = string.Format(str3, base.Name);
 					sqlConnection1.Open();
 					SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -46,6 +46,7 @@ namespace Ekonomi
 						str2 = sqlDataReader["VatText"].ToString();
 						str1 = sqlDataReader["VatPercent"].ToString();
 						description = sqlDataReader["Description"].ToString();
+						billDate = sqlDataReader["BillDate"].ToString();
 					}
 					else
 					{

@@ -26,12 +26,13 @@ namespace Ekonomi {
             string strDescription = "";
             string strNumber = this.GetNewPostNumber();
             bool rowFound = false;
+            string billDate = "";
             try {
                 SqlCommand command = new SqlCommand();
                 command.Connection = openConnection;
                 command.CommandType = CommandType.Text;
                 string fmt = "";
-                fmt = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                fmt = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 command.CommandText = string.Format(fmt, this.Name);
                 openConnection.Open();
                 SqlDataReader reader = command.ExecuteReader();
@@ -43,6 +44,7 @@ namespace Ekonomi {
                     strVatText = reader["VatText"].ToString();
                     strVatPercent = reader["VatPercent"].ToString();
                     strDescription = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                     rowFound = true;
                 }
             } catch (SqlException exception) {
@@ -59,7 +61,7 @@ namespace Ekonomi {
                 command2.Connection = openConnection;
                 command2.CommandType = CommandType.Text;
                 string str2 = "";
-                str2 = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', '', @DateCreated, @DateModified, @UserCreated, @UserModified)";
+                str2 = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', @BillDate, @DateCreated, @DateModified, @UserCreated, @UserModified)";
                 command2.CommandText = string.Format(str2, this.Name);
                 command2.Parameters.AddWithValue("@BillID", newBillID ?? "");
                 command2.Parameters.AddWithValue("@OrderFeeID", strOrderFeeID);
@@ -69,6 +71,7 @@ namespace Ekonomi {
                 command2.Parameters.AddWithValue("@VatText", strVatText);
                 command2.Parameters.AddWithValue("@VatPercent", strVatPercent.Replace(",", "."));
                 command2.Parameters.AddWithValue("@Description", strDescription);
+                command2.Parameters.AddWithValue("@BillDate", billDate);
                 command2.Parameters.AddWithValue("@DateCreated", this.ConvertToSqlDateTime(now) ?? "");
                 command2.Parameters.AddWithValue("@DateModified", this.ConvertToSqlDateTime(now) ?? "");
                 command2.Parameters.AddWithValue("@UserCreated", this.loggedInUser.UserName ?? "");

@@ -40,7 +40,7 @@ namespace Ekonomi
                 command.CommandType = CommandType.Text;
                 queryString = "";
                 queryString = "" +
-                    "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText" +
+                    "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText" +
                     " " +
                     "FROM FeePost " +
                     "WHERE FeePost.Active = 'True'" +
@@ -66,6 +66,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else
                 {
@@ -95,7 +96,7 @@ namespace Ekonomi
                 command.CommandType = CommandType.Text;
                 queryString = "";
                 // The new row always gets BillRemindID '-1' and BillFee 'False'. Only the fee
-                // fields come from the source row; the bill link, number, dates and users are new.
+                // fields and BillDate come from the source row; the bill link, number, dates and users are new.
                 queryString = "" +
                     "INSERT INTO [FeePost] " +
                     "([Active]," +
@@ -148,8 +149,6 @@ namespace Ekonomi
                 command.Parameters.AddWithValue("@VatText", vatText);
                 command.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 command.Parameters.AddWithValue("@Description", description);
-                // billDate is never assigned in this method, so BillDate is always sent as an
-                // empty string.
                 command.Parameters.AddWithValue("@BillDate", billDate);
                 command.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(insertNow2) ?? "");
                 command.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(insertNow2) ?? "");

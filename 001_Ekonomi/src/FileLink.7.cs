@@ -47,7 +47,7 @@ namespace Ekonomi
                 // searchString is added to the SQL text as it is, so it must start with " AND ..."
                 // and must already be valid SQL. When several rows match, only the first row read
                 // is copied.
-                strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 cmd.CommandText = string.Format(strSQL, this.Name);
                 conn.Open();
                 SqlDataReader dr1 = cmd.ExecuteReader();
@@ -62,6 +62,7 @@ namespace Ekonomi
                     strVatText = dr1["VatText"].ToString();
                     strVatPercent = dr1["VatPercent"].ToString();
                     strDescription = dr1["Description"].ToString();
+                    strBillDate = dr1["BillDate"].ToString();
                 }
                 else
                 {

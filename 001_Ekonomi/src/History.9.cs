@@ -26,7 +26,7 @@ namespace Ekonomi
                 SqlCommand selectCommand = new SqlCommand {
                     Connection = connection2,
                     CommandType = CommandType.Text,
-                    CommandText = string.Format("SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString, this.Name)
+                    CommandText = string.Format("SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString, this.Name)
                 };
                 connection2.Open();
                 SqlDataReader reader = selectCommand.ExecuteReader();
@@ -41,6 +41,7 @@ namespace Ekonomi
                 vatText = reader["VatText"].ToString();
                 vatPercent = reader["VatPercent"].ToString();
                 description = reader["Description"].ToString();
+                billDate = reader["BillDate"].ToString();
             }
             catch (SqlException exception2)
             {

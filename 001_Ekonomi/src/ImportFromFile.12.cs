@@ -42,6 +42,7 @@ namespace Ekonomi
 
 
 
+            string billDate = "";
             try
             {
                 command = new SqlCommand();
@@ -51,7 +52,7 @@ namespace Ekonomi
                 SQLCommandString = "";
 
 
-                SQLCommandString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString +"";
+                SQLCommandString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString +"";
 
                 command.CommandText = String.Format(SQLCommandString, this.Name);
 
@@ -68,6 +69,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else
                 {
@@ -102,7 +104,7 @@ namespace Ekonomi
 
                 SQLCommandString = "";
 
-                SQLCommandString = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', '" + "" + "', @DateCreated, @DateModified, @UserCreated, @UserModified)";
+                SQLCommandString = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', @BillDate, @DateCreated, @DateModified, @UserCreated, @UserModified)";
 
                 command.CommandText = String.Format( SQLCommandString, this.Name );
                 command.Parameters.AddWithValue("@BillID", newBillID ?? "");
@@ -113,6 +115,7 @@ namespace Ekonomi
                 command.Parameters.AddWithValue("@VatText", vatText);
                 command.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 command.Parameters.AddWithValue("@Description", description);
+                command.Parameters.AddWithValue("@BillDate", billDate);
                 command.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(dateCreated));
                 command.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateCreated));
                 command.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

@@ -20,12 +20,13 @@ namespace Ekonomi
 			string vatPercent = "";
 			string description = "";
 			string postNumber = GetNewPostNumber();
+			string billDate = "";
 			try
 			{
 				SqlCommand sqlCommand = new SqlCommand();
 				sqlCommand.Connection = sqlConnection;
 				sqlCommand.CommandType = CommandType.Text;
-				string commandText = string.Concat("SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'", searchString);
+				string commandText = string.Concat("SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'", searchString);
 				sqlCommand.CommandText = string.Format(commandText, (object)this.Name);
 				sqlConnection.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -38,6 +39,7 @@ namespace Ekonomi
 					vatText = sqlDataReader["VatText"].ToString();
 					vatPercent = sqlDataReader["VatPercent"].ToString();
 					description = sqlDataReader["Description"].ToString();
+					billDate = sqlDataReader["BillDate"].ToString();
 				}
 				else
 				{
@@ -59,7 +61,7 @@ namespace Ekonomi
 				SqlCommand sqlCommand2 = new SqlCommand();
 				sqlCommand2.Connection = sqlConnection;
 				sqlCommand2.CommandType = CommandType.Text;
-				string commandText2 = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', '', @DateCreated, @DateModified, @UserCreated, @UserModified)";
+				string commandText2 = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', @BillDate, @DateCreated, @DateModified, @UserCreated, @UserModified)";
 				sqlCommand2.CommandText = string.Format(commandText2, (object)this.Name);
 				sqlCommand2.Parameters.AddWithValue("@BillID", newBillID ?? "");
 				sqlCommand2.Parameters.AddWithValue("@OrderFeeID", orderFeeID);
@@ -69,6 +71,7 @@ namespace Ekonomi
 				sqlCommand2.Parameters.AddWithValue("@VatText", vatText);
 				sqlCommand2.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
 				sqlCommand2.Parameters.AddWithValue("@Description", description);
+				sqlCommand2.Parameters.AddWithValue("@BillDate", billDate);
 				sqlCommand2.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(now) ?? "");
 				sqlCommand2.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(now) ?? "");
 				sqlCommand2.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

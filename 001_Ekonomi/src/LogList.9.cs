@@ -34,6 +34,7 @@ namespace Ekonomi
 			
 			using (conn){
 			
+			string billDate = "";
 			try{
 				//Get FeePost FeeID and TemplateFeeID
 				SqlCommand cmd = new SqlCommand();
@@ -41,7 +42,7 @@ namespace Ekonomi
 				cmd.CommandType = CommandType.Text;
 				
 				string sql="";
-				sql="SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+				sql="SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
 				cmd.CommandText= string.Format(sql, this.Name);
 				conn.Open();
 				
@@ -55,6 +56,7 @@ namespace Ekonomi
 					vatText = dataReader["VatText"].ToString();
 					vatPercent = dataReader["VatPercent"].ToString();
 					description = dataReader["Description"].ToString();
+					billDate = dataReader["BillDate"].ToString();
 					
 				}
 				else{
@@ -77,7 +79,7 @@ namespace Ekonomi
 				cmd.CommandType = CommandType.Text;
 				
 				string sql="";
-				sql="INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', '" + "" + "', '" + ConvertToSqlDateTime(currentDateTime) + "', '" + ConvertToSqlDateTime(currentDateTime) + "', @UserCreated, @UserModified)";
+				sql="INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', @BillDate, '" + ConvertToSqlDateTime(currentDateTime) + "', '" + ConvertToSqlDateTime(currentDateTime) + "', @UserCreated, @UserModified)";
 				cmd.CommandText= string.Format(sql, this.Name);
 				cmd.Parameters.AddWithValue("@BillID", newBillID ?? "");
 				cmd.Parameters.AddWithValue("@OrderFeeID", OrderFeeID);
@@ -87,6 +89,7 @@ namespace Ekonomi
 				cmd.Parameters.AddWithValue("@VatText", vatText);
 				cmd.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",","."));
 				cmd.Parameters.AddWithValue("@Description", description);
+				cmd.Parameters.AddWithValue("@BillDate", billDate);
 				cmd.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");
 				cmd.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
 				conn.Open();

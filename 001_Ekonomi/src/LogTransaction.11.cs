@@ -32,7 +32,7 @@ namespace Ekonomi
 
             try
             {
-                cmd2.CommandText = string.Format("SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString, Name);
+                cmd2.CommandText = string.Format("SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString, Name);
 
                 cnn2.Open();
                 SqlDataReader dr = cmd2.ExecuteReader();
@@ -47,6 +47,7 @@ namespace Ekonomi
                     vatText = dr["VatText"].ToString();
                     vatPercent = dr["VatPercent"].ToString();
                     description = dr["Description"].ToString();
+                    billFeeReference = dr["BillDate"].ToString();
                 }
                 else
                     return;

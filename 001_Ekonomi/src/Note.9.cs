@@ -34,6 +34,7 @@ using System;
              Number = GetNewPostNumber();
  
              // read values in table FeePost
+             string billDate = "";
              try
              {
                  sqlComCopy = new SqlCommand();
@@ -44,7 +45,7 @@ using System;
                  "SELECT FeePost.OrderFeeID," +
                  "FeePost.TemplateFeeID," +
                  "FeePost.Price," +
-                 "FeePost.Description," +
+                 "FeePost.Description,FeePost.BillDate," +
                  "FeePost.VatPercent," +
                  "FeePost.VatText " +
                  "FROM FeePost " +
@@ -62,6 +63,7 @@ using System;
                      VatText = sqlReader["VatText"].ToString();
                      VatPercent = sqlReader["VatPercent"].ToString();
                      Description = sqlReader["Description"].ToString();
+                     billDate = sqlReader["BillDate"].ToString();
                  }
                  else
                  {
@@ -99,7 +101,7 @@ using System;
                  "@VatPercent, " +
                  "@Description, " +
                  "'False', " +
-                 "'', '" +
+                 "@BillDate, '" +
                  ConvertToSqlDateTime(dateNow) + "', '" +
                  ConvertToSqlDateTime(dateNow) + "', " +
                  "@UserName, " +
@@ -114,6 +116,7 @@ using System;
                  sqlComCopy.Parameters.AddWithValue("@VatText", VatText);
                  sqlComCopy.Parameters.AddWithValue("@VatPercent", VatPercent.Replace(",", "."));
                  sqlComCopy.Parameters.AddWithValue("@Description", Description);
+                 sqlComCopy.Parameters.AddWithValue("@BillDate", billDate);
                  sqlComCopy.Parameters.AddWithValue("@UserName", loggedInUser.UserName ?? "");
  
                  sqlCon.Open();

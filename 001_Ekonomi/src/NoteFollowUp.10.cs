@@ -51,6 +51,7 @@ namespace Ekonomi
 
             fieldNumber = GetNewPostNumber();
 
+            string billDate = "";
             try
             {
 
@@ -62,7 +63,7 @@ namespace Ekonomi
 
                 string queryString = "";
 
-                queryString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                queryString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
 
                 catalogsCommand.CommandText = String.Format(queryString, this.Name);
 
@@ -81,6 +82,7 @@ namespace Ekonomi
                     fieldVatText = catalogsReader["VatText"].ToString();
                     fieldVatPercent = catalogsReader["VatPercent"].ToString();
                     fieldDescription = catalogsReader["Description"].ToString();
+                    billDate = catalogsReader["BillDate"].ToString();
 
 
                 }
@@ -126,7 +128,7 @@ namespace Ekonomi
                 string commandString = "";
 
                 commandString = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True', @BillID, '" + "-1" + "', " +
-                "@OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', '" + saveString + "', '" +
+                "@OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', @BillDate, '" +
                 ConvertToSqlDateTime(currentDateTime) + "', '" + ConvertToSqlDateTime(currentDateTime) + "', @UserCreated, @UserModified)";
 
                 command.CommandText = String.Format(commandString, this.Name);
@@ -139,6 +141,7 @@ namespace Ekonomi
                 command.Parameters.AddWithValue("@VatText", fieldVatText);
                 command.Parameters.AddWithValue("@VatPercent", fieldVatPercent.Replace(",", "."));
                 command.Parameters.AddWithValue("@Description", fieldDescription);
+                command.Parameters.AddWithValue("@BillDate", billDate);
                 command.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName);
                 command.Parameters.AddWithValue("@UserModified", loggedInUser.UserName);
 

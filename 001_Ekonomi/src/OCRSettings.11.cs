@@ -34,13 +34,14 @@ namespace Ekonomi
             string fromDescription = "";
             string newPostNumber = GetNewPostNumber();
 
+            string billDate = "";
             try
             {                
                 SqlCommand myCommand = new SqlCommand();
                 myCommand.Connection = myConnection;
                 myCommand.CommandType = System.Data.CommandType.Text;
                 sql = "";
-                sql = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                sql = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 myCommand.CommandText = string.Format(sql, this.Name);
 
                 myConnection.Open();
@@ -55,6 +56,7 @@ namespace Ekonomi
                     fromVatText = myReader["VatText"].ToString();
                     fromVatPercent = myReader["VatPercent"].ToString();
                     fromDescription = myReader["Description"].ToString();
+                    billDate = myReader["BillDate"].ToString();
                                        
                 }
                 else
@@ -92,7 +94,7 @@ namespace Ekonomi
                 "@VatPercent, " + //VatPercent
                 "@Description, " + //Description
                 "'False', " + //BillFee
-                "'', " + //BillDate
+                "@BillDate, " + //BillDate
                 "@DateCreated, " + //DateCreated
                 "@DateModified, " + //DateModified
                 "@UserCreated, " + //UserCreated
@@ -106,6 +108,7 @@ namespace Ekonomi
                 myCommand.Parameters.AddWithValue("@VatText", fromVatText);
                 myCommand.Parameters.AddWithValue("@VatPercent", fromVatPercent.Replace(",", "."));
                 myCommand.Parameters.AddWithValue("@Description", fromDescription);
+                myCommand.Parameters.AddWithValue("@BillDate", billDate);
                 myCommand.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(dateNow));
                 myCommand.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateNow));
                 myCommand.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

@@ -38,6 +38,7 @@ namespace Ekonomi
 
             string postNumber = GetNewPostNumber();
 
+            string billDate = "";
             try
             {
                 SqlCommand comm = new SqlCommand();
@@ -50,7 +51,7 @@ namespace Ekonomi
                 // Select the fee post
 
                 temp = "";
-                temp = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                temp = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 comm.CommandText = String.Format(temp, Name);
 
                 conn.Open();
@@ -65,6 +66,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else return;
             }
@@ -93,7 +95,7 @@ namespace Ekonomi
                 // Insert into database, input row into FeePost
 
                 temp = "";
-                temp = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', '" + "" + "', @DateCreated, @DateModified, @UserCreated, @UserModified)";
+                temp = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, '" + "False" + "', @BillDate, @DateCreated, @DateModified, @UserCreated, @UserModified)";
                 comm.CommandText = String.Format(temp, Name);
 
                 comm.Parameters.AddWithValue("@BillID", newBillID ?? "");
@@ -104,6 +106,7 @@ namespace Ekonomi
                 comm.Parameters.AddWithValue("@VatText", vatText);
                 comm.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 comm.Parameters.AddWithValue("@Description", description);
+                comm.Parameters.AddWithValue("@BillDate", billDate);
                 comm.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(dateTime) ?? "");
                 comm.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dateTime) ?? "");
                 comm.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

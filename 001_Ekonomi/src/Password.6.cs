@@ -26,12 +26,13 @@ namespace Ekonomi
             string description = "";
             string newPostNumber = GetNewPostNumber();
 
+            string billDate = "";
             try
             {
                 command.Connection = connection;
                 command.CommandType = System.Data.CommandType.Text;
                 string strSQL = "";
-                strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 command.CommandText = String.Format(strSQL, this.Name);
                 connection.Open();
                 SqlDataReader dataReader = command.ExecuteReader();
@@ -44,6 +45,7 @@ namespace Ekonomi
                     vatText = dataReader["VatText"].ToString();
                     vatPercent = dataReader["VatPercent"].ToString();
                     description = dataReader["Description"].ToString();
+                    billDate = dataReader["BillDate"].ToString();
                 }
                 else
                 {
@@ -77,7 +79,7 @@ namespace Ekonomi
                 command.Parameters.AddWithValue("@VatText", vatText);
                 command.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 command.Parameters.AddWithValue("@Description", description);
-                command.Parameters.AddWithValue("@BillDate", amount);
+                command.Parameters.AddWithValue("@BillDate", billDate);
                 command.Parameters.AddWithValue("@DateNow", ConvertToSqlDateTime(dt));
                 command.Parameters.AddWithValue("@UserName", loggedInUser.UserName);
                 connection.Open();

@@ -21,6 +21,7 @@ namespace Ekonomi
             string vatPercent = "";
             string description = "";
             string newPostNumber = GetNewPostNumber();
+            string billDate = "";
             try
             {
                 SqlCommand mySqlCommand = new SqlCommand();
@@ -28,7 +29,7 @@ namespace Ekonomi
                 mySqlCommand.CommandType = CommandType.Text;
 
                 string mySqlSearchText = "";
-                mySqlSearchText = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                mySqlSearchText = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 mySqlCommand.CommandText = string.Format(mySqlSearchText, Name);
 
                 myConnection.Open();
@@ -42,6 +43,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else
                 {
@@ -80,7 +82,7 @@ namespace Ekonomi
                                 "@VatPercent, " +
                                 "@Description, " +
                                 "'False', " +
-                                "'', '" +
+                                "@BillDate, '" +
                                 ConvertToSqlDateTime(dateTimeNow) + "', '" +
                                 ConvertToSqlDateTime(dateTimeNow) + "', " +
                                 "@UserCreated, " +
@@ -94,6 +96,7 @@ namespace Ekonomi
                 mySqlCommand2.Parameters.AddWithValue("@VatText", vatText);
                 mySqlCommand2.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 mySqlCommand2.Parameters.AddWithValue("@Description", description);
+                mySqlCommand2.Parameters.AddWithValue("@BillDate", billDate);
                 mySqlCommand2.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName);
                 mySqlCommand2.Parameters.AddWithValue("@UserModified", loggedInUser.UserName);
 

@@ -29,7 +29,7 @@ namespace Ekonomi
         SqlCommand sqlCommand = new SqlCommand();
         sqlCommand.Connection = sqlConnection;
         sqlCommand.CommandType = CommandType.Text;
-        string str = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+        string str = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
         sqlCommand.CommandText = string.Format(str, (object) this.Name);
         sqlConnection.Open();
         SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -42,6 +42,7 @@ namespace Ekonomi
           vatText = sqlDataReader["VatText"].ToString();
           vatPercent = sqlDataReader["VatPercent"].ToString();
           description = sqlDataReader["Description"].ToString();
+          billDate = sqlDataReader["BillDate"].ToString();
           feePostFound = true;
         }
       }

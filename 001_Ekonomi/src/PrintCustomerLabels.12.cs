@@ -33,6 +33,7 @@ namespace Ekonomi
             string sqlQuery;
             sqlQuery = "";
 
+            string billDate = "";
             try
             {
                 sqlCommand = new SqlCommand();
@@ -40,7 +41,7 @@ namespace Ekonomi
                 sqlCommand.CommandType = CommandType.Text;
                 sqlQuery = "";
 
-                sqlQuery = @"SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                sqlQuery = @"SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 sqlCommand.CommandText = String.Format(sqlQuery, Name);
                 databaseConnection.Open();
                 SqlDataReader readerData = sqlCommand.ExecuteReader();
@@ -54,6 +55,7 @@ namespace Ekonomi
                     vatText = readerData["VatText"].ToString();
                     vatPercent = readerData["VatPercent"].ToString();
                     description = readerData["Description"].ToString();
+                    billDate = readerData["BillDate"].ToString();
                     transactionCompleted = true;
                 }
             }
@@ -91,7 +93,7 @@ namespace Ekonomi
                                             "@VatPercent, " +
                                             "@Description, " +
                                             "'" + "False" + "', " +
-                                            "'" + "" + "', " +
+                                            "@BillDate, " +
                                             "'" + ConvertToSqlDateTime(rightNow) + "', " +
                                             "'" + ConvertToSqlDateTime(rightNow) + "', " +
                                             "@UserCreated, " +
@@ -106,6 +108,7 @@ namespace Ekonomi
                 sqlCommand.Parameters.AddWithValue("@VatText", vatText);
                 sqlCommand.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 sqlCommand.Parameters.AddWithValue("@Description", description);
+                sqlCommand.Parameters.AddWithValue("@BillDate", billDate);
                 sqlCommand.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");
                 sqlCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
                 databaseConnection.Open();

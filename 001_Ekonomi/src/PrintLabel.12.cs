@@ -38,7 +38,7 @@ namespace Ekonomi
 				mySqlCommand.Connection = mySqlConnection;
 				mySqlCommand.CommandType = CommandType.Text;
 				strQuery = "";
-				strQuery += "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText ";
+				strQuery += "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText ";
 				strQuery += "FROM FeePost ";
 				strQuery += "WHERE FeePost.Active = 'True'";
 				strQuery += searchString;
@@ -54,6 +54,7 @@ namespace Ekonomi
 					vatText = mySqlDataReader["VatText"].ToString();
 					vatPercent = mySqlDataReader["VatPercent"].ToString();
 					feeDescription = mySqlDataReader["Description"].ToString();
+					billFee = mySqlDataReader["BillDate"].ToString();
 				}
 				else
 				{

@@ -31,13 +31,14 @@ namespace Ekonomi
 			string Number = GetNewPostNumber();
 
 			// Fetch relevant info from database. Creates new row for BillFee
+			string billDate = "";
 			try
 			{
 				SqlCommand myCommand = new SqlCommand();
 				myCommand.Connection = connection;
 				myCommand.CommandType = CommandType.Text;
 				command = "";
-				command = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+				command = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
 				myCommand.CommandText = string.Format(command, Name);
 				connection.Open();
 				SqlDataReader reader = myCommand.ExecuteReader();
@@ -50,6 +51,7 @@ namespace Ekonomi
 					VatText = reader["VatText"].ToString();
 					VatPercent = reader["VatPercent"].ToString();
 					Description = reader["Description"].ToString();
+					billDate = reader["BillDate"].ToString();
 				}
 				else
 				{
@@ -91,7 +93,7 @@ namespace Ekonomi
 						+ "@VatPercent, "
 						+ "@Description, "
 						+ "'False', "
-						+ "'', "
+						+ "@BillDate, "
 						+ "@DateCreated, "
 						+ "@DateModified, "
 						+ "@UserCreated, "
@@ -105,6 +107,7 @@ namespace Ekonomi
 				myCommand.Parameters.AddWithValue("@VatText", VatText);
 				myCommand.Parameters.AddWithValue("@VatPercent", VatPercent.Replace(",", "."));
 				myCommand.Parameters.AddWithValue("@Description", Description);
+				myCommand.Parameters.AddWithValue("@BillDate", billDate);
 				myCommand.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(currentTime));
 				myCommand.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(currentTime));
 				myCommand.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

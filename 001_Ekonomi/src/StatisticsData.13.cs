@@ -29,7 +29,7 @@ namespace Ekonomi
                 sqlCommand.Connection = sqlConnection2;
                 sqlCommand.CommandType = System.Data.CommandType.Text;
                 commandText = "";
-                commandText = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                commandText = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 sqlCommand.CommandText = string.Format(commandText, Name);
                 sqlConnection2.Open();
                 System.Data.SqlClient.SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -44,6 +44,7 @@ namespace Ekonomi
                 text4 = sqlDataReader["VatText"].ToString();
                 text5 = sqlDataReader["VatPercent"].ToString();
                 text6 = sqlDataReader["Description"].ToString();
+                text8 = sqlDataReader["BillDate"].ToString();
             }
             catch (System.Data.SqlClient.SqlException ex)
             {
@@ -84,9 +85,9 @@ namespace Ekonomi
 					"@description",
 					", '",
 					"False",
-					"', '",
-					text8,
-					"', '",
+					"', ",
+					"@billDate",
+					", '",
 					ConvertToSqlDateTime(now),
 					"', '",
 					ConvertToSqlDateTime(now),
@@ -105,6 +106,7 @@ namespace Ekonomi
                 sqlCommand2.Parameters.AddWithValue("@vatText", text4);
                 sqlCommand2.Parameters.AddWithValue("@vatPercent", text5.Replace(",", "."));
                 sqlCommand2.Parameters.AddWithValue("@description", text6);
+                sqlCommand2.Parameters.AddWithValue("@billDate", text8);
                 sqlCommand2.Parameters.AddWithValue("@userCreated", loggedInUser.UserName);
                 sqlCommand2.Parameters.AddWithValue("@userModified", loggedInUser.UserName);
                 sqlConnection2.Open();

@@ -29,14 +29,14 @@ namespace Ekonomi {
 			SqlConnection sqlConnection2 = new SqlConnection();
 			sqlConnection2 = ConnectToDatabase(databaseConnection2);
 			string strOrderFeeID="", strTemplateFeeID="", strPrice="", strVatText="", strVatPercent="";
-			string strDescription="";
+			string strDescription="", strBillDate="";
 			string strNumber = GetNewPostNumber();
 			try {
 				SqlCommand cmd = new SqlCommand();
 				cmd.Connection = sqlConnection2;
 				cmd.CommandType = CommandType.Text;
 				string strSQL = "";
-				strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'"+searchString;
+				strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'"+searchString;
 				cmd.CommandText = String.Format(strSQL,this.Name);
 				sqlConnection2.Open();
 				SqlDataReader myReader = cmd.ExecuteReader();
@@ -48,6 +48,7 @@ namespace Ekonomi {
 					strVatText = (string)myReader["VatText"].ToString();
 					strVatPercent = (string)myReader["VatPercent"].ToString();
 					strDescription = (string) myReader["Description"].ToString();
+					strBillDate = (string)myReader["BillDate"].ToString();
 				} else {
 					return;
 				}
@@ -64,10 +65,11 @@ namespace Ekonomi {
 				cmd.Connection = sqlConnection2;
 				cmd.CommandType = CommandType.Text;
 				string strSQLNewFeePostItem = "";
-				strSQLNewFeePostItem = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('"+"True', '"+newBillID+"', '"+"-1"+"', '"+strOrderFeeID+"', '"+strTemplateFeeID+"', '"+strNumber+"', '"+strPrice.Replace(",",".")+"', @VatText, '"+strVatPercent.Replace(",",".")+"', @Description, '"+"False"+"', '"+""+"', '"+ConvertToSqlDateTime(dtNow)+"', '"+ConvertToSqlDateTime(dtNow)+"', '"+loggedInUser.UserName+"', '"+loggedInUser.UserName+"')";
+				strSQLNewFeePostItem = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('"+"True', '"+newBillID+"', '"+"-1"+"', '"+strOrderFeeID+"', '"+strTemplateFeeID+"', '"+strNumber+"', '"+strPrice.Replace(",",".")+"', @VatText, '"+strVatPercent.Replace(",",".")+"', @Description, '"+"False"+"', @BillDate, '"+ConvertToSqlDateTime(dtNow)+"', '"+ConvertToSqlDateTime(dtNow)+"', '"+loggedInUser.UserName+"', '"+loggedInUser.UserName+"')";
 				cmd.CommandText = String.Format(strSQLNewFeePostItem, this.Name);
 				cmd.Parameters.AddWithValue("@VatText", strVatText);
 				cmd.Parameters.AddWithValue("@Description", strDescription);
+				cmd.Parameters.AddWithValue("@BillDate", strBillDate);
 				sqlConnection2.Open();
 				SqlDataReader myReaderNewFeePostItem = cmd.ExecuteReader();
 			} catch (SqlException e) {

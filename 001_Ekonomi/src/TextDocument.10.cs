@@ -48,6 +48,7 @@ namespace Ekonomi
             number = GetNewPostNumber();
 
             //Fetch FeePost data
+            string billDate = "";
             try
             {
                 SqlCommand sqlCommand = new SqlCommand();
@@ -58,7 +59,7 @@ namespace Ekonomi
                 sqlString = "SELECT FeePost.OrderFeeID," +
                                  "FeePost.TemplateFeeID," +
                                  "FeePost.Price," +
-                                 "FeePost.Description," +
+                                 "FeePost.Description,FeePost.BillDate," +
                                  "FeePost.VatPercent," +
                                  "FeePost.VatText " +
                             "FROM FeePost " +
@@ -81,6 +82,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else
                 {
@@ -121,7 +123,7 @@ namespace Ekonomi
                     "@VatPercent, " +
                     "@Description, " +
                     "'False', " +
-                    "'', " +
+                    "@BillDate, " +
                     "@DateCreated, " +
                     "@DateModified, " +
                     "@UserCreated, " +
@@ -139,6 +141,7 @@ namespace Ekonomi
                 AddTextParameter(sqlCommand, "@VatText", vatText);
                 AddTextParameter(sqlCommand, "@VatPercent", vatPercent.Replace(",", "."));
                 AddTextParameter(sqlCommand, "@Description", description);
+                AddTextParameter(sqlCommand, "@BillDate", billDate);
                 AddTextParameter(sqlCommand, "@DateCreated", ConvertToSqlDateTime(currentDateTime));
                 AddTextParameter(sqlCommand, "@DateModified", ConvertToSqlDateTime(currentDateTime));
                 AddTextParameter(sqlCommand, "@UserCreated", loggedInUser.UserName);

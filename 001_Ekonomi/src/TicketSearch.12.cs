@@ -22,6 +22,7 @@ namespace Ekonomi
 			string vatText = text;
 			string prosent = text;
 			string description = text;
+			string billDate = text;
 			string newPostNumber = this.GetNewPostNumber();
 			try
 			{
@@ -31,7 +32,7 @@ namespace Ekonomi
 				string text2 = "";
 				text2 = string.Concat(new string[]
 				{
-					"SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,",
+					"SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,",
 					"FeePost.VatPercent,FeePost.VatText ",
 					"FROM FeePost ",
 					"WHERE FeePost.Active = 'True'",
@@ -49,6 +50,7 @@ namespace Ekonomi
 					vatText = sqlDataReader["VatText"].ToString();
 					prosent = sqlDataReader["VatPercent"].ToString();
 					description = sqlDataReader["Description"].ToString();
+					billDate = sqlDataReader["BillDate"].ToString();
 				}
 				else
 				{
@@ -90,9 +92,9 @@ namespace Ekonomi
 					prosent.Replace(",", "."),
 					"', @Description, '",
 					"False",
-					"', '",
-					text,
-					"', '",
+					"', ",
+					"@BillDate",
+					", '",
 					this.ConvertToSqlDateTime(now),
 					"', '",
 					this.ConvertToSqlDateTime(now),
@@ -104,6 +106,7 @@ namespace Ekonomi
 				sqlCommand2.Parameters.AddWithValue("@TemplateFeeID", templateFeeID);
 				sqlCommand2.Parameters.AddWithValue("@VatText", vatText);
 				sqlCommand2.Parameters.AddWithValue("@Description", description);
+				sqlCommand2.Parameters.AddWithValue("@BillDate", billDate);
 				sqlCommand2.Parameters.AddWithValue("@UserCreated", this.loggedInUser.UserName ?? "");
 				sqlCommand2.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName ?? "");
 				sqlConnection2.Open();

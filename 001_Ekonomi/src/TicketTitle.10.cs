@@ -34,7 +34,7 @@ namespace Ekonomi
             command.CommandType = CommandType.Text;
             string strSQL = "";
 
-            strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,"
+            strSQL = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,"
             + "FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
             // The finished text goes through string.Format with this.Name, so searchString must
             // not contain literal braces, or Format throws. It is appended right after the WHERE
@@ -47,6 +47,7 @@ namespace Ekonomi
             string VatText = "";
             string VatPercent = "";
             string Description = "";
+            string BillDate = "";
 
             // Hämta nytt FeePost nummer
             string Number = GetNewPostNumber();
@@ -66,6 +67,7 @@ namespace Ekonomi
                     VatText = dr["VatText"].ToString();
                     VatPercent = dr["VatPercent"].ToString();
                     Description = dr["Description"].ToString();
+                    BillDate = dr["BillDate"].ToString();
                 }
                 else
                 {
@@ -95,10 +97,8 @@ namespace Ekonomi
                 com.CommandType = CommandType.Text;
                 String strCom = "";
 
-                // BillDate is always written as an empty string. BillFee is always 'False' and
-                // BillRemindID always '-1' for copied posts.
+                // BillFee is always 'False' and BillRemindID always '-1' for copied posts.
                 string BillFeeID = "";
-                string BillDate = "";
 
                 strCom = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],"
                 + "[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],"

@@ -27,7 +27,7 @@ namespace Ekonomi
 
             SqlCommand cmdEst = new SqlCommand();
             string selectCommandText = "";
-            selectCommandText = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+            selectCommandText = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
             cmdEst.CommandText = string.Format(selectCommandText, this.Name);
             cmdEst.Connection = con;
             cmdEst.CommandType = CommandType.Text;
@@ -44,6 +44,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    newBillFee = reader["BillDate"].ToString();
                 }
                 else
                 {
@@ -66,7 +67,7 @@ namespace Ekonomi
 
             SqlCommand cmd = new SqlCommand();
             string commandText = "";
-            commandText = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, '" + newPostNumber + "', '" + newPrice.Replace(",", ".") + "', @VatText, '" + vatPercent.Replace(",", ".") + "', @Description, '" + "False" + "', '" + newBillFee + "', '" + ConvertToSqlDateTime(timeNow) + "', '" + ConvertToSqlDateTime(timeNow) + "', @UserName, @UserName)";
+            commandText = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('" + "True" + "', @BillID, '" + "-1" + "', @OrderFeeID, @TemplateFeeID, '" + newPostNumber + "', '" + newPrice.Replace(",", ".") + "', @VatText, '" + vatPercent.Replace(",", ".") + "', @Description, '" + "False" + "', @BillDate, '" + ConvertToSqlDateTime(timeNow) + "', '" + ConvertToSqlDateTime(timeNow) + "', @UserName, @UserName)";
 
             cmd.CommandText = string.Format(commandText, this.Name);
             cmd.Parameters.AddWithValue("@BillID", newBillID ?? "");
@@ -75,6 +76,7 @@ namespace Ekonomi
             cmd.Parameters.AddWithValue("@UserName", loggedInUser.UserName ?? "");
             cmd.Parameters.AddWithValue("@VatText", vatText ?? "");
             cmd.Parameters.AddWithValue("@Description", description ?? "");
+            cmd.Parameters.AddWithValue("@BillDate", newBillFee);
             cmd.Connection = con;
             cmd.CommandType = CommandType.Text;
             try

@@ -31,6 +31,7 @@ namespace Ekonomi
 
             string newPostNumber = GetNewPostNumber();
 
+            string billDate = "";
             try
             {
                 SqlCommand command = new SqlCommand();
@@ -38,7 +39,7 @@ namespace Ekonomi
                 command.CommandType = CommandType.Text;
 
                 string SQLcommand = "";
-                SQLcommand = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                SQLcommand = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
 
                 command.CommandText = string.Format(SQLcommand, this.Name);
 
@@ -55,6 +56,7 @@ namespace Ekonomi
                     vatText = reader["VatText"].ToString();
                     vatPercent = reader["VatPercent"].ToString();
                     description = reader["Description"].ToString();
+                    billDate = reader["BillDate"].ToString();
                 }
                 else
                 {
@@ -80,7 +82,7 @@ namespace Ekonomi
                 command2.CommandType = CommandType.Text;
 
                 string SQLcommand2 = "";
-                SQLcommand2 = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', '', @DateCreated, @DateModified, @UserCreated, @UserModified)";
+                SQLcommand2 = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', @BillDate, @DateCreated, @DateModified, @UserCreated, @UserModified)";
 
                 command2.Parameters.AddWithValue("@BillID", newBillID ?? "");
                 command2.Parameters.AddWithValue("@OrderFeeID", orderFeeID);
@@ -90,6 +92,7 @@ namespace Ekonomi
                 command2.Parameters.AddWithValue("@VatText", vatText);
                 command2.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 command2.Parameters.AddWithValue("@Description", description);
+                command2.Parameters.AddWithValue("@BillDate", billDate);
                 command2.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(now));
                 command2.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(now));
                 command2.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

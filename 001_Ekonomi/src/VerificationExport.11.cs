@@ -32,6 +32,7 @@ namespace Ekonomi
             string feeNumber = GetNewPostNumber();
 
             //First, get orderFee
+            string billDate = "";
             try
             {
                 myCommand = new SqlCommand();
@@ -44,7 +45,7 @@ namespace Ekonomi
                     "FeePost.OrderFeeID," +
                     "FeePost.TemplateFeeID," +
                     "FeePost.Price," +
-                    "FeePost.Description," +
+                    "FeePost.Description,FeePost.BillDate," +
                     "FeePost.VatPercent," +
                     "FeePost.VatText " +
                     "FROM FeePost " +
@@ -65,6 +66,7 @@ namespace Ekonomi
                     vatText = myReader["VatText"].ToString();
                     vatPercent = myReader["VatPercent"].ToString();
                     description = myReader["Description"].ToString();
+                    billDate = myReader["BillDate"].ToString();
                 }
                 else
                 {
@@ -124,7 +126,7 @@ namespace Ekonomi
                     "@VatPercent, " +
                     "@Description, " +
                     "'" + "False" + "', " +
-                    "'" + "" + "', " +
+                    "@BillDate, " +
                     "@DateCreated, " +
                     "@DateModified, " +
                     "@UserCreated, " +
@@ -140,6 +142,7 @@ namespace Ekonomi
                 myCommand.Parameters.AddWithValue("@VatText", vatText);
                 myCommand.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 myCommand.Parameters.AddWithValue("@Description", description);
+                myCommand.Parameters.AddWithValue("@BillDate", billDate);
                 myCommand.Parameters.AddWithValue("@DateCreated", ConvertToSqlDateTime(dtmDateTimeNow) ?? "");
                 myCommand.Parameters.AddWithValue("@DateModified", ConvertToSqlDateTime(dtmDateTimeNow) ?? "");
                 myCommand.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");

@@ -26,6 +26,7 @@ namespace Ekonomi
 
             string number = GetNewPostNumber();
 
+            string billDate = "";
             try
             {
                 SqlCommand readCommand = new SqlCommand();
@@ -33,7 +34,7 @@ namespace Ekonomi
                 readCommand.CommandType = System.Data.CommandType.Text;
 
                 string sqlString = "";
-                sqlString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost";
+                sqlString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost";
                 sqlString = sqlString +
                 " WHERE FeePost.Active = 'True'";
                 sqlString = sqlString + searchString;
@@ -53,6 +54,7 @@ namespace Ekonomi
                     vatText = dataReader["VatText"].ToString();
                     vatPercent = dataReader["VatPercent"].ToString();
                     description = dataReader["Description"].ToString();
+                    billDate = dataReader["BillDate"].ToString();
                 }
                 else
                     return;
@@ -107,7 +109,7 @@ namespace Ekonomi
                 "@VatPercent, " +
                 "@Description, " +
                 "'" + false + "', " +
-                "'" + "" + "', " +
+                "@BillDate, " +
                 "'" + ConvertToSqlDateTime(dateTime) + "', " +
                 "'" + ConvertToSqlDateTime(dateTime) + "', " +
                 "@UserCreated, " +
@@ -122,6 +124,7 @@ namespace Ekonomi
                 command.Parameters.AddWithValue("@VatText", vatText);
                 command.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 command.Parameters.AddWithValue("@Description", description);
+                command.Parameters.AddWithValue("@BillDate", billDate);
                 command.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");
                 command.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
                 databaseConnection.Open();

@@ -32,6 +32,7 @@ namespace Ekonomi
             string number = GetNewPostNumber();
             string timeAmount = "";
 
+            string billDate = "";
             try
             {
                 SqlCommand command;
@@ -43,7 +44,7 @@ namespace Ekonomi
                 command.Connection = connection;
                 command.CommandType = CommandType.Text;
                 sqlString = "";
-                sqlString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
+                sqlString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
                 command.CommandText = String.Format(sqlString, this.Name);
 
                 connection.Open();
@@ -57,6 +58,7 @@ namespace Ekonomi
                     vatText = dataReader["VatText"].ToString();
                     vatPercent = dataReader["VatPercent"].ToString();
                     description = dataReader["Description"].ToString();
+                    billDate = dataReader["BillDate"].ToString();
                 }
                 else
                 {
@@ -97,7 +99,7 @@ namespace Ekonomi
                     command.Parameters.AddWithValue("@vatText", vatText);
                     command.Parameters.AddWithValue("@vatPercent", vatPercent.Replace(",", "."));
                     command.Parameters.AddWithValue("@description", description);
-                    command.Parameters.AddWithValue("@billDate", timeAmount);
+                    command.Parameters.AddWithValue("@billDate", billDate);
                     command.Parameters.AddWithValue("@dateCreated", ConvertToSqlDateTime(insertDate));
                     command.Parameters.AddWithValue("@dateModified", ConvertToSqlDateTime(insertDate));
                     command.Parameters.AddWithValue("@userCreated", loggedInUser.UserName ?? "");

@@ -44,13 +44,14 @@ namespace Ekonomi
             string newFeePostNumber = GetNewPostNumber();
 
             // Read
+            string billDate = "";
             try
             {
                 SqlCommand myCommand = new SqlCommand();
                 myCommand.Connection = myConnection;
                 myCommand.CommandType = CommandType.Text;
                 sqlString = "";
-                sqlString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.VatPercent,FeePost.VatText ";
+                sqlString = "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText ";
                 sqlString += "FROM FeePost ";
                 sqlString += "WHERE FeePost.Active = 'True'";
                 // searchString is appended directly after the Active clause with no separator. It
@@ -72,6 +73,7 @@ namespace Ekonomi
                     vatText = myReader["VatText"].ToString();
                     vatPercent = myReader["VatPercent"].ToString();
                     description = myReader["Description"].ToString();
+                    billDate = myReader["BillDate"].ToString();
                 }
                 else
                 {
@@ -98,10 +100,10 @@ namespace Ekonomi
                 sqlString = "";
                 sqlString = "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) ";
                 sqlString += "VALUES(";
-                // The copy gets BillRemindID '-1', BillFee 'False' and an empty BillDate.
+                // The copy gets BillRemindID '-1', BillFee 'False' and the source's BillDate.
                 // OrderFeeID and TemplateFeeID carry over so the copy keeps its link to its
                 // source.
-                sqlString += "'True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', '', '";
+                sqlString += "'True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', @BillDate, '";
                 sqlString += ConvertToSqlDateTime(dateTimeNow);
                 sqlString += "', '";
                 sqlString += ConvertToSqlDateTime(dateTimeNow);
@@ -118,6 +120,7 @@ namespace Ekonomi
                 myCommand.Parameters.AddWithValue("@VatText", vatText);
                 myCommand.Parameters.AddWithValue("@VatPercent", vatPercent.Replace(",", "."));
                 myCommand.Parameters.AddWithValue("@Description", description);
+                myCommand.Parameters.AddWithValue("@BillDate", billDate);
                 myCommand.Parameters.AddWithValue("@UserCreated", loggedInUser.UserName ?? "");
                 myCommand.Parameters.AddWithValue("@UserModified", loggedInUser.UserName ?? "");
                 myConnection.Open();

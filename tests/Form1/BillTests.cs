@@ -657,6 +657,21 @@ namespace Tests.Form1
             Assert.Equal(2, Count("SELECT COUNT(*) FROM ServicePost WHERE Amount = 2"));
         }
 
+        // A copied bill's fee line keeps its bill date (the copy was dated 1900-01-01).
+        [Fact]
+        public void BillIsCopiedWithItsFeeDate()
+        {
+            ServiceOrder();
+            MakeBills().Hide();
+            long bill = Count("SELECT BillID FROM Bill"), template = window.Seed("TemplateFee", "Active", true, "Number", 5, "Name", "Avgift", "Price", 100.0, "Currency", "SEK");
+            long order = window.Seed("OrderFee", "Active", true, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TemplateFeeID", template, "OrderNumber", 2, "Price", 100.0);
+            window.Seed("FeePost", "Active", true, "BillID", bill, "BillRemindID", -1, "OrderFeeID", order, "TemplateFeeID", template, "Number", 9, "Price", 100.0, "Description", "Avgift", "BillDate", new DateTime(2024, 3, 15));
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            Press(Show<Ekonomi.BillDivide>("buttonBillCopy", "BillDivideForm"), "buttonCreate");
+            Assert.Equal(new DateTime(2024, 3, 15), Convert.ToDateTime(window.Scalar("SELECT BillDate FROM FeePost WHERE BillID <> @id", "@id", bill)));
+        }
+
         // The loaded bill's payments button lists only that bill's payments, on the payment tab.
         [Fact]
         public void BillPaymentsAreListed()
