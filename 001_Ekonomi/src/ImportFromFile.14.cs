@@ -1684,7 +1684,7 @@ namespace Ekonomi
             }
             else if (selectedLanguage == "fi")
             {
-                tables[62].Text = "Laskuttaa saattaa";
+                tables[62].Text = "Laskuttaa toukokuu";
             }
             else
             {

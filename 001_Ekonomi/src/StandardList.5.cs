@@ -802,7 +802,7 @@ namespace Ekonomi
                 this.strCommon_Feb = "Laskuttaa helmikuu";
                 this.strCommon_Mar = "Laskuttaa maaliskuu";
                 this.strCommon_Apr = "Laskuttaa huhtikuu";
-                this.strCommon_May = "Laskuttaa saattaa";
+                this.strCommon_May = "Laskuttaa toukokuu";
                 this.strCommon_Jun = "Laskuttaa kesäkuu";
                 this.strCommon_Jul = "Laskuttaa heinäkuu";
                 this.strCommon_Aug = "Laskuttaa elokuu";

@@ -846,7 +846,7 @@ namespace Ekonomi
                 strCommon_Feb = "Laskuttaa helmikuu";
                 strCommon_Mar = "Laskuttaa maaliskuu";
                 strCommon_Apr = "Laskuttaa huhtikuu";
-                strCommon_May = "Laskuttaa saattaa";
+                strCommon_May = "Laskuttaa toukokuu";
                 strCommon_Jun = "Laskuttaa kesäkuu";
                 strCommon_Jul = "Laskuttaa heinäkuu";
                 strCommon_Aug = "Laskuttaa elokuu";
