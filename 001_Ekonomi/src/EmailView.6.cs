@@ -524,10 +524,9 @@ namespace Ekonomi
 
             try
             {
-                // Bold is set only when the selection's style is exactly Bold; a selection that is
-                // bold and italic becomes Bold alone. SelectionFont is null when the selection
-                // mixes fonts, and the exception sends that case to Bold.
-                if (richTextBox.SelectionFont.Style != FontStyle.Bold)
+                // Bold is set unless the selection is already bold. SelectionFont is null when the
+                // selection mixes fonts, and the exception sends that case to Bold.
+                if (!richTextBox.SelectionFont.Bold)
                 {
                     fontStyle = FontStyle.Bold;
                 }
@@ -541,13 +540,11 @@ namespace Ekonomi
                 fontStyle = FontStyle.Bold;
             }
 
-            // The new style replaces every other style bit of each character, so bold text that is
-            // also underlined loses its underline.
             for (intA = intSelectStart; intA < (intSelectLength + intSelectStart); intA++)
             {
                 richTextBox.Select(intA, 1);
                 textFont = richTextBox.SelectionFont;
-                textFont = new Font(textFont.Name, textFont.Size, fontStyle);
+                textFont = new Font(textFont.Name, textFont.Size, (textFont.Style & ~FontStyle.Bold) | fontStyle);
                 richTextBox.SelectionFont = textFont;
             }
 
@@ -565,9 +562,9 @@ namespace Ekonomi
 
             try
             {
-                // A style other than exactly Italic, including italic together with bold, becomes
-                // Italic alone; a mixed selection with no common font also becomes Italic.
-                if (richTextBox.SelectionFont.Style != FontStyle.Italic)
+                // Italic is set unless the selection is already italic; a mixed selection with no
+                // common font also becomes Italic.
+                if (!richTextBox.SelectionFont.Italic)
                 {
                     fontStyle = FontStyle.Italic;
                 }
@@ -585,7 +582,7 @@ namespace Ekonomi
             {
                 richTextBox.Select(intA, 1);
                 textFont = richTextBox.SelectionFont;
-                textFont = new Font(textFont.Name, textFont.Size, fontStyle);
+                textFont = new Font(textFont.Name, textFont.Size, (textFont.Style & ~FontStyle.Italic) | fontStyle);
                 richTextBox.SelectionFont = textFont;
             }
 
@@ -603,9 +600,8 @@ namespace Ekonomi
 
             try
             {
-                // Underline is toggled in the same way: only a selection that is exactly Underline
-                // goes back to Regular, and every other style bit is dropped.
-                if (richTextBox.SelectionFont.Style != FontStyle.Underline)
+                // Underline is toggled in the same way; the other style bits are kept.
+                if (!richTextBox.SelectionFont.Underline)
                 {
                     fontStyle = FontStyle.Underline;
                 }
@@ -623,7 +619,7 @@ namespace Ekonomi
             {
                 richTextBox.Select(intA, 1);
                 textFont = richTextBox.SelectionFont;
-                textFont = new Font(textFont.Name, textFont.Size, fontStyle);
+                textFont = new Font(textFont.Name, textFont.Size, (textFont.Style & ~FontStyle.Underline) | fontStyle);
                 richTextBox.SelectionFont = textFont;
             }
 

@@ -98,7 +98,7 @@ namespace Ekonomi
             FontStyle fStyle = style;
             try
             {
-                if (richTextBox.SelectionFont.Style == style)
+                if (richTextBox.SelectionFont.Style.HasFlag(style))
                     fStyle = FontStyle.Regular;
             }
             catch (Exception)
@@ -108,7 +108,7 @@ namespace Ekonomi
             {
                 richTextBox.Select(j, 1);
                 Font tmpFont = richTextBox.SelectionFont;
-                richTextBox.SelectionFont = new Font(tmpFont.Name, tmpFont.Size, fStyle);
+                richTextBox.SelectionFont = new Font(tmpFont.Name, tmpFont.Size, (tmpFont.Style & ~style) | fStyle);
             }
             this.SetSelectedText();
             GetFontValues();
