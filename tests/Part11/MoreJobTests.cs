@@ -387,6 +387,40 @@ namespace Tests.Part11
             }
         }
 
+        // Strict two-month periods from 15 April end on month ends, so a bill of 31 May counts in the first;
+        // single days over four years (more than 1000 periods) count the bill of 30 December in its own day.
+        [Fact]
+        public void StatisticsDataPeriodsEndOnMonthEndsAndGoPastAThousand()
+        {
+            using (var window = MainWindow.Start())
+            {
+                int year = DateTime.Today.Year - 1;
+                foreach (var day in new[] { new DateTime(year, 5, 31), new DateTime(year, 12, 30) })
+                    window.Seed("Bill", "Active", true, "BillDate", day, "Currency", "SEK");
+                var form = Open<Ekonomi.StatisticsData>(window, "ToolStripMenuItemStatisticsDocuments", "StatisticsDataForm");
+                MainWindow.Control<Button>(form, "buttonProfileNew").PerformClick();
+                MainWindow.Control<Button>(form, "buttonCollectionNew").PerformClick();
+                var types = (string[])typeof(Ekonomi.StatisticsData).GetField("dataType", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                MainWindow.Control<ComboBox>(form, "comboBoxData").Text = types[1];
+                Call(form, "comboBoxData_SelectionChangeCommitted", null, EventArgs.Empty);
+                string Collect(int period, int length, DateTime from, DateTime to, int view)
+                {
+                    MainWindow.Control<ComboBox>(form, "comboBoxPeriod").SelectedIndex = period;
+                    Call(form, "comboBoxPeriod_SelectionChangeCommitted", null, EventArgs.Empty);
+                    MainWindow.Control<NumericUpDown>(form, "numericUpDownPeriod").Value = length;
+                    MainWindow.Control<CheckBox>(form, "checkBoxStrictPeriod").Checked = period == 2;
+                    MainWindow.Control<MonthCalendar>(form, "monthCalendarTo").SetDate(to);
+                    MainWindow.Control<MonthCalendar>(form, "monthCalendarFrom").SetDate(from);
+                    MainWindow.Control<Button>(form, "buttonCollectData").PerformClick();
+                    Application.DoEvents();
+                    var grid = form.StatisticsTableViewForm[view].dataGridView;
+                    return System.Text.RegularExpressions.Regex.Replace(string.Join(" ", Enumerable.Range(4, grid.Columns.Count - 4).Select(i => Convert.ToString(grid.Rows[0].Cells[i].Value))), "[.,]0+", "");
+                }
+                Assert.Equal("1 0 0", Collect(2, 2, new DateTime(year, 4, 15), new DateTime(year, 9, 30), 0));
+                Assert.EndsWith(" 0 1 0", Collect(0, 1, new DateTime(year - 3, 1, 1), new DateTime(year, 12, 31), 1));
+            }
+        }
+
         // A billed bill of two items at 100 with 25 % VAT, and the company's bill template: the
         // customer debited the total, sales credited the rows and the VAT account the VAT.
         [Fact]
