@@ -173,6 +173,11 @@ namespace Tests.Part13
                 editor.richTextBox.Select(6, 1);
                 Assert.False(editor.richTextBox.SelectionFont.Bold);
                 Assert.True(editor.richTextBox.SelectionFont.Italic);
+                // Underline on bold text keeps it bold.
+                editor.richTextBox.Select(0, 1);
+                MainWindow.Fire(MainWindow.Control<Button>(editor, "buttonUnderline"));
+                editor.richTextBox.Select(0, 1);
+                Assert.True(editor.richTextBox.SelectionFont.Bold && editor.richTextBox.SelectionFont.Underline);
                 editor.richTextBox.Select(0, 1);
                 MainWindow.Fire(MainWindow.Control<Button>(editor, "buttonBold"));
                 editor.richTextBox.Select(0, 1);
