@@ -351,10 +351,9 @@ namespace Ekonomi
                 myCommand.CommandType = System.Data.CommandType.Text;
                 myCommand.Parameters.AddWithValue("@BillID", billID ?? "");
 
-                // Unlike the reminder fee query above, this one does not filter on
-                // BillRemind.Active, Billed or Terminated. Every credited fee on any reminder of
-                // the bill is subtracted.
-                string sqlSelect = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+                // Like the reminder fee query above, only credited fees on reminders that are
+                // active, billed and not terminated are subtracted.
+                string sqlSelect = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
                 myCommand.CommandText = String.Format(sqlSelect, this.Name);
                 databaseConnection2cn.Open();
                 myReader = myCommand.ExecuteReader();
