@@ -118,7 +118,7 @@ namespace Ekonomi
                         Module1.g_usedUser = i;
                     i=j;
                 }
-                this.user = null;
+                user2 = null;
                 user2 = new Users2[user.Length];
                 for(i=0;i<user2.Length;i++)
                 {
@@ -420,7 +420,7 @@ namespace Ekonomi
             if(backup.Database==true)
             {
                 string TextFileName = System.IO.Path.GetFileName(databaseConnection[backup.DatabaseNumber].FileName);
-                System.IO.File.Copy(databaseConnection[backup.DatabaseNumber].FileName,backup.Folder+"\\"+TextFileName);
+                System.IO.File.Copy(databaseConnection[backup.DatabaseNumber].FileName,backup.Folder+"\\"+TextFileName,backup.Overwrite);
             }
         }
 
