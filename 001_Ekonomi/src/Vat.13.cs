@@ -211,7 +211,7 @@ namespace Ekonomi
 				{
 					Connection = connection2,
 					CommandType = CommandType.Text,
-					CommandText = string.Format("SELECT Vat.VatID,Vat.Text,Vat.Vat,Vat.AccountID_Sale,Vat.AccountID_SaleVatFree,Vat.AccountID_Vat,Vat.AccountID_SaleVatFreeEU,Vat.AccountID_SaleVatFreeNotEU,Vat.ROT,Vat.RUT FROM Vat WHERE  Active = 'True' AND " + sqlString, this.Name)
+					CommandText = "SELECT Vat.VatID,Vat.Text,Vat.Vat,Vat.AccountID_Sale,Vat.AccountID_SaleVatFree,Vat.AccountID_Vat,Vat.AccountID_SaleVatFreeEU,Vat.AccountID_SaleVatFreeNotEU,Vat.ROT,Vat.RUT FROM Vat WHERE  Active = 'True' AND " + sqlString
 				};
 				connection2.Open();
 				reader = command.ExecuteReader();
@@ -375,7 +375,7 @@ namespace Ekonomi
 				{
 					Connection = connection2,
 					CommandType = CommandType.Text,
-					CommandText = string.Format("SELECT Text FROM Vat WHERE Active = 'True' AND " + sqlString, this.Name)
+					CommandText = "SELECT Text FROM Vat WHERE Active = 'True' AND " + sqlString
 				};
 				connection2.Open();
 				reader = command.ExecuteReader();
