@@ -247,7 +247,8 @@ namespace Ekonomi
 									myCommand.Parameters.AddWithValue("@Currency", Currency);
 									// The source is matched on number, date, customer name,
 									// currency and company as shown in the list. If nothing
-									// matches, the whole run stops silently at this row.
+									// matches, the run stops at this row and the rows already
+									// booked leave the list.
 									myCommand.Parameters.AddWithValue("@BillNumber", listViewVerification.Items[idCounter].SubItems[0].Text.Trim());
 									myCommand.Parameters.AddWithValue("@BillDate", ConvertToSqlDate(verificationDate));
 									myCommand.Parameters.AddWithValue("@Name", listViewVerification.Items[idCounter].SubItems[2].Text);
@@ -281,6 +282,7 @@ namespace Ekonomi
 									}
 									else
 									{
+										for (int r = idCounter - 1; r >= 0; r--) listViewVerification.Items.RemoveAt(r);
 										WaitFormHide();
 										return;
 									}
@@ -348,6 +350,7 @@ namespace Ekonomi
 									}
 									else
 									{
+										for (int r = idCounter - 1; r >= 0; r--) listViewVerification.Items.RemoveAt(r);
 										WaitFormHide();
 										return;
 									}
@@ -411,6 +414,7 @@ namespace Ekonomi
 									}
 									else
 									{
+										for (int r = idCounter - 1; r >= 0; r--) listViewVerification.Items.RemoveAt(r);
 										WaitFormHide();
 										return;
 									}
@@ -476,6 +480,7 @@ namespace Ekonomi
 									}
 									else
 									{
+										for (int r = idCounter - 1; r >= 0; r--) listViewVerification.Items.RemoveAt(r);
 										WaitFormHide();
 										return;
 									}
@@ -580,6 +585,7 @@ namespace Ekonomi
 									}
 									else
 									{
+										for (int r = idCounter - 1; r >= 0; r--) listViewVerification.Items.RemoveAt(r);
 										WaitFormHide();
 										MessageBox.Show("Could not get the OCRFileID", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 										return;
