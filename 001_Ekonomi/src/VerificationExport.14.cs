@@ -698,7 +698,9 @@ namespace Ekonomi
 
 		private void textBoxSerie_TextChanged(object sender, EventArgs e)
 		{
+			int selectionStart = textBoxSerie.SelectionStart;
 			textBoxSerie.Text = textBoxSerie.Text.ToUpper();
+			textBoxSerie.SelectionStart = selectionStart;
 		}
 
 		private void textBoxSerie_Leave(object sender, EventArgs e)
