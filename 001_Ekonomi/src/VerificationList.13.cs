@@ -49,7 +49,7 @@ namespace Ekonomi {
             string str = "";
             if (this.checkBoxSearchDate.Checked) {
                 object obj2 = str;
-                str = string.Concat(new object[] { obj2, " AND Verification.Date >= '", valueDt, "' AND Verification.Date <= '", time2, "'" });
+                str = string.Concat(new object[] { obj2, " AND Verification.Date >= '", this.ConvertToSqlDate(valueDt), "' AND Verification.Date < '", this.ConvertToSqlDate(time2.AddDays(1)), "'" });
             }
             if ((this.checkBoxSearchText.Checked && !string.IsNullOrEmpty(this.textBoxSearchText.Text.Trim()))) {
                 str = str + " AND Verification.Text LIKE '%" + this.textBoxSearchText.Text.Trim().Replace("'", "''") + "%'";
