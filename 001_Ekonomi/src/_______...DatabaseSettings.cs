@@ -168,7 +168,7 @@ namespace Ekonomi {
                 this.groupBoxCustomerFile.Text = "Lagring af filer på kunder";
                 this.buttonCustomerFileBrowse.Text = "Gennemse";
                 this.radioButtonCustomerFileFolder.Text = "Lagra i mappe";
-                this.radioButtonCustomerFileDatabase.Text = "Lagre i mappe";
+                this.radioButtonCustomerFileDatabase.Text = "Lagre i database";
                 this.radioButtonCustomerFileNone.Text = "Lagre ikke";
                 this.tabPage2.Text = "Ordre";
                 this.groupBoxOfferNumber.Text = "Tilbud- / Ordrenummer";
@@ -179,7 +179,7 @@ namespace Ekonomi {
                 this.groupBoxNoteFile.Text = "Lagring af filer på noter";
                 this.buttonNoteFileBrowse.Text = "Gennemse";
                 this.radioButtonNoteFileFolder.Text = "Lagra i mappe";
-                this.radioButtonNoteFileDatabase.Text = "Lagre i mappe";
+                this.radioButtonNoteFileDatabase.Text = "Lagre i database";
                 this.radioButtonNoteFileNone.Text = "Lagre ikke";
                 this.groupBoxTicket.Text = "Sagsnummer";
                 this.labelTicketNumberIncreament.Text = "Øges med";
