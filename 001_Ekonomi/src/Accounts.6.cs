@@ -544,10 +544,10 @@ public partial class Accounts : Form
 
             sqlCommandGetCreditBill = "SELECT FeePost.Price,FeePost.VatPercent ";
             sqlCommandGetCreditBill = sqlCommandGetCreditBill + "FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill ";
-            // The bill is reached through the fee's reminder, not through FeePost.BillID. Unlike
-            // the reminder fee query above, it does not filter on the reminder being billed or
-            // active.
-            sqlCommandGetCreditBill = sqlCommandGetCreditBill + "WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID";
+            // The bill is reached through the fee's reminder, not through FeePost.BillID. Like
+            // the reminder fee query above, only active, billed reminders that are not
+            // terminated count.
+            sqlCommandGetCreditBill = sqlCommandGetCreditBill + "WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID";
             sqlCommandGetCreditBill = sqlCommandGetCreditBill + " AND Bill.BillID = @billID";
             getCreditBillCommand.CommandText = string.Format(sqlCommandGetCreditBill, this.Name);
             getCreditBillCommand.Parameters.AddWithValue("@billID", billID);

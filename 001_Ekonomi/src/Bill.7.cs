@@ -389,8 +389,7 @@ namespace Ekonomi
                     };
                     // Credited reminder fees are added after slots 4 to 6 have been written. Those
                     // slots therefore never include them, while slots 7, 12, 13 and 14 to 16 do.
-                    // This query does not check the reminder's Active, Billed or Terminated flags.
-                    string query = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+                    string query = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
                     sqlCommand.CommandText = string.Format(query, this.Name);
                     sqlCommand.Parameters.AddWithValue("@BillID", billIDValue);
                     sqlConnection.Open();

@@ -350,10 +350,10 @@ namespace Ekonomi
                     SqlCommand sqlCommand = new SqlCommand();
                     sqlCommand.Connection = sqlConnection;
                     sqlCommand.CommandType = CommandType.Text;
-                    // These credits apply to fees raised on this invoice's reminders. Unlike the
-                    // query for reminder fees charged, this one does not filter on the reminder's
-                    // Active, Billed or Terminated flags.
-                    string cmdText1 = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+                    // These credits apply to fees raised on this invoice's reminders. Like the
+                    // query for reminder fees charged, only active, billed reminders that are not
+                    // terminated count.
+                    string cmdText1 = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
                     sqlCommand.CommandText = string.Format(cmdText1, this.Name);
                     sqlCommand.Parameters.AddWithValue("@BillID", billID ?? "");
                     sqlConnection.Open();

@@ -384,9 +384,9 @@ namespace Ekonomi
                 sqlComm.Connection = sqlConnect;
                 sqlComm.CommandType = CommandType.Text;
                 string sqlCommText = "";
-                // Credits on reminder fees are linked through BillRemind to this bill. Unlike the
-                // reminder-fee query above, the reminder's own flags are not checked here.
-                sqlCommText = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+                // Credits on reminder fees are linked through BillRemind to this bill. Like the
+                // reminder-fee query above, only active, billed, not terminated reminders count.
+                sqlCommText = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
                 sqlComm.CommandText = string.Format(sqlCommText, this.Name);
                 sqlComm.Parameters.AddWithValue("@BillID", billID ?? "");
                 sqlConnect.Open();

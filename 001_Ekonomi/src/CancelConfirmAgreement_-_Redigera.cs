@@ -387,9 +387,9 @@ namespace Ekonomi
                 sqlCommand5.Connection = sqlConnection2;
                 sqlCommand5.CommandType = CommandType.Text;
                 string str7 = "";
-                // Credited fees that belong to reminders on this bill. The reminder's Active,
-                // Billed and Terminated flags are not checked here, unlike the query at line 175.
-                str7 = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+                // Credited fees that belong to reminders on this bill. As in the reminder fee
+                // query, the reminder must be active, billed and not terminated.
+                str7 = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
                 sqlCommand5.CommandText = string.Format(str7, Name);
                 sqlCommand5.Parameters.AddWithValue("@BillID", billID ?? "");
                 sqlConnection2.Open();

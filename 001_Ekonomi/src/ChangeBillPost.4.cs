@@ -476,7 +476,7 @@ namespace Ekonomi
                         FeePost.Price,
                         FeePost.VatPercent " +
                            "FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill " +
-                           "WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @billID";
+                           "WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @billID";
                 command.CommandText = string.Format(sql1, this.Name);
                 command.Parameters.AddWithValue("@billID", billID);
                 cnn.Open();

@@ -403,9 +403,9 @@ namespace Ekonomi
                 SqlCom.Connection = Sqlcon;
                 SqlCom.CommandType = CommandType.Text;
 
-                // Credited reminder fees are reached through BillRemind back to the bill. Unlike
-                // the query for billed reminder fees, this one does not check the reminder's own
-                // status.
+                // Credited reminder fees are reached through BillRemind back to the bill. As in
+                // the query for billed reminder fees, the reminder must be active, billed and not
+                // terminated.
                 strQ = "SELECT FeePost.Price,FeePost.VatPercent";
                 strQ = strQ + " FROM CreditFeePost,FeePost,BillRemind,Bill,CreditBill";
                 strQ = strQ + " WHERE CreditFeePost.Active = 'True'";
@@ -414,6 +414,9 @@ namespace Ekonomi
                 strQ = strQ + " AND CreditBill.Terminated = 'False'";
                 strQ = strQ + " AND CreditBill.Active = 'True'";
                 strQ = strQ + " AND FeePost.BillRemindID = BillRemind.BillRemindID";
+                strQ = strQ + " AND BillRemind.Active = 'True'";
+                strQ = strQ + " AND BillRemind.Billed = 'True'";
+                strQ = strQ + " AND BillRemind.Terminated = 'False'";
                 strQ = strQ + " AND BillRemind.BillID = Bill.BillID";
                 strQ = strQ + " AND Bill.BillID = @BillID";
                 SqlCom.CommandText = string.Format(strQ, this.Name);

@@ -401,9 +401,8 @@ namespace Ekonomi
                 myCommand19.Connection = myConnection2;
                 myCommand19.CommandType = CommandType.Text;
                 string SQLCmd19 = "";
-                // Credited fees of this bill's reminders, whether billed or not; this query does
-                // not check whether the reminder is active, billed or terminated.
-                SQLCmd19 = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+                // Credited fees of this bill's reminders that are active, billed and not terminated.
+                SQLCmd19 = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
                 myCommand19.CommandText = String.Format(SQLCmd19, this.Name);
                 myCommand19.Parameters.AddWithValue("@BillID", billID ?? "");
                 myConnection2.Open();

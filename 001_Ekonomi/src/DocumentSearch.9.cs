@@ -363,9 +363,9 @@ namespace Ekonomi
 					string text9 = "";
 					// Credited reminder fees are added only after slots 4 to 6 are set. This keeps
 					// those slots free of reminder effects while slots 7 and 12 to 16 include
-					// them. Unlike the reminder-fee query, this one does not filter on the
-					// reminder's Billed or Terminated flags.
-					text9 = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+					// them. Like the reminder-fee query, only active, billed reminders that
+					// are not terminated count.
+					text9 = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
 					sqlCommand9.CommandText = string.Format(text9, this.Name);
 					sqlCommand9.Parameters.AddWithValue("@BillID", billIDValue);
 					sqlConnection.Open();

@@ -415,7 +415,7 @@ namespace Ekonomi
                 "FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' " +
                 "AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID " +
                 "AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' " +
-                "AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+                "AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
                 myCommandReverseTransFee.CommandText = String.Format(commandStringReverseTransFee, this.Name);
                 myCommandReverseTransFee.Parameters.AddWithValue("@BillID", billID ?? "");
                 myConnection2.Open();

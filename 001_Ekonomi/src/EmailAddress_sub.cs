@@ -491,6 +491,9 @@ namespace Ekonomi
                         "AND CreditBill.Terminated = 'False' " +
                         "AND CreditBill.Active = 'True' " +
                         "AND FeePost.BillRemindID = BillRemind.BillRemindID " +
+                        "AND BillRemind.Active = 'True' " +
+                        "AND BillRemind.Billed = 'True' " +
+                        "AND BillRemind.Terminated = 'False' " +
                         "AND BillRemind.BillID = Bill.BillID " +
                         "AND Bill.BillID = @BillID";
 

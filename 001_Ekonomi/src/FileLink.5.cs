@@ -438,7 +438,7 @@ namespace Ekonomi
                     };
                     // Credited fees attached to this bill's reminders. Adding them to num1 and
                     // num3 after slots 4 to 6 are set keeps them out of those slots.
-                    sqlCommand8.CommandText = string.Format("SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID", this.Name);
+                    sqlCommand8.CommandText = string.Format("SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID", this.Name);
                     sqlCommand8.Parameters.AddWithValue("@BillID", billID ?? string.Empty);
                     sqlConnection.Open();
                     SqlDataReader sqlDataReader13 = sqlCommand8.ExecuteReader();

@@ -254,7 +254,7 @@ namespace Ekonomi
 							}
 						}
 						connection.Close();
-						query = "SELECT FeePost.Price,FeePost.VatPercent,OrderFee.Interest FROM CreditFeePost, FeePost, CreditBill, OrderFee, BillRemind WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND FeePost.OrderFeeID = OrderFee.OrderFeeID AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = @BillID";
+						query = "SELECT FeePost.Price,FeePost.VatPercent,OrderFee.Interest FROM CreditFeePost, FeePost, CreditBill, OrderFee, BillRemind WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND FeePost.OrderFeeID = OrderFee.OrderFeeID AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = @BillID";
 						sqlCommand.CommandText = string.Format(query, this.Name);
 						connection.Open();
 						sqlDataReader = sqlCommand.ExecuteReader();

@@ -213,9 +213,9 @@ namespace Ekonomi
 				return amounts;
 			}
 
-			// Credits on reminder fees of this bill. Unlike the reminder query above, this does
-			// not check whether the reminder is billed or terminated.
-			if (!ReadBillRows(connection, "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID", billID, reader =>
+			// Credits on reminder fees of this bill. Like the reminder query above, only active,
+			// billed reminders that are not terminated count.
+			if (!ReadBillRows(connection, "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID", billID, reader =>
 				{
 					double amount = Convert.ToDouble(reader["Price"].ToString());
 					creditNet = creditNet + amount;

@@ -447,7 +447,7 @@ namespace Ekonomi
                 // Credited fees that belong to this bill's reminders are reached through
                 // BillRemind rather than FeePost.BillID. They are added to the credit totals after
                 // slots 4-6 and 9 are set, so only the later slots see them.
-                string strCmdFeePostCredit = @"SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+                string strCmdFeePostCredit = @"SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
                 cmdFeePostCredit.Parameters.AddWithValue("@BillID", (object)billID ?? DBNull.Value);
                 cmdFeePostCredit.CommandText = String.Format(strCmdFeePostCredit, this.Name);
                 conn.Open();

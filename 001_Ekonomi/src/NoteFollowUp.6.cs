@@ -415,7 +415,7 @@ namespace Ekonomi
           string runSqlQuery = "";
           // Credited reminder fees match through BillRemind to this bill. The fee's own BillID
           // plays no part in this.
-          runSqlQuery = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID"; t7.CommandText = string.Format(runSqlQuery, Name);
+          runSqlQuery = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID"; t7.CommandText = string.Format(runSqlQuery, Name);
           t7.Parameters.AddWithValue("@BillID", billID ?? "");
           t2.Open();
           SqlDataReader t = t7.ExecuteReader();

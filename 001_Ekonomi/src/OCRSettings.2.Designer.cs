@@ -330,7 +330,7 @@ namespace Ekonomi
 				objSqlCommandCRFP.Connection = sqlConnectionEkonomi;
 				objSqlCommandCRFP.CommandType = CommandType.Text;
 				string strSql = "";
-				strSql = "SELECT FeePost.Price,FeePost.VatPercent" + " FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill" + " WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID" + " AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True'" + " AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+				strSql = "SELECT FeePost.Price,FeePost.VatPercent" + " FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill" + " WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID" + " AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True'" + " AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
 				objSqlCommandCRFP.CommandText = string.Format(strSql, this.Name);
 				objSqlCommandCRFP.Parameters.AddWithValue("@BillID", billID ?? "");
 				sqlConnectionEkonomi.Open();

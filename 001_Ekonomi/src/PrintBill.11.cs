@@ -500,9 +500,8 @@ namespace Ekonomi {
 				sqlCommandCreditArrear.CommandType = System.Data.CommandType.Text;
 			
 				cSQL = "";
-				// Credited reminder fees are found through BillRemind for this bill. Unlike the
-				// arrears query, the reminder's own Active, Billed and Terminated flags are not
-				// checked.
+				// Credited reminder fees are found through BillRemind for this bill. As in the
+				// arrears query, the reminder must be active, billed and not terminated.
 				cSQL = "SELECT " +
 				       "FeePost.Price," +
 				       "FeePost.VatPercent " +
@@ -512,6 +511,9 @@ namespace Ekonomi {
 				       "CreditFeePost.CreditBillID = CreditBill.CreditBillID AND " +
 				       "CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND " +
 				       "FeePost.BillRemindID = BillRemind.BillRemindID AND " +
+				       "BillRemind.Active = 'True' AND " +
+				       "BillRemind.Billed = 'True' AND " +
+				       "BillRemind.Terminated = 'False' AND " +
 				       "BillRemind.BillID = Bill.BillID AND " +
 				       "Bill.BillID = @BillID";
 				

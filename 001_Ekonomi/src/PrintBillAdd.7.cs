@@ -463,8 +463,8 @@ namespace Ekonomi
                 myAcCommandCreditBillRemindFee.Connection = myAcConnection2;
                 myAcCommandCreditBillRemindFee.CommandType = CommandType.Text;
                 string strCommandCreditBillRemindFee = "";
-                // Credited reminder fees are matched through the reminder's bill. There is no
-                // filter on the reminder's own Active, Billed or Terminated state here.
+                // Credited reminder fees are matched through the reminder's bill. The reminder
+                // must be active, billed and not terminated, as for the reminder fees.
                 strCommandCreditBillRemindFee = "SELECT FeePost.Price,FeePost.VatPercent " +
                 "FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill " +
                 "WHERE CreditFeePost.Active = 'True' " +
@@ -473,6 +473,9 @@ namespace Ekonomi
                 "AND CreditBill.Terminated = 'False' " +
                 "AND CreditBill.Active = 'True' " +
                 "AND FeePost.BillRemindID = BillRemind.BillRemindID " +
+                "AND BillRemind.Active = 'True' " +
+                "AND BillRemind.Billed = 'True' " +
+                "AND BillRemind.Terminated = 'False' " +
                 "AND BillRemind.BillID = Bill.BillID " +
                 "AND Bill.BillID = @BillID";
 

@@ -357,7 +357,7 @@ namespace Ekonomi {
                     "FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill " +
                     "WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID " +
                     "AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' " +
-                    "AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID " +
+                    "AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' " +
                     "AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
                 cm.CommandText = string.Format(strSQL, this.Name);
                 cm.Parameters.AddWithValue("@BillID", billID ?? "");

@@ -422,9 +422,9 @@ namespace Ekonomi
         myCmd8.Connection = myConnection;
         myCmd8.CommandType = CommandType.Text;
         string selectCmd8 = "";
-        // Legal-fee credits are matched through the reminder's bill. The reminder's active, billed
-        // and terminated flags are not tested here.
-        selectCmd8 = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+        // Legal-fee credits are matched through the reminder's bill. The reminder must be active,
+        // billed and not terminated, as for the fees.
+        selectCmd8 = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
         myCmd8.CommandText = string.Format(selectCmd8, this.Name);
         myCmd8.Parameters.AddWithValue("@BillID", billID ?? "");
 

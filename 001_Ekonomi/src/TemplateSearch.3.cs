@@ -339,9 +339,9 @@ namespace Ekonomi
 				SqlCommand creditRemindFeeCommand = new SqlCommand();
 				creditRemindFeeCommand.Connection = sqlConnection;
 				creditRemindFeeCommand.CommandType = CommandType.Text;
-				// This query has no Active check on the fee post's reminder. Any credited fee
-				// linked to a reminder on this bill counts.
-				string creditRemindFeeQuery = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
+				// Only credited fees on this bill's reminders that are active, billed and not
+				// terminated count.
+				string creditRemindFeeQuery = "SELECT FeePost.Price,FeePost.VatPercent FROM CreditFeePost, FeePost, BillRemind, Bill, CreditBill WHERE CreditFeePost.Active = 'True' AND CreditFeePost.FeePostID = FeePost.FeePostID AND CreditFeePost.CreditBillID = CreditBill.CreditBillID AND CreditBill.Terminated = 'False' AND CreditBill.Active = 'True' AND FeePost.BillRemindID = BillRemind.BillRemindID AND BillRemind.Active = 'True' AND BillRemind.Billed = 'True' AND BillRemind.Terminated = 'False' AND BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
 				creditRemindFeeCommand.CommandText = string.Format(creditRemindFeeQuery, this.Name);
 				creditRemindFeeCommand.Parameters.AddWithValue("@BillID", billID ?? string.Empty);
 				sqlConnection.Open();

@@ -605,7 +605,7 @@ namespace Ekonomi
                 cmdCreditOverDueFeePost.CommandType = CommandType.Text;
                 strSQLCreditOverDueFeePost = "";
                 // Credited reminder fees are found through FeePost.BillRemindID, so they are fees
-                // charged on this bill's reminders. The reminder's own status is not checked here.
+                // charged on this bill's reminders. The reminder must be active, billed and not terminated.
                 strSQLCreditOverDueFeePost = "SELECT FeePost.Price," +
                     "FeePost.VatPercent FROM " +
                    " CreditFeePost, FeePost, BillRemind, Bill, CreditBill " +
@@ -616,6 +616,9 @@ namespace Ekonomi
                    " CreditBill.Terminated = 'False' AND " +
                    " CreditBill.Active = 'True' AND " +
                    " FeePost.BillRemindID = BillRemind.BillRemindID AND " +
+                   " BillRemind.Active = 'True' AND " +
+                   " BillRemind.Billed = 'True' AND " +
+                   " BillRemind.Terminated = 'False' AND " +
                    " BillRemind.BillID = Bill.BillID AND Bill.BillID = @BillID";
 
                 cmdCreditOverDueFeePost.CommandText = String.Format(strSQLCreditOverDueFeePost, this.Name);

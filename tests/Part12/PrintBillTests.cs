@@ -107,6 +107,32 @@ namespace Tests.Part12
         }
 
         /// <summary>
+        /// A credited fee of a terminated reminder: the fee was never added to what is owed, so
+        /// its credit is not taken off either.
+        /// </summary>
+        [Fact]
+        public void OwedAmountLeavesOutTheCreditedFeeOfATerminatedReminder()
+        {
+            string file = SqlServerStandIn.NewDatabaseFile();
+            Insert(file, "Bill", "Active", "1", "Billed", "1");
+            Insert(file, "ServicePost", "Active", "1", "Amount", "2", "BillID", "1", "Price", "100", "VatPercent", "25");
+            Insert(file, "BillRemind", "Active", "1", "Billed", "1", "Terminated", "1", "BillID", "1");
+            Insert(file, "FeePost", "Active", "1", "BillID", "-1", "BillRemindID", "1", "Price", "60");
+            Insert(file, "CreditBill", "Active", "1");
+            Insert(file, "CreditFeePost", "Active", "1", "CreditBillID", "1", "FeePostID", "1");
+            using (var add = new PrintBillAdd())
+            {
+                object connection = Activator.CreateInstance(typeof(PrintBillAdd).GetNestedType("DatabaseConnections", BindingFlags.NonPublic));
+                object[] fields = { "DataSource", SqlServerStandIn.DataSource, "FileName", file, "WindowsAuthentication", false, "IntegratedSecurity", false, "UserInstance", false, "Username", "test", "Password", "test" };
+                for (int i = 0; i < fields.Length; i += 2)
+                    connection.GetType().GetField((string)fields[i]).SetValue(connection, fields[i + 1]);
+                typeof(PrintBillAdd).GetField("databaseConnection2", Any).SetValue(add, connection);
+                var amounts = (double[])typeof(PrintBillAdd).GetMethod("GetBillAmountArray", Any).Invoke(add, new object[] { "1", (short)7 });
+                Assert.Equal(250, amounts[7], 6);
+            }
+        }
+
+        /// <summary>
         /// Save file: the selected bill goes through its company's template (here one empty page)
         /// into the chosen folder, and is then marked as billed.
         /// </summary>
