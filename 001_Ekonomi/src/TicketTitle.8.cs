@@ -860,8 +860,7 @@ namespace Ekonomi
 
         /// <summary>
         /// Convert.ToBoolean needs the stored text to be "True" or "False". The empty string left
-        /// when no row is found, or a NULL column, makes it throw FormatException, which only
-        /// SqlException handlers here would not catch.
+        /// when no row is found, or a NULL column, is not converted, and nothing is queued.
         /// </summary>
         private bool HistoryAddBoolean(string historyID, DateTime dateTime, string tableName, string tableID,
             string columnName, bool compareValue)
