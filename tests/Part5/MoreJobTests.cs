@@ -61,6 +61,24 @@ namespace Tests.Part5
             }
         }
 
+        // Server > Open, Backup: a plan that overwrites its old backup copies the database again when run twice.
+        [Fact]
+        public void BackupThatOverwritesRunsTwice()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("ToolStripMenuItemServerOpen");
+                var users = window.Find<Form>("UserSettingsForm");
+                window.Activate(users);
+                MainWindow.Control<TabControl>(users, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(users, "tabPageBackup");
+                Type(users, "textBoxBackupFolder", MainWindow.Directory + "Temp");
+                MainWindow.Control<CheckBox>(users, "checkBoxBackupOverwrite").Checked = true;
+                Click(users, "buttonBackup");
+                Click(users, "buttonBackup");
+                Assert.True(File.Exists(MainWindow.Directory + "Temp/" + Path.GetFileName(window.Database)));
+            }
+        }
+
         // Customer > Color Codes: a saved code is opened from the list, renamed and saved, then deleted (made inactive).
         [Fact]
         public void ColorCodeIsChangedAndDeleted()
