@@ -167,6 +167,21 @@ namespace Tests.Part10
             }
         }
 
+        // A VAT rate named with a curly brace is loaded from the list and saved as a change.
+        [Fact]
+        public void VatRateNamedWithABraceIsLoadedAndSaved()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Vat", "Active", true, "Text", "Moms {25%}", "Vat", 25.0);
+                var form = Show(window, "toolStripMenuItemVat", "VatForm");
+                MainWindow.Activate(Control<ListView>(form, "listViewVat"), 0);
+                Tick(form, "checkBoxRot", true);
+                Press(form, "buttonSaveChanges");
+                Assert.True(1 == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM Vat WHERE ROT = 1")), Said);
+            }
+        }
+
         // The count of bills a month takes the paid ones only, then, the other box ticked, the unpaid ones only.
         [Fact]
         public void StatisticsCountPaidOrUnpaidBills()
