@@ -118,32 +118,57 @@ namespace Tests.Form1
             }
         }
 
-        // A payment not bound to a bill, and the company's payment template debiting the bank: the
-        // window lists the payment and creates its verification with the template's post.
+        // Payments not bound to a bill, and the company's payment template debiting the bank, listed
+        // in the Verification window.
+        static Ekonomi.Verification Payments(MainWindow window, long bank, int count)
+        {
+            Company(window);
+            long template = window.Insert("VerificationTemplate", "Active", true, "CompanyID", 1, "Currency", "SEK", "Text", "Payments", "TransactionType", "2", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+            window.Insert("VerificationTemplatePost", "Active", true, "AmountType", 3, "Debit", true, "VerificationAccountID", bank, "VerificationTemplateID", template);
+            var payment = new object[] { "Active", true, "Accounted", false, "Amount", 250.0, "Avdragskod", 0, "Avi", 0, "BillID", -1, "Currency", "SEK", "DoNotAccount", false, "Finalised", false, "Imported", false, "OCRfileID", -1, "PaymentCode", 0, "PaymentDate", DateTime.Today, "Reference", "Paid", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin" };
+            for (int i = 0; i < count; i++)
+                window.Insert("Payment", payment.Concat(new[] { "Address", "BGC", "City", "Comment", "Country", "FromAccount", "Name1", "Name2", "OCR", "OrganisationNumber", "Text", "ToAccount", "ToBGAccount", "ZipCode" }.SelectMany(c => new object[] { c, "" })).ToArray());
+            var form = Open<Ekonomi.Verification>(window, "toolStripMenuItemVerify", "VerificationForm");
+            form.comboBoxCompany.Text = "Acme AB";
+            form.comboBoxCurrency.Text = "SEK";
+            form.comboBoxTransaction.Text = form.transaction[2];
+            typeof(Ekonomi.Verification).GetMethod("comboBoxTransaction_SelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            Get<CheckBox>(form, "checkBoxDate").Checked = false;
+            Get<CheckBox>(form, "checkBoxIncludeNonbound").Checked = true;
+            Get<Button>(form, "buttonGet").PerformClick();
+            Assert.Equal(count, Get<ListView>(form, "listViewVerification").Items.Count);
+            return form;
+        }
+
+        // The window creates the verification of a payment with the template's post.
         [Fact]
         public void VerificationCreatesTheVerificationOfAPayment()
         {
             using (var window = MainWindow.Start())
             {
-                Company(window);
                 long bank = Account(window, 1930, "Bank");
-                long template = window.Insert("VerificationTemplate", "Active", true, "CompanyID", 1, "Currency", "SEK", "Text", "Payments", "TransactionType", "2", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
-                window.Insert("VerificationTemplatePost", "Active", true, "AmountType", 3, "Debit", true, "VerificationAccountID", bank, "VerificationTemplateID", template);
-                var payment = new object[] { "Active", true, "Accounted", false, "Amount", 250.0, "Avdragskod", 0, "Avi", 0, "BillID", -1, "Currency", "SEK", "DoNotAccount", false, "Finalised", false, "Imported", false, "OCRfileID", -1, "PaymentCode", 0, "PaymentDate", DateTime.Today, "Reference", "Paid", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin" };
-                window.Insert("Payment", payment.Concat(new[] { "Address", "BGC", "City", "Comment", "Country", "FromAccount", "Name1", "Name2", "OCR", "OrganisationNumber", "Text", "ToAccount", "ToBGAccount", "ZipCode" }.SelectMany(c => new object[] { c, "" })).ToArray());
-                var form = Open<Ekonomi.Verification>(window, "toolStripMenuItemVerify", "VerificationForm");
-                form.comboBoxCompany.Text = "Acme AB";
-                form.comboBoxCurrency.Text = "SEK";
-                form.comboBoxTransaction.Text = form.transaction[2];
-                typeof(Ekonomi.Verification).GetMethod("comboBoxTransaction_SelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-                Get<CheckBox>(form, "checkBoxDate").Checked = false;
-                Get<CheckBox>(form, "checkBoxIncludeNonbound").Checked = true;
-                Get<Button>(form, "buttonGet").PerformClick();
-                Assert.Equal(1, Get<ListView>(form, "listViewVerification").Items.Count);
+                var form = Payments(window, bank, 1);
                 Get<Button>(form, "buttonCreate").PerformClick();
                 Application.DoEvents();
                 Assert.Equal(250.0, Convert.ToDouble(window.Scalar("SELECT Amount FROM VerificationPost WHERE VerificationAccountID = @a", "@a", bank)));
                 Assert.True(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM Payment")));
+            }
+        }
+
+        // A listed payment gone before Create stops the run there; the one booked before it leaves
+        // the list, so a second Create can't book it again.
+        [Fact]
+        public void VerificationStoppedByAMissingPaymentListsNoBookedPayment()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var form = Payments(window, Account(window, 1930, "Bank"), 2);
+                var list = Get<ListView>(form, "listViewVerification");
+                window.Scalar("DELETE FROM Payment WHERE PaymentID = @p", "@p", list.Items[1].SubItems[0].Text);
+                Get<Button>(form, "buttonCreate").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(1L, Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM Verification")));
+                Assert.Equal(1, list.Items.Count);
             }
         }
 
