@@ -174,6 +174,18 @@ namespace Tests.Part11
             }
         }
 
+        // Letters typed into the series box are put in capitals where they are typed, in their order.
+        [Fact]
+        public void LettersTypedIntoTheSeriesKeepTheirOrder()
+        {
+            form.mainDirectory = directory;
+            form.Show();
+            var serie = Find<TextBox>("textBoxSerie");
+            serie.SelectedText = "a";
+            serie.SelectedText = "b";
+            Assert.Equal("AB", serie.Text);
+        }
+
         // One of the two filters, exported and not exported, always stays checked.
         [Fact]
         public void ClearingBothExportFiltersKeepsOneChecked()
