@@ -234,6 +234,8 @@ namespace Tests.Part11
                 MainWindow.Control<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = new DateTime(year, 1, 1);
                 MainWindow.Control<DateTimePicker>(form, "dateTimePickerSearchTo").Value = new DateTime(year, 2, 28);
                 Assert.Equal("Sale", search());
+                MainWindow.Control<DateTimePicker>(form, "dateTimePickerSearchFrom").Value = new DateTime(year, 2, 2, 14, 30, 0);
+                Assert.Equal("Sale", search());
             }
         }
 
