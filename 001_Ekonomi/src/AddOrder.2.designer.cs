@@ -23,7 +23,6 @@ namespace Ekonomi
 			string str5 = s1;
 			string str6 = s1;
 			string str7 = s1;
-			string str9 = s1;
 			string newPostNumber = this.GetNewPostNumber();
 			string billDate = "";
 			try

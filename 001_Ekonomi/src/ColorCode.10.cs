@@ -20,7 +20,6 @@ namespace Ekonomi
 			string text5 = text;
 			string text6 = text;
 			string str = text;
-			string value = text;
 			string text3 = this.GetNewPostNumber();
 			string billDate = "";
 			try

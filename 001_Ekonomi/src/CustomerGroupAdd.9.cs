@@ -39,7 +39,6 @@ namespace Ekonomi
             beskrivning = mySQL;
 
             string newNr;
-            string kundrabatt = mySQL;
             newNr = GetNewPostNumber();
 
             string billDate = "";

@@ -21,7 +21,6 @@ namespace Ekonomi
             string vatPercent       = "";
             string description      = "";
             string number           = GetNewPostNumber();
-            string text             = "";
 
             // Select Fee post that should be copied
             string billDate = "";

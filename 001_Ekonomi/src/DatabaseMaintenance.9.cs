@@ -28,7 +28,6 @@ namespace Ekonomi
             string vatText = "";
             string vatPercent = "";
             string description = "";
-            string vatMoms = "";
             string newPostNumber = GetNewPostNumber();
             bool postFound = false;
             string billDate = "";

@@ -25,7 +25,6 @@ namespace Ekonomi
             string price = "";
             string vatText = "";
             string vatPercent = "";
-            string comment = "";
             string description = "";
             string newPostNumber = "";
 
@@ -37,7 +36,6 @@ namespace Ekonomi
             price = "";
             vatText = "";
             vatPercent = "";
-            comment = "";
 
             newPostNumber = GetNewPostNumber();
 
