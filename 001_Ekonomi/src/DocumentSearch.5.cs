@@ -969,7 +969,7 @@ namespace Ekonomi
             int length = 0;
             int startPos = 0;
             int counter = 0;
-            // The scan starts at 1 for the same reason. A piece is stored only when at least one
+            // The scan starts at 1; the phrase is trimmed. A piece is stored only when at least one
             // character precedes the space, and the last piece is taken after the loop without
             // trimming.
             for (int j = 1; j < phrase.Length; j++)
