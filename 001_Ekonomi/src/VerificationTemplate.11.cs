@@ -30,7 +30,6 @@ namespace Ekonomi
             string vatText = "";
             string orderFeeID = "";
             string number = GetNewPostNumber();
-            string timeAmount = "";
 
             string billDate = "";
             try
