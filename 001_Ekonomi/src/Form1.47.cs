@@ -550,7 +550,7 @@ namespace Ekonomi
 
 								if (Convert.ToBoolean(sqlReaderSearch["Discount"].ToString()) == boolIncludeIfNull)
 								{
-									strSQLCommand				+= " AND " + strColumn2 + ".Discount >= '" + EscapeSqlLiteral(sqlReaderSearch["DiscountFrom"].ToString()) + "'" + " AND " + strColumn2 + ".Discount <= '" + EscapeSqlLiteral(sqlReaderSearch["DiscountTo"].ToString()) + "'";
+									strSQLCommand				+= " AND " + strColumn2 + ".Discount >= '" + EscapeSqlLiteral(sqlReaderSearch["DiscountFrom"].ToString().Replace(",", ".")) + "'" + " AND " + strColumn2 + ".Discount <= '" + EscapeSqlLiteral(sqlReaderSearch["DiscountTo"].ToString().Replace(",", ".")) + "'";
 								}
 							}
 
