@@ -573,9 +573,8 @@ namespace Tests.Form1
             {
                 using (var w = MainWindow.Start())
                 {
-                    var flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
-                    typeof(Ekonomi.Form1).GetField("customerSuggestCity", flags).SetValue(w.Form, true);
-                    typeof(Ekonomi.Form1).GetField("customerSuggestCountry", flags).SetValue(w.Form, true);
+                    w.Form.customerSuggestCity = true;
+                    w.Form.customerSuggestCountry = true;
                     var leave = typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                     w.Find<TabControl>("tabControlMain").SelectedTab = w.Find<TabPage>("tabPageMainCustomer");
                     w.Find<TabControl>("tabControlCustomer").SelectedTab = w.Find<TabPage>("tabPageCustomer");

@@ -214,10 +214,8 @@ namespace Tests.Form1
                         "TabPageBackColorA = default\r\nTabPageBackColorR = default\r\nTabPageBackColorG = default\r\nTabPageBackColorB = default\r\n");
                     window.Find<ToolStripMenuItem>("ToolStripMenuItemThemeWindows").Checked = false;
                     typeof(Ekonomi.Form1).GetMethod("ResetTheme", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(bool) }, null).Invoke(window.Form, new object[] { true });
-                    object theme = typeof(Ekonomi.Form1).GetField("themeSettings").GetValue(window.Form);
-                    Func<string, int> colour = f => ((System.Drawing.Color)theme.GetType().GetField(f).GetValue(theme)).ToArgb();
-                    Assert.Equal(System.Drawing.Color.FromArgb(255, 200, 210, 220).ToArgb(), colour("FormBackColor"));
-                    Assert.Equal(System.Drawing.Color.FromArgb(255, 222, 230, 250).ToArgb(), colour("TabPageBackColor"));
+                    Assert.Equal(System.Drawing.Color.FromArgb(255, 200, 210, 220).ToArgb(), window.Form.themeSettings.FormBackColor.ToArgb());
+                    Assert.Equal(System.Drawing.Color.FromArgb(255, 222, 230, 250).ToArgb(), window.Form.themeSettings.TabPageBackColor.ToArgb());
                 }
                 finally
                 {

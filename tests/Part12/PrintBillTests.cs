@@ -54,8 +54,8 @@ namespace Tests.Part12
             {
                 add.mainDirectory = dir;
                 typeof(PrintBillAdd).GetMethod("LoadAtFirstRun", Any).Invoke(add, null);
-                Assert.Equal(new DateTime(2024, 1, 1), ((DateTimePicker)add.Controls.Find("dateTimePickerBillDateFrom", true)[0]).Value.Date);
-                Assert.Equal(new DateTime(2024, 2, 1), ((DateTimePicker)add.Controls.Find("dateTimePickerBillDateTo", true)[0]).Value.Date);
+                Assert.Equal(new DateTime(2024, 1, 1), add.dateTimePickerBillDateFrom.Value.Date);
+                Assert.Equal(new DateTime(2024, 2, 1), add.dateTimePickerBillDateTo.Value.Date);
             }
             Directory.Delete(dir, true);
         }
