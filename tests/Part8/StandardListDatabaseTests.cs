@@ -46,7 +46,7 @@ namespace Tests.Part8
             return (T)form.Controls.Find(name, true).Single();
         }
 
-        // Saves a new unit and returns the caption of any message box it showed (null for none).
+        // Saves a new row (a unit, or a discount) and returns the caption of any message box it showed (null for none).
         string SaveNew(string unit, string abbreviation)
         {
             Get<TextBox>("textBoxColumn1").Text = unit;
