@@ -118,7 +118,7 @@ namespace Ekonomi
             this.buttonClose.Name = "buttonClose";
             this.buttonClose.Click += this.buttonClose_Click;
             this.Controls.Add(this.buttonClose);
-            // LogTransactionResizeForm (LogTransaction.12.cs) measures from a design size of 686x300: the search and
+            // LogTransactionResizeForm (LogTransaction.SearchAndForm.cs) measures from a design size of 686x300: the search and
             // information groups side by side (the search right of the designer's panelLight), the list and Close below
             this.ClientSize = new System.Drawing.Size(678, 273);
             this.MinimumSize = new System.Drawing.Size(686, 300);
