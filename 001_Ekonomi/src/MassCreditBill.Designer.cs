@@ -6,8 +6,8 @@ namespace Ekonomi
     /// <summary>
     /// The dialog for crediting many bills at once: whether the bills are terminated, the credit
     /// bills' date, description and finalising, whether only an amount is credited, and the
-    /// notes. Form1 credits on OK. The first commit sets these controls' texts but declares and
-    /// lays out none of them; they are here, with the members Form1 calls.
+    /// notes. Form1 credits on OK. The other pieces set these controls' texts; the controls are
+    /// declared and laid out here, with the members Form1 calls.
     /// </summary>
     public partial class MassCreditBill
     {

@@ -6,8 +6,8 @@ namespace Ekonomi
     /// <summary>
     /// Shows the details of one payment, which Form1 fills; the boxes whose typing Form1 follows and
     /// saves with the payment are writable, those read from the OCR file alone are read-only. The
-    /// first commit declares the fields but holds no layout, constructor or the members Form1 calls
-    /// (CloseForm, SetSelectedLanguage); they are here.
+    /// other pieces declare the fields; the layout, constructor and the members Form1 calls
+    /// (CloseForm, SetSelectedLanguage) are here.
     /// </summary>
     public partial class PaymentInfo
     {
