@@ -1228,7 +1228,7 @@ namespace Ekonomi
 		
 		/// <summary>
 		/// Cleanup runs through nested finally blocks, so base.Dispose and timerWait.Dispose still
-		/// run if jh throws.
+		/// run if DisposeComponents throws.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
 		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
@@ -1237,7 +1237,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					jh();
+					DisposeComponents();
 				}
 				finally
 				{

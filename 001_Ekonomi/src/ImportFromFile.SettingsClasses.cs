@@ -887,17 +887,6 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Disposes the designer's components (Dispose calls it first).
-        /// </summary>
-        private void jh()
-        {
-            if (components != null)
-            {
-                components.Dispose();
-            }
-        }
-
-        /// <summary>
         /// Shows the form beside this one without blocking it, brought to the front.
         /// </summary>
         private void MakeFormVisible(Form form)
