@@ -43,14 +43,14 @@ namespace Ekonomi
         protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Managed members are touched only when disposing is true. On the finalizer path only
-            // the base class is released, and ja and timerWait are left alone.
+            // the base class is released, and DisposeComponents and timerWait are left alone.
             if (disposing)
             {
                 try
                 {
                     // This runs first, while the form and its controls are still whole. If it
                     // throws, the finally blocks below still release the form and the timer.
-                    this.ja();
+                    this.DisposeComponents();
                 }
                 finally
                 {
@@ -850,7 +850,7 @@ namespace Ekonomi
         /// <summary>
         /// Disposes the designer's components (Dispose calls it first).
         /// </summary>
-        private void ja()
+        private void DisposeComponents()
         {
             if (components != null)
             {
