@@ -932,9 +932,9 @@ namespace Ekonomi
             {
                 try
                 {
-                    // gl runs first. The nested finally blocks make sure base.Dispose and then
+                    // DisposeToolTip runs first. The nested finally blocks make sure base.Dispose and then
                     // timerWait.Dispose still run when an earlier call throws.
-                    gl();
+                    DisposeToolTip();
                 }
                 finally
                 {

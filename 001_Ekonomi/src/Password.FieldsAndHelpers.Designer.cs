@@ -1559,7 +1559,7 @@ namespace Ekonomi
         /// <summary>
         /// The form's own clean-up before the base form is disposed: its tool tip.
         /// </summary>
-        private void gl()
+        private void DisposeToolTip()
         {
             if (toolTipListView != null)
             {
