@@ -409,6 +409,6 @@ namespace Ekonomi
 
         public short showToolTipListView;
         
-        private void io(){if (components != null) {components.Dispose();}}
+        private void DisposeComponents(){if (components != null) {components.Dispose();}}
     }
 }
