@@ -20,7 +20,7 @@ namespace Ekonomi
         /// Creates the controls the pieces use and the designer code leaves out, and wires their
         /// handlers.
         /// </summary>
-        private void InitializeGapControls()
+        private void InitializeSearchAndListControls()
         {
             this.labelType = new System.Windows.Forms.Label();
             this.labelUser = new System.Windows.Forms.Label();
@@ -130,7 +130,7 @@ namespace Ekonomi
         public LogTransaction()
         {
             InitializeComponent();
-            InitializeGapControls();
+            InitializeSearchAndListControls();
         }
 
         /// <summary>
