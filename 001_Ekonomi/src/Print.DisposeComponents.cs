@@ -9,7 +9,7 @@ namespace Ekonomi {
         /// <summary>
         /// Releases designer components; does nothing when the form created none.
         /// </summary>
-        void gg() {
+        void DisposeComponents() {
             // Null when no designer component was ever added.
             if (components != null) {
                 components.Dispose();
