@@ -23,13 +23,13 @@ namespace Ekonomi
             if (disposing)
             {
                 // The nested try/finally blocks make each later step run even if an earlier one
-                // throws. If gi() fails, the base form and timerWait are still disposed, and the
+                // throws. If DisposeManagedResources() fails, the base form and timerWait are still disposed, and the
                 // first exception still propagates.
                 try
                 {
                     // This runs before base.Dispose, so it still sees the form's controls and
                     // components undisposed.
-                    this.gi();
+                    this.DisposeManagedResources();
                 }
                 finally
                 {
@@ -48,7 +48,7 @@ namespace Ekonomi
             }
             else
             {
-                // The finalizer path skips gi() and timerWait and leaves only the base class to
+                // The finalizer path skips DisposeManagedResources() and timerWait and leaves only the base class to
                 // clean up.
                 base.Dispose(false);
             }

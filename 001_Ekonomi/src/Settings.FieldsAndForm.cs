@@ -656,7 +656,7 @@ namespace Ekonomi
         /// <summary>
         /// The form's own clean-up before the base form is disposed: the PDF dialog it owns.
         /// </summary>
-        private void gi()
+        private void DisposeManagedResources()
         {
             SettingsPdfForm.Dispose();
         }
