@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// EmailAdd's designer code, which no piece of the first commit holds: the controls that its
+    /// EmailAdd's designer code: the controls that its
     /// pieces declare, laid out plainly, with the handlers its pieces write.
     /// </summary>
     public partial class EmailAdd : Form
