@@ -15,7 +15,7 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// Members that the other pieces of EmailAddress use and that stand in no piece of the first commit:
+    /// Members that the other pieces of EmailAddress use:
     /// fields and nested classes as the other forms declare them, and the helpers the pieces call.
     /// </summary>
     public partial class EmailAddress : Form
@@ -530,7 +530,7 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// EmailAddress's designer code, which no piece of the first commit holds: the controls its
+        /// EmailAddress's designer code: the controls its
         /// pieces declare, laid out plainly at the design size EmailAddressResizeForm starts from,
         /// with the handlers its pieces write.
         /// </summary>
