@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// EmailList's designer code, which no piece of the first commit holds: the controls that its
+    /// EmailList's designer code: the controls that its
     /// pieces declare, laid out plainly at the design size EmailListResizeForm starts from, with the
     /// handlers its pieces write; and the editor and address dialogs it works with.
     /// </summary>
