@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// EmailView's designer code, which no piece of the first commit holds: the controls that its
+    /// EmailView's designer code: the controls that its
     /// pieces and EmailList use, laid out plainly, with the handlers its pieces write; and the
     /// attachments dialog it works with.
     /// </summary>
