@@ -198,7 +198,7 @@ public partial class ExportListPayment : Form
 		LoadExportListCommonForm();
 		ValidateFileComboBoxes();
 		// The restored checkbox states decide which order boxes are enabled.
-		// LoadExportListOrderServiceForm runs after this, so states read from that file set the
+		// LoadExportListPaymentForm runs after this, so states read from that file set the
 		// boxes through the CheckedChanged handlers.
 		if (!this.checkBoxBillNumber.Checked) {
 			this.comboBoxBillNumber.Enabled = false;
@@ -242,7 +242,7 @@ public partial class ExportListPayment : Form
 		if (!this.checkBoxOrganisationNumber.Checked) {
 			this.comboBoxOrganisationNumber.Enabled = false;
 		}
-		LoadExportListOrderServiceForm();
+		LoadExportListPaymentForm();
 		ResizeFormOnce(this);
 		CheckFormValues(this);
 	}
@@ -290,14 +290,14 @@ public partial class ExportListPayment : Form
 	{
 		// The order file and the common file are saved separately, and each save retries on its
 		// own.
-		SaveExportListOrderServiceForm();
+		SaveExportListPaymentForm();
 		SaveExportListCommonForm();
 		formOpen = false;
 		this.Visible = false;
 	}
 	
 	[return: MarshalAs(UnmanagedType.U1)]
-	private bool SaveExportListOrderServiceForm()
+	private bool SaveExportListPaymentForm()
 	{
 		var intCounter = default(int);
 		FileStream fileStreamSave = default(FileStream);
@@ -309,7 +309,7 @@ public partial class ExportListPayment : Form
 				fileStreamSave = new FileStream(formDirectory + "ExpListPmnt.frm", FileMode.Create);
 				binWriter = new BinaryWriter(fileStreamSave);
 				// The file layout is a name tag, X, Y, 14 checkbox states, then 14 combo texts,
-				// all as length-prefixed strings. LoadExportListOrderServiceForm reads them in
+				// all as length-prefixed strings. LoadExportListPaymentForm reads them in
 				// exactly this order, so any change here must be made there too.
 				binWriter.Write("ExpListPmnt");
 				binWriter.Write(Location.X.ToString());
@@ -400,7 +400,7 @@ public partial class ExportListPayment : Form
 	}
 	
 	[return: MarshalAs(UnmanagedType.U1)]
-	private bool LoadExportListOrderServiceForm()
+	private bool LoadExportListPaymentForm()
 	{
 		var intCounter = default(int);
 		FileStream fileStreamLoad = default(FileStream);
