@@ -245,7 +245,7 @@ namespace Ekonomi
 			ValidateFileComboBoxes();
 			
 			// Disabling here uses the checkbox states as they are before the saved file is read.
-			// The saved states are applied by LoadExportListOrderAgreementForm below.
+			// The saved states are applied by LoadExportListTemplateServiceForm below.
 			if (checkBoxTemplateName.Checked == false) { comboBoxTemplateName.Enabled = false; }
 			if (checkBoxPrice1.Checked == false) { comboBoxPrice1.Enabled = false; }
 			if (checkBoxPrice2.Checked == false) { comboBoxPrice2.Enabled = false; }
@@ -269,7 +269,7 @@ namespace Ekonomi
 			// Restores the window position, the ticks and the column numbers. Setting Checked here
 			// can raise the CheckedChanged handlers, which re-enable or clear the matching combo
 			// boxes.
-			LoadExportListOrderAgreementForm();
+			LoadExportListTemplateServiceForm();
 
             ResizeFormOnce(this);
             CheckFormValues(this);
@@ -334,7 +334,7 @@ namespace Ekonomi
         /// </summary>
         private void CloseForm()
         {
-        	SaveExportListOrderAgreementForm();
+        	SaveExportListTemplateServiceForm();
         	SaveExportListCommonForm();
             formOpen = false;
             Visible = false;
@@ -342,10 +342,10 @@ namespace Ekonomi
         
         /// <summary>
         /// Writes the window position, the 19 ticks and the 19 column numbers as length-prefixed
-        /// strings. The order here must match LoadExportListOrderAgreementForm field by field,
+        /// strings. The order here must match LoadExportListTemplateServiceForm field by field,
         /// because the reader has no names to go by. Returns false after maxSaveAttempts failures.
         /// </summary>
-        private bool SaveExportListOrderAgreementForm()
+        private bool SaveExportListTemplateServiceForm()
         {
             FileStream fileStreamSave = null;
 			int intSaveAttempt = 0;
@@ -481,12 +481,12 @@ namespace Ekonomi
         }
         
         /// <summary>
-        /// Reads values in exactly the order SaveExportListOrderAgreementForm writes them. A
+        /// Reads values in exactly the order SaveExportListTemplateServiceForm writes them. A
         /// missing file returns false at once and leaves the designer defaults in place. Any other
         /// error, such as a short or malformed file, is retried up to maxLoadAttempts times, and
         /// the controls assigned before the error keep their new values.
         /// </summary>
-        private bool LoadExportListOrderAgreementForm()
+        private bool LoadExportListTemplateServiceForm()
         {
             FileStream fileStreamLoad = null;
 			int intLoadAttempt = 0;
