@@ -10,58 +10,11 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// The designer, fields and helpers that the other pieces of ExportListDocument use and that stand in no
-    /// piece of the first commit; the fields have the type and start value they have in the
+    /// The designer, fields and helpers that the other pieces of ExportListCreditBill use; the fields have the type and start value they have in the
     /// other forms.
     /// </summary>
-    public partial class ExportListDocument : Form
+    public partial class ExportListCreditBill : Form
     {
-        public ExportListDocument()
-        {
-            InitializeComponent();
-            // Dispose disposes timerWait, which no piece creates.
-            timerWait = new System.Windows.Forms.Timer();
-            AddPositionNumbers();
-        }
-
-        /// <summary>
-        /// Each field's position list (comboBoxX beside checkBoxX) offers the column numbers 1 to N
-        /// for the N fields, which ValidateComboBoxes picks from; no piece adds them.
-        /// </summary>
-        private void AddPositionNumbers()
-        {
-            List<ComboBox> positions = new List<ComboBox>();
-            foreach (Control checkBox in AllControls(this))
-            {
-                if (checkBox is CheckBox && checkBox.Name.StartsWith("checkBox"))
-                {
-                    Control[] found = this.Controls.Find("comboBox" + checkBox.Name.Substring(8), true);
-                    if (found.Length == 1 && found[0] is ComboBox)
-                    {
-                        positions.Add((ComboBox)found[0]);
-                    }
-                }
-            }
-            foreach (ComboBox comboBox in positions)
-            {
-                for (int i = 1; i <= positions.Count; i++)
-                {
-                    comboBox.Items.Add(i.ToString());
-                }
-            }
-        }
-
-        private static List<Control> AllControls(Control parent)
-        {
-            List<Control> controls = new List<Control>();
-            foreach (Control control in parent.Controls)
-            {
-                controls.Add(control);
-                controls.AddRange(AllControls(control));
-            }
-            return controls;
-        }
-
         /// <summary>
         /// Spreads the TCP time-out over the attempts: each new attempt waits this much longer.
         /// </summary>
@@ -543,6 +496,44 @@ namespace Ekonomi
             }
         }
 
+        private const float cmPerInch = 2.54f;
 
+        /// <summary>
+        /// Each field's position list (comboBoxX beside checkBoxX) offers the column numbers 1 to N
+        /// for the N fields, which ValidateComboBoxes picks from; no piece adds them.
+        /// </summary>
+        private void AddPositionNumbers()
+        {
+            List<ComboBox> positions = new List<ComboBox>();
+            foreach (Control checkBox in AllControls(this))
+            {
+                if (checkBox is CheckBox && checkBox.Name.StartsWith("checkBox"))
+                {
+                    Control[] found = this.Controls.Find("comboBox" + checkBox.Name.Substring(8), true);
+                    if (found.Length == 1 && found[0] is ComboBox)
+                    {
+                        positions.Add((ComboBox)found[0]);
+                    }
+                }
+            }
+            foreach (ComboBox comboBox in positions)
+            {
+                for (int i = 1; i <= positions.Count; i++)
+                {
+                    comboBox.Items.Add(i.ToString());
+                }
+            }
+        }
+
+        private static List<Control> AllControls(Control parent)
+        {
+            List<Control> controls = new List<Control>();
+            foreach (Control control in parent.Controls)
+            {
+                controls.Add(control);
+                controls.AddRange(AllControls(control));
+            }
+            return controls;
+        }
     }
 }

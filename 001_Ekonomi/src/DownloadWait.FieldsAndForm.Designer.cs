@@ -7,19 +7,20 @@ using System.Text;
 using System.Threading;
 using System.Data.SqlClient;
 using System.Globalization;
-using System.Management;
-using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace Ekonomi
 {
     /// <summary>
-    /// Members that the other pieces of EmailAttachments use and that stand in no piece of the first commit:
+    /// Members that the other pieces of DownloadWait use:
     /// fields and nested classes as the other forms declare them, and the helpers the pieces call.
     /// </summary>
-    public partial class EmailAttachments : Form
+    public partial class DownloadWait : Form
     {
+        public string mainDirectory;
+        private bool useAdvancedFileSettings;
+        private string fileNameFileSettings;
         public string strDecimal;
         private bool ocrUse;
         private short ocrCustomerNumberOrder;
@@ -29,24 +30,13 @@ namespace Ekonomi
         private string fillOcrNumber;
         private short maximumOcrNumber;
         public string selectedLanguage;
-        public string mainDirectory;
-        private bool useAdvancedFileSettings;
-        private string fileNameFileSettings;
-        public Color colorChangedText;
-        public double autoScaleRatioY;
         public double autoScaleRatioX;
+        public double autoScaleRatioY;
         private string strStandard_Message;
         private short maxSaveAttempts;
         private string binDirectory;
         private short timeBetweenSaveLoad;
-        private string fileNameFileUsers;
-        private string localIpAddress;
-        private string localMachineName;
-        private string localUserName;
-        private CultureInfo cultureSql;
-        private string saveFileNameBill;
-        private string saveFileNameBillRemind;
-        private string saveFileNameCreditBill;
+        public Color colorChangedText;
         private string saveFilePathBill;
         private string saveFilePathBillRemind;
         private string saveFilePathCreditBill;
@@ -115,6 +105,7 @@ namespace Ekonomi
         private string strStandard_TemplateAgreement;
         private string strStandard_TemplateFee;
         private string strStandard_CancelConfirm;
+        private string thisProgramName;
         private string strStandard_Ticket;
         private string strStandard_Tickets;
         private string strStandard_Note;
@@ -125,6 +116,7 @@ namespace Ekonomi
         private string strStandard_Search;
         private string strStandard_PrimaryConnection;
         private string strStandard_Company;
+        private string thisProgramVersion;
         private string strStandard_OurReference;
         private string strStandard_YourReference;
         private string strStandard_Verification;
@@ -135,13 +127,11 @@ namespace Ekonomi
         private string strStandard_Files;
         private string strStandard_TextDocument;
         private string strStandard_PrintedFile;
+        private DateTime thisProgramVersionDate;
         private string strStandard_StoredFileDatabase;
         private string strStandard_StoredFileDirectory;
         private string strStandard_CreatedFiles;
         private string strStandard_None;
-        private string thisProgramName;
-        private string thisProgramVersion;
-        private DateTime thisProgramVersionDate;
         private bool releaseVersion;
         private string serverKey;
         private string serverPipe;
@@ -150,7 +140,6 @@ namespace Ekonomi
         private string tempDirectory;
         private string serverDirectory;
         private string resourcesDirectory;
-        private MainDatabaseTables[] mainDatabaseTable;
         private string exeDirectory;
         private string databaseDirectory;
         private string backupDirectory;
@@ -161,6 +150,7 @@ namespace Ekonomi
         public Color colorInvalidText;
         private bool boolLocalServer;
         private string currentServer;
+        private MainDatabaseTables[] mainDatabaseTable;
         private string currentConnectionName;
         private string currentUserName;
         private string currentUserPassword;
@@ -171,8 +161,18 @@ namespace Ekonomi
         private string strHistorySqlQuery;
         public short connectionAttempt;
         public short maxConnectionAttempt;
+        private string fileNameFileUsers;
+        private string localIpAddress;
+        private string localMachineName;
+        private string localUserName;
+        private CultureInfo cultureSql;
+        private string saveFileNameBill;
+        private string saveFileNameBillRemind;
+        private string saveFileNameCreditBill;
         public double autoScaleExtraX;
         public double autoScaleExtraY;
+        public bool boolLoadFinished;
+        public short licenseType;
         private class MainDatabaseTables
         {
             public string Name;
@@ -184,6 +184,80 @@ namespace Ekonomi
                 Name = noInitString;
                 ShowName = noInitString;
             }
+        }
+        private partial class Users2
+        {
+            public string UserName;
+            public string FullName;
+            public string Password;
+            public bool Admin;
+            public short PasswordCriteria;
+            public UserAccess CustomerRead;
+            public UserAccess CustomerSaveNew;
+            public UserAccess CustomerSaveChanges;
+            public UserAccess CustomerDelete;
+            public int CustomerMaxSearchResults;
+            public UserAccess TemplateRead;
+            public UserAccess TemplateSaveNew;
+            public UserAccess TemplateSaveChanges;
+            public UserAccess TemplateDelete;
+            public UserAccess OrderRead;
+            public UserAccess OrderSaveNew;
+            public UserAccess OrderSaveChanges;
+            public UserAccess OrderDelete;
+            public int OrderMaxSearchResults;
+            public UserAccess BillRead;
+            public UserAccess BillSaveNew;
+            public UserAccess BillSaveChanges;
+            public UserAccess BillDelete;
+            public int BillMaxSearchResults;
+            public UserAccess PaymentRead;
+            public UserAccess PaymentSaveNew;
+            public UserAccess PaymentSaveChanges;
+            public UserAccess PaymentDelete;
+            public int PaymentMaxSearchResults;
+            public UserAccess VerificationRead;
+            public UserAccess VerificationSaveNew;
+            public UserAccess VerificationSaveChanges;
+            public UserAccess VerificationDelete;
+            public UserAccess CompanyRead;
+            public UserAccess CompanySaveNew;
+            public UserAccess CompanySaveChanges;
+            public UserAccess CompanyDelete;
+            public UserAccess TicketRead;
+            public UserAccess TicketSaveNew;
+            public UserAccess TicketSaveChanges;
+            public UserAccess TicketDelete;
+            public UserAccess DocumentRead;
+            public UserAccess DocumentSaveNew;
+            public UserAccess DocumentSaveChanges;
+            public UserAccess DocumentDelete;
+            public int DocumentMaxSearchResults;
+            public UserAccess OfferRead;
+            public UserAccess OfferSaveNew;
+            public UserAccess OfferSaveChanges;
+            public UserAccess OfferDelete;
+            public int OfferMaxSearchResults;
+            public bool Print;
+            public bool Settings;
+            public bool Backup;
+            public bool BackupRemote;
+            public bool PrintTemplate;
+            public bool MassUpdate;
+            public bool Export;
+            public bool Email;
+            public bool ChangePassword;
+            public bool LogSelect;
+            public bool LogMultiSelect;
+            public bool LogUpdate;
+            public bool LogMultiUpdate;
+            public bool LogInsert;
+            public bool LogMultiInsert;
+            public bool LogDelete;
+            public bool LogMultiDelete;
+            public bool LogExport;
+            public bool LogPrint;
+            public bool LogEmail;
         }
         /// <summary>
         /// The title of a message box for the given text: a question gets the question title,
@@ -249,57 +323,18 @@ namespace Ekonomi
             }
         }
     
-        public bool boolLoadFinished;
-        public ListView listView;
-        public Button buttonAdd;
-        private ColumnHeader columnHeaderFolder;
-        private ColumnHeader columnHeaderFile;
-        private OpenFileDialog openFileDialog;
-
-        public EmailAttachments()
+        public DownloadWait()
         {
             InitializeComponent();
-        }
-
-        /// <summary>
-        /// The attached files, by folder and file name, which EmailView joins to their paths, and
-        /// Add, which EmailView enables while an e-mail is being written.
-        /// </summary>
-        private void InitializeComponent()
-        {
-            this.listView = new ListView();
-            this.columnHeaderFolder = new ColumnHeader();
-            this.columnHeaderFile = new ColumnHeader();
-            this.buttonAdd = new Button();
-            this.openFileDialog = new OpenFileDialog();
-            this.SuspendLayout();
-            this.columnHeaderFolder.Width = 220;
-            this.columnHeaderFile.Width = 160;
-            this.listView.Columns.Add(this.columnHeaderFolder);
-            this.listView.Columns.Add(this.columnHeaderFile);
-            this.listView.Location = new Point(12, 12);
-            this.listView.Size = new Size(400, 200);
-            this.listView.View = View.Details;
-            this.listView.FullRowSelect = true;
-            this.listView.Name = "listView";
-            this.buttonAdd.Location = new Point(337, 220);
-            this.buttonAdd.Size = new Size(75, 23);
-            this.buttonAdd.Name = "buttonAdd";
-            this.buttonAdd.Click += new EventHandler(this.buttonAdd_Click);
-            this.openFileDialog.Multiselect = true;
-            this.ClientSize = new Size(424, 255);
-            this.Controls.Add(this.listView);
-            this.Controls.Add(this.buttonAdd);
-            this.Name = "EmailAttachments";
-            this.Load += new EventHandler(this.EmailAttachments_Load);
-            this.FormClosing += new FormClosingEventHandler(this.EmailAttachments_FormClosing);
-            this.ResumeLayout(false);
+            this.Name = "DownloadWait";
+            this.Load += new EventHandler(this.DownloadWait_Load);
+            this.FormClosing += new FormClosingEventHandler(this.DownloadWait_FormClosing);
         }
 
         /// <summary>
         /// The common parameters are declared once, on the first load.
         /// </summary>
-        private void EmailAttachments_Load(object sender, EventArgs e)
+        private void DownloadWait_Load(object sender, EventArgs e)
         {
             if (!boolLoadFinished)
             {
@@ -309,46 +344,46 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The window is only hidden, so the attachments stay with the e-mail.
+        /// The form is only hidden, so that Form1 can show the same instance again.
         /// </summary>
-        private void EmailAttachments_FormClosing(object sender, FormClosingEventArgs e)
+        private void DownloadWait_FormClosing(object sender, FormClosingEventArgs e)
         {
             e.Cancel = e.CloseReason == CloseReason.UserClosing;
             this.Visible = false;
         }
-
-        private void buttonAdd_Click(object sender, EventArgs e)
-        {
-            if (openFileDialog.ShowDialog(this) == DialogResult.OK)
-            {
-                foreach (string fileName in openFileDialog.FileNames)
-                {
-                    AddAttachment(fileName);
-                }
-            }
-        }
+    
+        public string strLabelText;
+        public Button buttonCancel;
+        private Label labelText;
 
         /// <summary>
-        /// Adds a file to the list as its folder and its name.
+        /// A line of text (strLabelText when it is set) and Cancel, which Form1 handles.
         /// </summary>
-        public void AddAttachment(string path)
+        private void InitializeComponent()
         {
-            string folder = path;
-            string name = "";
-            int separator = path.LastIndexOfAny(new char[] { '\\', '/' });
-            if (separator >= 0)
-            {
-                folder = path.Substring(0, separator);
-                name = path.Substring(separator + 1);
-            }
-            ListViewItem item = new ListViewItem(folder);
-            item.SubItems.Add(name);
-            listView.Items.Add(item);
+            this.labelText = new Label();
+            this.buttonCancel = new Button();
+            this.SuspendLayout();
+            this.labelText.Location = new Point(12, 12);
+            this.labelText.Size = new Size(300, 40);
+            this.labelText.Name = "labelText";
+            this.buttonCancel.Location = new Point(237, 60);
+            this.buttonCancel.Size = new Size(75, 23);
+            this.buttonCancel.Name = "buttonCancel";
+            this.ClientSize = new Size(324, 95);
+            this.Controls.Add(this.labelText);
+            this.Controls.Add(this.buttonCancel);
+            this.FormBorderStyle = FormBorderStyle.FixedDialog;
+            this.VisibleChanged += new EventHandler(this.DownloadWait_VisibleChanged);
+            this.ResumeLayout(false);
         }
 
-        public void ClearAttachments()
+        private void DownloadWait_VisibleChanged(object sender, EventArgs e)
         {
-            listView.Items.Clear();
+            if (this.Visible && !string.IsNullOrEmpty(strLabelText))
+            {
+                labelText.Text = strLabelText;
+            }
         }
 
         /// <summary>
@@ -361,28 +396,27 @@ namespace Ekonomi
             string[] texts;
             if (selectedLanguage == "en")
             {
-                texts = new string[] { "Folder", "File", "Add", "Attachments" };
+                texts = new string[] { "Downloading, please wait...", "Cancel", "Download" };
             }
             else if (selectedLanguage == "no")
             {
-                texts = new string[] { "Mappe", "Fil", "Legg til", "Vedlegg" };
+                texts = new string[] { "Laster ned, vennligst vent...", "Avbryt", "Nedlasting" };
             }
             else if (selectedLanguage == "de")
             {
-                texts = new string[] { "Mappe", "Fil", "Tilføj", "Vedhæftede filer" };
+                texts = new string[] { "Henter, vent venligst...", "Annuller", "Hentning" };
             }
             else if (selectedLanguage == "fi")
             {
-                texts = new string[] { "Kansio", "Tiedosto", "Lisää", "Liitteet" };
+                texts = new string[] { "Ladataan, odota...", "Peruuta", "Lataus" };
             }
             else
             {
-                texts = new string[] { "Mapp", "Fil", "Lägg till", "Bilagor" };
+                texts = new string[] { "Laddar ner, var god vänta...", "Avbryt", "Nedladdning" };
             }
-            columnHeaderFolder.Text = texts[0];
-            columnHeaderFile.Text = texts[1];
-            buttonAdd.Text = texts[2];
-            this.Text = texts[3];
+            labelText.Text = texts[0];
+            buttonCancel.Text = texts[1];
+            this.Text = texts[2];
         }
     }
 }

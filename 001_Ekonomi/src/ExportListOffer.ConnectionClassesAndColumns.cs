@@ -10,13 +10,12 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// The designer, fields and helpers that the other pieces of ExportListBill use and that stand in no
-    /// piece of the first commit; the fields have the type and start value they have in the
+    /// The designer, fields and helpers that the other pieces of ExportListOffer use; the fields have the type and start value they have in the
     /// other forms.
     /// </summary>
-    public partial class ExportListBill : Form
+    public partial class ExportListOffer : Form
     {
-        public ExportListBill()
+        public ExportListOffer()
         {
             InitializeComponent();
             // Dispose disposes timerWait, which no piece creates.
@@ -111,22 +110,6 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
-        /// </summary>
-        private string EnCryptString(string word)
-        {
-            return word;
-        }
-
-        /// <summary>
-        /// Reverses EnCryptString.
-        /// </summary>
-        private string DeCryptString(string word)
-        {
-            return word;
-        }
-
-        /// <summary>
         /// A boolean in the stored form of EnCryptString ("True" or "False").
         /// </summary>
         private string EnCryptBool(bool value)
@@ -140,6 +123,22 @@ namespace Ekonomi
         private bool DeCryptBool(string word)
         {
             return string.Equals(DeCryptString(word), "True", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The form a value is stored in in the settings files: as UserSettings' XEnCryptString, the text itself.
+        /// </summary>
+        private string EnCryptString(string word)
+        {
+            return word;
+        }
+
+        /// <summary>
+        /// Reverses EnCryptString.
+        /// </summary>
+        private string DeCryptString(string word)
+        {
+            return word;
         }
 
         /// <summary>
@@ -823,6 +822,18 @@ namespace Ekonomi
             }
         }
 
+        /// <summary>
+        /// Underlying values are None = 0, Limited = 1, Full = 2. Since None is
+        /// default(UserAccess), an unset field means no access. Reordering members changes these
+        /// numbers.
+        /// </summary>
+        public enum UserAccess : short
+        {
+            None,
+            Limited,
+            Full
+        }
+
         private class Users
         {
             public string Name;
@@ -1127,9 +1138,228 @@ namespace Ekonomi
         }
 
 
+        private void checkBoxOrganisationNumber_CheckedChanged(object sender, EventArgs e)
+        {
+            comboBoxOrganisationNumber.Enabled = checkBoxOrganisationNumber.Checked;
+            if (!checkBoxOrganisationNumber.Checked)
+            {
+                comboBoxOrganisationNumber.Text = "";
+            }
+            ValidateComboBoxes(comboBoxOrganisationNumber);
+        }
+
+        private void comboBoxOrganisationNumber_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxOrganisationNumber);
+        }
+
+        private void checkBoxFinalised_CheckedChanged(object sender, EventArgs e)
+        {
+            comboBoxFinalised.Enabled = checkBoxFinalised.Checked;
+            if (!checkBoxFinalised.Checked)
+            {
+                comboBoxFinalised.Text = "";
+            }
+            ValidateComboBoxes(comboBoxFinalised);
+        }
+
+        private void comboBoxFinalised_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxFinalised);
+        }
+
+        private void checkBoxCurrency_CheckedChanged(object sender, EventArgs e)
+        {
+            comboBoxCurrency.Enabled = checkBoxCurrency.Checked;
+            if (!checkBoxCurrency.Checked)
+            {
+                comboBoxCurrency.Text = "";
+            }
+            ValidateComboBoxes(comboBoxCurrency);
+        }
+
+        private void comboBoxCurrency_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxCurrency);
+        }
+
+        private void comboBoxDueDate_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxDueDate);
+        }
+
+        private void comboBoxDate_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxDate);
+        }
+
+        private void comboBoxNumber_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxNumber);
+        }
+
+        private void checkBoxTerminated_CheckedChanged(object sender, EventArgs e)
+        {
+            comboBoxTerminated.Enabled = checkBoxTerminated.Checked;
+            if (!checkBoxTerminated.Checked)
+            {
+                comboBoxTerminated.Text = "";
+            }
+            ValidateComboBoxes(comboBoxTerminated);
+        }
+
+        private void comboBoxTerminated_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxTerminated);
+        }
+
+        private void checkBoxPriceIncl_CheckedChanged(object sender, EventArgs e)
+        {
+            comboBoxPriceIncl.Enabled = checkBoxPriceIncl.Checked;
+            if (!checkBoxPriceIncl.Checked)
+            {
+                comboBoxPriceIncl.Text = "";
+            }
+            ValidateComboBoxes(comboBoxPriceIncl);
+        }
+
+        private void comboBoxPriceIncl_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxPriceIncl);
+        }
+
+        private void comboBoxPriceExcl_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxPriceExcl);
+        }
+
+        private void comboBoxCountry_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxCountry);
+        }
+
+        private void comboBoxCity_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxCity);
+        }
+
+        private void comboBoxZipCode_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxZipCode);
+        }
+
+        private void comboBoxAddress2_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxAddress2);
+        }
+
+        private void comboBoxAddress1_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxAddress1);
+        }
+
+        private void comboBoxName_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxName);
+        }
+
+        private void comboBoxCustomerNumber_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxCustomerNumber);
+        }
+
+        private void checkBoxAccepted_CheckedChanged(object sender, EventArgs e)
+        {
+            comboBoxAccepted.Enabled = checkBoxAccepted.Checked;
+            if (!checkBoxAccepted.Checked)
+            {
+                comboBoxAccepted.Text = "";
+            }
+            ValidateComboBoxes(comboBoxAccepted);
+        }
+
+        private void comboBoxAccepted_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ValidateComboBoxes(comboBoxAccepted);
+        }
+
         /// <summary>
-        /// Sets the captions from a language code, as the credit bill export list does for the
-        /// same boxes; the boxes only bills have keep their designer text.
+        /// Stores the index of the chosen text format by matching its display text. If no text
+        /// matches, intTextType is left unchanged.
+        /// </summary>
+        private void comboBoxTextType_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            short intX = 0;
+            if (intX < strTextType.Length)
+            {
+                do
+                {
+                    if (comboBoxTextType.Text == strTextType[intX])
+                    {
+                        intTextType = intX;
+                        break;
+                    }
+                    intX += 1;
+                }
+                while (intX < strTextType.Length);
+            }
+        }
+
+        /// <summary>
+        /// Sets only the file type index, and does so after any data type choice. The next data
+        /// type change overwrites this value.
+        /// </summary>
+        private void comboBoxFileType_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            short intX = 0;
+            if (intX < strFileType.Length)
+            {
+                do
+                {
+                    if (comboBoxFileType.Text == strFileType[intX])
+                    {
+                        intFileType = intX;
+                        break;
+                    }
+                    intX += 1;
+                }
+                while (intX < strFileType.Length);
+            }
+        }
+
+        /// <summary>
+        /// Looks up the chosen data type by its display text and stores its index. The file type
+        /// index is set to the same value, so choosing a data type also resets the file type to its
+        /// counterpart at the same index. strFileType must therefore have at least as many entries
+        /// as strDataType. If no text matches, both indexes keep their previous values.
+        /// </summary>
+        private void comboBoxDataType_SelectionChangeCommitted(object sender, System.EventArgs e)
+        {
+            short intX = 0;
+            if (intX < strDataType.Length)
+            {
+                do
+                {
+                    if (comboBoxDataType.Text == strDataType[intX])
+                    {
+                        intDataType = intX;
+                        intFileType = intX;
+                        break;
+                    }
+                    intX += 1;
+                }
+                while (intX < strDataType.Length);
+            }
+            // Runs after the indexes are updated, so the file combo boxes are rebuilt from the new
+            // data type.
+            ValidateFileComboBoxes();
+        }
+
+        /// <summary>
+        /// Keeps the column positions of the ticked fields unique and gapless, numbered 1 to N for N
+        /// ticked fields, as the other export lists do: the box just changed keeps its number (lowered
+        /// to N), another box with that number is emptied, empty boxes get the lowest free number, and
+        /// the numbers above a gap move down.
         /// </summary>
         public void SetSelectedLanguage(string selectedLanguage)
         {
@@ -1137,11 +1367,7 @@ namespace Ekonomi
             // Swedish texts.
             if (selectedLanguage == "en")
             {
-                this.checkBoxBilled.Text = "Finalised";
                 this.checkBoxCurrency.Text = "Currency";
-                this.checkBoxAccounted.Text = "Accounted";
-                this.checkBoxBillDate.Text = "Invoce date";
-                this.checkBoxBillNumber.Text = "Invoice number";
                 this.checkBoxTerminated.Text = "Terminated";
                 this.checkBoxPriceIncl.Text = "Amount (incl VAT)";
                 this.checkBoxPriceExcl.Text = "Amount (excl VAT)";
@@ -1163,11 +1389,7 @@ namespace Ekonomi
             }
             else if (selectedLanguage == "no")
             {
-                this.checkBoxBilled.Text = "Fullført";
                 this.checkBoxCurrency.Text = "Valuta";
-                this.checkBoxAccounted.Text = "Bokførd";
-                this.checkBoxBillDate.Text = "Fakturadato";
-                this.checkBoxBillNumber.Text = "Fakturanummer";
                 this.checkBoxTerminated.Text = "Avlyst";
                 this.checkBoxPriceIncl.Text = "Beløp (ink MVA)";
                 this.checkBoxPriceExcl.Text = "Beløp (eks MVA)";
@@ -1189,11 +1411,7 @@ namespace Ekonomi
             }
             else if (selectedLanguage == "de")
             {
-                this.checkBoxBilled.Text = "Afsluttet";
                 this.checkBoxCurrency.Text = "Valuta";
-                this.checkBoxAccounted.Text = "Bogført";
-                this.checkBoxBillDate.Text = "Fakturadato";
-                this.checkBoxBillNumber.Text = "Fakturanummer";
                 this.checkBoxTerminated.Text = "Annuleret";
                 this.checkBoxPriceIncl.Text = "Beløb (ink moms)";
                 this.checkBoxPriceExcl.Text = "Beløb (eks moms)";
@@ -1216,11 +1434,7 @@ namespace Ekonomi
             //default is sv-SE
             else
             {
-                this.checkBoxBilled.Text = "Slutförd";
                 this.checkBoxCurrency.Text = "Valuta";
-                this.checkBoxAccounted.Text = "Bokförd";
-                this.checkBoxBillDate.Text = "Fakturadatum";
-                this.checkBoxBillNumber.Text = "Fakturanummer";
                 this.checkBoxTerminated.Text = "Makulerad";
                 this.checkBoxPriceIncl.Text = "Belopp (inkl moms)";
                 this.checkBoxPriceExcl.Text = "Belopp (exkl moms)";
