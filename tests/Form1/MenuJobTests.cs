@@ -143,7 +143,7 @@ namespace Tests.Form1
         [Fact]
         public void PrintAdjustsYAndHeightAndTransfersPostValues()
         {
-            Func<string, object[], object> part12 = (name, args) => typeof(Part12.MoreJobTests).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+            Func<string, object[], object> part12 = (name, args) => typeof(Printing.MoreJobTests).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
             using (var window = MainWindow.Start())
             {
                 var print = (Form)part12("OpenPrint", new object[] { window });
