@@ -13,7 +13,7 @@ namespace Tests.Bookkeeping
         {
             using (var form = new VerificationYear())
             {
-                form.mainDirectory = System.IO.Path.GetTempPath() + "Part11Year" + System.IO.Path.DirectorySeparatorChar;
+                form.mainDirectory = System.IO.Path.GetTempPath() + "BookkeepingYear" + System.IO.Path.DirectorySeparatorChar;
                 form.Show();
                 Application.DoEvents();
                 var dialog = form.VerificationYearDateForm;
@@ -34,7 +34,7 @@ namespace Tests.Bookkeeping
         {
             using (var form = new VerificationList())
             {
-                form.mainDirectory = System.IO.Path.GetTempPath() + "Part11List" + System.IO.Path.DirectorySeparatorChar;
+                form.mainDirectory = System.IO.Path.GetTempPath() + "BookkeepingList" + System.IO.Path.DirectorySeparatorChar;
                 form.Show();
                 Application.DoEvents();
                 Find<Button>(form, "buttonClose").PerformClick();

@@ -4,7 +4,7 @@ using Xunit;
 namespace Tests.EmailAndDocuments
 {
     /// <summary>
-    /// The e-mail forms of part 13 that are in the build.
+    /// The e-mail forms that are in the build.
     /// </summary>
     public class EmailTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.EmailAndDocuments
 {
-    /// <summary>Faults found in part 13's jobs, each run from the program's start.</summary>
+    /// <summary>Faults found in the e-mail, document, text editor, file link and ticket jobs, each run from the program's start.</summary>
     public class FaultTests
     {
         static void Tab(MainWindow window, string control, string page) => window.Find<TabControl>(control).SelectedTab = window.Find<TabPage>(page);

@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.EmailAndDocuments
 {
     /// <summary>
-    /// Forms of part 13 without the database: choosing a ticket reference, the search history,
+    /// Ticket, search and document forms without the database: choosing a ticket reference, the search history,
     /// the text editor's format bar and a document's template.
     /// </summary>
     public class TicketAndDocumentTests

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Form1
 {
-    /// <summary>Issue 30, items 1 and 8: windows closed with their close box open again (they were disposed, and the next
+    /// <summary>Windows closed with their close box open again (they were disposed, and the next
     /// opening ended the program), and controls show their whole texts, beside what they name.</summary>
     public class CloseBoxTextTests
     {

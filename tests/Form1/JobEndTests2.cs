@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Form1
 {
-    /// <summary>Jobs of the main window that ended wrong (issue 26, items 7 to 11): a new company, bill printing's
+    /// <summary>Jobs of the main window that ended wrong: a new company, bill printing's
     /// company, the verification export's company, the customer group dialogs and the database editor's grid.</summary>
     public class JobEndTests2
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Form1
 {
-    /// <summary>Jobs of the main window that ended wrong (issue 31, items 1, 2 and 5): the customer search for all words,
+    /// <summary>Jobs of the main window that ended wrong: the customer search for all words,
     /// the fee orders' sum including VAT and the bill's round-off after a merge.</summary>
     public class JobEndTests3
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Form1
 {
-    /// <summary>Jobs of the main window that ended wrong (issue 31, items 3, 4 and 6): a new VAT rate in the template
+    /// <summary>Jobs of the main window that ended wrong: a new VAT rate in the template
     /// VAT lists, the start-up's automatic agreement search and Customer Transaction's customer search.</summary>
     public class JobEndTests4
     {

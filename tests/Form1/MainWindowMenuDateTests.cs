@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Form1
 {
-    /// <summary>Issue 30, items 2, 7 and 9: a customer deactivated by a click on its box, the Printer menu's items and its
+    /// <summary>A customer deactivated by a click on its box, the Printer menu's items and its
     /// print-template item, and date boxes wide enough for the theme's long date.</summary>
     public class MainWindowMenuDateTests
     {
@@ -77,7 +77,7 @@ namespace Tests.Form1
             }
         }
 
-        // The ticket, note and document date boxes of the maximized main window are as wide as the bill's date box (#24),
+        // The ticket, note and document date boxes of the maximized main window are as wide as the bill's date box,
         // which shows the theme's long date, and the pages keep every control within reach.
         [Theory]
         [InlineData("tabPageTicket", "dateTimePickerTicketDate", "dateTimePickerTicketFinalised")]

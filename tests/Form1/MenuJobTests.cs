@@ -143,13 +143,13 @@ namespace Tests.Form1
         [Fact]
         public void PrintAdjustsYAndHeightAndTransfersPostValues()
         {
-            Func<string, object[], object> part12 = (name, args) => typeof(Printing.MoreJobTests).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+            Func<string, object[], object> printing = (name, args) => typeof(Printing.MoreJobTests).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
             using (var window = MainWindow.Start())
             {
-                var print = (Form)part12("OpenPrint", new object[] { window });
-                part12("Place", new object[] { print, "buttonRectangle", 100, 100 });
-                part12("Place", new object[] { print, "buttonLineHorizontal", 300, 400 });
-                object first = part12("PrintObject", new object[] { print, 0 }), second = part12("PrintObject", new object[] { print, 1 });
+                var print = (Form)printing("OpenPrint", new object[] { window });
+                printing("Place", new object[] { print, "buttonRectangle", 100, 100 });
+                printing("Place", new object[] { print, "buttonLineHorizontal", 300, 400 });
+                object first = printing("PrintObject", new object[] { print, 0 }), second = printing("PrintObject", new object[] { print, 1 });
                 var panel = MainWindow.Control<Panel>(print, "panelGraphics");
                 foreach (var adjust in new[] { "Y", "Height" })
                 {
@@ -160,14 +160,14 @@ namespace Tests.Form1
                 }
                 foreach (var x in new[] { 100, 300 })
                 {
-                    part12("Place", new object[] { print, "buttonAdd", x, 600 });
-                    part12("ChooseType", new object[] { print, 30 });
+                    printing("Place", new object[] { print, "buttonAdd", x, 600 });
+                    printing("ChooseType", new object[] { print, 30 });
                 }
                 var nextY = MainWindow.Control<MaskedTextBox>(print, "maskedTextBoxNextPageY");
                 nextY.Text = "40";
                 print.GetType().GetMethod("maskedTextBoxNextPageY_Leave", Any).Invoke(print, new object[] { nextY, EventArgs.Empty });
-                part12("Click", new object[] { print, "buttonTransferValues" });
-                Assert.Equal((short)40, Get(part12("PrintObject", new object[] { print, 2 }), "NextPageY"));
+                printing("Click", new object[] { print, "buttonTransferValues" });
+                Assert.Equal((short)40, Get(printing("PrintObject", new object[] { print, 2 }), "NextPageY"));
             }
         }
         // Language, answered Yes: the main window runs the language program from its own folder with the current

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests.StartUpAndSettings
 {
     /// <summary>
-    /// The message, password and user dialogs of part 5.
+    /// The message, password and user dialogs.
     /// </summary>
     public class DialogTests
     {

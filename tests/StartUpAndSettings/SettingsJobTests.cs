@@ -10,7 +10,7 @@ namespace Tests.StartUpAndSettings
 {
     /// <summary>
     /// The settings forms' file and folder choices, the users' database connections and backup plans,
-    /// and the main window's menus and wait window of part 5 and 6, each from the program's start.
+    /// and the main window's menus and wait window, each from the program's start.
     /// </summary>
     public class SettingsJobTests
     {

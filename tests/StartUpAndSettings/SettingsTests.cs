@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests.StartUpAndSettings
 {
     /// <summary>
-    /// The settings forms of part 5, driven through their controls under Xvfb.
+    /// The settings forms, driven through their controls under Xvfb.
     /// </summary>
     public class SettingsTests
     {
