@@ -158,7 +158,7 @@ namespace Tests.Form1
         {
             using (var window = MainWindow.Start())
             {
-                var form = Helper<Form>(typeof(Tests.Customers.MoreJobTests), "OpenCompany", window);
+                var form = Helper<Form>(typeof(Tests.Customers.CustomerJobTests), "OpenCompany", window);
                 MainWindow.Control<TabControl>(form, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(form, "tabPageBill");
                 var path = MainWindow.Control<TextBox>(form, "textBoxBillPath1");
                 foreach (var (first, expected) in new[] { ("PrintTemplate 1", true), ("Not a template", false) })

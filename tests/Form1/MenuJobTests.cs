@@ -143,7 +143,7 @@ namespace Tests.Form1
         [Fact]
         public void PrintAdjustsYAndHeightAndTransfersPostValues()
         {
-            Func<string, object[], object> printing = (name, args) => typeof(Printing.MoreJobTests).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
+            Func<string, object[], object> printing = (name, args) => typeof(Printing.EditorAndExportDialogTests).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
             using (var window = MainWindow.Start())
             {
                 var print = (Form)printing("OpenPrint", new object[] { window });

@@ -9,7 +9,7 @@ namespace Tests.Form1
 {
     /// <summary>Jobs of the main window that ended wrong: the customer search for all words,
     /// the fee orders' sum including VAT and the bill's round-off after a merge.</summary>
-    public class JobEndTests3
+    public class SearchAndSumJobEndTests
     {
         const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 

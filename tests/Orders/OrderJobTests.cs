@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.Orders
 {
     // The template, stock, order and agreement jobs of the main window and its dialogs that no other test runs.
-    public class MoreJobTests
+    public class OrderJobTests
     {
         MainWindow window;
 

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Customers
 {
-    public class MoreJobTests
+    public class CustomerJobTests
     {
         static void Raise(Control control, string method, EventArgs e) =>
             typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });

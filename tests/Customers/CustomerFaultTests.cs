@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Customers
 {
-    public class FaultTests
+    public class CustomerFaultTests
     {
         // The customer list's clear button empties the search fields: a search narrowed by number
         // and name finds one customer, and after the clear the same search finds both.
@@ -44,7 +44,7 @@ namespace Tests.Customers
         {
             using (var w = MainWindow.Start())
             {
-                long customer = MoreJobTests.LoadCustomer(w);
+                long customer = CustomerJobTests.LoadCustomer(w);
                 w.Seed("CustomerGroup", "Active", false, "CompanyID", -1, "Name", "Gold");
                 long gold = w.Seed("CustomerGroup", "Active", true, "CompanyID", -1, "Name", "Gold");
                 w.Find<TabControl>("tabControlCustomerExpanded").SelectedTab = w.Find<TabPage>("tabPageCustomerGroup");
@@ -65,7 +65,7 @@ namespace Tests.Customers
         {
             using (var w = MainWindow.Start())
             {
-                MoreJobTests.LoadCustomer(w);
+                CustomerJobTests.LoadCustomer(w);
                 w.Click("buttonCustomerNote");
                 var form = w.Form.NoteForm;
                 w.Activate(form);
@@ -96,7 +96,7 @@ namespace Tests.Customers
         {
             using (var w = MainWindow.Start())
             {
-                var form = MoreJobTests.OpenCompany(w);
+                var form = CustomerJobTests.OpenCompany(w);
                 MainWindow.Control<TabControl>(form, "tabControlMain").SelectedTab = MainWindow.Control<TabPage>(form, "tabPageReference");
                 var name = MainWindow.Control<TextBox>(form, "textBoxOurReferenceName");
                 var list = MainWindow.Control<ListView>(form, "listViewOurReference");

@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.BillsAndPayments
 {
     // Bill and payment jobs that gave a wrong result, from the program's start.
-    public class FaultTests : IDisposable
+    public class BillAndPaymentFaultTests : IDisposable
     {
         MainWindow started;
 

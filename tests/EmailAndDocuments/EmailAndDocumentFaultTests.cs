@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.EmailAndDocuments
 {
     /// <summary>Faults found in the e-mail, document, text editor, file link and ticket jobs, each run from the program's start.</summary>
-    public class FaultTests
+    public class EmailAndDocumentFaultTests
     {
         static void Tab(MainWindow window, string control, string page) => window.Find<TabControl>(control).SelectedTab = window.Find<TabPage>(page);
 

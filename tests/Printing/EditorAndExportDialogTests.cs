@@ -15,7 +15,7 @@ namespace Tests.Printing
     /// The layout editor's sub-dialogs (document posts, text editor, barcode) from the printer menu of
     /// the main window, and the export dialogs' choices and cancel.
     /// </summary>
-    public class MoreJobTests
+    public class EditorAndExportDialogTests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 

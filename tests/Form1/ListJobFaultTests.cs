@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests.Form1
 {
     /// <summary>Wrong results in the main window's list jobs, each seen failing before its mend.</summary>
-    public class FaultTests
+    public class ListJobFaultTests
     {
         static string Said => string.Join(" | ", MainWindow.Messages);
 

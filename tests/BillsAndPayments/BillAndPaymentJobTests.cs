@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.BillsAndPayments
 {
     // Bill, payment, currency, VAT, OCR and import jobs that the other tests leave, from the program's start.
-    public class MoreJobTests : IDisposable
+    public class BillAndPaymentJobTests : IDisposable
     {
         MainWindow started;
 

@@ -9,7 +9,7 @@ namespace Tests.Bookkeeping
 {
     // The bookkeeping jobs that edit and remove what is kept (accounts, years, verifications and
     // their posts), run from the main window as its menus open them (behind the licence check).
-    public class MoreJobTests
+    public class BookkeepingEditJobTests
     {
         const string Stamp = ",'2020-01-01','2020-01-01','admin','admin'";
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Orders
 {
-    public class FormTests
+    public class OrderDialogTests
     {
         internal static T Find<T>(Form form, string name) where T : Control
         {

@@ -12,7 +12,7 @@ namespace Tests.Maintenance
     /// Backup profiles and files, maintenance, logs, history, stored lists and mass updates, each
     /// run from the main window's menus as the program runs them.
     /// </summary>
-    public class MoreJobTests
+    public class MaintenanceJobTests
     {
         const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
 

@@ -8,7 +8,7 @@ namespace Tests.Form1
 {
     /// <summary>Jobs of the main window that ended wrong: a new VAT rate in the template
     /// VAT lists, the start-up's automatic agreement search and Customer Transaction's customer search.</summary>
-    public class JobEndTests4
+    public class VatAndSearchJobEndTests
     {
         static string Said => string.Join(" | ", MainWindow.Messages);
 

@@ -11,7 +11,7 @@ namespace Tests.Form1
     /// mass text document of the chosen list, refresh, show list, the customer grid's colour code, clear and mobile open,
     /// ticket file delete, customer file reference, the current menu's tickets, a fee order on a reminder, the choices
     /// kept in Main.frm, and exit.</summary>
-    public class MoreJobTests
+    public class MainWindowMenuJobTests
     {
         static string Said => string.Join(" | ", MainWindow.Messages);
 

@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.EmailAndDocuments
 {
     /// <summary>Jobs from the program's start: document and ticket searches, ticket titles and references, file links, address books, e-mails and templates, the text editor and the text search.</summary>
-    public class MoreJobTests
+    public class DocumentAndEmailJobTests
     {
         static void Tab(MainWindow window, string control, string page) => window.Find<TabControl>(control).SelectedTab = window.Find<TabPage>(page);
 

@@ -12,7 +12,7 @@ namespace Tests.StartUpAndSettings
     /// The settings forms' buttons that the other tests leave: users copied and deleted, backup plans,
     /// colour codes, list colours and paper formats, each from the main window's menus.
     /// </summary>
-    public class MoreJobTests
+    public class SettingsButtonJobTests
     {
         static void Raise(Control control, string method)
         {

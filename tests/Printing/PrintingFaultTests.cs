@@ -10,7 +10,7 @@ namespace Tests.Printing
     /// <summary>
     /// Faults found in the printing part's jobs, each run from the main window.
     /// </summary>
-    public class FaultTests
+    public class PrintingFaultTests
     {
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
 

@@ -11,13 +11,13 @@ namespace Tests.Customers
     // The forms' jobs against the SQL Server stand-in: as the program does, a form takes its
     // connection and user from the server's Users.bin (named by Temp\CI.tmp and Temp\UI.tmp)
     // when it is activated.
-    public class JobTests : IDisposable
+    public class FormDatabaseJobTests : IDisposable
     {
         readonly string directory = Path.Combine(Path.GetTempPath(), "p7jobs" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
         readonly string database = SqlServerStandIn.NewDatabaseFile();
 
-        public JobTests()
+        public FormDatabaseJobTests()
         {
             ServerFolder.Write(directory, database);
         }

@@ -9,7 +9,7 @@ namespace Tests.Form1
 {
     /// <summary>Jobs of the main window that ended wrong: a new company, bill printing's
     /// company, the verification export's company, the customer group dialogs and the database editor's grid.</summary>
-    public class JobEndTests2
+    public class CompanyAndDialogJobEndTests
     {
         static string Said => string.Join(" | ", MainWindow.Messages);
 
