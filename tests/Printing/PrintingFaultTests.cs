@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests.Printing
 {
     /// <summary>
-    /// Faults found in the printing part's jobs, each run from the main window.
+    /// Faults found in the printing jobs, each run from the main window.
     /// </summary>
     public class PrintingFaultTests
     {
