@@ -12,7 +12,7 @@ namespace Tests.RatesAndImports
     /// profile's log folder, the OCR profile's order and length choices, a currency's rounding and notation boxes,
     /// a VAT rate's ROT mark, the statistics' paid filter, the verification list's new post and its access rule,
     /// and the Statistics SQL menu.</summary>
-    public class ListJobTests
+    public class SettingsFormJobTests
     {
         const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
 
