@@ -55,7 +55,7 @@ namespace Tests.Customers
                 string name = column.Groups[1].Value, type = column.Groups[2].Value;
                 if (names.Contains(name) || column.Value.Contains("IDENTITY")) continue;
                 names.Add(name);
-                command.Parameters.AddWithValue("@" + name, type.Contains("char") ? "" : type == "datetime" ? (object)DateTime.Today : 0);
+                command.Parameters.AddWithValue("@" + name, type.Contains("char") ? "" : type == "datetime" ? DateTime.Today : 0);
             }
             command.CommandText = "INSERT INTO [" + table + "] ([" + string.Join("],[", names) + "]) VALUES (@" + string.Join(",@", names) + "); SELECT @@IDENTITY";
             using (command.Connection = new System.Data.SqlClient.SqlConnection(SqlServerStandIn.ConnectionString(database)))

@@ -149,7 +149,7 @@ namespace Tests.EmailAndDocuments
             foreach (Match m in columns)
             {
                 string type = m.Groups[2].Value;
-                object plain = m.Groups[1].Value == column ? value : m.Groups[1].Value == "CompanyID" ? 1 : type == "nvarchar" ? "" : type == "datetime" ? (object)new DateTime(2020, 1, 1) : type == "bit" ? false : (object)0;
+                object plain = m.Groups[1].Value == column ? value : m.Groups[1].Value == "CompanyID" ? 1 : type == "nvarchar" ? "" : type == "datetime" ? new DateTime(2020, 1, 1) : type == "bit" ? false : 0;
                 command.Parameters.AddWithValue("@" + m.Groups[1].Value, plain);
             }
             command.ExecuteNonQuery();

@@ -206,7 +206,7 @@ namespace Tests.Form1
         [Fact]
         public void BillOpensItsOfferAndPrintForm()
         {
-            long bill = OverdueBill();
+            OverdueBill();
             long offer = window.Seed("Offer", "Active", true, "Number", 5, "CustomerID", window.Scalar("SELECT CustomerID FROM Bill"), "TermID", window.Scalar("SELECT TermID FROM Bill"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM Bill"));
             window.Scalar("UPDATE Bill SET OfferID = @o", "@o", offer);
             Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");

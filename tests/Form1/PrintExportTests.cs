@@ -120,7 +120,7 @@ namespace Tests.Form1
                 Row(window, "Bill", "Active", true, "BillNumber", 1001, "CustomerID", 1);
                 Row(window, "TemplateService", "Active", true, "Number", 5, "Name", "Tjanst");
                 Row(window, "TemplateFee", "Active", true, "Number", 6, "Name", "Avgift");
-                var row = new List<object> { "Active", true, column, column == "Supplier" || column == "Reference" ? (object)"4711" : 4711 };
+                var row = new List<object> { "Active", true, column, column == "Supplier" || column == "Reference" ? "4711" : 4711 };
                 foreach (string key in new[] { "CompanyID", "CustomerID", "BillID", "TemplateServiceID", "TemplateFeeID" })
                     if (table != key.Replace("ID", "") && Schema(table).Contains("[" + key + "]")) row.AddRange(new object[] { key, 1 });
                 Row(window, table, row.ToArray());
@@ -239,7 +239,7 @@ namespace Tests.Form1
             var values = given.ToList();
             foreach (System.Text.RegularExpressions.Match column in System.Text.RegularExpressions.Regex.Matches(create, @"\[(\w+)\] (\w+)(?! IDENTITY)[^,]*NOT NULL(?! DEFAULT)"))
                 if (!values.Contains(column.Groups[1].Value))
-                    values.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.StartsWith("date") ? (object)new DateTime(2024, 1, 1) : column.Groups[2].Value.Contains("char") ? (object)"" : 0 });
+                    values.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.StartsWith("date") ? new DateTime(2024, 1, 1) : column.Groups[2].Value.Contains("char") ? "" : 0 });
             window.Insert(table, values.ToArray());
         }
 

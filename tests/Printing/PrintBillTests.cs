@@ -166,7 +166,7 @@ namespace Tests.Printing
                 {
                     foreach (Form box in new System.Collections.Generic.List<Form>(System.Linq.Enumerable.Cast<Form>(Application.OpenForms)))
                         if (box.Visible && box.GetType().FullName.Contains("DialogForm"))
-                            ((IButtonControl)box.AcceptButton).PerformClick();
+                            box.AcceptButton.PerformClick();
                         else if (box.Visible && (box.GetType().Name.Contains("MessageBox") || box is SQLError))
                         {
                             shown += box.GetType().GetField("msgbox_text", Any)?.GetValue(box) + "|";

@@ -392,7 +392,7 @@ namespace Tests.Printing
                 rotate.Value = 90;
                 Assert.Equal((short)90, Get(text, "Rotate"));
                 rotate.Value = 360;
-                Assert.True((short)0 == (short)Get(text, "Rotate") && rotate.Value == 0, "full turn");
+                Assert.True(0 == (short)Get(text, "Rotate") && rotate.Value == 0, "full turn");
             }
         }
 

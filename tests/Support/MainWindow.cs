@@ -271,7 +271,7 @@ namespace Tests.Support
             string schema = File.ReadAllText(Path.Combine(Root(), "001_Ekonomi", "Database", "Ekonomi.sql"));
             foreach (Match column in Regex.Matches(Regex.Match(schema, @"CREATE TABLE \[" + table + @"\] \((.*?)\);").Groups[1].Value, @"\[(\w+)\] (\w+)[^,\[]*NOT NULL(?! DEFAULT)(?!\w)"))
                 if (!column.Value.Contains("IDENTITY") && list.IndexOf(column.Groups[1].Value) < 0)
-                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? (object)DateTime.Today : 0 });
+                    list.AddRange(new object[] { column.Groups[1].Value, column.Groups[2].Value.Contains("char") ? "" : column.Groups[2].Value == "datetime" ? DateTime.Today : 0 });
             return Insert(table, list.ToArray());
         }
 
