@@ -356,11 +356,11 @@ namespace Ekonomi
 		/// an earlier one throws.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			// A_0 is true when called through Dispose() and false when called from the finalizer.
+			// disposing is true when called through Dispose() and false when called from the finalizer.
 			// Only the true path touches other managed objects.
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{
