@@ -493,8 +493,7 @@ namespace Ekonomi
 				path = path.Replace(">", "");
 				path = path.Replace("|", "");
 			}
-			string result = path;
-			return result;
+			return path;
 		}
 		/// <summary>
 		/// An existing directory returns true without prompting. When createPath is set the user is
