@@ -42,13 +42,13 @@ namespace Ekonomi {
 				SqlDataReader myReader = cmd.ExecuteReader();
 				if (myReader.HasRows) {
 					myReader.Read();
-					strOrderFeeID = (string)myReader["OrderFeeID"].ToString();
-					strTemplateFeeID = (string)myReader["TemplateFeeID"].ToString();
-					strPrice = (string)myReader["Price"].ToString();
-					strVatText = (string)myReader["VatText"].ToString();
-					strVatPercent = (string)myReader["VatPercent"].ToString();
-					strDescription = (string) myReader["Description"].ToString();
-					strBillDate = (string)myReader["BillDate"].ToString();
+					strOrderFeeID = myReader["OrderFeeID"].ToString();
+					strTemplateFeeID = myReader["TemplateFeeID"].ToString();
+					strPrice = myReader["Price"].ToString();
+					strVatText = myReader["VatText"].ToString();
+					strVatPercent = myReader["VatPercent"].ToString();
+					strDescription = myReader["Description"].ToString();
+					strBillDate = myReader["BillDate"].ToString();
 				} else {
 					return;
 				}
