@@ -999,11 +999,11 @@ namespace Ekonomi
         /// Clean up any resources being used.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // A_0 is true for an explicit Dispose call and false from the finalizer. Only the true
+            // disposing is true for an explicit Dispose call and false from the finalizer. Only the true
             // path touches managed objects.
-            if (A_0)
+            if (disposing)
             {
                 // The nested finally blocks make base.Dispose(true) run even if DisposeComponents() throws, and
                 // make timerWait.Dispose run even if base.Dispose throws.
