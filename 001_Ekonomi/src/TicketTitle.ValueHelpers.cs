@@ -584,8 +584,7 @@ namespace Ekonomi
                             // next address.
                             if (Convert.ToInt16(strElement[0]) < 1000 & Convert.ToInt16(strElement[1]) < 1000 & Convert.ToInt16(strElement[2]) < 1000 & Convert.ToInt16(strElement[3]) < 1000)
                             {
-                                string strReturnValue = strEmail;
-                                return strReturnValue;
+                                return strEmail;
                             }
                         }
                         catch (Exception) { }
