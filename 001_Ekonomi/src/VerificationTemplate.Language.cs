@@ -32,11 +32,11 @@ namespace Ekonomi
 
 		//Form overrides dispose to clean up the component list.
 		[HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			// When A_0 is true, managed parts are released here. Otherwise only
+			// When disposing is true, managed parts are released here. Otherwise only
 			// base.Dispose(false) runs and no other object is touched.
-			if (A_0) {
+			if (disposing) {
 				
 				// The nested try/finally blocks let each later step run even if an earlier one
 				// throws, so timerWait is disposed even when DisposeComponents or base.Dispose
