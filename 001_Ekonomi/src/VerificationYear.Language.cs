@@ -91,11 +91,11 @@ namespace Ekonomi
         /// has only finally blocks, so they still run, and the exception carries on.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            // The disposing path releases managed members. The finalizer path (A_0 false) only
+            // The disposing path releases managed members. The finalizer path (disposing false) only
             // calls the base, because other managed objects may already be finalized by then.
-            if (A_0)
+            if (disposing)
             {
                 // The nested try/finally blocks keep the steps in a fixed order. The base form is
                 // disposed even if ig throws, and timerWait is disposed even if either earlier
