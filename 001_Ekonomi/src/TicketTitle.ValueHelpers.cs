@@ -546,7 +546,7 @@ namespace Ekonomi
         private string GetInformationIpAddress()
         {
             short shoLoop;
-            string strEmail, strEmail2;
+            string strAddress, strAddressWords;
             string[] strElement;
             string strComputerName = "";
 
@@ -565,17 +565,17 @@ namespace Ekonomi
             IPHostEntry ipipHostEntry = Dns.GetHostEntry(strComputerName);
             for (shoLoop = 0; shoLoop < ipipHostEntry.AddressList.Length; shoLoop++)
             {
-                strEmail = ipipHostEntry.AddressList[shoLoop].ToString();
+                strAddress = ipipHostEntry.AddressList[shoLoop].ToString();
                 // An empty string is returned as soon as a loopback entry comes up, even if later
                 // entries would match.
-                if (strEmail == "127.0.0.1")
+                if (strAddress == "127.0.0.1")
                     return "";
                 // An address counts as IPv4 only when it splits into four parts of at most three
                 // digits each. IPv6 entries fail the four-part test and are skipped.
-                strEmail2 = strEmail.Replace(".", " ");
-                if (CountWords(strEmail2) == 4)
+                strAddressWords = strAddress.Replace(".", " ");
+                if (CountWords(strAddressWords) == 4)
                 {
-                    strElement = GetWords(strEmail2);
+                    strElement = GetWords(strAddressWords);
                     if (strElement[0].Length < 4 & strElement[1].Length < 4 & strElement[2].Length < 4 & strElement[3].Length < 4)
                     {
                         try
@@ -584,7 +584,7 @@ namespace Ekonomi
                             // next address.
                             if (Convert.ToInt16(strElement[0]) < 1000 & Convert.ToInt16(strElement[1]) < 1000 & Convert.ToInt16(strElement[2]) < 1000 & Convert.ToInt16(strElement[3]) < 1000)
                             {
-                                return strEmail;
+                                return strAddress;
                             }
                         }
                         catch (Exception) { }
