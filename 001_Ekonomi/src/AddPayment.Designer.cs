@@ -6,8 +6,8 @@ namespace Ekonomi
     /// <summary>
     /// The dialog in which a payment of a bill is entered by hand. Form1 fills the amount,
     /// currency and date from the bill and sets billID and reference; its OK handler stores the
-    /// payment. The first commit holds only the form's helpers; the controls and the members
-    /// Form1 calls are here.
+    /// payment. The controls and the members Form1 calls are here; the form's helpers are in
+    /// the other pieces.
     /// </summary>
     public partial class AddPayment : Form
     {
