@@ -9,8 +9,7 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// The constructor and the helpers that Bill's pieces call and no piece of the first commit
-    /// holds, as the other forms of this part have them.
+    /// The constructor and the helpers that Bill's pieces call, as the other forms have them.
     /// </summary>
     public partial class Bill
     {
