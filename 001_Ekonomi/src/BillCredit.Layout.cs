@@ -6,8 +6,8 @@ namespace Ekonomi
     /// <summary>
     /// The layout of the credit dialog: posts not yet credited and posts to credit, the choice
     /// of all, selected posts or the remaining amount, the notes, and the credit bill's date and
-    /// description. Form1 fills the lists and credits on OK. The first commit declares these
-    /// controls but holds no InitializeComponent or constructor; they are here.
+    /// description. Form1 fills the lists and credits on OK. The InitializeComponent and the
+    /// constructor are here.
     /// </summary>
     public partial class BillCredit
     {
