@@ -14,9 +14,8 @@ namespace Ekonomi
 {
     /// <summary>
     /// The dialog that moves chosen lines of a bill (left list) to a new bill (right list) with
-    /// its own number and dates. The first commit holds its logic but not its controls,
-    /// constructor or common declarations and helpers; they are here, declared as the other
-    /// forms declare them.
+    /// its own number and dates. Its controls, constructor and common declarations and helpers
+    /// are here, declared as the other forms declare them.
     /// </summary>
     public partial class BillDivide
     {
