@@ -10,8 +10,8 @@ namespace Ekonomi
     /// <summary>
     /// The editor of bill exceptions: named rules (by agreement number) for the first bill of an
     /// agreement, the first or last bill of a period, with the action to move the bill date and
-    /// to include the customer's other items. The first commit holds its handlers, its file
-    /// saving and its texts; its controls, the reading of its file and the server and user
+    /// to include the customer's other items. Its handlers, its file saving and its texts are in
+    /// the other pieces; its controls, the reading of its file and the server and user
     /// loading are here (the users file read as the other forms of this program read it).
     /// </summary>
     public partial class BillException
