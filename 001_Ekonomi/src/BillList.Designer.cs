@@ -4,8 +4,8 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// A list of bills with OK and Cancel; Form1 handles OK. The first commit holds the list
-    /// field and the form's helpers only; the layout and the members Form1 calls are here.
+    /// A list of bills with OK and Cancel; Form1 handles OK. The layout and the members Form1
+    /// calls are here.
     /// </summary>
     public partial class BillList : Form
     {
