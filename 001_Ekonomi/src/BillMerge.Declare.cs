@@ -13,8 +13,8 @@ namespace Ekonomi
 {
     /// <summary>
     /// The dialog that merges other open bills of the customer into the bill Form1 hands over
-    /// (Module1.g_int). The first commit holds its logic but not its controls, constructor or
-    /// common declarations and helpers; they are here, declared as the other forms declare them.
+    /// (Module1.g_int). Its controls, constructor and common declarations and helpers are here,
+    /// declared as the other forms declare them.
     /// </summary>
     public partial class BillMerge
     {
