@@ -8,9 +8,9 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// The constructor and the helpers that BillSearch's pieces call and no piece of the first
-    /// commit holds: the database connection as DatabaseEdit builds it, the SQL date texts, the
-    /// server, connection and user loading as the other forms read them, and the common helpers.
+    /// The constructor and the helpers that BillSearch's pieces call: the database connection as
+    /// DatabaseEdit builds it, the SQL date texts, the server, connection and user loading as the
+    /// other forms read them, and the common helpers.
     /// </summary>
     public partial class BillSearch
     {
