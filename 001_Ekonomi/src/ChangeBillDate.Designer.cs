@@ -6,8 +6,7 @@ namespace Ekonomi
     /// <summary>
     /// The dialog that moves an agreement's next bill start by whole billing intervals. Form1
     /// sets the agreement's dates and interval before it shows the dialog; OK leaves the chosen
-    /// start in newBillStartDate with valueChanged set. The first commit holds its logic but
-    /// not its controls, which are laid out here.
+    /// start in newBillStartDate with valueChanged set. Its controls are laid out here.
     /// </summary>
     public partial class ChangeBillDate : Form
     {
