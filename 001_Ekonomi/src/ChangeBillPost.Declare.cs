@@ -14,9 +14,9 @@ namespace Ekonomi
 {
     /// <summary>
     /// The dialog that changes or removes one line (service, agreement, fee or reminder fee) of a
-    /// bill. Form1 sets billID, postNumber and currentPostType before it shows the dialog. The
-    /// first commit holds its logic but not its controls, constructor or common declarations and
-    /// helpers; they are here, declared as the other forms declare them.
+    /// bill. Form1 sets billID, postNumber and currentPostType before it shows the dialog. Its
+    /// controls, constructor and common declarations and helpers are here, declared as the other
+    /// forms declare them.
     /// </summary>
     public partial class ChangeBillPost
     {
