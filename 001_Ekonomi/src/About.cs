@@ -39,7 +39,7 @@ namespace Ekonomi
         /// This disposes the component container without running base.Dispose, so the form itself
         /// and its controls stay alive after the call.
         /// </summary>
-        private void ed()
+        private void DisposeComponents()
         {
             if (components != null)
             {
