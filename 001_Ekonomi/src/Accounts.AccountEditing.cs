@@ -1065,7 +1065,7 @@ namespace Ekonomi
 				{
 				    // eh is shown here only as a call; base.Dispose and timerWait.Dispose run in
 				    // nested finally blocks so each still runs if the call before it throws.
-				    this.eh();
+				    this.DisposeComponents();
 				}
 				finally
 				{

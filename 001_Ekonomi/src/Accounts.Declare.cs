@@ -66,7 +66,7 @@ namespace Ekonomi
         /// <summary>
         /// Dispose's first step: the components the designer made.
         /// </summary>
-        private void eh()
+        private void DisposeComponents()
         {
             if (components != null)
             {
