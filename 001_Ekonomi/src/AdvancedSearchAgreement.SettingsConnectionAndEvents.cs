@@ -881,7 +881,7 @@ namespace Ekonomi {
         /// </summary>
         private void DisposeManagedResources()
         {
-            em();
+            DisposeComponents();
             SearchMonthForm.Dispose();
         }
 

@@ -390,7 +390,7 @@ namespace Ekonomi
         private string strStandard_None;
         public short showToolTipListView;
 
-        private void em()
+        private void DisposeComponents()
         {
             if (components != null)
             {
