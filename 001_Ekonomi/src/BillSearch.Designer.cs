@@ -342,6 +342,6 @@ namespace Ekonomi
     public CheckBox checkBoxUnpaid;
     public DateTimePicker dateTimePickerUnpaid;
 
-    private void ex() => ((IDisposable) this.components)?.Dispose();
+    private void DisposeComponents() => ((IDisposable) this.components)?.Dispose();
   }
 }
