@@ -868,8 +868,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// The nested finally blocks make sure base.Dispose and the timer disposal still run if ez
-        /// throws.
+        /// The nested finally blocks make sure base.Dispose and the timer disposal still run if
+        /// DisposeComponents throws.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
         protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
@@ -878,7 +878,7 @@ namespace Ekonomi
             {
                 try
                 {
-                    ez();
+                    DisposeComponents();
                 }
                 finally
                 {

@@ -1776,7 +1776,7 @@ namespace Ekonomi
         /// <summary>
         /// Disposes the designer's components (Dispose calls it first).
         /// </summary>
-        private void ez()
+        private void DisposeComponents()
         {
             if (components != null)
             {
