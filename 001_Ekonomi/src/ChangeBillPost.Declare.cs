@@ -509,7 +509,7 @@ namespace Ekonomi
         /// <summary>
         /// Disposes the components of the layout; Dispose calls it first.
         /// </summary>
-        private void fc()
+        private void DisposeComponents()
         {
             if (components != null)
             {

@@ -823,7 +823,7 @@ namespace Ekonomi
                 // timerWait. A later step still runs if an earlier step throws.
                 try
                 {
-                    this.fc();
+                    this.DisposeComponents();
                 }
                 finally
                 {
