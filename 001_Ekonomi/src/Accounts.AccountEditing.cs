@@ -105,14 +105,13 @@ namespace Ekonomi
 		object sender,
 		ColumnClickEventArgs e)
 		{
-			const bool tru = true;
 			// Figure out the new sorting order.
 			if (e.Column == currentColumnAccounts)
 			{
 				switch (currentSortAscendingAccounts)
 				{
 					// If last sort same as new sort type = true, its a repeated same sort, so reverse the sort direction.
-					case tru:
+					case true:
 						currentSortAscendingAccounts = false;
 						break;
 					// If last sort same as new sort type = false, its a repeated same sort, so reverse the sort direction.
@@ -132,9 +131,8 @@ namespace Ekonomi
 		// Create a new account
 		private void AccountSaveNew()
 		{
-			const bool tru = true;
 			// Check if the account already exist
-			if (CheckIfExistAccount("VerificationAccount.Number = '" + textBoxNumber.Text.Trim().Replace("'", "''") + "'") == tru)
+			if (CheckIfExistAccount("VerificationAccount.Number = '" + textBoxNumber.Text.Trim().Replace("'", "''") + "'") == true)
 			{
 				string text = "";
 				switch (selectedLanguage)
@@ -283,11 +281,10 @@ namespace Ekonomi
 		// Checks if textboxes have been edited
 		private void AccountTextBoxChanged()
 		{
-			const bool tru = true;
 			// Check if current account reference and textboxes have been changed
 			if (
 			!string.IsNullOrEmpty(currentAccount) &
-			boolChangeText == tru &
+			boolChangeText == true &
 			!string.IsNullOrEmpty(textBoxNumber.Text) &
 			!string.IsNullOrEmpty(textBoxName.Text))
 			{
@@ -335,10 +332,9 @@ namespace Ekonomi
 		// Save changes in saved account
 		private void AccountSaveChanges()
 		{
-			const bool tru = true;
 			// Check if the account already exist
 			if (CheckIfExistAccount("VerificationAccount.Number = '" + textBoxNumber.Text.Trim().Replace("'", "''") + "' AND VerificationAccount.VerificationAccountID != " +
-				currentAccount) == tru)
+				currentAccount) == true)
 			{
 				string text = "";
 				switch (selectedLanguage)
@@ -459,7 +455,6 @@ namespace Ekonomi
 		// Delete selected account
 		private void AccountDelete()
 		{
-			const bool tru = true;
 			// Object saved?
 			if (!string.IsNullOrEmpty(currentAccount))
 			{
@@ -601,7 +596,7 @@ namespace Ekonomi
 				// Stop process start
 				ProcessStop();
 				// If message should be shown
-				if (boolMessageDelete == tru)
+				if (boolMessageDelete == true)
 				{
 					// Ask if the user want to delete the account
 					string text = "";
