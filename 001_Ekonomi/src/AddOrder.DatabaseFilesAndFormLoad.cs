@@ -32,7 +32,7 @@ namespace Ekonomi
 				sqlCommand.CommandType = CommandType.Text;
 				string s2 = "";
 				string str1 = s2 + "SELECT FeePost.OrderFeeID,FeePost.TemplateFeeID,FeePost.Price,FeePost.Description,FeePost.BillDate,FeePost.VatPercent,FeePost.VatText FROM FeePost WHERE FeePost.Active = 'True'" + searchString;
-				sqlCommand.CommandText = string.Format(str1, (object)this.Name);
+				sqlCommand.CommandText = string.Format(str1, this.Name);
 				sqlConnection2.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 				if (sqlDataReader.HasRows)
@@ -66,7 +66,7 @@ namespace Ekonomi
 				sqlCommand2.CommandType = CommandType.Text;
 				string s3 = "";
 				string str14 = s3 + "INSERT INTO [FeePost] ([Active],[BillID],[BillRemindID],[OrderFeeID],[TemplateFeeID],[Number],[Price],[VatText],[VatPercent],[Description],[BillFee],[BillDate],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @BillID, '-1', @OrderFeeID, @TemplateFeeID, @Number, @Price, @VatText, @VatPercent, @Description, 'False', @BillDate, @DateCreated, @DateModified, @UserCreated, @UserModified)";
-				sqlCommand2.CommandText = string.Format(str14, (object)this.Name);
+				sqlCommand2.CommandText = string.Format(str14, this.Name);
 				sqlCommand2.Parameters.AddWithValue("@BillID", newBillID ?? "");
 				sqlCommand2.Parameters.AddWithValue("@OrderFeeID", str2);
 				sqlCommand2.Parameters.AddWithValue("@TemplateFeeID", str3);
@@ -106,7 +106,7 @@ namespace Ekonomi
 				string s = "";
 				DateTime now = DateTime.Now;
 				string str1 = s + "UPDATE Stock SET Stock.Quantity = - OrderService.Amount, DateModified = @DateModified, UserModified = @UserModified" + "  FROM Stock, OrderService WHERE Stock.OrderServiceID = OrderService.OrderServiceID AND Stock.Quantity != - OrderService.Amount";
-				sqlCommand.CommandText = string.Format(str1, (object)this.Name);
+				sqlCommand.CommandText = string.Format(str1, this.Name);
 				sqlCommand.Parameters.AddWithValue("@DateModified", this.ConvertToSqlDateTime(now));
 				sqlCommand.Parameters.AddWithValue("@UserModified", this.loggedInUser.UserName);
 				sqlConnection2.Open();
@@ -138,7 +138,7 @@ namespace Ekonomi
 				sqlCommand.CommandType = CommandType.Text;
 				string s = "";
 				string str1 = s + "SELECT COUNT (" + table + "ID) AS 'COUNT' FROM " + table + " WHERE Active = 'True'";
-				sqlCommand.CommandText = string.Format(str1, (object)this.Name);
+				sqlCommand.CommandText = string.Format(str1, this.Name);
 				sqlConnection2.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
 				if (sqlDataReader.HasRows)
@@ -235,7 +235,7 @@ namespace Ekonomi
 					DateTime now = DateTime.Now;
 					string str2 = "";
 					string str3 = str2 + "UPDATE FileTable SET Active = 'True', CustomerID = @CustomerID, TableName = @TableName, TableID = @TableID, FileName = '" + this.ProperSqlString(fileNameOnly, 100) + "', FileExtension = '" + this.ProperSqlString(Path.GetExtension(fileNameOnly), 9) + "', Comment = '', DateCreated = @DateCreated, DateModified = @DateModified, UserCreated = @UserCreated, UserModified = @UserModified WHERE FileTableID = @FileTableID";
-					sqlCommand2.CommandText = string.Format(str3, (object)this.Name);
+					sqlCommand2.CommandText = string.Format(str3, this.Name);
 					sqlCommand2.Parameters.AddWithValue("@CustomerID", customerID ?? "");
 					sqlCommand2.Parameters.AddWithValue("@TableName", tableName ?? "");
 					sqlCommand2.Parameters.AddWithValue("@TableID", tableId ?? "");
@@ -284,7 +284,7 @@ namespace Ekonomi
 				sqlCommand.CommandType = CommandType.Text;
 				string s2 = "";
 				string str3 = s2 + "SELECT FileBinary FROM FileTable WHERE Active = 'True'" + str1 + str2 + " AND FileName = @FileName";
-				sqlCommand.CommandText = string.Format(str3, (object)this.Name);
+				sqlCommand.CommandText = string.Format(str3, this.Name);
 				sqlCommand.Parameters.AddWithValue("@CustomerID", customerID ?? "");
 				sqlCommand.Parameters.AddWithValue("@TableName", tableName ?? "");
 				sqlCommand.Parameters.AddWithValue("@TableID", tableID ?? "");
@@ -327,7 +327,7 @@ namespace Ekonomi
 				sqlCommand.CommandType = CommandType.Text;
 				string s = "";
 				string str1 = s + "SELECT FileBinary FROM FileTable WHERE FileTableID = @FileTableID";
-				sqlCommand.CommandText = string.Format(str1, (object)this.Name);
+				sqlCommand.CommandText = string.Format(str1, this.Name);
 				sqlCommand.Parameters.AddWithValue("@FileTableID", id ?? "");
 				sqlConnection2.Open();
 				SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();
@@ -428,7 +428,7 @@ namespace Ekonomi
 				DateTime now = DateTime.Now;
 				string s2 = "";
 				string str1 = s2 + "INSERT INTO [FileLink] ([Active],[CustomerID],[TableName],[TableID],[Path],[Comment],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @CustomerID, @TableName, @TableID, @Path, '', @DateCreated, @DateModified, @UserCreated, @UserModified); select @@identity as IdentityNo";
-				sqlCommand.CommandText = string.Format(str1, (object)this.Name);
+				sqlCommand.CommandText = string.Format(str1, this.Name);
 				sqlCommand.Parameters.AddWithValue("@CustomerID", customerID ?? "");
 				sqlCommand.Parameters.AddWithValue("@TableName", tableName ?? "");
 				sqlCommand.Parameters.AddWithValue("@TableID", tableID ?? "");
@@ -694,9 +694,9 @@ namespace Ekonomi
 			this.LoadAddOrderForm();
 			this.AddOrderResizeForm();
 			this.CheckFormValues((Form)this);
-			this.comboBoxFee.Items.Add((object)"");
-			this.comboBoxService.Items.Add((object)"");
-			this.comboBoxAgreement.Items.Add((object)"");
+			this.comboBoxFee.Items.Add("");
+			this.comboBoxService.Items.Add("");
+			this.comboBoxAgreement.Items.Add("");
 		}
 
 		private void AddOrder_Activated(object sender, EventArgs e)
