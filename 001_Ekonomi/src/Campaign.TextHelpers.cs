@@ -105,8 +105,7 @@ private bool SaveFileSettings()
     writerSettings = new System.IO.BinaryWriter(fileSettings);
     try
     {
-        bool argbln = useAdvancedFileSettings;
-            writerSettings.Write(argbln.ToString());
+        writerSettings.Write(useAdvancedFileSettings.ToString());
         writerSettings.Write(fileNameFileSettings);
     }
     catch (System.Exception err)
@@ -233,9 +232,9 @@ private string GetLuhn(string strValue)
     strValue = strValue.Replace(" ", "");
     iLength = strValue.Length;
 
-    for (int didVar7 = 1; didVar7 <= iLength; didVar7++)
+    for (int position = 1; position <= iLength; position++)
     {
-        i = didVar7;
+        i = position;
         try
         {
             jj = Convert.ToInt16(strValue.Substring(iLength - i, 1)) * h;
