@@ -1078,24 +1078,24 @@ namespace Ekonomi
                 return agreementStart.AddMonths(length * 100);
             }
                         
-            DateTime temp;
-            DateTime temp2 = cancelDate.AddMonths(cancelTime);
+            DateTime endDate;
+            DateTime cancelEnd = cancelDate.AddMonths(cancelTime);
             short i;
 
 
-            temp = agreementStart.AddMonths(length);
+            endDate = agreementStart.AddMonths(length);
 
             // The end is moved forward by whole periods until it reaches the cancel date plus the
             // notice time; at most 999 periods are added.
             for (i = 0; i < 999; i++)
             {
-                if (temp2 > temp)
+                if (cancelEnd > endDate)
                 {
-                    temp = agreementStart.AddMonths(length * (i + 2));
+                    endDate = agreementStart.AddMonths(length * (i + 2));
                 }
             }
 
-            return temp;
+            return endDate;
         }
 
         private void NoUserAccessMessage()
