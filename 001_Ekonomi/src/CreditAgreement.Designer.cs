@@ -870,9 +870,9 @@ namespace Ekonomi
 			{
 				try
 				{
-					// fh runs before the base form is disposed. If it throws, the nested finally
+					// DisposeComponents runs before the base form is disposed. If it throws, the nested finally
 					// blocks still dispose the form and then timerWait.
-					this.fh();
+					this.DisposeComponents();
 				}
 				finally
 				{
@@ -2308,7 +2308,7 @@ namespace Ekonomi
         /// <summary>
         /// Disposes the designer's components (Dispose calls it first).
         /// </summary>
-        private void fh()
+        private void DisposeComponents()
         {
             if (components != null)
             {
