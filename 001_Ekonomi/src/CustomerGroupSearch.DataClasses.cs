@@ -800,7 +800,7 @@ namespace Ekonomi
 		}
 
 		/// <summary>
-		/// Disposal runs fn, then the base form, then timerWait. Each later step sits in a finally,
+		/// Disposal runs DisposeComponents, then the base form, then timerWait. Each later step sits in a finally,
 		/// so a throw from an earlier step still lets the later ones run. If more than one step
 		/// throws, the caller sees only the last exception.
 		/// </summary>
@@ -811,7 +811,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					fn();
+					DisposeComponents();
 				}
 				finally
 				{
@@ -829,7 +829,7 @@ namespace Ekonomi
 			}
 			else
 			{
-				// On the finalizer path only the base is called. fn and timerWait are left alone,
+				// On the finalizer path only the base is called. DisposeComponents and timerWait are left alone,
 				// because other managed objects must not be touched from a finalizer.
 				base.Dispose(false);
 			}
