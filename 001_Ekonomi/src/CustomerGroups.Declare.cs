@@ -372,7 +372,7 @@ namespace Ekonomi
         /// The form's own clean-up, run by Dispose before the base form: releases the components
         /// container.
         /// </summary>
-        private void fm()
+        private void DisposeComponents()
         {
             if (components != null)
             {

@@ -931,7 +931,7 @@ namespace Ekonomi
                 {
                     // Runs before the base disposal. If it throws, the finally below still
                     // disposes the base form and then timerWait.
-                    fm();
+                    DisposeComponents();
                     // Returning here keeps base.Dispose(false) below from also running in the
                     // disposing path. The finally still runs before the method leaves.
                     return;
