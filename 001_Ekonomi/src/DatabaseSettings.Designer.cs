@@ -5,7 +5,7 @@ namespace Ekonomi
 {
     public partial class DatabaseSettings
     {
-        private void fx() {
+        private void DisposeComponents() {
             System.ComponentModel.Container components = this.components;
 
             if (components != null)

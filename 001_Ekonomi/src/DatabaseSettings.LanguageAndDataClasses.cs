@@ -329,11 +329,11 @@ namespace Ekonomi {
             // must not touch them.
             if (disposing) {
                 try {
-                    // fx runs before the base form is disposed, while the controls still exist.
-                    this.fx();
+                    // DisposeComponents runs before the base form is disposed, while the controls still exist.
+                    this.DisposeComponents();
                 } finally {
                     // The nested finally blocks make each later step run even when an earlier one
-                    // throws. base.Dispose(true) runs if fx fails, and timerWait is disposed if
+                    // throws. base.Dispose(true) runs if DisposeComponents fails, and timerWait is disposed if
                     // the base call fails. If several steps throw, the caller sees only the last
                     // exception.
                     try {
@@ -344,7 +344,7 @@ namespace Ekonomi {
                     }
                 }
             } else {
-                // The finalizer path only passes false to the base class and leaves fx and
+                // The finalizer path only passes false to the base class and leaves DisposeComponents and
                 // timerWait alone, since those objects may already have been finalized.
                 base.Dispose(false);
             }

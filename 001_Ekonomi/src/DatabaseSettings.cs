@@ -67,7 +67,7 @@ namespace Ekonomi
         private Button buttonCancel;
         private Button buttonOK;
         /// <summary>
-        /// Stays null until something creates the container, so fx must check it for null before
+        /// Stays null until something creates the container, so DisposeComponents must check it for null before
         /// disposing.
         /// </summary>
         private System.ComponentModel.Container components = null;
