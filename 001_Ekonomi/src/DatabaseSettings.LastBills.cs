@@ -49,11 +49,11 @@ namespace Ekonomi
                 com.CommandText = String.Format(query, (this.Name));
 
                 con.Open();
-                SqlDataReader r33 = com.ExecuteReader();
-                if (r33.HasRows)
+                SqlDataReader reader = com.ExecuteReader();
+                if (reader.HasRows)
                 {
-                    r33.Read();
-                    count = Convert.ToInt32(r33["COUNT"].ToString());
+                    reader.Read();
+                    count = Convert.ToInt32(reader["COUNT"].ToString());
                 }
             }            
             catch (SqlException sqlex)
@@ -100,14 +100,14 @@ namespace Ekonomi
                 com.CommandText = String.Format(query, (this.Name));
 
                 con.Open();
-                SqlDataReader r33 = com.ExecuteReader();
+                SqlDataReader reader = com.ExecuteReader();
                 // The count is reused here as the write index into the array.
                 count = 0;
-                if (r33.HasRows)
+                if (reader.HasRows)
                 {
-                    while (r33.Read())
+                    while (reader.Read())
                     {
-                        billings[count] = r33["BillID"].ToString();
+                        billings[count] = reader["BillID"].ToString();
                         count++;
                     }
                 }
@@ -145,11 +145,11 @@ namespace Ekonomi
                     com.Parameters.AddWithValue("@BillID", billings[i]);
 
                     con.Open();
-                    SqlDataReader r33 = com.ExecuteReader();
+                    SqlDataReader reader = com.ExecuteReader();
 
-                    if (r33.HasRows)
+                    if (reader.HasRows)
                     {
-                        while (r33.Read())
+                        while (reader.Read())
                         {
                             billings[i] = "";
                         }
@@ -196,11 +196,11 @@ namespace Ekonomi
                         com.Parameters.AddWithValue("@BillID", billings[i]);
 
                         con.Open();
-                        SqlDataReader r33 = com.ExecuteReader();
-                        if (r33.HasRows)
+                        SqlDataReader reader = com.ExecuteReader();
+                        if (reader.HasRows)
                         {
-                            r33.Read();
-                            CustomerID = r33["CustomerID"].ToString();
+                            reader.Read();
+                            CustomerID = reader["CustomerID"].ToString();
                         }
                         else
                         {
@@ -233,22 +233,22 @@ namespace Ekonomi
                         com.Parameters.AddWithValue("@CustomerID", CustomerID);
 
                         con.Open();
-                        SqlDataReader r33 = com.ExecuteReader();
-                        if (r33.HasRows)
+                        SqlDataReader reader = com.ExecuteReader();
+                        if (reader.HasRows)
                         {
-                            while (r33.Read())
+                            while (reader.Read())
                             {
-                                currDate = Convert.ToDateTime(r33["StartDate"].ToString());
+                                currDate = Convert.ToDateTime(reader["StartDate"].ToString());
                                 // The agreement ends Length months after StartDate. For example,
                                 // Length 12 gives the same day one year later. AddMonths clamps to
                                 // the last day of a shorter month, so a start on the 31st plus 1
                                 // month lands on the 28th, 29th or 30th.
-                                DateTime EndDateTemp = currDate.AddMonths((Int16)Convert.ToInt16(r33["Length"].ToString()));
+                                DateTime EndDateTemp = currDate.AddMonths((Int16)Convert.ToInt16(reader["Length"].ToString()));
                                 EndDate = EndDateTemp;
                                 // A bill date before the end means the billing period is still
                                 // running. KeepBilling means billing continues past the end.
                                 // Either case keeps the bill from being marked last.
-                                if (Convert.ToDateTime(r33["BillDate"].ToString()) < EndDateTemp || Convert.ToBoolean(r33["KeepBilling"].ToString()) == true)
+                                if (Convert.ToDateTime(reader["BillDate"].ToString()) < EndDateTemp || Convert.ToBoolean(reader["KeepBilling"].ToString()) == true)
                                 {
                                     billings[i] = "";
                                 }
@@ -342,11 +342,11 @@ namespace Ekonomi
                 com.CommandText = String.Format(query, (this.Name));
 
                 con.Open();
-                SqlDataReader r33 = com.ExecuteReader();
-                if (r33.HasRows)
+                SqlDataReader reader = com.ExecuteReader();
+                if (reader.HasRows)
                 {
-                    r33.Read();
-                    count = Convert.ToInt32(r33["COUNT"].ToString());
+                    reader.Read();
+                    count = Convert.ToInt32(reader["COUNT"].ToString());
                 }
             }
             catch (SqlException sqlex)
@@ -386,13 +386,13 @@ namespace Ekonomi
                 com.CommandText = String.Format(query, (this.Name));
 
                 con.Open();
-                SqlDataReader r33 = com.ExecuteReader();
+                SqlDataReader reader = com.ExecuteReader();
                 count = 0;
-                if (r33.HasRows)
+                if (reader.HasRows)
                 {
-                    while (r33.Read())
+                    while (reader.Read())
                     {
-                        billings[count] = r33["BillID"].ToString();
+                        billings[count] = reader["BillID"].ToString();
                         count++;
                     }
                 }
@@ -430,11 +430,11 @@ namespace Ekonomi
                     com.Parameters.AddWithValue("@BillID", billings[i]);
 
                     con.Open();
-                    SqlDataReader r33 = com.ExecuteReader();
+                    SqlDataReader reader = com.ExecuteReader();
 
-                    if (r33.HasRows)
+                    if (reader.HasRows)
                     {
-                        while (r33.Read())
+                        while (reader.Read())
                         {
                             billings[i] = "";
                         }
@@ -480,34 +480,34 @@ namespace Ekonomi
                         com.Parameters.AddWithValue("@BillID", billings[i]);
 
                         con.Open();
-                        SqlDataReader r33 = com.ExecuteReader();
-                        if (r33.HasRows)
+                        SqlDataReader reader = com.ExecuteReader();
+                        if (reader.HasRows)
                         {
                             // The loop stops at the first agreement row that drops the bill. Later
                             // rows cannot bring it back.
-                            while (r33.Read() && billings[i] != "")
+                            while (reader.Read() && billings[i] != "")
                             {
-                                currDate = Convert.ToDateTime(r33["StartDate"].ToString());
+                                currDate = Convert.ToDateTime(reader["StartDate"].ToString());
                                 // The end date is StartDate plus Length months. For example,
                                 // Length 24 gives two years after the start.
-                                DateTime EndDateTemp = currDate.AddMonths((Int16)Convert.ToInt16(r33["Length"].ToString()));
+                                DateTime EndDateTemp = currDate.AddMonths((Int16)Convert.ToInt16(reader["Length"].ToString()));
                                 EndDate = EndDateTemp;
 
-                                CancelDate = Convert.ToDateTime(r33["CancelDate"].ToString());
+                                CancelDate = Convert.ToDateTime(reader["CancelDate"].ToString());
                                 // Notice runs CancelTime months from CancelDate. For example,
                                 // CancelTime 3 gives three months after the cancel date.
-                                DateTime CancelDateTemp = CancelDate.AddMonths((Int16)Convert.ToInt16(r33["CancelTime"].ToString()));
+                                DateTime CancelDateTemp = CancelDate.AddMonths((Int16)Convert.ToInt16(reader["CancelTime"].ToString()));
                                 CancelDate = CancelDateTemp;
                                 
                                 // The bill date still falls inside the agreement, so this bill is
                                 // not the last.
-                                if (Convert.ToDateTime(r33["BillDate"].ToString()) < EndDateTemp)
+                                if (Convert.ToDateTime(reader["BillDate"].ToString()) < EndDateTemp)
                                 {
                                     billings[i] = "";
                                 }
                                 // The agreement period is over, but the notice period runs past
                                 // the bill date. Billing continues, so the bill is not marked last.
-                                if (Convert.ToDateTime(r33["BillDate"].ToString()) >= EndDateTemp && CancelDateTemp > Convert.ToDateTime(r33["BillDate"].ToString()))
+                                if (Convert.ToDateTime(reader["BillDate"].ToString()) >= EndDateTemp && CancelDateTemp > Convert.ToDateTime(reader["BillDate"].ToString()))
                                 {
                                     billings[i] = "";
                                 }
