@@ -195,7 +195,7 @@ namespace Ekonomi
 				}
 			}
 			double num6 = Convert.ToDouble(num3) / 11.0;
-			double num7 = num6 - (double)Convert.ToDouble(num3 / 11);
+			double num7 = num6 - Convert.ToDouble(num3 / 11);
 			if (num7 < 0.001 && num7 > -0.001)
 			{
 				return "0";
