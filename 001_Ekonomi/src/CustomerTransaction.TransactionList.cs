@@ -548,11 +548,11 @@ namespace Ekonomi
                     // The four numbers are read in the order they were written: X, Y, width,
                     // height. A value outside -32768 to 32767 throws OverflowException, which is
                     // caught, retried once, and then returns false.
-                    Point location = new Point((short)Convert.ToInt16(m_BinaryReader.ReadString()), (short)Convert.ToInt16(m_BinaryReader.ReadString()));
+                    Point location = new Point(Convert.ToInt16(m_BinaryReader.ReadString()), Convert.ToInt16(m_BinaryReader.ReadString()));
                     // Location is assigned before the size is parsed, so if reading the size
                     // fails, the window keeps the new position with its old size.
                     Location = location;
-                    Size size = new Size((short)Convert.ToInt16(m_BinaryReader.ReadString()), (short)Convert.ToInt16(m_BinaryReader.ReadString()));
+                    Size size = new Size(Convert.ToInt16(m_BinaryReader.ReadString()), Convert.ToInt16(m_BinaryReader.ReadString()));
                     // Setting Size raises SizeChanged, which lays the controls out again through
                     // CustomerTransactionResizeForm.
                     Size = size;
