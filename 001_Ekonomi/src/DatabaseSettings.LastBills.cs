@@ -243,7 +243,7 @@ namespace Ekonomi
                                 // Length 12 gives the same day one year later. AddMonths clamps to
                                 // the last day of a shorter month, so a start on the 31st plus 1
                                 // month lands on the 28th, 29th or 30th.
-                                DateTime EndDateTemp = currDate.AddMonths((Int16)Convert.ToInt16(reader["Length"].ToString()));
+                                DateTime EndDateTemp = currDate.AddMonths(Convert.ToInt16(reader["Length"].ToString()));
                                 EndDate = EndDateTemp;
                                 // A bill date before the end means the billing period is still
                                 // running. KeepBilling means billing continues past the end.
@@ -490,13 +490,13 @@ namespace Ekonomi
                                 currDate = Convert.ToDateTime(reader["StartDate"].ToString());
                                 // The end date is StartDate plus Length months. For example,
                                 // Length 24 gives two years after the start.
-                                DateTime EndDateTemp = currDate.AddMonths((Int16)Convert.ToInt16(reader["Length"].ToString()));
+                                DateTime EndDateTemp = currDate.AddMonths(Convert.ToInt16(reader["Length"].ToString()));
                                 EndDate = EndDateTemp;
 
                                 CancelDate = Convert.ToDateTime(reader["CancelDate"].ToString());
                                 // Notice runs CancelTime months from CancelDate. For example,
                                 // CancelTime 3 gives three months after the cancel date.
-                                DateTime CancelDateTemp = CancelDate.AddMonths((Int16)Convert.ToInt16(reader["CancelTime"].ToString()));
+                                DateTime CancelDateTemp = CancelDate.AddMonths(Convert.ToInt16(reader["CancelTime"].ToString()));
                                 CancelDate = CancelDateTemp;
                                 
                                 // The bill date still falls inside the agreement, so this bill is
