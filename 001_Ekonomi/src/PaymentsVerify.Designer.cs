@@ -5,8 +5,8 @@ namespace Ekonomi
 {
     /// <summary>
     /// The dialog Form1 opens to verify payments: it picks which checks Form1's OK handler runs
-    /// (payments against invoices, payments of paid invoices, zero invoices). The first commit
-    /// holds only its DeclareCommonParameters; the controls and the members Form1 calls are here.
+    /// (payments against invoices, payments of paid invoices, zero invoices): its
+    /// controls and the members Form1 calls.
     /// </summary>
     public partial class PaymentsVerify : Form
     {

@@ -7,7 +7,6 @@ namespace Ekonomi
     /// <summary>
     /// The window in which Print sets the selected barcode object: type, text, rotation, position,
     /// label, colours, font and what an invalid text shows. Print wires these controls and reads them.
-    /// The designer of the first commit is missing.
     /// </summary>
     public partial class PrintBarcode : Form
     {

@@ -6,7 +6,7 @@ namespace Ekonomi
 {
     /// <summary>
     /// The window in which Print sets where the rows of a list (posts) go on the first and the next
-    /// pages; Print wires these controls and reads them. The designer of the first commit is missing.
+    /// pages; Print wires these controls and reads them.
     /// </summary>
     public partial class PrintPost : Form
     {

@@ -6,7 +6,7 @@ namespace Ekonomi
 {
     /// <summary>
     /// The window in which Print edits the text of a text object: Print copies the text into
-    /// richTextBox, and OK hands it back. The designer of the first commit is missing.
+    /// richTextBox, and OK hands it back.
     /// </summary>
     public partial class PrintTextEditor : Form
     {

@@ -14,7 +14,7 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// Members that the other pieces of Settings use and that stand in no piece of the first commit:
+    /// Members that the other pieces of Settings use:
     /// fields and nested classes as the other forms declare them, and the helpers the pieces call.
     /// </summary>
     public partial class Settings : Form

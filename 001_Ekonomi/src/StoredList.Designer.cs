@@ -9,8 +9,8 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// The designer, fields and helpers that the other pieces of StoredList use and that stand in no
-    /// piece of the first commit; the fields have the type and start value they have in the
+    /// The designer, fields and helpers that the other pieces of StoredList use; the
+    /// fields have the type and start value they have in the
     /// other forms.
     /// </summary>
     public partial class StoredList : Form

@@ -10,8 +10,8 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// Members that TextDocument's pieces and the main window use and that stand in no piece of the
-    /// first commit: the nested data classes and the helpers as the other forms hold them
+    /// Members that TextDocument's pieces and the main window use:
+    /// the nested data classes and the helpers as the other forms hold them
     /// (PrintCustomerLabels, TextDocumentCreate, AddOrder), and the form's own work on its text
     /// document templates.
     /// </summary>

@@ -144,7 +144,7 @@ namespace Tests.ExportLists
             }
         }
     
-        /// <summary>The forms whose start and column choice the first commit holds.</summary>
+        /// <summary>The forms whose start and column choice their pieces hold.</summary>
         [Theory]
         [InlineData(typeof(ExportListOrderAgreement), "Amount")]
         [InlineData(typeof(ExportListOrderService), "Amount")]
