@@ -11,7 +11,6 @@ namespace Ekonomi
     using System.Web.UI.DataVisualization.Charting;
     using System.Windows.Forms;
     using System.Windows.Forms.DataVisualization.Charting;
-    using zxc = ZXing;
     public partial class CreditAgreement : Form
     {
         private string XCreateOCR(string billNumber, string currency, string customerID)
