@@ -420,12 +420,12 @@ namespace Ekonomi
             }
         }
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // When called with true (explicit disposal), managed members are released. When called
             // with false (from the finalizer), only the base class is asked to release unmanaged
             // resources, and timerWait and the components are left alone.
-            if (A_0)
+            if (disposing)
             {
                 // The nested try/finally blocks make each step run even if an earlier one throws.
                 // The order is components first, then the base form, then timerWait last.

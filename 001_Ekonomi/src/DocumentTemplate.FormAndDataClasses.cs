@@ -223,13 +223,13 @@ namespace Ekonomi
 
     /// <summary>
     /// The nested finally blocks make sure base.Dispose and the timer's Dispose both run even if an
-    /// earlier step throws. The order is components, then the base form, then the timer. When A_0
+    /// earlier step throws. The order is components, then the base form, then the timer. When disposing
     /// is false, only base.Dispose(false) runs and the managed timer is not touched.
     /// </summary>
     [HandleProcessCorruptedStateExceptions]
-    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      if (A_0)
+      if (disposing)
       {
         try
         {

@@ -97,13 +97,13 @@ namespace Ekonomi
             }
         }
 		/// <summary>
-		/// With A_0 set, disposal runs in this order: components, then the form, then the timer.
+		/// With disposing set, disposal runs in this order: components, then the form, then the timer.
 		/// Each later step sits in a finally, so it still runs when an earlier one throws.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{
@@ -123,7 +123,7 @@ namespace Ekonomi
 			}
 			else
 			{
-				// When A_0 is false only the base runs, and timerWait is left untouched.
+				// When disposing is false only the base runs, and timerWait is left untouched.
 				base.Dispose(false);
 			}
 		}
