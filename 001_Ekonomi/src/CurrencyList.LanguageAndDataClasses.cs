@@ -1392,18 +1392,6 @@ namespace Ekonomi
             return false;
         }
 
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		private void DisposeComponents()
-		{
-			// The null check is needed because InitializeComponent never creates components, so
-			// without it this call would throw.
-			if (components != null) {
-				components.Dispose();
-			}
-		}
-
         /// <summary>
         /// Creates the form's controls and the wait timer that Dispose disposes; everything else
         /// waits for the first Load.

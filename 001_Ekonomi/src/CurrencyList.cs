@@ -447,7 +447,7 @@ namespace Ekonomi
         /// because the field starts as null and is only filled when components are added, so
         /// calling this on a form without any would otherwise throw.
         /// </summary>
-        private void fi()
+        private void DisposeComponents()
         {
             if (components != null)
             {

@@ -72,7 +72,7 @@ namespace Ekonomi
 
         public System.ComponentModel.Container components = null;
 
-        private void hi() {
+        private void DisposeComponents() {
             // Reads the field once into a local, so the null check and the Dispose call act on the
             // same container even if the field changes in between.
             System.ComponentModel.Container container = components;

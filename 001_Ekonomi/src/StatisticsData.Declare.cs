@@ -91,16 +91,6 @@ namespace Ekonomi
             }
             return "sw";
         }
-        private void DisposeComponents()
-        {
-            // The designer leaves components null when the form has no non-visual components, so
-            // the null check lets disposal run on such a form without throwing.
-            System.ComponentModel.IContainer container = components;
-            // Container implements IDisposable, so this cast always succeeds, and disposing the
-            // container also disposes every component added to it.
-            if (container != null)
-                (container as System.IDisposable).Dispose();
-        }
         /// <summary>
         /// Shows the "cannot connect" notice in the selected language. Any code not listed here
         /// falls back to the Swedish text.

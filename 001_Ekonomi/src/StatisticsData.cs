@@ -878,7 +878,7 @@ namespace Ekonomi
 		/// Copying the field into a local means the null check and the Dispose call act on the same
 		/// reference. When nothing was ever added, components stays null and nothing is disposed.
 		/// </summary>
-		private void iu()
+		private void DisposeComponents()
 		{
 			IContainer components = this.components;
 			if (components != null)

@@ -1165,7 +1165,7 @@ namespace Ekonomi
         /// The form's own clean-up, run by Dispose before the base form: releases the components
         /// container.
         /// </summary>
-        private void hm()
+        private void DisposeComponents()
         {
             if (components != null)
             {

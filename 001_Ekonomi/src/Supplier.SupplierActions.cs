@@ -928,7 +928,7 @@ namespace Ekonomi
 		}
 
         /// <summary>
-        /// With disposing true, hm runs first and base.Dispose runs even if hm throws. The nested
+        /// With disposing true, DisposeComponents runs first and base.Dispose runs even if DisposeComponents throws. The nested
         /// finally makes sure timerWait is disposed whatever happens before it.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
@@ -938,7 +938,7 @@ namespace Ekonomi
 			{
 				try
 				{
-					this.hm();
+					this.DisposeComponents();
 				}
 				finally
 				{

@@ -39,7 +39,7 @@ namespace Ekonomi
         /// <summary>
         /// Dispose's first step: the components the designer made.
         /// </summary>
-        private void ig()
+        private void DisposeComponents()
         {
             if (components != null)
             {

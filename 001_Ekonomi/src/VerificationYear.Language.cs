@@ -98,11 +98,11 @@ namespace Ekonomi
             if (disposing)
             {
                 // The nested try/finally blocks keep the steps in a fixed order. The base form is
-                // disposed even if ig throws, and timerWait is disposed even if either earlier
+                // disposed even if DisposeComponents throws, and timerWait is disposed even if either earlier
                 // step throws.
                 try
                 {
-                    this.ig();
+                    this.DisposeComponents();
                 }
                 finally
                 {
