@@ -39,7 +39,6 @@ namespace Ekonomi
         /// </summary>
         private void TemplateAgreementDelete()
         {
-            bool true2 = true;
             if (!string.IsNullOrEmpty(currentTemplateAgreement))
             {
                 string stringMessage;
@@ -115,7 +114,7 @@ namespace Ekonomi
 
                 // The confirmation dialog is shown only when boolMessageDelete is true. When it is
                 // false, the template is deactivated without asking.
-                if (boolMessageDelete == true2)
+                if (boolMessageDelete == true)
                 {
                     if (selectedLanguage == "en")
                     {
@@ -275,12 +274,11 @@ namespace Ekonomi
 
         private void comboBoxOrderAgreementCustomer_DropDownClosed(object sender, EventArgs e)
         {
-            bool true2 = true;
             Control control = (Control)sender;
             // Acts only when the combo box that raised the event is also the focused one. This
             // keeps programmatic changes to the sibling customer boxes from re-triggering the
             // lookup.
-            if (((((comboBoxOrderAgreementCustomerName.Focused == true2) && (control.Name == comboBoxOrderAgreementCustomerName.Name)) || ((comboBoxOrderAgreementOrganisationNumber.Focused == true2) && (control.Name == comboBoxOrderAgreementOrganisationNumber.Name))) || ((comboBoxOrderAgreementCustomerNumber.Focused == true2) && (control.Name == comboBoxOrderAgreementCustomerNumber.Name))))
+            if (((((comboBoxOrderAgreementCustomerName.Focused == true) && (control.Name == comboBoxOrderAgreementCustomerName.Name)) || ((comboBoxOrderAgreementOrganisationNumber.Focused == true) && (control.Name == comboBoxOrderAgreementOrganisationNumber.Name))) || ((comboBoxOrderAgreementCustomerNumber.Focused == true) && (control.Name == comboBoxOrderAgreementCustomerNumber.Name))))
             {
                 this.UpdateCustomerComboBoxes("");
 
@@ -456,14 +454,13 @@ namespace Ekonomi
         /// </summary>
         private void UpdateTemplateAgreementComboBoxes(string id)
         {
-            bool true2 = true;
             string text;
             string sqlCommandString;
             string parameterValue;
             if (string.IsNullOrEmpty(id))
             {
                 string text2;
-                if (comboBoxOrderAgreementNumber.Focused == true2)
+                if (comboBoxOrderAgreementNumber.Focused == true)
                 {
                     if (string.IsNullOrEmpty(comboBoxOrderAgreementNumber.Text))
                     {
@@ -475,7 +472,7 @@ namespace Ekonomi
                 }
                 else
                 {
-                    if (comboBoxOrderAgreementName.Focused != true2)
+                    if (comboBoxOrderAgreementName.Focused != true)
                     {
                         // Reached when the method is called with an empty id while neither
                         // template combo box has focus.
@@ -525,11 +522,11 @@ namespace Ekonomi
                         // Only the box the user did not edit is overwritten, so the focused box
                         // keeps the exact text being typed. When neither has focus, as in a lookup
                         // by id, both are set.
-                        if (comboBoxOrderAgreementNumber.Focused == true2)
+                        if (comboBoxOrderAgreementNumber.Focused == true)
                         {
                             comboBoxOrderAgreementName.Text = read["Name"].ToString();
                         }
-                        else if (comboBoxOrderAgreementName.Focused == true2)
+                        else if (comboBoxOrderAgreementName.Focused == true)
                         {
                             comboBoxOrderAgreementNumber.Text = read["Number"].ToString();
                         }
