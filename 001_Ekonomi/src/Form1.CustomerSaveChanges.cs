@@ -7,8 +7,6 @@ namespace Ekonomi {
         /// </summary>
         private void CustomerSaveChanges()
         {
-            // nj is never reassigned, so every "== nj" below is simply a test for true.
-            bool nj = true;
             string text;
             string text5;
             string g;
@@ -52,7 +50,7 @@ namespace Ekonomi {
                     // number, name and organisation number together with the current customer id.
                     // When it returns true, no message is shown here and control falls through to
                     // the return at the end.
-                    if (CheckIfCustomerExists(comboBoxCustomerNumber.Text.Trim(), comboBoxCustomerName.Text.Trim(), comboBoxCustomerOrganisationNumber.Text.Trim(), this.currentCustomer) != nj)
+                    if (CheckIfCustomerExists(comboBoxCustomerNumber.Text.Trim(), comboBoxCustomerName.Text.Trim(), comboBoxCustomerOrganisationNumber.Text.Trim(), this.currentCustomer) != true)
                     {
                         string termIDFromTermText = GetTermIDFromTermText(comboBoxCustomerTerms.Text);
                         // Both an empty id and "-1" mean that no payment term matched the selected
@@ -67,7 +65,7 @@ namespace Ekonomi {
                                 string text4 = "-1";
                                 // Each of the three fee checkboxes, when checked, requires a
                                 // template name. The name is then looked up to get its id.
-                                if (checkBoxCustomerFee.Checked == nj)
+                                if (checkBoxCustomerFee.Checked == true)
                                 {
                                     if (string.IsNullOrEmpty(comboBoxCustomerFee.Text))
                                     {
@@ -99,7 +97,7 @@ namespace Ekonomi {
                                     text4 = GetFeeID("Number = '" + comboBoxCustomerFee.Text.Replace("'", "''") + "'");
                                 }
                                 string text6 = "-1";
-                                if (checkBoxCustomerBillFee.Checked == nj)
+                                if (checkBoxCustomerBillFee.Checked == true)
                                 {
                                     if (string.IsNullOrEmpty(comboBoxCustomerBillFee.Text))
                                     {
@@ -129,7 +127,7 @@ namespace Ekonomi {
                                     text6 = GetFeeID("Number = '" + comboBoxCustomerBillFee.Text.Replace("'", "''") + "'");
                                 }
                                 string text7 = "-1";
-                                if (checkBoxCustomerLateFee.Checked == nj)
+                                if (checkBoxCustomerLateFee.Checked == true)
                                 {
                                     if (string.IsNullOrEmpty(comboBoxCustomerLateFee.Text))
                                     {
@@ -162,7 +160,7 @@ namespace Ekonomi {
                                 // opens it and closes it in finally, so the second Open finds it
                                 // closed again.
                                 System.Data.SqlClient.SqlConnection sqlConnection2 = ConnectToDatabase(databaseConnection2);
-                                if (checkBoxCustomerInactive.Checked == nj)
+                                if (checkBoxCustomerInactive.Checked == true)
                                 {
                                     bool flag = false;
                                     try
@@ -208,7 +206,7 @@ namespace Ekonomi {
                                     // The prompt appears only when the stored row is still active
                                     // and the box is now checked, so re-saving a customer who is
                                     // already inactive does not ask again.
-                                    if (flag == nj)
+                                    if (flag == true)
                                     {
                                         if (selectedLanguage == "en")
                                         {
@@ -284,7 +282,7 @@ namespace Ekonomi {
                                     {
                                         sqlConnection2.Close();
                                     }
-                                    if (flag2 == nj)
+                                    if (flag2 == true)
                                     {
                                         System.DateTime now = System.DateTime.Now;
                                         // Unlike the other columns, this timestamp goes into the
@@ -530,18 +528,18 @@ namespace Ekonomi {
                                         // midnight.
                                         System.DateTime sqlTimeAdjMinus = new System.DateTime(1900, 1, 1, 0, 0, 0);
                                         System.DateTime sqlTimeAdjPlus = new System.DateTime(1900, 1, 1, 0, 0, 0);
-                                        if (checkBoxCustomerDateTimeFrom.Checked == nj)
+                                        if (checkBoxCustomerDateTimeFrom.Checked == true)
                                         {
                                             // Date and time come from two separate pickers. For
                                             // example, date 2020-03-05 with time 14:30:00 gives
                                             // 2020-03-05 14:30:00.
                                             dateTime = new System.DateTime(dateTimePickerCustomerDateFrom.Value.Year, dateTimePickerCustomerDateFrom.Value.Month, dateTimePickerCustomerDateFrom.Value.Day, dateTimePickerCustomerDateTimeFrom.Value.Hour, dateTimePickerCustomerDateTimeFrom.Value.Minute, dateTimePickerCustomerDateTimeFrom.Value.Second);
                                         }
-                                        if (checkBoxCustomerDateTimeTo.Checked == nj)
+                                        if (checkBoxCustomerDateTimeTo.Checked == true)
                                         {
                                             sqlDateTimeAdjMinus = new System.DateTime(dateTimePickerCustomerDateTo.Value.Year, dateTimePickerCustomerDateTo.Value.Month, dateTimePickerCustomerDateTo.Value.Day, dateTimePickerCustomerDateTimeTo.Value.Hour, dateTimePickerCustomerDateTimeTo.Value.Minute, dateTimePickerCustomerDateTimeTo.Value.Second);
                                         }
-                                        if (checkBoxCustomerTimeFrom.Checked == nj)
+                                        if (checkBoxCustomerTimeFrom.Checked == true)
                                         {
                                             // For the time-only fields, only the time part carries
                                             // meaning. The date is fixed at 1902-02-02, which also
@@ -549,7 +547,7 @@ namespace Ekonomi {
                                             // default.
                                             sqlTimeAdjMinus = new System.DateTime(1902, 2, 2, dateTimePickerCustomerTimeFrom.Value.Hour, dateTimePickerCustomerTimeFrom.Value.Minute, dateTimePickerCustomerTimeFrom.Value.Second);
                                         }
-                                        if (checkBoxCustomerTimeTo.Checked == nj)
+                                        if (checkBoxCustomerTimeTo.Checked == true)
                                         {
                                             sqlTimeAdjPlus = new System.DateTime(1902, 2, 2, dateTimePickerCustomerTimeTo.Value.Hour, dateTimePickerCustomerTimeTo.Value.Minute, dateTimePickerCustomerTimeTo.Value.Second);
                                         }
@@ -819,7 +817,7 @@ namespace Ekonomi {
                                 }
                                 // The customer combo is reloaded only when number, name or
                                 // organisation number changed.
-                                if (this.customerCoreDataChanged == nj)
+                                if (this.customerCoreDataChanged == true)
                                 {
                                     LoadCustomerIntoComboBox();
                                     // This message appears after the UPDATE has already stored the
@@ -860,7 +858,7 @@ namespace Ekonomi {
                                 ProcessStart();
                                 CustomerListUpdateCurrentList(comboBoxCustomerNumber.Text.Trim(), listViewCustomerList);
                                 CustomerAdvancedListUpdateCurrentList(this.currentCustomer);
-                                if (SalesToolsForm.Visible == nj)
+                                if (SalesToolsForm.Visible == true)
                                 {
                                     UpdateSalesToolsCharts();
                                 }
