@@ -530,14 +530,14 @@ namespace Ekonomi {
 			string pageInt;
 			int webModulo;
 
-			string ld = "";
+			string lastDownloadDate = "";
 			try {
-				ld = File.ReadAllText(webDirectory + "LD");
+				lastDownloadDate = File.ReadAllText(webDirectory + "LD");
 			} catch (Exception) {
 				// ignored
 			}
 
-			if(ld != DateTime.Now.ToShortDateString()) {
+			if(lastDownloadDate != DateTime.Now.ToShortDateString()) {
 				string pathDownload = "";
 
 				try {
