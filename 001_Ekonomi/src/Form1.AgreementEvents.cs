@@ -48,7 +48,7 @@ namespace Ekonomi
     private void buttonAgreementSearchCustomer_Click(object sender, EventArgs e)
     {
       this.currentAction = Form1.Action.CustomerSearch;
-      this.MakeFormVisible((Form) this.CustomerSearchForm);
+      this.MakeFormVisible(this.CustomerSearchForm);
     }
 
     private void comboBoxAgreementOurReference_TextChanged(object sender, EventArgs e)
@@ -247,7 +247,7 @@ namespace Ekonomi
       this.CancelConfirmAgreementForm.documentID = this.currentAgreement;
       this.CancelConfirmAgreementForm.currentPost = CancelConfirmAgreement.Post.Agreement;
       this.currentAction = Form1.Action.CancelConfirmAgreement;
-      this.MakeFormVisible((Form) this.CancelConfirmAgreementForm);
+      this.MakeFormVisible(this.CancelConfirmAgreementForm);
     }
 
     private void buttonAgreementComment_Click(object sender, EventArgs e)
@@ -259,7 +259,7 @@ namespace Ekonomi
       Module1.g_int = Convert.ToInt64(this.currentAgreement);
       Module1.g_int2 = 7L;
       this.currentAction = Form1.Action.Comments;
-      this.MakeFormVisible((Form) this.CommentsForm);
+      this.MakeFormVisible(this.CommentsForm);
     }
 
     private void buttonAgreementSearch_Click(object sender, EventArgs e)
@@ -439,7 +439,7 @@ namespace Ekonomi
       this.AdvancedSearchAgreementForm.buttonMonth.Enabled = false;
       // ValidateForm runs after all the Enabled flags are set, so it sees the final layout.
       this.AdvancedSearchAgreementForm.ValidateForm();
-      this.MakeFormVisible((Form) this.AdvancedSearchAgreementForm);
+      this.MakeFormVisible(this.AdvancedSearchAgreementForm);
     }
 
     private void buttonOrderFeeAdvancedSearch_Click(object sender, EventArgs e)
@@ -470,7 +470,7 @@ namespace Ekonomi
       this.AdvancedSearchAgreementForm.textBoxAgreementReference.Enabled = false;
       this.AdvancedSearchAgreementForm.buttonMonth.Enabled = false;
       this.AdvancedSearchAgreementForm.ValidateForm();
-      this.MakeFormVisible((Form) this.AdvancedSearchAgreementForm);
+      this.MakeFormVisible(this.AdvancedSearchAgreementForm);
     }
 
     private void buttonBillAdvancedSearch_Click(object sender, EventArgs e)
@@ -487,7 +487,7 @@ namespace Ekonomi
       this.BillSearchForm.checkBoxUnpaid.Enabled = true;
       this.BillSearchForm.checkBoxDue.Enabled = true;
       this.BillSearchForm.checkBoxPaid.Enabled = true;
-      this.MakeFormVisible((Form) this.BillSearchForm);
+      this.MakeFormVisible(this.BillSearchForm);
     }
 
     private void buttonBillRemindAdvancedSearch_Click(object sender, EventArgs e)
@@ -502,7 +502,7 @@ namespace Ekonomi
       this.BillSearchForm.checkBoxUnpaid.Enabled = true;
       this.BillSearchForm.checkBoxDue.Enabled = true;
       this.BillSearchForm.checkBoxPaid.Enabled = true;
-      this.MakeFormVisible((Form) this.BillSearchForm);
+      this.MakeFormVisible(this.BillSearchForm);
     }
 
     private void buttonCreditBillAdvancedSearch_Click(object sender, EventArgs e)
@@ -528,7 +528,7 @@ namespace Ekonomi
       this.BillSearchForm.checkBoxPaid.Enabled = false;
       this.BillSearchForm.checkBoxDue.Checked = false;
       this.BillSearchForm.checkBoxPaid.Checked = false;
-      this.MakeFormVisible((Form) this.BillSearchForm);
+      this.MakeFormVisible(this.BillSearchForm);
     }
 
     private void buttonDocumentAdvancedSearch_Click(object sender, EventArgs e)
@@ -543,7 +543,7 @@ namespace Ekonomi
       this.DocumentSearchForm.checkBoxAcceptedYes.Checked = false;
       this.DocumentSearchForm.checkBoxAcceptedNo.Checked = false;
       this.DocumentSearchForm.checkBoxDueDate.Checked = false;
-      this.MakeFormVisible((Form) this.DocumentSearchForm);
+      this.MakeFormVisible(this.DocumentSearchForm);
     }
 
     private void buttonAgreementAdvancedSearch_Click(object sender, EventArgs e)
@@ -556,7 +556,7 @@ namespace Ekonomi
       this.DocumentSearchForm.checkBoxAcceptedYes.Checked = false;
       this.DocumentSearchForm.checkBoxAcceptedNo.Checked = false;
       this.DocumentSearchForm.checkBoxDueDate.Checked = false;
-      this.MakeFormVisible((Form) this.DocumentSearchForm);
+      this.MakeFormVisible(this.DocumentSearchForm);
     }
 
     private void buttonCancelConfirmAdvancedSearch_Click(object sender, EventArgs e)
@@ -569,7 +569,7 @@ namespace Ekonomi
       this.DocumentSearchForm.checkBoxAcceptedYes.Checked = false;
       this.DocumentSearchForm.checkBoxAcceptedNo.Checked = false;
       this.DocumentSearchForm.checkBoxDueDate.Checked = false;
-      this.MakeFormVisible((Form) this.DocumentSearchForm);
+      this.MakeFormVisible(this.DocumentSearchForm);
     }
   }
 }
