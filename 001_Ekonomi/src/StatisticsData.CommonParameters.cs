@@ -16,7 +16,6 @@ using System.Diagnostics.Eventing.Reader;
 
 using Microsoft.Win32;
 
-
 using ZXing;
 using ZXing.QrCode;
 
