@@ -1058,7 +1058,7 @@ namespace Ekonomi
 			{
 				try
 				{
-				    // eh is shown here only as a call; base.Dispose and timerWait.Dispose run in
+				    // DisposeComponents runs first; base.Dispose and timerWait.Dispose run in
 				    // nested finally blocks so each still runs if the call before it throws.
 				    this.DisposeComponents();
 				}
