@@ -179,7 +179,6 @@ namespace Ekonomi
         private void SortListView(System.Windows.Forms.ListView listView, Int16 indexColumn, bool ascending)
         {
             Int32 count, counter1, counter2;
-            const bool o = true;
             bool bo2 = true;
             bool bo3 = true;
             Int32 int1 = 0;
@@ -206,7 +205,7 @@ namespace Ekonomi
             for (counter1 = 0; counter1 < count; counter1++)
                 for (counter2 = 0; counter2 < count; counter2++)
                 {
-                    if (ascending == o)
+                    if (ascending == true)
                     {
                         str1 = listView.Items[counter1].SubItems[indexColumn].Text;
                         str2 = items[counter2].SubItems[indexColumn].Text;
@@ -217,7 +216,7 @@ namespace Ekonomi
                         str1 = items[counter2].SubItems[indexColumn].Text;
                     }
                     string str4 = items[counter2].SubItems[indexColumn].Text;
-                    if (bo2 == o)
+                    if (bo2 == true)
                     {
                         try
                         {
@@ -232,7 +231,7 @@ namespace Ekonomi
                             bo2 = int1 <= 2 ? bo2 : false;
                         }
                     }
-                    if (bo3 == o && counter2 == 0)
+                    if (bo3 == true && counter2 == 0)
                     {
                         try
                         {
@@ -277,10 +276,9 @@ namespace Ekonomi
 
         private Int16 CompareStrings(string string1, string string2, bool tryDouble, bool tryDate)
         {
-            const bool o = true;
             System.DateTime date1, date2;
 
-            if (tryDouble == o)
+            if (tryDouble == true)
             {
                 try
                 {
@@ -294,7 +292,7 @@ namespace Ekonomi
                 {
                 }
             }
-            if (tryDate == o)
+            if (tryDate == true)
             {
                 try
                 {
@@ -439,11 +437,10 @@ namespace Ekonomi
 
         private string RemoveInvalidPathChar(string path, bool fileName)
         {
-            const bool o = true;
 
             path = path.Replace("'", "");
             path = path.Replace("*", "");
-            if (fileName == o)
+            if (fileName == true)
             {
                 path = path.Replace(":", "");
                 path = path.Replace(@"\", "");
@@ -461,13 +458,12 @@ namespace Ekonomi
 
         private bool ValidPath(string path, bool createPath)
         {
-            const bool o = true;
 
             if (System.IO.Directory.Exists(path)) return true;
 
             string strErrorMessage;
 
-            if (createPath == o)
+            if (createPath == true)
             {
                 if (selectedLanguage == "en") strErrorMessage = "The specified directory '" + path + " does not exist. Do you want to create this directory?";
                 else if (selectedLanguage == "no") strErrorMessage = "Den angitte mappen '" + path + "' eksisterer ikke. Ønsker du å lage denne mappen?";
@@ -530,7 +526,6 @@ namespace Ekonomi
         private void SortComboBox(System.Windows.Forms.ComboBox comboBox, bool ascending)
         {
             Int32 count, counter1, counter2;
-            const bool o = true;
             string[] items;
             string str1, str2, str3, str4;
             short i = (short)comboBox.Items.Count;
@@ -547,7 +542,7 @@ namespace Ekonomi
             for (counter1 = 0; counter1 < i; counter1++)
                 for (counter2 = 0; counter2 < i; counter2++)
                 {
-                    if (ascending == o)
+                    if (ascending == true)
                     {
                         str2 = comboBox.Items[counter1].ToString();
                         str4 = items[counter2];
@@ -559,7 +554,7 @@ namespace Ekonomi
                         str4 = items[counter2];
                         str2 = str4;
                     }
-                    if (bo2 == o)
+                    if (bo2 == true)
                     {
                         try
                         {
@@ -574,7 +569,7 @@ namespace Ekonomi
                             bo2 = int1 <= 2 ? bo2 : false;
                         }
                     }
-                    if (bo3 == o)
+                    if (bo3 == true)
                     {
                         try
                         {
