@@ -30,7 +30,6 @@ namespace Ekonomi
         // Delete selected Column
         private void StandardListDelete()
         {
-            const bool bool1 = true;
 
             // Nothing happens unless an entry is selected; StandardListClear sets currentID to ""
             // so a cleared form never deletes.
@@ -132,7 +131,7 @@ namespace Ekonomi
 
                 // The confirmation is asked only after the reference checks have passed, so the
                 // user is never asked to confirm a delete that would then be refused.
-                if (boolMessageDelete == bool1)
+                if (boolMessageDelete == true)
                 {
                     ProcessStop();
 
@@ -242,14 +241,13 @@ namespace Ekonomi
         // Finds selected row in listView
         private void SelectStandardList()
         {
-            const bool bool1 = true;
 
             Int32 n;
             if (0 < listView.Items.Count)
             {
                 for (n = 0; n < listView.Items.Count; n++)
                 {
-                    if (listView.Items[n].Selected == bool1)
+                    if (listView.Items[n].Selected == true)
                     {
                         break;
                     }
@@ -681,11 +679,10 @@ namespace Ekonomi
         // Validate changes
         private void ValidateTextBoxChange(TextBox textBox)
         {
-            const bool bool1 = true;
 
             // Only a focused box is marked as changed, so text set by code while loading a record
             // keeps the saved colour.
-            if (textBox.Focused == bool1)
+            if (textBox.Focused == true)
             {
                 textBox.ForeColor = colorChangedText;
             }
@@ -758,13 +755,12 @@ namespace Ekonomi
         // checkBox when the checked value changed
         private void checkBox_CheckedChanged(object sender, EventArgs e)
         {
-            const bool bool1 = true;
 
             CheckBox checkBox = (CheckBox)sender;
 
             // Only clicks by the user count as changes; setting Checked from code while loading a
             // record must not mark the form as changed.
-            if (checkBox.Focused == bool1)
+            if (checkBox.Focused == true)
             {
                 ValidateCheckBoxChange(checkBox);
 
