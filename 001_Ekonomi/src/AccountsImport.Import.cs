@@ -182,7 +182,6 @@ namespace Ekonomi
 		{
 			//If XML file
 			
-			const Boolean land = true;
 			
 			ProcessStart();
 			
@@ -213,7 +212,7 @@ namespace Ekonomi
 			// there.
 			listViewNotImport.Items.Clear();
 			
-			if (fileOk == land)
+			if (fileOk == true)
 			{
 				foreach (XmlNode nodeRoot in doc.DocumentElement.ChildNodes)
 				{
@@ -428,7 +427,7 @@ namespace Ekonomi
 					// and are skipped.
 					if (line[y].Trim().Length >= 6 && splitStrings.Length > 2)
 					{
-						Boolean unique = land;
+						Boolean unique = true;
 						
 						// For a duplicate #KONTO number, only the first occurrence is kept. Later
 						// ones are ignored because the number is already in the list.
@@ -445,7 +444,7 @@ namespace Ekonomi
 								}
 							}
 
-							if (unique == land)
+							if (unique == true)
 							{
 								String newDescription;
 								
@@ -570,13 +569,12 @@ namespace Ekonomi
 		
 		private void listViewNotImport_ItemActivate(object sender, EventArgs e)
 		{
-			const Boolean land = true;
 			
 			// The loop runs backwards because SwitchItem removes the item at i. That shifts only
 			// later indices, so the earlier items still to be visited keep their positions.
 			for (Int32 i = listViewNotImport.Items.Count - 1; i >= 0; i--)
 			{
-				if (listViewNotImport.Items[i].Selected == land)
+				if (listViewNotImport.Items[i].Selected == true)
 				{
 					SwitchItem(i, listViewNotImport, listViewImport);
 				}
@@ -585,11 +583,10 @@ namespace Ekonomi
 		
 		private void listViewImport_ItemActivate(object sender, EventArgs e)
 		{
-			const Boolean land = true;
 			
 			for (Int32 i = listViewImport.Items.Count - 1; i >= 0; i--)
 			{
-				if (listViewImport.Items[i].Selected == land)
+				if (listViewImport.Items[i].Selected == true)
 				{
 					SwitchItem(i, listViewImport, listViewNotImport);
 				}
@@ -647,7 +644,6 @@ namespace Ekonomi
 		
 		private void buttonStartImport_Click(object sender, EventArgs e)
 		{
-			const Boolean land = true;
 			
             String names = "";
             String command;
@@ -663,7 +659,7 @@ namespace Ekonomi
 	
 	        for (Int32 i = 0; i < listViewImport.Items.Count; i++)
 	        {
-	        	Boolean newAccount = land;
+	        	Boolean newAccount = true;
 	        	
 	        	try
                 { 
@@ -713,7 +709,7 @@ namespace Ekonomi
 				    databaseConnection.Close();
 				}
 				
-				if (newAccount == land)
+				if (newAccount == true)
 				{
 				   DateTime now;
 
@@ -855,24 +851,23 @@ namespace Ekonomi
 		
 		private void listViewNotImport_ColumnClick(object sender, ColumnClickEventArgs e)
 		{
-			const Boolean land = true;
 			
 			// Clicking the current sort column again flips the direction. Clicking a new column
 			// always starts ascending.
 			if (e.Column == currentColumnNotImport)
 			{
-				if (currentSortAscendingNotImport == land)
+				if (currentSortAscendingNotImport == true)
 				{
 					currentSortAscendingNotImport = false;
 				}
 				else if (currentSortAscendingNotImport == false)
 				{
-					currentSortAscendingNotImport = land;
+					currentSortAscendingNotImport = true;
 				}
 			}
 			else
 			{
-				currentSortAscendingNotImport = land;
+				currentSortAscendingNotImport = true;
 			}
 
 			currentColumnNotImport = (Int16)e.Column;
@@ -882,22 +877,21 @@ namespace Ekonomi
 		
 		private void listViewImport_ColumnClick(object sender, ColumnClickEventArgs e)
 		{
-			const Boolean land = true;
 			
 			if (e.Column == currentColumnImport)
 			{
-				if (currentSortAscendingImport == land)
+				if (currentSortAscendingImport == true)
 				{
 					currentSortAscendingImport = false;
 				}
 				else if (currentSortAscendingImport == false)
 				{
-					currentSortAscendingImport = land;
+					currentSortAscendingImport = true;
 				}
 			}
 			else
 			{
-				currentSortAscendingImport = land;
+				currentSortAscendingImport = true;
 			}
 
 			currentColumnImport = (Int16)e.Column;
