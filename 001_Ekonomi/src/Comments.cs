@@ -18,7 +18,6 @@ namespace Ekonomi
         private void DeclareCommonParameters()
         {
             /* Country Culture */
-            const Boolean temp = true;
 
             thisProgramName = "EconExact";
             thisProgramVersion = "1.2.5.6";
@@ -107,15 +106,14 @@ namespace Ekonomi
             // number. Convert.ToString(1.2) gives "1,2" in Swedish, Norwegian, Danish or Finnish
             // settings, and "1.2" in English settings.
             string temp1 = Convert.ToString(1.2);
-            // temp is the constant true, so this is a plain Contains test.
-            if (temp1.Contains(",") == temp)
+            if (temp1.Contains(",") == true)
             {
                 // A comma in the formatted number means the culture uses a comma for decimals.
                 strDecimal = ",";
             }
             // This check runs after the comma check, so if both characters appeared, "." would be
             // the result. If neither appears, strDecimal stays empty.
-            if (temp1.Contains(".") == temp)
+            if (temp1.Contains(".") == true)
             {
                 strDecimal = ".";
             }
