@@ -1152,18 +1152,18 @@ namespace Ekonomi
         /// </summary>
         private double GetRoundOffValue(string currency, double dblPriceIncl, double dblPriceExcl, double dblVat)
         {
-            const bool booTrann = true;
+            const bool booTrue = true;
 
             string separator = "";
             double amount;
             // Finds the current culture's decimal separator by formatting 1.2, so the price
             // strings below can be parsed under any culture.
             string tempStr2 = System.Convert.ToString(1.2);
-            if (tempStr2.Contains(",") == booTrann)
+            if (tempStr2.Contains(",") == booTrue)
             {
                 separator = ",";
             }
-            if (tempStr2.Contains(".") == booTrann)
+            if (tempStr2.Contains(".") == booTrue)
             {
                 separator = ".";
             }
@@ -1173,7 +1173,7 @@ namespace Ekonomi
 
             // The difference between the rounded price incl. VAT and the rounded parts is the
             // round-off amount, e.g. 12.90 - 2.58 - 10.33 = -0.01.
-            amount = System.Convert.ToDouble(ConvertToPrice(currency, dblPriceIncl.ToString(), booTrann, false).Replace(",", separator).Replace(".", separator)) - dblVat - dblPriceExcl;
+            amount = System.Convert.ToDouble(ConvertToPrice(currency, dblPriceIncl.ToString(), booTrue, false).Replace(",", separator).Replace(".", separator)) - dblVat - dblPriceExcl;
             // A tiny nudge away from zero keeps later two-decimal truncation from dropping a cent
             // due to floating error.
             if (amount > 0)
