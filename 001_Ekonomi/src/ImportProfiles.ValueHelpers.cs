@@ -1357,40 +1357,40 @@ namespace Ekonomi
 		/// </summary>
 		private void NumericUpDownSetIncrement(NumericUpDown numericUpDown)
 		{
-			const int n0 = 20;
-			const int n1 = 1;
+			const int limit1 = 20;
+			const int step1 = 1;
 
-			const int n2 = 200;
-			const int n3 = 10;
+			const int limit2 = 200;
+			const int step2 = 10;
 
-			const int n4 = 2000;
-			const int n5 = 100;
+			const int limit3 = 2000;
+			const int step3 = 100;
 
-			const int n6 = 20000;
-			const int n7 = 1000;
+			const int limit4 = 20000;
+			const int step4 = 1000;
 
-			const int n8 = 200000;
-			const int n9 = 10000;
+			const int limit5 = 200000;
+			const int step5 = 10000;
 
-			if (numericUpDown.Value < n0)
+			if (numericUpDown.Value < limit1)
 			{
-				numericUpDown.Increment = n1;
+				numericUpDown.Increment = step1;
 			}
-			else if (numericUpDown.Value < n2)
+			else if (numericUpDown.Value < limit2)
 			{
-				numericUpDown.Increment = n3;
+				numericUpDown.Increment = step2;
 			}
-			else if (numericUpDown.Value < n4)
+			else if (numericUpDown.Value < limit3)
 			{
-				numericUpDown.Increment = n5;
+				numericUpDown.Increment = step3;
 			}
-			else if (numericUpDown.Value < n6)
+			else if (numericUpDown.Value < limit4)
 			{
-				numericUpDown.Increment = n7;
+				numericUpDown.Increment = step4;
 			}
-			else if (numericUpDown.Value < n8)
+			else if (numericUpDown.Value < limit5)
 			{
-				numericUpDown.Increment = n9;
+				numericUpDown.Increment = step5;
 			}
 		}
 		
