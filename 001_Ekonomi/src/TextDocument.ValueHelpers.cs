@@ -422,8 +422,8 @@ public partial class TextDocument : Form
         }
 
         // Check a maximum value was sent
-        const double x = 12.34;
-        string strDecimalSeperator = x.ToString();
+        const double sampleNumber = 12.34;
+        string strDecimalSeperator = sampleNumber.ToString();
         // With max 0 the text is returned unclamped and with its separator as typed.
         if (max != 0)
         {
