@@ -992,7 +992,7 @@ public partial class Verification : Form
 	/// </summary>
 	private string GetStringFromInternetAddress(string address)
 	{
-		const string s = " ";
+		const string wordSeparator = " ";
 
 		string originalAddress = address;
 
@@ -1021,7 +1021,7 @@ public partial class Verification : Form
 			return originalAddress;
 		}
 
-		string[] strArray = GetWords(address, s);
+		string[] strArray = GetWords(address, wordSeparator);
 		string returnString = "";
 
 		for (short i = 0 ; i < strArray.Length ; i++)
