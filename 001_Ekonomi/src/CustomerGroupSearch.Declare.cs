@@ -10,7 +10,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that the form's pieces and Form1 use and that no piece declared.
+        // Controls that the form's pieces and Form1 use.
         public DataGridView dataGridView;
         public RadioButton radioButtonOne;
         public TextBox textBoxSearch;
@@ -21,8 +21,8 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces use and that no piece declared; types and initial values as
-        // the other forms declare them.
+        // Fields that the form's pieces use; types and initial values as the other forms declare
+        // them.
         public string mainDirectory;
         public bool boolLoadFinished;
         public double autoScaleRatioX;

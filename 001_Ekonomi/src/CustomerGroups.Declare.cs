@@ -12,7 +12,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that the form's pieces and Form1 use and that no piece declared.
+        // Controls that the form's pieces and Form1 use.
         public TextBox textBoxName;
         public ComboBox comboBoxCompany;
         public TextBox textBoxOther;
@@ -35,8 +35,8 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces use and that no piece declared; types and initial values as
-        // the other forms declare them.
+        // Fields that the form's pieces use; types and initial values as the other forms declare
+        // them.
         private DatabaseConnections databaseConnection2;
         private Currencies[] currency;
         private long minimumCustomerNumber;

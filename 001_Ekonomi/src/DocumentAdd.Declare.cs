@@ -9,7 +9,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that the form's pieces and Form1 use and that no piece declared.
+        // Controls that the form's pieces and Form1 use.
         private Label labelTitle;
         public TextBox textBoxTitle;
         private Label labelText;
@@ -32,8 +32,8 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces and Form1 use and that no piece declared; types and initial
-        // values as the other forms declare them.
+        // Fields that the form's pieces and Form1 use; types and initial values as the other forms
+        // declare them.
         public bool boolLoadFinished;
         public double autoScaleExtraX;
         public double autoScaleExtraY;

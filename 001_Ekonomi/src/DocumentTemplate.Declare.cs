@@ -11,7 +11,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that the form's pieces and Form1 use and that no piece declared.
+        // Controls that the form's pieces and Form1 use.
         private TextBox textBoxName;
         public TextBox textBoxTitle;
         public TextBox textBoxText;
@@ -21,8 +21,8 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces and Form1 use and that no piece declared; types and initial
-        // values as the other forms declare them.
+        // Fields that the form's pieces and Form1 use; types and initial values as the other forms
+        // declare them.
         public short licenseType;
         public double autoScaleExtraX;
         public double autoScaleExtraY;
