@@ -11,7 +11,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that the form's pieces and Form1 use and that no piece declared.
+        // Controls that the form's pieces and Form1 use.
         private ListView listView;
         private ColumnHeader columnHeader1;
         private ColumnHeader columnHeader2;
@@ -27,7 +27,7 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces and Form1 use and that no piece declared; types and initial
+        // Fields that the form's pieces and Form1 use; types and initial
         // values as the other forms declare them.
         public string tableName = "";
         public string tableID = "";

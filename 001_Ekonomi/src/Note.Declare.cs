@@ -12,7 +12,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that the form's pieces and Form1 use and that no piece declared.
+        // Controls that the form's pieces and Form1 use.
         public DateTimePicker dateTimePicker;
         public TextBox textBoxOther;
         public CheckBox checkBoxFollowUp;
@@ -34,7 +34,7 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces use and that no piece declared; types and initial values as
+        // Fields that the form's pieces use; types and initial values as
         // the other forms declare them.
         public string tableID;
         public string mainDirectory;

@@ -12,7 +12,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that the form's pieces and Form1 use and that no piece declared.
+        // Controls that the form's pieces and Form1 use.
         public ListView listViewNote;
         public DateTimePicker dateTimePickerFollowUp;
         public DateTimePicker dateTimePicker;
@@ -33,7 +33,7 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces use and that no piece declared; types and initial values as
+        // Fields that the form's pieces use; types and initial values as
         // the other forms declare them.
         public string mainDirectory;
         public bool boolLoadFinished;

@@ -10,7 +10,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that the form's pieces and Form1 use and that no piece declared.
+        // Controls that the form's pieces and Form1 use.
         public CheckBox checkBoxDock;
         public CheckBox checkBoxAssignNew;
         public CheckBox checkBoxCustomerTab;
@@ -27,7 +27,7 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces use and that no piece declared; types and initial values as
+        // Fields that the form's pieces use; types and initial values as
         // the other forms declare them.
         public string mainDirectory;
         public bool boolLoadFinished;

@@ -9,7 +9,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that the form's pieces use and that no piece declared.
+        // Controls that the form's pieces use.
         private MenuStrip menuStrip;
         private ToolStripMenuItem arkivToolStripMenuItem;
         private ToolStripMenuItem ToolStripMenuItemNew;
@@ -38,7 +38,7 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces and Form1 use and that no piece declared; types and initial
+        // Fields that the form's pieces and Form1 use; types and initial
         // values as the other forms declare them.
         public double autoScaleExtraX;
         public double autoScaleExtraY;

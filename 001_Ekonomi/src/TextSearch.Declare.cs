@@ -9,7 +9,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that Form1 uses and that no piece declared.
+        // Controls that Form1 uses.
         public ComboBox comboBoxSearch;
         public Button buttonSearch;
 
@@ -17,7 +17,7 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces and Form1 use and that no piece declared; types and initial
+        // Fields that the form's pieces and Form1 use; types and initial
         // values as the other forms declare them.
         public bool boolLoadFinished;
         public double autoScaleExtraX;

@@ -9,7 +9,7 @@ namespace Ekonomi
     {
         #region Controls
 
-        // Controls that the form's code and Form1 use and that no piece declared.
+        // Controls that the form's code and Form1 use.
         public Button buttonOK;
         public ComboBox comboBoxType;
         public ListView listView;
@@ -22,7 +22,7 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's code and Form1 use and that no piece declared; types and initial
+        // Fields that the form's code and Form1 use; types and initial
         // values as the other forms declare them.
         public bool boolLoadFinished;
         public double autoScaleRatioX;
