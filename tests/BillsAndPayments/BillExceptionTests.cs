@@ -15,7 +15,7 @@ namespace Tests.BillsAndPayments
         [Fact]
         public void OkSavesTheRulesAndTheNextOpeningReadsThemBack()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "p9billexception" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "billexception" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir + "Form");
             using (var form = new BillException { mainDirectory = dir })
             {

@@ -15,7 +15,7 @@ namespace Tests.Bookkeeping
     // takes its connection and user from the server's Users.bin when it is activated, as the program does.
     public class VerificationExportTests : IDisposable
     {
-        readonly string directory = Path.Combine(Path.GetTempPath(), "p11export" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+        readonly string directory = Path.Combine(Path.GetTempPath(), "verificationexport" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
         readonly string database = SqlServerStandIn.NewDatabaseFile();
         readonly VerificationExport form = new VerificationExport();
         readonly int year = DateTime.Today.Year;

@@ -13,7 +13,7 @@ namespace Tests.Customers
     // when it is activated.
     public class FormDatabaseJobTests : IDisposable
     {
-        readonly string directory = Path.Combine(Path.GetTempPath(), "p7jobs" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+        readonly string directory = Path.Combine(Path.GetTempPath(), "customerjobs" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
 
         readonly string database = SqlServerStandIn.NewDatabaseFile();
 

@@ -103,7 +103,7 @@ namespace Tests.Maintenance
         [Fact]
         public void LogErrorListsTheErrorLogNewestFirst()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "p6log" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "logform" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir + "BIN");
             using (var writer = new BinaryWriter(File.Create(dir + "BIN/ErrorLog.bin")))
             {

@@ -10,7 +10,7 @@ namespace Tests.Orders
     // layout UserSettings writes) before any database job runs.
     public class LoginTests : IDisposable
     {
-        readonly string directory = Path.Combine(Path.GetTempPath(), "p8login" + Guid.NewGuid().ToString("N"));
+        readonly string directory = Path.Combine(Path.GetTempPath(), "orderlogin" + Guid.NewGuid().ToString("N"));
         readonly StandardList form = new StandardList();
 
         public LoginTests()

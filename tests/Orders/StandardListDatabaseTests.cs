@@ -15,7 +15,7 @@ namespace Tests.Orders
     // users file, the logged-in user from the temporary user file.
     public class StandardListDatabaseTests : IDisposable
     {
-        readonly string directory = Path.Combine(Path.GetTempPath(), "p8db" + Guid.NewGuid().ToString("N"));
+        readonly string directory = Path.Combine(Path.GetTempPath(), "standardlistdb" + Guid.NewGuid().ToString("N"));
         readonly string databaseFile = SqlServerStandIn.NewDatabaseFile();
         readonly StandardList form = new StandardList();
 

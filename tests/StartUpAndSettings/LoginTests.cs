@@ -16,7 +16,7 @@ namespace Tests.StartUpAndSettings
         /// </summary>
         internal static string WriteUsersFile(string userName, string password)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "p5-" + Guid.NewGuid().ToString("N")) + "/";
+            string folder = Path.Combine(Path.GetTempPath(), "login-" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(folder + "Server");
             Directory.CreateDirectory(folder + "Form");
             using (var writer = new BinaryWriter(File.Create(folder + "Server/Users.bin")))
