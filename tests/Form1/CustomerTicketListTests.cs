@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Tests.Form1
 {
-    /// <summary>Left-over gaps of Form1's jobs, from the program's start.</summary>
-    public class LeftGapTests
+    /// <summary>The customer tab's ticket list, from the program's start.</summary>
+    public class CustomerTicketListTests
     {
         // A loaded customer's ticket, followed up and finalised, shows its title under the ticket list's title header.
         [Fact]
