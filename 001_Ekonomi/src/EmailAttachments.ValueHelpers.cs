@@ -31,13 +31,12 @@ namespace Ekonomi {
 		private void CheckFormValues(Form form, double ratioX, double ratioY) {
 
 			#region "Check Visibility"
-			const bool blnListSorted = true;
 
 			int intWidthTotal = 0;
 			int intMaxHeight = 700;
 			Screen[] screens = Screen.AllScreens;
 			foreach (Screen screen in screens) {
-				if (screen.Primary == blnListSorted) {
+				if (screen.Primary == true) {
 					intMaxHeight = screen.WorkingArea.Width;
 					intMaxHeight = screen.WorkingArea.Height;
 				}
@@ -254,7 +253,6 @@ namespace Ekonomi {
 		/// returned, which may be "" or too long for a long.
 		/// </summary>
 		private string GetIntFromString(string @string, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool allowNegative, long max, long min) {
-			const bool blnListSorted = true;
 			string strTemp;
 			long intMaxValue;
 			short intStrNo;
@@ -272,7 +270,7 @@ namespace Ekonomi {
 
 			for (intStrNo = 0; intStrNo < @string.Length; intStrNo++) {
 				strTemp = @string.Substring(intStrNo, 1);
-				if (strTemp == "0" || strTemp == "1" || strTemp == "2" || strTemp == "3" || strTemp == "4" || strTemp == "5" || strTemp == "6" || strTemp == "7" || strTemp == "8" || strTemp == "9" || (strTemp == "-" && blnAnyMin == blnListSorted && intStrNo == 0)) {
+				if (strTemp == "0" || strTemp == "1" || strTemp == "2" || strTemp == "3" || strTemp == "4" || strTemp == "5" || strTemp == "6" || strTemp == "7" || strTemp == "8" || strTemp == "9" || (strTemp == "-" && blnAnyMin == true && intStrNo == 0)) {
 					strReturns = strReturns + strTemp;
 				}
 			}
@@ -299,10 +297,9 @@ namespace Ekonomi {
 			return strReturns;
 		}
 		private string GetIntFromString(string @string, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool allowNegative, long max) {
-			const bool blnListSorted = true;
 
 			// Allowing negatives makes the range symmetric, from -max to max.
-			if (allowNegative == blnListSorted) {
+			if (allowNegative == true) {
 				return GetIntFromString(@string, true, max, -max);
 			} else {
 				return GetIntFromString(@string, allowNegative, max, 0);
@@ -321,7 +318,6 @@ namespace Ekonomi {
 		/// filtered text is returned unconverted and may be empty.
 		/// </summary>
 		private string GetDoubleFromString(string @string, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool allowNegative, double max) {
-			const bool blnListSorted = true;
 			@string = @string.Trim();
 
 			string strTemp;
@@ -337,7 +333,7 @@ namespace Ekonomi {
 				strTemp = @string.Substring(intStrNo, 1);
 				if (strTemp == "0" || strTemp == "1" || strTemp == "2" || strTemp == "3" || strTemp == "4" || strTemp == "5" || strTemp == "6" || strTemp == "7" || strTemp == "8" || strTemp == "9") {
 					strValue = strValue + strTemp;
-				} else if (strTemp == "-" && allowNegative == blnListSorted && intStrNo == 0) {
+				} else if (strTemp == "-" && allowNegative == true && intStrNo == 0) {
 					strValue = strValue + strTemp;
 				} else if (strTemp == "," || strTemp == ".") {
 					if (!blnDecSeparator) {
@@ -369,7 +365,7 @@ namespace Ekonomi {
 					dblMaxValue = max;
 				}
 
-				if (allowNegative == blnListSorted) {
+				if (allowNegative == true) {
 					dblTemp = -max;
 					if (Convert.ToDouble(dblMaxValue) < Convert.ToDouble(dblTemp)) {
 						dblMaxValue = dblTemp;
@@ -433,14 +429,13 @@ namespace Ekonomi {
 		/// <param name="listView">The ListView to remove selected items from.</param>
 		private void RemoveSelectedItems(ListView listView) {
 
-			const bool blnListSorted = true;
 			int intItemNo;
 			int intStartY = listView.Items.Count - 1;
 
 			// Items are removed from the end backwards so that the indices still to be visited
 			// stay valid. intStartY ends up as the lowest removed index.
 			for (intItemNo = listView.Items.Count - 1; intItemNo > -1; intItemNo--) {
-				if (listView.Items[intItemNo].Selected == blnListSorted) {
+				if (listView.Items[intItemNo].Selected == true) {
 					intStartY = intItemNo >= intStartY ? intStartY : intItemNo;
 					listView.Items.RemoveAt(intItemNo);
 				}
@@ -449,9 +444,9 @@ namespace Ekonomi {
 			// the end, the new last item is selected. An emptied list selects nothing.
 			if (listView.Items.Count >= 1) {
 				if (listView.Items.Count - 1 < intStartY) {
-					listView.Items[listView.Items.Count - 1].Selected = blnListSorted;
+					listView.Items[listView.Items.Count - 1].Selected = true;
 				} else {
-					listView.Items[intStartY].Selected = blnListSorted;
+					listView.Items[intStartY].Selected = true;
 				}
 				listView.Select();
 			}
@@ -950,16 +945,15 @@ namespace Ekonomi {
 		}
 
 		private double GetRoundOffValue(string currency, double dblPriceIncl, double dblPriceExcl, double dblVat) {
-			const bool blnListSorted = true;
 
 			// Returns all values with dot as decimal separator and no thousand spearator
 			string dotSeparator = "";
 
 			string strDotFinder = Convert.ToString(1.2);
-			if (strDotFinder.Contains(",") == blnListSorted) {
+			if (strDotFinder.Contains(",") == true) {
 				dotSeparator = ",";
 			}
-			if (strDotFinder.Contains(".") == blnListSorted) {
+			if (strDotFinder.Contains(".") == true) {
 				dotSeparator = ".";
 			}
 
@@ -983,7 +977,6 @@ namespace Ekonomi {
 
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 		private bool CheckValidInternetCharacters(string @string, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool email) {
-			const bool blnListSorted = true;
 			byte intAsciiCode;
 			int intStrNo;
 			int intArrayLength;
@@ -1015,7 +1008,7 @@ namespace Ekonomi {
 										}
 										if (intAsciiCode == 64)  // "@" 
 										{
-											if (email != blnListSorted) {
+											if (email != true) {
 												return false;
 											}
 										} else if (intAsciiCode <= 93 || intAsciiCode >= 97) // "_" - "a"

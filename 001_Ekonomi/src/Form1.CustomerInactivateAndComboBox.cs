@@ -273,7 +273,6 @@ namespace Ekonomi
 		/// </summary>
 		private void CustomerSaved()
 		{
-			const bool crypt = true;
 
 			comboBoxCustomerCompany.ForeColor = colorSavedText;
 			comboBoxCustomerNumber.ForeColor = colorSavedText;
@@ -335,7 +334,7 @@ namespace Ekonomi
 			{
 
 				// Admins may always reassign the customer.
-				if (loggedInUser.Admin == crypt)
+				if (loggedInUser.Admin == true)
 				{
 					comboBoxCustomerAssignedReference.Enabled = true;
 				}

@@ -17,7 +17,6 @@ namespace Ekonomi
 		/// </summary>
 		private void CheckFormValues(System.Windows.Forms.Form form, double ratioX, double ratioY)
 		{
-			const bool Login = true;
 
 			int screenMaxX = 0;
 			// Used as the height only when no screen reports Primary.
@@ -25,7 +24,7 @@ namespace Ekonomi
 
 			foreach (Screen screen in Screen.AllScreens)
 			{
-				if (screen.Primary == Login)
+				if (screen.Primary == true)
 				{
 					screenMaxY = screen.WorkingArea.Height;
 				}
@@ -264,7 +263,6 @@ namespace Ekonomi
 		/// </summary>
 		private string GetIntFromString(string @string, bool allowNegative, long max, long min)
 		{
-			const bool Login = true;
 			bool allowMinus;
 			// A minus sign is allowed only when allowNegative is set or min < 0.
 			if (min < 0L || allowNegative)
@@ -286,7 +284,7 @@ namespace Ekonomi
 				    || character == "4" || character == "5"
 				    || character == "6" || character == "7"
 				    || character == "8" || character == "9"
-				    || (character == "-" && allowMinus == Login && j == 0))
+				    || (character == "-" && allowMinus == true && j == 0))
 				{
 					validInt += character;
 				}
@@ -318,8 +316,7 @@ namespace Ekonomi
 
 		private string GetIntFromString(string @string, bool allowNegative, long max)
 		{
-			const bool Login = true;
-			if (allowNegative == Login)
+			if (allowNegative == true)
 			{
 				// A negative allowance makes the range symmetric: [-max, max].
 				return GetIntFromString(@string, allowNegative: true, max, -max);
@@ -344,7 +341,6 @@ namespace Ekonomi
 		/// </summary>
 		private string GetDoubleFromString(string @string, bool allowNegative, double max)
 		{
-			const bool Login = true;
 			@string = @string.Trim();
 			string validString = "";
 			bool hasDecimalPoint = false;
@@ -355,7 +351,7 @@ namespace Ekonomi
 				if (text == "0" || text == "1" || text == "2" || text == "3" ||
 				    text == "4" || text == "5" ||
 				    text == "6" || text == "7" || text == "8" || text == "9"
-				    || (text == "-" && allowNegative == Login && num == 0)
+				    || (text == "-" && allowNegative == true && num == 0)
 				    || ((text == "," || text == ".") && !hasDecimalPoint))
 				{
 					validString += text;
@@ -391,7 +387,7 @@ namespace Ekonomi
 				{
 					convertedString = max;
 				}
-				if (allowNegative == Login)
+				if (allowNegative == true)
 				{
 					double minNumber = -1.0 * max;
 					if (convertedString < minNumber)
@@ -447,13 +443,12 @@ namespace Ekonomi
 
 		private void RemoveSelectedItems(ListView listView)
 		{
-			const bool Login = true;
 			int num = listView.Items.Count - 1;
 			// Iterates from the end so that RemoveAt does not shift the indexes still to be
 			// visited. num ends up as the lowest removed index.
 			for (int item = listView.Items.Count - 1; item > -1; item--)
 			{
-				if (listView.Items[item].Selected == Login)
+				if (listView.Items[item].Selected == true)
 				{
 					num = ((item >= num) ? num : item);
 					listView.Items.RemoveAt(item);
@@ -1000,23 +995,22 @@ namespace Ekonomi
 		/// </summary>
 		private double GetRoundOffValue(string currency, double dblPriceIncl, double dblPriceExcl, double dblVat)
 		{
-			const bool Login = true;
 			string decimalSeparator = "";
 			double dblRoundOffValue;
 			// Probes the culture's decimal separator so that the text from ConvertToPrice can be
 			// parsed with either ',' or '.'.
 			string resultSeparator = Convert.ToString(1.2);
-			if (resultSeparator.Contains(",") == Login)
+			if (resultSeparator.Contains(",") == true)
 			{
 				decimalSeparator = ",";
 			}
-			if (resultSeparator.Contains(".") == Login)
+			if (resultSeparator.Contains(".") == true)
 			{
 				decimalSeparator = ".";
 			}
 			dblVat = Convert.ToDouble(ConvertToPrice(currency, dblVat.ToString(), false, false).Replace(",", decimalSeparator).Replace(".", decimalSeparator));
 			dblPriceExcl = Convert.ToDouble(ConvertToPrice(currency, dblPriceExcl.ToString(), false, false).Replace(",", decimalSeparator).Replace(".", decimalSeparator));
-			dblRoundOffValue = Convert.ToDouble(ConvertToPrice(currency, dblPriceIncl.ToString(), Login, false).Replace(",", decimalSeparator).Replace(".", decimalSeparator)) - dblVat - dblPriceExcl;
+			dblRoundOffValue = Convert.ToDouble(ConvertToPrice(currency, dblPriceIncl.ToString(), true, false).Replace(",", decimalSeparator).Replace(".", decimalSeparator)) - dblVat - dblPriceExcl;
 			if (dblRoundOffValue > 0.0)
 			{
 				// The nudge of 1E-05 away from zero helps later rounding to two decimals keep the

@@ -17,7 +17,6 @@ namespace Ekonomi
         /// </summary>
         void CheckFormValues(Form form, double ratioX, double ratioY)
         {
-            const bool activate = true;
             string strMessage;
             int intAllScreenWidth = 0;
             int intAllScreenHeight = 700;
@@ -26,7 +25,7 @@ namespace Ekonomi
             for (int intT1 = 0; intT1 < arrScreens.Length; intT1++)
             {
                 Screen screen = arrScreens[intT1];
-                if (screen.Primary == activate)
+                if (screen.Primary == true)
                 {
                     intAllScreenHeight = screen.WorkingArea.Height;
                 }
@@ -255,7 +254,6 @@ namespace Ekonomi
         /// </summary>
         string GetIntFromString(string @string, bool allowNegative, long max, long min)
         {
-            const bool activate = true;
             bool negativeAllowed = min < 0 || allowNegative;
             @string = @string.Trim();
             string strOneChar = "";
@@ -263,7 +261,7 @@ namespace Ekonomi
             short s3 = 0; while (s3 < @string.Length)
             {
                 strOneChar = @string.Substring(s3, 1);
-                if (strOneChar == "0" || strOneChar == "1" || strOneChar == "2" || strOneChar == "3" || strOneChar == "4" || strOneChar == "5" || strOneChar == "6" || strOneChar == "7" || strOneChar == "8" || strOneChar == "9" || strOneChar == "-" && negativeAllowed == activate && s3 == 0) { strReturn = strReturn + strOneChar; }
+                if (strOneChar == "0" || strOneChar == "1" || strOneChar == "2" || strOneChar == "3" || strOneChar == "4" || strOneChar == "5" || strOneChar == "6" || strOneChar == "7" || strOneChar == "8" || strOneChar == "9" || strOneChar == "-" && negativeAllowed == true && s3 == 0) { strReturn = strReturn + strOneChar; }
                 s3 += 1;
             }
             if (max > 0 || min < 0)
@@ -370,13 +368,12 @@ namespace Ekonomi
         /// </summary>
         void RemoveSelectedItems(ListView listView)
         {
-            const bool activate = true;
             int intT1;
 
             int intCount = listView.Items.Count - 1;
             for (intT1 = listView.Items.Count - 1; intT1 > -1; intT1--)
             {
-                if (listView.Items[intT1].Selected == activate)
+                if (listView.Items[intT1].Selected == true)
                 {
                     int intT2;
                     if (intT1 >= intCount) { intT2 = intCount; } else { intT2 = intT1; }
@@ -751,15 +748,14 @@ namespace Ekonomi
 
         double GetRoundOffValue(string currency, double dblPriceIncl, double dblPriceExcl, double dblVat)
         {
-            const bool activate = true;
             double doubRoundOffTest;
 
             string strCharDecimal = "";
             // Finds the culture's decimal separator so the strings from ConvertToPrice parse in
             // the current culture.
             string strT1 = System.Convert.ToString(1.2);
-            if (strT1.Contains(",") == activate) { strCharDecimal = ","; }
-            if (strT1.Contains(".") == activate) { strCharDecimal = "."; }
+            if (strT1.Contains(",") == true) { strCharDecimal = ","; }
+            if (strT1.Contains(".") == true) { strCharDecimal = "."; }
 
             dblVat = System.Convert.ToDouble(ConvertToPrice(currency, dblVat.ToString(), false, false).Replace(",", strCharDecimal).Replace(".", strCharDecimal));
             dblPriceExcl = System.Convert.ToDouble(ConvertToPrice(currency, dblPriceExcl.ToString(), false, false).Replace(",", strCharDecimal).Replace(".", strCharDecimal));
@@ -778,7 +774,6 @@ namespace Ekonomi
 
         bool CheckValidInternetCharacters(string @string, bool email)
         {
-            const bool activate = true;
             byte byteChar;
 
             // Characters outside ASCII become '?' in this encoding before the byte checks.
@@ -803,7 +798,7 @@ namespace Ekonomi
                                 // '@' is accepted only when checking an email address.
                                 if (byteChar == 64)
                                 {
-                                    if (email != activate) { return false; }
+                                    if (email != true) { return false; }
                                 }
                                 else if ((byteChar < 94 || byteChar > 96) && (byteChar < 123 || byteChar > 126))
                                 {
