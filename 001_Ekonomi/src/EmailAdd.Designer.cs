@@ -5,8 +5,8 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// EmailAdd's designer code: the controls that its
-    /// pieces declare, laid out plainly, with the handlers its pieces write.
+    /// EmailAdd's designer code: the controls that its pieces declare, laid out plainly, with the
+    /// handlers its pieces write.
     /// </summary>
     public partial class EmailAdd : Form
     {

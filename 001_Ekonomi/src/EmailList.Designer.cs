@@ -5,9 +5,9 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// EmailList's designer code: the controls that its
-    /// pieces declare, laid out plainly at the design size EmailListResizeForm starts from, with the
-    /// handlers its pieces write; and the editor and address dialogs it works with.
+    /// EmailList's designer code: the controls that its pieces declare, laid out plainly at the
+    /// design size EmailListResizeForm starts from, with the handlers its pieces write; and the
+    /// editor and address dialogs it works with.
     /// </summary>
     public partial class EmailList : Form
     {

@@ -5,9 +5,8 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// EmailView's designer code: the controls that its
-    /// pieces and EmailList use, laid out plainly, with the handlers its pieces write; and the
-    /// attachments dialog it works with.
+    /// EmailView's designer code: the controls that its pieces and EmailList use, laid out plainly,
+    /// with the handlers its pieces write; and the attachments dialog it works with.
     /// </summary>
     public partial class EmailView : Form
     {

@@ -27,8 +27,8 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces and Form1 use; types and initial
-        // values as the other forms declare them.
+        // Fields that the form's pieces and Form1 use; types and initial values as the other forms
+        // declare them.
         public string tableName = "";
         public string tableID = "";
         private bool fileNotFoundOnDisc;

@@ -6,9 +6,8 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// The designer, fields and helpers that the other pieces of MassUpdateBoolean use; the
-    /// fields have the type and start value they have in the
-    /// other forms.
+    /// The designer, fields and helpers that the other pieces of MassUpdateBoolean use; the fields
+    /// have the type and start value they have in the other forms.
     /// </summary>
     public partial class MassUpdateBoolean : Form
     {

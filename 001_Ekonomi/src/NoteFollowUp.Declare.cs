@@ -33,8 +33,8 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces use; types and initial values as
-        // the other forms declare them.
+        // Fields that the form's pieces use; types and initial values as the other forms declare
+        // them.
         public string mainDirectory;
         public bool boolLoadFinished;
         public double autoScaleRatioX;

@@ -6,9 +6,9 @@ namespace Ekonomi
 {
     /// <summary>
     /// The window in which PrintBill picks the documents to add to its print list: a search on the
-    /// left, the documents to add on the right. The
-    /// controls are the ones PrintBillAdd.cs declares, laid out as PrintBillAddResizeForm places
-    /// them, and SetSelectedLanguage gives them their texts.
+    /// left, the documents to add on the right. The controls are the ones PrintBillAdd.cs declares,
+    /// laid out as PrintBillAddResizeForm places them, and SetSelectedLanguage gives them their
+    /// texts.
     /// </summary>
     public partial class PrintBillAdd : Form
     {

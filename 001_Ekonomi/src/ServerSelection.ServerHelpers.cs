@@ -15,8 +15,8 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// Members that the other pieces of ServerSelection use:
-    /// fields and nested classes as the other forms declare them, and the helpers the pieces call.
+    /// Members that the other pieces of ServerSelection use: fields and nested classes as the other
+    /// forms declare them, and the helpers the pieces call.
     /// </summary>
     public partial class ServerSelection : Form
     {

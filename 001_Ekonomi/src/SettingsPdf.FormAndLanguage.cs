@@ -13,8 +13,8 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// Members that the other pieces of SettingsPdf use:
-    /// fields and nested classes as the other forms declare them, and the helpers the pieces call.
+    /// Members that the other pieces of SettingsPdf use: fields and nested classes as the other
+    /// forms declare them, and the helpers the pieces call.
     /// </summary>
     public partial class SettingsPdf : Form
     {

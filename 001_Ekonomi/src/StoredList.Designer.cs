@@ -9,9 +9,8 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// The designer, fields and helpers that the other pieces of StoredList use; the
-    /// fields have the type and start value they have in the
-    /// other forms.
+    /// The designer, fields and helpers that the other pieces of StoredList use; the fields have
+    /// the type and start value they have in the other forms.
     /// </summary>
     public partial class StoredList : Form
     {

@@ -10,10 +10,9 @@ using System.Windows.Forms;
 namespace Ekonomi
 {
     /// <summary>
-    /// Members that TextDocument's pieces and the main window use:
-    /// the nested data classes and the helpers as the other forms hold them
-    /// (PrintCustomerLabels, TextDocumentCreate, AddOrder), and the form's own work on its text
-    /// document templates.
+    /// Members that TextDocument's pieces and the main window use: the nested data classes and the
+    /// helpers as the other forms hold them (PrintCustomerLabels, TextDocumentCreate, AddOrder),
+    /// and the form's own work on its text document templates.
     /// </summary>
     public partial class TextDocument
     {

@@ -33,8 +33,8 @@ namespace Ekonomi
 
         #region Declare common parameters
 
-        // Fields that the form's pieces and Form1 use; types and initial
-        // values as the other forms declare them.
+        // Fields that the form's pieces and Form1 use; types and initial values as the other forms
+        // declare them.
         public double autoScaleExtraX;
         public double autoScaleExtraY;
         public short licenseType;
