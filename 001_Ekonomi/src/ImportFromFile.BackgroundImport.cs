@@ -756,7 +756,7 @@ namespace Ekonomi
 				newLines[loopIndex] = "";
 				for (int loopIndex2 = 0; loopIndex2 < columns.Length; loopIndex2++)
 				{
-					if (! string.IsNullOrEmpty(newLines[loopIndex]))
+					if (loopIndex2 > 0)
 					{
 						char ab = (splitChar);
 						newLines[loopIndex] = newLines[loopIndex] + ab;

@@ -86,6 +86,38 @@ namespace Tests.RatesAndImports
             }
         }
 
+        // The change-column measure of a profile rewrites its column in a file whose lines start with an empty
+        // field, the other columns left in their places.
+        [Fact]
+        public void ImportChangeColumnKeepsALeadingEmptyField()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("Vat", "Active", true, "Text", "Moms 25%", "Vat", 25.0);
+                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+                File.WriteAllLines(file, new[] { ";831;Bult" });
+                var import = Show(window, "ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+                Press(import, "buttonProfiles");
+                var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+                window.Activate(profiles);
+                Press(profiles, "buttonProfileNew");
+                Control<RadioButton>(profiles, "radioButtonSourceFile").Checked = true;
+                Control<TextBox>(profiles, "textBoxSource").Text = file;
+                Control<RadioButton>(profiles, "radioButtonMeasureChange").Checked = true;
+                Control<TextBox>(profiles, "textBoxMeasureChangeColumn").Text = "3";
+                Control<TextBox>(profiles, "textBoxMeasureChangeValue").Text = "Klar";
+                foreach (var field in new[] { "2*Artikelnummer", "3*Artikelnamn" })
+                {
+                    Control<ComboBox>(profiles, "comboBoxColumn").Text = field.Substring(0, 1);
+                    Control<ComboBox>(profiles, "comboBoxData").Text = field.Substring(1);
+                    Press(profiles, "buttonAdd");
+                }
+                Press(profiles, "buttonDoImport");
+                Assert.True(new[] { ";831;Klar" }.SequenceEqual(File.ReadAllLines(file)), string.Join("/", File.ReadAllLines(file)) + " " + Said);
+                File.Delete(file);
+            }
+        }
+
         // An order chosen that another part holds moves that part to a free place; the length boxes open their
         // numbers, a random fill closes the fill text, and the longest length bounds the shortest; all are kept.
         [Fact]
