@@ -842,14 +842,14 @@ namespace Ekonomi
 			Selection[86].MaxValue = 29;
 
 
-			Selection[86].Table = "Payment";
-			Selection[86].Column = "ToBGAccount";
-			Selection[86].Text = "Bankgironummer";
-			Selection[86].IDString = "PaymentID";
-			Selection[86].Condition = "";
-			Selection[86].DataType = DataTypes.String;
-			Selection[86].MinValue = 0;
-			Selection[86].MaxValue = 30;
+			Selection[176].Table = "Payment";
+			Selection[176].Column = "ToBGAccount";
+			Selection[176].Text = "Bankgironummer";
+			Selection[176].IDString = "PaymentID";
+			Selection[176].Condition = "";
+			Selection[176].DataType = DataTypes.String;
+			Selection[176].MinValue = 0;
+			Selection[176].MaxValue = 30;
 
 			Selection[87].Table = "Payment";
 			Selection[87].Column = "Finalised";

@@ -314,6 +314,28 @@ namespace Tests.Maintenance
             }
         }
 
+        // Tools > Mass Update on the payment list sets the to-account of the unaccounted payments only.
+        [Fact]
+        public void MassUpdateSetsToAccountOfUnaccountedPaymentsOnly()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long open = window.Seed("Payment", "Active", true, "Accounted", false, "ToAccount", "111");
+                long accounted = window.Seed("Payment", "Active", true, "Accounted", true, "ToAccount", "111");
+                foreach (long payment in new[] { open, accounted })
+                    window.Find<ListView>("listViewPayment").Items.Add(new ListViewItem(new[] { payment.ToString(), "", "", "", "", "", "" }));
+                MouseDown(window, "listViewPayment");
+                window.Answer = DialogResult.OK;
+                var column = Open(window, "ToolStripMenuItemMassUpdate", "MassUpdateColumnForm");
+                var account = (Ekonomi.MassUpdateString)Choose(window, column, 86, "MassUpdateStringForm");
+                account.checkBoxReplace.Checked = false;
+                account.textBox.Text = "222";
+                account.buttonOK.PerformClick();
+                Assert.True("222" == (string)window.Scalar("SELECT ToAccount FROM Payment WHERE PaymentID = " + open), Log);
+                Assert.Equal("111", window.Scalar("SELECT ToAccount FROM Payment WHERE PaymentID = " + accounted));
+            }
+        }
+
         // Backup > Backup Files, Restore From File: the database comes back from the file chosen in the open dialog;
         // then Delete answered Yes: the backup's file and its log entry go.
         [Fact]
