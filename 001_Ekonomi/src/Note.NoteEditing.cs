@@ -52,10 +52,9 @@ namespace Ekonomi
 			bool BoolValue = true;
 			
 					
-			// The duplicate check matches date and text among active notes of this same record. It
-			// does not exclude the note being edited, so saving a note with its date and text
-			// unchanged shows this message and nothing is written.
-			if(CheckIfExistNote("TableNote.Date = '" + ConvertToSqlDateTime(dateTimePicker.Value) + "' AND TableNote.Comment = '" + textBoxOther.Text.Replace("'", "''") + "'") == BoolValue ) {
+			// The duplicate check matches date and text among the other active notes of this same
+			// record; the note being edited is left out.
+			if(CheckIfExistNote("TableNote.Date = '" + ConvertToSqlDateTime(dateTimePicker.Value) + "' AND TableNote.Comment = '" + textBoxOther.Text.Replace("'", "''") + "' AND TableNote.TableNoteID != @TableNoteID") == BoolValue ) {
 				// You Can Not create a new Entry
 				string equalError;
 								
@@ -435,6 +434,7 @@ namespace Ekonomi
 				myQuery2.CommandText		= string.Format(tempSql2, this.Name);
 				myQuery2.Parameters.AddWithValue("@TableName", tableName ?? "");
 				myQuery2.Parameters.AddWithValue("@TableID", tableID ?? "");
+				myQuery2.Parameters.AddWithValue("@TableNoteID", currentNote ?? "");
 				
 				String datum;
 				

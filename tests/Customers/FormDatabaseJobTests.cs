@@ -126,6 +126,45 @@ namespace Tests.Customers
             }
         }
 
+        // A loaded note whose follow-up alone is changed is saved: it is no duplicate of itself.
+        [Fact]
+        public void NoteWithOnlyItsFollowUpChangedIsSaved()
+        {
+            var messages = new System.Collections.Generic.List<string>();
+            var closer = new Timer { Interval = 200 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    messages.Add(box.Text);
+                    box.Close();
+                }
+            };
+            closer.Start();
+            using (var form = new global::Ekonomi.Note())
+            {
+                form.tableName = "Customer";
+                form.tableID = "7";
+                Open(form);
+                Find<TextBox>(form, "textBoxOther").Text = "Call back";
+                Find<Button>(form, "buttonSaveNew").PerformClick();
+                var list = Find<ListView>(form, "listViewNote");
+                list.Items[0].Selected = true;
+                typeof(ListView).GetMethod("OnItemActivate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, new object[] { EventArgs.Empty });
+                var followUp = Find<CheckBox>(form, "checkBoxFollowUp");
+                followUp.Focus();
+                followUp.Checked = true;
+                Find<Button>(form, "buttonSaveChanges").PerformClick();
+                closer.Stop();
+                Assert.Empty(messages);
+                using (var connection = new System.Data.SqlClient.SqlConnection(SqlServerStandIn.ConnectionString(database)))
+                {
+                    connection.Open();
+                    Assert.Equal(true, new System.Data.SqlClient.SqlCommand("SELECT FollowUp FROM TableNote", connection).ExecuteScalar());
+                }
+            }
+        }
+
         // The search lists the active customers whose number or name holds a word of the text.
         [Fact]
         public void CustomerSearchFindsByName()
