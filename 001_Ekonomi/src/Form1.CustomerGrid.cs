@@ -125,7 +125,7 @@ namespace Ekonomi
 
                 var strSQL = "";
                 strSQL = "SELECT DISTINCT " + strSqlRowMaxCustomer + " Company.Name AS 'CompanyName',Customer.CustomerID,Customer.ColorCodeID,Customer.CustomerNumber,Customer.OrganisationNumber,Customer.Name,Customer.DateModified,Customer.Address1,Customer.Address2,Customer.ZipCode,Customer.City,Customer.Country,Customer.Phone,Customer.Fax,Customer.Web,Customer.Email,Customer.Campaign,Customer.Other,Customer.BillName,Customer.BillAddress1,Customer.BillAddress2,Customer.BillZipCode,Customer.BillCity,Customer.BillCountry,Customer.YourReference,Customer.OurReference,Customer.Inactivated,Customer.ListFinalised,Customer.ListReturn,Customer.ListPriority,Customer.ListIgnore,Customer.ListDateTimeFrom,Customer.ListDateTimeTo,Customer.ListTimeFrom,Customer.ListTimeTo,Customer.ListNote" + sqlFromWhere;
-                sqlCmdInvoiceGetValue.CommandText = String.Format(strSQL, this.Name);
+                sqlCmdInvoiceGetValue.CommandText = strSQL;
                 sqlConInvoiceGetValue.Open();
                 var sqlReadInvoiceGetValue = sqlCmdInvoiceGetValue.ExecuteReader();
 

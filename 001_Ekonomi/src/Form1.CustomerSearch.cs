@@ -97,7 +97,6 @@ namespace Ekonomi
                     strSqlCommand = strSqlCommand + strSqlFrom;
 
                     TempText(strSqlCommand);
-                    strSqlCommand = string.Format(strSqlCommand, this.Name);
                     sqlCommand.CommandText = strSqlCommand;
                     sqlConnection3.Open();
 

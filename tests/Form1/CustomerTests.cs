@@ -57,6 +57,22 @@ namespace Tests.Form1
             }
         }
 
+        // A customer whose name holds a curly brace is loaded back from the list.
+        [Fact]
+        public void CustomerNamedWithABraceIsLoadedFromTheList()
+        {
+            using (var w = MainWindow.Start())
+            {
+                CreateCustomer(w, "Nils {Holm");
+                w.Click("buttonCustomerClear");
+                w.Find<ComboBox>("comboBoxCustomerName").Text = "Nils {Holm";
+                w.Click("buttonCustomerSearch");
+                w.Find<ListView>("listViewCustomerList").Items[0].Selected = true;
+                w.Click("buttonCustomerListSelect");
+                Assert.Equal("1001", w.Find<ComboBox>("comboBoxCustomerNumber").Text);
+            }
+        }
+
         // A changed address is saved to the loaded customer with the save changes button.
         [Fact]
         public void ChangeAndSaveCustomer()
