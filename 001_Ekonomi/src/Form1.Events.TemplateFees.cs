@@ -451,6 +451,8 @@ namespace Ekonomi
                     if (boolCityData == true)
                         LoadTemplateFeeIntoComboBox();
                 }
+                else
+                    return;
 
                 // An enabled Save New button means the number and name were edited, so the whole
                 // list is rebuilt; otherwise only the current row is updated in place.
@@ -459,8 +461,7 @@ namespace Ekonomi
                 else
                     TemplateFeeListUpdateCurrentList(textBoxTemplateFeeNumber.Text, listViewTemplateFee);
 
-                // The queued history entries are written only after the update, and they are
-                // written even when the number or name is empty and no update ran.
+                // The queued history entries are written only after the update.
                 HistoryInsertSqlQuery();
                 TemplateFeeSaved();
 

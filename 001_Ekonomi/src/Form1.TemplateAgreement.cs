@@ -298,8 +298,7 @@ namespace Ekonomi
                 MessageBox.Show (strMessage, GetMessageTitle (strMessage), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             } else {
                 bool boolNumberOrNameChanged=false;
-		            // With an empty number or name, no check, history header or UPDATE is made.
-		            // Execution goes straight to the list refresh below.
+		            // With an empty number or name, nothing is checked, saved or refreshed.
 		            if(!String.IsNullOrEmpty(textBoxTemplateAgreementNumber.Text)
 		                        && !String.IsNullOrEmpty(textBoxTemplateAgreementName.Text))
 		            {
@@ -492,6 +491,8 @@ namespace Ekonomi
                               if(boolNumberOrNameChanged==true) {
                                   LoadTemplateAgreementIntoComboBox ();
 				                        }
+		            } else {
+		                return;
 		            }
 
 		                              // When Save New is enabled, the whole list is rebuilt.

@@ -198,6 +198,8 @@ namespace Ekonomi {
                         LoadTemplateServiceIntoComboBox();
                     }
                     #endregion SavingDataToSqlDatabase
+                } else {
+                    return;
                 }
                 // tillbaka info till listan
                 if (buttonTemplateServiceSaveNew.Enabled == true) {

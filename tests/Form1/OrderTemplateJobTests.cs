@@ -464,5 +464,26 @@ namespace Tests.Form1
                 Assert.True(1 == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM OrderAgreement WHERE Offer = 'True' AND OfferID = " + offer)), Messages);
             });
         }
+
+        // Save changes on a template tab with a blank name and a VAT chosen saves nothing, so the edited description
+        // stays marked as unsaved.
+        [Theory]
+        [InlineData("Service")]
+        [InlineData("Fee")]
+        [InlineData("Agreement")]
+        public void TemplateWithBlankNameIsNotMarkedSaved(string kind)
+        {
+            Run(() =>
+            {
+                Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplate" + kind);
+                Control<ComboBox>("comboBoxTemplate" + kind + "Vat").Text = "25%";
+                var description = Control<TextBox>("textBoxTemplate" + kind + "Description");
+                description.Focus();
+                description.Text = "Ny";
+                var edited = description.ForeColor;
+                MainWindow.Fire(Control<Button>("buttonTemplate" + kind + "SaveChanges"));
+                Assert.True(edited == description.ForeColor, kind + ": " + Messages);
+            });
+        }
     }
 }
