@@ -321,10 +321,13 @@ namespace Ekonomi
                         }
                     }
                 }
+                string termID = GetTermIDFromTermText(comboBoxBillTerms.Text);
+                string deliveryTermID = GetTermDeliveryIDFromTermText(comboBoxBillDeliveryTerms.Text);
                 // A credit is offered only when the invoice becomes terminated with a remaining
-                // amount above zero. This amount is parsed by ConvertPriceFromStringToDouble
-                // rather than by the separator handling above.
-                if (billTerminatedBecomeTrue == saveChanges && ConvertPriceFromStringToDouble(textBoxBillAmountRemain.Text) > 0)
+                // amount above zero, and both terms resolve, so that the save below runs. This
+                // amount is parsed by ConvertPriceFromStringToDouble rather than by the separator
+                // handling above.
+                if (billTerminatedBecomeTrue == saveChanges && ConvertPriceFromStringToDouble(textBoxBillAmountRemain.Text) > 0 && termID != "" && termID != "-1" && deliveryTermID != "" && deliveryTermID != "-1")
                 {
                     if (selectedLanguage == "en")
                         message = "The invoice will be terminated. Do you want to credit the invoice?";
@@ -429,12 +432,10 @@ namespace Ekonomi
                 // ProcessStart pairs with ProcessStop, which follows the list refresh after a
                 // successful save.
                 ProcessStart();
-                string termID = GetTermIDFromTermText(comboBoxBillTerms.Text);
                 // An empty string or "-1" means no payment term was resolved from the combo text,
                 // so nothing is saved.
                 if (termID != "" && termID != "-1")
                 {
-                    string deliveryTermID = GetTermDeliveryIDFromTermText(comboBoxBillDeliveryTerms.Text);
                     // The delivery term must also resolve before anything is written.
                     if (deliveryTermID != "" && deliveryTermID != "-1")
                     {

@@ -516,6 +516,24 @@ namespace Tests.Form1
             Assert.True(1 == Count("SELECT COUNT(*) FROM Payment WHERE Amount = 250 AND BillID = " + bill), string.Join(" | ", MainWindow.Messages));
         }
 
+        // A billed bill whose payment term is no longer active is terminated and the credit question answered Yes: the save
+        // stops at the term, so nothing is credited.
+        [Fact]
+        public void BillWithoutActiveTermIsNotCreditedOnTerminate()
+        {
+            long order = ServiceOrder();
+            long bill = window.Seed("Bill", "Active", true, "BillNumber", 1, "CustomerID", window.Scalar("SELECT CustomerID FROM Customer"), "TermID", window.Scalar("SELECT TermID FROM Term"), "TermDeliveryID", window.Scalar("SELECT TermDeliveryID FROM TermDelivery"), "Currency", "SEK", "Billed", true);
+            window.Seed("ServicePost", "Active", true, "BillID", bill, "OrderServiceID", order, "TemplateServiceID", window.Scalar("SELECT TemplateServiceID FROM TemplateService"), "Amount", 2.0, "Price", 100.0);
+            window.Scalar("UPDATE Term SET Active = 0");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            window.Answer = DialogResult.Yes;
+            window.Find<CheckBox>("checkBoxBillTerminated").Checked = true;
+            window.Click("buttonBillSaveChanges");
+            Assert.True(0 == Count("SELECT COUNT(*) FROM CreditBill"), string.Join(" | ", MainWindow.Messages));
+        }
+
         // Service templates are read from a file of number, name, unit and price, the columns mapped to the fields, and imported.
         [Fact]
         public void TemplatesAreImportedFromFile()
