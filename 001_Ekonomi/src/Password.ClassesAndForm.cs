@@ -637,8 +637,8 @@ namespace Ekonomi
                 }
                 //update the password
                 Users2 currentUser = loggedInUser;
-                // This runs before the server login change, and the SqlException path below
-                // returns without reversing it.
+                // This runs before the server login change; the SqlException path below puts the
+                // old password back.
                 SetNewPassword(currentUser.UserName, currentUser.Password, textBoxNewPassword1.Text);
 
                 // The server login is changed only for connections set to use the program user for
@@ -679,6 +679,7 @@ namespace Ekonomi
                     {
                         // Only SqlException is caught here; any other exception leaves the handler
                         // after the finally block has closed the connection.
+                        SetNewPassword(currentUser.UserName, textBoxNewPassword1.Text, currentUser.Password);
                         SqlExceptionError(sqlException);
                         return;
                     }

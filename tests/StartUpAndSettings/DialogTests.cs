@@ -58,6 +58,35 @@ namespace Tests.StartUpAndSettings
             }
         }
 
+        // The server refuses the login's change (its password is not the program's): the program password stays.
+        [Fact]
+        public void RefusedServerLoginChangeKeepsTheProgramPassword()
+        {
+            string folder = LoginTests.WriteUsersFile("britt", "old");
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            using (var password = new global::Ekonomi.Password())
+            using (var closer = new Timer { Interval = 200 })
+            {
+                password.mainDirectory = folder;
+                password.Show();
+                Application.DoEvents();
+                Func<string, object> make = name => Activator.CreateInstance(typeof(global::Ekonomi.Password).GetNestedType(name, any));
+                object connection = make("DatabaseConnections"), user = make("Users2");
+                object[] fields = { connection, "DataSource", Support.SqlServerStandIn.DataSource, connection, "FileName", Support.SqlServerStandIn.NewDatabaseFile(), connection, "WindowsAuthentication", false,
+                    connection, "IntegratedSecurity", false, connection, "UserInstance", false, connection, "Username", "britt", connection, "Password", "server", user, "UserName", "britt", user, "Password", "old",
+                    password, "databaseConnection2", connection, password, "loggedInUser", user };
+                for (int i = 0; i < fields.Length; i += 3)
+                    fields[i].GetType().GetField((string)fields[i + 1], any).SetValue(fields[i], fields[i + 2]);
+                foreach (var (box, text) in new[] { ("textBoxOldPassword", "old"), ("textBoxNewPassword1", "new"), ("textBoxNewPassword2", "new") })
+                    password.Controls.Find(box, true)[0].Text = text;
+                closer.Tick += (s, e) => { foreach (Form form in Application.OpenForms) if (form is global::Ekonomi.SQLError && form.Visible) { form.Close(); break; } };
+                closer.Start();
+                ((Button)password.Controls.Find("buttonOk", true)[0]).PerformClick();
+                MethodInfo setNewPassword = typeof(global::Ekonomi.Password).GetMethod("SetNewPassword", any);
+                Assert.True((bool)setNewPassword.Invoke(password, new object[] { "britt", "old", "old" }));
+            }
+        }
+
         [Fact]
         public void UsersSavedByUserSettingsCanLogIn()
         {
