@@ -358,7 +358,7 @@ namespace Ekonomi
                 while (i < printObject.Length);
                 if (i < printObject.Length)
                 {
-                    printObject[i] = backupObject;
+                    printObject[i].Copy(backupObject);
                     CreateGraphics(graphicsPanel, true, false, 0, showSecondPage);
                     templateChanged = true;
                 }

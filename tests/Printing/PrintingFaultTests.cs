@@ -185,5 +185,28 @@ namespace Tests.Printing
                 Assert.True((bool)text.GetType().GetField("FormatOCR", Any).GetValue(text));
             }
         }
+
+        // An object put back by Undo delete stays when another object is deleted next: the slot holds a copy
+        // of the backup, not the backup that the next delete fills.
+        [Fact]
+        public void ObjectPutBackByUndoDeleteStaysWhenTheNextIsDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var print = OpenEditor(window);
+                MainWindow.Control<Button>(print, "buttonRectangle").PerformClick();
+                ClickPage(print, 100, 100);
+                MainWindow.Control<Button>(print, "buttonLineHorizontal").PerformClick();
+                ClickPage(print, 300, 400);
+                Func<string, ToolStripMenuItem> item = name => (ToolStripMenuItem)Field(print, name);
+                item("toolStripMenuItemDelete").PerformClick();
+                item("toolStripMenuItemUndoDelete").PerformClick();
+                ClickPage(print, 105, 105);
+                item("toolStripMenuItemDelete").PerformClick();
+                object first = ((Array)Field(print, "printObject")).GetValue(0);
+                Assert.Equal(new object[] { (short)300, (short)400 }, new[] { Field(first, "X"), Field(first, "Y") });
+            }
+        }
+
     }
 }
