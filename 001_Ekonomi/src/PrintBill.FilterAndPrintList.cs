@@ -711,8 +711,8 @@ namespace Ekonomi
 
                 try
                 {
-                    fromValue = Convert.ToInt16(comboBoxPageFrom.Text);
                     toValue = Convert.ToInt16(comboBoxPageTo.Text);
+                    fromValue = Convert.ToInt16(comboBoxPageFrom.Text);
                 }
                 catch (Exception)
                 {

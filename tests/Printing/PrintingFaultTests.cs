@@ -208,5 +208,20 @@ namespace Tests.Printing
             }
         }
 
+        // The print form's end page is kept when it is left while the start page is empty.
+        [Fact]
+        public void EndPageStaysWhenLeftWithTheStartPageEmpty()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var bills = window.Find<Ekonomi.PrintBill>("PrintBillForm");
+                window.Click("toolStripMenuItemPrintDocuments");
+                MainWindow.Control<ComboBox>(bills, "comboBoxPageFrom").Text = "";
+                var to = MainWindow.Control<ComboBox>(bills, "comboBoxPageTo");
+                to.Text = "5";
+                Leave(to);
+                Assert.Equal("5", to.Text);
+            }
+        }
     }
 }
