@@ -435,10 +435,9 @@ namespace Ekonomi
 		{
 			if (propertyChanged)
 			{
-				// Pixel values of 200 or less leave the size unchanged. Text that is not a number,
-				// or lies outside the Int16 range, makes Convert throw here, and that exception is
-				// not caught.
-				if (Convert.ToInt16(maskedTextBoxPaperFormatWidth.Text) > 200)
+				// Pixel values of 200 or less, and text that is no number (an emptied box), leave
+				// the size unchanged.
+				if (short.TryParse(maskedTextBoxPaperFormatWidth.Text, out short pixels) && pixels > 200)
 				{
 					double num = Convert.ToSingle(maskedTextBoxPaperFormatWidth.Text);
 					// The size is stored in centimetres. For example, 798 px at 38 px/cm gives 21
@@ -454,7 +453,7 @@ namespace Ekonomi
 		{
 			if (propertyChanged)
 			{
-				if (Convert.ToInt16(maskedTextBoxPaperFormatHeight.Text) > 200)
+				if (short.TryParse(maskedTextBoxPaperFormatHeight.Text, out short pixels) && pixels > 200)
 				{
 					double num = Convert.ToSingle(maskedTextBoxPaperFormatHeight.Text);
 					documentSize[currentDocumentSize].Y = num / (double)floatPixelPerCm;
@@ -515,10 +514,10 @@ namespace Ekonomi
 			short num;
 			if (propertyChanged)
 			{
-				num = Convert.ToInt16(maskedTextBoxPrintPixelPerCm.Text);
-				// Resolution is accepted only between 6 and 99 px/cm. Any other number is ignored,
-				// and the refresh shows the old value again.
-				if (num >= 6 && num <= 99)
+				// Resolution is accepted only between 6 and 99 px/cm. Any other number, or text
+				// that is no number (an emptied box), is ignored, and the refresh shows the old
+				// value again.
+				if (short.TryParse(maskedTextBoxPrintPixelPerCm.Text, out num) && num >= 6 && num <= 99)
 				{
 					floatPixelPerCm = num;
 				}

@@ -338,5 +338,22 @@ namespace Tests.StartUpAndSettings
                     new[] { "boolUnmarkNewAuto", "boolUnmarkNewDays", "boolAdvancedSearchAuto", "boolAdvancedSearchOpen" }.Select(f => window.Find<object>(f)));
             }
         }
+
+        // File > Settings: the paper format's pixel width and height boxes and the pixels-per-cm box, emptied and
+        // left, keep the stored size and resolution (shown again) instead of ending in a conversion error.
+        [Fact]
+        public void EmptiedPixelBoxesKeepThePaperFormat()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Click("toolStripMenuItemSettings");
+                var settings = window.Find<Form>("SettingsForm");
+                window.Activate(settings);
+                var names = new[] { "maskedTextBoxPaperFormatWidth", "maskedTextBoxPaperFormatHeight", "maskedTextBoxPrintPixelPerCm" };
+                var shown = names.Select(n => MainWindow.Control<MaskedTextBox>(settings, n).Text).ToList();
+                foreach (var name in names) Leave(MainWindow.Control<MaskedTextBox>(settings, name), "");
+                Assert.Equal(shown, names.Select(n => MainWindow.Control<MaskedTextBox>(settings, n).Text));
+            }
+        }
     }
 }
