@@ -743,7 +743,9 @@ namespace Ekonomi
                 return "0";
             }
 
-            string strValue="";
+            // Two places are held at the front for the length digit and the check digit, so the
+            // padding and the cut below count them.
+            string strValue="00";
             short numberCount;
 
             if(ocrCustomerNumberOrder==1)
@@ -820,10 +822,10 @@ namespace Ekonomi
             {
                 strCount=strCount.Substring(1, 1);
             }
-            // The last two characters are replaced by one length digit, and GetLuhn adds one more.
-            // The final length therefore equals the length encoded, e.g. 15 chars become 13 + "5"
-            // + check digit = 15.
-            strValue=strValue.Substring(0, strValue.Length-2);
+            // The two places held at the front give way to the length digit and the check digit at
+            // the end, so the reference keeps the length reached above and none of its own digits
+            // is lost.
+            strValue=strValue.Substring(2);
             strValue=strValue+strCount;
 
             return strValue+GetLuhn(strValue);
