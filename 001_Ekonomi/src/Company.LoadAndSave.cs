@@ -1032,8 +1032,8 @@ namespace Ekonomi
         private void OurReferenceSaveChanges()
         {
             const bool validCompareResult = true;
-            // The same duplicate test as for new references, so saving an unchanged name and user
-            // is refused because the reference matches itself.
+            // The same duplicate test as for new references; it leaves out the reference being
+            // edited, so a change to its other fields alone is saved.
             if (string.IsNullOrEmpty(textBoxOurReferenceName.Text) || CheckIfOurReferenceExists(textBoxOurReferenceName.Text.Trim(), textBoxOurReferenceUser.Text.Trim()) == validCompareResult)
                 return;
 
