@@ -454,9 +454,9 @@ namespace Ekonomi
                 else
                     return;
 
-                // An enabled Save New button means the number and name were edited, so the whole
-                // list is rebuilt; otherwise only the current row is updated in place.
-                if (buttonTemplateFeeSaveNew.Enabled == true)
+                // An enabled Save New button, or a changed number or name, rebuilds the whole list;
+                // otherwise only the current row is updated in place.
+                if (buttonTemplateFeeSaveNew.Enabled == true || boolCityData == true)
                     TemplateFeeListUpdate();
                 else
                     TemplateFeeListUpdateCurrentList(textBoxTemplateFeeNumber.Text, listViewTemplateFee);

@@ -495,10 +495,10 @@ namespace Ekonomi
 		                return;
 		            }
 
-		                              // When Save New is enabled, the whole list is rebuilt.
-		                              // Otherwise only the row for this number in the current list
-		                              // is refreshed.
-		                              if(buttonTemplateAgreementSaveNew.Enabled==true){
+		                              // When Save New is enabled, or the number or name changed,
+		                              // the whole list is rebuilt. Otherwise only the row for this
+		                              // number in the current list is refreshed.
+		                              if(buttonTemplateAgreementSaveNew.Enabled==true || boolNumberOrNameChanged==true){
 		                                    TemplateAgreementListUpdate();
 		                              } else {
                                         TemplateAgreementListUpdateCurrentList(textBoxTemplateAgreementNumber.Text, listViewTemplateAgreement);

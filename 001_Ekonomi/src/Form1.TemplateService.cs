@@ -202,11 +202,11 @@ namespace Ekonomi {
                     return;
                 }
                 // tillbaka info till listan
-                if (buttonTemplateServiceSaveNew.Enabled == true) {
+                // A changed number or name rebuilds the lists, as the rows are found by number.
+                if (buttonTemplateServiceSaveNew.Enabled == true || boolPriceTemplateChanged == true) {
                     TemplateServiceListUpdate();
                 } else {
-                    // This passes the number from the text box after the save, so the rows are
-                    // found by the new number.
+                    // The number is unchanged here, so the rows are found by it.
                     TemplateServiceListUpdateCurrentList(textBoxTemplateServiceNumber.Text, listViewTemplateService);
                     TemplateServiceListUpdateCurrentList(textBoxTemplateServiceNumber.Text, listViewStockTemplate);
                 }

@@ -485,5 +485,32 @@ namespace Tests.Form1
                 Assert.True(edited == description.ForeColor, kind + ": " + Messages);
             });
         }
+
+        // A user without the right to save new templates changes a template's number and saves the change: the
+        // template's list row shows the new number.
+        [Theory]
+        [InlineData("Service")]
+        [InlineData("Fee")]
+        [InlineData("Agreement")]
+        public void TemplateNumberChangeIsListed(string kind)
+        {
+            Run(() =>
+            {
+                window.Seed("Template" + kind, "Active", true, "Number", 10, "Name", "Stol", "VatID", Vat());
+                object user = window.Find<object>("loggedInUser");
+                user.GetType().GetField("TemplateSaveNew").SetValue(user, Enum.ToObject(user.GetType().GetField("TemplateSaveNew").FieldType, 0));
+                Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplate" + kind);
+                window.Form.GetType().GetMethod("Template" + kind + "ListUpdate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                var list = Control<ListView>("listViewTemplate" + kind);
+                list.Items[0].Selected = true;
+                Call("listViewTemplate" + kind + "_ItemActivate");
+                Control<ComboBox>("comboBoxTemplate" + kind + "Vat").Text = "25%";
+                var number = Control<TextBox>("textBoxTemplate" + kind + "Number");
+                number.Focus();
+                number.Text = "11";
+                MainWindow.Fire(Control<Button>("buttonTemplate" + kind + "SaveChanges"));
+                Assert.True("11" == list.Items[0].Text, kind + ": " + Messages);
+            });
+        }
     }
 }
