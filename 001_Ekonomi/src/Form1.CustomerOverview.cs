@@ -146,7 +146,7 @@ namespace Ekonomi
 					break;
 				}
 				
-				// The indexes used below are 1 excl, 2 VAT, 3 incl, 13 to be paid, 16 credit, 17
+				// The indexes used below are 1 VAT, 2 excl, 3 incl, 13 to be paid, 16 credit, 17
 				// paid and 18 reminder incl. The same indexes feed the totals and the row, so a
 				// change to the layout must touch both.
 				double[] tempArray = GetBillAmountArray(billID[i], -1);
@@ -264,7 +264,7 @@ namespace Ekonomi
 				
 				
 				// The argument order must match CustomerOverviewAddItem's parameters. Index 2
-				// (VAT) is passed as totalExcl and index 1 as totalVat, so the columns depend on
+				// (excl) is passed as totalExcl and index 1 as totalVat, so the columns depend on
 				// this order.
 				CustomerOverviewAddItem(billDate[i], currency2[i], billNumber[i], ConvertToPrice(currency2[i], tempArray[2].ToString(), false, false), ConvertToPrice(currency2[i], tempArray[1].ToString(), false, false), ConvertToPrice(currency2[i], tempArray[3].ToString(), false, false), ConvertToPrice(currency2[i], tempArray[16].ToString(), false, false), tempReminderCount.ToString(), ConvertToPrice(currency2[i], tempArray[18].ToString(), false, false), ConvertToPrice(currency2[i], tempDouble2.ToString(), false, false), ConvertToPrice(currency2[i], tempArray[17].ToString(), false, false), ConvertToPrice(currency2[i], tempDouble3.ToString(), false, false));
 				
