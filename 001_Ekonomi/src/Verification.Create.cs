@@ -13,7 +13,8 @@ namespace Ekonomi
 		/// Books every row of listViewVerification. For each row it looks up the source record and
 		/// inserts one Verification header. It then adds one or more VerificationPost rows per
 		/// template row and marks the source as Accounted. Any SQL error hides the wait form and
-		/// leaves the method, so rows already processed stay saved.
+		/// leaves the method, so rows already processed stay saved; the voucher of the row in
+		/// progress stays inactive, as a deleted one, and its source unbooked.
 		/// </summary>
 		private void Create()
 		{
@@ -631,9 +632,10 @@ namespace Ekonomi
 
 							DateTime now = DateTime.Now;
 							// The voucher is saved with an empty series, Number -1 and Exported
-							// False. @@identity returns the new VerificationID, which every post
-							// for this row refers to.
-							GetTemplateInfoRows = "INSERT INTO [Verification] ([Active],[CompanyID],[TableName],[TableID],[Currency],[Serie],[Number],[Text],[Date],[Exported],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('True', @CompanyID, @TableName, @TableID, @Currency, '', '-1', @Text, @Date, 'False', @DateCreated, @DateModified, @UserCreated, @UserModified); select @@identity as IdentityNo";
+							// False, and, as its posts, inactive until its source is marked
+							// Accounted below. @@identity returns the new VerificationID, which
+							// every post for this row refers to.
+							GetTemplateInfoRows = "INSERT INTO [Verification] ([Active],[CompanyID],[TableName],[TableID],[Currency],[Serie],[Number],[Text],[Date],[Exported],[DateCreated],[DateModified],[UserCreated],[UserModified]) VALUES('False', @CompanyID, @TableName, @TableID, @Currency, '', '-1', @Text, @Date, 'False', @DateCreated, @DateModified, @UserCreated, @UserModified); select @@identity as IdentityNo";
 							myCommand.CommandText = string.Format(GetTemplateInfoRows, this.Name);
 							myCommand.Parameters.AddWithValue("@CompanyID", CompanyID);
 							myCommand.Parameters.AddWithValue("@TableName", typeOfVerification);
@@ -1136,7 +1138,7 @@ namespace Ekonomi
 													SqlCommand myCommand = new SqlCommand();
 													myCommand.Connection = myConnection2; myCommand.CommandType = CommandType.Text;
 
-													GetTemplateInfoRows = "INSERT INTO [VerificationPost] ([Active],[VerificationID],[VerificationAccountID],[Amount],[Text]) VALUES('True', @VerificationID, @VerificationAccountID, @Amount, @Text); select @@identity as IdentityNo";
+													GetTemplateInfoRows = "INSERT INTO [VerificationPost] ([Active],[VerificationID],[VerificationAccountID],[Amount],[Text]) VALUES('False', @VerificationID, @VerificationAccountID, @Amount, @Text); select @@identity as IdentityNo";
 													myCommand.CommandText = string.Format(GetTemplateInfoRows, this.Name);
 													myCommand.Parameters.AddWithValue("@VerificationID", VerificationID);
 													myCommand.Parameters.AddWithValue("@VerificationAccountID", billRowAccountID[u6]);
@@ -1385,7 +1387,7 @@ namespace Ekonomi
 													SqlCommand myCommand = new SqlCommand();
 													myCommand.Connection = myConnection2; myCommand.CommandType = CommandType.Text;
 
-													GetTemplateInfoRows = "INSERT INTO [VerificationPost] ([Active],[VerificationID],[VerificationAccountID],[Amount],[Text]) VALUES('True', @VerificationID, @VerificationAccountID, @Amount, @Text); select @@identity as IdentityNo";
+													GetTemplateInfoRows = "INSERT INTO [VerificationPost] ([Active],[VerificationID],[VerificationAccountID],[Amount],[Text]) VALUES('False', @VerificationID, @VerificationAccountID, @Amount, @Text); select @@identity as IdentityNo";
 													myCommand.CommandText = string.Format(GetTemplateInfoRows, this.Name);
 													myCommand.Parameters.AddWithValue("@VerificationID", VerificationID);
 													myCommand.Parameters.AddWithValue("@VerificationAccountID", billRowAccountID[u6]);
@@ -1538,7 +1540,7 @@ namespace Ekonomi
 												myCommand.Connection = myConnection2;
 												myCommand.CommandType = CommandType.Text;
 
-												GetTemplateInfoRows = "INSERT INTO [VerificationPost] ([Active],[VerificationID],[VerificationAccountID],[Amount],[Text]) VALUES('True', @VerificationID, @VerificationAccountID, @Amount, @Text); select @@identity as IdentityNo";
+												GetTemplateInfoRows = "INSERT INTO [VerificationPost] ([Active],[VerificationID],[VerificationAccountID],[Amount],[Text]) VALUES('False', @VerificationID, @VerificationAccountID, @Amount, @Text); select @@identity as IdentityNo";
 												myCommand.CommandText = string.Format(GetTemplateInfoRows, this.Name);
 												myCommand.Parameters.AddWithValue("@VerificationID", VerificationID);
 												// Every payment goes to the template account, with
@@ -1627,7 +1629,7 @@ namespace Ekonomi
 										myCommand5.Connection = myConnection2;
 										myCommand5.CommandType = CommandType.Text;
 
-										GetTemplateInfoRows = "INSERT INTO [VerificationPost] ([Active],[VerificationID],[VerificationAccountID],[Amount],[Text]) VALUES('True', @VerificationID, @VerificationAccountID, @Amount, ''); select @@identity as IdentityNo";
+										GetTemplateInfoRows = "INSERT INTO [VerificationPost] ([Active],[VerificationID],[VerificationAccountID],[Amount],[Text]) VALUES('False', @VerificationID, @VerificationAccountID, @Amount, ''); select @@identity as IdentityNo";
 										myCommand5.CommandText = string.Format(GetTemplateInfoRows, this.Name);
 										myCommand5.Parameters.AddWithValue("@VerificationID", VerificationID);
 										myCommand5.Parameters.AddWithValue("@VerificationAccountID", AccountIDs[u]);
@@ -1688,8 +1690,11 @@ namespace Ekonomi
 									break;
 							}
 
+							// The voucher and its posts become active in the same batch.
+							VerificationStatus += " ; UPDATE Verification SET Active = 'True' WHERE VerificationID = @VerificationID ; UPDATE VerificationPost SET Active = 'True' WHERE VerificationID = @VerificationID";
 							myCommand8.CommandText = string.Format(VerificationStatus, this.Name);
 							myCommand8.Parameters.AddWithValue("@TableID", pkey);
+							myCommand8.Parameters.AddWithValue("@VerificationID", VerificationID);
 
 							myConnection2.Open();
 							int myInt = myCommand8.ExecuteNonQuery();

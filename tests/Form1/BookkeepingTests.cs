@@ -119,24 +119,25 @@ namespace Tests.Form1
         }
 
         // Payments not bound to a bill, and the company's payment template debiting the bank, listed
-        // in the Verification window.
-        static Ekonomi.Verification Payments(MainWindow window, long bank, int count)
+        // in the Verification window; with a payment file, the payments are its own and the file is listed.
+        static Ekonomi.Verification Payments(MainWindow window, long bank, int count, long ocrFile = -1)
         {
             Company(window);
-            long template = window.Insert("VerificationTemplate", "Active", true, "CompanyID", 1, "Currency", "SEK", "Text", "Payments", "TransactionType", "2", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
+            int type = ocrFile < 0 ? 2 : 3;
+            long template = window.Insert("VerificationTemplate", "Active", true, "CompanyID", 1, "Currency", "SEK", "Text", "Payments", "TransactionType", type.ToString(), "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin");
             window.Insert("VerificationTemplatePost", "Active", true, "AmountType", 3, "Debit", true, "VerificationAccountID", bank, "VerificationTemplateID", template);
-            var payment = new object[] { "Active", true, "Accounted", false, "Amount", 250.0, "Avdragskod", 0, "Avi", 0, "BillID", -1, "Currency", "SEK", "DoNotAccount", false, "Finalised", false, "Imported", false, "OCRfileID", -1, "PaymentCode", 0, "PaymentDate", DateTime.Today, "Reference", "Paid", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin" };
+            var payment = new object[] { "Active", true, "Accounted", false, "Amount", 250.0, "Avdragskod", 0, "Avi", 0, "BillID", -1, "Currency", "SEK", "DoNotAccount", false, "Finalised", false, "Imported", false, "OCRfileID", ocrFile, "PaymentCode", 0, "PaymentDate", DateTime.Today, "Reference", "Paid", "DateCreated", DateTime.Now, "DateModified", DateTime.Now, "UserCreated", "admin", "UserModified", "admin" };
             for (int i = 0; i < count; i++)
                 window.Insert("Payment", payment.Concat(new[] { "Address", "BGC", "City", "Comment", "Country", "FromAccount", "Name1", "Name2", "OCR", "OrganisationNumber", "Text", "ToAccount", "ToBGAccount", "ZipCode" }.SelectMany(c => new object[] { c, "" })).ToArray());
             var form = Open<Ekonomi.Verification>(window, "toolStripMenuItemVerify", "VerificationForm");
             form.comboBoxCompany.Text = "Acme AB";
             form.comboBoxCurrency.Text = "SEK";
-            form.comboBoxTransaction.Text = form.transaction[2];
+            form.comboBoxTransaction.Text = form.transaction[type];
             typeof(Ekonomi.Verification).GetMethod("comboBoxTransaction_SelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
             Get<CheckBox>(form, "checkBoxDate").Checked = false;
             Get<CheckBox>(form, "checkBoxIncludeNonbound").Checked = true;
             Get<Button>(form, "buttonGet").PerformClick();
-            Assert.Equal(count, Get<ListView>(form, "listViewVerification").Items.Count);
+            Assert.Equal(ocrFile < 0 ? count : 1, Get<ListView>(form, "listViewVerification").Items.Count);
             return form;
         }
 
@@ -169,6 +170,23 @@ namespace Tests.Form1
                 Application.DoEvents();
                 Assert.Equal(1L, Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM Verification")));
                 Assert.Equal(1, list.Items.Count);
+            }
+        }
+
+        // A listed payment file whose payment is gone before Create stops after its voucher was
+        // begun; no active voucher is left for the file that stays unbooked.
+        [Fact]
+        public void VerificationStoppedInAPaymentFileLeavesNoActiveVoucher()
+        {
+            using (var window = MainWindow.Start())
+            {
+                long file = window.Seed("OCRfile", "Active", true, "Accounted", false, "OCRDate", DateTime.Today, "TotalAmount", 250.0);
+                var form = Payments(window, Account(window, 1930, "Bank"), 1, file);
+                window.Scalar("UPDATE Payment SET Active = 'False'");
+                Get<Button>(form, "buttonCreate").PerformClick();
+                Application.DoEvents();
+                Assert.True(0L == Convert.ToInt64(window.Scalar("SELECT COUNT(*) FROM Verification WHERE Active = 'True'")), string.Join(" | ", MainWindow.Messages));
+                Assert.False(Convert.ToBoolean(window.Scalar("SELECT Accounted FROM OCRfile")));
             }
         }
 
