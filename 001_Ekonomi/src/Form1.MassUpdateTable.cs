@@ -499,7 +499,7 @@ namespace Ekonomi
                                     + MassUpdateColumnForm.Selection[(int)sCurrent].Table
                                     + " WHERE "
                                     + MassUpdateColumnForm.Selection[(int)sCurrent].IDString
-                                    + " = @id";
+                                    + " = @id " + MassUpdateColumnForm.Selection[(int)sCurrent].Condition + strEnding;
                             }
                             else
                             {
@@ -511,10 +511,11 @@ namespace Ekonomi
                                     + MassUpdateColumnForm.Selection[(int)sCurrent].From + " WHERE "
                                     + MassUpdateColumnForm.Selection[(int)sCurrent].IDString
                                     + " = @id "
-                                    + MassUpdateColumnForm.Selection[(int)sCurrent].Condition;
+                                    + MassUpdateColumnForm.Selection[(int)sCurrent].Condition + strEnding;
                             }
                             command2.CommandText = string.Format(strSQLQuery, base.Name);
                             command2.Parameters.AddWithValue("@id", listViewCurrent.Items[i].Text);
+                            command2.Parameters.AddWithValue("@value", value);
 
                             connection2.Open();
                             SqlDataReader reader = command2.ExecuteReader();
@@ -638,6 +639,8 @@ namespace Ekonomi
             }
             catch (SqlException ex)
             {
+                // The update fails whole, so the history queued for its rows is dropped.
+                strHistorySqlQuery = "";
                 if (ex.Number == 8152)
                 {
                     boolFalse = true;

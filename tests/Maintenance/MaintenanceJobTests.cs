@@ -286,6 +286,27 @@ namespace Tests.Maintenance
             }
         }
 
+        // Tools > Mass Update adding to a number that the column's limit (999) leaves as it was keeps no history of a change.
+        [Fact]
+        public void MassUpdateKeepsNoHistoryForARowItsLimitLeavesAsItWas()
+        {
+            using (var window = MainWindow.Start())
+            {
+                window.Seed("OrderAgreement", "Active", true, "OrderNumber", 18L, "DaysBeforeBill", (short)998);
+                window.Find<ListView>("listViewOrderAgreement").Items.Add("18");
+                MouseDown(window, "listViewOrderAgreement");
+                window.Answer = DialogResult.OK;
+                var column = Open(window, "ToolStripMenuItemMassUpdate", "MassUpdateColumnForm");
+                var number = (Ekonomi.MassUpdateString)Choose(window, column, 175, "MassUpdateStringForm");
+                number.checkBoxReplace.Checked = false;
+                number.checkBoxAddition.Checked = true;
+                number.textBox.Text = "5";
+                number.buttonOK.PerformClick();
+                Assert.True(998L == Convert.ToInt64(window.Scalar("SELECT DaysBeforeBill FROM OrderAgreement")), Log);
+                Assert.True(0L == Count(window, "HistoryInt"), Log);
+            }
+        }
+
         // Tools > Mass Update on the reminder list sets Paid on an unaccounted reminder; on the customer list it sets
         // the customer's exemption from billing.
         [Fact]
