@@ -430,7 +430,8 @@ namespace Ekonomi
                     }
                 }
                 // ProcessStart pairs with ProcessStop, which follows the list refresh after a
-                // successful save.
+                // successful save or comes before a missing term's message (SqlExceptionError
+                // calls it on an SQL error).
                 ProcessStart();
                 // An empty string or "-1" means no payment term was resolved from the combo text,
                 // so nothing is saved.
@@ -544,6 +545,7 @@ namespace Ekonomi
                             message = "Toimitustila on valittava.";
                         else
                             message = "Ett leveransvillkor måste vara valt.";
+                        ProcessStop();
                         System.Windows.Forms.MessageBox.Show(message, GetMessageTitle(message), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }
@@ -559,6 +561,7 @@ namespace Ekonomi
                         message = "Maksuehto on valittava.";
                     else
                         message = "Ett betalningsvillkor måste vara valt.";
+                    ProcessStop();
                     System.Windows.Forms.MessageBox.Show(message, GetMessageTitle(message), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }

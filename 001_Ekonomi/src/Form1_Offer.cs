@@ -51,6 +51,11 @@ namespace Ekonomi
                 dateTransaction = dateTimePickerOfferDate.Value;
                 currentOffer = CreateOffer(strCustomerID,comboBoxOfferYourReference.Text,dateTransaction, dateDue,dateDelivery, comboBoxOfferDelivery.Text, 
                     comboBoxOfferOurReference.Text, comboBoxOfferCurrency.Text, textBoxOfferTitle.Text, textBoxOfferText.Text, checkBoxOfferFinalised.Checked, checkBoxOfferTerminated.Checked, comboBoxOfferTerms.Text, comboBoxOfferDeliveryTerms.Text);
+                if (string.IsNullOrEmpty(currentOffer))
+                    {
+                    ProcessStop();
+                    return;
+                    }
                 // The combo boxes are filled only after CreateOffer has chosen the terms. An empty
                 // selection then shows the customer default that was actually stored.
                 if (comboBoxOfferTerms.Text == "")
@@ -489,6 +494,7 @@ namespace Ekonomi
                             message = "Toimitustila on valittava.";
                         else
                             message = "Ett leveransvillkor måste vara valt.";
+                        ProcessStop();
                         MessageBox.Show(message, GetMessageTitle(message), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         }
                     }
@@ -504,6 +510,7 @@ namespace Ekonomi
                         strMessage = "Maksuehto on valittava.";
                     else
                         strMessage = "Ett betalningsvillkor måste vara valt.";
+                    ProcessStop();
                     MessageBox.Show(strMessage, GetMessageTitle(strMessage), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }

@@ -534,6 +534,19 @@ namespace Tests.Form1
             Assert.True(0 == Count("SELECT COUNT(*) FROM CreditBill"), string.Join(" | ", MainWindow.Messages));
         }
 
+        // A bill saved while its payment term is no longer active is refused with a message, and the wait cursor ends.
+        [Fact]
+        public void BillSaveRefusedForItsTermEndsTheWaitCursor()
+        {
+            OverdueBill();
+            window.Scalar("UPDATE Term SET Active = 0");
+            Tab("tabControlMain", "tabPageMainBill", "tabControlBill", "tabPageBill");
+            window.Click("buttonBillSearch");
+            Open("listViewBill");
+            MainWindow.Fire(window.Find<Button>("buttonBillSaveChanges"));
+            Assert.NotSame(Cursors.WaitCursor, window.Form.Cursor);
+        }
+
         // Service templates are read from a file of number, name, unit and price, the columns mapped to the fields, and imported.
         [Fact]
         public void TemplatesAreImportedFromFile()

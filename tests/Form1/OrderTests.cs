@@ -132,6 +132,20 @@ namespace Tests.Form1
             });
         }
 
+        // An offer's changes saved with no payment term chosen are refused with a message, and the wait cursor ends.
+        [Fact]
+        public void OfferSaveChangesWithoutATermEndsTheWaitCursor()
+        {
+            Run(() =>
+            {
+                long offer = window.Seed("Offer", "Active", true, "Number", 5, "CustomerID", Customer());
+                typeof(Ekonomi.Form1).GetField("currentOffer", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window.Form, offer.ToString());
+                Control<ComboBox>("comboBoxOfferTerms").Text = "";
+                Call("buttonOfferSaveChanges_Click");
+                Assert.NotSame(Cursors.WaitCursor, window.Form.Cursor);
+            });
+        }
+
         // An agreement is found by the search, changed and deleted on the agreement tab.
         [Fact]
         public void AgreementIsFoundChangedAndDeleted()
