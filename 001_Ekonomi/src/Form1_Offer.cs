@@ -367,8 +367,8 @@ namespace Ekonomi
                         catch (SqlException sqlException)
                             {
                             SqlExceptionError(sqlException);
-                            // A failed check also stops the save. ProcessStop is not called on
-                            // this path.
+                            // A failed check also stops the save; SqlExceptionError calls
+                            // ProcessStop.
                             return;
                             }
                         finally
