@@ -516,7 +516,9 @@ namespace Ekonomi
 			// Returns "0" when OCR is turned off, so callers always get a string back.
 			if (ocrUse == false) return "0";
 
-			string strRet = "";
+			// Two places are held at the front for the length digit and the check digit, so the
+			// padding and the cut below count them.
+			string strRet = "00";
 			// Parts are appended by their order setting 1, 2, 3. A part with any other order value
 			// is left out, and two parts with the same order value are both added in the order
 			// customer, bill, organisation.
@@ -554,16 +556,16 @@ namespace Ekonomi
 				}
 			}
 
-			// The second-to-last position is replaced by the length digit: the last digit of the
-			// length when the length has two digits, e.g. length 12 gives "2", length 7 gives "7".
-			// The length counted here includes that digit but not the check digit added below.
+			// The length digit is the last digit of the length when the length has two digits,
+			// e.g. length 12 gives "2", length 7 gives "7". The length counted here includes the
+			// length digit and the check digit added below.
 			string ending = Convert.ToString(strRet.Length);
 			if (ending.Length > 1) ending = ending.Substring(1, 1);
 
-			// Drops the last two characters before adding one length digit, so the result is one
-			// shorter and the check digit brings it back to the trimmed length. This needs at
-			// least two characters, otherwise Substring throws.
-			strRet = strRet.Substring(0, strRet.Length - 2);
+			// The two places held at the front give way to the length digit and the check digit at
+			// the end, so the reference keeps the length reached above and none of its own digits
+			// is lost.
+			strRet = strRet.Substring(2);
 			strRet = strRet + ending;
 
 			return strRet + GetLuhn(strRet);

@@ -686,7 +686,9 @@ namespace Ekonomi
             {
                 return "0";
             }
-            string ocrNumber = "";
+            // Two places are held at the front for the length digit and the check digit, so the
+            // padding and the cut below count them.
+            string ocrNumber = "00";
             // Each of the three parts is appended in the slot given by its order setting, from 1
             // to 3. A part whose order is outside 1 to 3 is left out, and two parts with the same
             // order are appended in the sequence customer, bill, organisation.
@@ -760,11 +762,11 @@ namespace Ekonomi
             {
                 strLength = strLength.Substring(1, 1);
             }
-            // The last two characters are replaced by the length digit and the check digit, so the
-            // final length equals the length after padding and capping. Example: a 10-character
-            // base keeps 8 characters, then adds "0" and its Luhn digit. The base must be at least
-            // 2 characters long, or Substring throws.
-            ocrNumber = ocrNumber.Substring(0, ocrNumber.Length - 2);
+            // The two places held at the front give way to the length digit and the check digit, so
+            // the final length equals the length after padding and capping and none of the
+            // reference's own digits is lost. Example: "00" and 8 digits keep the 8 digits, then
+            // add "0" and their Luhn digit.
+            ocrNumber = ocrNumber.Substring(2);
             ocrNumber = ocrNumber + strLength;
             // The check digit is computed over the text that already holds the length digit, so
             // CheckLuhn on the result passes.

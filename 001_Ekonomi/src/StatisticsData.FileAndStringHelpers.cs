@@ -716,7 +716,9 @@ namespace Ekonomi {
             // Skapar OCR-nummer.
             //======================================================================================================================
 
-            string ret="";
+            // Two places are held at the front for the length digit and the check digit, so the
+            // padding and the cut below count them.
+            string ret="00";
             short n, n2;
             string strTemp;
 
@@ -785,15 +787,15 @@ namespace Ekonomi {
                 ret = ret.Substring(0, n2);
             }
 
-            // A length digit replaces the last two characters, so the length shrinks by one, and
-            // the check digit brings it back. The final length therefore equals the length after
-            // truncation, and its last digit is that length's ones digit. Example: 12 characters
-            // give 10 characters, then "2", then the check digit, for 12 in all.
+            // The two places held at the front give way to a length digit and the check digit, so
+            // the final length equals the length after truncation, and the length digit is that
+            // length's ones digit. Example: "00" and 10 digits give the 10 digits, then "2", then
+            // the check digit, for 12 in all.
             strTemp = System.Convert.ToString(ret.Length);
             if (strTemp.Length > 1) {
                 strTemp = strTemp.Substring(1, 1);
             }
-            ret = ret.Substring(0, ret.Length - 2);            
+            ret = ret.Substring(2);            
             ret = ret + strTemp;
 
             // The Luhn digit is computed over everything including the length digit, so CheckLuhn

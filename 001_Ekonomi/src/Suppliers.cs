@@ -533,7 +533,9 @@ namespace Ekonomi
 			// Parts are appended by their order setting: everything set to 1 first, then 2, then
 			// 3. A part whose order is none of these is left out, and two parts with the same
 			// order keep the customer, bill, organisation sequence.
-			string ocr1 = "";
+			// Two places are held at the front for the length digit and the check digit, so the
+			// padding and the cut below count them.
+			string ocr1 = "00";
 
 			if (ocrCustomerNumberOrder == 1) ocr1 += customerNumber;
 			if (ocrBillNumberOrder == 1) ocr1 += billNumber;
@@ -570,11 +572,11 @@ namespace Ekonomi
 			// 12 gives "2"; a one-digit length is used as it is.
 			string strOcrLength = Convert.ToString(ocr1.Length);
 			if (strOcrLength.Length > 1) strOcrLength = strOcrLength.Substring(1, 1);
-			// Two characters are dropped and two are added back (the length digit, then the Luhn
-			// digit), so the final length equals the length counted above. For example, 10
-			// characters become 8 + "0" + check digit, and the reference ends up with 10
-			// characters whose length digit "0" describes it.
-			ocr1 = ocr1.Substring(0, ocr1.Length-2);
+			// The two places held at the front are dropped and two are added back (the length
+			// digit, then the Luhn digit), so the final length equals the length counted above and
+			// none of the reference's own digits is lost. For example, "00" and 8 digits become the
+			// 8 digits + "0" + check digit, 10 characters whose length digit "0" describes them.
+			ocr1 = ocr1.Substring(2);
 			ocr1 += strOcrLength;
 			
 			// The check digit is computed over everything including the length digit, so CheckLuhn
