@@ -375,6 +375,11 @@ namespace Ekonomi
 				}
 				
 				ImportFromFile.Profile[] profile = LoadImportProfile(importString);
+				// A profile file that could not be read is neither run nor saved over.
+				if (profile == null)
+				{
+					continue;
+				}
 				this.profile = profile;
 				
 				// Go through all import profiles

@@ -93,8 +93,8 @@ namespace Ekonomi
         }
 
         /// <summary>
-        /// Returns an empty array, never null, when the file is missing or every attempt fails.
-        /// Callers cannot tell "no profiles" from "unreadable file".
+        /// Returns an empty array when the file is missing, and null when every attempt fails, so
+        /// that the caller can tell "no profiles" from "unreadable file" and save nothing over it.
         /// </summary>
         Profile[] LoadImportProfile(string type)
         {
@@ -180,7 +180,7 @@ namespace Ekonomi
                     System.Threading.Thread.Sleep(timeBetweenSaveLoad);
                 }
             }
-            return new Profile[0];
+            return null;
         }
 
         /// <summary>

@@ -884,6 +884,12 @@ namespace Ekonomi
             // Throws away all edits that have not been saved and reloads the profiles from
             // storage. The selection is cleared.
             profile = LoadImportProfile(importType);
+            // A file that could not be read closes the form unsaved, as on opening.
+            if (profile == null)
+            {
+                CloseForm();
+                return;
+            }
             currentProfile = -1;
             UpdateProfiles();
             UpdateCurrentProfile();

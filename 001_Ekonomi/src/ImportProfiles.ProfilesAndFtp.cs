@@ -121,6 +121,12 @@ namespace Ekonomi
          * ***********/
         private Boolean SaveImportProfile(Profile[] profile, string localImportType)
         {
+            // No list (a file LoadImportProfile could not read, or none loaded yet) writes nothing,
+            // since the file is emptied when it is opened below.
+            if (profile == null)
+            {
+                return false;
+            }
             FileStream _FileStream = null;
             for (Int16 i = 0; i < maxSaveAttempts; i++)
             {
@@ -315,12 +321,19 @@ namespace Ekonomi
                         return new Profile[0];
                     }
                     // Other errors, such as a locked file or a parse failure, are retried after a
-                    // pause; once maxLoadAttempts is used up the caller still gets an empty array,
-                    // never null.
+                    // pause; once maxLoadAttempts is used up the user is told, and the caller gets
+                    // null, so that no save writes over the profiles the file holds.
                     Thread.Sleep(timeBetweenSaveLoad);
                 }
             }
-            return new Profile[0];
+            string errorMessage;
+            if (selectedLanguage == "en") errorMessage = "The file of import profiles could not be read:";
+            else if (selectedLanguage == "no") errorMessage = "Filen med importprofiler kunne ikke leses:";
+            else if (selectedLanguage == "de") errorMessage = "Filen med importprofiler kunne ikke læses:";
+            else if (selectedLanguage == "fi") errorMessage = "Tuontiprofiilien tiedostoa ei voitu lukea:";
+            else errorMessage = "Filen med importprofiler gick inte att läsa:";
+            MessageBox.Show(errorMessage + "\r\n\r\n" + binDirectory + GetListViewFileName(type) + "_ImportPrfl.bin", strStandard_ErrorMessage, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return null;
         }
 
         private FtpWebRequest GetFtpRequest(string referenceOnError, string uri, string username, string password, bool useBinary, bool usePassive)
@@ -618,6 +631,13 @@ namespace Ekonomi
                 currentProfile = -1;
                 ClearForm();
                 profile = LoadImportProfile(importType);
+                // A file that could not be read closes the form unsaved; the next opening reads it
+                // again.
+                if (profile == null)
+                {
+                    CloseForm();
+                    return;
+                }
 
                 UpdateProfiles();
 

@@ -300,6 +300,30 @@ namespace Tests.Form1
             Assert.Equal("Natt", Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>().Single().Text);
         }
 
+        // A profile form opened while another program holds the profile file says the file could not be read and closes
+        // unsaved; the profiles are listed once the file is free.
+        [Fact]
+        public void ImportProfilesOfAHeldFileAreKept()
+        {
+            var import = Show("ToolStripMenuItemImportTemplateService", "ImportFromFileForm");
+            Press(import, "buttonProfiles");
+            var profiles = (Form)import.GetType().GetField("ImportProfilesForm").GetValue(import);
+            window.Activate(profiles);
+            Press(profiles, "buttonProfileNew");
+            Control<TextBox>(profiles, "textBoxName").Text = "Natt";
+            Press(profiles, "buttonOK");
+            using (new FileStream(Directory.GetFiles(MainWindow.Directory + "BIN", "*_ImportPrfl.bin").Single(), FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Press(import, "buttonProfiles");
+                window.Activate(profiles);
+            }
+            Assert.Contains("Felmeddelande", MainWindow.Messages);
+            Assert.False(profiles.Visible);
+            Press(import, "buttonProfiles");
+            window.Activate(profiles);
+            Assert.Equal("Natt", Control<ListView>(profiles, "listViewProfile").Items.Cast<ListViewItem>().Single().Text);
+        }
+
         // A new profile of the service template import with the columns number and name, of the given source and after-import measure, its boxes filled as given.
         Form Profile(string sourceRadio, string source, string measureRadio, params string[] boxesAndTexts)
         {
