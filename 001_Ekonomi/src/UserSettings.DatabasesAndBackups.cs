@@ -157,6 +157,7 @@ namespace Ekonomi
 
                 update2[databaseConnection.Length] = new DatabaseConnections();
                 update2[databaseConnection.Length].Name = "--Ny--";
+                update2[databaseConnection.Length].FileName = saveFileDialog.FileName;
 
                 // The grown array is copied a second time into a fresh array, entry by entry
                 // through Copy. No element object is shared with the temporary array.
@@ -260,11 +261,16 @@ namespace Ekonomi
                             Backups member = backup[k];
 
                             // Backups that pointed at the removed connection fall back to
-                            // connection 0 and have their database part switched off.
+                            // connection 0 and have their database part switched off; those on a
+                            // later connection follow it down one slot.
                             if (member.DatabaseNumber == i)
                             {
                                 member.DatabaseNumber = 0;
                                 backup[k].Database = false;
+                            }
+                            else if (member.DatabaseNumber > i)
+                            {
+                                member.DatabaseNumber--;
                             }
                         }
 

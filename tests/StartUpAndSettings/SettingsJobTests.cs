@@ -82,6 +82,7 @@ namespace Tests.StartUpAndSettings
                 using (Answer(users, "saveFileDialog", Path.Combine(folder, "new.mdf")))
                     Click(users, "buttonDatabaseNew");
                 Assert.True("--Ny--" == name.Text, Said);
+                Assert.Equal(Path.Combine(folder, "new.mdf"), file.Text);
                 Leave(name, "Second");
                 using (Answer(users, "openFileDialog", first))
                     Click(users, "buttonDatabaseImport");
@@ -149,6 +150,28 @@ namespace Tests.StartUpAndSettings
                 var saved = UsersFile();
                 Assert.True(saved.Length > 4 && saved[saved.Length - 9] == "Ekonomi" && saved[saved.Length - 8] == folder, string.Join(",", saved));
                 Assert.Equal(new[] { "2", "True", "1", "True", "True", "True", "0" }, saved.Skip(saved.Length - 7));
+            }
+        }
+
+        // Server > Open: with the backup plan on the second connection, deleting the first one keeps the plan on
+        // the same connection, now the first, and the form shows it.
+        [Fact]
+        public void BackupKeepsItsConnectionWhenAnEarlierOneIsDeleted()
+        {
+            using (var window = MainWindow.Start())
+            {
+                var users = OpenUsers(window, "tabPageDatabase");
+                using (Answer(users, "saveFileDialog", Path.Combine(Path.GetTempPath(), "second.mdf")))
+                    Click(users, "buttonDatabaseNew");
+                Leave(MainWindow.Control<TextBox>(users, "textBoxDatabaseName"), "Second");
+                var connection = MainWindow.Control<ComboBox>(users, "comboBoxBackupDatabase");
+                connection.SelectedIndex = 2;
+                connection.GetType().GetMethod("OnSelectionChangeCommitted", Any).Invoke(connection, new object[] { EventArgs.Empty });
+                Choose(MainWindow.Control<ListView>(users, "listViewDatabase"), "Ekonomi");
+                Click(users, "buttonDatabaseDelete");
+                Assert.Equal("Second", connection.Text);
+                Click(users, "buttonOK");
+                Assert.Equal("0", UsersFile().Last());
             }
         }
 
