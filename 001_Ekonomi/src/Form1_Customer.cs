@@ -304,8 +304,8 @@ namespace Ekonomi
                 SqlDataReader myReader;
                 databaseConnection = ConnectToDatabase(databaseConnection2);
                 // Stays false while the form is being filled and is set back to true only after
-                // every field is loaded. Code that reads it can therefore tell a programmatic fill
-                // from a user edit.
+                // every field is loaded, or when no customer is found. Code that reads it can
+                // therefore tell a programmatic fill from a user edit.
                 boolChangeText = false;
                 string feeNumber9 = "";
                 string feeNumber7 = "";
@@ -491,6 +491,10 @@ namespace Ekonomi
                     else
                     {
                         MessageBox.Show("Could not find the selected Customer", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        // The load ends here: the form keeps the customer it showed, as it was.
+                        boolChangeText = true;
+                        ProcessStop();
+                        return;
                     }
                 }
                 catch (SqlException sqlExc)

@@ -63,6 +63,30 @@ namespace Tests.Form1
             }
         }
 
+        // A listed customer that another user deletes before it is selected is not found; the loaded customer's unsaved
+        // change stays unsaved, ready to be saved.
+        [Fact]
+        public void CustomerDeletedAfterTheListSearchKeepsTheChangeUnsaved()
+        {
+            using (var window = MainWindow.Start())
+            {
+                CreateCustomer(window, "Nils Holm");
+                window.Find<ComboBox>("comboBoxCustomerNumber").Text = "1002";
+                window.Find<ComboBox>("comboBoxCustomerName").Text = "Eva Berg";
+                window.Click("buttonCustomerSaveNew");
+                window.Find<TabControl>("tabControlCustomer").SelectedTab = window.Find<TabPage>("tabPageCustomerList");
+                window.Click("buttonCustomerListSearch");
+                window.Scalar("UPDATE Customer SET Active = 'False' WHERE Name = 'Nils Holm'");
+                window.Find<TextBox>("textBoxCustomerAddress1").Text = "Storgatan 1";
+                window.Find<ListView>("listViewCustomerList").Items.Cast<ListViewItem>().Single(i => i.SubItems[2].Text == "Nils Holm").Selected = true;
+                window.Click("buttonCustomerListSelect");
+                Assert.Contains("Error", MainWindow.Messages);
+                Assert.True(window.Find<Button>("buttonCustomerSaveChanges").Enabled, Said);
+                window.Click("buttonCustomerSaveChanges");
+                Assert.Equal("Storgatan 1", window.Scalar("SELECT Address1 FROM Customer WHERE Name = 'Eva Berg'"));
+            }
+        }
+
         // The device takes the queued command, so the window's wait for it ends.
         static void Consume(MainWindow window)
         {
