@@ -392,7 +392,7 @@ namespace Ekonomi {
                             sqlCommand.Connection = sqlConnection;
                             sqlCommand.CommandType = CommandType.Text;
                             string strSqlQuery = "";
-                            strSqlQuery = "SELECT TemplateServiceID,Number,Name,Description,OrderPoint FROM TemplateService WHERE Number = @Number";
+                            strSqlQuery = "SELECT TemplateServiceID,Number,Name,Description,OrderPoint FROM TemplateService WHERE Active = 'True' AND Number = @Number";
                             sqlCommand.CommandText = String.Format(strSqlQuery, this.Name);
                             sqlCommand.Parameters.AddWithValue("@Number", listView.Items[i].Text);
                             // The connection is opened and closed in the finally block once per
@@ -452,7 +452,7 @@ namespace Ekonomi {
                             sqlCommand.Connection = sqlConnection;
                             sqlCommand.CommandType = CommandType.Text;
                             string strSqlQuery = "";
-                            strSqlQuery = "SELECT TemplateAgreementID,Number,Name,Length,BillIntervall,Description FROM TemplateAgreement WHERE Number = @Number";
+                            strSqlQuery = "SELECT TemplateAgreementID,Number,Name,Length,BillIntervall,Description FROM TemplateAgreement WHERE Active = 'True' AND Number = @Number";
                             sqlCommand.CommandText = String.Format(strSqlQuery, this.Name);
                             sqlCommand.Parameters.AddWithValue("@Number", listView.Items[i].Text);
                             sqlConnection.Open();
@@ -492,7 +492,7 @@ namespace Ekonomi {
                             sqlCommand.Connection = sqlConnection;
                             sqlCommand.CommandType = CommandType.Text;
                             string strSqlQuery = "";
-                            strSqlQuery = "SELECT TemplateFeeID,Number,Name,Description FROM TemplateFee WHERE Number = @Number";
+                            strSqlQuery = "SELECT TemplateFeeID,Number,Name,Description FROM TemplateFee WHERE Active = 'True' AND Number = @Number";
                             sqlCommand.CommandText = String.Format(strSqlQuery, this.Name);
                             sqlCommand.Parameters.AddWithValue("@Number", listView.Items[i].Text);
                             sqlConnection.Open();

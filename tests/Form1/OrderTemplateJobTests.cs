@@ -512,5 +512,32 @@ namespace Tests.Form1
                 Assert.True("11" == list.Items[0].Text, kind + ": " + Messages);
             });
         }
+
+        // A deleted template keeps its number, and a new one takes it: a change saved to the new template shows in its
+        // list row, not the deleted one's name.
+        [Theory]
+        [InlineData("Service")]
+        [InlineData("Fee")]
+        [InlineData("Agreement")]
+        public void ChangeSavedBesideADeletedTemplateOfTheSameNumberIsListed(string kind)
+        {
+            Run(() =>
+            {
+                long vat = Vat();
+                window.Seed("Template" + kind, "Active", false, "Number", 10, "Name", "Gammal", "VatID", vat);
+                window.Seed("Template" + kind, "Active", true, "Number", 10, "Name", "Stol", "VatID", vat);
+                Tab("tabPageTemplate", "tabControlTemplate", "tabPageTemplate" + kind);
+                window.Form.GetType().GetMethod("Template" + kind + "ListUpdate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window.Form, null);
+                var list = Control<ListView>("listViewTemplate" + kind);
+                list.Items[0].Selected = true;
+                Call("listViewTemplate" + kind + "_ItemActivate");
+                var description = Control<TextBox>("textBoxTemplate" + kind + "Description");
+                description.Focus();
+                description.Text = "Ny";
+                MainWindow.Fire(Control<Button>("buttonTemplate" + kind + "SaveChanges"));
+                Assert.True("Ny" == Convert.ToString(window.Scalar("SELECT Description FROM Template" + kind + " WHERE Active = 'True'")), kind + ": " + Messages);
+                Assert.True("Stol" == list.Items[0].SubItems[1].Text, kind + ": " + list.Items[0].SubItems[1].Text + " " + Messages);
+            });
+        }
     }
 }
