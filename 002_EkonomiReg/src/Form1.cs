@@ -1012,8 +1012,8 @@ namespace EkonomiReg {
             pLocalKey = Registry.LocalMachine;
             RegistryKey pLocalKey2;
 
-            pLocalKey2 = pLocalKey.CreateSubKey("Software\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION");
             try {
+                pLocalKey2 = pLocalKey.CreateSubKey("Software\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION");
                 pLocalKey2.SetValue("EE.exe", value, RegistryValueKind.DWord);
             } catch (Exception) {
                 return false;
@@ -1022,8 +1022,8 @@ namespace EkonomiReg {
 
             RegistryKey pLocalKey3;
             if (Environment.Is64BitOperatingSystem == true) {
-                pLocalKey3 = pLocalKey.CreateSubKey("Software\\Wow6432Node\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION");
                 try {
+                    pLocalKey3 = pLocalKey.CreateSubKey("Software\\Wow6432Node\\Microsoft\\Internet Explorer\\Main\\FeatureControl\\FEATURE_BROWSER_EMULATION");
                     pLocalKey3.SetValue("EE.exe", value, RegistryValueKind.DWord);
                 } catch (Exception) {
                     return false;
