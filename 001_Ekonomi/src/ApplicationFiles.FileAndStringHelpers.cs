@@ -532,7 +532,9 @@ namespace Ekonomi
         {
             if (!ocrUse) return "0";
             //Write OCR-number and generate controlling digit.
-            string ocrNumber = "";
+            // Two places are held at the front for the length digit and the check digit, so the
+            // padding and the cut below count them.
+            string ocrNumber = "00";
             if (ocrCustomerNumberOrder == 1) ocrNumber += customerNumber;
             if (ocrBillNumberOrder == 1) ocrNumber += billNumber;
             if (ocrOrganisationNumberOrder == 1) ocrNumber += organisationNumber;
@@ -570,11 +572,11 @@ namespace Ekonomi
             if (lengthCode.Length > 1)
                 lengthCode = lengthCode.Substring(1, 1);
 
-            // The last two characters are replaced by the length digit and then the check digit,
-            // so the final length equals the length before this step. Example: "1234567" becomes
-            // "12345" + "7" + its check digit. A number shorter than two characters makes
-            // Substring throw.
-            ocrNumber = ocrNumber.Substring(0, ocrNumber.Length - 2);
+            // The two places held at the front give way to the length digit and then the check
+            // digit, so the final length equals the length before this step and none of the
+            // reference's own digits is lost. Example: "0012345" becomes "12345" + "7" + its check
+            // digit. A maximum below two makes Substring throw.
+            ocrNumber = ocrNumber.Substring(2);
             ocrNumber = ocrNumber + lengthCode;
 
             ocrNumber += GetLuhn(ocrNumber);

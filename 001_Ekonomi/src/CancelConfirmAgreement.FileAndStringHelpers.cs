@@ -561,7 +561,9 @@ namespace Ekonomi
             {
                 return "0";
             }
-            string str = "";
+            // Two places are held at the front for the length digit and the check digit, so the
+            // padding and the cut below count them.
+            string str = "00";
             if (ocrCustomerNumberOrder == 1)
             {
                 str = str + customerNumber;
@@ -619,14 +621,15 @@ namespace Ekonomi
                 str = str.Substring(0, maximumOcrNumber);
             }
             // The length digit is the last digit of the total length. For example, 12 characters
-            // give "2" and 7 give "7". The last two characters are then dropped so that the length
-            // digit plus the check digit keep the total length unchanged.
+            // give "2" and 7 give "7". The two places held at the front are then dropped so that the
+            // length digit plus the check digit keep the total length unchanged and none of the
+            // reference's own digits is lost.
             string str2 = Convert.ToString(str.Length);
             if (str2.Length > 1)
             {
                 str2 = str2.Substring(1, 1);
             }
-            str = str.Substring(0, str.Length - 2);
+            str = str.Substring(2);
             str = str + str2;
             return (str + this.GetLuhn(str));
         }

@@ -612,7 +612,9 @@ namespace Ekonomi
                 return "0";
             }
 
-            string strResult = "";
+            // Two places are held at the front for the length digit and the check digit, so the
+            // padding and the cut below count them.
+            string strResult = "00";
 
             // Parts are appended by their configured position 1, 2, then 3; a part whose position
             // is none of these is left out, and two parts sharing a position are joined in the
@@ -702,11 +704,12 @@ namespace Ekonomi
                 strLength = strLength.Substring(1, 1);
             }
 
-            // The last two characters are dropped and replaced by one length digit plus one check
-            // digit, so the final length stays as capped above. Example: an 18 character result
-            // becomes 16 characters, then "8" (second digit of 18), then the check digit. Results
-            // shorter than two characters would make this Substring throw.
-            strResult = strResult.Substring(0, strResult.Length - 2);
+            // The two places held at the front are dropped and replaced by one length digit plus one
+            // check digit at the end, so the final length stays as capped above and none of the
+            // reference's own digits is lost. Example: "00" and 16 digits, 18 characters, become
+            // the 16 digits, then "8" (second digit of 18), then the check digit. A maximum below
+            // two would make this Substring throw.
+            strResult = strResult.Substring(2);
 
             strResult += strLength;
             strResult += GetLuhn(strResult);
