@@ -734,6 +734,10 @@ namespace Ekonomi
                     }
                 }
 
+                // The order windows' fee lists drop it too, as after a save.
+                TemplateFeeListUpdate();
+                LoadTemplateFeeIntoComboBox();
+
                 InsertLogEntry(SqlTransactionType.Delete, "TemplateFee", currentTemplateFee);
                 // Clearing resets currentTemplateFee, so Delete and Save Changes no longer point
                 // at the removed row.

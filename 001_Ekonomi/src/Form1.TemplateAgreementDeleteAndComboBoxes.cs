@@ -185,6 +185,10 @@ namespace Ekonomi
                     }
                 }
 
+                // The order windows' template lists drop it too, as after a save.
+                TemplateAgreementListUpdate();
+                LoadTemplateAgreementIntoComboBox();
+
                 // The log records a Delete even though the row is only marked inactive.
                 InsertLogEntry(SqlTransactionType.Delete, "TemplateAgreement", currentTemplateAgreement);
 

@@ -328,6 +328,9 @@ namespace Ekonomi {
                     } while (i < listViewTemplateService.Items.Count);
                 }
                 #endregion delete template from listview
+                // The stock list and the order windows' template lists drop it too, as after a save.
+                TemplateServiceListUpdate();
+                LoadTemplateServiceIntoComboBox();
                 InsertLogEntry(SqlTransactionType.Delete, "TemplateService", currentTemplateService);
                 // This clears the fields and currentTemplateService after the log entry, which
                 // still needs the ID.

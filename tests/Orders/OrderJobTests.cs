@@ -147,6 +147,26 @@ namespace Tests.Orders
             });
         }
 
+        // A deleted template leaves the stock list and the order windows' template lists at once.
+        [Fact]
+        public void DeletedTemplateLeavesTheStockAndOrderLists()
+        {
+            Run(() =>
+            {
+                Vat();
+                window.Answer = DialogResult.Yes;
+                foreach (var kind in new[] { "Service", "Agreement", "Fee" })
+                {
+                    SaveTemplate(kind, "40", "Ny");
+                    SearchTemplate(kind);
+                    window.Click("buttonTemplate" + kind + "Delete");
+                    Assert.DoesNotContain("40", Control<ComboBox>("comboBoxOrder" + kind + "Number").Items.Cast<object>().Select(item => item.ToString()));
+                    Assert.DoesNotContain("40 (Ny)", MainWindow.Control<ComboBox>(window.Find<Form>("AddOrderForm"), "comboBox" + kind).Items.Cast<object>().Select(item => item.ToString()));
+                }
+                Assert.Empty(Control<ListView>("listViewStockTemplate").Items);
+            });
+        }
+
         // A stock transaction of a template is opened on the stock tab, changed and deleted.
         [Fact]
         public void StockTransactionIsChangedAndDeleted()
