@@ -189,11 +189,10 @@ namespace Ekonomi
         {
             if (propertyChanged)
             {
-                short proposedX = Convert.ToInt16(maskedTextBoxDocumentPixelWidth.Text);
-                short proposedY = Convert.ToInt16(maskedTextBoxDocumentPixelHeight.Text);
-                // Sizes below 100 px on either axis are rejected, and the text boxes are reset
-                // from the current values.
-                if ((proposedX >= 100) && (proposedY >= 100))
+                short proposedX, proposedY;
+                // Sizes below 100 px on either axis, and a box left empty, are rejected, and the
+                // text boxes are reset from the current values.
+                if (short.TryParse(maskedTextBoxDocumentPixelWidth.Text, out proposedX) && short.TryParse(maskedTextBoxDocumentPixelHeight.Text, out proposedY) && (proposedX >= 100) && (proposedY >= 100))
                 {
                     intTemplateX = proposedX;
                     intTemplateY = proposedY;

@@ -128,6 +128,24 @@ namespace Tests.Printing
             }
         }
 
+        // A pixel width box left empty keeps the page's size and shows it again.
+        [Fact]
+        public void EmptyPixelWidthKeepsSize()
+        {
+            using (var form = Open())
+            {
+                // The named page sizes come with a logged-in user: none here.
+                var sizes = form.GetType().GetField("documentSize", Any);
+                sizes.SetValue(form, Array.CreateInstance(sizes.FieldType.GetElementType(), 0));
+                Call(form, "UpdateDocumentProperties");
+                var box = Find<MaskedTextBox>(form, "maskedTextBoxDocumentPixelWidth");
+                box.Text = "";
+                Call(form, "maskedTextBoxDocumentPixel_Leave", box, EventArgs.Empty);
+                Assert.Equal(794, Get(form, "intTemplateX"));
+                Assert.Equal("794", box.Text);
+            }
+        }
+
         // Adjust X takes the clicked object's X; a click on empty space leaves the selected one as it is.
         // Back after a change of the object behind it: Undo gives that object its old place, not the moved one.
         [Fact]
