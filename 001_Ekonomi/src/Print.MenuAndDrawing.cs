@@ -401,17 +401,23 @@ namespace Ekonomi
         /// <summary>
         /// The template is saved to a temporary file first because FixSecondPages moves and hides
         /// objects and changes the page count. Reloading the file after printing restores the
-        /// design as it was before printing.
+        /// design as it was before printing, and the template keeps its own file name and any
+        /// unsaved change.
         /// </summary>
         private void toolStripMenuItemPrintDialog_Click(object sender, EventArgs e)
         {
             if (printDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
+                string fileName = strCurrentFileName;
+                bool changed = templateChanged;
                 SaveTemplate(tempDirectory + "prtdTemp.tmp");
                 FixSecondPages();
                 printDocument.Print();
                 ClearAll();
                 LoadTemplate(tempDirectory + "prtdTemp.tmp");
+                strCurrentFileName = fileName;
+                templateChanged = changed;
+                ValidateCurrentFileName();
             }
         }
 

@@ -146,6 +146,33 @@ namespace Tests.Printing
             }
         }
 
+        // Printing a saved template with a later change keeps its file and the change to save.
+        [Fact]
+        public void PrintingKeepsFileAndChange()
+        {
+            using (var form = Open())
+            {
+                Place(form, "buttonRectangle", 140, 90);
+                string file = form.mainDirectory + "Temp/layout.eet";
+                Call(form, "SaveTemplate", file);
+                Place(form, "buttonAdd", 300, 300);
+                // No printer here: one that prints no pages.
+                ((PrintDocument)Get(form, "printDocument")).BeginPrint += (s, e) => e.Cancel = true;
+                using (var ok = new Timer { Interval = 200 })
+                {
+                    ok.Tick += (s, e) =>
+                    {
+                        foreach (Form box in Application.OpenForms)
+                            if (box != form && box.Visible && box.AcceptButton != null) { ((Button)box.AcceptButton).PerformClick(); break; }
+                    };
+                    ok.Start();
+                    ((ToolStripMenuItem)Get(form, "toolStripMenuItemPrintDialog")).PerformClick();
+                }
+                Assert.Equal(file, Get(form, "strCurrentFileName"));
+                Assert.True((bool)Get(form, "templateChanged"));
+            }
+        }
+
         // Adjust X takes the clicked object's X; a click on empty space leaves the selected one as it is.
         // Back after a change of the object behind it: Undo gives that object its old place, not the moved one.
         [Fact]
