@@ -662,6 +662,11 @@ namespace Ekonomi
                 }
 
                 graphics.DrawImage(bitmap, 0, 0);
+                solidBrush.Dispose();
+                drawFont.Dispose();
+                pen.Dispose();
+                graphics2.Dispose();
+                bitmap.Dispose();
             }
         }
 

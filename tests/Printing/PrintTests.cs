@@ -173,6 +173,30 @@ namespace Tests.Printing
             }
         }
 
+        // A thousand paints of the vertical ruler (a 31 x 506 bitmap each, some 140 MB if kept) leave
+        // no bitmaps behind.
+        [Fact]
+        public void RulerPaintsLeaveNoBitmaps()
+        {
+            using (var form = Open())
+            {
+                form.autoScaleRatioX = form.autoScaleRatioY = 1;
+                Call(form, "SetPanel");
+                var ruler = Find<Panel>(form, "panelHeight");
+                var process = System.Diagnostics.Process.GetCurrentProcess();
+                using (var g = ruler.CreateGraphics())
+                {
+                    Call(form, "panelHeight_Paint", ruler, new PaintEventArgs(g, ruler.ClientRectangle));
+                    process.Refresh();
+                    long before = process.WorkingSet64;
+                    for (int i = 0; i < 1000; i++)
+                        Call(form, "panelHeight_Paint", ruler, new PaintEventArgs(g, ruler.ClientRectangle));
+                    process.Refresh();
+                    Assert.InRange(process.WorkingSet64 - before, long.MinValue, 40L << 20);
+                }
+            }
+        }
+
         // Adjust X takes the clicked object's X; a click on empty space leaves the selected one as it is.
         // Back after a change of the object behind it: Undo gives that object its old place, not the moved one.
         [Fact]
