@@ -189,11 +189,10 @@ namespace Ekonomi
         {
             if (propertyChanged)
             {
-                short proposedX = Convert.ToInt16(maskedTextBoxDocumentPixelWidth.Text);
-                short proposedY = Convert.ToInt16(maskedTextBoxDocumentPixelHeight.Text);
-                // Sizes below 100 px on either axis are rejected, and the text boxes are reset
-                // from the current values.
-                if ((proposedX >= 100) && (proposedY >= 100))
+                short proposedX, proposedY;
+                // Sizes below 100 px on either axis, and a box left empty, are rejected, and the
+                // text boxes are reset from the current values.
+                if (short.TryParse(maskedTextBoxDocumentPixelWidth.Text, out proposedX) && short.TryParse(maskedTextBoxDocumentPixelHeight.Text, out proposedY) && (proposedX >= 100) && (proposedY >= 100))
                 {
                     intTemplateX = proposedX;
                     intTemplateY = proposedY;
@@ -402,17 +401,23 @@ namespace Ekonomi
         /// <summary>
         /// The template is saved to a temporary file first because FixSecondPages moves and hides
         /// objects and changes the page count. Reloading the file after printing restores the
-        /// design as it was before printing.
+        /// design as it was before printing, and the template keeps its own file name and any
+        /// unsaved change.
         /// </summary>
         private void toolStripMenuItemPrintDialog_Click(object sender, EventArgs e)
         {
             if (printDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
+                string fileName = strCurrentFileName;
+                bool changed = templateChanged;
                 SaveTemplate(tempDirectory + "prtdTemp.tmp");
                 FixSecondPages();
                 printDocument.Print();
                 ClearAll();
                 LoadTemplate(tempDirectory + "prtdTemp.tmp");
+                strCurrentFileName = fileName;
+                templateChanged = changed;
+                ValidateCurrentFileName();
             }
         }
 
@@ -657,6 +662,11 @@ namespace Ekonomi
                 }
 
                 graphics.DrawImage(bitmap, 0, 0);
+                solidBrush.Dispose();
+                drawFont.Dispose();
+                pen.Dispose();
+                graphics2.Dispose();
+                bitmap.Dispose();
             }
         }
 

@@ -128,6 +128,75 @@ namespace Tests.Printing
             }
         }
 
+        // A pixel width box left empty keeps the page's size and shows it again.
+        [Fact]
+        public void EmptyPixelWidthKeepsSize()
+        {
+            using (var form = Open())
+            {
+                // The named page sizes come with a logged-in user: none here.
+                var sizes = form.GetType().GetField("documentSize", Any);
+                sizes.SetValue(form, Array.CreateInstance(sizes.FieldType.GetElementType(), 0));
+                Call(form, "UpdateDocumentProperties");
+                var box = Find<MaskedTextBox>(form, "maskedTextBoxDocumentPixelWidth");
+                box.Text = "";
+                Call(form, "maskedTextBoxDocumentPixel_Leave", box, EventArgs.Empty);
+                Assert.Equal(794, Get(form, "intTemplateX"));
+                Assert.Equal("794", box.Text);
+            }
+        }
+
+        // Printing a saved template with a later change keeps its file and the change to save.
+        [Fact]
+        public void PrintingKeepsFileAndChange()
+        {
+            using (var form = Open())
+            {
+                Place(form, "buttonRectangle", 140, 90);
+                string file = form.mainDirectory + "Temp/layout.eet";
+                Call(form, "SaveTemplate", file);
+                Place(form, "buttonAdd", 300, 300);
+                // No printer here: one that prints no pages.
+                ((PrintDocument)Get(form, "printDocument")).BeginPrint += (s, e) => e.Cancel = true;
+                using (var ok = new Timer { Interval = 200 })
+                {
+                    ok.Tick += (s, e) =>
+                    {
+                        foreach (Form box in Application.OpenForms)
+                            if (box != form && box.Visible && box.AcceptButton != null) { ((Button)box.AcceptButton).PerformClick(); break; }
+                    };
+                    ok.Start();
+                    ((ToolStripMenuItem)Get(form, "toolStripMenuItemPrintDialog")).PerformClick();
+                }
+                Assert.Equal(file, Get(form, "strCurrentFileName"));
+                Assert.True((bool)Get(form, "templateChanged"));
+            }
+        }
+
+        // A thousand paints of the vertical ruler (a 31 x 506 bitmap each, some 140 MB if kept) leave
+        // no bitmaps behind.
+        [Fact]
+        public void RulerPaintsLeaveNoBitmaps()
+        {
+            using (var form = Open())
+            {
+                form.autoScaleRatioX = form.autoScaleRatioY = 1;
+                Call(form, "SetPanel");
+                var ruler = Find<Panel>(form, "panelHeight");
+                var process = System.Diagnostics.Process.GetCurrentProcess();
+                using (var g = ruler.CreateGraphics())
+                {
+                    Call(form, "panelHeight_Paint", ruler, new PaintEventArgs(g, ruler.ClientRectangle));
+                    process.Refresh();
+                    long before = process.WorkingSet64;
+                    for (int i = 0; i < 1000; i++)
+                        Call(form, "panelHeight_Paint", ruler, new PaintEventArgs(g, ruler.ClientRectangle));
+                    process.Refresh();
+                    Assert.InRange(process.WorkingSet64 - before, long.MinValue, 40L << 20);
+                }
+            }
+        }
+
         // Adjust X takes the clicked object's X; a click on empty space leaves the selected one as it is.
         // Back after a change of the object behind it: Undo gives that object its old place, not the moved one.
         [Fact]
