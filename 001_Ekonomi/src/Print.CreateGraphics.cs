@@ -83,6 +83,7 @@ namespace Ekonomi
                         g.DrawLine(penPageBreak, 0, intTemp2, intTemplateX, intTemp2);
 
                     }
+                    penPageBreak.Dispose();
                 }
 
                 //Go through each of the objects and draw them on the screen (or printer)
@@ -513,6 +514,7 @@ namespace Ekonomi
                                             g.DrawImage(imageBar, intTemp1 - intPanelScrollX, intTemp2 - intPanelScrollY);
                                         }
                                         catch (Exception ex) { }
+                                        imageBar.Dispose();
                                     }
                                 }
 
@@ -826,6 +828,7 @@ namespace Ekonomi
                                     }
 
                                     if (format != null) format.Dispose();
+                                    sbTemp.Dispose();
                                 }
 
                                 PrintObject po1 = printObject[c];
@@ -871,6 +874,8 @@ namespace Ekonomi
                         break;
                     }
                 }
+                penMargin.Dispose();
+                penText.Dispose();
             }
         }
     }
